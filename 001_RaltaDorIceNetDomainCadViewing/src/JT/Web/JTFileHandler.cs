@@ -1,0 +1,55 @@
+using System.IO;
+using System.Web;
+using RaltaDor.IceNet.Core.Model.File;
+using RaltaDor.IceNet.Sdk.Implementation;
+using RaltaDor.IceNet.Web;
+
+namespace RaltaDor.IceNet.Domain.Cad.Viewing.JT.Web
+{
+    /// <summary>
+    /// .NET / ASP.NET component to get a JT-document from the IceNet repository.
+    /// </summary>
+    public class JTFileHandler : IceNetHttpHandler
+    {
+        #region Implementation of IHttpHandler
+        /// <summary>
+        /// <see cref="System.Web.IHttpHandler.ProcessRequest"/>
+        /// </summary>
+        /// <param name="ctx">HttpContext of current session.</param>
+        public override void ProcessRequest(HttpContext ctx)
+        {
+            // The requested name has the form "<id>_<version>.jt", e.g. "abc_3.jt" gives id "abc"
+            // and version 3; a name without "_" throws.
+            string[] splittedFilename = Path.GetFileNameWithoutExtension(ctx.Request.Url.AbsoluteUri).Split("_".ToCharArray());
+            string objectId            = splittedFilename[0];
+            int objectVersion          = System.Convert.ToInt32(splittedFilename[1]);
+
+            IFile pDoc = Repository.Get<IFile>(objectId);
+
+            // With None no check is made and any caller can read the file.
+            if (JTConfig.Settings[Repository].Authorization == JTConfig.AuthorizationStrategy.Folder)
+                CheckAuthorization(pDoc.Folder, AccessPermission.Read);
+            else if (JTConfig.Settings[Repository].Authorization == JTConfig.AuthorizationStrategy.Object)
+                CheckAuthorization(pDoc, AccessPermission.Read);
+
+            // If no content version matches, nothing is written and the default status is kept.
+            foreach (ContentVersion pVersion in pDoc.GetContentVersions())
+            {
+                if (pVersion.Version == objectVersion)
+                {
+                    ctx.Response.StatusCode = 200;
+                    ctx.Response.ContentType = "application/octet-stream";
+                    pDoc.ReadContent(pVersion.Version, out byte[] jtFile);
+                    ctx.Response.OutputStream.Write(jtFile, 0, jtFile.Length);
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// <see cref="System.Web.IHttpHandler.IsReusable"/>
+        /// </summary>
+        public override bool IsReusable => true;
+        #endregion
+    }
+}

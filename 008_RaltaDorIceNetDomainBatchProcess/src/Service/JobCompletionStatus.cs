@@ -1,0 +1,21 @@
+namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.Service
+{
+    /// <summary>
+    /// The completion states of a batch job.
+    /// </summary>
+    public enum JobCompletionStatus
+    {
+        /// <summary>
+        /// The job has been completed successfully.
+        /// </summary>
+        Success = 0,
+        /// <summary>
+        /// The job has been completed with warnings.
+        /// </summary>
+        Warning = 1,
+        /// <summary>
+        /// The job has been completed with errors.
+        /// </summary>
+        Error = 2
+    }
+}

@@ -1,0 +1,11 @@
+namespace RaltaDor.IceNet.Core.Database;
+
+/// <summary>
+/// Stored as numbers, so existing values must not change.
+/// </summary>
+public enum PartyType
+{
+    User = 0,
+    Group = 1,
+    Role = 2,
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace RaltaDor.IceNet.Domain.BatchHub.Command
+{
+    public class DefaultJob
+    {
+        
+        public List<DefaultDataItem> Items = new List<DefaultDataItem>();
+    }
+}

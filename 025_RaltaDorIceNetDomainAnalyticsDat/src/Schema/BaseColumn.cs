@@ -1,0 +1,55 @@
+using System;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.Database.Sql;
+using RaltaDor.IceNet.Sdk;
+
+namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.Schema
+{
+    /// <summary>
+    /// Maps a repository value type to a SQL column type at construction.
+    /// </summary>
+    public class BaseColumn
+    {
+        public string Name;
+        public string SqlType;
+        public AttrValueType ValueType;
+
+        protected BaseColumn(AttrValueType valueType)
+        {
+            SqlType = GetSqlType(valueType);
+            ValueType = valueType;
+        }
+
+        public BaseColumn(string name, AttrValueType valueType)
+            : this(valueType)
+        {
+            Name = name;
+        }
+
+        string GetSqlType(AttrValueType valueType)
+        {
+            switch (valueType)
+            {
+                case AttrValueType.Int:
+                    return "INT";
+                case AttrValueType.DateTime:
+                    return "DATETIME";
+                case AttrValueType.HugeString:
+                    // HugeString values share the 256-character limit of String, so longer values
+                    // will not fit.
+                    return "NVARCHAR(256)";
+                case AttrValueType.Long:
+                    return "BIGINT";
+                case AttrValueType.Double:
+                    return "FLOAT";
+                case AttrValueType.String:
+                    return "NVARCHAR(256)";
+                default:
+                    // Any other value type throws, so unsupported attributes fail while the schema
+                    // is being built.
+                    throw new Exception("Error. AttrType not recognized!");
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestServiceClient
+{
+    /// <summary>
+    /// Copy of the model enum; the two are kept in the same value order.
+    /// </summary>
+    public enum PartyRole
+    { 
+        All = 0, 
+        Users, 
+        Roles, 
+        Groups, 
+        Super, 
+        Sub 
+    }
+}

@@ -1,0 +1,11 @@
+namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestServiceClient
+{
+    /// <summary>
+    /// Copy of the model enum; the two are kept in the same value order.
+    /// </summary>
+    public enum RelDirection 
+    { 
+        Forward = 0, 
+        Reverse 
+    }
+}

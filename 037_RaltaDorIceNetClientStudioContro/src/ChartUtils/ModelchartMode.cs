@@ -1,0 +1,11 @@
+namespace RaltaDor.IceNet.Client.Studio.Controls.ChartUtils
+{
+    /// <summary>
+    /// Uml is zero, so an unset field selects Uml.
+    /// </summary>
+    public enum ModelChartMode
+    {
+        Uml,
+        IceNet
+    }
+}

@@ -1,0 +1,13 @@
+namespace RaltaDor.IceNet.Client.Studio.Controls.ChartUtils
+{
+    /// <summary>
+    /// Top is zero, so an unset field means Top.
+    /// </summary>
+    public enum ObjLayout
+    {
+        Top,
+        Bottom,
+        Left,
+        Right
+    }
+}

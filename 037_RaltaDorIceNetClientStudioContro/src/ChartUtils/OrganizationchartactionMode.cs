@@ -1,0 +1,11 @@
+namespace RaltaDor.IceNet.Client.Studio.Controls.ChartUtils
+{
+    /// <summary>
+    /// Empty is zero, the value of an unset field.
+    /// </summary>
+    public enum OrganizationChartActionMode
+    {
+        Empty,
+        Party
+    }
+}

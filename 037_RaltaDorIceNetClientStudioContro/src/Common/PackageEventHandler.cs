@@ -1,0 +1,14 @@
+#region Usings
+
+using RaltaDor.IceNet.Client.Studio.WebProxy;
+
+#endregion Usings
+
+namespace RaltaDor.IceNet.Client.Studio.Controls.Common
+{
+    /// <summary>
+    /// Same sender-plus-args shape as EventHandler, typed for PackageEventArgs.
+    /// </summary>
+    public delegate void PackageEventHandler(object sender,
+        PackageEventArgs e);
+}

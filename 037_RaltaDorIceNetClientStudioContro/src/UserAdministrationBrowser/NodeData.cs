@@ -1,0 +1,33 @@
+namespace RaltaDor.IceNet.Client.Studio.Controls.UserAdministrationBrowser
+{
+    public class NodeData
+    {
+        private object m_Data;
+        private NodeType m_NodeType;
+
+        /// <summary>
+        /// Leaves Data null and NodeType at its default value until both are set.
+        /// </summary>
+        public NodeData()
+        {
+        }
+
+        public NodeData(object data,NodeType nodeType)
+        {
+            m_Data = data;
+            m_NodeType = nodeType;
+        }
+
+        public object Data
+        {
+            get { return m_Data; } set { m_Data = value; }
+        }
+
+        public NodeType NodeType
+        {
+            get { return m_NodeType; }
+            set { m_NodeType = value; }
+        }
+
+    }
+}

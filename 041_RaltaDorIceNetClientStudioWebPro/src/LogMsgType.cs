@@ -1,0 +1,12 @@
+namespace RaltaDor.IceNet.Client.Studio.WebProxy
+{
+    /// <summary>
+    /// Severity of a message sent through LogMessage.
+    /// </summary>
+    public enum LogMsgType
+    {
+        Info,
+        Warning,
+        Error
+    }
+}

@@ -1,0 +1,65 @@
+namespace RaltaDor.IceNet.CoreImpl.Base;
+
+using System.Xml;
+using System.Collections;
+using System.Collections.Generic;
+
+using NLog;
+
+using RaltaDor.IceNet.Core;
+using RaltaDor.IceNet.Core.Xml;
+using System.Collections.Concurrent;
+using System.Xml.Serialization;
+
+using CT = System.Threading.Thread;
+using PIN = RaltaDor.IceNet.Core.Xml.ModelUpdateAnalysisAction;
+
+
+/**
+    Orders main types by the manual update action required by an XML model update.
+ */
+internal class UpdateActionComparer : IComparer<MainTypeAnalysisKey>
+{
+    private qwqhjx analyzer;
+    private qwqhjt model;
+
+    public UpdateActionComparer(qwqhjx analyzer, qwqhjt model)
+    {
+        this.analyzer = analyzer;
+        this.model = model;
+    }
+
+    /// <summary>
+    /// Ranks Remove before Change before Extend before any other action, matching the order the
+    /// manual update steps must follow; equal actions compare as 0, so a stable sort keeps their
+    /// input order.
+    /// </summary>
+    public int Compare(MainTypeAnalysisKey first, MainTypeAnalysisKey second)
+    {
+        // Without analysis data every pair compares equal, so sorting leaves the types unranked.
+        if (this.analyzer == null)
+        {
+            return 0;
+        }
+        var a = this.analyzer.uixlqj(this.model, first.packageName, first.mainTypeName);
+        var b = this.analyzer.uixlqj(this.model, second.packageName, second.mainTypeName);
+        if (a.UpdateAction == b.UpdateAction)
+        {
+            return 0;
+        }
+        if (a.UpdateAction == PIN.Remove)
+        {
+            return -1;
+        }
+        if (a.UpdateAction == PIN.Change && b.UpdateAction != PIN.Remove)
+        {
+            return -1;
+        }
+        if (a.UpdateAction == PIN.Extend && b.UpdateAction != PIN.Remove && b.UpdateAction != PIN.Change)
+        {
+            return -1;
+        }
+        // Reached when a ranks after b, including any action outside the three ranked ones.
+        return 1;
+    }
+}

@@ -1,0 +1,40 @@
+using RaltaDor.IceNet.Core;
+using RaltaDor.IceNet.Core.Database.Implementation;
+using System.Data.SqlClient;
+using RaltaDor.IceNet.Core.Runtime;
+
+
+public class DatabaseFactory: IDatabaseFactory
+{
+
+	private ILicenseInfo licenseInfo;
+	private string connectionString = "";
+
+	public DatabaseFactory(string connectionString="")
+	{
+		this.connectionString = connectionString;
+	}
+
+	public string ConnectionString
+	{
+		get { return connectionString; }
+		set { connectionString = value; }
+	}
+
+	public ILicenseInfo LicenseInfo {
+		get { return licenseInfo;}
+		set { licenseInfo = value; }
+	}
+
+	#region IDatabaseFactory Members
+
+	/// <summary>
+	/// Each call builds a new OracleDatabase from the current ConnectionString. Changing the
+	/// property affects only databases created afterwards.
+	/// </summary>
+	public IDatabase CreateDatabase() 
+	{
+		return new OracleDatabase(connectionString);
+	}
+	#endregion
+}

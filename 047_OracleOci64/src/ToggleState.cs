@@ -1,0 +1,9 @@
+public enum ToggleState
+{
+    /// <summary>
+    /// The values 0 and 1 are explicit so the numeric form matches a boolean flag when stored or
+    /// compared.
+    /// </summary>
+    Off = 0,
+    On = 1
+}

@@ -1,0 +1,1057 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.Core.Startup;
+using RaltaDor.IceNet.Core.Debug;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.Implementation;
+using RaltaDor.IceNet.Core.Database.Query;
+using RaltaDor.IceNet.Core.Database.Predicates;
+using RaltaDor.IceNet.Core.Database.BaseImpl;
+using RaltaDor.IceNet.CoreImpl.Database.Predicates;
+using RaltaDor.IceNet.CoreImpl.Base;
+using System.Data;
+using System.Data.Common;
+using System.Globalization;
+using System.Text;
+using System.Text.RegularExpressions;
+using Npgsql;
+
+
+public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
+	{
+	/// <summary>
+	/// Reads up to maxCount objects of one type governed by a policy, and of its subtypes too when
+	/// inclSubtypes is set. The filtering and the limit are applied by the stored procedure; rows
+	/// are mapped column by column in the fixed order it returns.
+	/// </summary>
+	public void PolicyGetObjsByType(string policyId, string objTypeId,
+	       bool inclSubtypes, int maxCount, out ObjectRecord[] aObjects)
+		{
+		// UpdateConnectionStatus runs first, before any parameter check, in every method of this
+		// class.
+		UpdateConnectionStatus();
+
+		IceNetHelper.CheckNullParameter("policyId", policyId, true);
+		IceNetHelper.CheckNullParameter("objTypeId", objTypeId, true);
+		CheckConnected(BackendImplCommand.PolicyGetObjsByType);
+
+		// The policy and type ids are converted from their string form to integer keys before a
+		// connection is taken, so an id that cannot be converted fails without using a connection.
+		int cPolicyId = IceNetHelper.IceNetToNETIDK(policyId);
+		int cObjTypeId = IceNetHelper.IceNetToNETIDK(objTypeId);
+		
+		List <ObjectRecord> rcObjects = new List<ObjectRecord> ();                
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection();
+		
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand(npgsqlConn,
+			                                         "up_spdm_policy_getobjs_bytype");
+			AddPostgreSQLInput(cmd, "p_policyid", jqpvwk, cPolicyId);
+			AddPostgreSQLInput(cmd, "p_otid", jqpvwk, cObjTypeId);
+			AddPostgreSQLInput(cmd, "p_incl_subtypes", jqpvxt, inclSubtypes);
+			AddPostgreSQLInput(cmd, "p_max_count", jqpvxu, maxCount);
+			
+			// The connection is opened only after the command and its parameters are fully built.
+			// CloseConnection in the finally block runs whether the call succeeds or fails.
+			OpenConnection(npgsqlConn);
+                                                                              
+			using (NpgsqlDataReader driverRes = cmd.ExecuteReader (CommandBehavior.Default))
+				{
+				while (driverRes.Read ())
+					{
+					ObjectRecord objList = new ObjectRecord ();
+					// Ids come back from the database as integers and are handed on as
+					// invariant-culture strings, so callers never see a locale-dependent digit
+					// format.
+					objList.ObjId = driverRes.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+					objList.TypeId = driverRes.GetInt32(1).ToString(CultureInfo.InvariantCulture);
+					objList.FolderId = driverRes.GetInt32(2).ToString(CultureInfo.InvariantCulture);
+					objList.Name = driverRes.GetString(3);
+					objList.Description = driverRes.GetString(4);
+					// CreatedBy, ChangedBy and LockedBy are trimmed of trailing blanks, which
+					// fixed-width character columns would otherwise carry into the record.
+					objList.CreatedBy = driverRes.GetString(5).TrimEnd();
+					objList.CreatedOn = DatabaseImpl.ConvertFromDbType(driverRes.GetDateTime(6));
+					objList.ChangedBy = driverRes.GetString(7).TrimEnd();
+					objList.ChangedOn = DatabaseImpl.ConvertFromDbType(driverRes.GetDateTime(8));
+					// A lock is optional: a NULL locker becomes an empty string and a NULL lock
+					// time becomes MinTimestamp, so callers test for those values rather than for
+					// null.
+					objList.LockedBy = driverRes.IsDBNull(9) ? "" : driverRes.GetString(9).TrimEnd();
+					objList.LockedOn = driverRes.IsDBNull(10) 
+					             ? IceNetConstantsK.MinTimestamp : DatabaseImpl.ConvertFromDbType(driverRes.GetDateTime(10));
+
+					rcObjects.Add (objList);
+					}
+				}
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		
+		// The array is built after the finally block, so an empty result gives an empty array. If
+		// HandleException returns instead of throwing, the rows read before the failure are what
+		// gets returned.
+		aObjects = rcObjects.ToArray ();
+		}
+		
+		
+	/// <summary>
+	/// Asks the stored procedure whether the given item is assigned to the policy. isFound is set
+	/// to false first, so it stays false when the call fails and HandleException does not throw.
+	/// </summary>
+	public void PolicyAssignmentGet(string policyId, 
+	                                  AuthorizedItemType itemType,string itemId, out bool isFound)
+		{
+		UpdateConnectionStatus();
+		
+		IceNetHelper.CheckNullParameter("policyId", policyId, true);
+		IceNetHelper.CheckNullParameter("itemId", itemId, true);		
+		
+		isFound = false;
+		
+		int cPolicyId = IceNetHelper.IceNetToNETIDK(policyId);
+		// -1 is passed as the item id for every item type other than Group. The only thing the
+		// code does for those types is log the assertion failure below.
+		int cItemId2 = -1;
+
+		if (itemType == AuthorizedItemType.Group)
+			{
+			cItemId2 = IceNetHelper.IceNetToNETIDK (itemId);
+			}
+		else
+			{
+			xLogger.LogAssertFailure(null, "Unsupported item type [" + itemType + "]");
+			}
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand(npgsqlConn,
+			                                         "up_spdm_policy_getassignment");
+			AddPostgreSQLInput(cmd, "p_policyid", jqpvwk, cPolicyId);
+			AddPostgreSQLInput(cmd, "p_itemtype", jqpvxw,
+			                   DatabaseImpl.ConvertToDbType(itemType));
+			AddPostgreSQLInput(cmd, "p_itemid2", jqpvwk, cItemId2);
+			NpgsqlParameter parIsAssigned = AddPostgreSQLOutput (cmd, "p_assigned",
+			                                                     jqpvxt);
+
+			OpenConnection(npgsqlConn);
+			cmd.ExecuteNonQuery ();
+			// The cast assumes the procedure always sets p_assigned; a NULL there would fail the
+			// cast and end up in HandleException.
+			isFound = (bool)parIsAssigned.Value;
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		}
+
+		
+	public void PackageDependenciesGetlist (out PackageDependencyRecord[] aDependencies)
+		{
+		UpdateConnectionStatus();
+		
+		List<PackageDependencyRecord> rcRelations = new List<PackageDependencyRecord> ();
+
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn);
+
+			// Sorting by source id keeps all the dependencies of one package next to each other in
+			// the result.
+			cmd.CommandText = 
+				"SELECT c_depsrcid, c_deptgtid " +
+				"FROM t_packdepend " +
+				"ORDER by c_depsrcid";
+								
+			OpenConnection (npgsqlConn);
+			
+			using (NpgsqlDataReader driverRes = cmd.ExecuteReader (CommandBehavior.Default))
+				{
+				while (driverRes.Read ())
+					{
+					PackageDependencyRecord oPair = new PackageDependencyRecord ();
+
+					oPair.DependencySourceId = driverRes.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+					oPair.DependencyTargetId = driverRes.GetInt32(1).ToString(CultureInfo.InvariantCulture);
+					rcRelations.Add (oPair);
+					}
+				}
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		
+		aDependencies = rcRelations.ToArray ();
+		}
+
+		
+	public void InheritGetlist (ObjTypeRole orderBy, out InheritRecord[] aInherits)
+		{
+		UpdateConnectionStatus();
+		
+		List <InheritRecord> rcRelations = new List <InheritRecord> ();
+
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn);
+
+			// IsDerivedFrom sorts the pairs by supertype and IsDerivedTo sorts them by subtype.
+			// Callers that group the pairs rely on this ordering.
+			if (orderBy == ObjTypeRole.IsDerivedFrom)
+				{
+				cmd.CommandText = 
+					"SELECT c_super, c_sub " +
+					"FROM t_inherit " +
+					"ORDER by c_super";
+				}
+			else if (orderBy == ObjTypeRole.IsDerivedTo)
+				{
+				cmd.CommandText = 
+					"SELECT c_super, c_sub " +
+					"FROM t_inherit " +
+					"ORDER by c_sub";
+				}
+			else
+				{
+				// On an unexpected orderBy value only an assertion failure is logged. CommandText
+				// is then left unset, so the query below fails and is routed to HandleException.
+				xLogger.LogAssertFailure(null, "InheritGetlist - Wrong parameter: orderBy");
+				}
+								
+			OpenConnection (npgsqlConn);
+			
+			using (NpgsqlDataReader driverRes = cmd.ExecuteReader (CommandBehavior.Default))
+				{
+				while (driverRes.Read ())
+					{
+					// InheritRecord is filled field by field without new, so every field has to be
+					// assigned before the record is added.
+					InheritRecord oPair;
+
+					oPair.SupertypeId = driverRes.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+					oPair.SubtypeId = driverRes.GetInt32(1).ToString(CultureInfo.InvariantCulture);
+					rcRelations.Add (oPair);
+					}
+				}
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+
+		aInherits = rcRelations.ToArray ();
+		}
+
+
+	public void RolesGetlist (out ArcTypeRecord[] aRoles)
+		{
+		UpdateConnectionStatus();
+
+		List <ArcTypeRecord> rcRelations = new List <ArcTypeRecord> ();
+
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn);
+			
+			// No ORDER BY is given, so the roles come back in whatever order the database
+			// produces.
+			cmd.CommandText =
+				"SELECT c_objtypeid, c_reltypeid, c_direction " +
+				"FROM t_roletype";
+			
+			OpenConnection (npgsqlConn);
+				
+			using (NpgsqlDataReader driverRes = cmd.ExecuteReader (CommandBehavior.Default))
+				{
+				while (driverRes.Read ())
+					{
+					ArcTypeRecord oRecord = new ArcTypeRecord ();
+					
+					oRecord.ObjTypeId = driverRes.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+					oRecord.RelTypeId = driverRes.GetInt32(1).ToString(CultureInfo.InvariantCulture);
+					// Direction is stored as text; it is trimmed before conversion so trailing
+					// padding does not affect the mapping.
+					oRecord.Direction = DatabaseImpl.ConvertFromDbType(driverRes.GetString(2).TrimEnd());
+					rcRelations.Add (oRecord);
+					}
+				}
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+
+		aRoles = rcRelations.ToArray ();
+		}
+		
+		
+	public void EnumValueGetlistOrdered (out EnumValueRecord[] aEnumValues)
+		{
+		UpdateConnectionStatus();
+		
+		List <EnumValueRecord> rcRelations = new List <EnumValueRecord> ();
+
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn);
+
+			// Values are ordered by attribute type and then by c_pos, so each type's enumeration
+			// values are contiguous and in their defined order.
+			cmd.CommandText =
+				"SELECT c_atid, c_value " +
+				"FROM t_attrtype_enum " +
+				"ORDER by c_atid, c_pos";
+			
+			OpenConnection (npgsqlConn);
+				
+			using (NpgsqlDataReader driverRes = cmd.ExecuteReader (CommandBehavior.Default))
+				{
+				while (driverRes.Read ())
+					{
+					EnumValueRecord oRecord;
+					
+					oRecord.AttrTypeId = driverRes.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+					oRecord.EnumValue = driverRes.GetString(1);
+					rcRelations.Add (oRecord);
+					}
+				}
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+
+		aEnumValues = rcRelations.ToArray ();
+		}
+		
+		
+	/// <summary>
+	/// Takes the current time from the database server rather than the local clock, so timestamps
+	/// agree across clients.
+	/// </summary>
+	public void GetCurrentTimestamp(out DateTime timeStamp)
+		{
+		UpdateConnectionStatus();
+		
+		timeStamp = IceNetConstantsK.MinTimestamp;
+        
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			                                          "up_spdm_spdm_utcdatetime");
+			NpgsqlParameter parTimestamp = AddPostgreSQLOutput (cmd, "p_timestamp",
+			                                                    jqpvxs);
+			
+			OpenConnection (npgsqlConn);
+			cmd.ExecuteNonQuery ();
+			timeStamp = DatabaseImpl.ConvertFromDbType ((DateTime)parTimestamp.Value);
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		}
+
+
+	/// <summary>
+	/// Reads a single named timestamp. The name is passed as a bound parameter, never concatenated
+	/// into the SQL.
+	/// </summary>
+	public void TimestampGet(string name, out bool isFound, out DateTime timeStamp)
+		{
+		UpdateConnectionStatus();
+		IceNetHelper.CheckNullParameter("name", name, true);
+        		
+		isFound = false;
+		timeStamp = IceNetConstantsK.MinTimestamp;
+        
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn);
+						
+			cmd.CommandText = 
+				"SELECT sts.c_timestamp " +
+				"FROM t_scmts sts WHERE c_id = @p_id";
+			
+			AddPostgreSQLInput(cmd, "p_id", jqpvxq, name);
+			OpenConnection (npgsqlConn);
+			
+			object driverRes = cmd.ExecuteScalar ();
+			// ExecuteScalar returns null when no row matches and DBNull when the column is NULL;
+			// both count as not found and leave timeStamp at MinTimestamp.
+			isFound = driverRes != null && !Convert.IsDBNull (driverRes);
+			if (isFound)
+				{
+				timeStamp = DatabaseImpl.ConvertFromDbType ((DateTime)driverRes);
+				}
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		}
+		
+		
+	/// <summary>
+	/// Creating or overwriting the named timestamp is left to the stored procedure. Write access is
+	/// checked before any connection is opened.
+	/// </summary>
+	public void TimestampSet(string name, DateTime timeStamp)
+		{
+		UpdateConnectionStatus();
+		IceNetHelper.CheckNullParameter("name", name, true);
+		CheckWriteAccess ();
+	
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			                                          "up_spdm_spdm_model_set_ts");
+			AddPostgreSQLInput(cmd, "p_id", jqpvxq, name);
+			AddPostgreSQLInput(cmd, "p_timestamp", jqpvxs, timeStamp);
+			
+			OpenConnection (npgsqlConn);
+			cmd.ExecuteNonQuery ();
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		}
+
+
+	/// <summary>
+	/// Deleting a name that does not exist removes no rows and raises no error.
+	/// </summary>
+	public void TimestampDelete(string name)
+		{
+		UpdateConnectionStatus();
+		IceNetHelper.CheckNullParameter("name", name, true);
+		CheckWriteAccess ();
+			
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn);
+						
+			cmd.CommandText = 
+				"DELETE FROM t_scmts " +
+				"WHERE c_id = @p_id";
+			
+			AddPostgreSQLInput(cmd, "p_id", jqpvxq, name);
+			OpenConnection (npgsqlConn);
+		
+			cmd.ExecuteNonQuery ();
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		} 
+
+		
+	/// <summary>
+	/// The implementation class is entered first. pg_config is then read, then pg_settings, and
+	/// later entries overwrite earlier ones, so a name present in both sources keeps the
+	/// pg_settings value.
+	/// </summary>
+	public IDictionary<string, string> GetDbParameters ()
+		{
+		UpdateConnectionStatus();
+		
+		IDictionary<string, string> rcDict = new Dictionary<string, string> ();
+		rcDict ["IceNet.DatabaseImplementationClass"] = this.GetType ().AssemblyQualifiedName;
+		
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+        
+		try
+			{
+			// The connection is opened once and shared by both queries; each command is disposed
+			// before the next one is created.
+			OpenConnection (npgsqlConn);
+
+			using(var cmd = GetPostgreSQLCommand (npgsqlConn))
+				{
+				cmd.CommandText =
+					 "SELECT name,\r\n\t                             setting\r\n                        FROM     pg_config";
+			
+				using (NpgsqlDataReader drv = cmd.ExecuteReader (CommandBehavior.Default))
+					{
+					while (drv.Read ())
+						{
+						rcDict [Convert.ToString (drv.GetValue (0), CultureInfo.InvariantCulture)] =
+                               Convert.ToString (drv.GetValue (1), CultureInfo.InvariantCulture);
+						}
+					}
+				}
+
+			using(var cmd = GetPostgreSQLCommand (npgsqlConn))
+				{
+				cmd.CommandText =
+					 "SELECT name,\r\n\t                             setting\r\n                        FROM     pg_settings";
+			
+				using (NpgsqlDataReader drv = cmd.ExecuteReader (CommandBehavior.Default))
+					{
+					while (drv.Read ())
+						{
+						rcDict [Convert.ToString (drv.GetValue (0), CultureInfo.InvariantCulture)] =
+                               Convert.ToString (drv.GetValue (1), CultureInfo.InvariantCulture);
+						}
+					}
+				}
+
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		
+		return rcDict;
+		}
+
+
+	public void GetDbStats (out DatabaseStatistics sDbStats)
+		{
+		UpdateConnectionStatus();
+		
+		sDbStats = new DatabaseStatistics ();
+        
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			                                          "up_spdm_get_db_stats");
+			NpgsqlParameter parFolderCount = AddPostgreSQLOutput (cmd, "p_folder_count",
+			                                                      jqpvxu);
+			NpgsqlParameter parObjCount = AddPostgreSQLOutput (cmd, "p_object_count",
+			                                                      jqpvxu);
+			NpgsqlParameter parRelCount = AddPostgreSQLOutput (cmd, "p_rel_count",
+			                                                      jqpvxu);
+			NpgsqlParameter parAttrValueCount = AddPostgreSQLOutput (cmd, "p_attrvalue_count",
+			                                                      jqpvxu);			
+			OpenConnection (npgsqlConn);
+			
+			cmd.ExecuteNonQuery ();
+			// The casts require all four output parameters to be non-NULL integers. Any other
+			// value fails the cast and goes to HandleException.
+			sDbStats.FolderCount = (int)parFolderCount.Value;
+			sDbStats.ObjectCount = (int)parObjCount.Value;
+			sDbStats.RelationshipCount = (int)parRelCount.Value;
+			sDbStats.AttrValueCount = (int)parAttrValueCount.Value;
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		}
+
+
+	public void SessionGetSid (string userId, out string sessionId, out DateTime timestamp)
+		{
+		UpdateConnectionStatus();
+		IceNetHelper.CheckNullParameter ("userId", userId, true);
+		
+		sessionId = "";
+		timestamp = IceNetConstantsK.MinTimestamp;
+        
+		int cUserId = IceNetHelper.IceNetToNETIDK (userId);
+
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			                                          "up_spdm_session_get_sid");
+			AddPostgreSQLInput(cmd, "p_uid", jqpvwk, cUserId);
+			NpgsqlParameter parSid = AddPostgreSQLOutput (cmd, "p_sid",
+			                                                    jqpvxr);
+			NpgsqlParameter parTimestamp = AddPostgreSQLOutput (cmd, "p_timestamp",
+			                                                    jqpvxs);
+		// The connection is opened only after every parameter is bound, the same order used in the
+		// other methods.
+		OpenConnection (npgsqlConn);
+			cmd.ExecuteNonQuery ();
+
+			// A user without a session gets NULL outputs, which become an empty session id and
+			// MinTimestamp.
+			sessionId = Convert.IsDBNull (parSid.Value) ? "" : (string)parSid.Value;
+			timestamp = Convert.IsDBNull (parTimestamp.Value) 
+			            ? IceNetConstantsK.MinTimestamp : DatabaseImpl.ConvertFromDbType ((DateTime)parTimestamp.Value);
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		}
+
+
+	/// <summary>
+	/// Write access is checked after the null checks and before the id is converted or a connection
+	/// is taken.
+	/// </summary>
+	public void SessionSetSid (string userId, string sessionId, DateTime timestamp)
+		{
+		UpdateConnectionStatus();
+		IceNetHelper.CheckNullParameter ("userId", userId, true);
+		IceNetHelper.CheckNullParameter ("sessionId", sessionId, true);
+
+		CheckWriteAccess ();
+        
+		int cUserId = IceNetHelper.IceNetToNETIDK (userId);
+
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			                                          "up_spdm_session_set_sid");
+			AddPostgreSQLInput(cmd, "p_uid", jqpvwk, cUserId);
+			AddPostgreSQLInput(cmd, "p_sid", jqpvxr, sessionId);
+			AddPostgreSQLInput(cmd, "p_timestamp", jqpvxs, timestamp);
+
+			OpenConnection (npgsqlConn);
+			cmd.ExecuteNonQuery ();
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		}
+
+
+	public void SessionDelSid (string userId)
+		{
+		UpdateConnectionStatus();
+		IceNetHelper.CheckNullParameter ("userId", userId, true);
+		
+		CheckWriteAccess ();
+        
+		int cUserId = IceNetHelper.IceNetToNETIDK (userId);
+
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			                                          "up_spdm_session_del_sid");
+			AddPostgreSQLInput(cmd, "p_uid", jqpvwk, cUserId);
+			OpenConnection (npgsqlConn);
+
+			cmd.ExecuteNonQuery ();
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		}
+
+
+	/// <summary>
+	/// Returns only sessions with a timestamp strictly later than the one given; a session stamped
+	/// exactly at that time is left out. The inner join drops any session whose user has no party
+	/// record.
+	/// </summary>
+	public void SessionGetList (DateTime timestamp, out SessionEntry[] aSessions)
+		{
+		UpdateConnectionStatus();
+		
+		// aSessions is set to null up front so it is always assigned. It is replaced with the
+		// built array once the query has finished.
+		aSessions = null;
+		
+		List <SessionEntry> rcSessions = new List <SessionEntry> ();
+
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn);
+						
+			cmd.CommandText =
+				"SELECT p.c_name, s.c_sid, s.c_timestamp " +
+				"FROM t_aspsid s " +
+				"INNER JOIN t_partyinfo p ON p.c_id = s.c_uid " +
+				"WHERE s.c_timestamp > @p_rel_ts";
+			
+			AddPostgreSQLInput(cmd, "p_rel_ts", jqpvxs, timestamp);
+			OpenConnection (npgsqlConn);
+			
+			using (NpgsqlDataReader driverRes = cmd.ExecuteReader (CommandBehavior.Default))
+				{
+				while (driverRes.Read ())
+					{
+					SessionEntry x = new SessionEntry ();
+					
+					x.UserName = driverRes.GetString (0);
+					// Session id and timestamp can be NULL; they become an empty string and
+					// MinTimestamp.
+					x.SessionId = driverRes.IsDBNull (1) ? "" : driverRes.GetString (1);
+					x.Timestamp = driverRes.IsDBNull (2) 
+					              ? IceNetConstantsK.MinTimestamp : DatabaseImpl.ConvertFromDbType (driverRes.GetDateTime (2));
+
+					rcSessions.Add (x);
+					}
+				}
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		
+		aSessions = rcSessions.ToArray ();
+		}
+
+
+	/// <summary>
+	/// The user is passed by name, not by id; the stored procedure resolves the name to a user.
+	/// </summary>
+	public void FavoriteAdd (string userName, string objectId, string description)
+		{
+		UpdateConnectionStatus();
+		IceNetHelper.CheckNullParameter ("userName", userName, true);
+		IceNetHelper.CheckNullParameter ("objectId", objectId, true);
+		// false lets description be null, while userName and objectId must be given.
+		IceNetHelper.CheckNullParameter ("description", description, false);
+	
+		CheckWriteAccess ();
+        
+		int cObjId = IceNetHelper.IceNetToNETIDK (objectId);
+
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			                                          "up_spdm_favorite_add");
+			AddPostgreSQLInput(cmd, "p_username", jqpvwy, userName);
+			AddPostgreSQLInput(cmd, "p_objid", jqpvwk, cObjId);
+			AddPostgreSQLInput(cmd, "p_descr", jqpvwo, description);
+
+			OpenConnection (npgsqlConn);
+			cmd.ExecuteNonQuery ();
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		}
+
+
+	/// <summary>
+	/// Takes the same arguments and applies the same checks as FavoriteAdd, but updates the
+	/// description of an existing favorite.
+	/// </summary>
+	public void FavoriteSetDescription (string userName, string objectId, string description)
+		{
+		UpdateConnectionStatus();
+		IceNetHelper.CheckNullParameter ("userName", userName, true);
+		IceNetHelper.CheckNullParameter ("objectId", objectId, true);
+		IceNetHelper.CheckNullParameter ("description", description, false);
+	
+		CheckWriteAccess ();
+        
+		int cObjId = IceNetHelper.IceNetToNETIDK (objectId);
+
+		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+        
+		try
+			{
+			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			                                          "up_spdm_favorite_set_description");
+			AddPostgreSQLInput(cmd, "p_username", jqpvwy, userName);
+			AddPostgreSQLInput(cmd, "p_objid", jqpvwk, cObjId);
+			AddPostgreSQLInput(cmd, "p_descr", jqpvwo, description);
+
+			OpenConnection (npgsqlConn);
+			cmd.ExecuteNonQuery ();
+			}
+		catch (IceNetRuntimeException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (DatabaseImplException)
+			{
+			// rethrow exceptions which could come from the called functions
+			throw;
+			}
+		catch (Exception z)
+			{
+			DatabaseImpl.HandleException (z);
+			}
+		finally
+			{
+			CloseConnection (npgsqlConn);
+			}
+		}
+
+
+	/// <summary>
+	/// Uses the overload that takes an extra string argument, passing an empty string.
+	/// </summary>
+	public void FavoriteGetList (string userName, out FavoriteObjectEntry[] aFavorites)
+		{
+		FavoriteGetList (userName, "", out aFavorites);
+		}
+	}

@@ -1,0 +1,996 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Linq;
+using System.Text;
+using Npgsql;
+using NpgsqlTypes;
+using RaltaDor.IceNet.Core;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Database.Implementation;
+using RaltaDor.IceNet.Core.Database.Query;
+using RaltaDor.IceNet.Core.Runtime;
+
+namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
+
+/// <summary>
+/// CDatabaseImpl-Queries.cs
+/// </summary>
+public partial class CDatabaseImpl : IDatabase, ICommandFactory
+{
+    #region public method
+
+    /// <summary>
+    /// Gets the relationship records of objects in the repository.
+    /// </summary>
+    /// <param name="id">The id of object.</param>
+    /// <param name="relTypeId">The id of object relationship type to query.</param>
+    /// <param name="direction">The direction of query.</param>
+    /// <param name="aArcs">The relarc issued collection is written in the array.</param>
+    /// <returns>Not used.</returns>
+    public void ObjectGetRels_Xpm(string id, string relTypeId, RelDirection direction,
+        out RelArcRecord[] aArcs)
+    {
+        DoStart();
+        #region checking begin
+
+        CValidation.AssertArgString("id", id, true);
+        CValidation.AssertArgString("relTypeId", relTypeId, true);
+
+        #endregion
+        #region body
+
+        var objId = CDatabaseImplUtils.DecodeIntFromString(id, CValidation.IsValidId);
+
+        // Initialize the result
+        var records = new List<RelArcRecord>();
+        // Establish a connection to the database
+        var connection = DoGetConnection();
+        try
+        {
+            // Get the issued rel+issuer data from the database
+            var commandText =
+                "SELECT\t\t\t ri.c_localid,\n" +
+                "\t\t\t\t ri.c_descr,\n" +
+                "\t\t\t\t oi.c_id,\n" +
+                "\t\t\t\t rc.c_name,\n" +
+                "\t\t\t\t ri.c_crtd_on,\n" +
+                "\t\t\t\t rm.c_name,\n" +
+                "\t\t\t\t ri.c_mdfd_on,\n" +
+                "\t\t\t\t oi.c_objtypeid,\n" +
+                "\t\t\t\t oi.c_name,\n" +
+                "\t\t\t\t oi.c_descr,\n" +
+                "\t\t\t\t oi.c_folderid,\n" +
+                "\t\t\t\t oc.c_name,\n" +
+                "\t\t\t\t oi.c_crtd_on,\n" +
+                "\t\t\t\t om.c_name,\n" +
+                "\t\t\t\t oi.c_mdfd_on,\n" +
+                "\t\t\t\t ol.c_name,\n" +
+                "\t\t\t\t lk.c_timestamp\n" +
+                $"FROM\t\t\t t_xr_{SqlName(relTypeId)} ri\n" +
+                $"INNER JOIN\t\t t_objinst oi ON ri.c_obj{((direction == RelDirection.To) ? "to" : "from")}id = oi.c_id\n" +
+                "INNER JOIN      t_partyinfo   rc ON ri.c_crtd_by = rc.c_id\n" +
+                "INNER JOIN      t_partyinfo   rm ON ri.c_mdfd_by = rm.c_id\n" +
+                "INNER JOIN      t_partyinfo   oc ON oi.c_crtd_by = oc.c_id\n" +
+                "INNER JOIN      t_partyinfo   om ON oi.c_mdfd_by = om.c_id\n" +
+                "LEFT OUTER JOIN t_lock        lk ON oi.c_id      = lk.c_objid\n" +
+                "LEFT OUTER JOIN t_partyinfo   ol ON lk.c_userid  = ol.c_id\n" +
+                $"WHERE\t\t\t ri.c_obj{((direction == RelDirection.To) ? "from" : "to")}id = @id\n" +
+                $"ORDER BY\t\t ri.c_pos{((direction == RelDirection.To) ? "to" : "from")}";
+            LogSqlStatement(commandText);
+            var command = DoCreateCommand(connection);
+            command.CommandText = commandText;
+            DoAddCommandParameter(command, "@id", jqpvwk, objId);
+            // Log sql statement and parameters
+            DoLogCommand(connection);
+            using (var reader = command.ExecuteReader(CommandBehavior.Default))
+            {
+                while (reader.Read())
+                {
+                    RelArcRecord record = default;
+
+                    record.RelTypeId = relTypeId;
+                    // The relationship id combines the type id and the local row id, as
+                    // "<relTypeId>.<c_localid>".
+                    record.RelId = relTypeId + "." + reader.GetInt32(0).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                    record.RelDescription = reader.GetString(1);
+                    record.Direction = direction;
+                    record.ObjId = reader.GetInt32(2).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                    record.CreatedBy = reader.GetString(3);
+                    record.CreatedOn = CDatabaseHelpers.FromDbDateTime(reader.GetDateTime(4));
+                    record.ChangedBy = reader.GetString(5);
+                    record.ChangedOn = CDatabaseHelpers.FromDbDateTime(reader.GetDateTime(6));
+                    record.ObjTypeId = reader.GetInt32(7).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                    record.ObjName = reader.GetString(8);
+                    record.ObjDescription = reader.GetString(9);
+                    record.ObjFolderId = reader.GetInt32(10).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                    record.ObjCreatedBy = reader.GetString(11);
+                    record.ObjCreatedOn = CDatabaseHelpers.FromDbDateTime(reader.GetDateTime(12));
+                    record.ObjChangedBy = reader.GetString(13);
+                    record.ObjChangedOn = CDatabaseHelpers.FromDbDateTime(reader.GetDateTime(14));
+                    // A NULL here means the object has no lock row; it maps to an empty string,
+                    // and the lock time below maps to INVALIDDATETIME.
+                    record.ObjLockedBy = (reader.IsDBNull(15)) ? "" : reader.GetString(15);
+                    record.ObjLockedOn = (reader.IsDBNull(16)) ? CDatabaseHelpers.INVALIDDATETIME : CDatabaseHelpers.FromDbDateTime(reader.GetDateTime(16));
+
+                    records.Add(record);
+                }
+            }
+        }
+        // Rethrow if this was already encapsulated
+        catch (IceNetRuntimeException)
+        {
+            throw;
+        }
+        // Rethrow if this was already encapsulated
+        catch (DatabaseImplException)
+        {
+            throw;
+        }
+        // Encapsulate general exception
+        catch (Exception ex)
+        {
+            // Any other exception is wrapped, so callers only ever see IceNet runtime or
+            // DatabaseImpl exceptions. The finally block closes the connection on every path.
+            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+        }
+        finally
+        {
+            // Close the database connection
+            DoCloseConnection(connection);
+        }
+        // Copy the result to the out parameters
+        aArcs = records.ToArray();
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Deletes all issued relationships to a specific object.
+    /// </summary>
+    /// <param name="id">The id of object.</param>
+    /// <param name="relTypeId">The id of object relationship type to query.</param>
+    /// <param name="direction">The direction of delete.</param>
+    /// <returns>Not used.</returns>
+    public void ObjectDeleteRels_Xpm(string id, string relTypeId, RelDirection direction)
+    {
+        DoStart();
+        #region checking begin
+
+        CValidation.AssertArgString("id", id, true);
+        CValidation.AssertArgString("relTypeId", relTypeId, true);
+        // Deleting requires an active transaction, so the removal can be rolled back with the rest
+        // of the transaction.
+        DoXpmAssertTransaction();
+
+        #endregion
+        #region body
+
+        var objId = CDatabaseImplUtils.DecodeIntFromString(id, CValidation.IsValidId);
+
+        // Establish a connection to the database
+        var connection = DoGetConnection();
+        try
+        {
+            // Delete relations from the database
+            var commandText =
+                $"DELETE\n" +
+                $"FROM   t_xr_{SqlName(relTypeId)}\n" +
+                $"WHERE  c_obj{((direction == RelDirection.To) ? "from" : "to")}id = @id;";
+            LogSqlStatement(commandText);
+            var command = DoCreateCommand(connection);
+            command.CommandText = commandText;
+            DoAddCommandParameter(command, "@id", jqpvwk, objId);
+            // Log sql statement and parameters
+            DoLogCommand(connection);
+            command.ExecuteNonQuery();
+        }
+        // Rethrow if this was already encapsulated
+        catch (IceNetRuntimeException)
+        {
+            throw;
+        }
+        // Rethrow if this was already encapsulated
+        catch (DatabaseImplException)
+        {
+            throw;
+        }
+        // Encapsulate general exception
+        catch (Exception ex)
+        {
+            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+        }
+        finally
+        {
+            // Close the database connection
+            DoCloseConnection(connection);
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Gets a single attribute value of an object from the repository.
+    /// </summary>
+    /// <remarks>
+    /// <para>Precondition(s):</para>
+    /// <para>(1) Assert('id' is a valid object id)</para>
+    /// <para>(2) Assert('attrDefId' is a valid attribute definition id)</para>
+    /// <para><paramref name="pAttrValue" /> has been initialized with the type of the attribute</para>
+    /// <para>(4) Assert( 'pAttrValue' holds scalar type [TYPE_BOOLEAN, ..., TYPE_TIME] )</para>
+    /// </remarks>
+    /// <param name="id">The id of object.</param>
+    /// <param name="declTypeId">The id of the declared object type of the attribute.</param>
+    /// <param name="attrDefId">The id of attribute value.</param>
+    /// <param name="attrValueType">The type of the attribute.</param>
+    /// <param name="attrValue">
+    /// Between call and return the attribute value is read
+    /// of the objects of the repository and assigned to the method parameter.
+    /// </param>
+    /// <param name="isAttrValueAssigned">
+    /// <para>Is true if the attribute value is 'not null', otherwise
+    /// the attribute value is 'null'.</para>
+    /// </param>
+    public void ObjectGetAttrValue_Xpm(string id, string declTypeId, string attrDefId, AttrValueType attrValueType,
+        out object attrValue, out bool isAttrValueAssigned)
+    {
+        DoStart();
+        #region checking begin
+
+        CValidation.AssertArgString("id", id, true);
+        CValidation.AssertArgString("attrDefId", attrDefId, true);
+
+        #endregion
+        #region body
+
+       // attrValue starts as a typed default from CreateAttrValue and stays that way when no row
+       // exists or the column is NULL. In both of those cases isAttrValueAssigned stays false.
+       attrValue = CAttrValueHelpers.CreateAttrValue(attrValueType);
+        isAttrValueAssigned = false;
+
+        var objId = CDatabaseImplUtils.DecodeIntFromString(id, CValidation.IsValidId);
+
+        // Create a reader of the attribute data
+        var connection = DoGetConnection();
+        try
+        {
+            // Prepares application of database query
+            var commandText =
+                $"SELECT ai.c_a_{SqlName(attrDefId)}\n" +
+                $"FROM t_xo_{SqlName(declTypeId)} ai\n" +
+                "WHERE ai.c_id	= @id;";
+            LogSqlStatement(commandText);
+            var command = DoCreateCommand(connection);
+            command.CommandText = commandText;
+            DoAddCommandParameter(command, "@id", jqpvwk, objId);
+            // Log sql statement and parameters
+            DoLogCommand(connection);
+            using (var reader = command.ExecuteReader(CommandBehavior.Default))
+            {
+                // Only the first row is read; a missing row for the object is not an error here.
+                if (reader.Read())
+                {
+                    isAttrValueAssigned = !reader.IsDBNull(0);
+                    if (isAttrValueAssigned)
+                    {
+                        // Time values are stored and read as text, like strings; booleans are
+                        // stored as 64-bit integers, where any non-zero value reads as true. The
+                        // mapping must match the parameter types used in ObjectSetAttrValues_Xpm.
+                        if (attrValueType == AttrValueType.Time || attrValueType == AttrValueType.String)
+                        {
+                            attrValue = reader.GetString(0);
+                        }
+                        else if (attrValueType == AttrValueType.Boolean)
+                        {
+                            attrValue = (reader.GetInt64(0) != 0);
+                        }
+                        else if (attrValueType == AttrValueType.Integer)
+                        {
+                            attrValue = reader.GetInt64(0);
+                        }
+                        else if (attrValueType == AttrValueType.Float)
+                        {
+                            attrValue = reader.GetDouble(0);
+                        }
+                        else if (attrValueType == AttrValueType.Datetime)
+                        {
+                            attrValue = CDatabaseHelpers.FromDbDateTime(reader.GetDateTime(0));
+                        }
+                        else
+                        {
+                            IceNetAssert.Xpm(null, "CDatabaseImpl.ObjectGetAttrValue_Xpm: unknown attribute value type");
+                        }
+                    }
+                }
+            }
+        }
+        // Rethrow if this was already encapsulated
+        catch (IceNetRuntimeException)
+        {
+            throw;
+        }
+        // Rethrow if this was already encapsulated
+        catch (DatabaseImplException)
+        {
+            throw;
+        }
+        // Encapsulate general exception
+        catch (Exception ex)
+        {
+            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+        }
+        finally
+        {
+            // Close the database connection
+            DoCloseConnection(connection);
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Gets a collection of attribute values of an object from the repository.
+    /// </summary>
+    /// <param name="id">The id of object.</param>
+    /// <param name="pDeclType">The declared object type.</param>
+    /// <param name="aAttrValues">Between call and return the attribute hosting
+    /// classes are initialized with the next actual attribute hosting
+    /// class of the repository</param>
+    public void ObjectGetAttrValues_Xpm(string id, IObjType pDeclType,
+        out AttrValueRecord[] aAttrValues)
+    {
+        DoStart();
+        #region checking begin
+
+        CValidation.AssertArgString("id", id, true);
+        CValidation.AssertArgNotNull("pDeclType", pDeclType);
+
+        #endregion
+        #region body
+
+        var objId = CDatabaseImplUtils.DecodeIntFromString(id, CValidation.IsValidId);
+
+        // Initialize the result
+        var records = new List<AttrValueRecord>();
+        // Retrieve declared attributes of the object type without collection attrs
+        var aAttrDefs = pDeclType.GetAttrDefs(false).Where(a =>
+                (a.AttrType.Kind != AttrKind.Collection)).ToArray();
+        if (aAttrDefs.Length != 0)
+        {
+            // Establish a connection to the database
+            var connection = DoGetConnection();
+            try
+            {
+                // Get the attributes from the database
+                var strBuilder = new StringBuilder();
+                strBuilder.Append("    SELECT\n");
+                for (var i = 0; i < aAttrDefs.Length; i++)
+                {
+                    // The column order follows aAttrDefs, so reader index i matches aAttrDefs[i]
+                    // in the read loop below.
+                    strBuilder.Append($"        ai.c_a_{SqlName(aAttrDefs[i].Id)}{((i < (aAttrDefs.Length - 1)) ? "," : "")}\n");
+                }
+                strBuilder.Append($"    FROM t_xo_{SqlName(pDeclType.Id)} ai\n");
+                strBuilder.Append( "    WHERE ai.c_id	= @id;\n");
+                var commandText = strBuilder.ToString();
+                LogSqlStatement(commandText);
+                var command = DoCreateCommand(connection);
+                command.CommandText = commandText;
+                DoAddCommandParameter(command, "@id", jqpvwk, objId);
+                DoLogCommand(connection);
+                using (var reader = command.ExecuteReader(CommandBehavior.Default))
+                {
+                    if (reader.Read())
+                    {
+                        for (var i = 0; i < aAttrDefs.Length; i++)
+                        {
+                            // NULL columns produce no record, so the result holds only assigned
+                            // attributes and can be shorter than aAttrDefs.
+                            if (reader.IsDBNull(i))
+                            {
+                                continue;
+                            }
+                            AttrValueRecord record = default;
+
+                            record.ObjId = id;
+                            record.AttrDefId = aAttrDefs[i].Id;
+                            record.ValueType = aAttrDefs[i].AttrType.ValueType;
+                            if (record.ValueType == AttrValueType.Time
+                                || record.ValueType == AttrValueType.String)
+                            {
+                                record.AttrValue = reader.GetString(i);
+                            }
+                            else if (record.ValueType == AttrValueType.Boolean)
+                            {
+                                record.AttrValue = (reader.GetInt64(i) != 0);
+                            }
+                            else if (record.ValueType == AttrValueType.Integer)
+                            {
+                                record.AttrValue = reader.GetInt64(i);
+                            }
+                            else if (record.ValueType == AttrValueType.Float)
+                            {
+                                record.AttrValue = reader.GetDouble(i);
+                            }
+                            else if (record.ValueType == AttrValueType.Datetime)
+                            {
+                                record.AttrValue = CDatabaseHelpers.FromDbDateTime(reader.GetDateTime(i));
+                            }
+                            else
+                            {
+                                IceNetAssert.Xpm(null, "CDatabaseImpl.ObjectGetAttrValues_Xpm: unknown attribute value type");
+                            }
+
+                            records.Add(record);
+                        }
+                    }
+                }
+            }
+            // Rethrow if this was already encapsulated
+            catch (IceNetRuntimeException)
+            {
+                throw;
+            }
+            // Rethrow if this was already encapsulated
+            catch (DatabaseImplException)
+            {
+                throw;
+            }
+            // Encapsulate general exception
+            catch (Exception ex)
+            {
+                CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+            }
+            finally
+            {
+                // Close the database connection
+                DoCloseConnection(connection);
+            }
+        }
+        // Copy the result to the out parameters
+        aAttrValues = records.ToArray();
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Changes the values of the given attributes of an object.
+    /// </summary>
+    /// <remarks>
+    /// <para>Precondition(s):</para>
+    /// <para>(1) Assert('id' is a valid object id)</para>
+    /// <para>(2) Assert('declTypeId' is a valid id of an object type)</para>
+    /// <para>(3) Assert( Assert( array: 'AttrDefId's are not collection attribute ids)</para>
+    /// <para>(4) Assert( array: the types of the attribute values corresponds to </para>
+    /// <para>        the types of AttrDefId in array)</para>
+    /// </remarks>
+    /// <param name="id">The id of object.</param>
+    /// <param name="declTypeId">The declared object type.</param>
+    /// <param name="aAttrValues">The non collection attribute collection
+    /// assigned to the repository.</param>
+    public void ObjectSetAttrValues_Xpm(string id, string declTypeId,
+        AttrValueRecord[] aAttrValues)
+    {
+        DoStart();
+        #region checking begin
+
+        CValidation.AssertArgString("id", id, true);
+        CValidation.AssertArgString("declTypeId", declTypeId, true);
+        CValidation.AssertArgNotNull("aAttrValues", aAttrValues);
+        DoXpmAssertTransaction();
+
+        #endregion
+        #region body
+
+        var objId = CDatabaseImplUtils.DecodeIntFromString(id, CValidation.IsValidId);
+
+        // Trace changing of an object
+        DoXpmUpdateObjChangeData("t_objinst", objId, CValidation.IsValidId);
+
+        // Do nothing if there is nothing
+        if (aAttrValues.Length == 0)
+        {
+            return;
+        }
+        // Establish a connection to the database
+        var connection = DoGetConnection();
+        try
+        {
+            // Build column names and values
+            var strBuilder = new StringBuilder();
+            strBuilder.Append($"INSERT INTO t_xo_{SqlName(declTypeId)}\n(\n    c_id,\n");
+            for (var i = 0; i < aAttrValues.Length; i++)
+            {
+                strBuilder.Append($"    c_a_{SqlName(aAttrValues[i].AttrDefId)}{((i < (aAttrValues.Length - 1)) ? "," : "")}\n");
+            }
+            strBuilder.Append( ")\nVALUES\n(\n    @id,\n");
+            for (var i = 0; i < aAttrValues.Length; i++)
+            {
+                // Parameter names use the same AttrDefId as the column names. The names are run
+                // through SqlName here but not where the parameters are added below, so both must
+                // carry the same text.
+                strBuilder.Append($"    @value_{SqlName(aAttrValues[i].AttrDefId)}{((i < (aAttrValues.Length - 1)) ? "," : "")}\n");
+            }
+            // This upsert creates the t_xo_ row on the first write and otherwise overwrites only
+            // the listed columns, leaving all other attribute columns as they are. A duplicate
+            // AttrDefId in the array would repeat a column and a parameter name, and the statement
+            // would fail.
+            strBuilder.Append(")\nON CONFLICT (c_id) DO\nUPDATE\nSET\n");
+            for (var i = 0; i < aAttrValues.Length; i++)
+            {
+                strBuilder.Append($"    c_a_{SqlName(aAttrValues[i].AttrDefId)} = EXCLUDED.c_a_{SqlName(aAttrValues[i].AttrDefId)}{((i < (aAttrValues.Length - 1)) ? "," : "")}\n");
+            }
+            strBuilder.Append( ";");
+            var commandText = strBuilder.ToString();
+            LogSqlStatement(commandText);
+            var command = DoCreateCommand(connection);
+            // Build command
+            command.CommandText = commandText;
+            DoAddCommandParameter(command, "@id", jqpvwk, objId);
+            // Add values
+            foreach (var value in aAttrValues)
+            {
+                // The casts assume AttrValue holds the .NET type that matches ValueType; a
+                // mismatch throws InvalidCastException, which is wrapped by the general catch.
+                if (value.ValueType == AttrValueType.Time || value.ValueType == AttrValueType.String)
+                {
+                    DoAddCommandParameter(command, $"@value_{value.AttrDefId}", jqpvxm, (string)value.AttrValue);
+                }
+                else if (value.ValueType == AttrValueType.Boolean)
+                {
+                    // Booleans are written as 1 or 0 in a 64-bit column, to match the read side,
+                    // where any non-zero value is true.
+                    DoAddCommandParameter(command, $"@value_{value.AttrDefId}", jqpvxn, (long)(((bool)value.AttrValue == true) ? 1 : 0));
+                }
+                else if (value.ValueType == AttrValueType.Integer)
+                {
+                    DoAddCommandParameter(command, $"@value_{value.AttrDefId}", jqpvxn, (long)value.AttrValue);
+                }
+                else if (value.ValueType == AttrValueType.Float)
+                {
+                    DoAddCommandParameter(command, $"@value_{value.AttrDefId}", jqpvxo, (double)value.AttrValue);
+                }
+                else if (value.ValueType == AttrValueType.Datetime)
+                {
+                    DoAddCommandParameter(command, $"@value_{value.AttrDefId}", jqpvxp, (DateTime)value.AttrValue);
+                }
+                else
+                {
+                    IceNetAssert.Xpm(null, "CDatabaseImpl.ObjectSetAttrValues_Xpm: unknown attribute value type");
+                }
+            }
+            DoLogCommand(connection);
+            command.ExecuteNonQuery();
+        }
+        // Rethrow if this was already encapsulated
+        catch (IceNetRuntimeException)
+        {
+            throw;
+        }
+        // Rethrow if this was already encapsulated
+        catch (DatabaseImplException)
+        {
+            throw;
+        }
+        // Encapsulate general exception
+        catch (Exception ex)
+        {
+            // The error is first matched against the missing-object key and only then wrapped as a
+            // generic runtime error.
+            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_INS_OBJCT_NEX", () => DoXpmGetIdentDetails(id));
+            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+        }
+        finally
+        {
+            // Close the database connection
+            DoCloseConnection(connection);
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Removes a collection of attributes values from an object.
+    /// </summary>
+    /// <remarks>
+    /// <para>Precondition(s):</para>
+    /// <para>(1) Assert('id' is a valid object id)</para>
+    /// <para>(2) Assert('declTypeId' is a valid id of an object type)</para>
+    /// <para>(3) Assert( Assert( array: 'aAttrValues[].AttrDefId'</para>
+    /// <para>        is a valid attribute definition id of non collection data) )</para>
+    /// </remarks>
+    /// <param name="id">The id of object.</param>
+    /// <param name="declTypeId">The declared object type.</param>
+    /// <param name="aAttrValues">The collection of attribute values to remove
+    /// from the repository. The attribute values are specified by
+    /// its attribute definition id.</param>
+    public void ObjectRemoveAttrValues_Xpm(string id, string declTypeId,
+        AttrValueRecord[] aAttrValues)
+    {
+        DoStart();
+        #region checking begin
+
+        CValidation.AssertArgString("id", id, true);
+        CValidation.AssertArgString("declTypeId", declTypeId, true);
+        CValidation.AssertArgNotNull("aAttrValues", aAttrValues);
+        DoXpmAssertTransaction();
+
+        #endregion
+        #region body
+
+        var objId = CDatabaseImplUtils.DecodeIntFromString(id, CValidation.IsValidId);
+
+        // Trace changing of an object
+        DoXpmUpdateObjChangeData("t_objinst", objId, CValidation.IsValidId);
+
+        // Do nothing if there is nothing
+        if (aAttrValues.Length == 0)
+        {
+            return;
+        }
+        // Establish a connection to the database
+        var connection = DoGetConnection();
+        try
+        {
+            // Remove all choosen attribute values using update statement
+            var strBuilder = new StringBuilder();
+            strBuilder.Append($"    UPDATE t_xo_{SqlName(declTypeId)}\n    SET\n");
+            for (var i = 0; i < aAttrValues.Length; i++)
+            {
+                // Clearing sets the columns to NULL instead of deleting the row, so the other
+                // attributes are kept. When no row exists for the object, zero rows are updated
+                // and no error is raised.
+                strBuilder.Append($"        c_a_{SqlName(aAttrValues[i].AttrDefId)} = NULL{((i < (aAttrValues.Length - 1)) ? "," : "")}\n");
+            }
+            strBuilder.Append("    WHERE c_id = @id;");
+            var commandText = strBuilder.ToString();
+            LogSqlStatement(commandText);
+            var command = DoCreateCommand(connection);
+            // Build command
+            command.CommandText = commandText;
+            DoAddCommandParameter(command, "@id", jqpvwk, objId);
+            DoLogCommand(connection);
+            command.ExecuteNonQuery();
+        }
+        // Rethrow if this was already encapsulated
+        catch (IceNetRuntimeException)
+        {
+            throw;
+        }
+        // Rethrow if this was already encapsulated
+        catch (DatabaseImplException)
+        {
+            throw;
+        }
+        // Encapsulate general exception
+        catch (Exception ex)
+        {
+            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_INS_OBJCT_NEX", () => DoXpmGetIdentDetails(id));
+            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+        }
+        finally
+        {
+            // Close the database connection
+            DoCloseConnection(connection);
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Creates a new issued relationship.
+    /// </summary>
+    /// <remarks>
+    /// <para>Precondition(s):</para>
+    /// <para>(1) Assert('relTypeId' is a valid relationship type)</para>
+    /// <para>(2) Assert('objFromId' is a valid object id)</para>
+    /// <para>(3) Assert('objToId' is a valid object id)</para>
+    /// </remarks>
+    /// <param name="relTypeId">The relationship type.</param>
+    /// <param name="objFromId">The id of the object issuing the relationship.</param>
+    /// <param name="objToId">The id of the object to which the
+    /// relationship is issued.</param>
+    /// <param name="description">The description.</param>
+    /// <param name="posFrom">The virtual position of the relationship from object to</param>
+    /// <param name="posTo">The virtual position of the relationship from object to</param>
+    /// <param name="id">The id of the created relationship is written into
+    /// the string buffer.</param>
+    public void RelationshipCreate_Xpm(string relTypeId, string objFromId, string objToId,
+        string description, int posFrom, int posTo, out string id)
+    {
+        DoStart();
+        #region checking begin
+
+        CValidation.AssertArgString("relTypeId", relTypeId, true);
+        CValidation.AssertArgString("objFromId", objFromId, true);
+        CValidation.AssertArgString("objToId", objToId, true);
+        CValidation.AssertArgNotNull("description", description);
+
+        DoXpmAssertTransaction();
+
+        #endregion
+        #region body
+
+        var relTypeIdNum = CDatabaseImplUtils.DecodeIntFromString(relTypeId, CValidation.IsValidSchemaId);
+        var objFromIdNum = CDatabaseImplUtils.DecodeIntFromString(objFromId, CValidation.IsValidId);
+        var objToIdNum = CDatabaseImplUtils.DecodeIntFromString(objToId, CValidation.IsValidId);
+        var userId = jnnxca.UserId;
+
+        // Trace changing of the related relation type, objects and the transaction
+        DoXpmUpdateObjChangeData("t_reltype", relTypeIdNum, CValidation.IsValidSchemaId);
+        DoXpmUpdateObjChangeData("t_objinst", objFromIdNum, CValidation.IsValidId);
+        DoXpmUpdateObjChangeData("t_objinst", objToIdNum, CValidation.IsValidId);
+        // The relationship type, both objects and the current user are stamped as changed before
+        // the insert.
+        DoXpmUpdateObjChangeData("t_party", userId, CValidation.IsValidPartyId);
+
+        // Initialize id
+        id = "";
+
+        // Establish a connection to the database
+        var connection = DoGetConnection();
+        try
+        {
+            // Execute a generic insert statement
+            var strBuilder = new StringBuilder();
+            // Here relTypeId goes into the table name as it stands, without SqlName, so its
+            // characters are not checked in this method.
+            strBuilder.Append($"INSERT INTO t_xr_{relTypeId} (\n" +
+                              "    c_descr,\n" +
+                              "    c_objfromid,\n" +
+                              "    c_objtoid,\n" +
+                              "    c_posfrom,\n" +
+                              "    c_posto,\n" +
+                              "    c_crtd_by,\n" +
+                              "    c_crtd_on,\n" +
+                              "    c_mdfd_by,\n" +
+                              "    c_mdfd_on )\n" +
+                              "VALUES (\n" +
+                              "    @descr,\n" +
+                              "    @objfromid,\n" +
+                              "    @objtoid,\n");
+            if (posFrom < 0) {
+                // With a negative posFrom the position is computed in the database as the current
+                // highest c_posfrom among rows pointing to the same target object, or 0 when there
+                // are none. For example, existing positions 1, 2 and 5 give 5, so the new row
+                // shares the highest position rather than taking the next one. The @posfrom
+                // parameter is still added but is not referenced in this case.
+                strBuilder.Append($"    ( SELECT COALESCE(MAX(ri.c_posfrom), 0) FROM t_xr_{relTypeId} ri WHERE ri.c_objtoid = @objtoid ),\n");
+            } else {
+                strBuilder.Append(            "    @posfrom,\n");
+            }
+            if (posTo < 0) {
+                // With a negative posTo the position is computed in the same way over rows issued
+                // by the same source object, using c_posto; the @posto parameter is then unused.
+                strBuilder.Append($"    ( SELECT COALESCE(MAX(ri.c_posto), 0) FROM t_xr_{relTypeId} ri WHERE ri.c_objfromid = @objfromid ),\n");
+            } else {
+                strBuilder.Append(            "    @posto,\n");
+            }
+            strBuilder.Append( "    @userid,\n" +
+                               "    @timestamp,\n" +
+                               "    @userid,\n" +
+                               "    @timestamp )\n" +
+                               "RETURNING c_localid;");
+            var commandText = strBuilder.ToString();
+            LogSqlStatement(commandText);
+            var command = DoCreateCommand(connection);
+            command.CommandText = commandText;
+            // @reltypeid does not appear in the statement text; it is added to the command all the
+            // same.
+            DoAddCommandParameter(command, "@reltypeid", jqpvwk, relTypeIdNum);
+            DoAddCommandParameter(command, "@objfromid", jqpvwk, objFromIdNum);
+            DoAddCommandParameter(command, "@objtoid", jqpvwk, objToIdNum);
+            DoAddCommandParameter(command, "@descr", jqpvwo, description);
+            DoAddCommandParameter(command, "@posfrom", jqpvxl, posFrom);
+            DoAddCommandParameter(command, "@posto", jqpvxl, posTo);
+            DoAddCommandParameter(command, "@userid", jqpvwk, userId);
+            DoAddCommandParameter(command, "@timestamp", jqpvxs, jnnxca.Timestamp);
+            DoLogCommand(connection);
+            using (var reader = command.ExecuteReader(CommandBehavior.Default))
+            {
+                while (reader.Read())
+                {
+                    // The loop keeps the last c_localid returned; a single-row INSERT ...
+                    // RETURNING yields one row. The id is built as "<relTypeId>.<localid>", for
+                    // example "12.345" for relTypeId "12" and local id 345, the same form
+                    // ObjectGetRels_Xpm returns.
+                    id = relTypeId + "." + reader.GetInt32(0).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                }
+            }
+        }
+        // Rethrow if this was already encapsulated
+        catch (IceNetRuntimeException)
+        {
+            throw;
+        }
+        // Rethrow if this was already encapsulated
+        catch (DatabaseImplException)
+        {
+            throw;
+        }
+        // Encapsulate general exception
+        catch (Exception ex)
+        {
+            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_ADM_USRID_NEX", () => DoXpmGetIdentDetails(userId));
+            // The error is checked against each missing-reference key in turn (user, relationship
+            // type, source object, target object) before falling back to the generic wrapper.
+            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_SCM_RELTP_NEX", () => DoXpmGetIdentDetails(relTypeId));
+            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_INS_OBJFR_NEX", () => DoXpmGetIdentDetails(objFromId));
+            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_INS_OBJTO_NEX", () => DoXpmGetIdentDetails(objToId));
+            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+        }
+        finally
+        {
+            // Close the database connection
+            DoCloseConnection(connection);
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Deletes an existing issued relationship.
+    /// </summary>
+    /// <param name="id">The id of relationship.</param>
+    public void RelationshipDelete_Xpm(string id)
+    {
+        DoStart();
+        #region checking begin
+
+        CValidation.AssertArgString("id", id, true);
+        DoXpmAssertTransaction();
+
+        #endregion
+        #region body
+
+        // Evaluate id
+        CDatabaseImplUtils.ParseRelationshipId(id, CValidation.IsValidRelId, out var idNum, out var relTypeId);
+
+        // The existence of id has to be assured
+        DoXpmAssertExistRelId(relTypeId, idNum, () => new IdentDetail[] {
+            new(ErrorCubeCore.RelationshipId, id) }
+        );
+        // Establish a connection to the database
+        var connection = DoGetConnection();
+        try
+        {
+            // Delete the entry in the database that belongs to the id
+            var commandText =
+                $"DELETE\n" +
+                $"FROM t_xr_{relTypeId}\n" +
+                "WHERE c_localid = @localid;";
+            LogSqlStatement(commandText);
+            var command = DoCreateCommand(connection);
+            command.CommandText = commandText;
+            DoAddCommandParameter(command, "@localid", jqpvwk, idNum);
+            DoLogCommand(connection);
+            command.ExecuteNonQuery();
+        }
+        // Rethrow if this was already encapsulated
+        catch (IceNetRuntimeException)
+        {
+            throw;
+        }
+        // Rethrow if this was already encapsulated
+        catch (DatabaseImplException)
+        {
+            throw;
+        }
+        // Encapsulate general exception
+        catch (Exception ex)
+        {
+            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_INS_RELTN_NEX", () => DoXpmGetIdentDetails(id));
+            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+        }
+        finally
+        {
+            // Close the database connection
+            DoCloseConnection(connection);
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Updates an existing issued relationship.
+    /// </summary>
+    /// <param name="id">The id of the relationship.</param>
+    /// <param name="description">The new description.</param>
+    public void RelationshipUpdate_Xpm(string id, string description)
+    {
+        DoStart();
+        #region checking begin
+
+        CValidation.AssertArgString("id", id, true);
+        CValidation.AssertArgNotNull("description", description);
+        DoXpmAssertTransaction();
+
+        #endregion
+        #region body
+
+        // Evaluate id
+        CDatabaseImplUtils.ParseRelationshipId(id, CValidation.IsValidRelId, out var idNum, out var relTypeId);
+
+        // Trace changing of the transaction
+        var userId = jnnxca.UserId;
+        // The user is stamped as changed before the existence check, so that stamp is written even
+        // when the relationship is then not found.
+        DoXpmUpdateObjChangeData("t_party", userId, CValidation.IsValidPartyId);
+
+        // The existence of id has to be assured
+        DoXpmAssertExistRelId(relTypeId, idNum, () => new IdentDetail[] {
+            new(ErrorCubeCore.RelationshipId, id) }
+        );
+
+        // Establish a connection to the database
+        var connection = DoGetConnection();
+        try
+        {
+            // Update the database
+            var commandText =
+                $"UPDATE t_xr_{relTypeId}\n" +
+                $"SET c_descr   = @descr,\n" +
+                $"    c_mdfd_by = @userid,\n" +
+                $"    c_mdfd_on = @timestamp\n" +
+                "WHERE c_localid = @localid;";
+            LogSqlStatement(commandText);
+            var command = DoCreateCommand(connection);
+            command.CommandText = commandText;
+            DoAddCommandParameter(command, "@localid", jqpvwk, idNum);
+            DoAddCommandParameter(command, "@descr", jqpvwo, description);
+            DoAddCommandParameter(command, "@userid", jqpvwk, userId);
+            DoAddCommandParameter(command, "@timestamp", jqpvxs, jnnxca.Timestamp);
+            DoLogCommand(connection);
+            command.ExecuteNonQuery();
+        }
+        // Rethrow if this was already encapsulated
+        catch (IceNetRuntimeException)
+        {
+            throw;
+        }
+        // Rethrow if this was already encapsulated
+        catch (DatabaseImplException)
+        {
+            throw;
+        }
+        // Encapsulate general exception
+        catch (Exception ex)
+        {
+            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_ADM_USRID_NEX", () => DoXpmGetIdentDetails(jnnxca.UserId));
+            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_INS_RELTN_NEX", () => DoXpmGetIdentDetails(id));
+            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+        }
+        finally
+        {
+            // Close the database connection
+            DoCloseConnection(connection);
+        }
+
+        #endregion
+    }
+
+    #endregion
+
+    #region private method
+
+    /// <summary>
+    /// Ensures that a value built into a table or column name holds only identifier characters.
+    /// </summary>
+    /// <param name="value">The name part.</param>
+    /// <returns>The unchanged name part.</returns>
+    private static string SqlName(string value)
+    {
+        // Only non-empty values are checked, so null or "" passes through unchanged and yields a
+        // name such as "t_xr_". Any character other than a letter, a digit, '_' or '$' throws
+        // ArgumentException before any SQL text is built, because table and column names cannot be
+        // bound as parameters and are spliced into the statement.
+        if (!string.IsNullOrEmpty(value) && !value.All(c => char.IsLetterOrDigit(c) || c == '_' || c == '$'))
+        {
+            throw new ArgumentException("Invalid characters in a table or column name part.", nameof(value));
+        }
+        return value;
+    }
+
+    #endregion
+}

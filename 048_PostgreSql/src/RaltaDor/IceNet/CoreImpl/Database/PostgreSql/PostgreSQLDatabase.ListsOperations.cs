@@ -1,0 +1,244 @@
+using System.Data.Common;
+using System.Globalization;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.Implementation;
+using RaltaDor.IceNet.Core.Parameter;
+using RaltaDor.IceNet.Core.Runtime;
+using Npgsql;
+using NpgsqlTypes;
+
+namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
+
+public partial class PostgreSQLDatabase
+{
+    // ###################################################################
+    // Policy Classes
+    // ###################################################################
+
+    /// <summary>
+    /// Create a new policy class.
+    /// </summary>
+    /// <param name="name">
+    /// The policy class name, must be unique.
+    /// </param>
+    /// <param name="displayName">
+    /// The display name as shown by the client application.
+    /// </param>
+    /// <param name="description">
+    /// Optional description. May be NULL or empty.
+    /// </param>
+    /// <param name="id">
+    /// Newly created policy class' ID.
+    /// </param>
+    public void PolicyClassCreate(string name, string displayName, string? description, out string id)
+    {
+        // --- Check and prepare parameters
+        dtocsd();
+        qwqhki.cwiber("name", name);
+        qwqhki.cwiber("displayName", displayName);
+        qwqhki.cwibeq("description", description);
+        dtocse();
+
+        // Checked before any database work so that creating inside the reserved namespace fails
+        // early; the test is case-sensitive.
+        if (name.StartsWith("System."))
+        {
+            qwqhki.cwibey(null, "Cannot create policy classes in namespace 'System'.");
+        }
+
+        // --- Execute
+        id = "";
+        NpgsqlConnection dbConnection = dtocru();
+        try
+        {
+            NpgsqlCommand dbCommand = dtocrx(dbConnection, "up_spdm_policy_class_create");
+            dtocrz(dbCommand, "p_name", jqpvwl, name);
+            dtocrz(dbCommand, "p_dispname", jqpvwm, displayName);
+            dtocrz(dbCommand, "p_descr", jqpvwo, description);
+            NpgsqlParameter pOutId = dtocsb(dbCommand, "p_id", jqpvwk);
+            dtocrv(dbConnection);
+            dbCommand.ExecuteNonQuery();
+            // The new ID comes back as an integer output and is formatted invariantly to match the
+            // other string IDs.
+            id = ((int)pOutId.Value).ToString(CultureInfo.InvariantCulture);
+        }
+        catch (IceNetRuntimeException)
+        {
+            throw;
+        }
+        catch (DatabaseImplException)
+        {
+            throw;
+        }
+        catch (System.Exception exc)
+        {
+            // A duplicate name is reported with the name as the argument.
+            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_PLCLS_AEX", () => qwqhki.cwibey(exc, name));
+            DbHelperErr.HandleException(exc);
+        }
+        finally
+        {
+            dtocrw(dbConnection);
+        }
+    }
+
+    /// <summary>
+    /// Modify an existing policy class.
+    /// </summary>
+    /// <param name="id">
+    /// The ID of the policy class to modify.
+    /// </param>
+    /// <param name="name">
+    /// New name of the policy class.
+    /// </param>
+    /// <param name="displayName">
+    /// The display name as shown by the client application.
+    /// </param>
+    /// <param name="description">
+    /// Optional description. May be NULL or empty.
+    /// </param>
+    /// System policy classes cannot be modified.
+    /// <exception cref="IceNetRuntimeException">
+    /// <list type="bullet">
+    /// <item><term>PDTX_ADM_PLCLS_NEX</term>
+    ///       <description>The policy class does not exist.</description></item>
+    /// <item><term>PDTX_ADM_PLCLS_AEX</term>
+    ///       <description>The policy class already exists.</description></item>
+    /// </list>
+    /// </exception>
+    public void PolicyClassUpdate(string id, string name, string displayName, string? description)
+    {
+        // --- Check and prepare parameters
+        dtocsd();
+        qwqhki.cwiber("id", id);
+        qwqhki.cwiber("name", name);
+        qwqhki.cwiber("displayName", displayName);
+        qwqhki.cwibeq("description", description);
+        dtocse();
+
+        bool isFound;
+        PolicyClassRecord sPolicyClass;
+        // The current record is needed to check its existing name, not only its existence.
+        PolicyClassGetDetails(id, out isFound, out sPolicyClass);
+
+        if (!isFound)
+        {
+            qwqhki.cwibhe(null, id);
+        }
+
+        // Both the new and the current name are checked: a system class cannot be renamed out of
+        // the namespace, and no class can be renamed into it.
+        if (name.StartsWith("System.") || sPolicyClass.Name.StartsWith("System."))
+        {
+            qwqhki.cwibey(null, "Cannot modify policy classes in namespace 'System'.");
+        }
+
+        // --- Convert some parameters
+        int p_id = DbHelperConv.IdStrToInt32(id, qwqhki.cwibhe);
+
+        // --- Execute
+        NpgsqlConnection dbConnection = dtocru();
+        try
+        {
+            NpgsqlCommand dbCommand = dtocrx(dbConnection, "up_spdm_policy_class_update");
+            dtocrz(dbCommand, "p_id", jqpvwk, p_id);
+            dtocrz(dbCommand, "p_name", jqpvwl, name);
+            dtocrz(dbCommand, "p_dispname", jqpvwm, displayName);
+            dtocrz(dbCommand, "p_descr", jqpvwo, description);
+            dtocrv(dbConnection);
+            dbCommand.ExecuteNonQuery();
+        }
+        catch (IceNetRuntimeException)
+        {
+            throw;
+        }
+        catch (DatabaseImplException)
+        {
+            throw;
+        }
+        catch (System.Exception exc)
+        {
+            // The class may be removed between the lookup and the update, so the procedure's
+            // not-exists code is still mapped.
+            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_PLCLS_NEX", () => qwqhki.cwibhe(exc, id));
+            // Renaming to a name that another class already uses is reported with the new name.
+            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_PLCLS_AEX", () => qwqhki.cwibey(exc, name));
+            DbHelperErr.HandleException(exc);
+        }
+        finally
+        {
+            dtocrw(dbConnection);
+        }
+    }
+
+    /// <summary>
+    /// Delete an existing policy class.
+    /// </summary>
+    /// System policy classes cannot be deleted.
+    /// <param name="id">
+    /// The ID of the policy class to delete.
+    /// </param>
+    /// <exception cref="IceNetRuntimeException">
+    /// <list type="bullet">
+    /// <item><term>PDTX_ADM_PLCLS_NEX</term>
+    ///       <description>The policy class does not exist.</description></item>
+    /// <item><term>PDTX_ADM_PLCLS_RFD</term>
+    ///       <description>The policy class is referenced by a policy.</description></item>
+    /// </list>
+    /// </exception>
+    public void PolicyClassDelete(string id)
+    {
+        // --- Check and prepare parameters
+        dtocsd();
+        qwqhki.cwiber("id", id);
+        dtocse();
+
+        bool isFound;
+        PolicyClassRecord sPolicyClass;
+        PolicyClassGetDetails(id, out isFound, out sPolicyClass);
+
+        if (!isFound)
+        {
+            qwqhki.cwibhe(null, id);
+        }
+
+        // Classes in the reserved namespace cannot be deleted.
+        if (sPolicyClass.Name.StartsWith("System."))
+        {
+            qwqhki.cwibey(null, "Cannot delete policy classes in namespace 'System'.");
+        }
+
+        // --- Convert some parameters
+        int p_id = DbHelperConv.IdStrToInt32(id, qwqhki.cwibhe);
+
+        // --- Execute
+        NpgsqlConnection dbConnection = dtocru();
+        try
+        {
+            NpgsqlCommand dbCommand = dtocrx(dbConnection, "up_spdm_policy_class_delete");
+            dtocrz(dbCommand, "p_id", jqpvwk, p_id);
+            dtocrv(dbConnection);
+            dbCommand.ExecuteNonQuery();
+        }
+        catch (IceNetRuntimeException)
+        {
+            throw;
+        }
+        catch (DatabaseImplException)
+        {
+            throw;
+        }
+        catch (System.Exception exc)
+        {
+            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_PLCLS_NEX", () => qwqhki.cwibhe(exc, id));
+            // A class still referenced by a policy is reported through the same not-exists
+            // callback with the class ID.
+            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_PLCLS_RFD", () => qwqhki.cwibhe(exc, id));
+            DbHelperErr.HandleException(exc);
+        }
+        finally
+        {
+            dtocrw(dbConnection);
+        }
+    }
+}

@@ -1,0 +1,621 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using System.Data;
+using System.Data.Common;
+
+using Npgsql;
+
+using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.Core.Database.Implementation;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Database.Query;
+
+namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
+{
+    /** @cond INTERNAL */
+    public partial class PostgreSQLImpl : IDatabase, ICommandFactory
+    {
+        public void FolderGetObjs(string id, int maxCount, out ObjectRecord[] aObjects)
+        {
+            // Lists the objects in one folder, up to maxCount rows as limited by the stored
+            // procedure; the array is empty when the folder has none.
+            CheckState();
+            ParamCheck.CheckParameter("id", id, true);
+
+            int iId = PostgreSQLHelper.StringToInt32(id, ParamCheck.FolderIdConverter);
+
+            List<ObjectRecord> objs = new List<ObjectRecord>();
+
+            // --- open DB access
+            NpgsqlConnection conn = OpenConnection();
+            try
+            {
+                // --- prepare command
+                NpgsqlCommand command = CreateCommand(conn, "up_spdm_folder_getobjs");
+                AddParameter(command, "p_id", jqpvwk, iId);
+                AddParameter(command, "p_max_count", jqpvxu, maxCount);
+
+                // --- perform operation
+                EndMethdoInitialization(conn);
+                // Column order 0 to 10 is fixed by the procedure's result set and must match the
+                // ordinals read below.
+                using (NpgsqlDataReader reader = command.ExecuteReader())
+                    while (reader.Read())
+                    {
+                        ObjectRecord objRec = new ObjectRecord();
+                        objRec.ObjId = reader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+                        objRec.TypeId = reader.GetInt32(1).ToString(CultureInfo.InvariantCulture);
+                        objRec.FolderId = reader.GetInt32(2).ToString(CultureInfo.InvariantCulture);
+                        objRec.Name = reader.GetString(3);
+                        objRec.Description = reader.GetString(4);
+                        // Unlike the other readers in this class, user names here are taken
+                        // without TrimEnd, so any trailing padding from the column is kept.
+                        objRec.CreatedBy = reader.GetString(5);
+                        objRec.CreatedOn = reader.GetDateTime(6).ToUTC();
+                        objRec.ChangedBy = reader.GetString(7);
+                        objRec.ChangedOn = reader.GetDateTime(8).ToUTC();
+                        // Columns 9 and 10 come from the lock outer join and are null for unlocked
+                        // objects; an empty user and the undefined lock time stand for "not
+                        // locked".
+                        objRec.LockedBy = reader.IsDBNull(9) ? "" : reader.GetString(9);
+                        objRec.LockedOn = reader.IsDBNull(10) ? DateTimeExtensions.MayBeLockedOnUndefinedValue : reader.GetDateTime(10).ToUTC();
+
+                        objs.Add(objRec);
+                    }
+            }
+            catch (IceNetRuntimeException) { throw; }
+            catch (DatabaseImplException) { throw; }
+            catch (Exception ex) { PostgreSQLHelper.CheckWarningsInException(ex); }
+            finally
+            {
+                // The connection is closed on every path, including the rethrown runtime and
+                // implementation exceptions.
+                CloseConnection(conn);
+            }
+
+            aObjects = objs.ToArray();
+        }
+
+        /// <summary>
+        /// Same as FolderGetObjs, but restricted to one object type, optionally with its subtypes.
+        /// </summary>
+        public void FolderGetObjsByType(  string id
+                                        , string objTypeId
+                                        , bool inclSubtypes
+                                        , int maxCount
+                                        , out ObjectRecord[] aObjects)
+        {
+            CheckState();
+            ParamCheck.CheckParameter("id", id, true);
+            ParamCheck.CheckParameter("objTypeId", objTypeId, true);
+            // The subtype option uses recursive type data, so the recursion depth state is checked
+            // even when inclSubtypes is false.
+            CheckRuntimeState(E_STATE_FLAGS.eConst0MaxDepthRecurs);
+
+            int iId = PostgreSQLHelper.StringToInt32(id, ParamCheck.FolderIdConverter);
+            int iObjTypeId = PostgreSQLHelper.StringToInt32(objTypeId, ParamCheck.ObjTypeIdConverter);
+
+            List<ObjectRecord> objs = new List<ObjectRecord>();
+
+            // --- open DB access
+            NpgsqlConnection conn = OpenConnection();
+            try
+            {
+                // --- prepare command
+                NpgsqlCommand command = CreateCommand(conn, "up_spdm_folder_getobjs_bytype");
+                AddParameter(command, "p_id", jqpvwk, iId);
+                AddParameter(command, "p_otid", jqpvwk, iObjTypeId);
+                AddParameter(command, "p_incl_subtypes", jqpvxt, inclSubtypes);
+                AddParameter(command, "p_max_count", jqpvxu, maxCount);
+
+                // --- perform operation
+                EndMethdoInitialization(conn);
+                using (NpgsqlDataReader reader = command.ExecuteReader())
+                    while (reader.Read())
+                    {
+                        ObjectRecord objRec = new ObjectRecord();
+                        objRec.ObjId = reader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+                        objRec.TypeId = reader.GetInt32(1).ToString(CultureInfo.InvariantCulture);
+                        objRec.FolderId = reader.GetInt32(2).ToString(CultureInfo.InvariantCulture);
+                        objRec.Name = reader.GetString(3);
+                        objRec.Description = reader.GetString(4);
+                        // User names are trimmed at the end, so trailing padding in the stored
+                        // name does not reach the caller.
+                        objRec.CreatedBy = reader.GetString(5).TrimEnd();
+                        objRec.CreatedOn = reader.GetDateTime(6).ToUTC();
+                        objRec.ChangedBy = reader.GetString(7).TrimEnd();
+                        objRec.ChangedOn = reader.GetDateTime(8).ToUTC();
+                        objRec.LockedBy = reader.IsDBNull(9) ? "" : reader.GetString(9).TrimEnd();
+                        objRec.LockedOn = reader.IsDBNull(10) ? DateTimeExtensions.MayBeLockedOnUndefinedValue : reader.GetDateTime(10).ToUTC();
+
+                        objs.Add(objRec);
+                    }
+            }
+            catch (IceNetRuntimeException) { throw; }
+            catch (DatabaseImplException) { throw; }
+            catch (Exception ex) { PostgreSQLHelper.CheckWarningsInException(ex); }
+            finally
+            {
+                CloseConnection(conn);
+            }
+
+            aObjects = objs.ToArray();
+        }
+
+        public void FolderGetRoots(out FolderRecord[] sRootFolders)
+        {
+            // Root folders are the children of folder id "0".
+            FolderGetChildren("0", out sRootFolders);
+        }
+
+        public void ObjectCreate(  string folderId
+                                 , string objTypeId
+                                 , string name
+                                 , string description
+                                 , out string id)
+        {
+            CheckState();
+            ParamCheck.CheckParameter("folderId", folderId, true);
+            ParamCheck.CheckParameter("objTypeId", objTypeId, true);
+            ParamCheck.CheckParameter("name", name, true);
+            ParamCheck.CheckNotNull("description", description);
+            // The write check runs after parameter validation and before the connection is opened,
+            // so invalid arguments are reported before any state error.
+            CheckRuntimeStateToWrite();
+
+            int iFolderId= PostgreSQLHelper.StringToInt32(folderId, ParamCheck.FolderIdConverter);
+            int iObjTypeId = PostgreSQLHelper.StringToInt32(objTypeId, ParamCheck.ObjTypeIdConverter);
+
+            // Set to empty first, so the out value stays empty if the helper swallows a failure
+            // below.
+            id = "";
+
+            // --- open DB access
+            NpgsqlConnection conn = OpenConnection();
+            try
+            {
+                // --- prepare command
+                NpgsqlCommand command = CreateCommand(conn, "up_spdm_obj_create");
+                AddParameter(command, "p_objtypeid", jqpvwk, iObjTypeId);
+                AddParameter(command, "p_folderid", jqpvwk, iFolderId);
+                AddParameter(command, "p_name", jqpvwn, name);
+                AddParameter(command, "p_descr", jqpvwo, description);
+                // The acting user and timestamp are stored as the object's creator and creation
+                // time.
+                AddParameter(command, "p_userid", jqpvwk, jnnxca.UserId);
+                AddParameter(command, "p_timestamp", jqpvxs, jnnxca.Timestamp);
+                NpgsqlParameter paramObjId= AddOutParameter(command, "p_id", jqpvwk);
+                
+                // --- perform operation
+                EndMethdoInitialization(conn);
+                command.ExecuteNonQuery();
+
+                // The new id is read from the procedure's output parameter only after the command
+                // succeeded.
+                id = ((int)paramObjId.Value).ToString(CultureInfo.InvariantCulture);
+            }
+            catch (IceNetRuntimeException) { throw; }
+            catch (DatabaseImplException) { throw; }
+            catch (Exception ex) 
+            {
+                // Known error codes raised by the procedure are mapped to messages before the
+                // generic warning handling runs; the order of these calls has no effect when the
+                // code is absent.
+                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_ADM_USRID_NEX", PDTX_New_Admin_UserIdNotExist);
+                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_INS_FOLDR_NEX", PDTX_Ins_Folder_NotExists);
+                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_SCM_OBJTP_NEX", PDTX_Scm_ObjTypeNotExists);
+                PostgreSQLHelper.CheckWarningsInException(ex); 
+            }
+            finally
+            {
+                CloseConnection(conn);
+            }
+        }
+
+        public void ObjectDelete( string id )
+        {
+            CheckState();
+            ParamCheck.CheckParameter("id", id, true);
+            CheckRuntimeStateToWrite();
+
+            int iId = PostgreSQLHelper.StringToInt32(id, ParamCheck.ObjidConverter);
+
+            // --- open DB access
+            NpgsqlConnection conn = OpenConnection();
+            try
+            {
+                // --- prepare command
+                NpgsqlCommand command = CreateCommand(conn, "up_spdm_obj_delete");
+                AddParameter(command, "p_id", jqpvwk, iId);
+
+                // --- perform operation
+                EndMethdoInitialization(conn);
+                // Deleting an object that does not exist surfaces as the PDTX_INS_OBJCT_NEX
+                // message, not as a silent no-op.
+                command.ExecuteNonQuery();
+            }
+            catch (IceNetRuntimeException) { throw; }
+            catch (DatabaseImplException) { throw; }
+            catch (Exception ex) 
+            {
+                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_INS_OBJCT_NEX", PDTX_Ins_Object_NotExists);
+                PostgreSQLHelper.CheckWarningsInException(ex); 
+            }
+            finally
+            {
+                CloseConnection(conn);
+            }
+        }
+
+        public void ObjectChangeType(string id, string objTypeId)
+        {
+            CheckState();
+            ParamCheck.CheckParameter("id", id, true);
+            ParamCheck.CheckParameter("objTypeId", objTypeId, true);
+            CheckRuntimeStateToWrite();
+
+            int iId = PostgreSQLHelper.StringToInt32(id, ParamCheck.ObjidConverter);
+            int iObjTypeId = PostgreSQLHelper.StringToInt32(objTypeId, ParamCheck.ObjTypeIdConverter);
+
+            // --- open DB access
+            NpgsqlConnection conn = OpenConnection();
+            try
+            {
+                // --- prepare command
+                NpgsqlCommand command = CreateCommand(conn, "up_spdm_obj_change_type");
+                AddParameter(command, "p_id", jqpvwk, iId);
+                AddParameter(command, "p_otid", jqpvwk, iObjTypeId);
+                AddParameter(command, "p_userid", jqpvwk, jnnxca.UserId);
+                AddParameter(command, "p_timestamp", jqpvxs, jnnxca.Timestamp);
+
+                // --- perform operation
+                EndMethdoInitialization(conn);
+                command.ExecuteNonQuery();
+            }
+            catch (IceNetRuntimeException) { throw; }
+            catch (DatabaseImplException) { throw; }
+            catch (Exception ex) 
+            {
+                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_ADM_USRID_NEX", PDTX_New_Admin_UserIdNotExist);
+                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_INS_OBJCT_NEX", PDTX_Ins_Object_NotExists);
+                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_SCM_OBJTP_NEX", PDTX_Scm_ObjTypeNotExists);
+                PostgreSQLHelper.CheckWarningsInException(ex); 
+            }
+            finally
+            {
+                CloseConnection(conn);
+            }
+        }
+
+        public void ObjectUpdate(  string id
+                                 , string name
+                                 , string description)
+        {
+            CheckState();
+            ParamCheck.CheckParameter("id", id, true);
+            ParamCheck.CheckParameter("name", name, true);
+            ParamCheck.CheckNotNull("description", description);
+            CheckRuntimeStateToWrite();
+
+            int iId = PostgreSQLHelper.StringToInt32(id, ParamCheck.ObjidConverter);
+
+            // --- open DB access
+            NpgsqlConnection conn = OpenConnection();
+            try
+            {
+                // --- prepare command
+                NpgsqlCommand command = CreateCommand(conn, "up_spdm_obj_update");
+                AddParameter(command, "p_id", jqpvwk, iId);
+                AddParameter(command, "p_name", jqpvwn, name);
+                AddParameter(command, "p_descr", jqpvwo, description);
+                AddParameter(command, "p_userid", jqpvwk, jnnxca.UserId);
+                AddParameter(command, "p_timestamp", jqpvxs, jnnxca.Timestamp);
+
+                // --- perform operation
+                EndMethdoInitialization(conn);
+                command.ExecuteNonQuery();
+            }
+            catch (IceNetRuntimeException) { throw; }
+            catch (DatabaseImplException) { throw; }
+            catch (Exception ex) 
+            {
+                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_INS_OBJCT_NEX", PDTX_Ins_Object_NotExists);
+                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_ADM_USRID_NEX", PDTX_New_Admin_UserIdNotExist);
+                PostgreSQLHelper.CheckWarningsInException(ex); 
+            }
+            finally
+            {
+                CloseConnection(conn);
+            }
+        }
+
+        /// <summary>
+        /// Only records the acting user and timestamp as the last change; name, description and
+        /// type stay unchanged.
+        /// </summary>
+        public void ObjectTouch(string id)
+        {
+            CheckState();
+            ParamCheck.CheckParameter("id", id, true);
+            CheckRuntimeStateToWrite();
+
+            int iId = PostgreSQLHelper.StringToInt32(id, ParamCheck.ObjidConverter);
+
+            // --- open DB access
+            NpgsqlConnection conn = OpenConnection();
+            try
+            {
+                // --- prepare command
+                NpgsqlCommand command = CreateCommand(conn, "up_spdm_obj_touch");
+                AddParameter(command, "p_id", jqpvwk, iId);
+                AddParameter(command, "p_userid", jqpvwk, jnnxca.UserId);
+                AddParameter(command, "p_timestamp", jqpvxs, jnnxca.Timestamp);
+
+                // --- perform operation
+                EndMethdoInitialization(conn);
+                command.ExecuteNonQuery();
+            }
+            catch (IceNetRuntimeException) { throw; }
+            catch (DatabaseImplException) { throw; }
+            catch (Exception ex) 
+            {
+                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_ADM_USRID_NEX", PDTX_New_Admin_UserIdNotExist);
+                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_INS_OBJCT_NEX", PDTX_Ins_Object_NotExists);
+                PostgreSQLHelper.CheckWarningsInException(ex); 
+            }
+            finally
+            {
+                CloseConnection(conn);
+            }
+        }
+
+        public void ObjectMove(  string id
+                               , string folderId)
+        {
+            CheckState();
+            ParamCheck.CheckParameter("id", id, true);
+            ParamCheck.CheckParameter("folderId", folderId, true);
+            CheckRuntimeStateToWrite();
+
+            int iId = PostgreSQLHelper.StringToInt32(id, ParamCheck.ObjidConverter);
+            int iFolderId = PostgreSQLHelper.StringToInt32(folderId, ParamCheck.FolderIdConverter);
+
+            // --- open DB access
+            NpgsqlConnection conn = OpenConnection();
+            try
+            {
+                // --- prepare command
+                NpgsqlCommand command = CreateCommand(conn, "up_spdm_obj_move");
+                // A move sends no user or timestamp, so it is not recorded as a change by the
+                // acting user.
+                AddParameter(command, "p_id", jqpvwk, iId);
+                AddParameter(command, "p_folderid", jqpvwk, iFolderId);
+
+                // --- perform operation
+                EndMethdoInitialization(conn);
+                command.ExecuteNonQuery();
+            }
+            catch (IceNetRuntimeException) { throw; }
+            catch (DatabaseImplException) { throw; }
+            catch (Exception ex) 
+            {
+                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_INS_OBJCT_NEX", PDTX_Ins_Object_NotExists);
+                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_INS_FOLDR_NEX", PDTX_Ins_Folder_NotExists);
+                PostgreSQLHelper.CheckWarningsInException(ex); 
+            }
+            finally
+            {
+                CloseConnection(conn);
+            }
+        }
+
+        public void ObjectGetDetails( string id
+                                    , out bool isFound
+                                    , out ObjectRecord sObject)
+        {
+            CheckState();
+            ParamCheck.CheckParameter("id", id, true);
+
+            // The out values are set before any early return so callers always get a non-null
+            // record, even when nothing is found.
+            isFound = false;
+            sObject = new ObjectRecord();
+
+            int iId;
+            // An id that does not parse as a 32-bit integer cannot match any row, so the lookup
+            // reports not found without touching the database, unlike the other methods, which
+            // reject such ids through a converter.
+            if (!PostgreSQLHelper.StringToInt32(id, out iId))
+                return;
+
+            // --- open DB access
+            NpgsqlConnection conn = OpenConnection();
+            try
+            {
+                // --- prepare command
+                NpgsqlCommand command = CreateCommand(conn, "up_spdm_obj_getdetail");
+                NpgsqlParameter paramObjId = AddParameter(command, "p_id", jqpvwk, iId);
+                NpgsqlParameter paramObjTypeId = AddOutParameter(command, "p_objtypeid", jqpvwk);
+                NpgsqlParameter paramFolderId = AddOutParameter(command, "p_folderid", jqpvwk);
+                NpgsqlParameter paramName = AddOutParameter(command, "p_name", jqpvwn);
+                NpgsqlParameter paramDescr = AddOutParameter(command, "p_descr", jqpvwo);
+                NpgsqlParameter paramCrtdBy = AddOutParameter(command, "p_crtd_by", jqpvwy);
+                NpgsqlParameter paramCrtdOn = AddOutParameter(command, "p_crtd_on", jqpvxs);
+                NpgsqlParameter paramMdfdBy = AddOutParameter(command, "p_mdfd_by", jqpvwy);
+                NpgsqlParameter paramMdfdOn = AddOutParameter(command, "p_mdfd_on", jqpvxs);
+                NpgsqlParameter paramLckdBy = AddOutParameter(command, "p_lckd_by", jqpvwy);
+                NpgsqlParameter paramLckdOn = AddOutParameter(command, "p_lckd_on", jqpvxs);
+
+                // --- perform operation
+                EndMethdoInitialization(conn);
+                command.ExecuteNonQuery();
+
+                // The procedure signals a missing object by leaving p_name null rather than
+                // raising an error, so the name decides isFound and the other outputs are read
+                // only when it is set.
+                isFound = !Convert.IsDBNull(paramName.Value);
+                if( isFound )
+                {
+                    sObject.ObjId = ((int)paramObjId.Value).ToString(CultureInfo.InvariantCulture);
+                    sObject.TypeId = ((int)paramObjTypeId.Value).ToString(CultureInfo.InvariantCulture);
+                    sObject.FolderId = ((int)paramFolderId.Value).ToString(CultureInfo.InvariantCulture);
+                    sObject.Name = (string)paramName.Value;
+                    sObject.Description = (string)paramDescr.Value;
+                    sObject.CreatedBy = ((string)paramCrtdBy.Value).TrimEnd();
+                    sObject.CreatedOn = ((DateTime)paramCrtdOn.Value).ToUTC();
+                    sObject.ChangedBy = ((string)paramMdfdBy.Value).TrimEnd();
+                    sObject.ChangedOn = ((DateTime)paramMdfdOn.Value).ToUTC();
+                    // Lock columns are null when nobody holds a lock; they become an empty user
+                    // name and the undefined lock time instead of failing the cast.
+                    sObject.LockedBy = Convert.IsDBNull(paramLckdBy.Value) ? "" : ((string)paramLckdBy.Value).TrimEnd();
+                    sObject.LockedOn = Convert.IsDBNull(paramLckdOn.Value) ? DateTimeExtensions.MayBeLockedOnUndefinedValue : ((DateTime)paramLckdOn.Value).ToUTC();
+                }
+            }
+            catch (IceNetRuntimeException) { throw; }
+            catch (DatabaseImplException) { throw; }
+            catch (Exception ex) { PostgreSQLHelper.CheckWarningsInException(ex); }
+            finally
+            {
+                CloseConnection(conn);
+            }
+        }
+
+        public void ObjectGetList( string    objTypeId
+                                 , bool      inclSubtypes
+                                 , string    folderId
+                                 , int       maxResults
+                                 , out ObjectRecord[] aObjects)
+        {
+            CheckState();
+            // The recursion depth state is only checked when the subtype cache is actually used,
+            // i.e. a type is given and subtypes are included.
+            if (!string.IsNullOrEmpty(objTypeId) & inclSubtypes)
+                CheckRuntimeState(E_STATE_FLAGS.eConst0MaxDepthRecurs);
+
+            aObjects = null;
+
+            // An empty type or folder id means no filter; the -1 here is never sent, because the
+            // matching parameter is skipped under the same test.
+            int iObjTypeId = string.IsNullOrEmpty(objTypeId) ? -1 : PostgreSQLHelper.StringToInt32(objTypeId, ParamCheck.ObjTypeIdConverter);
+            int iFolderId = string.IsNullOrEmpty(folderId) ? -1 : PostgreSQLHelper.StringToInt32(folderId, ParamCheck.FolderIdConverter);
+            
+            List<ObjectRecord> objs = new List<ObjectRecord>();
+
+            // --- open DB access
+            NpgsqlConnection conn = OpenConnection();
+            try
+            {
+                // --- prepare command
+                StringBuilder text = new StringBuilder();
+                text.Append(
+@"SELECT 		oi.c_id,
+				oi.c_objtypeid,
+				oi.c_folderid,
+				oi.c_name,
+				oi.c_descr,
+				pc.c_name,
+				oi.c_crtd_on,
+				pm.c_name,
+				oi.c_mdfd_on,
+				pl.c_name,
+				lk.c_timestamp
+FROM 			t_objinst oi
+");
+
+                // The subtype cache join is only added when a type is given and subtypes are
+                // wanted; the WHERE clause then filters on otc instead of oi, so every subtype row
+                // in the cache whose supertype matches is returned.
+                if (!string.IsNullOrEmpty(objTypeId) & inclSubtypes)
+                    text.Append(
+@"INNER JOIN		t_objtype_cache otc ON oi.c_objtypeid = otc.c_subtypeid
+");
+                text.Append(
+@"INNER JOIN      t_partyinfo pc ON oi.c_crtd_by = pc.c_id
+INNER JOIN      t_partyinfo pm ON oi.c_mdfd_by = pm.c_id
+LEFT OUTER JOIN t_lock 	 lk ON oi.c_id      = lk.c_objid
+LEFT OUTER JOIN t_partyinfo pl ON lk.c_userid  = pl.c_id
+");
+                if (!string.IsNullOrEmpty(objTypeId))
+                {
+                    string table = inclSubtypes ? "otc" : "oi";
+                    text.Append(
+@"WHERE			" + table + @".c_objtypeid	= @objtypeid
+");
+                }
+
+                if (!string.IsNullOrEmpty(folderId))
+                {
+                    // The folder filter opens the WHERE clause itself when no type filter was
+                    // appended, otherwise it extends it with AND; both conditions depend on the
+                    // same objTypeId test, so they must stay in step.
+                    string condition = string.IsNullOrEmpty(objTypeId) ? "WHERE" : "AND";
+                    text.Append(condition + 
+@"	oi.c_folderid	= @folderid
+");
+                }
+                // A maxResults of zero or less means no limit, so neither the FETCH clause nor its
+                // parameter is added.
+                if (maxResults > 0)
+                    text.Append(
+@"FETCH FIRST @max_count ROWS ONLY
+");
+                string sql = text.ToString();
+                jqpvwj.DebugFormat("SQL: \n{0}", sql);
+
+                NpgsqlCommand command = CreateCommand(conn);
+                command.CommandText = sql;
+                // Parameters are added under exactly the same conditions as their placeholders
+                // above; a placeholder without a parameter, or the reverse, makes the command
+                // fail.
+                if (!string.IsNullOrEmpty(objTypeId))
+                    AddParameter(command, "objtypeid", jqpvwk, iObjTypeId);
+                if (!string.IsNullOrEmpty(folderId))
+                    AddParameter(command, "folderid", jqpvwk, iFolderId);
+                if (maxResults > 0)
+                    AddParameter(command, "max_count", jqpvxu, maxResults);
+
+                // --- perform operation
+                EndMethdoInitialization(conn);
+                using (NpgsqlDataReader reader = command.ExecuteReader())
+                    while (reader.Read())
+                    {
+                        ObjectRecord objRec = new ObjectRecord();
+                        objRec.ObjId = reader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+                        objRec.TypeId = reader.GetInt32(1).ToString(CultureInfo.InvariantCulture);
+                        objRec.FolderId = reader.GetInt32(2).ToString(CultureInfo.InvariantCulture);
+                        objRec.Name = reader.GetString(3);
+                        objRec.Description = reader.GetString(4);
+                        objRec.CreatedBy = reader.GetString(5).TrimEnd();
+                        objRec.CreatedOn = reader.GetDateTime(6).ToUTC();
+                        objRec.ChangedBy = reader.GetString(7).TrimEnd();
+                        objRec.ChangedOn = reader.GetDateTime(8).ToUTC();
+                        objRec.LockedBy = reader.IsDBNull(9) ? "" : reader.GetString(9).TrimEnd();
+                        objRec.LockedOn = reader.IsDBNull(10) ? DateTimeExtensions.MayBeLockedOnUndefinedValue : reader.GetDateTime(10).ToUTC();
+
+                        objs.Add(objRec);
+                    }
+            }
+            catch (IceNetRuntimeException) { throw; }
+            catch (DatabaseImplException) { throw; }
+            catch (Exception ex) { PostgreSQLHelper.CheckWarningsInException(ex); }
+            finally
+            {
+                CloseConnection(conn);
+            }
+
+            aObjects = objs.ToArray();
+        }
+
+        public void ObjectGetRels( string          id
+                                 , RelDirection    direction
+                                 , out RelArcRecord[] aArcs)
+        {
+            // An empty relation type is passed through to the overload, which receives every
+            // relation in the given direction.
+            ObjectGetRels(id, "", direction, out aArcs);
+        }
+    }
+    /** @endcond */
+}

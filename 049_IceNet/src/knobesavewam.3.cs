@@ -1,0 +1,19 @@
+using RaltaDor.IceNet.Core;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.CoreImpl;
+using RaltaDor.IceNet.Core.Database.Implementation;
+using RaltaDor.IceNet.Core.Database.Query;
+using RaltaDor.IceNet.Core.Database.Query.Implementation;
+using RaltaDor.IceNet.Core.Exceptions;
+using RaltaDor.IceNet.Core.Runtime;
+
+using Microsoft.Data.SqlClient;
+
+/// <summary>
+/// Microsoft SQL Server
+/// </summary>
+public partial class knobesavewam: IDatabase,
+									           ICommandFactory
+{
+}

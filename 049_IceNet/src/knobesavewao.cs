@@ -1,0 +1,96 @@
+using RaltaDor.IceNet.Core;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.Implementation;
+using System;
+
+public class knobesavewao: IUpdateContext
+{
+#region *** Implementation:
+
+	private knobesavewam database;
+	private DateTime timestamp = fddllecnpdim.phekbmimipoc;
+	private string userName = "";
+	private int userIdInteger = -1;
+
+	public knobesavewao(knobesavewam pDatabase)
+	{
+		database = pDatabase;
+	}
+
+	public string UserName
+	{
+		get
+		{
+			return userName;
+		}
+		set
+		{
+			userName = value;
+			// Changing the user invalidates the cached integer id.
+			userIdInteger = -1;
+		}
+	}
+
+	private string UserId
+	{
+		get
+		{
+			if (string.IsNullOrEmpty(userName))
+			{
+				fddllecnpdio.ovdrvuahggot(null);
+			}
+			bool found;
+			PartyRecord record;
+			database.PartyGetDetailsByName(userName, out found, out record);
+			if (!found)
+			{
+				fddllecnpdio.ovdrvuahggtz(null, userName);
+			}
+			return record.Id;
+		}
+	}
+
+	internal int UserIdInteger
+	{
+		get
+		{
+			// -1 marks an unresolved id; after one lookup the parsed id is reused without a query.
+			if (userIdInteger < 0)
+			{
+				string userId = UserId;
+				int value;
+				if (!fddllecnpdik.pruifpgxhhjl(userId, out value))
+				{
+					fddllecnpdio.ovdrvuahggnz(null, "UpdateContext.UserIdInteger internal error: UserId [" + userId + "] is not a valid integer.");
+				}
+				userIdInteger = value;
+			}
+			return userIdInteger;
+		}
+	}
+
+	public DateTime Timestamp
+	{
+		get
+		{
+			// Fetched once and reused, so all updates through this context share one timestamp
+			// until ResetTimestamp or a new value is set.
+			if (timestamp == fddllecnpdim.phekbmimipoc)
+			{
+				database.GetCurrentTimestamp(out timestamp);
+			}
+			return timestamp;
+		}
+		set
+		{
+			timestamp = value;
+		}
+	}
+
+	public void ResetTimestamp()
+	{
+		timestamp = fddllecnpdim.phekbmimipoc;
+	}
+
+#endregion
+}

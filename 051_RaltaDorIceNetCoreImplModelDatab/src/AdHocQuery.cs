@@ -1,0 +1,127 @@
+using System;
+using RaltaDor.IceNet.Core.Database.Query;
+using RaltaDor.IceNet.Core.Database.Implementation;
+using RaltaDor.IceNet.Core.Database;
+using System.Data;
+using RaltaDor.IceNet.Core.Runtime.Diagnostics;
+using RaltaDor.IceNet.Core.Runtime;
+using System.Text;
+
+namespace RaltaDor.IceNet.CoreImpl.Model.Database
+{
+	internal class AdHocQuery : ICompiledQueryImpl
+	{
+        private static readonly ILogger cLog = RT.GetLogger("ic.db.sq");
+
+		private string sqlCode;
+        private QPair<string, object>[] namedParams;
+        /// <summary>
+        /// A null callback means the statement runs as a non-query; otherwise every result row is
+        /// passed to the callback.
+        /// </summary>
+        private QueryReadRowCallback readRowCallback; // may be null, indicating that ExecuteNonQuery should be used
+		
+		public AdHocQuery(string pSqlCode, QPair<string,object>[] pNamedParams)
+		{
+			sqlCode = pSqlCode;
+            namedParams = pNamedParams;
+            readRowCallback = null;
+		}
+
+        public AdHocQuery(string pSqlCode, QPair<string,object>[] pNamedParams, QueryReadRowCallback pReadRowCallback)
+        {
+            sqlCode = pSqlCode;
+            namedParams = pNamedParams;
+            readRowCallback = pReadRowCallback;
+        }
+
+        public IQueryResult Execute(IDatabaseRepository pRepository, IDbConnection connection, ICommandFactory factory, IQueryParameters parameters)
+	    {
+            IDbCommand command = factory.CreateCommand(connection);
+
+            // A very primitive sanitizer is applied inside the SQL code:
+            //    1. The '@' symbol (usual prefix for parameters in MSSql) is replaced by ':' for Oracle
+            //    2. "COLLATE {COLLATE}" is replaced by "COLLATE <Oracle_default>" for Oracle
+
+            cLog.Debug("AdHocQuery:\n" + sqlCode);
+            // Capacity is doubled because replacing the collate placeholder can make the text
+            // longer than the input.
+            StringBuilder sbCode = new StringBuilder(2 * sqlCode.Length);
+            bool stopDecoding = false;
+            int posStart = 0;
+
+            while (!stopDecoding && posStart < sqlCode.Length)
+            {
+                int posClosing;
+                // '@' marks a parameter and '$' starts a placeholder of the form ${KEY}.
+                int posColon = sqlCode.IndexOfAny(new char[]{'@', '$'}, posStart);
+                if (posColon >= 0)
+                {
+                    sbCode.Append(sqlCode.Substring(posStart, posColon - posStart));
+                    if (sqlCode[posColon] == '@')
+                    {
+                        // Oracle binds parameters with ':' so the prefix is swapped there; other
+                        // databases keep '@'.
+                        sbCode.Append(pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle ? ':' : '@');
+                        posStart = posColon + 1;
+                    }
+                    else
+                    {
+                        // Skips the '$' and the following character, assumed to be '{', then reads
+                        // up to the next '}'; a missing '}' makes IndexOf return -1 and Substring
+                        // throw.
+                        posStart = posColon + 2;
+                        posClosing = sqlCode.IndexOf('}', posStart);
+                        string key = sqlCode.Substring(posStart, posClosing - posStart);
+                        posStart = posClosing + 1;
+                        if (key == "COLLATE")
+                        {
+                            // Oracle gets no collate clause at all; other databases get the
+                            // database default. Unknown keys are dropped from the output silently.
+                            sbCode.Append(pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle ? "" : "COLLATE database_default");
+                        }
+                    }
+                }
+                else
+                {
+                    sbCode.Append(sqlCode.Substring(posStart));
+                    stopDecoding = true;
+                }
+            }
+
+            string sqlCodePrepared = sbCode.ToString();
+
+            cLog.Debug("AdHocQuery (SQL):\n" + sqlCodePrepared);
+
+            command.CommandText = sqlCodePrepared;
+            foreach (var pair in namedParams)
+            {
+                IDataParameter param = command.CreateParameter();
+                // Parameter names get the same '@' to ':' rewrite as the SQL text so names match
+                // on Oracle.
+                param.ParameterName = pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle ? pair.first.Replace("@", ":") : pair.first;
+                param.Value = pair.second;
+                command.Parameters.Add(param);
+            }
+
+            if (readRowCallback != null)
+            {
+                using (IDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                        readRowCallback(reader);
+                }
+            }
+            else
+                command.ExecuteNonQuery();
+
+            // Results are delivered only through the callback; the method always returns null.
+            return null;
+	    }
+
+	    public IQueryParameters GetParameters()
+        {
+            throw CRT.NewNotImplementedException(null, "AdHocQuery.GetParameters(): The method or operation is not implemented.");
+        }
+	}
+}

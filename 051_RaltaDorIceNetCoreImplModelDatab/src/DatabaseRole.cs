@@ -1,0 +1,46 @@
+using System;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.UserManagement;
+using RaltaDor.IceNet.Core.Database.UserManagement.Implementation;
+
+namespace RaltaDor.IceNet.CoreImpl.Model.Database
+{
+    /// <summary>
+    /// Database implementation of a user role.
+    /// </summary>
+    [System.Diagnostics.DebuggerDisplay("Id:[{Id}], Name:[{Name}], Type:[Role]")]
+    public class DatabaseRole : DatabaseTeam, IRole
+    {
+        #region Construction
+        /// <summary>
+        /// Create a new instance of user role represention, that access underlying database for all information.
+        /// Any properties and operations of this instance represention the state of the given database and operation are
+        /// executed in the scope of the given authentication.
+        /// </summary>
+        /// <param name="pRepository">Repository object for database access</param>
+        /// <param name="id">Database object ID.</param>
+        /// <param name="name">Name of a user party.</param>
+        /// <param name="description">Description of a user party.</param>
+        /// <param name="externalId">External ID of a user party.</param>
+        /// <param name="isInactive">Is user party inactive</param>
+        /// <param name="lastActiveOn">Last date when user party was active.</param>
+        /// <param name="createdBy">User that has created a user party.</param>
+        /// <param name="createdOn">Date when a user party was created.</param>
+        /// <param name="changedBy">User that last has changed a user party.</param>
+        /// <param name="changedOn">Date when a user party was changed last time.</param>
+        public DatabaseRole(DatabaseModelRepository pRepository, string id, string name, string description, string externalId, bool isInactive,
+            DateTime lastActiveOn, string createdBy, DateTime createdOn, string changedBy, DateTime changedOn) :
+            base(pRepository, id, name, description, externalId, isInactive, lastActiveOn, createdBy, createdOn, changedBy,
+                changedOn)
+        {
+        }
+        #endregion
+        /// <summary>
+        /// Inserted as "{1}" in the SEC- security log lines written by the party base.
+        /// </summary>
+        internal override string EnglishObjectType
+        {
+            get { return "role"; }
+        }
+    }
+}

@@ -1,0 +1,654 @@
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.Implementation;
+using RaltaDor.IceNet.Core.Database.SqlBridge;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Runtime;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace RaltaDor.IceNet.CoreImpl.Model.Database
+{
+    /// <summary>
+    /// Relationship type backed by the repository cache; only reads are supported, and every setter
+    /// or structural change throws the not-implemented error.
+    /// </summary>
+    [System.Diagnostics.DebuggerDisplay("Name:[{Name}], Id:[{Id}]")]
+    public class DbRelType : DbAttrObject, IRelType, IAnnotationTarget
+    {
+        #region Fields
+
+        /// <summary>
+        /// Identity and metadata fields are fixed by the constructor; no member of this class
+        /// assigns them afterwards.
+        /// </summary>
+        public string _id;
+        public string _name;
+        public string _displayName;
+        public string _description;
+        public string _descriptionFrom;
+        public string _descriptionTo;
+        public Cardinality _cardinalityFrom;
+        public Cardinality _cardinalityTo;
+        private bool _isOrderedFrom;
+        private bool _isOrderedTo;
+        /// <summary>
+        /// Starts true in the constructor and only Invalidate clears it.
+        /// </summary>
+        public bool _isValid;
+        /// <summary>
+        /// Stays null until the first GetAnnotations call fills it from the cache.
+        /// </summary>
+        private IObject[] _aAnnotations;
+        public string PackageId;
+        public DbRepository OwnerRepository;
+        /// <summary>
+        /// Filled lazily by GetAttrDefs and only ever appended to, so definitions keep the order in
+        /// which they were first loaded.
+        /// </summary>
+        private List<IRelAttrDef> _aAttrDefs = new List<IRelAttrDef>();
+        /// <summary>
+        /// Set once GetAttrDefs has merged the cache records, so later calls return the list
+        /// without touching the cache again.
+        /// </summary>
+        private bool _setRelAttrDefs;
+        /// <summary>
+        /// Chooses the _Xpm database calls when creating and reading relationships.
+        /// </summary>
+        private bool _isExtended;
+        #endregion
+
+        public DbRelType(DbRepository pRepository, string packId, string id, string name, string displayName, string description,
+            string descrFrom, string descrTo, Cardinality cardFrom, Cardinality cardTo, bool isOrderedFrom, bool isOrderedTo, bool isExtended)
+        {
+            _id = id;
+            _name = name;
+            _displayName = displayName;
+            _description = description;
+            _descriptionFrom = descrFrom;
+            _descriptionTo = descrTo;
+            _cardinalityFrom = cardFrom;
+            _cardinalityTo = cardTo;
+            _isOrderedFrom = isOrderedFrom;
+            _isOrderedTo = isOrderedTo;
+            _isValid = true;
+
+            PackageId = packId;
+            OwnerRepository = pRepository;
+            _isExtended = isExtended;
+        }
+
+        #region IDatabaseObject Members
+
+        public string Id
+        {
+            get { return _id; }
+        }
+
+        #endregion
+
+        #region IModelObject Members
+
+        public string Name
+        {
+            get
+            {
+                return _name;
+            }
+            set
+            {
+                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            }
+        }
+
+        public string DisplayName
+        {
+            get
+            {
+                return _displayName;
+            }
+            set
+            {
+                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            }
+        }
+        public string Description
+        {
+            get
+            {
+                return _description;
+            }
+            set
+            {
+                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            }
+        }
+
+        public IPackage Package
+        {
+            get { return GetPackage(); }
+        }
+
+        public bool IsValid
+        {
+            get { return _isValid; }
+        }
+        public void Invalidate()
+        {
+            _isValid = false;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Resolved through the repository on every call; no package reference is held.
+        /// </summary>
+        public IPackage GetPackage()
+        {
+            return OwnerRepository.GetPackageById(PackageId);
+        }
+
+        public void MoveToPackage(IPackage pPackage)
+        {
+            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+        }
+
+        public void Destroy()
+        {
+            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+        }
+
+        public string DescriptionFrom
+        {
+            get
+            {
+                return _descriptionFrom;
+            }
+            set
+            {
+                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            }
+        }
+
+        public string DescriptionTo
+        {
+            get
+            {
+                return _descriptionTo;
+            }
+            set
+            {
+                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            }
+        }
+
+        public Cardinality CardinalityFrom
+        {
+            get
+            {
+                return _cardinalityFrom;
+            }
+            set
+            {
+                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            }
+        }
+
+        public Cardinality CardinalityTo
+        {
+            get
+            {
+                return _cardinalityTo;
+            }
+            set
+            {
+                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            }
+        }
+
+        public bool IsOrderedFrom
+        {
+            get
+            {
+                return _isOrderedFrom;
+            }
+            set
+            {
+                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            }
+        }
+
+        public bool IsOrderedTo
+        {
+            get
+            {
+                return _isOrderedTo;
+            }
+            set
+            {
+                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            }
+        }
+
+        /// <summary>
+        /// Any direction other than FromTo returns the To-side description.
+        /// </summary>
+        public string GetDescription(Direction direction)
+        {
+            if (direction == Direction.FromTo)
+                return _descriptionFrom;
+
+            return _descriptionTo;
+        }
+
+        /// <summary>
+        /// Reads the cache record on every call, so the result follows the current cache rather
+        /// than a stored list.
+        /// </summary>
+        public IObjType[] GetRelatedTypes(Direction direction)
+        {
+            try
+            {
+                // An id missing from RelTypesById raises KeyNotFoundException, which the last
+                // catch logs and wraps.
+                MCRelTypeRecord record = Cache.RelTypesById[_id];
+                List<MCObjTypeRecord> aObjTypes = direction == Direction.FromTo ? record.FromObjTypes : record.ToObjTypes;
+                IObjType[] aResult = new IObjType[aObjTypes.Count];
+                int i = 0;
+                foreach (MCObjTypeRecord ot in aObjTypes)
+                {
+                    aResult[i] = OwnerRepository.GetObjTypeById(ot.ObjTypeId);
+                    i++;
+                }
+                return aResult;
+            }
+            catch (IceNetRuntimeException)
+            {
+                throw;
+            }
+            catch (DatabaseImplException ex)
+            {
+                // The bare throw afterwards keeps the compiler satisfied and rethrows if the
+                // helper ever returns.
+                DbExcHelper.ThrowDatabaseImplException(ex);
+                throw;
+            }
+            catch (System.Exception ex)
+            {
+                throw ExcHelper.LogAndWrap(ex);
+            }
+        }
+
+        public void AddObjType(IObjType pObjType, Direction dir)
+        {
+            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+        }
+
+        public void RemoveObjType(IObjType pObjType, Direction dir)
+        {
+            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+        }
+
+        public virtual IRelAttrDef CreateAttrDef(string name, string displayName, string description,
+            IAttrType pAttrType)
+        {
+            throw ExcHelper.CreateException(null, DbExcHelper.GetNotImplementedCode());
+        }
+
+        public IRelAttrDef GetAttrDefByName(string name)
+        {
+            DbExcHelper.CheckParamString("name", name, true);
+
+            IRelAttrDef result;
+            if (!TryGetAttrDefByName(name, out result))
+            {
+                ExcHelper.ThrowAttrDefNotFound(null, _name, name);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Runs a full scan with no early exit, so when two definitions share a name the last one
+        /// wins.
+        /// </summary>
+        public bool TryGetAttrDefByName(string name, out IRelAttrDef pResult)
+        {
+            DbExcHelper.CheckParamString("name", name, true);
+
+            pResult = null;
+            foreach (var ad in GetAttrDefs())
+            {
+                if (ad.Name == name) pResult = ad;
+            }
+            return pResult != null;
+        }
+
+        public IRelAttrDef[] GetAttrDefs()
+        {
+            try
+            {
+                // The id check below skips records that already have a wrapper, so repeated
+                // loading adds no duplicates and earlier instances stay in use.
+                if (_setRelAttrDefs == false)
+                {
+                    List<MCRelTypeAttrDefRecord> attrDefs = Cache.RelTypesById[_id].RelTypeAttrDefRecords;
+                    foreach (MCRelTypeAttrDefRecord attrDefRecord in attrDefs)
+                    {
+                        bool bFound = false;
+                        foreach (IRelAttrDef ad in _aAttrDefs)
+                        {
+                            if (ad.Id == attrDefRecord.RelAttrDefId)
+                            {
+                                bFound = true;
+                            }
+                        }
+
+                        if (!bFound)
+                        {
+                            IRelAttrDef pAttrDef = new DbRelAttrDef(
+                                attrDefRecord.RelAttrDefId, attrDefRecord.Name, attrDefRecord.DisplayName,
+                                attrDefRecord.Description, attrDefRecord.AttrStorageType, attrDefRecord.IsRequired,
+                                this,
+                                OwnerRepository.GetAttrTypeById(attrDefRecord.AttrTypeRecord.AttrTypeId));
+                            _aAttrDefs.Add(pAttrDef);
+                        }
+                    }
+                    _setRelAttrDefs = true;
+                }
+                // A copy is returned, so callers cannot add to or remove from the cached list.
+                return _aAttrDefs.ToArray();
+            }
+            catch (IceNetRuntimeException)
+            {
+                throw;
+            }
+            catch (DatabaseImplException ex)
+            {
+                DbExcHelper.ThrowDatabaseImplException(ex);
+                throw;
+            }
+            catch (System.Exception ex)
+            {
+                throw ExcHelper.LogAndWrap(ex);
+            }
+        }
+
+        public void RemoveAttrDef(IRelAttrDef pAttrDef)
+        {
+            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+        }
+
+        public void RemoveAttrDef(string attrDefId)
+        {
+            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+        }
+
+        public void SetAttrDefIndex(IRelAttrDef pAttrDef, int index)
+        {
+            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+        }
+
+        public void SetAttrDefIndices(IRelAttrDef[] aAttrDefs)
+        {
+            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+        }
+
+        /// <summary>
+        /// Checks run in order: arguments, authentication, type rules on both ends, then
+        /// cardinality; nothing is written until all of them pass.
+        /// </summary>
+        public IRelationship CreateRelationship(IObject pObjFrom, IObject pObjTo, string description)
+        {
+            DbExcHelper.CheckParam("pObjFrom", pObjFrom);
+            DbExcHelper.CheckParam("pObjTo", pObjTo);
+            DbExcHelper.CheckParamString("description", description, false);
+            Repository.AuthenticateObject(pObjFrom);
+            Repository.AuthenticateObject(pObjTo);
+            DbExcHelper.CheckDescription("description", description);
+            try
+            {
+                // Inherited relationship types count, as the true argument asks for them, so an
+                // object of a subtype may take part.
+                if (!pObjFrom.ObjType.GetRelTypes(RelDirection.From, true).Contains(this))
+                {
+                    ExcHelper.ThrowObjTypeNotAllowedFrom(null, _name, pObjFrom.Id, pObjFrom.ObjType.Name);
+                }
+                if (!pObjTo.ObjType.GetRelTypes(RelDirection.To, true).Contains(this))
+                {
+                    ExcHelper.ThrowObjTypeNotAllowedTo(null, _name, pObjTo.Id, pObjTo.ObjType.Name);
+                }
+
+
+                // The From cardinality limits how many relationships may arrive at the To object.
+                // With ZeroToOne, a second link to the same target is rejected even if it comes
+                // from a different source.
+                if (this.CardinalityFrom == Cardinality.One || this.CardinalityFrom == Cardinality.ZeroToOne || this.CardinalityFrom == Cardinality.ZeroToMax)
+                {
+                    if (pObjTo.GetRelationships(this, RelDirection.To).Length != 0)
+                    {
+                        ExcHelper.ThrowCardinalityViolatedTo(null, _name, pObjTo.Id, pObjTo.ObjType.Name);
+                    }
+                }
+                // This is the mirror rule: the To cardinality limits how many relationships may
+                // leave the From object.
+                if (CardinalityTo == Cardinality.One || this.CardinalityTo == Cardinality.ZeroToOne || this.CardinalityTo == Cardinality.ZeroToMax)
+                {
+                    if (pObjFrom.GetRelationships(this, RelDirection.From).Length != 0)
+                    {
+                        ExcHelper.ThrowCardinalityViolatedFrom(null, _name, pObjFrom.Id, pObjFrom.ObjType.Name);
+                    }
+                }
+
+
+                string sRelId;
+                // Ordered sides pass -1 and unordered sides pass 0 to the database call.
+                int iOrderedFrom = _isOrderedFrom ? -1 : 0;
+                int iOrderedTo = _isOrderedTo ? -1 : 0;
+                if (this._isExtended)
+                {
+                    Repository.Database.RelationshipCreate_Xpm(this.Id, pObjFrom.Id, pObjTo.Id, description,
+                        iOrderedFrom, iOrderedTo, out sRelId);
+                }
+                else
+                {
+                    Repository.Database.RelationshipCreate(this.Id, pObjFrom.Id, pObjTo.Id, description,
+                        iOrderedFrom, iOrderedTo, out sRelId);
+                }
+                // The relationship is read back by the id the database returned, so the logged and
+                // returned object is the stored one.
+                IRelationship pRelationship = Repository.GetRelationship(sRelId);
+                Logger.LogNormal("DCL-1000: Relationship [ID={0}] of type [Name={1}] created from object [ID={2}, Name={3}] of type [Name={4}] to object [ID={5}, Name={6}] of type [Name={7}] by user [Name={8}].",
+                    pRelationship.Id, this._name, pObjFrom.Id, pObjFrom.Name, pObjFrom.ObjType.Name, pObjTo.Id, pObjTo.Name, pObjTo.ObjType.Name, Repository.UpdateContext.UserName);
+                return pRelationship;
+            }
+            catch (IceNetRuntimeException)
+            {
+                throw;
+            }
+            catch (DatabaseImplException ex)
+            {
+                // Object-not-found and locked errors turn into specific exceptions using the first
+                // internal value; anything else falls through to the generic handler.
+                DbExcHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound,
+                    () => ExcHelper.ThrowObjectNotFound(ex, ex.InternalErrorValues[0]));
+                DbExcHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectLocked,
+                    () => ExcHelper.ThrowObjectLocked(ex, ex.InternalErrorValues[0]));
+                DbExcHelper.ThrowDatabaseImplException(ex);
+                throw;
+            }
+            catch (System.Exception ex)
+            {
+                throw ExcHelper.LogAndWrap(ex);
+            }
+        }
+
+        /// <summary>
+        /// Builds the wrapper and stores it in the repository map, replacing any entry already held
+        /// under that relationship id.
+        /// </summary>
+        public IDbRelationship GetRelationshipFromRecord(RelRecord sRecord)
+        {
+            IDbObject pObjectFrom = (IDbObject)OwnerRepository.GetObject(sRecord.ObjIdFrom);
+            IDbObject pObjectTo = (IDbObject)OwnerRepository.GetObject(sRecord.ObjIdTo);
+            IDbRelationship pRelationship = new DbRelationship(this, pObjectFrom, pObjectTo, sRecord.RelId, sRecord.Description, sRecord.CreatedBy, sRecord.CreatedOn, sRecord.ChangedBy, sRecord.ChangedOn);
+            OwnerRepository._aRelationships[sRecord.RelId] = pRelationship;
+            return pRelationship;
+        }
+        /// <summary>
+        /// Records of other relationship types are skipped, so a mixed array can be passed in.
+        /// </summary>
+        public IDbRelationship[] GetRelationshipsFromRecords(IDbObject pObject, RelArcRecord[] aRecords)
+        {
+            List<IDbRelationship> result = new List<IDbRelationship>();
+            foreach (RelArcRecord record in aRecords)
+            {
+                if (record.RelTypeId == this.Id)
+                {
+                    //Hledam aRels v hashovací tabulce
+                    if (OwnerRepository._aRelationships.ContainsKey(record.RelId))
+                    {
+                        result.Add(OwnerRepository._aRelationships[record.RelId]);
+                    }
+                    else
+                    {
+                        // The other end is rebuilt from the object columns carried on the arc
+                        // record, so no separate object lookup is needed.
+                        ObjectRecord oRecord = new ObjectRecord();
+                        oRecord.ObjId = record.ObjId;
+                        oRecord.TypeId = record.ObjTypeId;
+                        oRecord.Name = record.ObjName;
+                        oRecord.Description = record.ObjDescription;
+                        oRecord.FolderId = record.ObjFolderId;
+                        oRecord.CreatedBy = record.ObjCreatedBy;
+                        oRecord.CreatedOn = record.ObjCreatedOn;
+                        oRecord.ChangedBy = record.ObjChangedBy;
+                        oRecord.ChangedOn = record.ObjChangedOn;
+                        oRecord.LockedBy = record.ObjLockedBy;
+                        oRecord.LockedOn = record.ObjLockedOn;
+                        IDbObject pObjRel = (IDbObject)OwnerRepository.GetObject(oRecord);
+                        IDbObject pObjFrom = null;
+                        IDbObject pObjTo = null;
+                        // The arc direction tells which end pObject is: From means pObject is the
+                        // source and the related object is the target.
+                        if (record.Direction == RelDirection.From)
+                        {
+                            pObjFrom = pObject;
+                            pObjTo = pObjRel;
+                        }
+                        else
+                        {
+                            pObjFrom = pObjRel;
+                            pObjTo = pObject;
+                        }
+
+                        IDbRelationship pRelationship = new DbRelationship(this, pObjFrom, pObjTo, record.RelId, record.RelDescription,
+                            record.CreatedBy, record.CreatedOn, record.ChangedBy, record.ChangedOn);
+                        OwnerRepository._aRelationships[record.RelId] = pRelationship;
+                        result.Add(pRelationship);
+                    }
+                }
+            }
+            return result.ToArray();
+        }
+        /// <summary>
+        /// Extended types use the _Xpm query, XRelationship storage uses the plain query, and every
+        /// other storage type goes through the repository's relationship storage.
+        /// </summary>
+        public IDbRelationship[] GetRelationships(IDbObject pObject, RelDirection direction)
+        {
+            RelArcRecord[] records;
+            if (this._isExtended)
+            {
+                Database.ObjectGetRels_Xpm(pObject.Id, this.Id, direction, out records);
+            }
+            else if (this.StorageType == RelationshipStorageType.XRelationship)
+            {
+                Database.ObjectGetRels(pObject.Id, this.Id, direction, out records);
+            }
+            else
+            {
+                Repository.RelationshipStorage.ObjectGetRels(Repository, pObject, this, direction, out records);
+            }
+            return GetRelationshipsFromRecords(pObject, records);
+        }
+
+        public IObject[] GetAnnotations()
+        {
+            // Built once and kept; cache changes made afterwards are not seen by this instance.
+            if (_aAnnotations == null)
+            {
+                List<MCObjRecord> annot = Cache.RelTypesById[_id].AnnotObjRecords;
+                _aAnnotations = annot.Select(a => OwnerRepository.GetObjectFromCache(a)).ToArray();
+            }
+            return _aAnnotations;
+        }
+
+        public IObject[] GetAnnotations(IObjType objType)
+        {
+            // Called for its side effect of filling _aAnnotations before filtering.
+            GetAnnotations();
+            return _aAnnotations.Where(obj => obj.IsOf(objType)).ToArray();
+        }
+
+        public IObject[] GetAnnotations(string objTypeName)
+        {
+            return GetAnnotations(Repository.GetObjTypeByName(objTypeName));
+        }
+
+        public T[] GetAnnotations<T>(IObjType objType) where T : class, IObject
+        {
+            return GetAnnotations(objType).Select(obj => obj.Cast<T>()).ToArray();
+        }
+
+        public T[] GetAnnotations<T>(string objTypeName) where T : class, IObject
+        {
+            return GetAnnotations<T>(Repository.GetObjTypeByName(objTypeName));
+        }
+
+        /// <summary>
+        /// Looked up by name on every access, not cached here.
+        /// </summary>
+        public RelationshipStorageType StorageType
+        {
+            get
+            {
+                return Repository.RelationshipStorage.GetRelationshipStorageType(Name);
+            }
+        }
+        
+        public bool IsExtended
+        {
+            get
+            {
+                return _isExtended;
+            }
+
+            set
+            {
+                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            }
+        }
+        public IDatabase Database
+        {
+            get
+            {
+                return OwnerRepository.Database;
+            }
+        }
+        public IDbRepository Repository
+        {
+            get
+            {
+                return OwnerRepository;
+            }
+        }
+
+        private RepositoryCache Cache
+        {
+            get
+            {
+                return OwnerRepository.Cache;
+            }
+        }
+    }
+}

@@ -1,0 +1,207 @@
+using System;
+using System.Collections.Generic;
+using RaltaDor.IceNet.Core.Database.UserManagement;
+using RaltaDor.IceNet.Core.Database.Implementation;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Runtime.Diagnostics;
+using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.Core;
+
+namespace RaltaDor.IceNet.CoreImpl.Model.Database
+{
+	/// <summary>
+	/// Base class for teams.
+	/// </summary>
+	public abstract class PartyBase : PartyNavigableBase, ITeam, IParty
+	{
+		/// <summary>
+		/// Constructor.
+		/// </summary>
+		public PartyBase(
+            DatabaseRepository pRepository,
+			string	id,
+			string	name,
+			string	description,
+			string	externalId,
+            bool    isInactive,
+            DateTime lastActiveOn,
+			string	createdBy,
+			DateTime	createdOn,
+			string	changedBy,
+			DateTime	changedOn
+			) : base(pRepository, id, name, description, externalId, isInactive, lastActiveOn, createdBy, createdOn, changedBy, changedOn)
+		{
+		}
+
+
+		//	Members
+		//	=======
+
+
+		/// <summary>
+		/// Returns all direct team members of this member.
+		/// </summary>
+		public IParty[]	GetMembers()
+		{
+			IParty[] oRetVal = null;
+			try
+			{
+				PartyRecord[] ta_oPartyInfo;
+				// Asks the repository for the parties whose role is Member of this team; only
+				// direct members are returned, not members of nested teams.
+				pRepository.PartyGetList(PartyRole.Member, this.Id, out ta_oPartyInfo);
+				List<IParty> tslst_oRetVal
+					= new List<IParty>(ta_oPartyInfo.Length);
+                // Each record becomes a user or a team object, keeping the order the repository
+                // returned.
+                foreach (PartyRecord oPartyInfo in ta_oPartyInfo)
+                    tslst_oRetVal.Add(RepositoryBase.CreateUserOrTeam(oPartyInfo));
+                oRetVal = tslst_oRetVal.ToArray();
+			}
+			catch (IceNetRuntimeException)
+			{
+				// Runtime exceptions are rethrown unchanged so they are not wrapped a second time
+				// by the generic handler below.
+				throw;
+			}
+			catch (DatabaseImplException e)
+			{
+				// Database errors are translated into the runtime's database exception rather than
+				// leaking the implementation type.
+				NRT.ThrowDBException(e);
+			}
+			catch (Exception e)
+			{
+				throw CRT.NewException(e);
+			}
+			return oRetVal;
+		}
+
+		/// <summary>
+		/// Adds a team member.
+		/// </summary>
+		public void AddMember(IParty pParty)
+		{
+			NRT.ThrowOnNullArg("pParty", pParty);
+			RepositoryBase.CheckIsValidType(pParty);
+			// The fixed "Everyone" team cannot be given members explicitly; the check runs before
+			// logging, so a rejected attempt is not logged.
+			if (this.Name == "Everyone")
+				CRT.ThrowCannotModifyFixedItem(null, pParty.Name, "Everyone");
+            cLog.Info("SEC-1105: User [Name={0}] is adding {1} [Name={2}] as a member to {3} [Name={4}].",
+                pRepository.UpdateContext.UserName, ((PartyNavigableBase)pParty).objtype, pParty.Name,
+                objtype, Name);
+			try
+			{
+                // Collects member ids of this team, including those reached through nested teams
+                // per the comment below, so cycles can be rejected before touching the database.
+                List<string> ids = Services.GetMemberIds(pRepository, this.Id);
+                // This will be true if pParty is a user that is a member directly or indirectly through
+                // other teams:
+                if (this.Id == pParty.Id || ids.FindIndex(delegate(string id) { return id == pParty.Id; }) >= 0)
+                    CRT.ThrowCircularTeamMembership(null, pParty.Name, this.Name);
+
+				// Reached only when the party is neither this team nor already contained in it;
+				// the database still reports duplicates and cycles, which the handler maps below.
+				pRepository.PartyInclude(this.Id, pParty.Id);
+			}
+			catch (IceNetRuntimeException)
+			{
+				throw;
+			}
+			catch (DatabaseImplException e)
+			{
+				// A copy of the exception is captured for the delegates below.
+				DatabaseImplException e2 = e;
+				// Each ResolveDBException maps one database error code to a specific runtime
+				// error; if none matches, the generic database exception is thrown last.
+				NRT.ResolveDBException(e, DatabaseImplErrorCode.ParentNotFound, delegate { CRT.ThrowObjectNotFound(e2, e2.InternalErrorValues[0]); });
+				NRT.ResolveDBException(e, DatabaseImplErrorCode.EntryExists, delegate { CRT.ThrowAlreadyMember(e2, pParty.Name, this.Name); });
+				NRT.ResolveDBException(e, DatabaseImplErrorCode.CircularReference, delegate { CRT.ThrowRuleViolationAddMember(e2, pParty.Name, this.Name); });
+				NRT.ThrowDBException(e);
+			}
+			catch (Exception e)
+			{
+				throw CRT.NewException(e);
+			}
+		}
+
+		/// <summary>
+		/// Removes a team member.
+		/// </summary>
+		public void RemoveMember(IParty pParty)
+		{
+			NRT.ThrowOnNullArg("pParty", pParty);
+			RepositoryBase.CheckIsValidType(pParty);
+			// The built-in Administrator user may never leave the Administrators team, and
+			// Everyone's membership is fixed entirely.
+			if (this.Name == "Administrators" && pParty.Name == "Administrator")
+				CRT.ThrowCannotModifyFixedItem(null, pParty.Name, this.Name);
+			if (this.Name == "Everyone")
+				CRT.ThrowCannotModifyFixedItem(null, pParty.Name, "Everyone");
+            cLog.Info("SEC-1106: User [Name={0}] is removing {1} [Name={2}] as a member from {3} [Name={4}].",
+                pRepository.UpdateContext.UserName, ((PartyNavigableBase)pParty).objtype, pParty.Name,
+                objtype, Name);			try
+			{
+				pRepository.PartyRemove(this.Id, pParty.Id);
+			}
+			catch (IceNetRuntimeException)
+			{
+				throw;
+			}
+			catch (DatabaseImplException e)
+			{
+				// A rule violation from the database is reported as a refused removal naming both
+				// parties; any other code falls through to the generic database error.
+				NRT.ResolveDBException(e, DatabaseImplErrorCode.RuleViolation, delegate { CRT.ThrowRuleViolationRemoveMember(e, pParty.Name, this.Name); });
+				NRT.ThrowDBException(e);
+			}
+			catch (Exception e)
+			{
+				throw CRT.NewException(e);
+			}
+		}
+
+		/// <summary>
+		/// Gets a value that indicates whether the given user/team
+        /// is a direct member of this team.
+		/// </summary>
+		public bool HasMember(IParty pParty)
+		{
+			NRT.ThrowOnNullArg("pParty", pParty);
+			RepositoryBase.CheckIsValidType(pParty);
+			bool pvRetVal = false;
+			try
+			{
+				PartyRecord[] ta_oPartyInfo;
+				// Only direct members are checked; a party belonging through a nested team yields
+				// false.
+				pRepository.PartyGetList(PartyRole.Member, this.Id, out ta_oPartyInfo);
+				pvRetVal = Array.FindIndex(ta_oPartyInfo,
+					delegate(PartyRecord oItem) { return oItem.Id == pParty.Id; } ) >= 0;
+			}
+			catch (IceNetRuntimeException)
+			{
+				throw;
+			}
+			catch (DatabaseImplException e)
+			{
+				NRT.ThrowDBException(e);
+			}
+			catch (Exception e)
+			{
+				throw CRT.NewException(e);
+			}
+			return pvRetVal;
+		}
+
+		//	IPartyBase Implementations:
+		//	===========================
+
+		protected override void CheckActivate()
+		{
+			// nop
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using System;
+
+/// <summary>
+/// Maps a content UUID and file name to the full vault file path.
+/// </summary>
+public delegate String VaultFilePathResolver(String contentUuid, String fileName);

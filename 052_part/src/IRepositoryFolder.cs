@@ -1,0 +1,9 @@
+using RaltaDor.IceNet.Core.Model;
+
+/// <summary>
+/// A folder that can report the repository it belongs to.
+/// </summary>
+public interface IRepositoryFolder : IFolder
+{
+    IRepository Repository { get; }
+}

@@ -1,0 +1,242 @@
+using System.Collections.Generic;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.Implementation;
+using RaltaDor.IceNet.Core.Database.Query;
+using RaltaDor.IceNet.Core.Database.SqlBridge;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Generics;
+using RaltaDor.IceNet.Core.Runtime;
+using System.Text;
+using System.Data;
+using System;
+
+////////////////////////////////////////////////////////////////////////////////
+
+namespace RaltaDor.IceNet.CoreImpl
+{
+    /// <summary>
+    /// Compiled find query: runs a prepared SQL statement and turns each result row into a DbTable
+    /// row with one value per schema field, in schema field order.
+    /// </summary>
+    internal class BridgeIDbFindCompiledQuery : ICompiledQueryImpl, ICompiledQuery
+    {
+        internal static readonly ILogger Logger = LogFactory.GetLogger ("ic.db.qy"); // Logger.
+
+        /// <summary>
+        /// The result field list; its order and count drive both the table columns and the reading
+        /// of reader columns.
+        /// </summary>
+        internal BridgeFindSchema schema;
+        internal string expressionTableNamePrefix;
+        internal ObjTypeConfig objTypeConfig;
+        /// <summary>
+        /// Indexed in step with schema.Fields, so it needs at least as many entries as there are
+        /// fields.
+        /// </summary>
+        internal List <AttrValueType> resultValueTypes;
+        internal BridgeMetadata database;
+        internal string sql;
+
+        //--------------------------------------------------------
+
+        public BridgeIDbFindCompiledQuery (BridgeFindSchema schema, string sql, string expressionTableNamePrefix,
+                                            ObjTypeConfig objTypeConfig, BridgeMetadata database,
+                                            List <AttrValueType> resultValueTypesList) 
+        {
+            this.schema = schema;
+            this.sql = sql;
+            this.expressionTableNamePrefix = expressionTableNamePrefix;
+            this.objTypeConfig = objTypeConfig;
+            this.database = database;
+            this.resultValueTypes = resultValueTypesList;
+        }
+
+        //--------------------------------------------------------
+
+        public IQueryResult Execute (IDatabaseRepository repo, IDbConnection conn, ICommandFactory factory, IQueryParameters queryParameters)
+        {
+            // Cast before anything else, so passing parameters of another type throws here rather
+            // than partway through execution.
+            BridgeFindParameters parameters = (BridgeFindParameters) queryParameters;
+
+            // debug:
+            if (Logger.IsDebugEnabled) {
+                StringBuilder buff = new StringBuilder ();
+                parameters.AppendDebugInfo (buff, schema, 0);
+                Logger.Debug ("SqlBridgeFindCompiledQuery.Execute(...); SQL:\n\n" + sql + "\nParameters:\n\n" + buff.ToString ());
+            }
+
+            // Stays null only on the unsupported-family path, and Throw.P0 is reached first on
+            // that path.
+            DbTable table = null;
+
+            if (repo.Database.DatabaseFamily == DatabaseFamily.PostgreSQL) {
+                IDbCommand cmd = factory.CreateCommand (conn);
+                cmd.CommandType = CommandType.Text;
+                cmd.CommandText = sql;
+                ((BridgeQueryParameters) queryParameters).BindParameters (repo, cmd, factory, schema, null, database);
+
+                IDataReader reader = cmd.ExecuteReader ();
+                // Column types come from resultValueTypes, not from the reader, so Expression
+                // values below are converted to the type the schema expects.
+                DbTableColumn[] columns = new DbTableColumn [schema.Fields.Count];
+                for (int f = 0; f < schema.Fields.Count; f++) {
+                    string name = schema.Fields [f].Name;
+                    AttrValueType valueType = resultValueTypes [f];
+                    columns [f] = new DbTableColumn (name, valueType);
+                } // for
+                table = new DbTable (columns);
+
+                while (reader.Read ()) {
+                    object[] values = new object [schema.Fields.Count];
+                    // i is the reader column index and is kept apart from f because a multi-part
+                    // object id uses several reader columns for one field.
+                    int i = 0;
+                    for (int f = 0; f < schema.Fields.Count; f++) {
+                        // A null is checked on the first id column only; a null in a later id
+                        // column of a composite key is not checked here.
+                        if (! reader.IsDBNull (i)) {
+                            if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjectId) {
+                                string objIdServices = "";
+                                // Composite ids are joined with "|", and each part is escaped
+                                // first so that a "|" inside a part cannot be taken for a
+                                // separator. With three id fields i moves forward twice here and
+                                // once more at the bottom of the loop.
+                                if (objTypeConfig.NumberOfIdFields > 1) {
+                                    for (int kk = 0; kk < objTypeConfig.NumberOfIdFields; kk++) {
+                                        objIdServices += StringHelper.Escape (GetString (reader, i), "|");
+                                        if (kk < objTypeConfig.NumberOfIdFields - 1) {
+                                            objIdServices += "|";
+                                            i ++;
+                                        }
+                                    }
+                                } else {
+                                    objIdServices = GetString (reader, i);
+                                }
+                                // Object references take the form "!" + prefix + "," + id, e.g.
+                                // prefix "P" and id "7|a" give "!P,7|a".
+                                values [f] = "!" + expressionTableNamePrefix + "," + objIdServices;
+                            } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.NormalAttrib || 
+                                       schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjectIds) {
+                                // The raw value is always turned into text, whatever the database
+                                // column type.
+                                values [f] = GetString (reader, i);
+                            } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.Expression) {
+                                if (columns [f].ValueType == AttrValueType.Memo || columns [f].ValueType == AttrValueType.String) {
+                                    values [f] = reader.GetString (i);
+                                } else if (columns [f].ValueType == AttrValueType.Boolean) {
+                                    // Booleans are read as integers, with any value other than
+                                    // zero taken as true.
+                                    values [f] = reader.GetInt64 (i) != 0;
+                                } else if (columns [f].ValueType == AttrValueType.Int64) {
+                                    values [f] = reader.GetInt64 (i);
+                                } else if (columns [f].ValueType == AttrValueType.Double) {
+                                    values [f] = factory.ReadDouble (reader, i);
+                                } else if (columns [f].ValueType == AttrValueType.DateTime) {
+                                    values [f] = Conversions.ToUtcDateTime (reader.GetDateTime (i));
+                                }
+                            } else {
+                                // A field type with no branch above stops the whole query instead
+                                // of leaving the value empty.
+                                Throw.P0 (null, schema.Name, "SqlBridgeFindCompiledQuery.Execute: result field [Name=" + schema.Fields [f].Name + "] type mismatch");
+                            }
+                        } else { // IsDBNull()
+                            if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjectIds) {
+                                // A null ObjectIds field becomes an empty string; other null
+                                // fields stay null in the row.
+                                values [f] = ""; // empty list (not known yet)
+                            }
+                        }
+                        // Moves past the last column used by this field; the id loop above has
+                        // already moved past the earlier parts of a composite key.
+                        i++;
+                    } // for
+                    table.Rows.Add (new DbTableRow (values));
+                } // while
+
+                // The reader is closed only when reading succeeds; an exception thrown while
+                // reading skips this call.
+                reader.Close ();
+            } else if (repo.Database.DatabaseFamily == DatabaseFamily.Firebird) {
+                IDbCommand cmd = factory.CreateCommand (conn);
+                cmd.CommandType = CommandType.Text;
+                cmd.CommandText = sql;
+                ((BridgeQueryParameters) queryParameters).BindParameters (repo, cmd, factory, schema, null, database);
+
+                IDataReader reader = cmd.ExecuteReader ();
+                DbTableColumn[] columns = new DbTableColumn [schema.Fields.Count];
+                for (int f = 0; f < schema.Fields.Count; f++) {
+                    string name = schema.Fields [f].Name;
+                    AttrValueType valueType = resultValueTypes [f];
+                    columns [f] = new DbTableColumn (name, valueType);
+                } // for
+                table = new DbTable (columns);
+
+                while (reader.Read ()) {
+                    object[] values = new object [schema.Fields.Count];
+                    int i = 0;
+                    for (int f = 0; f < schema.Fields.Count; f++) {
+                        if (! reader.IsDBNull (i)) {
+                            if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjectId) {
+                                string objIdServices = "";
+                                if (objTypeConfig.NumberOfIdFields > 1) {
+                                    for (int kk = 0; kk < objTypeConfig.NumberOfIdFields; kk++) {
+                                        objIdServices += StringHelper.Escape (GetString (reader, i), "|");
+                                        if (kk < objTypeConfig.NumberOfIdFields - 1) {
+                                            objIdServices += "|";
+                                            i ++;
+                                        }
+                                    }
+                                } else {
+                                    objIdServices = GetString (reader, i);
+                                }
+                                values [f] = "!" + expressionTableNamePrefix + "," + objIdServices;
+                            } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.NormalAttrib || 
+                                       schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjectIds) {
+                                values [f] = GetString (reader, i);
+                            } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.Expression) {
+                                if (columns [f].ValueType == AttrValueType.Memo || columns [f].ValueType == AttrValueType.String) {
+                                    values [f] = reader.GetString (i);
+                                } else if (columns [f].ValueType == AttrValueType.Boolean) {
+                                    values [f] = reader.GetInt64 (i) != 0;
+                                } else if (columns [f].ValueType == AttrValueType.Int64) {
+                                    values [f] = reader.GetInt64 (i);
+                                } else if (columns [f].ValueType == AttrValueType.Double) {
+                                    // Read directly from the reader here, whereas the PostgreSQL
+                                    // branch goes through factory.ReadDouble.
+                                    values [f] = reader.GetDouble (i);
+                                } else if (columns [f].ValueType == AttrValueType.DateTime) {
+                                    // Uses AsUtcDateTime here; the PostgreSQL branch uses
+                                    // ToUtcDateTime.
+                                    values [f] = Conversions.AsUtcDateTime (reader.GetDateTime (i));
+                                }
+                            } else {
+                                Throw.P0 (null, schema.Name, "SqlBridgeFindCompiledQuery.Execute: result field [Name=" + schema.Fields [f].Name + "] type mismatch");
+                            }
+                        }
+                        i++;
+                    } // for
+                    table.Rows.Add (new DbTableRow (values));
+                } // while
+
+                reader.Close ();
+            } else {
+                Throw.P0 (null, schema.Name, "Database implementation not supported by SqlBridgeFindQuery");
+            }
+
+            return table;
+        }  // IQueryResult Execute()
+        //-------------------------------------------------------------------
+        public IQueryParameters GetParameters ()
+        {
+            return schema.GetParameters ();
+        }
+        //-------------------------------------------------------------------
+        private string GetString (IDataReader reader, int field)
+        {
+            // Any non-null database value goes through ToString, so the string form depends on the
+            // provider type and the current culture.
+            return reader.GetValue (field).ToString ();
+        }
+    } // class BridgeIDbFindCompiledQuery
+} // RaltaDor.IceNet.CoreImpl

@@ -1,0 +1,7 @@
+namespace RaltaDor.IceNet.Database.Sql {
+	using System;
+	
+	internal class AssemblyInfoAttribute : Attribute {
+		public AssemblyInfoAttribute(String str) {}
+	}
+}

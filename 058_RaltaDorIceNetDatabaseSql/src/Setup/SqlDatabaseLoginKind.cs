@@ -1,0 +1,16 @@
+namespace RaltaDor.IceNet.Database.Sql.Setup
+{
+    /// <summary>
+    /// Kind of a database login.
+    /// </summary>
+    /// <version>8.5.0</version>
+    public enum SqlDatabaseLoginKind : int
+    {
+        /// <summary>
+        /// These values are mapped by name, not by number, onto the inner login kind in
+        /// SqlDatabaseSetup.CreateDatabase.
+        /// </summary>
+        WindowsLogin = 0,
+        SqlLogin = 1,
+    }
+}

@@ -1,0 +1,16 @@
+namespace RaltaDor.IceNet.Database.Sql.Setup
+{
+    /// <summary>
+    /// Mode of the database setup.
+    /// </summary>
+    /// <version>8.5.0</version>
+    public enum SqlDatabaseSetupMode : int
+    {
+        /// <summary>
+        /// Any value other than these two is rejected with a CoreException when a SqlDatabaseSetup
+        /// is built.
+        /// </summary>
+        ManagedDatabase = 0,
+        SchemaOnly = 1,
+    }
+}

@@ -1,0 +1,12 @@
+using System.ComponentModel;
+
+namespace RaltaDor.IceNet.Domain.Platform.Service
+{
+    /// <summary>
+    /// Adds nothing to the base; a create request carries no Id.
+    /// </summary>
+    [Description("Represents a profile for profile administration purpose.")]
+    public class ProfileAdminProfileCreateInfo : ProfileAdminProfileBaseInfo
+    {
+    }
+}

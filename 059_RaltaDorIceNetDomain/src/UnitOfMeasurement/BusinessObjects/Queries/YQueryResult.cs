@@ -1,0 +1,24 @@
+using RaltaDor.IceNet.Core.Authentication;
+using RaltaDor.IceNet.Core.Authorization;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.Query;
+using RaltaDor.IceNet.Core.IceObjects;
+using RaltaDor.IceNet.Core.IceSecurity;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Modules;
+using RaltaDor.IceNet.Sdk;
+
+
+namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Queries
+{
+	#region Query Y
+	/// <summary>
+	/// Result row holding just attribute name and unit.
+	/// </summary>
+	public class YQueryResult
+	{
+		public string AttrDefName;
+		public string ApplicationUnit;
+	}
+	#endregion
+}

@@ -1,0 +1,23 @@
+using RaltaDor.IceNet.Core;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Sdk.Client.AttributeHandler;
+
+
+namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects
+{
+	/// <summary>
+	///  Job Log - A log (JSON) file for a batch job.
+	/// </summary>
+    public interface IJobLog : IJobLogBase, IObject
+    {
+		/// <summary>
+		/// Append text.
+		/// </summary>
+		void Append(string text);
+
+		/// <summary>
+		/// Get text content.
+		/// </summary>
+		string GetText();
+    }
+}

@@ -1,0 +1,20 @@
+using System.Xml.Serialization;
+
+namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects
+{
+    /// <summary>
+    /// Plain data holder; IsExtensionAssigned marks whether Extension was set.
+    /// </summary>
+    public class JobLogAttributeSet
+    {
+        #region Business/BusinessObjects/JobLog
+        
+        public string       Id;
+        public string       Name;
+        public string       Description;
+        public string       Extension;
+        public bool         IsExtensionAssigned;
+
+        #endregion
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Data.Common;
+
+using RaltaDor.SynoRo.Core;
+using RaltaDor.SynoRo.Core.Database;
+using RaltaDor.SynoRo.Core.Security;
+
+namespace RaltaDor.SynoRo.Domain.BatchHub.Engine.Setup
+{
+    /// <summary>
+    /// The database schema version this engine expects to find; a database that reports a different
+    /// version does not match it.
+    /// </summary>
+    public static class DatabaseSchema
+    {
+        public const string Version = "7.0.0.0";
+    }
+}

@@ -1,0 +1,59 @@
+using System.ComponentModel;
+
+using RaltaDor.IceNet.Core.Model.Implementation;
+
+namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
+{
+
+	/// <summary>
+	/// Represents a batch queue on a detailed list.
+	/// </summary>
+	[Description("Represents a batch queue on a detailed list.")]
+	public class BatchQueueUpdateConfigInfo
+	{
+
+		/// <summary>
+		/// Waiting period between two database requests to retrieve batch jobs, in timespan format (d.hh:mm:ss.fff).
+		/// </summary>
+		[ServiceRequired(AllowEmptyStrings = true), Description("Waiting period between two database requests to retrieve batch jobs, in timespan format (d.hh:mm:ss.fff).")]
+		public string PollingInterval;
+
+		/// <summary>
+		/// Retention period for successfully completed jobs of this queue, in timespan format (d.hh:mm:ss.fff).
+		/// </summary>
+		[ServiceRequired(AllowEmptyStrings = true), Description("Retention period for successfully completed jobs of this queue, in timespan format (d.hh:mm:ss.fff).")]
+		public string RetentionPeriod;
+
+		/// <summary>
+		/// Retention period for jobs that have been completed with warnings, in timespan format (d.hh:mm:ss.fff).
+		/// </summary>
+		[ServiceRequired(AllowEmptyStrings = true), Description("Retention period for jobs that have been completed with warnings, in timespan format (d.hh:mm:ss.fff).")]
+		public string RetentionPeriodWarning;
+
+		/// <summary>
+		/// Retention period for jobs that have been completed with errors, in timespan format (d.hh:mm:ss.fff).
+		/// </summary>
+		[ServiceRequired(AllowEmptyStrings = true), Description("Retention period for jobs that have been completed with errors, in timespan format (d.hh:mm:ss.fff).")]
+		public string RetentionPeriodError;
+
+		/// <summary>
+		/// Processing duration
+		/// </summary>
+		[ServiceRequired(AllowEmptyStrings = true), Description("Processing duration")]
+		public string ProcessingDuration;
+
+		/// <summary>
+		/// A lock flag showing whether scheduling of batch jobs of this queue is disabled.
+		/// </summary>
+		[ServiceRequired, Description("A lock flag showing whether scheduling of batch jobs of this queue is disabled.")]
+		public bool SchedulingLock;
+
+		/// <summary>
+		/// Schedulinformation of the batch queue.
+		/// </summary>
+		[ServiceRequired]
+		public BatchQueueSchedulingUpdateInfo ScheduleUpdate;
+
+	} // class BatchQueueUpdateConfigInfo
+
+} // namespace

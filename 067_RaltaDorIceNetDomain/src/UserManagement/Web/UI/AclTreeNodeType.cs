@@ -1,0 +1,18 @@
+namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
+{
+    /// <summary>
+    /// Kinds of node in the access-control tree.
+    /// </summary>
+    public enum AclTreeNodeType
+    {
+        Groups,
+        Roles,
+        Users,
+        Parties,
+        Group,
+        Role,
+        User,
+        SystemAuthorizations,
+        SystemAuthorization
+    }
+}

@@ -1,0 +1,38 @@
+using RaltaDor.IceNet.Web.Search;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Search;
+using RaltaDor.IceNet.Core.Authentication;
+using RaltaDor.IceNet.Core.Authorization;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Search;
+using RaltaDor.IceNet.Core.Utils;
+using RaltaDor.IceNet.Sdk;
+using RaltaDor.IceNet.Sdk.Module;
+using RaltaDor.IceNet.Sdk.Search;
+using RaltaDor.IceNet.Sdk.Utils;
+using RaltaDor.IceNet.Web;
+using RaltaDor.IceNet.Web.Search;
+using RaltaDor.IceNet.Web.UI;
+using RaltaDor.IceNet.Web.Utils;
+
+namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
+{
+    /// <summary>
+    /// User management actions checked for permission: read or write mode, plus show, edit,
+    /// administrate and create for parties and system authorizations.
+    /// </summary>
+    public enum AdminActions
+    {
+        UserManagmentReadMode,
+        UserManagmentWriteMode,
+        PartyShowDetails,
+        PartyEditDetails,
+        PartyAdministrate,
+        PartyCreate,
+        SysAuthShowDetails,
+        SysAuthEditDetails,
+        SysAuthAdministrate,
+        SysAuthCreate
+    }
+}

@@ -1,0 +1,103 @@
+using System;
+
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.Query;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Model.Implementation;
+using RaltaDor.IceNet.Core.Model.Transient;
+
+namespace RaltaDor.IceNet.Sdk.Utils
+{
+  public static class ModelExtensions
+  {
+    // works also if pObject is a TransientObject
+    public static string GetFolderId(this IObject pObject)
+    {
+      ExceptionUtils.CheckParamNotNull("pObject", pObject);
+
+      string folderId = null;
+
+      // The cast comes before the type tests, so a wrapped object is tested as the object it
+      // stands for.
+      pObject = pObject.Cast<IObject>();
+      if (pObject is TransientObject)
+      {
+        folderId = ((TransientObject) pObject).TxFolderId;
+      }
+      else
+      {
+        folderId = pObject.Folder.Id;
+      }
+      return folderId;
+    }
+
+    public static IRepository GetRepository(this IObject pObject)
+    {
+      ExceptionUtils.CheckParamNotNull("pObject", pObject);
+
+      IRepository theRepository = null;
+      pObject = pObject.Cast<IObject>();
+      if (pObject is IObjectImpl)
+      {
+        theRepository = ((IObjectImpl)pObject).Repository;
+      }
+      else
+      {
+        // An object that is not an IObjectImpl is only logged and gets null back, so IsConnected
+        // would then fail on that null.
+        SdkInternalLogger.Error(null, "ModelExtensions.GetRepository(...): unknown IObject implementation.");
+      }
+      return theRepository;
+    }
+
+
+    public static bool IsConnected(this IObject pObject, string relTypeName, RelDirection relDirection)
+    {
+      IRelType relType = pObject.GetRepository().GetRelTypeByName(relTypeName);
+      return IsConnected(pObject, relType, relDirection);
+    }
+
+    /// <summary>
+    /// For a database repository this runs a one-row expand query from the object instead of
+    /// loading its relationships.
+    /// </summary>
+    public static bool IsConnected(this IObject pObject, IRelType pRelType, RelDirection relDirection)
+    {
+      IRepository theRepo = pObject.GetRepository();
+      // Optimierung für DB Repository
+      if (theRepo is IDatabaseRepository)
+      {
+        IDatabaseRepository theDbRepo = ((IDatabaseRepository)theRepo);
+
+        ExpandQuerySpecification qSpec = IceNetSdk.CreateExpandQuerySpecification();
+        qSpec.Name = "ModelExtensions_IsReferenced";
+        qSpec.AnchorType = ExpandAnchorType.Object;
+        qSpec.Steps.Add(new ExpandStep());
+        qSpec.Steps[0].RelTypeName = pRelType.Name;
+        qSpec.Steps[0].RelDirection = relDirection;
+        qSpec.Fields.Add(new ExpandField());
+        qSpec.Fields[0].Name = "RelatedId";
+        qSpec.Fields[0].StepRefIndex = 0;
+        qSpec.Fields[0].ItemType = ExpandItemType.ObjectID;
+        qSpec.Fields[0].FieldType = ExpandFieldType.Column;
+
+        // The parameters come from the finished specification, so the step and field above must be
+        // set before this call.
+        ExpandQueryParameters qParams = (ExpandQueryParameters)qSpec.GetParameters();
+
+        qParams.AnchorObjectId = pObject.Id;
+        qParams.MaxResults = 1;
+        // Asking for at most one row is enough, because only whether the count is above zero
+        // matters, not how many links exist.
+        return ((DbTable)theDbRepo.ExecuteQuery(qSpec, qParams)).Rows.Count > 0;
+      }
+      else
+      {
+        return pObject.GetRelationships(pRelType, relDirection).Length != 0;
+      }
+
+
+    }
+
+  }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Xml;
+using RaltaDor.IceNet.Core.Xml;
+using RaltaDor.IceNet.Core.Utils;
+
+namespace RaltaDor.IceNet.Sdk.Xml
+{
+	/// <summary>
+	/// Class to read XML data into a repository.
+	/// </summary>
+    public class XmlDataReader : XmlDataReaderBase, IXmlDataReader
+    {
+		/// <summary>
+		/// Initializes a new instance of the <see cref="XmlDataReader"/> class.
+		/// </summary>
+		[Obsolete("Use XmlFactory.CreateDataReader instead to avoid assembly linking issues.")]
+        public XmlDataReader(XmlReader pReader) : base(pReader)
+        {
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Xml;
+using RaltaDor.IceNet.Core;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Model.Access;
+
+namespace RaltaDor.IceNet.Sdk.Xml
+{
+	/// <summary>
+	/// Class to write XML data from a repository.
+	/// </summary>
+	public class XmlDataWriter : XmlDataWriterBase
+	{
+		/// <summary>
+		/// Initializes a new instance of the XmlDataWriter class.
+		/// </summary>
+		[Obsolete("Use XmlFactory.CreateDataWriter instead to avoid assembly linking issues.")]
+		public XmlDataWriter(XmlWriter pWriter) : base(pWriter)
+		{
+	    }
+	}
+}

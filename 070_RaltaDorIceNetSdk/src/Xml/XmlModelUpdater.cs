@@ -1,0 +1,112 @@
+using System;
+using System.Xml;
+using System.Collections.Generic;
+using RaltaDor.IceNet.Core.Xml;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Sdk.Utils;
+
+
+namespace RaltaDor.IceNet.Sdk.Xml
+{
+	/// <summary>
+	/// Updater class that parses the Xml representation of the model and updates the data of an <see 
+	/// cref="IRepository"/>.
+	/// The model is assumed to be syntactically valid.
+	/// </summary>
+	/// <remarks>
+	/// For the delta update, the model definition must always include all child elements and
+	/// all attributes that should exist in the same model at the same level of subordination.
+	/// I.e. it may be necessary to start at the hierarchy root level even if only a small part of
+	/// it is targeted for the update.
+	/// </remarks>
+	/// <seealso cref="XmlModelUpdatePreview"/>
+	public class XmlModelUpdater : IXmlModelUpdater
+	{
+		/// <summary>
+		/// Update the model with the Xml definition in the given element.
+		/// </summary>
+		/// <param name="xeModelRoot">The xml element to update the model with.</param>
+		public void UpdateModel(XmlElement xeModelRoot)
+		{
+			UpdateModel(new XmlElement[] {xeModelRoot});
+		}
+		/// <summary>
+		/// Update the model with the Xml definition in the given elements.
+		/// </summary>
+		/// <param name="cnModelRootElements">The xml element collection to update the model with.</param>
+		public void UpdateModel(ICollection<XmlElement> cnModelRootElements)
+		{
+			// A new updater is created on every call, with the implementation chosen by the
+			// current UseAdvancedAnalysis value.
+			if (_UseAdvancedAnalysis)
+			{
+				_Updater =  new SqlXmlModelUpdater(_Repository);
+			}
+			else
+			{
+				_Updater =  new XmlModelUpdaterBase(_Repository);
+			}
+
+			// All four flags must be copied before UpdateModel runs, because the inner updater is
+			// new and starts with its own defaults.
+			_Updater.AllowAttributeTravel = _AllowAttributeTravel;
+			_Updater.AllowMainTypeTravel = _AllowMainTypeTravel;
+			_Updater.AllowPackageSorting = _AllowPackageSorting;
+			_Updater.UseAdvancedAnalysis = _UseAdvancedAnalysis;
+			_Updater.UpdateModel(cnModelRootElements);
+		}
+
+		/// <summary>
+		/// Flag indicating if advanced analysis should be used.
+		/// </summary>
+		public bool UseAdvancedAnalysis
+		{
+			get { return _UseAdvancedAnalysis; }
+			set { _UseAdvancedAnalysis = value; }
+		}
+
+		/// <summary>
+		/// Flag indicating if attributes may be moved in the hierarchy during the analysis.
+		/// </summary>
+		public bool AllowAttributeTravel
+		{
+			get { return _AllowAttributeTravel; }
+			set { _AllowAttributeTravel = value; }
+		}
+
+		/// <summary>
+		/// Flag indicating if main types may be moved in the hierarchy during the analysis.
+		/// </summary>
+		public bool AllowMainTypeTravel
+		{
+			get { return _AllowMainTypeTravel; }
+			set { _AllowMainTypeTravel = value; }
+		}
+
+		/// <summary>
+		/// Flag indicating if packages may be reordered or moved in the hierarchy during the analysis.
+		/// </summary>
+		public bool AllowPackageSorting
+		{
+			get { return _AllowPackageSorting; }
+			set { _AllowPackageSorting = value; }
+		}
+
+		/// <summary>
+		/// Initializes a new instance of the XmlModelUpdater class with the given repository as target.
+		/// </summary>
+		[Obsolete("Use XmlFactory.CreateModelUpdater instead to avoid assembly linking issues.")]
+		public XmlModelUpdater(IRepository pRepository)
+		{
+			_Repository = pRepository;
+		}
+
+		private IXmlModelUpdater _Updater;
+		private IRepository _Repository;
+		private bool _UseAdvancedAnalysis;
+		private bool _AllowAttributeTravel;
+		private bool _AllowMainTypeTravel;
+		private bool _AllowPackageSorting;
+
+	}
+}

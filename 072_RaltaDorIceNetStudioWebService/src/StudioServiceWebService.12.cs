@@ -1,0 +1,16 @@
+namespace RaltaDor.IceNet.Studio.Web.Service
+{
+	using RaltaDor.IceNet.Web.Service;
+    using RaltaDor.IceNet.Web.Service.TicketBased;
+	using RaltaDor.IceNet.Sdk.Service;
+    using RaltaDor.IceNet.Domain.Development.Service;
+	using System.Web;
+	using System.Web.Services;
+
+
+    [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
+    [WebService(Namespace = "http://ice.raltador.de/studio/8.0")]
+    public partial class StudioServiceWebService : TicketBasedWebService
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using RaltaDor.IceNet.Core.Model;
+
+namespace RaltaDor.IceNet.Studio.Web.UI.Components
+{
+	public enum SortCriteria
+	{
+		ById, ByName
+	}
+}

@@ -1,0 +1,96 @@
+using NUnit.Framework;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Runtime;
+
+namespace RaltaDor.IceNet.Test.Base.Database.Policy
+{
+    /// <summary>
+    /// Fixture for GetPolicies(IObject): only policies to which the object was added are returned.
+    /// </summary>
+    [TestFixture]
+    [Category("Database")]
+    public class PolicyGetList_ForObject_Test : DatabaseTestBase
+    {
+        public PolicyGetList_ForObject_Test() :
+            base("RaltaDor.IceNet.Domain")
+        {
+        }
+
+        private PolicyRepository Policies
+        {
+            get => new PolicyRepository(Repository);
+        }
+
+        [Test]
+        public void PolicyGetListForObject_NoPoliciesAssigned()
+        {
+            // The policy exists but is not assigned, which shows that lookup goes by assignment,
+            // not by existence.
+            Policies.CreatePolicy("TestPolicy", "Test Policy");
+            var obj = Policies.CreateObject();
+
+            var policies = Repository.GetPolicies(obj);
+
+            Assert.IsNotNull(policies);
+            Assert.IsEmpty(policies);
+        }
+
+        [Test]
+        public void PolicyGetListForObject_OnePolicyAssigned()
+        {
+            var policy = Policies.CreatePolicy("TestPolicy", "Test Policy");
+            var obj = Policies.CreateObject();
+            
+            Repository.ExecuteTransaction(() => policy.AddObject(obj));
+            
+            var policies = Repository.GetPolicies(obj);
+
+            Assert.IsNotNull(policies);
+            Assert.AreEqual(1, policies.Length);
+            Assert.AreSame(policy, policies[0]);
+        }
+
+        [Test]
+        public void PolicyGetListForObject_NullObject()
+        {
+            // The cast picks the object overload, because a bare null would not resolve to a
+            // single overload.
+            IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.GetPolicies((IObject)null), 1300);
+        }
+
+        [Test]
+        public void PolicyGetListForObject_MultiplePolicies()
+        {
+            var policies = Policies.CreatePolicies((PolicyName: "TestPolicyA", PolicyTitle: ""),
+                                                   (PolicyName: "TestPolicyB", PolicyTitle: ""),
+                                                   (PolicyName: "TestPolicyC", PolicyTitle: ""));
+            var objA = Policies.CreateObject();
+            var objB = Policies.CreateObject();
+            var objC = Policies.CreateObject();
+
+            // This extra object is never assigned; it checks that unrelated objects do not leak
+            // into any result.
+            Policies.CreateObject();
+            
+            Repository.ExecuteTransaction(() =>
+            {
+                // Layout: A belongs to policy 0, B to policy 1, and C to both, so C must return
+                // two policies.
+                policies[0].AddObject(objA);
+                policies[0].AddObject(objC);
+                
+                policies[1].AddObject(objB);
+                policies[1].AddObject(objC);
+            });
+
+            var policiesA = Repository.GetPolicies(objA);
+            var policiesB = Repository.GetPolicies(objB);
+            var policiesC = Repository.GetPolicies(objC);
+
+            CollectionAssert.AreEquivalent(new []{policies[0]}, policiesA);
+            CollectionAssert.AreEquivalent(new []{policies[1]}, policiesB);
+            CollectionAssert.AreEquivalent(new []{policies[0], policies[1]}, policiesC);
+        }
+    }
+}

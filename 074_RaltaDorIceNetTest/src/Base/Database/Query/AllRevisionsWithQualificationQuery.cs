@@ -1,0 +1,201 @@
+using System;
+using System.Collections.Generic;
+using RaltaDor.IceNet.Core;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.Query;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Sdk;
+
+namespace RaltaDor.IceNet.Test.Base.Database.Query
+{
+    /// <summary>
+    /// Abfrage AllRevisionsWithQualification
+    /// </summary>
+    public class AllRevisionsWithQualificationQuery
+    {
+        /// <summary>
+        /// Konstruktor
+        /// </summary>
+        /// <param name="pRepository">Datenbankrepository</param>
+        public AllRevisionsWithQualificationQuery(IDatabaseRepository pRepository)
+        {
+            // The repository is used both to compile the shared query on first use and to run
+            // every call; the compiled query itself is static and shared by all instances.
+            m_pRepository = pRepository;
+        }
+
+        /// <summary>
+        /// Führt die Abfrage aus.
+        /// Erstes Ergebnisfeld: Revision
+        /// Zweites Ergebnisfeld: Revisionsverknüpfung Stammdaten
+        /// </summary>
+        public AllRevisionsWithQualificationQueryResult[] Execute(bool skipAuthCheck, string userName, int maxResults)
+        {
+            // Vorkompilierung (einmalig)
+            if (s_pCompiledQuery == null)
+                lock (s_pLock)
+                    if (s_pCompiledQuery == null)
+                    {
+                        // Double-checked lazy init: only the first caller compiles, and the static
+                        // field is set only after compiling succeeds, so a failure leaves it null
+                        // for a retry.
+                        var pCompiledQuery = CompileQuery();
+                        // The barrier keeps the compiled query fully built before it is published
+                        // to threads reading without the lock.
+                        System.Threading.Thread.MemoryBarrier();
+                        s_pCompiledQuery = pCompiledQuery;
+                    }
+            FindQueryParameters pParams = (FindQueryParameters)s_pCompiledQuery.GetParameters();
+            pParams.ObjTypeId = "";
+            pParams.FolderId = "";
+            pParams.MaxFolderLevel = 0;
+            // Unlike AllRevisionsQuery, the auth bypass flag and user name come from the caller,
+            // because the qualification check is tied to a user.
+            pParams.SkipAuthCheck = skipAuthCheck;
+            pParams.UserName = userName;
+            pParams.MinAuthLevel = 0;
+            pParams.PagingOffset = 0;
+            pParams.MaxResults = maxResults;
+            // The cast assumes a DbTable result; any other result type throws
+            // InvalidCastException.
+            DbTable pTable = (DbTable) m_pRepository.ExecuteQuery(s_pCompiledQuery, pParams);
+            AllRevisionsWithQualificationQueryResult[] aResults = new AllRevisionsWithQualificationQueryResult[pTable.Rows.Count];
+            for (int i = 0; i < pTable.Rows.Count; ++i)
+            {
+                AllRevisionsWithQualificationQueryResult aRow = new AllRevisionsWithQualificationQueryResult();
+                // Null columns become empty strings, so callers never receive null in either
+                // field.
+                if (pTable[i][0] != null)
+                    aRow.Revision = (string)pTable[i][0];
+                else
+                    aRow.Revision = "";
+                if (pTable[i][1] != null)
+                    aRow.Master = (string)pTable[i][1];
+                else
+                    aRow.Master = "";
+                aResults[i] = aRow;
+            }
+            return aResults;
+        }
+
+        /// <summary>
+        /// Führt die Abfrage aus.
+        /// </summary>
+        /// <param name="pQuerySpec">Abfragespezifikation</param>
+        /// <param name="pParams">Rohe Parameterdaten zur Abfrageausführung</param>
+        /// <returns>Ergebnismenge</returns>
+        public AllRevisionsWithQualificationQueryResult[] Execute(FindQuerySpecification pQuerySpec, FindQueryParameters pParams)
+        {
+            // Compiles on every call and bypasses the static cache shared by the standard Execute.
+            var pCompiledQuery = m_pRepository.CompileQuery(pQuerySpec);
+            DbTable pTable = (DbTable) m_pRepository.ExecuteQuery(pCompiledQuery, pParams);
+            AllRevisionsWithQualificationQueryResult[] aResults = new AllRevisionsWithQualificationQueryResult[pTable.Rows.Count];
+            for (int i = 0; i < pTable.Rows.Count; ++i)
+            {
+                AllRevisionsWithQualificationQueryResult aRow = new AllRevisionsWithQualificationQueryResult();
+                if (pTable[i][0] != null)
+                    aRow.Revision = (string)pTable[i][0];
+                else
+                    aRow.Revision = "";
+                if (pTable[i][1] != null)
+                    aRow.Master = (string)pTable[i][1];
+                else
+                    aRow.Master = "";
+                aResults[i] = aRow;
+            }
+            return aResults;
+        }
+
+        /// <summary>
+        /// Holt ein Standard-ParameterObjekt passend zur Abfragespezifikation.
+        /// </summary>
+        /// <returns>Parameterdaten zur Abfrageausführung</returns>
+        public FindQueryParameters GetParameters(FindQuerySpecification pQuerySpec, bool skipAuthCheck, string userName, int maxResults)
+        {
+            // The user name is passed through unchanged; no null or empty check happens here.
+            FindQueryParameters pParams = (FindQueryParameters)pQuerySpec.GetParameters();
+            pParams.ObjTypeId = "";
+            pParams.FolderId = "";
+            pParams.MaxFolderLevel = 0;
+            pParams.SkipAuthCheck = skipAuthCheck;
+            pParams.UserName = userName;
+            pParams.MinAuthLevel = 0;
+            pParams.PagingOffset = 0;
+            pParams.MaxResults = maxResults;
+            return pParams;
+        }
+
+        /// <summary>
+        /// Erstellt eine Abfragespezifikation passend zur Abfrage.
+        /// </summary>
+        /// <returns>Abfragespezifikation</returns>
+        public FindQuerySpecification CreateSpecification()
+        {
+            FindQuerySpecification pQuerySpec = IceNetSdk.CreateFindQuerySpecification();
+            pQuerySpec.Name = "AllRevisionsWithQualification";
+            pQuerySpec.IsCount = false;
+            pQuerySpec.IsPaged = false;
+            pQuerySpec.IsDistinct = false;
+            pQuerySpec.ObjTypeName = "Test.CAD.AssemblyRevision";
+            pQuerySpec.IsExactType = false;
+            pQuerySpec.Range = FindRange.AllVersions;
+            pQuerySpec.CheckAuthorization = false;
+            pQuerySpec.AuthorizationTarget = AuthorizedItemType.Object;
+            // The single qualification is checked against the user rather than the object, as
+            // QualificationTarget below sets.
+            pQuerySpec.CheckQualifications.AddRange(new string[]
+            {
+                "CAD.PartOwner",
+            });
+            pQuerySpec.QualificationTarget = AuthorizedItemType.User;
+            pQuerySpec.Fields.Add(new FindField());
+            pQuerySpec.Fields[0].Name = "Revision";
+            pQuerySpec.Fields[0].ItemType = FindItemType.ThisObject;
+            pQuerySpec.Fields[0].FieldType = FindFieldType.Attr;
+            pQuerySpec.Fields[0].AttrDefDeclTypeName = "";
+            pQuerySpec.Fields[0].AttrDefName = "";
+            pQuerySpec.Fields[0].Qualifications = null;
+            pQuerySpec.Fields.Add(new FindField());
+            pQuerySpec.Fields[1].Name = "Master";
+            pQuerySpec.Fields[1].AddSteps = new List<FindAddStep>();
+            // The master is reached by following the revisions relation in reverse, from revision
+            // back to its master.
+            pQuerySpec.Fields[1].AddSteps.Add(new FindAddStep());
+            pQuerySpec.Fields[1].AddSteps[0].RelTypeName = "Test.CAD.AssemblyRevisions";
+            pQuerySpec.Fields[1].AddSteps[0].RelDirection = RelDirection.Reverse;
+            pQuerySpec.Fields[1].ItemType = FindItemType.ThisObject;
+            pQuerySpec.Fields[1].FieldType = FindFieldType.Attr;
+            pQuerySpec.Fields[1].AttrDefDeclTypeName = "";
+            pQuerySpec.Fields[1].AttrDefName = "";
+            pQuerySpec.Fields[1].Qualifications = null;
+            return pQuerySpec;
+        }
+
+        /// <summary>
+        /// Erstellt die vorkompilierte Form der Abfrage.
+        /// </summary>
+        /// <returns>Vorkompilierte Abfrage</returns>
+        private ICompiledQuery CompileQuery()
+        {
+            FindQuerySpecification pQuerySpec = CreateSpecification();
+            return m_pRepository.CompileQuery(pQuerySpec);
+        }
+        private static ICompiledQuery s_pCompiledQuery = null;
+        private static object s_pLock = new object();
+        private IDatabaseRepository m_pRepository;
+    }
+    /// <summary>
+    /// Ergebniszeile von AllRevisionsWithQualification
+    /// </summary>
+    public class AllRevisionsWithQualificationQueryResult
+    {
+        /// <summary>
+        /// Revision
+        /// </summary>
+        public string Revision;
+        /// <summary>
+        /// Revisionsverknüpfung Stammdaten
+        /// </summary>
+        public string Master;
+    }
+}

@@ -1,0 +1,54 @@
+namespace RaltaDor.IceNet.Web.UI
+{
+    /// <summary>
+    /// These are the colors available for the WebControlBase.
+    /// </summary>
+    public enum IceNetStylesheetColor
+    {
+        /// <summary>
+        /// IceNet Blue.
+        /// </summary>
+        Blue,
+        /// <summary>
+        /// Let the two following parameters define a IceNet Blue style.
+        /// </summary>
+        Custom,
+        /// <summary>
+        /// Use theme color value, that is set in WebConfig.
+        /// </summary>
+        WebConfig,
+    }
+
+    /// <summary>
+    /// Client-side events a control can attach script to; the member names match the HTML event
+    /// attribute names.
+    /// </summary>
+    public enum JavaScriptEvent
+    {
+        /// <summary>
+        /// Members are listed in a fixed order, so new values belong at the end to keep existing
+        /// numeric values stable.
+        /// </summary>
+        onAbort,
+        onBlur,
+        onContextMenu,
+        onChange,
+        onClick,
+        onDblClick,
+        onError,
+        onFocus,
+        onKeydown,
+        onKeypress,
+        onKeyup,
+        onLoad,
+        onMousedown,
+        onMousemove,
+        onMouseout,
+        onMouseover,
+        onMouseUp,
+        onReset,
+        onSelect,
+        onSubmit,
+        onUnload
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace RaltaDor.IceNet.Web.Ajax.UI
+{
+  /// <summary>
+  /// When the user selects a command from a PopupMenu this method is called.
+  /// The method resides in your outer panel class.
+  /// </summary>
+  public delegate void PopupMenuCommandEventHandler(Object sender, PopupMenuCommandEventArgs e);
+}
