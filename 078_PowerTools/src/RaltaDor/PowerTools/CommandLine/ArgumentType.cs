@@ -20,5 +20,10 @@ namespace RaltaDor.PowerTools.CommandLine
         /// </summary>
         LastOccurenceWins = 4,
         MultipleUnique = 6,
+        // Spellings the tools use.
+        Optional = AtMostOnce, Value = AtMostOnce, NoValue = AtMostOnce, Normal = AtMostOnce,
+        MandatoryUnique = Required | Unique,
+        MultipleRequired = Multiple | Required, MultipleMandatory = Multiple | Required, RequiredMultipleValue = Multiple | Required,
+        MultipleValue = Multiple, MultipleOptional = Multiple,
     }
 }

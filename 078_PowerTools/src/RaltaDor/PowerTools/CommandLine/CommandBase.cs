@@ -1,10 +1,9 @@
 using System;
 using RaltaDor.PowerTools.CommandLine;
-using NLog;
 
 namespace RaltaDor.PowerTools.CommandLine
 {
-    public abstract class CommandBase<TArguments> : IExecutable where TArguments : new()
+    public abstract class CommandBase<TArguments> : ICommand where TArguments : new()
     {
         private TArguments arguments;
         private bool showHelp = false;

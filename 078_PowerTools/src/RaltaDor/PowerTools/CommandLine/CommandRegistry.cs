@@ -78,12 +78,12 @@ namespace RaltaDor.PowerTools.CommandLine
             string[] parameters = new string[args.Length - 1];
             Array.Copy(args, 1, parameters, 0, args.Length -1);
 
-            ActionWithArguments command = null;
+            ICommand command = null;
             try
             {
                 // The bare catch reports the same message for a missing string[] constructor and
                 // for an exception thrown inside the constructor.
-                command = (ActionWithArguments)type.GetConstructor(new Type[] { typeof(string[]) }).Invoke(new object[] { parameters });
+                command = (ICommand)type.GetConstructor(new Type[] { typeof(string[]) }).Invoke(new object[] { parameters });
             }
             catch
             {

@@ -1,4 +1,3 @@
-using NLog;
 using RaltaDor.PowerTools.Logging;
 using System;
 using System.Collections.Generic;
