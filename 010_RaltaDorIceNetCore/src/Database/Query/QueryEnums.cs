@@ -1,0 +1,231 @@
+namespace RaltaDor.IceNet.Core.Database.Query;
+
+public enum FindFieldType
+{
+    AttrValue,
+    EffectiveObjectQualifiedPartyId,
+    TypeName,
+    TypeDisplayName,
+    CreatedBy,
+    ModifiedBy,
+    FileVersion,
+    FileSize,
+    TypeId,
+    CreatedOn,
+    ModifiedOn,
+    LockedOn,
+    ObjectQualifiedPartyId,
+    Id,
+    FolderName,
+    Object,
+    Description,
+    FolderParentId,
+    FileName,
+    FileContentId,
+    FileVaultId,
+    FileUuid,
+    FileHash,
+    LockedBy,
+    AliasId,
+    FolderId,
+    UserObjectRecord,
+    Name,
+    OObjectName,
+    AttributeValue,
+    Attr,
+    PositionFrom,
+    PositionTo,
+    RelorgAttr,
+    RelorgId,
+    Dbase,
+    RelorgIdDate,
+    RelorgIdVersion,
+    HasOwnedDatabase,
+    HasDatabase,
+    UseroId,
+    OObjectDescription,
+    UserObject,
+    UserOwnedObjectOId,
+    OwnedObjectOId,
+    AllForeignObjectsConst,
+    AllPersonalObjectsConst,
+    AllForeignReachablesAttr,
+    OObjectChangedBy,
+    OObjectCreatedBy,
+    OObjectLockedBy,
+    OOid,
+    UserfRid,
+    ORid,
+    UserOwnedObjectORid,
+    OCreatedOn,
+    OChangedOn,
+    OLockedOn,
+    UseroAttr,
+    IndexJoinOwner
+}
+
+public enum JoinFieldType
+{
+    Attribute,
+    ObjTypeName,
+    ObjTypeDisplayName,
+    CreatedByLogin,
+    ModifiedByLogin,
+    TypeId,
+    Object,
+    Id,
+    Description,
+    CreatedOn,
+    ModifiedOn,
+    FolderName,
+    FolderParentId,
+    LockedByLogin,
+    LockedOn,
+    ContentVersion,
+    ContentFilename,
+    ContentId,
+    ContentVaultId,
+    ContentUuid,
+    ContentSize,
+    ContentChecksum,
+    Alias,
+    Name,
+    FolderId,
+    Position,
+    PositionAlt,
+    AttributeSetInstanceElementValue,
+    PropertyId,
+    ObjectName,
+    ObjectTypeId,
+    ObjectFolderId,
+    AttrValueObjectId,
+    RelatedObjectFolderId,
+    RelatedObjectTypeId,
+    ObjectId,
+    ObjectDescription,
+    ObjectCreatedBy,
+    ObjectChangedBy,
+    RelatedFileReference,
+    RelatedObjectId,
+    RelatedObjectName,
+    RelatedObjectCreatedBy,
+    ObjectRevisionFile,
+    AttrValueObjectName,
+    ObjectLockedBy,
+    ObjectFileSize,
+    RelatedObjectFileSize,
+    ObjectRevision,
+    RelatedObjectRevision,
+    ObjectCreatedOn,
+    ObjectChangedOn,
+    RelatedObjectCreatedOn,
+    AttrValue,
+    ObjectIds
+}
+
+public enum FindConstraintType
+{
+    Between,
+    Equal,
+    NotEqual,
+    Symbol,
+    Less,
+    Greater,
+    IsIncludedInSet,
+    IsExcludedFromSet,
+    NotInSubquery,
+    TypeOf,
+    Like,
+    In,
+    InSubquery,
+    LessOrEqual,
+    GreaterOrEqual,
+    InSet
+}
+
+public enum JoinConstraintType
+{
+    Equal,
+    Symbol,
+    Range,
+    NotEqual,
+    IsIncludedInSet,
+    IsExcludedFromSet,
+    IsSubqueryResultNeg,
+    TypeOf,
+    LessThan,
+    GreaterThan,
+    ValueIsEqualToOneOf,
+    ValueIsBetween,
+    IsSubqueryResult,
+    LessThanOrEqual,
+    GreaterThanOrEqual,
+    InSet,
+    NotSame,
+    ValueIsLike
+}
+
+public enum ExpandConstraintType
+{
+    IsIncludedInSet,
+    IsExcludedFromSet
+}
+
+public enum FindRange
+{
+    FolderTree,
+    Folder,
+    ChildFolders,
+    ObjectOnly,
+    FolderContent
+}
+
+public enum FindItemType
+{
+    Object,
+    Relationship
+}
+
+public enum JoinItemType
+{
+    Object,
+    Relationship
+}
+
+public enum ExpandItemType
+{
+    Object,
+    Relationship,
+    Link
+}
+
+public enum ExpandFieldType
+{
+    Id,
+    Name
+}
+
+public enum JoinAnchorType
+{
+    Any,
+    OneObject,
+    All,
+    Set
+}
+
+public enum ExpandAnchorType
+{
+    Any,
+    All
+}
+
+public enum Aggregation
+{
+    None,
+    Count,
+    Sum,
+    Min,
+    Max,
+    Avg,
+    Undefined = None
+}

@@ -1,0 +1,35 @@
+using System.Data;
+using System.Data.Common;
+using RaltaDor.IceNet.Core.Database.Implementation;
+
+namespace RaltaDor.IceNet.Core.Database.Query;
+
+public interface IQuerySpecification { }
+
+public interface IQuerySpecificationImpl : IQuerySpecification
+{
+    ICompiledQuery Compile(IDatabaseRepository pRepository);
+    IQueryParameters GetParameters();
+}
+
+public interface IQueryParameters { }
+
+public interface IQueryResult { }
+
+public interface ICompiledQuery { }
+
+public interface ICompiledQueryImpl : ICompiledQuery
+{
+    IQueryParameters GetParameters();
+    IQueryResult Execute(IDatabaseRepository pRepository, IDbConnection pConnection, ICommandFactory pCommandFactory, IQueryParameters pParameters);
+}
+
+public interface ICommandFactory
+{
+    IDbCommand CreateCommand(IDbConnection pConnection);
+    DbParameter AddInputParameter(IDbCommand pCommand, string name, ParameterType type, int size, object value);
+    DbParameter AddOutputParameter(IDbCommand pCommand, string name, ParameterType type, int size);
+    DbParameter AddInputSetParameter(string queryName, IDbCommand pCommand, string name, ParameterType type, bool isCaseSensitive, string[] values);
+    DbParameter AddInputSetParameter(string queryName, IDbCommand pCommand, string name, int[] values);
+    string BuildLikeParameterValue(string pattern);
+}

@@ -1,0 +1,6 @@
+namespace RaltaDor.IceNet.Core.Model;
+
+public interface IAnnotation : IObject
+{
+    IAnnotationTarget AnnotationTarget { get; }
+}

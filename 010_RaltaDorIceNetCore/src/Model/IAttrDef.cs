@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+
+namespace RaltaDor.IceNet.Core.Model;
+
+public interface IAttrDef
+{
+    string Id { get; }
+    string Name { get; set; }
+    string DisplayName { get; set; }
+    string Description { get; set; }
+    AttrStorageType StorageType { get; set; }
+    IAttrType AttrType { get; }
+    IObjType ObjType { get; }
+    void Destroy();
+    void MoveToObjType(IObjType pObjType);
+    IObjType GetObjType();
+    IAttrType GetAttrType();
+    void ChangeAttrType(IAttrType pAttrType);
+    IObject[] GetAnnotations();
+    IObject[] GetAnnotations(IObjType objType);
+    IObject[] GetAnnotations(string objTypeName);
+    T[] GetAnnotations<T>(IObjType objType) where T : class, IObject;
+    T[] GetAnnotations<T>(string objTypeName) where T : class, IObject;
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+
+namespace RaltaDor.IceNet.Core.Model;
+
+public interface IAttrType
+{
+    string Id { get; }
+    string Name { get; set; }
+    string DisplayName { get; set; }
+    string Description { get; set; }
+    IPackage Package { get; }
+    bool IsValid { get; }
+    AttrValueType ValueType { get; }
+    string Uom { get; set; }
+    string RangeSpec { get; set; }
+    IPackage GetPackage();
+    void MoveToPackage(IPackage pPackage);
+    void Destroy();
+    void AddEnumValue(string enumValue);
+    void RemoveEnumValue(string enumValue);
+    string[] GetEnumValues();
+    void SetEnumValueIndices(string[] aEnumValues);
+    void GetWhereUsedList(out IAttrDef[] aAttrDefs, out IRelAttrDef[] aRelAttrDefs);
+    IObject[] GetAnnotations();
+    IObject[] GetAnnotations(IObjType objType);
+    IObject[] GetAnnotations(string objTypeName);
+    T[] GetAnnotations<T>(string objTypeName) where T : class, IObject;
+    T[] GetAnnotations<T>(IObjType pObjType) where T : class, IObject;
+}
