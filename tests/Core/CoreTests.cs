@@ -35,5 +35,16 @@ namespace RaltaDor.IceNet.Core.Tests
             Assert.That(values["x"], Is.EqualTo(3));
             Assert.That(values["z"], Is.Null);
         }
+
+        [Test]
+        public void ThrowErrorKeepsIceNetExceptionAndWrapsOthers()
+        {
+            var model = Assert.Throws<RaltaDor.IceNet.Core.Model.ModelException>(() => RaltaDor.IceNet.Core.Runtime.IceNetException.ThrowObjTypeNotFoundById(null, "T9"));
+            Assert.That(model.ErrorCode, Is.EqualTo(2400));
+            Assert.That(Assert.Catch(() => RaltaDor.IceNet.Core.Runtime.IceNetException.ThrowError(model)), Is.SameAs(model));
+            var wrapped = Assert.Throws<RaltaDor.IceNet.Core.Runtime.IceNetRuntimeException>(() => RaltaDor.IceNet.Core.Runtime.IceNetException.ThrowError(new System.IO.IOException("disk")));
+            Assert.That(wrapped.ErrorCode, Is.EqualTo(1000));
+            Assert.That(wrapped.Message, Is.EqualTo("E_UnexpectedException_1 disk"));
+        }
     }
 }

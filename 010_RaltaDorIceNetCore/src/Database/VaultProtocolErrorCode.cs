@@ -8,5 +8,7 @@ public enum VaultProtocolErrorCode
     // common vault protocol errors
     VaultProtocolOthers                             = 6000,
     VaultProtocolUuidNotFound                       = 6001,
-    VaultProtocolUuidAlreadyExists                  = 6002
+    VaultProtocolUuidAlreadyExists                  = 6002,
+    ErrProtocol = VaultProtocolOthers,
+    ErrProtocol_ContentNotFound = VaultProtocolUuidNotFound
 }

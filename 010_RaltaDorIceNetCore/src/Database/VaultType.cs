@@ -7,5 +7,8 @@ public enum VaultType
 {
     DatabaseVault = 0,
     FileVault = 1,
-    CryptoVault = 2
+    CryptoVault = 2,
+    Database = DatabaseVault,
+    VAULT_DATABASE = DatabaseVault,
+    ENCRYPTED = CryptoVault
 }

@@ -17,7 +17,37 @@ public enum AttrValueType
     Date = DateTime,
     Datetime = DateTime,
     Enumeration = Enum,
-    Text = String
+    Text = String,
+    AttrTypeString = String,
+    AttrTypeBool = Bool,
+    AttrTypeInt = Integer,
+    AttrTypeFloat = Real,
+    AttrTypeDate = DateTime,
+    AttrValueTypeEnumeration = Enum,
+    AttrValueType_ENUM = Enum,
+    STRING = String,
+    BOOL = Bool,
+    INT = Integer,
+    Integer32 = Integer,
+    DOUBLE = Real,
+    Dbl = Real,
+    DATETIME = DateTime,
+    Timestamp = DateTime,
+    ltString = String,
+    ltBoolean = Bool,
+    ltInteger = Integer,
+    ltFloat = Real,
+    ltDateTime = DateTime,
+    CString = String,
+    CBoolean = Bool,
+    CLong = Integer,
+    CDouble = Real,
+    CDateTime = DateTime,
+    IceString = String,
+    IceInt = Integer,
+    IceFloat = Real,
+    IceDateTime = DateTime,
+    ttString = String
 }
 
 public enum AttrStorageType
@@ -28,7 +58,12 @@ public enum AttrStorageType
     Normal = Standard,
     Default = Standard,
     StorageBulk = Bulk,
-    TableEntry = Table
+    TableEntry = Table,
+    AttrStorageTypeInObject = Standard,
+    Single = Standard,
+    SingleValue = Standard,
+    ltBulk = Bulk,
+    ltTable = Table
 }
 
 public enum RelDirection
@@ -45,7 +80,15 @@ public enum RelDirection
     Incoming = Reverse,
     Input = Reverse,
     Source = Reverse,
-    Backward = Reverse
+    Backward = Reverse,
+    AtoB = Forward,
+    leftToRight = Forward,
+    RELDIR_OUT = Forward,
+    ToTarget = Forward,
+    BtoA = Reverse,
+    rightToLeft = Reverse,
+    RELDIR_IN = Reverse,
+    FROM = Reverse
 }
 
 public enum Direction
@@ -53,7 +96,11 @@ public enum Direction
     From = 0,
     To = 1,
     Source = From,
-    Target = To
+    Target = To,
+    DirectionFrom = From,
+    left = From,
+    DirectionTo = To,
+    right = To
 }
 
 public enum Cardinality
@@ -69,5 +116,9 @@ public enum Cardinality
     ZeroOrN = C0_n,
     ZeroOrMany = C0_n,
     OneOrN = C1_n,
-    OneOrMany = C1_n
+    OneOrMany = C1_n,
+    CARD_ONE = C1,
+    CARD_ZERO_TO_ONE = C0_1,
+    ZeroToMax = C0_n,
+    CARD_ONE_TO_MANY = C1_n
 }

@@ -7,6 +7,7 @@ public interface ILogger
     bool IsFatalEnabled { get; }
     bool IsInfoEnabled { get; }
     bool IsWarnEnabled { get; }
+    bool IsLoggingEnabled(LogLevel level);
     ILogger CreateChildLogger(string loggerName);
     void Debug(string message);
     void Debug(string message, Exception exception);

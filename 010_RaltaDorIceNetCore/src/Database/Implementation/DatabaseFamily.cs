@@ -8,4 +8,15 @@ public enum DatabaseFamily
     SqlServer = 0,
     Oracle = 1,
     Postgres = 2,
+    MSSQL = SqlServer,
+    MsSql = SqlServer,
+    MicrosoftSqlServer = SqlServer,
+    DBMSSqlServer = SqlServer,
+    ORACLE = Oracle,
+    OraclePlSql = Oracle,
+    DBMSOracle = Oracle,
+    PostgreSQL = Postgres,
+    PostgreSql = Postgres,
+    POSTGRES = Postgres,
+    DBMSPostgre = Postgres
 }

@@ -30,6 +30,9 @@ namespace RaltaDor.IceNet.Core.Database.Implementation {
             m_storedProcedure = storedProcedure;
         }
 
+        public DatabaseImplException(string message, DatabaseImplErrorCode errorCode, string[] aErrorValues,
+            Exception innerException = null) : this(message, errorCode, aErrorValues, null, innerException) {}
+
         public DatabaseImplErrorCode InternalErrorCode { get { return m_errorCode; } }
         public string[] InternalErrorValues { get { return m_aErrorValues; } }
         /// <summary>

@@ -22,7 +22,12 @@ public enum ParameterType
     DBBlob = Blob,
     VARCHAR = String,
     DbGeneralString = String,
-    NVARCHAR = NString
+    NVARCHAR = NString,
+    Int32 = Int,
+    Number = Int,
+    DBNUMBER = Int,
+    Int64 = Long,
+    UnicodeString = NString
 }
 
 public enum PartyRole
@@ -34,7 +39,9 @@ public enum PartyRole
     Team,
     Member,
     Super,
-    Sub
+    Sub,
+    Any = All,
+    IsMemberIn = Member
 }
 
 public enum ObjTypeRole
@@ -43,5 +50,6 @@ public enum ObjTypeRole
     Base,
     Derived,
     Descendants,
-    DescendantsAndSelf
+    DescendantsAndSelf,
+    Supertype = Base
 }

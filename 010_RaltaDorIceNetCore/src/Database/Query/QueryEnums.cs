@@ -177,19 +177,26 @@ public enum FindRange
     Folder,
     ChildFolders,
     ObjectOnly,
-    FolderContent
+    FolderContent,
+    SpecifiedFolderOnly = Folder,
+    FindInFolder = Folder,
+    SpecifiedFolderWithChildren = FolderTree,
+    SubHierarchy = FolderTree
 }
 
 public enum FindItemType
 {
     Object,
-    Relationship
+    Relationship,
+    ObjType = Object
 }
 
 public enum JoinItemType
 {
     Object,
-    Relationship
+    Relationship,
+    ObjType = Object,
+    RelType = Relationship
 }
 
 public enum ExpandItemType
@@ -210,7 +217,9 @@ public enum JoinAnchorType
     Any,
     OneObject,
     All,
-    Set
+    Set,
+    SingleObjectInObjectSet = OneObject,
+    ObjectSet = Set
 }
 
 public enum ExpandAnchorType

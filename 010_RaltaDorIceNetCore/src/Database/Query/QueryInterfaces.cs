@@ -4,12 +4,14 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 
 namespace RaltaDor.IceNet.Core.Database.Query;
 
-public interface IQuerySpecification { }
+public interface IQuerySpecification
+{
+    IQueryParameters GetParameters();
+}
 
 public interface IQuerySpecificationImpl : IQuerySpecification
 {
     ICompiledQuery Compile(IDatabaseRepository pRepository);
-    IQueryParameters GetParameters();
 }
 
 public interface IQueryParameters { }
@@ -29,6 +31,8 @@ public interface ICommandFactory
     IDbCommand CreateCommand(IDbConnection pConnection);
     DbParameter AddInputParameter(IDbCommand pCommand, string name, ParameterType type, int size, object value);
     DbParameter AddOutputParameter(IDbCommand pCommand, string name, ParameterType type, int size);
+    DbParameter AddOutputCursorParameter(IDbCommand pCommand, string name);
+    double ReadDouble(IDataReader pReader, int index);
     DbParameter AddInputSetParameter(string queryName, IDbCommand pCommand, string name, ParameterType type, bool isCaseSensitive, string[] values);
     DbParameter AddInputSetParameter(string queryName, IDbCommand pCommand, string name, int[] values);
     string BuildLikeParameterValue(string pattern);
