@@ -8,13 +8,14 @@ using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Xml;
+using RaltaDor.IceNet.CoreImpl.Base;
 
 /// <summary>
 /// An exporter that exports administrative configuration.
 /// </summary>
 public class AdministrationExporter : IXmlAdminExporter
 {
-    private static readonly ILogger logger = LoggerFactory.GetLogger("ic.xm");
+    private static readonly ILogger logger = qwqhmi.semqkr("ic.xm");
 
     internal IDatabaseRepository repository;
     internal XmlWriter           xmlWriter;
@@ -212,10 +213,10 @@ public class AdministrationExporter : IXmlAdminExporter
                     {
                         // The object's attributes and content go inside the party element, after
                         // Description and Members and before Permissions.
-                        new XmlObjectWriter(xmlWriter).WriteStartObjectAttributes(obj, WriteObjectOptions.None);
-                        new XmlObjectWriter(xmlWriter).WriteEndObjectAttributes();
-                        new XmlObjectWriter(xmlWriter).WriteObjectContent(obj);
-                        new XmlObjectWriter(xmlWriter).WriteEndObject();
+                        new XmlDataWriter(xmlWriter).WriteStartObjectAttributes(obj, WriteObjectOptions.None);
+                        new XmlDataWriter(xmlWriter).WriteEndObjectAttributes();
+                        new XmlDataWriter(xmlWriter).WriteStartObjectTableAttributes(obj);
+                        new XmlDataWriter(xmlWriter).WriteEndObject();
                     }
                 }
 

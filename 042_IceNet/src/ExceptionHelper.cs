@@ -1,3 +1,4 @@
+using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
@@ -144,7 +145,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static IceNetRuntimeException CreateRuntimeError1000(Exception innerException)
 	{
-		return new IceNetRuntimeException(qwqhmf.uqylgp(innerException.Message), innerException, 1000, new string[]
+		return new IceNetRuntimeException(CoreTexts.E_UnexpectedException(innerException.Message), innerException, 1000, new string[]
 		{
 			innerException.Message
 		});
@@ -161,7 +162,7 @@ public class ExceptionHelper
 
 	public static IceNetRuntimeException CreateRuntimeError1001(Exception innerException, string message)
 	{
-		return new IceNetRuntimeException(qwqhmf.uqylac(message), innerException, 1001, new string[]
+		return new IceNetRuntimeException(CoreTexts.E_InternalError(message), innerException, 1001, new string[]
 		{
 			message
 		});
@@ -174,7 +175,7 @@ public class ExceptionHelper
 
 	public static IceNetRuntimeException CreateRuntimeError1020(Exception innerException, string methodName)
 	{
-		return new IceNetRuntimeException(qwqhmf.uqylge(methodName), innerException, 1020, new string[]
+		return new IceNetRuntimeException(CoreTexts.E_RuntimeModeMethodNotAvailable(methodName), innerException, 1020, new string[]
 		{
 			methodName
 		});
@@ -189,13 +190,13 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2000(Exception innerException)
 	{
-		throw new ModelException(qwqhmf.rpkxqd, innerException, 2000, new string[0]);
+		throw new ModelException(CoreTexts.E_RepositoryMismatch, innerException, 2000, new string[0]);
 	}
 
 	public static SecurityException CreateSecurityError1520(Exception innerException, string message)
 	{
 		// The message is formatted into the localized text only. The error arguments are empty.
-		return new SecurityException(qwqhmf.uqykze(message), innerException, 1520, new string[0]);
+		return new SecurityException(CoreTexts.E_CryptographicError(message), innerException, 1520, new string[0]);
 	}
 
 	public static void ThrowSecurityError1520(Exception innerException, string message)
@@ -211,7 +212,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowDatabaseError4020(Exception innerException, string databaseSchemaVersion, string softwareDbSchemaVersion)
 	{
-		throw new DatabaseException(qwqhmf.uqykzh(databaseSchemaVersion, softwareDbSchemaVersion), innerException, 4020, new string[]
+		throw new DatabaseException(CoreTexts.E_DatabaseSchemaVersionMismatch(databaseSchemaVersion, softwareDbSchemaVersion), innerException, 4020, new string[]
 		{
 			databaseSchemaVersion,
 			softwareDbSchemaVersion
@@ -220,7 +221,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4001(Exception innerException, string message)
 	{
-		throw new DatabaseException(qwqhmf.uqykzi(message), innerException, 4001, new string[]
+		throw new DatabaseException(CoreTexts.E_DatabaseTimeout(message), innerException, 4001, new string[]
 		{
 			message
 		});
@@ -228,7 +229,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4003(Exception innerException, string message)
 	{
-		throw new DatabaseException(qwqhmf.uqykzf(message), innerException, 4003, new string[]
+		throw new DatabaseException(CoreTexts.E_DatabaseDeadlock(message), innerException, 4003, new string[]
 		{
 			message
 		});
@@ -236,7 +237,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4002(Exception innerException, string serviceName, string message)
 	{
-		throw new DatabaseException(qwqhmf.uqykzg(serviceName, message), innerException, 4002, new string[]
+		throw new DatabaseException(CoreTexts.E_DatabaseImplementationNotLoadable(serviceName, message), innerException, 4002, new string[]
 		{
 			serviceName,
 			message
@@ -245,37 +246,37 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4040(Exception innerException)
 	{
-		throw new DatabaseException(qwqhmf.rpkxpu, innerException, 4040, new string[0]);
+		throw new DatabaseException(CoreTexts.E_DatabaseAccessUserNameEmpty, innerException, 4040, new string[0]);
 	}
 
 	public static void ThrowDatabaseError4100(Exception innerException)
 	{
-		throw new DatabaseException(qwqhmf.rpkxqf, innerException, 4100, new string[0]);
+		throw new DatabaseException(CoreTexts.E_TransactionBeginWhilePending, innerException, 4100, new string[0]);
 	}
 
 	public static void ThrowDatabaseError4101(Exception innerException)
 	{
-		throw new DatabaseException(qwqhmf.rpkxqi, innerException, 4101, new string[0]);
+		throw new DatabaseException(CoreTexts.E_TransactionDisposeWhilePending, innerException, 4101, new string[0]);
 	}
 
 	public static void ThrowDatabaseError4102(Exception innerException)
 	{
-		throw new DatabaseException(qwqhmf.rpkxqh, innerException, 4102, new string[0]);
+		throw new DatabaseException(CoreTexts.E_TransactionDisposeWhileOutOfSync, innerException, 4102, new string[0]);
 	}
 
 	public static void ThrowDatabaseError4103(Exception innerException)
 	{
-		throw new DatabaseException(qwqhmf.rpkxqg, innerException, 4103, new string[0]);
+		throw new DatabaseException(CoreTexts.E_TransactionCommitWithoutActiveTransaction, innerException, 4103, new string[0]);
 	}
 
 	public static void ThrowDatabaseError4104(Exception innerException)
 	{
-		throw new DatabaseException(qwqhmf.rpkxql, innerException, 4104, new string[0]);
+		throw new DatabaseException(CoreTexts.E_TransactionRollbackWithoutActiveTransaction, innerException, 4104, new string[0]);
 	}
 
 	public static void ThrowDatabaseError4105(Exception innerException)
 	{
-		throw new DatabaseException(qwqhmf.rpkxqj, innerException, 4105, new string[0]);
+		throw new DatabaseException(CoreTexts.E_TransactionOperationOutsideTransactionScope, innerException, 4105, new string[0]);
 	}
 
 	/// <summary>
@@ -284,7 +285,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowDatabaseError4106(Exception innerException, string rollbackFailureMessage, string failureMessage)
 	{
-		throw new DatabaseException(qwqhmf.uqylgo(rollbackFailureMessage, failureMessage), innerException, 4106, new string[]
+		throw new DatabaseException(CoreTexts.E_TransactionRollbackFailed(rollbackFailureMessage, failureMessage), innerException, 4106, new string[]
 		{
 			rollbackFailureMessage,
 			failureMessage
@@ -293,7 +294,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4107(Exception innerException, string failureMessage)
 	{
-		throw new DatabaseException(qwqhmf.uqylgn(failureMessage), innerException, 4107, new string[]
+		throw new DatabaseException(CoreTexts.E_TransactionPostCommitActionFailed(failureMessage), innerException, 4107, new string[]
 		{
 			failureMessage
 		});
@@ -301,17 +302,17 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4120(Exception innerException)
 	{
-		throw new DatabaseException(qwqhmf.rpkxqk, innerException, 4120, new string[0]);
+		throw new DatabaseException(CoreTexts.E_TransactionRepositoryModeChanged, innerException, 4120, new string[0]);
 	}
 
 	public static void ThrowDatabaseError4140(Exception innerException)
 	{
-		throw new DatabaseException(qwqhmf.rpkxqm, innerException, 4140, new string[0]);
+		throw new DatabaseException(CoreTexts.E_UpdateContextUserNameEmpty, innerException, 4140, new string[0]);
 	}
 
 	public static void ThrowModelError2100(Exception innerException, string invalidName)
 	{
-		throw new ModelException(qwqhmf.uqylad(invalidName), innerException, 2100, new string[]
+		throw new ModelException(CoreTexts.E_InvalidSchemaName(invalidName), innerException, 2100, new string[]
 		{
 			invalidName
 		});
@@ -319,7 +320,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2200(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqylda(id), innerException, 2200, new string[]
+		throw new ModelException(CoreTexts.E_PackageIdNotFound(id), innerException, 2200, new string[]
 		{
 			id
 		});
@@ -327,7 +328,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2201(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqyldd(name), innerException, 2201, new string[]
+		throw new ModelException(CoreTexts.E_PackageNameNotFound(name), innerException, 2201, new string[]
 		{
 			name
 		});
@@ -335,7 +336,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2202(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqyldb(name), innerException, 2202, new string[]
+		throw new ModelException(CoreTexts.E_PackageNameAlreadyExists(name), innerException, 2202, new string[]
 		{
 			name
 		});
@@ -343,7 +344,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2203(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqyldc(name), innerException, 2203, new string[]
+		throw new ModelException(CoreTexts.E_PackageNameBuiltIn(name), innerException, 2203, new string[]
 		{
 			name
 		});
@@ -351,7 +352,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2204(Exception innerException, string name, string dependingName)
 	{
-		throw new ModelException(qwqhmf.uqylde(name, dependingName), innerException, 2204, new string[]
+		throw new ModelException(CoreTexts.E_PackageNameReferenced(name, dependingName), innerException, 2204, new string[]
 		{
 			name,
 			dependingName
@@ -360,7 +361,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2206(Exception innerException, string dependingName, string dependencyName)
 	{
-		throw new ModelException(qwqhmf.uqylcv(dependingName, dependencyName), innerException, 2206, new string[]
+		throw new ModelException(CoreTexts.E_PackageDependencyNameAlreadyExists(dependingName, dependencyName), innerException, 2206, new string[]
 		{
 			dependingName,
 			dependencyName
@@ -369,7 +370,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2205(Exception innerException, string dependingName, string dependencyName)
 	{
-		throw new ModelException(qwqhmf.uqylcx(dependingName, dependencyName), innerException, 2205, new string[]
+		throw new ModelException(CoreTexts.E_PackageDependencyNameNotFound(dependingName, dependencyName), innerException, 2205, new string[]
 		{
 			dependingName,
 			dependencyName
@@ -378,7 +379,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2207(Exception innerException, string dependingName, string dependencyName)
 	{
-		throw new ModelException(qwqhmf.uqylcw(dependingName, dependencyName), innerException, 2207, new string[]
+		throw new ModelException(CoreTexts.E_PackageDependencyNameCycle(dependingName, dependencyName), innerException, 2207, new string[]
 		{
 			dependingName,
 			dependencyName
@@ -387,7 +388,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2208(Exception innerException, string dependingName, string dependencyName)
 	{
-		throw new ModelException(qwqhmf.uqylcz(dependingName, dependencyName), innerException, 2208, new string[]
+		throw new ModelException(CoreTexts.E_PackageDependencyNameViolationNotDeclared(dependingName, dependencyName), innerException, 2208, new string[]
 		{
 			dependingName,
 			dependencyName
@@ -396,7 +397,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2209(Exception innerException, string dependingName, string dependencyName, string hint)
 	{
-		throw new ModelException(qwqhmf.uqylcy(dependingName, dependencyName, hint), innerException, 2209, new string[]
+		throw new ModelException(CoreTexts.E_PackageDependencyNameViolationActualDependency(dependingName, dependencyName, hint), innerException, 2209, new string[]
 		{
 			dependingName,
 			dependencyName,
@@ -406,7 +407,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2300(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqykxx(id), innerException, 2300, new string[]
+		throw new ModelException(CoreTexts.E_AttrTypeIdNotFound(id), innerException, 2300, new string[]
 		{
 			id
 		});
@@ -414,7 +415,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2301(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqykye(name), innerException, 2301, new string[]
+		throw new ModelException(CoreTexts.E_AttrTypeNameNotFound(name), innerException, 2301, new string[]
 		{
 			name
 		});
@@ -422,7 +423,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2302(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqykxz(name), innerException, 2302, new string[]
+		throw new ModelException(CoreTexts.E_AttrTypeNameAlreadyExists(name), innerException, 2302, new string[]
 		{
 			name
 		});
@@ -430,7 +431,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2303(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqykya(name), innerException, 2303, new string[]
+		throw new ModelException(CoreTexts.E_AttrTypeNameBuiltIn(name), innerException, 2303, new string[]
 		{
 			name
 		});
@@ -438,7 +439,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2307(Exception innerException, string attrTypeName, string enumValue)
 	{
-		throw new ModelException(qwqhmf.uqykyb(attrTypeName, enumValue), innerException, 2307, new string[]
+		throw new ModelException(CoreTexts.E_AttrTypeNameEnumValueAlreadyExists(attrTypeName, enumValue), innerException, 2307, new string[]
 		{
 			attrTypeName,
 			enumValue
@@ -447,7 +448,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2306(Exception innerException, string attrTypeName, string enumValue)
 	{
-		throw new ModelException(qwqhmf.uqykyc(attrTypeName, enumValue), innerException, 2306, new string[]
+		throw new ModelException(CoreTexts.E_AttrTypeNameEnumValueNotFound(attrTypeName, enumValue), innerException, 2306, new string[]
 		{
 			attrTypeName,
 			enumValue
@@ -456,7 +457,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2305(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqykyd(name), innerException, 2305, new string[]
+		throw new ModelException(CoreTexts.E_AttrTypeNameIsNotEnum(name), innerException, 2305, new string[]
 		{
 			name
 		});
@@ -464,7 +465,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2308(Exception innerException, string attrTypeName, string enumValue)
 	{
-		throw new ModelException(qwqhmf.uqykyf(attrTypeName, enumValue), innerException, 2308, new string[]
+		throw new ModelException(CoreTexts.E_AttrTypeNameOrderEnumValueMissing(attrTypeName, enumValue), innerException, 2308, new string[]
 		{
 			attrTypeName,
 			enumValue
@@ -473,7 +474,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2400(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqylbr(id), innerException, 2400, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeIdNotFound(id), innerException, 2400, new string[]
 		{
 			id
 		});
@@ -481,7 +482,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2401(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylck(name), innerException, 2401, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameNotFound(name), innerException, 2401, new string[]
 		{
 			name
 		});
@@ -489,7 +490,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2402(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylcd(name), innerException, 2402, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameAlreadyExists(name), innerException, 2402, new string[]
 		{
 			name
 		});
@@ -497,7 +498,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2403(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylch(name), innerException, 2403, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameBuiltIn(name), innerException, 2403, new string[]
 		{
 			name
 		});
@@ -505,7 +506,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2404(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylco(name), innerException, 2404, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameReferenced(name), innerException, 2404, new string[]
 		{
 			name
 		});
@@ -513,7 +514,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2405(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqylbp(id), innerException, 2405, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeAttrDefIdNotFound(id), innerException, 2405, new string[]
 		{
 			id
 		});
@@ -521,7 +522,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2406(Exception innerException, string objTypeName, string attrDefName)
 	{
-		throw new ModelException(qwqhmf.uqylcg(objTypeName, attrDefName), innerException, 2406, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameAttrDefNameNotFound(objTypeName, attrDefName), innerException, 2406, new string[]
 		{
 			objTypeName,
 			attrDefName
@@ -530,7 +531,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2407(Exception innerException, string objTypeName, string attrDefName)
 	{
-		throw new ModelException(qwqhmf.uqylce(objTypeName, attrDefName), innerException, 2407, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameAttrDefNameAlreadyExists(objTypeName, attrDefName), innerException, 2407, new string[]
 		{
 			objTypeName,
 			attrDefName
@@ -539,7 +540,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2408(Exception innerException, string objTypeName, string attrDefName, string attrTypeName)
 	{
-		throw new ModelException(qwqhmf.uqylcf(objTypeName, attrDefName, attrTypeName), innerException, 2408, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameAttrDefNameChangeValueType(objTypeName, attrDefName, attrTypeName), innerException, 2408, new string[]
 		{
 			objTypeName,
 			attrDefName,
@@ -549,7 +550,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2410(Exception innerException, string subtypeName, string supertypeName)
 	{
-		throw new ModelException(qwqhmf.uqylbv(subtypeName, supertypeName), innerException, 2410, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeInheritanceNameAlreadyExists(subtypeName, supertypeName), innerException, 2410, new string[]
 		{
 			subtypeName,
 			supertypeName
@@ -558,7 +559,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2409(Exception innerException, string subtypeName, string supertypeName)
 	{
-		throw new ModelException(qwqhmf.uqylbx(subtypeName, supertypeName), innerException, 2409, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeInheritanceNameNotFound(subtypeName, supertypeName), innerException, 2409, new string[]
 		{
 			subtypeName,
 			supertypeName
@@ -567,7 +568,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2411(Exception innerException, string subtypeName, string supertypeName)
 	{
-		throw new ModelException(qwqhmf.uqylbw(subtypeName, supertypeName), innerException, 2411, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeInheritanceNameCycle(subtypeName, supertypeName), innerException, 2411, new string[]
 		{
 			subtypeName,
 			supertypeName
@@ -576,7 +577,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2412(Exception innerException, string subtypeName)
 	{
-		throw new ModelException(qwqhmf.uqylby(subtypeName), innerException, 2412, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeInheritanceNameRemoveBase(subtypeName), innerException, 2412, new string[]
 		{
 			subtypeName
 		});
@@ -584,7 +585,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2413(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylbz(name), innerException, 2413, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameAbstract(name), innerException, 2413, new string[]
 		{
 			name
 		});
@@ -596,7 +597,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowModelError2414(Exception innerException, string name, int indexLower, int indexUpper)
 	{
-		throw new ModelException(qwqhmf.uqylcl(name, indexLower, indexUpper), innerException, 2414, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameOrderAttrDefsIndexOutOfRange(name, indexLower, indexUpper), innerException, 2414, new string[]
 		{
 			name,
 			indexLower.ToString(CultureInfo.InvariantCulture),
@@ -610,7 +611,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowModelError2415(Exception innerException, string name, int orderedCount, int actualCount)
 	{
-		throw new ModelException(qwqhmf.uqylcn(name, orderedCount, actualCount), innerException, 2415, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameOrderAttrDefsWrongNumberOfAttrDefs(name, orderedCount, actualCount), innerException, 2415, new string[]
 		{
 			name,
 			orderedCount.ToString(CultureInfo.InvariantCulture),
@@ -620,7 +621,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2416(Exception innerException, string name, string declTypeName, string attrDefName)
 	{
-		throw new ModelException(qwqhmf.uqylcm(name, declTypeName, attrDefName), innerException, 2416, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameOrderAttrDefsWrongAttrDef(name, declTypeName, attrDefName), innerException, 2416, new string[]
 		{
 			name,
 			declTypeName,
@@ -630,7 +631,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2500(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqylfj(id), innerException, 2500, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeIdNotFound(id), innerException, 2500, new string[]
 		{
 			id
 		});
@@ -638,7 +639,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2501(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylfv(name), innerException, 2501, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeNameNotFound(name), innerException, 2501, new string[]
 		{
 			name
 		});
@@ -646,7 +647,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2502(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylfm(name), innerException, 2502, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeNameAlreadyExists(name), innerException, 2502, new string[]
 		{
 			name
 		});
@@ -654,7 +655,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2503(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylfq(name), innerException, 2503, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeNameBuiltIn(name), innerException, 2503, new string[]
 		{
 			name
 		});
@@ -662,7 +663,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2504(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqylfh(id), innerException, 2504, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeAttrDefIdNotFound(id), innerException, 2504, new string[]
 		{
 			id
 		});
@@ -670,7 +671,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2506(Exception innerException, string relTypeName, string attrDefName)
 	{
-		throw new ModelException(qwqhmf.uqylfp(relTypeName, attrDefName), innerException, 2506, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeNameAttrDefNameNotFound(relTypeName, attrDefName), innerException, 2506, new string[]
 		{
 			relTypeName,
 			attrDefName
@@ -679,7 +680,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2505(Exception innerException, string relTypeName, string attrDefName)
 	{
-		throw new ModelException(qwqhmf.uqylfn(relTypeName, attrDefName), innerException, 2505, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeNameAttrDefNameAlreadyExists(relTypeName, attrDefName), innerException, 2505, new string[]
 		{
 			relTypeName,
 			attrDefName
@@ -688,7 +689,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2507(Exception innerException, string relTypeName, string attrDefName, string attrTypeName)
 	{
-		throw new ModelException(qwqhmf.uqylfo(relTypeName, attrDefName, attrTypeName), innerException, 2507, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeNameAttrDefNameChangeValueType(relTypeName, attrDefName, attrTypeName), innerException, 2507, new string[]
 		{
 			relTypeName,
 			attrDefName,
@@ -703,8 +704,8 @@ public class ExceptionHelper
 		// the relationship.
 		string directionStr = (direction == Direction.From) ? "From" : "To";
 		// Every value other than Direction.From is reported as the "To" end.
-		string objectKindStr = (direction == Direction.From) ? qwqhmf.rpkxst : qwqhmf.rpkxwn;
-		throw new ModelException(qwqhmf.uqylgb(relTypeName, objTypeName, objectKindStr), innerException, 2509, new string[]
+		string objectKindStr = (direction == Direction.From) ? CoreTexts.T_From : CoreTexts.T_To;
+		throw new ModelException(CoreTexts.E_RelTypeNameRelatedObjTypeNameDirectionNotFound(relTypeName, objTypeName, objectKindStr), innerException, 2509, new string[]
 		{
 			relTypeName,
 			objTypeName,
@@ -715,8 +716,8 @@ public class ExceptionHelper
 	public static void ThrowModelError2508(Exception innerException, string relTypeName, string objTypeName, Direction direction)
 	{
 		string directionStr = (direction == Direction.From) ? "From" : "To";
-		string objectKindStr = (direction == Direction.From) ? qwqhmf.rpkxst : qwqhmf.rpkxwn;
-		throw new ModelException(qwqhmf.uqylga(relTypeName, objTypeName, objectKindStr), innerException, 2508, new string[]
+		string objectKindStr = (direction == Direction.From) ? CoreTexts.T_From : CoreTexts.T_To;
+		throw new ModelException(CoreTexts.E_RelTypeNameRelatedObjTypeNameDirectionAlreadyExists(relTypeName, objTypeName, objectKindStr), innerException, 2508, new string[]
 		{
 			relTypeName,
 			objTypeName,
@@ -731,7 +732,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowModelError2510From(Exception innerException, string relTypeName, string objectId, string objTypeName)
 	{
-		throw new ModelException(qwqhmf.uqylft(relTypeName, objectId, objTypeName), innerException, 2510, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeNameIncompatibleObjectFrom(relTypeName, objectId, objTypeName), innerException, 2510, new string[]
 		{
 			relTypeName,
 			objectId,
@@ -742,7 +743,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2510To(Exception innerException, string relTypeName, string objectId, string objTypeName)
 	{
-		throw new ModelException(qwqhmf.uqylfu(relTypeName, objectId, objTypeName), innerException, 2510, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeNameIncompatibleObjectTo(relTypeName, objectId, objTypeName), innerException, 2510, new string[]
 		{
 			relTypeName,
 			objectId,
@@ -753,7 +754,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2511From(Exception innerException, string relTypeName, string objectId, string objTypeName)
 	{
-		throw new ModelException(qwqhmf.uqylfr(relTypeName, objectId, objTypeName), innerException, 2511, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeNameExceededCardinalityFrom(relTypeName, objectId, objTypeName), innerException, 2511, new string[]
 		{
 			relTypeName,
 			objectId,
@@ -764,7 +765,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2511To(Exception innerException, string relTypeName, string objectId, string objTypeName)
 	{
-		throw new ModelException(qwqhmf.uqylfs(relTypeName, objectId, objTypeName), innerException, 2511, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeNameExceededCardinalityTo(relTypeName, objectId, objTypeName), innerException, 2511, new string[]
 		{
 			relTypeName,
 			objectId,
@@ -778,8 +779,8 @@ public class ExceptionHelper
 		// The direction token and the localized end name are chosen exactly as in the 2508/2509
 		// helpers, so all three read the same way.
 		string directionStr = (direction == Direction.From) ? "From" : "To";
-		string objectKindStr = (direction == Direction.From) ? qwqhmf.rpkxst : qwqhmf.rpkxwn;
-		throw new ModelException(qwqhmf.uqylfw(relTypeName, objectKindStr), innerException, 2512, new string[]
+		string objectKindStr = (direction == Direction.From) ? CoreTexts.T_From : CoreTexts.T_To;
+		throw new ModelException(CoreTexts.E_RelTypeNameNotOrderedInDirection(relTypeName, objectKindStr), innerException, 2512, new string[]
 		{
 			relTypeName,
 			directionStr
@@ -788,7 +789,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2513(Exception innerException, string name, int indexLower, int indexUpper)
 	{
-		throw new ModelException(qwqhmf.uqylfx(name, indexLower, indexUpper), innerException, 2513, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeNameOrderAttrDefsIndexOutOfRange(name, indexLower, indexUpper), innerException, 2513, new string[]
 		{
 			name,
 			indexLower.ToString(CultureInfo.InvariantCulture),
@@ -798,7 +799,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2514(Exception innerException, string name, int orderedCount, int actualCount)
 	{
-		throw new ModelException(qwqhmf.uqylfz(name, orderedCount, actualCount), innerException, 2514, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeNameOrderAttrDefsWrongNumberOfAttrDefs(name, orderedCount, actualCount), innerException, 2514, new string[]
 		{
 			name,
 			orderedCount.ToString(CultureInfo.InvariantCulture),
@@ -808,7 +809,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2515(Exception innerException, string name, string declTypeName, string attrDefName)
 	{
-		throw new ModelException(qwqhmf.uqylfy(name, declTypeName, attrDefName), innerException, 2515, new string[]
+		throw new ModelException(CoreTexts.E_RelTypeNameOrderAttrDefsWrongAttrDef(name, declTypeName, attrDefName), innerException, 2515, new string[]
 		{
 			name,
 			declTypeName,
@@ -818,7 +819,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3300(Exception innerException, string methodName)
 	{
-		throw new ModelException(qwqhmf.uqykxu(methodName), innerException, 3300, new string[]
+		throw new ModelException(CoreTexts.E_AnnotationMethodNotAvailable(methodName), innerException, 3300, new string[]
 		{
 			methodName
 		});
@@ -826,7 +827,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3301(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylcc(name), innerException, 3301, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameAddAnnotationSupertypeWithRelType(name), innerException, 3301, new string[]
 		{
 			name
 		});
@@ -834,7 +835,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3302(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylcb(name), innerException, 3302, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameAddAnnotationSupertypeWithInstances(name), innerException, 3302, new string[]
 		{
 			name
 		});
@@ -842,7 +843,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3303(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylcp(name), innerException, 3303, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameRemoveAnnotationSupertypeWithInstances(name), innerException, 3303, new string[]
 		{
 			name
 		});
@@ -850,7 +851,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3304(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylcr(name), innerException, 3304, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameWithAnnotationSupertypeAddToRelType(name), innerException, 3304, new string[]
 		{
 			name
 		});
@@ -858,7 +859,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3305(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylcj(name), innerException, 3305, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameCreateObjectWithAnnotationSupertype(name), innerException, 3305, new string[]
 		{
 			name
 		});
@@ -866,7 +867,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3306(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylci(name), innerException, 3306, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameCreateAnnotationWithoutAnnotationSupertype(name), innerException, 3306, new string[]
 		{
 			name
 		});
@@ -874,7 +875,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3307(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylcq(name), innerException, 3307, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameRequestAnnotationsMissingSupertype(name), innerException, 3307, new string[]
 		{
 			name
 		});
@@ -882,7 +883,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3308(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylcs(name), innerException, 3308, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameWithAnnotationSupertypeSetExtended(name), innerException, 3308, new string[]
 		{
 			name
 		});
@@ -890,7 +891,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3309(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylca(name), innerException, 3309, new string[]
+		throw new ModelException(CoreTexts.E_ObjTypeNameAddAnnotationSupertypeWithExtended(name), innerException, 3309, new string[]
 		{
 			name
 		});
@@ -898,7 +899,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2700(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqykzt(id), innerException, 2700, new string[]
+		throw new ModelException(CoreTexts.E_FolderIdNotFound(id), innerException, 2700, new string[]
 		{
 			id
 		});
@@ -906,7 +907,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2703(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqykzp(id), innerException, 2703, new string[]
+		throw new ModelException(CoreTexts.E_FolderIdBuiltIn(id), innerException, 2703, new string[]
 		{
 			id
 		});
@@ -914,7 +915,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2701(Exception innerException, string key)
 	{
-		throw new ModelException(qwqhmf.uqykzz(key), innerException, 2701, new string[]
+		throw new ModelException(CoreTexts.E_FolderKeyNotFound(key), innerException, 2701, new string[]
 		{
 			key
 		});
@@ -922,7 +923,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2702(Exception innerException, string key)
 	{
-		throw new ModelException(qwqhmf.uqykzy(key), innerException, 2702, new string[]
+		throw new ModelException(CoreTexts.E_FolderKeyAlreadyExists(key), innerException, 2702, new string[]
 		{
 			key
 		});
@@ -930,7 +931,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2704(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqykzr(id), innerException, 2704, new string[]
+		throw new ModelException(CoreTexts.E_FolderIdHasChildFolders(id), innerException, 2704, new string[]
 		{
 			id
 		});
@@ -938,7 +939,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2705(Exception innerException, string childId, string parentId)
 	{
-		throw new ModelException(qwqhmf.uqykzs(childId, parentId), innerException, 2705, new string[]
+		throw new ModelException(CoreTexts.E_FolderIdHierarchyCycle(childId, parentId), innerException, 2705, new string[]
 		{
 			childId,
 			parentId
@@ -947,7 +948,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2706(Exception innerException, string id, int indexLower, int indexUpper)
 	{
-		throw new ModelException(qwqhmf.uqykzu(id, indexLower, indexUpper), innerException, 2706, new string[]
+		throw new ModelException(CoreTexts.E_FolderIdOrderIndexOutOfRange(id, indexLower, indexUpper), innerException, 2706, new string[]
 		{
 			id,
 			indexLower.ToString(CultureInfo.InvariantCulture),
@@ -957,7 +958,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2708(Exception innerException, string id, int orderedCount, int actualCount)
 	{
-		throw new ModelException(qwqhmf.uqykzx(id, orderedCount, actualCount), innerException, 2708, new string[]
+		throw new ModelException(CoreTexts.E_FolderIdOrderWrongNumberOfChildFolders(id, orderedCount, actualCount), innerException, 2708, new string[]
 		{
 			id,
 			orderedCount.ToString(CultureInfo.InvariantCulture),
@@ -967,7 +968,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2709(Exception innerException, string id, string childId)
 	{
-		throw new ModelException(qwqhmf.uqykzv(id, childId), innerException, 2709, new string[]
+		throw new ModelException(CoreTexts.E_FolderIdOrderMissingChildFolder(id, childId), innerException, 2709, new string[]
 		{
 			id,
 			childId
@@ -976,7 +977,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2707(Exception innerException, string id, string childId)
 	{
-		throw new ModelException(qwqhmf.uqykzw(id, childId), innerException, 2707, new string[]
+		throw new ModelException(CoreTexts.E_FolderIdOrderNotAChildFolder(id, childId), innerException, 2707, new string[]
 		{
 			id,
 			childId
@@ -985,7 +986,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2710(Exception innerException, string id, string key)
 	{
-		throw new ModelException(qwqhmf.uqykzq(id, key), innerException, 2710, new string[]
+		throw new ModelException(CoreTexts.E_FolderIdDoesNotContainKey(id, key), innerException, 2710, new string[]
 		{
 			id,
 			key
@@ -994,7 +995,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2800(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqylbb(id), innerException, 2800, new string[]
+		throw new ModelException(CoreTexts.E_ObjectIdNotFound(id), innerException, 2800, new string[]
 		{
 			id
 		});
@@ -1002,7 +1003,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2801(Exception innerException, string key)
 	{
-		throw new ModelException(qwqhmf.uqylbo(key), innerException, 2801, new string[]
+		throw new ModelException(CoreTexts.E_ObjectKeyNotFound(key), innerException, 2801, new string[]
 		{
 			key
 		});
@@ -1010,7 +1011,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2802(Exception innerException, string key)
 	{
-		throw new ModelException(qwqhmf.uqylbn(key), innerException, 2802, new string[]
+		throw new ModelException(CoreTexts.E_ObjectKeyAlreadyExists(key), innerException, 2802, new string[]
 		{
 			key
 		});
@@ -1018,7 +1019,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2804(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqylaw(id), innerException, 2804, new string[]
+		throw new ModelException(CoreTexts.E_ObjectIdAlreadyLocked(id), innerException, 2804, new string[]
 		{
 			id
 		});
@@ -1026,7 +1027,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2803(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqylbc(id), innerException, 2803, new string[]
+		throw new ModelException(CoreTexts.E_ObjectIdNotLocked(id), innerException, 2803, new string[]
 		{
 			id
 		});
@@ -1038,7 +1039,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowModelError2805(Exception innerException, string objectId, string objTypeName, string attrDefName, AttrValueType attrValueType, Type clrType)
 	{
-		throw new ModelException(qwqhmf.uqylbe(objectId, objTypeName, attrDefName, attrValueType, clrType), innerException, 2805, new string[]
+		throw new ModelException(CoreTexts.E_ObjectIdObjTypeNameAttrDefNameIncompatibleAttrValueType(objectId, objTypeName, attrDefName, attrValueType, clrType), innerException, 2805, new string[]
 		{
 			objectId,
 			objTypeName,
@@ -1050,7 +1051,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2806(Exception innerException, string objectId, string objTypeName, string attrDefName)
 	{
-		throw new ModelException(qwqhmf.uqylbf(objectId, objTypeName, attrDefName), innerException, 2806, new string[]
+		throw new ModelException(CoreTexts.E_ObjectIdObjTypeNameAttrDefNameInvalidNumberAttrValue(objectId, objTypeName, attrDefName), innerException, 2806, new string[]
 		{
 			objectId,
 			objTypeName,
@@ -1060,7 +1061,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2808(Exception innerException, string objectId, string objTypeName, string attrDefName)
 	{
-		throw new ModelException(qwqhmf.uqylbg(objectId, objTypeName, attrDefName), innerException, 2808, new string[]
+		throw new ModelException(CoreTexts.E_ObjectIdObjTypeNameAttrDefNameSingleAccessOnTableAttr(objectId, objTypeName, attrDefName), innerException, 2808, new string[]
 		{
 			objectId,
 			objTypeName,
@@ -1070,7 +1071,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2809(Exception innerException, string objectId, string objTypeName, string attrDefName)
 	{
-		throw new ModelException(qwqhmf.uqylbh(objectId, objTypeName, attrDefName), innerException, 2809, new string[]
+		throw new ModelException(CoreTexts.E_ObjectIdObjTypeNameAttrDefNameTableAccessOnSingleAttr(objectId, objTypeName, attrDefName), innerException, 2809, new string[]
 		{
 			objectId,
 			objTypeName,
@@ -1080,7 +1081,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2810(Exception innerException, string objectId)
 	{
-		throw new ModelException(qwqhmf.uqylbm(objectId), innerException, 2810, new string[]
+		throw new ModelException(CoreTexts.E_ObjectIdTableAttrParamMatrixNotHomogenous(objectId), innerException, 2810, new string[]
 		{
 			objectId
 		});
@@ -1091,8 +1092,8 @@ public class ExceptionHelper
 		// Here the relationship direction uses RelDirection, which has the tokens "Forward" and
 		// "Reverse". Any value other than Forward is reported as "Reverse".
 		string directionStr = (relDirection == RelDirection.Forward) ? "Forward" : "Reverse";
-		string objectKindStr = (relDirection == RelDirection.Forward) ? qwqhmf.rpkxss : qwqhmf.rpkxvs;
-		throw new ModelException(qwqhmf.uqylba(objId, relTypeName, objectKindStr), innerException, 2811, new string[]
+		string objectKindStr = (relDirection == RelDirection.Forward) ? CoreTexts.T_Forward : CoreTexts.T_Reverse;
+		throw new ModelException(CoreTexts.E_ObjectIdNoRelationshipOfRelTypeNameRelDirectionFound(objId, relTypeName, objectKindStr), innerException, 2811, new string[]
 		{
 			objId,
 			relTypeName,
@@ -1103,8 +1104,8 @@ public class ExceptionHelper
 	public static void ThrowModelError2814(Exception innerException, string objId, string relId, Direction direction)
 	{
 		string directionStr = (direction == Direction.From) ? "From" : "To";
-		string objectKindStr = (direction == Direction.From) ? qwqhmf.rpkxst : qwqhmf.rpkxwn;
-		throw new ModelException(qwqhmf.uqylbj(objId, relId, objectKindStr), innerException, 2814, new string[]
+		string objectKindStr = (direction == Direction.From) ? CoreTexts.T_From : CoreTexts.T_To;
+		throw new ModelException(CoreTexts.E_ObjectIdOrderRelationshipsRelNotAttached(objId, relId, objectKindStr), innerException, 2814, new string[]
 		{
 			objId,
 			relId,
@@ -1114,7 +1115,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2812(Exception innerException, string objId, int indexLower, int indexUpper)
 	{
-		throw new ModelException(qwqhmf.uqylbi(objId, indexLower, indexUpper), innerException, 2812, new string[]
+		throw new ModelException(CoreTexts.E_ObjectIdOrderRelationshipsIndexOutOfRange(objId, indexLower, indexUpper), innerException, 2812, new string[]
 		{
 			objId,
 			indexLower.ToString(CultureInfo.InvariantCulture),
@@ -1124,7 +1125,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2813(Exception innerException, string objId, int orderedRels, int actualRels)
 	{
-		throw new ModelException(qwqhmf.uqylbk(objId, orderedRels, actualRels), innerException, 2813, new string[]
+		throw new ModelException(CoreTexts.E_ObjectIdOrderRelationshipsWrongNumberOfRels(objId, orderedRels, actualRels), innerException, 2813, new string[]
 		{
 			objId,
 			orderedRels.ToString(CultureInfo.InvariantCulture),
@@ -1134,7 +1135,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2815(Exception innerException, string objId, string relId, string requiredRelTypeName)
 	{
-		throw new ModelException(qwqhmf.uqylbl(objId, relId, requiredRelTypeName), innerException, 2815, new string[]
+		throw new ModelException(CoreTexts.E_ObjectIdOrderRelationshipsWrongRelType(objId, relId, requiredRelTypeName), innerException, 2815, new string[]
 		{
 			objId,
 			relId,
@@ -1144,7 +1145,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2816(Exception innerException, string id, string key)
 	{
-		throw new ModelException(qwqhmf.uqylax(id, key), innerException, 2816, new string[]
+		throw new ModelException(CoreTexts.E_ObjectIdDoesNotContainKey(id, key), innerException, 2816, new string[]
 		{
 			id,
 			key
@@ -1153,7 +1154,7 @@ public class ExceptionHelper
 
 	public static void ThrowRuntimeError2817(Exception innerException, string objectId, string objTypeName, string invalidAttrDefDeclaringTypeName, string invalidAttrDefName)
 	{
-		throw new IceNetRuntimeException(qwqhmf.uqylbd(objectId, objTypeName, invalidAttrDefDeclaringTypeName, invalidAttrDefName), innerException, 2817, new string[]
+		throw new IceNetRuntimeException(CoreTexts.E_ObjectIdObjTypeNameAccessInvalidAttrDef(objectId, objTypeName, invalidAttrDefDeclaringTypeName, invalidAttrDefName), innerException, 2817, new string[]
 		{
 			objectId,
 			objTypeName,
@@ -1164,7 +1165,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2900(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqylfd(id), innerException, 2900, new string[]
+		throw new ModelException(CoreTexts.E_RelationshipIdNotFound(id), innerException, 2900, new string[]
 		{
 			id
 		});
@@ -1175,7 +1176,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowModelError2901(Exception innerException, string relationshipId, string relTypeName, string attrDefName, AttrValueType attrValueType, Type clrType)
 	{
-		throw new ModelException(qwqhmf.uqylff(relationshipId, relTypeName, attrDefName, attrValueType, clrType), innerException, 2901, new string[]
+		throw new ModelException(CoreTexts.E_RelationshipIdRelTypeNameAttrDefNameIncompatibleAttrValueType(relationshipId, relTypeName, attrDefName, attrValueType, clrType), innerException, 2901, new string[]
 		{
 			relationshipId,
 			relTypeName,
@@ -1187,7 +1188,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError2902(Exception innerException, string relationshipId, string relTypeName, string attrDefName)
 	{
-		throw new ModelException(qwqhmf.uqylfg(relationshipId, relTypeName, attrDefName), innerException, 2902, new string[]
+		throw new ModelException(CoreTexts.E_RelationshipIdRelTypeNameAttrDefNameInvalidNumberAttrValue(relationshipId, relTypeName, attrDefName), innerException, 2902, new string[]
 		{
 			relationshipId,
 			relTypeName,
@@ -1197,7 +1198,7 @@ public class ExceptionHelper
 
 	public static void ThrowRuntimeError2903(Exception innerException, string relationshipId, string relTypeName, string invalidAttrDefDeclaringTypeName, string invalidAttrDefName)
 	{
-		throw new IceNetRuntimeException(qwqhmf.uqylfe(relationshipId, relTypeName, invalidAttrDefDeclaringTypeName, invalidAttrDefName), innerException, 2903, new string[]
+		throw new IceNetRuntimeException(CoreTexts.E_RelationshipIdRelTypeNameAccessInvalidAttrDef(relationshipId, relTypeName, invalidAttrDefDeclaringTypeName, invalidAttrDefName), innerException, 2903, new string[]
 		{
 			relationshipId,
 			relTypeName,
@@ -1208,7 +1209,7 @@ public class ExceptionHelper
 
 	public static void ThrowRuntimeError3000(Exception innerException, string objectId, string objTypeName, string interfaceTypeName)
 	{
-		throw new IceNetRuntimeException(qwqhmf.uqykyy(objectId, objTypeName, interfaceTypeName), innerException, 3000, new string[]
+		throw new IceNetRuntimeException(CoreTexts.E_BO_ObjectDoesNotImplementInterface(objectId, objTypeName, interfaceTypeName), innerException, 3000, new string[]
 		{
 			objectId,
 			objTypeName,
@@ -1218,7 +1219,7 @@ public class ExceptionHelper
 
 	public static void ThrowRuntimeError3001(Exception innerException, string objTypeName, string interfaceTypeName)
 	{
-		throw new IceNetRuntimeException(qwqhmf.uqykza(objTypeName, interfaceTypeName), innerException, 3001, new string[]
+		throw new IceNetRuntimeException(CoreTexts.E_BO_ObjTypeDoesNotImplementInterface(objTypeName, interfaceTypeName), innerException, 3001, new string[]
 		{
 			objTypeName,
 			interfaceTypeName
@@ -1227,7 +1228,7 @@ public class ExceptionHelper
 
 	public static void ThrowRuntimeError3020(Exception innerException, string objectId, string objTypeName, string interfaceTypeName, string implementationClassName)
 	{
-		throw new IceNetRuntimeException(qwqhmf.uqykyu(objectId, objTypeName, interfaceTypeName, implementationClassName), innerException, 3020, new string[]
+		throw new IceNetRuntimeException(CoreTexts.E_BO_InvalidImplementationClaim(objectId, objTypeName, interfaceTypeName, implementationClassName), innerException, 3020, new string[]
 		{
 			objectId,
 			objTypeName,
@@ -1242,7 +1243,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowRuntimeError3021(Exception innerException, string objTypeName, string interfaceTypeName, string factoryType1, string objTypeName1, string factoryType2, string objTypeName2)
 	{
-		throw new IceNetRuntimeException(qwqhmf.uqykyt(objTypeName, interfaceTypeName, factoryType1, objTypeName1, factoryType2, objTypeName2), innerException, 3021, new string[]
+		throw new IceNetRuntimeException(CoreTexts.E_BO_ImplementationAmbiguity(objTypeName, interfaceTypeName, factoryType1, objTypeName1, factoryType2, objTypeName2), innerException, 3021, new string[]
 		{
 			objTypeName,
 			interfaceTypeName,
@@ -1255,7 +1256,7 @@ public class ExceptionHelper
 
 	public static void ThrowRuntimeError3041(Exception innerException, string objectId, string attrStructureId)
 	{
-		throw new IceNetRuntimeException(qwqhmf.uqykyz(objectId, attrStructureId), innerException, 3041, new string[]
+		throw new IceNetRuntimeException(CoreTexts.E_BO_ObjectIdMismatchOnAttrUpdate(objectId, attrStructureId), innerException, 3041, new string[]
 		{
 			objectId,
 			attrStructureId
@@ -1264,7 +1265,7 @@ public class ExceptionHelper
 
 	public static void ThrowRuntimeError3042(Exception innerException, string objTypeName, string attrDefName)
 	{
-		throw new IceNetRuntimeException(qwqhmf.uqykyw(objTypeName, attrDefName), innerException, 3042, new string[]
+		throw new IceNetRuntimeException(CoreTexts.E_BO_ModelMismatchObjTypeNameAttrDefNameNotFound(objTypeName, attrDefName), innerException, 3042, new string[]
 		{
 			objTypeName,
 			attrDefName
@@ -1276,8 +1277,8 @@ public class ExceptionHelper
 		// The same Forward/Reverse mapping as in 2811. The token goes into the arguments and the
 		// localized word into the message.
 		string directionStr = (direction == RelDirection.Forward) ? "Forward" : "Reverse";
-		string objectKindStr = (direction == RelDirection.Forward) ? qwqhmf.rpkxss : qwqhmf.rpkxvs;
-		throw new IceNetRuntimeException(qwqhmf.uqykzb(objectId, objTypeName, targetObjTypeName, relTypeName, objectKindStr), innerException, 3043, new string[]
+		string objectKindStr = (direction == RelDirection.Forward) ? CoreTexts.T_Forward : CoreTexts.T_Reverse;
+		throw new IceNetRuntimeException(CoreTexts.E_BO_RelationshipCardinalityMissingReference(objectId, objTypeName, targetObjTypeName, relTypeName, objectKindStr), innerException, 3043, new string[]
 		{
 			objectId,
 			objTypeName,
@@ -1290,8 +1291,8 @@ public class ExceptionHelper
 	public static void ThrowRuntimeError3044(Exception innerException, string objectId, string objTypeName, string targetObjTypeName, string relTypeName, RelDirection direction)
 	{
 		string directionStr = (direction == RelDirection.Forward) ? "Forward" : "Reverse";
-		string objectKindStr = (direction == RelDirection.Forward) ? qwqhmf.rpkxss : qwqhmf.rpkxvs;
-		throw new IceNetRuntimeException(qwqhmf.uqykzc(objectId, objTypeName, targetObjTypeName, relTypeName, objectKindStr), innerException, 3044, new string[]
+		string objectKindStr = (direction == RelDirection.Forward) ? CoreTexts.T_Forward : CoreTexts.T_Reverse;
+		throw new IceNetRuntimeException(CoreTexts.E_BO_RelationshipCardinalityMoreThanOneReference(objectId, objTypeName, targetObjTypeName, relTypeName, objectKindStr), innerException, 3044, new string[]
 		{
 			objectId,
 			objTypeName,
@@ -1306,7 +1307,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowRuntimeError3045(Exception innerException, string objTypeName, int columnsExpected, int columnsActual)
 	{
-		throw new IceNetRuntimeException(qwqhmf.uqykyv(objTypeName, columnsExpected, columnsActual), innerException, 3045, new string[]
+		throw new IceNetRuntimeException(CoreTexts.E_BO_ModelMismatchObjectTableAttributeStructure(objTypeName, columnsExpected, columnsActual), innerException, 3045, new string[]
 		{
 			objTypeName,
 			columnsExpected.ToString(CultureInfo.InvariantCulture),
@@ -1316,7 +1317,7 @@ public class ExceptionHelper
 
 	public static void ThrowRuntimeError3046(Exception innerException, string objTypeName, string attrDefName)
 	{
-		throw new IceNetRuntimeException(qwqhmf.uqykyx(objTypeName, attrDefName), innerException, 3046, new string[]
+		throw new IceNetRuntimeException(CoreTexts.E_BO_ObjectAdditionalTableAttributesMismatch(objTypeName, attrDefName), innerException, 3046, new string[]
 		{
 			objTypeName,
 			attrDefName
@@ -1325,7 +1326,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4200(Exception innerException, string id)
 	{
-		throw new DatabaseException(qwqhmf.uqylei(id), innerException, 4200, new string[]
+		throw new DatabaseException(CoreTexts.E_ProfileIdNotFound(id), innerException, 4200, new string[]
 		{
 			id
 		});
@@ -1333,7 +1334,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4201(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylel(name), innerException, 4201, new string[]
+		throw new DatabaseException(CoreTexts.E_ProfileNameNotFound(name), innerException, 4201, new string[]
 		{
 			name
 		});
@@ -1341,7 +1342,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4202(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylej(name), innerException, 4202, new string[]
+		throw new DatabaseException(CoreTexts.E_ProfileNameAlreadyExists(name), innerException, 4202, new string[]
 		{
 			name
 		});
@@ -1349,7 +1350,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4203(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylek(name), innerException, 4203, new string[]
+		throw new DatabaseException(CoreTexts.E_ProfileNameBuiltIn(name), innerException, 4203, new string[]
 		{
 			name
 		});
@@ -1357,7 +1358,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4800(Exception innerException, string id)
 	{
-		throw new DatabaseException(qwqhmf.uqyleq(id), innerException, 4800, new string[]
+		throw new DatabaseException(CoreTexts.E_QualificationIdNotFound(id), innerException, 4800, new string[]
 		{
 			id
 		});
@@ -1365,7 +1366,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4801(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylew(name), innerException, 4801, new string[]
+		throw new DatabaseException(CoreTexts.E_QualificationNameNotFound(name), innerException, 4801, new string[]
 		{
 			name
 		});
@@ -1373,7 +1374,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4802(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqyleu(name), innerException, 4802, new string[]
+		throw new DatabaseException(CoreTexts.E_QualificationNameAlreadyExists(name), innerException, 4802, new string[]
 		{
 			name
 		});
@@ -1381,7 +1382,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4803(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylev(name), innerException, 4803, new string[]
+		throw new DatabaseException(CoreTexts.E_QualificationNameBuiltIn(name), innerException, 4803, new string[]
 		{
 			name
 		});
@@ -1389,7 +1390,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4820(Exception innerException, string qualiId, string objectId, string partyId)
 	{
-		throw new DatabaseException(qwqhmf.uqyley(qualiId, objectId, partyId), innerException, 4820, new string[]
+		throw new DatabaseException(CoreTexts.E_QualificationObjectAssignmentNotFound(qualiId, objectId, partyId), innerException, 4820, new string[]
 		{
 			qualiId,
 			objectId,
@@ -1399,7 +1400,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4821(Exception innerException, string qualiId, string objectId, string partyId)
 	{
-		throw new DatabaseException(qwqhmf.uqylex(qualiId, objectId, partyId), innerException, 4821, new string[]
+		throw new DatabaseException(CoreTexts.E_QualificationObjectAssignmentAlreadyExists(qualiId, objectId, partyId), innerException, 4821, new string[]
 		{
 			qualiId,
 			objectId,
@@ -1409,7 +1410,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4822(Exception innerException, string qualiId, string folderId, string partyId)
 	{
-		throw new DatabaseException(qwqhmf.uqylep(qualiId, folderId, partyId), innerException, 4822, new string[]
+		throw new DatabaseException(CoreTexts.E_QualificationFolderAssignmentNotFound(qualiId, folderId, partyId), innerException, 4822, new string[]
 		{
 			qualiId,
 			folderId,
@@ -1419,7 +1420,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4823(Exception innerException, string qualiId, string folderId, string partyId)
 	{
-		throw new DatabaseException(qwqhmf.uqyleo(qualiId, folderId, partyId), innerException, 4823, new string[]
+		throw new DatabaseException(CoreTexts.E_QualificationFolderAssignmentAlreadyExists(qualiId, folderId, partyId), innerException, 4823, new string[]
 		{
 			qualiId,
 			folderId,
@@ -1429,7 +1430,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4824(Exception innerException, string qualiId, string policyId, string partyId)
 	{
-		throw new DatabaseException(qwqhmf.uqylfa(qualiId, policyId, partyId), innerException, 4824, new string[]
+		throw new DatabaseException(CoreTexts.E_QualificationPolicyAssignmentNotFound(qualiId, policyId, partyId), innerException, 4824, new string[]
 		{
 			qualiId,
 			policyId,
@@ -1439,7 +1440,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4825(Exception innerException, string qualiId, string policyId, string partyId)
 	{
-		throw new DatabaseException(qwqhmf.uqylez(qualiId, policyId, partyId), innerException, 4825, new string[]
+		throw new DatabaseException(CoreTexts.E_QualificationPolicyAssignmentAlreadyExists(qualiId, policyId, partyId), innerException, 4825, new string[]
 		{
 			qualiId,
 			policyId,
@@ -1453,7 +1454,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowQualificationError4842(Exception innerException, string qualiName, string policyId)
 	{
-		throw new PolicyQualificationException(qwqhmf.uqylet(qualiName, policyId), innerException, 4842, new string[]
+		throw new PolicyQualificationException(CoreTexts.E_QualificationMissingPolicyId(qualiName, policyId), innerException, 4842, new string[]
 		{
 			qualiName,
 			policyId
@@ -1462,7 +1463,7 @@ public class ExceptionHelper
 
 	public static void ThrowQualificationError4840(Exception innerException, string qualiName, string folderId)
 	{
-		throw new FolderQualificationException(qwqhmf.uqyler(qualiName, folderId), innerException, 4840, new string[]
+		throw new FolderQualificationException(CoreTexts.E_QualificationMissingFolderId(qualiName, folderId), innerException, 4840, new string[]
 		{
 			qualiName,
 			folderId
@@ -1471,7 +1472,7 @@ public class ExceptionHelper
 
 	public static void ThrowQualificationError4841(Exception innerException, string qualiName, string objectId)
 	{
-		throw new ObjectQualificationException(qwqhmf.uqyles(qualiName, objectId), innerException, 4841, new string[]
+		throw new ObjectQualificationException(CoreTexts.E_QualificationMissingObjectId(qualiName, objectId), innerException, 4841, new string[]
 		{
 			qualiName,
 			objectId
@@ -1480,7 +1481,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4460(Exception innerException, string id)
 	{
-		throw new DatabaseException(qwqhmf.uqyldx(id), innerException, 4460, new string[]
+		throw new DatabaseException(CoreTexts.E_PolicyClassIdNotFound(id), innerException, 4460, new string[]
 		{
 			id
 		});
@@ -1488,7 +1489,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4461(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqyleb(name), innerException, 4461, new string[]
+		throw new DatabaseException(CoreTexts.E_PolicyClassNameNotFound(name), innerException, 4461, new string[]
 		{
 			name
 		});
@@ -1496,7 +1497,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4462(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqyldz(name), innerException, 4462, new string[]
+		throw new DatabaseException(CoreTexts.E_PolicyClassNameAlreadyExists(name), innerException, 4462, new string[]
 		{
 			name
 		});
@@ -1504,7 +1505,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4463(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylea(name), innerException, 4463, new string[]
+		throw new DatabaseException(CoreTexts.E_PolicyClassNameBuiltIn(name), innerException, 4463, new string[]
 		{
 			name
 		});
@@ -1512,7 +1513,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4464(Exception innerException, string id)
 	{
-		throw new DatabaseException(qwqhmf.uqyldy(id), innerException, 4464, new string[]
+		throw new DatabaseException(CoreTexts.E_PolicyClassIdReferenced(id), innerException, 4464, new string[]
 		{
 			id
 		});
@@ -1520,7 +1521,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4465(Exception innerException, string id)
 	{
-		throw new DatabaseException(qwqhmf.uqylec(id), innerException, 4465, new string[]
+		throw new DatabaseException(CoreTexts.E_PolicyIdNotFound(id), innerException, 4465, new string[]
 		{
 			id
 		});
@@ -1528,7 +1529,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4466(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylef(name), innerException, 4466, new string[]
+		throw new DatabaseException(CoreTexts.E_PolicyNameNotFound(name), innerException, 4466, new string[]
 		{
 			name
 		});
@@ -1536,7 +1537,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4467(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqyled(name), innerException, 4467, new string[]
+		throw new DatabaseException(CoreTexts.E_PolicyNameAlreadyExists(name), innerException, 4467, new string[]
 		{
 			name
 		});
@@ -1544,7 +1545,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4468(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylee(name), innerException, 4468, new string[]
+		throw new DatabaseException(CoreTexts.E_PolicyNameBuiltIn(name), innerException, 4468, new string[]
 		{
 			name
 		});
@@ -1552,7 +1553,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4471(Exception innerException, string policyId, string objId)
 	{
-		throw new DatabaseException(qwqhmf.uqyleg(policyId, objId), innerException, 4471, new string[]
+		throw new DatabaseException(CoreTexts.E_PolicyObjectAssignmentAlreadyExists(policyId, objId), innerException, 4471, new string[]
 		{
 			policyId,
 			objId
@@ -1561,7 +1562,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4470(Exception innerException, string policyId, string objId)
 	{
-		throw new DatabaseException(qwqhmf.uqyleh(policyId, objId), innerException, 4470, new string[]
+		throw new DatabaseException(CoreTexts.E_PolicyObjectAssignmentNotFound(policyId, objId), innerException, 4470, new string[]
 		{
 			policyId,
 			objId
@@ -1570,7 +1571,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4300(Exception innerException, string id)
 	{
-		throw new DatabaseException(qwqhmf.uqyldm(id), innerException, 4300, new string[]
+		throw new DatabaseException(CoreTexts.E_PartyIdNotFound(id), innerException, 4300, new string[]
 		{
 			id
 		});
@@ -1578,7 +1579,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4301(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqyldw(name), innerException, 4301, new string[]
+		throw new DatabaseException(CoreTexts.E_PartyNameNotFound(name), innerException, 4301, new string[]
 		{
 			name
 		});
@@ -1586,7 +1587,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4302(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqyldu(name), innerException, 4302, new string[]
+		throw new DatabaseException(CoreTexts.E_PartyNameAlreadyExists(name), innerException, 4302, new string[]
 		{
 			name
 		});
@@ -1594,7 +1595,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4303(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqyldv(name), innerException, 4303, new string[]
+		throw new DatabaseException(CoreTexts.E_PartyNameBuiltIn(name), innerException, 4303, new string[]
 		{
 			name
 		});
@@ -1602,7 +1603,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4304(Exception innerException, string memberName, string teamName)
 	{
-		throw new DatabaseException(qwqhmf.uqyldt(memberName, teamName), innerException, 4304, new string[]
+		throw new DatabaseException(CoreTexts.E_PartyMembershipNameNotFound(memberName, teamName), innerException, 4304, new string[]
 		{
 			memberName,
 			teamName
@@ -1611,7 +1612,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4305(Exception innerException, string memberName, string teamName)
 	{
-		throw new DatabaseException(qwqhmf.uqyldq(memberName, teamName), innerException, 4305, new string[]
+		throw new DatabaseException(CoreTexts.E_PartyMembershipNameAlreadyExists(memberName, teamName), innerException, 4305, new string[]
 		{
 			memberName,
 			teamName
@@ -1620,7 +1621,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4306(Exception innerException, string memberName, string teamName)
 	{
-		throw new DatabaseException(qwqhmf.uqylds(memberName, teamName), innerException, 4306, new string[]
+		throw new DatabaseException(CoreTexts.E_PartyMembershipNameCycle(memberName, teamName), innerException, 4306, new string[]
 		{
 			memberName,
 			teamName
@@ -1629,7 +1630,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4307(Exception innerException, string memberName, string teamName)
 	{
-		throw new DatabaseException(qwqhmf.uqyldr(memberName, teamName), innerException, 4307, new string[]
+		throw new DatabaseException(CoreTexts.E_PartyMembershipNameBuiltIn(memberName, teamName), innerException, 4307, new string[]
 		{
 			memberName,
 			teamName
@@ -1638,7 +1639,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4320(Exception innerException, string id)
 	{
-		throw new DatabaseException(qwqhmf.uqylgq(id), innerException, 4320, new string[]
+		throw new DatabaseException(CoreTexts.E_UserIdNotFound(id), innerException, 4320, new string[]
 		{
 			id
 		});
@@ -1646,7 +1647,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4321(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylgr(name), innerException, 4321, new string[]
+		throw new DatabaseException(CoreTexts.E_UserNameNotFound(name), innerException, 4321, new string[]
 		{
 			name
 		});
@@ -1654,7 +1655,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4322(Exception innerException, string id)
 	{
-		throw new DatabaseException(qwqhmf.uqylgl(id), innerException, 4322, new string[]
+		throw new DatabaseException(CoreTexts.E_TeamIdNotFound(id), innerException, 4322, new string[]
 		{
 			id
 		});
@@ -1662,7 +1663,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4323(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylgm(name), innerException, 4323, new string[]
+		throw new DatabaseException(CoreTexts.E_TeamNameNotFound(name), innerException, 4323, new string[]
 		{
 			name
 		});
@@ -1670,7 +1671,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4324(Exception innerException, string id)
 	{
-		throw new DatabaseException(qwqhmf.uqylaa(id), innerException, 4324, new string[]
+		throw new DatabaseException(CoreTexts.E_GroupIdNotFound(id), innerException, 4324, new string[]
 		{
 			id
 		});
@@ -1678,7 +1679,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4325(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylab(name), innerException, 4325, new string[]
+		throw new DatabaseException(CoreTexts.E_GroupNameNotFound(name), innerException, 4325, new string[]
 		{
 			name
 		});
@@ -1686,7 +1687,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4326(Exception innerException, string id)
 	{
-		throw new DatabaseException(qwqhmf.uqylgc(id), innerException, 4326, new string[]
+		throw new DatabaseException(CoreTexts.E_RoleIdNotFound(id), innerException, 4326, new string[]
 		{
 			id
 		});
@@ -1694,7 +1695,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4327(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylgd(name), innerException, 4327, new string[]
+		throw new DatabaseException(CoreTexts.E_RoleNameNotFound(name), innerException, 4327, new string[]
 		{
 			name
 		});
@@ -1702,7 +1703,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4340(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqyldn(name), innerException, 4340, new string[]
+		throw new DatabaseException(CoreTexts.E_PartyInvalidName(name), innerException, 4340, new string[]
 		{
 			name
 		});
@@ -1710,7 +1711,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4500(Exception innerException, string id)
 	{
-		throw new DatabaseException(qwqhmf.uqylgs(id), innerException, 4500, new string[]
+		throw new DatabaseException(CoreTexts.E_VaultIdNotFound(id), innerException, 4500, new string[]
 		{
 			id
 		});
@@ -1718,7 +1719,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4501(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylgw(name), innerException, 4501, new string[]
+		throw new DatabaseException(CoreTexts.E_VaultNameNotFound(name), innerException, 4501, new string[]
 		{
 			name
 		});
@@ -1726,7 +1727,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4502(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylgu(name), innerException, 4502, new string[]
+		throw new DatabaseException(CoreTexts.E_VaultNameAlreadyExists(name), innerException, 4502, new string[]
 		{
 			name
 		});
@@ -1734,7 +1735,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4503(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylgv(name), innerException, 4503, new string[]
+		throw new DatabaseException(CoreTexts.E_VaultNameBuiltIn(name), innerException, 4503, new string[]
 		{
 			name
 		});
@@ -1742,7 +1743,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4504(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylgy(name), innerException, 4504, new string[]
+		throw new DatabaseException(CoreTexts.E_VaultNameReferenced(name), innerException, 4504, new string[]
 		{
 			name
 		});
@@ -1750,12 +1751,12 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4505(Exception innerException)
 	{
-		throw new DatabaseException(qwqhmf.rpkxqn, innerException, 4505, new string[0]);
+		throw new DatabaseException(CoreTexts.E_VaultRequestProtocolEventNotRegistered, innerException, 4505, new string[0]);
 	}
 
 	public static void ThrowDatabaseError4506(Exception innerException, string name)
 	{
-		throw new DatabaseException(qwqhmf.uqylgx(name), innerException, 4506, new string[]
+		throw new DatabaseException(CoreTexts.E_VaultNameProtocolNotAvailable(name), innerException, 4506, new string[]
 		{
 			name
 		});
@@ -1763,7 +1764,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3100(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqykzk(id), innerException, 3100, new string[]
+		throw new ModelException(CoreTexts.E_FileContentIdNotFound(id), innerException, 3100, new string[]
 		{
 			id
 		});
@@ -1771,7 +1772,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3101(Exception innerException, string uuid)
 	{
-		throw new ModelException(qwqhmf.uqykzm(uuid), innerException, 3101, new string[]
+		throw new ModelException(CoreTexts.E_FileContentUuidNotFound(uuid), innerException, 3101, new string[]
 		{
 			uuid
 		});
@@ -1779,7 +1780,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3102(Exception innerException, string uuid)
 	{
-		throw new ModelException(qwqhmf.uqykzn(uuid), innerException, 3102, new string[]
+		throw new ModelException(CoreTexts.E_FileContentUuidReferenced(uuid), innerException, 3102, new string[]
 		{
 			uuid
 		});
@@ -1787,7 +1788,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3103(Exception innerException, string uuid)
 	{
-		throw new ModelException(qwqhmf.uqykzo(uuid), innerException, 3103, new string[]
+		throw new ModelException(CoreTexts.E_FileContentUuidTrackedPathNotFound(uuid), innerException, 3103, new string[]
 		{
 			uuid
 		});
@@ -1797,7 +1798,7 @@ public class ExceptionHelper
 	{
 		// This overload of ModelException is built without the innerException argument, so that
 		// parameter has no effect here.
-		throw new ModelException(qwqhmf.uqylay(objectId, version), 3120, new string[]
+		throw new ModelException(CoreTexts.E_ObjectIdFileVersionNotFound(objectId, version), 3120, new string[]
 		{
 			objectId,
 			version.ToString(CultureInfo.InvariantCulture)
@@ -1807,7 +1808,7 @@ public class ExceptionHelper
 	public static void ThrowModelError3121(Exception innerException, string objectId, long version)
 	{
 		// This is built like 3120 and also leaves innerException out of the exception.
-		throw new ModelException(qwqhmf.uqylaz(objectId, version), 3121, new string[]
+		throw new ModelException(CoreTexts.E_ObjectIdFileVersionSharedAppendNonDatabase(objectId, version), 3121, new string[]
 		{
 			objectId,
 			version.ToString(CultureInfo.InvariantCulture)
@@ -1816,7 +1817,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3200(Exception innerException, string id)
 	{
-		throw new ModelException(qwqhmf.uqylaq(id), innerException, 3200, new string[]
+		throw new ModelException(CoreTexts.E_NumberRangeIdNotFound(id), innerException, 3200, new string[]
 		{
 			id
 		});
@@ -1824,7 +1825,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3201(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylau(name), innerException, 3201, new string[]
+		throw new ModelException(CoreTexts.E_NumberRangeNameNotFound(name), innerException, 3201, new string[]
 		{
 			name
 		});
@@ -1832,7 +1833,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3202(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylas(name), innerException, 3202, new string[]
+		throw new ModelException(CoreTexts.E_NumberRangeNameAlreadyExists(name), innerException, 3202, new string[]
 		{
 			name
 		});
@@ -1840,12 +1841,12 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3210(Exception innerException)
 	{
-		throw new ModelException(qwqhmf.rpkxqc, innerException, 3210, new string[0]);
+		throw new ModelException(CoreTexts.E_NumberRangeUpdateAndUsageInSameTransaction, innerException, 3210, new string[0]);
 	}
 
 	public static void ThrowModelError3220(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylat(name), innerException, 3220, new string[]
+		throw new ModelException(CoreTexts.E_NumberRangeNameInvalidState(name), innerException, 3220, new string[]
 		{
 			name
 		});
@@ -1853,7 +1854,7 @@ public class ExceptionHelper
 
 	public static void ThrowModelError3221(Exception innerException, string name)
 	{
-		throw new ModelException(qwqhmf.uqylav(name), innerException, 3221, new string[]
+		throw new ModelException(CoreTexts.E_NumberRangeNameOverflow(name), innerException, 3221, new string[]
 		{
 			name
 		});
@@ -1864,7 +1865,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowModelError3222(Exception innerException, int blockSize)
 	{
-		throw new ModelException(qwqhmf.uqylar(blockSize), innerException, 3222, new string[]
+		throw new ModelException(CoreTexts.E_NumberRangeInvalidBlockSize(blockSize), innerException, 3222, new string[]
 		{
 			blockSize.ToString(CultureInfo.InvariantCulture)
 		});
@@ -1876,7 +1877,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowParameterNull(Exception innerException, string paramName)
 	{
-		throw new IceNetRuntimeException(qwqhmf.uqyldj(paramName), innerException, 1300, new string[]
+		throw new IceNetRuntimeException(CoreTexts.E_Param_IsNull(paramName), innerException, 1300, new string[]
 		{
 			paramName
 		});
@@ -1888,7 +1889,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowParameterEmpty(Exception innerException, string paramName)
 	{
-		throw new IceNetRuntimeException(qwqhmf.uqyldi(paramName), innerException, 1301, new string[]
+		throw new IceNetRuntimeException(CoreTexts.E_Param_IsEmpty(paramName), innerException, 1301, new string[]
 		{
 			paramName
 		});
@@ -1899,7 +1900,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowRuntimeError1304(Exception innerException, string paramName, int lengthLimit)
 	{
-		throw new IceNetRuntimeException(qwqhmf.uqyldk(paramName, lengthLimit), innerException, 1304, new string[]
+		throw new IceNetRuntimeException(CoreTexts.E_Param_LengthExceeded(paramName, lengthLimit), innerException, 1304, new string[]
 		{
 			paramName,
 			lengthLimit.ToString(CultureInfo.InvariantCulture)
@@ -1926,7 +1927,7 @@ public class ExceptionHelper
 		{
 			invalidChar
 		});
-		throw new IceNetRuntimeException(qwqhmf.uqyldl(paramName, invalidCharHex), innerException, 1303, new string[]
+		throw new IceNetRuntimeException(CoreTexts.E_ParamInvalidChar(paramName, invalidCharHex), innerException, 1303, new string[]
 		{
 			paramName,
 			invalidCharHex
@@ -1935,7 +1936,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4600(Exception innerException, string message)
 	{
-		throw new DatabaseException(qwqhmf.uqylgh(message), innerException, 4600, new string[]
+		throw new DatabaseException(CoreTexts.E_SqlBridgeConfigurationError(message), innerException, 4600, new string[]
 		{
 			message
 		});
@@ -1943,12 +1944,12 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4601(Exception innerException)
 	{
-		throw new DatabaseException(qwqhmf.rpkxqe, innerException, 4601, new string[0]);
+		throw new DatabaseException(CoreTexts.E_SqlBridgeOperationNotSupported, innerException, 4601, new string[0]);
 	}
 
 	public static void ThrowDatabaseError4602(Exception innerException, string message)
 	{
-		throw new DatabaseException(qwqhmf.uqylgj(message), innerException, 4602, new string[]
+		throw new DatabaseException(CoreTexts.E_SqlBridgeInvalidObjectId(message), innerException, 4602, new string[]
 		{
 			message
 		});
@@ -1956,7 +1957,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4603(Exception innerException, string message)
 	{
-		throw new DatabaseException(qwqhmf.uqylgk(message), innerException, 4603, new string[]
+		throw new DatabaseException(CoreTexts.E_SqlBridgeInvalidRelationshipId(message), innerException, 4603, new string[]
 		{
 			message
 		});
@@ -1964,7 +1965,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4604(Exception innerException, string message)
 	{
-		throw new DatabaseException(qwqhmf.uqylgi(message), innerException, 4604, new string[]
+		throw new DatabaseException(CoreTexts.E_SqlBridgeError(message), innerException, 4604, new string[]
 		{
 			message
 		});
@@ -1977,7 +1978,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static DatabaseException CreateDatabaseError4700(Exception innerException, string queryName, string message)
 	{
-		return new DatabaseException(qwqhmf.uqylfc(queryName, message), innerException, 4700, new string[]
+		return new DatabaseException(CoreTexts.E_QueryNameSpecificationError(queryName, message), innerException, 4700, new string[]
 		{
 			queryName,
 			message
@@ -1991,7 +1992,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4701(Exception innerException, string queryName, string message)
 	{
-		throw new DatabaseException(qwqhmf.uqylfb(queryName, message), innerException, 4701, new string[]
+		throw new DatabaseException(CoreTexts.E_QueryNameRuntimeError(queryName, message), innerException, 4701, new string[]
 		{
 			queryName,
 			message
@@ -2000,7 +2001,7 @@ public class ExceptionHelper
 
 	public static void ThrowLicenseError1100(Exception innerException, string filePath)
 	{
-		throw new LicenseException(qwqhmf.uqylak(filePath), innerException, 1100, new string[]
+		throw new LicenseException(CoreTexts.E_LicenseFileNotFound(filePath), innerException, 1100, new string[]
 		{
 			filePath
 		});
@@ -2008,7 +2009,7 @@ public class ExceptionHelper
 
 	public static void ThrowLicenseError1101(Exception innerException, string filePath)
 	{
-		throw new LicenseException(qwqhmf.uqylaj(filePath), innerException, 1101, new string[]
+		throw new LicenseException(CoreTexts.E_LicenseFileFormatError(filePath), innerException, 1101, new string[]
 		{
 			filePath
 		});
@@ -2016,7 +2017,7 @@ public class ExceptionHelper
 
 	public static void ThrowLicenseError1102(Exception innerException, string filePath)
 	{
-		throw new LicenseException(qwqhmf.uqylai(filePath), innerException, 1102, new string[]
+		throw new LicenseException(CoreTexts.E_LicenseFileCannotAccess(filePath), innerException, 1102, new string[]
 		{
 			filePath
 		});
@@ -2024,7 +2025,7 @@ public class ExceptionHelper
 
 	public static void ThrowLicenseError1103(Exception innerException, string have, string need)
 	{
-		throw new LicenseException(qwqhmf.uqylap(have, need), innerException, 1103, new string[]
+		throw new LicenseException(CoreTexts.E_LicenseWrongSchema(have, need), innerException, 1103, new string[]
 		{
 			have,
 			need
@@ -2033,12 +2034,12 @@ public class ExceptionHelper
 
 	public static void ThrowLicenseError1104(Exception innerException)
 	{
-		throw new LicenseException(qwqhmf.rpkxpx, innerException, 1104, new string[0]);
+		throw new LicenseException(CoreTexts.E_LicenseInvalidSignature, innerException, 1104, new string[0]);
 	}
 
 	public static void ThrowLicenseError1105(Exception innerException, string missingInformation)
 	{
-		throw new LicenseException(qwqhmf.uqylan(missingInformation), innerException, 1105, new string[]
+		throw new LicenseException(CoreTexts.E_LicenseMissingInformation(missingInformation), innerException, 1105, new string[]
 		{
 			missingInformation
 		});
@@ -2046,24 +2047,24 @@ public class ExceptionHelper
 
 	public static void ThrowLicenseError1106(Exception innerException)
 	{
-		throw new LicenseException(qwqhmf.rpkxqa, innerException, 1106, new string[0]);
+		throw new LicenseException(CoreTexts.E_LicenseServiceCannotConnect, innerException, 1106, new string[0]);
 	}
 
 	public static void ThrowLicenseError1107(Exception innerException)
 	{
-		throw new LicenseException(qwqhmf.rpkxqb, innerException, 1107, new string[0]);
+		throw new LicenseException(CoreTexts.E_LicenseServiceInvalidData, innerException, 1107, new string[0]);
 	}
 
 	public static void ThrowLicenseError1108(Exception innerException)
 	{
-		throw new LicenseException(qwqhmf.rpkxpz, innerException, 1108, new string[0]);
+		throw new LicenseException(CoreTexts.E_LicenseServerDoesNotMatch, innerException, 1108, new string[0]);
 	}
 
 	public static void ThrowLicenseError1109(Exception innerException, DateTime expiration)
 	{
 		// The DateTime goes to the message resource as it is, but the argument list holds it
 		// formatted by the shared date formatter.
-		throw new LicenseException(qwqhmf.uqylaf(expiration), innerException, 1109, new string[]
+		throw new LicenseException(CoreTexts.E_LicenseExpired(expiration), innerException, 1109, new string[]
 		{
 			qwqhkk.pypmsx(expiration)
 		});
@@ -2071,7 +2072,7 @@ public class ExceptionHelper
 
 	public static void ThrowLicenseError1113(Exception innerException, DateTime startDate)
 	{
-		throw new LicenseException(qwqhmf.uqylao(startDate), innerException, 1113, new string[]
+		throw new LicenseException(CoreTexts.E_LicensenNotYetStarted(startDate), innerException, 1113, new string[]
 		{
 			qwqhkk.pypmsx(startDate)
 		});
@@ -2079,12 +2080,12 @@ public class ExceptionHelper
 
 	public static void ThrowLicenseError1110(Exception innerException)
 	{
-		throw new LicenseException(qwqhmf.rpkxpy, innerException, 1110, new string[0]);
+		throw new LicenseException(CoreTexts.E_LicenseRestrictionDoesNotMatch, innerException, 1110, new string[0]);
 	}
 
 	public static LicenseException CreateLicenseError1111(Exception innerException)
 	{
-		return new LicenseException(qwqhmf.rpkxpw, innerException, 1111, new string[0]);
+		return new LicenseException(CoreTexts.E_LicenseConcurrentUserNameEmpty, innerException, 1111, new string[0]);
 	}
 
 	public static void ThrowLicenseError1111(Exception innerException)
@@ -2094,7 +2095,7 @@ public class ExceptionHelper
 
 	public static void ThrowLicenseError1112(Exception innerException, string partyName)
 	{
-		throw new LicenseException(qwqhmf.uqylae(partyName), innerException, 1112, new string[]
+		throw new LicenseException(CoreTexts.E_LicenseConcurrentUserNameNotAUser(partyName), innerException, 1112, new string[]
 		{
 			partyName
 		});
@@ -2111,7 +2112,7 @@ public class ExceptionHelper
 
 	public static LicenseException CreateLicenseError1120(Exception innerException, int have, int need)
 	{
-		return new LicenseException(qwqhmf.uqylam(have, need), innerException, 1120, new string[]
+		return new LicenseException(CoreTexts.E_LicenseLicensedNamedUsersNotSufficient(have, need), innerException, 1120, new string[]
 		{
 			have.ToString(CultureInfo.InvariantCulture),
 			need.ToString(CultureInfo.InvariantCulture)
@@ -2125,7 +2126,7 @@ public class ExceptionHelper
 
 	public static LicenseException CreateLicenseError1121(Exception innerException, int have, int need)
 	{
-		return new LicenseException(qwqhmf.uqylal(have, need), innerException, 1121, new string[]
+		return new LicenseException(CoreTexts.E_LicenseLicensedConcurrentUsersNotSufficient(have, need), innerException, 1121, new string[]
 		{
 			have.ToString(CultureInfo.InvariantCulture),
 			need.ToString(CultureInfo.InvariantCulture)
@@ -2134,7 +2135,7 @@ public class ExceptionHelper
 
 	public static void ThrowLicenseError1140(Exception innerException, string featureName, int have, int need)
 	{
-		throw new LicenseException(qwqhmf.uqylag(featureName, have, need), innerException, 1140, new string[]
+		throw new LicenseException(CoreTexts.E_LicenseFeatureLicensedUsersNotSufficient(featureName, have, need), innerException, 1140, new string[]
 		{
 			featureName,
 			have.ToString(CultureInfo.InvariantCulture),
@@ -2147,7 +2148,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowFeatureNotLicensed(Exception innerException, string featureName)
 	{
-		throw new LicenseException(qwqhmf.uqylah(featureName), innerException, 1141, new string[]
+		throw new LicenseException(CoreTexts.E_LicenseFeatureNotLicensed(featureName), innerException, 1141, new string[]
 		{
 			featureName
 		});
@@ -2155,7 +2156,7 @@ public class ExceptionHelper
 
 	public static void ThrowLicenseError1114(Exception innerException)
 	{
-		throw new LicenseException(qwqhmf.rpkxpv, innerException, 1114, new string[0]);
+		throw new LicenseException(CoreTexts.E_LicenseCertificateContentMismatch, innerException, 1114, new string[0]);
 	}
 
 	/// <summary>
@@ -2164,7 +2165,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static ConfigurationException CreateConfigurationError1200(Exception innerException, string message)
 	{
-		return new ConfigurationException(qwqhmf.uqykzd(message), innerException, 1200, new string[]
+		return new ConfigurationException(CoreTexts.E_ConfigurationError(message), innerException, 1200, new string[]
 		{
 			message
 		});
@@ -2177,14 +2178,14 @@ public class ExceptionHelper
 
 	public static void ThrowAuthenticationError4400(Exception innerException)
 	{
-		throw new AuthenticationException(qwqhmf.rpkxpt, innerException, 4400, new string[0]);
+		throw new AuthenticationException(CoreTexts.E_AuthenticationUserNotAuthenticated, innerException, 4400, new string[0]);
 	}
 
 	public static void ThrowAuthenticationError4401(Exception innerException, string userName, DateTime expirationUtc)
 	{
 		// The expiration is formatted once for the message and once for the arguments, using the
 		// same formatter, so the two strings match.
-		throw new AuthenticationException(qwqhmf.uqykyh(userName, qwqhkk.pypmsx(expirationUtc)), innerException, 4401, new string[]
+		throw new AuthenticationException(CoreTexts.E_AuthenticationUserAuthenticationExpiredOn(userName, qwqhkk.pypmsx(expirationUtc)), innerException, 4401, new string[]
 		{
 			userName,
 			qwqhkk.pypmsx(expirationUtc)
@@ -2193,7 +2194,7 @@ public class ExceptionHelper
 
 	public static void ThrowAuthenticationError4410(Exception innerException, string name)
 	{
-		throw new AuthenticationException(qwqhmf.uqykyk(name), innerException, 4410, new string[]
+		throw new AuthenticationException(CoreTexts.E_AuthenticationUserNameNotFoundOrWrongPassword(name), innerException, 4410, new string[]
 		{
 			name
 		});
@@ -2201,7 +2202,7 @@ public class ExceptionHelper
 
 	public static void ThrowAuthenticationError4411(Exception innerException, string name)
 	{
-		throw new AuthenticationException(qwqhmf.uqykyi(name), innerException, 4411, new string[]
+		throw new AuthenticationException(CoreTexts.E_AuthenticationUserIsInactive(name), innerException, 4411, new string[]
 		{
 			name
 		});
@@ -2213,7 +2214,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowAuthorizationError4421(Exception innerException, string folderId, int have, int need)
 	{
-		throw new FolderAuthorizationException(qwqhmf.uqykym(folderId, have, need), innerException, 4421, new string[]
+		throw new FolderAuthorizationException(CoreTexts.E_AuthorizationMissingFolderId(folderId, have, need), innerException, 4421, new string[]
 		{
 			folderId,
 			have.ToString(CultureInfo.InvariantCulture),
@@ -2223,7 +2224,7 @@ public class ExceptionHelper
 
 	public static void ThrowAuthorizationError4422(Exception innerException, string objectId, int have, int need)
 	{
-		throw new ObjectAuthorizationException(qwqhmf.uqykyo(objectId, have, need), innerException, 4422, new string[]
+		throw new ObjectAuthorizationException(CoreTexts.E_AuthorizationMissingObjectId(objectId, have, need), innerException, 4422, new string[]
 		{
 			objectId,
 			have.ToString(CultureInfo.InvariantCulture),
@@ -2233,7 +2234,7 @@ public class ExceptionHelper
 
 	public static void ThrowAuthorizationError4423(Exception innerException, string packageName, int have, int need)
 	{
-		throw new PackageAuthorizationException(qwqhmf.uqykyp(packageName, have, need), innerException, 4423, new string[]
+		throw new PackageAuthorizationException(CoreTexts.E_AuthorizationMissingPackageName(packageName, have, need), innerException, 4423, new string[]
 		{
 			packageName,
 			have.ToString(CultureInfo.InvariantCulture),
@@ -2243,7 +2244,7 @@ public class ExceptionHelper
 
 	public static void ThrowAuthorizationError4424(Exception innerException, string profileName, int have, int need)
 	{
-		throw new ProfileAuthorizationException(qwqhmf.uqykys(profileName, have, need), innerException, 4424, new string[]
+		throw new ProfileAuthorizationException(CoreTexts.E_AuthorizationMissingProfileName(profileName, have, need), innerException, 4424, new string[]
 		{
 			profileName,
 			have.ToString(CultureInfo.InvariantCulture),
@@ -2253,7 +2254,7 @@ public class ExceptionHelper
 
 	public static void ThrowAuthorizationError4425(Exception innerException, string partyName, int have, int need)
 	{
-		throw new PartyAuthorizationException(qwqhmf.uqykyq(partyName, have, need), innerException, 4425, new string[]
+		throw new PartyAuthorizationException(CoreTexts.E_AuthorizationMissingPartyName(partyName, have, need), innerException, 4425, new string[]
 		{
 			partyName,
 			have.ToString(CultureInfo.InvariantCulture),
@@ -2263,7 +2264,7 @@ public class ExceptionHelper
 
 	public static void ThrowAuthorizationError4426(Exception innerException, string policyName, int have, int need)
 	{
-		throw new PolicyAuthorizationException(qwqhmf.uqykyr(policyName, have, need), innerException, 4426, new string[]
+		throw new PolicyAuthorizationException(CoreTexts.E_AuthorizationMissingPolicyName(policyName, have, need), innerException, 4426, new string[]
 		{
 			policyName,
 			have.ToString(CultureInfo.InvariantCulture),
@@ -2276,7 +2277,7 @@ public class ExceptionHelper
 	/// </summary>
 	public static void ThrowAuthorizationError4440(Exception innerException, string profileName, string partyName)
 	{
-		throw new PartyAuthorizationException(qwqhmf.uqykyl(profileName, partyName), innerException, 4440, new string[]
+		throw new PartyAuthorizationException(CoreTexts.E_AuthorizationBuiltInProfileName(profileName, partyName), innerException, 4440, new string[]
 		{
 			profileName,
 			partyName

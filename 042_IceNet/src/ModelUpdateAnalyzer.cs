@@ -5,8 +5,10 @@ using System.Linq;
 using System.Xml;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Xml;
+using RaltaDor.IceNet.CoreImpl.Base;
+using RaltaDor.IceNet.CoreImpl.Utils;
 
-public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
+public class ModelUpdateAnalyzer {
 	private bool continueOnError;
 	private bool isValid = true;
 	private bool detectMovedAttributes, detectRenames, sortPackages;
@@ -18,11 +20,11 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	internal IDictionary<string, PackageDependencies> packageDependencies = new Dictionary<string, PackageDependencies>();
 
 	private List<XmlElement> packageElements = new List<XmlElement>();
-	private IDictionary<Pair<string, string>, MainTypeAnalysis> objTypeAnalyses = new Dictionary<Pair<string, string>, MainTypeAnalysis>();
-	private IDictionary<Pair<string, string>, MainTypeAnalysis> relTypeAnalyses = new Dictionary<Pair<string, string>, MainTypeAnalysis>();
-	private IDictionary<Pair<string, string>, MainTypeAnalysis> attrTypeAnalyses = new Dictionary<Pair<string, string>, MainTypeAnalysis>();
-	private IDictionary<Pair<string, string>, AttributeMove> attributeMovesBySource = new Dictionary<Pair<string, string>, AttributeMove>();
-	private IDictionary<Pair<string, string>, AttributeMove> attributeMovesByTarget = new Dictionary<Pair<string, string>, AttributeMove>();
+	private IDictionary<UsefulPair<string, string>, MainTypeAnalysis> objTypeAnalyses = new Dictionary<UsefulPair<string, string>, MainTypeAnalysis>();
+	private IDictionary<UsefulPair<string, string>, MainTypeAnalysis> relTypeAnalyses = new Dictionary<UsefulPair<string, string>, MainTypeAnalysis>();
+	private IDictionary<UsefulPair<string, string>, MainTypeAnalysis> attrTypeAnalyses = new Dictionary<UsefulPair<string, string>, MainTypeAnalysis>();
+	private IDictionary<UsefulPair<string, string>, AttributeMove> attributeMovesBySource = new Dictionary<UsefulPair<string, string>, AttributeMove>();
+	private IDictionary<UsefulPair<string, string>, AttributeMove> attributeMovesByTarget = new Dictionary<UsefulPair<string, string>, AttributeMove>();
 
 	public bool ContinueOnError {
 		set => continueOnError = value;
@@ -84,7 +86,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	public ModelUpdateAnalysisResult GetAnalysisResult(ModelItemType modelItemType, string packageName, string mainTypeName) {
 		ModelUpdateAnalysisResult result;
 		MainTypeAnalysis analysis;
-		var pair = new Pair<string, string>(packageName, mainTypeName);
+		var pair = new UsefulPair<string, string>(packageName, mainTypeName);
 		if (modelItemType == ModelItemType.AttrType) {
 			if (attrTypeAnalyses.TryGetValue(pair, out analysis)) {
 				result.UpdateAction = analysis.Action;
@@ -123,7 +125,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	public MainTypeAnalysisKey GetRenameTarget(ModelItemType modelItemType, string packageName, string mainTypeName) {
 		ModelUpdateAnalysisResult result = GetAnalysisResult(modelItemType, packageName, mainTypeName);
 		if (result.UpdateAction == ModelUpdateAnalysisAction.Renamed && result.ActionAllowed) {
-			var pair = new Pair<string, string>(packageName, mainTypeName);
+			var pair = new UsefulPair<string, string>(packageName, mainTypeName);
 			MainTypeAnalysisKey mainTypeAnalysisKey = new MainTypeAnalysisKey();
 			if (modelItemType == ModelItemType.AttrType) {
 				mainTypeAnalysisKey.packageName = attrTypeAnalyses[pair].RenamedTo.First;
@@ -149,7 +151,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	public MainTypeAnalysisKey GetRenameSource(ModelItemType modelItemType, string packageName, string mainTypeName) {
 		ModelUpdateAnalysisResult result = GetAnalysisResult(modelItemType, packageName, mainTypeName);
 		if (result.UpdateAction == ModelUpdateAnalysisAction.Rename && result.ActionAllowed) {
-			var pair = new Pair<string, string>(packageName, mainTypeName);
+			var pair = new UsefulPair<string, string>(packageName, mainTypeName);
 			MainTypeAnalysisKey mainTypeAnalysisKey = new MainTypeAnalysisKey();
 			if (modelItemType == ModelItemType.AttrType) {
 				mainTypeAnalysisKey.packageName = attrTypeAnalyses[pair].RenamedFrom.First;
@@ -173,7 +175,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	/// treated as unique across packages here.
 	/// </summary>
 	public bool IsAttributeMovedFrom(string objTypeName, string attrDefName) {
-		if (attributeMovesBySource.ContainsKey(new Pair<string, string>(objTypeName, attrDefName))) {
+		if (attributeMovesBySource.ContainsKey(new UsefulPair<string, string>(objTypeName, attrDefName))) {
 			return true;
 		}
 		return false;
@@ -181,20 +183,20 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 
 	public MainTypeAnalysisKey GetAttributeMoveTarget(string objTypeName, string attrDefName) {
 		if (IsAttributeMovedFrom(objTypeName, attrDefName)) {
-			return attributeMovesBySource[new Pair<string, string>(objTypeName, attrDefName)].Target;
+			return attributeMovesBySource[new UsefulPair<string, string>(objTypeName, attrDefName)].Target;
 		}
 		return null;
 	}
 
 	public XmlElement GetMovedAttributeElement(string objTypeName, string attrDefName) {
 		if (IsAttributeMovedTo(objTypeName, attrDefName)) {
-			return attributeMovesByTarget[new Pair<string, string>(objTypeName, attrDefName)].Element;
+			return attributeMovesByTarget[new UsefulPair<string, string>(objTypeName, attrDefName)].Element;
 		}
 		return null;
 	}
 
 	public bool IsAttributeMovedTo(string objTypeName, string attrDefName) {
-		if (attributeMovesByTarget.ContainsKey(new Pair<string, string>(objTypeName, attrDefName))) {
+		if (attributeMovesByTarget.ContainsKey(new UsefulPair<string, string>(objTypeName, attrDefName))) {
 			return true;
 		}
 		return false;
@@ -202,7 +204,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 
 	public MainTypeAnalysisKey GetAttributeMoveSource(string objTypeTargetName, string attrDefName) {
 		if (IsAttributeMovedTo(objTypeTargetName, attrDefName)) {
-			return attributeMovesByTarget[new Pair<string, string>(objTypeTargetName, attrDefName)].Source;
+			return attributeMovesByTarget[new UsefulPair<string, string>(objTypeTargetName, attrDefName)].Source;
 		}
 		return null;
 	}
@@ -218,7 +220,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 
 	public ICollection<MainTypeAnalysisKey> GetMainTypeKeys(ModelItemType modelItemType) {
 		ICollection<MainTypeAnalysisKey> collection = new List<MainTypeAnalysisKey>();
-		ICollection<Pair<string, string>> keys;
+		ICollection<UsefulPair<string, string>> keys;
 		if (modelItemType == ModelItemType.AttrType) {
 			keys = attrTypeAnalyses.Keys;
 		} else if (modelItemType == ModelItemType.ObjType) {
@@ -226,9 +228,9 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 		} else if (modelItemType == ModelItemType.RelType) {
 			keys = relTypeAnalyses.Keys;
 		} else {
-			keys = new List<Pair<string, string>>();
+			keys = new List<UsefulPair<string, string>>();
 		}
-		foreach (Pair<string, string> key in keys) {
+		foreach (UsefulPair<string, string> key in keys) {
 			MainTypeAnalysisKey mainTypeAnalysisKey = new MainTypeAnalysisKey();
 			mainTypeAnalysisKey.packageName = key.First;
 			mainTypeAnalysisKey.mainTypeName = key.Second;
@@ -239,7 +241,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 
 	public XmlElement GetMainTypeElement(ModelItemType modelItemType, string packageName, string mainTypeName) {
 		XmlElement xmlElement = null;
-		var pair = new Pair<string, string>(packageName, mainTypeName);
+		var pair = new UsefulPair<string, string>(packageName, mainTypeName);
 		if (modelItemType == ModelItemType.AttrType && attrTypeAnalyses.ContainsKey(pair)) {
 			xmlElement = attrTypeAnalyses[pair].Element;
 		} else if (modelItemType == ModelItemType.ObjType && objTypeAnalyses.ContainsKey(pair)) {
@@ -265,7 +267,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 					// The first definition wins. Later duplicates are reported through
 					// ErrorHandler and left out of packageElements.
 					if (packageDependencies.ContainsKey(packageName)) {
-						ErrorHandler.HandleError(null, "Duplicate package definition [" + packageName + "]");
+						ExceptionHelper.ThrowXmlError1400(null, "Duplicate package definition [" + packageName + "]");
 					} else {
 						packageDependencies[packageName] = dependencies;
 						packageElements.Add(packageElement);
@@ -289,7 +291,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 		}
 		isValid = false;
 		string text = "Package dependency structure of incoming data model is cyclic.";
-		ReportError(text, ErrorHandler.CreateException(null, text));
+		ReportError(text, ExceptionHelper.CreateXmlError1400(null, text));
 	}
 
 	/// <summary>
@@ -325,14 +327,14 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	}
 
 	private void AnalyzeRelTypes(ICollection<XmlElement> rootElements) {
-		IDictionary<Pair<string, string>, object> existing = new Dictionary<Pair<string, string>, object>();
+		IDictionary<UsefulPair<string, string>, object> existing = new Dictionary<UsefulPair<string, string>, object>();
 		CollectMainTypes(ModelItemType.RelType, "RelTypes/RelType", existing, relTypeAnalyses);
 		CheckDuplicateAttributes(relTypeAnalyses);
 		AnalyzeRenames(existing, relTypeAnalyses);
 		MarkMissingRelTypesAsDeleted(existing);
 		// Every entry still at None is a plain incoming type. Entries set by rename or delete
 		// analysis are skipped.
-		foreach (Pair<string, string> key in relTypeAnalyses.Keys) {
+		foreach (UsefulPair<string, string> key in relTypeAnalyses.Keys) {
 			MainTypeAnalysis analysis = relTypeAnalyses[key];
 			if (analysis.Action != ModelUpdateAnalysisAction.None) {
 				continue;
@@ -350,7 +352,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 					// add is reported as a duplicate.
 					bool duplicate = false;
 					MainTypeAnalysis existingAnalysis = null;
-					var pair = new Pair<string, string>(name, relType.Name);
+					var pair = new UsefulPair<string, string>(name, relType.Name);
 					if (relTypeAnalyses.TryGetValue(pair, out existingAnalysis)) {
 						if (existingAnalysis.Action != ModelUpdateAnalysisAction.Delete || (existingAnalysis.Action == ModelUpdateAnalysisAction.Delete && !existingAnalysis.Allowed)) {
 							duplicate = true;
@@ -360,7 +362,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 					}
 					if (duplicate) {
 						string text = "RelType [" + key.Second + "] can not be added: duplicate RelType";
-						ReportError(text, ErrorHandler.CreateException(null, text));
+						ReportError(text, ExceptionHelper.CreateXmlError1400(null, text));
 						analysis.Allowed = false;
 						// The entry still records Add, so callers see the intended action together
 						// with Allowed = false.
@@ -381,8 +383,8 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	/// Repository rel types that are absent from the incoming packages are always deletable. No
 	/// reference checks are made for rel types.
 	/// </summary>
-	private void MarkMissingRelTypesAsDeleted(IDictionary<Pair<string, string>, object> existing) {
-		foreach (Pair<string, string> key in existing.Keys) {
+	private void MarkMissingRelTypesAsDeleted(IDictionary<UsefulPair<string, string>, object> existing) {
+		foreach (UsefulPair<string, string> key in existing.Keys) {
 			if (!relTypeAnalyses.ContainsKey(key)) {
 				MainTypeAnalysis analysis = new MainTypeAnalysis();
 				analysis.Action = ModelUpdateAnalysisAction.Delete;
@@ -393,12 +395,12 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	}
 
 	private void AnalyzeObjTypes(ICollection<XmlElement> rootElements) {
-		IDictionary<Pair<string, string>, object> existing = new Dictionary<Pair<string, string>, object>();
+		IDictionary<UsefulPair<string, string>, object> existing = new Dictionary<UsefulPair<string, string>, object>();
 		CollectMainTypes(ModelItemType.ObjType, "ObjTypes/ObjType", existing, objTypeAnalyses);
 		CheckDuplicateAttributes(objTypeAnalyses);
 		AnalyzeRenames(existing, objTypeAnalyses);
 		AnalyzeObjTypeDeletions(existing);
-		foreach (Pair<string, string> key in objTypeAnalyses.Keys) {
+		foreach (UsefulPair<string, string> key in objTypeAnalyses.Keys) {
 			MainTypeAnalysis analysis = objTypeAnalyses[key];
 			if (analysis.Action != ModelUpdateAnalysisAction.None) {
 				continue;
@@ -411,7 +413,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 				} else {
 					bool duplicate = false;
 					MainTypeAnalysis existingAnalysis = null;
-					var pair = new Pair<string, string>(name, objType.Name);
+					var pair = new UsefulPair<string, string>(name, objType.Name);
 					if (objTypeAnalyses.TryGetValue(pair, out existingAnalysis)) {
 						if (existingAnalysis.Action != ModelUpdateAnalysisAction.Delete || (existingAnalysis.Action == ModelUpdateAnalysisAction.Delete && !existingAnalysis.Allowed)) {
 							duplicate = true;
@@ -421,7 +423,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 					}
 					if (duplicate) {
 						string text = "ObjType [" + key.Second + "] can not be added: duplicate ObjType";
-						ReportError(text, ErrorHandler.CreateException(null, text));
+						ReportError(text, ExceptionHelper.CreateXmlError1400(null, text));
 						analysis.Action = ModelUpdateAnalysisAction.Add;
 						analysis.Allowed = false;
 					} else {
@@ -436,8 +438,8 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 		}
 	}
 
-	private void AnalyzeObjTypeDeletions(IDictionary<Pair<string, string>, object> existing) {
-		foreach (Pair<string, string> key in existing.Keys) {
+	private void AnalyzeObjTypeDeletions(IDictionary<UsefulPair<string, string>, object> existing) {
+		foreach (UsefulPair<string, string> key in existing.Keys) {
 			AnalyzeObjTypeDeletion(key);
 		}
 	}
@@ -447,7 +449,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	/// outcome, which lets the recursive subtype check reuse results. Keys whose package is not in
 	/// the incoming model return false and are left untouched.
 	/// </summary>
-	private bool AnalyzeObjTypeDeletion(Pair<string, string> key) {
+	private bool AnalyzeObjTypeDeletion(UsefulPair<string, string> key) {
 		bool result = false;
 		bool deletable = true;
 		string objTypeName = key.Second;
@@ -462,7 +464,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 		foreach (var otherKey in objTypeAnalyses.Keys) {
 			string otherPackageName = otherKey.First;
 			string otherObjTypeName = otherKey.Second;
-			var pair = new Pair<string, string>(otherPackageName, otherObjTypeName);
+			var pair = new UsefulPair<string, string>(otherPackageName, otherObjTypeName);
 			MainTypeAnalysis otherAnalysis = objTypeAnalyses[pair];
 			if (objTypeName == otherObjTypeName && key.First != otherPackageName && otherAnalysis.Action != ModelUpdateAnalysisAction.Rename && otherAnalysis.Element != null) {
 				movedToOtherPackage = true;
@@ -471,9 +473,9 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 		}
 		if (!objTypeAnalyses.ContainsKey(key)) {
 			MainTypeAnalysis analysis = new MainTypeAnalysis();
-			IEnumerator<Pair<string, string>> relTypeKeys = relTypeAnalyses.Keys.GetEnumerator();
+			IEnumerator<UsefulPair<string, string>> relTypeKeys = relTypeAnalyses.Keys.GetEnumerator();
 			while (deletable && relTypeKeys.MoveNext()) {
-				Pair<string, string> relTypeKey = relTypeKeys.Current;
+				UsefulPair<string, string> relTypeKey = relTypeKeys.Current;
 				XmlElement relTypeElement = relTypeAnalyses[relTypeKey].Element;
 				if (relTypeElement == null) {
 					continue;
@@ -500,7 +502,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 			IEnumerator<IObjType> subtypes = subtypeList.GetEnumerator();
 			while (deletable && subtypes.MoveNext()) {
 				IObjType subtype = subtypes.Current;
-				Pair<string, string> subtypeKey = Pair.Create(subtype.Package.Name, subtype.Name);
+				UsefulPair<string, string> subtypeKey = UsefulPair.Create(subtype.Package.Name, subtype.Name);
 				if (objTypeAnalyses.ContainsKey(subtypeKey)) {
 					if (objTypeAnalyses[subtypeKey].Action == ModelUpdateAnalysisAction.Delete && !objTypeAnalyses[subtypeKey].Allowed) {
 						message = "ObjType [" + objTypeName + "] cannot be removed: it has a SubType [" + subtypeKey.Second + "]";
@@ -533,7 +535,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 				analysis.Allowed = true;
 				result = true;
 			} else {
-				ReportError(message, ErrorHandler.CreateException(null, message));
+				ReportError(message, ExceptionHelper.CreateXmlError1400(null, message));
 				analysis.Action = ModelUpdateAnalysisAction.Delete;
 				analysis.Allowed = false;
 				result = false;
@@ -548,11 +550,11 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	}
 
 	private void AnalyzeAttrTypes(ICollection<XmlElement> rootElements) {
-		IDictionary<Pair<string, string>, object> existing = new Dictionary<Pair<string, string>, object>();
+		IDictionary<UsefulPair<string, string>, object> existing = new Dictionary<UsefulPair<string, string>, object>();
 		CollectMainTypes(ModelItemType.AttrType, "AttrTypes/AttrType", existing, attrTypeAnalyses);
 		AnalyzeRenames(existing, attrTypeAnalyses);
 		AnalyzeAttrTypeDeletions(existing);
-		foreach (Pair<string, string> key in attrTypeAnalyses.Keys) {
+		foreach (UsefulPair<string, string> key in attrTypeAnalyses.Keys) {
 			MainTypeAnalysis analysis = attrTypeAnalyses[key];
 			if (analysis.Action != ModelUpdateAnalysisAction.None) {
 				continue;
@@ -565,7 +567,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 				} else {
 					bool duplicate = false;
 					MainTypeAnalysis existingAnalysis = null;
-					var pair = new Pair<string, string>(name, attrType.Name);
+					var pair = new UsefulPair<string, string>(name, attrType.Name);
 					if (attrTypeAnalyses.TryGetValue(pair, out existingAnalysis)) {
 						if (existingAnalysis.Action != ModelUpdateAnalysisAction.Delete || (existingAnalysis.Action == ModelUpdateAnalysisAction.Delete && !existingAnalysis.Allowed)) {
 							duplicate = true;
@@ -575,7 +577,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 					}
 					if (duplicate) {
 						string text = "AttrType [" + key.Second + "] can not be added: duplicate AttrType";
-						ReportError(text, ErrorHandler.CreateException(null, text));
+						ReportError(text, ExceptionHelper.CreateXmlError1400(null, text));
 						analysis.Action = ModelUpdateAnalysisAction.Add;
 						analysis.Allowed = false;
 					} else {
@@ -590,8 +592,8 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 		}
 	}
 
-	private void AnalyzeAttrTypeDeletions(IDictionary<Pair<string, string>, object> existing) {
-		foreach (Pair<string, string> key in existing.Keys) {
+	private void AnalyzeAttrTypeDeletions(IDictionary<UsefulPair<string, string>, object> existing) {
+		foreach (UsefulPair<string, string> key in existing.Keys) {
 			AnalyzeAttrTypeDeletion(key);
 		}
 	}
@@ -601,19 +603,19 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	/// any surviving obj or rel type attribute that references it by name, unless it moved to
 	/// another package, where the error is not raised.
 	/// </summary>
-	private void AnalyzeAttrTypeDeletion(Pair<string, string> key) {
+	private void AnalyzeAttrTypeDeletion(UsefulPair<string, string> key) {
 		string message = "";
 		if (attrTypeAnalyses.ContainsKey(key)) {
 			return;
 		}
 		bool deletable = true;
-		IEnumerator<Pair<string, string>> objTypeKeys = objTypeAnalyses.Keys.GetEnumerator();
-		IEnumerator<Pair<string, string>> relTypeKeys = relTypeAnalyses.Keys.GetEnumerator();
+		IEnumerator<UsefulPair<string, string>> objTypeKeys = objTypeAnalyses.Keys.GetEnumerator();
+		IEnumerator<UsefulPair<string, string>> relTypeKeys = relTypeAnalyses.Keys.GetEnumerator();
 		bool movedToOtherPackage = false;
-		foreach (Pair<string, string> otherKey in attrTypeAnalyses.Keys) {
+		foreach (UsefulPair<string, string> otherKey in attrTypeAnalyses.Keys) {
 			string otherPackageName = otherKey.First;
 			string otherAttrTypeName = otherKey.Second;
-			var pair = new Pair<string, string>(otherPackageName, otherAttrTypeName);
+			var pair = new UsefulPair<string, string>(otherPackageName, otherAttrTypeName);
 			MainTypeAnalysis otherAnalysis = attrTypeAnalyses[pair];
 			if (key.Second == otherAttrTypeName && key.First != otherPackageName && otherAnalysis.Action != ModelUpdateAnalysisAction.Rename && otherAnalysis.Element != null) {
 				movedToOtherPackage = true;
@@ -655,7 +657,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 			analysis.Action = ModelUpdateAnalysisAction.Delete;
 			analysis.Allowed = true;
 		} else {
-			ReportError(message, ErrorHandler.CreateException(null, message));
+			ReportError(message, ExceptionHelper.CreateXmlError1400(null, message));
 			analysis.Action = ModelUpdateAnalysisAction.Delete;
 			analysis.Allowed = false;
 		}
@@ -671,7 +673,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 		if (!detectMovedAttributes) {
 			return;
 		}
-		foreach (Pair<string, string> key in objTypeAnalyses.Keys) {
+		foreach (UsefulPair<string, string> key in objTypeAnalyses.Keys) {
 			MainTypeAnalysis analysis = objTypeAnalyses[key];
 			ModelUpdateAnalysisAction action = analysis.Action;
 			if (action != ModelUpdateAnalysisAction.Update && action != ModelUpdateAnalysisAction.Rename) {
@@ -692,23 +694,23 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 				}
 			}
 		}
-		ICollection<Pair<string, string>> ambiguousSourceKeys = new List<Pair<string, string>>();
-		ICollection<Pair<string, string>> ambiguousTargetKeys = new List<Pair<string, string>>();
-		foreach (Pair<string, string> sourceKey in attributeMovesBySource.Keys) {
+		ICollection<UsefulPair<string, string>> ambiguousSourceKeys = new List<UsefulPair<string, string>>();
+		ICollection<UsefulPair<string, string>> ambiguousTargetKeys = new List<UsefulPair<string, string>>();
+		foreach (UsefulPair<string, string> sourceKey in attributeMovesBySource.Keys) {
 			AttributeMove move = attributeMovesBySource[sourceKey];
 			// The target key uses the target type name with the attribute name, matching
 			// IsAttributeMovedTo and GetMovedAttributeElement.
-			Pair<string, string> targetKey = new Pair<string, string>(move.Target.mainTypeName, sourceKey.Second);
+			UsefulPair<string, string> targetKey = new UsefulPair<string, string>(move.Target.mainTypeName, sourceKey.Second);
 			if (attributeMovesByTarget.ContainsKey(targetKey)) {
 				ambiguousTargetKeys.Add(targetKey);
 			} else {
 				attributeMovesByTarget.Add(targetKey, move);
 			}
 		}
-		foreach (Pair<string, string> targetKey in ambiguousTargetKeys) {
+		foreach (UsefulPair<string, string> targetKey in ambiguousTargetKeys) {
 			string targetTypeName = targetKey.First;
 			string attributeName = targetKey.Second;
-			foreach (Pair<string, string> sourceKey in attributeMovesBySource.Keys) {
+			foreach (UsefulPair<string, string> sourceKey in attributeMovesBySource.Keys) {
 				AttributeMove move = attributeMovesBySource[sourceKey];
 				if (attributeName == sourceKey.Second && targetTypeName == move.Target.mainTypeName) {
 					ambiguousSourceKeys.Add(sourceKey);
@@ -718,7 +720,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 				attributeMovesByTarget.Remove(targetKey);
 			}
 		}
-		foreach (Pair<string, string> sourceKey in ambiguousSourceKeys) {
+		foreach (UsefulPair<string, string> sourceKey in ambiguousSourceKeys) {
 			if (attributeMovesBySource.ContainsKey(sourceKey)) {
 				attributeMovesBySource.Remove(sourceKey);
 			}
@@ -732,12 +734,12 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	/// source is removed.
 	/// </summary>
 	private void FindMovedAttribute(ICollection<MainTypeAnalysisKey> relatedTypeKeys, IAttrDef attrDef, string packageName, string objTypeName) {
-		ICollection<Pair<string, string>> ambiguousKeys = new List<Pair<string, string>>();
+		ICollection<UsefulPair<string, string>> ambiguousKeys = new List<UsefulPair<string, string>>();
 		string attrTypeName = attrDef.AttrType.Name;
 		string attrTypePackageName = attrDef.AttrType.Package.Name;
 		string expectedAttrTypeName = null;
-		if (attrTypeAnalyses.ContainsKey(Pair.Create(attrTypePackageName, attrTypeName))) {
-			MainTypeAnalysis attrTypeAnalysis = attrTypeAnalyses[Pair.Create(attrTypePackageName, attrTypeName)];
+		if (attrTypeAnalyses.ContainsKey(UsefulPair.Create(attrTypePackageName, attrTypeName))) {
+			MainTypeAnalysis attrTypeAnalysis = attrTypeAnalyses[UsefulPair.Create(attrTypePackageName, attrTypeName)];
 			if (attrTypeAnalysis.Action == ModelUpdateAnalysisAction.Renamed) {
 				expectedAttrTypeName = attrTypeAnalysis.RenamedTo.Second;
 			} else {
@@ -747,7 +749,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 			expectedAttrTypeName = attrTypeName;
 		}
 		foreach (MainTypeAnalysisKey relatedTypeKey in relatedTypeKeys) {
-			MainTypeAnalysis relatedAnalysis = objTypeAnalyses[Pair.Create(relatedTypeKey.packageName, relatedTypeKey.mainTypeName)];
+			MainTypeAnalysis relatedAnalysis = objTypeAnalyses[UsefulPair.Create(relatedTypeKey.packageName, relatedTypeKey.mainTypeName)];
 			bool existsInRepository = true;
 			IObjType relatedObjType = null;
 			if (relatedAnalysis.Action == ModelUpdateAnalysisAction.Update) {
@@ -767,7 +769,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 				string attrTypeRef = attributeElement.GetAttribute("AttrTypeRef");
 				bool isNewAttribute = true;
 				if (existsInRepository) {
-					if (RepositoryHelper.TryGetAttrDef(repository, relatedObjType.Name, attributeName, out IAttrDef existingAttrDef)) {
+					if (relatedObjType.TryGetAttrDefByName(attributeName, out IAttrDef existingAttrDef)) {
 						isNewAttribute = false;
 					}
 				}
@@ -780,16 +782,16 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 					move.Target = new MainTypeAnalysisKey();
 					move.Target.packageName = relatedTypeKey.packageName;
 					move.Target.mainTypeName = relatedTypeKey.mainTypeName;
-					if (attributeMovesBySource.ContainsKey(Pair.Create(objTypeName, attrDef.Name))) {
-						ambiguousKeys.Add(Pair.Create(objTypeName, attrDef.Name));
+					if (attributeMovesBySource.ContainsKey(UsefulPair.Create(objTypeName, attrDef.Name))) {
+						ambiguousKeys.Add(UsefulPair.Create(objTypeName, attrDef.Name));
 						break;
 					}
-					attributeMovesBySource.Add(Pair.Create(objTypeName, attrDef.Name), move);
+					attributeMovesBySource.Add(UsefulPair.Create(objTypeName, attrDef.Name), move);
 					break;
 				}
 			}
 		}
-		foreach (Pair<string, string> ambiguousKey in ambiguousKeys) {
+		foreach (UsefulPair<string, string> ambiguousKey in ambiguousKeys) {
 			if (attributeMovesBySource.ContainsKey(ambiguousKey)) {
 				attributeMovesBySource.Remove(ambiguousKey);
 			}
@@ -810,10 +812,10 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	/// reached twice.
 	/// </summary>
 	private void CollectSupertypes(ICollection<MainTypeAnalysisKey> keys, string packageName, string objTypeName) {
-		foreach (XmlElement supertypeRef in objTypeAnalyses[Pair.Create(packageName, objTypeName)].Element.SelectNodes("Supertypes/ObjTypeRef")) {
+		foreach (XmlElement supertypeRef in objTypeAnalyses[UsefulPair.Create(packageName, objTypeName)].Element.SelectNodes("Supertypes/ObjTypeRef")) {
 			string supertypeName = supertypeRef.GetAttribute("Name");
 			string supertypePackageName = "";
-			foreach (Pair<string, string> key in objTypeAnalyses.Keys) {
+			foreach (UsefulPair<string, string> key in objTypeAnalyses.Keys) {
 				MainTypeAnalysis analysis = objTypeAnalyses[key];
 				if ((analysis.Action == ModelUpdateAnalysisAction.Add || analysis.Action == ModelUpdateAnalysisAction.Update || analysis.Action == ModelUpdateAnalysisAction.Rename) && supertypeName.Equals(key.Second)) {
 					supertypePackageName = key.First;
@@ -829,7 +831,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 					CollectSupertypes(keys, supertypePackageName, supertypeName);
 				} else {
 					string text = "There are cyclic inheritance dependencies in incoming data model.";
-					ReportError(text, ErrorHandler.CreateException(null, text));
+					ReportError(text, ExceptionHelper.CreateXmlError1400(null, text));
 				}
 			}
 		}
@@ -840,7 +842,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	/// and error as CollectSupertypes.
 	/// </summary>
 	private void CollectSubtypes(ICollection<MainTypeAnalysisKey> keys, string packageName, string objTypeName) {
-		foreach (Pair<string, string> key in objTypeAnalyses.Keys) {
+		foreach (UsefulPair<string, string> key in objTypeAnalyses.Keys) {
 			MainTypeAnalysis analysis = objTypeAnalyses[key];
 			if (analysis.Action != ModelUpdateAnalysisAction.Add && analysis.Action != ModelUpdateAnalysisAction.Update && analysis.Action != ModelUpdateAnalysisAction.Rename) {
 				continue;
@@ -858,17 +860,17 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 					CollectSubtypes(keys, mainTypeAnalysisKey.packageName, mainTypeAnalysisKey.mainTypeName);
 				} else {
 					string text = "There are cyclic inheritance dependencies in incoming data model.";
-					ReportError(text, ErrorHandler.CreateException(null, text));
+					ReportError(text, ExceptionHelper.CreateXmlError1400(null, text));
 				}
 			}
 		}
 	}
 
-	private void AnalyzeRenames(IDictionary<Pair<string, string>, object> existing, IDictionary<Pair<string, string>, MainTypeAnalysis> analyses) {
+	private void AnalyzeRenames(IDictionary<UsefulPair<string, string>, object> existing, IDictionary<UsefulPair<string, string>, MainTypeAnalysis> analyses) {
 		if (!detectRenames) {
 			return;
 		}
-		foreach (Pair<string, string> key in existing.Keys) {
+		foreach (UsefulPair<string, string> key in existing.Keys) {
 			if (!analyses.ContainsKey(key)) {
 				AnalyzeRename(key, existing, analyses);
 			}
@@ -882,17 +884,17 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	/// For attr types (elements carrying Type), the value type and unit must also match. The first
 	/// compatible candidate wins.
 	/// </summary>
-	private void AnalyzeRename(Pair<string, string> oldKey, IDictionary<Pair<string, string>, object> existing, IDictionary<Pair<string, string>, MainTypeAnalysis> analyses) {
+	private void AnalyzeRename(UsefulPair<string, string> oldKey, IDictionary<UsefulPair<string, string>, object> existing, IDictionary<UsefulPair<string, string>, MainTypeAnalysis> analyses) {
 		MainTypeAnalysis analysis = new MainTypeAnalysis();
 		bool renameFound = false;
-		Pair<string, string> newKey = default(Pair<string, string>);
+		UsefulPair<string, string> newKey = default(UsefulPair<string, string>);
 		string oldPackageName = oldKey.First;
 		string oldName = oldKey.Second;
 		if (!IsQualifiedByPackage(oldPackageName, oldName)) {
 			return;
 		}
 		string oldShortName = oldName.Substring(oldName.LastIndexOf('.') + 1);
-		foreach (Pair<string, string> key in analyses.Keys) {
+		foreach (UsefulPair<string, string> key in analyses.Keys) {
 			MainTypeAnalysis candidate = analyses[key];
 			// A candidate already claimed by an earlier rename has Action Rename and is skipped,
 			// so each new key takes at most one old key.
@@ -909,7 +911,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 			XmlElement candidateElement = candidate.Element;
 			if (candidateElement.HasAttribute("Type")) {
 				IAttrType attrTypeByName = repository.GetAttrTypeByName(oldName);
-				AttrValueType valueType = AttrValueTypeConverter.Parse(candidateElement.GetAttribute("Type"));
+				AttrValueType valueType = RaltaDor.IceNet.CoreImpl.Base.XmlConvert.AttrValueTypeXm2Md(candidateElement.GetAttribute("Type"));
 				if (attrTypeByName.ValueType != valueType) {
 					compatible = false;
 				}
@@ -934,8 +936,8 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 		}
 	}
 
-	private void CheckDuplicateAttributes(IDictionary<Pair<string, string>, MainTypeAnalysis> analyses) {
-		foreach (Pair<string, string> key in analyses.Keys) {
+	private void CheckDuplicateAttributes(IDictionary<UsefulPair<string, string>, MainTypeAnalysis> analyses) {
+		foreach (UsefulPair<string, string> key in analyses.Keys) {
 			MainTypeAnalysis analysis = analyses[key];
 			if (analysis.Element == null) {
 				continue;
@@ -945,7 +947,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 			while (attributeElements.MoveNext()) {
 				string attribute = ((XmlElement)attributeElements.Current).GetAttribute("Name");
 				if (dictionary.ContainsKey(attribute)) {
-					ErrorHandler.HandleError(null, "Duplicate attribute definition [" + attribute + "] in MainType [" + key.First + "." + key.Second + "]");
+					ExceptionHelper.ThrowXmlError1400(null, "Duplicate attribute definition [" + attribute + "] in MainType [" + key.First + "." + key.Second + "]");
 				} else {
 					dictionary[attribute] = null;
 				}
@@ -957,7 +959,7 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 	/// One name set is shared across all packages, so a main type name may appear only once in the
 	/// whole incoming model, whatever its package.
 	/// </summary>
-	private void CollectMainTypes(ModelItemType itemType, string xpath, IDictionary<Pair<string, string>, object> existing, IDictionary<Pair<string, string>, MainTypeAnalysis> analyses) {
+	private void CollectMainTypes(ModelItemType itemType, string xpath, IDictionary<UsefulPair<string, string>, object> existing, IDictionary<UsefulPair<string, string>, MainTypeAnalysis> analyses) {
 		IDictionary<string, object> dictionary = new Dictionary<string, object>();
 		foreach (XmlElement packageElement in packageElements) {
 			string packageName = packageElement.GetAttribute("Name");
@@ -968,15 +970,15 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 		}
 	}
 
-	private void CollectIncomingMainTypes(XmlElement packageElement, string packageName, string xpath, IDictionary<Pair<string, string>, MainTypeAnalysis> analyses, IDictionary<string, object> names) {
+	private void CollectIncomingMainTypes(XmlElement packageElement, string packageName, string xpath, IDictionary<UsefulPair<string, string>, MainTypeAnalysis> analyses, IDictionary<string, object> names) {
 		foreach (XmlElement mainTypeElement in packageElement.SelectNodes(xpath)) {
 			string attribute = mainTypeElement.GetAttribute("Name");
-			var pair = new Pair<string, string>(packageName, attribute);
+			var pair = new UsefulPair<string, string>(packageName, attribute);
 			MainTypeAnalysis analysis = new MainTypeAnalysis();
 			analysis.Action = ModelUpdateAnalysisAction.None;
 			analysis.Element = mainTypeElement;
 			if (names.ContainsKey(attribute)) {
-				ErrorHandler.HandleError(null, "Duplicate MainType definition [" + attribute + "]");
+				ExceptionHelper.ThrowXmlError1400(null, "Duplicate MainType definition [" + attribute + "]");
 			} else {
 				names[attribute] = null;
 				analyses[pair] = analysis;
@@ -984,25 +986,25 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 		}
 	}
 
-	private void CollectExistingMainTypes(string packageName, ModelItemType itemType, IDictionary<Pair<string, string>, object> existing) {
+	private void CollectExistingMainTypes(string packageName, ModelItemType itemType, IDictionary<UsefulPair<string, string>, object> existing) {
 		if (!repository.TryGetPackageByName(packageName, out var package)) {
 			return;
 		}
 		switch (itemType) {
 		case ModelItemType.RelType:
 			foreach (IRelType relType in package.GetRelTypes()) {
-				existing.Add(Pair.Create(packageName, relType.Name), null);
+				existing.Add(UsefulPair.Create(packageName, relType.Name), null);
 			}
 			break;
 		case ModelItemType.ObjType:
 			foreach (IObjType objType in package.GetObjTypes()) {
-				existing.Add(Pair.Create(packageName, objType.Name), null);
+				existing.Add(UsefulPair.Create(packageName, objType.Name), null);
 			}
 			break;
 		case ModelItemType.AttrType:
 			{
 				foreach (IAttrType attrType in package.GetAttrTypes()) {
-					existing.Add(Pair.Create(packageName, attrType.Name), null);
+					existing.Add(UsefulPair.Create(packageName, attrType.Name), null);
 				}
 				break;
 			}
@@ -1070,9 +1072,9 @@ public class ModelUpdateAnalyzer : ModelUpdateAnalyzerBase {
 
 		public bool Allowed;
 
-		public Pair<string, string> RenamedTo;
+		public UsefulPair<string, string> RenamedTo;
 
-		public Pair<string, string> RenamedFrom;
+		public UsefulPair<string, string> RenamedFrom;
 	}
 
 	internal struct AttributeMove {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Xml;
+using RaltaDor.IceNet.Base.Basics;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Generators;
 using Org.BouncyCastle.Crypto.Parameters;
@@ -13,16 +14,16 @@ public static class RsaXmlKeyHelper
     /// These are the algorithm names SignerUtilities resolves. The MGF1 forms are RSASSA-PSS, and
     /// the plain forms are PKCS#1 v1.5.
     /// </summary>
-    public static string GetSigningAlgorithm(qwqhlg.pxtgxq signingHash, qwqhlg.pxtgxr padding)
+    public static string GetSigningAlgorithm(SecurityUtils.RsaSigningHash signingHash, SecurityUtils.PaddingScheme padding)
     {
         string rsaAlgorithm = null;
-        if (signingHash == qwqhlg.pxtgxq.echanl)
+        if (signingHash == SecurityUtils.RsaSigningHash.Sha1)
         {
-            if (padding == qwqhlg.pxtgxr.echance)
+            if (padding == SecurityUtils.PaddingScheme.Pkcs1)
             {
                 rsaAlgorithm = "SHA1withRSA";
             }
-            else if (padding == qwqhlg.pxtgxr.echanc)
+            else if (padding == SecurityUtils.PaddingScheme.OaepSha256)
             {
                 rsaAlgorithm = "SHA1withRSAandMGF1";
             }
@@ -31,13 +32,13 @@ public static class RsaXmlKeyHelper
                 qwqhkm.gpnvzf(null, "Invalid RsaPadding value.");
             }
         }
-        else if (signingHash == qwqhlg.pxtgxq.nbvfhr)
+        else if (signingHash == SecurityUtils.RsaSigningHash.Sha256)
         {
-            if (padding == qwqhlg.pxtgxr.echance)
+            if (padding == SecurityUtils.PaddingScheme.Pkcs1)
             {
                 rsaAlgorithm = "SHA256withRSA";
             }
-            else if (padding == qwqhlg.pxtgxr.echanc)
+            else if (padding == SecurityUtils.PaddingScheme.OaepSha256)
             {
                 rsaAlgorithm = "SHA256withRSAandMGF1";
             }
@@ -81,7 +82,7 @@ public static class RsaXmlKeyHelper
         return WriteKeyXml(key, false);
     }
 
-    public static ISigner CreateSigner(string xmlRsaKey, qwqhlg.pxtgxq signingHash, qwqhlg.pxtgxr padding, bool isForSigning)
+    public static ISigner CreateSigner(string xmlRsaKey, SecurityUtils.RsaSigningHash signingHash, SecurityUtils.PaddingScheme padding, bool isForSigning)
     {
         ISigner signer = SignerUtilities.GetSigner(GetSigningAlgorithm(signingHash, padding));
         if (isForSigning)

@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using RaltaDor.IceNet.Core.Xml;
 using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.CoreImpl.Base;
+using RaltaDor.IceNet.CoreImpl.Utils;
 using System.Xml;
+using XmlConvert = RaltaDor.IceNet.CoreImpl.Base.XmlConvert;
 using System.Collections;
 using System.Collections.Specialized;
 
@@ -10,7 +13,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
 {
    // Is set to remember analysis results for speed optimization
 
-   private qwqhjx analysisResult;
+   private ModelUpdateAnalyzer analysisResult;
 
    // Clients who access the Model.
 
@@ -118,7 +121,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
    {
       this.repository = pRepository;
       // The analysis object is created once per updater and reused for each UpdateModel call.
-      analysisResult = new qwqhjz(pRepository);
+      analysisResult = new ModelUpdateAnalyzer(pRepository);
    }
 
    /// <summary>
@@ -137,21 +140,21 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       // The AllowAttributeTravel, AllowMainTypeTravel and AllowPackageSorting flags are copied
       // into the analysis on every call, so changing them between calls takes effect at the next
       // update.
-      analysisResult.mjaotl = AllowAttributeTravel;
-      analysisResult.mjaotm = AllowMainTypeTravel;
-      analysisResult.mjaotn = AllowPackageSorting;
-      analysisResult.mjaoth = false;
+      analysisResult.DetectMovedAttributes = AllowAttributeTravel;
+      analysisResult.DetectRenames = AllowMainTypeTravel;
+      analysisResult.SortPackages = AllowPackageSorting;
+      analysisResult.ContinueOnError = false;
 
       // The analysis is run before any change, and every later step reads its decisions. The
       // travel and sorting flags are copied into it first so it can decide on moves and sorting.
-      analysisResult.uixlqh(cnModelRootElements);
+      analysisResult.Analyze(cnModelRootElements);
 
-      foreach (XmlElement xeCurrentPackage in analysisResult.mjaotk)
+      foreach (XmlElement xeCurrentPackage in analysisResult.PackageElements)
       {
          string name = xeCurrentPackage.GetAttribute("Name");
          // A package is created when the repository does not yet have one by that name, and
          // updated otherwise.
-         if (!qwqhkq.ketjbw(repository, name))
+         if (!ModelUtils.ContainsPackage(repository, name))
          {
             CreatePackage(xeCurrentPackage);
          }
@@ -163,7 +166,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
 
       // Dependencies are resolved only after every package has been created or updated, so a
       // reference to a package defined later in the XML can still be found.
-      foreach (XmlElement xePackageDefinition in analysisResult.mjaotk)
+      foreach (XmlElement xePackageDefinition in analysisResult.PackageElements)
       {
          ResolveDependencies(xePackageDefinition);
       }
@@ -244,7 +247,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       // Order matters throughout. Attribute types come first so object and relation attribute
       // definitions can refer to them, then object types, then relation types, and finally the
       // sorting per package.
-      ICollection<MainTypeAnalysisKey> attrTypeKeys = analysisResult.uixlqi(qwqhjt.aqybbj);
+      ICollection<MainTypeAnalysisKey> attrTypeKeys = analysisResult.GetMainTypeKeys(ModelItemType.AttrType);
       ICollection<MainTypeAnalysisKey> objTypeKeys;
 
       // Remove deprecated types first
@@ -254,7 +257,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
          string strMainTypeName = key.mainTypeName;
          string strPackageName = key.packageName;
 
-         ModelUpdateAnalysisResult actionDescriptor = analysisResult.uixlqj(qwqhjt.aqybbj, strPackageName, strMainTypeName);
+         ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.AttrType, strPackageName, strMainTypeName);
          if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Destroy && actionDescriptor.ActionAllowed)
          {
             IAttrType targetAttrType = repository.GetAttrTypeByName(strMainTypeName);
@@ -269,8 +272,8 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
          string strMainTypeName = key.mainTypeName;
          string strPackageName = key.packageName;
          IPackage targetPackage = repository.GetPackageByName(strPackageName);
-         ModelUpdateAnalysisResult actionDescriptor = analysisResult.uixlqj(qwqhjt.aqybbj, strPackageName, strMainTypeName);
-         XmlElement xePart = analysisResult.uixlql(qwqhjt.aqybbj, strPackageName, strMainTypeName);
+         ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.AttrType, strPackageName, strMainTypeName);
+         XmlElement xePart = analysisResult.GetMainTypeElement(ModelItemType.AttrType, strPackageName, strMainTypeName);
 
          if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Create && actionDescriptor.ActionAllowed)
          {
@@ -278,7 +281,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
          }
          else if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Modify && actionDescriptor.ActionAllowed)
          {
-            AttrValueType newValueType = qwqhjw.snfoou(xePart.GetAttribute("Type"));
+            AttrValueType newValueType = XmlConvert.AttrValueTypeXm2Md(xePart.GetAttribute("Type"));
             IAttrType existingAttrType = repository.GetAttrTypeByName(strMainTypeName);
             // A changed value type cannot be applied in place, because UpdateAttrType reports an
             // error for it. The type is therefore rebuilt through UpdateAttrTypeWith, which also
@@ -297,15 +300,15 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
             // For a travel the XML part is fetched through a separate lookup rather than the one
             // taken above, and the type is then moved and renamed to the location the analysis
             // reports as correct.
-            xePart = analysisResult.uixlqm(qwqhjt.aqybbj, key.packageName, key.mainTypeName);
-            MainTypeAnalysisKey keyCorrectLocation = analysisResult.uixlqk(qwqhjt.aqybbj, strPackageName, strMainTypeName);
+            xePart = analysisResult.GetRenameTargetElement(ModelItemType.AttrType, key.packageName, key.mainTypeName);
+            MainTypeAnalysisKey keyCorrectLocation = analysisResult.GetRenameTarget(ModelItemType.AttrType, strPackageName, strMainTypeName);
             IAttrType existingAttrType = repository.GetAttrTypeByName(strMainTypeName);
             IPackage newTargetPackage = repository.GetPackageByName(keyCorrectLocation.packageName);
             existingAttrType.MoveToPackage(newTargetPackage);
             existingAttrType.Name = keyCorrectLocation.mainTypeName;
             // The update only runs when the type can be found under its new name, because
             // UpdateAttrType looks the type up by the name in the XML part.
-            if (qwqhkq.ketjbx(repository, keyCorrectLocation.mainTypeName))
+            if (ModelUtils.ContainsAttrType(repository, keyCorrectLocation.mainTypeName))
             {
                UpdateAttrType(xePart, newTargetPackage);
             }
@@ -314,20 +317,20 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
 
       // Update objects
 
-      objTypeKeys = analysisResult.uixlqi(qwqhjt.aqybbk);
+      objTypeKeys = analysisResult.GetMainTypeKeys(ModelItemType.ObjType);
       foreach (MainTypeAnalysisKey key in objTypeKeys)
       {
          string strMainTypeName = key.mainTypeName;
          string strPackageName = key.packageName;
-         ModelUpdateAnalysisResult actionDescriptor = analysisResult.uixlqj(qwqhjt.aqybbk, strPackageName, strMainTypeName);
-         XmlElement xePart = analysisResult.uixlql(qwqhjt.aqybbk, strPackageName, strMainTypeName);
+         ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.ObjType, strPackageName, strMainTypeName);
+         XmlElement xePart = analysisResult.GetMainTypeElement(ModelItemType.ObjType, strPackageName, strMainTypeName);
          IPackage targetPackage = repository.GetPackageByName(strPackageName);
 
          /* We need the travel actions for the super type references, but they must be carried out
             before supertype specializations were created. */
          if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Travel && actionDescriptor.ActionAllowed)
          {
-            MainTypeAnalysisKey keyCorrectLocation = analysisResult.uixlqk(qwqhjt.aqybbk, strPackageName, strMainTypeName);
+            MainTypeAnalysisKey keyCorrectLocation = analysisResult.GetRenameTarget(ModelItemType.ObjType, strPackageName, strMainTypeName);
             IObjType existingObjType = repository.GetObjTypeByName(strMainTypeName);
             IPackage newTargetPackage = repository.GetPackageByName(keyCorrectLocation.packageName);
             existingObjType.MoveToPackage(newTargetPackage);
@@ -341,8 +344,8 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       {
          string strMainTypeName = key.mainTypeName;
          string strPackageName = key.packageName;
-         ModelUpdateAnalysisResult actionDescriptor = analysisResult.uixlqj(qwqhjt.aqybbk, strPackageName, strMainTypeName);
-         XmlElement xePart = analysisResult.uixlql(qwqhjt.aqybbk, strPackageName, strMainTypeName);
+         ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.ObjType, strPackageName, strMainTypeName);
+         XmlElement xePart = analysisResult.GetMainTypeElement(ModelItemType.ObjType, strPackageName, strMainTypeName);
          IPackage targetPackage = repository.GetPackageByName(strPackageName);
 
          // Unused supertype references are removed before new object types are created and before
@@ -360,7 +363,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
 
       foreach (MainTypeAnalysisKey key in objTypeKeys)
       {
-         ModelUpdateAnalysisResult actionDescriptor = analysisResult.uixlqj(qwqhjt.aqybbk, key.packageName, key.mainTypeName);
+         ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.ObjType, key.packageName, key.mainTypeName);
          if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Destroy && actionDescriptor.ActionAllowed)
          {
             IObjType existingObjType = repository.GetObjTypeByName(key.mainTypeName);
@@ -382,7 +385,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
 
       foreach (MainTypeAnalysisKey key in objTypeKeys)
       {
-         ModelUpdateAnalysisResult actionDescriptor = analysisResult.uixlqj(qwqhjt.aqybbk, key.packageName, key.mainTypeName);
+         ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.ObjType, key.packageName, key.mainTypeName);
          if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Destroy && actionDescriptor.ActionAllowed)
          {
             IObjType existingObjType = repository.GetObjTypeByName(key.mainTypeName);
@@ -396,8 +399,8 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       {
          string strMainTypeName = key.mainTypeName;
          string strPackageName = key.packageName;
-         ModelUpdateAnalysisResult actionDescriptor = analysisResult.uixlqj(qwqhjt.aqybbk, strPackageName, strMainTypeName);
-         XmlElement xePart = analysisResult.uixlql(qwqhjt.aqybbk, strPackageName, strMainTypeName);
+         ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.ObjType, strPackageName, strMainTypeName);
+         XmlElement xePart = analysisResult.GetMainTypeElement(ModelItemType.ObjType, strPackageName, strMainTypeName);
          IPackage targetPackage = repository.GetPackageByName(strPackageName);
 
          // New object types are created only after all destroys, so a new type may reuse the name
@@ -413,13 +416,13 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
 
       foreach (MainTypeAnalysisKey key in objTypeKeys)
       {
-         ModelUpdateAnalysisResult actionDescriptor = analysisResult.uixlqj(qwqhjt.aqybbk, key.packageName, key.mainTypeName);
+         ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.ObjType, key.packageName, key.mainTypeName);
          if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Create || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Modify || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Unchanged)
          {
             if (actionDescriptor.ActionAllowed)
             {
                IPackage targetPackage = repository.GetPackageByName(key.packageName);
-               XmlElement xePart = analysisResult.uixlql(qwqhjt.aqybbk, key.packageName, key.mainTypeName);
+               XmlElement xePart = analysisResult.GetMainTypeElement(ModelItemType.ObjType, key.packageName, key.mainTypeName);
                UpdateObjType(xePart, targetPackage);
             }
          }
@@ -429,13 +432,13 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
 
       foreach (MainTypeAnalysisKey key in objTypeKeys)
       {
-         ModelUpdateAnalysisResult actionDescriptor = analysisResult.uixlqj(qwqhjt.aqybbk, key.packageName, key.mainTypeName);
+         ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.ObjType, key.packageName, key.mainTypeName);
          if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Create || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Modify || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Unchanged)
          {
             if (actionDescriptor.ActionAllowed)
             {
                IPackage targetPackage = repository.GetPackageByName(key.packageName);
-               XmlElement xePart = analysisResult.uixlql(qwqhjt.aqybbk, key.packageName, key.mainTypeName);
+               XmlElement xePart = analysisResult.GetMainTypeElement(ModelItemType.ObjType, key.packageName, key.mainTypeName);
                UpdateObjTypeAttrDefs(xePart, targetPackage);
             }
          }
@@ -445,13 +448,13 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
 
       foreach (MainTypeAnalysisKey key in objTypeKeys)
       {
-         ModelUpdateAnalysisResult actionDescriptor = analysisResult.uixlqj(qwqhjt.aqybbk, key.packageName, key.mainTypeName);
+         ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.ObjType, key.packageName, key.mainTypeName);
          if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Create || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Modify || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Unchanged)
          {
             if (actionDescriptor.ActionAllowed)
             {
                IPackage targetPackage = repository.GetPackageByName(key.packageName);
-               XmlElement xePart = analysisResult.uixlql(qwqhjt.aqybbk, key.packageName, key.mainTypeName);
+               XmlElement xePart = analysisResult.GetMainTypeElement(ModelItemType.ObjType, key.packageName, key.mainTypeName);
                UpdateObjTypeSortAttrDefs(xePart, targetPackage);
             }
          }
@@ -459,7 +462,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
 
       // Handle rel types
 
-      ICollection<MainTypeAnalysisKey> relTypeKeys = analysisResult.uixlqi(qwqhjt.aqybbl);
+      ICollection<MainTypeAnalysisKey> relTypeKeys = analysisResult.GetMainTypeKeys(ModelItemType.RelType);
 
       // Remove deprecated types first
 
@@ -467,7 +470,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       {
          string strMainTypeName = key.mainTypeName;
          string strPackageName = key.packageName;
-         ModelUpdateAnalysisResult actionDescriptor = analysisResult.uixlqj(qwqhjt.aqybbl, strPackageName, strMainTypeName);
+         ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.RelType, strPackageName, strMainTypeName);
          if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Destroy && actionDescriptor.ActionAllowed)
          {
             IRelType existingRelType = repository.GetRelTypeByName(strMainTypeName);
@@ -481,8 +484,8 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       {
          string strMainTypeName = key.mainTypeName;
          string strPackageName = key.packageName;
-         ModelUpdateAnalysisResult actionDescriptor = analysisResult.uixlqj(qwqhjt.aqybbl, strPackageName, strMainTypeName);
-         XmlElement xePart = analysisResult.uixlql(qwqhjt.aqybbl, strPackageName, strMainTypeName);
+         ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.RelType, strPackageName, strMainTypeName);
+         XmlElement xePart = analysisResult.GetMainTypeElement(ModelItemType.RelType, strPackageName, strMainTypeName);
          if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Create && actionDescriptor.ActionAllowed)
          {
             IPackage targetPackage = repository.GetPackageByName(strPackageName);
@@ -498,25 +501,25 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
             // Move existing to its new package first, then update it.
 
             IRelType existingRelType = repository.GetRelTypeByName(strMainTypeName);
-            MainTypeAnalysisKey keyCorrectLocation = analysisResult.uixlqk(qwqhjt.aqybbl, strPackageName, strMainTypeName);
+            MainTypeAnalysisKey keyCorrectLocation = analysisResult.GetRenameTarget(ModelItemType.RelType, strPackageName, strMainTypeName);
             IPackage newTargetPackage = repository.GetPackageByName(keyCorrectLocation.packageName);
             existingRelType.MoveToPackage(newTargetPackage);
             existingRelType.Name = keyCorrectLocation.mainTypeName;
-            xePart = analysisResult.uixlqm(qwqhjt.aqybbl, strPackageName, strMainTypeName);
+            xePart = analysisResult.GetRenameTargetElement(ModelItemType.RelType, strPackageName, strMainTypeName);
             UpdateRelType(xePart, newTargetPackage);
          }
       }
 
       // Sort types
 
-      qwqhjl objTypSorter = new qwqhjl(repository);
+      XmlExport objTypSorter = new XmlExport(repository);
       // Types are sorted per package only after every type has been created, moved or destroyed,
       // so the sorter sees the final contents.
-      foreach (XmlElement xePackage in analysisResult.mjaotk)
+      foreach (XmlElement xePackage in analysisResult.PackageElements)
       {
-         string strPackageName = qwqhlc.mbkkfc(xePackage, "Name");
+         string strPackageName = xePackage.GetAttribute("Name");
          IPackage targetPackage = repository.GetPackageByName(strPackageName);
-         objTypSorter.rjikvk(targetPackage, xePackage);
+         objTypSorter.UpdateAnnotations(targetPackage, xePackage);
       }
    }
 
@@ -532,7 +535,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       string name = xeAttrType.GetAttribute("Name");
       string displayName = xeAttrType.GetAttribute("DisplayName");
       string description = GetDescription(xeAttrType, "Description", xeAttrType.GetAttribute("Description"));
-      AttrValueType valueType = qwqhjw.snfoou(xeAttrType.GetAttribute("Type"));
+      AttrValueType valueType = XmlConvert.AttrValueTypeXm2Md(xeAttrType.GetAttribute("Type"));
       string unit = xeAttrType.GetAttribute("Unit");
       // A missing RangeSpec element yields an empty range spec, so on update an existing range
       // spec is cleared.
@@ -559,7 +562,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       string name = xeAttrType.GetAttribute("Name");
       string displayName = xeAttrType.GetAttribute("DisplayName");
       string description = GetDescription(xeAttrType, "Description", xeAttrType.GetAttribute("Description"));
-      AttrValueType valueType = qwqhjw.snfoou(xeAttrType.GetAttribute("Type"));
+      AttrValueType valueType = XmlConvert.AttrValueTypeXm2Md(xeAttrType.GetAttribute("Type"));
       string unit = xeAttrType.GetAttribute("Unit");
       string rangeSpec = xeAttrType["RangeSpec"] != null ? xeAttrType["RangeSpec"].InnerText : "";
 
@@ -829,7 +832,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
          AttrStorageType storage, temp_storage = AttrStorageType.Normal;
          if (xeAttrDef.HasAttribute("StorageType"))
          {
-            temp_storage = qwqhjw.snfoow(xeAttrDef.GetAttribute("StorageType"));
+            temp_storage = XmlConvert.AttrStorageTypeXm2Md(xeAttrDef.GetAttribute("StorageType"));
          }
          storage = temp_storage;
          string strAttrTypeRef = xeAttrDef.GetAttribute("AttrTypeRef");
@@ -840,7 +843,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
             // A missing definition is not created when the analysis reports it as arriving from
             // another object type. The move in the loop below carries it over instead, which keeps
             // its data.
-            if (!analysisResult.uixlqr(name, strAttrDefName))
+            if (!analysisResult.IsAttributeMovedTo(name, strAttrDefName))
             {
                IAttrType attrType = repository.GetAttrTypeByName(strAttrTypeRef);
                attrDef = existingObjType.CreateAttrDef(strAttrDefName, displayName, description, attrType);
@@ -905,13 +908,13 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
             // type as its target, and destroyed only when no such target is reported. After the
             // move its display name, description and storage type are taken from the target's XML
             // when the analysis returns a definition for it.
-            if (analysisResult.uixlqo(name, attrDef.Name))
+            if (analysisResult.IsAttributeMovedFrom(name, attrDef.Name))
             {
-               MainTypeAnalysisKey attrDefTargetPackage = analysisResult.uixlqp(name, attrDef.Name);
+               MainTypeAnalysisKey attrDefTargetPackage = analysisResult.GetAttributeMoveTarget(name, attrDef.Name);
                IObjType targetObjType = repository.GetObjTypeByName(attrDefTargetPackage.mainTypeName);
                attrDef.MoveToObjType(targetObjType);
 
-               XmlElement xeTargetObjTypeDefinition = analysisResult.uixlqq(attrDefTargetPackage.mainTypeName, attrDef.Name);
+               XmlElement xeTargetObjTypeDefinition = analysisResult.GetMovedAttributeElement(attrDefTargetPackage.mainTypeName, attrDef.Name);
                if (xeTargetObjTypeDefinition != null)
                {
                   string displayName = xeTargetObjTypeDefinition.GetAttribute("DisplayName");
@@ -919,7 +922,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
                   AttrStorageType storage, temp_storage0 = AttrStorageType.Normal;
                   if (xeTargetObjTypeDefinition.HasAttribute("StorageType"))
                   {
-                     temp_storage0 = qwqhjw.snfoow(xeTargetObjTypeDefinition.GetAttribute("StorageType"));
+                     temp_storage0 = XmlConvert.AttrStorageTypeXm2Md(xeTargetObjTypeDefinition.GetAttribute("StorageType"));
                   }
                   storage = temp_storage0;
 
@@ -986,8 +989,8 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       string description = GetDescription(xeRelType, "Description", xeRelType.GetAttribute("Description"));
       string descriptionFrom = GetDescription(xeRelType, "DescriptionFrom", xeRelType.GetAttribute("DescriptionFrom"));
       string descriptionTo = GetDescription(xeRelType, "DescriptionTo", xeRelType.GetAttribute("DescriptionTo"));
-      Cardinality cardinalityFrom = qwqhjw.snfooy(xeRelType.GetAttribute("CardinalityFrom"));
-      Cardinality cardinalityTo = qwqhjw.snfooy(xeRelType.GetAttribute("CardinalityTo"));
+      Cardinality cardinalityFrom = XmlConvert.CardinalityXm2Md(xeRelType.GetAttribute("CardinalityFrom"));
+      Cardinality cardinalityTo = XmlConvert.CardinalityXm2Md(xeRelType.GetAttribute("CardinalityTo"));
       // Only the text "true", compared without case, sets the ordered flag. Any other value, or a
       // missing attribute, yields false.
       bool orderedFrom = xeRelType.GetAttribute("OrderedFrom").ToLower() == "true";
@@ -1009,8 +1012,8 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       string description = GetDescription(xeRelType, "Description", xeRelType.GetAttribute("Description"));
       string descriptionFrom = GetDescription(xeRelType, "DescriptionFrom", xeRelType.GetAttribute("DescriptionFrom"));
       string descriptionTo = GetDescription(xeRelType, "DescriptionTo", xeRelType.GetAttribute("DescriptionTo"));
-      Cardinality cardinalityFrom = qwqhjw.snfooy(xeRelType.GetAttribute("CardinalityFrom"));
-      Cardinality cardinalityTo = qwqhjw.snfooy(xeRelType.GetAttribute("CardinalityTo"));
+      Cardinality cardinalityFrom = XmlConvert.CardinalityXm2Md(xeRelType.GetAttribute("CardinalityFrom"));
+      Cardinality cardinalityTo = XmlConvert.CardinalityXm2Md(xeRelType.GetAttribute("CardinalityTo"));
       bool orderedFrom = xeRelType.GetAttribute("OrderedFrom").ToLower() == "true";
       bool orderedTo = xeRelType.GetAttribute("OrderedTo").ToLower() == "true";
       IRelType existingRelType = repository.GetRelTypeByName(name);
@@ -1113,7 +1116,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
          AttrStorageType storage, temp_storage1 = AttrStorageType.Normal;
          if (xeAttrDef.HasAttribute("StorageType"))
          {
-            temp_storage1 = qwqhjw.snfoow(xeAttrDef.GetAttribute("StorageType"));
+            temp_storage1 = XmlConvert.AttrStorageTypeXm2Md(xeAttrDef.GetAttribute("StorageType"));
          }
          storage = temp_storage1;
          string strAttrTypeRef = xeAttrDef.GetAttribute("AttrTypeRef");

@@ -23,7 +23,7 @@ public class XmlAdminReader : IXmlAdminReader
     public IEnumerator<AdminItemInfo> GetEnumerator()
         {
         if (!pXml.IsStartElement("Administration"))
-            { CmnHelp.ErrorFatal(null, "XML Reader: Must be positioned on [Administration] tag"); }
+            { ExceptionHelper.ThrowXmlError1400(null, "XML Reader: Must be positioned on [Administration] tag"); }
 
         int nSubtreeDepth = pXml.Depth;
         // The loop re-tests the current node before reading on because the child loops below stop
@@ -194,7 +194,7 @@ public class XmlAdminReader : IXmlAdminReader
                     if (subXml.IsStartElement("Attribute"))
                         {
                         if (attrs.Count >= columns.Count)
-                            { CmnHelp.ErrorFatal(null, "Too many attributes in a row."); }
+                            { ExceptionHelper.ThrowXmlError1400(null, "Too many attributes in a row."); }
                         var attr = new AttributeInfo();
                         // The n-th Attribute in a row takes the n-th column; with columns A and B
                         // a row of two Attribute elements gives A then B.
@@ -208,7 +208,7 @@ public class XmlAdminReader : IXmlAdminReader
                         }
                     }
                 if (attrs.Count < columns.Count)
-                    { CmnHelp.ErrorFatal(null, "Too few attributes in a row."); }
+                    { ExceptionHelper.ThrowXmlError1400(null, "Too few attributes in a row."); }
                 table.Add(attrs.ToArray());
                 }
             }
@@ -236,7 +236,7 @@ public class XmlDataReader : IXmlDataReader
     public IEnumerator<DataItemInfo> GetEnumerator()
         {
         if (!pXml.IsStartElement("Data"))
-            { CmnHelp.ErrorFatal(null, "XML Reader: Must be positioned on [Data] tag"); }
+            { ExceptionHelper.ThrowXmlError1400(null, "XML Reader: Must be positioned on [Data] tag"); }
 
         int nSubtreeDepth = pXml.Depth;
         // As in the admin reader, the current node is tested before reading on so that a sibling
@@ -332,7 +332,7 @@ public class XmlDataReader : IXmlDataReader
                                     if (subXml.IsStartElement("Attribute"))
                                         {
                                         if (attrs.Count >= columns.Count)
-                                            { CmnHelp.ErrorFatal(null, "Too many attributes in a row."); }
+                                            { ExceptionHelper.ThrowXmlError1400(null, "Too many attributes in a row."); }
                                         var attr = new AttributeInfo();
                                         attr.DeclaringTypeName = columns[attrs.Count].Item1;
                                         attr.AttrDefName = columns[attrs.Count].Item2;
@@ -342,7 +342,7 @@ public class XmlDataReader : IXmlDataReader
                                         }
                                     }
                                 if (attrs.Count < columns.Count)
-                                    { CmnHelp.ErrorFatal(null, "Too few attributes in a row."); }
+                                    { ExceptionHelper.ThrowXmlError1400(null, "Too few attributes in a row."); }
                                 oi.TableAttributes.Add(attrs.ToArray());
                                 }
                             }

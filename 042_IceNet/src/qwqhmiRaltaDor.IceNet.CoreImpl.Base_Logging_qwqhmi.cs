@@ -49,7 +49,7 @@ public static class qwqhmi
         
         internal LoggingConfiguration()
         {
-            string configFilePath = qwqhku.tmvyuv();
+            string configFilePath = ConfigPathUtils.GetConfigFilePath();
             if (!string.IsNullOrEmpty(configFilePath) && File.Exists(configFilePath))
             {
                 XmlDocument doc = new XmlDocument();
@@ -75,7 +75,7 @@ public static class qwqhmi
                         {
                             // The indexer is used rather than Add, so a repeated listener name
                             // overwrites instead of throwing; the last one read wins.
-                            _listenerData[qwqhlc.mbkkfc(listenerNode, "name")] = qwqhlc.mbkkfc(listenerNode, "initializeData");
+                            _listenerData[listenerNode.GetAttribute("name")] = listenerNode.GetAttribute("initializeData");
                         }
                     }
                     // Runs even when this file has no logging element, so an override chain can
@@ -88,7 +88,7 @@ public static class qwqhmi
             // DefaultLoggerFactory is used.
             if (!string.IsNullOrEmpty(_factoryClassName))
             {
-                _loggerFactory = qwqhkx.ebffjh<ILoggerFactory>(_factoryClassName);
+                _loggerFactory = RaltaDor.IceNet.CoreImpl.Base.ReflectionHelper.LoadClassAndCreateInstance<ILoggerFactory>(_factoryClassName);
             }
             if (_loggerFactory == null)
             {
@@ -120,7 +120,7 @@ public static class qwqhmi
                 string configFile2;
                 // The chain is followed only when qwqhku.tmvyux returns true; otherwise the rounds
                 // stop here and the settings gathered so far stand.
-                if (qwqhku.tmvyux(configFile, overwriteFile, out configFile2))
+                if (RaltaDor.IceNet.CoreImpl.Internal.FileUtils.ResolveFilePath(configFile, overwriteFile, out configFile2))
                 {
                     XmlDocument doc = new XmlDocument();
                     doc.Load(configFile2);
@@ -141,7 +141,7 @@ public static class qwqhmi
                             }
                             foreach (XmlElement listenerNode in logNode.SelectNodes("listener"))
                             {
-                                _listenerData[qwqhlc.mbkkfc(listenerNode, "name")] = qwqhlc.mbkkfc(listenerNode, "initializeData");
+                                _listenerData[listenerNode.GetAttribute("name")] = listenerNode.GetAttribute("initializeData");
                             }
                         }
                         ApplyOverwrites(rootNode2, configFile2);

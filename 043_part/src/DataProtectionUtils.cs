@@ -6,9 +6,9 @@ using System.Text;
 using RaltaDor.IceNet.Core.Runtime;
 
 /// <summary>
-/// The DataProtectionUtils class.
+/// The CryptographyAdapter class (DataProtectionUtils).
 /// </summary>
-public static class DataProtectionUtils
+public static class CryptographyAdapter
 {
     /// <summary>
     /// Encrypts data using DataProtection.
@@ -29,14 +29,14 @@ public static class DataProtectionUtils
             }
             else if (RuntimeInformation.IsOSPlatform(OSPlatform.Linux))
             {
-                string machineId = DataProtectionUtils.LinuxMachineId.GetMachineId();
+                string machineId = CryptographyAdapter.LinuxMachineId.GetMachineId();
                 string seed = useUserKeyStore ? machineId + Environment.UserName : machineId;
                 byte[] key = CreateKey(seed);
                 encryptedData = EncryptWithAes(key, originalData);
             }
             else if (RuntimeInformation.IsOSPlatform(OSPlatform.OSX))
             {
-                string machineId = DataProtectionUtils.MacMachineId.GetPlatformUuid();
+                string machineId = CryptographyAdapter.MacMachineId.GetPlatformUuid();
                 string seed = useUserKeyStore ? machineId + Environment.UserName : machineId;
                 byte[] key = CreateKey(seed);
                 encryptedData = EncryptWithAes(key, originalData);
@@ -73,14 +73,14 @@ public static class DataProtectionUtils
             }
             else if (RuntimeInformation.IsOSPlatform(OSPlatform.Linux))
             {
-                string machineId = DataProtectionUtils.LinuxMachineId.GetMachineId();
+                string machineId = CryptographyAdapter.LinuxMachineId.GetMachineId();
                 string seed = useUserKeyStore ? machineId + Environment.UserName : machineId;
                 byte[] key = CreateKey(seed);
                 decryptedData = DecryptWithAes(key, encryptedData);
             }
             else if (RuntimeInformation.IsOSPlatform(OSPlatform.OSX))
             {
-                string machineId = DataProtectionUtils.MacMachineId.GetPlatformUuid();
+                string machineId = CryptographyAdapter.MacMachineId.GetPlatformUuid();
                 string seed = useUserKeyStore ? machineId + Environment.UserName : machineId;
                 byte[] key = CreateKey(seed);
                 decryptedData = DecryptWithAes(key, encryptedData);

@@ -5,7 +5,7 @@ using RaltaDor.IceNet.Core.Runtime;
 
 #pragma warning disable
 
-public static class ConfigPathResolver
+public static class ConfigPathUtils
 {
     /// <summary>
     /// Throws IceNetRuntimeException (code 1001) instead of returning null or an empty path.
@@ -67,7 +67,7 @@ public static class ConfigPathResolver
     /// The command-line path wins. The AppDomain configuration file is used only when no path or an
     /// empty one was passed.
     /// </summary>
-    public static string GetConfigurationFilePath()
+    public static string GetConfigFilePath()
     {
         string configPath = null;
         try

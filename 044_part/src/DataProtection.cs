@@ -6,9 +6,9 @@ using System.Security.Cryptography;
 /// Wraps DPAPI with no extra entropy, so any caller in the same scope can decrypt what another
 /// caller protected.
 /// </summary>
-public static class DataProtection
+public static class CryptographyAdapter
 {
-    public static byte[] ProtectData(
+    public static byte[] Encrypt(
         byte[] originalData,
         bool useUserKeyStore = false)
     {
@@ -28,7 +28,7 @@ public static class DataProtection
     /// <summary>
     /// The scope must match the one used to protect, or Unprotect throws a CryptographicException.
     /// </summary>
-    public static byte[] UnprotectData(
+    public static byte[] Decrypt(
         byte[] encryptedData,
         bool useUserKeyStore = false)
     {

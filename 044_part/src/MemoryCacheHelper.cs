@@ -63,3 +63,13 @@ public static class MemoryCacheHelper
 }
 
 #pragma warning restore
+
+/// <summary>The net10.0 leg's name (043 MemoryCacheUtils), so that callers compile on both targets.</summary>
+public static class MemoryCacheUtils
+{
+    public static void Set(string key, object value) { MemoryCacheHelper.SetCacheItem(key, value); }
+    public static void Set(string key, object value, DateTime expiration) { MemoryCacheHelper.SetCacheItemWithExpiration(key, value, expiration); }
+    public static void Remove(string key) { MemoryCacheHelper.RemoveCacheItem(key); }
+    public static bool TryGet(string key, out object value) { return MemoryCacheHelper.TryGetCacheItem(key, out value); }
+    public static void Reset() { MemoryCacheHelper.ClearCache(); }
+}

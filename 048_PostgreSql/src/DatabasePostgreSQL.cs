@@ -2,14 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Startup;
-using RaltaDor.IceNet.Core.Debug;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Database.Predicates;
-using RaltaDor.IceNet.Core.Database.BaseImpl;
-using RaltaDor.IceNet.CoreImpl.Database.Predicates;
 using RaltaDor.IceNet.CoreImpl.Base;
 using System.Data;
 using System.Data.Common;
@@ -19,7 +14,9 @@ using System.Text.RegularExpressions;
 using Npgsql;
 
 
-public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
+namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
+
+public partial class CDatabase: IDatabase, ICommandFactory
 	{
 	/// <summary>
 	/// Reads up to maxCount objects of one type governed by a policy, and of its subtypes too when
@@ -31,32 +28,32 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 		{
 		// UpdateConnectionStatus runs first, before any parameter check, in every method of this
 		// class.
-		UpdateConnectionStatus();
+		TraceFncApi();
 
-		IceNetHelper.CheckNullParameter("policyId", policyId, true);
-		IceNetHelper.CheckNullParameter("objTypeId", objTypeId, true);
-		CheckConnected(BackendImplCommand.PolicyGetObjsByType);
+		qwqhki.cwiber("policyId", policyId, true);
+		qwqhki.cwiber("objTypeId", objTypeId, true);
+		ExecuteRegisteredPreCommitAction(ktayop.eoxhrn);
 
 		// The policy and type ids are converted from their string form to integer keys before a
 		// connection is taken, so an id that cannot be converted fails without using a connection.
-		int cPolicyId = IceNetHelper.IceNetToNETIDK(policyId);
-		int cObjTypeId = IceNetHelper.IceNetToNETIDK(objTypeId);
+		int cPolicyId = ktayok.fubqht(policyId, v => ExceptionHelper.ThrowDatabaseError4465(null, v));
+		int cObjTypeId = ktayok.fubqht(objTypeId, qwqhki.cwibfl);
 		
 		List <ObjectRecord> rcObjects = new List<ObjectRecord> ();                
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally();
 		
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand(npgsqlConn,
+			NpgsqlCommand cmd = CreateSqlCommand(npgsqlConn,
 			                                         "up_spdm_policy_getobjs_bytype");
-			AddPostgreSQLInput(cmd, "p_policyid", jqpvwk, cPolicyId);
-			AddPostgreSQLInput(cmd, "p_otid", jqpvwk, cObjTypeId);
-			AddPostgreSQLInput(cmd, "p_incl_subtypes", jqpvxt, inclSubtypes);
-			AddPostgreSQLInput(cmd, "p_max_count", jqpvxu, maxCount);
+			AddInputParam(cmd, "p_policyid", IntegerParam1, cPolicyId);
+			AddInputParam(cmd, "p_otid", IntegerParam1, cObjTypeId);
+			AddInputParam(cmd, "p_incl_subtypes", BooleanParam, inclSubtypes);
+			AddInputParam(cmd, "p_max_count", IntegerParam4, maxCount);
 			
 			// The connection is opened only after the command and its parameters are fully built.
-			// CloseConnection in the finally block runs whether the call succeeds or fails.
-			OpenConnection(npgsqlConn);
+			// ReleaseConnectionInternally in the finally block runs whether the call succeeds or fails.
+			OpenConnectionInternally(npgsqlConn);
                                                                               
 			using (NpgsqlDataReader driverRes = cmd.ExecuteReader (CommandBehavior.Default))
 				{
@@ -74,15 +71,15 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 					// CreatedBy, ChangedBy and LockedBy are trimmed of trailing blanks, which
 					// fixed-width character columns would otherwise carry into the record.
 					objList.CreatedBy = driverRes.GetString(5).TrimEnd();
-					objList.CreatedOn = DatabaseImpl.ConvertFromDbType(driverRes.GetDateTime(6));
+					objList.CreatedOn = qwqhkk.pypmtc(driverRes.GetDateTime(6));
 					objList.ChangedBy = driverRes.GetString(7).TrimEnd();
-					objList.ChangedOn = DatabaseImpl.ConvertFromDbType(driverRes.GetDateTime(8));
+					objList.ChangedOn = qwqhkk.pypmtc(driverRes.GetDateTime(8));
 					// A lock is optional: a NULL locker becomes an empty string and a NULL lock
 					// time becomes MinTimestamp, so callers test for those values rather than for
 					// null.
 					objList.LockedBy = driverRes.IsDBNull(9) ? "" : driverRes.GetString(9).TrimEnd();
 					objList.LockedOn = driverRes.IsDBNull(10) 
-					             ? IceNetConstantsK.MinTimestamp : DatabaseImpl.ConvertFromDbType(driverRes.GetDateTime(10));
+					             ? qwqhkk.sjfjjl : qwqhkk.pypmtc(driverRes.GetDateTime(10));
 
 					rcObjects.Add (objList);
 					}
@@ -100,11 +97,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		
 		// The array is built after the finally block, so an empty result gives an empty array. If
@@ -121,40 +118,40 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 	public void PolicyAssignmentGet(string policyId, 
 	                                  AuthorizedItemType itemType,string itemId, out bool isFound)
 		{
-		UpdateConnectionStatus();
+		TraceFncApi();
 		
-		IceNetHelper.CheckNullParameter("policyId", policyId, true);
-		IceNetHelper.CheckNullParameter("itemId", itemId, true);		
+		qwqhki.cwiber("policyId", policyId, true);
+		qwqhki.cwiber("itemId", itemId, true);		
 		
 		isFound = false;
 		
-		int cPolicyId = IceNetHelper.IceNetToNETIDK(policyId);
+		int cPolicyId = ktayok.fubqht(policyId, v => ExceptionHelper.ThrowDatabaseError4465(null, v));
 		// -1 is passed as the item id for every item type other than Group. The only thing the
 		// code does for those types is log the assertion failure below.
 		int cItemId2 = -1;
 
-		if (itemType == AuthorizedItemType.Group)
+		if (itemType == AuthorizedItemType.Object)
 			{
-			cItemId2 = IceNetHelper.IceNetToNETIDK (itemId);
+			cItemId2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
 			}
 		else
 			{
-			xLogger.LogAssertFailure(null, "Unsupported item type [" + itemType + "]");
+			qwqhkm.gpnvzf(null, "Unsupported item type [" + itemType + "]");
 			}
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally ();
 		
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand(npgsqlConn,
+			NpgsqlCommand cmd = CreateSqlCommand(npgsqlConn,
 			                                         "up_spdm_policy_getassignment");
-			AddPostgreSQLInput(cmd, "p_policyid", jqpvwk, cPolicyId);
-			AddPostgreSQLInput(cmd, "p_itemtype", jqpvxw,
-			                   DatabaseImpl.ConvertToDbType(itemType));
-			AddPostgreSQLInput(cmd, "p_itemid2", jqpvwk, cItemId2);
-			NpgsqlParameter parIsAssigned = AddPostgreSQLOutput (cmd, "p_assigned",
-			                                                     jqpvxt);
+			AddInputParam(cmd, "p_policyid", IntegerParam1, cPolicyId);
+			AddInputParam(cmd, "p_itemtype", Char10Param5,
+			                   ktayok.fubqhp(itemType));
+			AddInputParam(cmd, "p_itemid2", IntegerParam1, cItemId2);
+			NpgsqlParameter parIsAssigned = AddOutputParam (cmd, "p_assigned",
+			                                                     BooleanParam);
 
-			OpenConnection(npgsqlConn);
+			OpenConnectionInternally(npgsqlConn);
 			cmd.ExecuteNonQuery ();
 			// The cast assumes the procedure always sets p_assigned; a NULL there would fail the
 			// cast and end up in HandleException.
@@ -172,26 +169,26 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		}
 
 		
 	public void PackageDependenciesGetlist (out PackageDependencyRecord[] aDependencies)
 		{
-		UpdateConnectionStatus();
+		TraceFncApi();
 		
 		List<PackageDependencyRecord> rcRelations = new List<PackageDependencyRecord> ();
 
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn);
+			NpgsqlCommand cmd = CreateBlankSqlCommand(npgsqlConn);
 
 			// Sorting by source id keeps all the dependencies of one package next to each other in
 			// the result.
@@ -200,7 +197,7 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 				"FROM t_packdepend " +
 				"ORDER by c_depsrcid";
 								
-			OpenConnection (npgsqlConn);
+			OpenConnectionInternally(npgsqlConn);
 			
 			using (NpgsqlDataReader driverRes = cmd.ExecuteReader (CommandBehavior.Default))
 				{
@@ -226,11 +223,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		
 		aDependencies = rcRelations.ToArray ();
@@ -239,26 +236,26 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 		
 	public void InheritGetlist (ObjTypeRole orderBy, out InheritRecord[] aInherits)
 		{
-		UpdateConnectionStatus();
+		TraceFncApi();
 		
 		List <InheritRecord> rcRelations = new List <InheritRecord> ();
 
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally ();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn);
+			NpgsqlCommand cmd = CreateBlankSqlCommand(npgsqlConn);
 
 			// IsDerivedFrom sorts the pairs by supertype and IsDerivedTo sorts them by subtype.
 			// Callers that group the pairs rely on this ordering.
-			if (orderBy == ObjTypeRole.IsDerivedFrom)
+			if (orderBy == ObjTypeRole.Supertype)
 				{
 				cmd.CommandText = 
 					"SELECT c_super, c_sub " +
 					"FROM t_inherit " +
 					"ORDER by c_super";
 				}
-			else if (orderBy == ObjTypeRole.IsDerivedTo)
+			else if (orderBy == ObjTypeRole.Subtype)
 				{
 				cmd.CommandText = 
 					"SELECT c_super, c_sub " +
@@ -269,10 +266,10 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 				{
 				// On an unexpected orderBy value only an assertion failure is logged. CommandText
 				// is then left unset, so the query below fails and is routed to HandleException.
-				xLogger.LogAssertFailure(null, "InheritGetlist - Wrong parameter: orderBy");
+				qwqhkm.gpnvzf(null, "InheritGetlist - Wrong parameter: orderBy");
 				}
 								
-			OpenConnection (npgsqlConn);
+			OpenConnectionInternally(npgsqlConn);
 			
 			using (NpgsqlDataReader driverRes = cmd.ExecuteReader (CommandBehavior.Default))
 				{
@@ -300,11 +297,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 
 		aInherits = rcRelations.ToArray ();
@@ -313,15 +310,15 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 
 	public void RolesGetlist (out ArcTypeRecord[] aRoles)
 		{
-		UpdateConnectionStatus();
+		TraceFncApi();
 
 		List <ArcTypeRecord> rcRelations = new List <ArcTypeRecord> ();
 
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn);
+			NpgsqlCommand cmd = CreateBlankSqlCommand(npgsqlConn);
 			
 			// No ORDER BY is given, so the roles come back in whatever order the database
 			// produces.
@@ -329,7 +326,7 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 				"SELECT c_objtypeid, c_reltypeid, c_direction " +
 				"FROM t_roletype";
 			
-			OpenConnection (npgsqlConn);
+			OpenConnectionInternally(npgsqlConn);
 				
 			using (NpgsqlDataReader driverRes = cmd.ExecuteReader (CommandBehavior.Default))
 				{
@@ -341,7 +338,7 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 					oRecord.RelTypeId = driverRes.GetInt32(1).ToString(CultureInfo.InvariantCulture);
 					// Direction is stored as text; it is trimmed before conversion so trailing
 					// padding does not affect the mapping.
-					oRecord.Direction = DatabaseImpl.ConvertFromDbType(driverRes.GetString(2).TrimEnd());
+					oRecord.Direction = ktayok.ParseDirection(driverRes.GetString(2).TrimEnd());
 					rcRelations.Add (oRecord);
 					}
 				}
@@ -358,11 +355,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 
 		aRoles = rcRelations.ToArray ();
@@ -371,15 +368,15 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 		
 	public void EnumValueGetlistOrdered (out EnumValueRecord[] aEnumValues)
 		{
-		UpdateConnectionStatus();
+		TraceFncApi();
 		
 		List <EnumValueRecord> rcRelations = new List <EnumValueRecord> ();
 
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn);
+			NpgsqlCommand cmd = CreateBlankSqlCommand(npgsqlConn);
 
 			// Values are ordered by attribute type and then by c_pos, so each type's enumeration
 			// values are contiguous and in their defined order.
@@ -388,7 +385,7 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 				"FROM t_attrtype_enum " +
 				"ORDER by c_atid, c_pos";
 			
-			OpenConnection (npgsqlConn);
+			OpenConnectionInternally(npgsqlConn);
 				
 			using (NpgsqlDataReader driverRes = cmd.ExecuteReader (CommandBehavior.Default))
 				{
@@ -414,11 +411,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 
 		aEnumValues = rcRelations.ToArray ();
@@ -431,22 +428,22 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 	/// </summary>
 	public void GetCurrentTimestamp(out DateTime timeStamp)
 		{
-		UpdateConnectionStatus();
+		TraceFncApi();
 		
-		timeStamp = IceNetConstantsK.MinTimestamp;
+		timeStamp = qwqhkk.sjfjjl;
         
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally ();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			NpgsqlCommand cmd = CreateSqlCommand(npgsqlConn,
 			                                          "up_spdm_spdm_utcdatetime");
-			NpgsqlParameter parTimestamp = AddPostgreSQLOutput (cmd, "p_timestamp",
-			                                                    jqpvxs);
+			NpgsqlParameter parTimestamp = AddOutputParam (cmd, "p_timestamp",
+			                                                    TimestampParam2);
 			
-			OpenConnection (npgsqlConn);
+			OpenConnectionInternally(npgsqlConn);
 			cmd.ExecuteNonQuery ();
-			timeStamp = DatabaseImpl.ConvertFromDbType ((DateTime)parTimestamp.Value);
+			timeStamp = qwqhkk.pypmtc ((DateTime)parTimestamp.Value);
 			}
 		catch (IceNetRuntimeException)
 			{
@@ -460,11 +457,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		}
 
@@ -475,24 +472,24 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 	/// </summary>
 	public void TimestampGet(string name, out bool isFound, out DateTime timeStamp)
 		{
-		UpdateConnectionStatus();
-		IceNetHelper.CheckNullParameter("name", name, true);
+		TraceFncApi();
+		qwqhki.cwiber("name", name, true);
         		
 		isFound = false;
-		timeStamp = IceNetConstantsK.MinTimestamp;
+		timeStamp = qwqhkk.sjfjjl;
         
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally ();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn);
+			NpgsqlCommand cmd = CreateBlankSqlCommand(npgsqlConn);
 						
 			cmd.CommandText = 
 				"SELECT sts.c_timestamp " +
 				"FROM t_scmts sts WHERE c_id = @p_id";
 			
-			AddPostgreSQLInput(cmd, "p_id", jqpvxq, name);
-			OpenConnection (npgsqlConn);
+			AddInputParam(cmd, "p_id", Varchar64Param5, name);
+			OpenConnectionInternally(npgsqlConn);
 			
 			object driverRes = cmd.ExecuteScalar ();
 			// ExecuteScalar returns null when no row matches and DBNull when the column is NULL;
@@ -500,7 +497,7 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			isFound = driverRes != null && !Convert.IsDBNull (driverRes);
 			if (isFound)
 				{
-				timeStamp = DatabaseImpl.ConvertFromDbType ((DateTime)driverRes);
+				timeStamp = qwqhkk.pypmtc ((DateTime)driverRes);
 				}
 			}
 		catch (IceNetRuntimeException)
@@ -515,11 +512,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		}
 		
@@ -530,20 +527,20 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 	/// </summary>
 	public void TimestampSet(string name, DateTime timeStamp)
 		{
-		UpdateConnectionStatus();
-		IceNetHelper.CheckNullParameter("name", name, true);
-		CheckWriteAccess ();
+		TraceFncApi();
+		qwqhki.cwiber("name", name, true);
+		NotifyDbModification ();
 	
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally ();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			NpgsqlCommand cmd = CreateSqlCommand(npgsqlConn,
 			                                          "up_spdm_spdm_model_set_ts");
-			AddPostgreSQLInput(cmd, "p_id", jqpvxq, name);
-			AddPostgreSQLInput(cmd, "p_timestamp", jqpvxs, timeStamp);
+			AddInputParam(cmd, "p_id", Varchar64Param5, name);
+			AddInputParam(cmd, "p_timestamp", TimestampParam2, timeStamp);
 			
-			OpenConnection (npgsqlConn);
+			OpenConnectionInternally(npgsqlConn);
 			cmd.ExecuteNonQuery ();
 			}
 		catch (IceNetRuntimeException)
@@ -558,11 +555,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		}
 
@@ -572,22 +569,22 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 	/// </summary>
 	public void TimestampDelete(string name)
 		{
-		UpdateConnectionStatus();
-		IceNetHelper.CheckNullParameter("name", name, true);
-		CheckWriteAccess ();
+		TraceFncApi();
+		qwqhki.cwiber("name", name, true);
+		NotifyDbModification ();
 			
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally ();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn);
+			NpgsqlCommand cmd = CreateBlankSqlCommand(npgsqlConn);
 						
 			cmd.CommandText = 
 				"DELETE FROM t_scmts " +
 				"WHERE c_id = @p_id";
 			
-			AddPostgreSQLInput(cmd, "p_id", jqpvxq, name);
-			OpenConnection (npgsqlConn);
+			AddInputParam(cmd, "p_id", Varchar64Param5, name);
+			OpenConnectionInternally(npgsqlConn);
 		
 			cmd.ExecuteNonQuery ();
 			}
@@ -603,11 +600,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		} 
 
@@ -619,20 +616,20 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 	/// </summary>
 	public IDictionary<string, string> GetDbParameters ()
 		{
-		UpdateConnectionStatus();
+		TraceFncApi();
 		
 		IDictionary<string, string> rcDict = new Dictionary<string, string> ();
 		rcDict ["IceNet.DatabaseImplementationClass"] = this.GetType ().AssemblyQualifiedName;
 		
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally ();
         
 		try
 			{
 			// The connection is opened once and shared by both queries; each command is disposed
 			// before the next one is created.
-			OpenConnection (npgsqlConn);
+			OpenConnectionInternally(npgsqlConn);
 
-			using(var cmd = GetPostgreSQLCommand (npgsqlConn))
+			using(var cmd = CreateBlankSqlCommand(npgsqlConn))
 				{
 				cmd.CommandText =
 					 "SELECT name,\r\n\t                             setting\r\n                        FROM     pg_config";
@@ -647,7 +644,7 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 					}
 				}
 
-			using(var cmd = GetPostgreSQLCommand (npgsqlConn))
+			using(var cmd = CreateBlankSqlCommand(npgsqlConn))
 				{
 				cmd.CommandText =
 					 "SELECT name,\r\n\t                             setting\r\n                        FROM     pg_settings";
@@ -675,11 +672,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		
 		return rcDict;
@@ -688,25 +685,25 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 
 	public void GetDbStats (out DatabaseStatistics sDbStats)
 		{
-		UpdateConnectionStatus();
+		TraceFncApi();
 		
 		sDbStats = new DatabaseStatistics ();
         
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally ();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			NpgsqlCommand cmd = CreateSqlCommand(npgsqlConn,
 			                                          "up_spdm_get_db_stats");
-			NpgsqlParameter parFolderCount = AddPostgreSQLOutput (cmd, "p_folder_count",
-			                                                      jqpvxu);
-			NpgsqlParameter parObjCount = AddPostgreSQLOutput (cmd, "p_object_count",
-			                                                      jqpvxu);
-			NpgsqlParameter parRelCount = AddPostgreSQLOutput (cmd, "p_rel_count",
-			                                                      jqpvxu);
-			NpgsqlParameter parAttrValueCount = AddPostgreSQLOutput (cmd, "p_attrvalue_count",
-			                                                      jqpvxu);			
-			OpenConnection (npgsqlConn);
+			NpgsqlParameter parFolderCount = AddOutputParam (cmd, "p_folder_count",
+			                                                      IntegerParam4);
+			NpgsqlParameter parObjCount = AddOutputParam (cmd, "p_object_count",
+			                                                      IntegerParam4);
+			NpgsqlParameter parRelCount = AddOutputParam (cmd, "p_rel_count",
+			                                                      IntegerParam4);
+			NpgsqlParameter parAttrValueCount = AddOutputParam (cmd, "p_attrvalue_count",
+			                                                      IntegerParam4);			
+			OpenConnectionInternally(npgsqlConn);
 			
 			cmd.ExecuteNonQuery ();
 			// The casts require all four output parameters to be non-NULL integers. Any other
@@ -728,46 +725,46 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		}
 
 
 	public void SessionGetSid (string userId, out string sessionId, out DateTime timestamp)
 		{
-		UpdateConnectionStatus();
-		IceNetHelper.CheckNullParameter ("userId", userId, true);
+		TraceFncApi();
+		qwqhki.cwiber("userId", userId, true);
 		
 		sessionId = "";
-		timestamp = IceNetConstantsK.MinTimestamp;
+		timestamp = qwqhkk.sjfjjl;
         
-		int cUserId = IceNetHelper.IceNetToNETIDK (userId);
+		int cUserId = ktayok.fubqht(userId, v => ExceptionHelper.ThrowDatabaseError4320(null, v));
 
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally ();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			NpgsqlCommand cmd = CreateSqlCommand(npgsqlConn,
 			                                          "up_spdm_session_get_sid");
-			AddPostgreSQLInput(cmd, "p_uid", jqpvwk, cUserId);
-			NpgsqlParameter parSid = AddPostgreSQLOutput (cmd, "p_sid",
-			                                                    jqpvxr);
-			NpgsqlParameter parTimestamp = AddPostgreSQLOutput (cmd, "p_timestamp",
-			                                                    jqpvxs);
+			AddInputParam(cmd, "p_uid", IntegerParam1, cUserId);
+			NpgsqlParameter parSid = AddOutputParam (cmd, "p_sid",
+			                                                    Varchar256Param10);
+			NpgsqlParameter parTimestamp = AddOutputParam (cmd, "p_timestamp",
+			                                                    TimestampParam2);
 		// The connection is opened only after every parameter is bound, the same order used in the
 		// other methods.
-		OpenConnection (npgsqlConn);
+		OpenConnectionInternally(npgsqlConn);
 			cmd.ExecuteNonQuery ();
 
 			// A user without a session gets NULL outputs, which become an empty session id and
 			// MinTimestamp.
 			sessionId = Convert.IsDBNull (parSid.Value) ? "" : (string)parSid.Value;
 			timestamp = Convert.IsDBNull (parTimestamp.Value) 
-			            ? IceNetConstantsK.MinTimestamp : DatabaseImpl.ConvertFromDbType ((DateTime)parTimestamp.Value);
+			            ? qwqhkk.sjfjjl : qwqhkk.pypmtc ((DateTime)parTimestamp.Value);
 			}
 		catch (IceNetRuntimeException)
 			{
@@ -781,11 +778,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		}
 
@@ -796,25 +793,25 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 	/// </summary>
 	public void SessionSetSid (string userId, string sessionId, DateTime timestamp)
 		{
-		UpdateConnectionStatus();
-		IceNetHelper.CheckNullParameter ("userId", userId, true);
-		IceNetHelper.CheckNullParameter ("sessionId", sessionId, true);
+		TraceFncApi();
+		qwqhki.cwiber("userId", userId, true);
+		qwqhki.cwiber("sessionId", sessionId, true);
 
-		CheckWriteAccess ();
+		NotifyDbModification ();
         
-		int cUserId = IceNetHelper.IceNetToNETIDK (userId);
+		int cUserId = ktayok.fubqht(userId, v => ExceptionHelper.ThrowDatabaseError4320(null, v));
 
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally ();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			NpgsqlCommand cmd = CreateSqlCommand(npgsqlConn,
 			                                          "up_spdm_session_set_sid");
-			AddPostgreSQLInput(cmd, "p_uid", jqpvwk, cUserId);
-			AddPostgreSQLInput(cmd, "p_sid", jqpvxr, sessionId);
-			AddPostgreSQLInput(cmd, "p_timestamp", jqpvxs, timestamp);
+			AddInputParam(cmd, "p_uid", IntegerParam1, cUserId);
+			AddInputParam(cmd, "p_sid", Varchar256Param10, sessionId);
+			AddInputParam(cmd, "p_timestamp", TimestampParam2, timestamp);
 
-			OpenConnection (npgsqlConn);
+			OpenConnectionInternally(npgsqlConn);
 			cmd.ExecuteNonQuery ();
 			}
 		catch (IceNetRuntimeException)
@@ -829,32 +826,32 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		}
 
 
 	public void SessionDelSid (string userId)
 		{
-		UpdateConnectionStatus();
-		IceNetHelper.CheckNullParameter ("userId", userId, true);
+		TraceFncApi();
+		qwqhki.cwiber("userId", userId, true);
 		
-		CheckWriteAccess ();
+		NotifyDbModification ();
         
-		int cUserId = IceNetHelper.IceNetToNETIDK (userId);
+		int cUserId = ktayok.fubqht(userId, v => ExceptionHelper.ThrowDatabaseError4320(null, v));
 
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally ();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			NpgsqlCommand cmd = CreateSqlCommand(npgsqlConn,
 			                                          "up_spdm_session_del_sid");
-			AddPostgreSQLInput(cmd, "p_uid", jqpvwk, cUserId);
-			OpenConnection (npgsqlConn);
+			AddInputParam(cmd, "p_uid", IntegerParam1, cUserId);
+			OpenConnectionInternally(npgsqlConn);
 
 			cmd.ExecuteNonQuery ();
 			}
@@ -870,11 +867,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		}
 
@@ -886,7 +883,7 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 	/// </summary>
 	public void SessionGetList (DateTime timestamp, out SessionEntry[] aSessions)
 		{
-		UpdateConnectionStatus();
+		TraceFncApi();
 		
 		// aSessions is set to null up front so it is always assigned. It is replaced with the
 		// built array once the query has finished.
@@ -894,11 +891,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 		
 		List <SessionEntry> rcSessions = new List <SessionEntry> ();
 
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally ();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn);
+			NpgsqlCommand cmd = CreateBlankSqlCommand(npgsqlConn);
 						
 			cmd.CommandText =
 				"SELECT p.c_name, s.c_sid, s.c_timestamp " +
@@ -906,8 +903,8 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 				"INNER JOIN t_partyinfo p ON p.c_id = s.c_uid " +
 				"WHERE s.c_timestamp > @p_rel_ts";
 			
-			AddPostgreSQLInput(cmd, "p_rel_ts", jqpvxs, timestamp);
-			OpenConnection (npgsqlConn);
+			AddInputParam(cmd, "p_rel_ts", TimestampParam2, timestamp);
+			OpenConnectionInternally(npgsqlConn);
 			
 			using (NpgsqlDataReader driverRes = cmd.ExecuteReader (CommandBehavior.Default))
 				{
@@ -920,7 +917,7 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 					// MinTimestamp.
 					x.SessionId = driverRes.IsDBNull (1) ? "" : driverRes.GetString (1);
 					x.Timestamp = driverRes.IsDBNull (2) 
-					              ? IceNetConstantsK.MinTimestamp : DatabaseImpl.ConvertFromDbType (driverRes.GetDateTime (2));
+					              ? qwqhkk.sjfjjl : qwqhkk.pypmtc (driverRes.GetDateTime (2));
 
 					rcSessions.Add (x);
 					}
@@ -938,11 +935,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		
 		aSessions = rcSessions.ToArray ();
@@ -954,27 +951,27 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 	/// </summary>
 	public void FavoriteAdd (string userName, string objectId, string description)
 		{
-		UpdateConnectionStatus();
-		IceNetHelper.CheckNullParameter ("userName", userName, true);
-		IceNetHelper.CheckNullParameter ("objectId", objectId, true);
+		TraceFncApi();
+		qwqhki.cwiber("userName", userName, true);
+		qwqhki.cwiber("objectId", objectId, true);
 		// false lets description be null, while userName and objectId must be given.
-		IceNetHelper.CheckNullParameter ("description", description, false);
+		qwqhki.cwiber("description", description, false);
 	
-		CheckWriteAccess ();
+		NotifyDbModification ();
         
-		int cObjId = IceNetHelper.IceNetToNETIDK (objectId);
+		int cObjId = ktayok.fubqht(objectId, qwqhki.cwibgb);
 
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally ();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			NpgsqlCommand cmd = CreateSqlCommand(npgsqlConn,
 			                                          "up_spdm_favorite_add");
-			AddPostgreSQLInput(cmd, "p_username", jqpvwy, userName);
-			AddPostgreSQLInput(cmd, "p_objid", jqpvwk, cObjId);
-			AddPostgreSQLInput(cmd, "p_descr", jqpvwo, description);
+			AddInputParam(cmd, "p_username", Varchar128Param2, userName);
+			AddInputParam(cmd, "p_objid", IntegerParam1, cObjId);
+			AddInputParam(cmd, "p_descr", Varchar256Param2, description);
 
-			OpenConnection (npgsqlConn);
+			OpenConnectionInternally(npgsqlConn);
 			cmd.ExecuteNonQuery ();
 			}
 		catch (IceNetRuntimeException)
@@ -989,11 +986,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		}
 
@@ -1004,26 +1001,26 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 	/// </summary>
 	public void FavoriteSetDescription (string userName, string objectId, string description)
 		{
-		UpdateConnectionStatus();
-		IceNetHelper.CheckNullParameter ("userName", userName, true);
-		IceNetHelper.CheckNullParameter ("objectId", objectId, true);
-		IceNetHelper.CheckNullParameter ("description", description, false);
+		TraceFncApi();
+		qwqhki.cwiber("userName", userName, true);
+		qwqhki.cwiber("objectId", objectId, true);
+		qwqhki.cwiber("description", description, false);
 	
-		CheckWriteAccess ();
+		NotifyDbModification ();
         
-		int cObjId = IceNetHelper.IceNetToNETIDK (objectId);
+		int cObjId = ktayok.fubqht(objectId, qwqhki.cwibgb);
 
-		NpgsqlConnection npgsqlConn = GetPostgreSQLConnection ();
+		NpgsqlConnection npgsqlConn = CreateConnectionInternally ();
         
 		try
 			{
-			NpgsqlCommand cmd = GetPostgreSQLCommand (npgsqlConn,
+			NpgsqlCommand cmd = CreateSqlCommand(npgsqlConn,
 			                                          "up_spdm_favorite_set_description");
-			AddPostgreSQLInput(cmd, "p_username", jqpvwy, userName);
-			AddPostgreSQLInput(cmd, "p_objid", jqpvwk, cObjId);
-			AddPostgreSQLInput(cmd, "p_descr", jqpvwo, description);
+			AddInputParam(cmd, "p_username", Varchar128Param2, userName);
+			AddInputParam(cmd, "p_objid", IntegerParam1, cObjId);
+			AddInputParam(cmd, "p_descr", Varchar256Param2, description);
 
-			OpenConnection (npgsqlConn);
+			OpenConnectionInternally(npgsqlConn);
 			cmd.ExecuteNonQuery ();
 			}
 		catch (IceNetRuntimeException)
@@ -1038,11 +1035,11 @@ public partial class DatabasePostgreSQL: IDatabase, ICommandFactory
 			}
 		catch (Exception z)
 			{
-			DatabaseImpl.HandleException (z);
+			ktayok.fubqib (z);
 			}
 		finally
 			{
-			CloseConnection (npgsqlConn);
+			ReleaseConnectionInternally (npgsqlConn);
 			}
 		}
 

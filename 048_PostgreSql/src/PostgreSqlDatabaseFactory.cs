@@ -3,11 +3,13 @@ using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
+
 /// <summary>
 /// Factory class for creating PostgreSQL database instances.
 /// Implements the IDatabaseFactory interface.
 /// </summary>
-public class PostgreSqlDatabaseFactory : IDatabaseFactory
+public class PostgreSQLDatabaseFactory : IDatabaseFactory
 {
     private string _connectionString = "";
     private RaltaDor.IceNet.Core.Runtime.ILicenseInfo _licenseInfo;
@@ -19,7 +21,7 @@ public class PostgreSqlDatabaseFactory : IDatabaseFactory
     /// databases use Npgsql. Npgsql reads AppContext switches when it first needs them, and setting
     /// one afterwards may have no effect.
     /// </summary>
-    static PostgreSqlDatabaseFactory()
+    static PostgreSQLDatabaseFactory()
     {
         // Enable stored procedure compatibility mode for PostgreSQL
         AppContext.SetSwitch("Npgsql.EnableStoredProcedureCompatMode", true);
@@ -29,7 +31,7 @@ public class PostgreSqlDatabaseFactory : IDatabaseFactory
     /// Creates a new PostgreSqlDatabaseFactory instance
     /// </summary>
     /// <param name="connectionString">The PostgreSQL connection string</param>
-    public PostgreSqlDatabaseFactory(string connectionString = "")
+    public PostgreSQLDatabaseFactory(string connectionString = "")
     {
         _connectionString = connectionString;
     }
@@ -61,16 +63,16 @@ public class PostgreSqlDatabaseFactory : IDatabaseFactory
         // The license must be present before the feature check below can be asked.
         if (_licenseInfo == null)
         {
-            LicenseErrors.raise(null, "PostgreSQL Database Factory requires LicenseInfo property.");
+            ExceptionHelper.ThrowLicenseError1105(null, "PostgreSQL Database Factory requires LicenseInfo property.");
         }
 
         if (!_licenseInfo.IsFeatureLicensed(FeatureId))
         {
-            LicenseErrors.notLicensed(null, FeatureId);
+            ExceptionHelper.ThrowFeatureNotLicensed(null, FeatureId);
         }
 
         // The connection string is passed as-is. An empty default or a null set through
         // ConnectionString is not rejected here.
-        return new CommandDatabase(_connectionString);
+        return new CDatabase(_connectionString);
     }
 }

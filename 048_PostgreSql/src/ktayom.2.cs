@@ -9,13 +9,12 @@ using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Localization;
-using RaltaDor.IceNet.Core.Licence;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Security;
 
-public partial class ktayom: IDatabase, ICommandFactory
+namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
+
+public partial class CDatabase: IDatabase, ICommandFactory
 {
     /// <summary>
     /// Lists where an attribute type is used: first as an object attribute definition, then as a
@@ -24,22 +23,22 @@ public partial class ktayom: IDatabase, ICommandFactory
     /// </summary>
     public void AttrTypeWhereUsedList(string id, out ObjAttrDefRecord[] aObjAttrDefs, out RelAttrDefRecord[] aRelAttrDefs)
     {
-        LicCheck();
-        StrAssurance.ThrowNe("id", id);
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
         // The id must parse as an integer. Unlike the detail lookups, a non-numeric id is reported
         // through the invalid attribute type handler and is not treated as "not found".
-        int myId = StrConverter.ToInt(id, StrAssurance.OnInvalidAttrTypeId);
+        int myId = ktayok.fubqht(id, qwqhki.cwibfg);
         List<ObjAttrDefRecord> objAttrDefs = new List<ObjAttrDefRecord>();
         List<RelAttrDefRecord> relAttrDefs = new List<RelAttrDefRecord>();
-        NpgsqlConnection conn = OpenConnection();
+        NpgsqlConnection conn = CreateConnectionInternally();
         try
         {
             // Here the command is opened before either query is built, and both readers share this
             // one connection in turn. The first reader must be disposed before the second command
             // runs on the same connection.
-            OpenCommand(conn);
-            NpgsqlCommand cmd1 = CreateCommand(conn, "up_spdm_attrtype_wul");
-            BindCmdParameterW(cmd1, "p_id", jqpvwk, myId);
+            OpenConnectionInternally(conn);
+            NpgsqlCommand cmd1 = CreateSqlCommand(conn, "up_spdm_attrtype_wul");
+            AddInputParam(cmd1, "p_id", IntegerParam1, myId);
             using (NpgsqlDataReader reader = cmd1.ExecuteReader(CommandBehavior.Default))
             {
                 while (reader.Read())
@@ -54,15 +53,15 @@ public partial class ktayom: IDatabase, ICommandFactory
                     objAttrDef.Name = reader.GetString(3);
                     objAttrDef.DisplayName = reader.GetString(4);
                     objAttrDef.Description = reader.GetString(5);
-                    objAttrDef.StorageType = StrConverter.ToObject(reader.GetString(6));
+                    objAttrDef.StorageType = ktayok.fubqhg(reader.GetString(6));
                     objAttrDef.IsIndexed = reader.GetBoolean(7);
                     objAttrDefs.Add(objAttrDef);
                 }
             }
             // This is the same shape as the object query but for relationship types. Column 0 is
             // the relationship type id here, where above it was the object type id.
-            NpgsqlCommand cmd2 = CreateCommand(conn, "up_spdm_attrtype_wul_r");
-            BindCmdParameterW(cmd2, "p_id", jqpvwk, myId);
+            NpgsqlCommand cmd2 = CreateSqlCommand(conn, "up_spdm_attrtype_wul_r");
+            AddInputParam(cmd2, "p_id", IntegerParam1, myId);
             using (NpgsqlDataReader reader = cmd2.ExecuteReader(CommandBehavior.Default))
             {
                 while (reader.Read())
@@ -74,7 +73,7 @@ public partial class ktayom: IDatabase, ICommandFactory
                     relAttrDef.Name = reader.GetString(3);
                     relAttrDef.DisplayName = reader.GetString(4);
                     relAttrDef.Description = reader.GetString(5);
-                    relAttrDef.StorageType = StrConverter.ToObject(reader.GetString(6));
+                    relAttrDef.StorageType = ktayok.fubqhg(reader.GetString(6));
                     relAttrDef.IsIndexed = reader.GetBoolean(7);
                     relAttrDefs.Add(relAttrDef);
                 }
@@ -90,11 +89,11 @@ public partial class ktayom: IDatabase, ICommandFactory
         }
         catch (Exception e)
         {
-            StrConverter.OnServerOperationFailed(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseConnection(conn);
+            ReleaseConnectionInternally(conn);
         }
 
         // The out arrays are only assigned after the connection is closed. If no rows are found,
@@ -110,32 +109,32 @@ public partial class ktayom: IDatabase, ICommandFactory
     /// </summary>
     public void ObjTypeCreate(string name, string displayName, string description, bool isAbstract, bool isBulk, string packId, bool isExtended, out string id)
     {
-        LicCheck();
-        StrAssurance.ThrowNe("name", name);
-        StrAssurance.ThrowNe("displayName", displayName);
-        StrAssurance.ThrowNull("description", description);
-        StrAssurance.ThrowNe("packId", packId);
-        CheckNotReadOnly();
-        CheckUserPrivileges(ScmPrivileges.SchemaModify);
+        TraceFncApi();
+        qwqhki.cwiber("name", name, true);
+        qwqhki.cwiber("displayName", displayName, true);
+        qwqhki.cwibeq("description", description);
+        qwqhki.cwiber("packId", packId, true);
+        NotifyDbModification();
+        RegisterPreCommitAction(ktayop.eoxhrn);
         // Set before any database work so the out parameter has a value on every path. If the
         // failure handler does not throw, the caller gets an empty id.
         id = "";
-        int myPackId = StrConverter.ToInt(packId, StrAssurance.OnInvalidPackageId);
-        NpgsqlConnection conn = OpenConnection();
+        int myPackId = ktayok.fubqht(packId, qwqhki.cwibfc);
+        NpgsqlConnection conn = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(conn, "up_spdm_objtype_create");
-            BindCmdParameterW(cmd, "p_name", jqpvwl, name);
-            BindCmdParameterW(cmd, "p_dispname", jqpvwm, displayName);
-            BindCmdParameterW(cmd, "p_descr", jqpvwo, description);
-            BindCmdParameterW(cmd, "p_abstract", jqpvxt, isAbstract);
-            BindCmdParameterW(cmd, "p_bulk", jqpvxt, isBulk);
-            BindCmdParameterW(cmd, "p_packid", jqpvwk, myPackId);
-            BindCmdParameterW(cmd, "p_extended", jqpvxt, isExtended);
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_create");
+            AddInputParam(cmd, "p_name", Varchar128Param1, name);
+            AddInputParam(cmd, "p_dispname", Varchar64Param1, displayName);
+            AddInputParam(cmd, "p_descr", Varchar256Param2, description);
+            AddInputParam(cmd, "p_abstract", BooleanParam, isAbstract);
+            AddInputParam(cmd, "p_bulk", BooleanParam, isBulk);
+            AddInputParam(cmd, "p_packid", IntegerParam1, myPackId);
+            AddInputParam(cmd, "p_extended", BooleanParam, isExtended);
             // This is an output parameter with no value bound. It is filled by the procedure and
             // read back as an int after execution.
-            NpgsqlParameter pp = BindCmdParameter(cmd, "p_id", jqpvwk);
-            OpenCommand(conn);
+            NpgsqlParameter pp = AddOutputParam(cmd, "p_id", IntegerParam1);
+            OpenConnectionInternally(conn);
             cmd.ExecuteNonQuery();
             id = ((int)pp.Value).ToString(CultureInfo.InvariantCulture);
         }
@@ -152,33 +151,33 @@ public partial class ktayom: IDatabase, ICommandFactory
             // The database error codes are mapped to typed exceptions in turn: a missing package
             // becomes "not found" and a duplicate type name becomes "already exists". Anything
             // unmatched falls through to the generic failure.
-            StrConverter.AssureSCException(e, "PDTX_SCM_PACKG_NEX", OnExNamedObjNfound);
-            StrConverter.AssureSCException(e, "PDTX_SCM_OBJTP_AEX", OnExNamedObjAlreadyExist);
-            StrConverter.OnServerOperationFailed(e);
+            ktayok.fubqia(e, "PDTX_SCM_PACKG_NEX", () => qwqhki.cwibfc(e, packId));
+            ktayok.fubqia(e, "PDTX_SCM_OBJTP_AEX", () => ExceptionHelper.ThrowModelError2402(e, name));
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseConnection(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
     public void ObjTypeDelete(string id)
     {
-        LicCheck();
-        StrAssurance.ThrowNe("id", id);
-        CheckNotReadOnly();
-        CheckUserPrivileges(ScmPrivileges.SchemaModify);
-        int objTypeId = StrConverter.ToInt(id, StrAssurance.OnInvalidObjTypeId);
-        NpgsqlConnection conn = OpenConnection();
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        NotifyDbModification();
+        RegisterPreCommitAction(ktayop.eoxhrn);
+        int objTypeId = ktayok.fubqht(id, qwqhki.cwibfl);
+        NpgsqlConnection conn = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(conn, "up_spdm_objtype_delete");
-            BindCmdParameterW(cmd, "p_id", jqpvwk, objTypeId);
-            OpenCommand(conn);
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_delete");
+            AddInputParam(cmd, "p_id", IntegerParam1, objTypeId);
+            OpenConnectionInternally(conn);
             // Delete is the only single-statement change here that sets auto-commit on the
             // command. The other changes run without it, so moving this call changes how the
             // delete is committed.
-            SetAutoCommit(cmd);
+            prepareCommand(cmd);
             cmd.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -191,12 +190,12 @@ public partial class ktayom: IDatabase, ICommandFactory
         }
         catch (Exception e)
         {
-            StrConverter.AssureSCException(e, "PDTX_SCM_OBJTP_NEX", OnExNamedObjNfound);
-            StrConverter.OnServerOperationFailed(e);
+            ktayok.fubqia(e, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(e, id));
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseConnection(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
@@ -206,26 +205,26 @@ public partial class ktayom: IDatabase, ICommandFactory
     /// </summary>
     public void ObjTypeUpdate(string id, string name, string displayName, string description, bool isAbstract, bool isBulk, bool isExtended)
     {
-        LicCheck();
-        StrAssurance.ThrowNe("id", id);
-        StrAssurance.ThrowNe("name", name);
-        StrAssurance.ThrowNe("displayName", displayName);
-        StrAssurance.ThrowNull("description", description);
-        CheckNotReadOnly();
-        CheckUserPrivileges(ScmPrivileges.SchemaModify);
-        int objTypeId = StrConverter.ToInt(id, StrAssurance.OnInvalidObjTypeId);
-        NpgsqlConnection conn = OpenConnection();
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwiber("name", name, true);
+        qwqhki.cwiber("displayName", displayName, true);
+        qwqhki.cwibeq("description", description);
+        NotifyDbModification();
+        RegisterPreCommitAction(ktayop.eoxhrn);
+        int objTypeId = ktayok.fubqht(id, qwqhki.cwibfl);
+        NpgsqlConnection conn = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(conn, "up_spdm_objtype_update");
-            BindCmdParameterW(cmd, "p_id", jqpvwk, objTypeId);
-            BindCmdParameterW(cmd, "p_name", jqpvwl, name);
-            BindCmdParameterW(cmd, "p_dispname", jqpvwm, displayName);
-            BindCmdParameterW(cmd, "p_descr", jqpvwo, description);
-            BindCmdParameterW(cmd, "p_abstract", jqpvxt, isAbstract);
-            BindCmdParameterW(cmd, "p_bulk", jqpvxt, isBulk);
-            BindCmdParameterW(cmd, "p_extended", jqpvxt, isExtended);
-            OpenCommand(conn);
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_update");
+            AddInputParam(cmd, "p_id", IntegerParam1, objTypeId);
+            AddInputParam(cmd, "p_name", Varchar128Param1, name);
+            AddInputParam(cmd, "p_dispname", Varchar64Param1, displayName);
+            AddInputParam(cmd, "p_descr", Varchar256Param2, description);
+            AddInputParam(cmd, "p_abstract", BooleanParam, isAbstract);
+            AddInputParam(cmd, "p_bulk", BooleanParam, isBulk);
+            AddInputParam(cmd, "p_extended", BooleanParam, isExtended);
+            OpenConnectionInternally(conn);
             cmd.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -240,32 +239,32 @@ public partial class ktayom: IDatabase, ICommandFactory
         {
             // One update can fail for two reasons: the id does not exist, or the new name clashes
             // with another type.
-            StrConverter.AssureSCException(e, "PDTX_SCM_OBJTP_NEX", OnExNamedObjNfound);
-            StrConverter.AssureSCException(e, "PDTX_SCM_OBJTP_AEX", OnExNamedObjAlreadyExist);
-            StrConverter.OnServerOperationFailed(e);
+            ktayok.fubqia(e, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(e, id));
+            ktayok.fubqia(e, "PDTX_SCM_OBJTP_AEX", () => ExceptionHelper.ThrowModelError2402(e, name));
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseConnection(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
     public void ObjTypeMoveToPackage(string id, string packId)
     {
-        LicCheck();
-        StrAssurance.ThrowNe("id", id);
-        StrAssurance.ThrowNe("packId", packId);
-        CheckNotReadOnly();
-        CheckUserPrivileges(ScmPrivileges.SchemaModify);
-        int objTypeId = StrConverter.ToInt(id, StrAssurance.OnInvalidObjTypeId);
-        int myPackId = StrConverter.ToInt(packId, StrAssurance.OnInvalidPackageId);
-        NpgsqlConnection conn = OpenConnection();
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwiber("packId", packId, true);
+        NotifyDbModification();
+        RegisterPreCommitAction(ktayop.eoxhrn);
+        int objTypeId = ktayok.fubqht(id, qwqhki.cwibfl);
+        int myPackId = ktayok.fubqht(packId, qwqhki.cwibfc);
+        NpgsqlConnection conn = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(conn, "up_spdm_objtype_movetopack");
-            BindCmdParameterW(cmd, "p_id", jqpvwk, objTypeId);
-            BindCmdParameterW(cmd, "p_packid", jqpvwk, myPackId);
-            OpenCommand(conn);
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_movetopack");
+            AddInputParam(cmd, "p_id", IntegerParam1, objTypeId);
+            AddInputParam(cmd, "p_packid", IntegerParam1, myPackId);
+            OpenConnectionInternally(conn);
             cmd.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -278,15 +277,15 @@ public partial class ktayom: IDatabase, ICommandFactory
         }
         catch (Exception e)
         {
-            StrConverter.AssureSCException(e, "PDTX_SCM_OBJTP_NEX", OnExNamedObjNfound);
+            ktayok.fubqia(e, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(e, id));
             // Both a missing type and a missing target package map to the same "not found"
             // exception, so a caller cannot tell which one was absent.
-            StrConverter.AssureSCException(e, "PDTX_SCM_PACKG_NEX", OnExNamedObjNfound);
-            StrConverter.OnServerOperationFailed(e);
+            ktayok.fubqia(e, "PDTX_SCM_PACKG_NEX", () => qwqhki.cwibfc(e, packId));
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseConnection(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
@@ -296,20 +295,20 @@ public partial class ktayom: IDatabase, ICommandFactory
     /// </summary>
     public void ObjTypeCreateInherit(string supertypeId, string subtypeId)
     {
-        LicCheck();
-        StrAssurance.ThrowNe("supertypeId", supertypeId);
-        StrAssurance.ThrowNe("subtypeId", subtypeId);
-        CheckNotReadOnly();
-        CheckUserPrivileges(ScmPrivileges.SchemaModify);
-        int super = StrConverter.ToInt(supertypeId, StrAssurance.OnInvalidObjTypeId);
-        int sub = StrConverter.ToInt(subtypeId, StrAssurance.OnInvalidObjTypeId);
-        NpgsqlConnection conn = OpenConnection();
+        TraceFncApi();
+        qwqhki.cwiber("supertypeId", supertypeId, true);
+        qwqhki.cwiber("subtypeId", subtypeId, true);
+        NotifyDbModification();
+        RegisterPreCommitAction(ktayop.eoxhrn);
+        int super = ktayok.fubqht(supertypeId, qwqhki.cwibfl);
+        int sub = ktayok.fubqht(subtypeId, qwqhki.cwibfl);
+        NpgsqlConnection conn = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(conn, "up_spdm_inherit_create");
-            BindCmdParameterW(cmd, "p_super", jqpvwk, super);
-            BindCmdParameterW(cmd, "p_sub", jqpvwk, sub);
-            OpenCommand(conn);
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_inherit_create");
+            AddInputParam(cmd, "p_super", IntegerParam1, super);
+            AddInputParam(cmd, "p_sub", IntegerParam1, sub);
+            OpenConnectionInternally(conn);
             cmd.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -322,33 +321,33 @@ public partial class ktayom: IDatabase, ICommandFactory
         }
         catch (Exception e)
         {
-            StrConverter.AssureSCException(e, "PDTX_SCM_SUPTP_NEX", OnExNamedObjNfound);
-            StrConverter.AssureSCException(e, "PDTX_SCM_SUBTP_NEX", OnExNamedObjNfound);
-            StrConverter.AssureSCException(e, "PDTX_SCM_INHER_AEX", OnExNamedObjAlreadyExist);
-            StrConverter.OnServerOperationFailed(e);
+            ktayok.fubqia(e, "PDTX_SCM_SUPTP_NEX", () => qwqhki.cwibfl(e, supertypeId));
+            ktayok.fubqia(e, "PDTX_SCM_SUBTP_NEX", () => qwqhki.cwibfl(e, subtypeId));
+            ktayok.fubqia(e, "PDTX_SCM_INHER_AEX", () => ExceptionHelper.ThrowModelError2410(e, subtypeId, supertypeId));
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseConnection(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
     public void ObjTypeDeleteInherit(string supertypeId, string subtypeId)
     {
-        LicCheck();
-        StrAssurance.ThrowNe("supertypeId", supertypeId);
-        StrAssurance.ThrowNe("subtypeId", subtypeId);
-        CheckNotReadOnly();
-        CheckUserPrivileges(ScmPrivileges.SchemaModify);
-        int super = StrConverter.ToInt(supertypeId, StrAssurance.OnInvalidObjTypeId);
-        int sub = StrConverter.ToInt(subtypeId, StrAssurance.OnInvalidObjTypeId);
-        NpgsqlConnection conn = OpenConnection();
+        TraceFncApi();
+        qwqhki.cwiber("supertypeId", supertypeId, true);
+        qwqhki.cwiber("subtypeId", subtypeId, true);
+        NotifyDbModification();
+        RegisterPreCommitAction(ktayop.eoxhrn);
+        int super = ktayok.fubqht(supertypeId, qwqhki.cwibfl);
+        int sub = ktayok.fubqht(subtypeId, qwqhki.cwibfl);
+        NpgsqlConnection conn = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(conn, "up_spdm_inherit_delete");
-            BindCmdParameterW(cmd, "p_super", jqpvwk, super);
-            BindCmdParameterW(cmd, "p_sub", jqpvwk, sub);
-            OpenCommand(conn);
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_inherit_delete");
+            AddInputParam(cmd, "p_super", IntegerParam1, super);
+            AddInputParam(cmd, "p_sub", IntegerParam1, sub);
+            OpenConnectionInternally(conn);
             cmd.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -361,12 +360,12 @@ public partial class ktayom: IDatabase, ICommandFactory
         }
         catch (Exception e)
         {
-            StrConverter.AssureSCException(e, "PDTX_SCM_INHER_NEX", OnExNamedObjNfound);
-            StrConverter.OnServerOperationFailed(e);
+            ktayok.fubqia(e, "PDTX_SCM_INHER_NEX", () => ExceptionHelper.ThrowModelError2409(e, subtypeId, supertypeId));
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseConnection(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
@@ -377,57 +376,57 @@ public partial class ktayom: IDatabase, ICommandFactory
     /// </summary>
     public void ObjTypeDeleteInheritPrepare(string objTypeId, string[] aDeleteObjTypeInfo, string[] aDeleteRelTypesFrom, string[] aDeleteRelTypesTo)
     {
-        LicCheck();
-        StrAssurance.ThrowNe("objTypeId", objTypeId);
-        StrAssurance.ThrowNull("aDeleteObjTypeInfo", aDeleteObjTypeInfo);
-        StrAssurance.ThrowNull("aDeleteRelTypesFrom", aDeleteRelTypesFrom);
-        StrAssurance.ThrowNull("aDeleteRelTypesTo", aDeleteRelTypesTo);
-        CheckNotReadOnly();
-        CheckUserPrivileges(ScmPrivileges.SchemaModify);
-        NpgsqlConnection conn = OpenConnection();
+        TraceFncApi();
+        qwqhki.cwiber("objTypeId", objTypeId, true);
+        qwqhki.cwibeq("aDeleteObjTypeInfo", aDeleteObjTypeInfo);
+        qwqhki.cwibeq("aDeleteRelTypesFrom", aDeleteRelTypesFrom);
+        qwqhki.cwibeq("aDeleteRelTypesTo", aDeleteRelTypesTo);
+        NotifyDbModification();
+        RegisterPreCommitAction(ktayop.eoxhrn);
+        NpgsqlConnection conn = CreateConnectionInternally();
         try
         {
-            OpenCommand(conn);
+            OpenConnectionInternally(conn);
             foreach (string otinfo in aDeleteObjTypeInfo)
             {
                 // The same objTypeId is parsed again on every pass. With an empty array, a
                 // malformed objTypeId is never checked, because no loop body runs.
-                int otid = StrConverter.ToInt(objTypeId, StrAssurance.OnInvalidObjTypeId);
-                int otidinfo = StrConverter.ToInt(otinfo, StrAssurance.OnInvalidObjTypeId);
+                int otid = ktayok.fubqht(objTypeId, qwqhki.cwibfl);
+                int otidinfo = ktayok.fubqht(otinfo, qwqhki.cwibfl);
                 {
-                    NpgsqlCommand cmd = CreateCommand(conn, "up_spdm_inherit_delete_prep_attrs");
-                    BindCmdParameterW(cmd, "p_objtypeid", jqpvwk, otid);
-                    BindCmdParameterW(cmd, "p_delobjtypeid", jqpvwk, otidinfo);
-                    SetAutoCommit(cmd);
+                    NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_inherit_delete_prep_attrs");
+                    AddInputParam(cmd, "p_objtypeid", IntegerParam1, otid);
+                    AddInputParam(cmd, "p_delobjtypeid", IntegerParam1, otidinfo);
+                    prepareCommand(cmd);
                     cmd.ExecuteNonQuery();
                 }
             }
             foreach (string rtinfofrom in aDeleteRelTypesFrom)
             {
-                int otid = StrConverter.ToInt(objTypeId, StrAssurance.OnInvalidObjTypeId);
-                int rtidinfoFrom = StrConverter.ToInt(rtinfofrom, StrAssurance.OnInvalidRelTypeId);
+                int otid = ktayok.fubqht(objTypeId, qwqhki.cwibfl);
+                int rtidinfoFrom = ktayok.fubqht(rtinfofrom, qwqhki.cwibfr);
                 {
-                    NpgsqlCommand cmd = CreateCommand(conn, "up_spdm_inherit_delete_prep_rels");
-                    BindCmdParameterW(cmd, "p_objtypeid", jqpvwk, otid);
-                    BindCmdParameterW(cmd, "p_reltypeid", jqpvwk, rtidinfoFrom);
+                    NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_inherit_delete_prep_rels");
+                    AddInputParam(cmd, "p_objtypeid", IntegerParam1, otid);
+                    AddInputParam(cmd, "p_reltypeid", IntegerParam1, rtidinfoFrom);
                     // The same procedure serves both directions. Only the direction string tells
                     // "from" and "to" relationship types apart, so the two loops must pass
                     // different Direction values.
-                    BindCmdParameterW(cmd, "p_direction", jqpvws, StrConverter.DirectionToDbString(Direction.From));
-                    SetAutoCommit(cmd);
+                    AddInputParam(cmd, "p_direction", Char10Param1, ktayok.fubqhj(Direction.From));
+                    prepareCommand(cmd);
                     cmd.ExecuteNonQuery();
                 }
             }
             foreach (string rtinfoto in aDeleteRelTypesTo)
             {
-                int otid = StrConverter.ToInt(objTypeId, StrAssurance.OnInvalidObjTypeId);
-                int rtidinfoTo = StrConverter.ToInt(rtinfoto, StrAssurance.OnInvalidRelTypeId);
+                int otid = ktayok.fubqht(objTypeId, qwqhki.cwibfl);
+                int rtidinfoTo = ktayok.fubqht(rtinfoto, qwqhki.cwibfr);
                 {
-                    NpgsqlCommand cmd = CreateCommand(conn, "up_spdm_inherit_delete_prep_rels");
-                    BindCmdParameterW(cmd, "p_objtypeid", jqpvwk, otid);
-                    BindCmdParameterW(cmd, "p_reltypeid", jqpvwk, rtidinfoTo);
-                    BindCmdParameterW(cmd, "p_direction", jqpvws, StrConverter.DirectionToDbString(Direction.To));
-                    SetAutoCommit(cmd);
+                    NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_inherit_delete_prep_rels");
+                    AddInputParam(cmd, "p_objtypeid", IntegerParam1, otid);
+                    AddInputParam(cmd, "p_reltypeid", IntegerParam1, rtidinfoTo);
+                    AddInputParam(cmd, "p_direction", Char10Param1, ktayok.fubqhj(Direction.To));
+                    prepareCommand(cmd);
                     cmd.ExecuteNonQuery();
                 }
             }
@@ -442,11 +441,11 @@ public partial class ktayom: IDatabase, ICommandFactory
         }
         catch (Exception e)
         {
-            StrConverter.OnServerOperationFailed(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseConnection(conn);
+            ReleaseConnectionInternally(conn);
         }
 
     }
@@ -457,30 +456,30 @@ public partial class ktayom: IDatabase, ICommandFactory
     /// </summary>
     public void ObjTypeGetDetails(string id, out bool isFound, out ObjTypeRecord sObjType)
     {
-        LicCheck();
-        StrAssurance.ThrowNe("id", id);
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
         isFound = false;
         sObjType = new ObjTypeRecord();
         int pid;
-        if (!StrConverter.TryParseInt(id, out pid))
+        if (!ktayok.fubqhu(id, out pid))
         {
             return;
         }
 
-        NpgsqlConnection conn = OpenConnection();
+        NpgsqlConnection conn = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(conn, "up_spdm_objtype_getdetail");
-            NpgsqlParameter pid_ = BindCmdParameterW(cmd, "p_id", jqpvwk, pid);
-            NpgsqlParameter pname_ = BindCmdParameter(cmd, "p_name", jqpvwl);
-            NpgsqlParameter pdispname_ = BindCmdParameter(cmd, "p_dispname", jqpvwm);
-            NpgsqlParameter pdescr_ = BindCmdParameter(cmd, "p_descr", jqpvwo);
-            NpgsqlParameter pabstract_ = BindCmdParameter(cmd, "p_abstract", jqpvxt);
-            NpgsqlParameter pbulk_ = BindCmdParameter(cmd, "p_bulk", jqpvxt);
-            NpgsqlParameter ppackid_ = BindCmdParameter(cmd, "p_packid", jqpvwk);
-            NpgsqlParameter pextended_ = BindCmdParameter(cmd, "p_extended", jqpvxt);
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_getdetail");
+            NpgsqlParameter pid_ = AddInputParam(cmd, "p_id", IntegerParam1, pid);
+            NpgsqlParameter pname_ = AddOutputParam(cmd, "p_name", Varchar128Param1);
+            NpgsqlParameter pdispname_ = AddOutputParam(cmd, "p_dispname", Varchar64Param1);
+            NpgsqlParameter pdescr_ = AddOutputParam(cmd, "p_descr", Varchar256Param2);
+            NpgsqlParameter pabstract_ = AddOutputParam(cmd, "p_abstract", BooleanParam);
+            NpgsqlParameter pbulk_ = AddOutputParam(cmd, "p_bulk", BooleanParam);
+            NpgsqlParameter ppackid_ = AddOutputParam(cmd, "p_packid", IntegerParam1);
+            NpgsqlParameter pextended_ = AddOutputParam(cmd, "p_extended", BooleanParam);
 
-            OpenCommand(conn);
+            OpenConnectionInternally(conn);
             cmd.ExecuteNonQuery();
             // The procedure signals "not found" by returning a null name, so the name output is
             // the field that is tested. The other outputs are only cast when a row exists, because
@@ -509,11 +508,11 @@ public partial class ktayom: IDatabase, ICommandFactory
         }
         catch (Exception e)
         {
-            StrConverter.OnServerOperationFailed(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseConnection(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
@@ -523,25 +522,25 @@ public partial class ktayom: IDatabase, ICommandFactory
     /// </summary>
     public void ObjTypeGetDetailsByName(string name, out bool isFound, out ObjTypeRecord sObjType)
     {
-        LicCheck();
-        StrAssurance.ThrowNe("name", name);
+        TraceFncApi();
+        qwqhki.cwiber("name", name, true);
         isFound = false;
         sObjType = new ObjTypeRecord();
 
-        NpgsqlConnection conn = OpenConnection();
+        NpgsqlConnection conn = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(conn, "up_spdm_objtype_getdetail_byname");
-            NpgsqlParameter pid_ = BindCmdParameter(cmd, "p_id", jqpvwk);
-            NpgsqlParameter pname_ = BindCmdParameterW(cmd, "p_name", jqpvwl, name);
-            NpgsqlParameter pdispname_ = BindCmdParameter(cmd, "p_dispname", jqpvwm);
-            NpgsqlParameter pdescr_ = BindCmdParameter(cmd, "p_descr", jqpvwo);
-            NpgsqlParameter pabstract_ = BindCmdParameter(cmd, "p_abstract", jqpvxt);
-            NpgsqlParameter pbulk_ = BindCmdParameter(cmd, "p_bulk", jqpvxt);
-            NpgsqlParameter ppackid_ = BindCmdParameter(cmd, "p_packid", jqpvwk);
-            NpgsqlParameter pextended_ = BindCmdParameter(cmd, "p_extended", jqpvxt);
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_getdetail_byname");
+            NpgsqlParameter pid_ = AddOutputParam(cmd, "p_id", IntegerParam1);
+            NpgsqlParameter pname_ = AddInputParam(cmd, "p_name", Varchar128Param1, name);
+            NpgsqlParameter pdispname_ = AddOutputParam(cmd, "p_dispname", Varchar64Param1);
+            NpgsqlParameter pdescr_ = AddOutputParam(cmd, "p_descr", Varchar256Param2);
+            NpgsqlParameter pabstract_ = AddOutputParam(cmd, "p_abstract", BooleanParam);
+            NpgsqlParameter pbulk_ = AddOutputParam(cmd, "p_bulk", BooleanParam);
+            NpgsqlParameter ppackid_ = AddOutputParam(cmd, "p_packid", IntegerParam1);
+            NpgsqlParameter pextended_ = AddOutputParam(cmd, "p_extended", BooleanParam);
 
-            OpenCommand(conn);
+            OpenConnectionInternally(conn);
             cmd.ExecuteNonQuery();
             isFound = !System.Convert.IsDBNull(pid_.Value);
             if (isFound)
@@ -566,21 +565,21 @@ public partial class ktayom: IDatabase, ICommandFactory
         }
         catch (Exception e)
         {
-            StrConverter.OnServerOperationFailed(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseConnection(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
     public void ObjTypeGetList(ObjTypeRole role, string baseTypeId, out ObjTypeRecord[] aObjTypes)
     {
-        LicCheck();
+        TraceFncApi();
         // The trailing false lets baseTypeId be empty. An empty or null value becomes -1, which
         // passes "no base type" to the procedure, while any other value must parse as an id.
-        StrAssurance.ThrowNe("baseTypeId", baseTypeId, false);
-        int basetypeId = string.IsNullOrEmpty(baseTypeId) ? -1 : StrConverter.ToInt(baseTypeId, StrAssurance.OnInvalidObjTypeId);
+        qwqhki.cwiber("baseTypeId", baseTypeId, false);
+        int basetypeId = string.IsNullOrEmpty(baseTypeId) ? -1 : ktayok.fubqht(baseTypeId, qwqhki.cwibfl);
         List<ObjTypeRecord> objTypes = new List<ObjTypeRecord>();
         // A role value not in the switch leaves p_role empty, and the empty string is sent to the
         // procedure as it is.
@@ -600,13 +599,13 @@ public partial class ktayom: IDatabase, ICommandFactory
                 p_role = "SUB";
                 break;
         }
-        NpgsqlConnection conn = OpenConnection();
+        NpgsqlConnection conn = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(conn, "up_spdm_objtype_getlist");
-            BindCmdParameterW(cmd, "p_role", jqpvxv, p_role);
-            BindCmdParameterW(cmd, "p_basetypeid", jqpvwk, basetypeId);
-            OpenCommand(conn);
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_getlist");
+            AddInputParam(cmd, "p_role", Char10Param4, p_role);
+            AddInputParam(cmd, "p_basetypeid", IntegerParam1, basetypeId);
+            OpenConnectionInternally(conn);
             using (NpgsqlDataReader reader = cmd.ExecuteReader(CommandBehavior.Default))
             {
                 while (reader.Read())
@@ -637,11 +636,11 @@ public partial class ktayom: IDatabase, ICommandFactory
         }
         catch (Exception e)
         {
-            StrConverter.OnServerOperationFailed(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseConnection(conn);
+            ReleaseConnectionInternally(conn);
         }
 
         // This is assigned after the connection is closed. An empty result gives an empty array.

@@ -4,13 +4,16 @@ using System.Data.Common;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Runtime;
 using Npgsql;
 
-public partial class ktayom : IDatabase, ICommandFactory
+namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
+
+public partial class CDatabase : IDatabase, ICommandFactory
 {
 	/// <summary>
 	/// Walks the group graph in one direction ("SUPER" or "SUB") depth first, gathering every
@@ -18,16 +21,16 @@ public partial class ktayom : IDatabase, ICommandFactory
 	/// twice is never expanded again, so an existing cycle in the data cannot cause endless
 	/// recursion.
 	/// </summary>
-	private void CollectNestedParties(string partyId, string direction, UniqueList<string> collected, NpgsqlConnection connection)
+	private void CollectNestedParties(string partyId, string direction, UniqueSet<string> collected, NpgsqlConnection connection)
 	{
 		if (!collected.Contains(partyId))
 		{
 			collected.Add(partyId);
-			var basePartyId = DbUtil.ToInt32(partyId, Error.RaiseNotExists);
+			var basePartyId = ktayok.fubqht(partyId, qwqhki.cwibgq);
 			var relatedIds = new List<string>();
-			var command = dtocrx(connection, "up_spdm_party_getlist");
-			dtocrz(command, "p_role", jqpvxv, direction);
-			dtocrz(command, "p_basepartyid", jqpvwk, basePartyId);
+			var command = CreateSqlCommand(connection, "up_spdm_party_getlist");
+			AddInputParam(command, "p_role", Char10Param4, direction);
+			AddInputParam(command, "p_basepartyid", IntegerParam1, basePartyId);
 			// All related ids are read into a list first and the reader is closed before
 			// recursing, because each recursive call runs a new command on the same connection,
 			// which needs the earlier reader to be closed.
@@ -51,41 +54,41 @@ public partial class ktayom : IDatabase, ICommandFactory
 	{
 		var party = GetExistingParty(partyId);
 		if (party.PartyType != PartyType.Role && party.PartyType != PartyType.Group)
-			Error.Raise(null, "PartyInclude: Only groups/roles can include other parties");
+			qwqhkm.gpnvzf(null, "PartyInclude: Only groups/roles can include other parties");
 	}
 
 	public void PartyInclude(string roleId, string memberId)
 	{
-		dtocsd();
-		Guard.Value("roleId", roleId, true);
-		Guard.Value("memberId", memberId, true);
-		dtocse();
-		dtocsf(Permission.PartiesUpdate);
-		var roleIdValue = DbUtil.ToInt32(roleId, Error.RaiseNotExists);
-		var memberIdValue = DbUtil.ToInt32(memberId, Error.RaiseNotExists);
-		var connection = dtocru();
+		TraceFncApi();
+		qwqhki.cwiber("roleId", roleId, true);
+		qwqhki.cwiber("memberId", memberId, true);
+		NotifyDbModification();
+		RegisterPreCommitAction(ktayop.eoxhro);
+		var roleIdValue = ktayok.fubqht(roleId, qwqhki.cwibgq);
+		var memberIdValue = ktayok.fubqht(memberId, qwqhki.cwibgq);
+		var connection = CreateConnectionInternally();
 		try
 		{
 			CheckCanIncludeParties(roleId);
 			// [Everyone] may hold only users. The check runs before the connection is opened, and
 			// GetExistingParty raises a not-exists error if either id is unknown.
 			if (GetExistingParty(roleId).Name == "Everyone" && GetExistingParty(memberId).PartyType != PartyType.User)
-				Error.Raise(null, "PartyInclude: Only users can be included in [Everyone]");
-			dtocrv(connection);
-			var superParties = new UniqueList<string>();
+				qwqhkm.gpnvzf(null, "PartyInclude: Only users can be included in [Everyone]");
+			OpenConnectionInternally(connection);
+			var superParties = new UniqueSet<string>();
 			// Parties above the role, for example A contains role R gives { R, A }. If the member
 			// appears in this set, including it would close a loop.
 			CollectNestedParties(roleId, "SUPER", superParties, connection);
-			var subParties = new UniqueList<string>();
+			var subParties = new UniqueSet<string>();
 			CollectNestedParties(memberId, "SUB", subParties, connection);
 			// The nesting is circular if the member already sits above the role, the role already
 			// sits below the member, or both are the same party. Without this check a group could
 			// end up containing itself, directly or through a chain of groups.
 			if (superParties.Contains(memberId) || subParties.Contains(roleId) || roleId == memberId)
-				throw new DatabaseImplException(Messages.GroupCircularNesting(memberId, roleId), DatabaseImplErrorCode.GroupCircularNesting, new string[] { memberId, roleId }, "", null);
-			var command = dtocrx(connection, "up_spdm_party_include");
-			dtocrz(command, "p_roleid", jqpvwk, roleIdValue);
-			dtocrz(command, "p_memberid", jqpvwk, memberIdValue);
+				throw new DatabaseImplException(CoreTexts.E_PartyMembershipNameCycle(memberId, roleId), DatabaseImplErrorCode.PartyMembershipCycle, new string[] { memberId, roleId }, "", null);
+			var command = CreateSqlCommand(connection, "up_spdm_party_include");
+			AddInputParam(command, "p_roleid", IntegerParam1, roleIdValue);
+			AddInputParam(command, "p_memberid", IntegerParam1, memberIdValue);
 			command.ExecuteNonQuery();
 		}
 		catch (IceNetRuntimeException)
@@ -100,42 +103,42 @@ public partial class ktayom : IDatabase, ICommandFactory
 		{
 			// Database error codes from the stored procedure are mapped to argument errors. The
 			// member id is reported both for an unknown member and for one already included.
-			DbUtil.TranslateError(exception, "PDTX_ADM_PTYSP_NEX", () => Error.Argument("RoleId", roleId));
-			DbUtil.TranslateError(exception, "PDTX_ADM_PTYSB_NEX", () => Error.Argument("MemberId", memberId));
-			DbUtil.TranslateError(exception, "PDTX_ADM_PTYRL_AEX", () => Error.Argument("MemberId", memberId));
-			DbUtil.RaiseError(exception);
+			ktayok.fubqia(exception, "PDTX_ADM_PTYSP_NEX", () => qwqhki.cwibgq(exception, roleId));
+			ktayok.fubqia(exception, "PDTX_ADM_PTYSB_NEX", () => qwqhki.cwibgq(exception, memberId));
+			ktayok.fubqia(exception, "PDTX_ADM_PTYRL_AEX", () => ExceptionHelper.ThrowDatabaseError4305(exception, memberId, roleId));
+			ktayok.fubqib(exception);
 		}
 		finally
 		{
-			dtocrw(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
 	public void PartyRemove(string roleId, string memberId)
 	{
-		dtocsd();
-		Guard.Value("roleId", roleId, true);
-		Guard.Value("memberId", memberId, true);
-		dtocse();
-		dtocsf(Permission.PartiesUpdate);
-		var roleIdValue = DbUtil.ToInt32(roleId, Error.RaiseNotExists);
-		var memberIdValue = DbUtil.ToInt32(memberId, Error.RaiseNotExists);
+		TraceFncApi();
+		qwqhki.cwiber("roleId", roleId, true);
+		qwqhki.cwiber("memberId", memberId, true);
+		NotifyDbModification();
+		RegisterPreCommitAction(ktayop.eoxhro);
+		var roleIdValue = ktayok.fubqht(roleId, qwqhki.cwibgq);
+		var memberIdValue = ktayok.fubqht(memberId, qwqhki.cwibgq);
 		var role = GetExistingParty(roleId);
 		var member = GetExistingParty(memberId);
 		// Protected memberships. The built-in [Administrator] must stay in [Administrators], and
 		// nobody can be taken out of [Everyone]. These are checked by name before any database
 		// work starts.
 		if (role.Name == "Administrators" && member.Name == "Administrator")
-			Error.Raise(null, "Cannot remove [Administrator] from [Administrators]");
+			qwqhkm.gpnvzf(null, "Cannot remove [Administrator] from [Administrators]");
 		if (role.Name == "Everyone")
-			Error.Raise(null, "Cannot remove user from [Everyone]");
-		var connection = dtocru();
+			qwqhkm.gpnvzf(null, "Cannot remove user from [Everyone]");
+		var connection = CreateConnectionInternally();
 		try
 		{
-			dtocrv(connection);
-			var command = dtocrx(connection, "up_spdm_party_remove");
-			dtocrz(command, "p_roleid", jqpvwk, roleIdValue);
-			dtocrz(command, "p_memberid", jqpvwk, memberIdValue);
+			OpenConnectionInternally(connection);
+			var command = CreateSqlCommand(connection, "up_spdm_party_remove");
+			AddInputParam(command, "p_roleid", IntegerParam1, roleIdValue);
+			AddInputParam(command, "p_memberid", IntegerParam1, memberIdValue);
 			command.ExecuteNonQuery();
 		}
 		catch (IceNetRuntimeException)
@@ -148,12 +151,12 @@ public partial class ktayom : IDatabase, ICommandFactory
 		}
 		catch (Exception exception)
 		{
-			DbUtil.TranslateError(exception, "PDTX_ADM_PTYRL_NEX", () => Error.Argument("MemberId", memberId));
-			DbUtil.RaiseError(exception);
+			ktayok.fubqia(exception, "PDTX_ADM_PTYRL_NEX", () => ExceptionHelper.ThrowDatabaseError4304(exception, memberId, roleId));
+			ktayok.fubqib(exception);
 		}
 		finally
 		{
-			dtocrw(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
@@ -163,21 +166,21 @@ public partial class ktayom : IDatabase, ICommandFactory
 	/// </summary>
 	public void PartyIsMemberOf(string partyId, string teamId, out bool isMember)
 	{
-		dtocsd();
-		Guard.Value("partyId", partyId, true);
-		Guard.Value("teamId", teamId, true);
-		dtocsg(Permission.PartiesUpdate);
-		var partyIdValue = DbUtil.ToInt32(partyId, Error.RaiseNotExists);
-		var teamIdValue = DbUtil.ToInt32(teamId, Error.RaiseNotExists);
+		TraceFncApi();
+		qwqhki.cwiber("partyId", partyId, true);
+		qwqhki.cwiber("teamId", teamId, true);
+		ExecuteRegisteredPreCommitAction(ktayop.eoxhro);
+		var partyIdValue = ktayok.fubqht(partyId, qwqhki.cwibgq);
+		var teamIdValue = ktayok.fubqht(teamId, qwqhki.cwibgq);
 		isMember = false;
-		var connection = dtocru();
+		var connection = CreateConnectionInternally();
 		try
 		{
-			var command = dtocry(connection);
+			var command = CreateBlankSqlCommand(connection);
 			command.CommandText = "SELECT mc.c_userid FROM t_member_cache mc WHERE mc.c_userid = @p_partyid AND mc.c_partyid = @p_teamid";
-			dtocrz(command, "p_partyid", jqpvwk, partyIdValue);
-			dtocrz(command, "p_teamid", jqpvwk, teamIdValue);
-			dtocrv(connection);
+			AddInputParam(command, "p_partyid", IntegerParam1, partyIdValue);
+			AddInputParam(command, "p_teamid", IntegerParam1, teamIdValue);
+			OpenConnectionInternally(connection);
 			var result = command.ExecuteScalar();
 			// ExecuteScalar returns null when no row matches, so any returned row, and only a
 			// returned row, means membership.
@@ -193,11 +196,11 @@ public partial class ktayom : IDatabase, ICommandFactory
 		}
 		catch (Exception exception)
 		{
-			DbUtil.RaiseError(exception);
+			ktayok.fubqib(exception);
 		}
 		finally
 		{
-			dtocrw(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
@@ -207,31 +210,31 @@ public partial class ktayom : IDatabase, ICommandFactory
 	/// </summary>
 	public void PartyGetDetails(string id, out bool isFound, out PartyRecord sParty)
 	{
-		dtocsd();
-		Guard.Value("id", id, true);
+		TraceFncApi();
+		qwqhki.cwiber("id", id, true);
 		isFound = false;
 		sParty = default(PartyRecord);
 		int idValue;
-		if (!DbUtil.TryToInt32(id, out idValue))
+		if (!ktayok.fubqhu(id, out idValue))
 			return;
-		var connection = dtocru();
+		var connection = CreateConnectionInternally();
 		try
 		{
-			var command = dtocrx(connection, "up_spdm_party_getdetail");
-			var idParameter = dtocrz(command, "p_id", jqpvwk, idValue);
-			var nameParameter = dtocsb(command, "p_name", jqpvwy);
-			var typeParameter = dtocsb(command, "p_type", jqpvwz);
-			var descriptionParameter = dtocsb(command, "p_descr", jqpvwo);
-			var externalIdParameter = dtocsb(command, "p_externalid", jqpvxa);
-			var passwordHashParameter = dtocsb(command, "p_pwdhash", jqpvxb);
-			var passwordSaltParameter = dtocsb(command, "p_pwdsalt", jqpvxc);
-			var inactiveParameter = dtocsb(command, "p_inactive", jqpvxt);
-			var lastActiveParameter = dtocsb(command, "p_lastactive", jqpvxs);
-			var createdByParameter = dtocsb(command, "p_crtd_by", jqpvwy);
-			var createdOnParameter = dtocsb(command, "p_crtd_on", jqpvxs);
-			var changedByParameter = dtocsb(command, "p_mdfd_by", jqpvwy);
-			var changedOnParameter = dtocsb(command, "p_mdfd_on", jqpvxs);
-			dtocrv(connection);
+			var command = CreateSqlCommand(connection, "up_spdm_party_getdetail");
+			var idParameter = AddInputParam(command, "p_id", IntegerParam1, idValue);
+			var nameParameter = AddOutputParam(command, "p_name", Varchar128Param2);
+			var typeParameter = AddOutputParam(command, "p_type", Char1Param2);
+			var descriptionParameter = AddOutputParam(command, "p_descr", Varchar256Param2);
+			var externalIdParameter = AddOutputParam(command, "p_externalid", Varchar256Param5);
+			var passwordHashParameter = AddOutputParam(command, "p_pwdhash", Varchar256Param6);
+			var passwordSaltParameter = AddOutputParam(command, "p_pwdsalt", Varchar256Param7);
+			var inactiveParameter = AddOutputParam(command, "p_inactive", BooleanParam);
+			var lastActiveParameter = AddOutputParam(command, "p_lastactive", TimestampParam2);
+			var createdByParameter = AddOutputParam(command, "p_crtd_by", Varchar128Param2);
+			var createdOnParameter = AddOutputParam(command, "p_crtd_on", TimestampParam2);
+			var changedByParameter = AddOutputParam(command, "p_mdfd_by", Varchar128Param2);
+			var changedOnParameter = AddOutputParam(command, "p_mdfd_on", TimestampParam2);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 			// The procedure fills output parameters instead of returning rows. A DBNull type
 			// signals that no party has that id; the other outputs are read only when it is
@@ -243,7 +246,7 @@ public partial class ktayom : IDatabase, ICommandFactory
 				sParty.Name = (string)nameParameter.Value;
 				// The type and the creator and changer names are padded, so they are trimmed
 				// before use.
-				sParty.PartyType = DbUtil.ToPartyType(((string)typeParameter.Value).TrimEnd());
+				sParty.PartyType = ktayok.fubqhn(((string)typeParameter.Value).TrimEnd());
 				sParty.Description = (string)descriptionParameter.Value;
 				sParty.ExternalId = (string)externalIdParameter.Value;
 				sParty.PasswordHash = (string)passwordHashParameter.Value;
@@ -251,11 +254,11 @@ public partial class ktayom : IDatabase, ICommandFactory
 				sParty.IsInactive = (bool)inactiveParameter.Value;
 				// Last-active time uses ToIceNetDateTime, while created and changed times use
 				// ToRuntimeDateTime, so the two kinds of time are converted differently.
-				sParty.LastActiveOn = DateTimeUtc.ToIceNetDateTime((DateTime)lastActiveParameter.Value);
+				sParty.LastActiveOn = qwqhkk.pypmtc((DateTime)lastActiveParameter.Value);
 				sParty.CreatedBy = ((string)createdByParameter.Value).TrimEnd();
-				sParty.CreatedOn = DateTimeUtc.ToRuntimeDateTime((DateTime)createdOnParameter.Value);
+				sParty.CreatedOn = qwqhkk.pypmtc((DateTime)createdOnParameter.Value);
 				sParty.ChangedBy = ((string)changedByParameter.Value).TrimEnd();
-				sParty.ChangedOn = DateTimeUtc.ToRuntimeDateTime((DateTime)changedOnParameter.Value);
+				sParty.ChangedOn = qwqhkk.pypmtc((DateTime)changedOnParameter.Value);
 			}
 		}
 		catch (IceNetRuntimeException)
@@ -268,11 +271,11 @@ public partial class ktayom : IDatabase, ICommandFactory
 		}
 		catch (Exception exception)
 		{
-			DbUtil.RaiseError(exception);
+			ktayok.fubqib(exception);
 		}
 		finally
 		{
-			dtocrw(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
@@ -282,45 +285,45 @@ public partial class ktayom : IDatabase, ICommandFactory
 	/// </summary>
 	public void PartyGetDetailsByName(string name, out bool isFound, out PartyRecord sParty)
 	{
-		dtocsd();
-		Guard.Value("name", name, true);
+		TraceFncApi();
+		qwqhki.cwiber("name", name, true);
 		isFound = false;
 		sParty = default(PartyRecord);
-		var connection = dtocru();
+		var connection = CreateConnectionInternally();
 		try
 		{
-			var command = dtocrx(connection, "up_spdm_party_getdetail_byname");
-			var idParameter = dtocsb(command, "p_id", jqpvwk);
-			var nameParameter = dtocrz(command, "p_name", jqpvwy, name);
-			var typeParameter = dtocsb(command, "p_type", jqpvwz);
-			var descriptionParameter = dtocsb(command, "p_descr", jqpvwo);
-			var externalIdParameter = dtocsb(command, "p_externalid", jqpvxa);
-			var passwordHashParameter = dtocsb(command, "p_pwdhash", jqpvxb);
-			var passwordSaltParameter = dtocsb(command, "p_pwdsalt", jqpvxc);
-			var inactiveParameter = dtocsb(command, "p_inactive", jqpvxt);
-			var lastActiveParameter = dtocsb(command, "p_lastactive", jqpvxs);
-			var createdByParameter = dtocsb(command, "p_crtd_by", jqpvwy);
-			var createdOnParameter = dtocsb(command, "p_crtd_on", jqpvxs);
-			var changedByParameter = dtocsb(command, "p_mdfd_by", jqpvwy);
-			var changedOnParameter = dtocsb(command, "p_mdfd_on", jqpvxs);
-			dtocrv(connection);
+			var command = CreateSqlCommand(connection, "up_spdm_party_getdetail_byname");
+			var idParameter = AddOutputParam(command, "p_id", IntegerParam1);
+			var nameParameter = AddInputParam(command, "p_name", Varchar128Param2, name);
+			var typeParameter = AddOutputParam(command, "p_type", Char1Param2);
+			var descriptionParameter = AddOutputParam(command, "p_descr", Varchar256Param2);
+			var externalIdParameter = AddOutputParam(command, "p_externalid", Varchar256Param5);
+			var passwordHashParameter = AddOutputParam(command, "p_pwdhash", Varchar256Param6);
+			var passwordSaltParameter = AddOutputParam(command, "p_pwdsalt", Varchar256Param7);
+			var inactiveParameter = AddOutputParam(command, "p_inactive", BooleanParam);
+			var lastActiveParameter = AddOutputParam(command, "p_lastactive", TimestampParam2);
+			var createdByParameter = AddOutputParam(command, "p_crtd_by", Varchar128Param2);
+			var createdOnParameter = AddOutputParam(command, "p_crtd_on", TimestampParam2);
+			var changedByParameter = AddOutputParam(command, "p_mdfd_by", Varchar128Param2);
+			var changedOnParameter = AddOutputParam(command, "p_mdfd_on", TimestampParam2);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 			isFound = !Convert.IsDBNull(typeParameter.Value);
 			if (isFound)
 			{
 				sParty.Id = ((int)idParameter.Value).ToString(CultureInfo.InvariantCulture);
 				sParty.Name = (string)nameParameter.Value;
-				sParty.PartyType = DbUtil.ToPartyType(((string)typeParameter.Value).TrimEnd());
+				sParty.PartyType = ktayok.fubqhn(((string)typeParameter.Value).TrimEnd());
 				sParty.Description = (string)descriptionParameter.Value;
 				sParty.ExternalId = (string)externalIdParameter.Value;
 				sParty.PasswordHash = (string)passwordHashParameter.Value;
 				sParty.PasswordSalt = (string)passwordSaltParameter.Value;
 				sParty.IsInactive = (bool)inactiveParameter.Value;
-				sParty.LastActiveOn = DateTimeUtc.ToIceNetDateTime((DateTime)lastActiveParameter.Value);
+				sParty.LastActiveOn = qwqhkk.pypmtc((DateTime)lastActiveParameter.Value);
 				sParty.CreatedBy = ((string)createdByParameter.Value).TrimEnd();
-				sParty.CreatedOn = DateTimeUtc.ToRuntimeDateTime((DateTime)createdOnParameter.Value);
+				sParty.CreatedOn = qwqhkk.pypmtc((DateTime)createdOnParameter.Value);
 				sParty.ChangedBy = ((string)changedByParameter.Value).TrimEnd();
-				sParty.ChangedOn = DateTimeUtc.ToRuntimeDateTime((DateTime)changedOnParameter.Value);
+				sParty.ChangedOn = qwqhkk.pypmtc((DateTime)changedOnParameter.Value);
 			}
 		}
 		catch (IceNetRuntimeException)
@@ -333,25 +336,25 @@ public partial class ktayom : IDatabase, ICommandFactory
 		}
 		catch (Exception exception)
 		{
-			DbUtil.RaiseError(exception);
+			ktayok.fubqib(exception);
 		}
 		finally
 		{
-			dtocrw(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
 	public void PartyGetList(PartyRole partyRole, string basePartyId, out PartyRecord[] aParties)
 	{
-		dtocsd();
+		TraceFncApi();
 		// The base party id is optional here. It is parsed only for Super and Sub listings; every
 		// other role passes -1 instead.
-		Guard.Value("basePartyId", basePartyId, false);
+		qwqhki.cwiber("basePartyId", basePartyId, false);
 		aParties = null;
 		var basePartyIdValue = -1;
 		if (partyRole == PartyRole.Super || partyRole == PartyRole.Sub)
-			basePartyIdValue = DbUtil.ToInt32(basePartyId, Error.RaiseNotExists);
-		var connection = dtocru();
+			basePartyIdValue = ktayok.fubqht(basePartyId, qwqhki.cwibgq);
+		var connection = CreateConnectionInternally();
 		try
 		{
 			// If a PartyRole value is not handled below, the code stays empty and is passed to the
@@ -381,11 +384,11 @@ public partial class ktayom : IDatabase, ICommandFactory
 					roleCode = "SUB";
 					break;
 			}
-			var command = dtocrx(connection, "up_spdm_party_getlist");
-			dtocrz(command, "p_role", jqpvxv, roleCode);
-			dtocrz(command, "p_basepartyid", jqpvwk, basePartyIdValue);
+			var command = CreateSqlCommand(connection, "up_spdm_party_getlist");
+			AddInputParam(command, "p_role", Char10Param4, roleCode);
+			AddInputParam(command, "p_basepartyid", IntegerParam1, basePartyIdValue);
 			var parties = new List<PartyRecord>();
-			dtocrv(connection);
+			OpenConnectionInternally(connection);
 			using (var reader = command.ExecuteReader(CommandBehavior.Default))
 			{
 				while (reader.Read())
@@ -394,19 +397,19 @@ public partial class ktayom : IDatabase, ICommandFactory
 					party = default(PartyRecord);
 					party.Id = reader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
 					party.Name = reader.GetString(1);
-					party.PartyType = DbUtil.ToPartyType(reader.GetString(2).TrimEnd());
+					party.PartyType = ktayok.fubqhn(reader.GetString(2).TrimEnd());
 					party.Description = reader.GetString(3);
 					party.ExternalId = reader.GetString(4);
 					party.PasswordHash = reader.GetString(5);
 					party.PasswordSalt = reader.GetString(6);
 					party.IsInactive = reader.GetBoolean(7);
-					party.LastActiveOn = DateTimeUtc.ToIceNetDateTime(reader.GetDateTime(8));
+					party.LastActiveOn = qwqhkk.pypmtc(reader.GetDateTime(8));
 					// Unlike the detail lookups, the creator and changer names are not trimmed
 					// here.
 					party.CreatedBy = reader.GetString(9);
-					party.CreatedOn = DateTimeUtc.ToRuntimeDateTime(reader.GetDateTime(10));
+					party.CreatedOn = qwqhkk.pypmtc(reader.GetDateTime(10));
 					party.ChangedBy = reader.GetString(11);
-					party.ChangedOn = DateTimeUtc.ToRuntimeDateTime(reader.GetDateTime(12));
+					party.ChangedOn = qwqhkk.pypmtc(reader.GetDateTime(12));
 					parties.Add(party);
 				}
 			}
@@ -422,26 +425,26 @@ public partial class ktayom : IDatabase, ICommandFactory
 		}
 		catch (Exception exception)
 		{
-			DbUtil.RaiseError(exception);
+			ktayok.fubqib(exception);
 		}
 		finally
 		{
-			dtocrw(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
 	public void PartyGetListHistoric(out HistoricPartyEntry[] aHistoricParties)
 	{
-		dtocsd();
+		TraceFncApi();
 		var entries = new List<HistoricPartyEntry>();
-		var connection = dtocru();
+		var connection = CreateConnectionInternally();
 		try
 		{
-			var command = dtocry(connection);
+			var command = CreateBlankSqlCommand(connection);
 			// Historic entries are party info rows whose party no longer exists, so names of
 			// deleted parties can still be shown.
 			command.CommandText = "SELECT c_id, c_name, c_descr FROM t_partyinfo pi WHERE c_id NOT IN ( SELECT c_id FROM t_party )";
-			dtocrv(connection);
+			OpenConnectionInternally(connection);
 			using (var reader = command.ExecuteReader(CommandBehavior.Default))
 			{
 				while (reader.Read())
@@ -465,11 +468,11 @@ public partial class ktayom : IDatabase, ICommandFactory
 		}
 		catch (Exception exception)
 		{
-			DbUtil.RaiseError(exception);
+			ktayok.fubqib(exception);
 		}
 		finally
 		{
-			dtocrw(connection);
+			ReleaseConnectionInternally(connection);
 		}
 		// The array is built after the finally block, so it holds whatever rows were read.
 		aHistoricParties = entries.ToArray();
@@ -477,17 +480,17 @@ public partial class ktayom : IDatabase, ICommandFactory
 
 	public void PartyGetAuths(string id, AuthorizedItemType itemType, out AuthRecord[] aAuthorizations)
 	{
-		dtocsd();
-		Guard.Value("id", id, true);
-		var idValue = DbUtil.ToInt32(id, Error.RaiseNotExists);
+		TraceFncApi();
+		qwqhki.cwiber("id", id, true);
+		var idValue = ktayok.fubqht(id, qwqhki.cwibgq);
 		var authorizations = new List<AuthRecord>();
-		var connection = dtocru();
+		var connection = CreateConnectionInternally();
 		try
 		{
-			var command = dtocrx(connection, "up_spdm_party_get_auths");
-			dtocrz(command, "p_partyid", jqpvwk, idValue);
-			dtocrz(command, "p_itemtype", jqpvxw, DbUtil.ToItemTypeCode(itemType));
-			dtocrv(connection);
+			var command = CreateSqlCommand(connection, "up_spdm_party_get_auths");
+			AddInputParam(command, "p_partyid", IntegerParam1, idValue);
+			AddInputParam(command, "p_itemtype", Char10Param5, ktayok.fubqhp(itemType));
+			OpenConnectionInternally(connection);
 			using (var reader = command.ExecuteReader(CommandBehavior.Default))
 			{
 				while (reader.Read())
@@ -498,7 +501,7 @@ public partial class ktayom : IDatabase, ICommandFactory
 					// Item type is also the requested type, not read from the row.
 					authorization.PartyId = id;
 					authorization.PartyName = reader.GetString(1);
-					authorization.PartyType = DbUtil.ToPartyType(reader.GetString(2).TrimEnd());
+					authorization.PartyType = ktayok.fubqhn(reader.GetString(2).TrimEnd());
 					authorization.ItemType = itemType;
 					authorization.ItemId = reader.GetInt32(3).ToString(CultureInfo.InvariantCulture);
 					authorization.Authorization = reader.GetInt32(4);
@@ -516,25 +519,25 @@ public partial class ktayom : IDatabase, ICommandFactory
 		}
 		catch (Exception exception)
 		{
-			DbUtil.RaiseError(exception);
+			ktayok.fubqib(exception);
 		}
 		finally
 		{
-			dtocrw(connection);
+			ReleaseConnectionInternally(connection);
 		}
 		aAuthorizations = authorizations.ToArray();
 	}
 
 	public void PartyGetUserCache(out UserCacheRecord[] aUserCache)
 	{
-		dtocsd();
+		TraceFncApi();
 		aUserCache = null;
-		var connection = dtocru();
+		var connection = CreateConnectionInternally();
 		try
 		{
-			var command = dtocrx(connection, "up_spdm_party_get_user_cache");
+			var command = CreateSqlCommand(connection, "up_spdm_party_get_user_cache");
 			var entries = new List<UserCacheRecord>();
-			dtocrv(connection);
+			OpenConnectionInternally(connection);
 			using (var reader = command.ExecuteReader(CommandBehavior.Default))
 			{
 				while (reader.Read())
@@ -558,11 +561,11 @@ public partial class ktayom : IDatabase, ICommandFactory
 		}
 		catch (Exception exception)
 		{
-			DbUtil.RaiseError(exception);
+			ktayok.fubqib(exception);
 		}
 		finally
 		{
-			dtocrw(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
@@ -572,14 +575,14 @@ public partial class ktayom : IDatabase, ICommandFactory
 	/// </summary>
 	public void PartyInitializeUserCache()
 	{
-		dtocsd();
-		dtocse();
-		var connection = dtocru();
+		TraceFncApi();
+		NotifyDbModification();
+		var connection = CreateConnectionInternally();
 		try
 		{
-			var command = dtocrx(connection, "up_spdm_user_cache_initialize");
-			dtocrv(connection);
-			dtocrs(command);
+			var command = CreateSqlCommand(connection, "up_spdm_user_cache_initialize");
+			OpenConnectionInternally(connection);
+			prepareCommand(command);
 			command.ExecuteNonQuery();
 		}
 		catch (IceNetRuntimeException)
@@ -592,11 +595,11 @@ public partial class ktayom : IDatabase, ICommandFactory
 		}
 		catch (Exception exception)
 		{
-			DbUtil.RaiseError(exception);
+			ktayok.fubqib(exception);
 		}
 		finally
 		{
-			dtocrw(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
@@ -609,28 +612,28 @@ public partial class ktayom : IDatabase, ICommandFactory
 		PartyRecord party;
 		PartyGetDetails(id, out isFound, out party);
 		if (!isFound)
-			Error.RaiseNotExists(null, id);
+			qwqhki.cwibgq(null, id);
 		return party;
 	}
 
 	public void SysAuthCreate(string name, string description, out string id)
 	{
-		dtocsd();
-		Guard.Value("name", name, true);
-		Guard.ValueOptional("description", description);
-		dtocse();
+		TraceFncApi();
+		qwqhki.cwiber("name", name, true);
+		qwqhki.cwibeq("description", description);
+		NotifyDbModification();
 		// Names starting with "System." are reserved, and the check is case-sensitive.
 		if (name.StartsWith("System."))
-			Error.Raise(null, "Cannot create profiles in namespace 'System'");
+			qwqhkm.gpnvzf(null, "Cannot create profiles in namespace 'System'");
 		id = "";
-		var connection = dtocru();
+		var connection = CreateConnectionInternally();
 		try
 		{
-			var command = dtocrx(connection, "up_spdm_sys_auth_create");
-			dtocrz(command, "p_name", jqpvwl, name);
-			dtocrz(command, "p_descr", jqpvwo, description);
-			var idParameter = dtocsb(command, "p_id", jqpvwk);
-			dtocrv(connection);
+			var command = CreateSqlCommand(connection, "up_spdm_sys_auth_create");
+			AddInputParam(command, "p_name", Varchar128Param1, name);
+			AddInputParam(command, "p_descr", Varchar256Param2, description);
+			var idParameter = AddOutputParam(command, "p_id", IntegerParam1);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 			// The new id comes back as an integer output parameter and is returned as
 			// invariant-culture text.
@@ -646,42 +649,42 @@ public partial class ktayom : IDatabase, ICommandFactory
 		}
 		catch (Exception exception)
 		{
-			DbUtil.TranslateError(exception, "PDTX_ADM_FNCTN_AEX", () => Error.Argument("Name", name));
-			DbUtil.RaiseError(exception);
+			ktayok.fubqia(exception, "PDTX_ADM_FNCTN_AEX", () => ExceptionHelper.ThrowDatabaseError4202(exception, name));
+			ktayok.fubqib(exception);
 		}
 		finally
 		{
-			dtocrw(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
 	public void SysAuthUpdate(string id, string name, string description)
 	{
-		dtocsd();
-		Guard.Value("id", id, true);
-		Guard.Value("name", name, true);
-		Guard.ValueOptional("description", description);
-		dtocse();
+		TraceFncApi();
+		qwqhki.cwiber("id", id, true);
+		qwqhki.cwiber("name", name, true);
+		qwqhki.cwibeq("description", description);
+		NotifyDbModification();
 		bool isFound;
 		SysAuthItemRecord item;
 		// The current record is loaded first so that renaming a "System." profile is refused as
 		// well as renaming a profile into that namespace.
 		SysAuthGetDetails(id, out isFound, out item);
 		if (!isFound)
-			Error.RaiseNotFoundByCode(null, id);
+			ExceptionHelper.ThrowDatabaseError4200(null, id);
 		if (name.StartsWith("System.") || item.Name.StartsWith("System."))
-			Error.Raise(null, "Cannot modify profiles in namespace 'System'");
+			qwqhkm.gpnvzf(null, "Cannot modify profiles in namespace 'System'");
 		// Parsing happens after the lookup, so a non-integer id has already been reported as not
 		// found by the code above.
-		var idValue = DbUtil.ToInt32(id, Error.RaiseNotFoundByCode);
-		var connection = dtocru();
+		var idValue = ktayok.fubqht(id, v => ExceptionHelper.ThrowDatabaseError4200(null, v));
+		var connection = CreateConnectionInternally();
 		try
 		{
-			var command = dtocrx(connection, "up_spdm_sys_auth_update");
-			dtocrz(command, "p_id", jqpvwk, idValue);
-			dtocrz(command, "p_name", jqpvwl, name);
-			dtocrz(command, "p_descr", jqpvwo, description);
-			dtocrv(connection);
+			var command = CreateSqlCommand(connection, "up_spdm_sys_auth_update");
+			AddInputParam(command, "p_id", IntegerParam1, idValue);
+			AddInputParam(command, "p_name", Varchar128Param1, name);
+			AddInputParam(command, "p_descr", Varchar256Param2, description);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 		}
 		catch (IceNetRuntimeException)
@@ -694,13 +697,13 @@ public partial class ktayom : IDatabase, ICommandFactory
 		}
 		catch (Exception exception)
 		{
-			DbUtil.TranslateError(exception, "PDTX_ADM_FNCTN_NEX", () => Error.Argument("Id", id));
-			DbUtil.TranslateError(exception, "PDTX_ADM_FNCTN_AEX", () => Error.Argument("Name", name));
-			DbUtil.RaiseError(exception);
+			ktayok.fubqia(exception, "PDTX_ADM_FNCTN_NEX", () => ExceptionHelper.ThrowDatabaseError4200(exception, id));
+			ktayok.fubqia(exception, "PDTX_ADM_FNCTN_AEX", () => ExceptionHelper.ThrowDatabaseError4202(exception, name));
+			ktayok.fubqib(exception);
 		}
 		finally
 		{
-			dtocrw(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 }

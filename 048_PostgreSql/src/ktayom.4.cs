@@ -12,17 +12,19 @@ using System.Data.Common;
 #pragma warning disable HAA0401 // Allocation of a capturing lambda or local function, an instance of compiler generated class holding captured variables is created
 #pragma warning disable HAA0502 // Explicit new reference type allocation
 #pragma warning disable HAA0504 // Exception explicit reference type allocation
-public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementation.IDatabase, global::RaltaDor.IceNet.Core.Database.Query.ICommandFactory
+namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
+
+public partial class CDatabase : global::RaltaDor.IceNet.Core.Database.Implementation.IDatabase, global::RaltaDor.IceNet.Core.Database.Query.ICommandFactory
 {
     public void PolicyClassGetList(out global::RaltaDor.IceNet.Core.Database.Implementation.PolicyClassRecord[] aPolicyClasses)
     {
-        EnsureInitialized();
+        TraceFncApi();
         List<global::RaltaDor.IceNet.Core.Database.Implementation.PolicyClassRecord> loMyList = [];
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_class_getlist");
-            OpenConnection(loNpgsqlConnection);
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_class_getlist");
+            OpenConnectionInternally(loNpgsqlConnection);
             using NpgsqlDataReader loNpgsqlDataReader = loNpgsqlCommand.ExecuteReader(CommandBehavior.Default);
             while (loNpgsqlDataReader.Read())
             {
@@ -49,13 +51,13 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
         }
         catch (Exception ex)
         {
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
             // The connection is closed on every path, including the early exits through the
             // rethrows above.
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
 
         aPolicyClasses = [.. loMyList];
@@ -63,30 +65,30 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
 
     public void PolicyClassGetDetails(string id, out bool isFound, out PolicyClassRecord sPolicyClass)
     {
-        EnsureInitialized();
-        ExceptionText.CheckStringArgument("id", id, true);
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
 
         isFound = false;
         sPolicyClass = new global::RaltaDor.IceNet.Core.Database.Implementation.PolicyClassRecord();
 
         // An id that does not parse as an integer cannot match any row, so it is reported as not
         // found without a database round trip instead of raising an error.
-        if (!DatabaseHelper.TryConvertStringToInt(id, out int loId))
+        if (!ktayok.fubqhu(id, out int loId))
         {
             return;
         }
 
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_class_getdetail");
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_class_getdetail");
 
-            AddInParameter(loNpgsqlCommand, "p_id", jqpvwk, loId);
-            NpgsqlParameter loNameParam = AddOutParameter(loNpgsqlCommand, "p_name", jqpvwl);
-            NpgsqlParameter loDisplayNameParam = AddOutParameter(loNpgsqlCommand, "p_dispname", jqpvwm);
-            NpgsqlParameter loDescriptionParam = AddOutParameter(loNpgsqlCommand, "p_descr", jqpvwo);
+            AddInputParam(loNpgsqlCommand, "p_id", IntegerParam1, loId);
+            NpgsqlParameter loNameParam = AddOutputParam(loNpgsqlCommand, "p_name", Varchar128Param1);
+            NpgsqlParameter loDisplayNameParam = AddOutputParam(loNpgsqlCommand, "p_dispname", Varchar64Param1);
+            NpgsqlParameter loDescriptionParam = AddOutputParam(loNpgsqlCommand, "p_descr", Varchar256Param2);
 
-            OpenConnection(loNpgsqlConnection);
+            OpenConnectionInternally(loNpgsqlConnection);
             loNpgsqlCommand.ExecuteNonQuery();
 
             // The procedure signals "not found" by leaving p_name NULL rather than by raising, so
@@ -110,33 +112,33 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
         }
         catch (Exception ex)
         {
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
     }
 
     public void PolicyClassGetDetailsByName(string name, out bool isFound, out PolicyClassRecord sPolicyClass)
     {
-        EnsureInitialized();
-        ExceptionText.CheckStringArgument("name", name, true);
+        TraceFncApi();
+        qwqhki.cwiber("name", name, true);
 
         isFound = false;
         sPolicyClass = new global::RaltaDor.IceNet.Core.Database.Implementation.PolicyClassRecord();
 
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_class_getdetail_byname");
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_class_getdetail_byname");
 
-            NpgsqlParameter loNameParam = AddInParameter(loNpgsqlCommand, "p_name", jqpvwl, name);
-            NpgsqlParameter loIdParam = AddOutParameter(loNpgsqlCommand, "p_id", jqpvwk);
-            NpgsqlParameter loDisplayNameParam = AddOutParameter(loNpgsqlCommand, "p_dispname", jqpvwm);
-            NpgsqlParameter loDescriptionParam = AddOutParameter(loNpgsqlCommand, "p_descr", jqpvwo);
+            NpgsqlParameter loNameParam = AddInputParam(loNpgsqlCommand, "p_name", Varchar128Param1, name);
+            NpgsqlParameter loIdParam = AddOutputParam(loNpgsqlCommand, "p_id", IntegerParam1);
+            NpgsqlParameter loDisplayNameParam = AddOutputParam(loNpgsqlCommand, "p_dispname", Varchar64Param1);
+            NpgsqlParameter loDescriptionParam = AddOutputParam(loNpgsqlCommand, "p_descr", Varchar256Param2);
 
-            OpenConnection(loNpgsqlConnection);
+            OpenConnectionInternally(loNpgsqlConnection);
             loNpgsqlCommand.ExecuteNonQuery();
 
             // For the by-name lookup the procedure leaves p_id NULL on a miss, so the id output,
@@ -162,31 +164,31 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
         }
         catch (Exception ex)
         {
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
     }
 
     public void PolicyClassGetPolicies(string id, out PolicyRecord[] aPolicies)
     {
-        EnsureInitialized();
-        ExceptionText.CheckStringArgument("id", id, true);
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
         // Unlike the detail lookups, a non-numeric class id here raises "policy class not found"
         // instead of returning an empty list.
-        int loId = DatabaseHelper.ConvertStringToInt(id, ExceptionText.ThrowPolicyClassNotFound);
+        int loId = ktayok.fubqht(id, v => ExceptionHelper.ThrowDatabaseError4460(null, v));
 
         List<PolicyRecord> loMyList = [];
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_class_getpolicies");
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_class_getpolicies");
 
-            AddInParameter(loNpgsqlCommand, "p_id", jqpvwk, loId);
+            AddInputParam(loNpgsqlCommand, "p_id", IntegerParam1, loId);
 
-            OpenConnection(loNpgsqlConnection);
+            OpenConnectionInternally(loNpgsqlConnection);
             using NpgsqlDataReader loNpgsqlDataReader = loNpgsqlCommand.ExecuteReader(CommandBehavior.Default);
             while (loNpgsqlDataReader.Read())
             {
@@ -211,11 +213,11 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
         }
         catch (Exception ex)
         {
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
 
         aPolicies = [.. loMyList];
@@ -223,35 +225,35 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
 
     public void PolicyCreate(string name, string description, string classId, out string id)
     {
-        EnsureInitialized();
-        ExceptionText.CheckStringArgument("name", name, true);
-        ExceptionText.CheckArgumentNotNull("description", description);
-        ExceptionText.CheckStringArgument("classId", classId, true);
-        EnsureWritable();
+        TraceFncApi();
+        qwqhki.cwiber("name", name, true);
+        qwqhki.cwibeq("description", description);
+        qwqhki.cwiber("classId", classId, true);
+        NotifyDbModification();
 
         // Names under "System." are reserved; the check is case-sensitive and ordinal only as far
         // as string.StartsWith with the current culture allows, so "system.x" is not blocked here.
         if (name.StartsWith("System."))
         {
-            ExceptionText.ThrowOperationNotAllowed(null, "Cannot create policies in namespace 'System'.");
+            qwqhkm.gpnvzf(null, "Cannot create policies in namespace 'System'.");
         }
 
         // id stays empty if the procedure fails and the error is handled without rethrowing.
         id = "";
 
-        int loClassId = DatabaseHelper.ConvertStringToInt(classId, ExceptionText.ThrowPolicyClassNotFound);
+        int loClassId = ktayok.fubqht(classId, v => ExceptionHelper.ThrowDatabaseError4460(null, v));
 
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_create");
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_create");
 
-            AddInParameter(loNpgsqlCommand, "p_name", jqpvwl, name);
-            AddInParameter(loNpgsqlCommand, "p_descr", jqpvwo, description);
-            AddInParameter(loNpgsqlCommand, "p_classid", jqpvwk, loClassId);
-            NpgsqlParameter lOutputParam = AddOutParameter(loNpgsqlCommand, "p_id", jqpvwk);
+            AddInputParam(loNpgsqlCommand, "p_name", Varchar128Param1, name);
+            AddInputParam(loNpgsqlCommand, "p_descr", Varchar256Param2, description);
+            AddInputParam(loNpgsqlCommand, "p_classid", IntegerParam1, loClassId);
+            NpgsqlParameter lOutputParam = AddOutputParam(loNpgsqlCommand, "p_id", IntegerParam1);
 
-            OpenConnection(loNpgsqlConnection);
+            OpenConnectionInternally(loNpgsqlConnection);
             loNpgsqlCommand.ExecuteNonQuery();
 
             // The procedure must return a non-null p_id on success; the cast to int assumes this.
@@ -270,52 +272,52 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
             // Each MapException call tests the database error for one code and, on a match, raises
             // the mapped domain exception; any error matching none of them falls through to
             // HandleException.
-            DatabaseHelper.MapException(ex, "PDTX_ADM_POLCY_AEX", () => ExceptionText.ThrowPolicyAlreadyExists(ex, name));
-            DatabaseHelper.MapException(ex, "PDTX_ADM_PLCLS_NEX", () => ExceptionText.ThrowPolicyClassNotFound(ex, name));
+            ktayok.fubqia(ex, "PDTX_ADM_POLCY_AEX", () => ExceptionHelper.ThrowDatabaseError4467(ex, name));
+            ktayok.fubqia(ex, "PDTX_ADM_PLCLS_NEX", () => ExceptionHelper.ThrowDatabaseError4460(ex, name));
 
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
     }
 
     public void PolicyUpdate(string id, string name, string description)
     {
-        EnsureInitialized();
-        ExceptionText.CheckStringArgument("id", id, true);
-        ExceptionText.CheckStringArgument("name", name, true);
-        ExceptionText.CheckArgumentNotNull("description", description);
-        EnsureWritable();
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwiber("name", name, true);
+        qwqhki.cwibeq("description", description);
+        NotifyDbModification();
 
         // The current record is read first because protection depends on both the new name and the
         // stored name: renaming into or out of "System." is refused.
         PolicyGetDetails(id, out var policyExists, out var policy);
         if (!policyExists)
         {
-            ExceptionText.ThrowPolicyNotFound(null, id);
+            ExceptionHelper.ThrowDatabaseError4465(null, id);
         }
 
         if (name.StartsWith("System.") || policy.Name.StartsWith("System."))
         {
-            ExceptionText.ThrowOperationNotAllowed(null, "Cannot modify policies in namespace 'System'.");
+            qwqhkm.gpnvzf(null, "Cannot modify policies in namespace 'System'.");
         }
 
         // The id has already parsed once inside PolicyGetDetails, since a non-numeric id would
         // have made policyExists false and thrown above.
-        int loId = DatabaseHelper.ConvertStringToInt(id, ExceptionText.ThrowPolicyNotFound);
+        int loId = ktayok.fubqht(id, v => ExceptionHelper.ThrowDatabaseError4465(null, v));
 
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_update");
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_update");
 
-            AddInParameter(loNpgsqlCommand, "p_id", jqpvwk, loId);
-            AddInParameter(loNpgsqlCommand, "p_name", jqpvwl, name);
-            AddInParameter(loNpgsqlCommand, "p_descr", jqpvwo, description);
+            AddInputParam(loNpgsqlCommand, "p_id", IntegerParam1, loId);
+            AddInputParam(loNpgsqlCommand, "p_name", Varchar128Param1, name);
+            AddInputParam(loNpgsqlCommand, "p_descr", Varchar256Param2, description);
 
-            OpenConnection(loNpgsqlConnection);
+            OpenConnectionInternally(loNpgsqlConnection);
             loNpgsqlCommand.ExecuteNonQuery();
         }
         catch (global::RaltaDor.IceNet.Core.Runtime.IceNetRuntimeException)
@@ -330,46 +332,46 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
         {
             // A policy removed between the existence check and the update still surfaces as
             // "policy not found" through this mapping.
-            DatabaseHelper.MapException(ex, "PDTX_ADM_POLCY_NEX", () => ExceptionText.ThrowPolicyNotFound(ex, id));
-            DatabaseHelper.MapException(ex, "PDTX_ADM_POLCY_AEX", () => ExceptionText.ThrowPolicyAlreadyExists(ex, name));
+            ktayok.fubqia(ex, "PDTX_ADM_POLCY_NEX", () => ExceptionHelper.ThrowDatabaseError4465(ex, id));
+            ktayok.fubqia(ex, "PDTX_ADM_POLCY_AEX", () => ExceptionHelper.ThrowDatabaseError4467(ex, name));
 
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
     }
 
     public void PolicyDelete(string id)
     {
-        EnsureInitialized();
-        ExceptionText.CheckStringArgument("id", id, true);
-        EnsureWritable();
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        NotifyDbModification();
 
         // The existence check runs before the System check so that a missing policy reports "not
         // found" rather than touching a null name.
         PolicyGetDetails(id, out var policyExists, out var policy);
         if (!policyExists)
         {
-            ExceptionText.ThrowPolicyNotFound(null, id);
+            ExceptionHelper.ThrowDatabaseError4465(null, id);
         }
 
         // Only the stored name matters for deletion; there is no new name to check.
         if (policy.Name.StartsWith("System."))
         {
-            ExceptionText.ThrowOperationNotAllowed(null, "Cannot delete policies in namespace 'System'");
+            qwqhkm.gpnvzf(null, "Cannot delete policies in namespace 'System'");
         }
 
-        int loId = DatabaseHelper.ConvertStringToInt(id, ExceptionText.ThrowPolicyNotFound);
+        int loId = ktayok.fubqht(id, v => ExceptionHelper.ThrowDatabaseError4465(null, v));
 
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_delete");
-            AddInParameter(loNpgsqlCommand, "p_id", jqpvwk, loId);
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_delete");
+            AddInputParam(loNpgsqlCommand, "p_id", IntegerParam1, loId);
 
-            OpenConnection(loNpgsqlConnection);
+            OpenConnectionInternally(loNpgsqlConnection);
             loNpgsqlCommand.ExecuteNonQuery();
         }
         catch (global::RaltaDor.IceNet.Core.Runtime.IceNetRuntimeException)
@@ -382,25 +384,25 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
         }
         catch (Exception ex)
         {
-            DatabaseHelper.MapException(ex, "PDTX_ADM_POLCY_NEX", () => ExceptionText.ThrowPolicyNotFound(ex, id));
+            ktayok.fubqia(ex, "PDTX_ADM_POLCY_NEX", () => ExceptionHelper.ThrowDatabaseError4465(ex, id));
 
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
     }
 
     public void PolicyGetList(out PolicyRecord[] aPolicies)
     {
-        EnsureInitialized();
+        TraceFncApi();
         List<PolicyRecord> loMyList = [];
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_getlist");
-            OpenConnection(loNpgsqlConnection);
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_getlist");
+            OpenConnectionInternally(loNpgsqlConnection);
             using NpgsqlDataReader loNpgsqlDataReader = loNpgsqlCommand.ExecuteReader(CommandBehavior.Default);
             while (loNpgsqlDataReader.Read())
             {
@@ -425,11 +427,11 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
         }
         catch (Exception ex)
         {
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
 
         aPolicies = [.. loMyList];
@@ -441,31 +443,31 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
     /// </summary>
     public void PolicyGetList(string itemId, AuthorizedItemType itemType, out PolicyRecord[] aPolicies)
     {
-        EnsureInitialized();
-        ExceptionText.CheckStringArgument("itemId", itemId, true);
+        TraceFncApi();
+        qwqhki.cwiber("itemId", itemId, true);
 
         // -1 is only a placeholder to satisfy definite assignment; the else branch throws, so it
         // is never sent to the database.
         int loItemId2 = -1;
-        if (itemType == AuthorizedItemType.IceNetObject)
+        if (itemType == AuthorizedItemType.Object)
         {
-            loItemId2 = DatabaseHelper.ConvertStringToInt(itemId, ExceptionText.ThrowObjectNotFound);
+            loItemId2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2800(null, v));
         }
         else
         {
-            InternalExceptionText.ThrowInternalError(null, $"Unsupported authorized item type [{itemType}]");
+            qwqhkm.gpnvzf(null, $"Unsupported authorized item type [{itemType}]");
         }
 
         List<PolicyRecord> loMyList = [];
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_getlist_byitem");
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_getlist_byitem");
 
-            AddInParameter(loNpgsqlCommand, "p_itemid2", jqpvwk, loItemId2);
-            AddInParameter(loNpgsqlCommand, "p_itemtype", jqpvxw, DatabaseHelper.ToDatabaseItemType(itemType));
+            AddInputParam(loNpgsqlCommand, "p_itemid2", IntegerParam1, loItemId2);
+            AddInputParam(loNpgsqlCommand, "p_itemtype", Char10Param5, ktayok.fubqhp(itemType));
 
-            OpenConnection(loNpgsqlConnection);
+            OpenConnectionInternally(loNpgsqlConnection);
             using NpgsqlDataReader loNpgsqlDataReader = loNpgsqlCommand.ExecuteReader(CommandBehavior.Default);
             while (loNpgsqlDataReader.Read())
             {
@@ -490,11 +492,11 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
         }
         catch (Exception ex)
         {
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
 
         aPolicies = [.. loMyList];
@@ -502,28 +504,28 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
 
     public void PolicyGetDetails(string id, out bool isFound, out PolicyRecord sPolicy)
     {
-        EnsureInitialized();
-        ExceptionText.CheckStringArgument("id", id, true);
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
 
         isFound = false;
         sPolicy = new global::RaltaDor.IceNet.Core.Database.Implementation.PolicyRecord();
 
-        if (!DatabaseHelper.TryConvertStringToInt(id, out int loId))
+        if (!ktayok.fubqhu(id, out int loId))
         {
             return;
         }
 
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_getdetail");
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_getdetail");
 
-            AddInParameter(loNpgsqlCommand, "p_id", jqpvwk, loId);
-            NpgsqlParameter loNameParam = AddOutParameter(loNpgsqlCommand, "p_name", jqpvwl);
-            NpgsqlParameter loDescriptionParam = AddOutParameter(loNpgsqlCommand, "p_descr", jqpvwo);
-            NpgsqlParameter loClassIdParam = AddOutParameter(loNpgsqlCommand, "p_classid", jqpvwk);
+            AddInputParam(loNpgsqlCommand, "p_id", IntegerParam1, loId);
+            NpgsqlParameter loNameParam = AddOutputParam(loNpgsqlCommand, "p_name", Varchar128Param1);
+            NpgsqlParameter loDescriptionParam = AddOutputParam(loNpgsqlCommand, "p_descr", Varchar256Param2);
+            NpgsqlParameter loClassIdParam = AddOutputParam(loNpgsqlCommand, "p_classid", IntegerParam1);
 
-            OpenConnection(loNpgsqlConnection);
+            OpenConnectionInternally(loNpgsqlConnection);
             loNpgsqlCommand.ExecuteNonQuery();
 
             // Same miss convention as the class lookup: a NULL p_name means no policy has this id.
@@ -546,33 +548,33 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
         }
         catch (Exception ex)
         {
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
     }
 
     public void PolicyGetDetailsByName(string name, out bool isFound, out PolicyRecord sPolicy)
     {
-        EnsureInitialized();
-        ExceptionText.CheckStringArgument("name", name, true);
+        TraceFncApi();
+        qwqhki.cwiber("name", name, true);
 
         isFound = false;
         sPolicy = new global::RaltaDor.IceNet.Core.Database.Implementation.PolicyRecord();
 
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_getdetail_byname");
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_getdetail_byname");
 
-            NpgsqlParameter loNameParam = AddInParameter(loNpgsqlCommand, "p_name", jqpvwl, name);
-            NpgsqlParameter loIdParam = AddOutParameter(loNpgsqlCommand, "p_id", jqpvwk);
-            NpgsqlParameter loDescriptionParam = AddOutParameter(loNpgsqlCommand, "p_descr", jqpvwo);
-            NpgsqlParameter loClassIdParam = AddOutParameter(loNpgsqlCommand, "p_classid", jqpvwk);
+            NpgsqlParameter loNameParam = AddInputParam(loNpgsqlCommand, "p_name", Varchar128Param1, name);
+            NpgsqlParameter loIdParam = AddOutputParam(loNpgsqlCommand, "p_id", IntegerParam1);
+            NpgsqlParameter loDescriptionParam = AddOutputParam(loNpgsqlCommand, "p_descr", Varchar256Param2);
+            NpgsqlParameter loClassIdParam = AddOutputParam(loNpgsqlCommand, "p_classid", IntegerParam1);
 
-            OpenConnection(loNpgsqlConnection);
+            OpenConnectionInternally(loNpgsqlConnection);
             loNpgsqlCommand.ExecuteNonQuery();
 
             // By-name lookups treat a NULL p_id as a miss.
@@ -595,11 +597,11 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
         }
         catch (Exception ex)
         {
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
     }
 
@@ -609,33 +611,33 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
     /// </summary>
     public void PolicyAddItem(string policyId, AuthorizedItemType itemType, string itemId)
     {
-        EnsureInitialized();
-        ExceptionText.CheckStringArgument("policyId", policyId, true);
-        ExceptionText.CheckStringArgument("itemId", itemId, true);
-        EnsureWritable();
+        TraceFncApi();
+        qwqhki.cwiber("policyId", policyId, true);
+        qwqhki.cwiber("itemId", itemId, true);
+        NotifyDbModification();
 
-        int loPolicyId = DatabaseHelper.ConvertStringToInt(policyId, ExceptionText.ThrowPolicyNotFound);
+        int loPolicyId = ktayok.fubqht(policyId, v => ExceptionHelper.ThrowDatabaseError4465(null, v));
 
         int loItemId2 = -1;
-        if (itemType == AuthorizedItemType.IceNetObject)
+        if (itemType == AuthorizedItemType.Object)
         {
-            loItemId2 = DatabaseHelper.ConvertStringToInt(itemId, ExceptionText.ThrowObjectNotFound);
+            loItemId2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2800(null, v));
         }
         else
         {
-            InternalExceptionText.ThrowInternalError(null, $"Unsupported item type [{itemType}]");
+            qwqhkm.gpnvzf(null, $"Unsupported item type [{itemType}]");
         }
 
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_additem");
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_additem");
 
-            AddInParameter(loNpgsqlCommand, "p_policyid", jqpvwk, loPolicyId);
-            AddInParameter(loNpgsqlCommand, "p_itemtype", jqpvxw, DatabaseHelper.ToDatabaseItemType(itemType));
-            AddInParameter(loNpgsqlCommand, "p_itemid2", jqpvwk, loItemId2);
+            AddInputParam(loNpgsqlCommand, "p_policyid", IntegerParam1, loPolicyId);
+            AddInputParam(loNpgsqlCommand, "p_itemtype", Char10Param5, ktayok.fubqhp(itemType));
+            AddInputParam(loNpgsqlCommand, "p_itemid2", IntegerParam1, loItemId2);
 
-            OpenConnection(loNpgsqlConnection);
+            OpenConnectionInternally(loNpgsqlConnection);
             loNpgsqlCommand.ExecuteNonQuery();
         }
         catch (global::RaltaDor.IceNet.Core.Runtime.IceNetRuntimeException)
@@ -648,22 +650,22 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
         }
         catch (Exception ex)
         {
-            DatabaseHelper.MapException(ex, "PDTX_ADM_POLCY_NEX", () => ExceptionText.ThrowPolicyNotFound(ex, policyId));
-            DatabaseHelper.MapException(ex, "PDTX_INS_OBJCT_NEX", () => ExceptionText.ThrowObjectNotFound(ex, itemId));
-            DatabaseHelper.MapException(ex, "PDTX_INS_FOLDR_NEX", () => ExceptionText.ThrowFolderNotFound(ex, itemId));
+            ktayok.fubqia(ex, "PDTX_ADM_POLCY_NEX", () => ExceptionHelper.ThrowDatabaseError4465(ex, policyId));
+            ktayok.fubqia(ex, "PDTX_INS_OBJCT_NEX", () => ExceptionHelper.ThrowModelError2800(ex, itemId));
+            ktayok.fubqia(ex, "PDTX_INS_FOLDR_NEX", () => ExceptionHelper.ThrowModelError2700(ex, itemId));
 
             // The duplicate-assignment code is mapped only for object items, which are also the
             // only type that reaches this point.
-            if (itemType == AuthorizedItemType.IceNetObject)
+            if (itemType == AuthorizedItemType.Object)
             {
-                DatabaseHelper.MapException(ex, "PDTX_ADM_PLASS_AEX", () => ExceptionText.ThrowPolicyAssignmentAlreadyExists(ex, policyId, itemId));
+                ktayok.fubqia(ex, "PDTX_ADM_PLASS_AEX", () => ExceptionHelper.ThrowDatabaseError4471(ex, policyId, itemId));
             }
 
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
     }
 
@@ -673,33 +675,33 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
     /// </summary>
     public void PolicyRemoveItem(string policyId, AuthorizedItemType itemType, string itemId)
     {
-        EnsureInitialized();
-        ExceptionText.CheckStringArgument("policyId", policyId, true);
-        ExceptionText.CheckStringArgument("itemId", itemId, true);
-        EnsureWritable();
+        TraceFncApi();
+        qwqhki.cwiber("policyId", policyId, true);
+        qwqhki.cwiber("itemId", itemId, true);
+        NotifyDbModification();
 
-        int loPolicyId = DatabaseHelper.ConvertStringToInt(policyId, ExceptionText.ThrowPolicyNotFound);
+        int loPolicyId = ktayok.fubqht(policyId, v => ExceptionHelper.ThrowDatabaseError4465(null, v));
 
         int loItemId2 = -1;
-        if (itemType == AuthorizedItemType.IceNetObject)
+        if (itemType == AuthorizedItemType.Object)
         {
-            loItemId2 = DatabaseHelper.ConvertStringToInt(itemId, ExceptionText.ThrowObjectNotFound);
+            loItemId2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2800(null, v));
         }
         else
         {
-            InternalExceptionText.ThrowInternalError(null, $"Unsupported item type [{itemType}]");
+            qwqhkm.gpnvzf(null, $"Unsupported item type [{itemType}]");
         }
 
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_removeitem");
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_removeitem");
 
-            AddInParameter(loNpgsqlCommand, "p_policyid", jqpvwk, loPolicyId);
-            AddInParameter(loNpgsqlCommand, "p_itemtype", jqpvxw, DatabaseHelper.ToDatabaseItemType(itemType));
-            AddInParameter(loNpgsqlCommand, "p_itemid2", jqpvwk, loItemId2);
+            AddInputParam(loNpgsqlCommand, "p_policyid", IntegerParam1, loPolicyId);
+            AddInputParam(loNpgsqlCommand, "p_itemtype", Char10Param5, ktayok.fubqhp(itemType));
+            AddInputParam(loNpgsqlCommand, "p_itemid2", IntegerParam1, loItemId2);
 
-            OpenConnection(loNpgsqlConnection);
+            OpenConnectionInternally(loNpgsqlConnection);
             loNpgsqlCommand.ExecuteNonQuery();
         }
         catch (global::RaltaDor.IceNet.Core.Runtime.IceNetRuntimeException)
@@ -712,19 +714,19 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
         }
         catch (Exception ex)
         {
-            DatabaseHelper.MapException(ex, "PDTX_ADM_POLCY_NEX", () => ExceptionText.ThrowPolicyNotFound(ex, policyId));
-            DatabaseHelper.MapException(ex, "PDTX_INS_OBJCT_NEX", () => ExceptionText.ThrowObjectNotFound(ex, itemId));
+            ktayok.fubqia(ex, "PDTX_ADM_POLCY_NEX", () => ExceptionHelper.ThrowDatabaseError4465(ex, policyId));
+            ktayok.fubqia(ex, "PDTX_INS_OBJCT_NEX", () => ExceptionHelper.ThrowModelError2800(ex, itemId));
 
-            if (itemType == AuthorizedItemType.IceNetObject)
+            if (itemType == AuthorizedItemType.Object)
             {
-                DatabaseHelper.MapException(ex, "PDTX_ADM_PLASS_NEX", () => ExceptionText.ThrowPolicyAssignmentNotFound(ex, policyId, itemId));
+                ktayok.fubqia(ex, "PDTX_ADM_PLASS_NEX", () => ExceptionHelper.ThrowDatabaseError4470(ex, policyId, itemId));
             }
 
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
     }
 
@@ -734,20 +736,20 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
     /// </summary>
     public void PolicyGetObjects(string id, int maxResults, out ObjectRecord[] aObjects)
     {
-        EnsureInitialized();
-        ExceptionText.CheckStringArgument("id", id, true);
-        int loId = DatabaseHelper.ConvertStringToInt(id, ExceptionText.ThrowPolicyNotFound);
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        int loId = ktayok.fubqht(id, v => ExceptionHelper.ThrowDatabaseError4465(null, v));
 
         List<ObjectRecord> loMyList = [];
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_getobjs");
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_getobjs");
 
-            AddInParameter(loNpgsqlCommand, "p_id", jqpvwk, loId);
-            AddInParameter(loNpgsqlCommand, "p_max_count", jqpvxu, maxResults);
+            AddInputParam(loNpgsqlCommand, "p_id", IntegerParam1, loId);
+            AddInputParam(loNpgsqlCommand, "p_max_count", IntegerParam4, maxResults);
 
-            OpenConnection(loNpgsqlConnection);
+            OpenConnectionInternally(loNpgsqlConnection);
             using NpgsqlDataReader loNpgsqlDataReader = loNpgsqlCommand.ExecuteReader(CommandBehavior.Default);
             while (loNpgsqlDataReader.Read())
             {
@@ -760,11 +762,11 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
                     Name = loNpgsqlDataReader.GetString(3),
                     Description = loNpgsqlDataReader.GetString(4),
                     CreatedBy = loNpgsqlDataReader.GetString(5),
-                    CreatedOn = DateConversion.FromDatabase(loNpgsqlDataReader.GetDateTime(6)),
+                    CreatedOn = qwqhkk.pypmtc(loNpgsqlDataReader.GetDateTime(6)),
                     ChangedBy = loNpgsqlDataReader.GetString(7),
-                    ChangedOn = DateConversion.FromDatabase(loNpgsqlDataReader.GetDateTime(8)),
+                    ChangedOn = qwqhkk.pypmtc(loNpgsqlDataReader.GetDateTime(8)),
                     LockedBy = loNpgsqlDataReader.IsDBNull(9) ? "" : loNpgsqlDataReader.GetString(9),
-                    LockedOn = loNpgsqlDataReader.IsDBNull(10) ? DateConversion.MinValue : DateConversion.FromDatabase(loNpgsqlDataReader.GetDateTime(10)),
+                    LockedOn = loNpgsqlDataReader.IsDBNull(10) ? qwqhkk.sjfjjl : qwqhkk.pypmtc(loNpgsqlDataReader.GetDateTime(10)),
                 };
                 loMyList.Add(loObjectInfo);
             }
@@ -779,11 +781,11 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
         }
         catch (Exception ex)
         {
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
 
         aObjects = [.. loMyList];
@@ -791,23 +793,23 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
 
     public void PolicyGetObjsCount(string policyId, out int count)
     {
-        EnsureInitialized();
-        ExceptionText.CheckStringArgument("policyId", policyId, true);
-        int loPolicyId = DatabaseHelper.ConvertStringToInt(policyId, ExceptionText.ThrowPolicyNotFound);
+        TraceFncApi();
+        qwqhki.cwiber("policyId", policyId, true);
+        int loPolicyId = ktayok.fubqht(policyId, v => ExceptionHelper.ThrowDatabaseError4465(null, v));
 
         // -1 marks a count that was never read, which is what the caller sees if the error is
         // handled without rethrowing.
         count = -1;
 
-        NpgsqlConnection loNpgsqlConnection = CreateConnection();
+        NpgsqlConnection loNpgsqlConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand loNpgsqlCommand = CreateProcedureCommand(loNpgsqlConnection, "up_spdm_policy_getobjscount");
+            NpgsqlCommand loNpgsqlCommand = CreateSqlCommand(loNpgsqlConnection, "up_spdm_policy_getobjscount");
 
-            AddInParameter(loNpgsqlCommand, "p_policyid", jqpvwk, loPolicyId);
-            NpgsqlParameter loCountParam = AddOutParameter(loNpgsqlCommand, "p_count", jqpvxu);
+            AddInputParam(loNpgsqlCommand, "p_policyid", IntegerParam1, loPolicyId);
+            NpgsqlParameter loCountParam = AddOutputParam(loNpgsqlCommand, "p_count", IntegerParam4);
 
-            OpenConnection(loNpgsqlConnection);
+            OpenConnectionInternally(loNpgsqlConnection);
             loNpgsqlCommand.ExecuteNonQuery();
 
             // The procedure must always set p_count; a NULL would fail this cast and be passed to
@@ -824,11 +826,11 @@ public partial class ktayom : global::RaltaDor.IceNet.Core.Database.Implementati
         }
         catch (Exception ex)
         {
-            DatabaseHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(loNpgsqlConnection);
+            ReleaseConnectionInternally(loNpgsqlConnection);
         }
     }
 }

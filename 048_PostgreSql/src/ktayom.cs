@@ -4,23 +4,14 @@ using System.Data.Common;
 using System.Diagnostics;
 using System.Globalization;
 using Npgsql;
-using RaltaDor.IceNet.Core.Attribute.Constraints;
-using RaltaDor.IceNet.Core.Attribute.Values;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Managed;
-using RaltaDor.IceNet.Core.Materials;
-using RaltaDor.IceNet.Core.Packages;
-using RaltaDor.IceNet.Core.Plants;
-using RaltaDor.IceNet.Core.Quants;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Security;
-using RaltaDor.IceNet.Core.Units;
-using RaltaDor.IceNet.Core.Utility;
 using NpgsqlTypes;
-using RaltaDor.IceNet.Core.Utility.Collections;
 
-public partial class ktayom : IDatabase, ICommandFactory {
+namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
+
+public partial class CDatabase : IDatabase, ICommandFactory {
 #region private methods
     /// <summary>
     /// Ownership rule: inside a transaction context every call returns the same shared connection,
@@ -28,27 +19,27 @@ public partial class ktayom : IDatabase, ICommandFactory {
     /// caller must hand it to ReleaseConnectionInternally.
     /// </summary>
     public NpgsqlConnection CreateConnectionInternally() {
-        jqpvwj.Debug("Request DB connection (internally)...");
-        if (jqpvwf != null) {
-            jqpvwj.Debug("...retrieve from transaction context...");
-            if (jqpvwf.psotpb == null) {
-                jqpvwj.Fatal("CreateConnectionInternally(): m_pContext.m_pSqlConnection == (null)");
+        logger.Debug("Request DB connection (internally)...");
+        if (mDatabaseContext != null) {
+            logger.Debug("...retrieve from transaction context...");
+            if (mDatabaseContext.mNpgsqlConnection == null) {
+                logger.Fatal("CreateConnectionInternally(): m_pContext.m_pSqlConnection == (null)");
                 qwqhkm.gpnvzf(null, "CreateConnectionInternally(): m_pContext.m_pSqlConnection == (null)");
             }
-            return jqpvwf.psotpb;
+            return mDatabaseContext.mNpgsqlConnection;
         }
-        jqpvwj.Debug("...create without transaction context...");
-        return new NpgsqlConnection(jqpvwe);
+        logger.Debug("...create without transaction context...");
+        return new NpgsqlConnection(mConnectionString);
     }
     /// <summary>
     /// A transaction connection is expected to be open already, so it is only checked against the
     /// context, never opened again. Only a connection created outside a context is opened here.
     /// </summary>
     public void OpenConnectionInternally(NpgsqlConnection pConnection) {
-        if (jqpvwf != null) {
+        if (mDatabaseContext != null) {
             // a transaction connection must already be open, assert...
-            if (jqpvwf.psotpb != pConnection) {
-                jqpvwj.Fatal("OpenConnectionInternally: Sql connection does not match current context.");
+            if (mDatabaseContext.mNpgsqlConnection != pConnection) {
+                logger.Fatal("OpenConnectionInternally: Sql connection does not match current context.");
                 qwqhkm.gpnvzf(null, "OpenConnectionInternally: Sql connection does not match current context.");
             }
         } else {
@@ -61,11 +52,11 @@ public partial class ktayom : IDatabase, ICommandFactory {
     /// break every following command of the transaction.
     /// </summary>
     public void ReleaseConnectionInternally(NpgsqlConnection pConnection) {
-        jqpvwj.Debug("...release DB connection (internally)...");
-        if (jqpvwf != null) {
+        logger.Debug("...release DB connection (internally)...");
+        if (mDatabaseContext != null) {
             // leave (transaction) connection open, assert it...
-            if (jqpvwf.psotpb != pConnection) {
-                jqpvwj.Fatal("ReleaseConnectionInternally: Sql connection does not match current context.");
+            if (mDatabaseContext.mNpgsqlConnection != pConnection) {
+                logger.Fatal("ReleaseConnectionInternally: Sql connection does not match current context.");
                 qwqhkm.gpnvzf(null, "ReleaseConnectionInternally: Sql connection does not match current context.");
             }
         } else {
@@ -79,8 +70,8 @@ public partial class ktayom : IDatabase, ICommandFactory {
     protected NpgsqlCommand CreateSqlCommand(NpgsqlConnection pConnection, String procedureName) {
         NpgsqlCommand pDbCommand = new NpgsqlCommand(procedureName, pConnection);
         pDbCommand.CommandType = System.Data.CommandType.StoredProcedure;
-        if (jqpvwf != null && jqpvwf.psotpc != null) {
-            pDbCommand.Transaction = jqpvwf.psotpc;
+        if (mDatabaseContext != null && mDatabaseContext.mNpgsqlTransaction != null) {
+            pDbCommand.Transaction = mDatabaseContext.mNpgsqlTransaction;
         }
         if (jqpvwh > 0) {
             pDbCommand.CommandTimeout = jqpvwh;
@@ -94,8 +85,8 @@ public partial class ktayom : IDatabase, ICommandFactory {
     protected NpgsqlCommand CreateBlankSqlCommand(NpgsqlConnection pConnection) {
         NpgsqlCommand pDbCommand = new NpgsqlCommand();
         pDbCommand.Connection = pConnection;
-        if (jqpvwf != null && jqpvwf.psotpc != null) {
-            pDbCommand.Transaction = jqpvwf.psotpc;
+        if (mDatabaseContext != null && mDatabaseContext.mNpgsqlTransaction != null) {
+            pDbCommand.Transaction = mDatabaseContext.mNpgsqlTransaction;
         }
         if (jqpvwh > 0) {
             pDbCommand.CommandTimeout = jqpvwh;
@@ -103,8 +94,8 @@ public partial class ktayom : IDatabase, ICommandFactory {
         return pDbCommand;
     }
     internal NpgsqlParameter AddInputParam(NpgsqlCommand pDbCommand,
-                                  String name, avulpw p, object value) {
-        return AddInputParam(pDbCommand, name, p.mxhglx, p.mxhgly, value);
+                                  String name, ParamType p, object value) {
+        return AddInputParam(pDbCommand, name, p.DbType, p.Size, value);
     }
     internal NpgsqlParameter AddInputParam(NpgsqlCommand pDbCommand,
                                   String name, NpgsqlDbType type, int size, object value) {
@@ -122,8 +113,8 @@ public partial class ktayom : IDatabase, ICommandFactory {
         return pDbParameter;
     }
     internal NpgsqlParameter AddOutputParam(NpgsqlCommand pDbCommand,
-                                 String name, avulpw p) {
-        return AddOutputParam(pDbCommand, name, p.mxhglx, p.mxhgly);
+                                 String name, ParamType p) {
+        return AddOutputParam(pDbCommand, name, p.DbType, p.Size);
     }
     internal NpgsqlParameter AddOutputParam(NpgsqlCommand pDbCommand,
                                  String name, NpgsqlDbType type, int size) {
@@ -133,12 +124,12 @@ public partial class ktayom : IDatabase, ICommandFactory {
         return pDbParameter;
     }
     protected void TraceFncApi() {
-        if (jqpvwj.IsDebugEnabled) {
+        if (logger.IsDebugEnabled) {
             // Frame 1 is the public method that called this one. The name is right only when that
             // method calls TraceFncApi directly. The stack trace is built only when debug logging
             // is on, because it is costly.
             System.Reflection.MethodBase tracingFnc = (new StackTrace()).GetFrame(1).GetMethod();
-            jqpvwj.Debug("Calling " + tracingFnc.DeclaringType + "." + tracingFnc.Name);
+            logger.Debug("Calling " + tracingFnc.DeclaringType + "." + tracingFnc.Name);
             qwqhmy.cbvggm(this);
         }
     }
@@ -148,7 +139,7 @@ public partial class ktayom : IDatabase, ICommandFactory {
     /// </summary>
     private void NotifyDbModification() {
         bool pred = false;
-        if (jqpvwf != null && !jqpvwf.psotpd) {
+        if (mDatabaseContext != null && !mDatabaseContext.mDisposed) {
             pred = true;
         }
         if (!pred) {
@@ -200,17 +191,17 @@ public partial class ktayom : IDatabase, ICommandFactory {
     /// exist first.
     /// </summary>
     internal void SetTransactionNumberRangeUpdated() {
-        if (jqpvwf == null) {
+        if (mDatabaseContext == null) {
             // error: no transaction context
             qwqhkm.gpnvzf(null, "SetTransactionNumberRangeUpdated: no transaction context present.");
         }
-        jqpvwf.psotph = true;
+        mDatabaseContext.mNumberRangeUpdated = true;
     }
     /// <summary>
     /// Called on abort. A transaction that changed a number range reports this through gpnwgl.
     /// </summary>
     internal void AssertNumberRangeUpdateOnTransactionAbort() {
-        if (jqpvwf != null && jqpvwf.psotph) {
+        if (mDatabaseContext != null && mDatabaseContext.mNumberRangeUpdated) {
             qwqhkm.gpnwgl(null);
         }
     }
@@ -276,11 +267,11 @@ public partial class ktayom : IDatabase, ICommandFactory {
         NpgsqlConnection pConnection = CreateConnectionInternally();
         try {
             NpgsqlCommand pDbCommand = CreateSqlCommand(pConnection, "up_spdm_package_create");
-            AddInputParam(pDbCommand, "p_name", jqpvwl, scope.qrytlr);
-            AddInputParam(pDbCommand, "p_dispname", jqpvwm, displayName);
-            AddInputParam(pDbCommand, "p_descr", jqpvwo, description);
-            AddInputParam(pDbCommand, "p_version", jqpvwq, version);
-            NpgsqlParameter pParamId = AddOutputParam(pDbCommand, "p_id", jqpvwk);
+            AddInputParam(pDbCommand, "p_name", Varchar128Param1, scope.qrytlr);
+            AddInputParam(pDbCommand, "p_dispname", Varchar64Param1, displayName);
+            AddInputParam(pDbCommand, "p_descr", Varchar256Param2, description);
+            AddInputParam(pDbCommand, "p_version", Varchar64Param2, version);
+            NpgsqlParameter pParamId = AddOutputParam(pDbCommand, "p_id", IntegerParam1);
             OpenConnectionInternally(pConnection);
             pDbCommand.ExecuteNonQuery();
             // The procedure returns the new key as an int. It is turned into an invariant-culture
@@ -318,7 +309,7 @@ public partial class ktayom : IDatabase, ICommandFactory {
         NpgsqlConnection pConnection = CreateConnectionInternally();
         try {
             NpgsqlCommand pDbCommand = CreateSqlCommand(pConnection, "up_spdm_package_delete");
-            AddInputParam(pDbCommand, "p_id", jqpvwk, packageId);
+            AddInputParam(pDbCommand, "p_id", IntegerParam1, packageId);
             OpenConnectionInternally(pConnection);
             pDbCommand.ExecuteNonQuery();
 
@@ -350,11 +341,11 @@ public partial class ktayom : IDatabase, ICommandFactory {
         NpgsqlConnection pConnection = CreateConnectionInternally();
         try {
             NpgsqlCommand pDbCommand = CreateSqlCommand(pConnection, "up_spdm_package_update");
-            AddInputParam(pDbCommand, "p_id", jqpvwk, packageId);
-            AddInputParam(pDbCommand, "p_name", jqpvwl, scope.ognajm);
-            AddInputParam(pDbCommand, "p_dispname", jqpvwm, displayName);
-            AddInputParam(pDbCommand, "p_descr", jqpvwo, description);
-            AddInputParam(pDbCommand, "p_version", jqpvwq, version);
+            AddInputParam(pDbCommand, "p_id", IntegerParam1, packageId);
+            AddInputParam(pDbCommand, "p_name", Varchar128Param1, scope.ognajm);
+            AddInputParam(pDbCommand, "p_dispname", Varchar64Param1, displayName);
+            AddInputParam(pDbCommand, "p_descr", Varchar256Param2, description);
+            AddInputParam(pDbCommand, "p_version", Varchar64Param2, version);
             OpenConnectionInternally(pConnection);
             pDbCommand.ExecuteNonQuery();
 
@@ -387,11 +378,11 @@ public partial class ktayom : IDatabase, ICommandFactory {
         NpgsqlConnection pConnection = CreateConnectionInternally();
         try {
             NpgsqlCommand pDbCommand = CreateSqlCommand(pConnection, "up_spdm_package_getdetail");
-            NpgsqlParameter pParamId = AddInputParam(pDbCommand, "p_id", jqpvwk, packageId);
-            NpgsqlParameter pParamName = AddOutputParam(pDbCommand, "p_name", jqpvwl);
-            NpgsqlParameter pParamDisplayName = AddOutputParam(pDbCommand, "p_dispname", jqpvwm);
-            NpgsqlParameter pParamDescription = AddOutputParam(pDbCommand, "p_descr", jqpvwo);
-            NpgsqlParameter pParamVersion = AddOutputParam(pDbCommand, "p_version", jqpvwq);
+            NpgsqlParameter pParamId = AddInputParam(pDbCommand, "p_id", IntegerParam1, packageId);
+            NpgsqlParameter pParamName = AddOutputParam(pDbCommand, "p_name", Varchar128Param1);
+            NpgsqlParameter pParamDisplayName = AddOutputParam(pDbCommand, "p_dispname", Varchar64Param1);
+            NpgsqlParameter pParamDescription = AddOutputParam(pDbCommand, "p_descr", Varchar256Param2);
+            NpgsqlParameter pParamVersion = AddOutputParam(pDbCommand, "p_version", Varchar64Param2);
             OpenConnectionInternally(pConnection);
             pDbCommand.ExecuteNonQuery();
             // A NULL name output marks the package as missing.
@@ -425,11 +416,11 @@ public partial class ktayom : IDatabase, ICommandFactory {
         NpgsqlConnection pConnection = CreateConnectionInternally();
         try {
             NpgsqlCommand pDbCommand = CreateSqlCommand(pConnection, "up_spdm_package_getdetail_byname");
-            NpgsqlParameter pParamId = AddOutputParam(pDbCommand, "p_id", jqpvwk);
-            NpgsqlParameter pParamName = AddInputParam(pDbCommand, "p_name", jqpvwl, name);
-            NpgsqlParameter pParamDisplayName = AddOutputParam(pDbCommand, "p_dispname", jqpvwm);
-            NpgsqlParameter pParamDescription = AddOutputParam(pDbCommand, "p_descr", jqpvwo);
-            NpgsqlParameter pParamVersion = AddOutputParam(pDbCommand, "p_version", jqpvwq);
+            NpgsqlParameter pParamId = AddOutputParam(pDbCommand, "p_id", IntegerParam1);
+            NpgsqlParameter pParamName = AddInputParam(pDbCommand, "p_name", Varchar128Param1, name);
+            NpgsqlParameter pParamDisplayName = AddOutputParam(pDbCommand, "p_dispname", Varchar64Param1);
+            NpgsqlParameter pParamDescription = AddOutputParam(pDbCommand, "p_descr", Varchar256Param2);
+            NpgsqlParameter pParamVersion = AddOutputParam(pDbCommand, "p_version", Varchar64Param2);
             OpenConnectionInternally(pConnection);
             pDbCommand.ExecuteNonQuery();
             // Here the id output decides whether the package was found, because the name is an
@@ -506,8 +497,8 @@ public partial class ktayom : IDatabase, ICommandFactory {
         NpgsqlConnection pConnection = CreateConnectionInternally();
         try {
             NpgsqlCommand pDbCommand = CreateSqlCommand(pConnection, "up_spdm_package_dpcy_add");
-            AddInputParam(pDbCommand, "p_id", jqpvwk, packageId);
-            AddInputParam(pDbCommand, "p_tgtid", jqpvwk, targetPackageId);
+            AddInputParam(pDbCommand, "p_id", IntegerParam1, packageId);
+            AddInputParam(pDbCommand, "p_tgtid", IntegerParam1, targetPackageId);
             OpenConnectionInternally(pConnection);
             pDbCommand.ExecuteNonQuery();
 
@@ -541,8 +532,8 @@ public partial class ktayom : IDatabase, ICommandFactory {
         NpgsqlConnection pConnection = CreateConnectionInternally();
         try {
             NpgsqlCommand pDbCommand = CreateSqlCommand(pConnection, "up_spdm_package_dpcy_remove");
-            AddInputParam(pDbCommand, "p_id", jqpvwk, packageId);
-            AddInputParam(pDbCommand, "p_tgtid", jqpvwk, targetPackageId);
+            AddInputParam(pDbCommand, "p_id", IntegerParam1, packageId);
+            AddInputParam(pDbCommand, "p_tgtid", IntegerParam1, targetPackageId);
             OpenConnectionInternally(pConnection);
             pDbCommand.ExecuteNonQuery();
 
@@ -572,7 +563,7 @@ public partial class ktayom : IDatabase, ICommandFactory {
         NpgsqlConnection pConnection = CreateConnectionInternally();
         try {
             NpgsqlCommand pDbCommand = CreateSqlCommand(pConnection, "up_spdm_package_dpcy_getlist");
-            AddInputParam(pDbCommand, "p_id", jqpvwk, packageId);
+            AddInputParam(pDbCommand, "p_id", IntegerParam1, packageId);
             OpenConnectionInternally(pConnection);
             using (NpgsqlDataReader drPackages = pDbCommand.ExecuteReader(System.Data.CommandBehavior.Default)) {
                 while (drPackages.Read()) {
@@ -611,7 +602,7 @@ public partial class ktayom : IDatabase, ICommandFactory {
         NpgsqlConnection pConnection = CreateConnectionInternally();
         try {
             NpgsqlCommand pDbCommand = CreateSqlCommand(pConnection, "up_spdm_package_getdependent");
-            AddInputParam(pDbCommand, "p_id", jqpvwk, packageId);
+            AddInputParam(pDbCommand, "p_id", IntegerParam1, packageId);
             OpenConnectionInternally(pConnection);
             using (NpgsqlDataReader drPackages = pDbCommand.ExecuteReader(System.Data.CommandBehavior.Default)) {
                 while (drPackages.Read()) {
@@ -648,7 +639,7 @@ public partial class ktayom : IDatabase, ICommandFactory {
         NpgsqlConnection pConnection = CreateConnectionInternally();
         try {
             NpgsqlCommand pDbCommand = CreateSqlCommand(pConnection, "up_spdm_package_getattrtypes");
-            AddInputParam(pDbCommand, "p_id", jqpvwk, packageId);
+            AddInputParam(pDbCommand, "p_id", IntegerParam1, packageId);
             OpenConnectionInternally(pConnection);
             using (NpgsqlDataReader drAttrTypes = pDbCommand.ExecuteReader(System.Data.CommandBehavior.Default)) {
                 while (drAttrTypes.Read()) {

@@ -9,13 +9,15 @@ using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 
 
+namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
+
 /// PostgreSQL implementation of IceNet Meta Access Framework
-public partial class ktayom : IDatabase, ICommandFactory
+public partial class CDatabase : IDatabase, ICommandFactory
 {
     /// Gets all role types an object type records can be connected to
     public void ObjTypeGetRoles(string id, RelDirection direction, out RoleTypeRecord[] aRoleTypes)
     {
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber(nameof(id), id, true);
 
         // The string id is turned into an integer before any connection is taken, so a malformed
@@ -23,18 +25,18 @@ public partial class ktayom : IDatabase, ICommandFactory
         int nId = ktayok.fubqht(id, v => qwqhki.cwibfl(v));
         List<RoleTypeRecord> lRoleTypes = new List<RoleTypeRecord>();
 
-        NpgsqlConnection conn = dtocru();
+        NpgsqlConnection conn = CreateConnectionInternally();
 
         try
         {
-            NpgsqlCommand cmd = dtocrx(conn, "up_spdm_objtype_roles_getlist");
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_roles_getlist");
 
-            dtocrz(cmd, "p_id", jqpvwk, nId);
+            AddInputParam(cmd, "p_id", IntegerParam1, nId);
             // The procedure takes the direction as a code from fubqhj; eDir12 maps to forward and
             // every other value to reverse.
-            dtocrz(cmd, "p_direction", jqpvws, ktayok.fubqhj(direction == RelDirection.eDir12 ? Direction.fwd : Direction.rev));
+            AddInputParam(cmd, "p_direction", Char10Param1, ktayok.fubqhj(direction == RelDirection.Forward ? Direction.From : Direction.To));
 
-            dtocrv(conn);
+            OpenConnectionInternally(conn);
 
             using (NpgsqlDataReader reader = cmd.ExecuteReader(CommandBehavior.Default))
             {
@@ -78,7 +80,7 @@ public partial class ktayom : IDatabase, ICommandFactory
         {
             // The connection is returned in every path, including after a mapped error, so no
             // connection is left open when fubqib rethrows.
-            dtocrw(conn);
+            ReleaseConnectionInternally(conn);
         }
 
         aRoleTypes = lRoleTypes.ToArray();
@@ -87,7 +89,7 @@ public partial class ktayom : IDatabase, ICommandFactory
     /// Creates a new object type attribute definition
     public void ObjTypeCreateAttrDef(string objTypeId, string attrTypeId, string name, string displayName, string description, AttrStorageType storageType, bool isIndexed, int position, out string id)
     {
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber(nameof(objTypeId), objTypeId, true);
         qwqhki.cwiber(nameof(attrTypeId), attrTypeId, true);
         qwqhki.cwiber(nameof(name), name, true);
@@ -98,7 +100,7 @@ public partial class ktayom : IDatabase, ICommandFactory
 
         // dtocse runs before any id is parsed or a connection is taken, which holds for every
         // method here that changes the schema; the read methods skip it.
-        dtocse();
+        NotifyDbModification();
 
         int nObjTypeId = ktayok.fubqht(objTypeId, v => qwqhki.cwibfl(v));
         int nAttrTypeId = ktayok.fubqht(attrTypeId, v => qwqhki.cwibfg(v));
@@ -106,24 +108,24 @@ public partial class ktayom : IDatabase, ICommandFactory
         // id stays empty unless the procedure completes and fills p_id.
         id = "";
 
-        NpgsqlConnection conn = dtocru();
+        NpgsqlConnection conn = CreateConnectionInternally();
 
         try
         {
-            NpgsqlCommand cmd = dtocrx(conn, "up_spdm_objtype_attrdef_create");
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_attrdef_create");
 
-            dtocrz(cmd, "p_objtypeid", jqpvwk, nObjTypeId);
-            dtocrz(cmd, "p_attrtypeid", jqpvwk, nAttrTypeId);
-            dtocrz(cmd, "p_name", jqpvwl, name);
-            dtocrz(cmd, "p_dispname", jqpvwm, displayName);
-            dtocrz(cmd, "p_descr", jqpvwo, description);
-            dtocrz(cmd, "p_storagetype", jqpvwx, ktayok.fubqhh(storageType));
-            dtocrz(cmd, "p_indexed", jqpvxt, isIndexed);
-            dtocrz(cmd, "p_pos", jqpvxl, position);
+            AddInputParam(cmd, "p_objtypeid", IntegerParam1, nObjTypeId);
+            AddInputParam(cmd, "p_attrtypeid", IntegerParam1, nAttrTypeId);
+            AddInputParam(cmd, "p_name", Varchar128Param1, name);
+            AddInputParam(cmd, "p_dispname", Varchar64Param1, displayName);
+            AddInputParam(cmd, "p_descr", Varchar256Param2, description);
+            AddInputParam(cmd, "p_storagetype", Char1Param1, ktayok.fubqhh(storageType));
+            AddInputParam(cmd, "p_indexed", BooleanParam, isIndexed);
+            AddInputParam(cmd, "p_pos", IntegerParam3, position);
 
-            NpgsqlParameter pId = dtocsb(cmd, "p_id", jqpvwk);
+            NpgsqlParameter pId = AddOutputParam(cmd, "p_id", IntegerParam1);
 
-            dtocrv(conn);
+            OpenConnectionInternally(conn);
 
             cmd.ExecuteNonQuery();
 
@@ -141,38 +143,38 @@ public partial class ktayom : IDatabase, ICommandFactory
             // not mapped.
             ktayok.fubqia(e, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(objTypeId, e));
             ktayok.fubqia(e, "PDTX_SCM_ATRTP_NEX", () => qwqhki.cwibfg(attrTypeId, e));
-            ktayok.fubqia(e, "PDTX_SCM_ATRDF_AEX", () => qwqhki.cwibgi(name, e));
+            ktayok.fubqia(e, "PDTX_SCM_ATRDF_AEX", () => ExceptionHelper.ThrowModelError2407(e, "", name));
 
             ktayok.fubqib(e);
         }
         finally
         {
-            dtocrw(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
     /// Deletes an object type attribute definition
     public void ObjTypeDeleteAttrDef(string objTypeId, string attrDefId)
     {
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber(nameof(objTypeId), objTypeId, true);
         qwqhki.cwiber(nameof(attrDefId), attrDefId, true);
 
-        dtocse();
+        NotifyDbModification();
 
         int nObjTypeId = ktayok.fubqht(objTypeId, v => qwqhki.cwibfl(v));
         int nAttrDefId = ktayok.fubqht(attrDefId, v => qwqhki.cwibfp(v));
 
-        NpgsqlConnection conn = dtocru();
+        NpgsqlConnection conn = CreateConnectionInternally();
         
         try
         {
-            NpgsqlCommand cmd = dtocrx(conn, "up_spdm_objtype_attrdef_delete");
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_attrdef_delete");
 
-            dtocrz(cmd, "p_objtypeid", jqpvwk, nObjTypeId);
-            dtocrz(cmd, "p_attrdefid", jqpvwk, nAttrDefId);
+            AddInputParam(cmd, "p_objtypeid", IntegerParam1, nObjTypeId);
+            AddInputParam(cmd, "p_attrdefid", IntegerParam1, nAttrDefId);
 
-            dtocrv(conn);
+            OpenConnectionInternally(conn);
 
             cmd.ExecuteNonQuery();
         }
@@ -187,7 +189,7 @@ public partial class ktayom : IDatabase, ICommandFactory
         }
         finally
         {
-            dtocrw(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
@@ -195,30 +197,30 @@ public partial class ktayom : IDatabase, ICommandFactory
     public void ObjTypeUpdateAttrDef(string attrDefId, string name, string displayName,
         string description, AttrStorageType storageType, bool isIndexed)
     {
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber(nameof(attrDefId), attrDefId, true);
         qwqhki.cwiber(nameof(name), name, true);
         qwqhki.cwiber(nameof(displayName), displayName, true);
         qwqhki.cwibeq(nameof(description), description);
 
-        dtocse();
+        NotifyDbModification();
 
         int nAttrDefId = ktayok.fubqht(attrDefId, v => qwqhki.cwibfp(v));
 
-        NpgsqlConnection conn = dtocru();
+        NpgsqlConnection conn = CreateConnectionInternally();
 
         try
         {
-            NpgsqlCommand cmd = dtocrx(conn, "up_spdm_objtype_attrdef_update");
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_attrdef_update");
 
-            dtocrz(cmd, "p_attrdefid", jqpvwk, nAttrDefId);
-            dtocrz(cmd, "p_name", jqpvwl, name);
-            dtocrz(cmd, "p_dispname", jqpvwm, displayName);
-            dtocrz(cmd, "p_descr", jqpvwo, description);
-            dtocrz(cmd, "p_storagetype", jqpvwx, ktayok.fubqhh(storageType));
-            dtocrz(cmd, "p_indexed", jqpvxt, isIndexed);
+            AddInputParam(cmd, "p_attrdefid", IntegerParam1, nAttrDefId);
+            AddInputParam(cmd, "p_name", Varchar128Param1, name);
+            AddInputParam(cmd, "p_dispname", Varchar64Param1, displayName);
+            AddInputParam(cmd, "p_descr", Varchar256Param2, description);
+            AddInputParam(cmd, "p_storagetype", Char1Param1, ktayok.fubqhh(storageType));
+            AddInputParam(cmd, "p_indexed", BooleanParam, isIndexed);
 
-            dtocrv(conn);
+            OpenConnectionInternally(conn);
 
             cmd.ExecuteNonQuery();
         }
@@ -227,38 +229,38 @@ public partial class ktayom : IDatabase, ICommandFactory
         catch (Exception e)
         {
             ktayok.fubqia(e, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(attrDefId, e));
-            ktayok.fubqia(e, "PDTX_SCM_ATRDF_AEX", () => qwqhki.cwibgi(name, e));
+            ktayok.fubqia(e, "PDTX_SCM_ATRDF_AEX", () => ExceptionHelper.ThrowModelError2407(e, "", name));
 
             ktayok.fubqib(e);
         }
         finally
         {
-            dtocrw(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
     /// Change the attibute type of an object type attribute definition
     public void ObjTypeChangeAttrDefAttrType(string attrDefId, string attrTypeId)
     {
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber(nameof(attrDefId), attrDefId, true);
         qwqhki.cwiber(nameof(attrTypeId), attrTypeId, true);
 
-        dtocse();
+        NotifyDbModification();
 
         int nAttrDefId = ktayok.fubqht(attrDefId, v => qwqhki.cwibfp(v));
         int nAttrTypeId = ktayok.fubqht(attrTypeId, v => qwqhki.cwibfg(v));
 
-        NpgsqlConnection conn = dtocru();
+        NpgsqlConnection conn = CreateConnectionInternally();
 
         try
         {
-            NpgsqlCommand cmd = dtocrx(conn, "up_spdm_objtype_attrdef_change_attrtype");
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_attrdef_change_attrtype");
 
-            dtocrz(cmd, "p_attrdefid", jqpvwk, nAttrDefId);
-            dtocrz(cmd, "p_attrtypeid", jqpvwk, nAttrTypeId);
+            AddInputParam(cmd, "p_attrdefid", IntegerParam1, nAttrDefId);
+            AddInputParam(cmd, "p_attrtypeid", IntegerParam1, nAttrTypeId);
 
-            dtocrv(conn);
+            OpenConnectionInternally(conn);
 
             cmd.ExecuteNonQuery();
         }
@@ -273,34 +275,34 @@ public partial class ktayom : IDatabase, ICommandFactory
         }
         finally
         {
-            dtocrw(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
     /// Move an object type attribute definition to another object type
     public void ObjTypeMoveAttrDef(string attrDefId, string objTypeId, int position)
     {
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber(nameof(attrDefId), attrDefId, true);
         qwqhki.cwiber(nameof(objTypeId), objTypeId, true);
 
-        dtocse();
+        NotifyDbModification();
 
         int nAttrDefId = ktayok.fubqht(attrDefId, v => qwqhki.cwibfp(v));
         int nObjTypeId = ktayok.fubqht(objTypeId, v => qwqhki.cwibfl(v));
 
-        NpgsqlConnection conn = dtocru();
+        NpgsqlConnection conn = CreateConnectionInternally();
 
         try
         {
-            NpgsqlCommand cmd = dtocrx(conn, "up_spdm_objtype_attrdef_move");
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_attrdef_move");
 
-            dtocrz(cmd, "p_attrdefid", jqpvwk, nAttrDefId);
-            dtocrz(cmd, "p_objtypeid", jqpvwk, nObjTypeId);
+            AddInputParam(cmd, "p_attrdefid", IntegerParam1, nAttrDefId);
+            AddInputParam(cmd, "p_objtypeid", IntegerParam1, nObjTypeId);
             // position is passed through unchecked; its range is left to the stored procedure.
-            dtocrz(cmd, "p_pos", jqpvxl, position);
+            AddInputParam(cmd, "p_pos", IntegerParam3, position);
 
-            dtocrv(conn);
+            OpenConnectionInternally(conn);
 
             cmd.ExecuteNonQuery();
         }
@@ -312,36 +314,36 @@ public partial class ktayom : IDatabase, ICommandFactory
             ktayok.fubqia(e, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(objTypeId, e));
             // An "already exists" error on a move is reported against attrDefId, since the
             // definition's name is not passed to this method.
-            ktayok.fubqia(e, "PDTX_SCM_ATRDF_AEX", () => qwqhki.cwibgi(attrDefId, e));
+            ktayok.fubqia(e, "PDTX_SCM_ATRDF_AEX", () => ExceptionHelper.ThrowModelError2407(e, "", attrDefId));
 
             ktayok.fubqib(e);
         }
         finally
         {
-            dtocrw(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
     /// Set the position of an attribute definition
     public void ObjTypeSetAttrDefPos(string attrDefId, int position)
     {
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber(nameof(attrDefId), attrDefId, true);
 
-        dtocse();
+        NotifyDbModification();
 
         int nAttrDefId = ktayok.fubqht(attrDefId, v => qwqhki.cwibfp(v));
 
-        NpgsqlConnection conn = dtocru();
+        NpgsqlConnection conn = CreateConnectionInternally();
 
         try
         {
-            NpgsqlCommand cmd = dtocrx(conn, "up_spdm_objtype_attrdef_setpos");
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_attrdef_setpos");
 
-            dtocrz(cmd, "p_attrdefid", jqpvwk, nAttrDefId);
-            dtocrz(cmd, "p_pos", jqpvxl, position);
+            AddInputParam(cmd, "p_attrdefid", IntegerParam1, nAttrDefId);
+            AddInputParam(cmd, "p_pos", IntegerParam3, position);
 
-            dtocrv(conn);
+            OpenConnectionInternally(conn);
 
             cmd.ExecuteNonQuery();
         }
@@ -355,14 +357,14 @@ public partial class ktayom : IDatabase, ICommandFactory
         }
         finally
         {
-            dtocrw(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
     /// Gets the attribute definitions of an object type
     public void ObjTypeGetAttrDefs(string id, out ObjAttrDefRecord[] aAttrDefs)
     {
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber(nameof(id), id, false);
 
         // An empty or null id is allowed here and becomes -1 instead of being parsed, so the
@@ -370,15 +372,15 @@ public partial class ktayom : IDatabase, ICommandFactory
         int nObjTypeId = String.IsNullOrEmpty(id) ? -1 : ktayok.fubqht(id, v => qwqhki.cwibfl(v));
         List<ObjAttrDefRecord> lAttrDefs = new List<ObjAttrDefRecord>();
 
-        NpgsqlConnection conn = dtocru();
+        NpgsqlConnection conn = CreateConnectionInternally();
 
         try
         {
-            NpgsqlCommand cmd = dtocrx(conn, "up_spdm_objtype_attrdef_getlist");
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_attrdef_getlist");
 
-            dtocrz(cmd, "p_id", jqpvwk, nObjTypeId);
+            AddInputParam(cmd, "p_id", IntegerParam1, nObjTypeId);
 
-            dtocrv(conn);
+            OpenConnectionInternally(conn);
 
             using (NpgsqlDataReader reader = cmd.ExecuteReader(CommandBehavior.Default))
             {
@@ -421,7 +423,7 @@ public partial class ktayom : IDatabase, ICommandFactory
         }
         finally
         {
-            dtocrw(conn);
+            ReleaseConnectionInternally(conn);
         }
 
         // The array is built only after the connection is returned; if fubqib throws, the out
@@ -432,7 +434,7 @@ public partial class ktayom : IDatabase, ICommandFactory
     /// Gets the attribute definition of an object type
     public void ObjTypeGetAttrDef(string attrDefId, out bool isFound, out ObjAttrDefRecord sAttrDef)
     {
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber(nameof(attrDefId), attrDefId, true);
 
         // Both outputs are set before any early return or exception so callers always get a
@@ -449,30 +451,30 @@ public partial class ktayom : IDatabase, ICommandFactory
             return;
         }
 
-        NpgsqlConnection conn = dtocru();
+        NpgsqlConnection conn = CreateConnectionInternally();
 
         try
         {
-            NpgsqlCommand cmd = dtocrx(conn, "up_spdm_objtype_attrdef_getdetail");
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtype_attrdef_getdetail");
 
-            NpgsqlParameter pId = dtocrz(cmd, "p_adid", jqpvwk, nAttrDefId);
-            NpgsqlParameter pObjTypeId = dtocsb(cmd, "p_objtypeid", jqpvwk);
-            NpgsqlParameter pName = dtocsb(cmd, "p_name", jqpvwl);
-            NpgsqlParameter pDisplayName = dtocsb(cmd, "p_dispname", jqpvwm);
-            NpgsqlParameter pDescription = dtocsb(cmd, "p_descr", jqpvwo);
-            NpgsqlParameter pStorageType = dtocsb(cmd, "p_storagetype", jqpvwx);
-            NpgsqlParameter pIsIndexed = dtocsb(cmd, "p_indexed", jqpvxt);
-            NpgsqlParameter pPos = dtocsb(cmd, "p_pos", jqpvxl);
-            NpgsqlParameter pAtrTypeId = dtocsb(cmd, "p_at_id", jqpvwk);
-            NpgsqlParameter pAtrTypeName = dtocsb(cmd, "p_at_name", jqpvwl);
-            NpgsqlParameter pAtrTypeDisplayName = dtocsb(cmd, "p_at_dispname", jqpvwm);
-            NpgsqlParameter pAtrTypeDescription = dtocsb(cmd, "p_at_descr", jqpvwo);
-            NpgsqlParameter pAtrTypeValueType = dtocsb(cmd, "p_at_valtype", jqpvwu);
-            NpgsqlParameter pAtrTypeUom = dtocsb(cmd, "p_at_uom", jqpvwv);
-            NpgsqlParameter pAtrTypeRangeSpec = dtocsb(cmd, "p_at_rangespec", jqpvww);
-            NpgsqlParameter pAtrTypeMpId = dtocsb(cmd, "p_at_packid", jqpvwk);
+            NpgsqlParameter pId = AddInputParam(cmd, "p_adid", IntegerParam1, nAttrDefId);
+            NpgsqlParameter pObjTypeId = AddOutputParam(cmd, "p_objtypeid", IntegerParam1);
+            NpgsqlParameter pName = AddOutputParam(cmd, "p_name", Varchar128Param1);
+            NpgsqlParameter pDisplayName = AddOutputParam(cmd, "p_dispname", Varchar64Param1);
+            NpgsqlParameter pDescription = AddOutputParam(cmd, "p_descr", Varchar256Param2);
+            NpgsqlParameter pStorageType = AddOutputParam(cmd, "p_storagetype", Char1Param1);
+            NpgsqlParameter pIsIndexed = AddOutputParam(cmd, "p_indexed", BooleanParam);
+            NpgsqlParameter pPos = AddOutputParam(cmd, "p_pos", IntegerParam3);
+            NpgsqlParameter pAtrTypeId = AddOutputParam(cmd, "p_at_id", IntegerParam1);
+            NpgsqlParameter pAtrTypeName = AddOutputParam(cmd, "p_at_name", Varchar128Param1);
+            NpgsqlParameter pAtrTypeDisplayName = AddOutputParam(cmd, "p_at_dispname", Varchar64Param1);
+            NpgsqlParameter pAtrTypeDescription = AddOutputParam(cmd, "p_at_descr", Varchar256Param2);
+            NpgsqlParameter pAtrTypeValueType = AddOutputParam(cmd, "p_at_valtype", Char10Param3);
+            NpgsqlParameter pAtrTypeUom = AddOutputParam(cmd, "p_at_uom", Varchar50Param);
+            NpgsqlParameter pAtrTypeRangeSpec = AddOutputParam(cmd, "p_at_rangespec", Varchar512Param);
+            NpgsqlParameter pAtrTypeMpId = AddOutputParam(cmd, "p_at_packid", IntegerParam1);
 
-            dtocrv(conn);
+            OpenConnectionInternally(conn);
 
             cmd.ExecuteNonQuery();
 
@@ -511,7 +513,7 @@ public partial class ktayom : IDatabase, ICommandFactory
         }
         finally
         {
-            dtocrw(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
@@ -520,22 +522,22 @@ public partial class ktayom : IDatabase, ICommandFactory
     /// Refreshes the object type cache
     public void dtocsk()
     {
-        dtocsd();
-        dtocse();
+        TraceFncApi();
+        NotifyDbModification();
 
-        NpgsqlConnection conn = dtocru();
+        NpgsqlConnection conn = CreateConnectionInternally();
 
         try
         {
             // The object type cache is rebuilt as a whole by the stored procedure; no arguments
             // are passed.
-            NpgsqlCommand cmd = dtocrx(conn, "up_spdm_objtypecache_generate");
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_objtypecache_generate");
 
-            dtocrv(conn);
+            OpenConnectionInternally(conn);
 
             // dtocrs is applied after the connection opens and before execution; among these
             // methods only this one and RelTypeDelete do so.
-            dtocrs(cmd);
+            prepareCommand(cmd);
 
             cmd.ExecuteNonQuery();
         }
@@ -547,7 +549,7 @@ public partial class ktayom : IDatabase, ICommandFactory
         }
         finally
         {
-            dtocrw(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
@@ -559,7 +561,7 @@ public partial class ktayom : IDatabase, ICommandFactory
         Cardinality cardinalityFrom, Cardinality cardinalityTo,
         bool isOrderedFrom, bool isOrderedTo, string packageId, bool isExtended, out string id)
     {
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber(nameof(name), name, true);
         qwqhki.cwiber(nameof(displayName), displayName, true);
         qwqhki.cwibeq(nameof(description), description);
@@ -569,7 +571,7 @@ public partial class ktayom : IDatabase, ICommandFactory
         qwqhki.cwibeq("descrTo", descriptionTo);
         qwqhki.cwiber(nameof(packageId), packageId, true);
 
-        dtocse();
+        NotifyDbModification();
 
         // The package id is checked as a package id, so a bad value is reported against the
         // package.
@@ -578,27 +580,27 @@ public partial class ktayom : IDatabase, ICommandFactory
         // id stays empty unless the procedure completes and fills p_id.
         id = "";
 
-        NpgsqlConnection conn = dtocru();
+        NpgsqlConnection conn = CreateConnectionInternally();
 
         try
         {
-            NpgsqlCommand cmd = dtocrx(conn, "up_spdm_reltype_create");
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_reltype_create");
 
-            dtocrz(cmd, "p_name", jqpvwl, name);
-            dtocrz(cmd, "p_dispname", jqpvwm, displayName);
-            dtocrz(cmd, "p_descr", jqpvwo, description);
-            dtocrz(cmd, "p_roledescr_from", jqpvwr, descriptionFrom);
-            dtocrz(cmd, "p_roledescr_to", jqpvwr, descriptionTo);
-            dtocrz(cmd, "p_card_from", jqpvwt, ktayok.fubqhl(cardinalityFrom));
-            dtocrz(cmd, "p_card_to", jqpvwt, ktayok.fubqhl(cardinalityTo));
-            dtocrz(cmd, "p_ordered_from", jqpvxt, isOrderedFrom);
-            dtocrz(cmd, "p_ordered_to", jqpvxt, isOrderedTo);
-            dtocrz(cmd, "p_packid", jqpvwk, nPackageId);
-            dtocrz(cmd, "p_extended", jqpvxt, isExtended);
+            AddInputParam(cmd, "p_name", Varchar128Param1, name);
+            AddInputParam(cmd, "p_dispname", Varchar64Param1, displayName);
+            AddInputParam(cmd, "p_descr", Varchar256Param2, description);
+            AddInputParam(cmd, "p_roledescr_from", Varchar256Param4, descriptionFrom);
+            AddInputParam(cmd, "p_roledescr_to", Varchar256Param4, descriptionTo);
+            AddInputParam(cmd, "p_card_from", Char10Param2, ktayok.fubqhl(cardinalityFrom));
+            AddInputParam(cmd, "p_card_to", Char10Param2, ktayok.fubqhl(cardinalityTo));
+            AddInputParam(cmd, "p_ordered_from", BooleanParam, isOrderedFrom);
+            AddInputParam(cmd, "p_ordered_to", BooleanParam, isOrderedTo);
+            AddInputParam(cmd, "p_packid", IntegerParam1, nPackageId);
+            AddInputParam(cmd, "p_extended", BooleanParam, isExtended);
 
-            NpgsqlParameter pId = dtocsb(cmd, "p_id", jqpvwk);
+            NpgsqlParameter pId = AddOutputParam(cmd, "p_id", IntegerParam1);
 
-            dtocrv(conn);
+            OpenConnectionInternally(conn);
 
             cmd.ExecuteNonQuery();
 
@@ -611,39 +613,39 @@ public partial class ktayom : IDatabase, ICommandFactory
             // A missing package or a duplicate relationship type name is reported against the
             // argument that caused it.
             ktayok.fubqia(e, "PDTX_SCM_PACKG_NEX", () => qwqhki.cwibfc(packageId, e));
-            ktayok.fubqia(e, "PDTX_SCM_RELTP_AEX", () => qwqhki.cwibgc(name, e));
+            ktayok.fubqia(e, "PDTX_SCM_RELTP_AEX", () => ExceptionHelper.ThrowModelError2502(e, name));
 
             ktayok.fubqib(e);
         }
         finally
         {
-            dtocrw(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 
     /// Deletes a relationship type
     public void RelTypeDelete(string id)
     {
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber(nameof(id), id, true);
 
-        dtocse();
+        NotifyDbModification();
 
         // The relationship type id is parsed with the relationship type check, so a malformed id
         // is reported as that kind of id.
         int nId = ktayok.fubqht(id, v => qwqhki.cwibfr(v));
 
-        NpgsqlConnection conn = dtocru();
+        NpgsqlConnection conn = CreateConnectionInternally();
         
         try
         {
-            NpgsqlCommand cmd = dtocrx(conn, "up_spdm_reltype_delete");
+            NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_reltype_delete");
 
-            dtocrz(cmd, "p_id", jqpvwk, nId);
+            AddInputParam(cmd, "p_id", IntegerParam1, nId);
 
-            dtocrv(conn);
+            OpenConnectionInternally(conn);
 
-            dtocrs(cmd);
+            prepareCommand(cmd);
 
             cmd.ExecuteNonQuery();
         }
@@ -659,7 +661,7 @@ public partial class ktayom : IDatabase, ICommandFactory
         }
         finally
         {
-            dtocrw(conn);
+            ReleaseConnectionInternally(conn);
         }
     }
 }

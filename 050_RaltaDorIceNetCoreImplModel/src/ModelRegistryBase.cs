@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using RaltaDor.IceNet.Core.BaseUtils;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
@@ -12,9 +11,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model
   /// <summary>
   /// Basisklasse für Modelregistraturen.
   /// </summary>
-  public abstract class ModelRegistryBase : CoreObject
+  public abstract class ModelRegistryBase : CoreObject, Base.IObjectImplRegistry
   {
-    private static readonly ILogger LOG = RuntimeCfgUtil.GetLogger("ic.md.ir");
+    private static readonly ILogger LOG = qwqhmi.semqkr("ic.md.ir");
     private static TypeComparer s_typeComparer = new TypeComparer();
 
     #region Implementation of IImplRegistry
@@ -49,66 +48,66 @@ namespace RaltaDor.IceNet.CoreImpl.Model
     public IObjectImplFactory GetObjectImplFactory(IObjType pObjType, Type pRequestedInterface)
     {
       IObjectImplFactory result = null;
-      IDictionary<Type, Base.Tuple<IObjectImplFactory, string>> methodImplDictionary = null;
+      IDictionary<Type, qwqhkr<IObjectImplFactory, string>> methodImplDictionary = null;
       // Unknown type ids and types without implementations both yield null.
       if (m_methodImplDictionary.TryGetValue(pObjType.Id, out methodImplDictionary) && methodImplDictionary != null)
       {
-        Base.Tuple<IObjectImplFactory, string> methodImplementation;
+        qwqhkr<IObjectImplFactory, string> methodImplementation;
         if (methodImplDictionary.TryGetValue(pRequestedInterface, out methodImplementation))
-          result = methodImplementation.Item1;
+          result = methodImplementation.First;
       }
       return result;
     }
 
-    public List<Base.Tuple<IObjectImplFactory, string>> GetObjectEventImplCollection(IObjType pObjType, Type pRequestedInterface)
+    public List<qwqhkr<IObjectImplFactory, string>> GetObjectImplFactories(IObjType pObjType, Type pRequestedInterface)
     {
-      List<Base.Tuple<IObjectImplFactory, string>> result = null;
-      IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>> eventImplDictionary = null;
+      List<qwqhkr<IObjectImplFactory, string>> result = null;
+      IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>> eventImplDictionary = null;
       // Returns the shared list from the registry; callers get null when nothing is registered,
       // and any change to the list alters the registry.
       if (m_eventImplDictionary.TryGetValue(pObjType.Id, out eventImplDictionary) && eventImplDictionary != null)
       {
-        List<Base.Tuple<IObjectImplFactory, string>> eventImplementation;
+        List<qwqhkr<IObjectImplFactory, string>> eventImplementation;
         if (eventImplDictionary.TryGetValue(pRequestedInterface, out eventImplementation))
           result = eventImplementation;
       }
       return result;
     }
 
-    public IDictionary<string, IDictionary<string, string>> Analyze()
+    public IDictionary<string, IDictionary<string, string>> GetImplTypeMappings()
     {
       IDictionary<string, IDictionary<string, string>> result = new Dictionary<string, IDictionary<string, string>>();
       // Types whose map is null appear in the result with a null description.
       foreach (string strObjType in m_methodImplDictionary.Keys)
       {
         IDictionary<string, string> objTypeDesc = null;
-        IDictionary<Type, Base.Tuple<IObjectImplFactory, string>> methodImplDict = m_methodImplDictionary[strObjType];
+        IDictionary<Type, qwqhkr<IObjectImplFactory, string>> methodImplDict = m_methodImplDictionary[strObjType];
         if (methodImplDict != null)
         {
           objTypeDesc = new SortedList<string, string>();
           foreach (Type key in methodImplDict.Keys)
-            objTypeDesc[key.FullName] = methodImplDict[key].Item1.GetType().FullName;
+            objTypeDesc[key.FullName] = methodImplDict[key].First.GetType().FullName;
         }
         result[strObjType] = objTypeDesc;
       }
       return result;
     }
 
-    public IDictionary<string, IDictionary<string, IList<string>>> AnalyzeEvents()
+    public IDictionary<string, IDictionary<string, IList<string>>> GetImplTypeListMappings()
     {
       IDictionary<string, IDictionary<string, IList<string>>> result = new Dictionary<string, IDictionary<string, IList<string>>>();
       foreach (string strObjType in m_eventImplDictionary.Keys)
       {
         IDictionary<string, IList<string>> objTypeDesc = null;
-        IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>> methodImplDict = m_eventImplDictionary[strObjType];
+        IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>> methodImplDict = m_eventImplDictionary[strObjType];
         if (methodImplDict != null)
         {
           objTypeDesc = new SortedList<string, IList<string>>();
           foreach (Type key in methodImplDict.Keys)
           {
             IList<string> implFactoryNames = new List<string>();
-            foreach (Base.Tuple<IObjectImplFactory, string> factoryTuple in methodImplDict[key])
-              implFactoryNames.Add(factoryTuple.Item1.GetType().FullName);
+            foreach (qwqhkr<IObjectImplFactory, string> factoryTuple in methodImplDict[key])
+              implFactoryNames.Add(factoryTuple.First.GetType().FullName);
             objTypeDesc[key.FullName] = implFactoryNames;
           }
         }
@@ -134,14 +133,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model
       while (iEnumId2Name.MoveNext())
         this.m_dcObjTypeName2Id[iEnumId2Name.Current.Value] = iEnumId2Name.Current.Key;
 
-      this.m_dcMethodImplPrototypes = new Dictionary<string, IDictionary<Type, Base.Tuple<IObjectImplFactory, string>>>();
-      this.m_dcMethodImplEvents = new Dictionary<string, IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>>>();
+      this.m_dcMethodImplPrototypes = new Dictionary<string, IDictionary<Type, qwqhkr<IObjectImplFactory, string>>>();
+      this.m_dcMethodImplEvents = new Dictionary<string, IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>>>();
 
       LOG.Info("Scanning assemblies...");
       foreach (Assembly assembly in this.m_cnImplAssemblies)
       {
         LOG.Info("Scanning assembly [" + assembly.FullName + "] for BO implementations...");
-        foreach (Type implementationType in AssemblyUtil.GetLoadableTypes(assembly))
+        foreach (Type implementationType in ReflectionHelper.GetTypesExportedByAssembly(assembly))
         {
           if (implementationType.IsDefined(typeof(ObjectImplAttribute), false))
           {
@@ -166,29 +165,29 @@ namespace RaltaDor.IceNet.CoreImpl.Model
               // interface overwrites the earlier one.
               if (typeof(IObjectEventImpl).IsAssignableFrom(implementationAttribute.Interface))
               {
-                IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>> interface2Factories;
+                IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>> interface2Factories;
                 if (!this.m_dcMethodImplEvents.TryGetValue(strObjTypeId, out interface2Factories))
                 {
-                  interface2Factories = new SortedList<Type, List<Base.Tuple<IObjectImplFactory, string>>>(s_typeComparer);
+                  interface2Factories = new SortedList<Type, List<qwqhkr<IObjectImplFactory, string>>>(s_typeComparer);
                   this.m_dcMethodImplEvents[strObjTypeId] = interface2Factories;
                 }
-                List<Base.Tuple<IObjectImplFactory, string>> factories;
+                List<qwqhkr<IObjectImplFactory, string>> factories;
                 if (!interface2Factories.TryGetValue(implementationAttribute.Interface, out factories))
                 {
-                  factories = new List<Base.Tuple<IObjectImplFactory, string>>();
+                  factories = new List<qwqhkr<IObjectImplFactory, string>>();
                   interface2Factories[implementationAttribute.Interface] = factories;
                 }
-                factories.Add(new Base.Tuple<IObjectImplFactory, string>(factory, strObjTypeId));
+                factories.Add(new qwqhkr<IObjectImplFactory, string>(factory, strObjTypeId));
               }
               else
               {
-                IDictionary<Type, Base.Tuple<IObjectImplFactory, string>> interface2Factory;
+                IDictionary<Type, qwqhkr<IObjectImplFactory, string>> interface2Factory;
                 if (!this.m_dcMethodImplPrototypes.TryGetValue(strObjTypeId, out interface2Factory))
                 {
-                  interface2Factory = new SortedList<Type, Base.Tuple<IObjectImplFactory, string>>(s_typeComparer);
+                  interface2Factory = new SortedList<Type, qwqhkr<IObjectImplFactory, string>>(s_typeComparer);
                   this.m_dcMethodImplPrototypes[strObjTypeId] = interface2Factory;
                 }
-                interface2Factory[implementationAttribute.Interface] = new Base.Tuple<IObjectImplFactory, string>(factory, strObjTypeId);
+                interface2Factory[implementationAttribute.Interface] = new qwqhkr<IObjectImplFactory, string>(factory, strObjTypeId);
               }
             }
           }
@@ -217,29 +216,29 @@ namespace RaltaDor.IceNet.CoreImpl.Model
           //Implementierung registrieren
           if (typeof(IObjectEventImpl).IsAssignableFrom(implementationAttribute.Interface))
           {
-            IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>> interface2Factories;
+            IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>> interface2Factories;
             if (!this.m_dcMethodImplEvents.TryGetValue(strObjTypeId, out interface2Factories))
             {
-              interface2Factories = new SortedList<Type, List<Base.Tuple<IObjectImplFactory, string>>>(s_typeComparer);
+              interface2Factories = new SortedList<Type, List<qwqhkr<IObjectImplFactory, string>>>(s_typeComparer);
               this.m_dcMethodImplEvents[strObjTypeId] = interface2Factories;
             }
-            List<Base.Tuple<IObjectImplFactory, string>> factories;
+            List<qwqhkr<IObjectImplFactory, string>> factories;
             if (!interface2Factories.TryGetValue(implementationAttribute.Interface, out factories))
             {
-              factories = new List<Base.Tuple<IObjectImplFactory, string>>();
+              factories = new List<qwqhkr<IObjectImplFactory, string>>();
               interface2Factories[implementationAttribute.Interface] = factories;
             }
-            factories.Add(new Base.Tuple<IObjectImplFactory, string>(factory, strObjTypeId));
+            factories.Add(new qwqhkr<IObjectImplFactory, string>(factory, strObjTypeId));
           }
           else
           {
-            IDictionary<Type, Base.Tuple<IObjectImplFactory, string>> interface2Factory;
+            IDictionary<Type, qwqhkr<IObjectImplFactory, string>> interface2Factory;
             if (!this.m_dcMethodImplPrototypes.TryGetValue(strObjTypeId, out interface2Factory))
             {
-              interface2Factory = new SortedList<Type, Base.Tuple<IObjectImplFactory, string>>(s_typeComparer);
+              interface2Factory = new SortedList<Type, qwqhkr<IObjectImplFactory, string>>(s_typeComparer);
               this.m_dcMethodImplPrototypes[strObjTypeId] = interface2Factory;
             }
-            interface2Factory[implementationAttribute.Interface] = new Base.Tuple<IObjectImplFactory, string>(factory, strObjTypeId);
+            interface2Factory[implementationAttribute.Interface] = new qwqhkr<IObjectImplFactory, string>(factory, strObjTypeId);
           }
         }
       }
@@ -277,7 +276,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model
         while (iEnumObjType.MoveNext())
         {
           LOG.DebugFormat("{0}", ObjTypeLogText(iEnumObjType.Current));
-          IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>> interface2Factories = this.m_eventImplDictionary[iEnumObjType.Current];
+          IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>> interface2Factories = this.m_eventImplDictionary[iEnumObjType.Current];
           if (interface2Factories == null)
           {
             LOG.Debug("    (no impl)");
@@ -289,7 +288,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model
             {
               LOG.DebugFormat("    {0}", iEnumInterface.Current.FullName);
               for (int i = 0; i < interface2Factories[iEnumInterface.Current].Count; i++)
-                LOG.DebugFormat("    -> {0}, {1}", interface2Factories[iEnumInterface.Current][i].Item1.GetType().FullName, ObjTypeLogText(interface2Factories[iEnumInterface.Current][i].Item2));
+                LOG.DebugFormat("    -> {0}, {1}", interface2Factories[iEnumInterface.Current][i].First.GetType().FullName, ObjTypeLogText(interface2Factories[iEnumInterface.Current][i].Second));
             }
           }
         }
@@ -305,7 +304,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model
         while (iEnumObjType.MoveNext())
         {
           LOG.DebugFormat("{0} ({1})", this.m_dcAllObjTypesId2Name[iEnumObjType.Current], iEnumObjType.Current);
-          IDictionary<Type, Base.Tuple<IObjectImplFactory, string>> interface2Factory = this.m_methodImplDictionary[iEnumObjType.Current];
+          IDictionary<Type, qwqhkr<IObjectImplFactory, string>> interface2Factory = this.m_methodImplDictionary[iEnumObjType.Current];
           if (interface2Factory == null)
           {
             LOG.Debug("    (no impl)");
@@ -316,7 +315,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model
             while (iEnumInterface.MoveNext())
             {
               LOG.DebugFormat("    {0}", iEnumInterface.Current.FullName);
-              LOG.DebugFormat("    -> {0}, {1}", interface2Factory[iEnumInterface.Current].Item1.GetType().FullName, ObjTypeLogText(interface2Factory[iEnumInterface.Current].Item2));
+              LOG.DebugFormat("    -> {0}, {1}", interface2Factory[iEnumInterface.Current].First.GetType().FullName, ObjTypeLogText(interface2Factory[iEnumInterface.Current].Second));
             }
           }
         }
@@ -326,18 +325,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model
       LOG.Info("...done (CImplRegistryImpl.CalculateRegistry())");
     }
 
-    private IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>> CalculateEventImplsRecursive(string strObjTypeId)
+    private IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>> CalculateEventImplsRecursive(string strObjTypeId)
     {
-      IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>> result;
+      IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>> result;
       if (!this.m_eventImplDictionary.TryGetValue(strObjTypeId, out result))
       {
-        IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>> dcOwnObjTypeImpl;
+        IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>> dcOwnObjTypeImpl;
         this.m_dcMethodImplEvents.TryGetValue(strObjTypeId, out dcOwnObjTypeImpl);
 
-        List<IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>>> dcInstanceObjTypeDicts = new List<IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>>>();
+        List<IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>>> dcInstanceObjTypeDicts = new List<IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>>>();
         foreach (string strInheritedObjType in this.m_dcInheritanceStructure[strObjTypeId])
         {
-          IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>> dc = this.CalculateEventImplsRecursive(strInheritedObjType);
+          IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>> dc = this.CalculateEventImplsRecursive(strInheritedObjType);
           if (dc != null)
             dcInstanceObjTypeDicts.Add(dc);
         }
@@ -363,20 +362,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model
           /*
            * inherited objtype
            */
-          result = new SortedList<Type, List<Base.Tuple<IObjectImplFactory, string>>>(s_typeComparer);
+          result = new SortedList<Type, List<qwqhkr<IObjectImplFactory, string>>>(s_typeComparer);
 
           for (int i = 0; i < dcInstanceObjTypeDicts.Count; i++)
           {
             foreach (Type interfaceType in dcInstanceObjTypeDicts[i].Keys)
             {
-              List<Base.Tuple<IObjectImplFactory, string>> factoriesResult;
+              List<qwqhkr<IObjectImplFactory, string>> factoriesResult;
               if (!result.TryGetValue(interfaceType, out factoriesResult))
               {
-                factoriesResult = new List<Base.Tuple<IObjectImplFactory, string>>();
+                factoriesResult = new List<qwqhkr<IObjectImplFactory, string>>();
                 result[interfaceType] = factoriesResult;
               }
-              List<Base.Tuple<IObjectImplFactory, string>> factoriesInstance = dcInstanceObjTypeDicts[i][interfaceType];
-              foreach (Base.Tuple<IObjectImplFactory, string> factoryTupleInstance in factoriesInstance)
+              List<qwqhkr<IObjectImplFactory, string>> factoriesInstance = dcInstanceObjTypeDicts[i][interfaceType];
+              foreach (qwqhkr<IObjectImplFactory, string> factoryTupleInstance in factoriesInstance)
               {
                 // unique add and sort on insert
                 bool bInsert = true;
@@ -385,13 +384,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model
                   // An ancestor-first rule: if the slot's owner type inherits from the incoming
                   // type, the incoming handler is placed ahead of it, so more basic types run
                   // first within the inherited part; equal owner types are kept once.
-                  if (this.IsStrictTypeHierarchy(factoriesResult[ii].Item2, factoryTupleInstance.Item2))
+                  if (this.IsStrictTypeHierarchy(factoriesResult[ii].Second, factoryTupleInstance.Second))
                   {
                     factoriesResult.Insert(ii, factoryTupleInstance);
                     bInsert = false;
                     break;
                   }
-                  else if (factoriesResult[ii].Item2 == factoryTupleInstance.Item2)
+                  else if (factoriesResult[ii].Second == factoryTupleInstance.Second)
                   {
                     bInsert = false;
                     break;
@@ -410,17 +409,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model
           {
             foreach (Type interfaceType in dcOwnObjTypeImpl.Keys)
             {
-              List<Base.Tuple<IObjectImplFactory, string>> factoriesResult;
+              List<qwqhkr<IObjectImplFactory, string>> factoriesResult;
               if (!result.TryGetValue(interfaceType, out factoriesResult))
               {
-                factoriesResult = new List<Base.Tuple<IObjectImplFactory, string>>();
+                factoriesResult = new List<qwqhkr<IObjectImplFactory, string>>();
                 result[interfaceType] = factoriesResult;
               }
 
               // Each own handler is inserted at index zero, so the type's own handlers come before
               // all inherited ones, and among several own handlers the last registered ends up
               // first.
-              foreach (Base.Tuple<IObjectImplFactory, string> factoryOwnTuple in dcOwnObjTypeImpl[interfaceType])
+              foreach (qwqhkr<IObjectImplFactory, string> factoryOwnTuple in dcOwnObjTypeImpl[interfaceType])
                 factoriesResult.Insert(0, factoryOwnTuple);
             }
           }
@@ -432,18 +431,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model
       return result;
     }
 
-    private IDictionary<Type, Base.Tuple<IObjectImplFactory, string>> CalculateMethodImplsRecursive(string strObjTypeId)
+    private IDictionary<Type, qwqhkr<IObjectImplFactory, string>> CalculateMethodImplsRecursive(string strObjTypeId)
     {
-      IDictionary<Type, Base.Tuple<IObjectImplFactory, string>> result;
+      IDictionary<Type, qwqhkr<IObjectImplFactory, string>> result;
       if (!this.m_methodImplDictionary.TryGetValue(strObjTypeId, out result))
       {
-        IDictionary<Type, Base.Tuple<IObjectImplFactory, string>> dcOwnObjTypeImpl;
+        IDictionary<Type, qwqhkr<IObjectImplFactory, string>> dcOwnObjTypeImpl;
         this.m_dcMethodImplPrototypes.TryGetValue(strObjTypeId, out dcOwnObjTypeImpl);
 
-        List<IDictionary<Type, Base.Tuple<IObjectImplFactory, string>>> dcInstanceObjTypeDicts = new List<IDictionary<Type, Base.Tuple<IObjectImplFactory, string>>>();
+        List<IDictionary<Type, qwqhkr<IObjectImplFactory, string>>> dcInstanceObjTypeDicts = new List<IDictionary<Type, qwqhkr<IObjectImplFactory, string>>>();
         foreach (string strInheritedObjType in this.m_dcInheritanceStructure[strObjTypeId])
         {
-          IDictionary<Type, Base.Tuple<IObjectImplFactory, string>> dc = this.CalculateMethodImplsRecursive(strInheritedObjType);
+          IDictionary<Type, qwqhkr<IObjectImplFactory, string>> dc = this.CalculateMethodImplsRecursive(strInheritedObjType);
           if (dc != null)
             dcInstanceObjTypeDicts.Add(dc);
         }
@@ -467,16 +466,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model
           /*
            * inherited objtype
            */
-          IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>> dcIntermediateResult = new SortedList<Type, List<Base.Tuple<IObjectImplFactory, string>>>(s_typeComparer);
+          IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>> dcIntermediateResult = new SortedList<Type, List<qwqhkr<IObjectImplFactory, string>>>(s_typeComparer);
 
-          foreach (IDictionary<Type, Base.Tuple<IObjectImplFactory, string>> dcMethodImpls in dcInstanceObjTypeDicts)
+          foreach (IDictionary<Type, qwqhkr<IObjectImplFactory, string>> dcMethodImpls in dcInstanceObjTypeDicts)
           {
-            foreach (KeyValuePair<Type, Base.Tuple<IObjectImplFactory, string>> kvp in dcMethodImpls)
+            foreach (KeyValuePair<Type, qwqhkr<IObjectImplFactory, string>> kvp in dcMethodImpls)
             {
-              List<Base.Tuple<IObjectImplFactory, string>> lstMethodImpls;
+              List<qwqhkr<IObjectImplFactory, string>> lstMethodImpls;
               if (!dcIntermediateResult.TryGetValue(kvp.Key, out lstMethodImpls))
               {
-                lstMethodImpls = new List<Base.Tuple<IObjectImplFactory, string>>();
+                lstMethodImpls = new List<qwqhkr<IObjectImplFactory, string>>();
                 dcIntermediateResult[kvp.Key] = lstMethodImpls;
               }
 
@@ -486,17 +485,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model
               // it, and listed entries that are bases of the candidate are removed.
               for (int iList = lstMethodImpls.Count - 1; iList >= 0; iList--)
               {
-                if (lstMethodImpls[iList].Item2 == kvp.Value.Item2)
+                if (lstMethodImpls[iList].Second == kvp.Value.Second)
                 {
                   //same vgtyp, this should not happen, but whatever, ignore it
                   bInsertImpl = true;
                 }
-                else if (this.IsStrictTypeHierarchy(kvp.Value.Item2, lstMethodImpls[iList].Item2))
+                else if (this.IsStrictTypeHierarchy(kvp.Value.Second, lstMethodImpls[iList].Second))
                 {
                   //the one in result is derived from the one of kvp, skip kvp
                   bInsertImpl = true;
                 }
-                else if (this.IsStrictTypeHierarchy(lstMethodImpls[iList].Item2, kvp.Value.Item2))
+                else if (this.IsStrictTypeHierarchy(lstMethodImpls[iList].Second, kvp.Value.Second))
                 {
                   //the one in result is a base of the one of kvp, remove it
                   lstMethodImpls.RemoveAt(iList);
@@ -515,10 +514,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model
           {
             foreach (Type typCurrIface in dcOwnObjTypeImpl.Keys)
             {
-              List<Base.Tuple<IObjectImplFactory, string>> lstMethodImpls;
+              List<qwqhkr<IObjectImplFactory, string>> lstMethodImpls;
               if (!dcIntermediateResult.TryGetValue(typCurrIface, out lstMethodImpls))
               {
-                lstMethodImpls = new List<Base.Tuple<IObjectImplFactory, string>>();
+                lstMethodImpls = new List<qwqhkr<IObjectImplFactory, string>>();
                 dcIntermediateResult[typCurrIface] = lstMethodImpls;
               }
               // An implementation registered on the type itself replaces every inherited
@@ -529,12 +528,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model
             }
           }
 
-          result = new SortedList<Type, Base.Tuple<IObjectImplFactory, string>>(s_typeComparer);
-          foreach (KeyValuePair<Type, List<Base.Tuple<IObjectImplFactory, string>>> kvp in dcIntermediateResult)
+          result = new SortedList<Type, qwqhkr<IObjectImplFactory, string>>(s_typeComparer);
+          foreach (KeyValuePair<Type, List<qwqhkr<IObjectImplFactory, string>>> kvp in dcIntermediateResult)
           {
             //assert that there is only one common type impl
             if (kvp.Value.Count > 1)
-              ExceptionUtil.ThrowIceLibException(null, "There are multiple implementations (for ObjType [" + m_dcAllObjTypesId2Name[strObjTypeId] + "] and interface [" + kvp.Key.FullName + "] first: " + kvp.Value[0].Item1.GetType().FullName + " ObjType: [" + this.m_dcAllObjTypesId2Name[kvp.Value[0].Item2] + "] another: " + kvp.Value[1].Item1.GetType().FullName + " ObjType: [" + this.m_dcAllObjTypesId2Name[kvp.Value[1].Item2] + "])");
+              ExceptionHelper.ThrowRuntimeError1001(null, "There are multiple implementations (for ObjType [" + m_dcAllObjTypesId2Name[strObjTypeId] + "] and interface [" + kvp.Key.FullName + "] first: " + kvp.Value[0].First.GetType().FullName + " ObjType: [" + this.m_dcAllObjTypesId2Name[kvp.Value[0].Second] + "] another: " + kvp.Value[1].First.GetType().FullName + " ObjType: [" + this.m_dcAllObjTypesId2Name[kvp.Value[1].Second] + "])");
             result[kvp.Key] = kvp.Value[0];
           }
         }
@@ -575,7 +574,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model
       // A missing id indicates inconsistent input tables and is raised as an error even though
       // this is only used for log text.
       if (!this.m_dcAllObjTypesId2Name.TryGetValue(strObjTypeId, out strObjTypeName))
-        ExceptionUtil.ThrowIceLibException(null, "DDC error: objTypeId not found in m_dcAllObjTypesId2Name.");
+        ExceptionHelper.ThrowRuntimeError1001(null, "DDC error: objTypeId not found in m_dcAllObjTypesId2Name.");
       return strObjTypeName + " (" + strObjTypeId + ")";
     }
 
@@ -596,10 +595,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model
     private IDictionary<string, string> m_dcAllObjTypesId2Name;
     private IDictionary<string, string> m_dcObjTypeName2Id;
     private IDictionary<string, string[]> m_dcInheritanceStructure;
-    private IDictionary<string, IDictionary<Type, Base.Tuple<IObjectImplFactory, string>>> m_dcMethodImplPrototypes;
-    private IDictionary<string, IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>>> m_dcMethodImplEvents;
-    private IDictionary<string, IDictionary<Type, Base.Tuple<IObjectImplFactory, string>>> m_methodImplDictionary = new Dictionary<string, IDictionary<Type, Base.Tuple<IObjectImplFactory, string>>>();
-    private IDictionary<string, IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>>> m_eventImplDictionary = new Dictionary<string, IDictionary<Type, List<Base.Tuple<IObjectImplFactory, string>>>>();
-    private DateTime modelTimestamp = DateTimeUtil.MINVALUE_SAFE_DATETIME;
+    private IDictionary<string, IDictionary<Type, qwqhkr<IObjectImplFactory, string>>> m_dcMethodImplPrototypes;
+    private IDictionary<string, IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>>> m_dcMethodImplEvents;
+    private IDictionary<string, IDictionary<Type, qwqhkr<IObjectImplFactory, string>>> m_methodImplDictionary = new Dictionary<string, IDictionary<Type, qwqhkr<IObjectImplFactory, string>>>();
+    private IDictionary<string, IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>>> m_eventImplDictionary = new Dictionary<string, IDictionary<Type, List<qwqhkr<IObjectImplFactory, string>>>>();
+    private DateTime modelTimestamp = DateTimeExtensions.MIN_UTC_VALUE;
   }
 }

@@ -4,10 +4,12 @@ using System.Diagnostics;
 using System.Linq;
 using RaltaDor.IceNet.Core.Model;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 [DebuggerDisplay("Id:[{Id}], Name:[{Name}]")]
 public class AnnotationFolder : IRepositoryFolder,IFolder {
-    private ModelRepository repository;
-    public AnnotationFolder(ModelRepository pRepository) { repository=pRepository; }
+    private CInProcRepository repository;
+    public AnnotationFolder(CInProcRepository pRepository) { repository=pRepository; }
     public IRepository Repository { get { return repository; } }
     /// <summary>
     /// The id is fixed, so every instance reports the same folder identity regardless of
@@ -19,9 +21,9 @@ public class AnnotationFolder : IRepositoryFolder,IFolder {
     public Boolean IsValid { get { return true; } }
     public void Reload() {}
     public String CreatedBy { get { return "Administrator";} }
-    public DateTime CreatedOn { get { return DateDefaults.phekbmimipoc; } }
+    public DateTime CreatedOn { get { return DateDefaults.Undefined; } }
     public String ChangedBy { get { return "Administrator";} }
-    public DateTime ChangedOn { get { return DateDefaults.phekbmimipoc; } }
+    public DateTime ChangedOn { get { return DateDefaults.Undefined; } }
     public IFolder ParentFolder { get { return GetParentFolder();}}
     public Boolean IsRootFolder { get { return false; } }
     public void Touch() { ModelErrors.ovdrvuahggqw(null,"IFolder.Touch"); }

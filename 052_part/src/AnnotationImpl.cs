@@ -1,8 +1,11 @@
 using RaltaDor.IceNet.CoreImpl.Base;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.CoreImpl.Model.Base;
 
-public class AnnotationImpl : ObjectBase, IAnnotation, IObject
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
+public class AnnotationImpl : ObjectDecorator, IAnnotation, IObject
 {
     public AnnotationImpl(IRepository pRepository, IObjectImpl pBaseImpl)
         :base(pRepository, pBaseImpl)
@@ -17,7 +20,7 @@ public class AnnotationImpl : ObjectBase, IAnnotation, IObject
         {
             // Returns the stored object's Annotations cast to IAnnotationTarget; the cast throws
             // if the types do not match.
-            return (IAnnotationTarget)((StoredObject)Impl).Annotations;
+            return (IAnnotationTarget)((StoredObject)innerObject).Annotations;
         }
     }
 
@@ -26,7 +29,7 @@ public class AnnotationImpl : ObjectBase, IAnnotation, IObject
         get
         { 
           // Package comes from the stored object's LegacyAnnotations.
-          return ((StoredObject) Impl).LegacyAnnotations;
+          return ((StoredObject) innerObject).LegacyAnnotations;
         }
     }
 

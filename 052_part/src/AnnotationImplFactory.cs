@@ -2,6 +2,8 @@ using RaltaDor.IceNet.CoreImpl.Base;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Model;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 /// <summary>
 /// The attribute registers this factory for the Core.Annotation object type and the IAnnotation
 /// interface.

@@ -1,5 +1,7 @@
 using RaltaDor.IceNet.Core.Model;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 public class ArgumentGuard
 {
     /// <summary>
@@ -41,19 +43,35 @@ public class ArgumentGuard
 
     public static void RequireValidIdentifier(string paramName, string paramValue)
     {
-        if (!StringHelper.IsFloat(paramValue))
+        if (!SchemaNameUtilsImpl.IsGoodName(paramValue))
             ModelErrors.ThrowNotFloat(null, paramValue);
     }
 
     /// <summary>
-    /// A null value is rejected first; an empty value then has to pass the integer parse.
+    /// A null value is rejected first; the text must then hold only characters valid in XML 1.0.
     /// </summary>
     public static void RequireInteger(string paramName, string paramValue)
     {
         RequireValidString(paramName, paramValue, false);
 
         int parsedValue;
-        if (!IntHelper.TryParse(paramValue, out parsedValue))
+        if (!IsValidText(paramValue, out parsedValue))
             ModelErrors.ThrowNotInt16(null, paramName, parsedValue);
+    }
+
+    private static bool IsValidText(string text, out int invalidChar)
+    {
+        for (int i = 0; i < text.Length; i++)
+        {
+            char c = text[i];
+            if (char.IsSurrogatePair(text, i)) { i++; continue; }
+            if (c < 0x20 ? c != 0x9 && c != 0xA && c != 0xD : char.IsSurrogate(c) || c > 0xFFFD)
+            {
+                invalidChar = c;
+                return false;
+            }
+        }
+        invalidChar = 0;
+        return true;
     }
 }

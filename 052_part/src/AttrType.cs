@@ -4,6 +4,8 @@ using System.Diagnostics;
 using System.Linq;
 using RaltaDor.IceNet.Core.Model;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 [DebuggerDisplay("Name:[{Name}], Id:[{Id}]")]
 public class AttrType : MarshalByRefObject, IAttrType, IAnnotationTarget, IChildContainer {
     public String RawId;
@@ -14,21 +16,21 @@ public class AttrType : MarshalByRefObject, IAttrType, IAnnotationTarget, IChild
     public String RawUom;
     public String RawRangeSpec;
     public Package OwnerPackage;
-    public ModelRepository OwnerRepository;
+    public CInProcRepository OwnerRepository;
     public List<String> EnumValues = new List<String>();
     private readonly List<StoredObject> children=new List<StoredObject>();
     public List<StoredObject> Children { get { return children; } }
-    public AttrType(ModelRepository pRepository,Package pPackage,String id,String name,String displayName,String description,AttrValueType valueType,String uom,String rangeSpec) { RawId=id;RawName=name;RawDisplayName=displayName;RawDescription=description;ValueKind=valueType;RawUom=uom;RawRangeSpec=rangeSpec;OwnerPackage=pPackage;OwnerRepository=pRepository; }
+    public AttrType(CInProcRepository pRepository,Package pPackage,String id,String name,String displayName,String description,AttrValueType valueType,String uom,String rangeSpec) { RawId=id;RawName=name;RawDisplayName=displayName;RawDescription=description;ValueKind=valueType;RawUom=uom;RawRangeSpec=rangeSpec;OwnerPackage=pPackage;OwnerRepository=pRepository; }
     public String Id { get { return RawId; } }
     /// <summary>
     /// An unchanged name returns early, before the identifier and uniqueness checks and after the
     /// mutability check. The old key is removed only after the duplicate check, so AttrTypesByName
     /// stays consistent if that check raises.
     /// </summary>
-    public String Name { get { return RawName; }set { ArgumentGuard.RequireValidString("Name",value,true); ArgumentGuard.RequireMaxLength("Name",value,DefaultValues.kjavebhsbjkj); OwnerRepository.EnsurePackageMutable(OwnerPackage); if(RawName==value){ return; }ArgumentGuard.RequireInteger("Name",value); 
+    public String Name { get { return RawName; }set { ArgumentGuard.RequireValidString("Name",value,true); ArgumentGuard.RequireMaxLength("Name",value,DefaultValues.MaxNameLength); OwnerRepository.EnsurePackageMutable(OwnerPackage); if(RawName==value){ return; }ArgumentGuard.RequireInteger("Name",value); 
           ArgumentGuard.RequireValidIdentifier("Name",value); if(OwnerRepository.AttrTypesByName.ContainsKey(value)){ ModelErrors.ovdrvuahggph(null,value); } OwnerRepository.AttrTypesByName.Remove(RawName); RawName=value; OwnerRepository.AttrTypesByName[RawName]=this;}}
-    public String DisplayName { get { return RawDisplayName; }set { ArgumentGuard.RequireValidString("DisplayName",value,true); ArgumentGuard.RequireMaxLength("DisplayName",value,DefaultValues.kjavebhsbjkk); OwnerRepository.EnsurePackageMutable(OwnerPackage); ArgumentGuard.RequireInteger("DisplayName",value); RawDisplayName=value;}}
-    public String Description { get { return RawDescription; }set { ArgumentGuard.RequireValidString("Description",value,false); ArgumentGuard.RequireMaxLength("Description",value,DefaultValues.kjavebhsbjkm); OwnerRepository.EnsurePackageMutable(OwnerPackage); ArgumentGuard.RequireInteger("Description",value); RawDescription=value;} }
+    public String DisplayName { get { return RawDisplayName; }set { ArgumentGuard.RequireValidString("DisplayName",value,true); ArgumentGuard.RequireMaxLength("DisplayName",value,DefaultValues.MaxDisplayNameLength); OwnerRepository.EnsurePackageMutable(OwnerPackage); ArgumentGuard.RequireInteger("DisplayName",value); RawDisplayName=value;}}
+    public String Description { get { return RawDescription; }set { ArgumentGuard.RequireValidString("Description",value,false); ArgumentGuard.RequireMaxLength("Description",value,DefaultValues.MaxDescriptionLength); OwnerRepository.EnsurePackageMutable(OwnerPackage); ArgumentGuard.RequireInteger("Description",value); RawDescription=value;} }
     public IPackage Package { get { return GetPackage();}}
     public Boolean IsValid { get { return true; } }
     public void Reload() {
@@ -41,7 +43,7 @@ public class AttrType : MarshalByRefObject, IAttrType, IAnnotationTarget, IChild
     /// Both source and target packages must be mutable, and the dependency check runs before the
     /// type leaves its old package's list, so a failure leaves membership intact.
     /// </summary>
-    public void MoveToPackage(IPackage pPackage) { ArgumentGuard.RequireNotNull("pPackage",pPackage); OwnerRepository.EnsurePackageBelongs(pPackage); OwnerRepository.EnsurePackageMutable(OwnerPackage); OwnerRepository.EnsurePackageMutable(pPackage); OwnerRepository.Dependencies.baspfmvudysy(this,pPackage); OwnerPackage.AttrTypes.Remove(this); OwnerPackage=(Package)pPackage; OwnerPackage.AttrTypes.Add(this);}
+    public void MoveToPackage(IPackage pPackage) { ArgumentGuard.RequireNotNull("pPackage",pPackage); OwnerRepository.EnsurePackageBelongs(pPackage); OwnerRepository.EnsurePackageMutable(OwnerPackage); OwnerRepository.EnsurePackageMutable(pPackage); OwnerRepository.Dependencies.VerifyAttrTypeMove(this,pPackage); OwnerPackage.AttrTypes.Remove(this); OwnerPackage=(Package)pPackage; OwnerPackage.AttrTypes.Add(this);}
     public void Destroy() {
         OwnerRepository.EnsurePackageMutable(OwnerPackage);
         // ToArray snapshots AttrDefs, because attrDef.Destroy may change the list during the loop.
@@ -58,13 +60,13 @@ public class AttrType : MarshalByRefObject, IAttrType, IAnnotationTarget, IChild
     /// <summary>
     /// Duplicates are rejected, so EnumValues holds each value once in insertion order.
     /// </summary>
-    public void AddEnumValue(String enumValue) { ArgumentGuard.RequireInteger("enumValue",enumValue); OwnerRepository.EnsurePackageMutable(OwnerPackage); if(ValueKind!=AttrValueType.ENUM){ ModelErrors.ovdrvuahggpl(null,RawName); } if(EnumValues.Contains(enumValue)){ ModelErrors.ovdrvuahggpj(null,RawName,enumValue); } EnumValues.Add(enumValue);} 
+    public void AddEnumValue(String enumValue) { ArgumentGuard.RequireInteger("enumValue",enumValue); OwnerRepository.EnsurePackageMutable(OwnerPackage); if(ValueKind!=AttrValueType.Enum){ ModelErrors.ovdrvuahggpl(null,RawName); } if(EnumValues.Contains(enumValue)){ ModelErrors.ovdrvuahggpj(null,RawName,enumValue); } EnumValues.Add(enumValue);} 
     /// <summary>
     /// Removing a value that is not present raises an error rather than being ignored.
     /// </summary>
-    public void RemoveEnumValue(String enumValue) { OwnerRepository.EnsurePackageMutable(OwnerPackage); if(ValueKind!=AttrValueType.ENUM){ ModelErrors.ovdrvuahggpl(null,RawName); } if(!EnumValues.Contains(enumValue)){ ModelErrors.ovdrvuahggpk(null,RawName,enumValue); } EnumValues.Remove(enumValue); }
-    public String[] GetEnumValues() { if(ValueKind!=AttrValueType.ENUM){ ModelErrors.ovdrvuahggpl(null,RawName); } return EnumValues.ToArray(); } 
-    public void SetEnumValueIndices(String[] aEnumValues) { OwnerRepository.EnsurePackageMutable(OwnerPackage); if(ValueKind!=AttrValueType.ENUM){ ModelErrors.ovdrvuahggpl(null,RawName); }
+    public void RemoveEnumValue(String enumValue) { OwnerRepository.EnsurePackageMutable(OwnerPackage); if(ValueKind!=AttrValueType.Enum){ ModelErrors.ovdrvuahggpl(null,RawName); } if(!EnumValues.Contains(enumValue)){ ModelErrors.ovdrvuahggpk(null,RawName,enumValue); } EnumValues.Remove(enumValue); }
+    public String[] GetEnumValues() { if(ValueKind!=AttrValueType.Enum){ ModelErrors.ovdrvuahggpl(null,RawName); } return EnumValues.ToArray(); } 
+    public void SetEnumValueIndices(String[] aEnumValues) { OwnerRepository.EnsurePackageMutable(OwnerPackage); if(ValueKind!=AttrValueType.Enum){ ModelErrors.ovdrvuahggpl(null,RawName); }
         // The new order is accepted only when it holds exactly the current values. The two
         // containment passes catch unknown and omitted entries, and the length check catches a
         // repeated entry, such as {"a","a"} against {"a","b"}. The list is then replaced by a copy

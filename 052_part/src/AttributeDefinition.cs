@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using RaltaDor.IceNet.Core.Model;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 /// <summary>
 /// Attribute definition held in memory by an owning object type. Setters check package
 /// modifiability, and renames are checked for uniqueness within the owner. Children holds the
@@ -64,7 +66,7 @@ public class AttributeDefinition
             ArgumentGuard.RequireValidString("Name", newName, true);
             ArgumentGuard.RequireMaxLength("Name", newName, DefaultValues.MaxNameLength);
 
-            OwnerObjType.Repository.CheckPackageModifiable(OwnerObjType.OwningPackage);
+            OwnerObjType.Repository.EnsurePackageMutable(OwnerObjType.OwningPackage);
 
             // Assigning the current name returns here, after the modifiability check. Without
             // this, the duplicate search below would find this definition itself.
@@ -94,7 +96,7 @@ public class AttributeDefinition
             ArgumentGuard.RequireValidString("DisplayName", value, true);
             ArgumentGuard.RequireMaxLength("DisplayName", value, DefaultValues.MaxDisplayNameLength);
 
-            OwnerObjType.Repository.CheckPackageModifiable(OwnerObjType.OwningPackage);
+            OwnerObjType.Repository.EnsurePackageMutable(OwnerObjType.OwningPackage);
 
             ArgumentGuard.RequireInteger("DisplayName", value);
 
@@ -111,7 +113,7 @@ public class AttributeDefinition
             ArgumentGuard.RequireValidString("Description", value, false);
             ArgumentGuard.RequireMaxLength("Description", value, DefaultValues.MaxDescriptionLength);
 
-            OwnerObjType.Repository.CheckPackageModifiable(OwnerObjType.OwningPackage);
+            OwnerObjType.Repository.EnsurePackageMutable(OwnerObjType.OwningPackage);
 
             ArgumentGuard.RequireInteger("Description", value);
 
@@ -125,7 +127,7 @@ public class AttributeDefinition
         get { return storageType; }
         set
         {
-            OwnerObjType.Repository.CheckPackageModifiable(OwnerObjType.OwningPackage);
+            OwnerObjType.Repository.EnsurePackageMutable(OwnerObjType.OwningPackage);
             storageType = value;
         }
     }
@@ -159,13 +161,13 @@ public class AttributeDefinition
     {
         // This check runs before any removal, so a locked package keeps the definition and its
         // values untouched.
-        OwnerObjType.Repository.CheckPackageModifiable(OwnerObjType.OwningPackage);
+        OwnerObjType.Repository.EnsurePackageMutable(OwnerObjType.OwningPackage);
 
         // update structure
         OwnerObjType.AttrDefs.Remove(this);
 
         // remove stored values
-        foreach (var storedObject in OwnerObjType.Repository.Objects.Values)
+        foreach (var storedObject in OwnerObjType.Repository.ObjectsById.Values)
             if (storedObject.AttrValues != null)
                 storedObject.AttrValues.Remove(AttrId);
     }
@@ -177,15 +179,15 @@ public class AttributeDefinition
         #endregion
 
         // can we move attributes?
-        OwnerObjType.Repository.CheckCanMoveAttrDef(pObjType);
+        OwnerObjType.Repository.EnsureObjTypeBelongs(pObjType);
 
         // Both the source and the target package must be modifiable before anything is changed.
         // Otherwise the move could be left half done across two packages.
-        OwnerObjType.Repository.CheckPackageModifiable(OwnerObjType.OwningPackage);
-        OwnerObjType.Repository.CheckPackageModifiable(pObjType.Package);
+        OwnerObjType.Repository.EnsurePackageMutable(OwnerObjType.OwningPackage);
+        OwnerObjType.Repository.EnsurePackageMutable(pObjType.Package);
 
         // update attr-links
-        OwnerObjType.Repository.AttrLinks.OnAttrDefMoved(this, pObjType);
+        OwnerObjType.Repository.Dependencies.VerifyAttrDefMove(this, pObjType);
 
         // update structure
         OwnerObjType.AttrDefs.Remove(this);
@@ -200,7 +202,7 @@ public class AttributeDefinition
 
         // remove stored values
         foreach (var storedObject in CollectionExtensions.FindAllInto(
-            OwnerObjType.Repository.Objects.Values, 
+            OwnerObjType.Repository.ObjectsById.Values, 
             new List<StoredObject>(),
             candidate => 
                 candidate.IsOf(previousObjType) &&
@@ -228,10 +230,10 @@ public class AttributeDefinition
         #endregion
 
         // can we change attr-type?
-        OwnerObjType.Repository.CheckCanChangeAttrType(pAttrType);
+        OwnerObjType.Repository.EnsureAttrTypeBelongs(pAttrType);
 
         // update attr-links
-        OwnerObjType.Repository.AttrLinks.OnAttrTypeChanged(this, pAttrType);
+        OwnerObjType.Repository.Dependencies.VerifyAttrDefAttrType(this, pAttrType);
 
         // changed value-type?
         if (pAttrType.ValueType != AttrTypeRef.ValueType)

@@ -1,5 +1,7 @@
 using System;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 /// <summary>
 /// Maps a content UUID and file name to the full vault file path.
 /// </summary>

@@ -6,6 +6,8 @@ using System.Linq;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Xml;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 [DebuggerDisplay("Id:[{Id}], Name:[{Name}]")]
 public class Folder : MarshalByRefObject, IRepositoryFolder, IFolder, IXmlFolderCreator, IXmlAuditPropertyUpdater {
 
@@ -13,7 +15,7 @@ public class Folder : MarshalByRefObject, IRepositoryFolder, IFolder, IXmlFolder
 
   // region ctors
 
-  public Folder(ModelRepository pRepository, Folder pParent, string id, string name, string descr) {
+  public Folder(CInProcRepository pRepository, Folder pParent, string id, string name, string descr) {
     FolderId = id;
     FolderName = name;
     FolderDescription = descr;
@@ -406,7 +408,7 @@ public class Folder : MarshalByRefObject, IRepositoryFolder, IFolder, IXmlFolder
 
   // region fields
 
-  public ModelRepository OwnerRepository;
+  public CInProcRepository OwnerRepository;
   public string FolderId;
   public string FolderName;
   public string FolderDescription;

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 /// <summary>
 /// Exposes the stored objects held directly as children.
 /// </summary>

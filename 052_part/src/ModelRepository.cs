@@ -6,11 +6,14 @@ using System.Reflection;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl.Model.Base;
+
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
 
 /// <summary>
 /// A transient in-memory model repository.
 /// </summary>
-public class ModelRepository : MarshalByRefObject, IRepositoryContext, IRepository
+public class CInProcRepository : MarshalByRefObject, IInternalRepository, IRepository
 {
     #region Fields
 
@@ -56,7 +59,7 @@ public class ModelRepository : MarshalByRefObject, IRepositoryContext, IReposito
 
     public bool EnforceDependencies;
 
-    public DependencyChecker Dependencies;
+    public PackageDependencyValidator Dependencies;
 
     internal bool Initializing;
 
@@ -68,24 +71,24 @@ public class ModelRepository : MarshalByRefObject, IRepositoryContext, IReposito
     #region Constructors and Destructors
 
     /// <summary>
-    /// Initializes a new instance of the <see cref="ModelRepository"/> class.
+    /// Initializes a new instance of the <see cref="CInProcRepository"/> class.
     /// </summary>
     /// <param name="enforceDependencies">
     /// A value indicating whether dependency errors shall be handled as exceptions.
     /// </param>
-    public ModelRepository(bool enforceDependencies)
+    public CInProcRepository(bool enforceDependencies)
     {
         this.EnforceDependencies = enforceDependencies;
 
         // The checker receives this repository before the core model exists. The core model is set
         // up immediately afterwards.
-        this.Dependencies = new DependencyChecker(this, this.EnforceDependencies);
+        this.Dependencies = new PackageDependencyValidator(this, this.EnforceDependencies);
 
         this.InitializeCoreModel();
     }
 
     /// <summary>
-    /// Initializes a new instance of the <see cref="ModelRepository"/> class. 
+    /// Initializes a new instance of the <see cref="CInProcRepository"/> class. 
     /// </summary>
     /// <param name="enforceDependencies">
     /// A value indicating whether dependency errors shall be handled as exceptions.
@@ -99,7 +102,7 @@ public class ModelRepository : MarshalByRefObject, IRepositoryContext, IReposito
     /// <param name="pLicenseInfo">
     /// Encapsulates runtime information about available licenses.
     /// </param>
-    public ModelRepository(bool enforceDependencies,
+    public CInProcRepository(bool enforceDependencies,
         ICollection<Assembly> pBusinessObjectAssemblies,
         ICollection<IObjectImplFactory> pBusinessObjectFactories,
         ILicenseInfo pLicenseInfo)
@@ -109,7 +112,7 @@ public class ModelRepository : MarshalByRefObject, IRepositoryContext, IReposito
         // info and the business object sources.
         this.EnforceDependencies = enforceDependencies;
 
-        this.Dependencies = new DependencyChecker(this, this.EnforceDependencies);
+        this.Dependencies = new PackageDependencyValidator(this, this.EnforceDependencies);
 
         this.InitializeCoreModel();
 
@@ -182,7 +185,7 @@ public class ModelRepository : MarshalByRefObject, IRepositoryContext, IReposito
     /// <summary>
     /// Freezes the model schema; afterwards changes are not allowed.
     /// </summary>
-    public void Freeze()
+    public void FreezeModel()
     {
         // One-way: nothing shown resets Frozen. Schema-changing methods that call EnsureNotFrozen
         // or EnsurePackageMutable throw from then on.
@@ -225,7 +228,7 @@ public class ModelRepository : MarshalByRefObject, IRepositoryContext, IReposito
     /// <summary>
     /// Gets the handler pushing object events to .NET business object instances.
     /// </summary>
-    public IImplementationReporter ImplementationReport
+    public IObjectImplRegistry ImplRegistry
     {
         get
         {
@@ -1461,8 +1464,8 @@ public class ModelRepository : MarshalByRefObject, IRepositoryContext, IReposito
     {
         // Both reports come from the same cached catalog, unless an object type is created between
         // the two calls.
-        dcBOMethods = this.ImplementationReport.GetMethodReport();
-        dcBOEvents = this.ImplementationReport.GetEventReport();
+        dcBOMethods = this.ImplRegistry.GetImplTypeMappings();
+        dcBOEvents = this.ImplRegistry.GetImplTypeListMappings();
     }
     #endregion
     #region Package methods
@@ -1492,7 +1495,7 @@ public class ModelRepository : MarshalByRefObject, IRepositoryContext, IReposito
         var transformed = pPackage as Package;
 
         // This is a reference comparison against this repository. A Package from another
-        // ModelRepository instance is rejected just like a non-Package implementation.
+        // CInProcRepository instance is rejected just like a non-Package implementation.
         if (transformed == null || (object)this != transformed.Repository)
         {
             ModelErrors.ThrowForeignImplementation(null);

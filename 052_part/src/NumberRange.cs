@@ -5,6 +5,8 @@ using System.Linq;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 [DebuggerDisplay("Name:[{Name}], Id:[{Id}]")]
 public class NumberRange : MarshalByRefObject, INumberRange {
 
@@ -12,7 +14,7 @@ public class NumberRange : MarshalByRefObject, INumberRange {
 
   // region ctors
 
-  public NumberRange(ModelRepository pRepository, string id, string name, string displayName, string description,
+  public NumberRange(CInProcRepository pRepository, string id, string name, string displayName, string description,
     long minValue, long maxValue) {
     rangeId = id;
     rangeName = name;
@@ -201,7 +203,7 @@ public class NumberRange : MarshalByRefObject, INumberRange {
     return result;
   }
 
-  public ModelRepository Repository {
+  public CInProcRepository Repository {
     get { return OwnerRepository; }
   }
 
@@ -211,9 +213,9 @@ public class NumberRange : MarshalByRefObject, INumberRange {
 
   // region fields
 
-  public ModelRepository OwnerRepository;
+  public CInProcRepository OwnerRepository;
 
-  private static readonly ILogger Log = LoggerFactory.GetLogger("ic.md.nr");
+  private static readonly ILogger Log = qwqhmi.semqkr("ic.md.nr");
 
   private string rangeId;
   private string rangeName;

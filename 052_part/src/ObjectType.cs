@@ -7,6 +7,8 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Xml;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 [DebuggerDisplay( "Name:[{Name}], Id:[{Id}]" )]
 public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlObjectCreator, IChildContainer {
 
@@ -17,7 +19,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
     public bool IsAbstractFlag;
     public bool IsBulkFlag;
     public Package OwningPackage;
-    public ModelRepository Repository;
+    public CInProcRepository Repository;
     private IAttrDef[] _cachedInheritedAttrDefs;
 
     public List<StoredObject> Children {
@@ -31,7 +33,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
     public List<AttributeDefinition> AttrDefs = new List<AttributeDefinition>();
     private readonly List<StoredObject> _annotations = new List<StoredObject>();
 
-    public ObjectType( ModelRepository pRepository, Package pPackage, string id, string name, string displayName, string descr, bool isAbstract, bool isBulk ) {
+    public ObjectType( CInProcRepository pRepository, Package pPackage, string id, string name, string displayName, string descr, bool isAbstract, bool isBulk ) {
         ObjectId = id;
         ObjectName = name;
         DisplayLabel = displayName;
@@ -135,7 +137,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
         Repository.EnsurePackageMutable( pPackage );
 
         // Dependency rules may veto the move before any package list is touched.
-        Repository.Dependencies.CheckObjTypeMove( (IObjType)this, pPackage );
+        Repository.Dependencies.VerifyObjTypeMove( (IObjType)this, pPackage );
 
         // The type leaves the old package list before the new one, so it belongs to exactly one
         // package afterwards.
@@ -158,7 +160,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
         // Relationships touching instances of this type or its subtypes go first, before the
         // instances themselves; the match list is built up front because each destroy changes the
         // dictionary.
-        CollectionExtensions.FindAllInto<Relationship, List<Relationship>>( Repository.RelationshipsById.Values, new List<Relationship>(), o => o.GetObject( Direction.In ).IsOf( this ) || o.GetObject( Direction.Out ).IsOf( this ) ).ForEach( o => o.Destroy() );
+        CollectionExtensions.FindAllInto<Relationship, List<Relationship>>( Repository.RelationshipsById.Values, new List<Relationship>(), o => o.GetObject( Direction.From ).IsOf( this ) || o.GetObject( Direction.To ).IsOf( this ) ).ForEach( o => o.Destroy() );
         // Annotation instances live in the packages' annotation lists rather than being reached
         // through folders, so they are found and destroyed from there.
         if ( IsSubtypeOf( Repository.GetObjTypeByName( "Core.Annotation" ) ) ) {
@@ -231,7 +233,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
     /// The list doubles as a visited set, so shared ancestors in a diamond are walked once and each
     /// type appears once.
     /// </summary>
-    private void GetSupertypesRecursively( IObjType objType, UniqueList<IObjType> list ) {
+    private void GetSupertypesRecursively( IObjType objType, UniqueSet<IObjType> list ) {
         if ( !list.Contains( objType ) ) {
             list.Add( objType );
             foreach ( IObjType os in objType.GetSupertypes() ) {
@@ -244,7 +246,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
         ArgumentGuard.RequireNotNull( "pSupertype", pSupertype );
         Repository.EnsureObjTypeBelongs( pSupertype );
         Repository.EnsurePackageMutable( OwningPackage );
-        Repository.Dependencies.CheckSupertypeAddition( (IObjType)this, pSupertype );
+        Repository.Dependencies.VerifySupertype( (IObjType)this, pSupertype );
 
         ObjectType objType = (ObjectType)pSupertype;
 
@@ -257,7 +259,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
         }
         // The closure of the new supertype includes the supertype itself, so a type naming itself
         // or any of its subtypes as supertype is rejected as a cycle.
-        UniqueList<IObjType> supertypeClosure = new UniqueList<IObjType>();
+        UniqueSet<IObjType> supertypeClosure = new UniqueSet<IObjType>();
         GetSupertypesRecursively( pSupertype, supertypeClosure );
         if ( supertypeClosure.Contains( (IObjType)this ) ) {
             ModelErrors.ThrowCyclicInheritanceInsertion( null, ObjectName, pSupertype.Name );
@@ -304,7 +306,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
             r.RemoveForeignAttrValues();
         }
         foreach ( StoredObject o in Repository.ObjectsById.Values ) {
-            o.RemoveForeignAttrValues();
+            o.RemoveObsoleteAttrValues();
         }
 
         Repository.InvalidateImplementationReport();
@@ -331,7 +333,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
 
         // Dependency checks run before the duplicate check and before anything is added, so a
         // rejected call leaves the type unchanged.
-        Repository.Dependencies.CheckAttrDefCreation( (IObjType)this, pAttrType );
+        Repository.Dependencies.VerifyObjTypeAttrType( (IObjType)this, pAttrType );
 
         IAttrDef attrDef;
         // The duplicate check looks only at definitions declared on this type, so a name already
@@ -341,7 +343,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
         }
         // New definitions get a fresh GUID and database storage, and are appended to the end of
         // the order.
-        AttributeDefinition pAttr = new AttributeDefinition( Guid.NewGuid().ToString(), name, displayName, description, AttrStorageType.InDatabase, this, (AttrType)pAttrType );
+        AttributeDefinition pAttr = new AttributeDefinition( Guid.NewGuid().ToString(), name, displayName, description, AttrStorageType.Standard, this, (AttrType)pAttrType );
         AttrDefs.Add( pAttr );
         return pAttr;
     }
@@ -478,7 +480,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
     }
 
     private void PostCreateObject( StoredObject o ) {
-        List<IObjectEventCreateImpl> lsnr = o.GetEventListeners<IObjectEventCreateImpl>();
+        List<IObjectEventCreateImpl> lsnr = o.GetEventImpls<IObjectEventCreateImpl>();
         if ( lsnr != null ) {
             // Listeners are notified last to first.
             for ( int i = lsnr.Count - 1; i >= 0; i-- ) {
@@ -490,7 +492,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
     public virtual T Create<T>( IFolder pFolder, string name, string description ) where T : class, IObject {
         // A requested interface other than IObject must map to a model class for this type in the
         // implementation report.
-        if ( typeof( T ) != typeof( IObject ) && Repository.ImplementationReport.GetObjectClassForObjectType( this, typeof( T ) ) == null ) {
+        if ( typeof( T ) != typeof( IObject ) && Repository.ImplRegistry.GetObjectImplFactory( this, typeof( T ) ) == null ) {
             ModelErrors.ThrowModelClassessMismatch( null, ObjectName, typeof( T ).FullName );
         }
         return CreateObject( pFolder, name, description ).Cast<T>();
@@ -503,7 +505,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
     private IObject[] GetAnnotationsInternal( IObjType targetType, bool inherited ) {
         IEnumerable<IObject> annotations;
         if ( inherited ) {
-            UniqueList<IObjType> typeClosure = new UniqueList<IObjType>();
+            UniqueSet<IObjType> typeClosure = new UniqueSet<IObjType>();
             GetSupertypesRecursively( this, typeClosure );
             annotations = typeClosure.SelectMany( t => t.GetAnnotations( false ) );
         }
@@ -514,7 +516,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
             return annotations.ToArray();
         }
         // Only annotations of exactly the target type are matched, not of its subtypes.
-        return annotations.Where( x => DefaultValues.AreEqual( x.ObjType, targetType ) ).ToArray();
+        return annotations.Where( x => DefaultValues.AreSameObjType( x.ObjType, targetType ) ).ToArray();
     }
 
     private T[] GetAnnotationsInternal<T>( IObjType targetType, bool inherited ) where T : class, IObject {
@@ -587,7 +589,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
         if ( !IsSubtypeOf( Repository.GetObjTypeByName( "Core.Annotation" ) ) ) {
             ModelErrors.ThrowNoAnnotationType( null, ObjectName );
         }
-        Repository.Dependencies.CheckAnnotationCreation( context, (IObjType)this, package );
+        Repository.Dependencies.VerifyAnnotation( context, (IObjType)this, package );
 
         string id = Guid.NewGuid().ToString();
         // Annotations are placed in the virtual root folder instead of a user folder.

@@ -1,5 +1,4 @@
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Queries;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using System;
 using System.Collections.Generic;
@@ -7,13 +6,15 @@ using System.Reflection;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Runtime;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 /// <summary>
 /// Builds the type catalog from the repository once, at construction, stamped with the current UTC
 /// time.
 /// </summary>
-public class ObjectTypeCatalog : VaultSystemCommon
+public class ObjectTypeCatalog : ModelRegistryBase
 {
-    private static readonly RaltaDor.IceNet.Core.Runtime.ILogger logger = LoggerFactory.GetLogger("ic.md.ir");
+    private static readonly RaltaDor.IceNet.Core.Runtime.ILogger logger = qwqhmi.semqkr("ic.md.ir");
 
     public ObjectTypeCatalog(ICollection<Assembly> cnImplAssemblies, ICollection<IObjectImplFactory> cnImplFactories, IRepository pRepository)
         : base(cnImplAssemblies, cnImplFactories, createTypeIdToName(pRepository), createTypeIdToSupertypes(pRepository), DateTime.UtcNow)

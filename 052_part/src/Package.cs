@@ -4,6 +4,8 @@ using System.Linq;
 using RaltaDor.IceNet.CoreImpl.Base;
 using RaltaDor.IceNet.Core.Model;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 [System.Diagnostics.DebuggerDisplay("Name:[{Name}], Id:[{Id}]")]
 public class Package : MarshalByRefObject, IPackage, IAnnotationTarget, IChildContainer {
   public string PackageId;
@@ -13,14 +15,14 @@ public class Package : MarshalByRefObject, IPackage, IAnnotationTarget, IChildCo
   public string PackageVersion;
   public List<Package> Dependencies = new List<Package>();
   public List<Package> Dependents = new List<Package>();
-  public ModelRepository Repository;
+  public CInProcRepository Repository;
   public List<AttrType> AttrTypes = new List<AttrType>();
   public List<ObjectType> ObjTypes = new List<ObjectType>();
   public List<RelationshipType> RelTypes = new List<RelationshipType>();
   public List<StoredObject> AnnotationObjects = new List<StoredObject>();
   private readonly List<StoredObject> children = new List<StoredObject>();
 
-  public Package(ModelRepository pRepository,
+  public Package(CInProcRepository pRepository,
     string id, string name, string displayName, string descr,
     string version) {
     PackageId = id;
@@ -144,7 +146,7 @@ public class Package : MarshalByRefObject, IPackage, IAnnotationTarget, IChildCo
             "ObjType " + subtype.Name + " -> ObjType " + objType.Name);
       }
 
-      foreach (RelDirection d in new RelDirection[] { RelDirection.BtoA, RelDirection.AtoB }) {
+      foreach (RelDirection d in new RelDirection[] { RelDirection.In, RelDirection.Out }) {
         foreach (IRelType relType in objType.GetRelTypes(d, false)) {
           if (relType.Package != this)
             ModelErrors.PackageReferencedByOther(null, relType.Package.Name, Name,
@@ -214,7 +216,7 @@ public class Package : MarshalByRefObject, IPackage, IAnnotationTarget, IChildCo
     Repository.EnsurePackageBelongs(pToPackage);
     Repository.EnsurePackageMutable(this);
     // The repository may veto the removal before either list is touched.
-    Repository.Dependencies.EnsureRemovable(this, pToPackage);
+    Repository.Dependencies.VerifyDependencyRemoval(this, pToPackage);
     Package package = (Package)pToPackage;
     if (!Dependencies.Contains(package)) ModelErrors.DependencyNotFound(null, PackageName, pToPackage.Name);
     Dependencies.Remove(package);

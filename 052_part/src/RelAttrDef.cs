@@ -6,6 +6,8 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.CoreImpl.Base;
 using RaltaDor.IceNet.CoreImpl.Model.Base;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 [DebuggerDisplay("Name:[{RelType.Name},{Name}], Id:[{Id}]")]
 public class RelAttrDef : MarshalByRefObject, IRelAttrDef, IAnnotationTarget, IChildContainer
 {
@@ -69,8 +71,8 @@ public class RelAttrDef : MarshalByRefObject, IRelAttrDef, IAnnotationTarget, IC
         set 
         {
             ArgumentGuard.RequireValidString("Name", value, true);
-            ArgumentGuard.RequireMaxLength("Name", value, DefaultValues.kjavebhsbjkj);
-            RelTypeRef.OwningRepository.ndfcdujmirpp(RelTypeRef.OwningPackage);
+            ArgumentGuard.RequireMaxLength("Name", value, DefaultValues.MaxNameLength);
+            RelTypeRef.OwningRepository.EnsurePackageMutable(RelTypeRef.OwningPackage);
             // The early return on an unchanged name matters: without it the duplicate lookup below
             // would find this definition itself and report a clash for a no-op rename.
             if (NameValue == value)
@@ -97,8 +99,8 @@ public class RelAttrDef : MarshalByRefObject, IRelAttrDef, IAnnotationTarget, IC
         set 
         {
             ArgumentGuard.RequireValidString("DisplayName", value, true);
-            ArgumentGuard.RequireMaxLength("DisplayName", value, DefaultValues.kjavebhsbjkk);
-            RelTypeRef.OwningRepository.ndfcdujmirpp(RelTypeRef.OwningPackage);
+            ArgumentGuard.RequireMaxLength("DisplayName", value, DefaultValues.MaxDisplayNameLength);
+            RelTypeRef.OwningRepository.EnsurePackageMutable(RelTypeRef.OwningPackage);
             ArgumentGuard.RequireInteger("DisplayName", value);
             DisplayNameValue = value;
         }
@@ -113,8 +115,8 @@ public class RelAttrDef : MarshalByRefObject, IRelAttrDef, IAnnotationTarget, IC
         set 
         {
             ArgumentGuard.RequireValidString("Description", value, false);
-            ArgumentGuard.RequireMaxLength("Description", value, DefaultValues.kjavebhsbjkm);
-            RelTypeRef.OwningRepository.ndfcdujmirpp(RelTypeRef.OwningPackage);
+            ArgumentGuard.RequireMaxLength("Description", value, DefaultValues.MaxDescriptionLength);
+            RelTypeRef.OwningRepository.EnsurePackageMutable(RelTypeRef.OwningPackage);
             ArgumentGuard.RequireInteger("Description", value);
             DescriptionValue = value;
         }
@@ -128,7 +130,7 @@ public class RelAttrDef : MarshalByRefObject, IRelAttrDef, IAnnotationTarget, IC
         }
         set 
         {
-            RelTypeRef.OwningRepository.ndfcdujmirpp(RelTypeRef.OwningPackage);
+            RelTypeRef.OwningRepository.EnsurePackageMutable(RelTypeRef.OwningPackage);
             // Relationship attributes may use every storage kind except Table.
             if (value == AttrStorageType.Table)
             {
@@ -176,7 +178,7 @@ public class RelAttrDef : MarshalByRefObject, IRelAttrDef, IAnnotationTarget, IC
     // -- Destroy
     public void Destroy()
     {
-        RelTypeRef.OwningRepository.ndfcdujmirpp(RelTypeRef.OwningPackage);
+        RelTypeRef.OwningRepository.EnsurePackageMutable(RelTypeRef.OwningPackage);
 
         // The definition is detached from its relationship type before the values are cleared.
         RelTypeRef.AttrDefList.Remove(this);
@@ -184,7 +186,7 @@ public class RelAttrDef : MarshalByRefObject, IRelAttrDef, IAnnotationTarget, IC
         // Stored values are keyed by this definition's id in each relationship's map, so deleting
         // the definition must visit every relationship in the repository. Relationships with no
         // map are skipped.
-        foreach (Relationship relationship in RelTypeRef.OwningRepository.lngfyqpsnpkt.Values)
+        foreach (Relationship relationship in RelTypeRef.OwningRepository.RelationshipsById.Values)
         {
             if (relationship.AttrValueMap != null)
             {
@@ -207,8 +209,8 @@ public class RelAttrDef : MarshalByRefObject, IRelAttrDef, IAnnotationTarget, IC
     {
         // All checks run before AttrTypeRef is replaced.
         ArgumentGuard.RequireNotNull("pAttrType", pAttrType);
-        RelTypeRef.OwningRepository.ndfcdujmirpr(pAttrType);
-        RelTypeRef.OwningRepository.lngfyqpsnplb.baspfmvudytd(this, pAttrType);
+        RelTypeRef.OwningRepository.EnsureAttrTypeBelongs(pAttrType);
+        RelTypeRef.OwningRepository.Dependencies.VerifyRelAttrDefAttrType(this, pAttrType);
         
         // A new attribute type is accepted only if its value type equals the current one, so
         // values already stored in relationships stay readable. For example, a change between two

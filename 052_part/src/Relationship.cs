@@ -4,6 +4,8 @@ using RaltaDor.IceNet.Core.Model;
 using System.Diagnostics;
 using RaltaDor.IceNet.Core.Xml;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 /// <summary>
 ///     Represents an instance of a relationship
 /// </summary>
@@ -21,9 +23,9 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
     /// </summary>
     public Dictionary<string, object> AttrValueMap;
     public string CreatedByValue = "N/N";
-    public DateTime CreatedOnValue = DateDefaults.UnknownAuditDate;
+    public DateTime CreatedOnValue = DateDefaults.Undefined;
     public string ChangedByValue = "N/N";
-    public DateTime ChangedOnValue = DateDefaults.UnknownAuditDate;
+    public DateTime ChangedOnValue = DateDefaults.Undefined;
 
     /// <summary>
     /// The constructor stores its arguments as given and does not check them; the audit fields
@@ -148,7 +150,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
         // relationship.
         FromObject.ForwardRelationships.Remove(this);
         ToObject.ReverseRelationships.Remove(this);
-        RelationType.OwningRepository.MemKnownRelationshipById.Remove(RelationshipId);
+        RelationType.OwningRepository.RelationshipsById.Remove(RelationshipId);
     }
 
     public object GetAttrValue(string attrDefName)
@@ -179,7 +181,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
         ArgumentGuard.RequireNotNull("pAttrDef", pAttrDef);
         // The definition must belong to this relationship's repository before its Id is used as a
         // key.
-        RelationType.OwningRepository.ValidateRelAttrDef(pAttrDef);
+        RelationType.OwningRepository.EnsureRelAttrDefBelongs(pAttrDef);
         object value = null;
         object valueTmp = null;
         if (AttrValueMap != null && AttrValueMap.TryGetValue(pAttrDef.Id, out valueTmp))
@@ -189,7 +191,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
         }
         else
         {
-            value = DefaultValues.ToStorageType(pAttrDef.AttrType.ValueType);
+            value = DefaultValues.GetDefaultValue(pAttrDef.AttrType.ValueType);
             isAssigned = false;
         }
 
@@ -212,8 +214,8 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
         ArgumentGuard.RequireNotNull("pAttrDef", pAttrDef);
         // Only text and html attributes can be read as string; any other value type throws instead
         // of returning false.
-        if (pAttrDef.AttrType.ValueType != AttrValueType.AValText &&
-            pAttrDef.AttrType.ValueType != AttrValueType.AValHtml)
+        if (pAttrDef.AttrType.ValueType != AttrValueType.String &&
+            pAttrDef.AttrType.ValueType != AttrValueType.Enum)
         {
             ModelErrors.ThrowGenericSetAttrValueFailedException(null, Id,
                 pAttrDef.RelType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(string));
@@ -241,7 +243,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
         {
             // The default for the value type is cast directly, so it must already be of the
             // requested type.
-            value = (string)DefaultValues.ToStorageType(pAttrDef.AttrType.ValueType);
+            value = (string)DefaultValues.GetDefaultValue(pAttrDef.AttrType.ValueType);
         }
 
         return isAssigned;
@@ -251,7 +253,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
     {
         //check attribute definition
         ArgumentGuard.RequireNotNull("pAttrDef", pAttrDef);
-        if (pAttrDef.AttrType.ValueType != AttrValueType.AValBool)
+        if (pAttrDef.AttrType.ValueType != AttrValueType.Bool)
         {
             ModelErrors.ThrowGenericTryGetAttrValueFailedException(null, Id,
                 pAttrDef.RelType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(bool));
@@ -275,7 +277,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
         }
         else
         {
-            value = (bool)DefaultValues.ToStorageType(pAttrDef.AttrType.ValueType);
+            value = (bool)DefaultValues.GetDefaultValue(pAttrDef.AttrType.ValueType);
         }
 
         return isAssigned;
@@ -285,7 +287,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
     {
         //check attribute definition
         ArgumentGuard.RequireNotNull("pAttrDef", pAttrDef);
-        if (pAttrDef.AttrType.ValueType != AttrValueType.AValInt)
+        if (pAttrDef.AttrType.ValueType != AttrValueType.Int64)
         {
             ModelErrors.ThrowGenericTryGetAttrValueFailedException(null, Id,
                 pAttrDef.RelType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(long));
@@ -309,7 +311,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
         }
         else
         {
-            value = (long)DefaultValues.ToStorageType(pAttrDef.AttrType.ValueType);
+            value = (long)DefaultValues.GetDefaultValue(pAttrDef.AttrType.ValueType);
         }
 
         return isAssigned;
@@ -319,7 +321,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
     {
         //check attribute definition
         ArgumentGuard.RequireNotNull("pAttrDef", pAttrDef);
-        if (pAttrDef.AttrType.ValueType != AttrValueType.AValDouble)
+        if (pAttrDef.AttrType.ValueType != AttrValueType.Double)
         {
             ModelErrors.ThrowGenericTryGetAttrValueFailedException(null, Id,
                 pAttrDef.RelType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(double));
@@ -343,7 +345,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
         }
         else
         {
-            value = (double)DefaultValues.ToStorageType(pAttrDef.AttrType.ValueType);
+            value = (double)DefaultValues.GetDefaultValue(pAttrDef.AttrType.ValueType);
         }
 
         return isAssigned;
@@ -353,7 +355,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
     {
         //check attribute definition
         ArgumentGuard.RequireNotNull("pAttrDef", pAttrDef);
-        if (pAttrDef.AttrType.ValueType != AttrValueType.AValTime)
+        if (pAttrDef.AttrType.ValueType != AttrValueType.DateTime)
         {
             ModelErrors.ThrowGenericTryGetAttrValueFailedException(null, Id,
                 pAttrDef.RelType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(DateTime));
@@ -377,7 +379,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
         }
         else
         {
-            value = (DateTime)DefaultValues.ToStorageType(pAttrDef.AttrType.ValueType);
+            value = (DateTime)DefaultValues.GetDefaultValue(pAttrDef.AttrType.ValueType);
         }
 
         return isAssigned;
@@ -449,7 +451,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
     public void SetAttrValue(IRelAttrDef pAttrDef, object value)
     {
         ArgumentGuard.RequireNotNull("pAttrDef", pAttrDef);
-        RelationType.OwningRepository.ValidateRelAttrDef(pAttrDef);
+        RelationType.OwningRepository.EnsureRelAttrDefBelongs(pAttrDef);
 
         // init hash if not done before
         if (AttrValueMap == null)
@@ -494,7 +496,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
             }
             else
             {
-                result.Value = DefaultValues.ToStorageType(attrDef.AttrType.ValueType);
+                result.Value = DefaultValues.GetDefaultValue(attrDef.AttrType.ValueType);
                 result.IsValueAssigned = false;
             }
 
@@ -514,7 +516,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
     protected void ValidateAttrValue(IRelAttrDef pAttrDef, object attrValue)
     {
         AttrValueType valueType = pAttrDef.AttrType.ValueType;
-        if (valueType == AttrValueType.AValText || valueType == AttrValueType.AValHtml)
+        if (valueType == AttrValueType.String || valueType == AttrValueType.Enum)
         {
             if (!(attrValue is string))
             {
@@ -523,7 +525,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
             }
 
             // perform check for length of text or html
-            if (pAttrDef.StorageType == AttrStorageType.INLINE)
+            if (pAttrDef.StorageType == AttrStorageType.Standard)
             {
                 ArgumentGuard.RequireMaxLength("attrValue", (string)attrValue,
                     DefaultValues.CMaxTextLengthInline);
@@ -532,7 +534,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
             // perform other checks
             ArgumentGuard.RequireInteger("attrValue", (string)attrValue);
         }
-        else if (valueType == AttrValueType.AValBool)
+        else if (valueType == AttrValueType.Bool)
         {
             if (!(attrValue is bool))
             {
@@ -540,7 +542,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
                     pAttrDef.RelType.Name, pAttrDef.Name, valueType, attrValue.GetType());
             }
         }
-        else if (valueType == AttrValueType.AValInt)
+        else if (valueType == AttrValueType.Int64)
         {
             if (!(attrValue is long))
             {
@@ -548,7 +550,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
                     pAttrDef.RelType.Name, pAttrDef.Name, valueType, attrValue.GetType());
             }
         }
-        else if (valueType == AttrValueType.AValDouble)
+        else if (valueType == AttrValueType.Double)
         {
             if (!(attrValue is double))
             {
@@ -565,7 +567,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
                     pAttrDef.RelType.Name, pAttrDef.Name);
             }
         }
-        else if (valueType == AttrValueType.AValTime)
+        else if (valueType == AttrValueType.DateTime)
         {
             if (!(attrValue is DateTime))
             {
@@ -696,7 +698,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
             ArgumentGuard.RequireNotNull("aValues[i].Value", attrValue.Value);
         }
 
-        RelationType.OwningRepository.ValidateRelAttrDef(attrValue.AttrDef);
+        RelationType.OwningRepository.EnsureRelAttrDefBelongs(attrValue.AttrDef);
     }
 
     /// <summary>

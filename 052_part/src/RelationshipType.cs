@@ -6,6 +6,8 @@ using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Xml;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 [DebuggerDisplay("Name:[{Name}], Id:[{Id}]")]
 public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget, IXmlRelationshipCreator, IChildContainer
 {
@@ -20,7 +22,7 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
     public bool FromOrdered;
     public bool ToOrdered;
     public Package OwningPackage;
-    public ModelRepository OwningRepository;
+    public CInProcRepository OwningRepository;
 
     public List<ObjectType> FromObjTypes = new List<ObjectType>();
     public List<ObjectType> ToObjTypes = new List<ObjectType>();
@@ -35,7 +37,7 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
     /// Only stores the values it is given. It does not validate them or register the type in the
     /// repository or package indexes.
     /// </summary>
-    public RelationshipType(ModelRepository pRepository, Package pPackage,
+    public RelationshipType(CInProcRepository pRepository, Package pPackage,
         string id, string name, string displayName, string description, string descrFrom, string descrTo,
         Cardinality cardFrom, Cardinality cardTo, bool isOrderedFrom, bool isOrderedTo)
     {
@@ -142,7 +144,7 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
 
         // The dependency check runs before OwningPackage changes, so a rejected move leaves the
         // type where it was.
-        OwningRepository.Dependencies.CheckRelTypeMove(this, pPackage);
+        OwningRepository.Dependencies.VerifyRelTypeMove(this, pPackage);
 
         OwningPackage = (Package)pPackage;
     }
@@ -264,7 +266,7 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
         OwningRepository.EnsurePackageMutable(OwningPackage);
         // Dependency and mutability checks come before any list is touched, so a rejected call
         // changes nothing.
-        OwningRepository.Dependencies.CheckObjTypeLink(this, pObjType);
+        OwningRepository.Dependencies.VerifyRelatedType(this, pObjType);
 
         // The Core.Annotation item kind can never be an end of a relationship type.
         if (DefaultValues.AreSameObjType(pObjType, OwningRepository.GetObjTypeByName("Core.Annotation")))
@@ -282,7 +284,7 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
 
         objTypes.Add(objType);
 
-        ((direction == Direction.From ? objType.ForwardRelTypes : objType.ReverseRelTypes).Add(this));
+        (direction == Direction.From ? objType.ForwardRelTypes : objType.ReverseRelTypes).Add(this);
     }
 
     public void RemoveObjType(IObjType pObjType, Direction direction)
@@ -330,7 +332,7 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
         ArgumentGuard.RequireValidIdentifier("name", name);
 
         OwningRepository.EnsurePackageMutable(OwningPackage);
-        OwningRepository.Dependencies.CheckAttrTypeLink(this, pAttrType);
+        OwningRepository.Dependencies.VerifyRelTypeAttrType(this, pAttrType);
 
         // Attribute names must be unique within this relationship type. The lookup uses an exact,
         // case-sensitive string compare.
@@ -427,7 +429,7 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
 
         // The list is replaced with a new List rather than reordered in place. Code still holding
         // the old AttrDefList reference will not see the new order.
-        AttrDefList = aAttrDefs.ConvertAllInto(new List<RelAttrDef>(aAttrDefs.Length), attrDef => (RelAttrDef)attrDef);
+        AttrDefList = aAttrDefs.ConvertInto(new List<RelAttrDef>(aAttrDefs.Length), attrDef => (RelAttrDef)attrDef);
     }
 
     public IRelationship CreateRelationship(IObject pObjFrom, IObject pObjTo, string description)
@@ -474,9 +476,9 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
 
         // For these from multiplicities, the target item may not already be the to-end of another
         // relationship of this type.
-        if (CardinalityFrom == Cardinality._01
-            || CardinalityFrom == Cardinality._11
-            || CardinalityFrom == Cardinality._0n)
+        if (CardinalityFrom == Cardinality.C0_1
+            || CardinalityFrom == Cardinality.C1
+            || CardinalityFrom == Cardinality.C0_n)
         {
             var pExisting = default(IRelationship);
             if (pObjTo.TryGetSingleRelationship(this, RelDirection.Reverse, out pExisting))
@@ -485,9 +487,9 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
 
         // For these to multiplicities, the source item may not already be the from-end of another
         // relationship of this type.
-        if (CardinalityTo == Cardinality._01
-            || CardinalityTo == Cardinality._11
-            || CardinalityTo == Cardinality._0n)
+        if (CardinalityTo == Cardinality.C0_1
+            || CardinalityTo == Cardinality.C1
+            || CardinalityTo == Cardinality.C0_n)
         {
             var pExisting = default(IRelationship);
             if (pObjFrom.TryGetSingleRelationship(this, RelDirection.Forward, out pExisting))

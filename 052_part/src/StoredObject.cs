@@ -6,6 +6,8 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.CoreImpl.Model.Base;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
+
 [global::System.Diagnostics.DebuggerDisplay("Type:[{ObjType.Name}], Id:[{Id}], Name:[{Name}]")]
 public class StoredObject 
   : MarshalByRefObject
@@ -167,7 +169,7 @@ public class StoredObject
   public bool IsOf(IObjType pObjType)
   {
     ArgumentGuard.RequireNotNull("pObjType",pObjType);
-    TypeDefinition.Repository.CheckObjType(pObjType);
+    TypeDefinition.Repository.EnsureObjTypeBelongs(pObjType);
     return TypeDefinition.Id == pObjType.Id || TypeDefinition.IsSubtypeOf(pObjType);
   }
     
@@ -193,13 +195,13 @@ public class StoredObject
     if (results == null)
     {
       // Note: Load method for calling object event implementation factories and create objects.
-      List<FactoryNamePair<IObjectImplFactory,string>> implFactories = TypeDefinition.Repository.ImplFactoryRegistry.GetEventImplFactories(this.ObjType, implType);
+      List<qwqhkr<IObjectImplFactory,string>> implFactories = TypeDefinition.Repository.ImplRegistry.GetObjectImplFactories(this.ObjType, implType);
       if (implFactories != null)
       {
         results = new List<TEventImpl>(implFactories.Count);
         for (int i = 0; i < implFactories.Count; i++)
         {
-          IObject imp = implFactories[i].Factory.CreateObject (TypeDefinition.Repository, this);
+          IObject imp = implFactories[i].First.CreateObject (TypeDefinition.Repository, this);
           // A factory result of the wrong type is reported here, before the list is cast, so the
           // list never holds a foreign type.
           if (!implType.IsInstanceOfType (imp))
@@ -255,7 +257,7 @@ public class StoredObject
 
     if (result == null)
     {
-      IObjectImplFactory factory = TypeDefinition.Repository.ImplFactoryRegistry.FindImplFactory(this, pInterfaceType);
+      IObjectImplFactory factory = TypeDefinition.Repository.ImplRegistry.GetObjectImplFactory(this, pInterfaceType);
       if (factory != null)
         result = factory.CreateObject (TypeDefinition.Repository, this);
       
@@ -314,7 +316,7 @@ public class StoredObject
   where T : class, IObject
   {
     ArgumentGuard.RequireNotNull("pObjType",pObjType);
-    TypeDefinition.Repository.CheckObjType(pObjType);
+    TypeDefinition.Repository.EnsureObjTypeBelongs(pObjType);
 
     IObject imp = null;
 
@@ -325,11 +327,11 @@ public class StoredObject
     else
     {
       if (baseImpls != null)
-        imp = (IObject) baseImpls[CacheKeys.Create(tt,pObjType.Id)];
+        imp = (IObject) baseImpls[Tuple.Create(tt,pObjType.Id)];
     }
     if (imp == null)
     {
-      IObjectImplFactory factory = TypeDefinition.Repository.ImplFactoryRegistry.FindImplFactory(pObjType,tt);
+      IObjectImplFactory factory = TypeDefinition.Repository.ImplRegistry.GetObjectImplFactory(pObjType,tt);
       if (factory != null)
         imp = factory.CreateObject (TypeDefinition.Repository, this);
       
@@ -337,7 +339,7 @@ public class StoredObject
       if (baseImpls == null && imp != null)
         baseImpls = new System.Collections.Specialized.HybridDictionary();
       if (baseImpls != null)
-        baseImpls[CacheKeys.Create(tt,pObjType.Id)] = imp;
+        baseImpls[Tuple.Create(tt,pObjType.Id)] = imp;
     }
 
     T ress = default(T);
@@ -371,12 +373,12 @@ public class StoredObject
   public void SetRelationshipIndex (RelDirection direction, IRelationship pRelationship, int index)
   {
     ArgumentGuard.RequireNotNull("pRelationship",pRelationship);
-    TypeDefinition.Repository.CheckRelationship(pRelationship);
+    TypeDefinition.Repository.EnsureRelationshipBelongs(pRelationship);
     
     IRelationship[] relationships = this.GetRelationships (pRelationship.RelType, direction);
     List<IRelationship> collection = new List<IRelationship> (relationships);
     if (!collection.Contains (pRelationship))
-      ModelErrors.ThrowRelationshipNotConnected(null,ObjectId,pRelationship.Id,direction == RelDirection.Out ? Direction.SourceToTarget : Direction.TargetToSource);
+      ModelErrors.ThrowRelationshipNotConnected(null,ObjectId,pRelationship.Id,direction == RelDirection.Out ? Direction.From : Direction.To);
 
     collection.Remove (pRelationship);
     // The index counts from zero among relationships of this type and direction, after the moved
@@ -408,7 +410,7 @@ public class StoredObject
     IRelType relType = aOrderedRelationships[0].RelType;
     if ((direction == global::RaltaDor.IceNet.Core.Model.RelDirection.Out && !relType.IsOrderedTo) ||
       (direction == global::RaltaDor.IceNet.Core.Model.RelDirection.In && !relType.IsOrderedFrom))
-      ModelErrors.ThrowRelTypeNotOrdered(null,relType.Name,direction == RelDirection.Out ? Direction.TargetToSource : Direction.SourceToTarget);
+      ModelErrors.ThrowRelTypeNotOrdered(null,relType.Name,direction == RelDirection.Out ? Direction.To : Direction.From);
 
     IRelationship[] currentRelationships = this.GetRelationships (relType, direction);
 
@@ -421,8 +423,8 @@ public class StoredObject
     
     foreach (IRelationship aRelationship in aOrderedRelationships)
     {
-      if (aRelationship.GetObject (direction == RelDirection.Out ? Direction.SourceToTarget : Direction.TargetToSource) != this)
-        ModelErrors.ThrowRelationshipNotConnected(null,ObjectId,aRelationship.Id,direction == RelDirection.Out ? Direction.SourceToTarget : Direction.TargetToSource);
+      if (aRelationship.GetObject (direction == RelDirection.Out ? Direction.From : Direction.To) != this)
+        ModelErrors.ThrowRelationshipNotConnected(null,ObjectId,aRelationship.Id,direction == RelDirection.Out ? Direction.From : Direction.To);
       
       if (aRelationship.RelType != relType)
         ModelErrors.ThrowRelTypeMismatch(null,ObjectId,aRelationship.Id,relType.Name);
@@ -437,7 +439,7 @@ public class StoredObject
         }
       }
       if (!found)
-        ModelErrors.ThrowRelationshipNotConnected(null,ObjectId,aRelationship.Id,direction == RelDirection.Out ? Direction.SourceToTarget : Direction.TargetToSource);
+        ModelErrors.ThrowRelationshipNotConnected(null,ObjectId,aRelationship.Id,direction == RelDirection.Out ? Direction.From : Direction.To);
     }
 
     // Reordering touches only this object's own cache. The relationship's position in the other
@@ -476,7 +478,7 @@ public class StoredObject
   public bool TryGetSingleRelationship (IRelType pRelType, RelDirection direction, out IRelationship pResult)
   {
     ArgumentGuard.RequireNotNull("pRelType",pRelType);
-    TypeDefinition.Repository.CheckRelType(pRelType);
+    TypeDefinition.Repository.EnsureRelTypeBelongs(pRelType);
 
     pResult = null;
 
@@ -506,7 +508,7 @@ public class StoredObject
   public IRelationship[] GetRelationships (IRelType pRelType, RelDirection direction)
   {
     ArgumentGuard.RequireNotNull("pRelType",pRelType);
-    TypeDefinition.Repository.CheckRelType(pRelType);
+    TypeDefinition.Repository.EnsureRelTypeBelongs(pRelType);
 
     List<IRelationship> results = new List<IRelationship>();
     List<Relationship> relationshipCache = (direction == RelDirection.Out) ? ForwardRelationships : ReverseRelationships;
@@ -546,7 +548,7 @@ public class StoredObject
   public object GetAttrValue (IAttrDef pAttrDef, out bool isAssigned)
   {
     ArgumentGuard.RequireNotNull("pAttrDef",pAttrDef);
-    TypeDefinition.Repository.CheckAttrDef(pAttrDef);
+    TypeDefinition.Repository.EnsureAttrDefBelongs(pAttrDef);
 
     // Table-entry attributes live in TableRows, not in AttrValues, so reading one here is refused.
     if (pAttrDef.StorageType == AttrStorageType.TableEntry)
@@ -581,9 +583,9 @@ public class StoredObject
   {
     ArgumentGuard.RequireNotNull("pAttrDef",pAttrDef);
 
-    // Link attributes are stored as strings, so the string overload accepts both value types.
+    // Enum attributes are stored as strings, so the string overload accepts both value types.
     if (pAttrDef.AttrType.ValueType != AttrValueType.String && 
-      pAttrDef.AttrType.ValueType != AttrValueType.Link)
+      pAttrDef.AttrType.ValueType != AttrValueType.Enum)
       ModelErrors.ThrowAttrValueTypeMismatch(null,Id,pAttrDef.ObjType.Name,pAttrDef.Name,pAttrDef.AttrType.ValueType,typeof(string));
     
     bool isAssigned;
@@ -777,7 +779,7 @@ public class StoredObject
   public void SetAttrValue (IAttrDef pAttrDef, object value)
   {
     ArgumentGuard.RequireNotNull("pAttrDef",pAttrDef);
-    TypeDefinition.Repository.CheckAttrDef(pAttrDef);
+    TypeDefinition.Repository.EnsureAttrDefBelongs(pAttrDef);
     
     // The dictionary is created lazily, so AttrValues stays null until the first assignment.
     if (AttrValues == null)
@@ -829,14 +831,14 @@ public class StoredObject
     AttrValueType attrValueType = pAttrDef.AttrType.ValueType; 
     
     // string
-    if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.Link)
+    if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.Enum)
     {
       if (!(attrValue is string))
         ModelErrors.ThrowAttrValueTypeMismatch(null,Id,pAttrDef.ObjType.Name,pAttrDef.Name,attrValueType,attrValue.GetType());
       
       // The length limit applies only to column storage on non-bulk types. Table entries and bulk
       // types may hold longer strings.
-      if (pAttrDef.StorageType == AttrStorageType.Column && !pAttrDef.ObjType.IsBulk)
+      if (pAttrDef.StorageType == AttrStorageType.Standard && !pAttrDef.ObjType.IsBulk)
         ArgumentGuard.RequireMaxLength("attrValue",(string)attrValue,DefaultValues.MaxAttrValueLength);
       ArgumentGuard.RequireInteger("attrValue",(string)attrValue);
     }
@@ -953,7 +955,7 @@ public class StoredObject
       ArgumentGuard.RequireNotNull("ltValues[i]",dTableTuple);
       foreach (AttrValue pairs in dTableTuple)
       {
-        TypeDefinition.Repository.CheckAttrDef (pairs.AttrDef);
+        TypeDefinition.Repository.EnsureAttrDefBelongs (pairs.AttrDef);
         if (pairs.IsValueAssigned)
           CheckAttrValue (pairs.AttrDef, pairs.Value);
       }
@@ -1004,15 +1006,15 @@ public class StoredObject
     // before the folder check.
     if (IsOf("Core.Annotation") || pFolder.Id == "a.0")
       ModelErrors.ThrowOperationNotSupported(null,"IObject.MoveTo");
-    TypeDefinition.Repository.CheckFolder (pFolder);
+    TypeDefinition.Repository.EnsureFolderBelongs (pFolder);
     
     // The source folder is captured before ParentFolder changes, because AfterMove handlers
     // receive it.
     IFolder sourceFolder = Folder;
     
-    ((Folder) ParentFolder).Objects.Remove (((IObject) this));
+    ((Folder) ParentFolder).Objects.Remove (this);
     ParentFolder = (Folder) pFolder;
-    ((Folder) ParentFolder).Objects.Add (((IObject) this));
+    ((Folder) ParentFolder).Objects.Add (this);
 
     OnAfterMove (sourceFolder);
   }
@@ -1030,7 +1032,7 @@ public class StoredObject
   public virtual IObject CopyTo (IFolder pFolder)
   {
     ArgumentGuard.RequireNotNull("pFolder",pFolder);
-    TypeDefinition.Repository.CheckFolder (pFolder);
+    TypeDefinition.Repository.EnsureFolderBelongs (pFolder);
 
     // The same exclusions as MoveTo apply, but here they are checked after the folder has been
     // validated.
@@ -1069,7 +1071,7 @@ public class StoredObject
       ModelErrors.ThrowOperationNotSupported(null,"IObject.ChangeObjType");
     
     ArgumentGuard.RequireNotNull("pObjType",pObjType);
-    TypeDefinition.Repository.CheckObjType (pObjType);
+    TypeDefinition.Repository.EnsureObjTypeBelongs (pObjType);
 
     // Relationships whose type is not allowed on the new object type, inherited types included,
     // are destroyed before the switch.
@@ -1303,7 +1305,7 @@ public class StoredObject
 
   private void CheckRelationship (IRelationship pRelationship)
   {
-    TypeDefinition.Repository.CheckRelationship(pRelationship);
+    TypeDefinition.Repository.EnsureRelationshipBelongs(pRelationship);
   }
 
   private void CheckAttrValueArg (AttrValue attrValue)
@@ -1314,7 +1316,7 @@ public class StoredObject
     
     if (attrValue.AttrDef.StorageType == AttrStorageType.TableEntry)
       ModelErrors.ThrowStorageTypeNotSupported(null,Id,attrValue.AttrDef.ObjType.Name,attrValue.AttrDef.Name);
-    TypeDefinition.Repository.CheckAttrDef (attrValue.AttrDef);
+    TypeDefinition.Repository.EnsureAttrDefBelongs (attrValue.AttrDef);
   }
 
   private bool IsObsoleteAttrDefId (string attrDefId)

@@ -6,14 +6,19 @@ using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.CoreImpl.Base;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Model.Implementation;
+using RaltaDor.IceNet.Core;
+using RaltaDor.IceNet.Base.Basics;
+using RaltaDor.IceNet.CoreImpl.Model.Base;
+
+namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
 
 /// <summary>
 /// File object whose content versions live in memory, with their bytes in vault files named by the
 /// path resolver.
 /// </summary>
-public class VaultFile : ObjectBase, IFile, IObject, IObjectEventDestroyImpl, IObjectEventImpl, IObjectEventCopyImpl
+public class CInProcFile : ObjectDecorator, IFile, IObject, IObjectEventDestroyImpl, IObjectEventImpl, IObjectEventCopyImpl
 {
-    private static readonly RaltaDor.IceNet.Core.Runtime.ILogger logger = LoggerFactory.GetLogger("ic.md.fi");
+    private static readonly RaltaDor.IceNet.Core.Runtime.ILogger logger = qwqhmi.semqkr("ic.md.fi");
     private VaultFilePathResolver filePathResolver;
     private bool mustFileExist;
     private bool cleanContentOnDelete;
@@ -22,7 +27,7 @@ public class VaultFile : ObjectBase, IFile, IObject, IObjectEventDestroyImpl, IO
     internal const string InProcVaultName = "System.InProcVault";
     internal const string InProcVaultDisplayName = "In-process Vault";
 
-    public VaultFile(IRepository pRepository, IObjectImpl pBaseImpl, VaultFilePathResolver dResolveVaultFilePath, bool enforceFileExistence, bool cleanDeletedFileContent)
+    public CInProcFile(IRepository pRepository, IObjectImpl pBaseImpl, VaultFilePathResolver dResolveVaultFilePath, bool enforceFileExistence, bool cleanDeletedFileContent)
         : base(pRepository, pBaseImpl)
     {
         filePathResolver = dResolveVaultFilePath;
@@ -147,7 +152,7 @@ public class VaultFile : ObjectBase, IFile, IObject, IObjectEventDestroyImpl, IO
 
         String extension = Path.GetExtension(filename);
         long contentSize = aContent.Length;
-        String contentHash = HashHelper.GetMD5(aContent);
+        String contentHash = StringUtil.ConvertBinaryToHexString(SecurityUtils.Sha1Compute(aContent));
 
         ContentVersion created = WriteContentVersion(newVersion, description, filename, contentSize, contentHash, null);
         Extension = extension;
@@ -321,11 +326,11 @@ public class VaultFile : ObjectBase, IFile, IObject, IObjectEventDestroyImpl, IO
 
         // An offset equal to the size is allowed and gives an empty array.
         if (partOffset > fileSize)
-            ModelErrors.ThrowInvalidOperation(null, "partOffset", ModelMessages.OffsetExceedsContentSize(partOffset, fileSize));
+            ModelErrors.ThrowInvalidOperation(null, "partOffset", CoreTexts.E_Param_FileReadContentPartOffsetTooBig(partOffset, fileSize));
         if (partOffset < 0)
-            ModelErrors.ThrowInvalidOperation(null, "partOffset", ModelMessages.OffsetNegative(partOffset));
+            ModelErrors.ThrowInvalidOperation(null, "partOffset", CoreTexts.E_Param_FileReadContentPartOffsetNegative(partOffset));
         if (partSize < 0)
-            ModelErrors.ThrowInvalidOperation(null, "partSize", ModelMessages.PartSizeNegative(partSize));
+            ModelErrors.ThrowInvalidOperation(null, "partSize", CoreTexts.E_Param_FileReadContentPartSizeNegative(partSize));
 
         // Clamps the read to the bytes left. Example: size 100, offset 90, request 50 gives 10.
         int size = (int)Math.Min(partSize, fileSize - partOffset);
@@ -402,7 +407,7 @@ public class VaultFile : ObjectBase, IFile, IObject, IObjectEventDestroyImpl, IO
     private Boolean connectedContentExists(long version, String contentUuid)
     {
         IObjType fileType = Repository.GetObjTypeByName("Core.File");
-        foreach (IObject obj in ((ModelRepository)Repository).ObjectsById.Values)
+        foreach (IObject obj in ((CInProcRepository)Repository).ObjectsById.Values)
         {
             if (obj.IsOf(fileType))
             {
@@ -429,7 +434,7 @@ public class VaultFile : ObjectBase, IFile, IObject, IObjectEventDestroyImpl, IO
         connectedFile = null;
         connectedVersion = new ContentVersion();
         IObjType fileType = Repository.GetObjTypeByName("Core.File");
-        foreach (IObject obj in ((ModelRepository)Repository).ObjectsById.Values)
+        foreach (IObject obj in ((CInProcRepository)Repository).ObjectsById.Values)
         {
             if (obj.IsOf(fileType))
             {

@@ -3,6 +3,8 @@ using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.Database.PostgreSQL
 {
+    using Database = RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
+
     /// <summary>
     /// PostgreSQL database service factory.
     /// </summary>

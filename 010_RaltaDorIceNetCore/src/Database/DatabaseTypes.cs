@@ -82,7 +82,12 @@ namespace RaltaDor.IceNet.Core.Database {
         /// Intentionally, this option does not consider the effect of
         /// permissions inherited from parent folders.
         /// </summary>
-        Raw = 3
+        Raw = 3,
+
+        /// <summary>
+        /// Only an explicit assignment counts; a level on the alias system party does not grant.
+        /// </summary>
+        MatchOnlyAssignment = 4
     }
 
     /// <summary>

@@ -8,4 +8,5 @@ public enum PartyType
     User = 0,
     Group = 1,
     Role = 2,
+    Team = Role,
 }

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 
 namespace RaltaDor.IceNet.Core.Model;
 
-public interface IAttrDef
+public interface IAttrDef : IAnnotationTarget
 {
-    string Id { get; }
-    string Name { get; set; }
     string DisplayName { get; set; }
-    string Description { get; set; }
     AttrStorageType StorageType { get; set; }
     IAttrType AttrType { get; }
     IObjType ObjType { get; }
@@ -17,9 +14,4 @@ public interface IAttrDef
     IObjType GetObjType();
     IAttrType GetAttrType();
     void ChangeAttrType(IAttrType pAttrType);
-    IObject[] GetAnnotations();
-    IObject[] GetAnnotations(IObjType objType);
-    IObject[] GetAnnotations(string objTypeName);
-    T[] GetAnnotations<T>(IObjType objType) where T : class, IObject;
-    T[] GetAnnotations<T>(string objTypeName) where T : class, IObject;
 }

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 
 namespace RaltaDor.IceNet.Core.Model;
 
-public interface IAttrType
+public interface IAttrType : IAnnotationTarget
 {
-    string Id { get; }
-    string Name { get; set; }
     string DisplayName { get; set; }
-    string Description { get; set; }
     IPackage Package { get; }
     bool IsValid { get; }
     AttrValueType ValueType { get; }
@@ -22,9 +19,4 @@ public interface IAttrType
     string[] GetEnumValues();
     void SetEnumValueIndices(string[] aEnumValues);
     void GetWhereUsedList(out IAttrDef[] aAttrDefs, out IRelAttrDef[] aRelAttrDefs);
-    IObject[] GetAnnotations();
-    IObject[] GetAnnotations(IObjType objType);
-    IObject[] GetAnnotations(string objTypeName);
-    T[] GetAnnotations<T>(string objTypeName) where T : class, IObject;
-    T[] GetAnnotations<T>(IObjType pObjType) where T : class, IObject;
 }

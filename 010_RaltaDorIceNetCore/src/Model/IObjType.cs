@@ -3,12 +3,9 @@ using System.Collections.Generic;
 
 namespace RaltaDor.IceNet.Core.Model;
 
-public interface IObjType
+public interface IObjType : IAnnotationTarget
 {
-    string Id { get; }
-    string Name { get; set; }
     string DisplayName { get; set; }
-    string Description { get; set; }
     IPackage Package { get; }
     bool IsAbstract { get; set; }
     bool IsBulk { get; set; }
@@ -30,15 +27,10 @@ public interface IObjType
     void SetAttrDefIndices(IAttrDef[] aAttrDefs);
     IObject CreateObject(IFolder pFolder, string name, string description);
     T Create<T>(IFolder pFolder, string name, string description) where T : class, IObject;
-    IObject[] GetAnnotations();
     IObject[] GetAnnotations(bool inherited);
-    IObject[] GetAnnotations(IObjType annotationObjType);
     IObject[] GetAnnotations(IObjType annotationObjType, bool inherited);
-    IObject[] GetAnnotations(string annotationObjTypeName);
     IObject[] GetAnnotations(string annotationObjTypeName, bool inherited);
-    T[] GetAnnotations<T>(IObjType annotationObjType) where T : class, IObject;
     T[] GetAnnotations<T>(IObjType objType, bool inherited) where T : class, IObject;
-    T[] GetAnnotations<T>(string annotationObjTypeName) where T : class, IObject;
     T[] GetAnnotations<T>(string annotationObjTypeName, bool inherited) where T : class, IObject;
     IObject CreateAnnotation(IAnnotationTarget context, string name, string description, IPackage package);
 }

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 
 namespace RaltaDor.IceNet.Core.Model;
 
-public interface IPackage
+public interface IPackage : IAnnotationTarget
 {
-    string Id { get; }
-    string Name { get; set; }
     string DisplayName { get; set; }
-    string Description { get; set; }
     string Version { get; set; }
     bool IsValid { get; }
     void Update(string name, string displayName, string descr, string version);
@@ -22,9 +19,4 @@ public interface IPackage
     IObjType[] GetObjTypes();
     IRelType[] GetRelTypes();
     IObject[] GetAnnotationObjects();
-    IObject[] GetAnnotations();
-    IObject[] GetAnnotations(IObjType objType);
-    IObject[] GetAnnotations(string objTypeName);
-    T[] GetAnnotations<T>(IObjType objType) where T : class, IObject;
-    T[] GetAnnotations<T>(string objTypeName) where T : class, IObject;
 }

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 
 namespace RaltaDor.IceNet.Core.Model;
 
-public interface IRelType
+public interface IRelType : IAnnotationTarget
 {
-    string Id { get; }
-    string Name { get; set; }
     string DisplayName { get; set; }
-    string Description { get; set; }
     IPackage Package { get; }
     bool IsValid { get; }
     IPackage GetPackage();
@@ -31,9 +28,4 @@ public interface IRelType
     void SetAttrDefIndex(IRelAttrDef pAttrDef, int index);
     void SetAttrDefIndices(IRelAttrDef[] aAttrDefs);
     IRelationship CreateRelationship(IObject pObjFrom, IObject pObjTo, string description);
-    IObject[] GetAnnotations();
-    IObject[] GetAnnotations(IObjType annotationObjType);
-    IObject[] GetAnnotations(string annotationObjTypeName);
-    T[] GetAnnotations<T>(IObjType annotationObjType) where T : class, IObject;
-    T[] GetAnnotations<T>(string annotationObjTypeName) where T : class, IObject;
 }

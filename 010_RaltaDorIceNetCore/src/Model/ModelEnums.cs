@@ -8,6 +8,8 @@ public enum AttrValueType
     Integer = 3,
     Real = 4,
     DateTime = 5,
+    Text = 6,
+    Binary = 7,
     Boolean = Bool,
     Int = Integer,
     Int64 = Integer,
@@ -17,7 +19,12 @@ public enum AttrValueType
     Date = DateTime,
     Datetime = DateTime,
     Enumeration = Enum,
-    Text = String,
+    CText = Text,
+    Big_String = Text,
+    AttrTypeStringRef = Text,
+    UnicodeString = Text,
+    ltUnitAttr = Text,
+    HyperlinkType = Text,
     AttrTypeString = String,
     AttrTypeBool = Bool,
     AttrTypeInt = Integer,
@@ -63,7 +70,8 @@ public enum AttrStorageType
     Single = Standard,
     SingleValue = Standard,
     ltBulk = Bulk,
-    ltTable = Table
+    ltTable = Table,
+    bdsoStoredInModel = 3
 }
 
 public enum RelDirection
@@ -88,7 +96,9 @@ public enum RelDirection
     BtoA = Reverse,
     rightToLeft = Reverse,
     RELDIR_IN = Reverse,
-    FROM = Reverse
+    FROM = Reverse,
+    FromThis = Forward,
+    FromSource = Reverse
 }
 
 public enum Direction
@@ -100,7 +110,15 @@ public enum Direction
     DirectionFrom = From,
     left = From,
     DirectionTo = To,
-    right = To
+    right = To,
+    Outgoing = From,
+    Forward = From,
+    DIRECTION_OUT = From,
+    FromTo = From,
+    Asc = From,
+    Incoming = To,
+    Backward = To,
+    DIRECTION_IN = To
 }
 
 public enum Cardinality

@@ -3,7 +3,7 @@ INSERT INTO t_version (c_item, c_version) VALUES ('DBSCHEMA', '8.2.0.0');
 INSERT INTO t_partyinfo (c_id, c_name, c_descr) VALUES (1, 'Administrator', 'Built-in administrator'), (2, 'Administrators', 'Administrators'), (3, 'Everyone', 'All users');
 SELECT setval('t_partyinfo_c_id_seq', 3);
 INSERT INTO t_party (c_id, c_type, c_lastactive, c_crtd_by, c_crtd_on, c_mdfd_by, c_mdfd_on)
-SELECT c_id, t, utcnow(), 1, utcnow(), 1, utcnow() FROM t_partyinfo, (VALUES (1, 'U'), (2, 'R'), (3, 'T')) v (i, t) WHERE c_id = i;
+SELECT c_id, t, utcnow(), 1, utcnow(), 1, utcnow() FROM t_partyinfo, (VALUES (1, 'U'), (2, 'R'), (3, 'G')) v (i, t) WHERE c_id = i;
 INSERT INTO t_member (c_roleid, c_memberid) VALUES (2, 1);
 INSERT INTO t_sys_auth (c_name, c_descr) VALUES ('System.All', 'All system functions');
 INSERT INTO t_sys_acl (c_authid, c_partyid, c_auth) SELECT c_id, 2, 255 FROM t_sys_auth WHERE c_name = 'System.All';

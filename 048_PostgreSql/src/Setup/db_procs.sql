@@ -209,7 +209,7 @@ ORDER BY c_name $$;
 CREATE OR REPLACE FUNCTION up_spdm_objtype_roles_getlist(p_id INT, p_direction TEXT) RETURNS TABLE (r_id INT, r_name TEXT, r_dispname TEXT, r_descr TEXT, r_df TEXT, r_dt TEXT, r_cf TEXT, r_ct TEXT, r_of BOOLEAN, r_ot BOOLEAN, r_packid INT, r_extended BOOLEAN) LANGUAGE sql AS $$
 SELECT rt.c_id, rt.c_name, rt.c_dispname, rt.c_descr, rt.c_roledescr_from, rt.c_roledescr_to, rt.c_card_from, rt.c_card_to, rt.c_ordered_from, rt.c_ordered_to, rt.c_packid, rt.c_extended
 FROM t_reltype rt WHERE rt.c_id IN (SELECT ro.c_reltypeid FROM t_roletype ro JOIN t_objtype_cache otc ON ro.c_objtypeid = otc.c_objtypeid
-  WHERE otc.c_subtypeid = p_id AND ro.c_direction = CASE WHEN isrev(p_direction) OR upper(trim(p_direction)) = 'TO' THEN 'TO' ELSE 'FROM' END)
+  WHERE otc.c_subtypeid = p_id AND ro.c_direction = CASE WHEN upper(trim(p_direction)) IN ('TO', 'REVERSE') THEN 'TO' ELSE 'FROM' END)
 ORDER BY rt.c_name $$;
 CREATE OR REPLACE FUNCTION up_spdm_objtype_attrdef_create(p_objtypeid INT, p_attrtypeid INT, p_name TEXT, p_dispname TEXT, p_descr TEXT, p_storagetype TEXT, p_indexed BOOLEAN, p_pos INT, OUT p_id INT) LANGUAGE plpgsql AS $$
 DECLARE l_max INT;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using RepoExceptions = RaltaDor.IceNet.Core.Model.RepoExceptions;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Base
 {

@@ -2,6 +2,8 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 
 namespace RaltaDor.IceNet.Database.PostgreSQL.CommonCache
 {
+    using Database = RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
+
     /// <summary>
     /// PostgreSQL common cache database service factory.
     /// </summary>
@@ -29,7 +31,7 @@ namespace RaltaDor.IceNet.Database.PostgreSQL.CommonCache
         {
             // Each call builds a fresh database service from the current string, so a new string
             // affects only services created after it is set.
-            return new PostgreSQLCommonCacheDatabase(new Database.PostgreSQLDatabase(ConnectionString));
+            return new PostgreSQLCommonCacheDatabase(new Database.CDatabase(ConnectionString));
         }
     }
 }

@@ -4,13 +4,15 @@ using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.Database.PostgreSQL.Setup
 {
+    using Database = RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
+
     /// <summary>
     /// The PostgreSQL package database setup service.
     /// </summary>
     public class PostgreSQLDatabaseSetup : IDatabaseSetup
     {
         // ReSharper disable once InconsistentNaming
-        private static readonly ILogger s_pLog = LoggingService.GetLogger("ic.db.pg.sp");
+        private static readonly ILogger s_pLog = qwqhmi.semqkr("ic.db.pg.sp");
 
         /// <summary>
         /// This class only passes calls on to the inner setup object and raises its events again

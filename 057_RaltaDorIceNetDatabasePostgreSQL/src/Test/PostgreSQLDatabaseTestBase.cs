@@ -5,13 +5,15 @@ using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.Database.PostgreSQL.Test
 {
+    using Database = RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
+
     /// <summary>
     /// Test initialization and clean up service for PostgreSQL database service.
     /// </summary>
     public class PostgreSQLDatabaseTestBase : IDatabaseTestBase
     {
         // ReSharper disable once InconsistentNaming
-        protected static readonly ILogger s_pLog = LoggingService.GetLogger("ic.db.om.ts");
+        protected static readonly ILogger s_pLog = qwqhmi.semqkr("ic.db.om.ts");
         /// <summary>
         /// This same string is used both to create and to drop the test database, so setup and
         /// teardown always act on one database.

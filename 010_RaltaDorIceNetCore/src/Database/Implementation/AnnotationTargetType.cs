@@ -11,4 +11,7 @@ public enum AnnotationTargetType
     RelType,
     ObjAttrDef,
     RelAttrDef,
+    Object,
+    AttrDef = ObjAttrDef,
+    RELTYPE = RelType,
 }

@@ -8,6 +8,7 @@ public enum DatabaseFamily
     SqlServer = 0,
     Oracle = 1,
     Postgres = 2,
+    SqLite = 3,
     MSSQL = SqlServer,
     MsSql = SqlServer,
     MicrosoftSqlServer = SqlServer,
@@ -18,5 +19,6 @@ public enum DatabaseFamily
     PostgreSQL = Postgres,
     PostgreSql = Postgres,
     POSTGRES = Postgres,
-    DBMSPostgre = Postgres
+    DBMSPostgre = Postgres,
+    Sqlite = SqLite
 }

@@ -30,8 +30,8 @@ namespace RaltaDor.IceNet.Core.Database.Implementation {
             m_storedProcedure = storedProcedure;
         }
 
-        public DatabaseImplException(string message, DatabaseImplErrorCode errorCode, string[] aErrorValues,
-            Exception innerException = null) : this(message, errorCode, aErrorValues, null, innerException) {}
+        public DatabaseImplException(string message, DatabaseImplErrorCode errorCode, string[] paramsForExceptionMessage,
+            Exception innerException = null) : this(message, errorCode, paramsForExceptionMessage, null, innerException) {}
 
         public DatabaseImplErrorCode InternalErrorCode { get { return m_errorCode; } }
         public string[] InternalErrorValues { get { return m_aErrorValues; } }

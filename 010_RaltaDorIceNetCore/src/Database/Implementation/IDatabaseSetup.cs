@@ -22,7 +22,6 @@ public interface IDatabaseTestBase
   void TearDownDatabase();
   void BackupDatabase();
   void RestoreDatabase();
-  void ClearAllPools();
 }
 
 public interface IDatabaseTestBaseFactory

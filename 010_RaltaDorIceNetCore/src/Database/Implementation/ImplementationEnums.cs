@@ -9,6 +9,7 @@ public enum ParameterType
     NString,
     Timestamp,
     Blob,
+    Char,
     Integer = Int,
     NumberInt32 = Int,
     DbInt = Int,
@@ -24,6 +25,7 @@ public enum ParameterType
     DbGeneralString = String,
     NVARCHAR = NString,
     Int32 = Int,
+    PAR_IN = Int,
     Number = Int,
     DBNUMBER = Int,
     Int64 = Long,
@@ -51,5 +53,12 @@ public enum ObjTypeRole
     Derived,
     Descendants,
     DescendantsAndSelf,
-    Supertype = Base
+    Super,
+    Sub,
+    Proper,
+    Supertype = Super,
+    Supertypes = Super,
+    Subtype = Sub,
+    Subtypes = Sub,
+    StructuralBase = Base
 }

@@ -29,6 +29,8 @@ public struct ObjAttrDefRecord
     public string Description;
     public AttrStorageType StorageType;
     public bool IsIndexed;
+    public AttrTypeRecord AttrType;
+    public int Position;
 }
 
 public struct ObjTypeRecord
@@ -159,6 +161,8 @@ public struct RelAttrDefRecord
     public string Description;
     public AttrStorageType StorageType;
     public bool IsIndexed;
+    public AttrTypeRecord AttrType;
+    public int Position;
 }
 
 public struct RelAttrValueRecord

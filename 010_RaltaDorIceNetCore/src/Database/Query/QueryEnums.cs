@@ -133,14 +133,14 @@ public enum FindConstraintType
     Greater,
     IsIncludedInSet,
     IsExcludedFromSet,
-    NotInSubquery,
     TypeOf,
     Like,
     In,
-    InSubquery,
     LessOrEqual,
     GreaterOrEqual,
-    InSet
+    InSet,
+    InSubquery = IsIncludedInSet,
+    NotInSubquery = IsExcludedFromSet
 }
 
 public enum JoinConstraintType
@@ -151,18 +151,18 @@ public enum JoinConstraintType
     NotEqual,
     IsIncludedInSet,
     IsExcludedFromSet,
-    IsSubqueryResultNeg,
     TypeOf,
     LessThan,
     GreaterThan,
     ValueIsEqualToOneOf,
     ValueIsBetween,
-    IsSubqueryResult,
     LessThanOrEqual,
     GreaterThanOrEqual,
     InSet,
     NotSame,
-    ValueIsLike
+    ValueIsLike,
+    IsSubqueryResult = IsIncludedInSet,
+    IsSubqueryResultNeg = IsExcludedFromSet
 }
 
 public enum ExpandConstraintType

@@ -32,7 +32,8 @@ public enum SqlBridgeFindConstraintType
     IsBetween,
     Like,
     IsLessThanOrEqual,
-    IsGreaterThanOrEqual
+    IsGreaterThanOrEqual,
+    SubTypeOf
 }
 
 public enum ObjectStorageType
@@ -46,9 +47,12 @@ public enum ObjectStorageType
 
 public enum RelationshipStorageType
 {
+    Info,
     ExplicitTable,
     ImplicitProperty,
     Native,
     NativeHistorizable,
-    NotInUse
+    NotInUse,
+    External,
+    Default = Info
 }

@@ -1,4 +1,5 @@
 using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Model.File;
 
 namespace RaltaDor.IceNet.Core.Model.Implementation;
 
@@ -12,12 +13,14 @@ public interface IObjectImplFactory
     IObject CreateObject(IRepository pRepository, IObjectImpl pBaseImpl);
 }
 
-public interface ICustomObjectEventImpl<EventArgs>
+public interface ICustomObjectEventImpl<EventArgs> : IObjectEventImpl
 {
     void Execute(EventArgs args);
 }
 
 public interface IObjectEventImpl { }
+
+public interface IFileCheckinEventImpl : ICustomObjectEventImpl<FileCheckinEventArgs> { }
 
 public interface IObjectEventCreateImpl : IObjectEventImpl { void AfterCreate(); }
 

@@ -20,7 +20,7 @@ namespace RaltaDor.IceNet
             Log.DebugFormat(CultureInfo.InvariantCulture, format, args);
         }
 
-        internal static readonly ILogger Log = LogFactory.GetLogger("ic.cl");
+        internal static readonly ILogger Log = qwqhmi.semqkr("ic.cl");
     }
 
     public static class Util
@@ -225,12 +225,12 @@ namespace RaltaDor.IceNet
 
         public static string ByteArrayToHexString(byte[] aBytes)
         {
-            return aBytes.BytesToHexString();
+            return CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aBytes);
         }
 
         public static byte[] HexStringToByteArray(string hexString)
         {
-            return hexString.HexStringToBytes();
+            return CoreImpl.Base.StringUtil.ConvertHexStringToBinary(hexString);
         }
 
    

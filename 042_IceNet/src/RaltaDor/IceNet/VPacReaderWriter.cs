@@ -5,6 +5,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using RaltaDor.IceNet.CoreImpl.Base;
 
 namespace RaltaDor.IceNet
 {
@@ -234,7 +235,7 @@ namespace RaltaDor.IceNet
         {
             // The upper bound keeps the size within what one in-memory array can hold, since the
             // whole content is buffered before it is checked.
-            if (item.UncompressedSize < 0 || item.UncompressedSize > Array.MaxLength)
+            if (item.UncompressedSize < 0 || item.UncompressedSize > 0x7FFFFFC7 /* Array.MaxLength */)
             {
                 throw new ApplicationException(
                     String.Format("VPac item [Name={0}] has an invalid uncompressed size.", item.Name));
@@ -265,7 +266,7 @@ namespace RaltaDor.IceNet
                     byte[] aCompressed = msContent.ToArray();
                     // Output is written only after the checksum matches, so a failed item leaves
                     // the output stream untouched.
-                    if (!CheckSumUtil.Compute(aCompressed).SequenceEqual(item.CheckSum))
+                    if (!Base.Basics.SecurityUtils.Sha1Compute(aCompressed).SequenceEqual(item.CheckSum))
                     {
                         throw new ApplicationException(
                             String.Format("VPac item [Name={0}]  checksum mismatch.", item.Name));
@@ -474,7 +475,7 @@ namespace RaltaDor.IceNet
             }
 
             // CHECKSUM
-            byte[] aCheckSum = CheckSumUtil.Compute(aContent);
+            byte[] aCheckSum = Base.Basics.SecurityUtils.Sha1Compute(aContent);
 
             // COMPRESSED SIZE
             long compDataSize = -1;
@@ -654,14 +655,14 @@ namespace RaltaDor.IceNet
                 {
                     foreach (var row in list)
                     {
-                        csvWriter.WriteLine(new[]
+                        csvWriter.WriteRow(new[]
                         {
                             row.Name,
                             row.Version.ToString(CultureInfo.InvariantCulture),
                             row.Offset.ToString(CultureInfo.InvariantCulture),
                             row.Size.ToString(CultureInfo.InvariantCulture),
                             row.UncompressedSize.ToString(CultureInfo.InvariantCulture),
-                            row.CheckSum.BytesToHexString()
+                            Util.ByteArrayToHexString(row.CheckSum)
                         });
                     }
                 }

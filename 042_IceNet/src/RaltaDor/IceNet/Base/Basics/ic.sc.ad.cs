@@ -20,7 +20,7 @@ namespace RaltaDor.IceNet.Base.Basics
         internal const SecurityUtils.PaddingScheme PaddingSchemeDefault = SecurityUtils.PaddingScheme.Pkcs1;
 
 		internal static readonly System.Text.Encoding Utf8Encoding = new System.Text.UTF8Encoding(false, true);
-		internal static readonly IceNet.Core.Runtime.ILogger Logger = IceNetHelper.GetLogger("ic.sc.ad");
+		internal static readonly IceNet.Core.Runtime.ILogger Logger = qwqhmi.semqkr("ic.sc.ad");
 
 		/// <summary>
 		/// Writes information message to log
@@ -126,10 +126,10 @@ namespace RaltaDor.IceNet.Base.Basics
             {
                 rngCsp.GetBytes(aSalt);
             }
-            pwdSalt = StringUtils.ConvertToHexString(aSalt);
+            pwdSalt = CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aSalt);
             byte[] aValue = SecurityUtils.Utf8Encoding.GetBytes(password);
-            byte[] aHash = SecurityUtils.Sha256Compute(Arrays.Concatenate(aSalt, aValue));
-            pwdHash = StringUtils.ConvertToHexString(aHash);
+            byte[] aHash = SecurityUtils.Sha256Compute(IceNet.Util.AppendToArray(aSalt, aValue));
+            pwdHash = CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aHash);
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace RaltaDor.IceNet.Base.Basics
             {
                 byte[] aValueSha1 = System.Text.Encoding.ASCII.GetBytes(pwdSalt + password);
                 byte[] aHashSha1 = SecurityUtils.Sha1Compute(aValueSha1);
-                string computedHashSha1 = StringUtils.ConvertToHexString(aHashSha1);
+                string computedHashSha1 = CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aHashSha1);
                 return SecurityUtils.HashTextEquals(computedHashSha1, pwdHash);
             }
 
@@ -154,7 +154,7 @@ namespace RaltaDor.IceNet.Base.Basics
             {
                 byte[] aValue = System.Text.Encoding.ASCII.GetBytes(pwdSalt + password);
                 byte[] aHash = SecurityUtils.Sha256Compute(aValue);
-                string computedHash = StringUtils.ConvertToHexString(aHash);
+                string computedHash = CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aHash);
                 return SecurityUtils.HashTextEquals(computedHash, pwdHash);
             }
 
@@ -162,9 +162,9 @@ namespace RaltaDor.IceNet.Base.Basics
             if (pwdHash.Length == 64 && pwdSalt.Length == 32)
             {
                 byte[] aValue = SecurityUtils.Utf8Encoding.GetBytes(password);
-                byte[] aSaltBytes = StringUtils.ConvertHexToBytes(pwdSalt);
-                byte[] aHash = SecurityUtils.Sha256Compute(Arrays.Concatenate(aSaltBytes, aValue));
-                string computedHash = StringUtils.ConvertToHexString(aHash);
+                byte[] aSaltBytes = CoreImpl.Base.StringUtil.ConvertHexStringToBinary(pwdSalt);
+                byte[] aHash = SecurityUtils.Sha256Compute(IceNet.Util.AppendToArray(aSaltBytes, aValue));
+                string computedHash = CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aHash);
                 return SecurityUtils.HashTextEquals(computedHash, pwdHash);
             }
 
@@ -173,9 +173,14 @@ namespace RaltaDor.IceNet.Base.Basics
 
         private static bool HashTextEquals(string computed, string expected)
         {
+#if NETFRAMEWORK
+            return Org.BouncyCastle.Utilities.Arrays.FixedTimeEquals(
+                System.Text.Encoding.Unicode.GetBytes(computed), System.Text.Encoding.Unicode.GetBytes(expected));
+#else
             return CryptographicOperations.FixedTimeEquals(
                 MemoryMarshal.AsBytes(computed.AsSpan()),
                 MemoryMarshal.AsBytes(expected.AsSpan()));
+#endif
         }
 
         /// <summary>
@@ -225,7 +230,7 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static string RsaKeyPairNew(int keySize)
         {
-            return KeyPairConverter.CreateXmlRsaKeyPair(keySize);
+            return RsaXmlKeyHelper.GenerateKeyPairXml(keySize);
         }
 
         /// <summary>
@@ -233,8 +238,8 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static string RsaKeyPairToPublicKey(string xmlRsaKeyPair)
         {
-            ArgUtils.CheckArgNotNullOrEmpty("xmlRsaKeyPair", xmlRsaKeyPair, true);
-            return KeyPairConverter.GetPublicKey(xmlRsaKeyPair);
+            ExceptionHelper.CheckStringParameter("xmlRsaKeyPair", xmlRsaKeyPair, true);
+            return RsaXmlKeyHelper.GetPublicKeyXml(xmlRsaKeyPair);
         }
 
 
@@ -260,10 +265,10 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static string RsaSignature(string xmlRsaKeyPair, RsaSigningHash signingHash, PaddingScheme padding, byte[] aSubject)
         {
-            ArgUtils.CheckArgNotNullOrEmpty("xmlRsaKeyPair", xmlRsaKeyPair, true);
-            ArgUtils.CheckArgNotNull("aSubject", aSubject);
+            ExceptionHelper.CheckStringParameter("xmlRsaKeyPair", xmlRsaKeyPair, true);
+            ExceptionHelper.CheckParameterNotNull("aSubject", aSubject);
 
-            ISigner bcSigner = KeyPairConverter.CreateSigner(xmlRsaKeyPair, signingHash, padding, true);
+            ISigner bcSigner = RsaXmlKeyHelper.CreateSigner(xmlRsaKeyPair, signingHash, padding, true);
             bcSigner.BlockUpdate(aSubject, 0, aSubject.Length);
             return Convert.ToBase64String(bcSigner.GenerateSignature());
         }
@@ -289,11 +294,11 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static bool RsaVerify(string xmlRsaPublicKey, RsaSigningHash signingHash, PaddingScheme padding, byte[] aSubject, string signatureBase64)
         {
-            ArgUtils.CheckArgNotNullOrEmpty("xmlRsaPublicKey", xmlRsaPublicKey, true);
-            ArgUtils.CheckArgNotNull("aSubject", aSubject);
-            ArgUtils.CheckArgNotNullOrEmpty("signatureBase64", signatureBase64, true);
+            ExceptionHelper.CheckStringParameter("xmlRsaPublicKey", xmlRsaPublicKey, true);
+            ExceptionHelper.CheckParameterNotNull("aSubject", aSubject);
+            ExceptionHelper.CheckStringParameter("signatureBase64", signatureBase64, true);
 
-            ISigner bcSigner = KeyPairConverter.CreateSigner(xmlRsaPublicKey, signingHash, padding, false);
+            ISigner bcSigner = RsaXmlKeyHelper.CreateSigner(xmlRsaPublicKey, signingHash, padding, false);
             bcSigner.BlockUpdate(aSubject, 0, aSubject.Length);
             byte[] aSignatureToVerify = Convert.FromBase64String(signatureBase64);
             return bcSigner.VerifySignature(aSignatureToVerify);
@@ -312,10 +317,10 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static string RsaSignature(string xmlRsaKeyPair, RsaSigningHash signingHash, System.Xml.XmlElement xeSubject)
         {
-            ArgUtils.CheckArgNotNullOrEmpty("xmlRsaKeyPair", xmlRsaKeyPair, true);
-            ArgUtils.CheckArgNotNull("xeSubject", xeSubject);
+            ExceptionHelper.CheckStringParameter("xmlRsaKeyPair", xmlRsaKeyPair, true);
+            ExceptionHelper.CheckParameterNotNull("xeSubject", xeSubject);
 
-            byte[] aSubject = XmlUtils.GetNodeBytes(xeSubject);
+            byte[] aSubject = Utf8Encoding.GetBytes(xeSubject.OuterXml);
             return SecurityUtils.RsaSignature(xmlRsaKeyPair, signingHash, aSubject);
         }
 
@@ -332,11 +337,11 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static bool RsaVerify(string xmlRsaPublicKey, RsaSigningHash signingHash, System.Xml.XmlElement xeSubject, string signatureBase64)
         {
-            ArgUtils.CheckArgNotNullOrEmpty("xmlRsaPublicKey", xmlRsaPublicKey, true);
-            ArgUtils.CheckArgNotNull("xeSubject", xeSubject);
-            ArgUtils.CheckArgNotNullOrEmpty("signatureBase64", signatureBase64, true);
+            ExceptionHelper.CheckStringParameter("xmlRsaPublicKey", xmlRsaPublicKey, true);
+            ExceptionHelper.CheckParameterNotNull("xeSubject", xeSubject);
+            ExceptionHelper.CheckStringParameter("signatureBase64", signatureBase64, true);
 
-            byte[] aSubject = XmlUtils.GetNodeBytes(xeSubject);
+            byte[] aSubject = Utf8Encoding.GetBytes(xeSubject.OuterXml);
             return SecurityUtils.RsaVerify(xmlRsaPublicKey, signingHash, aSubject, signatureBase64);
         }
 
@@ -345,7 +350,7 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static byte[] RsaEncrypt(string xmlRsaPublicKey, byte[] aContent)
         {
-            IBufferedCipher rsaCipher = KeyPairConverter.CreateCipher(xmlRsaPublicKey, true);
+            IBufferedCipher rsaCipher = RsaXmlKeyHelper.CreateCipher(xmlRsaPublicKey, true);
             return SecurityUtils.DoRsa(aContent, rsaCipher, rsaCipher.GetBlockSize());
         }
 
@@ -354,7 +359,7 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static byte[] RsaDecrypt(string xmlRsaPrivateKey, byte[] aContentEncrypted)
         {
-            IBufferedCipher rsaCipher = KeyPairConverter.CreateCipher(xmlRsaPrivateKey, false);
+            IBufferedCipher rsaCipher = RsaXmlKeyHelper.CreateCipher(xmlRsaPrivateKey, false);
             return SecurityUtils.DoRsa(aContentEncrypted, rsaCipher, rsaCipher.GetBlockSize());
         }
 
@@ -398,7 +403,7 @@ namespace RaltaDor.IceNet.Base.Basics
         public static string GenerateAesKey256Hex()
         {
             byte[] aKey = GenerateAesKey256();
-            return StringUtils.ConvertToHexString(aKey);
+            return CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aKey);
         }
 
         /// <summary>
@@ -406,8 +411,8 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static byte[] AesEncrypt(byte[] aKey, byte[] aData)
         {
-            ArgUtils.CheckArgNotNull("aKey", aKey);
-            ArgUtils.CheckArgNotNull("aData", aData);
+            ExceptionHelper.CheckParameterNotNull("aKey", aKey);
+            ExceptionHelper.CheckParameterNotNull("aData", aData);
             if (aKey.Length != 32)
                 throw new ArgumentException("Key size for AES must be 32 bytes.", "aKey");
 
@@ -437,8 +442,8 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static string AesEncodeFields(byte[] aKey, SecUtilsFormat resultFormat, string[] aFields)
         {
-            ArgUtils.CheckArgNotNull("aKey", aKey);
-            ArgUtils.CheckArgNotNull("aFields", aFields);
+            ExceptionHelper.CheckParameterNotNull("aKey", aKey);
+            ExceptionHelper.CheckParameterNotNull("aFields", aFields);
             if (aKey.Length != 32)
                 throw new ArgumentException("Key size for AES must be 32 bytes.", "aKey");
 
@@ -449,7 +454,7 @@ namespace RaltaDor.IceNet.Base.Basics
             if (resultFormat != SecUtilsFormat.Hex)
                 return Convert.ToBase64String(aEncryptedData);
             else
-                return Arrays.ToHexString(aEncryptedData);
+                return CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aEncryptedData);
         }
 
         /// <summary>
@@ -457,12 +462,12 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static string AesEncodeFields(string key, SecUtilsFormat resultFormat, string[] aFields)
         {
-            ArgUtils.CheckArgNotNullOrEmpty("key", key, true);
-            ArgUtils.CheckArgNotNull("aFields", aFields);
+            ExceptionHelper.CheckStringParameter("key", key, true);
+            ExceptionHelper.CheckParameterNotNull("aFields", aFields);
             if (key.Length != 64)
                 throw new ArgumentException("Key size for AES must be 32 bytes (64 hex chars).", "key");
 
-            return SecurityUtils.AesEncodeFields(StringUtils.ConvertHexToBytes(key), resultFormat, aFields);
+            return SecurityUtils.AesEncodeFields(CoreImpl.Base.StringUtil.ConvertHexStringToBinary(key), resultFormat, aFields);
         }
 
         /// <summary>
@@ -470,8 +475,8 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static byte[] AesDecrypt(byte[] aKey, byte[] aData)
         {
-            ArgUtils.CheckArgNotNull("aKey", aKey);
-            ArgUtils.CheckArgNotNull("aData", aData);
+            ExceptionHelper.CheckParameterNotNull("aKey", aKey);
+            ExceptionHelper.CheckParameterNotNull("aData", aData);
             if (aKey.Length != 32)
                 throw new ArgumentException("Key size for AES must be 32 bytes.", "aKey");
 
@@ -501,13 +506,13 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static string[] AesDecodeFields(byte[] aKey, SecUtilsFormat inputFormat, string encodedData)
         {
-            ArgUtils.CheckArgNotNull("aKey", aKey);
-            ArgUtils.CheckArgNotNullOrEmpty("encodedData", encodedData, true);
+            ExceptionHelper.CheckParameterNotNull("aKey", aKey);
+            ExceptionHelper.CheckStringParameter("encodedData", encodedData, true);
             if (aKey.Length != 32)
                 throw new ArgumentException("Key size for AES must be 32 bytes.", "aKey");
 
             byte[] aEncryptedData = (inputFormat == SecUtilsFormat.Hex) ? 
-                Arrays.FromHexString(encodedData) :
+                CoreImpl.Base.StringUtil.ConvertHexStringToBinary(encodedData) :
                 Convert.FromBase64String(encodedData);
 
             byte[] aDecryptedData = SecurityUtils.AesDecrypt(aKey, aEncryptedData);
@@ -519,12 +524,12 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static string[] AesDecodeFields(string key, SecUtilsFormat inputFormat, string encodedData)
         {
-            ArgUtils.CheckArgNotNullOrEmpty("key", key, true);
-            ArgUtils.CheckArgNotNullOrEmpty("encodedData", encodedData, true);
+            ExceptionHelper.CheckStringParameter("key", key, true);
+            ExceptionHelper.CheckStringParameter("encodedData", encodedData, true);
             if (key.Length != 64)
                 throw new ArgumentException("Key size for AES must be 32 bytes (64 hex chars).", "key");
 
-            return SecurityUtils.AesDecodeFields(StringUtils.ConvertHexToBytes(key), inputFormat, encodedData);
+            return SecurityUtils.AesDecodeFields(CoreImpl.Base.StringUtil.ConvertHexStringToBinary(key), inputFormat, encodedData);
         }
 
 
@@ -587,7 +592,7 @@ namespace RaltaDor.IceNet.Base.Basics
         public static string GenerateHmacKey256Hex()
         {
             byte[] aKey = GenerateHmacKey256();
-            return StringUtils.ConvertToHexString(aKey);
+            return CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aKey);
         }
 
         /// <summary>
@@ -595,8 +600,8 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static byte[] Encrypt_then_mac(byte[] aKey, byte[] aData)
         {
-            ArgUtils.CheckArgNotNull("aKey", aKey);
-            ArgUtils.CheckArgNotNull("aData", aData);
+            ExceptionHelper.CheckParameterNotNull("aKey", aKey);
+            ExceptionHelper.CheckParameterNotNull("aData", aData);
             if (aKey.Length != 32)
                 throw new ArgumentException("Key size for HMAC must be 32 bytes.", "aKey");
 
@@ -619,8 +624,8 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static string HmacEncodeFields(byte[] aKey, SecUtilsFormat resultFormat, params string[] aFields)
         {
-            ArgUtils.CheckArgNotNull("aKey", aKey);
-            ArgUtils.CheckArgNotNull("aFields", aFields);
+            ExceptionHelper.CheckParameterNotNull("aKey", aKey);
+            ExceptionHelper.CheckParameterNotNull("aFields", aFields);
             if (aKey.Length != 32)
                 throw new ArgumentException("Key size for HMAC must be 32 bytes.", "aKey");
 
@@ -631,7 +636,7 @@ namespace RaltaDor.IceNet.Base.Basics
             if (resultFormat != SecUtilsFormat.Hex)
                 return Convert.ToBase64String(aEncryptedData);
             else
-                return Arrays.ToHexString(aEncryptedData);
+                return CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aEncryptedData);
         }
 
         /// <summary>
@@ -639,12 +644,12 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static string HmacEncodeFields(string key, SecUtilsFormat resultFormat, params string[] aFields)
         {
-            ArgUtils.CheckArgNotNullOrEmpty("key", key, true);
-            ArgUtils.CheckArgNotNull("aFields", aFields);
+            ExceptionHelper.CheckStringParameter("key", key, true);
+            ExceptionHelper.CheckParameterNotNull("aFields", aFields);
             if (key.Length != 64)
                 throw new ArgumentException("Key size for HMAC must be 32 bytes (64 hex chars).", "key");
 
-            return SecurityUtils.HmacEncodeFields(StringUtils.ConvertHexToBytes(key), resultFormat, aFields);
+            return SecurityUtils.HmacEncodeFields(CoreImpl.Base.StringUtil.ConvertHexStringToBinary(key), resultFormat, aFields);
         }
 
         /// <summary>
@@ -653,8 +658,8 @@ namespace RaltaDor.IceNet.Base.Basics
         /// </summary>
         public static bool CheckHmacAndDecrypt(byte[] aKey, byte[] aEncodedData, out byte[] aData)
         {
-            ArgUtils.CheckArgNotNull("aKey", aKey);
-            ArgUtils.CheckArgNotNull("aEncodedData", aEncodedData);
+            ExceptionHelper.CheckParameterNotNull("aKey", aKey);
+            ExceptionHelper.CheckParameterNotNull("aEncodedData", aEncodedData);
             if (aKey.Length != 32)
                 throw new ArgumentException("Key size for HMAC must be 32 bytes.", "aKey");
 
@@ -692,8 +697,8 @@ namespace RaltaDor.IceNet.Base.Basics
 
         public static bool CheckHmacAndDecrypt(byte[] aKey, SecUtilsFormat inputFormat, string encodedData, out string[] aFields)
         {
-            ArgUtils.CheckArgNotNull("aKey", aKey);
-            ArgUtils.CheckArgNotNull("encodedData", encodedData);
+            ExceptionHelper.CheckParameterNotNull("aKey", aKey);
+            ExceptionHelper.CheckParameterNotNull("encodedData", encodedData);
             if (aKey.Length != 32)
                 throw new ArgumentException("Key size for HMAC must be 32 bytes.", "aKey");
 
@@ -703,7 +708,7 @@ namespace RaltaDor.IceNet.Base.Basics
             try
             {
                 aEncryptedData = inputFormat == SecUtilsFormat.Hex ?
-                    Arrays.FromHexString(encodedData) :
+                    CoreImpl.Base.StringUtil.ConvertHexStringToBinary(encodedData) :
                     Convert.FromBase64String(encodedData);
             }
             catch (Exception)
@@ -722,12 +727,12 @@ namespace RaltaDor.IceNet.Base.Basics
 
         public static bool CheckHmacAndDecrypt(string key, SecUtilsFormat inputFormat, string encodedData, out string[] aFields)
         {
-            ArgUtils.CheckArgNotNullOrEmpty("key", key, true);
-            ArgUtils.CheckArgNotNull("encodedData", encodedData);
+            ExceptionHelper.CheckStringParameter("key", key, true);
+            ExceptionHelper.CheckParameterNotNull("encodedData", encodedData);
             if (key.Length != 64)
                 throw new ArgumentException("Key size for HMAC must be 32 bytes (64 hex chars).", "key");
 
-            if (!SecurityUtils.CheckHmacAndDecrypt(StringUtils.ConvertHexToBytes(key), inputFormat, encodedData, out aFields))
+            if (!SecurityUtils.CheckHmacAndDecrypt(CoreImpl.Base.StringUtil.ConvertHexStringToBinary(key), inputFormat, encodedData, out aFields))
                 return false;
             return true;
         }
@@ -759,12 +764,13 @@ namespace RaltaDor.IceNet.Base.Basics
 
         public static string GenerateRsaKeyPair()
         {
-            return CryptoSettings.GenerateRsaKeyPair();
+            return RsaKeyPairNew();
         }
 
         public static void ReencryptAppSettings(string serverKey, string licenseKey)
         {
-            CryptoSettings.ReencryptAppSettings(serverKey, licenseKey);
+            // The licence key format and verification key are not in the sources: no key matches (as qwqhmn).
+            ExceptionHelper.ThrowLicenseError1104(null);
         }
 
         /// <summary>

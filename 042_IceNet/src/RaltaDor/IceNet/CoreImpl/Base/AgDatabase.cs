@@ -86,6 +86,8 @@ public class CsvReader : System.IDisposable
 
 
 
+    public IEnumerator<List<string>> GetEnumerator() { return ReadRows(); }
+
     /// <summary>
     /// Logical readers use the Iterator (yield return) semantics, which means that the next row is parsed only when the next iteration of the loop is reached. This optimizes memory consumption, but note that we cannot close the underlying stream until we are finished with the iteration.
     /// </summary>
@@ -473,9 +475,11 @@ internal sealed class SpanUtil
     /// Reinterprets the memory of value without copying it. length counts TTo elements and must fit
     /// within the size of TFrom. The span is valid only while value is.
     /// </summary>
+#if NETCOREAPP
     internal static ReadOnlySpan<TTo> AsReadOnlySpan<TFrom, TTo>(in TFrom value, int length)
         => MemoryMarshal.CreateReadOnlySpan<TTo>(
             ref Unsafe.As<TFrom, TTo>(ref Unsafe.AsRef(in value)), length);
+#endif
 
     /// <summary>
     /// The offset counts TTo elements, not bytes. Nothing checks that it stays inside value.

@@ -118,7 +118,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     // AttrType attributes
                     xeAttrTypeNode.SetAttribute("Name", attrType.Name);
                     xeAttrTypeNode.SetAttribute("DisplayName", attrType.DisplayName);
-                    xeAttrTypeNode.SetAttribute("Type", Helper.ConvertAttrValueType(attrType.ValueType));
+                    xeAttrTypeNode.SetAttribute("Type", XmlConvert.AttrValueTypeMd2Xm(attrType.ValueType));
                     xeAttrTypeNode.SetAttribute("Unit", attrType.Uom);
 
                     // AttrType.Description
@@ -232,7 +232,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                         // attribute means AttrStorageTypeInObject.
                         if (attrDef.StorageType != AttrStorageType.AttrStorageTypeInObject)
                         {
-                            xeAttribute.SetAttribute("StorageType", Helper.ConvertAttrStorageType(attrDef.StorageType));
+                            xeAttribute.SetAttribute("StorageType", XmlConvert.AttrStorageTypeMd2Xm(attrDef.StorageType));
                         }
                     }
 
@@ -255,8 +255,8 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     // RelType attributes
                     xeRelType.SetAttribute("Name", relType.Name);
                     xeRelType.SetAttribute("DisplayName", relType.DisplayName);
-                    xeRelType.SetAttribute("CardinalityFrom", Helper.ConvertCardinality(relType.CardinalityFrom));
-                    xeRelType.SetAttribute("CardinalityTo", Helper.ConvertCardinality(relType.CardinalityTo));
+                    xeRelType.SetAttribute("CardinalityFrom", XmlConvert.CardinalityMd2Xm(relType.CardinalityFrom));
+                    xeRelType.SetAttribute("CardinalityTo", XmlConvert.CardinalityMd2Xm(relType.CardinalityTo));
                     xeRelType.SetAttribute("OrderedFrom", relType.IsOrderedFrom.ToString().ToLower());
                     xeRelType.SetAttribute("OrderedTo", relType.IsOrderedTo.ToString().ToLower());
 
@@ -323,7 +323,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
                         if (attrDef.StorageType != AttrStorageType.AttrStorageTypeInObject)
                         {
-                            xeAttribute.SetAttribute("StorageType", Helper.ConvertAttrStorageType(attrDef.StorageType));
+                            xeAttribute.SetAttribute("StorageType", XmlConvert.AttrStorageTypeMd2Xm(attrDef.StorageType));
                         }
                     }
 
@@ -413,7 +413,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                         xeAnnAttribute.SetAttribute("AttrDefName", attrVal.AttrDef.Name);
 
                         // value string
-                        string strValue = Helper.ConvertAttrValueToString(attrVal.AttrDef.AttrType.ValueType, attrVal.Value);
+                        string strValue = XmlConvert.AttrValueMd2Xm(attrVal.AttrDef.AttrType.ValueType, attrVal.Value);
                         xeAnnAttribute.InnerText = strValue;
                     }
 
@@ -460,12 +460,12 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                                 if (attrVal.IsValueAssigned == false)
                                 {
                                     xeAnnCell.SetAttribute("IsAssigned", "false");
-                                    xeAnnCell.InnerText = AttrValueDefaults.GetEmptyValueString(attrVal.AttrDef.AttrType.ValueType);
+                                    xeAnnCell.InnerText = XmlConvert.AttrValueMd2Xm(attrVal.AttrDef.AttrType.ValueType, Utils.ModelUtils.GetDefaultValue(attrVal.AttrDef.AttrType.ValueType));
                                 }
                                 else
                                 {
                                     // value string
-                                    string strValue = Helper.ConvertAttrValueToString(attrVal.AttrDef.AttrType.ValueType, attrVal.Value);
+                                    string strValue = XmlConvert.AttrValueMd2Xm(attrVal.AttrDef.AttrType.ValueType, attrVal.Value);
                                     xeAnnCell.InnerText = strValue;
                                 }
                             }
@@ -661,7 +661,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     string strAttrTypeName = xeAttrType.GetAttribute("Name");
                     string strAttrTypeDisplayName = xeAttrType.GetAttribute("DisplayName");
                     string strDescriptionAT = ExtractDescription(xeAttrType, "Description", xeAttrType.GetAttribute("Description"));
-                    AttrValueType attrType = Helper.ConvertAttrValueType(xeAttrType.GetAttribute("Type"));
+                    AttrValueType attrType = XmlConvert.AttrValueTypeXm2Md(xeAttrType.GetAttribute("Type"));
                     string strUnit = xeAttrType.GetAttribute("Unit");
                     // The indexer returns the first child element named RangeSpec, or null when
                     // there is none.
@@ -732,7 +732,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                         string strAttrDefName = xeAttribute.GetAttribute("Name");
                         string strAttrDefDisplayName = xeAttribute.GetAttribute("DisplayName");
                         string strDescriptionAttr = ExtractDescription(xeAttribute, "Description", xeAttribute.GetAttribute("Description"));
-                        AttrStorageType storageType = xeAttribute.HasAttribute("StorageType") ? Helper.ConvertAttrStorageType(xeAttribute.GetAttribute("StorageType")) : AttrStorageType.AttrStorageTypeInObject;
+                        AttrStorageType storageType = xeAttribute.HasAttribute("StorageType") ? XmlConvert.AttrStorageTypeXm2Md(xeAttribute.GetAttribute("StorageType")) : AttrStorageType.AttrStorageTypeInObject;
                         string strAttrTypeName = xeAttribute.GetAttribute("AttrTypeRef");
                         IAttrType attrType = this._Repository.GetAttrTypeByName(strAttrTypeName);
 
@@ -794,8 +794,8 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     string strDescription = ExtractDescription(xeRelType, "Description", xeRelType.GetAttribute("Description"));
                     string strDescriptionFrom = ExtractDescription(xeRelType, "DescriptionFrom", xeRelType.GetAttribute("DescriptionFrom"));
                     string strDescriptionTo = ExtractDescription(xeRelType, "DescriptionTo", xeRelType.GetAttribute("DescriptionTo"));
-                    Cardinality cFrom = Helper.ConvertCardinality(xeRelType.GetAttribute("CardinalityFrom"));
-                    Cardinality cTo = Helper.ConvertCardinality(xeRelType.GetAttribute("CardinalityTo"));
+                    Cardinality cFrom = XmlConvert.CardinalityXm2Md(xeRelType.GetAttribute("CardinalityFrom"));
+                    Cardinality cTo = XmlConvert.CardinalityXm2Md(xeRelType.GetAttribute("CardinalityTo"));
 
                     // Ordered
                     bool bOrderedFrom = xeRelType.GetAttribute("OrderedFrom").ToLower() == "true";
@@ -836,7 +836,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                         string strAttrDefName = xeAttribute.GetAttribute("Name");
                         string strAttrDefDisplayName = xeAttribute.GetAttribute("DisplayName");
                         string strDescriptionAttr = ExtractDescription(xeAttribute, "Description", xeAttribute.GetAttribute("Description"));
-                        AttrStorageType storageType = xeAttribute.HasAttribute("StorageType") ? Helper.ConvertAttrStorageType(xeAttribute.GetAttribute("StorageType")) : AttrStorageType.AttrStorageTypeInObject;
+                        AttrStorageType storageType = xeAttribute.HasAttribute("StorageType") ? XmlConvert.AttrStorageTypeXm2Md(xeAttribute.GetAttribute("StorageType")) : AttrStorageType.AttrStorageTypeInObject;
                         string strAttrTypeName = xeAttribute.GetAttribute("AttrTypeRef");
                         IAttrType attrType = this._Repository.GetAttrTypeByName(strAttrTypeName);
 
@@ -859,7 +859,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             #region Annotations
 
             // annotation helper
-            XmlModelAnnotationHelper xAnnotationHelper = new XmlModelAnnotationHelper(this._Repository);
+            XmlExport xAnnotationHelper = new XmlExport(this._Repository);
 
             // recurse root-level annotation nodes
             foreach (XmlElement xePackage in aPackages)
@@ -874,7 +874,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     "Annotations/Annotation"))
                 {
                     // create object
-                    xAnnotationHelper.CreateObject(pkg, xeAnnotation);
+                    xAnnotationHelper.ParseAnnotation(pkg, xeAnnotation);
                 }
             }
 

@@ -43,7 +43,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base {
 			// One instance holds the id maps and collected mappings of a single run, so reusing it
 			// would mix two imports.
 			if (this.mIsImportUsed) {
-				ExceptionHelper.ThrowUsageException(null, "A Data Importer instance can only be used for a single import.");
+				ExceptionHelper.ThrowXmlError1400(null, "A Data Importer instance can only be used for a single import.");
 			}
 			this.mIsImportUsed = true;
 
@@ -155,7 +155,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base {
 			}
 			else {
 				if(!this.mFolderIdMap.TryGetValue(pFolderRef, out var lFolderId)) {
-					ExceptionHelper.ThrowUsageException(null, 
+					ExceptionHelper.ThrowXmlError1400(null, 
 						$"XML Import: Invalid Folder ID reference [{pFolderRef}], Position: [{this.mXmlDataReader.LineNumber},{this.mXmlDataReader.LinePosition}]");
 				}
 				lFolder = this.mRepository.GetFolder(lFolderId);
@@ -172,12 +172,12 @@ namespace RaltaDor.IceNet.CoreImpl.Base {
 		{
 			IObject lObject = null;
 			if (String.IsNullOrEmpty(pObjectRef)) {
-				ExceptionHelper.ThrowUsageException(null, 
+				ExceptionHelper.ThrowXmlError1400(null, 
 					$"XML Import: Invalid empty Object ID reference, Position: [{this.mXmlDataReader.LineNumber},{this.mXmlDataReader.LinePosition}]");
 			}
 			else {
 				if(!this.mObjectIdMap.TryGetValue(pObjectRef, out var lObjectId)) {
-					ExceptionHelper.ThrowUsageException(null, 
+					ExceptionHelper.ThrowXmlError1400(null, 
 					$"XML Import: Invalid Object ID reference [{pObjectRef}], Position: [{this.mXmlDataReader.LineNumber},{this.mXmlDataReader.LinePosition}]");
 				}
 				lObject = this.mRepository.GetObject(lObjectId);
@@ -253,12 +253,12 @@ namespace RaltaDor.IceNet.CoreImpl.Base {
 						if (lAttributeValues[i].AttrDef.ObjType.Name == lValueInfo.DeclaringTypeName 
 							&& lAttributeValues[i].AttrDef.Name == lValueInfo.AttrDefName) {
 
-							object lValue = XmlDataConverter.ConvertStringToObject(lAttributeValues[i].AttrDef.AttrType.ValueType, lValueInfo.Value);
+							object lValue = XmlConvert.AttrValueXm2Md(lAttributeValues[i].AttrDef.AttrType.ValueType, lValueInfo.Value);
 							// A null conversion result means the text could not be parsed for the
 							// attribute's value type, and the import stops at that reader
 							// position.
 							if (lValue == null) {
-								ExceptionHelper.ThrowUsageException(null, 
+								ExceptionHelper.ThrowXmlError1400(null, 
 									$"XML Import: Invalid attribute value. Object attribute: [{lValueInfo.DeclaringTypeName},{lValueInfo.AttrDefName}], "
 									+ $"Value: [{lValueInfo.Value}], Position: [{this.mXmlDataReader.LineNumber},{this.mXmlDataReader.LinePosition}]");
 							}
@@ -301,9 +301,9 @@ namespace RaltaDor.IceNet.CoreImpl.Base {
 							lRow[lAttrIndexMap[i]].IsValueAssigned = lValuesInfo[i].IsValueAssigned;
 							if (lValuesInfo[i].IsValueAssigned) {
 								var lAttrDef = lTemplateRow[lAttrIndexMap[i]].AttrDef;
-								object lValue = XmlDataConverter.ConvertStringToObject(lAttrDef.AttrType.ValueType, lValuesInfo[i].Value);
+								object lValue = XmlConvert.AttrValueXm2Md(lAttrDef.AttrType.ValueType, lValuesInfo[i].Value);
 								if (lValue == null) {
-									ExceptionHelper.ThrowUsageException(null, 
+									ExceptionHelper.ThrowXmlError1400(null, 
 										$"XML Import: Invalid table attribute value. Object attribute: [{lAttrDef.ObjType.Name},{lAttrDef.Name}], "
 										+ $"Value: [{lValuesInfo[i].Value}], Position: [{this.mXmlDataReader.LineNumber},{this.mXmlDataReader.LinePosition}]");
 								}
@@ -384,9 +384,9 @@ namespace RaltaDor.IceNet.CoreImpl.Base {
 						// attributes, which also match the declaring type.
 						if (lAttributeValues[i].AttrDef.Name == lValueInfo.AttrDefName) {
 
-							object lValue = XmlDataConverter.ConvertStringToObject(lAttributeValues[i].AttrDef.AttrType.ValueType, lValueInfo.Value);
+							object lValue = XmlConvert.AttrValueXm2Md(lAttributeValues[i].AttrDef.AttrType.ValueType, lValueInfo.Value);
 							if (lValue == null) {
-								ExceptionHelper.ThrowUsageException(null, 
+								ExceptionHelper.ThrowXmlError1400(null, 
 									$"XML Import: Invalid attribute value. Relationship attribute: [{lValueInfo.AttrDefName}], "
 									+ $"Value: [{lValueInfo.Value}], Position: [{this.mXmlDataReader.LineNumber},{this.mXmlDataReader.LinePosition}]");
 							}
@@ -412,12 +412,12 @@ namespace RaltaDor.IceNet.CoreImpl.Base {
 		private string GetLimitedDescription(string pDescription)
 		{
 			// The description must not be null here, as its length is read directly.
-			if (pDescription.Length > ModelConstants.MaxDescriptionLength) {
+			if (pDescription.Length > Utils.ModelUtils.MaxDescriptionLength) {
 				if (!this.mIsDisableTruncatingWarnings) {
 					sLog.WarnFormat("XML Import: Description length limit of {0} characters "
-						+ "exceeded in [{1}], text truncated.", ModelConstants.MaxDescriptionLength, pDescription);
+						+ "exceeded in [{1}], text truncated.", Utils.ModelUtils.MaxDescriptionLength, pDescription);
 				}
-				return pDescription.Substring(0, ModelConstants.MaxDescriptionLength);
+				return pDescription.Substring(0, Utils.ModelUtils.MaxDescriptionLength);
 			}
 			else {
 				return pDescription;
@@ -451,6 +451,6 @@ namespace RaltaDor.IceNet.CoreImpl.Base {
 		internal Dictionary<(IObject, IRelType), List<(IRelationship, int)>> mRelationshipIndexFromDict
 			= new Dictionary<(IObject, IRelType), List<(IRelationship, int)>>();
 		
-		private readonly static ILogger sLog = LogBuilder.SetupLogger("ic.xm");
+		private readonly static ILogger sLog = qwqhmi.semqkr("ic.xm");
 	}
 }

@@ -175,7 +175,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             // SQL. A zero-length array therefore fails here, before any statement is built.
             if (aQualificationIds == null || aQualificationIds.Length == 0)
             {
-                throw ExceptionFactory.CreateArgumentException(null,
+                throw new ArgumentException(
                     "BuildQualificationComparison: input must not be null or empty.");
             }
 

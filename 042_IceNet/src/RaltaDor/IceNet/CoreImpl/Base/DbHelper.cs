@@ -7,7 +7,6 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Plugin;
 
 namespace RaltaDor.IceNet.CoreImpl.Base;
 
@@ -46,7 +45,7 @@ public static class DbHelper
         }
         catch (Exception exRollback)
         {
-          AppTrace.TraceException(exInner, exRollback.Message, exInner.Message);
+          System.Diagnostics.Trace.TraceError("{0} {1}", exRollback.Message, exInner.Message);
         }
         // Rethrows the original exception with its stack trace, not the rollback failure.
         throw;
@@ -395,7 +394,7 @@ public static class DbHelper
 
     foreach (char c in name)
     {
-      if (!char.IsLetterOrDigit(c) && !VALID_NAME_CHARS.Contains(c)) return false;
+      if (!char.IsLetterOrDigit(c) && VALID_NAME_CHARS.IndexOf(c) < 0) return false;
     }
 
     // Only characters with a code up to 255 are allowed.
@@ -423,14 +422,14 @@ public static class DbHelper
   /// </summary>
   public static IDatabaseFactory CreateDatabaseFactory(string serviceName)
   {
-    AppTrace.AssertString("serviceName", serviceName, true);
+    ExceptionHelper.CheckStringParameter("serviceName", serviceName, true);
     // Normalize well-known DBMS shorthand to the actual assembly name suffix.
     string normalized = string.Equals(serviceName, "SQLServer", StringComparison.OrdinalIgnoreCase)
         ? "Sql"
         : string.Equals(serviceName, "Oracle", StringComparison.OrdinalIgnoreCase)
             ? "OracleMD"
             : serviceName;
-    return PluginUtil.CreateInstanceT<IDatabaseFactory>(
+    return ReflectionHelper.LoadClassAndCreateInstance<IDatabaseFactory>(
         string.Format("RaltaDor.IceNet.Database.{0}.{0}DatabaseFactory,RaltaDor.IceNet.Database.{0}", normalized));
   }
 } // DbHelper

@@ -102,7 +102,7 @@ class DotNetUtil
     /// </summary>
     public static string GetPublicKeyToken(System.Reflection.Assembly assembly)
     {
-        return qwqhla.syrxsf(
+        return RaltaDor.IceNet.Util.ByteArrayToHexString(
            assembly.GetName().GetPublicKeyToken()).ToLowerInvariant();
     }
 

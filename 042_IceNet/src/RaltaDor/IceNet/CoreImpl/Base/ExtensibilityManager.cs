@@ -23,7 +23,7 @@ public class ExtensibilityManager
         {
             Log.Info("Scanning assembly [" + refAssembly.FullName + "] for extensibility event implementations...");
             // Scan assemblies for declared extensibility events
-            foreach (var t in qwqhkw.ygsvnc(refAssembly))
+            foreach (var t in ReflectionHelper.GetTypesExportedByAssembly(refAssembly))
             {
                 if (t.IsDefined(typeof(ExtensibilityEventImplAttribute), false))
                 {

@@ -2,7 +2,6 @@ namespace RaltaDor.IceNet.CoreImpl.Base;
 using System.Security;
 using System.Text;
 using System.Security.Cryptography;
-using RaltaDor.IceNet.Core.Models;
 using RaltaDor.IceNet.Core.Runtime;
 
 interface ILicenseContentWriter

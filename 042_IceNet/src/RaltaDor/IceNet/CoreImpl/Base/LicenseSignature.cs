@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Xml;
+using RaltaDor.IceNet.Base.Basics;
 
 /// <summary>
 /// Signs the Content element of a license document and verifies it, either against a given key or
@@ -24,9 +25,9 @@ public class LicenseSignature
         xdContent.AppendChild(xeXmfContent);
 
         // 職XmlDocument化した署名対象XmlもcとをStreamにシリアライズしてハッシュ値を得る
-        var xse = new qwqhme();
-        xse.rbmywq(xdContent);
-        var istream = (Stream)xse.rbmyws(typeof(Stream));
+        var xse = new System.Security.Cryptography.Xml.XmlDsigExcC14NTransform();
+        xse.LoadInput(xdContent);
+        var istream = (Stream)xse.GetOutput(typeof(Stream));
         // The array is sized from the stream length and filled by a single Read. The cast to int
         // limits the serialized content to int.MaxValue bytes.
         var aHash = new byte[istream.Length];
@@ -57,7 +58,7 @@ public class LicenseSignature
 
         // ハッシュ値を秘密鍵で署名
         string strSign = string.Empty;
-        strSign = qwqhlg.eirsxz(xmlKeyPair, qwqhlg.pxtgxq.nbvfhq, aHash);
+        strSign = SecurityUtils.RsaSignature(xmlKeyPair, SecurityUtils.RsaSigningHash.Sha1, aHash);
 
         // 署名コードを格納するXmlElementを生成し、XmlDocumentに格納
         var xeSignature = xdLicense.CreateElement("Signature");
@@ -111,21 +112,21 @@ public class LicenseSignature
             // Certificateから署名対象情報Contentと署名値Signature/Valueを取得する
             var xeLicenseCertificate_Content = (XmlElement)xeLicenseCertificateContent.SelectSingleNode("Content");
             var xeLicenseCertificate_SignatureValue = (XmlElement)xeLicenseCertificateContent.SelectSingleNode("Signature/Value");
-            if (xeLicenseCertificate_Content == null) qwqhkm.gpnwhd(null, "署名情報（Certficate/Content）がありません。");
-            if (xeLicenseCertificate_SignatureValue == null) qwqhkm.gpnwhd(null, "署名情報（Certficate/Signature）がありません。");
+            if (xeLicenseCertificate_Content == null) ExceptionHelper.ThrowLicenseError1101(null, "署名情報（Certficate/Content）がありません。");
+            if (xeLicenseCertificate_SignatureValue == null) ExceptionHelper.ThrowLicenseError1101(null, "署名情報（Certficate/Signature）がありません。");
 
             // 証明書対象情報のハッシュ値を得る
             var aHashCertificateContent = LicenseSignature.ComputeContentHash(xeLicenseCertificate_Content);
 
             // 署名値をCertificateで定義された公開鍵、署名スキーマで検証します
-            var isVerifyedSignature = qwqhlg.eirsyc(Encoding.ASCII.GetString(Convert.FromBase64String(publicKey64)),
-                qwqhlg.pxtgxq.nbvfhq, aHashCertificateContent, xeLicenseCertificate_SignatureValue.InnerText);
+            var isVerifyedSignature = SecurityUtils.RsaVerify(Encoding.ASCII.GetString(Convert.FromBase64String(publicKey64)),
+                SecurityUtils.RsaSigningHash.Sha1, aHashCertificateContent, xeLicenseCertificate_SignatureValue.InnerText);
             if (isVerifyedSignature == false)
-                qwqhkm.gpnwhg(null);
+                ExceptionHelper.ThrowLicenseError1104(null);
 
             // ライセンスの公開鍵をCertificateから取得
             var xeLicenseKey = (XmlElement)xeLicenseCertificateContent.SelectSingleNode("Content/Key");
-            if (xeLicenseKey == null) qwqhkm.gpnwhd(null, "署名情報（Certficate/Content/Key）がありません。");
+            if (xeLicenseKey == null) ExceptionHelper.ThrowLicenseError1101(null, "署名情報（Certficate/Content/Key）がありません。");
             // From here on publicKey64 holds the certificate's key, which must also be Base64.
             publicKey64 = xeLicenseKey.InnerText;
         }
@@ -133,14 +134,14 @@ public class LicenseSignature
         // XmlDocument化したライセンスからXmlElement要素Signature/Contentを取得します
         var xeLicenseContent = (XmlElement)xdLicense.SelectSingleNode("/License/Content");
         var xeLicenseSignatureValue = (XmlElement)xdLicense.SelectSingleNode("/License/Signature/Value");
-        if (xeLicenseContent == null) qwqhkm.gpnwhd(null, "ライセンス情報がありません。");
-        if (xeLicenseSignatureValue == null) qwqhkm.gpnwhd(null, "署名情報（Signature）がありません。");
+        if (xeLicenseContent == null) ExceptionHelper.ThrowLicenseError1101(null, "ライセンス情報がありません。");
+        if (xeLicenseSignatureValue == null) ExceptionHelper.ThrowLicenseError1101(null, "署名情報（Signature）がありません。");
 
         // 署名対象のXmlElement要素からハッシュ値を得る
         var aHashLicenseContent = LicenseSignature.ComputeContentHash(xeLicenseContent);
 
         // ハッシュ値コンテンツの検証
-        qwqhlg.eirsxo(aHashLicenseContent);
+        SecurityUtils.Sha1Compute(aHashLicenseContent);
 
         // XmlElement要素SignatureのValueがBase64エンコードされた文字列かどうかを確認する
         try
@@ -151,13 +152,13 @@ public class LicenseSignature
         }
         catch
         {
-            qwqhkm.gpnwhg(null);
+            ExceptionHelper.ThrowLicenseError1104(null);
         }
 
         // 取得したハッシュ値で署名値を検証します
-        var isVerifyedLicenseSignature = qwqhlg.eirsyc(Encoding.ASCII.GetString(Convert.FromBase64String(publicKey64)),
-            qwqhlg.pxtgxq.nbvfhq, aHashLicenseContent, xeLicenseSignatureValue.InnerText);
+        var isVerifyedLicenseSignature = SecurityUtils.RsaVerify(Encoding.ASCII.GetString(Convert.FromBase64String(publicKey64)),
+            SecurityUtils.RsaSigningHash.Sha1, aHashLicenseContent, xeLicenseSignatureValue.InnerText);
         if (isVerifyedLicenseSignature == false)
-            qwqhkm.gpnwhg(null);
+            ExceptionHelper.ThrowLicenseError1104(null);
     }
 }

@@ -8,9 +8,9 @@ using System.Xml;
 /// </summary>
 public enum ModelItemType
 {
-    ObjectType = 0,
-    AttributeType = 1,
-    RelationType = 2,
+    ObjType = 0,
+    AttrType = 1,
+    RelType = 2,
 }
 
 /// <summary>

@@ -3,12 +3,11 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+#if NETCOREAPP
 using System.Runtime.Loader;
+#endif
 
-using RaltaDor.IceNet.Core.Config;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.UT;
-using RaltaDor.IceNet.Core.UT.Tokens;
 
 namespace RaltaDor.IceNet.CoreImpl.Base
 {
@@ -18,7 +17,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
     public static class ReflectionHelper
     {
 
-        internal static readonly ILogger sLogger = LogManager.GetLogger("ic.sk.ut");
+        internal static readonly ILogger sLogger = qwqhmi.semqkr("ic.sk.ut");
 
         /// <summary>
         /// Loads the class specified and creates an instance of that class.
@@ -222,7 +221,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
                 // The method only returns normally when GetTypes succeeded, so the partial list in
                 // e.Types is never returned.
-                PreconditionTools.ThrowBrokenContractException(e, ltErrorMessage);
+                ExceptionHelper.ThrowRuntimeError1001(e, ltErrorMessage);
             }
 
             return ltAvailableTypes;
@@ -252,7 +251,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
         /// <exception cref="IceNetRuntimeException">If an error occurs loading the Assembly.</exception>
         public static Assembly LoadAssembly(string assemblyName)
         {
-            PreconditionTools.CheckNotNullAndNotEmpty("assemblyName", assemblyName, true);
+            ExceptionHelper.CheckStringParameter("assemblyName", assemblyName, true);
 
             // A cache hit skips both load attempts, so a plugin folder added or changed after the
             // first load is not seen for that name.
@@ -297,11 +296,15 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 {
                     // The resolver path names a .deps.json file next to the plugin assembly inside
                     // the plugin directory.
-                    var pluginPath = Path.Join(pluginDir, assemblyName + ".deps.json");
+                    var pluginPath = Path.Combine(pluginDir, assemblyName + ".deps.json");
                     // Each plugin load creates a new load context, so types from it are distinct
                     // from types of the same name loaded elsewhere.
+#if NETCOREAPP
                     var pluginLoadContext = new PluginLoadContext(pluginPath);
                     vAssembly = pluginLoadContext.LoadFromAssemblyName(new AssemblyName(assemblyName));
+#else
+                    vAssembly = Assembly.LoadFrom(Path.Combine(pluginDir, assemblyName + ".dll"));
+#endif
                 }
                 catch (Exception e)
                 {
@@ -339,8 +342,8 @@ namespace RaltaDor.IceNet.CoreImpl.Base
         {
             // The application folder plugins directory is checked before ICE_PLUGINS_ROOT, so it
             // wins when both contain the assembly.
-            var iceRoot = ApplicationEnvironment.GetApplicationFolderPath();
-            var dir = Path.Join(iceRoot, "plugins", assemblyName);
+            var iceRoot = ConfigPathUtils.GetApplicationBasePath();
+            var dir = Path.Combine(iceRoot, "plugins", assemblyName);
             if (Directory.Exists(dir))
                 return dir;
 
@@ -349,7 +352,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             var pluginsRoot = Environment.GetEnvironmentVariable("ICE_PLUGINS_ROOT");
             if (!String.IsNullOrEmpty(pluginsRoot))
             {
-                var altDir = Path.Join(pluginsRoot, assemblyName);
+                var altDir = Path.Combine(pluginsRoot, assemblyName);
                 if (Directory.Exists(altDir))
                     return altDir;
             }
@@ -443,6 +446,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
         }
 
 
+#if NETCOREAPP
         /// <summary>
         /// Assembly load context for loading plugin assemblies with their dependencies.
         /// Uses .deps.json to resolve managed dependency assemblies and native libraries.
@@ -485,5 +489,6 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 return IntPtr.Zero;
             }
         }
+#endif
     }
 }

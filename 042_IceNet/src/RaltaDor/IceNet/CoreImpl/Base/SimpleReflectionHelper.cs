@@ -2,8 +2,6 @@ using System;
 using System.Reflection;
 
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.UT;
-using RaltaDor.IceNet.Core.UT.Tokens;
 
 namespace RaltaDor.IceNet.CoreImpl.Base
 {

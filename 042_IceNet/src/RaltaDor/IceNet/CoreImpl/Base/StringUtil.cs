@@ -4,7 +4,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.UT;
 
 namespace RaltaDor.IceNet.CoreImpl.Base
 {
@@ -277,8 +276,8 @@ namespace RaltaDor.IceNet.CoreImpl.Base
         ///<summary>Splits a string into a list of substrings, using any of the characters in the given array as separator.</summary>
         public static List<string> SplitList(string commaSeparatedNames, params char[] aSeparators)
         {
-            PreconditionTools.CheckNotNull("commaSeparatedNames", commaSeparatedNames);
-            PreconditionTools.CheckNotNull("aSeparators", aSeparators);
+            ExceptionHelper.CheckParameterNotNull("commaSeparatedNames", commaSeparatedNames);
+            ExceptionHelper.CheckParameterNotNull("aSeparators", aSeparators);
             if (aSeparators.Length == 0)
             {
                 throw new ArgumentException("The array of separators must not be empty.", "aSeparators");

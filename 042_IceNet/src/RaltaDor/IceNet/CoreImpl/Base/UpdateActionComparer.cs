@@ -20,10 +20,10 @@ using PIN = RaltaDor.IceNet.Core.Xml.ModelUpdateAnalysisAction;
  */
 internal class UpdateActionComparer : IComparer<MainTypeAnalysisKey>
 {
-    private qwqhjx analyzer;
-    private qwqhjt model;
+    private ModelUpdateAnalyzer analyzer;
+    private ModelItemType model;
 
-    public UpdateActionComparer(qwqhjx analyzer, qwqhjt model)
+    public UpdateActionComparer(ModelUpdateAnalyzer analyzer, ModelItemType model)
     {
         this.analyzer = analyzer;
         this.model = model;
@@ -41,8 +41,8 @@ internal class UpdateActionComparer : IComparer<MainTypeAnalysisKey>
         {
             return 0;
         }
-        var a = this.analyzer.uixlqj(this.model, first.packageName, first.mainTypeName);
-        var b = this.analyzer.uixlqj(this.model, second.packageName, second.mainTypeName);
+        var a = this.analyzer.GetAnalysisResult(this.model, first.packageName, first.mainTypeName);
+        var b = this.analyzer.GetAnalysisResult(this.model, second.packageName, second.mainTypeName);
         if (a.UpdateAction == b.UpdateAction)
         {
             return 0;

@@ -50,7 +50,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 case AttrValueType.DateTime:
                     strAttrValueType = "DateTime"; break;
                 default:
-                    throw global::RaltaDor.IceNet.Core.ErrorFactory.InternalError(null, "XmlConvert.AttrValueTypeMd2Xm mismatch");
+                    throw ExceptionHelper.CreateRuntimeError1001(null, "XmlConvert.AttrValueTypeMd2Xm mismatch");
             }
             return strAttrValueType;
         }
@@ -81,7 +81,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     avt = AttrValueType.DateTime;
                     break;
                 default:
-                    throw ErrorFactory.XmlError(null, "XmlConvert.AttrValueTypeXm2Md error: invalid attribute value type string [" + attrValueType + "].");
+                    throw ExceptionHelper.CreateXmlError1400(null, "XmlConvert.AttrValueTypeXm2Md error: invalid attribute value type string [" + attrValueType + "].");
             }
             return avt;
         }
@@ -98,7 +98,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 case AttrStorageType.Table:
                     strAttrStorageType = "Table"; break;
                 default:
-                    throw global::RaltaDor.IceNet.Core.ErrorFactory.InternalError(null, "XmlConvert.AttrStorageTypeMd2Xm mismatch");
+                    throw ExceptionHelper.CreateRuntimeError1001(null, "XmlConvert.AttrStorageTypeMd2Xm mismatch");
             }
             return strAttrStorageType;
         }
@@ -119,7 +119,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     ast = AttrStorageType.Table;
                     break;
                 default:
-                    throw ErrorFactory.XmlError(null, "XmlConvert.AttrStorageTypeXm2Md error: invalid attribute storage type string [" + attrStorageType + "].");
+                    throw ExceptionHelper.CreateXmlError1400(null, "XmlConvert.AttrStorageTypeXm2Md error: invalid attribute storage type string [" + attrStorageType + "].");
             }
             return ast;
         }
@@ -139,7 +139,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     strCard = "0..n"; break;
                 case Cardinality.OneOrN:
                     strCard = "1..n"; break;
-                default: throw global::RaltaDor.IceNet.Core.ErrorFactory.InternalError(null, "XmlConvert.CardinalityMd2Xm mismatch");
+                default: throw ExceptionHelper.CreateRuntimeError1001(null, "XmlConvert.CardinalityMd2Xm mismatch");
             }
             return strCard;
         }
@@ -166,7 +166,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     c = Cardinality.OneOrN;
                     break;
                 default:
-                    throw ErrorFactory.XmlError(null, "XmlConvert.CardinalityXm2Md error: invalid cardinality string [" + card + "].");
+                    throw ExceptionHelper.CreateXmlError1400(null, "XmlConvert.CardinalityXm2Md error: invalid cardinality string [" + card + "].");
             }
             return c;
         }
@@ -194,9 +194,9 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 case AttrValueType.Real:
                     strAttrValue = ((double)attrValue).ToString(CultureInfo.InvariantCulture.NumberFormat); break;
                 case AttrValueType.DateTime:
-                    strAttrValue = DateTimeExtensions.ToISOString((DateTime)attrValue); break;
+                    strAttrValue = DateTimeExtensions.ToUtcString((DateTime)attrValue); break;
                 default:
-                    throw global::RaltaDor.IceNet.Core.ErrorFactory.InternalError(null, "XmlConvert.AttrValueMd2Xm mismatch");
+                    throw ExceptionHelper.CreateRuntimeError1001(null, "XmlConvert.AttrValueMd2Xm mismatch");
             }
             return strAttrValue;
         }
@@ -231,10 +231,10 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     break;
                 case AttrValueType.DateTime:
                     DateTime dtTemp;
-                    retValue = (DateTimeExtensions.TryParseIsoDateTime(attrValue, out dtTemp) ? dtTemp : new DateTime?()); break;
+                    retValue = (DateTimeExtensions.TryParseUtcString(attrValue, out dtTemp) ? dtTemp : new DateTime?()); break;
 
                 default:
-                    throw global::RaltaDor.IceNet.Core.ErrorFactory.InternalError(null, "XmlConvert.AttrValueMd2Xm: Parameter attrValueType mismatch");
+                    throw ExceptionHelper.CreateRuntimeError1001(null, "XmlConvert.AttrValueMd2Xm: Parameter attrValueType mismatch");
             }
             return retValue;
         }

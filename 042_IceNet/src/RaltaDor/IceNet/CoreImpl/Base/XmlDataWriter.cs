@@ -17,7 +17,7 @@ using RaltaDor.IceNet.Core.Xml;
 public class XmlDataWriter : IXmlDataWriter
 {
 
-    private static readonly ILogger Logger = LoggerFactory.CreateLogger("ic.xm");
+    private static readonly ILogger Logger = qwqhmi.semqkr("ic.xm");
 
     private XmlWriter writer;
 
@@ -48,9 +48,9 @@ public class XmlDataWriter : IXmlDataWriter
         if ((flags & WriteFolderOptions.WriteMetaData) != 0)
         {
             this.writer.WriteAttributeString("CreatedBy", pFolder.CreatedBy);
-            this.writer.WriteAttributeString("CreatedOn", XmlDateTimeConverter.ToXmlString(pFolder.CreatedOn));
+            this.writer.WriteAttributeString("CreatedOn", DateTimeExtensions.ToUtcString(pFolder.CreatedOn));
             this.writer.WriteAttributeString("ChangedBy", pFolder.ChangedBy);
-            this.writer.WriteAttributeString("ChangedOn", XmlDateTimeConverter.ToXmlString(pFolder.ChangedOn));
+            this.writer.WriteAttributeString("ChangedOn", DateTimeExtensions.ToUtcString(pFolder.ChangedOn));
         }
         this.writer.WriteElementString("Description", pFolder.Description);
         if ((flags & WriteFolderOptions.WriteKeys) != 0)
@@ -187,9 +187,9 @@ public class XmlDataWriter : IXmlDataWriter
         if ((flags & WriteObjectOptions.WriteMetaData) != 0)
         {
             this.writer.WriteAttributeString("CreatedBy", pObject.CreatedBy);
-            this.writer.WriteAttributeString("CreatedOn", XmlDateTimeConverter.ToXmlString(pObject.CreatedOn));
+            this.writer.WriteAttributeString("CreatedOn", DateTimeExtensions.ToUtcString(pObject.CreatedOn));
             this.writer.WriteAttributeString("ChangedBy", pObject.ChangedBy);
-            this.writer.WriteAttributeString("ChangedOn", XmlDateTimeConverter.ToXmlString(pObject.ChangedOn));
+            this.writer.WriteAttributeString("ChangedOn", DateTimeExtensions.ToUtcString(pObject.ChangedOn));
         }
         this.writer.WriteElementString("Description", pObject.Description);
         if ((flags & WriteObjectOptions.WriteKeys) != 0)
@@ -288,7 +288,7 @@ public class XmlDataWriter : IXmlDataWriter
                 this.writer.WriteStartElement("Attribute");
                 this.writer.WriteAttributeString("DeclaringType", attrValue.AttrDef.ObjType.Name);
                 this.writer.WriteAttributeString("AttrDefName", attrValue.AttrDef.Name);
-                this.writer.WriteString(XmlValueConverter.ToXmlString(attrValue.AttrDef.AttrType.ValueType, (object)attrValue.Value));
+                this.writer.WriteString(XmlConvert.AttrValueMd2Xm(attrValue.AttrDef.AttrType.ValueType, (object)attrValue.Value));
                 this.writer.WriteEndElement();
             }
         }
@@ -327,10 +327,10 @@ public class XmlDataWriter : IXmlDataWriter
                     if (!attrValue.IsValueAssigned)
                     {
                         this.writer.WriteAttributeString("IsAssigned", "false");
-                        this.writer.WriteString(XmlValueDefaults.GetDefaultString(attrValue.AttrDef.AttrType.ValueType));
+                        this.writer.WriteString(XmlConvert.AttrValueMd2Xm(attrValue.AttrDef.AttrType.ValueType, Utils.ModelUtils.GetDefaultValue(attrValue.AttrDef.AttrType.ValueType)));
                     }
                     else
-                        this.writer.WriteString(XmlValueConverter.ToXmlString(attrValue.AttrDef.AttrType.ValueType, (object)attrValue.Value));
+                        this.writer.WriteString(XmlConvert.AttrValueMd2Xm(attrValue.AttrDef.AttrType.ValueType, (object)attrValue.Value));
                     this.writer.WriteEndElement();
                 }
                 this.writer.WriteEndElement();
@@ -503,9 +503,9 @@ public class XmlDataWriter : IXmlDataWriter
         if ((flags & WriteRelationshipOptions.WriteMetaData) != 0)
         {
             this.writer.WriteAttributeString("CreatedBy", pRelationship.CreatedBy);
-            this.writer.WriteAttributeString("CreatedOn", XmlDateTimeConverter.ToXmlString(pRelationship.CreatedOn));
+            this.writer.WriteAttributeString("CreatedOn", DateTimeExtensions.ToUtcString(pRelationship.CreatedOn));
             this.writer.WriteAttributeString("ChangedBy", pRelationship.ChangedBy);
-            this.writer.WriteAttributeString("ChangedOn", XmlDateTimeConverter.ToXmlString(pRelationship.ChangedOn));
+            this.writer.WriteAttributeString("ChangedOn", DateTimeExtensions.ToUtcString(pRelationship.ChangedOn));
         }
         this.writer.WriteElementString("Description", pRelationship.Description);
         this.writer.WriteStartElement("ObjectFrom");
@@ -561,7 +561,7 @@ public class XmlDataWriter : IXmlDataWriter
             {
                 this.writer.WriteStartElement("Attribute");
                 this.writer.WriteAttributeString("AttrDefName", relAttrValue.AttrDef.Name);
-                this.writer.WriteString(XmlValueConverter.ToXmlString(relAttrValue.AttrDef.AttrType.ValueType, (object)relAttrValue.Value));
+                this.writer.WriteString(XmlConvert.AttrValueMd2Xm(relAttrValue.AttrDef.AttrType.ValueType, (object)relAttrValue.Value));
                 this.writer.WriteEndElement();
             }
         }

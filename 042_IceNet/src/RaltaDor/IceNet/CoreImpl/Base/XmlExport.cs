@@ -1,4 +1,3 @@
-using RaltaDor.IceNet.Core.Common;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Xml;
 using System;
@@ -37,7 +36,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 String lAttrDefName = XmlHelper.GetAttribute(lAttributeElement, "AttrDefName");
                 String lValue = lAttributeElement.InnerText;
                 IAttrDef lAttrDef = Repository.GetObjTypeByName(lDeclaringType).GetAttrDefByName(lAttrDefName);
-                Object lModelValue = Xml.XmlValueConvert.ToModelValue(lAttrDef.AttrType.ValueType, lValue);
+                Object lModelValue = XmlConvert.AttrValueXm2Md(lAttrDef.AttrType.ValueType, lValue);
                 lAttrValueList.Add(new AttrValue(lAttrDef, lModelValue, true));
             }
 
@@ -68,7 +67,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             {
                 IAttrDef lAttrDef = lColumnAttrDefList[pColumnIndex];
                 bool lIsValueAssigned = bool.TryParse(XmlHelper.GetAttribute(pTableValueElement, "IsAssigned", "true"), out bool r) && r;
-                Object lValue = (lIsValueAssigned) ? Xml.XmlValueConvert.ToModelValue(lAttrDef.AttrType.ValueType, pTableValueElement.InnerText) : null;
+                Object lValue = (lIsValueAssigned) ? XmlConvert.AttrValueXm2Md(lAttrDef.AttrType.ValueType, pTableValueElement.InnerText) : null;
                 return new AttrValue(lAttrDef, lValue, lIsValueAssigned);
             };
 
@@ -83,11 +82,11 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 // leave columns without a value.
                 if (lTableValueElements.Count < lColumnAttrDefList.Count)
                 {
-                    Env.ThrowException("Too few attributes in a row.");
+                    ExceptionHelper.ThrowXmlError1400(null, "Too few attributes in a row.");
                 }
                 else if (lTableValueElements.Count > lColumnAttrDefList.Count)
                 {
-                    Env.ThrowException("Too many attributes in a row.");
+                    ExceptionHelper.ThrowXmlError1400(null, "Too many attributes in a row.");
                 }
 
                 return lTableValueElements
@@ -151,7 +150,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
                         if (lTargetNameParts.Length != 2)
                         {
-                            Env.ThrowException("Invalid ObjAttrDef target name.");
+                            ExceptionHelper.ThrowXmlError1400(null, "Invalid ObjAttrDef target name.");
                         }
 
                         return Repository.GetObjTypeByName(lTargetNameParts[0]).GetAttrDefByName(lTargetNameParts[1]);
@@ -164,7 +163,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
                         if (lTargetNameParts.Length != 2)
                         {
-                            Env.ThrowException("Invalid RelAttrDef target name.");
+                            ExceptionHelper.ThrowXmlError1400(null, "Invalid RelAttrDef target name.");
                         }
 
                         return Repository.GetRelTypeByName(lTargetNameParts[0]).GetAttrDefByName(lTargetNameParts[1]);
@@ -173,7 +172,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 default:
                     // Unknown target types throw here. Without that, the switch would need a
                     // return value for a target it cannot resolve.
-                    throw Env.CreateException("Invalid annotation target type [" + pTargetType + "].");
+                    throw ExceptionHelper.CreateXmlError1400(null, "Invalid annotation target type [" + pTargetType + "].");
             }
         }
 
@@ -275,7 +274,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                         return false;
                     }
 
-                    var lXmlValue = Xml.XmlValueConvert.ToModelValue(lModelAttribute.AttrDef.AttrType.ValueType, lAttributeElement.InnerText);
+                    var lXmlValue = XmlConvert.AttrValueXm2Md(lModelAttribute.AttrDef.AttrType.ValueType, lAttributeElement.InnerText);
 
                     if (!lModelAttribute.Value.Equals(lXmlValue))
                     {
@@ -506,7 +505,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                             }
                             else
                             {
-                                var lXmlValue = Xml.XmlValueConvert.ToModelValue(lAnnotationAttribute.AttrDef.AttrType.ValueType, lAnnotationAttributeElement.InnerText);
+                                var lXmlValue = XmlConvert.AttrValueXm2Md(lAnnotationAttribute.AttrDef.AttrType.ValueType, lAnnotationAttributeElement.InnerText);
                                 if (!lAnnotationAttribute.Value.Equals(lXmlValue))
                                 {
                                     lList.Add(new ModelUpdatePreviewResultItem() { Level = 3, IsChange = true, Text = "Attribute value changed" });
@@ -589,13 +588,13 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     // with a single message in both directions.
                     if (lRowElements.Count != lColumns.Count)
                     {
-                        Env.ThrowException("Amount of table columns does not match");
+                        ExceptionHelper.ThrowXmlError1400(null, "Amount of table columns does not match");
                     }
                     foreach (var (lColumn, lValueElement) in lColumns.Zip(lRowElements, (a, b) => (a, b)))
                     {
                         var (lDeclaringType, lAttrDefName) = lColumn;
                         String lAttrDef = $"Repository.GetObjTypeByName(\"{lDeclaringType}\").GetAttrDefByName(\"{lAttrDefName}\")";
-                        Boolean lIsValueAssigned = Xml.XmlValueConvert.ToBoolean(XmlHelper.GetAttribute(lValueElement, "IsAssigned", "true"));
+                        Boolean lIsValueAssigned = XmlConvert.BoolXm2Md(XmlHelper.GetAttribute(lValueElement, "IsAssigned", "true"));
                         if (lIsValueAssigned)
                         {
                             String lModelValue = ToModelValueScript(lDeclaringType, lAttrDefName, lValueElement.InnerText);
@@ -767,7 +766,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 case IRelAttrDef r: lTarget = ("RelAttrDef", r.RelType.Name + "," + r.Name); break;
                 // lTarget is assigned after the throw only to satisfy definite assignment, because
                 // the compiler cannot see that Env.ThrowException never returns.
-                default: Env.ThrowException($"Unsupported annotation target of type {pAnnotation.AnnotationTarget.GetType()}"); lTarget = default; break;
+                default: ExceptionHelper.ThrowXmlError1400(null, $"Unsupported annotation target of type {pAnnotation.AnnotationTarget.GetType()}"); lTarget = default; break;
             }
             return (lTypeName, lTarget);
         }
@@ -784,7 +783,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 case IRelType r: lTarget = ("RelType", r.Name); break;
                 case IAttrDef a: lTarget = ("ObjAttrDef", a.ObjType.Name + "," + a.Name); break;
                 case IRelAttrDef r: lTarget = ("RelAttrDef", r.RelType.Name + "," + r.Name); break;
-                default: Env.ThrowException($"Unsupported annotation target of type {pAnnotation.AnnotationTarget.GetType()}"); lTarget = default; break;
+                default: ExceptionHelper.ThrowXmlError1400(null, $"Unsupported annotation target of type {pAnnotation.AnnotationTarget.GetType()}"); lTarget = default; break;
             }
             return (lTypeName, lTarget);
         }
@@ -817,7 +816,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
                         if (lTargetNameParts.Length != 2)
                         {
-                            Env.ThrowException("Invalid ObjAttrDef target name.");
+                            ExceptionHelper.ThrowXmlError1400(null, "Invalid ObjAttrDef target name.");
                         }
 
                         lScript = $"Repository.GetObjTypeByName(\"{lTargetNameParts[0]}\").GetAttrDefByName(\"{lTargetNameParts[1]}\")";
@@ -831,7 +830,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
                         if (lTargetNameParts.Length != 2)
                         {
-                            Env.ThrowException("Invalid RelAttrDef target name.");
+                            ExceptionHelper.ThrowXmlError1400(null, "Invalid RelAttrDef target name.");
                         }
 
                         lScript = $"Repository.GetRelTypeByName(\"{lTargetNameParts[0]}\").GetAttrDefByName(\"{lTargetNameParts[1]}\")";
@@ -839,7 +838,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     }
 
                 default:
-                    throw Env.CreateException("Invalid annotation target type [" + pType + "].");
+                    throw ExceptionHelper.CreateXmlError1400(null, "Invalid annotation target type [" + pType + "].");
             }
             return lScript;
         }

@@ -5,6 +5,7 @@ using System.Text;
 using System.Xml;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Xml;
+using RaltaDor.IceNet.CoreImpl.Utils;
 
 namespace RaltaDor.IceNet.CoreImpl.Base
 {
@@ -15,7 +16,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
     /// </summary>
     public class XmlModelUpdatePreview : IXmlModelUpdatePreview
     {
-        private qwqhjx mAnalyzer;
+        private ModelUpdateAnalyzer mAnalyzer;
         private IRepository mRepository;
 
         public bool AllowAttributeTravel
@@ -56,7 +57,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
         public XmlModelUpdatePreview(IRepository pRepository)
         {
             mRepository = pRepository;
-            mAnalyzer = new qwqhjz(pRepository);
+            mAnalyzer = new ModelUpdateAnalyzer(pRepository);
         }
 
         public void UpdateModel(XmlElement xeModelRoot)
@@ -66,22 +67,22 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
         public void UpdateModel(ICollection<XmlElement> cnModelRootElements)
         {
-            mAnalyzer.mjaotl = AllowAttributeTravel;
-            mAnalyzer.mjaotm = AllowMainTypeTravel;
-            mAnalyzer.mjaotn = AllowPackageSorting;
-            // The travel and sorting flags must be copied to the analyzer before uixlqh runs,
+            mAnalyzer.DetectMovedAttributes = AllowAttributeTravel;
+            mAnalyzer.DetectRenames = AllowMainTypeTravel;
+            mAnalyzer.SortPackages = AllowPackageSorting;
+            // The travel and sorting flags must be copied to the analyzer before Analyze runs,
             // because the analysis results depend on them.
-            mAnalyzer.mjaoth = true;
+            mAnalyzer.ContinueOnError = true;
 
             int vAssemblyIndex = 0;
-            mAnalyzer.uixlqh(cnModelRootElements);
+            mAnalyzer.Analyze(cnModelRootElements);
 
             // Analysis errors are written as comment lines at the top of the output. Generation
             // still continues afterwards.
-            if (!mAnalyzer.mjaoti)
+            if (!mAnalyzer.IsValid)
             {
                 AddLine(true, 0, "// Analysis of incoming model has returned some errors:");
-                ICollection<string> anneAnalyzeErrors = mAnalyzer.mjaotj;
+                ICollection<string> anneAnalyzeErrors = mAnalyzer.ErrorMessages;
                 if (anneAnalyzeErrors != null)
                 {
                     foreach (string errorText in anneAnalyzeErrors)
@@ -101,13 +102,13 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             AddLine(true, 0, "namespace #####.#####.BusinessLogic.Setup");
             AddLine(true, 0, "{");
 
-            // mjaotk is read only after uixlqh has run. An empty collection yields just the usings
+            // PackageElements is read only after Analyze has run. An empty collection yields just the usings
             // and an empty namespace.
-            foreach (XmlElement xePackageDef in mAnalyzer.mjaotk)
+            foreach (XmlElement xePackageDef in mAnalyzer.PackageElements)
             {
                 string packageName = xePackageDef.GetAttribute("Name");
 
-                if (!qwqhkq.ketjbw(mRepository, packageName))
+                if (!ModelUtils.ContainsPackage(mRepository, packageName))
                 {
                     string packageVersionFrom = "0.0.0.0";
                     string packageVersionTo = xePackageDef.GetAttribute("Version");
@@ -179,10 +180,10 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             //
             // AttrTypes
             //
-            ICollection<MainTypeAnalysisKey> cnAttrTypeAnalyzeKeys = mAnalyzer.uixlqi(qwqhjt.aqybbj);
+            ICollection<MainTypeAnalysisKey> cnAttrTypeAnalyzeKeys = mAnalyzer.GetMainTypeKeys(ModelItemType.AttrType);
             MainTypeAnalysisKey[] amakv_AttrTypes = new MainTypeAnalysisKey[cnAttrTypeAnalyzeKeys.Count];
             cnAttrTypeAnalyzeKeys.CopyTo(amakv_AttrTypes, 0);
-            var pAttrTypeAnalysisKeyComparer = new qwqhkb(mAnalyzer, qwqhjt.aqybbj);
+            var pAttrTypeAnalysisKeyComparer = new UpdateActionComparer(mAnalyzer, ModelItemType.AttrType);
             // Keys are sorted with the analyzer-aware comparer so the emitted lines come out in a
             // repeatable order. The collection holds keys for every package, so keys from other
             // packages are skipped inside the loop.
@@ -193,8 +194,8 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 // Each package's update class may contain only actions for that package. Keys
                 // belonging to other packages are handled when their own package is reached.
                 if (vAttrTypeAnalyzeKey.packageName != packageName) continue;
-                var vAnalysisResult = mAnalyzer.uixlqj(qwqhjt.aqybbj, packageName, pAttrTypeName);
-                XmlElement xeAttrTypeCfg = mAnalyzer.uixlql(qwqhjt.aqybbj, packageName, pAttrTypeName);
+                var vAnalysisResult = mAnalyzer.GetAnalysisResult(ModelItemType.AttrType, packageName, pAttrTypeName);
+                XmlElement xeAttrTypeCfg = mAnalyzer.GetMainTypeElement(ModelItemType.AttrType, packageName, pAttrTypeName);
                 if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.CreateMainType && vAnalysisResult.ActionAllowed)
                 {
                     GenerateCreateAttrType(xeAttrTypeCfg);
@@ -205,11 +206,11 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 }
                 else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.MoveMainType && vAnalysisResult.ActionAllowed)
                 {
-                    // For a move, the configuration is re-read with uixlqm and the target key with
-                    // uixlqk. The key's packageName is the destination package, not the package
+                    // For a move, the configuration is re-read with GetRenameTargetElement and the target key with
+                    // GetRenameTarget. The key's packageName is the destination package, not the package
                     // being iterated.
-                    xeAttrTypeCfg = mAnalyzer.uixlqm(qwqhjt.aqybbj, packageName, pAttrTypeName);
-                    MainTypeAnalysisKey key = mAnalyzer.uixlqk(qwqhjt.aqybbj, packageName, pAttrTypeName);
+                    xeAttrTypeCfg = mAnalyzer.GetRenameTargetElement(ModelItemType.AttrType, packageName, pAttrTypeName);
+                    MainTypeAnalysisKey key = mAnalyzer.GetRenameTarget(ModelItemType.AttrType, packageName, pAttrTypeName);
                     AddFormattedLine(true, 3, "Repository.GetAttrTypeByName(\"{0}\").MoveToPackage(Repository.GetPackageByName(\"{1}\"));", pAttrTypeName, key.packageName);
                     // The new name is the destination package plus the segment after the first dot
                     // of the old name. For example, "Sales.Price" moved to package "Pricing"
@@ -226,7 +227,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             //
             // ObjTypes, first step
             //
-            ICollection<MainTypeAnalysisKey> cnObjTypeAnalyzeKeys = mAnalyzer.uixlqi(qwqhjt.aqybbk);
+            ICollection<MainTypeAnalysisKey> cnObjTypeAnalyzeKeys = mAnalyzer.GetMainTypeKeys(ModelItemType.ObjType);
             MainTypeAnalysisKey[] amakv_ObjTypes = new MainTypeAnalysisKey[cnObjTypeAnalyzeKeys.Count];
             cnObjTypeAnalyzeKeys.CopyTo(amakv_ObjTypes, 0);
             // Only object types created in this pass are collected here. Their supertypes and
@@ -234,14 +235,14 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             // package. A supertype or attribute type created later in the same package then
             // already exists when the generated step runs.
             List<XmlElement> cnIntermediateObjectTypeUpdateNoes = new List<XmlElement>();
-            pAttrTypeAnalysisKeyComparer = new qwqhkb(mAnalyzer, qwqhjt.aqybbk);
+            pAttrTypeAnalysisKeyComparer = new UpdateActionComparer(mAnalyzer, ModelItemType.ObjType);
             Array.Sort(amakv_ObjTypes, pAttrTypeAnalysisKeyComparer);
             foreach (var vObjTypeAnalyzeKey in amakv_ObjTypes)
             {
                 string pObjTypeName = vObjTypeAnalyzeKey.mainTypeName;
                 if (vObjTypeAnalyzeKey.packageName != packageName) continue;
-                var vAnalysisResult = mAnalyzer.uixlqj(qwqhjt.aqybbk, packageName, pObjTypeName);
-                XmlElement xeObjTypeCfg = mAnalyzer.uixlql(qwqhjt.aqybbk, packageName, pObjTypeName);
+                var vAnalysisResult = mAnalyzer.GetAnalysisResult(ModelItemType.ObjType, packageName, pObjTypeName);
+                XmlElement xeObjTypeCfg = mAnalyzer.GetMainTypeElement(ModelItemType.ObjType, packageName, pObjTypeName);
                 if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.CreateMainType && vAnalysisResult.ActionAllowed)
                 {
                     GenerateCreateObjType(xeObjTypeCfg);
@@ -249,13 +250,13 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 }
                 else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.MoveMainType && vAnalysisResult.ActionAllowed)
                 {
-                    MainTypeAnalysisKey key = mAnalyzer.uixlqk(qwqhjt.aqybbk, packageName, pObjTypeName);
+                    MainTypeAnalysisKey key = mAnalyzer.GetRenameTarget(ModelItemType.ObjType, packageName, pObjTypeName);
                     // The object type is moved and renamed first. GenerateUpdateObjType is then
                     // called with the destination configuration, so property and structure
                     // differences are emitted as well.
                     AddFormattedLine(true, 3, "Repository.GetObjTypeByName(\"{0}\").MoveToPackage(Repository.GetPackageByName(\"{1}\"));", pObjTypeName, key.packageName);
                     AddFormattedLine(true, 3, "Repository.GetObjTypeByName(\"{0}\").Name = \"{1}.{2}\";", pObjTypeName, key.packageName, pObjTypeName.Split(Convert.ToChar("."))[1]);
-                    xeObjTypeCfg = mAnalyzer.uixlqm(qwqhjt.aqybbk, packageName, pObjTypeName);
+                    xeObjTypeCfg = mAnalyzer.GetRenameTargetElement(ModelItemType.ObjType, packageName, pObjTypeName);
                     GenerateUpdateObjType(xeObjTypeCfg);
                 }
                 else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.ModifyMainType && vAnalysisResult.ActionAllowed)
@@ -281,24 +282,24 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             //
             // RelTypes
             //
-            ICollection<MainTypeAnalysisKey> cnRelTypeAnalyzeKeys = mAnalyzer.uixlqi(qwqhjt.aqybbl);
+            ICollection<MainTypeAnalysisKey> cnRelTypeAnalyzeKeys = mAnalyzer.GetMainTypeKeys(ModelItemType.RelType);
             MainTypeAnalysisKey[] amakv_RelTypes = new MainTypeAnalysisKey[cnRelTypeAnalyzeKeys.Count];
             cnRelTypeAnalyzeKeys.CopyTo(amakv_RelTypes, 0);
-            pAttrTypeAnalysisKeyComparer = new qwqhkb(mAnalyzer, qwqhjt.aqybbl);
+            pAttrTypeAnalysisKeyComparer = new UpdateActionComparer(mAnalyzer, ModelItemType.RelType);
             Array.Sort(amakv_RelTypes, pAttrTypeAnalysisKeyComparer);
             foreach (var vRelTypeAnalyzeKey in amakv_RelTypes)
             {
                 string pRelTypeName = vRelTypeAnalyzeKey.mainTypeName;
                 if (vRelTypeAnalyzeKey.packageName != packageName) continue;
-                var vAnalysisResult = mAnalyzer.uixlqj(qwqhjt.aqybbl, packageName, pRelTypeName);
-                XmlElement xeRelTypeCfg = mAnalyzer.uixlql(qwqhjt.aqybbl, packageName, pRelTypeName);
+                var vAnalysisResult = mAnalyzer.GetAnalysisResult(ModelItemType.RelType, packageName, pRelTypeName);
+                XmlElement xeRelTypeCfg = mAnalyzer.GetMainTypeElement(ModelItemType.RelType, packageName, pRelTypeName);
                 if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.CreateMainType && vAnalysisResult.ActionAllowed)
                 {
                     GenerateCreateRelType(xeRelTypeCfg);
                 }
                 else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.MoveMainType && vAnalysisResult.ActionAllowed)
                 {
-                    MainTypeAnalysisKey key = mAnalyzer.uixlqk(qwqhjt.aqybbl, packageName, pRelTypeName);
+                    MainTypeAnalysisKey key = mAnalyzer.GetRenameTarget(ModelItemType.RelType, packageName, pRelTypeName);
                     AddFormattedLine(true, 3, "Repository.GetRelTypeByName(\"{0}\").MoveToPackage(Repository.GetPackageByName(\"{1}\"));", pRelTypeName, key.packageName);
                     AddFormattedLine(true, 3, "Repository.GetRelTypeByName(\"{0}\").Name = \"{1}.{2}\";", pRelTypeName, key.packageName, pRelTypeName.Split(Convert.ToChar("."))[1]);
                 }
@@ -316,7 +317,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             //
             // Preview
             //
-            mResultItems.AddRange(new qwqhjl(mRepository).rjikvm(mRepository.GetPackageByName(packageName), xePackageDef));
+            mResultItems.AddRange(new XmlExport(mRepository).CreateScriptAnnotationUpdate(mRepository.GetPackageByName(packageName), xePackageDef));
 
             //
             // Dependencies
@@ -375,7 +376,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             string vAttrTypeName = xeAttrTypeDef.GetAttribute("Name");
             string vAttrTypeDisplayName = xeAttrTypeDef.GetAttribute("DisplayName");
             string vAttrTypeDescription = GetElementOrAttributeText(xeAttrTypeDef, "Description", xeAttrTypeDef.GetAttribute("Description"));
-            AttrValueType vAttrTypeAttrValueType = qwqhjw.snfoou(xeAttrTypeDef.GetAttribute("Type"));
+            AttrValueType vAttrTypeAttrValueType = XmlConvert.AttrValueTypeXm2Md(xeAttrTypeDef.GetAttribute("Type"));
             string vAttrTypeUom = xeAttrTypeDef.GetAttribute("Unit");
             // RangeSpec is a child element. A missing element gives an empty string, which is both
             // emitted and compared as "".
@@ -396,7 +397,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             string vAttrTypeName = xeAttrTypeDef.GetAttribute("Name");
             string vAttrTypeDisplayName = xeAttrTypeDef.GetAttribute("DisplayName");
             string vAttrTypeDescription = GetElementOrAttributeText(xeAttrTypeDef, "Description", xeAttrTypeDef.GetAttribute("Description"));
-            AttrValueType vAttrTypeAttrValueType = qwqhjw.snfoou(xeAttrTypeDef.GetAttribute("Type"));
+            AttrValueType vAttrTypeAttrValueType = XmlConvert.AttrValueTypeXm2Md(xeAttrTypeDef.GetAttribute("Type"));
             string vAttrTypeUom = xeAttrTypeDef.GetAttribute("Unit");
             string vAttrTypeRangeSpec = xeAttrTypeDef["RangeSpec"] != null ? xeAttrTypeDef["RangeSpec"].InnerText : "";
 
@@ -542,7 +543,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 string vAttributeDefDisplayName = xeaAttributeDefCfg.GetAttribute("DisplayName");
                 string vAttributeDefDescription = GetElementOrAttributeText(xeaAttributeDefCfg, "Description", xeaAttributeDefCfg.GetAttribute("Description"));
                 AttrStorageType vAttributeDefStorageType = xeaAttributeDefCfg.HasAttribute("StorageType")
-                    ? qwqhjw.snfoow(xeaAttributeDefCfg.GetAttribute("StorageType"))
+                    ? XmlConvert.AttrStorageTypeXm2Md(xeaAttributeDefCfg.GetAttribute("StorageType"))
                     : AttrStorageType.Normal;
                 string vAttributeDefAtrTypeName = xeaAttributeDefCfg.GetAttribute("AttrTypeRef");
 
@@ -567,9 +568,9 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             bool vObjTypeIsAbstract = Convert.ToBoolean(xeObjTypeDef.GetAttribute("Abstract"));
             bool vObjTypeIsBulk = xeObjTypeDef.HasAttribute("Bulk") ? Convert.ToBoolean(xeObjTypeDef.GetAttribute("Bulk")) : false;
 
-            // Returns without output when the object type is not found through qwqhkq.ketjby. The
+            // Returns without output when the object type is not found through ModelUtils.ContainsObjType. The
             // GetObjTypeByName call below relies on it being present.
-            if (!qwqhkq.ketjby(mRepository, vObjTypeName)) return;
+            if (!ModelUtils.ContainsObjType(mRepository, vObjTypeName)) return;
             IObjType vCurrentObjType = mRepository.GetObjTypeByName(vObjTypeName);
 
             if (vObjTypeDisplayName != vCurrentObjType.DisplayName)
@@ -607,15 +608,15 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 // An incoming supertype name that the analyzer marks as an allowed rename is
                 // swapped for the renamed key's name before the comparison. If the names differ,
                 // an AddSupertype line is emitted.
-                foreach (var vAnalyzedType in mAnalyzer.uixlqi(qwqhjt.aqybbk))
+                foreach (var vAnalyzedType in mAnalyzer.GetMainTypeKeys(ModelItemType.ObjType))
                 {
                     if (vAnalyzedType.mainTypeName == vSupertypeName)
                     {
-                        var vAnalyzeResult = mAnalyzer.uixlqj(qwqhjt.aqybbk, vAnalyzedType.packageName, vAnalyzedType.mainTypeName);
+                        var vAnalyzeResult = mAnalyzer.GetAnalysisResult(ModelItemType.ObjType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName);
                         if (vAnalyzeResult.UpdateAction == ModelUpdateAnalysisAction.RenameMainType &&
                             vAnalyzeResult.ActionAllowed)
                         {
-                            vSupertypeName = mAnalyzer.uixlqn(qwqhjt.aqybbk, vAnalyzedType.packageName, vAnalyzedType.mainTypeName).mainTypeName;
+                            vSupertypeName = mAnalyzer.GetRenameSource(ModelItemType.ObjType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName).mainTypeName;
                             break;
                         }
                     }
@@ -641,7 +642,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 string vAttrdefDisplayName = xeaAttributeDefCfg.GetAttribute("DisplayName");
                 string vAttrdefDescription = GetElementOrAttributeText(xeaAttributeDefCfg, "Description", xeaAttributeDefCfg.GetAttribute("Description"));
                 AttrStorageType vAttributeDefStorageType = xeaAttributeDefCfg.HasAttribute("StorageType")
-                    ? qwqhjw.snfoow(xeaAttributeDefCfg.GetAttribute("StorageType"))
+                    ? XmlConvert.AttrStorageTypeXm2Md(xeaAttributeDefCfg.GetAttribute("StorageType"))
                     : AttrStorageType.Normal;
                 string vAttrdefAtrTypeName = xeaAttributeDefCfg.GetAttribute("AttrTypeRef");
 
@@ -656,15 +657,15 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 }
                 if (vCurrentAttrTypeName != null)
                 {
-                    foreach (var vAnalyzedType in mAnalyzer.uixlqi(qwqhjt.aqybbj))
+                    foreach (var vAnalyzedType in mAnalyzer.GetMainTypeKeys(ModelItemType.AttrType))
                     {
                         if (vCurrentAttrTypeName == vAnalyzedType.mainTypeName)
                         {
-                            var vAnalyzeResult = mAnalyzer.uixlqj(qwqhjt.aqybbj, vAnalyzedType.packageName, vAnalyzedType.mainTypeName);
+                            var vAnalyzeResult = mAnalyzer.GetAnalysisResult(ModelItemType.AttrType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName);
                             if (vAnalyzeResult.UpdateAction == ModelUpdateAnalysisAction.MoveMainType &&
                                 vAnalyzeResult.ActionAllowed)
                             {
-                                vCurrentAttrTypeName = mAnalyzer.uixlqk(qwqhjt.aqybbj, vAnalyzedType.packageName, vAnalyzedType.mainTypeName).mainTypeName;
+                                vCurrentAttrTypeName = mAnalyzer.GetRenameTarget(ModelItemType.AttrType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName).mainTypeName;
                                 break;
                             }
                         }
@@ -674,12 +675,12 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 if (pCurrentAttrDef == null)
                 {
                     // A missing attribute definition that the analyzer reports for this type is
-                    // marked through uixlqs, and no CreateAttrDef is emitted for it. Otherwise a
+                    // marked through GetAttributeMoveSource, and no CreateAttrDef is emitted for it. Otherwise a
                     // new definition is created, and StorageType is set on a separate line only
                     // when it is not Normal.
-                    if (mAnalyzer.uixlqr(vObjTypeName, vAttrdefName))
+                    if (mAnalyzer.IsAttributeMovedTo(vObjTypeName, vAttrdefName))
                     {
-                        mAnalyzer.uixlqs(vObjTypeName, vAttrdefName);
+                        mAnalyzer.GetAttributeMoveSource(vObjTypeName, vAttrdefName);
                     }
                     else
                     {
@@ -728,9 +729,9 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             {
                 if (!cnIncomingAttrDefHashtable.ContainsKey(pAttrDef.Name))
                 {
-                    if (mAnalyzer.uixlqo(vObjTypeName, pAttrDef.Name))
+                    if (mAnalyzer.IsAttributeMovedFrom(vObjTypeName, pAttrDef.Name))
                     {
-                        var key = mAnalyzer.uixlqp(vObjTypeName, pAttrDef.Name);
+                        var key = mAnalyzer.GetAttributeMoveTarget(vObjTypeName, pAttrDef.Name);
                         AddFormattedLine(true, 3, "Repository.GetObjTypeByName(\"{0}\").GetAttrDefByName(\"{1}\").MoveToObjType(Repository.GetObjTypeByName(\"{2}\"));",
                             vObjTypeName, pAttrDef.Name, key.mainTypeName);
                     }
@@ -749,8 +750,8 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             string vRelTypeDescription = GetElementOrAttributeText(xeRelTypeDef, "Description", xeRelTypeDef.GetAttribute("Description"));
             string vRelTypeDescriptionFrom = GetElementOrAttributeText(xeRelTypeDef, "DescriptionFrom", xeRelTypeDef.GetAttribute("DescriptionFrom"));
             string vRelTypeDescriptionTo = GetElementOrAttributeText(xeRelTypeDef, "DescriptionTo", xeRelTypeDef.GetAttribute("DescriptionTo"));
-            Cardinality vRelTypeCardinalityFrom = qwqhjw.snfooy(xeRelTypeDef.GetAttribute("CardinalityFrom"));
-            Cardinality vRelTypeCardinalityTo = qwqhjw.snfooy(xeRelTypeDef.GetAttribute("CardinalityTo"));
+            Cardinality vRelTypeCardinalityFrom = XmlConvert.CardinalityXm2Md(xeRelTypeDef.GetAttribute("CardinalityFrom"));
+            Cardinality vRelTypeCardinalityTo = XmlConvert.CardinalityXm2Md(xeRelTypeDef.GetAttribute("CardinalityTo"));
             // The flag is true only when the attribute equals "true", ignoring case. A missing
             // attribute gives an empty string and therefore false.
             bool vRelTypeOrderedFrom = xeRelTypeDef.GetAttribute("OrderedFrom").ToLower() == "true";
@@ -783,7 +784,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 string vRelAttrTypeDescription = GetElementOrAttributeText(xeRelAttrDef, "Description", xeRelAttrDef.GetAttribute("Description"));
 
                 AttrStorageType vRelAttrTypeStorageType = xeRelAttrDef.HasAttribute("StorageType")
-                    ? qwqhjw.snfoow(xeRelAttrDef.GetAttribute("StorageType"))
+                    ? XmlConvert.AttrStorageTypeXm2Md(xeRelAttrDef.GetAttribute("StorageType"))
                     : AttrStorageType.Normal;
 
                 string vRelAttrTypeAtrTypeRef = xeRelAttrDef.GetAttribute("AttrTypeRef");
@@ -805,8 +806,8 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             string vRelTypeDescription = GetElementOrAttributeText(xeRelTypeDef, "Description", xeRelTypeDef.GetAttribute("Description"));
             string vRelTypeDescriptionFrom = GetElementOrAttributeText(xeRelTypeDef, "DescriptionFrom", xeRelTypeDef.GetAttribute("DescriptionFrom"));
             string vRelTypeDescriptionTo = GetElementOrAttributeText(xeRelTypeDef, "DescriptionTo", xeRelTypeDef.GetAttribute("DescriptionTo"));
-            Cardinality vRelTypeCardinalityFrom = qwqhjw.snfooy(xeRelTypeDef.GetAttribute("CardinalityFrom"));
-            Cardinality vRelTypeCardinalityTo = qwqhjw.snfooy(xeRelTypeDef.GetAttribute("CardinalityTo"));
+            Cardinality vRelTypeCardinalityFrom = XmlConvert.CardinalityXm2Md(xeRelTypeDef.GetAttribute("CardinalityFrom"));
+            Cardinality vRelTypeCardinalityTo = XmlConvert.CardinalityXm2Md(xeRelTypeDef.GetAttribute("CardinalityTo"));
             bool vRelTypeOrderedFrom = xeRelTypeDef.GetAttribute("OrderedFrom").ToLower() == "true";
             bool vRelTypeOrderedTo = xeRelTypeDef.GetAttribute("OrderedTo").ToLower() == "true";
 
@@ -854,15 +855,15 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             foreach (IObjType pObjType in pCurrentRelType.GetRelatedTypes(Direction.From))
             {
                 string strCurrnentTypeName = pObjType.Name;
-                foreach (var vAnalyzedType in mAnalyzer.uixlqi(qwqhjt.aqybbk))
+                foreach (var vAnalyzedType in mAnalyzer.GetMainTypeKeys(ModelItemType.ObjType))
                 {
                     if (strCurrnentTypeName == vAnalyzedType.mainTypeName)
                     {
-                        var vAnalyzeResult = mAnalyzer.uixlqj(qwqhjt.aqybbk, vAnalyzedType.packageName, vAnalyzedType.mainTypeName);
+                        var vAnalyzeResult = mAnalyzer.GetAnalysisResult(ModelItemType.ObjType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName);
                         if (vAnalyzeResult.UpdateAction == ModelUpdateAnalysisAction.MoveMainType &&
                             vAnalyzeResult.ActionAllowed)
                         {
-                            strCurrnentTypeName = mAnalyzer.uixlqk(qwqhjt.aqybbk, vAnalyzedType.packageName, vAnalyzedType.mainTypeName).mainTypeName;
+                            strCurrnentTypeName = mAnalyzer.GetRenameTarget(ModelItemType.ObjType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName).mainTypeName;
                         }
                     }
                 }
@@ -897,15 +898,15 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             foreach (IObjType pObjType in pCurrentRelType.GetRelatedTypes(Direction.To))
             {
                 string strCurrnentTypeName = pObjType.Name;
-                foreach (var vAnalyzedType in mAnalyzer.uixlqi(qwqhjt.aqybbk))
+                foreach (var vAnalyzedType in mAnalyzer.GetMainTypeKeys(ModelItemType.ObjType))
                 {
                     if (strCurrnentTypeName == vAnalyzedType.mainTypeName)
                     {
-                        var vAnalyzeResult = mAnalyzer.uixlqj(qwqhjt.aqybbk, vAnalyzedType.packageName, vAnalyzedType.mainTypeName);
+                        var vAnalyzeResult = mAnalyzer.GetAnalysisResult(ModelItemType.ObjType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName);
                         if (vAnalyzeResult.UpdateAction == ModelUpdateAnalysisAction.MoveMainType &&
                             vAnalyzeResult.ActionAllowed)
                         {
-                            strCurrnentTypeName = mAnalyzer.uixlqk(qwqhjt.aqybbk, vAnalyzedType.packageName, vAnalyzedType.mainTypeName).mainTypeName;
+                            strCurrnentTypeName = mAnalyzer.GetRenameTarget(ModelItemType.ObjType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName).mainTypeName;
                         }
                     }
                 }
@@ -940,7 +941,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 string vIncomingRelAttrTypeDescription = GetElementOrAttributeText(incomingAttrRef, "Description", incomingAttrRef.GetAttribute("Description"));
 
                 AttrStorageType vRelAttrTypeStorageType = incomingAttrRef.HasAttribute("StorageType")
-                    ? qwqhjw.snfoow(incomingAttrRef.GetAttribute("StorageType"))
+                    ? XmlConvert.AttrStorageTypeXm2Md(incomingAttrRef.GetAttribute("StorageType"))
                     : AttrStorageType.Normal;
 
                 string vIncomingRelAttrTypeAtrTypeRef = incomingAttrRef.GetAttribute("AttrTypeRef");

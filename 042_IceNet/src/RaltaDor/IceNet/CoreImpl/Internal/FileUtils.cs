@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using RaltaDor.IceNet.Core.Constants;
 
 namespace RaltaDor.IceNet.CoreImpl.Internal {
     public static class FileUtils
@@ -11,7 +10,7 @@ namespace RaltaDor.IceNet.CoreImpl.Internal {
         /// <returns>The working directory.</returns>
         public static string GetWorkingDirectory()
         {
-            return PlatformFileUtils.GetWorkingDirectory();
+            return Environment.CurrentDirectory;
         }
 
         /// <summary>
@@ -20,7 +19,7 @@ namespace RaltaDor.IceNet.CoreImpl.Internal {
         /// <returns>The file path of the executing application.</returns>
         public static string GetAppFilePath()
         {
-            return PlatformFileUtils.GetAppFilePath();
+            return ConfigPathUtils.GetApplicationBasePath();
         }
 
         /// <summary>
@@ -40,8 +39,8 @@ namespace RaltaDor.IceNet.CoreImpl.Internal {
         /// <returns>True in case of successful resolving; otherwise false.</returns>
         public static bool ResolveFilePath(string referenceFilePath, string overwriteExpression, out string overwriteFilePath)
         {
-            ExceptionUtils.VThrowIfNullArgument(nameof(referenceFilePath), referenceFilePath, true);
-            ExceptionUtils.VThrowIfNullArgument(nameof(overwriteExpression), overwriteExpression, true);
+            ExceptionHelper.CheckStringParameter(nameof(referenceFilePath), referenceFilePath, true);
+            ExceptionHelper.CheckStringParameter(nameof(overwriteExpression), overwriteExpression, true);
 
             overwriteFilePath = null;
             // GetDirectoryName returns null for a root path, which makes the DirectoryInfo

@@ -1,4 +1,3 @@
-using RaltaDor.IceNet.Core.Context.Impl;
 using System;
 
 namespace RaltaDor.IceNet.CoreImpl.Utils {
@@ -16,7 +15,7 @@ namespace RaltaDor.IceNet.CoreImpl.Utils {
         /// <param name="value">The value of the key of the cache item.</param>
         public static void Put(string key, object value)
         {
-            Cache.Add(key, value);
+            MemoryCacheUtils.Set(key, value);
         }
 
         /// <summary>
@@ -30,7 +29,7 @@ namespace RaltaDor.IceNet.CoreImpl.Utils {
         {
             // The expiration is passed through unchanged; whether it is read as local or UTC time
             // is up to the Cache.
-            Cache.Add(key, value, expiration);
+            MemoryCacheUtils.Set(key, value, expiration);
         }
 
         /// <summary>
@@ -40,7 +39,7 @@ namespace RaltaDor.IceNet.CoreImpl.Utils {
         /// <param name="key">The key of the cache item.</param>
         public static void Remove(string key)
         {
-            Cache.Remove(key);
+            MemoryCacheUtils.Remove(key);
         }
 
         /// <summary>
@@ -51,7 +50,7 @@ namespace RaltaDor.IceNet.CoreImpl.Utils {
         /// <returns>'true' if option with given name and <see cref="RepositoryContext"/> could be found; otherwise 'false'.</returns>
         public static bool TryGet(string key, out object value)
         {
-            return Cache.TryGet(key, out value);
+            return MemoryCacheUtils.TryGet(key, out value);
         }
 
         /// <summary>
@@ -59,7 +58,7 @@ namespace RaltaDor.IceNet.CoreImpl.Utils {
         /// </summary>
         public static void Clear()
         {
-            Cache.Clear();
+            MemoryCacheUtils.Reset();
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Globalization;
-using RaltaDor.IceNet.Core.Model.Impl.CommonImpl;
 
 namespace RaltaDor.IceNet.CoreImpl.Utils {
     /// <summary>
@@ -15,7 +14,7 @@ namespace RaltaDor.IceNet.CoreImpl.Utils {
         /// </summary>
         public static string GetXxHashId(byte[] aContent)
         {
-            return HexUtils.ToHexString(XxHashUtils.ComputeHash(aContent)).ToLower(CultureInfo.InvariantCulture);
+            return Base.StringUtil.ConvertBinaryToHexString(System.IO.Hashing.XxHash64.Hash(aContent)).ToLower(CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -24,7 +23,9 @@ namespace RaltaDor.IceNet.CoreImpl.Utils {
         /// </summary>
         public static string GetXxHashId(Stream inputStream)
         {
-            return HexUtils.ToHexString(XxHashUtils.ComputeHash(inputStream)).ToLower(CultureInfo.InvariantCulture);
+            var xxHash = new System.IO.Hashing.XxHash64();
+            xxHash.Append(inputStream);
+            return Base.StringUtil.ConvertBinaryToHexString(xxHash.GetCurrentHash()).ToLower(CultureInfo.InvariantCulture);
         }
 
         public static string GetXxHashIdForFile(string filePath)

@@ -1,8 +1,5 @@
-using RaltaDor.IceNet.Core.Constants;
-using RaltaDor.IceNet.Core.Exceptions;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.CoreImpl.Internal;
-using RaltaDor.IceNet.CoreImpl.Utils.Constants;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -357,7 +354,7 @@ namespace RaltaDor.IceNet.CoreImpl.Utils {
                     {
                         // Any value type without a case here, including newly added ones, throws
                         // instead of returning null.
-                        throw ExceptionUtils.CreateVException(null, "ModelUtils.GetDefaultValue(...): AttrValueType mismatch.");
+                        throw ExceptionHelper.CreateRuntimeError1001(null, "ModelUtils.GetDefaultValue(...): AttrValueType mismatch.");
                     }
             }
             return defaultVal;

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using RaltaDor.IceNet.Core.Constants;
-using RaltaDor.IceNet.CoreImpl.Exceptions;
 using RaltaDor.IceNet.CoreImpl.Internal;
 
 namespace RaltaDor.IceNet.CoreImpl.Utils {
@@ -90,7 +88,7 @@ namespace RaltaDor.IceNet.CoreImpl.Utils {
         public static string ToCleanFileName(string fileName, char replacementChar = IceCoreConstants.Underscore)
         {
             // Null input is rejected here rather than failing later in Replace.
-            ExceptionUtils.VThrowIfNullArgument("fileName", fileName, true);
+            ExceptionHelper.CheckStringParameter("fileName", fileName, true);
             foreach (var nextIllegalChar in Path.GetInvalidFileNameChars())
             {
                 // Each invalid character is replaced one for one, so a run of invalid characters

@@ -14,7 +14,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 	/// </summary>
 	public class DataExporter : IXmlDataExporter
 	{
-		private static readonly ILogger s_Logger = LogManager.GetLogger("ic.xm");
+		private static readonly ILogger s_Logger = qwqhmi.semqkr("ic.xm");
 		internal IRepository m_Repository;
 		internal IDatabaseRepository m_DatabaseRepository;
 		internal bool m_Recursive;
@@ -162,7 +162,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 			}
 			catch (IceNetXmlException ex)
 			{
-				IceNetExceptionReporter.ReportException(ex);
+				s_Logger.Error(ExceptionHelper.GetFullDescription(ex));
 				throw;
 			}
 			catch (Exception ex)
@@ -476,7 +476,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 		private void ReportException(string pMethod, string pMesage, Exception pInnerEx)
 		{
 			s_Logger.Error("DataExporter." +  pMethod + " failed: " + pMesage);
-			IceNetExceptionReporter.ReportInformationalException(pInnerEx, "DataExporter." + pMethod + " failed: " + pMesage);
+			s_Logger.Debug(ExceptionHelper.GetFullDescription(pInnerEx));
 		}
 	}
 }

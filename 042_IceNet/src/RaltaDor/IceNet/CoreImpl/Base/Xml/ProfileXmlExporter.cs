@@ -144,10 +144,10 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
                         // The object is written inline inside the party element, after Description
                         // and Members and before Permissions, so the reader sees it as a child of
                         // that party.
-                        new XmlObjectWriter(mWriter).WriteStartObjectAttributes(info, WriteObjectOptions.None);
-                        new XmlObjectWriter(mWriter).WriteEndObjectAttributes();
-                        new XmlObjectWriter(mWriter).WriteObjectContent(info);
-                        new XmlObjectWriter(mWriter).WriteEndObject();
+                        new XmlDataWriter(mWriter).WriteStartObjectAttributes(info, WriteObjectOptions.None);
+                        new XmlDataWriter(mWriter).WriteEndObjectAttributes();
+                        new XmlDataWriter(mWriter).WriteStartObjectTableAttributes(info);
+                        new XmlDataWriter(mWriter).WriteEndObject();
                     }
 
                     if (mIncludeAccessControlLists)
@@ -206,7 +206,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 
             mWriter.WriteEndElement();
         }
-        private static readonly ILogger Logger = LoggingSupport.GetLogger("ic.xm");
+        private static readonly ILogger Logger = qwqhmi.semqkr("ic.xm");
 
         private IProfile GetProfile(string name)
         {

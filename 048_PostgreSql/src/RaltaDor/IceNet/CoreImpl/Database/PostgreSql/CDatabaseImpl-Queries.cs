@@ -17,7 +17,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
 /// <summary>
 /// CDatabaseImpl-Queries.cs
 /// </summary>
-public partial class CDatabaseImpl : IDatabase, ICommandFactory
+public partial class CDatabase : IDatabase, ICommandFactory
 {
     #region public method
 
@@ -32,21 +32,21 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
     public void ObjectGetRels_Xpm(string id, string relTypeId, RelDirection direction,
         out RelArcRecord[] aArcs)
     {
-        DoStart();
+        TraceFncApi();
         #region checking begin
 
-        CValidation.AssertArgString("id", id, true);
-        CValidation.AssertArgString("relTypeId", relTypeId, true);
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwiber("relTypeId", relTypeId, true);
 
         #endregion
         #region body
 
-        var objId = CDatabaseImplUtils.DecodeIntFromString(id, CValidation.IsValidId);
+        var objId = ktayok.fubqht(id, qwqhki.cwibgb);
 
         // Initialize the result
         var records = new List<RelArcRecord>();
         // Establish a connection to the database
-        var connection = DoGetConnection();
+        var connection = CreateConnectionInternally();
         try
         {
             // Get the issued rel+issuer data from the database
@@ -78,12 +78,12 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                 "LEFT OUTER JOIN t_partyinfo   ol ON lk.c_userid  = ol.c_id\n" +
                 $"WHERE\t\t\t ri.c_obj{((direction == RelDirection.To) ? "from" : "to")}id = @id\n" +
                 $"ORDER BY\t\t ri.c_pos{((direction == RelDirection.To) ? "to" : "from")}";
-            LogSqlStatement(commandText);
-            var command = DoCreateCommand(connection);
+            logger.Debug(commandText);
+            var command = CreateBlankSqlCommand(connection);
             command.CommandText = commandText;
-            DoAddCommandParameter(command, "@id", jqpvwk, objId);
+            AddInputParam(command, "@id", IntegerParam1, objId);
             // Log sql statement and parameters
-            DoLogCommand(connection);
+            OpenConnectionInternally(connection);
             using (var reader = command.ExecuteReader(CommandBehavior.Default))
             {
                 while (reader.Read())
@@ -98,21 +98,21 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                     record.Direction = direction;
                     record.ObjId = reader.GetInt32(2).ToString(System.Globalization.CultureInfo.InvariantCulture);
                     record.CreatedBy = reader.GetString(3);
-                    record.CreatedOn = CDatabaseHelpers.FromDbDateTime(reader.GetDateTime(4));
+                    record.CreatedOn = qwqhkk.pypmtc(reader.GetDateTime(4));
                     record.ChangedBy = reader.GetString(5);
-                    record.ChangedOn = CDatabaseHelpers.FromDbDateTime(reader.GetDateTime(6));
+                    record.ChangedOn = qwqhkk.pypmtc(reader.GetDateTime(6));
                     record.ObjTypeId = reader.GetInt32(7).ToString(System.Globalization.CultureInfo.InvariantCulture);
                     record.ObjName = reader.GetString(8);
                     record.ObjDescription = reader.GetString(9);
                     record.ObjFolderId = reader.GetInt32(10).ToString(System.Globalization.CultureInfo.InvariantCulture);
                     record.ObjCreatedBy = reader.GetString(11);
-                    record.ObjCreatedOn = CDatabaseHelpers.FromDbDateTime(reader.GetDateTime(12));
+                    record.ObjCreatedOn = qwqhkk.pypmtc(reader.GetDateTime(12));
                     record.ObjChangedBy = reader.GetString(13);
-                    record.ObjChangedOn = CDatabaseHelpers.FromDbDateTime(reader.GetDateTime(14));
+                    record.ObjChangedOn = qwqhkk.pypmtc(reader.GetDateTime(14));
                     // A NULL here means the object has no lock row; it maps to an empty string,
                     // and the lock time below maps to INVALIDDATETIME.
                     record.ObjLockedBy = (reader.IsDBNull(15)) ? "" : reader.GetString(15);
-                    record.ObjLockedOn = (reader.IsDBNull(16)) ? CDatabaseHelpers.INVALIDDATETIME : CDatabaseHelpers.FromDbDateTime(reader.GetDateTime(16));
+                    record.ObjLockedOn = (reader.IsDBNull(16)) ? qwqhkk.sjfjjl : qwqhkk.pypmtc(reader.GetDateTime(16));
 
                     records.Add(record);
                 }
@@ -133,12 +133,12 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         {
             // Any other exception is wrapped, so callers only ever see IceNet runtime or
             // DatabaseImpl exceptions. The finally block closes the connection on every path.
-            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
             // Close the database connection
-            DoCloseConnection(connection);
+            ReleaseConnectionInternally(connection);
         }
         // Copy the result to the out parameters
         aArcs = records.ToArray();
@@ -155,22 +155,22 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
     /// <returns>Not used.</returns>
     public void ObjectDeleteRels_Xpm(string id, string relTypeId, RelDirection direction)
     {
-        DoStart();
+        TraceFncApi();
         #region checking begin
 
-        CValidation.AssertArgString("id", id, true);
-        CValidation.AssertArgString("relTypeId", relTypeId, true);
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwiber("relTypeId", relTypeId, true);
         // Deleting requires an active transaction, so the removal can be rolled back with the rest
         // of the transaction.
-        DoXpmAssertTransaction();
+        NotifyDbModification();
 
         #endregion
         #region body
 
-        var objId = CDatabaseImplUtils.DecodeIntFromString(id, CValidation.IsValidId);
+        var objId = ktayok.fubqht(id, qwqhki.cwibgb);
 
         // Establish a connection to the database
-        var connection = DoGetConnection();
+        var connection = CreateConnectionInternally();
         try
         {
             // Delete relations from the database
@@ -178,12 +178,12 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                 $"DELETE\n" +
                 $"FROM   t_xr_{SqlName(relTypeId)}\n" +
                 $"WHERE  c_obj{((direction == RelDirection.To) ? "from" : "to")}id = @id;";
-            LogSqlStatement(commandText);
-            var command = DoCreateCommand(connection);
+            logger.Debug(commandText);
+            var command = CreateBlankSqlCommand(connection);
             command.CommandText = commandText;
-            DoAddCommandParameter(command, "@id", jqpvwk, objId);
+            AddInputParam(command, "@id", IntegerParam1, objId);
             // Log sql statement and parameters
-            DoLogCommand(connection);
+            OpenConnectionInternally(connection);
             command.ExecuteNonQuery();
         }
         // Rethrow if this was already encapsulated
@@ -199,12 +199,12 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         // Encapsulate general exception
         catch (Exception ex)
         {
-            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
             // Close the database connection
-            DoCloseConnection(connection);
+            ReleaseConnectionInternally(connection);
         }
 
         #endregion
@@ -235,24 +235,24 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
     public void ObjectGetAttrValue_Xpm(string id, string declTypeId, string attrDefId, AttrValueType attrValueType,
         out object attrValue, out bool isAttrValueAssigned)
     {
-        DoStart();
+        TraceFncApi();
         #region checking begin
 
-        CValidation.AssertArgString("id", id, true);
-        CValidation.AssertArgString("attrDefId", attrDefId, true);
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwiber("attrDefId", attrDefId, true);
 
         #endregion
         #region body
 
        // attrValue starts as a typed default from CreateAttrValue and stays that way when no row
        // exists or the column is NULL. In both of those cases isAttrValueAssigned stays false.
-       attrValue = CAttrValueHelpers.CreateAttrValue(attrValueType);
+       attrValue = ktayok.DefaultValue(attrValueType);
         isAttrValueAssigned = false;
 
-        var objId = CDatabaseImplUtils.DecodeIntFromString(id, CValidation.IsValidId);
+        var objId = ktayok.fubqht(id, qwqhki.cwibgb);
 
         // Create a reader of the attribute data
-        var connection = DoGetConnection();
+        var connection = CreateConnectionInternally();
         try
         {
             // Prepares application of database query
@@ -260,12 +260,12 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                 $"SELECT ai.c_a_{SqlName(attrDefId)}\n" +
                 $"FROM t_xo_{SqlName(declTypeId)} ai\n" +
                 "WHERE ai.c_id	= @id;";
-            LogSqlStatement(commandText);
-            var command = DoCreateCommand(connection);
+            logger.Debug(commandText);
+            var command = CreateBlankSqlCommand(connection);
             command.CommandText = commandText;
-            DoAddCommandParameter(command, "@id", jqpvwk, objId);
+            AddInputParam(command, "@id", IntegerParam1, objId);
             // Log sql statement and parameters
-            DoLogCommand(connection);
+            OpenConnectionInternally(connection);
             using (var reader = command.ExecuteReader(CommandBehavior.Default))
             {
                 // Only the first row is read; a missing row for the object is not an error here.
@@ -277,7 +277,7 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                         // Time values are stored and read as text, like strings; booleans are
                         // stored as 64-bit integers, where any non-zero value reads as true. The
                         // mapping must match the parameter types used in ObjectSetAttrValues_Xpm.
-                        if (attrValueType == AttrValueType.Time || attrValueType == AttrValueType.String)
+                        if (attrValueType == AttrValueType.Enum || attrValueType == AttrValueType.String)
                         {
                             attrValue = reader.GetString(0);
                         }
@@ -295,11 +295,11 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                         }
                         else if (attrValueType == AttrValueType.Datetime)
                         {
-                            attrValue = CDatabaseHelpers.FromDbDateTime(reader.GetDateTime(0));
+                            attrValue = qwqhkk.pypmtc(reader.GetDateTime(0));
                         }
                         else
                         {
-                            IceNetAssert.Xpm(null, "CDatabaseImpl.ObjectGetAttrValue_Xpm: unknown attribute value type");
+                            qwqhkm.gpnvzf(null, "CDatabaseImpl.ObjectGetAttrValue_Xpm: unknown attribute value type");
                         }
                     }
                 }
@@ -318,12 +318,12 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         // Encapsulate general exception
         catch (Exception ex)
         {
-            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
             // Close the database connection
-            DoCloseConnection(connection);
+            ReleaseConnectionInternally(connection);
         }
 
         #endregion
@@ -340,26 +340,26 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
     public void ObjectGetAttrValues_Xpm(string id, IObjType pDeclType,
         out AttrValueRecord[] aAttrValues)
     {
-        DoStart();
+        TraceFncApi();
         #region checking begin
 
-        CValidation.AssertArgString("id", id, true);
-        CValidation.AssertArgNotNull("pDeclType", pDeclType);
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwibeq("pDeclType", pDeclType);
 
         #endregion
         #region body
 
-        var objId = CDatabaseImplUtils.DecodeIntFromString(id, CValidation.IsValidId);
+        var objId = ktayok.fubqht(id, qwqhki.cwibgb);
 
         // Initialize the result
         var records = new List<AttrValueRecord>();
         // Retrieve declared attributes of the object type without collection attrs
         var aAttrDefs = pDeclType.GetAttrDefs(false).Where(a =>
-                (a.AttrType.Kind != AttrKind.Collection)).ToArray();
+                (a.StorageType == AttrStorageType.Standard)).ToArray();
         if (aAttrDefs.Length != 0)
         {
             // Establish a connection to the database
-            var connection = DoGetConnection();
+            var connection = CreateConnectionInternally();
             try
             {
                 // Get the attributes from the database
@@ -374,11 +374,11 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                 strBuilder.Append($"    FROM t_xo_{SqlName(pDeclType.Id)} ai\n");
                 strBuilder.Append( "    WHERE ai.c_id	= @id;\n");
                 var commandText = strBuilder.ToString();
-                LogSqlStatement(commandText);
-                var command = DoCreateCommand(connection);
+                logger.Debug(commandText);
+                var command = CreateBlankSqlCommand(connection);
                 command.CommandText = commandText;
-                DoAddCommandParameter(command, "@id", jqpvwk, objId);
-                DoLogCommand(connection);
+                AddInputParam(command, "@id", IntegerParam1, objId);
+                OpenConnectionInternally(connection);
                 using (var reader = command.ExecuteReader(CommandBehavior.Default))
                 {
                     if (reader.Read())
@@ -396,7 +396,7 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                             record.ObjId = id;
                             record.AttrDefId = aAttrDefs[i].Id;
                             record.ValueType = aAttrDefs[i].AttrType.ValueType;
-                            if (record.ValueType == AttrValueType.Time
+                            if (record.ValueType == AttrValueType.Enum
                                 || record.ValueType == AttrValueType.String)
                             {
                                 record.AttrValue = reader.GetString(i);
@@ -415,11 +415,11 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                             }
                             else if (record.ValueType == AttrValueType.Datetime)
                             {
-                                record.AttrValue = CDatabaseHelpers.FromDbDateTime(reader.GetDateTime(i));
+                                record.AttrValue = qwqhkk.pypmtc(reader.GetDateTime(i));
                             }
                             else
                             {
-                                IceNetAssert.Xpm(null, "CDatabaseImpl.ObjectGetAttrValues_Xpm: unknown attribute value type");
+                                qwqhkm.gpnvzf(null, "CDatabaseImpl.ObjectGetAttrValues_Xpm: unknown attribute value type");
                             }
 
                             records.Add(record);
@@ -440,12 +440,12 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
             // Encapsulate general exception
             catch (Exception ex)
             {
-                CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+                ktayok.fubqib(ex);
             }
             finally
             {
                 // Close the database connection
-                DoCloseConnection(connection);
+                ReleaseConnectionInternally(connection);
             }
         }
         // Copy the result to the out parameters
@@ -472,21 +472,21 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
     public void ObjectSetAttrValues_Xpm(string id, string declTypeId,
         AttrValueRecord[] aAttrValues)
     {
-        DoStart();
+        TraceFncApi();
         #region checking begin
 
-        CValidation.AssertArgString("id", id, true);
-        CValidation.AssertArgString("declTypeId", declTypeId, true);
-        CValidation.AssertArgNotNull("aAttrValues", aAttrValues);
-        DoXpmAssertTransaction();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwiber("declTypeId", declTypeId, true);
+        qwqhki.cwibeq("aAttrValues", aAttrValues);
+        NotifyDbModification();
 
         #endregion
         #region body
 
-        var objId = CDatabaseImplUtils.DecodeIntFromString(id, CValidation.IsValidId);
+        var objId = ktayok.fubqht(id, qwqhki.cwibgb);
 
         // Trace changing of an object
-        DoXpmUpdateObjChangeData("t_objinst", objId, CValidation.IsValidId);
+        DB_CHECK_OBJINST_EXISTS("t_objinst", objId, ExceptionHelper.ThrowModelError2800);
 
         // Do nothing if there is nothing
         if (aAttrValues.Length == 0)
@@ -494,7 +494,7 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
             return;
         }
         // Establish a connection to the database
-        var connection = DoGetConnection();
+        var connection = CreateConnectionInternally();
         try
         {
             // Build column names and values
@@ -523,44 +523,44 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
             }
             strBuilder.Append( ";");
             var commandText = strBuilder.ToString();
-            LogSqlStatement(commandText);
-            var command = DoCreateCommand(connection);
+            logger.Debug(commandText);
+            var command = CreateBlankSqlCommand(connection);
             // Build command
             command.CommandText = commandText;
-            DoAddCommandParameter(command, "@id", jqpvwk, objId);
+            AddInputParam(command, "@id", IntegerParam1, objId);
             // Add values
             foreach (var value in aAttrValues)
             {
                 // The casts assume AttrValue holds the .NET type that matches ValueType; a
                 // mismatch throws InvalidCastException, which is wrapped by the general catch.
-                if (value.ValueType == AttrValueType.Time || value.ValueType == AttrValueType.String)
+                if (value.ValueType == AttrValueType.Enum || value.ValueType == AttrValueType.String)
                 {
-                    DoAddCommandParameter(command, $"@value_{value.AttrDefId}", jqpvxm, (string)value.AttrValue);
+                    AddInputParam(command, $"@value_{value.AttrDefId}", Varchar256Param9, (string)value.AttrValue);
                 }
                 else if (value.ValueType == AttrValueType.Boolean)
                 {
                     // Booleans are written as 1 or 0 in a 64-bit column, to match the read side,
                     // where any non-zero value is true.
-                    DoAddCommandParameter(command, $"@value_{value.AttrDefId}", jqpvxn, (long)(((bool)value.AttrValue == true) ? 1 : 0));
+                    AddInputParam(command, $"@value_{value.AttrDefId}", BigintParam3, (long)(((bool)value.AttrValue == true) ? 1 : 0));
                 }
                 else if (value.ValueType == AttrValueType.Integer)
                 {
-                    DoAddCommandParameter(command, $"@value_{value.AttrDefId}", jqpvxn, (long)value.AttrValue);
+                    AddInputParam(command, $"@value_{value.AttrDefId}", BigintParam3, (long)value.AttrValue);
                 }
                 else if (value.ValueType == AttrValueType.Float)
                 {
-                    DoAddCommandParameter(command, $"@value_{value.AttrDefId}", jqpvxo, (double)value.AttrValue);
+                    AddInputParam(command, $"@value_{value.AttrDefId}", DoubleParam, (double)value.AttrValue);
                 }
                 else if (value.ValueType == AttrValueType.Datetime)
                 {
-                    DoAddCommandParameter(command, $"@value_{value.AttrDefId}", jqpvxp, (DateTime)value.AttrValue);
+                    AddInputParam(command, $"@value_{value.AttrDefId}", TimestampParam1, (DateTime)value.AttrValue);
                 }
                 else
                 {
-                    IceNetAssert.Xpm(null, "CDatabaseImpl.ObjectSetAttrValues_Xpm: unknown attribute value type");
+                    qwqhkm.gpnvzf(null, "CDatabaseImpl.ObjectSetAttrValues_Xpm: unknown attribute value type");
                 }
             }
-            DoLogCommand(connection);
+            OpenConnectionInternally(connection);
             command.ExecuteNonQuery();
         }
         // Rethrow if this was already encapsulated
@@ -578,13 +578,13 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         {
             // The error is first matched against the missing-object key and only then wrapped as a
             // generic runtime error.
-            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_INS_OBJCT_NEX", () => DoXpmGetIdentDetails(id));
-            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+            ktayok.fubqia(ex, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(ex, id));
+            ktayok.fubqib(ex);
         }
         finally
         {
             // Close the database connection
-            DoCloseConnection(connection);
+            ReleaseConnectionInternally(connection);
         }
 
         #endregion
@@ -608,21 +608,21 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
     public void ObjectRemoveAttrValues_Xpm(string id, string declTypeId,
         AttrValueRecord[] aAttrValues)
     {
-        DoStart();
+        TraceFncApi();
         #region checking begin
 
-        CValidation.AssertArgString("id", id, true);
-        CValidation.AssertArgString("declTypeId", declTypeId, true);
-        CValidation.AssertArgNotNull("aAttrValues", aAttrValues);
-        DoXpmAssertTransaction();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwiber("declTypeId", declTypeId, true);
+        qwqhki.cwibeq("aAttrValues", aAttrValues);
+        NotifyDbModification();
 
         #endregion
         #region body
 
-        var objId = CDatabaseImplUtils.DecodeIntFromString(id, CValidation.IsValidId);
+        var objId = ktayok.fubqht(id, qwqhki.cwibgb);
 
         // Trace changing of an object
-        DoXpmUpdateObjChangeData("t_objinst", objId, CValidation.IsValidId);
+        DB_CHECK_OBJINST_EXISTS("t_objinst", objId, ExceptionHelper.ThrowModelError2800);
 
         // Do nothing if there is nothing
         if (aAttrValues.Length == 0)
@@ -630,7 +630,7 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
             return;
         }
         // Establish a connection to the database
-        var connection = DoGetConnection();
+        var connection = CreateConnectionInternally();
         try
         {
             // Remove all choosen attribute values using update statement
@@ -645,12 +645,12 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
             }
             strBuilder.Append("    WHERE c_id = @id;");
             var commandText = strBuilder.ToString();
-            LogSqlStatement(commandText);
-            var command = DoCreateCommand(connection);
+            logger.Debug(commandText);
+            var command = CreateBlankSqlCommand(connection);
             // Build command
             command.CommandText = commandText;
-            DoAddCommandParameter(command, "@id", jqpvwk, objId);
-            DoLogCommand(connection);
+            AddInputParam(command, "@id", IntegerParam1, objId);
+            OpenConnectionInternally(connection);
             command.ExecuteNonQuery();
         }
         // Rethrow if this was already encapsulated
@@ -666,13 +666,13 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         // Encapsulate general exception
         catch (Exception ex)
         {
-            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_INS_OBJCT_NEX", () => DoXpmGetIdentDetails(id));
-            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+            ktayok.fubqia(ex, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(ex, id));
+            ktayok.fubqib(ex);
         }
         finally
         {
             // Close the database connection
-            DoCloseConnection(connection);
+            ReleaseConnectionInternally(connection);
         }
 
         #endregion
@@ -699,37 +699,37 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
     public void RelationshipCreate_Xpm(string relTypeId, string objFromId, string objToId,
         string description, int posFrom, int posTo, out string id)
     {
-        DoStart();
+        TraceFncApi();
         #region checking begin
 
-        CValidation.AssertArgString("relTypeId", relTypeId, true);
-        CValidation.AssertArgString("objFromId", objFromId, true);
-        CValidation.AssertArgString("objToId", objToId, true);
-        CValidation.AssertArgNotNull("description", description);
+        qwqhki.cwiber("relTypeId", relTypeId, true);
+        qwqhki.cwiber("objFromId", objFromId, true);
+        qwqhki.cwiber("objToId", objToId, true);
+        qwqhki.cwibeq("description", description);
 
-        DoXpmAssertTransaction();
+        NotifyDbModification();
 
         #endregion
         #region body
 
-        var relTypeIdNum = CDatabaseImplUtils.DecodeIntFromString(relTypeId, CValidation.IsValidSchemaId);
-        var objFromIdNum = CDatabaseImplUtils.DecodeIntFromString(objFromId, CValidation.IsValidId);
-        var objToIdNum = CDatabaseImplUtils.DecodeIntFromString(objToId, CValidation.IsValidId);
-        var userId = jnnxca.UserId;
+        var relTypeIdNum = ktayok.fubqht(relTypeId, qwqhki.cwibfr);
+        var objFromIdNum = ktayok.fubqht(objFromId, qwqhki.cwibgb);
+        var objToIdNum = ktayok.fubqht(objToId, qwqhki.cwibgb);
+        var userId = updateContext.UserIdInteger;
 
         // Trace changing of the related relation type, objects and the transaction
-        DoXpmUpdateObjChangeData("t_reltype", relTypeIdNum, CValidation.IsValidSchemaId);
-        DoXpmUpdateObjChangeData("t_objinst", objFromIdNum, CValidation.IsValidId);
-        DoXpmUpdateObjChangeData("t_objinst", objToIdNum, CValidation.IsValidId);
+        DB_CHECK_OBJINST_EXISTS("t_reltype", relTypeIdNum, ExceptionHelper.ThrowModelError2500);
+        DB_CHECK_OBJINST_EXISTS("t_objinst", objFromIdNum, ExceptionHelper.ThrowModelError2800);
+        DB_CHECK_OBJINST_EXISTS("t_objinst", objToIdNum, ExceptionHelper.ThrowModelError2800);
         // The relationship type, both objects and the current user are stamped as changed before
         // the insert.
-        DoXpmUpdateObjChangeData("t_party", userId, CValidation.IsValidPartyId);
+        DB_CHECK_OBJINST_EXISTS("t_party", userId, ExceptionHelper.ThrowDatabaseError4320);
 
         // Initialize id
         id = "";
 
         // Establish a connection to the database
-        var connection = DoGetConnection();
+        var connection = CreateConnectionInternally();
         try
         {
             // Execute a generic insert statement
@@ -773,20 +773,20 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                                "    @timestamp )\n" +
                                "RETURNING c_localid;");
             var commandText = strBuilder.ToString();
-            LogSqlStatement(commandText);
-            var command = DoCreateCommand(connection);
+            logger.Debug(commandText);
+            var command = CreateBlankSqlCommand(connection);
             command.CommandText = commandText;
             // @reltypeid does not appear in the statement text; it is added to the command all the
             // same.
-            DoAddCommandParameter(command, "@reltypeid", jqpvwk, relTypeIdNum);
-            DoAddCommandParameter(command, "@objfromid", jqpvwk, objFromIdNum);
-            DoAddCommandParameter(command, "@objtoid", jqpvwk, objToIdNum);
-            DoAddCommandParameter(command, "@descr", jqpvwo, description);
-            DoAddCommandParameter(command, "@posfrom", jqpvxl, posFrom);
-            DoAddCommandParameter(command, "@posto", jqpvxl, posTo);
-            DoAddCommandParameter(command, "@userid", jqpvwk, userId);
-            DoAddCommandParameter(command, "@timestamp", jqpvxs, jnnxca.Timestamp);
-            DoLogCommand(connection);
+            AddInputParam(command, "@reltypeid", IntegerParam1, relTypeIdNum);
+            AddInputParam(command, "@objfromid", IntegerParam1, objFromIdNum);
+            AddInputParam(command, "@objtoid", IntegerParam1, objToIdNum);
+            AddInputParam(command, "@descr", Varchar256Param2, description);
+            AddInputParam(command, "@posfrom", IntegerParam3, posFrom);
+            AddInputParam(command, "@posto", IntegerParam3, posTo);
+            AddInputParam(command, "@userid", IntegerParam1, userId);
+            AddInputParam(command, "@timestamp", TimestampParam2, updateContext.Timestamp);
+            OpenConnectionInternally(connection);
             using (var reader = command.ExecuteReader(CommandBehavior.Default))
             {
                 while (reader.Read())
@@ -812,18 +812,18 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         // Encapsulate general exception
         catch (Exception ex)
         {
-            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_ADM_USRID_NEX", () => DoXpmGetIdentDetails(userId));
+            ktayok.fubqia(ex, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(ex, updateContext.UserName));
             // The error is checked against each missing-reference key in turn (user, relationship
             // type, source object, target object) before falling back to the generic wrapper.
-            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_SCM_RELTP_NEX", () => DoXpmGetIdentDetails(relTypeId));
-            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_INS_OBJFR_NEX", () => DoXpmGetIdentDetails(objFromId));
-            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_INS_OBJTO_NEX", () => DoXpmGetIdentDetails(objToId));
-            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+            ktayok.fubqia(ex, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(ex, relTypeId));
+            ktayok.fubqia(ex, "PDTX_INS_OBJFR_NEX", () => qwqhki.cwibgb(ex, objFromId));
+            ktayok.fubqia(ex, "PDTX_INS_OBJTO_NEX", () => qwqhki.cwibgb(ex, objToId));
+            ktayok.fubqib(ex);
         }
         finally
         {
             // Close the database connection
-            DoCloseConnection(connection);
+            ReleaseConnectionInternally(connection);
         }
 
         #endregion
@@ -835,24 +835,22 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
     /// <param name="id">The id of relationship.</param>
     public void RelationshipDelete_Xpm(string id)
     {
-        DoStart();
+        TraceFncApi();
         #region checking begin
 
-        CValidation.AssertArgString("id", id, true);
-        DoXpmAssertTransaction();
+        qwqhki.cwiber("id", id, true);
+        NotifyDbModification();
 
         #endregion
         #region body
 
         // Evaluate id
-        CDatabaseImplUtils.ParseRelationshipId(id, CValidation.IsValidRelId, out var idNum, out var relTypeId);
+        ktayok.DeconcatenateRelationship(id, v => ExceptionHelper.ThrowModelError2900(null, v), out var idNum, out var relTypeId);
 
         // The existence of id has to be assured
-        DoXpmAssertExistRelId(relTypeId, idNum, () => new IdentDetail[] {
-            new(ErrorCubeCore.RelationshipId, id) }
-        );
+        DB_CHECK_OBJECTINSTXR_EXISTS(relTypeId, idNum, () => ExceptionHelper.ThrowModelError2900(null, id));
         // Establish a connection to the database
-        var connection = DoGetConnection();
+        var connection = CreateConnectionInternally();
         try
         {
             // Delete the entry in the database that belongs to the id
@@ -860,11 +858,11 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                 $"DELETE\n" +
                 $"FROM t_xr_{relTypeId}\n" +
                 "WHERE c_localid = @localid;";
-            LogSqlStatement(commandText);
-            var command = DoCreateCommand(connection);
+            logger.Debug(commandText);
+            var command = CreateBlankSqlCommand(connection);
             command.CommandText = commandText;
-            DoAddCommandParameter(command, "@localid", jqpvwk, idNum);
-            DoLogCommand(connection);
+            AddInputParam(command, "@localid", IntegerParam1, idNum);
+            OpenConnectionInternally(connection);
             command.ExecuteNonQuery();
         }
         // Rethrow if this was already encapsulated
@@ -880,13 +878,13 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         // Encapsulate general exception
         catch (Exception ex)
         {
-            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_INS_RELTN_NEX", () => DoXpmGetIdentDetails(id));
-            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+            ktayok.fubqia(ex, "PDTX_INS_RELTN_NEX", () => ExceptionHelper.ThrowModelError2900(ex, id));
+            ktayok.fubqib(ex);
         }
         finally
         {
             // Close the database connection
-            DoCloseConnection(connection);
+            ReleaseConnectionInternally(connection);
         }
 
         #endregion
@@ -899,32 +897,30 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
     /// <param name="description">The new description.</param>
     public void RelationshipUpdate_Xpm(string id, string description)
     {
-        DoStart();
+        TraceFncApi();
         #region checking begin
 
-        CValidation.AssertArgString("id", id, true);
-        CValidation.AssertArgNotNull("description", description);
-        DoXpmAssertTransaction();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwibeq("description", description);
+        NotifyDbModification();
 
         #endregion
         #region body
 
         // Evaluate id
-        CDatabaseImplUtils.ParseRelationshipId(id, CValidation.IsValidRelId, out var idNum, out var relTypeId);
+        ktayok.DeconcatenateRelationship(id, v => ExceptionHelper.ThrowModelError2900(null, v), out var idNum, out var relTypeId);
 
         // Trace changing of the transaction
-        var userId = jnnxca.UserId;
+        var userId = updateContext.UserIdInteger;
         // The user is stamped as changed before the existence check, so that stamp is written even
         // when the relationship is then not found.
-        DoXpmUpdateObjChangeData("t_party", userId, CValidation.IsValidPartyId);
+        DB_CHECK_OBJINST_EXISTS("t_party", userId, ExceptionHelper.ThrowDatabaseError4320);
 
         // The existence of id has to be assured
-        DoXpmAssertExistRelId(relTypeId, idNum, () => new IdentDetail[] {
-            new(ErrorCubeCore.RelationshipId, id) }
-        );
+        DB_CHECK_OBJECTINSTXR_EXISTS(relTypeId, idNum, () => ExceptionHelper.ThrowModelError2900(null, id));
 
         // Establish a connection to the database
-        var connection = DoGetConnection();
+        var connection = CreateConnectionInternally();
         try
         {
             // Update the database
@@ -934,14 +930,14 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                 $"    c_mdfd_by = @userid,\n" +
                 $"    c_mdfd_on = @timestamp\n" +
                 "WHERE c_localid = @localid;";
-            LogSqlStatement(commandText);
-            var command = DoCreateCommand(connection);
+            logger.Debug(commandText);
+            var command = CreateBlankSqlCommand(connection);
             command.CommandText = commandText;
-            DoAddCommandParameter(command, "@localid", jqpvwk, idNum);
-            DoAddCommandParameter(command, "@descr", jqpvwo, description);
-            DoAddCommandParameter(command, "@userid", jqpvwk, userId);
-            DoAddCommandParameter(command, "@timestamp", jqpvxs, jnnxca.Timestamp);
-            DoLogCommand(connection);
+            AddInputParam(command, "@localid", IntegerParam1, idNum);
+            AddInputParam(command, "@descr", Varchar256Param2, description);
+            AddInputParam(command, "@userid", IntegerParam1, userId);
+            AddInputParam(command, "@timestamp", TimestampParam2, updateContext.Timestamp);
+            OpenConnectionInternally(connection);
             command.ExecuteNonQuery();
         }
         // Rethrow if this was already encapsulated
@@ -957,14 +953,14 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         // Encapsulate general exception
         catch (Exception ex)
         {
-            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_ADM_USRID_NEX", () => DoXpmGetIdentDetails(jnnxca.UserId));
-            CDatabaseImplUtils.DoXpmEncapsulateEx(ex, "PDTX_INS_RELTN_NEX", () => DoXpmGetIdentDetails(id));
-            CDatabaseImplUtils.DoXpmEncapsulateRuntimeEx(ex);
+            ktayok.fubqia(ex, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(ex, updateContext.UserName));
+            ktayok.fubqia(ex, "PDTX_INS_RELTN_NEX", () => ExceptionHelper.ThrowModelError2900(ex, id));
+            ktayok.fubqib(ex);
         }
         finally
         {
             // Close the database connection
-            DoCloseConnection(connection);
+            ReleaseConnectionInternally(connection);
         }
 
         #endregion

@@ -11,37 +11,28 @@ using Npgsql;
 
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Persistence;
-using RaltaDor.IceNet.Core.Persistence.Query;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Meta;
-using RaltaDor.IceNet.Core.Model.Store;
-using RaltaDor.IceNet.Core.Model.Store.Version;
-using RaltaDor.IceNet.Core.Model.Store.Merge;
-using RaltaDor.IceNet.Core.Model.Version;
 using RaltaDor.IceNet.CoreImpl.Database;
-using RaltaDor.IceNet.CoreImpl.Database.Query;
 using RaltaDor.IceNet.CoreImpl.Base;
-using RaltaDor.IceNet.CoreImpl.Base.Query;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 {
 	/// <summary>
 	/// Base class for database impl interface.
 	/// </summary>
-    public partial class CDatabaseImpl : IDatabase, ICommandFactory
+    public partial class CDatabase : IDatabase, ICommandFactory
     {
         /// <summary>
 		/// Constructor.
 		/// </summary>
 		/// <param name="connectionString"></param>
-		public CDatabaseImpl(string connectionString)
+		public CDatabase(string connectionString)
 		{
-            jqpvwd             = CImplUtil.GetDatabaseImplId(connectionString);
-            jqpvwe             = connectionString;
+            jqpvwd             = DatabaseImplUtil.ComputeLocalRepositoryId(connectionString);
+            mConnectionString             = connectionString;
 		}
 
 		#region IDatabase Members
@@ -69,7 +60,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			[DebuggerStepThrough]
 			get
 			{
-				return CDatabaseImpl.jqpvwb;
+				return CDatabase.jqpvwb;
 			}
 		}
 
@@ -82,7 +73,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			[DebuggerStepThrough]
 			get
 			{
-				return this.jqpvwe;
+				return this.mConnectionString;
 			}
 		}
 
@@ -147,18 +138,18 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 		}	
 
-		internal CDatabaseUpdateContext updateContext
+		internal CUpdateContext updateContext
 		{
 			[DebuggerStepThrough]
 			get
 			{
 				// Created lazily on first access and kept until deleteUpdateContext commits it.
-				if (this.jqpvwg == null)
+				if (this.mUpdateContext == null)
 				{
-					this.jqpvwg = new CDatabaseUpdateContext(this);
+					this.mUpdateContext = new CUpdateContext(this);
 				}
 
-				return this.jqpvwg;
+				return this.mUpdateContext;
 			}
 		}	
 
@@ -169,9 +160,9 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		internal void deleteUpdateContext()
 		{
 			// Does nothing when no update context was ever requested.
-			if (jqpvwg != null)
+			if (mUpdateContext != null)
 			{
-				jqpvwg.commit();
+				mUpdateContext.ClearTimestamp();
 			}
 		}
 
@@ -193,21 +184,21 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// <returns></returns>
 		public ITransactionContext BeginTransaction(IsolationLevel isolationLevel)
 		{
-			jqpvwj.Debug("Create transaction context...");
+			logger.Debug("Create transaction context...");
 
 			// check for pending transaction
-			if (this.jqpvwf != null)
+			if (this.mDatabaseContext != null)
 			{
-				jqpvwj.Error("Call to CDatabaseImpl.BeginTransaction() while transaction is still pending.");
-				PDThrow.CorruptData(null);
+				logger.Error("Call to CDatabaseImpl.BeginTransaction() while transaction is still pending.");
+				ExceptionHelper.ThrowDatabaseError4100(null);
 			}
 
 			// The new transaction is stored before the pending update context is committed, so
 			// that commit runs inside the new transaction context.
-			this.jqpvwf = CDatabaseTransactionContext.openNew(this, isolationLevel);
+			this.mDatabaseContext = CTransactionContext.Begin(this, isolationLevel);
 			deleteUpdateContext();
 
-			return this.jqpvwf;
+			return this.mDatabaseContext;
 		}
 
 
@@ -217,7 +208,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		public ITransactionContext TransactionContext
 		{
 			[DebuggerStepThrough]
-			get {return jqpvwf;}
+			get {return mDatabaseContext;}
 		}
 		#endregion
 
@@ -230,12 +221,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// <param name="aAttrValues">Attribute values to remove.</param>
 		public void AnnotationRemoveAttrValues(string id, AttrValueRecord[] aAttrValues)
 		{
-			checkState();
-			CImplUtil.CheckStringArg("id", id, true);
-			CImplUtil.CheckArgNotNull("aAttrValues", aAttrValues);
-			checkUpdateAllowed();
+			TraceFncApi();
+			qwqhki.cwiber("id", id, true);
+			qwqhki.cwibeq("aAttrValues", aAttrValues);
+			NotifyDbModification();
 
-			int objId = CDbHelper.ParseAnnotationId(id, CImplUtil.InvalidAnnotationId);
+			int objId = ktayok.fubqht(id, qwqhki.cwibgb);
 			// An empty array returns after the id is parsed but before any connection is opened,
 			// so an invalid id still fails.
 			if (aAttrValues.Length == 0)
@@ -243,7 +234,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				return;
 			}
 
-			NpgsqlConnection connection = getConnection();
+			NpgsqlConnection connection = CreateConnectionInternally();
 			string attrDefId = "";
 
 			// removes all values matching a value type with one stored procedure
@@ -251,15 +242,15 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			{
 				// Parameters are created once with a placeholder and reassigned per value, so one
 				// command is reused for every matching record.
-				NpgsqlCommand command = createStoredProcCommand(connection, procedure);
-				NpgsqlParameter idParam = addParameter(command, "p_id", jqpvwk, -1);
-				NpgsqlParameter attrDefIdParam = addParameter(command, "p_attrdefid", jqpvwk, -1);
+				NpgsqlCommand command = CreateSqlCommand(connection, procedure);
+				NpgsqlParameter idParam = AddInputParam(command, "p_id", IntegerParam1, -1);
+				NpgsqlParameter attrDefIdParam = AddInputParam(command, "p_attrdefid", IntegerParam1, -1);
 
 				foreach (AttrValueRecord attrValue in aAttrValues)
 				{
 					if (matches(attrValue.ValueType))
 					{
-						int dbAttrDefId = CDbHelper.ParseId(attrValue.AttrDefId, CImplUtil.InvalidAttrDefId);
+						int dbAttrDefId = ktayok.fubqht(attrValue.AttrDefId, qwqhki.cwibfp);
 						idParam.Value = objId;
 						attrDefIdParam.Value = dbAttrDefId;
 						// Remembered so that a "PDTX_SCM_ATRDF_NEX" error can name the attribute
@@ -272,7 +263,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
 			try
 			{
-				openConnection(connection);
+				OpenConnectionInternally(connection);
 
 				// One procedure per storage table; String and Text share the plain table and
 				// Boolean and Integer share the integer table. Value types matched by none of
@@ -294,13 +285,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			{
 				// Database error codes are mapped to specific not-found exceptions first; if
 				// neither matches, a generic database error is thrown.
-				CDbHelper.HandleErrorCode(exception, "PDTX_SCM_ANOBJ_NEX", () => PDThrow.AnnotationNotFound(id, exception));
-				CDbHelper.HandleErrorCode(exception, "PDTX_SCM_ATRDF_NEX", () => PDThrow.AttrDefNotFound(attrDefId, exception));
-				CDbHelper.ThrowDatabaseError(exception);
+				ktayok.fubqia(exception, "PDTX_SCM_ANOBJ_NEX", () => qwqhki.cwibgb(id, exception));
+				ktayok.fubqia(exception, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(attrDefId, exception));
+				ktayok.fubqib(exception);
 			}
 			finally
 			{
-				releaseConnection(connection);
+				ReleaseConnectionInternally(connection);
 			}
 		}
 
@@ -312,20 +303,20 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// <param name="aDbAttrBulk">Bulk content or null if none is stored.</param>
 		public void AnnotationGetAttrBulk(string id, out byte[] aDbAttrBulk)
 		{
-			checkState();
-			CImplUtil.CheckStringArg("id", id, true);
+			TraceFncApi();
+			qwqhki.cwiber("id", id, true);
 
-			int objId = CDbHelper.ParseAnnotationId(id, CImplUtil.InvalidAnnotationId);
+			int objId = ktayok.fubqht(id, qwqhki.cwibgb);
 			aDbAttrBulk = null;
 
-			NpgsqlConnection connection = getConnection();
+			NpgsqlConnection connection = CreateConnectionInternally();
 			try
 			{
-				NpgsqlCommand command = createCommand(connection);
+				NpgsqlCommand command = CreateBlankSqlCommand(connection);
 				command.CommandText = "SELECT c_content FROM t_ann_attrinst_bulk WHERE c_objid = @id";
-				addParameter(command, "@id", jqpvwk, objId);
+				AddInputParam(command, "@id", IntegerParam1, objId);
 
-				openConnection(connection);
+				OpenConnectionInternally(connection);
 				using (NpgsqlDataReader reader = command.ExecuteReader(CommandBehavior.SequentialAccess))
 				{
 					if (reader.Read())
@@ -350,11 +341,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 			catch (Exception exception)
 			{
-				CDbHelper.ThrowDatabaseError(exception);
+				ktayok.fubqib(exception);
 			}
 			finally
 			{
-				releaseConnection(connection);
+				ReleaseConnectionInternally(connection);
 			}
 		}
 
@@ -366,23 +357,23 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// <param name="aDbAttrBulk">Bulk content.</param>
 		public void AnnotationSetAttrBulk(string id, byte[] aDbAttrBulk)
 		{
-			checkState();
-			CImplUtil.CheckStringArg("id", id, true);
-			CImplUtil.CheckArgNotNull("aDbAttrBulk", aDbAttrBulk);
-			checkUpdateAllowed();
+			TraceFncApi();
+			qwqhki.cwiber("id", id, true);
+			qwqhki.cwibeq("aDbAttrBulk", aDbAttrBulk);
+			NotifyDbModification();
 
-			int objId = CDbHelper.ParseAnnotationId(id, CImplUtil.InvalidAnnotationObjectId);
+			int objId = ktayok.fubqht(id, qwqhki.cwibgb);
 
-			NpgsqlConnection connection = getConnection();
+			NpgsqlConnection connection = CreateConnectionInternally();
 			try
 			{
-				NpgsqlCommand command = createStoredProcCommand(connection, "up_spdm_annotation_set_attrvalue_bulk");
-				addParameter(command, "p_id", jqpvwk, objId);
+				NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_annotation_set_attrvalue_bulk");
+				AddInputParam(command, "p_id", IntegerParam1, objId);
 				// The content is passed whole to the procedure; an empty array is accepted, only
 				// null is rejected above.
-				addParameter(command, "p_bulk", jqpvxx, aDbAttrBulk);
+				AddInputParam(command, "p_bulk", ByteaParam, aDbAttrBulk);
 
-				openConnection(connection);
+				OpenConnectionInternally(connection);
 				command.ExecuteNonQuery();
 			}
 			catch (IceNetRuntimeException)
@@ -395,11 +386,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 			catch (Exception exception)
 			{
-				CDbHelper.ThrowDatabaseError(exception);
+				ktayok.fubqib(exception);
 			}
 			finally
 			{
-				releaseConnection(connection);
+				ReleaseConnectionInternally(connection);
 			}
 		}
 
@@ -410,21 +401,21 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// <param name="id">Id of the annotation object.</param>
 		public void AnnotationRemoveAttrBulk(string id)
 		{
-			checkState();
-			CImplUtil.CheckStringArg("id", id, true);
-			checkUpdateAllowed();
+			TraceFncApi();
+			qwqhki.cwiber("id", id, true);
+			NotifyDbModification();
 
-			int objId = CDbHelper.ParseAnnotationId(id, CImplUtil.InvalidAnnotationObjectId);
+			int objId = ktayok.fubqht(id, qwqhki.cwibgb);
 
-			NpgsqlConnection connection = getConnection();
+			NpgsqlConnection connection = CreateConnectionInternally();
 			try
 			{
-				NpgsqlCommand command = createCommand(connection);
+				NpgsqlCommand command = CreateBlankSqlCommand(connection);
 				// Deleting when no content is stored affects no rows and raises no error.
 				command.CommandText = "DELETE FROM t_ann_attrinst_bulk WHERE c_objid = @p_id";
-				addParameter(command, "p_id", jqpvwk, objId);
+				AddInputParam(command, "p_id", IntegerParam1, objId);
 
-				openConnection(connection);
+				OpenConnectionInternally(connection);
 				command.ExecuteNonQuery();
 			}
 			catch (IceNetRuntimeException)
@@ -437,11 +428,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 			catch (Exception exception)
 			{
-				CDbHelper.ThrowDatabaseError(exception);
+				ktayok.fubqib(exception);
 			}
 			finally
 			{
-				releaseConnection(connection);
+				ReleaseConnectionInternally(connection);
 			}
 		}
 
@@ -453,20 +444,20 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// <param name="aDbAttrTable">Table content or null if none is stored.</param>
 		public void AnnotationGetAttrTable(string id, out byte[] aDbAttrTable)
 		{
-			checkState();
-			CImplUtil.CheckStringArg("id", id, true);
+			TraceFncApi();
+			qwqhki.cwiber("id", id, true);
 
-			int objId = CDbHelper.ParseAnnotationId(id, CImplUtil.InvalidAnnotationObjectId);
+			int objId = ktayok.fubqht(id, qwqhki.cwibgb);
 			aDbAttrTable = null;
 
-			NpgsqlConnection connection = getConnection();
+			NpgsqlConnection connection = CreateConnectionInternally();
 			try
 			{
-				NpgsqlCommand command = createCommand(connection);
+				NpgsqlCommand command = CreateBlankSqlCommand(connection);
 				command.CommandText = "SELECT c_content FROM t_ann_attrinst_table WHERE c_objid = @p_id";
-				addParameter(command, "p_id", jqpvwk, objId);
+				AddInputParam(command, "p_id", IntegerParam1, objId);
 
-				openConnection(connection);
+				OpenConnectionInternally(connection);
 				using (NpgsqlDataReader reader = command.ExecuteReader(CommandBehavior.SequentialAccess))
 				{
 					if (reader.Read())
@@ -489,11 +480,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 			catch (Exception exception)
 			{
-				CDbHelper.ThrowDatabaseError(exception);
+				ktayok.fubqib(exception);
 			}
 			finally
 			{
-				releaseConnection(connection);
+				ReleaseConnectionInternally(connection);
 			}
 		}
 
@@ -505,21 +496,21 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// <param name="aDbAttrTable">Table content.</param>
 		public void AnnotationSetAttrTable(string id, byte[] aDbAttrTable)
 		{
-			checkState();
-			CImplUtil.CheckStringArg("id", id, true);
-			CImplUtil.CheckArgNotNull("aDbAttrTable", aDbAttrTable);
-			checkUpdateAllowed();
+			TraceFncApi();
+			qwqhki.cwiber("id", id, true);
+			qwqhki.cwibeq("aDbAttrTable", aDbAttrTable);
+			NotifyDbModification();
 
-			int objId = CDbHelper.ParseAnnotationId(id, CImplUtil.InvalidAnnotationObjectId);
+			int objId = ktayok.fubqht(id, qwqhki.cwibgb);
 
-			NpgsqlConnection connection = getConnection();
+			NpgsqlConnection connection = CreateConnectionInternally();
 			try
 			{
-				NpgsqlCommand command = createStoredProcCommand(connection, "up_spdm_annotation_set_attr_table");
-				addParameter(command, "p_objid", jqpvwk, objId);
-				addParameter(command, "p_blob", jqpvxx, aDbAttrTable);
+				NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_annotation_set_attr_table");
+				AddInputParam(command, "p_objid", IntegerParam1, objId);
+				AddInputParam(command, "p_blob", ByteaParam, aDbAttrTable);
 
-				openConnection(connection);
+				OpenConnectionInternally(connection);
 				command.ExecuteNonQuery();
 			}
 			catch (IceNetRuntimeException)
@@ -532,11 +523,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 			catch (Exception exception)
 			{
-				CDbHelper.ThrowDatabaseError(exception);
+				ktayok.fubqib(exception);
 			}
 			finally
 			{
-				releaseConnection(connection);
+				ReleaseConnectionInternally(connection);
 			}
 		}
 
@@ -552,7 +543,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// <param name="aAnnotations">Found annotations.</param>
 		public void AnnotationGetList(string objTypeId, bool inclSubtypes, AnnotationTargetType targetType, string targetId, string packageId, out AnnotationRecord[] aAnnotations)
 		{
-			checkState();
+			TraceFncApi();
 
 			bool filterObjType = !string.IsNullOrEmpty(objTypeId);
 			bool filterTarget  = !string.IsNullOrEmpty(targetId);
@@ -563,18 +554,18 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
 			if (useTypeCache)
 			{
-				ensureCache(DatabaseCache.ObjTypeHierarchy);
+				ExecuteRegisteredPreCommitAction(ktayop.eoxhrn);
 			}
 
 			aAnnotations = null;
 
 			// -1 marks an unused filter; the matching parameter is then never added to the
 			// command.
-			int dbObjTypeId = filterObjType ? CDbHelper.ParseId(objTypeId, CImplUtil.InvalidObjTypeId) : -1;
-			int dbTargetId  = filterTarget ? CDbHelper.ParseId(targetId, CDbHelper.GetInvalidIdHandler(targetType)) : -1;
-			int dbPackageId = filterPackage ? CDbHelper.ParseId(packageId, CImplUtil.InvalidPackageId) : -1;
+			int dbObjTypeId = filterObjType ? ktayok.fubqht(objTypeId, qwqhki.cwibfl) : -1;
+			int dbTargetId  = filterTarget ? ktayok.fubqht(targetId, ktayok.InvalidIdHandler(targetType)) : -1;
+			int dbPackageId = filterPackage ? ktayok.fubqht(packageId, qwqhki.cwibfc) : -1;
 
-			NpgsqlConnection connection = getConnection();
+			NpgsqlConnection connection = CreateConnectionInternally();
 			try
 			{
 				StringBuilder sqlBuilder = new StringBuilder();
@@ -601,7 +592,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 							assTable  = "t_ann_reltype_ass";
 							assColumn = "c_reltypeid";
 							break;
-						case AnnotationTargetType.AttrDef:
+						case AnnotationTargetType.ObjAttrDef:
 							assTable  = "t_ann_attrdef_ass";
 							assColumn = "c_attrdefid";
 							break;
@@ -612,7 +603,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 						// Table and column names are inserted into the SQL text, so they come only
 						// from this fixed mapping and never from input.
 						default:
-							throw PDThrow.InternalError(null, "CDatabaseImpl.AnnotationGetList: AnnotationTargetType mismatch.");
+							throw qwqhkm.gpnvze(null, "CDatabaseImpl.AnnotationGetList: AnnotationTargetType mismatch.");
 					}
 
 					sqlBuilder.Append(
@@ -696,22 +687,22 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				}
 
 				string sql = sqlBuilder.ToString();
-				jqpvwj.DebugFormat("SQL: \n{0}", new object[] { sql });
+				logger.DebugFormat("SQL: \n{0}", new object[] { sql });
 
-				NpgsqlCommand command = createCommand(connection);
+				NpgsqlCommand command = CreateBlankSqlCommand(connection);
 				command.CommandText = sql;
 
 				if (filterObjType)
 				{
-					addParameter(command, "@objtypeid", jqpvwk, dbObjTypeId);
+					AddInputParam(command, "@objtypeid", IntegerParam1, dbObjTypeId);
 				}
 				if (filterTarget)
 				{
-					addParameter(command, "@targetid", jqpvwk, dbTargetId);
+					AddInputParam(command, "@targetid", IntegerParam1, dbTargetId);
 				}
 				if (filterPackage)
 				{
-					addParameter(command, "@packid", jqpvwk, dbPackageId);
+					AddInputParam(command, "@packid", IntegerParam1, dbPackageId);
 				}
 
 				// target types in the order of the joined association columns
@@ -721,7 +712,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 					AnnotationTargetType.AttrType,
 					AnnotationTargetType.ObjType,
 					AnnotationTargetType.RelType,
-					AnnotationTargetType.AttrDef,
+					AnnotationTargetType.ObjAttrDef,
 					AnnotationTargetType.RelAttrDef
 				};
 				// Columns 0 to 4 are the annotation fields, so the six association columns occupy
@@ -731,7 +722,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
 				List<AnnotationRecord> records = new List<AnnotationRecord>();
 
-				openConnection(connection);
+				OpenConnectionInternally(connection);
 				using (NpgsqlDataReader reader = command.ExecuteReader(CommandBehavior.Default))
 				{
 					while (reader.Read())
@@ -786,11 +777,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 			catch (Exception exception)
 			{
-				CDbHelper.ThrowDatabaseError(exception);
+				ktayok.fubqib(exception);
 			}
 			finally
 			{
-				releaseConnection(connection);
+				ReleaseConnectionInternally(connection);
 			}
 		}
 
@@ -803,7 +794,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// <param name="aBulkAttrValues">Bulk attribute values.</param>
 		public void AnnotationsGetAllAttrValues(out AnnotationAttrValueRecord[] aAttrValues, out AnnotationTableAttrValueRecord[] aTableAttrValues, out AnnotationBulkAttrValueRecord[] aBulkAttrValues)
 		{
-			checkState();
+			TraceFncApi();
 
 			aAttrValues      = null;
 			aTableAttrValues = null;
@@ -819,8 +810,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				"SELECT c_objid, c_content AS v_table FROM t_ann_attrinst_table;" +
 				"SELECT c_objid, c_content AS v_bulk  FROM t_ann_attrinst_bulk ;";
 
-			NpgsqlConnection connection = getConnection();
-			jqpvwj.DebugFormat("SQL: \n{0}", new object[] { sql });
+			NpgsqlConnection connection = CreateConnectionInternally();
+			logger.DebugFormat("SQL: \n{0}", new object[] { sql });
 
 			string toAnnotationId(int value)
 			{
@@ -843,10 +834,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				List<AnnotationTableAttrValueRecord> tableAttrValues = new List<AnnotationTableAttrValueRecord>();
 				List<AnnotationBulkAttrValueRecord> bulkAttrValues = new List<AnnotationBulkAttrValueRecord>();
 
-				NpgsqlCommand command = createCommand(connection);
+				NpgsqlCommand command = CreateBlankSqlCommand(connection);
 				command.CommandText = sql;
 
-				openConnection(connection);
+				OpenConnectionInternally(connection);
 				using (NpgsqlDataReader reader = command.ExecuteReader(CommandBehavior.Default))
 				{
 					// string values
@@ -859,7 +850,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 					reader.NextResult();
 					while (reader.Read())
 					{
-						attrValues.Add(readAttrValue(reader, () => CDateUtil.FromDbDateTime(reader.GetDateTime(2))));
+						attrValues.Add(readAttrValue(reader, () => qwqhkk.pypmtc(reader.GetDateTime(2))));
 					}
 
 					// real values
@@ -917,11 +908,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 			catch (Exception exception)
 			{
-				CDbHelper.ThrowDatabaseError(exception);
+				ktayok.fubqib(exception);
 			}
 			finally
 			{
-				releaseConnection(connection);
+				ReleaseConnectionInternally(connection);
 			}
 		}
 		#endregion

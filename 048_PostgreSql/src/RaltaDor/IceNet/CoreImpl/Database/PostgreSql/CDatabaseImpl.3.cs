@@ -4,19 +4,19 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.Diag;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.Implementation;
+using RaltaDor.IceNet.CoreImpl.Base;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 {
 	/// <summary>
 	/// Object model: object attribute values and object relationships.
 	/// </summary>
-	public partial class CDatabaseImpl
+	public partial class CDatabase
 	{
 		// Object instance relationship arc operations
 		// ===========================================
@@ -33,27 +33,27 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 								  RelDirection direction,
 								  out RelArcRecord[] aArcs)
 		{
-			ensureConnected();
+			TraceFncApi();
 
-			ParamCheck.RequireString("id", id, true);
-			ParamCheck.RequireString("relTypeId", relTypeId, false);
+			qwqhki.cwiber("id", id, true);
+			qwqhki.cwiber("relTypeId", relTypeId, false);
 
-			int iId = id.Convert(ParamCheck.ParseObjectId);
+			int iId = ktayok.fubqht(id, qwqhki.cwibgb);
 			// An empty relTypeId is sent as -1 rather than parsed, so a missing relationship type
 			// still reaches the procedure as an integer.
-			int iRelTypeId = string.IsNullOrEmpty(relTypeId) ? -1 : relTypeId.Convert(ParamCheck.ParseRelTypeId);
+			int iRelTypeId = string.IsNullOrEmpty(relTypeId) ? -1 : ktayok.fubqht(relTypeId, qwqhki.cwibfr);
 
 			List<RelArcRecord> aResult = new List<RelArcRecord>();
 
-			NpgsqlConnection conn = acquireConnection();
+			NpgsqlConnection conn = CreateConnectionInternally();
 			try
 			{
-				NpgsqlCommand cmd = createProcedureCommand(conn, "up_spdm_obj_getrels");
-				addParameter(cmd, "p_id", jqpvwk, iId);
-				addParameter(cmd, "p_reltypeid", jqpvwk, iRelTypeId);
-				addParameter(cmd, "p_direction", jqpvws, direction.ToInvariantString());
+				NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_obj_getrels");
+				AddInputParam(cmd, "p_id", IntegerParam1, iId);
+				AddInputParam(cmd, "p_reltypeid", IntegerParam1, iRelTypeId);
+				AddInputParam(cmd, "p_direction", Char10Param1, ktayok.fubqhj(direction));
 
-				openConnection(conn);
+				OpenConnectionInternally(conn);
 				using (NpgsqlDataReader dr = cmd.ExecuteReader())
 				{
 					while (dr.Read())
@@ -73,9 +73,9 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 						rar.ObjId = dr.GetInt32(3).ToString(CultureInfo.InvariantCulture);
 
 						rar.CreatedBy = dr.GetString(4);
-						rar.CreatedOn = dr.GetDateTime(5).ToLocal();
+						rar.CreatedOn = dr.GetDateTime(5).AsUtc();
 						rar.ChangedBy = dr.GetString(6);
-						rar.ChangedOn = dr.GetDateTime(7).ToLocal();
+						rar.ChangedOn = dr.GetDateTime(7).AsUtc();
 
 						rar.ObjTypeId = dr.GetInt32(8).ToString(CultureInfo.InvariantCulture);
 						rar.ObjName = dr.GetString(9);
@@ -83,14 +83,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 						rar.ObjFolderId = dr.GetInt32(11).ToString(CultureInfo.InvariantCulture);
 
 						rar.ObjCreatedBy = dr.GetString(12);
-						rar.ObjCreatedOn = dr.GetDateTime(13).ToLocal();
+						rar.ObjCreatedOn = dr.GetDateTime(13).AsUtc();
 						rar.ObjChangedBy = dr.GetString(14);
-						rar.ObjChangedOn = dr.GetDateTime(15).ToLocal();
+						rar.ObjChangedOn = dr.GetDateTime(15).AsUtc();
 
 						// Lock columns may be NULL for an unlocked object; they become an empty
-						// string and LocalDateTimeConverterExtension.Zero rather than null.
+						// string and qwqhkk.sjfjjl rather than null.
 						rar.ObjLockedBy = dr.IsDBNull(16) ? string.Empty : dr.GetString(16);
-						rar.ObjLockedOn = dr.IsDBNull(17) ? LocalDateTimeConverterExtension.Zero : dr.GetDateTime(17).ToLocal();
+						rar.ObjLockedOn = dr.IsDBNull(17) ? qwqhkk.sjfjjl : dr.GetDateTime(17).AsUtc();
 
 						aResult.Add(rar);
 					}
@@ -106,11 +106,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 			catch (Exception e)
 			{
-				e.HandleDatabaseException();
+				ktayok.fubqib(e);
 			}
 			finally
 			{
-				releaseConnection(conn);
+				ReleaseConnectionInternally(conn);
 			}
 
 			aArcs = aResult.ToArray();
@@ -126,36 +126,36 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 									   AttrValueType attrValueType, out object attrValue,
 									   out bool isAttrValueAssigned)
 		{
-			ensureConnected();
+			TraceFncApi();
 
 			// Check parameters.
-			ParamCheck.RequireString("id", id, true);
-			ParamCheck.RequireString("attrDefId", attrDefId, true);
+			qwqhki.cwiber("id", id, true);
+			qwqhki.cwiber("attrDefId", attrDefId, true);
 
 			// Both outputs are set before any database work, so these defaults stand whenever no
 			// typed branch assigns them.
 			attrValue = null;
 			isAttrValueAssigned = false;
 
-			int iId = id.Convert(ParamCheck.ParseObjectId);
-			int iAttrDefId = attrDefId.Convert(ParamCheck.ParseAttrDefId);
+			int iId = ktayok.fubqht(id, qwqhki.cwibgb);
+			int iAttrDefId = ktayok.fubqht(attrDefId, qwqhki.cwibfp);
 
-			NpgsqlConnection conn = acquireConnection();
+			NpgsqlConnection conn = CreateConnectionInternally();
 			try
 			{
-				NpgsqlCommand cmd = createProcedureCommand(conn, "up_spdm_obj_getattrval");
-				addParameter(cmd, "p_id", jqpvwk, iId);
-				addParameter(cmd, "p_attrdefid", jqpvwk, iAttrDefId);
-				addParameter(cmd, "p_valuetype", jqpvwu, attrValueType.ToSqlValue());
-				NpgsqlParameter dprStr = addOutputParameter(cmd, "p_value_string", jqpvxm);
-				NpgsqlParameter dprInt = addOutputParameter(cmd, "p_value_integer", jqpvxn);
-				NpgsqlParameter dprReal = addOutputParameter(cmd, "p_value_real", jqpvxo);
-				NpgsqlParameter dprDate = addOutputParameter(cmd, "p_value_date", jqpvxp);
+				NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_obj_getattrval");
+				AddInputParam(cmd, "p_id", IntegerParam1, iId);
+				AddInputParam(cmd, "p_attrdefid", IntegerParam1, iAttrDefId);
+				AddInputParam(cmd, "p_valuetype", Char10Param3, ktayok.ValueTypeCode(attrValueType));
+				NpgsqlParameter dprStr = AddOutputParam(cmd, "p_value_string", Varchar256Param9);
+				NpgsqlParameter dprInt = AddOutputParam(cmd, "p_value_integer", BigintParam3);
+				NpgsqlParameter dprReal = AddOutputParam(cmd, "p_value_real", DoubleParam);
+				NpgsqlParameter dprDate = AddOutputParam(cmd, "p_value_date", TimestampParam1);
 
-				openConnection(conn);
+				OpenConnectionInternally(conn);
 				cmd.ExecuteNonQuery();
 
-				if ((attrValueType == AttrValueType.ShortString) || (attrValueType == AttrValueType.LongString))
+				if ((attrValueType == AttrValueType.String) || (attrValueType == AttrValueType.Enum))
 				{
 					// A NULL string becomes an empty string; isAttrValueAssigned is the only way
 					// to tell an unassigned value from an assigned empty one.
@@ -184,14 +184,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				else if (attrValueType == AttrValueType.Date)
 				{
 					// Dates are converted to local time here; an unassigned date gives
-					// LocalDateTimeConverterExtension.Zero, not null.
-					attrValue = (dprDate.Value == System.DBNull.Value) ? LocalDateTimeConverterExtension.Zero : ((System.DateTime)dprDate.Value).ToLocal();
+					// qwqhkk.sjfjjl, not null.
+					attrValue = (dprDate.Value == System.DBNull.Value) ? qwqhkk.sjfjjl : ((System.DateTime)dprDate.Value).AsUtc();
 					isAttrValueAssigned = (dprDate.Value != System.DBNull.Value);
 				}
 				else
 				{
 					// This should never ever happen.
-					IceNetLogger.Fatal(null, "CDatabaseImpl.ObjectGetAttrValue: unknown attribute value type");
+					qwqhkm.gpnvzf(null, "CDatabaseImpl.ObjectGetAttrValue: unknown attribute value type");
 				}
 			}
 			catch (IceNetRuntimeException)
@@ -204,11 +204,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 			catch (Exception e)
 			{
-				e.HandleDatabaseException();
+				ktayok.fubqib(e);
 			}
 			finally
 			{
-				releaseConnection(conn);
+				ReleaseConnectionInternally(conn);
 			}
 		}
 
@@ -227,31 +227,31 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// </remarks>
 		public void ObjectGetAttrValues(string id, out AttrValueRecord[] aAttrValues)
 		{
-			ensureConnected();
+			TraceFncApi();
 
 			// Check parameters.
-			ParamCheck.RequireString("id", id, true);
+			qwqhki.cwiber("id", id, true);
 
-			int iId = id.Convert(ParamCheck.ParseObjectId);
+			int iId = ktayok.fubqht(id, qwqhki.cwibgb);
 
 			List<AttrValueRecord> colResult = new List<AttrValueRecord>();
 
-			NpgsqlConnection conn = acquireConnection();
+			NpgsqlConnection conn = CreateConnectionInternally();
 			try
 			{
-				NpgsqlCommand cmdAsc = createProcedureCommand(conn, "up_spdm_obj_getattrvals");
-				addParameter(cmdAsc, "p_id", jqpvwk, iId);
-				NpgsqlCommand cmdBol = createProcedureCommand(conn, "up_spdm_obj_getattrvals_int");
-				addParameter(cmdBol, "p_id", jqpvwk, iId);
-				NpgsqlCommand cmdNum = createProcedureCommand(conn, "up_spdm_obj_getattrvals_real");
-				addParameter(cmdNum, "p_id", jqpvwk, iId);
-				NpgsqlCommand cmdTm = createProcedureCommand(conn, "up_spdm_obj_getattrvals_date");
-				addParameter(cmdTm, "p_id", jqpvwk, iId);
+				NpgsqlCommand cmdAsc = CreateSqlCommand(conn, "up_spdm_obj_getattrvals");
+				AddInputParam(cmdAsc, "p_id", IntegerParam1, iId);
+				NpgsqlCommand cmdBol = CreateSqlCommand(conn, "up_spdm_obj_getattrvals_int");
+				AddInputParam(cmdBol, "p_id", IntegerParam1, iId);
+				NpgsqlCommand cmdNum = CreateSqlCommand(conn, "up_spdm_obj_getattrvals_real");
+				AddInputParam(cmdNum, "p_id", IntegerParam1, iId);
+				NpgsqlCommand cmdTm = CreateSqlCommand(conn, "up_spdm_obj_getattrvals_date");
+				AddInputParam(cmdTm, "p_id", IntegerParam1, iId);
 
 				// One connection runs all four procedures in turn. Each reader is disposed before
 				// the next command executes, because a connection serves only one open reader at a
 				// time.
-				openConnection(conn);
+				OpenConnectionInternally(conn);
 				using (NpgsqlDataReader drAsc = cmdAsc.ExecuteReader())
 				{
 					while (drAsc.Read())
@@ -261,7 +261,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 						avr.AttrDefId = drAsc.GetInt32(0).ToString(CultureInfo.InvariantCulture);
 						// Every text row is tagged ShortString, even if the attribute was stored
 						// as LongString.
-						avr.ValueType = AttrValueType.ShortString;
+						avr.ValueType = AttrValueType.String;
 						avr.AttrValue = drAsc.GetString(1);
 						colResult.Add(avr);
 					}
@@ -311,7 +311,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 						avr.ValueType = AttrValueType.Date;
 						// Dates use ToLocalDate here, while ObjectGetAttrValue uses ToLocal for
 						// the same kind of value.
-						avr.AttrValue = drTm.GetDateTime(1).ToLocalDate();
+						avr.AttrValue = drTm.GetDateTime(1).AsUtc();
 						colResult.Add(avr);
 					}
 				}
@@ -326,11 +326,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 			catch (Exception e)
 			{
-				e.HandleDatabaseException();
+				ktayok.fubqib(e);
 			}
 			finally
 			{
-				releaseConnection(conn);
+				ReleaseConnectionInternally(conn);
 			}
 
 			aAttrValues = colResult.ToArray();
@@ -356,16 +356,16 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			// can name the attribute that was being written when it failed.
 			string sCurrAttrDefId = "";
 
-			ensureConnected();
+			TraceFncApi();
 
-			ParamCheck.RequireString("id", id, true);
-			ParamCheck.RequireObject("aAttrValues", aAttrValues);
+			qwqhki.cwiber("id", id, true);
+			qwqhki.cwibeq("aAttrValues", aAttrValues);
 
 			// The writable check comes before any conversion or connection, so a read-only
 			// database rejects the call even for an empty array.
-			ensureWritable();
+			NotifyDbModification();
 
-			int iId = id.Convert(ParamCheck.ParseObjectId);
+			int iId = ktayok.fubqht(id, qwqhki.cwibgb);
 
 			// The id is parsed before this early return, so an invalid id still throws when there
 			// is nothing to write.
@@ -374,10 +374,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				return;
 			}
 
-			NpgsqlConnection conn = acquireConnection();
+			NpgsqlConnection conn = CreateConnectionInternally();
 			try
 			{
-				openConnection(conn);
+				OpenConnectionInternally(conn);
 
 				// ===================
 				// TEXT/ASCII ATTRIBUTE (ShortString, MediumString, LongString)
@@ -385,22 +385,22 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				// We use a transaction, so an error shouldn't leave us with an orphaned attribute value.
 				// ===================
 
-				NpgsqlCommand cmdAsc = createProcedureCommand(conn, "up_spdm_obj_setattrval");
+				NpgsqlCommand cmdAsc = CreateSqlCommand(conn, "up_spdm_obj_setattrval");
 				// The -1 values are placeholders; each matching record overwrites them before the
 				// command runs.
-				NpgsqlParameter dprAscId = addParameter(cmdAsc, "p_id", jqpvwk, -1);
-				NpgsqlParameter dprAscAttrDefId = addParameter(cmdAsc, "p_attrdefid", jqpvwk, -1);
-				NpgsqlParameter dprAscValue = addParameter(cmdAsc, "p_value", jqpvxm, "");
+				NpgsqlParameter dprAscId = AddInputParam(cmdAsc, "p_id", IntegerParam1, -1);
+				NpgsqlParameter dprAscAttrDefId = AddInputParam(cmdAsc, "p_attrdefid", IntegerParam1, -1);
+				NpgsqlParameter dprAscValue = AddInputParam(cmdAsc, "p_value", Varchar256Param9, "");
 
 				// Each typed pass walks the whole array and skips other types. Procedures
 				// therefore run grouped by type (text, integer, real, date), not in array order.
 				foreach (AttrValueRecord avr in aAttrValues)
 				{
-					if ((avr.ValueType == AttrValueType.ShortString) || (avr.ValueType == AttrValueType.LongString))
+					if ((avr.ValueType == AttrValueType.String) || (avr.ValueType == AttrValueType.Enum))
 					{
 						// The id is parsed per record. A bad id stops the call after earlier
 						// records have already been sent.
-						int iAttrDefId = avr.AttrDefId.Convert(ParamCheck.ParseAttrDefId);
+						int iAttrDefId = ktayok.fubqht(avr.AttrDefId, qwqhki.cwibfp);
 
 						dprAscId.Value = iId;
 						dprAscAttrDefId.Value = iAttrDefId;
@@ -414,16 +414,16 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				// BOOLEAN/NUMERIC INTEGER PART
 				// ===================
 
-				NpgsqlCommand cmdInt = createProcedureCommand(conn, "up_spdm_obj_setattrval_int");
-				NpgsqlParameter dprIntId = addParameter(cmdInt, "p_id", jqpvwk, -1);
-				NpgsqlParameter dprIntAttrDefId = addParameter(cmdInt, "p_attrdefid", jqpvwk, -1);
-				NpgsqlParameter dprIntValue = addParameter(cmdInt, "p_value", jqpvxn, 0L);
+				NpgsqlCommand cmdInt = CreateSqlCommand(conn, "up_spdm_obj_setattrval_int");
+				NpgsqlParameter dprIntId = AddInputParam(cmdInt, "p_id", IntegerParam1, -1);
+				NpgsqlParameter dprIntAttrDefId = AddInputParam(cmdInt, "p_attrdefid", IntegerParam1, -1);
+				NpgsqlParameter dprIntValue = AddInputParam(cmdInt, "p_value", BigintParam3, 0L);
 
 				foreach (AttrValueRecord avr in aAttrValues)
 				{
 					if ((avr.ValueType == AttrValueType.Int) || (avr.ValueType == AttrValueType.Boolean))
 					{
-						int iAttrDefId = avr.AttrDefId.Convert(ParamCheck.ParseAttrDefId);
+						int iAttrDefId = ktayok.fubqht(avr.AttrDefId, qwqhki.cwibfp);
 
 						dprIntId.Value = iId;
 						dprIntAttrDefId.Value = iAttrDefId;
@@ -439,16 +439,16 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				// NUMERIC FLOATING POINT PART
 				// ===================
 
-				NpgsqlCommand cmdFlt = createProcedureCommand(conn, "up_spdm_obj_setattrval_real");
-				NpgsqlParameter dprFltId = addParameter(cmdFlt, "p_id", jqpvwk, -1);
-				NpgsqlParameter dprFltAttrDefId = addParameter(cmdFlt, "p_attrdefid", jqpvwk, -1);
-				NpgsqlParameter dprFltValue = addParameter(cmdFlt, "p_value", jqpvxo, 0.0);
+				NpgsqlCommand cmdFlt = CreateSqlCommand(conn, "up_spdm_obj_setattrval_real");
+				NpgsqlParameter dprFltId = AddInputParam(cmdFlt, "p_id", IntegerParam1, -1);
+				NpgsqlParameter dprFltAttrDefId = AddInputParam(cmdFlt, "p_attrdefid", IntegerParam1, -1);
+				NpgsqlParameter dprFltValue = AddInputParam(cmdFlt, "p_value", DoubleParam, 0.0);
 
 				foreach (AttrValueRecord avr in aAttrValues)
 				{
 					if (avr.ValueType == AttrValueType.Real)
 					{
-						int iAttrDefId = avr.AttrDefId.Convert(ParamCheck.ParseAttrDefId);
+						int iAttrDefId = ktayok.fubqht(avr.AttrDefId, qwqhki.cwibfp);
 
 						dprFltId.Value = iId;
 						dprFltAttrDefId.Value = iAttrDefId;
@@ -462,22 +462,22 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				// DATE/TIME PART
 				// ===================
 
-				NpgsqlCommand cmdDat = createProcedureCommand(conn, "up_spdm_obj_setattrval_date");
-				NpgsqlParameter dprDatId = addParameter(cmdDat, "p_id", jqpvwk, -1);
-				NpgsqlParameter dprDatAttrDefId = addParameter(cmdDat, "p_attrdefid", jqpvwk, -1);
-				NpgsqlParameter dprDatValue = addParameter(cmdDat, "p_value", jqpvxp, LocalDateTimeConverterExtension.Zero);
+				NpgsqlCommand cmdDat = CreateSqlCommand(conn, "up_spdm_obj_setattrval_date");
+				NpgsqlParameter dprDatId = AddInputParam(cmdDat, "p_id", IntegerParam1, -1);
+				NpgsqlParameter dprDatAttrDefId = AddInputParam(cmdDat, "p_attrdefid", IntegerParam1, -1);
+				NpgsqlParameter dprDatValue = AddInputParam(cmdDat, "p_value", TimestampParam1, qwqhkk.sjfjjl);
 
 				foreach (AttrValueRecord avr in aAttrValues)
 				{
 					if (avr.ValueType == AttrValueType.Date)
 					{
-						int iAttrDefId = avr.AttrDefId.Convert(ParamCheck.ParseAttrDefId);
+						int iAttrDefId = ktayok.fubqht(avr.AttrDefId, qwqhki.cwibfp);
 
 						dprDatId.Value = iId;
 						dprDatAttrDefId.Value = iAttrDefId;
 						// Dates are written as UTC; the read methods convert them back to local
 						// time.
-						dprDatValue.Value = ((System.DateTime)avr.AttrValue).ToUtc();
+						dprDatValue.Value = System.DateTime.SpecifyKind((System.DateTime)avr.AttrValue, System.DateTimeKind.Unspecified);
 						sCurrAttrDefId = avr.AttrDefId;
 						cmdDat.ExecuteNonQuery();
 					}
@@ -495,13 +495,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			{
 				// Both descriptions are attached before HandleDatabaseException, so a
 				// missing-object or missing-attribute error can report the id involved.
-				e.AddExtendedErrorDescription("PDTX_INS_OBJCT_NEX", () => id);
-				e.AddExtendedErrorDescription("PDTX_SCM_ATRDF_NEX", () => sCurrAttrDefId);
-				e.HandleDatabaseException();
+				ktayok.fubqia(e, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(e, id));
+				ktayok.fubqia(e, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(e, sCurrAttrDefId));
+				ktayok.fubqib(e);
 			}
 			finally
 			{
-				releaseConnection(conn);
+				ReleaseConnectionInternally(conn);
 			}
 		}
 
@@ -519,40 +519,40 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		{
 			string sCurrAttrDefId = "";
 
-			ensureConnected();
+			TraceFncApi();
 
 			// Check parameters.
-			ParamCheck.RequireString("id", id, true);
-			ParamCheck.RequireObject("aAttrValues", aAttrValues);
+			qwqhki.cwiber("id", id, true);
+			qwqhki.cwibeq("aAttrValues", aAttrValues);
 
-			ensureWritable();
+			NotifyDbModification();
 
-			int iId = id.Convert(ParamCheck.ParseObjectId);
+			int iId = ktayok.fubqht(id, qwqhki.cwibgb);
 
 			if (aAttrValues.Length == 0)
 			{
 				return;
 			}
 
-			NpgsqlConnection conn = acquireConnection();
+			NpgsqlConnection conn = CreateConnectionInternally();
 			try
 			{
-				openConnection(conn);
+				OpenConnectionInternally(conn);
 
 				// ===================
 				// TEXT/ASCII PART
 				// ===================
 
-				NpgsqlCommand cmdAsc = createProcedureCommand(conn, "up_spdm_obj_removeattrval");
+				NpgsqlCommand cmdAsc = CreateSqlCommand(conn, "up_spdm_obj_removeattrval");
 				// Removal needs only the object and the attribute definition; record values are
 				// ignored.
-				NpgsqlParameter dprAscId = addParameter(cmdAsc, "p_id", jqpvwk, -1);
-				NpgsqlParameter dprAscAttrDefId = addParameter(cmdAsc, "p_attrdefid", jqpvwk, -1);
+				NpgsqlParameter dprAscId = AddInputParam(cmdAsc, "p_id", IntegerParam1, -1);
+				NpgsqlParameter dprAscAttrDefId = AddInputParam(cmdAsc, "p_attrdefid", IntegerParam1, -1);
 				foreach (AttrValueRecord avr in aAttrValues)
 				{
-					if ((avr.ValueType == AttrValueType.ShortString) || (avr.ValueType == AttrValueType.LongString))
+					if ((avr.ValueType == AttrValueType.String) || (avr.ValueType == AttrValueType.Enum))
 					{
-						int iAttrDefId = avr.AttrDefId.Convert(ParamCheck.ParseAttrDefId);
+						int iAttrDefId = ktayok.fubqht(avr.AttrDefId, qwqhki.cwibfp);
 
 						dprAscId.Value = iId;
 						dprAscAttrDefId.Value = iAttrDefId;
@@ -565,14 +565,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				// BOOLEAN/NUMERIC INTEGER PART
 				// ===================
 
-				NpgsqlCommand cmdInt = createProcedureCommand(conn, "up_spdm_obj_removeattrval_int");
-				NpgsqlParameter dprIntId = addParameter(cmdInt, "p_id", jqpvwk, -1);
-				NpgsqlParameter dprIntAttrDefId = addParameter(cmdInt, "p_attrdefid", jqpvwk, -1);
+				NpgsqlCommand cmdInt = CreateSqlCommand(conn, "up_spdm_obj_removeattrval_int");
+				NpgsqlParameter dprIntId = AddInputParam(cmdInt, "p_id", IntegerParam1, -1);
+				NpgsqlParameter dprIntAttrDefId = AddInputParam(cmdInt, "p_attrdefid", IntegerParam1, -1);
 				foreach (AttrValueRecord avr in aAttrValues)
 				{
 					if ((avr.ValueType == AttrValueType.Int) || (avr.ValueType == AttrValueType.Boolean))
 					{
-						int iAttrDefId = avr.AttrDefId.Convert(ParamCheck.ParseAttrDefId);
+						int iAttrDefId = ktayok.fubqht(avr.AttrDefId, qwqhki.cwibfp);
 
 						dprIntId.Value = iId;
 						dprIntAttrDefId.Value = iAttrDefId;
@@ -585,14 +585,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				// NUMERIC FLOATING POINT PART
 				// ===================
 
-				NpgsqlCommand cmdFlt = createProcedureCommand(conn, "up_spdm_obj_removeattrval_real");
-				NpgsqlParameter dprFltId = addParameter(cmdFlt, "p_id", jqpvwk, -1);
-				NpgsqlParameter dprFltAttrDefId = addParameter(cmdFlt, "p_attrdefid", jqpvwk, -1);
+				NpgsqlCommand cmdFlt = CreateSqlCommand(conn, "up_spdm_obj_removeattrval_real");
+				NpgsqlParameter dprFltId = AddInputParam(cmdFlt, "p_id", IntegerParam1, -1);
+				NpgsqlParameter dprFltAttrDefId = AddInputParam(cmdFlt, "p_attrdefid", IntegerParam1, -1);
 				foreach (AttrValueRecord avr in aAttrValues)
 				{
 					if (avr.ValueType == AttrValueType.Real)
 					{
-						int iAttrDefId = avr.AttrDefId.Convert(ParamCheck.ParseAttrDefId);
+						int iAttrDefId = ktayok.fubqht(avr.AttrDefId, qwqhki.cwibfp);
 
 						dprFltId.Value = iId;
 						dprFltAttrDefId.Value = iAttrDefId;
@@ -605,14 +605,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				// DATE/TIME PART
 				// ===================
 
-				NpgsqlCommand cmdDat = createProcedureCommand(conn, "up_spdm_obj_removeattrval_date");
-				NpgsqlParameter dprDatId = addParameter(cmdDat, "p_id", jqpvwk, -1);
-				NpgsqlParameter dprDatAttrDefId = addParameter(cmdDat, "p_attrdefid", jqpvwk, -1);
+				NpgsqlCommand cmdDat = CreateSqlCommand(conn, "up_spdm_obj_removeattrval_date");
+				NpgsqlParameter dprDatId = AddInputParam(cmdDat, "p_id", IntegerParam1, -1);
+				NpgsqlParameter dprDatAttrDefId = AddInputParam(cmdDat, "p_attrdefid", IntegerParam1, -1);
 				foreach (AttrValueRecord avr in aAttrValues)
 				{
 					if (avr.ValueType == AttrValueType.Date)
 					{
-						int iAttrDefId = avr.AttrDefId.Convert(ParamCheck.ParseAttrDefId);
+						int iAttrDefId = ktayok.fubqht(avr.AttrDefId, qwqhki.cwibfp);
 
 						dprDatId.Value = iId;
 						dprDatAttrDefId.Value = iAttrDefId;
@@ -633,13 +633,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			{
 				// The codes are the same as in ObjectSetAttrValues, so the description of removal
 				// errors follows the same rules.
-				e.AddExtendedErrorDescription("PDTX_INS_OBJCT_NEX", () => id);
-				e.AddExtendedErrorDescription("PDTX_SCM_ATRDF_NEX", () => sCurrAttrDefId);
-				e.HandleDatabaseException();
+				ktayok.fubqia(e, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(e, id));
+				ktayok.fubqia(e, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(e, sCurrAttrDefId));
+				ktayok.fubqib(e);
 			}
 			finally
 			{
-				releaseConnection(conn);
+				ReleaseConnectionInternally(conn);
 			}
 		}
 
@@ -651,26 +651,26 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// </summary>
 		public void ObjectGetAttrBulk(string id, out byte[] aDbAttrBulk)
 		{
-			ensureConnected();
+			TraceFncApi();
 
 			// Check parameters.
-			ParamCheck.RequireString("id", id, true);
+			qwqhki.cwiber("id", id, true);
 
-			int iId = id.Convert(ParamCheck.ParseObjectId);
+			int iId = ktayok.fubqht(id, qwqhki.cwibgb);
 			// The result stays null when the object has no bulk document; an existing empty
 			// document gives a zero-length array instead.
 			aDbAttrBulk = null;
 
-			NpgsqlConnection conn = acquireConnection();
+			NpgsqlConnection conn = CreateConnectionInternally();
 			try
 			{
-				NpgsqlCommand cmd = createCommand(conn);
+				NpgsqlCommand cmd = CreateBlankSqlCommand(conn);
 				// Reading uses direct SQL on the table, while writing goes through a stored
 				// procedure.
 				cmd.CommandText = "SELECT c_content FROM t_attrinst_bulk WHERE c_objid = @p_id";
-				addParameter(cmd, "p_id", jqpvwk, iId);
+				AddInputParam(cmd, "p_id", IntegerParam1, iId);
 
-				openConnection(conn);
+				OpenConnectionInternally(conn);
 				// SequentialAccess streams the column. Its bytes must be read in order, which is
 				// why the size query and the read both start at offset 0 of column 0.
 				using (NpgsqlDataReader dr = cmd.ExecuteReader(CommandBehavior.SequentialAccess))
@@ -696,11 +696,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 			catch (Exception e)
 			{
-				e.HandleDatabaseException();
+				ktayok.fubqib(e);
 			}
 			finally
 			{
-				releaseConnection(conn);
+				ReleaseConnectionInternally(conn);
 			}
 		}
 
@@ -712,28 +712,28 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// </summary>
 		public void ObjectSetAttrBulk(string id, byte[] aDbAttrBulk)
 		{
-			ensureConnected();
+			TraceFncApi();
 
 			// Check parameters.
-			ParamCheck.RequireString("id", id, true);
-			ParamCheck.RequireObject("aDbAttrBulk", aDbAttrBulk);
+			qwqhki.cwiber("id", id, true);
+			qwqhki.cwibeq("aDbAttrBulk", aDbAttrBulk);
 
-			ensureWritable();
+			NotifyDbModification();
 
-			int iId = id.Convert(ParamCheck.ParseObjectId);
+			int iId = ktayok.fubqht(id, qwqhki.cwibgb);
 
-			NpgsqlConnection conn = acquireConnection();
+			NpgsqlConnection conn = CreateConnectionInternally();
 			try
 			{
 				// The procedure creates the document if it is missing, otherwise it replaces the
 				// whole blob.
-				NpgsqlCommand cmd = createProcedureCommand(conn, "up_spdm_object_set_attrvalue_bulk");
-				addParameter(cmd, "p_id", jqpvwk, iId);
+				NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_object_set_attrvalue_bulk");
+				AddInputParam(cmd, "p_id", IntegerParam1, iId);
 				// The whole array is sent as one parameter; a zero-length array is allowed because
 				// only null is rejected.
-				addParameter(cmd, "p_bulk", jqpvxx, aDbAttrBulk);
+				AddInputParam(cmd, "p_bulk", ByteaParam, aDbAttrBulk);
 
-				openConnection(conn);
+				OpenConnectionInternally(conn);
 				cmd.ExecuteNonQuery();
 			}
 			catch (IceNetRuntimeException)
@@ -746,11 +746,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 			catch (Exception e)
 			{
-				e.HandleDatabaseException();
+				ktayok.fubqib(e);
 			}
 			finally
 			{
-				releaseConnection(conn);
+				ReleaseConnectionInternally(conn);
 			}
 		}
 
@@ -760,25 +760,25 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// </summary>
 		public void ObjectRemoveAttrBulk(string id)
 		{
-			ensureConnected();
+			TraceFncApi();
 
 			// Check parameters.
-			ParamCheck.RequireString("id", id, true);
+			qwqhki.cwiber("id", id, true);
 
-			ensureWritable();
+			NotifyDbModification();
 
-			int iId = id.Convert(ParamCheck.ParseObjectId);
+			int iId = ktayok.fubqht(id, qwqhki.cwibgb);
 
-			NpgsqlConnection conn = acquireConnection();
+			NpgsqlConnection conn = CreateConnectionInternally();
 			try
 			{
-				NpgsqlCommand cmd = createCommand(conn);
+				NpgsqlCommand cmd = CreateBlankSqlCommand(conn);
 				// Deleting where no row matches affects nothing, so removing a missing document is
 				// a no-op.
 				cmd.CommandText = "DELETE FROM t_attrinst_bulk WHERE c_objid = @p_id";
-				addParameter(cmd, "p_id", jqpvwk, iId);
+				AddInputParam(cmd, "p_id", IntegerParam1, iId);
 
-				openConnection(conn);
+				OpenConnectionInternally(conn);
 				cmd.ExecuteNonQuery();
 			}
 			catch (IceNetRuntimeException)
@@ -791,11 +791,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 			catch (Exception e)
 			{
-				e.HandleDatabaseException();
+				ktayok.fubqib(e);
 			}
 			finally
 			{
-				releaseConnection(conn);
+				ReleaseConnectionInternally(conn);
 			}
 		}
 
@@ -807,23 +807,23 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// </summary>
 		public void ObjectGetAttrTable(string id, out byte[] aDbAttrTable)
 		{
-			ensureConnected();
+			TraceFncApi();
 
 			// Check parameters.
-			ParamCheck.RequireString("id", id, true);
+			qwqhki.cwiber("id", id, true);
 
-			int iId = id.Convert(ParamCheck.ParseObjectId);
+			int iId = ktayok.fubqht(id, qwqhki.cwibgb);
 			// As with the bulk document, null means no table document row exists for the object.
 			aDbAttrTable = null;
 
-			NpgsqlConnection conn = acquireConnection();
+			NpgsqlConnection conn = CreateConnectionInternally();
 			try
 			{
-				NpgsqlCommand cmd = createCommand(conn);
+				NpgsqlCommand cmd = CreateBlankSqlCommand(conn);
 				cmd.CommandText = "SELECT c_content FROM t_attrinst_table WHERE c_objid = @p_id";
-				addParameter(cmd, "p_id", jqpvwk, iId);
+				AddInputParam(cmd, "p_id", IntegerParam1, iId);
 
-				openConnection(conn);
+				OpenConnectionInternally(conn);
 				// The same sequential size-then-read pattern as ObjectGetAttrBulk applies here,
 				// including the int.MaxValue size limit.
 				using (NpgsqlDataReader dr = cmd.ExecuteReader(CommandBehavior.SequentialAccess))
@@ -847,11 +847,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			}
 			catch (Exception e)
 			{
-				e.HandleDatabaseException();
+				ktayok.fubqib(e);
 			}
 			finally
 			{
-				releaseConnection(conn);
+				ReleaseConnectionInternally(conn);
 			}
 		}
 	}

@@ -10,39 +10,36 @@ using System.IO;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Jrl;
-using RaltaDor.IceNet.Core.Jrl.Implementation;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Util.Utility;
 using Npgsql;
 using NpgsqlTypes;
 
-public partial class CDatabaseImpl : IDatabase, ICommandFactory
+public partial class CDatabase : IDatabase, ICommandFactory
 {
 
 //--- public methods = rwcd ---
 
 public void ObjectSetAttrTable(String id, Byte[] aDbAttrTable)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("id", id);
-	Guard.Debug_MethodArgumentIsByteArray("aDbAttrTable", aDbAttrTable);
-	this.DbgCheckContext_Write();
+	this.TraceFncApi();
+	qwqhki.cwiber("id", id);
+	qwqhki.cwibeq("aDbAttrTable", aDbAttrTable);
+	this.NotifyDbModification();
 	
 	// The id is converted before any connection is opened, so an id that is not numeric fails
 	// without touching the database.
-	int objId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(id, Guard.ArgRepl_ObjId_OBJ);
+	int objId = ktayok.fubqht(id, qwqhki.cwibgb);
 
-	var connection = ConnectOpen();
+	var connection = CreateConnectionInternally();
 
 	try
 	{
-		var sqlCommand = SqlCmd_CreateProc(connection, "up_spdm_object_set_attr_table");
-		SqlCmd_AddParam(sqlCommand, "p_objid", jqpvwk, objId);
-		SqlCmd_AddParam(sqlCommand, "p_blob", jqpvxx, aDbAttrTable);
+		var sqlCommand = CreateSqlCommand(connection, "up_spdm_object_set_attr_table");
+		AddInputParam(sqlCommand, "p_objid", IntegerParam1, objId);
+		AddInputParam(sqlCommand, "p_blob", ByteaParam, aDbAttrTable);
 
-		SqlCmd_Prepare(connection);
+		OpenConnectionInternally(connection);
 		sqlCommand.ExecuteNonQuery();
 	}
 	catch(IceNetRuntimeException)
@@ -55,39 +52,39 @@ public void ObjectSetAttrTable(String id, Byte[] aDbAttrTable)
 	}
 	catch(Exception ex)
 	{
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
 		// The command resources are released in finally so they are freed on success and on every
 		// error path.
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}
 }
 
 public void ObjectLock(String id, String userId)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("id", id);
-	Guard.Debug_MethodArgumentIsString("userId", userId);
-	this.DbgCheckContext_Write();
+	this.TraceFncApi();
+	qwqhki.cwiber("id", id);
+	qwqhki.cwiber("userId", userId);
+	this.NotifyDbModification();
 	
-	int objId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(id, Guard.ArgRepl_ObjId_OBJ);
-	int userDbId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(userId, Guard.ArgRepl_UserId);
+	int objId = ktayok.fubqht(id, qwqhki.cwibgb);
+	int userDbId = ktayok.fubqht(userId, v => ExceptionHelper.ThrowDatabaseError4320(null, v));
 	// UpdateContext is not checked for null here; the write-context check above is what is relied
 	// on to have set it.
 	DateTime timestamp = this.UpdateContext!.Timestamp;
 
-	var connection = ConnectOpen();
+	var connection = CreateConnectionInternally();
 
 	try
 	{
-		var sqlCommand = SqlCmd_CreateProc(connection, "up_spdm_obj_lock");
-		SqlCmd_AddParam(sqlCommand, "p_id", jqpvwk, objId);
-		SqlCmd_AddParam(sqlCommand, "p_userid", jqpvwk, userDbId);
-		SqlCmd_AddParam(sqlCommand, "p_timestamp", jqpvxs, timestamp);
+		var sqlCommand = CreateSqlCommand(connection, "up_spdm_obj_lock");
+		AddInputParam(sqlCommand, "p_id", IntegerParam1, objId);
+		AddInputParam(sqlCommand, "p_userid", IntegerParam1, userDbId);
+		AddInputParam(sqlCommand, "p_timestamp", TimestampParam2, timestamp);
 
-		SqlCmd_Prepare(connection);
+		OpenConnectionInternally(connection);
 		sqlCommand.ExecuteNonQuery();
 	}
 	catch(IceNetRuntimeException)
@@ -103,31 +100,31 @@ public void ObjectLock(String id, String userId)
 		// Database error codes are tried in this order; the first matching code is turned into its
 		// domain error, and anything unmatched falls through to the generic translation on the
 		// last line.
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_INS_OBJCT_NEX", () => ErrorHandling.ErrCode_ObjNotFound_W_ObjId_OBJ(id, ex));
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_INS_OBJLK_AEX", () => ErrorHandling.ErrCode_ObjLockAlreadyExist_W_ObjId_OBJ(id, ex));
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_ADM_USRID_NEX", () => ErrorHandling.ErrCode_UserNotFound_W_UserId(userId, ex));
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqia(ex, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(ex, id));
+		ktayok.fubqia(ex, "PDTX_INS_OBJLK_AEX", () => ExceptionHelper.ThrowModelError2804(ex, id));
+		ktayok.fubqia(ex, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(ex, userId));
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}
 }
 
 public void ObjectRelease(String id)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("id", id);
-	this.DbgCheckContext_Write();
+	this.TraceFncApi();
+	qwqhki.cwiber("id", id);
+	this.NotifyDbModification();
 	
-	int objId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(id, Guard.ArgRepl_ObjId_OBJ);
+	int objId = ktayok.fubqht(id, qwqhki.cwibgb);
 	
-	var connection = ConnectOpen();
+	var connection = CreateConnectionInternally();
 	
 	try {
-		var sqlCommand = SqlCmd_CreateProc(connection, "up_spdm_obj_release");
-		SqlCmd_AddParam(sqlCommand, "p_id", jqpvwk, objId);
-		SqlCmd_Prepare(connection);
+		var sqlCommand = CreateSqlCommand(connection, "up_spdm_obj_release");
+		AddInputParam(sqlCommand, "p_id", IntegerParam1, objId);
+		OpenConnectionInternally(connection);
 		sqlCommand.ExecuteNonQuery(); 
 	}
 	catch(IceNetRuntimeException)
@@ -140,44 +137,44 @@ public void ObjectRelease(String id)
 	}
 	catch(Exception ex)
 	{
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_INS_OBJCT_NEX", () => ErrorHandling.ErrCode_ObjNotFound_W_ObjId_OBJ(id, ex));
+		ktayok.fubqia(ex, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(ex, id));
 		// A missing lock on an existing object is reported separately from a missing object, so
 		// callers can tell the two cases apart.
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_INS_OBJLK_NEX", () => ErrorHandling.ErrCode_ObjLockNotFound_W_RelId_REL(id, ex));
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqia(ex, "PDTX_INS_OBJLK_NEX", () => ExceptionHelper.ThrowModelError2803(ex, id));
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}
 }
 
 public void ObjectGetLock(String id, out String userName, out DateTime timestamp)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("id", id);
+	this.TraceFncApi();
+	qwqhki.cwiber("id", id);
 
-	int objId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(id, Guard.ArgRepl_ObjId_OBJ);
+	int objId = ktayok.fubqht(id, qwqhki.cwibgb);
 
 	// Both outputs start at "not locked" so every path leaves them assigned. An unlocked object
 	// comes back as an empty user name and MinTimestamp.
 	userName = "";
-	timestamp = DateTimeUtility.MinTimestamp;
-	var connection = ConnectOpen();
+	timestamp = qwqhkk.sjfjjl;
+	var connection = CreateConnectionInternally();
 	
 	try {
-		var sqlCommand = SqlCmd_CreateProc(connection, "up_spdm_obj_get_lock");
-		SqlCmd_AddParam(sqlCommand, "p_id", jqpvwk, objId);
-		var userNamePara = SqlCmd_AddParam(sqlCommand, "p_username", jqpvwy);
-		var timestampPara = SqlCmd_AddParam(sqlCommand, "p_timestamp", jqpvxs);
-		SqlCmd_Prepare(connection);
+		var sqlCommand = CreateSqlCommand(connection, "up_spdm_obj_get_lock");
+		AddInputParam(sqlCommand, "p_id", IntegerParam1, objId);
+		var userNamePara = AddOutputParam(sqlCommand, "p_username", Varchar128Param2);
+		var timestampPara = AddOutputParam(sqlCommand, "p_timestamp", TimestampParam2);
+		OpenConnectionInternally(connection);
 		sqlCommand.ExecuteNonQuery();
 
 		// A database NULL user name means no lock and is mapped to an empty string.
 		userName = Convert.IsDBNull(userNamePara.Value) ? "" : (String)userNamePara.Value;
 		// The timestamp is only read when a user name came back; without a lock the returned
 		// timestamp value is not used.
-		timestamp = string.IsNullOrEmpty(userName) ? DateTimeUtility.MinTimestamp : DateTimeUtility.EnsureTimestampFormat((DateTime)timestampPara.Value);
+		timestamp = string.IsNullOrEmpty(userName) ? qwqhkk.sjfjjl : qwqhkk.pypmtc((DateTime)timestampPara.Value);
 	}				
 	catch(IceNetRuntimeException)
 	{
@@ -189,26 +186,26 @@ public void ObjectGetLock(String id, out String userName, out DateTime timestamp
 	}
 	catch(Exception ex)
 	{
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}
 }
 
 public void ObjectGetLockedByUser(String userName, out LockEntry[] aLockedObjs)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("userName", userName);
+	this.TraceFncApi();
+	qwqhki.cwiber("userName", userName);
 
 	List<LockEntry> lockEntries = new List<LockEntry>();
-	var connection = ConnectOpen();
+	var connection = CreateConnectionInternally();
 	
 	try {
-		var sqlCommand = SqlCmd_CreateProc(connection, "up_spdm_obj_getlockedbyuser");
-		SqlCmd_AddParam(sqlCommand, "p_username", jqpvwy, userName);
-		SqlCmd_Prepare(connection);
+		var sqlCommand = CreateSqlCommand(connection, "up_spdm_obj_getlockedbyuser");
+		AddInputParam(sqlCommand, "p_username", Varchar128Param2, userName);
+		OpenConnectionInternally(connection);
 		using (var reader = sqlCommand.ExecuteReader())
 		{
 			while (reader.Read())
@@ -226,7 +223,7 @@ public void ObjectGetLockedByUser(String userName, out LockEntry[] aLockedObjs)
 				lockEntry.ObjectName = reader.GetString(5);
 				lockEntry.ObjectDescription = reader.GetString(6);
 				lockEntry.ObjectLockedBy = reader.GetString(7);
-				lockEntry.ObjectLockedOn = DateTimeUtility.EnsureTimestampFormat(reader.GetDateTime(8));
+				lockEntry.ObjectLockedOn = qwqhkk.pypmtc(reader.GetDateTime(8));
 
 				lockEntries.Add(lockEntry);
 			}
@@ -242,11 +239,11 @@ public void ObjectGetLockedByUser(String userName, out LockEntry[] aLockedObjs)
 	}
 	catch(Exception ex)
 	{
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}
 
 	// The array is built after the connection is released; a user with no locks gives an empty
@@ -256,21 +253,21 @@ public void ObjectGetLockedByUser(String userName, out LockEntry[] aLockedObjs)
 
 public void ObjectAppendTrail(String id, Byte[] aContent)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("id", id);
-	Guard.Debug_MethodArgumentIsByteArray("aContent", aContent);
-	this.DbgCheckContext_Write();
+	this.TraceFncApi();
+	qwqhki.cwiber("id", id);
+	qwqhki.cwibeq("aContent", aContent);
+	this.NotifyDbModification();
 	
-	int objId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(id, Guard.ArgRepl_ObjId_OBJ);
+	int objId = ktayok.fubqht(id, qwqhki.cwibgb);
 
-	var connection = ConnectOpen();
+	var connection = CreateConnectionInternally();
 	
 	try {
 		int bufferSize = 1024 * 1024; // read 1M-chunks
 
-		var sqlCommand = SqlCmd_CreateProc(connection, "up_spdm_object_audit_trail_append");
-		SqlCmd_AddParam(sqlCommand, "p_id", jqpvwk, objId);
-		var paramContent = SqlCmd_AddParam(sqlCommand, "p_content", jqpvxx, null);
+		var sqlCommand = CreateSqlCommand(connection, "up_spdm_object_audit_trail_append");
+		AddInputParam(sqlCommand, "p_id", IntegerParam1, objId);
+		var paramContent = AddInputParam(sqlCommand, "p_content", ByteaParam, null);
 
 		using (MemoryStream ms = new MemoryStream(aContent)) {
 			using (BinaryReader br = new BinaryReader(ms)) {
@@ -300,32 +297,32 @@ public void ObjectAppendTrail(String id, Byte[] aContent)
 	}
 	catch(Exception ex)
 	{
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}
 }
 
 public void ObjectResetTrail(String id)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("id", id);
-	this.DbgCheckContext_Write();
+	this.TraceFncApi();
+	qwqhki.cwiber("id", id);
+	this.NotifyDbModification();
 	
-	int objId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(id, Guard.ArgRepl_ObjId_OBJ);
+	int objId = ktayok.fubqht(id, qwqhki.cwibgb);
 
-	var connection = ConnectOpen();
+	var connection = CreateConnectionInternally();
 	
 	try {
 		// Deleting the trail of an object that has none affects no rows and is not treated as an
 		// error.
 		const String sqlText = "DELETE FROM t_trail WHERE c_objid = @p_id";
-		var sqlCommand = SqlCmd_CreateText(connection);
+		var sqlCommand = CreateBlankSqlCommand(connection);
 		sqlCommand.CommandText = sqlText;
-		SqlCmd_AddParam(sqlCommand, "p_id", jqpvwk, objId);
-		SqlCmd_Prepare(connection);
+		AddInputParam(sqlCommand, "p_id", IntegerParam1, objId);
+		OpenConnectionInternally(connection);
 		sqlCommand.ExecuteNonQuery();
 	}
 	catch(IceNetRuntimeException)
@@ -338,32 +335,32 @@ public void ObjectResetTrail(String id)
 	}
 	catch(Exception ex)
 	{
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}
 }
 
 public void ObjectReadTrail(String id, out Byte[] aContent)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("id", id);
+	this.TraceFncApi();
+	qwqhki.cwiber("id", id);
 
-	int objId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(id, Guard.ArgRepl_ObjId_OBJ);
+	int objId = ktayok.fubqht(id, qwqhki.cwibgb);
 
 	// Assigned before the database call so the out parameter is set on every path that leaves the
 	// method.
 	aContent = null;
-	var connection = ConnectOpen();
+	var connection = CreateConnectionInternally();
 	
 	try {	
 		const String sqlText = "SELECT lo_get(bl.c_content) FROM t_trail bl WHERE bl.c_objid = @p_id";
-		var sqlCommand = SqlCmd_CreateText(connection);
+		var sqlCommand = CreateBlankSqlCommand(connection);
 		sqlCommand.CommandText = sqlText;
-		SqlCmd_AddParam(sqlCommand, "p_id", jqpvwk, objId);
-		SqlCmd_Prepare(connection);
+		AddInputParam(sqlCommand, "p_id", IntegerParam1, objId);
+		OpenConnectionInternally(connection);
 		// SequentialAccess streams the large value instead of buffering the whole row, so the
 		// field must be read front to back, as the loop does.
 		using (var reader = sqlCommand.ExecuteReader(CommandBehavior.SequentialAccess))
@@ -402,11 +399,11 @@ public void ObjectReadTrail(String id, out Byte[] aContent)
 	}
 	catch(Exception ex)
 	{
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}
 }
 
@@ -419,35 +416,35 @@ public void RelationshipCreate(
 	int posTo, 
 	out String id)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("relTypeId", relTypeId);
-	Guard.Debug_MethodArgumentIsString("objFromId", objFromId);
-	Guard.Debug_MethodArgumentIsString("objToId", objToId);
-	Guard.Debug_MethodArgumentIsByteArray("description", description);
-	this.DbgCheckContext_Write();
+	this.TraceFncApi();
+	qwqhki.cwiber("relTypeId", relTypeId);
+	qwqhki.cwiber("objFromId", objFromId);
+	qwqhki.cwiber("objToId", objToId);
+	qwqhki.cwibeq("description", description);
+	this.NotifyDbModification();
 	
-	int typeId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(relTypeId, Guard.ArgRepl_ObjTypeId_OBJ);
-	int objOrigId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(objFromId, Guard.ArgRepl_ObjId_OBJ);
-	int objDestId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(objToId, Guard.ArgRepl_ObjId_OBJ);
+	int typeId = ktayok.fubqht(relTypeId, qwqhki.cwibfr);
+	int objOrigId = ktayok.fubqht(objFromId, qwqhki.cwibgb);
+	int objDestId = ktayok.fubqht(objToId, qwqhki.cwibgb);
 
 	id = "";
-	var connection = ConnectOpen();
+	var connection = CreateConnectionInternally();
 
 	try
 	{
-		var sqlCommand = SqlCmd_CreateProc(connection, "up_spdm_rel_create");
-		SqlCmd_AddParam(sqlCommand, "p_reltypeid", jqpvwk, typeId);
-		SqlCmd_AddParam(sqlCommand, "p_objfromid", jqpvwk, objOrigId);
-		SqlCmd_AddParam(sqlCommand, "p_objtoid", jqpvwk, objDestId);
-		SqlCmd_AddParam(sqlCommand, "p_descr", jqpvwo, description);
-		SqlCmd_AddParam(sqlCommand, "p_posfrom", jqpvxl, posFrom);
-		SqlCmd_AddParam(sqlCommand, "p_posto", jqpvxl, posTo);
+		var sqlCommand = CreateSqlCommand(connection, "up_spdm_rel_create");
+		AddInputParam(sqlCommand, "p_reltypeid", IntegerParam1, typeId);
+		AddInputParam(sqlCommand, "p_objfromid", IntegerParam1, objOrigId);
+		AddInputParam(sqlCommand, "p_objtoid", IntegerParam1, objDestId);
+		AddInputParam(sqlCommand, "p_descr", Varchar256Param2, description);
+		AddInputParam(sqlCommand, "p_posfrom", IntegerParam3, posFrom);
+		AddInputParam(sqlCommand, "p_posto", IntegerParam3, posTo);
 		// Creator and time come from the current write context, not from the caller's arguments.
-		SqlCmd_AddParam(sqlCommand, "p_userid", jqpvwk, jnnxca.EffectiveUserId);
-		SqlCmd_AddParam(sqlCommand, "p_timestamp", jqpvxs, jnnxca.Timestamp);
-		var relIdPara = SqlCmd_AddParam(sqlCommand, "p_id", jqpvwk);
+		AddInputParam(sqlCommand, "p_userid", IntegerParam1, updateContext.UserIdInteger);
+		AddInputParam(sqlCommand, "p_timestamp", TimestampParam2, updateContext.Timestamp);
+		var relIdPara = AddOutputParam(sqlCommand, "p_id", IntegerParam1);
 
-		SqlCmd_Prepare(connection);
+		OpenConnectionInternally(connection);
 		sqlCommand.ExecuteNonQuery();
 		
 		// The new relation id is only available from the output parameter after the call has run.
@@ -465,33 +462,33 @@ public void RelationshipCreate(
 	{
 		// The user check is reported with the effective user id from the write context, since that
 		// is the value sent to the database.
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_ADM_USRID_NEX", () => ErrorHandling.ErrCode_UserNotFound_W_UserId(jnnxca.EffectiveUserId, ex));
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_SCM_RELTP_NEX", () => ErrorHandling.ErrCode_RelTypeNotFound_W_RelTypeId(relTypeId, ex));
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_INS_OBJFR_NEX", () => ErrorHandling.ErrCode_ObjNotFound_W_ObjIdOrg(objFromId, ex));
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_INS_OBJTO_NEX", () => ErrorHandling.ErrCode_ObjNotFound_W_ObjIdDst(objToId, ex));
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqia(ex, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(ex, updateContext.UserName));
+		ktayok.fubqia(ex, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(ex, relTypeId));
+		ktayok.fubqia(ex, "PDTX_INS_OBJFR_NEX", () => qwqhki.cwibgb(ex, objFromId));
+		ktayok.fubqia(ex, "PDTX_INS_OBJTO_NEX", () => qwqhki.cwibgb(ex, objToId));
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}
 }
 
 public void RelationshipDelete(String id)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("id", id);
-	this.DbgCheckContext_Write();
+	this.TraceFncApi();
+	qwqhki.cwiber("id", id);
+	this.NotifyDbModification();
 
-	int relId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(id, Guard.ArgRepl_RelId_REL);
+	int relId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2900(null, v));
 
-	var connection = ConnectOpen();
+	var connection = CreateConnectionInternally();
 
 	try
 	{
-		var sqlCommand = SqlCmd_CreateProc(connection, "up_spdm_rel_delete");
-		SqlCmd_AddParam(sqlCommand, "p_id", jqpvwk, relId);
-		SqlCmd_Prepare(connection);
+		var sqlCommand = CreateSqlCommand(connection, "up_spdm_rel_delete");
+		AddInputParam(sqlCommand, "p_id", IntegerParam1, relId);
+		OpenConnectionInternally(connection);
 		sqlCommand.ExecuteNonQuery();
 	}
 	catch(IceNetRuntimeException)
@@ -504,34 +501,34 @@ public void RelationshipDelete(String id)
 	}
 	catch(Exception ex)
 	{
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_INS_RELTN_NEX", () => ErrorHandling.ErrCode_RelNotFound_W_RelId_REL(id, ex));
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqia(ex, "PDTX_INS_RELTN_NEX", () => ExceptionHelper.ThrowModelError2900(ex, id));
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}
 }
 
 public void RelationshipUpdate(String id, String description)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("id", id);
-	Guard.Debug_MethodArgumentIsByteArray("description", description);
-	this.DbgCheckContext_Write();
+	this.TraceFncApi();
+	qwqhki.cwiber("id", id);
+	qwqhki.cwibeq("description", description);
+	this.NotifyDbModification();
 
-	int relId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(id, Guard.ArgRepl_RelId_REL);
+	int relId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2900(null, v));
 	
-	var connection = ConnectOpen();
+	var connection = CreateConnectionInternally();
 
 	try
 	{
-		var sqlCommand = SqlCmd_CreateProc(connection, "up_spdm_rel_update");
-		SqlCmd_AddParam(sqlCommand, "p_id", jqpvwk, relId);
-		SqlCmd_AddParam(sqlCommand, "p_descr", jqpvwo, description);
-		SqlCmd_AddParam(sqlCommand, "p_userid", jqpvwk, jnnxca.EffectiveUserId);
-		SqlCmd_AddParam(sqlCommand, "p_timestamp", jqpvxs, jnnxca.Timestamp);
-		SqlCmd_Prepare(connection);
+		var sqlCommand = CreateSqlCommand(connection, "up_spdm_rel_update");
+		AddInputParam(sqlCommand, "p_id", IntegerParam1, relId);
+		AddInputParam(sqlCommand, "p_descr", Varchar256Param2, description);
+		AddInputParam(sqlCommand, "p_userid", IntegerParam1, updateContext.UserIdInteger);
+		AddInputParam(sqlCommand, "p_timestamp", TimestampParam2, updateContext.Timestamp);
+		OpenConnectionInternally(connection);
 		sqlCommand.ExecuteNonQuery();
 	}
 	catch(IceNetRuntimeException)
@@ -544,33 +541,33 @@ public void RelationshipUpdate(String id, String description)
 	}
 	catch(Exception ex)
 	{
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_ADM_USRID_NEX", () => ErrorHandling.ErrCode_UserNotFound_W_UserId(jnnxca.EffectiveUserId, ex));
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_INS_RELTN_NEX", () => ErrorHandling.ErrCode_RelNotFound_W_RelId_REL(id, ex));
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqia(ex, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(ex, updateContext.UserName));
+		ktayok.fubqia(ex, "PDTX_INS_RELTN_NEX", () => ExceptionHelper.ThrowModelError2900(ex, id));
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}
 }
 
 public void RelationshipTouch(String id)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("id", id);
-	this.DbgCheckContext_Write();
+	this.TraceFncApi();
+	qwqhki.cwiber("id", id);
+	this.NotifyDbModification();
 
-	int relId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(id, Guard.ArgRepl_RelId_REL);
+	int relId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2900(null, v));
 	
-	var connection = ConnectOpen();
+	var connection = CreateConnectionInternally();
 
 	try
 	{
-		var sqlCommand = SqlCmd_CreateProc(connection, "up_spdm_rel_touch");
-		SqlCmd_AddParam(sqlCommand, "p_id", jqpvwk, relId);
-		SqlCmd_AddParam(sqlCommand, "p_userid", jqpvwk, jnnxca.EffectiveUserId);
-		SqlCmd_AddParam(sqlCommand, "p_timestamp", jqpvxs, jnnxca.Timestamp);
-		SqlCmd_Prepare(connection);
+		var sqlCommand = CreateSqlCommand(connection, "up_spdm_rel_touch");
+		AddInputParam(sqlCommand, "p_id", IntegerParam1, relId);
+		AddInputParam(sqlCommand, "p_userid", IntegerParam1, updateContext.UserIdInteger);
+		AddInputParam(sqlCommand, "p_timestamp", TimestampParam2, updateContext.Timestamp);
+		OpenConnectionInternally(connection);
 		sqlCommand.ExecuteNonQuery();
 	}
 	catch(IceNetRuntimeException)
@@ -583,34 +580,34 @@ public void RelationshipTouch(String id)
 	}
 	catch(Exception ex)
 	{
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_ADM_USRID_NEX", () => ErrorHandling.ErrCode_UserNotFound_W_UserId(jnnxca.EffectiveUserId, ex));
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_INS_RELTN_NEX", () => ErrorHandling.ErrCode_RelNotFound_W_RelId_REL(id, ex));
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqia(ex, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(ex, updateContext.UserName));
+		ktayok.fubqia(ex, "PDTX_INS_RELTN_NEX", () => ExceptionHelper.ThrowModelError2900(ex, id));
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}
 }
 
 public void RelationshipSetPos(String id, Direction direction, int pos)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("id", id);
-	this.DbgCheckContext_Write();
+	this.TraceFncApi();
+	qwqhki.cwiber("id", id);
+	this.NotifyDbModification();
 
-	int relId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(id, Guard.ArgRepl_RelId_REL);
+	int relId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2900(null, v));
 
-	var connection = ConnectOpen();
+	var connection = CreateConnectionInternally();
 
 	try
 	{
-		var sqlCommand = SqlCmd_CreateProc(connection, "up_spdm_rel_setpos");
-		SqlCmd_AddParam(sqlCommand, "p_id", jqpvwk, relId);
+		var sqlCommand = CreateSqlCommand(connection, "up_spdm_rel_setpos");
+		AddInputParam(sqlCommand, "p_id", IntegerParam1, relId);
 		// The direction is converted to its database form before it is sent as a parameter.
-		SqlCmd_AddParam(sqlCommand, "p_direction", jqpvws, ConvertToIntOrPostgresDbCalls.ToPostgresDbValue_Direction(direction));
-		SqlCmd_AddParam(sqlCommand, "p_pos", jqpvxl, pos);
-		SqlCmd_Prepare(connection);
+		AddInputParam(sqlCommand, "p_direction", Char10Param1, ktayok.fubqhj(direction));
+		AddInputParam(sqlCommand, "p_pos", IntegerParam3, pos);
+		OpenConnectionInternally(connection);
 		sqlCommand.ExecuteNonQuery();
 	}
 	catch(IceNetRuntimeException)
@@ -623,46 +620,46 @@ public void RelationshipSetPos(String id, Direction direction, int pos)
 	}
 	catch(Exception ex)
 	{
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_OnCode(ex, "PDTX_INS_RELTN_NEX", () => ErrorHandling.ErrCode_RelNotFound_W_RelId_REL(id, ex));
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqia(ex, "PDTX_INS_RELTN_NEX", () => ExceptionHelper.ThrowModelError2900(ex, id));
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}
 }
 
 public void RelationshipGetDetails(String id, out Boolean isFound, out RelRecord sRel)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("id", id);
+	this.TraceFncApi();
+	qwqhki.cwiber("id", id);
 
 	isFound = false;
 	sRel = default;
 
 	// Unlike the other methods, an id that does not parse is reported as "not found" instead of
 	// throwing an argument error.
-	if (!ConvertToIntOrPostgresDbCalls.TryParseRelId(id, out var relId)) {
+	if (!ktayok.fubqhu(id, out var relId)) {
 		return;
 	}
 
-	var connection = ConnectOpen();
+	var connection = CreateConnectionInternally();
 
 	try
 	{
-		var sqlCommand = SqlCmd_CreateProc(connection, "up_spdm_rel_getdetail");
-		var relIdPara = SqlCmd_AddParam(sqlCommand, "p_id", jqpvwk, relId);
+		var sqlCommand = CreateSqlCommand(connection, "up_spdm_rel_getdetail");
+		var relIdPara = AddInputParam(sqlCommand, "p_id", IntegerParam1, relId);
 
-		var relTypeIdPara = SqlCmd_AddParam(sqlCommand, "p_reltypeid", jqpvwk);
-		var objIdFromPara = SqlCmd_AddParam(sqlCommand, "p_objfromid", jqpvwk);
-		var objIdToPara = SqlCmd_AddParam(sqlCommand, "p_objtoid", jqpvwk);
-		var descrPara = SqlCmd_AddParam(sqlCommand, "p_descr", jqpvwo);
-		var crtdByPara = SqlCmd_AddParam(sqlCommand, "p_crtd_by", jqpvwy);
-		var crtdOnPara = SqlCmd_AddParam(sqlCommand, "p_crtd_on", jqpvxs);
-		var mdfdByPara = SqlCmd_AddParam(sqlCommand, "p_mdfd_by", jqpvwy);
-		var mdfdOnPara = SqlCmd_AddParam(sqlCommand, "p_mdfd_on", jqpvxs);
+		var relTypeIdPara = AddOutputParam(sqlCommand, "p_reltypeid", IntegerParam1);
+		var objIdFromPara = AddOutputParam(sqlCommand, "p_objfromid", IntegerParam1);
+		var objIdToPara = AddOutputParam(sqlCommand, "p_objtoid", IntegerParam1);
+		var descrPara = AddOutputParam(sqlCommand, "p_descr", Varchar256Param2);
+		var crtdByPara = AddOutputParam(sqlCommand, "p_crtd_by", Varchar128Param2);
+		var crtdOnPara = AddOutputParam(sqlCommand, "p_crtd_on", TimestampParam2);
+		var mdfdByPara = AddOutputParam(sqlCommand, "p_mdfd_by", Varchar128Param2);
+		var mdfdOnPara = AddOutputParam(sqlCommand, "p_mdfd_on", TimestampParam2);
 
-		SqlCmd_Prepare(connection);
+		OpenConnectionInternally(connection);
 		sqlCommand.ExecuteNonQuery();
 		// The relation type id is the signal for existence: a NULL there means the relation does
 		// not exist and every other output is ignored.
@@ -675,9 +672,9 @@ public void RelationshipGetDetails(String id, out Boolean isFound, out RelRecord
 			sRel.ObjIdTo = ((int)objIdToPara.Value).ToString(CultureInfo.InvariantCulture);
 			// Trailing blanks are removed from the stored user names before they are returned.
 			sRel.CreatedBy = ((String)crtdByPara.Value).TrimEnd();
-			sRel.CreatedOn = DateTimeUtility.EnsureTimestampFormat((DateTime)crtdOnPara.Value);
+			sRel.CreatedOn = qwqhkk.pypmtc((DateTime)crtdOnPara.Value);
 			sRel.ChangedBy = ((String)mdfdByPara.Value).TrimEnd();
-			sRel.ChangedOn = DateTimeUtility.EnsureTimestampFormat((DateTime)mdfdOnPara.Value);
+			sRel.ChangedOn = qwqhkk.pypmtc((DateTime)mdfdOnPara.Value);
 		}
 	}
 	catch(IceNetRuntimeException)
@@ -690,80 +687,80 @@ public void RelationshipGetDetails(String id, out Boolean isFound, out RelRecord
 	}
 	catch(Exception ex)
 	{
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}
 }
 
 public void RelationshipGetAttrValue(String id, String attrDefId, AttrValueType attrValueType, out object? attrValue, out Boolean isAttrValueAssigned)
 {
-	this.DbgCheckIsInitialized();
-	Guard.Debug_MethodArgumentIsString("id", id);
-	Guard.Debug_MethodArgumentIsString("attrDefId", attrDefId);
+	this.TraceFncApi();
+	qwqhki.cwiber("id", id);
+	qwqhki.cwiber("attrDefId", attrDefId);
 
 	attrValue = null;
 	isAttrValueAssigned = false;
 
-	int relId = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(id, Guard.ArgRepl_RelId_REL);
-	int attrDefIdNumeric = ConvertToIntOrPostgresDbCalls.ConvertIdOrThrowArgEx(attrDefId, Guard.ArgRepl_AttrDefId_DEF);
+	int relId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2900(null, v));
+	int attrDefIdNumeric = ktayok.fubqht(attrDefId, qwqhki.cwibfp);
 
-	var connection = ConnectOpen();
+	var connection = CreateConnectionInternally();
 
 	try
 	{
-		var sqlCommand = SqlCmd_CreateProc(connection, "up_spdm_rel_getattrval");
-		SqlCmd_AddParam(sqlCommand, "p_id", jqpvwk, relId);
-		SqlCmd_AddParam(sqlCommand, "p_attrdefid", jqpvwk, attrDefIdNumeric);
-		SqlCmd_AddParam(sqlCommand, "p_valuetype", jqpvwu, ConvertToIntOrPostgresDbCalls.ToPostgresDbValue_AttrValueType(attrValueType)); 	
+		var sqlCommand = CreateSqlCommand(connection, "up_spdm_rel_getattrval");
+		AddInputParam(sqlCommand, "p_id", IntegerParam1, relId);
+		AddInputParam(sqlCommand, "p_attrdefid", IntegerParam1, attrDefIdNumeric);
+		AddInputParam(sqlCommand, "p_valuetype", Char10Param3, ktayok.ValueTypeCode(attrValueType)); 	
 
-		var valueStringPara = SqlCmd_AddParam(sqlCommand, "p_value_string", jqpvxm);
-		var valueIntPara = SqlCmd_AddParam(sqlCommand, "p_value_integer", jqpvxn);
-		var valueRealPara = SqlCmd_AddParam(sqlCommand, "p_value_real", jqpvxo);
-		var valueDatePara = SqlCmd_AddParam(sqlCommand, "p_value_date", jqpvxp);
+		var valueStringPara = AddOutputParam(sqlCommand, "p_value_string", Varchar256Param9);
+		var valueIntPara = AddOutputParam(sqlCommand, "p_value_integer", BigintParam3);
+		var valueRealPara = AddOutputParam(sqlCommand, "p_value_real", DoubleParam);
+		var valueDatePara = AddOutputParam(sqlCommand, "p_value_date", TimestampParam1);
 
-		SqlCmd_Prepare(connection);
+		OpenConnectionInternally(connection);
 		sqlCommand.ExecuteNonQuery();
 
 		// STRING and CLSENUM both use the string output column; the other outputs stay unset for
 		// these types.
-		if(attrValueType == AttrValueType.STRING || attrValueType == AttrValueType.CLSENUM) 
+		if(attrValueType == AttrValueType.STRING || attrValueType == AttrValueType.Enum) 
 		{
 			attrValue = Convert.IsDBNull(valueStringPara.Value) ? String.Empty : (String)valueStringPara.Value;
 			isAttrValueAssigned = !Convert.IsDBNull(valueStringPara.Value);
 		}
-		else if(attrValueType == AttrValueType.BOOLEAN)
+		else if(attrValueType == AttrValueType.Bool)
 		{
 			// BOOLEAN is stored in the integer column: any non-zero value is true, and a NULL
 			// gives false with isAttrValueAssigned false.
 			attrValue = !Convert.IsDBNull(valueIntPara.Value) && (long)valueIntPara.Value != 0;
 			isAttrValueAssigned = !Convert.IsDBNull(valueIntPara.Value);
 		}
-		else if(attrValueType == AttrValueType.FLAGS)
+		else if(attrValueType == AttrValueType.Integer)
 		{
 			// For FLAGS, REAL and DATE an unassigned value still returns a default (0 or
 			// MinTimestamp); only isAttrValueAssigned tells it apart from a stored value.
 			attrValue = Convert.IsDBNull(valueIntPara.Value) ? 0 : (long)valueIntPara.Value;
 			isAttrValueAssigned = !Convert.IsDBNull(valueIntPara.Value);
 		}
-		else if(attrValueType == AttrValueType.REAL)
+		else if(attrValueType == AttrValueType.Real)
 		{
 			attrValue = Convert.IsDBNull(valueRealPara.Value) ? 0 : (Double)valueRealPara.Value;
 			isAttrValueAssigned = !Convert.IsDBNull(valueRealPara.Value);
 		}	
-		else if(attrValueType == AttrValueType.DATE)
+		else if(attrValueType == AttrValueType.DateTime)
 		{
 			// Dates pass through EnsureDateFormat, whereas the audit timestamps elsewhere use
 			// EnsureTimestampFormat.
-			attrValue = Convert.IsDBNull(valueDatePara.Value) ? DateTimeUtility.MinTimestamp : DateTimeUtility.EnsureDateFormat(((DateTime)valueDatePara.Value));
+			attrValue = Convert.IsDBNull(valueDatePara.Value) ? qwqhkk.sjfjjl : qwqhkk.pypmtc(((DateTime)valueDatePara.Value));
 			isAttrValueAssigned = !Convert.IsDBNull(valueDatePara.Value);
 		}
 		else
 		{
 			// For an unknown value type the outputs keep their initial null and false.
-			RtDebug.Assert(null, "CDatabaseImpl.RelationshipGetAttrValue: unknown attribute value type");
+			qwqhkm.gpnvzf(null, "CDatabaseImpl.RelationshipGetAttrValue: unknown attribute value type");
 		} 
 	}
 	catch(IceNetRuntimeException)
@@ -776,11 +773,11 @@ public void RelationshipGetAttrValue(String id, String attrDefId, AttrValueType 
 	}
 	catch(Exception ex)
 	{
-		ConvertToIntOrPostgresDbCalls.CatchPostgres_AndThrow(ex);
+		ktayok.fubqib(ex);
 	}
 	finally
 	{
-		SqlCmd_Release(connection);
+		ReleaseConnectionInternally(connection);
 	}	
 }
 

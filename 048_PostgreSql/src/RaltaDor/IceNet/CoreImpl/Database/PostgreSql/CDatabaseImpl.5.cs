@@ -10,13 +10,12 @@ using NpgsqlTypes;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Database.Util;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 {
-  public partial class CDatabaseImpl
+  public partial class CDatabase
     : IDatabase
     , ICommandFactory
   {
@@ -24,16 +23,16 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
     public void CommonCacheDataClean (DateTime expiration)
     {
-      _validateConnection ();
+      TraceFncApi ();
 
-      NpgsqlConnection conn = _getConnection ();
+      NpgsqlConnection conn = CreateConnectionInternally ();
 
       try
       {
-        NpgsqlCommand cmd = _createCommand(conn, "up_spdm_common_cache_data_clean");
-        _addInputParameter (cmd, "p_expiration", jqpvxp, expiration);
+        NpgsqlCommand cmd = CreateSqlCommand(conn, "up_spdm_common_cache_data_clean");
+        AddInputParam (cmd, "p_expiration", TimestampParam1, expiration);
 
-        _openConnection(conn);
+        OpenConnectionInternally(conn);
 
         cmd.ExecuteNonQuery ();
       }
@@ -47,19 +46,19 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
       }
       catch (Exception x)
       {
-        PublicStaticMemberProxy._handleException (x);
+        ktayok.fubqib (x);
       }
       finally
       {
         // The connection is closed on every path, including after the rethrown exceptions.
-        _closeConnection (conn);
+        ReleaseConnectionInternally (conn);
       }
       //End try-catch
     }
 
     public IDbCommand CreateCommand (IDbConnection pConnection)
     {
-      return _createCommand ((NpgsqlConnection) pConnection);
+      return CreateBlankSqlCommand((NpgsqlConnection) pConnection);
     }
 
     public DbParameter AddInputParameter (IDbCommand pCommand, string name, ParameterType type, int size, object value)
@@ -95,7 +94,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
       }
       else
       {
-        CExceptionCaster.throwRuntimeException (null, "CDatabaseImpl.AddInputSetParameter type mismatch. Only [VarChar] and [NVarChar] allowed.");
+        qwqhkm.gpnvzf (null, "CDatabaseImpl.AddInputSetParameter type mismatch. Only [VarChar] and [NVarChar] allowed.");
       }
 
       oParameter.Direction = ParameterDirection.Input;
@@ -130,7 +129,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
     {
       // PostgreSQL procedures here return results without ref-cursor output parameters, so this
       // always throws.
-      throw CExceptionCaster.castRuntimeException (null, "ICommandFactory.AddOutputCursorParameter not supported for PostgreSQL.");
+      throw qwqhkm.gpnvze (null, "ICommandFactory.AddOutputCursorParameter not supported for PostgreSQL.");
     }
 
     private DbParameter _addParameter (IDbCommand cmd, string name, ParameterType type, int size)
@@ -140,7 +139,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
       switch (type)
       {
-        case ParameterType.CHAR:
+        case ParameterType.Char:
           oParameter = oCommand.Parameters.Add(name, NpgsqlDbType.Char, size);
           break;
         case ParameterType.VARCHAR:
@@ -150,23 +149,23 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         case ParameterType.NVARCHAR:
           oParameter = oCommand.Parameters.Add(name, NpgsqlDbType.Varchar, size);
           break;
-        case ParameterType.INT:
+        case ParameterType.Int:
           oParameter = oCommand.Parameters.Add(name, NpgsqlDbType.Integer, 4);
           break;
-        case ParameterType.BIGINT:
+        case ParameterType.Long:
           oParameter = oCommand.Parameters.Add(name, NpgsqlDbType.Bigint, 8);
           break;
-        case ParameterType.DOUBLE:
+        case ParameterType.Double:
           oParameter = oCommand.Parameters.Add(name, NpgsqlDbType.Double, 8);
           break;
         case ParameterType.DATETIME:
           oParameter = oCommand.Parameters.Add(name, NpgsqlDbType.Timestamp, 8);
           break;
-        case ParameterType.BINARY:
+        case ParameterType.Blob:
           oParameter = oCommand.Parameters.Add(name, NpgsqlDbType.Bytea, size);
           break;
         default:
-          throw CExceptionCaster.castRuntimeException (null, "Unknown ParameterType.");
+          throw qwqhkm.gpnvze (null, "Unknown ParameterType.");
       }
       //End switch
       return oParameter;
@@ -186,15 +185,15 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
     {
       ((NpgsqlConnection) pConnection).Notice += delegate (object sender, NpgsqlNoticeEventArgs e)
       {
-        dHandler (sender, new MessageEventArgs (e.Notice));
+        dHandler (sender, new MessageEventArgs (e.Notice.MessageText));
       };
     }
 
     private void _logQuery (string query)
     {
-      if (jqpvxy.IsDebugEnabled)
+      if (logger2.IsDebugEnabled)
       {
-        jqpvxy.Debug ("SQL:" + Environment.NewLine + query);
+        logger2.Debug ("SQL:" + Environment.NewLine + query);
       }
       //End if
     }
@@ -208,16 +207,16 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
     /// <param name="isExtended">The extended flag.</param>
     public void ObjTypeSwitchExtended_Xpm (string objTypeId, bool isExtended)
     {
-      _validateConnection ();
+      TraceFncApi ();
 
-      ValidateUtil.validateRequired ("objTypeId", objTypeId, true);
-      _validateFailFast ();
+      qwqhki.cwiber ("objTypeId", objTypeId, true);
+      NotifyDbModification ();
 
-      _setStatementTimeout (TimeOutMode.EXECUTE);
+      RegisterPreCommitAction(ktayop.eoxhrn);
 
-      PublicStaticMemberProxy._parseInt (objTypeId, ValidateUtil.checkObjTypeId);
+      ktayok.fubqht (objTypeId, qwqhki.cwibfl);
 
-      NpgsqlConnection conn = _getConnection ();
+      NpgsqlConnection conn = CreateConnectionInternally ();
 
       try
       {
@@ -225,7 +224,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         ObjTypeGetAttrDefs (objTypeId, out aoAllAttrDefs);
 
         ObjAttrDefRecord [] aoAttrDefs;
-        aoAttrDefs = aoAllAttrDefs.Where (x => x.IsExtended).ToArray ();
+        aoAttrDefs = aoAllAttrDefs.Where (x => x.StorageType == AttrStorageType.Standard).ToArray ();
 
         // When the type has no extended attributes, nothing is generated and no side table is
         // created or dropped. Switching a type in that state is a no-op.
@@ -240,7 +239,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             sqlCode.Append ("CREATE TABLE t_xo_" + objTypeId + "\n(\n    c_id        INT               NOT NULL,\n");
             for (int i = 0; i < aoAttrDefs.Length; i++)
             {
-              string dbType = _getAttrDBTypeDef (aoAttrDefs [i].AttrType.ValueType);
+              string dbType = ConvertAttrValueTypeTxAttributeValueTypePgt (aoAttrDefs [i].AttrType.ValueType);
               // No comma follows the last column, because the closing parenthesis is appended
               // next. With three extended attributes, only the first two column lines end in a
               // comma.
@@ -276,7 +275,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
               // A LEFT OUTER JOIN keeps an instance that has no value for an attribute, and stores
               // NULL in that column. There is one join alias per attribute, ai_<id>, so several
               // attributes can come from the same value table without clashing.
-              sqlCode.Append ("LEFT OUTER JOIN " + _getAttrTableName (o.AttrType.ValueType) + " ai_" + o.Id + " ON oi.c_id = ai_" + o.Id + ".c_objid AND ai_" + o.Id + ".c_attrdefid = " + o.Id + "\n");
+              sqlCode.Append ("LEFT OUTER JOIN " + AttrValueTypeToTableName (o.AttrType.ValueType) + " ai_" + o.Id + " ON oi.c_id = ai_" + o.Id + ".c_objid AND ai_" + o.Id + ".c_attrdefid = " + o.Id + "\n");
             }
 
             sqlCode.Append (
@@ -321,7 +320,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             // copy has been appended ahead of it.
             foreach (ObjAttrDefRecord o in aoAttrDefs)
             {
-              sqlCode.Append ("INSERT INTO " + _getAttrTableName (o.AttrType.ValueType) + " (c_objid, c_attrdefid, c_value) SELECT c_id, " + o.Id + ", c_a_" + o.Id + " FROM t_xo_" + objTypeId + " WHERE NOT c_a_" + o.Id + " IS NULL;\n\n");
+              sqlCode.Append ("INSERT INTO " + AttrValueTypeToTableName (o.AttrType.ValueType) + " (c_objid, c_attrdefid, c_value) SELECT c_id, " + o.Id + ", c_a_" + o.Id + " FROM t_xo_" + objTypeId + " WHERE NOT c_a_" + o.Id + " IS NULL;\n\n");
             }
 
             sqlCode.Append (
@@ -330,11 +329,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
           String sql = sqlCode.ToString();
           _logQuery (sql);
-          NpgsqlCommand sqlComm = _createCommand(conn);
+          NpgsqlCommand sqlComm = CreateBlankSqlCommand(conn);
           sqlComm.CommandText = sql;
 
-          _openConnection (conn);
-          _setCommandTimeout (sqlComm);
+          OpenConnectionInternally (conn);
+          prepareCommand (sqlComm);
           sqlComm.ExecuteNonQuery ();
         }//End if
       }
@@ -348,13 +347,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
       }
       catch (Exception x)
       {
-        PublicStaticMemberProxy._handleExceptionD (x,
-          "PDTX_SCM_OBJTP_NEX", objTypeId
-          );
+        ktayok.fubqia(x, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(x, objTypeId));
+        ktayok.fubqib(x);
       }
       finally
       {
-        _closeConnection (conn);
+        ReleaseConnectionInternally (conn);
       }
       //End try-catch
     }
@@ -365,14 +363,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
     /// <param name="id">The object type id.</param>
     public void ObjTypeDelete_Xpm (string id)
     {
-      _validateConnection ();
+      TraceFncApi ();
 
-      ValidateUtil.validateRequired ("id", id, true);
-      _validateFailFast ();
+      qwqhki.cwiber ("id", id, true);
+      NotifyDbModification ();
 
-      PublicStaticMemberProxy._parseInt (id, ValidateUtil.checkObjTypeId);
+      ktayok.fubqht (id, qwqhki.cwibfl);
 
-      NpgsqlConnection conn = _getConnection ();
+      NpgsqlConnection conn = CreateConnectionInternally ();
 
       try
       {
@@ -380,7 +378,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         ObjTypeGetAttrDefs (id, out aoAllAttrDefs);
 
         ObjAttrDefRecord [] aoAttrDefs;
-        aoAttrDefs = aoAllAttrDefs.Where (x => x.IsExtended).ToArray ();
+        aoAttrDefs = aoAllAttrDefs.Where (x => x.StorageType == AttrStorageType.Standard).ToArray ();
 
         // The side table exists only while the type has at least one extended attribute. That is
         // why it is dropped only in that case; with none, dropping would fail on a missing table.
@@ -388,11 +386,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         {
           String sql = "DROP TABLE t_xo_" + id + ";\n";
           _logQuery (sql);
-          NpgsqlCommand sqlComm = _createCommand(conn);
+          NpgsqlCommand sqlComm = CreateBlankSqlCommand(conn);
           sqlComm.CommandText = sql;
 
-          _openConnection (conn);
-          _setCommandTimeout (sqlComm);
+          OpenConnectionInternally (conn);
+          prepareCommand (sqlComm);
           sqlComm.ExecuteNonQuery ();
         }//End if
       }
@@ -406,13 +404,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
       }
       catch (Exception x)
       {
-        PublicStaticMemberProxy._handleExceptionD (x,
-          "PDTX_SCM_OBJTP_NEX", id
-          );
+        ktayok.fubqia(x, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(x, id));
+        ktayok.fubqib(x);
       }
       finally
       {
-        _closeConnection (conn);
+        ReleaseConnectionInternally (conn);
       }
       //End try-catch
     }
@@ -433,21 +430,21 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
     /// </remarks>
     public void ObjTypeDeleteInheritPrepare_Xpm (string objTypeId, string[] aDeleteObjTypeInfo, string[] aDeleteRelTypesFrom, string[] aDeleteRelTypesTo)
     {
-      _validateConnection ();
+      TraceFncApi ();
 
-      ValidateUtil.validateRequired ("objTypeId", objTypeId, true);
-      ValidateUtil.validateRequired ("aDeleteObjTypeInfo", aDeleteObjTypeInfo);
-      ValidateUtil.validateRequired ("aDeleteRelTypesFrom", aDeleteRelTypesFrom);
-      ValidateUtil.validateRequired ("aDeleteRelTypesTo", aDeleteRelTypesTo);
-      _validateFailFast ();
+      qwqhki.cwiber ("objTypeId", objTypeId, true);
+      qwqhki.cwibeq ("aDeleteObjTypeInfo", aDeleteObjTypeInfo);
+      qwqhki.cwibeq ("aDeleteRelTypesFrom", aDeleteRelTypesFrom);
+      qwqhki.cwibeq ("aDeleteRelTypesTo", aDeleteRelTypesTo);
+      NotifyDbModification ();
 
-      NpgsqlConnection conn = _getConnection ();
+      NpgsqlConnection conn = CreateConnectionInternally ();
 
       try
       {
         // The connection opens once before the loops, and every DELETE reuses it. An empty list
         // simply runs no statements for that group.
-        _openConnection (conn);
+        OpenConnectionInternally (conn);
 
         // Every id in the list, the type itself and each subtype, owns its own t_xo_ table. Only
         // rows of instances whose direct type is objTypeId are removed.
@@ -455,8 +452,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         {
           // objTypeId is parsed again on every pass even though it does not change. The loop id is
           // only range-checked, since it is used as a table name rather than as a parameter.
-          int iObjTypeId = PublicStaticMemberProxy._parseInt (objTypeId, ValidateUtil.checkObjTypeId);
-          PublicStaticMemberProxy._parseInt (id, ValidateUtil.checkObjTypeId);
+          int iObjTypeId = ktayok.fubqht (objTypeId, qwqhki.cwibfl);
+          ktayok.fubqht (id, qwqhki.cwibfl);
 
           String sql =
             "DELETE" +
@@ -466,20 +463,20 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             "\n    FROM t_objinst oi" +
             "\n    WHERE oi.c_objtypeid = @objtypeid );\n";
           _logQuery (sql);
-          NpgsqlCommand sqlComm = _createCommand(conn);
+          NpgsqlCommand sqlComm = CreateBlankSqlCommand(conn);
           sqlComm.CommandText = sql;
           // The type id is bound as a parameter, but the table name cannot be bound, so it is
           // concatenated from the checked id.
-          _addInputParameter (sqlComm, "@objtypeid", jqpvwk, iObjTypeId);
-          _setCommandTimeout (sqlComm);
+          AddInputParam (sqlComm, "@objtypeid", IntegerParam1, iObjTypeId);
+          prepareCommand (sqlComm);
 
           sqlComm.ExecuteNonQuery ();
         }//End foreach
 
         foreach (string id in aDeleteRelTypesFrom)
         {
-          int iObjTypeId = PublicStaticMemberProxy._parseInt (objTypeId, ValidateUtil.checkObjTypeId);
-          PublicStaticMemberProxy._parseInt (id, ValidateUtil.checkRelTypeId);
+          int iObjTypeId = ktayok.fubqht (objTypeId, qwqhki.cwibfl);
+          ktayok.fubqht (id, qwqhki.cwibfr);
 
           String sql =
             "DELETE" +
@@ -490,18 +487,18 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             "\n    WHERE oi.c_objtypeid = @objtypeid );\n";
 
           _logQuery (sql);
-          NpgsqlCommand sqlComm = _createCommand(conn);
+          NpgsqlCommand sqlComm = CreateBlankSqlCommand(conn);
           sqlComm.CommandText = sql;
-          _addInputParameter (sqlComm, "@objtypeid", jqpvwk, iObjTypeId);
-          _setCommandTimeout (sqlComm);
+          AddInputParam (sqlComm, "@objtypeid", IntegerParam1, iObjTypeId);
+          prepareCommand (sqlComm);
 
           sqlComm.ExecuteNonQuery ();
         }//End foreach
 
         foreach (string id in aDeleteRelTypesTo)
         {
-          int iObjTypeId = PublicStaticMemberProxy._parseInt (objTypeId, ValidateUtil.checkObjTypeId);
-          PublicStaticMemberProxy._parseInt (id, ValidateUtil.checkRelTypeId);
+          int iObjTypeId = ktayok.fubqht (objTypeId, qwqhki.cwibfl);
+          ktayok.fubqht (id, qwqhki.cwibfr);
 
           String sql =
             "DELETE" +
@@ -511,10 +508,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             "\n    FROM t_objinst oi" +
             "\n    WHERE oi.c_objtypeid = @objtypeid );\n";
           _logQuery (sql);
-          NpgsqlCommand sqlComm = _createCommand(conn);
+          NpgsqlCommand sqlComm = CreateBlankSqlCommand(conn);
           sqlComm.CommandText = sql;
-          _addInputParameter (sqlComm, "@objtypeid", jqpvwk, iObjTypeId);
-          _setCommandTimeout (sqlComm);
+          AddInputParam (sqlComm, "@objtypeid", IntegerParam1, iObjTypeId);
+          prepareCommand (sqlComm);
 
           sqlComm.ExecuteNonQuery ();
         }//End foreach
@@ -529,11 +526,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
       }
       catch (Exception x)
       {
-        PublicStaticMemberProxy._handleException (x);
+        ktayok.fubqib (x);
       }
       finally
       {
-        _closeConnection (conn);
+        ReleaseConnectionInternally (conn);
       }
       //End try-catch
     }
@@ -547,23 +544,23 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
     /// <param name="valueType">The attribute value type.</param>
     public void ObjTypeCreateAttrDef_Xpm (string objTypeId, string attrDefId, AttrValueType valueType)
     {
-      _validateConnection ();
+      TraceFncApi ();
 
-      ValidateUtil.validateRequired ("objTypeId", objTypeId, true);
-      ValidateUtil.validateRequired ("attrDefId", attrDefId, true);
-      _validateFailFast ();
+      qwqhki.cwiber ("objTypeId", objTypeId, true);
+      qwqhki.cwiber ("attrDefId", attrDefId, true);
+      NotifyDbModification ();
 
-      PublicStaticMemberProxy._parseInt (objTypeId, ValidateUtil.checkObjTypeId);
-      PublicStaticMemberProxy._parseInt (attrDefId, ValidateUtil.checkAttrDefId);
+      ktayok.fubqht (objTypeId, qwqhki.cwibfl);
+      ktayok.fubqht (attrDefId, qwqhki.cwibfp);
 
-      NpgsqlConnection conn = _getConnection ();
+      NpgsqlConnection conn = CreateConnectionInternally ();
 
       try
       {
         string sql = null;
 
         // Add attribute to auxiliary table if exists.
-        string dbType = _getAttrDBTypeDef (valueType);
+        string dbType = ConvertAttrValueTypeTxAttributeValueTypePgt (valueType);
 
         ObjAttrDefRecord [] aoAttrDefsDummy;
         ObjTypeGetAttrDefs (objTypeId, out aoAttrDefsDummy);
@@ -571,7 +568,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         // This inspects the attribute definitions as they stand when the call is made. If any
         // extended attribute already exists, the side table is assumed to exist and only a column
         // is added. Otherwise the table is created with this single attribute column.
-        if( aoAttrDefsDummy.Where(x => x.IsExtended == true).ToArray().Length > 0 )
+        if( aoAttrDefsDummy.Where(x => x.StorageType == AttrStorageType.Standard == true).ToArray().Length > 0 )
         {
           sql =
             "ALTER TABLE t_xo_" + objTypeId +
@@ -588,11 +585,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             "ALTER TABLE t_xo_" + objTypeId + " ADD CONSTRAINT FK_t_xr_" + objTypeId + "_objinst FOREIGN KEY (c_id) REFERENCES t_objinst (c_id) ON DELETE CASCADE;\n\n";
         }
         _logQuery (sql);
-        NpgsqlCommand sqlComm = _createCommand(conn);
+        NpgsqlCommand sqlComm = CreateBlankSqlCommand(conn);
         sqlComm.CommandText = sql;
 
-        _openConnection (conn);
-        _setCommandTimeout (sqlComm);
+        OpenConnectionInternally (conn);
+        prepareCommand (sqlComm);
         sqlComm.ExecuteNonQuery ();
       }
       catch (IceNetRuntimeException)
@@ -605,14 +602,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
       }
       catch (Exception x)
       {
-        PublicStaticMemberProxy._handleExceptionD (x,
-          "PDTX_SCM_OBJTP_NEX", objTypeId,
-          "PDTX_SCM_ATRDF_NEX", attrDefId
-          );
+        ktayok.fubqia(x, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(x, objTypeId));
+        ktayok.fubqia(x, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(x, attrDefId));
+        ktayok.fubqib(x);
       }
       finally
       {
-        _closeConnection (conn);
+        ReleaseConnectionInternally (conn);
       }
       //End try-catch
     }
@@ -624,16 +620,16 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
     /// <param name="attrDefId">The attribute definition id.</param>
     public void ObjTypeDeleteAttrDef_Xpm (string objTypeId, string attrDefId)
     {
-      _validateConnection ();
+      TraceFncApi ();
 
-      ValidateUtil.validateRequired ("objTypeId", objTypeId, true);
-      ValidateUtil.validateRequired ("attrDefId", attrDefId, true);
-      _validateFailFast ();
+      qwqhki.cwiber ("objTypeId", objTypeId, true);
+      qwqhki.cwiber ("attrDefId", attrDefId, true);
+      NotifyDbModification ();
 
-      PublicStaticMemberProxy._parseInt (objTypeId, ValidateUtil.checkObjTypeId);
-      PublicStaticMemberProxy._parseInt (attrDefId, ValidateUtil.checkAttrDefId);
+      ktayok.fubqht (objTypeId, qwqhki.cwibfl);
+      ktayok.fubqht (attrDefId, qwqhki.cwibfp);
 
-      NpgsqlConnection conn = _getConnection ();
+      NpgsqlConnection conn = CreateConnectionInternally ();
 
       try
       {
@@ -645,7 +641,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         // This branch assumes the definitions still show other extended attributes after this one
         // is removed. In that case only the column is dropped, and otherwise the whole side table
         // goes.
-        if ( aoAttrDefsDummy.Where(x => x.IsExtended == true).ToArray().Length > 0 )
+        if ( aoAttrDefsDummy.Where(x => x.StorageType == AttrStorageType.Standard == true).ToArray().Length > 0 )
         {
           sql =
             "ALTER TABLE t_xo_" + objTypeId +
@@ -657,11 +653,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             "DROP TABLE t_xo_" + objTypeId + ";\n";
         }
         _logQuery (sql);
-        NpgsqlCommand sqlComm = _createCommand(conn);
+        NpgsqlCommand sqlComm = CreateBlankSqlCommand(conn);
         sqlComm.CommandText = sql;
 
-        _openConnection (conn);
-        _setCommandTimeout (sqlComm);
+        OpenConnectionInternally (conn);
+        prepareCommand (sqlComm);
         sqlComm.ExecuteNonQuery ();
       }
       catch (IceNetRuntimeException)
@@ -674,14 +670,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
       }
       catch (Exception x)
       {
-        PublicStaticMemberProxy._handleExceptionD (x,
-          "PDTX_SCM_OBJTP_NEX", objTypeId,
-          "PDTX_SCM_ATRDF_NEX", attrDefId
-          );
+        ktayok.fubqia(x, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(x, objTypeId));
+        ktayok.fubqia(x, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(x, attrDefId));
+        ktayok.fubqib(x);
       }
       finally
       {
-        _closeConnection (conn);
+        ReleaseConnectionInternally (conn);
       }
       //End try-catch
     }
@@ -719,20 +714,20 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
     /// </remarks>
     public void ObjTypeMoveAttrDef_Xpm (string objTypeIdSrc, string objTypeIdTgt, string attrDefId, AttrValueType valueType, bool isExtendedSrc, bool isExtendedTgt)
     {
-      _validateConnection ();
+      TraceFncApi ();
 
-      ValidateUtil.validateRequired ("objTypeIdSrc", objTypeIdSrc, true);
-      ValidateUtil.validateRequired ("objTypeIdTgt", objTypeIdTgt, true);
-      ValidateUtil.validateRequired ("attrDefId", attrDefId, true);
-      _validateFailFast ();
+      qwqhki.cwiber ("objTypeIdSrc", objTypeIdSrc, true);
+      qwqhki.cwiber ("objTypeIdTgt", objTypeIdTgt, true);
+      qwqhki.cwiber ("attrDefId", attrDefId, true);
+      NotifyDbModification ();
 
-      _setStatementTimeout (TimeOutMode.EXECUTE);
+      RegisterPreCommitAction(ktayop.eoxhrn);
 
-      PublicStaticMemberProxy._parseInt (objTypeIdSrc, ValidateUtil.checkObjTypeId);
-      PublicStaticMemberProxy._parseInt (objTypeIdTgt, ValidateUtil.checkObjTypeId);
-      PublicStaticMemberProxy._parseInt (attrDefId, ValidateUtil.checkAttrDefId);
+      ktayok.fubqht (objTypeIdSrc, qwqhki.cwibfl);
+      ktayok.fubqht (objTypeIdTgt, qwqhki.cwibfl);
+      ktayok.fubqht (attrDefId, qwqhki.cwibfp);
 
-      NpgsqlConnection conn = _getConnection ();
+      NpgsqlConnection conn = CreateConnectionInternally ();
 
       try
       {
@@ -782,12 +777,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             "UPDATE t_xo_" + objTypeIdTgt + " tgt\n" +
             "SET c_a_" + attrDefId + " =\n" +
             "  ( SELECT     ai.c_value\n" +
-            "    FROM       " + _getAttrTableName (valueType) + " ai\n" +
+            "    FROM       " + AttrValueTypeToTableName (valueType) + " ai\n" +
             "    WHERE      ai.c_attrdefid = " + attrDefId + "\n" +
             "    AND        ai.c_objid     = tgt.c_id )\n" +
             "WHERE EXISTS\n" +
             "  ( SELECT     *\n" +
-            "    FROM       " + _getAttrTableName (valueType) + " ai\n" +
+            "    FROM       " + AttrValueTypeToTableName (valueType) + " ai\n" +
             "    INNER JOIN t_objinst oi ON oi.c_id = ai.c_objid\n" +
             "    INNER JOIN t_objtype_cache otc ON oi.c_objtypeid = otc.c_subtypeid\n" +
             "    WHERE      ai.c_objid = tgt.c_id\n" +
@@ -796,21 +791,21 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             "INTO       t_xo_" + objTypeIdTgt + " ( c_id, c_a_" + attrDefId + ")\n" +
             "SELECT     ai.c_objid,\n" +
             "           ai.c_value\n" +
-            "FROM       " + _getAttrTableName(valueType) + " ai\n" +
+            "FROM       " + AttrValueTypeToTableName(valueType) + " ai\n" +
             "INNER JOIN t_objinst oi ON oi.c_id = ai.c_objid\n" +
             "INNER JOIN t_objtype_cache otc ON oi.c_objtypeid = otc.c_subtypeid\n" +
             "WHERE      otc.c_objtypeid = " + objTypeIdTgt + "\n" +
             "AND        ai.c_attrdefid = " + attrDefId + "\n" +
             "AND        ai.c_objid NOT IN ( SELECT c_id FROM t_xo_" + objTypeIdTgt + " );\n\n" +
             "DELETE\n" +
-            "FROM       " + _getAttrTableName(valueType) + "\n" +
+            "FROM       " + AttrValueTypeToTableName(valueType) + "\n" +
             "WHERE      c_attrdefid = " + attrDefId + ";\n";
         }
         else if (isExtendedSrc && !isExtendedTgt)
         {
           sql =
             "INSERT\n" +
-            "INTO       " + _getAttrTableName (valueType) + "\n" +
+            "INTO       " + AttrValueTypeToTableName (valueType) + "\n" +
             "(\n" +
             "    c_objid,\n" +
             "    c_attrdefid,\n" +
@@ -829,14 +824,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         {
           // Both flags false is rejected. In that case the attribute stays in generic storage, so
           // there is nothing to move here.
-          CExceptionCaster.throwRuntimeException (null, "ObjTypeMoveAttrDef_Xpm does not allow !isExtendedSrc && !isExtendedTgt.");
+          qwqhkm.gpnvzf (null, "ObjTypeMoveAttrDef_Xpm does not allow !isExtendedSrc && !isExtendedTgt.");
         }
         _logQuery (sql);
-        NpgsqlCommand sqlComm = _createCommand(conn);
+        NpgsqlCommand sqlComm = CreateBlankSqlCommand(conn);
         sqlComm.CommandText = sql;
 
-        _openConnection (conn);
-        _setCommandTimeout (sqlComm);
+        OpenConnectionInternally (conn);
+        prepareCommand (sqlComm);
         sqlComm.ExecuteNonQuery ();
 
         // The source column is dropped only after the copy has run. Dropping it first would lose
@@ -856,11 +851,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
       }
       catch (Exception x)
       {
-        PublicStaticMemberProxy._handleException (x);
+        ktayok.fubqib (x);
       }
       finally
       {
-        _closeConnection (conn);
+        ReleaseConnectionInternally (conn);
       }
       //End try-catch
     }

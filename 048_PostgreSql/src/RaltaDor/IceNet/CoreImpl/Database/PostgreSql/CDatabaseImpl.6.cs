@@ -1,9 +1,7 @@
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.Error;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.CoreImpl.Base;
-using RaltaDor.IceNet.Core.Mem;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using Npgsql;
@@ -12,13 +10,16 @@ using System.Data;
 using System.Text;
 using System.Security;
 using System.Globalization;
+using System;
+using System.Linq;
+using System.Collections.Generic;
 
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
 
 
 // represents the DB functionality.
-public partial class CDatabaseImpl : IDatabase, ICommandFactory
+public partial class CDatabase : IDatabase, ICommandFactory
 {
 	//──────────────────────────────────────────────────────────────────────
 	#region public XpmObject events
@@ -27,45 +28,45 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
 
 	public void RelationshipTouch_Xpm(string id)
 	{
-        DBC_CHECK_REGISTERED ();
-        CCheck.StringValue ("id", id, true);
+        TraceFncApi ();
+        qwqhki.cwiber ("id", id, true);
 
-        DBC_CHECK_WRITEABLE ();
+        NotifyDbModification ();
 
         // extract local id and type id from relationship instance.
         int rid;
         string sTypeId;
         // The id is a concatenation of local id and type id. The overload with a throw handler
         // raises the invalid-id error instead of returning false.
-        CDatabaseDriverUtils.DeconcatenateRelationship (id, CCheck.ThrowInvalidRelationshipId, out rid, out sTypeId);
+        ktayok.DeconcatenateRelationship (id, v => ExceptionHelper.ThrowModelError2900(null, v), out rid, out sTypeId);
 
 
         // check if this party instance exists.
-        DB_CHECK_OBJINST_EXISTS ("t_party", jnnxca.UserId, CCheck.ThrowUserIdNotExisting);
+        DB_CHECK_OBJINST_EXISTS ("t_party", updateContext.UserIdInteger, ExceptionHelper.ThrowDatabaseError4320);
 
 
         // check if a relationship instance with this local id exists.        
-        DB_CHECK_OBJECTINSTXR_EXISTS (sTypeId, rid, () => CCheck.ThrowRelationshipNotExisting (null, id));
+        DB_CHECK_OBJECTINSTXR_EXISTS (sTypeId, rid, () => ExceptionHelper.ThrowModelError2900 (null, id));
 
         string sSql = "UPDATE t_xr_" + SQL_NAME (sTypeId) + "\n";
             sSql += "SET c_mdfd_by = @userid,\n";
             sSql += "    c_mdfd_on = @timestamp\n";
             sSql += "WHERE c_localid = @localid";
 
-        DBG_TRACE (sSql);
+        logger.Debug (sSql);
 
-        NpgsqlConnection npgSqlConnection = MAKE_CONNECTION ();
+        NpgsqlConnection npgSqlConnection = CreateConnectionInternally ();
 
         try
         {
-            NpgsqlCommand npgSqlCommand = GetCommand (npgSqlConnection);
+            NpgsqlCommand npgSqlCommand = CreateBlankSqlCommand (npgSqlConnection);
 
             npgSqlCommand.CommandText = sSql;
 
-            SET_PARAM (npgSqlCommand, "@localid", jqpvwk, rid);
-            SET_PARAM (npgSqlCommand, "@userid", jqpvwk, jnnxca.UserId);
-            SET_PARAM (npgSqlCommand, "@timestamp", jqpvxs, jnnxca.Timestamp);
-            OPEN_CONNECTION (npgSqlConnection);
+            AddInputParam (npgSqlCommand, "@localid", IntegerParam1, rid);
+            AddInputParam (npgSqlCommand, "@userid", IntegerParam1, updateContext.UserIdInteger);
+            AddInputParam (npgSqlCommand, "@timestamp", TimestampParam2, updateContext.Timestamp);
+            OpenConnectionInternally (npgSqlConnection);
             npgSqlCommand.ExecuteNonQuery ();
         }
         catch (IceNetRuntimeException)
@@ -81,53 +82,53 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
             // The driver message is matched against these marker texts, which are assumed to come
             // from database-side checks. The first match throws; unmatched errors fall through to
             // RuntimeError.
-            CDatabaseDriverUtils.IfException (ex, "PDTX_ADM_USRID_NEX", () => CCheck.ThrowUserIdNotExisting (ex, jnnxca.UserId.ToString (CultureInfo.InvariantCulture)));
-            CDatabaseDriverUtils.IfException (ex, "PDTX_INS_RELTN_NEX", () => CCheck.ThrowRelationshipNotExisting (ex, id));
+            ktayok.fubqia (ex, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320 (ex, updateContext.UserIdInteger.ToString (CultureInfo.InvariantCulture)));
+            ktayok.fubqia (ex, "PDTX_INS_RELTN_NEX", () => ExceptionHelper.ThrowModelError2900 (ex, id));
 
-            CDatabaseDriverUtils.RuntimeError (ex);
+            ktayok.fubqib (ex);
         }
         finally
         {
-            CLOSE_CONNECTION (npgSqlConnection);
+            ReleaseConnectionInternally (npgSqlConnection);
         }
     }
     
 
 	public void RelationshipSetPos_Xpm (string id, Direction direction, int pos)
 	{
-        DBC_CHECK_REGISTERED ();
-        CCheck.StringValue ("id", id, true);
+        TraceFncApi ();
+        qwqhki.cwiber ("id", id, true);
 
 
-        DBC_CHECK_WRITEABLE ();
+        NotifyDbModification ();
 
         // extract local id and type id from relationship instance.
         int rid;
         string sTypeId;
-        CDatabaseDriverUtils.DeconcatenateRelationship (id, CCheck.ThrowInvalidRelationshipId, out rid, out sTypeId);
+        ktayok.DeconcatenateRelationship (id, v => ExceptionHelper.ThrowModelError2900(null, v), out rid, out sTypeId);
 
         // check if a relationship instance with this local id exists.
-        DB_CHECK_OBJECTINSTXR_EXISTS (sTypeId, rid, () => CCheck.ThrowRelationshipNotExisting (null, id));
+        DB_CHECK_OBJECTINSTXR_EXISTS (sTypeId, rid, () => ExceptionHelper.ThrowModelError2900 (null, id));
 
         string sSql = "UPDATE t_xr_" + SQL_NAME (sTypeId) + "\n";
             // Only the literal "from" or "to" is spliced into the column name, so the SQL stays
             // within two fixed columns: any direction other than FROM writes c_posto.
-            sSql += "SET c_pos" + (direction == Direction.FROM ? "from" : "to") + " = @pos\n"; 
+            sSql += "SET c_pos" + (direction == Direction.From ? "from" : "to") + " = @pos\n"; 
             sSql += "WHERE c_localid = @localid;";
  
-        DBG_TRACE (sSql);
+        logger.Debug (sSql);
 
-        NpgsqlConnection npgSqlConnection = MAKE_CONNECTION ();
+        NpgsqlConnection npgSqlConnection = CreateConnectionInternally ();
 
         try
         {
-            NpgsqlCommand     npgSqlCommand = GetCommand (npgSqlConnection) ;
+            NpgsqlCommand     npgSqlCommand = CreateBlankSqlCommand (npgSqlConnection) ;
             npgSqlCommand.CommandText = sSql ;
             
-            SET_PARAM (npgSqlCommand, "@localid", jqpvwk, rid);
-            SET_PARAM (npgSqlCommand, "@pos", jqpvxl, pos);
+            AddInputParam (npgSqlCommand, "@localid", IntegerParam1, rid);
+            AddInputParam (npgSqlCommand, "@pos", IntegerParam3, pos);
 
-            OPEN_CONNECTION (npgSqlConnection);
+            OpenConnectionInternally (npgSqlConnection);
             npgSqlCommand.ExecuteNonQuery ();
         }
         catch (IceNetRuntimeException)
@@ -140,21 +141,21 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            CDatabaseDriverUtils.IfException (ex, "PDTX_INS_RELTN_NEX", () => CCheck.ThrowRelationshipNotExisting (ex, id));
+            ktayok.fubqia (ex, "PDTX_INS_RELTN_NEX", () => ExceptionHelper.ThrowModelError2900 (ex, id));
 
-            CDatabaseDriverUtils.RuntimeError (ex);
+            ktayok.fubqib (ex);
         }
         finally
         {
-            CLOSE_CONNECTION (npgSqlConnection);
+            ReleaseConnectionInternally (npgSqlConnection);
         }
 	}
 
 
 	public void RelationshipGetDetails_Xpm(string id, out bool isFound, out RelRecord sRel)
 	{ 
-        DBC_CHECK_REGISTERED ();
-        CCheck.StringValue ("id", id, true);
+        TraceFncApi ();
+        qwqhki.cwiber ("id", id, true);
 
         isFound = false;
         sRel = new RelRecord ();
@@ -165,7 +166,7 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         string sTypeId;
         // This overload reports failure through its return value instead of throwing. A malformed
         // id therefore gives isFound = false, like an id with no row.
-        bool isDeconcatenated = CDatabaseDriverUtils.DeconcatenateRelationship (id, out localId, out sTypeId);
+        bool isDeconcatenated = ktayok.DeconcatenateRelationship (id, out localId, out sTypeId);
 
         if (!isDeconcatenated)
         {
@@ -173,7 +174,7 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         }
 
         // extract object instance information.
-        NpgsqlConnection npgSqlConnection = MAKE_CONNECTION ();
+        NpgsqlConnection npgSqlConnection = CreateConnectionInternally ();
 
         try
         {
@@ -193,13 +194,13 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                 sSql += "WHERE      ri.c_localid = @localid;";
 
 
-            DBG_TRACE (sSql);
+            logger.Debug (sSql);
 
-            NpgsqlCommand npgSqlCommand = GetCommand (npgSqlConnection);
+            NpgsqlCommand npgSqlCommand = CreateBlankSqlCommand (npgSqlConnection);
             npgSqlCommand.CommandText = sSql ;
-            SET_PARAM (npgSqlCommand, "@localid", jqpvwk, localId);
+            AddInputParam (npgSqlCommand, "@localid", IntegerParam1, localId);
 
-            OPEN_CONNECTION (npgSqlConnection);
+            OpenConnectionInternally (npgSqlConnection);
 
             using (NpgsqlDataReader npgSqlDataReader = npgSqlCommand.ExecuteReader ())
             {
@@ -216,9 +217,9 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                     // Names are trimmed at the end because the party name column may be
                     // blank-padded.
                     sRel.CreatedBy   = npgSqlDataReader.GetString (3).TrimEnd();
-                    sRel.CreatedOn   = OBTIMPL.ToDateTimeOffsetUtc (npgSqlDataReader.GetDateTime (4));
+                    sRel.CreatedOn   = qwqhkk.pypmtc (npgSqlDataReader.GetDateTime (4));
                     sRel.ChangedBy   = npgSqlDataReader.GetString (5).TrimEnd();
-                    sRel.ChangedOn   = OBTIMPL.ToDateTimeOffsetUtc (npgSqlDataReader.GetDateTime (6));
+                    sRel.ChangedOn   = qwqhkk.pypmtc (npgSqlDataReader.GetDateTime (6));
                 }
             }
         }
@@ -232,20 +233,20 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            CDatabaseDriverUtils.RuntimeError (ex);
+            ktayok.fubqib (ex);
         }
         finally
         {
-            CLOSE_CONNECTION (npgSqlConnection) ;
+            ReleaseConnectionInternally (npgSqlConnection) ;
         }
 	}
 
 
     public void RelationshipGetAttrValue_Xpm(string id, string attrDefId, AttrValueType attrValueType, out object? attrValue, out bool isAttrValueAssigned)
     { 
-        DBC_CHECK_REGISTERED ();
-        CCheck.StringValue ("id", id, true);
-        CCheck.StringValue ("attrDefId", attrDefId, true);
+        TraceFncApi ();
+        qwqhki.cwiber ("id", id, true);
+        qwqhki.cwiber ("attrDefId", attrDefId, true);
 
 
         attrValue = null;
@@ -253,10 +254,10 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
 
 
         // extract local id and type id from relationship instance.
-        CDatabaseDriverUtils.DeconcatenateRelationship (id, CCheck.ThrowInvalidRelationshipId, out int localId, out string sTypeId);
+        ktayok.DeconcatenateRelationship (id, v => ExceptionHelper.ThrowModelError2900(null, v), out int localId, out string sTypeId);
 
 
-        NpgsqlConnection npgSqlConnection = MAKE_CONNECTION ();
+        NpgsqlConnection npgSqlConnection = CreateConnectionInternally ();
 
         try
         {
@@ -264,14 +265,14 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                 sSql += "FROM t_xr_" + SQL_NAME (sTypeId) + " ri\n";
                 sSql += "WHERE ri.c_localid\t= @localid;";
 
-            DBG_TRACE (sSql);
+            logger.Debug (sSql);
 
-            NpgsqlCommand npgSqlCommand = GetCommand (npgSqlConnection);
+            NpgsqlCommand npgSqlCommand = CreateBlankSqlCommand (npgSqlConnection);
             npgSqlCommand.CommandText = sSql ;
 
-            SET_PARAM (npgSqlCommand, "@localid", jqpvwk, localId);
+            AddInputParam (npgSqlCommand, "@localid", IntegerParam1, localId);
 
-            OPEN_CONNECTION (npgSqlConnection);
+            OpenConnectionInternally (npgSqlConnection);
 
             using (NpgsqlDataReader npgSqlDataReader = npgSqlCommand.ExecuteReader ())
             {
@@ -283,7 +284,7 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
 
                     if (isAttrValueAssigned)
                     {
-                        if ((attrValueType == AttrValueType.TEXT) || ((attrValueType == AttrValueType.REFERENCE)))
+                        if ((attrValueType == AttrValueType.String) || ((attrValueType == AttrValueType.Enum)))
                         {
                             attrValue = npgSqlDataReader.GetString (0);
                         }
@@ -297,15 +298,15 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                         {
                             attrValue = npgSqlDataReader.GetInt64 (0);
                         }
-                        else if (attrValueType == AttrValueType.REAL)
+                        else if (attrValueType == AttrValueType.Real)
                         {
                             attrValue = npgSqlDataReader.GetDouble (0);
                         }
-                        else if (attrValueType == AttrValueType.DATE)
+                        else if (attrValueType == AttrValueType.DateTime)
                         {
                             // DATE columns are TIMESTAMP without a zone. The stored value is read
                             // as UTC.
-                            attrValue = OBTIMPL.ToDateTimeOffsetUtc (npgSqlDataReader.GetDateTime (0));
+                            attrValue = qwqhkk.pypmtc (npgSqlDataReader.GetDateTime (0));
                         }
                         else
                         {
@@ -327,30 +328,30 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            CDatabaseDriverUtils.RuntimeError (ex);
+            ktayok.fubqib (ex);
         }
         finally
         {
-            CLOSE_CONNECTION (npgSqlConnection);
+            ReleaseConnectionInternally (npgSqlConnection);
         }
     }
 
 
     public void RelationshipGetAttrValues_Xpm(string id, IRelType pRelType, out RelAttrValueRecord[] aAttrValues)
     { 
-        DBC_CHECK_REGISTERED ();
-        CCheck.StringValue ("id", id, true);
-        CCheck.NotNull ("pRelType", pRelType);
+        TraceFncApi ();
+        qwqhki.cwiber ("id", id, true);
+        qwqhki.cwibeq ("pRelType", pRelType);
 
 
         // extract local id and type id from relationship instance.
-        CDatabaseDriverUtils.DeconcatenateRelationship (id, CCheck.ThrowInvalidRelationshipId, out int localId, out string sTypeId);
+        ktayok.DeconcatenateRelationship (id, v => ExceptionHelper.ThrowModelError2900(null, v), out int localId, out string sTypeId);
 
 
         List<RelAttrValueRecord> aAttrValuesList = new List<RelAttrValueRecord> ();
 
         // include only existing non reference attributes.
-        IRelAttrDef[] aAttrDefs = pRelType.GetAttrDefs ().Where (_ => _.AttrType.ValueType != AttrValueType.REFERENCE).ToArray ();
+        IRelAttrDef[] aAttrDefs = pRelType.GetAttrDefs ().Where (_ => _.AttrType.ValueType != AttrValueType.Enum).ToArray ();
 
 
         // With no columns the SELECT would be invalid SQL, so no query is sent and an empty array
@@ -361,7 +362,7 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
             return;
         }
 
-        NpgsqlConnection npgSqlConnection = MAKE_CONNECTION ();
+        NpgsqlConnection npgSqlConnection = CreateConnectionInternally ();
 
         try
         {
@@ -380,14 +381,14 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
 
             string sSql = sSqlAttrList.ToString ();
 
-            DBG_TRACE (sSql);
+            logger.Debug (sSql);
 
-            NpgsqlCommand npgSqlCommand = GetCommand (npgSqlConnection);
+            NpgsqlCommand npgSqlCommand = CreateBlankSqlCommand (npgSqlConnection);
             npgSqlCommand.CommandText = sSql ;
 
-            SET_PARAM (npgSqlCommand, "@localid", jqpvwk, localId);
+            AddInputParam (npgSqlCommand, "@localid", IntegerParam1, localId);
 
-            OPEN_CONNECTION (npgSqlConnection);
+            OpenConnectionInternally (npgSqlConnection);
 
             using (NpgsqlDataReader npgSqlDataReader = npgSqlCommand.ExecuteReader ())
             {
@@ -405,7 +406,7 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                             sRelAttrValue.AttrDefId = aAttrDefs[i].Id;
                             sRelAttrValue.ValueType = aAttrDefs[i].AttrType.ValueType;
 
-                            if ((sRelAttrValue.ValueType == AttrValueType.TEXT) || (sRelAttrValue.ValueType == AttrValueType.REFERENCE))
+                            if ((sRelAttrValue.ValueType == AttrValueType.String) || (sRelAttrValue.ValueType == AttrValueType.Enum))
                             {
                                 sRelAttrValue.AttrValue = npgSqlDataReader.GetString (i);
                             }
@@ -417,13 +418,13 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                             {
                                 sRelAttrValue.AttrValue = npgSqlDataReader.GetInt64 (i);
                             }
-                            else if (sRelAttrValue.ValueType == AttrValueType.REAL)
+                            else if (sRelAttrValue.ValueType == AttrValueType.Real)
                             {
                                 sRelAttrValue.AttrValue = npgSqlDataReader.GetDouble (i);
                             }
-                            else if (sRelAttrValue.ValueType == AttrValueType.DATE)
+                            else if (sRelAttrValue.ValueType == AttrValueType.DateTime)
                             {
-                                sRelAttrValue.AttrValue = OBTIMPL.ToDateTimeOffsetUtc (npgSqlDataReader.GetDateTime (i));
+                                sRelAttrValue.AttrValue = qwqhkk.pypmtc (npgSqlDataReader.GetDateTime (i));
                             }
                             else
                             {
@@ -446,11 +447,11 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            CDatabaseDriverUtils.RuntimeError (ex);
+            ktayok.fubqib (ex);
         }
         finally
         {
-            CLOSE_CONNECTION (npgSqlConnection);
+            ReleaseConnectionInternally (npgSqlConnection);
         }
 
 
@@ -460,21 +461,21 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
 
     public void RelationshipSetAttrValues_Xpm(string id, RelAttrValueRecord[] aAttrValues)
     {
-        DBC_CHECK_REGISTERED ();
-        CCheck.StringValue ("id", id, true);
-        CCheck.NotNull ("aAttrValues", aAttrValues);
+        TraceFncApi ();
+        qwqhki.cwiber ("id", id, true);
+        qwqhki.cwibeq ("aAttrValues", aAttrValues);
 
 
-        DBC_CHECK_WRITEABLE ();
+        NotifyDbModification ();
 
         // extract local id and type id from relationship instance.
         int localId;
         string sTypeId;
-        CDatabaseDriverUtils.DeconcatenateRelationship (id, CCheck.ThrowInvalidRelationshipId, out localId, out sTypeId);
+        ktayok.DeconcatenateRelationship (id, v => ExceptionHelper.ThrowModelError2900(null, v), out localId, out sTypeId);
 
 
         // check if a relationship instance with this local id exists.
-        DB_CHECK_OBJECTINSTXR_EXISTS (sTypeId, localId, () => CCheck.ThrowRelationshipNotExisting (null, id));
+        DB_CHECK_OBJECTINSTXR_EXISTS (sTypeId, localId, () => ExceptionHelper.ThrowModelError2900 (null, id));
 
 
         // An empty array makes the SET list empty and the UPDATE invalid. The method returns after
@@ -485,7 +486,7 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         }
 
 
-        NpgsqlConnection npgSqlConnection = MAKE_CONNECTION ();
+        NpgsqlConnection npgSqlConnection = CreateConnectionInternally ();
 
         try
         {
@@ -502,41 +503,41 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
 
             string sSql = sSqlAttrList.ToString ();
 
-            DBG_TRACE (sSql);
+            logger.Debug (sSql);
 
-            NpgsqlCommand npgSqlCommand = GetCommand (npgSqlConnection);
+            NpgsqlCommand npgSqlCommand = CreateBlankSqlCommand (npgSqlConnection);
             npgSqlCommand.CommandText = sSql ;
 
-            SET_PARAM (npgSqlCommand, "@localid", jqpvwk, localId);
+            AddInputParam (npgSqlCommand, "@localid", IntegerParam1, localId);
 
             for (int i = 0; i < aAttrValues.Length; i++)
             {
-                if ((aAttrValues[i].ValueType == AttrValueType.TEXT) || (aAttrValues[i].ValueType == AttrValueType.REFERENCE))
+                if ((aAttrValues[i].ValueType == AttrValueType.String) || (aAttrValues[i].ValueType == AttrValueType.Enum))
                 {
                     // The parameter name here is not passed through SQL_NAME, while the SQL text
                     // uses SQL_NAME. This matches only because SQL_NAME returns a valid name
                     // unchanged.
-                    SET_PARAM (npgSqlCommand, "@value_" + aAttrValues[i].AttrDefId, jqpvxm, (string)aAttrValues[i].AttrValue!);
+                    AddInputParam (npgSqlCommand, "@value_" + aAttrValues[i].AttrDefId, Varchar256Param9, (string)aAttrValues[i].AttrValue!);
                 }
                 else if (aAttrValues [i].ValueType == AttrValueType.BOOL)
                 {
                     // BOOL is written as 0L or 1L into the BIGINT column, the reverse of the
                     // non-zero test used when reading.
-                    SET_PARAM (npgSqlCommand, "@value_" + aAttrValues[i].AttrDefId, jqpvxn, ((bool)aAttrValues[i].AttrValue! == false ? 0L : 1L));
+                    AddInputParam (npgSqlCommand, "@value_" + aAttrValues[i].AttrDefId, BigintParam3, ((bool)aAttrValues[i].AttrValue! == false ? 0L : 1L));
                 }
                 else if (aAttrValues [i].ValueType == AttrValueType.INT)
                 {
-                    SET_PARAM (npgSqlCommand, "@value_" + aAttrValues[i].AttrDefId, jqpvxn, (long)aAttrValues[i].AttrValue!);
+                    AddInputParam (npgSqlCommand, "@value_" + aAttrValues[i].AttrDefId, BigintParam3, (long)aAttrValues[i].AttrValue!);
                 }
-                else if (aAttrValues [i].ValueType == AttrValueType.REAL)
+                else if (aAttrValues [i].ValueType == AttrValueType.Real)
                 {
-                    SET_PARAM (npgSqlCommand, "@value_" + aAttrValues[i].AttrDefId, jqpvxo, (double)aAttrValues[i].AttrValue!);
+                    AddInputParam (npgSqlCommand, "@value_" + aAttrValues[i].AttrDefId, DoubleParam, (double)aAttrValues[i].AttrValue!);
                 }
-                else if (aAttrValues [i].ValueType == AttrValueType.DATE)
+                else if (aAttrValues [i].ValueType == AttrValueType.DateTime)
                 {
                     // DATE values must arrive as DateTime; the read side returns DateTimeOffset,
                     // so a value that was read and is written back unchanged fails this cast.
-                    SET_PARAM (npgSqlCommand, "@value_" + aAttrValues[i].AttrDefId, jqpvxp, (DateTime)aAttrValues[i].AttrValue!);
+                    AddInputParam (npgSqlCommand, "@value_" + aAttrValues[i].AttrDefId, TimestampParam1, (DateTime)aAttrValues[i].AttrValue!);
                 }
                 else
                 {
@@ -546,7 +547,7 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                 }
             }
 
-            OPEN_CONNECTION (npgSqlConnection);
+            OpenConnectionInternally (npgSqlConnection);
             npgSqlCommand.ExecuteNonQuery ();
         }
         catch (IceNetRuntimeException)
@@ -559,35 +560,35 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            CDatabaseDriverUtils.IfException (ex, "PDTX_INS_RELTN_NEX", () => CCheck.ThrowRelationshipNotExisting (ex, id));
+            ktayok.fubqia (ex, "PDTX_INS_RELTN_NEX", () => ExceptionHelper.ThrowModelError2900 (ex, id));
 
-            CDatabaseDriverUtils.RuntimeError (ex);
+            ktayok.fubqib (ex);
         }
         finally
         {
-            CLOSE_CONNECTION (npgSqlConnection);
+            ReleaseConnectionInternally (npgSqlConnection);
         }
     }
 
 
     public void RelationshipRemoveAttrValues_Xpm(string id, RelAttrValueRecord[] aAttrValues)
     { 
-        DBC_CHECK_REGISTERED ();
-        CCheck.StringValue ("id", id, true);
-        CCheck.NotNull ("aAttrValues", aAttrValues);
+        TraceFncApi ();
+        qwqhki.cwiber ("id", id, true);
+        qwqhki.cwibeq ("aAttrValues", aAttrValues);
 
 
-        DBC_CHECK_WRITEABLE ();
+        NotifyDbModification ();
         
 
         // extract local id and type id from relationship instance.
         int localId;
         string sTypeId;
-        CDatabaseDriverUtils.DeconcatenateRelationship (id, CCheck.ThrowInvalidRelationshipId, out localId, out sTypeId);
+        ktayok.DeconcatenateRelationship (id, v => ExceptionHelper.ThrowModelError2900(null, v), out localId, out sTypeId);
 
 
         // check if a relationship instance with this local id exists.
-        DB_CHECK_OBJECTINSTXR_EXISTS (sTypeId, localId, () => CCheck.ThrowRelationshipNotExisting (null, id));
+        DB_CHECK_OBJECTINSTXR_EXISTS (sTypeId, localId, () => ExceptionHelper.ThrowModelError2900 (null, id));
 
         // Same guard as in the set method: without values there is no SET list to send.
         if (aAttrValues.Length == 0)
@@ -596,7 +597,7 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         }
 
 
-        NpgsqlConnection npgSqlConnection = MAKE_CONNECTION ();
+        NpgsqlConnection npgSqlConnection = CreateConnectionInternally ();
 
         try
         {
@@ -613,14 +614,14 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
 
             string sSql = sSqlAttrList.ToString ();
 
-            DBG_TRACE (sSql);
+            logger.Debug (sSql);
 
-            NpgsqlCommand npgSqlCommand = GetCommand (npgSqlConnection);
+            NpgsqlCommand npgSqlCommand = CreateBlankSqlCommand (npgSqlConnection);
             npgSqlCommand.CommandText = sSql ;
 
-            SET_PARAM (npgSqlCommand, "@localid", jqpvwk, localId);
+            AddInputParam (npgSqlCommand, "@localid", IntegerParam1, localId);
 
-            OPEN_CONNECTION (npgSqlConnection);
+            OpenConnectionInternally (npgSqlConnection);
             npgSqlCommand.ExecuteNonQuery ();
         }
         catch (IceNetRuntimeException)
@@ -633,27 +634,27 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            CDatabaseDriverUtils.IfException (ex, "PDTX_INS_RELTN_NEX", () => CCheck.ThrowRelationshipNotExisting (ex, id));
+            ktayok.fubqia (ex, "PDTX_INS_RELTN_NEX", () => ExceptionHelper.ThrowModelError2900 (ex, id));
 
-            CDatabaseDriverUtils.RuntimeError (ex);
+            ktayok.fubqib (ex);
         }
         finally
         {
-            CLOSE_CONNECTION (npgSqlConnection);
+            ReleaseConnectionInternally (npgSqlConnection);
         }
     }
 
 
     public void RelationshipGetAttrBulk_Xpm(string id, out byte[]? aDbAttrBulk)
     { 
-        DBC_CHECK_REGISTERED ();
-        CCheck.StringValue ("id", id, true);
+        TraceFncApi ();
+        qwqhki.cwiber ("id", id, true);
 
 
         // extract local id and type id from relationship instance.
         int localId;
         string sTypeId;
-        CDatabaseDriverUtils.DeconcatenateRelationship (id, CCheck.ThrowInvalidRelationshipId, out localId, out sTypeId);
+        ktayok.DeconcatenateRelationship (id, v => ExceptionHelper.ThrowModelError2900(null, v), out localId, out sTypeId);
 
 
         // It stays null when there is no row or c_bulk is NULL. A caller cannot tell those two
@@ -662,19 +663,19 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
 
 
         // extract bulk data.
-        NpgsqlConnection npgSqlConnection = MAKE_CONNECTION ();
+        NpgsqlConnection npgSqlConnection = CreateConnectionInternally ();
 
         try
         {
             string sSql = "SELECT c_bulk FROM t_xr_" + SQL_NAME (sTypeId) + " WHERE c_localid = @localid";
 
-            DBG_TRACE (sSql);
+            logger.Debug (sSql);
 
-            NpgsqlCommand npgSqlCommand = GetCommand (npgSqlConnection);
+            NpgsqlCommand npgSqlCommand = CreateBlankSqlCommand (npgSqlConnection);
             npgSqlCommand.CommandText = sSql ;
-            SET_PARAM (npgSqlCommand, "@localid", jqpvwk, localId);
+            AddInputParam (npgSqlCommand, "@localid", IntegerParam1, localId);
 
-            OPEN_CONNECTION (npgSqlConnection);
+            OpenConnectionInternally (npgSqlConnection);
             // SequentialAccess streams the column instead of buffering the whole row, which suits
             // large binary values. The column must then be read in order, as here.
             using (NpgsqlDataReader npgSqlDataReader = npgSqlCommand.ExecuteReader (CommandBehavior.SequentialAccess))
@@ -700,39 +701,39 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            CDatabaseDriverUtils.RuntimeError (ex);
+            ktayok.fubqib (ex);
         }
         finally
         {
-            CLOSE_CONNECTION (npgSqlConnection);
+            ReleaseConnectionInternally (npgSqlConnection);
         }
     }
     
 
     public void RelationshipSetAttrBulk_Xpm(string id, byte[]? aDbAttrBulk)
     { 
-        DBC_CHECK_REGISTERED ();
-        CCheck.StringValue ("id", id, true);
+        TraceFncApi ();
+        qwqhki.cwiber ("id", id, true);
         // A null array is rejected. Clearing the data goes through RelationshipRemoveAttrBulk_Xpm,
         // which writes NULL, and an empty array stores zero bytes instead of NULL.
-        CCheck.NotNull ("aDbAttrBulk", aDbAttrBulk);
+        qwqhki.cwibeq ("aDbAttrBulk", aDbAttrBulk);
 
 
-        DBC_CHECK_WRITEABLE ();
+        NotifyDbModification ();
 
 
         // extract local id and type id from relationship instance.
         int localId;
         string sTypeId;
-        CDatabaseDriverUtils.DeconcatenateRelationship (id, CCheck.ThrowInvalidRelationshipId, out localId, out sTypeId);
+        ktayok.DeconcatenateRelationship (id, v => ExceptionHelper.ThrowModelError2900(null, v), out localId, out sTypeId);
 
 
         // check if a relationship instance with this local id exists.
-        DB_CHECK_OBJECTINSTXR_EXISTS (sTypeId, localId, () => CCheck.ThrowRelationshipNotExisting (null, id));
+        DB_CHECK_OBJECTINSTXR_EXISTS (sTypeId, localId, () => ExceptionHelper.ThrowModelError2900 (null, id));
 
 
 
-        NpgsqlConnection npgSqlConnection = MAKE_CONNECTION ();
+        NpgsqlConnection npgSqlConnection = CreateConnectionInternally ();
 
         try
         {
@@ -740,15 +741,15 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                     sSql += "SET c_bulk = @bulk\n";
                     sSql += "WHERE c_localid = @localid";
 
-            DBG_TRACE (sSql);
+            logger.Debug (sSql);
 
-            NpgsqlCommand npgSqlCommand = GetCommand (npgSqlConnection);
+            NpgsqlCommand npgSqlCommand = CreateBlankSqlCommand (npgSqlConnection);
             npgSqlCommand.CommandText = sSql ;
 
-            SET_PARAM (npgSqlCommand, "@localid", jqpvwk, localId);
-            SET_PARAM (npgSqlCommand, "@bulk", jqpvxx, aDbAttrBulk);
+            AddInputParam (npgSqlCommand, "@localid", IntegerParam1, localId);
+            AddInputParam (npgSqlCommand, "@bulk", ByteaParam, aDbAttrBulk);
 
-            OPEN_CONNECTION (npgSqlConnection);
+            OpenConnectionInternally (npgSqlConnection);
             npgSqlCommand.ExecuteNonQuery ();
         }
         catch (IceNetRuntimeException)
@@ -761,37 +762,37 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            CDatabaseDriverUtils.IfException (ex, "PDTX_INS_RELTN_NEX", () => CCheck.ThrowRelationshipNotExisting (ex, id));
+            ktayok.fubqia (ex, "PDTX_INS_RELTN_NEX", () => ExceptionHelper.ThrowModelError2900 (ex, id));
 
-            CDatabaseDriverUtils.RuntimeError (ex);
+            ktayok.fubqib (ex);
         }
         finally
         {
-            CLOSE_CONNECTION (npgSqlConnection);
+            ReleaseConnectionInternally (npgSqlConnection);
         }
     }
 
 
     public void RelationshipRemoveAttrBulk_Xpm(string id)
     { 
-        DBC_CHECK_REGISTERED ();
-        CCheck.StringValue ("id", id, true);
+        TraceFncApi ();
+        qwqhki.cwiber ("id", id, true);
 
 
-        DBC_CHECK_WRITEABLE ();
+        NotifyDbModification ();
 
 
         // extract local id and type id from relationship instance.
         int localId;
         string sTypeId;
-        CDatabaseDriverUtils.DeconcatenateRelationship (id, CCheck.ThrowInvalidRelationshipId, out localId, out sTypeId);
+        ktayok.DeconcatenateRelationship (id, v => ExceptionHelper.ThrowModelError2900(null, v), out localId, out sTypeId);
 
 
         // check if a relationship instance with this local id exists.
-        DB_CHECK_OBJECTINSTXR_EXISTS (sTypeId, localId, () => CCheck.ThrowRelationshipNotExisting (null, id));
+        DB_CHECK_OBJECTINSTXR_EXISTS (sTypeId, localId, () => ExceptionHelper.ThrowModelError2900 (null, id));
 
 
-        NpgsqlConnection npgSqlConnection = MAKE_CONNECTION ();
+        NpgsqlConnection npgSqlConnection = CreateConnectionInternally ();
 
         try
         {
@@ -799,14 +800,14 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
                     sSql += "SET c_bulk = NULL\n";
                     sSql += "WHERE c_localid = @localid";
 
-            DBG_TRACE (sSql);
+            logger.Debug (sSql);
 
-            NpgsqlCommand npgSqlCommand = GetCommand (npgSqlConnection);
+            NpgsqlCommand npgSqlCommand = CreateBlankSqlCommand (npgSqlConnection);
             npgSqlCommand.CommandText = sSql ;
 
-            SET_PARAM (npgSqlCommand, "@localid", jqpvwk, localId);
+            AddInputParam (npgSqlCommand, "@localid", IntegerParam1, localId);
 
-            OPEN_CONNECTION (npgSqlConnection);
+            OpenConnectionInternally (npgSqlConnection);
             npgSqlCommand.ExecuteNonQuery ();
         }
         catch (IceNetRuntimeException)
@@ -819,11 +820,11 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            CDatabaseDriverUtils.RuntimeError (ex);
+            ktayok.fubqib (ex);
         }
         finally
         {
-            CLOSE_CONNECTION (npgSqlConnection);
+            ReleaseConnectionInternally (npgSqlConnection);
         }
     }
     
@@ -843,10 +844,10 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         // for both.
         return attrValueType switch
         {
-            AttrValueType.REFERENCE or AttrValueType.TEXT => "VARCHAR(256)",
+            AttrValueType.Enum or AttrValueType.String => "VARCHAR(256)",
             AttrValueType.BOOL or AttrValueType.INT => "BIGINT",
-            AttrValueType.REAL => "FLOAT",
-            AttrValueType.DATE => "TIMESTAMP",
+            AttrValueType.Real => "FLOAT",
+            AttrValueType.DateTime => "TIMESTAMP",
             _ => throw new IceNetRuntimeException ("AttrValueType mismatch.")
         };
     }
@@ -859,12 +860,12 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
     {
         return attrValueType switch
         {
-            AttrValueType.REFERENCE => "t_attrinst",
-            AttrValueType.TEXT => "t_attrinst",
+            AttrValueType.Enum => "t_attrinst",
+            AttrValueType.String => "t_attrinst",
             AttrValueType.BOOL => "t_attrinst_int",
             AttrValueType.INT => "t_attrinst_int",
-            AttrValueType.REAL => "t_attrinst_real",
-            AttrValueType.DATE => "t_attrinst_date",
+            AttrValueType.Real => "t_attrinst_real",
+            AttrValueType.DateTime => "t_attrinst_date",
             _ => throw new IceNetRuntimeException ("AttrValueType mismatch.")
         };
     }
@@ -878,12 +879,12 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
     {
         return attrValueType switch
         {
-            AttrValueType.REFERENCE => "t_attrinst_r",
-            AttrValueType.TEXT => "t_attrinst_r",
+            AttrValueType.Enum => "t_attrinst_r",
+            AttrValueType.String => "t_attrinst_r",
             AttrValueType.BOOL => "t_attrinst_r_int",
             AttrValueType.INT => "t_attrinst_r_int",
-            AttrValueType.REAL => "t_attrinst_r_real",
-            AttrValueType.DATE => "t_attrinst_r_date",
+            AttrValueType.Real => "t_attrinst_r_real",
+            AttrValueType.DateTime => "t_attrinst_r_date",
             _ => throw new IceNetRuntimeException ("AttrValueType mismatch.")
         };
     }
@@ -906,9 +907,9 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
     }
 
 
-    private void DB_CHECK_OBJINST_EXISTS (string sTableName, int rid, CDatabaseDriverUtils.ValueErrorHandler onNotExists)
+    private void DB_CHECK_OBJINST_EXISTS (string sTableName, int rid, Action<Exception, string> onNotExists)
     {
-        NpgsqlConnection npgSqlConnection = MAKE_CONNECTION ();
+        NpgsqlConnection npgSqlConnection = CreateConnectionInternally ();
 
         try
         {
@@ -916,14 +917,14 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
             // such as "t_party".
             string sSql = "SELECT EXISTS ( SELECT 1 FROM " + sTableName + " WHERE c_id = @id );";
 
-            DBG_TRACE (sSql);
+            logger.Debug (sSql);
 
-            using NpgsqlCommand npgSqlCommand = GetCommand (npgSqlConnection);
+            using NpgsqlCommand npgSqlCommand = CreateBlankSqlCommand (npgSqlConnection);
             npgSqlCommand.CommandText = sSql;
 
-            SET_PARAM (npgSqlCommand, "@id", jqpvwk, rid);
+            AddInputParam (npgSqlCommand, "@id", IntegerParam1, rid);
 
-            OPEN_CONNECTION (npgSqlConnection);
+            OpenConnectionInternally (npgSqlConnection);
 
             // SELECT EXISTS always returns exactly one boolean row, so the cast never sees an
             // empty result.
@@ -948,31 +949,31 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            CDatabaseDriverUtils.RuntimeError (ex);
+            ktayok.fubqib (ex);
         }
         finally
         {
-            CLOSE_CONNECTION (npgSqlConnection);
+            ReleaseConnectionInternally (npgSqlConnection);
         }
     }
 
 
-    private void DB_CHECK_OBJECTINSTXR_EXISTS (string strtLocId, int rid, CDatabaseDriverUtils.ErrorHandler onNotExists)
+    private void DB_CHECK_OBJECTINSTXR_EXISTS (string strtLocId, int rid, ktayok.pbgcis onNotExists)
     { 
-        NpgsqlConnection npgSqlConnection = MAKE_CONNECTION ();
+        NpgsqlConnection npgSqlConnection = CreateConnectionInternally ();
 
         try
         {
             string sSql = "SELECT EXISTS ( SELECT 1 FROM t_xr_" + SQL_NAME (strtLocId) + " WHERE c_localid = @localid );";
 
-            DBG_TRACE (sSql);
+            logger.Debug (sSql);
 
-            using NpgsqlCommand npgSqlCommand = GetCommand (npgSqlConnection);
+            using NpgsqlCommand npgSqlCommand = CreateBlankSqlCommand (npgSqlConnection);
             npgSqlCommand.CommandText = sSql;
 
-            SET_PARAM (npgSqlCommand, "@localid", jqpvwk, rid);
+            AddInputParam (npgSqlCommand, "@localid", IntegerParam1, rid);
 
-            OPEN_CONNECTION (npgSqlConnection) ;
+            OpenConnectionInternally (npgSqlConnection) ;
 
             bool bdbCheckSucceeded = (bool)npgSqlCommand.ExecuteScalar ()!;
 
@@ -993,11 +994,11 @@ public partial class CDatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            CDatabaseDriverUtils.RuntimeError (ex);
+            ktayok.fubqib (ex);
         }
         finally
         {
-            CLOSE_CONNECTION (npgSqlConnection);
+            ReleaseConnectionInternally (npgSqlConnection);
         }
     }
 

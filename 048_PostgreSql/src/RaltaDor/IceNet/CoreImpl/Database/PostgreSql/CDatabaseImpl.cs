@@ -5,17 +5,15 @@ using NpgsqlTypes;
 using RaltaDor.IceNet.Core.Database.Query;
 using System.Globalization;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Localization;
-using RaltaDor.IceNet.CoreImpl.Runtime.Exceptions;
 using Npgsql;
 using System.Data.Common;
 using RaltaDor.IceNet.Core.Database.Implementation;
 
-namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
+namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL {
   /// <summary>
   /// Implementation of the platform database abstraction layer for postgre sql.
   /// </summary>
-  public partial class CDatabaseImpl : IDatabase, ICommandFactory {
+  public partial class CDatabase : IDatabase, ICommandFactory {
     #region DatabaseImplRevision
     /// <summary>
     /// Name of database implementation.
@@ -70,35 +68,35 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
     public void AnnotationCreate(string packageId, string objTypeId,
         AnnotationTargetType targetType, string targetId,
         string name, string description, out string id) {
-      EntOpenInput();
-      CEntCheck.EntCheckInput("packageId", packageId, true);
-      CEntCheck.EntCheckInput("objTypeId", objTypeId, true);
-      CEntCheck.EntCheckInput("targetId", targetId, true);
-      CEntCheck.EntCheckInput("name", name, true);
-      CEntCheck.EntCheckInputOp("description", description);
-      EntCloseInput();
+      TraceFncApi();
+      qwqhki.cwiber("packageId", packageId, true);
+      qwqhki.cwiber("objTypeId", objTypeId, true);
+      qwqhki.cwiber("targetId", targetId, true);
+      qwqhki.cwiber("name", name, true);
+      qwqhki.cwibeq("description", description);
+      NotifyDbModification();
 
-      int nPackId = CEntUtil.EntIdToInt(packageId, CEntCheck.EntIdDeconvBinaryToDecimal);
-      int nObjTypeId = CEntUtil.EntIdToInt(objTypeId, CEntCheck.EntIdDeconvModelType);
+      int nPackId = ktayok.fubqht(packageId, qwqhki.cwibfc);
+      int nObjTypeId = ktayok.fubqht(objTypeId, qwqhki.cwibfl);
       // The target id is decoded with a rule chosen from targetType, so the same string may
       // convert differently for a package than for an attribute definition.
-      int nTargetId = CEntUtil.EntIdToInt(targetId, CEntUtil.EntDeconvAnnotationTargetId(targetType));
+      int nTargetId = ktayok.fubqht(targetId, ktayok.InvalidIdHandler(targetType));
 
       id = "";
-      NpgsqlConnection oDbConn = ConnOpen();
+      NpgsqlConnection oDbConn = CreateConnectionInternally();
       try {
-        NpgsqlCommand oCommand = CmdCreate(oDbConn, "up_spdm_ann_obj_create");
-        CmdAddParam(oCommand, "p_objtypeid", jqpvwk, nObjTypeId);
-        CmdAddParam(oCommand, "p_packid", jqpvwk, nPackId);
-        CmdAddParam(oCommand, "p_targettype", jqpvxw, CEntUtil.EntIdDeconvAnnotationTargetType(targetType));
-        CmdAddParam(oCommand, "p_targetid", jqpvwk, nTargetId);
-        CmdAddParam(oCommand, "p_name", jqpvwn, name);
-        CmdAddParam(oCommand, "p_descr", jqpvwo, description);
-        NpgsqlParameter pRetId = CmdAddOutParam(oCommand, "p_id", jqpvwk);
+        NpgsqlCommand oCommand = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_create");
+        AddInputParam(oCommand, "p_objtypeid", IntegerParam1, nObjTypeId);
+        AddInputParam(oCommand, "p_packid", IntegerParam1, nPackId);
+        AddInputParam(oCommand, "p_targettype", Char10Param5, ktayok.TargetTypeCode(targetType));
+        AddInputParam(oCommand, "p_targetid", IntegerParam1, nTargetId);
+        AddInputParam(oCommand, "p_name", Varchar256Param1, name);
+        AddInputParam(oCommand, "p_descr", Varchar256Param2, description);
+        NpgsqlParameter pRetId = AddOutputParam(oCommand, "p_id", IntegerParam1);
 
         // ConnCommit is called before the procedure executes, the same ordering used in every
         // method here; keep it ahead of ExecuteNonQuery.
-        ConnCommit(oDbConn);
+        OpenConnectionInternally(oDbConn);
         oCommand.ExecuteNonQuery();
 
         // The procedure returns the new numeric key through p_id, and the caller gets it with an
@@ -112,15 +110,15 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
       } catch (Exception ex) {
         // Each EntCatch maps a known database error code to a "does not exist" message naming the
         // offending input; EntEndCatch handles whatever none of them matched.
-        CEntUtil.EntCatch(ex, "PDTX_SCM_OBJTP_NEX", () => objTypeId);
-        CEntUtil.EntCatch(ex, "PDTX_SCM_PACKG_NEX", () => packageId);
-        CEntUtil.EntCatch(ex, "PDTX_SCM_ANTGT_NEX", () => targetId);
-        CEntUtil.EntEndCatch(ex);
+        ktayok.fubqia(ex, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(ex, objTypeId));
+        ktayok.fubqia(ex, "PDTX_SCM_PACKG_NEX", () => qwqhki.cwibfc(ex, packageId));
+        ktayok.fubqia(ex, "PDTX_SCM_ANTGT_NEX", () => qwqhki.cwibgb(ex, targetId));
+        ktayok.fubqib(ex);
       }
       finally {
         // The connection is closed on every path, including after a successful commit and after a
         // mapped exception.
-        ConnClose(oDbConn);
+        ReleaseConnectionInternally(oDbConn);
       }
     }
     #endregion // Annotations
@@ -133,19 +131,19 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
     *
     ********************************************************************************/
     public void AnnotationDelete(string id) {
-      EntOpenInput();
-      CEntCheck.EntCheckInput("id", id, true);
-      EntCloseInput();
+      TraceFncApi();
+      qwqhki.cwiber("id", id, true);
+      NotifyDbModification();
       // Deletion decodes the id with the annotation object id rule, as update and attribute access
       // do; AnnotationChangeType and AnnotationGetAttrValues use EntIdDeconvAnnotationId instead.
-      int nId = CEntUtil.EntObjIdToInt(id, CEntCheck.EntIdDeconvAnnotationObjectId);
+      int nId = ktayok.fubqht(id, qwqhki.cwibgb);
 
-      NpgsqlConnection oDbConn = ConnOpen();
+      NpgsqlConnection oDbConn = CreateConnectionInternally();
 
       try {
-        NpgsqlCommand oCommand = CmdCreate(oDbConn, "up_spdm_ann_obj_delete");
-        CmdAddParam(oCommand, "p_id", jqpvwk, nId);
-        ConnCommit(oDbConn);
+        NpgsqlCommand oCommand = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_delete");
+        AddInputParam(oCommand, "p_id", IntegerParam1, nId);
+        OpenConnectionInternally(oDbConn);
         oCommand.ExecuteNonQuery();
 
       } catch (IceNetRuntimeException) {
@@ -153,11 +151,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
       } catch (DatabaseImplException) {
         throw;
       } catch (Exception ex) {
-        CEntUtil.EntCatch(ex, "PDTX_SCM_ANOBJ_NEX", () => id);
-        CEntUtil.EntEndCatch(ex);
+        ktayok.fubqia(ex, "PDTX_SCM_ANOBJ_NEX", () => qwqhki.cwibgb(ex, id));
+        ktayok.fubqib(ex);
 
       } finally {
-        ConnClose(oDbConn);
+        ReleaseConnectionInternally(oDbConn);
       }
     }
     #endregion // AnnotationDelete
@@ -171,20 +169,20 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
     *
     ********************************************************************************/
     public void AnnotationChangeType(string id, string objTypeId) {
-      EntOpenInput();
-      CEntCheck.EntCheckInput("id", id, true);
-      CEntCheck.EntCheckInput("objTypeId", objTypeId, true);
-      EntCloseInput();
+      TraceFncApi();
+      qwqhki.cwiber("id", id, true);
+      qwqhki.cwiber("objTypeId", objTypeId, true);
+      NotifyDbModification();
 
-      int nId = CEntUtil.EntObjIdToInt(id, CEntCheck.EntIdDeconvAnnotationId);
-      int nObjTypeId = CEntUtil.EntIdToInt(objTypeId, CEntCheck.EntIdDeconvModelType);
+      int nId = ktayok.fubqht(id, qwqhki.cwibgb);
+      int nObjTypeId = ktayok.fubqht(objTypeId, qwqhki.cwibfl);
 
-      NpgsqlConnection oDbConn = ConnOpen();
+      NpgsqlConnection oDbConn = CreateConnectionInternally();
       try {
-        NpgsqlCommand oCommand = CmdCreate(oDbConn, "up_spdm_ann_obj_change_type");
-        CmdAddParam(oCommand, "p_id", jqpvwk, nId);
-        CmdAddParam(oCommand, "p_otid", jqpvwk, nObjTypeId);
-        ConnCommit(oDbConn);
+        NpgsqlCommand oCommand = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_change_type");
+        AddInputParam(oCommand, "p_id", IntegerParam1, nId);
+        AddInputParam(oCommand, "p_otid", IntegerParam1, nObjTypeId);
+        OpenConnectionInternally(oDbConn);
         oCommand.ExecuteNonQuery();
 
       } catch (IceNetRuntimeException) {
@@ -192,12 +190,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
       } catch (DatabaseImplException) {
         throw;
       } catch (Exception ex) {
-        CEntUtil.EntCatch(ex, "PDTX_SCM_ANOBJ_NEX", () => id);
-        CEntUtil.EntCatch(ex, "PDTX_SCM_OBJTP_NEX", () => objTypeId);
-        CEntUtil.EntEndCatch(ex);
+        ktayok.fubqia(ex, "PDTX_SCM_ANOBJ_NEX", () => qwqhki.cwibgb(ex, id));
+        ktayok.fubqia(ex, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(ex, objTypeId));
+        ktayok.fubqib(ex);
 
       } finally {
-        ConnClose(oDbConn);
+        ReleaseConnectionInternally(oDbConn);
       }
     }
     #endregion // AnnotationChangeType
@@ -211,22 +209,22 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
     *
     ********************************************************************************/
     public void AnnotationUpdate(string id, string name, string description) {
-      EntOpenInput();
-      CEntCheck.EntCheckInput("id", id, true);
-      CEntCheck.EntCheckInput("name", name, true);
-      CEntCheck.EntCheckInputOp("description", description);
-      EntCloseInput();
+      TraceFncApi();
+      qwqhki.cwiber("id", id, true);
+      qwqhki.cwiber("name", name, true);
+      qwqhki.cwibeq("description", description);
+      NotifyDbModification();
 
-      int nId = CEntUtil.EntObjIdToInt(id, CEntCheck.EntIdDeconvAnnotationObjectId);
+      int nId = ktayok.fubqht(id, qwqhki.cwibgb);
 
-      NpgsqlConnection oDbConn = ConnOpen();
+      NpgsqlConnection oDbConn = CreateConnectionInternally();
       try {
-        NpgsqlCommand oCommand = CmdCreate(oDbConn, "up_spdm_ann_obj_update");
-        CmdAddParam(oCommand, "p_id", jqpvwk, nId);
-        CmdAddParam(oCommand, "p_name", jqpvwn, name);
-        CmdAddParam(oCommand, "p_descr", jqpvwo, description);
+        NpgsqlCommand oCommand = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_update");
+        AddInputParam(oCommand, "p_id", IntegerParam1, nId);
+        AddInputParam(oCommand, "p_name", Varchar256Param1, name);
+        AddInputParam(oCommand, "p_descr", Varchar256Param2, description);
 
-        ConnCommit(oDbConn);
+        OpenConnectionInternally(oDbConn);
         oCommand.ExecuteNonQuery();
 
       } catch (IceNetRuntimeException) {
@@ -234,11 +232,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
       } catch (DatabaseImplException) {
         throw;
       } catch (Exception ex) {
-        CEntUtil.EntCatch(ex, "PDTX_SCM_ANOBJ_NEX", () => id);
-        CEntUtil.EntEndCatch(ex);
+        ktayok.fubqia(ex, "PDTX_SCM_ANOBJ_NEX", () => qwqhki.cwibgb(ex, id));
+        ktayok.fubqib(ex);
 
       } finally {
-        ConnClose(oDbConn);
+        ReleaseConnectionInternally(oDbConn);
       }
     }
     #endregion // AnnotationUpdate
@@ -252,35 +250,35 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
     *
     ********************************************************************************/
     public void AnnotationGetDetails(string id, out bool isFound, out AnnotationRecord sDetails) {
-      EntOpenInput();
-      CEntCheck.EntCheckInput("id", id, true);
+      TraceFncApi();
+      qwqhki.cwiber("id", id, true);
 
       isFound = false;
       sDetails = new AnnotationRecord();
 
       // An id that does not convert to an integer is treated as "not found" rather than an error,
       // leaving isFound false and an empty record.
-      if (!CEntUtil.EntIdTryToInt(id, out Int32 nId))
+      if (!ktayok.fubqhu(id, out Int32 nId))
         return;
 
-      NpgsqlConnection oDbConn = ConnOpen();
+      NpgsqlConnection oDbConn = CreateConnectionInternally();
 
       try {
-        NpgsqlCommand oCommand = CmdCreate(oDbConn, "up_spdm_ann_obj_getdetail");
+        NpgsqlCommand oCommand = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_getdetail");
 
-        NpgsqlParameter oPId = CmdAddParam(oCommand, "p_id", jqpvwk, nId);
-        NpgsqlParameter oPObjTypeId = CmdAddOutParam(oCommand, "p_objtypeid", jqpvwk);
-        NpgsqlParameter oPPackId = CmdAddOutParam(oCommand, "p_packid", jqpvwk);
-        NpgsqlParameter oPName = CmdAddOutParam(oCommand, "p_name", jqpvwn);
-        NpgsqlParameter oPDescr = CmdAddOutParam(oCommand, "p_descr", jqpvwo);
-        NpgsqlParameter oPAssPackId = CmdAddOutParam(oCommand, "p_asspackid", jqpvwk);
-        NpgsqlParameter oPAssAttrTypeId = CmdAddOutParam(oCommand, "p_assattrtypeid", jqpvwk);
-        NpgsqlParameter oPAssObjTypeId = CmdAddOutParam(oCommand, "p_assobjtypeid", jqpvwk);
-        NpgsqlParameter oPAssRelTypeId = CmdAddOutParam(oCommand, "p_assreltypeid", jqpvwk);
-        NpgsqlParameter oPAssAttrDefId = CmdAddOutParam(oCommand, "p_assattrdefid", jqpvwk);
-        NpgsqlParameter oPAssRelAttrDefId = CmdAddOutParam(oCommand, "p_assrelattrdefid", jqpvwk);
+        NpgsqlParameter oPId = AddInputParam(oCommand, "p_id", IntegerParam1, nId);
+        NpgsqlParameter oPObjTypeId = AddOutputParam(oCommand, "p_objtypeid", IntegerParam1);
+        NpgsqlParameter oPPackId = AddOutputParam(oCommand, "p_packid", IntegerParam1);
+        NpgsqlParameter oPName = AddOutputParam(oCommand, "p_name", Varchar256Param1);
+        NpgsqlParameter oPDescr = AddOutputParam(oCommand, "p_descr", Varchar256Param2);
+        NpgsqlParameter oPAssPackId = AddOutputParam(oCommand, "p_asspackid", IntegerParam1);
+        NpgsqlParameter oPAssAttrTypeId = AddOutputParam(oCommand, "p_assattrtypeid", IntegerParam1);
+        NpgsqlParameter oPAssObjTypeId = AddOutputParam(oCommand, "p_assobjtypeid", IntegerParam1);
+        NpgsqlParameter oPAssRelTypeId = AddOutputParam(oCommand, "p_assreltypeid", IntegerParam1);
+        NpgsqlParameter oPAssAttrDefId = AddOutputParam(oCommand, "p_assattrdefid", IntegerParam1);
+        NpgsqlParameter oPAssRelAttrDefId = AddOutputParam(oCommand, "p_assrelattrdefid", IntegerParam1);
 
-        ConnCommit(oDbConn);
+        OpenConnectionInternally(oDbConn);
         oCommand.ExecuteNonQuery();
 
         // A null name is taken to mean that no annotation with this id exists; every other output
@@ -315,7 +313,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
             sDetails.TargetId = ((Int32)oPAssRelTypeId.Value).ToString(CultureInfo.InvariantCulture);
 
           } else if (DBNull.Value != oPAssAttrDefId.Value) {
-            sDetails.TargetType = AnnotationTargetType.AttrDef;
+            sDetails.TargetType = AnnotationTargetType.ObjAttrDef;
             sDetails.TargetId = ((Int32)oPAssAttrDefId.Value).ToString(CultureInfo.InvariantCulture);
 
           } else if (DBNull.Value != oPAssRelAttrDefId.Value) {
@@ -324,7 +322,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
 
           } else {
             // Any other case we can not handle.
-            Trc.Error(null, "CDatabaseImpl.AnnotationGetDetails: AnnotationTargetType mismatch.");
+            qwqhkm.gpnvzf(null, "CDatabaseImpl.AnnotationGetDetails: AnnotationTargetType mismatch.");
           }
         }
 
@@ -333,10 +331,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
       } catch (DatabaseImplException) {
         throw;
       } catch (Exception ex) {
-        CEntUtil.EntEndCatch(ex);
+        ktayok.fubqib(ex);
 
       } finally {
-        ConnClose(oDbConn);
+        ReleaseConnectionInternally(oDbConn);
       }
     }
     #endregion // AnnotationGetDetails
@@ -351,33 +349,33 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
     ********************************************************************************/
     public void AnnotationGetAttrValue(string id, string attrDefId,
         AttrValueType attrValueType, out object attrValue, out bool isAttrValueAssigned) {
-      EntOpenInput();
-      CEntCheck.EntCheckInput("id", id, true);
-      CEntCheck.EntCheckInput("attrDefId", attrDefId, true);
+      TraceFncApi();
+      qwqhki.cwiber("id", id, true);
+      qwqhki.cwiber("attrDefId", attrDefId, true);
 
       attrValue = null;
       isAttrValueAssigned = false;
 
-      Int32 nId = CEntUtil.EntObjIdToInt(id, CEntCheck.EntIdDeconvAnnotationObjectId);
-      Int32 nAttrDefId = CEntUtil.EntIdToInt(attrDefId, CEntCheck.EntIdDeconvAttrDefId);
+      Int32 nId = ktayok.fubqht(id, qwqhki.cwibgb);
+      Int32 nAttrDefId = ktayok.fubqht(attrDefId, qwqhki.cwibfp);
 
-      NpgsqlConnection oDbConn = ConnOpen();
+      NpgsqlConnection oDbConn = CreateConnectionInternally();
 
       try {
-        NpgsqlCommand oCommand = CmdCreate(oDbConn, "up_spdm_ann_obj_getattrval");
-        CmdAddParam(oCommand, "p_id", jqpvwk, nId);
-        CmdAddParam(oCommand, "p_attrdefid", jqpvwk, nAttrDefId);
-        CmdAddParam(oCommand, "p_valuetype", jqpvwu, CEntUtil.EntIdDeconvAttrValueType(attrValueType));
+        NpgsqlCommand oCommand = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_getattrval");
+        AddInputParam(oCommand, "p_id", IntegerParam1, nId);
+        AddInputParam(oCommand, "p_attrdefid", IntegerParam1, nAttrDefId);
+        AddInputParam(oCommand, "p_valuetype", Char10Param3, ktayok.ValueTypeCode(attrValueType));
 
-        NpgsqlParameter oPValueString = CmdAddOutParam(oCommand, "p_value_string", jqpvxm);
-        NpgsqlParameter oPValueInteger = CmdAddOutParam(oCommand, "p_value_integer", jqpvxn);
-        NpgsqlParameter oPValueReal = CmdAddOutParam(oCommand, "p_value_real", jqpvxo);
-        NpgsqlParameter oPValueDate = CmdAddOutParam(oCommand, "p_value_date", jqpvxp);
+        NpgsqlParameter oPValueString = AddOutputParam(oCommand, "p_value_string", Varchar256Param9);
+        NpgsqlParameter oPValueInteger = AddOutputParam(oCommand, "p_value_integer", BigintParam3);
+        NpgsqlParameter oPValueReal = AddOutputParam(oCommand, "p_value_real", DoubleParam);
+        NpgsqlParameter oPValueDate = AddOutputParam(oCommand, "p_value_date", TimestampParam1);
 
-        ConnCommit(oDbConn);
+        OpenConnectionInternally(oDbConn);
         oCommand.ExecuteNonQuery();
 
-        if (attrValueType == AttrValueType.Text || attrValueType == AttrValueType.Number) {
+        if (attrValueType == AttrValueType.Text || attrValueType == AttrValueType.Enum) {
           // A null text value yields an empty string, so isAttrValueAssigned rather than the value
           // tells "unset" apart from "set to empty"; Number values travel as strings here.
           attrValue = (DBNull.Value == oPValueString.Value) ? "" : (String)oPValueString.Value;
@@ -392,7 +390,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
           isAttrValueAssigned = (DBNull.Value != oPValueInteger.Value);
         }
 
-        else if (attrValueType == AttrValueType.BigInteger) {
+        else if (attrValueType == AttrValueType.Integer) {
           // Null is returned as 0L, so a stored zero and an unset value differ only in
           // isAttrValueAssigned.
           attrValue = (DBNull.Value == oPValueInteger.Value) ? 0L : (Int64)oPValueInteger.Value;
@@ -403,15 +401,15 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
           isAttrValueAssigned = (DBNull.Value != oPValueReal.Value);
 
         } else if (attrValueType == AttrValueType.DateTime) {
-          // A null date becomes CFmtStd.InvalidDateTime rather than null, so callers keep a
+          // A null date becomes qwqhkk.sjfjjl rather than null, so callers keep a
           // DateTime value and check isAttrValueAssigned.
-          attrValue = (DBNull.Value == oPValueDate.Value)? CFmtStd.InvalidDateTime : CFmtStd.DateTimeFromStdString((DateTime)oPValueDate.Value);
+          attrValue = (DBNull.Value == oPValueDate.Value)? qwqhkk.sjfjjl : qwqhkk.pypmtc((DateTime)oPValueDate.Value);
           isAttrValueAssigned = (DBNull.Value != oPValueDate.Value);
 
         } else {
           // An unhandled value type only logs and returns with attrValue null and
           // isAttrValueAssigned false; no exception is raised.
-          Trc.Error(null, "CDatabaseImpl.AnnotationGetAttrValue: unknown attribute value type.");
+          qwqhkm.gpnvzf(null, "CDatabaseImpl.AnnotationGetAttrValue: unknown attribute value type.");
         }
 
       } catch (IceNetRuntimeException) {
@@ -419,10 +417,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
       } catch (DatabaseImplException) {
         throw;
       } catch (Exception ex) {
-        CEntUtil.EntEndCatch(ex);
+        ktayok.fubqib(ex);
 
       } finally {
-        ConnClose(oDbConn);
+        ReleaseConnectionInternally(oDbConn);
       }
     }
     #endregion // AnnotationGetAttrValue
@@ -438,24 +436,24 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
     public void AnnotationGetAttrValues(string id, out AttrValueRecord[] aAttrValues) {
       // The list stays empty if the annotation has no values; the result is then an empty array,
       // never null.
-      EntOpenInput();
-      CEntCheck.EntCheckInput("id", id, true);
+      TraceFncApi();
+      qwqhki.cwiber("id", id, true);
 
-      Int32 nId = CEntUtil.EntObjIdToInt(id, CEntCheck.EntIdDeconvAnnotationId);
+      Int32 nId = ktayok.fubqht(id, qwqhki.cwibgb);
       List<AttrValueRecord> aAttrValuesLst = new List<AttrValueRecord>();
-      NpgsqlConnection oDbConn = ConnOpen();
+      NpgsqlConnection oDbConn = CreateConnectionInternally();
 
       try {
-        NpgsqlCommand oCommandS = CmdCreate(oDbConn, "up_spdm_ann_obj_getattrvals");
-        CmdAddParam(oCommandS, "p_id", jqpvwk, nId);
-        NpgsqlCommand oCommandI = CmdCreate(oDbConn, "up_spdm_ann_obj_getattrvals_int");
-        CmdAddParam(oCommandI, "p_id", jqpvwk, nId);
-        NpgsqlCommand oCommandR = CmdCreate(oDbConn, "up_spdm_ann_obj_getattrvals_real");
-        CmdAddParam(oCommandR, "p_id", jqpvwk, nId);
-        NpgsqlCommand oCommandD = CmdCreate(oDbConn, "up_spdm_ann_obj_getattrvals_date");
-        CmdAddParam(oCommandD, "p_id", jqpvwk, nId);
+        NpgsqlCommand oCommandS = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_getattrvals");
+        AddInputParam(oCommandS, "p_id", IntegerParam1, nId);
+        NpgsqlCommand oCommandI = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_getattrvals_int");
+        AddInputParam(oCommandI, "p_id", IntegerParam1, nId);
+        NpgsqlCommand oCommandR = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_getattrvals_real");
+        AddInputParam(oCommandR, "p_id", IntegerParam1, nId);
+        NpgsqlCommand oCommandD = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_getattrvals_date");
+        AddInputParam(oCommandD, "p_id", IntegerParam1, nId);
 
-        ConnCommit(oDbConn);
+        OpenConnectionInternally(oDbConn);
         // Each value type comes from its own procedure, so the result is grouped by type in the
         // order text, integer, real, date rather than by attribute definition.
         using (NpgsqlDataReader oReader = oCommandS.ExecuteReader()) {
@@ -477,7 +475,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
             AttrValueRecord oAttrVal = new AttrValueRecord();
             oAttrVal.ObjId = id;
             oAttrVal.AttrDefId = oReader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
-            oAttrVal.ValueType = AttrValueType.BigInteger;
+            oAttrVal.ValueType = AttrValueType.Integer;
             // Flags stored through the integer procedure come back here as BigInteger values, not
             // as Boolean.
             oAttrVal.AttrValue = oReader.GetInt64(1);
@@ -506,7 +504,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
             oAttrVal.ValueType = AttrValueType.DateTime;
             // Stored dates go through CFmtStd.DateTimeFromStdDbValue, so the caller gets the
             // platform's date form rather than the raw database value.
-            oAttrVal.AttrValue = CFmtStd.DateTimeFromStdDbValue(oReader.GetDateTime(1));
+            oAttrVal.AttrValue = qwqhkk.pypmtc(oReader.GetDateTime(1));
 
             aAttrValuesLst.Add(oAttrVal);
           }
@@ -516,10 +514,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
       } catch (DatabaseImplException) {
         throw;
       } catch (Exception ex) {
-        CEntUtil.EntEndCatch(ex);
+        ktayok.fubqib(ex);
 
       } finally {
-        ConnClose(oDbConn);
+        ReleaseConnectionInternally(oDbConn);
       }
 
       // Set after the finally block, so it runs only when no exception escaped.
@@ -536,37 +534,37 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
     *
     ********************************************************************************/
     public void AnnotationSetAttrValues(string id, AttrValueRecord[] aAttrValues) {
-      EntOpenInput();
-      CEntCheck.EntCheckInput("id", id, true);
-      CEntCheck.EntCheckInputOp("aAttrValues", aAttrValues);
-      EntCloseInput();
+      TraceFncApi();
+      qwqhki.cwiber("id", id, true);
+      qwqhki.cwibeq("aAttrValues", aAttrValues);
+      NotifyDbModification();
 
-      Int32 nId = CEntUtil.EntObjIdToInt(id, CEntCheck.EntIdDeconvAnnotationObjectId);
+      Int32 nId = ktayok.fubqht(id, qwqhki.cwibgb);
 
       // An empty array opens no connection and writes nothing; the id is still converted first, so
       // a malformed id fails even then.
       if (aAttrValues.Length == 0)
         return;
 
-      NpgsqlConnection oDbConn = ConnOpen();
+      NpgsqlConnection oDbConn = CreateConnectionInternally();
       string sAttrDefId = "";
 
       try {
-        ConnCommit(oDbConn);
+        OpenConnectionInternally(oDbConn);
 
         // string attributes
-        NpgsqlCommand oCommand = CmdCreate(oDbConn, "up_spdm_ann_obj_setattrval");
+        NpgsqlCommand oCommand = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_setattrval");
         // The command and its parameters are built once and reused for every record of this type;
         // -1 and the empty value are placeholders overwritten before each execution.
-        NpgsqlParameter oPId = CmdAddParam(oCommand, "p_id", jqpvwk, -1);
-        NpgsqlParameter oPAttrDefId = CmdAddParam(oCommand, "p_attrdefid", jqpvwk, -1);
-        NpgsqlParameter oPValueVarchar = CmdAddParam(oCommand, "p_value", jqpvxm, "");
+        NpgsqlParameter oPId = AddInputParam(oCommand, "p_id", IntegerParam1, -1);
+        NpgsqlParameter oPAttrDefId = AddInputParam(oCommand, "p_attrdefid", IntegerParam1, -1);
+        NpgsqlParameter oPValueVarchar = AddInputParam(oCommand, "p_value", Varchar256Param9, "");
 
         // Records are written in four passes by value type: text and number first, then integer
         // and flag, then real, then date; a record of any other type is skipped silently.
         foreach (AttrValueRecord oRec in aAttrValues) {
-          if (oRec.ValueType == AttrValueType.Text || oRec.ValueType == AttrValueType.Number) {
-            Int32 nAttrDefId = CEntUtil.EntIdToInt(oRec.AttrDefId, CEntCheck.EntIdDeconvAttrDefId);
+          if (oRec.ValueType == AttrValueType.Text || oRec.ValueType == AttrValueType.Enum) {
+            Int32 nAttrDefId = ktayok.fubqht(oRec.AttrDefId, qwqhki.cwibfp);
 
             oPId.Value = nId;
             oPAttrDefId.Value = nAttrDefId;
@@ -580,14 +578,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
         }
 
         // integer attributes
-        NpgsqlCommand oCommandI = CmdCreate(oDbConn, "up_spdm_ann_obj_setattrval_int");
-        NpgsqlParameter oPIdI = CmdAddParam(oCommandI, "p_id", jqpvwk, -1);
-        NpgsqlParameter oPAttrDefIdI = CmdAddParam(oCommandI, "p_attrdefid", jqpvwk, -1);
-        NpgsqlParameter oPValueInteger = CmdAddParam(oCommandI, "p_value", jqpvxn, (Int64)0);
+        NpgsqlCommand oCommandI = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_setattrval_int");
+        NpgsqlParameter oPIdI = AddInputParam(oCommandI, "p_id", IntegerParam1, -1);
+        NpgsqlParameter oPAttrDefIdI = AddInputParam(oCommandI, "p_attrdefid", IntegerParam1, -1);
+        NpgsqlParameter oPValueInteger = AddInputParam(oCommandI, "p_value", BigintParam3, (Int64)0);
 
         foreach (AttrValueRecord oRec in aAttrValues) {
-          if (oRec.ValueType == AttrValueType.BigInteger || oRec.ValueType == AttrValueType.Boolean) {
-            Int32 nAttrDefId = CEntUtil.EntIdToInt(oRec.AttrDefId, CEntCheck.EntIdDeconvAttrDefId);
+          if (oRec.ValueType == AttrValueType.Integer || oRec.ValueType == AttrValueType.Boolean) {
+            Int32 nAttrDefId = ktayok.fubqht(oRec.AttrDefId, qwqhki.cwibfp);
 
             oPIdI.Value = nId;
             oPAttrDefIdI.Value = nAttrDefId;
@@ -602,14 +600,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
         }
 
         // real attributes
-        NpgsqlCommand oCommandR = CmdCreate(oDbConn, "up_spdm_ann_obj_setattrval_real");
-        NpgsqlParameter oPIdR = CmdAddParam(oCommandR, "p_id", jqpvwk, -1);
-        NpgsqlParameter oPAttrDefIdR = CmdAddParam(oCommandR, "p_attrdefid", jqpvwk, -1);
-        NpgsqlParameter oPValueReal = CmdAddParam(oCommandR, "p_value", jqpvxo, (Double)0.0);
+        NpgsqlCommand oCommandR = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_setattrval_real");
+        NpgsqlParameter oPIdR = AddInputParam(oCommandR, "p_id", IntegerParam1, -1);
+        NpgsqlParameter oPAttrDefIdR = AddInputParam(oCommandR, "p_attrdefid", IntegerParam1, -1);
+        NpgsqlParameter oPValueReal = AddInputParam(oCommandR, "p_value", DoubleParam, (Double)0.0);
 
         foreach (AttrValueRecord oRec in aAttrValues) {
           if (oRec.ValueType == AttrValueType.Real) {
-            Int32 nAttrDefId = CEntUtil.EntIdToInt(oRec.AttrDefId, CEntCheck.EntIdDeconvAttrDefId);
+            Int32 nAttrDefId = ktayok.fubqht(oRec.AttrDefId, qwqhki.cwibfp);
 
             oPIdR.Value = nId;
             oPAttrDefIdR.Value = nAttrDefId;
@@ -621,20 +619,20 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
         }
 
         // date attributes
-        NpgsqlCommand oCommandD = CmdCreate(oDbConn, "up_spdm_ann_obj_setattrval_date");
-        NpgsqlParameter oPIdD = CmdAddParam(oCommandD, "p_id", jqpvwk, -1);
-        NpgsqlParameter oPAttrDefIdD = CmdAddParam(oCommandD, "p_attrdefid", jqpvwk, -1);
-        NpgsqlParameter oPValueDate = CmdAddParam(oCommandD, "p_value", jqpvxp, CFmtStd.InvalidDateTime);
+        NpgsqlCommand oCommandD = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_setattrval_date");
+        NpgsqlParameter oPIdD = AddInputParam(oCommandD, "p_id", IntegerParam1, -1);
+        NpgsqlParameter oPAttrDefIdD = AddInputParam(oCommandD, "p_attrdefid", IntegerParam1, -1);
+        NpgsqlParameter oPValueDate = AddInputParam(oCommandD, "p_value", TimestampParam1, qwqhkk.sjfjjl);
 
         foreach (AttrValueRecord oRec in aAttrValues) {
           if (oRec.ValueType == AttrValueType.DateTime) {
-            Int32 nAttrDefId = CEntUtil.EntIdToInt(oRec.AttrDefId, CEntCheck.EntIdDeconvAttrDefId);
+            Int32 nAttrDefId = ktayok.fubqht(oRec.AttrDefId, qwqhki.cwibfp);
 
             oPIdD.Value = nId;
             oPAttrDefIdD.Value = nAttrDefId;
             // Dates are converted to the standard string form before binding, and the reader
             // converts them back.
-            oPValueDate.Value = CFmtStd.StdStringFromDateTime((DateTime)oRec.AttrValue);
+            oPValueDate.Value = DateTime.SpecifyKind((DateTime)oRec.AttrValue, DateTimeKind.Unspecified);
 
             sAttrDefId = oRec.AttrDefId;
             oCommandD.ExecuteNonQuery();
@@ -646,14 +644,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql {
       } catch (DatabaseImplException) {
         throw;
       } catch (Exception ex) {
-        CEntUtil.EntCatch(ex, "PDTX_SCM_ANOBJ_NEX", () => id);
+        ktayok.fubqia(ex, "PDTX_SCM_ANOBJ_NEX", () => qwqhki.cwibgb(ex, id));
         // sAttrDefId holds the last attempted definition, or an empty string if the failure came
         // before any write.
-        CEntUtil.EntCatch(ex, "PDTX_SCM_ATRDF_NEX", () => sAttrDefId);
-        CEntUtil.EntEndCatch(ex);
+        ktayok.fubqia(ex, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(ex, sAttrDefId));
+        ktayok.fubqib(ex);
 
       } finally {
-        ConnClose(oDbConn);
+        ReleaseConnectionInternally(oDbConn);
       }
     }
     #endregion // AnnotationSetAttrValues

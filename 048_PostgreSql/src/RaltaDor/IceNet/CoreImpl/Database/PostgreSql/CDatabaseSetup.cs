@@ -12,7 +12,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
 /// <summary>
 /// Setup class for database setup and upgrade to the current database schema.
 /// </summary>
-public sealed class CDatabaseSetup : IDatabaseSetup
+public sealed class PostgreSQLDatabaseSetup : IDatabaseSetup
 {
     // ****************************************************************************************
     // Private definitions
@@ -20,7 +20,7 @@ public sealed class CDatabaseSetup : IDatabaseSetup
 
     #region Logger
 
-    private static readonly ILogger sLogger = LogManager.GetLogger( "ic.db.pg.sp" );
+    private static readonly ILogger sLogger = qwqhmi.semqkr( "ic.db.pg.sp" );
 
     #endregion
 
@@ -59,10 +59,19 @@ public sealed class CDatabaseSetup : IDatabaseSetup
     #region Construction and Destruction
 
     /// <summary>
+    /// Npgsql reads the switch at its first command, so a setup that runs before the factory sets
+    /// it as well (see PostgreSQLDatabaseFactory).
+    /// </summary>
+    static PostgreSQLDatabaseSetup()
+    {
+        AppContext.SetSwitch("Npgsql.EnableStoredProcedureCompatMode", true);
+    }
+
+    /// <summary>
     /// Constructor for class CDatabaseSetup.
     /// </summary>
     /// <param name="connectionString">ADO.NET connection string</param>
-    public CDatabaseSetup(string connectionString)
+    public PostgreSQLDatabaseSetup(string connectionString)
     {
         mConnectionString = connectionString;
     }
@@ -70,7 +79,7 @@ public sealed class CDatabaseSetup : IDatabaseSetup
     /// <summary>
     /// Create a database connection string from the information provided.
     /// </summary>
-    public static string CreateConnectionString(string server, int port, string database, string userName, string password)
+    public static string GetConnectionString(string server, int port, string database, string userName, string password)
     {
         // The values are joined without escaping, so a value holding a semicolon changes the
         // string's meaning.
@@ -140,7 +149,7 @@ public sealed class CDatabaseSetup : IDatabaseSetup
         {
             // Every failure, including bad credentials or an unreachable server, becomes a false
             // result with the provider's message.
-            CDatabaseErrors.TraceException(e);
+            ExceptionHelper.IgnoreException(e);
 
             lConnectException = false;
             errorMessage = e.Message;
@@ -329,7 +338,7 @@ public sealed class CDatabaseSetup : IDatabaseSetup
                 
         // The resource name is formed from the namespace and Setup folder, so a file that is moved
         // or renamed leaves a null stream and the reader throws.
-        using (StreamReader lStreamReader = new StreamReader(typeof(CDatabaseSetup).Assembly.GetManifestResourceStream("RaltaDor.IceNet.CoreImpl.Database.PostgreSQL.Setup." + resourceName)))
+        using (StreamReader lStreamReader = new StreamReader(typeof(PostgreSQLDatabaseSetup).Assembly.GetManifestResourceStream("RaltaDor.IceNet.CoreImpl.Database.PostgreSQL.Setup." + resourceName)))
         {
             lSqlStatements = "";
 

@@ -20,7 +20,7 @@ public sealed class CTransactionContext: CRemotableObject, ITransactionContext, 
 
     #region Construction and Destruction
 
-    private static readonly ILogger sLogger = LogManager.GetLogger( "ic.db.pg" );
+    private static readonly ILogger sLogger = qwqhmi.semqkr( "ic.db.pg" );
 
     /// <summary>
     /// Constructor for class CTransactionContext.
@@ -63,7 +63,7 @@ public sealed class CTransactionContext: CRemotableObject, ITransactionContext, 
                 {
                     // A transaction still set here was neither committed nor rolled back, so
                     // disposing without finishing it is reported as an error.
-                    CDatabaseErrors.TransactionNotCompleted(null);
+                    ExceptionHelper.ThrowDatabaseError4101(null);
                 }
             }
             finally
@@ -104,7 +104,7 @@ public sealed class CTransactionContext: CRemotableObject, ITransactionContext, 
 
         if (pDatabase.mDatabaseContext != null)
         {
-            CDatabaseErrors.TransactionAlreadyStarted(null);
+            ExceptionHelper.ThrowDatabaseError4100(null);
         }
 
     //  Open a new database connection
@@ -119,7 +119,7 @@ public sealed class CTransactionContext: CRemotableObject, ITransactionContext, 
         }
         catch (Exception e) 
         {
-            throw new DatabaseImplException( "Cannot open database connection: " + e.Message, DatabaseImplErrorCode.None, new string[0], "", e );
+            throw new DatabaseImplException( "Cannot open database connection: " + e.Message, DatabaseImplErrorCode.Unexpected, new string[0], "", e );
         }
 
         NpgsqlTransaction lNpgsqlTransaction;
@@ -138,7 +138,7 @@ public sealed class CTransactionContext: CRemotableObject, ITransactionContext, 
         }
         catch (Exception e)
         {
-            throw new DatabaseImplException( "Cannot begin transaction: " + e.Message, DatabaseImplErrorCode.None, new string[0], "", e );
+            throw new DatabaseImplException( "Cannot begin transaction: " + e.Message, DatabaseImplErrorCode.Unexpected, new string[0], "", e );
         }
 
     //  Create new transaction
@@ -155,7 +155,7 @@ public sealed class CTransactionContext: CRemotableObject, ITransactionContext, 
         
         if (mNpgsqlTransaction == null)
         {
-            CDatabaseErrors.MissingTransaction(null);
+            ExceptionHelper.ThrowDatabaseError4103(null);
         }
 
     //  Process pre commit actions
@@ -164,7 +164,7 @@ public sealed class CTransactionContext: CRemotableObject, ITransactionContext, 
 
     //  Let the database finish its own work before the commit
 
-        mDatabase.ProcessPreCommit();
+        mDatabase.ExecuteAllRegisteredPreCommitActions();
         
     //  Process pre commit action
 
@@ -204,7 +204,7 @@ public sealed class CTransactionContext: CRemotableObject, ITransactionContext, 
         
         if (mNpgsqlTransaction == null)
         {
-            CDatabaseErrors.MissingTransaction(null);
+            ExceptionHelper.ThrowDatabaseError4103(null);
         }
 
     //  Commit database transaction
@@ -225,7 +225,7 @@ public sealed class CTransactionContext: CRemotableObject, ITransactionContext, 
 
         if (mNpgsqlTransaction == null)
         {
-            CDatabaseErrors.NothingToRollback(null);
+            ExceptionHelper.ThrowDatabaseError4104(null);
         }
 
         // The flag is set before the rollback so that Dispose does not raise the
@@ -376,7 +376,7 @@ public sealed class CTransactionContext: CRemotableObject, ITransactionContext, 
                 {
                     sLogger.ErrorFormat(e, "Transaction failure: A PostCommitAction has thrown an exception: {0}", e.Message);
                     // A failure is logged and reported after the commit, which stays in effect.
-                    CDatabaseErrors.PostCommitActionFailed(e, e.Message);
+                    ExceptionHelper.ThrowDatabaseError4107(e, e.Message);
                 }
             }
         }
@@ -406,6 +406,11 @@ public sealed class CTransactionContext: CRemotableObject, ITransactionContext, 
     /// Flag, dass die Transaktion abgebrochen werden soll.
     /// </summary>
     internal bool mAborted;
+
+    /// <summary>
+    /// Set when the transaction changed a number range.
+    /// </summary>
+    internal bool mNumberRangeUpdated;
 
     #endregion
 }

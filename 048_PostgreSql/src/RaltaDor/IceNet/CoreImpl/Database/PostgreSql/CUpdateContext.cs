@@ -1,6 +1,7 @@
 using System;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
+using RaltaDor.IceNet.CoreImpl.Base;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
 
@@ -10,7 +11,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
 public class CUpdateContext : IUpdateContext
 {
     private CDatabase mDatabase;
-    private DateTime mTimestamp = DateTimeUtil.NO_DATE_TIME;
+    private DateTime mTimestamp = DateTimeExtensions.MIN_UTC_VALUE;
     private string mUserName = "";
     /// <summary>
     /// A value of -1 means the id has not been resolved yet.
@@ -49,7 +50,7 @@ public class CUpdateContext : IUpdateContext
             if (string.IsNullOrEmpty(mUserName))
             {
                 // Updates need a user, so an empty or null name is an error.
-                CDatabaseErrors.UpdateContextUserNotSet(null);
+                ExceptionHelper.ThrowDatabaseError4140(null);
             }
 
             bool lPartyFound;
@@ -58,7 +59,7 @@ public class CUpdateContext : IUpdateContext
 
             if (!lPartyFound)
             {
-                CDatabaseErrors.UpdateContextPartyNotFound(null, mUserName);
+                ExceptionHelper.ThrowDatabaseError4301(null, mUserName);
             }
 
             // The party id is returned as a string and parsed into an integer by UserIdInteger.
@@ -84,9 +85,9 @@ public class CUpdateContext : IUpdateContext
                 int lUserIdInteger;
 
                 // A party id that is not an integer is reported as an internal error.
-                if (!CConvertUtil.TryParseInt(lUserId, out lUserIdInteger))
+                if (!int.TryParse(lUserId, out lUserIdInteger))
                 {
-                    CDatabaseErrors.InternalError(null, "UpdateContext.UserIdInteger internal error: UserId [" + lUserId + "] is not a valid integer.");
+                    ExceptionHelper.ThrowRuntimeError1001(null, "UpdateContext.UserIdInteger internal error: UserId [" + lUserId + "] is not a valid integer.");
                 }
 
                 // The parsed id is cached until UserName is set again.
@@ -104,7 +105,7 @@ public class CUpdateContext : IUpdateContext
     {
         get
         {
-            if (mTimestamp == DateTimeUtil.NO_DATE_TIME)
+            if (mTimestamp == DateTimeExtensions.MIN_UTC_VALUE)
             {
                 // The database time is fetched once and reused, so all updates in a unit share one
                 // timestamp until ClearTimestamp.
@@ -125,6 +126,6 @@ public class CUpdateContext : IUpdateContext
     /// </summary>
     public void ClearTimestamp()
     {
-        mTimestamp = DateTimeUtil.NO_DATE_TIME;
+        mTimestamp = DateTimeExtensions.MIN_UTC_VALUE;
     }
 }

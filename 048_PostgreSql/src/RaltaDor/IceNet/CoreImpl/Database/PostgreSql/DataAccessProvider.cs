@@ -8,49 +8,46 @@ using System.Security.Cryptography;
 
 using Npgsql;
 
-using Thrower = RaltaDor.IceNet.Core.Runtime.IceNetThrower;
 
-using RaltaDor.IceNet.Core.Data;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 
-using RaltaDor.IceNet.CoreImpl.Base.Database;
 
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 {
-    public partial class DataAccessProvider : IDatabase, ICommandFactory
+    public partial class CDatabase : IDatabase, ICommandFactory
     {
         #region SysAuth Related
 
         public void SysAuthDelete(string id)
         {
-            dtocsd();
-            Thrower.cwiber("id", id);
-            dtocse();
+            TraceFncApi();
+            qwqhki.cwiber("id", id);
+            NotifyDbModification();
 
             bool isFound;
             SysAuthItemRecord sRecord;
             // The lookup comes first so that an unknown or unparsable id is reported as "not
             // found", and so that the stored name exists for the namespace check below.
             SysAuthGetDetails(id, out isFound, out sRecord);
-            if (!isFound) Thrower.cwibgu(null, id);
+            if (!isFound) ExceptionHelper.ThrowDatabaseError4200(null, id);
 
             // The check works on the name read from the database, not on caller input, so a
             // profile in the System namespace is refused whatever id form reaches it. The
             // StartsWith here is culture-sensitive and case-sensitive.
-            if (sRecord.Name.StartsWith("System.")) Thrower.cwibey(null, "Cannot delete profiles in namespace 'System'");
+            if (sRecord.Name.StartsWith("System.")) qwqhkm.gpnvzf(null, "Cannot delete profiles in namespace 'System'");
 
-            int idI = DataAccessHelper.fubqht(id, Thrower.cwibgu);
+            int idI = ktayok.fubqht(id, v => ExceptionHelper.ThrowDatabaseError4200(null, v));
 
-            NpgsqlConnection conn = dtocru();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
-                NpgsqlCommand dbCommand = dtocrx(conn, "up_spdm_sys_auth_delete");
-                dtocrz(dbCommand, "p_id", jqpvwk, idI);
+                NpgsqlCommand dbCommand = CreateSqlCommand(conn, "up_spdm_sys_auth_delete");
+                AddInputParam(dbCommand, "p_id", IntegerParam1, idI);
 
-                dtocrv(conn);
+                OpenConnectionInternally(conn);
 
                 dbCommand.ExecuteNonQuery();
             }
@@ -58,28 +55,28 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             catch (DatabaseImplException) { throw; }
             catch (Exception exc)
             {
-                DataAccessHelper.fubqia(exc, "PDTX_ADM_FNCTN_NEX", () => Thrower.cwibgu(exc, id));
-                DataAccessHelper.fubqib(exc);
+                ktayok.fubqia(exc, "PDTX_ADM_FNCTN_NEX", () => ExceptionHelper.ThrowDatabaseError4200(exc, id));
+                ktayok.fubqib(exc);
             }
             finally
             {
                 // The connection is released on every path, including after the typed exceptions
                 // are rethrown above.
-                dtocrw(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
         public void SysAuthGetList(out SysAuthItemRecord[] aAuthItems)
         {
-            dtocsd();
+            TraceFncApi();
 
             List<SysAuthItemRecord> authItemList = new List<SysAuthItemRecord>();
-            NpgsqlConnection conn = dtocru();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
-                NpgsqlCommand dbCommand = dtocrx(conn, "up_spdm_sys_auth_getlist");
+                NpgsqlCommand dbCommand = CreateSqlCommand(conn, "up_spdm_sys_auth_getlist");
 
-                dtocrv(conn);
+                OpenConnectionInternally(conn);
 
                 // Rows are read by column position: 0 is the id, 1 is the name, 2 is the
                 // description. Changing the procedure's column order would break this mapping. A
@@ -100,10 +97,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (IceNet.Core.Runtime.IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
-            catch (Exception exc) { DataAccessHelper.fubqib(exc); }
+            catch (Exception exc) { ktayok.fubqib(exc); }
             finally
             {
-                dtocrw(conn);
+                ReleaseConnectionInternally(conn);
             }
 
             // The array is built after the connection is released, so callers always get an array,
@@ -113,8 +110,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
         public void SysAuthGetDetails(string id, out bool isFound, out SysAuthItemRecord sRecord)
         {
-            dtocsd();
-            Thrower.cwiber("id", id);
+            TraceFncApi();
+            qwqhki.cwiber("id", id);
 
             isFound = false;
             sRecord = new SysAuthItemRecord();
@@ -123,17 +120,17 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             // If the id does not parse as an integer, this returns with isFound false and no
             // database call. Callers therefore see a malformed id and a missing profile in the
             // same way.
-            if (!DataAccessHelper.fubqhu(id, out idI)) return;
+            if (!ktayok.fubqhu(id, out idI)) return;
 
-            NpgsqlConnection conn = dtocru();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
-                NpgsqlCommand dbCommand = dtocrx(conn, "up_spdm_sys_auth_getdetail");
-                dtocrz(dbCommand, "p_id", jqpvwk, idI);
-                NpgsqlParameter name = dtocsb(dbCommand, "p_name", jqpvwl);
-                NpgsqlParameter descr = dtocsb(dbCommand, "p_descr", jqpvwo);
+                NpgsqlCommand dbCommand = CreateSqlCommand(conn, "up_spdm_sys_auth_getdetail");
+                AddInputParam(dbCommand, "p_id", IntegerParam1, idI);
+                NpgsqlParameter name = AddOutputParam(dbCommand, "p_name", Varchar128Param1);
+                NpgsqlParameter descr = AddOutputParam(dbCommand, "p_descr", Varchar256Param2);
 
-                dtocrv(conn);
+                OpenConnectionInternally(conn);
 
                 dbCommand.ExecuteNonQuery();
 
@@ -149,30 +146,30 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (IceNet.Core.Runtime.IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
-            catch (Exception exc) { DataAccessHelper.fubqib(exc); }
+            catch (Exception exc) { ktayok.fubqib(exc); }
             finally
             {
-                dtocrw(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
         public void SysAuthGetDetailsByName(string name, out bool isFound, out SysAuthItemRecord sRecord)
         {
-            dtocsd();
-            Thrower.cwiber("name", name);
+            TraceFncApi();
+            qwqhki.cwiber("name", name);
 
             isFound = false;
             sRecord = new SysAuthItemRecord();
 
-            NpgsqlConnection conn = dtocru();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
-                NpgsqlCommand dbCommand = dtocrx(conn, "up_spdm_sys_auth_getdetail_byname");
-                NpgsqlParameter id = dtocsb(dbCommand, "p_id", jqpvwk);
-                dtocrz(dbCommand, "p_name", jqpvwl, name);
-                NpgsqlParameter descr = dtocsb(dbCommand, "p_descr", jqpvwo);
+                NpgsqlCommand dbCommand = CreateSqlCommand(conn, "up_spdm_sys_auth_getdetail_byname");
+                NpgsqlParameter id = AddOutputParam(dbCommand, "p_id", IntegerParam1);
+                AddInputParam(dbCommand, "p_name", Varchar128Param1, name);
+                NpgsqlParameter descr = AddOutputParam(dbCommand, "p_descr", Varchar256Param2);
 
-                dtocrv(conn);
+                OpenConnectionInternally(conn);
 
                 dbCommand.ExecuteNonQuery();
 
@@ -189,10 +186,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (IceNet.Core.Runtime.IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
-            catch (Exception exc) { DataAccessHelper.fubqib(exc); }
+            catch (Exception exc) { ktayok.fubqib(exc); }
             finally
             {
-                dtocrw(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
         #endregion
@@ -202,40 +199,40 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
         public void AuthAdd(AuthorizedItemType itemType, string itemId, string partyId, int authorization)
         {
-            dtocsd();
-            Thrower.cwiber("itemId", itemId);
-            Thrower.cwiber("partyId", partyId);
-            dtocse();
+            TraceFncApi();
+            qwqhki.cwiber("itemId", itemId);
+            qwqhki.cwiber("partyId", partyId);
+            NotifyDbModification();
 
-            int partyIdI = DataAccessHelper.fubqht(partyId, Thrower.cwibgq);
+            int partyIdI = ktayok.fubqht(partyId, qwqhki.cwibgq);
             int itemId2 = -1;
 
             // check the specified item type and then resolve it 
-            if (itemType == AuthorizedItemType.Catalog)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibfx);
+            if (itemType == AuthorizedItemType.Folder)
+                itemId2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2700(null, v));
             else if (itemType == AuthorizedItemType.Policy)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibgb);
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
             else if (itemType == AuthorizedItemType.Object)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibfc);
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibfc);
             else if (itemType == AuthorizedItemType.Party)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibgq);
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibgq);
             else if (itemType == AuthorizedItemType.Package)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibhi);
-            else if (itemType == AuthorizedItemType.SysAuth)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibgu);
-            else Thrower.gpnvzf(null, $"Unsupported authorized item type [{itemType}]");
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibfc);
+            else if (itemType == AuthorizedItemType.Profile)
+                itemId2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowDatabaseError4200(null, v));
+            else qwqhkm.gpnvzf(null, $"Unsupported authorized item type [{itemType}]");
 
 
-            NpgsqlConnection conn = dtocru();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
-                NpgsqlCommand dbCommand = dtocrx(conn, "up_spdm_auth_add");
-                dtocrz(dbCommand, "p_partyid", jqpvwk, partyIdI);
-                dtocrz(dbCommand, "p_itemtype", jqpvxw, DataAccessHelper.fubqhp(itemType));
-                dtocrz(dbCommand, "p_itemid2", jqpvwk, itemId2);
-                dtocrz(dbCommand, "p_auth", jqpvxu, authorization);
+                NpgsqlCommand dbCommand = CreateSqlCommand(conn, "up_spdm_auth_add");
+                AddInputParam(dbCommand, "p_partyid", IntegerParam1, partyIdI);
+                AddInputParam(dbCommand, "p_itemtype", Char10Param5, ktayok.fubqhp(itemType));
+                AddInputParam(dbCommand, "p_itemid2", IntegerParam1, itemId2);
+                AddInputParam(dbCommand, "p_auth", IntegerParam4, authorization);
 
-                dtocrv(conn);
+                OpenConnectionInternally(conn);
 
                 dbCommand.ExecuteNonQuery();
             }
@@ -246,50 +243,50 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                 // Each mapping turns a database error code into the matching typed not-found
                 // exception. Codes that no mapping recognises fall through to the general handler
                 // on the next line.
-                DataAccessHelper.fubqia(exc, "PDTX_ADM_PTYAU_NEX", () => Thrower.cwibgq(exc, partyId));
-                DataAccessHelper.fubqia(exc, "PDTX_INS_OBJCT_NEX", () => Thrower.cwibfc(exc, itemId));
-                DataAccessHelper.fubqia(exc, "PDTX_INS_FOLDR_NEX", () => Thrower.cwibfx(exc, itemId));
-                DataAccessHelper.fubqia(exc, "PDTX_SCM_PACKG_NEX", () => Thrower.cwibhi(exc, itemId));
-                DataAccessHelper.fubqia(exc, "PDTX_ADM_PARTY_NEX", () => Thrower.cwibgq(exc, partyId));
-                DataAccessHelper.fubqia(exc, "PDTX_ADM_FNCTN_NEX", () => Thrower.cwibgu(exc, itemId));
-                DataAccessHelper.fubqia(exc, "PDTX_ADM_POLCY_NEX", () => Thrower.cwibgb(exc, itemId));
-                DataAccessHelper.fubqib(exc);
+                ktayok.fubqia(exc, "PDTX_ADM_PTYAU_NEX", () => qwqhki.cwibgq(exc, partyId));
+                ktayok.fubqia(exc, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibfc(exc, itemId));
+                ktayok.fubqia(exc, "PDTX_INS_FOLDR_NEX", () => ExceptionHelper.ThrowModelError2700(exc, itemId));
+                ktayok.fubqia(exc, "PDTX_SCM_PACKG_NEX", () => qwqhki.cwibfc(exc, itemId));
+                ktayok.fubqia(exc, "PDTX_ADM_PARTY_NEX", () => qwqhki.cwibgq(exc, partyId));
+                ktayok.fubqia(exc, "PDTX_ADM_FNCTN_NEX", () => ExceptionHelper.ThrowDatabaseError4200(exc, itemId));
+                ktayok.fubqia(exc, "PDTX_ADM_POLCY_NEX", () => qwqhki.cwibgb(exc, itemId));
+                ktayok.fubqib(exc);
             }
             finally
             {
-                dtocrw(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
         public void AuthRemove(AuthorizedItemType itemType, string itemId, string partyId)
         {
-            dtocsd();
-            Thrower.cwiber("itemId", itemId);
-            Thrower.cwiber("partyId", partyId);
-            dtocse();
+            TraceFncApi();
+            qwqhki.cwiber("itemId", itemId);
+            qwqhki.cwiber("partyId", partyId);
+            NotifyDbModification();
 
-            int partyIdI = DataAccessHelper.fubqht(partyId, Thrower.cwibgq);
+            int partyIdI = ktayok.fubqht(partyId, qwqhki.cwibgq);
             int itemId2 = -1;
 
             // check the specified item type and then resolve it 
-            if (itemType == AuthorizedItemType.Catalog)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibfx);
+            if (itemType == AuthorizedItemType.Folder)
+                itemId2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2700(null, v));
             else if (itemType == AuthorizedItemType.Policy)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibgb);
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
             else if (itemType == AuthorizedItemType.Object)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibfc);
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibfc);
             else if (itemType == AuthorizedItemType.Party)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibgq);
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibgq);
             else if (itemType == AuthorizedItemType.Package)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibhi);
-            else if (itemType == AuthorizedItemType.SysAuth)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibgu);
-            else Thrower.gpnvzf(null, $"Unsupported authorized item type [{itemType}]");
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibfc);
+            else if (itemType == AuthorizedItemType.Profile)
+                itemId2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowDatabaseError4200(null, v));
+            else qwqhkm.gpnvzf(null, $"Unsupported authorized item type [{itemType}]");
 
             // This guard runs after the id is parsed, so a malformed id fails as "not found"
             // before any lookup. A profile id that parses but does not exist skips the guard and
             // reaches the stored procedure.
-            if (itemType == AuthorizedItemType.SysAuth)
+            if (itemType == AuthorizedItemType.Profile)
             {
                 bool isFound;
                 SysAuthItemRecord sRecord;
@@ -303,20 +300,20 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                     PartyRecord pRecord;
                     PartyGetDetails(partyId, out isFound, out pRecord);
                     if (isFound && pRecord.Name == "Administrators")
-                        Thrower.cwibey(null, "Cannot remove [System.All] from [Administrators]");
+                        qwqhkm.gpnvzf(null, "Cannot remove [System.All] from [Administrators]");
 
                 }
             }
 
-            NpgsqlConnection conn = dtocru();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
-                NpgsqlCommand dbCommand = dtocrx(conn, "up_spdm_auth_remove");
-                dtocrz(dbCommand, "p_partyid", jqpvwk, partyIdI);
-                dtocrz(dbCommand, "p_itemtype", jqpvxw, DataAccessHelper.fubqhp(itemType));
-                dtocrz(dbCommand, "p_itemid2", jqpvwk, itemId2);
+                NpgsqlCommand dbCommand = CreateSqlCommand(conn, "up_spdm_auth_remove");
+                AddInputParam(dbCommand, "p_partyid", IntegerParam1, partyIdI);
+                AddInputParam(dbCommand, "p_itemtype", Char10Param5, ktayok.fubqhp(itemType));
+                AddInputParam(dbCommand, "p_itemid2", IntegerParam1, itemId2);
 
-                dtocrv(conn);
+                OpenConnectionInternally(conn);
 
                 dbCommand.ExecuteNonQuery();
             }
@@ -324,59 +321,59 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             catch (DatabaseImplException) { throw; }
             catch (Exception exc)
             {
-                DataAccessHelper.fubqia(exc, "PDTX_ADM_PTYAU_NEX", () => Thrower.cwibgq(exc, partyId));
-                DataAccessHelper.fubqia(exc, "PDTX_INS_OBJCT_NEX", () => Thrower.cwibfc(exc, itemId));
-                DataAccessHelper.fubqia(exc, "PDTX_INS_FOLDR_NEX", () => Thrower.cwibfx(exc, itemId));
-                DataAccessHelper.fubqia(exc, "PDTX_SCM_PACKG_NEX", () => Thrower.cwibhi(exc, itemId));
-                DataAccessHelper.fubqia(exc, "PDTX_ADM_PARTY_NEX", () => Thrower.cwibgq(exc, partyId));
-                DataAccessHelper.fubqia(exc, "PDTX_ADM_FNCTN_NEX", () => Thrower.cwibgu(exc, itemId));
-                DataAccessHelper.fubqia(exc, "PDTX_ADM_POLCY_NEX", () => Thrower.cwibgb(exc, itemId));
-                DataAccessHelper.fubqib(exc);
+                ktayok.fubqia(exc, "PDTX_ADM_PTYAU_NEX", () => qwqhki.cwibgq(exc, partyId));
+                ktayok.fubqia(exc, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibfc(exc, itemId));
+                ktayok.fubqia(exc, "PDTX_INS_FOLDR_NEX", () => ExceptionHelper.ThrowModelError2700(exc, itemId));
+                ktayok.fubqia(exc, "PDTX_SCM_PACKG_NEX", () => qwqhki.cwibfc(exc, itemId));
+                ktayok.fubqia(exc, "PDTX_ADM_PARTY_NEX", () => qwqhki.cwibgq(exc, partyId));
+                ktayok.fubqia(exc, "PDTX_ADM_FNCTN_NEX", () => ExceptionHelper.ThrowDatabaseError4200(exc, itemId));
+                ktayok.fubqia(exc, "PDTX_ADM_POLCY_NEX", () => qwqhki.cwibgb(exc, itemId));
+                ktayok.fubqib(exc);
             }
             finally
             {
-                dtocrw(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
         public void AuthGet(AuthorizedItemType itemType, string itemId, string userName, out int authorization)
         {
-            dtocsd();
-            Thrower.cwiber("itemId", itemId);
-            Thrower.cwiber("userName", userName);
+            TraceFncApi();
+            qwqhki.cwiber("itemId", itemId);
+            qwqhki.cwiber("userName", userName);
             // Read-only checks call a different precondition than the write methods, which call
             // dtocse. The argument decides what this one requires.
-            dtocsg(DataConnector.eoxhro);
+            ExecuteRegisteredPreCommitAction(ktayop.eoxhro);
 
             int itemId2 = -1;
-            if (itemType == AuthorizedItemType.Catalog)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibfx);
+            if (itemType == AuthorizedItemType.Folder)
+                itemId2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2700(null, v));
             else if (itemType == AuthorizedItemType.Policy)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibgb);
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
             else if (itemType == AuthorizedItemType.Object)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibfc);
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibfc);
             else if (itemType == AuthorizedItemType.Party)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibgq);
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibgq);
             else if (itemType == AuthorizedItemType.Package)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibhi);
-            else if (itemType == AuthorizedItemType.SysAuth)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibgu);
-            else Thrower.gpnvzf(null, $"Unsupported authorized item type [{itemType}]");
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibfc);
+            else if (itemType == AuthorizedItemType.Profile)
+                itemId2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowDatabaseError4200(null, v));
+            else qwqhkm.gpnvzf(null, $"Unsupported authorized item type [{itemType}]");
 
             // The value is preset to 0 so that out parameters are assigned even if a failure is
             // handled without throwing. If it does throw, the caller never sees this value.
             authorization = 0;
 
-            NpgsqlConnection conn = dtocru();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
-                NpgsqlCommand dbCommand = dtocrx(conn, "up_spdm_auth_get");
-                dtocrz(dbCommand, "p_username", jqpvwy, userName);
-                dtocrz(dbCommand, "p_itemtype", jqpvxw, DataAccessHelper.fubqhp(itemType));
-                dtocrz(dbCommand, "p_itemid2", jqpvwk, itemId2);
-                NpgsqlParameter auth = dtocsb(dbCommand, "p_auth", jqpvxu);
+                NpgsqlCommand dbCommand = CreateSqlCommand(conn, "up_spdm_auth_get");
+                AddInputParam(dbCommand, "p_username", Varchar128Param2, userName);
+                AddInputParam(dbCommand, "p_itemtype", Char10Param5, ktayok.fubqhp(itemType));
+                AddInputParam(dbCommand, "p_itemid2", IntegerParam1, itemId2);
+                NpgsqlParameter auth = AddOutputParam(dbCommand, "p_auth", IntegerParam4);
 
-                dtocrv(conn);
+                OpenConnectionInternally(conn);
 
                 dbCommand.ExecuteNonQuery();
 
@@ -386,39 +383,39 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (IceNet.Core.Runtime.IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
-            catch (Exception exc) { DataAccessHelper.fubqib(exc); }
+            catch (Exception exc) { ktayok.fubqib(exc); }
             finally
             {
-                dtocrw(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
         public void PolicyAuthGet(AuthorizedItemType itemType, string itemId, string userName, out int authLevel)
         {
-            dtocsd();
-            Thrower.cwiber("itemId", itemId);
-            Thrower.cwiber("userName", userName);
-            dtocsg(DataConnector.eoxhro);
+            TraceFncApi();
+            qwqhki.cwiber("itemId", itemId);
+            qwqhki.cwiber("userName", userName);
+            ExecuteRegisteredPreCommitAction(ktayop.eoxhro);
 
             int itemId2 = -1;
             // Only policy items are accepted here. Every other type is refused before the database
             // is called.
             if (itemType == AuthorizedItemType.Policy)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibgb);
-            else Thrower.gpnvzf(null, $"Unsupported authorized item type [{itemType}]");
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
+            else qwqhkm.gpnvzf(null, $"Unsupported authorized item type [{itemType}]");
 
             authLevel = 0;
 
-            NpgsqlConnection conn = dtocru();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
-                NpgsqlCommand dbCommand = dtocrx(conn, "up_spdm_policyauth_get");
-                dtocrz(dbCommand, "p_username", jqpvwy, userName);
-                dtocrz(dbCommand, "p_itemtype", jqpvxw, DataAccessHelper.fubqhp(itemType));
-                dtocrz(dbCommand, "p_itemid2", jqpvwk, itemId2);
-                NpgsqlParameter auth = dtocsb(dbCommand, "p_auth", jqpvxu);
+                NpgsqlCommand dbCommand = CreateSqlCommand(conn, "up_spdm_policyauth_get");
+                AddInputParam(dbCommand, "p_username", Varchar128Param2, userName);
+                AddInputParam(dbCommand, "p_itemtype", Char10Param5, ktayok.fubqhp(itemType));
+                AddInputParam(dbCommand, "p_itemid2", IntegerParam1, itemId2);
+                NpgsqlParameter auth = AddOutputParam(dbCommand, "p_auth", IntegerParam4);
 
-                dtocrv(conn);
+                OpenConnectionInternally(conn);
 
                 dbCommand.ExecuteNonQuery();
 
@@ -426,10 +423,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (IceNet.Core.Runtime.IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
-            catch (Exception exc) { DataAccessHelper.fubqib(exc); }
+            catch (Exception exc) { ktayok.fubqib(exc); }
             finally
             {
-                dtocrw(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
@@ -439,23 +436,23 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         /// </summary>
         public void AuthGetByName(AuthorizedItemType itemType, string itemName, string userName, out int authorization)
         {
-            dtocsd();
-            Thrower.cwiber("itemName", itemName);
-            Thrower.cwiber("userName", userName);
-            dtocsg(DataConnector.eoxhro);
+            TraceFncApi();
+            qwqhki.cwiber("itemName", itemName);
+            qwqhki.cwiber("userName", userName);
+            ExecuteRegisteredPreCommitAction(ktayop.eoxhro);
 
             authorization = 0;
 
-            NpgsqlConnection conn = dtocru();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
-                NpgsqlCommand dbCommand = dtocrx(conn, "up_spdm_auth_get_byname");
-                dtocrz(dbCommand, "p_username", jqpvwy, userName);
-                dtocrz(dbCommand, "p_itemtype", jqpvxw, DataAccessHelper.fubqhp(itemType));
-                dtocrz(dbCommand, "p_itemname", jqpvwl, itemName);
-                NpgsqlParameter auth = dtocsb(dbCommand, "p_auth", jqpvxu);
+                NpgsqlCommand dbCommand = CreateSqlCommand(conn, "up_spdm_auth_get_byname");
+                AddInputParam(dbCommand, "p_username", Varchar128Param2, userName);
+                AddInputParam(dbCommand, "p_itemtype", Char10Param5, ktayok.fubqhp(itemType));
+                AddInputParam(dbCommand, "p_itemname", Varchar128Param1, itemName);
+                NpgsqlParameter auth = AddOutputParam(dbCommand, "p_auth", IntegerParam4);
 
-                dtocrv(conn);
+                OpenConnectionInternally(conn);
 
                 dbCommand.ExecuteNonQuery();
 
@@ -463,43 +460,43 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (IceNet.Core.Runtime.IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
-            catch (Exception exc) { DataAccessHelper.fubqib(exc); }
+            catch (Exception exc) { ktayok.fubqib(exc); }
             finally
             {
-                dtocrw(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
         public void AuthGetList(AuthorizedItemType itemType, string itemId, out AuthRecord[] aAuthorizations)
         {
-            dtocsd();
-            Thrower.cwiber("itemId", itemId);
+            TraceFncApi();
+            qwqhki.cwiber("itemId", itemId);
 
             // Unlike the other methods, this branch chain has no final else. An unsupported item
             // type passes -1 as the item id to the procedure instead of failing here.
             int itemId2 = -1;
-            if (itemType == AuthorizedItemType.Catalog)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibfx);
+            if (itemType == AuthorizedItemType.Folder)
+                itemId2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2700(null, v));
             else if (itemType == AuthorizedItemType.Policy)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibgb);
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
             else if (itemType == AuthorizedItemType.Object)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibfc);
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibfc);
             else if (itemType == AuthorizedItemType.Party)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibgq);
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibgq);
             else if (itemType == AuthorizedItemType.Package)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibhi);
-            else if (itemType == AuthorizedItemType.SysAuth)
-                itemId2 = DataAccessHelper.fubqht(itemId, Thrower.cwibgu);
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibfc);
+            else if (itemType == AuthorizedItemType.Profile)
+                itemId2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowDatabaseError4200(null, v));
 
             List<AuthRecord> authList = new List<AuthRecord>();
-            NpgsqlConnection conn = dtocru();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
-                NpgsqlCommand dbCommand = dtocrx(conn, "up_spdm_auth_getlist");
-                dtocrz(dbCommand, "p_itemtype", jqpvxw, DataAccessHelper.fubqhp(itemType));
-                dtocrz(dbCommand, "p_itemid2", jqpvwk, itemId2);
+                NpgsqlCommand dbCommand = CreateSqlCommand(conn, "up_spdm_auth_getlist");
+                AddInputParam(dbCommand, "p_itemtype", Char10Param5, ktayok.fubqhp(itemType));
+                AddInputParam(dbCommand, "p_itemid2", IntegerParam1, itemId2);
 
-                dtocrv(conn);
+                OpenConnectionInternally(conn);
 
                 using (NpgsqlDataReader reader = dbCommand.ExecuteReader(System.Data.CommandBehavior.Default))
                 {
@@ -516,7 +513,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                         dataRow.PartyName = reader.GetString(1);
                         // The party type column is trimmed before mapping, which allows for a
                         // fixed-width, space-padded value.
-                        dataRow.PartyType = DataAccessHelper.fubqhn(reader.GetString(2).TrimEnd());
+                        dataRow.PartyType = ktayok.fubqhn(reader.GetString(2).TrimEnd());
                         dataRow.Authorization = (int)reader.GetInt32(3);
 
                         authList.Add(dataRow);
@@ -525,10 +522,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (IceNet.Core.Runtime.IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
-            catch (Exception exc) { DataAccessHelper.fubqib(exc); }
+            catch (Exception exc) { ktayok.fubqib(exc); }
             finally
             {
-                dtocrw(conn);
+                ReleaseConnectionInternally(conn);
             }
 
             aAuthorizations = authList.ToArray();
@@ -539,29 +536,29 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
         public void QualificationCreate(string name, string displayName, string description, out string id)
         {
-            dtocsd();
-            Thrower.cwiber("name", name);
-            Thrower.cwiber("displayName", displayName);
-            Thrower.cwibeq("description", description);
-            dtocse();
+            TraceFncApi();
+            qwqhki.cwiber("name", name);
+            qwqhki.cwiber("displayName", displayName);
+            qwqhki.cwibeq("description", description);
+            NotifyDbModification();
 
             // New qualifications cannot be placed in the reserved System namespace. This is
             // checked before any database work.
-            if (name.StartsWith("System.")) Thrower.cwibey(null, "Cannot create qualification in namespace 'System'");
+            if (name.StartsWith("System.")) qwqhkm.gpnvzf(null, "Cannot create qualification in namespace 'System'");
 
             // The id stays empty unless the procedure returns a new key. On success it is the
             // invariant-culture string of that integer.
             id = "";
-            NpgsqlConnection conn = dtocru();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
-                NpgsqlCommand dbCommand = dtocrx(conn, "up_spdm_quali_create");
-                dtocrz(dbCommand, "p_name", jqpvwl, name);
-                dtocrz(dbCommand, "p_dispname", jqpvwm, displayName);
-                dtocrz(dbCommand, "p_descr", jqpvwo, description);
-                NpgsqlParameter qualifId = dtocsb(dbCommand, "p_id", jqpvwk);
+                NpgsqlCommand dbCommand = CreateSqlCommand(conn, "up_spdm_quali_create");
+                AddInputParam(dbCommand, "p_name", Varchar128Param1, name);
+                AddInputParam(dbCommand, "p_dispname", Varchar64Param1, displayName);
+                AddInputParam(dbCommand, "p_descr", Varchar256Param2, description);
+                NpgsqlParameter qualifId = AddOutputParam(dbCommand, "p_id", IntegerParam1);
 
-                dtocrv(conn);
+                OpenConnectionInternally(conn);
 
                 dbCommand.ExecuteNonQuery();
 
@@ -573,48 +570,48 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             {
                 // A duplicate name is reported through its own exception, so callers can tell it
                 // apart from other failures.
-                DataAccessHelper.fubqia(exc, "PDTX_ADM_QUALI_AEX", () => Thrower.cwibjs(exc, name));
+                ktayok.fubqia(exc, "PDTX_ADM_QUALI_AEX", () => ExceptionHelper.ThrowDatabaseError4802(exc, name));
 
-                DataAccessHelper.fubqib(exc);
+                ktayok.fubqib(exc);
             }
             finally
             {
-                dtocrw(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
         public void QualificationUpdate(string id, string name, string displayName, string description)
         {
-            dtocsd();
-            Thrower.cwiber("id", id);
-            Thrower.cwiber("name", name);
-            Thrower.cwiber("displayName", displayName);
-            Thrower.cwibeq("description", description);
-            dtocse();
+            TraceFncApi();
+            qwqhki.cwiber("id", id);
+            qwqhki.cwiber("name", name);
+            qwqhki.cwiber("displayName", displayName);
+            qwqhki.cwibeq("description", description);
+            NotifyDbModification();
 
             bool isFound;
             QualificationRecord qRecord;
             // The existing record is read first so its current name can be checked against the
             // System namespace. An unknown id fails before any update is attempted.
             QualificationGetDetails(id, out isFound, out qRecord);
-            if (!isFound) Thrower.cwibgw(null, id);
+            if (!isFound) qwqhki.cwibgw(null, id);
             // Both the new name and the stored name are checked. The first stops a rename into the
             // System namespace, the second stops edits to a qualification already in it, so
             // neither route can change a System entry.
-            if (name.StartsWith("System.") || qRecord.Name.StartsWith("System.")) Thrower.cwibey(null, "Cannot modify qualifications in namespace 'System'");
+            if (name.StartsWith("System.") || qRecord.Name.StartsWith("System.")) qwqhkm.gpnvzf(null, "Cannot modify qualifications in namespace 'System'");
 
-            int idI = DataAccessHelper.fubqht(id, Thrower.cwibgw);
+            int idI = ktayok.fubqht(id, qwqhki.cwibgw);
 
-            NpgsqlConnection conn = dtocru();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
-                NpgsqlCommand dbCommand = dtocrx(conn, "up_spdm_quali_update");
-                dtocrz(dbCommand, "p_id", jqpvwk, idI);
-                dtocrz(dbCommand, "p_name", jqpvwl, name);
-                dtocrz(dbCommand, "p_dispname", jqpvwm, displayName);
-                dtocrz(dbCommand, "p_descr", jqpvwo, description);
+                NpgsqlCommand dbCommand = CreateSqlCommand(conn, "up_spdm_quali_update");
+                AddInputParam(dbCommand, "p_id", IntegerParam1, idI);
+                AddInputParam(dbCommand, "p_name", Varchar128Param1, name);
+                AddInputParam(dbCommand, "p_dispname", Varchar64Param1, displayName);
+                AddInputParam(dbCommand, "p_descr", Varchar256Param2, description);
 
-                dtocrv(conn);
+                OpenConnectionInternally(conn);
 
                 dbCommand.ExecuteNonQuery();
             }
@@ -624,14 +621,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             {
                 // The row can disappear between the lookup and the update, so not-found is mapped
                 // here as well as the duplicate-name case.
-                DataAccessHelper.fubqia(exc, "PDTX_ADM_QUALI_NEX", () => Thrower.cwibgw(exc, id));
-                DataAccessHelper.fubqia(exc, "PDTX_ADM_QUALI_AEX", () => Thrower.cwibjs(exc, name));
+                ktayok.fubqia(exc, "PDTX_ADM_QUALI_NEX", () => qwqhki.cwibgw(exc, id));
+                ktayok.fubqia(exc, "PDTX_ADM_QUALI_AEX", () => ExceptionHelper.ThrowDatabaseError4802(exc, name));
 
-                DataAccessHelper.fubqib(exc);
+                ktayok.fubqib(exc);
             }
             finally
             {
-                dtocrw(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
         #endregion

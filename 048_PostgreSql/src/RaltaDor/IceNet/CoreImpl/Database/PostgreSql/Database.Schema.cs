@@ -4,7 +4,6 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Utility;
 using Npgsql;
 
 using System;
@@ -14,7 +13,7 @@ using System.Data;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
 
-public partial class Database
+public partial class CDatabase
 {
     //// ///////////////////////////////////////////////////////////////////////
     #region Relationship methods --- PUBLIC
@@ -22,30 +21,30 @@ public partial class Database
     //// ---------------------------------------------------------------------
     public void RelationshipGetAttrValues (string id, out RelAttrValueRecord[] aAttrValues)
     {
-        CheckIfInit();
-        Iceberg.CheckString("id", id, true);
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
 
-        int dbId = DbUtil.ToDbId(id, Iceberg.OnInvalidRelationshipId);
+        int dbId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2900(null, v));
 
         List<RelAttrValueRecord> aRelAttrValueRecords = new List<RelAttrValueRecord>();
-        NpgsqlConnection cnt = OpenConnection();
+        NpgsqlConnection cnt = CreateConnectionInternally();
         try
         {
             NpgsqlCommand cmd;
 
-            cmd = CreateCommand(cnt, "up_spdm_rel_getattrvals");
-            CreateParameter(cmd, "p_id", jqpvwk, dbId);
+            cmd = CreateSqlCommand(cnt, "up_spdm_rel_getattrvals");
+            AddInputParam(cmd, "p_id", IntegerParam1, dbId);
 
-            NpgsqlCommand cmdInt = CreateCommand(cnt, "up_spdm_rel_getattrvals_int");
-            CreateParameter(cmdInt, "p_id", jqpvwk, dbId);
+            NpgsqlCommand cmdInt = CreateSqlCommand(cnt, "up_spdm_rel_getattrvals_int");
+            AddInputParam(cmdInt, "p_id", IntegerParam1, dbId);
 
-            NpgsqlCommand cmdReal = CreateCommand(cnt, "up_spdm_rel_getattrvals_real");
-            CreateParameter(cmdReal, "p_id", jqpvwk, dbId);
+            NpgsqlCommand cmdReal = CreateSqlCommand(cnt, "up_spdm_rel_getattrvals_real");
+            AddInputParam(cmdReal, "p_id", IntegerParam1, dbId);
 
-            NpgsqlCommand cmdDateTime = CreateCommand(cnt, "up_spdm_rel_getattrvals_date");
-            CreateParameter(cmdDateTime, "p_id", jqpvwk, dbId);
+            NpgsqlCommand cmdDateTime = CreateSqlCommand(cnt, "up_spdm_rel_getattrvals_date");
+            AddInputParam(cmdDateTime, "p_id", IntegerParam1, dbId);
 
-            OpenCommand(cnt);
+            OpenConnectionInternally(cnt);
             // Each typed query runs on its own reader, and each reader is disposed before the next
             // command runs on the same connection. The records come back in fixed order: strings,
             // integers, reals, then dates.
@@ -115,7 +114,7 @@ public partial class Database
                     record.ValueType = AttrValueType.DateTime;
                     // Dates are passed through TextConv.FromDbDateTime so the value matches what
                     // TextConv.ToDbDateTime wrote.
-                    record.AttrValue = TextConv.FromDbDateTime(dr.GetDateTime(1));
+                    record.AttrValue = qwqhkk.pypmtc(dr.GetDateTime(1));
 
                     aRelAttrValueRecords.Add(record);
                 }
@@ -131,11 +130,11 @@ public partial class Database
         }
         catch (Exception ex)
         {
-            DbUtil.ThrowException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(cnt);
+            ReleaseConnectionInternally(cnt);
         }
 
         // The out array is assigned only after the connection has closed without error; an empty
@@ -146,12 +145,12 @@ public partial class Database
     //// ---------------------------------------------------------------------
     public void RelationshipSetAttrValues (string id, RelAttrValueRecord[] aAttrValues)
     {
-        CheckIfInit();
-        Iceberg.CheckString("id", id, true);
-        Iceberg.CheckValue("aAttrValues", aAttrValues);
-        CheckIfWritable();
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwibeq("aAttrValues", aAttrValues);
+        NotifyDbModification();
 
-        int relId = DbUtil.ToDbId(id, Iceberg.OnInvalidRelationshipId);
+        int relId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2900(null, v));
         // The relationship id is checked before the empty case returns, so a malformed id still
         // fails even when there is nothing to write.
         if (aAttrValues.Length == 0)
@@ -159,22 +158,22 @@ public partial class Database
             return;
         }
 
-        NpgsqlConnection cnt = OpenConnection();
+        NpgsqlConnection cnt = CreateConnectionInternally();
         // Starts empty so the error mapping has a value even if the failure comes before any
         // record is sent.
         string attrDefId_I = "";
         try
         {
-            OpenCommand(cnt);
+            OpenConnectionInternally(cnt);
             NpgsqlCommand cmdStr, cmdInt, cmdReal, cmdTime;
 
             //// //////////////// -- String -- ////////////////
-            cmdStr = CreateCommand(cnt, "up_spdm_rel_setattrval");
+            cmdStr = CreateSqlCommand(cnt, "up_spdm_rel_setattrval");
             // The placeholder values only fix the parameter types; every record sets all three
             // values before the command runs.
-            NpgsqlParameter prmStrRel = CreateParameter(cmdStr, "p_id", jqpvwk, -1);
-            NpgsqlParameter prmStrAttr = CreateParameter(cmdStr, "p_attrdefid", jqpvwk, -1);
-            NpgsqlParameter prmStrVal = CreateParameter(cmdStr, "p_value", jqpvxm, "");
+            NpgsqlParameter prmStrRel = AddInputParam(cmdStr, "p_id", IntegerParam1, -1);
+            NpgsqlParameter prmStrAttr = AddInputParam(cmdStr, "p_attrdefid", IntegerParam1, -1);
+            NpgsqlParameter prmStrVal = AddInputParam(cmdStr, "p_value", Varchar256Param9, "");
 
             // Each type pass walks the whole array and picks its own types, so all strings are
             // written before any integer, whatever order the caller gave. Records of any other
@@ -182,11 +181,11 @@ public partial class Database
             foreach (RelAttrValueRecord rec in aAttrValues)
             {
                 if ((rec.ValueType == AttrValueType.String) ||
-                    (rec.ValueType == AttrValueType.SecretString))
+                    (rec.ValueType == AttrValueType.Enum))
                 {
                     // An attribute id is checked only when its record is reached, so an invalid id
                     // throws after earlier records in the same call may already have been written.
-                    int attrId = DbUtil.ToDbId(rec.AttrDefId, Iceberg.OnInvalidAttrDefId);
+                    int attrId = ktayok.fubqht(rec.AttrDefId, qwqhki.cwibfp);
                     prmStrRel.Value = relId;
                     prmStrAttr.Value = attrId;
                     prmStrVal.Value = rec.AttrValue;
@@ -199,17 +198,17 @@ public partial class Database
             }
 
             //// //////////////// -- Int -- ////////////////
-            cmdInt = CreateCommand(cnt, "up_spdm_rel_setattrval_int");
-            NpgsqlParameter prmIntRel = CreateParameter(cmdInt, "p_id", jqpvwk, -1);
-            NpgsqlParameter prmIntAttr = CreateParameter(cmdInt, "p_attrdefid", jqpvwk, -1);
-            NpgsqlParameter prmIntVal = CreateParameter(cmdInt, "p_value", jqpvxn, 0L);
+            cmdInt = CreateSqlCommand(cnt, "up_spdm_rel_setattrval_int");
+            NpgsqlParameter prmIntRel = AddInputParam(cmdInt, "p_id", IntegerParam1, -1);
+            NpgsqlParameter prmIntAttr = AddInputParam(cmdInt, "p_attrdefid", IntegerParam1, -1);
+            NpgsqlParameter prmIntVal = AddInputParam(cmdInt, "p_value", BigintParam3, 0L);
 
             foreach (RelAttrValueRecord rec in aAttrValues)
             {
                 if ((rec.ValueType == AttrValueType.Int) ||
                     (rec.ValueType == AttrValueType.Bool))
                 {
-                    int attrId = DbUtil.ToDbId(rec.AttrDefId, Iceberg.OnInvalidAttrDefId);
+                    int attrId = ktayok.fubqht(rec.AttrDefId, qwqhki.cwibfp);
                     prmIntRel.Value = relId;
                     prmIntAttr.Value = attrId;
                     // For an Int record the value is passed through as is; for a Bool record it
@@ -222,16 +221,16 @@ public partial class Database
             }
 
             //// //////////////// -- Real -- ////////////////
-            cmdReal = CreateCommand(cnt, "up_spdm_rel_setattrval_real");
-            NpgsqlParameter prmRealRel = CreateParameter(cmdReal, "p_id", jqpvwk, -1);
-            NpgsqlParameter prmRealAttr = CreateParameter(cmdReal, "p_attrdefid", jqpvwk, -1);
-            NpgsqlParameter prmRealVal = CreateParameter(cmdReal, "p_value", jqpvxo, 0.0);
+            cmdReal = CreateSqlCommand(cnt, "up_spdm_rel_setattrval_real");
+            NpgsqlParameter prmRealRel = AddInputParam(cmdReal, "p_id", IntegerParam1, -1);
+            NpgsqlParameter prmRealAttr = AddInputParam(cmdReal, "p_attrdefid", IntegerParam1, -1);
+            NpgsqlParameter prmRealVal = AddInputParam(cmdReal, "p_value", DoubleParam, 0.0);
 
             foreach (RelAttrValueRecord rec in aAttrValues)
             {
                 if (rec.ValueType == AttrValueType.Real)
                 {
-                    int attrId = DbUtil.ToDbId(rec.AttrDefId, Iceberg.OnInvalidAttrDefId);
+                    int attrId = ktayok.fubqht(rec.AttrDefId, qwqhki.cwibfp);
                     prmRealRel.Value = relId;
                     prmRealAttr.Value = attrId;
                     prmRealVal.Value = rec.AttrValue;
@@ -241,19 +240,19 @@ public partial class Database
             }
 
             //// //////////////// -- DateTime -- ////////////////
-            cmdTime = CreateCommand(cnt, "up_spdm_rel_setattrval_date");
-            NpgsqlParameter prmTimeRel = CreateParameter(cmdTime, "p_id", jqpvwk, -1);
-            NpgsqlParameter prmTimeAttr = CreateParameter(cmdTime, "p_attrdefid", jqpvwk, -1);
-            NpgsqlParameter prmTimeVal = CreateParameter(cmdTime, "p_value", jqpvxp, TextConv.MinDbDateTime);
+            cmdTime = CreateSqlCommand(cnt, "up_spdm_rel_setattrval_date");
+            NpgsqlParameter prmTimeRel = AddInputParam(cmdTime, "p_id", IntegerParam1, -1);
+            NpgsqlParameter prmTimeAttr = AddInputParam(cmdTime, "p_attrdefid", IntegerParam1, -1);
+            NpgsqlParameter prmTimeVal = AddInputParam(cmdTime, "p_value", TimestampParam1, qwqhkk.sjfjjl);
 
             foreach (RelAttrValueRecord rec in aAttrValues)
             {
                 if (rec.ValueType == AttrValueType.DateTime)
                 {
-                    int attrId = DbUtil.ToDbId(rec.AttrDefId, Iceberg.OnInvalidAttrDefId);
+                    int attrId = ktayok.fubqht(rec.AttrDefId, qwqhki.cwibfp);
                     prmTimeRel.Value = relId;
                     prmTimeAttr.Value = attrId;
-                    prmTimeVal.Value = TextConv.ToDbDateTime((DateTime)rec.AttrValue);
+                    prmTimeVal.Value = DateTime.SpecifyKind((DateTime)rec.AttrValue, DateTimeKind.Unspecified);
                     attrDefId_I = rec.AttrDefId;
                     cmdTime.ExecuteNonQuery();
                 }
@@ -272,50 +271,50 @@ public partial class Database
             // Each MapException call throws only when the database error carries its tag, so the
             // order decides which status wins; a failure matching neither tag falls through to the
             // generic ThrowException.
-            DbUtil.MapException(ex, "PDTX_INS_RELTN_NEX", () => Iceberg.ThrowException(ex, DatabaseSts.PDTX_INS_RELTN_NEX, id));
-            DbUtil.MapException(ex, "PDTX_SCM_ATRDF_NEX", () => Iceberg.ThrowException(ex, DatabaseSts.PDTX_SCM_ATRDF_NEX, attrDefId_I));
-            DbUtil.ThrowException(ex);
+            ktayok.fubqia(ex, "PDTX_INS_RELTN_NEX", () => ExceptionHelper.ThrowModelError2900(ex, id));
+            ktayok.fubqia(ex, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(ex, attrDefId_I));
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(cnt);
+            ReleaseConnectionInternally(cnt);
         }
     }
 
     //// ---------------------------------------------------------------------
     public void RelationshipRemoveAttrValues (string id, RelAttrValueRecord[] aAttrValues)
     {
-        CheckIfInit();
-        Iceberg.CheckString("id", id, true);
-        Iceberg.CheckValue("aAttrValues", aAttrValues);
-        CheckIfWritable();
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwibeq("aAttrValues", aAttrValues);
+        NotifyDbModification();
 
         // Same as in RelationshipSetAttrValues: the relationship id is checked first, then an
         // empty array returns without opening a connection.
-        int relId = DbUtil.ToDbId(id, Iceberg.OnInvalidRelationshipId);
+        int relId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2900(null, v));
         if (aAttrValues.Length == 0)
         {
             return;
         }
 
-        NpgsqlConnection cnt = OpenConnection();
+        NpgsqlConnection cnt = CreateConnectionInternally();
         string attrDefId_I = "";
         try
         {
-            OpenCommand(cnt);
+            OpenConnectionInternally(cnt);
             NpgsqlCommand cmdStr, cmdInt, cmdReal, cmdTime;
 
             //// //////////////// -- String -- ////////////////
-            cmdStr = CreateCommand(cnt, "up_spdm_rel_removeattrval");
-            NpgsqlParameter prmStrRel = CreateParameter(cmdStr, "p_id", jqpvwk, -1);
-            NpgsqlParameter prmStrAttr = CreateParameter(cmdStr, "p_attrdefid", jqpvwk, -1);
+            cmdStr = CreateSqlCommand(cnt, "up_spdm_rel_removeattrval");
+            NpgsqlParameter prmStrRel = AddInputParam(cmdStr, "p_id", IntegerParam1, -1);
+            NpgsqlParameter prmStrAttr = AddInputParam(cmdStr, "p_attrdefid", IntegerParam1, -1);
 
             foreach (RelAttrValueRecord rec in aAttrValues)
             {
                 if ((rec.ValueType == AttrValueType.String) ||
-                    (rec.ValueType == AttrValueType.SecretString))
+                    (rec.ValueType == AttrValueType.Enum))
                 {
-                    int attrId = DbUtil.ToDbId(rec.AttrDefId, Iceberg.OnInvalidAttrDefId);
+                    int attrId = ktayok.fubqht(rec.AttrDefId, qwqhki.cwibfp);
                     prmStrRel.Value = relId;
                     prmStrAttr.Value = attrId;
                     attrDefId_I = rec.AttrDefId;
@@ -324,16 +323,16 @@ public partial class Database
             }
 
             //// //////////////// -- Int -- ////////////////
-            cmdInt = CreateCommand(cnt, "up_spdm_rel_removeattrval_int");
-            NpgsqlParameter prmIntRel = CreateParameter(cmdInt, "p_id", jqpvwk, -1);
-            NpgsqlParameter prmIntAttr = CreateParameter(cmdInt, "p_attrdefid", jqpvwk, -1);
+            cmdInt = CreateSqlCommand(cnt, "up_spdm_rel_removeattrval_int");
+            NpgsqlParameter prmIntRel = AddInputParam(cmdInt, "p_id", IntegerParam1, -1);
+            NpgsqlParameter prmIntAttr = AddInputParam(cmdInt, "p_attrdefid", IntegerParam1, -1);
 
             foreach (RelAttrValueRecord rec in aAttrValues)
             {
                 if ((rec.ValueType == AttrValueType.Int) ||
                     (rec.ValueType == AttrValueType.Bool))
                 {
-                    int attrId = DbUtil.ToDbId(rec.AttrDefId, Iceberg.OnInvalidAttrDefId);
+                    int attrId = ktayok.fubqht(rec.AttrDefId, qwqhki.cwibfp);
                     prmIntRel.Value = relId;
                     prmIntAttr.Value = attrId;
                     attrDefId_I = rec.AttrDefId;
@@ -342,15 +341,15 @@ public partial class Database
             }
 
             //// //////////////// -- Real -- ////////////////
-            cmdReal = CreateCommand(cnt, "up_spdm_rel_removeattrval_real");
-            NpgsqlParameter prmRealRel = CreateParameter(cmdReal, "p_id", jqpvwk, -1);
-            NpgsqlParameter prmRealAttr = CreateParameter(cmdReal, "p_attrdefid", jqpvwk, -1);
+            cmdReal = CreateSqlCommand(cnt, "up_spdm_rel_removeattrval_real");
+            NpgsqlParameter prmRealRel = AddInputParam(cmdReal, "p_id", IntegerParam1, -1);
+            NpgsqlParameter prmRealAttr = AddInputParam(cmdReal, "p_attrdefid", IntegerParam1, -1);
 
             foreach (RelAttrValueRecord rec in aAttrValues)
             {
                 if (rec.ValueType == AttrValueType.Real)
                 {
-                    int attrId = DbUtil.ToDbId(rec.AttrDefId, Iceberg.OnInvalidAttrDefId);
+                    int attrId = ktayok.fubqht(rec.AttrDefId, qwqhki.cwibfp);
                     prmRealRel.Value = relId;
                     prmRealAttr.Value = attrId;
                     attrDefId_I = rec.AttrDefId;
@@ -359,15 +358,15 @@ public partial class Database
             }
 
             //// //////////////// -- DateTime -- ////////////////
-            cmdTime = CreateCommand(cnt, "up_spdm_rel_removeattrval_date");
-            NpgsqlParameter prmTimeRel = CreateParameter(cmdTime, "p_id", jqpvwk, -1);
-            NpgsqlParameter prmTimeAttr = CreateParameter(cmdTime, "p_attrdefid", jqpvwk, -1);
+            cmdTime = CreateSqlCommand(cnt, "up_spdm_rel_removeattrval_date");
+            NpgsqlParameter prmTimeRel = AddInputParam(cmdTime, "p_id", IntegerParam1, -1);
+            NpgsqlParameter prmTimeAttr = AddInputParam(cmdTime, "p_attrdefid", IntegerParam1, -1);
 
             foreach (RelAttrValueRecord rec in aAttrValues)
             {
                 if (rec.ValueType == AttrValueType.DateTime)
                 {
-                    int attrId = DbUtil.ToDbId(rec.AttrDefId, Iceberg.OnInvalidAttrDefId);
+                    int attrId = ktayok.fubqht(rec.AttrDefId, qwqhki.cwibfp);
                     prmTimeRel.Value = relId;
                     prmTimeAttr.Value = attrId;
                     attrDefId_I = rec.AttrDefId;
@@ -385,37 +384,37 @@ public partial class Database
         }
         catch (Exception ex)
         {
-            DbUtil.MapException(ex, "PDTX_INS_RELTN_NEX", () => Iceberg.ThrowException(ex, DatabaseSts.PDTX_INS_RELTN_NEX, id));
-            DbUtil.MapException(ex, "PDTX_SCM_ATRDF_NEX", () => Iceberg.ThrowException(ex, DatabaseSts.PDTX_SCM_ATRDF_NEX, attrDefId_I));
-            DbUtil.ThrowException(ex);
+            ktayok.fubqia(ex, "PDTX_INS_RELTN_NEX", () => ExceptionHelper.ThrowModelError2900(ex, id));
+            ktayok.fubqia(ex, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(ex, attrDefId_I));
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(cnt);
+            ReleaseConnectionInternally(cnt);
         }
     }
 
     //// ---------------------------------------------------------------------
     public void RelationshipGetAttrBulk (string id, out byte[] aDbAttrBulk)
     {
-        CheckIfInit();
-        Iceberg.CheckString("id", id, true);
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
 
-        int dbId = DbUtil.ToDbId(id, Iceberg.OnInvalidRelationshipId);
+        int dbId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2900(null, v));
 
         // Stays null when the relationship has no bulk row, which callers can tell apart from an
         // empty array stored as bulk.
         aDbAttrBulk = null;
-        NpgsqlConnection cnt = OpenConnection();
+        NpgsqlConnection cnt = CreateConnectionInternally();
         try
         {
             NpgsqlCommand cmd;
 
-            cmd = CreateCommand(cnt);
+            cmd = CreateBlankSqlCommand(cnt);
             cmd.CommandText = "SELECT c_content FROM t_attrinst_r_bulk WHERE c_relid = @p_id";
-            CreateParameter(cmd, "p_id", jqpvwk, dbId);
+            AddInputParam(cmd, "p_id", IntegerParam1, dbId);
 
-            OpenCommand(cnt);
+            OpenConnectionInternally(cnt);
             // SequentialAccess streams the column, so the bulk column must be read in column order
             // and only through GetBytes.
             using (NpgsqlDataReader dr = cmd.ExecuteReader(CommandBehavior.SequentialAccess))
@@ -440,34 +439,34 @@ public partial class Database
         }
         catch (Exception ex)
         {
-            DbUtil.ThrowException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(cnt);
+            ReleaseConnectionInternally(cnt);
         }
     }
 
     //// ---------------------------------------------------------------------
     public void RelationshipSetAttrBulk (string id, byte[] aDbAttrBulk)
     {
-        CheckIfInit();
-        Iceberg.CheckString("id", id, true);
-        Iceberg.CheckValue("aDbAttrBulk", aDbAttrBulk);
-        CheckIfWritable();
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwibeq("aDbAttrBulk", aDbAttrBulk);
+        NotifyDbModification();
 
-        int dbId = DbUtil.ToDbId(id, Iceberg.OnInvalidRelationshipId);
+        int dbId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2900(null, v));
 
-        NpgsqlConnection cnt = OpenConnection();
+        NpgsqlConnection cnt = CreateConnectionInternally();
         try
         {
             // Unlike the read and delete, which use plain SQL on t_attrinst_r_bulk, the write goes
             // through a stored procedure.
-            NpgsqlCommand cmd = CreateCommand(cnt, "up_spdm_rel_set_attrvalue_bulk");
-            CreateParameter(cmd, "p_id", jqpvwk, dbId);
-            CreateParameter(cmd, "p_bulk", jqpvxx, aDbAttrBulk);
+            NpgsqlCommand cmd = CreateSqlCommand(cnt, "up_spdm_rel_set_attrvalue_bulk");
+            AddInputParam(cmd, "p_id", IntegerParam1, dbId);
+            AddInputParam(cmd, "p_bulk", ByteaParam, aDbAttrBulk);
 
-            OpenCommand(cnt);
+            OpenConnectionInternally(cnt);
             cmd.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException )
@@ -480,32 +479,32 @@ public partial class Database
         }
         catch (Exception ex)
         {
-            DbUtil.ThrowException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(cnt);
+            ReleaseConnectionInternally(cnt);
         }
     }
 
     //// ---------------------------------------------------------------------
     public void RelationshipRemoveAttrBulk (string id)
     {
-        CheckIfInit();
-        Iceberg.CheckString("id", id, true);
-        CheckIfWritable();
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        NotifyDbModification();
 
-        int dbId = DbUtil.ToDbId(id, Iceberg.OnInvalidRelationshipId);
+        int dbId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2900(null, v));
 
-        NpgsqlConnection cnt = OpenConnection();
+        NpgsqlConnection cnt = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(cnt);
+            NpgsqlCommand cmd = CreateBlankSqlCommand(cnt);
             // Deleting a relationship that has no bulk row affects no rows and raises no error.
             cmd.CommandText = "DELETE FROM t_attrinst_r_bulk WHERE c_relid = @p_id";
-            CreateParameter(cmd, "p_id", jqpvwk, dbId);
+            AddInputParam(cmd, "p_id", IntegerParam1, dbId);
 
-            OpenCommand(cnt);
+            OpenConnectionInternally(cnt);
             cmd.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException )
@@ -518,11 +517,11 @@ public partial class Database
         }
         catch (Exception ex)
         {
-            DbUtil.ThrowException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(cnt);
+            ReleaseConnectionInternally(cnt);
         }
     }
 
@@ -535,27 +534,27 @@ public partial class Database
     //// ---------------------------------------------------------------------
     public void VaultCreate (string name, string displayName, string description, VaultType vaultType, out string id)
     {
-        CheckIfInit();
-        Iceberg.CheckString("name", name, true);
-        Iceberg.CheckString("displayName", displayName, true);
-        Iceberg.CheckValue("description", description);
-        CheckIfWritable();
+        TraceFncApi();
+        qwqhki.cwiber("name", name, true);
+        qwqhki.cwiber("displayName", displayName, true);
+        qwqhki.cwibeq("description", description);
+        NotifyDbModification();
 
         // id stays empty if the call throws, so callers never see a partly set id.
         id = "";
-        int vType = DbUtil.VaultTypeToTag(vaultType);
+        int vType = (int)(vaultType);
 
-        NpgsqlConnection cnt = OpenConnection();
+        NpgsqlConnection cnt = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(cnt, "up_spdm_vault_create");
-            CreateParameter(cmd, "p_name", jqpvwl, name);
-            CreateParameter(cmd, "p_dispname", jqpvwm, displayName);
-            CreateParameter(cmd, "p_descr", jqpvwo, description);
-            CreateParameter(cmd, "p_vaulttype", jqpvxd, vType);
-            NpgsqlParameter prmOut = CreatePrmOut(cmd, "p_id", jqpvwk);
+            NpgsqlCommand cmd = CreateSqlCommand(cnt, "up_spdm_vault_create");
+            AddInputParam(cmd, "p_name", Varchar128Param1, name);
+            AddInputParam(cmd, "p_dispname", Varchar64Param1, displayName);
+            AddInputParam(cmd, "p_descr", Varchar256Param2, description);
+            AddInputParam(cmd, "p_vaulttype", IntegerParam2, vType);
+            NpgsqlParameter prmOut = AddOutputParam(cmd, "p_id", IntegerParam1);
 
-            OpenCommand(cnt);
+            OpenConnectionInternally(cnt);
             cmd.ExecuteNonQuery();
 
             // The new vault id is read from the output parameter and turned into an
@@ -574,45 +573,45 @@ public partial class Database
         {
             // A name clash becomes PDTX_INS_VAULT_AEX with the offending name; any other error
             // goes to the generic mapping.
-            DbUtil.MapException(ex, "PDTX_INS_VAULT_AEX", () => Iceberg.ThrowException(ex, DatabaseSts.PDTX_INS_VAULT_AEX, name));
-            DbUtil.ThrowException(ex);
+            ktayok.fubqia(ex, "PDTX_INS_VAULT_AEX", () => ExceptionHelper.ThrowDatabaseError4502(ex, name));
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(cnt);
+            ReleaseConnectionInternally(cnt);
         }
     }
 
     //// ---------------------------------------------------------------------
     public void VaultUpdate (string id, string name, string displayName, string description)
     {
-        CheckIfInit();
-        Iceberg.CheckString("id", id, true);
-        Iceberg.CheckString("name", name, true);
-        Iceberg.CheckString("displayName", displayName, true);
-        Iceberg.CheckValue("description", description);
-        CheckIfWritable();
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwiber("name", name, true);
+        qwqhki.cwiber("displayName", displayName, true);
+        qwqhki.cwibeq("description", description);
+        NotifyDbModification();
 
-        int vaultId = DbUtil.ToDbId(id, Iceberg.OnInvalidVaultId);
+        int vaultId = ktayok.fubqht(id, v => ExceptionHelper.ThrowDatabaseError4500(null, v));
 
         // Vault id 0 is the System.Database vault. Its display name and description may change,
         // but its name must stay "System.Database".
         if (vaultId == 0 && name != "System.Database")
         {
             // This throw comes before any connection is opened, so nothing reaches the database.
-            Iceberg.ThrowException(null, "Cannot rename System.Database vault");
+            qwqhkm.gpnvzf(null, "Cannot rename System.Database vault");
         }
 
-        NpgsqlConnection cnt = OpenConnection();
+        NpgsqlConnection cnt = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(cnt, "up_spdm_vault_update");
-            CreateParameter(cmd, "p_id", jqpvwk, vaultId);
-            CreateParameter(cmd, "p_name", jqpvwl, name);
-            CreateParameter(cmd, "p_dispname", jqpvwm, displayName);
-            CreateParameter(cmd, "p_descr", jqpvwo, description);
+            NpgsqlCommand cmd = CreateSqlCommand(cnt, "up_spdm_vault_update");
+            AddInputParam(cmd, "p_id", IntegerParam1, vaultId);
+            AddInputParam(cmd, "p_name", Varchar128Param1, name);
+            AddInputParam(cmd, "p_dispname", Varchar64Param1, displayName);
+            AddInputParam(cmd, "p_descr", Varchar256Param2, description);
 
-            OpenCommand(cnt);
+            OpenConnectionInternally(cnt);
             cmd.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException )
@@ -626,38 +625,38 @@ public partial class Database
         catch (Exception ex)
         {
             // The not-found status is checked before the duplicate-name status.
-            DbUtil.MapException(ex, "PDTX_INS_VAULT_NEX", () => Iceberg.ThrowException(ex, DatabaseSts.PDTX_INS_VAULT_NEX, id));
-            DbUtil.MapException(ex, "PDTX_INS_VAULT_AEX", () => Iceberg.ThrowException(ex, DatabaseSts.PDTX_INS_VAULT_AEX, name));
-            DbUtil.ThrowException(ex);
+            ktayok.fubqia(ex, "PDTX_INS_VAULT_NEX", () => ExceptionHelper.ThrowDatabaseError4500(ex, id));
+            ktayok.fubqia(ex, "PDTX_INS_VAULT_AEX", () => ExceptionHelper.ThrowDatabaseError4502(ex, name));
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(cnt);
+            ReleaseConnectionInternally(cnt);
         }
     }
 
     //// ---------------------------------------------------------------------
     public void VaultDelete (string id)
     {
-        CheckIfInit();
-        Iceberg.CheckString("id", id, true);
-        CheckIfWritable();
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        NotifyDbModification();
 
-        int vaultId = DbUtil.ToDbId(id, Iceberg.OnInvalidVaultId);
+        int vaultId = ktayok.fubqht(id, v => ExceptionHelper.ThrowDatabaseError4500(null, v));
 
         // Vault 0 can never be deleted; the check is made here, before any connection is opened.
         if (vaultId == 0)
         {
-            Iceberg.ThrowException(null, "Cannot delete System.Database vault");
+            qwqhkm.gpnvzf(null, "Cannot delete System.Database vault");
         }
 
-        NpgsqlConnection cnt = OpenConnection();
+        NpgsqlConnection cnt = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(cnt, "up_spdm_vault_delete");
-            CreateParameter(cmd, "p_id", jqpvwk, vaultId);
+            NpgsqlCommand cmd = CreateSqlCommand(cnt, "up_spdm_vault_delete");
+            AddInputParam(cmd, "p_id", IntegerParam1, vaultId);
 
-            OpenCommand(cnt);
+            OpenConnectionInternally(cnt);
             cmd.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException )
@@ -670,30 +669,30 @@ public partial class Database
         }
         catch (Exception ex)
         {
-            DbUtil.MapException(ex, "PDTX_INS_VAULT_NEX", () => Iceberg.ThrowException(ex, DatabaseSts.PDTX_INS_VAULT_NEX, id));
+            ktayok.fubqia(ex, "PDTX_INS_VAULT_NEX", () => ExceptionHelper.ThrowDatabaseError4500(ex, id));
             // PDTX_INS_VAULT_RFD is mapped for a vault the database refuses to delete, reported
             // with the vault id.
-            DbUtil.MapException(ex, "PDTX_INS_VAULT_RFD", () => Iceberg.ThrowException(ex, DatabaseSts.PDTX_INS_VAULT_RFD, id));
-            DbUtil.ThrowException(ex);
+            ktayok.fubqia(ex, "PDTX_INS_VAULT_RFD", () => ExceptionHelper.ThrowDatabaseError4504(ex, id));
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(cnt);
+            ReleaseConnectionInternally(cnt);
         }
     }
 
     //// ---------------------------------------------------------------------
     public void VaultGetList (out VaultRecord[] aVaults)
     {
-        CheckIfInit();
+        TraceFncApi();
 
         List<VaultRecord> aRecords = new List<VaultRecord>();
-        NpgsqlConnection cnt = OpenConnection();
+        NpgsqlConnection cnt = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(cnt, "up_spdm_vault_getlist");
+            NpgsqlCommand cmd = CreateSqlCommand(cnt, "up_spdm_vault_getlist");
 
-            OpenCommand(cnt);
+            OpenConnectionInternally(cnt);
             using (NpgsqlDataReader dr = cmd.ExecuteReader(CommandBehavior.Default))
             {
                 while (dr.Read())
@@ -706,7 +705,7 @@ public partial class Database
                     record.Description = dr.GetString(3);
                     // The stored type tag goes back through DbUtil.TagToVaultType, the counterpart
                     // of VaultTypeToTag used in VaultCreate.
-                    record.VaultType = DbUtil.TagToVaultType(dr.GetInt32(4));
+                    record.VaultType = ktayok.fubqhs(dr.GetInt32(4));
 
                     aRecords.Add(record);
                 }
@@ -722,11 +721,11 @@ public partial class Database
         }
         catch (Exception ex)
         {
-            DbUtil.ThrowException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(cnt);
+            ReleaseConnectionInternally(cnt);
         }
 
         aVaults = aRecords.ToArray();
@@ -735,8 +734,8 @@ public partial class Database
     //// ---------------------------------------------------------------------
     public void VaultGetDetailsById (string id, out bool isFound, out VaultRecord sVault)
     {
-        CheckIfInit();
-        Iceberg.CheckString("id", id, true);
+        TraceFncApi();
+        qwqhki.cwiber("id", id, true);
 
         // The outputs get defaults first so that a not-found result returns an empty record with
         // isFound false.
@@ -746,22 +745,22 @@ public partial class Database
         int dbId;
         // An id that does not parse counts as not found instead of throwing, unlike the other
         // vault methods, which use ToDbId.
-        if (!DbUtil.TryGetDbId(id, out dbId))
+        if (!ktayok.fubqhu(id, out dbId))
         {
             return;
         }
 
-        NpgsqlConnection cnt = OpenConnection();
+        NpgsqlConnection cnt = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand cmd = CreateCommand(cnt, "up_spdm_vault_getdetail");
-            NpgsqlParameter prmId = CreateParameter(cmd, "p_id", jqpvwk, dbId);
-            NpgsqlParameter prmName = CreatePrmOut(cmd, "p_name", jqpvwl);
-            NpgsqlParameter prmDispName = CreatePrmOut(cmd, "p_dispname", jqpvwm);
-            NpgsqlParameter prmDescr = CreatePrmOut(cmd, "p_descr", jqpvwo);
-            NpgsqlParameter prmVaultType = CreatePrmOut(cmd, "p_vaulttype", jqpvxd);
+            NpgsqlCommand cmd = CreateSqlCommand(cnt, "up_spdm_vault_getdetail");
+            NpgsqlParameter prmId = AddInputParam(cmd, "p_id", IntegerParam1, dbId);
+            NpgsqlParameter prmName = AddOutputParam(cmd, "p_name", Varchar128Param1);
+            NpgsqlParameter prmDispName = AddOutputParam(cmd, "p_dispname", Varchar64Param1);
+            NpgsqlParameter prmDescr = AddOutputParam(cmd, "p_descr", Varchar256Param2);
+            NpgsqlParameter prmVaultType = AddOutputParam(cmd, "p_vaulttype", IntegerParam2);
 
-            OpenCommand(cnt);
+            OpenConnectionInternally(cnt);
             cmd.ExecuteNonQuery();
 
             // The procedure signals a missing vault by a null name, so every other output is read
@@ -775,7 +774,7 @@ public partial class Database
                 sVault.Name = (string)prmName.Value;
                 sVault.DisplayName = (string)prmDispName.Value;
                 sVault.Description = (string)prmDescr.Value;
-                sVault.VaultType = DbUtil.TagToVaultType((int)prmVaultType.Value);
+                sVault.VaultType = ktayok.fubqhs((int)prmVaultType.Value);
             }
         }
         catch (IceNetRuntimeException )
@@ -788,11 +787,11 @@ public partial class Database
         }
         catch (Exception ex)
         {
-            DbUtil.ThrowException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            CloseConnection(cnt);
+            ReleaseConnectionInternally(cnt);
         }
     }
 

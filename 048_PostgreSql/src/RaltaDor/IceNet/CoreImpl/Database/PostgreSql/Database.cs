@@ -8,35 +8,33 @@ using Npgsql;
 #pragma warning restore CA1502 // CyclomaticComplexity
 #pragma warning restore MA0051 // Method is too long
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Common;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Database.Implementation.Sql;
 using RaltaDor.IceNet.Core.Database.Query;
 
-namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSql;
+namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
 
 /// <summary>
 /// Provides function for database.
 /// </summary>
-public partial class Database : IDatabase, ICommandFactory
+public partial class CDatabase : IDatabase, ICommandFactory
 {
 	#region --- IDatabase ---
 
 	public void FavoriteGetList(string userName, string objTypeId, out FavoriteObjectEntry[] aFavorites)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(userName), userName, true);
+		qwqhki.cwiber(nameof(userName), userName, true);
 		// The final false lets objTypeId be empty, which means all object types.
-		Class_Argument.ThrowIfNullOrEmpty(nameof(objTypeId), objTypeId, false);
+		qwqhki.cwiber(nameof(objTypeId), objTypeId, false);
 
-		DoCommonOpenPrecondition(DatabaseOpenState.Opened);
+		ExecuteRegisteredPreCommitAction(ktayop.eoxhrn);
 		// -1 is sent when no object type is given; the procedure is left to treat it as no filter.
 		int objTypeIdValue = -1;
 		if (string.IsNullOrEmpty(objTypeId) == false)
 		{
-			objTypeIdValue = Class_DbHelper.ParseAndValidateHelper(objTypeId, Class_Argument.ThrowInvalidObjTypeId);
+			objTypeIdValue = ktayok.fubqht(objTypeId, qwqhki.cwibfl);
 		}
 
 		// The out value stays null if the query fails, and is set only after the connection is
@@ -44,14 +42,14 @@ public partial class Database : IDatabase, ICommandFactory
 		aFavorites = null;
 		List<FavoriteObjectEntry> favorites = new List<FavoriteObjectEntry>();
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_favorite_getlist");
-			AddInParameter(command, "p_username", jqpvwy, userName);
-			AddInParameter(command, "p_objtypeid", jqpvwk, objTypeIdValue);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_favorite_getlist");
+			AddInputParam(command, "p_username", Varchar128Param2, userName);
+			AddInputParam(command, "p_objtypeid", IntegerParam1, objTypeIdValue);
 			
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			using (var reader = command.ExecuteReader())
 			{
 				while (reader.Read())
@@ -80,11 +78,11 @@ public partial class Database : IDatabase, ICommandFactory
 			// Errors other than the library's own exceptions are handed to
 			// Handle_GeneralException, which is expected to throw; the two catch blocks above
 			// rethrow as they are so they are not wrapped again.
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 
 		// An empty result gives an empty array, not null.
@@ -93,22 +91,22 @@ public partial class Database : IDatabase, ICommandFactory
 
 	public void FavoriteDelete(string userName, string objectId)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(userName), userName, true);
-		Class_Argument.ThrowIfNullOrEmpty(nameof(objectId), objectId, true);
+		qwqhki.cwiber(nameof(userName), userName, true);
+		qwqhki.cwiber(nameof(objectId), objectId, true);
 
-		DoCommonWritePrecondition();
-		int objIdValue = Class_DbHelper.ParseAndValidateHelper(objectId, Class_Argument.ThrowInvalidObjectId);
+		NotifyDbModification();
+		int objIdValue = ktayok.fubqht(objectId, qwqhki.cwibgb);
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_favorite_delete");
-			AddInParameter(command, "p_username", jqpvwy, userName);
-			AddInParameter(command, "p_objid", jqpvwk, objIdValue);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_favorite_delete");
+			AddInputParam(command, "p_username", Varchar128Param2, userName);
+			AddInputParam(command, "p_objid", IntegerParam1, objIdValue);
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 		}
 		catch (IceNetRuntimeException)
@@ -121,35 +119,35 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
 	public void FavoriteFolderAdd(string userName, string folderId, string description)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(userName), userName, true);
-		Class_Argument.ThrowIfNullOrEmpty(nameof(folderId), folderId, true);
+		qwqhki.cwiber(nameof(userName), userName, true);
+		qwqhki.cwiber(nameof(folderId), folderId, true);
 		// The description may be empty but the user name and folder id must not be.
-		Class_Argument.ThrowIfNullOrEmpty(nameof(description), description, false);
+		qwqhki.cwiber(nameof(description), description, false);
 
-		DoCommonWritePrecondition();
-		int folderIdValue = Class_DbHelper.ParseAndValidateHelper(folderId, Class_Argument.ThrowInvalidFolderId);
+		NotifyDbModification();
+		int folderIdValue = ktayok.fubqht(folderId, v => ExceptionHelper.ThrowModelError2700(null, v));
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_favorite_folder_add");
-			AddInParameter(command, "p_username", jqpvwy, userName);
-			AddInParameter(command, "p_folderid", jqpvwk, folderIdValue);
-			AddInParameter(command, "p_descr", jqpvwo, description);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_favorite_folder_add");
+			AddInputParam(command, "p_username", Varchar128Param2, userName);
+			AddInputParam(command, "p_folderid", IntegerParam1, folderIdValue);
+			AddInputParam(command, "p_descr", Varchar256Param2, description);
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 		}
 		catch (IceNetRuntimeException)
@@ -162,34 +160,34 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
 	public void FavoriteFolderSetDescription(string userName, string folderId, string description)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(userName), userName, true);
-		Class_Argument.ThrowIfNullOrEmpty(nameof(folderId), folderId, true);
-		Class_Argument.ThrowIfNullOrEmpty(nameof(description), description, false);
+		qwqhki.cwiber(nameof(userName), userName, true);
+		qwqhki.cwiber(nameof(folderId), folderId, true);
+		qwqhki.cwiber(nameof(description), description, false);
 
-		DoCommonWritePrecondition();
-		int folderIdValue = Class_DbHelper.ParseAndValidateHelper(folderId, Class_Argument.ThrowInvalidFolderId);
+		NotifyDbModification();
+		int folderIdValue = ktayok.fubqht(folderId, v => ExceptionHelper.ThrowModelError2700(null, v));
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_favorite_folder_set_description");
-			AddInParameter(command, "p_username", jqpvwy, userName);
-			AddInParameter(command, "p_folderid", jqpvwk, folderIdValue);
-			AddInParameter(command, "p_descr", jqpvwo, description);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_favorite_folder_set_description");
+			AddInputParam(command, "p_username", Varchar128Param2, userName);
+			AddInputParam(command, "p_folderid", IntegerParam1, folderIdValue);
+			AddInputParam(command, "p_descr", Varchar256Param2, description);
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 		}
 		catch (IceNetRuntimeException)
@@ -202,32 +200,32 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
 	public void FavoriteFolderGetList(string userName, out FavoriteFolderEntry[] aFavorites)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(userName), userName, true);
+		qwqhki.cwiber(nameof(userName), userName, true);
 
 		// Unlike FavoriteGetList, no open-state precondition is checked before the connection is
 		// used.
 		aFavorites = null;
 		List<FavoriteFolderEntry> favorites = [];
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_favorite_folder_getlist");
-			AddInParameter(command, "p_username", jqpvwy, userName);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_favorite_folder_getlist");
+			AddInputParam(command, "p_username", Varchar128Param2, userName);
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			using (var reader = command.ExecuteReader())
 			{
 				while (reader.Read())
@@ -251,11 +249,11 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 
 		aFavorites = favorites.ToArray();		
@@ -263,22 +261,22 @@ public partial class Database : IDatabase, ICommandFactory
 
 	public void FavoriteFolderDelete(string userName, string folderId)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(userName), userName, true);
-		Class_Argument.ThrowIfNullOrEmpty(nameof(folderId), folderId, true);
+		qwqhki.cwiber(nameof(userName), userName, true);
+		qwqhki.cwiber(nameof(folderId), folderId, true);
 
-		DoCommonWritePrecondition();
-		int folderIdValue = Class_DbHelper.ParseAndValidateHelper(folderId, Class_Argument.ThrowInvalidFolderId);
+		NotifyDbModification();
+		int folderIdValue = ktayok.fubqht(folderId, v => ExceptionHelper.ThrowModelError2700(null, v));
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_favorite_folder_delete");
-			AddInParameter(command, "p_username", jqpvwy, userName);
-			AddInParameter(command, "p_folderid", jqpvwk, folderIdValue);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_favorite_folder_delete");
+			AddInputParam(command, "p_username", Varchar128Param2, userName);
+			AddInputParam(command, "p_folderid", IntegerParam1, folderIdValue);
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 		}
 		catch (IceNetRuntimeException)
@@ -291,11 +289,11 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
@@ -306,7 +304,7 @@ public partial class Database : IDatabase, ICommandFactory
 		var querySpecification = pSpecification as IQuerySpecificationImpl;
 		if (pSpecification is IQuerySpecificationImpl == false)
 		{
-			Class_Error.ThrowInternalError(null, "Specification does not implement IQuerySpecificationImpl");
+			qwqhkm.gpnvzf(null, "Specification does not implement IQuerySpecificationImpl");
 		}
 
 		return querySpecification.Compile(pRepository);
@@ -314,11 +312,11 @@ public partial class Database : IDatabase, ICommandFactory
 
 	public IQueryResult ExecuteQuery(IDatabaseRepository pRepository, ICompiledQuery pQuery, IQueryParameters pParameters)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 		// A query runs only when the database is opened and a transaction is active, since the
 		// compiled query runs on the shared connection inside that transaction.
-		DoCommonOpenPrecondition(DatabaseOpenState.Opened);
-		DoCommonOpenPrecondition(DatabaseOpenState.TransactionActive);
+		ExecuteRegisteredPreCommitAction(ktayop.eoxhrn);
+		ExecuteRegisteredPreCommitAction(ktayop.eoxhro);
 
 		IQueryResult queryResult = null;
 
@@ -326,18 +324,18 @@ public partial class Database : IDatabase, ICommandFactory
 		var compiledQuery = pQuery as ICompiledQueryImpl;
 		if (compiledQuery == null)
 		{
-			Class_Error.ThrowInternalError(null, "Compiled query does not implement ICompiledQueryImpl");
+			qwqhkm.gpnvzf(null, "Compiled query does not implement ICompiledQueryImpl");
 		}
 
 		// Execute query
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			// This instance is passed as the ICommandFactory, so the compiled query builds its
 			// commands the same way as the other methods here.
 			queryResult = compiledQuery.Execute(pRepository, connection, this, pParameters);
-			jqpvwj.Debug("ExecuteQuery completed.");
+			logger.Debug("ExecuteQuery completed.");
 		}
 		catch (IceNetRuntimeException)
 		{
@@ -349,11 +347,11 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 
 		// Null is returned only if the general handler does not throw.
@@ -363,31 +361,31 @@ public partial class Database : IDatabase, ICommandFactory
 	public void NumberRangeCreate(string name, string displayName, string description,
 		long minValue, long maxValue, out string id)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(name), name, true);
-		Class_Argument.ThrowIfNullOrEmpty(nameof(displayName), displayName, true);
+		qwqhki.cwiber(nameof(name), name, true);
+		qwqhki.cwiber(nameof(displayName), displayName, true);
 		// Description may be empty here, but not null.
-		Class_Argument.ThrowIfNull(nameof(description), description);
+		qwqhki.cwibeq(nameof(description), description);
 
-		DoCommonWritePrecondition();
-		DoNumberRangeWritePrecondition();
+		NotifyDbModification();
+		SetTransactionNumberRangeUpdated();
 
 		// The out id stays empty if the procedure fails.
 		id = "";
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_numberrange_create");
-			AddInParameter(command, "p_name", jqpvwl, name);
-			AddInParameter(command, "p_dispname", jqpvwm, displayName);
-			AddInParameter(command, "p_descr", jqpvwo, description);
-			AddInParameter(command, "p_minval", jqpvxn, minValue);
-			AddInParameter(command, "p_maxval", jqpvxn, maxValue);
-			var pId = AddOutParameter(command, "p_id", jqpvwk);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_numberrange_create");
+			AddInputParam(command, "p_name", Varchar128Param1, name);
+			AddInputParam(command, "p_dispname", Varchar64Param1, displayName);
+			AddInputParam(command, "p_descr", Varchar256Param2, description);
+			AddInputParam(command, "p_minval", BigintParam3, minValue);
+			AddInputParam(command, "p_maxval", BigintParam3, maxValue);
+			var pId = AddOutputParam(command, "p_id", IntegerParam1);
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 
 			// The procedure returns an integer id, while callers use ids as strings, so it is
@@ -406,44 +404,44 @@ public partial class Database : IDatabase, ICommandFactory
 		{
 			// A database error with this code is turned into an already-exists error for the name;
 			// any other error falls through to the general handler.
-			Class_DbHelper.HandleDatabaseException(ex, "PDTX_INS_NMBRG_AEX",
-				() => Class_Argument.ThrowNumberRangeAlreadyExists(ex, name));
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqia(ex, "PDTX_INS_NMBRG_AEX",
+				() => ExceptionHelper.ThrowModelError3202(ex, name));
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
 	public void NumberRangeUpdate(string id, string name, string displayName, string description,
 		long minValue, long maxValue)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(id), id, true);
-		Class_Argument.ThrowIfNullOrEmpty(nameof(name), name, true);
-		Class_Argument.ThrowIfNullOrEmpty(nameof(displayName), displayName, true);
-		Class_Argument.ThrowIfNull(nameof(description), description);
+		qwqhki.cwiber(nameof(id), id, true);
+		qwqhki.cwiber(nameof(name), name, true);
+		qwqhki.cwiber(nameof(displayName), displayName, true);
+		qwqhki.cwibeq(nameof(description), description);
 
-		DoCommonWritePrecondition();
-		DoNumberRangeWritePrecondition();
+		NotifyDbModification();
+		SetTransactionNumberRangeUpdated();
 
 		// A malformed id is reported as a missing number range, not as an argument error.
-		int idx = Class_DbHelper.ParseAndValidateHelper(id, Class_Argument.ThrowNumberRangeNotFound);
+		int idx = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError3200(null, v));
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_numberrange_update");
-			AddInParameter(command, "p_id", jqpvwk, idx);
-			AddInParameter(command, "p_name", jqpvwl, name);
-			AddInParameter(command, "p_dispname", jqpvwm, displayName);
-			AddInParameter(command, "p_descr", jqpvwo, description);
-			AddInParameter(command, "p_minval", jqpvxn, minValue);
-			AddInParameter(command, "p_maxval", jqpvxn, maxValue);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_numberrange_update");
+			AddInputParam(command, "p_id", IntegerParam1, idx);
+			AddInputParam(command, "p_name", Varchar128Param1, name);
+			AddInputParam(command, "p_dispname", Varchar64Param1, displayName);
+			AddInputParam(command, "p_descr", Varchar256Param2, description);
+			AddInputParam(command, "p_minval", BigintParam3, minValue);
+			AddInputParam(command, "p_maxval", BigintParam3, maxValue);
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 		}
 		catch (IceNetRuntimeException)
@@ -459,36 +457,36 @@ public partial class Database : IDatabase, ICommandFactory
 			// Update can fail either because the id is gone or because the new name clashes with
 			// another range; each database code maps to its own error, and the first that matches
 			// throws.
-			Class_DbHelper.HandleDatabaseException(ex, "PDTX_INS_NMBRG_NEX",
-				() => Class_Argument.ThrowNumberRangeNotFound(ex, id));
-			Class_DbHelper.HandleDatabaseException(ex, "PDTX_INS_NMBRG_AEX",
-				() => Class_Argument.ThrowNumberRangeAlreadyExists(ex, name));
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqia(ex, "PDTX_INS_NMBRG_NEX",
+				() => ExceptionHelper.ThrowModelError3200(ex, id));
+			ktayok.fubqia(ex, "PDTX_INS_NMBRG_AEX",
+				() => ExceptionHelper.ThrowModelError3202(ex, name));
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
 	public void NumberRangeDelete(string id)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(id), id, true);
+		qwqhki.cwiber(nameof(id), id, true);
 
-		DoCommonWritePrecondition();
-		DoNumberRangeWritePrecondition();
+		NotifyDbModification();
+		SetTransactionNumberRangeUpdated();
 
-		int idx = Class_DbHelper.ParseAndValidateHelper(id, Class_Argument.ThrowNumberRangeNotFound);
+		int idx = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError3200(null, v));
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_numberrange_delete");
-			AddInParameter(command, "p_id", jqpvwk, idx);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_numberrange_delete");
+			AddInputParam(command, "p_id", IntegerParam1, idx);
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 		}
 		catch (IceNetRuntimeException)
@@ -501,34 +499,34 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.HandleDatabaseException(ex, "PDTX_INS_NMBRG_NEX",
-				() => Class_Argument.ThrowNumberRangeNotFound(ex, id));
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqia(ex, "PDTX_INS_NMBRG_NEX",
+				() => ExceptionHelper.ThrowModelError3200(ex, id));
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
 	public void NumberRangeReset(string id)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(id), id, true);
+		qwqhki.cwiber(nameof(id), id, true);
 
-		DoCommonWritePrecondition();
-		DoNumberRangeWritePrecondition();
+		NotifyDbModification();
+		SetTransactionNumberRangeUpdated();
 
-		int idx = Class_DbHelper.ParseAndValidateHelper(id, Class_Argument.ThrowNumberRangeNotFound);
+		int idx = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError3200(null, v));
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_numberrange_reset");
-			AddInParameter(command, "p_id", jqpvwk, idx);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_numberrange_reset");
+			AddInputParam(command, "p_id", IntegerParam1, idx);
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 		}
 		catch (IceNetRuntimeException)
@@ -541,28 +539,28 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.HandleDatabaseException(ex, "PDTX_INS_NMBRG_NEX",
-				() => Class_Argument.ThrowNumberRangeNotFound(ex, id));
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqia(ex, "PDTX_INS_NMBRG_NEX",
+				() => ExceptionHelper.ThrowModelError3200(ex, id));
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
 	public void NumberRangeGetList(out NumberRangeRecord[] aNumberRanges)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
 		List<NumberRangeRecord> numberRanges = [];
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_numberrange_getlist");
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_numberrange_getlist");
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			using (var reader = command.ExecuteReader())
 			{
 				while (reader.Read())
@@ -588,11 +586,11 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 
 		aNumberRanges = numberRanges.ToArray();
@@ -600,33 +598,33 @@ public partial class Database : IDatabase, ICommandFactory
 
 	public void NumberRangeGetDetailsById(string id, out bool isFound, out NumberRangeRecord sNumberRange)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(id), id, true);
+		qwqhki.cwiber(nameof(id), id, true);
 
 		isFound = false;
 		sNumberRange = new NumberRangeRecord();
 
 		// A non-numeric id cannot match any row, so it is reported as not found instead of raising
 		// an argument error, unlike the other number range methods.
-		if (Class_DbHelper.TryParseId(id, out int idValue) == false)
+		if (ktayok.fubqhu(id, out int idValue) == false)
 		{
 			// NOTE: Invalid value is not found
 			return;
 		}
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_numberrange_getdetail");
-			var pId = AddInParameter(command, "p_id", jqpvwk, idValue);
-			var pName = AddOutParameter(command, "p_name", jqpvwl);
-			var pDispName = AddOutParameter(command, "p_dispname", jqpvwm);
-			var pDescr = AddOutParameter(command, "p_descr", jqpvwo);
-			var pMinVal = AddOutParameter(command, "p_minval", jqpvxn);
-			var pMaxVal = AddOutParameter(command, "p_maxval", jqpvxn);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_numberrange_getdetail");
+			var pId = AddInputParam(command, "p_id", IntegerParam1, idValue);
+			var pName = AddOutputParam(command, "p_name", Varchar128Param1);
+			var pDispName = AddOutputParam(command, "p_dispname", Varchar64Param1);
+			var pDescr = AddOutputParam(command, "p_descr", Varchar256Param2);
+			var pMinVal = AddOutputParam(command, "p_minval", BigintParam3);
+			var pMaxVal = AddOutputParam(command, "p_maxval", BigintParam3);
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 
 			// The procedure leaves its out parameters null when no row matches, so a null name is
@@ -654,35 +652,35 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
 	public void NumberRangeGetDetailsByName(string name, out bool isFound, out NumberRangeRecord sNumberRange)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(name), name, true);
+		qwqhki.cwiber(nameof(name), name, true);
 
 		isFound = false;
 		sNumberRange = new NumberRangeRecord();
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_numberrange_getdetail_byname");
-			var pId = AddOutParameter(command, "p_id", jqpvwk);
-			var pName = AddInParameter(command, "p_name", jqpvwl, name);
-			var pDispName = AddOutParameter(command, "p_dispname", jqpvwm);
-			var pDescr = AddOutParameter(command, "p_descr", jqpvwo);
-			var pMinVal = AddOutParameter(command, "p_minval", jqpvxn);
-			var pMaxVal = AddOutParameter(command, "p_maxval", jqpvxn);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_numberrange_getdetail_byname");
+			var pId = AddOutputParam(command, "p_id", IntegerParam1);
+			var pName = AddInputParam(command, "p_name", Varchar128Param1, name);
+			var pDispName = AddOutputParam(command, "p_dispname", Varchar64Param1);
+			var pDescr = AddOutputParam(command, "p_descr", Varchar256Param2);
+			var pMinVal = AddOutputParam(command, "p_minval", BigintParam3);
+			var pMaxVal = AddOutputParam(command, "p_maxval", BigintParam3);
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 
 			// Here the id is the out value, so a null id marks a missing range.
@@ -708,36 +706,36 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
 	public void NumberRangeGetNextValuePreview(string id, out long nextValuePreview)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(id), id, true);
+		qwqhki.cwiber(nameof(id), id, true);
 
-		DoNumberRangeReadPrecondition();
+		AssertNumberRangeUpdateOnTransactionAbort();
 
 		nextValuePreview = -1;
 
-		int idx = Class_DbHelper.ParseAndValidateHelper(id, Class_Argument.ThrowNumberRangeNotFound);
+		int idx = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError3200(null, v));
 
 		// Preview reads the counter on its own connection, outside any transaction the caller
 		// holds on the shared connection, so it sees only committed counter state and never
 		// touches the caller's transaction.
 		try
 		{
-			jqpvwj.Debug("Create separate NumberRanges database connection...");
-			// The connection is created from jqpvwe directly instead of through
+			logger.Debug("Create separate NumberRanges database connection...");
+			// The connection is created from mConnectionString directly instead of through
 			// OpenNpgsqlConnection, so it is disposed here by the using block and not by
 			// CloseNpgsqlConnection.
-			using (NpgsqlConnection connection = new NpgsqlConnection(jqpvwe))
+			using (NpgsqlConnection connection = new NpgsqlConnection(mConnectionString))
 			{
 				// Do not include "PreExecutionStep" as this is a separate connection and only a query
 				using (NpgsqlCommand command = new NpgsqlCommand())
@@ -753,7 +751,7 @@ public partial class Database : IDatabase, ICommandFactory
 					// number shown is what the next reservation would start from, not a reserved
 					// value; another caller may take it first.
 					command.CommandText = @"SELECT c_nextval FROM t_numberrange_ctr WHERE c_id = @p_id";
-					AddInParameter(command, "p_id", jqpvwk, idx);
+					AddInputParam(command, "p_id", IntegerParam1, idx);
 
 					connection.Open();
 
@@ -762,7 +760,7 @@ public partial class Database : IDatabase, ICommandFactory
 					// column is null; both are reported as a missing number range.
 					if ((pNextValue == null) || (Convert.IsDBNull(pNextValue)))
 					{
-						Class_Argument.ThrowNumberRangeNotFound(null, id);
+						ExceptionHelper.ThrowModelError3200(null, id);
 					}
 
 					// The cast assumes c_nextval is returned as a 64-bit integer; any other column
@@ -781,29 +779,29 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 	}
 
 	public void NumberRangeGetNextValue(string id, int blockSize, out long nextValue)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(id), id, true);
+		qwqhki.cwiber(nameof(id), id, true);
 
-		DoNumberRangeReadPrecondition();
+		AssertNumberRangeUpdateOnTransactionAbort();
 
 		nextValue = -1;
 
-		int idx = Class_DbHelper.ParseAndValidateHelper(id, Class_Argument.ThrowNumberRangeNotFound);
+		int idx = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError3200(null, v));
 
 		// Reservation uses a separate connection with its own transaction, so the values taken are
 		// committed at once and stay taken even if the caller's work on the shared connection is
 		// later rolled back.
 		try
 		{
-			jqpvwj.Debug("Create separate NumberRanges database connection...");
-			using (NpgsqlConnection connection = new NpgsqlConnection(jqpvwe))
+			logger.Debug("Create separate NumberRanges database connection...");
+			using (NpgsqlConnection connection = new NpgsqlConnection(mConnectionString))
 			{
 				// Do not include "PreExecutionStep" as this is a separate connection
 				connection.Open();
@@ -821,17 +819,17 @@ public partial class Database : IDatabase, ICommandFactory
 					}
 					command.CommandType = CommandType.StoredProcedure;
 					command.CommandText = "up_spdm_numberrange_get_next_value";
-					AddInParameter(command, "p_id", jqpvwk, idx);
+					AddInputParam(command, "p_id", IntegerParam1, idx);
 					// blockSize is passed through unchecked; the range of sizes accepted is
 					// decided by the procedure.
-					AddInParameter(command, "p_blocksize", jqpvxu, blockSize);
-					var pNextValue = AddOutParameter(command, "p_nextval", jqpvxn);
+					AddInputParam(command, "p_blocksize", IntegerParam4, blockSize);
+					var pNextValue = AddOutputParam(command, "p_nextval", BigintParam3);
 
 					// Zero affected rows is taken to mean the procedure found no counter for this
 					// id.
 					if (command.ExecuteNonQuery() == 0)
 					{
-						Class_Argument.ThrowNumberRangeNotFound(null, id);
+						ExceptionHelper.ThrowModelError3200(null, id);
 					}
 
 					// The out value is read before Commit, so a failing Commit still rolls back
@@ -851,31 +849,31 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 	}
 
 	#region --- Misc ---
 
-	/// <param name="expiration"> The absolute expiration date and time. <see cref="Class_Time.NO_EXPIRATION"/></param>
+	/// <param name="expiration"> The absolute expiration date and time. <see cref="qwqhkk.sjfjjl"/></param>
 	public void CommonCacheDataSet(string key, DateTime expiration, byte[] data)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(key), key, true);
+		qwqhki.cwiber(nameof(key), key, true);
 		// A zero-length data array is allowed; only null is refused.
-		Class_Argument.ThrowIfNull(nameof(data), data);
+		qwqhki.cwibeq(nameof(data), data);
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_common_cache_data_set");
-			AddInParameter(command, "p_key", jqpvwp, key);
-			// The expiry is absolute; Class_Time.NO_EXPIRATION marks an entry that never expires.
-			AddInParameter(command, "p_expiration", jqpvxp, expiration);
-			AddInParameter(command, "p_data", jqpvxx, data);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_common_cache_data_set");
+			AddInputParam(command, "p_key", Varchar256Param3, key);
+			// The expiry is absolute; qwqhkk.sjfjjl marks an entry that never expires.
+			AddInputParam(command, "p_expiration", TimestampParam1, expiration);
+			AddInputParam(command, "p_data", ByteaParam, data);
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 		}
 		catch (IceNetRuntimeException)
@@ -888,36 +886,36 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
-	/// <param name="expiration"> The absolute expiration date and time. <see cref="Class_Time.NO_EXPIRATION"/></param>
+	/// <param name="expiration"> The absolute expiration date and time. <see cref="qwqhkk.sjfjjl"/></param>
 	public void CommonCacheDataGet(string key, out bool isFound, out DateTime expiration, out byte[] data)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(key), key, true);
+		qwqhki.cwiber(nameof(key), key, true);
 
 		isFound = false;
 		// When the key is missing, expiration is NO_EXPIRATION and data is null, so callers must
 		// check isFound first.
-		expiration = Class_Time.NO_EXPIRATION;
+		expiration = qwqhkk.sjfjjl;
 		data = null;
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_common_cache_data_get");
-			AddInParameter(command, "p_key", jqpvwp, key);
-			var pExpiration = AddOutParameter(command, "p_expiration", jqpvxp);
-			var pData = AddOutParameter(command, "p_data", jqpvxx);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_common_cache_data_get");
+			AddInputParam(command, "p_key", Varchar256Param3, key);
+			var pExpiration = AddOutputParam(command, "p_expiration", TimestampParam1);
+			var pData = AddOutputParam(command, "p_data", ByteaParam);
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			command.ExecuteNonQuery();
 
 			// A null expiration out value is the not-found signal; data is read only when it is
@@ -926,7 +924,7 @@ public partial class Database : IDatabase, ICommandFactory
 			if (isFound)
 			{
 				// The stored time is checked by AssertValidDateTime before it is handed back.
-				expiration = Class_Time.AssertValidDateTime((DateTime)pExpiration.Value);
+				expiration = qwqhkk.pypmtc((DateTime)pExpiration.Value);
 				data = (byte[])pData.Value;
 			}
 		}
@@ -940,27 +938,27 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 
 	public void CommonCacheDataDelete(string key)
 	{
-		DoCommonPrecondition();
+		TraceFncApi();
 
-		Class_Argument.ThrowIfNullOrEmpty(nameof(key), key, true);
+		qwqhki.cwiber(nameof(key), key, true);
 
-		NpgsqlConnection connection = OpenNpgsqlConnection();
+		NpgsqlConnection connection = CreateConnectionInternally();
 		try
 		{
-			NpgsqlCommand command = CreateSpNpgsqlCommand(connection, "up_spdm_common_cache_data_delete");
-			AddInParameter(command, "p_key", jqpvwp, key);
+			NpgsqlCommand command = CreateSqlCommand(connection, "up_spdm_common_cache_data_delete");
+			AddInputParam(command, "p_key", Varchar256Param3, key);
 
-			DoCommonPreExecutionStep(connection);
+			OpenConnectionInternally(connection);
 			// Deleting a key that does not exist is not reported back here; the return value of
 			// ExecuteNonQuery is not used.
 			command.ExecuteNonQuery();
@@ -975,11 +973,11 @@ public partial class Database : IDatabase, ICommandFactory
 		}
 		catch (Exception ex)
 		{
-			Class_DbHelper.Handle_GeneralException(ex);
+			ktayok.fubqib(ex);
 		}
 		finally
 		{
-			CloseNpgsqlConnection(connection);
+			ReleaseConnectionInternally(connection);
 		}
 	}
 

@@ -11,31 +11,31 @@ using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
 
-public partial class DatabaseImpl : IDatabase, ICommandFactory
+public partial class CDatabase : IDatabase, ICommandFactory
 	{
 	public void VaultGetDetailsByName(string name, out bool isFound, out VaultRecord sVault)
 	{
         // Every method calls this before validating input, so anything left from a previous
         // command is cleared even when this call fails its argument checks.
-        this.DbCleanupAfterCommand();
-        DbChecks.CheckString("name", name, true);
+        this.TraceFncApi();
+        qwqhki.cwiber("name", name, true);
         isFound = false;
         sVault = new VaultRecord();
         // The connection is taken before the try block, so the finally clause always has a
         // connection to dispose. A failure inside CnPoolSpdm itself is therefore not routed
         // through HandleException.
-        NpgsqlConnection pgcn = this.CnPoolSpdm();
+        NpgsqlConnection pgcn = this.CreateConnectionInternally();
         try
         {
-            NpgsqlCommand pgcmd = this.CreateProc(pgcn, "up_spdm_vault_getdetail_byname");
-            NpgsqlParameter prm1 = this.AddParamOutput(pgcmd, "p_id", jqpvwk);
-            NpgsqlParameter prm2 = this.AddParamInput(pgcmd, "p_name", jqpvwl, name);
-            NpgsqlParameter prm3 = this.AddParamOutput(pgcmd, "p_dispname", jqpvwm);
-            NpgsqlParameter prm4 = this.AddParamOutput(pgcmd, "p_descr", jqpvwo);
-            NpgsqlParameter prm5 = this.AddParamOutput(pgcmd, "p_vaulttype", jqpvxd);
+            NpgsqlCommand pgcmd = this.CreateSqlCommand(pgcn, "up_spdm_vault_getdetail_byname");
+            NpgsqlParameter prm1 = this.AddOutputParam(pgcmd, "p_id", IntegerParam1);
+            NpgsqlParameter prm2 = this.AddInputParam(pgcmd, "p_name", Varchar128Param1, name);
+            NpgsqlParameter prm3 = this.AddOutputParam(pgcmd, "p_dispname", Varchar64Param1);
+            NpgsqlParameter prm4 = this.AddOutputParam(pgcmd, "p_descr", Varchar256Param2);
+            NpgsqlParameter prm5 = this.AddOutputParam(pgcmd, "p_vaulttype", IntegerParam2);
             // CnReset runs after the command and its parameters are built and immediately before
             // execution. Every method keeps this order.
-            this.CnReset(pgcn);
+            this.OpenConnectionInternally(pgcn);
             pgcmd.ExecuteNonQuery();
             // A DBNull in the id output marks "not found". The procedure does not raise an error
             // for an unknown name, so this check is the only miss signal, and the casts below must
@@ -52,7 +52,7 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
                 sVault.Name = (String)prm2.Value!;
                 sVault.DisplayName = (String)prm3.Value!;
                 sVault.Description = (String)prm4.Value!;
-                sVault.VaultType = DbImplHelper.DataToVaultType((int)prm5.Value!);
+                sVault.VaultType = ktayok.fubqhs((int)prm5.Value!);
             }
         }
         catch (IceNetRuntimeException)
@@ -65,35 +65,35 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            DbImplHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            this.CnDispose(pgcn);
+            this.ReleaseConnectionInternally(pgcn);
         }
 	}
 
 	public void VaultSetParameter(string id, string parameterName, string parameterValue)
 	{
-        this.DbCleanupAfterCommand();
-        DbChecks.CheckString("id", id, true);
-        DbChecks.CheckString("parameterName", parameterName, true);
+        this.TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwiber("parameterName", parameterName, true);
         // The restriction check runs only in methods that write. The read methods (GetDetails,
         // GetParameters, HasVersions, GetVersions, GetDetailsByUuid) skip it.
-        this.DbCheckForRestriction();
+        this.NotifyDbModification();
         // The string id is converted before any connection is opened. Text that is not a valid
         // integer is reported with the InvalidVaultId code and never reaches the database.
-        int iid = DbImplHelper.DataToInt(id, DbChecks.InvalidVaultId);
-        NpgsqlConnection pgcn = this.CnPoolSpdm();
+        int iid = ktayok.fubqht(id, v => ExceptionHelper.ThrowDatabaseError4500(null, v));
+        NpgsqlConnection pgcn = this.CreateConnectionInternally();
         try
         {
-            NpgsqlCommand pgcmd = this.CreateProc(pgcn, "up_spdm_vault_setparam");
-            this.AddParamInput(pgcmd, "p_id", jqpvwk, iid);
-            this.AddParamInput(pgcmd, "p_paramname", jqpvwl, parameterName);
+            NpgsqlCommand pgcmd = this.CreateSqlCommand(pgcn, "up_spdm_vault_setparam");
+            this.AddInputParam(pgcmd, "p_id", IntegerParam1, iid);
+            this.AddInputParam(pgcmd, "p_paramname", Varchar128Param1, parameterName);
             // The parameter value is not checked here, unlike the id and the name. Whatever it
             // holds is passed straight to the procedure.
-            this.AddParamInput(pgcmd, "p_paramvalue", jqpvxe, parameterValue);
-            this.CnReset(pgcn);
+            this.AddInputParam(pgcmd, "p_paramvalue", Varchar2000Param, parameterValue);
+            this.OpenConnectionInternally(pgcn);
             pgcmd.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -110,29 +110,29 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
             // that key, so the keyed calls must run before the plain one, which is the catch-all.
             // If the plain call came first, a missing vault would surface as a generic error
             // instead of the vault-specific one.
-            DbImplHelper.HandleException(ex, "PDTX_INS_VAULT_NEX", () => [id]);
-            DbImplHelper.HandleException(ex);
+            ktayok.fubqia(ex, "PDTX_INS_VAULT_NEX", () => ExceptionHelper.ThrowDatabaseError4500(ex, id));
+            ktayok.fubqib(ex);
         }
         finally
         {
-            this.CnDispose(pgcn);
+            this.ReleaseConnectionInternally(pgcn);
         }
 	}
 
 	public void VaultRemoveParameter(string id, string parameterName)
 	{
-        this.DbCleanupAfterCommand();
-        DbChecks.CheckString("id", id, true);
-        DbChecks.CheckString("parameterName", parameterName, true);
-        this.DbCheckForRestriction();
-        int iid = DbImplHelper.DataToInt(id, DbChecks.InvalidVaultId);
-        NpgsqlConnection pgcn = this.CnPoolSpdm();
+        this.TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwiber("parameterName", parameterName, true);
+        this.NotifyDbModification();
+        int iid = ktayok.fubqht(id, v => ExceptionHelper.ThrowDatabaseError4500(null, v));
+        NpgsqlConnection pgcn = this.CreateConnectionInternally();
         try
         {
-            NpgsqlCommand pgcmd = this.CreateProc(pgcn, "up_spdm_vault_removeparam");
-            this.AddParamInput(pgcmd, "p_id", jqpvwk, iid);
-            this.AddParamInput(pgcmd, "p_paramname", jqpvwl, parameterName);
-            this.CnReset(pgcn);
+            NpgsqlCommand pgcmd = this.CreateSqlCommand(pgcn, "up_spdm_vault_removeparam");
+            this.AddInputParam(pgcmd, "p_id", IntegerParam1, iid);
+            this.AddInputParam(pgcmd, "p_paramname", Varchar128Param1, parameterName);
+            this.OpenConnectionInternally(pgcn);
             pgcmd.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -145,12 +145,12 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            DbImplHelper.HandleException(ex, "PDTX_INS_VAULT_NEX", () => [id]);
-            DbImplHelper.HandleException(ex);
+            ktayok.fubqia(ex, "PDTX_INS_VAULT_NEX", () => ExceptionHelper.ThrowDatabaseError4500(ex, id));
+            ktayok.fubqib(ex);
         }
         finally
         {
-            this.CnDispose(pgcn);
+            this.ReleaseConnectionInternally(pgcn);
         }
 	}
 
@@ -160,16 +160,16 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
     /// </summary>
     public void VaultGetParameters(string id, out VaultParameter[] aParameterValues)
     {
-        this.DbCleanupAfterCommand();
-        DbChecks.CheckString("id", id, true);
-        int iid = DbImplHelper.DataToInt(id, DbChecks.InvalidVaultId);
+        this.TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        int iid = ktayok.fubqht(id, v => ExceptionHelper.ThrowDatabaseError4500(null, v));
         List<VaultParameter> listparams = [];
-        NpgsqlConnection pgcn = this.CnPoolSpdm();
+        NpgsqlConnection pgcn = this.CreateConnectionInternally();
         try
         {
-            NpgsqlCommand pgcmd = this.CreateProc(pgcn, "up_spdm_vault_getparams");
-            this.AddParamInput(pgcmd, "p_id", jqpvwk, iid);
-            this.CnReset(pgcn);
+            NpgsqlCommand pgcmd = this.CreateSqlCommand(pgcn, "up_spdm_vault_getparams");
+            this.AddInputParam(pgcmd, "p_id", IntegerParam1, iid);
+            this.OpenConnectionInternally(pgcn);
             using (NpgsqlDataReader pgdr = pgcmd.ExecuteReader(CommandBehavior.Default))
             {
                 while (pgdr.Read())
@@ -194,12 +194,12 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            DbImplHelper.HandleException(ex, "PDTX_INS_VAULT_NEX", () => [id]);
-            DbImplHelper.HandleException(ex);
+            ktayok.fubqia(ex, "PDTX_INS_VAULT_NEX", () => ExceptionHelper.ThrowDatabaseError4500(ex, id));
+            ktayok.fubqib(ex);
         }
         finally
         {
-            this.CnDispose(pgcn);
+            this.ReleaseConnectionInternally(pgcn);
         }
         // This line is outside the try block. If HandleException returns without throwing, the
         // caller still receives whatever rows were read before the failure.
@@ -208,30 +208,30 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
 
 	public void FileContentCreate(string vaultId, string uuid, long size, string hash, string cryptoKey, out string id)
 	{
-        this.DbCleanupAfterCommand();
-        DbChecks.CheckString("vaultId", vaultId, true);
-        DbChecks.CheckString("uuid", uuid, true);
+        this.TraceFncApi();
+        qwqhki.cwiber("vaultId", vaultId, true);
+        qwqhki.cwiber("uuid", uuid, true);
         // Hash and cryptoKey are validated with false, unlike the ids, which use true.
-        DbChecks.CheckString("hash", hash, false);
-        DbChecks.CheckString("cryptoKey", cryptoKey, false);
-        this.DbCheckForRestriction();
-        int ivaultid = DbImplHelper.DataToInt(vaultId, DbChecks.InvalidVaultId);
+        qwqhki.cwiber("hash", hash, false);
+        qwqhki.cwiber("cryptoKey", cryptoKey, false);
+        this.NotifyDbModification();
+        int ivaultid = ktayok.fubqht(vaultId, v => ExceptionHelper.ThrowDatabaseError4500(null, v));
         id = "";
-        NpgsqlConnection pgcn = this.CnPoolSpdm();
+        NpgsqlConnection pgcn = this.CreateConnectionInternally();
         try
         {
-            NpgsqlCommand pgcmd = this.CreateProc(pgcn, "up_spdm_filecontent_create");
-            this.AddParamInput(pgcmd, "p_vaultid", jqpvwk, ivaultid);
-            this.AddParamInput(pgcmd, "p_uuid", jqpvxg, uuid);
-            this.AddParamInput(pgcmd, "p_size", jqpvxf, size);
-            this.AddParamInput(pgcmd, "p_hash", jqpvxh, hash);
-            this.AddParamInput(pgcmd, "p_cryptokey", jqpvxi, cryptoKey);
+            NpgsqlCommand pgcmd = this.CreateSqlCommand(pgcn, "up_spdm_filecontent_create");
+            this.AddInputParam(pgcmd, "p_vaultid", IntegerParam1, ivaultid);
+            this.AddInputParam(pgcmd, "p_uuid", Varchar64Param3, uuid);
+            this.AddInputParam(pgcmd, "p_size", BigintParam1, size);
+            this.AddInputParam(pgcmd, "p_hash", Varchar40Param, hash);
+            this.AddInputParam(pgcmd, "p_cryptokey", Varchar64Param4, cryptoKey);
             // The creating user id and the timestamp come from the session, not from the caller.
             // This is why a missing user is mapped through PDTX_ADM_USRID_NEX in the catch block.
-            this.AddParamInput(pgcmd, "p_userid", jqpvwk, this.jnnxca.LoggedInUserId);
-            this.AddParamInput(pgcmd, "p_timestamp", jqpvxs, this.jnnxca.Timestamp);
-            NpgsqlParameter prm1 = this.AddParamOutput(pgcmd, "p_id", jqpvwk);
-            this.CnReset(pgcn);
+            this.AddInputParam(pgcmd, "p_userid", IntegerParam1, this.updateContext.UserIdInteger);
+            this.AddInputParam(pgcmd, "p_timestamp", TimestampParam2, this.updateContext.Timestamp);
+            NpgsqlParameter prm1 = this.AddOutputParam(pgcmd, "p_id", IntegerParam1);
+            this.OpenConnectionInternally(pgcn);
             pgcmd.ExecuteNonQuery();
             // The new id is read only after a successful execution. If the procedure fails, the id
             // keeps the empty string assigned above.
@@ -249,35 +249,35 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
         {
             // The user check comes before the vault check, so the user error is the one reported
             // when a database failure could match either key.
-            DbImplHelper.HandleException(ex, "PDTX_ADM_USRID_NEX", () => [this.jnnxca.LoggedInUserId]);
-            DbImplHelper.HandleException(ex, "PDTX_INS_VAULT_NEX", () => [vaultId]);
-            DbImplHelper.HandleException(ex);
+            ktayok.fubqia(ex, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(ex, this.updateContext.UserName));
+            ktayok.fubqia(ex, "PDTX_INS_VAULT_NEX", () => ExceptionHelper.ThrowDatabaseError4500(ex, vaultId));
+            ktayok.fubqib(ex);
         }
         finally
         {
-            this.CnDispose(pgcn);
+            this.ReleaseConnectionInternally(pgcn);
         }
 	}
 
 	public void FileContentUpdate(string id, long size, string hash, string cryptoKey)
 	{
-        this.DbCleanupAfterCommand();
-        DbChecks.CheckString("id", id, true);
-        DbChecks.CheckString("hash", hash, false);
-        DbChecks.CheckString("cryptoKey", cryptoKey, false);
-        this.DbCheckForRestriction();
-        int iid = DbImplHelper.DataToInt(id, DbChecks.InvalidContentId);
-        NpgsqlConnection pgcn = this.CnPoolSpdm();
+        this.TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwiber("hash", hash, false);
+        qwqhki.cwiber("cryptoKey", cryptoKey, false);
+        this.NotifyDbModification();
+        int iid = ktayok.fubqht(id, qwqhki.cwibgm);
+        NpgsqlConnection pgcn = this.CreateConnectionInternally();
         try
         {
-            NpgsqlCommand pgcmd = this.CreateProc(pgcn, "up_spdm_filecontent_update");
-            this.AddParamInput(pgcmd, "p_id", jqpvwk, iid);
-            this.AddParamInput(pgcmd, "p_size", jqpvxf, size);
-            this.AddParamInput(pgcmd, "p_hash", jqpvxh, hash);
-            this.AddParamInput(pgcmd, "p_cryptokey", jqpvxi, cryptoKey);
-            this.AddParamInput(pgcmd, "p_userid", jqpvwk, this.jnnxca.LoggedInUserId);
-            this.AddParamInput(pgcmd, "p_timestamp", jqpvxs, this.jnnxca.Timestamp);
-            this.CnReset(pgcn);
+            NpgsqlCommand pgcmd = this.CreateSqlCommand(pgcn, "up_spdm_filecontent_update");
+            this.AddInputParam(pgcmd, "p_id", IntegerParam1, iid);
+            this.AddInputParam(pgcmd, "p_size", BigintParam1, size);
+            this.AddInputParam(pgcmd, "p_hash", Varchar40Param, hash);
+            this.AddInputParam(pgcmd, "p_cryptokey", Varchar64Param4, cryptoKey);
+            this.AddInputParam(pgcmd, "p_userid", IntegerParam1, this.updateContext.UserIdInteger);
+            this.AddInputParam(pgcmd, "p_timestamp", TimestampParam2, this.updateContext.Timestamp);
+            this.OpenConnectionInternally(pgcn);
             pgcmd.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -290,28 +290,28 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            DbImplHelper.HandleException(ex, "PDTX_ADM_USRID_NEX", () => [this.jnnxca.LoggedInUserId]);
-            DbImplHelper.HandleException(ex, "PDTX_INS_FLCNT_NEX", () => [id]);
-            DbImplHelper.HandleException(ex);
+            ktayok.fubqia(ex, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(ex, this.updateContext.UserName));
+            ktayok.fubqia(ex, "PDTX_INS_FLCNT_NEX", () => qwqhki.cwibgm(ex, id));
+            ktayok.fubqib(ex);
         }
         finally
         {
-            this.CnDispose(pgcn);
+            this.ReleaseConnectionInternally(pgcn);
         }
 	}
 
 	public void FileContentDelete(string id)
 	{
-        this.DbCleanupAfterCommand();
-        DbChecks.CheckString("id", id, true);
-        this.DbCheckForRestriction();
-        int iid = DbImplHelper.DataToInt(id, DbChecks.InvalidContentId);
-        NpgsqlConnection pgcn = this.CnPoolSpdm();
+        this.TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        this.NotifyDbModification();
+        int iid = ktayok.fubqht(id, qwqhki.cwibgm);
+        NpgsqlConnection pgcn = this.CreateConnectionInternally();
         try
         {
-            NpgsqlCommand pgcmd = this.CreateProc(pgcn, "up_spdm_filecontent_delete");
-            this.AddParamInput(pgcmd, "p_id", jqpvwk, iid);
-            this.CnReset(pgcn);
+            NpgsqlCommand pgcmd = this.CreateSqlCommand(pgcn, "up_spdm_filecontent_delete");
+            this.AddInputParam(pgcmd, "p_id", IntegerParam1, iid);
+            this.OpenConnectionInternally(pgcn);
             pgcmd.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -324,32 +324,32 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            DbImplHelper.HandleException(ex, "PDTX_INS_FLCNT_NEX", () => [id]);
+            ktayok.fubqia(ex, "PDTX_INS_FLCNT_NEX", () => qwqhki.cwibgm(ex, id));
             // PDTX_INS_FLCNT_RFD is checked only on delete. It covers content that still has
             // references and so cannot be removed.
-            DbImplHelper.HandleException(ex, "PDTX_INS_FLCNT_RFD", () => [id]);
-            DbImplHelper.HandleException(ex);
+            ktayok.fubqia(ex, "PDTX_INS_FLCNT_RFD", () => ExceptionHelper.ThrowModelError3102(ex, id));
+            ktayok.fubqib(ex);
         }
         finally
         {
-            this.CnDispose(pgcn);
+            this.ReleaseConnectionInternally(pgcn);
         }
 	}
 
 	public void FileContentTouch(string id)
 	{
-        this.DbCleanupAfterCommand();
-        DbChecks.CheckString("id", id, true);
-        this.DbCheckForRestriction();
-        int iid = DbImplHelper.DataToInt(id, DbChecks.InvalidContentId);
-        NpgsqlConnection pgcn = this.CnPoolSpdm();
+        this.TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        this.NotifyDbModification();
+        int iid = ktayok.fubqht(id, qwqhki.cwibgm);
+        NpgsqlConnection pgcn = this.CreateConnectionInternally();
         try
         {
-            NpgsqlCommand pgcmd = this.CreateProc(pgcn, "up_spdm_filecontent_touch");
-            this.AddParamInput(pgcmd, "p_id", jqpvwk, iid);
-            this.AddParamInput(pgcmd, "p_userid", jqpvwk, this.jnnxca.LoggedInUserId);
-            this.AddParamInput(pgcmd, "p_timestamp", jqpvxs, this.jnnxca.Timestamp);
-            this.CnReset(pgcn);
+            NpgsqlCommand pgcmd = this.CreateSqlCommand(pgcn, "up_spdm_filecontent_touch");
+            this.AddInputParam(pgcmd, "p_id", IntegerParam1, iid);
+            this.AddInputParam(pgcmd, "p_userid", IntegerParam1, this.updateContext.UserIdInteger);
+            this.AddInputParam(pgcmd, "p_timestamp", TimestampParam2, this.updateContext.Timestamp);
+            this.OpenConnectionInternally(pgcn);
             pgcmd.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -362,13 +362,13 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            DbImplHelper.HandleException(ex, "PDTX_ADM_USRID_NEX", () => [this.jnnxca.LoggedInUserId]);
-            DbImplHelper.HandleException(ex, "PDTX_INS_FLCNT_NEX", () => [id]);
-            DbImplHelper.HandleException(ex);
+            ktayok.fubqia(ex, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(ex, this.updateContext.UserName));
+            ktayok.fubqia(ex, "PDTX_INS_FLCNT_NEX", () => qwqhki.cwibgm(ex, id));
+            ktayok.fubqib(ex);
         }
         finally
         {
-            this.CnDispose(pgcn);
+            this.ReleaseConnectionInternally(pgcn);
         }
 	}
 
@@ -378,14 +378,14 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
 	/// </summary>
 	public void FileContentHasVersions(string id, out bool isFound)
 	{
-        this.DbCleanupAfterCommand();
-        DbChecks.CheckString("id", id, true);
+        this.TraceFncApi();
+        qwqhki.cwiber("id", id, true);
         isFound = false;
-        int iid = DbImplHelper.DataToInt(id, DbChecks.InvalidContentId);
-        NpgsqlConnection pgcn = this.CnPoolSpdm();
+        int iid = ktayok.fubqht(id, qwqhki.cwibgm);
+        NpgsqlConnection pgcn = this.CreateConnectionInternally();
         try
         {
-            NpgsqlCommand pgcmd = this.CreateCmd(pgcn);
+            NpgsqlCommand pgcmd = this.CreateBlankSqlCommand(pgcn);
             pgcmd.CommandText =
             "SELECT 1\n" +
             "FROM  t_file\n" +
@@ -393,8 +393,8 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
             "FETCH FIRST 1 ROWS ONLY";
             // The parameter name keeps the @ prefix because it is bound to @id in the SQL text
             // above.
-            this.AddParamInput(pgcmd, "@id", jqpvwk, iid);
-            this.CnReset(pgcn);
+            this.AddInputParam(pgcmd, "@id", IntegerParam1, iid);
+            this.OpenConnectionInternally(pgcn);
             // With no matching row, ExecuteScalar returns null. A found row yields the literal 1,
             // so only the null check carries meaning.
             object? result = pgcmd.ExecuteScalar();
@@ -410,31 +410,31 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            DbImplHelper.HandleException(ex, "PDTX_INS_FLCNT_NEX", () => [id]);
-            DbImplHelper.HandleException(ex);
+            ktayok.fubqia(ex, "PDTX_INS_FLCNT_NEX", () => qwqhki.cwibgm(ex, id));
+            ktayok.fubqib(ex);
         }
         finally
         {
-            this.CnDispose(pgcn);
+            this.ReleaseConnectionInternally(pgcn);
         }
 	}
 
 	public void FileContentGetVersions(string id, out ContentVersionRecord[]? aVersions)
 	{
-        this.DbCleanupAfterCommand();
-        DbChecks.CheckString("id", id, true);
-        int iid = DbImplHelper.DataToInt(id, DbChecks.InvalidContentId);
+        this.TraceFncApi();
+        qwqhki.cwiber("id", id, true);
+        int iid = ktayok.fubqht(id, qwqhki.cwibgm);
         // aVersions stays null when the query fails and HandleException does not throw. Callers
         // must treat null differently from an empty array, which means the content has no
         // versions.
         aVersions = null;
-        NpgsqlConnection pgcn = this.CnPoolSpdm();
+        NpgsqlConnection pgcn = this.CreateConnectionInternally();
         try
         {
-            NpgsqlCommand pgcmd = this.CreateProc(pgcn, "up_spdm_filecontent_getversions");
-            this.AddParamInput(pgcmd, "p_id", jqpvwk, iid);
+            NpgsqlCommand pgcmd = this.CreateSqlCommand(pgcn, "up_spdm_filecontent_getversions");
+            this.AddInputParam(pgcmd, "p_id", IntegerParam1, iid);
             List<ContentVersionRecord> temp = [];
-            this.CnReset(pgcn);
+            this.OpenConnectionInternally(pgcn);
             using (NpgsqlDataReader pgdr = pgcmd.ExecuteReader(CommandBehavior.Default))
             {
                 while (pgdr.Read())
@@ -450,16 +450,16 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
                         VaultId = pgdr.GetInt32(3).ToString(CultureInfo.InvariantCulture),
                         VaultName = pgdr.GetString(4),
                         VaultDisplayName = pgdr.GetString(5),
-                        VaultType = DbImplHelper.DataToVaultType(pgdr.GetInt32(6)),
+                        VaultType = ktayok.fubqhs(pgdr.GetInt32(6)),
                         ContentId = id,
                         ContentUuid = pgdr.GetString(7),
                         ContentSize = pgdr.GetInt64(8),
                         ContentHash = pgdr.GetString(9),
                         FileName = pgdr.GetString(10),
                         CreatedBy = pgdr.GetString(11),
-                        CreatedOn = DbSerializerTimestamp.DataToUtc(pgdr.GetDateTime(12)),
+                        CreatedOn = qwqhkk.pypmtc(pgdr.GetDateTime(12)),
                         ChangedBy = pgdr.GetString(13),
-                        ChangedOn = DbSerializerTimestamp.DataToUtc(pgdr.GetDateTime(14)),
+                        ChangedOn = qwqhkk.pypmtc(pgdr.GetDateTime(14)),
                     };
                     temp.Add(rec);
                 }
@@ -476,39 +476,39 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
         }
         catch (Exception ex)
         {
-            DbImplHelper.HandleException(ex, "PDTX_INS_FLCNT_NEX", () => [id]);
-            DbImplHelper.HandleException(ex);
+            ktayok.fubqia(ex, "PDTX_INS_FLCNT_NEX", () => qwqhki.cwibgm(ex, id));
+            ktayok.fubqib(ex);
         }
         finally
         {
-            this.CnDispose(pgcn);
+            this.ReleaseConnectionInternally(pgcn);
         }
 	}
 
 	public void FileContentGetDetailsByUuid(string uuid, out bool isFound, out ContentRecord sContent)
 	{
-        this.DbCleanupAfterCommand();
-        DbChecks.CheckString("uuid", uuid, true);
+        this.TraceFncApi();
+        qwqhki.cwiber("uuid", uuid, true);
         isFound = false;
         sContent = new ContentRecord();
-        NpgsqlConnection pgcn = this.CnPoolSpdm();
+        NpgsqlConnection pgcn = this.CreateConnectionInternally();
         try
         {
-            NpgsqlCommand pgcmd = this.CreateProc(pgcn, "up_spdm_filecontent_getdetail_byuuid");
-            this.AddParamInput(pgcmd, "p_uuid", jqpvxg, uuid);
-            NpgsqlParameter prm1 = this.AddParamOutput(pgcmd, "p_id", jqpvwk);
-            NpgsqlParameter prm2 = this.AddParamOutput(pgcmd, "p_vaultid", jqpvwk);
-            NpgsqlParameter prm3 = this.AddParamOutput(pgcmd, "p_vaultname", jqpvwl);
-            NpgsqlParameter prm4 = this.AddParamOutput(pgcmd, "p_vaultdispname", jqpvwm);
-            NpgsqlParameter prm5 = this.AddParamOutput(pgcmd, "p_vaulttype", jqpvxd);
-            NpgsqlParameter prm6 = this.AddParamOutput(pgcmd, "p_size", jqpvxf);
-            NpgsqlParameter prm7 = this.AddParamOutput(pgcmd, "p_hash", jqpvxh);
-            NpgsqlParameter prm8 = this.AddParamOutput(pgcmd, "p_cryptokey", jqpvxi);
-            NpgsqlParameter prm9 = this.AddParamOutput(pgcmd, "p_crtd_by", jqpvwy);
-            NpgsqlParameter prm10 = this.AddParamOutput(pgcmd, "p_crtd_on", jqpvxs);
-            NpgsqlParameter prm11 = this.AddParamOutput(pgcmd, "p_mdfd_by", jqpvwy);
-            NpgsqlParameter prm12 = this.AddParamOutput(pgcmd, "p_mdfd_on", jqpvxs);
-            this.CnReset(pgcn);
+            NpgsqlCommand pgcmd = this.CreateSqlCommand(pgcn, "up_spdm_filecontent_getdetail_byuuid");
+            this.AddInputParam(pgcmd, "p_uuid", Varchar64Param3, uuid);
+            NpgsqlParameter prm1 = this.AddOutputParam(pgcmd, "p_id", IntegerParam1);
+            NpgsqlParameter prm2 = this.AddOutputParam(pgcmd, "p_vaultid", IntegerParam1);
+            NpgsqlParameter prm3 = this.AddOutputParam(pgcmd, "p_vaultname", Varchar128Param1);
+            NpgsqlParameter prm4 = this.AddOutputParam(pgcmd, "p_vaultdispname", Varchar64Param1);
+            NpgsqlParameter prm5 = this.AddOutputParam(pgcmd, "p_vaulttype", IntegerParam2);
+            NpgsqlParameter prm6 = this.AddOutputParam(pgcmd, "p_size", BigintParam1);
+            NpgsqlParameter prm7 = this.AddOutputParam(pgcmd, "p_hash", Varchar40Param);
+            NpgsqlParameter prm8 = this.AddOutputParam(pgcmd, "p_cryptokey", Varchar64Param4);
+            NpgsqlParameter prm9 = this.AddOutputParam(pgcmd, "p_crtd_by", Varchar128Param2);
+            NpgsqlParameter prm10 = this.AddOutputParam(pgcmd, "p_crtd_on", TimestampParam2);
+            NpgsqlParameter prm11 = this.AddOutputParam(pgcmd, "p_mdfd_by", Varchar128Param2);
+            NpgsqlParameter prm12 = this.AddOutputParam(pgcmd, "p_mdfd_on", TimestampParam2);
+            this.OpenConnectionInternally(pgcn);
             pgcmd.ExecuteNonQuery();
             // As with vaults, a DBNull in p_id means the uuid was not found. In that case every
             // field of sContent keeps its default value.
@@ -520,16 +520,16 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
                 sContent.VaultId = ((int)prm2.Value!).ToString(CultureInfo.InvariantCulture);
                 sContent.VaultName = (String)prm3.Value!;
                 sContent.VaultDisplayName = (String)prm4.Value!;
-                sContent.VaultType = DbImplHelper.DataToVaultType((int)prm5.Value!);
+                sContent.VaultType = ktayok.fubqhs((int)prm5.Value!);
                 sContent.Size = (long)prm6.Value!;
                 sContent.Hash = (String)prm7.Value!;
                 sContent.CryptoKey = (String)prm8.Value!;
                 sContent.CreatedBy = (String)prm9.Value!;
                 // Timestamps pass through DataToUtc before they are stored in the record. This
                 // method and the version list convert them in the same way.
-                sContent.CreatedOn = DbSerializerTimestamp.DataToUtc((DateTime)prm10.Value!);
+                sContent.CreatedOn = qwqhkk.pypmtc((DateTime)prm10.Value!);
                 sContent.ChangedBy = (String)prm11.Value!;
-                sContent.ChangedOn = DbSerializerTimestamp.DataToUtc((DateTime)prm12.Value!);
+                sContent.ChangedOn = qwqhkk.pypmtc((DateTime)prm12.Value!);
             }
         }
         catch (IceNetRuntimeException)
@@ -544,11 +544,11 @@ public partial class DatabaseImpl : IDatabase, ICommandFactory
         {
             // There is no keyed handler here, because a missing uuid is reported through isFound
             // rather than as an error.
-            DbImplHelper.HandleException(ex);
+            ktayok.fubqib(ex);
         }
         finally
         {
-            this.CnDispose(pgcn);
+            this.ReleaseConnectionInternally(pgcn);
         }
 	}
 }

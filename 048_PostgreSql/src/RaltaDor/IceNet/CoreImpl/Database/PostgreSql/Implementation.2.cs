@@ -6,16 +6,14 @@ using System.Text;
 using Npgsql;
 using NpgsqlTypes;
 using RaltaDor.IceNet.CoreImpl.Base;
-using RaltaDor.IceNet.CoreImpl.Base.Database.Implementation;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Database.Query.Search;
 using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
 
-public partial class Implementation : IDatabase, ICommandFactory
+public partial class CDatabase : IDatabase, ICommandFactory
 {
     /// <summary>
     /// Changes the attribute type used by an attribute definition of a relationship type.
@@ -23,38 +21,38 @@ public partial class Implementation : IDatabase, ICommandFactory
     public void RelTypeChangeAttrDefAttrType(string attrDefId, string attrTypeId)
     {
         // Every public method runs this check first, before any parameter is looked at.
-        CheckImplementationIdValidity(); // thorough check after all on-line checks
+        NotifyDbModification(); // thorough check after all on-line checks
 
         // check parameters
-        Helper.CheckString("attrDefId", attrDefId, true);
-        Helper.CheckString("attrTypeId", attrTypeId, true);
+        qwqhki.cwiber("attrDefId", attrDefId, true);
+        qwqhki.cwiber("attrTypeId", attrTypeId, true);
         // Only the methods that change data call this; the read methods skip it.
-        CheckForStatements();
+        TraceFncApi();
 
         // convert
-        int nRelTypeAttrDefId = DbHelper.ConvertToInt(attrDefId, Helper.RelTypeAttrDefIdExc);
-        int nAttrTypeId = DbHelper.ConvertToInt(attrTypeId, Helper.AttrTypeIdExc);
+        int nRelTypeAttrDefId = ktayok.fubqht(attrDefId, v => ExceptionHelper.ThrowModelError2504(null, v));
+        int nAttrTypeId = ktayok.fubqht(attrTypeId, qwqhki.cwibfg);
 
         // exec. the cmd.
-        NpgsqlConnection dbConn = GetAndGrantConnection();
+        NpgsqlConnection dbConn = CreateConnectionInternally();
 
         try
         {
-            var dbCommand = CreateCommandForDbConn(
+            var dbCommand = CreateSqlCommand(
                 dbConn, "up_spdm_reltype_attrdef_change_attrtype");
 
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_attrdefid",
-                jqpvwk,
+                IntegerParam1,
                 nRelTypeAttrDefId);
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_attrtypeid",
-                jqpvwk,
+                IntegerParam1,
                 nAttrTypeId);
 
             // Called after all parameters are added and before the command runs; the finally block
             // below always calls CloseDetachedConn, whatever path is taken.
-            AutoCloseDbConn(dbConn);
+            OpenConnectionInternally(dbConn);
 
             // do it
             dbCommand.ExecuteNonQuery();
@@ -74,15 +72,15 @@ public partial class Implementation : IDatabase, ICommandFactory
         catch (Exception e)
         {
             // interpret the error
-            DbHelper.InterpretException(e, "PDTX_SCM_ATRDF_NEX", Helper.RelTypeAttrDefIdExc);
-            DbHelper.InterpretException(e, "PDTX_SCM_ATRTP_NEX", Helper.AttrTypeIdExc);
+            ktayok.fubqia(e, "PDTX_SCM_ATRDF_NEX", () => ExceptionHelper.ThrowModelError2504(e, attrDefId));
+            ktayok.fubqia(e, "PDTX_SCM_ATRTP_NEX", () => qwqhki.cwibfg(e, attrTypeId));
 
             // default
-            DbHelper.TreatException(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseDetachedConn(dbConn);
+            ReleaseConnectionInternally(dbConn);
         }
     } //RelTypeChangeAttrDefAttrType
 
@@ -92,33 +90,33 @@ public partial class Implementation : IDatabase, ICommandFactory
     /// </summary>
     public void RelTypeSetAttrDefPos(string attrDefId, int position)
     {
-        CheckImplementationIdValidity(); // thorough check after all on-line checks
+        NotifyDbModification(); // thorough check after all on-line checks
 
         // check parameters
-        Helper.CheckString("attrDefId", attrDefId, true);
-        CheckForStatements();
+        qwqhki.cwiber("attrDefId", attrDefId, true);
+        TraceFncApi();
 
         // convert
-        int nRelTypeAttrDefId = DbHelper.ConvertToInt(attrDefId, Helper.RelTypeAttrDefIdExc);
+        int nRelTypeAttrDefId = ktayok.fubqht(attrDefId, v => ExceptionHelper.ThrowModelError2504(null, v));
 
         // exec. the cmd.
-        NpgsqlConnection dbConn = GetAndGrantConnection();
+        NpgsqlConnection dbConn = CreateConnectionInternally();
 
         try
         {
-            var dbCommand = CreateCommandForDbConn(
+            var dbCommand = CreateSqlCommand(
                 dbConn, "up_spdm_reltype_attrdef_setpos");
 
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_attrdefid",
-                jqpvwk,
+                IntegerParam1,
                 nRelTypeAttrDefId);
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_pos",
-                jqpvxl,
+                IntegerParam3,
                 position);
 
-            AutoCloseDbConn(dbConn);
+            OpenConnectionInternally(dbConn);
 
             // do it
             dbCommand.ExecuteNonQuery();
@@ -134,14 +132,14 @@ public partial class Implementation : IDatabase, ICommandFactory
         catch (Exception e)
         {
             // interpret the error
-            DbHelper.InterpretException(e, "PDTX_SCM_ATRDF_NEX", Helper.RelTypeAttrDefIdExc);
+            ktayok.fubqia(e, "PDTX_SCM_ATRDF_NEX", () => ExceptionHelper.ThrowModelError2504(e, attrDefId));
 
             // default
-            DbHelper.TreatException(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseDetachedConn(dbConn);
+            ReleaseConnectionInternally(dbConn);
         }
     } //RelTypeSetAttrDefPos
 
@@ -151,31 +149,31 @@ public partial class Implementation : IDatabase, ICommandFactory
     /// </summary>
     public void RelTypeGetAttrDefs(string id, out RelAttrDefRecord[] aAttrDefs)
     {
-        CheckImplementationIdValidity(); // thorough check after all on-line checks
+        NotifyDbModification(); // thorough check after all on-line checks
 
         // check parameters
-        Helper.CheckString("id", id, false);
+        qwqhki.cwiber("id", id, false);
 
         // convert
-        int nId = string.IsNullOrEmpty(id) ? -1 : DbHelper.ConvertToInt(id, Helper.RelTypeIdExc);
+        int nId = string.IsNullOrEmpty(id) ? -1 : ktayok.fubqht(id, qwqhki.cwibfr);
 
         // Filled row by row and turned into the out array only after the connection is released.
         var recList = new List<RelAttrDefRecord>();
         
         // exec. the cmd.
-        NpgsqlConnection dbConn = GetAndGrantConnection();
+        NpgsqlConnection dbConn = CreateConnectionInternally();
 
         try
         {
-            var dbCommand = CreateCommandForDbConn(
+            var dbCommand = CreateSqlCommand(
                 dbConn, "up_spdm_reltype_attrdef_getlist");
 
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_id",
-                jqpvwk,
+                IntegerParam1,
                 nId);
 
-            AutoCloseDbConn(dbConn);
+            OpenConnectionInternally(dbConn);
 
             // run query
             using (var dataReader = dbCommand.ExecuteReader())
@@ -195,7 +193,7 @@ public partial class Implementation : IDatabase, ICommandFactory
                     rec.Description = dataReader.GetString(5);
                     // The ident is trimmed of trailing blanks before lookup, as in the detail
                     // read.
-                    rec.StorageType = DbHelper.GetStorageTypeFromIdent(dataReader.GetString(6).TrimEnd());
+                    rec.StorageType = ktayok.fubqhg(dataReader.GetString(6).TrimEnd());
                     rec.IsIndexed = dataReader.GetBoolean(7);
                     rec.Position = dataReader.GetInt32(8);
                     
@@ -205,7 +203,7 @@ public partial class Implementation : IDatabase, ICommandFactory
                     rec.AttrType.Name = dataReader.GetString(9);
                     rec.AttrType.DisplayName = dataReader.GetString(10);
                     rec.AttrType.Description = dataReader.GetString(11);
-                    rec.AttrType.ValueType = DbHelper.GetValueTypeFromIdent(dataReader.GetString(12).TrimEnd());
+                    rec.AttrType.ValueType = ktayok.fubqhc(dataReader.GetString(12).TrimEnd());
                     rec.AttrType.Uom = dataReader.GetString(13);
                     rec.AttrType.RangeSpec = dataReader.GetString(14);
                     rec.AttrType.PackageId = dataReader.GetInt32(15).ToString(CultureInfo.InvariantCulture);
@@ -226,11 +224,11 @@ public partial class Implementation : IDatabase, ICommandFactory
         }
         catch (Exception e)
         {
-            DbHelper.TreatException(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseDetachedConn(dbConn);
+            ReleaseConnectionInternally(dbConn);
         }
 
         // Assigned after the finally block, so it holds every row read before the reader finished.
@@ -243,10 +241,10 @@ public partial class Implementation : IDatabase, ICommandFactory
     /// </summary>
     public void RelTypeGetAttrDef(string attrDefId, out bool isFound, out RelAttrDefRecord sAttrDef)
     {
-        CheckImplementationIdValidity(); // thorough check after all on-line checks
+        NotifyDbModification(); // thorough check after all on-line checks
 
         // check parameters
-        Helper.CheckString("attrDefId", attrDefId, true);
+        qwqhki.cwiber("attrDefId", attrDefId, true);
 
         // Both out values are set before any early return, so callers always get a non-null record
         // even when nothing is found.
@@ -257,70 +255,70 @@ public partial class Implementation : IDatabase, ICommandFactory
         int nRelTypeAttrDefId;
         // A non-numeric id cannot match any row, so the method returns "not found" without opening
         // a connection. The write methods throw in the same case.
-        if (!DbHelper.ConvertToInt(attrDefId, out nRelTypeAttrDefId))
+        if (!ktayok.fubqhu(attrDefId, out nRelTypeAttrDefId))
             return;
 
         // exec. the cmd.
-        NpgsqlConnection dbConn = GetAndGrantConnection();
+        NpgsqlConnection dbConn = CreateConnectionInternally();
 
         try
         {
-            var dbCommand = CreateCommandForDbConn(
+            var dbCommand = CreateSqlCommand(
                 dbConn, "up_spdm_reltype_attrdef_getdetail");
 
             // The input parameter is kept so the id can be read back from it once the command has
             // run.
-            NpgsqlParameter outpParamId = CreateAndAddConvertingParameter(
+            NpgsqlParameter outpParamId = AddInputParam(
                 dbCommand, "p_adid",
-                jqpvwk,
+                IntegerParam1,
                 nRelTypeAttrDefId);
-            NpgsqlParameter outpParamRtId = CreateConvertingOutputParameter(
+            NpgsqlParameter outpParamRtId = AddOutputParam(
                 dbCommand, "p_reltypeid",
-                jqpvwk);
-            NpgsqlParameter outpParamName = CreateConvertingOutputParameter(
+                IntegerParam1);
+            NpgsqlParameter outpParamName = AddOutputParam(
                 dbCommand, "p_name",
-                jqpvwl);
-            NpgsqlParameter outpParamDispName = CreateConvertingOutputParameter(
+                Varchar128Param1);
+            NpgsqlParameter outpParamDispName = AddOutputParam(
                 dbCommand, "p_dispname",
-                jqpvwm);
-            NpgsqlParameter outpParamDescr = CreateConvertingOutputParameter(
+                Varchar64Param1);
+            NpgsqlParameter outpParamDescr = AddOutputParam(
                 dbCommand, "p_descr",
-                jqpvwo);
-            NpgsqlParameter outpParamStorageType = CreateConvertingOutputParameter(
+                Varchar256Param2);
+            NpgsqlParameter outpParamStorageType = AddOutputParam(
                 dbCommand, "p_storagetype",
-                jqpvwx);
-            NpgsqlParameter outpParamIndexed = CreateConvertingOutputParameter(
+                Char1Param1);
+            NpgsqlParameter outpParamIndexed = AddOutputParam(
                 dbCommand, "p_indexed",
-                jqpvxt);
-            NpgsqlParameter outpParamPos = CreateConvertingOutputParameter(
+                BooleanParam);
+            NpgsqlParameter outpParamPos = AddOutputParam(
                 dbCommand, "p_pos",
-                jqpvxl);
-            NpgsqlParameter outpParamAtId = CreateConvertingOutputParameter(
+                IntegerParam3);
+            NpgsqlParameter outpParamAtId = AddOutputParam(
                 dbCommand, "p_at_id",
-                jqpvwk);
-            NpgsqlParameter outpParamAtName = CreateConvertingOutputParameter(
+                IntegerParam1);
+            NpgsqlParameter outpParamAtName = AddOutputParam(
                 dbCommand, "p_at_name",
-                jqpvwl);
-            NpgsqlParameter outpParamAtDispName = CreateConvertingOutputParameter(
+                Varchar128Param1);
+            NpgsqlParameter outpParamAtDispName = AddOutputParam(
                 dbCommand, "p_at_dispname",
-                jqpvwm);
-            NpgsqlParameter outpParamAtDescr = CreateConvertingOutputParameter(
+                Varchar64Param1);
+            NpgsqlParameter outpParamAtDescr = AddOutputParam(
                 dbCommand, "p_at_descr",
-                jqpvwo);
-            NpgsqlParameter outpParamAtValueType = CreateConvertingOutputParameter(
+                Varchar256Param2);
+            NpgsqlParameter outpParamAtValueType = AddOutputParam(
                 dbCommand, "p_at_valtype",
-                jqpvwu);
-            NpgsqlParameter outpParamAtUom = CreateConvertingOutputParameter(
+                Char10Param3);
+            NpgsqlParameter outpParamAtUom = AddOutputParam(
                 dbCommand, "p_at_uom",
-                jqpvwv);
-            NpgsqlParameter outpParamAtRangeSpec = CreateConvertingOutputParameter(
+                Varchar50Param);
+            NpgsqlParameter outpParamAtRangeSpec = AddOutputParam(
                 dbCommand, "p_at_rangespec",
-                jqpvww);
-            NpgsqlParameter outpParamAtPackageId = CreateConvertingOutputParameter(
+                Varchar512Param);
+            NpgsqlParameter outpParamAtPackageId = AddOutputParam(
                 dbCommand, "p_at_packid",
-                jqpvwk);
+                IntegerParam1);
 
-            AutoCloseDbConn(dbConn);
+            OpenConnectionInternally(dbConn);
 
             // do it
             dbCommand.ExecuteNonQuery();
@@ -341,7 +339,7 @@ public partial class Implementation : IDatabase, ICommandFactory
                 sAttrDef.Description = (string)outpParamDescr.Value;
                 // Trailing blanks are trimmed before the ident lookup, so padding on the stored
                 // value does not affect the match.
-                sAttrDef.StorageType = DbHelper.GetStorageTypeFromIdent(((string)outpParamStorageType.Value).TrimEnd());
+                sAttrDef.StorageType = ktayok.fubqhg(((string)outpParamStorageType.Value).TrimEnd());
                 sAttrDef.IsIndexed = (bool)outpParamIndexed.Value;
                 sAttrDef.Position = (int)outpParamPos.Value;
                 
@@ -349,7 +347,7 @@ public partial class Implementation : IDatabase, ICommandFactory
                 sAttrDef.AttrType.Name = (string)outpParamAtName.Value;
                 sAttrDef.AttrType.DisplayName = (string)outpParamAtDispName.Value;
                 sAttrDef.AttrType.Description = (string)outpParamAtDescr.Value;
-                sAttrDef.AttrType.ValueType = DbHelper.GetValueTypeFromIdent(((string)outpParamAtValueType.Value).TrimEnd());
+                sAttrDef.AttrType.ValueType = ktayok.fubqhc(((string)outpParamAtValueType.Value).TrimEnd());
                 sAttrDef.AttrType.Uom = (string)outpParamAtUom.Value;
                 sAttrDef.AttrType.RangeSpec = (string)outpParamAtRangeSpec.Value;
                 sAttrDef.AttrType.PackageId = ((int)outpParamAtPackageId.Value).ToString(CultureInfo.InvariantCulture);
@@ -366,11 +364,11 @@ public partial class Implementation : IDatabase, ICommandFactory
         catch (Exception e)
         {
             // default
-            DbHelper.TreatException(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseDetachedConn(dbConn);
+            ReleaseConnectionInternally(dbConn);
         }
     } //RelTypeGetAttrDef
 
@@ -380,56 +378,56 @@ public partial class Implementation : IDatabase, ICommandFactory
     /// </summary>
     public void FolderCreate(string parentId, string name, string description, out string id)
     {
-        CheckImplementationIdValidity(); // thorough check after all on-line checks
+        NotifyDbModification(); // thorough check after all on-line checks
 
         // check parameters
-        Helper.CheckString("parentId", parentId, true);
-        Helper.CheckString("name", name, true);
+        qwqhki.cwiber("parentId", parentId, true);
+        qwqhki.cwiber("name", name, true);
         // The description may be empty, while the name may not.
-        Helper.CheckStringEmptyableValue("description", description);
-        CheckForStatements();
+        qwqhki.cwibeq("description", description);
+        TraceFncApi();
 
         // Set before anything can fail, so the out parameter is assigned on every path.
         id = "";
 
         // convert
-        int nParentId = DbHelper.ConvertToInt(parentId, Helper.FolderIdExc);
+        int nParentId = ktayok.fubqht(parentId, v => ExceptionHelper.ThrowModelError2700(null, v));
 
         // exec. the cmd.
-        NpgsqlConnection dbConn = GetAndGrantConnection();
+        NpgsqlConnection dbConn = CreateConnectionInternally();
 
         try
         {
-            var dbCommand = CreateCommandForDbConn(
+            var dbCommand = CreateSqlCommand(
                 dbConn, "up_spdm_folder_create");
 
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_name",
-                jqpvwn,
+                Varchar256Param1,
                 name);
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_descr",
-                jqpvwo,
+                Varchar256Param2,
                 description);
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_parentid",
-                jqpvwk,
+                IntegerParam1,
                 nParentId);
             // The acting user and the timestamp come from jnnxca; they are not caller arguments.
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_userid",
-                jqpvwk,
-                jnnxca.UserIdent);
-            CreateAndAddConvertingParameter(
+                IntegerParam1,
+                updateContext.UserIdInteger);
+            AddInputParam(
                 dbCommand, "p_timestamp",
-                jqpvxs,
-                jnnxca.Timestamp);
+                TimestampParam2,
+                updateContext.Timestamp);
 
-            NpgsqlParameter outpParamId = CreateConvertingOutputParameter(
+            NpgsqlParameter outpParamId = AddOutputParam(
                 dbCommand, "p_id",
-                jqpvwk);
+                IntegerParam1);
 
-            AutoCloseDbConn(dbConn);
+            OpenConnectionInternally(dbConn);
 
             // do it
             dbCommand.ExecuteNonQuery();
@@ -448,15 +446,15 @@ public partial class Implementation : IDatabase, ICommandFactory
         catch (Exception e)
         {
             // interpret the error
-            DbHelper.InterpretException(e, "PDTX_ADM_USRID_NEX", Helper.UserUnknownExc);
-            DbHelper.InterpretException(e, "PDTX_INS_PRFLD_NEX", Helper.FolderParentNotFoundExc);
+            ktayok.fubqia(e, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(e, updateContext.UserName));
+            ktayok.fubqia(e, "PDTX_INS_PRFLD_NEX", () => ExceptionHelper.ThrowModelError2700(e, parentId));
 
             // default
-            DbHelper.TreatException(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseDetachedConn(dbConn);
+            ReleaseConnectionInternally(dbConn);
         }
     } //FolderCreate
 
@@ -466,29 +464,29 @@ public partial class Implementation : IDatabase, ICommandFactory
     /// </summary>
     public void FolderDelete(string id)
     {
-        CheckImplementationIdValidity(); // thorough check after all on-line checks
+        NotifyDbModification(); // thorough check after all on-line checks
 
         // check parameters
-        Helper.CheckString("id", id, true);
-        CheckForStatements();
+        qwqhki.cwiber("id", id, true);
+        TraceFncApi();
 
         // convert
-        int nId = DbHelper.ConvertToInt(id, Helper.FolderIdExc);
+        int nId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2700(null, v));
 
         // exec. the cmd.
-        NpgsqlConnection dbConn = GetAndGrantConnection();
+        NpgsqlConnection dbConn = CreateConnectionInternally();
 
         try
         {
-            var dbCommand = CreateCommandForDbConn(
+            var dbCommand = CreateSqlCommand(
                 dbConn, "up_spdm_folder_delete");
 
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_id",
-                jqpvwk,
+                IntegerParam1,
                 nId);
 
-            AutoCloseDbConn(dbConn);
+            OpenConnectionInternally(dbConn);
 
             // do it
             dbCommand.ExecuteNonQuery();
@@ -504,16 +502,16 @@ public partial class Implementation : IDatabase, ICommandFactory
         catch (Exception e)
         {
             // interpret the error
-            DbHelper.InterpretException(e, "PDTX_INS_FOLDR_NEX", Helper.FolderIdExc);
+            ktayok.fubqia(e, "PDTX_INS_FOLDR_NEX", () => ExceptionHelper.ThrowModelError2700(e, id));
             // Unlike the missing-folder case, this code maps to FolderExc rather than FolderIdExc.
-            DbHelper.InterpretException(e, "PDTX_INS_FOLDR_RFD", Helper.FolderExc);
+            ktayok.fubqia(e, "PDTX_INS_FOLDR_RFD", () => ExceptionHelper.ThrowModelError2704(e, id));
 
             // default
-            DbHelper.TreatException(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseDetachedConn(dbConn);
+            ReleaseConnectionInternally(dbConn);
         }
     } //FolderDelete
 
@@ -522,47 +520,47 @@ public partial class Implementation : IDatabase, ICommandFactory
     /// </summary>
     public void FolderUpdate(string id, string name, string description)
     {
-        CheckImplementationIdValidity(); // thorough check after all on-line checks
+        NotifyDbModification(); // thorough check after all on-line checks
 
         // check parameters
-        Helper.CheckString("id", id, true);
-        Helper.CheckString("name", name, true);
-        Helper.CheckStringEmptyableValue("description", description);
-        CheckForStatements();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwiber("name", name, true);
+        qwqhki.cwibeq("description", description);
+        TraceFncApi();
 
         // convert
-        int nId = DbHelper.ConvertToInt(id, Helper.FolderIdExc);
+        int nId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2700(null, v));
 
         // exec. the cmd.
-        NpgsqlConnection dbConn = GetAndGrantConnection();
+        NpgsqlConnection dbConn = CreateConnectionInternally();
 
         try
         {
-            var dbCommand = CreateCommandForDbConn(
+            var dbCommand = CreateSqlCommand(
                 dbConn, "up_spdm_folder_update");
 
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_id",
-                jqpvwk,
+                IntegerParam1,
                 nId);
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_name",
-                jqpvwn,
+                Varchar256Param1,
                 name);
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_descr",
-                jqpvwo,
+                Varchar256Param2,
                 description);
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_userid",
-                jqpvwk,
-                jnnxca.UserIdent);
-            CreateAndAddConvertingParameter(
+                IntegerParam1,
+                updateContext.UserIdInteger);
+            AddInputParam(
                 dbCommand, "p_timestamp",
-                jqpvxs,
-                jnnxca.Timestamp);
+                TimestampParam2,
+                updateContext.Timestamp);
 
-            AutoCloseDbConn(dbConn);
+            OpenConnectionInternally(dbConn);
 
             // do it
             dbCommand.ExecuteNonQuery();
@@ -578,15 +576,15 @@ public partial class Implementation : IDatabase, ICommandFactory
         catch (Exception e)
         {
             // interpret the error
-            DbHelper.InterpretException(e, "PDTX_ADM_USRID_NEX", Helper.UserUnknownExc);
-            DbHelper.InterpretException(e, "PDTX_INS_FOLDR_NEX", Helper.FolderIdExc);
+            ktayok.fubqia(e, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(e, updateContext.UserName));
+            ktayok.fubqia(e, "PDTX_INS_FOLDR_NEX", () => ExceptionHelper.ThrowModelError2700(e, id));
 
             // default
-            DbHelper.TreatException(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseDetachedConn(dbConn);
+            ReleaseConnectionInternally(dbConn);
         }
     } //FolderUpdate
 
@@ -596,37 +594,37 @@ public partial class Implementation : IDatabase, ICommandFactory
     /// </summary>
     public void FolderTouch(string id)
     {
-        CheckImplementationIdValidity(); // thorough check after all on-line checks
+        NotifyDbModification(); // thorough check after all on-line checks
 
         // check parameters
-        Helper.CheckString("id", id, true);
-        CheckForStatements();
+        qwqhki.cwiber("id", id, true);
+        TraceFncApi();
 
         // convert
-        int nId = DbHelper.ConvertToInt(id, Helper.FolderIdExc);
+        int nId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2700(null, v));
 
         // exec. the cmd.
-        NpgsqlConnection dbConn = GetAndGrantConnection();
+        NpgsqlConnection dbConn = CreateConnectionInternally();
 
         try
         {
-            var dbCommand = CreateCommandForDbConn(
+            var dbCommand = CreateSqlCommand(
                 dbConn, "up_spdm_folder_touch");
 
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_id",
-                jqpvwk,
+                IntegerParam1,
                 nId);
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_userid",
-                jqpvwk,
-                jnnxca.UserIdent);
-            CreateAndAddConvertingParameter(
+                IntegerParam1,
+                updateContext.UserIdInteger);
+            AddInputParam(
                 dbCommand, "p_timestamp",
-                jqpvxs,
-                jnnxca.Timestamp);
+                TimestampParam2,
+                updateContext.Timestamp);
 
-            AutoCloseDbConn(dbConn);
+            OpenConnectionInternally(dbConn);
 
             // do it
             dbCommand.ExecuteNonQuery();
@@ -642,15 +640,15 @@ public partial class Implementation : IDatabase, ICommandFactory
         catch (Exception e)
         {
             // interpret the error
-            DbHelper.InterpretException(e, "PDTX_ADM_USRID_NEX", Helper.UserUnknownExc);
-            DbHelper.InterpretException(e, "PDTX_INS_FOLDR_NEX", Helper.FolderIdExc);
+            ktayok.fubqia(e, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(e, updateContext.UserName));
+            ktayok.fubqia(e, "PDTX_INS_FOLDR_NEX", () => ExceptionHelper.ThrowModelError2700(e, id));
 
             // default
-            DbHelper.TreatException(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseDetachedConn(dbConn);
+            ReleaseConnectionInternally(dbConn);
         }
     } //FolderTouch
 
@@ -659,37 +657,37 @@ public partial class Implementation : IDatabase, ICommandFactory
     /// </summary>
     public void FolderMove(string id, string parentId)
     {
-        CheckImplementationIdValidity(); // thorough check after all on-line checks
+        NotifyDbModification(); // thorough check after all on-line checks
 
         // check parameters
-        Helper.CheckString("id", id, true);
-        Helper.CheckString("parentId", parentId, true);
-        CheckForStatements();
+        qwqhki.cwiber("id", id, true);
+        qwqhki.cwiber("parentId", parentId, true);
+        TraceFncApi();
 
         // convert
-        int nId = DbHelper.ConvertToInt(id, Helper.FolderIdExc);
+        int nId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2700(null, v));
         // A malformed parent id raises FolderIdExc here, while a well-formed id with no matching
         // folder raises FolderParentNotFoundExc through the error mapping below.
-        int nParentId = DbHelper.ConvertToInt(parentId, Helper.FolderIdExc);
+        int nParentId = ktayok.fubqht(parentId, v => ExceptionHelper.ThrowModelError2700(null, v));
 
         // exec. the cmd.
-        NpgsqlConnection dbConn = GetAndGrantConnection();
+        NpgsqlConnection dbConn = CreateConnectionInternally();
 
         try
         {
-            var dbCommand = CreateCommandForDbConn(
+            var dbCommand = CreateSqlCommand(
                 dbConn, "up_spdm_folder_move");
 
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_id",
-                jqpvwk,
+                IntegerParam1,
                 nId);
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_newparentid",
-                jqpvwk,
+                IntegerParam1,
                 nParentId);
 
-            AutoCloseDbConn(dbConn);
+            OpenConnectionInternally(dbConn);
 
             // do it
             dbCommand.ExecuteNonQuery();
@@ -705,15 +703,15 @@ public partial class Implementation : IDatabase, ICommandFactory
         catch (Exception e)
         {
             // interpret the error
-            DbHelper.InterpretException(e, "PDTX_INS_FOLDR_NEX", Helper.FolderIdExc);
-            DbHelper.InterpretException(e, "PDTX_INS_PRFLD_NEX", Helper.FolderParentNotFoundExc);
+            ktayok.fubqia(e, "PDTX_INS_FOLDR_NEX", () => ExceptionHelper.ThrowModelError2700(e, id));
+            ktayok.fubqia(e, "PDTX_INS_PRFLD_NEX", () => ExceptionHelper.ThrowModelError2700(e, parentId));
 
             // default
-            DbHelper.TreatException(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseDetachedConn(dbConn);
+            ReleaseConnectionInternally(dbConn);
         }
     } //FolderMove
 
@@ -723,33 +721,33 @@ public partial class Implementation : IDatabase, ICommandFactory
     /// </summary>
     public void FolderSetPos(string id, int position)
     {
-        CheckImplementationIdValidity(); // thorough check after all on-line checks
+        NotifyDbModification(); // thorough check after all on-line checks
 
         // check parameters
-        Helper.CheckString("id", id, true);
-        CheckForStatements();
+        qwqhki.cwiber("id", id, true);
+        TraceFncApi();
 
         // convert
-        int nId = DbHelper.ConvertToInt(id, Helper.FolderIdExc);
+        int nId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2700(null, v));
 
         // exec. the cmd.
-        NpgsqlConnection dbConn = GetAndGrantConnection();
+        NpgsqlConnection dbConn = CreateConnectionInternally();
 
         try
         {
-            var dbCommand = CreateCommandForDbConn(
+            var dbCommand = CreateSqlCommand(
                 dbConn, "up_spdm_folder_setpos");
 
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_id",
-                jqpvwk,
+                IntegerParam1,
                 nId);
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_pos",
-                jqpvxl,
+                IntegerParam3,
                 position);
 
-            AutoCloseDbConn(dbConn);
+            OpenConnectionInternally(dbConn);
 
             // do it
             dbCommand.ExecuteNonQuery();
@@ -765,14 +763,14 @@ public partial class Implementation : IDatabase, ICommandFactory
         catch (Exception e)
         {
             // interpret the error
-            DbHelper.InterpretException(e, "PDTX_INS_FOLDR_NEX", Helper.FolderIdExc);
+            ktayok.fubqia(e, "PDTX_INS_FOLDR_NEX", () => ExceptionHelper.ThrowModelError2700(e, id));
 
             // default
-            DbHelper.TreatException(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseDetachedConn(dbConn);
+            ReleaseConnectionInternally(dbConn);
         }
     } //FolderSetPos
 
@@ -781,10 +779,10 @@ public partial class Implementation : IDatabase, ICommandFactory
     /// </summary>
     public void FolderGetDetails(string id, out bool isFound, out FolderRecord sFolder)
     {
-        CheckImplementationIdValidity(); // thorough check after all on-line checks
+        NotifyDbModification(); // thorough check after all on-line checks
 
         // check parameters
-        Helper.CheckString("id", id, true);
+        qwqhki.cwiber("id", id, true);
 
         // Out values are set first, so the early return still leaves a non-null record.
         isFound = false;
@@ -792,41 +790,41 @@ public partial class Implementation : IDatabase, ICommandFactory
 
         // convert
         int nId;
-        if (!DbHelper.ConvertToInt(id, out nId))
+        if (!ktayok.fubqhu(id, out nId))
             return;
 
         // exec. the cmd.
-        NpgsqlConnection dbConn = GetAndGrantConnection();
+        NpgsqlConnection dbConn = CreateConnectionInternally();
 
         try
         {
-            var dbCommand = CreateCommandForDbConn(
+            var dbCommand = CreateSqlCommand(
                 dbConn, "up_spdm_folder_getdetail");
 
-            NpgsqlParameter outpParamId = CreateAndAddConvertingParameter(
+            NpgsqlParameter outpParamId = AddInputParam(
                 dbCommand, "p_id",
-                jqpvwk,
+                IntegerParam1,
                 nId);
-            NpgsqlParameter outpParamName = CreateConvertingOutputParameter(
+            NpgsqlParameter outpParamName = AddOutputParam(
                 dbCommand, "p_name",
-                jqpvwn);
-            NpgsqlParameter outpParamDescr = CreateConvertingOutputParameter(
+                Varchar256Param1);
+            NpgsqlParameter outpParamDescr = AddOutputParam(
                 dbCommand, "p_descr",
-                jqpvwo);
-            NpgsqlParameter outpParamCrtdBy = CreateConvertingOutputParameter(
+                Varchar256Param2);
+            NpgsqlParameter outpParamCrtdBy = AddOutputParam(
                 dbCommand, "p_crtd_by",
-                jqpvwy);
-            NpgsqlParameter outpParamCrtdOn = CreateConvertingOutputParameter(
+                Varchar128Param2);
+            NpgsqlParameter outpParamCrtdOn = AddOutputParam(
                 dbCommand, "p_crtd_on",
-                jqpvxs);
-            NpgsqlParameter outpParamMdfdBy = CreateConvertingOutputParameter(
+                TimestampParam2);
+            NpgsqlParameter outpParamMdfdBy = AddOutputParam(
                 dbCommand, "p_mdfd_by",
-                jqpvwy);
-            NpgsqlParameter outpParamMdfdOn = CreateConvertingOutputParameter(
+                Varchar128Param2);
+            NpgsqlParameter outpParamMdfdOn = AddOutputParam(
                 dbCommand, "p_mdfd_on",
-                jqpvxs);
+                TimestampParam2);
 
-            AutoCloseDbConn(dbConn);
+            OpenConnectionInternally(dbConn);
 
             // do it
             dbCommand.ExecuteNonQuery();
@@ -842,9 +840,9 @@ public partial class Implementation : IDatabase, ICommandFactory
                 // Trailing blanks are trimmed from the user names before they are stored.
                 sFolder.CreatedBy = ((string)outpParamCrtdBy.Value).TrimEnd();
                 // Database date-times are stored on the record as Unix timestamps.
-                sFolder.CreatedOn = DateTimeHelper.ConvertDateTimeToUnixTimestamp((DateTime)outpParamCrtdOn.Value);
+                sFolder.CreatedOn = qwqhkk.pypmtc((DateTime)outpParamCrtdOn.Value);
                 sFolder.ChangedBy = ((string)outpParamMdfdBy.Value).TrimEnd();
-                sFolder.ChangedOn = DateTimeHelper.ConvertDateTimeToUnixTimestamp((DateTime)outpParamMdfdOn.Value);
+                sFolder.ChangedOn = qwqhkk.pypmtc((DateTime)outpParamMdfdOn.Value);
             }
         }
         catch (IceNetRuntimeException)
@@ -858,11 +856,11 @@ public partial class Implementation : IDatabase, ICommandFactory
         catch (Exception e)
         {
             // default
-            DbHelper.TreatException(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseDetachedConn(dbConn);
+            ReleaseConnectionInternally(dbConn);
         }
     } //FolderGetDetails
 
@@ -872,55 +870,55 @@ public partial class Implementation : IDatabase, ICommandFactory
     /// </summary>
     public void FolderGetParent(string id, out bool isFound, out FolderRecord sParentFolder)
     {
-        CheckImplementationIdValidity(); // thorough check after all on-line checks
+        NotifyDbModification(); // thorough check after all on-line checks
 
         // check parameters
-        Helper.CheckString("id", id, true);
+        qwqhki.cwiber("id", id, true);
 
         isFound = false;
         sParentFolder = new FolderRecord();
 
         // convert
         int nId;
-        if (!DbHelper.ConvertToInt(id, out nId))
+        if (!ktayok.fubqhu(id, out nId))
             return;
 
         // exec. the cmd.
-        NpgsqlConnection dbConn = GetAndGrantConnection();
+        NpgsqlConnection dbConn = CreateConnectionInternally();
 
         try
         {
-            var dbCommand = CreateCommandForDbConn(
+            var dbCommand = CreateSqlCommand(
                 dbConn, "up_spdm_folder_get_parent");
 
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_id",
-                jqpvwk,
+                IntegerParam1,
                 nId);
 
-            NpgsqlParameter outpParamParentId = CreateConvertingOutputParameter(
+            NpgsqlParameter outpParamParentId = AddOutputParam(
                 dbCommand, "p_parentid",
-                jqpvwk);
-            NpgsqlParameter outpParamParentName = CreateConvertingOutputParameter(
+                IntegerParam1);
+            NpgsqlParameter outpParamParentName = AddOutputParam(
                 dbCommand, "p_parentname",
-                jqpvwn);
-            NpgsqlParameter outpParamParentDescr = CreateConvertingOutputParameter(
+                Varchar256Param1);
+            NpgsqlParameter outpParamParentDescr = AddOutputParam(
                 dbCommand, "p_parentdescr",
-                jqpvwo);
-            NpgsqlParameter outpParamParentCrtdBy = CreateConvertingOutputParameter(
+                Varchar256Param2);
+            NpgsqlParameter outpParamParentCrtdBy = AddOutputParam(
                 dbCommand, "p_parentcrtd_by",
-                jqpvwy);
-            NpgsqlParameter outpParamParentCrtdOn = CreateConvertingOutputParameter(
+                Varchar128Param2);
+            NpgsqlParameter outpParamParentCrtdOn = AddOutputParam(
                 dbCommand, "p_parentcrtd_on",
-                jqpvxs);
-            NpgsqlParameter outpParamParentMdfdBy = CreateConvertingOutputParameter(
+                TimestampParam2);
+            NpgsqlParameter outpParamParentMdfdBy = AddOutputParam(
                 dbCommand, "p_parentmdfd_by",
-                jqpvwy);
-            NpgsqlParameter outpParamParentMdfdOn = CreateConvertingOutputParameter(
+                Varchar128Param2);
+            NpgsqlParameter outpParamParentMdfdOn = AddOutputParam(
                 dbCommand, "p_parentmdfd_on",
-                jqpvxs);
+                TimestampParam2);
 
-            AutoCloseDbConn(dbConn);
+            OpenConnectionInternally(dbConn);
 
             // do it
             dbCommand.ExecuteNonQuery();
@@ -935,9 +933,9 @@ public partial class Implementation : IDatabase, ICommandFactory
                 sParentFolder.Name = (string)outpParamParentName.Value;
                 sParentFolder.Description = (string)outpParamParentDescr.Value;
                 sParentFolder.CreatedBy = ((string)outpParamParentCrtdBy.Value).TrimEnd();
-                sParentFolder.CreatedOn = DateTimeHelper.ConvertDateTimeToUnixTimestamp((DateTime)outpParamParentCrtdOn.Value);
+                sParentFolder.CreatedOn = qwqhkk.pypmtc((DateTime)outpParamParentCrtdOn.Value);
                 sParentFolder.ChangedBy = ((string)outpParamParentMdfdBy.Value).TrimEnd();
-                sParentFolder.ChangedOn = DateTimeHelper.ConvertDateTimeToUnixTimestamp((DateTime)outpParamParentMdfdOn.Value);
+                sParentFolder.ChangedOn = qwqhkk.pypmtc((DateTime)outpParamParentMdfdOn.Value);
             }
         }
         catch (IceNetRuntimeException)
@@ -951,11 +949,11 @@ public partial class Implementation : IDatabase, ICommandFactory
         catch (Exception e)
         {
             // default
-            DbHelper.TreatException(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseDetachedConn(dbConn);
+            ReleaseConnectionInternally(dbConn);
         }
     } //FolderGetParent
 
@@ -965,30 +963,30 @@ public partial class Implementation : IDatabase, ICommandFactory
     /// </summary>
     public void FolderGetChildren(string id, out FolderRecord[] aChildFolders)
     {
-        CheckImplementationIdValidity(); // thorough check after all on-line checks
+        NotifyDbModification(); // thorough check after all on-line checks
 
         // check parameters
-        Helper.CheckString("id", id, true);
+        qwqhki.cwiber("id", id, true);
 
         // convert
-        int nId = DbHelper.ConvertToInt(id, Helper.FolderIdExc);
+        int nId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2700(null, v));
 
         var recList = new List<FolderRecord>();
 
         // exec. the cmd.
-        NpgsqlConnection dbConn = GetAndGrantConnection();
+        NpgsqlConnection dbConn = CreateConnectionInternally();
 
         try
         {
-            var dbCommand = CreateCommandForDbConn(
+            var dbCommand = CreateSqlCommand(
                 dbConn, "up_spdm_folder_get_children");
 
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_id",
-                jqpvwk,
+                IntegerParam1,
                 nId);
 
-            AutoCloseDbConn(dbConn);
+            OpenConnectionInternally(dbConn);
 
             // run query
             using (var dataReader = dbCommand.ExecuteReader())
@@ -1004,9 +1002,9 @@ public partial class Implementation : IDatabase, ICommandFactory
                     // User names are trimmed and dates converted the same way as in
                     // FolderGetDetails.
                     rec.CreatedBy = dataReader.GetString(3).TrimEnd();
-                    rec.CreatedOn = DateTimeHelper.ConvertDateTimeToUnixTimestamp(dataReader.GetDateTime(4));
+                    rec.CreatedOn = qwqhkk.pypmtc(dataReader.GetDateTime(4));
                     rec.ChangedBy = dataReader.GetString(5).TrimEnd();
-                    rec.ChangedOn = DateTimeHelper.ConvertDateTimeToUnixTimestamp(dataReader.GetDateTime(6));
+                    rec.ChangedOn = qwqhkk.pypmtc(dataReader.GetDateTime(6));
 
                     recList.Add(rec);
                 }
@@ -1022,11 +1020,11 @@ public partial class Implementation : IDatabase, ICommandFactory
         }
         catch (Exception e)
         {
-            DbHelper.TreatException(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseDetachedConn(dbConn);
+            ReleaseConnectionInternally(dbConn);
         }
 
         // Assigned after the connection is released; an empty list gives an empty array, never
@@ -1039,35 +1037,35 @@ public partial class Implementation : IDatabase, ICommandFactory
     /// </summary>
     public void FolderGetObjsCount(string id, out int count)
     {
-        CheckImplementationIdValidity(); // thorough check after all on-line checks
+        NotifyDbModification(); // thorough check after all on-line checks
 
         // check parameters
-        Helper.CheckString("id", id, true);
+        qwqhki.cwiber("id", id, true);
 
         // convert
-        int nId = DbHelper.ConvertToInt(id, Helper.FolderIdExc);
+        int nId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2700(null, v));
 
         // -1 is set before the call so the out parameter is assigned even if the procedure fails,
         // and it cannot be mistaken for a real count.
         count = -1;
 
         // exec. the cmd.
-        NpgsqlConnection dbConn = GetAndGrantConnection();
+        NpgsqlConnection dbConn = CreateConnectionInternally();
 
         try
         {
-            var dbCommand = CreateCommandForDbConn(
+            var dbCommand = CreateSqlCommand(
                 dbConn, "up_spdm_folder_getobjscount");
 
-            CreateAndAddConvertingParameter(
+            AddInputParam(
                 dbCommand, "p_id",
-                jqpvwk,
+                IntegerParam1,
                 nId);
-            NpgsqlParameter outpParamCount = CreateConvertingOutputParameter(
+            NpgsqlParameter outpParamCount = AddOutputParam(
                 dbCommand, "p_count",
-                jqpvxu);
+                IntegerParam4);
 
-            AutoCloseDbConn(dbConn);
+            OpenConnectionInternally(dbConn);
 
             // do it
             dbCommand.ExecuteNonQuery();
@@ -1086,11 +1084,11 @@ public partial class Implementation : IDatabase, ICommandFactory
         catch (Exception e)
         {
             // default
-            DbHelper.TreatException(e);
+            ktayok.fubqib(e);
         }
         finally
         {
-            CloseDetachedConn(dbConn);
+            ReleaseConnectionInternally(dbConn);
         }
     } //FolderGetObjsCount
 } //Implementation

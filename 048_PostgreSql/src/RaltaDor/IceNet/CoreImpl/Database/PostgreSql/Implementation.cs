@@ -6,9 +6,7 @@ using System.Globalization;
 using Npgsql;
 
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Metadata;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Base;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Model;
@@ -16,32 +14,32 @@ using RaltaDor.IceNet.CoreImpl.Base;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 {
-    public partial class Implementation : IDatabase, ICommandFactory
+    public partial class CDatabase : IDatabase, ICommandFactory
     {
         // PGSCM - SCHEMA MANAGEMENT
         public void PackageGetObjTypes(string id, out ObjTypeRecord[] aObjTypes)
         {
             // Fails early when the database is not open, before any argument is parsed or a
             // connection is taken.
-            CheckOpen();
-            Check.NotNullOrEmpty(nameof(id), id, true);
+            TraceFncApi();
+            qwqhki.cwiber(nameof(id), id, true);
 
             // A package id that cannot be parsed is reported as a missing package rather than as a
             // format error.
-            var idValue = DbUtil.ParseId(id, Check.PackageNotFound);
+            var idValue = ktayok.fubqht(id, qwqhki.cwibfc);
             var result = new List<ObjTypeRecord>();
 
-            var dbConnection = OpenConnection();
+            var dbConnection = CreateConnectionInternally();
 
             try
             {
-                var cmd = BuildCommand(dbConnection, "up_spdm_package_getobjtypes");
+                var cmd = CreateSqlCommand(dbConnection, "up_spdm_package_getobjtypes");
 
-                AddParameter(cmd, "p_id", jqpvwk, idValue);
+                AddInputParam(cmd, "p_id", IntegerParam1, idValue);
 
                 // The connection is registered only after the command is built, just before it
                 // runs, and the finally block always undoes it.
-                RegisterDbConnection(dbConnection);
+                OpenConnectionInternally(dbConnection);
 
                 using (NpgsqlDataReader reader = cmd.ExecuteReader(System.Data.CommandBehavior.Default))
                 {
@@ -72,13 +70,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (Exception ex)
             {
-                DbUtil.ThrowDbException(ex);
+                ktayok.fubqib(ex);
             }
             finally
             {
                 // Runs on every path, including failures, so a registered connection is never left
                 // behind.
-                UnregisterDbConnection(dbConnection);
+                ReleaseConnectionInternally(dbConnection);
             }
 
             // The out array is assigned only after a successful read, so an empty package yields
@@ -88,21 +86,21 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
         public void PackageGetRelTypes(string id, out RelTypeRecord[] aRelTypes)
         {
-            CheckOpen();
-            Check.NotNullOrEmpty(nameof(id), id, true);
+            TraceFncApi();
+            qwqhki.cwiber(nameof(id), id, true);
 
-            var idValue = DbUtil.ParseId(id, Check.PackageNotFound);
+            var idValue = ktayok.fubqht(id, qwqhki.cwibfc);
             var result = new List<RelTypeRecord>();
 
-            var dbConnection = OpenConnection();
+            var dbConnection = CreateConnectionInternally();
 
             try
             {
-                var cmd = BuildCommand(dbConnection, "up_spdm_package_getreltypes");
+                var cmd = CreateSqlCommand(dbConnection, "up_spdm_package_getreltypes");
 
-                AddParameter(cmd, "p_id", jqpvwk, idValue);
+                AddInputParam(cmd, "p_id", IntegerParam1, idValue);
 
-                RegisterDbConnection(dbConnection);
+                OpenConnectionInternally(dbConnection);
 
                 using (NpgsqlDataReader reader = cmd.ExecuteReader(System.Data.CommandBehavior.Default))
                 {
@@ -118,8 +116,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                         sRelType.DescriptionTo = reader.GetString(5);
                         // Cardinality text comes back padded with trailing spaces, so it is
                         // trimmed before conversion.
-                        sRelType.CardinalityFrom = DbUtil.ToCardinality(reader.GetString(6).TrimEnd());
-                        sRelType.CardinalityTo = DbUtil.ToCardinality(reader.GetString(7).TrimEnd());
+                        sRelType.CardinalityFrom = ktayok.fubqhm(reader.GetString(6).TrimEnd());
+                        sRelType.CardinalityTo = ktayok.fubqhm(reader.GetString(7).TrimEnd());
                         sRelType.IsOrderedFrom = reader.GetBoolean(8);
                         sRelType.IsOrderedTo = reader.GetBoolean(9);
                         sRelType.PackageId = reader.GetInt32(10).ToString(CultureInfo.InvariantCulture);
@@ -139,11 +137,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (Exception ex)
             {
-                DbUtil.ThrowDbException(ex);
+                ktayok.fubqib(ex);
             }
             finally
             {
-                UnregisterDbConnection(dbConnection);
+                ReleaseConnectionInternally(dbConnection);
             }
 
             aRelTypes = result.ToArray();
@@ -152,41 +150,41 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         // PGSCM - ATTR TYPE MANAGEMENT
         public void AttrTypeCreate(string name, string displayName, string description, AttrValueType valueType, string uom, string rangeSpec, string packId, out string id)
         {
-            CheckOpen();
-            Check.NotNullOrEmpty(nameof(name), name, true);
-            Check.NotNullOrEmpty(nameof(displayName), displayName, true);
-            Check.NotNull(nameof(description), description);
-            Check.NotNull(nameof(uom), uom);
-            Check.NotNull(nameof(rangeSpec), rangeSpec);
-            Check.NotNullOrEmpty(nameof(packId), packId, true);
+            TraceFncApi();
+            qwqhki.cwiber(nameof(name), name, true);
+            qwqhki.cwiber(nameof(displayName), displayName, true);
+            qwqhki.cwibeq(nameof(description), description);
+            qwqhki.cwibeq(nameof(uom), uom);
+            qwqhki.cwibeq(nameof(rangeSpec), rangeSpec);
+            qwqhki.cwiber(nameof(packId), packId, true);
 
             // Write permission is checked after argument validation, so bad arguments are reported
             // first.
-            CheckWrite();
+            NotifyDbModification();
 
             // Ensures the out value is set even when the call fails before the procedure returns
             // an id.
             id = "";
 
-            var packIdValue = DbUtil.ParseId(packId, Check.PackageNotFound);
+            var packIdValue = ktayok.fubqht(packId, qwqhki.cwibfc);
 
-            var dbConnection = OpenConnection();
+            var dbConnection = CreateConnectionInternally();
 
             try
             {
-                var cmd = BuildCommand(dbConnection, "up_spdm_attrtype_create");
+                var cmd = CreateSqlCommand(dbConnection, "up_spdm_attrtype_create");
 
-                AddParameter(cmd, "p_name", jqpvwl, name);
-                AddParameter(cmd, "p_dispname", jqpvwm, displayName);
-                AddParameter(cmd, "p_descr", jqpvwo, description);
-                AddParameter(cmd, "p_valtype", jqpvwu, DbUtil.ToDbValueType(valueType));
-                AddParameter(cmd, "p_uom", jqpvwv, uom);
-                AddParameter(cmd, "p_rangespec", jqpvww, rangeSpec);
-                AddParameter(cmd, "p_packid", jqpvwk, packIdValue);
+                AddInputParam(cmd, "p_name", Varchar128Param1, name);
+                AddInputParam(cmd, "p_dispname", Varchar64Param1, displayName);
+                AddInputParam(cmd, "p_descr", Varchar256Param2, description);
+                AddInputParam(cmd, "p_valtype", Char10Param3, ktayok.ValueTypeCode(valueType));
+                AddInputParam(cmd, "p_uom", Varchar50Param, uom);
+                AddInputParam(cmd, "p_rangespec", Varchar512Param, rangeSpec);
+                AddInputParam(cmd, "p_packid", IntegerParam1, packIdValue);
 
-                var idOut = AddOutputParameter(cmd, "p_id", jqpvwk);
+                var idOut = AddOutputParam(cmd, "p_id", IntegerParam1);
 
-                RegisterDbConnection(dbConnection);
+                OpenConnectionInternally(dbConnection);
 
                 cmd.ExecuteNonQuery();
 
@@ -207,13 +205,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                 // Each check converts only a matching database error code into its specific
                 // exception; anything unmatched falls through to the generic database exception
                 // below.
-                DbUtil.ThrowOnDbError(ex, "PDTX_SCM_PACKG_NEX", () => Check.PackageNotFound(packId, ex));
-                DbUtil.ThrowOnDbError(ex, "PDTX_SCM_ATRTP_AEX", () => Check.AttrTypeAlreadyExists(name, ex));
-                DbUtil.ThrowDbException(ex);
+                ktayok.fubqia(ex, "PDTX_SCM_PACKG_NEX", () => qwqhki.cwibfc(packId, ex));
+                ktayok.fubqia(ex, "PDTX_SCM_ATRTP_AEX", () => ExceptionHelper.ThrowModelError2302(ex, name));
+                ktayok.fubqib(ex);
             }
             finally
             {
-                UnregisterDbConnection(dbConnection);
+                ReleaseConnectionInternally(dbConnection);
             }
         }
 
@@ -222,26 +220,26 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         /// </summary>
         public void AttrTypeDelete(string id)
         {
-            CheckOpen();
-            Check.NotNullOrEmpty(nameof(id), id, true);
+            TraceFncApi();
+            qwqhki.cwiber(nameof(id), id, true);
 
-            CheckWrite();
+            NotifyDbModification();
 
-            var idValue = DbUtil.ParseId(id, Check.AttrTypeNotFound);
+            var idValue = ktayok.fubqht(id, qwqhki.cwibfg);
 
-            var dbConnection = OpenConnection();
+            var dbConnection = CreateConnectionInternally();
 
             try
             {
-                var cmd = BuildCommand(dbConnection, "up_spdm_attrtype_delete");
+                var cmd = CreateSqlCommand(dbConnection, "up_spdm_attrtype_delete");
 
-                AddParameter(cmd, "p_id", jqpvwk, idValue);
+                AddInputParam(cmd, "p_id", IntegerParam1, idValue);
 
                 // The output check lets the procedure report failure through a result value rather
                 // than only by raising an error.
-                AddOutputCheck(cmd);
+                prepareCommand(cmd);
 
-                RegisterDbConnection(dbConnection);
+                OpenConnectionInternally(dbConnection);
 
                 cmd.ExecuteNonQuery();
             }
@@ -257,13 +255,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             {
                 // A type still in use is reported separately from a missing one, so callers can
                 // tell a refused delete from a bad id.
-                DbUtil.ThrowOnDbError(ex, "PDTX_SCM_ATRTP_NEX", () => Check.AttrTypeNotFound(id, ex));
-                DbUtil.ThrowOnDbError(ex, "PDTX_SCM_ATRTP_RFD", () => Check.AttrTypeReferenced(id, ex));
-                DbUtil.ThrowDbException(ex);
+                ktayok.fubqia(ex, "PDTX_SCM_ATRTP_NEX", () => qwqhki.cwibfg(id, ex));
+                ktayok.fubqia(ex, "PDTX_SCM_ATRTP_RFD", () => throw new DatabaseImplException("Attribute type [" + id + "] is referenced.", DatabaseImplErrorCode.AttrTypeReferenced, new[] { id }, "", ex));
+                ktayok.fubqib(ex);
             }
             finally
             {
-                UnregisterDbConnection(dbConnection);
+                ReleaseConnectionInternally(dbConnection);
             }
         }
 
@@ -273,32 +271,32 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         /// </summary>
         public void AttrTypeUpdate(string id, string name, string displayName, string description, string uom, string rangeSpec)
         {
-            CheckOpen();
-            Check.NotNullOrEmpty(nameof(id), id, true);
-            Check.NotNullOrEmpty(nameof(name), name, true);
-            Check.NotNullOrEmpty(nameof(displayName), displayName, true);
-            Check.NotNull(nameof(description), description);
-            Check.NotNull(nameof(uom), uom);
-            Check.NotNull(nameof(rangeSpec), rangeSpec);
+            TraceFncApi();
+            qwqhki.cwiber(nameof(id), id, true);
+            qwqhki.cwiber(nameof(name), name, true);
+            qwqhki.cwiber(nameof(displayName), displayName, true);
+            qwqhki.cwibeq(nameof(description), description);
+            qwqhki.cwibeq(nameof(uom), uom);
+            qwqhki.cwibeq(nameof(rangeSpec), rangeSpec);
 
-            CheckWrite();
+            NotifyDbModification();
 
-            var idValue = DbUtil.ParseId(id, Check.AttrTypeNotFound);
+            var idValue = ktayok.fubqht(id, qwqhki.cwibfg);
 
-            var dbConnection = OpenConnection();
+            var dbConnection = CreateConnectionInternally();
 
             try
             {
-                var cmd = BuildCommand(dbConnection, "up_spdm_attrtype_update");
+                var cmd = CreateSqlCommand(dbConnection, "up_spdm_attrtype_update");
 
-                AddParameter(cmd, "p_id", jqpvwk, idValue);
-                AddParameter(cmd, "p_name", jqpvwl, name);
-                AddParameter(cmd, "p_dispname", jqpvwm, displayName);
-                AddParameter(cmd, "p_descr", jqpvwo, description);
-                AddParameter(cmd, "p_uom", jqpvwv, uom);
-                AddParameter(cmd, "p_rangespec", jqpvww, rangeSpec);
+                AddInputParam(cmd, "p_id", IntegerParam1, idValue);
+                AddInputParam(cmd, "p_name", Varchar128Param1, name);
+                AddInputParam(cmd, "p_dispname", Varchar64Param1, displayName);
+                AddInputParam(cmd, "p_descr", Varchar256Param2, description);
+                AddInputParam(cmd, "p_uom", Varchar50Param, uom);
+                AddInputParam(cmd, "p_rangespec", Varchar512Param, rangeSpec);
 
-                RegisterDbConnection(dbConnection);
+                OpenConnectionInternally(dbConnection);
 
                 cmd.ExecuteNonQuery();
             }
@@ -312,14 +310,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (Exception ex)
             {
-                DbUtil.ThrowOnDbError(ex, "PDTX_SCM_ATRTP_NEX", () => Check.AttrTypeNotFound(id, ex));
+                ktayok.fubqia(ex, "PDTX_SCM_ATRTP_NEX", () => qwqhki.cwibfg(id, ex));
                 // A rename can collide with another existing attribute type name.
-                DbUtil.ThrowOnDbError(ex, "PDTX_SCM_ATRTP_AEX", () => Check.AttrTypeAlreadyExists(name, ex));
-                DbUtil.ThrowDbException(ex);
+                ktayok.fubqia(ex, "PDTX_SCM_ATRTP_AEX", () => ExceptionHelper.ThrowModelError2302(ex, name));
+                ktayok.fubqib(ex);
             }
             finally
             {
-                UnregisterDbConnection(dbConnection);
+                ReleaseConnectionInternally(dbConnection);
             }
         }
 
@@ -329,25 +327,25 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         /// </summary>
         public void AttrTypeMoveToPackage(string id, string packId)
         {
-            CheckOpen();
-            Check.NotNullOrEmpty(nameof(id), id, true);
-            Check.NotNullOrEmpty(nameof(packId), packId, true);
+            TraceFncApi();
+            qwqhki.cwiber(nameof(id), id, true);
+            qwqhki.cwiber(nameof(packId), packId, true);
 
-            CheckWrite();
+            NotifyDbModification();
 
-            var idValue = DbUtil.ParseId(id, Check.AttrTypeNotFound);
-            var packIdValue = DbUtil.ParseId(packId, Check.PackageNotFound);
+            var idValue = ktayok.fubqht(id, qwqhki.cwibfg);
+            var packIdValue = ktayok.fubqht(packId, qwqhki.cwibfc);
 
-            var dbConnection = OpenConnection();
+            var dbConnection = CreateConnectionInternally();
 
             try
             {
-                var cmd = BuildCommand(dbConnection, "up_spdm_attrtype_movetopack");
+                var cmd = CreateSqlCommand(dbConnection, "up_spdm_attrtype_movetopack");
 
-                AddParameter(cmd, "p_id", jqpvwk, idValue);
-                AddParameter(cmd, "p_packid", jqpvwk, packIdValue);
+                AddInputParam(cmd, "p_id", IntegerParam1, idValue);
+                AddInputParam(cmd, "p_packid", IntegerParam1, packIdValue);
 
-                RegisterDbConnection(dbConnection);
+                OpenConnectionInternally(dbConnection);
 
                 cmd.ExecuteNonQuery();
             }
@@ -361,20 +359,20 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (Exception ex)
             {
-                DbUtil.ThrowOnDbError(ex, "PDTX_SCM_ATRTP_NEX", () => Check.AttrTypeNotFound(id, ex));
-                DbUtil.ThrowOnDbError(ex, "PDTX_SCM_PACKG_NEX", () => Check.PackageNotFound(packId, ex));
-                DbUtil.ThrowDbException(ex);
+                ktayok.fubqia(ex, "PDTX_SCM_ATRTP_NEX", () => qwqhki.cwibfg(id, ex));
+                ktayok.fubqia(ex, "PDTX_SCM_PACKG_NEX", () => qwqhki.cwibfc(packId, ex));
+                ktayok.fubqib(ex);
             }
             finally
             {
-                UnregisterDbConnection(dbConnection);
+                ReleaseConnectionInternally(dbConnection);
             }
         }
 
         public void AttrTypeGetDetails(string id, out bool isFound, out AttrTypeRecord sAttrType)
         {
-            CheckOpen();
-            Check.NotNullOrEmpty(nameof(id), id, true);
+            TraceFncApi();
+            qwqhki.cwiber(nameof(id), id, true);
 
             isFound = false;
             // An empty record is always returned, so callers must check isFound before using it.
@@ -382,25 +380,25 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
             // An id that does not parse cannot match any row, so this returns not found instead of
             // throwing as the mutating methods do.
-            if (!DbUtil.TryParseId(id, out int idValue))
+            if (!ktayok.fubqhu(id, out int idValue))
                 return;
 
-            var dbConnection = OpenConnection();
+            var dbConnection = CreateConnectionInternally();
 
             try
             {
-                var cmd = BuildCommand(dbConnection, "up_spdm_attrtype_getdetail");
+                var cmd = CreateSqlCommand(dbConnection, "up_spdm_attrtype_getdetail");
 
-                var idOut = AddParameter(cmd, "p_id", jqpvwk, idValue);
-                var nameOut = AddOutputParameter(cmd, "p_name", jqpvwl);
-                var displayNameOut = AddOutputParameter(cmd, "p_dispname", jqpvwm);
-                var descriptionOut = AddOutputParameter(cmd, "p_descr", jqpvwo);
-                var valueTypeOut = AddOutputParameter(cmd, "p_valtype", jqpvwu);
-                var uomOut = AddOutputParameter(cmd, "p_uom", jqpvwv);
-                var rangeSpecOut = AddOutputParameter(cmd, "p_rangespec", jqpvww);
-                var packIdOut = AddOutputParameter(cmd, "p_packid", jqpvwk);
+                var idOut = AddInputParam(cmd, "p_id", IntegerParam1, idValue);
+                var nameOut = AddOutputParam(cmd, "p_name", Varchar128Param1);
+                var displayNameOut = AddOutputParam(cmd, "p_dispname", Varchar64Param1);
+                var descriptionOut = AddOutputParam(cmd, "p_descr", Varchar256Param2);
+                var valueTypeOut = AddOutputParam(cmd, "p_valtype", Char10Param3);
+                var uomOut = AddOutputParam(cmd, "p_uom", Varchar50Param);
+                var rangeSpecOut = AddOutputParam(cmd, "p_rangespec", Varchar512Param);
+                var packIdOut = AddOutputParam(cmd, "p_packid", IntegerParam1);
 
-                RegisterDbConnection(dbConnection);
+                OpenConnectionInternally(dbConnection);
 
                 cmd.ExecuteNonQuery();
 
@@ -415,7 +413,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                     sAttrType.Description = (string)descriptionOut.Value;
                     // The value type is stored as fixed-width text, so padding is trimmed before
                     // mapping it to the enum.
-                    sAttrType.ValueType = DbUtil.ToAttrValueType(((string)valueTypeOut.Value).TrimEnd());
+                    sAttrType.ValueType = ktayok.fubqhc(((string)valueTypeOut.Value).TrimEnd());
                     sAttrType.Uom = (string)uomOut.Value;
                     sAttrType.RangeSpec = (string)rangeSpecOut.Value;
                     sAttrType.PackageId = ((int)packIdOut.Value).ToString(CultureInfo.InvariantCulture);
@@ -431,38 +429,38 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (Exception ex)
             {
-                DbUtil.ThrowDbException(ex);
+                ktayok.fubqib(ex);
             }
             finally
             {
-                UnregisterDbConnection(dbConnection);
+                ReleaseConnectionInternally(dbConnection);
             }
         }
 
         public void AttrTypeGetDetailsByName(string name, out bool isFound, out AttrTypeRecord sAttrType)
         {
-            CheckOpen();
-            Check.NotNullOrEmpty(nameof(name), name, true);
+            TraceFncApi();
+            qwqhki.cwiber(nameof(name), name, true);
 
             isFound = false;
             sAttrType = new AttrTypeRecord();
 
-            var dbConnection = OpenConnection();
+            var dbConnection = CreateConnectionInternally();
 
             try
             {
-                var cmd = BuildCommand(dbConnection, "up_spdm_attrtype_getdetail_byname");
+                var cmd = CreateSqlCommand(dbConnection, "up_spdm_attrtype_getdetail_byname");
 
-                var idOut = AddOutputParameter(cmd, "p_id", jqpvwk);
-                var nameOut = AddParameter(cmd, "p_name", jqpvwl, name);
-                var displayNameOut = AddOutputParameter(cmd, "p_dispname", jqpvwm);
-                var descriptionOut = AddOutputParameter(cmd, "p_descr", jqpvwo);
-                var valueTypeOut = AddOutputParameter(cmd, "p_valtype", jqpvwu);
-                var uomOut = AddOutputParameter(cmd, "p_uom", jqpvwv);
-                var rangeSpecOut = AddOutputParameter(cmd, "p_rangespec", jqpvww);
-                var packIdOut = AddOutputParameter(cmd, "p_packid", jqpvwk);
+                var idOut = AddOutputParam(cmd, "p_id", IntegerParam1);
+                var nameOut = AddInputParam(cmd, "p_name", Varchar128Param1, name);
+                var displayNameOut = AddOutputParam(cmd, "p_dispname", Varchar64Param1);
+                var descriptionOut = AddOutputParam(cmd, "p_descr", Varchar256Param2);
+                var valueTypeOut = AddOutputParam(cmd, "p_valtype", Char10Param3);
+                var uomOut = AddOutputParam(cmd, "p_uom", Varchar50Param);
+                var rangeSpecOut = AddOutputParam(cmd, "p_rangespec", Varchar512Param);
+                var packIdOut = AddOutputParam(cmd, "p_packid", IntegerParam1);
 
-                RegisterDbConnection(dbConnection);
+                OpenConnectionInternally(dbConnection);
 
                 cmd.ExecuteNonQuery();
 
@@ -475,7 +473,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                     sAttrType.Name = (string)nameOut.Value;
                     sAttrType.DisplayName = (string)displayNameOut.Value;
                     sAttrType.Description = (string)descriptionOut.Value;
-                    sAttrType.ValueType = DbUtil.ToAttrValueType(((string)valueTypeOut.Value).TrimEnd());
+                    sAttrType.ValueType = ktayok.fubqhc(((string)valueTypeOut.Value).TrimEnd());
                     sAttrType.Uom = (string)uomOut.Value;
                     sAttrType.RangeSpec = (string)rangeSpecOut.Value;
                     sAttrType.PackageId = ((int)packIdOut.Value).ToString(CultureInfo.InvariantCulture);
@@ -491,27 +489,27 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (Exception ex)
             {
-                DbUtil.ThrowDbException(ex);
+                ktayok.fubqib(ex);
             }
             finally
             {
-                UnregisterDbConnection(dbConnection);
+                ReleaseConnectionInternally(dbConnection);
             }
         }
 
         public void AttrTypeGetList(out AttrTypeRecord[] aAttrTypes)
         {
-            CheckOpen();
+            TraceFncApi();
 
             var result = new List<AttrTypeRecord>();
 
-            var dbConnection = OpenConnection();
+            var dbConnection = CreateConnectionInternally();
 
             try
             {
-                var cmd = BuildCommand(dbConnection, "up_spdm_attrtype_getlist");
+                var cmd = CreateSqlCommand(dbConnection, "up_spdm_attrtype_getlist");
 
-                RegisterDbConnection(dbConnection);
+                OpenConnectionInternally(dbConnection);
 
                 using (NpgsqlDataReader reader = cmd.ExecuteReader(System.Data.CommandBehavior.Default))
                 {
@@ -523,7 +521,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                         sAttrType.Name = reader.GetString(1);
                         sAttrType.DisplayName = reader.GetString(2);
                         sAttrType.Description = reader.GetString(3);
-                        sAttrType.ValueType = DbUtil.ToAttrValueType(reader.GetString(4).TrimEnd());
+                        sAttrType.ValueType = ktayok.fubqhc(reader.GetString(4).TrimEnd());
                         sAttrType.Uom = reader.GetString(5);
                         sAttrType.RangeSpec = reader.GetString(6);
                         sAttrType.PackageId = reader.GetInt32(7).ToString(CultureInfo.InvariantCulture);
@@ -542,11 +540,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (Exception ex)
             {
-                DbUtil.ThrowDbException(ex);
+                ktayok.fubqib(ex);
             }
             finally
             {
-                UnregisterDbConnection(dbConnection);
+                ReleaseConnectionInternally(dbConnection);
             }
 
             aAttrTypes = result.ToArray();
@@ -558,27 +556,27 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         /// </summary>
         public void AttrTypeAddEnum(string id, string enumValue)
         {
-            CheckOpen();
-            Check.NotNullOrEmpty(nameof(id), id, true);
-            Check.NotNullOrEmpty(nameof(enumValue), enumValue, true);
+            TraceFncApi();
+            qwqhki.cwiber(nameof(id), id, true);
+            qwqhki.cwiber(nameof(enumValue), enumValue, true);
 
-            CheckWrite();
+            NotifyDbModification();
 
-            var idValue = DbUtil.ParseId(id, Check.AttrTypeNotFound);
+            var idValue = ktayok.fubqht(id, qwqhki.cwibfg);
 
-            var dbConnection = OpenConnection();
+            var dbConnection = CreateConnectionInternally();
 
             try
             {
-                var cmd = BuildCommand(dbConnection, "up_spdm_attrtype_add_enum");
+                var cmd = CreateSqlCommand(dbConnection, "up_spdm_attrtype_add_enum");
 
-                AddParameter(cmd, "p_atid", jqpvwk, idValue);
-                AddParameter(cmd, "p_value", jqpvxm, enumValue);
+                AddInputParam(cmd, "p_atid", IntegerParam1, idValue);
+                AddInputParam(cmd, "p_value", Varchar256Param9, enumValue);
                 // A position of -1 asks the procedure to append the value at the end of the
                 // ordered list.
-                AddParameter(cmd, "p_pos", jqpvxl, -1);
+                AddInputParam(cmd, "p_pos", IntegerParam3, -1);
 
-                RegisterDbConnection(dbConnection);
+                OpenConnectionInternally(dbConnection);
 
                 cmd.ExecuteNonQuery();
             }
@@ -592,13 +590,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (Exception ex)
             {
-                DbUtil.ThrowOnDbError(ex, "PDTX_SCM_ATRTP_NEX", () => Check.AttrTypeNotFound(id, ex));
-                DbUtil.ThrowOnDbError(ex, "PDTX_SCM_ENMVL_AEX", () => Check.EnumValueAlreadyExists(enumValue, ex));
-                DbUtil.ThrowDbException(ex);
+                ktayok.fubqia(ex, "PDTX_SCM_ATRTP_NEX", () => qwqhki.cwibfg(id, ex));
+                ktayok.fubqia(ex, "PDTX_SCM_ENMVL_AEX", () => ExceptionHelper.ThrowModelError2307(ex, id, enumValue));
+                ktayok.fubqib(ex);
             }
             finally
             {
-                UnregisterDbConnection(dbConnection);
+                ReleaseConnectionInternally(dbConnection);
             }
         }
 
@@ -607,24 +605,24 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         /// </summary>
         public void AttrTypeRemoveEnum(string id, string enumValue)
         {
-            CheckOpen();
-            Check.NotNullOrEmpty(nameof(id), id, true);
-            Check.NotNullOrEmpty(nameof(enumValue), enumValue, true);
+            TraceFncApi();
+            qwqhki.cwiber(nameof(id), id, true);
+            qwqhki.cwiber(nameof(enumValue), enumValue, true);
 
-            CheckWrite();
+            NotifyDbModification();
 
-            var idValue = DbUtil.ParseId(id, Check.AttrTypeNotFound);
+            var idValue = ktayok.fubqht(id, qwqhki.cwibfg);
 
-            var dbConnection = OpenConnection();
+            var dbConnection = CreateConnectionInternally();
 
             try
             {
-                var cmd = BuildCommand(dbConnection, "up_spdm_attrtype_remove_enum");
+                var cmd = CreateSqlCommand(dbConnection, "up_spdm_attrtype_remove_enum");
 
-                AddParameter(cmd, "p_atid", jqpvwk, idValue);
-                AddParameter(cmd, "p_value", jqpvxm, enumValue);
+                AddInputParam(cmd, "p_atid", IntegerParam1, idValue);
+                AddInputParam(cmd, "p_value", Varchar256Param9, enumValue);
 
-                RegisterDbConnection(dbConnection);
+                OpenConnectionInternally(dbConnection);
 
                 cmd.ExecuteNonQuery();
             }
@@ -638,13 +636,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (Exception ex)
             {
-                DbUtil.ThrowOnDbError(ex, "PDTX_SCM_ATRTP_NEX", () => Check.AttrTypeNotFound(id, ex));
-                DbUtil.ThrowOnDbError(ex, "PDTX_SCM_ENMVL_NEX", () => Check.EnumValueNotFound(enumValue, ex));
-                DbUtil.ThrowDbException(ex);
+                ktayok.fubqia(ex, "PDTX_SCM_ATRTP_NEX", () => qwqhki.cwibfg(id, ex));
+                ktayok.fubqia(ex, "PDTX_SCM_ENMVL_NEX", () => ExceptionHelper.ThrowModelError2306(ex, id, enumValue));
+                ktayok.fubqib(ex);
             }
             finally
             {
-                UnregisterDbConnection(dbConnection);
+                ReleaseConnectionInternally(dbConnection);
             }
         }
 
@@ -654,23 +652,23 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         /// </summary>
         public void AttrTypeGetEnums(string id, out string[] aEnumValues)
         {
-            CheckOpen();
-            Check.NotNullOrEmpty(nameof(id), id, true);
+            TraceFncApi();
+            qwqhki.cwiber(nameof(id), id, true);
 
             // Unlike AttrTypeGetDetails, an unparsable id here raises attribute-type-not-found
             // instead of returning an empty result.
-            var idValue = DbUtil.ParseId(id, Check.AttrTypeNotFound);
+            var idValue = ktayok.fubqht(id, qwqhki.cwibfg);
             var result = new List<string>();
 
-            var dbConnection = OpenConnection();
+            var dbConnection = CreateConnectionInternally();
 
             try
             {
-                var cmd = BuildCommand(dbConnection, "up_spdm_attrtype_get_enums");
+                var cmd = CreateSqlCommand(dbConnection, "up_spdm_attrtype_get_enums");
 
-                AddParameter(cmd, "p_atid", jqpvwk, idValue);
+                AddInputParam(cmd, "p_atid", IntegerParam1, idValue);
 
-                RegisterDbConnection(dbConnection);
+                OpenConnectionInternally(dbConnection);
 
                 using (NpgsqlDataReader reader = cmd.ExecuteReader(System.Data.CommandBehavior.Default))
                 {
@@ -691,11 +689,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (Exception ex)
             {
-                DbUtil.ThrowDbException(ex);
+                ktayok.fubqib(ex);
             }
             finally
             {
-                UnregisterDbConnection(dbConnection);
+                ReleaseConnectionInternally(dbConnection);
             }
 
             aEnumValues = result.ToArray();
@@ -707,25 +705,25 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         /// </summary>
         public void AttrTypeSetEnumPos(string id, string enumValue, int position)
         {
-            CheckOpen();
-            Check.NotNullOrEmpty(nameof(id), id, true);
-            Check.NotNullOrEmpty(nameof(enumValue), enumValue, true);
+            TraceFncApi();
+            qwqhki.cwiber(nameof(id), id, true);
+            qwqhki.cwiber(nameof(enumValue), enumValue, true);
 
-            CheckWrite();
+            NotifyDbModification();
 
-            var idValue = DbUtil.ParseId(id, Check.AttrTypeNotFound);
+            var idValue = ktayok.fubqht(id, qwqhki.cwibfg);
 
-            var dbConnection = OpenConnection();
+            var dbConnection = CreateConnectionInternally();
 
             try
             {
-                var cmd = BuildCommand(dbConnection, "up_spdm_attrtype_enum_setpos");
+                var cmd = CreateSqlCommand(dbConnection, "up_spdm_attrtype_enum_setpos");
 
-                AddParameter(cmd, "p_atid", jqpvwk, idValue);
-                AddParameter(cmd, "p_value", jqpvxm, enumValue);
-                AddParameter(cmd, "p_pos", jqpvxl, position);
+                AddInputParam(cmd, "p_atid", IntegerParam1, idValue);
+                AddInputParam(cmd, "p_value", Varchar256Param9, enumValue);
+                AddInputParam(cmd, "p_pos", IntegerParam3, position);
 
-                RegisterDbConnection(dbConnection);
+                OpenConnectionInternally(dbConnection);
 
                 cmd.ExecuteNonQuery();
             }
@@ -739,13 +737,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (Exception ex)
             {
-                DbUtil.ThrowOnDbError(ex, "PDTX_SCM_ATRTP_NEX", () => Check.AttrTypeNotFound(id, ex));
-                DbUtil.ThrowOnDbError(ex, "PDTX_SCM_ENMVL_NEX", () => Check.EnumValueNotFound(enumValue, ex));
-                DbUtil.ThrowDbException(ex);
+                ktayok.fubqia(ex, "PDTX_SCM_ATRTP_NEX", () => qwqhki.cwibfg(id, ex));
+                ktayok.fubqia(ex, "PDTX_SCM_ENMVL_NEX", () => ExceptionHelper.ThrowModelError2306(ex, id, enumValue));
+                ktayok.fubqib(ex);
             }
             finally
             {
-                UnregisterDbConnection(dbConnection);
+                ReleaseConnectionInternally(dbConnection);
             }
         }
     }

@@ -12,9 +12,9 @@ using System.Xml.Serialization;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 {
-    public partial class PgDatabase : IDatabase, ICommandFactory
+    public partial class CDatabase : IDatabase, ICommandFactory
     {
-		private static readonly ILogger logger = LogProvider.CreateLogger("ic.db.pg");
+		private static readonly ILogger logger = qwqhmi.semqkr("ic.db.pg");
 
 		/// <summary>
 		/// Fixed-width numeric types carry their storage size in bytes: 4 for integer, 8 for
@@ -80,7 +80,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// This second logger uses its own category, "ic.db.pg.xp", so its output can be filtered
 		/// apart from the main "ic.db.pg" logger.
 		/// </summary>
-		private static readonly ILogger logger2 = LogProvider.CreateLogger("ic.db.pg.xp");
+		private static readonly ILogger logger2 = qwqhmi.semqkr("ic.db.pg.xp");
 
 		/// <summary>
 		/// Pairs an Npgsql column type with a size for a command parameter. Both fields are

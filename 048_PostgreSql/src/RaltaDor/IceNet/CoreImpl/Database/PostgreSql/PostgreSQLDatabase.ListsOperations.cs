@@ -2,14 +2,13 @@ using System.Data.Common;
 using System.Globalization;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Parameter;
 using RaltaDor.IceNet.Core.Runtime;
 using Npgsql;
 using NpgsqlTypes;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
 
-public partial class PostgreSQLDatabase
+public partial class CDatabase
 {
     // ###################################################################
     // Policy Classes
@@ -33,30 +32,30 @@ public partial class PostgreSQLDatabase
     public void PolicyClassCreate(string name, string displayName, string? description, out string id)
     {
         // --- Check and prepare parameters
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber("name", name);
         qwqhki.cwiber("displayName", displayName);
         qwqhki.cwibeq("description", description);
-        dtocse();
+        NotifyDbModification();
 
         // Checked before any database work so that creating inside the reserved namespace fails
         // early; the test is case-sensitive.
         if (name.StartsWith("System."))
         {
-            qwqhki.cwibey(null, "Cannot create policy classes in namespace 'System'.");
+            qwqhkm.gpnvzf(null, "Cannot create policy classes in namespace 'System'.");
         }
 
         // --- Execute
         id = "";
-        NpgsqlConnection dbConnection = dtocru();
+        NpgsqlConnection dbConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand dbCommand = dtocrx(dbConnection, "up_spdm_policy_class_create");
-            dtocrz(dbCommand, "p_name", jqpvwl, name);
-            dtocrz(dbCommand, "p_dispname", jqpvwm, displayName);
-            dtocrz(dbCommand, "p_descr", jqpvwo, description);
-            NpgsqlParameter pOutId = dtocsb(dbCommand, "p_id", jqpvwk);
-            dtocrv(dbConnection);
+            NpgsqlCommand dbCommand = CreateSqlCommand(dbConnection, "up_spdm_policy_class_create");
+            AddInputParam(dbCommand, "p_name", Varchar128Param1, name);
+            AddInputParam(dbCommand, "p_dispname", Varchar64Param1, displayName);
+            AddInputParam(dbCommand, "p_descr", Varchar256Param2, description);
+            NpgsqlParameter pOutId = AddOutputParam(dbCommand, "p_id", IntegerParam1);
+            OpenConnectionInternally(dbConnection);
             dbCommand.ExecuteNonQuery();
             // The new ID comes back as an integer output and is formatted invariantly to match the
             // other string IDs.
@@ -73,12 +72,12 @@ public partial class PostgreSQLDatabase
         catch (System.Exception exc)
         {
             // A duplicate name is reported with the name as the argument.
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_PLCLS_AEX", () => qwqhki.cwibey(exc, name));
-            DbHelperErr.HandleException(exc);
+            ktayok.fubqia(exc, "PDTX_ADM_PLCLS_AEX", () => qwqhkm.gpnvzf(exc, name));
+            ktayok.fubqib(exc);
         }
         finally
         {
-            dtocrw(dbConnection);
+            ReleaseConnectionInternally(dbConnection);
         }
     }
 
@@ -109,12 +108,12 @@ public partial class PostgreSQLDatabase
     public void PolicyClassUpdate(string id, string name, string displayName, string? description)
     {
         // --- Check and prepare parameters
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber("id", id);
         qwqhki.cwiber("name", name);
         qwqhki.cwiber("displayName", displayName);
         qwqhki.cwibeq("description", description);
-        dtocse();
+        NotifyDbModification();
 
         bool isFound;
         PolicyClassRecord sPolicyClass;
@@ -123,29 +122,29 @@ public partial class PostgreSQLDatabase
 
         if (!isFound)
         {
-            qwqhki.cwibhe(null, id);
+            ExceptionHelper.ThrowDatabaseError4460(null, id);
         }
 
         // Both the new and the current name are checked: a system class cannot be renamed out of
         // the namespace, and no class can be renamed into it.
         if (name.StartsWith("System.") || sPolicyClass.Name.StartsWith("System."))
         {
-            qwqhki.cwibey(null, "Cannot modify policy classes in namespace 'System'.");
+            qwqhkm.gpnvzf(null, "Cannot modify policy classes in namespace 'System'.");
         }
 
         // --- Convert some parameters
-        int p_id = DbHelperConv.IdStrToInt32(id, qwqhki.cwibhe);
+        int p_id = ktayok.fubqht(id, v => ExceptionHelper.ThrowDatabaseError4460(null, v));
 
         // --- Execute
-        NpgsqlConnection dbConnection = dtocru();
+        NpgsqlConnection dbConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand dbCommand = dtocrx(dbConnection, "up_spdm_policy_class_update");
-            dtocrz(dbCommand, "p_id", jqpvwk, p_id);
-            dtocrz(dbCommand, "p_name", jqpvwl, name);
-            dtocrz(dbCommand, "p_dispname", jqpvwm, displayName);
-            dtocrz(dbCommand, "p_descr", jqpvwo, description);
-            dtocrv(dbConnection);
+            NpgsqlCommand dbCommand = CreateSqlCommand(dbConnection, "up_spdm_policy_class_update");
+            AddInputParam(dbCommand, "p_id", IntegerParam1, p_id);
+            AddInputParam(dbCommand, "p_name", Varchar128Param1, name);
+            AddInputParam(dbCommand, "p_dispname", Varchar64Param1, displayName);
+            AddInputParam(dbCommand, "p_descr", Varchar256Param2, description);
+            OpenConnectionInternally(dbConnection);
             dbCommand.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -160,14 +159,14 @@ public partial class PostgreSQLDatabase
         {
             // The class may be removed between the lookup and the update, so the procedure's
             // not-exists code is still mapped.
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_PLCLS_NEX", () => qwqhki.cwibhe(exc, id));
+            ktayok.fubqia(exc, "PDTX_ADM_PLCLS_NEX", () => ExceptionHelper.ThrowDatabaseError4460(exc, id));
             // Renaming to a name that another class already uses is reported with the new name.
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_PLCLS_AEX", () => qwqhki.cwibey(exc, name));
-            DbHelperErr.HandleException(exc);
+            ktayok.fubqia(exc, "PDTX_ADM_PLCLS_AEX", () => qwqhkm.gpnvzf(exc, name));
+            ktayok.fubqib(exc);
         }
         finally
         {
-            dtocrw(dbConnection);
+            ReleaseConnectionInternally(dbConnection);
         }
     }
 
@@ -189,9 +188,9 @@ public partial class PostgreSQLDatabase
     public void PolicyClassDelete(string id)
     {
         // --- Check and prepare parameters
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber("id", id);
-        dtocse();
+        NotifyDbModification();
 
         bool isFound;
         PolicyClassRecord sPolicyClass;
@@ -199,25 +198,25 @@ public partial class PostgreSQLDatabase
 
         if (!isFound)
         {
-            qwqhki.cwibhe(null, id);
+            ExceptionHelper.ThrowDatabaseError4460(null, id);
         }
 
         // Classes in the reserved namespace cannot be deleted.
         if (sPolicyClass.Name.StartsWith("System."))
         {
-            qwqhki.cwibey(null, "Cannot delete policy classes in namespace 'System'.");
+            qwqhkm.gpnvzf(null, "Cannot delete policy classes in namespace 'System'.");
         }
 
         // --- Convert some parameters
-        int p_id = DbHelperConv.IdStrToInt32(id, qwqhki.cwibhe);
+        int p_id = ktayok.fubqht(id, v => ExceptionHelper.ThrowDatabaseError4460(null, v));
 
         // --- Execute
-        NpgsqlConnection dbConnection = dtocru();
+        NpgsqlConnection dbConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand dbCommand = dtocrx(dbConnection, "up_spdm_policy_class_delete");
-            dtocrz(dbCommand, "p_id", jqpvwk, p_id);
-            dtocrv(dbConnection);
+            NpgsqlCommand dbCommand = CreateSqlCommand(dbConnection, "up_spdm_policy_class_delete");
+            AddInputParam(dbCommand, "p_id", IntegerParam1, p_id);
+            OpenConnectionInternally(dbConnection);
             dbCommand.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -230,15 +229,15 @@ public partial class PostgreSQLDatabase
         }
         catch (System.Exception exc)
         {
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_PLCLS_NEX", () => qwqhki.cwibhe(exc, id));
+            ktayok.fubqia(exc, "PDTX_ADM_PLCLS_NEX", () => ExceptionHelper.ThrowDatabaseError4460(exc, id));
             // A class still referenced by a policy is reported through the same not-exists
             // callback with the class ID.
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_PLCLS_RFD", () => qwqhki.cwibhe(exc, id));
-            DbHelperErr.HandleException(exc);
+            ktayok.fubqia(exc, "PDTX_ADM_PLCLS_RFD", () => ExceptionHelper.ThrowDatabaseError4460(exc, id));
+            ktayok.fubqib(exc);
         }
         finally
         {
-            dtocrw(dbConnection);
+            ReleaseConnectionInternally(dbConnection);
         }
     }
 }

@@ -2,14 +2,13 @@ using System.Globalization;
 using System.Linq;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Parameter;
 using RaltaDor.IceNet.Core.Runtime;
 using Npgsql;
 using NpgsqlTypes;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
 
-public partial class PostgreSQLDatabase
+public partial class CDatabase
 {
     // ###################################################################
     // Qualification
@@ -31,9 +30,9 @@ public partial class PostgreSQLDatabase
     public void QualificationDelete(string id)
     {
         // --- Check and prepare parameters
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber("id", id);
-        dtocse();
+        NotifyDbModification();
 
         bool isFound;
         QualificationRecord sQualification;
@@ -50,21 +49,21 @@ public partial class PostgreSQLDatabase
         // such as "system.X" passes this check.
         if (sQualification.Name.StartsWith("System."))
         {
-            qwqhki.cwibey(null, "Cannot delete qualifications in namespace 'System'");
+            qwqhkm.gpnvzf(null, "Cannot delete qualifications in namespace 'System'");
         }
 
         // --- Convert some parameters
-        int p_id = DbHelperConv.IdStrToInt32(id, qwqhki.cwibgw);
+        int p_id = ktayok.fubqht(id, qwqhki.cwibgw);
 
         // --- Execute
-        NpgsqlConnection dbConnection = dtocru();
+        NpgsqlConnection dbConnection = CreateConnectionInternally();
         // The two rethrow clauses let domain and implementation errors pass unchanged; only other
         // exceptions reach the translation below.
         try
         {
-            NpgsqlCommand dbCommand = dtocrx(dbConnection, "up_spdm_quali_delete");
-            dtocrz(dbCommand, "p_id", jqpvwk, p_id);
-            dtocrv(dbConnection);
+            NpgsqlCommand dbCommand = CreateSqlCommand(dbConnection, "up_spdm_quali_delete");
+            AddInputParam(dbCommand, "p_id", IntegerParam1, p_id);
+            OpenConnectionInternally(dbConnection);
             dbCommand.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -79,15 +78,15 @@ public partial class PostgreSQLDatabase
         {
             // The qualification can vanish between the lookup and this call, so a not-exists error
             // from the procedure is mapped to the same domain error as the check above.
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_QUALI_NEX", () => qwqhki.cwibgw(exc, id));
+            ktayok.fubqia(exc, "PDTX_ADM_QUALI_NEX", () => qwqhki.cwibgw(exc, id));
             // Reached when no mapping above applied; any remaining exception is handed on for
             // generic translation.
-            DbHelperErr.HandleException(exc);
+            ktayok.fubqib(exc);
         }
         finally
         {
             // The connection is released on every path, including the rethrown ones.
-            dtocrw(dbConnection);
+            ReleaseConnectionInternally(dbConnection);
         }
     }
 
@@ -100,14 +99,14 @@ public partial class PostgreSQLDatabase
     public void QualificationGetList(out QualificationRecord[] aQualifications)
     {
         // --- Check and prepare parameters
-        dtocsd();
+        TraceFncApi();
         // --- Execute
         System.Collections.Generic.List<QualificationRecord> qualifications = new System.Collections.Generic.List<QualificationRecord>();
-        NpgsqlConnection dbConnection = dtocru();
+        NpgsqlConnection dbConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand dbCommand = dtocrx(dbConnection, "up_spdm_quali_getlist");
-            dtocrv(dbConnection);
+            NpgsqlCommand dbCommand = CreateSqlCommand(dbConnection, "up_spdm_quali_getlist");
+            OpenConnectionInternally(dbConnection);
             using (NpgsqlDataReader dbReader = dbCommand.ExecuteReader())
             {
                 while (dbReader.Read())
@@ -134,11 +133,11 @@ public partial class PostgreSQLDatabase
         }
         catch (System.Exception exc)
         {
-            DbHelperErr.HandleException(exc);
+            ktayok.fubqib(exc);
         }
         finally
         {
-            dtocrw(dbConnection);
+            ReleaseConnectionInternally(dbConnection);
         }
         // Assigned after the finally block, so on an exception the out value is never set; with no
         // rows the result is an empty array, not null.
@@ -161,7 +160,7 @@ public partial class PostgreSQLDatabase
     public void QualificationGetDetails(string id, out bool isFound, out QualificationRecord sRecord)
     {
         // --- Check and prepare parameters
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber("id", id);
         // The outputs are set before the early return so callers always receive a non-null record,
         // even when the ID is not numeric.
@@ -170,20 +169,20 @@ public partial class PostgreSQLDatabase
         int p_id;
         // An ID that is not a valid Int32 is reported as "not found" instead of raising an error,
         // which lets callers such as QualificationDelete produce their own not-exists error.
-        if(!DbHelperConv.TryIdStrToInt32(id, out p_id))
+        if(!ktayok.fubqhu(id, out p_id))
         {
             return;
         }
         // --- Execute
-        NpgsqlConnection dbConnection = dtocru();
+        NpgsqlConnection dbConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand dbCommand = dtocrx(dbConnection, "up_spdm_quali_getdetail");
-            dtocrz(dbCommand, "p_id", jqpvwk, p_id);
-            NpgsqlParameter pOutName = dtocsb(dbCommand, "p_name", jqpvwl);
-            NpgsqlParameter pOutDisplayName = dtocsb(dbCommand, "p_dispname", jqpvwm);
-            NpgsqlParameter pOutDescription = dtocsb(dbCommand, "p_descr", jqpvwo);
-            dtocrv(dbConnection);
+            NpgsqlCommand dbCommand = CreateSqlCommand(dbConnection, "up_spdm_quali_getdetail");
+            AddInputParam(dbCommand, "p_id", IntegerParam1, p_id);
+            NpgsqlParameter pOutName = AddOutputParam(dbCommand, "p_name", Varchar128Param1);
+            NpgsqlParameter pOutDisplayName = AddOutputParam(dbCommand, "p_dispname", Varchar64Param1);
+            NpgsqlParameter pOutDescription = AddOutputParam(dbCommand, "p_descr", Varchar256Param2);
+            OpenConnectionInternally(dbConnection);
             dbCommand.ExecuteNonQuery();
             // Execute does not notify us whether we found something or not,
             // instead we check for 'null'.
@@ -209,11 +208,11 @@ public partial class PostgreSQLDatabase
         }
         catch (System.Exception exc)
         {
-            DbHelperErr.HandleException(exc);
+            ktayok.fubqib(exc);
         }
         finally
         {
-            dtocrw(dbConnection);
+            ReleaseConnectionInternally(dbConnection);
         }
     }
 
@@ -234,20 +233,20 @@ public partial class PostgreSQLDatabase
     public void QualificationGetDetailsByName(string name, out bool isFound, out QualificationRecord sRecord)
     {
         // --- Check and prepare parameters
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber("name", name);
         isFound = false;
         sRecord = new QualificationRecord();
         // --- Execute
-        NpgsqlConnection dbConnection = dtocru();
+        NpgsqlConnection dbConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand dbCommand = dtocrx(dbConnection, "up_spdm_quali_getdetail_byname");
-            NpgsqlParameter pOutId = dtocsb(dbCommand, "p_id", jqpvwk);
-            dtocrz(dbCommand, "p_name", jqpvwl, name);
-            NpgsqlParameter pOutDisplayName = dtocsb(dbCommand, "p_dispname", jqpvwm);
-            NpgsqlParameter pOutDescription = dtocsb(dbCommand, "p_descr", jqpvwo);
-            dtocrv(dbConnection);
+            NpgsqlCommand dbCommand = CreateSqlCommand(dbConnection, "up_spdm_quali_getdetail_byname");
+            NpgsqlParameter pOutId = AddOutputParam(dbCommand, "p_id", IntegerParam1);
+            AddInputParam(dbCommand, "p_name", Varchar128Param1, name);
+            NpgsqlParameter pOutDisplayName = AddOutputParam(dbCommand, "p_dispname", Varchar64Param1);
+            NpgsqlParameter pOutDescription = AddOutputParam(dbCommand, "p_descr", Varchar256Param2);
+            OpenConnectionInternally(dbConnection);
             dbCommand.ExecuteNonQuery();
             // Execute does not notify us whether we found something or not,
             // instead we check for 'null'.
@@ -273,11 +272,11 @@ public partial class PostgreSQLDatabase
         }
         catch (System.Exception exc)
         {
-            DbHelperErr.HandleException(exc);
+            ktayok.fubqib(exc);
         }
         finally
         {
-            dtocrw(dbConnection);
+            ReleaseConnectionInternally(dbConnection);
         }
     }
 
@@ -318,31 +317,31 @@ public partial class PostgreSQLDatabase
     public void QualificationAssignmentSet(AuthorizedItemType itemType, string itemId, string partyId, string qualiId)
     {
         // --- Check and prepare parameters
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber("itemId", itemId);
         qwqhki.cwiber("partyId", partyId);
         qwqhki.cwiber("qualiId", qualiId);
-        dtocse();
+        NotifyDbModification();
 
         // Each ID is converted with its own error callback, so a malformed party, qualification or
         // item ID yields the matching not-exists error before any database call.
-        int p_partyid = DbHelperConv.IdStrToInt32(partyId, qwqhki.cwibgq);
-        int p_qualiid = DbHelperConv.IdStrToInt32(qualiId, qwqhki.cwibgw);
+        int p_partyid = ktayok.fubqht(partyId, qwqhki.cwibgq);
+        int p_qualiid = ktayok.fubqht(qualiId, qwqhki.cwibgw);
         // -1 stays only if the item type is unsupported; the else branch below is expected to
         // raise before execution.
         int p_itemid2 = -1;
 
-        if (itemType == AuthorizedItemType.eObject)
+        if (itemType == AuthorizedItemType.Object)
         {
-            p_itemid2 = DbHelperConv.IdStrToInt32(itemId, qwqhki.cwibhi);
+            p_itemid2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
         }
-        else if (itemType == AuthorizedItemType.eFolder)
+        else if (itemType == AuthorizedItemType.Folder)
         {
-            p_itemid2 = DbHelperConv.IdStrToInt32(itemId, qwqhki.cwibfx);
+            p_itemid2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2700(null, v));
         }
-        else if (itemType == AuthorizedItemType.eUser)
+        else if (itemType == AuthorizedItemType.Party)
         {
-            p_itemid2 = DbHelperConv.IdStrToInt32(itemId, qwqhki.cwibgb);
+            p_itemid2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
         }
         else
         {
@@ -352,17 +351,17 @@ public partial class PostgreSQLDatabase
         }
 
         // --- Execute
-        NpgsqlConnection dbConnection = dtocru();
+        NpgsqlConnection dbConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand dbCommand = dtocrx(dbConnection, "up_spdm_qlass_set");
-            dtocrz(dbCommand, "p_partyid", jqpvwk, p_partyid);
+            NpgsqlCommand dbCommand = CreateSqlCommand(dbConnection, "up_spdm_qlass_set");
+            AddInputParam(dbCommand, "p_partyid", IntegerParam1, p_partyid);
             // The item type is passed as a 16-bit code alongside the item ID, so the procedure
             // decides which table the item ID refers to.
-            dtocrz(dbCommand, "p_itemtype", jqpvxw, DbHelperConv.AuthorizedItemTypeToInt16(itemType));
-            dtocrz(dbCommand, "p_itemid2", jqpvwk, p_itemid2);
-            dtocrz(dbCommand, "p_qualiid", jqpvwk, p_qualiid);
-            dtocrv(dbConnection);
+            AddInputParam(dbCommand, "p_itemtype", Char10Param5, ktayok.fubqhp(itemType));
+            AddInputParam(dbCommand, "p_itemid2", IntegerParam1, p_itemid2);
+            AddInputParam(dbCommand, "p_qualiid", IntegerParam1, p_qualiid);
+            OpenConnectionInternally(dbConnection);
             dbCommand.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -377,31 +376,31 @@ public partial class PostgreSQLDatabase
         {
             // All not-exists codes are tested in turn; the procedure reports at most one, and the
             // first match raises.
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_PARTY_NEX", () => qwqhki.cwibgq(exc, partyId));
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_QUALI_NEX", () => qwqhki.cwibgw(exc, qualiId));
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibhi(exc, itemId));
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_INS_FOLDR_NEX", () => qwqhki.cwibfx(exc, itemId));
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_POLCY_NEX", () => qwqhki.cwibgb(exc, itemId));
+            ktayok.fubqia(exc, "PDTX_ADM_PARTY_NEX", () => qwqhki.cwibgq(exc, partyId));
+            ktayok.fubqia(exc, "PDTX_ADM_QUALI_NEX", () => qwqhki.cwibgw(exc, qualiId));
+            ktayok.fubqia(exc, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(exc, itemId));
+            ktayok.fubqia(exc, "PDTX_INS_FOLDR_NEX", () => ExceptionHelper.ThrowModelError2700(exc, itemId));
+            ktayok.fubqia(exc, "PDTX_ADM_POLCY_NEX", () => qwqhki.cwibgb(exc, itemId));
             // The already-assigned code is reported through the error for the item's own type, so
             // the caller sees which object, folder or user already holds the assignment.
-            if (itemType == AuthorizedItemType.eObject)
+            if (itemType == AuthorizedItemType.Object)
             {
-                DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_QLASS_AEX", () => qwqhki.cwibhi(exc, itemId));
+                ktayok.fubqia(exc, "PDTX_ADM_QLASS_AEX", () => qwqhki.cwibgb(exc, itemId));
             }
-            else if (itemType == AuthorizedItemType.eFolder)
+            else if (itemType == AuthorizedItemType.Folder)
             {
-                DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_QLASS_AEX", () => qwqhki.cwibfx(exc, itemId));
+                ktayok.fubqia(exc, "PDTX_ADM_QLASS_AEX", () => ExceptionHelper.ThrowModelError2700(exc, itemId));
             }
-            else if (itemType == AuthorizedItemType.eUser)
+            else if (itemType == AuthorizedItemType.Party)
             {
-                DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_QLASS_AEX", () => qwqhki.cwibgb(exc, itemId));
+                ktayok.fubqia(exc, "PDTX_ADM_QLASS_AEX", () => qwqhki.cwibgb(exc, itemId));
             }
             // Reached when no code above matched; the exception is translated generically.
-            DbHelperErr.HandleException(exc);
+            ktayok.fubqib(exc);
         }
         finally
         {
-            dtocrw(dbConnection);
+            ReleaseConnectionInternally(dbConnection);
         }
     }
 
@@ -442,28 +441,28 @@ public partial class PostgreSQLDatabase
     public void QualificationAssignmentRemove(AuthorizedItemType itemType, string itemId, string partyId, string qualiId)
     {
         // --- Check and prepare parameters
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber("itemId", itemId);
         qwqhki.cwiber("partyId", partyId);
         qwqhki.cwiber("qualiId", qualiId);
-        dtocse();
+        NotifyDbModification();
 
         // Same validation and type dispatch as QualificationAssignmentSet; both methods must stay
         // in step with the procedure's item-type codes.
-        int p_partyid = DbHelperConv.IdStrToInt32(partyId, qwqhki.cwibgq);
-        int p_qualiid = DbHelperConv.IdStrToInt32(qualiId, qwqhki.cwibgw);
+        int p_partyid = ktayok.fubqht(partyId, qwqhki.cwibgq);
+        int p_qualiid = ktayok.fubqht(qualiId, qwqhki.cwibgw);
         int p_itemid2 = -1;
-        if (itemType == AuthorizedItemType.eObject)
+        if (itemType == AuthorizedItemType.Object)
         {
-            p_itemid2 = DbHelperConv.IdStrToInt32(itemId, qwqhki.cwibhi);
+            p_itemid2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
         }
-        else if (itemType == AuthorizedItemType.eFolder)
+        else if (itemType == AuthorizedItemType.Folder)
         {
-            p_itemid2 = DbHelperConv.IdStrToInt32(itemId, qwqhki.cwibfx);
+            p_itemid2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2700(null, v));
         }
-        else if (itemType == AuthorizedItemType.eUser)
+        else if (itemType == AuthorizedItemType.Party)
         {
-            p_itemid2 = DbHelperConv.IdStrToInt32(itemId, qwqhki.cwibgb);
+            p_itemid2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
         }
         else
         {
@@ -471,15 +470,15 @@ public partial class PostgreSQLDatabase
         }
 
         // --- Execute
-        NpgsqlConnection dbConnection = dtocru();
+        NpgsqlConnection dbConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand dbCommand = dtocrx(dbConnection, "up_spdm_qlass_remove");
-            dtocrz(dbCommand, "p_partyid", jqpvwk, p_partyid);
-            dtocrz(dbCommand, "p_itemtype", jqpvxw, DbHelperConv.AuthorizedItemTypeToInt16(itemType));
-            dtocrz(dbCommand, "p_itemid2", jqpvwk, p_itemid2);
-            dtocrz(dbCommand, "p_qualiid", jqpvwk, p_qualiid);
-            dtocrv(dbConnection);
+            NpgsqlCommand dbCommand = CreateSqlCommand(dbConnection, "up_spdm_qlass_remove");
+            AddInputParam(dbCommand, "p_partyid", IntegerParam1, p_partyid);
+            AddInputParam(dbCommand, "p_itemtype", Char10Param5, ktayok.fubqhp(itemType));
+            AddInputParam(dbCommand, "p_itemid2", IntegerParam1, p_itemid2);
+            AddInputParam(dbCommand, "p_qualiid", IntegerParam1, p_qualiid);
+            OpenConnectionInternally(dbConnection);
             dbCommand.ExecuteNonQuery();
         }
         catch (IceNetRuntimeException)
@@ -492,30 +491,30 @@ public partial class PostgreSQLDatabase
         }
         catch (System.Exception exc)
         {
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_PARTY_NEX", () => qwqhki.cwibgq(exc, partyId));
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_QUALI_NEX", () => qwqhki.cwibgw(exc, qualiId));
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibhi(exc, itemId));
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_INS_FOLDR_NEX", () => qwqhki.cwibfx(exc, itemId));
-            DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_POLCY_NEX", () => qwqhki.cwibgb(exc, itemId));
+            ktayok.fubqia(exc, "PDTX_ADM_PARTY_NEX", () => qwqhki.cwibgq(exc, partyId));
+            ktayok.fubqia(exc, "PDTX_ADM_QUALI_NEX", () => qwqhki.cwibgw(exc, qualiId));
+            ktayok.fubqia(exc, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(exc, itemId));
+            ktayok.fubqia(exc, "PDTX_INS_FOLDR_NEX", () => ExceptionHelper.ThrowModelError2700(exc, itemId));
+            ktayok.fubqia(exc, "PDTX_ADM_POLCY_NEX", () => qwqhki.cwibgb(exc, itemId));
             // The not-assigned code is raised through the error of the item's type, mirroring the
             // already-assigned case in QualificationAssignmentSet.
-            if (itemType == AuthorizedItemType.eObject)
+            if (itemType == AuthorizedItemType.Object)
             {
-                DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_QLASS_NEX", () => qwqhki.cwibhi(exc, itemId));
+                ktayok.fubqia(exc, "PDTX_ADM_QLASS_NEX", () => qwqhki.cwibgb(exc, itemId));
             }
-            else if (itemType == AuthorizedItemType.eFolder)
+            else if (itemType == AuthorizedItemType.Folder)
             {
-                DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_QLASS_NEX", () => qwqhki.cwibfx(exc, itemId));
+                ktayok.fubqia(exc, "PDTX_ADM_QLASS_NEX", () => ExceptionHelper.ThrowModelError2700(exc, itemId));
             }
-            else if (itemType == AuthorizedItemType.eUser)
+            else if (itemType == AuthorizedItemType.Party)
             {
-                DbHelperErr.AssertRecordExistence(exc, "PDTX_ADM_QLASS_NEX", () => qwqhki.cwibgb(exc, itemId));
+                ktayok.fubqia(exc, "PDTX_ADM_QLASS_NEX", () => qwqhki.cwibgb(exc, itemId));
             }
-            DbHelperErr.HandleException(exc);
+            ktayok.fubqib(exc);
         }
         finally
         {
-            dtocrw(dbConnection);
+            ReleaseConnectionInternally(dbConnection);
         }
     }
 
@@ -544,28 +543,28 @@ public partial class PostgreSQLDatabase
     public void QualificationAssignmentGet(AuthorizedItemType itemType, string itemId, string userName, string qualiId, out bool isQualified)
     {
         // --- Check and prepare parameters
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber("itemId", itemId);
         qwqhki.cwiber("userName", userName);
         qwqhki.cwiber("qualiId", qualiId);
         // Unlike the set and remove methods, this query requires the policy administration
         // privilege instead of the plain check used there.
-        dtocsg(PolicyIceNetPrivileges.iceNetPriAdmPolicies);
+        ExecuteRegisteredPreCommitAction(ktayop.eoxhro);
 
         // No party ID is taken here; the user is matched by name in the procedure.
-        int p_qualiid = DbHelperConv.IdStrToInt32(qualiId, qwqhki.cwibgw);
+        int p_qualiid = ktayok.fubqht(qualiId, qwqhki.cwibgw);
         int p_itemid2 = -1;
-        if (itemType == AuthorizedItemType.eObject)
+        if (itemType == AuthorizedItemType.Object)
         {
-            p_itemid2 = DbHelperConv.IdStrToInt32(itemId, qwqhki.cwibhi);
+            p_itemid2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
         }
-        else if (itemType == AuthorizedItemType.eFolder)
+        else if (itemType == AuthorizedItemType.Folder)
         {
-            p_itemid2 = DbHelperConv.IdStrToInt32(itemId, qwqhki.cwibfx);
+            p_itemid2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2700(null, v));
         }
-        else if (itemType == AuthorizedItemType.eUser)
+        else if (itemType == AuthorizedItemType.Party)
         {
-            p_itemid2 = DbHelperConv.IdStrToInt32(itemId, qwqhki.cwibgb);
+            p_itemid2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
         }
         else
         {
@@ -574,16 +573,16 @@ public partial class PostgreSQLDatabase
 
         // --- Execute
         isQualified = false;
-        NpgsqlConnection dbConnection = dtocru();
+        NpgsqlConnection dbConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand dbCommand = dtocrx(dbConnection, "up_spdm_qlass_get");
-            dtocrz(dbCommand, "p_username", jqpvwy, userName);
-            dtocrz(dbCommand, "p_itemtype", jqpvxw, DbHelperConv.AuthorizedItemTypeToInt16(itemType));
-            dtocrz(dbCommand, "p_itemid2", jqpvwk, p_itemid2);
-            dtocrz(dbCommand, "p_qualiid", jqpvwk, p_qualiid);
-            NpgsqlParameter pOutIsQualified = dtocsb(dbCommand, "p_qualified", jqpvxt);
-            dtocrv(dbConnection);
+            NpgsqlCommand dbCommand = CreateSqlCommand(dbConnection, "up_spdm_qlass_get");
+            AddInputParam(dbCommand, "p_username", Varchar128Param2, userName);
+            AddInputParam(dbCommand, "p_itemtype", Char10Param5, ktayok.fubqhp(itemType));
+            AddInputParam(dbCommand, "p_itemid2", IntegerParam1, p_itemid2);
+            AddInputParam(dbCommand, "p_qualiid", IntegerParam1, p_qualiid);
+            NpgsqlParameter pOutIsQualified = AddOutputParam(dbCommand, "p_qualified", BooleanParam);
+            OpenConnectionInternally(dbConnection);
             dbCommand.ExecuteNonQuery();
             // The procedure must always set this output; a NULL would fail the cast.
             isQualified = (bool)pOutIsQualified.Value;
@@ -598,11 +597,11 @@ public partial class PostgreSQLDatabase
         }
         catch (System.Exception exc)
         {
-            DbHelperErr.HandleException(exc);
+            ktayok.fubqib(exc);
         }
         finally
         {
-            dtocrw(dbConnection);
+            ReleaseConnectionInternally(dbConnection);
         }
     }
 
@@ -624,23 +623,23 @@ public partial class PostgreSQLDatabase
     public void QualificationAssignmentGetList(AuthorizedItemType itemType, string itemId, out QualificationAssignmentRecord[] aQualifications)
     {
         // --- Check and prepare parameters
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber("itemId", itemId);
 
         // Type dispatch matches the other assignment methods; the privilege check is the plain
         // one, so any caller passing it may list assignments.
         int p_itemid2 = -1;
-        if (itemType == AuthorizedItemType.eObject)
+        if (itemType == AuthorizedItemType.Object)
         {
-            p_itemid2 = DbHelperConv.IdStrToInt32(itemId, qwqhki.cwibhi);
+            p_itemid2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
         }
-        else if (itemType == AuthorizedItemType.eFolder)
+        else if (itemType == AuthorizedItemType.Folder)
         {
-            p_itemid2 = DbHelperConv.IdStrToInt32(itemId, qwqhki.cwibfx);
+            p_itemid2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2700(null, v));
         }
-        else if (itemType == AuthorizedItemType.eUser)
+        else if (itemType == AuthorizedItemType.Party)
         {
-            p_itemid2 = DbHelperConv.IdStrToInt32(itemId, qwqhki.cwibgb);
+            p_itemid2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
         }
         else
         {
@@ -649,13 +648,13 @@ public partial class PostgreSQLDatabase
 
         // --- Execute
         System.Collections.Generic.List<QualificationAssignmentRecord> qualifications = new System.Collections.Generic.List<QualificationAssignmentRecord>();
-        NpgsqlConnection dbConnection = dtocru();
+        NpgsqlConnection dbConnection = CreateConnectionInternally();
         try
         {
-            NpgsqlCommand dbCommand = dtocrx(dbConnection, "up_spdm_qlass_getlist");
-            dtocrz(dbCommand, "p_itemtype", jqpvxw, DbHelperConv.AuthorizedItemTypeToInt16(itemType));
-            dtocrz(dbCommand, "p_itemid2", jqpvwk, p_itemid2);
-            dtocrv(dbConnection);
+            NpgsqlCommand dbCommand = CreateSqlCommand(dbConnection, "up_spdm_qlass_getlist");
+            AddInputParam(dbCommand, "p_itemtype", Char10Param5, ktayok.fubqhp(itemType));
+            AddInputParam(dbCommand, "p_itemid2", IntegerParam1, p_itemid2);
+            OpenConnectionInternally(dbConnection);
             using (NpgsqlDataReader dbReader = dbCommand.ExecuteReader())
             {
                 while (dbReader.Read())
@@ -669,7 +668,7 @@ public partial class PostgreSQLDatabase
                     sItem.PartyName = dbReader.GetString(1);
                     // The party type column is a fixed-width character value; trailing padding is
                     // removed before it is mapped to a party type.
-                    sItem.PartyType = DbHelperConv.Char1ToPartyType(dbReader.GetString(2).TrimEnd());
+                    sItem.PartyType = ktayok.fubqhn(dbReader.GetString(2).TrimEnd());
                     // Columns 0 to 5 are party ID, party name, party type, qualification ID,
                     // qualification name and qualification display name, in that order.
                     sItem.QualificationId = dbReader.GetInt32(3).ToString(CultureInfo.InvariantCulture);
@@ -689,11 +688,11 @@ public partial class PostgreSQLDatabase
         }
         catch (System.Exception exc)
         {
-            DbHelperErr.HandleException(exc);
+            ktayok.fubqib(exc);
         }
         finally
         {
-            dtocrw(dbConnection);
+            ReleaseConnectionInternally(dbConnection);
         }
         aQualifications = qualifications.ToArray();
     }
@@ -725,24 +724,24 @@ public partial class PostgreSQLDatabase
     public void PolicyQualificationAssignmentGet(AuthorizedItemType itemType, string itemId, string userName, bool ignoreMemberships, string[] aQualiIds, out bool isQualified)
     {
         // --- Check and prepare parameters
-        dtocsd();
+        TraceFncApi();
         qwqhki.cwiber("itemId", itemId);
         qwqhki.cwiber("userName", userName);
         // The array itself must be non-empty per the true flag, and each entry is checked with the
         // qualification-ID error as its callback.
-        qwqhki.cwibes("aQualiIds", aQualiIds, true, (id, no) => qwqhki.cwibev(id));
-        dtocsg(PolicyIceNetPrivileges.iceNetPriAdmPolicies);
+        qwqhki.cwibes("aQualiIds", aQualiIds, true, (id, no) => qwqhki.cwiber("aQualiIds", id, true));
+        ExecuteRegisteredPreCommitAction(ktayop.eoxhro);
 
         // All IDs are parsed up front so a malformed entry fails before any connection is opened.
         int[] qualiIds = aQualiIds
-            .Select(id => DbHelperConv.IdStrToInt32(id, qwqhki.cwibev))
+            .Select(id => ktayok.fubqht(id, qwqhki.cwibgw))
             .ToArray();
         int p_itemid2 = -1;
         // Only users are supported here, although the SQL below matches the ID against object
         // assignments.
-        if (itemType == AuthorizedItemType.eUser)
+        if (itemType == AuthorizedItemType.Party)
         {
-            p_itemid2 = DbHelperConv.IdStrToInt32(itemId, qwqhki.cwibgb);
+            p_itemid2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
         }
         else
         {
@@ -752,12 +751,12 @@ public partial class PostgreSQLDatabase
         // --- Execute
 
         isQualified = false;
-        NpgsqlConnection dbConnection = dtocru();
+        NpgsqlConnection dbConnection = CreateConnectionInternally();
         try
         {
             // A plain command is used instead of a procedure because the query shape depends on
             // ignoreMemberships.
-            NpgsqlCommand dbCommand = dtocry(dbConnection);
+            NpgsqlCommand dbCommand = CreateBlankSqlCommand(dbConnection);
             // Executing a stored procedure to calculate this turned out to be
             // too complicated, therefore we build ourselves.
             dbCommand.CommandText =
@@ -776,9 +775,9 @@ public partial class PostgreSQLDatabase
                 "    AND   pyi.c_name = @username\n" +
                 "  )\n" +
                 "FETCH FIRST 1 ROWS ONLY";
-            dtocrz(dbCommand, "@objid", jqpvwk, p_itemid2);
-            dtocrz(dbCommand, "@username", jqpvwy, userName);
-            dtocrv(dbConnection);
+            AddInputParam(dbCommand, "@objid", IntegerParam1, p_itemid2);
+            AddInputParam(dbCommand, "@username", Varchar128Param2, userName);
+            OpenConnectionInternally(dbConnection);
 
             // ExecuteScalar returns null when no row matches; FETCH FIRST 1 ROWS ONLY stops at the
             // first matching policy, so one hit is enough to answer true.
@@ -797,11 +796,11 @@ public partial class PostgreSQLDatabase
         }
         catch (System.Exception exc)
         {
-            DbHelperErr.HandleException(exc);
+            ktayok.fubqib(exc);
         }
         finally
         {
-            dtocrw(dbConnection);
+            ReleaseConnectionInternally(dbConnection);
         }
     }
 }

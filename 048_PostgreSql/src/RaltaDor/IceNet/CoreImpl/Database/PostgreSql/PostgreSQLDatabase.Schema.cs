@@ -8,11 +8,11 @@ using Npgsql;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Runtime.Validation;
+using RaltaDor.IceNet.CoreImpl.Base;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 {
-    public partial class IceNetPostgreSQLDatabase
+    public partial class CDatabase
     {
         // ========================================================================
         /// <summary>
@@ -34,31 +34,31 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         {
             // Every public entry point checks disposal first, before validation or any database
             // work.
-            CheckIfDisposed();
+            TraceFncApi();
 
             // --------------------------
             // parameter validation
             // --------------------------
-            rvalid.CheckMandatoryForText("id", id);
-            rvalid.CheckMandatoryForText("name", name);
-            rvalid.CheckMandatoryForText("displayName", displayName);
-            rvalid.CheckOptionalForText("description", description);
-            rvalid.CheckOptionalForText("descrFrom", descrFrom);
-            rvalid.CheckOptionalForText("descrTo", descrTo);
+            qwqhki.cwiber("id", id);
+            qwqhki.cwiber("name", name);
+            qwqhki.cwiber("displayName", displayName);
+            qwqhki.cwibeq("description", description);
+            qwqhki.cwibeq("descrFrom", descrFrom);
+            qwqhki.cwibeq("descrTo", descrTo);
 
             // --------------------------
             // check DB access
             // --------------------------
-            CheckWriteAccess();
+            NotifyDbModification();
 
             // The id is converted only after validation and the write-access check. Text that is
             // not an integer raises the given invalid-reltype error rather than a database error.
-            int relTypeId = ToInt32(id, rvalid.InvalidRelTypeId);
+            int relTypeId = ktayok.fubqht(id, qwqhki.cwibfr);
 
             // --------------------------
             // create a connection
             // --------------------------
-            NpgsqlConnection connection = CreateConnection();
+            NpgsqlConnection connection = CreateConnectionInternally();
 
             // The command is built and its parameters bound before CommitTransaction. The stored
             // procedure runs only afterwards, and the writer methods below keep this same order.
@@ -67,24 +67,24 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                 // --------------------------
                 // cmd function uses stored procedure
                 // --------------------------
-                NpgsqlCommand cmd = CreateCommand(connection, "up_spdm_reltype_update");
-                AddInParameter(cmd, "p_id", ColId, relTypeId);
-                AddInParameter(cmd, "p_name", ColName, name);
-                AddInParameter(cmd, "p_dispname", ColDisplayName, displayName);
-                AddInParameter(cmd, "p_descr", ColDescription, description);
-                AddInParameter(cmd, "p_roledescr_from", ColRoleDescription, descrFrom);
-                AddInParameter(cmd, "p_roledescr_to", ColRoleDescription, descrTo);
+                NpgsqlCommand cmd = CreateSqlCommand(connection, "up_spdm_reltype_update");
+                AddInputParam(cmd, "p_id", IntegerParam1, relTypeId);
+                AddInputParam(cmd, "p_name", Varchar128Param1, name);
+                AddInputParam(cmd, "p_dispname", Varchar64Param1, displayName);
+                AddInputParam(cmd, "p_descr", Varchar256Param2, description);
+                AddInputParam(cmd, "p_roledescr_from", Varchar256Param4, descrFrom);
+                AddInputParam(cmd, "p_roledescr_to", Varchar256Param4, descrTo);
                 // Cardinalities travel as strings; RdbmsCrudRepository maps between the enum and
                 // the stored text.
-                AddInParameter(cmd, "p_card_from", ColCardinality, RdbmsCrudRepository.ToCardinalityString(cardFrom));
-                AddInParameter(cmd, "p_card_to", ColCardinality, RdbmsCrudRepository.ToCardinalityString(cardTo));
-                AddInParameter(cmd, "p_ordered_from", ColBoolean, isOrderedFrom);
-                AddInParameter(cmd, "p_ordered_to", ColBoolean, isOrderedTo);
-                AddInParameter(cmd, "p_extended", ColBoolean, isExtended);
+                AddInputParam(cmd, "p_card_from", Char10Param2, ktayok.fubqhl(cardFrom));
+                AddInputParam(cmd, "p_card_to", Char10Param2, ktayok.fubqhl(cardTo));
+                AddInputParam(cmd, "p_ordered_from", BooleanParam, isOrderedFrom);
+                AddInputParam(cmd, "p_ordered_to", BooleanParam, isOrderedTo);
+                AddInputParam(cmd, "p_extended", BooleanParam, isExtended);
 
                 // This order is shared by every method in this file: CommitTransaction first, then
                 // execution.
-                CommitTransaction(connection);
+                OpenConnectionInternally(connection);
 
                 cmd.ExecuteNonQuery();
             }
@@ -106,15 +106,15 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                 // The specific procedure error codes are checked first, each becoming its own
                 // typed error. Anything left falls through to CheckAndThrowUserException as the
                 // last resort.
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_RELTP_NEX");
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_RELTP_AEX");
-                CheckAndThrowUserException(e);
+                ktayok.fubqia(e, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(e, id));
+                ktayok.fubqia(e, "PDTX_SCM_RELTP_AEX", () => ExceptionHelper.ThrowModelError2502(e, name));
+                ktayok.fubqib(e);
             }
             finally
             {
                 // The connection is dropped on every path, including success, rethrow and mapped
                 // errors.
-                DropConnection(connection);
+                ReleaseConnectionInternally(connection);
             }
         }
 
@@ -125,39 +125,39 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         // ========================================================================
         public void RelTypeMoveToPackage(string id, string packId)
         {
-            CheckIfDisposed();
+            TraceFncApi();
 
             // --------------------------
             // parameter validation
             // --------------------------
-            rvalid.CheckMandatoryForText("id", id);
-            rvalid.CheckMandatoryForText("packId", packId);
+            qwqhki.cwiber("id", id);
+            qwqhki.cwiber("packId", packId);
 
             // --------------------------
             // check DB access
             // --------------------------
-            CheckWriteAccess();
+            NotifyDbModification();
 
             // Both ids must parse as integers. Each has its own invalid-id error, so the caller
             // learns which one was bad.
-            int relTypeId = ToInt32(id, rvalid.InvalidRelTypeId);
-            int newPackId = ToInt32(packId, rvalid.InvalidPackageId);
+            int relTypeId = ktayok.fubqht(id, qwqhki.cwibfr);
+            int newPackId = ktayok.fubqht(packId, qwqhki.cwibfc);
 
             // --------------------------
             // create a connection
             // --------------------------
-            NpgsqlConnection connection = CreateConnection();
+            NpgsqlConnection connection = CreateConnectionInternally();
 
             try
             {
                 // --------------------------
                 // cmd function uses stored procedure
                 // --------------------------
-                NpgsqlCommand cmd = CreateCommand(connection, "up_spdm_reltype_movetopack");
-                AddInParameter(cmd, "p_id", ColId, relTypeId);
-                AddInParameter(cmd, "p_packid", ColId, newPackId);
+                NpgsqlCommand cmd = CreateSqlCommand(connection, "up_spdm_reltype_movetopack");
+                AddInputParam(cmd, "p_id", IntegerParam1, relTypeId);
+                AddInputParam(cmd, "p_packid", IntegerParam1, newPackId);
 
-                CommitTransaction(connection);
+                OpenConnectionInternally(connection);
 
                 cmd.ExecuteNonQuery();
             }
@@ -176,13 +176,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             {
                 // A missing reltype and a missing target package are reported as separate typed
                 // errors.
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_RELTP_NEX");
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_PACKG_NEX");
-                CheckAndThrowUserException(e);
+                ktayok.fubqia(e, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(e, id));
+                ktayok.fubqia(e, "PDTX_SCM_PACKG_NEX", () => qwqhki.cwibfc(e, packId));
+                ktayok.fubqib(e);
             }
             finally
             {
-                DropConnection(connection);
+                ReleaseConnectionInternally(connection);
             }
         }
 
@@ -196,40 +196,40 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             Direction direction,
             string objTypeId)
         {
-            CheckIfDisposed();
+            TraceFncApi();
 
             // --------------------------
             // parameter validation
             // --------------------------
-            rvalid.CheckMandatoryForText("relTypeId", relTypeId);
-            rvalid.CheckMandatoryForText("objTypeId", objTypeId);
+            qwqhki.cwiber("relTypeId", relTypeId);
+            qwqhki.cwiber("objTypeId", objTypeId);
 
             // --------------------------
             // check DB access
             // --------------------------
-            CheckWriteAccess();
+            NotifyDbModification();
 
             // The role is keyed by reltype, direction and object type. A duplicate of that triple
             // surfaces as the ROLTP_AEX code.
-            int iRelTypid = ToInt32(relTypeId, rvalid.InvalidRelTypeId);
-            int iObjTypid = ToInt32(objTypeId, rvalid.InvalidObjTypeId);
+            int iRelTypid = ktayok.fubqht(relTypeId, qwqhki.cwibfr);
+            int iObjTypid = ktayok.fubqht(objTypeId, qwqhki.cwibfl);
 
             // --------------------------
             // create a connection
             // --------------------------
-            NpgsqlConnection connection = CreateConnection();
+            NpgsqlConnection connection = CreateConnectionInternally();
 
             try
             {
                 // --------------------------
                 // cmd function uses stored procedure
                 // --------------------------
-                NpgsqlCommand cmd = CreateCommand(connection, "up_spdm_reltype_role_create");
-                AddInParameter(cmd, "p_reltypeid", ColId, iRelTypid);
-                AddInParameter(cmd, "p_direction", ColDirection, RdbmsCrudRepository.DirectionToString(direction));
-                AddInParameter(cmd, "p_objtypeid", ColId, iObjTypid);
+                NpgsqlCommand cmd = CreateSqlCommand(connection, "up_spdm_reltype_role_create");
+                AddInputParam(cmd, "p_reltypeid", IntegerParam1, iRelTypid);
+                AddInputParam(cmd, "p_direction", Char10Param1, ktayok.fubqhj(direction));
+                AddInputParam(cmd, "p_objtypeid", IntegerParam1, iObjTypid);
 
-                CommitTransaction(connection);
+                OpenConnectionInternally(connection);
 
                 cmd.ExecuteNonQuery();
             }
@@ -248,14 +248,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             {
                 // The order here decides which typed error wins if a message would match more than
                 // one code.
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_RELTP_NEX");
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_OBJTP_NEX");
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_ROLTP_AEX");
-                CheckAndThrowUserException(e);
+                ktayok.fubqia(e, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(e, relTypeId));
+                ktayok.fubqia(e, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(e, objTypeId));
+                ktayok.fubqia(e, "PDTX_SCM_ROLTP_AEX", () => DatabaseImplUtil.ThrowRelationshipTypeDirectionModificationFailed(e, relTypeId, objTypeId, direction));
+                ktayok.fubqib(e);
             }
             finally
             {
-                DropConnection(connection);
+                ReleaseConnectionInternally(connection);
             }
         }
 
@@ -270,35 +270,35 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             string objTypeId,
             string[] aObjTypesDelete)
         {
-            CheckIfDisposed();
+            TraceFncApi();
 
             // --------------------------
             // parameter validation
             // --------------------------
-            rvalid.CheckMandatoryForText("relTypeId", relTypeId);
-            rvalid.CheckMandatoryForText("objTypeId", objTypeId);
+            qwqhki.cwiber("relTypeId", relTypeId);
+            qwqhki.cwiber("objTypeId", objTypeId);
             // The array is only checked as optional text, but the loop below reads its length
             // directly.
-            rvalid.CheckOptionalForText("aObjTypesDelete", aObjTypesDelete);
+            qwqhki.cwibeq("aObjTypesDelete", aObjTypesDelete);
 
             // --------------------------
             // check DB access
             // --------------------------
-            CheckWriteAccess();
+            NotifyDbModification();
 
-            int iRelTypid = ToInt32(relTypeId, rvalid.InvalidRelTypeId);
-            int iObjTypid = ToInt32(objTypeId, rvalid.InvalidObjTypeId);
+            int iRelTypid = ktayok.fubqht(relTypeId, qwqhki.cwibfr);
+            int iObjTypid = ktayok.fubqht(objTypeId, qwqhki.cwibfl);
 
             // --------------------------
             // create a connection
             // --------------------------
-            NpgsqlConnection connection = CreateConnection();
+            NpgsqlConnection connection = CreateConnectionInternally();
 
             try
             {
                 // Here CommitTransaction comes before several commands, and all of them share this
                 // one connection.
-                CommitTransaction(connection);
+                OpenConnectionInternally(connection);
 
                 // ------------------------
                 // remove the definitions for the object types
@@ -309,19 +309,19 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
                     // A non-numeric entry raises the invalid-objtype error partway through the
                     // loop. Entries before it have already been executed.
-                    int iObjDelTypid = ToInt32(strObjTypid, rvalid.InvalidObjTypeId);
+                    int iObjDelTypid = ktayok.fubqht(strObjTypid, qwqhki.cwibfl);
 
                     // --------------------------
                     // cmd function uses stored procedure
                     // --------------------------
-                    NpgsqlCommand cmdOTP = CreateCommand(connection, "up_spdm_reltype_role_prepare_delete");
-                    AddInParameter(cmdOTP, "p_reltypeid", ColId, iRelTypid);
-                    AddInParameter(cmdOTP, "p_objtypeid", ColId, iObjDelTypid);
-                    AddInParameter(cmdOTP, "p_direction", ColDirection, RdbmsCrudRepository.DirectionToString(direction));
+                    NpgsqlCommand cmdOTP = CreateSqlCommand(connection, "up_spdm_reltype_role_prepare_delete");
+                    AddInputParam(cmdOTP, "p_reltypeid", IntegerParam1, iRelTypid);
+                    AddInputParam(cmdOTP, "p_objtypeid", IntegerParam1, iObjDelTypid);
+                    AddInputParam(cmdOTP, "p_direction", Char10Param1, ktayok.fubqhj(direction));
 
                     // PrepareCommand is applied to each command in this method, unlike the
                     // single-command methods.
-                    PrepareCommand(cmdOTP);
+                    prepareCommand(cmdOTP);
 
                     cmdOTP.ExecuteNonQuery();
                 }
@@ -329,12 +329,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                 // ------------------------
                 // delete the role record
                 // ------------------------
-                NpgsqlCommand cmd = CreateCommand(connection, "up_spdm_reltype_role_delete");
-                AddInParameter(cmd, "p_reltypeid", ColId, iRelTypid);
-                AddInParameter(cmd, "p_objtypeid", ColId, iObjTypid);
-                AddInParameter(cmd, "p_direction", ColDirection, RdbmsCrudRepository.DirectionToString(direction));
+                NpgsqlCommand cmd = CreateSqlCommand(connection, "up_spdm_reltype_role_delete");
+                AddInputParam(cmd, "p_reltypeid", IntegerParam1, iRelTypid);
+                AddInputParam(cmd, "p_objtypeid", IntegerParam1, iObjTypid);
+                AddInputParam(cmd, "p_direction", Char10Param1, ktayok.fubqhj(direction));
 
-                PrepareCommand(cmd);
+                prepareCommand(cmd);
 
                 cmd.ExecuteNonQuery();
             }
@@ -353,14 +353,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             {
                 // A missing reltype, object type or role each maps to its own typed error.
                 // Anything else becomes a user exception.
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_RELTP_NEX");
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_OBJTP_NEX");
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_ROLTP_NEX");
-                CheckAndThrowUserException(e);
+                ktayok.fubqia(e, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(e, relTypeId));
+                ktayok.fubqia(e, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(e, objTypeId));
+                ktayok.fubqia(e, "PDTX_SCM_ROLTP_NEX", () => DatabaseImplUtil.ThrowRelationshipTypeDirectionUnsettingFailed(e, relTypeId, objTypeId, direction));
+                ktayok.fubqib(e);
             }
             finally
             {
-                DropConnection(connection);
+                ReleaseConnectionInternally(connection);
             }
         }
 
@@ -373,7 +373,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             out RelTypeRecord[] aRelTypes)
         {
             // No write-access check is made, because listing only reads.
-            CheckIfDisposed();
+            TraceFncApi();
 
             // --------------------------
             // init locals
@@ -383,16 +383,16 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             // --------------------------
             // create a connection
             // --------------------------
-            NpgsqlConnection connection = CreateConnection();
+            NpgsqlConnection connection = CreateConnectionInternally();
 
             try
             {
                 // --------------------------
                 // cmd function uses stored procedure
                 // --------------------------
-                NpgsqlCommand cmd = CreateCommand(connection, "up_spdm_reltype_getlist");
+                NpgsqlCommand cmd = CreateSqlCommand(connection, "up_spdm_reltype_getlist");
 
-                CommitTransaction(connection);
+                OpenConnectionInternally(connection);
 
                 // Columns are read by position, so the column order returned by
                 // up_spdm_reltype_getlist must match the indexes used below. The order is id,
@@ -418,8 +418,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
                         // TrimEnd with a null array strips trailing whitespace before mapping. For
                         // example, a padded value "x   " maps the same as "x".
-                        sRelType.CardinalityFrom = RdbmsCrudRepository.ToCardinality(reader.GetString(6).TrimEnd((char[])null));
-                        sRelType.CardinalityTo = RdbmsCrudRepository.ToCardinality(reader.GetString(7).TrimEnd((char[])null));
+                        sRelType.CardinalityFrom = ktayok.fubqhm(reader.GetString(6).TrimEnd((char[])null));
+                        sRelType.CardinalityTo = ktayok.fubqhm(reader.GetString(7).TrimEnd((char[])null));
                         sRelType.IsOrderedFrom = reader.GetBoolean(8);
                         sRelType.IsOrderedTo = reader.GetBoolean(9);
 
@@ -445,11 +445,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             {
                 // Only the generic mapping is used here. No specific error codes are expected from
                 // a list query.
-                CheckAndThrowUserException(e);
+                ktayok.fubqib(e);
             }
             finally
             {
-                DropConnection(connection);
+                ReleaseConnectionInternally(connection);
             }
 
             // The array is built after the connection is dropped. If no rows come back, the result
@@ -468,12 +468,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             out RelTypeRecord sRelType,
             out ArcTypeRecord[] aArcTypes)
         {
-            CheckIfDisposed();
+            TraceFncApi();
 
             // --------------------------
             // parameter validation
             // --------------------------
-            rvalid.CheckMandatoryForText("id", id);
+            qwqhki.cwiber("id", id);
 
             // --------------------------
             // init out parameters
@@ -487,7 +487,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             // --------------------------
             // convert the id
             // --------------------------
-            if (!ToInt32(id, out int iRelTypeId))
+            if (!ktayok.fubqhu(id, out int iRelTypeId))
             {
                 // --------------------------
                 // Id is not a valid reltype id
@@ -503,7 +503,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             // --------------------------
             // create a connection
             // --------------------------
-            NpgsqlConnection connection = CreateConnection();
+            NpgsqlConnection connection = CreateConnectionInternally();
 
             try
             {
@@ -514,22 +514,22 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                 // --------------------------
                 // cmd function uses stored procedure
                 // --------------------------
-                NpgsqlCommand cmd = CreateCommand(connection, "up_spdm_reltype_getdetail");
+                NpgsqlCommand cmd = CreateSqlCommand(connection, "up_spdm_reltype_getdetail");
                 // The id goes in, and every other field comes back through out parameters.
-                NpgsqlParameter pId = AddInParameter(cmd, "p_id", ColId, iRelTypeId);
-                NpgsqlParameter pName = AddOutParameter(cmd, "p_name", ColName);
-                NpgsqlParameter pDispName = AddOutParameter(cmd, "p_dispname", ColDisplayName);
-                NpgsqlParameter pDescription = AddOutParameter(cmd, "p_descr", ColDescription);
-                NpgsqlParameter pDescrFrom = AddOutParameter(cmd, "p_roledescr_from", ColRoleDescription);
-                NpgsqlParameter pDescrTo = AddOutParameter(cmd, "p_roledescr_to", ColRoleDescription);
-                NpgsqlParameter pCardFrom = AddOutParameter(cmd, "p_card_from", ColCardinality);
-                NpgsqlParameter pCardTo = AddOutParameter(cmd, "p_card_to", ColCardinality);
-                NpgsqlParameter pOrderedFrom = AddOutParameter(cmd, "p_ordered_from", ColBoolean);
-                NpgsqlParameter pOrderedTo = AddOutParameter(cmd, "p_ordered_to", ColBoolean);
-                NpgsqlParameter pPackId = AddOutParameter(cmd, "p_packid", ColId);
-                NpgsqlParameter pExtended = AddOutParameter(cmd, "p_extended", ColBoolean);
+                NpgsqlParameter pId = AddInputParam(cmd, "p_id", IntegerParam1, iRelTypeId);
+                NpgsqlParameter pName = AddOutputParam(cmd, "p_name", Varchar128Param1);
+                NpgsqlParameter pDispName = AddOutputParam(cmd, "p_dispname", Varchar64Param1);
+                NpgsqlParameter pDescription = AddOutputParam(cmd, "p_descr", Varchar256Param2);
+                NpgsqlParameter pDescrFrom = AddOutputParam(cmd, "p_roledescr_from", Varchar256Param4);
+                NpgsqlParameter pDescrTo = AddOutputParam(cmd, "p_roledescr_to", Varchar256Param4);
+                NpgsqlParameter pCardFrom = AddOutputParam(cmd, "p_card_from", Char10Param2);
+                NpgsqlParameter pCardTo = AddOutputParam(cmd, "p_card_to", Char10Param2);
+                NpgsqlParameter pOrderedFrom = AddOutputParam(cmd, "p_ordered_from", BooleanParam);
+                NpgsqlParameter pOrderedTo = AddOutputParam(cmd, "p_ordered_to", BooleanParam);
+                NpgsqlParameter pPackId = AddOutputParam(cmd, "p_packid", IntegerParam1);
+                NpgsqlParameter pExtended = AddOutputParam(cmd, "p_extended", BooleanParam);
 
-                CommitTransaction(connection);
+                OpenConnectionInternally(connection);
 
                 cmd.ExecuteNonQuery();
 
@@ -549,8 +549,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
                     // Cardinality outputs are trimmed of trailing whitespace before mapping, the
                     // same as in the list reader.
-                    sRelType.CardinalityFrom = RdbmsCrudRepository.ToCardinality(((string)pCardFrom.Value).TrimEnd((char[])null));
-                    sRelType.CardinalityTo = RdbmsCrudRepository.ToCardinality(((string)pCardTo.Value).TrimEnd((char[])null));
+                    sRelType.CardinalityFrom = ktayok.fubqhm(((string)pCardFrom.Value).TrimEnd((char[])null));
+                    sRelType.CardinalityTo = ktayok.fubqhm(((string)pCardTo.Value).TrimEnd((char[])null));
                     sRelType.IsOrderedFrom = (bool)pOrderedFrom.Value;
                     sRelType.IsOrderedTo = (bool)pOrderedTo.Value;
 
@@ -571,9 +571,9 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                 // --------------------------
                 // cmd function uses stored procedure
                 // --------------------------
-                NpgsqlCommand cmdAttr = CreateCommand(connection, "up_spdm_reltype_getroles");
+                NpgsqlCommand cmdAttr = CreateSqlCommand(connection, "up_spdm_reltype_getroles");
                 // The roles query reuses the same connection after the detail call.
-                AddInParameter(cmdAttr, "p_id", ColId, iRelTypeId);
+                AddInputParam(cmdAttr, "p_id", IntegerParam1, iRelTypeId);
 
                 using (NpgsqlDataReader reader = cmdAttr.ExecuteReader(CommandBehavior.Default))
                 {
@@ -586,7 +586,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                         sRole.ObjTypeId = reader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
                         // The direction text is trimmed of trailing whitespace before ToDirection
                         // maps it.
-                        sRole.Direction = RdbmsCrudRepository.ToDirection(reader.GetString(2).TrimEnd((char[])null));
+                        sRole.Direction = ktayok.ParseDirection(reader.GetString(2).TrimEnd((char[])null));
 
                         lstArcTypes.Add(sRole);
                     }
@@ -605,11 +605,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (Exception e)
             {
-                CheckAndThrowUserException(e);
+                ktayok.fubqib(e);
             }
             finally
             {
-                DropConnection(connection);
+                ReleaseConnectionInternally(connection);
             }
 
             // When the reltype is found but has no roles, this gives an empty array, which callers
@@ -628,12 +628,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             out RelTypeRecord sRelType,
             out ArcTypeRecord[] aArcTypes)
         {
-            CheckIfDisposed();
+            TraceFncApi();
 
             // --------------------------
             // parameter validation
             // --------------------------
-            rvalid.CheckMandatoryForText("name", name);
+            qwqhki.cwiber("name", name);
 
             // --------------------------
             // init out parameters
@@ -652,7 +652,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             // --------------------------
             // create a connection
             // --------------------------
-            NpgsqlConnection connection = CreateConnection();
+            NpgsqlConnection connection = CreateConnectionInternally();
 
             try
             {
@@ -663,23 +663,23 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                 // --------------------------
                 // cmd function uses stored procedure
                 // --------------------------
-                NpgsqlCommand cmd = CreateCommand(connection, "up_spdm_reltype_getdetail_byname");
+                NpgsqlCommand cmd = CreateSqlCommand(connection, "up_spdm_reltype_getdetail_byname");
                 // Here the name is the input and the id is an output, the reverse of
                 // RelTypeGetDetails.
-                NpgsqlParameter pId = AddOutParameter(cmd, "p_id", ColId);
-                NpgsqlParameter pName = AddInParameter(cmd, "p_name", ColName, name);
-                NpgsqlParameter pDispName = AddOutParameter(cmd, "p_dispname", ColDisplayName);
-                NpgsqlParameter pDescription = AddOutParameter(cmd, "p_descr", ColDescription);
-                NpgsqlParameter pDescrFrom = AddOutParameter(cmd, "p_roledescr_from", ColRoleDescription);
-                NpgsqlParameter pDescrTo = AddOutParameter(cmd, "p_roledescr_to", ColRoleDescription);
-                NpgsqlParameter pCardFrom = AddOutParameter(cmd, "p_card_from", ColCardinality);
-                NpgsqlParameter pCardTo = AddOutParameter(cmd, "p_card_to", ColCardinality);
-                NpgsqlParameter pOrderedFrom = AddOutParameter(cmd, "p_ordered_from", ColBoolean);
-                NpgsqlParameter pOrderedTo = AddOutParameter(cmd, "p_ordered_to", ColBoolean);
-                NpgsqlParameter pPackId = AddOutParameter(cmd, "p_packid", ColId);
-                NpgsqlParameter pExtended = AddOutParameter(cmd, "p_extended", ColBoolean);
+                NpgsqlParameter pId = AddOutputParam(cmd, "p_id", IntegerParam1);
+                NpgsqlParameter pName = AddInputParam(cmd, "p_name", Varchar128Param1, name);
+                NpgsqlParameter pDispName = AddOutputParam(cmd, "p_dispname", Varchar64Param1);
+                NpgsqlParameter pDescription = AddOutputParam(cmd, "p_descr", Varchar256Param2);
+                NpgsqlParameter pDescrFrom = AddOutputParam(cmd, "p_roledescr_from", Varchar256Param4);
+                NpgsqlParameter pDescrTo = AddOutputParam(cmd, "p_roledescr_to", Varchar256Param4);
+                NpgsqlParameter pCardFrom = AddOutputParam(cmd, "p_card_from", Char10Param2);
+                NpgsqlParameter pCardTo = AddOutputParam(cmd, "p_card_to", Char10Param2);
+                NpgsqlParameter pOrderedFrom = AddOutputParam(cmd, "p_ordered_from", BooleanParam);
+                NpgsqlParameter pOrderedTo = AddOutputParam(cmd, "p_ordered_to", BooleanParam);
+                NpgsqlParameter pPackId = AddOutputParam(cmd, "p_packid", IntegerParam1);
+                NpgsqlParameter pExtended = AddOutputParam(cmd, "p_extended", BooleanParam);
 
-                CommitTransaction(connection);
+                OpenConnectionInternally(connection);
 
                 cmd.ExecuteNonQuery();
 
@@ -698,8 +698,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                     sRelType.DescriptionFrom = Convert.IsDBNull(pDescrFrom.Value) ? "" : (string)pDescrFrom.Value;
                     sRelType.DescriptionTo = Convert.IsDBNull(pDescrTo.Value) ? "" : (string)pDescrTo.Value;
 
-                    sRelType.CardinalityFrom = RdbmsCrudRepository.ToCardinality(((string)pCardFrom.Value).TrimEnd((char[])null));
-                    sRelType.CardinalityTo = RdbmsCrudRepository.ToCardinality(((string)pCardTo.Value).TrimEnd((char[])null));
+                    sRelType.CardinalityFrom = ktayok.fubqhm(((string)pCardFrom.Value).TrimEnd((char[])null));
+                    sRelType.CardinalityTo = ktayok.fubqhm(((string)pCardTo.Value).TrimEnd((char[])null));
                     sRelType.IsOrderedFrom = (bool)pOrderedFrom.Value;
                     sRelType.IsOrderedTo = (bool)pOrderedTo.Value;
 
@@ -714,13 +714,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                 // --------------------------
                 // get the roles of this reltype
                 // --------------------------
-                int relTypeId = ToInt32(sRelType.Id, rvalid.InvalidRelTypeId);
+                int relTypeId = ktayok.fubqht(sRelType.Id, qwqhki.cwibfr);
 
                 // --------------------------
                 // cmd function uses stored procedure
                 // --------------------------
-                NpgsqlCommand cmdAttr = CreateCommand(connection, "up_spdm_reltype_getroles");
-                AddInParameter(cmdAttr, "p_id", ColId, relTypeId);
+                NpgsqlCommand cmdAttr = CreateSqlCommand(connection, "up_spdm_reltype_getroles");
+                AddInputParam(cmdAttr, "p_id", IntegerParam1, relTypeId);
 
                 using (NpgsqlDataReader reader = cmdAttr.ExecuteReader(CommandBehavior.Default))
                 {
@@ -731,7 +731,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                         // reltype and column 0 is the object type.
                         sRole.RelTypeId = reader.GetInt32(1).ToString(CultureInfo.InvariantCulture);
                         sRole.ObjTypeId = reader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
-                        sRole.Direction = RdbmsCrudRepository.ToDirection(reader.GetString(2).TrimEnd((char[])null));
+                        sRole.Direction = ktayok.ParseDirection(reader.GetString(2).TrimEnd((char[])null));
 
                         lstArcTypes.Add(sRole);
                     }
@@ -750,11 +750,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             }
             catch (Exception e)
             {
-                CheckAndThrowUserException(e);
+                ktayok.fubqib(e);
             }
             finally
             {
-                DropConnection(connection);
+                ReleaseConnectionInternally(connection);
             }
 
             // The role array follows the same null-versus-empty rule as RelTypeGetDetails.
@@ -777,25 +777,25 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             int position,
             out string id)
         {
-            CheckIfDisposed();
+            TraceFncApi();
 
             // --------------------------
             // parameter validation
             // --------------------------
-            rvalid.CheckMandatoryForText("relTypeId", relTypeId);
-            rvalid.CheckMandatoryForText("attrTypeId", attrTypeId);
-            rvalid.CheckMandatoryForText("name", name);
-            rvalid.CheckMandatoryForText("displayName", displayName);
-            rvalid.CheckOptionalForText("description", description);
+            qwqhki.cwiber("relTypeId", relTypeId);
+            qwqhki.cwiber("attrTypeId", attrTypeId);
+            qwqhki.cwiber("name", name);
+            qwqhki.cwiber("displayName", displayName);
+            qwqhki.cwibeq("description", description);
 
             // --------------------------
             // check DB access
             // --------------------------
-            CheckWriteAccess();
+            NotifyDbModification();
 
             // Both ids must parse as integers before any connection is opened.
-            int relTypeIntId = ToInt32(relTypeId, rvalid.InvalidRelTypeId);
-            int attrTypeIntId = ToInt32(attrTypeId, rvalid.InvalidAttrTypeId);
+            int relTypeIntId = ktayok.fubqht(relTypeId, qwqhki.cwibfr);
+            int attrTypeIntId = ktayok.fubqht(attrTypeId, qwqhki.cwibfg);
 
             // The out id is assigned before the connection is created, so it is always set. It
             // stays empty unless the procedure completes.
@@ -804,29 +804,29 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             // --------------------------
             // create a connection
             // --------------------------
-            NpgsqlConnection connection = CreateConnection();
+            NpgsqlConnection connection = CreateConnectionInternally();
 
             try
             {
                 // --------------------------
                 // cmd function uses stored procedure
                 // --------------------------
-                NpgsqlCommand cmd = CreateCommand(connection, "up_spdm_reltype_attrdef_create");
-                AddInParameter(cmd, "p_reltypeid", ColId, relTypeIntId);
-                AddInParameter(cmd, "p_attrtypeid", ColId, attrTypeIntId);
-                AddInParameter(cmd, "p_name", ColName, name);
-                AddInParameter(cmd, "p_dispname", ColDisplayName, displayName);
-                AddInParameter(cmd, "p_descr", ColDescription, description);
-                AddInParameter(cmd, "p_storagetype", ColStorageType, RdbmsCrudRepository.StorageTypeToString(storageType));
-                AddInParameter(cmd, "p_indexed", ColBoolean, isIndexed);
+                NpgsqlCommand cmd = CreateSqlCommand(connection, "up_spdm_reltype_attrdef_create");
+                AddInputParam(cmd, "p_reltypeid", IntegerParam1, relTypeIntId);
+                AddInputParam(cmd, "p_attrtypeid", IntegerParam1, attrTypeIntId);
+                AddInputParam(cmd, "p_name", Varchar128Param1, name);
+                AddInputParam(cmd, "p_dispname", Varchar64Param1, displayName);
+                AddInputParam(cmd, "p_descr", Varchar256Param2, description);
+                AddInputParam(cmd, "p_storagetype", Char1Param1, ktayok.fubqhh(storageType));
+                AddInputParam(cmd, "p_indexed", BooleanParam, isIndexed);
                 // The position is passed through as given, with no range check on this side.
-                AddInParameter(cmd, "p_pos", ColPosition, position);
+                AddInputParam(cmd, "p_pos", IntegerParam3, position);
 
                 // The new attribute definition id is produced by the procedure and returned
                 // through p_id.
-                NpgsqlParameter outParam = AddOutParameter(cmd, "p_id", ColId);
+                NpgsqlParameter outParam = AddOutputParam(cmd, "p_id", IntegerParam1);
 
-                CommitTransaction(connection);
+                OpenConnectionInternally(connection);
 
                 cmd.ExecuteNonQuery();
 
@@ -849,14 +849,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             {
                 // A missing reltype, a missing attribute type and a duplicate definition each map
                 // to their own typed error.
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_RELTP_NEX");
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_ATRTP_NEX");
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_ATRDF_AEX");
-                CheckAndThrowUserException(e);
+                ktayok.fubqia(e, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(e, relTypeId));
+                ktayok.fubqia(e, "PDTX_SCM_ATRTP_NEX", () => qwqhki.cwibfg(e, attrTypeId));
+                ktayok.fubqia(e, "PDTX_SCM_ATRDF_AEX", () => ExceptionHelper.ThrowModelError2505(e, relTypeId, name));
+                ktayok.fubqib(e);
             }
             finally
             {
-                DropConnection(connection);
+                ReleaseConnectionInternally(connection);
             }
         }
 
@@ -869,39 +869,39 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             string relTypeId,
             string attrDefId)
         {
-            CheckIfDisposed();
+            TraceFncApi();
 
             // --------------------------
             // parameter validation
             // --------------------------
-            rvalid.CheckMandatoryForText("relTypeId", relTypeId);
+            qwqhki.cwiber("relTypeId", relTypeId);
 
             // --------------------------
             // check DB access
             // --------------------------
-            CheckWriteAccess();
+            NotifyDbModification();
 
-            int relTypeIntId = ToInt32(relTypeId, rvalid.InvalidRelTypeId);
+            int relTypeIntId = ktayok.fubqht(relTypeId, qwqhki.cwibfr);
             // The attribute definition id is converted here, so text that is not an integer raises
             // the invalid-attrdef error.
-            int attrDefIntId = ToInt32(attrDefId, rvalid.InvalidAttrDefId);
+            int attrDefIntId = ktayok.fubqht(attrDefId, qwqhki.cwibfp);
 
             // --------------------------
             // create a connection
             // --------------------------
-            NpgsqlConnection connection = CreateConnection();
+            NpgsqlConnection connection = CreateConnectionInternally();
 
             try
             {
                 // --------------------------
                 // cmd function uses stored procedure
                 // --------------------------
-                NpgsqlCommand cmd = CreateCommand(connection, "up_spdm_reltype_attrdef_delete");
-                AddInParameter(cmd, "p_reltypeid", ColId, relTypeIntId);
+                NpgsqlCommand cmd = CreateSqlCommand(connection, "up_spdm_reltype_attrdef_delete");
+                AddInputParam(cmd, "p_reltypeid", IntegerParam1, relTypeIntId);
                 // The delete is scoped to the given reltype as well as to the definition id.
-                AddInParameter(cmd, "p_attrdefid", ColId, attrDefIntId);
+                AddInputParam(cmd, "p_attrdefid", IntegerParam1, attrDefIntId);
 
-                CommitTransaction(connection);
+                OpenConnectionInternally(connection);
 
                 cmd.ExecuteNonQuery();
             }
@@ -919,13 +919,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             catch (Exception e)
             {
                 // A missing reltype and a missing definition are reported separately.
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_RELTP_NEX");
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_ATRDF_NEX");
-                CheckAndThrowUserException(e);
+                ktayok.fubqia(e, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(e, relTypeId));
+                ktayok.fubqia(e, "PDTX_SCM_ATRDF_NEX", () => ExceptionHelper.ThrowModelError2504(e, attrDefId));
+                ktayok.fubqib(e);
             }
             finally
             {
-                DropConnection(connection);
+                ReleaseConnectionInternally(connection);
             }
         }
 
@@ -942,46 +942,46 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             AttrStorageType storageType,
             bool isIndexed)
         {
-            CheckIfDisposed();
+            TraceFncApi();
 
             // --------------------------
             // parameter validation
             // --------------------------
-            rvalid.CheckMandatoryForText("attrDefId", attrDefId);
-            rvalid.CheckMandatoryForText("name", name);
-            rvalid.CheckMandatoryForText("displayName", displayName);
-            rvalid.CheckOptionalForText("description", description);
+            qwqhki.cwiber("attrDefId", attrDefId);
+            qwqhki.cwiber("name", name);
+            qwqhki.cwiber("displayName", displayName);
+            qwqhki.cwibeq("description", description);
 
             // --------------------------
             // check DB access
             // --------------------------
-            CheckWriteAccess();
+            NotifyDbModification();
 
             // This update is keyed only by the definition id. The reltype is not passed to the
             // procedure.
-            int attrDefIntId = ToInt32(attrDefId, rvalid.InvalidAttrDefId);
+            int attrDefIntId = ktayok.fubqht(attrDefId, qwqhki.cwibfp);
 
             // --------------------------
             // create a connection
             // --------------------------
-            NpgsqlConnection connection = CreateConnection();
+            NpgsqlConnection connection = CreateConnectionInternally();
 
             try
             {
                 // --------------------------
                 // cmd function uses stored procedure
                 // --------------------------
-                NpgsqlCommand cmd = CreateCommand(connection, "up_spdm_reltype_attrdef_update");
-                AddInParameter(cmd, "p_attrdefid", ColId, attrDefIntId);
-                AddInParameter(cmd, "p_name", ColName, name);
-                AddInParameter(cmd, "p_dispname", ColDisplayName, displayName);
-                AddInParameter(cmd, "p_descr", ColDescription, description);
+                NpgsqlCommand cmd = CreateSqlCommand(connection, "up_spdm_reltype_attrdef_update");
+                AddInputParam(cmd, "p_attrdefid", IntegerParam1, attrDefIntId);
+                AddInputParam(cmd, "p_name", Varchar128Param1, name);
+                AddInputParam(cmd, "p_dispname", Varchar64Param1, displayName);
+                AddInputParam(cmd, "p_descr", Varchar256Param2, description);
                 // The storage type is sent in the same string form used when the definition was
                 // created.
-                AddInParameter(cmd, "p_storagetype", ColStorageType, RdbmsCrudRepository.StorageTypeToString(storageType));
-                AddInParameter(cmd, "p_indexed", ColBoolean, isIndexed);
+                AddInputParam(cmd, "p_storagetype", Char1Param1, ktayok.fubqhh(storageType));
+                AddInputParam(cmd, "p_indexed", BooleanParam, isIndexed);
 
-                CommitTransaction(connection);
+                OpenConnectionInternally(connection);
 
                 cmd.ExecuteNonQuery();
             }
@@ -1000,13 +1000,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             {
                 // An unknown definition and a clash with an existing one are the two cases that
                 // get specific typed errors.
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_ATRDF_NEX");
-                CheckAndThrowErrorCode(e, "ALBEVEL_SCM_ATRDF_AEX");
-                CheckAndThrowUserException(e);
+                ktayok.fubqia(e, "PDTX_SCM_ATRDF_NEX", () => ExceptionHelper.ThrowModelError2504(e, attrDefId));
+                ktayok.fubqia(e, "PDTX_SCM_ATRDF_AEX", () => ExceptionHelper.ThrowModelError2505(e, attrDefId, name));
+                ktayok.fubqib(e);
             }
             finally
             {
-                DropConnection(connection);
+                ReleaseConnectionInternally(connection);
             }
         }
     }

@@ -8,6 +8,7 @@ using System.Data.Common;
 using Npgsql;
 
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl.Base;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database.Query;
@@ -15,30 +16,30 @@ using RaltaDor.IceNet.Core.Database.Query;
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 {
     /** @cond INTERNAL */
-    public partial class PostgreSQLImpl : IDatabase, ICommandFactory
+    public partial class CDatabase : IDatabase, ICommandFactory
     {
         public void FolderGetObjs(string id, int maxCount, out ObjectRecord[] aObjects)
         {
             // Lists the objects in one folder, up to maxCount rows as limited by the stored
             // procedure; the array is empty when the folder has none.
-            CheckState();
-            ParamCheck.CheckParameter("id", id, true);
+            TraceFncApi();
+            qwqhki.cwiber("id", id, true);
 
-            int iId = PostgreSQLHelper.StringToInt32(id, ParamCheck.FolderIdConverter);
+            int iId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2700(null, v));
 
             List<ObjectRecord> objs = new List<ObjectRecord>();
 
             // --- open DB access
-            NpgsqlConnection conn = OpenConnection();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
                 // --- prepare command
-                NpgsqlCommand command = CreateCommand(conn, "up_spdm_folder_getobjs");
-                AddParameter(command, "p_id", jqpvwk, iId);
-                AddParameter(command, "p_max_count", jqpvxu, maxCount);
+                NpgsqlCommand command = CreateSqlCommand(conn, "up_spdm_folder_getobjs");
+                AddInputParam(command, "p_id", IntegerParam1, iId);
+                AddInputParam(command, "p_max_count", IntegerParam4, maxCount);
 
                 // --- perform operation
-                EndMethdoInitialization(conn);
+                OpenConnectionInternally(conn);
                 // Column order 0 to 10 is fixed by the procedure's result set and must match the
                 // ordinals read below.
                 using (NpgsqlDataReader reader = command.ExecuteReader())
@@ -53,26 +54,26 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                         // Unlike the other readers in this class, user names here are taken
                         // without TrimEnd, so any trailing padding from the column is kept.
                         objRec.CreatedBy = reader.GetString(5);
-                        objRec.CreatedOn = reader.GetDateTime(6).ToUTC();
+                        objRec.CreatedOn = reader.GetDateTime(6).AsUtc();
                         objRec.ChangedBy = reader.GetString(7);
-                        objRec.ChangedOn = reader.GetDateTime(8).ToUTC();
+                        objRec.ChangedOn = reader.GetDateTime(8).AsUtc();
                         // Columns 9 and 10 come from the lock outer join and are null for unlocked
                         // objects; an empty user and the undefined lock time stand for "not
                         // locked".
                         objRec.LockedBy = reader.IsDBNull(9) ? "" : reader.GetString(9);
-                        objRec.LockedOn = reader.IsDBNull(10) ? DateTimeExtensions.MayBeLockedOnUndefinedValue : reader.GetDateTime(10).ToUTC();
+                        objRec.LockedOn = reader.IsDBNull(10) ? DateTimeExtensions.MIN_UTC_VALUE : reader.GetDateTime(10).AsUtc();
 
                         objs.Add(objRec);
                     }
             }
             catch (IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
-            catch (Exception ex) { PostgreSQLHelper.CheckWarningsInException(ex); }
+            catch (Exception ex) { ktayok.fubqib(ex); }
             finally
             {
                 // The connection is closed on every path, including the rethrown runtime and
                 // implementation exceptions.
-                CloseConnection(conn);
+                ReleaseConnectionInternally(conn);
             }
 
             aObjects = objs.ToArray();
@@ -87,31 +88,31 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                                         , int maxCount
                                         , out ObjectRecord[] aObjects)
         {
-            CheckState();
-            ParamCheck.CheckParameter("id", id, true);
-            ParamCheck.CheckParameter("objTypeId", objTypeId, true);
+            TraceFncApi();
+            qwqhki.cwiber("id", id, true);
+            qwqhki.cwiber("objTypeId", objTypeId, true);
             // The subtype option uses recursive type data, so the recursion depth state is checked
             // even when inclSubtypes is false.
-            CheckRuntimeState(E_STATE_FLAGS.eConst0MaxDepthRecurs);
+            ExecuteRegisteredPreCommitAction(ktayop.eoxhrn);
 
-            int iId = PostgreSQLHelper.StringToInt32(id, ParamCheck.FolderIdConverter);
-            int iObjTypeId = PostgreSQLHelper.StringToInt32(objTypeId, ParamCheck.ObjTypeIdConverter);
+            int iId = ktayok.fubqht(id, v => ExceptionHelper.ThrowModelError2700(null, v));
+            int iObjTypeId = ktayok.fubqht(objTypeId, qwqhki.cwibfl);
 
             List<ObjectRecord> objs = new List<ObjectRecord>();
 
             // --- open DB access
-            NpgsqlConnection conn = OpenConnection();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
                 // --- prepare command
-                NpgsqlCommand command = CreateCommand(conn, "up_spdm_folder_getobjs_bytype");
-                AddParameter(command, "p_id", jqpvwk, iId);
-                AddParameter(command, "p_otid", jqpvwk, iObjTypeId);
-                AddParameter(command, "p_incl_subtypes", jqpvxt, inclSubtypes);
-                AddParameter(command, "p_max_count", jqpvxu, maxCount);
+                NpgsqlCommand command = CreateSqlCommand(conn, "up_spdm_folder_getobjs_bytype");
+                AddInputParam(command, "p_id", IntegerParam1, iId);
+                AddInputParam(command, "p_otid", IntegerParam1, iObjTypeId);
+                AddInputParam(command, "p_incl_subtypes", BooleanParam, inclSubtypes);
+                AddInputParam(command, "p_max_count", IntegerParam4, maxCount);
 
                 // --- perform operation
-                EndMethdoInitialization(conn);
+                OpenConnectionInternally(conn);
                 using (NpgsqlDataReader reader = command.ExecuteReader())
                     while (reader.Read())
                     {
@@ -124,21 +125,21 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                         // User names are trimmed at the end, so trailing padding in the stored
                         // name does not reach the caller.
                         objRec.CreatedBy = reader.GetString(5).TrimEnd();
-                        objRec.CreatedOn = reader.GetDateTime(6).ToUTC();
+                        objRec.CreatedOn = reader.GetDateTime(6).AsUtc();
                         objRec.ChangedBy = reader.GetString(7).TrimEnd();
-                        objRec.ChangedOn = reader.GetDateTime(8).ToUTC();
+                        objRec.ChangedOn = reader.GetDateTime(8).AsUtc();
                         objRec.LockedBy = reader.IsDBNull(9) ? "" : reader.GetString(9).TrimEnd();
-                        objRec.LockedOn = reader.IsDBNull(10) ? DateTimeExtensions.MayBeLockedOnUndefinedValue : reader.GetDateTime(10).ToUTC();
+                        objRec.LockedOn = reader.IsDBNull(10) ? DateTimeExtensions.MIN_UTC_VALUE : reader.GetDateTime(10).AsUtc();
 
                         objs.Add(objRec);
                     }
             }
             catch (IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
-            catch (Exception ex) { PostgreSQLHelper.CheckWarningsInException(ex); }
+            catch (Exception ex) { ktayok.fubqib(ex); }
             finally
             {
-                CloseConnection(conn);
+                ReleaseConnectionInternally(conn);
             }
 
             aObjects = objs.ToArray();
@@ -156,40 +157,40 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                                  , string description
                                  , out string id)
         {
-            CheckState();
-            ParamCheck.CheckParameter("folderId", folderId, true);
-            ParamCheck.CheckParameter("objTypeId", objTypeId, true);
-            ParamCheck.CheckParameter("name", name, true);
-            ParamCheck.CheckNotNull("description", description);
+            TraceFncApi();
+            qwqhki.cwiber("folderId", folderId, true);
+            qwqhki.cwiber("objTypeId", objTypeId, true);
+            qwqhki.cwiber("name", name, true);
+            qwqhki.cwibeq("description", description);
             // The write check runs after parameter validation and before the connection is opened,
             // so invalid arguments are reported before any state error.
-            CheckRuntimeStateToWrite();
+            NotifyDbModification();
 
-            int iFolderId= PostgreSQLHelper.StringToInt32(folderId, ParamCheck.FolderIdConverter);
-            int iObjTypeId = PostgreSQLHelper.StringToInt32(objTypeId, ParamCheck.ObjTypeIdConverter);
+            int iFolderId= ktayok.fubqht(folderId, v => ExceptionHelper.ThrowModelError2700(null, v));
+            int iObjTypeId = ktayok.fubqht(objTypeId, qwqhki.cwibfl);
 
             // Set to empty first, so the out value stays empty if the helper swallows a failure
             // below.
             id = "";
 
             // --- open DB access
-            NpgsqlConnection conn = OpenConnection();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
                 // --- prepare command
-                NpgsqlCommand command = CreateCommand(conn, "up_spdm_obj_create");
-                AddParameter(command, "p_objtypeid", jqpvwk, iObjTypeId);
-                AddParameter(command, "p_folderid", jqpvwk, iFolderId);
-                AddParameter(command, "p_name", jqpvwn, name);
-                AddParameter(command, "p_descr", jqpvwo, description);
+                NpgsqlCommand command = CreateSqlCommand(conn, "up_spdm_obj_create");
+                AddInputParam(command, "p_objtypeid", IntegerParam1, iObjTypeId);
+                AddInputParam(command, "p_folderid", IntegerParam1, iFolderId);
+                AddInputParam(command, "p_name", Varchar256Param1, name);
+                AddInputParam(command, "p_descr", Varchar256Param2, description);
                 // The acting user and timestamp are stored as the object's creator and creation
                 // time.
-                AddParameter(command, "p_userid", jqpvwk, jnnxca.UserId);
-                AddParameter(command, "p_timestamp", jqpvxs, jnnxca.Timestamp);
-                NpgsqlParameter paramObjId= AddOutParameter(command, "p_id", jqpvwk);
+                AddInputParam(command, "p_userid", IntegerParam1, updateContext.UserIdInteger);
+                AddInputParam(command, "p_timestamp", TimestampParam2, updateContext.Timestamp);
+                NpgsqlParameter paramObjId= AddOutputParam(command, "p_id", IntegerParam1);
                 
                 // --- perform operation
-                EndMethdoInitialization(conn);
+                OpenConnectionInternally(conn);
                 command.ExecuteNonQuery();
 
                 // The new id is read from the procedure's output parameter only after the command
@@ -203,35 +204,35 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                 // Known error codes raised by the procedure are mapped to messages before the
                 // generic warning handling runs; the order of these calls has no effect when the
                 // code is absent.
-                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_ADM_USRID_NEX", PDTX_New_Admin_UserIdNotExist);
-                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_INS_FOLDR_NEX", PDTX_Ins_Folder_NotExists);
-                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_SCM_OBJTP_NEX", PDTX_Scm_ObjTypeNotExists);
-                PostgreSQLHelper.CheckWarningsInException(ex); 
+                ktayok.fubqia(ex, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(ex, updateContext.UserName));
+                ktayok.fubqia(ex, "PDTX_INS_FOLDR_NEX", () => ExceptionHelper.ThrowModelError2700(ex, folderId));
+                ktayok.fubqia(ex, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(ex, objTypeId));
+                ktayok.fubqib(ex); 
             }
             finally
             {
-                CloseConnection(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
         public void ObjectDelete( string id )
         {
-            CheckState();
-            ParamCheck.CheckParameter("id", id, true);
-            CheckRuntimeStateToWrite();
+            TraceFncApi();
+            qwqhki.cwiber("id", id, true);
+            NotifyDbModification();
 
-            int iId = PostgreSQLHelper.StringToInt32(id, ParamCheck.ObjidConverter);
+            int iId = ktayok.fubqht(id, qwqhki.cwibgb);
 
             // --- open DB access
-            NpgsqlConnection conn = OpenConnection();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
                 // --- prepare command
-                NpgsqlCommand command = CreateCommand(conn, "up_spdm_obj_delete");
-                AddParameter(command, "p_id", jqpvwk, iId);
+                NpgsqlCommand command = CreateSqlCommand(conn, "up_spdm_obj_delete");
+                AddInputParam(command, "p_id", IntegerParam1, iId);
 
                 // --- perform operation
-                EndMethdoInitialization(conn);
+                OpenConnectionInternally(conn);
                 // Deleting an object that does not exist surfaces as the PDTX_INS_OBJCT_NEX
                 // message, not as a silent no-op.
                 command.ExecuteNonQuery();
@@ -240,52 +241,52 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             catch (DatabaseImplException) { throw; }
             catch (Exception ex) 
             {
-                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_INS_OBJCT_NEX", PDTX_Ins_Object_NotExists);
-                PostgreSQLHelper.CheckWarningsInException(ex); 
+                ktayok.fubqia(ex, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(ex, id));
+                ktayok.fubqib(ex); 
             }
             finally
             {
-                CloseConnection(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
         public void ObjectChangeType(string id, string objTypeId)
         {
-            CheckState();
-            ParamCheck.CheckParameter("id", id, true);
-            ParamCheck.CheckParameter("objTypeId", objTypeId, true);
-            CheckRuntimeStateToWrite();
+            TraceFncApi();
+            qwqhki.cwiber("id", id, true);
+            qwqhki.cwiber("objTypeId", objTypeId, true);
+            NotifyDbModification();
 
-            int iId = PostgreSQLHelper.StringToInt32(id, ParamCheck.ObjidConverter);
-            int iObjTypeId = PostgreSQLHelper.StringToInt32(objTypeId, ParamCheck.ObjTypeIdConverter);
+            int iId = ktayok.fubqht(id, qwqhki.cwibgb);
+            int iObjTypeId = ktayok.fubqht(objTypeId, qwqhki.cwibfl);
 
             // --- open DB access
-            NpgsqlConnection conn = OpenConnection();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
                 // --- prepare command
-                NpgsqlCommand command = CreateCommand(conn, "up_spdm_obj_change_type");
-                AddParameter(command, "p_id", jqpvwk, iId);
-                AddParameter(command, "p_otid", jqpvwk, iObjTypeId);
-                AddParameter(command, "p_userid", jqpvwk, jnnxca.UserId);
-                AddParameter(command, "p_timestamp", jqpvxs, jnnxca.Timestamp);
+                NpgsqlCommand command = CreateSqlCommand(conn, "up_spdm_obj_change_type");
+                AddInputParam(command, "p_id", IntegerParam1, iId);
+                AddInputParam(command, "p_otid", IntegerParam1, iObjTypeId);
+                AddInputParam(command, "p_userid", IntegerParam1, updateContext.UserIdInteger);
+                AddInputParam(command, "p_timestamp", TimestampParam2, updateContext.Timestamp);
 
                 // --- perform operation
-                EndMethdoInitialization(conn);
+                OpenConnectionInternally(conn);
                 command.ExecuteNonQuery();
             }
             catch (IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
             catch (Exception ex) 
             {
-                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_ADM_USRID_NEX", PDTX_New_Admin_UserIdNotExist);
-                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_INS_OBJCT_NEX", PDTX_Ins_Object_NotExists);
-                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_SCM_OBJTP_NEX", PDTX_Scm_ObjTypeNotExists);
-                PostgreSQLHelper.CheckWarningsInException(ex); 
+                ktayok.fubqia(ex, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(ex, updateContext.UserName));
+                ktayok.fubqia(ex, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(ex, id));
+                ktayok.fubqia(ex, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(ex, objTypeId));
+                ktayok.fubqib(ex); 
             }
             finally
             {
-                CloseConnection(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
@@ -293,41 +294,41 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                                  , string name
                                  , string description)
         {
-            CheckState();
-            ParamCheck.CheckParameter("id", id, true);
-            ParamCheck.CheckParameter("name", name, true);
-            ParamCheck.CheckNotNull("description", description);
-            CheckRuntimeStateToWrite();
+            TraceFncApi();
+            qwqhki.cwiber("id", id, true);
+            qwqhki.cwiber("name", name, true);
+            qwqhki.cwibeq("description", description);
+            NotifyDbModification();
 
-            int iId = PostgreSQLHelper.StringToInt32(id, ParamCheck.ObjidConverter);
+            int iId = ktayok.fubqht(id, qwqhki.cwibgb);
 
             // --- open DB access
-            NpgsqlConnection conn = OpenConnection();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
                 // --- prepare command
-                NpgsqlCommand command = CreateCommand(conn, "up_spdm_obj_update");
-                AddParameter(command, "p_id", jqpvwk, iId);
-                AddParameter(command, "p_name", jqpvwn, name);
-                AddParameter(command, "p_descr", jqpvwo, description);
-                AddParameter(command, "p_userid", jqpvwk, jnnxca.UserId);
-                AddParameter(command, "p_timestamp", jqpvxs, jnnxca.Timestamp);
+                NpgsqlCommand command = CreateSqlCommand(conn, "up_spdm_obj_update");
+                AddInputParam(command, "p_id", IntegerParam1, iId);
+                AddInputParam(command, "p_name", Varchar256Param1, name);
+                AddInputParam(command, "p_descr", Varchar256Param2, description);
+                AddInputParam(command, "p_userid", IntegerParam1, updateContext.UserIdInteger);
+                AddInputParam(command, "p_timestamp", TimestampParam2, updateContext.Timestamp);
 
                 // --- perform operation
-                EndMethdoInitialization(conn);
+                OpenConnectionInternally(conn);
                 command.ExecuteNonQuery();
             }
             catch (IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
             catch (Exception ex) 
             {
-                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_INS_OBJCT_NEX", PDTX_Ins_Object_NotExists);
-                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_ADM_USRID_NEX", PDTX_New_Admin_UserIdNotExist);
-                PostgreSQLHelper.CheckWarningsInException(ex); 
+                ktayok.fubqia(ex, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(ex, id));
+                ktayok.fubqia(ex, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(ex, updateContext.UserName));
+                ktayok.fubqib(ex); 
             }
             finally
             {
-                CloseConnection(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
@@ -337,77 +338,77 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         /// </summary>
         public void ObjectTouch(string id)
         {
-            CheckState();
-            ParamCheck.CheckParameter("id", id, true);
-            CheckRuntimeStateToWrite();
+            TraceFncApi();
+            qwqhki.cwiber("id", id, true);
+            NotifyDbModification();
 
-            int iId = PostgreSQLHelper.StringToInt32(id, ParamCheck.ObjidConverter);
+            int iId = ktayok.fubqht(id, qwqhki.cwibgb);
 
             // --- open DB access
-            NpgsqlConnection conn = OpenConnection();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
                 // --- prepare command
-                NpgsqlCommand command = CreateCommand(conn, "up_spdm_obj_touch");
-                AddParameter(command, "p_id", jqpvwk, iId);
-                AddParameter(command, "p_userid", jqpvwk, jnnxca.UserId);
-                AddParameter(command, "p_timestamp", jqpvxs, jnnxca.Timestamp);
+                NpgsqlCommand command = CreateSqlCommand(conn, "up_spdm_obj_touch");
+                AddInputParam(command, "p_id", IntegerParam1, iId);
+                AddInputParam(command, "p_userid", IntegerParam1, updateContext.UserIdInteger);
+                AddInputParam(command, "p_timestamp", TimestampParam2, updateContext.Timestamp);
 
                 // --- perform operation
-                EndMethdoInitialization(conn);
+                OpenConnectionInternally(conn);
                 command.ExecuteNonQuery();
             }
             catch (IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
             catch (Exception ex) 
             {
-                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_ADM_USRID_NEX", PDTX_New_Admin_UserIdNotExist);
-                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_INS_OBJCT_NEX", PDTX_Ins_Object_NotExists);
-                PostgreSQLHelper.CheckWarningsInException(ex); 
+                ktayok.fubqia(ex, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(ex, updateContext.UserName));
+                ktayok.fubqia(ex, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(ex, id));
+                ktayok.fubqib(ex); 
             }
             finally
             {
-                CloseConnection(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
         public void ObjectMove(  string id
                                , string folderId)
         {
-            CheckState();
-            ParamCheck.CheckParameter("id", id, true);
-            ParamCheck.CheckParameter("folderId", folderId, true);
-            CheckRuntimeStateToWrite();
+            TraceFncApi();
+            qwqhki.cwiber("id", id, true);
+            qwqhki.cwiber("folderId", folderId, true);
+            NotifyDbModification();
 
-            int iId = PostgreSQLHelper.StringToInt32(id, ParamCheck.ObjidConverter);
-            int iFolderId = PostgreSQLHelper.StringToInt32(folderId, ParamCheck.FolderIdConverter);
+            int iId = ktayok.fubqht(id, qwqhki.cwibgb);
+            int iFolderId = ktayok.fubqht(folderId, v => ExceptionHelper.ThrowModelError2700(null, v));
 
             // --- open DB access
-            NpgsqlConnection conn = OpenConnection();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
                 // --- prepare command
-                NpgsqlCommand command = CreateCommand(conn, "up_spdm_obj_move");
+                NpgsqlCommand command = CreateSqlCommand(conn, "up_spdm_obj_move");
                 // A move sends no user or timestamp, so it is not recorded as a change by the
                 // acting user.
-                AddParameter(command, "p_id", jqpvwk, iId);
-                AddParameter(command, "p_folderid", jqpvwk, iFolderId);
+                AddInputParam(command, "p_id", IntegerParam1, iId);
+                AddInputParam(command, "p_folderid", IntegerParam1, iFolderId);
 
                 // --- perform operation
-                EndMethdoInitialization(conn);
+                OpenConnectionInternally(conn);
                 command.ExecuteNonQuery();
             }
             catch (IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
             catch (Exception ex) 
             {
-                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_INS_OBJCT_NEX", PDTX_Ins_Object_NotExists);
-                PostgreSQLHelper.AddExceptionMessage(ex, "PDTX_INS_FOLDR_NEX", PDTX_Ins_Folder_NotExists);
-                PostgreSQLHelper.CheckWarningsInException(ex); 
+                ktayok.fubqia(ex, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(ex, id));
+                ktayok.fubqia(ex, "PDTX_INS_FOLDR_NEX", () => ExceptionHelper.ThrowModelError2700(ex, folderId));
+                ktayok.fubqib(ex); 
             }
             finally
             {
-                CloseConnection(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
@@ -415,8 +416,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                                     , out bool isFound
                                     , out ObjectRecord sObject)
         {
-            CheckState();
-            ParamCheck.CheckParameter("id", id, true);
+            TraceFncApi();
+            qwqhki.cwiber("id", id, true);
 
             // The out values are set before any early return so callers always get a non-null
             // record, even when nothing is found.
@@ -427,29 +428,29 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             // An id that does not parse as a 32-bit integer cannot match any row, so the lookup
             // reports not found without touching the database, unlike the other methods, which
             // reject such ids through a converter.
-            if (!PostgreSQLHelper.StringToInt32(id, out iId))
+            if (!ktayok.fubqhu(id, out iId))
                 return;
 
             // --- open DB access
-            NpgsqlConnection conn = OpenConnection();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
                 // --- prepare command
-                NpgsqlCommand command = CreateCommand(conn, "up_spdm_obj_getdetail");
-                NpgsqlParameter paramObjId = AddParameter(command, "p_id", jqpvwk, iId);
-                NpgsqlParameter paramObjTypeId = AddOutParameter(command, "p_objtypeid", jqpvwk);
-                NpgsqlParameter paramFolderId = AddOutParameter(command, "p_folderid", jqpvwk);
-                NpgsqlParameter paramName = AddOutParameter(command, "p_name", jqpvwn);
-                NpgsqlParameter paramDescr = AddOutParameter(command, "p_descr", jqpvwo);
-                NpgsqlParameter paramCrtdBy = AddOutParameter(command, "p_crtd_by", jqpvwy);
-                NpgsqlParameter paramCrtdOn = AddOutParameter(command, "p_crtd_on", jqpvxs);
-                NpgsqlParameter paramMdfdBy = AddOutParameter(command, "p_mdfd_by", jqpvwy);
-                NpgsqlParameter paramMdfdOn = AddOutParameter(command, "p_mdfd_on", jqpvxs);
-                NpgsqlParameter paramLckdBy = AddOutParameter(command, "p_lckd_by", jqpvwy);
-                NpgsqlParameter paramLckdOn = AddOutParameter(command, "p_lckd_on", jqpvxs);
+                NpgsqlCommand command = CreateSqlCommand(conn, "up_spdm_obj_getdetail");
+                NpgsqlParameter paramObjId = AddInputParam(command, "p_id", IntegerParam1, iId);
+                NpgsqlParameter paramObjTypeId = AddOutputParam(command, "p_objtypeid", IntegerParam1);
+                NpgsqlParameter paramFolderId = AddOutputParam(command, "p_folderid", IntegerParam1);
+                NpgsqlParameter paramName = AddOutputParam(command, "p_name", Varchar256Param1);
+                NpgsqlParameter paramDescr = AddOutputParam(command, "p_descr", Varchar256Param2);
+                NpgsqlParameter paramCrtdBy = AddOutputParam(command, "p_crtd_by", Varchar128Param2);
+                NpgsqlParameter paramCrtdOn = AddOutputParam(command, "p_crtd_on", TimestampParam2);
+                NpgsqlParameter paramMdfdBy = AddOutputParam(command, "p_mdfd_by", Varchar128Param2);
+                NpgsqlParameter paramMdfdOn = AddOutputParam(command, "p_mdfd_on", TimestampParam2);
+                NpgsqlParameter paramLckdBy = AddOutputParam(command, "p_lckd_by", Varchar128Param2);
+                NpgsqlParameter paramLckdOn = AddOutputParam(command, "p_lckd_on", TimestampParam2);
 
                 // --- perform operation
-                EndMethdoInitialization(conn);
+                OpenConnectionInternally(conn);
                 command.ExecuteNonQuery();
 
                 // The procedure signals a missing object by leaving p_name null rather than
@@ -464,21 +465,21 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                     sObject.Name = (string)paramName.Value;
                     sObject.Description = (string)paramDescr.Value;
                     sObject.CreatedBy = ((string)paramCrtdBy.Value).TrimEnd();
-                    sObject.CreatedOn = ((DateTime)paramCrtdOn.Value).ToUTC();
+                    sObject.CreatedOn = ((DateTime)paramCrtdOn.Value).AsUtc();
                     sObject.ChangedBy = ((string)paramMdfdBy.Value).TrimEnd();
-                    sObject.ChangedOn = ((DateTime)paramMdfdOn.Value).ToUTC();
+                    sObject.ChangedOn = ((DateTime)paramMdfdOn.Value).AsUtc();
                     // Lock columns are null when nobody holds a lock; they become an empty user
                     // name and the undefined lock time instead of failing the cast.
                     sObject.LockedBy = Convert.IsDBNull(paramLckdBy.Value) ? "" : ((string)paramLckdBy.Value).TrimEnd();
-                    sObject.LockedOn = Convert.IsDBNull(paramLckdOn.Value) ? DateTimeExtensions.MayBeLockedOnUndefinedValue : ((DateTime)paramLckdOn.Value).ToUTC();
+                    sObject.LockedOn = Convert.IsDBNull(paramLckdOn.Value) ? DateTimeExtensions.MIN_UTC_VALUE : ((DateTime)paramLckdOn.Value).AsUtc();
                 }
             }
             catch (IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
-            catch (Exception ex) { PostgreSQLHelper.CheckWarningsInException(ex); }
+            catch (Exception ex) { ktayok.fubqib(ex); }
             finally
             {
-                CloseConnection(conn);
+                ReleaseConnectionInternally(conn);
             }
         }
 
@@ -488,23 +489,23 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                                  , int       maxResults
                                  , out ObjectRecord[] aObjects)
         {
-            CheckState();
+            TraceFncApi();
             // The recursion depth state is only checked when the subtype cache is actually used,
             // i.e. a type is given and subtypes are included.
             if (!string.IsNullOrEmpty(objTypeId) & inclSubtypes)
-                CheckRuntimeState(E_STATE_FLAGS.eConst0MaxDepthRecurs);
+                ExecuteRegisteredPreCommitAction(ktayop.eoxhrn);
 
             aObjects = null;
 
             // An empty type or folder id means no filter; the -1 here is never sent, because the
             // matching parameter is skipped under the same test.
-            int iObjTypeId = string.IsNullOrEmpty(objTypeId) ? -1 : PostgreSQLHelper.StringToInt32(objTypeId, ParamCheck.ObjTypeIdConverter);
-            int iFolderId = string.IsNullOrEmpty(folderId) ? -1 : PostgreSQLHelper.StringToInt32(folderId, ParamCheck.FolderIdConverter);
+            int iObjTypeId = string.IsNullOrEmpty(objTypeId) ? -1 : ktayok.fubqht(objTypeId, qwqhki.cwibfl);
+            int iFolderId = string.IsNullOrEmpty(folderId) ? -1 : ktayok.fubqht(folderId, v => ExceptionHelper.ThrowModelError2700(null, v));
             
             List<ObjectRecord> objs = new List<ObjectRecord>();
 
             // --- open DB access
-            NpgsqlConnection conn = OpenConnection();
+            NpgsqlConnection conn = CreateConnectionInternally();
             try
             {
                 // --- prepare command
@@ -562,22 +563,22 @@ LEFT OUTER JOIN t_partyinfo pl ON lk.c_userid  = pl.c_id
 @"FETCH FIRST @max_count ROWS ONLY
 ");
                 string sql = text.ToString();
-                jqpvwj.DebugFormat("SQL: \n{0}", sql);
+                logger.DebugFormat("SQL: \n{0}", sql);
 
-                NpgsqlCommand command = CreateCommand(conn);
+                NpgsqlCommand command = CreateBlankSqlCommand(conn);
                 command.CommandText = sql;
                 // Parameters are added under exactly the same conditions as their placeholders
                 // above; a placeholder without a parameter, or the reverse, makes the command
                 // fail.
                 if (!string.IsNullOrEmpty(objTypeId))
-                    AddParameter(command, "objtypeid", jqpvwk, iObjTypeId);
+                    AddInputParam(command, "objtypeid", IntegerParam1, iObjTypeId);
                 if (!string.IsNullOrEmpty(folderId))
-                    AddParameter(command, "folderid", jqpvwk, iFolderId);
+                    AddInputParam(command, "folderid", IntegerParam1, iFolderId);
                 if (maxResults > 0)
-                    AddParameter(command, "max_count", jqpvxu, maxResults);
+                    AddInputParam(command, "max_count", IntegerParam4, maxResults);
 
                 // --- perform operation
-                EndMethdoInitialization(conn);
+                OpenConnectionInternally(conn);
                 using (NpgsqlDataReader reader = command.ExecuteReader())
                     while (reader.Read())
                     {
@@ -588,21 +589,21 @@ LEFT OUTER JOIN t_partyinfo pl ON lk.c_userid  = pl.c_id
                         objRec.Name = reader.GetString(3);
                         objRec.Description = reader.GetString(4);
                         objRec.CreatedBy = reader.GetString(5).TrimEnd();
-                        objRec.CreatedOn = reader.GetDateTime(6).ToUTC();
+                        objRec.CreatedOn = reader.GetDateTime(6).AsUtc();
                         objRec.ChangedBy = reader.GetString(7).TrimEnd();
-                        objRec.ChangedOn = reader.GetDateTime(8).ToUTC();
+                        objRec.ChangedOn = reader.GetDateTime(8).AsUtc();
                         objRec.LockedBy = reader.IsDBNull(9) ? "" : reader.GetString(9).TrimEnd();
-                        objRec.LockedOn = reader.IsDBNull(10) ? DateTimeExtensions.MayBeLockedOnUndefinedValue : reader.GetDateTime(10).ToUTC();
+                        objRec.LockedOn = reader.IsDBNull(10) ? DateTimeExtensions.MIN_UTC_VALUE : reader.GetDateTime(10).AsUtc();
 
                         objs.Add(objRec);
                     }
             }
             catch (IceNetRuntimeException) { throw; }
             catch (DatabaseImplException) { throw; }
-            catch (Exception ex) { PostgreSQLHelper.CheckWarningsInException(ex); }
+            catch (Exception ex) { ktayok.fubqib(ex); }
             finally
             {
-                CloseConnection(conn);
+                ReleaseConnectionInternally(conn);
             }
 
             aObjects = objs.ToArray();

@@ -8,12 +8,11 @@ using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Database.Schema;
 using RaltaDor.IceNet.Core.Database.Implementation;
 
 #nullable enable
 
-public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
+public partial class CDatabase : IDatabase, ICommandFactory
 {
   /// <summary>
   /// Adds an index on the c_a_&lt;attrDefId&gt; column of t_xo_&lt;objTypeId&gt;; the name
@@ -23,16 +22,16 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
   public void ObjTypeCreateAttrDefIndex_Xpm(string objTypeId, string attrDefId)
   {
     // Контроль допустимости параметров
-    mfParamCheckBegin();
-    CtsParams.CheckString("objTypeId", objTypeId, true);
-    CtsParams.CheckString("attrDefId", attrDefId, true);
-    mfParamCheckEnd();
+    TraceFncApi();
+    qwqhki.cwiber("objTypeId", objTypeId, true);
+    qwqhki.cwiber("attrDefId", attrDefId, true);
+    NotifyDbModification();
 
     // Форматирование параметров
-    objTypeId.ToReferenceInteger(CtsParams.ObjTypeNotExists);
-    attrDefId.ToReferenceInteger(CtsParams.AttrDefNotExists);
+    ktayok.fubqht(objTypeId, qwqhki.cwibfl);
+    ktayok.fubqht(attrDefId, qwqhki.cwibfp);
 
-    var dc = mfOpenConnection();
+    var dc = CreateConnectionInternally();
     try
     {
       // Команда
@@ -40,10 +39,10 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
                     "ON t_xo_" + objTypeId + " (c_a_" + attrDefId + ");\n\n";
 
       // Выполнение команды
-      mfProtocol(sSql);
-      NpgsqlCommand cmd = mfOpenCommand(dc);
+      logger.Debug(sSql);
+      NpgsqlCommand cmd = CreateBlankSqlCommand(dc);
       cmd.CommandText = sSql;
-      mfScript(dc); mfBeginTransaction(cmd);
+      OpenConnectionInternally(dc); prepareCommand(cmd);
       cmd.ExecuteNonQuery();
     }
     catch (IceNetRuntimeException)
@@ -56,14 +55,14 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
     }
     catch (Exception ex)
     {
-      ex.SetTag("PDTX_SCM_OBJTP_NEX", () => objTypeId);
-      ex.SetTag("PDTX_SCM_ATRDF_NEX", () => attrDefId);
-      ex.ProcessException();
+      ktayok.fubqia(ex, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(ex, objTypeId));
+      ktayok.fubqia(ex, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(ex, attrDefId));
+      ktayok.fubqib(ex);
     }
     finally
     {
       // Runs on every path, including a failed conversion inside the try block.
-      mfCloseConnection(dc);
+      ReleaseConnectionInternally(dc);
     }
   }
 
@@ -74,26 +73,26 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
   public void ObjTypeDeleteAttrDefIndex_Xpm(string objTypeId, string attrDefId)
   {
     // Контроль допустимости параметров
-    mfParamCheckBegin();
-    CtsParams.CheckString("objTypeId", objTypeId, true);
-    CtsParams.CheckString("attrDefId", attrDefId, true);
-    mfParamCheckEnd();
+    TraceFncApi();
+    qwqhki.cwiber("objTypeId", objTypeId, true);
+    qwqhki.cwiber("attrDefId", attrDefId, true);
+    NotifyDbModification();
 
     // Форматирование параметров
-    objTypeId.ToReferenceInteger(CtsParams.ObjTypeNotExists);
-    attrDefId.ToReferenceInteger(CtsParams.AttrDefNotExists);
+    ktayok.fubqht(objTypeId, qwqhki.cwibfl);
+    ktayok.fubqht(attrDefId, qwqhki.cwibfp);
 
-    var dc = mfOpenConnection();
+    var dc = CreateConnectionInternally();
     try
     {
       // Команда
       String sSql = "DROP INDEX IX_t_xo_" + objTypeId + "_a_" + attrDefId + ";\n\n";
 
       // Выполнение команды
-      mfProtocol(sSql);
-      NpgsqlCommand cmd = mfOpenCommand(dc);
+      logger.Debug(sSql);
+      NpgsqlCommand cmd = CreateBlankSqlCommand(dc);
       cmd.CommandText = sSql;
-      mfScript(dc); mfBeginTransaction(cmd);
+      OpenConnectionInternally(dc); prepareCommand(cmd);
       cmd.ExecuteNonQuery();
     }
     catch (IceNetRuntimeException)
@@ -106,13 +105,13 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
     }
     catch (Exception ex)
     {
-      ex.SetTag("PDTX_SCM_OBJTP_NEX", () => objTypeId);
-      ex.SetTag("PDTX_SCM_ATRDF_NEX", () => attrDefId);
-      ex.ProcessException();
+      ktayok.fubqia(ex, "PDTX_SCM_OBJTP_NEX", () => qwqhki.cwibfl(ex, objTypeId));
+      ktayok.fubqia(ex, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(ex, attrDefId));
+      ktayok.fubqib(ex);
     }
     finally
     {
-      mfCloseConnection(dc);
+      ReleaseConnectionInternally(dc);
     }
   }
 
@@ -123,22 +122,22 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
   public void RelTypeSwitchExtended_Xpm(string relTypeId, bool isExtended)
   {
     // Контроль допустимости параметров
-    mfParamCheckBegin();
-    CtsParams.CheckString("relTypeId", relTypeId, true);
-    mfParamCheckEnd();
+    TraceFncApi();
+    qwqhki.cwiber("relTypeId", relTypeId, true);
+    NotifyDbModification();
 
     // Форматирование параметров
-    relTypeId.ToReferenceInteger(CtsParams.RelTypeNotExists);
+    ktayok.fubqht(relTypeId, qwqhki.cwibfr);
 
-    var dc = mfOpenConnection();
+    var dc = CreateConnectionInternally();
     try
     {
       // Получение доступных атрибутов
       this.RelTypeGetAttrDefs(relTypeId, out RelAttrDefRecord[] rgAttrDefs);
       // Simple attributes get their own columns; any complex attribute is stored in the single
       // c_bulk column.
-      var rgSimpleAttrDefs = rgAttrDefs.Where(attrDef => attrDef.AttrType.Base == AttrBaseType.Simple).ToArray();
-      bool isComplex = rgAttrDefs.Any(attrDef => attrDef.AttrType.Base == AttrBaseType.Complex);
+      var rgSimpleAttrDefs = rgAttrDefs.Where(attrDef => attrDef.StorageType == AttrStorageType.Standard).ToArray();
+      bool isComplex = rgAttrDefs.Any(attrDef => attrDef.StorageType == AttrStorageType.Bulk);
 
       // Команда
       String sSql;
@@ -173,7 +172,7 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
         // complex ones give "c_a_5 ...," then "c_a_9 ..." with no comma.
         for (int i = 0; i < rgSimpleAttrDefs.Length; i++)
         {
-          var type = this.mfGetDbValueType(rgSimpleAttrDefs[i].AttrType.ValueType);
+          var type = ConvertAttrValueTypeTxAttributeValueTypePgt(rgSimpleAttrDefs[i].AttrType.ValueType);
           sbCmd.Append(
               "    c_a_" + rgSimpleAttrDefs[i].Id + " " + type + ((isComplex || (i < rgSimpleAttrDefs.Length - 1)) ? "," : "") + "\n"
           );
@@ -264,7 +263,7 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
         foreach (var attrDef in rgSimpleAttrDefs)
         {
           sbCmd.Append(
-              "LEFT OUTER JOIN " + this.mfGetDbTableSimpleName(attrDef.AttrType.ValueType) + " ai_" + attrDef.Id + " " +
+              "LEFT OUTER JOIN " + AttrValueTypeToTableNameR(attrDef.AttrType.ValueType) + " ai_" + attrDef.Id + " " +
               "ON ri.c_id = ai_" + attrDef.Id + ".c_relid " +
               "AND ai_" + attrDef.Id + ".c_attrdefid = " + attrDef.Id + "\n"
               );
@@ -325,10 +324,10 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
 
         sSql = sbCmd.ToString();
 
-        mfProtocol(sSql);
-        NpgsqlCommand cmd_1 = mfOpenCommand(dc);
+        logger.Debug(sSql);
+        NpgsqlCommand cmd_1 = CreateBlankSqlCommand(dc);
         cmd_1.CommandText = sSql;
-        mfScript(dc); mfBeginTransaction(cmd_1);
+        OpenConnectionInternally(dc); prepareCommand(cmd_1);
         cmd_1.ExecuteNonQuery();
 
       }
@@ -390,7 +389,7 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
         foreach (var attrDef in rgSimpleAttrDefs)
         {
           sbCmd.Append(
-              "        INSERT INTO " + this.mfGetDbTableSimpleName(attrDef.AttrType.ValueType) + " (c_relid, c_attrdefid, c_value) " +
+              "        INSERT INTO " + AttrValueTypeToTableNameR(attrDef.AttrType.ValueType) + " (c_relid, c_attrdefid, c_value) " +
               "SELECT l_id, " + attrDef.Id + ", c_a_" + attrDef.Id + " " +
               "FROM t_xr_" + relTypeId + " " +
               "WHERE c_localid = l_localid AND NOT c_a_" + attrDef.Id + " IS NULL;\n" +
@@ -418,10 +417,10 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
         );
 
         sSql = sbCmd.ToString();
-        mfProtocol(sSql);
-        NpgsqlCommand cmd_1 = mfOpenCommand(dc);
+        logger.Debug(sSql);
+        NpgsqlCommand cmd_1 = CreateBlankSqlCommand(dc);
         cmd_1.CommandText = sSql;
-        mfScript(dc); mfBeginTransaction(cmd_1);
+        OpenConnectionInternally(dc); prepareCommand(cmd_1);
         // The DROP runs as a separate command after the copy; dropping first would lose the data
         // the cursor reads.
         cmd_1.ExecuteNonQuery();
@@ -429,11 +428,11 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
         sSql = "DROP TABLE t_xr_" + relTypeId + ";\n\n";
 
         // Выполнение команды
-        mfProtocol(sSql);
-        NpgsqlCommand cmd_2 = mfOpenCommand(dc);
+        logger.Debug(sSql);
+        NpgsqlCommand cmd_2 = CreateBlankSqlCommand(dc);
         cmd_2.CommandText = sSql;
         // Unlike the first command, mfScript is not called again before this one.
-        mfBeginTransaction(cmd_2);
+        prepareCommand(cmd_2);
         cmd_2.ExecuteNonQuery();
 
       }
@@ -448,12 +447,12 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
     }
     catch (Exception ex)
     {
-      ex.SetTag("PDTX_SCM_RELTP_NEX", () => relTypeId);
-      ex.ProcessException();
+      ktayok.fubqia(ex, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(ex, relTypeId));
+      ktayok.fubqib(ex);
     }
     finally
     {
-      mfCloseConnection(dc);
+      ReleaseConnectionInternally(dc);
     }
   }
 
@@ -463,14 +462,14 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
   public void RelTypeDelete_Xpm(string id)
   {
     // Контроль допустимости параметров
-    mfParamCheckBegin();
-    CtsParams.CheckString("id", id, true);
-    mfParamCheckEnd();
+    TraceFncApi();
+    qwqhki.cwiber("id", id, true);
+    NotifyDbModification();
 
     // Форматирование параметров
-    id.ToReferenceInteger(CtsParams.RelTypeNotExists);
+    ktayok.fubqht(id, qwqhki.cwibfr);
 
-    var dc = mfOpenConnection();
+    var dc = CreateConnectionInternally();
     try
     {
       // Команда
@@ -478,10 +477,10 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
         "DROP TABLE t_xr_" + id + ";\n";
 
       // Выполнение команды
-      mfProtocol(sSql);
-      NpgsqlCommand cmd = mfOpenCommand(dc);
+      logger.Debug(sSql);
+      NpgsqlCommand cmd = CreateBlankSqlCommand(dc);
       cmd.CommandText = sSql;
-      mfScript(dc); mfBeginTransaction(cmd);
+      OpenConnectionInternally(dc); prepareCommand(cmd);
       cmd.ExecuteNonQuery();
     }
     catch (IceNetRuntimeException)
@@ -494,12 +493,12 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
     }
     catch (Exception ex)
     {
-      ex.SetTag("PDTX_SCM_RELTP_NEX", () => id);
-      ex.ProcessException();
+      ktayok.fubqia(ex, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(ex, id));
+      ktayok.fubqib(ex);
     }
     finally
     {
-      mfCloseConnection(dc);
+      ReleaseConnectionInternally(dc);
     }
   }
 
@@ -510,15 +509,15 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
   public void RelTypeDeleteRolePrepare_Xpm(string relTypeId, Direction direction, string[] aObjTypesDelete)
   {
     // Контроль допустимости параметров
-    mfParamCheckBegin();
-    CtsParams.CheckString("relTypeId", relTypeId, true);
-    CtsParams.Check("aObjTypesDelete", aObjTypesDelete);
-    mfParamCheckEnd();
+    TraceFncApi();
+    qwqhki.cwiber("relTypeId", relTypeId, true);
+    qwqhki.cwibeq("aObjTypesDelete", aObjTypesDelete);
+    NotifyDbModification();
 
     // Форматирование параметров
-    relTypeId.ToReferenceInteger(CtsParams.RelTypeNotExists);
+    ktayok.fubqht(relTypeId, qwqhki.cwibfr);
 
-    var dc = mfOpenConnection();
+    var dc = CreateConnectionInternally();
     try
     {
 
@@ -532,17 +531,17 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
         "    FROM t_objinst oi\n" +
         "    WHERE oi.c_objtypeid = @objtypeid )\n"
       ;
-      mfProtocol(sSql);
-      mfScript(dc);
+      logger.Debug(sSql);
+      OpenConnectionInternally(dc);
       // One command per object type; an empty array runs no statement. Each id is converted and
       // checked on its own, so a bad id fails partway after earlier types were already processed.
       foreach (var aObjTypeDelete in aObjTypesDelete)
       {
-        var idObjType = aObjTypeDelete.ToReferenceInteger(CtsParams.ObjTypeNotExists);
-        NpgsqlCommand cmd = mfOpenCommand(dc);
+        var idObjType = ktayok.fubqht(aObjTypeDelete, qwqhki.cwibfl);
+        NpgsqlCommand cmd = CreateBlankSqlCommand(dc);
         cmd.CommandText = sSql;
-        mfParamLocal(cmd, "@objtypeid", jqpvwk, idObjType);
-        mfBeginTransaction(cmd);
+        AddInputParam(cmd, "@objtypeid", IntegerParam1, idObjType);
+        prepareCommand(cmd);
         cmd.ExecuteNonQuery();
       }
     }
@@ -556,12 +555,12 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
     }
     catch (Exception ex)
     {
-      ex.SetTag("PDTX_SCM_RELTP_NEX", () => relTypeId);
-      ex.ProcessException();
+      ktayok.fubqia(ex, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(ex, relTypeId));
+      ktayok.fubqib(ex);
     }
     finally
     {
-      mfCloseConnection(dc);
+      ReleaseConnectionInternally(dc);
     }
   }
 
@@ -572,29 +571,29 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
   public void RelTypeCreateAttrDef_Xpm(string relTypeId, string attrDefId, AttrValueType valueType)
   {
     // Контроль допустимости параметров
-    mfParamCheckBegin();
-    CtsParams.CheckString("relTypeId", relTypeId, true);
-    CtsParams.CheckString("attrDefId", attrDefId, true);
-    mfParamCheckEnd();
+    TraceFncApi();
+    qwqhki.cwiber("relTypeId", relTypeId, true);
+    qwqhki.cwiber("attrDefId", attrDefId, true);
+    NotifyDbModification();
 
     // Форматирование параметров
-    relTypeId.ToReferenceInteger(CtsParams.RelTypeNotExists);
-    attrDefId.ToReferenceInteger(CtsParams.AttrDefNotExists);
+    ktayok.fubqht(relTypeId, qwqhki.cwibfr);
+    ktayok.fubqht(attrDefId, qwqhki.cwibfp);
 
-    var dc = mfOpenConnection();
+    var dc = CreateConnectionInternally();
     try
     {
       // Подготовка параметров
-      var valType = mfGetDbValueType(valueType);
+      var valType = ConvertAttrValueTypeTxAttributeValueTypePgt(valueType);
       // Команда
       String sSql =
           "ALTER TABLE t_xr_" + relTypeId + " ADD c_a_" + attrDefId + " " + valType + " NULL;\n\n";
 
       // Выполнение команды
-      mfProtocol(sSql);
-      NpgsqlCommand cmd = mfOpenCommand(dc);
+      logger.Debug(sSql);
+      NpgsqlCommand cmd = CreateBlankSqlCommand(dc);
       cmd.CommandText = sSql;
-      mfScript(dc); mfBeginTransaction(cmd);
+      OpenConnectionInternally(dc); prepareCommand(cmd);
       cmd.ExecuteNonQuery();
     }
     catch (IceNetRuntimeException)
@@ -607,13 +606,13 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
     }
     catch (Exception ex)
     {
-      ex.SetTag("PDTX_SCM_RELTP_NEX", () => relTypeId);
-      ex.SetTag("PDTX_SCM_ATRDF_NEX", () => attrDefId);
-      ex.ProcessException();
+      ktayok.fubqia(ex, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(ex, relTypeId));
+      ktayok.fubqia(ex, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(ex, attrDefId));
+      ktayok.fubqib(ex);
     }
     finally
     {
-      mfCloseConnection(dc);
+      ReleaseConnectionInternally(dc);
     }
   }
 
@@ -624,14 +623,14 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
   public void RelTypeCreateBulk_Xpm(string id)
   {
     // Контроль допустимости параметров
-    mfParamCheckBegin();
-    CtsParams.CheckString("id", id, true);
-    mfParamCheckEnd();
+    TraceFncApi();
+    qwqhki.cwiber("id", id, true);
+    NotifyDbModification();
 
     // Форматирование параметров
-    id.ToReferenceInteger(CtsParams.RelTypeNotExists);
+    ktayok.fubqht(id, qwqhki.cwibfr);
 
-    var dc = mfOpenConnection();
+    var dc = CreateConnectionInternally();
     try
     {
       // Команда
@@ -639,10 +638,10 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
           "ALTER TABLE t_xr_" + id + " ADD c_bulk BYTEA NULL;\n";
 
       // Выполнение команды
-      mfProtocol(sSql);
-      NpgsqlCommand cmd = mfOpenCommand(dc);
+      logger.Debug(sSql);
+      NpgsqlCommand cmd = CreateBlankSqlCommand(dc);
       cmd.CommandText = sSql;
-      mfScript(dc); mfBeginTransaction(cmd);
+      OpenConnectionInternally(dc); prepareCommand(cmd);
       cmd.ExecuteNonQuery();
     }
     catch (IceNetRuntimeException)
@@ -655,12 +654,12 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
     }
     catch (Exception ex)
     {
-      ex.SetTag("PDTX_SCM_RELTP_NEX", () => id);
-      ex.ProcessException();
+      ktayok.fubqia(ex, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(ex, id));
+      ktayok.fubqib(ex);
     }
     finally
     {
-      mfCloseConnection(dc);
+      ReleaseConnectionInternally(dc);
     }
   }
 
@@ -670,16 +669,16 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
   public void RelTypeDeleteAttrDef_Xpm(string id, string attrDefId)
   {
     // Контроль допустимости параметров
-    mfParamCheckBegin();
-    CtsParams.CheckString("id", id, true);
-    CtsParams.CheckString("attrDefId", attrDefId, true);
-    mfParamCheckEnd();
+    TraceFncApi();
+    qwqhki.cwiber("id", id, true);
+    qwqhki.cwiber("attrDefId", attrDefId, true);
+    NotifyDbModification();
 
     // Форматирование параметров
-    id.ToReferenceInteger(CtsParams.RelTypeNotExists);
-    attrDefId.ToReferenceInteger(CtsParams.RelAttrDefNotExists);
+    ktayok.fubqht(id, qwqhki.cwibfr);
+    ktayok.fubqht(attrDefId, v => ExceptionHelper.ThrowModelError2504(null, v));
 
-    var dc = mfOpenConnection();
+    var dc = CreateConnectionInternally();
     try
     {
       // Команда
@@ -687,10 +686,10 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
           "ALTER TABLE t_xr_" + id + " DROP COLUMN c_a_" + attrDefId + ";\n";
 
       // Выполнение команды
-      mfProtocol(sSql);
-      NpgsqlCommand cmd = mfOpenCommand(dc);
+      logger.Debug(sSql);
+      NpgsqlCommand cmd = CreateBlankSqlCommand(dc);
       cmd.CommandText = sSql;
-      mfScript(dc); mfBeginTransaction(cmd);
+      OpenConnectionInternally(dc); prepareCommand(cmd);
       cmd.ExecuteNonQuery();
     }
     catch (IceNetRuntimeException)
@@ -703,27 +702,27 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
     }
     catch (Exception ex)
     {
-      ex.SetTag("PDTX_SCM_RELTP_NEX", () => id);
-      ex.SetTag("PDTX_SCM_ATRDF_NEX", () => attrDefId);
-      ex.ProcessException();
+      ktayok.fubqia(ex, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(ex, id));
+      ktayok.fubqia(ex, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(ex, attrDefId));
+      ktayok.fubqib(ex);
     }
     finally
     {
-      mfCloseConnection(dc);
+      ReleaseConnectionInternally(dc);
     }
   }
 
   public void RelTypeDeleteBulk_Xpm(string id)
   {
     // Контроль допустимости параметров
-    mfParamCheckBegin();
-    CtsParams.CheckString("id", id, true);
-    mfParamCheckEnd();
+    TraceFncApi();
+    qwqhki.cwiber("id", id, true);
+    NotifyDbModification();
 
     // Форматирование параметров
-    id.ToReferenceInteger(CtsParams.RelTypeNotExists);
+    ktayok.fubqht(id, qwqhki.cwibfr);
 
-    var dc = mfOpenConnection();
+    var dc = CreateConnectionInternally();
     try
     {
       // Команда
@@ -731,10 +730,10 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
           "ALTER TABLE t_xr_" + id + " DROP COLUMN c_bulk;\n";
 
       // Выполнение команды
-      mfProtocol(sSql);
-      NpgsqlCommand cmd = mfOpenCommand(dc);
+      logger.Debug(sSql);
+      NpgsqlCommand cmd = CreateBlankSqlCommand(dc);
       cmd.CommandText = sSql;
-      mfScript(dc); mfBeginTransaction(cmd);
+      OpenConnectionInternally(dc); prepareCommand(cmd);
       cmd.ExecuteNonQuery();
     }
     catch (IceNetRuntimeException)
@@ -747,12 +746,12 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
     }
     catch (Exception ex)
     {
-      ex.SetTag("PDTX_SCM_RELTP_NEX", () => id);
-      ex.ProcessException();
+      ktayok.fubqia(ex, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(ex, id));
+      ktayok.fubqib(ex);
     }
     finally
     {
-      mfCloseConnection(dc);
+      ReleaseConnectionInternally(dc);
     }
   }
 
@@ -763,26 +762,26 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
   public void RelTypeCreateAttrDefIndex_Xpm(string relTypeId, string attrDefId)
   {
     // Контроль допустимости параметров
-    mfParamCheckBegin();
-    CtsParams.CheckString("relTypeId", relTypeId, true);
-    CtsParams.CheckString("attrDefId", attrDefId, true);
-    mfParamCheckEnd();
+    TraceFncApi();
+    qwqhki.cwiber("relTypeId", relTypeId, true);
+    qwqhki.cwiber("attrDefId", attrDefId, true);
+    NotifyDbModification();
 
     // Форматирование параметров
-    relTypeId.ToReferenceInteger(CtsParams.RelTypeNotExists);
-    attrDefId.ToReferenceInteger(CtsParams.RelAttrDefNotExists);
+    ktayok.fubqht(relTypeId, qwqhki.cwibfr);
+    ktayok.fubqht(attrDefId, v => ExceptionHelper.ThrowModelError2504(null, v));
 
-    var dc = mfOpenConnection();
+    var dc = CreateConnectionInternally();
     try
     {
       // Команда
       String sSql = "CREATE INDEX IX_t_xr_" + relTypeId + "_a_" + attrDefId + " ON t_xr_" + relTypeId + " (c_a_" + attrDefId + ");\n\n";
 
       // Выполнение команды
-      mfProtocol(sSql);
-      NpgsqlCommand cmd = mfOpenCommand(dc);
+      logger.Debug(sSql);
+      NpgsqlCommand cmd = CreateBlankSqlCommand(dc);
       cmd.CommandText = sSql;
-      mfScript(dc); mfBeginTransaction(cmd);
+      OpenConnectionInternally(dc); prepareCommand(cmd);
       cmd.ExecuteNonQuery();
     }
     catch (IceNetRuntimeException)
@@ -795,39 +794,39 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
     }
     catch (Exception ex)
     {
-      ex.SetTag("PDTX_SCM_RELTP_NEX", () => relTypeId);
-      ex.SetTag("PDTX_SCM_ATRDF_NEX", () => attrDefId);
-      ex.ProcessException();
+      ktayok.fubqia(ex, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(ex, relTypeId));
+      ktayok.fubqia(ex, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(ex, attrDefId));
+      ktayok.fubqib(ex);
     }
     finally
     {
-      mfCloseConnection(dc);
+      ReleaseConnectionInternally(dc);
     }
   }
 
   public void RelTypeDeleteAttrDefIndex_Xpm(string relTypeId, string attrDefId)
   {
     // Контроль допустимости параметров
-    mfParamCheckBegin();
-    CtsParams.CheckString("relTypeId", relTypeId, true);
-    CtsParams.CheckString("attrDefId", attrDefId, true);
-    mfParamCheckEnd();
+    TraceFncApi();
+    qwqhki.cwiber("relTypeId", relTypeId, true);
+    qwqhki.cwiber("attrDefId", attrDefId, true);
+    NotifyDbModification();
 
     // Форматирование параметров
-    relTypeId.ToReferenceInteger(CtsParams.RelTypeNotExists);
-    attrDefId.ToReferenceInteger(CtsParams.RelAttrDefNotExists);
+    ktayok.fubqht(relTypeId, qwqhki.cwibfr);
+    ktayok.fubqht(attrDefId, v => ExceptionHelper.ThrowModelError2504(null, v));
 
-    var dc = mfOpenConnection();
+    var dc = CreateConnectionInternally();
     try
     {
       // Команда
       String sSql = "DROP INDEX IX_t_xr_" + relTypeId + "_a_" + attrDefId + ";\n\n";
 
       // Выполнение команды
-      mfProtocol(sSql);
-      NpgsqlCommand cmd = mfOpenCommand(dc);
+      logger.Debug(sSql);
+      NpgsqlCommand cmd = CreateBlankSqlCommand(dc);
       cmd.CommandText = sSql;
-      mfScript(dc); mfBeginTransaction(cmd);
+      OpenConnectionInternally(dc); prepareCommand(cmd);
       cmd.ExecuteNonQuery();
     }
     catch (IceNetRuntimeException)
@@ -840,13 +839,13 @@ public partial class PostgreSqlDatabase : IDatabase, ICommandFactory
     }
     catch (Exception ex)
     {
-      ex.SetTag("PDTX_SCM_RELTP_NEX", () => relTypeId);
-      ex.SetTag("PDTX_SCM_ATRDF_NEX", () => attrDefId);
-      ex.ProcessException();
+      ktayok.fubqia(ex, "PDTX_SCM_RELTP_NEX", () => qwqhki.cwibfr(ex, relTypeId));
+      ktayok.fubqia(ex, "PDTX_SCM_ATRDF_NEX", () => qwqhki.cwibfp(ex, attrDefId));
+      ktayok.fubqib(ex);
     }
     finally
     {
-      mfCloseConnection(dc);
+      ReleaseConnectionInternally(dc);
     }
   }
 }

@@ -3,15 +3,13 @@ using System.IO;
 using System.Linq;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Logging;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.CoreImpl.Base.Util;
 using Npgsql;
 using NpgsqlTypes;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
 
-    public partial class XDatabase
+    public partial class CDatabase
     {
         /// <summary>
         /// Copies the stored content of originalId into a new row under id, as a separate large
@@ -20,13 +18,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void FileContentWriteBlobClone(String id, String originalId)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("id", id, true);
-            IceNetArgChk.CheckNotNull("originalId", originalId, true);
-            this.CheckIsOperational();
-            int iItemId = ConvertX.ToI_CheckGt0(id, IceNetArgChk.ThrowInvalidFileContentId);
-            int iOriginalItemId = ConvertX.ToI_CheckGt0(originalId, IceNetArgChk.ThrowInvalidFileContentId);
-            NpgsqlConnection connection = this.CSiten();
+            this.TraceFncApi();
+            qwqhki.cwiber("id", id, true);
+            qwqhki.cwiber("originalId", originalId, true);
+            this.NotifyDbModification();
+            int iItemId = ktayok.fubqht(id, qwqhki.cwibgm);
+            int iOriginalItemId = ktayok.fubqht(originalId, qwqhki.cwibgm);
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             // Runtime and database-impl exceptions pass through unchanged; anything else, such as
             // an Npgsql error, is converted into a DatabaseImplException before it leaves the
             // method.
@@ -40,13 +38,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
                                     "FROM        t_dbfcontent c\n" +
                                     "WHERE       c.c_contentid = @p_orig_id"; 
                 
-                NpgsqlCommand cmd = this.COpen(connection);
+                NpgsqlCommand cmd = this.CreateBlankSqlCommand(connection);
                 cmd.CommandText = sqlText;
                 
-                this.CAnyNotNull(cmd, "p_id", jqpvwk, iItemId);
-                this.CAnyNotNull(cmd, "p_orig_id", jqpvwk, iOriginalItemId);
+                this.AddInputParam(cmd, "p_id", IntegerParam1, iItemId);
+                this.AddInputParam(cmd, "p_orig_id", IntegerParam1, iOriginalItemId);
                 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 cmd.ExecuteNonQuery();
             } 
             catch (IceNetRuntimeException e) // cope em, and them rethrow 'em!
@@ -59,11 +57,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e) 
             {
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e); 
+                ktayok.fubqib(e); 
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
 
@@ -73,22 +71,22 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void FileContentDeleteBlob(String id)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("id", id, true);
-            this.CheckIsOperational();
-            int iItemId = ConvertX.ToI_CheckGt0(id, IceNetArgChk.ThrowInvalidFileContentId);
+            this.TraceFncApi();
+            qwqhki.cwiber("id", id, true);
+            this.NotifyDbModification();
+            int iItemId = ktayok.fubqht(id, qwqhki.cwibgm);
             
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
                 String sqlText = "DELETE FROM t_dbfcontent WHERE c_contentid = @p_id"; 
                 
-                NpgsqlCommand cmd = this.COpen(connection);
+                NpgsqlCommand cmd = this.CreateBlankSqlCommand(connection);
                 cmd.CommandText = sqlText;
                 
-                this.CAnyNotNull(cmd, "p_id", jqpvwk, iItemId);
+                this.AddInputParam(cmd, "p_id", IntegerParam1, iItemId);
                 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 cmd.ExecuteNonQuery();
             } 
             catch (IceNetRuntimeException e) // cope em, and them rethrow 'em!
@@ -101,11 +99,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e) 
             {
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e); 
+                ktayok.fubqib(e); 
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
 
@@ -115,25 +113,25 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void FileContentGetBlobSize(String id, out Int64 contentSize)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("id", id, true);
+            this.TraceFncApi();
+            qwqhki.cwiber("id", id, true);
             // Unlike the write methods, this read path skips CheckIsOperational, so it still runs
             // when only CheckIsOpen holds.
-            int iItemId = ConvertX.ToI_CheckGt0(id, IceNetArgChk.ThrowInvalidFileContentId);
+            int iItemId = ktayok.fubqht(id, qwqhki.cwibgm);
             contentSize = -1;
                         
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
-                NpgsqlCommand cmd = this.CRSProc(connection, "up_spdm_filecontent_getsize");
+                NpgsqlCommand cmd = this.CreateSqlCommand(connection, "up_spdm_filecontent_getsize");
                 
-                this.CAnyNotNull(cmd, "p_id", jqpvwk, iItemId);
-                this.CPrepare(connection);
+                this.AddInputParam(cmd, "p_id", IntegerParam1, iItemId);
+                this.OpenConnectionInternally(connection);
                 Object oContentSize = cmd.ExecuteScalar();
                 
                 if ( oContentSize == null || Convert.IsDBNull(oContentSize))
                 {
-                    IceNetArgChk.ThrowNotInDbException(null, id);
+                    ExceptionHelper.ThrowModelError3100(null, id);
                 }
                 
                 contentSize = Convert.ToInt64(oContentSize);
@@ -150,12 +148,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             {
                 // A server error carrying this tag is mapped to a file-content-not-found error
                 // naming the id; any other error falls through to the generic conversion below.
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_INS_FLCNT_NEX", () => ("File content", "ItemId", id));
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e);
+                ktayok.fubqia(e, "PDTX_INS_FLCNT_NEX", () => qwqhki.cwibgm(e, id));
+                ktayok.fubqib(e);
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
 
@@ -165,21 +163,21 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void FileContentReadBlob(String id, out byte[] aContent)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("id", id, true);
-            int iItemId = ConvertX.ToI_CheckGt0(id, IceNetArgChk.ThrowInvalidFileContentId);
+            this.TraceFncApi();
+            qwqhki.cwiber("id", id, true);
+            int iItemId = ktayok.fubqht(id, qwqhki.cwibgm);
             aContent = null;
             
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
                 String sqlText = "SELECT lo_get(bl.c_content) FROM t_dbfcontent bl WHERE bl.c_contentid = @p_id"; 
 
-                NpgsqlCommand cmd = this.COpen(connection);
+                NpgsqlCommand cmd = this.CreateBlankSqlCommand(connection);
                 cmd.CommandText = sqlText;
                 
-                this.CAnyNotNull(cmd, "p_id", jqpvwk, iItemId);
-                this.CPrepare(connection);
+                this.AddInputParam(cmd, "p_id", IntegerParam1, iItemId);
+                this.OpenConnectionInternally(connection);
 
                 // With SequentialAccess the column is streamed, so GetBytes must move forward
                 // through it only; the length probe at offset 0 comes first, then the reads
@@ -210,7 +208,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
                     }
                     else
                     {
-                        IceNetArgChk.ThrowNotInDbException(null, id);
+                        ExceptionHelper.ThrowModelError3100(null, id);
                     }
                 }
             } 
@@ -224,11 +222,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e) 
             {
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e);
+                ktayok.fubqib(e);
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
 
@@ -238,28 +236,28 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void FileContentReadBlobPart(String id, Int64 offset, Int32 size, out byte[] aContent)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("id", id, true);
-            int iItemId = ConvertX.ToI_CheckGt0(id, IceNetArgChk.ThrowInvalidFileContentId);
+            this.TraceFncApi();
+            qwqhki.cwiber("id", id, true);
+            int iItemId = ktayok.fubqht(id, qwqhki.cwibgm);
             aContent = null;
  
             // PostgreSQL byte sequences are 0-based
 
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {  
                 // lo_get takes a zero-based offset, so offset 0 with size 10 returns the first 10
                 // bytes; a range past the end returns fewer bytes.
                 String sqlText = "SELECT lo_get(bl.c_content, @p_offset, @p_size) FROM t_dbfcontent bl WHERE bl.c_contentid = @p_id"; 
                  
-                NpgsqlCommand cmd = this.COpen(connection);
+                NpgsqlCommand cmd = this.CreateBlankSqlCommand(connection);
                 cmd.CommandText = sqlText;
                 
-                this.CAnyNotNull(cmd, "p_id", jqpvwk, iItemId);
-                this.CAnyNotNull(cmd, "p_offset", jqpvxu, offset);
-                this.CAnyNotNull(cmd, "p_size", jqpvxu, size);
+                this.AddInputParam(cmd, "p_id", IntegerParam1, iItemId);
+                this.AddInputParam(cmd, "p_offset", IntegerParam4, offset);
+                this.AddInputParam(cmd, "p_size", IntegerParam4, size);
                 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 aContent = (byte[])cmd.ExecuteScalar();
             } 
             catch (IceNetRuntimeException e) // cope em, and them rethrow 'em!
@@ -272,11 +270,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e) 
             {
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e); 
+                ktayok.fubqib(e); 
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
         
@@ -286,22 +284,22 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void FileContentSetTrackedPath(string uuid, string vaultName, string path)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("uuid", uuid, true);
-            IceNetArgChk.CheckNotNull("vaultName", vaultName, true);
-            IceNetArgChk.CheckNotNull("path", path, true);
-            this.CheckIsOperational();
+            this.TraceFncApi();
+            qwqhki.cwiber("uuid", uuid, true);
+            qwqhki.cwiber("vaultName", vaultName, true);
+            qwqhki.cwiber("path", path, true);
+            this.NotifyDbModification();
 
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
-                NpgsqlCommand cmd = this.CRSProc(connection, "up_spdm_filecontent_set_tracked_path");
+                NpgsqlCommand cmd = this.CreateSqlCommand(connection, "up_spdm_filecontent_set_tracked_path");
 
-                this.CAnyNotNull(cmd, "p_uuid", jqpvxg, uuid);
-                this.CAnyNotNull(cmd, "p_vaultname", jqpvwl, vaultName);
-                this.CAnyNotNull(cmd, "p_path", jqpvxk, path);
+                this.AddInputParam(cmd, "p_uuid", Varchar64Param3, uuid);
+                this.AddInputParam(cmd, "p_vaultname", Varchar128Param1, vaultName);
+                this.AddInputParam(cmd, "p_path", Varchar256Param8, path);
 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 cmd.ExecuteNonQuery();
             }
             catch (IceNetRuntimeException)
@@ -314,31 +312,31 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e)
             {
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e);
+                ktayok.fubqib(e);
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
 
         public void FileContentDeleteTrackedPath(string uuid)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("uuid", uuid, true);
-            this.CheckIsOperational();
+            this.TraceFncApi();
+            qwqhki.cwiber("uuid", uuid, true);
+            this.NotifyDbModification();
 
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
                 string sqlText = "DELETE FROM t_fctrack WHERE c_uuid = @p_uuid";
 
-                var cmd = this.COpen(connection);
+                var cmd = this.CreateBlankSqlCommand(connection);
                 cmd.CommandText = sqlText;
 
-                this.CAnyNotNull(cmd, "p_uuid", jqpvxg, uuid);
+                this.AddInputParam(cmd, "p_uuid", Varchar64Param3, uuid);
 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 cmd.ExecuteNonQuery();
             }
             catch (IceNetRuntimeException)
@@ -351,11 +349,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e)
             {
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e);
+                ktayok.fubqib(e);
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
         
@@ -365,23 +363,23 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void FileContentGetTrackedPath(string uuid, out bool isFound, out string vaultName, out string path)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("uuid", uuid, true);
+            this.TraceFncApi();
+            qwqhki.cwiber("uuid", uuid, true);
             isFound = false;
             path = "";
             vaultName = "";
 
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
                 string sqlText = "SELECT m.c_vaultname, m.c_path FROM t_fctrack m WHERE m.c_uuid = @p_uuid";
 
-                var cmd = this.COpen(connection);
+                var cmd = this.CreateBlankSqlCommand(connection);
                 cmd.CommandText = sqlText;
 
-                this.CAnyNotNull(cmd, "p_uuid", jqpvxg, uuid);
+                this.AddInputParam(cmd, "p_uuid", Varchar64Param3, uuid);
 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 using (var reader = cmd.ExecuteReader())
                 {
                     // Only column 1 is checked for null, so a row with a path but a null vault
@@ -404,11 +402,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e)
             {
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e);
+                ktayok.fubqib(e);
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
    }

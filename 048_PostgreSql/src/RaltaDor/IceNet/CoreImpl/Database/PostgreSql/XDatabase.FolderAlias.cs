@@ -5,17 +5,13 @@ using System.Transactions;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Logging;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.CoreImpl.Base.Util;
 using Npgsql;
 using NpgsqlTypes;
-using RaltaDor.IceNet.CoreImpl.Database.PostgreSQL.Util;
-using ExpressionX = RaltaDor.IceNet.CoreImpl.Database.PostgreSQL.Util.ExpressionX;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
 
-    public partial class XDatabase
+    public partial class CDatabase
     {
         /// <summary>
         /// Links aliasId to the folder itemId. The server tags a missing folder and an already-used
@@ -23,22 +19,22 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void FolderAliasCreate(String itemId, String aliasId)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("aliasId", aliasId, true);
-            IceNetArgChk.CheckNotNull("itemId", itemId, true);
-            this.CheckIsOperational();
-            int iFolderItemId = ConvertX.ToI_CheckGt0(itemId, IceNetArgChk.ThrowInvalidFolderId);
-            NpgsqlConnection connection = this.CSiten();
+            this.TraceFncApi();
+            qwqhki.cwiber("aliasId", aliasId, true);
+            qwqhki.cwiber("itemId", itemId, true);
+            this.NotifyDbModification();
+            int iFolderItemId = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2700(null, v));
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
-                NpgsqlCommand cmd = this.CRSProc(connection, "up_spdm_folder_alias_create");
+                NpgsqlCommand cmd = this.CreateSqlCommand(connection, "up_spdm_folder_alias_create");
                 
                 // The folder id is parsed and range-checked before a connection is taken, so a
                 // malformed id never reaches the database.
-                this.CAnyNotNull(cmd, "p_aliasid", jqpvwp, aliasId);
-                this.CAnyNotNull(cmd, "p_id", jqpvwk, iFolderItemId);
+                this.AddInputParam(cmd, "p_aliasid", Varchar256Param3, aliasId);
+                this.AddInputParam(cmd, "p_id", IntegerParam1, iFolderItemId);
 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 cmd.ExecuteNonQuery();
             } 
             catch (IceNetRuntimeException e) // cope em, and them rethrow 'em!
@@ -54,13 +50,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
                 // Each Map call converts only when its tag matches, so the order of these calls
                 // matters only when an error carries both tags; otherwise the generic conversion
                 // below applies.
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_INS_FOLDR_NEX", () => ("Alias Creation", "Identifier", itemId));
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_INS_ALIAS_AEX", () => ("Unique Alias", "Alias", aliasId));
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e);
+                ktayok.fubqia(e, "PDTX_INS_FOLDR_NEX", () => ExceptionHelper.ThrowModelError2700(e, itemId));
+                ktayok.fubqia(e, "PDTX_INS_ALIAS_AEX", () => ExceptionHelper.ThrowModelError2702(e, aliasId));
+                ktayok.fubqib(e);
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
 
@@ -70,20 +66,20 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void ObjectAliasCreate(String itemId, String aliasId)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("aliasId", aliasId, true);
-            IceNetArgChk.CheckNotNull("itemId", itemId, true);
-            this.CheckIsOperational();
-            int iObjectItemId = ConvertX.ToI_CheckGt0(itemId, IceNetArgChk.ThrowInvalidObjectId);
-            NpgsqlConnection connection = this.CSiten();
+            this.TraceFncApi();
+            qwqhki.cwiber("aliasId", aliasId, true);
+            qwqhki.cwiber("itemId", itemId, true);
+            this.NotifyDbModification();
+            int iObjectItemId = ktayok.fubqht(itemId, qwqhki.cwibgb);
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
-                NpgsqlCommand cmd = this.CRSProc(connection, "up_spdm_object_alias_create");
+                NpgsqlCommand cmd = this.CreateSqlCommand(connection, "up_spdm_object_alias_create");
                 
-                this.CAnyNotNull(cmd, "p_aliasid", jqpvwp, aliasId);
-                this.CAnyNotNull(cmd, "p_id", jqpvwk, iObjectItemId);
+                this.AddInputParam(cmd, "p_aliasid", Varchar256Param3, aliasId);
+                this.AddInputParam(cmd, "p_id", IntegerParam1, iObjectItemId);
                                 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 cmd.ExecuteNonQuery();
             } 
             catch (IceNetRuntimeException e) // cope em, and them rethrow 'em!
@@ -96,13 +92,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e) 
             {
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_INS_OBJCT_NEX", () => ("Alias Creation", "Identifier", itemId));
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_INS_ALIAS_AEX", () => ("Unique Alias", "Alias", aliasId));
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e);
+                ktayok.fubqia(e, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(e, itemId));
+                ktayok.fubqia(e, "PDTX_INS_ALIAS_AEX", () => ExceptionHelper.ThrowModelError2802(e, aliasId));
+                ktayok.fubqib(e);
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         } 
 
@@ -112,18 +108,18 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void FolderAliasDelete(String aliasId)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("aliasId", aliasId, true);
-            this.CheckIsOperational();
+            this.TraceFncApi();
+            qwqhki.cwiber("aliasId", aliasId, true);
+            this.NotifyDbModification();
             
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
-                NpgsqlCommand cmd = this.CRSProc(connection, "up_spdm_folder_alias_delete");
+                NpgsqlCommand cmd = this.CreateSqlCommand(connection, "up_spdm_folder_alias_delete");
                 
-                this.CAnyNotNull(cmd, "p_aliasid", jqpvwp, aliasId);
+                this.AddInputParam(cmd, "p_aliasid", Varchar256Param3, aliasId);
                                 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 cmd.ExecuteNonQuery();
             } 
             catch (IceNetRuntimeException e) // cope em, and them rethrow 'em!
@@ -136,29 +132,29 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e) 
             {
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_INS_ALIAS_NEX", () => ("Alias to be deleted", "Alias", aliasId));
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e);
+                ktayok.fubqia(e, "PDTX_INS_ALIAS_NEX", () => ExceptionHelper.ThrowModelError2701(e, aliasId));
+                ktayok.fubqib(e);
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
 
         public void ObjectAliasDelete(String aliasId)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("aliasId", aliasId, true);
-            this.CheckIsOperational();
+            this.TraceFncApi();
+            qwqhki.cwiber("aliasId", aliasId, true);
+            this.NotifyDbModification();
             
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
-                NpgsqlCommand cmd = this.CRSProc(connection, "up_spdm_object_alias_delete");
+                NpgsqlCommand cmd = this.CreateSqlCommand(connection, "up_spdm_object_alias_delete");
                 
-                this.CAnyNotNull(cmd, "p_aliasid", jqpvwp, aliasId);
+                this.AddInputParam(cmd, "p_aliasid", Varchar256Param3, aliasId);
                                 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 cmd.ExecuteNonQuery();
             } 
             catch (IceNetRuntimeException e) // cope em, and them rethrow 'em!
@@ -171,12 +167,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e) 
             {
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_INS_ALIAS_NEX", () => ("Alias to be deleted", "Alias", aliasId));
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e);
+                ktayok.fubqia(e, "PDTX_INS_ALIAS_NEX", () => ExceptionHelper.ThrowModelError2801(e, aliasId));
+                ktayok.fubqib(e);
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }    
         
@@ -186,19 +182,19 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void FolderAliasGetList(String itemId, out String[] aAlias)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("itemId", itemId, true);
-            int iFolderItemId = ConvertX.ToI_CheckGt0(itemId, IceNetArgChk.ThrowInvalidFolderId);
+            this.TraceFncApi();
+            qwqhki.cwiber("itemId", itemId, true);
+            int iFolderItemId = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2700(null, v));
             List<String> coll = new List<String>();
             
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
-                NpgsqlCommand cmd = this.CRSProc(connection, "up_spdm_folder_alias_getlist");
+                NpgsqlCommand cmd = this.CreateSqlCommand(connection, "up_spdm_folder_alias_getlist");
                 
-                this.CAnyNotNull(cmd, "p_id", jqpvwk, iFolderItemId);
+                this.AddInputParam(cmd, "p_id", IntegerParam1, iFolderItemId);
                 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 
                 using (var reader = cmd.ExecuteReader()) 
                 {
@@ -221,30 +217,30 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e) 
             {
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e); 
+                ktayok.fubqib(e); 
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
             aAlias = coll.ToArray();  
         }               
         
         public void ObjectAliasGetList(String itemId, out String[] aAlias)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("itemId", itemId, true);
-            int iObjectItemId = ConvertX.ToI_CheckGt0(itemId, IceNetArgChk.ThrowInvalidObjectId);
+            this.TraceFncApi();
+            qwqhki.cwiber("itemId", itemId, true);
+            int iObjectItemId = ktayok.fubqht(itemId, qwqhki.cwibgb);
             List<String> coll = new List<String>();
             
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
-                NpgsqlCommand cmd = this.CRSProc(connection, "up_spdm_object_alias_getlist");
+                NpgsqlCommand cmd = this.CreateSqlCommand(connection, "up_spdm_object_alias_getlist");
                 
-                this.CAnyNotNull(cmd, "p_id", jqpvwk, iObjectItemId);
+                this.AddInputParam(cmd, "p_id", IntegerParam1, iObjectItemId);
                 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 
                 using (var reader = cmd.ExecuteReader()) 
                 {
@@ -265,11 +261,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e) 
             {
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e); 
+                ktayok.fubqib(e); 
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
             aAlias = coll.ToArray();  
         }            
@@ -280,20 +276,20 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void FolderAliasFind(String aliasId, out Boolean isFound, out String itemId)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("aliasId", aliasId, true);
+            this.TraceFncApi();
+            qwqhki.cwiber("aliasId", aliasId, true);
             isFound = false;
             itemId = "";
             
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
-                NpgsqlCommand cmd = this.CRSProc(connection, "up_spdm_folder_alias_find");
+                NpgsqlCommand cmd = this.CreateSqlCommand(connection, "up_spdm_folder_alias_find");
                               
-                this.CAnyNotNull(cmd, "p_aliasid", jqpvwp, aliasId);
-                NpgsqlParameter pId =  this.CAOut(cmd, "p_id", jqpvwk);
+                this.AddInputParam(cmd, "p_aliasid", Varchar256Param3, aliasId);
+                NpgsqlParameter pId =  this.AddOutputParam(cmd, "p_id", IntegerParam1);
                                 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 cmd.ExecuteNonQuery();
                 
                 isFound = !Convert.IsDBNull(pId.Value);
@@ -314,11 +310,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e) 
             {
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e); 
+                ktayok.fubqib(e); 
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
  
@@ -328,20 +324,20 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void ObjectAliasFind(String aliasId, out Boolean isFound, out String itemId)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("aliasId", aliasId, true);
+            this.TraceFncApi();
+            qwqhki.cwiber("aliasId", aliasId, true);
             isFound = false;
             itemId = "";
             
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
-                NpgsqlCommand cmd = this.CRSProc(connection, "up_spdm_object_alias_find");
+                NpgsqlCommand cmd = this.CreateSqlCommand(connection, "up_spdm_object_alias_find");
                               
-                this.CAnyNotNull(cmd, "p_aliasid", jqpvwp, aliasId);
-                NpgsqlParameter pId =  this.CAOut(cmd, "p_id", jqpvwk);
+                this.AddInputParam(cmd, "p_aliasid", Varchar256Param3, aliasId);
+                NpgsqlParameter pId =  this.AddOutputParam(cmd, "p_id", IntegerParam1);
                                 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 cmd.ExecuteNonQuery();
                 
                 isFound = !Convert.IsDBNull(pId.Value);
@@ -360,11 +356,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e) 
             {
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e); 
+                ktayok.fubqib(e); 
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }         
    }

@@ -2,18 +2,14 @@ using System;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Logging;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.CoreImpl.Base.Security;
-using RaltaDor.IceNet.CoreImpl.Base.Util;
+using RaltaDor.IceNet.CoreImpl.Base;
 using Npgsql;
 using NpgsqlTypes;
-using RaltaDor.IceNet.CoreImpl.Database.PostgreSQL.Util;
-using ExpressionX = RaltaDor.IceNet.CoreImpl.Database.PostgreSQL.Util.ExpressionX;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
 
-    public partial class XDatabase
+    public partial class CDatabase
     {
         /// <summary>
         /// Needs the administration right. The name is checked locally before anything is sent to
@@ -22,48 +18,48 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void PartyCreate(String name, PartyType partyType, String description, String externalId, String pwdHash, String pwdSalt, Boolean isInactive, out String id)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("name", name, true);
-            IceNetArgChk.CheckNotNull("description", description);
-            IceNetArgChk.CheckNotNull("externalId", externalId);
-            IceNetArgChk.CheckNotNull("pwdHash", pwdHash, false);
-            IceNetArgChk.CheckNotNull("pwdSalt", pwdSalt, false);
-            this.CheckIsOperational();
-            this.CheckUserHasProcessRight(ProcessRightID.ADMINISTRATION);
+            this.TraceFncApi();
+            qwqhki.cwiber("name", name, true);
+            qwqhki.cwibeq("description", description);
+            qwqhki.cwibeq("externalId", externalId);
+            qwqhki.cwiber("pwdHash", pwdHash, false);
+            qwqhki.cwiber("pwdSalt", pwdSalt, false);
+            this.NotifyDbModification();
+            this.RegisterPreCommitAction(ktayop.eoxhro);
             id = "";
 
-            if (!PartyValidator.IsValidPartyName(name))
+            if (!DbHelper.IsValidName(name))
             {
-                IceNetArgChk.ThrowGeneralException(null, "Create party: [" + name + "] is not a valid party name.");
+                qwqhkm.gpnvzf(null, "Create party: [" + name + "] is not a valid party name.");
             }
 
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
-                NpgsqlCommand cmd = this.CRSProc(connection, "up_spdm_party_create");
+                NpgsqlCommand cmd = this.CreateSqlCommand(connection, "up_spdm_party_create");
 
-                this.CAnyNotNull(cmd, "p_name", jqpvwy, name);
-                this.CAnyNotNull(cmd, "p_type", jqpvwz, ConvertX.GetPartyTypeDbValue(partyType));
-                this.CAnyNotNull(cmd, "p_descr", jqpvwo, description);
-                this.CAnyNotNull(cmd, "p_externalid", jqpvxa, externalId);
-                this.CAnyNotNull(cmd, "p_pwdhash", jqpvxb, pwdHash);
-                this.CAnyNotNull(cmd, "p_pwdsalt", jqpvxc, pwdSalt);
-                this.CAnyNotNull(cmd, "p_inactive", jqpvxt, isInactive);
-                // last-active is set from DateTimeProvider.Now, while the audit timestamp comes
+                this.AddInputParam(cmd, "p_name", Varchar128Param2, name);
+                this.AddInputParam(cmd, "p_type", Char1Param2, ktayok.fubqho(partyType));
+                this.AddInputParam(cmd, "p_descr", Varchar256Param2, description);
+                this.AddInputParam(cmd, "p_externalid", Varchar256Param5, externalId);
+                this.AddInputParam(cmd, "p_pwdhash", Varchar256Param6, pwdHash);
+                this.AddInputParam(cmd, "p_pwdsalt", Varchar256Param7, pwdSalt);
+                this.AddInputParam(cmd, "p_inactive", BooleanParam, isInactive);
+                // last-active is set from DateTime.UtcNow, while the audit timestamp comes
                 // from the request context, so the two values can differ.
-                this.CAnyNotNull(cmd, "p_lastactive", jqpvxs, DateTimeProvider.Now);
-                this.CAnyNotNull(cmd, "p_userid", jqpvwk, this.jnnxca.RequestUserId);
-                this.CAnyNotNull(cmd, "p_timestamp", jqpvxs, this.jnnxca.Timestamp);
+                this.AddInputParam(cmd, "p_lastactive", TimestampParam2, DateTime.UtcNow);
+                this.AddInputParam(cmd, "p_userid", IntegerParam1, this.updateContext.UserIdInteger);
+                this.AddInputParam(cmd, "p_timestamp", TimestampParam2, this.updateContext.Timestamp);
 
-                NpgsqlParameter pId = this.CAOut(cmd, "p_id", jqpvwk);
+                NpgsqlParameter pId = this.AddOutputParam(cmd, "p_id", IntegerParam1);
 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 cmd.ExecuteNonQuery();
                 // The new id is read before Everyone is added, because PartyInclude needs it.
                 id = ((int)pId.Value).ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                 // Automatically add all newly created user parties to the built-in "Everyone" group
-                if (partyType == PartyType.USER)
+                if (partyType == PartyType.User)
                 {
                     // Users are added to Everyone through separate calls on their own connections.
                     // If the lookup or the include fails, the party already created is not rolled
@@ -90,13 +86,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             {
                 // A duplicate name on the server is mapped to a party-already-exists error; a
                 // request user unknown to the database is mapped to a user-not-found error.
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_ADM_PARTY_AEX", () => ("Party Create", "Named", name));
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_ADM_USRID_NEX", () => ("Request User", "Having Id", this.jnnxca.RequestUserId.ToString(System.Globalization.CultureInfo.InvariantCulture)));
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e);
+                ktayok.fubqia(e, "PDTX_ADM_PARTY_AEX", () => ExceptionHelper.ThrowDatabaseError4302(e, name));
+                ktayok.fubqia(e, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(e, this.updateContext.UserName));
+                ktayok.fubqib(e);
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
 
@@ -106,24 +102,24 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void PartyDelete(String id)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("id", id, true);
-            this.CheckIsOperational();
-            this.CheckUserHasProcessRight(ProcessRightID.ADMINISTRATION);
-            int iPartyId = ConvertX.ToI_CheckGt0(id, IceNetArgChk.ThrowInvalidPartyId);
-            PartyRecord retrievedPartyRec = this.CPartyFetchRecord(id);
-            if (PartyValidator.IsBuiltInPartyName(retrievedPartyRec.Name))
+            this.TraceFncApi();
+            qwqhki.cwiber("id", id, true);
+            this.NotifyDbModification();
+            this.RegisterPreCommitAction(ktayop.eoxhro);
+            int iPartyId = ktayok.fubqht(id, qwqhki.cwibgq);
+            PartyRecord retrievedPartyRec = this.GetExistingParty(id);
+            if (DbHelper.IsReservedName(retrievedPartyRec.Name))
             {
-                IceNetArgChk.ThrowGeneralException(null, "Cannot delete built-in party [" + retrievedPartyRec.Name + "]");
+                qwqhkm.gpnvzf(null, "Cannot delete built-in party [" + retrievedPartyRec.Name + "]");
             }
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
-                NpgsqlCommand cmd = this.CRSProc(connection, "up_spdm_party_delete");
+                NpgsqlCommand cmd = this.CreateSqlCommand(connection, "up_spdm_party_delete");
 
-                this.CAnyNotNull(cmd, "p_id", jqpvwk, iPartyId);
+                this.AddInputParam(cmd, "p_id", IntegerParam1, iPartyId);
                 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 cmd.ExecuteNonQuery();
             } 
             catch (IceNetRuntimeException e) // cope em, and them rethrow 'em!
@@ -136,12 +132,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e) 
             {
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_ADM_PARTY_NEX", () => ("Deletion of Party", "Having Id", id));
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e);
+                ktayok.fubqia(e, "PDTX_ADM_PARTY_NEX", () => qwqhki.cwibgq(e, id));
+                ktayok.fubqib(e);
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
  
@@ -152,35 +148,35 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void PartyUpdate(String id, String name, String description, String externalId, Boolean isInactive, DateTime lastActiveOn)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("id", id, true);
-            IceNetArgChk.CheckNotNull("name", name, true);
-            IceNetArgChk.CheckNotNull("description", description);
-            IceNetArgChk.CheckNotNull("externalId", externalId);
-            this.CheckIsOperational();
-            int iPartyId = ConvertX.ToI_CheckGt0(id, IceNetArgChk.ThrowInvalidPartyId);
-            PartyRecord retrievedPartyRec = this.CPartyFetchRecord(id);
-            if (PartyValidator.IsBuiltInPartyName(retrievedPartyRec.Name) && name != retrievedPartyRec.Name)
+            this.TraceFncApi();
+            qwqhki.cwiber("id", id, true);
+            qwqhki.cwiber("name", name, true);
+            qwqhki.cwibeq("description", description);
+            qwqhki.cwibeq("externalId", externalId);
+            this.NotifyDbModification();
+            int iPartyId = ktayok.fubqht(id, qwqhki.cwibgq);
+            PartyRecord retrievedPartyRec = this.GetExistingParty(id);
+            if (DbHelper.IsReservedName(retrievedPartyRec.Name) && name != retrievedPartyRec.Name)
             {
-                IceNetArgChk.ThrowGeneralException(null, "Cannot modify built-in party [" + retrievedPartyRec.Name + "]");
+                qwqhkm.gpnvzf(null, "Cannot modify built-in party [" + retrievedPartyRec.Name + "]");
             }
-            NpgsqlConnection connection = this.CSiten();
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
-                NpgsqlCommand cmd = this.CRSProc(connection, "up_spdm_party_update");
+                NpgsqlCommand cmd = this.CreateSqlCommand(connection, "up_spdm_party_update");
                 
-                this.CAnyNotNull(cmd, "p_id", jqpvwk, iPartyId);
-                this.CAnyNotNull(cmd, "p_name", jqpvwy, name);
-                this.CAnyNotNull(cmd, "p_descr", jqpvwo, description);
-                this.CAnyNotNull(cmd, "p_externalid", jqpvxa, externalId);
-                this.CAnyNotNull(cmd, "p_inactive", jqpvxt, isInactive);
+                this.AddInputParam(cmd, "p_id", IntegerParam1, iPartyId);
+                this.AddInputParam(cmd, "p_name", Varchar128Param2, name);
+                this.AddInputParam(cmd, "p_descr", Varchar256Param2, description);
+                this.AddInputParam(cmd, "p_externalid", Varchar256Param5, externalId);
+                this.AddInputParam(cmd, "p_inactive", BooleanParam, isInactive);
                 // lastActiveOn is passed through from the caller instead of being set to the
                 // current time here.
-                this.CAnyNotNull(cmd, "p_lastactive", jqpvxs, lastActiveOn);
-                this.CAnyNotNull(cmd, "p_userid", jqpvwk, this.jnnxca.RequestUserId);
-                this.CAnyNotNull(cmd, "p_timestamp", jqpvxs, this.jnnxca.Timestamp);
+                this.AddInputParam(cmd, "p_lastactive", TimestampParam2, lastActiveOn);
+                this.AddInputParam(cmd, "p_userid", IntegerParam1, this.updateContext.UserIdInteger);
+                this.AddInputParam(cmd, "p_timestamp", TimestampParam2, this.updateContext.Timestamp);
                 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 cmd.ExecuteNonQuery();
             } 
             catch (IceNetRuntimeException e) // cope em, and them rethrow 'em!
@@ -193,14 +189,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e) 
             {
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_ADM_PARTY_NEX", () => ("Updating Party", "Having Id", id));
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_ADM_PARTY_AEX", () => ("Party with name is already registered", "Having Name", name));
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_ADM_USRID_NEX", () => ("Request User", "Having Id", this.jnnxca.RequestUserId.ToString(System.Globalization.CultureInfo.InvariantCulture)));
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e);
+                ktayok.fubqia(e, "PDTX_ADM_PARTY_NEX", () => qwqhki.cwibgq(e, id));
+                ktayok.fubqia(e, "PDTX_ADM_PARTY_AEX", () => ExceptionHelper.ThrowDatabaseError4302(e, name));
+                ktayok.fubqia(e, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(e, this.updateContext.UserName));
+                ktayok.fubqib(e);
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
 
@@ -211,24 +207,24 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
         /// </summary>
         public void PartyChangePwd(String id, String pwdHash, String pwdSalt)
         {
-            this.CheckIsOpen();
-            IceNetArgChk.CheckNotNull("id", id, true);
-            IceNetArgChk.CheckNotNull("pwdHash", pwdHash, false);
-            IceNetArgChk.CheckNotNull("pwdSalt", pwdSalt, false);
-            this.CheckIsOperational();
-            int iPartyId = ConvertX.ToI_CheckGt0(id, IceNetArgChk.ThrowInvalidPartyId);
-            NpgsqlConnection connection = this.CSiten();
+            this.TraceFncApi();
+            qwqhki.cwiber("id", id, true);
+            qwqhki.cwiber("pwdHash", pwdHash, false);
+            qwqhki.cwiber("pwdSalt", pwdSalt, false);
+            this.NotifyDbModification();
+            int iPartyId = ktayok.fubqht(id, qwqhki.cwibgq);
+            NpgsqlConnection connection = this.CreateConnectionInternally();
             try
             {
-                NpgsqlCommand cmd = this.CRSProc(connection, "up_spdm_party_change_pwd");
+                NpgsqlCommand cmd = this.CreateSqlCommand(connection, "up_spdm_party_change_pwd");
                 
-                this.CAnyNotNull(cmd, "p_id", jqpvwk, iPartyId);
-                this.CAnyNotNull(cmd, "p_pwdhash", jqpvxb, pwdHash);
-                this.CAnyNotNull(cmd, "p_pwdsalt", jqpvxc, pwdSalt);
-                this.CAnyNotNull(cmd, "p_userid", jqpvwk, this.jnnxca.RequestUserId);
-                this.CAnyNotNull(cmd, "p_timestamp", jqpvxs, this.jnnxca.Timestamp);
+                this.AddInputParam(cmd, "p_id", IntegerParam1, iPartyId);
+                this.AddInputParam(cmd, "p_pwdhash", Varchar256Param6, pwdHash);
+                this.AddInputParam(cmd, "p_pwdsalt", Varchar256Param7, pwdSalt);
+                this.AddInputParam(cmd, "p_userid", IntegerParam1, this.updateContext.UserIdInteger);
+                this.AddInputParam(cmd, "p_timestamp", TimestampParam2, this.updateContext.Timestamp);
 
-                this.CPrepare(connection);
+                this.OpenConnectionInternally(connection);
                 cmd.ExecuteNonQuery();
             } 
             catch (IceNetRuntimeException e) // cope em, and them rethrow 'em!
@@ -241,13 +237,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL;
             }
             catch (Exception e) 
             {
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_ADM_PARTY_NEX", () => ("Changing Hash of Party's Pwd ", "Having Id", id));
-                ConvertX.ExceptionToDatabaseImplExceptionMap(e, "ALBEVEL_ADM_USRID_NEX", () => ("Request User", "Having Id", this.jnnxca.RequestUserId.ToString(System.Globalization.CultureInfo.InvariantCulture)));
-                ConvertX.ExceptionToDatabaseImplExceptionThrow(e);
+                ktayok.fubqia(e, "PDTX_ADM_PARTY_NEX", () => qwqhki.cwibgq(e, id));
+                ktayok.fubqia(e, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(e, this.updateContext.UserName));
+                ktayok.fubqib(e);
             }
             finally
             {
-                this.CClose(connection);
+                this.ReleaseConnectionInternally(connection);
             }
         }
     }

@@ -2,7 +2,6 @@ using Npgsql;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Diagnostics;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.CoreImpl;
 using System;
@@ -11,72 +10,70 @@ using System.Data;
 using System.Globalization;
 using System.IO;
 
-using static RaltaDor.IceNet.Core.InternalUtl;
-using static RaltaDor.IceNet.Core.Database.Implementation.DBUtil;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 {
   /// <summary>
   /// Implementation class for IDatabase services.
   /// </summary>
-  public partial class ktayom : IDatabase, ICommandFactory
+  public partial class CDatabase : IDatabase, ICommandFactory
   {
     // File services
     public void FileContentGetList(FileContentFilter filter, string vaultId, DateTime changedBefore, DateTime changedAfter, string uuidParameter, string hashParameter, int maxResults, out ContentRecord[] aContents)
     {
-      dtocsd();
+      TraceFncApi();
 
       aContents = null;
 
       int nVaultId = -1;
-      if (filter.HasFlag(FileContentFilter.ByVault))
+      if (filter.HasFlag(FileContentFilter.Vault))
       {
         // The vault id is converted only when the ByVault flag is set, so an unused vaultId is not
         // checked.
         nVaultId = ktayok.fubqht(vaultId,
-          ktayom.avulpx.vdaomc ?? (ktayom.avulpx.vdaomc = new ktayok.pbgcir(qwqhki.cwibgi)));
+          CDatabase.avulpx.vdaomc ?? (CDatabase.avulpx.vdaomc = new ktayok.pbgcir((v, e) => ExceptionHelper.ThrowDatabaseError4500(e, v))));
       }
 
-      NpgsqlConnection oConnection = dtocru();
+      NpgsqlConnection oConnection = CreateConnectionInternally();
       try
       {
         var aClauses = new List<string>();
-        if (filter.HasFlag(FileContentFilter.ByVault))
+        if (filter.HasFlag(FileContentFilter.Vault))
         {
           aClauses.Add("fc.c_vaultid = @vaultid");
         }
-        if (filter.HasFlag(FileContentFilter.ByChangedBefore))
+        if (filter.HasFlag(FileContentFilter.ChangedBefore))
         {
           aClauses.Add("fc.c_mdfd_on < @changed_before");
         }
-        if (filter.HasFlag(FileContentFilter.ByChangedAfter))
+        if (filter.HasFlag(FileContentFilter.ChangedAfter))
         {
           aClauses.Add("fc.c_mdfd_on > @changed_after");
         }
         // Orphan and NotOrphan exclude each other; with both flags set the query returns no rows.
-        if (filter.HasFlag(FileContentFilter.Orphan))
+        if (filter.HasFlag(FileContentFilter.NotReferenced))
         {
           // NOT IN returns no rows at all if any t_file.c_contentid is NULL, so this filter relies
           // on that column holding no NULLs.
           aClauses.Add("fc.c_id NOT IN ( SELECT f.c_contentid FROM t_file f )");
         }
-        if (filter.HasFlag(FileContentFilter.NotOrphan))
+        if (filter.HasFlag(FileContentFilter.Referenced))
         {
           aClauses.Add("fc.c_id IN ( SELECT f.c_contentid FROM t_file f )");
         }
-        if (filter.HasFlag(FileContentFilter.UuidPattern))
+        if (filter.HasFlag(FileContentFilter.UuidStartsWith))
         {
           aClauses.Add("fc.c_uuid LIKE @uuid_pattern");
         }
-        if (filter.HasFlag(FileContentFilter.UuidGt))
+        if (filter.HasFlag(FileContentFilter.UuidGreaterThan))
         {
           aClauses.Add("fc.c_uuid > @uuid_gt");
         }
-        if (filter.HasFlag(FileContentFilter.ByHash))
+        if (filter.HasFlag(FileContentFilter.HashEquals))
         {
           aClauses.Add("fc.c_hash = @hash");
         }
-        if (filter.HasFlag(FileContentFilter.ByHashPattern))
+        if (filter.HasFlag(FileContentFilter.HashStartsWith))
         {
           aClauses.Add("fc.c_hash LIKE @hash_pattern");
         }
@@ -116,55 +113,55 @@ LEFT OUTER JOIN  t_vault       va ON fc.c_vaultid = va.c_id
           sSql += "FETCH FIRST @max_results ROWS ONLY\n";
         }
 
-        ktayom.jqpvwj.DebugFormat("SQL:\n\n{0}", sSql);
+        CDatabase.logger.DebugFormat("SQL:\n\n{0}", sSql);
 
-        NpgsqlCommand oSelectCommand = dtocry(oConnection);
+        NpgsqlCommand oSelectCommand = CreateBlankSqlCommand(oConnection);
         oSelectCommand.CommandText = sSql;
 
         // Parameters are bound under the same flag tests that added their clauses, so each
         // placeholder in the SQL has exactly one value; adding a clause without its matching
         // binding here leaves that placeholder unbound.
-        if (filter.HasFlag(FileContentFilter.ByVault))
+        if (filter.HasFlag(FileContentFilter.Vault))
         {
-          dtocrz(oSelectCommand, "vaultid", jqpvwk, nVaultId);
+          AddInputParam(oSelectCommand, "vaultid", IntegerParam1, nVaultId);
         }
-        if (filter.HasFlag(FileContentFilter.ByChangedBefore))
+        if (filter.HasFlag(FileContentFilter.ChangedBefore))
         {
-          dtocrz(oSelectCommand, "changed_before", jqpvxs, changedBefore);
+          AddInputParam(oSelectCommand, "changed_before", TimestampParam2, changedBefore);
         }
-        if (filter.HasFlag(FileContentFilter.ByChangedAfter))
+        if (filter.HasFlag(FileContentFilter.ChangedAfter))
         {
-          dtocrz(oSelectCommand, "changed_after", jqpvxs, changedAfter);
+          AddInputParam(oSelectCommand, "changed_after", TimestampParam2, changedAfter);
         }
-        if (filter.HasFlag(FileContentFilter.UuidPattern))
+        if (filter.HasFlag(FileContentFilter.UuidStartsWith))
         {
           // The pattern filters take the given value as a prefix: "*" is appended before
           // BuildLikeParameterValue turns it into a LIKE value, so "ab" matches every uuid
           // starting with "ab".
-          dtocrz(oSelectCommand, "uuid_pattern", jqpvxg, BuildLikeParameterValue(uuidParameter + "*"));
+          AddInputParam(oSelectCommand, "uuid_pattern", Varchar64Param3, BuildLikeParameterValue(uuidParameter + "*"));
         }
-        if (filter.HasFlag(FileContentFilter.UuidGt))
+        if (filter.HasFlag(FileContentFilter.UuidGreaterThan))
         {
           // UuidGt and UuidPattern both read uuidParameter, so setting both flags applies the same
           // value as a lower bound and as a prefix.
-          dtocrz(oSelectCommand, "uuid_gt", jqpvxg, uuidParameter);
+          AddInputParam(oSelectCommand, "uuid_gt", Varchar64Param3, uuidParameter);
         }
-        if (filter.HasFlag(FileContentFilter.ByHash))
+        if (filter.HasFlag(FileContentFilter.HashEquals))
         {
-          dtocrz(oSelectCommand, "hash", jqpvxh, hashParameter);
+          AddInputParam(oSelectCommand, "hash", Varchar40Param, hashParameter);
         }
-        if (filter.HasFlag(FileContentFilter.ByHashPattern))
+        if (filter.HasFlag(FileContentFilter.HashStartsWith))
         {
-          dtocrz(oSelectCommand, "hash_pattern", jqpvxh, BuildLikeParameterValue(hashParameter + "*"));
+          AddInputParam(oSelectCommand, "hash_pattern", Varchar40Param, BuildLikeParameterValue(hashParameter + "*"));
         }
 
         if (maxResults > 0)
         {
-          dtocrz(oSelectCommand, "max_results", jqpvxu, maxResults);
+          AddInputParam(oSelectCommand, "max_results", IntegerParam4, maxResults);
         }
 
         var aContentList = new List<ContentRecord>();
-        dtocrv(oConnection);
+        OpenConnectionInternally(oConnection);
         using (var oReader = oSelectCommand.ExecuteReader(CommandBehavior.Default))
         {
           while (oReader.Read())
@@ -210,14 +207,14 @@ LEFT OUTER JOIN  t_vault       va ON fc.c_vaultid = va.c_id
       }
       finally
       {
-        dtocrw(oConnection);
+        ReleaseConnectionInternally(oConnection);
       }
 
       return;
     }
     public void FileCreate(string objId, string description, string contentId, string filename, out long fileVersion)
     {
-      dtocsd();
+      TraceFncApi();
 
       qwqhki.cwiber(snuwen: "objId", sSet: objId, egvkei: true);
       qwqhki.cwiber(snuwen: "contentId", sSet: contentId, egvkei: true);
@@ -225,35 +222,35 @@ LEFT OUTER JOIN  t_vault       va ON fc.c_vaultid = va.c_id
       qwqhki.cwibeq(snuwen: "description", pcuipa: description);
       qwqhki.cwiber(snuwen: "filename", sSet: filename, egvkei: true);
 
-      dtocse();
+      NotifyDbModification();
 
       int nObjId = ktayok.fubqht(objId,
-        ktayom.avulpx.vdaolu ?? (ktayom.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
+        CDatabase.avulpx.vdaolu ?? (CDatabase.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
 
       int nContentId = ktayok.fubqht(contentId,
-        ktayom.avulpx.vdaomd ?? (ktayom.avulpx.vdaomd = new ktayok.pbgcir(qwqhki.cwibgm)));
+        CDatabase.avulpx.vdaomd ?? (CDatabase.avulpx.vdaomd = new ktayok.pbgcir(qwqhki.cwibgm)));
 
       // Set before the call so the out value is -1 when the procedure fails before its output is
       // read.
       fileVersion = -1;
 
-      NpgsqlConnection oConnection = dtocru();
+      NpgsqlConnection oConnection = CreateConnectionInternally();
       try
       {
-        NpgsqlCommand oCommand = dtocrx(oConnection, "up_spdm_file_create");
+        NpgsqlCommand oCommand = CreateSqlCommand(oConnection, "up_spdm_file_create");
 
-        dtocrz(oCommand, "p_objid", jqpvwk, nObjId);
-        dtocrz(oCommand, "p_descr", jqpvwo, description);
+        AddInputParam(oCommand, "p_objid", IntegerParam1, nObjId);
+        AddInputParam(oCommand, "p_descr", Varchar256Param2, description);
 
-        dtocrz(oCommand, "p_contentid", jqpvwk, nContentId);
-        dtocrz(oCommand, "p_filename", jqpvxk, filename);
+        AddInputParam(oCommand, "p_contentid", IntegerParam1, nContentId);
+        AddInputParam(oCommand, "p_filename", Varchar256Param8, filename);
 
-        dtocrz(oCommand, "p_userid", jqpvwk, jnnxca.ejxqmn);
-        dtocrz(oCommand, "p_timestamp", jqpvxs, jnnxca.Timestamp);
+        AddInputParam(oCommand, "p_userid", IntegerParam1, updateContext.UserIdInteger);
+        AddInputParam(oCommand, "p_timestamp", TimestampParam2, updateContext.Timestamp);
 
-        var oVersionParameter = dtocsb(oCommand, "p_version", jqpvxj);
+        var oVersionParameter = AddOutputParam(oCommand, "p_version", BigintParam2);
 
-        dtocrv(oConnection);
+        OpenConnectionInternally(oConnection);
         oCommand.ExecuteNonQuery();
 
         // p_version is an output parameter filled by up_spdm_file_create; the cast assumes it
@@ -270,21 +267,21 @@ LEFT OUTER JOIN  t_vault       va ON fc.c_vaultid = va.c_id
       }
       catch (Exception oException)
       {
-        ktayok.fubqia(oException, "PDTX_ADM_USRID_NEX", dttmv.ffilis);
-        ktayok.fubqia(oException, "PDTX_INS_OBJCT_NEX", dttmv.ffilit);
-        ktayok.fubqia(oException, "PDTX_INS_FLCNT_NEX", dttmv.ffiliu);
+        ktayok.fubqia(oException, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(oException, updateContext.UserName));
+        ktayok.fubqia(oException, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(oException, objId));
+        ktayok.fubqia(oException, "PDTX_INS_FLCNT_NEX", () => qwqhki.cwibgm(oException, contentId));
 
         ktayok.fubqib(oException);
       }
       finally
       {
-        dtocrw(oConnection);
+        ReleaseConnectionInternally(oConnection);
       }
 
       return;
     }
     public void FileUpdate(string objId, long fileVersion, string description, string contentId, string filename) {
-      dtocsd();
+      TraceFncApi();
 
       qwqhki.cwiber(snuwen: "objId", sSet: objId, egvkei: true);
       qwqhki.cwiber(snuwen: "contentId", sSet: contentId, egvkei: true);
@@ -292,31 +289,31 @@ LEFT OUTER JOIN  t_vault       va ON fc.c_vaultid = va.c_id
       qwqhki.cwibeq(snuwen: "description", pcuipa: description);
       qwqhki.cwiber(snuwen: "filename", sSet: filename, egvkei: true);
 
-      dtocse();
+      NotifyDbModification();
 
       int nObjId = ktayok.fubqht(objId,
-        ktayom.avulpx.vdaolu ?? (ktayom.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
+        CDatabase.avulpx.vdaolu ?? (CDatabase.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
 
       int nContentId = ktayok.fubqht(contentId,
-        ktayom.avulpx.vdaomd ?? (ktayom.avulpx.vdaomd = new ktayok.pbgcir(qwqhki.cwibgm)));
+        CDatabase.avulpx.vdaomd ?? (CDatabase.avulpx.vdaomd = new ktayok.pbgcir(qwqhki.cwibgm)));
 
-      NpgsqlConnection oConnection = dtocru();
+      NpgsqlConnection oConnection = CreateConnectionInternally();
       try
       {
-        NpgsqlCommand oCommand = dtocrx(oConnection, "up_spdm_file_update");
+        NpgsqlCommand oCommand = CreateSqlCommand(oConnection, "up_spdm_file_update");
 
-        dtocrz(oCommand, "p_objid", jqpvwk, nObjId);
-        dtocrz(oCommand, "p_version", jqpvxj, fileVersion);
+        AddInputParam(oCommand, "p_objid", IntegerParam1, nObjId);
+        AddInputParam(oCommand, "p_version", BigintParam2, fileVersion);
 
-        dtocrz(oCommand, "p_userid", jqpvwk, jnnxca.ejxqmn);
-        dtocrz(oCommand, "p_timestamp", jqpvxs, jnnxca.Timestamp);
+        AddInputParam(oCommand, "p_userid", IntegerParam1, updateContext.UserIdInteger);
+        AddInputParam(oCommand, "p_timestamp", TimestampParam2, updateContext.Timestamp);
 
-        dtocrz(oCommand, "p_descr", jqpvwo, description);
+        AddInputParam(oCommand, "p_descr", Varchar256Param2, description);
 
-        dtocrz(oCommand, "p_contentid", jqpvwk, nContentId);
-        dtocrz(oCommand, "p_filename", jqpvxk, filename);
+        AddInputParam(oCommand, "p_contentid", IntegerParam1, nContentId);
+        AddInputParam(oCommand, "p_filename", Varchar256Param8, filename);
 
-        dtocrv(oConnection);
+        OpenConnectionInternally(oConnection);
         oCommand.ExecuteNonQuery();
       }
       catch (IceNetRuntimeException)
@@ -329,41 +326,41 @@ LEFT OUTER JOIN  t_vault       va ON fc.c_vaultid = va.c_id
       }
       catch (Exception oException)
       {
-        ktayok.fubqia(oException, "PDTX_ADM_USRID_NEX", dttmv.ffilkk);
-        ktayok.fubqia(oException, "PDTX_INS_OBJCT_NEX", dttmv.ffilkl);
-        ktayok.fubqia(oException, "PDTX_INS_FLCNT_NEX", dttmv.ffilkm);
+        ktayok.fubqia(oException, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(oException, updateContext.UserName));
+        ktayok.fubqia(oException, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(oException, objId));
+        ktayok.fubqia(oException, "PDTX_INS_FLCNT_NEX", () => qwqhki.cwibgm(oException, contentId));
 
         ktayok.fubqib(oException);
       }
       finally
       {
-        dtocrw(oConnection);
+        ReleaseConnectionInternally(oConnection);
       }
 
       return;
     }
     public void FileTouch(string objId, long fileVersion) {
-      dtocsd();
+      TraceFncApi();
 
       qwqhki.cwiber(snuwen: "objId", sSet: objId, egvkei: true);
 
-      dtocse();
+      NotifyDbModification();
 
       int nObjId = ktayok.fubqht(objId,
-        ktayom.avulpx.vdaolu ?? (ktayom.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
+        CDatabase.avulpx.vdaolu ?? (CDatabase.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
 
-      NpgsqlConnection oConnection = dtocru();
+      NpgsqlConnection oConnection = CreateConnectionInternally();
       try
       {
-        NpgsqlCommand oCommand = dtocrx(oConnection, "up_spdm_file_touch");
+        NpgsqlCommand oCommand = CreateSqlCommand(oConnection, "up_spdm_file_touch");
 
-        dtocrz(oCommand, "p_objid", jqpvwk, nObjId);
-        dtocrz(oCommand, "p_version", jqpvxj, fileVersion);
+        AddInputParam(oCommand, "p_objid", IntegerParam1, nObjId);
+        AddInputParam(oCommand, "p_version", BigintParam2, fileVersion);
 
-        dtocrz(oCommand, "p_userid", jqpvwk, jnnxca.ejxqmn);
-        dtocrz(oCommand, "p_timestamp", jqpvxs, jnnxca.Timestamp);
+        AddInputParam(oCommand, "p_userid", IntegerParam1, updateContext.UserIdInteger);
+        AddInputParam(oCommand, "p_timestamp", TimestampParam2, updateContext.Timestamp);
 
-        dtocrv(oConnection);
+        OpenConnectionInternally(oConnection);
         oCommand.ExecuteNonQuery();
       }
       catch (IceNetRuntimeException)
@@ -376,33 +373,33 @@ LEFT OUTER JOIN  t_vault       va ON fc.c_vaultid = va.c_id
       }
       catch (Exception oException)
       {
-        ktayok.fubqia(oException, "PDTX_ADM_USRID_NEX", dttmv.ffilmy);
-        ktayok.fubqia(oException, "PDTX_INS_OBJCT_NEX", dttmv.ffilmz);
+        ktayok.fubqia(oException, "PDTX_ADM_USRID_NEX", () => ExceptionHelper.ThrowDatabaseError4320(oException, updateContext.UserName));
+        ktayok.fubqia(oException, "PDTX_INS_OBJCT_NEX", () => qwqhki.cwibgb(oException, objId));
 
         ktayok.fubqib(oException);
       }
       finally
       {
-        dtocrw(oConnection);
+        ReleaseConnectionInternally(oConnection);
       }
 
       return;
     }
     public void FileClone(string fromObjId, string toObjId) {
-      dtocsd();
+      TraceFncApi();
 
       qwqhki.cwiber(snuwen: "fromObjId", sSet: fromObjId, egvkei: true);
       qwqhki.cwiber(snuwen: "toObjId", sSet: toObjId, egvkei: true);
 
-      dtocse();
+      NotifyDbModification();
 
       int nFromObjId = ktayok.fubqht(fromObjId,
-        ktayom.avulpx.vdaolu ?? (ktayom.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
+        CDatabase.avulpx.vdaolu ?? (CDatabase.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
 
       int nToObjId = ktayok.fubqht(toObjId,
-        ktayom.avulpx.vdaolu ?? (ktayom.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
+        CDatabase.avulpx.vdaolu ?? (CDatabase.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
 
-      NpgsqlConnection oConnection = dtocru();
+      NpgsqlConnection oConnection = CreateConnectionInternally();
       try
       {
         // Every version row of the source object is copied to the target with its version number,
@@ -414,17 +411,17 @@ LEFT OUTER JOIN  t_vault       va ON fc.c_vaultid = va.c_id
 SELECT             @toobjid, f.c_version, f.c_descr, f.c_contentid, f.c_filename, @userid,   @timestamp,  @userid,   @timestamp
 FROM        t_file f
 WHERE       f.c_objid = @fromobjid";
-        NpgsqlCommand oCommand = dtocry(oConnection);
+        NpgsqlCommand oCommand = CreateBlankSqlCommand(oConnection);
         oCommand.CommandText = sSql;
 
         // These names carry the "@" prefix while the other commands bind names without it; the SQL
         // text uses @fromobjid, @toobjid, @userid and @timestamp.
-        dtocrz(oCommand, "@fromobjid", jqpvwk, nFromObjId);
-        dtocrz(oCommand, "@toobjid", jqpvwk, nToObjId);
-        dtocrz(oCommand, "@userid", jqpvwk, jnnxca.ejxqmn);
-        dtocrz(oCommand, "@timestamp", jqpvxs, jnnxca.Timestamp);
+        AddInputParam(oCommand, "@fromobjid", IntegerParam1, nFromObjId);
+        AddInputParam(oCommand, "@toobjid", IntegerParam1, nToObjId);
+        AddInputParam(oCommand, "@userid", IntegerParam1, updateContext.UserIdInteger);
+        AddInputParam(oCommand, "@timestamp", TimestampParam2, updateContext.Timestamp);
 
-        dtocrv(oConnection);
+        OpenConnectionInternally(oConnection);
         oCommand.ExecuteNonQuery();
       }
       catch (IceNetRuntimeException)
@@ -441,29 +438,29 @@ WHERE       f.c_objid = @fromobjid";
       }
       finally
       {
-        dtocrw(oConnection);
+        ReleaseConnectionInternally(oConnection);
       }
 
       return;
     }
     public void FileDelete(string objId) {
-      dtocsd();
+      TraceFncApi();
 
       qwqhki.cwiber(snuwen: "objId", sSet: objId, egvkei: true);
 
-      dtocse();
+      NotifyDbModification();
 
       int nObjId = ktayok.fubqht(objId,
-        ktayom.avulpx.vdaolu ?? (ktayom.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
+        CDatabase.avulpx.vdaolu ?? (CDatabase.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
 
-      NpgsqlConnection oConnection = dtocru();
+      NpgsqlConnection oConnection = CreateConnectionInternally();
       try
       {
-        NpgsqlCommand oCommand = dtocrx(oConnection, "up_spdm_file_delete");
+        NpgsqlCommand oCommand = CreateSqlCommand(oConnection, "up_spdm_file_delete");
 
-        dtocrz(oCommand, "p_objid", jqpvwk, nObjId);
+        AddInputParam(oCommand, "p_objid", IntegerParam1, nObjId);
 
-        dtocrv(oConnection);
+        OpenConnectionInternally(oConnection);
         oCommand.ExecuteNonQuery();
       }
       catch (IceNetRuntimeException)
@@ -480,33 +477,33 @@ WHERE       f.c_objid = @fromobjid";
       }
       finally
       {
-        dtocrw(oConnection);
+        ReleaseConnectionInternally(oConnection);
       }
 
       return;
     }
     public void FileDeleteVersion(string objId, long fileVersion) {
-      dtocsd();
+      TraceFncApi();
 
       qwqhki.cwiber(snuwen: "objId", sSet: objId, egvkei: true);
 
-      dtocse();
+      NotifyDbModification();
 
       int nObjId = ktayok.fubqht(objId,
-        ktayom.avulpx.vdaolu ?? (ktayom.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
+        CDatabase.avulpx.vdaolu ?? (CDatabase.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
 
-      NpgsqlConnection oConnection = dtocru();
+      NpgsqlConnection oConnection = CreateConnectionInternally();
       try
       {
-        NpgsqlCommand oCommand = dtocry(oConnection);
+        NpgsqlCommand oCommand = CreateBlankSqlCommand(oConnection);
         // Removes a single version; a version that does not exist affects no rows and raises no
         // error.
         oCommand.CommandText = "DELETE FROM t_file WHERE c_objid = @p_objid AND c_version = @p_version";
 
-        dtocrz(oCommand, "p_objid", jqpvwk, nObjId);
-        dtocrz(oCommand, "p_version", jqpvxj, fileVersion);
+        AddInputParam(oCommand, "p_objid", IntegerParam1, nObjId);
+        AddInputParam(oCommand, "p_version", BigintParam2, fileVersion);
 
-        dtocrv(oConnection);
+        OpenConnectionInternally(oConnection);
         oCommand.ExecuteNonQuery();
       }
       catch (IceNetRuntimeException)
@@ -523,49 +520,49 @@ WHERE       f.c_objid = @fromobjid";
       }
       finally
       {
-        dtocrw(oConnection);
+        ReleaseConnectionInternally(oConnection);
       }
 
       return;
     }
     public void FileGetVersion(string objId, long version, out bool isFound, out ContentVersionRecord sVersion) {
-      dtocsd();
+      TraceFncApi();
 
       qwqhki.cwiber(snuwen: "objId", sSet: objId, egvkei: true);
 
       // This method and FileGetVersions validate objId without the dtocse call made by the writing
       // methods.
       int nObjId = ktayok.fubqht(objId,
-        ktayom.avulpx.vdaolu ?? (ktayom.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
+        CDatabase.avulpx.vdaolu ?? (CDatabase.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
 
       isFound = false;
       sVersion = default(ContentVersionRecord);
 
-      NpgsqlConnection oConnection = dtocru();
+      NpgsqlConnection oConnection = CreateConnectionInternally();
       try
       {
-        NpgsqlCommand oCommand = dtocrx(oConnection, "up_spdm_file_getversion");
+        NpgsqlCommand oCommand = CreateSqlCommand(oConnection, "up_spdm_file_getversion");
 
-        dtocrz(oCommand, "p_objid", jqpvwk, nObjId);
-        dtocrz(oCommand, "p_version", jqpvxj, version);
+        AddInputParam(oCommand, "p_objid", IntegerParam1, nObjId);
+        AddInputParam(oCommand, "p_version", BigintParam2, version);
 
-        var oIsVersionParameter = dtocsb(oCommand, "p_is_version", jqpvxj);
-        var oDescriptionParameter = dtocsb(oCommand, "p_descr", jqpvwo);
-        var oVaultIdParameter = dtocsb(oCommand, "p_vaultid", jqpvwk);
-        var oVaultNameParameter = dtocsb(oCommand, "p_vaultname", jqpvwl);
-        var oVaultDispNameParameter = dtocsb(oCommand, "p_vaultdispname", jqpvwm);
-        var oVaultTypeParameter = dtocsb(oCommand, "p_vaulttype", jqpvxd);
-        var oContentIdParameter = dtocsb(oCommand, "p_contentid", jqpvwk);
-        var oUuIdParameter = dtocsb(oCommand, "p_fileuuid", jqpvxg);
-        var oFilenameParameter = dtocsb(oCommand, "p_filename", jqpvxk);
-        var oSizeParameter = dtocsb(oCommand, "p_size", jqpvxf);
-        var oHashParameter = dtocsb(oCommand, "p_hash", jqpvxh);
-        var oCrtdByParameter = dtocsb(oCommand, "p_crtd_by", jqpvwy);
-        var oCrtdOnParameter = dtocsb(oCommand, "p_crtd_on", jqpvxs);
-        var oMdfdByParameter = dtocsb(oCommand, "p_mdfd_by", jqpvwy);
-        var oMdfdOnParameter = dtocsb(oCommand, "p_mdfd_on", jqpvxs);
+        var oIsVersionParameter = AddOutputParam(oCommand, "p_is_version", BigintParam2);
+        var oDescriptionParameter = AddOutputParam(oCommand, "p_descr", Varchar256Param2);
+        var oVaultIdParameter = AddOutputParam(oCommand, "p_vaultid", IntegerParam1);
+        var oVaultNameParameter = AddOutputParam(oCommand, "p_vaultname", Varchar128Param1);
+        var oVaultDispNameParameter = AddOutputParam(oCommand, "p_vaultdispname", Varchar64Param1);
+        var oVaultTypeParameter = AddOutputParam(oCommand, "p_vaulttype", IntegerParam2);
+        var oContentIdParameter = AddOutputParam(oCommand, "p_contentid", IntegerParam1);
+        var oUuIdParameter = AddOutputParam(oCommand, "p_fileuuid", Varchar64Param3);
+        var oFilenameParameter = AddOutputParam(oCommand, "p_filename", Varchar256Param8);
+        var oSizeParameter = AddOutputParam(oCommand, "p_size", BigintParam1);
+        var oHashParameter = AddOutputParam(oCommand, "p_hash", Varchar40Param);
+        var oCrtdByParameter = AddOutputParam(oCommand, "p_crtd_by", Varchar128Param2);
+        var oCrtdOnParameter = AddOutputParam(oCommand, "p_crtd_on", TimestampParam2);
+        var oMdfdByParameter = AddOutputParam(oCommand, "p_mdfd_by", Varchar128Param2);
+        var oMdfdOnParameter = AddOutputParam(oCommand, "p_mdfd_on", TimestampParam2);
 
-        dtocrv(oConnection);
+        OpenConnectionInternally(oConnection);
         oCommand.ExecuteNonQuery();
 
         // The procedure leaves p_is_version as DBNull when no such version exists; only then is
@@ -607,26 +604,26 @@ WHERE       f.c_objid = @fromobjid";
       }
       finally
       {
-        dtocrw(oConnection);
+        ReleaseConnectionInternally(oConnection);
       }
 
       return;
     }
     public void FileGetVersions(string objId, out ContentVersionRecord[] aVersions) {
-      dtocsd();
+      TraceFncApi();
 
       qwqhki.cwiber(snuwen: "objId", sSet: objId, egvkei: true);
 
       int nObjId = ktayok.fubqht(objId,
-        ktayom.avulpx.vdaolu ?? (ktayom.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
+        CDatabase.avulpx.vdaolu ?? (CDatabase.avulpx.vdaolu = new ktayok.pbgcir(qwqhki.cwibgb)));
 
       var aVersionList = new List<ContentVersionRecord>();
-      NpgsqlConnection oConnection = dtocru();
+      NpgsqlConnection oConnection = CreateConnectionInternally();
       try
       {
-        NpgsqlCommand oCommand = dtocrx(oConnection, "up_spdm_file_getversions");
-        dtocrz(oCommand, "p_objid", jqpvwk, nObjId);
-        dtocrv(oConnection);
+        NpgsqlCommand oCommand = CreateSqlCommand(oConnection, "up_spdm_file_getversions");
+        AddInputParam(oCommand, "p_objid", IntegerParam1, nObjId);
+        OpenConnectionInternally(oConnection);
 
         using (var oReader = oCommand.ExecuteReader(CommandBehavior.Default))
         {
@@ -669,7 +666,7 @@ WHERE       f.c_objid = @fromobjid";
       }
       finally
       {
-        dtocrw(oConnection);
+        ReleaseConnectionInternally(oConnection);
       }
 
       // Assigned after the finally block, so if fubqib returns without throwing the caller gets
@@ -679,35 +676,35 @@ WHERE       f.c_objid = @fromobjid";
 
     public void FileContentWriteBlob(string id, byte[] aContent)
     {
-      dtocsd();
+      TraceFncApi();
 
       qwqhki.cwiber(snuwen: "id", sSet: id, egvkei: true);
       qwqhki.cwibeq(snuwen: "aContent", pcuipa: aContent);
 
-      dtocse();
+      NotifyDbModification();
 
       int nId = ktayok.fubqht(id,
-        ktayom.avulpx.vdaomd ?? (ktayom.avulpx.vdaomd = new ktayok.pbgcir(qwqhki.cwibgm)));
+        CDatabase.avulpx.vdaomd ?? (CDatabase.avulpx.vdaomd = new ktayok.pbgcir(qwqhki.cwibgm)));
 
-      NpgsqlConnection oConnection = dtocru();
+      NpgsqlConnection oConnection = CreateConnectionInternally();
       try
       {
         // The prepare procedure runs once before the first chunk, so this method writes the whole
         // content from the start, while FileContentWriteBlobAppend skips it and adds to what is
         // stored.
-        NpgsqlCommand oFilePrepareContentCommand = dtocrx(oConnection, "up_spdm_filecontent_prepare_content");
-        dtocrz(oFilePrepareContentCommand, "p_id", jqpvwk, nId);
-        dtocrv(oConnection);
+        NpgsqlCommand oFilePrepareContentCommand = CreateSqlCommand(oConnection, "up_spdm_filecontent_prepare_content");
+        AddInputParam(oFilePrepareContentCommand, "p_id", IntegerParam1, nId);
+        OpenConnectionInternally(oConnection);
         oFilePrepareContentCommand.ExecuteNonQuery();
 
         // Content goes to the database in parts of at most 1 MiB; for example a 2,500,000 byte
         // array is sent as chunks of 1,048,576, 1,048,576 and 402,848 bytes.
         const int nPartSize = 1024 * 1024;
-        NpgsqlCommand oAppendContentCommand = dtocrx(oConnection, "up_spdm_filecontent_append_content");
-        dtocrz(oAppendContentCommand, "p_id", jqpvwk, nId);
+        NpgsqlCommand oAppendContentCommand = CreateSqlCommand(oConnection, "up_spdm_filecontent_append_content");
+        AddInputParam(oAppendContentCommand, "p_id", IntegerParam1, nId);
         // One command and one parameter are reused for every chunk; only the parameter value
         // changes between calls.
-        NpgsqlParameter oContentParameter = dtocrz(oAppendContentCommand, "p_content", jqpvxx, null);
+        NpgsqlParameter oContentParameter = AddInputParam(oAppendContentCommand, "p_content", ByteaParam, null);
 
         using (var oMemoryStream = new MemoryStream(aContent))
         {
@@ -742,32 +739,32 @@ WHERE       f.c_objid = @fromobjid";
       }
       finally
       {
-        dtocrw(oConnection);
+        ReleaseConnectionInternally(oConnection);
       }
 
       return;
     }
     public void FileContentWriteBlobAppend(string id, byte[] aContent) {
-      dtocsd();
+      TraceFncApi();
 
       qwqhki.cwiber(snuwen: "id", sSet: id, egvkei: true);
       qwqhki.cwibeq(snuwen: "aContent", pcuipa: aContent);
 
-      dtocse();
+      NotifyDbModification();
 
       int nId = ktayok.fubqht(id,
-        ktayom.avulpx.vdaomd ?? (ktayom.avulpx.vdaomd = new ktayok.pbgcir(qwqhki.cwibgm)));
+        CDatabase.avulpx.vdaomd ?? (CDatabase.avulpx.vdaomd = new ktayok.pbgcir(qwqhki.cwibgm)));
 
-      NpgsqlConnection oConnection = dtocru();
+      NpgsqlConnection oConnection = CreateConnectionInternally();
       try
       {
         const int nPartSize = 1024 * 1024;
-        NpgsqlCommand oAppendContentCommand = dtocrx(oConnection, "up_spdm_filecontent_append_content");
-        dtocrz(oAppendContentCommand, "p_id", jqpvwk, nId);
-        NpgsqlParameter oContentParameter = dtocrz(oAppendContentCommand, "p_content", jqpvxx, null);
+        NpgsqlCommand oAppendContentCommand = CreateSqlCommand(oConnection, "up_spdm_filecontent_append_content");
+        AddInputParam(oAppendContentCommand, "p_id", IntegerParam1, nId);
+        NpgsqlParameter oContentParameter = AddInputParam(oAppendContentCommand, "p_content", ByteaParam, null);
         // The connection is opened only once both commands are set up, and every chunk runs on
         // that one connection.
-        dtocrv(oConnection);
+        OpenConnectionInternally(oConnection);
 
         using (var oMemoryStream = new MemoryStream(aContent))
         {
@@ -800,7 +797,7 @@ WHERE       f.c_objid = @fromobjid";
       }
       finally
       {
-        dtocrw(oConnection);
+        ReleaseConnectionInternally(oConnection);
       }
 
       return;

@@ -1,0 +1,11 @@
+using System;
+
+namespace RaltaDor.IceNet.CoreImpl.Model
+{
+  /// <summary>
+  /// Common base of the core implementation objects.
+  /// </summary>
+  public abstract class CoreObject : MarshalByRefObject
+  {
+  }
+}

@@ -1,0 +1,108 @@
+using System;
+using Npgsql;
+using NUnit.Framework;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.Implementation;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.Database.PostgreSQL;
+using RaltaDor.IceNet.Database.PostgreSQL.Setup;
+
+namespace PostgreSQL.Tests
+{
+    /// <summary>The driver on the local server: database given by ICENET_PG_DRIVER_CONNECTION (made by .ci/run).</summary>
+    [TestFixture, NonParallelizable]
+    public class PostgreSQLTests
+    {
+        static readonly string Cs = Environment.GetEnvironmentVariable("ICENET_PG_DRIVER_CONNECTION")
+            ?? "Host=127.0.0.1;Port=5432;Database=icenet_pgtest;Username=icenet;Password=icenet";
+
+        // The test's own licence, handed to the factory in process.
+        class TestLicense : ILicenseInfo
+        {
+            public LicenseType LicenseType => LicenseType.Test;
+            public int LicensedUsersCount => 1;
+            public string LicenseText => "";
+            public string LicenseNumber => "";
+            public DateTime LicenseExpiryDate => DateTime.MaxValue;
+            public bool IsFeatureLicensed(string featureName) => true;
+        }
+
+        PostgreSQLDatabaseSetup setup;
+        IDatabase db;
+
+        [SetUp]
+        public void CreateRepository()
+        {
+            setup = new PostgreSQLDatabaseSetup(Cs);
+            setup.CreateDatabase();
+            db = new PostgreSQLDatabaseFactory { ConnectionString = Cs, LicenseInfo = new TestLicense() }.CreateDatabase();
+        }
+
+        [TearDown]
+        public void DropRepository()
+        {
+            setup.DropDatabase();
+            setup.GetDatabaseStatus(out bool isIceNet, out _, out _, out _);
+            Assert.IsFalse(isIceNet);
+        }
+
+        [Test]
+        public void SetupCreatesRepositoryOfCurrentVersion()
+        {
+            setup.GetDatabaseStatus(out bool isIceNet, out string version, out bool isMatching, out _);
+            Assert.IsTrue(isIceNet && isMatching, version);
+            Assert.AreEqual("PostgreSQL", db.Service);
+        }
+
+        [Test]
+        public void StoresModelObjectsRelationshipsAndParties()
+        {
+            string oA, oB, adId, fId, rtId, relId, uId;
+            using (ITransactionContext tx = db.BeginTransaction())
+            {
+                db.UpdateContext.UserName = "Administrator";
+                db.PackageCreate("Test", "Test", "", "1", out string pId);
+                db.AttrTypeCreate("Title", "Title", "", AttrValueType.String, "", "", pId, out string atId);
+                db.ObjTypeCreate("Doc", "Doc", "", false, false, pId, false, out string otId);
+                db.ObjTypeCreateAttrDef(otId, atId, "Title", "Title", "", AttrStorageType.Standard, true, 0, out adId);
+                db.FolderCreate("0", "Docs", "", out fId);
+                db.ObjectCreate(fId, otId, "A", "", out oA);
+                db.ObjectCreate(fId, otId, "B", "", out oB);
+                db.ObjectSetAttrValues(oA, new[] { new AttrValueRecord { ObjId = oA, AttrDefId = adId, ValueType = AttrValueType.String, AttrValue = "hello" } });
+                db.RelTypeCreate("Ref", "Ref", "", "", "", Cardinality.C0_n, Cardinality.C0_n, false, false, pId, false, out rtId);
+                db.RelTypeCreateRole(rtId, Direction.From, otId);
+                db.RelTypeCreateRole(rtId, Direction.To, otId);
+                db.RelationshipCreate(rtId, oA, oB, "", 0, 0, out relId);
+                db.PartyCreate("jdoe", PartyType.User, "", "", "hash", "salt", false, out uId);
+                tx.Commit();
+            }
+            db.FolderGetObjs(fId, 10, out ObjectRecord[] objs);
+            Assert.AreEqual(2, objs.Length);
+            db.ObjectGetAttrValues(oA, out AttrValueRecord[] values);
+            Assert.AreEqual("hello", values[0].AttrValue);
+            db.ObjectGetRels(oA, RelDirection.Forward, out RelArcRecord[] arcs);
+            Assert.AreEqual(oB, arcs[0].ObjId);
+            db.PartyGetDetailsByName("jdoe", out bool found, out PartyRecord party);
+            Assert.IsTrue(found);
+            Assert.AreEqual(uId, party.Id);
+        }
+
+        [Test]
+        public void DuplicateObjTypeNameIsRefusedWithDriverCode()
+        {
+            using ITransactionContext tx = db.BeginTransaction();
+            db.UpdateContext.UserName = "Administrator";
+            db.ObjTypeCreate("Doc", "Doc", "", false, false, "0", false, out _);
+            var e = Assert.Throws<ModelException>(() => db.ObjTypeCreate("Doc", "Doc", "", false, false, "0", false, out _));
+            Assert.AreEqual("PDTX_SCM_OBJTP_AEX", ((PostgresException)e.InnerException).MessageText);
+            tx.Rollback();
+        }
+
+        [Test]
+        public void FactoryWithoutLicenseRefuses()
+        {
+            Assert.Throws<LicenseException>(() => new PostgreSQLDatabaseFactory { ConnectionString = Cs }.CreateDatabase());
+        }
+    }
+}
