@@ -3,32 +3,32 @@ using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database;
 using System.Data;
-using RaltaDor.IceNet.Core.Runtime.Diagnostics;
 using RaltaDor.IceNet.Core.Runtime;
 using System.Text;
+using RaltaDor.IceNet.CoreImpl.Utils;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
 	internal class AdHocQuery : ICompiledQueryImpl
 	{
-        private static readonly ILogger cLog = RT.GetLogger("ic.db.sq");
+        private static readonly ILogger cLog = qwqhmi.semqkr("ic.db.sq");
 
 		private string sqlCode;
-        private QPair<string, object>[] namedParams;
+        private UsefulPair<string, object>[] namedParams;
         /// <summary>
         /// A null callback means the statement runs as a non-query; otherwise every result row is
         /// passed to the callback.
         /// </summary>
-        private QueryReadRowCallback readRowCallback; // may be null, indicating that ExecuteNonQuery should be used
+        private CRecreateReaderCallback readRowCallback; // may be null, indicating that ExecuteNonQuery should be used
 		
-		public AdHocQuery(string pSqlCode, QPair<string,object>[] pNamedParams)
+		public AdHocQuery(string pSqlCode, UsefulPair<string,object>[] pNamedParams)
 		{
 			sqlCode = pSqlCode;
             namedParams = pNamedParams;
             readRowCallback = null;
 		}
 
-        public AdHocQuery(string pSqlCode, QPair<string,object>[] pNamedParams, QueryReadRowCallback pReadRowCallback)
+        public AdHocQuery(string pSqlCode, UsefulPair<string,object>[] pNamedParams, CRecreateReaderCallback pReadRowCallback)
         {
             sqlCode = pSqlCode;
             namedParams = pNamedParams;
@@ -99,8 +99,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 IDataParameter param = command.CreateParameter();
                 // Parameter names get the same '@' to ':' rewrite as the SQL text so names match
                 // on Oracle.
-                param.ParameterName = pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle ? pair.first.Replace("@", ":") : pair.first;
-                param.Value = pair.second;
+                param.ParameterName = pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle ? pair.First.Replace("@", ":") : pair.First;
+                param.Value = pair.Second;
                 command.Parameters.Add(param);
             }
 
@@ -121,7 +121,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 	    public IQueryParameters GetParameters()
         {
-            throw CRT.NewNotImplementedException(null, "AdHocQuery.GetParameters(): The method or operation is not implemented.");
+            throw IceNetException.ThrowNotImplemented(null, "AdHocQuery.GetParameters(): The method or operation is not implemented.");
         }
 	}
 }

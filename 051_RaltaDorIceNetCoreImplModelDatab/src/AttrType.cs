@@ -1,3 +1,4 @@
+using RaltaDor.IceNet.CoreImpl.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,8 +11,9 @@ using RaltaDor.IceNet.CoreImpl.Model.Base;
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
 	[System.Diagnostics.DebuggerDisplay("Name:[{Name}], Id:[{Id}]")]
-	public class AttrType : BaseObject, IAttrType, IAnnotationTarget
+	public class AttrType : aqdjtj, IAttrType, IAnnotationTarget
 	{
+		void aqdjtj.Invalidate() => OnObjectPropertiesAndPackageUnloaded();
 		public string id;
 		public string name;
 		public string displayName;
@@ -23,9 +25,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		public List<string> enumValues;
 		public bool enumValuesLoaded;
 		public string packageId;
-		public Repository repository;
+		public aqdjtv repository;
 
-		public AttrType(Repository pRepository, string packId, string id, string name, string displayName, string description,
+		public AttrType(aqdjtv pRepository, string packId, string id, string name, string displayName, string description,
 			AttrValueType valueType, string uom, string rangeSpec)
 		{
 			this.id = id;
@@ -144,14 +146,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		public void MoveToPackage(IPackage pPackage)
 		{
 			ArgHelper.AssertNotNull("pPackage", pPackage);
-			Repository.CheckEditObject(pPackage);
+			Repository.CheckMatchingRepository(pPackage);
 
 			ArgHelper.AssertObjectModification(Package);
 			ArgHelper.AssertObjectModification(pPackage);
 
 			// Dependents are told of the move before the database write, so they are notified even
 			// if the write then fails.
-			repository.objectDependencies.OnAttrTypeMove(this, pPackage);
+			repository.Dependencies.VerifyAttrTypeMove(this, pPackage);
 
 			try
 			{
@@ -167,13 +169,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			{
 				// Known database error codes become specific messages; any other database error is
 				// rethrown as an IceNet exception.
-				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.ObjectDoesNotExist, delegate() { ErrorMsgHelper.ThrowAttrTypeDoesNotExist(e, e.InternalErrorValues[0]); });
-				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.TargetUniquenessViolated, delegate() { ErrorMsgHelper.ThrowAttrNameAlreadyUsedInTargetPack(e, e.InternalErrorValues[0]); });
+				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.AttrTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2300(e, e.InternalErrorValues[0]); });
+				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.AttrTypeAlreadyExists, delegate() { ExceptionHelper.ThrowModelError2302(e, e.InternalErrorValues[0]); });
 				ArgHelper.RethrowAsIceNetEx(e);
 			}
 			catch (Exception e)
 			{
-				throw ErrorMsgHelper.CreateUnexpectedException(e);
+				throw ExceptionHelper.CreateRuntimeError1000(e);
 			}
 		}
 		public void Destroy()
@@ -188,20 +190,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 			foreach (ObjAttrDefRecord w in where)
 			{
-				ObjType objType;
+				aqdjtm objType;
 				// Only object and relation types already held in the repository caches are told to
 				// drop their reference; uncached types are skipped.
-				if (((RepositoryBase)repository).objTypes.TryGetValue(w.ObjTypeId, out objType))
+				if (((aqdjrx)repository).pmObjTypeById.TryGetValue(w.ObjTypeId, out objType))
 				{
-					objType.DeleteAttrDefRefByIdLazily(w.Id);
+					((CStdObjTypeImpl)objType)._RemoveAttrDef(w.Id);
 				}
 			}
 			foreach (RelAttrDefRecord wr in whereR)
 			{
-				RelType relType;
-				if (((RepositoryBase)repository).relTypes.TryGetValue(wr.RelTypeId, out relType))
+				aqdjtn relType;
+				if (((aqdjrx)repository).pmRelTypeById.TryGetValue(wr.RelTypeId, out relType))
 				{
-					relType.DeleteAttrDefRefByIdLazily(wr.Id);
+					((RelType)relType)._RemoveAttrDef(wr.Id);
 				}
 			}
 
@@ -214,7 +216,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 			repository.Database.AttrTypeDelete(id);
 
-			repository.TransferNotifyAttrTypeDestroyed(this);
+			repository.NotifyDeleteAttrType(this);
 		}
 
 		#endregion
@@ -232,9 +234,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			ArgHelper.AssertString("uom", newUom, false);
 			ArgHelper.AssertString("rangeSpec", newRangeSpec, false);
 
-			ArgHelper.AssertLengthMax("name", newName, DatabaseLimits.MaxLengthIdName);
-			ArgHelper.AssertLengthMax("displayName", newDisplayName, DatabaseLimits.MaxLengthDbName);
-			ArgHelper.AssertLengthMax("description", newDescription, DatabaseLimits.MaxLengthDbDescription);
+			ArgHelper.AssertLengthMax("name", newName, ModelUtils.MaxNameLength);
+			ArgHelper.AssertLengthMax("displayName", newDisplayName, ModelUtils.MaxNameLength);
+			ArgHelper.AssertLengthMax("description", newDescription, ModelUtils.MaxDescriptionLength);
 			// Unit of measure is capped at 50 characters and the range spec at 512.
 			ArgHelper.AssertLengthMax("uom", newUom, 50);
 			ArgHelper.AssertLengthMax("rangeSpec", newRangeSpec, 512);
@@ -260,7 +262,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// new names; assigning the fields first would pass the new name twice.
 				if (newName != name)
 				{
-					repository.TransferNotifyAttrTypeNameChanged(this, name, newName);
+					repository.NotifyRenameAttrType(this, name, newName);
 				}
 
 				name = newName;
@@ -275,13 +277,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException e)
 			{
-				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.ObjectDoesNotExist, delegate() { ErrorMsgHelper.ThrowAttrTypeDoesNotExist(e, e.InternalErrorValues[0]); });
-				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.ObjectAlreadyExists, delegate() { ErrorMsgHelper.ThrowAttrType_NameAlreadyExists(e, e.InternalErrorValues[0]); });
+				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.AttrTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2300(e, e.InternalErrorValues[0]); });
+				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.AttrTypeAlreadyExists, delegate() { ExceptionHelper.ThrowModelError2302(e, e.InternalErrorValues[0]); });
 				ArgHelper.RethrowAsIceNetEx(e);
 			}
 			catch (Exception e)
 			{
-				throw ErrorMsgHelper.CreateUnexpectedException(e);
+				throw ExceptionHelper.CreateRuntimeError1000(e);
 			}
 		}
 		public void AddEnumValue(string enumValue)
@@ -293,7 +295,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 			if (valueType != AttrValueType.Enum)
 			{
-				ErrorMsgHelper.ThrowCantDoNotEnumAttrType(null, this.name);
+				ExceptionHelper.ThrowModelError2305(null, this.name);
 			}
 
 			try
@@ -303,7 +305,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// error from the database is mapped to the same duplicate message.
 				if (enumValues.Contains(enumValue))
 				{
-					ErrorMsgHelper.ThrowEnumValueAlreadyExists(null, this.name, enumValue);
+					ExceptionHelper.ThrowModelError2307(null, this.name, enumValue);
 				}
 
 				repository.Database.AttrTypeAddEnum(id, enumValue);
@@ -317,13 +319,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException e)
 			{
-				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.ObjectDoesNotExist, delegate() { ErrorMsgHelper.ThrowAttrTypeDoesNotExist(e, e.InternalErrorValues[0]); });
-				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.ViolatesDatabaseKeyConstraint, delegate() { ErrorMsgHelper.ThrowEnumValueAlreadyExists(e, this.name, enumValue); });
+				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.AttrTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2300(e, e.InternalErrorValues[0]); });
+				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.AttrTypeEnumValueAlreadyExists, delegate() { ExceptionHelper.ThrowModelError2307(e, this.name, enumValue); });
 				ArgHelper.RethrowAsIceNetEx(e);
 			}
 			catch (Exception e)
 			{
-				throw ErrorMsgHelper.CreateUnexpectedException(e);
+				throw ExceptionHelper.CreateRuntimeError1000(e);
 			}
 		}
 		public void RemoveEnumValue(string enumValue)
@@ -334,7 +336,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 			if (valueType != AttrValueType.Enum)
 			{
-				ErrorMsgHelper.ThrowCantDoNotEnumAttrType(null, this.name);
+				ExceptionHelper.ThrowModelError2305(null, this.name);
 			}
 
 			try
@@ -343,7 +345,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// Removal of an absent value throws instead of doing nothing.
 				if (!enumValues.Contains(enumValue))
 				{
-					ErrorMsgHelper.ThrowAttrTypeDoesNotHaveEnum(null, this.name, enumValue);
+					ExceptionHelper.ThrowModelError2306(null, this.name, enumValue);
 				}
 
 				repository.Database.AttrTypeRemoveEnum(id, enumValue);
@@ -355,20 +357,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException e)
 			{
-				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.ObjectDoesNotExist, delegate() { ErrorMsgHelper.ThrowAttrTypeDoesNotExist(e, e.InternalErrorValues[0]); });
-				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.RecordOfKeyDoesNotExist, delegate() { ErrorMsgHelper.ThrowAttrTypeDoesNotHaveEnum(e, this.name, enumValue); });
+				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.AttrTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2300(e, e.InternalErrorValues[0]); });
+				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.AttrTypeEnumValueNotFound, delegate() { ExceptionHelper.ThrowModelError2306(e, this.name, enumValue); });
 				ArgHelper.RethrowAsIceNetEx(e);
 			}
 			catch (Exception e)
 			{
-				throw ErrorMsgHelper.CreateUnexpectedException(e);
+				throw ExceptionHelper.CreateRuntimeError1000(e);
 			}
 		}
 		public string[] GetEnumValues()
 		{
 			if (valueType != AttrValueType.Enum)
 			{
-				ErrorMsgHelper.ThrowCantDoNotEnumAttrType(null, this.name);
+				ExceptionHelper.ThrowModelError2305(null, this.name);
 			}
 
 			try
@@ -396,7 +398,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (Exception e)
 			{
-				throw ErrorMsgHelper.CreateUnexpectedException(e);
+				throw ExceptionHelper.CreateRuntimeError1000(e);
 			}
 		}
 		public void SetEnumValueIndices(string[] aEnumValues)
@@ -405,7 +407,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 			if (valueType != AttrValueType.Enum)
 			{
-				ErrorMsgHelper.ThrowCantDoNotEnumAttrType(null, this.name);
+				ExceptionHelper.ThrowModelError2305(null, this.name);
 			}
 
 			try
@@ -417,7 +419,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				{
 					if (Array.Find(enumCurrent, delegate(string val) { return val == een; }) == null)
 					{
-						ErrorMsgHelper.ThrowAttrTypeDoesNotHaveEnum(null, this.name, een);
+						ExceptionHelper.ThrowModelError2306(null, this.name, een);
 					}
 				}
 
@@ -428,7 +430,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				{
 					if (Array.Find(aEnumValues, delegate(string val) { return val == en; }) == null)
 					{
-						ErrorMsgHelper.ThrowEnumValueNotSpecified(null, this.name, en);
+						ExceptionHelper.ThrowModelError2308(null, this.name, en);
 					}
 				}
 
@@ -451,13 +453,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException e)
 			{
-				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.ObjectDoesNotExist, delegate() { ErrorMsgHelper.ThrowAttrTypeDoesNotExist(e, e.InternalErrorValues[0]); });
-				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.RecordOfKeyDoesNotExist, delegate() { ErrorMsgHelper.ThrowAttrTypeDoesNotHaveEnum(e, this.name, e.InternalErrorValues[1]); });
+				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.AttrTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2300(e, e.InternalErrorValues[0]); });
+				ArgHelper.IfGetIceNetExDoThrow(e, DatabaseImplErrorCode.AttrTypeEnumValueNotFound, delegate() { ExceptionHelper.ThrowModelError2306(e, this.name, e.InternalErrorValues[1]); });
 				ArgHelper.RethrowAsIceNetEx(e);
 			}
 			catch (Exception e)
 			{
-				throw ErrorMsgHelper.CreateUnexpectedException(e);
+				throw ExceptionHelper.CreateRuntimeError1000(e);
 			}
 		}
 		public void GetWhereUsedList(out IAttrDef[] aAttrDefs, out IRelAttrDef[] aRelAttrDefs)
@@ -514,7 +516,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (Exception e)
 			{
-				throw ErrorMsgHelper.CreateUnexpectedException(e);
+				throw ExceptionHelper.CreateRuntimeError1000(e);
 			}
 
 			return result;
@@ -524,7 +526,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			ArgHelper.AssertNotNull("pObjType", pObjType);
 			// Unlike the parameterless overload, this one requires pObjType to be editable in this
 			// repository, and it filters the notes to that object type.
-			repository.CheckEditObject(pObjType);
+			repository.CheckMatchingRepository(pObjType);
 
 			IObject[] result = null;
 			try
@@ -546,7 +548,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (Exception e)
 			{
-				throw ErrorMsgHelper.CreateUnexpectedException(e);
+				throw ExceptionHelper.CreateRuntimeError1000(e);
 			}
 
 			return result;
@@ -580,7 +582,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				return repository.Database;
 			}
 		}
-		public Repository Repository
+		public aqdjtv Repository
 		{
 			get
 			{

@@ -19,10 +19,9 @@ using RaltaDor.IceNet.Core.Database.SqlBridge;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Model.Implementation;
 
-using CImplException = RaltaDor.IceNet.CoreImpl.Base.CImplException;
-using ImplUtil = RaltaDor.IceNet.CoreImpl.Base.CImplUtility;
-using ThrowUtil = RaltaDor.IceNet.CoreImpl.Base.CThrowUtil;
-using LogUtil = RaltaDor.IceNet.CoreImpl.Base.CLogUtil;
+using ImplUtil = RaltaDor.IceNet.CoreImpl.Utils.ModelUtils;
+using ThrowUtil = ExceptionHelper;
+using RaltaDor.IceNet.CoreImpl.Utils;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
@@ -31,12 +30,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 	/// </summary>
 	public class CAnnAttrMgrImpl
 	{
-		private static readonly ILogger MLogger = CLogger.SCreateLogger ("ic.md");
+		private static readonly ILogger MLogger = qwqhmi.semqkr ("ic.md");
 		
 		/// <summary>
 		/// Object the attributes belong to.
 		/// </summary>
-		public CObjectImpl mObject;
+		public aqdjtp mObject;
 		
 		/// <summary>
 		/// Per-object value cache filled by GetAttrValues and read first by GetAttrValue. Null
@@ -51,7 +50,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// <param name="pObject">
 		/// Object the attributes belong to.
 		/// </param>
-		public CAnnAttrMgrImpl (CObjectImpl pObject)
+		public CAnnAttrMgrImpl (aqdjtp pObject)
 		{
 			mObject = pObject;
 		}
@@ -74,7 +73,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			// blob exists, uValues keeps its values unchanged, so callers must preset defaults and
 			// IsValueAssigned = false.
 			byte[] lBytes;
-			mObject.ObjTypeImpl.MCache.AnnotationGetAttrBulk (mObject.Id, out lBytes);
+			mObject.nksgpc.yempfr.AnnotationGetAttrBulk (mObject.Id, out lBytes);
 			if (MLogger.IsDebugEnabled) {
 				// The blob is logged as UTF-8 text only when debug logging is on, so the decoding
 				// cost is paid only then. A missing blob logs as "[]".
@@ -82,7 +81,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				MLogger.Debug ("Reading bulk attributes:\n" + mText);
 			}
 			if (lBytes != null) {
-				CBulkTypeReader.DeserializeValues (lBytes, uValues);
+				CAttrBulkReader.ReadAttributesFromBytes(lBytes, uValues);
 			}	
 		}	
 		
@@ -140,7 +139,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			CCheckUtil.CheckNotEmpty ("declaringTypeName", declaringTypeName, true);			
 			CCheckUtil.CheckNotEmpty ("attrDefName", attrDefName, true);
 			
-			IAttrDef lAttrDef = mObject.ObjTypeImpl.RepositoryImpl.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+			IAttrDef lAttrDef = mObject.nksgpc.yempfs.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
 
 			return GetAttrValue (lAttrDef, out isAssigned);
 		}
@@ -162,11 +161,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			
 			// Runs before the storage-type test, so a definition that does not belong to this
 			// repository is rejected before anything else is looked at.
-			mObject.ObjTypeImpl.RepositoryImpl.CheckIsValidDbObject (pAttrDef);
+			mObject.nksgpc.yempfs.CheckMatchingRepository(pAttrDef);
 			
-			// Stored attributes live in the object's own record and are not handled here. Asking
+			// Table attributes are not handled here. Asking
 			// for one raises an exception instead of returning a default.
-			if (pAttrDef.StorageType == AttrStorageType.Stored) {
+			if (pAttrDef.StorageType == AttrStorageType.Table) {
 				ThrowUtil.TAttributeNotAnnotated (null, mObject.Id, pAttrDef.ObjType.Name, pAttrDef.Name);
 			}
 			
@@ -191,9 +190,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 			// Volatile objects are read through the adapter and always count as assigned, because
 			// the adapter gives no assigned flag.
-			if (mObject.ObjTypeImpl.ObjectStorageType == ObjectStorageType.Volatile) {
+			if (mObject.nksgpc.yempfp == ObjectStorageType.Volatile) {
 				isAssigned	= true;
-				return mObject.ObjTypeImpl.RepositoryImpl.SqlAdapter.VolatileObjectGetAttrValue (mObject.ObjTypeImpl.RepositoryImpl, mObject, pAttrDef);
+				return mObject.nksgpc.yempfs.SqlBridge.GetAttributeValue (mObject.nksgpc.yempfs, mObject, pAttrDef);
 			}
 						
 			// Store calls can throw DatabaseImplException. The catch blocks below turn it, and any
@@ -208,7 +207,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         // is no blob, the flag stays false and the type default is returned.
         if (pAttrDef.ObjType.IsBulk || pAttrDef.StorageType == AttrStorageType.Bulk) {
           byte[] lBytes;
-          mObject.ObjTypeImpl.MCache.AnnotationGetAttrBulk (mObject.Id, out lBytes);
+          mObject.nksgpc.yempfr.AnnotationGetAttrBulk (mObject.Id, out lBytes);
           if (MLogger.IsDebugEnabled) {
             string mText = "[" + (lBytes != null ? System.Text.Encoding.UTF8.GetString (lBytes) : "") + "]";
             MLogger.Debug ("Reading bulk attributes:\n" + mText);
@@ -217,13 +216,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // Value is null and IsValueAssigned is false beforehand, so an attribute absent from
             // the blob reads as unassigned.
             AttrValue [] lValues = new AttrValue [] {new AttrValue () {AttrDef = pAttrDef, IsValueAssigned = false, Value = null}};
-            CBulkTypeReader.DeserializeValues (lBytes,lValues);
+            CAttrBulkReader.ReadAttributesFromBytes(lBytes,lValues);
             lAssigned   = lValues [0].IsValueAssigned;
             lAttrValue  = lValues [0].Value;
           }  
         }
         else {
-				  mObject.ObjTypeImpl.MCache.AnnotationGetAttrValue (mObject.Id, pAttrDef.Id, lType, out lAttrValue, out lAssigned);
+				  mObject.nksgpc.yempfr.AnnotationGetAttrValue (mObject.Id, pAttrDef.Id, lType, out lAttrValue, out lAssigned);
         }
 	
 				object lParamValue	= null;
@@ -249,7 +248,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// Other error codes fall through to the generic handler.
 				CCheckUtil.HandleErrorCode (
 					lDatabaseImplException, 
-					DatabaseImplErrorCode.CCallDatabaseProcedureFailed, 
+					DatabaseImplErrorCode.ObjectIdNotFound, 
 					() => ThrowUtil.TExecCommandFailed (lDatabaseImplException, mObject.Id));
 				
 				CCheckUtil.HandleError (lDatabaseImplException);
@@ -500,7 +499,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			CCheckUtil.CheckNotEmpty ("declaringTypeName", declaringTypeName, true);			
 			CCheckUtil.CheckNotEmpty ("attrDefName", attrDefName, true);
 			
-			IAttrDef lAttrDef = mObject.ObjTypeImpl.RepositoryImpl.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+			IAttrDef lAttrDef = mObject.nksgpc.yempfs.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
 
 			return TryGetAttrValue (lAttrDef, out value);
 		}
@@ -525,7 +524,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			CCheckUtil.CheckNotEmpty ("declaringTypeName", declaringTypeName, true);			
 			CCheckUtil.CheckNotEmpty ("attrDefName", attrDefName, true);
 			
-			IAttrDef lAttrDef = mObject.ObjTypeImpl.RepositoryImpl.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+			IAttrDef lAttrDef = mObject.nksgpc.yempfs.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
 
 			return TryGetAttrValue (lAttrDef, out value);
 		}
@@ -550,7 +549,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			CCheckUtil.CheckNotEmpty ("declaringTypeName", declaringTypeName, true);			
 			CCheckUtil.CheckNotEmpty ("attrDefName", attrDefName, true);
 			
-			IAttrDef lAttrDef = mObject.ObjTypeImpl.RepositoryImpl.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+			IAttrDef lAttrDef = mObject.nksgpc.yempfs.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
 
 			return TryGetAttrValue (lAttrDef, out value);
 		}
@@ -575,7 +574,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			CCheckUtil.CheckNotEmpty ("declaringTypeName", declaringTypeName, true);			
 			CCheckUtil.CheckNotEmpty ("attrDefName", attrDefName, true);
 			
-			IAttrDef lAttrDef = mObject.ObjTypeImpl.RepositoryImpl.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+			IAttrDef lAttrDef = mObject.nksgpc.yempfs.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
 
 			return TryGetAttrValue (lAttrDef, out value);
 		}
@@ -600,7 +599,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			CCheckUtil.CheckNotEmpty ("declaringTypeName", declaringTypeName, true);			
 			CCheckUtil.CheckNotEmpty ("attrDefName", attrDefName, true);
 			
-			IAttrDef lAttrDef = mObject.ObjTypeImpl.RepositoryImpl.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+			IAttrDef lAttrDef = mObject.nksgpc.yempfs.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
 
 			return TryGetAttrValue (lAttrDef, out value);
 		}		
@@ -625,7 +624,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			CCheckUtil.CheckNotEmpty ("declaringTypeName", declaringTypeName, true);			
 			CCheckUtil.CheckNotEmpty ("attrDefName", attrDefName, true);
 			
-			IAttrDef lAttrDef = mObject.ObjTypeImpl.RepositoryImpl.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+			IAttrDef lAttrDef = mObject.nksgpc.yempfs.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
 
 			return TryGetAttrValue (lAttrDef, out value);
 		}
@@ -648,10 +647,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
       // Unlike GetAttrValue, the Stored check below runs inside the try block, but the runtime
       // exception it raises is rethrown unchanged.
-      mObject.ObjTypeImpl.RepositoryImpl.CheckIsValidDbObject (pAttrDef);
+      mObject.nksgpc.yempfs.CheckMatchingRepository(pAttrDef);
       
 			try { // ADO.Net exception barrier required!
-				if (pAttrDef.StorageType == AttrStorageType.Stored) {
+				if (pAttrDef.StorageType == AttrStorageType.Table) {
 					ThrowUtil.TAttributeNotAnnotated (null, mObject.Id, pAttrDef.ObjType.Name, pAttrDef.Name);
 				}
 			
@@ -674,7 +673,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				bool lIsOldValueAssigned 	= false;
 				// Old values are only fetched when update handlers are registered, which saves a
 				// store read on the common path.
-				List<IObjectEventUpdateImpl> lEventUpdateHandlers = mObject.GetEventHandlers<IObjectEventUpdateImpl> ();
+				List<IObjectEventUpdateImpl> lEventUpdateHandlers = mObject.vpclpd<IObjectEventUpdateImpl> ();
 				
 				if (lEventUpdateHandlers != null && 
 						lEventUpdateHandlers.Count > 0) {
@@ -706,15 +705,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
           // When no bulk attribute is left assigned, the blob is deleted instead of writing an
           // empty one.
           if (lValues.Any (x => x.IsValueAssigned == true)) {
-            byte[] lBytes = CBulkTypeWriter.SerializeValues (lValues);
+            byte[] lBytes = CAttrBulkWriter.WriteAttributesToBytes(lValues);
             if (MLogger.IsDebugEnabled) {
               string mText = "[" + System.Text.Encoding.UTF8.GetString (lBytes) + "]";
               MLogger.Debug ("Writing bulk attributes:\n" + mText);
             }
-            mObject.ObjTypeImpl.MCache.AnnotationSetAttrBulk (mObject.Id,lBytes);
+            mObject.nksgpc.yempfr.AnnotationSetAttrBulk (mObject.Id,lBytes);
           }
           else {
-            mObject.ObjTypeImpl.MCache.AnnotationRemoveAttrBulk (mObject.Id);              
+            mObject.nksgpc.yempfr.AnnotationRemoveAttrBulk (mObject.Id);              
           }  
         }
         else {
@@ -727,9 +726,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
           lAttrValueRecords[0].AttrValue				  = attrValue;
         
           if (attrValue != null) {
-            mObject.ObjTypeImpl.MCache.AnnotationSetAttrValues (mObject.Id, lAttrValueRecords);
+            mObject.nksgpc.yempfr.AnnotationSetAttrValues (mObject.Id, lAttrValueRecords);
           } else {
-            mObject.ObjTypeImpl.MCache.AnnotationRemoveAttrValues (mObject.Id, lAttrValueRecords);
+            mObject.nksgpc.yempfr.AnnotationRemoveAttrValues (mObject.Id, lAttrValueRecords);
           }
         }
         
@@ -760,14 +759,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         
         // Audit entry naming the updating user. It is written only when the whole set succeeded,
         // because any exception above skips it.
-        LogUtil.InfoFormat (
+        MLogger.InfoFormat (
           "DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: attribute [Name={3},{4}] set by user [Name={5}].",
           mObject.Id,
           mObject.Name,
           mObject.ObjType.Name,
           pAttrDef.ObjType.Name,
           pAttrDef.Name,
-          mObject.ObjTypeImpl.RepositoryImpl.UpdateContext.UserName);
+          mObject.nksgpc.yempfs.UpdateContext.UserName);
 			} catch (IceNetRuntimeException) {
 				throw;
 			} catch (DatabaseImplException lException) {
@@ -775,14 +774,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				
 				CCheckUtil.HandleErrorCode (
 					lDatabaseImplException, 
-					DatabaseImplErrorCode.CCallDatabaseProcedureFailed, 
+					DatabaseImplErrorCode.ObjectIdNotFound, 
 					() => ThrowUtil.TExecCommandFailed (lDatabaseImplException, mObject.Id));
 				
 				// InternalErrorValues[0] is expected to carry the storage path missing for this
 				// error code.
 				CCheckUtil.HandleErrorCode (
 					lDatabaseImplException,
-					DatabaseImplErrorCode.CAttrStoragePathNotExists,
+					DatabaseImplErrorCode.FileContentIdBlobNotFound,
 					() => ThrowUtil.TAttrStoragePathNotExists (lDatabaseImplException, lDatabaseImplException.InternalErrorValues [0]));
 		
 				// No rethrow follows, unlike the getters. If HandleError returns, the database
@@ -811,7 +810,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			CCheckUtil.CheckNotEmpty ("declaringTypeName", declaringTypeName, true);			
 			CCheckUtil.CheckNotEmpty ("attrDefName", attrDefName, true);
 			
-			IAttrDef lAttrDef = mObject.ObjTypeImpl.RepositoryImpl.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+			IAttrDef lAttrDef = mObject.nksgpc.yempfs.GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
 
 			SetAttrValue (lAttrDef, attrValue);
 		}
@@ -833,15 +832,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				return (AttrValue []) mAttrValues.Clone ();
 			}
 			
-			if (mObject.ObjTypeImpl.ObjectStorageType == ObjectStorageType.Volatile) {
+			if (mObject.nksgpc.yempfp == ObjectStorageType.Volatile) {
 				// Volatile values are cached like stored ones, and later calls reuse them until
 				// InitAttrValues or a write clears the cache.
-				mAttrValues = mObject.ObjTypeImpl.RepositoryImpl.SqlAdapter.VolatileObjectGetAttrValues (mObject.ObjTypeImpl.RepositoryImpl, mObject);
+				mAttrValues = mObject.nksgpc.yempfs.SqlBridge.GetAttributeValues (mObject.nksgpc.yempfs, mObject);
 				return (AttrValue []) mAttrValues.Clone ();
 			}
 			
 			try { // ADO.Net exception barrier required!
-				IAttrDef [] lAttrDefs		= mObject.ObjTypeImpl.GetAttrDefs (true);
+				IAttrDef [] lAttrDefs		= mObject.nksgpc.GetAttrDefs (true);
 				bool lBulkHandling		= false;
 				// The store is only queried when the type defines attributes, so types without
 				// attributes need no round trip.
@@ -849,7 +848,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				AttrValueRecord [] lAttrValueRecords;
 				
 				if (lHasAttrDefs) {
-					mObject.ObjTypeImpl.MCache.AnnotationGetAttrValues (mObject.Id, out lAttrValueRecords);
+					mObject.nksgpc.yempfr.AnnotationGetAttrValues (mObject.Id, out lAttrValueRecords);
 				} else {
 					lAttrValueRecords = new AttrValueRecord [0];
 				}
@@ -864,7 +863,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 					
 					// Stored attributes are left out of the result entirely, not listed as
 					// unassigned. Index positions therefore do not match those of GetAttrDefs.
-					if (lAttrDef.StorageType == AttrStorageType.Stored) {
+					if (lAttrDef.StorageType == AttrStorageType.Table) {
 						continue;
 					}
 					
@@ -881,7 +880,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 								// For types that are not extended, booleans come back from the
 								// store as a long 0 or 1 and are turned into bool here. Example:
 								// 1L becomes true and 0L becomes false.
-								if (lType == AttrValueType.CBoolean && !mObject.ObjTypeImpl.RepositoryImpl.IsExtended (lAttrDef.ObjType)) {
+								if (lType == AttrValueType.CBoolean && !mObject.nksgpc.yempfs.IsExtended (lAttrDef.ObjType)) {
 									lValue.Value = (long) lRecord.AttrValue != 0L;
 								} else {
 									lValue.Value = lRecord.AttrValue;
@@ -909,7 +908,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				
 				CCheckUtil.HandleErrorCode (
 					lDatabaseImplException, 
-					DatabaseImplErrorCode.CCallDatabaseProcedureFailed, 
+					DatabaseImplErrorCode.ObjectIdNotFound, 
 					() => ThrowUtil.TExecCommandFailed (lDatabaseImplException, mObject.Id));
 				
 				CCheckUtil.HandleError (lDatabaseImplException);
@@ -930,7 +929,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{
 			// Returns one row's column definitions taken from the object type, with no store
 			// access and no caching.
-			return CTableTypeReader.GetAttrDefValues (mObject.ObjTypeImpl);
+			return CAttrTableReader.BuildPreallocatedValues(mObject.nksgpc);
 		}
 	
 		/// <summary>
@@ -949,12 +948,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				CCheckUtil.CheckNotNull ("aValues[i].AttrDef", elem.AttrDef);
 				if (elem.IsValueAssigned)
 					CCheckUtil.CheckNotNull ("aValues[i].Value", elem.Value);
-				mObject.ObjTypeImpl.RepositoryImpl.CheckIsValidDbObject (elem.AttrDef);
+				mObject.nksgpc.yempfs.CheckMatchingRepository(elem.AttrDef);
 			});
 			
 			try { // ADO.Net exception barrier required!
 				AttrValue [] lOldValues = null;
-				List<IObjectEventUpdateImpl> lEventUpdateHandlers = mObject.GetEventHandlers<IObjectEventUpdateImpl> ();
+				List<IObjectEventUpdateImpl> lEventUpdateHandlers = mObject.vpclpd<IObjectEventUpdateImpl> ();
 				
 				if (lEventUpdateHandlers != null &&
 						lEventUpdateHandlers.Count > 0) {
@@ -968,8 +967,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         Boolean lBulkHandling = false;
         List<AttrValueRecord> lStoredSetList    = new List<AttrValueRecord> ();
         List<AttrValueRecord> lStoredRemoveList = new List<AttrValueRecord> ();
-        List<Pair<IAttrDef,AttrValueRecord>> lExtSetList    = new List<Pair<IAttrDef,AttrValueRecord>> ();  
-        List<Pair<IAttrDef,AttrValueRecord>> lExtRemoveList = new List<Pair<IAttrDef,AttrValueRecord>> ();  
+        List<UsefulPair<IAttrDef,AttrValueRecord>> lExtSetList    = new List<UsefulPair<IAttrDef,AttrValueRecord>> ();  
+        List<UsefulPair<IAttrDef,AttrValueRecord>> lExtRemoveList = new List<UsefulPair<IAttrDef,AttrValueRecord>> ();  
 				foreach (AttrValue lAttrValue in aValues) {		
 					// Each definition must belong to this object's type, including inherited ones.
 					// Otherwise the call fails before any store write.
@@ -981,11 +980,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 						CheckAttrValueType (lAttrValue.AttrDef, lAttrValue.Value);
 					}
 
-					if (lAttrValue.AttrDef.StorageType == AttrStorageType.Stored) {
+					if (lAttrValue.AttrDef.StorageType == AttrStorageType.Table) {
 						ThrowUtil.TAttributeNotAnnotated (null, mObject.Id, lAttrValue.AttrDef.ObjType.Name, lAttrValue.AttrDef.Name);
 					} else if (lAttrValue.AttrDef.ObjType.IsBulk || lAttrValue.AttrDef.StorageType == AttrStorageType.Bulk) {
             lBulkHandling = true;
-          } else if (lAttrValue.AttrDef.StorageType == AttrStorageType.Annotation) {  
+          } else if (lAttrValue.AttrDef.StorageType == AttrStorageType.Standard) {  
             AttrValueRecord lAttrValueRecord     = new AttrValueRecord ();
 					  lAttrValueRecord.ObjId				  = mObject.Id;
 					  lAttrValueRecord.AttrDefId				= lAttrValue.AttrDef.Id;
@@ -993,14 +992,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 					  lAttrValueRecord.AttrValue				= lAttrValue.Value;
   					
 					  if (lAttrValue.IsValueAssigned) {
-              if (mObject.ObjTypeImpl.RepositoryImpl.IsExtended (lAttrValue.AttrDef.ObjType)) {
-					      lExtSetList.Add (CStandardPairImplementation.Create (lAttrValue.AttrDef,lAttrValueRecord));
+              if (mObject.nksgpc.yempfs.IsExtended (lAttrValue.AttrDef.ObjType)) {
+					      lExtSetList.Add (new UsefulPair<IAttrDef, AttrValueRecord> (lAttrValue.AttrDef,lAttrValueRecord));
               } else {  
 					      lStoredSetList.Add (lAttrValueRecord);
               }  
 					  } else {
-              if (mObject.ObjTypeImpl.RepositoryImpl.IsExtended (lAttrValue.AttrDef.ObjType)) {
-					      lExtRemoveList.Add (CStandardPairImplementation.Create (lAttrValue.AttrDef,lAttrValueRecord));
+              if (mObject.nksgpc.yempfs.IsExtended (lAttrValue.AttrDef.ObjType)) {
+					      lExtRemoveList.Add (new UsefulPair<IAttrDef, AttrValueRecord> (lAttrValue.AttrDef,lAttrValueRecord));
               } else {  
 					      lStoredRemoveList.Add (lAttrValueRecord);
               }
@@ -1015,11 +1014,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// fails, these changes are already in the store.
 				if (lStoredSetList.Count > 0) {
 					AttrValueRecord[] lAttrValueRecord = lStoredSetList.ToArray ();
-					mObject.ObjTypeImpl.MCache.AnnotationSetAttrValues (mObject.Id, lAttrValueRecord);
+					mObject.nksgpc.yempfr.AnnotationSetAttrValues (mObject.Id, lAttrValueRecord);
 				}
 				if (lStoredRemoveList.Count > 0) {
 					AttrValueRecord[] lAttrValueRecord = lStoredRemoveList.ToArray ();
-					mObject.ObjTypeImpl.MCache.AnnotationRemoveAttrValues (mObject.Id, lAttrValueRecord);
+					mObject.nksgpc.yempfr.AnnotationRemoveAttrValues (mObject.Id, lAttrValueRecord);
 				}
 				if (lBulkHandling) {
           // The cache is cleared so that GetAttrValues reloads from the store, and sees the plain
@@ -1042,15 +1041,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
           // Only assigned bulk attributes count here. An assigned plain annotation value in the
           // merged array does not keep the blob alive.
           if (lValues.Any (x => x.IsValueAssigned && (x.AttrDef.ObjType.IsBulk || x.AttrDef.StorageType == AttrStorageType.Bulk))) {  
-            byte[] lBytes = CBulkTypeWriter.SerializeValues (lValues);
+            byte[] lBytes = CAttrBulkWriter.WriteAttributesToBytes(lValues);
             if (MLogger.IsDebugEnabled) {
               string mText = "[" + System.Text.Encoding.UTF8.GetString (lBytes) + "]";
               MLogger.Debug ("Writing bulk attributes:\n" + mText);
             }
-            mObject.ObjTypeImpl.MCache.AnnotationSetAttrBulk (mObject.Id,lBytes);
+            mObject.nksgpc.yempfr.AnnotationSetAttrBulk (mObject.Id,lBytes);
           }  
           else {
-            mObject.ObjTypeImpl.MCache.AnnotationRemoveAttrBulk (mObject.Id);              
+            mObject.nksgpc.yempfr.AnnotationRemoveAttrBulk (mObject.Id);              
           }  
         }
 				
@@ -1082,13 +1081,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
           }
         }
         
-        LogUtil.InfoFormat (
+        MLogger.InfoFormat (
           "DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: {3} attribute(s) set by user [Name={4}].",
           mObject.Id,
           mObject.Name,
           mObject.ObjType.Name,
           aValues.Length,
-          mObject.ObjTypeImpl.RepositoryImpl.UpdateContext.UserName);
+          mObject.nksgpc.yempfs.UpdateContext.UserName);
 		    
 			} catch (IceNetRuntimeException) {
 				throw;
@@ -1097,12 +1096,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				
 				CCheckUtil.HandleErrorCode (
 					lDatabaseImplException, 
-					DatabaseImplErrorCode.CCallDatabaseProcedureFailed, 
+					DatabaseImplErrorCode.ObjectIdNotFound, 
 					() => ThrowUtil.TExecCommandFailed (lDatabaseImplException, mObject.Id));
 				
 				CCheckUtil.HandleErrorCode (
 					lDatabaseImplException,
-					DatabaseImplErrorCode.CAttrStoragePathNotExists,
+					DatabaseImplErrorCode.FileContentIdBlobNotFound,
 					() => ThrowUtil.TAttrStoragePathNotExists (lDatabaseImplException, lDatabaseImplException.InternalErrorValues [0]));
 		
 				CCheckUtil.HandleError (lDatabaseImplException);
@@ -1126,7 +1125,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			foreach (AttrValue [] lAttrValues in ltValues) {
 				CCheckUtil.CheckNotNull ("ltValues[i]", lAttrValues);
 				foreach (AttrValue lAttrValue in lAttrValues) {
-					mObject.ObjTypeImpl.RepositoryImpl.CheckIsValidDbObject (lAttrValue.AttrDef);
+					mObject.nksgpc.yempfs.CheckMatchingRepository(lAttrValue.AttrDef);
 					if (lAttrValue.IsValueAssigned) {
 						CheckAttrValueType (lAttrValue.AttrDef, lAttrValue.Value);
 					}
@@ -1136,21 +1135,21 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			try { // ADO.Net exception barrier required!
 				// The whole table is written as one blob, replacing the previous table. An empty
 				// list is serialized as well and does not delete the table.
-				byte[] lBytes = CTableTypeWriter.SerializeValues (mObject.ObjTypeImpl, mObject.Id, ltValues);
+				byte[] lBytes = CAttrTableWriter.WriteAttributesToBytes(mObject.nksgpc, mObject.Id, ltValues);
 				if (MLogger.IsDebugEnabled) {
 					string mText = "[" + System.Text.Encoding.UTF8.GetString (lBytes) + "]";
 					MLogger.Debug ("Writing table attributes:\n" + mText);
 				}
 				// This path neither clears mAttrValues nor calls Touch or the update handlers.
 				// Only the audit entry follows.
-				mObject.ObjTypeImpl.MCache.AnnotationSetAttrTable (mObject.Id, lBytes);
+				mObject.nksgpc.yempfr.AnnotationSetAttrTable (mObject.Id, lBytes);
 				
-				LogUtil.InfoFormat (
+				MLogger.InfoFormat (
 					"DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: table attributes set by user [Name={3}].",
 					mObject.Id,
 					mObject.Name,
 					mObject.ObjType.Name,
-					mObject.ObjTypeImpl.RepositoryImpl.UpdateContext.UserName);
+					mObject.nksgpc.yempfs.UpdateContext.UserName);
 			} catch (IceNetRuntimeException) {
 				throw;
 			} catch (DatabaseImplException lException) {
@@ -1158,7 +1157,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				
 				CCheckUtil.HandleErrorCode (
 					lDatabaseImplException, 
-					DatabaseImplErrorCode.CCallDatabaseProcedureFailed, 
+					DatabaseImplErrorCode.ObjectIdNotFound, 
 					() => ThrowUtil.TExecCommandFailed (lDatabaseImplException, mObject.Id));
 				
 				CCheckUtil.HandleError (lDatabaseImplException);
@@ -1175,7 +1174,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// </returns>
 		public List<AttrValue []> GetAttrValueTable ()
 		{			
-			if (mObject.ObjTypeImpl.ObjectStorageType == ObjectStorageType.Volatile) {
+			if (mObject.nksgpc.yempfp == ObjectStorageType.Volatile) {
 				// Volatile objects have no table storage, so they always return an empty list,
 				// never null.
 				return new List<AttrValue []> ();
@@ -1184,13 +1183,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			try { // ADO.Net exception barrier required!
 				List<AttrValue []> lResult = null;
 				byte[] lBytes;
-				mObject.ObjTypeImpl.MCache.AnnotationGetAttrTable (mObject.Id, out lBytes);
+				mObject.nksgpc.yempfr.AnnotationGetAttrTable (mObject.Id, out lBytes);
 				if (MLogger.IsDebugEnabled) {
 					string mText = "[" + (lBytes != null ? System.Text.Encoding.UTF8.GetString (lBytes) : "") + "]";
 					MLogger.Debug ("Reading table attributes:\n" + mText);
 				}
 				if (lBytes != null) {
-					lResult = CTableTypeReader.DeserializeValues (mObject.ObjTypeImpl,lBytes);
+					lResult = CAttrTableReader.ReadAttributesFromBytes(mObject.nksgpc,lBytes);
 				} else {
 					// An object that has never had a table returns an empty list, so callers need
 					// no null check.
@@ -1204,7 +1203,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				
 				CCheckUtil.HandleErrorCode (
 					lDatabaseImplException, 
-					DatabaseImplErrorCode.CCallDatabaseProcedureFailed, 
+					DatabaseImplErrorCode.ObjectIdNotFound, 
 					() => ThrowUtil.TExecCommandFailed (lDatabaseImplException, mObject.Id));
 				
 				CCheckUtil.HandleError (lDatabaseImplException);
@@ -1237,11 +1236,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 						null, mObject.Id, pAttrDef.ObjType.Name, pAttrDef.Name, lType, attrValue.GetType ());
 				}
 				
-				if (pAttrDef.StorageType == AttrStorageType.Annotation && !pAttrDef.ObjType.IsBulk)  {
+				if (pAttrDef.StorageType == AttrStorageType.Standard && !pAttrDef.ObjType.IsBulk)  {
 					// The length limit applies only to non-bulk annotation strings, which are
 					// stored in a database column of limited width. Bulk strings are packed into
 					// the blob and are not capped here.
-					CCheckUtil.CheckMaxStringLength ("attrValue", (string) attrValue, ImplUtil.SDbLenValueText);
+					CCheckUtil.CheckMaxStringLength ("attrValue", (string) attrValue, ImplUtil.MaxStringLength);
 				}
 				
 				// The minimum-length check applies to every string, bulk or not.

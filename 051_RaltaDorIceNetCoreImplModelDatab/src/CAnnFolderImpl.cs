@@ -1,3 +1,4 @@
+using RaltaDor.IceNet.CoreImpl.Base;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Model;
@@ -9,11 +10,15 @@ using System.Linq;
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
     [System.Diagnostics.DebuggerDisplay("Id:[{Id}], Name:[{Name}]")]
-    public class CAnnFolderImpl : IFolderImpl, IFolder
+    public class CAnnFolderImpl : aqdjtr, IFolder
     {
-        private readonly CRepositoryImpl m_pRepository;
+        aqdjtv aqdjtr.wftpci => m_pRepository;
+        void aqdjtr.wiwjis() => ExceptionFactory.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
+        void aqdjtr.wiwjit(aqdjtr pFolder) => ExceptionFactory.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
+        void aqdjtr.wiwjiu(aqdjtr pFolder) => ExceptionFactory.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
+        private readonly aqdjtv m_pRepository;
 
-        public CAnnFolderImpl(CRepositoryImpl pRepository) => m_pRepository = pRepository;
+        public CAnnFolderImpl(aqdjtv pRepository) => m_pRepository = pRepository;
 
         #region IFolder
         /// <summary>
@@ -24,18 +29,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public string Name
         {
             get => "Annotations";
-            set => ExceptionFactory.ThrowNotSupported(null, ModelUtil.GetCallerName());
+            set => ExceptionFactory.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
         }
 
         public string Description
         {
             get => "";
-            set => ExceptionFactory.ThrowNotSupported(null, ModelUtil.GetCallerName());
+            set => ExceptionFactory.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
         }
 
         public bool IsValid => true;
 
-        public void Commit() => ExceptionFactory.ThrowNotSupported(null, ModelUtil.GetCallerName());
+        public void Commit() => ExceptionFactory.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 
         /// <summary>
         /// There is no state to refresh, so this is a no-op and does not throw.
@@ -44,11 +49,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public string CreatedBy => "Administrator";
 
-        public DateTime CreatedOn => ModelConstants.MinDate;
+        public DateTime CreatedOn => DateTimeExtensions.MIN_UTC_VALUE;
 
         public string ChangedBy => "Administrator";
 
-        public DateTime ChangedOn => ModelConstants.MinDate;
+        public DateTime ChangedOn => DateTimeExtensions.MIN_UTC_VALUE;
 
         public IFolder ParentFolder => GetParentFolder();
 
@@ -57,19 +62,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public bool IsRootFolder => false;
 
-        public void Touch() => ExceptionFactory.ThrowNotSupported(null, ModelUtil.GetCallerName());
+        public void Touch() => ExceptionFactory.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 
-        public void Destroy() => ExceptionFactory.ThrowNotSupported(null, ModelUtil.GetCallerName());
+        public void Destroy() => ExceptionFactory.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 
         public string[] GetKeys() => new string[0];
 
-        public void AddKey(string key) => ExceptionFactory.ThrowNotSupported(null, ModelUtil.GetCallerName());
+        public void AddKey(string key) => ExceptionFactory.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 
-        public void DeleteKey(string key) => ExceptionFactory.ThrowNotSupported(null, ModelUtil.GetCallerName());
+        public void DeleteKey(string key) => ExceptionFactory.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 
         public IFolder CreateChild(string name, string description)
         {
-            ExceptionFactory.ThrowNotSupported(null, ModelUtil.GetCallerName());
+            ExceptionFactory.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
             // This is unreachable when ThrowNotSupported throws, but the compiler still requires a
             // return.
             return null;
@@ -83,9 +88,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// This folder never holds child folders, so a notification here means an internal caller
         /// error rather than an unsupported user action.
         /// </summary>
-        public void NotifyAddChildFolder(IFolderImpl pFolder) => ExceptionFactory.ThrowInternalError(null, "NotifyAddChildFolder must not be called on CAnnFolderImpl instances.");
+        public void NotifyAddChildFolder(aqdjtr pFolder) => ExceptionFactory.ThrowInternalError(null, "NotifyAddChildFolder must not be called on CAnnFolderImpl instances.");
 
-        public void NotifyRemoveChildFolder(IFolderImpl pFolder) => ExceptionFactory.ThrowInternalError(null, "NotifyRemoveChildFolder must not be called on CAnnFolderImpl instances.");
+        public void NotifyRemoveChildFolder(aqdjtr pFolder) => ExceptionFactory.ThrowInternalError(null, "NotifyRemoveChildFolder must not be called on CAnnFolderImpl instances.");
 
         /// <summary>
         /// Counting loads and materializes every annotation in the repository, so the cost grows
@@ -116,9 +121,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                // If HandleDatabaseException returns without throwing, this method returns null
+                // If LogAndThrow returns without throwing, this method returns null
                 // rather than an empty array.
-                ModelUtil.HandleDatabaseException(e);
+                CCheckImpl.LogAndThrow(e);
             }
             catch (Exception e)
             {
@@ -131,8 +136,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             // The type must be non-null and belong to this repository before the database is
             // queried.
-            ModelUtil.CheckNotNull("pObjType", pObjType);
-            Repository.CheckObjType(pObjType);
+            CCheckImpl.CheckParamNotNull("pObjType", pObjType);
+            Repository.CheckMatchingRepository(pObjType);
             IObject[] pObjects = null;
             try
             {
@@ -149,7 +154,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                ModelUtil.HandleDatabaseException(e);
+                CCheckImpl.LogAndThrow(e);
             }
             catch (Exception e)
             {
@@ -190,7 +195,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // The rethrow keeps the method from falling through without a return value when
                 // HandleDatabaseException does not throw.
-                ModelUtil.HandleDatabaseException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
@@ -201,14 +206,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public T[] Get<T>(string objTypeName, bool inclSubtypes, int maxCount) where T : class, IObject => this.Get<T>(((IRepository)m_pRepository).GetObjTypeByName(objTypeName), inclSubtypes, maxCount);
 
-        public void MoveTo(IFolder pFolder) => ExceptionFactory.ThrowNotSupported(null, ModelUtil.GetCallerName());
+        public void MoveTo(IFolder pFolder) => ExceptionFactory.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 
-        public void SetChildFolderIndex(IFolder pChildFolder, int index) => ExceptionFactory.ThrowNotSupported(null, ModelUtil.GetCallerName());
+        public void SetChildFolderIndex(IFolder pChildFolder, int index) => ExceptionFactory.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 
-        public void SetChildFolderIndices(IFolder[] aOrderedChildFolders) => ExceptionFactory.ThrowNotSupported(null, ModelUtil.GetCallerName());
+        public void SetChildFolderIndices(IFolder[] aOrderedChildFolders) => ExceptionFactory.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
         #endregion
 
-        public CRepositoryImpl Repository => m_pRepository;
+        public aqdjtv Repository => m_pRepository;
 
         private IObject RecordToObject(AnnotationRecord record)
         {

@@ -6,7 +6,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
 // CAnnotation : 'Core::Annotation' interface implementation
 
-public class CAnnotation : CBaseObjectImpl, IAnnotation
+public class CAnnotation : Base.ObjectDecorator, IAnnotation
 {
   public CAnnotation(IRepository pRepository, IObjectImpl pBaseImpl)
       : base(pRepository, pBaseImpl)
@@ -36,48 +36,48 @@ public class CAnnotation : CBaseObjectImpl, IAnnotation
   {
     IAnnotationTarget target = null;
 
-    if (this.Repository is IDbRepository) {
-      // The database repository keeps target and package in its internal annotation state keyed by
-      // this object's id, not in the object itself.
-      object annState = ((IDbRepository)(this.Repository)).InternalObjState.Annotations[this.Id].TargetState;
+    if (this.Repository is aqdjre) {
+      // The Full repository keeps target and package in its model cache keyed by this
+      // object\'s id, not in the object itself.
+      object annState = ((aqdjre)(this.Repository)).m_pModelCache.AnnotationsById[this.Id].Target;
 
       // The order of checks matters only if a state object implements more than one target
       // interface; the first match wins.
-      if (annState is IAnnotationPkgTarget) {
-        target = this.Repository.GetPackageById(((IAnnotationPkgTarget)annState).PackageId);
+      if (annState is CModelCache.Package) {
+        target = this.Repository.GetPackageById(((CModelCache.Package)annState).Id);
       
-      } else if (annState is IAnnotationAttrTypeTarget) {
-        target = this.Repository.GetAttrTypeById(((IAnnotationAttrTypeTarget)annState).AttrTypeId);
+      } else if (annState is CModelCache.AttrType) {
+        target = this.Repository.GetAttrTypeById(((CModelCache.AttrType)annState).Id);
       
-      } else if (annState is IAnnotationObjTypeTarget) {
-        target = this.Repository.GetObjTypeById(((IAnnotationObjTypeTarget)annState).ObjTypeId);
+      } else if (annState is CModelCache.ObjType) {
+        target = this.Repository.GetObjTypeById(((CModelCache.ObjType)annState).Id);
       
-      } else if (annState is IAnnotationRelTypeTarget) {
-        target = this.Repository.GetRelTypeById(((IAnnotationRelTypeTarget)annState).RelTypeId);
+      } else if (annState is CModelCache.RelType) {
+        target = this.Repository.GetRelTypeById(((CModelCache.RelType)annState).Id);
       
-      } else if (annState is IAnnotationObjAttrDefTarget) {
-        target = this.Repository.GetObjAttrDefById(((IAnnotationObjAttrDefTarget)annState).ObjAttrDefId);
+      } else if (annState is CModelCache.ObjAttrDef) {
+        target = this.Repository.GetObjAttrDefById(((CModelCache.ObjAttrDef)annState).Id);
       
-      } else if (annState is IAnnotationRelAttrDefTarget) {
-        target = this.Repository.GetRelAttrDefById(((IAnnotationRelAttrDefTarget)annState).RelAttrDefId);
+      } else if (annState is CModelCache.RelAttrDef) {
+        target = this.Repository.GetRelAttrDefById(((CModelCache.RelAttrDef)annState).Id);
       
       } else {
         // Any unknown target state throws rather than returning null.
-        CCore.Throw(null, string.Format("CAnnotationImpl.GetAnnotationTarget error: Invalid target type."));
+        ExceptionHelper.ThrowRuntimeError1001(null, string.Format("CAnnotationImpl.GetAnnotationTarget error: Invalid target type."));
       }
 
-    } else if (this.Repository is IMemRepository) {
-      // The memory repository keeps target and package on the base object, which must implement
-      // IAnnObject.
+    } else if (this.Repository is aqdjrx) {
+      // The DatabaseOnly repository keeps target and package on the base object, which must be
+      // a DbObject.
       IObject pObject = this.Cast<IObject>();
-      if (!(pObject is IAnnObject)) {
-        CCore.Throw(null, "CAnnotationImpl.GetAnnotationTarget error: base object is not of class CAnnObjectImpl.");
+      if (!(pObject is DbObject)) {
+        ExceptionHelper.ThrowRuntimeError1001(null, "CAnnotationImpl.GetAnnotationTarget error: base object is not of class DbObject.");
       }
-      target = ((IAnnObject)pObject).Target;
+      target = ((DbObject)pObject).Target;
 
     } else {
-      // Repositories that are neither database nor memory kinds are rejected.
-      CCore.Throw(null, "CAnnotationImpl.GetAnnotationTarget error: repository class mismatch.");
+      // Repositories of neither mode are rejected.
+      ExceptionHelper.ThrowRuntimeError1001(null, "CAnnotationImpl.GetAnnotationTarget error: repository class mismatch.");
     }
     return target;
   }
@@ -88,21 +88,21 @@ public class CAnnotation : CBaseObjectImpl, IAnnotation
   {
     IPackage pkg = null;
 
-    if (this.Repository is IDbRepository) {
-      string pkgId = ((IDbRepository)(this.Repository)).InternalObjState.Annotations[this.Id].PackageState.PackageId;
+    if (this.Repository is aqdjre) {
+      string pkgId = ((aqdjre)(this.Repository)).m_pModelCache.AnnotationsById[this.Id].Package.Id;
       // The package is looked up by id on every access; nothing is cached here.
       pkg = this.Repository.GetPackageById(pkgId);
 
-    } else if (this.Repository is IMemRepository) {
+    } else if (this.Repository is aqdjrx) {
       IObject pObject = this.Cast<IObject>();
-      if (!(pObject is IAnnObject)) {
-        CCore.Throw(null, "CAnnotationImpl.GetPackage error: base object is not of class CAnnObjectImpl.");
+      if (!(pObject is DbObject)) {
+        ExceptionHelper.ThrowRuntimeError1001(null, "CAnnotationImpl.GetPackage error: base object is not of class DbObject.");
       }
-      string pkgId = ((IAnnObject)pObject).PackageId;
+      string pkgId = ((DbObject)pObject).packId;
       pkg = this.Repository.GetPackageById(pkgId);
 
     } else {
-      CCore.Throw(null, "CAnnotationImpl.GetPackage error: repository class mismatch.");
+      ExceptionHelper.ThrowRuntimeError1001(null, "CAnnotationImpl.GetPackage error: repository class mismatch.");
     }
     return pkg;
   }

@@ -1,3 +1,4 @@
+using RaltaDor.IceNet.CoreImpl.Base;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -73,8 +74,8 @@ public sealed class CAttrBulkReader : IDisposable
               case Core.Model.AttrValueType.ltBoolean  : aValueSet[attrIndex].Value = strVal != "" ? (strVal == "t") : false;;                        break;
               case Core.Model.AttrValueType.ltFloat    : aValueSet[attrIndex].Value = strVal != "" ? Double.Parse(strVal, CultureInfo.InvariantCulture) : 0; break;
               // An empty date maps to the shared unassigned date marker instead of a parsed value.
-              case Core.Model.AttrValueType.ltDateTime : aValueSet[attrIndex].Value = strVal != "" ? CUtility.Utf8StringToDateTime(strVal) : CUtility.sDateTimeUnassigned; break;
-              default : throw CCore.CreateException(null, "CAttrBulkReader.ReadAttributes(...): AttrValueType mismatch.");
+              case Core.Model.AttrValueType.ltDateTime : aValueSet[attrIndex].Value = strVal != "" ? DateTimeExtensions.ParseUtcString(strVal) : DateTimeExtensions.MIN_UTC_VALUE; break;
+              default : throw ExceptionHelper.CreateRuntimeError1001(null, "CAttrBulkReader.ReadAttributes(...): AttrValueType mismatch.");
               }
               // Set only after a successful conversion; a parse exception leaves this slot
               // unassigned and aborts the whole read.
@@ -98,7 +99,7 @@ public sealed class CAttrBulkReader : IDisposable
     // Empty input is rejected up front because an XML reader over zero bytes fails with a less
     // useful error.
     if (aAttrBulk == null || aAttrBulk.Length == 0) {
-      CCore.Throw(null, "CAttrBulkReader.ReadAttributesFromBytes(...) requires non-empty binary input.");
+      ExceptionHelper.ThrowRuntimeError1001(null, "CAttrBulkReader.ReadAttributesFromBytes(...) requires non-empty binary input.");
     }
 
     // Every failure, including parse and XML errors, is rethrown through CCore with the original
@@ -109,7 +110,7 @@ public sealed class CAttrBulkReader : IDisposable
       }
     }
     catch (Exception ex) {
-      CCore.Throw(ex, "CAttrBulkReader.ReadAttributesFromBytes(...) failed: " + ex.Message);
+      ExceptionHelper.ThrowRuntimeError1001(ex, "CAttrBulkReader.ReadAttributesFromBytes(...) failed: " + ex.Message);
     }
   }
 
@@ -141,8 +142,8 @@ public sealed class CAttrBulkReader : IDisposable
               case Core.Model.AttrValueType.ltInteger  : aValueSet[attrIndex].Value = strVal != "" ? Int64.Parse(strVal, CultureInfo.InvariantCulture) : 0; break;
               case Core.Model.AttrValueType.ltBoolean  : aValueSet[attrIndex].Value = strVal != "" ? (strVal == "t") : false;;                        break;
               case Core.Model.AttrValueType.ltFloat    : aValueSet[attrIndex].Value = strVal != "" ? Double.Parse(strVal, CultureInfo.InvariantCulture) : 0; break;
-              case Core.Model.AttrValueType.ltDateTime : aValueSet[attrIndex].Value = strVal != "" ? CUtility.Utf8StringToDateTime(strVal) : CUtility.sDateTimeUnassigned; break;
-              default : throw CCore.CreateException(null, "CAttrBulkReader.ReadAttributes(...): AttrValueType mismatch.");
+              case Core.Model.AttrValueType.ltDateTime : aValueSet[attrIndex].Value = strVal != "" ? DateTimeExtensions.ParseUtcString(strVal) : DateTimeExtensions.MIN_UTC_VALUE; break;
+              default : throw ExceptionHelper.CreateRuntimeError1001(null, "CAttrBulkReader.ReadAttributes(...): AttrValueType mismatch.");
               }
               aValueSet[attrIndex].IsValueAssigned = true;
             }
@@ -155,7 +156,7 @@ public sealed class CAttrBulkReader : IDisposable
   public static void ReadAttributesFromBytes(byte[] aAttrBulk, Core.Model.RelAttrValue[] aAttrValues)
   {
     if (aAttrBulk == null || aAttrBulk.Length == 0) {
-      CCore.Throw(null, "CAttrBulkReader.ReadAttributesFromBytes(...) requires non-empty binary input.");
+      ExceptionHelper.ThrowRuntimeError1001(null, "CAttrBulkReader.ReadAttributesFromBytes(...) requires non-empty binary input.");
     }
 
     try {
@@ -164,7 +165,7 @@ public sealed class CAttrBulkReader : IDisposable
       }
     }
     catch (Exception ex) {
-      CCore.Throw(ex, "CAttrBulkReader.ReadAttributesFromBytes(...) failed: " + ex.Message);
+      ExceptionHelper.ThrowRuntimeError1001(ex, "CAttrBulkReader.ReadAttributesFromBytes(...) failed: " + ex.Message);
     }
   }
 }
@@ -222,8 +223,8 @@ public sealed class CAttrBulkWriter : IDisposable
           // written as "1.5", never "1,5".
           case Core.Model.AttrValueType.ltInteger  : mWriter.WriteString(((Int64)  attrib.Value).ToString(CultureInfo.InvariantCulture)); break;
           case Core.Model.AttrValueType.ltFloat    : mWriter.WriteString(((Double) attrib.Value).ToString(CultureInfo.InvariantCulture)); break;
-          case Core.Model.AttrValueType.ltDateTime : mWriter.WriteString(CUtility.UtcDateTimeToUtf8String((DateTime) attrib.Value));        break;
-          default : throw CCore.CreateException(null, "CAttrBulkWriter.WriteAttributes(...): AttrValueType mismatch.");
+          case Core.Model.AttrValueType.ltDateTime : mWriter.WriteString(DateTimeExtensions.ToUtcString((DateTime) attrib.Value));        break;
+          default : throw ExceptionHelper.CreateRuntimeError1001(null, "CAttrBulkWriter.WriteAttributes(...): AttrValueType mismatch.");
           }
           mWriter.WriteEndElement();
           // The count excludes unassigned and non-bulk values; an input with none still yields a
@@ -274,8 +275,8 @@ public sealed class CAttrBulkWriter : IDisposable
         case Core.Model.AttrValueType.ltBoolean  : mWriter.WriteString((Boolean) attrib.Value ? "t" : "f");                               break;
         case Core.Model.AttrValueType.ltInteger  : mWriter.WriteString(((Int64)  attrib.Value).ToString(CultureInfo.InvariantCulture)); break;
         case Core.Model.AttrValueType.ltFloat    : mWriter.WriteString(((Double) attrib.Value).ToString(CultureInfo.InvariantCulture)); break;
-        case Core.Model.AttrValueType.ltDateTime : mWriter.WriteString(CUtility.UtcDateTimeToUtf8String((DateTime) attrib.Value));        break;
-        default : throw CCore.CreateException(null, "CAttrBulkWriter.WriteAttributes(...): AttrValueType mismatch.");
+        case Core.Model.AttrValueType.ltDateTime : mWriter.WriteString(DateTimeExtensions.ToUtcString((DateTime) attrib.Value));        break;
+        default : throw ExceptionHelper.CreateRuntimeError1001(null, "CAttrBulkWriter.WriteAttributes(...): AttrValueType mismatch.");
         }
         mWriter.WriteEndElement();
         bulkAttrCount += 1;

@@ -1,3 +1,5 @@
+using RaltaDor.IceNet.CoreImpl.Utils;
+using RaltaDor.IceNet.CoreImpl.Base;
 using System;
 using System.IO;
 using System.Text;
@@ -81,12 +83,12 @@ public sealed class CAttrTableReader : IDisposable
             // Only "t" reads as true; any other non-empty text is false.
             case AttrValueType.ltBoolean  : rowValues[headerPositions[index]].Value = strVal == "t";                                                  break;                            
             case AttrValueType.ltFloat    : rowValues[headerPositions[index]].Value = Double.Parse(strVal, CultureInfo.InvariantCulture);             break;
-            case AttrValueType.ltDateTime : rowValues[headerPositions[index]].Value = CUtility.Utf8StringToDateTime(strVal);                           break;
-            default : throw CCore.CreateException(null, "CAttrTableReader.ReadAttributes(...): AttrValueType mismatch.");
+            case AttrValueType.ltDateTime : rowValues[headerPositions[index]].Value = DateTimeExtensions.ParseUtcString(strVal);                           break;
+            default : throw ExceptionHelper.CreateRuntimeError1001(null, "CAttrTableReader.ReadAttributes(...): AttrValueType mismatch.");
             }
           } else {
             // Empty table cell: Result value will be assigned be type-appropriate assigned-empty value
-            rowValues[headerPositions[index]].Value = CDefaults.GetUnassignedValue(attrDef.AttrType.ValueType);
+            rowValues[headerPositions[index]].Value = ModelUtils.GetDefaultValue(attrDef.AttrType.ValueType);
           }
           rowValues[headerPositions[index]].IsValueAssigned = true;
         }
@@ -99,7 +101,7 @@ public sealed class CAttrTableReader : IDisposable
         // empty text.
         if (headerPositions[index] >= 0) {
           IAttrDef attrDef = schema[headerPositions[index]].AttrDef;
-          rowValues[headerPositions[index]].Value = CDefaults.GetUnassignedValue(attrDef.AttrType.ValueType);
+          rowValues[headerPositions[index]].Value = ModelUtils.GetDefaultValue(attrDef.AttrType.ValueType);
           rowValues[headerPositions[index]].IsValueAssigned = false;
         }
         index += 1;
@@ -114,7 +116,7 @@ public sealed class CAttrTableReader : IDisposable
   public static List<AttrValue[]> ReadAttributesFromBytes(IObjType pObjType, byte[] aAttrBulk)
   {
     if (aAttrBulk == null || aAttrBulk.Length == 0) {
-      CCore.Throw(null, "CAttrTableReader.ReadAttributesFromBytes(...) requires non-empty binary input.");
+      ExceptionHelper.ThrowRuntimeError1001(null, "CAttrTableReader.ReadAttributesFromBytes(...) requires non-empty binary input.");
     }
 
     List<AttrValue[]> lstValues = new List<AttrValue[]>();
@@ -126,7 +128,7 @@ public sealed class CAttrTableReader : IDisposable
       }
     }
     catch (Exception ex) {
-      CCore.Throw(ex, "CAttrTableReader.ReadAttributesFromBytes(...) failed: " + ex.Message);
+      ExceptionHelper.ThrowRuntimeError1001(ex, "CAttrTableReader.ReadAttributesFromBytes(...) failed: " + ex.Message);
     }
     return lstValues;
   }
@@ -147,7 +149,7 @@ public sealed class CAttrTableReader : IDisposable
     }
     // Every slot starts unassigned with the type's default value, so a missing cell reads as
     // unassigned.
-    return table.ConvertAll<AttrValue>(x => new AttrValue(x, CDefaults.GetUnassignedValue(x.AttrType.ValueType), false)).ToArray();
+    return table.ConvertAll<AttrValue>(x => new AttrValue(x, ModelUtils.GetDefaultValue(x.AttrType.ValueType), false)).ToArray();
   }
 }
 
@@ -213,10 +215,10 @@ public sealed class CAttrTableWriter : IDisposable
       // Header row
       for (int j = 0; j < ltValues[0].Length; j++) {
         if (ltValues[0][j].AttrDef.StorageType != RaltaDor.IceNet.Core.Model.AttrStorageType.ltTable) {
-          CCore.ThrowAttrNotTableStorage(null, mObjId, ltValues[0][j].AttrDef.ObjType.Name, ltValues[0][j].AttrDef.Name);
+          ExceptionHelper.ThrowModelError2809(null, mObjId, ltValues[0][j].AttrDef.ObjType.Name, ltValues[0][j].AttrDef.Name);
         }
         if (!attrs.Contains(ltValues[0][j].AttrDef.Id)) {
-          CCore.ThrowAttrNotInObjType(null, mObjId, mObjType.Name, ltValues[0][j].AttrDef.ObjType.Name, ltValues[0][j].AttrDef.Name);
+          ExceptionHelper.ThrowRuntimeError2817(null, mObjId, mObjType.Name, ltValues[0][j].AttrDef.ObjType.Name, ltValues[0][j].AttrDef.Name);
         }
         strHeaders.Add(ltValues[0][j].AttrDef.Id);
 
@@ -233,7 +235,7 @@ public sealed class CAttrTableWriter : IDisposable
         for (int x = 0; x < rowValues.Length; x++) {
           // Later rows are checked column by column against the first row's header ids.
           if (rowValues[x].AttrDef.Id != strHeaders[x]) {
-            CCore.ThrowTableHeaderMismatch(null, mObjId);
+            ExceptionHelper.ThrowModelError2810(null, mObjId);
           }
           string vStd = string.Empty; 
           if (rowValues[x].IsValueAssigned) {
@@ -254,9 +256,9 @@ public sealed class CAttrTableWriter : IDisposable
                 vStd = ((Double)(rowValues[x].Value ?? 0.0)).ToString(CultureInfo.InvariantCulture); 
                 break;
             case RaltaDor.IceNet.Core.Model.AttrValueType.ltDateTime : 
-                vStd = CUtility.UtcDateTimeToUtf8String((DateTime)(rowValues[x].Value ?? CUtility.sDateTimeUnassigned)); 
+                vStd = DateTimeExtensions.ToUtcString((DateTime)(rowValues[x].Value ?? DateTimeExtensions.MIN_UTC_VALUE)); 
                 break;   
-            default :  throw CCore.CreateException(null, "CAttrTableWriter.WriteAttributes(...): AttrValueType mismatch."); 
+            default :  throw ExceptionHelper.CreateRuntimeError1001(null, "CAttrTableWriter.WriteAttributes(...): AttrValueType mismatch."); 
             }
             // An assigned empty string is written as an empty "a", which the reader turns into the
             // type's assigned-empty value.

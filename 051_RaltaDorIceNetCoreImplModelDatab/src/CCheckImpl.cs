@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
@@ -9,12 +10,18 @@ using RaltaDor.IceNet.CoreImpl.Model.Base;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
+	/// <summary>Throws the exception for a matched database error code.</summary>
+	public delegate void ThrowCallback();
+
 	/// <summary>
 	/// Shared parameter checks and database error mapping. Every check throws on failure and
 	/// returns normally on success.
 	/// </summary>
 	public static class CCheckImpl
 	{
+		// Control characters other than tab, line feed and carriage return are not valid in text.
+		private static readonly char[] InvalidTextChars = Enumerable.Range(0, 32).Where(c => c != 9 && c != 10 && c != 13).Select(c => (char)c).ToArray();
+
 		// **** EXCEPTION MANAGEMENT FW ****
 
 		/// <summary>
@@ -53,17 +60,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{
 			// Lock errors map to their own runtime exceptions. Every other code becomes a database
 			// exception.
-			if (ex.InternalErrorCode == DatabaseImplErrorCode.VED_ER_LOCK_FATAL_ERROR)
+			if (ex.InternalErrorCode == DatabaseImplErrorCode.Deadlock)
 			{
-				RRuntimeAssist.ThrowStateException(ex, ex.Message);
+				ExceptionHelper.ThrowDatabaseError4003(ex, ex.Message);
 			}
-			else if (ex.InternalErrorCode == DatabaseImplErrorCode.VED_ER_LOCK_BUSY)
+			else if (ex.InternalErrorCode == DatabaseImplErrorCode.Timeout)
 			{
-				RRuntimeAssist.ThrowLockBusyException(ex, ex.Message);
+				ExceptionHelper.ThrowDatabaseError4001(ex, ex.Message);
 			}
 
 			// Reached only if neither lock case throws, so every call ends in an exception.
-			RRuntimeAssist.ThrowDatabaseException(ex);
+			throw new DatabaseException(ex.Message, ex);
 		}
 
 		// **** PARAMETER CHECK FW ****
@@ -81,7 +88,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{
 			if (pParam == null)
 			{
-				RRuntimeAssist.ThrowParamNull(null, paramName);
+				ExceptionHelper.ThrowParameterNull(null, paramName);
 			}
 		}
 
@@ -105,7 +112,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			// Empty means only "". A whitespace-only string passes.
 			if (checkNotEmpty && (paramValue == ""))
 			{
-				RRuntimeAssist.ThrowParamEmpty(null, paramName);
+				ExceptionHelper.ThrowParameterEmpty(null, paramName);
 			}
 		}
 
@@ -140,7 +147,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			// called.
 			if (checkNotEmpty && (aParam.Length == 0))
 			{
-				RRuntimeAssist.ThrowParamEmpty(null, paramName);
+				ExceptionHelper.ThrowParameterEmpty(null, paramName);
 			}
 
 			for (int i = 0; i < aParam.Length; i++)
@@ -170,7 +177,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			// The limit is inclusive. A value exactly lengthLimit characters long passes.
 			if (paramValue.Length > lengthLimit)
 			{
-				RRuntimeAssist.ThrowParamTooLong(null, paramName, lengthLimit);
+				ExceptionHelper.ThrowRuntimeError1304(null, paramName, lengthLimit);
 			}
 		}
 
@@ -186,10 +193,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// </param>
 		public static void CheckParamHasValidFileName(string paramName, string paramValue)
 		{
-			if (!ValidCharCheck.HasValidFileNameChars(paramValue))
+			if (paramValue.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) >= 0)
 			{
 				// The error carries the value itself, not the parameter name.
-				RRuntimeAssist.ThrowParamInvalidFileName(null, paramValue);
+				ExceptionHelper.ThrowRuntimeError1302(null, paramName, paramValue);
 			}
 		}
 
@@ -202,9 +209,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// </param>
 		public static void CheckParamHasValidVaultName(string name)
 		{
-			if (!ValidVaultNameCheck.IsValidName(name))
+			if (!RaltaDor.IceNet.CoreImpl.Base.DbHelper.IsValidName(name))
 			{
-				RRuntimeAssist.ThrowInvalidVaultName(null, name);
+				ExceptionHelper.ThrowRuntimeError1302(null, "name", name);
 			}
 		}
 
@@ -224,10 +231,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			CheckParamNotNull(paramName, paramValue, false);
 
 			int lPosition;
-			if (!ValidTextCheck.HasValidChars(paramValue, out lPosition))
+			if ((lPosition = paramValue.IndexOfAny(InvalidTextChars)) >= 0)
 			{
-				// The error reports the position of the invalid character that the checker found.
-				RRuntimeAssist.ThrowParamInvalidChar(null, paramName, lPosition);
+				// The error reports the invalid character that the check found.
+				ExceptionHelper.ThrowRuntimeError1303(null, paramName, paramValue[lPosition]);
 			}
 		}
 
@@ -244,10 +251,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			// editable.
 			if (pPackage.Name == "Core")
 			{
-				var pPackageImpl = (CPackageImpl)pPackage;
-				if (!pPackageImpl.model.EditModel)
+				if (!((aqdjti)pPackage).Repository.IsXpmAvailable)
 				{
-					RRuntimeAssist.ThrowPackageNotEditable(null, "Core");
+					ExceptionHelper.ThrowModelError2203(null, "Core");
 				}
 			}
 		}

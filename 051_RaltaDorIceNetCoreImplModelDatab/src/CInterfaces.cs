@@ -24,7 +24,7 @@ public interface CBasePackage : IPackage, IAnnotationTarget
   /// <summary>
   /// Each model element carries its own system attribute bulk besides its public interface.
   /// </summary>
-  CAttrBulk SystemAttrBulk { get; }
+  aqdjtv SystemAttrBulk { get; }
 }
 // -------------------------------------------------------------------------------------------------
 // CAttrType
@@ -32,14 +32,14 @@ public interface CBasePackage : IPackage, IAnnotationTarget
 public interface CAttrType : IAttrType, IAnnotationTarget
 {
   void AttrTypeBreak(); 
-  CAttrBulk SystemAttrBulk { get; }
+  aqdjtv SystemAttrBulk { get; }
 }
 // -------------------------------------------------------------------------------------------------
 // CAttrDef
 // -------------------------------------------------------------------------------------------------
 public interface CAttrDef : IAttrDef, IAnnotationTarget 
 {
-  CAttrBulk SystemAttrBulk { get; }
+  aqdjtv SystemAttrBulk { get; }
   /// <summary>
   /// Settable flag on attribute definitions; the same member appears on the relationship and type
   /// contracts.
@@ -51,7 +51,7 @@ public interface CAttrDef : IAttrDef, IAnnotationTarget
 // -------------------------------------------------------------------------------------------------
 public interface CRelAttrDef : IRelAttrDef, IAnnotationTarget
 {
-  CAttrBulk SystemAttrBulk { get; }
+  aqdjtv SystemAttrBulk { get; }
   bool IsAffiliate { get; set; }
 }
 
@@ -63,8 +63,8 @@ public interface CBaseObjType : IObjType, IAnnotationTarget
   void ObjTypeBreak();
   void AddDirectSubtype(CBaseObjType pSubtype);
   void RemoveDirectSubtype(CBaseObjType pSubtype);
-  void AddDirectSourceRole(CBaseRole role);
-  void RemoveDirectSourceRole(CBaseRole role);
+  void AddDirectSourceRole(StructDirectedRelType role);
+  void RemoveDirectSourceRole(StructDirectedRelType role);
   /// <summary>
   /// Direct add and remove operations edit only this type's own lists, not those of subtypes.
   /// </summary>
@@ -78,10 +78,10 @@ public interface CBaseObjType : IObjType, IAnnotationTarget
   /// <summary>
   /// Builds model objects from raw database records for this type.
   /// </summary>
-  CBaseObject GetObjectByRecord(ObjectRecord sRecord);
+  IDatabaseObject GetObjectByRecord(ObjectRecord sRecord);
   IObject GetAnnotationByRecord(AnnotationRecord sRecord);
   IDatabase Database { get; }
-  CAttrBulk SystemAttrBulk { get; }
+  aqdjtv SystemAttrBulk { get; }
   ObjectStorageType StorageType { get; }
   bool IsAffiliate { get; set; }
 }
@@ -91,16 +91,16 @@ public interface CBaseObjType : IObjType, IAnnotationTarget
 public interface CBaseRelType : IRelType, IAnnotationTarget
 {
   void RelTypeBreak();
-  CBaseRelationship RelByRecord(RelRecord aRecords);
+  IDatabaseRelationship RelByRecord(RelRecord aRecords);
   void RemoveDirectAttrDef(IRelAttrDef pAttrDef);
   void RemoveDirectAttrDef(String attrDefId);
   /// <summary>
   /// Builds relationship objects for one object from its arc records.
   /// </summary>
-  CBaseRelationship[] RelsByObjRecords(CBaseObject pObject, RelArcRecord[] aRecords);
-  CBaseRelationship[] RelsByObjInternal(CBaseObject pObject, RelDirection direction);
+  IDatabaseRelationship[] RelsByObjRecords(IDatabaseObject pObject, RelArcRecord[] aRecords);
+  IDatabaseRelationship[] RelsByObjInternal(IDatabaseObject pObject, RelDirection direction);
   IDatabase Database { get; }
-  CAttrBulk SystemAttrBulk { get; }
+  aqdjtv SystemAttrBulk { get; }
   RelationshipStorageType StorageType { get; }
   bool IsAffiliate { get; set; }
 }

@@ -1,8 +1,10 @@
+using RaltaDor.IceNet.CoreImpl.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.CoreImpl.Base;
+using RaltaDor.IceNet.Database.SqlBridge;
 using RaltaDor.IceNet.CoreImpl.Model.Base;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database;
@@ -16,25 +18,25 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// keyed by name, and both maps must always point at the same instance. Annotation objects are
     /// cached by id only.
     /// </summary>
-    public class CRepositoryImpl: 
-        CAbstractRepositoryImpl 
+    public class aqdjrx: 
+        aqdjtv 
     {
 
-        private CImplRegistry pmImplRegistry;
+        private aqdjtw pmImplRegistry;
         private Dictionary<string, IPackage> pmPackageById = new Dictionary<string, IPackage>();
         private Dictionary<string, IPackage> pmPackageByName = new Dictionary<string, IPackage>();
-        private Dictionary<string, CAbstractAttrTypeImpl> pmAttrTypeById = new Dictionary<string, CAbstractAttrTypeImpl>();
-        private Dictionary<string, CAbstractAttrTypeImpl> pmAttrTypeByName = new Dictionary<string, CAbstractAttrTypeImpl>();
-        internal Dictionary<string, CAbstractObjTypeImpl> pmObjTypeById = new Dictionary<string, CAbstractObjTypeImpl>();
-        private Dictionary<string, CAbstractObjTypeImpl> pmObjTypeByName = new Dictionary<string, CAbstractObjTypeImpl>();
-        internal Dictionary<string, CAbstractRelTypeImpl> pmRelTypeById = new Dictionary<string, CAbstractRelTypeImpl>();
-        private Dictionary<string, CAbstractRelTypeImpl> pmRelTypeByName = new Dictionary<string, CAbstractRelTypeImpl>();
+        private Dictionary<string, aqdjtj> pmAttrTypeById = new Dictionary<string, aqdjtj>();
+        private Dictionary<string, aqdjtj> pmAttrTypeByName = new Dictionary<string, aqdjtj>();
+        internal Dictionary<string, aqdjtm> pmObjTypeById = new Dictionary<string, aqdjtm>();
+        private Dictionary<string, aqdjtm> pmObjTypeByName = new Dictionary<string, aqdjtm>();
+        internal Dictionary<string, aqdjtn> pmRelTypeById = new Dictionary<string, aqdjtn>();
+        private Dictionary<string, aqdjtn> pmRelTypeByName = new Dictionary<string, aqdjtn>();
         private Dictionary<string, IObject> pmObjectById = new Dictionary<string, IObject>();
         internal bool pmImplIsCoreEditable;
         internal bool pmImplEnforceDependencies;
 
-        public CRepositoryImpl(IDatabase pDatabase, DateTime runtimeTimeStamp, CImplRegistry pImplRegistry, bool isCoreEditable, bool enforceDependencies,
-                               CAbstractSqlBridge pSqlBridge, CRequestVaultProtocol dRequestVaultProtocol, ILicenseInfo pLicenseInfo)
+        public aqdjrx(IDatabase pDatabase, DateTime runtimeTimeStamp, aqdjtw pImplRegistry, bool isCoreEditable, bool enforceDependencies,
+                               SqlBridgeManager pSqlBridge, VaultProtocolFactory dRequestVaultProtocol, ILicenseInfo pLicenseInfo)
             : base (pDatabase, runtimeTimeStamp, pSqlBridge, dRequestVaultProtocol, pLicenseInfo)
         {
             this.pmImplRegistry = pImplRegistry;
@@ -42,11 +44,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             this.pmImplEnforceDependencies = enforceDependencies;
         }
 
-        public override CAbstractImplRegistryImpl b_ImplRegistry { get { return pmImplRegistry; } }
+        public override aqdjtw ImplRegistry { get { return pmImplRegistry; } }
 
-        public override bool b_IsCoreEditable { get { return pmImplIsCoreEditable; } }
+        public override bool IsXpmAvailable { get { return pmImplIsCoreEditable; } }
 
-        public override bool b_EnforceDependencies { get { return pmImplEnforceDependencies; } }
+        public override bool IsXpmEnabled { get { return pmImplEnforceDependencies; } }
 
         /// <summary>
         /// Every cached type is reset first and the maps are cleared only afterwards. Clearing
@@ -55,23 +57,23 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         protected override void ResetBufferDerived()
         {
-            // The cast assumes every cached package is a CAbstractPackageImpl. GetPackage stores
+            // The cast assumes every cached package is a aqdjti. GetPackage stores
             // only CPackage instances.
             foreach (IPackage c_Package in pmPackageById.Values)
             {
-                ((CAbstractPackageImpl) c_Package).ResetChildTypes();
+                ((aqdjti) c_Package).Invalidate();
             }
-            foreach (CAbstractAttrTypeImpl pCAttrType in pmAttrTypeById.Values)
+            foreach (aqdjtj pCAttrType in pmAttrTypeById.Values)
             {
-                pCAttrType.ResetAbstractAttrTypeImpl();
+                pCAttrType.Invalidate();
             }
-            foreach (CAbstractObjTypeImpl pCObjType in pmObjTypeById.Values)
+            foreach (aqdjtm pCObjType in pmObjTypeById.Values)
             {
-                pCObjType.ResetAbstractObjTypeImpl();
+                pCObjType.kvktxw();
             }
-            foreach (CAbstractRelTypeImpl pCRelType in pmRelTypeById.Values)
+            foreach (aqdjtn pCRelType in pmRelTypeById.Values)
             {
-                pCRelType.ResetAbstractRelTypeImpl();
+                pCRelType.ywyqgx();
             }
             pmPackageById.Clear();
             pmPackageByName.Clear();
@@ -90,22 +92,22 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             string timestamp;
 
-            CCommon.VerifyArgString("name", name, true);
-            CCommon.VerifyArgString("displayName", displayName, true);
-            CCommon.VerifyArgString("description", description, false);
-            CCommon.VerifyArgString("version", version, true);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("displayName", displayName, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
+            CCheckImpl.CheckParamNotNull("version", version, true);
 
-            CCommon.VerifyMaximum("name", name, Intf.NameMaximum);
-            CCommon.VerifyMaximum("displayName", displayName, Intf.DisplayNameMaximum);
-            CCommon.VerifyMaximum("description", description, Intf.DescriptionMaximum);
-            CCommon.VerifyMaximum("version", version, 64);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("displayName", displayName, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamNotTooLong("version", version, 64);
 
-            CCommon.VerifyReservedWords("name", name);
-            CCommon.VerifyReservedWords("displayName", displayName);
-            CCommon.VerifyReservedWords("description", description);
-            CCommon.VerifyReservedWords("version", version);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("displayName", displayName);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamHasValidChars("version", version);
 
-            CCommon.VerifyUniqueness("name", name);
+            if (ModelUtils.ContainsPackage(this, name)) ExceptionHelper.ThrowModelError2202(null, name);
 
             try
             {
@@ -131,15 +133,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // GenerateError runs the delegate only when the database error carries the given
                 // code. In that case the delegate throws, and a uniqueness violation becomes a
                 // name-conflict exception for the package.
-                CCommon.GenerateError(dDbImplException, DatabaseImplErrorCode.CorePackageUniqueness,
-                                                new CDelegate(delegate
+                CCheckImpl.CheckException(dDbImplException, DatabaseImplErrorCode.PackageAlreadyExists,
+                                                new ThrowCallback(delegate
                                                                   {
-                                                                      CExceptions.ThrowPackageIdentificationNameConflictException(dDbImplException, name);
+                                                                      ExceptionHelper.ThrowModelError2202(dDbImplException, name);
                                                                   }));
                 
                 // Any database error not matched above is converted to a generic database
                 // exception here.
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
 
                 // This throw is reached only if ThrowDatabaseException returns without throwing.
                 // It also satisfies the compiler that every path exits.
@@ -149,7 +151,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // Any other failure is wrapped as a core exception, so callers only ever see
                 // domain exception types.
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -160,7 +162,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // The first argument is null because no inner exception caused this; the lookup
                 // simply found nothing.
-                CExceptions.ThrowPackageIdentificationNotFoundException(null, id);
+                IceNetException.ThrowPackageNotFoundById(null, id);
             }
             return pResult;
         }
@@ -172,7 +174,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public override bool TryGetPackageById(string id, out IPackage pResult)
         {
-            CCommon.VerifyArgString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             try
             {
@@ -201,12 +203,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -215,7 +217,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IPackage pResult;
             if (!this.TryGetPackageByName(name, out pResult))
             {
-                CExceptions.ThrowPackageIdentificationNameNotFoundException(null, name);
+                IceNetException.ThrowPackageNotFoundByName(null, name);
             }
             return pResult;
         }
@@ -226,7 +228,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public override bool TryGetPackageByName(string name, out IPackage pResult)
         {
-            CCommon.VerifyArgString("name", name, true);
+            CCheckImpl.CheckParamNotNull("name", name, true);
             
             try
             {
@@ -253,12 +255,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -290,12 +292,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -303,7 +305,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// No argument check is made on packageId here. An unknown id comes back from the database
         /// as an error carrying a temporary-identifier code.
         /// </summary>
-        public override IPackage[] GetDependencies(string packageId)
+        public override IPackage[] GetRequiredPackages(string packageId)
         {
             try
             {
@@ -326,20 +328,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.GenerateError(dDbImplException, DatabaseImplErrorCode.CoreTempIdentifierNotFound,
-                    new CDelegate(delegate
+                CCheckImpl.CheckException(dDbImplException, DatabaseImplErrorCode.PackageIdNotFound,
+                    new ThrowCallback(delegate
                     {
                         // The id that was not found is taken from the first value of the database
                         // error, not from packageId.
-                        CExceptions.ThrowPackageIdentificationNotFoundException(dDbImplException, dDbImplException.InternalErrorValues[0]);
+                        IceNetException.ThrowPackageNotFoundById(dDbImplException, dDbImplException.InternalErrorValues[0]);
                     }));
 
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -366,18 +368,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.GenerateError(dDbImplException, DatabaseImplErrorCode.CoreTempIdentifierNotFound,
-                    new CDelegate(delegate
+                CCheckImpl.CheckException(dDbImplException, DatabaseImplErrorCode.PackageIdNotFound,
+                    new ThrowCallback(delegate
                     {
-                        CExceptions.ThrowPackageIdentificationNotFoundException(dDbImplException, dDbImplException.InternalErrorValues[0]);
+                        IceNetException.ThrowPackageNotFoundById(dDbImplException, dDbImplException.InternalErrorValues[0]);
                     }));
 
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -395,7 +397,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             if (!this.pmPackageById.TryGetValue(sRecord.Id, out pResult))
             {
-                pResult = new CPackage(this,
+                pResult = new Package(this,
                                    sRecord.Id,
                                    sRecord.Name,
                                    sRecord.DisplayName,
@@ -413,7 +415,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// Both entries are removed by the package's current Name, which means renames must have
         /// gone through NotifyRenamePackage for the name entry to be found.
         /// </summary>
-        public override void NotifyRemovePackage(CAbstractPackageImpl pPackage)
+        public override void NotifyDeletePackage(aqdjti pPackage)
         {
               this.pmPackageById.Remove(((IPackage)pPackage).Id);
               this.pmPackageByName.Remove(((IPackage)pPackage).Name);
@@ -429,14 +431,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IPackage pInnerPackage;
             if (!this.pmPackageByName.TryGetValue(oldName, out pInnerPackage))
             {
-                CExceptions.ThrowInternalErrorException(null, "CRepositoryImpl.NotifyRenamePackage: name [" + oldName +
+                IceNetException.ThrowLogicError(null, "CRepositoryImpl.NotifyRenamePackage: name [" + oldName +
                                                            "] not found.");
             }
             // This is a reference comparison. A different instance cached under the same name
             // means the two maps have drifted apart.
             if (pInnerPackage != pPackage)
             {
-                CExceptions.ThrowInternalErrorException(null, "CRepositoryImpl.NotifyRenamePackage: name mismatch.");
+                IceNetException.ThrowLogicError(null, "CRepositoryImpl.NotifyRenamePackage: name mismatch.");
             }
             this.pmPackageByName.Remove(oldName);
             this.pmPackageByName[newName] = pPackage;
@@ -456,36 +458,36 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                                      AttrValueType valueType, string uom,
                                      string rangeSpec, IPackage pPackage)
         {
-            CCommon.VerifyArgString("name", name, true);
-            CCommon.VerifyArgString("displayName", displayName, true);
-            CCommon.VerifyArgString("description", description, false);
-            CCommon.VerifyArgString("uom", uom, false);
-            CCommon.VerifyArgString("rangeSpec", rangeSpec, false);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("displayName", displayName, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
+            CCheckImpl.CheckParamNotNull("uom", uom, false);
+            CCheckImpl.CheckParamNotNull("rangeSpec", rangeSpec, false);
 
             // pPackage must be non-null, because pPackage.Id is dereferenced further down.
-            CCommon.VerifyArgObject("pPackage", pPackage);
+            CCheckImpl.CheckParamNotNull("pPackage", pPackage);
 
-            CCommon.VerifyMaximum("name", name, Intf.NameMaximum);
-            CCommon.VerifyMaximum("displayName", displayName, Intf.DisplayNameMaximum);
-            CCommon.VerifyMaximum("description", description, Intf.DescriptionMaximum);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("displayName", displayName, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
             // The unit of measure is limited to 50 characters and the range spec to 512. These are
             // fixed numbers here, unlike the other limits, which come from Intf.
-            CCommon.VerifyMaximum("uom", uom, 50);
-            CCommon.VerifyMaximum("rangeSpec", rangeSpec, 512);
+            CCheckImpl.CheckParamNotTooLong("uom", uom, 50);
+            CCheckImpl.CheckParamNotTooLong("rangeSpec", rangeSpec, 512);
 
             // Creation is refused when the target package is not currently editable. This check
             // comes before the reserved-word and uniqueness checks.
-            this.VerifyCurrentEditable(pPackage);
+            this.CheckMatchingRepository(pPackage);
 
-            CCommon.VerifyReservedWords("name", name);
-            CCommon.VerifyReservedWords("displayName", displayName);
-            CCommon.VerifyReservedWords("description", description);
-            CCommon.VerifyReservedWords("uom", uom);
-            CCommon.VerifyReservedWords("rangeSpec", rangeSpec);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("displayName", displayName);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamHasValidChars("uom", uom);
+            CCheckImpl.CheckParamHasValidChars("rangeSpec", rangeSpec);
 
-            CCommon.VerifyUniqueness("name", name);
+            if (ModelUtils.ContainsAttrType(this, name)) ExceptionHelper.ThrowModelError2302(null, name);
 
-            CCommon.VerifyPackageImplConsistency(pPackage);
+            CCheckImpl.CheckParamPackageIsEditable(pPackage);
 
             try
             {
@@ -506,28 +508,28 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // A temporary-identifier error from the database is reported as a missing package.
                 // Its first error value holds the package id.
-                CCommon.GenerateError(dDbImplException, DatabaseImplErrorCode.CoreTempIdentifierNotFound,
-                    new CDelegate(delegate
+                CCheckImpl.CheckException(dDbImplException, DatabaseImplErrorCode.PackageIdNotFound,
+                    new ThrowCallback(delegate
                     {
-                        CExceptions.ThrowPackageIdentificationNotFoundException(dDbImplException, dDbImplException.InternalErrorValues[0]);
+                        IceNetException.ThrowPackageNotFoundById(dDbImplException, dDbImplException.InternalErrorValues[0]);
                     }));
 
 
                 // A duplicate error from the database becomes a name conflict for the attribute
                 // type. The codes are checked in order, and the first one that matches throws.
-                CCommon.GenerateError(dDbImplException, DatabaseImplErrorCode.CoreDuplicateAttrType,
-                                                new CDelegate(delegate
+                CCheckImpl.CheckException(dDbImplException, DatabaseImplErrorCode.AttrTypeAlreadyExists,
+                                                new ThrowCallback(delegate
                                                                   {
-                                                                      CExceptions.ThrowAttributeIdentificationNameConflictException(dDbImplException, name);
+                                                                      ExceptionHelper.ThrowModelError2302(dDbImplException, name);
                                                                   }));
 
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
 
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -536,18 +538,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IAttrType pResult;
             if (!this.TryGetAttrTypeById(id, out pResult))
             {
-                CExceptions.ThrowAttributeIdentificationNotFoundException(null, id);
+                IceNetException.ThrowAttrTypeNotFoundById(null, id);
             }
             return pResult;
         }
 
         public override bool TryGetAttrTypeById(string id, out IAttrType pResult)
         {
-            CCommon.VerifyArgString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             try
             {
-                CAbstractAttrTypeImpl pInnerResult = null;
+                aqdjtj pInnerResult = null;
 
                 if (!this.pmAttrTypeById.TryGetValue(id, out pInnerResult))
                 {
@@ -572,12 +574,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -586,18 +588,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IAttrType pResult;
             if (!this.TryGetAttrTypeByName(name, out pResult))
             {
-                CExceptions.ThrowAttributeIdentificationNameNotFoundException(null, name);
+                IceNetException.ThrowAttrTypeNotFoundByName(null, name);
             }
             return pResult;
         }
 
         public override bool TryGetAttrTypeByName(string name, out IAttrType pResult)
         {
-            CCommon.VerifyArgString("name", name, true);
+            CCheckImpl.CheckParamNotNull("name", name, true);
 
             try
             {
-                CAbstractAttrTypeImpl pInnerResult = null;
+                aqdjtj pInnerResult = null;
 
                 if (!this.pmAttrTypeByName.TryGetValue(name, out pInnerResult))
                 {
@@ -622,12 +624,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -654,12 +656,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -671,13 +673,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// Same caching rule as GetPackage: one instance per id, and it is registered under both id
         /// and name on first sight.
         /// </summary>
-        public override CAbstractAttrTypeImpl GetAttrType(AttrTypeRecord sRecord)
+        public override aqdjtj GetAttrType(AttrTypeRecord sRecord)
         {
-            CAbstractAttrTypeImpl pResult;
+            aqdjtj pResult;
 
             if (!this.pmAttrTypeById.TryGetValue(sRecord.Id, out pResult))
             {
-                pResult = new CAttrType(this,
+                pResult = new AttrType(this,
                                         sRecord.PackageId,
                                         sRecord.Id,
                                         sRecord.Name,
@@ -695,7 +697,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             return pResult;
         }
 
-        public override void NotifyRemoveAttrType(CAbstractAttrTypeImpl pAttrType)
+        public override void NotifyDeleteAttrType(aqdjtj pAttrType)
         {
             this.pmAttrTypeById.Remove(((IAttrType)pAttrType).Id);
             this.pmAttrTypeByName.Remove(((IAttrType)pAttrType).Name);
@@ -703,17 +705,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public override void NotifyRenameAttrType(IAttrType pAttrType, string oldName, string newName)
         {
-            CAbstractAttrTypeImpl pInnerAttrType;
+            aqdjtj pInnerAttrType;
             if (!this.pmAttrTypeByName.TryGetValue(oldName, out pInnerAttrType))
             {
-                CExceptions.ThrowInternalErrorException(null, "CRepositoryImpl.NotifyRenameAttrType: name [" + oldName +
+                IceNetException.ThrowLogicError(null, "CRepositoryImpl.NotifyRenameAttrType: name [" + oldName +
                                                            "] not found.");
             }
             // The casts to object force a reference comparison, so no overloaded equality operator
             // can take part.
             if ((object)pInnerAttrType != (object)pAttrType)
             {
-                CExceptions.ThrowInternalErrorException(null, "CRepositoryImpl.NotifyRenameAttrType: name mismatch.");
+                IceNetException.ThrowLogicError(null, "CRepositoryImpl.NotifyRenameAttrType: name mismatch.");
             }
             this.pmAttrTypeByName.Remove(oldName);
             this.pmAttrTypeByName[newName] = pInnerAttrType;
@@ -729,25 +731,25 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public override IObjType CreateObjType(string name, string displayName, string description, bool isAbstract, IPackage pPackage)
         {
-            CCommon.VerifyArgString("name", name, true);
-            CCommon.VerifyArgString("displayName", displayName, true);
-            CCommon.VerifyArgString("description", description, false);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("displayName", displayName, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
 
-            CCommon.VerifyArgObject("pPackage", pPackage);
+            CCheckImpl.CheckParamNotNull("pPackage", pPackage);
 
-            CCommon.VerifyMaximum("name", name, Intf.NameMaximum);
-            CCommon.VerifyMaximum("displayName", displayName, Intf.DisplayNameMaximum);
-            CCommon.VerifyMaximum("description", description, Intf.DescriptionMaximum);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("displayName", displayName, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
 
-            this.VerifyCurrentEditable(pPackage);
+            this.CheckMatchingRepository(pPackage);
 
-            CCommon.VerifyReservedWords("name", name);
-            CCommon.VerifyReservedWords("displayName", displayName);
-            CCommon.VerifyReservedWords("description", description);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("displayName", displayName);
+            CCheckImpl.CheckParamHasValidChars("description", description);
 
-            CCommon.VerifyUniqueness("name", name);
+            if (ModelUtils.ContainsObjType(this, name)) ExceptionHelper.ThrowModelError2402(null, name);
 
-            CCommon.VerifyPackageImplConsistency(pPackage);
+            CCheckImpl.CheckParamPackageIsEditable(pPackage);
 
             try
             {
@@ -766,7 +768,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 // Models are re-registered after the type and its inheritance exist, before the
                 // type is loaded and returned.
-                this.UpdateRepository();
+                this.ResetMetadata();
 
                 // Loads through the id path with isJustCreated set to true. This only has an
                 // effect if the type is not cached yet; an instance that is already cached keeps
@@ -779,25 +781,25 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.GenerateError(dDbImplException, DatabaseImplErrorCode.CoreTempIdentifierNotFound,
-                    new CDelegate(delegate
+                CCheckImpl.CheckException(dDbImplException, DatabaseImplErrorCode.PackageIdNotFound,
+                    new ThrowCallback(delegate
                     {
-                        CExceptions.ThrowPackageIdentificationNotFoundException(dDbImplException, dDbImplException.InternalErrorValues[0]);
+                        IceNetException.ThrowPackageNotFoundById(dDbImplException, dDbImplException.InternalErrorValues[0]);
                     }));
 
-                CCommon.GenerateError(dDbImplException, DatabaseImplErrorCode.CoreObjTypeUniqueness,
-                                                new CDelegate(delegate
+                CCheckImpl.CheckException(dDbImplException, DatabaseImplErrorCode.ObjTypeAlreadyExists,
+                                                new ThrowCallback(delegate
                                                                   {
-                                                                      CExceptions.ThrowTypeIdentificationNameConflictException(dDbImplException, name);
+                                                                      ExceptionHelper.ThrowModelError2402(dDbImplException, name);
                                                                   }));
 
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
 
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -808,18 +810,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <summary>
         /// Public entry point, which always builds types with isJustCreated set to false.
         /// </summary>
-        public override CAbstractObjTypeImpl GetObjType(ObjTypeRecord sRecord)
+        public override aqdjtm GetObjType(ObjTypeRecord sRecord)
         {
             return this.GetObjType(sRecord, false);
         }
 
-        private CAbstractObjTypeImpl GetObjType(ObjTypeRecord sRecord, bool isJustCreated)
+        private aqdjtm GetObjType(ObjTypeRecord sRecord, bool isJustCreated)
         {
-            CAbstractObjTypeImpl pResult;
+            aqdjtm pResult;
 
             if (!this.pmObjTypeById.TryGetValue(sRecord.Id, out pResult))
             {
-                pResult = new CObjType(this,
+                pResult = new CStdObjTypeImpl(this,
                                       sRecord.PackageId,
                                       sRecord.Id,
                                       sRecord.Name,
@@ -837,7 +839,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             return pResult;
         }
 
-        public override void NotifyRemoveObjType(CAbstractObjTypeImpl pObjType)
+        public override void NotifyDeleteObjType(aqdjtm pObjType)
         {
             // Id and Name are read before the maps change, so both dictionary removals use the
             // values the type had at the moment of removal.
@@ -860,7 +862,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 #region Inner
 
-                ((CObject)pmObjectById[oId]).NotifyInvalidate();
+                ((aqdjtp)pmObjectById[oId]).Invalidate();
                 pmObjectById.Remove(oId);
 
                 #endregion
@@ -869,15 +871,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public override void NotifyRenameObjType(IObjType pObjType, string oldName, string newName)
         {
-            CAbstractObjTypeImpl pInnerObjType;
+            aqdjtm pInnerObjType;
             if (!this.pmObjTypeByName.TryGetValue(oldName, out pInnerObjType))
             {
-                CExceptions.ThrowInternalErrorException(null, "CRepositoryImpl.NotifyRenameObjType: name [" + oldName +
+                IceNetException.ThrowLogicError(null, "CRepositoryImpl.NotifyRenameObjType: name [" + oldName +
                                                            "] not found.");
             }
             if ((object)pInnerObjType != (object)pObjType)
             {
-                CExceptions.ThrowInternalErrorException(null, "CRepositoryImpl.NotifyRenameObjType: name mismatch.");
+                IceNetException.ThrowLogicError(null, "CRepositoryImpl.NotifyRenameObjType: name mismatch.");
             }
             this.pmObjTypeByName.Remove(oldName);
             this.pmObjTypeByName[newName] = pInnerObjType;
@@ -903,11 +905,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public bool TryGetObjType(string id, out IObjType pResult, bool isJustCreated)
         {
-            CCommon.VerifyArgString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             try
             {
-                CAbstractObjTypeImpl pInnerResult;
+                aqdjtm pInnerResult;
 
                 if (!this.pmObjTypeById.TryGetValue(id, out pInnerResult))
                 {
@@ -932,12 +934,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -947,7 +949,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             if (!this.TryGetObjType(id, out pResult, isJustCreated))
             {
-                CExceptions.ThrowTypeIdentificationNotFoundException(null, id);
+                IceNetException.ThrowObjTypeNotFoundById(null, id);
             }
 
             return pResult;
@@ -959,18 +961,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IObjType pResult;
             if (!this.TryGetObjTypeByName(name, out pResult))
             {
-                CExceptions.ThrowTypeIdentificationNameNotFoundException(null, name);
+                IceNetException.ThrowObjTypeNotFoundByName(null, name);
             }
             return pResult;
         }
 
         public override bool TryGetObjTypeByName(string name, out IObjType pResult)
         {
-            CCommon.VerifyArgString("name", name, true);
+            CCheckImpl.CheckParamNotNull("name", name, true);
 
             try
             {
-                CAbstractObjTypeImpl pInnerResult;
+                aqdjtm pInnerResult;
 
                 if (!this.pmObjTypeByName.TryGetValue(name, out pInnerResult))
                 {
@@ -995,12 +997,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -1013,7 +1015,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             if (
                 role == ObjTypeRole.DescendantsAndSelf
                 || role == ObjTypeRole.Descendants)
-                CCommon.VerifyArgString("objTypeId", objTypeId, true);
+                CCheckImpl.CheckParamNotNull("objTypeId", objTypeId, true);
 
             try
             {
@@ -1038,18 +1040,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // When the database reports that the object type is missing, the exception is
                 // thrown with objTypeId as the caller supplied it.
-                CCommon.GenerateError(dDbImplException, DatabaseImplErrorCode.CoreObjTypeNotFound,
-                    new CDelegate(delegate
+                CCheckImpl.CheckException(dDbImplException, DatabaseImplErrorCode.ObjTypeIdNotFound,
+                    new ThrowCallback(delegate
                     {
-                        CExceptions.ThrowTypeIdentificationNotFoundException(dDbImplException, objTypeId);
+                        IceNetException.ThrowObjTypeNotFoundById(dDbImplException, objTypeId);
                     }));
 
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -1066,12 +1068,22 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             return GetObjTypes(ObjTypeRole.All, "");
         }
 
-        public override IObjType[] GetDescendants(string id)
+        public override IObjType[] GetProperObjTypes(string id)
+        {
+            return this.GetObjTypes(ObjTypeRole.Super, id);
+        }
+
+        public override IObjType[] GetDerivedObjTypes(string id)
+        {
+            return this.GetObjTypes(ObjTypeRole.Sub, id);
+        }
+
+        public IObjType[] GetDescendants(string id)
         {
             return this.GetObjTypes(ObjTypeRole.Descendants, id);
         }
 
-        public override IObjType[] GetDescendantsAndSelf(string id)
+        public IObjType[] GetDescendantsAndSelf(string id)
         {
             return this.GetObjTypes(ObjTypeRole.DescendantsAndSelf, id);
         }
@@ -1086,31 +1098,31 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                                        bool isOrderedFrom, bool isOrderedTo,
                                        IPackage pPackage)
         {
-            CCommon.VerifyArgString("name", name, true);
-            CCommon.VerifyArgString("displayName", displayName, true);
-            CCommon.VerifyArgString("description", description, false);
-            CCommon.VerifyArgString("descriptionFrom", descriptionFrom, false);
-            CCommon.VerifyArgString("descriptionTo", descriptionTo, false);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("displayName", displayName, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
+            CCheckImpl.CheckParamNotNull("descriptionFrom", descriptionFrom, false);
+            CCheckImpl.CheckParamNotNull("descriptionTo", descriptionTo, false);
 
-            CCommon.VerifyArgObject("pPackage", pPackage);
+            CCheckImpl.CheckParamNotNull("pPackage", pPackage);
 
-            CCommon.VerifyMaximum("name", name, Intf.NameMaximum);
-            CCommon.VerifyMaximum("displayName", displayName, Intf.DisplayNameMaximum);
-            CCommon.VerifyMaximum("description", description, Intf.DescriptionMaximum);
-            CCommon.VerifyMaximum("descriptionFrom", descriptionFrom, Intf.DescriptionMaximum);
-            CCommon.VerifyMaximum("descriptionTo", descriptionTo, Intf.DescriptionMaximum);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("displayName", displayName, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamNotTooLong("descriptionFrom", descriptionFrom, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamNotTooLong("descriptionTo", descriptionTo, ModelUtils.MaxDescriptionLength);
 
-            this.VerifyCurrentEditable(pPackage);
+            this.CheckMatchingRepository(pPackage);
 
-            CCommon.VerifyReservedWords("name", name);
-            CCommon.VerifyReservedWords("displayName", displayName);
-            CCommon.VerifyReservedWords("description", description);
-            CCommon.VerifyReservedWords("descriptionFrom", descriptionFrom);
-            CCommon.VerifyReservedWords("descriptionTo", descriptionTo);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("displayName", displayName);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamHasValidChars("descriptionFrom", descriptionFrom);
+            CCheckImpl.CheckParamHasValidChars("descriptionTo", descriptionTo);
 
-            CCommon.VerifyUniqueness("name", name);
+            if (ModelUtils.ContainsRelType(this, name)) ExceptionHelper.ThrowModelError2502(null, name);
 
-            CCommon.VerifyPackageImplConsistency(pPackage);
+            CCheckImpl.CheckParamPackageIsEditable(pPackage);
 
             try
             {
@@ -1132,25 +1144,25 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.GenerateError(dDbImplException, DatabaseImplErrorCode.CoreTempIdentifierNotFound,
-                    new CDelegate(delegate
+                CCheckImpl.CheckException(dDbImplException, DatabaseImplErrorCode.PackageIdNotFound,
+                    new ThrowCallback(delegate
                     {
-                        CExceptions.ThrowPackageIdentificationNotFoundException(dDbImplException, dDbImplException.InternalErrorValues[0]);
+                        IceNetException.ThrowPackageNotFoundById(dDbImplException, dDbImplException.InternalErrorValues[0]);
                     }));
 
-                CCommon.GenerateError(dDbImplException, DatabaseImplErrorCode.CoreDuplicateRelType,
-                                                new CDelegate(delegate
+                CCheckImpl.CheckException(dDbImplException, DatabaseImplErrorCode.RelTypeAlreadyExists,
+                                                new ThrowCallback(delegate
                                                                   {
-                                                                      CExceptions.ThrowRelationshipIdentificationNameConflictException(dDbImplException, name);
+                                                                      ExceptionHelper.ThrowModelError2502(dDbImplException, name);
                                                                   }));
 
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
 
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -1158,13 +1170,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         #region Notifier
 
-        public override CAbstractRelTypeImpl GetRelType(RelTypeRecord sRecord)
+        public override aqdjtn GetRelType(RelTypeRecord sRecord)
         {
-            CAbstractRelTypeImpl pResult;
+            aqdjtn pResult;
 
             if (!this.pmRelTypeById.TryGetValue(sRecord.Id, out pResult))
             {
-                pResult = new CRelType(this,
+                pResult = new RelType(this,
                                        sRecord.PackageId,
                                        sRecord.Id,
                                        sRecord.Name,
@@ -1185,7 +1197,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             return pResult;
         }
 
-        public override void NotifyRemoveRelType(CAbstractRelTypeImpl pRelType)
+        public override void NotifyDeleteRelType(aqdjtn pRelType)
         {
             this.pmRelTypeById.Remove(((IRelType)pRelType).Id);
             this.pmRelTypeByName.Remove(((IRelType)pRelType).Name);
@@ -1193,15 +1205,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public override void NotifyRenameRelType(IRelType pRelType, string oldName, string newName)
         {
-            CAbstractRelTypeImpl pInnerRelType;
+            aqdjtn pInnerRelType;
             if (!this.pmRelTypeByName.TryGetValue(oldName, out pInnerRelType))
             {
-                CExceptions.ThrowInternalErrorException(null, "CRepositoryImpl.NotifyRenameRelType: name [" + oldName +
+                IceNetException.ThrowLogicError(null, "CRepositoryImpl.NotifyRenameRelType: name [" + oldName +
                                                            "] not found.");
             }
             if ((object)pInnerRelType != (object)pRelType)
             {
-                CExceptions.ThrowInternalErrorException(null, "CRepositoryImpl.NotifyRenameRelType: name mismatch.");
+                IceNetException.ThrowLogicError(null, "CRepositoryImpl.NotifyRenameRelType: name mismatch.");
             }
             this.pmRelTypeByName.Remove(oldName);
             this.pmRelTypeByName[newName] = pInnerRelType;
@@ -1216,18 +1228,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IRelType pResult;
             if (!this.TryGetRelTypeById(id, out pResult))
             {
-                CExceptions.ThrowRelationshipIdentificationNotFoundException(null, id);
+                IceNetException.ThrowRelTypeNotFoundById(null, id);
             }
             return pResult;
         }
 
         public override bool TryGetRelTypeById(string id, out IRelType pResult)
         {
-            CCommon.VerifyArgString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             try
             {
-                CAbstractRelTypeImpl pInnerResult;
+                aqdjtn pInnerResult;
 
                 if (!this.pmRelTypeById.TryGetValue(id, out pInnerResult))
                 {
@@ -1255,12 +1267,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -1269,18 +1281,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IRelType pResult;
             if (!this.TryGetRelTypeByName(name, out pResult))
             {
-                CExceptions.ThrowRelationshipIdentificationNameNotFoundException(null, name);
+                IceNetException.ThrowRelTypeNotFoundByName(null, name);
             }
             return pResult;
         }
 
         public override bool TryGetRelTypeByName(string name, out IRelType pResult)
         {
-            CCommon.VerifyArgString("name", name, true);
+            CCheckImpl.CheckParamNotNull("name", name, true);
 
             try
             {
-                CAbstractRelTypeImpl pInnerResult;
+                aqdjtn pInnerResult;
 
                 if (!this.pmRelTypeByName.TryGetValue(name, out pInnerResult))
                 {
@@ -1306,12 +1318,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -1338,12 +1350,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -1352,9 +1364,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// they are copied into a RelTypeRecord so that GetRelType can build and cache the instance
         /// without making a second database call.
         /// </summary>
-        public override CAbstractRelTypeImpl[] GetRelTypes(IObjType pObjType, RelDirection direction)
+        public override aqdjtn[] GetRelTypes(IObjType pObjType, RelDirection direction)
         {
-            CCommon.VerifyArgObject("pObjType", pObjType);
+            CCheckImpl.CheckParamNotNull("pObjType", pObjType);
 
             try
             {
@@ -1362,11 +1374,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 Database.ObjTypeGetRoles(pObjType.Id, direction, out sRecords);
 
-                var pResult = new List<CAbstractRelTypeImpl>(sRecords.Length);
+                var pResult = new List<aqdjtn>(sRecords.Length);
 
                 foreach (RoleTypeRecord sRecord in sRecords)
                 {
-                    CAbstractRelTypeImpl pInnerRelType;
+                    aqdjtn pInnerRelType;
 
                     // A cached relationship type takes priority, so instances stay unique per id
                     // even when they are reached through role records.
@@ -1401,12 +1413,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -1414,7 +1426,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         #region Notifier
 
-        public override void NotifyRemoveObject(CObject pObject)
+        public override void NotifyDeleteAnnotationObject(aqdjtp pObject)
         {
             pmObjectById.Remove(((IObject)pObject).Id);
         }
@@ -1425,9 +1437,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public override IAnnotationTarget[] GetAnnotated(IObjType pAnnotationType)
         {
-            CCommon.VerifyArgObject("pAnnotationType", pAnnotationType);
+            CCheckImpl.CheckParamNotNull("pAnnotationType", pAnnotationType);
 
-            this.VerifyCurrentEditable(pAnnotationType);
+            this.CheckMatchingRepository(pAnnotationType);
 
             try
             {
@@ -1449,25 +1461,25 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
         private IAnnotationTarget GetAnnotationTarget(AnnotationRecord sAnnotationRecord)
         {
-            return this.GetTarget(sAnnotationRecord.TargetType, sAnnotationRecord.TargetId);
+            return this.GetAnnotationTarget(sAnnotationRecord.TargetType, sAnnotationRecord.TargetId);
         }
 
         /// <summary>
         /// Unlike the other Try methods, this one does no argument check and does not map
         /// exceptions. A database error goes to the caller as it is.
         /// </summary>
-        public override bool TryGetObject(string id, out IObject pResult)
+        public override bool TryGetDatabaseRepositoryById(string id, out IObject pResult)
         {
             if (!this.pmObjectById.TryGetValue(id, out pResult))
             {
@@ -1490,13 +1502,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public override IObject GetObject(AnnotationRecord sAnnotationRecord)
         {
-            CCommon.VerifyArgString("sAnnotationRecord.ObjId", sAnnotationRecord.ObjId, true);
+            CCheckImpl.CheckParamNotNull("sAnnotationRecord.ObjId", sAnnotationRecord.ObjId, true);
 
             IObject pResult = null;
 
             if (!pmObjectById.TryGetValue(sAnnotationRecord.ObjId, out pResult))
             {
-                pResult = ((CAbstractObjTypeImpl)this.GetObjTypeById(sAnnotationRecord.TypeId)).CreateNewObject(sAnnotationRecord);
+                pResult = ((aqdjtm)this.GetObjTypeById(sAnnotationRecord.TypeId)).kvktyf(sAnnotationRecord);
 
                 // The cache entry is keyed by the new object's Id, not by the ObjId in the record.
                 pmObjectById[pResult.Id] = pResult;
@@ -1505,9 +1517,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             return pResult;
         }
 
-        public override void UpdateRepository()
+        public override void ResetMetadata()
         {
-            this.pmImplRegistry.RegisterModels(Database);
+            this.pmImplRegistry.cettgm(Database);
         }
 
         /// <summary>
@@ -1516,18 +1528,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public override bool IsExtended(IObjType pObjType)
         {
-            CCommon.VerifyArgObject("pObjType", pObjType);
+            CCheckImpl.CheckParamNotNull("pObjType", pObjType);
 
-            this.VerifyCurrentEditable(pObjType);
+            this.CheckMatchingRepository(pObjType);
 
-            if (!(pObjType is CAbstractObjTypeImpl))
+            if (!(pObjType is aqdjtm))
             {
-                CExceptions.ThrowInternalErrorException(null);
+                IceNetException.ThrowImplMismatch(null);
             }
 
-            CAbstractObjTypeImpl pCObjType = (CAbstractObjTypeImpl) pObjType;
+            aqdjtm pCObjType = (aqdjtm) pObjType;
 
-            return pCObjType.isExtendedCore;
+            return pCObjType.yempfq;
         }
 
         /// <summary>
@@ -1535,130 +1547,130 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public override void SetExtended(IObjType pObjType, bool isExtended)
         {
-            CCommon.VerifyArgObject("pObjType", pObjType);
+            CCheckImpl.CheckParamNotNull("pObjType", pObjType);
 
-            this.VerifyCurrentEditable(pObjType);
+            this.CheckMatchingRepository(pObjType);
 
             // The package is checked for consistency before the implementation type check, so a
             // non-null pObjType.Package is relied on here.
-            CCommon.VerifyPackageImplConsistency(pObjType.Package);
+            CCheckImpl.CheckParamPackageIsEditable(pObjType.Package);
 
-            if (!(pObjType is CAbstractObjTypeImpl))
+            if (!(pObjType is aqdjtm))
             {
-                CExceptions.ThrowInternalErrorException(null);
+                IceNetException.ThrowImplMismatch(null);
             }
 
-            CAbstractObjTypeImpl pCObjType = (CAbstractObjTypeImpl) pObjType;
+            aqdjtm pCObjType = (aqdjtm) pObjType;
 
-            pCObjType.isExtendedCore = isExtended;
+            pCObjType.yempfq = isExtended;
         }
 
         public override bool IsIndexed(IAttrDef pAttrDef)
         {
-            CCommon.VerifyArgObject("pAttrDef", pAttrDef);
+            CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
 
-            this.VerifyCurrentEditable(pAttrDef);
+            this.CheckMatchingRepository(pAttrDef);
 
-            if (!(pAttrDef is CAbstractAttrDefImpl))
+            if (!(pAttrDef is aqdjtk))
             {
-                CExceptions.ThrowInternalErrorException(null);
+                IceNetException.ThrowImplMismatch(null);
             }
 
-            CAbstractAttrDefImpl pCAttrDef = (CAbstractAttrDefImpl)pAttrDef;
+            aqdjtk pCAttrDef = (aqdjtk)pAttrDef;
 
-            return pCAttrDef.isIndexedCore;
+            return pCAttrDef.rrapfk;
         }
 
         public override void SetIndexed(IAttrDef pAttrDef, bool isIndexed)
         {
-            CCommon.VerifyArgObject("pAttrDef", pAttrDef);
+            CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
 
-            this.VerifyCurrentEditable(pAttrDef);
+            this.CheckMatchingRepository(pAttrDef);
 
             // The attribute definition's object type and its package must be reachable, because
             // the consistency check dereferences both.
-            CCommon.VerifyPackageImplConsistency(pAttrDef.ObjType.Package);
+            CCheckImpl.CheckParamPackageIsEditable(pAttrDef.ObjType.Package);
 
-            if (!(pAttrDef is CAbstractAttrDefImpl))
+            if (!(pAttrDef is aqdjtk))
             {
-                CExceptions.ThrowInternalErrorException(null);
+                IceNetException.ThrowImplMismatch(null);
             }
 
-            CAbstractAttrDefImpl pCAttrDef = (CAbstractAttrDefImpl)pAttrDef;
+            aqdjtk pCAttrDef = (aqdjtk)pAttrDef;
 
-            pCAttrDef.isIndexedCore = isIndexed;
+            pCAttrDef.rrapfk = isIndexed;
         }
 
         public override bool IsExtended(IRelType pRelType)
         {
-            CCommon.VerifyArgObject("pRelType", pRelType);
+            CCheckImpl.CheckParamNotNull("pRelType", pRelType);
 
-            this.VerifyCurrentEditable(pRelType);
+            this.CheckMatchingRepository(pRelType);
 
-            if (!(pRelType is CAbstractRelTypeImpl))
+            if (!(pRelType is aqdjtn))
             {
-                CExceptions.ThrowInternalErrorException(null);
+                IceNetException.ThrowImplMismatch(null);
             }
 
-            CAbstractRelTypeImpl pCRelType = (CAbstractRelTypeImpl)pRelType;
+            aqdjtn pCRelType = (aqdjtn)pRelType;
 
-            return pCRelType.isExtendedCore;
+            return pCRelType.rcgyxt;
         }
 
         public override void SetExtended(IRelType pRelType, bool isExtended)
         {
-            CCommon.VerifyArgObject("pRelType", pRelType);
+            CCheckImpl.CheckParamNotNull("pRelType", pRelType);
 
-            this.VerifyCurrentEditable(pRelType);
+            this.CheckMatchingRepository(pRelType);
 
-            CCommon.VerifyPackageImplConsistency(pRelType.Package);
+            CCheckImpl.CheckParamPackageIsEditable(pRelType.Package);
 
-            if (!(pRelType is CAbstractRelTypeImpl))
+            if (!(pRelType is aqdjtn))
             {
-                CExceptions.ThrowInternalErrorException(null);
+                IceNetException.ThrowImplMismatch(null);
             }
 
-            CAbstractRelTypeImpl pCRelType = (CAbstractRelTypeImpl)pRelType;
+            aqdjtn pCRelType = (aqdjtn)pRelType;
 
-            pCRelType.isExtendedCore = isExtended;
+            pCRelType.rcgyxt = isExtended;
         }
 
         /// <summary>
-        /// Relationship attribute definitions must be CRelAttrDef specifically, not just any
+        /// Relationship attribute definitions must be aqdjtl specifically, not just any
         /// subclass of an abstract base.
         /// </summary>
         public override bool IsIndexed(IRelAttrDef pAttrDef)
         {
-            CCommon.VerifyArgObject("pAttrDef", pAttrDef);
+            CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
 
-            this.VerifyCurrentEditable(pAttrDef);
+            this.CheckMatchingRepository(pAttrDef);
 
-            if (!(pAttrDef is CRelAttrDef))
+            if (!(pAttrDef is aqdjtl))
             {
-                CExceptions.ThrowInternalErrorException(null);
+                IceNetException.ThrowImplMismatch(null);
             }
 
-            CRelAttrDef pCAttrDef = (CRelAttrDef)pAttrDef;
+            aqdjtl pCAttrDef = (aqdjtl)pAttrDef;
 
-            return pCAttrDef.isIndexedCore;
+            return pCAttrDef.uurgvg;
         }
 
         public override void SetIndexed(IRelAttrDef pAttrDef, bool isIndexed)
         {
-            CCommon.VerifyArgObject("pAttrDef", pAttrDef);
+            CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
 
-            this.VerifyCurrentEditable(pAttrDef);
+            this.CheckMatchingRepository(pAttrDef);
 
-            CCommon.VerifyPackageImplConsistency(pAttrDef.RelType.Package);
+            CCheckImpl.CheckParamPackageIsEditable(pAttrDef.RelType.Package);
 
-            if (!(pAttrDef is CRelAttrDef))
+            if (!(pAttrDef is aqdjtl))
             {
-                CExceptions.ThrowInternalErrorException(null);
+                IceNetException.ThrowImplMismatch(null);
             }
 
-            CRelAttrDef pCAttrDef = (CRelAttrDef)pAttrDef;
+            aqdjtl pCAttrDef = (aqdjtl)pAttrDef;
 
-            pCAttrDef.isIndexedCore = isIndexed;
+            pCAttrDef.uurgvg = isIndexed;
         }
 
 
@@ -1667,7 +1679,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IAttrDef pResult;
             if (!this.TryGetObjAttrDefById(id, out pResult))
             {
-                CExceptions.ThrowAttrDefIdentificationNotFoundException(null, id);
+                IceNetException.ThrowObjAttrDefNotFoundById(null, id);
             }
             return pResult;
         }
@@ -1678,7 +1690,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public override bool TryGetObjAttrDefById(string id, out IAttrDef pResult)
         {
-            CCommon.VerifyArgString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             try
             {
@@ -1705,12 +1717,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -1719,7 +1731,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IRelAttrDef pResult;
             if (!this.TryGetRelAttrDefById(id, out pResult))
             {
-                CExceptions.ThrowRelAttrDefIdentificationNotFoundException(null, id);
+                IceNetException.ThrowRelAttrDefNotFoundById(null, id);
             }
             return pResult;
         }
@@ -1730,7 +1742,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public override bool TryGetRelAttrDefById(string id, out IRelAttrDef pResult)
         {
-            CCommon.VerifyArgString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             try
             {
@@ -1754,12 +1766,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException dDbImplException)
             {
-                CCommon.ThrowDatabaseException(dDbImplException);
+                CCheckImpl.LogAndThrow(dDbImplException);
                 throw;
             }
             catch (Exception exc)
             {
-                throw CExceptions.GenerateCoreException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 

@@ -1,3 +1,5 @@
+using RaltaDor.IceNet.Base.Basics;
+using RaltaDor.IceNet.CoreImpl.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +11,7 @@ using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
-    partial class CRepositoryImpl
+    partial class aqdjtv
     {
         #region diagnostics
 
@@ -27,12 +29,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             return result;
@@ -52,12 +54,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
             return result;
         }
@@ -65,7 +67,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         #endregion
     }
 
-    partial class CRepositoryImpl
+    partial class aqdjtv
     {
         #region check matching repositories
 
@@ -75,61 +77,61 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public void CheckMatchingRepository(IPackage pPackage)
         {
-            var pCastObject = pPackage as CPackageImpl;
+            var pCastObject = pPackage as aqdjti;
 
-            if (pCastObject == null || this != pCastObject.m_defRepository)
+            if (pCastObject == null || this != pCastObject.Repository)
             {
-                Utilities.ThrowRepositoryMismatch(null);
+                ExceptionHelper.ThrowModelError2000(null);
             }
         }
 
         public void CheckMatchingRepository(IAttrType pAttrType)
         {
-            var castObject = pAttrType as CAttrTypeImplBase;
+            var castObject = pAttrType as aqdjtj;
 
-            if (castObject == null || this != castObject.m_repository)
+            if (castObject == null || this != castObject.Repository)
             {
-                Utilities.ThrowRepositoryMismatch(null);
+                ExceptionHelper.ThrowModelError2000(null);
             }
         }
 
         public void CheckMatchingRepository(IObjType pObjType)
         {
-            var castObject = pObjType as CObjTypeImpl;
+            var castObject = pObjType as aqdjtm;
 
-            if (castObject == null || this != castObject.m_repository)
+            if (castObject == null || this != castObject.yempfs)
             {
-                Utilities.ThrowRepositoryMismatch(null);
+                ExceptionHelper.ThrowModelError2000(null);
             }
         }
 
         public void CheckMatchingRepository(IRelType pRelType)
         {
-            var castObject = pRelType as CRelTypeImpl;
+            var castObject = pRelType as aqdjtn;
 
-            if (castObject == null || this != castObject.m_repository)
+            if (castObject == null || this != castObject.rcgyxv)
             {
-                Utilities.ThrowRepositoryMismatch(null);
+                ExceptionHelper.ThrowModelError2000(null);
             }
         }
 
         public void CheckMatchingRepository(IAttrDef pAttrDef)
         {
-            var castObject = pAttrDef as CAttrDefImpl;
+            var castObject = pAttrDef as aqdjtk;
 
-            if (castObject == null || this != castObject.m_repository)
+            if (castObject == null || this != castObject.rrapfl)
             {
-                Utilities.ThrowRepositoryMismatch(null);
+                ExceptionHelper.ThrowModelError2000(null);
             }
         }
 
         public void CheckMatchingRepository(IRelAttrDef pRelAttrDef)
         {
-            var castObject = pRelAttrDef as CRelAttrDefImpl;
+            var castObject = pRelAttrDef as aqdjtl;
 
-            if (castObject == null || this != castObject.m_repository)
+            if (castObject == null || this != castObject.uurgvh)
             {
-                Utilities.ThrowRepositoryMismatch(null);
+                ExceptionHelper.ThrowModelError2000(null);
             }
         }
 
@@ -165,17 +167,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             else
             {
-                Utilities.ThrowInternalError(null, "CheckMatchingRepository: AnnotationTargetType mismatch.");
+                ExceptionHelper.ThrowRuntimeError1001(null, "CheckMatchingRepository: AnnotationTargetType mismatch.");
             }
         }
 
         public void CheckMatchingRepository(IFolder pFolder)
         {
-            var castObject = pFolder as CFolderImpl;
+            var castObject = pFolder as aqdjtr;
 
-            if (castObject == null || this != castObject.m_repository)
+            if (castObject == null || this != castObject.wftpci)
             {
-                Utilities.ThrowRepositoryMismatch(null);
+                ExceptionHelper.ThrowModelError2000(null);
             }
         }
 
@@ -185,34 +187,34 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             if (castObject == null || this != castObject.Repository)
             {
-                Utilities.ThrowRepositoryMismatch(null);
+                ExceptionHelper.ThrowModelError2000(null);
             }
         }
 
         public void CheckMatchingRepository(IRelationship pRelationship)
         {
-            var castObject = pRelationship as CRelationshipImpl;
+            var castObject = pRelationship as aqdjtq;
 
-            if (castObject == null || this != castObject.m_defRepository)
+            if (castObject == null || this != castObject.wccopp)
             {
-                Utilities.ThrowRepositoryMismatch(null);
+                ExceptionHelper.ThrowModelError2000(null);
             }
         }
 
         public void CheckMatchingRepository(IParty pParty)
         {
-            var castObject = pParty as CPartyImplBase;
+            var castObject = pParty as DatabaseParty;
 
-            if (castObject == null || this != castObject.m_repository)
+            if (castObject == null || this != castObject.mRepository)
             {
-                Utilities.ThrowRepositoryMismatch(null);
+                ExceptionHelper.ThrowModelError2000(null);
             }
         }
 
         #endregion
     }
 
-    partial class CRepositoryImpl
+    partial class aqdjtv
     {
         #region extended relationship storage
 
@@ -235,9 +237,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             out IDictionary<string, IDictionary<string, string>> dcBOMethods,
             out IDictionary<string, IDictionary<string, IList<string>>> dcBOEvents)
         {
-            // Both reports come from ApcInterface, which derived classes supply.
-            dcBOMethods = ApcInterface.GetMethods();
-            dcBOEvents = ApcInterface.GetSinks();
+            // Both reports come from ImplRegistry, which derived classes supply.
+            dcBOMethods = ImplRegistry.GetImplTypeMappings();
+            dcBOEvents = ImplRegistry.GetImplTypeListMappings();
         }
 
         #endregion
@@ -253,13 +255,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         #endregion
     }
 
-    partial class CRepositoryImpl
+    partial class aqdjtv
     {
         #region annotation of IAnnotationTarget instances
 
         public IAnnotationTarget[] GetAnnotated(string annotationTypeName)
         {
-            CRuntimeUtility.RequireString("annotationTypeName", annotationTypeName, true);
+            CCheckImpl.CheckParamNotNull("annotationTypeName", annotationTypeName, true);
 
             var annotationType = GetObjTypeByName(annotationTypeName);
 
@@ -268,14 +270,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public T[] GetAnnotated<T>(IObjType pAnnotationType) where T : IAnnotationTarget
         {
-            CRuntimeUtility.RequireNotNull("pAnnotationType", pAnnotationType);
+            CCheckImpl.CheckParamNotNull("pAnnotationType", pAnnotationType);
 
             return GetAnnotated(pAnnotationType).OfType<T>().ToArray();
         }
 
         public T[] GetAnnotated<T>(string annotationTypeName) where T : IAnnotationTarget
         {
-            CRuntimeUtility.RequireString("annotationTypeName", annotationTypeName, true);
+            CCheckImpl.CheckParamNotNull("annotationTypeName", annotationTypeName, true);
 
             var annotationType = GetObjTypeByName(annotationTypeName);
 
@@ -285,7 +287,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         #endregion
     }
 
-    partial class CRepositoryImpl
+    partial class aqdjtv
     {
         #region policy mechanism
 
@@ -295,27 +297,27 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
-            CRuntimeUtility.RequireString("displayName", displayName, true);
-            CRuntimeUtility.RequireString("description", description, false);
-            CRuntimeUtility.RequireStringLength("name", name, CoreAdmUtilities.MAXLEN_NAME);
-            CRuntimeUtility.RequireStringLength("displayName", displayName, CoreAdmUtilities.MAXLEN_DISPNAME);
-            CRuntimeUtility.RequireStringLength("description", description, CoreAdmUtilities.MAXLEN_DESCR);
-            CRuntimeUtility.RequireNoInvalidCharacters("name", name);
-            CRuntimeUtility.RequireNoInvalidCharacters("displayName", displayName);
-            CRuntimeUtility.RequireNoInvalidCharacters("description", description);
-            Utilities.CheckIceNetNamespace("name", name);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("displayName", displayName, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("displayName", displayName, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("displayName", displayName);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamHasValidChars("name", name);
 
             if (name.StartsWith("System."))
             {
-                Utilities.ThrowPolicyClassNameReserved(null, name);
+                ExceptionHelper.ThrowDatabaseError4463(null, name);
             }
 
             #endregion
 
             #region verify and log calling user
 
-            LoggingLegacy.LogWarning(
+            SecurityUtils.LogWarnFormat(
                    "SEC-1230: User [Name={0}] is creating policy class [Name={1}].",
                     UpdateContext.UserName, name);
 
@@ -335,15 +337,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException e)
             {
                 DatabaseImplException databaseImplException = e;
-                Utilities.DatabaseImplExceptionSwitch(databaseImplException,
-                                                      DatabaseImplErrorCode.ERR_DATABASE_IMPL_POLICY_CLASS_ALREADY_EXISTS,
-                                                      () => { Utilities.ThrowPolicyClassAlreadyExists(databaseImplException, name); });
-                Utilities.HandleDatabaseImplException(databaseImplException);
+                CCheckImpl.CheckException(databaseImplException,
+                                                      DatabaseImplErrorCode.PolicyClassNameAlreadyExists,
+                                                      () => { ExceptionHelper.ThrowDatabaseError4462(databaseImplException, name); });
+                CCheckImpl.LogAndThrow(databaseImplException);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
             #endregion
 
@@ -375,12 +377,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -388,14 +390,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             #endregion
 
             IPolicyClass pResult;
             if (!TryGetPolicyClassById(id, out pResult))
             {
-                Utilities.ThrowPolicyClassNotFound(null, id);
+                ExceptionHelper.ThrowDatabaseError4460(null, id);
             }
             return pResult;
         }
@@ -404,7 +406,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             #endregion
 
@@ -441,12 +443,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -455,7 +457,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IPolicyClass pResult;
             if (!TryGetPolicyClassByName(name, out pResult))
             {
-                Utilities.ThrowPolicyClassNameNotFound(null, name);
+                ExceptionHelper.ThrowDatabaseError4461(null, name);
             }
             return pResult;
         }
@@ -464,7 +466,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
+            CCheckImpl.CheckParamNotNull("name", name, true);
 
             #endregion
 
@@ -501,12 +503,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -516,7 +518,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             if (result == null)
             {
-                result = new CPolicyClassImpl(this, sPolicyClass.Id, sPolicyClass.Name, sPolicyClass.DisplayName, sPolicyClass.Description);
+                result = new DbPolicyClass(this, sPolicyClass.Id, sPolicyClass.Name, sPolicyClass.DisplayName, sPolicyClass.Description);
 
                 #region cache new element
 
@@ -533,25 +535,25 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
-            CRuntimeUtility.RequireString("description", description, false);
-            CRuntimeUtility.RequireNotNull("pPolicyClass", pPolicyClass);
-            CRuntimeUtility.RequireStringLength("name", name, CoreAdmUtilities.MAXLEN_NAME);
-            CRuntimeUtility.RequireStringLength("description", description, CoreAdmUtilities.MAXLEN_DESCR);
-            CRuntimeUtility.RequireNoInvalidCharacters("name", name);
-            CRuntimeUtility.RequireNoInvalidCharacters("description", description);
-            Utilities.CheckIceNetNamespace("name", name);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
+            CCheckImpl.CheckParamNotNull("pPolicyClass", pPolicyClass);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamHasValidChars("name", name);
 
             if (name.StartsWith("System."))
             {
-                Utilities.ThrowPolicyNameReserved(null, name);
+                ExceptionHelper.ThrowDatabaseError4468(null, name);
             }
 
             #endregion
 
             #region verify and log calling user
 
-            LoggingLegacy.LogWarning(
+            SecurityUtils.LogWarnFormat(
                   "SEC-1240: User [Name={0}] is creating policy [Name={1}].",
                   UpdateContext.UserName, name);
 
@@ -570,15 +572,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException e)
             {
                 DatabaseImplException databaseImplException = e;
-                Utilities.DatabaseImplExceptionSwitch(databaseImplException,
-                                                      DatabaseImplErrorCode.ERR_DATABASE_IMPL_POLICY_ALREADY_EXISTS,
-                                                      () => { Utilities.ThrowPolicyAlreadyExists(databaseImplException, name); });
-                Utilities.HandleDatabaseImplException(databaseImplException);
+                CCheckImpl.CheckException(databaseImplException,
+                                                      DatabaseImplErrorCode.PolicyNameAlreadyExists,
+                                                      () => { ExceptionHelper.ThrowDatabaseError4467(databaseImplException, name); });
+                CCheckImpl.LogAndThrow(databaseImplException);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             #endregion
@@ -592,8 +594,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public bool HasPolicyAuthorization(IObject pObject, string userName, int authLevelRequired)
         {
-            Utilities.CheckNotNull("pObject", pObject);
-            Utilities.RequireString("userName", userName, true);
+            CCheckImpl.CheckParamNotNull("pObject", pObject);
+            CCheckImpl.CheckParamNotNull("userName", userName, true);
 
             // Passes when the policy level reaches the required level, or when the user holds any
             // level on "System.All".
@@ -610,8 +612,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            Utilities.CheckNotNull("pObject", pObject);
-            Utilities.RequireString("userName", userName, true);
+            CCheckImpl.CheckParamNotNull("pObject", pObject);
+            CCheckImpl.CheckParamNotNull("userName", userName, true);
 
             #endregion
 
@@ -632,7 +634,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public IPolicy[] GetPolicies(IObject pObject)
         {
             #region check arguments
-            CRuntimeUtility.RequireNotNull("pObject", pObject);
+            CCheckImpl.CheckParamNotNull("pObject", pObject);
             #endregion
 
             try
@@ -660,12 +662,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -674,7 +676,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             var level = GetPolicyAuthorizationLevel(pObject, userName);
             if (authLevelRequired > level && GetAuthorizationLevel("System.All", userName) == 0)
             {
-                Utilities.ThrowNotAuthorizedForObject(null, pObject.Id, level, authLevelRequired);
+                ExceptionHelper.ThrowAuthorizationError4422(null, pObject.Id, level, authLevelRequired);
             }
         }
 
@@ -705,12 +707,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -718,14 +720,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             #endregion
 
             IPolicy pResult;
             if (!TryGetPolicyById(id, out pResult))
             {
-                Utilities.ThrowPolicyNotFound(null, id);
+                ExceptionHelper.ThrowDatabaseError4465(null, id);
             }
             return pResult;
         }
@@ -734,7 +736,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             #endregion
 
@@ -768,12 +770,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -782,7 +784,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IPolicy result;
             if (!TryGetPolicyByName(name, out result))
             {
-                Utilities.ThrowPolicyNameNotFound(null, name);
+                ExceptionHelper.ThrowDatabaseError4466(null, name);
             }
             return result;
         }
@@ -791,7 +793,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
+            CCheckImpl.CheckParamNotNull("name", name, true);
 
             #endregion
 
@@ -826,12 +828,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -846,7 +848,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             if (!m_buffPolicyById.TryGetValue(sPolicy.Id, out policy))
             {
                 #region not cached --> load from database
-                policy = new CPolicyImpl(this, sPolicy.Id, sPolicy.Name, sPolicy.Description, sPolicy.ClassId);
+                policy = new PolicyImpl(this, sPolicy.Id, sPolicy.Name, sPolicy.Description, sPolicy.ClassId);
 
                 #region cache new element
 
@@ -888,13 +890,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IPolicy pPolicy_;
             if (!m_buffPolicyByName.TryGetValue(oldName, out pPolicy_))
             {
-                Utilities.ThrowInternalError(null,
+                ExceptionHelper.ThrowRuntimeError1001(null,
                 "CRepositoryImplBase.NotifyRenamePolicy: name ["
                 + oldName + "] not found.");
             }
             if (pPolicy_ != pPolicy)
             {
-                Utilities.ThrowInternalError(null, "CRepositoryImplBase.NotifyRenamePolicy: name mismatch.");
+                ExceptionHelper.ThrowRuntimeError1001(null, "CRepositoryImplBase.NotifyRenamePolicy: name mismatch.");
             }
             m_buffPolicyByName.Remove(oldName);
             // The indexer overwrites any entry already under the new name instead of throwing.

@@ -6,7 +6,7 @@ using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
-    partial class CRepositoryImpl
+    partial class aqdjtv
     {
         #region query optimization
 
@@ -24,11 +24,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             return result;
@@ -47,11 +47,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             return result;
@@ -74,11 +74,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
             return result;
         }

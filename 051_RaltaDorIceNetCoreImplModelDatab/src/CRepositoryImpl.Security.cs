@@ -1,3 +1,5 @@
+using RaltaDor.IceNet.Base.Basics;
+using RaltaDor.IceNet.CoreImpl.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +11,7 @@ using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
-    partial class CRepositoryImpl
+    partial class aqdjtv
     {
         #region authorization interface
 
@@ -35,7 +37,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public void AddAuthorization(IPolicy pPolicy, string partyName, int authLevel)
         {
-            Utilities.CheckNotNull("pPolicy", pPolicy);
+            CCheckImpl.CheckParamNotNull("pPolicy", pPolicy);
             AddAuthorization(AuthorizedItemType.Policy, pPolicy.Id, partyName, authLevel);
         }
 
@@ -47,7 +49,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             if (profileName == "System.All" && userName == "Administrators")
             {
-                Utilities.ThrowSystemAllForAdministrators(null, profileName, userName);
+                ExceptionHelper.ThrowAuthorizationError4440(null, profileName, userName);
             }
             IProfile profile = GetProfileByName(profileName);
             AddAuthorization(AuthorizedItemType.Profile, profile.Id, userName, authLevel);
@@ -65,7 +67,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 (itemType == AuthorizedItemType.Object && !String.IsNullOrEmpty(itemId) && itemId.StartsWith("a."))
                 )
             {
-                Utilities.ThrowDatabaseObjectNotSupported(null, Utilities.GetDatabaseId());
+                IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
             }
 
             IParty pParty = GetPartyByName(userName);
@@ -76,74 +78,74 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 IProfile pProfile = GetProfileById(itemId);
 
-                LoggingLegacy.LogWarning(
+                SecurityUtils.LogWarnFormat(
                         "SEC-1400: User [Name={0}] is adding permission [Score={1}] on profile [Name={2}] to {3} [Name={4}].",
                         UpdateContext.UserName,
                         authLevel,
-                        pProfile.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                        pProfile.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
             }
             else if (itemType == AuthorizedItemType.Party)
             {
                 IParty pParty_ = GetPartyById(itemId);
 
-                LoggingLegacy.LogWarning(
+                SecurityUtils.LogWarnFormat(
                         "SEC-1401: User [Name={0}] is adding permission [Score={1}] on {2} [Name={3}] to {4} [Name={5}].",
                         UpdateContext.UserName,
                         authLevel,
-                        ((CPartyImpl)pParty_).PartyTypeAsString, pParty_.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                        ((DatabaseParty)pParty_).EnglishObjectType, pParty_.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
             }
             else if (itemType == AuthorizedItemType.Folder)
             {
                 // The folder is loaded only for the log message. When detail logging is off, an
                 // unknown folder id is not caught here.
-                if (LoggingLegacy.MinLevelEnabled)
+                if (SecurityUtils.IsLogDebugEnabled)
                 {
                     IFolder pFolder = GetFolder(itemId);
 
-                    LoggingLegacy.LogDetail(
+                    SecurityUtils.LogDebugFormat(
                             "SEC-1402: User [Name={0}] is adding permission [Score={1}] on folder [ID={2}, Name={3}] to {4} [Name={5}].",
                             UpdateContext.UserName,
                             authLevel,
-                            itemId, pFolder.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                            itemId, pFolder.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
                 }
             }
             else if (itemType == AuthorizedItemType.Object)
             {
-                if (LoggingLegacy.MinLevelEnabled)
+                if (SecurityUtils.IsLogDebugEnabled)
                 {
                     IObject pObject = GetObject(itemId);
 
-                    LoggingLegacy.LogDetail(
+                    SecurityUtils.LogDebugFormat(
                             "SEC-1403: User [Name={0}] is adding permission [Score={1}] on object [ID={2}, Name={3}] of object type [Name={4}] to {5} [Name={6}].",
                             UpdateContext.UserName,
                             authLevel,
-                            itemId, pObject.Name, pObject.ObjType.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                            itemId, pObject.Name, pObject.ObjType.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
                 }
             }
             else if (itemType == AuthorizedItemType.Package)
             {
-                if (LoggingLegacy.MinLevelEnabled)
+                if (SecurityUtils.IsLogDebugEnabled)
                 {
                     IPackage pPackage = GetPackageById(itemId);
 
-                    LoggingLegacy.LogDetail(
+                    SecurityUtils.LogDebugFormat(
                             "SEC-1404: User [Name={0}] is adding permission [Score={1}] on package [Name={2}] to {3} [Name={4}].",
                             UpdateContext.UserName,
                             authLevel,
-                            pPackage.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                            pPackage.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
                 }
             }
             else if (itemType == AuthorizedItemType.Policy)
             {
-                if (LoggingLegacy.MinLevelEnabled)
+                if (SecurityUtils.IsLogDebugEnabled)
                 {
                     IPolicy pPolicy = GetPolicyById(itemId);
 
-                    LoggingLegacy.LogDetail(
+                    SecurityUtils.LogDebugFormat(
                             "SEC-1405: User [Name={0}] is adding permission [Score={1}] on policy [Name={2}] to {3} [Name={4}].",
                             UpdateContext.UserName,
                             authLevel,
-                            pPolicy.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                            pPolicy.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
                 }
             }
 
@@ -172,8 +174,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public void SetAuthorization(IPolicy pPolicy, string partyName, int authLevel)
         {
-            Utilities.CheckNotNull("pPolicy", pPolicy);
-            Utilities.RequireString("partyName", partyName, true);
+            CCheckImpl.CheckParamNotNull("pPolicy", pPolicy);
+            CCheckImpl.CheckParamNotNull("partyName", partyName, true);
 
             SetAuthorization(AuthorizedItemType.Policy, pPolicy.Id, partyName, authLevel);
         }
@@ -182,7 +184,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             if (profileName == "System.All" && userName == "Administrators")
             {
-                Utilities.ThrowSystemAllForAdministrators(null, profileName, userName);
+                ExceptionHelper.ThrowAuthorizationError4440(null, profileName, userName);
             }
 
             IProfile profile = GetProfileByName(profileName);
@@ -202,7 +204,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 (itemType == AuthorizedItemType.Object && !String.IsNullOrEmpty(itemId) && itemId.StartsWith("a."))
                 )
             {
-                Utilities.ThrowDatabaseObjectNotSupported(null, Utilities.GetDatabaseId());
+                IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
             }
 
             IParty pParty = GetPartyByName(userName);
@@ -211,72 +213,72 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 IProfile pProfile = GetProfileById(itemId);
 
-                LoggingLegacy.LogWarning(
+                SecurityUtils.LogWarnFormat(
                         "SEC-1400: User [Name={0}] is setting permission [Score={1}] on profile [Name={2}] to {3} [Name={4}].",
                         UpdateContext.UserName,
                         authLevel,
-                        pProfile.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                        pProfile.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
             }
             else if (itemType == AuthorizedItemType.Party)
             {
                 IParty pParty_ = GetPartyById(itemId);
 
-                LoggingLegacy.LogWarning(
+                SecurityUtils.LogWarnFormat(
                         "SEC-1401: User [Name={0}] is setting permission [Score={1}] on {2} [Name={3}] to {4} [Name={5}].",
                         UpdateContext.UserName,
                         authLevel,
-                        ((CPartyImpl)pParty_).PartyTypeAsString, pParty_.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                        ((DatabaseParty)pParty_).EnglishObjectType, pParty_.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
             }
             else if (itemType == AuthorizedItemType.Folder)
             {
-                if (LoggingLegacy.MinLevelEnabled)
+                if (SecurityUtils.IsLogDebugEnabled)
                 {
                     IFolder pFolder = GetFolder(itemId);
 
-                    LoggingLegacy.LogDetail(
+                    SecurityUtils.LogDebugFormat(
                             "SEC-1402: User [Name={0}] is setting permission [Score={1}] on folder [ID={2}, Name={3}] to {4} [Name={5}].",
                             UpdateContext.UserName,
                             authLevel,
-                            itemId, pFolder.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                            itemId, pFolder.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
                 }
             }
             else if (itemType == AuthorizedItemType.Object)
             {
-                if (LoggingLegacy.MinLevelEnabled)
+                if (SecurityUtils.IsLogDebugEnabled)
                 {
                     IObject pObject = GetObject(itemId);
 
-                    LoggingLegacy.LogDetail(
+                    SecurityUtils.LogDebugFormat(
                             "SEC-1403: User [Name={0}] is setting permission [Score={1}] on object [ID={2}, Name={3}] of object type [Name={4}] to {5} [Name={6}].",
                             UpdateContext.UserName,
                             authLevel,
-                            itemId, pObject.Name, pObject.ObjType.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                            itemId, pObject.Name, pObject.ObjType.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
                 }
             }
             else if (itemType == AuthorizedItemType.Package)
             {
-                if (LoggingLegacy.MinLevelEnabled)
+                if (SecurityUtils.IsLogDebugEnabled)
                 {
                     IPackage pPackage = GetPackageById(itemId);
 
-                    LoggingLegacy.LogDetail(
+                    SecurityUtils.LogDebugFormat(
                             "SEC-1404: User [Name={0}] is setting permission [Score={1}] on package [Name={2}] to {3} [Name={4}].",
                             UpdateContext.UserName,
                             authLevel,
-                            pPackage.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                            pPackage.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
                 }
             }
             else if (itemType == AuthorizedItemType.Policy)
             {
-                if (LoggingLegacy.MinLevelEnabled)
+                if (SecurityUtils.IsLogDebugEnabled)
                 {
                     IPolicy pPolicy = GetPolicyById(itemId);
 
-                    LoggingLegacy.LogDetail(
+                    SecurityUtils.LogDebugFormat(
                             "SEC-1405: User [Name={0}] is setting permission [Score={1}] on policy [Name={2}] to {3} [Name={4}].",
                             UpdateContext.UserName,
                             authLevel,
-                            pPolicy.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                            pPolicy.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
                 }
             }
 
@@ -326,8 +328,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public void RemoveAuthorization(IPolicy pPolicy, string partyName)
         {
-            Utilities.CheckNotNull("pPolicy", pPolicy);
-            Utilities.RequireString("partyName", partyName, true);
+            CCheckImpl.CheckParamNotNull("pPolicy", pPolicy);
+            CCheckImpl.CheckParamNotNull("partyName", partyName, true);
 
             SetAuthorization(pPolicy, partyName, 0);
         }
@@ -349,7 +351,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 (itemType == AuthorizedItemType.Object && !String.IsNullOrEmpty(itemId) && itemId.StartsWith("a."))
                 )
             {
-                Utilities.ThrowDatabaseObjectNotSupported(null, Utilities.GetDatabaseId());
+                IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
             }
 
             SetAuthorization(itemType, itemId, userName, 0);
@@ -377,8 +379,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public int GetAuthorizationLevel(IPolicy pPolicy, string userName)
         {
-            Utilities.CheckNotNull("pPolicy", pPolicy);
-            Utilities.RequireString("userName", userName, true);
+            CCheckImpl.CheckParamNotNull("pPolicy", pPolicy);
+            CCheckImpl.CheckParamNotNull("userName", userName, true);
 
             return GetAuthorizationLevel(AuthorizedItemType.Policy, pPolicy.Id, userName);
         }
@@ -435,7 +437,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public AuthorizationEntry[] GetAuthorizations(IPolicy pPolicy)
         {
-            Utilities.CheckNotNull("pPolicy", pPolicy);
+            CCheckImpl.CheckParamNotNull("pPolicy", pPolicy);
             return GetAuthorizations(AuthorizedItemType.Policy, pPolicy.Id);
         }
 
@@ -487,8 +489,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public bool HasAuthorization(IPolicy pPolicy, string userName, int authLevelRequired)
         {
-            Utilities.CheckNotNull("pPolicy", pPolicy);
-            Utilities.RequireString("userName", userName, true);
+            CCheckImpl.CheckParamNotNull("pPolicy", pPolicy);
+            CCheckImpl.CheckParamNotNull("userName", userName, true);
 
             return HasAuthorization(AuthorizedItemType.Policy, pPolicy.Id, userName, authLevelRequired);
         }
@@ -525,7 +527,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             var level = GetAuthorizationLevel(pFolder, userName);
             if (authLevelReqired > level && GetAuthorizationLevel("System.All", userName) == 0)
             {
-                Utilities.ThrowNotAuthorizedForFolder(null, pFolder.Id, level, authLevelReqired);
+                ExceptionHelper.ThrowAuthorizationError4421(null, pFolder.Id, level, authLevelReqired);
             }
         }
 
@@ -534,7 +536,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             var level = GetAuthorizationLevel(pObject, userName);
             if (authLevelReqired > level && GetAuthorizationLevel("System.All", userName) == 0)
             {
-                Utilities.ThrowNotAuthorizedForObject(null, pObject.Id, level, authLevelReqired);
+                ExceptionHelper.ThrowAuthorizationError4422(null, pObject.Id, level, authLevelReqired);
             }
         }
 
@@ -543,7 +545,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             var level = GetAuthorizationLevel(pPackage, userName);
             if (authLevelReqired > level && GetAuthorizationLevel("System.All", userName) == 0)
             {
-                Utilities.ThrowNotAuthorizedForPackage(null, pPackage.Name, level, authLevelReqired);
+                ExceptionHelper.ThrowAuthorizationError4423(null, pPackage.Name, level, authLevelReqired);
             }
         }
 
@@ -552,7 +554,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             var level = GetAuthorizationLevel(pParty, userName);
             if (authLevelReqired > level && GetAuthorizationLevel("System.All", userName) == 0)
             {
-                Utilities.ThrowNotAuthorizedForParty(null, pParty.Name, level, authLevelReqired);
+                ExceptionHelper.ThrowAuthorizationError4425(null, pParty.Name, level, authLevelReqired);
             }
         }
 
@@ -561,7 +563,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             var level = GetAuthorizationLevel(pPolicy, userName);
             if (authLevelRequired > level && GetAuthorizationLevel("System.All", userName) == 0)
             {
-                Utilities.ThrowNotAuthorizedForPolicy(null, pPolicy.Name, level, authLevelRequired);
+                ExceptionHelper.ThrowAuthorizationError4426(null, pPolicy.Name, level, authLevelRequired);
             }
         }
 
@@ -570,7 +572,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             var level = GetAuthorizationLevel(profileName, userName);
             if (authLevelReqired > level && GetAuthorizationLevel("System.All", userName) == 0)
             {
-                Utilities.ThrowNotAuthorizedForProfile(null, profileName, level, authLevelReqired);
+                ExceptionHelper.ThrowAuthorizationError4424(null, profileName, level, authLevelReqired);
             }
         }
 
@@ -603,7 +605,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     CheckAuthorization(GetPolicyById(itemId), userName, authLevelRequired);
                     break;
                 default:
-                    throw Utilities.NewException(null, "CheckAuthorization: invalid AuthorizedItemType.");
+                    throw IceNetException.ThrowLogicError(null, "CheckAuthorization: invalid AuthorizedItemType.");
             }
         }
 
@@ -619,27 +621,27 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
-            CRuntimeUtility.RequireString("displayName", displayName, true);
-            CRuntimeUtility.RequireString("description", description, false);
-            CRuntimeUtility.RequireStringLength("name", name, CoreAdmUtilities.MAXLEN_NAME);
-            CRuntimeUtility.RequireStringLength("displayName", displayName, CoreAdmUtilities.MAXLEN_DISPNAME);
-            CRuntimeUtility.RequireStringLength("description", description, CoreAdmUtilities.MAXLEN_DESCR);
-            CRuntimeUtility.RequireNoInvalidCharacters("name", name);
-            CRuntimeUtility.RequireNoInvalidCharacters("displayName", displayName);
-            CRuntimeUtility.RequireNoInvalidCharacters("description", description);
-            Utilities.CheckIceNetNamespace("name", name);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("displayName", displayName, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("displayName", displayName, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("displayName", displayName);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamHasValidChars("name", name);
 
             if (name.StartsWith("System."))
             {
-                Utilities.ThrowQualificationNameReserved(null, name);
+                ExceptionHelper.ThrowDatabaseError4803(null, name);
             }
 
             #endregion
 
             #region verify and log calling user
 
-            LoggingLegacy.LogWarning(
+            SecurityUtils.LogWarnFormat(
                     "SEC-1220: User [Name={0}] is creating qualification [Name={1}].",
                     UpdateContext.UserName, name);
 
@@ -657,15 +659,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException e)
             {
                 DatabaseImplException sDatabaseImplException = e;
-                Utilities.DatabaseImplExceptionSwitch(sDatabaseImplException,
-                                                      DatabaseImplErrorCode.ERR_DATABASE_IMPL_QAUTH_ALREADY_EXISTS,
-                                                      () => { Utilities.ThrowQualificationAlreadyExists(sDatabaseImplException, name); });
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.CheckException(sDatabaseImplException,
+                                                      DatabaseImplErrorCode.QualificationAlreadyExists,
+                                                      () => { ExceptionHelper.ThrowDatabaseError4802(sDatabaseImplException, name); });
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
             #endregion
 
@@ -695,12 +697,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -709,7 +711,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IQualification pResult;
             if (!TryGetQualificationById(id, out pResult))
             {
-                Utilities.ThrowQualificationNotFound(null, id);
+                ExceptionHelper.ThrowDatabaseError4800(null, id);
             }
             return pResult;
         }
@@ -718,7 +720,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             #endregion
 
@@ -754,12 +756,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -768,7 +770,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IQualification pResult;
             if (!TryGetQualificationByName(name, out pResult))
             {
-                Utilities.ThrowQualificationNameNotFound(null, name);
+                ExceptionHelper.ThrowDatabaseError4801(null, name);
             }
             return pResult;
         }
@@ -777,7 +779,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
+            CCheckImpl.CheckParamNotNull("name", name, true);
 
             #endregion
 
@@ -813,12 +815,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -831,7 +833,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             if (result == null)
             {
-                result = new CQualificationImpl(this, sQualification.Id, sQualification.Name, sQualification.DisplayName, sQualification.Description);
+                result = new QualificationImpl(this, sQualification.Id, sQualification.Name, sQualification.DisplayName, sQualification.Description);
 
                 #region cache new element
 
@@ -854,9 +856,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public void AssignQualification(IPolicy pPolicy, string userName, string qualificationName)
         {
             #region check arguments
-            CRuntimeUtility.RequireNotNull("pPolicy", pPolicy);
-            CRuntimeUtility.RequireString("userName", userName, true);
-            CRuntimeUtility.RequireString("qualificationName", qualificationName, true);
+            CCheckImpl.CheckParamNotNull("pPolicy", pPolicy);
+            CCheckImpl.CheckParamNotNull("userName", userName, true);
+            CCheckImpl.CheckParamNotNull("qualificationName", qualificationName, true);
             #endregion
 
             #region verify and log calling user
@@ -864,12 +866,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IParty pParty = GetPartyByName(userName);
             IQualification sQualification = GetQualificationByName(qualificationName);
 
-            if (LoggingLegacy.MinLevelEnabled)
+            if (SecurityUtils.IsLogDebugEnabled)
             {
-                LoggingLegacy.LogDetail(
+                SecurityUtils.LogDebugFormat(
                         "SEC-1425: User [Name={0}] is setting qualification [Name={1}] on policy [ID={2}, Name={3}] to {4} [Name={5}].",
                         UpdateContext.UserName,
-                        sQualification.Name, pPolicy.Id, pPolicy.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                        sQualification.Name, pPolicy.Id, pPolicy.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
             }
             try
             {
@@ -885,21 +887,21 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 DatabaseImplException databaseImplException = e;
 
-                Utilities.DatabaseImplExceptionSwitch(
+                CCheckImpl.CheckException(
                     databaseImplException,
-                    DatabaseImplErrorCode.ERR_DATABASE_IMPL_QAUTHOBJ_NOT_FOUND,
+                    DatabaseImplErrorCode.QualificationPolicyAssignmentAlreadyExists,
                     () =>
                         {
                             // The three internal error values from the database are passed on to
                             // the specific error.
-                            Utilities.ThrowQualificationAssignPolicyError(
+                            ExceptionHelper.ThrowDatabaseError4825(
                                 databaseImplException,
                                 databaseImplException.InternalErrorValues[0],
                                 databaseImplException.InternalErrorValues[1],
                                 databaseImplException.InternalErrorValues[2]);
                         });
 
-                Utilities.HandleDatabaseImplException(databaseImplException);
+                CCheckImpl.LogAndThrow(databaseImplException);
 
                 #endregion
 
@@ -907,7 +909,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             #endregion
@@ -916,9 +918,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public void AssignQualification(IFolder pFolder, string userName, string qualificationName)
         {
             #region check arguments
-            CRuntimeUtility.RequireNotNull("pFolder", pFolder);
-            CRuntimeUtility.RequireString("userName", userName, true);
-            CRuntimeUtility.RequireString("qualificationName", qualificationName, true);
+            CCheckImpl.CheckParamNotNull("pFolder", pFolder);
+            CCheckImpl.CheckParamNotNull("userName", userName, true);
+            CCheckImpl.CheckParamNotNull("qualificationName", qualificationName, true);
             #endregion
 
             #region verify and log calling user
@@ -930,15 +932,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // are reported before the unsupported-object error.
             if (pFolder.Id == "a.0")
             {
-                Utilities.ThrowDatabaseObjectNotSupported(null, Utilities.GetDatabaseId());
+                IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
             }
 
-            if (LoggingLegacy.MinLevelEnabled)
+            if (SecurityUtils.IsLogDebugEnabled)
             {
-                LoggingLegacy.LogDetail(
+                SecurityUtils.LogDebugFormat(
                         "SEC-1422: User [Name={0}] is setting qualification [Name={1}] on folder [ID={2}, Name={3}] to {4} [Name={5}].",
                         UpdateContext.UserName,
-                        sQualification.Name, pFolder.Id, pFolder.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                        sQualification.Name, pFolder.Id, pFolder.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
             }
             try
             {
@@ -954,19 +956,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 DatabaseImplException databaseImplException = e;
 
-                Utilities.DatabaseImplExceptionSwitch(
+                CCheckImpl.CheckException(
                     databaseImplException,
-                    DatabaseImplErrorCode.ERR_DATABASE_IMPL_QAUTHFOLDER_NOT_FOUND,
+                    DatabaseImplErrorCode.QualificationFolderAssignmentAlreadyExists,
                     () =>
                     {
-                        Utilities.ThrowQualificationAssignFolderError(
+                        ExceptionHelper.ThrowDatabaseError4823(
                             databaseImplException,
                             databaseImplException.InternalErrorValues[0],
                             databaseImplException.InternalErrorValues[1],
                             databaseImplException.InternalErrorValues[2]);
                     });
 
-                Utilities.HandleDatabaseImplException(databaseImplException);
+                CCheckImpl.LogAndThrow(databaseImplException);
 
                 #endregion
 
@@ -974,7 +976,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             #endregion
@@ -983,9 +985,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public void AssignQualification(IObject pObject, string userName, string qualificationName)
         {
             #region check arguments
-            CRuntimeUtility.RequireNotNull("pObject", pObject);
-            CRuntimeUtility.RequireString("userName", userName, true);
-            CRuntimeUtility.RequireString("qualificationName", qualificationName, true);
+            CCheckImpl.CheckParamNotNull("pObject", pObject);
+            CCheckImpl.CheckParamNotNull("userName", userName, true);
+            CCheckImpl.CheckParamNotNull("qualificationName", qualificationName, true);
             #endregion
 
             #region verify and log calling user
@@ -995,15 +997,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             if (pObject.Id.StartsWith("a."))
             {
-                Utilities.ThrowDatabaseObjectNotSupported(null, Utilities.GetDatabaseId());
+                IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
             }
 
-            if (LoggingLegacy.MinLevelEnabled)
+            if (SecurityUtils.IsLogDebugEnabled)
             {
-                LoggingLegacy.LogDetail(
+                SecurityUtils.LogDebugFormat(
                         "SEC-1423: User [Name={0}] is setting qualification [Name={1}] on object [ID={2}, Name={3}] to {4} [Name={5}].",
                         UpdateContext.UserName,
-                        sQualification.Name, pObject.Id, pObject.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                        sQualification.Name, pObject.Id, pObject.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
             }
             try
             {
@@ -1019,19 +1021,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 DatabaseImplException databaseImplException = e;
 
-                Utilities.DatabaseImplExceptionSwitch(
+                CCheckImpl.CheckException(
                     databaseImplException,
-                    DatabaseImplErrorCode.ERR_DATABASE_IMPL_QAUTHOBJECT_NOT_FOUND,
+                    DatabaseImplErrorCode.QualificationObjectAssignmentAlreadyExists,
                     () =>
                     {
-                        Utilities.ThrowQualificationAssignObjectError(
+                        ExceptionHelper.ThrowDatabaseError4821(
                             databaseImplException,
                             databaseImplException.InternalErrorValues[0],
                             databaseImplException.InternalErrorValues[1],
                             databaseImplException.InternalErrorValues[2]);
                     });
 
-                Utilities.HandleDatabaseImplException(databaseImplException);
+                CCheckImpl.LogAndThrow(databaseImplException);
 
                 #endregion
 
@@ -1039,7 +1041,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             #endregion
@@ -1048,9 +1050,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public void RemoveQualification(IPolicy pPolicy, string userName, string qualificationName)
         {
             #region check arguments
-            CRuntimeUtility.RequireNotNull("pPolicy", pPolicy);
-            CRuntimeUtility.RequireString("userName", userName, true);
-            CRuntimeUtility.RequireString("qualificationName", qualificationName, true);
+            CCheckImpl.CheckParamNotNull("pPolicy", pPolicy);
+            CCheckImpl.CheckParamNotNull("userName", userName, true);
+            CCheckImpl.CheckParamNotNull("qualificationName", qualificationName, true);
             #endregion
 
             #region verify and log calling user
@@ -1058,12 +1060,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IParty pParty = GetPartyByName(userName);
             IQualification sQualification = GetQualificationByName(qualificationName);
 
-            if (LoggingLegacy.MinLevelEnabled)
+            if (SecurityUtils.IsLogDebugEnabled)
             {
-                LoggingLegacy.LogDetail(
+                SecurityUtils.LogDebugFormat(
                         "SEC-1425: User [Name={0}] is removing qualification [Name={1}] on policy [ID={2}, Name={3}] from {4} [Name={5}].",
                         UpdateContext.UserName,
-                        sQualification.Name, pPolicy.Id, pPolicy.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                        sQualification.Name, pPolicy.Id, pPolicy.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
             }
             try
             {
@@ -1079,19 +1081,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 DatabaseImplException databaseImplException = e;
 
-                Utilities.DatabaseImplExceptionSwitch(
+                CCheckImpl.CheckException(
                     databaseImplException,
-                    DatabaseImplErrorCode.ERR_DATABASE_IMPL_QAUTHPOLICY_REMOVE_NOT_FOUND,
+                    DatabaseImplErrorCode.QualificationPolicyAssignmentNotFound,
                     () =>
                     {
-                        Utilities.ThrowQualificationRemovePolicyError(
+                        ExceptionHelper.ThrowDatabaseError4824(
                             databaseImplException,
                             databaseImplException.InternalErrorValues[0],
                             databaseImplException.InternalErrorValues[1],
                             databaseImplException.InternalErrorValues[2]);
                     });
 
-                Utilities.HandleDatabaseImplException(databaseImplException);
+                CCheckImpl.LogAndThrow(databaseImplException);
 
                 #endregion
 
@@ -1099,7 +1101,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             #endregion
@@ -1108,9 +1110,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public void RemoveQualification(IFolder pFolder, string userName, string qualificationName)
         {
             #region check arguments
-            CRuntimeUtility.RequireNotNull("pFolder", pFolder);
-            CRuntimeUtility.RequireString("userName", userName, true);
-            CRuntimeUtility.RequireString("qualificationName", qualificationName, true);
+            CCheckImpl.CheckParamNotNull("pFolder", pFolder);
+            CCheckImpl.CheckParamNotNull("userName", userName, true);
+            CCheckImpl.CheckParamNotNull("qualificationName", qualificationName, true);
             #endregion
 
             #region verify and log calling user
@@ -1120,15 +1122,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             if (pFolder.Id == "a.0")
             {
-                Utilities.ThrowDatabaseObjectNotSupported(null, Utilities.GetDatabaseId());
+                IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
             }
 
-            if (LoggingLegacy.MinLevelEnabled)
+            if (SecurityUtils.IsLogDebugEnabled)
             {
-                LoggingLegacy.LogDetail(
+                SecurityUtils.LogDebugFormat(
                         "SEC-1422: User [Name={0}] is removing qualification [Name={1}] on folder [ID={2}, Name={3}] from {4} [Name={5}].",
                         UpdateContext.UserName,
-                        sQualification.Name, pFolder.Id, pFolder.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                        sQualification.Name, pFolder.Id, pFolder.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
             }
             try
             {
@@ -1144,19 +1146,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 DatabaseImplException databaseImplException = e;
 
-                Utilities.DatabaseImplExceptionSwitch(
+                CCheckImpl.CheckException(
                     databaseImplException,
-                    DatabaseImplErrorCode.ERR_DATABASE_IMPL_QAUTHFOLDER_REMOVE_NOT_FOUND,
+                    DatabaseImplErrorCode.QualificationFolderAssignmentNotFound,
                     () =>
                     {
-                        Utilities.ThrowQualificationRemoveFolderError(
+                        ExceptionHelper.ThrowDatabaseError4822(
                             databaseImplException,
                             databaseImplException.InternalErrorValues[0],
                             databaseImplException.InternalErrorValues[1],
                             databaseImplException.InternalErrorValues[2]);
                     });
 
-                Utilities.HandleDatabaseImplException(databaseImplException);
+                CCheckImpl.LogAndThrow(databaseImplException);
 
                 #endregion
 
@@ -1164,7 +1166,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             #endregion
@@ -1173,9 +1175,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public void RemoveQualification(IObject pObject, string userName, string qualificationName)
         {
             #region check arguments
-            CRuntimeUtility.RequireNotNull("pObject", pObject);
-            CRuntimeUtility.RequireString("userName", userName, true);
-            CRuntimeUtility.RequireString("qualificationName", qualificationName, true);
+            CCheckImpl.CheckParamNotNull("pObject", pObject);
+            CCheckImpl.CheckParamNotNull("userName", userName, true);
+            CCheckImpl.CheckParamNotNull("qualificationName", qualificationName, true);
             #endregion
 
             #region verify and log calling user
@@ -1185,15 +1187,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             if (pObject.Id.StartsWith("a."))
             {
-                Utilities.ThrowDatabaseObjectNotSupported(null, Utilities.GetDatabaseId());
+                IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
             }
 
-            if (LoggingLegacy.MinLevelEnabled)
+            if (SecurityUtils.IsLogDebugEnabled)
             {
-                LoggingLegacy.LogDetail(
+                SecurityUtils.LogDebugFormat(
                         "SEC-1423: User [Name={0}] is removing qualification [Name={1}] on object [ID={2}, Name={3}] from {4} [Name={5}].",
                         UpdateContext.UserName,
-                        sQualification.Name, pObject.Id, pObject.Name, ((CPartyImpl)pParty).PartyTypeAsString, pParty.Name);
+                        sQualification.Name, pObject.Id, pObject.Name, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name);
             }
             try
             {
@@ -1209,19 +1211,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 DatabaseImplException databaseImplException = e;
 
-                Utilities.DatabaseImplExceptionSwitch(
+                CCheckImpl.CheckException(
                     databaseImplException,
-                    DatabaseImplErrorCode.ERR_DATABASE_IMPL_QAUTHOBJECT_REMOVE_NOT_FOUND,
+                    DatabaseImplErrorCode.QualificationObjectAssignmentNotFound,
                     () =>
                     {
-                        Utilities.ThrowQualificationRemoveObjectError(
+                        ExceptionHelper.ThrowDatabaseError4820(
                             databaseImplException,
                             databaseImplException.InternalErrorValues[0],
                             databaseImplException.InternalErrorValues[1],
                             databaseImplException.InternalErrorValues[2]);
                     });
 
-                Utilities.HandleDatabaseImplException(databaseImplException);
+                CCheckImpl.LogAndThrow(databaseImplException);
 
                 #endregion
 
@@ -1229,7 +1231,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             #endregion
@@ -1238,7 +1240,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public QualificationEntry[] GetQualifications(IPolicy pPolicy)
         {
             #region check arguments
-            CRuntimeUtility.RequireNotNull("pPolicy", pPolicy);
+            CCheckImpl.CheckParamNotNull("pPolicy", pPolicy);
             #endregion
 
             try
@@ -1270,19 +1272,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
         public QualificationEntry[] GetQualifications(IFolder pFolder)
         {
             #region check arguments
-            CRuntimeUtility.RequireNotNull("pFolder", pFolder);
+            CCheckImpl.CheckParamNotNull("pFolder", pFolder);
             #endregion
 
             // The "a.0" folder never has qualification assignments, so an empty array is returned
@@ -1321,19 +1323,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
         public QualificationEntry[] GetQualifications(IObject pObject)
         {
             #region check arguments
-            CRuntimeUtility.RequireNotNull("pObject", pObject);
+            CCheckImpl.CheckParamNotNull("pObject", pObject);
             #endregion
             
             if (pObject.Id.StartsWith("a."))
@@ -1370,12 +1372,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1388,9 +1390,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public bool HasQualification(IPolicy pPolicy, string userName, string qualificationName, AuthorizationQueryOptions options)
         {
             #region check arguments
-            CRuntimeUtility.RequireNotNull("pPolicy", pPolicy);
-            CRuntimeUtility.RequireString("userName", userName, true);
-            CRuntimeUtility.RequireString("qualificationName", qualificationName, true);
+            CCheckImpl.CheckParamNotNull("pPolicy", pPolicy);
+            CCheckImpl.CheckParamNotNull("userName", userName, true);
+            CCheckImpl.CheckParamNotNull("qualificationName", qualificationName, true);
             #endregion
             
             // Looked up even on paths that do not use its id, so an unknown qualification name
@@ -1436,12 +1438,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1454,9 +1456,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public bool HasQualification(IFolder pFolder, string userName, string qualificationName, AuthorizationQueryOptions options)
         {
             #region check arguments
-            CRuntimeUtility.RequireNotNull("pFolder", pFolder);
-            CRuntimeUtility.RequireString("userName", userName, true);
-            CRuntimeUtility.RequireString("qualificationName", qualificationName, true);
+            CCheckImpl.CheckParamNotNull("pFolder", pFolder);
+            CCheckImpl.CheckParamNotNull("userName", userName, true);
+            CCheckImpl.CheckParamNotNull("qualificationName", qualificationName, true);
             #endregion
 
             IQualification sQualification = GetQualificationByName(qualificationName);
@@ -1500,12 +1502,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1522,9 +1524,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public bool HasQualification(IObject pObject, string userName, string qualificationName, AuthorizationQueryOptions options)
         {
             #region check arguments
-            CRuntimeUtility.RequireNotNull("pObject", pObject);
-            CRuntimeUtility.RequireString("userName", userName, true);
-            CRuntimeUtility.RequireString("qualificationName", qualificationName, true);
+            CCheckImpl.CheckParamNotNull("pObject", pObject);
+            CCheckImpl.CheckParamNotNull("userName", userName, true);
+            CCheckImpl.CheckParamNotNull("qualificationName", qualificationName, true);
             #endregion
 
             IQualification sQualification = GetQualificationByName(qualificationName);
@@ -1566,12 +1568,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1579,7 +1581,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             if (!HasQualification(pPolicy, userName, qualificationName))
             {
-                Utilities.ThrowNotQualifiedForPolicy(null, qualificationName, pPolicy.Id);
+                ExceptionHelper.ThrowQualificationError4842(null, qualificationName, pPolicy.Id);
             }
         }
 
@@ -1587,7 +1589,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             if (!HasQualification(pFolder, userName, qualificationName))
             {
-                Utilities.ThrowNotQualifiedForFolder(null, qualificationName, pFolder.Id);
+                ExceptionHelper.ThrowQualificationError4840(null, qualificationName, pFolder.Id);
             }
         }
 
@@ -1595,7 +1597,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             if (!HasQualification(pObject, userName, qualificationName))
             {
-                Utilities.ThrowNotQualifiedForObject(null, qualificationName, pObject.Id);
+                ExceptionHelper.ThrowQualificationError4841(null, qualificationName, pObject.Id);
             }
         }
 
@@ -1614,10 +1616,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                                            string[] aQualificationNames, AuthorizationQueryOptions options)
         {
             #region check arguments
-            CRuntimeUtility.RequireNotNull("pObject", pObject);
-            CRuntimeUtility.RequireString("userName", userName, true);
-            CRuntimeUtility.RequireGenericArray<string>("aQualificationNames", aQualificationNames, true,
-                                                        (qualName, i) => CRuntimeUtility.RequireString(
+            CCheckImpl.CheckParamNotNull("pObject", pObject);
+            CCheckImpl.CheckParamNotNull("userName", userName, true);
+            CCheckImpl.CheckParamNotNull<string>("aQualificationNames", aQualificationNames, true,
+                                                        (qualName, i) => CCheckImpl.CheckParamNotNull(
                                                             "aQualificationNames[i]", qualName, true));
 
             // Each name is resolved to an id up front, so one unknown name throws before the
@@ -1659,12 +1661,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1676,7 +1678,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             if (! HasPolicyQualification(pObject, userName, aQualificationNames) )
             {
                 // The names are joined with "|" only to build the error message.
-                Utilities.ThrowNotQualifiedForObject(null, string.Join("|",aQualificationNames), pObject.Id);
+                ExceptionHelper.ThrowQualificationError4841(null, string.Join("|",aQualificationNames), pObject.Id);
             }
         }
 

@@ -1,3 +1,6 @@
+using RaltaDor.IceNet.CoreImpl.Base;
+using RaltaDor.IceNet.Base.Basics;
+using RaltaDor.IceNet.CoreImpl.Utils;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -6,15 +9,16 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.SqlBridge;
+using RaltaDor.IceNet.Database.SqlBridge;
 using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.ValidationUtility;
+using RaltaDor.IceNet.CoreImpl.Model.Base;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
-    public abstract partial class CRepositoryImpl : CRepositoryBase, IDatabaseRepository, IRepository
+    public abstract partial class aqdjtv : CoreObject, IDatabaseRepository, IRepository
     {
         #region fields
 
@@ -32,28 +36,28 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// Folder returned for the id "a.0". It never enters m_buffFolder, so ResetBuffer neither
         /// clears nor flags it.
         /// </summary>
-        public CFolderImpl m_pFolder0;
+        public aqdjtr m_pFolder0;
         private IDatabase m_database;
-        private SqlBridgeObject m_sqlBridge;
+        private SqlBridgeManager m_sqlBridge;
         private ILicenseInfo m_pLicenseInfo;
-        private CObjectStoreMapping m_objectStoreMapping;
-        private RequestVaultProtocolDelegate m_dRequestVaultProtocol;
+        private PackageDependencyValidator m_objectStoreMapping;
+        private VaultProtocolFactory m_dRequestVaultProtocol;
 
         /// <summary>
         /// Cache of loaded folders by id. Lookups fill it on a miss, NotifyDeleteFolder removes
         /// from it, and ResetBuffer flags its entries and then clears it.
         /// </summary>
-        public Dictionary<string, CFolderImpl> m_buffFolder = new Dictionary<string, CFolderImpl>();
+        public Dictionary<string, aqdjtr> m_buffFolder = new Dictionary<string, aqdjtr>();
         /// <summary>
         /// Cache of loaded objects by id. GetObject(ObjectRecord) is the only place shown that adds
         /// to it.
         /// </summary>
-        public Dictionary<string, CObjectImpl> m_buffObject = new Dictionary<string, CObjectImpl>();
+        public Dictionary<string, aqdjtp> m_buffObject = new Dictionary<string, aqdjtp>();
         /// <summary>
         /// Cache of relationships by id. TryGetRelationship expects InflateRelationship on the rel
         /// type to add the new entry here.
         /// </summary>
-        public Dictionary<string, CRelationshipImpl> m_buffRelationship = new Dictionary<string, CRelationshipImpl>();
+        public Dictionary<string, aqdjtq> m_buffRelationship = new Dictionary<string, aqdjtq>();
         /// <summary>
         /// Profiles, qualifications, policy classes, vaults, number ranges and parties are cached
         /// in lists and searched linearly by id or name. The NotifyLoad methods add an item only
@@ -68,11 +72,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public Dictionary<string, IPolicy> m_buffPolicyById = new Dictionary<string, IPolicy>();
         public Dictionary<string, IPolicy> m_buffPolicyByName = new Dictionary<string, IPolicy>();
-        public List<CVaultImplBase> m_buffVault = new List<CVaultImplBase>();
-        public List<CNumberRangeImplBase> m_buffNumberRange = new List<CNumberRangeImplBase>();
+        public List<IDatabaseVault> m_buffVault = new List<IDatabaseVault>();
+        public List<IDatabaseNumberRange> m_buffNumberRange = new List<IDatabaseNumberRange>();
         public List<IParty> m_buffParty = new List<IParty>();
 
-        private static readonly ILogger s_logger = CLogManager.GetLogger("ic.md");
+        private static readonly ILogger s_logger = qwqhmi.semqkr("ic.md");
 
         #endregion
 
@@ -84,7 +88,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public abstract IPackage GetPackageByName(string name);
         public abstract bool TryGetPackageByName(string name, out IPackage pPackage);
         public abstract IPackage[] GetPackages();
-        public abstract void NotifyDeletePackage(CPackageImpl pPackage);
+        public abstract void NotifyDeletePackage(aqdjti pPackage);
         public abstract void NotifyRenamePackage(IPackage pPackage, string oldName, string newName);
 
         public abstract IAttrType CreateAttrType(string name, string descr, string dispName, AttrValueType valueType, string uom, string rangeSpec, IPackage pPackage);
@@ -93,7 +97,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public abstract IAttrType GetAttrTypeByName(string name);
         public abstract bool TryGetAttrTypeByName(string name, out IAttrType pAttrType);
         public abstract IAttrType[] GetAttrTypes();
-        public abstract void NotifyDeleteAttrType(CAttrTypeImplBase pAttrType);
+        public abstract void NotifyDeleteAttrType(aqdjtj pAttrType);
         public abstract void NotifyRenameAttrType(IAttrType pAttrType, string oldName, string newName);
 
         public abstract IObjType CreateObjType(string name, string dispName, string descr, bool isAbstract, IPackage pPackage);
@@ -103,7 +107,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public abstract IObjType GetObjTypeByName(string name);
         public abstract bool TryGetObjTypeByName(string name, out IObjType pObjType);
         public abstract IObjType[] GetObjTypes();
-        public abstract void NotifyDeleteObjType(CObjTypeImpl pObjType);
+        public abstract void NotifyDeleteObjType(aqdjtm pObjType);
         public abstract void NotifyRenameObjType(IObjType pObjType, string oldName, string newName);
 
         public abstract IRelType CreateRelType(string name, string dispName, string descr, string descrFrom, string descrTo, Cardinality cardFrom, Cardinality cardTo, bool isOrderedFrom, bool isOrderedTo, IPackage pPackage);
@@ -112,27 +116,27 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public abstract IRelType GetRelTypeByName(string name);
         public abstract bool TryGetRelTypeByName(string name, out IRelType pRelType);
         public abstract IRelType[] GetRelTypes();
-        public abstract void NotifyDeleteRelType(CRelTypeImpl pRelType);
+        public abstract void NotifyDeleteRelType(aqdjtn pRelType);
         public abstract void NotifyRenameRelType(IRelType pRelType, string oldName, string newName);
 
-        public abstract CAttrTypeImplBase NotifyLoadAttrType(AttrTypeRecord sRecord);
-        public abstract CObjTypeImpl NotifyLoadObjType(ObjTypeRecord sRecord);
-        public abstract CRelTypeImpl NotifyLoadRelType(RelTypeRecord sRecord);
+        public abstract aqdjtj GetAttrType(AttrTypeRecord sRecord);
+        public abstract aqdjtm GetObjType(ObjTypeRecord sRecord);
+        public abstract aqdjtn GetRelType(RelTypeRecord sRecord);
+        public abstract aqdjtn[] GetRelTypes(IObjType pObjType, RelDirection direction);
+        public abstract IObjType[] GetProperObjTypes(string objTypeId);
         public abstract IObjType[] GetDerivedObjTypes(string objTypeId);
-        public abstract IObjType[] GetBaseObjTypes(string objTypeId);
-        public abstract CRelTypeImpl[] GetRelTypes(IObjType pObjType, RelDirection direction);
 
         public abstract IAttrDef GetObjAttrDefById(string id);
         public abstract bool TryGetObjAttrDefById(string id, out IAttrDef pAttrDef);
         public abstract IRelAttrDef GetRelAttrDefById(string id);
         public abstract bool TryGetRelAttrDefById(string id, out IRelAttrDef pAttrDef);
 
-        public abstract void NotifyDeleteAnnotationObject(CAnnotationObjectImpl pObject);
+        public abstract void NotifyDeleteAnnotationObject(aqdjtp pObject);
         public abstract void ResetMetadata();
         public abstract IPackage[] GetDependentPackages(string packageId);
         public abstract IPackage[] GetRequiredPackages(string packageId);
 
-        public abstract CApcInterface ApcInterface { get; }
+        public abstract aqdjtw ImplRegistry { get; }
 
         public abstract bool IsExtended(IObjType pObjType);
         public abstract void SetExtended(IObjType pObjType, bool isExtended);
@@ -160,7 +164,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// Captures the database, runtime timestamp, SQL bridge, vault protocol factory and license
         /// info. It also creates the fixed folder for "a.0".
         /// </summary>
-        public CRepositoryImpl(IDatabase pDatabase, DateTime runtimeTimeStamp, SqlBridgeObject pSqlBridge, RequestVaultProtocolDelegate dRequestVaultProtocol
+        public aqdjtv(IDatabase pDatabase, DateTime runtimeTimeStamp, SqlBridgeManager pSqlBridge, VaultProtocolFactory dRequestVaultProtocol
                                , ILicenseInfo pLicenseInfo)
         {
             m_databaseId = pDatabase.Id;
@@ -170,7 +174,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             m_dRequestVaultProtocol = dRequestVaultProtocol;
             m_pLicenseInfo = pLicenseInfo;
 
-            m_pFolder0 = new CDatabaseFolderImpl(this);
+            m_pFolder0 = new CAnnFolderImpl(this);
         }
 
         #endregion
@@ -213,11 +217,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 }
                 catch (DatabaseImplException e)
                 {
-                    Utilities.HandleDatabaseImplException(e);
+                    CCheckImpl.LogAndThrow(e);
                 }
                 catch (Exception e)
                 {
-                    throw Utilities.NewIceNetRuntimeException(e);
+                    throw ExceptionHelper.CreateRuntimeError1000(e);
                 }
                 return result;
             }
@@ -225,13 +229,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         /// <summary>
         /// Asks the database for its current time on every access. If the handler returns without
-        /// throwing, CDateTimeUtility.NullValue comes back.
+        /// throwing, DateTimeExtensions.MIN_UTC_VALUE comes back.
         /// </summary>
         public DateTime DatabaseTime
         {
             get
             {
-                DateTime dtResult = CDateTimeUtility.NullValue;
+                DateTime dtResult = DateTimeExtensions.MIN_UTC_VALUE;
                 try
                 {
                     Database.GetCurrentTimestamp(out dtResult);
@@ -242,11 +246,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 }
                 catch (DatabaseImplException e)
                 {
-                    Utilities.HandleDatabaseImplException(e);
+                    CCheckImpl.LogAndThrow(e);
                 }
                 catch (Exception e)
                 {
-                    throw Utilities.NewIceNetRuntimeException(e);
+                    throw ExceptionHelper.CreateRuntimeError1000(e);
                 }
                 return dtResult;
             }
@@ -278,12 +282,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             try
             {
-                // The result is cast to CTransactionContext, so the database must return that
-                // concrete type or the cast throws and the outer catch wraps the
-                // InvalidCastException.
                 ITransactionContext transactionContext = Database.BeginTransaction(isolationLevel);
 
-                ((CTransactionContext)transactionContext).AddPreCommitAction(new VerifyTimestampObserver(Database, m_timestamp));
+                transactionContext.RegisterPreCommitAction(new VerifyTimestampObserver(Database, m_timestamp));
 
                 return transactionContext;
             }
@@ -293,14 +294,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 // Rethrows after the handler in case the handler returns normally, so a failed
                 // begin never returns null.
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -363,7 +364,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     }
                     catch (Exception ex)
                     {
-                       Utilities.HandleErrorInCatch(e, ex.Message, e.Message);
+                       ExceptionHelper.IgnoreException(ex);
                     }
 
                     throw;
@@ -414,12 +415,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // Folders, objects and relationships are flagged pending-deleted before their maps are
             // cleared. Instances callers still hold are then marked rather than left looking live
             // after the cache forgets them.
-            foreach (CFolderImpl pFolder in m_buffFolder.Values)
-                pFolder.SetPendingPersistenceDeleted();
-            foreach (CObjectImpl pObj in m_buffObject.Values)
-                pObj.SetPendingPersistenceDeleted();
-            foreach (CRelationshipImpl pRelationship in m_buffRelationship.Values)
-                pRelationship.SetPendingPersistenceDeleted();
+            foreach (aqdjtr pFolder in m_buffFolder.Values)
+                pFolder.wiwjis();
+            foreach (aqdjtp pObj in m_buffObject.Values)
+                pObj.Invalidate();
+            foreach (aqdjtq pRelationship in m_buffRelationship.Values)
+                pRelationship.ytktxn();
 
             m_buffFolder.Clear();
             m_buffObject.Clear();
@@ -434,19 +435,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// Built lazily on first access from the current IsXpmEnabled value. A later change to that
         /// setting is not picked up because the instance is kept.
         /// </summary>
-        public CObjectStoreMapping ObjectStoreMapping
+        public PackageDependencyValidator Dependencies
         {
             get
             {
                 if (m_objectStoreMapping == null)
                 {
-                    m_objectStoreMapping = new CObjectStoreMapping(this, IsXpmEnabled);
+                    m_objectStoreMapping = new PackageDependencyValidator(this, IsXpmEnabled);
                 }
                 return m_objectStoreMapping;
             }
         }
 
-        public SqlBridgeObject SqlBridge { get { return m_sqlBridge; } }
+        public SqlBridgeManager SqlBridge { get { return m_sqlBridge; } }
 
         #endregion
 
@@ -456,12 +457,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             // Casts straight to the implementation type, so a type object from another
             // implementation throws InvalidCastException here.
-            return ((CObjTypeImpl)pObjType).StorageType;
+            return ((aqdjtm)pObjType).yempfp;
         }
 
         public RelationshipStorageType GetStorageType(IRelType pRelType)
         {
-            return ((CRelTypeImpl)pRelType).XMappingType;
+            return ((aqdjtn)pRelType).rcgyxs;
         }
 
         #endregion
@@ -481,25 +482,25 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             switch (type)
             {
                 case AnnotationTargetType.Package:
-                    result = GetPackageById(id);
+                    result = (IAnnotationTarget)GetPackageById(id);
                     break;
                 case AnnotationTargetType.AttrType:
-                    result = GetAttrTypeById(id);
+                    result = (IAnnotationTarget)GetAttrTypeById(id);
                     break;
                 case AnnotationTargetType.ObjType:
-                    result = GetObjTypeById(id);
+                    result = (IAnnotationTarget)GetObjTypeById(id);
                     break;
                 case AnnotationTargetType.RelType:
-                    result = GetRelTypeById(id);
+                    result = (IAnnotationTarget)GetRelTypeById(id);
                     break;
                 case AnnotationTargetType.ObjAttrDef:
-                    result = GetObjAttrDefById(id);
+                    result = (IAnnotationTarget)GetObjAttrDefById(id);
                     break;
                 case AnnotationTargetType.RelAttrDef:
-                    result = GetRelAttrDefById(id);
+                    result = (IAnnotationTarget)GetRelAttrDefById(id);
                     break;
                 default:
-                    Utilities.ThrowInternalError(null, "CRepositoryImpl.GetAnnotationTarget error: Invalid target type.");
+                    ExceptionHelper.ThrowRuntimeError1001(null, "CRepositoryImpl.GetAnnotationTarget error: Invalid target type.");
                     break;
             }
             return result;
@@ -515,16 +516,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public IObject GetObject(ObjectRecord sObjectRecord)
         {
-            CRuntimeUtility.RequireString("sObjectRecord.ObjId", sObjectRecord.ObjId, true);
+            CCheckImpl.CheckParamNotNull("sObjectRecord.ObjId", sObjectRecord.ObjId, true);
 
             // Change cache (return cached element if existing):
 
-            CObjectImpl pObject = null;
+            aqdjtp pObject = null;
             if (!m_buffObject.TryGetValue(sObjectRecord.ObjId, out pObject))
             {
                 // Cache update (add object to cache):
 
-                pObject = ((CObjTypeImpl)GetObjTypeById(sObjectRecord.TypeId)).GetObject(sObjectRecord);
+                pObject = ((aqdjtm)GetObjTypeById(sObjectRecord.TypeId)).kvktye(sObjectRecord);
                 // The key is the id of the built object, not sRecord.ObjId. TryGetObject reads
                 // m_buffObject[id] right after this call, so the two ids must match or that read
                 // throws KeyNotFoundException.
@@ -539,7 +540,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IObject pObject = null;
             if (!TryGetObject(id, out pObject))
             {
-                Utilities.ThrowObjectNotFound(null, id);
+                ExceptionHelper.ThrowModelError2800(null, id);
             }
             return pObject;
         }
@@ -551,7 +552,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public bool TryGetObject(string id, out IObject pResult)
         {
-            CRuntimeUtility.RequireString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             try
             {
@@ -564,7 +565,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 // Change cache (return cached element if existing):
 
-                CObjectImpl pObject = null;
+                aqdjtp pObject = null;
                 if (!m_buffObject.TryGetValue(id, out pObject))
                 {
                     // Change cache miss --> Database query (and cache update):
@@ -574,9 +575,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                     // Remote ids are read through the SQL bridge and never through the local
                     // database.
-                    if (SqlBridge.IsRemoteId(id))
+                    if (SqlBridge.IsBridgedId(id))
                     {
-                        bExists = SqlBridge.TryGetObjectRecord(this, id, out objectRecord);
+                        bExists = SqlBridge.GetObject(this, id, out objectRecord);
                     }
                     else
                     { 
@@ -604,12 +605,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -637,7 +638,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IObject pObject = null;
             if (!TryGetObjectByKey(key, out pObject))
             {
-                Utilities.ThrowObjectKeyNotFound(null, key);
+                ExceptionHelper.ThrowModelError2801(null, key);
             }
             return pObject;
         }
@@ -648,7 +649,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public bool TryGetObjectByKey(string key, out IObject pResult)
         {
-            CRuntimeUtility.RequireString("key", key, true);
+            CCheckImpl.CheckParamNotNull("key", key, true);
 
             try
             {
@@ -674,12 +675,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
         
@@ -702,7 +703,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <summary>
         /// Removes the object only from the cache; the database is not touched here.
         /// </summary>
-        public void NotifyDeleteObject(CObjectImpl pObject)
+        public void NotifyDeleteObject(aqdjtp pObject)
         {
             m_buffObject.Remove(((IObject)pObject).Id);
         }
@@ -716,7 +717,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IRelationship pRelationship = null;
             if (!TryGetRelationship(id, out pRelationship))
             {
-                Utilities.ThrowRelationshipNotFound(null, id);
+                ExceptionHelper.ThrowModelError2900(null, id);
             }
             return pRelationship;
         }
@@ -726,12 +727,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public bool TryGetRelationship(string id, out IRelationship pResult)
         {
-            CRuntimeUtility.RequireString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
             try
             {
                 // Change cache (return cached element if existing):
 
-                CRelationshipImpl pRelationship = null;
+                aqdjtq pRelationship = null;
                 if (!m_buffRelationship.TryGetValue(id, out pRelationship))
                 {
                     // Change cache miss --> Database query (and cache update):
@@ -745,9 +746,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     {
                         Database.RelationshipGetDetails_Xpm(id, out bExists, out relationshipRecord);
                     }
-                    else if (SqlBridge.IsRemoteId(id))
+                    else if (SqlBridge.IsBridgedId(id))
                     {
-                        bExists = SqlBridge.TryGetRelationshipRecord(this, id, out relationshipRecord);
+                        bExists = SqlBridge.GetRelationship(this, id, out relationshipRecord);
                     }
                     else
                     {
@@ -759,7 +760,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     {
                         //GetRelationship caches the element into the change cache.
 
-                        ((CRelTypeImpl)GetRelTypeById(relationshipRecord.RelTypeId)).InflateRelationship(relationshipRecord);
+                        ((aqdjtn)GetRelTypeById(relationshipRecord.RelTypeId)).ywyqgy(relationshipRecord);
                         // Relies on InflateRelationship having cached the relationship under this
                         // id. If it did not, the indexer throws KeyNotFoundException.
                         pRelationship = m_buffRelationship[id];
@@ -775,16 +776,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
-        public void NotifyDeleteRelationship(CRelationshipImpl pRelationship)
+        public void NotifyDeleteRelationship(aqdjtq pRelationship)
         {
             m_buffRelationship.Remove(pRelationship.Id);
         }
@@ -811,14 +812,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IFolder pFolder = null;
             if (!TryGetFolder(id, out pFolder))
             {
-                Utilities.ThrowFolderNotFound(null, id);
+                ExceptionHelper.ThrowModelError2700(null, id);
             }
             return pFolder;
         }
 
         public bool TryGetFolder(string id, out IFolder pResult)
         {
-            CRuntimeUtility.RequireString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             // "a.0" is handled before the cache and database are tried and always resolves to
             // m_pFolder0.
@@ -834,7 +835,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // Change cache (return cached element if existing):
 
-                CFolderImpl pFolder = null;
+                aqdjtr pFolder = null;
                 if (!m_buffFolder.TryGetValue(id, out pFolder))
                 {
                     // Change cache miss --> Database query (and cache update):
@@ -860,12 +861,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -874,14 +875,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IFolder pFolder = null;
             if (!TryGetFolderByKey(key, out pFolder))
             {
-                Utilities.ThrowFolderKeyNotFound(null, key);
+                ExceptionHelper.ThrowModelError2701(null, key);
             }
             return pFolder;
         }
 
         public bool TryGetFolderByKey(string key, out IFolder pResult)
         {
-            CRuntimeUtility.RequireString("key", key, true);
+            CCheckImpl.CheckParamNotNull("key", key, true);
 
             try
             {
@@ -907,12 +908,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -920,11 +921,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// Builds a persistent folder only when its id is not cached. If it is cached, the existing
         /// instance comes back and the record's fields are ignored.
         /// </summary>
-        public CFolderImpl NotifyLoadFolder(FolderRecord sRecord)
+        public aqdjtr NotifyLoadFolder(FolderRecord sRecord)
         {
             if (!m_buffFolder.ContainsKey(sRecord.Id))
             {
-                CPersistentFolderImpl pFolder = new CPersistentFolderImpl(
+                aqdjsf pFolder = new aqdjsf(
                     this, sRecord.Id, sRecord.Name, sRecord.Description,
                     sRecord.CreatedBy, sRecord.CreatedOn,
                     sRecord.ChangedBy, sRecord.ChangedOn);
@@ -938,17 +939,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// A null parent means the folder is created under the root folder. The new folder is then
         /// read back by id, which also caches it.
         /// </summary>
-        public CFolderImpl NotifyCreateFolder(CFolderImpl pParentFolder, string name, string descr)
+        public aqdjtr NotifyCreateFolder(aqdjtr pParentFolder, string name, string descr)
         {
             string pFolderParentId = (pParentFolder == null ? RootFolder.Id : pParentFolder.Id);
             string newFolderId;
 
             Database.FolderCreate(pFolderParentId, name, descr, out newFolderId);
 
-            return (CFolderImpl)GetFolder(newFolderId);
+            return (aqdjtr)GetFolder(newFolderId);
         }
 
-        public void NotifyDeleteFolder(CFolderImpl pFolder)
+        public void NotifyDeleteFolder(aqdjtr pFolder)
         {
             m_buffFolder.Remove(pFolder.Id);
         }
@@ -966,17 +967,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
-            CRuntimeUtility.RequireString("description", description, false);
-            CRuntimeUtility.RequireStringLength("name", name, CoreAdmUtilities.MAXLEN_NAME);
-            CRuntimeUtility.RequireStringLength("description", description, CoreAdmUtilities.MAXLEN_DESCR);
-            CRuntimeUtility.RequireNoInvalidCharacters("name", name);
-            CRuntimeUtility.RequireNoInvalidCharacters("description", description);
-            Utilities.CheckIceNetNamespace("name", name);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamHasValidChars("name", name);
 
             if (name.StartsWith("System."))
             {
-                Utilities.ThrowProfileNameReserved(null, name);
+                ExceptionHelper.ThrowDatabaseError4203(null, name);
             }
 
             #endregion
@@ -984,7 +985,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             #region verify and log calling user
 
             // The log entry is written before the create, so a failed create still leaves it.
-            LoggingLegacy.LogWarning(
+            SecurityUtils.LogWarnFormat(
                     "SEC-1200: User [Name={0}] is creating profile [Name={1}].",
                     UpdateContext.UserName, name);
 
@@ -1005,15 +1006,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 DatabaseImplException sDatabaseImplException = e;
                 // A duplicate-name error becomes ProfileAlreadyExists. Any other database error
                 // goes to the generic handler.
-                Utilities.DatabaseImplExceptionSwitch(sDatabaseImplException,
-                                                      DatabaseImplErrorCode.ERR_DATABASE_IMPL_SYSAUTH_ALREADY_EXISTS,
-                                                      () => { Utilities.ThrowProfileAlreadyExists(sDatabaseImplException, name); });
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.CheckException(sDatabaseImplException,
+                                                      DatabaseImplErrorCode.ProfileAlreadyExists,
+                                                      () => { ExceptionHelper.ThrowDatabaseError4202(sDatabaseImplException, name); });
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             #endregion
@@ -1048,12 +1049,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1062,7 +1063,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IProfile pResult;
             if (!TryGetProfileById(id, out pResult))
             {
-                Utilities.ThrowProfileNotFound(null, id);
+                ExceptionHelper.ThrowDatabaseError4200(null, id);
             }
             return pResult;
         }
@@ -1074,7 +1075,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             #endregion
 
@@ -1111,12 +1112,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1125,7 +1126,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IProfile pResult;
             if (!TryGetProfileByName(name, out pResult))
             {
-                Utilities.ThrowProfileNameNotFound(null, name);
+                ExceptionHelper.ThrowDatabaseError4201(null, name);
             }
             return pResult;
         }
@@ -1134,7 +1135,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
+            CCheckImpl.CheckParamNotNull("name", name, true);
 
             #endregion
 
@@ -1171,12 +1172,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1189,7 +1190,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IProfile pResult = m_buffProfile.Find(profile => profile.Id == sSysAuthItemRecord.Id);
             if (pResult == null)
             {
-                pResult = new CProfileImpl(this, sSysAuthItemRecord.Id, sSysAuthItemRecord.Name, sSysAuthItemRecord.Description);
+                pResult = new ProfileImpl(this, sSysAuthItemRecord.Id, sSysAuthItemRecord.Name, sSysAuthItemRecord.Description);
 
                 #region cache new element
 
@@ -1223,7 +1224,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             if (result == null)
             {
-                Utilities.ThrowVaultProtocolNotFound(null, vaultName);
+                ExceptionHelper.ThrowDatabaseError4506(null, vaultName);
             }
 
             return result;
@@ -1233,22 +1234,22 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
-            CRuntimeUtility.RequireString("displayName", displayName, true);
-            CRuntimeUtility.RequireString("description", description, false);
-            CRuntimeUtility.RequireStringLength("name", name, CoreAdmUtilities.MAXLEN_NAME);
-            CRuntimeUtility.RequireStringLength("displayName", displayName, CoreAdmUtilities.MAXLEN_DISPNAME);
-            CRuntimeUtility.RequireStringLength("description", description, CoreAdmUtilities.MAXLEN_DESCR);
-            CRuntimeUtility.RequireNoInvalidCharacters("name", name);
-            CRuntimeUtility.RequireNoInvalidCharacters("displayName", displayName);
-            CRuntimeUtility.RequireNoInvalidCharacters("description", description);
-            Utilities.CheckIceNetNamespace("name", name);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("displayName", displayName, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("displayName", displayName, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("displayName", displayName);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamHasValidChars("name", name);
 
             // Crypto vaults need the "IceNet.CryptoVault" extension, which is checked before
             // anything is written.
             if (vaultType == VaultType.CryptoVault)
             {
-                Utilities.RequireExtension(this, "IceNet.CryptoVault");
+                ExceptionHelper.CheckFeatureLicensed(this, "IceNet.CryptoVault");
             }
 
             #endregion
@@ -1260,7 +1261,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 // Logged after the create succeeds, with the new id, unlike the security warnings
                 // that are logged before the action.
-                LoggingLegacy.LogInfo("DCL-1000: Vault [ID={0}, Name={1}]: created by user [Name={2}].", id, name, UpdateContext.UserName);
+                SecurityUtils.LogInfoFormat("DCL-1000: Vault [ID={0}, Name={1}]: created by user [Name={2}].", id, name, UpdateContext.UserName);
 
                 return GetVaultByName(name);
             }
@@ -1271,15 +1272,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException e)
             {
                 DatabaseImplException sDatabaseImplException = e;
-                Utilities.DatabaseImplExceptionSwitch(sDatabaseImplException,
-                                                      DatabaseImplErrorCode.ERR_DATABASE_IMPL_VAULT_ALREADY_EXISTS,
-                                                      () => { Utilities.ThrowVaultAlreadyExists(sDatabaseImplException, name); });
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.CheckException(sDatabaseImplException,
+                                                      DatabaseImplErrorCode.VaultAlreadyExists,
+                                                      () => { ExceptionHelper.ThrowDatabaseError4502(sDatabaseImplException, name); });
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1288,7 +1289,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IVault pResult;
             if (!TryGetVaultById(id, out pResult))
             {
-                Utilities.ThrowVaultNotFound(null, id);
+                ExceptionHelper.ThrowDatabaseError4500(null, id);
             }
             return pResult;
         }
@@ -1297,7 +1298,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             #endregion
 
@@ -1334,12 +1335,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1348,7 +1349,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IVault pResult;
             if (!TryGetVaultByName(name, out pResult))
             {
-                Utilities.ThrowVaultNameNotFound(null, name);
+                ExceptionHelper.ThrowDatabaseError4501(null, name);
             }
             return pResult;
         }
@@ -1357,7 +1358,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
+            CCheckImpl.CheckParamNotNull("name", name, true);
 
             #endregion
 
@@ -1394,12 +1395,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1426,12 +1427,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1441,7 +1442,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         private IVault NotifyLoadVault(VaultRecord sVault)
         {
-            CVaultImplBase result = m_buffVault.Find(vault => vault.Id == sVault.Id);
+            IDatabaseVault result = m_buffVault.Find(vault => vault.Id == sVault.Id);
 
             if (result == null)
             {
@@ -1456,7 +1457,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             return result;
         }
 
-        public void NotifyDeleteVault(CVaultImplBase pVault)
+        public void NotifyDeleteVault(IDatabaseVault pVault)
         {
             m_buffVault.Remove(pVault);
         }
@@ -1473,16 +1474,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
-            CRuntimeUtility.RequireString("displayName", displayName, true);
-            CRuntimeUtility.RequireString("description", description, false);
-            CRuntimeUtility.RequireStringLength("name", name, CoreAdmUtilities.MAXLEN_NAME);
-            CRuntimeUtility.RequireStringLength("displayName", displayName, CoreAdmUtilities.MAXLEN_DISPNAME);
-            CRuntimeUtility.RequireStringLength("description", description, CoreAdmUtilities.MAXLEN_DESCR);
-            CRuntimeUtility.RequireNoInvalidCharacters("name", name);
-            CRuntimeUtility.RequireNoInvalidCharacters("displayName", displayName);
-            CRuntimeUtility.RequireNoInvalidCharacters("description", description);
-            Utilities.CheckIceNetNamespace("name", name);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("displayName", displayName, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("displayName", displayName, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("displayName", displayName);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamHasValidChars("name", name);
 
             #endregion
 
@@ -1493,7 +1494,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 string id;
                 Database.NumberRangeCreate(name, displayName, description, minValue, maxValue, out id);
 
-                LoggingLegacy.LogInfo("DCL-1000: NumberRange [ID={0}, Name={1}]: created by user [Name={2}].", id, name, UpdateContext.UserName);
+                SecurityUtils.LogInfoFormat("DCL-1000: NumberRange [ID={0}, Name={1}]: created by user [Name={2}].", id, name, UpdateContext.UserName);
 
                 return GetNumberRangeByName(name);
 
@@ -1506,15 +1507,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException e)
             {
                 DatabaseImplException sDatabaseImplException = e;
-                Utilities.DatabaseImplExceptionSwitch(sDatabaseImplException,
-                                                      DatabaseImplErrorCode.ERR_DATABASE_IMPL_NUMBERRANGE_ALREADY_EXISTS,
-                                                      () => { Utilities.ThrowNumberRangeAlreadyExists(sDatabaseImplException, name); });
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.CheckException(sDatabaseImplException,
+                                                      DatabaseImplErrorCode.NumberRangeAlreadyExists,
+                                                      () => { ExceptionHelper.ThrowModelError3202(sDatabaseImplException, name); });
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1523,7 +1524,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             INumberRange pResult;
             if (!TryGetNumberRangeById(id, out pResult))
             {
-                Utilities.ThrowNumberRangeNotFound(null, id);
+                ExceptionHelper.ThrowModelError3200(null, id);
             }
             return pResult;
         }
@@ -1532,7 +1533,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             #endregion
 
@@ -1569,12 +1570,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1583,7 +1584,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             INumberRange pResult;
             if (!TryGetNumberRangeByName(name, out pResult))
             {
-                Utilities.ThrowNumberRangeNameNotFound(null, name);
+                ExceptionHelper.ThrowModelError3201(null, name);
             }
             return pResult;
         }
@@ -1592,7 +1593,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
+            CCheckImpl.CheckParamNotNull("name", name, true);
 
             #endregion
 
@@ -1629,12 +1630,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1661,12 +1662,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1676,11 +1677,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         private INumberRange NotifyLoadNumberRange(NumberRangeRecord sNumberRange)
         {
-            CNumberRangeImplBase result = m_buffNumberRange.Find(numberRange => numberRange.Id == sNumberRange.Id);
+            IDatabaseNumberRange result = m_buffNumberRange.Find(numberRange => numberRange.Id == sNumberRange.Id);
 
             if (result == null)
             {
-                result = new CNumberRangeImpl(this, sNumberRange.Id, sNumberRange.Name, sNumberRange.DisplayName, sNumberRange.Description, sNumberRange.MinValue, sNumberRange.MaxValue);
+                result = new DbNumberRange(this, sNumberRange.Id, sNumberRange.Name, sNumberRange.DisplayName, sNumberRange.Description, sNumberRange.MinValue, sNumberRange.MaxValue);
 
                 #region cache new element
 
@@ -1691,7 +1692,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             return result;
         }
 
-        public void NotifyDeleteNumberRange(CNumberRangeImplBase pNumberRange)
+        public void NotifyDeleteNumberRange(IDatabaseNumberRange pNumberRange)
         {
             m_buffNumberRange.Remove(pNumberRange);
         }
@@ -1716,7 +1717,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             if (password != null)
             {
-                CCryptography.GenerateSaltedPasswordHash(password, out sPasswordHash1, out sPasswordSalt1);
+                SecurityUtils.SetPasswordHash(password, out sPasswordHash1, out sPasswordSalt1);
             }
 
             return CreateUser(name, description, externalId, sPasswordHash1, sPasswordSalt1, isInactive);
@@ -1735,18 +1736,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
-            CRuntimeUtility.RequireString("description", description, false);
-            CRuntimeUtility.RequireString("externalId", externalId, false);
-            CRuntimeUtility.RequireString("passwordHash", passwordHash, false);
-            CRuntimeUtility.RequireString("passwordSalt", passwordSalt, false);
-            CRuntimeUtility.RequireStringLength("name", name, CoreAdmUtilities.MAXLEN_NAME);
-            CRuntimeUtility.RequireStringLength("description", description, CoreAdmUtilities.MAXLEN_DESCR);
-            CRuntimeUtility.RequireStringLength("externalId", externalId, 256);
-            CRuntimeUtility.RequireNoInvalidCharacters("name", name);
-            CRuntimeUtility.RequireNoInvalidCharacters("description", description);
-            CRuntimeUtility.RequireNoInvalidCharacters("externalId", externalId);
-            Utilities.CheckDatabaseObjectName(name);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
+            CCheckImpl.CheckParamNotNull("externalId", externalId, false);
+            CCheckImpl.CheckParamNotNull("passwordHash", passwordHash, false);
+            CCheckImpl.CheckParamNotNull("passwordSalt", passwordSalt, false);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamNotTooLong("externalId", externalId, 256);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamHasValidChars("externalId", externalId);
+            CCheckImpl.CheckParamHasValidChars("name", name);
 
             #endregion
 
@@ -1808,13 +1809,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     // exactly is allowed.
                     if (LicenseInfo.LicensedUsersCount < activeUsers + addInactiveUser)
                     {
-                        Utilities.TrapExceededLicensedUsers(null, LicenseInfo.LicensedUsersCount, activeUsers + addInactiveUser);
+                        ExceptionHelper.ThrowLicenseError1120(null, LicenseInfo.LicensedUsersCount, activeUsers + addInactiveUser);
                     }
                 }
 
                 #endregion
 
-                LoggingLegacy.LogWarning(
+                SecurityUtils.LogWarnFormat(
                     "SEC-1100: User [Name={0}] is creating user [Name={1}] [IsInactive={2}].",
                     UpdateContext.UserName, name, isInactive);
 
@@ -1825,7 +1826,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                                              description, externalId, passwordHash, passwordSalt, isInactive,
                                              out sPartyId);
 
-                // The cast assumes the new party is a user; NotifyLoadParty builds CUserPartyImpl
+                // The cast assumes the new party is a user; NotifyLoadParty builds User
                 // for PartyType.User.
                 pResult = (IUser)GetPartyById(sPartyId);
 
@@ -1843,22 +1844,22 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // The duplicate-name error uses the first internal error value to raise
                 // ThrowPartyNotFound. The duplicate external-id error raises PartyAlreadyExists
                 // with the requested name.
-                Utilities.DatabaseImplExceptionSwitch(sDatabaseImplException,
-                                                      DatabaseImplErrorCode.ERR_DATABASE_IMPL_USERMGMT_PARTY_ALREADY_EXISTS_NAME,
-                                                      () => { Utilities.ThrowPartyNotFound(sDatabaseImplException, sDatabaseImplException.InternalErrorValues[0]); });
-                Utilities.DatabaseImplExceptionSwitch(sDatabaseImplException,
-                                                      DatabaseImplErrorCode.ERR_DATABASE_IMPL_USERMGMT_PARTY_ALREADY_EXISTS_EXTERNALID,
-                                                      () => { Utilities.ThrowPartyAlreadyExists(sDatabaseImplException, name); });
+                CCheckImpl.CheckException(sDatabaseImplException,
+                                                      DatabaseImplErrorCode.PartyIdNotFound,
+                                                      () => { ExceptionHelper.ThrowDatabaseError4300(sDatabaseImplException, sDatabaseImplException.InternalErrorValues[0]); });
+                CCheckImpl.CheckException(sDatabaseImplException,
+                                                      DatabaseImplErrorCode.PartyAlreadyExists,
+                                                      () => { ExceptionHelper.ThrowDatabaseError4302(sDatabaseImplException, name); });
 
                 // Unlike the other catch blocks here there is no rethrow. If the handler returns
                 // normally, the method returns the still-null pResult.
-                Utilities.HandleDatabaseImplException(sDatabaseImplException);
+                CCheckImpl.LogAndThrow(sDatabaseImplException);
 
                 #endregion
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             #region Verified, returning IUser
@@ -1881,22 +1882,22 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
-            CRuntimeUtility.RequireString("description", description, false);
-            CRuntimeUtility.RequireString("externalId", externalId, false);
-            CRuntimeUtility.RequireStringLength("name", name, CoreAdmUtilities.MAXLEN_NAME);
-            CRuntimeUtility.RequireStringLength("description", description, CoreAdmUtilities.MAXLEN_DESCR);
-            CRuntimeUtility.RequireStringLength("externalId", externalId, 256);
-            CRuntimeUtility.RequireNoInvalidCharacters("name", name);
-            CRuntimeUtility.RequireNoInvalidCharacters("description", description);
-            CRuntimeUtility.RequireNoInvalidCharacters("externalId", externalId);
-            Utilities.CheckDatabaseObjectName(name);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
+            CCheckImpl.CheckParamNotNull("externalId", externalId, false);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamNotTooLong("externalId", externalId, 256);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamHasValidChars("externalId", externalId);
+            CCheckImpl.CheckParamHasValidChars("name", name);
 
             #endregion
 
             IGroup pResult = null;
 
-            LoggingLegacy.LogWarning(
+            SecurityUtils.LogWarnFormat(
               "SEC-1101: User [Name={0}] is creating group [Name={1}].",
               UpdateContext.UserName, name);
 
@@ -1922,20 +1923,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 #region handle exception
 
                 DatabaseImplException sDatabaseImplException = e;
-                Utilities.DatabaseImplExceptionSwitch(sDatabaseImplException,
-                                                      DatabaseImplErrorCode.ERR_DATABASE_IMPL_USERMGMT_PARTY_ALREADY_EXISTS_NAME,
-                                                      () => { Utilities.ThrowPartyNotFound(sDatabaseImplException, sDatabaseImplException.InternalErrorValues[0]); });
-                Utilities.DatabaseImplExceptionSwitch(sDatabaseImplException,
-                                                      DatabaseImplErrorCode.ERR_DATABASE_IMPL_USERMGMT_PARTY_ALREADY_EXISTS_EXTERNALID,
-                                                      () => { Utilities.ThrowPartyAlreadyExists(sDatabaseImplException, name); });
+                CCheckImpl.CheckException(sDatabaseImplException,
+                                                      DatabaseImplErrorCode.PartyIdNotFound,
+                                                      () => { ExceptionHelper.ThrowDatabaseError4300(sDatabaseImplException, sDatabaseImplException.InternalErrorValues[0]); });
+                CCheckImpl.CheckException(sDatabaseImplException,
+                                                      DatabaseImplErrorCode.PartyAlreadyExists,
+                                                      () => { ExceptionHelper.ThrowDatabaseError4302(sDatabaseImplException, name); });
 
-                Utilities.HandleDatabaseImplException(sDatabaseImplException);
+                CCheckImpl.LogAndThrow(sDatabaseImplException);
 
                 #endregion
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             #region Verified, returning IGroup
@@ -1954,22 +1955,22 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
-            CRuntimeUtility.RequireString("description", description, false);
-            CRuntimeUtility.RequireString("externalId", externalId, false);
-            CRuntimeUtility.RequireStringLength("name", name, CoreAdmUtilities.MAXLEN_NAME);
-            CRuntimeUtility.RequireStringLength("description", description, CoreAdmUtilities.MAXLEN_DESCR);
-            CRuntimeUtility.RequireStringLength("externalId", externalId, 256);
-            CRuntimeUtility.RequireNoInvalidCharacters("name", name);
-            CRuntimeUtility.RequireNoInvalidCharacters("description", description);
-            CRuntimeUtility.RequireNoInvalidCharacters("externalId", externalId);
-            Utilities.CheckDatabaseObjectName(name);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
+            CCheckImpl.CheckParamNotNull("externalId", externalId, false);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamNotTooLong("externalId", externalId, 256);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamHasValidChars("externalId", externalId);
+            CCheckImpl.CheckParamHasValidChars("name", name);
 
             #endregion
 
             IRole pResult = null;
 
-            LoggingLegacy.LogWarning(
+            SecurityUtils.LogWarnFormat(
                 "SEC-1102: User [Name={0}] is creating role [Name={1}].",
               UpdateContext.UserName, name);
 
@@ -1994,20 +1995,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 #region handle exception
 
                 DatabaseImplException sDatabaseImplException = e;
-                Utilities.DatabaseImplExceptionSwitch(sDatabaseImplException,
-                                                      DatabaseImplErrorCode.ERR_DATABASE_IMPL_USERMGMT_PARTY_ALREADY_EXISTS_NAME,
-                                                      () => { Utilities.ThrowPartyNotFound(sDatabaseImplException, sDatabaseImplException.InternalErrorValues[0]); });
-                Utilities.DatabaseImplExceptionSwitch(sDatabaseImplException,
-                                                      DatabaseImplErrorCode.ERR_DATABASE_IMPL_USERMGMT_PARTY_ALREADY_EXISTS_EXTERNALID,
-                                                      () => { Utilities.ThrowPartyAlreadyExists(sDatabaseImplException, name); });
+                CCheckImpl.CheckException(sDatabaseImplException,
+                                                      DatabaseImplErrorCode.PartyIdNotFound,
+                                                      () => { ExceptionHelper.ThrowDatabaseError4300(sDatabaseImplException, sDatabaseImplException.InternalErrorValues[0]); });
+                CCheckImpl.CheckException(sDatabaseImplException,
+                                                      DatabaseImplErrorCode.PartyAlreadyExists,
+                                                      () => { ExceptionHelper.ThrowDatabaseError4302(sDatabaseImplException, name); });
 
-                Utilities.HandleDatabaseImplException(sDatabaseImplException);
+                CCheckImpl.LogAndThrow(sDatabaseImplException);
 
                 #endregion
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             #region Verified, returning IRole
@@ -2024,7 +2025,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IParty pResult;
             if (!TryGetPartyById(id, out pResult))
             {
-                Utilities.ThrowPartyNotFound(null, id);
+                ExceptionHelper.ThrowDatabaseError4300(null, id);
             }
             return pResult;
         }
@@ -2033,7 +2034,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("id", id, true);
+            CCheckImpl.CheckParamNotNull("id", id, true);
 
             #endregion
 
@@ -2070,12 +2071,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -2084,7 +2085,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IParty pResult;
             if (!TryGetPartyByName(name, out pResult))
             {
-                Utilities.ThrowPartyNameNotFound(null, name);
+                ExceptionHelper.ThrowDatabaseError4301(null, name);
             }
             return pResult;
         }
@@ -2093,7 +2094,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("name", name, true);
+            CCheckImpl.CheckParamNotNull("name", name, true);
 
             #endregion
 
@@ -2130,12 +2131,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -2162,12 +2163,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -2179,7 +2180,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IUser pResult;
             if (!TryGetUserById(id, out pResult))
             {
-                Utilities.ThrowUserNotFound(null, id);
+                ExceptionHelper.ThrowDatabaseError4320(null, id);
             }
             return pResult;
         }
@@ -2200,7 +2201,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IUser pResult;
             if (!TryGetUserByName(name, out pResult))
             {
-                Utilities.ThrowUserNameNotFound(null, name);
+                ExceptionHelper.ThrowDatabaseError4321(null, name);
             }
             return pResult;
         }
@@ -2241,12 +2242,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -2258,7 +2259,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             ITeam pResult;
             if (!TryGetTeamById(id, out pResult))
             {
-                Utilities.ThrowTeamNotFound(null, id);
+                ExceptionHelper.ThrowDatabaseError4322(null, id);
             }
             return pResult;
         }
@@ -2281,7 +2282,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             ITeam pResult;
             if (!TryGetTeamByName(name, out pResult))
             {
-                Utilities.ThrowTeamNameNotFound(null, name);
+                ExceptionHelper.ThrowDatabaseError4323(null, name);
             }
             return pResult;
         }
@@ -2320,12 +2321,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -2337,7 +2338,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IRole result;
             if (!TryGetRoleById(id, out result))
             {
-                Utilities.ThrowRoleNotFound(null, id);
+                ExceptionHelper.ThrowDatabaseError4326(null, id);
             }
             return result;
         }
@@ -2358,7 +2359,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IRole result;
             if (!TryGetRoleByName(name, out result))
             {
-                Utilities.ThrowRoleNameNotFound(null, name);
+                ExceptionHelper.ThrowDatabaseError4327(null, name);
             }
             return result;
         }
@@ -2397,12 +2398,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -2414,7 +2415,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IGroup pResult;
             if (!TryGetGroupById(id, out pResult))
             {
-                Utilities.ThrowGroupNotFound(null, id);
+                ExceptionHelper.ThrowDatabaseError4324(null, id);
             }
             return pResult;
         }
@@ -2435,7 +2436,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IGroup pResult;
             if (!TryGetGroupByName(name, out pResult))
             {
-                Utilities.ThrowGroupNameNotFound(null, name);
+                ExceptionHelper.ThrowDatabaseError4325(null, name);
             }
             return pResult;
         }
@@ -2474,12 +2475,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -2498,21 +2499,21 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 if (sParty.PartyType == PartyType.User)
                 {
-                    result = new CUserPartyImpl(this, sParty.Id, sParty.Name, sParty.Description, sParty.ExternalId, sParty.PasswordHash, sParty.PasswordSalt, sParty.IsInactive, sParty.LastActiveOn, sParty.CreatedBy, sParty.CreatedOn, sParty.ChangedBy, sParty.ChangedOn);
+                    result = new User(this, sParty.Id, sParty.Name, sParty.Description, sParty.ExternalId, sParty.PasswordHash, sParty.PasswordSalt, sParty.IsInactive, sParty.LastActiveOn, sParty.CreatedBy, sParty.CreatedOn, sParty.ChangedBy, sParty.ChangedOn);
                 }
                 else if (sParty.PartyType == PartyType.Role)
                 {
-                    result = new CRolePartyImpl(this, sParty.Id, sParty.Name, sParty.Description, sParty.ExternalId, sParty.IsInactive, sParty.LastActiveOn, sParty.CreatedBy, sParty.CreatedOn, sParty.ChangedBy, sParty.ChangedOn);
+                    result = new DatabaseRole(this, sParty.Id, sParty.Name, sParty.Description, sParty.ExternalId, sParty.IsInactive, sParty.LastActiveOn, sParty.CreatedBy, sParty.CreatedOn, sParty.ChangedBy, sParty.ChangedOn);
                 }
                 else if (sParty.PartyType == PartyType.Group)
                 {
-                    result = new CGroupPartyImpl(this, sParty.Id, sParty.Name, sParty.Description, sParty.ExternalId, sParty.IsInactive, sParty.LastActiveOn, sParty.CreatedBy, sParty.CreatedOn, sParty.ChangedBy, sParty.ChangedOn);
+                    result = new DatabaseGroup(this, sParty.Id, sParty.Name, sParty.Description, sParty.ExternalId, sParty.IsInactive, sParty.LastActiveOn, sParty.CreatedBy, sParty.CreatedOn, sParty.ChangedBy, sParty.ChangedOn);
                 }
                 else
                 {
                     // Any other party type raises an internal error before anything is added to
                     // the cache.
-                    Utilities.ThrowInternalError(null, "Wrong PartyRecord.PartyType value.");
+                    ExceptionHelper.ThrowRuntimeError1001(null, "Wrong PartyRecord.PartyType value.");
                 }
                 
                 #region cache new element
@@ -2546,12 +2547,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -2570,7 +2571,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public void AddFavorite(string userName, IObject pObject, string description)
         {
-            if (pObject.Id.StartsWith("a.")) { Utilities.ThrowDatabaseObjectNotSupported(null, Utilities.GetDatabaseId()); }
+            if (pObject.Id.StartsWith("a.")) { IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
             Database.FavoriteAdd(userName, pObject.Id, description);
         }
 
@@ -2583,31 +2584,31 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             // Only the "a.0" folder is refused, and the folder check compares the exact id rather
             // than the prefix.
-            if (pFolder.Id == "a.0") { Utilities.ThrowDatabaseObjectNotSupported(null, Utilities.GetDatabaseId()); }
+            if (pFolder.Id == "a.0") { IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
             Database.FavoriteFolderAdd(userName, pFolder.Id, description);
         }
 
         public void SetFavoriteDescription(string userName, IObject pObject, string description)
         {
-            if (pObject.Id.StartsWith("a.")) { Utilities.ThrowDatabaseObjectNotSupported(null, Utilities.GetDatabaseId()); }
+            if (pObject.Id.StartsWith("a.")) { IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
             Database.FavoriteSetDescription(userName, pObject.Id, description);
         }
 
         public void SetFavoriteDescription(string userName, IFolder pFolder, string description)
         {
-            if (pFolder.Id == "a.0") { Utilities.ThrowDatabaseObjectNotSupported(null, Utilities.GetDatabaseId()); }
+            if (pFolder.Id == "a.0") { IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
             Database.FavoriteFolderSetDescription(userName, pFolder.Id, description);
         }
 
         public void DeleteFavorite(string userName, IObject pObject)
         {
-            if (pObject.Id.StartsWith("a.")) { Utilities.ThrowDatabaseObjectNotSupported(null, Utilities.GetDatabaseId()); }
+            if (pObject.Id.StartsWith("a.")) { IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
             Database.FavoriteDelete(userName, pObject.Id);
         }
 
         public void DeleteFavorite(string userName, IFolder pFolder)
         {
-            if (pFolder.Id == "a.0") { Utilities.ThrowDatabaseObjectNotSupported(null, Utilities.GetDatabaseId()); }
+            if (pFolder.Id == "a.0") { IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
             Database.FavoriteFolderDelete(userName, pFolder.Id);
         }
 
@@ -2660,7 +2661,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             FileContent result;
             if (!TryGetFileContentByUuid(uuid, out result))
             {
-                Utilities.ThrowFileContentNotFound(null, uuid);
+                ExceptionHelper.ThrowModelError3101(null, uuid);
             }
             return result;
         }
@@ -2672,7 +2673,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public bool TryGetFileContentByUuid(string uuid, out FileContent sResult)
         {
             #region check arguments
-            CRuntimeUtility.RequireString("uuid", uuid, true);
+            CCheckImpl.CheckParamNotNull("uuid", uuid, true);
             #endregion
 
             try
@@ -2709,12 +2710,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -2736,29 +2737,29 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public FileContent[] GetFileContentList(
             FileContentFilter filter, string vaultName, DateTime changedBefore, DateTime changedAfter, string uuidParameter, string hashParameter, int maxResults)
         {
-            if (filter.HasFlag(FileContentFilter.GetByVaultMask))
+            if (filter.HasFlag(FileContentFilter.Vault))
             {
-                CRuntimeUtility.RequireString("vaultName", vaultName, true);
+                CCheckImpl.CheckParamNotNull("vaultName", vaultName, true);
             }
 
-            if (filter.HasFlag(FileContentFilter.GetByUuidStartMask))
+            if (filter.HasFlag(FileContentFilter.UuidStartsWith))
             {
-                CRuntimeUtility.RequireString("uuidParameter", uuidParameter, true);
+                CCheckImpl.CheckParamNotNull("uuidParameter", uuidParameter, true);
             }
 
-            if (filter.HasFlag(FileContentFilter.GetByUuidContainsMask))
+            if (filter.HasFlag(FileContentFilter.UuidGreaterThan))
             {
-                CRuntimeUtility.RequireString("uuidParameter", uuidParameter, false);
+                CCheckImpl.CheckParamNotNull("uuidParameter", uuidParameter, false);
             }
 
-            if (filter.HasFlag(FileContentFilter.GetByHashStartMask))
+            if (filter.HasFlag(FileContentFilter.HashStartsWith))
             {
-                CRuntimeUtility.RequireString("hashParameter", hashParameter, true);
+                CCheckImpl.CheckParamNotNull("hashParameter", hashParameter, true);
             }
 
-            if (filter.HasFlag(FileContentFilter.GetByHashContainsMask))
+            if (filter.HasFlag(FileContentFilter.HashEquals))
             {
-                CRuntimeUtility.RequireString("hashParameter", hashParameter, true);
+                CCheckImpl.CheckParamNotNull("hashParameter", hashParameter, true);
             }
 
             try
@@ -2767,7 +2768,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 // A vault name is resolved to its id only when the vault flag is set. Otherwise an
                 // empty vault id is passed.
-                if (filter.HasFlag(FileContentFilter.GetByVaultMask))
+                if (filter.HasFlag(FileContentFilter.Vault))
                 {
                     vaultId = GetVaultByName(vaultName).Id;
                 }
@@ -2801,12 +2802,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -2814,7 +2815,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("uuid", uuid, true);
+            CCheckImpl.CheckParamNotNull("uuid", uuid, true);
 
             #endregion
 
@@ -2822,7 +2823,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // Looks up the content record by uuid first so its internal id can be used for the
                 // version query.
-                var originalRecord = CVaultImpl.GetContentByUuid(Database, uuid);
+                var originalRecord = CVaultImpl.GetContentRecordFromUuidHelper(Database, uuid);
 
                 #region search in database
 
@@ -2865,12 +2866,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exception)
             {
-                Utilities.HandleDatabaseImplException(exception);
+                CCheckImpl.LogAndThrow(exception);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -2878,9 +2879,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("uuid", uuid, true);
-            CRuntimeUtility.RequireString("vaultName", vaultName, true);
-            CRuntimeUtility.RequireString("path", path, true);
+            CCheckImpl.CheckParamNotNull("uuid", uuid, true);
+            CCheckImpl.CheckParamNotNull("vaultName", vaultName, true);
+            CCheckImpl.CheckParamNotNull("path", path, true);
 
             #endregion
 
@@ -2894,12 +2895,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -2907,7 +2908,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("uuid", uuid, true);
+            CCheckImpl.CheckParamNotNull("uuid", uuid, true);
 
             #endregion
 
@@ -2921,12 +2922,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -2937,7 +2938,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             #region check arguments
 
-            CRuntimeUtility.RequireString("uuid", uuid, true);
+            CCheckImpl.CheckParamNotNull("uuid", uuid, true);
 
             #endregion
 
@@ -2949,7 +2950,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 Database.FileContentGetTrackedPath(uuid, out exists, out vaultName, out path);
                 if (!exists)
                 {
-                    Utilities.ThrowTrackedPathNotFound(null, uuid);
+                    ExceptionHelper.ThrowModelError3103(null, uuid);
                 }
             }
             catch (IceNetRuntimeException)
@@ -2958,12 +2959,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Utilities.HandleDatabaseImplException(e);
+                CCheckImpl.LogAndThrow(e);
                 throw;
             }
             catch (Exception e)
             {
-                throw Utilities.NewIceNetRuntimeException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -2995,13 +2996,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 m_database.TimestampGet("RUNTIME", out bExists, out timestamp);
                 if (!bExists)
                 {
-                    // A missing timestamp counts as CDateTimeUtility.NullValue, so a repository
+                    // A missing timestamp counts as DateTimeExtensions.MIN_UTC_VALUE, so a repository
                     // built with that value still passes.
-                    timestamp = CDateTimeUtility.NullValue;
+                    timestamp = DateTimeExtensions.MIN_UTC_VALUE;
                 }
                 if (timestamp != m_timestamp)
                 {
-                    Utilities.ThrowRuntimeTimestampChanged(null);
+                    ExceptionHelper.ThrowDatabaseError4120(null);
                 }
             }
         }

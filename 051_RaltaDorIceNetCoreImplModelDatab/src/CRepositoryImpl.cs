@@ -5,61 +5,61 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Core;
-using Core.Base;
 using Core.Database;
 using Core.Database.Implementation;
 using Core.Model;
-using Core.Model.Base;
 using Core.Model.Implementation;
 using Core.Runtime;
 using RaltaDor.IceNet.CoreImpl.Base;
+using RaltaDor.IceNet.CoreImpl.Utils;
+using RaltaDor.IceNet.Database.SqlBridge;
 using Model.Base;
 
 /// <summary>
 /// Read-only repository over a CModelCache. Live elements are created lazily on first lookup and
 /// then shared; create, rename, delete and flag setters always throw.
 /// </summary>
-public class CRepositoryImpl : CRepositoryBaseImpl
+public class aqdjre : aqdjtv
 {
-	private readonly IModelImplRegistry m_pImplRegistry;
+	private readonly aqdjtw m_pImplRegistry;
 
 	/// Model cache.
 	internal readonly CModelCache m_pModelCache;
 
-	// Package Ids map: PackageId.Id -> CPackage.
+	// Package Ids map: PackageId.Id -> aqdjti.
 	private readonly Dictionary<string, IPackage> m_ptPackages = new Dictionary<string, IPackage>();
 
-	// Package Names map: PackageId.Name -> CPackage.
+	// Package Names map: PackageId.Name -> aqdjti.
 	private readonly Dictionary<string, IPackage> m_ptPackageNames = new Dictionary<string, IPackage>();
 
-	// Attribute-type Ids map: AttributeId.Id -> CAttrType.
+	// Attribute-type Ids map: AttributeId.Id -> aqdjtj.
 	private readonly Dictionary<string, IAttrType> m_ptAttrTypes = new Dictionary<string, IAttrType>();
 
-	// Attribute-type Names map: AttributeId.Name -> CAttrType.
+	// Attribute-type Names map: AttributeId.Name -> aqdjtj.
 	private readonly Dictionary<string, IAttrType> m_ptAttrTypeNames = new Dictionary<string, IAttrType>();
 
-	// Object-type Ids map: ObjTypeId.Id -> CObjType.
+	// Object-type Ids map: ObjTypeId.Id -> aqdjtm.
 	private readonly Dictionary<string, IObjType> m_ptObjTypes = new Dictionary<string, IObjType>();
 
-	// Object-type Names map: ObjTypeId.Name -> CObjType.
+	// Object-type Names map: ObjTypeId.Name -> aqdjtm.
 	private readonly Dictionary<string, IObjType> m_ptObjTypeNames = new Dictionary<string, IObjType>();
 
-	// Relationship-type Ids map: RelTypeId.Id -> CRelType.
+	// Relationship-type Ids map: RelTypeId.Id -> aqdjtn.
 	private readonly Dictionary<string, IRelType> m_ptRelTypes = new Dictionary<string, IRelType>();
 
-	// Relationship-type Names map: RelTypeId.Name -> CRelType.
+	// Relationship-type Names map: RelTypeId.Name -> aqdjtn.
 	private readonly Dictionary<string, IRelType> m_ptRelTypeNames = new Dictionary<string, IRelType>();
 
-	// Object Ids map: ObjectId.Id -> CObject.
+	// Object Ids map: ObjectId.Id -> aqdjtp.
 	private readonly Dictionary<string, IObject> m_ptObjects = new Dictionary<string, IObject>();
 
-	public CRepositoryImpl(
+	public aqdjre(
 		IDatabase pDatabase,
 		DateTime runtimeTimeStamp,
-		CImplRegistry pImplRegistry,
+		aqdjtw pImplRegistry,
 		CModelCache pModelCache,
-		CSqlBridge pSqlBridge,
-		RequestVaultProtocol dRequestVaultProtocol,
+		SqlBridgeManager pSqlBridge,
+		VaultProtocolFactory dRequestVaultProtocol,
 		ILicenseInfo pLicenseInfo
 		)
 		: base(
@@ -74,7 +74,7 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		m_pModelCache = pModelCache;
 	}
 
-	public override IModelImplRegistry Registry
+	public override aqdjtw ImplRegistry
 	{
 		get { return m_pImplRegistry; }
 	}
@@ -87,24 +87,24 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 	/// </summary>
 	protected override void ResetBufferDerived()
 	{
-		foreach (CPackage pPackage in m_ptPackages.Values)
+		foreach (aqdjti pPackage in m_ptPackages.Values)
 		{
-			pPackage.ResetBufferId();
+			pPackage.Invalidate();
 		}
 
-		foreach (CAttrType pAttrType in m_ptAttrTypes.Values)
+		foreach (aqdjtj pAttrType in m_ptAttrTypes.Values)
 		{
-			pAttrType.ResetBufferId();
+			pAttrType.Invalidate();
 		}
 
-		foreach (CObjType pObjType in m_ptObjTypes.Values)
+		foreach (aqdjtm pObjType in m_ptObjTypes.Values)
 		{
-			pObjType.ResetBufferId();
+			pObjType.kvktxw();
 		}
 
-		foreach (CRelType pRelType in m_ptRelTypes.Values)
+		foreach (aqdjtn pRelType in m_ptRelTypes.Values)
 		{
-			pRelType.ResetBufferId();
+			pRelType.ywyqgx();
 		}
 
 		m_ptPackages.Clear();
@@ -117,24 +117,24 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		m_ptRelTypeNames.Clear();
 	}
 
-	public override CAttrType MapAttrTypeRecord(AttrTypeRecord sRecord)
+	public override aqdjtj GetAttrType(AttrTypeRecord sRecord)
 	{
-		throw IceNetException.ThrowNotImplemented(null, CSI.GetCurrentMethodName());
+		throw IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
 	}
 
-	public override CObjType MapObjTypeRecord(ObjTypeRecord sRecord)
+	public override aqdjtm GetObjType(ObjTypeRecord sRecord)
 	{
-		throw IceNetException.ThrowNotImplemented(null, CSI.GetCurrentMethodName());
+		throw IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
 	}
 
-	public override CRelType MapRelTypeRecord(RelTypeRecord sRecord)
+	public override aqdjtn GetRelType(RelTypeRecord sRecord)
 	{
-		throw IceNetException.ThrowNotImplemented(null, CSI.GetCurrentMethodName());
+		throw IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
 	}
 
 	public override IPackage CreatePackage(string name, string displayName, string description, string version)
 	{
-		throw IceNetException.ThrowNotImplemented(null, CSI.GetCurrentMethodName());
+		throw IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
 	}
 	public override IPackage GetPackageById(string id)
 	{
@@ -148,16 +148,16 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 
 	public override bool TryGetPackageById(string id, out IPackage pResult)
 	{
-		CSI.CheckNotNull("id", id, true);
+		CCheckImpl.CheckParamNotNull("id", id, true);
 
 		pResult = null;
-		CPackageEntry pPackageEntry;
+		CModelCache.Package pPackageEntry;
 		// The local table is checked first so a package already mapped is returned as the same
 		// instance; the model cache is consulted only on a miss. An id unknown to both leaves
 		// pResult null and the method returns false.
 		if (!m_ptPackages.TryGetValue(id, out pResult))
 		{
-			if (m_pModelCache.m_ptPackages.TryGetValue(id, out pPackageEntry))
+			if (m_pModelCache.PackagesById.TryGetValue(id, out pPackageEntry))
 			{
 				pResult = MapPackageEntry(pPackageEntry);
 			}
@@ -177,15 +177,15 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 
 	public override bool TryGetPackageByName(string name, out IPackage pResult)
 	{
-		CSI.CheckNotNull("name", name, true);
+		CCheckImpl.CheckParamNotNull("name", name, true);
 
 		pResult = null;
-		CPackageEntry pPackageEntry;
+		CModelCache.Package pPackageEntry;
 		// Looking up by name uses the name table, which MapPackageEntry fills together with the id
 		// table, so a package mapped by id is also found here by name.
 		if (!m_ptPackageNames.TryGetValue(name, out pResult))
 		{
-			if (m_pModelCache.m_ptPackageNames.TryGetValue(name, out pPackageEntry))
+			if (m_pModelCache.PackagesByName.TryGetValue(name, out pPackageEntry))
 			{
 				pResult = MapPackageEntry(pPackageEntry);
 			}
@@ -202,9 +202,9 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 			// The array is sized from the cache count and each slot is filled through
 			// GetPackageById, which maps missing instances as a side effect; the result keeps the
 			// cache's enumeration order.
-			var ptResult = new IPackage[m_pModelCache.m_ptPackages.Count];
+			var ptResult = new IPackage[m_pModelCache.PackagesById.Count];
 			int index = 0;
-			foreach (CPackageEntry pPackageEntry in m_pModelCache.m_ptPackages.Values)
+			foreach (CModelCache.Package pPackageEntry in m_pModelCache.PackagesById.Values)
 			{
 				ptResult[index] = GetPackageById(pPackageEntry.Id);
 				index++;
@@ -217,7 +217,7 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		}
 		catch (DatabaseImplException exc)
 		{
-			CSI.HandleError(exc);
+			CCheckImpl.LogAndThrow(exc);
 			throw;
 		}
 		catch(Exception exc)
@@ -230,18 +230,18 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 	/// Throws a not-found error when the id is absent from the model cache rather than returning an
 	/// empty array; a package with no successors gives an empty array.
 	/// </summary>
-	public override IPackage[] GetPackageSuccessors(string packageId)
+	public override IPackage[] GetDependentPackages(string packageId)
 	{
 		try
 		{
-			CPackageEntry pEntry;
-			if (!m_pModelCache.m_ptPackages.TryGetValue(packageId, out pEntry))
+			CModelCache.Package pEntry;
+			if (!m_pModelCache.PackagesById.TryGetValue(packageId, out pEntry))
 			{
 				IceNetException.ThrowPackageNotFoundById(null, packageId);
 			}
-			var ptResult = new IPackage[pEntry.m_ptPackageSuccessors.Count];
+			var ptResult = new IPackage[pEntry.Dependents.Count];
 			int index = 0;
-			foreach (CPackageEntry pSuccessorEntry in pEntry.m_ptPackageSuccessors)
+			foreach (CModelCache.Package pSuccessorEntry in pEntry.Dependents)
 			{
 				ptResult[index] = GetPackageById(pSuccessorEntry.Id);
 				index++;
@@ -256,8 +256,8 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		{
 			// A database not-found error is turned into a package-not-found error carrying the
 			// first internal error value; other database errors go through the generic handler.
-			CSI.HandleError(exc, DatabaseImplErrorCode.ObjectNotFound, () => IceNetException.ThrowPackageNotFoundById(exc, exc.InternalErrorValues[0]));
-			CSI.HandleError(exc);
+			CCheckImpl.CheckException(exc, DatabaseImplErrorCode.PackageIdNotFound, () => IceNetException.ThrowPackageNotFoundById(exc, exc.InternalErrorValues[0]));
+			CCheckImpl.LogAndThrow(exc);
 			throw;
 		}
 		catch(Exception exc)
@@ -269,18 +269,18 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 	/// <summary>
 	/// Same rules as GetPackageSuccessors, walking the predecessor list instead.
 	/// </summary>
-	public override IPackage[] GetPackagePredecessors(string packageId)
+	public override IPackage[] GetRequiredPackages(string packageId)
 	{
 		try
 		{
-			CPackageEntry pEntry;
-			if (!m_pModelCache.m_ptPackages.TryGetValue(packageId, out pEntry))
+			CModelCache.Package pEntry;
+			if (!m_pModelCache.PackagesById.TryGetValue(packageId, out pEntry))
 			{
 				IceNetException.ThrowPackageNotFoundById(null, packageId);
 			}
-			var ptResult = new IPackage[pEntry.m_ptPackagePredecessors.Count];
+			var ptResult = new IPackage[pEntry.Dependencies.Count];
 			int index = 0;
-			foreach (CPackageEntry pPredecessorEntry in pEntry.m_ptPackagePredecessors)
+			foreach (CModelCache.Package pPredecessorEntry in pEntry.Dependencies)
 			{
 				ptResult[index] = GetPackageById(pPredecessorEntry.Id);
 				index++;
@@ -293,8 +293,8 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		}
 		catch (DatabaseImplException exc)
 		{
-			CSI.HandleError(exc, DatabaseImplErrorCode.ObjectNotFound, () => IceNetException.ThrowPackageNotFoundById(exc, exc.InternalErrorValues[0]));
-			CSI.HandleError(exc);
+			CCheckImpl.CheckException(exc, DatabaseImplErrorCode.PackageIdNotFound, () => IceNetException.ThrowPackageNotFoundById(exc, exc.InternalErrorValues[0]));
+			CCheckImpl.LogAndThrow(exc);
 			throw;
 		}
 		catch(Exception exc)
@@ -308,12 +308,12 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 	/// name tables are filled together so later lookups by either key return this instance; if two
 	/// entries shared a name, the later one would replace the earlier one in the name table only.
 	/// </summary>
-	public IPackage MapPackageEntry(CPackageEntry pPackageEntry)
+	public IPackage MapPackageEntry(CModelCache.Package pPackageEntry)
 	{
 		IPackage pResult;
 		if (!m_ptPackages.TryGetValue(pPackageEntry.Id, out pResult))
 		{
-			pResult = new CCachedPackage(this, pPackageEntry.Id, pPackageEntry.Name, pPackageEntry.DisplayName, pPackageEntry.Description, pPackageEntry.Version);
+			pResult = new DatabasePackage(this, pPackageEntry.Id, pPackageEntry.Name, pPackageEntry.DisplayName, pPackageEntry.Description, pPackageEntry.Version);
 
 			m_ptPackages[pPackageEntry.Id] = pResult;
 			m_ptPackageNames[pPackageEntry.Name] = pResult;
@@ -321,34 +321,34 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		return pResult;
 	}
 
-	public override void DeletePackage(CPackage pPackage)
+	public override void NotifyDeletePackage(aqdjti pPackage)
 	{
-		IceNetException.ThrowNotSupported(null, CSI.GetCurrentMethodName());
+		IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 	}
 
-	public override void SetPackageName(IPackage pPackage, string oldName, string newName)
+	public override void NotifyRenamePackage(IPackage pPackage, string oldName, string newName)
 	{
-		IceNetException.ThrowNotSupported(null, CSI.GetCurrentMethodName());
+		IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 	}
 
 	public override IAttrType CreateAttrType(string name, string displayName, string description, AttrValueType valueType, string uom, string rangeSpec, IPackage pPackage)
 	{
-		throw IceNetException.ThrowNotImplemented(null, CSI.GetCurrentMethodName());
+		throw IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
 	}
 
 	/// <summary>
 	/// Maps an attribute-type entry once per id and records it under both id and name, following
 	/// the same rule as MapPackageEntry.
 	/// </summary>
-	public IAttrType MapAttrTypeEntry(CAttrTypeEntry pEntry)
+	public IAttrType MapAttrTypeEntry(CModelCache.AttrType pEntry)
 	{
 		IAttrType pResult;
-		if (!m_ptAttrTypes.TryGetValue(pEntry.m_sId, out pResult))
+		if (!m_ptAttrTypes.TryGetValue(pEntry.Id, out pResult))
 		{
-			pResult = new CCachedAttrType(this, pEntry.m_sPackageId.Id, pEntry.m_sId, pEntry.m_sName, pEntry.m_sDisplayName, pEntry.m_sDescription, pEntry.m_sValueType, pEntry.m_sUom, pEntry.m_sRangeSpec);
+			pResult = new ModelAttrType_DB(this, pEntry.Package.Id, pEntry.Id, pEntry.Name, pEntry.DisplayName, pEntry.Description, pEntry.ValueType, pEntry.Uom, pEntry.RangeSpec);
 
-			m_ptAttrTypes[pEntry.m_sId] = pResult;
-			m_ptAttrTypeNames[pEntry.m_sName] = pResult;
+			m_ptAttrTypes[pEntry.Id] = pResult;
+			m_ptAttrTypeNames[pEntry.Name] = pResult;
 		}
 		return pResult;
 	}
@@ -365,12 +365,12 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 
 	public override bool TryGetAttrTypeById(string id, out IAttrType pResult)
 	{
-		CSI.CheckNotNull("id", id, true);
+		CCheckImpl.CheckParamNotNull("id", id, true);
 		pResult = null;
-		CAttrTypeEntry pEntry;
+		CModelCache.AttrType pEntry;
 		if (!m_ptAttrTypes.TryGetValue(id, out pResult))
 		{
-			if (m_pModelCache.m_ptAttrTypes.TryGetValue(id, out pEntry))
+			if (m_pModelCache.AttrTypesById.TryGetValue(id, out pEntry))
 			{
 				pResult = MapAttrTypeEntry(pEntry);
 			}
@@ -390,13 +390,13 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 
 	public override bool TryGetAttrTypeByName(string name, out IAttrType pResult)
 	{
-		CSI.CheckNotNull("name", name, true);
+		CCheckImpl.CheckParamNotNull("name", name, true);
 
 		pResult = null;
-		CAttrTypeEntry pEntry;
+		CModelCache.AttrType pEntry;
 		if (!m_ptAttrTypeNames.TryGetValue(name, out pResult))
 		{
-			if (m_pModelCache.m_ptAttrTypeNames.TryGetValue(name, out pEntry))
+			if (m_pModelCache.AttrTypesByName.TryGetValue(name, out pEntry))
 			{
 				pResult = MapAttrTypeEntry(pEntry);
 			}
@@ -408,11 +408,11 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 	{
 		try
 		{
-			var ptResult = new IAttrType[m_pModelCache.m_ptAttrTypes.Count];
+			var ptResult = new IAttrType[m_pModelCache.AttrTypesById.Count];
 			int index = 0;
-			foreach (CAttrTypeEntry pEntry in m_pModelCache.m_ptAttrTypes.Values)
+			foreach (CModelCache.AttrType pEntry in m_pModelCache.AttrTypesById.Values)
 			{
-				ptResult[index] = GetAttrTypeById(pEntry.m_sId);
+				ptResult[index] = GetAttrTypeById(pEntry.Id);
 				index++;
 			}
 			return ptResult;
@@ -423,7 +423,7 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		}
 		catch (DatabaseImplException exc)
 		{
-			CSI.HandleError(exc);
+			CCheckImpl.LogAndThrow(exc);
 			throw;
 		}
 		catch(Exception exc)
@@ -432,34 +432,34 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		}
 	}
 
-	public override void DeleteAttrType(CAttrType pAttrType)
+	public override void NotifyDeleteAttrType(aqdjtj pAttrType)
 	{
-		IceNetException.ThrowNotSupported(null, CSI.GetCurrentMethodName());
+		IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 	}
 
-	public override void SetAttrTypeName(IAttrType pAttrType, string oldName, string newName)
+	public override void NotifyRenameAttrType(IAttrType pAttrType, string oldName, string newName)
 	{
-		IceNetException.ThrowNotSupported(null, CSI.GetCurrentMethodName());
+		IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 	}
 
 	public override IObjType CreateObjType(string name, string displayName, string description, bool isAbstract, IPackage pPackage)
 	{
-		throw IceNetException.ThrowNotImplemented(null, CSI.GetCurrentMethodName());
+		throw IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
 	}
 
 	/// <summary>
 	/// Maps an object-type entry once per id; the extended and root flags are taken from the cache
 	/// entry at that moment and are not refreshed while the instance stays in the table.
 	/// </summary>
-	public IObjType MapObjTypeEntry(CObjTypeEntry pEntry)
+	public IObjType MapObjTypeEntry(CModelCache.ObjType pEntry)
 	{
 		IObjType pResult;
-		if (!m_ptObjTypes.TryGetValue(pEntry.m_sId, out pResult))
+		if (!m_ptObjTypes.TryGetValue(pEntry.Id, out pResult))
 		{
-			pResult = new CCachedObjType(this, pEntry.m_sPackageId.Id, pEntry.m_sId, pEntry.m_sName, pEntry.m_sDisplayName, pEntry.m_sDescription, pEntry.m_sIsAbstract, pEntry.m_bIsExtended, pEntry.m_bIsRoot);
+			pResult = new aqdjrh(this, pEntry.Package.Id, pEntry.Id, pEntry.Name, pEntry.DisplayName, pEntry.Description, pEntry.IsAbstract, pEntry.IsBulk, pEntry.IsExtended);
 
-			m_ptObjTypes[pEntry.m_sId] = pResult;
-			m_ptObjTypeNames[pEntry.m_sName] = pResult;
+			m_ptObjTypes[pEntry.Id] = pResult;
+			m_ptObjTypeNames[pEntry.Name] = pResult;
 		}
 		return pResult;
 	}
@@ -476,13 +476,13 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 
 	public override bool TryGetObjTypeById(string id, out IObjType pResult)
 	{
-		CSI.CheckNotNull("id", id, true);
+		CCheckImpl.CheckParamNotNull("id", id, true);
 
 		pResult = null;
-		CObjTypeEntry pEntry;
+		CModelCache.ObjType pEntry;
 		if (!m_ptObjTypes.TryGetValue(id, out pResult))
 		{
-			if (m_pModelCache.m_ptObjTypes.TryGetValue(id, out pEntry))
+			if (m_pModelCache.ObjTypesById.TryGetValue(id, out pEntry))
 			{
 				pResult = MapObjTypeEntry(pEntry);
 			}
@@ -502,13 +502,13 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 
 	public override bool TryGetObjTypeByName(string name, out IObjType pResult)
 	{
-		CSI.CheckNotNull("name", name, true);
+		CCheckImpl.CheckParamNotNull("name", name, true);
 
 		pResult = null;
-		CObjTypeEntry pEntry;
+		CModelCache.ObjType pEntry;
 		if (!m_ptObjTypeNames.TryGetValue(name, out pResult))
 		{
-			if (m_pModelCache.m_ptObjTypeNames.TryGetValue(name, out pEntry))
+			if (m_pModelCache.ObjTypesByName.TryGetValue(name, out pEntry))
 			{
 				pResult = MapObjTypeEntry(pEntry);
 			}
@@ -530,61 +530,61 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 			{
 				case ObjTypeRole.All:
 					{
-					ptResult = new IObjType[m_pModelCache.m_ptObjTypes.Count];
+					ptResult = new IObjType[m_pModelCache.ObjTypesById.Count];
 					int index = 0;
-					foreach (CObjTypeEntry pEntry in m_pModelCache.m_ptObjTypes.Values)
+					foreach (CModelCache.ObjType pEntry in m_pModelCache.ObjTypesById.Values)
 					{
-						ptResult[index] = GetObjTypeById(pEntry.m_sId);
+						ptResult[index] = GetObjTypeById(pEntry.Id);
 						index++;
 					}
 					break;
 				}
 				case ObjTypeRole.Proper:
 					{
-					CObjTypeEntry pRootEntry;
+					CModelCache.ObjType pRootEntry;
 					// The root type is looked up by its fixed name, so a cache without
 					// "Core.Object" makes this role throw a not-found-by-name error.
-					if (!m_pModelCache.m_ptObjTypeNames.TryGetValue("Core.Object", out pRootEntry))
+					if (!m_pModelCache.ObjTypesByName.TryGetValue("Core.Object", out pRootEntry))
 					{
 						IceNetException.ThrowObjTypeNotFoundByName(null, "Core.Object");
 					}
-					ptResult = new IObjType[pRootEntry.m_ptSubtypes.Count];
+					ptResult = new IObjType[pRootEntry.Subtypes.Count];
 					int subIndex = 0;
-					foreach (CObjTypeEntry pSubEntry in pRootEntry.m_ptSubtypes)
+					foreach (CModelCache.ObjType pSubEntry in pRootEntry.Subtypes)
 					{
-						ptResult[subIndex] = GetObjTypeById(pSubEntry.m_sId);
+						ptResult[subIndex] = GetObjTypeById(pSubEntry.Id);
 						subIndex++;
 					}
 					break;
 				}
 				case ObjTypeRole.Derived:
 					{
-					CObjTypeEntry pEntry;
-					if (!m_pModelCache.m_ptObjTypes.TryGetValue(objTypeId, out pEntry))
+					CModelCache.ObjType pEntry;
+					if (!m_pModelCache.ObjTypesById.TryGetValue(objTypeId, out pEntry))
 					{
 						IceNetException.ThrowObjTypeNotFoundById(null, objTypeId);
 					}
-					ptResult = new IObjType[pEntry.m_ptSupertypes.Count];
+					ptResult = new IObjType[pEntry.Supertypes.Count];
 					int index = 0;
-					foreach (CObjTypeEntry pSuperEntry in pEntry.m_ptSupertypes)
+					foreach (CModelCache.ObjType pSuperEntry in pEntry.Supertypes)
 					{
-						ptResult[index] = GetObjTypeById(pSuperEntry.m_sId);
+						ptResult[index] = GetObjTypeById(pSuperEntry.Id);
 						index++;
 					}
 					break;
 				}
 				case ObjTypeRole.Base:
 					{
-					CObjTypeEntry pEntry;
-					if (!m_pModelCache.m_ptObjTypes.TryGetValue(objTypeId, out pEntry))
+					CModelCache.ObjType pEntry;
+					if (!m_pModelCache.ObjTypesById.TryGetValue(objTypeId, out pEntry))
 					{
 						IceNetException.ThrowObjTypeNotFoundById(null, objTypeId);
 					}
-					ptResult = new IObjType[pEntry.m_ptSubtypes.Count];
+					ptResult = new IObjType[pEntry.Subtypes.Count];
 					int index = 0;
-					foreach (CObjTypeEntry pSubEntry in pEntry.m_ptSubtypes)
+					foreach (CModelCache.ObjType pSubEntry in pEntry.Subtypes)
 					{
-						ptResult[index] = GetObjTypeById(pSubEntry.m_sId);
+						ptResult[index] = GetObjTypeById(pSubEntry.Id);
 						index++;
 					}
 					break;
@@ -598,7 +598,7 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		}
 		catch (DatabaseImplException exc)
 		{
-			CSI.HandleError(exc);
+			CCheckImpl.LogAndThrow(exc);
 			throw;
 		}
 		catch(Exception exc)
@@ -634,33 +634,33 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		return GetObjTypes(ObjTypeRole.Base, id);
 	}
 
-	public override void DeleteObjType(CObjType pObjType)
+	public override void NotifyDeleteObjType(aqdjtm pObjType)
 	{
-		IceNetException.ThrowNotSupported(null, CSI.GetCurrentMethodName());
+		IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 	}
 
-	public override void SetObjTypeName(IObjType pObjType, string oldName, string newName)
+	public override void NotifyRenameObjType(IObjType pObjType, string oldName, string newName)
 	{
-		IceNetException.ThrowNotSupported(null, CSI.GetCurrentMethodName());
+		IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 	}
 
 	public override IRelType CreateRelType(string name, string displayName, string description, string descrRoleFrom, string descrRoleTo, Cardinality cardFrom, Cardinality cardTo, bool isOrderedFrom, bool isOrderedTo, IPackage pPackage)
 	{
-		throw IceNetException.ThrowNotImplemented(null, CSI.GetCurrentMethodName());
+		throw IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
 	}
 
 	/// <summary>
 	/// Maps a relationship-type entry once per id and records it under both id and name.
 	/// </summary>
-	public IRelType MapRelTypeEntry(CRelTypeEntry pEntry)
+	public IRelType MapRelTypeEntry(CModelCache.RelType pEntry)
 	{
 		IRelType pResult;
-		if (!m_ptRelTypes.TryGetValue(pEntry.m_sId, out pResult))
+		if (!m_ptRelTypes.TryGetValue(pEntry.Id, out pResult))
 		{
-			pResult = new CCachedRelType(this, pEntry.m_sPackageId.Id, pEntry.m_sId, pEntry.m_sName, pEntry.m_sDisplayName, pEntry.m_sDescription, pEntry.m_sDescrRoleFrom, pEntry.m_sDescrRoleTo, pEntry.m_sCardFrom, pEntry.m_sCardTo, pEntry.m_sIsOrderedFrom, pEntry.m_sIsOrderedTo, pEntry.m_sIsExtended);
+			pResult = new DbRelType(this, pEntry.Package.Id, pEntry.Id, pEntry.Name, pEntry.DisplayName, pEntry.Description, pEntry.DescriptionFrom, pEntry.DescriptionTo, pEntry.CardinalityFrom, pEntry.CardinalityTo, pEntry.IsOrderedFrom, pEntry.IsOrderedTo, pEntry.IsExtended);
 
-			m_ptRelTypes[pEntry.m_sId] = pResult;
-			m_ptRelTypeNames[pEntry.m_sName] = pResult;
+			m_ptRelTypes[pEntry.Id] = pResult;
+			m_ptRelTypeNames[pEntry.Name] = pResult;
 		}
 		return pResult;
 	}
@@ -677,12 +677,12 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 
 	public override bool TryGetRelTypeById(string id, out IRelType pResult)
 	{
-		CSI.CheckNotNull("id", id, true);
+		CCheckImpl.CheckParamNotNull("id", id, true);
 		pResult = null;
-		CRelTypeEntry pEntry;
+		CModelCache.RelType pEntry;
 		if (!m_ptRelTypes.TryGetValue(id, out pResult))
 		{
-			if (m_pModelCache.m_ptRelTypes.TryGetValue(id, out pEntry))
+			if (m_pModelCache.RelTypesById.TryGetValue(id, out pEntry))
 			{
 				pResult = MapRelTypeEntry(pEntry);
 			}
@@ -702,12 +702,12 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 
 	public override bool TryGetRelTypeByName(string name, out IRelType pResult)
 	{
-		CSI.CheckNotNull("name", name, true);
+		CCheckImpl.CheckParamNotNull("name", name, true);
 		pResult = null;
-		CRelTypeEntry pEntry;
+		CModelCache.RelType pEntry;
 		if (!m_ptRelTypeNames.TryGetValue(name, out pResult))
 		{
-			if (m_pModelCache.m_ptRelTypeNames.TryGetValue(name, out pEntry))
+			if (m_pModelCache.RelTypesByName.TryGetValue(name, out pEntry))
 			{
 				pResult = MapRelTypeEntry(pEntry);
 			}
@@ -719,11 +719,11 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 	{
 		try
 		{
-			var ptResult = new IRelType[m_pModelCache.m_ptRelTypes.Count];
+			var ptResult = new IRelType[m_pModelCache.RelTypesById.Count];
 			int index = 0;
-			foreach (CRelTypeEntry pEntry in m_pModelCache.m_ptRelTypes.Values)
+			foreach (CModelCache.RelType pEntry in m_pModelCache.RelTypesById.Values)
 			{
-				ptResult[index] = GetRelTypeById(pEntry.m_sId);
+				ptResult[index] = GetRelTypeById(pEntry.Id);
 				index++;
 			}
 			return ptResult;
@@ -734,7 +734,7 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		}
 		catch (DatabaseImplException exc)
 		{
-			CSI.HandleError(exc);
+			CCheckImpl.LogAndThrow(exc);
 			throw;
 		}
 		catch(Exception exc)
@@ -743,7 +743,7 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		}
 	}
 
-	public override CRelType[] GetRelTypes(
+	public override aqdjtn[] GetRelTypes(
 		IObjType pObjType,
 		RelDirection direction
 		)
@@ -752,20 +752,20 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		{
 			// The indexer throws KeyNotFoundException for an object type unknown to the cache; it
 			// falls to the last catch and is wrapped by ThrowError.
-			CObjTypeEntry pEntry = m_pModelCache.m_ptObjTypes[pObjType.Id];
+			CModelCache.ObjType pEntry = m_pModelCache.ObjTypesById[pObjType.Id];
 
 			// Outgoing selects relationship types for which the object type is the source; every
 			// other direction selects those for which it is the target.
-			List<CRelTypeEntry> ptRelTypeEntries = direction == RelDirection.Outgoing
-				? pEntry.m_ptSourceRelTypes
-				: pEntry.m_ptTargetRelTypes;
+			List<CModelCache.RelType> ptRelTypeEntries = direction == RelDirection.Outgoing
+				? pEntry.RelTypesForward
+				: pEntry.RelTypesReverse;
 
-			var ptResult = new CRelType[ptRelTypeEntries.Count];
+			var ptResult = new aqdjtn[ptRelTypeEntries.Count];
 			int index = 0;
-			foreach (CRelTypeEntry pRelTypeEntry in ptRelTypeEntries)
+			foreach (CModelCache.RelType pRelTypeEntry in ptRelTypeEntries)
 			{
-				// The cast requires every mapped relationship type to derive from CRelType.
-				ptResult[index] = (CRelType)GetRelTypeById(pRelTypeEntry.m_sId);
+				// The cast requires every mapped relationship type to derive from aqdjtn.
+				ptResult[index] = (aqdjtn)GetRelTypeById(pRelTypeEntry.Id);
 				index++;
 			}
 			return ptResult;
@@ -776,7 +776,7 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		}
 		catch (DatabaseImplException exc)
 		{
-			CSI.HandleError(exc);
+			CCheckImpl.LogAndThrow(exc);
 			throw;
 		}
 		catch(Exception exc)
@@ -785,14 +785,14 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		}
 	}
 
-	public override void DeleteRelType(CRelType pRelType)
+	public override void NotifyDeleteRelType(aqdjtn pRelType)
 	{
-		IceNetException.ThrowNotSupported(null, CSI.GetCurrentMethodName());
+		IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 	}
 
-	public override void SetRelTypeName(IRelType pRelType, string oldName, string newName)
+	public override void NotifyRenameRelType(IRelType pRelType, string oldName, string newName)
 	{
-		IceNetException.ThrowNotSupported(null, CSI.GetCurrentMethodName());
+		IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 	}
 
 	public override IAttrDef GetObjAttrDefById(string id)
@@ -812,14 +812,14 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 	/// </summary>
 	public override bool TryGetObjAttrDefById(string id, out IAttrDef pResult)
 	{
-		CSI.CheckNotNull("id", id, true);
+		CCheckImpl.CheckParamNotNull("id", id, true);
 		try
 		{
 			pResult = null;
-			CObjTypeAttrEntry pEntry;
-			if (m_pModelCache.m_ptObjTypeAttrs.TryGetValue(id, out pEntry))
+			CModelCache.ObjAttrDef pEntry;
+			if (m_pModelCache.ObjAttrDefsById.TryGetValue(id, out pEntry))
 			{
-				pResult = GetObjTypeById(pEntry.m_target.m_sId).GetAttrDefByName(pEntry.m_sTargetName);
+				pResult = GetObjTypeById(pEntry.ObjType.Id).GetAttrDefByName(pEntry.Name);
 			}
 			return pResult != null;
 		}
@@ -829,7 +829,7 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		}
 		catch (DatabaseImplException exc)
 		{
-			CSI.HandleError(exc);
+			CCheckImpl.LogAndThrow(exc);
 			throw;
 		}
 		catch(Exception exc)
@@ -853,13 +853,13 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 	/// </summary>
 	public override bool TryGetRelAttrDefById(string id, out IRelAttrDef pResult)
 	{
-		CSI.CheckNotNull("id", id, true);
+		CCheckImpl.CheckParamNotNull("id", id, true);
 		try
 		{
 			pResult = null;
-			if (m_pModelCache.m_ptRelTypeAttrs.TryGetValue(id, out var pEntry))
+			if (m_pModelCache.RelAttrDefsById.TryGetValue(id, out var pEntry))
 			{
-				pResult = GetRelTypeById(pEntry.m_target.m_sId).GetAttrDefByName(pEntry.m_sTargetName);
+				pResult = GetRelTypeById(pEntry.RelType.Id).GetAttrDefByName(pEntry.Name);
 			}
 			return pResult != null;
 		}
@@ -869,7 +869,7 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		}
 		catch (DatabaseImplException exc)
 		{
-			CSI.HandleError(exc);
+			CCheckImpl.LogAndThrow(exc);
 			throw;
 		}
 		catch(Exception exc)
@@ -878,26 +878,26 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		}
 	}
 
-	public override void DeleteObject(CObject pObject)
+	public override void NotifyDeleteAnnotationObject(aqdjtp pObject)
 	{
-		IceNetException.ThrowNotSupported(null, CSI.GetCurrentMethodName());
+		IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 	}
 
 	public override IAnnotationTarget[] GetAnnotated(IObjType pAnnotationType)
 	{
-		CSI.CheckNotNull("pAnnotationType", pAnnotationType);
-		CheckRuntime(pAnnotationType);
+		CCheckImpl.CheckParamNotNull("pAnnotationType", pAnnotationType);
+		CheckMatchingRepository(pAnnotationType);
 		try
 		{
 			// The set holds the ids of the annotation type and every type derived from it, so a
 			// target annotated with a subtype is also returned; it is built once so each cache
 			// entry costs one hash lookup.
-			HashSet<string> ptTypeIDs = new HashSet<string>(pAnnotationType.GetDerivedTransitive(true).Select((type) => type.Id));
+			HashSet<string> ptTypeIDs = new HashSet<string>(ModelUtils.GetTypeAndAllSubtypes(pAnnotationType, true).Select((type) => type.Id));
 			// Entries are filtered first, then each matching entry is mapped to its target
 			// element; Distinct collapses targets annotated more than once, because each target
 			// maps to one shared instance.
-			IAnnotationTarget[] ptResult = m_pModelCache.m_ptAnnotationTargets.Values
-				.Where((entry) => ptTypeIDs.Contains(entry.m_pObjType.m_sId))
+			IAnnotationTarget[] ptResult = m_pModelCache.AnnotationsById.Values
+				.Where((entry) => ptTypeIDs.Contains(entry.Type.Id))
 				.ToArray()
 				.Select(GetAnnotationTarget)
 				.Distinct()
@@ -910,7 +910,7 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		}
 		catch (DatabaseImplException exc)
 		{
-			CSI.HandleError(exc);
+			CCheckImpl.LogAndThrow(exc);
 			throw;
 		}
 		catch (Exception exc)
@@ -924,46 +924,46 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 	/// by-id getter, so the result is the shared mapped instance. Any other target class is a logic
 	/// error.
 	/// </summary>
-	public IAnnotationTarget GetAnnotationTarget(CAnnotationCacheEntry pEntry)
+	public IAnnotationTarget GetAnnotationTarget(CModelCache.Annotation pEntry)
 	{
 		IAnnotationTarget pResult = null;
-		if (pEntry.m_pTarget is CPackageEntry pPackageEntry)
+		if (pEntry.Target is CModelCache.Package pPackageEntry)
 		{
-			pResult = GetPackageById(pPackageEntry.Id);
+			pResult = (IAnnotationTarget)GetPackageById(pPackageEntry.Id);
 		}
-		else if (pEntry.m_pTarget is CAttrTypeEntry pAttrTypeEntry)
+		else if (pEntry.Target is CModelCache.AttrType pAttrTypeEntry)
 		{
-			pResult = GetAttrTypeById(pAttrTypeEntry.m_sId);
+			pResult = (IAnnotationTarget)GetAttrTypeById(pAttrTypeEntry.Id);
 		}
-		else if (pEntry.m_pTarget is CObjTypeEntry pObjTypeEntry)
+		else if (pEntry.Target is CModelCache.ObjType pObjTypeEntry)
 		{
-			pResult = GetObjTypeById(pObjTypeEntry.m_sId);
+			pResult = (IAnnotationTarget)GetObjTypeById(pObjTypeEntry.Id);
 		}
-		else if (pEntry.m_pTarget is CRelTypeEntry pRelTypeEntry)
+		else if (pEntry.Target is CModelCache.RelType pRelTypeEntry)
 		{
-			pResult = GetRelTypeById(pRelTypeEntry.m_sId);
+			pResult = (IAnnotationTarget)GetRelTypeById(pRelTypeEntry.Id);
 		}
-		else if (pEntry.m_pTarget is CObjTypeAttrEntry pObjAttrDEntry)
+		else if (pEntry.Target is CModelCache.ObjAttrDef pObjAttrDEntry)
 		{
-			pResult = GetObjAttrDefById(pObjAttrDEntry.m_sId);
+			pResult = (IAnnotationTarget)GetObjAttrDefById(pObjAttrDEntry.Id);
 		}
-		else if (pEntry.m_pTarget is CRelTypeAttrEntry pRelAttrDEntry)
+		else if (pEntry.Target is CModelCache.RelAttrDef pRelAttrDEntry)
 		{
-			pResult = GetRelAttrDefById(pRelAttrDEntry.m_sId);
+			pResult = (IAnnotationTarget)GetRelAttrDefById(pRelAttrDEntry.Id);
 		}
 		else
 		{
-			IceNetException.ThrowLogicError(null, "CRepositoryImpl.GetAnnotationTarget error: CAnnotationCacheEntry.m_pTarget class mismatch.");
+			IceNetException.ThrowLogicError(null, "CRepositoryImpl.GetAnnotationTarget error: CModelCache.Annotation.Target class mismatch.");
 		}
 		return pResult;
 	}
 
-	public override bool TryGetObject(string id, out IObject pResult)
+	public override bool TryGetDatabaseRepositoryById(string id, out IObject pResult)
 	{
-		CAnnotationCacheEntry pEntry;
+		CModelCache.Annotation pEntry;
 		if (!m_ptObjects.TryGetValue(id, out pResult))
 		{
-			if (m_pModelCache.m_ptAnnotationTargets.TryGetValue(id, out pEntry))
+			if (m_pModelCache.AnnotationsById.TryGetValue(id, out pEntry))
 			{
 				pResult = MapObjectEntry(pEntry);
 			}
@@ -975,12 +975,12 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 	/// Objects are keyed by annotation-target id and built with the object type resolved by id, so
 	/// this throws when the entry's object type is not in the model cache.
 	/// </summary>
-	public IObject MapObjectEntry(CAnnotationCacheEntry pEntry)
+	public IObject MapObjectEntry(CModelCache.Annotation pEntry)
 	{
 		IObject pResult;
 		if (!m_ptObjects.TryGetValue(pEntry.Id, out pResult))
 		{
-			pResult = new CCachedObject((CObjType)GetObjTypeById(pEntry.m_pObjType.m_sId), pEntry.Id, pEntry.m_sArchiveId, pEntry.m_sSplitId);
+			pResult = new CAnnObjectImpl((aqdjrh)GetObjTypeById(pEntry.Type.Id), pEntry.Id, pEntry.Name, pEntry.Description);
 
 			m_ptObjects[pEntry.Id] = pResult;
 		}
@@ -992,109 +992,109 @@ public class CRepositoryImpl : CRepositoryBaseImpl
 		return GetObject(sAnnotationRecord.ObjId);
 	}
 
-	public override void DeleteObjects()
+	public override void ResetMetadata()
 	{
-		IceNetException.ThrowNotSupported(null, CSI.GetCurrentMethodName());
+		IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 	}
 
 	/// <summary>
-	/// Only model instances of CObjType carry the flag; another implementation of the interface
+	/// Only model instances of aqdjtm carry the flag; another implementation of the interface
 	/// causes an implementation-mismatch error.
 	/// </summary>
 	public override bool IsExtended(IObjType pObjType)
 	{
-		CSI.CheckNotNull("pObjType", pObjType);
-		CheckRuntime(pObjType);
+		CCheckImpl.CheckParamNotNull("pObjType", pObjType);
+		CheckMatchingRepository(pObjType);
 
-		var pImplObjType = pObjType as CObjType;
+		var pImplObjType = pObjType as aqdjtm;
 		if (pImplObjType is null)
 		{
 			IceNetException.ThrowImplMismatch(null);
 		}
 
-		return pImplObjType.m_bIsExtended;
+		return pImplObjType.yempfq;
 	}
 	public override void SetExtended(IObjType pObjType, bool isExtended)
 	{
-		IceNetException.ThrowNotSupported(null, CSI.GetCurrentMethodName());
+		IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 	}
 
 	/// <summary>
-	/// Requires a CAttrDef instance; others cause an implementation-mismatch error.
+	/// Requires a aqdjtk instance; others cause an implementation-mismatch error.
 	/// </summary>
 	public override bool IsIndexed(IAttrDef pAttrDef)
 	{
-		CSI.CheckNotNull("pAttrDef", pAttrDef);
-		CheckRuntime(pAttrDef);
+		CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
+		CheckMatchingRepository(pAttrDef);
 
-		var pImplAttrDef = pAttrDef as CAttrDef;
+		var pImplAttrDef = pAttrDef as aqdjtk;
 		if (pImplAttrDef is null)
 		{
 			IceNetException.ThrowImplMismatch(null);
 		}
 
-		return pImplAttrDef.m_bIsIndexed;
+		return pImplAttrDef.rrapfk;
 	}
 
 	public override void SetIndexed(IAttrDef pAttrDef, bool isIndexed)
 	{
-		IceNetException.ThrowNotSupported(null, CSI.GetCurrentMethodName());
+		IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 	}
 
 	/// <summary>
-	/// Requires a CRelType instance; others cause an implementation-mismatch error.
+	/// Requires a aqdjtn instance; others cause an implementation-mismatch error.
 	/// </summary>
 	public override bool IsExtended(IRelType pRelType)
 	{
-		CSI.CheckNotNull("pRelType", pRelType);
-		CheckRuntime(pRelType);
+		CCheckImpl.CheckParamNotNull("pRelType", pRelType);
+		CheckMatchingRepository(pRelType);
 
-		var pImplRelType = pRelType as CRelType;
+		var pImplRelType = pRelType as aqdjtn;
 		if (pImplRelType is null)
 		{
 			IceNetException.ThrowImplMismatch(null);
 		}
 
-		return pImplRelType.m_bIsExtended;
+		return pImplRelType.rcgyxt;
 	}
 	public override void SetExtended(IRelType pRelType, bool isExtended)
 	{
-		IceNetException.ThrowNotSupported(null, CSI.GetCurrentMethodName());
+		IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 	}
 
 	/// <summary>
-	/// Requires a CRelAttrDef instance; others cause an implementation-mismatch error.
+	/// Requires a aqdjtl instance; others cause an implementation-mismatch error.
 	/// </summary>
 	public override bool IsIndexed(IRelAttrDef pAttrDef)
 	{
-		CSI.CheckNotNull("pAttrDef", pAttrDef);
-		CheckRuntime(pAttrDef);
+		CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
+		CheckMatchingRepository(pAttrDef);
 
-		var pImplRelAttrDef = pAttrDef as CRelAttrDef;
+		var pImplRelAttrDef = pAttrDef as aqdjtl;
 		if (pImplRelAttrDef is null)
 		{
 			IceNetException.ThrowImplMismatch(null);
 		}
 
-		return pImplRelAttrDef.m_bIsIndexed;
+		return pImplRelAttrDef.uurgvg;
 	}
 
 	public override void SetIndexed(IRelAttrDef pAttrDef, bool isIndexed)
 	{
-		IceNetException.ThrowNotSupported(null, CSI.GetCurrentMethodName());
+		IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 	}
 	/// <summary>
-	/// The cached model is never checked out.
+	/// The cached model is never editable.
 	/// </summary>
-	public override bool IsCheckedOut
+	public override bool IsXpmAvailable
 	{
 		get { return false; }
 	}
 
 	/// <summary>
-	/// Always reports being in a transaction.
+	/// Package dependencies are always enforced.
 	/// </summary>
-	public override bool IsInTransaction
+	public override bool IsXpmEnabled
 	{
 		get { return true; }
 	}

@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Text;
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.Constants;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.SqlBridge;
@@ -12,6 +11,7 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.CoreImpl.Model.Database;
+using RaltaDor.IceNet.CoreImpl.Utils;
 
 
 #region Namespace RaltaDor.IceNet.CoreImpl.Model.Database
@@ -39,7 +39,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       /// <summary>
       /// The object whose attributes are managed.
       /// </summary>
-      public CObjectImpl oTarget;
+      public aqdjtp oTarget;
 
       /// <summary>
       /// Cached attribute values.
@@ -50,7 +50,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       /// Constructor.
       /// </summary>
       /// <param name="pObject">The object</param>
-      public CStdAttrMgrImpl (CObjectImpl pObject)
+      public CStdAttrMgrImpl (aqdjtp pObject)
       {
          // The manager keeps no copy of the object's state beyond this reference and the value
          // cache, which stays null until GetAttrValues fills it.
@@ -80,7 +80,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       {
          // Reads the whole bulk block of the object at once. Every bulk attribute of the object is
          // stored together in this one byte array.
-         oTarget.ObjTypeImpl.ObjectDao.ObjectGetAttrBulk (((IObject)oTarget).Id, out var data);
+         oTarget.nksgpc.yempfr.ObjectGetAttrBulk (((IObject)oTarget).Id, out var data);
 
          // The bytes are decoded as UTF-8 only when debug logging is on, so a normal read pays no
          // decoding cost.
@@ -95,7 +95,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          // entries keep their unassigned state and default values.
          if (data != null)
          {
-            CAttrSerializer.LoadFromByteArray (data, aValues);
+            CAttrBulkReader.ReadAttributesFromBytes(data, aValues);
          }
       }
 
@@ -142,7 +142,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
          // The attribute is resolved through the type that declares it, not through the object's
          // own type, so an inherited attribute needs the name of its base type.
-         var pAttrDef = ((IRepository)oTarget.ObjTypeImpl.Database).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          return GetAttrValue (pAttrDef, out isAssigned);
       }
 
@@ -159,13 +159,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckObjectArg ("pAttrDef", pAttrDef);
          // The definition must come from this object's database. A definition from another
          // repository is rejected before any cache or storage access.
-         oTarget.ObjTypeImpl.Database.CheckAttrDefBelongs (pAttrDef);
+         oTarget.nksgpc.yempfs.CheckMatchingRepository(pAttrDef);
 
-         // Extended-storage attributes cannot be read through this manager. The check runs before
+         // Table attributes cannot be read through this manager. The check runs before
          // the cache lookup, so a cached array never serves them.
-         if (pAttrDef.StorageType == AttrStorageType.StorageExtended)
+         if (pAttrDef.StorageType == AttrStorageType.Table)
          {
-            IceNetErrors.ThrowInvalidAttrStorage (null, ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name);
+            ExceptionHelper.ThrowModelError2808(null, ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name);
          }
 
          // Every return path below either leaves this false or sets it from stored data. The
@@ -187,7 +187,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             else
             {
-               v = CAttrValueDefaults.GetDefaultValue (pAttrDef.AttrType.ValueType);
+               v = ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
             }
 
             return v;
@@ -195,10 +195,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
          // In low-memory mode the store does not report whether a value was assigned, so
          // isAssigned is always reported as true here, even for a default.
-         if (oTarget.ObjTypeImpl.ObjectStorageType == ObjectStorageType.LowMemory)
+         if (oTarget.nksgpc.yempfp == ObjectStorageType.LowMemory)
          {
             isAssigned = true;
-            return oTarget.ObjTypeImpl.Database.LowMemoryStore.SelectAttrValue (oTarget.ObjTypeImpl.Database, oTarget, pAttrDef);
+            return oTarget.nksgpc.yempfs.SqlBridge.GetAttributeValue (oTarget.nksgpc.yempfs, oTarget, pAttrDef);
          }
 
          try
@@ -214,7 +214,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // The bulk flag has to get the value from the bulk attribute information
             if (pAttrDef.ObjType.IsBulk || pAttrDef.StorageType == AttrStorageType.StorageBulk)
             {
-               oTarget.ObjTypeImpl.ObjectDao.ObjectGetAttrBulk (((IObject)oTarget).Id, out var data);
+               oTarget.nksgpc.yempfr.ObjectGetAttrBulk (((IObject)oTarget).Id, out var data);
 
                if (sLogger.IsDebugEnabled)
                {
@@ -232,7 +232,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                   xValues[0].IsValueAssigned = false;
                   xValues[0].Value = null;
 
-                  CAttrSerializer.LoadFromByteArray (data, xValues);
+                  CAttrBulkReader.ReadAttributesFromBytes(data, xValues);
 
                   assigned = xValues[0].IsValueAssigned;
                   value = xValues[0].Value;
@@ -242,14 +242,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                // Attributes declared by an extended type are held in separate storage keyed by the
                // declaring type's id, so that id is passed in addition to the attribute id.
-               if (((IDatabaseRepository)oTarget.ObjTypeImpl.Database).IsExtended (pAttrDef.ObjType))
+               if (((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (pAttrDef.ObjType))
                {
-                  oTarget.ObjTypeImpl.ObjectDao.ObjectGetAttrValue_Xpm (
+                  oTarget.nksgpc.yempfr.ObjectGetAttrValue_Xpm (
                      ((IObject)oTarget).Id, pAttrDef.ObjType.Id, pAttrDef.Id, type, out value, out assigned);
                }
                else
                {
-                  oTarget.ObjTypeImpl.ObjectDao.ObjectGetAttrValue (((IObject)oTarget).Id, pAttrDef.Id, type, out value, out assigned);
+                  oTarget.nksgpc.yempfr.ObjectGetAttrValue (((IObject)oTarget).Id, pAttrDef.Id, type, out value, out assigned);
                }
             }
             object v = null;
@@ -263,7 +263,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                // Unassigned values are replaced by the type default, so callers never receive a
                // null for an unassigned value type.
-               v = CAttrValueDefaults.GetDefaultValue (type);
+               v = ModelUtils.GetDefaultValue(type);
             }
 
             return v;
@@ -276,7 +276,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          {
             // The object id is attached to the database error before it is rethrown, so the
             // message names the failing object.
-            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.E_ARG_OBJECT_ID, () => IceNetErrors.AddObjectIdArg (e, ((IObject)oTarget).Id));
+            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, ((IObject)oTarget).Id));
             CImplUtil.ThrowRegistered (e);
             // Reached only if ThrowRegistered returns without throwing; the original exception
             // then propagates.
@@ -284,7 +284,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          }
          catch (Exception e)
          {
-            throw IceNetErrors.ProcessException (e);
+            throw ExceptionHelper.CreateRuntimeError1000(e);
          }
       }
 
@@ -319,7 +319,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          // a false result. False means only "not assigned".
          if (pAttrDef.AttrType.ValueType != AttrValueType.AttrTypeString && pAttrDef.AttrType.ValueType != AttrValueType.AttrTypeStringRef)
          {
-            IceNetErrors.ThrowInvalidAttrValueType (null,
+            ExceptionHelper.ThrowModelError2805(null,
                ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (string));
          }
 
@@ -331,7 +331,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // attribute name.
             if (!(o is String))
             {
-               IceNetErrors.ThrowProcessError (null, $"CStdAttrMgrImpl.TryGetAttrValue error: database value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
+               ExceptionHelper.ThrowRuntimeError1001(null, $"CStdAttrMgrImpl.TryGetAttrValue error: database value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
             }
             value = (String)o;
          }
@@ -339,7 +339,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          {
             // The default for the declared type is cast straight to string. This relies on the
             // default for string types being a string or null.
-            value = (String)CAttrValueDefaults.GetDefaultValue (pAttrDef.AttrType.ValueType);
+            value = (String)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
          }
 
          return assigned;
@@ -359,7 +359,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
          if (pAttrDef.AttrType.ValueType != AttrValueType.AttrTypeBool)
          {
-            IceNetErrors.ThrowInvalidAttrValueType (null,
+            ExceptionHelper.ThrowModelError2805(null,
                ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (bool));
          }
 
@@ -368,7 +368,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          {
             if (!(o is Boolean))
             {
-               IceNetErrors.ThrowProcessError (null, $"CStdAttrMgrImpl.TryGetAttrValue error: database value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
+               ExceptionHelper.ThrowRuntimeError1001(null, $"CStdAttrMgrImpl.TryGetAttrValue error: database value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
             }
             value = (Boolean)o;
          }
@@ -376,7 +376,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          {
             // The unboxing cast needs the default for bool types to be a boxed bool; a null
             // default would throw here.
-            value = (Boolean)CAttrValueDefaults.GetDefaultValue (pAttrDef.AttrType.ValueType);
+            value = (Boolean)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
          }
 
          return assigned;
@@ -396,7 +396,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
          if (pAttrDef.AttrType.ValueType != AttrValueType.AttrTypeInt)
          {
-            IceNetErrors.ThrowInvalidAttrValueType (null,
+            ExceptionHelper.ThrowModelError2805(null,
                ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (long));
          }
 
@@ -405,14 +405,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          {
             if (!(o is Int64))
             {
-               IceNetErrors.ThrowProcessError (null, $"CStdAttrMgrImpl.TryGetAttrValue error: database value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
+               ExceptionHelper.ThrowRuntimeError1001(null, $"CStdAttrMgrImpl.TryGetAttrValue error: database value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
             }
             value = (Int64)o;
          }
          else
          {
             // Unboxing requires the default for int types to be a boxed long, not an int.
-            value = (Int64)CAttrValueDefaults.GetDefaultValue (pAttrDef.AttrType.ValueType);
+            value = (Int64)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
          }
 
          return assigned;
@@ -432,7 +432,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
          if (pAttrDef.AttrType.ValueType != AttrValueType.AttrTypeFloat)
          {
-            IceNetErrors.ThrowInvalidAttrValueType (null,
+            ExceptionHelper.ThrowModelError2805(null,
                ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (double));
          }
 
@@ -441,14 +441,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          {
             if (!(o is Double)) 
             {
-               IceNetErrors.ThrowProcessError (null, $"CStdAttrMgrImpl.TryGetAttrValue error: database value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
+               ExceptionHelper.ThrowRuntimeError1001(null, $"CStdAttrMgrImpl.TryGetAttrValue error: database value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
             }
             value = (Double)o;
          }
          else
          {
             // Unboxing requires the default for float types to be a boxed double.
-            value = (Double)CAttrValueDefaults.GetDefaultValue (pAttrDef.AttrType.ValueType);
+            value = (Double)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
          }
 
          return assigned;
@@ -468,7 +468,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
          if (pAttrDef.AttrType.ValueType != AttrValueType.AttrTypeDate)
          {
-            IceNetErrors.ThrowInvalidAttrValueType (null,
+            ExceptionHelper.ThrowModelError2805(null,
                ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (DateTime));
          }
 
@@ -477,14 +477,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          {
             if (!(o is DateTime))
             {
-               IceNetErrors.ThrowProcessError (null, $"CStdAttrMgrImpl.TryGetAttrValue error: database value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
+               ExceptionHelper.ThrowRuntimeError1001(null, $"CStdAttrMgrImpl.TryGetAttrValue error: database value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
             }
             value = (DateTime)o;
          }
          else
          {
             // Unboxing requires the default for date types to be a boxed DateTime.
-            value = (DateTime)CAttrValueDefaults.GetDefaultValue (pAttrDef.AttrType.ValueType);
+            value = (DateTime)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
          }
 
          return assigned;
@@ -504,7 +504,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckStringArg ("declaringTypeName", declaringTypeName, true);
          CImplUtil.CheckStringArg ("attrDefName", attrDefName, true);
 
-         var pAttrDef = ((IRepository)oTarget.ObjTypeImpl.Database).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          return TryGetAttrValue (pAttrDef, out value);
       }
 
@@ -522,7 +522,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckStringArg ("declaringTypeName", declaringTypeName, true);
          CImplUtil.CheckStringArg ("attrDefName", attrDefName, true);
 
-         var pAttrDef = ((IRepository)oTarget.ObjTypeImpl.Database).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          return TryGetAttrValue (pAttrDef, out value);
       }
 
@@ -540,7 +540,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckStringArg ("declaringTypeName", declaringTypeName, true);
          CImplUtil.CheckStringArg ("attrDefName", attrDefName, true);
 
-         var pAttrDef = ((IRepository)oTarget.ObjTypeImpl.Database).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          return TryGetAttrValue (pAttrDef, out value);
       }
 
@@ -558,7 +558,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckStringArg ("declaringTypeName", declaringTypeName, true);
          CImplUtil.CheckStringArg ("attrDefName", attrDefName, true);
 
-         var pAttrDef = ((IRepository)oTarget.ObjTypeImpl.Database).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          return TryGetAttrValue (pAttrDef, out value);
       }
 
@@ -576,7 +576,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckStringArg ("declaringTypeName", declaringTypeName, true);
          CImplUtil.CheckStringArg ("attrDefName", attrDefName, true);
 
-         var pAttrDef = ((IRepository)oTarget.ObjTypeImpl.Database).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          return TryGetAttrValue (pAttrDef, out value);
       }
 
@@ -594,7 +594,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckStringArg ("declaringTypeName", declaringTypeName, true);
          CImplUtil.CheckStringArg ("attrDefName", attrDefName, true);
 
-         var pAttrDef = ((IRepository)oTarget.ObjTypeImpl.Database).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          return TryGetAttrValue (pAttrDef, out value);
       }
 
@@ -612,7 +612,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckStringArg ("attrDefName", attrDefName, true);
 
          // As in GetAttrValue, the attribute is resolved through its declaring type.
-         var pAttrDef = ((IRepository)oTarget.ObjTypeImpl.Database).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          SetAttrValue (pAttrDef, attrValue);
       }
 
@@ -627,13 +627,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       {
          CImplUtil.CheckObjectArg ("pAttrDef", pAttrDef);
          // Runs outside the try block, so a failure here is not wrapped by the handlers below.
-         oTarget.ObjTypeImpl.Database.CheckAttrDefBelongs (pAttrDef);
+         oTarget.nksgpc.yempfs.CheckMatchingRepository(pAttrDef);
 
          try
          {
-            if (pAttrDef.StorageType == AttrStorageType.StorageExtended)
+            if (pAttrDef.StorageType == AttrStorageType.Table)
             {
-               IceNetErrors.ThrowInvalidAttrStorage (null, ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name);
+               ExceptionHelper.ThrowModelError2808(null, ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name);
             }
 
             AttrValue[] aValues = null;
@@ -658,7 +658,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             bool wasAssigned = false;
 
             // Only determine the old attribute value if there are attribute update subscribers
-            List<IObjectEventUpdateImpl> listeners = oTarget.GetObjectEventListeners<IObjectEventUpdateImpl>();
+            List<IObjectEventUpdateImpl> listeners = oTarget.vpclpd<IObjectEventUpdateImpl>();
             if (listeners != null && listeners.Count > 0)
             {
                // For bulk attributes the old value is already in aValues, so no second read is
@@ -700,19 +700,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                // If some attributes are assigned (has a value), store/delete/update bulk data to/in the database.
                if (aValues.Any (value => value.IsValueAssigned))
                {
-                  var dataBulk = aValues.ToByteArray ();
+                  var dataBulk = CAttrBulkWriter.WriteAttributesToBytes(aValues);
                   if (sLogger.IsDebugEnabled)
                   {
                      var dataStr = "[" + Encoding.UTF8.GetString (dataBulk) + "]";
                      sLogger.Debug ("Writing bulk attributes:\n" + dataStr);
                   }
 
-                  oTarget.ObjTypeImpl.ObjectDao.ObjectSetAttrBulk (((IObject)oTarget).Id, dataBulk);
+                  oTarget.nksgpc.yempfr.ObjectSetAttrBulk (((IObject)oTarget).Id, dataBulk);
                }
                else
                {
                   // remove the bulk attribute
-                  oTarget.ObjTypeImpl.ObjectDao.ObjectRemoveAttrBulk (((IObject)oTarget).Id);
+                  oTarget.nksgpc.yempfr.ObjectRemoveAttrBulk (((IObject)oTarget).Id);
                }
             }
             else
@@ -730,24 +730,24 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                if (attrValue != null)
                {
-                  if (((IDatabaseRepository)oTarget.ObjTypeImpl.Database).IsExtended (pAttrDef.ObjType))
+                  if (((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (pAttrDef.ObjType))
                   {
-                     oTarget.ObjTypeImpl.ObjectDao.ObjectSetAttrValues_Xpm (((IObject)oTarget).Id, pAttrDef.ObjType.Id, values);
+                     oTarget.nksgpc.yempfr.ObjectSetAttrValues_Xpm (((IObject)oTarget).Id, pAttrDef.ObjType.Id, values);
                   }
                   else
                   {
-                     oTarget.ObjTypeImpl.ObjectDao.ObjectSetAttrValues (((IObject)oTarget).Id, values);
+                     oTarget.nksgpc.yempfr.ObjectSetAttrValues (((IObject)oTarget).Id, values);
                   }
                }
                else
                {
-                  if (((IDatabaseRepository)oTarget.ObjTypeImpl.Database).IsExtended (pAttrDef.ObjType))
+                  if (((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (pAttrDef.ObjType))
                   {
-                     oTarget.ObjTypeImpl.ObjectDao.ObjectRemoveAttrValues_Xpm (((IObject)oTarget).Id, pAttrDef.ObjType.Id, values);
+                     oTarget.nksgpc.yempfr.ObjectRemoveAttrValues_Xpm (((IObject)oTarget).Id, pAttrDef.ObjType.Id, values);
                   }
                   else
                   {
-                     oTarget.ObjTypeImpl.ObjectDao.ObjectRemoveAttrValues (((IObject)oTarget).Id, values);
+                     oTarget.nksgpc.yempfr.ObjectRemoveAttrValues (((IObject)oTarget).Id, values);
                   }
                }
             }
@@ -770,8 +770,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // The trace records the user name from the repository's update context, not from the
             // object.
-            CDebugTrace.Write ("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: attribute [Name={3},{4}] set by user [Name={5}].", ((IObject)oTarget).Id, ((IObject)oTarget).Name,
-               ((IObject)oTarget).ObjType.Name, pAttrDef.ObjType.Name, pAttrDef.Name, ((IDatabaseRepository)oTarget.ObjTypeImpl.Database).UpdateContext.UserName);
+            qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: attribute [Name={3},{4}] set by user [Name={5}].", ((IObject)oTarget).Id, ((IObject)oTarget).Name,
+               ((IObject)oTarget).ObjType.Name, pAttrDef.ObjType.Name, pAttrDef.Name, ((IDatabaseRepository)oTarget.nksgpc.yempfr).UpdateContext.UserName);
          }
          catch (IceNetRuntimeException)
          {
@@ -779,15 +779,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          }
          catch (DatabaseImplException e)
          {
-            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.E_ARG_OBJECT_ID, () => IceNetErrors.AddObjectIdArg (e, ((IObject)oTarget).Id));
+            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, ((IObject)oTarget).Id));
             // The first internal error value is attached as implementation detail. This assumes
             // the exception carries at least one such value.
-            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.E_ARG_DATABASE_IMPLEMEMTATION_EXCEPTION, () => IceNetErrors.AddImplementationArg (e, e.InternalErrorValues[0]));
+            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.Unexpected, () => ExceptionHelper.ThrowRuntimeError1001(e, e.InternalErrorValues[0]));
             CImplUtil.ThrowRegistered (e);
          }
          catch (Exception e)
          {
-            throw IceNetErrors.ProcessException (e);
+            throw ExceptionHelper.CreateRuntimeError1000(e);
          }
       }
 
@@ -807,11 +807,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             return (AttrValue[])m_AttrValues.Clone ();
          }
 
-         if (oTarget.ObjTypeImpl.ObjectStorageType == ObjectStorageType.LowMemory)
+         if (oTarget.nksgpc.yempfp == ObjectStorageType.LowMemory)
          {
             // The low-memory store's array becomes the cache directly, with no bulk or extended
             // merging.
-            m_AttrValues = oTarget.ObjTypeImpl.Database.LowMemoryStore.SelectAttrValues (oTarget.ObjTypeImpl.Database, oTarget);
+            m_AttrValues = oTarget.nksgpc.yempfs.SqlBridge.GetAttributeValues (oTarget.nksgpc.yempfs, oTarget);
             return (AttrValue[])m_AttrValues.Clone ();
          }
 
@@ -823,7 +823,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // Get all attributes for the object, sort them out in procedure call attr values, procedure call
             // extended attr values and bulk storage attr values.
-            var aAttrDefs = ((IObjType)oTarget.ObjTypeImpl).GetAttrDefs (true);
+            var aAttrDefs = ((IObjType)oTarget.nksgpc).GetAttrDefs (true);
 
             bool hasRegularAttrs = false;
             bool hasExtendedAttrs = false;
@@ -832,7 +832,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // regular attributes skips that storage call entirely.
             foreach (var pAttrDef in aAttrDefs)
             {
-               if (((IDatabaseRepository)oTarget.ObjTypeImpl.Database).IsExtended (pAttrDef.ObjType))
+               if (((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (pAttrDef.ObjType))
                {
                   hasExtendedAttrs = true;
                }
@@ -847,7 +847,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // Get regular attributes.
             if (hasRegularAttrs)
             {
-               oTarget.ObjTypeImpl.ObjectDao.ObjectGetAttrValues (((IObject)oTarget).Id, out values);
+               oTarget.nksgpc.yempfr.ObjectGetAttrValues (((IObject)oTarget).Id, out values);
             }
             else
             {
@@ -860,7 +860,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                // Get extended attributes and add them to the end of the list.
                foreach (var type in aAttrDefs.Select (p => p.ObjType).Distinct ().Where (IsExtended))
                {
-                  oTarget.ObjTypeImpl.ObjectDao.ObjectGetAttrValues_Xpm (((IObject)oTarget).Id, type, out var valuesXpm);
+                  oTarget.nksgpc.yempfr.ObjectGetAttrValues_Xpm (((IObject)oTarget).Id, type, out var valuesXpm);
                   // Union merges the records into one array and drops any record equal to one
                   // already present.
                   values = values.Union (valuesXpm).ToArray ();
@@ -880,11 +880,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                attrValue.AttrDef = attrDef;
                // Every entry starts as the type default and unassigned. The passes below only
                // overwrite entries found in storage.
-               attrValue.Value = CAttrValueDefaults.GetDefaultValue (type);
+               attrValue.Value = ModelUtils.GetDefaultValue(type);
                attrValue.IsValueAssigned = false;
 
                // extended attributes (server side property attributes) are skipped
-               if (attrDef.StorageType != AttrStorageType.StorageExtended)
+               if (attrDef.StorageType != AttrStorageType.Table)
                {
                   // bulk attribute?
                   if (attrDef.ObjType.IsBulk || attrDef.StorageType == AttrStorageType.StorageBulk)
@@ -908,7 +908,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                            // Regular storage returns bool values as long, so they are converted
                            // here: 0 → false, any other number → true. Extended storage already
                            // returns them as bool.
-                           if (type == AttrValueType.AttrTypeBool && !((IDatabaseRepository)oTarget.ObjTypeImpl.Database).IsExtended (attrDef.ObjType))
+                           if (type == AttrValueType.AttrTypeBool && !((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (attrDef.ObjType))
                            {
                               attrValue.Value = ((long)value.AttrValue) != 0L;
                            }
@@ -933,7 +933,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // Create byte array and load bulk information in structure aAttrVals
             if (hasBulkAttrs)
             {
-               oTarget.ObjTypeImpl.ObjectDao.ObjectGetAttrBulk (((IObject)oTarget).Id, out var data);
+               oTarget.nksgpc.yempfr.ObjectGetAttrBulk (((IObject)oTarget).Id, out var data);
 
                if (sLogger.IsDebugEnabled)
                {
@@ -945,7 +945,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                // unassigned.
                if (data != null)
                {
-                  CAttrSerializer.LoadFromByteArray (data, m_AttrValues);
+                  CAttrBulkReader.ReadAttributesFromBytes(data, m_AttrValues);
                }
             }
 
@@ -957,13 +957,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          }
          catch (DatabaseImplException e)
          {
-            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.E_ARG_OBJECT_ID, () => IceNetErrors.AddObjectIdArg (e, ((IObject)oTarget).Id));
+            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, ((IObject)oTarget).Id));
             CImplUtil.ThrowRegistered (e);
             throw;
          }
          catch (Exception e)
          {
-            throw IceNetErrors.ProcessException (e);
+            throw ExceptionHelper.CreateRuntimeError1000(e);
          }
       }
 
@@ -976,7 +976,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       public List<AttrValue[]> GetTableAttrValues ()
       {
          // Table attribute values are not stored in low memory mode.
-         if (oTarget.ObjTypeImpl.ObjectStorageType == ObjectStorageType.LowMemory)
+         if (oTarget.nksgpc.yempfp == ObjectStorageType.LowMemory)
          {
             return new List<AttrValue[]> ();
          }
@@ -985,7 +985,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          {
             List<AttrValue[]> rowsAttrVals = null;
 
-            oTarget.ObjTypeImpl.ObjectDao.ObjectGetAttrTable (((IObject)oTarget).Id, out var data);
+            oTarget.nksgpc.yempfr.ObjectGetAttrTable (((IObject)oTarget).Id, out var data);
 
             if (sLogger.IsDebugEnabled)
             {
@@ -998,7 +998,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                // The byte block is turned back into rows by the object type, which defines the row
                // layout.
-               rowsAttrVals = oTarget.ObjTypeImpl.ToRowAttrValues (data);
+               rowsAttrVals = CAttrTableReader.ReadAttributesFromBytes(oTarget.nksgpc, data);
             }
             else
             {
@@ -1013,13 +1013,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          }
          catch (DatabaseImplException e)
          {
-            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.E_ARG_OBJECT_ID, () => IceNetErrors.AddObjectIdArg (e, ((IObject)oTarget).Id));
+            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, ((IObject)oTarget).Id));
             CImplUtil.ThrowRegistered (e);
             throw;
          }
          catch (Exception e)
          {
-            throw IceNetErrors.ProcessException (e);
+            throw ExceptionHelper.CreateRuntimeError1000(e);
          }
       }
 
@@ -1044,15 +1044,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             case AttrValueType.AttrTypeStringRef:
                if (!(attrValue is string))
                {
-                  IceNetErrors.ThrowInvalidAttrValueType (null, ((IObject)oTarget).Id,
+                  ExceptionHelper.ThrowModelError2805(null, ((IObject)oTarget).Id,
                      pAttrDef.ObjType.Name, pAttrDef.Name, type, attrValue.GetType ());
                }
 
                // The length limit applies only to strings stored in the database row of a non-bulk
                // type. Bulk and other storage kinds are not held to MAX_ATTRSTRING_LENGTH.
-               if (pAttrDef.StorageType == AttrStorageType.StorageDatabase && !pAttrDef.ObjType.IsBulk)
+               if (pAttrDef.StorageType == AttrStorageType.Standard && !pAttrDef.ObjType.IsBulk)
                {
-                  CImplUtil.CheckStringLength ("attrValue", (string)attrValue, CAttrValueDefaults.MAX_ATTRSTRING_LENGTH);
+                  CImplUtil.CheckStringLength ("attrValue", (string)attrValue, ModelUtils.MaxStringLength);
                }
 
                // The content check applies to every string, whatever its storage.
@@ -1061,7 +1061,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             case AttrValueType.AttrTypeBool:
                if (!(attrValue is bool))
                {
-                  IceNetErrors.ThrowInvalidAttrValueType (null, ((IObject)oTarget).Id,
+                  ExceptionHelper.ThrowModelError2805(null, ((IObject)oTarget).Id,
                      pAttrDef.ObjType.Name, pAttrDef.Name, type, attrValue.GetType ());
                }
 
@@ -1070,7 +1070,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                // Int attributes accept only long. A boxed int is rejected, not widened.
                if (!(attrValue is long))
                {
-                  IceNetErrors.ThrowInvalidAttrValueType (null, ((IObject)oTarget).Id,
+                  ExceptionHelper.ThrowModelError2805(null, ((IObject)oTarget).Id,
                      pAttrDef.ObjType.Name, pAttrDef.Name, type, attrValue.GetType ());
                }
 
@@ -1079,7 +1079,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                // Float attributes accept only double, so a float or decimal is rejected.
                if (!(attrValue is double))
                {
-                  IceNetErrors.ThrowInvalidAttrValueType (null, ((IObject)oTarget).Id,
+                  ExceptionHelper.ThrowModelError2805(null, ((IObject)oTarget).Id,
                      pAttrDef.ObjType.Name, pAttrDef.Name, type, attrValue.GetType ());
                }
 
@@ -1087,14 +1087,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                // NaN and both infinities are refused, so only finite doubles reach storage.
                if (double.IsNaN (v) || double.IsNegativeInfinity (v) || double.IsPositiveInfinity (v))
                {
-                  IceNetErrors.ThrowInvalidAttrValue (null, ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name);
+                  ExceptionHelper.ThrowModelError2806(null, ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name);
                }
 
                break;
             case AttrValueType.AttrTypeDate:
                if (!(attrValue is DateTime))
                {
-                  IceNetErrors.ThrowInvalidAttrValueType (null, ((IObject)oTarget).Id,
+                  ExceptionHelper.ThrowModelError2805(null, ((IObject)oTarget).Id,
                      pAttrDef.ObjType.Name, pAttrDef.Name, type, attrValue.GetType ());
                }
 
@@ -1102,7 +1102,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // A value type outside the five handled ones is a process error, not an invalid-value
             // error.
             default:
-               throw IceNetErrors.CreateProcessError (null, "CStdAttrMgrImpl.CheckAttrValueType: invalid value type");
+               throw ExceptionHelper.CreateRuntimeError1001(null, "CStdAttrMgrImpl.CheckAttrValueType: invalid value type");
          }
       }
 
@@ -1115,7 +1115,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       public AttrValue[] GetTableAttrRowValues ()
       {
          // The row layout comes from the object type, not from stored data.
-         return oTarget.ObjTypeImpl.ToTableAttrRowValues ();
+         return CAttrTableReader.BuildPreallocatedValues(oTarget.nksgpc);
       }
 
 
@@ -1138,7 +1138,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          {
             AttrValue[] oldAttrVals = null;
 
-            List<IObjectEventUpdateImpl> listeners = oTarget.GetObjectEventListeners<IObjectEventUpdateImpl>();
+            List<IObjectEventUpdateImpl> listeners = oTarget.vpclpd<IObjectEventUpdateImpl>();
             if (listeners != null && listeners.Count > 0)
             {
                // The old values are read before any write, so listeners get the real previous
@@ -1160,10 +1160,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // Extended attribute values to be stored
             var vXpmAttrUpdRecords =
-               new List<CPair<IAttrDef, AttrValueRecord>> ();
+               new List<UsefulPair<IAttrDef, AttrValueRecord>> ();
             // All extended attribute values to be deleted
             var vXpmAttrDelRecords =
-               new List<CPair<IAttrDef, AttrValueRecord>> ();
+               new List<UsefulPair<IAttrDef, AttrValueRecord>> ();
 
 
             foreach (var aValue in aValues)
@@ -1173,7 +1173,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                if (Array.IndexOf (aAttrDefs, aValue.AttrDef) < 0)
                {
                   // The passed attribute definition doesn't exist or doesn't belong to the object type hierarchy.
-                  IceNetErrors.ThrowObjectAttrDefNotExists (null,
+                  ExceptionHelper.ThrowRuntimeError2817(null,
                      ((IObject)oTarget).Id, ((IObject)oTarget).ObjType.Name, aValue.AttrDef.ObjType.Name, aValue.AttrDef.Name);
                }
 
@@ -1183,10 +1183,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                   CheckAttrValueType (aValue.AttrDef, aValue.Value);
                }
 
-               // extended attribute? (server side property attributes)
-               if (aValue.AttrDef.StorageType == AttrStorageType.StorageExtended)
+               // table attribute?
+               if (aValue.AttrDef.StorageType == AttrStorageType.Table)
                {
-                  IceNetErrors.ThrowInvalidAttrStorage (null, ((IObject)oTarget).Id,
+                  ExceptionHelper.ThrowModelError2808(null, ((IObject)oTarget).Id,
                      aValue.AttrDef.ObjType.Name, aValue.AttrDef.Name);
                }
                // bulk attribute?
@@ -1194,7 +1194,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                {
                   bulkFlag = true;
                }
-               else if (aValue.AttrDef.StorageType == AttrStorageType.StorageDatabase) // Normal case
+               else if (aValue.AttrDef.StorageType == AttrStorageType.Standard) // Normal case
                {
                   var attrDefRecord = new AttrValueRecord ();
                   attrDefRecord.ObjId = ((IObject)oTarget).Id;
@@ -1204,9 +1204,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                   if (aValue.IsValueAssigned)
                   {
-                     if (((IDatabaseRepository)oTarget.ObjTypeImpl.Database).IsExtended (aValue.AttrDef.ObjType))
+                     if (((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (aValue.AttrDef.ObjType))
                      {
-                        vXpmAttrUpdRecords.Add (CPair.Create (aValue.AttrDef, attrDefRecord));
+                        vXpmAttrUpdRecords.Add (new UsefulPair<IAttrDef, AttrValueRecord> (aValue.AttrDef, attrDefRecord));
                      }
                      else
                      {
@@ -1215,9 +1215,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                   }
                   else
                   {
-                     if (((IDatabaseRepository)oTarget.ObjTypeImpl.Database).IsExtended (aValue.AttrDef.ObjType))
+                     if (((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (aValue.AttrDef.ObjType))
                      {
-                        vXpmAttrDelRecords.Add (CPair.Create (aValue.AttrDef, attrDefRecord));
+                        vXpmAttrDelRecords.Add (new UsefulPair<IAttrDef, AttrValueRecord> (aValue.AttrDef, attrDefRecord));
                      }
                      else
                      {
@@ -1228,7 +1228,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                else
                {
                   // Reached only for a storage type that is neither extended, bulk nor database.
-                  IceNetErrors.ThrowProcessError (null, "CStdAttrMgrIml.SetAttrValues(): invalid storage type.");
+                  ExceptionHelper.ThrowRuntimeError1001(null, "CStdAttrMgrIml.SetAttrValues(): invalid storage type.");
                }
             }
 
@@ -1236,14 +1236,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             if (vRegularAttrUpdRecords.Count > 0)
             {
                var records = vRegularAttrUpdRecords.ToArray ();
-               oTarget.ObjTypeImpl.ObjectDao.ObjectSetAttrValues (((IObject)oTarget).Id, records);
+               oTarget.nksgpc.yempfr.ObjectSetAttrValues (((IObject)oTarget).Id, records);
             }
 
             // Delete values in normal table
             if (vRegularAttrDelRecords.Count > 0)
             {
                var records = vRegularAttrDelRecords.ToArray ();
-               oTarget.ObjTypeImpl.ObjectDao.ObjectRemoveAttrValues (((IObject)oTarget).Id, records);
+               oTarget.nksgpc.yempfr.ObjectRemoveAttrValues (((IObject)oTarget).Id, records);
             }
 
             // Extended attribute values
@@ -1251,20 +1251,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                // Extended records are grouped by declaring type, since each _Xpm call takes a
                // single type id.
-               foreach (var group in vXpmAttrUpdRecords.GroupBy (tuple => { return tuple.first.ObjType; }))
+               foreach (var group in vXpmAttrUpdRecords.GroupBy (tuple => { return tuple.First.ObjType; }))
                {
-                  var attrVals = group.Select (tuple => { return tuple.second; }).ToArray ();
-                  oTarget.ObjTypeImpl.ObjectDao.ObjectSetAttrValues_Xpm (((IObject)oTarget).Id, group.Key.Id, attrVals);
+                  var attrVals = group.Select (tuple => { return tuple.Second; }).ToArray ();
+                  oTarget.nksgpc.yempfr.ObjectSetAttrValues_Xpm (((IObject)oTarget).Id, group.Key.Id, attrVals);
                }
             }
 
             // Delete extended attribute values
             if (vXpmAttrDelRecords.Count > 0)
             {
-               foreach (var group in vXpmAttrDelRecords.GroupBy (tuple => { return tuple.first.ObjType; }))
+               foreach (var group in vXpmAttrDelRecords.GroupBy (tuple => { return tuple.First.ObjType; }))
                {
-                  var attrVals = group.Select (tuple => { return tuple.second; }).ToArray ();
-                  oTarget.ObjTypeImpl.ObjectDao.ObjectRemoveAttrValues_Xpm (((IObject)oTarget).Id, group.Key.Id, attrVals);
+                  var attrVals = group.Select (tuple => { return tuple.Second; }).ToArray ();
+                  oTarget.nksgpc.yempfr.ObjectRemoveAttrValues_Xpm (((IObject)oTarget).Id, group.Key.Id, attrVals);
                }
             }
 
@@ -1302,19 +1302,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                if (attrValues.Any (value => value.IsValueAssigned && (value.AttrDef.ObjType.IsBulk || value.AttrDef.StorageType == AttrStorageType.StorageBulk)))
                {
                   // The full value array is passed to the serializer, not a bulk-only subset.
-                  var dataBulk = attrValues.ToByteArray ();
+                  var dataBulk = CAttrBulkWriter.WriteAttributesToBytes(attrValues);
                   if (sLogger.IsDebugEnabled)
                   {
                      var dataStr = "[" + Encoding.UTF8.GetString (dataBulk) + "]";
                      sLogger.Debug ("Writing bulk attributes:\n" + dataStr);
                   }
 
-                  oTarget.ObjTypeImpl.ObjectDao.ObjectSetAttrBulk (((IObject)oTarget).Id, dataBulk);
+                  oTarget.nksgpc.yempfr.ObjectSetAttrBulk (((IObject)oTarget).Id, dataBulk);
                }
                else
                {
                   // remove the bulk attribute
-                  oTarget.ObjTypeImpl.ObjectDao.ObjectRemoveAttrBulk (((IObject)oTarget).Id);
+                  oTarget.nksgpc.yempfr.ObjectRemoveAttrBulk (((IObject)oTarget).Id);
                }
             }
 
@@ -1348,9 +1348,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                }
             }
 
-            CDebugTrace.Write ("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: {3} attribute(s) set by user [Name={4}].",
+            qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: {3} attribute(s) set by user [Name={4}].",
                ((IObject)oTarget).Id, ((IObject)oTarget).Name, ((IObject)oTarget).ObjType.Name, aValues.Length,
-               ((IDatabaseRepository)oTarget.ObjTypeImpl.Database).UpdateContext.UserName);
+               ((IDatabaseRepository)oTarget.nksgpc.yempfr).UpdateContext.UserName);
          }
          catch (IceNetRuntimeException)
          {
@@ -1358,13 +1358,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          }
          catch (DatabaseImplException e)
          {
-            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.E_ARG_OBJECT_ID, () => IceNetErrors.AddObjectIdArg (e, ((IObject)oTarget).Id));
-            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.E_ARG_DATABASE_IMPLEMEMTATION_EXCEPTION, () => IceNetErrors.AddImplementationArg (e, e.InternalErrorValues[0]));
+            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, ((IObject)oTarget).Id));
+            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.Unexpected, () => ExceptionHelper.ThrowRuntimeError1001(e, e.InternalErrorValues[0]));
             CImplUtil.ThrowRegistered (e);
          }
          catch (Exception e)
          {
-            throw IceNetErrors.ProcessException (e);
+            throw ExceptionHelper.CreateRuntimeError1000(e);
          }
       }
 
@@ -1391,7 +1391,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // value type are checked.
             foreach (var aValue in aValues)
             {
-               oTarget.ObjTypeImpl.Database.CheckAttrDefBelongs (aValue.AttrDef);
+               oTarget.nksgpc.yempfs.CheckMatchingRepository(aValue.AttrDef);
 
                if (aValue.IsValueAssigned)
                {
@@ -1404,17 +1404,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          {
             // The object type serializes the rows into one block that replaces all stored table
             // values. An empty list is still serialized and stored.
-            var data = oTarget.ObjTypeImpl.ToByteArray (((IObject)oTarget).Id, ltValues);
+            var data = CAttrTableWriter.WriteAttributesToBytes(oTarget.nksgpc, ((IObject)oTarget).Id, ltValues);
             if (sLogger.IsDebugEnabled)
             {
                var dataStr = "[" + Encoding.UTF8.GetString (data) + "]";
                sLogger.Debug ("Writing table attributes:\n" + dataStr);
             }
 
-            oTarget.ObjTypeImpl.ObjectDao.ObjectSetAttrTable (((IObject)oTarget).Id, data);
+            oTarget.nksgpc.yempfr.ObjectSetAttrTable (((IObject)oTarget).Id, data);
 
-            CDebugTrace.Write ("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: table attributes set by user [Name={3}].", ((IObject)oTarget).Id, ((IObject)oTarget).Name,
-               ((IObject)oTarget).ObjType.Name, ((IDatabaseRepository)oTarget.ObjTypeImpl.Database).UpdateContext.UserName);
+            qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: table attributes set by user [Name={3}].", ((IObject)oTarget).Id, ((IObject)oTarget).Name,
+               ((IObject)oTarget).ObjType.Name, ((IDatabaseRepository)oTarget.nksgpc.yempfr).UpdateContext.UserName);
          }
          catch (IceNetRuntimeException)
          {
@@ -1422,12 +1422,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          }
          catch (DatabaseImplException e)
          {
-            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.E_ARG_OBJECT_ID, () => IceNetErrors.AddObjectIdArg (e, ((IObject)oTarget).Id));
+            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, ((IObject)oTarget).Id));
             CImplUtil.ThrowRegistered (e);
          }
          catch (Exception e)
          {
-            throw IceNetErrors.ProcessException (e);
+            throw ExceptionHelper.CreateRuntimeError1000(e);
          }
       }
 
@@ -1435,7 +1435,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       /// One shared logger for all instances. Its debug level decides whether the bulk and table
       /// blocks are decoded for logging.
       /// </summary>
-      private static readonly ILogger sLogger = LoggingService.GetLogger ("ic.md");
+      private static readonly ILogger sLogger = qwqhmi.semqkr("ic.md");
 
       /// <summary>
       /// Returns true if the object type is extended.
@@ -1449,7 +1449,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       {
          // Delegates to the repository, which decides whether a type's attributes use extended
          // storage. It is a method so it can serve as a LINQ predicate.
-         return ((IDatabaseRepository)oTarget.ObjTypeImpl.Database).IsExtended (objType);
+         return ((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (objType);
       }
 
 
@@ -1476,7 +1476,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          }
 
          // Runs per entry before any write, so a foreign definition aborts the whole call.
-         oTarget.ObjTypeImpl.Database.CheckAttrDefBelongs (aValue.AttrDef);
+         oTarget.nksgpc.yempfs.CheckMatchingRepository(aValue.AttrDef);
       }
    }
 }

@@ -1,3 +1,4 @@
+using RaltaDor.IceNet.CoreImpl.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +8,6 @@ using RaltaDor.IceNet.Core.Database.SqlBridge;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Text;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
@@ -15,8 +15,21 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
   /// Object type of the database structure (server-based).
   /// </summary>
   [System.Diagnostics.DebuggerDisplay("Name:[{Name}], Id:[{Id}]")]
-  public class CStdObjTypeImpl : CObjTypeImpl, IObjType, IAnnotationTarget
+  public class CStdObjTypeImpl : aqdjtm, IObjType, IAnnotationTarget
   {
+    void aqdjtm.kvktxw() => Invalidate();
+    void aqdjtm.kvktxx(aqdjtm pSubtype) => _AddSubtype2(pSubtype);
+    void aqdjtm.kvktxy(aqdjtm pSubtype) => _RemoveSubtype2(pSubtype);
+    void aqdjtm.kvktxz(aqdjth role) => AddRole(role);
+    void aqdjtm.kvktya(aqdjth role) => RemoveRole(role);
+    aqdjtp aqdjtm.kvktye(ObjectRecord sRecord) => _CreateObject(sRecord);
+    IObject aqdjtm.kvktyf(AnnotationRecord sRecord) => _CreateAnnotation(sRecord);
+    ObjectStorageType aqdjtm.yempfp => StorageType;
+    bool aqdjtm.yempfq { get => IsExtended; set => IsExtended = value; }
+    void aqdjtm.kvktyb(IAttrDef pAttrDef) => _AddAttrDef(pAttrDef);
+    void aqdjtm.kvktyd(IAttrDef pAttrDef) => _RemoveAttrDef(pAttrDef);
+    IDatabase aqdjtm.yempfr => Database;
+    aqdjtv aqdjtm.yempfs => AnyRepository;
     private string mId;
     private string mName;
     private string mDisplayName;
@@ -43,7 +56,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     private bool mIsExtended;
 
     private string mPackId;
-    private CAnyRepositoryImpl mAnyRepository;
+    private aqdjtv mAnyRepository;
 
 
     /// <summary>
@@ -59,7 +72,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// <param name="isBulk">Bulk flag.</param>
     /// <param name="isExtended">Extended flag.</param>
     /// <param name="isJustCreated">Indicates if the object is to be created.</param>
-    public CStdObjTypeImpl(CAnyRepositoryImpl pRepository, string packId,
+    public CStdObjTypeImpl(aqdjtv pRepository, string packId,
       string id, string name, string displayName, string description,
       bool isAbstract, bool isBulk, bool isExtended, bool isJustCreated)
     {
@@ -123,13 +136,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     public virtual void MoveToPackage(IPackage pPackage)
     {
       PObjectChecker.CheckParam("pPackage", pPackage);
-      AnyRepository.ThrowIfRepository(pPackage);
+      AnyRepository.CheckMatchingRepository(pPackage);
 
       PObjectChecker.CheckPackage(Package);
       PObjectChecker.CheckPackage(pPackage);
 
       // The move is logged before the database call. mPackId changes only if that call succeeds.
-      AnyRepository.TransLog.ObjTypeMoveToPackage(this, pPackage);
+      AnyRepository.Dependencies.VerifyObjTypeMove(this, pPackage);
 
       try
       {
@@ -142,8 +155,6 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoRetval, () => PError.NoReturnValue(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex);
       }
       catch (System.Exception ex)
@@ -170,15 +181,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         // Inherited relation types are included, so every extended relation type that can reach
         // this type through inheritance gets its role prepared for removal.
-        foreach (CRelTypeImpl relType in GetRelTypes(RelDirection.Output, true))
+        foreach (aqdjtn relType in GetRelTypes(RelDirection.Output, true))
         {
-          if (relType.IsExtended)
-            Database.RelTypeDeleteRolePrepare_Xpm(((IRelType)relType).Id, Direction.Output, new string[] { mId });
+          if (relType.rcgyxt)
+            Database.RelTypeDeleteRolePrepare_Xpm(((IRelType)relType).Id, Direction.From, new string[] { mId });
         }
-        foreach (CRelTypeImpl relType in GetRelTypes(RelDirection.Input, true))
+        foreach (aqdjtn relType in GetRelTypes(RelDirection.Input, true))
         {
-          if (relType.IsExtended)
-            Database.RelTypeDeleteRolePrepare_Xpm(((IRelType)relType).Id, Direction.Input, new string[] { mId });
+          if (relType.rcgyxt)
+            Database.RelTypeDeleteRolePrepare_Xpm(((IRelType)relType).Id, Direction.To, new string[] { mId });
         }
 
         if (IsExtended)
@@ -187,7 +198,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         // Each supertype's cached subtype list is updated locally. The rows themselves go away
         // together with the type in ObjTypeDelete.
         foreach (IObjType item in GetSupertypes())
-          ((CObjTypeImpl)item)._RemoveSubtype2(this);
+          ((aqdjtm)item).kvktxy(this);
 
         // Annotations on the type and on its own attribute definitions are destroyed before the
         // type itself is deleted.
@@ -203,8 +214,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         // After the row is deleted, the schema is refreshed and the repository drops the type from
         // its own lookup.
         Database.ObjTypeDelete(Id);
-        AnyRepository.UpdateSchema();
-        mAnyRepository._RemoveObjType(this);
+        AnyRepository.ResetMetadata();
+        mAnyRepository.NotifyDeleteObjType(this);
       }
       catch (IceNetRuntimeException)
       {
@@ -212,7 +223,6 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex);
       }
       catch (System.Exception ex)
@@ -355,7 +365,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
           // Loaded once. After that, the in-memory list is the source and is kept current by
           // AddSupertype and RemoveSupertype. Contains keeps out entries that were added before
           // the first load.
-          IObjType[] arrSuper = AnyRepository.GetSupertypes(this.Id);
+          Database.ObjTypeGetList(ObjTypeRole.Base, this.Id, out ObjTypeRecord[] aRecords);
+          IObjType[] arrSuper = Array.ConvertAll(aRecords, r => (IObjType)AnyRepository.GetObjType(r));
           foreach (IObjType item in arrSuper)
             if (!mSupertypes.Contains(item)) mSupertypes.Add(item);
 
@@ -392,7 +403,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       {
         if (mSubtypesRead == false)
         {
-          IObjType[] arrSuper = AnyRepository.GetSubtypes(this.Id);
+          Database.ObjTypeGetList(ObjTypeRole.Derived, this.Id, out ObjTypeRecord[] aRecords);
+          IObjType[] arrSuper = Array.ConvertAll(aRecords, r => (IObjType)AnyRepository.GetObjType(r));
           foreach (IObjType item in arrSuper)
             if (!mSubtypes.Contains(item)) mSubtypes.Add(item);
 
@@ -426,7 +438,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     public bool IsSubtypeOf(IObjType pPotentialSupertype)
     {
       PObjectChecker.CheckParam("pPotentialSupertype", pPotentialSupertype);
-      AnyRepository.ThrowIfRepository(pPotentialSupertype);
+      AnyRepository.CheckMatchingRepository(pPotentialSupertype);
 
       // A breadth-first walk up the hierarchy. Types are compared by Id, so two instances that
       // stand for the same type still match. The start type is never compared with itself, so a
@@ -531,7 +543,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       return arr;
     }
 
-    private void _AddSupertype_Rec(IObjType pItem, CUniqueList<IObjType> pSupertypes)
+    private void _AddSupertype_Rec(IObjType pItem, UniqueSet<IObjType> pSupertypes)
     {
       if (pSupertypes.Contains(pItem) == false)
       {
@@ -550,11 +562,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     public virtual void AddSupertype(IObjType pSupertype)
     {
       PObjectChecker.CheckParam("pSupertype", pSupertype);
-      AnyRepository.ThrowIfRepository(pSupertype);
+      AnyRepository.CheckMatchingRepository(pSupertype);
 
       PObjectChecker.CheckPackage(Package);
 
-      AnyRepository.TransLog.ObjTypeAddSupertype(this, pSupertype);
+      AnyRepository.Dependencies.VerifySupertype(this, pSupertype);
 
       try
       {
@@ -567,7 +579,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         if (pSupertype == AnyRepository.RootObjType)
           PError.ObjTypeAddSupertype1(null, mName, pSupertype.Name);
 
-        CUniqueList<IObjType> super = new CUniqueList<IObjType>();
+        UniqueSet<IObjType> super = new UniqueSet<IObjType>();
         _AddSupertype_Rec(pSupertype, super);
         // Collects pSupertype and all of its ancestors. If this type is among them, the new link
         // would close a cycle in the hierarchy.
@@ -580,7 +592,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         // since they all become annotation types too.
         if (super.Any(t => t.Name == "Core.Annotation") == true)
         {
-          CUniqueList<IObjType> sub = new CUniqueList<IObjType>();
+          UniqueSet<IObjType> sub = new UniqueSet<IObjType>();
           _AddSupertype_Rec(this, sub);
           if (sub.Any(t => t.Name == "Core.Annotation") == false)
           {
@@ -591,7 +603,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             if (objects.Length > 0 || annotations.Length > 0)
               PError.ObjTypeAddSupertype3(null, mName);
 
-            foreach (IObjType item in CNames.GetSubtypesRecursive(this, true))
+            foreach (IObjType item in ModelUtils.GetTypeAndAllSubtypes(this, true))
             {
               if (item.GetRelTypes(RelDirection.Output, true).Length > 0 || item.GetRelTypes(RelDirection.Input, true).Length > 0)
                 PError.ObjTypeAddSupertype4(null, item.Name);
@@ -603,7 +615,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 
         Database.ObjTypeCreateInherit(pSupertype.Id, this.Id);
-        AnyRepository.UpdateSchema();
+        AnyRepository.ResetMetadata();
 
         // A type whose only parent was the root is moved off it once it has a real supertype. The
         // new link is created before the root link is removed, so the type always has at least one
@@ -611,15 +623,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         if (mSupertypes.Contains(AnyRepository.RootObjType))
         {
           Database.ObjTypeDeleteInherit(AnyRepository.RootObjType.Id, this.Id);
-          AnyRepository.UpdateSchema();
+          AnyRepository.ResetMetadata();
 
           mSupertypes.Remove(AnyRepository.RootObjType);
-          ((CObjTypeImpl)AnyRepository.RootObjType)._RemoveSubtype2(this);
+          ((aqdjtm)AnyRepository.RootObjType).kvktxy(this);
         }
 
         mSupertypes.Add(pSupertype);
 
-        ((CObjTypeImpl)pSupertype)._AddSubtype2(this);
+        ((aqdjtm)pSupertype).kvktxx(this);
       }
       catch (IceNetRuntimeException)
       {
@@ -627,8 +639,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.InheritanceExists, () => PError.ObjTypeAddSupertype1(ex, mName, pSupertype.Name));
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.InheritanceAlreadyExists, () => PError.ObjTypeAddSupertype1(ex, mName, pSupertype.Name));
         PObjectChecker.Treat(ex);
       }
       catch (System.Exception ex)
@@ -642,7 +653,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// Internal implementation use only!
     /// </summary>
     /// <param name="pSubtype">The subtype.</param>
-    public void _AddSubtype2(CObjTypeImpl pSubtype)
+    public void _AddSubtype2(aqdjtm pSubtype)
     {
       mSubtypes.Add((IObjType)pSubtype);
     }
@@ -652,13 +663,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// Internal implementation use only!
     /// </summary>
     /// <param name="pSubtype">The subtype.</param>
-    public void _RemoveSubtype2(CObjTypeImpl pSubtype)
+    public void _RemoveSubtype2(aqdjtm pSubtype)
     {
       mSubtypes.Remove((IObjType)pSubtype);
     }
 
 
-    private void _RemoveSupertype_Rec(IObjType pItem, CUniqueList<IObjType> pSupertypes, CUniqueList<IRelType> pRelTypes, CUniqueList<IRelType> pRelTypeInputs)
+    private void _RemoveSupertype_Rec(IObjType pItem, UniqueSet<IObjType> pSupertypes, UniqueSet<IRelType> pRelTypes, UniqueSet<IRelType> pRelTypeInputs)
     {
       _RemoveSupertype_Rec(pItem, pSupertypes, pRelTypes, pRelTypeInputs, null, null);
     }
@@ -671,7 +682,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// skipped, which shows what stays reachable once that edge is gone. The Contains check stops
     /// repeated visits in diamond-shaped hierarchies.
     /// </summary>
-    private void _RemoveSupertype_Rec(IObjType pItem, CUniqueList<IObjType> pSupertypes, CUniqueList<IRelType> pRelTypes, CUniqueList<IRelType> pRelTypeInputs, IObjType pSubtype, IObjType pSupertype)
+    private void _RemoveSupertype_Rec(IObjType pItem, UniqueSet<IObjType> pSupertypes, UniqueSet<IRelType> pRelTypes, UniqueSet<IRelType> pRelTypeInputs, IObjType pSubtype, IObjType pSupertype)
     {
       if (pSupertypes.Contains(pItem) == false)
       {
@@ -696,20 +707,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// database so it can prepare for the removal. pSupertypes marks visited types so that a type
     /// reached along several paths is handled only once.
     /// </summary>
-    private void _RemoveSubtype_Rec(IObjType pSuper, IObjType pItem, CUniqueList<IObjType> pSupertypes)
+    private void _RemoveSubtype_Rec(IObjType pSuper, IObjType pItem, UniqueSet<IObjType> pSupertypes)
     {
       if (pSupertypes.Contains(pItem) == false)
       {
         pSupertypes.Add(pItem);
 
-        CUniqueList<IObjType> sub = new CUniqueList<IObjType>();
-        CUniqueList<IRelType> rt = new CUniqueList<IRelType>();
-        CUniqueList<IRelType> rtin = new CUniqueList<IRelType>();
+        UniqueSet<IObjType> sub = new UniqueSet<IObjType>();
+        UniqueSet<IRelType> rt = new UniqueSet<IRelType>();
+        UniqueSet<IRelType> rtin = new UniqueSet<IRelType>();
         _RemoveSupertype_Rec(pItem, sub, rt, rtin);
 
-        CUniqueList<IObjType> sub_new = new CUniqueList<IObjType>();
-        CUniqueList<IRelType> rt_new = new CUniqueList<IRelType>();
-        CUniqueList<IRelType> rtin_new = new CUniqueList<IRelType>();
+        UniqueSet<IObjType> sub_new = new UniqueSet<IObjType>();
+        UniqueSet<IRelType> rt_new = new UniqueSet<IRelType>();
+        UniqueSet<IRelType> rtin_new = new UniqueSet<IRelType>();
         // The root type is walked too, so whatever it provides counts as still reachable.
         // RemoveSupertype re-links a type to the root when it loses its last supertype, so
         // root-provided types and relation types must not be prepared for deletion.
@@ -766,7 +777,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     public virtual void RemoveSupertype(IObjType pSupertype)
     {
       PObjectChecker.CheckParam("pSupertype", pSupertype);
-      AnyRepository.ThrowIfRepository(pSupertype);
+      AnyRepository.CheckMatchingRepository(pSupertype);
 
       PObjectChecker.CheckPackage(Package);
 
@@ -783,13 +794,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         if (!mSupertypes.Contains(pSupertype))
           PError.ObjTypeRemoveSupertype2(null, mName, pSupertype.Name);
 
-        CUniqueList<IObjType> sup = new CUniqueList<IObjType>();
+        UniqueSet<IObjType> sup = new UniqueSet<IObjType>();
         _AddSupertype_Rec(this, sup);
         if (sup.Any(t => t.Name == "Core.Annotation") == true)
         {
-          CUniqueList<IObjType> sub = new CUniqueList<IObjType>();
-          CUniqueList<IRelType> outp = new CUniqueList<IRelType>();
-          CUniqueList<IRelType> inp = new CUniqueList<IRelType>();
+          UniqueSet<IObjType> sub = new UniqueSet<IObjType>();
+          UniqueSet<IRelType> outp = new UniqueSet<IRelType>();
+          UniqueSet<IRelType> inp = new UniqueSet<IRelType>();
           // Passing (pSupertype, this) with this as the start walks the hierarchy as if the edge
           // to pSupertype were already gone. The walk thus shows whether the type would still
           // derive from Core.Annotation after the removal.
@@ -808,30 +819,30 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
           }
         }
 
-        CUniqueList<IObjType> supertypes = new CUniqueList<IObjType>();
+        UniqueSet<IObjType> supertypes = new UniqueSet<IObjType>();
         // The preparation runs before any inheritance row is changed. It depends on the current
         // hierarchy to tell what will become unreachable.
         _RemoveSubtype_Rec(pSupertype, this, supertypes);
 
 
-        ((CObjTypeImpl)pSupertype)._RemoveSubtype2(this);
+        ((aqdjtm)pSupertype).kvktxy(this);
 
         // A count of 1 means pSupertype is the only supertype, so the type would be left with
         // none. The root is linked first so the type is never without a supertype in the database.
         if (mSupertypes.Count == 1)
         {
-          CObjTypeImpl root = (CObjTypeImpl)AnyRepository.RootObjType;
+          aqdjtm root = (aqdjtm)AnyRepository.RootObjType;
           mSupertypes.Add((IObjType)root);
-          root._AddSubtype2(this);
+          root.kvktxx(this);
 
           Database.ObjTypeCreateInherit(((IObjType)root).Id, this.Id);
-          AnyRepository.UpdateSchema();
+          AnyRepository.ResetMetadata();
         }
 
         // The old link is deleted only after the root link exists. mSupertypes is trimmed last so
         // it keeps matching the database if an earlier call throws.
         Database.ObjTypeDeleteInherit(pSupertype.Id, this.Id);
-        AnyRepository.UpdateSchema();
+        AnyRepository.ResetMetadata();
 
         mSupertypes.Remove(pSupertype);
       }
@@ -841,8 +852,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.InheritanceMissing, () => PError.ObjTypeRemoveSupertype2(ex, mName, pSupertype.Name));
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.InheritanceNotFound, () => PError.ObjTypeRemoveSupertype2(ex, mName, pSupertype.Name));
         PObjectChecker.Treat(ex);
       }
       catch (System.Exception ex)
@@ -856,10 +866,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// Adds a relation type.
     /// </summary>
     /// <param name="role">The relation type role.</param>
-    public void AddRole(CRelTypeRole role)
+    public void AddRole(aqdjth role)
     {
       // Any direction other than Output counts as input.
-      if (role.Direction == Direction.Output)
+      if (role.Direction == Direction.From)
         mRelTypesOutputs.Add(role.RelType);
       else
         mRelTypesInputs.Add(role.RelType);
@@ -869,9 +879,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// Removes a relation type.
     /// </summary>
     /// <param name="role">The relation type role.</param>
-    public void RemoveRole(CRelTypeRole role)
+    public void RemoveRole(aqdjth role)
     {
-      if (role.Direction == Direction.Output)
+      if (role.Direction == Direction.From)
         mRelTypesOutputs.Remove(role.RelType);
       else
         mRelTypesInputs.Remove(role.RelType);
@@ -898,7 +908,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       PObjectChecker.CheckParamString("displayName", displayName, true);
       PObjectChecker.CheckParamString("description", description, false);
       PObjectChecker.CheckParam("pAttrType", pAttrType);
-      AnyRepository.ThrowIfRepository(pAttrType);
+      AnyRepository.CheckMatchingRepository(pAttrType);
       PObjectChecker.CheckCharacters("name", name);
       PObjectChecker.CheckCharacters("displayName", displayName);
       PObjectChecker.CheckCharacters("description", description);
@@ -906,7 +916,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
       PObjectChecker.CheckPackage(Package);
 
-      AnyRepository.TransLog.ObjTypeCreateAttrDef(this, pAttrType);
+      AnyRepository.Dependencies.VerifyObjTypeAttrType(this, pAttrType);
 
       try
       {
@@ -915,7 +925,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         string defId;
         Database.ObjTypeCreateAttrDef(mId, pAttrType.Id, name, displayName, description,
           AttrStorageType.Normal, false, -1, out defId);
-        attrDef = new CObjAttrImpl(defId, name, displayName, description,
+        attrDef = new aqdjry(defId, name, displayName, description,
           AttrStorageType.Normal, false, this, pAttrType);
 
         mAttrDefs.Add(attrDef);
@@ -933,9 +943,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.Conflict, () => PError.ConflictError(ex, ex.InternalErrorValues[0]));
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.ConstraintViolation, () => PError.ObjTypeCreateAttrDef3(ex, mName, name));
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.ObjAttrDefAlreadyExists, () => PError.ObjTypeCreateAttrDef3(ex, mName, name));
         PObjectChecker.Treat(ex);
         throw;
       }
@@ -1027,9 +1035,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             if (found == false)
             {
-              IAttrDef def = new CObjAttrImpl(record.Id, record.Name,
+              IAttrDef def = new aqdjry(record.Id, record.Name,
                 record.DisplayName, record.Description, record.StorageType,
-                record.IsIndexed, this, mAnyRepository.GetAttrTypeById(record.AttrType));
+                record.IsIndexed, this, mAnyRepository.GetAttrTypeById(record.AttrType.Id));
               mAttrDefs.Add(def);
             }
           }
@@ -1102,7 +1110,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     public void SetAttrDefIndex(IAttrDef pAttrDef, int index)
     {
       PObjectChecker.CheckParam("pAttrDef", pAttrDef);
-      AnyRepository.ThrowIfRepository(pAttrDef);
+      AnyRepository.CheckMatchingRepository(pAttrDef);
 
       PObjectChecker.CheckPackage(Package);
 
@@ -1135,8 +1143,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.Concurrency, () => PError.ConcurrencyError(ex, ex.InternalErrorValues[0]));
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.Deadlock, () => PError.ConcurrencyError(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex);
       }
       catch (System.Exception ex)
@@ -1155,7 +1162,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       PObjectChecker.CheckParam("aAttrDefs", aAttrDefs);
 
       Array.ForEach(aAttrDefs, delegate(IAttrDef item) { PObjectChecker.CheckParam("aAttrDefs[i]", item); });
-      Array.ForEach(aAttrDefs, item => AnyRepository.ThrowIfRepository(item));
+      Array.ForEach(aAttrDefs, item => AnyRepository.CheckMatchingRepository(item));
 
       PObjectChecker.CheckPackage(Package);
 
@@ -1195,8 +1202,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.Concurrency, () => PError.ConcurrencyError(ex, ex.InternalErrorValues[0]));
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.Deadlock, () => PError.ConcurrencyError(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex);
       }
       catch (System.Exception ex)
@@ -1223,7 +1229,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       PObjectChecker.CheckParamString("name", name, true);
       PObjectChecker.CheckParamString("description", description, false);
 
-      AnyRepository.ThrowIfRepository(pFolder);
+      AnyRepository.CheckMatchingRepository(pFolder);
       PObjectChecker.CheckCharacters("name", name);
       PObjectChecker.CheckCharacters("description", description);
 
@@ -1241,7 +1247,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         AnyRepository.Database.ObjectCreate(pFolder.Id, this.Id, name, description, out id);
         obj = AnyRepository.GetObject(id);
 
-        PLog.VerbosePropertyPublic("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}] created by user [Name={3}].", obj.Id, obj.Name, mName, AnyRepository.UpdateContext.UserName);
+        qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}] created by user [Name={3}].", obj.Id, obj.Name, mName, AnyRepository.UpdateContext.UserName);
       }
       catch (IceNetRuntimeException)
       {
@@ -1249,8 +1255,6 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.DuplicateObject, () => PError.DuplicateObject(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex);
         throw;
       }
@@ -1274,7 +1278,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       if (pTarget is CStdObjectImpl == false)
         PError.UnspecifiedError(null, "Creating object [ID=" + pTarget.Id + "] did not result in a CStdObjectImpl instance.");
 
-      List<IObjectEventCreateImpl> impls = impl._GetObjectEvents<IObjectEventCreateImpl>();
+      List<IObjectEventCreateImpl> impls = impl.GetEventImpls<IObjectEventCreateImpl>();
       if (impls != null)
       {
         // Handlers are called in reverse order of registration.
@@ -1299,7 +1303,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     {
       // IObject itself needs no registration. Any other T must be a class registered for this
       // object type.
-      if (typeof(T) != typeof(IObject) && AnyRepository.RegisteredTypes.GetClassType(this, typeof(T)) == null)
+      if (typeof(T) != typeof(IObject) && AnyRepository.ImplRegistry.GetObjectImplFactory(this, typeof(T)) == null)
         PError.ObjTypeCreateStaticTyped1(null, mName, typeof(T).FullName);
 
       return CreateObject(pFolder, name, description).Cast<T>();
@@ -1311,7 +1315,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// </summary>
     /// <param name="sRecord">Object record.</param>
     /// <returns>The object.</returns>
-    public virtual CtrObjTypeProductImplementation _CreateObject(ObjectRecord sRecord)
+    public virtual aqdjtp _CreateObject(ObjectRecord sRecord)
     {
       return new CStdObjectImpl(this, sRecord.FolderId, sRecord.ObjId,
         sRecord.Name, sRecord.Description,
@@ -1329,7 +1333,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     public virtual IObject _CreateAnnotation(AnnotationRecord sRecord)
     {
       IAnnotationTarget target = AnyRepository.GetAnnotationTarget(sRecord.TargetType, sRecord.TargetId);
-      return new CStdAnnotationImpl(AnyRepository, this, sRecord.PackageId, target, sRecord.ObjId, sRecord.Name, sRecord.Description);
+      return new DbObject(AnyRepository, this, sRecord.PackageId, target, sRecord.ObjId, sRecord.Name, sRecord.Description);
     }
 
     #endregion Objects
@@ -1341,9 +1345,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       PObjectChecker.CheckParamString("name", pName, true);
       PObjectChecker.CheckParamString("displayName", pDisplayName, true);
       PObjectChecker.CheckParamString("description", pDescription, false);
-      PObjectChecker.CheckName("name", pName, CNames.LoginName);
-      PObjectChecker.CheckName("displayName", pDisplayName, CNames.DisplayName);
-      PObjectChecker.CheckName("description", pDescription, CNames.Description);
+      PObjectChecker.CheckName("name", pName, ModelUtils.MaxNameLength);
+      PObjectChecker.CheckName("displayName", pDisplayName, ModelUtils.MaxNameLength);
+      PObjectChecker.CheckName("description", pDescription, ModelUtils.MaxDescriptionLength);
       PObjectChecker.CheckCharacters("name", pName);
       PObjectChecker.CheckCharacters("displayName", pDisplayName);
       PObjectChecker.CheckCharacters("description", pDescription);
@@ -1368,7 +1372,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         if (pName != mName)
         {
-          AnyRepository._RenameObjType(this, mName, pName);
+          AnyRepository.NotifyRenameObjType(this, mName, pName);
         }
 
         if (pIsExtended != mIsExtended)
@@ -1397,8 +1401,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoChange, () => PError.ObjTypeSetProps2(ex, pName));
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.ObjTypeAlreadyExists, () => PError.ObjTypeSetProps2(ex, pName));
         PObjectChecker.Treat(ex);
       }
       catch (System.Exception ex)
@@ -1421,13 +1424,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       PObjectChecker.CheckParamString("name", name, true);
       PObjectChecker.CheckParamString("description", description, false);
       PObjectChecker.CheckParam("pPackage", pPackage);
-      AnyRepository.ThrowIfRepository(pTarget);
-      AnyRepository.ThrowIfRepository(pPackage);
+      AnyRepository.CheckMatchingRepository(pTarget);
+      AnyRepository.CheckMatchingRepository(pPackage);
       PObjectChecker.CheckCharacters("name", name);
       PObjectChecker.CheckCharacters("description", description);
       PObjectChecker.CheckPackage(pPackage);
 
-      AnyRepository.TransLog.ObjTypeCreateAnnotation(pTarget, this, pPackage);
+      AnyRepository.Dependencies.VerifyAnnotation(pTarget, this, pPackage);
 
       if (mIsAbstract)
         PError.ObjTypeCreateObject1(null, mName);
@@ -1487,12 +1490,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoRetval, () => PError.NoReturnValue(ex, ex.InternalErrorValues[0]));
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.Conflict, () => PError.ConflictError(ex, ex.InternalErrorValues[0]));
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.UniqueViolation, () => PError.UniqueViolation(ex, ex.InternalErrorValues[0]));
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.Concurrency, () => PError.ConcurrencyError(ex, ex.InternalErrorValues[0]));
-        PObjectChecker.Treat(ex, DatabaseImplErrorCode.ReferentialIntegrity, () => PError.ReferentialIntegrity(ex, ex.InternalErrorValues[0]));
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.Deadlock, () => PError.ConcurrencyError(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex);
       }
       catch (System.Exception ex)
@@ -1549,7 +1547,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     public IObject[] GetAnnotations(IObjType pObjType)
     {
       PObjectChecker.CheckParam("pObjType", pObjType);
-      AnyRepository.ThrowIfRepository(pObjType);
+      AnyRepository.CheckMatchingRepository(pObjType);
 
       IObject[] arr = null;
 
@@ -1630,7 +1628,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
       // The set includes this type itself, so its own annotations come first, followed by those of
       // every ancestor, each ancestor taken once.
-      CUniqueList<IObjType> supertypes = new CUniqueList<IObjType>();
+      UniqueSet<IObjType> supertypes = new UniqueSet<IObjType>();
       _AddSupertype_Rec(this, supertypes);
 
       List<IObject> annotations = new List<IObject>();
@@ -1653,7 +1651,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       PObjectChecker.CheckParam("pObjType", pObjType);
       if (inherited == false) return this.GetAnnotations(pObjType);
 
-      CUniqueList<IObjType> supertypes = new CUniqueList<IObjType>();
+      UniqueSet<IObjType> supertypes = new UniqueSet<IObjType>();
       _AddSupertype_Rec(this, supertypes);
 
       List<IObject> annotations = new List<IObject>();
@@ -1722,7 +1720,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     {
       get
       {
-        return AnyRepository.ObjectStorageTypes.GetObjectStorageType(this.Name);
+        return AnyRepository.SqlBridge.GetObjectStorageType(this.Name);
       }
     }
 
@@ -1756,7 +1754,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// <summary>
     /// Yields the repository.
     /// </summary>
-    public CAnyRepositoryImpl AnyRepository
+    public aqdjtv AnyRepository
     {
       get
       {

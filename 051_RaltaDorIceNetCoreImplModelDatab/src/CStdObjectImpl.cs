@@ -1,3 +1,4 @@
+using RaltaDor.IceNet.CoreImpl.Base;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,10 +18,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
     /// Base class for all built-in business object implementations.
     /// </summary>
     [System.Diagnostics.DebuggerDisplay("Type:[{ObjType.Name}], Id:[{Id}], Name:[{Name}]")]
-    public class CStdObjectImpl : CRepositoryBoundObject, IObjectImpl, IAnnotatedObject {
+    public class CStdObjectImpl : aqdjtp {
+        aqdjtm aqdjtp.nksgpc => m_objType;
+        public List<T> vpclpd<T>() where T : IObjectEventImpl => GetEventImpls<T>();
+        void aqdjtp.vpclpe(aqdjtq pRel, Direction dir) => m_oRelMgr.AddCachedRelationship(pRel, dir);
+        void aqdjtp.vpclpf(aqdjtq pRel, Direction dir) => m_oRelMgr.RemoveCachedRelationship(pRel, dir);
         #region Private data...
 
-        private static readonly ILogger s_log = LogManager.GetLogger("ic.md");
+        private static readonly ILogger s_log = qwqhmi.semqkr("ic.md");
 
         private string m_strId;                      // Identity of the object.
         private string m_strName;                    // Name of the business object instance. Do not use Name directly! Always use the Name property (may be overridden in derived classes).
@@ -32,11 +37,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
         private DateTime m_dtChangedOn;             // Date when the object meta data were changed.
         private string m_strLockedBy;                // Name of the user who locked the object.
         private DateTime m_dtLockedOn;              // Date when the object was locked.
-        private CStdObjTypeImpl m_objType;              // Object type instance; caching that is performed here, DO NOT access any retriever methods of the class itself.
+        private aqdjtm m_objType;              // Object type instance; caching that is performed here, DO NOT access any retriever methods of the class itself.
         private string m_folderId;                   // Id of the parent folder.
-        private CStdFolderImpl m_folder;                // Folder instance of the business object instance; caching that is perfomed here, therefore ALWAYS use the Folder accessor.
-        private CStdRelManager m_oRelMgr;                     // Takes care of all business object instance to business object instance relationships.
-        private CStdAttrManager m_oAttrMgr;                   // Takes care of all kind of attributes of the IObjectImpl.
+        private aqdjtr m_folder;                // Folder instance of the business object instance; caching that is perfomed here, therefore ALWAYS use the Folder accessor.
+        private ObjectRelationships m_oRelMgr;                     // Takes care of all business object instance to business object instance relationships.
+        private CStdAttrMgrImpl m_oAttrMgr;                   // Takes care of all kind of attributes of the IObjectImpl.
         private IDictionary m_myInterfaces = null; // Provides access to business object interfaces with caching.
         private IDictionary m_myBaseTypeInterfaces = null; // Provides access to business object implementations of base types with caching.
         private IDictionary m_eventsByType = null;
@@ -45,7 +50,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
 
         #region Construction...
 
-        public CStdObjectImpl(CStdObjTypeImpl pObjType,
+        public CStdObjectImpl(aqdjtm pObjType,
                               string folderId,
                               string id,
                               string name,
@@ -70,8 +75,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             m_dtLockedOn = lockedOn;
 
             // Both managers are bound to this instance and live until Invalidate.
-            m_oRelMgr = new CStdRelManager(this);
-            m_oAttrMgr = new CStdAttrManager(this);
+            m_oRelMgr = new ObjectRelationships(this);
+            m_oAttrMgr = new CStdAttrMgrImpl(this);
         }
 
         #endregion
@@ -115,7 +120,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 // written only if the update did not throw.
                 UpdateNameAndDescription(value, m_strDescription); // Could raise an exception
 
-                AuditLog.Info("DCL-1000: Object [ID={0}] of type [Name={1}]: set name to [{2}] by user [Name={3}].", m_strId, ((IObjType)m_objType).Name, value, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}] of type [Name={1}]: set name to [{2}] by user [Name={3}].", m_strId, ((IObjType)m_objType).Name, value, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             }
         }
 
@@ -129,7 +134,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 // written only if the update did not throw.
                 UpdateNameAndDescription(m_strName, value); // Could raise an exception
 
-                AuditLog.Info("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: set description to [{3}] by user [Name={4}].", m_strId, m_strName, ((IObjType)m_objType).Name, value, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: set description to [{3}] by user [Name={4}].", m_strId, m_strName, ((IObjType)m_objType).Name, value, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             }
         }
 
@@ -166,12 +171,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 bool isLocal;
                 ObjectRecord oObjectRecord;
 
-                // Transient objects are looked up in memory first; only objects not held there go
+                // Objects bridged to SQL are looked up through the SQL bridge; all others go
                 // to the database.
-                if(ObjTypeImpl.RepositoryImpl.TransientObjects.Contains(m_strId)) {
-                    isLocal = ObjTypeImpl.RepositoryImpl.TransientObjects.TryGetRecord(ObjTypeImpl.RepositoryImpl, m_strId, out oObjectRecord);
+                if(ObjTypeImpl.yempfs.SqlBridge.IsBridgedId(m_strId)) {
+                    isLocal = ObjTypeImpl.yempfs.SqlBridge.GetObject(ObjTypeImpl.yempfs, m_strId, out oObjectRecord);
                 } else {
-                    ObjTypeImpl.DatabaseImpl.ObjectGetDetails(m_strId, out isLocal, out oObjectRecord);
+                    ObjTypeImpl.yempfr.ObjectGetDetails(m_strId, out isLocal, out oObjectRecord);
                 }
 
                 // isLocal false means the record was not found locally, which is reported as
@@ -192,13 +197,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
 
                 // Attributes are reloaded too, so values cached by the attribute manager follow
                 // the reloaded record.
-                m_oAttrMgr.Reload();
+                m_oAttrMgr.Dispose();
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
                 // HandleErrorCode throws only when the error code matches; every other database
                 // error falls through to ThrowDatabaseError.
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
                 ImplHelper.ThrowDatabaseError(ex);
             } catch(Exception ex) {
                 throw ExceptionFactory.CreateUnexpected(ex);
@@ -211,7 +216,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
         public bool IsOf(IObjType pObjType) {
             ImplHelper.CheckNotNull("pObjType", pObjType);
 
-            ObjTypeImpl.RepositoryImpl.CheckSameRepository(pObjType);
+            ObjTypeImpl.yempfs.CheckMatchingRepository(pObjType);
 
             // True for the same type or any subtype; the type must come from the same repository.
             return (((IObjType)m_objType).Id == pObjType.Id) || ((IObjType)m_objType).IsSubtypeOf(pObjType);
@@ -244,7 +249,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             }
 
             if(lstResults == null) {
-                List<Pair<IObjectImplFactory, string>> implFactories = ObjTypeImpl.RepositoryImpl.ObjTypeManager.GetEventImplFactories(ObjType, desiredType);
+                List<qwqhkr<IObjectImplFactory, string>> implFactories = ObjTypeImpl.yempfs.ImplRegistry.GetObjectImplFactories(ObjType, desiredType);
                 if(implFactories != null) {
                     lstResults = new List<T>(implFactories.Count);
                     for(int i = 0; i < implFactories.Count; i++) {
@@ -316,7 +321,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             // A missing implementation is cached as null as well, once the dictionary exists, so
             // later queries for that type return null without consulting the factory.
             if(ret == null) {
-                IObjectImplFactory implFactory = ObjTypeImpl.RepositoryImpl.ObjTypeManager.GetImplFactory((IObject)this, pInterfaceType);
+                IObjectImplFactory implFactory = ObjTypeImpl.yempfs.ImplRegistry.GetObjectImplFactory((IObject)this, pInterfaceType);
                 if(implFactory != null) {
                     ret = implFactory.CreateObject(Repository, this);
                 }
@@ -386,7 +391,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
         public bool TryCastBase<T>(IObjType pObjType, out T pBusinessObject) where T : class, IObject {
             ImplHelper.CheckNotNull("pObjType", pObjType);
 
-            ObjTypeImpl.RepositoryImpl.CheckSameRepository(pObjType);
+            ObjTypeImpl.yempfs.CheckMatchingRepository(pObjType);
 
             IObject ret = null;
 
@@ -398,11 +403,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             if(tCast == typeof(IObject)) {
                 ret = this;
             } else if(m_myBaseTypeInterfaces != null) {
-                ret = (IObject)m_myBaseTypeInterfaces[KeyHelper.Create(tCast, pObjType.Id)];
+                ret = (IObject)m_myBaseTypeInterfaces[(tCast, pObjType.Id)];
             }
 
             if(ret == null) {
-                IObjectImplFactory implFactory = ObjTypeImpl.RepositoryImpl.ObjTypeManager.GetImplFactory(pObjType, tCast);
+                IObjectImplFactory implFactory = ObjTypeImpl.yempfs.ImplRegistry.GetObjectImplFactory(pObjType, tCast);
                 if(implFactory != null) {
                     ret = implFactory.CreateObject(Repository, this);
                 }
@@ -411,7 +416,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                     m_myBaseTypeInterfaces = new HybridDictionary();
                 }
                 if(m_myBaseTypeInterfaces != null) {
-                    m_myBaseTypeInterfaces[KeyHelper.Create(tCast, pObjType.Id)] = ret;
+                    m_myBaseTypeInterfaces[(tCast, pObjType.Id)] = ret;
                 }
             }
 
@@ -478,20 +483,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
         public void Touch() {
             CheckWriteAccess();
             try {
-                ObjTypeImpl.DatabaseImpl.ObjectTouch(m_strId);
+                ObjTypeImpl.yempfr.ObjectTouch(m_strId);
 
                 bool bLocal;
                 ObjectRecord oObjectRecord;
-                ObjTypeImpl.DatabaseImpl.ObjectGetDetails(m_strId, out bLocal, out oObjectRecord);
+                ObjTypeImpl.yempfr.ObjectGetDetails(m_strId, out bLocal, out oObjectRecord);
 
                 m_strChangedBy = oObjectRecord.ChangedBy;
                 m_dtChangedOn = oObjectRecord.ChangedOn;
 
-                AuditLog.Info("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: touched by user [Name={3}].", m_strId, m_strName, ((IObjType)m_objType).Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: touched by user [Name={3}].", m_strId, m_strName, ((IObjType)m_objType).Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
                 ImplHelper.ThrowDatabaseError(ex);
             } catch(Exception ex) {
                 throw ExceptionFactory.CreateUnexpected(ex);
@@ -515,7 +520,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             // The folder is resolved from its id on first access and then cached; an object with a
             // null or empty folder id has no folder and returns null.
             if(m_folder == null && !string.IsNullOrEmpty(m_folderId)) {
-                m_folder = (CStdFolderImpl)Repository.GetFolder(m_folderId);
+                m_folder = (aqdjtr)Repository.GetFolder(m_folderId);
             }
 
             return (m_folder);
@@ -539,7 +544,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
         /// <summary>
         /// Returns the object type implementation of the object.
         /// </summary>
-        public CStdObjTypeImpl ObjTypeImpl {
+        public aqdjtm ObjTypeImpl {
             get {
                 return (this.m_objType);
             }
@@ -554,8 +559,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             ImplHelper.CheckString("name", name, true);
             ImplHelper.CheckString("description", descr, false);
 
-            ImplHelper.CheckPattern("name", name, IceNetRegEx.ObjectName);
-            ImplHelper.CheckPattern("description", descr, IceNetRegEx.ObjectDescription);
+            ImplHelper.CheckPattern("name", name);
+            ImplHelper.CheckPattern("description", descr);
 
             ImplHelper.CheckLength("name", name);
             ImplHelper.CheckLength("description", descr);
@@ -572,7 +577,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             try {
                 // Fields are assigned only after the database update succeeds, so a failed write
                 // leaves the cached name and description unchanged.
-                ObjTypeImpl.DatabaseImpl.ObjectUpdate(m_strId, name, descr);
+                ObjTypeImpl.yempfr.ObjectUpdate(m_strId, name, descr);
 
                 m_strName = name;
                 m_strDescription = descr;
@@ -581,14 +586,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 ObjectRecord objectRecord;
                 // ChangedBy and ChangedOn are set by the database, so they are read back instead
                 // of computed here.
-                ObjTypeImpl.DatabaseImpl.ObjectGetDetails(m_strId, out isLocal, out objectRecord);
+                ObjTypeImpl.yempfr.ObjectGetDetails(m_strId, out isLocal, out objectRecord);
 
                 m_strChangedBy = objectRecord.ChangedBy;
                 m_dtChangedOn = objectRecord.ChangedOn;
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
                 ImplHelper.ThrowDatabaseError(ex);
             } catch(Exception ex) {
                 throw ExceptionFactory.CreateUnexpected(ex);
@@ -601,42 +606,42 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
         ///  IObject.SetRelationshipIndex()
         /// </summary>
         public void SetRelationshipIndex(RelDirection direction, IRelationship pRelationship, int index) {
-            m_oRelMgr.SetRelationshipIndex(direction, pRelationship, index);
+            m_oRelMgr.SetRelationshipPosition(direction, pRelationship, index);
         }
 
         /// <summary>
         ///  IObject.SetRelationshipIndices()
         /// </summary>
         public void SetRelationshipIndices(RelDirection direction, IRelationship[] aOrderedRelationships) {
-            m_oRelMgr.SetRelationshipIndices(direction, aOrderedRelationships);
+            m_oRelMgr.SetRelationshipOrder(direction, aOrderedRelationships);
         }
 
         /// <summary>
         ///  IObjectImpl.GetSingleRelationship()
         /// </summary>
         public IRelationship GetSingleRelationship(IRelType pRelType, RelDirection direction) {
-            return m_oRelMgr.GetSingleRelationship(pRelType, direction);
+            return m_oRelMgr.GetRelationship(pRelType, direction);
         }
 
         /// <summary>
         ///  IObjectImpl.GetSingleRelationship()
         /// </summary>
         public IRelationship GetSingleRelationship(string relTypeName, RelDirection direction) {
-            return m_oRelMgr.GetSingleRelationship(relTypeName, direction);
+            return m_oRelMgr.GetRelationship(relTypeName, direction);
         }
 
         /// <summary>
         ///  IObjectImpl.TryGetSingleRelationship()
         /// </summary>
         public bool TryGetSingleRelationship(IRelType pRelType, RelDirection direction, out IRelationship pResult) {
-            return m_oRelMgr.TryGetSingleRelationship(pRelType, direction, out pResult);
+            return m_oRelMgr.TryGetRelationship(pRelType, direction, out pResult);
         }
 
         /// <summary>
         ///  IObjectImpl.TryGetSingleRelationship()
         /// </summary>
         public bool TryGetSingleRelationship(string relTypeName, RelDirection direction, out IRelationship pResult) {
-            return m_oRelMgr.TryGetSingleRelationship(relTypeName, direction, out pResult);
+            return m_oRelMgr.TryGetRelationship(relTypeName, direction, out pResult);
         }
 
         /// <summary>
@@ -816,7 +821,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
         ///  IObject.GetTableAttrTemplateRow()
         /// </summary>
         public AttrValue[] GetTableAttrTemplateRow() {
-            return m_oAttrMgr.GetTableAttrTemplateRow();
+            return m_oAttrMgr.GetTableAttrRowValues();
         }
 
         /// <summary>
@@ -836,7 +841,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
         public void MoveTo(IFolder pFolder) {
             ImplHelper.CheckNotNull("pFolder", pFolder);
 
-            ObjTypeImpl.RepositoryImpl.CheckSameRepository(pFolder);
+            ObjTypeImpl.yempfs.CheckMatchingRepository(pFolder);
 
             CheckWriteAccess();
 
@@ -851,17 +856,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             }
 
             try {
-                ObjTypeImpl.DatabaseImpl.ObjectMove(m_strId, pFolder.Id);
+                ObjTypeImpl.yempfr.ObjectMove(m_strId, pFolder.Id);
 
                 // The cached folder is replaced, so FolderId returns the new id from now on.
-                m_folder = (CStdFolderImpl)pFolder;
+                m_folder = (aqdjtr)pFolder;
 
-                AuditLog.Info("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: moved to folder [ID={3}, Name={4}] by user [Name={5}].", m_strId, m_strName, ((IObjType)m_objType).Name, pFolder.Id, pFolder.Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: moved to folder [ID={3}, Name={4}] by user [Name={5}].", m_strId, m_strName, ((IObjType)m_objType).Name, pFolder.Id, pFolder.Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.FolderNotFound, () => ExceptionFactory.ThrowFolderNotFound(ex, pFolder.Id));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.FolderIdNotFound, () => ExceptionFactory.ThrowFolderNotFound(ex, pFolder.Id));
                 ImplHelper.ThrowDatabaseError(ex);
             } catch(Exception ex) {
                 throw ExceptionFactory.CreateUnexpected(ex);
@@ -888,7 +893,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
         public virtual IObject CopyTo(IFolder pFolder) {
             ImplHelper.CheckNotNull("pFolder", pFolder);
 
-            ObjTypeImpl.RepositoryImpl.CheckSameRepository(pFolder);
+            ObjTypeImpl.yempfs.CheckMatchingRepository(pFolder);
 
             CheckWriteAccess();
 
@@ -915,8 +920,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.FolderNotFound, () => ExceptionFactory.ThrowFolderNotFound(ex, pFolder.Id));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.FolderIdNotFound, () => ExceptionFactory.ThrowFolderNotFound(ex, pFolder.Id));
                 ImplHelper.ThrowDatabaseError(ex);
             } catch(Exception ex) {
                 throw ExceptionFactory.CreateUnexpected(ex);
@@ -953,7 +958,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
         public virtual IObject ChangeObjType(IObjType pObjType) {
             ImplHelper.CheckNotNull("pObjType", pObjType);
 
-            ObjTypeImpl.RepositoryImpl.CheckSameRepository(pObjType);
+            ObjTypeImpl.yempfs.CheckMatchingRepository(pObjType);
 
             CheckWriteAccess();
 
@@ -1004,15 +1009,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 m_eventsByType = null;
 
                 // Relationships already destroyed above are not restored if this call fails.
-                ObjTypeImpl.DatabaseImpl.ObjectChangeType(m_strId, pObjType.Id);
+                ObjTypeImpl.yempfr.ObjectChangeType(m_strId, pObjType.Id);
 
-                AuditLog.Info("DCL-1000: Object [ID={0}, Name={1}]: changed type to [Name={2}] by user [Name={3}].", m_strId, m_strName, pObjType.Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}]: changed type to [Name={2}] by user [Name={3}].", m_strId, m_strName, pObjType.Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
 
                 // The cached type is switched only after the database change succeeded, and the
                 // attribute manager is reloaded afterwards so it reads attributes of the new type.
-                m_objType = (CStdObjTypeImpl)pObjType;
+                m_objType = (aqdjtm)pObjType;
 
-                m_oAttrMgr.Reload();
+                m_oAttrMgr.Dispose();
 
                 // The same instance is returned, now of the new type; callers holding interfaces
                 // obtained via QueryInterface or As keep implementations of the old type.
@@ -1020,8 +1025,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjTypeNotFound, () => ExceptionFactory.ThrowObjTypeNotFound(ex, pObjType.Id));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjTypeIdNotFound, () => ExceptionFactory.ThrowObjTypeNotFound(ex, pObjType.Id));
                 ImplHelper.ThrowDatabaseError(ex);
                 throw;
             } catch(Exception ex) {
@@ -1047,34 +1052,34 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 // Buffered relationships are notified first, while the relationship manager is
                 // still alive; Invalidate at the end releases and nulls it, so this must come
                 // before that.
-                foreach(CStdRelImpl relToDestroy in m_oRelMgr.BufferedSourceRels) {
-                    relToDestroy.NotifyObjectDestroyed(this);
+                foreach(aqdjtq relToDestroy in m_oRelMgr.FromRelationships) {
+                    relToDestroy.ytktxo(this);
                 }
-                foreach(CStdRelImpl relToDestroy_2 in m_oRelMgr.BufferedTargetRels) {
-                    relToDestroy_2.NotifyObjectDestroyed(this);
+                foreach(aqdjtq relToDestroy_2 in m_oRelMgr.ToRelationships) {
+                    relToDestroy_2.ytktxo(this);
                 }
 
                 // Mark the object as deleted before partner objects are being modified.
-                ObjTypeImpl.RepositoryImpl.MarkDeleted(this);
+                ObjTypeImpl.yempfs.NotifyDeleteObject(this);
 
-                // Only relationship types flagged DeleteRelsInBulk are removed here, one database
+                // Only relationships of extended types are removed here, one database
                 // call per type and direction; relationships of other types are left to the object
                 // delete itself.
                 IRelType[] aSourceRelTypes = ObjType.GetRelTypes(RelDirection.Source, true);
                 for(int i = 0; i < aSourceRelTypes.Length; i++) {
-                    if(((CStdRelTypeImpl)aSourceRelTypes[i]).DeleteRelsInBulk) {
-                        ObjTypeImpl.DatabaseImpl.ObjectDeleteRels_Xpm(m_strId, aSourceRelTypes[i].Id, RelDirection.Source);
+                    if(((aqdjtn)aSourceRelTypes[i]).rcgyxt) {
+                        ObjTypeImpl.yempfr.ObjectDeleteRels_Xpm(m_strId, aSourceRelTypes[i].Id, RelDirection.Source);
                     }
                 }
                 IRelType[] aTargetRelTypes = ObjType.GetRelTypes(RelDirection.Target, true);
                 for(int i = 0; i < aTargetRelTypes.Length; i++) {
-                    if(((CStdRelTypeImpl)aTargetRelTypes[i]).DeleteRelsInBulk) {
-                        ObjTypeImpl.DatabaseImpl.ObjectDeleteRels_Xpm(m_strId, aTargetRelTypes[i].Id, RelDirection.Target);
+                    if(((aqdjtn)aTargetRelTypes[i]).rcgyxt) {
+                        ObjTypeImpl.yempfr.ObjectDeleteRels_Xpm(m_strId, aTargetRelTypes[i].Id, RelDirection.Target);
                     }
                 }
 
-                ObjTypeImpl.DatabaseImpl.ObjectDelete(m_strId);
-                AuditLog.Info("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: deleted by user [Name={3}].", m_strId, m_strName, ((IObjType)m_objType).Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                ObjTypeImpl.yempfr.ObjectDelete(m_strId);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: deleted by user [Name={3}].", m_strId, m_strName, ((IObjType)m_objType).Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
 
                 // Invalidate runs only after the database delete succeeded; if any step throws,
                 // the object stays valid with its managers intact.
@@ -1082,7 +1087,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
                 ImplHelper.ThrowDatabaseError(ex);
             } catch(Exception ex) {
                 throw ExceptionFactory.CreateUnexpected(ex);
@@ -1112,8 +1117,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
 
                 // Objects not stored in the SQL database have no keys, so an empty array is
                 // returned instead of querying.
-                if(ObjTypeImpl.StorageType == ObjectStorageType.SQLDatabase) {
-                    ObjTypeImpl.DatabaseImpl.ObjectAliasGetList(m_strId, out results);
+                if(ObjTypeImpl.yempfp == ObjectStorageType.SQLDatabase) {
+                    ObjTypeImpl.yempfr.ObjectAliasGetList(m_strId, out results);
                 } else {
                     results = new string[0];
                 }
@@ -1122,7 +1127,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
                 ImplHelper.ThrowDatabaseError(ex);
                 throw;
             } catch(Exception ex) {
@@ -1140,19 +1145,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             // it reaches the database.
             ImplHelper.CheckString("key", key, true);
 
-            ImplHelper.CheckPattern("key", key, IceNetRegEx.ObjectKey);
+            ImplHelper.CheckPattern("key", key);
 
             ImplHelper.CheckLength("key", key);
 
             try {
-                ObjTypeImpl.DatabaseImpl.ObjectAliasCreate(m_strId, key);
-                AuditLog.Info("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: added key [{3}] by user [Name={4}].", m_strId, m_strName, ((IObjType)m_objType).Name, key, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                ObjTypeImpl.yempfr.ObjectAliasCreate(m_strId, key);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: added key [{3}] by user [Name={4}].", m_strId, m_strName, ((IObjType)m_objType).Name, key, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
                 // A key already used by any object is reported as a duplicate key.
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectAliasAlreadyExists, () => ExceptionFactory.ThrowKeyAlreadyExists(ex, key));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectKeyAlreadyExists, () => ExceptionFactory.ThrowKeyAlreadyExists(ex, key));
                 ImplHelper.ThrowDatabaseError(ex);
             } catch(Exception ex) {
                 throw ExceptionFactory.CreateUnexpected(ex);
@@ -1174,13 +1179,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             }
 
             try {
-                ObjTypeImpl.DatabaseImpl.ObjectAliasDelete(key);
-                AuditLog.Info("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: deleted key [{3}] by user [Name={4}].", m_strId, m_strName, ((IObjType)m_objType).Name, key, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                ObjTypeImpl.yempfr.ObjectAliasDelete(key);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: deleted key [{3}] by user [Name={4}].", m_strId, m_strName, ((IObjType)m_objType).Name, key, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectAliasNotFound, () => ExceptionFactory.ThrowKeyNotFound(ex, key));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectKeyNotFound, () => ExceptionFactory.ThrowKeyNotFound(ex, key));
                 ImplHelper.ThrowDatabaseError(ex);
             } catch(Exception ex) {
                 throw ExceptionFactory.CreateUnexpected(ex);
@@ -1192,17 +1197,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
         /// <summary>
         /// Registers a relationship that references this object.
         /// </summary>
-        public void IncRef(CStdRelImpl pRel, Direction dir) {
+        public void IncRef(aqdjtq pRel, Direction dir) {
             // Relationships referencing this object register here; these are the buffered
             // relationships notified by Destroy.
-            m_oRelMgr.AddRelationship(pRel, dir);
+            m_oRelMgr.AddCachedRelationship(pRel, dir);
         }
 
         /// <summary>
         /// Unregisters a relationship that references this object.
         /// </summary>
-        public void DecRef(CStdRelImpl pRel, Direction dir) {
-            m_oRelMgr.RemoveRelationship(pRel, dir);
+        public void DecRef(aqdjtq pRel, Direction dir) {
+            m_oRelMgr.RemoveCachedRelationship(pRel, dir);
         }
         #endregion
 
@@ -1215,14 +1220,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             // SQL database.
             isLocked = false;
             userName = "";
-            timestamp = Helper.NullDate;
+            timestamp = DateTimeExtensions.MIN_UTC_VALUE;
 
-            if(ObjTypeImpl.StorageType != ObjectStorageType.SQLDatabase) {
+            if(ObjTypeImpl.yempfp != ObjectStorageType.SQLDatabase) {
                 return;
             }
 
             try {
-                ObjTypeImpl.DatabaseImpl.ObjectGetLock(m_strId, out userName, out timestamp);
+                ObjTypeImpl.yempfr.ObjectGetLock(m_strId, out userName, out timestamp);
                 // A lock is recognised by a non-empty user name; the timestamp alone is not used.
                 if(!string.IsNullOrEmpty(userName)) {
                     isLocked = true;
@@ -1230,7 +1235,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
                 ImplHelper.ThrowDatabaseError(ex);
             } catch(Exception ex) {
                 throw ExceptionFactory.CreateUnexpected(ex);
@@ -1261,24 +1266,24 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 // from the user doing the update.
                 IParty oParty = ((IDatabaseRepository)Repository).GetPartyByName(userName);
 
-                ObjTypeImpl.DatabaseImpl.ObjectLock(m_strId, oParty.Id);
+                ObjTypeImpl.yempfr.ObjectLock(m_strId, oParty.Id);
 
                 string lockedBy;
                 DateTime lockedOn;
 
                 // The lock is read back so the cached holder and time match what the database
                 // stored.
-                ObjTypeImpl.DatabaseImpl.ObjectGetLock(m_strId, out lockedBy, out lockedOn);
+                ObjTypeImpl.yempfr.ObjectGetLock(m_strId, out lockedBy, out lockedOn);
 
                 this.m_strLockedBy = lockedBy;
                 this.m_dtLockedOn = lockedOn;
 
-                AuditLog.Info("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: locked for user [Name={3}] by user [Name={4}].", m_strId, m_strName, ((IObjType)m_objType).Name, userName, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: locked for user [Name={3}] by user [Name={4}].", m_strId, m_strName, ((IObjType)m_objType).Name, userName, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectLockedByOtherUser, () => ExceptionFactory.ThrowObjectLocked(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdAlreadyLocked, () => ExceptionFactory.ThrowObjectLocked(ex, m_strId));
                 ImplHelper.ThrowDatabaseError(ex);
             } catch(Exception ex) {
                 throw ExceptionFactory.CreateUnexpected(ex);
@@ -1292,24 +1297,24 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             CheckWriteAccess();
 
             try {
-                ObjTypeImpl.DatabaseImpl.ObjectRelease(m_strId);
+                ObjTypeImpl.yempfr.ObjectRelease(m_strId);
 
                 string lockedBy;
                 DateTime lockedOn;
 
                 // After release the read-back values are expected to be empty, which makes
                 // IsLocked false.
-                ObjTypeImpl.DatabaseImpl.ObjectGetLock(m_strId, out lockedBy, out lockedOn);
+                ObjTypeImpl.yempfr.ObjectGetLock(m_strId, out lockedBy, out lockedOn);
 
                 this.m_strLockedBy = lockedBy;
                 this.m_dtLockedOn = lockedOn;
 
-                AuditLog.Info("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: unlocked by user [Name={3}].", m_strId, m_strName, ((IObjType)m_objType).Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: unlocked by user [Name={3}].", m_strId, m_strName, ((IObjType)m_objType).Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
-                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotLocked, () => ExceptionFactory.ThrowObjectNotLocked(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionFactory.ThrowObjectNotFound(ex, m_strId));
+                ImplHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectIdNotLocked, () => ExceptionFactory.ThrowObjectNotLocked(ex, m_strId));
                 ImplHelper.ThrowDatabaseError(ex);
             } catch(Exception ex) {
                 throw ExceptionFactory.CreateUnexpected(ex);
@@ -1328,7 +1333,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             CheckWriteAccess();
 
             try {
-                ObjTypeImpl.DatabaseImpl.ObjectAppendTrail(m_strId, aXmfContent);
+                ObjTypeImpl.yempfr.ObjectAppendTrail(m_strId, aXmfContent);
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
@@ -1345,7 +1350,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             CheckWriteAccess();
 
             try {
-                ObjTypeImpl.DatabaseImpl.ObjectResetTrail(m_strId);
+                ObjTypeImpl.yempfr.ObjectResetTrail(m_strId);
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
@@ -1363,8 +1368,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 byte[] result = null;
 
                 // Objects not stored in the SQL database have an empty trail instead of null.
-                if(ObjTypeImpl.StorageType == ObjectStorageType.SQLDatabase) {
-                    ObjTypeImpl.DatabaseImpl.ObjectReadTrail(m_strId, out result);
+                if(ObjTypeImpl.yempfp == ObjectStorageType.SQLDatabase) {
+                    ObjTypeImpl.yempfr.ObjectReadTrail(m_strId, out result);
                 } else {
                     result = new byte[0];
                 }
@@ -1387,7 +1392,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
         private void CheckWriteAccess() {
             // Every change operation requires SQL storage; objects of any other storage type are
             // read-only.
-            if(ObjTypeImpl.StorageType != ObjectStorageType.SQLDatabase) {
+            if(ObjTypeImpl.yempfp != ObjectStorageType.SQLDatabase) {
                 ExceptionFactory.ThrowReadOnlyRepository(null);
             }
         }
@@ -1398,7 +1403,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
         public IRepository Repository {
             // The repository is reached through the object type, so this works only while the
             // object type is set, that is before Invalidate.
-            get { return ObjTypeImpl.RepositoryImpl; }
+            get { return ObjTypeImpl.yempfs; }
         }
 
         private void LogDebug(string message) {

@@ -1,3 +1,5 @@
+using RaltaDor.IceNet.CoreImpl.Utils;
+using RaltaDor.IceNet.Core.Database.SqlBridge;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,9 +14,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
     public class CStdRelAttrMgrImpl
     {
-        public CStdRelImpl mRel;
+        public aqdjtq mRel;
 
-        public CStdRelAttrMgrImpl(CStdRelImpl pRel)
+        public CStdRelAttrMgrImpl(aqdjtq pRel)
         {
             mRel = pRel;
         }
@@ -27,13 +29,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             byte[] buffer;
 
-            if (mRel.mRelType.m_xpm)
+            if (mRel.wccopo.rcgyxt)
             {
-                mRel.mRelType.mDBAccess.RelationshipGetAttrBulk_Xpm(mRel.Id, out buffer);
+                mRel.wccopo.rcgyxu.RelationshipGetAttrBulk_Xpm(mRel.Id, out buffer);
             }
             else
             {
-                mRel.mRelType.mDBAccess.RelationshipGetAttrBulk(mRel.Id, out buffer);
+                mRel.wccopo.rcgyxu.RelationshipGetAttrBulk(mRel.Id, out buffer);
             }
 
             if (logger.IsDebugEnabled)
@@ -46,7 +48,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             if (buffer != null)
             {
-                CRelAttrBulkReader.DeserializeValues(buffer, aValues);
+                CAttrBulkReader.ReadAttributesFromBytes(buffer, aValues);
             }
         }
 
@@ -69,9 +71,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public object GetAttrValue(string attrDefName, out bool isAssigned)
         {
-            CSqlApiHelper.CheckMandatoryStringArg(nameof(attrDefName), attrDefName, true);
+            CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
-            IRelAttrDef attrDef = ((IRelType)mRel.mRelType).GetAttrDefByName(attrDefName);
+            IRelAttrDef attrDef = ((IRelType)mRel.wccopo).GetAttrDefByName(attrDefName);
             return GetAttrValue(attrDef, out isAssigned);
         }
 
@@ -81,13 +83,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public object GetAttrValue(IRelAttrDef pAttrDef, out bool isAssigned)
         {
-            CSqlApiHelper.CheckMandatoryArg(nameof(pAttrDef), pAttrDef);
-            mRel.mRelType.mRepo.EnlistAttrDef(pAttrDef);
+            CCheckImpl.CheckParamNotNull(nameof(pAttrDef), pAttrDef);
+            mRel.wccopo.rcgyxv.CheckMatchingRepository(pAttrDef);
 
             isAssigned = false;
 
             // When the cache is filled, it answers the call without touching storage. An attribute
-            // missing from the cache, such as a Loose one, returns the type default with
+            // missing from the cache, such as a bulk one, returns the type default with
             // isAssigned false.
             if (mValues != null)
             {
@@ -101,17 +103,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 }
                 else
                 {
-                    value = StdAttrValueHelper.GetDefaultValue(pAttrDef.AttrType.ValueType);
+                    value = ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
                 }
                 return value;
             }
 
             // This path always reports isAssigned as true, even when the attribute holds no stored
             // value.
-            if (mRel.mRelType.m_storageType != SqlBridge.RelationshipStorageType.NotInUse)
+            if (mRel.wccopo.rcgyxs != RelationshipStorageType.NotInUse)
             {
                 isAssigned = true;
-                return mRel.mRelType.mRepo.mDBBufferConv.StdRelGetAttrValue(mRel.mRelType.mRepo, mRel, pAttrDef);
+                return mRel.wccopo.rcgyxv.SqlBridge.GetRelAttributeValue(mRel.wccopo.rcgyxv, mRel, pAttrDef);
             }
 
             try
@@ -123,13 +125,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 if (pAttrDef.StorageType == AttrStorageType.Bulk)
                 {
                     byte[] buffer;
-                    if (mRel.mRelType.m_xpm)
+                    if (mRel.wccopo.rcgyxt)
                     {
-                        mRel.mRelType.mDBAccess.RelationshipGetAttrBulk_Xpm(mRel.Id, out buffer);
+                        mRel.wccopo.rcgyxu.RelationshipGetAttrBulk_Xpm(mRel.Id, out buffer);
                     }
                     else
                     {
-                        mRel.mRelType.mDBAccess.RelationshipGetAttrBulk(mRel.Id, out buffer);
+                        mRel.wccopo.rcgyxu.RelationshipGetAttrBulk(mRel.Id, out buffer);
                     }
                     if (logger.IsDebugEnabled)
                     {
@@ -141,21 +143,21 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         // Only the requested attribute is deserialized, into a one-element array.
                         // A null buffer leaves isAvailable false, so the type default is returned.
                         var arrValues = new RelAttrValue[1] { new RelAttrValue {AttrDef = pAttrDef, IsValueAssigned = false, Value = null } };
-                        CRelAttrBulkReader.DeserializeValues(buffer, arrValues);
+                        CAttrBulkReader.ReadAttributesFromBytes(buffer, arrValues);
                         isAvailable = arrValues[0].IsValueAssigned;
                         dbValue = arrValues[0].Value;
                     }
                 }
                 else
                 {
-                    if (mRel.mRelType.m_xpm)
+                    if (mRel.wccopo.rcgyxt)
                     {
-                        mRel.mRelType.mDBAccess.RelationshipGetAttrValue_Xpm(mRel.Id, pAttrDef.Id, valueType,
+                        mRel.wccopo.rcgyxu.RelationshipGetAttrValue_Xpm(mRel.Id, pAttrDef.Id, valueType,
                         out dbValue, out isAvailable);
                     }
                     else
                     {
-                        mRel.mRelType.mDBAccess.RelationshipGetAttrValue(mRel.Id, pAttrDef.Id, valueType,
+                        mRel.wccopo.rcgyxu.RelationshipGetAttrValue(mRel.Id, pAttrDef.Id, valueType,
                         out dbValue, out isAvailable);
                     }
                 }
@@ -169,7 +171,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 }
                 else
                 {
-                    attrValue = StdAttrValueHelper.GetDefaultValue(valueType);
+                    attrValue = ModelUtils.GetDefaultValue(valueType);
                 }
 
                 return attrValue;
@@ -180,14 +182,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                CSqlApiHelper.CheckDatabaseError(e, DatabaseImplErrorCode.ERR_INTERNAL_ERROR, () => CExceptionHelper.ThrowDatabaseQueryException(e, mRel.Id));
-                CSqlApiHelper.ThrowDatabaseError(e);
+                CCheckImpl.CheckException(e, DatabaseImplErrorCode.RelationshipIdNotFound, () => ExceptionHelper.ThrowModelError2900(e, mRel.Id));
+                CCheckImpl.LogAndThrow(e);
 
                 throw;
             }
             catch (Exception e)
             {
-                throw CExceptionHelper.GetGenericException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -205,13 +207,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public bool TryGetAttrValue(IRelAttrDef pAttrDef, out string value)
         {
-            CSqlApiHelper.CheckMandatoryArg(nameof(pAttrDef), pAttrDef);
+            CCheckImpl.CheckParamNotNull(nameof(pAttrDef), pAttrDef);
 
             // Check value type.
             if (pAttrDef.AttrType.ValueType != AttrValueType.String &&
                 pAttrDef.AttrType.ValueType != AttrValueType.Big_String)
             {
-                CExceptionHelper.ThrowInvalidAttrValueTypeException(null, mRel.Id, pAttrDef.RelType.Name, pAttrDef.Name,
+                ExceptionHelper.ThrowModelError2901(null, mRel.Id, pAttrDef.RelType.Name, pAttrDef.Name,
                 pAttrDef.AttrType.ValueType, typeof(string));
             }
 
@@ -221,7 +223,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 if (!(obj is string))
                 {
-                    CExceptionHelper.ThrowIceNetRuntimeException(null,
+                    ExceptionHelper.ThrowRuntimeError1001(null,
                     $"CStdRelAttrMgrImpl.TryGetAttrValue error: " +
                     $"database value does not match attribute value type " +
                     $"of attribute definition [FullName={pAttrDef.RelType.Name}," +
@@ -231,19 +233,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             else
             {
-                value = (string)StdAttrValueHelper.GetDefaultValue(pAttrDef.AttrType.ValueType);
+                value = (string)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
             }
             return isAssigned;
         }
 
         public bool TryGetAttrValue(IRelAttrDef pAttrDef, out bool value)
         {
-            CSqlApiHelper.CheckMandatoryArg(nameof(pAttrDef), pAttrDef);
+            CCheckImpl.CheckParamNotNull(nameof(pAttrDef), pAttrDef);
 
             // Check value type.
             if (pAttrDef.AttrType.ValueType != AttrValueType.Bool)
             {
-                CExceptionHelper.ThrowInvalidAttrSpecTypeException(null, mRel.Id, pAttrDef.RelType.Name, pAttrDef.Name,
+                ExceptionHelper.ThrowModelError2901(null, mRel.Id, pAttrDef.RelType.Name, pAttrDef.Name,
                 pAttrDef.AttrType.ValueType, typeof(bool));
             }
 
@@ -253,7 +255,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 if (!(obj is bool))
                 {
-                    CExceptionHelper.ThrowIceNetRuntimeException(null,
+                    ExceptionHelper.ThrowRuntimeError1001(null,
                     $"CStdRelAttrMgrImpl.TryGetAttrValue error: " +
                     $"database value does not match attribute value type " +
                     $"of attribute definition [FullName={pAttrDef.RelType.Name}," +
@@ -263,19 +265,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             else
             {
-                value = (bool)StdAttrValueHelper.GetDefaultValue(pAttrDef.AttrType.ValueType);
+                value = (bool)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
             }
             return isAssigned;
         }
 
         public bool TryGetAttrValue(IRelAttrDef pAttrDef, out long value)
         {
-            CSqlApiHelper.CheckMandatoryArg(nameof(pAttrDef), pAttrDef);
+            CCheckImpl.CheckParamNotNull(nameof(pAttrDef), pAttrDef);
 
             // Check value type.
             if (pAttrDef.AttrType.ValueType != AttrValueType.Int)
             {
-                CExceptionHelper.ThrowInvalidAttrSpecTypeException(null, mRel.Id, pAttrDef.RelType.Name, pAttrDef.Name,
+                ExceptionHelper.ThrowModelError2901(null, mRel.Id, pAttrDef.RelType.Name, pAttrDef.Name,
                 pAttrDef.AttrType.ValueType, typeof(long));
             }
 
@@ -285,7 +287,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 if (!(obj is long))
                 {
-                    CExceptionHelper.ThrowIceNetRuntimeException(null,
+                    ExceptionHelper.ThrowRuntimeError1001(null,
                     $"CStdRelAttrMgrImpl.TryGetAttrValue error: " +
                     $"database value does not match attribute value type " +
                     $"of attribute definition [FullName={pAttrDef.RelType.Name}," +
@@ -295,19 +297,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             else
             {
-                value = (long)StdAttrValueHelper.GetDefaultValue(pAttrDef.AttrType.ValueType);
+                value = (long)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
             }
             return isAssigned;
         }
 
         public bool TryGetAttrValue(IRelAttrDef pAttrDef, out double value)
         {
-            CSqlApiHelper.CheckMandatoryArg(nameof(pAttrDef), pAttrDef);
+            CCheckImpl.CheckParamNotNull(nameof(pAttrDef), pAttrDef);
 
             // Check value type.
             if (pAttrDef.AttrType.ValueType != AttrValueType.Real)
             {
-                CExceptionHelper.ThrowInvalidAttrSpecTypeException(null, mRel.Id, pAttrDef.RelType.Name, pAttrDef.Name,
+                ExceptionHelper.ThrowModelError2901(null, mRel.Id, pAttrDef.RelType.Name, pAttrDef.Name,
                 pAttrDef.AttrType.ValueType, typeof(double));
             }
 
@@ -317,7 +319,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 if (!(obj is double))
                 {
-                    CExceptionHelper.ThrowIceNetRuntimeException(null,
+                    ExceptionHelper.ThrowRuntimeError1001(null,
                     $"CStdRelAttrMgrImpl.TryGetAttrValue error: " +
                     $"database value does not match attribute value type " +
                     $"of attribute definition [FullName={pAttrDef.RelType.Name}," +
@@ -327,19 +329,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             else
             {
-                value = (double)StdAttrValueHelper.GetDefaultValue(pAttrDef.AttrType.ValueType);
+                value = (double)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
             }
             return isAssigned;
         }
 
         public bool TryGetAttrValue(IRelAttrDef pAttrDef, out DateTime value)
         {
-            CSqlApiHelper.CheckMandatoryArg(nameof(pAttrDef), pAttrDef);
+            CCheckImpl.CheckParamNotNull(nameof(pAttrDef), pAttrDef);
 
             // Check value type.
             if (pAttrDef.AttrType.ValueType != AttrValueType.DateTime)
             {
-                CExceptionHelper.ThrowInvalidAttrSpecTypeException(null, mRel.Id, pAttrDef.RelType.Name, pAttrDef.Name,
+                ExceptionHelper.ThrowModelError2901(null, mRel.Id, pAttrDef.RelType.Name, pAttrDef.Name,
                 pAttrDef.AttrType.ValueType, typeof(DateTime));
             }
 
@@ -349,7 +351,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 if (!(obj is DateTime))
                 {
-                    CExceptionHelper.ThrowIceNetRuntimeException(null,
+                    ExceptionHelper.ThrowRuntimeError1001(null,
                     $"CStdRelAttrMgrImpl.TryGetAttrValue error: " +
                     $"database value does not match attribute value type " +
                     $"of attribute definition [FullName={pAttrDef.RelType.Name}," +
@@ -359,7 +361,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             else
             {
-                value = (DateTime)StdAttrValueHelper.GetDefaultValue(pAttrDef.AttrType.ValueType);
+                value = (DateTime)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
             }
             return isAssigned;
         }
@@ -367,10 +369,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public bool TryGetAttrValue(string attrDefName, out object value)
         {
             // Check arguments.
-            CSqlApiHelper.CheckMandatoryStringArg(nameof(attrDefName), attrDefName, true);
+            CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
             // Get attribute definition.
-            IRelAttrDef attrDef = ((IRelType)mRel.mRelType).GetAttrDefByName(attrDefName);
+            IRelAttrDef attrDef = ((IRelType)mRel.wccopo).GetAttrDefByName(attrDefName);
 
             // Call object method.
             return TryGetAttrValue(attrDef, out value);
@@ -379,10 +381,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public bool TryGetAttrValue(string attrDefName, out string value)
         {
             // Check arguments.
-            CSqlApiHelper.CheckMandatoryStringArg(nameof(attrDefName), attrDefName, true);
+            CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
             // Get attribute definition.
-            IRelAttrDef attrDef = ((IRelType)mRel.mRelType).GetAttrDefByName(attrDefName);
+            IRelAttrDef attrDef = ((IRelType)mRel.wccopo).GetAttrDefByName(attrDefName);
 
             // Call object method.
             return TryGetAttrValue(attrDef, out value);
@@ -391,10 +393,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public bool TryGetAttrValue(string attrDefName, out bool value)
         {
             // Check arguments.
-            CSqlApiHelper.CheckMandatoryStringArg(nameof(attrDefName), attrDefName, true);
+            CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
             // Get attribute definition.
-            IRelAttrDef attrDef = ((IRelType)mRel.mRelType).GetAttrDefByName(attrDefName);
+            IRelAttrDef attrDef = ((IRelType)mRel.wccopo).GetAttrDefByName(attrDefName);
 
             // Call object method.
             return TryGetAttrValue(attrDef, out value);
@@ -403,10 +405,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public bool TryGetAttrValue(string attrDefName, out long value)
         {
             // Check arguments.
-            CSqlApiHelper.CheckMandatoryStringArg(nameof(attrDefName), attrDefName, true);
+            CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
             // Get attribute definition.
-            IRelAttrDef attrDef = ((IRelType)mRel.mRelType).GetAttrDefByName(attrDefName);
+            IRelAttrDef attrDef = ((IRelType)mRel.wccopo).GetAttrDefByName(attrDefName);
 
             // Call object method.
             return TryGetAttrValue(attrDef, out value);
@@ -415,10 +417,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public bool TryGetAttrValue(string attrDefName, out double value)
         {
             // Check arguments.
-            CSqlApiHelper.CheckMandatoryStringArg(nameof(attrDefName), attrDefName, true);
+            CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
             // Get attribute definition.
-            IRelAttrDef attrDef = ((IRelType)mRel.mRelType).GetAttrDefByName(attrDefName);
+            IRelAttrDef attrDef = ((IRelType)mRel.wccopo).GetAttrDefByName(attrDefName);
 
             // Call object method.
             return TryGetAttrValue(attrDef, out value);
@@ -427,10 +429,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public bool TryGetAttrValue(string attrDefName, out DateTime value)
         {
             // Check arguments.
-            CSqlApiHelper.CheckMandatoryStringArg(nameof(attrDefName), attrDefName, true);
+            CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
             // Get attribute definition.
-            IRelAttrDef attrDef = ((IRelType)mRel.mRelType).GetAttrDefByName(attrDefName);
+            IRelAttrDef attrDef = ((IRelType)mRel.wccopo).GetAttrDefByName(attrDefName);
 
             // Call object method.
             return TryGetAttrValue(attrDef, out value);
@@ -438,7 +440,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public void SetAttrValue(string attrDefName, object attrValue)
         {
-            CSqlApiHelper.CheckMandatoryStringArg(nameof(attrDefName), attrDefName, true);
+            CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
             IRelAttrDef attrDef = mRel.RelType.GetAttrDefByName(attrDefName);
 
@@ -452,8 +454,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public void SetAttrValue(IRelAttrDef pAttrDef, object attrValue)
         {
-            CSqlApiHelper.CheckMandatoryArg(nameof(pAttrDef), pAttrDef);
-            mRel.mRelType.mRepo.EnlistAttrDef(pAttrDef);
+            CCheckImpl.CheckParamNotNull(nameof(pAttrDef), pAttrDef);
+            mRel.wccopo.rcgyxv.CheckMatchingRepository(pAttrDef);
 
             try
             {
@@ -501,7 +503,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     // being written as an empty one.
                     if (values.Any(v => v.IsValueAssigned))
                     {
-                        byte[] buffer = CRelAttrBulkWriter.SerializeValues(values);
+                        byte[] buffer = CAttrBulkWriter.WriteAttributesToBytes(values);
 
                         if (logger.IsDebugEnabled)
                         {
@@ -509,24 +511,24 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                             logger.Debug("Writing bulk attributes:\n" + debug);
                         }
 
-                        if (mRel.mRelType.m_xpm)
+                        if (mRel.wccopo.rcgyxt)
                         {
-                            mRel.mRelType.mDBAccess.RelationshipSetAttrBulk_Xpm(mRel.Id, buffer);
+                            mRel.wccopo.rcgyxu.RelationshipSetAttrBulk_Xpm(mRel.Id, buffer);
                         }
                         else
                         {
-                            mRel.mRelType.mDBAccess.RelationshipSetAttrBulk(mRel.Id, buffer);
+                            mRel.wccopo.rcgyxu.RelationshipSetAttrBulk(mRel.Id, buffer);
                         }
                     }
                     else
                     {
-                        if (mRel.mRelType.m_xpm)
+                        if (mRel.wccopo.rcgyxt)
                         {
-                            mRel.mRelType.mDBAccess.RelationshipRemoveAttrBulk_Xpm(mRel.Id);
+                            mRel.wccopo.rcgyxu.RelationshipRemoveAttrBulk_Xpm(mRel.Id);
                         }
                         else
                         {
-                            mRel.mRelType.mDBAccess.RelationshipRemoveAttrBulk(mRel.Id);
+                            mRel.wccopo.rcgyxu.RelationshipRemoveAttrBulk(mRel.Id);
                         }
                     }
                 }
@@ -544,24 +546,24 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                     if (attrValue != null)
                     {
-                        if (mRel.mRelType.m_xpm)
+                        if (mRel.wccopo.rcgyxt)
                         {
-                            mRel.mRelType.mDBAccess.RelationshipSetAttrValues_Xpm(mRel.Id, attrValues);
+                            mRel.wccopo.rcgyxu.RelationshipSetAttrValues_Xpm(mRel.Id, attrValues);
                         }
                         else
                         {
-                            mRel.mRelType.mDBAccess.RelationshipSetAttrValues(mRel.Id, attrValues);
+                            mRel.wccopo.rcgyxu.RelationshipSetAttrValues(mRel.Id, attrValues);
                         }
                     }
                     else
                     {
-                        if (mRel.mRelType.m_xpm)
+                        if (mRel.wccopo.rcgyxt)
                         {
-                            mRel.mRelType.mDBAccess.RelationshipRemoveAttrValues_Xpm(mRel.Id, attrValues);
+                            mRel.wccopo.rcgyxu.RelationshipRemoveAttrValues_Xpm(mRel.Id, attrValues);
                         }
                         else
                         {
-                            mRel.mRelType.mDBAccess.RelationshipRemoveAttrValues(mRel.Id, attrValues);
+                            mRel.wccopo.rcgyxu.RelationshipRemoveAttrValues(mRel.Id, attrValues);
                         }
                     }
                 }
@@ -573,9 +575,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 mRel.Touch();
 
                 // Trace if required.
-                CInstanceTracer.TraceEventInfo("DCL-1000: Relationship [ID={0}] of type [Name={1}]: attribute [Name={2},{3}] set by user [Name={4}].",
+                qwqhkg.jmevbd("DCL-1000: Relationship [ID={0}] of type [Name={1}]: attribute [Name={2},{3}] set by user [Name={4}].",
                 mRel.Id, mRel.RelType.Name,
-                pAttrDef.RelType.Name, pAttrDef.Name, ((IDatabaseRepository)mRel.mRelType.mRepo).UpdateContext.UserName);
+                pAttrDef.RelType.Name, pAttrDef.Name, ((IDatabaseRepository)mRel.wccopo.rcgyxv).UpdateContext.UserName);
             }
             catch (IceNetRuntimeException)
             {
@@ -583,15 +585,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                CSqlApiHelper.CheckDatabaseError(e, DatabaseImplErrorCode.ERR_INTERNAL_ERROR, () => CExceptionHelper.ThrowDatabaseQueryException(e, mRel.Id));
+                CCheckImpl.CheckException(e, DatabaseImplErrorCode.RelationshipIdNotFound, () => ExceptionHelper.ThrowModelError2900(e, mRel.Id));
                 // This mapping reads e.InternalErrorValues[0], so for ERR_INTERNAL_ERRORVALCNT the
                 // value list is expected to hold at least one entry.
-                CSqlApiHelper.CheckDatabaseError(e, DatabaseImplErrorCode.ERR_INTERNAL_ERRORVALCNT, () => CExceptionHelper.ThrowDatabaseQueryException(e, e.InternalErrorValues[0]));
-                CSqlApiHelper.ThrowDatabaseError(e);
+                CCheckImpl.CheckException(e, DatabaseImplErrorCode.RelationshipIdNotFound, () => ExceptionHelper.ThrowModelError2900(e, e.InternalErrorValues[0]));
+                CCheckImpl.LogAndThrow(e);
             }
             catch (Exception e)
             {
-                throw CExceptionHelper.GetGenericException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -608,25 +610,25 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
 
             // When the type uses a storage mode other than NotInUse, the values come from the
-            // buffer converter and mValues is never filled on this path.
-            if (mRel.mRelType.m_storageType != SqlBridge.RelationshipStorageType.NotInUse)
+            // SQL bridge and mValues is never filled on this path.
+            if (mRel.wccopo.rcgyxs != RelationshipStorageType.NotInUse)
             {
-                return mRel.mRelType.mRepo.mDBBufferConv.StdRelGetAttrValues(mRel.mRelType.mRepo, mRel);
+                return mRel.wccopo.rcgyxv.SqlBridge.GetRelAttributeValues(mRel.wccopo.rcgyxv, mRel);
             }
 
             try
             {
-                IRelAttrDef[] attrDefs = ((IRelType)mRel.mRelType).GetAttrDefs();
+                IRelAttrDef[] attrDefs = ((IRelType)mRel.wccopo).GetAttrDefs();
                 bool usesBulkAttributes = false;
 
                 RelAttrValueRecord[] dbValues;
-                if (mRel.mRelType.m_xpm)
+                if (mRel.wccopo.rcgyxt)
                 {
-                    mRel.mRelType.mDBAccess.RelationshipGetAttrValues_Xpm(mRel.Id, (IRelType)mRel.mRelType, out dbValues);
+                    mRel.wccopo.rcgyxu.RelationshipGetAttrValues_Xpm(mRel.Id, (IRelType)mRel.wccopo, out dbValues);
                 }
                 else
                 {
-                    mRel.mRelType.mDBAccess.RelationshipGetAttrValues(mRel.Id, out dbValues);
+                    mRel.wccopo.rcgyxu.RelationshipGetAttrValues(mRel.Id, out dbValues);
                 }
 
                 var values = new List<RelAttrValue>(attrDefs.Length);
@@ -638,13 +640,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     var value = new RelAttrValue
                     {
                         AttrDef = attrDef,
-                        Value = StdAttrValueHelper.GetDefaultValue(valueType),
+                        Value = ModelUtils.GetDefaultValue(valueType),
                         IsValueAssigned = false
                     };
 
-                    // Loose attributes are left out of the result entirely, not returned with
+                    // Bulk attributes are left out of the result entirely, not returned with
                     // default values.
-                    if (attrDef.StorageType == AttrStorageType.Loose)
+                    if (attrDef.StorageType == AttrStorageType.Bulk)
                     {
                         continue;
                     }
@@ -669,7 +671,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                                 // Outside the _Xpm path a Bool comes back from storage as a long,
                                 // and any non-zero value counts as true. On the _Xpm path the
                                 // stored object is used as it is.
-                                if ((valueType == AttrValueType.Bool) && (!mRel.mRelType.m_xpm))
+                                if ((valueType == AttrValueType.Bool) && (!mRel.wccopo.rcgyxt))
                                 {
                                     // This cast makes unboxing work.
                                     value.Value = ((long)dbValue.AttrValue != 0);
@@ -694,13 +696,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 {
                     byte[] buffer;
 
-                    if (mRel.mRelType.m_xpm)
+                    if (mRel.wccopo.rcgyxt)
                     {
-                        mRel.mRelType.mDBAccess.RelationshipGetAttrBulk_Xpm(mRel.Id, out buffer);
+                        mRel.wccopo.rcgyxu.RelationshipGetAttrBulk_Xpm(mRel.Id, out buffer);
                     }
                     else
                     {
-                        mRel.mRelType.mDBAccess.RelationshipGetAttrBulk(mRel.Id, out buffer);
+                        mRel.wccopo.rcgyxu.RelationshipGetAttrBulk(mRel.Id, out buffer);
                     }
 
                     if (logger.IsDebugEnabled)
@@ -713,7 +715,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     // keep their defaults.
                     if (buffer != null)
                     {
-                        CRelAttrBulkReader.DeserializeValues(buffer, mValues);
+                        CAttrBulkReader.ReadAttributesFromBytes(buffer, mValues);
                     }
                 }
 
@@ -725,14 +727,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                CSqlApiHelper.CheckDatabaseError(e, DatabaseImplErrorCode.ERR_INTERNAL_ERROR, () => CExceptionHelper.ThrowDatabaseQueryException(e, mRel.Id));
-                CSqlApiHelper.ThrowDatabaseError(e);
+                CCheckImpl.CheckException(e, DatabaseImplErrorCode.RelationshipIdNotFound, () => ExceptionHelper.ThrowModelError2900(e, mRel.Id));
+                CCheckImpl.LogAndThrow(e);
 
                 throw;
             }
             catch (Exception e)
             {
-                throw CExceptionHelper.GetGenericException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -746,23 +748,23 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 if (!(attrValue is string))
                 {
-                    CExceptionHelper.ThrowInvalidAttrValueTypeException(null, mRel.Id, pAttrDef.RelType.Name,
+                    ExceptionHelper.ThrowModelError2901(null, mRel.Id, pAttrDef.RelType.Name,
                     pAttrDef.Name, valueType, attrValue.GetType());
                 }
-                // Single-stored strings are limited to LooseStringMaxLen. Every string, whatever
+                // Single-stored strings are limited to ModelUtils.MaxStringLength. Every string, whatever
                 // its storage, must also pass the big-string length check.
                 if (pAttrDef.StorageType == AttrStorageType.Single)
                 {
-                    CSqlApiHelper.CheckStringLengthRange(nameof(attrValue), (string)attrValue,
-                    StdAttrValueHelper.LooseStringMaxLen);
+                    CCheckImpl.CheckParamNotTooLong(nameof(attrValue), (string)attrValue,
+                    ModelUtils.MaxStringLength);
                 }
-                CSqlApiHelper.CheckBigStringLengthRange(nameof(attrValue), (string)attrValue);
+                CCheckImpl.CheckParamHasValidChars(nameof(attrValue), (string)attrValue);
             }
             else if (valueType == AttrValueType.Bool)
             {
                 if (!(attrValue is bool))
                 {
-                    CExceptionHelper.ThrowInvalidAttrValueTypeException(null, mRel.Id, pAttrDef.RelType.Name,
+                    ExceptionHelper.ThrowModelError2901(null, mRel.Id, pAttrDef.RelType.Name,
                     pAttrDef.Name, valueType, attrValue.GetType());
                 }
             }
@@ -772,7 +774,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // its value fits.
                 if (!(attrValue is long))
                 {
-                    CExceptionHelper.ThrowInvalidAttrValueTypeException(null, mRel.Id, pAttrDef.RelType.Name,
+                    ExceptionHelper.ThrowModelError2901(null, mRel.Id, pAttrDef.RelType.Name,
                     pAttrDef.Name, valueType, attrValue.GetType());
                 }
             }
@@ -780,7 +782,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 if (!(attrValue is double))
                 {
-                    CExceptionHelper.ThrowInvalidAttrValueTypeException(null, mRel.Id, pAttrDef.RelType.Name,
+                    ExceptionHelper.ThrowModelError2901(null, mRel.Id, pAttrDef.RelType.Name,
                     pAttrDef.Name, valueType, attrValue.GetType());
                 }
                 double values = (double)attrValue;
@@ -788,7 +790,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // stored.
                 if (double.IsNaN(values) || double.IsNegativeInfinity(values) || double.IsPositiveInfinity(values))
                 {
-                    CExceptionHelper.ThrowInvalidAttrValueException(null, mRel.Id, pAttrDef.RelType.Name,
+                    ExceptionHelper.ThrowModelError2902(null, mRel.Id, pAttrDef.RelType.Name,
                     pAttrDef.Name);
                 }
             }
@@ -796,14 +798,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 if (!(attrValue is DateTime))
                 {
-                    CExceptionHelper.ThrowInvalidAttrValueTypeException(null, mRel.Id, pAttrDef.RelType.Name,
+                    ExceptionHelper.ThrowModelError2901(null, mRel.Id, pAttrDef.RelType.Name,
                     pAttrDef.Name, valueType, attrValue.GetType());
                 }
             }
             else
             {
                 // This is reached only for a value type that none of the branches above handles.
-                throw CExceptionHelper.GetIceNetRuntimeException(null,
+                throw ExceptionHelper.CreateRuntimeError1001(null,
                 "CStdRelAttrMgrImpl.CheckAttrValueType: invalid value type");
             }
         }
@@ -815,19 +817,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public void SetAttrValues(RelAttrValue[] aValues)
         {
-            CSqlApiHelper.CheckMandatoryArg(nameof(aValues), aValues);
+            CCheckImpl.CheckParamNotNull(nameof(aValues), aValues);
             // The arguments are checked before the try block, so a null array or a null AttrDef
             // throws straight from the checker and is not wrapped as a generic exception. An
             // assigned value must not be null, while an unassigned one may carry anything.
             Array.ForEach(aValues, v =>
             {
-                CSqlApiHelper.CheckMandatoryArg(nameof(aValues) + "[i].AttrDef", v.AttrDef);
+                CCheckImpl.CheckParamNotNull(nameof(aValues) + "[i].AttrDef", v.AttrDef);
                 if (v.IsValueAssigned)
                 {
-                    CSqlApiHelper.CheckMandatoryArg(nameof(aValues) + "[i].Value", v.Value);
+                    CCheckImpl.CheckParamNotNull(nameof(aValues) + "[i].Value", v.Value);
                 }
 
-                mRel.mRelType.mRepo.EnlistAttrDef(v.AttrDef);
+                mRel.wccopo.rcgyxv.CheckMatchingRepository(v.AttrDef);
             });
 
             try
@@ -845,7 +847,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     if (!attrDefs.Contains(attrValue.AttrDef))
                     {
                         // This could happen if the attribute values was read from other relationship types.
-                        CExceptionHelper.ThrowInvalidAttrDefinitionException(null, mRel.Id, mRel.RelType.Name,
+                        ExceptionHelper.ThrowRuntimeError2903(null, mRel.Id, mRel.RelType.Name,
                         attrValue.AttrDef.RelType.Name, attrValue.AttrDef.Name);
                     }
                     if (attrValue.IsValueAssigned)
@@ -853,9 +855,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         CheckAttrValueType(attrValue.AttrDef, attrValue.Value);
                     }
 
-                    // Loose attributes are checked for type but never stored here. They add no
+                    // Bulk attributes are checked for type but never stored here. They add no
                     // record and do not set usesBulkAttributes.
-                    if (attrValue.AttrDef.StorageType == AttrStorageType.Loose)
+                    if (attrValue.AttrDef.StorageType == AttrStorageType.Bulk)
                     {
                         continue;
                     }
@@ -886,7 +888,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     {
                         // This is reached only for a storage type that is not Loose, Bulk or
                         // Single.
-                        CExceptionHelper.ThrowIceNetRuntimeException(null, "CStdRelAttrMgrIml.SetAttrValues(): invalid storage type.");
+                        ExceptionHelper.ThrowRuntimeError1001(null, "CStdRelAttrMgrIml.SetAttrValues(): invalid storage type.");
                     }
                 }
 
@@ -896,26 +898,26 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 if (attrValues.Count > 0)
                 {
                     var records = attrValues.ToArray();
-                    if (mRel.mRelType.m_xpm)
+                    if (mRel.wccopo.rcgyxt)
                     {
-                        mRel.mRelType.mDBAccess.RelationshipSetAttrValues_Xpm(mRel.Id, records);
+                        mRel.wccopo.rcgyxu.RelationshipSetAttrValues_Xpm(mRel.Id, records);
                     }
                     else
                     {
-                        mRel.mRelType.mDBAccess.RelationshipSetAttrValues(mRel.Id, records);
+                        mRel.wccopo.rcgyxu.RelationshipSetAttrValues(mRel.Id, records);
                     }
                 }
 
                 if (removedValues.Count > 0)
                 {
                     var records = removedValues.ToArray();
-                    if (mRel.mRelType.m_xpm)
+                    if (mRel.wccopo.rcgyxt)
                     {
-                        mRel.mRelType.mDBAccess.RelationshipRemoveAttrValues_Xpm(mRel.Id, records);
+                        mRel.wccopo.rcgyxu.RelationshipRemoveAttrValues_Xpm(mRel.Id, records);
                     }
                     else
                     {
-                        mRel.mRelType.mDBAccess.RelationshipRemoveAttrValues(mRel.Id, records);
+                        mRel.wccopo.rcgyxu.RelationshipRemoveAttrValues(mRel.Id, records);
                     }
                 }
 
@@ -952,7 +954,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         // The serializer gets every value, Single ones included. The values from
                         // aValues have already been merged in, so attributes the caller did not
                         // mention keep their stored bulk contents.
-                        byte[] buffer = CRelAttrBulkWriter.SerializeValues(values);
+                        byte[] buffer = CAttrBulkWriter.WriteAttributesToBytes(values);
 
                         if (logger.IsDebugEnabled)
                         {
@@ -960,24 +962,24 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                             logger.Debug("Writing bulk attributes:\n" + debug);
                         }
 
-                        if (mRel.mRelType.m_xpm)
+                        if (mRel.wccopo.rcgyxt)
                         {
-                            mRel.mRelType.mDBAccess.RelationshipSetAttrBulk_Xpm(mRel.Id, buffer);
+                            mRel.wccopo.rcgyxu.RelationshipSetAttrBulk_Xpm(mRel.Id, buffer);
                         }
                         else
                         {
-                            mRel.mRelType.mDBAccess.RelationshipSetAttrBulk(mRel.Id, buffer);
+                            mRel.wccopo.rcgyxu.RelationshipSetAttrBulk(mRel.Id, buffer);
                         }
                     }
                     else
                     {
-                        if (mRel.mRelType.m_xpm)
+                        if (mRel.wccopo.rcgyxt)
                         {
-                            mRel.mRelType.mDBAccess.RelationshipRemoveAttrBulk_Xpm(mRel.Id);
+                            mRel.wccopo.rcgyxu.RelationshipRemoveAttrBulk_Xpm(mRel.Id);
                         }
                         else
                         {
-                            mRel.mRelType.mDBAccess.RelationshipRemoveAttrBulk(mRel.Id);
+                            mRel.wccopo.rcgyxu.RelationshipRemoveAttrBulk(mRel.Id);
                         }
                     }
                 }
@@ -989,9 +991,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 mRel.Touch();
 
                 // Trace if required.
-                CInstanceTracer.TraceEventInfo("DCL-1000: Relationship [ID={0}] of type [Name={1}]: {2} attribute(s) set by user [Name={3}].",
+                qwqhkg.jmevbd("DCL-1000: Relationship [ID={0}] of type [Name={1}]: {2} attribute(s) set by user [Name={3}].",
                   mRel.Id, mRel.RelType.Name,
-                  aValues.Length, ((IDatabaseRepository)mRel.mRelType.mRepo).UpdateContext.UserName);
+                  aValues.Length, ((IDatabaseRepository)mRel.wccopo.rcgyxv).UpdateContext.UserName);
             }
             catch (IceNetRuntimeException)
             {
@@ -999,13 +1001,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                CSqlApiHelper.CheckDatabaseError(e, DatabaseImplErrorCode.ERR_INTERNAL_ERROR, () => CExceptionHelper.ThrowDatabaseQueryException(e, mRel.Id));
-                CSqlApiHelper.CheckDatabaseError(e, DatabaseImplErrorCode.ERR_INTERNAL_ERRORVALCNT, () => CExceptionHelper.ThrowDatabaseQueryException(e, e.InternalErrorValues[0]));
-                CSqlApiHelper.ThrowDatabaseError(e);
+                CCheckImpl.CheckException(e, DatabaseImplErrorCode.RelationshipIdNotFound, () => ExceptionHelper.ThrowModelError2900(e, mRel.Id));
+                CCheckImpl.CheckException(e, DatabaseImplErrorCode.RelationshipIdNotFound, () => ExceptionHelper.ThrowModelError2900(e, e.InternalErrorValues[0]));
+                CCheckImpl.LogAndThrow(e);
             }
             catch (Exception e)
             {
-                throw CExceptionHelper.GetGenericException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -1015,7 +1017,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         private RelAttrValue[] mValues;
 
-        private static readonly ILogger logger = CLoggerFactory.GetLogger("ic.md");
+        private static readonly ILogger logger = qwqhmi.semqkr("ic.md");
 
         #endregion
     }

@@ -1,3 +1,4 @@
+using RaltaDor.IceNet.CoreImpl.Utils;
 using System;
 using System.Diagnostics;
 using RaltaDor.IceNet.Core.Database;
@@ -11,8 +12,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 	/// Implementation class, represents DB vault.
 	/// </summary>
 	[DebuggerDisplay("Name:[{Name}], Id:[{Id}]")]
-	public class CVaultImpl : CVaultBaseImpl, IVault
+	public class CVaultImpl : IDatabaseVault
 	{
+		IDatabaseRepositoryImpl IDatabaseVault.DatabaseRepository => (IDatabaseRepositoryImpl)Repository;
 		/// <summary>
 		/// Constructor.
 		/// </summary>
@@ -34,7 +36,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// <param name="vaultType">
 		/// Vault type.
 		/// </param>
-		public CVaultImpl(CModelDatabaseRepositoryImpl pRepository,
+		public CVaultImpl(aqdjtv pRepository,
 				string id, string name, string displayName, string description, VaultType vaultType)
 		{
 			this.id = id;
@@ -57,7 +59,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// Sends the other two properties unchanged, because the database update always
 				// writes all three together.
 				this.SetProperties(value, this.displayName, this.description);
-				RStateLog.Information("DCL-1000: Vault [ID={0}]: name set to [{1}] by user [Name={2}].",
+				qwqhkg.jmevbd("DCL-1000: Vault [ID={0}]: name set to [{1}] by user [Name={2}].",
 					this.id, value, this.repository.UpdateContext.UserName);
 			}
 		}
@@ -67,7 +69,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			set
 			{
 				this.SetProperties(this.name, value, this.description);
-				RStateLog.Information("DCL-1000: Vault [ID={0}, Name={1}]: display name set to [{2}] by user [Name={3}].",
+				qwqhkg.jmevbd("DCL-1000: Vault [ID={0}, Name={1}]: display name set to [{2}] by user [Name={3}].",
 					this.id, this.name, value, this.repository.UpdateContext.UserName);
 			}
 		}
@@ -77,7 +79,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			set
 			{
 				this.SetProperties(this.name, this.displayName, value);
-				RStateLog.Information("DCL-1000: Vault [ID={0}, Name={1}]: description set to [{2}] by user [Name={3}].",
+				qwqhkg.jmevbd("DCL-1000: Vault [ID={0}, Name={1}]: description set to [{2}] by user [Name={3}].",
 					this.id, this.name, value, this.repository.UpdateContext.UserName);
 			}
 		}
@@ -94,9 +96,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			CCheckImpl.CheckParamNotNull("name", name, checkNotEmpty: true);
 			CCheckImpl.CheckParamNotNull("displayName", displayName, checkNotEmpty: true);
 			CCheckImpl.CheckParamNotNull("description", description);
-			CCheckImpl.CheckParamNotTooLong("name", name, pDBLimits.NAME_LEN);
-			CCheckImpl.CheckParamNotTooLong("displayName", displayName, pDBLimits.DISPLAY_NAME_LEN);
-			CCheckImpl.CheckParamNotTooLong("description", description, pDBLimits.DESCRIPTION_LEN);
+			CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+			CCheckImpl.CheckParamNotTooLong("displayName", displayName, ModelUtils.MaxNameLength);
+			CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
 			CCheckImpl.CheckParamHasValidChars("name", name);
 			CCheckImpl.CheckParamHasValidChars("displayName", displayName);
 			CCheckImpl.CheckParamHasValidChars("description", description);
@@ -131,10 +133,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			{
 				// Each CheckException throws only when its code matches, so control reaches
 				// LogAndThrow only for codes not mapped here.
-				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.VED_ER_DB_NOT_FOUND,
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.VaultIdNotFound,
 						delegate() { RRuntimeAssist.ThrowVaultNotFound(ex, this.id); });
 
-				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.VED_ER_DB_EXISTS_ALREADY,
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.VaultAlreadyExists,
 						delegate() { RRuntimeAssist.ThrowVaultExistsAlready(ex, name); });
 
 				CCheckImpl.LogAndThrow(ex);
@@ -160,10 +162,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			{
 				// Removes the vault from the repository before the database delete. If the delete
 				// then fails, the vault stays unregistered.
-				this.Repository.UnregisterVault(this);
+				this.Repository.NotifyDeleteVault(this);
 
 				this.Database.VaultDelete(this.id);
-				RStateLog.Information("DCL-1000: Vault [ID={0}, Name={1}]: deleted by user [Name={2}].",
+				qwqhkg.jmevbd("DCL-1000: Vault [ID={0}, Name={1}]: deleted by user [Name={2}].",
 					this.id, this.name, this.Repository.UpdateContext.UserName);
 			}
 			catch (IceNetRuntimeException)
@@ -172,12 +174,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException ex)
 			{
-				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.VED_ER_DB_NOT_FOUND,
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.VaultIdNotFound,
 						delegate() { RRuntimeAssist.ThrowVaultNotFound(ex, this.id); });
 
 				// A vault that still holds file contents is reported as not empty rather than as a
 				// generic database error.
-				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.VED_ER_DB_NOT_EMPTY,
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.VaultReferenced,
 						delegate() { RRuntimeAssist.ThrowVaultNotEmpty(ex, this.name); });
 
 				CCheckImpl.LogAndThrow(ex);
@@ -230,7 +232,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 				// State log
 
-				RStateLog.Information("DCL-1000: Vault [ID={0}, Name={1}]: parameter [Name={2}] set to [{3}] by user [Name={4}].",
+				qwqhkg.jmevbd("DCL-1000: Vault [ID={0}, Name={1}]: parameter [Name={2}] set to [{3}] by user [Name={4}].",
 					this.id, this.name, name, value, this.Repository.UpdateContext.UserName);
 			}
 			catch (IceNetRuntimeException)
@@ -239,7 +241,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException ex)
 			{
-				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.VED_ER_DB_NOT_FOUND,
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.VaultIdNotFound,
 						delegate() { RRuntimeAssist.ThrowVaultNotFound(ex, this.id); });
 
 				CCheckImpl.LogAndThrow(ex);
@@ -275,7 +277,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException ex)
 			{
-				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.VED_ER_DB_NOT_FOUND,
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.VaultIdNotFound,
 						delegate() { RRuntimeAssist.ThrowVaultNotFound(ex, this.id); });
 
 				CCheckImpl.LogAndThrow(ex);
@@ -342,8 +344,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 					RRuntimeAssist.UseCryptoInterfaceDefault(Repository, "IceNet.CryptoVault");
 
-					lEncryptedKey = RVaultProtocolBaseImpl.EncryptCryptoKey(
-						RModelUtilities.GetCryptoVaultNewAesKey());
+					lEncryptedKey = RaltaDor.IceNet.Base.Basics.SecurityUtils.EncryptText(
+						RaltaDor.IceNet.Base.Basics.SecurityUtils.GenerateAesKey256Hex());
 				}
 
 				// Store file content record
@@ -369,7 +371,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 				logger.DebugFormat("...created file content [UUID={0}].",lFileContent.Uuid);
 
-				RStateLog.Information("DCL-1000: Vault [ID={0}, Name={1}]: created file content [UUID={2}] by user [Name={3}].",
+				qwqhkg.jmevbd("DCL-1000: Vault [ID={0}, Name={1}]: created file content [UUID={2}] by user [Name={3}].",
 					this.id, this.name, lNewContentUuid, this.Repository.UpdateContext.UserName);
 
 				return lFileContent;
@@ -380,7 +382,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException ex)
 			{
-				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.VED_ER_DB_NOT_FOUND,
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.VaultIdNotFound,
 						delegate() { RRuntimeAssist.ThrowVaultNotFound(ex, this.id); });
 
 				CCheckImpl.LogAndThrow(ex);
@@ -427,19 +429,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				Database.FileContentDelete(
 					lContentRecord.Id);
 
-				// register post commit action for nonvolatile vaults
+				// register post commit action for vaults other than the database vault
 
-				if (lContentRecord.VaultType != VaultType.VOLATILE)
+				if (lContentRecord.VaultType != VaultType.DatabaseVault)
 				{
-					// Non-volatile contents get a cleanup action that runs only after the
+					// Their contents get a cleanup action that runs only after the
 					// transaction commits, so nothing is removed if the transaction rolls back.
 					Database.TransactionContext.RegisterPostCommitAction(
-							new CDestroyFileContentAction(this.Repository, this.Name, lContentRecord.Uuid));
+							new CDeleteFileContentPostCommitAction(this.Repository, this.Name, lContentRecord.Uuid));
 				}
 
 				logger.DebugFormat("...destroyed file content [UUID={0}].",uuid);
 
-				RStateLog.Information("DCL-1000: Vault [ID={0}, Name={1}]: deleted file content [UUID={2}] by user [Name={3}].",
+				qwqhkg.jmevbd("DCL-1000: Vault [ID={0}, Name={1}]: deleted file content [UUID={2}] by user [Name={3}].",
 					this.id, this.name, uuid, this.Repository.UpdateContext.UserName);
 			}
 			catch (IceNetRuntimeException)
@@ -451,10 +453,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// The lookup helper raises its own not-found error for an unknown UUID. This
 				// mapping covers a record that disappears before the delete, and it reports the
 				// record Id.
-				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.FCT_ER_CONTENT_NOT_FOUND,
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.FileContentIdNotFound,
 						delegate() { RRuntimeAssist.ThrowFileContentNotFound(ex, lContentRecord.Id); });
 
-				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.FCT_ER_CONTENT_USED,
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.FileContentReferenced,
 						delegate() { RRuntimeAssist.ThrowFileContentInUse(ex, lContentRecord.Uuid); });
 
 				CCheckImpl.LogAndThrow(ex);
@@ -506,7 +508,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 				logger.DebugFormat("...updated file content [UUID={0}].",uuid);
 
-				RStateLog.Information("DCL-1000: Vault [ID={0}, Name={1}]: updated file content [UUID={2}] by user [Name={3}].",
+				qwqhkg.jmevbd("DCL-1000: Vault [ID={0}, Name={1}]: updated file content [UUID={2}] by user [Name={3}].",
 					this.id, this.name, uuid, this.Repository.UpdateContext.UserName);
 			}
 			catch (IceNetRuntimeException)
@@ -515,7 +517,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException ex)
 			{
-				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.FCT_ER_CONTENT_NOT_FOUND,
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.FileContentIdNotFound,
 						delegate() { RRuntimeAssist.ThrowFileContentNotFound(ex, lContentRecord.Id); });
 
 				CCheckImpl.LogAndThrow(ex);
@@ -536,15 +538,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{
 			// Volatile vaults get a new protocol object on each call. All other vaults use the
 			// repository's protocol, looked up by vault name.
-			if (this.VaultType == VaultType.VOLATILE)
+			if (this.VaultType == VaultType.DatabaseVault)
 			{
-				return new CVolatileProtocolImpl(this.Repository, this);
+				return new DatabaseVaultProtocol(this.Repository, this);
 			}
-			return this.Repository.GetProtocol(this.Name);
+			return this.Repository.GetVaultProtocol(this.Name);
 		}
 
 		public IDatabase Database { get { return this.repository.Database; } }
-		public CModelDatabaseRepositoryImpl Repository { get { return this.repository; } }
+		public aqdjtv Repository { get { return this.repository; } }
 
 		// **** AUXILIARIES ****
 
@@ -566,7 +568,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 		// **** CLASS ****
 
-		private static readonly ILogger logger = RRuntime.LoggerFactory("ic.md.fi");
+		private static readonly ILogger logger = qwqhmi.semqkr("ic.md.fi");
 
 		// **** FIELDS ****
 
@@ -598,7 +600,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// <summary>
 		/// Model database repository instance.
 		/// </summary>
-		public CModelDatabaseRepositoryImpl repository;
+		public aqdjtv repository;
 	}
 	/* class */
 }

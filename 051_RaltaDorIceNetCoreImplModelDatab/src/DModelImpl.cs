@@ -9,15 +9,16 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl.Utils;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
     /// <summary>
     /// Configuration of the model structure implementation.
     /// </summary>
-    public class CModelStructureImpl : CModelStructureImplBase
+    public class CModelStructureImpl : ModelRegistryBase
     {
-        private static readonly ILogger logger = Logger.GetLogger("ic.md.ir");
+        private static readonly ILogger logger = qwqhmi.semqkr("ic.md.ir");
 
         /// <summary>
         /// Creates a new instance of this implementation.
@@ -103,8 +104,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// <summary>
     /// Data type that represents a direction of an object relation.
     /// </summary>
-    public struct StructDirectedRelType
+    public struct StructDirectedRelType : aqdjth
     {
+        IRelType aqdjth.RelType => pRelType;
+        Direction aqdjth.Direction => direction;
         /// <summary>
         /// Relation type definition.
         /// </summary>
@@ -130,10 +133,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// <summary>
     /// Single file.
     /// </summary>
-    public class CFileImpl : RaltaDor.IceNet.CoreImpl.Model.Base.File.CFileImplBase,
+    public class CFileImpl : RaltaDor.IceNet.CoreImpl.Model.Base.ObjectDecorator,
         IFile, IObjectEventDestroyImpl, IObjectEventCopyImpl
     {
-        private static readonly ILogger logger = Logger.GetLogger("ic.md.fi");
+        private static readonly ILogger logger = qwqhmi.semqkr("ic.md.fi");
 
         /// <summary>
         /// Creates an instance of <see cref="CFileImpl"/>.
@@ -199,7 +202,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (System.Exception e)
             {
                 // Any failure is rethrown wrapped so callers see the repository's error type.
-                throw ErrorHandling.WrapException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -251,7 +254,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public ContentVersion GetContentVersion(long version)
         {
             if (!TryGetContentVersion(version, out ContentVersion sVersion))
-                ErrorHandling.FileVersionDoesntExist(null, Id, version);
+                ExceptionHelper.ThrowModelError3120(null, Id, version);
 
             return sVersion;
         }
@@ -305,7 +308,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     string deleteVaultName = null;
                     string deleteContentUuid = null;
                     db.FileGetVersion(Id, sVersion.Version, out bool found, out ContentVersionRecord extVersion);
-                    if (!found) ErrorHandling.FileVersionDoesntExist(null, Id, sVersion.Version);
+                    if (!found) ExceptionHelper.ThrowModelError3120(null, Id, sVersion.Version);
 
                     // check if the underlying file content record does not share any other version
                     db.FileContentGetVersions(extVersion.ContentId, out ContentVersionRecord[] aContentVersions);
@@ -355,33 +358,33 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public ContentVersion WriteContent(
             bool newVersion, string description, string vaultName, string filename, byte[] aContent)
         {
-            Assertion.KeyNotNull(nameof(description), description, false);
-            Assertion.KeyNotNull(nameof(filename), filename, true);
-            Assertion.KeyNotNull(nameof(vaultName), vaultName, true);
-            Assertion.ParamNotNull(nameof(aContent), aContent);
+            CCheckImpl.CheckParamNotNull(nameof(description), description, false);
+            CCheckImpl.CheckParamNotNull(nameof(filename), filename, true);
+            CCheckImpl.CheckParamNotNull(nameof(vaultName), vaultName, true);
+            CCheckImpl.CheckParamNotNull(nameof(aContent), aContent);
 
             // compute the checksum of the written data
             IVault pVault = dbRepository.GetVaultByName(vaultName);
             // The vault content record is created with size and checksum first, then its database
             // id is looked up by UUID for linking.
             FileContent pFileContent = pVault.CreateFileContent(
-                aContent.Length, Checksum.GetAsString(aContent));
+                aContent.Length, IdUtils.GetXxHashId(aContent));
             string sId = GetNewlyCreatedFileContentId(pFileContent.Uuid);
 
-            // Database vaults keep the bytes as a blob by content id; REST and FTPS vaults receive
+            // Database vaults keep the bytes as a blob by content id; file and crypto vaults receive
             // them through the vault protocol by UUID.
             if (pVault.VaultType == VaultType.VAULT_DATABASE)
                 db.FileContentWriteBlob(sId, aContent);
-            else if (pVault.VaultType == VaultType.VAULT_REST || pVault.VaultType == VaultType.VAULT_FTPS)
+            else if (pVault.VaultType == VaultType.FileVault || pVault.VaultType == VaultType.CryptoVault)
                 dbRepository.GetVaultByName(vaultName).GetProtocol().CreateFileContent(pFileContent.Uuid, aContent);
             else
-                ErrorHandling.DatabaseIsInconsistent(null, "CFileImpl.WriteContent: Unknown vault type");
+                ExceptionHelper.ThrowRuntimeError1001(null, "CFileImpl.WriteContent: Unknown vault type");
 
 
             // The version is linked only after the bytes are stored, so a failed store leaves the
             // version list unchanged.
             ContentVersion sVersion = CreateOrUpdateVersion(newVersion, description, sId, filename);
-            LogUtil.InfoFormat("DCL-1000: File [ID={0}, Name={1}]: written {2:0,#} bytes to version [{3}] by user [Name={4}].",
+            qwqhkg.jmevbd("DCL-1000: File [ID={0}, Name={1}]: written {2:0,#} bytes to version [{3}] by user [Name={4}].",
                 Id, Name, aContent.Length, sVersion.Version, dbRepository.UpdateContext.UserName);
 
             // update access info
@@ -390,7 +393,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // notify listeners
             TriggerEvent<IFileCheckinEventImpl, FileCheckinEventArgs>(
-                new FileCheckinEventArgs(FileCheckinAction.ACTION_WRITE, sVersion));
+                new FileCheckinEventArgs(FileCheckinAction.ACTION_WRITE, sVersion), ObjectEventOrder.FifoOrder);
 
             return sVersion;
         }
@@ -405,17 +408,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <returns>The new version.</returns>
         public ContentVersion ConnectContent(bool newVersion, string description, string filename, string contentUuid)
         {
-            Assertion.KeyNotNull(nameof(description), description, false);
-            Assertion.KeyNotNull(nameof(filename), filename, true);
-            Assertion.KeyNotNull(nameof(contentUuid), contentUuid, true);
+            CCheckImpl.CheckParamNotNull(nameof(description), description, false);
+            CCheckImpl.CheckParamNotNull(nameof(filename), filename, true);
+            CCheckImpl.CheckParamNotNull(nameof(contentUuid), contentUuid, true);
 
             // The content must already exist under this UUID; it is only linked here, nothing is
             // uploaded.
-            ContentRecord rContent = dbHelper.GetFileContentByUuid(db, contentUuid);
+            ContentRecord rContent = CVaultImpl.GetContentRecordFromUuidHelper(db, contentUuid);
 
             ContentVersion sVersion =
                 CreateOrUpdateVersion(newVersion, description, rContent.Id, filename);
-            LogUtil.InfoFormat("DCL-1000: File [ID={0}, Name={1}]: connected content [UUID={2}] to version [{3}] by user [Name={4}].",
+            qwqhkg.jmevbd("DCL-1000: File [ID={0}, Name={1}]: connected content [UUID={2}] to version [{3}] by user [Name={4}].",
                 Id, Name, contentUuid, sVersion.Version, dbRepository.UpdateContext.UserName);
 
             // update access info
@@ -424,7 +427,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // notify listeners
             TriggerEvent<IFileCheckinEventImpl, FileCheckinEventArgs>(
-                new FileCheckinEventArgs(FileCheckinAction.ACTION_CONNECT, sVersion));
+                new FileCheckinEventArgs(FileCheckinAction.ACTION_CONNECT, sVersion), ObjectEventOrder.FifoOrder);
 
             return sVersion;
         }
@@ -437,11 +440,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <returns>The new version.</returns>
         public ContentVersion AppendContent(byte[] aContent)
         {
-            Assertion.ParamNotNull(nameof(aContent), aContent);
+            CCheckImpl.CheckParamNotNull(nameof(aContent), aContent);
 
             // get version to append
             db.FileGetVersion(Id, -1, out bool found, out ContentVersionRecord sVersion);
-            if (!found) ErrorHandling.FileVersionDoesntExist(null, Id, -1);
+            if (!found) ExceptionHelper.ThrowModelError3120(null, Id, -1);
             long version = sVersion.Version;
             string fileContentId = sVersion.ContentId;
 
@@ -473,7 +476,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     // the version to have no content behind)
                 }
                 else
-                    ErrorHandling.UnsupportedVaultType(null, Id, version);
+                    ExceptionHelper.ThrowModelError3121(null, Id, version);
             }
             else
             {
@@ -490,16 +493,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 vault.UpdateFileContent(newContentUuid, sVersion.ContentSize + aContent.Length, "");
                 db.FileTouch(Id, version);
             }
-            else if (sVersion.VaultType == VaultType.VAULT_REST || vault.VaultType == VaultType.VAULT_FTPS)
+            else if (sVersion.VaultType == VaultType.FileVault || vault.VaultType == VaultType.CryptoVault)
             {
                 vault.GetProtocol().AppendFileContent(newContentUuid, aContent);
                 vault.UpdateFileContent(newContentUuid, sVersion.ContentSize + aContent.Length, "");
                 db.FileTouch(Id, version);
             }
             else
-                ErrorHandling.DatabaseIsInconsistent(null, "CFileImpl.AppendContent: Unknown vault type");
+                ExceptionHelper.ThrowRuntimeError1001(null, "CFileImpl.AppendContent: Unknown vault type");
 
-            LogUtil.InfoFormat("DCL-1000: File [ID={0}, Name={1}]: appended {2:0,#} bytes to version [{3}] by user [Name={4}].",
+            qwqhkg.jmevbd("DCL-1000: File [ID={0}, Name={1}]: appended {2:0,#} bytes to version [{3}] by user [Name={4}].",
                 Id, Name, aContent.Length, version, dbRepository.UpdateContext.UserName);
             Touch();
 
@@ -508,7 +511,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             ContentVersion[] aVersions = GetContentVersions();
             ContentVersion sNewVersion = aVersions[aVersions.Length - 1];
             TriggerEvent<IFileCheckinEventImpl, FileCheckinEventArgs>(
-                new FileCheckinEventArgs(FileCheckinAction.ACTION_APPEND, sNewVersion));
+                new FileCheckinEventArgs(FileCheckinAction.ACTION_APPEND, sNewVersion), ObjectEventOrder.FifoOrder);
 
             return sNewVersion;
         }
@@ -530,16 +533,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public void ReadContent(long version, out byte[] aContent)
         {
             db.FileGetVersion(Id, version, out bool found, out ContentVersionRecord sVersion);
-            if (!found) ErrorHandling.FileVersionDoesntExist(null, Id, version);
+            if (!found) ExceptionHelper.ThrowModelError3120(null, Id, version);
 
             aContent = null;
             if (sVersion.VaultType == VaultType.VAULT_DATABASE)
                 db.FileContentReadBlob(sVersion.ContentId, out aContent);
-            else if (sVersion.VaultType == VaultType.VAULT_REST || sVersion.VaultType == VaultType.VAULT_FTPS)
+            else if (sVersion.VaultType == VaultType.FileVault || sVersion.VaultType == VaultType.CryptoVault)
                 dbRepository.GetVaultByName(sVersion.VaultName).GetProtocol()
                     .RetrieveFileContent(sVersion.ContentUuid, out aContent);
             else
-                ErrorHandling.DatabaseIsInconsistent(null, "CFileImpl.ReadContent: Unknown vault type");
+                ExceptionHelper.ThrowRuntimeError1001(null, "CFileImpl.ReadContent: Unknown vault type");
         }
 
         /// <summary>
@@ -563,16 +566,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public void ReadContentPart(long version, long partOffset, int partSize, out byte[] aPartContent)
         {
             db.FileGetVersion(Id, version, out bool found, out ContentVersionRecord sVersion);
-            if (!found) ErrorHandling.FileVersionDoesntExist(null, Id, version);
+            if (!found) ExceptionHelper.ThrowModelError3120(null, Id, version);
 
             long contentSize = GetContentSize(sVersion.Version);
             // An offset equal to the size is allowed and yields an empty part.
             if (partOffset > contentSize)
-                ErrorHandling.ArgOutOfRange(null, nameof(partOffset), FMSUtil.ValueToString(partOffset, contentSize));
+                ExceptionHelper.ThrowRuntimeError1302(null, nameof(partOffset), $"{partOffset} > {contentSize}");
             if (partOffset < 0)
-                ErrorHandling.ArgOutOfRange(null, nameof(partOffset), FMSUtil.ValueToString(partOffset));
+                ExceptionHelper.ThrowRuntimeError1302(null, nameof(partOffset), partOffset.ToString());
             if (partSize < 0)
-                ErrorHandling.ArgOutOfRange(null, nameof(partSize), FMSUtil.SizeToString(partSize));
+                ExceptionHelper.ThrowRuntimeError1302(null, nameof(partSize), partSize.ToString());
 
             // The length is clipped to the bytes left, e.g. size 100, offset 90, request 50 reads
             // 10. Only the database branch uses this clipped length.
@@ -581,11 +584,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             aPartContent = null;
             if (sVersion.VaultType == VaultType.VAULT_DATABASE)
                 db.FileContentReadBlobPart(sVersion.ContentId, partOffset, size, out aPartContent);
-            else if (sVersion.VaultType == VaultType.VAULT_REST || sVersion.VaultType == VaultType.VAULT_FTPS)
+            else if (sVersion.VaultType == VaultType.FileVault || sVersion.VaultType == VaultType.CryptoVault)
                 dbRepository.GetVaultByName(sVersion.VaultName).GetProtocol()
                     .RetrieveFileContentPart(sVersion.ContentUuid, partOffset, partSize, out aPartContent);
             else
-                ErrorHandling.DatabaseIsInconsistent(null, "CFileImpl.ReadContentPart: Unknown vault type");
+                ExceptionHelper.ThrowRuntimeError1001(null, "CFileImpl.ReadContentPart: Unknown vault type");
         }
 
         /// <summary>
@@ -602,7 +605,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             GetContentVersion(version);
 
             db.FileGetVersion(Id, version, out bool found, out ContentVersionRecord sVersion);
-            if (!found) ErrorHandling.FileVersionDoesntExist(null, Id, version);
+            if (!found) ExceptionHelper.ThrowModelError3120(null, Id, version);
 
             // Only the description and file name change; the content id is passed back as it was.
             db.FileUpdate(Id, sVersion.Version, description, sVersion.ContentId, filename);
@@ -618,16 +621,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public void DestroyContentVersion(long version)
         {
             // collect post-commit actions
-            List<StructPair<string, string>> aPostCommitActions = new List<StructPair<string, string>>();
+            List<UsefulPair<string, string>> aPostCommitActions = new List<UsefulPair<string, string>>();
 
             // check if the version has any other parent
             db.FileGetVersion(Id, version, out bool found, out ContentVersionRecord sVersion);
-            if (!found) ErrorHandling.FileVersionDoesntExist(null, Id, version);
+            if (!found) ExceptionHelper.ThrowModelError3120(null, Id, version);
 
             // Content is scheduled for removal only when this version is its sole user.
             db.FileContentGetVersions(sVersion.ContentId, out ContentVersionRecord[] aVersions);
             if (aVersions.Length == 1)
-                aPostCommitActions.Add(StructPair.Create(sVersion.VaultName, sVersion.ContentUuid));
+                aPostCommitActions.Add(new UsefulPair<string, string>(sVersion.VaultName, sVersion.ContentUuid));
             else
                 logger.DebugFormat("DestroyContentVersion {0} [{1}/{2}]: not deleting shared content [{3}/{4}].",
                     ObjType.Name, Id, Name, sVersion.ContentId, sVersion.ContentUuid);
@@ -636,7 +639,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             db.FileDeleteVersion(Id, sVersion.Version);
 
             // delete file content in vault
-            foreach (StructPair<string, string> action in aPostCommitActions)
+            foreach (UsefulPair<string, string> action in aPostCommitActions)
                 dbRepository.GetVaultByName(action.First).DestroyFileContent(action.Second);
 
             // update info
@@ -663,15 +666,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             long lSize = -1;
 
             db.FileGetVersion(Id, version, out bool found, out ContentVersionRecord sVersion);
-            if (!found) ErrorHandling.FileVersionDoesntExist(null, Id, version);
+            if (!found) ExceptionHelper.ThrowModelError3120(null, Id, version);
 
             if (sVersion.VaultType == VaultType.VAULT_DATABASE)
                 db.FileContentGetBlobSize(sVersion.ContentId, out lSize);
-            else if (sVersion.VaultType == VaultType.VAULT_REST || sVersion.VaultType == VaultType.VAULT_FTPS)
+            else if (sVersion.VaultType == VaultType.FileVault || sVersion.VaultType == VaultType.CryptoVault)
                 lSize = dbRepository.GetVaultByName(sVersion.VaultName).GetProtocol()
                     .GetFileContentSize(sVersion.ContentUuid);
             else
-                ErrorHandling.DatabaseIsInconsistent(null, "CFileImpl.GetContentSize: Unknown vault type");
+                ExceptionHelper.ThrowRuntimeError1001(null, "CFileImpl.GetContentSize: Unknown vault type");
 
             return lSize;
         }
@@ -684,7 +687,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // the store is inconsistent.
             db.FileContentGetDetailsByUuid(uuid, out bool bFound, out ContentRecord pContentRecord);
             if (!bFound)
-                ErrorHandling.DatabaseIsInconsistent(null, string.Format(
+                ExceptionHelper.ThrowRuntimeError1001(null, string.Format(
                     "CFileImpl.GetNewlyCreatedFileContentId: record not found for file content [UUID={0}]", uuid));
 
             return pContentRecord.Id;
@@ -717,7 +720,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// </summary>
     internal class CDeleteFileContentPostCommitAction : IPostCommitAction
     {
-        private static readonly ILogger logger = Logger.GetLogger("ic.md.fi");
+        private static readonly ILogger logger = qwqhmi.semqkr("ic.md.fi");
 
         private IDatabaseRepository repository;
         private string sVaultName;

@@ -2,7 +2,6 @@ using System;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Database.UserManagement.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
@@ -12,7 +11,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// messages.
     /// </summary>
     [System.Diagnostics.DebuggerDisplay("Id:[{Id}], Name:[{Name}], Type:[Group]")]
-    public class DatabaseGroup : DatabaseTeam, IGroup
+    public class DatabaseGroup : PartyBase, IGroup
     {
         #region Construction
         /// <summary>
@@ -31,7 +30,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <param name="createdOn">Date when a user party was created.</param>
         /// <param name="changedBy">User that last has changed a user party.</param>
         /// <param name="changedOn">Date when a user party was changed last time.</param>
-        public DatabaseGroup(DatabaseModelRepository pRepository, string id, string name, string description, string externalId, bool isInactive,
+        public DatabaseGroup(aqdjtv pRepository, string id, string name, string description, string externalId, bool isInactive,
             DateTime lastActiveOn, string createdBy, DateTime createdOn, string changedBy, DateTime changedOn) :
             base(pRepository, id, name, description, externalId, isInactive, lastActiveOn, createdBy, createdOn, changedBy,
                 changedOn)

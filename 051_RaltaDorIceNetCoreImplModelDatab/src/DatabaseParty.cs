@@ -1,8 +1,10 @@
+using RaltaDor.IceNet.CoreImpl.Utils;
+using RaltaDor.IceNet.CoreImpl.Base;
+using RaltaDor.IceNet.Base.Basics;
 using System;
 using System.Collections.Generic;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Database.UserManagement.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Database.Implementation;
 
@@ -11,7 +13,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// <summary>
     /// Base implementation class for users and teams
     /// </summary>
-    public abstract class DatabaseParty : DatabaseModelObject, IParty
+    public abstract class DatabaseParty : IParty
     {
         /// <summary>
         /// The identity and creation/change audit fields are fixed at construction. Only name,
@@ -46,7 +48,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <param name="createdOn">Date when a user party was created.</param>
         /// <param name="changedBy">User that last has changed a user party.</param>
         /// <param name="changedOn">Date when a user party was changed last time.</param>
-        public DatabaseParty(DatabaseModelRepository pRepository, string id, string name, string description, string externalId, bool isInactive,
+        public DatabaseParty(aqdjtv pRepository, string id, string name, string description, string externalId, bool isInactive,
             DateTime lastActiveOn, string createdBy, DateTime createdOn, string changedBy, DateTime changedOn)
         {
             _mId = id;
@@ -158,19 +160,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public void Destroy()
         {
             // Check hacker attack
-            if (InputSecurity.IsHackerAttack(Name))
-                UserManagementExceptions.ThrowHackerAttack(null, Name);
+            if (!DbHelper.IsValidName(Name))
+                ExceptionHelper.ThrowDatabaseError4340(null, Name);
 
             // The deletion is logged before the database call, so the attempt is recorded even
             // when the delete fails.
-            SecurityLog.Write("SEC-1104: User [Name={0}] is deleting {1} [ID={2}] [Name={3}] [IsInactive={4}].",
+            SecurityUtils.LogInfoFormat("SEC-1104: User [Name={0}] is deleting {1} [ID={2}] [Name={3}] [IsInactive={4}].",
                 new object[] { ((IDatabaseRepository)mRepository).UpdateContext.UserName, EnglishObjectType, Id, Name, IsInactive });
 
             try
             {
                 // The repository is told before the row is removed, while the party still exists
                 // in the database.
-                mRepository.OnPartyDeleting(this);
+                mRepository.NotifyDeleteParty(this);
                 Database.PartyDelete(_mId);
             }
             catch (IceNetRuntimeException)
@@ -181,19 +183,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // A name-uniqueness error during deletion is reported as a conflict on this
                 // party's ID.
-                UserManagementChecks.HandleErrorCode(e,
-                    DatabaseImplErrorCode.ObjectNameNotUnique, () =>
+                CCheckImpl.CheckException(e,
+                    DatabaseImplErrorCode.PartyAlreadyExists, () =>
                     {
-                        UserManagementExceptions.ThrowObjectConflict(e, _mId);
+                        ExceptionHelper.ThrowDatabaseError4302(e, _mId);
                     });
 
                 // Other database errors go through the shared rethrow; the code after it is not
                 // reached for them.
-                UserManagementChecks.RethrowDatabaseException(e);
+                CCheckImpl.LogAndThrow(e);
             }
             catch (Exception e)
             {
-                throw UserManagementExceptions.CreateInternalError(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -213,7 +215,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 List<ITeam> members = new List<ITeam>(records.Length);
                 foreach (PartyRecord member in records)
-                    members.Add((ITeam)mRepository.GetTeam(member));
+                    members.Add((ITeam)mRepository.NotifyLoadParty(member));
 
                 result = members.ToArray();
             }
@@ -223,11 +225,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                UserManagementChecks.RethrowDatabaseException(e);
+                CCheckImpl.LogAndThrow(e);
             }
             catch (Exception e)
             {
-                throw UserManagementExceptions.CreateInternalError(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             return result;
@@ -241,7 +243,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <returns>True if this user party is member of the given team or role.</returns>
         public bool IsMemberOf(ITeam pTeam, bool recursive)
         {
-            UserManagementChecks.CheckNotNull(nameof(pTeam), pTeam);
+            CCheckImpl.CheckParamNotNull(nameof(pTeam), pTeam);
 
             bool isMemberOf = false;
 
@@ -265,11 +267,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                UserManagementChecks.RethrowDatabaseException(e);
+                CCheckImpl.LogAndThrow(e);
             }
             catch (Exception e)
             {
-                throw UserManagementExceptions.CreateInternalError(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
 
             return isMemberOf;
@@ -300,20 +302,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         protected virtual void Update(string name, string description, string externalId, bool isInactive)
         {
             // Check properties
-            UserManagementChecks.CheckNullOrEmpty("name", name, true);
-            UserManagementChecks.CheckNullOrEmpty("description", description, false);
-            UserManagementChecks.CheckNullOrEmpty("externalId", externalId, false);
-            UserManagementChecks.CheckMaxLength("name", name, DatabaseOid.MaxLengthNames);
-            UserManagementChecks.CheckMaxLength("description", description, DatabaseOid.MaxLengthDescriptions);
-            UserManagementChecks.CheckMaxLength("externalId", externalId, 256);
-            UserManagementChecks.CheckCharacters("name", name);
-            UserManagementChecks.CheckCharacters("description", description);
-            UserManagementChecks.CheckCharacters("externalId", externalId);
-            UserManagementChecks.CheckName(name);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
+            CCheckImpl.CheckParamNotNull("externalId", externalId, false);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamNotTooLong("externalId", externalId, 256);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamHasValidChars("externalId", externalId);
+            if (!DbHelper.IsValidName(name)) ExceptionHelper.ThrowDatabaseError4340(null, name);
 
             // Check hacker attack
-            if (InputSecurity.IsHackerAttack(Name))
-                UserManagementExceptions.ThrowHackerAttack(null, Name);
+            if (!DbHelper.IsValidName(Name))
+                ExceptionHelper.ThrowDatabaseError4340(null, Name);
 
             // The last-active date stays unchanged unless this update deactivates the party.
             DateTime dtNewLastActiveOn = _mLastActiveOn;
@@ -336,13 +338,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // Security log entries are written before the database update, so they also appear for
             // updates that then fail.
             if (_mIsInactive != isInactive)
-                SecurityLog.Write("SEC-1107: User [Name={0}] is changing activation status of {1} [ID={2}] [Name={3}] to [IsInactive={4}].",
+                SecurityUtils.LogInfoFormat("SEC-1107: User [Name={0}] is changing activation status of {1} [ID={2}] [Name={3}] to [IsInactive={4}].",
                     new object[] { ((IDatabaseRepository)mRepository).UpdateContext.UserName, EnglishObjectType, Id, Name, isInactive });
 
             // Compared with the name before the change, so an unchanged name writes no rename
             // entry.
             if (name != Name)
-                SecurityLog.Write("SEC-1103: User [Name={0}] is renaming {1} [Name={2}] to [Name={3}].",
+                SecurityUtils.LogInfoFormat("SEC-1103: User [Name={0}] is renaming {1} [Name={2}] to [Name={3}].",
                     new object[] { ((IDatabaseRepository)mRepository).UpdateContext.UserName, EnglishObjectType, Name, name });
 
             // Update object
@@ -366,21 +368,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException e)
             {
                 // Name conflicts are reported with the first value the database error carries.
-                UserManagementChecks.HandleErrorCode(e,
-                    DatabaseImplErrorCode.ObjectNameNotUnique,
-                    () => { UserManagementExceptions.ThrowObjectConflict(e, e.InternalErrorValues[0]); });
+                CCheckImpl.CheckException(e,
+                    DatabaseImplErrorCode.PartyAlreadyExists,
+                    () => { ExceptionHelper.ThrowDatabaseError4302(e, e.InternalErrorValues[0]); });
 
-                // An empty-string error from the database is reported against the requested name.
-                UserManagementChecks.HandleErrorCode(e,
-                    DatabaseImplErrorCode.NullOrEmptyString,
-                    () => { UserManagementExceptions.ThrowNullOrEmptyString(e, name); });
 
                 // Database errors not handled above are rethrown through the shared handler.
-                UserManagementChecks.RethrowDatabaseException(e);
+                CCheckImpl.LogAndThrow(e);
             }
             catch (Exception e)
             {
-                throw UserManagementExceptions.CreateInternalError(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
         #endregion
@@ -389,14 +387,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <summary>
         /// Repository object for database access
         /// </summary>
-        protected DatabaseModelRepository mRepository;
+        internal aqdjtv mRepository;
         #endregion
 
         #region Other properties
         /// <summary>
         /// Data repository of the model
         /// </summary>
-        public DatabaseModelRepository Repository
+        public aqdjtv Repository
         {
             get { return mRepository; }
         }
@@ -410,6 +408,6 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         }
         #endregion
 
-        private static readonly ILogger _logger = LogService.GetLogger("ic.md.um");
+        private static readonly ILogger _logger = qwqhmi.semqkr("ic.md.um");
     }
 }

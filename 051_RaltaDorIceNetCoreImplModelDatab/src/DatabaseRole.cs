@@ -1,7 +1,6 @@
 using System;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Database.UserManagement.Implementation;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
@@ -9,7 +8,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// Database implementation of a user role.
     /// </summary>
     [System.Diagnostics.DebuggerDisplay("Id:[{Id}], Name:[{Name}], Type:[Role]")]
-    public class DatabaseRole : DatabaseTeam, IRole
+    public class DatabaseRole : PartyBase, IRole
     {
         #region Construction
         /// <summary>
@@ -28,7 +27,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <param name="createdOn">Date when a user party was created.</param>
         /// <param name="changedBy">User that last has changed a user party.</param>
         /// <param name="changedOn">Date when a user party was changed last time.</param>
-        public DatabaseRole(DatabaseModelRepository pRepository, string id, string name, string description, string externalId, bool isInactive,
+        public DatabaseRole(aqdjtv pRepository, string id, string name, string description, string externalId, bool isInactive,
             DateTime lastActiveOn, string createdBy, DateTime createdOn, string changedBy, DateTime changedOn) :
             base(pRepository, id, name, description, externalId, isInactive, lastActiveOn, createdBy, createdOn, changedBy,
                 changedOn)

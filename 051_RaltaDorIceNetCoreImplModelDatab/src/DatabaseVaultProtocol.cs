@@ -4,7 +4,6 @@ using System.Linq;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Database.UserManagement.Implementation;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
@@ -400,8 +399,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 ContentRecord[] contentRecords;
                 // Results are always limited to this vault. The continuation-token filter is added
                 // only when a token was given, so null and empty both start from the first page.
-                _repository.Database.FileContentGetList(FileContentFilter.ByVault
-                    | (!String.IsNullOrEmpty(continuationToken) ? FileContentFilter.ByContinuationToken : FileContentFilter.Default),
+                _repository.Database.FileContentGetList(FileContentFilter.Vault
+                    | (!String.IsNullOrEmpty(continuationToken) ? FileContentFilter.UuidGreaterThan : FileContentFilter.None),
                     _vault.Id, DateTime.MinValue, DateTime.MinValue,
                     continuationToken, null, maxResults, out contentRecords);
 

@@ -1,6 +1,5 @@
 namespace RaltaDor.IceNet.CoreImpl.Model.Database;
 
-using RaltaDor.IceNet.Core.AppSpecific;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Model;
@@ -12,8 +11,9 @@ using System.Diagnostics;
 /// Implementation of <see cref="INumberRange"/> interface
 /// </summary>
 [DebuggerDisplay("Name:[{Name}], Id:[{Id}]")]
-public class DbNumberRange : aqdjtt, INumberRange
+public class DbNumberRange : IDatabaseNumberRange
 {
+    IDatabaseRepositoryImpl IDatabaseNumberRange.DatabaseRepository => (IDatabaseRepositoryImpl)Repository;
     #region （构造函数）
 
     /// <summary>
@@ -218,26 +218,26 @@ public class DbNumberRange : aqdjtt, INumberRange
         var pName = name;
 
         // Check input parameters
-        aqdjst.kuppkv("name", pName, true);
+        CCheckImpl.CheckParamNotNull("name", pName, true);
         // Name and display name pass true as the third argument and description passes false, so
         // the checks on the description are lighter than on the two names.
-        aqdjst.kuppkv("displayName", displayName, true);
-        aqdjst.kuppkv("description", description, false);
+        CCheckImpl.CheckParamNotNull("displayName", displayName, true);
+        CCheckImpl.CheckParamNotNull("description", description, false);
 
         // Insert database-specific length checks
-        aqdjst.kuppkx("name", pName, qwqhkq.ynapid);
+        CCheckImpl.CheckParamNotTooLong("name", pName, qwqhkq.ynapid);
         // Each field has its own database limit, and the generic maximum-length checks below run
         // after it.
-        aqdjst.kuppkx("displayName", displayName, qwqhkq.ynapie);
-        aqdjst.kuppkx("description", description, qwqhkq.ynapig);
+        CCheckImpl.CheckParamNotTooLong("displayName", displayName, qwqhkq.ynapie);
+        CCheckImpl.CheckParamNotTooLong("description", description, qwqhkq.ynapig);
 
         // Enforce maximum string lengths
-        aqdjst.kuppla("name", pName);
-        aqdjst.kuppla("displayName", displayName);
-        aqdjst.kuppla("description", description);
+        CCheckImpl.CheckParamHasValidChars("name", pName);
+        CCheckImpl.CheckParamHasValidChars("displayName", displayName);
+        CCheckImpl.CheckParamHasValidChars("description", description);
 
         // Make sure sum-zero requirement is not violated
-        aqdjst.kuppky("name", pName);
+        CCheckImpl.CheckParamHasValidFileName("name", pName);
 
         // Save the name in the database
         try
@@ -267,15 +267,15 @@ public class DbNumberRange : aqdjtt, INumberRange
         catch (DatabaseImplException e)
         {
             // NUM_RANGE_INTERNAL_ID name: successfully updated
-            aqdjst.kuppks(e, DatabaseImplErrorCode.DbeNumberRangeInternalIdNotFound,
+            CCheckImpl.CheckException(e, DatabaseImplErrorCode.NumberRangeIdNotFound,
                  () => qwqhkm.gpnwgi(e, mId));
 
             // NUM_RANGE_NAME_AK constraint
-            aqdjst.kuppks(e, DatabaseImplErrorCode.DbeNumberRangeNameUniqueViolated,
+            CCheckImpl.CheckException(e, DatabaseImplErrorCode.NumberRangeAlreadyExists,
                  () => qwqhkm.gpnwgk(e, pName));
 
             // Other exceptions
-            aqdjst.kuppkt(e);
+            CCheckImpl.LogAndThrow(e);
         }
         catch (Exception e)
         {
@@ -296,7 +296,7 @@ public class DbNumberRange : aqdjtt, INumberRange
         {
             // The element leaves the repository before the row is deleted, so if the delete fails,
             // the repository no longer holds this object.
-            Repository.pcueqb(this);
+            Repository.NotifyDeleteNumberRange(this);
             DatabaseInterface.NumberRangeDelete(mId);
 
             // SDAG/security logging
@@ -314,11 +314,11 @@ public class DbNumberRange : aqdjtt, INumberRange
         catch (DatabaseImplException ioeKnown)
         {
             // NUM_RANGE_INTERNAL_ID pk: successfully deleted
-            aqdjst.kuppks(ioeKnown, DatabaseImplErrorCode.DbeNumberRangeInternalIdNotFound,
+            CCheckImpl.CheckException(ioeKnown, DatabaseImplErrorCode.NumberRangeIdNotFound,
                 () => qwqhkm.gpnwgi(ioeKnown, mId));
 
             // Other exceptions
-            aqdjst.kuppkt(ioeKnown);
+            CCheckImpl.LogAndThrow(ioeKnown);
 
         }
         catch (Exception e)
@@ -354,11 +354,11 @@ public class DbNumberRange : aqdjtt, INumberRange
         catch (DatabaseImplException e)
         {
             // NUM_RANGE_INTERNAL_ID pk: successfully updated
-            aqdjst.kuppks(e, DatabaseImplErrorCode.DbeNumberRangeInternalIdNotFound,
+            CCheckImpl.CheckException(e, DatabaseImplErrorCode.NumberRangeIdNotFound,
                 () => qwqhkm.gpnwgi(e, mId));
 
             // Other exceptions
-            aqdjst.kuppkt(e);
+            CCheckImpl.LogAndThrow(e);
 
         }
         catch (Exception e)
@@ -398,11 +398,11 @@ public class DbNumberRange : aqdjtt, INumberRange
         catch (DatabaseImplException e)
         {
             // NUM_RANGE_INTERNAL_ID name: successfully retrieved
-            aqdjst.kuppks(e, DatabaseImplErrorCode.DbeNumberRangeInternalIdNotFound,
+            CCheckImpl.CheckException(e, DatabaseImplErrorCode.NumberRangeIdNotFound,
                  () => qwqhkm.gpnwgi(e, mId));
 
             // Other exceptions
-            aqdjst.kuppkt(e);
+            CCheckImpl.LogAndThrow(e);
         }
         catch (Exception e)
         {
@@ -498,11 +498,11 @@ public class DbNumberRange : aqdjtt, INumberRange
         catch (DatabaseImplException e)
         {
             // NUM_RANGE_INTERNAL_ID name: successfully retrieved
-            aqdjst.kuppks(e, DatabaseImplErrorCode.DbeNumberRangeInternalIdNotFound,
+            CCheckImpl.CheckException(e, DatabaseImplErrorCode.NumberRangeIdNotFound,
                 () => qwqhkm.gpnwgi(e, mId));
 
             // Other exceptions
-            aqdjst.kuppkt(e);
+            CCheckImpl.LogAndThrow(e);
 
         }
         catch (Exception e)

@@ -9,33 +9,38 @@ using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.CoreImpl.Base;
 using RaltaDor.IceNet.CoreImpl.Model.Base;
+using RaltaDor.IceNet.CoreImpl.Utils;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
     [DebuggerDisplay("Type:[{ObjType.Name}], Id:[{Id}], Name:[{Name}]")]
-    public class DbObject : IObjectImpl, IObject, IDbObject
+    public class DbObject : IObjectImpl, IObject, aqdjtp
     {
+        aqdjtm aqdjtp.nksgpc => objType;
+        List<T> aqdjtp.vpclpd<T>() => GetEventImpls<T>();
+        void aqdjtp.vpclpe(aqdjtq pRel, Direction dir) => ExceptionHelper.ThrowModelError3300(null, CCheckImpl.GetCallerMethod());
+        void aqdjtp.vpclpf(aqdjtq pRel, Direction dir) => ExceptionHelper.ThrowModelError3300(null, CCheckImpl.GetCallerMethod());
         private String id;
         private String name;
         private String description;
         private bool isValid;
-        private DbObjType objType;
+        private aqdjtm objType;
         public String packId;
 
-        public DbRepository repository;
+        public aqdjtv repository;
         // info that was retrieved about the object and will be needed later when certain operations are executed:
         private IAnnotationTarget target;                        // the subject
-        private DbAttrSubject attributes;
+        private CStdAttrMgrImpl attributes;
         private IDictionary interfaceImpls;           // for this subject all different implementations that refer the object in some way, e.g. document file content
         private IDictionary baseImpls;  // all different implementations that refer the object with another object type
         private IDictionary eventImpls;           // the event implementations of the object, by event type
 
 
         /// <summary>
-        /// Attribute access is delegated to a DbAttrSubject bound to this object. The
+        /// Attribute access is delegated to a CStdAttrMgrImpl bound to this object. The
         /// implementation caches start as null and are created when first needed.
         /// </summary>
-        public DbObject(DbRepository pRepository, DbObjType pObjType, string packId, IAnnotationTarget pTarget, string id, string name, string description)
+        public DbObject(aqdjtv pRepository, aqdjtm pObjType, string packId, IAnnotationTarget pTarget, string id, string name, string description)
         {
             this.id = id;
             this.name = name;
@@ -48,7 +53,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             target = pTarget;
 
             // create subject for attribute management
-            attributes = new DbAttrSubject(this);
+            attributes = new CStdAttrMgrImpl(this);
         }
 
         #region IObject Members
@@ -137,20 +142,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // Get up-to-date properties from databse, and keep those in the object.
                 bool exists;
                 AnnotationRecord record;
-                ObjTypeImpl.Database.AnnotationGetDetails(id, out exists, out record);
+                ObjTypeImpl.yempfr.AnnotationGetDetails(id, out exists, out record);
 
                 // A missing record is reported as object-not-found for this Id.
                 if (!exists)
                 {
                     // THIS IS NOT VALID ANY MORE
-                    Errors.ObjectNotFound(null, id);
+                    ExceptionHelper.ThrowModelError2800(null, id);
                 }
 
                 name = record.Name;
                 description = record.Description;
 
                 // Only attributes are invalidated here.
-                attributes.Invalidate();         // invalidate all subjects
+                attributes.Dispose();         // invalidate all subjects
             }
             catch (IceNetRuntimeException)
             {
@@ -162,7 +167,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (Exception e)
             {
-                throw Errors.Wrap(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -175,7 +180,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             Guard.NotNull("pObjType", pObjType);
 
             // Check whether the passed Id exists
-            ObjTypeImpl.Repository.CheckObjType(pObjType);
+            ObjTypeImpl.yempfs.CheckMatchingRepository(pObjType);
 
             // Types are compared by Id, so two IObjType instances with the same Id count as the
             // same type.
@@ -192,7 +197,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <summary>
         /// Builds one handler per registered factory for this object type and caches the list per
         /// event type, so later calls return the same instances. A factory result that is not of
-        /// the requested type is reported through Errors.InvalidImplType.
+        /// the requested type is reported as an invalid implementation claim.
         /// </summary>
         public List<EventImpl> GetEventImpls<EventImpl>() where EventImpl : IObjectEventImpl
         {
@@ -208,16 +213,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // If no cache hit: Construct the impls:
             if (l == null)
             {
-                List<Pair<IObjectImplFactory, string>> ll = ObjTypeImpl.Repository.Impls.GetEventImplFactories(ObjType, type);
+                List<qwqhkr<IObjectImplFactory, string>> ll = ObjTypeImpl.yempfs.ImplRegistry.GetObjectImplFactories(ObjType, type);
                 if (ll != null)
                 {
                     l = new List<EventImpl>(ll.Count);
                     for (int i = 0; i < ll.Count; i++)
                     {
-                        IObject o = ll[i].First.CreateObject(ObjTypeImpl.Repository, (IObjectImpl)this);
+                        IObject o = ll[i].First.CreateObject(ObjTypeImpl.yempfs, (IObjectImpl)this);
                         if (!(type.IsInstanceOfType(o)))
                         {
-                            Errors.InvalidImplType(null, Id, ObjType.Name, type.FullName, o.GetType().FullName);
+                            ExceptionHelper.ThrowRuntimeError3020(null, Id, ObjType.Name, type.FullName, o.GetType().FullName);
                         }
                         l.Add((EventImpl)o);
                     }
@@ -291,10 +296,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // If no cache hit: Construct the impl.
             if (result == null)
             {
-                IObjectImplFactory f = ObjTypeImpl.Repository.Impls.GetImplFactory((IObject)this, pInterfaceType);
+                IObjectImplFactory f = ObjTypeImpl.yempfs.ImplRegistry.GetObjectImplFactory((IObject)this, pInterfaceType);
                 if (f != null)          // this check is necessary because an object is not nessesarily of each interface type! So first look up, then construct...
                 {
-                    result = f.CreateObject(ObjTypeImpl.Repository, (IObjectImpl)this);
+                    result = f.CreateObject(ObjTypeImpl.yempfs, (IObjectImpl)this);
                 }
 
                 // The same caching rule as for event handlers applies: null is remembered only
@@ -313,7 +318,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // reported on every call, not only when it is built.
             if (result != null && !(pInterfaceType.IsInstanceOfType(result)))
             {
-                Errors.InvalidImplType(null, Id, ObjType.Name, pInterfaceType.FullName, result.GetType().FullName);
+                ExceptionHelper.ThrowRuntimeError3020(null, Id, ObjType.Name, pInterfaceType.FullName, result.GetType().FullName);
             }
             return result;
         }
@@ -339,7 +344,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             T o;
             if (!TryCast<T>(out o))
             {
-                Errors.CastFailed(null, Id, ObjType.Name, typeof(T).FullName);
+                ExceptionHelper.ThrowRuntimeError3000(null, Id, ObjType.Name, typeof(T).FullName);
             }
             return o;
         }
@@ -363,7 +368,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             Guard.NotNull("pObjType", pObjType);
 
             // Check whether object type supports the business object type
-            ObjTypeImpl.Repository.CheckObjType(pObjType);
+            ObjTypeImpl.yempfs.CheckMatchingRepository(pObjType);
 
             // Find or create the implementaion of the business object supported by the object's object type
             IObject o = null;
@@ -379,16 +384,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // The key is built from the type and the Id, never from the IObjType instance, so
                 // lookups match across different instances with the same Id.
-                o = (IObject)baseImpls[Pair.Create<Type, string>(type, pObjType.Id)];
+                o = (IObject)baseImpls[new UsefulPair<Type, string>(type, pObjType.Id)];
             }
 
             // If no cache hit: Construct the impl.
             if (o == null)
             {
-                IObjectImplFactory f = ObjTypeImpl.Repository.Impls.GetImplFactory(pObjType, type);
+                IObjectImplFactory f = ObjTypeImpl.yempfs.ImplRegistry.GetObjectImplFactory(pObjType, type);
                 if (f != null)          // this check is necessary because an object is not nessesarily of each interface type! So first look up, then construct...
                 {
-                    o = f.CreateObject(ObjTypeImpl.Repository, (IObjectImpl)this);
+                    o = f.CreateObject(ObjTypeImpl.yempfs, (IObjectImpl)this);
                 }
                 
                 if (baseImpls == null && o != null)
@@ -397,21 +402,21 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 }
                 if (baseImpls != null)
                 {
-                    baseImpls[Pair.Create<Type, string>(type, pObjType.Id)] = o;
+                    baseImpls[new UsefulPair<Type, string>(type, pObjType.Id)] = o;
                 }
             }
             
             T result = null;
             try
             {
-                // A cast failure is reported through Errors.InvalidImplType. A null o casts to
+                // A cast failure is reported as an invalid implementation claim. A null o casts to
                 // null, and the method then returns false.
                 result = (T)o;
             }
             catch (InvalidCastException e)
             {
                 // This should not happen anymore...
-                Errors.InvalidImplType(e, Id, pObjType.Name, type.FullName, o.GetType().FullName);
+                ExceptionHelper.ThrowRuntimeError3020(e, Id, pObjType.Name, type.FullName, o.GetType().FullName);
             }
             pBusinessObject = result;
 
@@ -423,7 +428,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             T o;
             if (!TryCastBase<T>(pObjType, out o))
             {
-                Errors.CastFailed(null, id, pObjType.Name, typeof(T).FullName);
+                ExceptionHelper.ThrowRuntimeError3000(null, id, pObjType.Name, typeof(T).FullName);
             }
             return o;
         }
@@ -442,7 +447,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             get
             {
-                return DateValues.Undefined;
+                return DateTimeExtensions.MIN_UTC_VALUE;
             }
         }
         public string ChangedBy
@@ -456,7 +461,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             get
             {
-                return DateValues.Undefined;
+                return DateTimeExtensions.MIN_UTC_VALUE;
             }
         }
         public string LockedBy
@@ -470,7 +475,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             get
             {
-                return DateValues.Undefined;
+                return DateTimeExtensions.MIN_UTC_VALUE;
             }
         }
         /// <summary>
@@ -495,7 +500,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             return Repository.GetFolder("a.0");
         }
 
-        public DbObjType ObjTypeImpl
+        public aqdjtm ObjTypeImpl
         {
             get
             {
@@ -512,8 +517,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // Name must not be empty. Description may be empty, as the false argument shows.
             Guard.NotEmpty("name", name, true);
             Guard.NotEmpty("description", description, false);
-            Guard.MaxLength("name", name, Limits.MaxNameLength);
-            Guard.MaxLength("description", description, Limits.MaxDescriptionLength);
+            Guard.MaxLength("name", name, ModelUtils.MaxNameLength);
+            Guard.MaxLength("description", description, ModelUtils.MaxDescriptionLength);
             Guard.ValidChars("name", name);
             Guard.ValidChars("description", description);
 
@@ -531,7 +536,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // finally:
             try
             {
-                ObjTypeImpl.Database.AnnotationUpdate(id, name, description);
+                ObjTypeImpl.yempfr.AnnotationUpdate(id, name, description);
 
                 // The fields change only after the database update returns, so a failed write
                 // leaves the in-memory name and description unchanged.
@@ -546,37 +551,37 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // This database error code is turned into an object-not-found error for this Id.
                 // Other database errors go on to RethrowDatabaseError.
-                Guard.OnErrorCode(e, DatabaseImplErrorCode.Generic_KoDatenbankOperationFailed, delegate
+                Guard.OnErrorCode(e, DatabaseImplErrorCode.ObjectIdNotFound, delegate
                 {
-                    Errors.ObjectNotFound(e, id);
+                    ExceptionHelper.ThrowModelError2800(e, id);
                 });
                 Guard.RethrowDatabaseError(e);
             }
             catch (Exception e)
             {
-                throw Errors.Wrap(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
         public void SetRelationshipIndex(RelDirection direction, IRelationship pRelationship, int index)
         {
-            Errors.NotSupported(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
         }
 
         public void SetRelationshipIndices(RelDirection direction, IRelationship[] aOrderedRelationships)
         {
-            Errors.NotSupported(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
         }
 
         public IRelationship GetSingleRelationship(IRelType pRelType, RelDirection direction)
         {
-            Errors.NotSupported(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
             return null;
         }
 
         public IRelationship GetSingleRelationship(string relTypeName, RelDirection direction)
         {
-            Errors.NotSupported(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
             return null;
         }
 
@@ -721,7 +726,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public AttrValue[] GetTableAttrTemplateRow()
         {
-            return attributes.GetTableAttrTemplateRow();
+            return attributes.GetTableAttrRowValues();
         }
 
         public void SetTableAttrValues(List<AttrValue[]> ltValues)
@@ -733,20 +738,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
        
         public void MoveTo(IFolder pFolder)
         {
-            Errors.NotSupported(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
         }
 
 
         public virtual IObject CopyTo(IFolder pFolder)
         {
-            Errors.NotSupported(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
             return null;
         }
 
 
         public virtual IObject ChangeObjType(IObjType pObjType)
         {
-            Errors.NotSupported(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
             return null;
         }
 
@@ -764,8 +769,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // The object is removed from the repository cache before the database delete. If
                 // the delete fails, the object stays out of the cache but remains valid.
-                ObjTypeImpl.Repository.RemoveFromCache(this);
-                ObjTypeImpl.Database.AnnotationDelete(id);
+                ObjTypeImpl.yempfs.NotifyDeleteAnnotationObject(this);
+                ObjTypeImpl.yempfr.AnnotationDelete(id);
                 // The object is invalidated only after the delete succeeded.
                 this.Invalidate();
             }
@@ -775,15 +780,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                Guard.OnErrorCode(e, DatabaseImplErrorCode.Generic_KoDatenbankOperationFailed, delegate
+                Guard.OnErrorCode(e, DatabaseImplErrorCode.ObjectIdNotFound, delegate
                 {
-                    Errors.ObjectNotFound(e, id);
+                    ExceptionHelper.ThrowModelError2800(e, id);
                 });
                 Guard.RethrowDatabaseError(e);
             }
             catch (Exception e)
             {
-                throw Errors.Wrap(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -818,7 +823,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public void AddKey(string key)
         {
-            Errors.NotSupported(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
         }
 
         /// <summary>
@@ -826,7 +831,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public void DeleteKey(string key)
         {
-            Errors.NotSupported(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
         }
 
 
@@ -838,7 +843,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             isLocked = false;
             userName = "";
-            timestamp = DateValues.Undefined;
+            timestamp = DateTimeExtensions.MIN_UTC_VALUE;
         }
 
         public bool IsLocked
@@ -851,12 +856,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public void Lock(string userName)
         {
-            Errors.NotSupported(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
         }
 
         public void UnLock()
         {
-            Errors.NotSupported(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
         }
 
 
@@ -873,13 +878,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             get
             {
-                return ObjTypeImpl.Repository;
+                return ObjTypeImpl.yempfs;
             }
         }
 
         #region Logging
 
-        private static readonly ILogger logger = LogManager.GetLogger("ic.md");
+        private static readonly ILogger logger = qwqhmi.semqkr("ic.md");
 
         /// <summary>
         /// The message is logged only when debug output is enabled for this logger.

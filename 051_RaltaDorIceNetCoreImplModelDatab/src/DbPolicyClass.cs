@@ -1,6 +1,5 @@
 namespace RaltaDor.IceNet.CoreImpl.Model.Database;
 
-using RaltaDor.IceNet.Core.AppSpecific;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
@@ -129,7 +128,7 @@ public class DbPolicyClass : IPolicyClass
         {
             // The class leaves the repository before the delete. If the delete is refused because
             // linked policies remain, the class is not put back.
-            mRepository.pcueqr(this);
+            mRepository.NotifyDeletePolicyClass(this);
             ((IDatabaseRepository)mRepository).Database.PolicyClassDelete(mId);
         }
         catch (IceNetRuntimeException)
@@ -141,16 +140,16 @@ public class DbPolicyClass : IPolicyClass
         {
             // PO_CLASS_INTERNAL_ID pk: A record with a matching primary key was
             // successfully deleted.
-            aqdjst.kuppks(e, DatabaseImplErrorCode.DbePolicyClassInternalIdPrimaryKeyNotFound,
+            CCheckImpl.CheckException(e, DatabaseImplErrorCode.PolicyClassIdNotFound,
                 () => qwqhkm.gpnwet(e, mId));
 
             // PO_QUERY_CLASS_PO_CLSS_FK constraint: A dependent record was found, thus the
             // integrity constraint has been violated. 
-            aqdjst.kuppks(e, DatabaseImplErrorCode.DbePolicyClassHasLinkedPolicies,
+            CCheckImpl.CheckException(e, DatabaseImplErrorCode.PolicyClassReferenced,
                 () => qwqhkm.gpnwex(e, mId));
 
             // Other exceptions
-            aqdjst.kuppkt(e);
+            CCheckImpl.LogAndThrow(e);
         }
         catch (Exception e)
         {
@@ -166,23 +165,23 @@ public class DbPolicyClass : IPolicyClass
         var pName = name;
         // Check input parameters
 
-        aqdjst.kuppkv("name", pName, true);
+        CCheckImpl.CheckParamNotNull("name", pName, true);
         // The description may be empty, but the name and display name are checked more strictly.
-        aqdjst.kuppkv("displayName", displayName, true);
-        aqdjst.kuppkv("description", description, false);
+        CCheckImpl.CheckParamNotNull("displayName", displayName, true);
+        CCheckImpl.CheckParamNotNull("description", description, false);
 
         // Insert database-specific length checks
-        aqdjst.kuppkx("name", pName, qwqhkq.ynapid);
-        aqdjst.kuppkx("displayName", displayName, qwqhkq.ynapie);
-        aqdjst.kuppkx("description", description, qwqhkq.ynapig);
+        CCheckImpl.CheckParamNotTooLong("name", pName, qwqhkq.ynapid);
+        CCheckImpl.CheckParamNotTooLong("displayName", displayName, qwqhkq.ynapie);
+        CCheckImpl.CheckParamNotTooLong("description", description, qwqhkq.ynapig);
 
         // Enforce maximum string lengths
-        aqdjst.kuppla("name", pName);
-        aqdjst.kuppla("displayName", displayName);
-        aqdjst.kuppla("description", description);
+        CCheckImpl.CheckParamHasValidChars("name", pName);
+        CCheckImpl.CheckParamHasValidChars("displayName", displayName);
+        CCheckImpl.CheckParamHasValidChars("description", description);
 
         // Make sure sum-zero requirement is not violated
-        aqdjst.kuppky("name", pName);
+        CCheckImpl.CheckParamHasValidFileName("name", pName);
 
         // System policy classes may not be changed, and no name may take the system prefix
         if (Name.StartsWith("System."))
@@ -223,15 +222,15 @@ public class DbPolicyClass : IPolicyClass
         {
             // PO_CLASS_INTERNAL_ID pk: A record with a matching primary key was
             // successfully updated.
-            aqdjst.kuppks(e, DatabaseImplErrorCode.DbePolicyClassInternalIdPrimaryKeyNotFound,
+            CCheckImpl.CheckException(e, DatabaseImplErrorCode.PolicyClassIdNotFound,
                 () => qwqhkm.gpnwet(e, mId));
 
             // PO_CLASS_NAME_AK: A unique constraint violation. 
-            aqdjst.kuppks(e, DatabaseImplErrorCode.DbeUniqueRecordNameViolated,
+            CCheckImpl.CheckException(e, DatabaseImplErrorCode.PolicyClassNameAlreadyExists,
                 () => qwqhkm.gpnwev(e, pName));
 
             // Other exceptions
-            aqdjst.kuppkt(e);
+            CCheckImpl.LogAndThrow(e);
         }
         catch (Exception e)
         {
@@ -271,7 +270,7 @@ public class DbPolicyClass : IPolicyClass
             IPolicy policy;
             foreach (var rec in records)
             {
-                policy = mRepository.pcueqq(rec);
+                policy = mRepository.NotifyLoadPolicy(rec);
                 result.Add(policy);
             }
 
@@ -286,11 +285,11 @@ public class DbPolicyClass : IPolicyClass
         catch (DatabaseImplException e)
         {
             // PO_CLASS_INTERNAL_ID pk: successfully retrieved
-            aqdjst.kuppks(e, DatabaseImplErrorCode.DbePolicyClassInternalIdPrimaryKeyNotFound,
+            CCheckImpl.CheckException(e, DatabaseImplErrorCode.PolicyClassIdNotFound,
                 () => qwqhkm.gpnwet(e, Id));
 
             // Other exceptions
-            aqdjst.kuppkt(e);
+            CCheckImpl.LogAndThrow(e);
 
             // Unlike the other handlers, this one rethrows the database exception when the
             // handlers above return, so the method never falls through without a return value.

@@ -14,8 +14,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// or structural change throws the not-implemented error.
     /// </summary>
     [System.Diagnostics.DebuggerDisplay("Name:[{Name}], Id:[{Id}]")]
-    public class DbRelType : DbAttrObject, IRelType, IAnnotationTarget
+    public class DbRelType : aqdjtn, IRelType, IAnnotationTarget
     {
+        RelationshipStorageType aqdjtn.rcgyxs => StorageType;
+        bool aqdjtn.rcgyxt { get => IsExtended; set => IsExtended = value; }
+        void aqdjtn.ywyqgx() => Invalidate();
+        aqdjtq aqdjtn.ywyqgy(RelRecord sRecord) => GetRelationshipFromRecord(sRecord);
+        void aqdjtn.ywyqgz(aqdjtl pAttrDef) => RemoveAttrDef(pAttrDef);
+        IDatabase aqdjtn.rcgyxu => Database;
+        aqdjtv aqdjtn.rcgyxv => Repository;
+        aqdjtq[] aqdjtn.ywyqhb(aqdjtp pObject, RelArcRecord[] aRecords) => GetRelationshipsFromRecords(pObject, aRecords);
+        IRelationship[] aqdjtn.ywyqhc(aqdjtp pObject, RelDirection direction) => GetRelationships(pObject, direction);
         #region Fields
 
         /// <summary>
@@ -41,7 +50,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         private IObject[] _aAnnotations;
         public string PackageId;
-        public DbRepository OwnerRepository;
+        public aqdjtv OwnerRepository;
         /// <summary>
         /// Filled lazily by GetAttrDefs and only ever appended to, so definitions keep the order in
         /// which they were first loaded.
@@ -58,7 +67,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         private bool _isExtended;
         #endregion
 
-        public DbRelType(DbRepository pRepository, string packId, string id, string name, string displayName, string description,
+        public DbRelType(aqdjtv pRepository, string packId, string id, string name, string displayName, string description,
             string descrFrom, string descrTo, Cardinality cardFrom, Cardinality cardTo, bool isOrderedFrom, bool isOrderedTo, bool isExtended)
         {
             _id = id;
@@ -97,7 +106,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             set
             {
-                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+                ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
             }
         }
 
@@ -109,7 +118,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             set
             {
-                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+                ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
             }
         }
         public string Description
@@ -120,7 +129,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             set
             {
-                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+                ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
             }
         }
 
@@ -150,12 +159,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public void MoveToPackage(IPackage pPackage)
         {
-            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
         }
 
         public void Destroy()
         {
-            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
         }
 
         public string DescriptionFrom
@@ -166,7 +175,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             set
             {
-                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+                ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
             }
         }
 
@@ -178,7 +187,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             set
             {
-                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+                ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
             }
         }
 
@@ -190,7 +199,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             set
             {
-                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+                ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
             }
         }
 
@@ -202,7 +211,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             set
             {
-                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+                ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
             }
         }
 
@@ -214,7 +223,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             set
             {
-                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+                ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
             }
         }
 
@@ -226,7 +235,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             set
             {
-                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+                ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
             }
         }
 
@@ -251,13 +260,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // An id missing from RelTypesById raises KeyNotFoundException, which the last
                 // catch logs and wraps.
-                MCRelTypeRecord record = Cache.RelTypesById[_id];
-                List<MCObjTypeRecord> aObjTypes = direction == Direction.FromTo ? record.FromObjTypes : record.ToObjTypes;
+                CModelCache.RelType record = Cache.RelTypesById[_id];
+                List<CModelCache.ObjType> aObjTypes = direction == Direction.FromTo ? record.ObjTypesFrom : record.ObjTypesTo;
                 IObjType[] aResult = new IObjType[aObjTypes.Count];
                 int i = 0;
-                foreach (MCObjTypeRecord ot in aObjTypes)
+                foreach (CModelCache.ObjType ot in aObjTypes)
                 {
-                    aResult[i] = OwnerRepository.GetObjTypeById(ot.ObjTypeId);
+                    aResult[i] = OwnerRepository.GetObjTypeById(ot.Id);
                     i++;
                 }
                 return aResult;
@@ -270,39 +279,39 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // The bare throw afterwards keeps the compiler satisfied and rethrows if the
                 // helper ever returns.
-                DbExcHelper.ThrowDatabaseImplException(ex);
+                CCheckImpl.LogAndThrow(ex);
                 throw;
             }
             catch (System.Exception ex)
             {
-                throw ExcHelper.LogAndWrap(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
         }
 
         public void AddObjType(IObjType pObjType, Direction dir)
         {
-            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
         }
 
         public void RemoveObjType(IObjType pObjType, Direction dir)
         {
-            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
         }
 
         public virtual IRelAttrDef CreateAttrDef(string name, string displayName, string description,
             IAttrType pAttrType)
         {
-            throw ExcHelper.CreateException(null, DbExcHelper.GetNotImplementedCode());
+            throw ExceptionHelper.CreateRuntimeError1020(null, CCheckImpl.GetCallerMethod());
         }
 
         public IRelAttrDef GetAttrDefByName(string name)
         {
-            DbExcHelper.CheckParamString("name", name, true);
+            CCheckImpl.CheckParamNotNull("name", name, true);
 
             IRelAttrDef result;
             if (!TryGetAttrDefByName(name, out result))
             {
-                ExcHelper.ThrowAttrDefNotFound(null, _name, name);
+                ExceptionHelper.ThrowModelError2506(null, _name, name);
             }
             return result;
         }
@@ -313,7 +322,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public bool TryGetAttrDefByName(string name, out IRelAttrDef pResult)
         {
-            DbExcHelper.CheckParamString("name", name, true);
+            CCheckImpl.CheckParamNotNull("name", name, true);
 
             pResult = null;
             foreach (var ad in GetAttrDefs())
@@ -331,13 +340,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // loading adds no duplicates and earlier instances stay in use.
                 if (_setRelAttrDefs == false)
                 {
-                    List<MCRelTypeAttrDefRecord> attrDefs = Cache.RelTypesById[_id].RelTypeAttrDefRecords;
-                    foreach (MCRelTypeAttrDefRecord attrDefRecord in attrDefs)
+                    List<CModelCache.RelAttrDef> attrDefs = Cache.RelTypesById[_id].AttrDefs;
+                    foreach (CModelCache.RelAttrDef attrDefRecord in attrDefs)
                     {
                         bool bFound = false;
                         foreach (IRelAttrDef ad in _aAttrDefs)
                         {
-                            if (ad.Id == attrDefRecord.RelAttrDefId)
+                            if (ad.Id == attrDefRecord.Id)
                             {
                                 bFound = true;
                             }
@@ -345,11 +354,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                         if (!bFound)
                         {
-                            IRelAttrDef pAttrDef = new DbRelAttrDef(
-                                attrDefRecord.RelAttrDefId, attrDefRecord.Name, attrDefRecord.DisplayName,
-                                attrDefRecord.Description, attrDefRecord.AttrStorageType, attrDefRecord.IsRequired,
+                            IRelAttrDef pAttrDef = new DatabaseRelAttrDef(
+                                attrDefRecord.Id, attrDefRecord.Name, attrDefRecord.DisplayName,
+                                attrDefRecord.Description, attrDefRecord.StorageType, attrDefRecord.IsIndexed,
                                 this,
-                                OwnerRepository.GetAttrTypeById(attrDefRecord.AttrTypeRecord.AttrTypeId));
+                                OwnerRepository.GetAttrTypeById(attrDefRecord.AttrType.Id));
                             _aAttrDefs.Add(pAttrDef);
                         }
                     }
@@ -364,33 +373,33 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException ex)
             {
-                DbExcHelper.ThrowDatabaseImplException(ex);
+                CCheckImpl.LogAndThrow(ex);
                 throw;
             }
             catch (System.Exception ex)
             {
-                throw ExcHelper.LogAndWrap(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
         }
 
         public void RemoveAttrDef(IRelAttrDef pAttrDef)
         {
-            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
         }
 
         public void RemoveAttrDef(string attrDefId)
         {
-            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
         }
 
         public void SetAttrDefIndex(IRelAttrDef pAttrDef, int index)
         {
-            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
         }
 
         public void SetAttrDefIndices(IRelAttrDef[] aAttrDefs)
         {
-            ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+            ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
         }
 
         /// <summary>
@@ -399,23 +408,23 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public IRelationship CreateRelationship(IObject pObjFrom, IObject pObjTo, string description)
         {
-            DbExcHelper.CheckParam("pObjFrom", pObjFrom);
-            DbExcHelper.CheckParam("pObjTo", pObjTo);
-            DbExcHelper.CheckParamString("description", description, false);
-            Repository.AuthenticateObject(pObjFrom);
-            Repository.AuthenticateObject(pObjTo);
-            DbExcHelper.CheckDescription("description", description);
+            CCheckImpl.CheckParamNotNull("pObjFrom", pObjFrom);
+            CCheckImpl.CheckParamNotNull("pObjTo", pObjTo);
+            CCheckImpl.CheckParamNotNull("description", description, false);
+            Repository.CheckMatchingRepository(pObjFrom);
+            Repository.CheckMatchingRepository(pObjTo);
+            CCheckImpl.CheckParamHasValidChars("description", description);
             try
             {
                 // Inherited relationship types count, as the true argument asks for them, so an
                 // object of a subtype may take part.
                 if (!pObjFrom.ObjType.GetRelTypes(RelDirection.From, true).Contains(this))
                 {
-                    ExcHelper.ThrowObjTypeNotAllowedFrom(null, _name, pObjFrom.Id, pObjFrom.ObjType.Name);
+                    ExceptionHelper.ThrowModelError2510From(null, _name, pObjFrom.Id, pObjFrom.ObjType.Name);
                 }
                 if (!pObjTo.ObjType.GetRelTypes(RelDirection.To, true).Contains(this))
                 {
-                    ExcHelper.ThrowObjTypeNotAllowedTo(null, _name, pObjTo.Id, pObjTo.ObjType.Name);
+                    ExceptionHelper.ThrowModelError2510To(null, _name, pObjTo.Id, pObjTo.ObjType.Name);
                 }
 
 
@@ -426,7 +435,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 {
                     if (pObjTo.GetRelationships(this, RelDirection.To).Length != 0)
                     {
-                        ExcHelper.ThrowCardinalityViolatedTo(null, _name, pObjTo.Id, pObjTo.ObjType.Name);
+                        ExceptionHelper.ThrowModelError2511To(null, _name, pObjTo.Id, pObjTo.ObjType.Name);
                     }
                 }
                 // This is the mirror rule: the To cardinality limits how many relationships may
@@ -435,7 +444,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 {
                     if (pObjFrom.GetRelationships(this, RelDirection.From).Length != 0)
                     {
-                        ExcHelper.ThrowCardinalityViolatedFrom(null, _name, pObjFrom.Id, pObjFrom.ObjType.Name);
+                        ExceptionHelper.ThrowModelError2511From(null, _name, pObjFrom.Id, pObjFrom.ObjType.Name);
                     }
                 }
 
@@ -457,7 +466,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // The relationship is read back by the id the database returned, so the logged and
                 // returned object is the stored one.
                 IRelationship pRelationship = Repository.GetRelationship(sRelId);
-                Logger.LogNormal("DCL-1000: Relationship [ID={0}] of type [Name={1}] created from object [ID={2}, Name={3}] of type [Name={4}] to object [ID={5}, Name={6}] of type [Name={7}] by user [Name={8}].",
+                qwqhkg.jmevbd("DCL-1000: Relationship [ID={0}] of type [Name={1}] created from object [ID={2}, Name={3}] of type [Name={4}] to object [ID={5}, Name={6}] of type [Name={7}] by user [Name={8}].",
                     pRelationship.Id, this._name, pObjFrom.Id, pObjFrom.Name, pObjFrom.ObjType.Name, pObjTo.Id, pObjTo.Name, pObjTo.ObjType.Name, Repository.UpdateContext.UserName);
                 return pRelationship;
             }
@@ -469,16 +478,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // Object-not-found and locked errors turn into specific exceptions using the first
                 // internal value; anything else falls through to the generic handler.
-                DbExcHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound,
-                    () => ExcHelper.ThrowObjectNotFound(ex, ex.InternalErrorValues[0]));
-                DbExcHelper.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectLocked,
-                    () => ExcHelper.ThrowObjectLocked(ex, ex.InternalErrorValues[0]));
-                DbExcHelper.ThrowDatabaseImplException(ex);
+                CCheckImpl.CheckException(ex, DatabaseImplErrorCode.ObjectIdNotFound,
+                    () => ExceptionHelper.ThrowModelError2800(ex, ex.InternalErrorValues[0]));
+                CCheckImpl.CheckException(ex, DatabaseImplErrorCode.ObjectIdAlreadyLocked,
+                    () => ExceptionHelper.ThrowModelError2804(ex, ex.InternalErrorValues[0]));
+                CCheckImpl.LogAndThrow(ex);
                 throw;
             }
             catch (System.Exception ex)
             {
-                throw ExcHelper.LogAndWrap(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
         }
 
@@ -486,28 +495,28 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// Builds the wrapper and stores it in the repository map, replacing any entry already held
         /// under that relationship id.
         /// </summary>
-        public IDbRelationship GetRelationshipFromRecord(RelRecord sRecord)
+        public aqdjtq GetRelationshipFromRecord(RelRecord sRecord)
         {
-            IDbObject pObjectFrom = (IDbObject)OwnerRepository.GetObject(sRecord.ObjIdFrom);
-            IDbObject pObjectTo = (IDbObject)OwnerRepository.GetObject(sRecord.ObjIdTo);
-            IDbRelationship pRelationship = new DbRelationship(this, pObjectFrom, pObjectTo, sRecord.RelId, sRecord.Description, sRecord.CreatedBy, sRecord.CreatedOn, sRecord.ChangedBy, sRecord.ChangedOn);
-            OwnerRepository._aRelationships[sRecord.RelId] = pRelationship;
+            aqdjtp pObjectFrom = (aqdjtp)OwnerRepository.GetObject(sRecord.ObjIdFrom);
+            aqdjtp pObjectTo = (aqdjtp)OwnerRepository.GetObject(sRecord.ObjIdTo);
+            aqdjtq pRelationship = new aqdjso(this, pObjectFrom, pObjectTo, sRecord.RelId, sRecord.Description, sRecord.CreatedBy, sRecord.CreatedOn, sRecord.ChangedBy, sRecord.ChangedOn);
+            OwnerRepository.m_buffRelationship[sRecord.RelId] = pRelationship;
             return pRelationship;
         }
         /// <summary>
         /// Records of other relationship types are skipped, so a mixed array can be passed in.
         /// </summary>
-        public IDbRelationship[] GetRelationshipsFromRecords(IDbObject pObject, RelArcRecord[] aRecords)
+        public aqdjtq[] GetRelationshipsFromRecords(aqdjtp pObject, RelArcRecord[] aRecords)
         {
-            List<IDbRelationship> result = new List<IDbRelationship>();
+            List<aqdjtq> result = new List<aqdjtq>();
             foreach (RelArcRecord record in aRecords)
             {
                 if (record.RelTypeId == this.Id)
                 {
                     //Hledam aRels v hashovací tabulce
-                    if (OwnerRepository._aRelationships.ContainsKey(record.RelId))
+                    if (OwnerRepository.m_buffRelationship.ContainsKey(record.RelId))
                     {
-                        result.Add(OwnerRepository._aRelationships[record.RelId]);
+                        result.Add(OwnerRepository.m_buffRelationship[record.RelId]);
                     }
                     else
                     {
@@ -525,9 +534,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         oRecord.ChangedOn = record.ObjChangedOn;
                         oRecord.LockedBy = record.ObjLockedBy;
                         oRecord.LockedOn = record.ObjLockedOn;
-                        IDbObject pObjRel = (IDbObject)OwnerRepository.GetObject(oRecord);
-                        IDbObject pObjFrom = null;
-                        IDbObject pObjTo = null;
+                        aqdjtp pObjRel = (aqdjtp)OwnerRepository.GetObject(oRecord);
+                        aqdjtp pObjFrom = null;
+                        aqdjtp pObjTo = null;
                         // The arc direction tells which end pObject is: From means pObject is the
                         // source and the related object is the target.
                         if (record.Direction == RelDirection.From)
@@ -541,9 +550,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                             pObjTo = pObject;
                         }
 
-                        IDbRelationship pRelationship = new DbRelationship(this, pObjFrom, pObjTo, record.RelId, record.RelDescription,
+                        aqdjtq pRelationship = new aqdjso(this, pObjFrom, pObjTo, record.RelId, record.RelDescription,
                             record.CreatedBy, record.CreatedOn, record.ChangedBy, record.ChangedOn);
-                        OwnerRepository._aRelationships[record.RelId] = pRelationship;
+                        OwnerRepository.m_buffRelationship[record.RelId] = pRelationship;
                         result.Add(pRelationship);
                     }
                 }
@@ -551,23 +560,23 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             return result.ToArray();
         }
         /// <summary>
-        /// Extended types use the _Xpm query, XRelationship storage uses the plain query, and every
+        /// Extended types use the _Xpm query, Native storage uses the plain query, and every
         /// other storage type goes through the repository's relationship storage.
         /// </summary>
-        public IDbRelationship[] GetRelationships(IDbObject pObject, RelDirection direction)
+        public aqdjtq[] GetRelationships(aqdjtp pObject, RelDirection direction)
         {
             RelArcRecord[] records;
             if (this._isExtended)
             {
                 Database.ObjectGetRels_Xpm(pObject.Id, this.Id, direction, out records);
             }
-            else if (this.StorageType == RelationshipStorageType.XRelationship)
+            else if (this.StorageType == RelationshipStorageType.Native)
             {
                 Database.ObjectGetRels(pObject.Id, this.Id, direction, out records);
             }
             else
             {
-                Repository.RelationshipStorage.ObjectGetRels(Repository, pObject, this, direction, out records);
+                Repository.SqlBridge.GetRelArcs(Repository, pObject, this, direction, out records);
             }
             return GetRelationshipsFromRecords(pObject, records);
         }
@@ -577,8 +586,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // Built once and kept; cache changes made afterwards are not seen by this instance.
             if (_aAnnotations == null)
             {
-                List<MCObjRecord> annot = Cache.RelTypesById[_id].AnnotObjRecords;
-                _aAnnotations = annot.Select(a => OwnerRepository.GetObjectFromCache(a)).ToArray();
+                List<CModelCache.Annotation> annot = Cache.RelTypesById[_id].Annotations;
+                _aAnnotations = annot.Select(a => ((aqdjre)OwnerRepository).MapObjectEntry(a)).ToArray();
             }
             return _aAnnotations;
         }
@@ -612,7 +621,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             get
             {
-                return Repository.RelationshipStorage.GetRelationshipStorageType(Name);
+                return Repository.SqlBridge.GetRelationshipStorageType(Name);
             }
         }
         
@@ -625,7 +634,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             set
             {
-                ExcHelper.ThrowException(null, DbExcHelper.GetNotImplementedCode());
+                ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
             }
         }
         public IDatabase Database
@@ -635,7 +644,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 return OwnerRepository.Database;
             }
         }
-        public IDbRepository Repository
+        public aqdjtv Repository
         {
             get
             {
@@ -643,11 +652,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
         }
 
-        private RepositoryCache Cache
+        private CModelCache Cache
         {
             get
             {
-                return OwnerRepository.Cache;
+                return ((aqdjre)OwnerRepository).m_pModelCache;
             }
         }
     }

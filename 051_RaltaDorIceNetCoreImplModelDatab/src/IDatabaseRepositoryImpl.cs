@@ -3,10 +3,10 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Database.Selectors;
-using RaltaDor.IceNet.Core.Database.Access;
 using RaltaDor.IceNet.Core.Database.UserManagement;
 using System.Transactions;
+using RaltaDor.IceNet.CoreImpl.Model.Base;
+using RaltaDor.IceNet.Database.SqlBridge;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
@@ -96,15 +96,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         IAnnotationTarget CreateAnnotationTarget(AnnotationTargetType type, string id);
 
-        vcnwfa Options { get; }
+        IObjectImplRegistry Options { get; }
 
-        aqdjtf DirectoryStore { get; }
+        SqlBridgeManager DirectoryStore { get; }
 
         bool PoliciesDisposed { get; }
 
         bool ProfilesDisposed { get; }
 
-        vcnwez Cache { get; }
+        PackageDependencyValidator Cache { get; }
 
         /// <summary>
         /// Returns the protocol used to synchronise with the vault of this name.

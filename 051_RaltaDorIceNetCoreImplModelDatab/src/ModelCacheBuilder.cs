@@ -5,19 +5,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     using RaltaDor.IceNet.Core.Runtime;
     using RaltaDor.IceNet.Core.Model;
     using RaltaDor.IceNet.CoreImpl.Base;
+    using RaltaDor.IceNet.CoreImpl.Utils;
 
     public static class ModelCacheBuilder
     {
         #region Fields
         // Logger
-        private static readonly ILogger Log = LogFactory.GetLogger("ic.md.rt");
+        private static readonly ILogger Log = qwqhmi.semqkr("ic.md.rt");
         #endregion
 
         #region Methods
-        public static RaltaDor.IceNet.CoreImpl.Base.ModelCache BuildCache(RaltaDor.IceNet.Core.Database.Implementation.IDatabase pDatabase)
+        public static CModelCache BuildCache(RaltaDor.IceNet.Core.Database.Implementation.IDatabase pDatabase)
         {
             Log.Info("** CModelCacheBuilder.BuildCache(...)...");
-            var cache = new RaltaDor.IceNet.CoreImpl.Base.ModelCache();
+            var cache = new CModelCache();
             try
             {
                 Log.Info("Building packages...");
@@ -27,7 +28,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 pDatabase.PackageGetList(out packageRecords);
                 foreach (var packageRecord in packageRecords)
                 {
-                    var package = new RaltaDor.IceNet.CoreImpl.Base.Package()
+                    var package = new CModelCache.Package()
                     {
                         Id = packageRecord.Id,
                         Name = packageRecord.Name,
@@ -99,7 +100,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 foreach (var attrTypeRecord in attrTypeRecords)
                 {
-                    var attrType = new RaltaDor.IceNet.CoreImpl.Base.AttrType()
+                    var attrType = new CModelCache.AttrType()
                     {
                         Id = attrTypeRecord.Id,
                         Name = attrTypeRecord.Name,
@@ -114,7 +115,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     {
                         // Enum types with no enumeration records get null, not an empty array;
                         // non-enum types never get EnumValues set here.
-                        attrType.EnumValues = enumValuesByAttrType.GetValueOrDefault(attrTypeRecord.Id, null);
+                        attrType.EnumValues = (enumValuesByAttrType.TryGetValue(attrTypeRecord.Id, out var enumValues) ? enumValues : null);
                     }
 
                     // Add to model
@@ -128,10 +129,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 // Load...
                 RaltaDor.IceNet.Core.Database.Implementation.ObjTypeRecord[] objTypeRecords;
-                pDatabase.ObjTypeGetList(RaltaDor.IceNet.Core.Database.Implementation.ObjTypeRole.MaxDepth, "", out objTypeRecords);
+                pDatabase.ObjTypeGetList(RaltaDor.IceNet.Core.Database.Implementation.ObjTypeRole.All, "", out objTypeRecords);
                 foreach (var objTypeRecord in objTypeRecords)
                 {
-                    var objType = new RaltaDor.IceNet.CoreImpl.Base.ObjType()
+                    var objType = new CModelCache.ObjType()
                     {
                         Id = objTypeRecord.Id,
                         Name = objTypeRecord.Name,
@@ -168,7 +169,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 pDatabase.ObjTypeGetAttrDefs("", out objAttrDefRecords);
                 foreach (var objAttrDefRecord in objAttrDefRecords)
                 {
-                    var objAttrDef = new RaltaDor.IceNet.CoreImpl.Base.ObjAttrDef()
+                    var objAttrDef = new CModelCache.ObjAttrDef()
                     {
                         Id = objAttrDefRecord.Id,
                         Name = objAttrDefRecord.Name,
@@ -195,7 +196,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 pDatabase.RelTypeGetList(out relTypeRecords);
                 foreach (var relTypeRecord in relTypeRecords)
                 {
-                    var relType = new RaltaDor.IceNet.CoreImpl.Base.RelType()
+                    var relType = new CModelCache.RelType()
                     {
                         Id = relTypeRecord.Id,
                         Name = relTypeRecord.Name,
@@ -222,7 +223,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 pDatabase.RelTypeGetAttrDefs("", out relAttrDefRecords);
                 foreach (var relAttrDefRecord in relAttrDefRecords)
                 {
-                    var relAttrDef = new RaltaDor.IceNet.CoreImpl.Base.RelAttrDef()
+                    var relAttrDef = new CModelCache.RelAttrDef()
                     {
                         Id = relAttrDefRecord.Id,
                         Name = relAttrDefRecord.Name,
@@ -249,7 +250,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     var objType = cache.ObjTypesById[roleRecord.ObjTypeId];
                     var relType = cache.RelTypesById[roleRecord.RelTypeId];
                     // Any direction other than Forward is treated as reverse.
-                    if (roleRecord.Direction == RaltaDor.IceNet.Core.Model.Direction.Forward)
+                    if (roleRecord.Direction == RaltaDor.IceNet.Core.Model.Direction.From)
                     {
                         objType.RelTypesForward.Add(relType);
                         relType.ObjTypesFrom.Add(objType);
@@ -270,7 +271,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 Log.Info("Building annotations from XML...");
                 // The XML file is optional; when it is absent only database annotations are
                 // loaded.
-                var annotationsPath = FileLocator.ResolvePath("annotations.xml");
+                var annotationsPath = PathUtils.GetAbsolutePath("annotations.xml");
 
                 if (System.IO.File.Exists(annotationsPath))
                 {
@@ -286,14 +287,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // Any failure in any step, including a missing key, is passed to ThrowError with
                 // the message prefixed.
-                CoreImplModelBase.ThrowError(ex, "Building model cache failed: " + ex.Message);
+                IceNetException.ThrowLogicError(ex, "Building model cache failed: " + ex.Message);
             }
 
             // If ThrowError returns rather than throws, a partly built cache is returned.
             return cache;
         }
 
-        private static void BuildAnnotationsFromDatabase(RaltaDor.IceNet.Core.Database.Implementation.IDatabase pDatabase, RaltaDor.IceNet.CoreImpl.Base.ModelCache pCache)
+        private static void BuildAnnotationsFromDatabase(RaltaDor.IceNet.Core.Database.Implementation.IDatabase pDatabase, CModelCache pCache)
         {
             RaltaDor.IceNet.Core.Database.Implementation.AnnotationRecord[] annotationRecords;
             // All annotation records are read in one call; the arguments are passed as they stand.
@@ -312,9 +313,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 v => v.ObjId,
                 v =>
                 {
-                    if (!pCache.ObjAttrDefsById.TryGetValue(v.AttrDefId, out RaltaDor.IceNet.CoreImpl.Base.ObjAttrDef attrDef))
+                    if (!pCache.ObjAttrDefsById.TryGetValue(v.AttrDefId, out CModelCache.ObjAttrDef attrDef))
                     {
-                        CoreImplModelBase.ThrowObjAttrDefNotFoundById(null, v.AttrDefId);
+                        IceNetException.ThrowObjAttrDefNotFoundById(null, v.AttrDefId);
                     }
                     object value;
 
@@ -329,7 +330,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         value = v.AttrValue;
                     }
 
-                    return new RaltaDor.IceNet.CoreImpl.Base.ObjInstAttrValue() { AttrDef = attrDef, Value = value };
+                    return new CModelCache.ObjInstAttrValue() { AttrDef = attrDef, Value = value };
                 });
 
             // ToDictionary throws on a duplicate ObjId, so each annotation may own at most one
@@ -344,16 +345,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             foreach (var annotationRecord in annotationRecords)
             {
-                if (!pCache.ObjTypesById.TryGetValue(annotationRecord.TypeId, out RaltaDor.IceNet.CoreImpl.Base.ObjType annotationType))
+                if (!pCache.ObjTypesById.TryGetValue(annotationRecord.TypeId, out CModelCache.ObjType annotationType))
                 {
-                    CoreImplModelBase.ThrowObjTypeNotFoundById(null, annotationRecord.TypeId);
+                    IceNetException.ThrowObjTypeNotFoundById(null, annotationRecord.TypeId);
                 }
-                if (!pCache.PackagesById.TryGetValue(annotationRecord.PackageId, out RaltaDor.IceNet.CoreImpl.Base.Package package))
+                if (!pCache.PackagesById.TryGetValue(annotationRecord.PackageId, out CModelCache.Package package))
                 {
-                    CoreImplModelBase.ThrowPackageNotFoundById(null, annotationRecord.PackageId);
+                    IceNetException.ThrowPackageNotFoundById(null, annotationRecord.PackageId);
                 }
 
-                var annotation = new RaltaDor.IceNet.CoreImpl.Base.Annotation()
+                var annotation = new CModelCache.Annotation()
                 {
                     Id = annotationRecord.ObjId,
                     Name = annotationRecord.Name,
@@ -375,83 +376,83 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // Links the annotation to its target in both directions: the annotation's Target and
             // the target's Annotations list.
-            void AttachToTarget(RaltaDor.IceNet.CoreImpl.Base.Annotation pAnnotation, RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType pTargetType, string pTargetId)
+            void AttachToTarget(CModelCache.Annotation pAnnotation, RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType pTargetType, string pTargetId)
             {
                 switch (pTargetType)
                 {
                     case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.Package:
-                        if (!pCache.PackagesById.TryGetValue(pTargetId, out RaltaDor.IceNet.CoreImpl.Base.Package targetPackage))
+                        if (!pCache.PackagesById.TryGetValue(pTargetId, out CModelCache.Package targetPackage))
                         {
-                            CoreImplModelBase.ThrowPackageNotFoundById(null, pTargetId);
+                            IceNetException.ThrowPackageNotFoundById(null, pTargetId);
                         }
                         pAnnotation.Target = targetPackage;
                         targetPackage.Annotations.Add(pAnnotation);
                         return;
                     case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.AttrType:
-                        if (!pCache.AttrTypesById.TryGetValue(pTargetId, out RaltaDor.IceNet.CoreImpl.Base.AttrType targetAttrType))
+                        if (!pCache.AttrTypesById.TryGetValue(pTargetId, out CModelCache.AttrType targetAttrType))
                         {
-                            CoreImplModelBase.ThrowAttrTypeNotFoundById(null, pTargetId);
+                            IceNetException.ThrowAttrTypeNotFoundById(null, pTargetId);
                         }
                         pAnnotation.Target = targetAttrType;
                         targetAttrType.Annotations.Add(pAnnotation);
                         return;
                     case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ObjType:
-                        if (!pCache.ObjTypesById.TryGetValue(pTargetId, out RaltaDor.IceNet.CoreImpl.Base.ObjType targetObjType))
+                        if (!pCache.ObjTypesById.TryGetValue(pTargetId, out CModelCache.ObjType targetObjType))
                         {
-                            CoreImplModelBase.ThrowObjTypeNotFoundById(null, pTargetId);
+                            IceNetException.ThrowObjTypeNotFoundById(null, pTargetId);
                         }
                         pAnnotation.Target = targetObjType;
                         targetObjType.Annotations.Add(pAnnotation);
                         return;
                     case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.RelType:
-                        if (!pCache.RelTypesById.TryGetValue(pTargetId, out RaltaDor.IceNet.CoreImpl.Base.RelType targetRelType))
+                        if (!pCache.RelTypesById.TryGetValue(pTargetId, out CModelCache.RelType targetRelType))
                         {
-                            CoreImplModelBase.ThrowRelTypeNotFoundById(null, pTargetId);
+                            IceNetException.ThrowRelTypeNotFoundById(null, pTargetId);
                         }
                         pAnnotation.Target = targetRelType;
                         targetRelType.Annotations.Add(pAnnotation);
                         return;
                     case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ObjAttrDef:
-                        if (!pCache.ObjAttrDefsById.TryGetValue(pTargetId, out RaltaDor.IceNet.CoreImpl.Base.ObjAttrDef targetObjAttrDef))
+                        if (!pCache.ObjAttrDefsById.TryGetValue(pTargetId, out CModelCache.ObjAttrDef targetObjAttrDef))
                         {
-                            CoreImplModelBase.ThrowObjAttrDefNotFoundById(null, pTargetId);
+                            IceNetException.ThrowObjAttrDefNotFoundById(null, pTargetId);
                         }
                         pAnnotation.Target = targetObjAttrDef;
                         targetObjAttrDef.Annotations.Add(pAnnotation);
                         return;
                     case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.RelAttrDef:
-                        if (!pCache.RelAttrDefsById.TryGetValue(pTargetId, out RaltaDor.IceNet.CoreImpl.Base.RelAttrDef targetRelAttrDef))
+                        if (!pCache.RelAttrDefsById.TryGetValue(pTargetId, out CModelCache.RelAttrDef targetRelAttrDef))
                         {
-                            CoreImplModelBase.ThrowRelAttrDefNotFoundById(null, pTargetId);
+                            IceNetException.ThrowRelAttrDefNotFoundById(null, pTargetId);
                         }
                         pAnnotation.Target = targetRelAttrDef;
                         targetRelAttrDef.Annotations.Add(pAnnotation);
                         return;
                     default:
                         // Unknown target types are reported as errors rather than skipped.
-                        CoreImplModelBase.ThrowError(null, $"Invalid annotation target type {pTargetType}.");
+                        IceNetException.ThrowLogicError(null, $"Invalid annotation target type {pTargetType}.");
                         return;
                 }
             }
         }
 
-        private static void BuildAnnotationsFromXml(RaltaDor.IceNet.CoreImpl.Base.ModelCache pCache, System.Xml.XmlDocument pXmlDoc)
+        private static void BuildAnnotationsFromXml(CModelCache pCache, System.Xml.XmlDocument pXmlDoc)
         {
             // Packages are matched by name, since XML ids are not used; an unknown name creates a
             // new package with a fresh GUID id that is not in the database.
             foreach (System.Xml.XmlElement packageElement in pXmlDoc.SelectNodes("D5/Model/Package"))
             {
-                var packageName = XmlUtil.GetString(packageElement, "Name");
-                if (!pCache.PackagesByName.TryGetValue(packageName, out RaltaDor.IceNet.CoreImpl.Base.Package package))
+                var packageName = packageElement["Name"].InnerText;
+                if (!pCache.PackagesByName.TryGetValue(packageName, out CModelCache.Package package))
                 {
                     // Create new package...
-                    var newPackage = new RaltaDor.IceNet.CoreImpl.Base.Package()
+                    var newPackage = new CModelCache.Package()
                     {
                         Id = Guid.NewGuid().ToString(),
                         Name = packageName,
-                        DisplayName = XmlUtil.GetString(packageElement, "DisplayName"),
-                        Description = XmlUtil.GetStringOrDefault(packageElement, "Description", ""),
-                        Version = XmlUtil.GetString(packageElement, "Version"),
+                        DisplayName = packageElement["DisplayName"].InnerText,
+                        Description = (packageElement["Description"]?.InnerText ?? ""),
+                        Version = packageElement["Version"].InnerText,
                     };
                     package = newPackage;
                     pCache.PackagesById[package.Id] = newPackage;
@@ -461,21 +462,21 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // already be in the cache, either from the database or from earlier XML.
                 foreach (System.Xml.XmlElement annotationElement in packageElement.SelectNodes("Annotations/Annotation"))
                 {
-                    var targetType = XmlUtil.GetString(annotationElement, "TargetType");
-                    var targetName = XmlUtil.GetString(annotationElement, "Target");
-                    var typeName = XmlUtil.GetString(annotationElement, "Type");
-                    var name = XmlUtil.GetString(annotationElement, "Name");
+                    var targetType = annotationElement["TargetType"].InnerText;
+                    var targetName = annotationElement["Target"].InnerText;
+                    var typeName = annotationElement["Type"].InnerText;
+                    var name = annotationElement["Name"].InnerText;
                     // Description is optional and defaults to an empty string; the other fields
                     // are read with GetString.
                     var description = (annotationElement.SelectSingleNode("Description") as System.Xml.XmlElement)?.InnerText ?? "";
 
                     Log.DebugFormat("    Annotation [Type={0}] for [TargetType={1}] [TargetName={2}]...", typeName, targetType, targetName);
 
-                    if (!pCache.ObjTypesByName.TryGetValue(typeName, out RaltaDor.IceNet.CoreImpl.Base.ObjType annotationType))
+                    if (!pCache.ObjTypesByName.TryGetValue(typeName, out CModelCache.ObjType annotationType))
                     {
-                        CoreImplModelBase.ThrowObjTypeNotFoundByName(null, typeName);
+                        IceNetException.ThrowObjTypeNotFoundByName(null, typeName);
                     }
-                    var annotation = new RaltaDor.IceNet.CoreImpl.Base.Annotation()
+                    var annotation = new CModelCache.Annotation()
                     {
                         Id = "a_" + Guid.NewGuid().ToString(),
                         Name = name,
@@ -493,38 +494,38 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                     foreach (System.Xml.XmlElement attributeElement in annotationElement.SelectNodes("Attributes/Attribute"))
                     {
-                        var declaringTypeName = XmlUtil.GetString(attributeElement, "DeclaringType");
-                        var attrDefName = XmlUtil.GetString(attributeElement, "AttrDefName");
+                        var declaringTypeName = attributeElement["DeclaringType"].InnerText;
+                        var attrDefName = attributeElement["AttrDefName"].InnerText;
                         var valueText = attributeElement.InnerText;
 
                         // An unknown declaring type is reported as a missing attribute definition,
                         // with both names in the message.
-                        if (!pCache.ObjTypesByName.TryGetValue(declaringTypeName, out RaltaDor.IceNet.CoreImpl.Base.ObjType declaringType))
+                        if (!pCache.ObjTypesByName.TryGetValue(declaringTypeName, out CModelCache.ObjType declaringType))
                         {
-                            CoreImplModelBase.ThrowObjAttrDefNotFoundByName(null, declaringTypeName, attrDefName);
+                            ExceptionHelper.ThrowModelError2406(null, declaringTypeName, attrDefName);
                         }
                         // Only the declaring type's own definitions are searched; a definition
                         // inherited from a supertype is not found by naming a subtype.
                         var attrDef = declaringType.AttrDefs.FirstOrDefault(x => x.Name == attrDefName);
                         if (attrDef == null)
                         {
-                            CoreImplModelBase.ThrowObjAttrDefNotFoundByName(null, declaringTypeName, attrDefName);
+                            ExceptionHelper.ThrowModelError2406(null, declaringTypeName, attrDefName);
                         }
 
                         // Text is parsed according to the attribute type's value type, so booleans
                         // here come out of the parser rather than the integer rule used for
                         // database values.
-                        object value = AttrValueConverter.Parse(attrDef.AttrType.ValueType, valueText);
+                        object value = XmlConvert.AttrValueXm2Md(attrDef.AttrType.ValueType, valueText);
 
-                        annotation.AttrValues.Add(new RaltaDor.IceNet.CoreImpl.Base.ObjInstAttrValue() { AttrDef = attrDef, Value = value });
+                        annotation.AttrValues.Add(new CModelCache.ObjInstAttrValue() { AttrDef = attrDef, Value = value });
                     }
 
                     // Target type names are compared with exact, case-sensitive strings.
                     if (targetType == "Package")
                     {
-                        if (!pCache.PackagesByName.TryGetValue(targetName, out RaltaDor.IceNet.CoreImpl.Base.Package targetPackage))
+                        if (!pCache.PackagesByName.TryGetValue(targetName, out CModelCache.Package targetPackage))
                         {
-                            CoreImplModelBase.ThrowPackageNotFoundByName(null, targetName);
+                            IceNetException.ThrowPackageNotFoundByName(null, targetName);
                         }
 
                         annotation.Target = targetPackage;
@@ -532,9 +533,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     }
                     else if (targetType == "AttrType")
                     {
-                        if (!pCache.AttrTypesByName.TryGetValue(targetName, out RaltaDor.IceNet.CoreImpl.Base.AttrType targetAttrType))
+                        if (!pCache.AttrTypesByName.TryGetValue(targetName, out CModelCache.AttrType targetAttrType))
                         {
-                            CoreImplModelBase.ThrowAttrTypeNotFoundByName(null, targetName);
+                            IceNetException.ThrowAttrTypeNotFoundByName(null, targetName);
                         }
 
                         annotation.Target = targetAttrType;
@@ -542,9 +543,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     }
                     else if (targetType == "ObjType")
                     {
-                        if (!pCache.ObjTypesByName.TryGetValue(targetName, out RaltaDor.IceNet.CoreImpl.Base.ObjType targetObjType))
+                        if (!pCache.ObjTypesByName.TryGetValue(targetName, out CModelCache.ObjType targetObjType))
                         {
-                            CoreImplModelBase.ThrowObjTypeNotFoundByName(null, targetName);
+                            IceNetException.ThrowObjTypeNotFoundByName(null, targetName);
                         }
 
                         annotation.Target = targetObjType;
@@ -552,9 +553,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     }
                     else if (targetType == "RelType")
                     {
-                        if (!pCache.RelTypesByName.TryGetValue(targetName, out RaltaDor.IceNet.CoreImpl.Base.RelType targetRelType))
+                        if (!pCache.RelTypesByName.TryGetValue(targetName, out CModelCache.RelType targetRelType))
                         {
-                            CoreImplModelBase.ThrowRelTypeNotFoundByName(null, targetName);
+                            IceNetException.ThrowRelTypeNotFoundByName(null, targetName);
                         }
 
                         annotation.Target = targetRelType;
@@ -568,18 +569,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         var nameParts = (from part in targetName.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries) select part.Trim()).ToArray();
                         if (nameParts.Length != 2)
                         {
-                            CoreImplModelBase.ThrowError(null, "Invalid ObjAttrDef target name.");
+                            IceNetException.ThrowLogicError(null, "Invalid ObjAttrDef target name.");
                         }
 
-                        if (!pCache.ObjTypesByName.TryGetValue(nameParts[0], out RaltaDor.IceNet.CoreImpl.Base.ObjType targetObjType))
+                        if (!pCache.ObjTypesByName.TryGetValue(nameParts[0], out CModelCache.ObjType targetObjType))
                         {
-                            CoreImplModelBase.ThrowObjAttrDefNotFoundByName(null, nameParts[0], nameParts[1]);
+                            ExceptionHelper.ThrowModelError2406(null, nameParts[0], nameParts[1]);
                         }
 
                         var targetObjAttrDef = targetObjType.AttrDefs.FirstOrDefault(x => x.Name == nameParts[1]);
                         if (targetObjAttrDef == null)
                         {
-                            CoreImplModelBase.ThrowObjAttrDefNotFoundByName(null, nameParts[0], nameParts[1]);
+                            ExceptionHelper.ThrowModelError2406(null, nameParts[0], nameParts[1]);
                         }
 
                         annotation.Target = targetObjAttrDef;
@@ -592,18 +593,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         var nameParts = (from part in targetName.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries) select part.Trim()).ToArray();
                         if (nameParts.Length != 2)
                         {
-                            CoreImplModelBase.ThrowError(null, "Invalid RelAttrDef target name.");
+                            IceNetException.ThrowLogicError(null, "Invalid RelAttrDef target name.");
                         }
 
-                        if (!pCache.RelTypesByName.TryGetValue(nameParts[0], out RaltaDor.IceNet.CoreImpl.Base.RelType targetRelType))
+                        if (!pCache.RelTypesByName.TryGetValue(nameParts[0], out CModelCache.RelType targetRelType))
                         {
-                            CoreImplModelBase.ThrowRelAttrDefNotFoundByName(null, nameParts[0], nameParts[1]);
+                            ExceptionHelper.ThrowModelError2506(null, nameParts[0], nameParts[1]);
                         }
 
                         var targetRelAttrDef = targetRelType.AttrDefs.FirstOrDefault(x => x.Name == nameParts[1]);
                         if (targetRelAttrDef == null)
                         {
-                            CoreImplModelBase.ThrowRelAttrDefNotFoundByName(null, nameParts[0], nameParts[1]);
+                            ExceptionHelper.ThrowModelError2506(null, nameParts[0], nameParts[1]);
                         }
 
                         annotation.Target = targetRelAttrDef;
@@ -611,7 +612,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     }
                     else
                     {
-                        CoreImplModelBase.ThrowError(null, "Invalid target type.");
+                        IceNetException.ThrowLogicError(null, "Invalid target type.");
                     }
 
                     package.OwnedAnnotations.Add(annotation);
@@ -627,7 +628,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// Prints each package with its object types and relationship types; only types linked to a
         /// package appear, in dictionary order.
         /// </summary>
-        public static void Dump(RaltaDor.IceNet.CoreImpl.Base.ModelCache pCache)
+        public static void Dump(CModelCache pCache)
         {
             foreach (var package in pCache.PackagesById.Values)
             {

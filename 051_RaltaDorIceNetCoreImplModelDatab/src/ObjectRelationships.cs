@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Foundation;
+using RaltaDor.IceNet.Core.Database.SqlBridge;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
@@ -80,8 +80,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 		public IRelationship[] GetRelationships(IRelType pRelType, RelDirection direction)
 		{
-			aqdjst.kuppku("pRelType",pRelType);
-			this.OwnerObject.nksgpc.yempfs.pcueqp(pRelType);
+			CCheckImpl.CheckParamNotNull("pRelType",pRelType);
+			this.OwnerObject.nksgpc.yempfs.CheckMatchingRepository(pRelType);
 			try
 			{
 				if (direction==RelDirection.From&&this.FromLoaded)
@@ -111,11 +111,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException InternalEx)
 			{
-				aqdjst.kuppks(InternalEx,DatabaseImplErrorCode.IceNetObjectGetRelsFailure,delegate
+				CCheckImpl.CheckException(InternalEx,DatabaseImplErrorCode.ObjectIdNotFound,delegate
 				{
 					qwqhkm.gpnwcx(InternalEx,((IObject)this.OwnerObject).Id);
 				});
-				aqdjst.kuppkt(InternalEx);
+				CCheckImpl.LogAndThrow(InternalEx);
 				throw;
 			}
 			catch (Exception InternalEx2)
@@ -140,7 +140,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// failure part way leaves the cache and its Loaded flag untouched.
 				List<aqdjtq> cachedRelationships=new List<aqdjtq>();
 				RelArcRecord[] arcrelRecords;
-				if (this.OwnerObject.nksgpc.yempfp==SqlBridge.ObjectStorageType.Object)
+				if (this.OwnerObject.nksgpc.yempfp==ObjectStorageType.Standard)
 				{
 					this.OwnerObject.nksgpc.yempfr.ObjectGetRels(((IObject)this.OwnerObject).Id,direction,out arcrelRecords);
 				}
@@ -152,7 +152,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				}
 				foreach (aqdjtn pRelType in ((IObjType)this.OwnerObject.nksgpc).GetRelTypes(direction,true))
 				{
-					if (pRelType.rcgyxs==SqlBridge.RelationshipStorageType.Arcrel)
+					if (pRelType.rcgyxs==RelationshipStorageType.Native)
 					{
 						// The records read once for the object are shared by every Arcrel rel type
 						// unless that type reads its own through the _Xpm query.
@@ -169,7 +169,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 					else
 					{
 						RelArcRecord[] relobjRecords2;
-						this.OwnerObject.nksgpc.yempfs.tbtiyu.sltmve(this.OwnerObject.nksgpc.yempfs,this.OwnerObject,pRelType,direction,out relobjRecords2);
+						this.OwnerObject.nksgpc.yempfs.SqlBridge.GetRelArcs(this.OwnerObject.nksgpc.yempfs,this.OwnerObject,pRelType,direction,out relobjRecords2);
 						Array.ForEach(pRelType.ywyqhb(this.OwnerObject,relobjRecords2),delegate(aqdjtq pRel)
 						{
 							cachedRelationships.Add(pRel);
@@ -196,11 +196,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException InternalEx)
 			{
-				aqdjst.kuppks(InternalEx,DatabaseImplErrorCode.IceNetObjectGetRelsFailure,delegate
+				CCheckImpl.CheckException(InternalEx,DatabaseImplErrorCode.ObjectIdNotFound,delegate
 				{
 					qwqhkm.gpnwcx(InternalEx,((IObject)this.OwnerObject).Id);
 				});
-				aqdjst.kuppkt(InternalEx);
+				CCheckImpl.LogAndThrow(InternalEx);
 				throw;
 			}
 			catch (Exception InternalEx2)
@@ -211,8 +211,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 		public void SetRelationshipPosition(RelDirection direction, IRelationship pRelationship, Int32 index)
 		{
-			aqdjst.kuppku("pRelationship",pRelationship);
-			this.OwnerObject.nksgpc.yempfs.pcueqp(pRelationship);
+			CCheckImpl.CheckParamNotNull("pRelationship",pRelationship);
+			this.OwnerObject.nksgpc.yempfs.CheckMatchingRepository(pRelationship);
 			try
 			{
 				IRelationship[] pRelationships=this.GetRelationships(pRelationship.RelType,direction);
@@ -223,7 +223,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				List<IRelationship> relationships=new List<IRelationship>(pRelationships);
 				if (!relationships.Contains(pRelationship))
 				{
-					qwqhkm.gpnwdi(null,((IObject)this.OwnerObject).Id,pRelationship.Id,(direction==RelDirection.From)?Direction.Forwarding:Direction.Backwarding);
+					qwqhkm.gpnwdi(null,((IObject)this.OwnerObject).Id,pRelationship.Id,(direction==RelDirection.From)?Direction.From:Direction.To);
 				}
 				relationships.Remove(pRelationship);
 				relationships.Insert(index,pRelationship);
@@ -238,15 +238,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException InternalEx)
 			{
-				aqdjst.kuppks(InternalEx,DatabaseImplErrorCode.IceNetObjectGetRelsFailure,delegate
+				CCheckImpl.CheckException(InternalEx,DatabaseImplErrorCode.ObjectIdNotFound,delegate
 				{
 					qwqhkm.gpnwcx(InternalEx,((IObject)this.OwnerObject).Id);
 				});
-				aqdjst.kuppks(InternalEx,DatabaseImplErrorCode.IceNetRelationshipSetPosFailure,delegate
+				CCheckImpl.CheckException(InternalEx,DatabaseImplErrorCode.RelationshipIdNotFound,delegate
 				{
 					qwqhkm.gpnwdo(InternalEx,pRelationship.Id);
 				});
-				aqdjst.kuppkt(InternalEx);
+				CCheckImpl.LogAndThrow(InternalEx);
 				throw;
 			}
 			catch (Exception InternalEx2)
@@ -257,7 +257,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 		public void SetRelationshipOrder(RelDirection direction, IRelationship[] aOrderedRelationships)
 		{
-			aqdjst.kuppku("aOrderedRelationships",aOrderedRelationships);
+			CCheckImpl.CheckParamNotNull("aOrderedRelationships",aOrderedRelationships);
 			// An empty order is rejected because the rel type is taken from the first element.
 			if (aOrderedRelationships.Length==0)
 			{
@@ -265,7 +265,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			Array.ForEach(aOrderedRelationships,delegate(IRelationship pRel)
 			{
-				aqdjst.kuppku("aOrderedRelationships[i]",pRel);
+				CCheckImpl.CheckParamNotNull("aOrderedRelationships[i]",pRel);
 			});
 			Array.ForEach(aOrderedRelationships,ValidateRelationship);
 			try
@@ -276,7 +276,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// relationship.
 				if ((direction==RelDirection.From&&!pRelType.IsOrderedTo)||(direction==RelDirection.To&&!pRelType.IsOrderedFrom))
 				{
-					qwqhkm.gpnwby(null,pRelType.Name,(direction==RelDirection.From)?Direction.Backwarding:Direction.Forwarding);
+					qwqhkm.gpnwby(null,pRelType.Name,(direction==RelDirection.From)?Direction.To:Direction.From);
 				}
 				IRelationship[] relationships=this.GetRelationships(pRelType,direction);
 				// The caller must pass every relationship of this type in this direction. The
@@ -288,10 +288,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				}
 				foreach (IRelationship pRelationship in aOrderedRelationships)
 				{
-					Direction pairDirection=((direction==RelDirection.From)?Direction.Forwarding:Direction.Backwarding);
+					Direction pairDirection=((direction==RelDirection.From)?Direction.From:Direction.To);
 					if (pRelationship.GetObject(pairDirection).Id!=((IObject)this.OwnerObject).Id)
 					{
-						qwqhkm.gpnwdi(null,((IObject)this.OwnerObject).Id,pRelationship.Id,(direction==RelDirection.From)?Direction.Forwarding:Direction.Backwarding);
+						qwqhkm.gpnwdi(null,((IObject)this.OwnerObject).Id,pRelationship.Id,(direction==RelDirection.From)?Direction.From:Direction.To);
 					}
 					if (pRelationship.RelType.Id!=pRelType.Id)
 					{
@@ -308,12 +308,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 					}
 					if (!found)
 					{
-						qwqhkm.gpnwdi(null,((IObject)this.OwnerObject).Id,pRelationship.Id,(direction==RelDirection.From)?Direction.Forwarding:Direction.Backwarding);
+						qwqhkm.gpnwdi(null,((IObject)this.OwnerObject).Id,pRelationship.Id,(direction==RelDirection.From)?Direction.From:Direction.To);
 					}
 				}
 				// Positions are written for the opposite direction, matching the ordering check
 				// above.
-				Direction pairDirection2=((direction==RelDirection.From)?Direction.Backwarding:Direction.Forwarding);
+				Direction pairDirection2=((direction==RelDirection.From)?Direction.To:Direction.From);
 				// Positions are 0-based and follow the array order, so the first element gets 0.
 				Int32 num=0;
 				foreach (IRelationship pOrdered in aOrderedRelationships)
@@ -339,13 +339,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException InternalEx)
 			{
-				aqdjst.kuppks(InternalEx,DatabaseImplErrorCode.IceNetRelationshipSetPosFailure,delegate
+				CCheckImpl.CheckException(InternalEx,DatabaseImplErrorCode.RelationshipIdNotFound,delegate
 				{
 					// The relationship id reported comes from the database error's first internal
 					// value.
 					qwqhkm.gpnwdo(InternalEx,InternalEx.InternalErrorValues[0]);
 				});
-				aqdjst.kuppkt(InternalEx);
+				CCheckImpl.LogAndThrow(InternalEx);
 			}
 			catch (Exception InternalEx2)
 			{
@@ -356,7 +356,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		public void AddCachedRelationship(aqdjtq pRel, Direction dir)
 		{
 			// Every direction other than Forwarding goes to the To list.
-			if (dir==Direction.Forwarding)
+			if (dir==Direction.From)
 			{
 				this.FromRelationships.Add(pRel);
 			}
@@ -368,7 +368,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 		public void RemoveCachedRelationship(aqdjtq pRel, Direction dir)
 		{
-			if (dir==Direction.Forwarding)
+			if (dir==Direction.From)
 			{
 				this.FromRelationships.Remove(pRel);
 			}
@@ -380,7 +380,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 		private void ValidateRelationship(IRelationship pRel)
 		{
-			this.OwnerObject.nksgpc.yempfs.pcueqp(pRel);
+			this.OwnerObject.nksgpc.yempfs.CheckMatchingRepository(pRel);
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using RaltaDor.IceNet.CoreImpl.Utils;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Model;
@@ -20,7 +21,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database;
 /// members fail.
 /// </summary>
 [DebuggerDisplay("Name:[{Name}], Id:[{Id}]")]
-public class Package: DbObjectBase, IPackage, IAnnotationTarget
+public class Package: aqdjti, IPackage, IAnnotationTarget
 {
 
    #region Fields
@@ -36,7 +37,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
    private bool dependenciesLoaded;
    private List<IPackage> dependents = new List<IPackage>();
    private bool dependentsLoaded;
-   public DbRepository repository;
+   public aqdjtv repository;
    #endregion
 
 
@@ -44,7 +45,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
    #region Constructors
    //
    // Constructors
-   public Package(DbRepository pRepository, string id, string name, string displayName, string descr, string version)
+   public Package(aqdjtv pRepository, string id, string name, string displayName, string descr, string version)
    {
       this.id = id;
       this.name = name;
@@ -132,9 +133,9 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 		Guard.CheckString("displayName", displayName, true);
 		Guard.CheckString("description", description, false);
 		Guard.CheckString("version", version, true);
-		Guard.CheckMaxLength("name", name, Limits.NameLength);
-		Guard.CheckMaxLength("displayName", displayName, Limits.DisplayNameLength);
-		Guard.CheckMaxLength("description", description, Limits.DescriptionLength);
+		Guard.CheckMaxLength("name", name, ModelUtils.MaxNameLength);
+		Guard.CheckMaxLength("displayName", displayName, ModelUtils.MaxNameLength);
+		Guard.CheckMaxLength("description", description, ModelUtils.MaxDescriptionLength);
 		Guard.CheckMaxLength("version", version, 64);
 		Guard.CheckTrimmed("name", name);
 		Guard.CheckTrimmed("displayName", displayName);
@@ -147,7 +148,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 		// never be renamed.
 		if (this.name == "Core" && name != "Core")
 		{
-			Errors.ProtectedPackage(null, this.name);
+			ExceptionHelper.ThrowModelError2203(null, this.name);
 		}
 		try
 		{
@@ -157,7 +158,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 			// argument.
 			if (name != this.name)
 			{
-				this.repository.OnPackageRenamed(this, this.name, name);
+				this.repository.NotifyRenamePackage(this, this.name, name);
 			}
 			this.name = name;
 			this.displayName = displayName;
@@ -170,19 +171,19 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 		}
 		catch (DatabaseImplException ex)
 		{
-			Guard.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, delegate
+			Guard.HandleErrorCode(ex, DatabaseImplErrorCode.PackageIdNotFound, delegate
 				{
-					Errors.ObjectNotFound(ex, ex.InternalErrorValues[0]);
+					ExceptionHelper.ThrowModelError2200(ex, ex.InternalErrorValues[0]);
 				});
-			Guard.HandleErrorCode(ex, DatabaseImplErrorCode.DuplicateName, delegate
+			Guard.HandleErrorCode(ex, DatabaseImplErrorCode.PackageAlreadyExists, delegate
 				{
-					Errors.DuplicatePackageName(ex, name);
+					ExceptionHelper.ThrowModelError2202(ex, name);
 				});
 			Guard.ThrowDatabaseError(ex);
 		}
 		catch (Exception innerException)
 		{
-			throw Errors.Unexpected(innerException);
+			throw ExceptionHelper.CreateRuntimeError1000(innerException);
 		}
 	}
 
@@ -197,7 +198,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 	   Guard.CheckValid(this);
 
 	   if (this.name == "Core") {
-	      Errors.ProtectedPackage(null, this.name);
+	      ExceptionHelper.ThrowModelError2203(null, this.name);
 	   }
 	   try
 	   {
@@ -207,7 +208,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 	      IPackage[] dependentPackages = this.GetDependentPackages();
 	      if (dependentPackages.Length != 0)
 	      {
-	         Errors.PackageHasDependents(null, this.Name, dependentPackages[0].Name);
+	         ExceptionHelper.ThrowModelError2204(null, this.Name, dependentPackages[0].Name);
 	      }
 	      foreach (IAttrType attrType in this.GetAttrTypes())
 	      {
@@ -220,14 +221,14 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 	            // deleted along with it. Only a use from another package blocks the delete.
 	            if ((object)attrDef.ObjType.Package != this)
 	            {
-	               Errors.PackageReferenced(null, attrDef.ObjType.Package.Name, this.Name, "ObjType " + attrDef.ObjType.Name + " -> AttrType " + attrType.Name);
+	               ExceptionHelper.ThrowModelError2209(null, attrDef.ObjType.Package.Name, this.Name, "ObjType " + attrDef.ObjType.Name + " -> AttrType " + attrType.Name);
 	            }
 	         }
 	         foreach (IRelAttrDef relAttrDef in relAttrDefs)
 	         {
 	            if ((object)relAttrDef.RelType.Package != this)
 	            {
-	               Errors.PackageReferenced(null, relAttrDef.RelType.Package.Name, this.Name, "RelType " + relAttrDef.RelType.Name + " -> AttrType " + attrType.Name);
+	               ExceptionHelper.ThrowModelError2209(null, relAttrDef.RelType.Package.Name, this.Name, "RelType " + relAttrDef.RelType.Name + " -> AttrType " + attrType.Name);
 	            }
 	         }
 	      }
@@ -237,7 +238,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 	         {
 	            if ((object)subtype.Package != this)
 	            {
-	               Errors.PackageReferenced(null, subtype.Package.Name, this.Name, "ObjType " + subtype.Name + " -> ObjType " + objType.Name);
+	               ExceptionHelper.ThrowModelError2209(null, subtype.Package.Name, this.Name, "ObjType " + subtype.Name + " -> ObjType " + objType.Name);
 	            }
 	         }
 	         // Both directions are checked, because another package's relation type may point
@@ -249,7 +250,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 	            {
 	               if ((object)relType.Package != this)
 	               {
-	                  Errors.PackageReferenced(null, relType.Package.Name, this.Name, "RelType " + relType.Name + " -> ObjType " + objType.Name);
+	                  ExceptionHelper.ThrowModelError2209(null, relType.Package.Name, this.Name, "RelType " + relType.Name + " -> ObjType " + objType.Name);
 	               }
 	            }
 	         }
@@ -296,7 +297,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 	         this.RemoveDependency(package);
 	      }
 	      ((IDatabaseRepository)this.repository).Database.PackageDelete(this.id);
-	      this.repository.OnPackageDeleted(this);
+	      this.repository.NotifyDeletePackage(this);
 	   }
 	   catch (IceNetRuntimeException)
 	   {
@@ -304,9 +305,9 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 	   }
 	   catch (DatabaseImplException ex)
 	   {
-	      Guard.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, delegate
+	      Guard.HandleErrorCode(ex, DatabaseImplErrorCode.PackageIdNotFound, delegate
 	      {
-	         Errors.ObjectNotFound(ex, ex.InternalErrorValues[0]);
+	         ExceptionHelper.ThrowModelError2200(ex, ex.InternalErrorValues[0]);
 	      });
 		Guard.ThrowDatabaseError(ex);
 	   }
@@ -323,7 +324,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 	public void AddDependency(IPackage pToPackage)
 	{
 		Guard.CheckNotNull("pToPackage", pToPackage);
-		this.Repository.CheckSameRepository(pToPackage);
+		this.Repository.CheckMatchingRepository(pToPackage);
 
 		Guard.CheckValid(this);
 
@@ -331,14 +332,14 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 		// indirectly, would form a cycle. For example, if B depends on A, then A -> B is refused.
 		if ((object)this == pToPackage || pToPackage.IsDependentOn(this, true))
 		{
-			Errors.CyclicDependency(null, this.name, pToPackage.Name);
+			ExceptionHelper.ThrowModelError2207(null, this.name, pToPackage.Name);
 		}
 
 		// This check runs on the cache before it is loaded, so a dependency that is stored but not
 		// yet cached is caught only by the database's DuplicateDependency error below.
 		if (this.dependencies.Contains(pToPackage))
 		{
-			Errors.DependencyExists(null, this.name, pToPackage.Name);
+			ExceptionHelper.ThrowModelError2206(null, this.name, pToPackage.Name);
 		}
 
 		try
@@ -356,32 +357,32 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 		}
 		catch (DatabaseImplException ex)
 		{
-			Guard.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, delegate
+			Guard.HandleErrorCode(ex, DatabaseImplErrorCode.PackageIdNotFound, delegate
 			{
-				Errors.ObjectNotFound(ex, ex.InternalErrorValues[0]);
+				ExceptionHelper.ThrowModelError2200(ex, ex.InternalErrorValues[0]);
 			});
-			Guard.HandleErrorCode(ex, DatabaseImplErrorCode.DuplicateDependency, delegate
+			Guard.HandleErrorCode(ex, DatabaseImplErrorCode.PackageDependencyAlreadyExists, delegate
 			{
-				Errors.DependencyExists(ex, this.name, pToPackage.Name);
+				ExceptionHelper.ThrowModelError2206(ex, this.name, pToPackage.Name);
 			});
 			Guard.ThrowDatabaseError(ex);
 		}
 		catch (Exception innerException)
 		{
-			throw Errors.Unexpected(innerException);
+			throw ExceptionHelper.CreateRuntimeError1000(innerException);
 		}
 	}
 
 	public void RemoveDependency(IPackage pToPackage)
 	{
 		Guard.CheckNotNull("pToPackage", pToPackage);
-		this.Repository.CheckSameRepository(pToPackage);
+		this.Repository.CheckMatchingRepository(pToPackage);
 
 		Guard.CheckValid(this);
 
-		// The dependency checker decides whether the link can go, for example whether types still
+		// The dependency validator decides whether the link can go, for example whether types still
 		// depend on it. That check runs before any change.
-		this.Repository.DependencyChecker.CheckRemoveDependency(this, pToPackage);
+		this.Repository.Dependencies.VerifyDependencyRemoval(this, pToPackage);
 
 		try
 		{
@@ -398,19 +399,19 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 		}
 		catch (DatabaseImplException ex)
 		{
-			Guard.HandleErrorCode(ex, DatabaseImplErrorCode.ObjectNotFound, delegate
+			Guard.HandleErrorCode(ex, DatabaseImplErrorCode.PackageIdNotFound, delegate
 			{
-				Errors.ObjectNotFound(ex, ex.InternalErrorValues[0]);
+				ExceptionHelper.ThrowModelError2200(ex, ex.InternalErrorValues[0]);
 			});
-			Guard.HandleErrorCode(ex, DatabaseImplErrorCode.DependencyNotFound, delegate
+			Guard.HandleErrorCode(ex, DatabaseImplErrorCode.PackageDependencyNotFound, delegate
 			{
-				Errors.DependencyNotFound(ex, this.name, pToPackage.Name);
+				ExceptionHelper.ThrowModelError2205(ex, this.name, pToPackage.Name);
 			});
 			Guard.ThrowDatabaseError(ex);
 		}
 		catch (Exception innerException)
 		{
-			throw Errors.Unexpected(innerException);
+			throw ExceptionHelper.CreateRuntimeError1000(innerException);
 		}
 	}
 
@@ -422,7 +423,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 	{
 		if (!this.dependenciesLoaded)
 		{
-			IPackage[] loaded = this.repository.GetPackageDependencies(this.id);
+			IPackage[] loaded = this.repository.GetRequiredPackages(this.id);
 			foreach (IPackage package in loaded)
 			{
 				if (!this.dependencies.Contains(package))
@@ -442,7 +443,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 	public bool IsDependentOn(IPackage pPackage, bool recursive)
 	{
 		Guard.CheckNotNull("pPackage", pPackage);
-		this.Repository.CheckSameRepository(pPackage);
+		this.Repository.CheckMatchingRepository(pPackage);
 
 	   IPackage[] dependencies = this.GetDependencies();
 	   bool dependent = dependencies.Contains(pPackage);
@@ -465,7 +466,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 	{
 		if (!this.dependentsLoaded)
 		{
-			IPackage[] loaded = this.repository.GetPackageDependents(this.id);
+			IPackage[] loaded = this.repository.GetDependentPackages(this.id);
 			foreach (IPackage package in loaded)
 			{
 				if (!this.dependents.Contains(package))
@@ -536,7 +537,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 		}
 		catch (Exception innerException)
 		{
-			throw Errors.Unexpected(innerException);
+			throw ExceptionHelper.CreateRuntimeError1000(innerException);
 		}
 		return array;
 	}
@@ -560,7 +561,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 		}
 		catch (Exception innerException)
 		{
-			throw Errors.Unexpected(innerException);
+			throw ExceptionHelper.CreateRuntimeError1000(innerException);
 		}
 		return array;
 	}
@@ -572,7 +573,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 	public IObject[] GetAnnotations(IObjType pObjType)
 	{
 		Guard.CheckNotNull("pObjType", pObjType);
-		Repository.CheckSameRepository(pObjType);
+		Repository.CheckMatchingRepository(pObjType);
 		IObject[] array = null;
 		try
 		{
@@ -590,7 +591,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
 		}
 		catch (Exception innerException)
 		{
-			throw Errors.Unexpected(innerException);
+			throw ExceptionHelper.CreateRuntimeError1000(innerException);
 		}
 		return array;
 	}
@@ -627,7 +628,7 @@ public class Package: DbObjectBase, IPackage, IAnnotationTarget
       }
    }
 
-   public DbRepository Repository {
+   public aqdjtv Repository {
       get {
          return repository;
       }

@@ -1,10 +1,11 @@
+using RaltaDor.IceNet.CoreImpl.Base;
+using RaltaDor.IceNet.Base.Basics;
 using System;
 using System.Collections.Generic;
 using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Runtime.Diagnostics;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core;
 
@@ -13,13 +14,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 	/// <summary>
 	/// Base class for teams.
 	/// </summary>
-	public abstract class PartyBase : PartyNavigableBase, ITeam, IParty
+	public abstract class PartyBase : DatabaseParty, ITeam, IParty
 	{
 		/// <summary>
 		/// Constructor.
 		/// </summary>
 		public PartyBase(
-            DatabaseRepository pRepository,
+            aqdjtv pRepository,
 			string	id,
 			string	name,
 			string	description,
@@ -50,13 +51,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				PartyRecord[] ta_oPartyInfo;
 				// Asks the repository for the parties whose role is Member of this team; only
 				// direct members are returned, not members of nested teams.
-				pRepository.PartyGetList(PartyRole.Member, this.Id, out ta_oPartyInfo);
+				Database.PartyGetList(PartyRole.Member, this.Id, out ta_oPartyInfo);
 				List<IParty> tslst_oRetVal
 					= new List<IParty>(ta_oPartyInfo.Length);
                 // Each record becomes a user or a team object, keeping the order the repository
                 // returned.
                 foreach (PartyRecord oPartyInfo in ta_oPartyInfo)
-                    tslst_oRetVal.Add(RepositoryBase.CreateUserOrTeam(oPartyInfo));
+                    tslst_oRetVal.Add(mRepository.NotifyLoadParty(oPartyInfo));
                 oRetVal = tslst_oRetVal.ToArray();
 			}
 			catch (IceNetRuntimeException)
@@ -69,11 +70,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			{
 				// Database errors are translated into the runtime's database exception rather than
 				// leaking the implementation type.
-				NRT.ThrowDBException(e);
+				CCheckImpl.LogAndThrow(e);
 			}
 			catch (Exception e)
 			{
-				throw CRT.NewException(e);
+				throw ExceptionHelper.CreateRuntimeError1000(e);
 			}
 			return oRetVal;
 		}
@@ -83,28 +84,28 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// </summary>
 		public void AddMember(IParty pParty)
 		{
-			NRT.ThrowOnNullArg("pParty", pParty);
-			RepositoryBase.CheckIsValidType(pParty);
+			CCheckImpl.CheckParamNotNull("pParty", pParty);
+			mRepository.CheckMatchingRepository(pParty);
 			// The fixed "Everyone" team cannot be given members explicitly; the check runs before
 			// logging, so a rejected attempt is not logged.
 			if (this.Name == "Everyone")
-				CRT.ThrowCannotModifyFixedItem(null, pParty.Name, "Everyone");
-            cLog.Info("SEC-1105: User [Name={0}] is adding {1} [Name={2}] as a member to {3} [Name={4}].",
-                pRepository.UpdateContext.UserName, ((PartyNavigableBase)pParty).objtype, pParty.Name,
-                objtype, Name);
+				ExceptionHelper.ThrowDatabaseError4307(null, pParty.Name, "Everyone");
+            SecurityUtils.LogInfoFormat("SEC-1105: User [Name={0}] is adding {1} [Name={2}] as a member to {3} [Name={4}].",
+                mRepository.UpdateContext.UserName, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name,
+                EnglishObjectType, Name);
 			try
 			{
                 // Collects member ids of this team, including those reached through nested teams
                 // per the comment below, so cycles can be rejected before touching the database.
-                List<string> ids = Services.GetMemberIds(pRepository, this.Id);
+                List<string> ids = DbHelper.GetTransitiveMembers(this).ConvertAll(p => p.Id);
                 // This will be true if pParty is a user that is a member directly or indirectly through
                 // other teams:
                 if (this.Id == pParty.Id || ids.FindIndex(delegate(string id) { return id == pParty.Id; }) >= 0)
-                    CRT.ThrowCircularTeamMembership(null, pParty.Name, this.Name);
+                    ExceptionHelper.ThrowDatabaseError4306(null, pParty.Name, this.Name);
 
 				// Reached only when the party is neither this team nor already contained in it;
 				// the database still reports duplicates and cycles, which the handler maps below.
-				pRepository.PartyInclude(this.Id, pParty.Id);
+				Database.PartyInclude(this.Id, pParty.Id);
 			}
 			catch (IceNetRuntimeException)
 			{
@@ -116,14 +117,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				DatabaseImplException e2 = e;
 				// Each ResolveDBException maps one database error code to a specific runtime
 				// error; if none matches, the generic database exception is thrown last.
-				NRT.ResolveDBException(e, DatabaseImplErrorCode.ParentNotFound, delegate { CRT.ThrowObjectNotFound(e2, e2.InternalErrorValues[0]); });
-				NRT.ResolveDBException(e, DatabaseImplErrorCode.EntryExists, delegate { CRT.ThrowAlreadyMember(e2, pParty.Name, this.Name); });
-				NRT.ResolveDBException(e, DatabaseImplErrorCode.CircularReference, delegate { CRT.ThrowRuleViolationAddMember(e2, pParty.Name, this.Name); });
-				NRT.ThrowDBException(e);
+				CCheckImpl.CheckException(e, DatabaseImplErrorCode.PartyIdNotFound, delegate { ExceptionHelper.ThrowDatabaseError4300(e2, e2.InternalErrorValues[0]); });
+				CCheckImpl.CheckException(e, DatabaseImplErrorCode.PartyMembershipAlreadyExists, delegate { ExceptionHelper.ThrowDatabaseError4305(e2, pParty.Name, this.Name); });
+				CCheckImpl.CheckException(e, DatabaseImplErrorCode.PartyMembershipCycle, delegate { ExceptionHelper.ThrowDatabaseError4306(e2, pParty.Name, this.Name); });
+				CCheckImpl.LogAndThrow(e);
 			}
 			catch (Exception e)
 			{
-				throw CRT.NewException(e);
+				throw ExceptionHelper.CreateRuntimeError1000(e);
 			}
 		}
 
@@ -132,19 +133,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// </summary>
 		public void RemoveMember(IParty pParty)
 		{
-			NRT.ThrowOnNullArg("pParty", pParty);
-			RepositoryBase.CheckIsValidType(pParty);
+			CCheckImpl.CheckParamNotNull("pParty", pParty);
+			mRepository.CheckMatchingRepository(pParty);
 			// The built-in Administrator user may never leave the Administrators team, and
 			// Everyone's membership is fixed entirely.
 			if (this.Name == "Administrators" && pParty.Name == "Administrator")
-				CRT.ThrowCannotModifyFixedItem(null, pParty.Name, this.Name);
+				ExceptionHelper.ThrowDatabaseError4307(null, pParty.Name, this.Name);
 			if (this.Name == "Everyone")
-				CRT.ThrowCannotModifyFixedItem(null, pParty.Name, "Everyone");
-            cLog.Info("SEC-1106: User [Name={0}] is removing {1} [Name={2}] as a member from {3} [Name={4}].",
-                pRepository.UpdateContext.UserName, ((PartyNavigableBase)pParty).objtype, pParty.Name,
-                objtype, Name);			try
+				ExceptionHelper.ThrowDatabaseError4307(null, pParty.Name, "Everyone");
+            SecurityUtils.LogInfoFormat("SEC-1106: User [Name={0}] is removing {1} [Name={2}] as a member from {3} [Name={4}].",
+                mRepository.UpdateContext.UserName, ((DatabaseParty)pParty).EnglishObjectType, pParty.Name,
+                EnglishObjectType, Name);			try
 			{
-				pRepository.PartyRemove(this.Id, pParty.Id);
+				Database.PartyRemove(this.Id, pParty.Id);
 			}
 			catch (IceNetRuntimeException)
 			{
@@ -154,12 +155,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			{
 				// A rule violation from the database is reported as a refused removal naming both
 				// parties; any other code falls through to the generic database error.
-				NRT.ResolveDBException(e, DatabaseImplErrorCode.RuleViolation, delegate { CRT.ThrowRuleViolationRemoveMember(e, pParty.Name, this.Name); });
-				NRT.ThrowDBException(e);
+				CCheckImpl.CheckException(e, DatabaseImplErrorCode.PartyOnlyUsersInEveryone, delegate { ExceptionHelper.ThrowDatabaseError4307(e, pParty.Name, this.Name); });
+				CCheckImpl.LogAndThrow(e);
 			}
 			catch (Exception e)
 			{
-				throw CRT.NewException(e);
+				throw ExceptionHelper.CreateRuntimeError1000(e);
 			}
 		}
 
@@ -169,15 +170,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// </summary>
 		public bool HasMember(IParty pParty)
 		{
-			NRT.ThrowOnNullArg("pParty", pParty);
-			RepositoryBase.CheckIsValidType(pParty);
+			CCheckImpl.CheckParamNotNull("pParty", pParty);
+			mRepository.CheckMatchingRepository(pParty);
 			bool pvRetVal = false;
 			try
 			{
 				PartyRecord[] ta_oPartyInfo;
 				// Only direct members are checked; a party belonging through a nested team yields
 				// false.
-				pRepository.PartyGetList(PartyRole.Member, this.Id, out ta_oPartyInfo);
+				Database.PartyGetList(PartyRole.Member, this.Id, out ta_oPartyInfo);
 				pvRetVal = Array.FindIndex(ta_oPartyInfo,
 					delegate(PartyRecord oItem) { return oItem.Id == pParty.Id; } ) >= 0;
 			}
@@ -187,11 +188,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException e)
 			{
-				NRT.ThrowDBException(e);
+				CCheckImpl.LogAndThrow(e);
 			}
 			catch (Exception e)
 			{
-				throw CRT.NewException(e);
+				throw ExceptionHelper.CreateRuntimeError1000(e);
 			}
 			return pvRetVal;
 		}

@@ -5,13 +5,23 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.SqlBridge;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl.Utils;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
     [System.Diagnostics.DebuggerDisplay("Name:[{Name}], Id:[{Id}]")]
     public class RelType
-        : ModelObject, IRelType, IAnnotationTarget
+        : aqdjtn, IRelType, IAnnotationTarget
     {
+        RelationshipStorageType aqdjtn.rcgyxs => RelationshipStorageType;
+        bool aqdjtn.rcgyxt { get => IsExtended; set => IsExtended = value; }
+        void aqdjtn.ywyqgx() => ReleaseMemberDataSetIsInvalid();
+        aqdjtq aqdjtn.ywyqgy(RelRecord sRecord) => _CreateRelationship(sRecord);
+        void aqdjtn.ywyqgz(aqdjtl pAttrDef) => _RemoveAttrDef(pAttrDef);
+        IDatabase aqdjtn.rcgyxu => Database;
+        aqdjtv aqdjtn.rcgyxv => mRepository;
+        aqdjtq[] aqdjtn.ywyqhb(aqdjtp pObject, RelArcRecord[] aRecords) => _CreateRelationships(pObject, aRecords);
+        IRelationship[] aqdjtn.ywyqhc(aqdjtp pObject, RelDirection direction) => _GetRelationships(pObject, direction);
         internal delegate void Callback<A, B>(A a, B b);
 
         // records
@@ -30,13 +40,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         private bool                        mIsAttrDefsValid = false;
 
         public string                       PackId;
-        public DatabaseRepository           mRepository;
+        public aqdjtv           mRepository;
         private List<IRelAttrDef>           mAttrDefs = new List<IRelAttrDef>();
 
         // special properties
         private bool mIsExtended;
 
-        public RelType(DatabaseRepository pRepository, string packId, string id, string name, string displayName,
+        public RelType(aqdjtv pRepository, string packId, string id, string name, string displayName,
                        string descr, string descrFrom, string descrTo, Cardinality cardFrom, Cardinality cardTo,
                        bool isOrderedFrom, bool isOrderedTo, bool isExtended)
         {
@@ -109,12 +119,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public void MoveToPackage(IPackage pPackage)
         {
             CheckUtils.CheckParamNotNull("pPackage", pPackage);
-            Repository.ForceLocalRepository(pPackage);
+            Repository.CheckMatchingRepository(pPackage);
             CheckUtils.CheckModelEntityOpenForEdit(this.Package);
             CheckUtils.CheckModelEntityOpenForEdit(pPackage);
             // All checks run before the database move. PackId is updated only after the move
             // succeeds.
-            Repository.mModelChecker.CheckModelEntityMoveToRepository(this, pPackage);
+            Repository.Dependencies.VerifyRelTypeMove(this, pPackage);
 
             try
             {
@@ -129,13 +139,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException ex)
             {
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND9902_NOT_FOUND, delegate() { RepoUtils.ThrowRelTypeDeprecated(ex, ex.InternalErrorValues[0]); });
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND0010_MODEL_ENTITY_NOT_IN_TARGET_PACKAGE, delegate() { RepoUtils.ThrowEntityNotInTargetPackage(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.PackageIdNotFound, delegate() { ExceptionHelper.ThrowModelError2200(ex, ex.InternalErrorValues[0]); });
                 CheckUtils.ConvertDatabaseImplException(ex);
             }
             catch (Exception ex)
             {
-                throw RepoUtils.ConvertDotNetException(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
         }
 
@@ -150,19 +160,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // report the type as deprecated.
                 foreach (IObjType ot in GetRelatedTypes(Direction.DIRECTION_OUT))
                 {
-                    ArcType arc = new ArcType(this, Direction.DIRECTION_OUT);
-                    ((ObjTypeImpl)ot)._RemoveArcType(arc);
+                    aqdjth arc = new StructDirectedRelType(this, Direction.DIRECTION_OUT);
+                    ((aqdjtm)ot).kvktya(arc);
                 }
                 foreach (IObjType ot in GetRelatedTypes(Direction.DIRECTION_IN))
                 {
-                    ArcType arc = new ArcType(this, Direction.DIRECTION_IN);
-                    ((ObjTypeImpl)ot)._RemoveArcType(arc);
+                    aqdjth arc = new StructDirectedRelType(this, Direction.DIRECTION_IN);
+                    ((aqdjtm)ot).kvktya(arc);
                 }
 
                 // The type is dropped from the repository before the annotations and attribute
                 // definitions are read. Those reads still work because they go through RelTypeId
                 // and the database, not the repository lookup.
-                this.mRepository._RemoveRelType(this);
+                this.mRepository.NotifyDeleteRelType(this);
 
                 // remove annotations of the reltype
                 foreach (IObject obj in GetAnnotations())
@@ -193,12 +203,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException ex)
             {
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND9902_NOT_FOUND, delegate() { RepoUtils.ThrowRelTypeDeprecated(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
                 CheckUtils.ConvertDatabaseImplException(ex);
             }
             catch (Exception ex)
             {
-                throw RepoUtils.ConvertDotNetException(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
         }
 
@@ -266,7 +276,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 {
                     // A missing row is reported as a deprecated relation type rather than as an
                     // empty result.
-                    RepoUtils.ThrowRelTypeDeprecated(null, this.RelTypeId);
+                    ExceptionHelper.ThrowModelError2500(null, this.RelTypeId);
                 }
 
                 List<IObjType> relatedTypes = new List<IObjType>();
@@ -293,22 +303,22 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (Exception ex)
             {
-                throw RepoUtils.ConvertDotNetException(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
         }
 
         public void AddObjType(IObjType pObjType, Direction direction)
         {
             CheckUtils.CheckParamNotNull("pObjType", pObjType);
-            Repository.ForceLocalRepository(pObjType);
+            Repository.CheckMatchingRepository(pObjType);
             CheckUtils.CheckModelEntityOpenForEdit(this.Package);
-            Repository.mModelChecker.CheckObjTypeAllowedForRelType(this, pObjType);
+            Repository.Dependencies.VerifyRelatedType(this, pObjType);
 
             // Annotation types and their subtypes can never be targets of a relation type. This is
             // rejected before any database call.
             if (ModelUtils.IsSubtypeOf(pObjType, this.mRepository.GetObjTypeByName("Core.Annotation")))
             {
-                RepoUtils.ThrowArcTypeTargetNotAllowed(null, pObjType.Name);
+                ExceptionHelper.ThrowModelError3304(null, pObjType.Name);
             }
 
             try
@@ -317,8 +327,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // cache only if that call succeeds.
                 Database.RelTypeCreateRole(this.RelTypeId, direction, pObjType.Id);
 
-                ArcType arc = new ArcType(this, direction);
-                ((ObjTypeImpl)pObjType)._AddArcType(arc);
+                aqdjth arc = new StructDirectedRelType(this, direction);
+                ((aqdjtm)pObjType).kvktxz(arc);
             }
             catch (IceNetRuntimeException)
             {
@@ -326,21 +336,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException ex)
             {
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND9902_NOT_FOUND, delegate() { RepoUtils.ThrowRelTypeDeprecated(ex, ex.InternalErrorValues[0]); });
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND9901_RESTRICT_VIOLATION, delegate() { RepoUtils.ThrowRestrictViolation(ex, ex.InternalErrorValues[0]); });
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND0104_ARCTYPE_EXISTS, delegate() { RepoUtils.ThrowArcTypeExists(ex, this.mName, pObjType.Name, direction); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeRelatedObjTypeAlreadyExists, delegate() { ExceptionHelper.ThrowModelError2508(ex, this.mName, pObjType.Name, direction); });
                 CheckUtils.ConvertDatabaseImplException(ex);
             }
             catch (Exception ex)
             {
-                throw RepoUtils.ConvertDotNetException(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
         }
 
         /// <summary>
         /// Fuegt pObjType und seine Subtypen der uebergebenen Liste von ObjTypen hinzu.
         /// </summary>
-        private void recursiveAddObjType(IObjType pObjType, OrderedSet<IObjType> pObjTypes)
+        private void recursiveAddObjType(IObjType pObjType, UniqueSet<IObjType> pObjTypes)
         {
             if (!pObjTypes.Contains(pObjType))
             {
@@ -356,7 +365,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public void RemoveObjType(IObjType pObjType, Direction direction)
         {
             CheckUtils.CheckParamNotNull("pObjType", pObjType);
-            Repository.ForceLocalRepository(pObjType);
+            Repository.CheckMatchingRepository(pObjType);
             CheckUtils.CheckModelEntityOpenForEdit(this.Package);
 
             try
@@ -366,7 +375,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // on for removal. For example, with related types A and B, where C is a subtype of
                 // both and D is a subtype of A only, removing A sends A and D but keeps C.
                 IObjType[]  relatedObjTypes = GetRelatedTypes(direction);
-                OrderedSet<IObjType>  relatedObjTypesWithSubtypes = new OrderedSet<IObjType>();
+                UniqueSet<IObjType>  relatedObjTypesWithSubtypes = new UniqueSet<IObjType>();
                 foreach (IObjType objType in relatedObjTypes)
                 {
                     recursiveAddObjType(objType, relatedObjTypesWithSubtypes);
@@ -383,7 +392,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         objTypesToKeep.Add(objType);
                     }
                 }
-                OrderedSet<IObjType>  objTypesToKeepWithSubtypes = new OrderedSet<IObjType>();
+                UniqueSet<IObjType>  objTypesToKeepWithSubtypes = new UniqueSet<IObjType>();
                 foreach (IObjType objType in objTypesToKeep)
                 {
                     recursiveAddObjType(objType, objTypesToKeepWithSubtypes);
@@ -409,8 +418,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                                            remTypeIdsArr);
 
                 // The in-memory arc is removed only after the database delete succeeds.
-                ArcType arc = new ArcType(this, direction);
-                ((ObjTypeImpl)pObjType)._RemoveArcType(arc);
+                aqdjth arc = new StructDirectedRelType(this, direction);
+                ((aqdjtm)pObjType).kvktya(arc);
             }
             catch (IceNetRuntimeException)
             {
@@ -418,14 +427,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException ex)
             {
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND9902_NOT_FOUND, delegate() { RepoUtils.ThrowRelTypeDeprecated(ex, ex.InternalErrorValues[0]); });
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND9901_RESTRICT_VIOLATION, delegate() { RepoUtils.ThrowRestrictViolation(ex, ex.InternalErrorValues[0]); });
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND0011_ARCTYPE_NOT_FOUND, delegate() { RepoUtils.ThrowArcTypeNotFound(ex, this.mName, pObjType.Name, direction); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeRelatedObjTypeNotFound, delegate() { ExceptionHelper.ThrowModelError2509(ex, this.mName, pObjType.Name, direction); });
                 CheckUtils.ConvertDatabaseImplException(ex);
             }
             catch (Exception ex)
             {
-                throw RepoUtils.ConvertDotNetException(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
         }
 
@@ -435,13 +443,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CheckUtils.CheckParamString("displayName", displayName, true);
             CheckUtils.CheckParamString("description", description, false);
             CheckUtils.CheckParamNotNull("pAttrType", pAttrType);
-            Repository.ForceLocalRepository(pAttrType);
+            Repository.CheckMatchingRepository(pAttrType);
             CheckUtils.CheckRepositoryEqualParamRepository("name", name);
             CheckUtils.CheckRepositoryEqualParamRepository("displayName", displayName);
             CheckUtils.CheckRepositoryEqualParamRepository("description", description);
             CheckUtils.CheckModelEntityName("name", name);
             CheckUtils.CheckModelEntityOpenForEdit(this.Package);
-            Repository.mModelChecker.CheckAttrTypeAllowedForRelType(this, pAttrType);
+            Repository.Dependencies.VerifyRelTypeAttrType(this, pAttrType);
 
             try
             {
@@ -449,9 +457,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 string relAttrDefId = "";
                 // The definition is always created with DIRECT storage, not indexed, and with -1
                 // passed as the position.
-                Database.RelTypeCreateAttrDef(this.RelTypeId, pAttrType.Id, name, displayName, description, AttrStorageType.DIRECT, false, -1, out relAttrDefId);
+                Database.RelTypeCreateAttrDef(this.RelTypeId, pAttrType.Id, name, displayName, description, AttrStorageType.Standard, false, -1, out relAttrDefId);
 
-                result = new RelAttrDef(relAttrDefId, name, displayName, description, AttrStorageType.DIRECT, false, this, pAttrType);
+                result = new aqdjsc(relAttrDefId, name, displayName, description, AttrStorageType.Standard, false, this, pAttrType);
                 // The new definition is appended to the cache even before the first load.
                 // GetAttrDefs later skips it by id.
                 mAttrDefs.Add(result);
@@ -470,9 +478,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException ex)
             {
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND9902_NOT_FOUND, delegate() { RepoUtils.ThrowRelTypeDeprecated(ex, ex.InternalErrorValues[0]); });
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND0101_INVALID_MODEL_ENTITY_NAME, delegate() { RepoUtils.ThrowInvalidModelEntityName(ex, ex.InternalErrorValues[0]); });
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND3002_DUPLICATE_KEY, delegate() { RepoUtils.ThrowAttrDefNameExists(ex, this.mName, name); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelAttrDefAlreadyExists, delegate() { ExceptionHelper.ThrowModelError2505(ex, this.mName, name); });
                 CheckUtils.ConvertDatabaseImplException(ex);
                 // This rethrow is reached only if ConvertDatabaseImplException returned without
                 // throwing. It keeps the compiler from requiring a return value.
@@ -480,7 +487,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (Exception ex)
             {
-                throw RepoUtils.ConvertDotNetException(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
         }
 
@@ -491,7 +498,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             IRelAttrDef result;
             if (!TryGetAttrDefByName(name, out result))
             {
-                RepoUtils.ThrowAttrDefNotFound(null, mName, name);
+                ExceptionHelper.ThrowModelError2506(null, mName, name);
             }
             return result;
         }
@@ -535,7 +542,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         }
                         if (isInOpAdd == false)
                         {
-                            IRelAttrDef result = new RelAttrDef(sRecord.Id, sRecord.Name, sRecord.DisplayName, sRecord.Description, sRecord.StorageType, sRecord.IsIndexed, this, mRepository._GetAttrTypeById(sRecord.AttrType));
+                            IRelAttrDef result = new aqdjsc(sRecord.Id, sRecord.Name, sRecord.DisplayName, sRecord.Description, sRecord.StorageType, sRecord.IsIndexed, this, mRepository.GetAttrTypeById(sRecord.AttrType.Id));
                             mAttrDefs.Add(result);
                         }
                     }
@@ -556,7 +563,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (Exception ex)
             {
-                throw RepoUtils.ConvertDotNetException(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
         }
 
@@ -581,7 +588,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public void SetAttrDefIndex(IRelAttrDef pAttrDef, int index)
         {
             CheckUtils.CheckModelEntityOpenForEdit(this.Package);
-            Repository.ForceLocalRepository(pAttrDef);
+            Repository.CheckMatchingRepository(pAttrDef);
 
             try
             {
@@ -593,13 +600,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 if (!mAttrDefs.Contains(pAttrDef))
                 {
-                    RepoUtils.ThrowAttrDefNotInRelType(null, mName, pAttrDef.RelType.Name, pAttrDef.Name);
+                    ExceptionHelper.ThrowModelError2515(null, mName, pAttrDef.RelType.Name, pAttrDef.Name);
                 }
                 // The valid index range is 0 to Count-1. For example, with three definitions,
                 // indexes 0, 1 and 2 are accepted.
                 if (index < 0 || index >= mAttrDefs.Count)
                 {
-                    RepoUtils.ThrowModelEntityIndexOutOfRange(null, mName, 0, mAttrDefs.Count - 1);
+                    ExceptionHelper.ThrowModelError2513(null, mName, 0, mAttrDefs.Count - 1);
                 }
 
                 // The definition is moved by removing it and reinserting it at the index. For
@@ -618,13 +625,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException ex)
             {
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND9902_NOT_FOUND, delegate() { RepoUtils.ThrowRelTypeDeprecated(ex, ex.InternalErrorValues[0]); });
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND0013_INDEX_OUT_OF_RANGE, delegate() { RepoUtils.ThrowAttrDefPosIndexOutOfRange(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
                 CheckUtils.ConvertDatabaseImplException(ex);
             }
             catch (Exception ex)
             {
-                throw RepoUtils.ConvertDotNetException(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
         }
 
@@ -632,7 +638,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             CheckUtils.CheckParamNotNull("aAttrDefs", aAttrDefs);
             Array.ForEach(aAttrDefs, delegate (IRelAttrDef attrDef) { CheckUtils.CheckParamNotNull("aAttrDefs[i]", attrDef); });
-            Array.ForEach(aAttrDefs, delegate (IRelAttrDef attrDef) { Repository.ForceLocalRepository(attrDef); });
+            Array.ForEach(aAttrDefs, delegate (IRelAttrDef attrDef) { Repository.CheckMatchingRepository(attrDef); });
             CheckUtils.CheckModelEntityOpenForEdit(this.Package);
 
             try
@@ -644,13 +650,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // pass both checks.
                 if (aAttrDefs.Length != mAttrDefs.Count)
                 {
-                    RepoUtils.ThrowArrayOfModelEntityLengthMismatch(null, mName, aAttrDefs.Length, mAttrDefs.Count);
+                    ExceptionHelper.ThrowModelError2514(null, mName, aAttrDefs.Length, mAttrDefs.Count);
                 }
                 foreach (IRelAttrDef attrDef in aAttrDefs)
                 {
                     if (!mAttrDefs.Contains(attrDef))
                     {
-                        RepoUtils.ThrowAttrDefNotInRelType(null, mName, attrDef.RelType.Name, attrDef.Name);
+                        ExceptionHelper.ThrowModelError2515(null, mName, attrDef.RelType.Name, attrDef.Name);
                     }
                 }
 
@@ -671,13 +677,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException ex)
             {
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND9902_NOT_FOUND, delegate() { RepoUtils.ThrowRelTypeDeprecated(ex, ex.InternalErrorValues[0]); });
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND0013_INDEX_OUT_OF_RANGE, delegate() { RepoUtils.ThrowAttrDefPosIndexOutOfRange(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
                 CheckUtils.ConvertDatabaseImplException(ex);
             }
             catch (Exception ex)
             {
-                throw RepoUtils.ConvertDotNetException(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
         }
 
@@ -686,8 +691,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CheckUtils.CheckParamNotNull("pObjFrom", pObjFrom);
             CheckUtils.CheckParamNotNull("pObjTo", pObjTo);
             CheckUtils.CheckParamString("description", description, false);
-            Repository.ForceLocalRepository(pObjFrom);
-            Repository.ForceLocalRepository(pObjTo);
+            Repository.CheckMatchingRepository(pObjFrom);
+            Repository.CheckMatchingRepository(pObjTo);
             CheckUtils.CheckRepositoryEqualParamRepository("description", description);
 
             try
@@ -697,11 +702,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // reported ahead of a cardinality clash.
                 if (!pObjFrom.ObjType.GetRelTypes(RelDirection.RELDIR_OUT, true).Contains(this))
                 {
-                    RepoUtils.ThrowObjFromIsInInvalidDirection(null, mName, pObjFrom.Id, pObjFrom.ObjType.Name);
+                    ExceptionHelper.ThrowModelError2510From(null, mName, pObjFrom.Id, pObjFrom.ObjType.Name);
                 }
                 if (!pObjTo.ObjType.GetRelTypes(RelDirection.RELDIR_IN, true).Contains(this))
                 {
-                    RepoUtils.ThrowObjToIsInInvalidDirection(null, mName, pObjTo.Id, pObjTo.ObjType.Name);
+                    ExceptionHelper.ThrowModelError2510To(null, mName, pObjTo.Id, pObjTo.ObjType.Name);
                 }
 
                 // If CardinalityFrom allows at most one source per target (zero-to-one, one, or
@@ -713,7 +718,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 {
                     if (pObjTo.GetRelationships(this, RelDirection.RELDIR_IN).Length > 0)
                     {
-                        RepoUtils.ThrowChildRelAlreadyExists(null, mName, pObjTo.Id, pObjTo.ObjType.Name);
+                        ExceptionHelper.ThrowModelError2511To(null, mName, pObjTo.Id, pObjTo.ObjType.Name);
                     }
                 }
                 // The mirror rule applies here: if CardinalityTo allows at most one target per
@@ -724,7 +729,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 {
                     if (pObjFrom.GetRelationships(this, RelDirection.RELDIR_OUT).Length > 0)
                     {
-                        RepoUtils.ThrowParentRelAlreadyExists(null, mName, pObjFrom.Id, pObjFrom.ObjType.Name);
+                        ExceptionHelper.ThrowModelError2511From(null, mName, pObjFrom.Id, pObjFrom.ObjType.Name);
                     }
                 }
 
@@ -750,7 +755,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // caller gets the repository's cached instance.
                 IRelationship relationship = Repository.GetRelationship(relId);
 
-                DclLog.Info("DCL-1000: Relationship [ID={0}] of type [Name={1}] created " +
+                qwqhkg.jmevbd("DCL-1000: Relationship [ID={0}] of type [Name={1}] created " +
                             "from object [ID={2}, Name={3}] of type [Name={4}] " +
                             "to object [ID={5}, Name={6}] of type [Name={7}] " +
                             "by user [Name={8}].",
@@ -764,42 +769,41 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException ex)
             {
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND9902_NOT_FOUND, delegate() { RepoUtils.ThrowRelTypeDeprecated(ex, ex.InternalErrorValues[0]); });
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND0201_CARDINALITY_VIOLATION, delegate() { RepoUtils.ThrowCardinalityViolation(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
                 CheckUtils.ConvertDatabaseImplException(ex);
                 throw;
             }
             catch (Exception ex)
             {
-                throw RepoUtils.ConvertDotNetException(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
         }
 
-        public RelationshipImpl _CreateRelationship(RelRecord sRecord)
+        public aqdjtq _CreateRelationship(RelRecord sRecord)
         {
-            ObjectImpl objFrom = (ObjectImpl)mRepository.GetObject(sRecord.ObjIdFrom);
-            ObjectImpl objTo = (ObjectImpl)mRepository.GetObject(sRecord.ObjIdTo);
-            RelationshipImpl relationship = new DatabaseRelationship(this, objFrom, objTo, sRecord.RelId, sRecord.Description,
+            aqdjtp objFrom = (aqdjtp)mRepository.GetObject(sRecord.ObjIdFrom);
+            aqdjtp objTo = (aqdjtp)mRepository.GetObject(sRecord.ObjIdTo);
+            aqdjtq relationship = new aqdjso(this, objFrom, objTo, sRecord.RelId, sRecord.Description,
                                                                      sRecord.CreatedBy, sRecord.CreatedOn,
                                                                      sRecord.ChangedBy, sRecord.ChangedOn);
             // The new relationship is stored in the repository cache under its id, replacing any
             // earlier entry for that id.
-            mRepository.mRelationships[sRecord.RelId] = relationship;
+            mRepository.m_buffRelationship[sRecord.RelId] = relationship;
             return relationship;
         }
 
-        public RelationshipImpl[] _CreateRelationships(ObjectImpl pObject, RelArcRecord[] aRecords)
+        public aqdjtq[] _CreateRelationships(aqdjtp pObject, RelArcRecord[] aRecords)
         {
-            List<RelationshipImpl> result = new List<RelationshipImpl>();
+            List<aqdjtq> result = new List<aqdjtq>();
             foreach (RelArcRecord sRecord in aRecords)
             {
                 // Records of other relation types are ignored. Relationships already cached are
                 // reused, so the same id always gives the same instance.
                 if (sRecord.RelTypeId == this.RelTypeId)
                 {
-                    if (mRepository.mRelationships.ContainsKey(sRecord.RelId))
+                    if (mRepository.m_buffRelationship.ContainsKey(sRecord.RelId))
                     {
-                        result.Add(mRepository.mRelationships[sRecord.RelId]);
+                        result.Add(mRepository.m_buffRelationship[sRecord.RelId]);
                     }
                     else
                     {
@@ -817,12 +821,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         sObjRecord.ChangedOn = sRecord.ObjChangedOn;
                         sObjRecord.LockedBy = sRecord.ObjLockedBy;
                         sObjRecord.LockedOn = sRecord.ObjLockedOn;
-                        ObjectImpl relatedObject = (ObjectImpl)mRepository.GetObject(sObjRecord);
-                        ObjectImpl objFrom;
-                        ObjectImpl objTo;
-                        // DIRECTION_OUT means pObject is the source, and any other direction makes
+                        aqdjtp relatedObject = (aqdjtp)mRepository.GetObject(sObjRecord);
+                        aqdjtp objFrom;
+                        aqdjtp objTo;
+                        // RelDirection.Out means pObject is the source, and any other direction makes
                         // it the target.
-                        if (sRecord.Direction == Direction.DIRECTION_OUT)
+                        if (sRecord.Direction == RelDirection.Out)
                         {
                             objFrom = pObject;
                             objTo = relatedObject;
@@ -832,10 +836,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                             objFrom = relatedObject;
                             objTo = pObject;
                         }
-                        RelationshipImpl item = new DatabaseRelationship(this, objFrom, objTo, sRecord.RelId, sRecord.RelDescription,
+                        aqdjtq item = new aqdjso(this, objFrom, objTo, sRecord.RelId, sRecord.RelDescription,
                                                                          sRecord.CreatedBy, sRecord.CreatedOn,
                                                                          sRecord.ChangedBy, sRecord.ChangedOn);
-                        mRepository.mRelationships[sRecord.RelId] = item;
+                        mRepository.m_buffRelationship[sRecord.RelId] = item;
                         result.Add(item);
                     }
                 }
@@ -843,7 +847,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             return result.ToArray();
         }
 
-        public RelationshipImpl[] _GetRelationships(ObjectImpl pObject, RelDirection direction)
+        public aqdjtq[] _GetRelationships(aqdjtp pObject, RelDirection direction)
         {
             RelArcRecord[] aRecords = null;
             // Extended types always use the extended query. Otherwise the storage type reported by
@@ -860,7 +864,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 }
                 else
                 {
-                    Repository.mDbShortcutter.ObjectGetRels(Repository, pObject, this, direction, out aRecords);
+                    Repository.SqlBridge.GetRelArcs(Repository, pObject, this, direction, out aRecords);
                 }
             }
             return _CreateRelationships(pObject, aRecords);
@@ -877,7 +881,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CheckUtils.CheckParamString("descriptionFrom", descriptionFrom, false);
             CheckUtils.CheckParamString("descriptionTo", descriptionTo, false);
             CheckUtils.CheckParamMaxLength("name", newName, ModelUtils.MaxNameLength);
-            CheckUtils.CheckParamMaxLength("displayName", displayName, ModelUtils.MaxDisplayNameLength);
+            CheckUtils.CheckParamMaxLength("displayName", displayName, ModelUtils.MaxNameLength);
             CheckUtils.CheckParamMaxLength("description", description, ModelUtils.MaxDescriptionLength);
             CheckUtils.CheckParamMaxLength("descriptionFrom", descriptionFrom, ModelUtils.MaxDescriptionLength);
             CheckUtils.CheckParamMaxLength("descriptionTo", descriptionTo, ModelUtils.MaxDescriptionLength);
@@ -896,10 +900,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                                        cardFrom, cardTo, isOrderedFrom, isOrderedTo, isExtended);
 
                 // The rename is registered with the repository before mName is overwritten,
-                // because _RenameRelType receives the old name as a separate argument.
+                // because NotifyRenameRelType receives the old name as a separate argument.
                 if (newName != mName)
                 {
-                    mRepository._RenameRelType(this, mName, newName);
+                    mRepository.NotifyRenameRelType(this, mName, newName);
                 }
                 // An extended switch only runs when the flag really changes. Turning it off first
                 // clears the indexed flag on every attribute definition, then calls the switch.
@@ -936,15 +940,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException ex)
             {
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND9902_NOT_FOUND, delegate() { RepoUtils.ThrowRelTypeDeprecated(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
                 // A duplicate name is reported with newName, because the database error does not
                 // carry it in a form used here.
-                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ND0002_EXISTING_NAME, delegate() { RepoUtils.ThrowExistingModelEntityName(ex, newName); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeAlreadyExists, delegate() { ExceptionHelper.ThrowModelError2502(ex, newName); });
                 CheckUtils.ConvertDatabaseImplException(ex);
             }
             catch (Exception ex)
             {
-                throw RepoUtils.ConvertDotNetException(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
         }
 
@@ -970,7 +974,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (Exception ex)
             {
-                throw RepoUtils.ConvertDotNetException(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
 
             // This returns null only if ConvertDatabaseImplException returns without throwing.
@@ -980,7 +984,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public IObject[] GetAnnotations(IObjType pObjType)
         {
             CheckUtils.CheckParamNotNull("pObjType", pObjType);
-            Repository.ForceLocalRepository(pObjType);
+            Repository.CheckMatchingRepository(pObjType);
 
             IObject[] sRecords = null;
             try
@@ -999,7 +1003,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (Exception ex)
             {
-                throw RepoUtils.ConvertDotNetException(ex);
+                throw ExceptionHelper.CreateRuntimeError1000(ex);
             }
 
             return sRecords;
@@ -1036,7 +1040,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             // The storage type is looked up by the current Name, so a rename changes which entry
             // is consulted.
-            get { return Repository.mDbShortcutter.GetRelationshipStorageType(Name); }
+            get { return Repository.SqlBridge.GetRelationshipStorageType(Name); }
         }
 
 
@@ -1053,7 +1057,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             get { return mRepository.Database; }
         }
 
-        public IDatabaseRepositoryImpl  Repository
+        public aqdjtv  Repository
         {
             get { return mRepository; }
         }

@@ -4,8 +4,8 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database.SqlBridge;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Model.Definition;
 using System.Xml;
+using RaltaDor.IceNet.CoreImpl.Base;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
@@ -21,14 +21,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             // Decode objectId
             if (string.IsNullOrEmpty(objectId))
-                CRT.ThrowInvalidObjectId(null, "objectId parameter is empty");
+                ExceptionHelper.ThrowDatabaseError4602(null, "objectId parameter is empty");
             // Expected object id form is "!" + object type id + "," + id fields separated by '|',
             // for example "!T1,a|b" giving type "T1" and fields "a" and "b".
             if (!objectId.StartsWith("!"))
-                CRT.ThrowInvalidObjectId(null, "Invalid objectId parameter [" + objectId + "]");
+                ExceptionHelper.ThrowDatabaseError4602(null, "Invalid objectId parameter [" + objectId + "]");
             int pos = objectId.IndexOf(",");
             if (pos < 0)
-                CRT.ThrowInvalidObjectId(null, "Invalid objectId parameter [" + objectId + "]");
+                ExceptionHelper.ThrowDatabaseError4602(null, "Invalid objectId parameter [" + objectId + "]");
             string objTypeId = objectId.Substring(1, pos - 1);
             string idFields = objectId.Substring(pos + 1);
 
@@ -39,20 +39,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // Looks up the config by the type's name, not its id, so the config is keyed by name;
             // an unknown type id fails inside GetObjTypeById before this check.
             if (!pConfig.ObjTypes.TryGetValue(pRepository.GetObjTypeById(objTypeId).Name, out objConfig))
-                CRT.ThrowInvalidObjectType(null, "ObjType [ID=" + objTypeId + "] is not configured for SQLBridge.");
+                ExceptionHelper.ThrowDatabaseError4600(null, "ObjType [ID=" + objTypeId + "] is not configured for SQLBridge.");
             int numberOfIdFields = objConfig.NumberOfIdFields;
 
             string[] splitParams = idFields.Split('|');
             // The number of '|'-separated parts must equal the configured count exactly; with zero
             // configured, even an empty field list splits into one part and fails.
             if (splitParams.Length != numberOfIdFields)
-                CRT.ThrowInvalidObjectId(
+                ExceptionHelper.ThrowDatabaseError4602(
                     null,
                     "numberOfIdFields mismatch: Specified [" + numberOfIdFields + "], actual [" + splitParams.Length + "].");
 
             _internalFieldValues = new string[numberOfIdFields];
             for (int i = 0; i < numberOfIdFields; ++i)
-                _internalFieldValues[i] = StrRT.Native2Internal(splitParams[i], '|');
+                _internalFieldValues[i] = StringUtil.DecodeStringFieldFromEscapedString(splitParams[i], '|');
         }
     }
 
@@ -70,12 +70,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             // Decode relationshipId
             if (string.IsNullOrEmpty(relationshipId))
-                CRT.ThrowInvalidRelationshipId(null, "relationshipId parameter is empty");
+                ExceptionHelper.ThrowDatabaseError4603(null, "relationshipId parameter is empty");
             if (!relationshipId.StartsWith("!"))
-                CRT.ThrowInvalidRelationshipId(null, "Invalid relationshipId parameter [" + relationshipId + "]");
+                ExceptionHelper.ThrowDatabaseError4603(null, "Invalid relationshipId parameter [" + relationshipId + "]");
             int pos = relationshipId.IndexOf(",");
             if (pos < 0)
-                CRT.ThrowInvalidRelationshipId(null, "Invalid relationshipId parameter [" + relationshipId + "]");
+                ExceptionHelper.ThrowDatabaseError4603(null, "Invalid relationshipId parameter [" + relationshipId + "]");
             string relTypeId = relationshipId.Substring(1, pos - 1);
             string idFields = relationshipId.Substring(pos + 1);
 
@@ -85,7 +85,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             RelTypeConfig relConfig;
             // As with object types, the config is looked up by relationship type name.
             if (!pConfig.RelTypes.TryGetValue(pRepository.GetRelTypeById(relTypeId).Name, out relConfig))
-                CRT.ThrowInvalidObjectType(null, "RelType [ID=" + RelTypeId + "] is not configured for SQLBridge.");
+                ExceptionHelper.ThrowDatabaseError4600(null, "RelType [ID=" + RelTypeId + "] is not configured for SQLBridge.");
 
             // Native relationships carry an external instance before '~'; the remainder after '~'
             // is both the external id field and the text split below. Without a '~', IndexOf
@@ -102,14 +102,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             string[] splitParams = idFields.Split('|');
             if (splitParams.Length != numberOfIdFields)
-                CRT.ThrowInvalidRelationshipId(
+                ExceptionHelper.ThrowDatabaseError4603(
                     null,
                     "numberOfIdFields mismatch: Specified [" + numberOfIdFields + 
                     "], actual [" + splitParams.Length + "], idFields [" + idFields + "]");
 
             _internalIdFields = new string[numberOfIdFields];
             for (int i = 0; i < numberOfIdFields; ++i)
-                _internalIdFields[i] = StrRT.Native2Internal(splitParams[i], '|');
+                _internalIdFields[i] = StringUtil.DecodeStringFieldFromEscapedString(splitParams[i], '|');
         }
     }
 
@@ -132,14 +132,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // them.
                 c.StorageType = ObjectStorageType.Standard;
 
-                c.SqlViewName = XmlRT.AttDefault(xeObjType, "sqlView");
+                c.SqlViewName = xeObjType.GetAttribute("sqlView");
                 // numberOfIdFields is set only when the attribute exists; Int32.Parse throws on a
                 // non-numeric value.
                 if (xeObjType.HasAttribute("numberOfIdFields"))
                     c.NumberOfIdFields = Int32.Parse(xeObjType.GetAttribute("numberOfIdFields"));
 
                 // Entries are keyed by name, so a later duplicate name replaces the earlier one.
-                retVal.ObjTypes[XmlRT.AttDefault(xeObjType, "name")] = c;
+                retVal.ObjTypes[xeObjType.GetAttribute("name")] = c;
             }
 
             foreach (XmlElement xeRelType in xeConfig.SelectNodes("relTypes/relType"))
@@ -148,36 +148,36 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 // The storage type decides which attributes are read: native types read field
                 // matches, external types read a view name and id field count.
-                c.StorageType = EnumRT.ParseEnum<RelationshipStorageType>(XmlRT.AttDefault(xeRelType, "storageType"), false);
+                c.StorageType = Util.ParseEnum<RelationshipStorageType>(xeRelType.GetAttribute("storageType"), false);
                 if (c.StorageType == RelationshipStorageType.Native || c.StorageType == RelationshipStorageType.NativeHistorizable)
                 {
                     c.ImplicitFieldMatches = new List<ImplicitFieldMatch>();
                     foreach (XmlElement xeFieldMatch in xeRelType.SelectNodes("fieldMatch"))
                     {
                         ImplicitFieldMatch c_match = new ImplicitFieldMatch();
-                        c_match.NativeFieldType = EnumRT.ParseEnum<FieldType>(XmlRT.AttDefault(xeFieldMatch, "fieldType"), false);
+                        c_match.NativeFieldType = Util.ParseEnum<FieldType>(xeFieldMatch.GetAttribute("fieldType"), false);
                         // Attribute declaration and definition names are read only for
                         // attribute-type field matches.
-                        if (c_match.NativeFieldType == FieldType.Attribute)
+                        if (c_match.NativeFieldType == FieldType.NativeAttribute)
                         {
-                            c_match.NativeAttrDeclTypeName = XmlRT.AttDefault(xeFieldMatch, "attrDeclTypeName");
-                            c_match.NativeAttrDefName = XmlRT.AttDefault(xeFieldMatch, "attrDefName");
+                            c_match.NativeAttrDeclTypeName = xeFieldMatch.GetAttribute("attrDeclTypeName");
+                            c_match.NativeAttrDefName = xeFieldMatch.GetAttribute("attrDefName");
                         }
-                        c_match.ExternalColumnName = XmlRT.AttDefault(xeFieldMatch, "sqlColumn");
+                        c_match.ExternalColumnName = xeFieldMatch.GetAttribute("sqlColumn");
 
                         c.ImplicitFieldMatches.Add(c_match);
                     }
                 }
                 else if (c.StorageType == RelationshipStorageType.External)
                 {
-                    c.SqlViewName = XmlRT.AttDefault(xeRelType, "sqlView");
+                    c.SqlViewName = xeRelType.GetAttribute("sqlView");
                     if (xeRelType.HasAttribute("numberOfIdFields"))
                         c.NumberOfIdFields = Int32.Parse(xeRelType.GetAttribute("numberOfIdFields"));
                 }
 
                 // Duplicate relationship type names overwrite earlier entries, as with object
                 // types.
-                retVal.RelTypes[XmlRT.AttDefault(xeRelType, "name")] = c;
+                retVal.RelTypes[xeRelType.GetAttribute("name")] = c;
             }
 
             return retVal;

@@ -1,3 +1,5 @@
+using RaltaDor.IceNet.CoreImpl.Base;
+using RaltaDor.IceNet.Base.Basics;
 using System;
 using System.Security.Cryptography;
 using RaltaDor.IceNet.Core;
@@ -6,7 +8,6 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Runtime.Diagnostics;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
@@ -14,13 +15,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 	/// This class represents a user.
 	/// </summary>
     [System.Diagnostics.DebuggerDisplay("Id:[{Id}], Name:[{Name}], Type:[User]")]
-	public class User : PartyNavigableBase, IUser, IParty
+	public class User : DatabaseParty, IUser, IParty
 	{
 		/// <summary>
 		/// The constructor.
 		/// </summary>
 		public User(
-            DatabaseRepository pRepository,
+            aqdjtv pRepository,
             string	id,
 			string	name,
 			string	description,
@@ -65,7 +66,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // A null password leaves hash and salt empty, which the overload below rejects with an
             // argument exception.
             if (password != null)
-                Crypto.GetHashAndSalt(password, out hash, out salt);
+                SecurityUtils.SetPasswordHash(password, out hash, out salt);
 
             SetPassword(hash, salt);
         }
@@ -77,17 +78,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             // Both values must be non-empty; they are stored as given, so callers passing
             // precomputed values must produce them the way Crypto does.
-            NRT.ThrowOnNullOrEmptyStringArg("passwordHash", passwordHash, false);
-            NRT.ThrowOnNullOrEmptyStringArg("passwordSalt", passwordSalt, false);
+            CCheckImpl.CheckParamNotNull("passwordHash", passwordHash, false);
+            CCheckImpl.CheckParamNotNull("passwordSalt", passwordSalt, false);
 
-            cLog.Info("SEC-1108: User [Name={0}] is changing password of {1} [Name={2}].",
-                pRepository.UpdateContext.UserName, objtype, this.Name);
+            SecurityUtils.LogInfoFormat("SEC-1108: User [Name={0}] is changing password of {1} [Name={2}].",
+                mRepository.UpdateContext.UserName, EnglishObjectType, this.Name);
 
             try
             {
                 // The fields are updated only after the database call returns, so a failed write
                 // leaves the in-memory hash and salt matching the stored ones.
-                pRepository.PartyChangePwd(this.Id, passwordHash, passwordSalt);
+                Database.PartyChangePwd(this.Id, passwordHash, passwordSalt);
 
                 // throws an exception on failure; otherwise member variables can be updated:
                 pwdHash = passwordHash;
@@ -99,12 +100,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException e)
             {
-                NRT.ResolveDBException(e, DatabaseImplErrorCode.ParentNotFound, delegate { CRT.ThrowObjectNotFound(e, e.InternalErrorValues[0]); });
-                NRT.ThrowDBException(e);
+                CCheckImpl.CheckException(e, DatabaseImplErrorCode.PartyIdNotFound, delegate { ExceptionHelper.ThrowDatabaseError4300(e, e.InternalErrorValues[0]); });
+                CCheckImpl.LogAndThrow(e);
             }
             catch (Exception e)
             {
-                throw CRT.NewException(e);
+                throw ExceptionHelper.CreateRuntimeError1000(e);
             }
         }
 
@@ -113,10 +114,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public bool ValidatePassword(string password)
         {
-            NRT.ThrowOnNullOrEmptyStringArg("password", password, false);
+            CCheckImpl.CheckParamNotNull("password", password, false);
             // Compares against the cached hash and salt, which reflect the last successful
             // SetPassword or the values given at construction.
-            return Crypto.ValidateHashAndSalt(password, pwdHash, pwdSalt);
+            return SecurityUtils.VerifyPassword(password, pwdHash, pwdSalt);
         }
 
         /// <summary>
@@ -126,17 +127,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         protected override void CheckActivate()
         {
             // Check concurrent user limit:
-            var repoex = (IRepositoryEx)this.pRepository;
+            var repoex = mRepository;
             if (repoex.LicenseInfo.LicenseType == LicenseType.Concurrent)
             {
                 DateTime now;
-                pRepository.GetCurrentTimestamp(out now);
+                Database.GetCurrentTimestamp(out now);
                 // Uses the database clock rather than the local one, so the 24-hour window matches
                 // the stored LastActiveOn timestamps.
                 if (this.LastActiveOn + TimeSpan.FromDays(1) <= now) // last activity is more than 24h ago?
                 {
                     PartyRecord[] list;
-                    pRepository.PartyGetList(PartyRole.User, "", out list);
+                    Database.PartyGetList(PartyRole.User, "", out list);
                     int cnt = 0;
                     Array.ForEach(
                             list,
@@ -153,7 +154,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     --cnt; // exclude 'this' user because it is currently inactive:
 
                     if (repoex.LicenseInfo.LicensedUsersCount < cnt + 1)
-                        CRT.ThrowConcurrentUserLimitExceeded(null, repoex.LicenseInfo.LicensedUsersCount, cnt + 1);
+                        ExceptionHelper.ThrowLicenseError1120(null, repoex.LicenseInfo.LicensedUsersCount, cnt + 1);
                 }
             }
         }
@@ -161,7 +162,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <summary>
         /// Returns the shortname of this object type.
         /// </summary>
-        internal override string objtype
+        internal override string EnglishObjectType
         {
             get { return "user"; }
         }

@@ -8,6 +8,8 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
 
+namespace RaltaDor.IceNet.CoreImpl.Model.Database;
+
 
 [DebuggerDisplay("Name:[{Name}], Id:[{Id}]")]
 
@@ -48,21 +50,21 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
         // The type is read-only at runtime; every setter and structural change raises instead of
         // storing the value.
-        set { qwqhkm.gpnvzh(null, aqdjst.kupplc()); }
+        set { qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public string DisplayName
     {
         get { return this.displayName; }
 
-        set { qwqhkm.gpnvzh(null, aqdjst.kupplc()); }
+        set { qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public string Description
     {
         get { return this.description; }
 
-        set { qwqhkm.gpnvzh(null, aqdjst.kupplc()); }
+        set { qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod()); }
     }
 
     private string packageId;
@@ -76,14 +78,14 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
     {
         get { return this.isAbstract; }
 
-        set { qwqhkm.gpnvzh(null, aqdjst.kupplc()); }
+        set { qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public bool IsBulk
     {
         get { return this.isBulk; }
 
-        set { qwqhkm.gpnvzh(null, aqdjst.kupplc()); }
+        set { qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public bool IsValid
@@ -108,7 +110,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     public virtual void MoveToPackage(IPackage pPackage)
     {
-        qwqhkm.gpnvzh(null, aqdjst.kupplc());
+        qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod());
     }
 
     #endregion Public Methods
@@ -117,7 +119,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     public virtual void Destroy()
     {
-        qwqhkm.gpnvzh(null, aqdjst.kupplc());
+        qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod());
     }
 
     #endregion Public Methods
@@ -133,7 +135,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
         // duplicates in the repository result are skipped.
         if (!this.supertypesLoaded)
         {
-            foreach (var supertype in this.repository.tkjgmn(this.id))
+            foreach (aqdjtm supertype in this.repository.GetProperObjTypes(this.id))
             {
                 if (!this.supertypeCache.Contains(supertype))
                 {
@@ -158,7 +160,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
             // cache current without another repository read.
             if (!this.subtypesLoaded)
             {
-                var subtypes = this.repository.tkjgmo(this.id);
+                var subtypes = this.repository.GetDerivedObjTypes(this.id);
                 for (var i = 0; i < subtypes.Length; i++)
                 {
                     var subtype = (aqdjtm)subtypes[i];
@@ -179,7 +181,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
         }
         catch (RaltaDor.IceNet.Core.Database.Implementation.DatabaseImplException ex)
         {
-            aqdjst.kuppkt(ex);
+            CCheckImpl.LogAndThrow(ex);
             throw;
         }
         catch (Exception ex)
@@ -195,8 +197,8 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
     /// </summary>
     public bool IsSubtypeOf(IObjType pPotentialSupertype)
     {
-        aqdjst.kuppku("pPotentialSupertype", pPotentialSupertype);
-        this.yempfs.pcueqp(pPotentialSupertype);
+        CCheckImpl.CheckParamNotNull("pPotentialSupertype", pPotentialSupertype);
+        this.yempfs.CheckMatchingRepository(pPotentialSupertype);
 
         var queue = new Queue<IObjType>();
         queue.Enqueue(this);
@@ -287,7 +289,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
         }
         catch (RaltaDor.IceNet.Core.Database.Implementation.DatabaseImplException ex)
         {
-            aqdjst.kuppkt(ex);
+            CCheckImpl.LogAndThrow(ex);
             throw;
         }
         catch (Exception ex)
@@ -298,7 +300,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     public virtual void AddSupertype(IObjType pSupertype)
     {
-        qwqhkm.gpnvzh(null, aqdjst.kupplc());
+        qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod());
     }
 
     /// <summary>
@@ -317,17 +319,17 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     public virtual void RemoveSupertype(IObjType pSupertype)
     {
-        qwqhkm.gpnvzh(null, aqdjst.kupplc());
+        qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod());
     }
 
     public void kvktxz(aqdjth role)
     {
-        qwqhkm.gpnvzh(null, aqdjst.kupplc());
+        qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod());
     }
 
     public void kvktya(aqdjth role)
     {
-        qwqhkm.gpnvzh(null, aqdjst.kupplc());
+        qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod());
     }
 
     #endregion RelType Management
@@ -337,12 +339,12 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
     public virtual IAttrDef CreateAttrDef(string name, string displayName, string description,
         IAttrType pAttrType)
     {
-        throw qwqhkm.gpnvzg(null, aqdjst.kupplc());
+        throw qwqhkm.gpnvzg(null, CCheckImpl.GetCallerMethod());
     }
 
     public IAttrDef GetAttrDefByName(string name)
     {
-        aqdjst.kuppkv("name", name, true);
+        CCheckImpl.CheckParamNotNull("name", name, true);
         IAttrDef result;
         // The helper raises when no definition matches, so result is only returned when it was
         // found.
@@ -356,7 +358,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     public bool TryGetAttrDefByName(string name, out IAttrDef pResult)
     {
-        aqdjst.kuppkv("name", name, true);
+        CCheckImpl.CheckParamNotNull("name", name, true);
 
         pResult = null;
         // The loop does not stop at the first match, so when two definitions share a name the last
@@ -405,13 +407,13 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
             // definition already in ownAttrDefs from being added again.
             if (!this.attrDefsLoaded)
             {
-                foreach (var dbAttrDef in this.CachedModel.soenau[this.id].pchdra)
+                foreach (var dbAttrDef in this.CachedModel.ObjTypesById[this.id].AttrDefs)
                 {
                     var found = false;
 
                     foreach (var eAttrDef in this.ownAttrDefs)
                     {
-                        if (eAttrDef.Id == dbAttrDef.swdimj)
+                        if (eAttrDef.Id == dbAttrDef.Id)
                         {
                             found = true;
                         }
@@ -419,8 +421,8 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
                     if (!found)
                     {
-                        IAttrDef attrDef = new aqdjrf(dbAttrDef.swdimj, dbAttrDef.swdimk, dbAttrDef.swdiml, dbAttrDef.swdimm,
-                            dbAttrDef.swdimn, dbAttrDef.swdimo, this, this.repository.GetAttrTypeById(dbAttrDef.swdimp.esphtf));
+                        IAttrDef attrDef = new aqdjry(dbAttrDef.Id, dbAttrDef.Name, dbAttrDef.DisplayName, dbAttrDef.Description,
+                            dbAttrDef.StorageType, dbAttrDef.IsIndexed, this, this.repository.GetAttrTypeById(dbAttrDef.AttrType.Id));
                         this.ownAttrDefs.Add(attrDef);
                     }
                 }
@@ -437,7 +439,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
         }
         catch (RaltaDor.IceNet.Core.Database.Implementation.DatabaseImplException ex)
         {
-            aqdjst.kuppkt(ex);
+            CCheckImpl.LogAndThrow(ex);
             throw;
         }
         catch (Exception ex)
@@ -448,27 +450,27 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     public void kvktyb(IAttrDef pAttrDef)
     {
-        qwqhkm.gpnvzh(null, aqdjst.kupplc());
+        qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod());
     }
 
     public void kvktyd(IAttrDef pAttrDef)
     {
-        qwqhkm.gpnvzh(null, aqdjst.kupplc());
+        qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod());
     }
 
     public void kvktyd(string attrDefId)
     {
-        qwqhkm.gpnvzh(null, aqdjst.kupplc());
+        qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod());
     }
 
     public void SetAttrDefIndex(IAttrDef pAttrDef, int index)
     {
-        qwqhkm.gpnvzh(null, aqdjst.kupplc());
+        qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod());
     }
 
     public void SetAttrDefIndices(IAttrDef[] aAttrDefs)
     {
-        qwqhkm.gpnvzh(null, aqdjst.kupplc());
+        qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod());
     }
 
     #endregion AttrDef Management
@@ -477,12 +479,12 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     public virtual IObject CreateObject(IFolder pFolder, string name, string description)
     {
-        aqdjst.kuppku("pFolder", pFolder);
-        aqdjst.kuppkv("name", name, true);
-        aqdjst.kuppkv("description", description, false);
-        this.yempfs.pcueqp(pFolder);
-        aqdjst.kuppla("name", name);
-        aqdjst.kuppla("description", description);
+        CCheckImpl.CheckParamNotNull("pFolder", pFolder);
+        CCheckImpl.CheckParamNotNull("name", name, true);
+        CCheckImpl.CheckParamNotNull("description", description, false);
+        this.yempfs.CheckMatchingRepository(pFolder);
+        CCheckImpl.CheckParamHasValidChars("name", name);
+        CCheckImpl.CheckParamHasValidChars("description", description);
 
         // An abstract type raises here before any database call, so no object of an abstract type
         // is written.
@@ -518,9 +520,9 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
         {
             // Database error codes 15 and 30 are turned into their own exceptions using the first
             // internal error value; any other database error is reported and rethrown unchanged.
-            aqdjst.kuppks(ex, (DatabaseImplErrorCode)15, () => qwqhkm.gpnwat(ex, ex.InternalErrorValues[0]));
-            aqdjst.kuppks(ex, (DatabaseImplErrorCode)30, () => qwqhkm.gpnwcm(ex, ex.InternalErrorValues[0]));
-            aqdjst.kuppkt(ex);
+            CCheckImpl.CheckException(ex, (DatabaseImplErrorCode)15, () => qwqhkm.gpnwat(ex, ex.InternalErrorValues[0]));
+            CCheckImpl.CheckException(ex, (DatabaseImplErrorCode)30, () => qwqhkm.gpnwcm(ex, ex.InternalErrorValues[0]));
+            CCheckImpl.LogAndThrow(ex);
             throw;
         }
         catch (Exception ex)
@@ -536,11 +538,11 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     private void NotifyCreated(IObject pObject)
     {
-        var eObject = pObject as aqdjsn;
+        var eObject = pObject as CStdObjectImpl;
 
-        // The type check runs before eObject is used; when pObject is not an aqdjsn, eObject is
+        // The type check runs before eObject is used; when pObject is not an CStdObjectImpl, eObject is
         // null and the next call would dereference it, so this branch must raise.
-        if (!(pObject is aqdjsn))
+        if (!(pObject is CStdObjectImpl))
         {
             qwqhkm.gpnvzf(null, "Creating object [ID=" + pObject.Id + "] did not result in a CStdObjectImpl instance.");
         }
@@ -563,7 +565,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
         // type in tbtiyq, otherwise creation raises before the database is touched.
         if (typeof(T) != typeof(IObject))
         {
-            if (this.yempfs.tbtiyq.twpfjn(this, typeof(T)) == null)
+            if (this.yempfs.ImplRegistry.GetObjectImplFactory(this, typeof(T)) == null)
             {
                 qwqhkm.gpnwdt(null, this.name,
                     typeof(T).FullName);
@@ -575,7 +577,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     public virtual aqdjtp kvktye(ObjectRecord sRecord)
     {
-        return new aqdjsn(this,
+        return new CStdObjectImpl(this,
             sRecord.FolderId,
             sRecord.ObjId,
             sRecord.Name,
@@ -603,7 +605,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     public IObject CreateAnnotation(IAnnotationTarget context, string name, string description, IPackage package)
     {
-        qwqhkm.gpnvzh(null, aqdjst.kupplc());
+        qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod());
         return null;
     }
 
@@ -614,7 +616,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
         // returned afterwards, so callers share one instance.
         if (this.annotationCache == null)
         {
-            var dbAnnotations = this.CachedModel.soenau[this.id].pchdrb;
+            var dbAnnotations = this.CachedModel.ObjTypesById[this.id].Annotations;
             this.annotationCache = dbAnnotations.Select(this.LoadAnnotation).ToArray();
         }
 
@@ -623,7 +625,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     public IObject[] GetAnnotations(IObjType pObjType)
     {
-        aqdjst.kuppku("pObjType", pObjType);
+        CCheckImpl.CheckParamNotNull("pObjType", pObjType);
         this.GetAnnotations();
 
         // Use copy
@@ -632,13 +634,13 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     public IObject[] GetAnnotations(string objTypeName)
     {
-        aqdjst.kuppkv("objTypeName", objTypeName, true);
+        CCheckImpl.CheckParamNotNull("objTypeName", objTypeName, true);
         return this.GetAnnotations(this.yempfs.GetObjTypeByName(objTypeName));
     }
 
     public T[] GetAnnotations<T>(IObjType pObjType) where T : class, IObject
     {
-        aqdjst.kuppku("pObjType", pObjType);
+        CCheckImpl.CheckParamNotNull("pObjType", pObjType);
         // The call below fills annotationCache and keeps the result so the filter reads a loaded
         // array; removing it leaves the cache null on first use.
         var objects = this.GetAnnotations(pObjType);
@@ -647,7 +649,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     public T[] GetAnnotations<T>(string objTypeName) where T : class, IObject
     {
-        aqdjst.kuppkv("objTypeName", objTypeName, true);
+        CCheckImpl.CheckParamNotNull("objTypeName", objTypeName, true);
         return (this).GetAnnotations<T>((this.yempfs).GetObjTypeByName(objTypeName));
     }
 
@@ -675,7 +677,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     public IObject[] GetAnnotations(IObjType pObjType, bool inherited)
     {
-        aqdjst.kuppku("pObjType", pObjType);
+        CCheckImpl.CheckParamNotNull("pObjType", pObjType);
         if (!inherited)
         {
             return this.GetAnnotations(pObjType);
@@ -695,20 +697,20 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     public IObject[] GetAnnotations(string objTypeName, bool inherited)
     {
-        aqdjst.kuppkv("objTypeName", objTypeName, true);
+        CCheckImpl.CheckParamNotNull("objTypeName", objTypeName, true);
         return this.GetAnnotations(this.yempfs.GetObjTypeByName(objTypeName), inherited);
     }
 
     public T[] GetAnnotations<T>(IObjType pObjType, bool inherited) where T : class, IObject
     {
-        aqdjst.kuppku("pObjType", pObjType);
+        CCheckImpl.CheckParamNotNull("pObjType", pObjType);
         var objects = this.GetAnnotations(pObjType, inherited);
         return objects.Select(annotation => annotation.Cast<T>()).ToArray();
     }
 
     public T[] GetAnnotations<T>(string objTypeName, bool inherited) where T : class, IObject
     {
-        aqdjst.kuppkv("objTypeName", objTypeName, true);
+        CCheckImpl.CheckParamNotNull("objTypeName", objTypeName, true);
         var annotations = this.GetAnnotations(objTypeName, inherited);
         return annotations.Select(annotation => annotation.Cast<T>()).ToArray();
     }
@@ -732,16 +734,16 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
     #endregion Annotation Management
 
-    private IObject LoadAnnotation(aqdjrs record)
+    private IObject LoadAnnotation(CModelCache.Annotation record)
     {
-        return ((aqdjre)this.yempfs).tkjgmc(record);
+        return ((aqdjre)this.yempfs).MapObjectEntry(record);
     }
 
     #region Custom
 
     public ObjectStorageType yempfp
     {
-        get { return this.yempfs.tbtiyu.sltmuz(this.Name); }
+        get { return this.yempfs.SqlBridge.GetObjectStorageType(this.Name); }
     }
 
     private bool isExtended;
@@ -749,7 +751,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
     {
         get { return this.isExtended; }
 
-        set { qwqhkm.gpnvzh(null, aqdjst.kupplc()); }
+        set { qwqhkm.gpnvzh(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public RaltaDor.IceNet.Core.Database.Implementation.IDatabase yempfr
@@ -762,9 +764,9 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
         get { return this.repository; }
     }
 
-    private aqdjrt CachedModel
+    private CModelCache CachedModel
     {
-        get { return ((aqdjre)this.repository).lpljia; }
+        get { return ((aqdjre)this.repository).m_pModelCache; }
     }
     #endregion Custom
 }

@@ -5,10 +5,9 @@ using System.Diagnostics;
 using System.Linq;
 
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Database.Implementation.DbSql;
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.Common;
 using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.CoreImpl.Model.Base;
 using RaltaDor.IceNet.Core.Database;
 
@@ -24,20 +23,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 	/// Access the package as an <see cref="IPackage"/> to call
 	/// the methods that are defined in the interface.</summary>
 	[DebuggerDisplay ("Name:[{Name}], Id:[{Id}]")]
-	public class DatabasePackage : DatabaseObject, IPackage, IAnnotationTarget
+	public class DatabasePackage : aqdjti, IPackage, IAnnotationTarget
 	{
 		#region Creation methods
 		
 		/// <summary>Creates a new instance of the DatabasePackage class with the specified parent repository,
 		/// identifier, name and value.</summary>
-		/// <param name="pRepository">A reference to the parent <see cref="DatabaseRepository"/>.</param>
+		/// <param name="pRepository">A reference to the parent <see cref="aqdjtv"/>.</param>
 		/// <param name="id">A string that specifies the unique identifier of the database
 		/// object within the repository.</param>
 		/// <param name="name">A string that specifies the name value.</param>
 		/// <param name="displayName">A string that specifies the display name value.</param>
 		/// <param name="description">A string that specifies the description value.</param>
 		/// <param name="version">A string that specifies the version value.</param>
-		public DatabasePackage (DatabaseRepository pRepository, string id, string name, string displayName, string description, string version)
+		public DatabasePackage (aqdjtv pRepository, string id, string name, string displayName, string description, string version)
 		{
 			mId = id;
 			mName = name;
@@ -66,7 +65,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			get	{ return mName; }
 			// The model is read-only, so every setter and mutator in this class throws instead of
 			// storing the value.
-			set	{ throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY); }
+			set	{ throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
 		}
 		
 		/// <summary>Gets the display name a user can see in the UI to
@@ -74,21 +73,21 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		public string DisplayName
 		{
 			get	{ return mDisplayName; }
-			set	{ throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY); }
+			set	{ throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
 		}
 		
 		/// <summary>Gets the description of the package.</summary>
 		public string Description
 		{
 			get	{ return mDescription; }
-			set	{ throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY); }
+			set	{ throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
 		}
 		
 		/// <summary>Gets the version of the package.</summary>
 		public string Version
 		{
 			get	{ return mVersion; }
-			set	{ throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY); }
+			set	{ throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
 		}
 		
 		/// <summary>Gets a value indicating whether the package is valid.</summary>
@@ -105,6 +104,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{
 			mIsValid = false;
 		}
+
+		void aqdjti.Invalidate () => RemoveFromCache ();
 		
 		/// <summary>Updates the package with the specified values.</summary>
 		/// <param name="name">A string incl. the namespace that specifies the new name for the package.</param>
@@ -113,13 +114,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// <param name="version">A string that specifies the new version of the package.</param>
 		public void Update (string name, string displayName, string description, string version)
 		{
-			throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY);
+			throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 		}
 		
 		/// <summary>Destroys the package and its dependencies.</summary>
 		public void Destroy ()
 		{
-			throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY);
+			throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 		}
 		
 		/// <summary>Adds the specified package as required
@@ -128,7 +129,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// interface of the required package.</param>
 		public void AddDependency (IPackage pToPackage)
 		{
-			throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY);
+			throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 		}
 		
 		/// <summary>Removes the specified as required declared dependency
@@ -137,7 +138,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// interface of the required package.</param>
 		public void RemoveDependency (IPackage pToPackage)
 		{
-			throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY);
+			throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 		}
 		
 		/// <summary>Returns an array of references to <see cref="IPackage"/>
@@ -148,7 +149,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{
 			// Dependencies are fetched from the repository on every call and not cached, so
 			// IsDependentOn sees the current state each time.
-			return mRepository.tkjgmh (mId);
+			return mRepository.GetRequiredPackages (mId);
 		}
 		
 		/// <summary>Returns true, if the package depends (directly or indirectly in case of
@@ -161,10 +162,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{
 			// A null package fails here with the guard's exception instead of matching nothing in
 			// Contains.
-			CoreGuard.IsNotNull ("pPackage", pPackage);
+			CCheckImpl.CheckParamNotNull ("pPackage", pPackage);
 			// The argument is passed to the repository before any dependency is read, so every
 			// check below runs only after that call has returned normally.
-			Repository.pcueqp (pPackage);
+			Repository.CheckMatchingRepository(pPackage);
 			
 			var packages = GetDependencies ();
 			// Direct dependencies are checked first; the recursive walk only runs when the package
@@ -198,7 +199,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		public IPackage[] GetDependentPackages ()
 		{
 			// Dependent packages are likewise queried from the repository per call.
-			return mRepository.tkjgmi (mId);
+			return mRepository.GetDependentPackages (mId);
 		}
 		
 		/// <summary>Returns an array of references to <see cref="IAttrType"/>
@@ -209,7 +210,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{
 			// The package entry is looked up by mId in the repository data each call; these type
 			// lists are not cached, unlike the annotations.
-			var attrs = RepositoryData.soenaq[mId].cqawmv;
+			var attrs = RepositoryData.PackagesById[mId].AttrTypes;
 			
 			// Prepare array to return...
 			var retVal = new IAttrType [attrs.Count];
@@ -220,7 +221,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// Each entry is turned into the public attribute type through the repository by
 				// its identifier, so callers get the repository's instance rather than the raw
 				// definition.
-				retVal[i] = ((IRepository) mRepository).GetAttrTypeById (attrDef.esphtf);
+				retVal[i] = ((IRepository) mRepository).GetAttrTypeById (attrDef.Id);
 				++i;
 			}
 			
@@ -234,7 +235,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// interfaces which are defined in the package.</returns>
 		public IObjType[] GetObjTypes ()
 		{
-			var objTypes = RepositoryData.soenaq[mId].cqawmw;
+			var objTypes = RepositoryData.PackagesById[mId].ObjTypes;
 			
 			// Prepare array to return...
 			var retVal = new IObjType [objTypes.Count];
@@ -242,7 +243,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			
 			foreach (var objType in objTypes.Values)
 			{
-				retVal[i] = ((IRepository) mRepository).GetObjTypeById (objType.pchdqo);
+				retVal[i] = ((IRepository) mRepository).GetObjTypeById (objType.Id);
 				++i;
 			}
 			
@@ -256,7 +257,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// interfaces which are defined in the package.</returns>
 		public IRelType[] GetRelTypes ()
 		{
-			var relTypes = RepositoryData.soenaq[mId].cqawmx;
+			var relTypes = RepositoryData.PackagesById[mId].RelTypes;
 			
 			// Prepare array to return...
 			var retVal = new IRelType [relTypes.Count];
@@ -264,7 +265,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			
 			foreach (var relType in relTypes.Values)
 			{
-				retVal[i] = ((IRepository) mRepository).GetRelTypeById (relType.vkyolg);
+				retVal[i] = ((IRepository) mRepository).GetRelTypeById (relType.Id);
 				++i;
 			}
 			
@@ -285,7 +286,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			// clear this array.
 			if (mAnnotationObjects == null)
 			{
-				var definitionList = RepositoryData.soenaq[mId].cqawmz;
+				var definitionList = RepositoryData.PackagesById[mId].OwnedAnnotations;
 				mAnnotationObjects = definitionList.Select (ResolveAnnotationObject).ToArray ();
 			}
 			
@@ -303,7 +304,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			// package entry, so the two arrays are cached independently.
 			if (mAnnotations == null)
 			{
-				var definitionList = RepositoryData.soenaq[mId].cqawmy;
+				var definitionList = RepositoryData.PackagesById[mId].Annotations;
 				mAnnotations = definitionList.Select (ResolveAnnotation).ToArray ();
 			}
 			
@@ -374,20 +375,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		public IDatabase Database => ((IDatabaseRepository) mRepository).Database;
 		
 		/// <summary>Gets a reference to the hosting repository.</summary>
-		public DatabaseRepository Repository => mRepository;
+		public aqdjtv Repository => mRepository;
 
 		// Helper property...
-		DatabaseRepositoryData RepositoryData => ((DatabaseRepositoryImpl) mRepository).lpljia;
+		CModelCache RepositoryData => ((aqdjre) mRepository).m_pModelCache;
 
 		// Helper method for faster access to the repository...
-		IObject ResolveAnnotationObject (RefDef refDef)
+		IObject ResolveAnnotationObject (CModelCache.Annotation refDef)
 		{
-			return ((DatabaseRepositoryImpl) Repository).tkjgmc (refDef);
+			return ((aqdjre) Repository).MapObjectEntry (refDef);
 		}
 		// Helper method for faster access to the repository...
-		IObject ResolveAnnotation (RefDef refDef)
+		IObject ResolveAnnotation (CModelCache.Annotation refDef)
 		{
-			return ((DatabaseRepositoryImpl) Repository).tkjgmc (refDef);
+			return ((aqdjre) Repository).MapObjectEntry (refDef);
 		}
 
 		#region Fields
@@ -404,7 +405,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		IObject[] mAnnotationObjects;
 		
 		/// <summary>Points to the hosting database repository.</summary>
-		public DatabaseRepository mRepository;
+		public aqdjtv mRepository;
 		
 		#endregion
 	}
@@ -417,14 +418,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 	/// Access the relationship type as an IRelAttrDef to call the
 	/// methods that are defined in the interface.</summary>
 	[DebuggerDisplay ("Name:[{RelType.Name},{Name}], Id:[{Id}]")]
-	public class DatabaseRelAttrDef : DatabaseMetaObject, IRelAttrDef, IAnnotationTarget
+	public class DatabaseRelAttrDef : aqdjtl, IRelAttrDef, IAnnotationTarget
 	{
 		
 		/// <summary>
 		/// The relationship type must not be null, because Repository and every annotation lookup
 		/// go through it.
 		/// </summary>
-		public DatabaseRelAttrDef (string id, string name, string displayName, string descr, AttrStorageType storageType, bool isIndexed, DatabaseRelType pRelType, IAttrType pAttrType)
+		public DatabaseRelAttrDef (string id, string name, string displayName, string descr, AttrStorageType storageType, bool isIndexed, aqdjtn pRelType, IAttrType pAttrType)
 		{
 			mId = id;
 			mName = name;
@@ -452,7 +453,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		public string Name
 		{
 			get	{ return mName; }
-			set	{ throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY); }
+			set	{ throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
 		}
 		
 		/// <summary>Gets the display name a user can see in the UI to associate with the
@@ -460,14 +461,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		public string DisplayName
 		{
 			get	{ return mDisplayName; }
-			set	{ throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY); }
+			set	{ throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
 		}
 		
 		/// <summary>Gets the description of the relationship attribute definition.</summary>
 		public string Description
 		{
 			get	{ return mDescription; }
-			set	{ throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY); }
+			set	{ throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
 		}
 		
 		/// <summary>Gets the storage type of the relationship attribute definition.</summary>
@@ -476,7 +477,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		public AttrStorageType StorageType
 		{
 			get	{ return mStorageType; }
-			set	{ throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY); }
+			set	{ throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
 		}
 		
 		/// <summary>Gets a reference to the <see cref="IAttrType"/> interface
@@ -510,11 +511,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{
 			mIsValid = false;
 		}
+
+		bool aqdjtl.uurgvg { get => IsIndexed; set => IsIndexed = value; }
+
+		aqdjtv aqdjtl.uurgvh => Repository;
 		
 		/// <summary>Destroys the relationship attribute definition.</summary>
 		public void Destroy ()
 		{
-			throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY);
+			throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 		}
 		
 		/// <summary>Returns the <see cref="IRelType"/> interface
@@ -541,7 +546,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// <param name="pAttrType">A reference to an <see cref="IAttrType"/> interface to which the type of the attribute should be changed.</param>
 		public void ChangeAttrType (IAttrType pAttrType)
 		{
-			throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY);
+			throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
 		}
 		
 		/// <summary>Returns an array of references to <see cref="IObject"/>
@@ -554,7 +559,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			{
 				// Annotations for this definition are looked up by mId in a separate table from
 				// the package entries, and are cached after the first call like the package's.
-				var definitionList = RepositoryData.soenaz[mId].emdxqc;
+				var definitionList = RepositoryData.RelAttrDefsById[mId].Annotations;
 				mAnnotations = definitionList.Select (ResolveAnnotation).ToArray ();
 			}
 			
@@ -619,19 +624,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		public bool IsIndexed
 		{
 			get { return mIsIndexed; }
-			set	{ throw NotSupportedExceptionFactory.Create (SR.MODEL_READ_ONLY); }
+			set	{ throw IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod()); }
 		}
 		
 		/// <summary>Gets a reference to the hosting database repository.</summary>
-		public DatabaseRepository Repository => mRelType.rcgyxv;
+		public aqdjtv Repository => mRelType.rcgyxv;
 
 		// Helper property...
-		DatabaseRepositoryData RepositoryData => ((DatabaseRepositoryImpl) Repository).lpljia;
+		CModelCache RepositoryData => ((aqdjre) Repository).m_pModelCache;
 
 		// Helper method for faster access to the repository...
-		IObject ResolveAnnotation (RefDef refDef)
+		IObject ResolveAnnotation (CModelCache.Annotation refDef)
 		{
-			return ((DatabaseRepositoryImpl) Repository).tkjgmc (refDef);
+			return ((aqdjre) Repository).MapObjectEntry (refDef);
 		}
 
 		#region Fields
@@ -647,7 +652,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		public bool mIsValid;
 
 		/// <summary>Points to the hosting database relationship type.</summary>
-		public DatabaseRelType mRelType;
+		public aqdjtn mRelType;
 
 		/// <summary>Points to the embedded database attribute type.</summary>
 		public IAttrType mAttrType;

@@ -122,7 +122,7 @@ public class aqdjry :
     /// </summary>
     public void Destroy()
     {
-        aqdjst.kupplb(ObjType.Package);
+        CCheckImpl.CheckParamPackageIsEditable(ObjType.Package);
         try
         {
             foreach (IObject item in GetAnnotations())
@@ -150,17 +150,17 @@ public class aqdjry :
         }
         catch (DatabaseImplException ex)
         {
-            aqdjst.kuppks(ex, DatabaseImplErrorCode.ERR_DIMP_21356, delegate
+            CCheckImpl.CheckException(ex, DatabaseImplErrorCode.ObjTypeIdNotFound, delegate
             {
                 // InternalErrorValues[0] is assumed present for these codes. The delegate only
                 // runs when the code matches.
                 qwqhkm.gpnwat(ex, ex.InternalErrorValues[0]);
             });
-            aqdjst.kuppks(ex, DatabaseImplErrorCode.ERR_DIMP_21359, delegate
+            CCheckImpl.CheckException(ex, DatabaseImplErrorCode.ObjAttrDefIdNotFound, delegate
             {
                 qwqhkm.gpnway(ex, ex.InternalErrorValues[0]);
             });
-            aqdjst.kuppkt(ex);
+            CCheckImpl.LogAndThrow(ex);
         }
         catch (Exception ex2)
         {
@@ -174,11 +174,11 @@ public class aqdjry :
     /// </summary>
     public void MoveToObjType(IObjType pObjType)
     {
-        aqdjst.kuppku("pObjType", pObjType);
-        rrapfl.pcueqp(pObjType);
-        aqdjst.kupplb(ObjType.Package);
-        aqdjst.kupplb(pObjType.Package);
-        rrapfl.tbtiyt.rntypw(this, pObjType);
+        CCheckImpl.CheckParamNotNull("pObjType", pObjType);
+        rrapfl.CheckMatchingRepository(pObjType);
+        CCheckImpl.CheckParamPackageIsEditable(ObjType.Package);
+        CCheckImpl.CheckParamPackageIsEditable(pObjType.Package);
+        rrapfl.Dependencies.VerifyAttrDefMove(this, pObjType);
         if (pObjType.Id == morsdp.Id)
         {
             return;
@@ -217,19 +217,19 @@ public class aqdjry :
         }
         catch (DatabaseImplException ex)
         {
-            aqdjst.kuppks(ex, DatabaseImplErrorCode.ERR_DIMP_21356, delegate
+            CCheckImpl.CheckException(ex, DatabaseImplErrorCode.ObjTypeIdNotFound, delegate
             {
                 qwqhkm.gpnwat(ex, ex.InternalErrorValues[0]);
             });
-            aqdjst.kuppks(ex, DatabaseImplErrorCode.ERR_DIMP_21359, delegate
+            CCheckImpl.CheckException(ex, DatabaseImplErrorCode.ObjAttrDefIdNotFound, delegate
             {
                 qwqhkm.gpnway(ex, ex.InternalErrorValues[0]);
             });
-            aqdjst.kuppks(ex, DatabaseImplErrorCode.ERR_DIMP_21358, delegate
+            CCheckImpl.CheckException(ex, DatabaseImplErrorCode.ObjAttrDefAlreadyExists, delegate
             {
                 qwqhkm.gpnwba(ex, pObjType.Name, _name);
             });
-            aqdjst.kuppkt(ex);
+            CCheckImpl.LogAndThrow(ex);
         }
         catch (Exception ex2)
         {
@@ -249,10 +249,10 @@ public class aqdjry :
 
     public void ChangeAttrType(IAttrType pAttrType)
     {
-        aqdjst.kuppku("pAttrType", pAttrType);
-        rrapfl.pcueqp(pAttrType);
-        aqdjst.kupplb(ObjType.Package);
-        rrapfl.tbtiyt.rntypx(this, pAttrType);
+        CCheckImpl.CheckParamNotNull("pAttrType", pAttrType);
+        rrapfl.CheckMatchingRepository(pAttrType);
+        CCheckImpl.CheckParamPackageIsEditable(ObjType.Package);
+        rrapfl.Dependencies.VerifyAttrDefAttrType(this, pAttrType);
         // A different value type is rejected here, so ObjTypeChangeAttrDefAttrType is only reached
         // when the value types match.
         if (pAttrType.ValueType != morsdq.ValueType)
@@ -271,15 +271,15 @@ public class aqdjry :
         }
         catch (DatabaseImplException ex)
         {
-            aqdjst.kuppks(ex, DatabaseImplErrorCode.ERR_DIMP_21359, delegate
+            CCheckImpl.CheckException(ex, DatabaseImplErrorCode.ObjAttrDefIdNotFound, delegate
             {
                 qwqhkm.gpnway(ex, ex.InternalErrorValues[0]);
             });
-            aqdjst.kuppks(ex, DatabaseImplErrorCode.ERR_DIMP_21350, delegate
+            CCheckImpl.CheckException(ex, DatabaseImplErrorCode.AttrTypeIdNotFound, delegate
             {
                 qwqhkm.gpnwal(ex, ex.InternalErrorValues[0]);
             });
-            aqdjst.kuppkt(ex);
+            CCheckImpl.LogAndThrow(ex);
         }
         catch (Exception ex2)
         {
@@ -295,17 +295,17 @@ public class aqdjry :
     private void UpdateAttrDef(string name, string displayName, string description)
     {
         // Name and display name must be non-empty; description may be empty.
-        aqdjst.kuppkv("name", name, isNotEmpty: true);
-        aqdjst.kuppkv("displayName", displayName, isNotEmpty: true);
-        aqdjst.kuppkv("description", description, isNotEmpty: false);
-        aqdjst.kuppkx("name", name, qwqhkq.ynapid);
-        aqdjst.kuppkx("displayName", displayName, qwqhkq.ynapie);
-        aqdjst.kuppkx("description", description, qwqhkq.ynapig);
-        aqdjst.kuppla("name", name);
-        aqdjst.kuppla("displayName", displayName);
-        aqdjst.kuppla("description", description);
-        aqdjst.kuppky("name", name);
-        aqdjst.kupplb(ObjType.Package);
+        CCheckImpl.CheckParamNotNull("name", name, checkNotEmpty: true);
+        CCheckImpl.CheckParamNotNull("displayName", displayName, checkNotEmpty: true);
+        CCheckImpl.CheckParamNotNull("description", description, checkNotEmpty: false);
+        CCheckImpl.CheckParamNotTooLong("name", name, qwqhkq.ynapid);
+        CCheckImpl.CheckParamNotTooLong("displayName", displayName, qwqhkq.ynapie);
+        CCheckImpl.CheckParamNotTooLong("description", description, qwqhkq.ynapig);
+        CCheckImpl.CheckParamHasValidChars("name", name);
+        CCheckImpl.CheckParamHasValidChars("displayName", displayName);
+        CCheckImpl.CheckParamHasValidChars("description", description);
+        CCheckImpl.CheckParamHasValidFileName("name", name);
+        CCheckImpl.CheckParamPackageIsEditable(ObjType.Package);
         try
         {
             morsdp.yempfr.ObjTypeUpdateAttrDef(_id, name, displayName, description, _storageType, _isIndexed);
@@ -319,15 +319,15 @@ public class aqdjry :
         }
         catch (DatabaseImplException ex)
         {
-            aqdjst.kuppks(ex, DatabaseImplErrorCode.ERR_DIMP_21359, delegate
+            CCheckImpl.CheckException(ex, DatabaseImplErrorCode.ObjAttrDefIdNotFound, delegate
             {
                 qwqhkm.gpnway(ex, ex.InternalErrorValues[0]);
             });
-            aqdjst.kuppks(ex, DatabaseImplErrorCode.ERR_DIMP_21358, delegate
+            CCheckImpl.CheckException(ex, DatabaseImplErrorCode.ObjAttrDefAlreadyExists, delegate
             {
                 qwqhkm.gpnwba(ex, ObjType.Name, name);
             });
-            aqdjst.kuppkt(ex);
+            CCheckImpl.LogAndThrow(ex);
         }
         catch (Exception ex2)
         {
@@ -340,7 +340,7 @@ public class aqdjry :
     /// </summary>
     private void SetStorageType(AttrStorageType value)
     {
-        aqdjst.kupplb(ObjType.Package);
+        CCheckImpl.CheckParamPackageIsEditable(ObjType.Package);
         if (_storageType == value)
         {
             return;
@@ -373,11 +373,11 @@ public class aqdjry :
         }
         catch (DatabaseImplException ex)
         {
-            aqdjst.kuppks(ex, DatabaseImplErrorCode.ERR_DIMP_21359, delegate
+            CCheckImpl.CheckException(ex, DatabaseImplErrorCode.ObjAttrDefIdNotFound, delegate
             {
                 qwqhkm.gpnway(ex, ex.InternalErrorValues[0]);
             });
-            aqdjst.kuppkt(ex);
+            CCheckImpl.LogAndThrow(ex);
         }
         catch (Exception ex2)
         {
@@ -392,7 +392,7 @@ public class aqdjry :
     /// </summary>
     private void SetIndexed(bool value)
     {
-        aqdjst.kupplb(ObjType.Package);
+        CCheckImpl.CheckParamPackageIsEditable(ObjType.Package);
         if (value && !morsdp.yempfq)
         {
             qwqhkm.gpnvzf(null, "Indexed attributes are not allowed for non-extended object types.");
@@ -431,11 +431,11 @@ public class aqdjry :
         }
         catch (DatabaseImplException ex)
         {
-            aqdjst.kuppks(ex, DatabaseImplErrorCode.ERR_DIMP_21359, delegate
+            CCheckImpl.CheckException(ex, DatabaseImplErrorCode.ObjAttrDefIdNotFound, delegate
             {
                 qwqhkm.gpnway(ex, ex.InternalErrorValues[0]);
             });
-            aqdjst.kuppkt(ex);
+            CCheckImpl.LogAndThrow(ex);
         }
         catch (Exception ex2)
         {
@@ -452,7 +452,7 @@ public class aqdjry :
         IObject[] array = null;
         try
         {
-            ((IDatabaseRepository)rrapfl).Database.AnnotationGetList(null, objTypeAttributes: false, AnnotationTargetType.ObjTypeAttr, _id, null, out var result);
+            ((IDatabaseRepository)rrapfl).Database.AnnotationGetList(null, false, AnnotationTargetType.ObjAttrDef, _id, null, out var result);
             array = result.Select(GetAnnotationObject).ToArray();
         }
         catch (IceNetRuntimeException)
@@ -461,7 +461,7 @@ public class aqdjry :
         }
         catch (DatabaseImplException ex)
         {
-            aqdjst.kuppkt(ex);
+            CCheckImpl.LogAndThrow(ex);
         }
         catch (Exception ex2)
         {
@@ -475,12 +475,12 @@ public class aqdjry :
     /// </summary>
     public IObject[] GetAnnotations(IObjType pObjType)
     {
-        aqdjst.kuppku("pObjType", pObjType);
-        rrapfl.pcueqp(pObjType);
+        CCheckImpl.CheckParamNotNull("pObjType", pObjType);
+        rrapfl.CheckMatchingRepository(pObjType);
         IObject[] array = null;
         try
         {
-            ((IDatabaseRepository)rrapfl).Database.AnnotationGetList(pObjType.Id, objTypeAttributes: true, AnnotationTargetType.ObjTypeAttr, _id, null, out var result);
+            ((IDatabaseRepository)rrapfl).Database.AnnotationGetList(pObjType.Id, true, AnnotationTargetType.ObjAttrDef, _id, null, out var result);
             array = result.Select(GetObjTypeAnnotationObject).ToArray();
         }
         catch (IceNetRuntimeException)
@@ -489,7 +489,7 @@ public class aqdjry :
         }
         catch (DatabaseImplException ex)
         {
-            aqdjst.kuppkt(ex);
+            CCheckImpl.LogAndThrow(ex);
         }
         catch (Exception ex2)
         {
@@ -500,7 +500,7 @@ public class aqdjry :
 
     public IObject[] GetAnnotations(string objTypeName)
     {
-        aqdjst.kuppkv("objTypeName", objTypeName, isNotEmpty: true);
+        CCheckImpl.CheckParamNotNull("objTypeName", objTypeName, checkNotEmpty: true);
         return GetAnnotations(((IRepository)rrapfl).GetObjTypeByName(objTypeName));
     }
 
@@ -509,13 +509,13 @@ public class aqdjry :
     /// </summary>
     public T[] GetAnnotations<T>(string objTypeName) where T : class, IObject
     {
-        aqdjst.kuppkv("objTypeName", objTypeName, isNotEmpty: true);
+        CCheckImpl.CheckParamNotNull("objTypeName", objTypeName, checkNotEmpty: true);
         return GetAnnotations(objTypeName).Select((IObject annotation) => annotation.Cast<T>()).ToArray();
     }
 
     public T[] GetAnnotations<T>(IObjType pObjType) where T : class, IObject
     {
-        aqdjst.kuppku("pObjType", pObjType);
+        CCheckImpl.CheckParamNotNull("pObjType", pObjType);
         return GetAnnotations(pObjType).Select((IObject annotation) => annotation.Cast<T>()).ToArray();
     }
 

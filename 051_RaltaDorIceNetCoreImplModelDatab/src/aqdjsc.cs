@@ -20,7 +20,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 		public string exabyh = null;
 
-        public AttrStorageType exabyi = AttrStorageType.SingleChanged;
+        public AttrStorageType exabyi = AttrStorageType.Standard;
 
         private bool isIndexed = false;
 
@@ -139,7 +139,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 	    public void Destroy()
 		{
 			// The package check comes before any deletion, so nothing is removed when it fails.
-			aqdjst.kupplb(this.RelType.Package);
+			CCheckImpl.CheckParamPackageIsEditable(this.RelType.Package);
 			try
 			{
 				// Annotations are destroyed before the definition row, so none of them is left
@@ -156,7 +156,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 					// The index is dropped before its column, while the storage type still allows
 					// the call.
 					this.SetIndexed(false);
-					if (this.exabyi == AttrStorageType.SingleChanged)
+					if (this.exabyi == AttrStorageType.Standard)
 					{
 						this.exabyl.rcgyxu.RelTypeDeleteAttrDef_Xpm(((global::RaltaDor.IceNet.Core.Model.IRelType)this.exabyl).Id, this.exabye);
 					}
@@ -164,11 +164,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 					{
 						// The shared bulk storage is removed only when this is the last bulk
 						// attribute; if another one is left, it keeps using it.
-						if (this.exabyi == AttrStorageType.BulkRaw)
+						if (this.exabyi == AttrStorageType.Bulk)
 						{
 							if (!((global::System.Collections.Generic.IEnumerable<IRelAttrDef>)from attrDef in ((global::RaltaDor.IceNet.Core.Model.IRelType)this.exabyl).GetAttrDefs()
                                 where attrDef != this
-                                where attrDef.StorageType == AttrStorageType.BulkRaw
+                                where attrDef.StorageType == AttrStorageType.Bulk
                                 select attrDef).Any<IRelAttrDef>())
 						    {
                                 this.exabyl.rcgyxu.RelTypeDeleteBulk_Xpm(((global::RaltaDor.IceNet.Core.Model.IRelType)this.exabyl).Id);
@@ -192,19 +192,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				DatabaseImplException pEx = ex;
                 // Each known error code is mapped to its own domain error; the final call handles
                 // any code that none of these matched.
-                aqdjst.kuppks(pEx, DatabaseImplErrorCode.OBJ_TYPE_ATTR_USED, delegate
+                CCheckImpl.CheckException(pEx, DatabaseImplErrorCode.RelTypeIdNotFound, delegate
                 {
-                    global::RaltaDor.IceNet.Core.qwqhkm.gpnwbk(pEx, pEx.InternalErrorValues[0]);
+                    qwqhkm.gpnwbk(pEx, pEx.InternalErrorValues[0]);
                 });
-                aqdjst.kuppks(pEx, DatabaseImplErrorCode.EN_OBJ_TYPE_ATTR, delegate
+                CCheckImpl.CheckException(pEx, DatabaseImplErrorCode.RelAttrDefIdNotFound, delegate
                 {
-                    global::RaltaDor.IceNet.Core.qwqhkm.gpnwbo(pEx, pEx.InternalErrorValues[0]);
+                    qwqhkm.gpnwbo(pEx, pEx.InternalErrorValues[0]);
                 });
-                aqdjst.kuppkt(pEx);
+                CCheckImpl.LogAndThrow(pEx);
 			}
 			catch (Exception ex)
 			{
-				throw global::RaltaDor.IceNet.Core.qwqhkm.gpnvzc(ex);
+				throw qwqhkm.gpnvzc(ex);
 			}
 		}
 
@@ -220,15 +220,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 	    public void ChangeAttrType(IAttrType pAttrType)
 		{
-			aqdjst.kuppku("pAttrType", pAttrType);
-			this.uurgvh.pcueqp(pAttrType);
-			aqdjst.kupplb(this.RelType.Package);
-            this.uurgvh.tbtiyt.rntypy(this, pAttrType);
+			CCheckImpl.CheckParamNotNull("pAttrType", pAttrType);
+			this.uurgvh.CheckMatchingRepository(pAttrType);
+			CCheckImpl.CheckParamPackageIsEditable(this.RelType.Package);
+            this.uurgvh.Dependencies.VerifyRelAttrDefAttrType(this, pAttrType);
             // Switching between types with different value types is rejected, because existing
             // stored values would no longer match.
             if(pAttrType.ValueType != this.exabym.ValueType)
 			{
-				global::RaltaDor.IceNet.Core.qwqhkm.gpnwbr(null, this.RelType.Name, this.exabyf, pAttrType.Name);
+				qwqhkm.gpnwbr(null, this.RelType.Name, this.exabyf, pAttrType.Name);
 			}
 			try
 			{
@@ -243,19 +243,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException ex)
 			{
 				DatabaseImplException pEx = ex;
-                aqdjst.kuppks(pEx, DatabaseImplErrorCode.EN_OBJ_TYPE_ATTR, delegate
+                CCheckImpl.CheckException(pEx, DatabaseImplErrorCode.RelAttrDefIdNotFound, delegate
                 {
-                    global::RaltaDor.IceNet.Core.qwqhkm.gpnwbo(pEx, pEx.InternalErrorValues[0]);
+                    qwqhkm.gpnwbo(pEx, pEx.InternalErrorValues[0]);
                 });
-                aqdjst.kuppks(pEx, DatabaseImplErrorCode.OBJ_TYPE_ATTR_PROTECTED, delegate
+                CCheckImpl.CheckException(pEx, DatabaseImplErrorCode.AttrTypeIdNotFound, delegate
                 {
-                    global::RaltaDor.IceNet.Core.qwqhkm.gpnwal(pEx, pEx.InternalErrorValues[0]);
+                    qwqhkm.gpnwal(pEx, pEx.InternalErrorValues[0]);
                 });
-                aqdjst.kuppkt(pEx);
+                CCheckImpl.LogAndThrow(pEx);
 			}
 			catch (Exception ex)
 			{
-				throw global::RaltaDor.IceNet.Core.qwqhkm.gpnvzc(ex);
+				throw qwqhkm.gpnvzc(ex);
 			}
 		}
 
@@ -264,17 +264,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // The third argument differs for description, so only it goes through the first check
             // under a different rule; all three also get a length limit and further checks, and
             // name gets one more.
-            aqdjst.kuppkv( "name", name, true);
-			aqdjst.kuppkv( "displayName", displayName, true);
-			aqdjst.kuppkv( "description", description, false);
-			aqdjst.kuppkx("name", name, qwqhkq.ynapid);
-			aqdjst.kuppkx("displayName", displayName, qwqhkq.ynapie);
-			aqdjst.kuppkx("description", description, qwqhkq.ynapig);
-			aqdjst.kuppla("name", name);
-			aqdjst.kuppla("displayName", displayName);
-			aqdjst.kuppla("description", description);
-			aqdjst.kuppky("name", name);
-			aqdjst.kupplb(this.RelType.Package);
+            CCheckImpl.CheckParamNotNull( "name", name, true);
+			CCheckImpl.CheckParamNotNull( "displayName", displayName, true);
+			CCheckImpl.CheckParamNotNull( "description", description, false);
+			CCheckImpl.CheckParamNotTooLong("name", name, qwqhkq.ynapid);
+			CCheckImpl.CheckParamNotTooLong("displayName", displayName, qwqhkq.ynapie);
+			CCheckImpl.CheckParamNotTooLong("description", description, qwqhkq.ynapig);
+			CCheckImpl.CheckParamHasValidChars("name", name);
+			CCheckImpl.CheckParamHasValidChars("displayName", displayName);
+			CCheckImpl.CheckParamHasValidChars("description", description);
+			CCheckImpl.CheckParamHasValidFileName("name", name);
+			CCheckImpl.CheckParamPackageIsEditable(this.RelType.Package);
 			try
 			{
 				this.exabyl.rcgyxu.RelTypeUpdateAttrDef(this.exabye, name, displayName, description, this.exabyi, this.isIndexed);
@@ -290,30 +290,30 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException pEx)
 			{
-                aqdjst.kuppks(pEx, DatabaseImplErrorCode.EN_OBJ_TYPE_ATTR, delegate
+                CCheckImpl.CheckException(pEx, DatabaseImplErrorCode.RelAttrDefIdNotFound, delegate
                 {
-                    global::RaltaDor.IceNet.Core.qwqhkm.gpnwbo(pEx, pEx.InternalErrorValues[0]);
+                    qwqhkm.gpnwbo(pEx, pEx.InternalErrorValues[0]);
                 });
-                aqdjst.kuppks(pEx, DatabaseImplErrorCode.NON_UNIQUE_NAME, delegate
+                CCheckImpl.CheckException(pEx, DatabaseImplErrorCode.RelAttrDefAlreadyExists, delegate
                 {
-                    global::RaltaDor.IceNet.Core.qwqhkm.gpnwbq(pEx, this.RelType.Name, name);
+                    qwqhkm.gpnwbq(pEx, this.RelType.Name, name);
                 });
-                aqdjst.kuppkt(pEx);
+                CCheckImpl.LogAndThrow(pEx);
 			}
 			catch (Exception ex)
 			{
-				throw global::RaltaDor.IceNet.Core.qwqhkm.gpnvzc(ex);
+				throw qwqhkm.gpnvzc(ex);
 			}
 		}
 
 	    private void SetStorageType(AttrStorageType storageType)
 		{
-			aqdjst.kupplb(this.RelType.Package);
+			CCheckImpl.CheckParamPackageIsEditable(this.RelType.Package);
 			// Table storage is refused for relationship attributes whatever the current value is,
 			// so this check comes before the no-change return.
 			if(storageType == AttrStorageType.Table)
 			{
-				global::RaltaDor.IceNet.Core.qwqhkm.gpnvzf(null, "Storage type [Table] is not allowed for relationship attributes.");
+				qwqhkm.gpnvzf(null, "Storage type [Table] is not allowed for relationship attributes.");
 			}
 			if(this.exabyi == storageType)
 			{
@@ -326,11 +326,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 					// Moving to bulk: the shared bulk storage is created only if no other
 					// attribute has created it; then the index and per-attribute column are
 					// removed, since bulk attributes cannot be indexed.
-					if(storageType == AttrStorageType.BulkRaw)
+					if(storageType == AttrStorageType.Bulk)
 					{
 					    if (!((global::System.Collections.Generic.IEnumerable<IRelAttrDef>)from attrDef in ((global::RaltaDor.IceNet.Core.Model.IRelType)this.exabyl).GetAttrDefs()
 					        where attrDef != this
-					        where attrDef.StorageType == AttrStorageType.BulkRaw
+					        where attrDef.StorageType == AttrStorageType.Bulk
 					        select attrDef).Any<IRelAttrDef>())
 					    {
 					        this.exabyl.rcgyxu.RelTypeCreateBulk_Xpm(((global::RaltaDor.IceNet.Core.Model.IRelType)this.exabyl).Id);
@@ -346,7 +346,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 						this.exabyl.rcgyxu.RelTypeCreateAttrDef_Xpm(((global::RaltaDor.IceNet.Core.Model.IRelType)this.exabyl).Id, this.exabye, exabym.ValueType);
 						if (!((global::System.Collections.Generic.IEnumerable<IRelAttrDef>)from attrDef in ((global::RaltaDor.IceNet.Core.Model.IRelType)this.exabyl).GetAttrDefs()
                             where attrDef != this
-                            where attrDef.StorageType == AttrStorageType.BulkRaw
+                            where attrDef.StorageType == AttrStorageType.Bulk
                             select attrDef).Any<IRelAttrDef>())
 						{
                             exabyl.rcgyxu.RelTypeDeleteBulk_Xpm(((global::RaltaDor.IceNet.Core.Model.IRelType)exabyl).Id);
@@ -365,31 +365,31 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException ex)
 			{
 				DatabaseImplException pEx = ex;
-                aqdjst.kuppks(pEx, DatabaseImplErrorCode.EN_OBJ_TYPE_ATTR, delegate
+                CCheckImpl.CheckException(pEx, DatabaseImplErrorCode.RelAttrDefIdNotFound, delegate
                 {
-                    global::RaltaDor.IceNet.Core.qwqhkm.gpnwbo(pEx, pEx.InternalErrorValues[0]);
+                    qwqhkm.gpnwbo(pEx, pEx.InternalErrorValues[0]);
                 });
-                aqdjst.kuppkt(pEx);
+                CCheckImpl.LogAndThrow(pEx);
 			}
 			catch (Exception ex)
 			{
-				throw global::RaltaDor.IceNet.Core.qwqhkm.gpnvzc(ex);
+				throw qwqhkm.gpnvzc(ex);
 			}
 		}
 
 	    private void SetIndexed(bool indexed)
 		{
-			aqdjst.kupplb(this.RelType.Package);
+			CCheckImpl.CheckParamPackageIsEditable(this.RelType.Package);
 			// Indexing needs the extended flag and storage that is not bulk; these checks come
 			// before the no-change return, so an invalid request fails even when it would change
 			// nothing.
 			if(indexed && !this.exabyl.rcgyxt)
 			{
-				global::RaltaDor.IceNet.Core.qwqhkm.gpnvzf(null, "Indexed attributes are not allowed for non-extended relationship types.");
+				qwqhkm.gpnvzf(null, "Indexed attributes are not allowed for non-extended relationship types.");
 			}
-			if(indexed && this.exabyi == AttrStorageType.BulkRaw)
+			if(indexed && this.exabyi == AttrStorageType.Bulk)
 			{
-				global::RaltaDor.IceNet.Core.qwqhkm.gpnvzf(null, "Indexing is not allowed for bulk attributes.");
+				qwqhkm.gpnvzf(null, "Indexing is not allowed for bulk attributes.");
 			}
 			if(this.isIndexed == indexed)
 			{
@@ -417,15 +417,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException ex)
 			{
 				DatabaseImplException pEx = ex;
-                aqdjst.kuppks(pEx, DatabaseImplErrorCode.EN_OBJ_TYPE_ATTR, delegate
+                CCheckImpl.CheckException(pEx, DatabaseImplErrorCode.RelAttrDefIdNotFound, delegate
                 {
-                    global::RaltaDor.IceNet.Core.qwqhkm.gpnwbo(pEx, pEx.InternalErrorValues[0]);
+                    qwqhkm.gpnwbo(pEx, pEx.InternalErrorValues[0]);
                 });
-                aqdjst.kuppkt(pEx);
+                CCheckImpl.LogAndThrow(pEx);
 			}
 			catch (Exception ex)
 			{
-				throw global::RaltaDor.IceNet.Core.qwqhkm.gpnvzc(ex);
+				throw qwqhkm.gpnvzc(ex);
 			}
 		}
 
@@ -437,7 +437,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			{
 				global::RaltaDor.IceNet.Core.Database.Implementation.AnnotationRecord[] pRecords;
                 
-                ((IDatabaseRepository)this.uurgvh).Database.AnnotationGetList(null, false, AnnotationTargetType.RelationshipAttribute, exabye, null, out pRecords);
+                ((IDatabaseRepository)this.uurgvh).Database.AnnotationGetList(null, false, AnnotationTargetType.RelAttrDef, exabye, null, out pRecords);
 				pObjects = (from record in pRecords
 					select this.uurgvh.GetObject(record)).ToArray<IObject>();
 			}
@@ -447,25 +447,25 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException ex)
 			{
-				aqdjst.kuppkt(ex);
+				CCheckImpl.LogAndThrow(ex);
 			}
 			catch (Exception ex)
 			{
-				throw global::RaltaDor.IceNet.Core.qwqhkm.gpnvzc(ex);
+				throw qwqhkm.gpnvzc(ex);
 			}
 			return pObjects;
 		}
 
 	    public IObject[] GetAnnotations(IObjType pObjType)
 		{
-			aqdjst.kuppku("pObjType", pObjType);
-			this.uurgvh.pcueqp(pObjType);
+			CCheckImpl.CheckParamNotNull("pObjType", pObjType);
+			this.uurgvh.CheckMatchingRepository(pObjType);
 			IObject[] pObjects = null;
 			try
 			{
 				global::RaltaDor.IceNet.Core.Database.Implementation.AnnotationRecord[] pRecords;
                 
-                ((IDatabaseRepository)this.uurgvh).Database.AnnotationGetList(pObjType.Id, true, AnnotationTargetType.RelationshipAttribute, exabye, null, out pRecords);
+                ((IDatabaseRepository)this.uurgvh).Database.AnnotationGetList(pObjType.Id, true, AnnotationTargetType.RelAttrDef, exabye, null, out pRecords);
 				pObjects = (from record in pRecords
 					select this.uurgvh.GetObject(record)).ToArray<IObject>();
 			}
@@ -475,25 +475,25 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException ex)
 			{
-				aqdjst.kuppkt(ex);
+				CCheckImpl.LogAndThrow(ex);
 			}
 			catch (Exception ex)
 			{
-				throw global::RaltaDor.IceNet.Core.qwqhkm.gpnvzc(ex);
+				throw qwqhkm.gpnvzc(ex);
 			}
 			return pObjects;
 		}
 
 	    public IObject[] GetAnnotations(string objTypeName)
 		{
-			aqdjst.kuppkv("objTypeName", objTypeName, true);
+			CCheckImpl.CheckParamNotNull("objTypeName", objTypeName, true);
 			// The type is looked up by name and then passed to the overload that checks it.
 			return this.GetAnnotations(((IRepository)this.uurgvh).GetObjTypeByName(objTypeName));
 		}
 
 	    public T[] GetAnnotations<T>(string objTypeName) where T : class, IObject
 		{
-			aqdjst.kuppkv("objTypeName", objTypeName, true);
+			CCheckImpl.CheckParamNotNull("objTypeName", objTypeName, true);
 			// Each annotation is cast to T one by one; the result has the same order and length as
 			// the untyped list.
 			return (from annotation in this.GetAnnotations(objTypeName)
@@ -502,7 +502,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
 	    public T[] GetAnnotations<T>(IObjType pObjType) where T : class, IObject
 		{
-			aqdjst.kuppku("pObjType", pObjType);
+			CCheckImpl.CheckParamNotNull("pObjType", pObjType);
 			return (from annotation in this.GetAnnotations(pObjType)
 				select annotation.Cast<T>()).ToArray<T>();
 		}

@@ -116,11 +116,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException _error)
 			{
-				aqdjst.kuppks(_error, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(_error, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(_error, m_id);
 				});
-				aqdjst.kuppkt(_error);
+				CCheckImpl.LogAndThrow(_error);
 			}
 			catch (System.Exception ex)
 			{
@@ -191,11 +191,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException _error)
 			{
-				aqdjst.kuppks(_error, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(_error, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(_error, m_id);
 				});
-				aqdjst.kuppkt(_error);
+				CCheckImpl.LogAndThrow(_error);
 			}
 			catch (System.Exception ex)
 			{
@@ -208,12 +208,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		/// </summary>
 		private void UpdateDetails(string pName, string pDescription)
 		{
-			aqdjst.kuppkv("name", pName, true);
-			aqdjst.kuppkv("description", pDescription, false);
-			aqdjst.kuppkx("name", pName, qwqhkq.ynapif);
-			aqdjst.kuppkx("description", pDescription, qwqhkq.ynapig);
-			aqdjst.kuppla("name", pName);
-			aqdjst.kuppla("description", pDescription);
+			CCheckImpl.CheckParamNotNull("name", pName, true);
+			CCheckImpl.CheckParamNotNull("description", pDescription, false);
+			CCheckImpl.CheckParamNotTooLong("name", pName, qwqhkq.ynapif);
+			CCheckImpl.CheckParamNotTooLong("description", pDescription, qwqhkq.ynapig);
+			CCheckImpl.CheckParamHasValidChars("name", pName);
+			CCheckImpl.CheckParamHasValidChars("description", pDescription);
 			try
 			{
 				((IDatabaseRepository)m_repository).Database.FolderUpdate(m_id, pName, pDescription);
@@ -231,11 +231,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException _error)
 			{
-				aqdjst.kuppks(_error, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(_error, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(_error, m_id);
 				});
-				aqdjst.kuppkt(_error);
+				CCheckImpl.LogAndThrow(_error);
 			}
 			catch (System.Exception ex)
 			{
@@ -260,7 +260,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// Unlinks this folder from the parent's cache and the repository only after the
 				// database delete succeeded.
 				_parentFolder.wiwjiu(this);
-				m_repository.pcuepx(this);
+				m_repository.NotifyDeleteFolder(this);
 				qwqhkg.jmevbd("DCL-1000: Folder [ID={0}, Name={1}]: deleted by user [Name={2}].", m_id, m_name, ((IDatabaseRepository)wftpci).UpdateContext.UserName);
 				// Done last, so that the log line above still sees a valid folder.
 				m_isValid = false;
@@ -273,17 +273,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException _error)
 			{
-				aqdjst.kuppks(_error, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(_error, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(_error, m_id);
 				});
-				// The database can still refuse the delete when other data refers to the folder;
-				// this is reported as the same error as having child folders.
-				aqdjst.kuppks(_error, DatabaseImplErrorCode.OBJECT_REFERENCED_IN_DATA, () =>
+				// A folder that still has child folders cannot be deleted.
+				CCheckImpl.CheckException(_error, DatabaseImplErrorCode.FolderHasChildFolders, () =>
 				{
 					qwqhkm.gpnwcq(_error, m_id);
 				});
-				aqdjst.kuppkt(_error);
+				CCheckImpl.LogAndThrow(_error);
 			}
 			catch (System.Exception ex)
 			{
@@ -304,11 +303,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException _error)
 			{
-				aqdjst.kuppks(_error, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(_error, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(_error, m_id);
 				});
-				aqdjst.kuppkt(_error);
+				CCheckImpl.LogAndThrow(_error);
 				throw;
 			}
 			catch (System.Exception ex)
@@ -318,9 +317,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		}
 		public void AddKey(string key)
 		{
-			aqdjst.kuppkv("key", key, true);
-			aqdjst.kuppkx("key", key, qwqhkq.ynapii);
-			aqdjst.kuppla("key", key);
+			CCheckImpl.CheckParamNotNull("key", key, true);
+			CCheckImpl.CheckParamNotTooLong("key", key, qwqhkq.ynapii);
+			CCheckImpl.CheckParamHasValidChars("key", key);
 			try
 			{
 				((IDatabaseRepository)m_repository).Database.FolderAliasCreate(m_id, key);
@@ -332,16 +331,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException _error)
 			{
-				aqdjst.kuppks(_error, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(_error, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(_error, m_id);
 				});
 				// A key that is already in use is reported as a duplicate key error.
-				aqdjst.kuppks(_error, DatabaseImplErrorCode.OBJECT_ALREADY_EXISTS, () =>
+				CCheckImpl.CheckException(_error, DatabaseImplErrorCode.FolderKeyAlreadyExists, () =>
 				{
 					qwqhkm.gpnwcp(_error, key);
 				});
-				aqdjst.kuppkt(_error);
+				CCheckImpl.LogAndThrow(_error);
 			}
 			catch (System.Exception ex)
 			{
@@ -350,7 +349,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		}
 		public void DeleteKey(string key)
 		{
-			aqdjst.kuppkv("key", key, true);
+			CCheckImpl.CheckParamNotNull("key", key, true);
 			// The key must belong to this folder; FolderAliasDelete takes only the key, so without
 			// this check a key of another folder could be removed.
 			if (System.Array.FindIndex(GetKeys(), k => k == key) < 0)
@@ -366,15 +365,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException ex)
 			{
-				aqdjst.kuppks(ex, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(ex, m_id);
 				});
-				aqdjst.kuppks(ex, DatabaseImplErrorCode.OBJECT_NOT_FOUND, () =>
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.FolderKeyNotFound, () =>
 				{
 					qwqhkm.gpnwco(ex, key);
 				});
-				aqdjst.kuppkt(ex);
+				CCheckImpl.LogAndThrow(ex);
 			}
 			catch (System.Exception ex)
 			{
@@ -383,15 +382,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		}
 		public IFolder CreateChild(string name, string description)
 		{
-			aqdjst.kuppkv("name", name, true);
-			aqdjst.kuppkv("description", description, false);
-			aqdjst.kuppla("name", name);
-			aqdjst.kuppla("description", description);
+			CCheckImpl.CheckParamNotNull("name", name, true);
+			CCheckImpl.CheckParamNotNull("description", description, false);
+			CCheckImpl.CheckParamHasValidChars("name", name);
+			CCheckImpl.CheckParamHasValidChars("description", description);
 			try
 			{
 				// The new folder is linked to this parent straight away, so it needs no database
 				// round trip to find its parent.
-				aqdjsf _childFolder = (aqdjsf)m_repository.pcuepw(this, name, description);
+				aqdjsf _childFolder = (aqdjsf)m_repository.NotifyCreateFolder(this, name, description);
 				if (_childFolder != null)
 				{
 					_childFolder.m_parentFolderLoaded = true;
@@ -407,11 +406,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException _error)
 			{
-				aqdjst.kuppks(_error, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(_error, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(_error, m_id);
 				});
-				aqdjst.kuppkt(_error);
+				CCheckImpl.LogAndThrow(_error);
 				throw;
 			}
 			catch (System.Exception ex)
@@ -436,7 +435,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 					((IDatabaseRepository)m_repository).Database.FolderGetParent(m_id, out _exists, out _parentFolder);
 					if (_exists == false)
 						qwqhkm.gpnwcm(null, m_id);
-					m_parentFolder = m_repository.pcuepv(_parentFolder);
+					m_parentFolder = m_repository.NotifyLoadFolder(_parentFolder);
 					m_parentFolderLoaded = true;
 				}
 				return m_parentFolder;
@@ -447,13 +446,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException ex)
 			{
-				aqdjst.kuppks(ex, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					// The missing id is taken from the error itself, because the missing folder
 					// may be the parent and not this one.
 					qwqhkm.gpnwcm(ex, ex.InternalErrorValues[0]);
 				});
-				aqdjst.kuppkt(ex);
+				CCheckImpl.LogAndThrow(ex);
 				throw;
 			}
 			catch (System.Exception ex)
@@ -487,7 +486,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 					{
 						// Each loaded child gets this folder as its cached parent, so ParentFolder
 						// needs no further database lookup for it.
-						aqdjsf _childFolder = (aqdjsf)m_repository.pcuepv(folderRecord);
+						aqdjsf _childFolder = (aqdjsf)m_repository.NotifyLoadFolder(folderRecord);
 						if (m_childFolders.Contains(_childFolder) == false)
 						{
 							_childFolder.m_parentFolderLoaded = true;
@@ -505,11 +504,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException ex)
 			{
-				aqdjst.kuppks(ex, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(ex, m_id);
 				});
-				aqdjst.kuppkt(ex);
+				CCheckImpl.LogAndThrow(ex);
 				throw;
 			}
 			catch (System.Exception ex)
@@ -548,11 +547,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException _error)
 			{
-				aqdjst.kuppks(_error, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(_error, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(_error, m_id);
 				});
-				aqdjst.kuppkt(_error);
+				CCheckImpl.LogAndThrow(_error);
 				throw;
 			}
 			catch (System.Exception ex)
@@ -587,11 +586,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException _error)
 			{
-				aqdjst.kuppks(_error, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(_error, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(_error, m_id);
 				});
-				aqdjst.kuppkt(_error);
+				CCheckImpl.LogAndThrow(_error);
 				throw;
 			}
 			catch (System.Exception ex)
@@ -601,8 +600,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		}
 		public IObject[] GetObjects(IObjType pObjType, bool inclSubtypes, int maxCount)
 		{
-			aqdjst.kuppku("pObjType", pObjType);
-			wftpci.pcueqp(pObjType);
+			CCheckImpl.CheckParamNotNull("pObjType", pObjType);
+			wftpci.CheckMatchingRepository(pObjType);
 			try
 			{
 				ObjectRecord[] _objects;
@@ -621,11 +620,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException _error)
 			{
-				aqdjst.kuppks(_error, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(_error, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(_error, m_id);
 				});
-				aqdjst.kuppkt(_error);
+				CCheckImpl.LogAndThrow(_error);
 				throw;
 			}
 			catch (System.Exception ex)
@@ -660,7 +659,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException ex)
 			{
-				aqdjst.kuppkt(ex);
+				CCheckImpl.LogAndThrow(ex);
 				throw;
 			}
 			catch (System.Exception ex)
@@ -674,8 +673,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		}
 		public void MoveTo(IFolder pFolder)
 		{
-			aqdjst.kuppku("pFolder", pFolder);
-			wftpci.pcueqp(pFolder);
+			CCheckImpl.CheckParamNotNull("pFolder", pFolder);
+			wftpci.CheckMatchingRepository(pFolder);
 			try
 			{
 				// Walks from the target up through its ancestors before any database change, so a
@@ -697,11 +696,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException ex)
 			{
-				aqdjst.kuppks(ex, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(ex, ex.InternalErrorValues[0]);
 				});
-				aqdjst.kuppkt(ex);
+				CCheckImpl.LogAndThrow(ex);
 			}
 			catch (System.Exception ex)
 			{
@@ -727,8 +726,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		}
 		public void SetChildFolderIndex(IFolder pChildFolder, int index)
 		{
-			aqdjst.kuppku("pChildFolder", pChildFolder);
-			wftpci.pcueqp(pChildFolder);
+			CCheckImpl.CheckParamNotNull("pChildFolder", pChildFolder);
+			wftpci.CheckMatchingRepository(pChildFolder);
 			try
 			{
 				// Checks the index against the cached child list, which may not be loaded yet;
@@ -752,11 +751,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException ex)
 			{
-				aqdjst.kuppks(ex, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(ex, ex.InternalErrorValues[0]);
 				});
-				aqdjst.kuppkt(ex);
+				CCheckImpl.LogAndThrow(ex);
 			}
 			catch (System.Exception ex)
 			{
@@ -765,8 +764,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		}
 		public void SetChildFolderIndices(IFolder[] aOrderedChildFolders)
 		{
-			aqdjst.kuppku("aOrderedChildFolders", aOrderedChildFolders);
-			System.Array.ForEach(aOrderedChildFolders, folder => aqdjst.kuppku("aOrderedChildFolders[i]", folder));
+			CCheckImpl.CheckParamNotNull("aOrderedChildFolders", aOrderedChildFolders);
+			System.Array.ForEach(aOrderedChildFolders, folder => CCheckImpl.CheckParamNotNull("aOrderedChildFolders[i]", folder));
 			System.Array.ForEach(aOrderedChildFolders, folder => CheckChildFolder(folder));
 			try
 			{
@@ -794,11 +793,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			}
 			catch (DatabaseImplException ex)
 			{
-				aqdjst.kuppks(ex, DatabaseImplErrorCode.OBJECT_NOT_FOUND_BY_ID, () =>
+				CCheckImpl.CheckException(ex, DatabaseImplErrorCode.FolderIdNotFound, () =>
 				{
 					qwqhkm.gpnwcm(ex, ex.InternalErrorValues[0]);
 				});
-				aqdjst.kuppkt(ex);
+				CCheckImpl.LogAndThrow(ex);
 			}
 			catch (System.Exception ex)
 			{
@@ -814,7 +813,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		}
 		private void CheckChildFolder(IFolder pChildFolder)
 		{
-			wftpci.pcueqp(pChildFolder);
+			wftpci.CheckMatchingRepository(pChildFolder);
 		}
 	}
 }

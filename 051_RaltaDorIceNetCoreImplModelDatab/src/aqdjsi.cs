@@ -1,3 +1,5 @@
+using RaltaDor.IceNet.CoreImpl.Utils;
+using RaltaDor.IceNet.Base.Basics;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -24,7 +26,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         private string varName;
         private string varDescription;
         private string varClassId;
-        protected RepositoryImpl varRepository;
+        protected aqdjtv varRepository;
 
         #endregion
 
@@ -39,7 +41,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <param name="description">description of the policy</param>
         /// <param name="classId">id of the policy class to which the policy belongs</param>
         public PolicyImpl(
-            [NotNull] RepositoryImpl pRepository,
+            [NotNull] aqdjtv pRepository,
             string id,
             string name,
             string description,
@@ -105,16 +107,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             if (Name.StartsWith("System."))
             {
-                IceError.PolicySystemRestrictedError(null, Name);
+                ExceptionHelper.ThrowDatabaseError4468(null, Name);
             }
 
-            EventLogger.LogEvent("SEC-1243: User [Name={0}] is destroying policy [Name={1}].", ((IDatabaseRepository)varRepository).UpdateContext.UserName, Name);
+            SecurityUtils.LogInfoFormat("SEC-1243: User [Name={0}] is destroying policy [Name={1}].", ((IDatabaseRepository)varRepository).UpdateContext.UserName, Name);
 
             try
             {
                 // Repository-level validation runs before the database delete, so a rule that
                 // blocks the delete stops it before any row is touched.
-                varRepository.ValidatePolicyDelete(this);
+                varRepository.NotifyDeletePolicy(this);
                 ((IDatabaseRepository)varRepository).Database.PolicyDelete(Id);
             }
             catch (IceNetRuntimeException)
@@ -127,14 +129,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // Code 0048 means the policy row no longer exists. Any other database code is left
                 // to DefaultHandler.
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0048,
-                    () => IceError.PolicyNotFoundError(exc, Id));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.PolicyIdNotFound,
+                    () => ExceptionHelper.ThrowDatabaseError4465(exc, Id));
 
-                iceUtils.DefaultHandler(exc);
+                CCheckImpl.LogAndThrow(exc);
             }
             catch (Exception exc)
             {
-                throw IceError.HandleUnexpectedException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -146,20 +148,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         protected void AlterProperties(string name, string description)
         {
-            iceUtils.CheckTypeName("name", name, true);
-            iceUtils.CheckTypeName("description", description, false);
-            iceUtils.CheckParamMinLength("name", name, CoreConstants.DefParamMinLengthName);
-            iceUtils.CheckParamMinLength("description", description, CoreConstants.DefParamMinLengthDescription);
-            iceUtils.CheckParamNotEmpty("name", name);
-            iceUtils.CheckParamNotEmpty("description", description);
-            iceUtils.CheckParamName("name", name);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("description", description, true);
+            CCheckImpl.CheckParamHasValidChars("name", name);
 
             // The current name is checked as well as the new one, so a policy whose name starts
             // with "System." cannot have its description edited either, even when the name stays
             // the same.
             if (Name.StartsWith("System."))
             {
-                IceError.PolicySystemRestrictedError(null, Name);
+                ExceptionHelper.ThrowDatabaseError4468(null, Name);
             }
 
             // Renaming into the "System." prefix is refused too. Without this an ordinary policy
@@ -167,7 +169,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // "system.X" does not count as reserved.
             if (name.StartsWith("System."))
             {
-                IceError.PolicySystemRestrictedError(null, name);
+                ExceptionHelper.ThrowDatabaseError4468(null, name);
             }
 
             // The rename audit entry is written only when the name actually changes, so editing
@@ -175,7 +177,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // also appears for a rename that the database later rejects.
             if (name != Name)
             {
-                EventLogger.LogEvent(
+                SecurityUtils.LogInfoFormat(
                     "SEC-1241: User [Name={0}] is renaming policy [Name={1}] to [Name={2}].",
                     ((IDatabaseRepository)varRepository).UpdateContext.UserName, Name, name);
             }
@@ -186,7 +188,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // it, so it cannot collide with the policy's own current name.
                 if (name != Name)
                 {
-                    varRepository.ValidatePolicyRename(this, varName, name);
+                    varRepository.NotifyRenamePolicy(this, varName, name);
                 }
 
                 ((IDatabaseRepository)varRepository).Database.PolicyUpdate(Id, name, description);
@@ -205,17 +207,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // Database codes are mapped to domain errors in order: 0048 means the policy is
                 // missing, 0047 means the new name collides with another policy. Any other code
                 // goes to DefaultHandler.
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0048,
-                    () => IceError.PolicyNotFoundError(exc, Id));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.PolicyIdNotFound,
+                    () => ExceptionHelper.ThrowDatabaseError4465(exc, Id));
 
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0047,
-                    () => IceError.PolicyCollisionError(exc, name));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.PolicyNameAlreadyExists,
+                    () => ExceptionHelper.ThrowDatabaseError4467(exc, name));
 
-                iceUtils.DefaultHandler(exc);
+                CCheckImpl.LogAndThrow(exc);
             }
             catch (Exception exc)
             {
-                throw IceError.HandleUnexpectedException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -225,7 +227,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public void AddObject(IObject pObject)
         {
-            iceUtils.CheckParamNotNull("pObject", pObject);
+            CCheckImpl.CheckParamNotNull("pObject", pObject);
 
             try
             {
@@ -237,20 +239,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exc)
             {
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0048,
-                    () => IceError.PolicyNotFoundError(exc, Id));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.PolicyIdNotFound,
+                    () => ExceptionHelper.ThrowDatabaseError4465(exc, Id));
 
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0034,
-                    () => IceError.ObjectNotFoundError(exc, pObject.Id));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.ObjectIdNotFound,
+                    () => ExceptionHelper.ThrowModelError2800(exc, pObject.Id));
 
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0050,
-                    () => IceError.DuplicateError(exc, Id, pObject.Id));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.PolicyObjectAssignmentAlreadyExists,
+                    () => ExceptionHelper.ThrowDatabaseError4471(exc, Id, pObject.Id));
 
-                iceUtils.DefaultHandler(exc);
+                CCheckImpl.LogAndThrow(exc);
             }
             catch (Exception exc)
             {
-                throw IceError.HandleUnexpectedException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
         
@@ -261,7 +263,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public bool TryAddObject(IObject pObject)
         {
-            iceUtils.CheckParamNotNull("pObject", pObject);
+            CCheckImpl.CheckParamNotNull("pObject", pObject);
 
             if (ContainsObject(pObject))
             {
@@ -278,7 +280,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public void RemoveObject(IObject pObject)
         {
-            iceUtils.CheckParamNotNull("pObject", pObject);
+            CCheckImpl.CheckParamNotNull("pObject", pObject);
 
             try
             {
@@ -290,16 +292,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exc)
             {
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0051,
-                    () => IceError.PolicyItemNotFoundError(exc, Id, pObject.Id));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.PolicyObjectAssignmentNotFound,
+                    () => ExceptionHelper.ThrowDatabaseError4470(exc, Id, pObject.Id));
 
-                iceUtils.DefaultHandler(exc);
+                CCheckImpl.LogAndThrow(exc);
                 // Rethrows the original database exception after the mapping helpers have run.
                 throw;
             }
             catch (Exception exc)
             {
-                throw IceError.HandleUnexpectedException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
         
@@ -308,7 +310,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public bool TryRemoveObject(IObject pObject)
         {
-            iceUtils.CheckParamNotNull("pObject", pObject);
+            CCheckImpl.CheckParamNotNull("pObject", pObject);
 
             if (!ContainsObject(pObject))
             {
@@ -326,7 +328,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public bool ContainsObject(IObject pObject)
         {
-            iceUtils.CheckParamNotNull("pObject", pObject);
+            CCheckImpl.CheckParamNotNull("pObject", pObject);
             
             try
             {
@@ -343,12 +345,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exc)
             {
-                iceUtils.DefaultHandler(exc);
+                CCheckImpl.LogAndThrow(exc);
                 throw;
             }
             catch (Exception exc)
             {
-                throw IceError.HandleUnexpectedException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -371,15 +373,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exc)
             {
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0030,
-                    () => IceError.NotFoundError(exc, varId));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.PolicyIdNotFound,
+                    () => ExceptionHelper.ThrowDatabaseError4465(exc, varId));
 
-                iceUtils.DefaultHandler(exc);
+                CCheckImpl.LogAndThrow(exc);
                 throw;
             }
             catch (Exception exc)
             {
-                throw IceError.HandleUnexpectedException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
         
@@ -409,15 +411,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exc)
             {
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0048,
-                    () => IceError.PolicyNotFoundError(exc, varId));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.PolicyIdNotFound,
+                    () => ExceptionHelper.ThrowDatabaseError4465(exc, varId));
 
-                iceUtils.DefaultHandler(exc);
+                CCheckImpl.LogAndThrow(exc);
                 throw;
             }
             catch (Exception exc)
             {
-                throw IceError.HandleUnexpectedException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }            
         }
 
@@ -427,9 +429,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public IObject[] GetObjects(IObjType pObjType, bool inclSubtypes, int maxCount)
         {
-            iceUtils.CheckParamNotNull("pObjType", pObjType);
+            CCheckImpl.CheckParamNotNull("pObjType", pObjType);
 
-            varRepository.ValidateObjTypeStored(pObjType);
+            varRepository.CheckMatchingRepository(pObjType);
 
             try
             {
@@ -456,15 +458,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exc)
             {
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0048,
-                    () => IceError.PolicyNotFoundError(exc, Id));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.PolicyIdNotFound,
+                    () => ExceptionHelper.ThrowDatabaseError4465(exc, Id));
 
-                iceUtils.DefaultHandler(exc);
+                CCheckImpl.LogAndThrow(exc);
                 throw;
             }
             catch (Exception exc)
             {
-                throw IceError.HandleUnexpectedException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -499,7 +501,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     // and the requested CLR type name.
                     if (!objs[i].TryCast<T>(out castedObj))
                     {
-                        IceError.ObjectCannotBeConvertedError(null, objs[i].Id,
+                        ExceptionHelper.ThrowRuntimeError3000(null, objs[i].Id,
                             objs[i].ObjType.Name, typeof(T).FullName);
                     }
 
@@ -514,12 +516,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exc)
             {
-                iceUtils.DefaultHandler(exc);
+                CCheckImpl.LogAndThrow(exc);
                 throw;
             }
             catch (Exception exc)
             {
-                throw IceError.HandleUnexpectedException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -547,7 +549,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         private string varId;
         private string varName;
         private string varDescription;
-        protected RepositoryImpl varRepository;
+        protected aqdjtv varRepository;
 
         #endregion
 
@@ -561,7 +563,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <param name="name">name of the system authorization</param>
         /// <param name="description">description of the system authorization</param>
         public ProfileImpl(
-            [NotNull] RepositoryImpl pRepository,
+            [NotNull] aqdjtv pRepository,
             string id,
             string name,
             string description
@@ -614,14 +616,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             if (Name.StartsWith("System."))
             {
-                IceError.ProfileSystemRestrictedError(null, Name);
+                ExceptionHelper.ThrowDatabaseError4203(null, Name);
             }
 
-            EventLogger.LogEvent("SEC-1203: User [Name={0}] is destroying profile [Name={1}].", ((IDatabaseRepository)varRepository).UpdateContext.UserName, Name);
+            SecurityUtils.LogInfoFormat("SEC-1203: User [Name={0}] is destroying profile [Name={1}].", ((IDatabaseRepository)varRepository).UpdateContext.UserName, Name);
 
             try
             {
-                varRepository.ValidateProfileDelete(this);
+                varRepository.NotifyDeleteProfile(this);
                 ((IDatabaseRepository)varRepository).Database.SysAuthDelete(Id);
             }
             catch (IceNetRuntimeException)
@@ -630,14 +632,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exc)
             {
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0041,
-                    () => IceError.ProfileNotFoundError(exc, Id));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.ProfileIdNotFound,
+                    () => ExceptionHelper.ThrowDatabaseError4200(exc, Id));
 
-                iceUtils.DefaultHandler(exc);
+                CCheckImpl.LogAndThrow(exc);
             }
             catch (Exception exc)
             {
-                throw IceError.HandleUnexpectedException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -648,27 +650,27 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         protected void AlterProperties(string name, string description)
         {
-            iceUtils.CheckTypeName("name", name, true);
-            iceUtils.CheckTypeName("description", description, false);
-            iceUtils.CheckParamMinLength("name", name, CoreConstants.DefParamMinLengthName);
-            iceUtils.CheckParamMinLength("description", description, CoreConstants.DefParamMinLengthDescription);
-            iceUtils.CheckParamNotEmpty("name", name);
-            iceUtils.CheckParamNotEmpty("description", description);
-            iceUtils.CheckParamName("name", name);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("description", description, true);
+            CCheckImpl.CheckParamHasValidChars("name", name);
 
             if (Name.StartsWith("System."))
             {
-                IceError.ProfileSystemRestrictedError(null, Name);
+                ExceptionHelper.ThrowDatabaseError4203(null, Name);
             }
 
             if (name.StartsWith("System."))
             {
-                IceError.ProfileSystemRestrictedError(null, name);
+                ExceptionHelper.ThrowDatabaseError4203(null, name);
             }
 
             if (name != Name)
             {
-                EventLogger.LogEvent(
+                SecurityUtils.LogInfoFormat(
                     "SEC-1201: User [Name={0}] is renaming profile [Name={1}] to [Name={2}].",
                     ((IDatabaseRepository)varRepository).UpdateContext.UserName, Name, name);
             }
@@ -689,17 +691,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // Code 0041 means the profile is missing; 0040 means the new name collides with
                 // another profile.
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0041,
-                    () => IceError.ProfileNotFoundError(exc, Id));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.ProfileIdNotFound,
+                    () => ExceptionHelper.ThrowDatabaseError4200(exc, Id));
 
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0040,
-                    () => IceError.ProfileCollisionError(exc, name));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.ProfileAlreadyExists,
+                    () => ExceptionHelper.ThrowDatabaseError4202(exc, name));
 
-                iceUtils.DefaultHandler(exc);
+                CCheckImpl.LogAndThrow(exc);
             }
             catch (Exception exc)
             {
-                throw IceError.HandleUnexpectedException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -718,7 +720,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         private string varName;
         private string varDispName;
         private string varDescription;
-        protected RepositoryImpl varRepository;
+        protected aqdjtv varRepository;
 
         #endregion
 
@@ -732,7 +734,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <param name="name">name of the qualification</param>
         /// <param name="description">description of the qualification</param>
         public QualificationImpl(
-            [NotNull] RepositoryImpl pRepository,
+            [NotNull] aqdjtv pRepository,
             string id,
             string name,
             string displayName,
@@ -794,14 +796,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             if (Name.StartsWith("System."))
             {
-                IceError.QualificationSystemRestrictedError(null, Name);
+                ExceptionHelper.ThrowDatabaseError4803(null, Name);
             }
 
-            EventLogger.LogEvent("SEC-1223: User [Name={0}] is destroying qualification [Name={1}].", ((IDatabaseRepository)varRepository).UpdateContext.UserName, Name);
+            SecurityUtils.LogInfoFormat("SEC-1223: User [Name={0}] is destroying qualification [Name={1}].", ((IDatabaseRepository)varRepository).UpdateContext.UserName, Name);
 
             try
             {
-                varRepository.ValidateQualificationDelete(this);
+                varRepository.NotifyDeleteQualification(this);
                 ((IDatabaseRepository)varRepository).Database.QualificationDelete(Id);
             }
             catch (IceNetRuntimeException)
@@ -810,14 +812,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             catch (DatabaseImplException exc)
             {
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0070,
-                    () => IceError.QualificationNotFoundError(exc, Id));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.QualificationIdNotFound,
+                    () => ExceptionHelper.ThrowDatabaseError4800(exc, Id));
 
-                iceUtils.DefaultHandler(exc);
+                CCheckImpl.LogAndThrow(exc);
             }
             catch (Exception exc)
             {
-                throw IceError.HandleUnexpectedException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
@@ -829,30 +831,30 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         protected void AlterProperties(string name, string displayName, string description)
         {
-            iceUtils.CheckTypeName("name", name, true);
-            iceUtils.CheckTypeName("displayName", displayName, true);
-            iceUtils.CheckTypeName("description", description, false);
-            iceUtils.CheckParamMinLength("name", name, CoreConstants.DefParamMinLengthName);
-            iceUtils.CheckParamMinLength("displayName", displayName, CoreConstants.DefParamMinLengthDisplayName);
-            iceUtils.CheckParamMinLength("description", description, CoreConstants.DefParamMinLengthDescription);
-            iceUtils.CheckParamNotEmpty("name", name);
-            iceUtils.CheckParamNotEmpty("displayName", displayName);
-            iceUtils.CheckParamNotEmpty("description", description);
-            iceUtils.CheckParamName("name", name);
+            CCheckImpl.CheckParamHasValidChars("name", name);
+            CCheckImpl.CheckParamHasValidChars("displayName", displayName);
+            CCheckImpl.CheckParamHasValidChars("description", description);
+            CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("displayName", displayName, ModelUtils.MaxNameLength);
+            CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
+            CCheckImpl.CheckParamNotNull("name", name, true);
+            CCheckImpl.CheckParamNotNull("displayName", displayName, true);
+            CCheckImpl.CheckParamNotNull("description", description, true);
+            CCheckImpl.CheckParamHasValidChars("name", name);
 
             if (Name.StartsWith("System."))
             {
-                IceError.QualificationSystemRestrictedError(null, Name);
+                ExceptionHelper.ThrowDatabaseError4803(null, Name);
             }
 
             if (name.StartsWith("System."))
             {
-                IceError.QualificationSystemRestrictedError(null, name);
+                ExceptionHelper.ThrowDatabaseError4803(null, name);
             }
 
             if (name != Name)
             {
-                EventLogger.LogEvent(
+                SecurityUtils.LogInfoFormat(
                     "SEC-1221: User [Name={0}] is renaming qualification [Name={1}] to [Name={2}].",
                     ((IDatabaseRepository)varRepository).UpdateContext.UserName, Name, name);
             }
@@ -874,20 +876,29 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // Code 0070 means the qualification is missing; 0069 means the new name collides
                 // with another qualification.
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0070,
-                    () => IceError.QualificationNotFoundError(exc, Id));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.QualificationIdNotFound,
+                    () => ExceptionHelper.ThrowDatabaseError4800(exc, Id));
 
-                iceUtils.Case(exc, DatabaseImplErrorCode.ICECTxt0069,
-                    () => IceError.QualificationCollisionError(exc, name));
+                CCheckImpl.CheckException(exc, DatabaseImplErrorCode.QualificationAlreadyExists,
+                    () => ExceptionHelper.ThrowDatabaseError4802(exc, name));
 
-                iceUtils.DefaultHandler(exc);
+                CCheckImpl.LogAndThrow(exc);
             }
             catch (Exception exc)
             {
-                throw IceError.HandleUnexpectedException(exc);
+                throw ExceptionHelper.CreateRuntimeError1000(exc);
             }
         }
 
         #endregion
     }
 }
+
+#if NETFRAMEWORK
+namespace System.Diagnostics.CodeAnalysis
+{
+    /// <summary>The [NotNull] marker used above; .NET Framework has no such attribute.</summary>
+    [AttributeUsage(AttributeTargets.Parameter)]
+    internal sealed class NotNullAttribute : Attribute { }
+}
+#endif

@@ -32,7 +32,7 @@ public class aqdjso : aqdjtq, IRelationship
 
 	public aqdjtn gemxhk;
 
-	public aqdjsp gemxhl = null;
+	public CStdRelAttrMgrImpl gemxhl = null;
 	#endregion
 
 
@@ -52,7 +52,7 @@ public class aqdjso : aqdjtq, IRelationship
 		_changedOn = changedOn;
 		// The attribute holder is created before the endpoints are registered, so an endpoint that
 		// inspects the relationship during vpclpe sees its attributes.
-		gemxhl = new aqdjsp(this);
+		gemxhl = new CStdRelAttrMgrImpl(this);
 		// Registers this relationship with both endpoint objects. Destroy and ytktxo undo this
 		// with vpclpf.
 		gemxhi.vpclpe(this, Direction.From);
@@ -135,9 +135,9 @@ public class aqdjso : aqdjtq, IRelationship
 		{
 			// When the id is cached in rcgyxv, the cached record is used. Otherwise the details
 			// are read directly from the database.
-			if ((wccopo.rcgyxv.tbtiyu.sltmuy(gemxhb)))
+			if ((wccopo.rcgyxv.SqlBridge.IsBridgedId(gemxhb)))
 			{
-				pExists = wccopo.rcgyxv.tbtiyu.sltmvd(wccopo.rcgyxv, gemxhb, out pResult);
+				pExists = wccopo.rcgyxv.SqlBridge.GetRelationship(wccopo.rcgyxv, gemxhb, out pResult);
 			}
 			else
 			{
@@ -161,8 +161,8 @@ public class aqdjso : aqdjtq, IRelationship
 		}
 		catch (DatabaseImplException ex)
 		{
-			aqdjst.kuppks(ex, DatabaseImplErrorCode.Unexpected, () => { qwqhkm.gpnwdo(ex, gemxhb); });
-			aqdjst.kuppkt(ex);
+			CCheckImpl.CheckException(ex, DatabaseImplErrorCode.Unexpected, () => { qwqhkm.gpnwdo(ex, gemxhb); });
+			CCheckImpl.LogAndThrow(ex);
 		}
 		catch (Exception ex)
 		{
@@ -233,8 +233,8 @@ public class aqdjso : aqdjtq, IRelationship
 		}
 		catch (DatabaseImplException ex)
 		{
-			aqdjst.kuppks(ex, DatabaseImplErrorCode.Unexpected, () => { qwqhkm.gpnwdo(ex, gemxhb); });
-			aqdjst.kuppkt(ex);
+			CCheckImpl.CheckException(ex, DatabaseImplErrorCode.Unexpected, () => { qwqhkm.gpnwdo(ex, gemxhb); });
+			CCheckImpl.LogAndThrow(ex);
 		}
 		catch (Exception ex)
 		{
@@ -276,7 +276,7 @@ public class aqdjso : aqdjtq, IRelationship
 			{
 				wccopo.rcgyxu.RelationshipDelete(gemxhb);
 			}
-			wccopo.rcgyxv.pcuepu(this);
+			wccopo.rcgyxv.NotifyDeleteRelationship(this);
 			qwqhkg.jmevbd("DCL-1000: Relationship [ID={0}] of type [Name={1}] from object [ID={2}] to object [ID={3}]: deleted by user [Name={4}].", gemxhb, gemxhk.Name, gemxhi.Id, gemxhj.Id, wccopp.UpdateContext.UserName);
 		}
 		catch (IceNetRuntimeException)
@@ -285,8 +285,8 @@ public class aqdjso : aqdjtq, IRelationship
 		}
 		catch (DatabaseImplException ex)
 		{
-			aqdjst.kuppks(ex, DatabaseImplErrorCode.Unexpected, () => { qwqhkm.gpnwdo(ex, gemxhb); });
-			aqdjst.kuppkt(ex);
+			CCheckImpl.CheckException(ex, DatabaseImplErrorCode.Unexpected, () => { qwqhkm.gpnwdo(ex, gemxhb); });
+			CCheckImpl.LogAndThrow(ex);
 		}
 		catch (Exception e)
 		{
@@ -339,9 +339,9 @@ public class aqdjso : aqdjtq, IRelationship
 	{
 		CheckModifiable();
 		// Length and content checks on the description run before any database call.
-		aqdjst.kuppkv("description", description, false);
-		aqdjst.kuppkx("description", description, qwqhkq.ynapig);
-		aqdjst.kuppla("description", description);
+		CCheckImpl.CheckParamNotNull("description", description, false);
+		CCheckImpl.CheckParamNotTooLong("description", description, qwqhkq.ynapig);
+		CCheckImpl.CheckParamHasValidChars("description", description);
 		try
 		{
 			bool lActThere;
@@ -373,8 +373,8 @@ public class aqdjso : aqdjtq, IRelationship
 		}
 		catch (DatabaseImplException ex)
 		{
-			aqdjst.kuppks(ex, DatabaseImplErrorCode.Unexpected, () => { qwqhkm.gpnwdo(ex, gemxhb); });
-			aqdjst.kuppkt(ex);
+			CCheckImpl.CheckException(ex, DatabaseImplErrorCode.Unexpected, () => { qwqhkm.gpnwdo(ex, gemxhb); });
+			CCheckImpl.LogAndThrow(ex);
 		}
 		catch (Exception ex)
 		{
@@ -385,67 +385,67 @@ public class aqdjso : aqdjtq, IRelationship
 	}
 	public object GetAttrValue(string attrDefName)
 	{
-		return gemxhl.oyekiw(attrDefName);
+		return gemxhl.GetAttrValue(attrDefName);
 	}
 	public object GetAttrValue(IRelAttrDef pAttrDef)
 	{
-		return gemxhl.oyekix(pAttrDef);
+		return gemxhl.GetAttrValue(pAttrDef);
 	}
 	public object GetAttrValue(string attrDefName, out bool isAssigned)
 	{
-		return gemxhl.oyekiy(attrDefName, out isAssigned);
+		return gemxhl.GetAttrValue(attrDefName, out isAssigned);
 	}
 	public object GetAttrValue(IRelAttrDef pAttrDef, out bool isAssigned)
 	{
-		return gemxhl.oyekiz(pAttrDef, out isAssigned);
+		return gemxhl.GetAttrValue(pAttrDef, out isAssigned);
 	}
 	public bool TryGetAttrValue(IRelAttrDef pAttrDef, out object value)
 	{
-		return gemxhl.oyekja(pAttrDef, out value);
+		return gemxhl.TryGetAttrValue(pAttrDef, out value);
 	}
 	public bool TryGetAttrValue(IRelAttrDef pAttrDef, out string value)
 	{
-		return gemxhl.oyekjb(pAttrDef, out value);
+		return gemxhl.TryGetAttrValue(pAttrDef, out value);
 	}
 	public bool TryGetAttrValue(IRelAttrDef pAttrDef, out bool value)
 	{
-		return gemxhl.oyekjc(pAttrDef, out value);
+		return gemxhl.TryGetAttrValue(pAttrDef, out value);
 	}
 	public bool TryGetAttrValue(IRelAttrDef pAttrDef, out long value)
 	{
-		return gemxhl.oyekjd(pAttrDef, out value);
+		return gemxhl.TryGetAttrValue(pAttrDef, out value);
 	}
 	public bool TryGetAttrValue(IRelAttrDef pAttrDef, out double value)
 	{
-		return gemxhl.oyekje(pAttrDef, out value);
+		return gemxhl.TryGetAttrValue(pAttrDef, out value);
 	}
 	public bool TryGetAttrValue(IRelAttrDef pAttrDef, out DateTime value)
 	{
-		return gemxhl.oyekjf(pAttrDef, out value);
+		return gemxhl.TryGetAttrValue(pAttrDef, out value);
 	}
 	public bool TryGetAttrValue(string attrDefName, out object value)
 	{
-		return gemxhl.oyekjg(attrDefName, out value);
+		return gemxhl.TryGetAttrValue(attrDefName, out value);
 	}
 	public bool TryGetAttrValue(string attrDefName, out string value)
 	{
-		return gemxhl.oyekjh(attrDefName, out value);
+		return gemxhl.TryGetAttrValue(attrDefName, out value);
 	}
 	public bool TryGetAttrValue(string attrDefName, out bool value)
 	{
-		return gemxhl.oyekji(attrDefName, out value);
+		return gemxhl.TryGetAttrValue(attrDefName, out value);
 	}
 	public bool TryGetAttrValue(string attrDefName, out long value)
 	{
-		return gemxhl.oyekjj(attrDefName, out value);
+		return gemxhl.TryGetAttrValue(attrDefName, out value);
 	}
 	public bool TryGetAttrValue(string attrDefName, out double value)
 	{
-		return gemxhl.oyekjk(attrDefName, out value);
+		return gemxhl.TryGetAttrValue(attrDefName, out value);
 	}
 	public bool TryGetAttrValue(string attrDefName, out DateTime value)
 	{
-		return gemxhl.oyekjl(attrDefName, out value);
+		return gemxhl.TryGetAttrValue(attrDefName, out value);
 	}
 	/// <summary>
 	/// Attribute reads need no modifiability check. Writes are guarded like the description.
@@ -453,25 +453,25 @@ public class aqdjso : aqdjtq, IRelationship
 	public void SetAttrValue(string attrDefName, object attrValue)
 	{
 		CheckModifiable();
-		gemxhl.oyekjm(attrDefName, attrValue);
+		gemxhl.SetAttrValue(attrDefName, attrValue);
 
 		return;
 	}
 	public void SetAttrValue(IRelAttrDef pAttrDef, object attrValue)
 	{
 		CheckModifiable();
-		gemxhl.oyekjn(pAttrDef, attrValue);
+		gemxhl.SetAttrValue(pAttrDef, attrValue);
 
 		return;
 	}
 	public RelAttrValue[] GetAttrValues()
 	{
-		return gemxhl.oyekjo();
+		return gemxhl.GetAttrValues();
 	}
 	public void SetAttrValues(RelAttrValue[] aValues)
 	{
 		CheckModifiable();
-		gemxhl.oyekjq(aValues);
+		gemxhl.SetAttrValues(aValues);
 
 		return;
 	}

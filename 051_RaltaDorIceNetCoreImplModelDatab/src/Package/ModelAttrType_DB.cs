@@ -6,15 +6,16 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.CoreImpl.Model.Base;
 using System.Linq;
 using RaltaDor.IceNet.Core.Database;
-namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
+namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
   /// <summary>
   /// Attribute type loaded from the model database, owned by a repository and a package id. Only
   /// Invalidate changes state; every edit operation reports that the model is read-only.
   /// </summary>
   [DebuggerDisplay("Name:[{Name}], Id:[{Id}]")]
-  public class ModelAttrType_DB : ModelTypeBase_DB, IAttrType, IAnnotationTarget
+  public class ModelAttrType_DB : aqdjtj, IAttrType, IAnnotationTarget
   {
+    aqdjtv aqdjtj.Repository => ModelRepository;
     public string attrtype_id;
     public string attrtype_name;
     public string attrtype_displayname;
@@ -26,13 +27,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
     public string[] attrvaluetype_enumvalues;
     public bool attrvaluetype_enumvaluesloaded;
     public string package_id;
-    public ModelRepository_DB attrtype_repository;
+    public aqdjtv attrtype_repository;
 
     /// <summary>
     /// Enum values are not passed in. They load lazily from the container on the first
     /// GetEnumValues call.
     /// </summary>
-    public ModelAttrType_DB(ModelRepository_DB pRepository, string packId, string id, string name, string displayName, string descr, AttrValueType valueType, string uom, string rangeSpec)
+    public ModelAttrType_DB(aqdjtv pRepository, string packId, string id, string name, string displayName, string descr, AttrValueType valueType, string uom, string rangeSpec)
     {
       this.attrtype_id = id;
       this.attrtype_name = name;
@@ -56,19 +57,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
     public string Name
     {
       get { return this.attrtype_name; }
-      set { IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly()); }
+      set { ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public string DisplayName
     {
       get { return this.attrtype_displayname; }
-      set { IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly()); }
+      set { ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public string Description
     {
       get { return this.attrtype_descr; }
-      set { IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly()); }
+      set { ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public IPackage Package
@@ -94,13 +95,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
     public string Uom
     {
       get { return this.attrtype_uom; }
-      set { IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly()); }
+      set { ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public string RangeSpec
     {
       get { return this.attrtype_rangespec; }
-      set { IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly()); }
+      set { ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public IPackage GetPackage()
@@ -110,35 +111,35 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
 
     public void MoveToPackage(IPackage pPackage)
     {
-      IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly());
+      ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
 
     }
 
     public void Destroy()
     {
-      IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly());
+      ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
 
     }
 
     public void AddEnumValue(string enumValue)
     {
-      IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly());
+      ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
 
     }
 
     public void RemoveEnumValue(string enumValue)
     {
-      IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly());
+      ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
 
     }
 
     public string[] GetEnumValues()
     {
       // Asking a type that is not an enum for its values is reported through
-      // throwNotImplementedYetException and the type name.
+      // the not-an-enum error with the type name.
       if (this.attrtype_valuetype != AttrValueType.AttrValueType_ENUM)
       {
-        IceNetExceptions.throwNotImplementedYetException(null, this.attrtype_name);
+        ExceptionHelper.ThrowModelError2305(null, this.attrtype_name);
       }
 
       // The loaded flag is separate from the array, so a stored null is remembered as an empty
@@ -146,9 +147,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
       if (!this.attrvaluetype_enumvaluesloaded)
       {
         // The indexer throws if no container entry exists for this attribute type id.
-        AttrTypeItem_DB attrTypeItem = this.package_items.AttrTypes[this.attrtype_id];
+        CModelCache.AttrType attrTypeItem = this.package_items.AttrTypesById[this.attrtype_id];
 
-        this.attrvaluetype_enumvalues = attrTypeItem.attrvaluetype_enumvalues;
+        this.attrvaluetype_enumvalues = attrTypeItem.EnumValues;
         if (this.attrvaluetype_enumvalues == null)
         {
           // A null from storage becomes an empty array, so callers can iterate the result without
@@ -164,7 +165,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
 
     public void SetEnumValueIndices(string[] aEnumValues)
     {
-      IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly());
+      ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
 
     }
 
@@ -178,23 +179,23 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
       List<IAttrDef> attrDefs = new List<IAttrDef>();
       List<IRelAttrDef> relAttrDefs = new List<IRelAttrDef>();
 
-      foreach (ObjAttrDefItem_DB objAttrDefItem in this.package_items.ObjAttrDefs.Values)
+      foreach (CModelCache.ObjAttrDef objAttrDefItem in this.package_items.ObjAttrDefsById.Values)
       {
         // Matching is by id, not by reference, so a container item with its own copy of this type
         // still counts as a use.
-        if (objAttrDefItem.attrtype.attrtype_id == this.Id)
+        if (objAttrDefItem.AttrType.Id == this.Id)
         {
           // The definition is looked up again through the repository so the caller gets the
           // repository's object, not the raw container item.
-          attrDefs.Add(this.ModelRepository.GetObjAttrDefById(objAttrDefItem.objattrdef_id));
+          attrDefs.Add(this.ModelRepository.GetObjAttrDefById(objAttrDefItem.Id));
         }
       }
 
-      foreach (RelAttrDefItem_DB relAttrDefItem in this.package_items.RelAttrDefs.Values)
+      foreach (CModelCache.RelAttrDef relAttrDefItem in this.package_items.RelAttrDefsById.Values)
       {
-        if (relAttrDefItem.attrtype.attrtype_id == this.Id)
+        if (relAttrDefItem.AttrType.Id == this.Id)
         {
-          relAttrDefs.Add(this.ModelRepository.GetRelAttrDefById(relAttrDefItem.relattrdef_id));
+          relAttrDefs.Add(this.ModelRepository.GetRelAttrDefById(relAttrDefItem.Id));
         }
       }
 
@@ -210,7 +211,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
       // container change is not reflected.
       if (_annotationsCache == null)
       {
-        var annotationsIds = this.package_items.AttrTypes[this.attrtype_id].attrtype_annotation_ids;
+        var annotationsIds = this.package_items.AttrTypesById[this.attrtype_id].Annotations;
         _annotationsCache = annotationsIds.Select(ResolveModelObject).ToArray();
       }
       return _annotationsCache;
@@ -236,11 +237,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
       return GetAnnotations<T>(this.ModelRepository.GetObjTypeByName(objTypeName));
     }
 
-    private ModelContainer_DB package_items
+    private CModelCache package_items
     {
       // The same double-cast pattern as the attribute definition, which requires the repository to
-      // be a ModelDatabase_DB at runtime.
-      get { return ((ModelDatabase_DB)(object)this.attrtype_repository).ModelContainer; }
+      // be a aqdjre at runtime.
+      get { return ((aqdjre)(object)this.attrtype_repository).m_pModelCache; }
     }
 
     public IDatabase Database
@@ -248,14 +249,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
       get { return ((IDatabaseRepository)this.attrtype_repository).Database; }
     }
 
-    public ModelRepository_DB ModelRepository
+    public aqdjtv ModelRepository
     {
       get { return this.attrtype_repository; }
     }
 
-    private IObject ResolveModelObject(ModelObjectRef_DB objectRef)
+    private IObject ResolveModelObject(CModelCache.Annotation objectRef)
     {
-      return ((ModelDatabase_DB)(object)this.ModelRepository).ResolveModelObject(objectRef);
+      return ((aqdjre)(object)this.ModelRepository).MapObjectEntry(objectRef);
     }
   }
 }

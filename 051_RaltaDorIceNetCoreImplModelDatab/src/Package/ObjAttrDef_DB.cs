@@ -2,7 +2,7 @@ using System.Diagnostics;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.CoreImpl.Model.Base;
 using System.Linq;
-namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
+namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
   /// <summary>
   /// Attribute definition loaded from the model database. Name, description, storage type, indexing
@@ -10,8 +10,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
   /// is the only state that can change after construction.
   /// </summary>
   [DebuggerDisplay("Name:[{ObjType.Name},{Name}], Id:[{Id}]")]
-  public class ObjAttrDef_DB : ModelItemBase_DB, IAttrDef, IAnnotationTarget
+  public class ObjAttrDef_DB : aqdjtk, IAttrDef, IAnnotationTarget
   {
+    bool aqdjtk.rrapfk { get => _is_attrs_indexed; set => _is_attrs_indexed = value; }
+    aqdjtv aqdjtk.rrapfl => ModelRepository;
     public string objattrdef_id;
     public string objattrdef_name;
     public string objattrdef_displayname;
@@ -19,14 +21,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
     public AttrStorageType objattrdef_storagetype;
     public bool is_valid;
     private bool _is_attrs_indexed;
-    public ModelObjType_DB objattrdef_objtype;
+    public aqdjtm objattrdef_objtype;
     public IAttrType objattrdef_attrtype;
 
     /// <summary>
     /// Every instance starts valid. The owning object type must not be null, because
     /// ModelRepository and the annotation lookups reach the repository through it.
     /// </summary>
-    public ObjAttrDef_DB(string id, string name, string displayName, string descr, AttrStorageType storageType, bool isIndexed, ModelObjType_DB pObjType, IAttrType pAttrType)
+    public ObjAttrDef_DB(string id, string name, string displayName, string descr, AttrStorageType storageType, bool isIndexed, aqdjtm pObjType, IAttrType pAttrType)
     {
       this.objattrdef_id = id;
       this.objattrdef_name = name;
@@ -47,25 +49,25 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
     public string Name
     {
       get { return this.objattrdef_name; }
-      set { IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly()); }
+      set { ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public string DisplayName
     {
       get { return this.objattrdef_displayname; }
-      set { IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly()); }
+      set { ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public string Description
     {
       get { return this.objattrdef_descr; }
-      set { IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly()); }
+      set { ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public AttrStorageType StorageType
     {
       get { return this.objattrdef_storagetype; }
-      set { IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly()); }
+      set { ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public IAttrType AttrType
@@ -93,13 +95,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
 
     public void Destroy()
     {
-      IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly());
+      ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
 
     }
 
     public void MoveToObjType(IObjType pObjType)
     {
-      IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly());
+      ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
 
     }
 
@@ -115,7 +117,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
 
     public void ChangeAttrType(IAttrType pAttrType)
     {
-      IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly());
+      ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod());
 
     }
 
@@ -128,7 +130,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
       if (_annotationsCache == null)
       {
         // The indexer throws if the container holds no entry under this id.
-        var annotationsIds = this.package_items.ObjAttrDefs[this.objattrdef_id].objattrdef_annotation_ids;
+        var annotationsIds = this.package_items.ObjAttrDefsById[this.objattrdef_id].Annotations;
         _annotationsCache = annotationsIds.Select(ResolveModelObject).ToArray();
       }
       return _annotationsCache;
@@ -161,24 +163,24 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database.Package
     public bool is_attrs_indexed
     {
       get { return _is_attrs_indexed; }
-      set { IceNetExceptions.throwNotReadableException(null, ModelMessages_DB.ModelIsReadOnly()); }
+      set { ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod()); }
     }
 
-    public ModelRepository_DB ModelRepository
+    public aqdjtv ModelRepository
     {
-      get { return this.objattrdef_objtype.ModelRepository; }
+      get { return this.objattrdef_objtype.yempfs; }
     }
 
-    private ModelContainer_DB package_items
+    private CModelCache package_items
     {
       // The double cast through object compiles whatever the static type relationship is, but it
-      // fails at runtime unless the repository is a ModelDatabase_DB.
-      get { return ((ModelDatabase_DB)(object)this.ModelRepository).ModelContainer; }
+      // fails at runtime unless the repository is a aqdjre.
+      get { return ((aqdjre)(object)this.ModelRepository).m_pModelCache; }
     }
 
-    private IObject ResolveModelObject(ModelObjectRef_DB objectRef)
+    private IObject ResolveModelObject(CModelCache.Annotation objectRef)
     {
-      return ((ModelDatabase_DB)(object)this.ModelRepository).ResolveModelObject(objectRef);
+      return ((aqdjre)(object)this.ModelRepository).MapObjectEntry(objectRef);
     }
 
   }

@@ -1,17 +1,20 @@
+using RaltaDor.IceNet.CoreImpl.Base;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.Core.Queries;
 using System.Collections.Specialized;
 using System.Data;
-using RaltaDor.IceNet.Core.Implementation;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
+using RaltaDor.IceNet.CoreImpl.Utils;
+using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.Implementation;
 
-namespace CoreImpl.Model.Database
+namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
     /// <summary>
     /// Shows the type name, id and name in the debugger. Evaluating ObjType.Name needs the object
@@ -20,7 +23,7 @@ namespace CoreImpl.Model.Database
     [DebuggerDisplay("Type:[{ObjType.Name}], Id:[{Id}], Name:[{Name}]")]
     public class CAnnObjectImpl : IObjectImpl, IObject, IAnnObjectImpl
     {
-        private static readonly RaltaDor.IceNet.Core.Runtime.ILogger logger = LoggerFactory.GetLogger("ic.md");
+        private static readonly RaltaDor.IceNet.Core.Runtime.ILogger logger = qwqhmi.semqkr("ic.md");
 
         private void LogDebug(string message)
         {
@@ -37,7 +40,7 @@ namespace CoreImpl.Model.Database
         private string             objectId; // Id of object
         private string             objectName; // Name of object
         private string             objectDescription; // Description of object
-        private AnnObjTypeImpl     objType; // Object type
+        private aqdjrh     objType; // Object type
         private AttrValue[]	       attrValues; // Cache for attribute values
 		private List<List<AttrValue>>  tableAttrValues; // Cache for table attribute values
         private IDictionary        interfaceImpls; // Cache for generic interface names
@@ -54,7 +57,7 @@ namespace CoreImpl.Model.Database
         /// <param name="id"></param>
         /// <param name="name"></param>
         /// <param name="description"></param>
-        public CAnnObjectImpl(AnnObjTypeImpl pObjType, string id, string name, string description)
+        public CAnnObjectImpl(aqdjrh pObjType, string id, string name, string description)
         {
             // Values are stored as given, with no null checks. Attribute and table values are
             // loaded lazily on first access.
@@ -78,7 +81,7 @@ namespace CoreImpl.Model.Database
         {
             get { return objectName; }
             // Objects are read-only. Assigning a name always throws.
-            set { SystemErrorHelper.ThrowNotImplementedError(null, Helper.GetCurrentMethodName()); }
+            set { IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod()); }
         }
 
         /// <summary>
@@ -88,7 +91,7 @@ namespace CoreImpl.Model.Database
         {
             get { return objectDescription; }
             // Descriptions are read-only too. Assigning one always throws.
-            set { SystemErrorHelper.ThrowNotImplementedError(null, Helper.GetCurrentMethodName()); }
+            set { IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod()); }
         }
 
         /// <summary>
@@ -120,8 +123,8 @@ namespace CoreImpl.Model.Database
         {
             // Ownership is checked before comparing ids, so a type from another repository fails
             // here instead of being compared by id.
-            Helper.CheckArgumentNull("pObjType", pObjType);
-            ObjTypeImpl.RepositoryImpl.CheckOwnership(pObjType);
+            CCheckImpl.CheckParamNotNull("pObjType", pObjType);
+            ObjTypeImpl.yempfs.CheckMatchingRepository(pObjType);
 
             // An exact id match is checked first. Otherwise the object counts as being of any
             // supertype of its own type.
@@ -135,7 +138,7 @@ namespace CoreImpl.Model.Database
         /// <returns>True if object is of the specified object type, otherwise false.</returns>
         public bool IsOf(string objTypeName)
         {
-            Helper.CheckArgumentNotNullOrEmpty("objTypeName", objTypeName, true);
+            CCheckImpl.CheckParamNotNull("objTypeName", objTypeName, true);
 
             // The type is looked up by name and the result is passed to IsOf(IObjType), which
             // applies the null and ownership checks.
@@ -168,7 +171,7 @@ namespace CoreImpl.Model.Database
             {
                 // Lookup factories
 
-                List<Pair<IObjectImplFactory, string>> factories = ObjTypeImpl.RepositoryImpl.ImplFactoryRegistry.FindEventImplFactories(ObjType, interfaceType);
+                List<qwqhkr<IObjectImplFactory, string>> factories = ObjTypeImpl.yempfs.ImplRegistry.GetObjectImplFactories(ObjType, interfaceType);
 
                 // A null factory list leaves impls null. The caller then gets null, not an empty
                 // list, which TriggerEvent treats as "no handlers".
@@ -182,13 +185,13 @@ namespace CoreImpl.Model.Database
                     // TriggerEvent relies on this order for FIFO and LIFO processing.
                     for (int i = 0; i < factories.Count; ++i)
                     {
-                        IObject impl = factories[i].First.CreateObject(ObjTypeImpl.RepositoryImpl, this);
+                        IObject impl = factories[i].First.CreateObject(ObjTypeImpl.yempfs, this);
 
                         // Every created object must implement T. A single mismatching factory
                         // fails the whole lookup, and nothing is cached for this type.
                         if (!interfaceType.IsInstanceOfType(impl))
                         {
-                            SystemErrorHelper.ThrowCastFailed(null, Id, ObjType.Name, interfaceType.FullName, impl.GetType().FullName);
+                            ExceptionHelper.ThrowRuntimeError3020(null, Id, ObjType.Name, interfaceType.FullName, impl.GetType().FullName);
                         }
 
                         impls.Add((T)impl);
@@ -250,7 +253,7 @@ namespace CoreImpl.Model.Database
         /// <returns>Interface implementation, if implementation exists, otherwise null.</returns>
         public IObject QueryInterface(Type pInterfaceType)
         {
-            Helper.CheckArgumentNull("pInterfaceType", pInterfaceType);
+            CCheckImpl.CheckParamNotNull("pInterfaceType", pInterfaceType);
 
             // Lookup first in cache
 
@@ -273,13 +276,13 @@ namespace CoreImpl.Model.Database
             {
                 // Lookup factory
 
-                IObjectImplFactory factory = ObjTypeImpl.RepositoryImpl.ImplFactoryRegistry.FindImplFactory(this, pInterfaceType);
+                IObjectImplFactory factory = ObjTypeImpl.yempfs.ImplRegistry.GetObjectImplFactory(this, pInterfaceType);
 
                 // With no factory, impl stays null and the method returns null rather than
                 // throwing. Cast<T> turns this null into an error.
                 if (factory != null)
                 {
-                    impl = factory.CreateObject(ObjTypeImpl.RepositoryImpl, this);
+                    impl = factory.CreateObject(ObjTypeImpl.yempfs, this);
                 }
 
                 // Add to cache
@@ -299,7 +302,7 @@ namespace CoreImpl.Model.Database
             // every access rather than only when it is first created.
             if (impl != null && !pInterfaceType.IsInstanceOfType(impl))
             {
-                SystemErrorHelper.ThrowCastFailed(null, Id, ObjType.Name, pInterfaceType.FullName, impl.GetType().FullName);
+                ExceptionHelper.ThrowRuntimeError3020(null, Id, ObjType.Name, pInterfaceType.FullName, impl.GetType().FullName);
             }
 
             return impl;
@@ -341,7 +344,7 @@ namespace CoreImpl.Model.Database
             // the wrong type has already failed as a cast error inside QueryInterface.
             if (!TryCast(out T pObject))
             {
-                SystemErrorHelper.ThrowCastNotSupported(null, Id, ObjType.Name, typeof(T).FullName);
+                ExceptionHelper.ThrowRuntimeError3000(null, Id, ObjType.Name, typeof(T).FullName);
             }
 
             return pObject;
@@ -371,8 +374,8 @@ namespace CoreImpl.Model.Database
         /// <returns>True if object supports base interface, otherwise false.</returns>
         public bool TryCastBase<T>(IObjType pObjType, out T pBusinessObject) where T : class, IObject
         {
-            Helper.CheckArgumentNull("pObjType", pObjType);
-            ObjTypeImpl.RepositoryImpl.CheckOwnership(pObjType);
+            CCheckImpl.CheckParamNotNull("pObjType", pObjType);
+            ObjTypeImpl.yempfs.CheckMatchingRepository(pObjType);
 
             // Lookup first in cache
 
@@ -387,7 +390,7 @@ namespace CoreImpl.Model.Database
             }
             else if (this.baseImpls != null)
             {
-                impl = (IObject)this.baseImpls[Pair.Create(baseType, pObjType.Id)];
+                impl = (IObject)this.baseImpls[new UsefulPair<Type, string>(baseType, pObjType.Id)];
             }
 
             // As in QueryInterface, a cached null counts as a miss and the registry is queried
@@ -397,11 +400,11 @@ namespace CoreImpl.Model.Database
             {
                 // Lookup factory
 
-                IObjectImplFactory factory = ObjTypeImpl.RepositoryImpl.ImplFactoryRegistry.FindImplFactory(pObjType, baseType);
+                IObjectImplFactory factory = ObjTypeImpl.yempfs.ImplRegistry.GetObjectImplFactory(pObjType, baseType);
 
                 if (factory != null)
                 {
-                    impl = factory.CreateObject(ObjTypeImpl.RepositoryImpl, this);
+                    impl = factory.CreateObject(ObjTypeImpl.yempfs, this);
                 }
 
                 // Add to cache
@@ -413,7 +416,7 @@ namespace CoreImpl.Model.Database
 
                 if (this.baseImpls != null)
                 {
-                    this.baseImpls[Pair.Create(baseType, pObjType.Id)] = impl;
+                    this.baseImpls[new UsefulPair<Type, string>(baseType, pObjType.Id)] = impl;
                 }
             }
 
@@ -429,7 +432,7 @@ namespace CoreImpl.Model.Database
             }
             catch (InvalidCastException e)
             {
-                SystemErrorHelper.ThrowCastFailed(e, Id, pObjType.Name, baseType.FullName, impl.GetType().FullName);
+                ExceptionHelper.ThrowRuntimeError3020(e, Id, pObjType.Name, baseType.FullName, impl.GetType().FullName);
             }
 
             pBusinessObject = pBusinessObjectTemp;
@@ -449,7 +452,7 @@ namespace CoreImpl.Model.Database
             {
                 // Reached only when no base implementation exists, because a wrong-type
                 // implementation has already thrown inside TryCastBase.
-                SystemErrorHelper.ThrowCastNotSupported(null, objectId, pObjType.Name, typeof(T).FullName);
+                ExceptionHelper.ThrowRuntimeError3000(null, objectId, pObjType.Name, typeof(T).FullName);
             }
 
             return pBusinessObject;
@@ -463,7 +466,7 @@ namespace CoreImpl.Model.Database
         /// <summary>
         /// Gets the date and time the object has been created.
         /// </summary>
-        public DateTime CreatedOn => DateTimeHelper.NullDateTime;
+        public DateTime CreatedOn => DateTimeExtensions.MIN_UTC_VALUE;
 
         /// <summary>
         /// Gets the name of user who changed the object last.
@@ -473,7 +476,7 @@ namespace CoreImpl.Model.Database
         /// <summary>
         /// Gets the date and time the object has been changed last.
         /// </summary>
-        public DateTime ChangedOn => DateTimeHelper.NullDateTime;
+        public DateTime ChangedOn => DateTimeExtensions.MIN_UTC_VALUE;
 
         /// <summary>
         /// Gets the name of user who locked the object.
@@ -483,7 +486,7 @@ namespace CoreImpl.Model.Database
         /// <summary>
         /// Gets the date and time the object has been locked.
         /// </summary>
-        public DateTime LockedOn => DateTimeHelper.NullDateTime;
+        public DateTime LockedOn => DateTimeExtensions.MIN_UTC_VALUE;
 
         /// <summary>
         /// Indicates whether the object is locked.
@@ -502,7 +505,7 @@ namespace CoreImpl.Model.Database
         /// </summary>
         public void Touch()
         {
-            SystemErrorHelper.ThrowNotImplementedError(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
         }
 
         /// <summary>
@@ -539,7 +542,7 @@ namespace CoreImpl.Model.Database
         /// <summary>
         /// Gets the object type.
         /// </summary>
-        public AnnObjTypeImpl ObjTypeImpl => this.objType;
+        public aqdjrh ObjTypeImpl => this.objType;
 
         /// <summary>
         /// Sets the index of a relationship related to the object.
@@ -550,7 +553,7 @@ namespace CoreImpl.Model.Database
         /// <exception cref="Error.BaseException{Error.CannSystemNotImplementedError}">Function not yet implemented.</exception>
         public void SetRelationshipIndex(RelDirection direction, IRelationship pRelationship, int index)
         {
-            SystemErrorHelper.ThrowNotImplementedError(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
         }
 
         /// <summary>
@@ -561,7 +564,7 @@ namespace CoreImpl.Model.Database
         /// <exception cref="Error.BaseException{Error.CannSystemNotImplementedError}">Function not yet implemented.</exception>
         public void SetRelationshipIndices(RelDirection direction, IRelationship[] aOrderedRelationships)
         {
-            SystemErrorHelper.ThrowNotImplementedError(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
         }
 
         /// <summary>
@@ -574,7 +577,7 @@ namespace CoreImpl.Model.Database
         {
             // Relationships are not supported. This overload always throws, so the return below is
             // only there to satisfy the compiler.
-            SystemErrorHelper.ThrowObjectTypeNotConnectedErrorException(null, Id, pRelType.Name, direction);
+            ExceptionHelper.ThrowModelError2811(null, Id, pRelType.Name, direction);
 
             return null;
         }
@@ -587,7 +590,7 @@ namespace CoreImpl.Model.Database
         /// <returns>Single relationship of the given type related to the object, or null if relationship does not exist.</returns>
         public IRelationship GetSingleRelationship(string relTypeName, RelDirection direction)
         {
-            SystemErrorHelper.ThrowObjectTypeNotConnectedErrorException(null, Id, relTypeName, direction);
+            ExceptionHelper.ThrowModelError2811(null, Id, relTypeName, direction);
 
             return null;
         }
@@ -684,8 +687,8 @@ namespace CoreImpl.Model.Database
         /// <returns>Value of the attribute. For all scalar type, returns non-null value. For array types, returns null if attribute has not been assigned and non-null otherwise.</returns>
         public object GetAttrValue(string declaringTypeName, string attrDefName, out bool isAssigned)
         {
-            Helper.CheckArgumentNotNullOrEmpty("declaringTypeName", declaringTypeName, true);
-            Helper.CheckArgumentNotNullOrEmpty("attrDefName", attrDefName, true);
+            CCheckImpl.CheckParamNotNull("declaringTypeName", declaringTypeName, true);
+            CCheckImpl.CheckParamNotNull("attrDefName", attrDefName, true);
 
             // The attribute definition is resolved through the named declaring type. A type or
             // attribute name that is unknown to the repository is handled by those lookups, not
@@ -703,15 +706,15 @@ namespace CoreImpl.Model.Database
         /// <returns>Value of the attribute. For all scalar types, returns non-null value. For array types, returns null if attribute has not been assigned and non-null otherwise.</returns>
         public object GetAttrValue(IAttrDef pAttrDef, out bool isAssigned)
         {
-            Helper.CheckArgumentNull("pAttrDef", pAttrDef);
+            CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
 
-            ObjTypeImpl.RepositoryImpl.CheckOwnership(pAttrDef);
+            ObjTypeImpl.yempfs.CheckMatchingRepository(pAttrDef);
 
             // ClobArray attributes are rejected before loading, because GetAttrValues leaves them
             // out of the cached array and the lookup below could never find them.
-            if (pAttrDef.StorageType == AttrStorageType.ClobArray)
+            if (pAttrDef.StorageType == AttrStorageType.Table)
             {
-                SystemErrorHelper.ThrowAttrStorageTypeNotSupportedErrorException(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name);
+                ExceptionHelper.ThrowModelError2808(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name);
             }
 
             // Load attribute values
@@ -730,7 +733,7 @@ namespace CoreImpl.Model.Database
             if (index < 0)
             {
                 isAssigned = false;
-                return ValueHelper.GetDefaultValue(pAttrDef.AttrType.ValueType);
+                return ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
             }
 
             // Return cached value
@@ -763,14 +766,14 @@ namespace CoreImpl.Model.Database
         /// <returns>True if attribute exists, otherwise false.</returns>
         public bool TryGetAttrValue(IAttrDef pAttrDef, out string value)
         {
-            Helper.CheckArgumentNull("pAttrDef", pAttrDef);
+            CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
 
             // The type check runs before any values are loaded. A definition with a non-string
             // value type fails even when a value is stored for it. Both String and Clob are read
             // as string.
-            if (pAttrDef.AttrType.ValueType != AttrValueType.String && pAttrDef.AttrType.ValueType != AttrValueType.Clob)
+            if (pAttrDef.AttrType.ValueType != AttrValueType.String && pAttrDef.AttrType.ValueType != AttrValueType.Text)
             {
-                SystemErrorHelper.ThrowAttrValueTypeMismatchErrorException(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(string));
+                ExceptionHelper.ThrowModelError2805(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(string));
             }
 
             object cacheValue = GetAttrValue(pAttrDef, out bool isAssigned);
@@ -781,7 +784,7 @@ namespace CoreImpl.Model.Database
                 // is reported as a system error rather than converted.
                 if (!(cacheValue is string))
                 {
-                    SystemErrorHelper.ThrowCoreSystemError(null, $"CAnnObjectImpl.TryGetAttrValue error: cache value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
+                    IceNetException.ThrowLogicError(null, $"CAnnObjectImpl.TryGetAttrValue error: cache value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
                 }
 
                 value = (string)cacheValue;
@@ -790,7 +793,7 @@ namespace CoreImpl.Model.Database
             {
                 // An unassigned value falls back to the default value of the definition's value
                 // type, the same default that GetAttrValues puts in empty slots.
-                value = (string)ValueHelper.GetDefaultValue(pAttrDef.AttrType.ValueType);
+                value = (string)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
 
             }
 
@@ -805,12 +808,12 @@ namespace CoreImpl.Model.Database
         /// <returns>True if attribute exists, otherwise false.</returns>
         public bool TryGetAttrValue(IAttrDef pAttrDef, out bool value)
         {
-            Helper.CheckArgumentNull("pAttrDef", pAttrDef);
+            CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
 
             // Only Bool definitions are accepted. Other value types fail before any load.
             if (pAttrDef.AttrType.ValueType != AttrValueType.Bool)
             {
-                SystemErrorHelper.ThrowAttrValueTypeMismatchErrorException(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(bool));
+                ExceptionHelper.ThrowModelError2805(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(bool));
             }
 
             object cacheValue = GetAttrValue(pAttrDef, out bool isAssigned);
@@ -819,14 +822,14 @@ namespace CoreImpl.Model.Database
             {
                 if (!(cacheValue is bool))
                 {
-                    SystemErrorHelper.ThrowCoreSystemError(null, $"CAnnObjectImpl.TryGetAttrValue error: cache value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
+                    IceNetException.ThrowLogicError(null, $"CAnnObjectImpl.TryGetAttrValue error: cache value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
                 }
 
                 value = (bool)cacheValue;
             }
             else
             {
-                value = (bool)ValueHelper.GetDefaultValue(pAttrDef.AttrType.ValueType);
+                value = (bool)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
 
             }
 
@@ -841,13 +844,13 @@ namespace CoreImpl.Model.Database
         /// <returns>True if attribute exists, otherwise false.</returns>
         public bool TryGetAttrValue(IAttrDef pAttrDef, out long value)
         {
-            Helper.CheckArgumentNull("pAttrDef", pAttrDef);
+            CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
 
             // Only Long definitions are accepted. An Int or Double definition is not widened or
             // narrowed to long.
             if (pAttrDef.AttrType.ValueType != AttrValueType.Long)
             {
-                SystemErrorHelper.ThrowAttrValueTypeMismatchErrorException(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(long));
+                ExceptionHelper.ThrowModelError2805(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(long));
             }
 
             object cacheValue = GetAttrValue(pAttrDef, out bool isAssigned);
@@ -856,14 +859,14 @@ namespace CoreImpl.Model.Database
             {
                 if (!(cacheValue is long))
                 {
-                    SystemErrorHelper.ThrowCoreSystemError(null, $"CAnnObjectImpl.TryGetAttrValue error: cache value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
+                    IceNetException.ThrowLogicError(null, $"CAnnObjectImpl.TryGetAttrValue error: cache value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
                 }
 
                 value = (long)cacheValue;
             }
             else
             {
-                value = (long)ValueHelper.GetDefaultValue(pAttrDef.AttrType.ValueType);
+                value = (long)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
 
             }
 
@@ -878,12 +881,12 @@ namespace CoreImpl.Model.Database
         /// <returns>True if attribute exists, otherwise <c>false</c>.</returns>
         public bool TryGetAttrValue(IAttrDef pAttrDef, out double value)
         {
-            Helper.CheckArgumentNull("pAttrDef", pAttrDef);
+            CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
 
             // Only Double definitions are accepted. Long definitions are not converted.
             if (pAttrDef.AttrType.ValueType != AttrValueType.Double)
             {
-                SystemErrorHelper.ThrowAttrValueTypeMismatchErrorException(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(double));
+                ExceptionHelper.ThrowModelError2805(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(double));
             }
 
             object cacheValue = GetAttrValue(pAttrDef, out bool isAssigned);
@@ -892,14 +895,14 @@ namespace CoreImpl.Model.Database
             {
                 if (!(cacheValue is double))
                 {
-                    SystemErrorHelper.ThrowCoreSystemError(null, $"CAnnObjectImpl.TryGetAttrValue error: cache value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
+                    IceNetException.ThrowLogicError(null, $"CAnnObjectImpl.TryGetAttrValue error: cache value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
                 }
 
                 value = (double)cacheValue;
             }
             else
             {
-                value = (double)ValueHelper.GetDefaultValue(pAttrDef.AttrType.ValueType);
+                value = (double)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
 
             }
 
@@ -914,12 +917,12 @@ namespace CoreImpl.Model.Database
         /// <returns>True if attribute exists, otherwise <c>false</c>.</returns>
         public bool TryGetAttrValue(IAttrDef pAttrDef, out DateTime value)
         {
-            Helper.CheckArgumentNull("pAttrDef", pAttrDef);
+            CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
 
             // Only Date definitions are accepted.
             if (pAttrDef.AttrType.ValueType != AttrValueType.Date)
             {
-                SystemErrorHelper.ThrowAttrValueTypeMismatchErrorException(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(DateTime));
+                ExceptionHelper.ThrowModelError2805(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(DateTime));
             }
 
             object cacheValue = GetAttrValue(pAttrDef, out bool isAssigned);
@@ -928,14 +931,14 @@ namespace CoreImpl.Model.Database
             {
                 if (!(cacheValue is DateTime))
                 {
-                    SystemErrorHelper.ThrowCoreSystemError(null, $"CAnnObjectImpl.TryGetAttrValue error: cache value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
+                    IceNetException.ThrowLogicError(null, $"CAnnObjectImpl.TryGetAttrValue error: cache value does not match attribute value type of attribute definition [FullName={pAttrDef.ObjType.Name},{pAttrDef.Name}].");
                 }
 
                 value = (DateTime)cacheValue;
             }
             else
             {
-                value = (DateTime)ValueHelper.GetDefaultValue(pAttrDef.AttrType.ValueType);
+                value = (DateTime)ModelUtils.GetDefaultValue(pAttrDef.AttrType.ValueType);
 
             }
 
@@ -951,8 +954,8 @@ namespace CoreImpl.Model.Database
         /// <returns>True if attribute exists, otherwise false.</returns>
         public bool TryGetAttrValue(string declaringTypeName, string attrDefName, out object value)
         {
-            Helper.CheckArgumentNotNullOrEmpty("declaringTypeName", declaringTypeName, true);
-            Helper.CheckArgumentNotNullOrEmpty("attrDefName", attrDefName, true);
+            CCheckImpl.CheckParamNotNull("declaringTypeName", declaringTypeName, true);
+            CCheckImpl.CheckParamNotNull("attrDefName", attrDefName, true);
 
             IAttrDef pAttrDef = this.Repository.GetObjTypeByName(declaringTypeName).GetAttrDefByName(attrDefName);
 
@@ -968,8 +971,8 @@ namespace CoreImpl.Model.Database
 		/// <returns>True if attribute exists, otherwise false.</returns>
 		public bool TryGetAttrValue(string declaringTypeName, string attrDefName, out string value)
 		{
-            Helper.CheckArgumentNotNullOrEmpty("declaringTypeName", declaringTypeName, true);
-            Helper.CheckArgumentNotNullOrEmpty("attrDefName", attrDefName, true);
+            CCheckImpl.CheckParamNotNull("declaringTypeName", declaringTypeName, true);
+            CCheckImpl.CheckParamNotNull("attrDefName", attrDefName, true);
 
             IAttrDef pAttrDef = this.Repository.GetObjTypeByName(declaringTypeName).GetAttrDefByName(attrDefName);
 
@@ -985,8 +988,8 @@ namespace CoreImpl.Model.Database
 		/// <returns>True if attribute exists, otherwise false.</returns>
 		public bool TryGetAttrValue(string declaringTypeName, string attrDefName, out bool value)
 		{
-            Helper.CheckArgumentNotNullOrEmpty("declaringTypeName", declaringTypeName, true);
-            Helper.CheckArgumentNotNullOrEmpty("attrDefName", attrDefName, true);
+            CCheckImpl.CheckParamNotNull("declaringTypeName", declaringTypeName, true);
+            CCheckImpl.CheckParamNotNull("attrDefName", attrDefName, true);
 
             IAttrDef pAttrDef = this.Repository.GetObjTypeByName(declaringTypeName).GetAttrDefByName(attrDefName);
 
@@ -1002,8 +1005,8 @@ namespace CoreImpl.Model.Database
 		/// <returns>True if attribute exists, otherwise false.</returns>
 		public bool TryGetAttrValue(string declaringTypeName, string attrDefName, out long value)
 		{
-            Helper.CheckArgumentNotNullOrEmpty("declaringTypeName", declaringTypeName, true);
-            Helper.CheckArgumentNotNullOrEmpty("attrDefName", attrDefName, true);
+            CCheckImpl.CheckParamNotNull("declaringTypeName", declaringTypeName, true);
+            CCheckImpl.CheckParamNotNull("attrDefName", attrDefName, true);
 
             IAttrDef pAttrDef = this.Repository.GetObjTypeByName(declaringTypeName).GetAttrDefByName(attrDefName);
 
@@ -1019,8 +1022,8 @@ namespace CoreImpl.Model.Database
 		/// <returns>True if attribute exists, otherwise false.</returns>
 		public bool TryGetAttrValue(string declaringTypeName, string attrDefName, out double value)
 		{
-            Helper.CheckArgumentNotNullOrEmpty("declaringTypeName", declaringTypeName, true);
-            Helper.CheckArgumentNotNullOrEmpty("attrDefName", attrDefName, true);
+            CCheckImpl.CheckParamNotNull("declaringTypeName", declaringTypeName, true);
+            CCheckImpl.CheckParamNotNull("attrDefName", attrDefName, true);
 
             IAttrDef pAttrDef = this.Repository.GetObjTypeByName(declaringTypeName).GetAttrDefByName(attrDefName);
 
@@ -1036,8 +1039,8 @@ namespace CoreImpl.Model.Database
 		/// <returns>True if attribute exists, otherwise false.</returns>
 		public bool TryGetAttrValue(string declaringTypeName, string attrDefName, out DateTime value)
 		{
-            Helper.CheckArgumentNotNullOrEmpty("declaringTypeName", declaringTypeName, true);
-            Helper.CheckArgumentNotNullOrEmpty("attrDefName", attrDefName, true);
+            CCheckImpl.CheckParamNotNull("declaringTypeName", declaringTypeName, true);
+            CCheckImpl.CheckParamNotNull("attrDefName", attrDefName, true);
 
             IAttrDef pAttrDef = this.Repository.GetObjTypeByName(declaringTypeName).GetAttrDefByName(attrDefName);
 
@@ -1053,7 +1056,7 @@ namespace CoreImpl.Model.Database
         /// <exception cref="Error.BaseException{Error.CannSystemNotImplementedError}">Function not yet implemented.</exception>
         public void SetAttrValue(string declaringTypeName, string attrDefName, object attrValue)
         {
-            SystemErrorHelper.ThrowNotImplementedError(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
         }
 
         /// <summary>
@@ -1064,7 +1067,7 @@ namespace CoreImpl.Model.Database
         /// <exception cref="Error.BaseException{Error.CannSystemNotImplementedError}">Function not yet implemented.</exception>
         public void SetAttrValue(IAttrDef pAttrDef, object attrValue)
         {
-            SystemErrorHelper.ThrowNotImplementedError(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
         }
 
 		/// <summary>
@@ -1081,16 +1084,16 @@ namespace CoreImpl.Model.Database
             {
                 // Contact the database to load values
 
-                ObjectRow objectRow = this.AnnDatabase.Objects[objectId];
+                CModelCache.Annotation objectRow = this.AnnDatabase.AnnotationsById[objectId];
                 // ToDictionary throws if the object row holds two values with the same attribute
                 // definition id, so each definition may have at most one stored row.
-                Dictionary<string, AttrValueRow> objectRowAttrValues = objectRow.AttrValues
+                Dictionary<string, CModelCache.ObjInstAttrValue> objectRowAttrValues = objectRow.AttrValues
                     .ToDictionary(x => x.AttrDef.Id);
 
                 // Create an array of values with all attribute values initially set to unassigned
 
                 IAttrDef[] attrDefs = ((IObjType)this.objType).GetAttrDefs(true)
-                    .Where(x => x.StorageType != AttrStorageType.ClobArray)
+                    .Where(x => x.StorageType != AttrStorageType.Table)
                     .ToArray();
 
                 this.attrValues = new AttrValue[attrDefs.Length];
@@ -1105,14 +1108,14 @@ namespace CoreImpl.Model.Database
                     // A stored row marks the value as assigned. A missing row leaves the type's
                     // default value with IsValueAssigned false, which is what the TryGetAttrValue
                     // overloads return as false.
-                    if (objectRowAttrValues.TryGetValue(attrValue.AttrDef.Id, out AttrValueRow r))
+                    if (objectRowAttrValues.TryGetValue(attrValue.AttrDef.Id, out CModelCache.ObjInstAttrValue r))
                     {
                         attrValue.Value = r.Value;
                         attrValue.IsValueAssigned = true;
                     }
                     else
                     {
-                        attrValue.Value = ValueHelper.GetDefaultValue(attrDefs[i].AttrType.ValueType);
+                        attrValue.Value = ModelUtils.GetDefaultValue(attrDefs[i].AttrType.ValueType);
                         attrValue.IsValueAssigned = false;
                     }
 
@@ -1121,14 +1124,14 @@ namespace CoreImpl.Model.Database
 
 				// Merge clob array attribute values from the object row into object.
 
-				byte[] clobArray = objectRow.ClobArrayAttrValuesData;
+				byte[] clobArray = objectRow.BulkAttrContent;
 
 				// The packaged data is merged only after every slot exists, because FillAttrValues
 				// writes into the array built above. Swapping these steps would leave it nothing
 				// to fill. A null blob leaves the per-row values as they are.
 				if (clobArray != null)
 				{
-					PackagedAttrValues.FillAttrValues(clobArray, this.attrValues);
+					CAttrBulkReader.ReadAttributesFromBytes(clobArray, this.attrValues);
 				}
 			}
 
@@ -1142,7 +1145,7 @@ namespace CoreImpl.Model.Database
 		/// <exception cref="Error.BaseException{Error.CannSystemNotImplementedError}">Function not yet implemented.</exception>
 		public void SetAttrValues(AttrValue[] aValues)
 		{
-            SystemErrorHelper.ThrowNotImplementedError(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
 		}
 
         /// <summary>
@@ -1157,7 +1160,7 @@ namespace CoreImpl.Model.Database
             {
                 // Contact the database to load values, only use table if it exists
 
-                byte[] clobArray = this.AnnDatabase.Objects[objectId].TableAttrValuesData;
+                byte[] clobArray = this.AnnDatabase.AnnotationsById[objectId].TableAttrContent;
 
 				if (clobArray == null)
 				{
@@ -1165,7 +1168,7 @@ namespace CoreImpl.Model.Database
 				}
 				else
 				{
-					this.tableAttrValues = PackagedTableAttrValues.DeserializeTableAttrValues(ObjType, clobArray)
+					this.tableAttrValues = CAttrTableReader.ReadAttributesFromBytes(ObjType, clobArray)
 						.Select(x => x.ToList())
 						.ToList();
 				}
@@ -1183,7 +1186,7 @@ namespace CoreImpl.Model.Database
         public AttrValue[] GetTableAttrTemplateRow()
         {
             // Always throws. The null return exists only so the method compiles.
-            SystemErrorHelper.ThrowNotImplementedError(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
 
             return null;
         }
@@ -1195,7 +1198,7 @@ namespace CoreImpl.Model.Database
         /// <exception cref="Error.BaseException{Error.CannSystemNotImplementedError}">Function not yet implemented.</exception>
         public void SetTableAttrValues(List<AttrValue[]> ltValues)
         {
-            SystemErrorHelper.ThrowNotImplementedError(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
 		}
 
         #endregion
@@ -1210,7 +1213,7 @@ namespace CoreImpl.Model.Database
         /// <exception cref="Error.BaseException{Error.CannNotSupportedError}">Not supported on this object.</exception>
         public void MoveTo(IFolder pFolder)
         {
-            SystemErrorHelper.ThrowNotSupported(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
         }
 
         /// <summary>
@@ -1221,7 +1224,7 @@ namespace CoreImpl.Model.Database
         /// <exception cref="Error.BaseException{Error.CannNotSupportedError}">Not supported on this object.</exception>
         public virtual IObject CopyTo(IFolder pFolder)
         {
-            SystemErrorHelper.ThrowNotSupported(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
             return null;
         }
 
@@ -1233,7 +1236,7 @@ namespace CoreImpl.Model.Database
         /// <exception cref="Error.BaseException{Error.CannNotSupportedError}">Not supported on this object.</exception>
         public virtual IObject ChangeObjType(IObjType pObjType)
         {
-            SystemErrorHelper.ThrowNotSupported(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
             return null;
         }
 
@@ -1243,7 +1246,7 @@ namespace CoreImpl.Model.Database
         /// <exception cref="Error.BaseException{Error.CannSystemNotImplementedError}">Function not yet implemented.</exception>
         public virtual void Destroy()
         {
-            SystemErrorHelper.ThrowNotImplementedError(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotImplemented(null, CCheckImpl.GetCallerMethod());
         }
 
         /// <summary>
@@ -1262,7 +1265,7 @@ namespace CoreImpl.Model.Database
         /// <exception cref="Error.BaseException{Error.CannNotSupportedError}">Not supported on this object.</exception>
         public void AddKey(string key)
         {
-            SystemErrorHelper.ThrowNotSupported(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
         }
 
         /// <summary>
@@ -1272,7 +1275,7 @@ namespace CoreImpl.Model.Database
         /// <exception cref="Error.BaseException{Error.CannNotSupportedError}">Not supported on this object.</exception>
         public void DeleteKey(string key)
         {
-            SystemErrorHelper.ThrowNotSupported(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
         }
 
         /// <summary>
@@ -1287,7 +1290,7 @@ namespace CoreImpl.Model.Database
             // null date.
             isLocked = false;
             userName = "";
-            timestamp = DateTimeHelper.NullDateTime;
+            timestamp = DateTimeExtensions.MIN_UTC_VALUE;
         }
 
         /// <summary>
@@ -1297,7 +1300,7 @@ namespace CoreImpl.Model.Database
         /// <exception cref="Error.BaseException{Error.CannNotSupportedError}">Not supported on this object.</exception>
         public void Lock(string userName)
         {
-            SystemErrorHelper.ThrowNotSupported(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
         }
 
         /// <summary>
@@ -1306,7 +1309,7 @@ namespace CoreImpl.Model.Database
         /// <exception cref="Error.BaseException{Error.CannNotSupportedError}">Not supported on this object.</exception>
         public void UnLock()
         {
-            SystemErrorHelper.ThrowNotSupported(null, Helper.GetCurrentMethodName());
+            IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
         }
 
         #endregion
@@ -1321,43 +1324,43 @@ namespace CoreImpl.Model.Database
         /// </summary>
         private IAnnotationTarget GetAnnotationTarget()
         {
-            ObjectRow objectRow = this.AnnDatabase.Objects[objectId];
+            CModelCache.Annotation objectRow = this.AnnDatabase.AnnotationsById[objectId];
 
-            object dummyEntity = objectRow.Entity;
+            object dummyEntity = objectRow.Target;
 
             IAnnotationTarget annotationTarget = null;
 
             // Each branch re-reads the element by id from the repository, so the target returned
             // is the repository's model object, not the row.
-            if (dummyEntity is PackageRow)
+            if (dummyEntity is CModelCache.Package)
             {
-                annotationTarget = Repository.GetPackageById(((PackageRow)dummyEntity).Id);
+                annotationTarget = (IAnnotationTarget)Repository.GetPackageById(((CModelCache.Package)dummyEntity).Id);
             }
-            else if (dummyEntity is AttrTypeRow)
+            else if (dummyEntity is CModelCache.AttrType)
             {
-                annotationTarget = Repository.GetAttrTypeById(((AttrTypeRow)dummyEntity).Id);
+                annotationTarget = (IAnnotationTarget)Repository.GetAttrTypeById(((CModelCache.AttrType)dummyEntity).Id);
             }
-            else if (dummyEntity is ObjTypeRow)
+            else if (dummyEntity is CModelCache.ObjType)
             {
-                annotationTarget = Repository.GetObjTypeById(((ObjTypeRow)dummyEntity).Id);
+                annotationTarget = (IAnnotationTarget)Repository.GetObjTypeById(((CModelCache.ObjType)dummyEntity).Id);
             }
-            else if (dummyEntity is RelTypeRow)
+            else if (dummyEntity is CModelCache.RelType)
             {
-                annotationTarget = Repository.GetRelTypeById(((RelTypeRow)dummyEntity).Id);
+                annotationTarget = (IAnnotationTarget)Repository.GetRelTypeById(((CModelCache.RelType)dummyEntity).Id);
             }
-            else if (dummyEntity is ObjAttrDefRow)
+            else if (dummyEntity is CModelCache.ObjAttrDef)
             {
-                annotationTarget = Repository.GetObjAttrDefById(((ObjAttrDefRow)dummyEntity).Id);
+                annotationTarget = (IAnnotationTarget)Repository.GetObjAttrDefById(((CModelCache.ObjAttrDef)dummyEntity).Id);
             }
-            else if (dummyEntity is RelAttrDefRow)
+            else if (dummyEntity is CModelCache.RelAttrDef)
             {
-                annotationTarget = Repository.GetRelAttrDefById(((RelAttrDefRow)dummyEntity).Id);
+                annotationTarget = (IAnnotationTarget)Repository.GetRelAttrDefById(((CModelCache.RelAttrDef)dummyEntity).Id);
             }
             else
             {
                 // After this call the method returns null only if the error helper returns without
                 // throwing.
-                SystemErrorHelper.ThrowCoreSystemError(null, $"CAnnObjectImpl.GetAnnotationTarget error: Invalid target type.");
+                IceNetException.ThrowLogicError(null, $"CAnnObjectImpl.GetAnnotationTarget error: Invalid target type.");
             }
 
             return annotationTarget;
@@ -1369,10 +1372,10 @@ namespace CoreImpl.Model.Database
         #region Privates
 
         /// <summary>
-        /// Requires the repository to be a CAnnDatabaseImpl; any other repository makes this cast
+        /// Requires the repository to be an aqdjre; any other repository makes this cast
         /// throw InvalidCastException.
         /// </summary>
-        private CAnnDataSet AnnDatabase => ((CAnnDatabaseImpl)this.Repository).CAnnDatabase;
+        private CModelCache AnnDatabase => ((aqdjre)this.Repository).m_pModelCache;
 
         #endregion
 
@@ -1380,6 +1383,6 @@ namespace CoreImpl.Model.Database
         /// The repository is always the one owning this object's type, and every ownership check in
         /// this class uses it.
         /// </summary>
-        public IRepository Repository => this.ObjTypeImpl.RepositoryImpl;
+        public IRepository Repository => this.ObjTypeImpl.yempfs;
     }
 }

@@ -9,6 +9,8 @@ using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.CoreImpl.Base;
 using System.Collections.Generic;
+using RaltaDor.IceNet.CoreImpl.Utils;
+using RaltaDor.IceNet.CoreImpl.Model.Database;
 
 namespace RaltaDor.IceNet.Database.SqlBridge
 {
@@ -108,7 +110,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
             ObjectRecord osDetails = new ObjectRecord();
             // The bridged id supplies the object type and the key values. The number of key values
             // decides whether the query uses "@id" or "@id1".."@idN".
-            BridgedObjectId dbu = new BridgedObjectId(pRepository, configuration, objId);
+            ObjIdRouting dbu = new ObjIdRouting(pRepository, configuration, objId);
 
 			var objType = pRepository.GetObjTypeById(dbu.ObjTypeId);
 			// The indexer is used here, so an object type with no configuration entry throws
@@ -127,7 +129,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 
 			// The callback runs once for each returned row, so if the key matches several rows the
 			// last row wins.
-			ICompiledQuery dataReachReader = new SqlBridgeQuery(
+			ICompiledQuery dataReachReader = new AdHocQuery(
 				sqlCommandText,
 				GetObjectIdParameters(dbu),
 				(IDataReader reader) =>
@@ -138,11 +140,11 @@ namespace RaltaDor.IceNet.Database.SqlBridge
                     osDetails.TypeId = dbu.ObjTypeId;
                     osDetails.FolderId = "";
                     osDetails.CreatedBy = "[SQLBridge]";
-                    osDetails.CreatedOn = DatabaseUtils.BridgedDateTime;
+                    osDetails.CreatedOn = DateTimeExtensions.MIN_UTC_VALUE;
                     osDetails.ChangedBy = "[SQLBridge]";
-                    osDetails.ChangedOn = DatabaseUtils.BridgedDateTime;
+                    osDetails.ChangedOn = DateTimeExtensions.MIN_UTC_VALUE;
                     osDetails.LockedBy = "";
-                    osDetails.LockedOn = DatabaseUtils.BridgedDateTime;
+                    osDetails.LockedOn = DateTimeExtensions.MIN_UTC_VALUE;
 				}
 			);
 
@@ -164,7 +166,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
             String relId = id;
             RelRecord orDetails = new RelRecord();
 
-			BridgedRelationshipId dbu = new BridgedRelationshipId(pRepository, configuration, relId);
+			RelIdRouting dbu = new RelIdRouting(pRepository, configuration, relId);
             var relType = pRepository.GetRelTypeById(dbu.RelTypeId);
 
 			// The storage type is looked up on each branch test. The two tests can only disagree
@@ -176,8 +178,8 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 				
 				// Forward gives the FROM end and Backward gives the TO end. Each end must have
 				// exactly one related object type, otherwise GetRelatedObjType throws.
-				var objTypeFrom = GetRelatedObjType(pRepository, relType, Direction.Forward);
-				var objTypeTo = GetRelatedObjType(pRepository, relType, Direction.Backward);
+				var objTypeFrom = GetRelatedObjType(pRepository, relType, Direction.From);
+				var objTypeTo = GetRelatedObjType(pRepository, relType, Direction.To);
 
 				var objTypeConfigFrom = GetObjTypeConfig(objTypeFrom.Name);
 				var objTypeConfigTo = GetObjTypeConfig(objTypeTo.Name);
@@ -197,7 +199,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 		            WHERE			" + this.GetRelationshipIdCondition(dbu, "r.ID", "@id") + @"
                     ";
 
-				ICompiledQuery dataReachReader = new SqlBridgeQuery(
+				ICompiledQuery dataReachReader = new AdHocQuery(
 					sqlGetRelationshipCommand,
 					this.GetRelationshipIdParameters(dbu),
 					(IDataReader reader) =>
@@ -213,9 +215,9 @@ namespace RaltaDor.IceNet.Database.SqlBridge
                         orDetails.ObjIdTo = isObjTypeToTable ? this.ReadObjId(reader, 1 + objTypeConfigFrom.NumberOfIdFields, objTypeConfigTo) : "!" + objTypeTo.Id + ',' + this.ReadObjId(reader, 1 + objTypeConfigFrom.NumberOfIdFields, objTypeConfigTo);
                         orDetails.Description = !reader.IsDBNull(0) ? this.ReadString(reader, 0) : "";
                         orDetails.CreatedBy = "[SQLBridge]";
-                        orDetails.CreatedOn = DatabaseUtils.BridgedDateTime;
+                        orDetails.CreatedOn = DateTimeExtensions.MIN_UTC_VALUE;
                         orDetails.ChangedBy = "[SQLBridge]";
-                        orDetails.ChangedOn = DatabaseUtils.BridgedDateTime;
+                        orDetails.ChangedOn = DateTimeExtensions.MIN_UTC_VALUE;
 					}
 				);
 
@@ -225,13 +227,13 @@ namespace RaltaDor.IceNet.Database.SqlBridge
             {
                 orDetails.RelId = relId;
                 orDetails.RelTypeId = relType.Id;
-                orDetails.ObjIdFrom = dbu.ObjIdFrom;
-                orDetails.ObjIdTo = "!" + GetRelatedObjType(pRepository, relType, Direction.Backward).Id + ',' + dbu.ObjKeyTo;
+                orDetails.ObjIdFrom = dbu.ExternalInstance;
+                orDetails.ObjIdTo = "!" + GetRelatedObjType(pRepository, relType, Direction.To).Id + ',' + dbu.ExternalIdField;
                 orDetails.Description = "-";
                 orDetails.CreatedBy = "[SQLBridge]";
-                orDetails.CreatedOn = DatabaseUtils.BridgedDateTime;
+                orDetails.CreatedOn = DateTimeExtensions.MIN_UTC_VALUE;
                 orDetails.ChangedBy = "[SQLBridge]";
-                orDetails.ChangedOn = DatabaseUtils.BridgedDateTime;
+                orDetails.ChangedOn = DateTimeExtensions.MIN_UTC_VALUE;
             }
 
             sDetails = orDetails;
@@ -260,7 +262,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 			// used.
 			if (nativeRelType == RelationshipStorageType.ImplicitProperty && direction == RelDirection.Forward)
 			{
-				var targetObjType = this.GetRelatedObjType(pRepository, pRelType, Direction.Backward);
+				var targetObjType = this.GetRelatedObjType(pRepository, pRelType, Direction.To);
 				// This column name is pasted into the join condition, so it must be a valid column
 				// of the target view.
 				var targetObjProperty = relTypeConfig.ImplicitFieldMatches[0].ExternalColumnName;
@@ -304,9 +306,9 @@ namespace RaltaDor.IceNet.Database.SqlBridge
                         ";
 				}
 
-				ICompiledQuery dataReachReader =  new SqlBridgeQuery(
+				ICompiledQuery dataReachReader =  new AdHocQuery(
 										sqlCommandGetTargetProperty,
-										new KeyValue<string, object>[] { KeyValue.Create<string, object>("@id", pObject.Id) },
+										new UsefulPair<string, object>[] { UsefulPair.Create<string, object>("@id", pObject.Id) },
 										(IDataReader reader) =>
 										{
 											// The relationship id has the form
@@ -330,7 +332,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 			}
             else if (nativeRelType == RelationshipStorageType.ImplicitProperty && direction == RelDirection.Backward)
             {
-                var objType = this.GetRelatedObjType(pRepository, pRelType, Direction.Backward);
+                var objType = this.GetRelatedObjType(pRepository, pRelType, Direction.To);
                 var objProperty = configuration.RelTypes[pRelType.Name].ImplicitFieldMatches[0].ExternalColumnName;
                 var objViewName = configuration.ObjTypes[objType.Name].SqlViewName;
 
@@ -404,9 +406,9 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 
 				// Only the key part of the bridged id is bound, so the view is assumed to have a
 				// single ID column.
-				ICompiledQuery dataReachReader = new SqlBridgeQuery(
+				ICompiledQuery dataReachReader = new AdHocQuery(
 										sqlGetSource,
-										new KeyValue<string, object>[] { KeyValue.Create<string, object>("@id", objId) },
+										new UsefulPair<string, object>[] { UsefulPair.Create<string, object>("@id", objId) },
 										(IDataReader reader) =>
 										{
 											// The native column order is fixed. Ids, the type and
@@ -418,19 +420,19 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 																 RelDirection.Backward,
 																 reader.GetInt32(0).ToString(CultureInfo.InvariantCulture),
 																 "[SQLBridge]",
-																 DatabaseUtils.BridgedDateTime,
+																 DateTimeExtensions.MIN_UTC_VALUE,
 																 "[SQLBridge]",
-																 DatabaseUtils.BridgedDateTime,
+																 DateTimeExtensions.MIN_UTC_VALUE,
 																 reader.GetInt32(1).ToString(CultureInfo.InvariantCulture),
 																 reader.GetString(2),
 																 !reader.IsDBNull(3) ? reader.GetString(3) : "",
 																 reader.GetInt32(4).ToString(CultureInfo.InvariantCulture),
 																 reader.GetString(5).TrimEnd(),
-																 DatabaseUtils.GetIceNetDateTime(reader.GetDateTime(6)),
+																 DateTimeExtensions.AsUtcDefaultIfMin(reader.GetDateTime(6)),
 																 reader.GetString(7).TrimEnd(),
-																 DatabaseUtils.GetIceNetDateTime(reader.GetDateTime(8)),
+																 DateTimeExtensions.AsUtcDefaultIfMin(reader.GetDateTime(8)),
 																 reader.IsDBNull(9) ? "" : reader.GetString(9).TrimEnd(),
-																 reader.IsDBNull(10) ? DatabaseUtils.BridgedDateTime : DatabaseUtils.GetIceNetDateTime(reader.GetDateTime(10))
+																 reader.IsDBNull(10) ? DateTimeExtensions.MIN_UTC_VALUE : DateTimeExtensions.AsUtcDefaultIfMin(reader.GetDateTime(10))
 																 ));
 										}
 										);
@@ -439,7 +441,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 			}
             else if (nativeRelType == RelationshipStorageType.ExplicitTable && direction == RelDirection.Forward)
             {
-                var targetObjType = this.GetRelatedObjType(pRepository, pRelType, Direction.Backward);
+                var targetObjType = this.GetRelatedObjType(pRepository, pRelType, Direction.To);
                 var sourceObjTypeConfig = GetObjTypeConfig(pObject.ObjType.Name);
                 var targetObjTypeConfig = GetObjTypeConfig(targetObjType.Name);
 
@@ -451,7 +453,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 
                 // Native sources have a single plain id. Bridged sources are parsed so that a
                 // multi-column key can be bound.
-                BridgedObjectId dbu = isSourceObjTypeTable ? null : new BridgedObjectId(pRepository, configuration, pObject.Id);
+                ObjIdRouting dbu = isSourceObjTypeTable ? null : new ObjIdRouting(pRepository, configuration, pObject.Id);
 
                 // Column layout: relationship key columns, DESCRIPTION, target key columns, name,
                 // description. Native targets use the native column names c_name, c_descr and
@@ -471,7 +473,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
                 int relIdFields = relTypeConfig.NumberOfIdFields;
                 int targetIdFields = targetObjTypeConfig.NumberOfIdFields;
 
-                ICompiledQuery dataReachReader = new SqlBridgeQuery(
+                ICompiledQuery dataReachReader = new AdHocQuery(
                                         sqlGetTargets,
                                         isSourceObjTypeTable ? BuildIdParameters(new string[] { pObject.Id }) : GetObjectIdParameters(dbu),
                                         (IDataReader reader) =>
@@ -498,7 +500,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
             {
                 // This mirrors the forward case with the ends swapped. FROM is the end that is
                 // read and TO is the filter.
-                var sourceObjType = this.GetRelatedObjType(pRepository, pRelType, Direction.Forward);
+                var sourceObjType = this.GetRelatedObjType(pRepository, pRelType, Direction.From);
                 var targetObjTypeConfig = GetObjTypeConfig(pObject.ObjType.Name);
                 var sourceObjTypeConfig = GetObjTypeConfig(sourceObjType.Name);
 
@@ -510,7 +512,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 
                 // The filter uses the parsed bridged key unless this object is a native table
                 // object.
-                BridgedObjectId dbu = isTargetObjTypeTable ? null : new BridgedObjectId(pRepository, configuration, pObject.Id);
+                ObjIdRouting dbu = isTargetObjTypeTable ? null : new ObjIdRouting(pRepository, configuration, pObject.Id);
 
                 string sqlGetSources =
                         @"
@@ -527,7 +529,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
                 int relIdFields = relTypeConfig.NumberOfIdFields;
                 int sourceIdFields = sourceObjTypeConfig.NumberOfIdFields;
 
-                ICompiledQuery dataReachReader = new SqlBridgeQuery(
+                ICompiledQuery dataReachReader = new AdHocQuery(
                                         sqlGetSources,
                                         isTargetObjTypeTable ? BuildIdParameters(new string[] { pObject.Id }) : GetObjectIdParameters(dbu),
                                         (IDataReader reader) =>
@@ -565,7 +567,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
         {
             object ooValue = null;
 
-            BridgedObjectId dbu = new BridgedObjectId(pRepository, configuration, pObject.Id);
+            ObjIdRouting dbu = new ObjIdRouting(pRepository, configuration, pObject.Id);
 
 			// The indexer throws if the object type has no bridge configuration.
 			var objTypeConfig = configuration.ObjTypes[pObject.ObjType.Name];
@@ -579,7 +581,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 		        WHERE			" + this.GetObjectIdCondition(dbu, "o.ID", "@id") + @"
                 ";
 
-			ICompiledQuery dataReachReader = new SqlBridgeQuery(
+			ICompiledQuery dataReachReader = new AdHocQuery(
 				sqlCommandText,
 				GetObjectIdParameters(dbu),
 				(IDataReader reader) =>
@@ -603,7 +605,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
         {
             AttrValue[] asaValues;
 
-			var dbu = new BridgedObjectId(pRepository, configuration, pObject.Id);
+			var dbu = new ObjIdRouting(pRepository, configuration, pObject.Id);
 
 			// retrieve property names
 			var attrDefs = pObject.ObjType.GetAttrDefs(true);
@@ -630,7 +632,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 				sqlGetProperties += " FROM   " + sqlViewName + @" o
 		                  WHERE	 " + this.GetObjectIdCondition(dbu, "o.ID", "@id");
 
-				ICompiledQuery dataReader = new SqlBridgeQuery(
+				ICompiledQuery dataReader = new AdHocQuery(
 					sqlGetProperties,
 					this.GetObjectIdParameters(dbu),
 					(IDataReader reader) =>
@@ -657,7 +659,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
         {
             object ooValue = null;
 
-			var dbu = new BridgedRelationshipId(pRepository, configuration, pRelationship.Id);
+			var dbu = new RelIdRouting(pRepository, configuration, pRelationship.Id);
 
 			// The indexer throws if the relationship type has no bridge configuration.
 			var relTypeConfig = configuration.RelTypes[pRelationship.RelType.Name];
@@ -671,7 +673,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 		        WHERE			" + this.GetRelationshipIdCondition(dbu, "r.ID", "@id") + @"
                 ";
 
-			ICompiledQuery dataReader = new SqlBridgeQuery(
+			ICompiledQuery dataReader = new AdHocQuery(
 				sqlGetRelAttrDef,
 				GetRelationshipIdParameters(dbu),
 				(IDataReader reader) =>
@@ -694,7 +696,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
         {
             RelAttrValue[] asaValues;
 
-			var dbu = new BridgedRelationshipId(pRepository, configuration, pRelationship.Id);
+			var dbu = new RelIdRouting(pRepository, configuration, pRelationship.Id);
 
 			// retrieve property names
 			var attrDefs = pRelationship.RelType.GetAttrDefs();
@@ -720,7 +722,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 				sqlGetProperties += " FROM          " + sqlViewName + @" r
 		                  WHERE			" + this.GetRelationshipIdCondition(dbu, "r.ID", "@id");
 
-				ICompiledQuery dataReader = new SqlBridgeQuery(
+				ICompiledQuery dataReader = new AdHocQuery(
 					sqlGetProperties,
 					this.GetRelationshipIdParameters(dbu),
 					(IDataReader reader) =>
@@ -757,19 +759,19 @@ namespace RaltaDor.IceNet.Database.SqlBridge
                 Direction = Direction,
                 ObjId = sObjId,
                 CreatedBy = "[SQLBridge]",
-                CreatedOn = DatabaseUtils.BridgedDateTime,
+                CreatedOn = DateTimeExtensions.MIN_UTC_VALUE,
                 ChangedBy = "[SQLBridge]",
-                ChangedOn = DatabaseUtils.BridgedDateTime,
+                ChangedOn = DateTimeExtensions.MIN_UTC_VALUE,
                 ObjTypeId = sObjTypeId,
                 ObjName = sObjName,
                 ObjDescription = sObjDescription,
                 ObjFolderId = "",
                 ObjCreatedBy = "[SQLBridge]",
-                ObjCreatedOn = DatabaseUtils.BridgedDateTime,
+                ObjCreatedOn = DateTimeExtensions.MIN_UTC_VALUE,
                 ObjChangedBy = "[SQLBridge]",
-                ObjChangedOn = DatabaseUtils.BridgedDateTime,
+                ObjChangedOn = DateTimeExtensions.MIN_UTC_VALUE,
                 ObjLockedBy = "",
-                ObjLockedOn = DatabaseUtils.BridgedDateTime
+                ObjLockedOn = DateTimeExtensions.MIN_UTC_VALUE
             };
         }
 
@@ -809,7 +811,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
             // because its view has a single end column set.
             if (rat.Length != 1)
             {
-                ExceptionUtils.Throw(null, "SQLBridge error: [" + irtTarget.Name + ", " + drtDirection.ToString() + "]: " + rat.Length.ToString() + " target object types.");
+                ExceptionHelper.ThrowRuntimeError1001(null, "SQLBridge error: [" + irtTarget.Name + ", " + drtDirection.ToString() + "]: " + rat.Length.ToString() + " target object types.");
             }
 
             return rat[0];
@@ -827,7 +829,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
             }
             catch (Exception err)
             {
-                ExceptionUtils.Throw(err, "SQLBridge attribute [" + iaTarget.ObjType.Name + "," + iaTarget.Name + "] read error: " + err.Message);
+                ExceptionHelper.ThrowRuntimeError1001(err, "SQLBridge attribute [" + iaTarget.ObjType.Name + "," + iaTarget.Name + "] read error: " + err.Message);
             }
 
             return value;
@@ -843,7 +845,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
             }
             catch (Exception err)
             {
-                ExceptionUtils.Throw(err, "SQLBridge attribute [" + iaTarget.RelType.Name + "," + iaTarget.Name + "] read error: " + err.Message);
+                ExceptionHelper.ThrowRuntimeError1001(err, "SQLBridge attribute [" + iaTarget.RelType.Name + "," + iaTarget.Name + "] read error: " + err.Message);
             }
 
             return value;
@@ -858,7 +860,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
             {
                 switch (atTarget)
                 {
-                    case AttrValueType.NullString:
+                    case AttrValueType.Enum:
                         value = irdSource.GetString(Index);
                         break;
                     case AttrValueType.Text:
@@ -878,12 +880,12 @@ namespace RaltaDor.IceNet.Database.SqlBridge
                         value = irdSource.GetValue(Index) is double ? irdSource.GetDouble(Index) : Double.Parse(irdSource.GetValue(Index).ToString());
                         break;
                     case AttrValueType.Date:
-                        value = DatabaseUtils.GetIceNetDateTime(irdSource.GetDateTime(Index));
+                        value = DateTimeExtensions.AsUtcDefaultIfMin(irdSource.GetDateTime(Index));
                         break;
                     default:
                         // Unsupported value types fail inside the try block, so the caller adds
                         // the attribute name to the error.
-                        throw ExceptionUtils.Create(null, "SqlBridgeManager.GetAttributeValue: value type mismatch.");
+                        throw ExceptionHelper.CreateRuntimeError1001(null, "SqlBridgeManager.GetAttributeValue: value type mismatch.");
                 }
             }
 
@@ -892,7 +894,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 
         private object GetDefaultValue(AttrValueType atTarget)
         {
-            return AttrValueUtils.GetDefaultValue(atTarget);
+            return ModelUtils.GetDefaultValue(atTarget);
         }
 
         private string GetAttrValueTable(AttrValueType atTable)
@@ -902,7 +904,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
             // Booleans share the integer value table, matching how ReadValue reads them.
             switch (atTable)
             {
-                case AttrValueType.NullString:
+                case AttrValueType.Enum:
                     attrValueTable = "t_attrinst";
                     break;
                 case AttrValueType.Text:
@@ -921,7 +923,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
                     attrValueTable = "t_attrinst_date";
                     break;
                 default:
-                    throw ExceptionUtils.Create(null, "SqlBridgeManager.GetAttrValueTable: value type mismatch.");
+                    throw ExceptionHelper.CreateRuntimeError1001(null, "SqlBridgeManager.GetAttrValueTable: value type mismatch.");
             }
 
             return attrValueTable;
@@ -937,14 +939,14 @@ namespace RaltaDor.IceNet.Database.SqlBridge
             return this.BuildIdCondition(oObjTypeConfig.NumberOfIdFields, sIdName, sIdValue);
         }
 
-        private string GetObjectIdCondition(BridgedObjectId of, string sIdName, string sIdValue)
+        private string GetObjectIdCondition(ObjIdRouting of, string sIdName, string sIdValue)
         {
-            return this.BuildIdCondition(of.IdFields.Length, sIdName, sIdValue);
+            return this.BuildIdCondition(of._internalFieldValues.Length, sIdName, sIdValue);
         }
 
-        private KeyValue<string, object>[] GetObjectIdParameters(BridgedObjectId of)
+        private UsefulPair<string, object>[] GetObjectIdParameters(ObjIdRouting of)
         {
-            return this.BuildIdParameters(of.IdFields);
+            return this.BuildIdParameters(of._internalFieldValues);
         }
 
         private string ReadObjId(IDataReader irdSource, int index, ObjTypeConfig oObjTypeConfig)
@@ -962,14 +964,14 @@ namespace RaltaDor.IceNet.Database.SqlBridge
             return this.BuildIdCondition(rtcRelTypeConfig.NumberOfIdFields, sIdName, sIdValue);
         }
 
-        private string GetRelationshipIdCondition(BridgedRelationshipId of, string sIdName, string sIdValue)
+        private string GetRelationshipIdCondition(RelIdRouting of, string sIdName, string sIdValue)
         {
-            return this.BuildIdCondition(of.IdFields.Length, sIdName, sIdValue);
+            return this.BuildIdCondition(of._internalIdFields.Length, sIdName, sIdValue);
         }
 
-        private KeyValue<string, object>[] GetRelationshipIdParameters(BridgedRelationshipId of)
+        private UsefulPair<string, object>[] GetRelationshipIdParameters(RelIdRouting of)
         {
-            return this.BuildIdParameters(of.IdFields);
+            return this.BuildIdParameters(of._internalIdFields);
         }
 
         private string ReadRelId(IDataReader irdSource, int index, RelTypeConfig rtcRelTypeConfig)
@@ -1020,20 +1022,20 @@ namespace RaltaDor.IceNet.Database.SqlBridge
             return whereClause;
         }
 
-        private KeyValue<string, object>[] BuildIdParameters(string[] asaValue)
+        private UsefulPair<string, object>[] BuildIdParameters(string[] asaValue)
         {
-            KeyValue<string, object>[] iqrParameters;
+            UsefulPair<string, object>[] iqrParameters;
 
             if (asaValue.Length == 1)
             {
-                iqrParameters = new KeyValue<string, object>[] { KeyValue.Create<string, object>("@id", asaValue[0]) };
+                iqrParameters = new UsefulPair<string, object>[] { UsefulPair.Create<string, object>("@id", asaValue[0]) };
             }
             else
             {
-                iqrParameters = new KeyValue<string, object>[asaValue.Length];
+                iqrParameters = new UsefulPair<string, object>[asaValue.Length];
                 for (int ii = 0; ii < asaValue.Length; ii++)
                 {
-                    iqrParameters[ii] = KeyValue.Create<string, object>("@id" + (ii + 1).ToString(), asaValue[ii]);
+                    iqrParameters[ii] = UsefulPair.Create<string, object>("@id" + (ii + 1).ToString(), asaValue[ii]);
                 }
             }
 
@@ -1050,7 +1052,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 
             for (int ii = 0; ii < iiFields; ii++)
             {
-                fieldValue = fieldValue + ((ii > 0) ? "|" : "") + StringUtils.EscapeSeparator(this.ReadString(irdSource, index + ii), "|");
+                fieldValue = fieldValue + ((ii > 0) ? "|" : "") + StringUtil.EncodeStringFieldForEscapedString(this.ReadString(irdSource, index + ii), "|");
             }
 
             return fieldValue;
