@@ -610,7 +610,7 @@ public partial class CDatabase: IDatabase, ICommandFactory
 
 		
 	/// <summary>
-	/// The implementation class is entered first. pg_config is then read, then pg_settings, and
+	/// The implementation class is entered first. The server version is then read, then pg_settings, and
 	/// later entries overwrite earlier ones, so a name present in both sources keeps the
 	/// pg_settings value.
 	/// </summary>
@@ -632,7 +632,7 @@ public partial class CDatabase: IDatabase, ICommandFactory
 			using(var cmd = CreateBlankSqlCommand(npgsqlConn))
 				{
 				cmd.CommandText =
-					 "SELECT name,\r\n\t                             setting\r\n                        FROM     pg_config";
+					 "SELECT 'VERSION', version()";
 			
 				using (NpgsqlDataReader drv = cmd.ExecuteReader (CommandBehavior.Default))
 					{

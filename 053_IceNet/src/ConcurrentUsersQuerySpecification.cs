@@ -60,12 +60,12 @@ public class ConcurrentUsersQuerySpecification : IQuerySpecificationImpl
                     {
                         // Dictionary.Add throws on a duplicate key, so this loop relies on the
                         // join yielding at most one row per user name.
-                        result.LastSeenByUser.Add(reader.GetString(0), TimestampConverter.kfihoiqalqvy(reader.GetDateTime(1)));
+                        result.LastSeenByUser.Add(reader.GetString(0), qwqhkk.pypmtc(reader.GetDateTime(1)));
                     }
                 }
             }
-            else if(pRepository.Database.DatabaseFamily == DatabaseFamily.SQLServer || 
-                    pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL) 
+            else if(pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer || 
+                    pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres) 
             {
                 string query = @"SELECT p.c_name, s.c_timestamp FROM t_aspsid s INNER JOIN t_partyinfo p ON s.c_uid = p.c_id WHERE s.c_timestamp > @rel_ts";  
                 var command = pCommandFactory.CreateCommand(pOpenConnection);
@@ -76,7 +76,7 @@ public class ConcurrentUsersQuerySpecification : IQuerySpecificationImpl
                 {
                     while(reader.Read())
                     {
-                        result.LastSeenByUser.Add(reader.GetString(0), TimestampConverter.kfihoiqalqvy(reader.GetDateTime(1)));
+                        result.LastSeenByUser.Add(reader.GetString(0), qwqhkk.pypmtc(reader.GetDateTime(1)));
                     }
                 }
             }
@@ -84,7 +84,7 @@ public class ConcurrentUsersQuerySpecification : IQuerySpecificationImpl
             {
                 // Unsupported families fall through to here, and any result returned afterwards
                 // stays empty.
-                ErrorReporter.vtjaissytmcc(null, "Database implementation not supported by GetConcurrentUsersQuerySpecification");
+                ExceptionHelper.ThrowRuntimeError1001(null, "Database implementation not supported by GetConcurrentUsersQuerySpecification");
             }
 
             return result;

@@ -64,10 +64,10 @@ public class ConcurrentUsersStatusQuerySpecification : IQuerySpecificationImpl
                 result.ActiveUserCount = (int)p1.Value;
                 result.IsUserActive = !Convert.IsDBNull(p2.Value);
                 // When the user is not active, UserLastSeen takes the fixed
-                // TimestampConverter.ccsrwetrhaxp value rather than a DateTime default.
-                result.UserLastSeen = !Convert.IsDBNull(p2.Value) ? TimestampConverter.kfihoiqalqvy((DateTime)p2.Value) : TimestampConverter.ccsrwetrhaxp;
+                // qwqhkk.sjfjjl value rather than a DateTime default.
+                result.UserLastSeen = !Convert.IsDBNull(p2.Value) ? qwqhkk.pypmtc((DateTime)p2.Value) : qwqhkk.sjfjjl;
             }
-            else if(pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL) 
+            else if(pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres) 
             {
                 // First get number of logged on users
                 string query1 = @"SELECT COUNT(*) FROM t_aspsid WHERE c_timestamp > @rel_ts";
@@ -89,9 +89,9 @@ public class ConcurrentUsersStatusQuerySpecification : IQuerySpecificationImpl
                 object r2 = command2.ExecuteScalar();
                 result.ActiveUserCount = System.Convert.ToInt32(r1);
                 result.IsUserActive = r2 != null && !Convert.IsDBNull(r2);
-                result.UserLastSeen = result.IsUserActive ? TimestampConverter.kfihoiqalqvy(System.Convert.ToDateTime(r2)) : TimestampConverter.ccsrwetrhaxp;
+                result.UserLastSeen = result.IsUserActive ? qwqhkk.pypmtc(System.Convert.ToDateTime(r2)) : qwqhkk.sjfjjl;
             }
-            else if(pRepository.Database.DatabaseFamily == DatabaseFamily.SQLServer) 
+            else if(pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer) 
             {
                 // Get number of logged on users and that status for given user in one query
                 string query = "SELECT @ccu_count = COUNT(*) FROM t_aspsid WHERE c_timestamp > @rel_ts\nSELECT @own_ts = s.c_timestamp FROM t_aspsid s INNER JOIN t_partyinfo p ON s.c_uid = p.c_id WHERE p.c_name = @uname AND s.c_timestamp > @rel_ts";  
@@ -106,11 +106,11 @@ public class ConcurrentUsersStatusQuerySpecification : IQuerySpecificationImpl
                 // A direct cast is used because the output parameter is declared NumberInt32.
                 result.ActiveUserCount = (int)p1.Value;
                 result.IsUserActive = !Convert.IsDBNull(p2.Value);
-                result.UserLastSeen = !Convert.IsDBNull(p2.Value) ? TimestampConverter.kfihoiqalqvy((DateTime)p2.Value) : TimestampConverter.ccsrwetrhaxp;
+                result.UserLastSeen = !Convert.IsDBNull(p2.Value) ? qwqhkk.pypmtc((DateTime)p2.Value) : qwqhkk.sjfjjl;
             }
             else
             {
-                ErrorReporter.vtjaissytmcc(null, "Database implementation not supported by GetConcurrentUsersStatusQuerySpecification");
+                ExceptionHelper.ThrowRuntimeError1001(null, "Database implementation not supported by GetConcurrentUsersStatusQuerySpecification");
             }
 
             return result;

@@ -67,8 +67,8 @@ public class ProfileAuthorizationQuerySpecification : IQuerySpecificationImpl
                     }
                 }
             }
-            else if(pRepository.Database.DatabaseFamily == DatabaseFamily.SQLServer || 
-                    pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL) 
+            else if(pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer || 
+                    pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres) 
             {
                 // Same text as the Oracle branch except for the @ parameter prefix. Keep the two
                 // in step when changing either.
@@ -96,7 +96,7 @@ public class ProfileAuthorizationQuerySpecification : IQuerySpecificationImpl
             else
             {
                 // For unsupported database families, Users stays empty.
-                ErrorReporter.vtjaissytmcc(null, "Database implementation not supported by GetUsersWithProfileAuthorizationQuerySpecification");
+                ExceptionHelper.ThrowRuntimeError1001(null, "Database implementation not supported by GetUsersWithProfileAuthorizationQuerySpecification");
             }
             return result;
         }

@@ -100,6 +100,21 @@ namespace PostgreSQL.Tests
         }
 
         [Test]
+        public void FavoriteOfUnknownUserIsRefusedWithDriverCode()
+        {
+            using ITransactionContext tx = db.BeginTransaction();
+            var e = Assert.Throws<DatabaseImplException>(() => db.FavoriteAdd("nobody", "1", ""));
+            Assert.AreEqual("PDTX_ADM_USRID_NEX", ((PostgresException)e.InnerException).MessageText);
+            tx.Rollback();
+        }
+
+        [Test]
+        public void UnknownNumberRangeIsRefused()
+        {
+            Assert.AreEqual(3200, Assert.Throws<ModelException>(() => db.NumberRangeGetNextValue("999", 1, out _)).ErrorCode);
+        }
+
+        [Test]
         public void FactoryWithoutLicenseRefuses()
         {
             Assert.Throws<LicenseException>(() => new PostgreSQLDatabaseFactory { ConnectionString = Cs }.CreateDatabase());

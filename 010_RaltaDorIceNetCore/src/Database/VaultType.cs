@@ -8,6 +8,7 @@ public enum VaultType
     DatabaseVault = 0,
     FileVault = 1,
     CryptoVault = 2,
+    None = -1,
     Database = DatabaseVault,
     VAULT_DATABASE = DatabaseVault,
     ENCRYPTED = CryptoVault

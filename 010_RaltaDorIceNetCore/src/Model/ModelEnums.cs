@@ -8,8 +8,7 @@ public enum AttrValueType
     Integer = 3,
     Real = 4,
     DateTime = 5,
-    Text = 6,
-    Binary = 7,
+    Binary = 6,
     Boolean = Bool,
     Int = Integer,
     Int64 = Integer,
@@ -19,12 +18,13 @@ public enum AttrValueType
     Date = DateTime,
     Datetime = DateTime,
     Enumeration = Enum,
-    CText = Text,
-    Big_String = Text,
-    AttrTypeStringRef = Text,
-    UnicodeString = Text,
-    ltUnitAttr = Text,
-    HyperlinkType = Text,
+    Text = String,
+    HyperlinkType = String,
+    UnicodeString = String,
+    ltUnitAttr = String,
+    CText = String,
+    Big_String = String,
+    AttrTypeStringRef = String,
     AttrTypeString = String,
     AttrTypeBool = Bool,
     AttrTypeInt = Integer,
@@ -71,7 +71,8 @@ public enum AttrStorageType
     SingleValue = Standard,
     ltBulk = Bulk,
     ltTable = Table,
-    bdsoStoredInModel = 3
+    bdsoStoredInModel = 3,
+    Index = Standard
 }
 
 public enum RelDirection

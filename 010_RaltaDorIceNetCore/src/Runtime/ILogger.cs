@@ -8,6 +8,8 @@ public interface ILogger
     bool IsInfoEnabled { get; }
     bool IsWarnEnabled { get; }
     bool IsLoggingEnabled(LogLevel level);
+    void Log(LogLevel level, string message);
+    void Log(LogLevel level, string message, Exception exception);
     ILogger CreateChildLogger(string loggerName);
     void Debug(string message);
     void Debug(string message, Exception exception);

@@ -3,12 +3,11 @@ DO $$
 DECLARE s TEXT;
 BEGIN
   SELECT string_agg(p.oid::regprocedure::TEXT, ', ') INTO s FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace WHERE n.nspname = current_schema()
-    AND (p.proname LIKE 'up\_spdm\_%' OR p.proname IN ('pdtx', 'utcnow', 'pname', 'chk_user', 'itype', 'isrev', 'vtab', 'objlist', 'uid', 'itm', 'chk_item', 'qlass_exists'));
+    AND (p.proname LIKE 'up\_spdm\_%' OR p.proname IN ('pdtx', 'utcnow', 'pname', 'chk_user', 'itype', 'isrev', 'vtab', 'objlist', 'uid', 'uidx', 'itm', 'chk_item', 'qlass_exists'));
   IF s IS NOT NULL THEN EXECUTE 'DROP FUNCTION IF EXISTS ' || s || ' CASCADE'; END IF;
 END $$;
 DROP VIEW IF EXISTS v_party CASCADE;
-DELETE FROM t_dbfcontent;
-DELETE FROM t_trail;
+DO $$ BEGIN IF to_regclass('t_trail') IS NOT NULL THEN DELETE FROM t_dbfcontent; DELETE FROM t_trail; END IF; END $$;
 DROP TABLE IF EXISTS t_version, t_scmts, t_common_cache, t_member_cache, t_aspsid, t_member, t_sys_acl, t_obj_acl, t_fol_acl, t_pck_acl, t_pty_acl, t_pol_acl,
   t_obj_qlass, t_fol_qlass, t_pol_qlass, t_quali, t_policy_obj_ass, t_policy_fol_ass, t_policy, t_policy_class, t_sys_auth,
   t_ann_package_ass, t_ann_attrtype_ass, t_ann_objtype_ass, t_ann_reltype_ass, t_ann_attrdef_ass, t_ann_attrdef_r_ass, t_ann_attrinst, t_ann_attrinst_int, t_ann_attrinst_real,

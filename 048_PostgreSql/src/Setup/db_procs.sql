@@ -602,8 +602,9 @@ CREATE OR REPLACE FUNCTION up_spdm_object_alias_getlist(p_id INT) RETURNS TABLE 
 CREATE OR REPLACE FUNCTION up_spdm_folder_alias_find(p_aliasid TEXT, OUT p_id INT) LANGUAGE sql AS $$ SELECT c_id FROM t_alias_folder WHERE c_aliasid = p_aliasid $$;
 CREATE OR REPLACE FUNCTION up_spdm_object_alias_find(p_aliasid TEXT, OUT p_id INT) LANGUAGE sql AS $$ SELECT c_id FROM t_alias_object WHERE c_aliasid = p_aliasid $$;
 CREATE OR REPLACE FUNCTION uid(p_username TEXT) RETURNS INT LANGUAGE sql STABLE AS $$ SELECT pi.c_id FROM t_partyinfo pi JOIN t_party py ON py.c_id = pi.c_id WHERE pi.c_name = p_username $$;
+CREATE OR REPLACE FUNCTION uidx(p_username TEXT) RETURNS INT LANGUAGE plpgsql AS $$ BEGIN IF uid(p_username) IS NULL THEN PERFORM pdtx('PDTX_ADM_USRID_NEX'); END IF; RETURN uid(p_username); END $$;
 CREATE OR REPLACE FUNCTION up_spdm_favorite_add(p_username TEXT, p_objid INT, p_descr TEXT) RETURNS VOID LANGUAGE sql AS $$
-INSERT INTO t_favorite (c_userid, c_objid, c_descr) VALUES (uid(p_username), p_objid, coalesce(p_descr, '')) ON CONFLICT (c_userid, c_objid) DO UPDATE SET c_descr = EXCLUDED.c_descr $$;
+INSERT INTO t_favorite (c_userid, c_objid, c_descr) VALUES (uidx(p_username), p_objid, coalesce(p_descr, '')) ON CONFLICT (c_userid, c_objid) DO UPDATE SET c_descr = EXCLUDED.c_descr $$;
 CREATE OR REPLACE FUNCTION up_spdm_favorite_set_description(p_username TEXT, p_objid INT, p_descr TEXT) RETURNS VOID LANGUAGE sql AS $$
 UPDATE t_favorite SET c_descr = coalesce(p_descr, '') WHERE c_userid = uid(p_username) AND c_objid = p_objid $$;
 CREATE OR REPLACE FUNCTION up_spdm_favorite_delete(p_username TEXT, p_objid INT) RETURNS VOID LANGUAGE sql AS $$ DELETE FROM t_favorite WHERE c_userid = uid(p_username) AND c_objid = p_objid $$;
@@ -611,7 +612,7 @@ CREATE OR REPLACE FUNCTION up_spdm_favorite_getlist(p_username TEXT, p_objtypeid
 SELECT oi.c_id, oi.c_name, oi.c_objtypeid, ot.c_name, ot.c_dispname, fv.c_descr FROM t_favorite fv JOIN t_objinst oi ON oi.c_id = fv.c_objid JOIN t_objtype ot ON ot.c_id = oi.c_objtypeid
 WHERE fv.c_userid = uid(p_username) AND (p_objtypeid IS NULL OR p_objtypeid <= 0 OR oi.c_objtypeid IN (SELECT c_subtypeid FROM t_objtype_cache WHERE c_objtypeid = p_objtypeid)) ORDER BY oi.c_name $$;
 CREATE OR REPLACE FUNCTION up_spdm_favorite_folder_add(p_username TEXT, p_folderid INT, p_descr TEXT) RETURNS VOID LANGUAGE sql AS $$
-INSERT INTO t_favorite_folder (c_userid, c_folderid, c_descr) VALUES (uid(p_username), p_folderid, coalesce(p_descr, '')) ON CONFLICT (c_userid, c_folderid) DO UPDATE SET c_descr = EXCLUDED.c_descr $$;
+INSERT INTO t_favorite_folder (c_userid, c_folderid, c_descr) VALUES (uidx(p_username), p_folderid, coalesce(p_descr, '')) ON CONFLICT (c_userid, c_folderid) DO UPDATE SET c_descr = EXCLUDED.c_descr $$;
 CREATE OR REPLACE FUNCTION up_spdm_favorite_folder_set_description(p_username TEXT, p_folderid INT, p_descr TEXT) RETURNS VOID LANGUAGE sql AS $$
 UPDATE t_favorite_folder SET c_descr = coalesce(p_descr, '') WHERE c_userid = uid(p_username) AND c_folderid = p_folderid $$;
 CREATE OR REPLACE FUNCTION up_spdm_favorite_folder_delete(p_username TEXT, p_folderid INT) RETURNS VOID LANGUAGE sql AS $$

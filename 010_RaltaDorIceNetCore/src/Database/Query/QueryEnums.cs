@@ -61,7 +61,10 @@ public enum FindFieldType
     OChangedOn,
     OLockedOn,
     UseroAttr,
-    IndexJoinOwner
+    IndexJoinOwner,
+    IObject = Object,
+    IAttribute = AttrValue,
+    Key = AliasId
 }
 
 public enum JoinFieldType
@@ -120,7 +123,9 @@ public enum JoinFieldType
     ObjectChangedOn,
     RelatedObjectCreatedOn,
     AttrValue,
-    ObjectIds
+    ObjectIds,
+    Column = Id,
+    Attr3 = Attribute
 }
 
 public enum FindConstraintType
@@ -140,7 +145,8 @@ public enum FindConstraintType
     GreaterOrEqual,
     InSet,
     InSubquery = IsIncludedInSet,
-    NotInSubquery = IsExcludedFromSet
+    NotInSubquery = IsExcludedFromSet,
+    Value = Equal
 }
 
 public enum JoinConstraintType
@@ -181,7 +187,11 @@ public enum FindRange
     SpecifiedFolderOnly = Folder,
     FindInFolder = Folder,
     SpecifiedFolderWithChildren = FolderTree,
-    SubHierarchy = FolderTree
+    SubHierarchy = FolderTree,
+    Direct = Folder,
+    All = ObjectOnly,
+    AllObjectsInModel = ObjectOnly,
+    RepositoryRootFolder = ObjectOnly
 }
 
 public enum FindItemType
@@ -196,20 +206,26 @@ public enum JoinItemType
     Object,
     Relationship,
     ObjType = Object,
-    RelType = Relationship
+    RelType = Relationship,
+    ObjectID = Object
 }
 
 public enum ExpandItemType
 {
     Object,
     Relationship,
-    Link
+    Link,
+    ObjectID = Object
 }
 
 public enum ExpandFieldType
 {
     Id,
-    Name
+    Name,
+    Description,
+    Attribute,
+    Column = Id,
+    Attr3 = Attribute
 }
 
 public enum JoinAnchorType
@@ -219,13 +235,18 @@ public enum JoinAnchorType
     All,
     Set,
     SingleObjectInObjectSet = OneObject,
-    ObjectSet = Set
+    ObjectSet = Set,
+    Template = OneObject
 }
 
 public enum ExpandAnchorType
 {
     Any,
-    All
+    All,
+    Object = Any,
+    SingleObjectInObjectSet = Any,
+    AnchorIsFrom = Any,
+    ObjectSet = All
 }
 
 public enum Aggregation

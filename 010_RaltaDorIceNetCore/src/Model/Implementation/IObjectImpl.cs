@@ -13,6 +13,11 @@ public interface IObjectImplFactory
     IObject CreateObject(IRepository pRepository, IObjectImpl pBaseImpl);
 }
 
+public interface IRepositoryFactory
+{
+    IRepository CreateRepository();
+}
+
 public interface ICustomObjectEventImpl<EventArgs> : IObjectEventImpl
 {
     void Execute(EventArgs args);

@@ -4,8 +4,9 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.SqlBridge;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Generics;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl.Base;
+using RaltaDor.IceNet.CoreImpl.Sdk.Database.Query;
 using System.Text;
 using System.Data;
 using System;
@@ -20,13 +21,13 @@ namespace RaltaDor.IceNet.CoreImpl
     /// </summary>
     internal class BridgeIDbFindCompiledQuery : ICompiledQueryImpl, ICompiledQuery
     {
-        internal static readonly ILogger Logger = LogFactory.GetLogger ("ic.db.qy"); // Logger.
+        internal static readonly ILogger Logger = qwqhmi.semqkr ("ic.db.qy"); // Logger.
 
         /// <summary>
         /// The result field list; its order and count drive both the table columns and the reading
         /// of reader columns.
         /// </summary>
-        internal BridgeFindSchema schema;
+        internal SqlBridgeFindQuerySpecification schema;
         internal string expressionTableNamePrefix;
         internal ObjTypeConfig objTypeConfig;
         /// <summary>
@@ -34,13 +35,13 @@ namespace RaltaDor.IceNet.CoreImpl
         /// fields.
         /// </summary>
         internal List <AttrValueType> resultValueTypes;
-        internal BridgeMetadata database;
+        internal QueryParameterMap database;
         internal string sql;
 
         //--------------------------------------------------------
 
-        public BridgeIDbFindCompiledQuery (BridgeFindSchema schema, string sql, string expressionTableNamePrefix,
-                                            ObjTypeConfig objTypeConfig, BridgeMetadata database,
+        public BridgeIDbFindCompiledQuery (SqlBridgeFindQuerySpecification schema, string sql, string expressionTableNamePrefix,
+                                            ObjTypeConfig objTypeConfig, QueryParameterMap database,
                                             List <AttrValueType> resultValueTypesList) 
         {
             this.schema = schema;
@@ -57,12 +58,12 @@ namespace RaltaDor.IceNet.CoreImpl
         {
             // Cast before anything else, so passing parameters of another type throws here rather
             // than partway through execution.
-            BridgeFindParameters parameters = (BridgeFindParameters) queryParameters;
+            Sdk.ISqlBridgeFindQueryParameters parameters = (Sdk.ISqlBridgeFindQueryParameters) queryParameters;
 
             // debug:
             if (Logger.IsDebugEnabled) {
                 StringBuilder buff = new StringBuilder ();
-                parameters.AppendDebugInfo (buff, schema, 0);
+                parameters.Trace (buff, schema, 0);
                 Logger.Debug ("SqlBridgeFindCompiledQuery.Execute(...); SQL:\n\n" + sql + "\nParameters:\n\n" + buff.ToString ());
             }
 
@@ -70,11 +71,11 @@ namespace RaltaDor.IceNet.CoreImpl
             // that path.
             DbTable table = null;
 
-            if (repo.Database.DatabaseFamily == DatabaseFamily.PostgreSQL) {
+            if (repo.Database.DatabaseFamily == DatabaseFamily.SqlServer) {
                 IDbCommand cmd = factory.CreateCommand (conn);
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = sql;
-                ((BridgeQueryParameters) queryParameters).BindParameters (repo, cmd, factory, schema, null, database);
+                ((Sdk.ISqlBridgeFindQueryParameters) queryParameters).InitCommand (repo, cmd, factory, schema, null, database);
 
                 IDataReader reader = cmd.ExecuteReader ();
                 // Column types come from resultValueTypes, not from the reader, so Expression
@@ -96,7 +97,7 @@ namespace RaltaDor.IceNet.CoreImpl
                         // A null is checked on the first id column only; a null in a later id
                         // column of a composite key is not checked here.
                         if (! reader.IsDBNull (i)) {
-                            if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjectId) {
+                            if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjID) {
                                 string objIdServices = "";
                                 // Composite ids are joined with "|", and each part is escaped
                                 // first so that a "|" inside a part cannot be taken for a
@@ -104,7 +105,7 @@ namespace RaltaDor.IceNet.CoreImpl
                                 // once more at the bottom of the loop.
                                 if (objTypeConfig.NumberOfIdFields > 1) {
                                     for (int kk = 0; kk < objTypeConfig.NumberOfIdFields; kk++) {
-                                        objIdServices += StringHelper.Escape (GetString (reader, i), "|");
+                                        objIdServices += StringUtil.EncodeStringFieldForEscapedString (GetString (reader, i), "|");
                                         if (kk < objTypeConfig.NumberOfIdFields - 1) {
                                             objIdServices += "|";
                                             i ++;
@@ -116,13 +117,13 @@ namespace RaltaDor.IceNet.CoreImpl
                                 // Object references take the form "!" + prefix + "," + id, e.g.
                                 // prefix "P" and id "7|a" give "!P,7|a".
                                 values [f] = "!" + expressionTableNamePrefix + "," + objIdServices;
-                            } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.NormalAttrib || 
-                                       schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjectIds) {
+                            } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjName || 
+                                       schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjDescription) {
                                 // The raw value is always turned into text, whatever the database
                                 // column type.
                                 values [f] = GetString (reader, i);
-                            } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.Expression) {
-                                if (columns [f].ValueType == AttrValueType.Memo || columns [f].ValueType == AttrValueType.String) {
+                            } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjAttr) {
+                                if (columns [f].ValueType == AttrValueType.Enum || columns [f].ValueType == AttrValueType.String) {
                                     values [f] = reader.GetString (i);
                                 } else if (columns [f].ValueType == AttrValueType.Boolean) {
                                     // Booleans are read as integers, with any value other than
@@ -133,15 +134,15 @@ namespace RaltaDor.IceNet.CoreImpl
                                 } else if (columns [f].ValueType == AttrValueType.Double) {
                                     values [f] = factory.ReadDouble (reader, i);
                                 } else if (columns [f].ValueType == AttrValueType.DateTime) {
-                                    values [f] = Conversions.ToUtcDateTime (reader.GetDateTime (i));
+                                    values [f] = qwqhkk.pypmtc (reader.GetDateTime (i));
                                 }
                             } else {
                                 // A field type with no branch above stops the whole query instead
                                 // of leaving the value empty.
-                                Throw.P0 (null, schema.Name, "SqlBridgeFindCompiledQuery.Execute: result field [Name=" + schema.Fields [f].Name + "] type mismatch");
+                                ExceptionHelper.ThrowDatabaseError4701 (null, schema.Name, "SqlBridgeFindCompiledQuery.Execute: result field [Name=" + schema.Fields [f].Name + "] type mismatch");
                             }
                         } else { // IsDBNull()
-                            if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjectIds) {
+                            if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjDescription) {
                                 // A null ObjectIds field becomes an empty string; other null
                                 // fields stay null in the row.
                                 values [f] = ""; // empty list (not known yet)
@@ -157,11 +158,11 @@ namespace RaltaDor.IceNet.CoreImpl
                 // The reader is closed only when reading succeeds; an exception thrown while
                 // reading skips this call.
                 reader.Close ();
-            } else if (repo.Database.DatabaseFamily == DatabaseFamily.Firebird) {
+            } else if (repo.Database.DatabaseFamily == DatabaseFamily.Oracle) {
                 IDbCommand cmd = factory.CreateCommand (conn);
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = sql;
-                ((BridgeQueryParameters) queryParameters).BindParameters (repo, cmd, factory, schema, null, database);
+                ((Sdk.ISqlBridgeFindQueryParameters) queryParameters).InitCommand (repo, cmd, factory, schema, null, database);
 
                 IDataReader reader = cmd.ExecuteReader ();
                 DbTableColumn[] columns = new DbTableColumn [schema.Fields.Count];
@@ -177,11 +178,11 @@ namespace RaltaDor.IceNet.CoreImpl
                     int i = 0;
                     for (int f = 0; f < schema.Fields.Count; f++) {
                         if (! reader.IsDBNull (i)) {
-                            if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjectId) {
+                            if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjID) {
                                 string objIdServices = "";
                                 if (objTypeConfig.NumberOfIdFields > 1) {
                                     for (int kk = 0; kk < objTypeConfig.NumberOfIdFields; kk++) {
-                                        objIdServices += StringHelper.Escape (GetString (reader, i), "|");
+                                        objIdServices += StringUtil.EncodeStringFieldForEscapedString (GetString (reader, i), "|");
                                         if (kk < objTypeConfig.NumberOfIdFields - 1) {
                                             objIdServices += "|";
                                             i ++;
@@ -191,11 +192,11 @@ namespace RaltaDor.IceNet.CoreImpl
                                     objIdServices = GetString (reader, i);
                                 }
                                 values [f] = "!" + expressionTableNamePrefix + "," + objIdServices;
-                            } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.NormalAttrib || 
-                                       schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjectIds) {
+                            } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjName || 
+                                       schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjDescription) {
                                 values [f] = GetString (reader, i);
-                            } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.Expression) {
-                                if (columns [f].ValueType == AttrValueType.Memo || columns [f].ValueType == AttrValueType.String) {
+                            } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjAttr) {
+                                if (columns [f].ValueType == AttrValueType.Enum || columns [f].ValueType == AttrValueType.String) {
                                     values [f] = reader.GetString (i);
                                 } else if (columns [f].ValueType == AttrValueType.Boolean) {
                                     values [f] = reader.GetInt64 (i) != 0;
@@ -208,10 +209,10 @@ namespace RaltaDor.IceNet.CoreImpl
                                 } else if (columns [f].ValueType == AttrValueType.DateTime) {
                                     // Uses AsUtcDateTime here; the PostgreSQL branch uses
                                     // ToUtcDateTime.
-                                    values [f] = Conversions.AsUtcDateTime (reader.GetDateTime (i));
+                                    values [f] = qwqhkk.pypmtc (reader.GetDateTime (i));
                                 }
                             } else {
-                                Throw.P0 (null, schema.Name, "SqlBridgeFindCompiledQuery.Execute: result field [Name=" + schema.Fields [f].Name + "] type mismatch");
+                                ExceptionHelper.ThrowDatabaseError4701 (null, schema.Name, "SqlBridgeFindCompiledQuery.Execute: result field [Name=" + schema.Fields [f].Name + "] type mismatch");
                             }
                         }
                         i++;
@@ -221,7 +222,7 @@ namespace RaltaDor.IceNet.CoreImpl
 
                 reader.Close ();
             } else {
-                Throw.P0 (null, schema.Name, "Database implementation not supported by SqlBridgeFindQuery");
+                ExceptionHelper.ThrowDatabaseError4701 (null, schema.Name, "Database implementation not supported by SqlBridgeFindQuery");
             }
 
             return table;

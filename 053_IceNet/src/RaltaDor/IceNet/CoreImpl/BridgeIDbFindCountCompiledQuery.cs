@@ -3,6 +3,8 @@ using RaltaDor.IceNet.Core.Database.SqlBridge;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl.Base;
+using RaltaDor.IceNet.CoreImpl.Sdk.Database.Query;
 using System.Text;
 using System.Data;
 
@@ -16,13 +18,13 @@ namespace RaltaDor.IceNet.CoreImpl
     /// </summary>
     internal class BridgeIDbFindCountCompiledQuery : ICompiledQueryImpl, ICompiledQuery
     {
-        internal static readonly ILogger Logger = LogFactory.GetLogger ("ic.db.qy"); // Logger.
+        internal static readonly ILogger Logger = qwqhmi.semqkr ("ic.db.qy"); // Logger.
 
-        internal BridgeFindSchema schema;
-        internal BridgeMetadata database;
+        internal SqlBridgeFindQuerySpecification schema;
+        internal QueryParameterMap database;
         internal string sql;
 
-        public BridgeIDbFindCountCompiledQuery (BridgeFindSchema schema, string sql, BridgeMetadata database)
+        public BridgeIDbFindCountCompiledQuery (SqlBridgeFindQuerySpecification schema, string sql, QueryParameterMap database)
         {
             this.schema = schema;
             this.sql = sql;
@@ -53,11 +55,11 @@ namespace RaltaDor.IceNet.CoreImpl
             // zero.
             result.Count = -1;
 
-            if (repo.Database.DatabaseFamily == DatabaseFamily.PostgreSQL) {
+            if (repo.Database.DatabaseFamily == DatabaseFamily.SqlServer) {
                 IDbCommand cmd = factory.CreateCommand (conn);
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = sql;
-                ((BridgeQueryParameters) queryParameters).BindParameters (repo, cmd, factory, schema, null, database);
+                ((Sdk.ISqlBridgeFindQueryParameters) queryParameters).InitCommand (repo, cmd, factory, schema, null, database);
 
                 using (IDataReader reader = cmd.ExecuteReader ()){
                     if (reader.Read ()) {
@@ -66,11 +68,11 @@ namespace RaltaDor.IceNet.CoreImpl
                         result.Count = reader.GetInt32 (0);
                     }
                 }
-            } else if (repo.Database.DatabaseFamily == DatabaseFamily.Firebird) {
+            } else if (repo.Database.DatabaseFamily == DatabaseFamily.Oracle) {
                 IDbCommand cmd = factory.CreateCommand (conn);
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = sql;
-                ((BridgeQueryParameters) queryParameters).BindParameters (repo, cmd, factory, schema, null, database);
+                ((Sdk.ISqlBridgeFindQueryParameters) queryParameters).InitCommand (repo, cmd, factory, schema, null, database);
 
                 using (IDataReader reader = cmd.ExecuteReader ()) {
                     if (reader.Read ()) {
@@ -79,7 +81,7 @@ namespace RaltaDor.IceNet.CoreImpl
                 }
             } else {
                 // Unsupported families stop here, so the -1 result is never returned for them.
-                Throw.P0 (null, schema.Name, "Database implementation not supported by SqlBridgeFindCountQuery ");
+                ExceptionHelper.ThrowDatabaseError4701 (null, schema.Name, "Database implementation not supported by SqlBridgeFindCountQuery ");
             }
 
             return result;

@@ -2,13 +2,10 @@ using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Database.Security;
 using RaltaDor.IceNet.Core.Database.SqlBridge;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Diagnostics;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.CoreImpl.Security;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -68,7 +65,7 @@ namespace RaltaDor.IceNet.CoreImpl
             // owner's licence info. It still works when that information cannot be read.
             if (mReason == Reason.ServerFailure)
             {
-                pException = qwqhkm.gpnwho(null);
+                pException = ExceptionHelper.CreateLicenseError1111(null);
             }
             else if (mReason == Reason.NoLicense)
             {
@@ -76,19 +73,19 @@ namespace RaltaDor.IceNet.CoreImpl
                 // the owner's LicenseInfo, and the mMaxUsers value captured at construction. The
                 // first is read at throw time and can differ from what it was when this instance
                 // was created.
-                pException = qwqhkm.gpnwhu(null,
+                pException = ExceptionHelper.CreateLicenseError1121(null,
                     ((IRepository) mpOwner).LicenseInfo.LicensedUsersCount, mMaxUsers);
             }
             else if (mReason == Reason.LicensesExceeded)
             {
-                pException = qwqhkm.gpnwhs(null,
+                pException = ExceptionHelper.CreateLicenseError1120(null,
                     ((IRepository) mpOwner).LicenseInfo.LicensedUsersCount, mMaxUsers);
             }
             else
             {
                 // Reached only for a Reason value outside the three named members, such as a cast
                 // integer like 3.
-                qwqhkm.gpnvzf(null, "CUnlicensedDatabaseRepositoryImpl.CreateLicenseException() error: " +
+                ExceptionHelper.ThrowRuntimeError1001(null, "CUnlicensedDatabaseRepositoryImpl.CreateLicenseException() error: " +
                     "invalid reason.");
             }
             

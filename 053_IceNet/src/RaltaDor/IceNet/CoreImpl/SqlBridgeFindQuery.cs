@@ -7,6 +7,7 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.SqlBridge;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl.Sdk.Database.Query;
 
 #nullable enable
 #pragma warning disable CS8072, CS1998, CS0168, CS8600, CS8604, CS8618, CS8625
@@ -27,10 +28,10 @@ namespace RaltaDor.IceNet.CoreImpl
 
       internal bool mIsOracleDatabase = false;
 
-      internal SqlParamMap mParamMap = new SqlParamMap();
+      internal QueryParameterMap mParamMap = new QueryParameterMap();
 
       internal List<AttrValueType> ParametersValueTypes = new List<AttrValueType>();
-      private static readonly ILogger logger = LogManager.GetLogger("ic.db.qy");
+      private static readonly ILogger logger = qwqhmi.semqkr("ic.db.qy");
 
       public SqlBridgeFindQuery(IDatabaseRepository pRepository, SqlBridgeFindQuerySpecification pSpecification, ObjTypeConfig pObjTypeConfig)
       {
@@ -53,7 +54,7 @@ namespace RaltaDor.IceNet.CoreImpl
          if (mSpecification.IsPaged)
          {
             if (!mSpecification.Fields.Exists(x => x.SortPriority >= 0))
-               ErrorHandling.ThrowException(null, mSpecification.Name, "SqlBridgeFindQuery: For paging support at least one field with SortPriority >= 0 is required.");
+               ExceptionHelper.ThrowDatabaseError4700(null, mSpecification.Name, "SqlBridgeFindQuery: For paging support at least one field with SortPriority >= 0 is required.");
          }
 
          StringBuilder sb = new StringBuilder();
@@ -124,7 +125,7 @@ namespace RaltaDor.IceNet.CoreImpl
                }
                else
                {
-                  ErrorHandling.ThrowException(null, mSpecification.Name, "Field specification mismatch.");
+                  ExceptionHelper.ThrowDatabaseError4700(null, mSpecification.Name, "Field specification mismatch.");
                }
 
                if (mSpecification.Fields[i].FieldType == SqlBridgeFindFieldType.ObjID && (mObjTypeConfig.NumberOfIdFields > 1))
@@ -174,7 +175,7 @@ namespace RaltaDor.IceNet.CoreImpl
 
          // The view name is looked up through the concrete DatabaseRepository. A repository of
          // another type fails the cast here.
-         string objtypesqlview = ((DatabaseRepository)mDatabase).Database.Structure.ObjTypes[mSpecification.ObjTypeName].SqlViewName;
+         string objtypesqlview = mObjTypeConfig.SqlViewName;
 
          sb.AppendLine($"FROM {objtypesqlview} o");
 
@@ -187,7 +188,7 @@ namespace RaltaDor.IceNet.CoreImpl
 
             if (cnstr.FieldType == SqlBridgeFindFieldType.ObjID)
             {
-               ErrorHandling.ThrowException(null, mSpecification.Name, "SQLBridge Find Query: Constraint with FieldType ID is not supported.");
+               ExceptionHelper.ThrowDatabaseError4700(null, mSpecification.Name, "SQLBridge Find Query: Constraint with FieldType ID is not supported.");
             }
 
             string fd_sql = "";
@@ -210,7 +211,7 @@ namespace RaltaDor.IceNet.CoreImpl
                case SqlBridgeFindFieldType.ObjAttr:
                   break;
                default:
-                  throw ErrorHandling.InternalException(null, mSpecification.Name, "pConstraint.FieldType mismatch: " + cnstr.FieldType.ToString());
+                  throw ExceptionHelper.CreateDatabaseError4700(null, mSpecification.Name, "pConstraint.FieldType mismatch: " + cnstr.FieldType.ToString());
             }
 
             if (cnstr.FieldType == SqlBridgeFindFieldType.ObjAttr)
@@ -248,7 +249,7 @@ namespace RaltaDor.IceNet.CoreImpl
 
                if (fld.FieldType == SqlBridgeFindFieldType.ObjID)
                {
-                  ErrorHandling.ThrowException(null, mSpecification.Name, "SQLBridge Find Query: Order by ID fields is not supported.");
+                  ExceptionHelper.ThrowDatabaseError4700(null, mSpecification.Name, "SQLBridge Find Query: Order by ID fields is not supported.");
                }
 
                // Outside the inner select only the aliases exist, so ordering here refers to
@@ -308,7 +309,7 @@ namespace RaltaDor.IceNet.CoreImpl
 
                   if (fld.FieldType == SqlBridgeFindFieldType.ObjID)
                   {
-                     ErrorHandling.ThrowException(null, mSpecification.Name, "SQLBridge Find Query: Order by ID fields is not supported.");
+                     ExceptionHelper.ThrowDatabaseError4700(null, mSpecification.Name, "SQLBridge Find Query: Order by ID fields is not supported.");
                   }
 
                   order_by_spec += ((pass > 0) ? ", " : "") + $"fd_{order_by_field_indices[pass]}{ ((fld.SortOrder == SortOrder.Ascending) ? " ASC" : " DESC")}";
@@ -345,9 +346,9 @@ namespace RaltaDor.IceNet.CoreImpl
             string param1_name = mSpecification.Constraints[i].Parameter1Name;
 
             if (!string.IsNullOrEmpty(param0_name))
-               mParamMap.Parameters[param0_name] = new SqlParamMap.ParameterDefinition($"cp_{i}_0", attr_type);
+               mParamMap.Parameters[param0_name] = new QueryParameterMap.Entry($"cp_{i}_0", attr_type);
             if (!string.IsNullOrEmpty(param1_name))
-               mParamMap.Parameters[param1_name] = new SqlParamMap.ParameterDefinition($"cp_{i}_1", attr_type);
+               mParamMap.Parameters[param1_name] = new QueryParameterMap.Entry($"cp_{i}_1", attr_type);
          }
 
          // Holds one value type per select field in field order, not per generated column. A
@@ -414,7 +415,7 @@ namespace RaltaDor.IceNet.CoreImpl
             constraint_sql = $"{pFieldClause} = {pn}{pParameter0Name} ";
          else if (pAttrValueType == AttrValueType.String && pConstraintType == SqlBridgeFindConstraintType.NotEqual)
             constraint_sql = $"{pFieldClause} != {pn}{pParameter0Name} ";
-         else if (pAttrValueType == AttrValueType.String && pConstraintType == SqlBridgeFindConstraintType.StartsWith)
+         else if (pAttrValueType == AttrValueType.String && pConstraintType == SqlBridgeFindConstraintType.Like)
             constraint_sql = $"{pFieldClause} LIKE {pn}{pParameter0Name} ESCAPE {nchar}'|' ";
          else if (pAttrValueType == AttrValueType.Integer && pConstraintType == SqlBridgeFindConstraintType.Equal)
             constraint_sql = $"{pFieldClause} = {pn}{pParameter0Name} ";
@@ -451,7 +452,7 @@ namespace RaltaDor.IceNet.CoreImpl
          else if (pAttrValueType == AttrValueType.DateTime && pConstraintType == SqlBridgeFindConstraintType.IsBetween)
             constraint_sql = $"{pFieldClause} >= {pn}{pParameter0Name} AND {pFieldClause} <= {pn}{pParameter1Name} ";
          else
-            ErrorHandling.ThrowException(null, mSpecification.Name, $"BuildConstraintSql: no match for [{pAttrValueType.ToString()}] and [{pConstraintType.ToString()}].");
+            ExceptionHelper.ThrowDatabaseError4700(null, mSpecification.Name, $"BuildConstraintSql: no match for [{pAttrValueType.ToString()}] and [{pConstraintType.ToString()}].");
 
          return constraint_sql;
       }

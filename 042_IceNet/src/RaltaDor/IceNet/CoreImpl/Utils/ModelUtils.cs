@@ -325,11 +325,6 @@ namespace RaltaDor.IceNet.CoreImpl.Utils {
                         defaultVal = string.Empty;
                         break;
                     }
-                case AttrValueType.Text:
-                    {
-                        defaultVal = string.Empty;
-                        break;
-                    }
                 case AttrValueType.Integer:
                     {
                         defaultVal = (System.Int64)0;

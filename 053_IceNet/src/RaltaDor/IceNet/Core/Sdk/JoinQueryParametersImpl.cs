@@ -9,11 +9,10 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Util;
-using RaltaDor.IceNet.Core.Database.DataObj;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Text;
-using RaltaDor.IceNet.Core.Structures;
+using RaltaDor.IceNet.CoreImpl.Sdk;
+using RaltaDor.IceNet.CoreImpl.Base;
+using RaltaDor.IceNet.CoreImpl.Sdk.Database.Query;
 
 namespace RaltaDor.IceNet.Core.Sdk
 {
@@ -25,20 +24,20 @@ namespace RaltaDor.IceNet.Core.Sdk
 internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersImpl
 {
     /// <summary>
-    /// IQueryParametersImpl.DebugWriteToStringBuilder implementation.
+    /// IQueryParametersImpl.Dump implementation.
     /// </summary>
-    public void DebugWriteToStringBuilder(StringBuilder builder, IQuerySpecification specification, Int32 indentLevel)
+    public void Dump(StringBuilder builder, IQuerySpecification specification, Int32 indentLevel)
     {
-        // The specification must be a JoinQuerySpecificationImpl with one path per anchor
+        // The specification must be a JoinQuerySpecification with one path per anchor
         // parameter, because Paths[i] is read for every anchor index.
-        JoinQuerySpecificationImpl s = (JoinQuerySpecificationImpl)specification;
+        JoinQuerySpecification s = (JoinQuerySpecification)specification;
 
         // primitive parameters:
         for (Int32 i = 0; i < AnchorParameters.Count; i++)
         {
             // The path's anchor type decides which anchor field is printed: the single ObjectId,
             // or the comma-separated ObjectSetIds.
-            if (s.Paths[i].AnchorType == JoinAnchorType.OneObject)
+            if (s.Paths[i].AnchorType != JoinAnchorType.Set)
                 builder.AppendLine(Indent(indentLevel) + "Anchor Object " + i.ToString() + " Id = [" + AnchorParameters[i].ObjectId + "]");
             else
             {
@@ -58,25 +57,25 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
 
         // constraint parameters:
         foreach (JoinConstraintValue constraintValue in ConstraintValues)
-            builder.AppendLine(Indent(indentLevel) + "ConstraintValue [" + constraintValue.Name + "] = [" + JoinQueryHelper.DebugWriteParam(constraintValue.Value) + "]");
+            builder.AppendLine(Indent(indentLevel) + "ConstraintValue [" + constraintValue.Name + "] = [" + QueryImplUtils.FormatSet(constraintValue.Value) + "]");
 
         // subquery parameters:
         foreach (JoinPath p in ((JoinQuerySpecification)specification).Paths)
         {
             // The walk visits paths, steps and constraints in the same order as
-            // SetupCommandParameters, so nested subqueries appear in the order they are bound.
+            // SetParameterValues, so nested subqueries appear in the order they are bound.
             foreach (JoinStep st in p.Steps)
             {
                 foreach (JoinConstraint pc in st.Constraints)
                 {
-                    if (JoinQueryHelper.HasSubquery(pc))
+                    if (QueryImplUtils.IsSetConstraint(pc))
                     {
                         // The subquery name is the key into SubqueryParameters. A subquery without
                         // an entry under that name makes the lookup throw.
-                        String s0 = JoinQueryHelper.GetSubqueryName(pc.Subquery);
+                        String s0 = QueryImplUtils.GetName(pc.Subquery);
                         builder.AppendLine(Indent(indentLevel) + "Subquery = [" + s0 + "]");
                         builder.AppendLine(Indent(indentLevel) + "{");
-                        ((IQueryParametersImpl)SubqueryParameters[s0]).DebugWriteToStringBuilder(builder, pc.Subquery, indentLevel + 1);
+                        ((IQueryParametersImpl)SubqueryParameters[s0]).Dump(builder, pc.Subquery, indentLevel + 1);
                         builder.AppendLine(Indent(indentLevel) + "}");
                     }
                 }
@@ -93,16 +92,16 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
     }
 
     /// <summary>
-    /// IQueryParametersImpl.SetupCommandParameters implementation.
+    /// IQueryParametersImpl.SetParameterValues implementation.
     /// IQueryParametersImpl contains all parameters required to execute the query.
     /// Add parameters to command using factory functions and the parameters used in the ICommand.CommandText referenced in the ICompiledQuery.
     /// </summary>
-    public void SetupCommandParameters(IDatabaseRepository repository, IDbCommand command, ICommandFactory factory, IQuerySpecificationImpl specification, String prefix, CompiledQueryInfo compiledQuery)
+    public void SetParameterValues(IDatabaseRepository repository, IDbCommand command, ICommandFactory factory, IQuerySpecificationImpl specification, String prefix, QueryParameterMap compiledQuery)
     {
         // Parameter names are built as placeholder char + prefix + fixed name. For a subquery the
         // prefix gets an index and an underscore on each level, which keeps names distinct when
         // the subquery's parameters go into the same command.
-        JoinQuerySpecificationImpl qScpf = (JoinQuerySpecificationImpl)specification;
+        JoinQuerySpecification qScpf = (JoinQuerySpecification)specification;
         String pd = prefix; // query / subquery parameter name prefix
         JoinQueryParameters qPara = this;
 
@@ -116,19 +115,19 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
             isOracle = true;
             pch = ":";            
         }
-        else if (repository.Database.DatabaseFamily == DatabaseFamily.MySql)
+        else if (repository.Database.DatabaseFamily == DatabaseFamily.Postgres)
         {
             isMySql = true;
             pch = "@";
         }
-        else if (repository.Database.DatabaseFamily == DatabaseFamily.MsSql)
+        else if (repository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
         {
             isMsSql = true;
             pch = "@";
         }
         else
         {
-            ErrorHandler.ThrowQueryError(null, qScpf.Name, "Database implementation not supported by JoinQuery.");
+            ExceptionHelper.ThrowDatabaseError4701(null, qScpf.Name, "Database implementation not supported by JoinQuery.");
         }
 
         // Content checks (only if this function is the entry point for query execution):
@@ -143,21 +142,21 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
             // CheckValues has already made sure UserName is not empty in this case. The party id
             // must parse as a 32-bit integer, otherwise the query fails.
             IParty userParty = repository.GetPartyByName(UserName);
-            if (!NumberParser.TryParseInt32(userParty.Id, out userId))
-                ErrorHandler.ThrowQueryError(null, qScpf.Name, "User ID [" + userParty.Id + "] is not valid.");
+            if (!DatabaseImplUtil.TryParseId(userParty.Id, out userId))
+                ExceptionHelper.ThrowDatabaseError4701(null, qScpf.Name, "User ID [" + userParty.Id + "] is not valid.");
         }
 
         // Constraint 0 id (anchor)
         for (Int32 i = 0; i < qScpf.Paths.Count; i++)
         {
-            if (qScpf.Paths[i].AnchorType == JoinAnchorType.OneObject)
+            if (qScpf.Paths[i].AnchorType != JoinAnchorType.Set)
             {
                 // Each path's anchor is bound as "anchor_<path index>", so the anchor list must
                 // line up with Paths by index, and CheckValues enforces equal counts.
                 String qpn0 = pch + pd + "anchor_" + i.ToString();
                 Int32 itmp0;
-                if (!NumberParser.TryParseInt32(qPara.AnchorParameters[i].ObjectId, out itmp0))
-                    ErrorHandler.ThrowQueryError(null, qScpf.Name, "JoinQuery parameter error: AnchorParameters[i].ObjectId is not valid.");
+                if (!DatabaseImplUtil.TryParseId(qPara.AnchorParameters[i].ObjectId, out itmp0))
+                    ExceptionHelper.ThrowDatabaseError4701(null, qScpf.Name, "JoinQuery parameter error: AnchorParameters[i].ObjectId is not valid.");
                 factory.AddInputParameter(command, qpn0, ParameterType.DbInt, 4, itmp0);
             }
             else
@@ -165,11 +164,11 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
                 // An empty anchor set is rejected instead of being bound, so no set parameter with
                 // zero elements is ever produced.
                 if (qPara.AnchorParameters[i].ObjectSetIds.Count == 0)
-                    ErrorHandler.ThrowQueryError(null, qScpf.Name, "Join Query: empty Anchor Object Set is not allowed.");
+                    ExceptionHelper.ThrowDatabaseError4701(null, qScpf.Name, "Join Query: empty Anchor Object Set is not allowed.");
                 else
                 {
                     String qpna = pch + pd + "anchor_" + i.ToString();
-                    Int32[] ss = JoinQueryHelper.ToInt32Array("JoinQuery", qScpf.Name, qpna, qPara.AnchorParameters[i].ObjectSetIds.ToArray(), true);
+                    Int32[] ss = QueryImplUtils.GetIdArrayParameter("JoinQuery", qScpf.Name, qpna, qPara.AnchorParameters[i].ObjectSetIds.ToArray(), true);
                     factory.AddInputSetParameter(qScpf.Name, command, qpna, ss);
                 }
             }
@@ -240,7 +239,7 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
         }
 
         // query constraint parameters
-        var cpe = new List<Tuple<JoinConstraint, String, CompiledQueryInfo.ParameterEntry>>();
+        var cpe = new List<Tuple<JoinConstraint, String, QueryParameterMap.Entry>>();
 
         // Value parameters are collected first and bound after. ValueIsBetween adds two entries:
         // Parameter0Name here and Parameter1Name below.
@@ -250,34 +249,34 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
             {
                 foreach (JoinConstraint c in st.Constraints)
                 {
-                    if (c.ConstraintType == JoinConstraintType.ValueIsEqualTo ||
-                        c.ConstraintType == JoinConstraintType.ValueIsNotEqualTo ||
+                    if (c.ConstraintType == JoinConstraintType.Equal ||
+                        c.ConstraintType == JoinConstraintType.NotEqual ||
                         c.ConstraintType == JoinConstraintType.ValueIsLike ||
-                        c.ConstraintType == JoinConstraintType.ValueIsNotLike ||
-                        c.ConstraintType == JoinConstraintType.ValueIsGreaterThan ||
-                        c.ConstraintType == JoinConstraintType.ValueIsGreaterThanOrEqualTo ||
-                        c.ConstraintType == JoinConstraintType.ValueIsLessThan ||
-                        c.ConstraintType == JoinConstraintType.ValueIsLessThanOrEqualTo ||
-                        c.ConstraintType == JoinConstraintType.ValueIsEqualToOneOf ||
-                        c.ConstraintType == JoinConstraintType.ValueIsBetween)
+                        c.ConstraintType == JoinConstraintType.TypeOf ||
+                        c.ConstraintType == JoinConstraintType.GreaterThan ||
+                        c.ConstraintType == JoinConstraintType.GreaterThanOrEqual ||
+                        c.ConstraintType == JoinConstraintType.LessThan ||
+                        c.ConstraintType == JoinConstraintType.LessThanOrEqual ||
+                        c.ConstraintType == JoinConstraintType.InSet ||
+                        c.ConstraintType == JoinConstraintType.Range)
                     {
                         String pn0 = c.Parameter0Name;
                         // Every value constraint must have a matching entry in the compiled query.
                         // That entry supplies the real command parameter name and the base value
                         // type.
-                        if (!compiledQuery.Parameters.TryGetValue(pn0, out CompiledQueryInfo.ParameterEntry ucpp0))
+                        if (!compiledQuery.Parameters.TryGetValue(pn0, out QueryParameterMap.Entry ucpp0))
                         {
-                            ErrorHandler.ThrowQueryError(null, qScpf.Name, "JoinCompiledQuery.Execute(...): no parameter with name [" + pn0 + "] found.");
+                            ExceptionHelper.ThrowDatabaseError4701(null, qScpf.Name, "JoinCompiledQuery.Execute(...): no parameter with name [" + pn0 + "] found.");
                         }
                         cpe.Add(Tuple.Create(c, pn0, ucpp0));
                     }
 
-                    if (c.ConstraintType == JoinConstraintType.ValueIsBetween)
+                    if (c.ConstraintType == JoinConstraintType.Range)
                     {
                         String pn1 = c.Parameter1Name;
-                        if (!compiledQuery.Parameters.TryGetValue(pn1, out CompiledQueryInfo.ParameterEntry ucpp1))
+                        if (!compiledQuery.Parameters.TryGetValue(pn1, out QueryParameterMap.Entry ucpp1))
                         {
-                            ErrorHandler.ThrowQueryError(null, qScpf.Name, "JoinCompiledQuery.Execute(...): no parameter with name [" + pn1 + "] found.");
+                            ExceptionHelper.ThrowDatabaseError4701(null, qScpf.Name, "JoinCompiledQuery.Execute(...): no parameter with name [" + pn1 + "] found.");
                         }
                         cpe.Add(Tuple.Create(c, pn1, ucpp1));
                     }
@@ -296,48 +295,48 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
             JoinConstraintValue cval = qPara.ConstraintValues.Find(vv => vv.Name == pn);
             if (cval == null)
             {
-                ErrorHandler.ThrowQueryError(null, qScpf.Name, "JoinCompiledQuery.Execute(...): no parameter with name [" + pn + "] found.");
+                ExceptionHelper.ThrowDatabaseError4701(null, qScpf.Name, "JoinCompiledQuery.Execute(...): no parameter with name [" + pn + "] found.");
             }
             Object cvalVal = cval.Value;
 
             // Id, category, backbone and time fields are bound as 32-bit ints. ValueIsEqualToOneOf
             // binds a set parameter instead of a single value.
-            if (c.FieldType == JoinFieldType.Id || c.FieldType == JoinFieldType.Category || c.FieldType == JoinFieldType.Backbone || c.FieldType == JoinFieldType.Time || c.FieldType == JoinFieldType.TimeStart || c.FieldType == JoinFieldType.TimeEnd)
+            if (c.FieldType == JoinFieldType.Id || c.FieldType == JoinFieldType.FolderId || c.FieldType == JoinFieldType.FolderParentId || c.FieldType == JoinFieldType.TypeId || c.FieldType == JoinFieldType.ContentId || c.FieldType == JoinFieldType.ContentVaultId)
             {
-                if (c.ConstraintType == JoinConstraintType.ValueIsEqualToOneOf)
+                if (c.ConstraintType == JoinConstraintType.InSet)
                 {
-                    Int32[] ids = JoinQueryHelper.ToInt32Array("JoinQuery", qScpf.Name, c.Parameter0Name, cvalVal, true);
+                    Int32[] ids = QueryImplUtils.GetIdArrayParameter("JoinQuery", qScpf.Name, c.Parameter0Name, cvalVal, true);
                     factory.AddInputSetParameter(qScpf.Name, command, ucpp.ParameterName, ids);
                 }
                 else
                 {
-                    Int32 itmp0 = JoinQueryHelper.ToInt32("JoinQuery", qScpf.Name, c.Parameter0Name, cvalVal);
+                    Int32 itmp0 = QueryImplUtils.GetIdParameter("JoinQuery", qScpf.Name, c.Parameter0Name, cvalVal);
                     factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.DbInt, 4, itmp0);
                 }
             }
             // if BaseType is string type:
-            else if (c.FieldType == JoinFieldType.Attribute || c.FieldType == JoinFieldType.AttributeRefId || c.FieldType == JoinFieldType.AttributeRefName ||
-                c.FieldType == JoinFieldType.AttributeSetElement || c.FieldType == JoinFieldType.AttributeSetElementObjectRefName ||
-                c.FieldType == JoinFieldType.Name || c.FieldType == JoinFieldType.Modification ||
-                c.FieldType == JoinFieldType.ObjectReferenceName || c.FieldType == JoinFieldType.ObjectReferenceNameWithAttribute || 
-                c.FieldType == JoinFieldType.ObjectReferenceNameWithBackbone || c.FieldType == JoinFieldType.ObjectReferenceNameWithCategory ||
-                c.FieldType == JoinFieldType.ObjectReferenceNameWithTime ||
-                (c.FieldType == JoinFieldType.AttributeSetInstanceElementValue &&
-                (ucpp.BaseValueType == AttrValueType.String || c.FieldType == JoinFieldType.AttributeSetInstanceElementValue && ucpp.BaseValueType == AttrValueType.Blob)))
+            else if (c.FieldType == JoinFieldType.Alias || c.FieldType == JoinFieldType.ContentFilename || c.FieldType == JoinFieldType.ContentUuid ||
+                c.FieldType == JoinFieldType.ContentChecksum || c.FieldType == JoinFieldType.ObjTypeDisplayName ||
+                c.FieldType == JoinFieldType.Name || c.FieldType == JoinFieldType.Description ||
+                c.FieldType == JoinFieldType.ObjTypeName || c.FieldType == JoinFieldType.CreatedByLogin || 
+                c.FieldType == JoinFieldType.ModifiedByLogin || c.FieldType == JoinFieldType.LockedByLogin ||
+                c.FieldType == JoinFieldType.FolderName ||
+                (c.FieldType == JoinFieldType.Attribute &&
+                (ucpp.BaseValueType == AttrValueType.String || c.FieldType == JoinFieldType.Attribute && ucpp.BaseValueType == AttrValueType.Enum)))
             {
                 // String-typed fields, including attribute set instance values whose base type is
                 // String or Blob, go here. The set parameter type and attribute flag come from the
                 // helper.
-                if (c.ConstraintType == JoinConstraintType.ValueIsEqualToOneOf)
+                if (c.ConstraintType == JoinConstraintType.InSet)
                 {
-                    String[] svalues = JoinQueryHelper.ToStringArray("JoinQuery", qScpf.Name, pn, cvalVal, true);
-                    ParameterType pts = JoinQueryHelper.GetSetParameterType(c, ucpp.BaseValueType);
-                    Boolean aext = JoinQueryHelper.IsAttributeField(c);
+                    String[] svalues = QueryImplUtils.GetStringArrayParameter("JoinQuery", qScpf.Name, pn, cvalVal, true);
+                    ParameterType pts = QueryImplUtils.GetParameterType(c, ucpp.BaseValueType);
+                    Boolean aext = false;
                     factory.AddInputSetParameter(qScpf.Name, command, ucpp.ParameterName, pts, aext, svalues);
                 }
                 else
                 {
-                    String svalue = JoinQueryHelper.ToStringValue("JoinQuery", qScpf.Name, pn, cvalVal);
+                    String svalue = QueryImplUtils.GetStringParameter("JoinQuery", qScpf.Name, pn, cvalVal);
                     // Only ValueIsLike has its value rewritten by the factory. ValueIsNotLike is
                     // bound as given.
                     if (c.ConstraintType == JoinConstraintType.ValueIsLike)
@@ -348,32 +347,32 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
                 }
             }
             // if BaseType is int or id type:
-            else if (c.FieldType == JoinFieldType.AttributeSetInstanceElementValue && ucpp.BaseValueType == AttrValueType.Integer)
+            else if (c.FieldType == JoinFieldType.Attribute && ucpp.BaseValueType == AttrValueType.Integer)
             {
-                Int64 itmp0 = JoinQueryHelper.ToInt64("JoinQuery", qScpf.Name, pn, cvalVal);
+                Int64 itmp0 = QueryImplUtils.GetLongParameter("JoinQuery", qScpf.Name, pn, cvalVal);
                 factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.DbBigInt, 8, itmp0);
             }
             // if BaseType is id type:
-            else if (c.FieldType == JoinFieldType.AttributeSetInstanceElementValue && ucpp.BaseValueType == AttrValueType.AttrObjectRef ||
-                    c.FieldType == JoinFieldType.ObjectSetManagerRootObjectId || c.FieldType == JoinFieldType.ObjectSetManagerSubSetId ||
-                    c.FieldType == JoinFieldType.ObjectSetManagerNextLevelObject || c.FieldType == JoinFieldType.AttributeSetElementObjectRefIdNextLevelObject)
+            else if (c.FieldType == JoinFieldType.Attribute && ucpp.BaseValueType == AttrValueType.Bool ||
+                    c.FieldType == JoinFieldType.Position || c.FieldType == JoinFieldType.PositionAlt ||
+                    c.FieldType == JoinFieldType.ContentVersion || c.FieldType == JoinFieldType.ContentSize)
             {
                 // Object reference ids are 64-bit here, while anchor ids above are 32-bit.
-                Int64 itmp0 = JoinQueryHelper.ToObjectId("JoinQuery", qScpf.Name, pn, cvalVal);
+                Int64 itmp0 = ucpp.BaseValueType == AttrValueType.Bool ? QueryImplUtils.GetBoolParameter("JoinQuery", qScpf.Name, pn, cvalVal) : QueryImplUtils.GetLongParameter("JoinQuery", qScpf.Name, pn, cvalVal);
                 factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.DbBigInt, 8, itmp0);
             }
             // if BaseType is double type:
-            else if (c.FieldType == JoinFieldType.AttributeSetInstanceElementValue && ucpp.BaseValueType == AttrValueType.Double)
+            else if (c.FieldType == JoinFieldType.Attribute && ucpp.BaseValueType == AttrValueType.Double)
             {
-                Double dtmp0 = JoinQueryHelper.ToDouble("JoinQuery", qScpf.Name, pn, cvalVal);
+                Double dtmp0 = QueryImplUtils.GetRealParameter("JoinQuery", qScpf.Name, pn, cvalVal);
                 factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.DbDouble, 8, dtmp0);
             }
             // if BaseType is date type:
-            else if (c.FieldType == JoinFieldType.DateCreated || c.FieldType == JoinFieldType.DateModified ||
-                c.FieldType == JoinFieldType.ModificationTime ||
-                c.FieldType == JoinFieldType.AttributeSetInstanceElementValue && ucpp.BaseValueType == AttrValueType.DateTime)
+            else if (c.FieldType == JoinFieldType.CreatedOn || c.FieldType == JoinFieldType.ModifiedOn ||
+                c.FieldType == JoinFieldType.LockedOn ||
+                c.FieldType == JoinFieldType.Attribute && ucpp.BaseValueType == AttrValueType.DateTime)
             {
-                DateTime ddtmp0 = JoinQueryHelper.ToDateTime("JoinQuery", qScpf.Name, pn, cvalVal);
+                DateTime ddtmp0 = QueryImplUtils.GetDateTimeParameter("JoinQuery", qScpf.Name, pn, cvalVal);
                 // SQL Server datetime cannot hold dates before its minimum, so earlier values such
                 // as DateTime.MinValue are raised to SqlDateTime.MinValue. Other databases get the
                 // value unchanged.
@@ -385,7 +384,7 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
             {
                 // Any field type not listed above is treated as an internal error, so a new
                 // JoinFieldType needs its own branch here.
-                ErrorHandler.ThrowInternalError(null, "Invalid JoinConstraint.FieldType.");
+                ExceptionHelper.ThrowRuntimeError1001(null, "Invalid JoinConstraint.FieldType.");
             }
         }
 
@@ -394,49 +393,49 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
         foreach (JoinSqlParameter sqlParameter in qScpf.SqlParameters)
         {
             String pn = sqlParameter.Name;
-            if (!compiledQuery.Parameters.TryGetValue(pn, out CompiledQueryInfo.ParameterEntry sParamEntry))
+            if (!compiledQuery.Parameters.TryGetValue(pn, out QueryParameterMap.Entry sParamEntry))
             {
-                ErrorHandler.ThrowQueryError(null, qScpf.Name, "JoinCompiledQuery.Execute(...): no parameter with name [" + pn + "] found.");
+                ExceptionHelper.ThrowDatabaseError4701(null, qScpf.Name, "JoinCompiledQuery.Execute(...): no parameter with name [" + pn + "] found.");
             }
             JoinConstraintValue cval = qPara.ConstraintValues.Find(vv => vv.Name == pn);
             if (cval == null)
             {
-                ErrorHandler.ThrowQueryError(null, qScpf.Name, "JoinCompiledQuery.Execute(...): no parameter with name [" + pn + "] found.");
+                ExceptionHelper.ThrowDatabaseError4701(null, qScpf.Name, "JoinCompiledQuery.Execute(...): no parameter with name [" + pn + "] found.");
             }
             Object cvalVal = cval.Value;
 
             // if BaseType is string type: Attribute (string and blob), AttributeRefName, Name, Modification, ObjectRefName
-            if (sParamEntry.BaseValueType == AttrValueType.String || sParamEntry.BaseValueType == AttrValueType.Blob)
+            if (sParamEntry.BaseValueType == AttrValueType.String || sParamEntry.BaseValueType == AttrValueType.Enum)
             {
-                String svalue = JoinQueryHelper.ToStringValue("JoinQuery", qScpf.Name, pn, cvalVal);
+                String svalue = QueryImplUtils.GetStringParameter("JoinQuery", qScpf.Name, pn, cvalVal);
                 // always TexT for type String
                 factory.AddInputParameter(command, sParamEntry.ParameterName, ParameterType.DbGeneralString, svalue.Length, svalue);
             }
             // if BaseType is int type: Attribute (integer), AttributeSetElement.NextLevelObjectId, ObjectSetManager IDs and NextLevelObjectId
             else if (sParamEntry.BaseValueType == AttrValueType.Integer)
             {
-                Int64 itmp0 = JoinQueryHelper.ToInt64("JoinQuery", qScpf.Name, pn, cvalVal);
+                Int64 itmp0 = QueryImplUtils.GetLongParameter("JoinQuery", qScpf.Name, pn, cvalVal);
                 // always BigInt for type Integer
                 factory.AddInputParameter(command, sParamEntry.ParameterName, ParameterType.DbBigInt, 8, itmp0);
             }
             // if BaseType is id type: Attribute (AttrObjectRef), AttributeRefId, ObjectRefNameWithAttribute, AttributeSetElement.ObjectRefIdNextLevelObject, AttributeSetElement.ObjectRefName, ObjectReferenceNameWith...
-            else if (sParamEntry.BaseValueType == AttrValueType.AttrObjectRef)
+            else if (sParamEntry.BaseValueType == AttrValueType.Bool)
             {
-                Int64 itmp0 = JoinQueryHelper.ToObjectId("JoinQuery", qScpf.Name, pn, cvalVal);
+                Int64 itmp0 = QueryImplUtils.GetBoolParameter("JoinQuery", qScpf.Name, pn, cvalVal);
                 // always BigInt for type AttrObjectRef
                 factory.AddInputParameter(command, sParamEntry.ParameterName, ParameterType.DbBigInt, 8, itmp0);
             }
             // if BaseType is double type: Attribute (double)
             else if (sParamEntry.BaseValueType == AttrValueType.Double)
             {
-                Double dtmp0 = JoinQueryHelper.ToDouble("JoinQuery", qScpf.Name, pn, cvalVal);
+                Double dtmp0 = QueryImplUtils.GetRealParameter("JoinQuery", qScpf.Name, pn, cvalVal);
                 // always Double for type Double
                 factory.AddInputParameter(command, sParamEntry.ParameterName, ParameterType.DbDouble, 8, dtmp0);
             }
             // if BaseType is date type: Attribute (DateTime), Modification
             else if (sParamEntry.BaseValueType == AttrValueType.DateTime)
             {
-                DateTime dtmp0 = JoinQueryHelper.ToDateTime("JoinQuery", qScpf.Name, pn, cvalVal);
+                DateTime dtmp0 = QueryImplUtils.GetDateTimeParameter("JoinQuery", qScpf.Name, pn, cvalVal);
                 // Same SQL Server lower-bound clamp as for constraint dates.
                 if (isMsSql && dtmp0 < SqlDateTime.MinValue.Value)
                     dtmp0 = SqlDateTime.MinValue.Value;
@@ -444,7 +443,7 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
             }
             else
             {
-                ErrorHandler.ThrowInternalError(null, "Invalid sParamEntry.BaseValueType.");
+                ExceptionHelper.ThrowRuntimeError1001(null, "Invalid sParamEntry.BaseValueType.");
             }
         }
 
@@ -484,10 +483,10 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
             {
                 foreach (JoinConstraint pc in st.Constraints)
                 {
-                    if (JoinQueryHelper.HasSubquery(pc))
+                    if (QueryImplUtils.IsSetConstraint(pc))
                     {
-                        String s0 = JoinQueryHelper.GetSubqueryName(pc.Subquery);
-                        ((IQueryParametersImpl)SubqueryParameters[s0]).SetupCommandParameters(repository, command, factory, (IQuerySpecificationImpl)pc.Subquery, prefix + sqIndex.ToString() + "_", compiledQuery);
+                        String s0 = QueryImplUtils.GetName(pc.Subquery);
+                        ((IQueryParametersImpl)SubqueryParameters[s0]).SetParameterValues(repository, command, factory, (IQuerySpecificationImpl)pc.Subquery, prefix + sqIndex.ToString() + "_", compiledQuery);
                         sqIndex++;
                     }
                 }
@@ -507,19 +506,19 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
             // checked.
             if (String.IsNullOrEmpty(UserName))
             {
-                ErrorHandler.ThrowQueryError(null, specification.Name, "UserName parameter must not be empty while CheckAuthorization or CheckQualifications is enabled.");
+                ExceptionHelper.ThrowDatabaseError4701(null, specification.Name, "UserName parameter must not be empty while CheckAuthorization or CheckQualifications is enabled.");
             }
         }
 
         // Anchor parameters and paths are paired by index, so their counts must match exactly.
         if (specification.Paths.Count != AnchorParameters.Count)
-            ErrorHandler.ThrowQueryError(null, specification.Name, "Number of " + nameof(AnchorParameters) + " does not match number of paths.");
+            ExceptionHelper.ThrowDatabaseError4701(null, specification.Name, "Number of " + nameof(AnchorParameters) + " does not match number of paths.");
 
         if (specification.IsPaged && !specification.IsCount)
         {
             // Paging needs a positive page size, because MaxResults is bound as pg_rows.
             if (MaxResults <= 0)
-                ErrorHandler.ThrowQueryError(null, specification.Name, "MaxResults parameter must be greater than zero while Paging is enabled.");
+                ExceptionHelper.ThrowDatabaseError4701(null, specification.Name, "MaxResults parameter must be greater than zero while Paging is enabled.");
         }
 
         foreach (JoinPath p in specification.Paths)
@@ -529,19 +528,19 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
                 foreach (JoinConstraint c in st.Constraints)
                 {
                     // skip constraints that use no text values
-                    if (c.ConstraintType != JoinConstraintType.ValueIsIn && c.ConstraintType != JoinConstraintType.UserIsSelfOrSubordinate && c.ConstraintType != JoinConstraintType.FieldIsNull)
+                    if (c.ConstraintType != JoinConstraintType.Symbol && c.ConstraintType != JoinConstraintType.IsSubqueryResult && c.ConstraintType != JoinConstraintType.IsSubqueryResultNeg)
                     {
                         // ValueIsBetween needs both a lower and an upper value. Every other type
                         // that takes a value needs only Parameter0Name.
-                        if (c.ConstraintType == JoinConstraintType.ValueIsBetween)
+                        if (c.ConstraintType == JoinConstraintType.Range)
                         {
                             if (ConstraintValues.Find(vvv => vvv.Name == c.Parameter0Name) == null)
-                                ErrorHandler.ThrowQueryError(null, specification.Name, "Constraint parameter [Name=" + c.Parameter0Name + "]: value is missing.");
+                                ExceptionHelper.ThrowDatabaseError4701(null, specification.Name, "Constraint parameter [Name=" + c.Parameter0Name + "]: value is missing.");
                             if (ConstraintValues.Find(vvv => vvv.Name == c.Parameter1Name) == null)
-                                ErrorHandler.ThrowQueryError(null, specification.Name, "Constraint parameter [Name=" + c.Parameter1Name + "]: value is missing.");
+                                ExceptionHelper.ThrowDatabaseError4701(null, specification.Name, "Constraint parameter [Name=" + c.Parameter1Name + "]: value is missing.");
                         }
                         else if (ConstraintValues.Find(vvv => vvv.Name == c.Parameter0Name) == null)
-                            ErrorHandler.ThrowQueryError(null, specification.Name, "Constraint parameter [Name=" + c.Parameter0Name + "]: value is missing.");
+                            ExceptionHelper.ThrowDatabaseError4701(null, specification.Name, "Constraint parameter [Name=" + c.Parameter0Name + "]: value is missing.");
                     }
                 }
             }
@@ -569,11 +568,11 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
         if (c == null)
         {
             // An unknown name throws instead of returning null.
-            ErrorHandler.ThrowQueryError(null, specification.Name, "Constraint parameter name [" + parameterName + "] not found in specification.");
+            ExceptionHelper.ThrowDatabaseError4701(null, specification.Name, "Constraint parameter name [" + parameterName + "] not found in specification.");
         }
         return c;
     }
 
-    private static readonly ILogger Log = LogFactory.GetLogger("ic.db.qy");
+    private static readonly ILogger Log = qwqhmi.semqkr("ic.db.qy");
 }
 }

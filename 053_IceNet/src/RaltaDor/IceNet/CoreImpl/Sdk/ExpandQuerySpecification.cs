@@ -1,18 +1,18 @@
 namespace RaltaDor.IceNet.CoreImpl.Sdk
 {
+  using System;
   using System.Collections.Generic;
   using global::RaltaDor.IceNet.Core;
   using global::RaltaDor.IceNet.Core.Database;
   using global::RaltaDor.IceNet.Core.Database.Query;
   using global::RaltaDor.IceNet.Core.Model;
   using global::RaltaDor.IceNet.CoreImpl.Model.Database;
-  using global::RaltaDor.IceNet.CoreImpl.Model.Database.Query;
 
   /// <summary>
   /// Adapts an expand query, a chain of relation steps from a set of start objects, into a
   /// single-path join query, and compiles and runs it through the join machinery.
   /// </summary>
-  public class ExpandQuerySpecification : global::RaltaDor.IceNet.Core.Database.Query.ExpandQuerySpecification, IExpandQuerySpecification, IQuerySpecificationImpl, IQuerySpecification
+  public class ExpandQuerySpecification : global::RaltaDor.IceNet.Core.Database.Query.ExpandQuerySpecification, ICopyableQuerySpecification, IQuerySpecificationImpl, IQuerySpecification
   {
     /// <summary>
     /// Cache for GetJoinQuerySpecification. Clone never copies it, so every clone builds its own
@@ -28,12 +28,12 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
     public override ICompiledQuery Compile(IDatabaseRepository pRepository)
     {
 
-      ExpandQuerySpecification lSpec = (ExpandQuerySpecification)Clone();
+      ExpandQuerySpecification lSpec = (ExpandQuerySpecification)Copy();
       JoinQuerySpecification lJoinSpec = (JoinQuerySpecification)lSpec.GetJoinQuerySpecification();
       ICompiledQueryImpl lCompiledJoinQuery = (ICompiledQueryImpl)lJoinSpec.Compile(pRepository);
       // The wrapper keeps both the cloned expand spec and the compiled join query, so results can
       // be reported in expand terms.
-      return new CompiledJoinQueryAsExpand(lSpec, lCompiledJoinQuery);
+      return new JoinCompiledQueryImpl(lSpec, lCompiledJoinQuery);
     }
 
     /// <summary>
@@ -47,7 +47,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
       if (lJoinSpec == null)
       {
         // Create
-        lJoinSpec = new JoinQuerySpecification();
+        lJoinSpec = new bbxesg();
         lJoinSpec.Name = this.Name;
         lJoinSpec.IsCount = this.IsCount;
         lJoinSpec.IsPaged = this.IsPaged;
@@ -157,173 +157,22 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
       return lJoinSpec;
     }
 
-    /// <summary>
-    /// The initial value is never returned. Every input either matches a case or throws.
-    /// </summary>
     private JoinItemType ConvertItemType(ExpandItemType pItemType)
     {
-      JoinItemType lItemType = JoinItemType.Object;
-      switch (pItemType)
-      {
-        case ExpandItemType.Object:
-          lItemType = JoinItemType.Object;
-          break;
-        case ExpandItemType.Link:
-          lItemType = JoinItemType.Link;
-          break;
-        default:
-          throw ExceptionHelper.Create(null, "Invalid ExpandItemType");
-      }
-      return lItemType;
+      // One-to-one by member name; a name the join enum lacks throws.
+      return (JoinItemType)Enum.Parse(typeof(JoinItemType), pItemType.ToString());
     }
 
-    /// <summary>
-    /// A one-to-one mapping by name. A value added to ExpandFieldType without a case here throws
-    /// instead of falling back to ObjectIds.
-    /// </summary>
     private JoinFieldType ConvertFieldType(ExpandFieldType pFieldType)
     {
-      JoinFieldType lFieldType = JoinFieldType.ObjectIds;
-      switch (pFieldType)
-      {
-        case ExpandFieldType.ObjectIds:
-          lFieldType = JoinFieldType.ObjectIds;
-          break;
-        case ExpandFieldType.LinkIds:
-          lFieldType = JoinFieldType.LinkIds;
-          break;
-        case ExpandFieldType.ChildObjectIds:
-          lFieldType = JoinFieldType.ChildObjectIds;
-          break;
-        case ExpandFieldType.ParentObjectIds:
-          lFieldType = JoinFieldType.ParentObjectIds;
-          break;
-        case ExpandFieldType.ModifyProtocolIds:
-          lFieldType = JoinFieldType.ModifyProtocolIds;
-          break;
-        case ExpandFieldType.ModifyDates:
-          lFieldType = JoinFieldType.ModifyDates;
-          break;
-        case ExpandFieldType.ObjectPropertyValues:
-          lFieldType = JoinFieldType.ObjectPropertyValues;
-          break;
-        case ExpandFieldType.ObjectProperty0Values:
-          lFieldType = JoinFieldType.ObjectProperty0Values;
-          break;
-        case ExpandFieldType.ObjectProperty1Values:
-          lFieldType = JoinFieldType.ObjectProperty1Values;
-          break;
-        case ExpandFieldType.ObjectProperty2Values:
-          lFieldType = JoinFieldType.ObjectProperty2Values;
-          break;
-        case ExpandFieldType.ObjectProperty3Values:
-          lFieldType = JoinFieldType.ObjectProperty3Values;
-          break;
-        case ExpandFieldType.ObjectProperty4Values:
-          lFieldType = JoinFieldType.ObjectProperty4Values;
-          break;
-        case ExpandFieldType.ObjectProperty5Values:
-          lFieldType = JoinFieldType.ObjectProperty5Values;
-          break;
-        case ExpandFieldType.ObjectProperty6Values:
-          lFieldType = JoinFieldType.ObjectProperty6Values;
-          break;
-        case ExpandFieldType.ObjectProperty7Values:
-          lFieldType = JoinFieldType.ObjectProperty7Values;
-          break;
-        case ExpandFieldType.ObjectProperty8Values:
-          lFieldType = JoinFieldType.ObjectProperty8Values;
-          break;
-        case ExpandFieldType.ObjectProperty9Values:
-          lFieldType = JoinFieldType.ObjectProperty9Values;
-          break;
-        case ExpandFieldType.ObjectProperty10Values:
-          lFieldType = JoinFieldType.ObjectProperty10Values;
-          break;
-        case ExpandFieldType.LinkPropertyValues:
-          lFieldType = JoinFieldType.LinkPropertyValues;
-          break;
-        case ExpandFieldType.LinkProperty0Values:
-          lFieldType = JoinFieldType.LinkProperty0Values;
-          break;
-        case ExpandFieldType.LinkProperty1Values:
-          lFieldType = JoinFieldType.LinkProperty1Values;
-          break;
-        case ExpandFieldType.LinkProperty2Values:
-          lFieldType = JoinFieldType.LinkProperty2Values;
-          break;
-        case ExpandFieldType.LinkProperty3Values:
-          lFieldType = JoinFieldType.LinkProperty3Values;
-          break;
-        case ExpandFieldType.LinkProperty4Values:
-          lFieldType = JoinFieldType.LinkProperty4Values;
-          break;
-        case ExpandFieldType.LinkPropertyFlag0Values:
-          lFieldType = JoinFieldType.LinkPropertyFlag0Values;
-          break;
-        case ExpandFieldType.LinkPropertyFlag1Values:
-          lFieldType = JoinFieldType.LinkPropertyFlag1Values;
-          break;
-        case ExpandFieldType.SqlValues:
-          lFieldType = JoinFieldType.SqlValues;
-          break;
-        default:
-          throw ExceptionHelper.Create(null, "Invalid ExpandFieldType");
-      }
-      return lFieldType;
+      // One-to-one by member name; a name the join enum lacks throws.
+      return (JoinFieldType)Enum.Parse(typeof(JoinFieldType), pFieldType.ToString());
     }
 
-    /// <summary>
-    /// The NotSame start value is never returned. Unknown constraint types throw.
-    /// </summary>
     private JoinConstraintType ConvertConstraintType(ExpandConstraintType pConstraintType)
     {
-      JoinConstraintType lConstraintType = JoinConstraintType.NotSame;
-      switch (pConstraintType)
-      {
-        case ExpandConstraintType.Same:
-          lConstraintType = JoinConstraintType.Same;
-          break;
-        case ExpandConstraintType.NotSame:
-          lConstraintType = JoinConstraintType.NotSame;
-          break;
-        case ExpandConstraintType.LinkPropertiesEqualsValue:
-          lConstraintType = JoinConstraintType.LinkPropertiesEqualsValue;
-          break;
-        case ExpandConstraintType.LinkPropertiesNotEqualsValue:
-          lConstraintType = JoinConstraintType.LinkPropertiesNotEqualsValue;
-          break;
-        case ExpandConstraintType.LinkPropertiesGreaterThanValue:
-          lConstraintType = JoinConstraintType.LinkPropertiesGreaterThanValue;
-          break;
-        case ExpandConstraintType.LinkPropertiesGreaterThanEqualsValue:
-          lConstraintType = JoinConstraintType.LinkPropertiesGreaterThanEqualsValue;
-          break;
-        case ExpandConstraintType.LinkPropertiesLessThanValue:
-          lConstraintType = JoinConstraintType.LinkPropertiesLessThanValue;
-          break;
-        case ExpandConstraintType.LinkPropertiesLessThanEqualsValue:
-          lConstraintType = JoinConstraintType.LinkPropertiesLessThanEqualsValue;
-          break;
-        case ExpandConstraintType.LinkPropertiesContainsValue:
-          lConstraintType = JoinConstraintType.LinkPropertiesContainsValue;
-          break;
-        case ExpandConstraintType.LinkPropertiesContainsValueIgnoreCase:
-          lConstraintType = JoinConstraintType.LinkPropertiesContainsValueIgnoreCase;
-          break;
-        case ExpandConstraintType.LinkPropertiesContainedInvariant:
-          lConstraintType = JoinConstraintType.LinkPropertiesContainedInvariant;
-          break;
-        case ExpandConstraintType.LinkPropertiesContainedInvariantIgnoreCase:
-          lConstraintType = JoinConstraintType.LinkPropertiesContainedInvariantIgnoreCase;
-          break;
-        case ExpandConstraintType.Subquery:
-          lConstraintType = JoinConstraintType.Subquery;
-          break;
-        default:
-          throw ExceptionHelper.Create(null, "Invalid ExpandConstraintType");
-      }
-      return lConstraintType;
+      // One-to-one by member name; a name the join enum lacks throws.
+      return (JoinConstraintType)Enum.Parse(typeof(JoinConstraintType), pConstraintType.ToString());
     }
 
     /// <summary>
@@ -341,7 +190,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
           lAnchorType = JoinAnchorType.All;
           break;
         default:
-          throw ExceptionHelper.Create(null, "Invalid ExpandAnchorType");
+          throw ExceptionHelper.CreateRuntimeError1001(null, "Invalid ExpandAnchorType");
       }
       return lAnchorType;
     }
@@ -353,17 +202,17 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
     /// </summary>
     public override IQueryParameters GetParameters()
     {
-      QueryParameters lParameters = new QueryParameters();
+      JoinExpandQueryParameters lParameters = new JoinExpandQueryParameters();
       foreach (ExpandStep lExpandStep in this.Steps)
       {
         foreach (ExpandConstraint lExpandConstraint in lExpandStep.Constraints)
         {
           // Constraints without a set subquery add nothing.
-          if (ExpandQuerySpecificationReadonly.SubqueryIsSet(lExpandConstraint))
+          if (QueryImplUtils.IsSetConstraint(lExpandConstraint))
           {
             // The key is derived from the subquery, so the same key can be rebuilt when values are
             // bound to that subquery.
-            string lSubqueryParameterSetName = ExpandQuerySpecificationReadonly.CreateSubqueryParameterSetName(lExpandConstraint.Subquery);
+            string lSubqueryParameterSetName = QueryImplUtils.GetName(lExpandConstraint.Subquery);
             lParameters.SubqueryParameters.Add(lSubqueryParameterSetName, lExpandConstraint.Subquery.GetParameters());
           }
         }
@@ -376,7 +225,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
     /// constraints are all new objects, and subqueries are cloned recursively. The cached JoinSpec
     /// is not copied.
     /// </summary>
-    public IExpandQuerySpecification Clone()
+    public ICopyableQuerySpecification Copy()
     {
       ExpandQuerySpecification lSpec = new ExpandQuerySpecification();
       lSpec.AnchorType = this.AnchorType;
@@ -430,7 +279,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
           {
             // A recursive clone, so a nested subquery is not shared between original and copy, and
             // its own cache also starts empty.
-            lCloneConstraint.Subquery = ((IExpandQuerySpecification)lExpandConstraint.Subquery).Clone();
+            lCloneConstraint.Subquery = ((ICopyableQuerySpecification)lExpandConstraint.Subquery).Copy();
           }
           lCloneStep.Constraints.Add(lCloneConstraint);
         }

@@ -2,7 +2,6 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database.SqlBridge;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Diag;
 
 namespace RaltaDor.IceNet.CoreImpl.Sdk;
 

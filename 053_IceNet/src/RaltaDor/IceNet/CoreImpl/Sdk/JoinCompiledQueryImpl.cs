@@ -12,12 +12,12 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
     /// </summary>
     internal class JoinCompiledQueryImpl : ICompiledQueryImpl, ICompiledQuery
     {
-        internal static readonly ILogger logger = Logging.GetLogger("ic.db.qy");
+        internal static readonly ILogger logger = qwqhmi.semqkr("ic.db.qy");
 
-        private JoinQuerySpecification specification;
+        private ExpandQuerySpecification specification;
         private ICompiledQueryImpl compiledQueryImpl;
 
-        public JoinCompiledQueryImpl(JoinQuerySpecification spec, ICompiledQueryImpl impl)
+        public JoinCompiledQueryImpl(ExpandQuerySpecification spec, ICompiledQueryImpl impl)
         { specification = spec; compiledQueryImpl = impl; }
 
         public IQueryResult Execute(IDatabaseRepository db, IDbConnection connection, ICommandFactory commandFactory, IQueryParameters parameters)

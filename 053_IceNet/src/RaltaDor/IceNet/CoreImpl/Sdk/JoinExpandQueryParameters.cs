@@ -2,31 +2,33 @@ using System.Data;
 using System.Text;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
+using RaltaDor.IceNet.Core.Sdk;
+using RaltaDor.IceNet.CoreImpl.Sdk.Database.Query;
 
 namespace RaltaDor.IceNet.CoreImpl.Sdk
 {
 
-    internal class JoinExpandQueryParameters : ExpandQueryParameters, ISqlQueryParameters, IQueryParameters
+    internal class JoinExpandQueryParameters : ExpandQueryParameters, IQueryParametersImpl, IQueryParameters
     {
-        public void AppendQuery(StringBuilder sql, IQuerySpecification specification, int index)
+        public void Dump(StringBuilder sql, IQuerySpecification specification, int index)
         {
             // Join parameters are rebuilt on every call, so changes to this object after an
             // earlier call are still picked up.
-            BuildJoinQueryParameters().AppendQuery(sql, ((JoinQuerySpecification)specification).GetJoinSpecification(), index);
+            BuildJoinQueryParameters().Dump(sql, ((ExpandQuerySpecification)specification).GetJoinQuerySpecification(), index);
         }
 
-        public void SetParameters(IDatabaseRepository db, IDbCommand command, ICommandFactory commandFactory, IQuerySpecificationImpl specification, string prefix, JoinSqlMacro macros)
+        public void SetParameterValues(IDatabaseRepository db, IDbCommand command, ICommandFactory commandFactory, IQuerySpecificationImpl specification, string prefix, QueryParameterMap macros)
         {
-            BuildJoinQueryParameters().SetParameters(db, command, commandFactory, ((JoinQuerySpecification)specification).GetJoinSpecification(), prefix, macros);
+            BuildJoinQueryParameters().SetParameterValues(db, command, commandFactory, ((ExpandQuerySpecification)specification).GetJoinQuerySpecification(), prefix, macros);
         }
 
         /// <summary>
         /// Copies the expand parameters into a new join parameter set with exactly one anchor, at
         /// index 0, built from AnchorObjectId and AnchorObjectSetIds.
         /// </summary>
-        internal JoinSqlQueryParameters BuildJoinQueryParameters()
+        internal JoinQueryParametersImpl BuildJoinQueryParameters()
         {
-            JoinSqlQueryParameters joinQueryParameters = new JoinSqlQueryParameters();
+            JoinQueryParametersImpl joinQueryParameters = new JoinQueryParametersImpl();
             joinQueryParameters.AnchorParameters.Add(new JoinAnchorParameters());
             joinQueryParameters.AnchorParameters[0].ObjectId = this.AnchorObjectId;
             joinQueryParameters.AnchorParameters[0].ObjectSetIds.AddRange(this.AnchorObjectSetIds);

@@ -2,6 +2,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 {
 	using RaltaDor.IceNet.Core.Database.Implementation;
 	using RaltaDor.IceNet.CoreImpl.Base;
+	using RaltaDor.IceNet.CoreImpl.Model.Database;
 	using System;
 
 	public static class MetaDb
@@ -24,7 +25,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 					database.GetCurrentTimestamp(out DateTime timestamp);
 					database.TimestampSet(TS_RUNTIME, timestamp);
 				}
-				else if (mode == Core.Database.RepositoryMode.Dev)
+				else if (mode == Core.Database.RepositoryMode.Design)
 				{
 					database.TimestampDelete(TS_RUNTIME);
 				}
@@ -38,12 +39,12 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 			catch (DatabaseImplException e)
 			{
 				// Database errors are processed first and then rethrown with their original stack.
-				MetaException.Process(e);
+				CCheckImpl.LogAndThrow(e);
 				throw;
 			}
 			catch (Exception e)
 			{
-				throw RootException.Convert(e);
+				throw ExceptionHelper.CreateRuntimeError1000(e);
 			}
 		}
 
@@ -55,7 +56,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 
 				database.TimestampGet(TS_RUNTIME, out bool exists, out runtimeTimestamp);
 				// Mode is derived only from whether RUNTIME exists; its value is not checked.
-				mode = exists ? Core.Database.RepositoryMode.Runtime : Core.Database.RepositoryMode.Dev;
+				mode = exists ? Core.Database.RepositoryMode.Runtime : Core.Database.RepositoryMode.Design;
 
 				// MODEL and CONFIG existence is ignored, so their out values are whatever
 				// TimestampGet yields when unset.
@@ -68,12 +69,12 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 			}
 			catch (DatabaseImplException e)
 			{
-				MetaException.Process(e);
+				CCheckImpl.LogAndThrow(e);
 				throw;
 			}
 			catch (Exception e)
 			{
-				throw RootException.Convert(e);
+				throw ExceptionHelper.CreateRuntimeError1000(e);
 			}
 		}
 	}

@@ -2,7 +2,6 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 {
 	using RaltaDor.IceNet.Core.Database;
 	using RaltaDor.IceNet.Core.Database.Implementation;
-	using RaltaDor.IceNet.Core.Model.Runtime;
 	using RaltaDor.IceNet.Core.Runtime;
 	using RaltaDor.IceNet.CoreImpl.Base;
 	using RaltaDor.IceNet.CoreImpl.Model.Database;
@@ -17,9 +16,9 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 	{
 		private static ConcurrentDictionary<string, Entry> _entries = new ConcurrentDictionary<string, Entry>();
 
-		private static readonly ILogger _logger = HostLogger.Get("ic.sk.mc");
+		private static readonly ILogger _logger = qwqhmi.semqkr("ic.sk.mc");
 
-		public static RuntimeModel Get(IDatabase database)
+		public static CModelCache Get(IDatabase database)
 		{
 			// This timestamp can be up to five seconds stale, so a model change may take that long
 			// to be seen here.
@@ -45,9 +44,9 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 			return entry.RuntimeModel;
 		}
 
-		private static RuntimeModel LoadRuntimeModelFromDatabase(IDatabase database)
+		private static CModelCache LoadRuntimeModelFromDatabase(IDatabase database)
 		{
-			return DbModelLoader.LoadFromDatabase(database);
+			return ModelCacheBuilder.BuildCache(database);
 		}
 
 		internal static void Clear()
@@ -59,9 +58,9 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 		{
 			internal string MetaDatabaseId { get; private set; }
 			internal DateTime ModelTimestamp { get; private set; }
-			internal RuntimeModel RuntimeModel { get; private set; }
+			internal CModelCache RuntimeModel { get; private set; }
 
-			internal Entry(string metaDatabaseId, DateTime modelTimestamp, RuntimeModel runtimeModel)
+			internal Entry(string metaDatabaseId, DateTime modelTimestamp, CModelCache runtimeModel)
 			{
 				MetaDatabaseId = metaDatabaseId;
 				ModelTimestamp = modelTimestamp;

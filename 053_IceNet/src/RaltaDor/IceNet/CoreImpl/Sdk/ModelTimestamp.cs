@@ -59,7 +59,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 				database.TimestampGet(TS_MODEL, out bool exists, out DateTime timestamp);
 				// Unlike RUNTIME, a missing MODEL timestamp is an error, not a default.
 				if (!exists)
-					RootException.Throw(null, "Timestamp [MODEL] not set in database.");
+					ExceptionHelper.ThrowRuntimeError1001(null, "Timestamp [MODEL] not set in database.");
 				// The timeout counts from the read, e.g. a read at 12:00:00 UTC serves cached
 				// values until 12:00:05.
 				modelTimestamp = new ModelTimestamp(database.Id, timestamp, DateTime.UtcNow.AddSeconds(TS_TIMEOUT_SECONDS));

@@ -7,14 +7,15 @@ using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.CoreImpl.Base;
+using RaltaDor.IceNet.CoreImpl.Sdk.Database.Query;
 
 namespace RaltaDor.IceNet.CoreImpl.Sdk {
 
-    internal class QEJoin : QEBase {
-        static ILogger logger = LogManager.CreateLogger ("ic.db.qy");
+    internal class QEJoin : IQueryImpl {
+        static ILogger logger = qwqhmi.semqkr ("ic.db.qy");
 
         internal IDatabaseRepository Database;
-        internal JoinQuerySpec Spec;
+        internal JoinQuerySpecification Spec;
         internal JoinStepInfo[][] StepInfos;
         internal bool IsOracle;
         internal bool IsPostgreSql;
@@ -23,24 +24,24 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
         internal string Prefix;
         internal int SubqueryCount;
         internal Dictionary<string, string> ProvidedQuerySymbols;
-        internal List<ImpDbParameter> ProvidedSymbolParameters;
-        internal ImpQueryInitValue PInit = new ImpQueryInitValue ();
+        internal List<StoredProcParam> ProvidedSymbolParameters;
+        internal QueryParameterMap PInit = new QueryParameterMap ();
         internal List<AttrValueType> FieldTypes = new List<AttrValueType> ();
 
-        public QEJoin (IDatabaseRepository database, JoinQuerySpec spec, bool isSubquery, string prefix,
-                Dictionary<string, string> providedQuerySymbols, List<ImpDbParameter> providedSymbolParameters) {
+        public QEJoin (IDatabaseRepository database, JoinQuerySpecification spec, bool isSubquery, string prefix,
+                Dictionary<string, string> providedQuerySymbols = null, List<StoredProcParam> providedSymbolParameters = null) {
             Database = database;
             Spec = spec;
             IsSubquery = isSubquery;
             Prefix = prefix;
             ProvidedQuerySymbols = providedQuerySymbols ?? new Dictionary<string, string> ();
-            ProvidedSymbolParameters = providedSymbolParameters ?? new List<ImpDbParameter> ();
+            ProvidedSymbolParameters = providedSymbolParameters ?? new List<StoredProcParam> ();
             IsOracle = database.Database.DatabaseFamily == DatabaseFamily.Oracle;
-            IsPostgreSql = database.Database.DatabaseFamily == DatabaseFamily.PostgreSql;
-            IsMsSql = database.Database.DatabaseFamily == DatabaseFamily.MsSql;
+            IsPostgreSql = database.Database.DatabaseFamily == DatabaseFamily.Postgres;
+            IsMsSql = database.Database.DatabaseFamily == DatabaseFamily.SqlServer;
         }
 
-        public ImpQueryInitValue Params { get { return PInit; } }
+        public QueryParameterMap ParameterMap { get { return PInit; } }
 
         /// <summary>
         /// Builds the full SQL text in one pass and fills Params and FieldTypes as a side effect.
@@ -49,7 +50,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
         /// aliases cannot collide with the outer query's aliases. Validation runs first so that all
         /// later index lookups into Paths and Steps can assume valid references.
         /// </summary>
-        public string CreateSql () {
+        public string GenerateSql () {
             PValidateSpec ();
             // A subquery is matched through its first field. The anchor constraint makes sure that
             // field's value is reachable as a constrained column, with its joins marked as inner
@@ -391,7 +392,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                     "~pl_" + ps + ".c_name", "~l_" + ps + ".c_timestamp"};
                                 break;
                             default:
-                                ErrorHandling.Throw (null, Spec.Name, "Field specification mismatch: ItemType=Object, FieldType=" + f.FieldType + ".");
+                                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "Field specification mismatch: ItemType=Object, FieldType=" + f.FieldType + ".");
                                 break;
                         }
                     } else {
@@ -445,7 +446,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                 fdns[i] = "~r_" + ps + ".c_posto";
                                 break;
                             default:
-                                ErrorHandling.Throw (null, Spec.Name, "Field specification mismatch: ItemType=Relationship, FieldType=" + f.FieldType + ".");
+                                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "Field specification mismatch: ItemType=Relationship, FieldType=" + f.FieldType + ".");
                                 break;
                         }
                     }
@@ -561,7 +562,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                     "~pla_" + key + ".c_name", "~la_" + key + ".c_timestamp"};
                                 break;
                             default:
-                                ErrorHandling.Throw (null, Spec.Name, "Field specification mismatch: ItemType=Object, FieldType=" + f.FieldType + ".");
+                                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "Field specification mismatch: ItemType=Object, FieldType=" + f.FieldType + ".");
                                 break;
                         }
                     } else {
@@ -610,7 +611,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                 fdns[i] = "~ra_" + key + ".c_posto";
                                 break;
                             default:
-                                ErrorHandling.Throw (null, Spec.Name, "Field specification mismatch: ItemType=Relationship, FieldType=" + f.FieldType + ".");
+                                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "Field specification mismatch: ItemType=Relationship, FieldType=" + f.FieldType + ".");
                                 break;
                         }
                     }
@@ -624,7 +625,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                 } else if (f.Aggregation != Aggregation.Undefined) {
                     // The aggregate is applied only in the select list. The bare fdns expression
                     // is still the one registered as the symbol and used in GROUP BY.
-                    sb.AppendLine ("        " + Util.AggregationSql (f.Aggregation) + "(" + fdns[i] + ") AS ~fd_" + i + comma);
+                    sb.AppendLine ("        " + QueryImplUtils.GetSqlAggregation (f.Aggregation) + "(" + fdns[i] + ") AS ~fd_" + i + comma);
                 } else {
                     sb.AppendLine ("        " + fdns[i] + " AS ~fd_" + i + comma);
                 }
@@ -1022,9 +1023,9 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                     } else if (IsMsSql) {
                         v = lhboid + " IN (SELECT c_value FROM @t_set_~anchor_" + pix + ")";
                     } else {
-                        ErrorHandling.Throw (null, Spec.Name, "Database implementation not supported by FindQuery.");
+                        ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "Database implementation not supported by FindQuery.");
                     }
-                    ProvidedSymbolParameters.Add (new ImpDbParameter (Prefix, "~anchor_" + pix, ParameterType.IntegerSet, AttrValueType.Integer, false));
+                    ProvidedSymbolParameters.Add (new StoredProcParam (Prefix, "~anchor_" + pix, ParameterType.Int, AttrValueType.Integer, false));
                 } else {
                     v = lhboid + " = " + qvpsy + "~anchor_" + pix;
                 }
@@ -1158,7 +1159,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                             break;
                                         }
                                         default:
-                                            throw ErrorHandling.Create (null, Spec.Name,
+                                            throw ExceptionHelper.CreateDatabaseError4700 (null, Spec.Name,
                                                 "Constraint specification mismatch: ItemType=Object, FieldType=" + c.FieldType + ".");
                                     }
                                 } else {
@@ -1220,14 +1221,14 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                             break;
                                         }
                                         default:
-                                            throw ErrorHandling.Create (null, Spec.Name,
+                                            throw ExceptionHelper.CreateDatabaseError4700 (null, Spec.Name,
                                                 "Constraint specification mismatch: ItemType=Relationship, FieldType=" + c.FieldType + ".");
                                     }
                                     // Extended relationship types have no type column; use the type id itself.
                                     IRelType rtype = Database.GetRelTypeByName (Spec.Paths[pix].Steps[six].RelTypeName);
                                     if (Database.IsExtended (rtype)) {
                                         if (c.FieldType == JoinFieldType.Id) {
-                                            ErrorHandling.Throw (null, Spec.Name, "Relationship constraints containing field type [Id] not possible with extended relationship type.");
+                                            ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "Relationship constraints containing field type [Id] not possible with extended relationship type.");
                                         } else if (c.FieldType == JoinFieldType.TypeId) {
                                             constraint = rtype.Id;
                                         }
@@ -1357,7 +1358,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                             break;
                                         }
                                         default:
-                                            throw ErrorHandling.Create (null, Spec.Name,
+                                            throw ExceptionHelper.CreateDatabaseError4700 (null, Spec.Name,
                                                 "Constraint specification mismatch: ItemType=Object, FieldType=" + c.FieldType + ".");
                                     }
                                 } else {
@@ -1418,14 +1419,14 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                             break;
                                         }
                                         default:
-                                            throw ErrorHandling.Create (null, Spec.Name,
+                                            throw ExceptionHelper.CreateDatabaseError4700 (null, Spec.Name,
                                                 "Constraint specification mismatch: ItemType=Relationship, FieldType=" + c.FieldType + ".");
                                     }
                                     // Check if relationship type is extended and replace reltype with its id.
                                     IRelType rtype = Database.GetRelTypeByName (c.AddSteps[c.AddSteps.Count - 1].RelTypeName);
                                     if (Database.IsExtended (rtype)) {
                                         if (c.FieldType == JoinFieldType.Id) {
-                                            ErrorHandling.Throw (null, Spec.Name, "Relationship constraints containing field type [Id] not possible with extended relationship type.");
+                                            ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "Relationship constraints containing field type [Id] not possible with extended relationship type.");
                                         } else if (c.FieldType == JoinFieldType.TypeId) {
                                             constraint = rtype.Id;
                                         }
@@ -1500,7 +1501,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
             // Qualification checks use the same three targets as authorization. qconstr supplies
             // the comparison on c_qualiid.
             if (Spec.CheckQualifications.Count > 0) {
-                string qconstr = Util.BuildQualiConstraint (Database, Spec.CheckQualifications.ToArray ());
+                string qconstr = QueryImplUtils.BuildQualificationComparison (Database, Spec.CheckQualifications.ToArray ());
                 if (Spec.QualificationTarget == AuthorizedItemType.Object) {
                     sb.AppendLine ("AND ~o.c_id IN");
                     sb.AppendLine ("    ( SELECT     ~qa.c_objid");
@@ -1583,7 +1584,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                     }
                     for (int ix = 0; ix < outputSortPriFields.Count; ix++) {
                         obc += ((first) ? "" : ", ") + "~fd_" + outputSortPriFields[ix].Key + " " +
-                            Util.SortOrderSql (Database.Database.DatabaseFamily, Spec.Name, outputSortPriFields[ix].Value.SortOrder);
+                            QueryImplUtils.GetSqlSortOrder (Database.Database.DatabaseFamily, Spec.Name, outputSortPriFields[ix].Value.SortOrder);
                         first = false;
                     }
                     sb.AppendLine ("ORDER BY " + obc);
@@ -1653,11 +1654,11 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                             }
 
                             if (!string.IsNullOrEmpty (c.Parameter0Name)) {
-                                PInit.Parameters[c.Parameter0Name] = new ImpQueryInitValue.Parameter (
+                                PInit.Parameters[c.Parameter0Name] = new QueryParameterMap.Entry (
                                     Prefix + "cp_" + pix + "_" + six + "_" + cix + "_0", atype);
                             }
                             if (!string.IsNullOrEmpty (c.Parameter1Name)) {
-                                PInit.Parameters[c.Parameter1Name] = new ImpQueryInitValue.Parameter (
+                                PInit.Parameters[c.Parameter1Name] = new QueryParameterMap.Entry (
                                     Prefix + "cp_" + pix + "_" + six + "_" + cix + "_1", atype);
                             }
                         }
@@ -1667,7 +1668,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
 
             // Provided SQL value constraint parameters.
             for (int i = 0; i < Spec.SqlParameters.Count; i++) {
-                PInit.Parameters[Spec.SqlParameters[i].Name] = new ImpQueryInitValue.Parameter (
+                PInit.Parameters[Spec.SqlParameters[i].Name] = new QueryParameterMap.Entry (
                     Prefix + "sp_" + i, Spec.SqlParameters[i].ValueType);
             }
 
@@ -1719,7 +1720,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
             // Only the outermost SQL Server query gets the preamble for set parameters. Subqueries
             // share ProvidedSymbolParameters, so the outer query declares theirs as well.
             if (!IsSubquery && IsMsSql) {
-                assqlq = Util.MsSqlPreamble (ProvidedSymbolParameters) + assqlq;
+                assqlq = QueryImplUtils.BuildArrayParamPrologSql (ProvidedSymbolParameters) + assqlq;
             }
             // Prefix substitution must run after the preamble is added and before the Oracle block
             // wraps the text.
@@ -1735,7 +1736,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
             // On Oracle, set parameters need a surrounding block that fills l_table_* collections.
             // This applies only at the top level.
             if (!IsSubquery && IsOracle && ProvidedSymbolParameters.Count > 0) {
-                assqlq = Util.OracleSetParameterBlock (assqlq, ProvidedSymbolParameters);
+                assqlq = QueryImplUtils.BuildOracleArrayParamBlock (assqlq, ProvidedSymbolParameters);
             }
 
             // Carriage returns from AppendLine are removed, so the same text comes out on every
@@ -1752,7 +1753,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
         /// </summary>
         private void PAddProdSym (string sym, string sqlExpression) {
             if (ProvidedQuerySymbols.ContainsKey (sym)) {
-                ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Duplicate symbol [" + sym + "].");
+                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Duplicate symbol [" + sym + "].");
             }
             ProvidedQuerySymbols[sym] = sqlExpression.Replace ("~", Prefix);
         }
@@ -1764,7 +1765,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
         private void PValidateSpec () {
             // At least one field is needed.
             if (Spec.Fields.Count == 0) {
-                ErrorHandling.Throw (null, Spec.Name, "JoinQuery: At least one field is required.");
+                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: At least one field is required.");
             }
 
             // Some checks on paging and sorting.
@@ -1785,7 +1786,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                 // OFFSET/FETCH needs a deterministic order, so a paged query must sort either by
                 // position or by a field.
                 if (!hasSorting) {
-                    ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Cannot use paging without any sorting info.");
+                    ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Cannot use paging without any sorting info.");
                 }
             }
 
@@ -1794,7 +1795,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                 foreach (JoinPath p in Spec.Paths) {
                     foreach (JoinStep s in p.Steps) {
                         if (s.SortByPosition) {
-                            ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Cannot use DISTINCT together with SortByPosition.");
+                            ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Cannot use DISTINCT together with SortByPosition.");
                         }
                     }
                 }
@@ -1804,7 +1805,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
             if (Spec.IsPaged || Spec.IsCount) {
                 foreach (JoinField f in Spec.Fields) {
                     if (f.Aggregation != Aggregation.Undefined || f.GroupPriority >= 0) {
-                        ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Field [" + f.Name + "]: Cannot use paging or IsCount together with grouping and aggregation.");
+                        ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Field [" + f.Name + "]: Cannot use paging or IsCount together with grouping and aggregation.");
                     }
                 }
             }
@@ -1813,28 +1814,28 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
             if (Spec.AuthorizationTarget != AuthorizedItemType.Folder &&
                     Spec.AuthorizationTarget != AuthorizedItemType.Object &&
                     Spec.AuthorizationTarget != AuthorizedItemType.Policy) {
-                ErrorHandling.Throw (null, Spec.Name, "Authorization target " + Spec.AuthorizationTarget + " is not allowed. Only Folder, Object and Policy target is alowed.");
+                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "Authorization target " + Spec.AuthorizationTarget + " is not allowed. Only Folder, Object and Policy target is alowed.");
             }
 
             // Check for valid paths and steps.
             foreach (JoinField f in Spec.Fields) {
                 // Only upper bounds are checked; negative indexes are not caught here.
                 if (f.PathRefIndex > Spec.Paths.Count - 1) {
-                    ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Field [" + f.Name + "] references invalid path index [" + f.PathRefIndex + "].");
+                    ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Field [" + f.Name + "] references invalid path index [" + f.PathRefIndex + "].");
                 }
                 if (f.StepRefIndex > Spec.Paths[f.PathRefIndex].Steps.Count - 1) {
-                    ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Field [" + f.Name + "] references invalid step index [" + f.StepRefIndex + "].");
+                    ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Field [" + f.Name + "] references invalid step index [" + f.StepRefIndex + "].");
                 }
             }
 
             // Check for name uniqueness.
-            Set<string> names = new Set<string> ();
+            UniqueSet<string> names = new UniqueSet<string> ();
             foreach (JoinField f in Spec.Fields) {
                 if (string.IsNullOrEmpty (f.Name)) {
-                    ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Field without name is not allowed.");
+                    ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Field without name is not allowed.");
                 }
                 if (names.Contains (f.Name)) {
-                    ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Field name [" + f.Name + "] is a duplicate symbol.");
+                    ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Field name [" + f.Name + "] is a duplicate symbol.");
                 }
                 names.Add (f.Name);
             }
@@ -1845,11 +1846,11 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                         // has no purpose.
                         if (string.IsNullOrEmpty (c.Name)) {
                             if (c.ConstraintType == JoinConstraintType.Symbol) {
-                                ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Constraint with ConstrainType = Symbol and without name is not allowed.");
+                                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Constraint with ConstrainType = Symbol and without name is not allowed.");
                             }
                         } else {
                             if (names.Contains (c.Name)) {
-                                ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Constraint name [" + c.Name + "] is a duplicate symbol.");
+                                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Constraint name [" + c.Name + "] is a duplicate symbol.");
                             }
                             names.Add (c.Name);
                         }
@@ -1858,17 +1859,17 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
             }
             foreach (JoinSqlParameter p in Spec.SqlParameters) {
                 if (string.IsNullOrEmpty (p.Name)) {
-                    ErrorHandling.Throw (null, Spec.Name, "JoinQuery: SqlParameter without name is not allowed.");
+                    ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: SqlParameter without name is not allowed.");
                 } else {
                     if (names.Contains (p.Name)) {
-                        ErrorHandling.Throw (null, Spec.Name, "JoinQuery: SqlParameter name [" + p.Name + "] is a duplicate symbol.");
+                        ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: SqlParameter name [" + p.Name + "] is a duplicate symbol.");
                     }
                     names.Add (p.Name);
                 }
             }
 
             // Check for parameter uniqueness.
-            Set<string> parns = new Set<string> ();
+            UniqueSet<string> parns = new UniqueSet<string> ();
             foreach (JoinPath p in Spec.Paths) {
                 foreach (JoinStep s in p.Steps) {
                     foreach (JoinConstraint c in s.Constraints) {
@@ -1879,19 +1880,19 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                 c.ConstraintType != JoinConstraintType.IsSubqueryResult &&
                                 c.ConstraintType != JoinConstraintType.IsSubqueryResultNeg) {
                             if (string.IsNullOrEmpty (c.Parameter0Name)) {
-                                ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Constraint without Parameter0Name property is not allowed.");
+                                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Constraint without Parameter0Name property is not allowed.");
                             }
                             if (parns.Contains (c.Parameter0Name)) {
-                                ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Parameter0Name name [" + c.Parameter0Name + "] is a duplicate parameter.");
+                                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Parameter0Name name [" + c.Parameter0Name + "] is a duplicate parameter.");
                             }
                             parns.Add (c.Parameter0Name);
                         }
                         if (c.ConstraintType == JoinConstraintType.Range) {
                             if (string.IsNullOrEmpty (c.Parameter1Name)) {
-                                ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Constraint without Parameter1Name property is not allowed.");
+                                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Constraint without Parameter1Name property is not allowed.");
                             }
                             if (parns.Contains (c.Parameter1Name)) {
-                                ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Parameter1Name name [" + c.Parameter1Name + "] is a duplicate parameter.");
+                                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Parameter1Name name [" + c.Parameter1Name + "] is a duplicate parameter.");
                             }
                             parns.Add (c.Parameter1Name);
                         }
@@ -1901,7 +1902,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
             // SQL parameters share the binding namespace with constraint parameters.
             foreach (JoinSqlParameter p in Spec.SqlParameters) {
                 if (parns.Contains (p.Name)) {
-                    ErrorHandling.Throw (null, Spec.Name, "JoinQuery: SqlParameter name [" + p.Name + "] is a duplicate parameter.");
+                    ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: SqlParameter name [" + p.Name + "] is a duplicate parameter.");
                 }
                 parns.Add (p.Name);
             }
@@ -1909,24 +1910,24 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
             // Check for attribute storage type.
             foreach (JoinField f in Spec.Fields) {
                 if (f.FieldType == JoinFieldType.Attribute && f.ItemType == JoinItemType.Object &&
-                        Database.GetObjTypeByName (f.AttrDefDeclTypeName).GetAttrDefByName (f.AttrDefName).StorageType != AttrStorageType.SingleValue) {
-                    ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Field [" + f.Name + "] refers to a bulk or table attribute.");
+                        Database.GetObjTypeByName (f.AttrDefDeclTypeName).GetAttrDefByName (f.AttrDefName).StorageType != AttrStorageType.Standard) {
+                    ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Field [" + f.Name + "] refers to a bulk or table attribute.");
                 }
                 if (f.FieldType == JoinFieldType.Attribute && f.ItemType == JoinItemType.Relationship &&
-                        Database.GetRelTypeByName (f.AttrDefDeclTypeName).GetAttrDefByName (f.AttrDefName).StorageType != AttrStorageType.SingleValue) {
-                    ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Field [" + f.Name + "] refers to a bulk or table attribute.");
+                        Database.GetRelTypeByName (f.AttrDefDeclTypeName).GetAttrDefByName (f.AttrDefName).StorageType != AttrStorageType.Standard) {
+                    ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Field [" + f.Name + "] refers to a bulk or table attribute.");
                 }
             }
             foreach (JoinPath p in Spec.Paths) {
                 foreach (JoinStep s in p.Steps) {
                     foreach (JoinConstraint c in s.Constraints) {
                         if (c.FieldType == JoinFieldType.Attribute && c.ItemType == JoinItemType.Object &&
-                                Database.GetObjTypeByName (c.AttrDefDeclTypeName).GetAttrDefByName (c.AttrDefName).StorageType != AttrStorageType.SingleValue) {
-                            ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Constraint refers to a bulk or table attribute.");
+                                Database.GetObjTypeByName (c.AttrDefDeclTypeName).GetAttrDefByName (c.AttrDefName).StorageType != AttrStorageType.Standard) {
+                            ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Constraint refers to a bulk or table attribute.");
                         }
                         if (c.FieldType == JoinFieldType.Attribute && c.ItemType == JoinItemType.Relationship &&
-                                Database.GetRelTypeByName (c.AttrDefDeclTypeName).GetAttrDefByName (c.AttrDefName).StorageType != AttrStorageType.SingleValue) {
-                            ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Constraint refers to a bulk or table attribute.");
+                                Database.GetRelTypeByName (c.AttrDefDeclTypeName).GetAttrDefByName (c.AttrDefName).StorageType != AttrStorageType.Standard) {
+                            ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Constraint refers to a bulk or table attribute.");
                         }
                     }
                 }
@@ -1938,17 +1939,17 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                     foreach (JoinConstraint c in s.Constraints) {
                         if (c.ConstraintType == JoinConstraintType.IsSubqueryResult || c.ConstraintType == JoinConstraintType.IsSubqueryResultNeg) {
                             if (c.Subquery == null) {
-                                ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Constraint of type [" + c.ConstraintType + "] requires subquery specification.");
+                                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Constraint of type [" + c.ConstraintType + "] requires subquery specification.");
                             }
-                            if (string.IsNullOrEmpty (Util.SubqueryName (c.Subquery))) {
-                                ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Subquery must have non-empty name.");
+                            if (string.IsNullOrEmpty (QueryImplUtils.GetName (c.Subquery))) {
+                                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Subquery must have non-empty name.");
                             }
-                            int fieldCount = Util.SubqueryFieldCount (c.Subquery);
+                            int fieldCount = QueryImplUtils.GetNumberOfFields (c.Subquery);
                             // Without MatchFirstSubqueryField the subquery must yield exactly one
                             // field. With it, extra fields are cut off by wrapping, as at line
                             // 2406.
                             if (fieldCount < 1 || !c.MatchFirstSubqueryField && fieldCount > 1) {
-                                ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Subquery [Name=" + Util.SubqueryName (c.Subquery) + "] must produce " +
+                                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Subquery [Name=" + QueryImplUtils.GetName (c.Subquery) + "] must produce " +
                                     (c.MatchFirstSubqueryField ? "at least" : "exactly") + " one field.");
                             }
                         }
@@ -1958,7 +1959,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
             // The subquery SQL is embedded inside IN (...), where OFFSET/FETCH paging is not
             // allowed.
             if (IsSubquery && Spec.IsPaged) {
-                ErrorHandling.Throw (null, Spec.Name, "JoinQuery: Paging is not allowed in subquery [" + Spec.Name + "].");
+                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Paging is not allowed in subquery [" + Spec.Name + "].");
             }
 
             // Check for TypeOf validity.
@@ -1969,7 +1970,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                             // TypeOf uses the type cache, so it only makes sense for an object's
                             // type id.
                             if (c.FieldType != JoinFieldType.TypeId || c.ItemType != JoinItemType.Object) {
-                                ErrorHandling.Throw (null, Spec.Name, "JoinQuery: JoinConstraintType.TypeOf is only valid for JoinItemType.Object and JoinFieldType.TypeId.");
+                                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: JoinConstraintType.TypeOf is only valid for JoinItemType.Object and JoinFieldType.TypeId.");
                             }
                         }
                     }
@@ -1981,7 +1982,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                 foreach (JoinStep s in p.Steps) {
                     foreach (JoinConstraint c in s.Constraints) {
                         if (c.FieldType == JoinFieldType.Object) {
-                            ErrorHandling.Throw (null, Spec.Name, "JoinQuery: JoinFieldType.Object is not valid for constraints.");
+                            ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: JoinFieldType.Object is not valid for constraints.");
                         }
                     }
                 }
@@ -1990,7 +1991,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
             // Check for valid field types.
             foreach (JoinField f in Spec.Fields) {
                 if (f.ItemType == JoinItemType.Relationship && f.FieldType == JoinFieldType.Object) {
-                    ErrorHandling.Throw (null, Spec.Name, "JoinQuery: JoinFieldType.Object is not valid for fields with FieldType = JoinItemType.Relationship.");
+                    ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: JoinFieldType.Object is not valid for fields with FieldType = JoinItemType.Relationship.");
                 }
             }
         }
@@ -2513,7 +2514,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                 sql = field + " = " + pm + pn0 + " ";
             } else if (atype == AttrValueType.String && ctype == JoinConstraintType.NotEqual) {
                 sql = field + " != " + pm + pn0 + " ";
-            } else if (atype == AttrValueType.String && ctype == JoinConstraintType.Like) {
+            } else if (atype == AttrValueType.String && ctype == JoinConstraintType.ValueIsLike) {
                 // '|' is the LIKE escape character, so callers must escape % and _ with it.
                 sql = field + " LIKE " + pm + pn0 + " ESCAPE " + nationalPrefix + "'|' ";
             } else if (atype == AttrValueType.Integer && ctype == JoinConstraintType.Equal) {
@@ -2559,48 +2560,48 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                     } else if (IsMsSql) {
                         sql = field + " IN (SELECT c_value FROM " + pm + "t_set_" + pn0 + ")";
                     } else {
-                        ErrorHandling.Throw (null, Spec.Name, "Database implementation not supported by FindQuery.");
+                        ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "Database implementation not supported by FindQuery.");
                     }
                 } else {
-                    ErrorHandling.Throw (null, Spec.Name, "BuildConstraintSql: JoinConstraintType.InSet is only valid for AttrValueTypes String, Enum and Integer.");
+                    ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "BuildConstraintSql: JoinConstraintType.InSet is only valid for AttrValueTypes String, Enum and Integer.");
                 }
-                ProvidedSymbolParameters.Add (new ImpDbParameter (Prefix, pn0, Util.SetParameterType (c, atype), atype, Util.SetParameterFlag (c)));
-            } else if (Util.IsSubqueryConstraint (c)) {
+                ProvidedSymbolParameters.Add (new StoredProcParam (Prefix, pn0, QueryImplUtils.GetParameterType (c, atype), atype, false));
+            } else if (QueryImplUtils.IsSetConstraint (c)) {
                 // Subqueries share the symbol map and set parameter list with this query. Their
                 // prefix is this Prefix plus a counter, which keeps aliases unique at every level
                 // of nesting.
-                QEBase sq = null;
+                IQueryImpl sq = null;
                 string qprefix = Prefix + SubqueryCount + "_";
                 SubqueryCount++;
                 if (c.Subquery is ExpandQuerySpecification) {
-                    sq = new QEExpand (Database, (ExpandQuerySpec) c.Subquery, true, qprefix, ProvidedQuerySymbols, ProvidedSymbolParameters);
+                    sq = new QEJoin (Database, ((ExpandQuerySpecification) c.Subquery).GetJoinQuerySpecification (), true, qprefix, ProvidedQuerySymbols, ProvidedSymbolParameters);
                 } else if (c.Subquery is FindQuerySpecification) {
-                    sq = new QEFind (Database, (FindQuerySpec) c.Subquery, true, qprefix, ProvidedQuerySymbols, ProvidedSymbolParameters);
+                    sq = new FindQueryImpl (Database, (FindQuerySpecification) c.Subquery, true, qprefix, ProvidedQuerySymbols, ProvidedSymbolParameters);
                 } else if (c.Subquery is JoinQuerySpecification) {
-                    sq = new QEJoin (Database, (JoinQuerySpec) c.Subquery, true, qprefix, ProvidedQuerySymbols, ProvidedSymbolParameters);
+                    sq = new QEJoin (Database, (JoinQuerySpecification) c.Subquery, true, qprefix, ProvidedQuerySymbols, ProvidedSymbolParameters);
                 } else {
-                    ErrorHandling.Throw (null, Spec.Name, "Invalid subquery class.");
+                    ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "Invalid subquery class.");
                 }
-                if (string.IsNullOrEmpty (Util.SubqueryName (c.Subquery))) {
-                    ErrorHandling.Throw (null, Spec.Name, "Subquery without names are not allowed.");
+                if (string.IsNullOrEmpty (QueryImplUtils.GetName (c.Subquery))) {
+                    ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "Subquery without names are not allowed.");
                 }
-                string subsql = sq.CreateSql ();
+                string subsql = sq.GenerateSql ();
                 // IN (...) needs exactly one column, so only fd_0 of the subquery is selected.
-                if (Util.SubqueryFieldCount (c.Subquery) > 1) {
+                if (QueryImplUtils.GetNumberOfFields (c.Subquery) > 1) {
                     // Match the first field of the subquery only.
                     subsql = "SELECT " + qprefix + "sq." + qprefix + "fd_0 FROM ( " + subsql + " ) " + qprefix + "sq";
                 }
                 sql = field + (ctype == JoinConstraintType.IsSubqueryResultNeg ? " NOT" : "") + " IN (\n" + subsql + ") ";
                 // Subquery bindings are merged into this query. A parameter name repeated anywhere
                 // in the tree throws.
-                foreach (string pname in sq.Params.Parameters.Keys) {
+                foreach (string pname in sq.ParameterMap.Parameters.Keys) {
                     if (PInit.Parameters.ContainsKey (pname)) {
-                        ErrorHandling.Throw (null, Spec.Name, string.Format ("Constraint parameter names must be unique. Duplicate name [{0}] is not allowed.", pname));
+                        ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, string.Format ("Constraint parameter names must be unique. Duplicate name [{0}] is not allowed.", pname));
                     }
-                    PInit.Parameters[pname] = sq.Params.Parameters[pname];
+                    PInit.Parameters[pname] = sq.ParameterMap.Parameters[pname];
                 }
             } else {
-                ErrorHandling.Throw (null, Spec.Name, "BuildConstraintSql: no match for [" + atype + "] and [" + ctype + "].");
+                ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "BuildConstraintSql: no match for [" + atype + "] and [" + ctype + "].");
             }
             return sql;
         }

@@ -97,7 +97,7 @@ internal static class QueryImplUtils
     }
 
     ///<summary>Builds the database specific SQL code to declare temporary variables for array parameters.</summary>
-    internal static string BuildArrayParamPrologSql(List<bbxerh> arrayParams)
+    internal static string BuildArrayParamPrologSql(List<StoredProcParam> arrayParams)
     {
         // Emits one DECLARE and INSERT pair per array parameter, in list order, so each @t_set_
         // table variable exists before the query text that follows uses it.
@@ -107,23 +107,23 @@ internal static class QueryImplUtils
             string tableType = "";
             // The table type is chosen from the parameter type and case sensitivity; Int ignores
             // the case flag.
-            if ((param.omncho == ParameterType.Int))
+            if ((param.ParameterType == ParameterType.Int))
             {
                 tableType = "ttp_int";
             }
-            else if ((param.omncho == ParameterType.String) && param.omnchq)
+            else if ((param.ParameterType == ParameterType.String) && param.IsCaseSensitive)
             {
                 tableType = "ttp_varchar_cs";
             }
-            else if ((param.omncho == ParameterType.String) && !param.omnchq)
+            else if ((param.ParameterType == ParameterType.String) && !param.IsCaseSensitive)
             {
                 tableType = "ttp_varchar";
             }
-            else if ((param.omncho == ParameterType.NString) && param.omnchq)
+            else if ((param.ParameterType == ParameterType.NString) && param.IsCaseSensitive)
             {
                 tableType = "ttp_nvarchar_cs";
             }
-            else if ((param.omncho == ParameterType.NString) && !param.omnchq)
+            else if ((param.ParameterType == ParameterType.NString) && !param.IsCaseSensitive)
             {
                 tableType = "ttp_nvarchar";
             }
@@ -135,17 +135,17 @@ internal static class QueryImplUtils
             }
             // The table variable name is "@t_set_" plus the parameter name, and rows are copied
             // from the column c_value of the table-valued parameter of the same name.
-            string sql = "DECLARE @t_set_" + param.omnchn + " " + tableType + "\n" + "INSERT INTO @t_set_" + param.omnchn + " (c_value) SELECT (c_value) FROM @" + param.omnchn + "\n\n";
+            string sql = "DECLARE @t_set_" + param.Name + " " + tableType + "\n" + "INSERT INTO @t_set_" + param.Name + " (c_value) SELECT (c_value) FROM @" + param.Name + "\n\n";
             // The "~" placeholder is replaced after the statement is built, so it is substituted
             // in every occurrence of the name, including the source parameter.
-            sql = sql.Replace("~", param.omnchm);
+            sql = sql.Replace("~", param.Prefix);
             sb.Append(sql);
         }
         return sb.ToString();
     }
 
     ///<summary>Builds the database specific prolog code to copy array parameters in a local variable.</summary>
-    internal static string BuildOracleArrayParamBlock(string sql, List<bbxerh> arrayParams)
+    internal static string BuildOracleArrayParamBlock(string sql, List<StoredProcParam> arrayParams)
     {
         // Wraps the query in an anonymous PL/SQL block. Bound associative arrays are copied into
         // nested-table variables, and the result is returned through the :io_cursor ref cursor.
@@ -157,18 +157,18 @@ internal static class QueryImplUtils
         {
             // Substitution happens before the name is used, so the bind name, the l_array_ name
             // and the l_table_ name stay identical across both loops.
-            string name = param.omnchn.Replace("~", param.omnchm);
+            string name = param.Name.Replace("~", param.Prefix);
             // Parameter types other than Int, String and NString get no declaration here, but the
             // second loop still references their variables.
-            if (param.omncho == ParameterType.Int)
+            if (param.ParameterType == ParameterType.Int)
             {
                 sb.Append("    l_array_" + name + " aat_int := :" + name + ";\n    l_table_" + name + " ttp_int := ttp_int();\n");
             }
-            else if ((param.omncho == ParameterType.String))
+            else if ((param.ParameterType == ParameterType.String))
             {
                 sb.Append("    l_array_" + name + " aat_varchar := :" + name + ";\n    l_table_" + name + " ttp_varchar := ttp_varchar();\n");
             }
-            else if ((param.omncho == ParameterType.NString))
+            else if ((param.ParameterType == ParameterType.NString))
             {
                 sb.Append("    l_array_" + name + " aat_nvarchar := :" + name + ";\n    l_table_" + name + " ttp_nvarchar := ttp_nvarchar();\n");
             }
@@ -179,7 +179,7 @@ internal static class QueryImplUtils
         // be interleaved in PL/SQL.
         foreach (var param in arrayParams)
         {
-            string name = param.omnchn.Replace("~", param.omnchm);
+            string name = param.Name.Replace("~", param.Prefix);
             // Copying is skipped when the array is empty or its first element is NULL, so that
             // case leaves an empty nested table. The element at index 1 is read, so this assumes
             // the array is bound starting at index 1.
@@ -196,13 +196,13 @@ internal static class QueryImplUtils
     }
 
     ///<summary>Lookups the index structure with the same qualifications in the list of available index structures.</summary>
-    internal static bbxesi FindIndex(List<bbxesi> indexes, string[] qualificationNames)
+    internal static QualificationJoin FindIndex(List<QualificationJoin> indexes, string[] qualificationNames)
     {
         // Matching is ordinal and order-sensitive: ["a","b"] does not match ["b","a"]. The first
         // match is returned, and null means none.
         foreach (var index in indexes)
         {
-            if (((ReadOnlySpan<string>)index.ulkaix).SequenceEqual((ReadOnlySpan<string>)qualificationNames))
+            if (index.Qualifications.SequenceEqual(qualificationNames))
             {
                 return index;
             }
@@ -212,15 +212,15 @@ internal static class QueryImplUtils
     }
 
     ///<summary>Returns the index-structure metadata for the index-join field.</summary>
-    internal static bbxesi GetIndexInfo(IDatabaseRepository dbRepository, FindFieldType fieldType, string[] qualificationNames, bool isCaseSensitive = false)
+    internal static QualificationJoin GetIndexInfo(IDatabaseRepository dbRepository, FindFieldType fieldType, string[] qualificationNames, bool isCaseSensitive = false)
     {
         // A new descriptor is built each time and is not looked up in any existing list.
-        var index = new bbxesi();
-        index.ulkaix = qualificationNames;
-        index.ulkaiy = isCaseSensitive;
-        index.ulkaiz = (fieldType == FindFieldType.IndexJoinOwner);
-        index.ulkaja = BuildQualificationComparison(dbRepository, qualificationNames);
-        index.ulkajb = qwqhkh.ktywii(qualificationNames);
+        var index = new QualificationJoin();
+        index.Qualifications = qualificationNames;
+        index.QlassJoinedInner = isCaseSensitive;
+        index.WithMemberCache = (fieldType == FindFieldType.EffectiveObjectQualifiedPartyId);
+        index.QualificationSql = BuildQualificationComparison(dbRepository, qualificationNames);
+        index.Key = qwqhkh.ktywii(qualificationNames);
 
         return index;
     }
@@ -503,96 +503,96 @@ internal static class QueryImplUtils
 
         switch (constraint.FieldType)
         {
-            case FindFieldType.FObjectContainer:
+            case FindFieldType.FolderId:
                 parameterType = ParameterType.Int;
                 break;
-            case FindFieldType.FName:
+            case FindFieldType.Name:
                 parameterType = ParameterType.NString;
                 break;
-            case FindFieldType.FTypeName:
+            case FindFieldType.TypeName:
                 parameterType = ParameterType.NString;
                 break;
-            case FindFieldType.FId:
+            case FindFieldType.Id:
                 parameterType = ParameterType.Int;
                 break;
-            case FindFieldType.FLastChange:
+            case FindFieldType.LockedBy:
                 parameterType = ParameterType.String;
                 break;
-            case FindFieldType.FCreateDate:
+            case FindFieldType.TypeDisplayName:
                 parameterType = ParameterType.NString;
                 break;
-            case FindFieldType.FClassification:
+            case FindFieldType.FolderName:
                 parameterType = ParameterType.String;
                 break;
-            case FindFieldType.FClassificationBlob:
+            case FindFieldType.CreatedOn:
                 parameterType = ParameterType.DBBlob;
                 break;
-            case FindFieldType.JCreator:
+            case FindFieldType.FileName:
                 parameterType = ParameterType.String;
                 break;
-            case FindFieldType.JCreatorBlob:
+            case FindFieldType.ModifiedOn:
                 parameterType = ParameterType.DBBlob;
                 break;
-            case FindFieldType.JOwner:
+            case FindFieldType.FileUuid:
                 parameterType = ParameterType.String;
                 break;
-            case FindFieldType.JOwnerBlob:
+            case FindFieldType.LockedOn:
                 parameterType = ParameterType.DBBlob;
                 break;
-            case FindFieldType.JOwnerId:
+            case FindFieldType.FolderParentId:
                 parameterType = ParameterType.Int;
                 break;
-            case FindFieldType.JCreatorName:
+            case FindFieldType.CreatedBy:
                 parameterType = ParameterType.NString;
                 break;
-            case FindFieldType.JCreatorId:
+            case FindFieldType.FileContentId:
                 parameterType = ParameterType.Int;
                 break;
-            case FindFieldType.JState:
+            case FindFieldType.FileVaultId:
                 parameterType = ParameterType.Int;
                 break;
-            case FindFieldType.JAclInstance:
+            case FindFieldType.TypeId:
                 parameterType = ParameterType.Int;
                 break;
             // Revision and version are 64-bit values, while the other id-like fields are Int.
-            case FindFieldType.JRevision:
+            case FindFieldType.FileVersion:
                 parameterType = ParameterType.Long;
                 break;
-            case FindFieldType.JOwnerName:
+            case FindFieldType.ModifiedBy:
                 parameterType = ParameterType.NString;
                 break;
-            case FindFieldType.JAclId:
+            case FindFieldType.PositionFrom:
                 parameterType = ParameterType.Int;
                 break;
-            case FindFieldType.JCreationRuleId:
+            case FindFieldType.PositionTo:
                 parameterType = ParameterType.Int;
                 break;
-            case FindFieldType.JCreationRule:
+            case FindFieldType.FileHash:
                 parameterType = ParameterType.String;
                 break;
-            case FindFieldType.JVersion:
+            case FindFieldType.FileSize:
                 parameterType = ParameterType.Long;
                 break;
-            case FindFieldType.JAclName:
+            case FindFieldType.AliasId:
                 parameterType = ParameterType.String;
                 break;
-            case FindFieldType.JDescription:
+            case FindFieldType.Description:
                 parameterType = ParameterType.NString;
                 break;
-            case FindFieldType.IndexJoinObject:
+            case FindFieldType.ObjectQualifiedPartyId:
                 parameterType = ParameterType.Int;
                 break;
-            case FindFieldType.IndexJoinOwner:
+            case FindFieldType.EffectiveObjectQualifiedPartyId:
                 parameterType = ParameterType.Int;
                 break;
-            case FindFieldType.Attribute:
+            case FindFieldType.AttrValue:
 
                 // The attribute's model value type decides the type only for the Attribute field;
                 // it is ignored otherwise.
                 switch (valueType)
                 {
                     case AttrValueType.String:
-                    case AttrValueType.HtmlString:
+                    case AttrValueType.Enum:
                         parameterType = ParameterType.NString;
                         break;
                     case AttrValueType.Integer:
@@ -602,7 +602,7 @@ internal static class QueryImplUtils
                     case AttrValueType.Real:
                         parameterType = ParameterType.Real;
                         break;
-                    case AttrValueType.Blob:
+                    case AttrValueType.DateTime:
                         parameterType = ParameterType.DBBlob;
                         break;
                     default:
@@ -628,79 +628,79 @@ internal static class QueryImplUtils
 
         switch (constraint.FieldType)
         {
-            case JoinFieldType.FObjectContainer:
+            case JoinFieldType.FolderId:
                 parameterType = ParameterType.Int;
                 break;
-            case JoinFieldType.FName:
+            case JoinFieldType.Name:
                 parameterType = ParameterType.NString;
                 break;
-            case JoinFieldType.FTypeName:
+            case JoinFieldType.ObjTypeName:
                 parameterType = ParameterType.NString;
                 break;
-            case JoinFieldType.FId:
+            case JoinFieldType.Id:
                 parameterType = ParameterType.Int;
                 break;
-            case JoinFieldType.FLastChange:
+            case JoinFieldType.LockedByLogin:
                 parameterType = ParameterType.String;
                 break;
-            case JoinFieldType.FCreateDate:
+            case JoinFieldType.ObjTypeDisplayName:
                 parameterType = ParameterType.NString;
                 break;
-            case JoinFieldType.FClassification:
+            case JoinFieldType.FolderName:
                 parameterType = ParameterType.String;
                 break;
-            case JoinFieldType.FClassificationBlob:
+            case JoinFieldType.CreatedOn:
                 parameterType = ParameterType.DBBlob;
                 break;
-            case JoinFieldType.JCreator:
+            case JoinFieldType.ContentFilename:
                 parameterType = ParameterType.String;
                 break;
-            case JoinFieldType.JCreatorBlob:
+            case JoinFieldType.ModifiedOn:
                 parameterType = ParameterType.DBBlob;
                 break;
-            case JoinFieldType.JOwner:
+            case JoinFieldType.ContentUuid:
                 parameterType = ParameterType.String;
                 break;
-            case JoinFieldType.JOwnerBlob:
+            case JoinFieldType.LockedOn:
                 parameterType = ParameterType.DBBlob;
                 break;
-            case JoinFieldType.JOwnerId:
+            case JoinFieldType.FolderParentId:
                 parameterType = ParameterType.Int;
                 break;
-            case JoinFieldType.JCreatorName:
+            case JoinFieldType.CreatedByLogin:
                 parameterType = ParameterType.NString;
                 break;
-            case JoinFieldType.JCreatorId:
+            case JoinFieldType.ContentId:
                 parameterType = ParameterType.Int;
                 break;
-            case JoinFieldType.JState:
+            case JoinFieldType.ContentVaultId:
                 parameterType = ParameterType.Int;
                 break;
-            case JoinFieldType.JAclInstance:
+            case JoinFieldType.TypeId:
                 parameterType = ParameterType.Int;
                 break;
-            case JoinFieldType.JRevision:
+            case JoinFieldType.ContentVersion:
                 parameterType = ParameterType.Long;
                 break;
-            case JoinFieldType.JOwnerName:
+            case JoinFieldType.ModifiedByLogin:
                 parameterType = ParameterType.NString;
                 break;
-            case JoinFieldType.JAclId:
+            case JoinFieldType.Position:
                 parameterType = ParameterType.Int;
                 break;
-            case JoinFieldType.JCreationRuleId:
+            case JoinFieldType.PositionAlt:
                 parameterType = ParameterType.Int;
                 break;
-            case JoinFieldType.JCreationRule:
+            case JoinFieldType.ContentChecksum:
                 parameterType = ParameterType.String;
                 break;
-            case JoinFieldType.JVersion:
+            case JoinFieldType.ContentSize:
                 parameterType = ParameterType.Long;
                 break;
-            case JoinFieldType.JAclName:
+            case JoinFieldType.Alias:
                 parameterType = ParameterType.String;
                 break;
-            case JoinFieldType.JDescription:
+            case JoinFieldType.Description:
                 parameterType = ParameterType.NString;
                 break;
             case JoinFieldType.Attribute:
@@ -708,7 +708,7 @@ internal static class QueryImplUtils
                 switch (valueType)
                 {
                     case AttrValueType.String:
-                    case AttrValueType.HtmlString:
+                    case AttrValueType.Enum:
                         parameterType = ParameterType.NString;
                         break;
                     case AttrValueType.Integer:
@@ -718,7 +718,7 @@ internal static class QueryImplUtils
                     case AttrValueType.Real:
                         parameterType = ParameterType.Real;
                         break;
-                    case AttrValueType.Blob:
+                    case AttrValueType.DateTime:
                         parameterType = ParameterType.DBBlob;
                         break;
                     default:

@@ -1,17 +1,11 @@
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.Authorization;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Exceptions;
-using RaltaDor.IceNet.Core.Framework;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Sdk;
-using RaltaDor.IceNet.CoreImpl.Authorization;
-using RaltaDor.IceNet.CoreImpl.Database;
-using RaltaDor.IceNet.CoreImpl.Exceptions;
-using RaltaDor.IceNet.CoreImpl.Framework;
+using RaltaDor.IceNet.CoreImpl.Base.Database.Query.Sql;
 using RaltaDor.IceNet.CoreImpl.Model;
-using RaltaDor.IceNet.CoreImpl.Querying;
+using RaltaDor.IceNet.CoreImpl.Model.Database;
+using RaltaDor.IceNet.CoreImpl.Sdk.Database.Query;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,12 +17,12 @@ public class QuerySpecification : FindQuerySpecification, ICopyableQuerySpecific
     public QuerySpecification(){}
 
     /// <summary>
-    /// Compiles either a count or a result list, each as a primary SQL statement plus a join-free
-    /// variant.
+    /// Compiles either a count or a result list, each as a primary SQL statement plus a variant
+    /// without authorization and qualification checks (run when SkipAuthCheck is set).
     /// </summary>
     public override ICompiledQuery Compile(IDatabaseRepository pRepository)
     {
-        // Every compiler here gets the same alias prefix, so the primary and join-free SQL use the
+        // Every compiler here gets the same alias prefix, so the primary and check-free SQL use the
         // same alias naming.
         string vbvujc = "q_0_";
 
@@ -37,48 +31,48 @@ public class QuerySpecification : FindQuerySpecification, ICopyableQuerySpecific
             // Each branch compiles a fresh copy, so the compiler can never alter this
             // specification and the compiled query owns its own specification.
             QuerySpecification countSpec = (QuerySpecification)this.Copy();
-            QueryCompiler countCompiler = new QueryCompiler(pRepository, countSpec, false, vbvujc, null, null);
-            string countSql = countCompiler.GetSqlStatement();
+            FindQueryImpl countCompiler = new FindQueryImpl(pRepository, countSpec, false, vbvujc, null, null);
+            string countSql = countCompiler.GenerateSql();
 
             QuerySpecification countSpec2 = countSpec;
             string countSql2 = countSql;
-            // The join-free variant is built only when joins exist. Otherwise both slots of the
+            // The check-free variant is built only when checks exist. Otherwise both slots of the
             // compiled query hold the same specification and SQL.
-            if (QuerySpecificationUtils.HasJoins(countSpec))
+            if (QueryImplUtils.HasDatabaseAccess(countSpec))
             {
-                // A second copy is needed because RemoveJoins changes the specification it is
-                // given. Stripping joins from countSpec would corrupt the primary query.
+                // A second copy is needed because RemoveDatabaseAccess changes the specification it
+                // is given. Stripping checks from countSpec would corrupt the primary query.
                 countSpec2 = (QuerySpecification)this.Copy();
-                QuerySpecificationUtils.RemoveJoins(countSpec2);
-                QueryCompiler countCompiler2 = new QueryCompiler(pRepository, countSpec2, false, vbvujc, null, null);
-                countSql2 = countCompiler2.GetSqlStatement();
+                QueryImplUtils.RemoveDatabaseAccess(countSpec2);
+                FindQueryImpl countCompiler2 = new FindQueryImpl(pRepository, countSpec2, false, vbvujc, null, null);
+                countSql2 = countCompiler2.GenerateSql();
             }
 
             // Column addresses come from the first compiler only, so both SQL variants are
             // expected to share the same column layout.
-            return new CompiledQuery(countSpec, countSpec2, countSql, countSql2, countCompiler.AttrAddrs);
+            return new FindCountCompiledQuery(countSpec, countSpec2, countSql, countSql2, countCompiler.ParameterMap);
         }
         else
         {
             QuerySpecification querySpec = (QuerySpecification)this.Copy();
-            QueryCompiler queryCompiler = new QueryCompiler(pRepository, querySpec, false, vbvujc, null, null);
-            string querySql = queryCompiler.GetSqlStatement();
+            FindQueryImpl queryCompiler = new FindQueryImpl(pRepository, querySpec, false, vbvujc, null, null);
+            string querySql = queryCompiler.GenerateSql();
 
             QuerySpecification querySpec2 = querySpec;
             string querySql2 = querySql;
-            if (QuerySpecificationUtils.HasJoins(querySpec))
+            if (QueryImplUtils.HasDatabaseAccess(querySpec))
             {
-                // The same rule as for counts applies here: strip joins from a separate copy so
-                // that querySpec keeps its joins.
+                // The same rule as for counts applies here: strip checks from a separate copy so
+                // that querySpec keeps its checks.
                 querySpec2 = (QuerySpecification)this.Copy();
-                QuerySpecificationUtils.RemoveJoins(querySpec2);
-                QueryCompiler queryCompiler2 = new QueryCompiler(pRepository, querySpec2, false, vbvujc, null, null);
-                querySql2 = queryCompiler2.GetSqlStatement();
+                QueryImplUtils.RemoveDatabaseAccess(querySpec2);
+                FindQueryImpl queryCompiler2 = new FindQueryImpl(pRepository, querySpec2, false, vbvujc, null, null);
+                querySql2 = queryCompiler2.GenerateSql();
             }
 
             // Unlike a count, a result list also carries the column data types that are needed to
             // read its rows.
-            return new CompiledFindQuery(querySpec, querySpec2, querySql, querySql2, queryCompiler.AttrAddrs, queryCompiler.AttrDatatypes);
+            return new FindCompiledQuery(querySpec, querySpec2, querySql, querySql2, queryCompiler.ParameterMap, queryCompiler._fieldValueTypes);
         }
     }
 
@@ -89,13 +83,13 @@ public class QuerySpecification : FindQuerySpecification, ICopyableQuerySpecific
     /// </summary>
     public override IQueryParameters GetParameters()
     {
-        QueryParameters lqueryParameters = new QueryParameters();
+        FindQueryParametersImpl lqueryParameters = new FindQueryParametersImpl();
         foreach (FindConstraint lconstraint in this.Constraints)
         {
-            if (QuerySpecificationUtils.HasSubquery(lconstraint))
+            if (QueryImplUtils.IsSetConstraint(lconstraint))
             {
                 // Subquery verarbeiten
-                string lsubqueryKey = QuerySpecificationUtils.GetSubqueryKey(lconstraint.Subquery);
+                string lsubqueryKey = QueryImplUtils.GetName(lconstraint.Subquery);
                 lqueryParameters.SubqueryParameters.Add(lsubqueryKey, lconstraint.Subquery.GetParameters());
             }
         }

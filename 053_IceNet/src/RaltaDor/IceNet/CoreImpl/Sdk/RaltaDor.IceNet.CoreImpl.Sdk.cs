@@ -11,6 +11,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.Concurrent;
 using System.Reflection;
+using RaltaDor.IceNet.CoreImpl.Base;
+using RaltaDor.IceNet.CoreImpl.Model.Database;
+using RaltaDor.IceNet.CoreImpl.Model.Base;
 
 namespace RaltaDor.IceNet.CoreImpl.Sdk
 {
@@ -162,14 +165,14 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 
             try
             {
-                var factory = qwqhkj.fpjtoo(providerName);
+                var factory = DbHelper.CreateDatabaseFactory(providerName);
                 factory.ConnectionString = this.mConnectionString;
                 factory.LicenseInfo = pLicenseInfo;
                 db = factory.CreateDatabase();
             }
             catch (Exception ex)
             {
-                qwqhkm.gpnvzo(ex, providerName, ex.Message);
+                ExceptionHelper.ThrowDatabaseError4002(ex, providerName, ex.Message);
             }
             return db;
         }
@@ -178,7 +181,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         {
             if (string.IsNullOrEmpty(mUserName))
             {
-                qwqhkm.gpnvzp((Exception)null);
+                ExceptionHelper.ThrowDatabaseError4040((Exception)null);
             }
             ILicenseInfo sLicenseInfo = GetLicenseInfo();
             IDatabase db = CreateDatabase(sLicenseInfo);
@@ -187,18 +190,18 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
                 CheckSchemaVersion(db);
             }
 
-            DateTime dbtime = bbxeqz.vnvsof(db);
+            DateTime dbtime = RuntimeTimestamp.GetTimestampRuntimeLocalCache(db);
             // The repository is database-only exactly when the timestamp read from the database
             // equals the sentinel value; any other timestamp selects full mode.
-            RepositoryMode mode = dbtime == qwqhkk.sjfjjl ? RepositoryMode.DatabaseOnly : RepositoryMode.Full;
+            RepositoryMode mode = dbtime == qwqhkk.sjfjjl ? RepositoryMode.Design : RepositoryMode.Runtime;
             mLog.DebugFormat("Creating repository [Mode={0}]", new object[] { mode });
             var implContext = new ObjectImplContext(GetImplAssemblies, GetImplFactories, db);
             // A default bridge configuration is used when none was assigned.
             var bridgeCfg = this.mBridgeConfiguration ?? new SqlBridgeConfiguration();
-            var sqlBridge = new aqdjtf(bridgeCfg);
+            var sqlBridge = new RaltaDor.IceNet.Database.SqlBridge.SqlBridgeManager(bridgeCfg);
 
             IDatabaseRepository repository = null;
-            if (mode == RepositoryMode.DatabaseOnly)
+            if (mode == RepositoryMode.Design)
             {
                 repository = new aqdjrx(db, dbtime, implContext,
                     this.DatabaseOnlyOptionA,
@@ -207,9 +210,9 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
                     GetVaultProtocol,
                     sLicenseInfo);
             }
-            else if (mode == RepositoryMode.Full)
+            else if (mode == RepositoryMode.Runtime)
             {
-                var rtv = bbxeqx.oiquow(db);
+                var rtv = ModelCache.Get(db);
                 repository = new aqdjre(db, dbtime, implContext, rtv,
                     sqlBridge,
                     GetVaultProtocol,
@@ -217,7 +220,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
             }
             else
             {
-                qwqhkm.gpnvzf((Exception)null, "Invalid RepositoryMode value.");
+                ExceptionHelper.ThrowRuntimeError1001((Exception)null, "Invalid RepositoryMode value.");
             }
 
             // The user name is set on the inner repository before any licence wrapper is applied.
@@ -230,13 +233,13 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
                     // already passed to the error helper at the top of this method.
                     if (string.IsNullOrEmpty(this.mUserName))
                     {
-                        repository = new bbxeqw(repository, bbxeqw.gtvpag.wkjbom, -1);
+                        repository = new CUnlicensedDatabaseRepositoryImpl(repository, CUnlicensedDatabaseRepositoryImpl.Reason.ServerFailure, -1);
                     }
                     else if (!CheckMultiUserLicense(repository))
                     {
                         // The value passed is one above the licensed count, for example 11 for a
                         // 10-user licence.
-                        repository = new bbxeqw(repository, bbxeqw.gtvpag.wkjbok, sLicenseInfo.LicensedUsersCount + 1);
+                        repository = new CUnlicensedDatabaseRepositoryImpl(repository, CUnlicensedDatabaseRepositoryImpl.Reason.NoLicense, sLicenseInfo.LicensedUsersCount + 1);
                     }
                 }
                 else if (sLicenseInfo.LicenseType == LicenseType.SingleUser || sLicenseInfo.LicenseType == LicenseType.SingleUserWithTimeSpreadUsersCount)
@@ -245,7 +248,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
                     if (CheckSingleUserLicense(repository, out count) == false)
                     {
                         // Receives the adjusted count computed by CheckSingleUserLicense.
-                        repository = new bbxeqw(repository, bbxeqw.gtvpag.wkjbol, count);
+                        repository = new CUnlicensedDatabaseRepositoryImpl(repository, CUnlicensedDatabaseRepositoryImpl.Reason.LicensesExceeded, count);
                     }
                 }
             }
@@ -285,7 +288,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         private IObjectImplFactory[] GetImplFactories()
         {
             List<IObjectImplFactory> implFactories = new List<IObjectImplFactory>();
-            implFactories.Add(new aqdjug());
+            implFactories.Add(new CAnnotationImplFactory());
             if (this.mImplFactoriesRequested != null)
             {
                 RequestImplFactoriesEventArgs eventArgs = new RequestImplFactoriesEventArgs();
@@ -311,7 +314,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
             // null if the handler left it unset.
             if (this.mVaultProtocolRequested == null)
             {
-                qwqhkm.gpnwga((Exception)null);
+                ExceptionHelper.ThrowDatabaseError4505((Exception)null);
             }
             RequestVaultProtocolEventArgs eventArgs = new RequestVaultProtocolEventArgs(dRepository, sKeyPhraseCategory);
             this.mVaultProtocolRequested(this, eventArgs);
@@ -350,15 +353,15 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
                 }
                 catch (DatabaseImplException exception)
                 {
-                    aqdjst.kuppkt(exception);
+                    CCheckImpl.LogAndThrow(exception);
                 }
                 catch (Exception ex)
                 {
-                    throw qwqhkm.gpnvzc(ex);
+                    throw ExceptionHelper.CreateRuntimeError1000(ex);
                 }
                 if (dRepository.CompatibleSchemaVersion != sFoundDatabaseSchemaVersion)
                 {
-                    qwqhkm.gpnvzl((Exception)null, sFoundDatabaseSchemaVersion, dRepository.CompatibleSchemaVersion);
+                    ExceptionHelper.ThrowDatabaseError4020((Exception)null, sFoundDatabaseSchemaVersion, dRepository.CompatibleSchemaVersion);
                 }
                 return true;
             });
@@ -413,7 +416,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
             // The name is used as the key for the activity cache below.
             if (string.IsNullOrEmpty(this.mUserName))
             {
-                qwqhkm.gpnwhp((Exception)null);
+                ExceptionHelper.ThrowLicenseError1111((Exception)null);
             }
 
             DateTime timestampCache;
@@ -429,19 +432,19 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
                 }
             }
 
-            var query = new bbxere();
-            var queryParams = new bbxere.pakklf();
-            queryParams.jchqqs = this.mUserName;
-            queryParams.jchqqt = TimeSpan.FromHours(1);
-            bbxere.pakklg queryResult =
-                (bbxere.pakklg)dRepository.ExecuteQuery(query, queryParams);
+            var query = new ConcurrentUsersStatusQuerySpecification();
+            var queryParams = new ConcurrentUsersStatusQuerySpecification.ConcurrentUsersStatusParameters();
+            queryParams.UserName = this.mUserName;
+            queryParams.Lookback = TimeSpan.FromHours(1);
+            ConcurrentUsersStatusQuerySpecification.ConcurrentUsersStatusResult queryResult =
+                (ConcurrentUsersStatusQuerySpecification.ConcurrentUsersStatusResult)dRepository.ExecuteQuery(query, queryParams);
             int licenseUserCount = dRepository.LicenseInfo.LicensedUsersCount;
-            if (!queryResult.seycrj)
+            if (!queryResult.IsUserActive)
             {
                 // When the query reports the user as not yet active, admitting this user would
                 // make the active count one higher, so 3 active users against a limit of 3 returns
                 // false.
-                if ((queryResult.seycri + 1) > licenseUserCount)
+                if ((queryResult.ActiveUserCount + 1) > licenseUserCount)
                 {
                     return false;
                 }
@@ -449,16 +452,16 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 
             // The activity update is written only for a newly active user or one whose recorded
             // time is more than five minutes old, which keeps most calls to a single read query.
-            if (!queryResult.seycrj || ((queryResult.seycrk + TimeSpan.FromMinutes(5)) < DateTime.UtcNow))
+            if (!queryResult.IsUserActive || ((queryResult.UserLastSeen + TimeSpan.FromMinutes(5)) < DateTime.UtcNow))
             {
-                var sQuerySpec = new bbxerg();
-                var sQueryParams = new bbxerg.jwwtex();
+                var sQuerySpec = new UpdateConcurrentUserStatusQuerySpecification();
+                var sQueryParams = new UpdateConcurrentUserStatusQuerySpecification.Parameters();
                 IParty party = dRepository.GetPartyByName(this.mUserName);
                 if (!(party is IUser))
                 {
-                    qwqhkm.gpnwhq((Exception)null, this.mUserName);
+                    ExceptionHelper.ThrowLicenseError1112((Exception)null, this.mUserName);
                 }
-                sQueryParams.cjtyeu = party.Id;
+                sQueryParams.UserId = party.Id;
                 using (dRepository.BeginTransaction())
                 {
                     try
@@ -468,7 +471,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
                     }
                     catch (Exception ex)
                     {
-                        qwqhkm.gpnvys(ex);
+                        ExceptionHelper.IgnoreException(ex);
                         // The exception is passed to the helper first and then rethrown after
                         // rollback, so the caller always sees the original exception.
                         dRepository.TransactionContext.Rollback();
@@ -493,8 +496,8 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
             mCheckedUserCounts.Clear();
             mActiveUserTimestamps.Clear();
             ObjectImplContext.ClearCache();
-            bbxeqx.oiquoy();
-            bbxeqz.vnvsog();
+            ModelCache.Clear();
+            RuntimeTimestamp.ResetTimestampRuntimeCache();
         }
 
         /// <summary>
@@ -505,16 +508,16 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         {
             ILicenseInfo linfo = GetLicenseInfo();
             var db = CreateDatabase(linfo);
-            qwqhkj.fpjtnq(db, new Transactional(() =>
+            DbHelper.RunAsTransaction(db, new Transactional(() =>
             {
-                bbxera.scmemk(db, mode);
+                MetaDb.SetRuntimeMode(db, mode);
             }));
         }
 
         public void GetRepositoryState(out RepositoryMode mode, out DateTime databaseTimestamp, out DateTime runtimeTimestamp, out DateTime modelTimestamp, out DateTime configTimestamp)
         {
             ILicenseInfo licenseInfo = GetLicenseInfo();
-            bbxera.scmeml(CreateDatabase(licenseInfo), out mode, out databaseTimestamp, out runtimeTimestamp, out modelTimestamp, out configTimestamp);
+            MetaDb.GetTimestamps(CreateDatabase(licenseInfo), out mode, out databaseTimestamp, out runtimeTimestamp, out modelTimestamp, out configTimestamp);
         }
 
         private static readonly RaltaDor.IceNet.Core.Runtime.ILogger mLog = qwqhmi.semqkr("ic.sk");
@@ -524,15 +527,15 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
     /// Resolves implementation factories through an assembler that is shared per database Id across
     /// instances and rebuilt once the model timestamp is newer than its creation time.
     /// </summary>
-    public class ObjectImplContext : aqdjtw, vcnwfa
+    public class ObjectImplContext : aqdjtw, IObjectImplRegistry
     {
         internal class CachedAssembler
         {
             internal DateTime CreationTimestamp { get; private set; }
 
-            internal vcnwfa Assembler { get; private set; }
+            internal IObjectImplRegistry Assembler { get; private set; }
 
-            internal CachedAssembler(DateTime pCreationTimestamp, vcnwfa pAssembler)
+            internal CachedAssembler(DateTime pCreationTimestamp, IObjectImplRegistry pAssembler)
             {
                 CreationTimestamp = pCreationTimestamp;
                 Assembler = pAssembler;
@@ -544,7 +547,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         private RequestImplAssemblies mRequestAssemblies;
         private RequestImplFactories mRequestFactories;
         private IDatabase mDatabase;
-        private vcnwfa mAssembler;
+        private IObjectImplRegistry mAssembler;
 
         public ObjectImplContext(RequestImplAssemblies dRequestAssemblies, RequestImplFactories dRequestFactories, IDatabase pDatabase) : base()
         {
@@ -559,7 +562,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         /// </summary>
         public void cettgm(IDatabase pDatabase)
         {
-            bbxeqy.loyjed(pDatabase);
+            ModelTimestamp.ResetModelTimestampCache(pDatabase);
 
             CachedAssembler trash;
             mAssemblerCache.TryRemove(pDatabase.Id, out trash);
@@ -567,33 +570,33 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
             mAssembler = null;
         }
 
-        public IObjectImplFactory twpfjn(IObject pObject, Type pRequestedInterface)
+        public IObjectImplFactory GetObjectImplFactory(IObject pObject, Type pRequestedInterface)
         {
-            return twpfjn(pObject.ObjType, pRequestedInterface);
+            return GetObjectImplFactory(pObject.ObjType, pRequestedInterface);
         }
 
-        public IObjectImplFactory twpfjn(IObjType pObjType, Type pRequestedInterface)
+        public IObjectImplFactory GetObjectImplFactory(IObjType pObjType, Type pRequestedInterface)
         {
             EnsureAssembler();
-            return mAssembler.twpfjn(pObjType, pRequestedInterface);
+            return mAssembler.GetObjectImplFactory(pObjType, pRequestedInterface);
         }
 
-        public List<qwqhkr<IObjectImplFactory, string>> twpfjo(IObjType pObjType, Type pRequestedInterface)
+        public List<qwqhkr<IObjectImplFactory, string>> GetObjectImplFactories(IObjType pObjType, Type pRequestedInterface)
         {
             EnsureAssembler();
-            return mAssembler.twpfjo(pObjType, pRequestedInterface);
+            return mAssembler.GetObjectImplFactories(pObjType, pRequestedInterface);
         }
 
-        public IDictionary<string, IDictionary<string, string>> twpfjp()
+        public IDictionary<string, IDictionary<string, string>> GetImplTypeMappings()
         {
             EnsureAssembler();
-            return mAssembler.twpfjp();
+            return mAssembler.GetImplTypeMappings();
         }
 
-        public IDictionary<string, IDictionary<string, IList<string>>> twpfjq()
+        public IDictionary<string, IDictionary<string, IList<string>>> GetImplTypeListMappings()
         {
             EnsureAssembler();
-            return mAssembler.twpfjq();
+            return mAssembler.GetImplTypeListMappings();
         }
 
         /// <summary>
@@ -604,7 +607,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         {
             if (mAssembler == null)
             {
-                DateTime modelTimestamp = bbxeqy.loyjec(mDatabase);
+                DateTime modelTimestamp = ModelTimestamp.GetTimestampModelLocalCache(mDatabase);
                 CachedAssembler cachedAssembler;
 
                 // An entry older than the current model timestamp is discarded; an equal timestamp
@@ -618,7 +621,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
                 {
                     // The request delegates run only here, so handlers are asked for assemblies
                     // and factories only when an assembler is built.
-                    var assembler = new aqdjtg(mRequestAssemblies.Invoke(), mRequestFactories.Invoke(), this.mDatabase, modelTimestamp);
+                    var assembler = new CModelStructureImpl(mRequestAssemblies.Invoke(), mRequestFactories.Invoke(), this.mDatabase, modelTimestamp);
                     cachedAssembler = new CachedAssembler(modelTimestamp, assembler);
                     mAssemblerCache[mDatabase.Id] = cachedAssembler;
                 }
@@ -628,7 +631,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 
         internal static void ClearCache()
         {
-            bbxeqy.loyjee();
+            ModelTimestamp.ModelTimestampCacheClear();
             mAssemblerCache.Clear();
         }
     }

@@ -59,8 +59,8 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 				if (!exists)
 				{
 					// A missing RUNTIME timestamp means development mode and maps to
-					// Constants.DateTimeNull, so callers always get a value.
-					dbTimestamp = Constants.DateTimeNull;
+					// qwqhkk.sjfjjl, so callers always get a value.
+					dbTimestamp = qwqhkk.sjfjjl;
 				}
 				timestamp = new RuntimeTimestamp(database.Id, dbTimestamp, DateTime.UtcNow.AddSeconds(TS_TIMEOUT_SECONDS));
 				_runtimeTimestamps[database.Id] = timestamp;

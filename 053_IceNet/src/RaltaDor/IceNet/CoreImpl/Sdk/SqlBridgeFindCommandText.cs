@@ -3,6 +3,7 @@ using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.SqlBridge;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
+using RaltaDor.IceNet.CoreImpl.Sdk.Database.Query;
 
 namespace RaltaDor.IceNet.CoreImpl.Sdk;
 
@@ -23,7 +24,7 @@ internal interface ICompiledSqlBridgeFindQuery
 {
     string GetSql();
 
-    SqlBridgeFindCommandText CommandText
+    QueryParameterMap CommandText
     {
         get;
     }

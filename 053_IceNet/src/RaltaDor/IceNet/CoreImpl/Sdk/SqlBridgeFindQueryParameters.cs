@@ -6,7 +6,7 @@ using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.SqlBridge;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Diag;
+using RaltaDor.IceNet.CoreImpl.Sdk.Database.Query;
 
 namespace RaltaDor.IceNet.CoreImpl.Sdk;
 
@@ -17,7 +17,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk;
 internal interface ISqlBridgeFindQueryParameters : IQueryParameters
 {
     void Trace(StringBuilder pDiag, IQuerySpecification pQuerySpecification, int pTraceLevel);
-    void InitCommand(IDatabaseRepository pRepository, IDbCommand pCommand, ICommandFactory pCommandFactory, IQuerySpecificationImpl pQuerySpecificationImpl, string pCmdText, SqlBridgeFindCommandText pCompiledSqlBridgeFindQuery);
+    void InitCommand(IDatabaseRepository pRepository, IDbCommand pCommand, ICommandFactory pCommandFactory, IQuerySpecificationImpl pQuerySpecificationImpl, string pCmdText, QueryParameterMap pCompiledSqlBridgeFindQuery);
 }
 
 /// <summary>
@@ -46,7 +46,7 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
     /// list order, then the paging bounds. The two database branches differ only in name prefix, in
     /// the unlimited max value and in date clamping.
     /// </summary>
-    public void InitCommand(IDatabaseRepository pRepository, IDbCommand pCommand, ICommandFactory pCommandFactory, IQuerySpecificationImpl pQuerySpecificationImpl, string pCmdText, SqlBridgeFindCommandText pCompiledSqlBridgeFindQuery)
+    public void InitCommand(IDatabaseRepository pRepository, IDbCommand pCommand, ICommandFactory pCommandFactory, IQuerySpecificationImpl pQuerySpecificationImpl, string pCmdText, QueryParameterMap pCompiledSqlBridgeFindQuery)
     {
         // Throws InvalidCastException unless the specification is this SqlBridge type.
         SqlBridgeFindQuerySpecification pSqlBridgeFindQuerySpecification = (SqlBridgeFindQuerySpecification)pQuerySpecificationImpl;
@@ -65,26 +65,26 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
 
                 // Every constraint value must have a name the compiler put into the command text;
                 // an unknown name throws before anything else is bound for it.
-                if (!pCompiledSqlBridgeFindQuery.ConstraintParameterNameMap.TryGetValue(parameterName, out var otCpt))
+                if (!pCompiledSqlBridgeFindQuery.Parameters.TryGetValue(parameterName, out var otCpt))
                 {
-                    IceNetException.Throw(null, pSqlBridgeFindQuerySpecification.Name, "SqlBridgeFindCompiledQuery.Execute(...): no parameter with name [" + parameterName + "] found.");
+                    ExceptionHelper.ThrowDatabaseError4701(null, pSqlBridgeFindQuerySpecification.Name, "SqlBridgeFindCompiledQuery.Execute(...): no parameter with name [" + parameterName + "] found.");
                 }
 
                 // Not used below; parameters are added by their bare SQL name, and the command
                 // factory is left to supply any prefix.
-                string parameterNameSql = ":" + (otCpt).ParameterNameSql;
+                string parameterNameSql = ":" + (otCpt).ParameterName;
                 // If several constraints share this parameter name, the last one wins.
                 SqlBridgeFindConstraint lConstraint = SqlBridgeFindQueryParameters.GetSqlBridgeFindConstraint(pSqlBridgeFindQuerySpecification, parameterName);
 
                 // Basic, regular, and string or text attribute fields all bind as strings; other
                 // attribute types bind by their value type.
-                if (lConstraint.FieldType == SqlBridgeFindFieldType.BasicString ||
-                    lConstraint.FieldType == SqlBridgeFindFieldType.BasicObj ||
-                    lConstraint.FieldType == SqlBridgeFindFieldType.Regular ||
-                    (lConstraint.FieldType == SqlBridgeFindFieldType.AttrDef && (otCpt).AttrValueType == AttrValueType.String) ||
-                    (lConstraint.FieldType == SqlBridgeFindFieldType.AttrDef && (otCpt).AttrValueType == AttrValueType.Text))
+                if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjID ||
+                    lConstraint.FieldType == SqlBridgeFindFieldType.ObjName ||
+                    lConstraint.FieldType == SqlBridgeFindFieldType.ObjDescription ||
+                    (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.String) ||
+                    (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Text))
                 {
-                    string parameterValueString = SqlBridgeFindParameters.GetParameterValueAsString("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
+                    string parameterValueString = QueryImplUtils.GetStringParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
 
                     if (lConstraint.ConstraintType == SqlBridgeFindConstraintType.Like)
                     {
@@ -95,34 +95,34 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
 
                     // The size is the length of the final string, after like-wrapping, so an empty
                     // value binds with size zero.
-                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterNameSql, ParameterType.String, parameterValueString.Length, parameterValueString);
+                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.String, parameterValueString.Length, parameterValueString);
                 }
-                else if (lConstraint.FieldType == SqlBridgeFindFieldType.AttrDef && (otCpt).AttrValueType == AttrValueType.Int)
+                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Int)
                 {
-                    long parameterValueInt = SqlBridgeFindParameters.GetParameterValueAsLong("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
-                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterNameSql, ParameterType.Long, 8, parameterValueInt);
+                    long parameterValueInt = QueryImplUtils.GetLongParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
+                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.Long, 8, parameterValueInt);
                 }
-                else if (lConstraint.FieldType == SqlBridgeFindFieldType.AttrDef && (otCpt).AttrValueType == AttrValueType.UID)
+                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Bool)
                 {
                     // A UID binds as an 8-byte long, just like an Int.
-                    long parameterValueInt = SqlBridgeFindParameters.GetParameterValueAsUid("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
-                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterNameSql, ParameterType.Long, 8, parameterValueInt);
+                    long parameterValueInt = QueryImplUtils.GetBoolParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
+                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.Long, 8, parameterValueInt);
                 }
-                else if (lConstraint.FieldType == SqlBridgeFindFieldType.AttrDef && (otCpt).AttrValueType == AttrValueType.Float)
+                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Float)
                 {
-                    double parameterValueFloat = SqlBridgeFindParameters.GetParameterValueAsDouble("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
-                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterNameSql, ParameterType.Double, 8, parameterValueFloat);
+                    double parameterValueFloat = QueryImplUtils.GetRealParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
+                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.Double, 8, parameterValueFloat);
                 }
-                else if (lConstraint.FieldType == SqlBridgeFindFieldType.AttrDef && (otCpt).AttrValueType == AttrValueType.Datetime)
+                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Datetime)
                 {
-                    System.DateTime parameterValueDatetimeUtc = SqlBridgeFindParameters.GetParameterValueAsDateTimeUtc("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
-                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterNameSql, ParameterType.DateTime, 8, parameterValueDatetimeUtc);
+                    System.DateTime parameterValueDatetimeUtc = QueryImplUtils.GetDateTimeParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
+                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.DateTime, 8, parameterValueDatetimeUtc);
                 }
                 else
                 {
                     // Reached for an attribute of any other value type, or for an unknown field
                     // type.
-                    IceNetException.Throw(null, "Invalid SqlBridgeFindConstraint.FieldType.");
+                    ExceptionHelper.ThrowRuntimeError1001(null, "Invalid SqlBridgeFindConstraint.FieldType.");
                 }
             }
 
@@ -147,57 +147,57 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
                 string parameterName = pSqlBridgeFindQueryParameters.ConstraintValues[i].Name;
                 object parameterValue = pSqlBridgeFindQueryParameters.ConstraintValues[i].Value;
 
-                if (!pCompiledSqlBridgeFindQuery.ConstraintParameterNameMap.TryGetValue(parameterName, out var otCpt))
+                if (!pCompiledSqlBridgeFindQuery.Parameters.TryGetValue(parameterName, out var otCpt))
                 {
-                    IceNetException.Throw(null, pSqlBridgeFindQuerySpecification.Name, "SqlBridgeFindCompiledQuery.Execute(...): no parameter with name [" + parameterName + "] found.");
+                    ExceptionHelper.ThrowDatabaseError4701(null, pSqlBridgeFindQuerySpecification.Name, "SqlBridgeFindCompiledQuery.Execute(...): no parameter with name [" + parameterName + "] found.");
                 }
 
-                string parameterNameSql = "@" + (otCpt).ParameterNameSql;
+                string parameterNameSql = "@" + (otCpt).ParameterName;
                 SqlBridgeFindConstraint lConstraint = SqlBridgeFindQueryParameters.GetSqlBridgeFindConstraint(pSqlBridgeFindQuerySpecification, parameterName);
 
-                if (lConstraint.FieldType == SqlBridgeFindFieldType.BasicString ||
-                    lConstraint.FieldType == SqlBridgeFindFieldType.BasicObj ||
-                    lConstraint.FieldType == SqlBridgeFindFieldType.Regular ||
-                    (lConstraint.FieldType == SqlBridgeFindFieldType.AttrDef && (otCpt).AttrValueType == AttrValueType.String) ||
-                    (lConstraint.FieldType == SqlBridgeFindFieldType.AttrDef && (otCpt).AttrValueType == AttrValueType.Text))
+                if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjID ||
+                    lConstraint.FieldType == SqlBridgeFindFieldType.ObjName ||
+                    lConstraint.FieldType == SqlBridgeFindFieldType.ObjDescription ||
+                    (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.String) ||
+                    (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Text))
                 {
-                    string parameterValueString = SqlBridgeFindParameters.GetParameterValueAsString("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
+                    string parameterValueString = QueryImplUtils.GetStringParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
 
                     if (lConstraint.ConstraintType == SqlBridgeFindConstraintType.Like)
                     {
                         parameterValueString = pCommandFactory.BuildLikeParameterValue(parameterValueString);
                     }
 
-                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterNameSql, ParameterType.String, parameterValueString.Length, parameterValueString);
+                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.String, parameterValueString.Length, parameterValueString);
                 }
-                else if (lConstraint.FieldType == SqlBridgeFindFieldType.AttrDef && (otCpt).AttrValueType == AttrValueType.Int)
+                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Int)
                 {
-                    long parameterValueInt = SqlBridgeFindParameters.GetParameterValueAsLong("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
-                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterNameSql, ParameterType.Long, 8, parameterValueInt);
+                    long parameterValueInt = QueryImplUtils.GetLongParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
+                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.Long, 8, parameterValueInt);
                 }
-                else if (lConstraint.FieldType == SqlBridgeFindFieldType.AttrDef && (otCpt).AttrValueType == AttrValueType.UID)
+                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Bool)
                 {
-                    long parameterValueInt = SqlBridgeFindParameters.GetParameterValueAsUid("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
-                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterNameSql, ParameterType.Long, 8, parameterValueInt);
+                    long parameterValueInt = QueryImplUtils.GetBoolParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
+                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.Long, 8, parameterValueInt);
                 }
-                else if (lConstraint.FieldType == SqlBridgeFindFieldType.AttrDef && (otCpt).AttrValueType == AttrValueType.Float)
+                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Float)
                 {
-                    double parameterValueFloat = SqlBridgeFindParameters.GetParameterValueAsDouble("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
-                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterNameSql, ParameterType.Double, 8, parameterValueFloat);
+                    double parameterValueFloat = QueryImplUtils.GetRealParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
+                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.Double, 8, parameterValueFloat);
                 }
-                else if (lConstraint.FieldType == SqlBridgeFindFieldType.AttrDef && (otCpt).AttrValueType == AttrValueType.Datetime)
+                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Datetime)
                 {
-                    System.DateTime parameterValueDatetimeUtc = SqlBridgeFindParameters.GetParameterValueAsDateTimeUtc("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
+                    System.DateTime parameterValueDatetimeUtc = QueryImplUtils.GetDateTimeParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
 
                     // values below SqlDateTime.MinValue are not supported by SQL Server
                     if (parameterValueDatetimeUtc < System.Data.SqlTypes.SqlDateTime.MinValue.Value)
                         parameterValueDatetimeUtc = System.Data.SqlTypes.SqlDateTime.MinValue.Value;
 
-                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterNameSql, ParameterType.DateTime, 8, parameterValueDatetimeUtc);
+                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.DateTime, 8, parameterValueDatetimeUtc);
                 }
                 else
                 {
-                    IceNetException.Throw(null, "Invalid SqlBridgeFindConstraint.FieldType.");
+                    ExceptionHelper.ThrowRuntimeError1001(null, "Invalid SqlBridgeFindConstraint.FieldType.");
                 }
             }
 
@@ -212,7 +212,7 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
         {
             // Only Oracle and SQL Server are supported; any other database family throws before
             // any parameter is added.
-            IceNetException.Throw(null, pSqlBridgeFindQuerySpecification.Name, "Database implementation not supported by SqlBridgeFindQuery.");
+            ExceptionHelper.ThrowDatabaseError4701(null, pSqlBridgeFindQuerySpecification.Name, "Database implementation not supported by SqlBridgeFindQuery.");
         }
     }
 
@@ -234,7 +234,7 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
 
         if (result == null)
         {
-            IceNetException.Throw(null, pSqlBridgeFindQuerySpecification.Name, "Constraint parameter name [" + pParameterName + "] not found in specification.");
+            ExceptionHelper.ThrowDatabaseError4701(null, pSqlBridgeFindQuerySpecification.Name, "Constraint parameter name [" + pParameterName + "] not found in specification.");
         }
 
         return result;

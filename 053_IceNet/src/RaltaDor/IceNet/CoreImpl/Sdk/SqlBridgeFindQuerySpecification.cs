@@ -2,7 +2,7 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database.SqlBridge;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Diag;
+using RaltaDor.IceNet.CoreImpl.Model.Database;
 
 namespace RaltaDor.IceNet.CoreImpl.Sdk;
 
@@ -31,35 +31,35 @@ public class SqlBridgeFindQuerySpecification : global::RaltaDor.IceNet.Core.Data
     /// </summary>
     public override ICompiledQuery Compile(IDatabaseRepository pRepository)
     {
-        // Throws InvalidCastException unless the repository is a DatabaseRepository.
-        DatabaseRepository databaseRepository = (DatabaseRepository)pRepository;
+        // Throws InvalidCastException unless the repository is the database repository.
+        aqdjtv databaseRepository = (aqdjtv)pRepository;
 
         /* undefined sql bridge query specification */
-        if (!databaseRepository.SqlBridgeSdk.SqlBridgeCfg.ObjTypes.TryGetValue(this.ObjTypeName, out var pSqlBridgeObjTypeConfig))
+        if (!databaseRepository.SqlBridge.Configuration.ObjTypes.TryGetValue(this.ObjTypeName, out var pSqlBridgeObjTypeConfig))
         {
             // Throws when the object type has no SqlBridge configuration, before any SQL is built.
-            IceNetException.ThrowConfigError(null, this.Name, "SQLBridge: no configuration for object type [" + this.ObjTypeName + "].");
+            ExceptionHelper.ThrowConfigurationError1200(null, "SQLBridge: no configuration for object type [" + this.ObjTypeName + "].");
         }
 
         if (this.IsCount)
         {
             SqlBridgeFindQuerySpecification tempCount = (SqlBridgeFindQuerySpecification)this.Clone();
 
-            SqlBridgeFindCompiler builder = new SqlBridgeFindCompiler(pRepository, tempCount, pSqlBridgeObjTypeConfig);
-            string compiledSql = builder.BuildCommandText();
+            SqlBridgeFindQuery builder = new SqlBridgeFindQuery(pRepository, tempCount, pSqlBridgeObjTypeConfig);
+            string compiledSql = builder.Compile();
             // A count query keeps only the constraint parameter map, because it returns no fields.
-            return new CompiledSqlBridgeFindQueryCount(tempCount, compiledSql, builder.ConstraintParameterNameMap);
+            return new BridgeIDbFindCountCompiledQuery(tempCount, compiledSql, builder.mParamMap);
         }
         else
         {
             SqlBridgeFindQuerySpecification tempQuery = (SqlBridgeFindQuerySpecification)this.Clone();
 
-            SqlBridgeFindCompiler builder = new SqlBridgeFindCompiler(pRepository, tempQuery, pSqlBridgeObjTypeConfig);
-            string compiledSql = builder.BuildCommandText();
+            SqlBridgeFindQuery builder = new SqlBridgeFindQuery(pRepository, tempQuery, pSqlBridgeObjTypeConfig);
+            string compiledSql = builder.Compile();
             // The object type ID is looked up only for result queries, so a count can compile even
             // when this lookup would fail.
-            ObjType pObjType = pRepository.GetObjTypeByName(this.ObjTypeName);
-            return new CompiledSqlBridgeFindQuery(tempQuery, compiledSql, pObjType.Id, pSqlBridgeObjTypeConfig, builder.ConstraintParameterNameMap, builder.FieldParameterNameMap);
+            IObjType pObjType = pRepository.GetObjTypeByName(this.ObjTypeName);
+            return new BridgeIDbFindCompiledQuery(tempQuery, compiledSql, pObjType.Id, pSqlBridgeObjTypeConfig, builder.mParamMap, builder.ParametersValueTypes);
         }
     }
 

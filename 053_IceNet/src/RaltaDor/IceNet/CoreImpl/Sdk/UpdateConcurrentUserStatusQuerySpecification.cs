@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using RaltaDor.IceNet.Core.Configuration;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Model;
@@ -57,7 +56,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         // same value.
         var lDateTime = DateTime.UtcNow;
         
-        if (pRepository.Database.DatabaseFamily == DatabaseFamily.ORACLE)
+        if (pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle)
         {
           // A single PL/SQL block keeps the update and the fallback insert in one round trip;
           // SQL%ROWCOUNT is 0 only when no row matched the user.
@@ -82,7 +81,7 @@ END;";
           return lResult;
         }
 
-        if (pRepository.Database.DatabaseFamily == DatabaseFamily.POSTGRESQL)
+        if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
         {
           // RETURNING 1 gives ExecuteScalar a value only when a row was updated; with no matching
           // row it yields null, which sends execution to the insert.
@@ -121,7 +120,7 @@ END;";
           }
         }
 
-        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MSSQLSERVER)
+        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
         {
           // IF EXISTS picks update or insert in one batch, so only one statement touches the row
           // per call.
@@ -150,7 +149,7 @@ END;";
         {
           // Families other than Oracle, PostgreSQL and SQL Server are rejected rather than
           // silently skipped.
-          throw new IceException("Database implementation not supported by UpdateConcurrentUserStatusQuerySpecification");
+          throw ExceptionHelper.CreateRuntimeError1001(null, "Database implementation not supported by UpdateConcurrentUserStatusQuerySpecification");
         }
 
         return lResult;

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using RaltaDor.IceNet.Core.Database.Query;
+using RaltaDor.IceNet.Core.Sdk;
+using RaltaDor.IceNet.CoreImpl.Sdk.Database.Query;
 
 
 
@@ -7,11 +9,11 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk;
 
 
 /// <summary>
-/// Describes query-specific information used as input by <see cref="bbxese"/>.
+/// Describes query-specific information used as input by <see cref="QEJoin"/>.
 /// </summary>
 public class bbxesg 
 	: JoinQuerySpecification
-	, bbxerw
+	, ICopyableQuerySpecification
 {
 	#region Constructors.
 
@@ -26,7 +28,7 @@ public class bbxesg
 	#endregion
 
 
-	#region Implementation of bbxerw.
+	#region Implementation of ICopyableQuerySpecification.
 
 	/// <inheritdoc/>
 	public override ICompiledQuery Compile(RaltaDor.IceNet.Core.Database.IDatabaseRepository pRepository)
@@ -37,47 +39,47 @@ public class bbxesg
 		if (IsCount)
 		{
 			// Compiling works on a copy, so nothing the query builder does touches this instance.
-			bbxesg subspec = (bbxesg) qkcgoh();
-			bbxese subsql = new bbxese(pRepository, subspec, false, tableAliasTag);
-			string query1 = subsql.qcduuw();
+			bbxesg subspec = (bbxesg) Copy();
+			QEJoin subsql = new QEJoin(pRepository, subspec, false, tableAliasTag);
+			string query1 = subsql.GenerateSql();
 			bbxesg subspec2 = subspec;
 			string query2 = query1;
 			// When this check is false, the second spec and query are the very same objects as the
 			// first, not copies.
-			if (bbxesj.jwwfis(subspec))
+			if (QueryImplUtils.HasDatabaseAccess(subspec))
 			{
-				// jwwfiw changes its argument, so it gets its own fresh copy; running it on
+				// RemoveDatabaseAccess changes its argument, so it gets its own fresh copy; running it on
 				// subspec would also change the first query.
-				subspec2 = (bbxesg) qkcgoh();
-				bbxesj.jwwfiw(subspec2);
-				bbxese subsql2 = new bbxese(pRepository, subspec2, false, tableAliasTag);
-				query2 = subsql2.qcduuw();
+				subspec2 = (bbxesg) Copy();
+				QueryImplUtils.RemoveDatabaseAccess(subspec2);
+				QEJoin subsql2 = new QEJoin(pRepository, subspec2, false, tableAliasTag);
+				query2 = subsql2.GenerateSql();
 			}
 
-			// The count result takes only soduco from the first builder, while the non-count
-			// result below also takes soducp.
+			// The count result takes only ParameterMap from the first builder, while the non-count
+			// result below also takes FieldTypes.
 			return (
-				new bbxesb(subspec, subspec2, query1, query2, subsql.soduco));
+				new JoinCountCompiledQuery(subspec, subspec2, query1, query2, subsql.ParameterMap));
 		}
 
 		// Same pattern as the count branch: copy, build, then optionally build a second variant
 		// from a separate copy.
-		bbxesg spec = (bbxesg) qkcgoh();
-		bbxese sql = new bbxese(pRepository, spec, false, tableAliasTag);
-		string query = sql.qcduuw();
+		bbxesg spec = (bbxesg) Copy();
+		QEJoin sql = new QEJoin(pRepository, spec, false, tableAliasTag);
+		string query = sql.GenerateSql();
 		bbxesg spec2 = spec;
 		string query3 = query;
-		if (bbxesj.jwwfis(spec))
+		if (QueryImplUtils.HasDatabaseAccess(spec))
 		{
-			spec2 = (bbxesg) qkcgoh();
-			bbxesj.jwwfiw(spec2);
-			bbxese sql2 = new bbxese(pRepository, spec2, false, tableAliasTag);
-			query3 = sql2.qcduuw();
+			spec2 = (bbxesg) Copy();
+			QueryImplUtils.RemoveDatabaseAccess(spec2);
+			QEJoin sql2 = new QEJoin(pRepository, spec2, false, tableAliasTag);
+			query3 = sql2.GenerateSql();
 		}
 
 		// The outputs of sql2 other than its query string are not passed on; only sql's are.
 		return (
-			new bbxesa(spec, spec2, query, query3, sql.soduco, sql.soducp));
+			new JoinCompiledQuery(spec, spec2, query, query3, sql.ParameterMap, sql.FieldTypes));
 	}
 
 
@@ -85,7 +87,7 @@ public class bbxesg
 	/// <inheritdoc />
 	public override IQueryParameters GetParameters()
 	{
-		bbxesf qp = new bbxesf();
+		JoinQueryParametersImpl qp = new JoinQueryParametersImpl();
 
 		// create parameters for subqueries
 
@@ -95,13 +97,13 @@ public class bbxesg
 			{
 				foreach (JoinConstraint constraint in step.Constraints)
 				{
-					// Only constraints that pass jwwfht add an entry; others contribute no
+					// Only constraints that pass IsSetConstraint add an entry; others contribute no
 					// parameters.
-					if (bbxesj.jwwfht(constraint))
+					if (QueryImplUtils.IsSetConstraint(constraint))
 					{
-						// Each entry is keyed by jwwfhq of the subquery and holds that subquery's
+						// Each entry is keyed by GetName of the subquery and holds that subquery's
 						// own parameters, so nesting repeats through its GetParameters.
-						string pkey = bbxesj.jwwfhq(constraint.Subquery);
+						string pkey = QueryImplUtils.GetName(constraint.Subquery);
 						qp.SubqueryParameters.Add(pkey, constraint.Subquery.GetParameters());
 					}
 				}
@@ -113,8 +115,8 @@ public class bbxesg
 
 
 
-	/// <inheritdoc cref="bbxerw.qkcgoh" />
-	public bbxerw qkcgoh()
+	/// <inheritdoc cref="ICopyableQuerySpecification.Copy" />
+	public ICopyableQuerySpecification Copy()
 	{
 		// create a copy
 
@@ -179,10 +181,10 @@ public class bbxesg
 						}
 					}
 
-					// Nested subqueries are copied recursively through bbxerw; the cast throws if
+					// Nested subqueries are copied recursively through ICopyableQuerySpecification; the cast throws if
 					// a subquery does not implement it.
 					if (cns.Subquery != null)
-						cpcns.Subquery = ((bbxerw) cns.Subquery).qkcgoh();
+						cpcns.Subquery = ((ICopyableQuerySpecification) cns.Subquery).Copy();
 
 					cpstp.Constraints.Add(cpcns);
 				}
@@ -257,7 +259,7 @@ public class bbxesg
 
 internal class bbxesh
 {
-	public List<bbxesc> rxygjo = new List<bbxesc>();
+	public List<JoinSubpath> rxygjo = new List<JoinSubpath>();
 	public int rxygjn;
 	public bool rxygjp;
 	public bool rxygjq;

@@ -825,9 +825,9 @@ public partial class CDatabase : IDatabase, ICommandFactory
 					AddInputParam(command, "p_blocksize", IntegerParam4, blockSize);
 					var pNextValue = AddOutputParam(command, "p_nextval", BigintParam3);
 
-					// Zero affected rows is taken to mean the procedure found no counter for this
-					// id.
-					if (command.ExecuteNonQuery() == 0)
+					// No value returned means the procedure found no counter for this id.
+					command.ExecuteNonQuery();
+					if (pNextValue.Value == null || Convert.IsDBNull(pNextValue.Value))
 					{
 						ExceptionHelper.ThrowModelError3200(null, id);
 					}

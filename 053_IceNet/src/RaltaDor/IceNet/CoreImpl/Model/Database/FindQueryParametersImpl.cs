@@ -7,13 +7,14 @@ using System.Text;
 
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Database.Schema;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
 using RaltaDor.IceNet.CoreImpl.Base;
+using RaltaDor.IceNet.CoreImpl.Sdk;
+using RaltaDor.IceNet.CoreImpl.Sdk.Database.Query;
 
 namespace RaltaDor.IceNet.CoreImpl.Model.Database
 {
@@ -23,7 +24,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// </summary>
     class FindQueryParametersImpl : FindQueryParameters, IQueryParametersImpl, IQueryParameters
     {
-        private static readonly ILogger sLog = LogFactory.CreateLogger("ic.db.qy");
+        private static readonly ILogger sLog = qwqhmi.semqkr("ic.db.qy");
 
         #region Vtable: IQueryParameters
 
@@ -46,14 +47,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // here.
             foreach (FindConstraintValue ConstValue in (List<FindConstraintValue>)this.ConstraintValues)
             {
-                rDumpBuf.AppendLine(IndentString(iIndent) + "ConstraintValue [" + ConstValue.Name + "] = [" + Common.ExceptionString(ConstValue.Value) + "]");
+                rDumpBuf.AppendLine(IndentString(iIndent) + "ConstraintValue [" + ConstValue.Name + "] = [" + QueryImplUtils.FormatSet(ConstValue.Value) + "]");
             }
 
             foreach (FindConstraint Constr in ((FindQuerySpecification)iSpec).Constraints)
             {
-                if (Common.IsConstraintForSubquery(Constr))
+                if (QueryImplUtils.IsSetConstraint(Constr))
                 {
-                    string subqName = Common.GetSubqueryName(Constr.Subquery);
+                    string subqName = QueryImplUtils.GetName(Constr.Subquery);
                     rDumpBuf.AppendLine(IndentString(iIndent) + "Subquery = [" + subqName + "]");
                     rDumpBuf.AppendLine(IndentString(iIndent) + "{");
                     ((IQueryParametersImpl)SubqueryParameters[subqName]).Dump(rDumpBuf, Constr.Subquery, iIndent+1);
@@ -69,10 +70,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         }
 
         public void SetParameterValues(IDatabaseRepository iDatabase, IDbCommand iDbCmd, ICommandFactory iCmdFactory,
-                                       IQuerySpecificationImpl iQuerySpec, string iPrefix, FindCompiledQuery iCompiledQuery)
+                                       IQuerySpecificationImpl iQuerySpec, string iPrefix, QueryParameterMap iCompiledQuery)
         {
-            FindCompiledQuery pCompiledQuery = iCompiledQuery;
-            FindQuerySpecificationImpl pQuerySpec = (FindQuerySpecificationImpl)iQuerySpec;
+            QueryParameterMap pCompiledQuery = iCompiledQuery;
+            FindQuerySpecification pQuerySpec = (FindQuerySpecification)iQuerySpec;
             string pPre  = iPrefix;
             FindQueryParameters pParams = this;
             bool bOracle = false, bPgSql = false, bMsSql = false;
@@ -83,16 +84,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 bOracle = true; pParamPrefix = ":";
             }
-            else if (iDatabase.Database.DatabaseFamily == DatabaseFamily.PostgreSql)
+            else if (iDatabase.Database.DatabaseFamily == DatabaseFamily.Postgres)
             {
                 bPgSql = true; pParamPrefix = "@";
             }
-            else if (iDatabase.Database.DatabaseFamily == DatabaseFamily.MsSql)
+            else if (iDatabase.Database.DatabaseFamily == DatabaseFamily.SqlServer)
             {
                 bMsSql = true; pParamPrefix = "@";
             }
             else
-                ExceptionHelper.LogAndThrowException(null, pQuerySpec.Name, "Database implementation not supported by FindQuery.");
+                ExceptionHelper.ThrowDatabaseError4701(null, pQuerySpec.Name, "Database implementation not supported by FindQuery.");
 
             // Konsistenzcheck der Query-Spezifikation
 
@@ -109,9 +110,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // checkQuerySpec has already rejected an empty UserName in this case. The lookup
                 // itself may still fail for a name that does not exist.
                 IParty userParty = iDatabase.GetPartyByName(this.UserName);
-                if (!IdHelper.ConvertIdToInt32(userParty.Id, out iUserId))
+                if (!DatabaseImplUtil.TryParseId(userParty.Id, out iUserId))
                 {
-                    ExceptionHelper.LogAndThrowException(null, pQuerySpec.Name, "User ID [" + userParty.Id + "] is not valid.");
+                    ExceptionHelper.ThrowDatabaseError4701(null, pQuerySpec.Name, "User ID [" + userParty.Id + "] is not valid.");
                 }
             }
 
@@ -120,9 +121,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             if (String.IsNullOrEmpty(pQuerySpec.ObjTypeName))
             {
                 int iObjTypeId;
-                if (!IdHelper.ConvertIdToInt32(pParams.ObjTypeId, out iObjTypeId))
+                if (!DatabaseImplUtil.TryParseId(pParams.ObjTypeId, out iObjTypeId))
                 {
-                    ExceptionHelper.LogAndThrowException(null, pQuerySpec.Name, "FindQuery parameter error: ObjType ID is not valid.");
+                    ExceptionHelper.ThrowDatabaseError4701(null, pQuerySpec.Name, "FindQuery parameter error: ObjType ID is not valid.");
                 }
 
                 iCmdFactory.AddInputParameter(iDbCmd,
@@ -130,14 +131,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     ParameterType.Int, 4, iObjTypeId);
             }
 
-            if ((pQuerySpec.Range == FindRange.ObjectOnly) ||
-                (pQuerySpec.Range == FindRange.FolderContent) ||
+            if ((pQuerySpec.Range == FindRange.Folder) ||
+                (pQuerySpec.Range == FindRange.ChildFolders) ||
                 (pQuerySpec.Range == FindRange.FolderTree))
             {
                 int iFolderId;
-                if (!IdHelper.ConvertIdToInt32(pParams.FolderId, out iFolderId))
+                if (!DatabaseImplUtil.TryParseId(pParams.FolderId, out iFolderId))
                 {
-                    ExceptionHelper.LogAndThrowException(null, pQuerySpec.Name, "FindQuery parameter error: Folder ID is not valid.");
+                    ExceptionHelper.ThrowDatabaseError4701(null, pQuerySpec.Name, "FindQuery parameter error: Folder ID is not valid.");
                 }
 
                 iCmdFactory.AddInputParameter(iDbCmd,
@@ -222,27 +223,27 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // Stufe 2.1: Parameter für alle Constraint-Prädikate
 
-            List<Tuple<FindConstraint, string, FindCompiledQuery.ParamEntry>> constrParams = new List<Tuple<FindConstraint, string, FindCompiledQuery.ParamEntry>>();
+            List<Tuple<FindConstraint, string, QueryParameterMap.Entry>> constrParams = new List<Tuple<FindConstraint, string, QueryParameterMap.Entry>>();
 
             foreach (FindConstraint constr in pQuerySpec.Constraints)
             {
                 if (constr.ConstraintType == FindConstraintType.Equal ||
                     constr.ConstraintType == FindConstraintType.NotEqual ||
                     constr.ConstraintType == FindConstraintType.Like ||
-                    constr.ConstraintType == FindConstraintType.NotLike ||
+                    constr.ConstraintType == FindConstraintType.TypeOf ||
                     constr.ConstraintType == FindConstraintType.Greater ||
-                    constr.ConstraintType == FindConstraintType.GreaterEqual ||
+                    constr.ConstraintType == FindConstraintType.GreaterOrEqual ||
                     constr.ConstraintType == FindConstraintType.Less ||
-                    constr.ConstraintType == FindConstraintType.LessEqual ||
-                    constr.ConstraintType == FindConstraintType.In ||
+                    constr.ConstraintType == FindConstraintType.LessOrEqual ||
+                    constr.ConstraintType == FindConstraintType.InSet ||
                     constr.ConstraintType == FindConstraintType.Between)
                 {
                     string paramName = constr.Parameter0Name;
 
-                    FindCompiledQuery.ParamEntry paramEntry;
-                    if (!pCompiledQuery.DBParameters.TryGetValue(paramName, out paramEntry))
+                    QueryParameterMap.Entry paramEntry;
+                    if (!pCompiledQuery.Parameters.TryGetValue(paramName, out paramEntry))
                     {
-                        ExceptionHelper.LogAndThrowException(null, pQuerySpec.Name, "FindCompiledQuery.Execute(...): no parameter with name [" + paramName + "] found.");
+                        ExceptionHelper.ThrowDatabaseError4701(null, pQuerySpec.Name, "FindCompiledQuery.Execute(...): no parameter with name [" + paramName + "] found.");
                     }
                     constrParams.Add(Tuple.Create(constr, paramName, paramEntry));
                 }
@@ -253,10 +254,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 {
                     string paramName = constr.Parameter1Name;
 
-                    FindCompiledQuery.ParamEntry paramEntry;
-                    if (!pCompiledQuery.DBParameters.TryGetValue(paramName, out paramEntry))
+                    QueryParameterMap.Entry paramEntry;
+                    if (!pCompiledQuery.Parameters.TryGetValue(paramName, out paramEntry))
                     {
-                        ExceptionHelper.LogAndThrowException(null, pQuerySpec.Name, "FindCompiledQuery.Execute(...): no parameter with name [" + paramName + "] found.");
+                        ExceptionHelper.ThrowDatabaseError4701(null, pQuerySpec.Name, "FindCompiledQuery.Execute(...): no parameter with name [" + paramName + "] found.");
                     }
                     constrParams.Add(Tuple.Create(constr, paramName, paramEntry));
                 }
@@ -265,11 +266,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // The values are bound in a second pass. Every constraint must first resolve to a
             // compiled parameter, so a missing one fails before any constraint value is added to
             // the command.
-            foreach (Tuple<FindConstraint, string, FindCompiledQuery.ParamEntry> tuple in constrParams)
+            foreach (Tuple<FindConstraint, string, QueryParameterMap.Entry> tuple in constrParams)
             {
                 string paramName1 = tuple.Item2;
                 FindConstraint constr = tuple.Item1;
-                FindCompiledQuery.ParamEntry paramEntry = tuple.Item3;
+                QueryParameterMap.Entry paramEntry = tuple.Item3;
 
                 // Values are matched by name with a linear search. If the same name appears more
                 // than once, only the first value in the list is used.
@@ -279,70 +280,70 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 if (constrValue == null)
                 {
-                    ExceptionHelper.LogAndThrowException(null, pQuerySpec.Name, "FindCompiledQuery.Execute(...): no parameter with name [" + paramName1 + "] found.");
+                    ExceptionHelper.ThrowDatabaseError4701(null, pQuerySpec.Name, "FindCompiledQuery.Execute(...): no parameter with name [" + paramName1 + "] found.");
                 }
 
                 object paramValue = constrValue.Value;
 
-                if ((constr.FieldType == FindFieldType.Integer) ||
-                    (constr.FieldType == FindFieldType.ObjectId) ||
-                    (constr.FieldType == FindFieldType.UserId) ||
-                    (constr.FieldType == FindFieldType.RevNumber) ||
-                    (constr.FieldType == FindFieldType.WfStateId) ||
-                    (constr.FieldType == FindFieldType.VersionId) ||
+                if ((constr.FieldType == FindFieldType.FolderParentId) ||
+                    (constr.FieldType == FindFieldType.Id) ||
+                    (constr.FieldType == FindFieldType.EffectiveObjectQualifiedPartyId) ||
+                    (constr.FieldType == FindFieldType.FileContentId) ||
+                    (constr.FieldType == FindFieldType.FileVaultId) ||
+                    (constr.FieldType == FindFieldType.ObjectQualifiedPartyId) ||
                     (constr.FieldType == FindFieldType.FolderId) ||
-                    (constr.FieldType == FindFieldType.ObjectTypeId))
+                    (constr.FieldType == FindFieldType.TypeId))
                 {
                     // For integer-like fields, an In constraint binds the whole value set as one
                     // set parameter. Every other comparison binds a single 32-bit integer.
-                    if (constr.ConstraintType == FindConstraintType.In)
+                    if (constr.ConstraintType == FindConstraintType.InSet)
                     {
                         // Integer In sets are always read from the Parameter0Name value, even
                         // though the lookup above used paramName1.
-                        int[] ints = Common.ToInt32Set("FindQuery", pQuerySpec.Name, constr.Parameter0Name, paramValue, true);
+                        int[] ints = QueryImplUtils.GetIdArrayParameter("FindQuery", pQuerySpec.Name, constr.Parameter0Name, paramValue, true);
 
                         iCmdFactory.AddInputSetParameter(pQuerySpec.Name, iDbCmd, paramEntry.ParameterName, ints);
                     }
                     else
                     {
-                        int iValue = Common.ToInt32("FindQuery", pQuerySpec.Name, constr.Parameter0Name, paramValue);
+                        int iValue = QueryImplUtils.GetIdParameter("FindQuery", pQuerySpec.Name, constr.Parameter0Name, paramValue);
 
                         iCmdFactory.AddInputParameter(iDbCmd,
                             paramEntry.ParameterName,
                             ParameterType.Int, 4, iValue);
                     }
                 }
-                else if ((constr.FieldType == FindFieldType.ClassificationCode) ||
+                else if ((constr.FieldType == FindFieldType.AliasId) ||
                          (constr.FieldType == FindFieldType.FolderName) ||
-                         (constr.FieldType == FindFieldType.ObjectName) ||
-                         (constr.FieldType == FindFieldType.RevComments) ||
-                         (constr.FieldType == FindFieldType.UserName) ||
-                         (constr.FieldType == FindFieldType.WfStateName) ||
-                         (constr.FieldType == FindFieldType.VersionName) ||
-                         (constr.FieldType == FindFieldType.ObjectTypeName) ||
-                         (constr.FieldType == FindFieldType.FolderPath) ||
-                         (constr.FieldType == FindFieldType.ObjectDescription) ||
-                         (constr.FieldType == FindFieldType.VersionDescription) ||
-                         (constr.FieldType == FindFieldType.LifecycleStateName) ||
-                         ((constr.FieldType == FindFieldType.AttributeValue) && (
-                            (paramEntry.BaseValueType == AttrValueType.IceString) ||
-                            (paramEntry.BaseValueType == AttrValueType.IceInternational))))
+                         (constr.FieldType == FindFieldType.Name) ||
+                         (constr.FieldType == FindFieldType.FileName) ||
+                         (constr.FieldType == FindFieldType.CreatedBy) ||
+                         (constr.FieldType == FindFieldType.ModifiedBy) ||
+                         (constr.FieldType == FindFieldType.LockedBy) ||
+                         (constr.FieldType == FindFieldType.TypeName) ||
+                         (constr.FieldType == FindFieldType.TypeDisplayName) ||
+                         (constr.FieldType == FindFieldType.Description) ||
+                         (constr.FieldType == FindFieldType.FileUuid) ||
+                         (constr.FieldType == FindFieldType.FileHash) ||
+                         ((constr.FieldType == FindFieldType.AttrValue) && (
+                            (paramEntry.BaseValueType == AttrValueType.String) ||
+                            (paramEntry.BaseValueType == AttrValueType.Enum))))
                 {
-                    if (constr.ConstraintType == FindConstraintType.In)
+                    if (constr.ConstraintType == FindConstraintType.InSet)
                     {
-                        string[] paramVals = Common.ToStringSet("FindQuery", pQuerySpec.Name, paramName1, paramValue, true);
+                        string[] paramVals = QueryImplUtils.GetStringArrayParameter("FindQuery", pQuerySpec.Name, paramName1, paramValue, true);
 
                         // String In sets take their parameter type and array wrapping from the
                         // constraint, so that the command factory can bind them as one collection.
-                        ParameterType paramType = Common.GetParameterType(constr, paramEntry.BaseValueType);
-                        bool useArrayWrapper = Common.UseArrayWrapper(constr);
+                        ParameterType paramType = QueryImplUtils.GetParameterType(constr, paramEntry.BaseValueType);
+                        bool useArrayWrapper = false; // FindConstraint carries no case flag
 
                         iCmdFactory.AddInputSetParameter(pQuerySpec.Name, iDbCmd, paramEntry.ParameterName,
                             paramType, useArrayWrapper, paramVals);
                     }
                     else
                     {
-                        string strVal = Common.ToString("FindQuery", pQuerySpec.Name, paramName1, paramValue);
+                        string strVal = QueryImplUtils.GetStringParameter("FindQuery", pQuerySpec.Name, paramName1, paramValue);
 
                         if (constr.ConstraintType == FindConstraintType.Like)
                         {
@@ -357,40 +358,41 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                             ParameterType.String, strVal.Length, strVal);
                     }
                 }
-                else if ((constr.FieldType == FindFieldType.AttributeValue) && (paramEntry.BaseValueType == AttrValueType.IceInt))
+                else if ((constr.FieldType == FindFieldType.AttrValue) && (paramEntry.BaseValueType == AttrValueType.Integer))
                 {
-                    long iValue = Common.ToInt64("FindQuery", pQuerySpec.Name, paramName1, paramValue);
+                    long iValue = QueryImplUtils.GetLongParameter("FindQuery", pQuerySpec.Name, paramName1, paramValue);
 
                     iCmdFactory.AddInputParameter(iDbCmd,
                         paramEntry.ParameterName,
                         ParameterType.Long, 8, iValue);
                 }
-                else if ((constr.FieldType == FindFieldType.CreationAuthorID) ||
-                         (constr.FieldType == FindFieldType.ModifyAuthorID) ||
-                         (constr.FieldType == FindFieldType.ObjectCreatorId) ||
-                         (constr.FieldType == FindFieldType.ObjectVersionCreatorId) ||
-                         ((constr.FieldType == FindFieldType.AttributeValue) && (paramEntry.BaseValueType == AttrValueType.InternalRef)))
+                else if ((constr.FieldType == FindFieldType.FileVersion) ||
+                         (constr.FieldType == FindFieldType.FileSize) ||
+                         (constr.FieldType == FindFieldType.PositionFrom) ||
+                         (constr.FieldType == FindFieldType.PositionTo) ||
+                         ((constr.FieldType == FindFieldType.AttrValue) && (paramEntry.BaseValueType == AttrValueType.Bool)))
                 {
-                    long iValue = Common.ToReferenceId("FindQuery", pQuerySpec.Name, paramName1, paramValue);
+                    long iValue = paramEntry.BaseValueType == AttrValueType.Bool ? QueryImplUtils.GetBoolParameter("FindQuery", pQuerySpec.Name, paramName1, paramValue)
+                        : QueryImplUtils.GetLongParameter("FindQuery", pQuerySpec.Name, paramName1, paramValue);
 
                     iCmdFactory.AddInputParameter(iDbCmd,
                         paramEntry.ParameterName,
                         ParameterType.Long, 8, iValue);
                 }
-                else if ((constr.FieldType == FindFieldType.AttributeValue) && (paramEntry.BaseValueType == AttrValueType.IceFloat))
+                else if ((constr.FieldType == FindFieldType.AttrValue) && (paramEntry.BaseValueType == AttrValueType.Real))
                 {
-                    double dValue = Common.ToDouble("FindQuery", pQuerySpec.Name, paramName1, paramValue);
+                    double dValue = QueryImplUtils.GetRealParameter("FindQuery", pQuerySpec.Name, paramName1, paramValue);
 
                     iCmdFactory.AddInputParameter(iDbCmd,
                         paramEntry.ParameterName,
                         ParameterType.Double, 8, dValue);
                 }
-                else if ((constr.FieldType == FindFieldType.CreationTimestamp) ||
-                         (constr.FieldType == FindFieldType.ModifyTimestamp) ||
-                         (constr.FieldType == FindFieldType.LifecycleTimestamp) ||
-                         ((constr.FieldType == FindFieldType.AttributeValue) && (paramEntry.BaseValueType == AttrValueType.IceDateTime)))
+                else if ((constr.FieldType == FindFieldType.CreatedOn) ||
+                         (constr.FieldType == FindFieldType.ModifiedOn) ||
+                         (constr.FieldType == FindFieldType.LockedOn) ||
+                         ((constr.FieldType == FindFieldType.AttrValue) && (paramEntry.BaseValueType == AttrValueType.DateTime)))
                 {
-                    DateTime dtVal = Common.ToDateTime("FindQuery", pQuerySpec.Name, paramName1, paramValue);
+                    DateTime dtVal = QueryImplUtils.GetDateTimeParameter("FindQuery", pQuerySpec.Name, paramName1, paramValue);
 
                     // Workaround for MsSQL date field range
                     if (bMsSql && (dtVal < SqlDateTime.MinValue))
@@ -404,7 +406,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 {
                     // Field types not listed above stop the whole binding. This includes attribute
                     // values whose base type is not covered.
-                    ExceptionHelper.LogAndThrow(null, "Invalid FindConstraint.FieldType.");
+                    ExceptionHelper.ThrowRuntimeError1001(null, "Invalid FindConstraint.FieldType.");
                 }
             }
 
@@ -414,10 +416,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 string paramName = sParam.Name;
 
-                FindCompiledQuery.ParamEntry paramEntry;
-                if (!pCompiledQuery.DBParameters.TryGetValue(paramName, out paramEntry))
+                QueryParameterMap.Entry paramEntry;
+                if (!pCompiledQuery.Parameters.TryGetValue(paramName, out paramEntry))
                 {
-                    ExceptionHelper.LogAndThrowException(null, pQuerySpec.Name, "FindCompiledQuery.Execute(...): no parameter with name [" + paramName + "] found.");
+                    ExceptionHelper.ThrowDatabaseError4701(null, pQuerySpec.Name, "FindCompiledQuery.Execute(...): no parameter with name [" + paramName + "] found.");
                 }
 
                 FindConstraintValue constrValue = ((List<FindConstraintValue>)pParams.ConstraintValues).Find(delegate (FindConstraintValue x) {
@@ -426,47 +428,47 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 if (constrValue == null)
                 {
-                    ExceptionHelper.LogAndThrowException(null, pQuerySpec.Name, "FindCompiledQuery.Execute(...): no parameter with name [" + paramName + "] found.");
+                    ExceptionHelper.ThrowDatabaseError4701(null, pQuerySpec.Name, "FindCompiledQuery.Execute(...): no parameter with name [" + paramName + "] found.");
                 }
 
                 object paramValue = constrValue.Value;
 
-                if ((paramEntry.BaseValueType == AttrValueType.IceString) ||
-                    (paramEntry.BaseValueType == AttrValueType.IceInternational))
+                if ((paramEntry.BaseValueType == AttrValueType.String) ||
+                    (paramEntry.BaseValueType == AttrValueType.Enum))
                 {
-                    string strVal = Common.ToString("FindQuery", pQuerySpec.Name, paramName, paramValue);
+                    string strVal = QueryImplUtils.GetStringParameter("FindQuery", pQuerySpec.Name, paramName, paramValue);
 
                     iCmdFactory.AddInputParameter(iDbCmd,
                         paramEntry.ParameterName,
                         ParameterType.String, strVal.Length, strVal);
                 }
-                else if (paramEntry.BaseValueType == AttrValueType.IceInt)
+                else if (paramEntry.BaseValueType == AttrValueType.Integer)
                 {
-                    long iValue = Common.ToInt64("FindQuery", pQuerySpec.Name, paramName, paramValue);
+                    long iValue = QueryImplUtils.GetLongParameter("FindQuery", pQuerySpec.Name, paramName, paramValue);
 
                     iCmdFactory.AddInputParameter(iDbCmd,
                         paramEntry.ParameterName,
                         ParameterType.Long, 8, iValue);
                 }
-                else if (paramEntry.BaseValueType == AttrValueType.InternalRef)
+                else if (paramEntry.BaseValueType == AttrValueType.Bool)
                 {
-                    long iValue = Common.ToReferenceId("FindQuery", pQuerySpec.Name, paramName, paramValue);
+                    long iValue = QueryImplUtils.GetBoolParameter("FindQuery", pQuerySpec.Name, paramName, paramValue);
 
                     iCmdFactory.AddInputParameter(iDbCmd,
                         paramEntry.ParameterName,
                         ParameterType.Long, 8, iValue);
                 }
-                else if (paramEntry.BaseValueType == AttrValueType.IceFloat)
+                else if (paramEntry.BaseValueType == AttrValueType.Real)
                 {
-                    double dValue = Common.ToDouble("FindQuery", pQuerySpec.Name, paramName, paramValue);
+                    double dValue = QueryImplUtils.GetRealParameter("FindQuery", pQuerySpec.Name, paramName, paramValue);
 
                     iCmdFactory.AddInputParameter(iDbCmd,
                         paramEntry.ParameterName,
                         ParameterType.Double, 8, dValue);
                 }
-                else if (paramEntry.BaseValueType == AttrValueType.IceDateTime)
+                else if (paramEntry.BaseValueType == AttrValueType.DateTime)
                 {
-                    DateTime dtVal = Common.ToDateTime("FindQuery", pQuerySpec.Name, paramName, paramValue);
+                    DateTime dtVal = QueryImplUtils.GetDateTimeParameter("FindQuery", pQuerySpec.Name, paramName, paramValue);
 
                     // Workaround for MsSQL date field range
                     if (bMsSql && (dtVal < SqlDateTime.MinValue))
@@ -478,7 +480,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 }
                 else
                 {
-                    ExceptionHelper.LogAndThrow(null, "Invalid sParamEntry.BaseValueType.");
+                    ExceptionHelper.ThrowRuntimeError1001(null, "Invalid sParamEntry.BaseValueType.");
                 }
             }
 
@@ -518,7 +520,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 if (constr.Subquery != null)
                 {
-                    string subqName = Common.GetSubqueryName(constr.Subquery);
+                    string subqName = QueryImplUtils.GetName(constr.Subquery);
                     ((IQueryParametersImpl)SubqueryParameters[subqName]).SetParameterValues(
                         iDatabase, iDbCmd, iCmdFactory, (IQuerySpecificationImpl)constr.Subquery, iPrefix + iSubqueryIndex.ToString() + "_", pCompiledQuery);
                     iSubqueryIndex++;
@@ -534,24 +536,24 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             if (String.IsNullOrEmpty(iQuerySpec.ObjTypeName) && String.IsNullOrEmpty(this.ObjTypeId))
             {
-                ExceptionHelper.LogAndThrowException(null, iQuerySpec.Name, "ObjTypeId parameter must not be empty while FindQuerySpecification.ObjTypeName is not set (dynamic type).");
+                ExceptionHelper.ThrowDatabaseError4701(null, iQuerySpec.Name, "ObjTypeId parameter must not be empty while FindQuerySpecification.ObjTypeName is not set (dynamic type).");
             }
 
             if (iQuerySpec.CheckAuthorization || iQuerySpec.CheckQualifications.Count > 0)
             {
                 if (String.IsNullOrEmpty(this.UserName))
                 {
-                    ExceptionHelper.LogAndThrowException(null, iQuerySpec.Name, "UserName parameter must not be empty while CheckAuthorization or CheckQualifications is enabled.");
+                    ExceptionHelper.ThrowDatabaseError4701(null, iQuerySpec.Name, "UserName parameter must not be empty while CheckAuthorization or CheckQualifications is enabled.");
                 }
             }
 
-            if (iQuerySpec.Range == FindRange.ObjectOnly ||
-                iQuerySpec.Range == FindRange.FolderContent ||
+            if (iQuerySpec.Range == FindRange.Folder ||
+                iQuerySpec.Range == FindRange.ChildFolders ||
                 iQuerySpec.Range == FindRange.FolderTree)
             {
                 if (String.IsNullOrEmpty(this.FolderId))
                 {
-                    ExceptionHelper.LogAndThrowException(null, iQuerySpec.Name, "FolderId parameter must not be empty while Range = " + iQuerySpec.Range.ToString() + ".");
+                    ExceptionHelper.ThrowDatabaseError4701(null, iQuerySpec.Name, "FolderId parameter must not be empty while Range = " + iQuerySpec.Range.ToString() + ".");
                 }
             }
 
@@ -559,15 +561,15 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 if (this.MaxResults <= 0)
                 {
-                    ExceptionHelper.LogAndThrowException(null, iQuerySpec.Name, "MaxResults parameter must be greater than zero while Paging is enabled.");
+                    ExceptionHelper.ThrowDatabaseError4701(null, iQuerySpec.Name, "MaxResults parameter must be greater than zero while Paging is enabled.");
                 }
             }
 
             foreach (FindConstraint Constr in iQuerySpec.Constraints)
             {
-                if (Constr.ConstraintType != FindConstraintType.IsNull && 
-                    Constr.ConstraintType != FindConstraintType.True &&
-                    Constr.ConstraintType != FindConstraintType.False)
+                if (Constr.ConstraintType != FindConstraintType.Symbol && 
+                    Constr.ConstraintType != FindConstraintType.InSubquery &&
+                    Constr.ConstraintType != FindConstraintType.NotInSubquery)
                 {
                     if (Constr.ConstraintType == FindConstraintType.Between)
                     {
@@ -575,14 +577,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                             return x.Name == Constr.Parameter0Name;
                         }) == null)
                         {
-                            ExceptionHelper.LogAndThrowException(null, iQuerySpec.Name, "Constraint parameter [Name=" + Constr.Parameter0Name + "]: value is missing.");
+                            ExceptionHelper.ThrowDatabaseError4701(null, iQuerySpec.Name, "Constraint parameter [Name=" + Constr.Parameter0Name + "]: value is missing.");
                         }
 
                         if (((List<FindConstraintValue>)this.ConstraintValues).Find(delegate (FindConstraintValue x) {
                             return x.Name == Constr.Parameter1Name;
                         }) == null)
                         {
-                            ExceptionHelper.LogAndThrowException(null, iQuerySpec.Name, "Constraint parameter [Name=" + Constr.Parameter1Name + "]: value is missing.");
+                            ExceptionHelper.ThrowDatabaseError4701(null, iQuerySpec.Name, "Constraint parameter [Name=" + Constr.Parameter1Name + "]: value is missing.");
                         }
                     }
                     else
@@ -591,7 +593,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                             return x.Name == Constr.Parameter0Name;
                         }) == null)
                         {
-                            ExceptionHelper.LogAndThrowException(null, iQuerySpec.Name, "Constraint parameter [Name=" + Constr.Parameter0Name + "]: value is missing.");
+                            ExceptionHelper.ThrowDatabaseError4701(null, iQuerySpec.Name, "Constraint parameter [Name=" + Constr.Parameter0Name + "]: value is missing.");
                         }
                     }
                 }
@@ -617,7 +619,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             if (constraint == null)
             {
-                ExceptionHelper.LogAndThrowException(null, iQuerySpec.Name, "Constraint parameter name [" + iParamName + "] not found in specification.");
+                ExceptionHelper.ThrowDatabaseError4701(null, iQuerySpec.Name, "Constraint parameter name [" + iParamName + "] not found in specification.");
             }
 
             return constraint;

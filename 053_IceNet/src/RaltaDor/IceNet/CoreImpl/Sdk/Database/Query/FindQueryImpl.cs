@@ -19,7 +19,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
     /// alias and parameter is first written with a "~" placeholder, and GenerateSql replaces it
     /// with _paramPrepend at the end, so nested subqueries get distinct names inside one statement.
     /// </summary>
-    internal class FindQueryImpl : IQueryImpl
+    internal partial class FindQueryImpl : IQueryImpl
     {
         #region Fields
 
@@ -28,7 +28,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
         /// names into ids and tables.
         /// </summary>
         internal IDatabaseRepository _repository;
-        internal FindQuery _findQuery;
+        internal FindQuerySpecification _findQuery;
         /// <summary>
         /// Built again on each GenerateSql call. Constraint paths come first in Paths, at indices 0
         /// to ConstraintPathCount - 1, and field paths follow.
@@ -64,7 +64,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
         internal Boolean _firstCondition = true;
 
         private static readonly ILogger logger =
-            Logging.GetLogger("ic.db.qy");
+            qwqhmi.semqkr("ic.db.qy");
 
         #endregion
 
@@ -75,7 +75,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
         /// so a parent query and its subqueries fill the same collections. A null value starts a
         /// new collection.
         /// </summary>
-        internal FindQueryImpl(IDatabaseRepository repository, FindQuery findQuery, Boolean isSubquery, String paramPrepend,
+        internal FindQueryImpl(IDatabaseRepository repository, FindQuerySpecification findQuery, Boolean isSubquery, String paramPrepend,
             Dictionary<String, String> symbols, List<StoredProcParam> storedProcParams)
         {
             _repository = repository;
@@ -88,8 +88,8 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             // depends on the dialect checks these flags, and an unknown family fails only in the
             // IN-set branch of BuildConstraintSql.
             _isOracle = repository.Database.DatabaseFamily == DatabaseFamily.Oracle;
-            _isPostgreSql = repository.Database.DatabaseFamily == DatabaseFamily.PostgreSql;
-            _isMsSql = repository.Database.DatabaseFamily == DatabaseFamily.MicrosoftSql;
+            _isPostgreSql = repository.Database.DatabaseFamily == DatabaseFamily.Postgres;
+            _isMsSql = repository.Database.DatabaseFamily == DatabaseFamily.SqlServer;
         }
 
         #endregion
@@ -292,7 +292,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                     // The qualification condition is placed right after the column.
                     // BuildQualificationSql is expected to return the operator and its right-hand
                     // side.
-                    treeConstraints = treeConstraints + "AND         qla.c_qualiid " + SqlQueryUtility.BuildQualificationSql(_repository, _findQuery.CheckQualifications.ToArray()) + "\n";
+                    treeConstraints = treeConstraints + "AND         qla.c_qualiid " + QueryImplUtils.BuildQualificationComparison(_repository, _findQuery.CheckQualifications.ToArray()) + "\n";
                     treeConstraints += "    AND         ucq.c_userid  = @~userid\n";
                 }
 
@@ -400,7 +400,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             objectColumns = new String[] { "~o.c_id", "~o.c_name", "~o.c_descr", "~o.c_folderid", "~o.c_objtypeid", "~pc.c_name", "~o.c_crtd_on", "~pm.c_name", "~o.c_mdfd_on", "~pl.c_name", "~l.c_timestamp" };
                             break;
                         default:
-                            ThrowHelper.Error(null, _findQuery.Name, "Field specification mismatch: ItemType=Object, FieldType=" + field.FieldType.ToString() + ".");
+                            ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "Field specification mismatch: ItemType=Object, FieldType=" + field.FieldType.ToString() + ".");
                             break;
                     }
                 }
@@ -484,7 +484,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                                 objectColumns = new String[] { "~oa_" + alias + ".c_id", "~oa_" + alias + ".c_name", "~oa_" + alias + ".c_descr", "~oa_" + alias + ".c_folderid", "~oa_" + alias + ".c_objtypeid", "~opca_" + alias + ".c_name", "~oa_" + alias + ".c_crtd_on", "~opma_" + alias + ".c_name", "~oa_" + alias + ".c_mdfd_on", "~pla_" + alias + ".c_name", "~la_" + alias + ".c_timestamp" };
                                 break;
                             default:
-                                ThrowHelper.Error(null, _findQuery.Name, "Field specification mismatch: ItemType=Object, FieldType=" + field.FieldType.ToString() + ".");
+                                ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "Field specification mismatch: ItemType=Object, FieldType=" + field.FieldType.ToString() + ".");
                                 break;
                         }
                     }
@@ -541,7 +541,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             case FindFieldType.PositionFrom: fieldColumns[i] = "~ra_" + alias + ".c_posfrom"; break;
                             case FindFieldType.PositionTo: fieldColumns[i] = "~ra_" + alias + ".c_posto"; break;
                             default:
-                                ThrowHelper.Error(null, _findQuery.Name, "Field specification mismatch: ItemType=Relationship, FieldType=" + field.FieldType.ToString() + ".");
+                                ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "Field specification mismatch: ItemType=Relationship, FieldType=" + field.FieldType.ToString() + ".");
                                 break;
                         }
                     }
@@ -558,7 +558,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 }
                 else if (field.Aggregation != Aggregation.None)
                 {
-                    sb.AppendLine("        " + SqlQueryUtility.GetAggregationFunction(field.Aggregation) + "(" + fieldColumns[i] + ") AS ~fd_" + i.ToString() + separator);
+                    sb.AppendLine("        " + QueryImplUtils.GetSqlAggregation(field.Aggregation) + "(" + fieldColumns[i] + ") AS ~fd_" + i.ToString() + separator);
                 }
                 else
                 {
@@ -1090,7 +1090,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             //
             if (_findQuery.CheckQualifications.Count > 0)
             {
-                String qualificationSql = SqlQueryUtility.BuildQualificationSql(_repository, _findQuery.CheckQualifications.ToArray());
+                String qualificationSql = QueryImplUtils.BuildQualificationComparison(_repository, _findQuery.CheckQualifications.ToArray());
                 if (_findQuery.QualificationTarget == AuthorizedItemType.Object)
                 {
                     sb.AppendLine(WhereOrAnd("WHERE", "AND") + " ~o.c_id IN");
@@ -1162,7 +1162,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                     treeFilter.AppendLine("          ( SELECT     ~qla.c_folderid");
                     treeFilter.AppendLine("            FROM       t_fol_qlass    ~qla");
                     treeFilter.AppendLine("            INNER JOIN t_member_cache ~uc  ON ~qla.c_partyid  = ~uc.c_partyid");
-                    treeFilter.AppendLine("            WHERE      ~qla.c_qualiid " + SqlQueryUtility.BuildQualificationSql(_repository, _findQuery.CheckQualifications.ToArray()));
+                    treeFilter.AppendLine("            WHERE      ~qla.c_qualiid " + QueryImplUtils.BuildQualificationComparison(_repository, _findQuery.CheckQualifications.ToArray()));
                     treeFilter.AppendLine("            AND        ~uc.c_userid  = :~userid )");
                     firstFilter = false;
                 }
@@ -1239,7 +1239,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                                 }
                                 break;
                             default:
-                                throw ThrowHelper.CreateError(null, _findQuery.Name, "Constraint specification mismatch: ItemType=Object, FieldType=" + constraint.FieldType.ToString() + ".");
+                                throw ExceptionHelper.CreateDatabaseError4700(null, _findQuery.Name, "Constraint specification mismatch: ItemType=Object, FieldType=" + constraint.FieldType.ToString() + ".");
                         }
                     }
                     else
@@ -1247,7 +1247,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                         // A relationship constraint needs at least one navigation step. Without
                         // one, AddConstraintJoins has already thrown, so this line is only a
                         // second guard.
-                        ThrowHelper.Error(null, _findQuery.Name, "Relationship constraints not possible without additional steps.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "Relationship constraints not possible without additional steps.");
                     }
                 }
                 else
@@ -1322,7 +1322,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                                 }
                                 break;
                             default:
-                                throw ThrowHelper.CreateError(null, _findQuery.Name, "Constraint specification mismatch: ItemType=Object, FieldType=" + constraint.FieldType.ToString() + ".");
+                                throw ExceptionHelper.CreateDatabaseError4700(null, _findQuery.Name, "Constraint specification mismatch: ItemType=Object, FieldType=" + constraint.FieldType.ToString() + ".");
                         }
                     }
                     else
@@ -1353,7 +1353,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                                 }
                                 break;
                             default:
-                                throw ThrowHelper.CreateError(null, _findQuery.Name, "Constraint specification mismatch: ItemType=Relationship, FieldType=" + constraint.FieldType.ToString() + ".");
+                                throw ExceptionHelper.CreateDatabaseError4700(null, _findQuery.Name, "Constraint specification mismatch: ItemType=Relationship, FieldType=" + constraint.FieldType.ToString() + ".");
                         }
 
                         IRelType relType = _repository.GetRelTypeByName(constraint.AddSteps[constraint.AddSteps.Count - 1].RelTypeName);
@@ -1363,7 +1363,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                         {
                             if (constraint.FieldType == FindFieldType.Id)
                             {
-                                ThrowHelper.Error(null, _findQuery.Name, "Relationship constraints containing field type [Id] not possible with extended relationship type.");
+                                ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "Relationship constraints containing field type [Id] not possible with extended relationship type.");
                             }
                             else if (constraint.FieldType == FindFieldType.TypeId)
                             {
@@ -1458,7 +1458,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                         // Sorting refers to the select alias ~fd_<index>. The text for the
                         // direction depends on the database family.
                         orderBy = orderBy + (i > 0 ? ", " : "") + "~fd_" + sortIndexes[i].ToString() + " " +
-                            SqlQueryUtility.GetSortOrderSql(_repository.Database.DatabaseFamily, _findQuery.Name, sortField.SortOrder);
+                            QueryImplUtils.GetSqlSortOrder(_repository.Database.DatabaseFamily, _findQuery.Name, sortField.SortOrder);
                     }
                     sb.AppendLine("ORDER BY " + orderBy);
                 }
@@ -1618,7 +1618,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             // the sets of every nested subquery, because the list is shared.
             if (!_isSubquery && _isMsSql)
             {
-                resultAsString = SqlQueryUtility.PrintSetDeclarations(_storedProcParams) + resultAsString;
+                resultAsString = QueryImplUtils.BuildArrayParamPrologSql(_storedProcParams) + resultAsString;
             }
 
             // From here on the text contains final names. For example, with the prefix "0_",
@@ -1638,7 +1638,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             // statement, once, at the top level.
             if (!_isSubquery && _isOracle && _storedProcParams.Count > 0)
             {
-                resultAsString = SqlQueryUtility.ApplyOracleSetTables(resultAsString, _storedProcParams);
+                resultAsString = QueryImplUtils.BuildOracleArrayParamBlock(resultAsString, _storedProcParams);
             }
 
             // AppendLine writes the platform's line ending. Removing "\r" makes the output use
@@ -1664,7 +1664,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             // and the subqueries, so a name reused at another nesting level also throws.
             if (_symbols.ContainsKey(symbolName))
             {
-                ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Duplicate symbol [" + symbolName + "].");
+                ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Duplicate symbol [" + symbolName + "].");
             }
 
             _symbols[symbolName] = symbolValue.Replace("~", _paramPrepend);
@@ -1676,7 +1676,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
 
         /// <summary>
         /// Rejects inputs that the generator cannot turn into valid SQL. Each check throws through
-        /// ThrowHelper.Error, and later checks can rely on the earlier ones having passed.
+        /// ExceptionHelper.ThrowDatabaseError4700, and later checks can rely on the earlier ones having passed.
         /// </summary>
         private void ValidateInput()
         {
@@ -1685,7 +1685,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             //
             if (_findQuery.Fields.Count == 0)
             {
-                ThrowHelper.Error(null, _findQuery.Name, "FindQuery: At least one field is required.");
+                ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: At least one field is required.");
             }
 
             //
@@ -1693,11 +1693,11 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             //
             if (_findQuery.Range == FindRange.Folder && _findQuery.CheckAuthorization && _findQuery.AuthorizationTarget == AuthorizedItemType.Folder)
             {
-                ThrowHelper.Error(null, _findQuery.Name, "FindQuery: FindRange = Folder and AuthorizationTarget = Folder is conflicting.");
+                ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: FindRange = Folder and AuthorizationTarget = Folder is conflicting.");
             }
             if (_findQuery.Range == FindRange.Folder && _findQuery.CheckQualifications.Count > 0 && _findQuery.QualificationTarget == AuthorizedItemType.Folder)
             {
-                ThrowHelper.Error(null, _findQuery.Name, "FindQuery: FindRange = Folder and QualificationTarget = Folder is conflicting.");
+                ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: FindRange = Folder and QualificationTarget = Folder is conflicting.");
             }
 
             //
@@ -1708,7 +1708,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 // Paging needs a deterministic order, so at least one sort field is required.
                 if (!_findQuery.Fields.Exists(field => field.SortPriority >= 0))
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "FindQuery: For paging support at least one field with SortPriority >= 0 is required.");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: For paging support at least one field with SortPriority >= 0 is required.");
                 }
             }
 
@@ -1724,7 +1724,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 {
                     if (field.Aggregation != Aggregation.None || field.GroupPriority >= 0)
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Field [" + field.Name + "]: Cannot use paging or IsCount together with grouping and aggregation.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Field [" + field.Name + "]: Cannot use paging or IsCount together with grouping and aggregation.");
                     }
                 }
             }
@@ -1736,24 +1736,24 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 _findQuery.AuthorizationTarget != AuthorizedItemType.Object &&
                 _findQuery.AuthorizationTarget != AuthorizedItemType.Policy)
             {
-                ThrowHelper.Error(null, _findQuery.Name, "Authorization target " + _findQuery.AuthorizationTarget.ToString() + " is not allowed. Only Folder, Object and Policy target is alowed.");
+                ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "Authorization target " + _findQuery.AuthorizationTarget.ToString() + " is not allowed. Only Folder, Object and Policy target is alowed.");
             }
 
             //
             // The symbols used in conditions must be unique.
             //
-            var fieldNames = new ReadOnlySet<String>();
+            var fieldNames = new UniqueSet<String>();
             // Field, constraint and SQL parameter names share one namespace, because all of them
             // become {name} symbols.
             foreach (FindField field in _findQuery.Fields)
             {
                 if (String.IsNullOrEmpty(field.Name))
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Field without name is not allowed.");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Field without name is not allowed.");
                 }
                 if (fieldNames.Contains(field.Name))
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Field name [" + field.Name + "] is a duplicate symbol.");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Field name [" + field.Name + "] is a duplicate symbol.");
                 }
                 fieldNames.Add(field.Name);
             }
@@ -1769,14 +1769,14 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                     // exists only to provide a name.
                     if (constraint.ConstraintType == FindConstraintType.Symbol)
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Constraint with ConstrainType = Symbol and without name is not allowed.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Constraint with ConstrainType = Symbol and without name is not allowed.");
                     }
                 }
                 else
                 {
                     if (fieldNames.Contains(constraint.Name))
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Constraint name [" + constraint.Name + "] is a duplicate symbol.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Constraint name [" + constraint.Name + "] is a duplicate symbol.");
                     }
                     fieldNames.Add(constraint.Name);
                 }
@@ -1789,13 +1789,13 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             {
                 if (String.IsNullOrEmpty(sqlParameter.Name))
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "FindQuery: SqlParameter without name is not allowed.");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: SqlParameter without name is not allowed.");
                 }
                 else
                 {
                     if (fieldNames.Contains(sqlParameter.Name))
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: SqlParameter name [" + sqlParameter.Name + "] is a duplicate symbol.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: SqlParameter name [" + sqlParameter.Name + "] is a duplicate symbol.");
                     }
                     fieldNames.Add(sqlParameter.Name);
                 }
@@ -1804,7 +1804,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             // ----------------------------------------------------------------
             // The names of the parameters must be unique.
             // ----------------------------------------------------------------
-            var paramNames = new ReadOnlySet<String>();
+            var paramNames = new UniqueSet<String>();
             foreach (FindConstraint constraint in _findQuery.Constraints)
             {
                 // Symbol and subquery constraints bind no parameter of their own. Every other
@@ -1816,11 +1816,11 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 {
                     if (String.IsNullOrEmpty(constraint.Parameter0Name))
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Constraint without Parameter0Name property is not allowed.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Constraint without Parameter0Name property is not allowed.");
                     }
                     if (paramNames.Contains(constraint.Parameter0Name))
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Parameter0Name name [" + constraint.Parameter0Name + "] is a duplicate parameter.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Parameter0Name name [" + constraint.Parameter0Name + "] is a duplicate parameter.");
                     }
                     paramNames.Add(constraint.Parameter0Name);
                 }
@@ -1829,11 +1829,11 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 {
                     if (String.IsNullOrEmpty(constraint.Parameter1Name))
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Constraint without Parameter1Name property is not allowed.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Constraint without Parameter1Name property is not allowed.");
                     }
                     if (paramNames.Contains(constraint.Parameter1Name))
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Parameter1Name name [" + constraint.Parameter1Name + "] is a duplicate parameter.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Parameter1Name name [" + constraint.Parameter1Name + "] is a duplicate parameter.");
                     }
                     paramNames.Add(constraint.Parameter1Name);
                 }
@@ -1842,7 +1842,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             {
                 if (paramNames.Contains(sqlParameter.Name))
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "FindQuery: SqlParameter name [" + sqlParameter.Name + "] is a duplicate parameter.");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: SqlParameter name [" + sqlParameter.Name + "] is a duplicate parameter.");
                 }
                 paramNames.Add(sqlParameter.Name);
             }
@@ -1856,30 +1856,30 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 // table attributes are rejected for both fields and constraints.
                 if (field.FieldType == FindFieldType.AttrValue && field.ItemType == FindItemType.Object &&
                     _repository.GetObjTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName).StorageType
-                    != AttrStorageType.Narrow)
+                    != AttrStorageType.Standard)
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Field [" + field.Name + "] refers to a bulk or table attribute.");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Field [" + field.Name + "] refers to a bulk or table attribute.");
                 }
                 if (field.FieldType == FindFieldType.AttrValue && field.ItemType == FindItemType.Relationship &&
                     _repository.GetRelTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName).StorageType
-                    != AttrStorageType.Narrow)
+                    != AttrStorageType.Standard)
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Field [" + field.Name + "] refers to a bulk or table attribute.");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Field [" + field.Name + "] refers to a bulk or table attribute.");
                 }
             }
             foreach (FindConstraint constraint in _findQuery.Constraints)
             {
                 if (constraint.FieldType == FindFieldType.AttrValue && constraint.ItemType == FindItemType.Object &&
                     _repository.GetObjTypeByName(constraint.AttrDefDeclTypeName).GetAttrDefByName(constraint.AttrDefName).StorageType
-                    != AttrStorageType.Narrow)
+                    != AttrStorageType.Standard)
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Constraint refers to a bulk or table attribute.");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Constraint refers to a bulk or table attribute.");
                 }
                 if (constraint.FieldType == FindFieldType.AttrValue && constraint.ItemType == FindItemType.Relationship &&
                     _repository.GetRelTypeByName(constraint.AttrDefDeclTypeName).GetAttrDefByName(constraint.AttrDefName).StorageType
-                    != AttrStorageType.Narrow)
+                    != AttrStorageType.Standard)
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Constraint refers to a bulk or table attribute.");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Constraint refers to a bulk or table attribute.");
                 }
             }
 
@@ -1893,19 +1893,19 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 {
                     if (constraint.Subquery == null)
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Constraint of type [" + constraint.ConstraintType.ToString() + "] requires subquery specification.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Constraint of type [" + constraint.ConstraintType.ToString() + "] requires subquery specification.");
                     }
-                    if (String.IsNullOrEmpty(SqlQueryUtility.GetSubqueryName(constraint.Subquery)))
+                    if (String.IsNullOrEmpty(QueryImplUtils.GetName(constraint.Subquery)))
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Subquery must have non-empty name.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Subquery must have non-empty name.");
                     }
-                    Int32 subqueryFieldCount = SqlQueryUtility.GetSubqueryFieldCount(constraint.Subquery);
+                    Int32 subqueryFieldCount = QueryImplUtils.GetNumberOfFields(constraint.Subquery);
                     // A subquery used in IN must give one column. With MatchFirstSubqueryField
                     // set, a subquery with more fields is allowed, and only its first field is
                     // used.
                     if (subqueryFieldCount < 1 || (!constraint.MatchFirstSubqueryField && subqueryFieldCount > 1))
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Subquery [Name=" + SqlQueryUtility.GetSubqueryName(constraint.Subquery) + "] must produce " +
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Subquery [Name=" + QueryImplUtils.GetName(constraint.Subquery) + "] must produce " +
                             (constraint.MatchFirstSubqueryField ? "at least" : "exactly") + " one field.");
                     }
                 }
@@ -1922,11 +1922,11 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 // placeholders or templates that only the top level writes.
                 if (_findQuery.IsPaged)
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "FindQuery: Paging is not allowed in subquery [" + _findQuery.Name + "].");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Paging is not allowed in subquery [" + _findQuery.Name + "].");
                 }
                 if (_findQuery.Range == FindRange.FolderTree)
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "FindQuery: FindRange.FolderTree is not allowed in subquery [" + _findQuery.Name + "].");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: FindRange.FolderTree is not allowed in subquery [" + _findQuery.Name + "].");
                 }
             }
 
@@ -1941,7 +1941,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                     // sense for the object's type id.
                     if (constraint.FieldType != FindFieldType.TypeId || constraint.ItemType != FindItemType.Object)
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: FindConstraintType.TypeOf is only valid for FindItemType.Object and FindFieldType.TypeId.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: FindConstraintType.TypeOf is only valid for FindItemType.Object and FindFieldType.TypeId.");
                     }
                 }
             }
@@ -1950,14 +1950,14 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             {
                 if (constraint.FieldType == FindFieldType.Object)
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "FindQuery: FindFieldType.Object is not valid for constraints.");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: FindFieldType.Object is not valid for constraints.");
                 }
             }
             foreach (FindField field in _findQuery.Fields)
             {
                 if (field.ItemType == FindItemType.Relationship && field.FieldType == FindFieldType.Object)
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "FindQuery: FindFieldType.Object is not valid for fields with FieldType = FindItemType.Relationship.");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: FindFieldType.Object is not valid for fields with FieldType = FindItemType.Relationship.");
                 }
             }
 
@@ -1972,11 +1972,11 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 {
                     if (constraint.Qualifications == null || constraint.Qualifications.Length == 0)
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: ObjectQualifiedPartyId/EffectiveObjectQualifiedPartyId is not valid without non-empty Qualifications property.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: ObjectQualifiedPartyId/EffectiveObjectQualifiedPartyId is not valid without non-empty Qualifications property.");
                     }
                     if (constraint.ItemType == FindItemType.Relationship)
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: ObjectQualifiedPartyId/EffectiveObjectQualifiedPartyId is not valid for constraints with FieldType = FindItemType.Relationship.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: ObjectQualifiedPartyId/EffectiveObjectQualifiedPartyId is not valid for constraints with FieldType = FindItemType.Relationship.");
                     }
                 }
             }
@@ -1987,11 +1987,11 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 {
                     if (field.Qualifications == null || field.Qualifications.Length == 0)
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: ObjectQualifiedPartyId/EffectiveObjectQualifiedPartyId is not valid without non-empty Qualifications property.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: ObjectQualifiedPartyId/EffectiveObjectQualifiedPartyId is not valid without non-empty Qualifications property.");
                     }
                     if (field.ItemType == FindItemType.Relationship)
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "FindQuery: ObjectQualifiedPartyId/EffectiveObjectQualifiedPartyId is not valid for fields with FieldType = FindItemType.Relationship.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: ObjectQualifiedPartyId/EffectiveObjectQualifiedPartyId is not valid for fields with FieldType = FindItemType.Relationship.");
                     }
                 }
             }
@@ -2055,10 +2055,10 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                         step.InnerObject = true;
                         // A second constraint with the same qualifications reuses the join. An
                         // effective-party constraint then also turns on the member cache join.
-                        QualificationJoin qualification = SqlQueryUtility.FindQualificationJoin(step.InnerQualifications, constraint.Qualifications);
+                        QualificationJoin qualification = QueryImplUtils.FindIndex(step.InnerQualifications, constraint.Qualifications);
                         if (qualification == null)
                         {
-                            step.InnerQualifications.Add(SqlQueryUtility.CreateQualificationJoin(_repository, constraint.FieldType, constraint.Qualifications, false));
+                            step.InnerQualifications.Add(QueryImplUtils.GetIndexInfo(_repository, constraint.FieldType, constraint.Qualifications, false));
                         }
                         else if (constraint.FieldType == FindFieldType.EffectiveObjectQualifiedPartyId)
                         {
@@ -2189,8 +2189,8 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                         break;
                     case FindFieldType.ObjectQualifiedPartyId:
                     case FindFieldType.EffectiveObjectQualifiedPartyId:
-                        QualificationJoin innerQualification = SqlQueryUtility.FindQualificationJoin(step.InnerQualifications, field.Qualifications);
-                        QualificationJoin outerQualification = SqlQueryUtility.FindQualificationJoin(step.OuterQualifications, field.Qualifications);
+                        QualificationJoin innerQualification = QueryImplUtils.FindIndex(step.InnerQualifications, field.Qualifications);
+                        QualificationJoin outerQualification = QueryImplUtils.FindIndex(step.OuterQualifications, field.Qualifications);
                         // An outer qualification is needed when no inner one exists, or when the
                         // inner one lacks the member cache that an effective-party field needs. In
                         // the second case, QlassJoinedInner makes the emitter reuse the inner
@@ -2200,7 +2200,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             Boolean qlassJoinedInner = innerQualification != null;
                             if (outerQualification == null)
                             {
-                                step.OuterQualifications.Add(SqlQueryUtility.CreateQualificationJoin(_repository, field.FieldType, field.Qualifications, qlassJoinedInner));
+                                step.OuterQualifications.Add(QueryImplUtils.GetIndexInfo(_repository, field.FieldType, field.Qualifications, qlassJoinedInner));
                             }
                             else if (field.FieldType == FindFieldType.EffectiveObjectQualifiedPartyId)
                             {
@@ -2356,10 +2356,10 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                     case FindFieldType.ObjectQualifiedPartyId:
                     case FindFieldType.EffectiveObjectQualifiedPartyId:
                         _joinPlan.ConstraintUsesObject = true;
-                        QualificationJoin qualification = SqlQueryUtility.FindQualificationJoin(_joinPlan.InnerQualifications, constraint.Qualifications);
+                        QualificationJoin qualification = QueryImplUtils.FindIndex(_joinPlan.InnerQualifications, constraint.Qualifications);
                         if (qualification == null)
                         {
-                            _joinPlan.InnerQualifications.Add(SqlQueryUtility.CreateQualificationJoin(_repository, constraint.FieldType, constraint.Qualifications, false));
+                            _joinPlan.InnerQualifications.Add(QueryImplUtils.GetIndexInfo(_repository, constraint.FieldType, constraint.Qualifications, false));
                         }
                         else if (constraint.FieldType == FindFieldType.EffectiveObjectQualifiedPartyId)
                         {
@@ -2403,7 +2403,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             else
             {
                 // Relationship fields and constraints are only reachable through navigation steps.
-                ThrowHelper.Error(null, _findQuery.Name, "Find queries cannot have relationship constraints without additional steps.");
+                ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "Find queries cannot have relationship constraints without additional steps.");
             }
         }
 
@@ -2465,14 +2465,14 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                         break;
                     case FindFieldType.ObjectQualifiedPartyId:
                     case FindFieldType.EffectiveObjectQualifiedPartyId:
-                        QualificationJoin innerQualification = SqlQueryUtility.FindQualificationJoin(_joinPlan.InnerQualifications, field.Qualifications);
-                        QualificationJoin outerQualification = SqlQueryUtility.FindQualificationJoin(_joinPlan.OuterQualifications, field.Qualifications);
+                        QualificationJoin innerQualification = QueryImplUtils.FindIndex(_joinPlan.InnerQualifications, field.Qualifications);
+                        QualificationJoin outerQualification = QueryImplUtils.FindIndex(_joinPlan.OuterQualifications, field.Qualifications);
                         if (innerQualification == null || (!innerQualification.WithMemberCache && field.FieldType == FindFieldType.EffectiveObjectQualifiedPartyId))
                         {
                             Boolean qlassJoinedInner = innerQualification != null;
                             if (outerQualification == null)
                             {
-                                _joinPlan.OuterQualifications.Add(SqlQueryUtility.CreateQualificationJoin(_repository, field.FieldType, field.Qualifications, qlassJoinedInner));
+                                _joinPlan.OuterQualifications.Add(QueryImplUtils.GetIndexInfo(_repository, field.FieldType, field.Qualifications, qlassJoinedInner));
                             }
                             else if (field.FieldType == FindFieldType.EffectiveObjectQualifiedPartyId)
                             {
@@ -2545,7 +2545,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             }
             else
             {
-                ThrowHelper.Error(null, _findQuery.Name, "Find queries cannot have relationship fields without additional steps.");
+                ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "Find queries cannot have relationship fields without additional steps.");
             }
         }
 
@@ -2732,17 +2732,17 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                     }
                     else
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, "Database implementation not supported by FindQuery.");
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "Database implementation not supported by FindQuery.");
                     }
                 }
                 else
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "BuildConstraintSql: FindConstraintType.InSet is only valid for AttrValueTypes String, Enum and Integer.");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "BuildConstraintSql: FindConstraintType.InSet is only valid for AttrValueTypes String, Enum and Integer.");
                 }
 
-                _storedProcParams.Add(new StoredProcParam(_paramPrepend, parameter0, SqlQueryUtility.GetSetValues(constraint, valueType), valueType, SqlQueryUtility.GetSetParameterName(constraint)));
+                _storedProcParams.Add(new StoredProcParam(_paramPrepend, parameter0, QueryImplUtils.GetParameterType(constraint, valueType), valueType, false));
             }
-            else if (SqlQueryUtility.IsSubqueryConstraint(constraint))
+            else if (QueryImplUtils.IsSetConstraint(constraint))
             {
                 IQueryImpl subqueryImpl = null;
                 // Each subquery gets a prefix made from the parent prefix, a running number and
@@ -2755,30 +2755,30 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 // names it registers can be seen by later SQL constraints of the parent.
                 if (constraint.Subquery is ExpandQuerySpecification)
                 {
-                    subqueryImpl = new ExpandQueryImpl(_repository, (ExpandQuery)constraint.Subquery, true, subqueryPrepend, _symbols, _storedProcParams);
+                    subqueryImpl = new QEJoin(_repository, ((ExpandQuerySpecification)constraint.Subquery).GetJoinQuerySpecification(), true, subqueryPrepend, _symbols, _storedProcParams);
                 }
                 else if (constraint.Subquery is FindQuerySpecification)
                 {
-                    subqueryImpl = new FindQueryImpl(_repository, (FindQuery)constraint.Subquery, true, subqueryPrepend, _symbols, _storedProcParams);
+                    subqueryImpl = new FindQueryImpl(_repository, (FindQuerySpecification)constraint.Subquery, true, subqueryPrepend, _symbols, _storedProcParams);
                 }
                 else if (constraint.Subquery is JoinQuerySpecification)
                 {
-                    subqueryImpl = new JoinQueryImpl(_repository, (JoinQuery)constraint.Subquery, true, subqueryPrepend, _symbols, _storedProcParams);
+                    subqueryImpl = new QEJoin(_repository, (JoinQuerySpecification)constraint.Subquery, true, subqueryPrepend, _symbols, _storedProcParams);
                 }
                 else
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "Invalid subquery class.");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "Invalid subquery class.");
                 }
 
-                if (String.IsNullOrEmpty(SqlQueryUtility.GetSubqueryName(constraint.Subquery)))
+                if (String.IsNullOrEmpty(QueryImplUtils.GetName(constraint.Subquery)))
                 {
-                    ThrowHelper.Error(null, _findQuery.Name, "Subquery without names are not allowed.");
+                    ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "Subquery without names are not allowed.");
                 }
 
                 String subquerySql = subqueryImpl.GenerateSql();
                 // When the subquery selects more than one column, it is wrapped in a derived table
                 // that keeps only its first field fd_0, so IN gets a single column.
-                if (SqlQueryUtility.GetSubqueryFieldCount(constraint.Subquery) > 1)
+                if (QueryImplUtils.GetNumberOfFields(constraint.Subquery) > 1)
                 {
                     subquerySql = "SELECT " + subqueryPrepend + "sq." + subqueryPrepend + "fd_0 FROM ( " + subquerySql + " ) " + subqueryPrepend + "sq";
                 }
@@ -2791,14 +2791,14 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 {
                     if (_parameterMap.Parameters.ContainsKey(name))
                     {
-                        ThrowHelper.Error(null, _findQuery.Name, String.Format("Constraint parameter names must be unique. Duplicate name [{0}] is not allowed.", name));
+                        ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, String.Format("Constraint parameter names must be unique. Duplicate name [{0}] is not allowed.", name));
                     }
                     _parameterMap.Parameters[name] = subqueryImpl.ParameterMap.Parameters[name];
                 }
             }
             else
             {
-                ThrowHelper.Error(null, _findQuery.Name, "BuildConstraintSql: no match for [" + valueType.ToString() + "] and [" + constraintType.ToString() + "].");
+                ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "BuildConstraintSql: no match for [" + valueType.ToString() + "] and [" + constraintType.ToString() + "].");
             }
 
             return condition;
@@ -2910,7 +2910,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
         /// </summary>
         private String GetQualificationKey(String[] qualifications)
         {
-            return Utilities.BuildKey(qualifications);
+            return qwqhkh.ktywii(qualifications);
         }
 
         /// <summary>

@@ -18,10 +18,10 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 		internal string mSQL;
 		internal string mSQLAuth;
 		internal List<AttrValueType> mParamDBTypes;
-		internal JoinQuerySqlBuilder.CompileState mCompileState;
+		internal QueryParameterMap mCompileState;
 
 		internal JoinCompiledQuery( JoinQuerySpecification aSpec, JoinQuerySpecification aSpecAuth, string aSQL, string aSQLAuth,
-			JoinQuerySqlBuilder.CompileState aCompileState, List<AttrValueType> aParamDBTypes ) {
+			QueryParameterMap aCompileState, List<AttrValueType> aParamDBTypes ) {
 			mSpec = aSpec;
 			mSpecAuth = aSpecAuth;
 			mSQL = aSQL;
@@ -46,16 +46,16 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 			String vAlias = "q_0_";
 			if ( mLog.IsDebugEnabled ) {
 				System.Text.StringBuilder vParamStr = new System.Text.StringBuilder();
-				vJoinParams.AppendToStringBuilder( vParamStr, mSpec, 0 );
+				((IQueryParametersImpl)aParams).Dump( vParamStr, mSpec, 0 );
 				mLog.Debug( "JoinCompiledQuery.Execute(...); Query: [" + mSpec.Name + "]; SQL:\n\n" + vSQL + "\nParameters:\n\n" + vParamStr.ToString() );
 			}
 
 			DbTable vResult = 	null;
-			if ( aRepo.Database.DatabaseFamily == DatabaseFamily.MSSQL ) {
+			if ( aRepo.Database.DatabaseFamily == DatabaseFamily.SqlServer ) {
 				IDbCommand vCommand = aCommandFactory.CreateCommand( aConn );
 				vCommand.CommandType = CommandType.Text;
 				vCommand.CommandText = vSQL;
-				((JoinQueryParameters)aParams).AddSqlParameters( aRepo, vCommand, aCommandFactory, mSpec, vAlias, mCompileState );
+				((IQueryParametersImpl)aParams).SetParameterValues( aRepo, vCommand, aCommandFactory, mSpec, vAlias, mCompileState );
 
 				// Result columns line up one to one with mSpec.Fields. mParamDBTypes is read by
 				// field index, so it needs at least Fields.Count entries in the same order.
@@ -85,75 +85,75 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 								// therefore always an Int32, whatever type it counts.
 								if ( mSpec.Fields[i].Aggregation == Aggregation.Count ) {
 									vItems[i] = vDataReader.GetInt32( vItemIdx );
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.PropertyId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectTypeId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectFolderId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.AttrValueObjectId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectFolderId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectTypeId ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Id ||
+									mSpec.Fields[i].FieldType == JoinFieldType.TypeId ||
+									mSpec.Fields[i].FieldType == JoinFieldType.FolderId ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentId ||
+									mSpec.Fields[i].FieldType == JoinFieldType.FolderParentId ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentVaultId ) {
 
 									// Numeric ids are turned into invariant-culture strings, so 42
 									// becomes "42" on every locale. PostExecuteRelTypeFig depends
 									// on PropertyId values being strings.
 									vItems[i] = vDataReader.GetInt32( vItemIdx ).ToString( System.Globalization.CultureInfo.InvariantCulture );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ObjectId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectName ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectDescription ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectCreatedBy ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectChangedBy ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedFileReference ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectName ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectCreatedBy ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectRevisionFile ||
-									mSpec.Fields[i].FieldType == JoinFieldType.AttrValueObjectName ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectLockedBy
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Alias ||
+									mSpec.Fields[i].FieldType == JoinFieldType.Name ||
+									mSpec.Fields[i].FieldType == JoinFieldType.Description ||
+									mSpec.Fields[i].FieldType == JoinFieldType.CreatedByLogin ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ModifiedByLogin ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentFilename ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentUuid ||
+									mSpec.Fields[i].FieldType == JoinFieldType.FolderName ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ObjTypeName ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentChecksum ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ObjTypeDisplayName ||
+									mSpec.Fields[i].FieldType == JoinFieldType.LockedByLogin
 									) {
 
 									vItems[i] = vDataReader.GetString( vItemIdx );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ObjectFileSize ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectFileSize ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Position ||
+									mSpec.Fields[i].FieldType == JoinFieldType.PositionAlt ) {
 
 									// File size is read as a 32-bit column and widened to long.
 									// Callers therefore always see a long for this field.
 									vItems[i] = (long)vDataReader.GetInt32( vItemIdx );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ObjectRevision ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectRevision ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ContentVersion ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentSize ) {
 
 									vItems[i] = vDataReader.GetInt64( vItemIdx );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ObjectCreatedOn ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectChangedOn ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectCreatedOn ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.CreatedOn ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ModifiedOn ||
+									mSpec.Fields[i].FieldType == JoinFieldType.LockedOn ) {
 
 									// Timestamps are stored as UniTimestamp values and not as
 									// DateTime.
-									vItems[i] = DataConversion.ToUniTimestamp( vDataReader.GetDateTime( vItemIdx ) );
+									vItems[i] = qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx ) );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.AttrValue ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Attribute ) {
 									// The attribute value is decoded by the column's declared
 									// value type from mParamDBTypes, not by the reader's column
 									// type. For a value type not listed here, the item stays null.
-									if ( vResultColumns[i].ValueType == AttrValueType.Text || vResultColumns[i].ValueType == AttrValueType.TranslatableText ) {
+									if ( vResultColumns[i].ValueType == AttrValueType.String || vResultColumns[i].ValueType == AttrValueType.Enum ) {
 										vItems[i] = vDataReader.GetString( vItemIdx );
 									} else if ( vResultColumns[i].ValueType == AttrValueType.Boolean ) {
 										// Booleans come back as an integer column, and any nonzero
 										// value counts as true. For example, 2 gives true and 0
 										// gives false.
 										vItems[i] = (vDataReader.GetInt64( vItemIdx ) != 0);
-									} else if ( vResultColumns[i].ValueType == AttrValueType.Integer32 ) {
+									} else if ( vResultColumns[i].ValueType == AttrValueType.Integer ) {
 										// Integer32 values are read as 64-bit, so the item is a
 										// long even though the type name says 32.
 										vItems[i] = vDataReader.GetInt64( vItemIdx );
-									} else if ( vResultColumns[i].ValueType == AttrValueType.Dbl ) {
+									} else if ( vResultColumns[i].ValueType == AttrValueType.Real ) {
 										// On SQL Server the double is read through the command
 										// factory rather than with GetDouble.
 										vItems[i] = aCommandFactory.ReadDouble( vDataReader, vItemIdx );
 									} else if ( vResultColumns[i].ValueType == AttrValueType.DateTime ) {
-										vItems[i] = DataConversion.ToUniTimestamp( vDataReader.GetDateTime( vItemIdx ) );
+										vItems[i] = qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx ) );
 									}
 
 								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Object ) {
@@ -170,13 +170,13 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 									vObjRecord.FolderId = vDataReader.GetInt32( vItemIdx + 3 ).ToString( System.Globalization.CultureInfo.InvariantCulture );
 									vObjRecord.TypeId = vDataReader.GetInt32( vItemIdx + 4 ).ToString( System.Globalization.CultureInfo.InvariantCulture );
 									vObjRecord.CreatedBy = vDataReader.GetString( vItemIdx + 5 );
-									vObjRecord.CreatedOn = DataConversion.ToUniTimestamp( vDataReader.GetDateTime( vItemIdx + 6 ) );
+									vObjRecord.CreatedOn = qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx + 6 ) );
 									vObjRecord.ChangedBy = vDataReader.GetString( vItemIdx + 7 );
-									vObjRecord.ChangedOn = DataConversion.ToUniTimestamp( vDataReader.GetDateTime( vItemIdx + 8 ) );
+									vObjRecord.ChangedOn = qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx + 8 ) );
 									vObjRecord.LockedBy = vDataReader.IsDBNull( vItemIdx + 9 ) ? "" : vDataReader.GetString( vItemIdx + 9 );
-									// An unlocked object gets DataConversion.NoTimeStamp instead
+									// An unlocked object gets qwqhkk.sjfjjl instead
 									// of a null timestamp.
-									vObjRecord.LockedOn = vDataReader.IsDBNull( vItemIdx + 10 ) ? DataConversion.NoTimeStamp : DataConversion.ToUniTimestamp( vDataReader.GetDateTime( vItemIdx + 10 ) );
+									vObjRecord.LockedOn = vDataReader.IsDBNull( vItemIdx + 10 ) ? qwqhkk.sjfjjl : qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx + 10 ) );
 									vItems[i] = vObjRecord;
 									// Set when at least one Object record is present, so that
 									// schema versions are resolved only then.
@@ -185,11 +185,11 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 									// This is reached for field types that have no decoding rule.
 									// The whole query then fails rather than returning a partial
 									// row.
-									ErrorHandler.ThrowException( null, mSpec.Name, "JoinCompiledQuery.Execute: result field [Name=" + mSpec.Fields[i].Name + "] type mismatch." );
+									ExceptionHelper.ThrowDatabaseError4701( null, mSpec.Name, "JoinCompiledQuery.Execute: result field [Name=" + mSpec.Fields[i].Name + "] type mismatch." );
 								}
 							} else {
 								// null value
-								if ( mSpec.Fields[i].FieldType == JoinFieldType.ObjectName ) {
+								if ( mSpec.Fields[i].FieldType == JoinFieldType.Name ) {
 									// Only in the SQL Server branch, a null ObjectName becomes "".
 									// Every other null field stays null.
 									vItems[i] = "";
@@ -208,14 +208,14 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 				PostExecuteRelTypeFig( aRepo, vResult );
 				if ( vHasObjectColumn ) {
 					// fill-in schema IDs
-					JoinQuerySqlBuilder.ResolveSchemaVersions( aRepo, vResult );
+					QueryImplUtils.ResolveObjectRecords( aRepo, vResult );
 				}
 
-			} else if ( aRepo.Database.DatabaseFamily == DatabaseFamily.MySQL ) {
+			} else if ( aRepo.Database.DatabaseFamily == DatabaseFamily.Oracle ) {
 				IDbCommand vCommand = aCommandFactory.CreateCommand( aConn  );
 				vCommand.CommandType = CommandType.Text;
 				vCommand.CommandText = vSQL;
-				((JoinQueryParameters)aParams).AddSqlParameters( aRepo, vCommand, aCommandFactory, mSpec, vAlias, mCompileState );
+				((IQueryParametersImpl)aParams).SetParameterValues( aRepo, vCommand, aCommandFactory, mSpec, vAlias, mCompileState );
 
 				DbTableColumn[] vResultColumns = new DbTableColumn[mSpec.Fields.Count];
 				for ( int i = 0; i < mSpec.Fields.Count; i++ ) {
@@ -235,62 +235,62 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 							if ( !vDataReader.IsDBNull( vItemIdx ) ) {
 								if ( mSpec.Fields[i].Aggregation == Aggregation.Count ) {
 									vItems[i] = vDataReader.GetInt32( vItemIdx );
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.PropertyId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectTypeId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectFolderId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.AttrValueObjectId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectFolderId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectTypeId ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Id ||
+									mSpec.Fields[i].FieldType == JoinFieldType.TypeId ||
+									mSpec.Fields[i].FieldType == JoinFieldType.FolderId ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentId ||
+									mSpec.Fields[i].FieldType == JoinFieldType.FolderParentId ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentVaultId ) {
 
 									vItems[i] = vDataReader.GetInt32( vItemIdx ).ToString( System.Globalization.CultureInfo.InvariantCulture );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ObjectId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectName ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectDescription ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectCreatedBy ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectChangedBy ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedFileReference ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectName ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectCreatedBy ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectRevisionFile ||
-									mSpec.Fields[i].FieldType == JoinFieldType.AttrValueObjectName ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectLockedBy
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Alias ||
+									mSpec.Fields[i].FieldType == JoinFieldType.Name ||
+									mSpec.Fields[i].FieldType == JoinFieldType.Description ||
+									mSpec.Fields[i].FieldType == JoinFieldType.CreatedByLogin ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ModifiedByLogin ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentFilename ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentUuid ||
+									mSpec.Fields[i].FieldType == JoinFieldType.FolderName ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ObjTypeName ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentChecksum ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ObjTypeDisplayName ||
+									mSpec.Fields[i].FieldType == JoinFieldType.LockedByLogin
 									) {
 
 									vItems[i] = vDataReader.GetString( vItemIdx );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ObjectFileSize ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectFileSize ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Position ||
+									mSpec.Fields[i].FieldType == JoinFieldType.PositionAlt ) {
 
 									vItems[i] = (long)vDataReader.GetInt32( vItemIdx );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ObjectRevision ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectRevision ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ContentVersion ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentSize ) {
 
 									vItems[i] = vDataReader.GetInt64( vItemIdx );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ObjectCreatedOn ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectChangedOn ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectCreatedOn ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.CreatedOn ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ModifiedOn ||
+									mSpec.Fields[i].FieldType == JoinFieldType.LockedOn ) {
 
 									// The MySQL and PostgreSQL branches convert these field
 									// timestamps with ToUniTimestampFromDb, while SQL Server uses
 									// ToUniTimestamp.
-									vItems[i] = DataConversion.ToUniTimestampFromDb( vDataReader.GetDateTime( vItemIdx ) );
+									vItems[i] = qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx ) );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.AttrValue ) {
-									if ( vResultColumns[i].ValueType == AttrValueType.Text || vResultColumns[i].ValueType == AttrValueType.TranslatableText ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Attribute ) {
+									if ( vResultColumns[i].ValueType == AttrValueType.String || vResultColumns[i].ValueType == AttrValueType.Enum ) {
 										vItems[i] = vDataReader.GetString( vItemIdx );
 									} else if ( vResultColumns[i].ValueType == AttrValueType.Boolean ) {
 										vItems[i] = (vDataReader.GetInt64( vItemIdx ) != 0);
-									} else if ( vResultColumns[i].ValueType == AttrValueType.Integer32 ) {
+									} else if ( vResultColumns[i].ValueType == AttrValueType.Integer ) {
 										vItems[i] = vDataReader.GetInt64( vItemIdx );
-									} else if ( vResultColumns[i].ValueType == AttrValueType.Dbl ) {
+									} else if ( vResultColumns[i].ValueType == AttrValueType.Real ) {
 										// On MySQL the double is read straight from the reader.
 										vItems[i] = vDataReader.GetDouble( vItemIdx );
 									} else if ( vResultColumns[i].ValueType == AttrValueType.DateTime ) {
-										vItems[i] = DataConversion.ToUniTimestampFromDb( vDataReader.GetDateTime( vItemIdx ) );
+										vItems[i] = qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx ) );
 									}
 
 								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Object ) {
@@ -301,15 +301,15 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 									vObjRecord.FolderId = vDataReader.GetInt32( vItemIdx + 3 ).ToString( System.Globalization.CultureInfo.InvariantCulture );
 									vObjRecord.TypeId = vDataReader.GetInt32( vItemIdx + 4 ).ToString( System.Globalization.CultureInfo.InvariantCulture );
 									vObjRecord.CreatedBy = vDataReader.GetString( vItemIdx + 5 );
-									vObjRecord.CreatedOn = DataConversion.ToUniTimestamp( vDataReader.GetDateTime( vItemIdx + 6 ) );
+									vObjRecord.CreatedOn = qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx + 6 ) );
 									vObjRecord.ChangedBy = vDataReader.GetString( vItemIdx + 7 );
-									vObjRecord.ChangedOn = DataConversion.ToUniTimestamp( vDataReader.GetDateTime( vItemIdx + 8 ) );
+									vObjRecord.ChangedOn = qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx + 8 ) );
 									vObjRecord.LockedBy = vDataReader.IsDBNull( vItemIdx + 9 ) ? "" : vDataReader.GetString( vItemIdx + 9 );
-									vObjRecord.LockedOn = vDataReader.IsDBNull( vItemIdx + 10 ) ? DataConversion.NoTimeStamp : DataConversion.ToUniTimestampFromDb( vDataReader.GetDateTime( vItemIdx + 10 ) );
+									vObjRecord.LockedOn = vDataReader.IsDBNull( vItemIdx + 10 ) ? qwqhkk.sjfjjl : qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx + 10 ) );
 									vItems[i] = vObjRecord;
 									vHasObjectColumn = true;
 								} else {
-									ErrorHandler.ThrowException( null, mSpec.Name, "JoinCompiledQuery.Execute: result field [Name=" + mSpec.Fields[i].Name + "] type mismatch." );
+									ExceptionHelper.ThrowDatabaseError4701( null, mSpec.Name, "JoinCompiledQuery.Execute: result field [Name=" + mSpec.Fields[i].Name + "] type mismatch." );
 								}
 							}
 							// Same column advance as the SQL Server branch. One Object field uses
@@ -322,14 +322,14 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 				PostExecuteRelTypeFig( aRepo, vResult );
 				if ( vHasObjectColumn ) {
 					// fill-in schema IDs
-					JoinQuerySqlBuilder.ResolveSchemaVersions( aRepo, vResult );
+					QueryImplUtils.ResolveObjectRecords( aRepo, vResult );
 				}
 
-			} else if ( aRepo.Database.DatabaseFamily == DatabaseFamily.PostgreSQL ) {
+			} else if ( aRepo.Database.DatabaseFamily == DatabaseFamily.Postgres ) {
 				IDbCommand vCommand = aCommandFactory.CreateCommand( aConn  );
 				vCommand.CommandType = CommandType.Text;
 				vCommand.CommandText = vSQL;
-				((JoinQueryParameters)aParams).AddSqlParameters( aRepo, vCommand, aCommandFactory, mSpec, vAlias, mCompileState );
+				((IQueryParametersImpl)aParams).SetParameterValues( aRepo, vCommand, aCommandFactory, mSpec, vAlias, mCompileState );
 
 				DbTableColumn[] vResultColumns = new DbTableColumn[mSpec.Fields.Count];
 				for ( int i = 0; i < mSpec.Fields.Count; i++ ) {
@@ -349,60 +349,60 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 							if ( !vDataReader.IsDBNull( vItemIdx ) ) {
 								if ( mSpec.Fields[i].Aggregation == Aggregation.Count ) {
 									vItems[i] = vDataReader.GetInt32( vItemIdx );
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.PropertyId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectTypeId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectFolderId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.AttrValueObjectId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectFolderId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectTypeId ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Id ||
+									mSpec.Fields[i].FieldType == JoinFieldType.TypeId ||
+									mSpec.Fields[i].FieldType == JoinFieldType.FolderId ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentId ||
+									mSpec.Fields[i].FieldType == JoinFieldType.FolderParentId ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentVaultId ) {
 
 									vItems[i] = vDataReader.GetInt32( vItemIdx ).ToString( System.Globalization.CultureInfo.InvariantCulture );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ObjectId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectName ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectDescription ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectCreatedBy ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectChangedBy ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedFileReference ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectId ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectName ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectCreatedBy ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectRevisionFile ||
-									mSpec.Fields[i].FieldType == JoinFieldType.AttrValueObjectName ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectLockedBy
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Alias ||
+									mSpec.Fields[i].FieldType == JoinFieldType.Name ||
+									mSpec.Fields[i].FieldType == JoinFieldType.Description ||
+									mSpec.Fields[i].FieldType == JoinFieldType.CreatedByLogin ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ModifiedByLogin ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentFilename ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentUuid ||
+									mSpec.Fields[i].FieldType == JoinFieldType.FolderName ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ObjTypeName ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentChecksum ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ObjTypeDisplayName ||
+									mSpec.Fields[i].FieldType == JoinFieldType.LockedByLogin
 									) {
 
 									vItems[i] = vDataReader.GetString( vItemIdx );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ObjectFileSize ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectFileSize ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Position ||
+									mSpec.Fields[i].FieldType == JoinFieldType.PositionAlt ) {
 
 									vItems[i] = (long)vDataReader.GetInt32( vItemIdx );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ObjectRevision ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectRevision ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ContentVersion ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ContentSize ) {
 
 									vItems[i] = vDataReader.GetInt64( vItemIdx );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.ObjectCreatedOn ||
-									mSpec.Fields[i].FieldType == JoinFieldType.ObjectChangedOn ||
-									mSpec.Fields[i].FieldType == JoinFieldType.RelatedObjectCreatedOn ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.CreatedOn ||
+									mSpec.Fields[i].FieldType == JoinFieldType.ModifiedOn ||
+									mSpec.Fields[i].FieldType == JoinFieldType.LockedOn ) {
 
-									vItems[i] = DataConversion.ToUniTimestampFromDb( vDataReader.GetDateTime( vItemIdx ) );
+									vItems[i] = qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx ) );
 
-								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.AttrValue ) {
-									if ( vResultColumns[i].ValueType == AttrValueType.Text || vResultColumns[i].ValueType == AttrValueType.TranslatableText ) {
+								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Attribute ) {
+									if ( vResultColumns[i].ValueType == AttrValueType.String || vResultColumns[i].ValueType == AttrValueType.Enum ) {
 										vItems[i] = vDataReader.GetString( vItemIdx );
 									} else if ( vResultColumns[i].ValueType == AttrValueType.Boolean ) {
 										vItems[i] = (vDataReader.GetInt64( vItemIdx ) != 0);
-									} else if ( vResultColumns[i].ValueType == AttrValueType.Integer32 ) {
+									} else if ( vResultColumns[i].ValueType == AttrValueType.Integer ) {
 										vItems[i] = vDataReader.GetInt64( vItemIdx );
-									} else if ( vResultColumns[i].ValueType == AttrValueType.Dbl ) {
+									} else if ( vResultColumns[i].ValueType == AttrValueType.Real ) {
 										// On PostgreSQL the double is read straight from the
 										// reader.
 										vItems[i] = vDataReader.GetDouble( vItemIdx );
 									} else if ( vResultColumns[i].ValueType == AttrValueType.DateTime ) {
-										vItems[i] = DataConversion.ToUniTimestampFromDb( vDataReader.GetDateTime( vItemIdx ) );
+										vItems[i] = qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx ) );
 									}
 
 								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Object ) {
@@ -413,15 +413,15 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 									vObjRecord.FolderId = vDataReader.GetInt32( vItemIdx + 3 ).ToString( System.Globalization.CultureInfo.InvariantCulture );
 									vObjRecord.TypeId = vDataReader.GetInt32( vItemIdx + 4 ).ToString( System.Globalization.CultureInfo.InvariantCulture );
 									vObjRecord.CreatedBy = vDataReader.GetString( vItemIdx + 5 );
-									vObjRecord.CreatedOn = DataConversion.ToUniTimestamp( vDataReader.GetDateTime( vItemIdx + 6 ) );
+									vObjRecord.CreatedOn = qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx + 6 ) );
 									vObjRecord.ChangedBy = vDataReader.GetString( vItemIdx + 7 );
-									vObjRecord.ChangedOn = DataConversion.ToUniTimestamp( vDataReader.GetDateTime( vItemIdx + 8 ) );
+									vObjRecord.ChangedOn = qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx + 8 ) );
 									vObjRecord.LockedBy = vDataReader.IsDBNull( vItemIdx + 9 ) ? "" : vDataReader.GetString( vItemIdx + 9 );
-									vObjRecord.LockedOn = vDataReader.IsDBNull( vItemIdx + 10 ) ? DataConversion.NoTimeStamp : DataConversion.ToUniTimestampFromDb( vDataReader.GetDateTime( vItemIdx + 10 ) );
+									vObjRecord.LockedOn = vDataReader.IsDBNull( vItemIdx + 10 ) ? qwqhkk.sjfjjl : qwqhkk.pypmtc( vDataReader.GetDateTime( vItemIdx + 10 ) );
 									vItems[i] = vObjRecord;
 									vHasObjectColumn = true;
 								} else {
-									ErrorHandler.ThrowException( null, mSpec.Name, "JoinCompiledQuery.Execute: result field [Name=" + mSpec.Fields[i].Name + "] type mismatch." );
+									ExceptionHelper.ThrowDatabaseError4701( null, mSpec.Name, "JoinCompiledQuery.Execute: result field [Name=" + mSpec.Fields[i].Name + "] type mismatch." );
 								}
 							}
 							// Same column advance as the other branches. One Object field uses 11
@@ -434,13 +434,13 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 				PostExecuteRelTypeFig( aRepo, vResult );
 				if ( vHasObjectColumn ) {
 					// fill-in schema IDs
-					JoinQuerySqlBuilder.ResolveSchemaVersions( aRepo, vResult );
+					QueryImplUtils.ResolveObjectRecords( aRepo, vResult );
 				}
 				
 			} else {
 				// The unsupported-family check comes last, after the three known families have
 				// been tried.
-				ErrorHandler.ThrowException( null, mSpec.Name, "Database implementation not supported by JoinQuery." );
+				ExceptionHelper.ThrowDatabaseError4701( null, mSpec.Name, "Database implementation not supported by JoinQuery." );
 			}
 
 			// For the supported families this is the filled table. It is null only if
@@ -457,7 +457,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 			// Only Object-item PropertyId fields are rewritten, and all other fields are left
 			// untouched.
 			for ( int vFieldIdx = 0; vFieldIdx < mSpec.Fields.Count; vFieldIdx++ ) {
-				if ( mSpec.Fields[vFieldIdx].ItemType == JoinItemType.Object && mSpec.Fields[vFieldIdx].FieldType == JoinFieldType.PropertyId ) {
+				if ( mSpec.Fields[vFieldIdx].ItemType == JoinItemType.Object && mSpec.Fields[vFieldIdx].FieldType == JoinFieldType.Id ) {
 					IRelType vExtendedRel = null;
 					// The relation type comes from the last added step if the field has any added
 					// steps. Otherwise it comes from the path step the field points to through
@@ -506,7 +506,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 			// An unknown parameter name is reported through ErrorHandler.ThrowException rather
 			// than by returning null to the caller.
 			if ( vFoundConstraint == null ) {
-				ErrorHandler.ThrowException( null, aJoinSpec.Name, "Constraint parameter name [" + aParameterName + "] not found in specification" );
+				ExceptionHelper.ThrowDatabaseError4701( null, aJoinSpec.Name, "Constraint parameter name [" + aParameterName + "] not found in specification" );
 			}
 			return vFoundConstraint;
 		}
@@ -515,7 +515,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 		/// Debug output includes the full SQL and the bound parameters, and it is built only when
 		/// debug logging is enabled.
 		/// </summary>
-		internal static readonly ILogger mLog = LogManager.GetLogger( "ic.db.qy" );
+		internal static readonly ILogger mLog = qwqhmi.semqkr( "ic.db.qy" );
 
 	}
 }

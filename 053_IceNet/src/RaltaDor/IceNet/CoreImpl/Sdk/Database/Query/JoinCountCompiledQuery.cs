@@ -3,7 +3,6 @@ using System.Data;
 using System.Text;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Database.MetaData;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Runtime;
 
@@ -15,13 +14,13 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query;
 /// </summary>
 internal class JoinCountCompiledQuery : ICompiledQueryImpl, ICompiledQuery
 {
-    internal IJoinQuery QueryDefinition;
-    internal IJoinQuery SelectAllDefinition;
+    internal JoinQuerySpecification QueryDefinition;
+    internal JoinQuerySpecification SelectAllDefinition;
     internal String SQL;
     internal String AuthorizedSQL;
-    internal DatabaseExecutor DatabaseExecutor;
+    internal QueryParameterMap DatabaseExecutor;
 
-    internal JoinCountCompiledQuery(IJoinQuery joinQuery, IJoinQuery selectAllDefinition, String sql, String sqlAuthorized, DatabaseExecutor databaseExecutor)
+    internal JoinCountCompiledQuery(JoinQuerySpecification joinQuery, JoinQuerySpecification selectAllDefinition, String sql, String sqlAuthorized, QueryParameterMap databaseExecutor)
     {
         QueryDefinition = joinQuery;
         SelectAllDefinition = selectAllDefinition;
@@ -43,7 +42,7 @@ internal class JoinCountCompiledQuery : ICompiledQueryImpl, ICompiledQuery
         if (_log.IsDebugEnabled)
         {
             StringBuilder stringBuilder = new StringBuilder();
-            parameters.HandleDatabaseExecutionParameters(
+            ((IQueryParametersImpl)queryParameters).Dump(
                 stringBuilder, QueryDefinition, 0);
             _log.Debug(
                 "JoinCountCompiledQuery.Execute(...); Query: [" + QueryDefinition.Name + "]; SQL:\n\n" + sql + "\nParameters:\n\n" +
@@ -58,14 +57,14 @@ internal class JoinCountCompiledQuery : ICompiledQueryImpl, ICompiledQuery
         // Only these three families are executed; any other family throws instead of returning a
         // result.
         if (dbRepository.Database.DatabaseFamily == DatabaseFamily.Oracle ||
-            dbRepository.Database.DatabaseFamily == DatabaseFamily.MsSql ||
-            dbRepository.Database.DatabaseFamily == DatabaseFamily.MySql)
+            dbRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer ||
+            dbRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
         {
             IDbCommand command = commandFactory.CreateCommand(dbConnection);
             command.CommandType = System.Data.CommandType.Text;
             command.CommandText = sql;
                 
-            (parameters).ApplyDatabaseExecutionParameters(dbRepository, command, commandFactory, 
+            ((IQueryParametersImpl)queryParameters).SetParameterValues(dbRepository, command, commandFactory, 
                 QueryDefinition, paramBase, DatabaseExecutor);
 
             _log.DebugFormat("...executing SQL:\n\n{0}", command.CommandText);
@@ -82,7 +81,7 @@ internal class JoinCountCompiledQuery : ICompiledQueryImpl, ICompiledQuery
         }
         else
         {
-            throw new QueryExecutionException(
+            ExceptionHelper.ThrowDatabaseError4701(null,
                 QueryDefinition.Name,
                 "Database implementation not supported by JoinQuery");
         }
@@ -96,5 +95,5 @@ internal class JoinCountCompiledQuery : ICompiledQueryImpl, ICompiledQuery
     }
 
     internal static readonly ILogger 
-        _log = SdkLoggerFactory.CreateModuleLogger("ic.db.qy");
+        _log = qwqhmi.semqkr("ic.db.qy");
 }

@@ -7,6 +7,8 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl.Sdk;
+using RaltaDor.IceNet.CoreImpl.Sdk.Database.Query;
 using System.Text;
 namespace RaltaDor.IceNet.CoreImpl.Base.Database.Query.Sql;
 
@@ -16,18 +18,18 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Database.Query.Sql;
 /// column by the field's kind.
 /// </summary>
 internal class FindCompiledQuery : ICompiledQueryImpl {
-    internal static readonly ILogger log = LogFactoryI.GetLogger ("ic.db.qy");
-    internal FindQueryImpl query;
-    internal FindQueryImpl originalQuery;
+    internal static readonly ILogger log = qwqhmi.semqkr ("ic.db.qy");
+    internal FindQuerySpecification query;
+    internal FindQuerySpecification originalQuery;
     internal string sql;
     internal string sqlSkipAuthCheck;
-    internal FindSqlContext sqlContext;
+    internal QueryParameterMap sqlContext;
     internal List<AttrValueType> valueTypes;
     /// <summary>
     /// valueTypes is indexed like query.Fields and must hold at least as many entries, since
     /// Execute reads valueTypes[i] for every field.
     /// </summary>
-    internal FindCompiledQuery (FindQueryImpl query, FindQueryImpl originalQuery, string sql, string sqlSkipAuthCheck, FindSqlContext sqlContext, List<AttrValueType> valueTypes) {
+    internal FindCompiledQuery (FindQuerySpecification query, FindQuerySpecification originalQuery, string sql, string sqlSkipAuthCheck, QueryParameterMap sqlContext, List<AttrValueType> valueTypes) {
         this.query = query;
         this.originalQuery = originalQuery;
         this.sql = sql;
@@ -53,7 +55,7 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
         // StringBuilder work.
         if (log.IsDebugEnabled) {
             StringBuilder sb = new StringBuilder();
-            findParameters.AppendDebugInfo(sb, query, 0);
+            ((IQueryParametersImpl)parameters).Dump(sb, query, 0);
             log.Debug("FindCompiledQuery.Execute(...); Query: [" + query.Name + "]; SQL:\n\n" + commandText + "\nParameters:\n\n" + sb.ToString());
         }
         DbTable table = null;
@@ -61,7 +63,7 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
             IDbCommand command = commandFactory.CreateCommand(connection);
             command.CommandType = CommandType.Text;
             command.CommandText = commandText;
-            ((SqlQueryParameters)parameters).BindParameters(repository, command, commandFactory, query, prefix, sqlContext);
+            ((IQueryParametersImpl)parameters).SetParameterValues(repository, command, commandFactory, query, prefix, sqlContext);
             DbTableColumn[] columns = new DbTableColumn[query.Fields.Count];
             for (int i = 0; i < query.Fields.Count; i ++) {
                 string name = query.Fields[i].Name;
@@ -91,62 +93,62 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                                 values[fieldIndex] = dataReader.GetInt32(column);
                             } else {
                                 FindFieldType fieldType = query.Fields[fieldIndex].FieldType;
-                                if (fieldType == FindFieldType.Attr
-                                || fieldType == FindFieldType.RelorgAttr
-                                || fieldType == FindFieldType.RelorgId
-                                || fieldType == FindFieldType.Dbase
-                                || fieldType == FindFieldType.RelorgIdDate
-                                || fieldType == FindFieldType.RelorgIdVersion
-                                || fieldType == FindFieldType.HasOwnedDatabase
-                                || fieldType == FindFieldType.HasDatabase) {
+                                if (fieldType == FindFieldType.Id
+                                || fieldType == FindFieldType.FolderId
+                                || fieldType == FindFieldType.FolderParentId
+                                || fieldType == FindFieldType.FileContentId
+                                || fieldType == FindFieldType.FileVaultId
+                                || fieldType == FindFieldType.TypeId
+                                || fieldType == FindFieldType.ObjectQualifiedPartyId
+                                || fieldType == FindFieldType.EffectiveObjectQualifiedPartyId) {
                                     // These kinds hold int ids in the database and are stored in
                                     // the table as invariant-culture strings, e.g. 42 becomes
                                     // "42".
                                     values[fieldIndex] = dataReader.GetInt32(column).ToString(CultureInfo.InvariantCulture);
-                                } else if (fieldType == FindFieldType.UseroId
-                                || fieldType == FindFieldType.OObjectName
-                                || fieldType == FindFieldType.OObjectDescription
-                                || fieldType == FindFieldType.UserObject
-                                || fieldType == FindFieldType.UserOwnedObjectOId
-                                || fieldType == FindFieldType.OwnedObjectOId
-                                || fieldType == FindFieldType.AllForeignObjectsConst
-                                || fieldType == FindFieldType.AllPersonalObjectsConst
-                                || fieldType == FindFieldType.AllForeignReachablesAttr
-                                || fieldType == FindFieldType.OObjectChangedBy
-                                || fieldType == FindFieldType.OObjectCreatedBy
-                                || fieldType == FindFieldType.OObjectLockedBy) {
+                                } else if (fieldType == FindFieldType.AliasId
+                                || fieldType == FindFieldType.Name
+                                || fieldType == FindFieldType.Description
+                                || fieldType == FindFieldType.TypeName
+                                || fieldType == FindFieldType.TypeDisplayName
+                                || fieldType == FindFieldType.FolderName
+                                || fieldType == FindFieldType.FileName
+                                || fieldType == FindFieldType.FileUuid
+                                || fieldType == FindFieldType.FileHash
+                                || fieldType == FindFieldType.ModifiedBy
+                                || fieldType == FindFieldType.CreatedBy
+                                || fieldType == FindFieldType.LockedBy) {
                                     values[fieldIndex] = dataReader.GetString(column);
-                                } else if (fieldType == FindFieldType.OOid
-                                || fieldType == FindFieldType.UserfRid) {
+                                } else if (fieldType == FindFieldType.PositionFrom
+                                || fieldType == FindFieldType.PositionTo) {
                                     // These ids are int columns in the database but are widened to
                                     // long. Callers expect a long here, the same as for the 64-bit
                                     // rid kinds.
                                     values[fieldIndex] = (long)dataReader.GetInt32(column);
-                                } else if (fieldType == FindFieldType.ORid
-                                || fieldType == FindFieldType.UserOwnedObjectORid) {
+                                } else if (fieldType == FindFieldType.FileVersion
+                                || fieldType == FindFieldType.FileSize) {
                                     values[fieldIndex] = dataReader.GetInt64(column);
-                                } else if (fieldType == FindFieldType.OCreatedOn
-                                || fieldType == FindFieldType.OChangedOn
-                                || fieldType == FindFieldType.OLockedOn) {
-                                    values[fieldIndex] = MetaConvert.ToValue(dataReader.GetDateTime(column));
-                                } else if (fieldType == FindFieldType.UseroAttr) {
+                                } else if (fieldType == FindFieldType.CreatedOn
+                                || fieldType == FindFieldType.ModifiedOn
+                                || fieldType == FindFieldType.LockedOn) {
+                                    values[fieldIndex] = qwqhkk.pypmtc(dataReader.GetDateTime(column));
+                                } else if (fieldType == FindFieldType.AttrValue) {
                                     // For user attributes the value type set at compile time picks
                                     // the reader call. A value type that matches none of these
                                     // branches leaves the cell null.
-                                    if (columns[fieldIndex].ValueType == AttrValueType.String || columns[fieldIndex].ValueType == AttrValueType.Binary) {
+                                    if (columns[fieldIndex].ValueType == AttrValueType.String || columns[fieldIndex].ValueType == AttrValueType.Enum) {
                                         values[fieldIndex] = dataReader.GetString(column);
                                     } else if (columns[fieldIndex].ValueType == AttrValueType.Bool) {
                                         // Bools are stored as integers; any value other than zero
                                         // reads as true.
                                         values[fieldIndex] = dataReader.GetInt64(column) != 0L;
-                                    } else if (columns[fieldIndex].ValueType == AttrValueType.Id) {
+                                    } else if (columns[fieldIndex].ValueType == AttrValueType.Integer) {
                                         values[fieldIndex] = dataReader.GetInt64(column);
                                     } else if (columns[fieldIndex].ValueType == AttrValueType.Double) {
                                         values[fieldIndex] = commandFactory.ReadDouble(dataReader, column);
                                     } else if (columns[fieldIndex].ValueType == AttrValueType.Date) {
-                                        values[fieldIndex] = MetaConvert.ToValue(dataReader.GetDateTime(column));
+                                        values[fieldIndex] = qwqhkk.pypmtc(dataReader.GetDateTime(column));
                                     }
-                                } else if (fieldType == FindFieldType.UserObjectRecord) {
+                                } else if (fieldType == FindFieldType.Object) {
                                     // The eleven columns must appear in this order: id, name,
                                     // description, folder, type, creator, created, changer,
                                     // changed, locker, locked. Only the description, locker and
@@ -158,25 +160,25 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                                     objectRecord.FolderId = dataReader.GetInt32(column + 3).ToString(CultureInfo.InvariantCulture);
                                     objectRecord.TypeId = dataReader.GetInt32(column + 4).ToString(CultureInfo.InvariantCulture);
                                     objectRecord.CreatedBy = dataReader.GetString(column + 5);
-                                    objectRecord.CreatedOn = MetaConvert.ToValue(dataReader.GetDateTime(column + 6));
+                                    objectRecord.CreatedOn = qwqhkk.pypmtc(dataReader.GetDateTime(column + 6));
                                     objectRecord.ChangedBy = dataReader.GetString(column + 7);
-                                    objectRecord.ChangedOn = MetaConvert.ToValue(dataReader.GetDateTime(column + 8));
+                                    objectRecord.ChangedOn = qwqhkk.pypmtc(dataReader.GetDateTime(column + 8));
                                     objectRecord.LockedBy = (dataReader.IsDBNull(column + 9) ? "" : dataReader.GetString(column + 9));
-                                    objectRecord.LockedOn = (dataReader.IsDBNull(column + 10) ? MetaConvert.NullDate : MetaConvert.ToValue(dataReader.GetDateTime(column + 10)));
+                                    objectRecord.LockedOn = (dataReader.IsDBNull(column + 10) ? qwqhkk.sjfjjl : qwqhkk.pypmtc(dataReader.GetDateTime(column + 10)));
                                     values[fieldIndex] = objectRecord;
                                     boolFlagObjIdVersion = true;
                                 } else {
                                     // An unknown field kind is reported, and the cell is left
                                     // null; the row is still added.
-                                    LogUtil.UnexpectedValue(null, query.Name, "FindCompiledQuery.Execute: result field [Name=" + query.Fields[fieldIndex].Name + "] type mismatch.");
+                                    log.ErrorFormat("[{0}] {1}", query.Name, "FindCompiledQuery.Execute: result field [Name=" + query.Fields[fieldIndex].Name + "] type mismatch.");
                                 }
                             }
-                        } else if (query.Fields[fieldIndex].FieldType == FindFieldType.OObjectName) {
+                        } else if (query.Fields[fieldIndex].FieldType == FindFieldType.Name) {
                             values[fieldIndex] = "";
                         }
                         // This must stay in step with the eleven columns read for an object record
                         // above, or every later field reads the wrong column.
-                        column += ((query.Fields[fieldIndex].FieldType == FindFieldType.UserObjectRecord) ? 11 : 1);
+                        column += ((query.Fields[fieldIndex].FieldType == FindFieldType.Object) ? 11 : 1);
                     }
                     table.Rows.Add(new DbTableRow(values));
                 }
@@ -184,13 +186,13 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
             // This runs after all rows are read, because it rewrites whole columns in place.
             ApplyExtendedRelTypePrefix(repository, table);
             if (boolFlagObjIdVersion) {
-                FindResultUtil.ResolveObjectRecords(repository, table);
+                QueryImplUtils.ResolveObjectRecords(repository, table);
             }
         } else if (repository.Database.DatabaseFamily == DatabaseFamily.Oracle) {
             IDbCommand command = commandFactory.CreateCommand(connection);
             command.CommandType = CommandType.Text;
             command.CommandText = commandText;
-            ((SqlQueryParameters)parameters).BindParameters(repository, command, commandFactory, query, prefix, sqlContext);
+            ((IQueryParametersImpl)parameters).SetParameterValues(repository, command, commandFactory, query, prefix, sqlContext);
             DbTableColumn[] columns = new DbTableColumn[query.Fields.Count];
             for (int i = 0; i < query.Fields.Count; i ++) {
                 string name = query.Fields[i].Name;
@@ -210,51 +212,51 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                         if (!dataReader.IsDBNull(column)) {
                             if (query.Fields[fieldIndex].Aggregation == Aggregation.Count) {
                                 itemArray[fieldIndex] = dataReader.GetInt32(column);
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.Attr
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.RelorgAttr
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.RelorgId
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.Dbase
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.RelorgIdDate
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.RelorgIdVersion
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.HasOwnedDatabase
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.HasDatabase) {
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.Id
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FolderId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FolderParentId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileContentId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileVaultId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.TypeId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.ObjectQualifiedPartyId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.EffectiveObjectQualifiedPartyId) {
                                 itemArray[fieldIndex] = dataReader.GetInt32(column).ToString(CultureInfo.InvariantCulture);
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.UseroId
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OObjectName
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OObjectDescription
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.UserObject
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.UserOwnedObjectOId
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OwnedObjectOId
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.AllForeignObjectsConst
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.AllPersonalObjectsConst
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.AllForeignReachablesAttr
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OObjectChangedBy
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OObjectCreatedBy
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OObjectLockedBy) {
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.AliasId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.Name
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.Description
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.TypeName
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.TypeDisplayName
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FolderName
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileName
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileUuid
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileHash
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.ModifiedBy
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.CreatedBy
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.LockedBy) {
                                 itemArray[fieldIndex] = dataReader.GetString(column);
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.OOid
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.UserfRid) {
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.PositionFrom
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.PositionTo) {
                                 itemArray[fieldIndex] = (long)dataReader.GetInt32(column);
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.ORid
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.UserOwnedObjectORid) {
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.FileVersion
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileSize) {
                                 itemArray[fieldIndex] = dataReader.GetInt64(column);
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.OCreatedOn
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OChangedOn
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OLockedOn) {
-                                itemArray[fieldIndex] = MetaConvert.ToValue(dataReader.GetDateTime(column));
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.UseroAttr) {
-                                if (columns[fieldIndex].ValueType == AttrValueType.String || columns[fieldIndex].ValueType == AttrValueType.Binary) {
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.CreatedOn
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.ModifiedOn
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.LockedOn) {
+                                itemArray[fieldIndex] = qwqhkk.pypmtc(dataReader.GetDateTime(column));
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.AttrValue) {
+                                if (columns[fieldIndex].ValueType == AttrValueType.String || columns[fieldIndex].ValueType == AttrValueType.Enum) {
                                     itemArray[fieldIndex] = dataReader.GetString(column);
                                 } else if (columns[fieldIndex].ValueType == AttrValueType.Bool) {
                                     itemArray[fieldIndex] = (dataReader.GetInt64(column) != 0L);
-                                } else if (columns[fieldIndex].ValueType == AttrValueType.Id) {
+                                } else if (columns[fieldIndex].ValueType == AttrValueType.Integer) {
                                     itemArray[fieldIndex] = dataReader.GetInt64(column);
                                 } else if (columns[fieldIndex].ValueType == AttrValueType.Double) {
                                     itemArray[fieldIndex] = commandFactory.ReadDouble(dataReader, column);
                                 } else if (columns[fieldIndex].ValueType == AttrValueType.Date) {
-                                    itemArray[fieldIndex] = MetaConvert.ToValue(dataReader.GetDateTime(column));
+                                    itemArray[fieldIndex] = qwqhkk.pypmtc(dataReader.GetDateTime(column));
                                 }
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.UserObjectRecord) {
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.Object) {
                                 ObjectRecord objectRecord = default(ObjectRecord);
                                 objectRecord.ObjId = dataReader.GetInt32(column).ToString(CultureInfo.InvariantCulture);
                                 objectRecord.Name = dataReader.GetString(column + 1);
@@ -262,33 +264,33 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                                 objectRecord.FolderId = dataReader.GetInt32(column + 3).ToString(CultureInfo.InvariantCulture);
                                 objectRecord.TypeId = dataReader.GetInt32(column + 4).ToString(CultureInfo.InvariantCulture);
                                 objectRecord.CreatedBy = dataReader.GetString(column + 5);
-                                objectRecord.CreatedOn = MetaConvert.ToValue(dataReader.GetDateTime(column + 6));
+                                objectRecord.CreatedOn = qwqhkk.pypmtc(dataReader.GetDateTime(column + 6));
                                 objectRecord.ChangedBy = dataReader.GetString(column + 7);
-                                objectRecord.ChangedOn = MetaConvert.ToValue(dataReader.GetDateTime(column + 8));
+                                objectRecord.ChangedOn = qwqhkk.pypmtc(dataReader.GetDateTime(column + 8));
                                 objectRecord.LockedBy = (dataReader.IsDBNull(column + 9) ? "" : dataReader.GetString(column + 9));
-                                objectRecord.LockedOn = (dataReader.IsDBNull(column + 10) ? MetaConvert.NullDate : MetaConvert.ToValue(dataReader.GetDateTime(column + 10)));
+                                objectRecord.LockedOn = (dataReader.IsDBNull(column + 10) ? qwqhkk.sjfjjl : qwqhkk.pypmtc(dataReader.GetDateTime(column + 10)));
                                 itemArray[fieldIndex] = objectRecord;
                                 boolFlagObjIdVersion = true;
                             } else {
-                                LogUtil.UnexpectedValue(null, query.Name, "FindCompiledQuery.Execute: result field [Name=" + query.Fields[fieldIndex].Name + "] type mismatch.");
+                                log.ErrorFormat("[{0}] {1}", query.Name, "FindCompiledQuery.Execute: result field [Name=" + query.Fields[fieldIndex].Name + "] type mismatch.");
                             }
-                        } else if (query.Fields[fieldIndex].FieldType == FindFieldType.OObjectName) {
+                        } else if (query.Fields[fieldIndex].FieldType == FindFieldType.Name) {
                             itemArray[fieldIndex] = "";
                         }
-                        column += ((query.Fields[fieldIndex].FieldType == FindFieldType.UserObjectRecord) ? 11 : 1);
+                        column += ((query.Fields[fieldIndex].FieldType == FindFieldType.Object) ? 11 : 1);
                     }
                     table.Rows.Add(new DbTableRow(itemArray));
                 }
             }
             ApplyExtendedRelTypePrefix(repository, table);
             if (boolFlagObjIdVersion) {
-                FindResultUtil.ResolveObjectRecords(repository, table);
+                QueryImplUtils.ResolveObjectRecords(repository, table);
             }
-        } else if (repository.Database.DatabaseFamily == DatabaseFamily.PostgreSql) {
+        } else if (repository.Database.DatabaseFamily == DatabaseFamily.Postgres) {
             IDbCommand command = commandFactory.CreateCommand(connection);
             command.CommandType = CommandType.Text;
             command.CommandText = commandText;
-            ((SqlQueryParameters)parameters).BindParameters(repository, command, commandFactory, query, prefix, sqlContext);
+            ((IQueryParametersImpl)parameters).SetParameterValues(repository, command, commandFactory, query, prefix, sqlContext);
             DbTableColumn[] columns = new DbTableColumn[query.Fields.Count];
             for (int i = 0; i < query.Fields.Count; i ++) {
                 string name = query.Fields[i].Name;
@@ -307,55 +309,55 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                         if (!dataReader.IsDBNull(column)) {
                             if (query.Fields[fieldIndex].Aggregation == Aggregation.Count) {
                                 values[fieldIndex] = dataReader.GetInt32(column);
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.Attr
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.RelorgAttr
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.RelorgId
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.Dbase
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.RelorgIdDate
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.RelorgIdVersion
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.HasOwnedDatabase
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.HasDatabase) {
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.Id
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FolderId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FolderParentId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileContentId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileVaultId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.TypeId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.ObjectQualifiedPartyId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.EffectiveObjectQualifiedPartyId) {
                                 values[fieldIndex] = dataReader.GetInt32(column).ToString(CultureInfo.InvariantCulture);
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.UseroId
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OObjectName
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OObjectDescription
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.UserObject
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.UserOwnedObjectOId
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OwnedObjectOId
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.AllForeignObjectsConst
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.AllPersonalObjectsConst
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.AllForeignReachablesAttr
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OObjectChangedBy
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OObjectCreatedBy
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OObjectLockedBy) {
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.AliasId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.Name
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.Description
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.TypeName
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.TypeDisplayName
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FolderName
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileName
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileUuid
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileHash
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.ModifiedBy
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.CreatedBy
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.LockedBy) {
                                 values[fieldIndex] = dataReader.GetString(column);
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.OOid
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.UserfRid) {
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.PositionFrom
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.PositionTo) {
                                 values[fieldIndex] = (long)dataReader.GetInt32(column);
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.ORid
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.UserOwnedObjectORid) {
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.FileVersion
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileSize) {
                                 values[fieldIndex] = dataReader.GetInt64(column);
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.OCreatedOn
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OChangedOn
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.OLockedOn) {
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.CreatedOn
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.ModifiedOn
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.LockedOn) {
                                 // PostgreSQL dates go through ToStoredValue rather than ToValue.
                                 // Object-record created and changed dates still use ToValue.
-                                values[fieldIndex] = MetaConvert.ToStoredValue(dataReader.GetDateTime(column));
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.UseroAttr) {
-                                if (columns[fieldIndex].ValueType == AttrValueType.String || columns[fieldIndex].ValueType == AttrValueType.Binary) {
+                                values[fieldIndex] = qwqhkk.pypmtc(dataReader.GetDateTime(column));
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.AttrValue) {
+                                if (columns[fieldIndex].ValueType == AttrValueType.String || columns[fieldIndex].ValueType == AttrValueType.Enum) {
                                     values[fieldIndex] = dataReader.GetString(column);
                                 } else if (columns[fieldIndex].ValueType == AttrValueType.Bool) {
                                     values[fieldIndex] = (dataReader.GetInt64(column) != 0L);
-                                } else if (columns[fieldIndex].ValueType == AttrValueType.Id) {
+                                } else if (columns[fieldIndex].ValueType == AttrValueType.Integer) {
                                     values[fieldIndex] = dataReader.GetInt64(column);
                                 } else if (columns[fieldIndex].ValueType == AttrValueType.Double) {
                                     // Doubles are read straight from the reader here, not through
                                     // commandFactory.ReadDouble as in the other branches.
                                     values[fieldIndex] = dataReader.GetDouble(column);
                                 } else if (columns[fieldIndex].ValueType == AttrValueType.Date) {
-                                    values[fieldIndex] = MetaConvert.ToStoredValue(dataReader.GetDateTime(column));
+                                    values[fieldIndex] = qwqhkk.pypmtc(dataReader.GetDateTime(column));
                                 }
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.UserObjectRecord) {
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.Object) {
                                 ObjectRecord objectRecord = default(ObjectRecord);
                                 objectRecord.ObjId = dataReader.GetInt32(column).ToString(CultureInfo.InvariantCulture);
                                 objectRecord.Name = dataReader.GetString(column + 1);
@@ -363,28 +365,28 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                                 objectRecord.FolderId = dataReader.GetInt32(column + 3).ToString(CultureInfo.InvariantCulture);
                                 objectRecord.TypeId = dataReader.GetInt32(column + 4).ToString(CultureInfo.InvariantCulture);
                                 objectRecord.CreatedBy = dataReader.GetString(column + 5);
-                                objectRecord.CreatedOn = MetaConvert.ToValue(dataReader.GetDateTime(column + 6));
+                                objectRecord.CreatedOn = qwqhkk.pypmtc(dataReader.GetDateTime(column + 6));
                                 objectRecord.ChangedBy = dataReader.GetString(column + 7);
-                                objectRecord.ChangedOn = MetaConvert.ToValue(dataReader.GetDateTime(column + 8));
+                                objectRecord.ChangedOn = qwqhkk.pypmtc(dataReader.GetDateTime(column + 8));
                                 objectRecord.LockedBy = (dataReader.IsDBNull(column + 9) ? "" : dataReader.GetString(column + 9));
-                                objectRecord.LockedOn = (dataReader.IsDBNull(column + 10) ? MetaConvert.NullDate : MetaConvert.ToStoredValue(dataReader.GetDateTime(column + 10)));
+                                objectRecord.LockedOn = (dataReader.IsDBNull(column + 10) ? qwqhkk.sjfjjl : qwqhkk.pypmtc(dataReader.GetDateTime(column + 10)));
                                 values[fieldIndex] = objectRecord;
                                 boolFlagObjIdVersion = true;
                             } else {
-                                LogUtil.UnexpectedValue(null, query.Name, "FindCompiledQuery.Execute: result field [Name=" + query.Fields[fieldIndex].Name + "] type mismatch.");
+                                log.ErrorFormat("[{0}] {1}", query.Name, "FindCompiledQuery.Execute: result field [Name=" + query.Fields[fieldIndex].Name + "] type mismatch.");
                             }
                         }
-                        column += ((query.Fields[fieldIndex].FieldType == FindFieldType.UserObjectRecord) ? 11 : 1);
+                        column += ((query.Fields[fieldIndex].FieldType == FindFieldType.Object) ? 11 : 1);
                     }
                     table.Rows.Add(new DbTableRow(values));
                 }
             }
             ApplyExtendedRelTypePrefix(repository, table);
             if (boolFlagObjIdVersion) {
-                FindResultUtil.ResolveObjectRecords(repository, table);
+                QueryImplUtils.ResolveObjectRecords(repository, table);
             }
         } else {
-            LogUtil.UnexpectedValue(null, query.Name, "Database implementation not supported by FindQuery.");
+            log.ErrorFormat("[{0}] {1}", query.Name, "Database implementation not supported by FindQuery.");
         }
         return table;
     }
@@ -396,8 +398,8 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
     /// </summary>
     private void ApplyExtendedRelTypePrefix (IDatabaseRepository repository, DbTable table) {
         for (int i = 0; i < query.Fields.Count; i ++) {
-            if (query.Fields[i].ItemType == FindItemType.AddStep
-            && query.Fields[i].FieldType == FindFieldType.Attr) {
+            if (query.Fields[i].ItemType == FindItemType.Relationship
+            && query.Fields[i].FieldType == FindFieldType.Id) {
                 // Only the last add step decides which relation type supplies the prefix.
                 IRelType reltypeByName = ((IRepository)repository).GetRelTypeByName(query.Fields[i].AddSteps[(query.Fields[i].AddSteps.Count - 1)].RelTypeName);
                 if (repository.IsExtended(reltypeByName)) {

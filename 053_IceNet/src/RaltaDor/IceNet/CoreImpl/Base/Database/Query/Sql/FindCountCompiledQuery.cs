@@ -5,6 +5,8 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl.Sdk;
+using RaltaDor.IceNet.CoreImpl.Sdk.Database.Query;
 namespace RaltaDor.IceNet.CoreImpl.Base.Database.Query.Sql;
 
 /// <summary>
@@ -12,13 +14,13 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Database.Query.Sql;
 /// column of the first row.
 /// </summary>
 internal class FindCountCompiledQuery : ICompiledQueryImpl {
-    internal static readonly ILogger log = LogFactoryI.GetLogger ("ic.db.qy");
-    internal FindQueryImpl query;
-    internal FindQueryImpl originalQuery;
+    internal static readonly ILogger log = qwqhmi.semqkr ("ic.db.qy");
+    internal FindQuerySpecification query;
+    internal FindQuerySpecification originalQuery;
     internal string sql;
     internal string sqlSkipAuthCheck;
-    internal FindSqlContext sqlContext;
-    internal FindCountCompiledQuery (FindQueryImpl query, FindQueryImpl originalQuery, string sql, string sqlSkipAuthCheck, FindSqlContext sqlContext) {
+    internal QueryParameterMap sqlContext;
+    internal FindCountCompiledQuery (FindQuerySpecification query, FindQuerySpecification originalQuery, string sql, string sqlSkipAuthCheck, QueryParameterMap sqlContext) {
         this.query = query;
         this.originalQuery = originalQuery;
         this.sql = sql;
@@ -32,7 +34,7 @@ internal class FindCountCompiledQuery : ICompiledQueryImpl {
         string prefix = "q_0_";
         if (log.IsDebugEnabled) {
             StringBuilder sb = new StringBuilder();
-            findParameters.AppendDebugInfo(sb, query, 0);
+            ((IQueryParametersImpl)parameters).Dump(sb, query, 0);
             log.Debug("FindCountCompiledQuery.Execute(...); Query: [" + query.Name + "]; SQL:\n\n" + commandText + "\nParameters:\n\n" + sb.ToString());
         }
         FindCountQueryResult findCountQueryResult = new FindCountQueryResult();
@@ -41,11 +43,11 @@ internal class FindCountCompiledQuery : ICompiledQueryImpl {
         findCountQueryResult.Count = -1;
         if (repository.Database.DatabaseFamily == DatabaseFamily.SqlServer
         || repository.Database.DatabaseFamily == DatabaseFamily.Oracle
-        || repository.Database.DatabaseFamily == DatabaseFamily.PostgreSql) {
+        || repository.Database.DatabaseFamily == DatabaseFamily.Postgres) {
             IDbCommand command = commandFactory.CreateCommand(connection);
             command.CommandType = CommandType.Text;
             command.CommandText = commandText;
-            ((SqlQueryParameters)parameters).BindParameters(repository, command, commandFactory, query, prefix, sqlContext);
+            ((IQueryParametersImpl)parameters).SetParameterValues(repository, command, commandFactory, query, prefix, sqlContext);
             log.DebugFormat("...executing SQL:\n\n{0}", command.CommandText);
             using (IDataReader dataReader = command.ExecuteReader()) {
                 if (dataReader.Read()) {
@@ -55,7 +57,7 @@ internal class FindCountCompiledQuery : ICompiledQueryImpl {
                 }
             }
         } else {
-            LogUtil.UnexpectedValue(null, query.Name, "Database implementation not supported by FindQuery");
+            log.ErrorFormat("[{0}] {1}", query.Name, "Database implementation not supported by FindQuery");
         }
         return findCountQueryResult;
     }

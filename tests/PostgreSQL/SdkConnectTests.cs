@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Concurrent;
+using System.Reflection;
+using NUnit.Framework;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.Query;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl;
+using RaltaDor.IceNet.CoreImpl.Sdk;
+using RaltaDor.IceNet.Database.PostgreSQL.Setup;
+using RaltaDor.IceNet.Sdk;
+
+namespace PostgreSQL.Tests
+{
+    /// <summary>The SDK's connect path (service PostgreSQL) on a fresh repository in ICENET_PG_SDK_CONNECTION (made by .ci/run).</summary>
+    [TestFixture, NonParallelizable]
+    public class SdkConnectTests
+    {
+        static readonly string Cs = Environment.GetEnvironmentVariable("ICENET_PG_SDK_CONNECTION")
+            ?? "Host=127.0.0.1;Port=5432;Database=icenet_test;Username=icenet;Password=icenet";
+
+        // The test's own licence, handed in process to the connector's per-key licence cache.
+        class TestLicense : ILicenseInfo
+        {
+            public LicenseType LicenseType { get; set; } = LicenseType.Test;
+            public int LicensedUsersCount { get; set; } = 1;
+            public string LicenseText => "";
+            public string LicenseNumber => "";
+            public DateTime LicenseExpiryDate => DateTime.MaxValue;
+            public bool IsFeatureLicensed(string featureName) => true;
+        }
+
+        PostgreSQLDatabaseSetup setup;
+
+        [SetUp]
+        public void FreshRepository()
+        {
+            setup = new PostgreSQLDatabaseSetup(Cs);
+            setup.CreateDatabase();
+            using (var c = new Npgsql.NpgsqlConnection(Cs)) { c.Open(); new Npgsql.NpgsqlCommand("UPDATE t_package SET c_name='Core' WHERE c_id=0; UPDATE t_objtype SET c_name='Core.Object' WHERE c_id=0; SELECT up_spdm_objtypecache_generate();", c).ExecuteNonQuery(); }
+            IceNetApplication.DatabaseService = "PostgreSQL";
+            IceNetApplication.DatabaseConnectionString = Cs;
+            IceNetApplication.LicenseFilePath = "sdk-connect-tests";
+            IceNetApplication.IceNetUserName = "Administrator";
+        }
+
+        [TearDown]
+        public void DropRepository()
+        {
+            RepositoryConnector.ClearCaches();
+            setup.DropDatabase();
+        }
+
+        static IDatabaseRepository Connect(ILicenseInfo license)
+        {
+            IDatabaseRepositoryFactory factory = IceNetApplication.CreateRepositoryFactory();
+            var cache = (ConcurrentDictionary<int, ILicenseInfo>)typeof(RepositoryConnector)
+                .GetField("mLicenseInfoCache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            cache[factory.LicenseFilePath.GetHashCode()] = license;
+            return factory.CreateRepository();
+        }
+
+        [Test]
+        public void FindQueryFindsObjectsByAttributeValue()
+        {
+            IDatabaseRepository repo = Connect(new TestLicense());
+            repo.ExecuteTransaction(delegate
+            {
+                IPackage pkg = repo.CreatePackage("Test", "Test", "", "1.0");
+                IObjType doc = repo.CreateObjType("Test.Doc", "Document", "", false, pkg);
+                IAttrDef number = doc.CreateAttrDef("Number", "Number", "", repo.CreateAttrType("Test.Number", "Number", "", AttrValueType.String, "", "", pkg));
+                foreach (string n in new[] { "A-1", "B-2", "A-1" })
+                    doc.CreateObject(repo.RootFolder, "Spec " + n, "").SetAttrValue(number, n);
+            });
+
+            FindQuerySpecification spec = IceNetSdk.CreateFindQuerySpecification();
+            spec.Name = "byNumber";
+            spec.ObjTypeName = "Test.Doc";
+            spec.Range = FindRange.ObjectOnly;
+            spec.Constraints.Add(new FindConstraint { FieldType = FindFieldType.AttrValue, AttrDefDeclTypeName = "Test.Doc", AttrDefName = "Number", ConstraintType = FindConstraintType.Equal, Parameter0Name = "n" });
+            spec.Fields.Add(new FindField { Name = "name", FieldType = FindFieldType.Name });
+            var parameters = (FindQueryParameters)spec.GetParameters();
+            parameters.ConstraintValues["n"] = "A-1";
+
+            var table = (DbTable)repo.ExecuteQuery(spec, parameters);
+            Assert.AreEqual(2, table.Rows.Count);
+            Assert.AreEqual("Spec A-1", table.Rows[0][0]);
+        }
+
+        [Test]
+        public void LicenceForNoUsersGivesARepositoryThatRefusesLicensedWork()
+        {
+            IDatabaseRepository repo = Connect(new TestLicense { LicenseType = LicenseType.MultiUser, LicensedUsersCount = 0 });
+
+            Assert.IsInstanceOf<CUnlicensedDatabaseRepositoryImpl>(repo);
+            Assert.Throws<LicenseException>(() => repo.CreatePackage("Test", "Test", "", "1.0"));
+        }
+    }
+}
