@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Remoting.Contexts;
 using System.Data.OleDb;
 using System.Collections.Generic;
 using NLog.Config;
@@ -9,14 +8,7 @@ using NLog;
 using RaltaDor.IceNet.CoreImpl;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Definition;
-using RaltaDor.IceNet.CoreImpl.Database.Base;
-using RaltaDor.IceNet.CoreImpl.Database.Database;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.CoreImpl.Knowledge.Base;
-using RaltaDor.IceNet.CoreImpl.Knowledge.Knowledge;
-using RaltaDor.IceNet.CoreImpl.Implementation.Base;
-using RaltaDor.IceNet.CoreImpl.Implementation.Implementation;
 
 namespace RaltaDor.IceNet.Sdk
 {

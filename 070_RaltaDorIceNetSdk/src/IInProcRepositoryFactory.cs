@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.Security;
 
 namespace RaltaDor.IceNet.Sdk
 {

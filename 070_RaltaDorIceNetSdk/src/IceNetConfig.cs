@@ -287,7 +287,7 @@ namespace RaltaDor.IceNet.Sdk
                     ExceptionUtils.ThrowConfigException(null, "Maximum number of config overwriting rounds exceeded.");
 
                 string fullPath;
-                if (PathUtils.ResolveInFile(rootConfigPath, overwritePath, out fullPath))
+                if (CoreImpl.Internal.FileUtils.ResolveFilePath(rootConfigPath, overwritePath, out fullPath))
                 {
                     _log.InfoFormat("Reading ice.NET overwrite config file [{0}]...", fullPath);
                     XmlDocument doc = new XmlDocument();

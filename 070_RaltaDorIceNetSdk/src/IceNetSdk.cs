@@ -1,6 +1,5 @@
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.SqlBridge;
-using RaltaDor.IceNet.Core.Messaging;
 using RaltaDor.IceNet.Core.Model.Implementation;
 
 namespace RaltaDor.IceNet.Sdk
@@ -18,7 +17,7 @@ namespace RaltaDor.IceNet.Sdk
         /// <returns></returns>
         public static IDatabaseRepositoryFactory GetRepositoryFactory()
         {
-            return new SqlRepositoryFactory();
+            return new DatabaseRepositoryFactory();
         }
 
         /// <summary>
@@ -27,7 +26,7 @@ namespace RaltaDor.IceNet.Sdk
         /// <returns></returns>
         public static IObjectImplFactory GetFileImplFactory()
         {
-            return new FileImplFactory();
+            return new RaltaDor.IceNet.CoreImpl.Model.Database.CFileImplFactory();
         }
 
         /// <summary>
@@ -36,7 +35,7 @@ namespace RaltaDor.IceNet.Sdk
         /// <returns></returns>
         public static IInProcRepositoryFactory GetInProcRepositoryFactory()
         {
-            return new InProcRepositoryFactory();
+            return new Internal.CInProcRepositoryFactoryImpl();
         }
 
         /// <summary>
@@ -45,7 +44,7 @@ namespace RaltaDor.IceNet.Sdk
         /// <returns></returns>
         public static IInProcFileImplFactory GetInProcFileImplFactory()
         {
-            return new InProcFileImplFactory();
+            return new Internal.CInProcFileImplFactory();
         }
 
         /// <summary>
@@ -56,7 +55,7 @@ namespace RaltaDor.IceNet.Sdk
         {
             // Query objects returned here are the SQL implementations, typed as their abstract
             // base so callers do not depend on them.
-            return new SqlExpandQuerySpecification();
+            return new CoreImpl.Sdk.ExpandQuerySpecification();
         }
 
         /// <summary>
@@ -65,7 +64,7 @@ namespace RaltaDor.IceNet.Sdk
         /// <returns>New instance of an implementation of JoinQuerySpecification</returns>
         public static JoinQuerySpecification CreateJoinQuerySpecification()
         {
-            return new SqlJoinQuerySpecification();
+            return new CoreImpl.Sdk.bbxesg();
         }
 
         /// <summary>
@@ -74,7 +73,7 @@ namespace RaltaDor.IceNet.Sdk
         /// <returns>New instance of query object.</returns>
         public static FindQuerySpecification CreateFindQuerySpecification()
         {
-            return new SqlFindQuerySpecification();
+            return new CoreImpl.Sdk.QuerySpecification();
         }
 
         /// <summary>
@@ -85,7 +84,7 @@ namespace RaltaDor.IceNet.Sdk
         {
             // Returns the SQL bridge implementation behind the public abstract type; each call
             // gives a new independent query object.
-            return new SqlBridgeFindQuerySpecificationImpl();
+            return new CoreImpl.Sdk.SqlBridgeFindQuerySpecification();
         }
     }
 }

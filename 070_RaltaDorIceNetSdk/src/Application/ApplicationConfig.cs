@@ -64,9 +64,9 @@ namespace RaltaDor.IceNet.Sdk.Application
 
         private void LoadReferenceValueLists( IRepository pRepository, IFolder pConfigFolder )
         {
-            uint rvlType = pRepository.GetObjTypeByName( "IceNet.Application.ReferenceValueList" );
+            IObjType rvlType = pRepository.GetObjTypeByName( "IceNet.Application.ReferenceValueList" );
 
-            foreach ( IObject pRvl in ModelUtils.GetObjectsOfType( pRepository, rvlType, true, FindRange.Direct, pConfigFolder, 0U ) )
+            foreach ( IObject pRvl in ModelUtils.GetObjectsOfType( pRepository, rvlType, true, FindRange.Direct, pConfigFolder, 0 ) )
             {
                 var config = new ReferenceValueListConfig
                 {

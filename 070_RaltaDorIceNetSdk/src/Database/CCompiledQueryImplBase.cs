@@ -8,7 +8,6 @@ using System.Data;
 using System.Diagnostics;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Diagnostic;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
@@ -21,7 +20,7 @@ namespace RaltaDor.IceNet.Sdk.Database
   /// </summary>
   public abstract class CCompiledQueryImplBase : ICompiledQueryImpl
   {
-    private static readonly ILogger m_logger = LoggerProvider.GetLogger("ic.db.qy");
+    private static readonly ILogger m_logger = Utils.LoggingUtils.GetLogger("ic.db.qy");
 
     /// <summary>
     /// One bind value for a compiled query. NeutralName carries no prefix; Execute adds ":" for
@@ -107,9 +106,6 @@ namespace RaltaDor.IceNet.Sdk.Database
                     ((bool)queryParameter.Value == true ? 1L : 0L));
                 break;
               case AttrValueType.String:
-                pCommandFactory.AddInputParameter(command, ":" + queryParameter.NeutralName, ParameterType.String, 0, ((string)queryParameter.Value));
-                break;
-              case AttrValueType.HyperlinkType:
                 pCommandFactory.AddInputParameter(command, ":" + queryParameter.NeutralName, ParameterType.String, 0, ((string)queryParameter.Value));
                 break;
               case AttrValueType.Integer:
@@ -224,9 +220,6 @@ namespace RaltaDor.IceNet.Sdk.Database
                     ((bool)queryParameter.Value == true ? 1L : 0L));
                 break;
               case AttrValueType.String:
-                pCommandFactory.AddInputParameter(command, "@" + queryParameter.NeutralName, ParameterType.String, 0, ((string)queryParameter.Value));
-                break;
-              case AttrValueType.HyperlinkType:
                 pCommandFactory.AddInputParameter(command, "@" + queryParameter.NeutralName, ParameterType.String, 0, ((string)queryParameter.Value));
                 break;
               case AttrValueType.Integer:

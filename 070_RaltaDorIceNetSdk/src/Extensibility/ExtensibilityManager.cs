@@ -13,7 +13,7 @@ namespace RaltaDor.IceNet.Sdk.Extensibility
 {
   public class ExtensibilityManager
   {
-    internal static ExtensibilityHandler ExtensibilityHandler
+    internal static CoreImpl.Base.ExtensibilityManager ExtensibilityHandler
     {
       get
       {
@@ -28,7 +28,7 @@ namespace RaltaDor.IceNet.Sdk.Extensibility
               // and leaves the field null, so the next access retries.
               var assemblies=IceNetConfig.Settings.ExtensibilityAssemblies.Select(p => LoadExtensibilityAssembly(p)).ToArray();
 
-              var pHandler=new ExtensibilityHandler(assemblies);
+              var pHandler=new CoreImpl.Base.ExtensibilityManager(assemblies);
 
               // The barrier makes the handler's construction visible before the field is published
               // to threads that read it without the lock.
@@ -59,7 +59,7 @@ namespace RaltaDor.IceNet.Sdk.Extensibility
 
     #endregion
 
-    internal static ExtensibilityHandler ExtensibilityHandler_=null;
+    internal static CoreImpl.Base.ExtensibilityManager ExtensibilityHandler_=null;
 
     internal static object ExtensibilityHandlerLock_=new object();
 

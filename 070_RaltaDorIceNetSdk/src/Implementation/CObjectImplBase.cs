@@ -22,7 +22,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation
 		/// Every member below forwards to this helper, which holds the repository and the wrapped
 		/// object impl.
 		/// </summary>
-		private CHelper _helper;
+		private CoreImpl.Model.Base.ObjectDecorator _helper;
 
 		#region Construction
 
@@ -35,7 +35,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation
 		{
 			// The helper is created once and never replaced, so all calls act on the pObject
 			// passed here.
-			_helper = new CHelper(pRepository, pObject);
+			_helper = new CoreImpl.Model.Base.ObjectDecorator(pRepository, pObject);
 		}
 
 		#endregion /Construction

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Concurrent;
-using RaltaDor.IceNet.Sdk.IceNetConfig;
+using static RaltaDor.IceNet.Sdk.IceNetConfig;
 using System.Threading;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
@@ -11,7 +11,7 @@ using RaltaDor.IceNet.Sdk.Utils;
 namespace RaltaDor.IceNet.Sdk.Implementation {
     internal class ConfigCacheManager {
 		private const string c_repTimestampKey = "CONFIG";
-		private static DateTime s_repLocalCacheTimestamp = DateTimeUtils.MIN_UTC_DATE;
+		private static DateTime s_repLocalCacheTimestamp = DateTimeUtils.MinValueUtc;
 
 		internal class CachedDbTimestamp : CachedDatabaseTimestampBase<CachedDbTimestamp> {
 			/// <summary>
@@ -20,7 +20,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation {
 			/// </summary>
 			const int VALID_SECONDS = 5;
 			protected override DateTime RetrieveTimestamp(IDatabaseRepository pRepository) {
-				var ret = DateTimeUtils.MIN_UTC_DATE;
+				var ret = DateTimeUtils.MinValueUtc;
 				try {
 					var exact = false;
 					pRepository.Database.TimestampGet(c_repTimestampKey, out exact, out ret);
@@ -28,13 +28,13 @@ namespace RaltaDor.IceNet.Sdk.Implementation {
 					// cached config is treated as current until a change is recorded.
 					if(!exact) {
 						// no exact value -> set it to minimum utc date 
-						ret = DateTimeUtils.MIN_UTC_DATE;
+						ret = DateTimeUtils.MinValueUtc;
 					}
 				}
 				// let IceNetRuntimeException pass through
 				catch(IceNetRuntimeException) { throw; }
 				// database exceptions are rethrown as handled runtime exceptions
-				catch(DatabaseImplException dbiEx) { DatabaseHelper.ThrowHandledRuntimeException(dbiEx); }
+				catch(DatabaseImplException dbiEx) { CoreImpl.Model.Database.CCheckImpl.LogAndThrow(dbiEx); }
 				// all other exception are internal errors
 				catch(Exception ex) { throw ExceptionUtils.CreateInternalError(ex); }
 				return (DateTime)ret;
@@ -52,7 +52,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation {
 		/// them invalidates the cached settings of all of them.
 		/// </summary>
 		internal static DateTime GetRepositoryTimestamp(IRepository pRepository) {
-			var ret = DateTimeUtils.MIN_UTC_DATE;
+			var ret = DateTimeUtils.MinValueUtc;
 			var dbRep = pRepository as IDatabaseRepository;
 			if(dbRep != null) {
 				ret = CachedDbTimestamp.GetTimestamp(dbRep);
@@ -74,7 +74,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation {
 
 				// get clock time at beginning
 				var isExact_orig = false;
-				var timestamp_orig = DateTimeUtils.MIN_UTC_DATE;
+				var timestamp_orig = DateTimeUtils.MinValueUtc;
 				dbRep.Database.TimestampGet(c_repTimestampKey, out isExact_orig, out timestamp_orig);
 				// wait for clock time to change
 				DateTime timestamp_now;
@@ -96,7 +96,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation {
 		}
 		
 		internal static void DiscardCache() { 
-			CachedDbTimestamp.DiscardTimestampCache();
+			CachedDbTimestamp.ClearCache();
 		}
 	}
 }

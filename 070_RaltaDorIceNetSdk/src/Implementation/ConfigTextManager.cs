@@ -99,7 +99,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation
                             {
                                 if (fallbackCulture.Parent == null)
                                 {
-                                    Exceptions.ThrowRuntimeException(null, "ResourceSetBuffer: fallbackCulture.Parent == (null).");
+                                    ExceptionUtils.ThrowInternalError(null, "ResourceSetBuffer: fallbackCulture.Parent == (null).");
                                 }
                                 fallbackCulture = fallbackCulture.Parent;
                             }
@@ -157,7 +157,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation
         internal static List<TextSourceEntry> MakeTexts()
         {
             var rv = new List<TextSourceEntry>();
-            foreach (var textStorage in IceNetConfig.Settings.Texts)
+            foreach (var textStorage in IceNetConfig.Settings.TextConfigsList)
             {
                 ResourceManager resourceManager = null;
                 ITextProvider customProvider = null;
@@ -224,7 +224,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation
                     }
                     else
                     {
-                        Exceptions.ThrowRuntimeException(null, "ConfigTextManager.GetResourceText error: global web resource access by HttpContext.GetGlobalResourceObject is disabled.");
+                        ExceptionUtils.ThrowInternalError(null, "ConfigTextManager.GetResourceText error: global web resource access by HttpContext.GetGlobalResourceObject is disabled.");
                     }
                 }
             }
@@ -263,7 +263,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation
                     }
                     else
                     {
-                        Exceptions.ThrowRuntimeException(null, "ConfigTextManager.GetAllResourceTexts error: global web resource access by HttpContext.GetGlobalResourceObject is disabled.");
+                        ExceptionUtils.ThrowInternalError(null, "ConfigTextManager.GetAllResourceTexts error: global web resource access by HttpContext.GetGlobalResourceObject is disabled.");
                     }
                 }
             }

@@ -5,7 +5,6 @@ using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 
-using RaltaDor.IceNet.CoreImpl.Diagnostics;
 using RaltaDor.IceNet.CoreImpl.Model.Base;
 using RaltaDor.IceNet.CoreImpl.Model.Database;
 using RaltaDor.IceNet.CoreImpl.Model.InProc;
@@ -27,10 +26,10 @@ namespace RaltaDor.IceNet.Sdk.Implementation
         /// Shared by all in-process repositories in the process and not persisted; it stays
         /// NullValue until the first update.
         /// </summary>
-        private static DateTime s_databaseTimestampInProcDummy = Utils.DateTimeUtils.NullValue;
+        private static DateTime s_databaseTimestampInProcDummy = Utils.DateTimeUtils.MinValueUtc;
         internal static DateTime GetTimestamp(IRepository pRepository)
         {
-            DateTime timestamp = Utils.DateTimeUtils.NullValue;
+            DateTime timestamp = Utils.DateTimeUtils.MinValueUtc;
             var pDbRep = pRepository as IDatabaseRepository;
             if (pDbRep != null)
             {
@@ -78,7 +77,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation
         /// </summary>
         internal static void DiscardCache()
         {
-            ConfigDatabaseTimestamp.DiscardCache();
+            ConfigDatabaseTimestamp.ClearCache();
         }
 
         internal class ConfigDatabaseTimestamp : CachedDatabaseTimestampBase<ConfigDatabaseTimestamp>
@@ -90,14 +89,14 @@ namespace RaltaDor.IceNet.Sdk.Implementation
 
             protected override DateTime RetrieveTimestamp(IDatabaseRepository pRepository)
             {
-                DateTime timestamp = Utils.DateTimeUtils.NullValue;
+                DateTime timestamp = Utils.DateTimeUtils.MinValueUtc;
                 try
                 {
                     bool found; 
                     pRepository.Database.TimestampGet(RaltaDor.IceNet.Sdk.Implementation.ConfigTimestamp.c_timestampName, out found, out timestamp);
-                    // A missing entry reads as NullValue rather than an error.
+                    // A missing entry reads as MinValueUtc rather than an error.
                     if (!found)
-                        timestamp = Utils.DateTimeUtils.NullValue;
+                        timestamp = Utils.DateTimeUtils.MinValueUtc;
                 }
                 catch(IceNetRuntimeException)
                 {
@@ -107,13 +106,13 @@ namespace RaltaDor.IceNet.Sdk.Implementation
                 }
                 catch(DatabaseImplException de)
                 {
-                    // Database errors are handed to EvaluateOperationResult; if it returns,
+                    // Database errors are handed to CCheckImpl.LogAndThrow; if it returns,
                     // timestamp keeps whatever value it held when the error occurred.
-                    Utils.DatabaseUtils.EvaluateOperationResult(de);
+                    CoreImpl.Model.Database.CCheckImpl.LogAndThrow(de);
                 }
                 catch (Exception ex)
                 {
-                    throw Utils.Exceptions.WrapException(ex);
+                    throw Utils.ExceptionUtils.CreateInternalError(ex);
                 }
 
                 return timestamp;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Concurrent;
-using RaltaDor.IceNet.Sdk.IceNetConfig;
+using static RaltaDor.IceNet.Sdk.IceNetConfig;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk.Utils;
@@ -99,7 +99,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation {
 
 				// Only attributes declared directly on TConfig are read, not inherited ones; a
 				// missing or empty Key throws.
-				var at = (IceNetConfig.ConfigComponentAttribute[])typeof(TConfig).GetCustomAttributes(typeof(IceNetConfig.ConfigComponentAttribute), false);
+				var at = (ConfigComponentAttribute[])typeof(TConfig).GetCustomAttributes(typeof(ConfigComponentAttribute), false);
 				if(at != null && at.Length>0) {
 					configKey = at[0].Key;
 				}
@@ -113,7 +113,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation {
         public static string SectionName {
             get {
                 string sectionName = null;
-                var at = (IceNetConfig.ConfigComponentAttribute[])typeof(TConfig).GetCustomAttributes(typeof(IceNetConfig.ConfigComponentAttribute), false);
+                var at = (ConfigComponentAttribute[])typeof(TConfig).GetCustomAttributes(typeof(ConfigComponentAttribute), false);
 				if(at != null && at.Length>0) {
 					sectionName = at[0].Section;
 				}

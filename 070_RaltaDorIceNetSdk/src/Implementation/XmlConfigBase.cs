@@ -1,6 +1,6 @@
 using System;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Sdk.IceNetConfig;
+using static RaltaDor.IceNet.Sdk.IceNetConfig;
 using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Sdk.Implementation {

@@ -7,8 +7,6 @@ using log4net;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.CoreImpl.Runtime.Base;
-using RaltaDor.IceNet.CoreImpl.Runtime.Sdk;
 using RaltaDor.IceNet.CoreImpl.Model.InProc;
 
 namespace RaltaDor.IceNet.Sdk.Internal

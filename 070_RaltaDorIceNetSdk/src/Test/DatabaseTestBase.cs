@@ -116,7 +116,7 @@ namespace RaltaDor.IceNet.Sdk.Test
     {
       s_pLog.Info("SetUpBase...");
 
-      MemoryCacheUtils.Clear();
+      Utils.MemoryCacheUtils.Clear();
 
       // The memory cache is cleared before the database is set up so no cached entries from a
       // previous test refer to the old data.
@@ -352,7 +352,7 @@ namespace RaltaDor.IceNet.Sdk.Test
 
     #region fields
 
-    protected readonly static ILogger s_pLog=LoggingUtils.GetLogger("ic.ts.db");
+    protected readonly static RaltaDor.IceNet.Core.Runtime.ILogger s_pLog=LoggingUtils.GetLogger("ic.ts.db");
     IDatabaseTestBase DatabaseTestBaseImpl_;
     IDatabaseRepository RepositoryImpl_;
 

@@ -66,7 +66,7 @@ namespace RaltaDor.IceNet.Sdk.Test
     {
       s_pLog.Info("RestoreableDBTestBase.SetUpBase...");
 
-      MemoryCacheUtils.Clear();
+      Utils.MemoryCacheUtils.Clear();
 
       if (DatabaseTestBaseImpl.IsRestoreable)
       {

@@ -2,17 +2,11 @@ using System.IO;
 
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
-using RaltaDor.IceNet.Core.Model.Query;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.CoreImpl.Model.Base;
 using RaltaDor.IceNet.CoreImpl.Model.Database;
 using RaltaDor.IceNet.CoreImpl.Model.InProc;
-using RaltaDor.IceNet.CoreImpl.Model.FileSystem;
-using RaltaDor.IceNet.CoreImpl.Model.VirtualFileSystem;
-using RaltaDor.IceNet.CoreImpl.Database;
-using RaltaDor.IceNet.CoreImpl.Database.SqlBridge;
-using RaltaDor.IceNet.CoreImpl.Database.Implementation;
 
 namespace RaltaDor.IceNet.Sdk.Test
 {

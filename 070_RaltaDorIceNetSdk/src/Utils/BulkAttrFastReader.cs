@@ -186,7 +186,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				{
 					int value;
 					// A single unparsable id aborts the whole query.
-					if (!StringUtils.TryParseHexId(objIds[i], out value))
+					if (!CoreImpl.Base.DatabaseImplUtil.TryParseId(objIds[i], out value))
 					{
 						throw ExceptionUtils.CreateInternalError(null, "Invalid ID.");
 					}
@@ -252,7 +252,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			for (int i = 0; i < objIds.Length; i++)
 			{
 				string key = objIds[i];
-				// Defaults are filled first so ParseMulti only overwrites attributes present in
+				// Defaults are filled first so the reader only overwrites attributes present in
 				// the packed content.
 				AttrValue[] array = new AttrValue[aAttrDefs.Length];
 				for (int j = 0; j < aAttrDefs.Length; j++)
@@ -263,7 +263,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				byte[] aContent;
 				if (result.mDicObjId2AttrValue.TryGetValue(key, out aContent))
 				{
-					AttrValue.ParseMulti(aContent, array);
+					CoreImpl.Model.Database.CAttrBulkReader.ReadAttributesFromBytes(aContent, array);
 				}
 				// Indexer assignment lets a repeated id replace its entry, though duplicate ids
 				// are rejected earlier during execution.
@@ -298,7 +298,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				byte[] aContent;
 				if (result.mDicObjId2AttrValue.TryGetValue(key, out aContent))
 				{
-					RelAttrValue.ParseMulti(aContent, array);
+					CoreImpl.Model.Database.CAttrBulkReader.ReadAttributesFromBytes(aContent, array);
 				}
 				dictionary[key] = array;
 			}

@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Resources;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Sdk.IceNetConfig;
+using static RaltaDor.IceNet.Sdk.IceNetConfig;
 
 namespace RaltaDor.IceNet.Sdk.Utils
 {

@@ -5,14 +5,22 @@ namespace RaltaDor.IceNet.Sdk.Utils
 {
 	public static class ConfigUtils
 	{
+		/// <summary>
+		/// The program's config file: --iceconfigpath, ICE_CONFIG_PATH or the exe's .config.
+		/// </summary>
+		public static string GetConfigSourceFilePath()
+		{
+			return ConfigPathUtils.GetConfigFilePath();
+		}
+
 		public static void UpdatedConfig(IRepository pRepository)
 		{
-			RepositoryConfigBase.UpdatedConfig(pRepository);
+			ConfigCacheManager.UpdatedConfig(pRepository);
 		}
 
 		public static void DiscardConfigCache()
 		{
-			RepositoryConfigBase.DiscardConfigCache();
+			ConfigCacheManager.DiscardCache();
 		}
 
 		public static IFolder GetOrCreateConfigRootFolder(IRepository pRepository)

@@ -35,7 +35,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// Logger shared by this class and by the nested query specifications below, which write
         /// their generated SQL to it at debug level.
         /// </summary>
-        internal static readonly ILogger sLog = LogUtils.GetLogger( "ic.sk.ut" );
+        internal static readonly ILogger sLog = LoggingUtils.GetLogger( "ic.sk.ut" );
 
         #region Private local data and methods
 
@@ -544,15 +544,15 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// <returns> List of user names. </returns>
         public static List<string> GetUsersWithProfileAuthorization( IDatabaseRepository pRepository, string profileName, int minAuthorization )
         {
-            GetUsersWithProfileAuthorizationSpec spec = new GetUsersWithProfileAuthorizationSpec();
+            ProfileAuthorizationQuerySpecification spec = new ProfileAuthorizationQuerySpecification();
 
-            GetUsersWithProfileAuthorizationSpec.Parameters parameters = ( GetUsersWithProfileAuthorizationSpec.Parameters ) spec.GetParameters();
+            ProfileAuthorizationQuerySpecification.ProfileAuthorizationParameters parameters = ( ProfileAuthorizationQuerySpecification.ProfileAuthorizationParameters ) spec.GetParameters();
             parameters.ProfileName = profileName;
-            parameters.MinAuthorization = minAuthorization;
+            parameters.MinAuthLevel = minAuthorization;
 
-            GetUsersWithProfileAuthorizationSpec.Result result = ( GetUsersWithProfileAuthorizationSpec.Result ) pRepository.ExecuteQuery( spec, parameters );
+            ProfileAuthorizationQuerySpecification.ProfileAuthorizationResult result = ( ProfileAuthorizationQuerySpecification.ProfileAuthorizationResult ) pRepository.ExecuteQuery( spec, parameters );
 
-            return result.UserNames;
+            return result.Users;
         }
 
         /// <summary>
@@ -949,22 +949,22 @@ namespace RaltaDor.IceNet.Sdk.Utils
             // Dump contents of DbTable
             String tLine;
 
-            for ( Int32 i = 0; i < pResultTable.Columns.Length; ++i )
+            for ( Int32 i = 0; i < pResultTable.Columns.Count; ++i )
             {
                 DbTableColumn tColumn = pResultTable.Columns[i];
-                pWriter.Write( tColumn.Label.PadRight( columnWidth, ' ' ).Substring( 0, columnWidth ) + "·" );
+                pWriter.Write( tColumn.Name.PadRight( columnWidth, ' ' ).Substring( 0, columnWidth ) + "·" );
             }
 
             pWriter.WriteLine();
 
-            tLine = "".PadRight( pResultTable.Columns.Length * ( columnWidth + 1 ) + 1, '─' );
+            tLine = "".PadRight( pResultTable.Columns.Count * ( columnWidth + 1 ) + 1, '─' );
             pWriter.WriteLine( tLine );
 
             Object tValue;
 
             foreach ( DbTableRow tRow in pResultTable.Rows )
             {
-                for ( Int32 i = 0; i < pResultTable.Columns.Length; ++i )
+                for ( Int32 i = 0; i < pResultTable.Columns.Count; ++i )
                 {
                     tValue = tRow[i];
 
@@ -1094,12 +1094,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
             // Output column headers
             for ( i = 0; i < tPropertyCount; ++i )
             {
-                pLog.Sprintf( logLevel, "" + aProperties[i].Name.PadRight( columnWidth, ' ' ).Substring( 0, columnWidth ) + "·" );
+                pLog.Log( logLevel, "" + aProperties[i].Name.PadRight( columnWidth, ' ' ).Substring( 0, columnWidth ) + "·" );
             }
 
-            pLog.Sprintf( logLevel, "" );
+            pLog.Log( logLevel, "" );
             String tLine = "".PadRight( aProperties.Length * ( columnWidth + 1 ) + 1, '─' );
-            pLog.Sprintf( logLevel, tLine );
+            pLog.Log( logLevel, tLine );
 
             Object tValue;
 
@@ -1114,19 +1114,19 @@ namespace RaltaDor.IceNet.Sdk.Utils
                     {
                         var tString = Regex.Replace(Regex.Replace(tValue.ToString(), @"\r", @"#", RegexOptions.Singleline), @"\n", @"#", RegexOptions.Singleline);
 
-                        pLog.Sprintf( logLevel, tString.PadRight( columnWidth, ' ' ).Substring( 0, columnWidth ) + "·" );
+                        pLog.Log( logLevel, tString.PadRight( columnWidth, ' ' ).Substring( 0, columnWidth ) + "·" );
                     }
                     else
                     {
-                        pLog.Sprintf( logLevel, "".PadRight( columnWidth, ' ' ) + "·" );
+                        pLog.Log( logLevel, "".PadRight( columnWidth, ' ' ) + "·" );
                     }
                 }
 
-                pLog.Sprintf( logLevel, "" );
+                pLog.Log( logLevel, "" );
             }
 
-            pLog.Sprintf( logLevel, tLine );
-            pLog.Sprintf( logLevel, "" );
+            pLog.Log( logLevel, tLine );
+            pLog.Log( logLevel, "" );
         }
 
         /// <summary>
@@ -1138,7 +1138,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         {
             List<IUser> tParties = new List<IUser>();
 
-            foreach ( IParty tParty in pTeam.GetMembers( null ) )
+            foreach ( IParty tParty in pTeam.GetMembers() )
             {
                 if ( tParty is IUser )
                 {
@@ -1162,7 +1162,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         {
             List<IParty> tParties = new List<IParty>();
 
-            foreach ( IParty tParty in pTeam.GetMembers( null ) )
+            foreach ( IParty tParty in pTeam.GetMembers() )
             {
                 tParties.Add( tParty );
 
@@ -1416,12 +1416,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
             // Only specifications derived from CQuerySpecificationImplBase can be cloned. The
             // others go to the error handler.
-            if ( !( pSpec is CQuerySpecificationImplBase ) )
+            if ( !( pSpec is CoreImpl.Sdk.ICopyableQuerySpecification ) )
             {
                 FileSystemUtils.HandleError( null, "N/N", "DatabaseUtils.CloneQuerySpecification error: Query is not cloneable.");
             }
 
-            return ( (CQuerySpecificationImplBase) pSpec ).Clone();
+            return ( (CoreImpl.Sdk.ICopyableQuerySpecification) pSpec ).Copy();
         }
 
         /// <summary>
@@ -1487,7 +1487,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
                         // Building folders from records requires the repository to also be a
                         // ModelRecordFactory. The cast throws otherwise.
-                        IFolder tFolder = ( ( RaltaDor.IceNet.Core.Model.Implementation.ModelRecordFactory ) pRepository ).CreateFolderFromRecord( tFolderRecord );
+                        IFolder tFolder = ( ( CoreImpl.Model.Database.aqdjtv ) pRepository ).NotifyLoadFolder( tFolderRecord );
                         tFolders.Add( tFolder );
                     }
                 }

@@ -3,7 +3,7 @@ using System.Data.SqlTypes;
 namespace RaltaDor.IceNet.Sdk.Utils
 {
 	/// <summary>
-	/// Facade over the SdkCore DateTimeUtils so SDK callers keep one namespace; only AsUtc and
+	/// Facade over the core's DateTimeExtensions so SDK callers keep one namespace; only AsUtc and
 	/// AsUtcWithSqlMinValue add logic here.
 	/// </summary>
 	public static class DateTimeUtils
@@ -13,37 +13,37 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
 		public static DateTime ToLocalTime(DateTime time)
 		{
-			return RaltaDor.IceNet.SdkCore.Utils.DateTimeUtils.ToLocalTime(time);
+			return CoreImpl.Base.DateTimeExtensions.ToLocalDateTime(time);
 		}
 
 		public static DateTime ToUtcTime(DateTime time)
 		{
-			return RaltaDor.IceNet.SdkCore.Utils.DateTimeUtils.ToUtcTime(time);
+			return CoreImpl.Base.DateTimeExtensions.ToUtcDateTime(time);
 		}
 
 		public static string SerializeUtc(DateTime time)
 		{
-			return RaltaDor.IceNet.SdkCore.Utils.DateTimeUtils.SerializeUtc(time);
+			return CoreImpl.Base.DateTimeExtensions.ToUtcString(time);
 		}
 
 		public static DateTime ParseUtc(string utcString)
 		{
-			return RaltaDor.IceNet.SdkCore.Utils.DateTimeUtils.ParseUtc(utcString);
+			return CoreImpl.Base.DateTimeExtensions.ParseUtcString(utcString);
 		}
 
 		public static bool TryParseUtc(string utcString, out DateTime result)
 		{
-			return RaltaDor.IceNet.SdkCore.Utils.DateTimeUtils.TryParseUtc(utcString, out result);
+			return CoreImpl.Base.DateTimeExtensions.TryParseUtcString(utcString, out result);
 		}
 
 		public static string RenderLocal(DateTime time)
 		{
-			return RaltaDor.IceNet.SdkCore.Utils.DateTimeUtils.RenderLocal(time);
+			return CoreImpl.Base.DateTimeExtensions.ToLocalTimeString(time);
 		}
 
 		public static DateTime ParseLocal(string localTimeString)
 		{
-			return RaltaDor.IceNet.SdkCore.Utils.DateTimeUtils.ParseLocal(localTimeString);
+			return CoreImpl.Base.DateTimeExtensions.ParseLocalTimeString(localTimeString);
 		}
 
 		/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Core.Model;
 
@@ -17,7 +18,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// </summary>
 		public static string GetCompleteMessage(Exception ex)
 		{
-			return RaltaDor.IceNet.SdkCore.Utils.ExceptionUtils.GetCompleteMessage(ex);
+			return BuildMessages(ex, false);
 		}
 
 		/// <summary>
@@ -25,7 +26,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// </summary>
 		public static string BuildCompleteStackTrace(Exception ex)
 		{
-			return RaltaDor.IceNet.SdkCore.Utils.ExceptionUtils.BuildCompleteStackTrace(ex);
+			return BuildMessages(ex, true);
 		}
 
 		/// <summary>
@@ -33,12 +34,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// </summary>
 		public static void CheckParamNotNull(string paramName, string paramValue, bool checkNotEmpty)
 		{
-			RaltaDor.IceNet.SdkCore.Utils.ExceptionUtils.CheckParamNotNull(paramName, paramValue, checkNotEmpty);
+			CoreImpl.Base.DatabaseImplUtil.CheckString(paramName, paramValue, checkNotEmpty);
 		}
 
 		public static void CheckParamNotNull(string paramName, Object pParam)
 		{
-			RaltaDor.IceNet.SdkCore.Utils.ExceptionUtils.CheckParamNotNull(paramName, pParam);
+			CoreImpl.Base.DatabaseImplUtil.CheckNotNull(paramName, pParam);
 		}
 
 		/// <summary>
@@ -46,26 +47,26 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// </summary>
 		public static void CheckParamNotNull<T>(string paramName, T[] aParam, Action<T, int> dCheckItem)
 		{
-			RaltaDor.IceNet.SdkCore.Utils.ExceptionUtils.CheckParamNotNull<T>(paramName, aParam, dCheckItem);
+			CoreImpl.Base.DatabaseImplUtil.CheckArray<T>(paramName, aParam, false, dCheckItem);
 		}
 
 		public static void CheckParamNotNull<T>(string paramName, T[] aParam, bool checkNotEmpty, Action<T, int> dCheckItem)
 		{
-			RaltaDor.IceNet.SdkCore.Utils.ExceptionUtils.CheckParamNotNull<T>(paramName, aParam, checkNotEmpty, dCheckItem);
+			CoreImpl.Base.DatabaseImplUtil.CheckArray<T>(paramName, aParam, checkNotEmpty, dCheckItem);
 		}
 
 		public static void ThrowBoObjectIdMismatchOnAttrUpdate(
 			string objectId,
 			string attrStructureId)
 		{
-			RaltaDor.IceNet.SdkCore.Utils.ExceptionUtils.ThrowBoObjectIdMismatchOnAttrUpdate(objectId, attrStructureId);
+			ExceptionHelper.ThrowRuntimeError3041(null, objectId, attrStructureId);
 		}
 
 		public static void ThrowBoModelMismatchObjTypeNameAttrDefNameNotFound(
 			string objTypeName,
 			string attrDefName)
 		{
-			RaltaDor.IceNet.SdkCore.Utils.ExceptionUtils.ThrowBoModelMismatchObjTypeNameAttrDefNameNotFound(objTypeName, attrDefName);
+			ExceptionHelper.ThrowRuntimeError3042(null, objTypeName, attrDefName);
 		}
 
 		public static void ThrowBoRelationshipCardinalityMissingReference(
@@ -76,7 +77,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			RelDirection direction
 			)
 		{
-			RaltaDor.IceNet.SdkCore.Utils.ExceptionUtils.ThrowBoRelationshipCardinalityMissingReference(objectId, objTypeName, targetObjTypeName, relTypeName, direction);
+			ExceptionHelper.ThrowRuntimeError3043(null, objectId, objTypeName, targetObjTypeName, relTypeName, direction);
 		}
 
 		public static void ThrowBoRelationshipCardinalityMoreThanOneReference(
@@ -87,7 +88,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			RelDirection direction
 			)
 		{
-			RaltaDor.IceNet.SdkCore.Utils.ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(objectId, objTypeName, targetObjTypeName, relTypeName, direction);
+			ExceptionHelper.ThrowRuntimeError3044(null, objectId, objTypeName, targetObjTypeName, relTypeName, direction);
 		}
 
 		public static void ThrowBoModelMismatchObjectTableAttributeStructure(
@@ -96,7 +97,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			int columnsActual
 			)
 		{
-			RaltaDor.IceNet.SdkCore.Utils.ExceptionUtils.ThrowBoModelMismatchObjectTableAttributeStructure(objTypeName, columnsExpected, columnsActual);
+			ExceptionHelper.ThrowRuntimeError3045(null, objTypeName, columnsExpected, columnsActual);
 		}
 
 		public static void ThrowBoObjectAdditionalTableAttributesMismatch(
@@ -104,7 +105,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			string attrDefName
 			)
 		{
-			RaltaDor.IceNet.SdkCore.Utils.ExceptionUtils.ThrowBoObjectAdditionalTableAttributesMismatch(objTypeName, attrDefName);
+			ExceptionHelper.ThrowRuntimeError3046(null, objTypeName, attrDefName);
 		}
 
 		/// <summary>
@@ -115,20 +116,69 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			string parameterName)
 		{
 			throw new IceNetServiceException(
-				RaltaDor.IceNet.SdkCore.Resources.ExceptionResource.MissingRequiredInputParameter(parameterName),
+				CoreTexts.E_ServiceRequiredInputParameterMissing(parameterName),
 				1620, new string[] {parameterName});
 		}
 
 		public static void ThrowServiceRequiredOutputParameterMissing(string parameterName)
 		{
 			throw new IceNetServiceException(
-				RaltaDor.IceNet.SdkCore.Resources.ExceptionResource.MissingRequiredOutputParameter(parameterName),
+				CoreTexts.E_ServiceRequiredOutputParameterMissing(parameterName),
 				1621, new string[] {parameterName});
 		}
 
 		public static void ThrowConfigurationError(Exception innerException, string message)
 		{
-			RaltaDor.IceNet.SdkCore.Utils.ExceptionUtils.ThrowConfigurationError(innerException, message);
+			ExceptionHelper.ThrowConfigurationError1200(innerException, message);
+		}
+
+		public static void ThrowConfigException(Exception innerException, string message)
+		{
+			ThrowConfigurationError(innerException, message);
+		}
+
+		public static Exception CreateInternalError(Exception innerException)
+		{
+			return ExceptionHelper.CreateRuntimeError1000(innerException);
+		}
+
+		public static Exception CreateInternalError(Exception innerException, string message)
+		{
+			return ExceptionHelper.CreateRuntimeError1001(innerException, message);
+		}
+
+		public static void ThrowInternalError(Exception innerException, string message)
+		{
+			throw CreateInternalError(innerException, message);
+		}
+
+		public static Exception CreateFatalError(string message)
+		{
+			return CreateInternalError(null, message);
+		}
+
+		public static Exception ThrowSystemException(Exception innerException, string message)
+		{
+			return CreateInternalError(innerException, message);
+		}
+
+		public static Exception CreateApplicationException(string message)
+		{
+			return new ApplicationException(message);
+		}
+
+		/// <summary>
+		/// Messages (or, with stack traces, the full text) of the exception and its inner ones, outermost first.
+		/// </summary>
+		private static string BuildMessages(Exception ex, bool withStackTrace)
+		{
+			var sb = new System.Text.StringBuilder();
+			for (Exception e = ex; e != null; e = e.InnerException)
+			{
+				if (sb.Length > 0) sb.Append(withStackTrace ? Environment.NewLine + "---> " : " ");
+				sb.Append(withStackTrace ? e.GetType().FullName + ": " + e.Message + Environment.NewLine + e.StackTrace : e.Message);
+			}
+			return sb.ToString();
 		}
 	}
 }

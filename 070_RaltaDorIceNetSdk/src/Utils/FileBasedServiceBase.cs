@@ -7,7 +7,6 @@ using System.Text;
 using ICSharpCode.SharpZipLib.Zip;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Base;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Xml;
 using RaltaDor.IceNet.Sdk;

@@ -2,7 +2,6 @@ using System;
 
 using log4net;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.CoreImpl.Runtime.Base;
 using RaltaDor.IceNet.Sdk.Implementation;
 
 namespace RaltaDor.IceNet.Sdk.Utils

@@ -1,14 +1,14 @@
+using System;
 namespace RaltaDor.IceNet.Sdk.Utils
 {
     /// <summary>
-    /// Static entry points for tolerance-based equality of doubles; the comparison itself lives in
-    /// MathUtilsImpl.
+    /// Static entry points for tolerance-based equality of doubles.
     /// </summary>
     public static class MathUtils
     {
         public static bool IsEqual(double v0, double v1, double epsilon)
         {
-            return MathUtilsImpl.IsEqual(v0, v1, epsilon);
+            return Math.Abs(v0 - v1) <= epsilon;
         }
 
         /// <summary>
@@ -17,7 +17,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// </summary>
         public static bool IsEqualRelative(double v0, double v1, double maxRelDiff)
         {
-            return MathUtilsImpl.IsEqualRelative(v0, v1, maxRelDiff);
+            return Math.Abs(v0 - v1) <= maxRelDiff * Math.Max(Math.Abs(v0), Math.Abs(v1));
         }
     }
 }

@@ -10,7 +10,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
     {
         public static void SetValue(string key, object value)
         {
-            MemoryCacheUtilsImpl.SetValue(key, value);
+            global::MemoryCacheUtils.Set(key, value);
         }
 
         public static void SetValue<T>(string key, T value)
@@ -20,7 +20,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
         public static void SetValue(string key, object value, DateTime expiration)
         {
-            MemoryCacheUtilsImpl.SetValue(key, value, expiration);
+            global::MemoryCacheUtils.Set(key, value, expiration);
         }
 
         public static void SetValue<T>(string key, T value, DateTime expiration)
@@ -44,12 +44,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
         public static void RemoveValue(string key)
         {
-            MemoryCacheUtilsImpl.RemoveValue(key);
+            global::MemoryCacheUtils.Remove(key);
         }
 
         public static bool TryGetValue(string key, out object value)
         {
-            return MemoryCacheUtilsImpl.TryGetValue(key, out value);
+            return global::MemoryCacheUtils.TryGet(key, out value);
         }
 
         public static bool TryGetValue<T>(string key, out T value)
@@ -69,7 +69,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
         public static void Clear()
         {
-            MemoryCacheUtilsImpl.Clear();
+            global::MemoryCacheUtils.Reset();
         }
     }
 }

@@ -4,7 +4,6 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.Core.Model.Transient;
 
 namespace RaltaDor.IceNet.Sdk.Utils
 {
@@ -45,7 +44,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
       {
         // An object that is not an IObjectImpl is only logged and gets null back, so IsConnected
         // would then fail on that null.
-        SdkInternalLogger.Error(null, "ModelExtensions.GetRepository(...): unknown IObject implementation.");
+        LoggingUtils.GetLogger("ic.sk.ut").Error("ModelExtensions.GetRepository(...): unknown IObject implementation.");
       }
       return theRepository;
     }

@@ -201,7 +201,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <remarks>The collection is not ordered in any way.</remarks>
 		public static ICollection<IObjType> GetAllSupertypes( Core.Model.IObjType pObjType )
 		{
-			return CModelUtils.GetAllSupertypes( pObjType );
+			return CoreImpl.Utils.ModelUtils.GetAllSuperTypes( pObjType );
 		}
 
 		/// <summary>
@@ -212,7 +212,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <remarks>The returned collection is ordered by the subtype definitions of the types.</remarks>
 		public static ICollection<IObjType> GetAllSubtypes( Core.Model.IObjType pObjType )
 		{
-			return CModelUtils.GetAllSubtypes( pObjType );
+			return CoreImpl.Utils.ModelUtils.GetAllSubtypes( pObjType );
 		}
 
 		/// <summary>
@@ -227,7 +227,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <remarks>The returned collection is ordered in the same way as by the subtype definitions of the types.</remarks>
 		public static ICollection<IObjType> GetAllSubtypes( Core.Model.IObjType pObjType, bool collectAbstractTypes )
 		{
-			return CModelUtils.GetAllSubtypes( pObjType, collectAbstractTypes );
+			return CoreImpl.Utils.ModelUtils.GetAllSubtypes( pObjType, collectAbstractTypes );
 		}
 
 		/// <summary>
@@ -246,7 +246,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// </returns>
 		public static ICollection<IObjType> GetAllSubtypes( Core.Model.IObjType pObjType, bool collectAbstractTypes, Comparison<IObjType> sortBy )
 		{
-			return CModelUtils.GetAllSubtypes( pObjType, collectAbstractTypes, sortBy );
+			return CoreImpl.Utils.ModelUtils.GetAllSubtypesSorted( pObjType, collectAbstractTypes, sortBy );
 		}
 
 		/// <summary>
@@ -268,7 +268,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// </returns>
 		public static ICollection<IObjType> GetAllObjTypesOf( Core.Model.IObjType pObjType, bool collectAbstractTypes )
 		{
-			return CModelUtils.GetAllObjTypesOf( pObjType, collectAbstractTypes );
+			return CoreImpl.Utils.ModelUtils.GetTypeAndAllSubtypes( pObjType, collectAbstractTypes );
 		}
 
 		/// <summary>
@@ -295,7 +295,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// </returns>
 		public static ICollection<IObjType> GetAllObjTypesOf( Core.Model.IObjType pObjType, bool collectAbstractTypes, Comparison<IObjType> sortBy )
 		{
-			return CModelUtils.GetAllObjTypesOf( pObjType, collectAbstractTypes, sortBy );
+			return CoreImpl.Utils.ModelUtils.GetTypeAndAllSubtypesSorted( pObjType, collectAbstractTypes, sortBy );
 		}
 
 		/// <summary>
@@ -317,7 +317,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// </returns>
 		public static ICollection<IObjType> GetAllObjTypesOf( Core.Model.IObjType pObjType, bool collectAbstractTypes, int maxResults )
 		{
-			return CModelUtils.GetAllObjTypesOf( pObjType, collectAbstractTypes, maxResults );
+			return CoreImpl.Utils.ModelUtils.GetAllSubtypes( pObjType, collectAbstractTypes, maxResults );
 		}
 
 		/// <summary>
@@ -358,7 +358,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns>A collection of all dependencies.</returns>
 		public static ICollection<Core.Model.IPackage> GetAllDependencies( Core.Model.IPackage pPackage )
 		{
-			return CModelUtils.GetAllDependencies( pPackage );
+			return CoreImpl.Utils.ModelUtils.GetAllPackageDependencies( pPackage );
 		}
 
 		/// <summary>
@@ -373,7 +373,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// </remarks>
 		public static ICollection<Core.Model.IPackage> GetActualDependencies( Core.Model.IPackage pPackage, bool isRecursive )
 		{
-			return CModelUtils.GetActualDependencies( pPackage, isRecursive );
+			return CoreImpl.Utils.ModelUtils.GetAllPackageConsumers( pPackage, isRecursive );
 		}
 
 		/// <summary>
@@ -387,7 +387,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		public static IList<Core.Model.IPackage> SortPackagesByDependencies( IList<Core.Model.IPackage> ltPackages )
 		{
 			// Each package's direct dependencies are supplied to the sort as its edges.
-			return CDependencyUtils.SortByDependencies<Core.Model.IPackage>( ltPackages,
+			return CoreImpl.Utils.EnumerableExtensions.SortByDependencies<Core.Model.IPackage>( ltPackages,
 				delegate( Core.Model.IPackage pPackage )
 				{
 					return pPackage.GetDependencies();
@@ -407,7 +407,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		{
 			get
 			{
-				return CModelUtils.MaxNameLength;
+				return CoreImpl.Utils.ModelUtils.MaxNameLength;
 			}
 		}
 
@@ -419,7 +419,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		{
 			get
 			{
-				return CModelUtils.MaxDescriptionLength;
+				return CoreImpl.Utils.ModelUtils.MaxDescriptionLength;
 			}
 		}
 
@@ -431,7 +431,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		{
 			get
 			{
-				return CModelUtils.MaxStringAttributeLength;
+				return CoreImpl.Utils.ModelUtils.MaxStringLength;
 			}
 		}
 
@@ -443,7 +443,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		{
 			get
 			{
-				return CModelUtils.MaxKeyLength;
+				return CoreImpl.Utils.ModelUtils.MaxKeyLength;
 			}
 		}
 
@@ -458,7 +458,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// </returns>
 		public static object GetDefaultValue( AttrValueType valueType )
 		{
-			return CModelUtils.GetDefaultValue( valueType );
+			return CoreImpl.Utils.ModelUtils.GetDefaultValue( valueType );
 		}
 
 		/// <summary>
@@ -482,7 +482,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// </returns>
 		public static bool TryGetObjAttrDefByName( IRepository pRepository, string objTypeName, string attrDefName, out IAttrDef pResult )
 		{
-			return CModelUtils.TryGetObjAttrDefByName( pRepository, objTypeName, attrDefName, out pResult );
+			return CoreImpl.Utils.ModelUtils.TryGetAttrDef( pRepository, objTypeName, attrDefName, out pResult );
 		}
 
 		/// <summary>
@@ -506,7 +506,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// </returns>
 		public static bool TryGetRelAttrDefByName( IRepository pRepository, string relTypeName, string attrDefName, out IRelAttrDef pResult )
 		{
-			return CModelUtils.TryGetRelAttrDefByName( pRepository, relTypeName, attrDefName, out pResult );
+			return CoreImpl.Utils.ModelUtils.TryGetAttrDef( pRepository, relTypeName, attrDefName, out pResult );
 		}
 
 		#endregion
@@ -539,7 +539,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns><b>true</b> if the IPackage exists, otherwise <b>false</b>.</returns>
 		public static bool ExistsPackageName( IRepository pRepository, string name )
 		{
-			return CModelUtils.ExistsPackageName( pRepository, name );
+			return CoreImpl.Utils.ModelUtils.ContainsPackage( pRepository, name );
 		}
 
 		/// <summary>
@@ -550,7 +550,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns><b>true</b> if the IAttrType exists, otherwise <b>false</b>.</returns>
 		public static bool ExistsAttrTypeName( IRepository pRepository, string name )
 		{
-			return CModelUtils.ExistsAttrTypeName( pRepository, name );
+			return CoreImpl.Utils.ModelUtils.ContainsAttrType( pRepository, name );
 		}
 
 		/// <summary>
@@ -561,7 +561,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns><b>true</b> if the IObjType exists, otherwise <b>false</b>.</returns>
 		public static bool ExistsObjTypeName( IRepository pRepository, string name )
 		{
-			return CModelUtils.ExistsObjTypeName( pRepository, name );
+			return CoreImpl.Utils.ModelUtils.ContainsObjType( pRepository, name );
 		}
 
 		/// <summary>
@@ -572,7 +572,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns><b>true</b> if the IRelType exists, otherwise <b>false</b>.</returns>
 		public static bool ExistsRelTypeName( IRepository pRepository, string name )
 		{
-			return CModelUtils.ExistsRelTypeName( pRepository, name );
+			return CoreImpl.Utils.ModelUtils.ContainsRelType( pRepository, name );
 		}
 
 		/// <summary>
@@ -583,7 +583,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns><b>true</b> if the IAttrDef exists, otherwise <b>false</b>.</returns>
 		public static bool ExistsObjAttrDefName( IObjType pObjType, string name )
 		{
-			return CModelUtils.ExistsObjAttrDefName( pObjType, name );
+			return CoreImpl.Utils.ModelUtils.ContainsAttrDef( pObjType, name );
 		}
 
 		/// <summary>
@@ -595,7 +595,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns><b>true</b> if the IAttrDef exists, otherwise <b>false</b>.</returns>
 		public static bool ExistsObjAttrDefName( IRepository pRepository, string objTypeName, string attrDefName )
 		{
-			return CModelUtils.ExistsObjAttrDefName( pRepository, objTypeName, attrDefName );
+			return CoreImpl.Utils.ModelUtils.ContainsAttrDef( pRepository, objTypeName, attrDefName );
 		}
 
 		/// <summary>
@@ -606,7 +606,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns><b>true</b> if the IAttrDef exists, otherwise <b>false</b>.</returns>
 		public static bool ExistsRelAttrDefName( IRelType pRelType, string name )
 		{
-			return CModelUtils.ExistsRelAttrDefName( pRelType, name );
+			return CoreImpl.Utils.ModelUtils.ContainsAttrDef( pRelType, name );
 		}
 
 		/// <summary>
@@ -622,7 +622,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns><b>true</b> if the IAttrDef exists, otherwise <b>false</b>.</returns>
 		public static bool ExistsRelAttrDefName( IRepository pRepository, string relTypeName, string attrDefName )
 		{
-			return CModelUtils.ExistsRelAttrDefName( pRepository, relTypeName, attrDefName );
+			return CoreImpl.Utils.ModelUtils.ContainsRelAttrDef( pRepository, relTypeName, attrDefName );
 		}
 
 		/// <summary>
@@ -633,7 +633,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns><b>true</b> if the IFolder exists, otherwise <b>false</b>.</returns>
 		public static bool ExistsFolderKey( IRepository pRepository, string key )
 		{
-			return CModelUtils.ExistsFolderKey( pRepository, key );
+			return CoreImpl.Utils.ModelUtils.ContainsFolderByKey( pRepository, key );
 		}
 
 		/// <summary>
@@ -644,7 +644,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns><b>true</b> if the IFolder exists, otherwise <b>false</b>.</returns>
 		public static bool ExistsFolderId( IRepository pRepository, string id )
 		{
-			return CModelUtils.ExistsFolderId( pRepository, id );
+			return CoreImpl.Utils.ModelUtils.ContainsFolder( pRepository, id );
 		}
 
 		/// <summary>
@@ -655,7 +655,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns><b>true</b> if the IObject exists, otherwise <b>false</b>.</returns>
 		public static bool ExistsObjectKey( IRepository pRepository, string key )
 		{
-			return CModelUtils.ExistsObjectKey( pRepository, key );
+			return CoreImpl.Utils.ModelUtils.ContainsObjectByKey( pRepository, key );
 		}
 
 		/// <summary>
@@ -666,7 +666,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns><b>true</b> if the IObject exists, otherwise <b>false</b>.</returns>
 		public static bool ExistsObjectId( IRepository pRepository, string id )
 		{
-			return CModelUtils.ExistsObjectId( pRepository, id );
+			return CoreImpl.Utils.ModelUtils.ContainsObject( pRepository, id );
 		}
 
 		/// <summary>
@@ -677,7 +677,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns><b>true</b> if the IRelationship exists, otherwise <b>false</b>.</returns>
 		public static bool ExistsRelationshipId( IRepository pRepository, string id )
 		{
-			return CModelUtils.ExistsRelationshipId( pRepository, id );
+			return CoreImpl.Utils.ModelUtils.ContainsRelationship( pRepository, id );
 		}
 
 		/// <summary>
@@ -1092,7 +1092,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			int imaxres = maxResults > 0 ? maxResults : int.MaxValue;
 			// The glob pattern is converted to a regular expression once and used for every key. A
 			// match anywhere in a key counts, unless the generated expression is anchored.
-			Regex re = new Regex( StringUtils.MakeRegExFromGlobPattern( keyPattern ) );
+			Regex re = new Regex( StrUtils.WildcardToRegEx( keyPattern ) );
 			VisitFolders( pRepository, range, pFolder,
 				delegate( IFolder pFold )
 				{
@@ -1145,7 +1145,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			else
 			{
 				List<IFolder> llResult = new List<IFolder>();
-				Regex re = new Regex( StringUtils.MakeRegExFromGlobPattern( keyPattern ) );
+				Regex re = new Regex( StrUtils.WildcardToRegEx( keyPattern ) );
 				VisitFolders( pRepository, FindRange.RepositoryRootFolder, pRepository.RootFolder,
 					delegate( IFolder pFold )
 					{
@@ -1170,11 +1170,11 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <returns>Whether <b>checkedType</b> is a subtype of <b>potentialSupertype</b>.</returns>
 		public static bool IsObjTypeCompatibleWith( IObjType checkedType, IObjType potentialSupertype )
 		{
-			// Null arguments fail here instead of reaching CModelUtils.
+			// Null arguments fail here instead of reaching the core's ModelUtils.
 			ExceptionUtils.CheckParamNotNull( "checkedType", checkedType );
 			ExceptionUtils.CheckParamNotNull( "potentialSupertype", potentialSupertype );
 
-			return CModelUtils.IsObjTypeCompatibleWith( checkedType, potentialSupertype );
+			return CoreImpl.Utils.ModelUtils.IsSubtypeOf( checkedType, potentialSupertype );
 		}
 
 		/// <summary>
@@ -1205,7 +1205,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				qspec.Paths[0].Steps[0].Constraints.Add( new JoinConstraint() );
 				qspec.Paths[0].Steps[0].Constraints[0].ItemType = JoinItemType.ObjType;
 				qspec.Paths[0].Steps[0].Constraints[0].FieldType = JoinFieldType.Id;
-				qspec.Paths[0].Steps[0].Constraints[0].ConstraintType = JoinConstraintType.Equals;
+				qspec.Paths[0].Steps[0].Constraints[0].ConstraintType = JoinConstraintType.Equal;
 				qspec.Paths[0].Steps[0].Constraints[0].Parameter0Name = "objectToId";
 				qspec.Fields.Add( new JoinField() );
 				qspec.Fields[0].Name = "RelationshipId";
@@ -1266,7 +1266,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				qspec.Paths[0].Steps[1].Constraints.Add( new JoinConstraint() );
 				qspec.Paths[0].Steps[1].Constraints[0].ItemType = JoinItemType.ObjType;
 				qspec.Paths[0].Steps[1].Constraints[0].FieldType = JoinFieldType.Id;
-				qspec.Paths[0].Steps[1].Constraints[0].ConstraintType = JoinConstraintType.Equals;
+				qspec.Paths[0].Steps[1].Constraints[0].ConstraintType = JoinConstraintType.Equal;
 				qspec.Paths[0].Steps[1].Constraints[0].Parameter0Name = "Object1Id";
 				if ( pConnectionObjType != null )
 				{
@@ -1493,8 +1493,8 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			// Every folder and object is collected and authorization-checked before anything is
 			// created. A failing authorization check therefore stops the copy before any new
 			// folder or object exists.
-			CSet<IFolder> ltAllFolders = new CSet<IFolder>();
-			CSet<IObject> ltAllObjects = new CSet<IObject>();
+			UniqueSet<IFolder> ltAllFolders = new UniqueSet<IFolder>();
+			UniqueSet<IObject> ltAllObjects = new UniqueSet<IObject>();
 			foreach ( IFolder pFolder in ltFolders )
 				CollectFolders( pDatabaseRepository, pFolder, options, userName, 10, ltRoots, ltAllFolders, ltAllObjects );
 			// Explicitly passed objects are copied into pTargetFolder unless their folder is also
@@ -1576,7 +1576,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			Dictionary<IRelationship, IRelationship> mpRelationship2Relationship = new Dictionary<IRelationship, IRelationship>();
 			// Records the pairs of original target object and relationship type whose inbound
 			// order must be restored once all relationships exist.
-			CSet<Pair<IObject, IRelType>> lOrderings = new CSet<Pair<IObject, IRelType>>();
+			UniqueSet<Pair<IObject, IRelType>> lOrderings = new UniqueSet<Pair<IObject, IRelType>>();
 			foreach ( IObject pOldObject in ltAllObjects )
 			{
 				// Types of ordered relationships must be copied separately because relationship keys
@@ -1584,7 +1584,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				// ordered relationships that must be copied in one pass after all other relationships.
 				IRelationship[] ltRelationshipsFrom = pOldObject.GetRelationships( RelDirection.AtoB );
 				List<IRelationship> ltCopyRelationships = new List<IRelationship>( ltRelationshipsFrom.Length );
-				CSet<IRelType> lOrderedRelationships = new CSet<IRelType>();
+				UniqueSet<IRelType> lOrderedRelationships = new UniqueSet<IRelType>();
 				foreach ( IRelationship pRelationship in ltRelationshipsFrom )
 				{
 					// For an ordered type, every relationship of that type is taken in one call,
@@ -1705,7 +1705,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// database repository is present, each folder and object is authorization-checked once,
 		/// the first time it is seen. ltRoots is always appended to, so it can contain duplicates.
 		/// </summary>
-		private static void CollectFolders( IDatabaseRepository pDatabaseRepository, IFolder pFolder, CopyOptions options, string userName, int auth, List<IFolder> ltRoots, CSet<IFolder> ltAllFolders, CSet<IObject> ltAllObjects )
+		private static void CollectFolders( IDatabaseRepository pDatabaseRepository, IFolder pFolder, CopyOptions options, string userName, int auth, List<IFolder> ltRoots, UniqueSet<IFolder> ltAllFolders, UniqueSet<IObject> ltAllObjects )
 		{
 			// Check authorization for child folders.
 			// Here we use the Read authorization, as well as in
@@ -1771,7 +1771,6 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			switch ( attrValueType )
 			{
 				case AttrValueType.String:
-				case AttrValueType.UnicodeString:
 					// Both string types compare as string, and the tolerance matters only for
 					// Double.
 					return SubIsAttrValueEqual<string>( val0, val1, maxRelDiff );
@@ -1785,7 +1784,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 					return SubIsAttrValueEqual<DateTime>( val0, val1, maxRelDiff );
 				default:
 					// Any value type not listed here throws instead of comparing.
-					throw CExceptionUtils.CreateException( ( Exception ) null, "Error. Unrecognized attribute value type." );
+					throw ExceptionUtils.CreateInternalError( ( Exception ) null, "Error. Unrecognized attribute value type." );
 			}
 		}
 
@@ -1879,7 +1878,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				{
 					return new Sdk.Database.CCompiledQueryImplBase.Parameter[]
 						{
-							new Parameter( "key_pattern", AttrValueType.String, false, DbFamilyDependencyFunc.Like( m_databaseFamily, ( ( FindFoldersWithKeyPatternQuerySpecification.Parameters ) pParameters ).KeyPattern ) )
+							new Parameter( "key_pattern", AttrValueType.String, false, CoreImpl.Base.DatabaseImplUtil.EscapeLikePattern( m_databaseFamily, ( ( FindFoldersWithKeyPatternQuerySpecification.Parameters ) pParameters ).KeyPattern ) )
 						};
 				}
 

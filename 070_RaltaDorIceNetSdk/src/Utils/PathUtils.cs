@@ -113,9 +113,8 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// <returns></returns>
         public static string GetConfigFilePath()
         {
-            // The PathUtils methods below forward directly to Zip.PathUtils and add no handling of
-            // their own.
-            return Zip.PathUtils.GetConfigFilePath();
+            // The PathUtils methods below forward to the core's ConfigPathUtils and PathUtils.
+            return ConfigPathUtils.GetConfigFilePath();
         }
 
         /// <summary>
@@ -124,7 +123,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// <returns>Returns path to execute directory.</returns>
         public static string GetApplicationBasePath()
         {
-            return Zip.PathUtils.GetApplicationBasePath();
+            return ConfigPathUtils.GetApplicationBasePath();
         }
 
         /// <summary>
@@ -134,18 +133,18 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// <returns>Absolute path.</returns>
         public static string GetAbsolutePathRelativeToApplication(string path)
         {
-            return Zip.PathUtils.GetAbsolutePathRelativeToApplication(path);
+            return CoreImpl.Utils.PathUtils.GetAbsolutePath(path);
         }
 
         /// <summary>
         /// Returns path with expanded special folders.
         /// </summary>
         /// <param name="path">Path that should be expanded.</param>
-        /// <example>PathUtils.ExpandSpecialFolders(@"{COMMON_APPDATA}\RaltaDor\BackupClient") would under windows return path: "C:\ProgramData\RaltaDor\BackupClient" </example>
+        /// <example>PathUtils.ExpandSpecialFolders(@"|CommonApplicationData|\RaltaDor\BackupClient") would under windows return path: "C:\ProgramData\RaltaDor\BackupClient" </example>
         /// <returns>Path with expanded special folders.</returns>
         public static string ExpandSpecialFolders(string path)
         {
-            return Zip.PathUtils.ExpandSpecialFolders(path);
+            return CoreImpl.Utils.PathUtils.PathInterpolate(path);
         }
 
         /// <summary>
@@ -156,7 +155,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// <returns>New valid file name.</returns>
         public static string MakeValidFileName(string fileName, char replacementChar = '_')
         {
-            return Zip.PathUtils.MakeValidFileName(fileName, replacementChar);
+            return CoreImpl.Utils.PathUtils.ToCleanFileName(fileName, replacementChar);
         }
     }
 }

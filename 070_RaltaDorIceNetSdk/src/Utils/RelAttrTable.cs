@@ -284,7 +284,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                     // requires the relationship type to define an attribute with the member's
                     // name, so every TRow member other than Id and Description must have a
                     // matching attribute definition.
-                    return Core.Utils.ModelUtils.GetDefaultValue(mRelType.GetAttrDefByName(attrName).AttrType.ValueType);
+                    return ModelUtils.GetDefaultValue(mRelType.GetAttrDefByName(attrName).AttrType.ValueType);
                 }
             }
             else

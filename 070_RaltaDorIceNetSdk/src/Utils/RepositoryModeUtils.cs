@@ -19,13 +19,13 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// <param name="mode"></param>
         public static void SetRepositoryMode(IDatabaseRepository pRepository, RepositoryMode mode)
         {
-            // The setter runs inside the delegate passed to ModelDatabaseCache.ExecuteTransaction,
+            // The setter runs inside the delegate passed to DbHelper.RunAsTransaction,
             // so the mode change belongs to that transaction on the repository's database. Calling
             // the setter outside the delegate would write the mode without it.
-            ModelDatabaseCache.ExecuteTransaction(pRepository.Database,
+            CoreImpl.Base.DbHelper.RunAsTransaction(pRepository.Database,
                 delegate()
                 {
-                    RaltaDor.IceNet.CoreImpl.Sdk.ModelBuildToolsUtils.RepositoryMode_Set(
+                    RaltaDor.IceNet.CoreImpl.Sdk.MetaDb.SetRuntimeMode(
                         pRepository.Database,
                         mode
                         );
@@ -51,7 +51,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
             // All five out values are filled by this one call on the repository's database. This
             // wrapper supplies no defaults of its own. Per the summary, the runtime timestamp
             // stays at DateTime.MinValue.
-            RaltaDor.IceNet.CoreImpl.Sdk.ModelBuildToolsUtils.GetRepositoryStatus(pRepository.Database, out mode, out databaseTimestamp, out runtimeTimestamp, out modelTimestamp, out configTimestamp);
+            RaltaDor.IceNet.CoreImpl.Sdk.MetaDb.GetTimestamps(pRepository.Database, out mode, out databaseTimestamp, out runtimeTimestamp, out modelTimestamp, out configTimestamp);
         }
 
 

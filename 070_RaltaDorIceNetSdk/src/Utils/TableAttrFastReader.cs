@@ -41,7 +41,7 @@ namespace RaltaDor.IceNet.Sdk.Utils {
                 List<AttrValue[]> attrValues = null;
                 byte[] bytes;
                 if (queryResult.AttrValueBytesByObjectId.TryGetValue(objectId, out bytes)) {
-                    attrValues = pObjType.DeserializeAttrValues(bytes);
+                    attrValues = CoreImpl.Model.Database.CAttrTableReader.ReadAttributesFromBytes(pObjType, bytes);
                     if (aAttrDefs != null) {
                         // Positions are looked up among the table-stored definitions of the type,
                         // including the inherited ones, which assumes the deserialized sets use
@@ -181,7 +181,7 @@ WHERE " + jColObjectId + @" = ANY (@p_ids)
                     int idValue;
                     // Any id that does not parse aborts the whole call before the database is
                     // contacted.
-                    if (!ids[i].TryParseId(out idValue)) {
+                    if (!CoreImpl.Base.DatabaseImplUtil.TryParseId(ids[i], out idValue)) {
                         throw ExceptionUtils.CreateApplicationException("Invalid ID.");
                     }
                     idValues[i] = idValue;

@@ -79,7 +79,7 @@ namespace RaltaDor.IceNet.Sdk.Utils {
         /// <param name="defaultText">The default text returned when the resource key is not found.</param>
         /// <returns>The resource text, or <code>null</code> if the resource key is not found.</returns>
         public static string GetResourceText(string componentName, string resourceKey, string defaultText) {
-            return IceCorePlugin.GetResourceText(componentName, resourceKey, defaultText);
+            return Implementation.ConfigTextManager.GetResourceText(componentName, resourceKey, defaultText);
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace RaltaDor.IceNet.Sdk.Utils {
         /// <param name="defaultText">The default text returned when the resource key is not found.</param>
         /// <returns>The resource text, or <code>null</code> if the resource key is not found.</returns>
         public static string GetResourceText(string componentName, string resourceKey, CultureInfo culture, string defaultText) {
-            return IceCorePlugin.GetResourceText(componentName, resourceKey, culture, defaultText);
+            return Implementation.ConfigTextManager.GetResourceText(componentName, resourceKey, culture, defaultText);
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace RaltaDor.IceNet.Sdk.Utils {
         /// </summary>
         /// <param name="componentName">The componentName of the corresponding assembly.</param>
         public static Dictionary<string, string> GetAllResourceTexts(string componentName) {
-            return IceCorePlugin.GetAllResourceTexts(componentName);
+            return Implementation.ConfigTextManager.GetAllResourceTexts(componentName);
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace RaltaDor.IceNet.Sdk.Utils {
         /// <param name="componentName">The componentName of the corresponding assembly.</param>
         /// <param name="culture">The culture.</param>
         public static Dictionary<string, string> GetAllResourceTexts(string componentName, CultureInfo culture) {
-            return IceCorePlugin.GetAllResourceTexts(componentName, culture);
+            return Implementation.ConfigTextManager.GetAllResourceTexts(componentName, culture);
         }
 
         /// <summary>

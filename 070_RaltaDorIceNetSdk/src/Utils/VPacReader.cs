@@ -1,5 +1,4 @@
 using System;
-using RaltaDor.IceNet.Sdk.SecurityModel;
 using RaltaDor.IceNet.Core.Runtime;
 using System.Linq;
 using System.IO;
@@ -23,14 +22,14 @@ namespace RaltaDor.IceNet.Sdk.Utils {
         /// <summary>
         /// Inventář PAC souboru.
         /// </summary>
-        private VPacInventory inventory;
+        private RaltaDor.IceNet.VPacReader inventory;
 
         // --------------------------------------------------------------------------
 
         public VPacReader(IFile pFile, string csvInventory) {
             // The file is not owned here; Dispose releases only the inventory.
             file = pFile;
-            inventory = new VPacInventory(csvInventory);
+            inventory = new RaltaDor.IceNet.VPacReader(csvInventory);
         }
 
         // --------------------------------------------------------------------------
@@ -47,21 +46,21 @@ namespace RaltaDor.IceNet.Sdk.Utils {
         /// <param name="itemName">jméno požadované položky (case-sensitive)</param>
         public byte[] ReadItem(string itemName) {
             // find item in inventory
-            VPacInventory.ItemEntry inventEntry = inventory.ItemList.FirstOrDefault(x => x.Name == itemName);
+            RaltaDor.IceNet.VPacReader.VPacItemInfo inventEntry = inventory.Inventory.FirstOrDefault(x => x.Name == itemName);
             if (inventEntry == null) {
                 throw new ApplicationException(String.Format("VPac item [Name={0}] not found.", itemName));
             }
 
             // read fragment from file
-            if (inventEntry.FragmentLength > int.MaxValue) throw new ApplicationException(String.Format("VPac item [Name={0}] fragment too large.", inventEntry.Name));
-            if (inventEntry.VPacLength > int.MaxValue) throw new ApplicationException(String.Format("VPac item [Name={0}] too large.", inventEntry.Name));
+            if (inventEntry.Size > int.MaxValue) throw new ApplicationException(String.Format("VPac item [Name={0}] fragment too large.", inventEntry.Name));
+            if (inventEntry.UncompressedSize > int.MaxValue) throw new ApplicationException(String.Format("VPac item [Name={0}] too large.", inventEntry.Name));
             Byte[] encoded;
-            file.ReadContentPart((long)inventEntry.FragmentStart, (long)inventEntry.FragmentOffset, (int)inventEntry.FragmentLength, out encoded);
+            file.ReadContentPart(inventEntry.Version, inventEntry.Offset, (int)inventEntry.Size, out encoded);
 
             // decode
-            using (MemoryStream msItem = new MemoryStream((int)inventEntry.VPacLength)) {
+            using (MemoryStream msItem = new MemoryStream((int)inventEntry.UncompressedSize)) {
                 // Decoding uses the item's inventory entry, looked up again by name.
-                inventory.DecodeItem(itemName, encoded, msItem);
+                inventory.Extract(itemName, encoded, msItem);
                 return msItem.ToArray();
             }
         }

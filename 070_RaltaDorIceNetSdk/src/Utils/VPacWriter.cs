@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RaltaDor.IceNet.Sdk.SecurityModel;
 using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.Sdk.Utils {
@@ -14,7 +13,7 @@ namespace RaltaDor.IceNet.Sdk.Utils {
 
         // --------------------------------------------------------------------------
 
-        private VPacWriterImpl impl;
+        private RaltaDor.IceNet.VPacWriter impl;
 
         // --------------------------------------------------------------------------
 
@@ -23,7 +22,7 @@ namespace RaltaDor.IceNet.Sdk.Utils {
         /// </summary>
         /// <param name="pStream">stream (měl by podporovat operace Write, Seek a WriteByte</param>
         public VPacWriter(System.IO.Stream pStream) {
-            impl = new VPacWriterImpl(pStream);
+            impl = new RaltaDor.IceNet.VPacWriter(pStream);
         }
 
         // --------------------------------------------------------------------------
@@ -39,7 +38,7 @@ namespace RaltaDor.IceNet.Sdk.Utils {
         /// </summary>
         /// <param name="itemsCount">počet položek VPac</param>
         public void StartWrite(Int32 itemsCount) {
-            impl.StartWrite(itemsCount);
+            impl.WriteHeader(itemsCount);
         }
 
         // --------------------------------------------------------------------------
@@ -87,7 +86,7 @@ namespace RaltaDor.IceNet.Sdk.Utils {
         /// <param name="version">verze vpacx souboru</param>
         /// <returns>inventář s nastavenými segmenty a offsety</returns>
         public static String InitializeInventory(String inventoryCsv, Int64 version = 0) {
-            return VPacWriterImpl.InitializeInventory(inventoryCsv, version);
+            return RaltaDor.IceNet.VPacWriter.CreateInventoryCsv(inventoryCsv, version);
         }
 
         // --------------------------------------------------------------------------
@@ -101,7 +100,7 @@ namespace RaltaDor.IceNet.Sdk.Utils {
         /// <param name="updateVersion">nová verze vpacx souboru</param>
         /// <returns>inventář s nastavenými segmenty a offsety</returns>
         public static String UpdateInventory(String originalInventoryCsv, String updateInventoryCsv, IList<String> ltDeleteItems, Int64 updateVersion) {
-            return VPacWriterImpl.UpdateInventory(originalInventoryCsv, updateInventoryCsv, ltDeleteItems, updateVersion);
+            return RaltaDor.IceNet.VPacWriter.CreateInventoryCsv(originalInventoryCsv, updateInventoryCsv, ltDeleteItems, updateVersion);
         }
 
         // --------------------------------------------------------------------------

@@ -36,7 +36,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
     /// <param name="xeElement"></param>
     /// <param name="name"></param>
     /// <returns></returns>
-    public static XmlElement GetRequiredElement(XmlElement xeElement, string name)
+    public static XmlElement GetRequiredElement(this XmlElement xeElement, string name)
     {
       return GetRequiredElementLib.GetRequiredElement(xeElement, name);
     }
@@ -78,7 +78,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
     /// <param name="xeElement"></param>
     /// <param name="name"></param>
     /// <returns></returns>
-    public static string GetRequiredAttribute(XmlElement xeElement, string name)
+    public static string GetRequiredAttribute(this XmlElement xeElement, string name)
     {
       return GetRequiredElementLib.GetRequiredAttribute(xeElement, name);
     }
@@ -89,7 +89,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
     /// <param name="xeElement"></param>
     /// <param name="name"></param>
     /// <returns></returns>
-    public static T GetRequiredAttribute<T>(XmlElement xeElement, string name, Parse<T> dParse)
+    public static T GetRequiredAttribute<T>(this XmlElement xeElement, string name, Parse<T> dParse)
     {
       // The lambda adapts the Parse<T> delegate to the delegate type the library method expects.
       return GetRequiredElementLib.GetRequiredAttribute<T>(xeElement, name, newValue => dParse(newValue));
@@ -102,7 +102,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
     /// <param name="xeElement"></param>
     /// <param name="name"></param>
     /// <returns></returns>
-    public static string GetOptionalAttribute(XmlElement xeElement, string name, string defaultValue)
+    public static string GetOptionalAttribute(this XmlElement xeElement, string name, string defaultValue)
     {
       return GetRequiredElementLib.GetOptionalAttribute(xeElement, name, defaultValue);
     }
@@ -114,7 +114,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
     /// <param name="xeElement"></param>
     /// <param name="name"></param>
     /// <returns></returns>
-    public static T GetOptionalAttribute<T>(XmlElement xeElement, string name, Parse<T> dParse, T defaultValue)
+    public static T GetOptionalAttribute<T>(this XmlElement xeElement, string name, Parse<T> dParse, T defaultValue)
     {
       return GetRequiredElementLib.GetOptionalAttribute<T>(xeElement, name, newValue => dParse(newValue), defaultValue);
     }

@@ -3,9 +3,7 @@ using System.Xml;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Xml;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Access;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Qry;
 using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Sdk.Xml
@@ -13,7 +11,7 @@ namespace RaltaDor.IceNet.Sdk.Xml
     /// <summary>
     /// XML exporter for IceNet Admin data.
     /// </summary>
-    public class XmlAdminExporter : XmlAdminExporterBase
+    public class XmlAdminExporter : global::AdministrationExporter
     {
         /// <summary>
         /// Direct construction is marked obsolete; XmlFactory.CreateAdminExporter returns the same

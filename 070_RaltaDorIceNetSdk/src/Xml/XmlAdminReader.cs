@@ -2,14 +2,13 @@ using System;
 using System.Data.SqlTypes;
 using System.Xml;
 using RaltaDor.IceNet.Core.Xml;
-using RaltaDor.IceNet.Core.Utils;
 
 namespace RaltaDor.IceNet.Sdk.Xml
 {
 	/// <summary>
 	/// Class to read XML data containing Admin configuration.
 	/// </summary>
-	public class XmlAdminReader : XmlAdminReaderBase
+	public class XmlAdminReader : global::XmlAdminReader
 	{
 		/// <summary>
 		/// Initializes a new instance of the XmlAdminReader.

@@ -1,4 +1,3 @@
-using RaltaDor.IceNet.Core.Utils;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Xml;
 
@@ -18,9 +17,9 @@ namespace RaltaDor.IceNet.Sdk.Xml
 		/// </summary>
         public static object ToModelAttrValue(AttrValueType attrValueType, string attrValue)
         {
-			// Delegates unchanged to XmlAttrConvert, so callers outside this assembly depend only
+			// Delegates unchanged to the core's XmlConvert, so callers outside this assembly depend only
 			// on this class and not on the Core converter.
-			return XmlAttrConvert.ToModelAttrValue(attrValueType, attrValue);
+			return CoreImpl.Base.XmlConvert.AttrValueXm2Md(attrValueType, attrValue);
         }
 
 		/// <summary>
@@ -28,8 +27,8 @@ namespace RaltaDor.IceNet.Sdk.Xml
 		/// </summary>
         public static string ToXmlAttrValue(AttrValueType attrValueType, object attrValue)
         {
-	        // The reverse of ToModelAttrValue; it also delegates unchanged to XmlAttrConvert.
-	        return XmlAttrConvert.ToXmlAttrValue(attrValueType, attrValue);
+	        // The reverse of ToModelAttrValue; it also delegates unchanged to XmlConvert.
+	        return CoreImpl.Base.XmlConvert.AttrValueMd2Xm(attrValueType, attrValue);
         }
     }
 }

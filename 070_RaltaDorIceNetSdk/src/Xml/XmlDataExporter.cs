@@ -3,9 +3,6 @@ using System.Xml;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Xml;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Access;
-using RaltaDor.IceNet.Core.Qry;
-using RaltaDor.IceNet.Core.Access;
 using RaltaDor.IceNet.Sdk.Utils;
 
 
@@ -14,7 +11,7 @@ namespace RaltaDor.IceNet.Sdk.Xml
 	/// <summary>
 	/// Exporter class that builds the Xml representation of the instance data stored in an <see cref="IRepository"/>.
 	/// </summary>
-	public class XmlDataExporter : XmlDataExporterBase
+	public class XmlDataExporter : CoreImpl.Base.Xml.DataExporter
 	{
 		/// <summary>
 		/// Initializes a new instance of the XmlDataExporter which uses the given repository.

@@ -11,7 +11,7 @@ namespace RaltaDor.IceNet.Sdk.Xml
 	/// Importer class that parses the Xml representation of the instance data and inserts/updates/deletes this
 	/// information from/into an <see cref="IRepository"/>.
 	/// </summary>
-	public class XmlDataImporter : XmlDataImporterBase
+	public class XmlDataImporter : CoreImpl.Base.DataImporter
 	{
 		/// <summary>
 		/// Initializes a new instance of the XmlDataImporter class with the given repository as target.

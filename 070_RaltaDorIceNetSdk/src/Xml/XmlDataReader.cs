@@ -1,14 +1,13 @@
 using System;
 using System.Xml;
 using RaltaDor.IceNet.Core.Xml;
-using RaltaDor.IceNet.Core.Utils;
 
 namespace RaltaDor.IceNet.Sdk.Xml
 {
 	/// <summary>
 	/// Class to read XML data into a repository.
 	/// </summary>
-    public class XmlDataReader : XmlDataReaderBase, IXmlDataReader
+    public class XmlDataReader : global::XmlDataReader, IXmlDataReader
     {
 		/// <summary>
 		/// Initializes a new instance of the <see cref="XmlDataReader"/> class.

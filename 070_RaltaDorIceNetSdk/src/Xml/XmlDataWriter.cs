@@ -2,14 +2,13 @@ using System;
 using System.Xml;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Access;
 
 namespace RaltaDor.IceNet.Sdk.Xml
 {
 	/// <summary>
 	/// Class to write XML data from a repository.
 	/// </summary>
-	public class XmlDataWriter : XmlDataWriterBase
+	public class XmlDataWriter : CoreImpl.Base.XmlDataWriter
 	{
 		/// <summary>
 		/// Initializes a new instance of the XmlDataWriter class.

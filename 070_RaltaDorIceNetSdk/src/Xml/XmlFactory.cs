@@ -52,7 +52,7 @@ namespace RaltaDor.IceNet.Sdk.Xml
 		{
 			// Returns the step preview type through the same IXmlModelUpdatePreview interface, so
 			// callers cannot tell the two preview kinds apart by type.
-			return new XmlModelUpdateStepPreview(pRepository);
+			return new CoreImpl.Base.XmlModelUpdatePreview(pRepository); // the core preview writes update-step classes
 		}
 
 		/// <summary>

@@ -10,7 +10,7 @@ namespace RaltaDor.IceNet.Sdk.Xml
 	/// Exporter class that builds the Xml representation of the model stored in an <see 
 	/// cref="IRepository"/>.
 	/// </summary>
-	public class XmlModelExporter : XmlModelExporterBase
+	public class XmlModelExporter : CoreImpl.Base.XmlModelExporter
 	{
 		/// <summary>
 		/// Initializes a new instance of the XmlModelExporter which uses the given repository.

@@ -43,9 +43,9 @@ namespace RaltaDor.IceNet.Sdk.Xml
 			// The concrete importer is chosen on each call, so changing UseAdvancedAnalysis
 			// between imports takes effect on the next import. Each import creates a new importer.
 			if (_UseAdvancedAnalysis)
-				_Importer =  new SqlXmlModelImporter(_Repository);
+				_Importer =  new CoreImpl.Base.XmlModelImporter(_Repository); // no Sql* variant in the sources
 			else
-				_Importer =  new XmlModelImporterBase(_Repository);
+				_Importer =  new CoreImpl.Base.XmlModelImporter(_Repository);
 
 			_Importer.ImportModel(cnModelRootElements);
 		}

@@ -38,11 +38,11 @@ namespace RaltaDor.IceNet.Sdk.Xml
 			// UpdateModel call.
 			if (_UseAdvancedAnalysis)
 			{
-				_Updater =  new SqlXmlModelUpdatePreview(_Repository);
+				_Updater =  new CoreImpl.Base.XmlModelUpdatePreview(_Repository); // no Sql* variant: UseAdvancedAnalysis is set below
 			}
 			else
 			{
-				_Updater =  new XmlModelUpdatePreviewBase(_Repository);
+				_Updater =  new CoreImpl.Base.XmlModelUpdatePreview(_Repository);
 			}
 
 			// Flags are copied at call time; changing them afterwards has no effect on a preview

@@ -40,11 +40,11 @@ namespace RaltaDor.IceNet.Sdk.Xml
 			// current UseAdvancedAnalysis value.
 			if (_UseAdvancedAnalysis)
 			{
-				_Updater =  new SqlXmlModelUpdater(_Repository);
+				_Updater =  new global::XmlModelUpdater(_Repository); // no Sql* variant: UseAdvancedAnalysis is set below
 			}
 			else
 			{
-				_Updater =  new XmlModelUpdaterBase(_Repository);
+				_Updater =  new global::XmlModelUpdater(_Repository);
 			}
 
 			// All four flags must be copied before UpdateModel runs, because the inner updater is

@@ -1,6 +1,5 @@
 using System;
 
-using RaltaDor.IceNet.CoreImpl.Database.Oracle;
 
 using log4net;
 

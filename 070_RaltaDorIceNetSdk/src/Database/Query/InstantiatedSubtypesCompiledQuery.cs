@@ -1,5 +1,4 @@
 using RaltaDor.IceNet.Sdk.Database;
-using RaltaDor.IceNet.Tracing;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;

@@ -3,8 +3,6 @@ using System.Data.SqlClient;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.CoreImpl.Database.Oracle;
-using RaltaDor.IceNet.CoreImpl.Database.MSSql;
 
 namespace RaltaDor.IceNet.Sdk.Database.Query
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.CoreImpl.Database.Oracle;
-using RaltaDor.IceNet.CoreImpl.Database.MSSql;
 using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Sdk.Database.Query
@@ -243,6 +241,14 @@ INNER JOIN      t_objtype       ot   ON  ot.c_id          = o.c_objtypeid
                     .Replace("{sql: top}", databaseFamily != DatabaseFamily.Oracle && maxResults > 0 ? "TOP " + maxResults.ToString() : "")
                     .Replace("{ora: and rownum}", databaseFamily == DatabaseFamily.Oracle && maxResults > 0 ? "AND ROWNUM <= " + maxResults.ToString() : "");
                 }
+            }
+
+            protected override ICollection<Parameter> GetDatabaseParameters(IQueryParameters pParameters)
+            {
+                // The supertype is bound only when the SQL joins on it.
+                return specificSupertype
+                    ? new Parameter[] { new Parameter("supertypeid", AttrValueType.AttrTypeString, true, ((Parameters)pParameters).SupertypeId) }
+                    : new Parameter[0];
             }
 
             /// <summary>

@@ -2,7 +2,6 @@ using System;
 using NLog;
 
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Definition;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Sdk.Utils;
 

@@ -39,6 +39,12 @@ namespace RaltaDor.IceNet.Sdk.Utils.CommandLine
 		/// Argument should not be specified multiple times.
 		/// </summary>
 		Unique = 0x02,
+
+		// Spellings the tools use.
+		Optional = AtMostOnce, Value = AtMostOnce, NoValue = AtMostOnce, Normal = AtMostOnce,
+		MandatoryUnique = Required | Unique,
+		MultipleRequired = Multiple | Required, MultipleMandatory = Multiple | Required, RequiredMultipleValue = Multiple | Required,
+		MultipleValue = Multiple, MultipleOptional = Multiple,
 	};
 
 }

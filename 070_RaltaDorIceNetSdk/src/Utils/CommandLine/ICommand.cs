@@ -1,10 +1,9 @@
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Sdk.Function.Base;
 using System;
 
 namespace RaltaDor.IceNet.Sdk.Utils.CommandLine {
-    internal interface ICommand {
+    public interface ICommand {
         /// <summary>
         /// Returns the command's exit code.
         /// </summary>
