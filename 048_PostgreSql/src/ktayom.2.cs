@@ -595,8 +595,15 @@ public partial class CDatabase: IDatabase, ICommandFactory
             case ObjTypeRole.Super:
                 p_role = "SUPER";
                 break;
+            case ObjTypeRole.Derived:
             case ObjTypeRole.Sub:
                 p_role = "SUB";
+                break;
+            case ObjTypeRole.Descendants:
+                p_role = "DESC";
+                break;
+            case ObjTypeRole.DescendantsAndSelf:
+                p_role = "DESCSELF";
                 break;
         }
         NpgsqlConnection conn = CreateConnectionInternally();

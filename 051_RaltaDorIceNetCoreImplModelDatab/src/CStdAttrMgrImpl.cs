@@ -242,7 +242,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                // Attributes declared by an extended type are held in separate storage keyed by the
                // declaring type's id, so that id is passed in addition to the attribute id.
-               if (((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (pAttrDef.ObjType))
+               if (((IDatabaseRepository)oTarget.nksgpc.yempfs).IsExtended (pAttrDef.ObjType))
                {
                   oTarget.nksgpc.yempfr.ObjectGetAttrValue_Xpm (
                      ((IObject)oTarget).Id, pAttrDef.ObjType.Id, pAttrDef.Id, type, out value, out assigned);
@@ -730,7 +730,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                if (attrValue != null)
                {
-                  if (((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (pAttrDef.ObjType))
+                  if (((IDatabaseRepository)oTarget.nksgpc.yempfs).IsExtended (pAttrDef.ObjType))
                   {
                      oTarget.nksgpc.yempfr.ObjectSetAttrValues_Xpm (((IObject)oTarget).Id, pAttrDef.ObjType.Id, values);
                   }
@@ -741,7 +741,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                }
                else
                {
-                  if (((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (pAttrDef.ObjType))
+                  if (((IDatabaseRepository)oTarget.nksgpc.yempfs).IsExtended (pAttrDef.ObjType))
                   {
                      oTarget.nksgpc.yempfr.ObjectRemoveAttrValues_Xpm (((IObject)oTarget).Id, pAttrDef.ObjType.Id, values);
                   }
@@ -771,7 +771,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // The trace records the user name from the repository's update context, not from the
             // object.
             qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: attribute [Name={3},{4}] set by user [Name={5}].", ((IObject)oTarget).Id, ((IObject)oTarget).Name,
-               ((IObject)oTarget).ObjType.Name, pAttrDef.ObjType.Name, pAttrDef.Name, ((IDatabaseRepository)oTarget.nksgpc.yempfr).UpdateContext.UserName);
+               ((IObject)oTarget).ObjType.Name, pAttrDef.ObjType.Name, pAttrDef.Name, ((IDatabaseRepository)oTarget.nksgpc.yempfs).UpdateContext.UserName);
          }
          catch (IceNetRuntimeException)
          {
@@ -832,7 +832,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // regular attributes skips that storage call entirely.
             foreach (var pAttrDef in aAttrDefs)
             {
-               if (((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (pAttrDef.ObjType))
+               if (((IDatabaseRepository)oTarget.nksgpc.yempfs).IsExtended (pAttrDef.ObjType))
                {
                   hasExtendedAttrs = true;
                }
@@ -908,7 +908,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                            // Regular storage returns bool values as long, so they are converted
                            // here: 0 → false, any other number → true. Extended storage already
                            // returns them as bool.
-                           if (type == AttrValueType.AttrTypeBool && !((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (attrDef.ObjType))
+                           if (type == AttrValueType.AttrTypeBool && !((IDatabaseRepository)oTarget.nksgpc.yempfs).IsExtended (attrDef.ObjType))
                            {
                               attrValue.Value = ((long)value.AttrValue) != 0L;
                            }
@@ -1203,7 +1203,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                   if (aValue.IsValueAssigned)
                   {
-                     if (((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (aValue.AttrDef.ObjType))
+                     if (((IDatabaseRepository)oTarget.nksgpc.yempfs).IsExtended (aValue.AttrDef.ObjType))
                      {
                         vXpmAttrUpdRecords.Add (new UsefulPair<IAttrDef, AttrValueRecord> (aValue.AttrDef, attrDefRecord));
                      }
@@ -1214,7 +1214,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                   }
                   else
                   {
-                     if (((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (aValue.AttrDef.ObjType))
+                     if (((IDatabaseRepository)oTarget.nksgpc.yempfs).IsExtended (aValue.AttrDef.ObjType))
                      {
                         vXpmAttrDelRecords.Add (new UsefulPair<IAttrDef, AttrValueRecord> (aValue.AttrDef, attrDefRecord));
                      }
@@ -1349,7 +1349,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: {3} attribute(s) set by user [Name={4}].",
                ((IObject)oTarget).Id, ((IObject)oTarget).Name, ((IObject)oTarget).ObjType.Name, aValues.Length,
-               ((IDatabaseRepository)oTarget.nksgpc.yempfr).UpdateContext.UserName);
+               ((IDatabaseRepository)oTarget.nksgpc.yempfs).UpdateContext.UserName);
          }
          catch (IceNetRuntimeException)
          {
@@ -1413,7 +1413,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             oTarget.nksgpc.yempfr.ObjectSetAttrTable (((IObject)oTarget).Id, data);
 
             qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: table attributes set by user [Name={3}].", ((IObject)oTarget).Id, ((IObject)oTarget).Name,
-               ((IObject)oTarget).ObjType.Name, ((IDatabaseRepository)oTarget.nksgpc.yempfr).UpdateContext.UserName);
+               ((IObject)oTarget).ObjType.Name, ((IDatabaseRepository)oTarget.nksgpc.yempfs).UpdateContext.UserName);
          }
          catch (IceNetRuntimeException)
          {
@@ -1448,7 +1448,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       {
          // Delegates to the repository, which decides whether a type's attributes use extended
          // storage. It is a method so it can serve as a LINQ predicate.
-         return ((IDatabaseRepository)oTarget.nksgpc.yempfr).IsExtended (objType);
+         return ((IDatabaseRepository)oTarget.nksgpc.yempfs).IsExtended (objType);
       }
 
 

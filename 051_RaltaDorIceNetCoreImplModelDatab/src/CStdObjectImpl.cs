@@ -1117,7 +1117,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
 
                 // Objects not stored in the SQL database have no keys, so an empty array is
                 // returned instead of querying.
-                if(ObjTypeImpl.yempfp == ObjectStorageType.SQLDatabase) {
+                if(ObjTypeImpl.yempfp == ObjectStorageType.Table) {
                     ObjTypeImpl.yempfr.ObjectAliasGetList(m_strId, out results);
                 } else {
                     results = new string[0];
@@ -1222,7 +1222,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             userName = "";
             timestamp = DateTimeExtensions.MIN_UTC_VALUE;
 
-            if(ObjTypeImpl.yempfp != ObjectStorageType.SQLDatabase) {
+            if(ObjTypeImpl.yempfp != ObjectStorageType.Table) {
                 return;
             }
 
@@ -1368,7 +1368,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 byte[] result = null;
 
                 // Objects not stored in the SQL database have an empty trail instead of null.
-                if(ObjTypeImpl.yempfp == ObjectStorageType.SQLDatabase) {
+                if(ObjTypeImpl.yempfp == ObjectStorageType.Table) {
                     ObjTypeImpl.yempfr.ObjectReadTrail(m_strId, out result);
                 } else {
                     result = new byte[0];
@@ -1392,7 +1392,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
         private void CheckWriteAccess() {
             // Every change operation requires SQL storage; objects of any other storage type are
             // read-only.
-            if(ObjTypeImpl.yempfp != ObjectStorageType.SQLDatabase) {
+            if(ObjTypeImpl.yempfp != ObjectStorageType.Table) {
                 ExceptionFactory.ThrowReadOnlyRepository(null);
             }
         }

@@ -62,7 +62,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             oMap["0"] = new string[] { };
 
             // register all other objects ...
-            Database.InheritGetlist(ObjTypeRole.All, out InheritRecord[] aInheritList);
+            Database.InheritGetlist(ObjTypeRole.Subtype, out InheritRecord[] aInheritList);
 
             // The first record's subtype seeds the running key, so an empty inherit list fails
             // here; records must arrive grouped by SubtypeId or a subtype split across groups

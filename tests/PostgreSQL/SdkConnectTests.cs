@@ -60,7 +60,7 @@ namespace PostgreSQL.Tests
             return factory.CreateRepository();
         }
 
-        [Test, Ignore("048 setup data lacks the Core model 051 needs (package Core: Core.Object, Core.Annotation, Core.File)")]
+        [Test]
         public void FindQueryFindsObjectsByAttributeValue()
         {
             IDatabaseRepository repo = Connect(new TestLicense());

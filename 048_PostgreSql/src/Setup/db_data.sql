@@ -7,8 +7,11 @@ SELECT c_id, t, utcnow(), 1, utcnow(), 1, utcnow() FROM t_partyinfo, (VALUES (1,
 INSERT INTO t_member (c_roleid, c_memberid) VALUES (2, 1);
 INSERT INTO t_sys_auth (c_name, c_descr) VALUES ('System.All', 'All system functions');
 INSERT INTO t_sys_acl (c_authid, c_partyid, c_auth) SELECT c_id, 2, 255 FROM t_sys_auth WHERE c_name = 'System.All';
-INSERT INTO t_package (c_id, c_name, c_dispname, c_descr, c_version) VALUES (0, 'System', 'System', 'System package', '1.0');
-INSERT INTO t_objtype (c_id, c_name, c_dispname, c_descr, c_abstract, c_packid) VALUES (0, 'System.Object', 'Object', 'Base of all object types', TRUE, 0);
+INSERT INTO t_package (c_id, c_name, c_dispname, c_descr, c_version) VALUES (0, 'Core', 'Core', 'Core', '1.0.0.0');
+INSERT INTO t_objtype (c_id, c_name, c_dispname, c_descr, c_abstract, c_packid) VALUES (0, 'Core.Object', 'Object', 'Object', TRUE, 0);
+SELECT up_spdm_inherit_create(0, up_spdm_objtype_create('Core.Annotation', 'Annotation', 'Annotation', TRUE, FALSE, 0, FALSE));
+SELECT up_spdm_inherit_create(0, f), up_spdm_objtype_attrdef_create(f, up_spdm_attrtype_create('Core.FileExtension', 'File Extension', '', 'STRING', '', '', 0), 'Extension', 'Extension', '', 'D', FALSE, 0)
+FROM up_spdm_objtype_create('Core.File', 'File', 'File', FALSE, FALSE, 0, FALSE) f;
 INSERT INTO t_folder (c_id, c_parentid, c_name, c_descr, c_crtd_by, c_crtd_on, c_mdfd_by, c_mdfd_on) VALUES (0, 0, 'Root', 'Root folder', 1, utcnow(), 1, utcnow());
 INSERT INTO t_vault (c_name, c_dispname, c_descr, c_vaulttype) VALUES ('System.Database', 'Database', 'File contents stored in the database', 0);
 SELECT up_spdm_objtypecache_generate();

@@ -17,4 +17,4 @@ DROP TABLE IF EXISTS t_version, t_scmts, t_common_cache, t_member_cache, t_aspsi
   t_objtype_cache, t_inherit, t_objtype, t_attrtype_enum, t_attrtype, t_packdepend, t_package, t_party, t_partyinfo CASCADE;
 DROP SEQUENCE IF EXISTS s_attrdef;
 DROP TYPE IF EXISTS ty_objrec CASCADE;
-DROP FUNCTION IF EXISTS tf_lo_unlink() CASCADE;
+DROP FUNCTION IF EXISTS tf_lo_unlink(), tf_model_ts() CASCADE;

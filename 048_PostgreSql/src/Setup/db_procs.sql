@@ -14,6 +14,10 @@ SELECT CASE WHEN upper(trim(p)) IN ('INTEGER', 'INT', 'BOOL', 'BOOLEAN') THEN '_
 CREATE OR REPLACE FUNCTION up_spdm_spdm_utcdatetime(OUT p_timestamp TIMESTAMP) LANGUAGE sql AS $$ SELECT utcnow() $$;
 CREATE OR REPLACE FUNCTION up_spdm_spdm_model_set_ts(p_id TEXT, p_timestamp TIMESTAMP) RETURNS VOID LANGUAGE sql AS $$
 INSERT INTO t_scmts (c_id, c_timestamp) VALUES (p_id, p_timestamp) ON CONFLICT (c_id) DO UPDATE SET c_timestamp = EXCLUDED.c_timestamp $$;
+-- The model timestamp (read by the SDK's model cache) follows every change to the object types and their inheritance.
+CREATE OR REPLACE FUNCTION tf_model_ts() RETURNS TRIGGER LANGUAGE plpgsql AS $$ BEGIN PERFORM up_spdm_spdm_model_set_ts('MODEL', (clock_timestamp() AT TIME ZONE 'utc')::TIMESTAMP); RETURN NULL; END $$;
+CREATE OR REPLACE TRIGGER tr_t_objtype_ts AFTER INSERT OR UPDATE OR DELETE ON t_objtype FOR EACH STATEMENT EXECUTE PROCEDURE tf_model_ts();
+CREATE OR REPLACE TRIGGER tr_t_inherit_ts AFTER INSERT OR UPDATE OR DELETE ON t_inherit FOR EACH STATEMENT EXECUTE PROCEDURE tf_model_ts();
 CREATE OR REPLACE FUNCTION up_spdm_get_db_stats(OUT p_folder_count INT, OUT p_object_count INT, OUT p_rel_count INT, OUT p_attrvalue_count INT) LANGUAGE sql AS $$
 SELECT (SELECT count(*) FROM t_folder)::INT, (SELECT count(*) FROM t_objinst)::INT, (SELECT count(*) FROM t_relinst)::INT,
  ((SELECT count(*) FROM t_attrinst) + (SELECT count(*) FROM t_attrinst_int) + (SELECT count(*) FROM t_attrinst_real) + (SELECT count(*) FROM t_attrinst_date))::INT $$;
@@ -201,9 +205,11 @@ SELECT c_id, c_dispname::TEXT, c_descr::TEXT, c_abstract, c_bulk, c_packid, c_ex
 CREATE OR REPLACE FUNCTION up_spdm_objtype_getlist(p_role TEXT, p_basetypeid INT) RETURNS TABLE (r_id INT, r_name TEXT, r_dispname TEXT, r_descr TEXT, r_abstract BOOLEAN, r_bulk BOOLEAN, r_packid INT, r_extended BOOLEAN) LANGUAGE sql AS $$
 SELECT c_id, c_name, c_dispname, c_descr, c_abstract, c_bulk, c_packid, c_extended FROM t_objtype ot
 WHERE CASE upper(trim(p_role))
-  WHEN 'BASE' THEN NOT EXISTS (SELECT 1 FROM t_inherit i WHERE i.c_sub = ot.c_id)
+  WHEN 'BASE' THEN ot.c_id IN (SELECT c_super FROM t_inherit WHERE c_sub = p_basetypeid)
   WHEN 'SUPER' THEN ot.c_id IN (SELECT c_super FROM t_inherit WHERE c_sub = p_basetypeid)
   WHEN 'SUB' THEN ot.c_id IN (SELECT c_sub FROM t_inherit WHERE c_super = p_basetypeid)
+  WHEN 'DESC' THEN ot.c_id IN (SELECT c_subtypeid FROM t_objtype_cache WHERE c_objtypeid = p_basetypeid AND c_subtypeid <> p_basetypeid)
+  WHEN 'DESCSELF' THEN ot.c_id IN (SELECT c_subtypeid FROM t_objtype_cache WHERE c_objtypeid = p_basetypeid)
   ELSE TRUE END
 ORDER BY c_name $$;
 CREATE OR REPLACE FUNCTION up_spdm_objtype_roles_getlist(p_id INT, p_direction TEXT) RETURNS TABLE (r_id INT, r_name TEXT, r_dispname TEXT, r_descr TEXT, r_df TEXT, r_dt TEXT, r_cf TEXT, r_ct TEXT, r_of BOOLEAN, r_ot BOOLEAN, r_packid INT, r_extended BOOLEAN) LANGUAGE sql AS $$
