@@ -5,6 +5,7 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk.Implementation;
 using System;
 using System.Linq;
+using System.Runtime.Caching;
 
 namespace RaltaDor.IceNet.AspNetCore
 {
@@ -205,7 +206,7 @@ namespace RaltaDor.IceNet.AspNetCore
             OrePrecondition.NotNull(pFolder, "pFolder");
 
             InternalCheckAuthorization(() => GetAuthorizationRepository(pFolder),
-                                       (authLevel) => throw new AuthorizationException(pFolder.Id, authLevel, authLevelReqired),
+                                       (authLevel) => ExceptionHelper.ThrowAuthorizationError4421(null, pFolder.Id, authLevel, authLevelReqired),
                                        authLevelReqired);
         }
 
@@ -214,7 +215,7 @@ namespace RaltaDor.IceNet.AspNetCore
             OrePrecondition.NotNull(pObject, "pObject");
 
             InternalCheckAuthorization(() => GetAuthorizationRepository(pObject),
-                                       (authLevel) => throw new AuthorizationException(pObject.Id, authLevel, authLevelReqired),
+                                       (authLevel) => ExceptionHelper.ThrowAuthorizationError4422(null, pObject.Id, authLevel, authLevelReqired),
                                        authLevelReqired);
         }
 
@@ -223,7 +224,7 @@ namespace RaltaDor.IceNet.AspNetCore
             OrePrecondition.NotNull(pPackage, "pPackage");
 
             InternalCheckAuthorization(() => GetAuthorizationRepository(pPackage),
-                                       (authLevel) => throw new AuthorizationException(pPackage.Name, authLevel, authLevelReqired),
+                                       (authLevel) => ExceptionHelper.ThrowAuthorizationError4423(null, pPackage.Name, authLevel, authLevelReqired),
                                        authLevelReqired);
         }
 
@@ -232,7 +233,7 @@ namespace RaltaDor.IceNet.AspNetCore
             OrePrecondition.NotNull(pParty, "pParty");
 
             InternalCheckAuthorization(() => GetAuthorizationRepository(pParty),
-                                       (authLevel) => throw new AuthorizationException(pParty.Name, authLevel, authLevelReqired),
+                                       (authLevel) => ExceptionHelper.ThrowAuthorizationError4425(null, pParty.Name, authLevel, authLevelReqired),
                                        authLevelReqired);
         }
 
@@ -241,7 +242,7 @@ namespace RaltaDor.IceNet.AspNetCore
             OrePrecondition.ValidString(profileName, "profileName");
 
             InternalCheckAuthorization(() => GetAuthorizationProfile(profileName),
-                                       (authLevel) => throw new AuthorizationException(profileName, authLevel, authLevelReqired),
+                                       (authLevel) => ExceptionHelper.ThrowAuthorizationError4424(null, profileName, authLevel, authLevelReqired),
                                        authLevelReqired);
         }
 
@@ -250,7 +251,7 @@ namespace RaltaDor.IceNet.AspNetCore
             OrePrecondition.NotNull(pPolicy, "pPolicy");
 
             InternalCheckAuthorization(() => GetAuthorizationPolicy(pPolicy),
-                                       (authLevel) => throw new AuthorizationException(pPolicy.Name, authLevel, authLevelReqired),
+                                       (authLevel) => ExceptionHelper.ThrowAuthorizationError4426(null, pPolicy.Name, authLevel, authLevelReqired),
                                        authLevelReqired);
         }
 
@@ -315,7 +316,7 @@ namespace RaltaDor.IceNet.AspNetCore
             OrePrecondition.ValidString(qualificationName, "qualificationName");
 
             if (!HasQualification(pFolder, qualificationName))
-                throw new QualificationException(qualificationName, pFolder.Id);
+                ExceptionHelper.ThrowQualificationError4840(null, qualificationName, pFolder.Id);
         }
 
         public void CheckQualification(IObject pObject, string qualificationName)
@@ -324,7 +325,7 @@ namespace RaltaDor.IceNet.AspNetCore
             OrePrecondition.ValidString(qualificationName, "qualificationName");
 
             if (!HasQualification(pObject, qualificationName))
-                throw new QualificationException(qualificationName, pObject.Id);
+                ExceptionHelper.ThrowQualificationError4841(null, qualificationName, pObject.Id);
         }
 
         public void CheckPolicyQualification(IObject pObject, params string[] aQualificationNames)
@@ -334,7 +335,7 @@ namespace RaltaDor.IceNet.AspNetCore
 
             // The reported qualification is all names joined with "|", for example "A|B".
             if (!HasPolicyQualification(pObject, aQualificationNames))
-                throw new QualificationException(String.Join("|", aQualificationNames), pObject.Id);
+                ExceptionHelper.ThrowQualificationError4841(null, String.Join("|", aQualificationNames), pObject.Id);
         }
         #endregion
 
@@ -428,7 +429,7 @@ namespace RaltaDor.IceNet.AspNetCore
         /// </summary>
         internal int InternalGetCachedInt32(InternalGetString getValueCacheKeyFunc, InternalGetInt32 getValueFunc)
         {
-            if (XmlWebConfig.Settings.Cache.Authorization.IsCached)
+            if (WebConfig.Settings.Cache.Authorization.IsCached)
             {
                 string cacheKey = getValueCacheKeyFunc();
                 // A missing key reads as null. A cached result of 0 is boxed and therefore
@@ -442,16 +443,16 @@ namespace RaltaDor.IceNet.AspNetCore
 
                 // In request-only mode the application cache is skipped, and each request queries
                 // the repository at least once per key.
-                if (!XmlWebConfig.Settings.Cache.Authorization.IsRequestOnly)
+                if (!WebConfig.Settings.Cache.Authorization.IsRequestOnly)
                 {
                     // Check for value in Application cache. Store value if missing.
 
                     CacheItem cacheItem = null;
                     DateTime now = DateTime.UtcNow;
 
-                    if (Application.Cache.Contains(cacheKey))
+                    if (MemoryCache.Default.Contains(cacheKey))
                     {
-                        cacheItem = (CacheItem)Application.Cache[cacheKey];
+                        cacheItem = (CacheItem)MemoryCache.Default[cacheKey];
 
                         // An entry past its UTC invalidateTime is treated as absent and replaced
                         // below.
@@ -465,12 +466,12 @@ namespace RaltaDor.IceNet.AspNetCore
 
                         // Timeout is taken in seconds. For example, Timeout 60 gives an entry
                         // valid until now + 60 s.
-                        cacheItem.invalidateTime = now + TimeSpan.FromSeconds(XmlWebConfig.Settings.Cache.Authorization.Timeout);
+                        cacheItem.invalidateTime = now + TimeSpan.FromSeconds(WebConfig.Settings.Cache.Authorization.Timeout);
                         // The expiry is set from the time taken before the repository call, so a
                         // slow lookup shortens the effective lifetime.
                         cacheItem.permissionLevel = getValueFunc();
 
-                        Application.Cache.Add(cacheKey, cacheItem, cacheItem.invalidateTime);
+                        MemoryCache.Default.Add(cacheKey, cacheItem, cacheItem.invalidateTime);
                     }
 
                     result = cacheItem.permissionLevel;

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.SystemModel;
 using RaltaDor.IceNet.NetCoreApp;
 using RaltaDor.IceNet.NetCoreApp.DependencyInjection;
 
@@ -39,7 +38,7 @@ public static class StartupExtensions
         {
             return new Lazy<IceNetApplicationContext>(() => new IceNetApplicationContext(sp.GetService<IHttpContextAccessor>()));
         });
-        services.AddScoped<IRepositoryProvider, LazyRepositoryProvider>();
+        services.AddScoped<IRepositoryProvider, DependencyInjection.IceNetApplicationContextRepositoryProvider>();
         
         return services;
     }

@@ -15,7 +15,7 @@ public class WebConfig : XmlConfigBase<WebConfig>
     public ServiceConfig Service;
     public CacheConfig Cache;
 
-    public enum ServiceAuthenticationMode { Forms, Aes, Hmac, X509, Integrated }
+    public enum ServiceAuthenticationMode { Forms, None = Forms, Aes, Hmac, X509, Integrated }
 
     public class RuntimeConfig
     {

@@ -144,7 +144,7 @@ namespace RaltaDor.IceNet.AspNetCore.Rest
 			catch (Exception ex)
 			{
 				_logger.Debug("... authentication failed due to technical reasons.", ex);
-				throw new AuthenticationException(ex);
+				ExceptionHelper.ThrowAuthenticationError4400(ex);
 			}
 			DateTime nowUtc = DateTime.UtcNow;
 			// A ticket whose expiration equals the current instant still passes; only a strictly
@@ -152,7 +152,7 @@ namespace RaltaDor.IceNet.AspNetCore.Rest
 			if (authInfo.Expiration < nowUtc)
 			{
 				_logger.DebugFormat("... authentication failed: Authentication ticket has expired. User: [{0}], ticket expiration: [{1}], now: [{2}].", authInfo.Name, authInfo.Expiration, nowUtc);
-				throw new AuthenticationException(null, authInfo.Name, authInfo.Expiration);
+				ExceptionHelper.ThrowAuthenticationError4401(null, authInfo.Name, authInfo.Expiration);
 			}
 			if (_logger.IsDebugEnabled)
 			{

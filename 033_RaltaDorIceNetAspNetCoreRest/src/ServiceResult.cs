@@ -4,10 +4,7 @@ using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Attributes;
-using RaltaDor.IceNet.Core.Model.Sdk;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Utils;
 
 namespace RaltaDor.IceNet.AspNetCore.Rest
 {

@@ -62,13 +62,13 @@ namespace RaltaDor.IceNet.AspNetCore.Rest
 			catch (Exception ex)
 			{
 				_logger.Debug("... authentication failed due to technical reasons.", ex);
-				throw new AuthenticationException(ex);
+				ExceptionHelper.ThrowAuthenticationError4400(ex);
 			}
 			DateTime nowUtc = DateTime.UtcNow;
 			if (authInfo.Expiration < nowUtc)
 			{
 				_logger.DebugFormat("... authentication failed: Authentication ticket has expired. User: [{0}], ticket expiration: [{1}], now: [{2}].", authInfo.Name, authInfo.Expiration, nowUtc);
-				throw new AuthenticationException(null, authInfo.Name, authInfo.Expiration);
+				ExceptionHelper.ThrowAuthenticationError4401(null, authInfo.Name, authInfo.Expiration);
 			}
 			if (_logger.IsDebugEnabled)
 			{
@@ -99,7 +99,7 @@ namespace RaltaDor.IceNet.AspNetCore.Rest
 			}
 			else if (serviceSettings.AuthenticationMode == WebConfig.ServiceAuthenticationMode.Aes)
 			{
-				byte[] authTicketBytes = authTicket.ToBytes();
+				byte[] authTicketBytes = CollectionUtils.ConvertFromBase64UrlString(authTicket);
 				byte[] authTicketDecrBytes = SecurityUtils.AesVerify(serviceSettings.AuthenticationKey, authTicketBytes);
 				if (authTicketDecrBytes == null)
 				{
@@ -114,7 +114,7 @@ namespace RaltaDor.IceNet.AspNetCore.Rest
 			else if (serviceSettings.AuthenticationMode == WebConfig.ServiceAuthenticationMode.Hmac)
 			{
 				String[] decrParts;
-				const SecurityUtils.Base64Variant Base64 = SecurityUtils.Base64Variant.UrlSafeNoPadding;
+				const SecurityUtils.Base64Variant Base64 = SecurityUtils.Base64Variant.Url;
 				bool hmacVerified = SecurityUtils.HmacTryVerifyAndDecrypt(serviceSettings.AuthenticationKey, Base64, authTicket, out decrParts);
 				// Exactly three fields (user, expiration, data) are required; anything else is
 				// treated as unverified.
@@ -276,7 +276,7 @@ namespace RaltaDor.IceNet.AspNetCore.Rest
 			// Fields are joined with '|' and encoded as UTF-16, which DecryptTicket's AES branch
 			// must match exactly.
 			Byte[] strBytes = Encoding.Unicode.GetBytes(userName + "|" + DateTimeUtils.SerializeUtc(expirationTime) + "|" + data);
-			return SecurityUtils.AesSign(aesKey, strBytes).ToUrlSave();
+			return CollectionUtils.ConvertToBase64UrlString(SecurityUtils.AesSign(aesKey, strBytes));
 		}
 
 		public static String CreateHmacTicket(
@@ -291,7 +291,7 @@ namespace RaltaDor.IceNet.AspNetCore.Rest
 			}
 			// Must use the same Base64 variant as the HMAC branch of DecryptTicket, or tickets
 			// will fail to verify.
-			const SecurityUtils.Base64Variant Base64 = SecurityUtils.Base64Variant.UrlSafeNoPadding;
+			const SecurityUtils.Base64Variant Base64 = SecurityUtils.Base64Variant.Url;
 			return SecurityUtils.HmacEncryptAndSign(hmacKey, Base64, userName, DateTimeUtils.SerializeUtc(expirationTime), data);
 		}
 

@@ -521,7 +521,7 @@ namespace RaltaDor.IceNet.AspNetCore.Middleware
 				}
 
 				// ... catch argument exception and return HTTP 400 (BAD REQUEST) error...
-				catch (hkdcfk pex)
+				catch (ParameterException pex)
 				{
 					await LogAndWriteErrorResponse(
 						pContext,
@@ -575,8 +575,8 @@ namespace RaltaDor.IceNet.AspNetCore.Middleware
 		/// <param name="pRequired">True if the param is required.</param>
 		/// <param name="pDefault">The value returned for a missing optional parameter.</param>
 		/// <returns>The parameter value</returns>
-		/// <exception cref="hkdcfk">Missing URL parameter '{name}'.</exception>
-		/// <exception cref="hkdcfk">Invalid URL parameter '{name}'.</exception>
+		/// <exception cref="ParameterException">Missing URL parameter '{name}'.</exception>
+		/// <exception cref="ParameterException">Invalid URL parameter '{name}'.</exception>
 		private long GetLongUrlParameter(HttpRequest pRequest, string pName, bool pRequired, long pDefault = -1)
 		{
 			String	value = (String) pRequest.Query[pName];
@@ -586,7 +586,7 @@ namespace RaltaDor.IceNet.AspNetCore.Middleware
 			{
 				// A missing or empty optional parameter yields pDefault, which is -1 unless given.
 				if (pRequired == true)
-					throw new hkdcfk("Missing URL parameter '" + pName + "'.", "name");
+					throw new ParameterException("Missing URL parameter '" + pName + "'.", "name");
 				else
 					return pDefault;
 			}
@@ -595,7 +595,7 @@ namespace RaltaDor.IceNet.AspNetCore.Middleware
 			// NumberStyles.Integer accepts a leading sign and surrounding white space, so negative
 			// values pass this parse.
 			if (long.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out result) == false)
-				throw new hkdcfk("Invalid URL parameter '" + pName + "'.", "name");
+				throw new ParameterException("Invalid URL parameter '" + pName + "'.", "name");
 
 			return result;
 		}
@@ -607,39 +607,39 @@ namespace RaltaDor.IceNet.AspNetCore.Middleware
 		/// <param name="pVault">The vault.</param>
 		/// <param name="pInnerName">The inner name.</param>
 		/// <param name="pAccessKey">The access key.</param>
-		/// <exception cref="hkdcfk">Missing or invalid URL parameter.</exception>
+		/// <exception cref="ParameterException">Missing or invalid URL parameter.</exception>
 		private void CheckUrlParameters(string pCommand, string pVault, string pInnerName, string pAccessKey)
 		{
 			// Perform checks...
 			if (pCommand == null)
-			{ throw new hkdcfk("Missing URL parameter 'command'.", "command"); }
+			{ throw new ParameterException("Missing URL parameter 'command'.", "command"); }
 			// Command names must match an entry in mCommandArray exactly, including case.
 			if (Array.Exists(
 					mCommandArray,
 					delegate (string pElem)
 					{ return pElem == pCommand; }
 					) == false)
-			{ throw new hkdcfk(String.Format("Invalid URL parameter 'command' value [{0}].", pCommand), "command"); }
+			{ throw new ParameterException(String.Format("Invalid URL parameter 'command' value [{0}].", pCommand), "command"); }
 
 			if (pVault == null)
-			{ throw new hkdcfk("Missing URL parameter 'vault'.", "vault"); }
+			{ throw new ParameterException("Missing URL parameter 'vault'.", "vault"); }
 			// The vault name must be 1 to 128 characters of letters, digits, '.' or '_'. The
 			// length check rejects the empty string that the regex alone would allow.
 			if (pVault.Length < 1 || pVault.Length > 128 || !Regex.IsMatch(pVault, @"^[0-9a-zA-Z\._]*$"))
-			{ throw new hkdcfk(String.Format("Invalid URL parameter 'vault' value [{0}].", pVault), "vault"); }
+			{ throw new ParameterException(String.Format("Invalid URL parameter 'vault' value [{0}].", pVault), "vault"); }
 
 			if (pInnerName == null)
-			{ throw new hkdcfk("Missing URL parameter 'id'.", "id"); }
+			{ throw new ParameterException("Missing URL parameter 'id'.", "id"); }
 			// The id must be 20 to 64 characters of letters, digits, '-' or '_'.
 			if (pInnerName.Length < 20 || pInnerName.Length > 64 || !Regex.IsMatch(pInnerName, @"^[0-9a-zA-Z\-_]*$"))
-			{ throw new hkdcfk(String.Format("Invalid URL parameter 'id' value [{0}].", pInnerName), "id"); }
+			{ throw new ParameterException(String.Format("Invalid URL parameter 'id' value [{0}].", pInnerName), "id"); }
 
 			if (pAccessKey == null)
-			{ throw new hkdcfk("Missing URL parameter 'ticket'.", "ticket"); }
+			{ throw new ParameterException("Missing URL parameter 'ticket'.", "ticket"); }
 			// Only the ticket length is checked here. Its validity is decided in
 			// CheckAuthorization.
 			if (pAccessKey.Length < 20)
-			{ throw new hkdcfk(String.Format("Invalid URL parameter 'ticket' value [{0}].", pAccessKey), "ticket"); }
+			{ throw new ParameterException(String.Format("Invalid URL parameter 'ticket' value [{0}].", pAccessKey), "ticket"); }
 
 		}
 
@@ -1051,6 +1051,16 @@ namespace RaltaDor.IceNet.AspNetCore.Middleware
 		#endregion
 
 		#region // Nested types
+
+		/// <summary>
+		/// Exception thrown when a URL parameter of a vault request is missing or invalid.
+		/// </summary>
+		internal class ParameterException : ApplicationException
+		{
+			public ParameterException(string pMessage, string pParameterName) : base(pMessage)
+			{
+			}
+		}
 
 		/// <summary>
 		/// Exception thrown when a vault request is not authorized.

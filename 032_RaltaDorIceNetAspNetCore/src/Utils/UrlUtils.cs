@@ -200,7 +200,7 @@ namespace RaltaDor.IceNet.AspNetCore.Utils
         /// <param name="pRequest"></param>
         /// <param name="value"></param>
         /// <returns></returns>
-        public static bool ContainsNamelessUrlParameterValue(HttpRequest pRequest, string value)
+        public static bool ContainsNamelessUrlParameterValue(this HttpRequest pRequest, string value)
         {
             // ASP.NET Core parses "?foo" as key "foo" with an empty value, but "?foo=" parses the
             // same way, so both count as nameless. The key must match exactly, including case.

@@ -23,6 +23,8 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer
     public enum AuthorizationMethod
     {
       Rsa,
+      RsaPkcs1 = Rsa,
+      RsaPkcsV15 = Rsa,
       RsaPss
     }
 

@@ -191,7 +191,7 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
                     headerValue = (string)hValue;
                 }
 
-                List<string> listLocIds = new List<string>(CsvReader.Split(headerValue));
+                List<string> listLocIds = new List<string>(RaltaDor.IceNet.CoreImpl.Base.CsvReader.Split(headerValue));
                 string locationId = XmlConfigBase<VaultServerConfig>.Settings.Vaults[this.m_vaultName].Location;
                 if (listLocIds.Contains(locationId))
                 {
@@ -200,7 +200,7 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
                 }
 
                 listLocIds.Add(locationId);
-                requestHeaders.Add("ice_replocs", CsvWriter.Join(listLocIds.ToArray()));
+                requestHeaders.Add("ice_replocs", RaltaDor.IceNet.CoreImpl.Base.CsvWriter.ToCsvRow(listLocIds.ToArray()));
             }
 
             // sends a request and performs standard status and header checks
@@ -812,7 +812,6 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
                                 await using (gzipOutputStream.ConfigureAwait(false))
                                 {
                                     await this.CopyAsync(transform, 0, fileInputStream, pContext, gzipOutputStream, new byte[XmlConfigBase<VaultServerConfig>.Settings.BufferSize], transferSize).ConfigureAwait(false);
-                                    gzipOutputStream.Close();
                                 }
                             }
 
@@ -896,7 +895,6 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
                                 await using (gzipOutputStream.ConfigureAwait(false))
                                 {
                                     await this.CopyAsync(transform, offset, fileInputStream, pContext, gzipOutputStream, new byte[XmlConfigBase<VaultServerConfig>.Settings.BufferSize], transferSize).ConfigureAwait(false);
-                                    gzipOutputStream.Close();
                                 }
                             }
                         }
@@ -1177,7 +1175,7 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
             switch (authMethod)
             {
                 case VaultServerConfig.AuthorizationMethod.RsaPkcsV15:
-                    return SecurityUtils.RsaPadding.Pkcs1v15;
+                    return SecurityUtils.RsaPadding.Default;
                 case VaultServerConfig.AuthorizationMethod.RsaPss:
                     return SecurityUtils.RsaPadding.Pss;
                 default:

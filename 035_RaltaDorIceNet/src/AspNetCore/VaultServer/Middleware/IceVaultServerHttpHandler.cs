@@ -128,7 +128,7 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
                     s_Repl = s_ReplValues;
                 // ice_replocs is a CSV list of vault locations this request has already passed
                 // through. An empty or missing header yields an empty list.
-                List<string> s_ReplList = new List<string>(CsvReader.Split(s_Repl));
+                List<string> s_ReplList = new List<string>(RaltaDor.IceNet.CoreImpl.Base.CsvReader.Split(s_Repl));
                 // The location comes from this vault's own settings. Two vaults that share a
                 // location count as the same hop.
                 string currentLocation = VaultServerConfig.Settings.Vaults[m_vaultName].Location;
@@ -139,7 +139,7 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
                 else s_ReplList.Add(currentLocation);
 
                 // Add header
-                requestHeaders.Add("ice_replocs", CsvWriter.Join(s_ReplList.ToArray()));
+                requestHeaders.Add("ice_replocs", RaltaDor.IceNet.CoreImpl.Base.CsvWriter.ToCsvRow(s_ReplList.ToArray()));
             }
 
             /// <summary>
@@ -773,7 +773,6 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
                                     await using (var pGZipStream = new GZipStream(pContext.Response.Body, CompressionMode.Compress))
                                     {
                                         await CopyAsync(pDestination, pContext, pGZipStream, new byte[VaultServerConfig.Settings.BufferSize], transferSize).ConfigureAwait(false);
-                                        pGZipStream.Close();
                                     }
                                 }
                                 else
@@ -862,7 +861,6 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
                                     await using (var pGZipStream = new GZipStream(pContext.Response.Body, CompressionMode.Compress))
                                     {
                                         await CopyAsync(pSource, pContext, pGZipStream, new byte[VaultServerConfig.Settings.BufferSize], transferSize).ConfigureAwait(false);
-                                        pGZipStream.Close();
                                     }
                                 }
                                 else
@@ -1168,7 +1166,7 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
             switch (padding)
             {
                 case VaultServerConfig.AuthorizationMethod.RsaPkcs1:
-                    return SecurityUtils.RsaPadding.Pkcs1;
+                    return SecurityUtils.RsaPadding.Default;
                 case VaultServerConfig.AuthorizationMethod.RsaPss:
                     return SecurityUtils.RsaPadding.Pss;
                 default:
