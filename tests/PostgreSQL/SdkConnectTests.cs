@@ -88,6 +88,28 @@ namespace PostgreSQL.Tests
         }
 
         [Test]
+        public void RelatedObjectsReadTheirRelationshipBack()
+        {
+            IDatabaseRepository repo = Connect(new TestLicense());
+            string fromId = null;
+            repo.ExecuteTransaction(delegate
+            {
+                IPackage pkg = repo.CreatePackage("Test", "Test", "", "1.0");
+                IObjType doc = repo.CreateObjType("Test.Doc", "Document", "", false, pkg);
+                IRelType refers = repo.CreateRelType("Test.Refers", "Refers", "", "", "", Cardinality.C0_n, Cardinality.C0_n, false, false, pkg);
+                refers.AddObjType(doc, Direction.From);
+                refers.AddObjType(doc, Direction.To);
+                IObject spec = doc.CreateObject(repo.RootFolder, "Spec", "");
+                refers.CreateRelationship(spec, doc.CreateObject(repo.RootFolder, "Drawing", ""), "");
+                fromId = spec.Id;
+            });
+
+            IRelationship[] rels = repo.GetObject(fromId).GetRelationships("Test.Refers", RelDirection.Forward);
+            Assert.AreEqual(1, rels.Length);
+            Assert.AreEqual("Drawing", rels[0].ObjectTo.Name);
+        }
+
+        [Test]
         public void LicenceForNoUsersGivesARepositoryThatRefusesLicensedWork()
         {
             IDatabaseRepository repo = Connect(new TestLicense { LicenseType = LicenseType.MultiUser, LicensedUsersCount = 0 });
