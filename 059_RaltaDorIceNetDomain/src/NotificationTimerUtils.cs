@@ -1,5 +1,4 @@
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Queries;
 using RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries;
 using RaltaDor.IceNet.Sdk.Utils;
 using System;

@@ -1,6 +1,5 @@
 using System.Xml;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Sdk.IceNetConfig;
 using RaltaDor.IceNet.Sdk.Utils;
 using System;
 using System.Collections.Generic;

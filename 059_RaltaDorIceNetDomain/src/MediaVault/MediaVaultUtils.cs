@@ -6,7 +6,6 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk.Implementation;
-using RaltaDor.IceNet.Sdk.VaultsConfig;
 using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Domain.MediaVault

@@ -8,7 +8,6 @@ using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Domain.Notification.Implementation;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Domain.CatalogAndContent.BusinessObjects;
 using System.Xml;
 using System.IO;
 using RaltaDor.IceNet.Domain.Notification.BusinessObjects;

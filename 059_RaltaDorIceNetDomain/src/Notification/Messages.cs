@@ -10,8 +10,6 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Domain.Platform;
 using RaltaDor.IceNet.Domain.Notification;
-using RaltaDor.IceNet.Core.Database.Filter;
-using RaltaDor.IceNet.Core.Model.Filter;
 using RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries;
 using RaltaDor.IceNet.Domain.UserManagement;
 using RaltaDor.IceNet.Core.Database;

@@ -15,8 +15,6 @@ using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk;
-using RaltaDor.IceNet.Sdk.Model.Qualification;
-using RaltaDor.IceNet.Sdk.UserManagement;
 
 namespace RaltaDor.IceNet.Domain.Subscription
 {

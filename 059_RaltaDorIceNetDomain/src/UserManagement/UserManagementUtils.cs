@@ -20,6 +20,8 @@ using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Xml;
 using IUser = RaltaDor.IceNet.Core.Database.UserManagement.IUser;
+using IParty = RaltaDor.IceNet.Core.Database.UserManagement.IParty;
+using ITeam = RaltaDor.IceNet.Core.Database.UserManagement.ITeam;
 using IUserObject = RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser;
 
 

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Net;
 using System.Reflection;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.ModelImpl;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Domain.Development.BusinessObjects;
 

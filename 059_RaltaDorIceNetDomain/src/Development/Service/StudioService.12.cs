@@ -16,7 +16,6 @@ using System.Xml;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
-using RaltaDor.IceNet.Core.Model.Security;
 using RaltaDor.IceNet.Core.Xml;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
@@ -26,7 +25,6 @@ using RaltaDor.IceNet.Sdk.Implementation;
 
 using ICSharpCode.SharpZipLib.Zip;
 using RaltaDor.IceNet.Domain.Development.Reporting;
-using RaltaDor.IceNet.Sdk.Model.Extension;
 
 public partial class StudioService
    : IceNetService

@@ -1,15 +1,9 @@
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
-using RaltaDor.IceNet.Core.CodeWrapping;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Services;
-using RaltaDor.IceNet.Core.Utils;
-using RaltaDor.IceNet.Domain.Database;
 using RaltaDor.IceNet.Domain.Development;
-using RaltaDor.IceNet.Domain.Development.Migration;
-using RaltaDor.IceNet.Domain.Query;
 using RaltaDor.IceNet.Domain.UserManagement;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Service;

@@ -3,8 +3,6 @@ using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Domain.Development.Service;
-using RaltaDor.IceNet.Domain.Development.Service.Studio.Utils;
-using RaltaDor.IceNet.Domain.Service.Utils;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
 using System;

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Collections.Generic;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Exception;
-using RaltaDor.IceNet.Core.Logging;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Sdk.Service;

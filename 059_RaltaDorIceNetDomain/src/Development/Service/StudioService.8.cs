@@ -5,10 +5,6 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.Core.Model.Infrastructure;
-using RaltaDor.IceNet.Core.Model.Logging;
-using RaltaDor.IceNet.Core.Model.Security;
-using RaltaDor.IceNet.Core.Utils;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Development;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
@@ -17,7 +16,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
     //----------------------------------------------------------
     // class StudioService
     //----------------------------------------------------------
-    public class StudioService : IceNetService
+    public partial class StudioService : IceNetService
     {
         //-------------------
         // Party

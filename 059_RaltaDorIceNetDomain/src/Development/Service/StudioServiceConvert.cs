@@ -4,12 +4,9 @@ using System.Data;
 using System.Data.Common;
 using System.Globalization;
 
-using RaltaDor.IceNet.Sdk.IceObjects;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Factory;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Query;
 using RaltaDor.IceNet.Core.Model.File;
 
 using RaltaDor.IceNet.Core.Database.UserManagement;

@@ -22,6 +22,19 @@ namespace RaltaDor.IceNet.Domain.Development.XmlSchema
             iXml = pXml;
         }
 
+        /// <summary>
+        /// Line and position of the reader in the document, for error messages.
+        /// </summary>
+        public int LineNumber
+        {
+            get { return (iXml as IXmlLineInfo)?.LineNumber ?? 0; }
+        }
+
+        public int LinePosition
+        {
+            get { return (iXml as IXmlLineInfo)?.LinePosition ?? 0; }
+        }
+
         internal void AssertElement(string pName)
         {
             if (!iXml.IsStartElement(pName))

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System;
 using RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects;
 using RaltaDor.IceNet.Sdk.Utils;
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects;
 using RaltaDor.IceNet.Sdk.Implementation;

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using RaltaDor.IceNet.Core.ReferenceItems;
 
 namespace RaltaDor.IceNet.Domain.Notification.Service
 {

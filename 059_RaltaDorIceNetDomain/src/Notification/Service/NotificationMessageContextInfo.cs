@@ -1,4 +1,3 @@
-using RaltaDor.IceNet.Core.Model.Implementation.DataTypes;
 using System.ComponentModel;
 
 namespace RaltaDor.IceNet.Domain.Notification.Service

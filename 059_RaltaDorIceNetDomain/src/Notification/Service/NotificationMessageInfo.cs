@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using RaltaDor.IceNet.Core.ReferenceItems;
 
 namespace RaltaDor.IceNet.Domain.Notification.Service
 {

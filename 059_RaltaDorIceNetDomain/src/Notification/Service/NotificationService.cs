@@ -7,7 +7,6 @@ using RaltaDor.IceNet.Domain;
 using RaltaDor.IceNet.Domain.Notification.BusinessObjects;
 using RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries;
 using RaltaDor.IceNet.Domain.Notification.CommonCache;
-using RaltaDor.IceNet.Domain.Notification.ImportExport;
 using RaltaDor.IceNet.Domain.UserManagement.BusinessObjects;
 using RaltaDor.IceNet.Domain.UserManagement.CommonCache;
 using RaltaDor.IceNet.Domain.VaultServer;

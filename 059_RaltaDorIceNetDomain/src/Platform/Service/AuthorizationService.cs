@@ -10,12 +10,10 @@ using RaltaDor.IceNet.Core.Model.Implementation;
 
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Sdk.CoreImpl.Model;
 
 using RaltaDor.IceNet.Domain.UserManagement;
 using RaltaDor.IceNet.Domain.UserManagement.CommonCache;
 using RaltaDor.IceNet.Domain.UserManagement.Service;
-using RaltaDor.IceNet.Domain.DiscussionForum;
 
 namespace RaltaDor.IceNet.Domain.Platform.Service
 {

@@ -1,4 +1,3 @@
-using RaltaDor.IceNet.Sdk.Sys;
 
 namespace RaltaDor.IceNet.Domain.Platform.Service
 {

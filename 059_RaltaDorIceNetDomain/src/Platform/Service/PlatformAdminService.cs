@@ -8,7 +8,6 @@ using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Sdk.Utils.Message;
 
 namespace RaltaDor.IceNet.Domain.Platform.Service
 {

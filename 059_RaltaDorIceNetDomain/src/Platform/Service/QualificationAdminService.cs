@@ -3,16 +3,10 @@ using System.ComponentModel;
 
 using System.Linq;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.ObjectLocator;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Model.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Sdk.Service;
-using RaltaDor.IceNet.Sdk.Licensing;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Sdk.Security;
-using RaltaDor.IceNet.Impl.Base.Database;
-using RaltaDor.IceNet.Impl.Model.Base;
 
 namespace RaltaDor.IceNet.Domain.Platform.Service
 {

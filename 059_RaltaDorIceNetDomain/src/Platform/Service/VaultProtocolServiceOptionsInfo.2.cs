@@ -1,6 +1,5 @@
 using System.ComponentModel;
 
-using RaltaDor.IceNet.Sdk.Sys;
 
 namespace RaltaDor.IceNet.Domain.Platform.Service
 {

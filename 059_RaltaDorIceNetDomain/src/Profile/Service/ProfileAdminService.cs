@@ -6,7 +6,7 @@ using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Sdk.Utils.Message;
+using RaltaDor.IceNet.Domain.Platform.Service;
 
 namespace RaltaDor.IceNet.Domain.Profile.Service
 {

@@ -10,7 +10,6 @@ using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Domain.UserManagement.Helpers;
 using RaltaDor.IceNet.Domain.UserManagement.BusinessObjects;
 
 namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache

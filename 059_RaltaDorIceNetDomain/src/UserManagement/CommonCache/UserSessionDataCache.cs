@@ -11,7 +11,6 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Domain.UserManagement;
-using RaltaDor.IceNet.Domain.UserManagement.Helpers;
 using RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Queries;
 
 namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache

@@ -12,16 +12,12 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
     using RaltaDor.IceNet.Core.Database.Query;
     using RaltaDor.IceNet.Domain.UserManagement.BusinessObjects;
     using RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Queries;
-    using RaltaDor.IceNet.Sdk.Model.Implementation;
-    using RaltaDor.IceNet.Sdk.Service.Runtime;
     using RaltaDor.IceNet.Sdk.Utils;
-    using RaltaDor.IceNet.Sdk.Transfer;
-    using RaltaDor.IceNet.Sdk.Service.Messages;
-    using RaltaDor.IceNet.Sdk.Security;
     using RaltaDor.IceNet.Sdk.Implementation;
     using RaltaDor.IceNet.Sdk.Xml;
-    using RaltaDor.IceNet.Core.Security.Policy;
     using IUser = RaltaDor.IceNet.Core.Database.UserManagement.IUser;
+    using IParty = RaltaDor.IceNet.Core.Database.UserManagement.IParty;
+    using ITeam = RaltaDor.IceNet.Core.Database.UserManagement.ITeam;
 
     /// <summary>
     /// IceNet user management service.

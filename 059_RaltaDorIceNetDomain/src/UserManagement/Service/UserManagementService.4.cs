@@ -3,14 +3,9 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Util;
 using RaltaDor.IceNet.Domain.UserManagement.BusinessObjects;
 using RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Queries;
 using RaltaDor.IceNet.Domain.UserManagement.CommonCache;
-using RaltaDor.IceNet.Domain.UserManagement.CommonCache.PartySearchIndexCache;
-using RaltaDor.IceNet.Domain.UserManagement.CommonCache.UserCache;
-using RaltaDor.IceNet.Domain.UserManagement.CommonCache.UserDataCache;
-using RaltaDor.IceNet.Domain.UserManagement.Impl;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
 

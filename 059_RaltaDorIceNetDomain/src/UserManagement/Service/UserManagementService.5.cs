@@ -1,9 +1,6 @@
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.Cryptography;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Exceptions;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Domain.Tasks.Database;
 using RaltaDor.IceNet.Domain.UserManagement.CommonCache;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;

@@ -15,6 +15,8 @@ using RaltaDor.IceNet.Sdk.CommonCache;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
+using IParty = RaltaDor.IceNet.Core.Database.UserManagement.IParty;
+using IUser = RaltaDor.IceNet.Core.Database.UserManagement.IUser;
 
 namespace RaltaDor.IceNet.Domain.UserManagement.Service
 {

@@ -4,7 +4,6 @@ using RaltaDor.IceNet.Core.Model;
 
 using RaltaDor.IceNet.Domain.VaultPack.BusinessObjects;
 
-using RaltaDor.IceNet.Core.VaultAdmin;
 
 namespace RaltaDor.IceNet.Domain.VaultPack.BusinessObjects
 {

@@ -4,15 +4,9 @@ using System.Data;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.Core.Remote.Dto.Serialization;
-using RaltaDor.IceNet.Core.Remote.Interfaces;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;
-using RaltaDor.IceNet.Sdk.Packaging;
-using RaltaDor.IceNet.Sdk.Remote;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Sdk.Utils.IO;
-using RaltaDor.IceNet.Sdk.Versioning;
 
 namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation;
 

@@ -3,19 +3,8 @@ using System.Net.Http;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.Sdk.Utils.IO;
-using RaltaDor.IceNet.Sdk.Utils.Mediawiki;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Sdk.Versioning;
-using RaltaDor.IceNet.Expression.Parsing;
-using RaltaDor.IceNet.Domain.Development.Datasets;
-using RaltaDor.IceNet.Domain.Development.BusinessObjects.Helpers;
-using RaltaDor.IceNet.Domain.Development.Json;
-using RaltaDor.IceNet.Domain.Development.Meta;
-using RaltaDor.IceNet.Domain.Development.Schema;
 using RaltaDor.IceNet.Domain.Development.Documentation;
-using RaltaDor.IceNet.Domain.Execution;
-using RaltaDor.IceNet.Domain.Execution.Procedures;
 
 namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation;
 

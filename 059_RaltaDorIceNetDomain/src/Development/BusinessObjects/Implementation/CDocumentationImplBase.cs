@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.Core.Model.Serialization;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
 

@@ -9,11 +9,7 @@ using IceNetModel = RaltaDor.IceNet.Core.Model;
 using IceNetImpl = RaltaDor.IceNet.Core.Model.Implementation;
 
 
-using RaltaDor.IceNet.CoreImpl.Base.Sdk.Model;
-using RaltaDor.IceNet.CoreImpl.Base.Sdk.Impl;
 //BegFuncExtends2Uses
-using RaltaDor.IceNet.Core.CodeExec.Sdk.Model;
-using RaltaDor.IceNetPerExcel;
 // EndFuncExtends2Uses
 
 namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation

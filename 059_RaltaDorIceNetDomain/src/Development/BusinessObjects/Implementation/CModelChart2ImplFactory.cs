@@ -9,12 +9,8 @@ using IceNetModel = RaltaDor.IceNet.Core.Model;
 using IceNetImpl = RaltaDor.IceNet.Core.Model.Implementation;
 
 
-using RaltaDor.IceNet.CoreImpl.Base.Sdk.Model;
-using RaltaDor.IceNet.CoreImpl.Base.Sdk.Impl;
-using RaltaDor.IceNet.Core.CodeExec.Sdk.Model;
 
 //BegFuncExtends2Uses
-using RaltaDor.IceNetPerExcel;
 // EndFuncExtends2Uses
 
 namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation

@@ -3,7 +3,6 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Domain.Development.BusinessObjects;
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.Utilities;
 using RaltaDor.IceNet.CoreImpl;
 using RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation;
 using RaltaDor.IceNet.CoreImpl.Base;

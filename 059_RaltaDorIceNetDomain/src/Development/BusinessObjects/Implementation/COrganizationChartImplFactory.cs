@@ -1,5 +1,4 @@
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.Controls;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 

@@ -1,16 +1,10 @@
 using System;
 using System.Runtime;
 using System.Collections.Generic;
-using RaltaDor.IceNet.Core.Base;
-using RaltaDor.IceNet.Core.Execution;
-using RaltaDor.IceNet.Core.Execution.Implementation;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Query;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.Core.Service;
-using RaltaDor.IceNet.Core.Service.Implementation;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Domain;
 using RaltaDor.IceNet.Domain.Subscription;

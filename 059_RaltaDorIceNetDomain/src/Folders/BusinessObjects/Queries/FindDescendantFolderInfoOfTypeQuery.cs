@@ -1,7 +1,6 @@
 using System;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Commons;
 using RaltaDor.IceNet.Sdk;
 
 namespace RaltaDor.IceNet.Domain.Folders.BusinessObjects.Queries

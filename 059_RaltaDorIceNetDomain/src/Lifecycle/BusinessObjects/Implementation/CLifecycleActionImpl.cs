@@ -1,10 +1,8 @@
 using System.Linq;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Definition;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Sdk.Implementation; 
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Domain.System.Definition;
 using RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects;
 
 namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation

@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Definition;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Sdk.Implementation; 
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects;
-using RaltaDor.IceNet.Domain.System.Definition;
 using RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects;
 using RaltaDor.IceNet.Domain.Lifecycle.Extensibility;
 

@@ -1,8 +1,5 @@
-using RaltaDor.IceNet.Core.Exceptions;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.CoreImpl.Model.Base.Implementation;
-using static RaltaDor.IceNet.Sdk.IceNetModelRuntimeSdk;
 
 namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation {
 /// <summary>

@@ -1,12 +1,6 @@
-using RaltaDor.IceNet.Core.Base;
-using RaltaDor.IceNet.Abstract;
 using RaltaDor.IceNet.Domain.Lifecycle;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Hierarchy.Implementation;
-using RaltaDor.IceNet.Core.Model.Caching;
-using RaltaDor.IceNet.Core.Model.Hierarchy.IO;
-using RaltaDor.IceNet.Core.Model.Exceptions;
 using RaltaDor.IceNet.Core.Model.Implementation;
 
 namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation

@@ -2,7 +2,6 @@ using System;
 
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Database;
-using RaltaDor.IceNet.Sdk.Metadata.Implementation;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;

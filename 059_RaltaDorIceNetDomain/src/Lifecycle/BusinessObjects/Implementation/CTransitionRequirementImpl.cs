@@ -4,7 +4,6 @@ using RaltaDor.IceNet.Core.Model.Implementation;
 
 namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation;
 using RaltaDor.IceNet.Sdk.Implementation;
-using RaltaDor.IceNet.Sdk.Lifecycle;
 
 /// <summary>
 /// Represents a base for all transition requirements.

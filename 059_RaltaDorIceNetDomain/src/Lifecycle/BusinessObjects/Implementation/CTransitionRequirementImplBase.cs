@@ -1,11 +1,8 @@
 using RaltaDor.IceNet.Sdk.Implementation;
-using RaltaDor.IceNet.Sdk.Metadata.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation;
 using RaltaDor.IceNet.Domain.Lifecycle.Extensibility;
-using RaltaDor.IceNet.Sdk.Lifecycle.BusinessObjects;
-using RaltaDor.IceNet.Sdk.Metadata;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using System;

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Sdk.DocMgl;
 using RaltaDor.IceNet.Sdk.Utils;
+using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Domain.UserManagement;
 
 namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Implementation
 {
     /// <see cref="INotifiableUser"/>
-    public class CNotifiableUserImpl : vcnwfd, INotifiableUser
+    public class CNotifiableUserImpl : CObjectImplBase, INotifiableUser
     {
         /// <see cref="INotifiableUser"/>
         [ObjectImpl(ObjTypeName = "IceNet.UserManagement.User", Interface = typeof(INotifiableUser))]

@@ -1,11 +1,7 @@
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Sdk.DocMgl;
-using RaltaDor.IceNet.Sdk.Errors;
 
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Sdk.Config;
-using RaltaDor.IceNet.Sdk.Reflection;
 
 namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Implementation
 {

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using RaltaDor.IceNet.Domain.AuditTrail.Xml;
 
 namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Implementation
 {

@@ -5,7 +5,6 @@ using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.SPI.BusinessObjects;
 using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries

@@ -1,6 +1,5 @@
 using System;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Queries;
 
 namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
 {

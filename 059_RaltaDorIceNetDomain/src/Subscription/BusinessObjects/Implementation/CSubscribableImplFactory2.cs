@@ -1,4 +1,3 @@
-using RaltaDor.IceNet.Core.Base;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 

@@ -1,6 +1,5 @@
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Storage;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Model;

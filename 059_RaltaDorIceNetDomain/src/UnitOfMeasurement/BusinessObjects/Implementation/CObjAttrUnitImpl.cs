@@ -1,7 +1,6 @@
 namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Implementation
 {
 	 using RaltaDor.IceNet.Core.Model;
-	 using RaltaDor.IceNet.Core.Data;
 	 using RaltaDor.IceNet.Domain;
 	 using RaltaDor.IceNet.Sdk.Implementation;
 	 using RaltaDor.IceNet.Sdk.Utils;

@@ -2,7 +2,6 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Implementatio
 {
 	 using System;
 	 using RaltaDor.IceNet.Core.Model;
-	 using RaltaDor.IceNet.Core.Data;
 	 using RaltaDor.IceNet.Domain;
 	 using RaltaDor.IceNet.Sdk.Implementation;
 	 using RaltaDor.IceNet.Sdk.Utils;

@@ -3,7 +3,6 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Implementatio
 	using System;
 	using RaltaDor.IceNet.Core.Model;
 	using RaltaDor.IceNet.Sdk.Utils;
-	using RaltaDor.IceNet.Core.Query.SelectionExpression;
 	using RaltaDor.IceNet.Core.Model.Implementation;
 	using RaltaDor.IceNet.Sdk.Implementation;
 

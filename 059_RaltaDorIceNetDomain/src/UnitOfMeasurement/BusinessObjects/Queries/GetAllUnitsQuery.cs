@@ -1,13 +1,8 @@
 using System;
 using System.Threading;
-using RaltaDor.IceNet.Core.Authentication;
-using RaltaDor.IceNet.Core.Authorization;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.IceObjects;
-using RaltaDor.IceNet.Core.IceSecurity;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Modules;
 using RaltaDor.IceNet.Sdk;
 
 

@@ -4,8 +4,6 @@ using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;
-using RaltaDor.IceNet.Sdk.Model.Qualification;
-using RaltaDor.IceNet.Sdk.UserManagement;
 
 namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Queries
 {

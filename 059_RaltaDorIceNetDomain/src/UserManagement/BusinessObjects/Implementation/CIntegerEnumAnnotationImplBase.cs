@@ -4,9 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Linq;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.Sdk.Impl;
 using RaltaDor.IceNet.Sdk.Implementation;
-using RaltaDor.IceNet.Sdk.Exceptions;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Model;
 

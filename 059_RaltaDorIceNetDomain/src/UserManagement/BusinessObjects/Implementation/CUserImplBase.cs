@@ -6,7 +6,6 @@ using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 
-using RaltaDor.BaseLib;
 using RaltaDor.IceNet.Sdk.Utils;
 
 using RaltaDor.IceNet.Sdk.Implementation;

@@ -4,8 +4,6 @@ using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 
-using RaltaDor.BaseLib;
-using RaltaDor.IceNet.Util;
 using RaltaDor.IceNet.Sdk.Model;
 using RaltaDor.IceNet.Sdk.Utils;
 

@@ -6,13 +6,6 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Sdk;
 
 namespace RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Queries {
-	public class FindUserDataQueryResult {
-		public string Key;
-		public string FirstName;
-		public string LastName;
-		public string EmailAddress;
-	}
-
 	/// <summary>
 	/// Lists user key, first name, last name and e-mail below a folder. The compiled query is
 	/// static and built once per process.

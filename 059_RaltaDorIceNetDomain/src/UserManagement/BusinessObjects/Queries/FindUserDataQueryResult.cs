@@ -2,8 +2,6 @@ using System;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Algebra;
-using RaltaDor.IceNet.Core.Model.Querying;
 
 namespace RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Queries
 {

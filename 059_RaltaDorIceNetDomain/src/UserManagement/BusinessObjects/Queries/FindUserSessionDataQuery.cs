@@ -3,7 +3,6 @@ using System.Threading;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.ErrorHandling;
 using System.Collections.Generic;
 
 namespace RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Queries

@@ -1,0 +1,11 @@
+using RaltaDor.IceNet.Core.Model;
+
+namespace RaltaDor.IceNet.Domain.Development.BusinessObjects
+{
+    /// <summary>
+    /// Business object interface of the object type; its members are declared in IOrganizationChartBase.
+    /// </summary>
+    public interface IOrganizationChart : IOrganizationChartBase, IObject
+    {
+    }
+}

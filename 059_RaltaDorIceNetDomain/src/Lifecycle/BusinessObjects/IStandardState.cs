@@ -1,0 +1,11 @@
+using RaltaDor.IceNet.Core.Model;
+
+namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects
+{
+    /// <summary>
+    /// Business object interface of the object type; its members are declared in IStandardStateBase.
+    /// </summary>
+    public interface IStandardState : IStandardStateBase, IObject
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using RaltaDor.IceNet.Core.Model;
+
+namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects
+{
+    /// <summary>
+    /// Business object interface of the object type; its members are declared in IRelTypeUnitsBase.
+    /// </summary>
+    public interface IRelTypeUnits : IRelTypeUnitsBase, IObject
+    {
+    }
+}
