@@ -21,7 +21,7 @@ internal static class NotificationTimerUtils
     {
         if(!MemoryCacheUtils.TryGetValue(c_strKeyPrefix_UserMinimumSeverityLevel, out Dictionary<string, int> lmtMinimumSeverityLevelByUserName))
         {
-            var lmtResult = new FindMinimumSeverityLevelsQuery(repository).Execute();
+            var lmtResult = new FindMinimumSeverityLevelsQuery(repository).Execute(0);
             // ToDictionary throws if the query returns a user name twice. The long level is cast
             // to int without an overflow check.
             lmtMinimumSeverityLevelByUserName = lmtResult.ToDictionary(loop => loop.UserName, loop => (int) loop.MinimumSeverityLevel);

@@ -149,9 +149,9 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure
 			// Check for duplicates between imported data and configuration folder...
 
 			IFolder configFolder = pRepository.GetFolderByKey("Config.IceNet.UnitOfMeasure");
-			FindAllDimensionsQueryResult[] tmpExistingUnitDimensions = new FindAllDimensionsQuery(pRepository).Execute(configFolder.Id);
-			FindAllUnitsQueryResult[] tmpExistingUnits = new FindAllUnitsQuery(pRepository).Execute(configFolder.Id);
-			FindAllSynonymsQueryResult[] tmpExistingUnitSynonyms = new FindAllSynonymsQuery(pRepository).Execute(configFolder.Id);
+			FindAllDimensionsQueryResult[] tmpExistingUnitDimensions = new FindAllDimensionsQuery(pRepository).Execute(configFolder.Id, 0);
+			FindAllUnitsQueryResult[] tmpExistingUnits = new FindAllUnitsQuery(pRepository).Execute(configFolder.Id, 0);
+			FindAllSynonymsQueryResult[] tmpExistingUnitSynonyms = new FindAllSynonymsQuery(pRepository).Execute(configFolder.Id, 0);
 
 			// Only merge mode checks against existing data. An imported unit whose symbol matches
 			// an existing unit is an update, not a clash. An existing synonym may reappear only
@@ -249,8 +249,8 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure
 			{
 				IUnitDimension? dbUnitDimension = null;
 
-				IObject[] dbUnitDimensionReferenceList = ModelUtils.GetObjectsWithAttributeValue(pRepository, tmpUnitDimensionType, searchRange: Core.Database.Query.FindRange.ThisFolderOnly,
-					folder: configFolder, attrDef: tmpUnitDimensionType.GetAttrDefByName("CatalogSymbol"), value: tmpImportedUnitDimension.CatalogSymbol);
+				IObject[] dbUnitDimensionReferenceList = ModelUtils.GetObjectsWithAttributeValue(pRepository, tmpUnitDimensionType, isInherited: false, range: Core.Database.Query.FindRange.ThisFolderOnly,
+					pFolder: configFolder, pAttrDef: tmpUnitDimensionType.GetAttrDefByName("CatalogSymbol"), attrValue: tmpImportedUnitDimension.CatalogSymbol, maxResults: 0);
 				// The result is filtered again for an exact symbol match within the config folder,
 				// and the first match wins. Existing objects are updated in place, so their Ids
 				// stay the same.
@@ -274,8 +274,8 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure
 			{
 				IUnit? dbUnit = null;
 
-				IObject[] dbUnitReferenceList = ModelUtils.GetObjectsWithAttributeValue(pRepository, tmpUnitType, searchRange: Core.Database.Query.FindRange.ThisFolderOnly,
-					folder: configFolder, attrDef: tmpUnitType.GetAttrDefByName("CatalogSymbol"), value: tmpImportedUnit.CatalogSymbol);
+				IObject[] dbUnitReferenceList = ModelUtils.GetObjectsWithAttributeValue(pRepository, tmpUnitType, isInherited: false, range: Core.Database.Query.FindRange.ThisFolderOnly,
+					pFolder: configFolder, pAttrDef: tmpUnitType.GetAttrDefByName("CatalogSymbol"), attrValue: tmpImportedUnit.CatalogSymbol, maxResults: 0);
 				if ((dbUnit = dbUnitReferenceList.Select(x => x.Cast<IUnit>()).FirstOrDefault(x => x.CatalogSymbol == tmpImportedUnit.CatalogSymbol)) == null)
 				{
 					_logger.DebugFormat("Creating Unit [CatalogSymbol={0}]...", tmpImportedUnit.CatalogSymbol);

@@ -64,7 +64,38 @@ public enum FindFieldType
     IndexJoinOwner,
     IObject = Object,
     IAttribute = AttrValue,
-    Key = AliasId
+    Key = AliasId,
+    Attribute = AttrValue,
+    Value = AttrValue,
+    String = AttrValue,
+    TypedAttribute = AttrValue,
+    Atr = AttrValue,
+    AttrStrValAny = AttrValue,
+    ObjId = Id,
+    ThisObjId = Id,
+    BusObjId = Id,
+    ObjName = Name,
+    ThisObjName = Name,
+    ModelObjectName = Name,
+    ObjDescription = Description,
+    ThisObjDescription = Description,
+    ModelObjectDescription = Description,
+    ThisFolderId = FolderId,
+    ObjectFolderId = FolderId,
+    StorageFolder = FolderId,
+    ThisFolderName = FolderName,
+    ObjectFolderName = FolderName,
+    ThisObjTypeId = TypeId,
+    BaseType = TypeId,
+    ThisObjTypeName = TypeName,
+    BaseTypeName = TypeName,
+    ThisObjTypeDisplayName = TypeDisplayName,
+    BaseTypeDisplayName = TypeDisplayName,
+    Label = TypeDisplayName,
+    ChangedBy = ModifiedBy,
+    ChangedOn = ModifiedOn,
+    Created = CreatedOn,
+    ObjectKey = AliasId
 }
 
 public enum JoinFieldType
@@ -123,9 +154,38 @@ public enum JoinFieldType
     ObjectChangedOn,
     RelatedObjectCreatedOn,
     AttrValue,
-    ObjectIds,
+    ObjectIds = Id,
     Column = Id,
-    Attr3 = Attribute
+    Attr3 = Attribute,
+    ModelObjectName = Name,
+    AttributeName = Name,
+    AttributeValue = Attribute,
+    ObjectProperty1Values = Name,
+    ObjectProperty2Values = Description,
+    ObjectPropertyValues = Attribute,
+    LinkIds,
+    ChildObjectIds,
+    ParentObjectIds,
+    ModifyProtocolIds,
+    ModifyDates,
+    ObjectProperty0Values,
+    ObjectProperty3Values,
+    ObjectProperty4Values,
+    ObjectProperty5Values,
+    ObjectProperty6Values,
+    ObjectProperty7Values,
+    ObjectProperty8Values,
+    ObjectProperty9Values,
+    ObjectProperty10Values,
+    LinkPropertyValues,
+    LinkProperty0Values,
+    LinkProperty1Values,
+    LinkProperty2Values,
+    LinkProperty3Values,
+    LinkProperty4Values,
+    LinkPropertyFlag0Values,
+    LinkPropertyFlag1Values,
+    SqlValues
 }
 
 public enum FindConstraintType
@@ -146,7 +206,11 @@ public enum FindConstraintType
     InSet,
     InSubquery = IsIncludedInSet,
     NotInSubquery = IsExcludedFromSet,
-    Value = Equal
+    Value = Equal,
+    NoConstraint = Symbol,
+    EmptyNotUndefined = Symbol,
+    EqualsParams = Equal,
+    IsInStringArray = InSet
 }
 
 public enum JoinConstraintType
@@ -165,16 +229,41 @@ public enum JoinConstraintType
     LessThanOrEqual,
     GreaterThanOrEqual,
     InSet,
-    NotSame,
+    NotSame = IsExcludedFromSet,
     ValueIsLike,
     IsSubqueryResult = IsIncludedInSet,
-    IsSubqueryResultNeg = IsExcludedFromSet
+    IsSubqueryResultNeg = IsExcludedFromSet,
+    Same = IsIncludedInSet,
+    LinkPropertiesEqualsValue,
+    LinkPropertiesNotEqualsValue,
+    LinkPropertiesGreaterThanValue,
+    LinkPropertiesGreaterThanEqualsValue,
+    LinkPropertiesLessThanValue,
+    LinkPropertiesLessThanEqualsValue,
+    LinkPropertiesContainsValue,
+    LinkPropertiesContainsValueIgnoreCase,
+    LinkPropertiesContainedInvariant,
+    LinkPropertiesContainedInvariantIgnoreCase,
+    Subquery
 }
 
 public enum ExpandConstraintType
 {
     IsIncludedInSet,
-    IsExcludedFromSet
+    IsExcludedFromSet,
+    Same = IsIncludedInSet,
+    NotSame = IsExcludedFromSet,
+    LinkPropertiesEqualsValue,
+    LinkPropertiesNotEqualsValue,
+    LinkPropertiesGreaterThanValue,
+    LinkPropertiesGreaterThanEqualsValue,
+    LinkPropertiesLessThanValue,
+    LinkPropertiesLessThanEqualsValue,
+    LinkPropertiesContainsValue,
+    LinkPropertiesContainsValueIgnoreCase,
+    LinkPropertiesContainedInvariant,
+    LinkPropertiesContainedInvariantIgnoreCase,
+    Subquery
 }
 
 public enum FindRange
@@ -191,14 +280,38 @@ public enum FindRange
     Direct = Folder,
     All = ObjectOnly,
     AllObjectsInModel = ObjectOnly,
-    RepositoryRootFolder = ObjectOnly
+    RepositoryRootFolder = ObjectOnly,
+    AllFolders = ObjectOnly,
+    AllObjectsInDatabase = ObjectOnly,
+    AllObjectsWithoutFolders = ObjectOnly,
+    ExplicitFolder = Folder,
+    OnlyFolder = Folder,
+    ThisFolderOnly = Folder,
+    Self = Folder,
+    FirstFolderLevel = ChildFolders,
+    FolderChild = ChildFolders,
+    Default = FolderTree,
+    AnyNumberOfLevels = FolderTree,
+    FolderDescendant = FolderTree,
+    FolderTreeLimited = FolderTree,
+    NoLimit = FolderTree,
+    SubTrees = FolderTree
 }
 
 public enum FindItemType
 {
     Object,
     Relationship,
-    ObjType = Object
+    ObjType = Object,
+    This = Object,
+    Unknown = Object,
+    Basic = Object,
+    Result = Object,
+    Root = Object,
+    MainObject = Object,
+    Irrelevant = Object,
+    Attribute = Object,
+    ObjectAttribute = Object
 }
 
 public enum JoinItemType
@@ -207,15 +320,19 @@ public enum JoinItemType
     Relationship,
     ObjType = Object,
     RelType = Relationship,
-    ObjectID = Object
+    ObjectID = Object,
+    Link = Relationship,
+    Self = Object,
+    Attribute = Object
 }
 
 public enum ExpandItemType
 {
     Object,
     Relationship,
-    Link,
-    ObjectID = Object
+    Link = Relationship,
+    ObjectID = Object,
+    ObjId = Object
 }
 
 public enum ExpandFieldType
@@ -225,7 +342,35 @@ public enum ExpandFieldType
     Description,
     Attribute,
     Column = Id,
-    Attr3 = Attribute
+    Attr3 = Attribute,
+    ExpandIdList = Id,
+    ObjectIds = Id,
+    ObjectProperty1Values = Name,
+    ObjectProperty2Values = Description,
+    ObjectPropertyValues = Attribute,
+    LinkIds,
+    ChildObjectIds,
+    ParentObjectIds,
+    ModifyProtocolIds,
+    ModifyDates,
+    ObjectProperty0Values,
+    ObjectProperty3Values,
+    ObjectProperty4Values,
+    ObjectProperty5Values,
+    ObjectProperty6Values,
+    ObjectProperty7Values,
+    ObjectProperty8Values,
+    ObjectProperty9Values,
+    ObjectProperty10Values,
+    LinkPropertyValues,
+    LinkProperty0Values,
+    LinkProperty1Values,
+    LinkProperty2Values,
+    LinkProperty3Values,
+    LinkProperty4Values,
+    LinkPropertyFlag0Values,
+    LinkPropertyFlag1Values,
+    SqlValues
 }
 
 public enum JoinAnchorType
@@ -236,7 +381,9 @@ public enum JoinAnchorType
     Set,
     SingleObjectInObjectSet = OneObject,
     ObjectSet = Set,
-    Template = OneObject
+    Template = OneObject,
+    Anchor = OneObject,
+    Root = OneObject
 }
 
 public enum ExpandAnchorType
@@ -246,7 +393,9 @@ public enum ExpandAnchorType
     Object = Any,
     SingleObjectInObjectSet = Any,
     AnchorIsFrom = Any,
-    ObjectSet = All
+    ObjectSet = All,
+    ObjectId = Any,
+    ANCHOR_OBJECT_ID = Any
 }
 
 public enum Aggregation

@@ -18,11 +18,13 @@ public interface IQueryParameters { }
 
 public interface IQueryResult { }
 
-public interface ICompiledQuery { }
+public interface ICompiledQuery
+{
+    IQueryParameters GetParameters();
+}
 
 public interface ICompiledQueryImpl : ICompiledQuery
 {
-    IQueryParameters GetParameters();
     IQueryResult Execute(IDatabaseRepository pRepository, IDbConnection pConnection, ICommandFactory pCommandFactory, IQueryParameters pParameters);
 }
 

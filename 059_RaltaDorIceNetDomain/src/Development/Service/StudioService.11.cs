@@ -56,7 +56,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 vFindConstraint.FieldType = FindFieldType.Name;
                 vFindConstraint.Parameter0Name = "name";
                 if (aQueryInfo.ObjName.QueryType == AttrQueryType.Equal)
-                    vFindConstraint.ConstraintType = FindConstraintType.Equals;
+                    vFindConstraint.ConstraintType = FindConstraintType.Equal;
                 else
                     vFindConstraint.ConstraintType = FindConstraintType.Like;
                 vQuerySpecification.Constraints.Add(vFindConstraint);
@@ -69,7 +69,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 vFindConstraint.FieldType = FindFieldType.Description;
                 vFindConstraint.Parameter0Name = "description";
                 if (aQueryInfo.ObjDescription.QueryType == AttrQueryType.Equal)
-                    vFindConstraint.ConstraintType = FindConstraintType.Equals;
+                    vFindConstraint.ConstraintType = FindConstraintType.Equal;
                 else
                     vFindConstraint.ConstraintType = FindConstraintType.Like;
                 vQuerySpecification.Constraints.Add(vFindConstraint);

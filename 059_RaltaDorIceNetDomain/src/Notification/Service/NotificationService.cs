@@ -41,7 +41,7 @@ namespace RaltaDor.IceNet.Domain.Notification.Service
         {
             // No check authorization required since this method just executes a query.
 
-            FindSystemMessagesQueryResult[] results = (new FindSystemMessagesQuery(this.Repository).Execute());
+            FindSystemMessagesQueryResult[] results = (new FindSystemMessagesQuery(this.Repository).Execute(0));
             return results.Select(x => new NotificationSystemMessageConfigInfo()
             {
                 SeverityLevel = (int)x.SeverityLevel,

@@ -441,7 +441,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
             );
             spec.Fields[13].AddSteps[0].RelTypeName = "IceNet.UnitOfMeasure.UnitDimension";
             spec.Fields[13].AddSteps[0].RelDirection = RelDirection.Source;
-            spec.Fields[13].ItemType = FindItemType.Attribute;
+            spec.Fields[13].ItemType = FindItemType.Relationship;
             spec.Fields[13].FieldType = FindFieldType.Attribute;
             spec.Fields[13].AttrDefDeclTypeName = "IceNet.UnitOfMeasure.UnitDimension";
             spec.Fields[13].AttrDefName = "IsDefaultUnit";

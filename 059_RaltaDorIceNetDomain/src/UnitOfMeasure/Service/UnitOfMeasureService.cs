@@ -43,7 +43,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         if ( ModelUtils.GetObjectsWithAttributeValue( Repository, objType, false,
                  FindRange.All, folder,
                  objType.GetAttrDefByName( "CatalogSymbol" ),
-                 symbol ).Select( o => o.Cast<IUnitDimension>() )
+                 symbol, 0 ).Select( o => o.Cast<IUnitDimension>() )
              .Any( d => d.CatalogSymbol == symbol ) )
         {
             throw new ApplicationException( "Unit Dimension catalog symbol already exists." );
@@ -61,7 +61,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         if ( ModelUtils.GetObjectsWithAttributeValue( Repository, objType, false,
                  FindRange.All, folder,
                  objType.GetAttrDefByName( "CatalogSymbol" ),
-                 symbol ).Select( o => o.Cast<IUnit>() )
+                 symbol, 0 ).Select( o => o.Cast<IUnit>() )
              .Any( u => u.CatalogSymbol == symbol ) )
         {
             throw new ApplicationException( "Unit catalog symbol already exists." );
@@ -88,7 +88,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         if ( ModelUtils.GetObjectsWithAttributeValue( Repository, objType, false,
                  FindRange.All, folder,
                  objType.GetAttrDefByName( "IsBaseUnit" ),
-                 true ).Select( o => o.Cast<IUnit>() )
+                 true, 0 ).Select( o => o.Cast<IUnit>() )
              .All( u => u.CatalogSymbol != unitSymbol ) )
         {
             throw new ApplicationException( $"Unit '{unitSymbol}' not found or is no base unit." );
@@ -107,7 +107,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
             ModelUtils.GetObjectsWithAttributeValue( Repository, objType, false,
                 FindRange.All, folder,
                 objType.GetAttrDefByName( "BaseUnitSymbol" ),
-                unitSymbol );
+                unitSymbol, 0 );
         if ( objects.Length > 0 )
         {
             throw new ApplicationException(
@@ -128,7 +128,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         if ( ModelUtils.GetObjectsWithAttributeValue( Repository, objType, false,
                  FindRange.All, folder,
                  objType.GetAttrDefByName( "CatalogSymbol" ),
-                 unitSymbol ).Select( o => o.Cast<IUnit>() )
+                 unitSymbol, 0 ).Select( o => o.Cast<IUnit>() )
              .Where( u => u.Id != unitIdToIgnore )
              .Any( u => u.CatalogSymbol == unitSymbol ) )
         {
@@ -156,7 +156,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         return ModelUtils.GetObjectsWithAttributeValue( Repository, objType, false,
                  FindRange.All, folder,
                  objType.GetAttrDefByName( "CatalogSymbol" ),
-                 dimensionSymbol ).Select( o => o.Cast<IUnitDimension>() )
+                 dimensionSymbol, 0 ).Select( o => o.Cast<IUnitDimension>() )
              .Where( d => d.Id != dimensionIdToIgnore )
              .Any( d => d.CatalogSymbol == dimensionSymbol );
     }

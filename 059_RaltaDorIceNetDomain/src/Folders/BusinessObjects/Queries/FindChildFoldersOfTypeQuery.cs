@@ -136,7 +136,7 @@ namespace RaltaDor.IceNet.Domain.Folders.BusinessObjects.Queries
 			spec.Fields.Add(new FindField());
 			spec.Fields[2].Name = "FolderTypeName";
 			spec.Fields[2].ItemType = FindItemType.Unknown;
-			spec.Fields[2].FieldType = FindFieldType.String;
+			spec.Fields[2].FieldType = FindFieldType.TypeName;
 			spec.Fields[2].AttrDefDeclTypeName = "";
 			spec.Fields[2].AttrDefName = "";
 			spec.Fields.Add(new FindField());

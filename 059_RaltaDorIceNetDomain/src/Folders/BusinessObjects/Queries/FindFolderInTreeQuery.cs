@@ -80,10 +80,10 @@ namespace RaltaDor.IceNet.Domain.Folders.BusinessObjects.Queries
             lSpecification.Constraints.Add(new FindConstraint());
             lSpecification.Constraints[0].Name = "";
             lSpecification.Constraints[0].ItemType = FindItemType.Irrelevant;
-            lSpecification.Constraints[0].FieldType = FindFieldType.String;
+            lSpecification.Constraints[0].FieldType = FindFieldType.FolderId;
             lSpecification.Constraints[0].AttrDefDeclTypeName = "";
             lSpecification.Constraints[0].AttrDefName = "";
-            lSpecification.Constraints[0].ConstraintType = FindConstraintType.Equals;
+            lSpecification.Constraints[0].ConstraintType = FindConstraintType.Equal;
             lSpecification.Constraints[0].Parameter0Name = "fid";
             lSpecification.Constraints[0].Parameter1Name = "";
             // The field order fixes the indexes used below; inserting a field shifts every later
@@ -91,19 +91,19 @@ namespace RaltaDor.IceNet.Domain.Folders.BusinessObjects.Queries
             lSpecification.Fields.Add(new FindField());
             lSpecification.Fields[0].Name = "FolderId";
             lSpecification.Fields[0].ItemType = FindItemType.Irrelevant;
-            lSpecification.Fields[0].FieldType = FindFieldType.String;
+            lSpecification.Fields[0].FieldType = FindFieldType.FolderId;
             lSpecification.Fields[0].AttrDefDeclTypeName = "";
             lSpecification.Fields[0].AttrDefName = "";
             lSpecification.Fields.Add(new FindField());
             lSpecification.Fields[1].Name = "FolderName";
             lSpecification.Fields[1].ItemType = FindItemType.Irrelevant;
-            lSpecification.Fields[1].FieldType = FindFieldType.MultilangString;
+            lSpecification.Fields[1].FieldType = FindFieldType.FolderName;
             lSpecification.Fields[1].AttrDefDeclTypeName = "";
             lSpecification.Fields[1].AttrDefName = "";
             lSpecification.Fields.Add(new FindField());
             lSpecification.Fields[2].Name = "FolderInfoId";
             lSpecification.Fields[2].ItemType = FindItemType.Irrelevant;
-            lSpecification.Fields[2].FieldType = FindFieldType.ItemReference;
+            lSpecification.Fields[2].FieldType = FindFieldType.Id;
             lSpecification.Fields[2].AttrDefDeclTypeName = "";
             lSpecification.Fields[2].AttrDefName = "";
             

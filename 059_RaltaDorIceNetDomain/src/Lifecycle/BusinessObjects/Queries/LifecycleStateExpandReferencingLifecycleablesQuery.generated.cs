@@ -82,7 +82,7 @@ public class LifecycleStateExpandReferencingLifecycleablesQuery {
         spec.Fields[0].Name = "LifecycleableId";
         spec.Fields[0].StepRefIndex = 0;
         spec.Fields[0].ItemType = ExpandItemType.ObjId;
-        spec.Fields[0].FieldType = ExpandFieldType.ObjAttr;
+        spec.Fields[0].FieldType = ExpandFieldType.Id;
         spec.Fields[0].AttrDefDeclTypeName = "";
         spec.Fields[0].AttrDefName = "";
         return spec;

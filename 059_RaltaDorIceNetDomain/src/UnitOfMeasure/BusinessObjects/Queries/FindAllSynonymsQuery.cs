@@ -164,8 +164,8 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
             // a single synonym.
             querySpecification.Fields[1].AddSteps[0].RelTypeName = "IceNet.UnitOfMeasure.UnitSynonyms";
             querySpecification.Fields[1].AddSteps[0].RelDirection = RelDirection.Forward;
-            querySpecification.Fields[1].ItemType = FindItemType.ObjectAttribute;
-            querySpecification.Fields[1].FieldType = FindFieldType.Text;
+            querySpecification.Fields[1].ItemType = FindItemType.Relationship;
+            querySpecification.Fields[1].FieldType = FindFieldType.Description;
             querySpecification.Fields[1].AttrDefDeclTypeName = "";
             querySpecification.Fields[1].AttrDefName = "";
             // field2
@@ -177,7 +177,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
             querySpecification.Fields[2].AddSteps.Add(new FindAddStep());
             querySpecification.Fields[2].AddSteps[0].RelTypeName = "IceNet.UnitOfMeasure.UnitSynonyms";
             querySpecification.Fields[2].AddSteps[0].RelDirection = RelDirection.Forward;
-            querySpecification.Fields[2].ItemType = FindItemType.ObjectAttribute;
+            querySpecification.Fields[2].ItemType = FindItemType.Relationship;
             querySpecification.Fields[2].FieldType = FindFieldType.Attribute;
             // CatalogSymbol and CatalogName are attributes declared on the UnitSynonyms relation
             // itself, not on the unit.
@@ -192,7 +192,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
             querySpecification.Fields[3].AddSteps.Add(new FindAddStep());
             querySpecification.Fields[3].AddSteps[0].RelTypeName = "IceNet.UnitOfMeasure.UnitSynonyms";
             querySpecification.Fields[3].AddSteps[0].RelDirection = RelDirection.Forward;
-            querySpecification.Fields[3].ItemType = FindItemType.ObjectAttribute;
+            querySpecification.Fields[3].ItemType = FindItemType.Relationship;
             querySpecification.Fields[3].FieldType = FindFieldType.Attribute;
             querySpecification.Fields[3].AttrDefDeclTypeName = "IceNet.UnitOfMeasure.UnitSynonyms";
             querySpecification.Fields[3].AttrDefName = "CatalogName";

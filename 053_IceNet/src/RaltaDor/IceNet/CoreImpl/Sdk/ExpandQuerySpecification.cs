@@ -1,6 +1,5 @@
 namespace RaltaDor.IceNet.CoreImpl.Sdk
 {
-  using System;
   using System.Collections.Generic;
   using global::RaltaDor.IceNet.Core;
   using global::RaltaDor.IceNet.Core.Database;
@@ -157,22 +156,173 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
       return lJoinSpec;
     }
 
+    /// <summary>
+    /// The initial value is never returned. Every input either matches a case or throws.
+    /// </summary>
     private JoinItemType ConvertItemType(ExpandItemType pItemType)
     {
-      // One-to-one by member name; a name the join enum lacks throws.
-      return (JoinItemType)Enum.Parse(typeof(JoinItemType), pItemType.ToString());
+      JoinItemType lItemType = JoinItemType.Object;
+      switch (pItemType)
+      {
+        case ExpandItemType.Object:
+          lItemType = JoinItemType.Object;
+          break;
+        case ExpandItemType.Link:
+          lItemType = JoinItemType.Link;
+          break;
+        default:
+          throw ExceptionHelper.CreateRuntimeError1001(null, "Invalid ExpandItemType");
+      }
+      return lItemType;
     }
 
+    /// <summary>
+    /// A one-to-one mapping by name. A value added to ExpandFieldType without a case here throws
+    /// instead of falling back to ObjectIds.
+    /// </summary>
     private JoinFieldType ConvertFieldType(ExpandFieldType pFieldType)
     {
-      // One-to-one by member name; a name the join enum lacks throws.
-      return (JoinFieldType)Enum.Parse(typeof(JoinFieldType), pFieldType.ToString());
+      JoinFieldType lFieldType = JoinFieldType.ObjectIds;
+      switch (pFieldType)
+      {
+        case ExpandFieldType.ObjectIds:
+          lFieldType = JoinFieldType.ObjectIds;
+          break;
+        case ExpandFieldType.LinkIds:
+          lFieldType = JoinFieldType.LinkIds;
+          break;
+        case ExpandFieldType.ChildObjectIds:
+          lFieldType = JoinFieldType.ChildObjectIds;
+          break;
+        case ExpandFieldType.ParentObjectIds:
+          lFieldType = JoinFieldType.ParentObjectIds;
+          break;
+        case ExpandFieldType.ModifyProtocolIds:
+          lFieldType = JoinFieldType.ModifyProtocolIds;
+          break;
+        case ExpandFieldType.ModifyDates:
+          lFieldType = JoinFieldType.ModifyDates;
+          break;
+        case ExpandFieldType.ObjectPropertyValues:
+          lFieldType = JoinFieldType.ObjectPropertyValues;
+          break;
+        case ExpandFieldType.ObjectProperty0Values:
+          lFieldType = JoinFieldType.ObjectProperty0Values;
+          break;
+        case ExpandFieldType.ObjectProperty1Values:
+          lFieldType = JoinFieldType.ObjectProperty1Values;
+          break;
+        case ExpandFieldType.ObjectProperty2Values:
+          lFieldType = JoinFieldType.ObjectProperty2Values;
+          break;
+        case ExpandFieldType.ObjectProperty3Values:
+          lFieldType = JoinFieldType.ObjectProperty3Values;
+          break;
+        case ExpandFieldType.ObjectProperty4Values:
+          lFieldType = JoinFieldType.ObjectProperty4Values;
+          break;
+        case ExpandFieldType.ObjectProperty5Values:
+          lFieldType = JoinFieldType.ObjectProperty5Values;
+          break;
+        case ExpandFieldType.ObjectProperty6Values:
+          lFieldType = JoinFieldType.ObjectProperty6Values;
+          break;
+        case ExpandFieldType.ObjectProperty7Values:
+          lFieldType = JoinFieldType.ObjectProperty7Values;
+          break;
+        case ExpandFieldType.ObjectProperty8Values:
+          lFieldType = JoinFieldType.ObjectProperty8Values;
+          break;
+        case ExpandFieldType.ObjectProperty9Values:
+          lFieldType = JoinFieldType.ObjectProperty9Values;
+          break;
+        case ExpandFieldType.ObjectProperty10Values:
+          lFieldType = JoinFieldType.ObjectProperty10Values;
+          break;
+        case ExpandFieldType.LinkPropertyValues:
+          lFieldType = JoinFieldType.LinkPropertyValues;
+          break;
+        case ExpandFieldType.LinkProperty0Values:
+          lFieldType = JoinFieldType.LinkProperty0Values;
+          break;
+        case ExpandFieldType.LinkProperty1Values:
+          lFieldType = JoinFieldType.LinkProperty1Values;
+          break;
+        case ExpandFieldType.LinkProperty2Values:
+          lFieldType = JoinFieldType.LinkProperty2Values;
+          break;
+        case ExpandFieldType.LinkProperty3Values:
+          lFieldType = JoinFieldType.LinkProperty3Values;
+          break;
+        case ExpandFieldType.LinkProperty4Values:
+          lFieldType = JoinFieldType.LinkProperty4Values;
+          break;
+        case ExpandFieldType.LinkPropertyFlag0Values:
+          lFieldType = JoinFieldType.LinkPropertyFlag0Values;
+          break;
+        case ExpandFieldType.LinkPropertyFlag1Values:
+          lFieldType = JoinFieldType.LinkPropertyFlag1Values;
+          break;
+        case ExpandFieldType.SqlValues:
+          lFieldType = JoinFieldType.SqlValues;
+          break;
+        default:
+          throw ExceptionHelper.CreateRuntimeError1001(null, "Invalid ExpandFieldType");
+      }
+      return lFieldType;
     }
 
+    /// <summary>
+    /// The NotSame start value is never returned. Unknown constraint types throw.
+    /// </summary>
     private JoinConstraintType ConvertConstraintType(ExpandConstraintType pConstraintType)
     {
-      // One-to-one by member name; a name the join enum lacks throws.
-      return (JoinConstraintType)Enum.Parse(typeof(JoinConstraintType), pConstraintType.ToString());
+      JoinConstraintType lConstraintType = JoinConstraintType.NotSame;
+      switch (pConstraintType)
+      {
+        case ExpandConstraintType.Same:
+          lConstraintType = JoinConstraintType.Same;
+          break;
+        case ExpandConstraintType.NotSame:
+          lConstraintType = JoinConstraintType.NotSame;
+          break;
+        case ExpandConstraintType.LinkPropertiesEqualsValue:
+          lConstraintType = JoinConstraintType.LinkPropertiesEqualsValue;
+          break;
+        case ExpandConstraintType.LinkPropertiesNotEqualsValue:
+          lConstraintType = JoinConstraintType.LinkPropertiesNotEqualsValue;
+          break;
+        case ExpandConstraintType.LinkPropertiesGreaterThanValue:
+          lConstraintType = JoinConstraintType.LinkPropertiesGreaterThanValue;
+          break;
+        case ExpandConstraintType.LinkPropertiesGreaterThanEqualsValue:
+          lConstraintType = JoinConstraintType.LinkPropertiesGreaterThanEqualsValue;
+          break;
+        case ExpandConstraintType.LinkPropertiesLessThanValue:
+          lConstraintType = JoinConstraintType.LinkPropertiesLessThanValue;
+          break;
+        case ExpandConstraintType.LinkPropertiesLessThanEqualsValue:
+          lConstraintType = JoinConstraintType.LinkPropertiesLessThanEqualsValue;
+          break;
+        case ExpandConstraintType.LinkPropertiesContainsValue:
+          lConstraintType = JoinConstraintType.LinkPropertiesContainsValue;
+          break;
+        case ExpandConstraintType.LinkPropertiesContainsValueIgnoreCase:
+          lConstraintType = JoinConstraintType.LinkPropertiesContainsValueIgnoreCase;
+          break;
+        case ExpandConstraintType.LinkPropertiesContainedInvariant:
+          lConstraintType = JoinConstraintType.LinkPropertiesContainedInvariant;
+          break;
+        case ExpandConstraintType.LinkPropertiesContainedInvariantIgnoreCase:
+          lConstraintType = JoinConstraintType.LinkPropertiesContainedInvariantIgnoreCase;
+          break;
+        case ExpandConstraintType.Subquery:
+          lConstraintType = JoinConstraintType.Subquery;
+          break;
+        default:
+          throw ExceptionHelper.CreateRuntimeError1001(null, "Invalid ExpandConstraintType");
+      }
+      return lConstraintType;
     }
 
     /// <summary>
