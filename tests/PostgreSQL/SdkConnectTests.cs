@@ -110,6 +110,45 @@ namespace PostgreSQL.Tests
         }
 
         [Test]
+        public void ExpandQueryFindsRelatedObjects()
+        {
+            IDatabaseRepository repo = Connect(new TestLicense());
+            string fromId = null;
+            repo.ExecuteTransaction(delegate
+            {
+                IPackage pkg = repo.CreatePackage("Test", "Test", "", "1.0");
+                IObjType doc = repo.CreateObjType("Test.Doc", "Document", "", false, pkg);
+                IRelType refers = repo.CreateRelType("Test.Refers", "Refers", "", "", "", Cardinality.C0_n, Cardinality.C0_n, false, false, pkg);
+                refers.AddObjType(doc, Direction.From);
+                refers.AddObjType(doc, Direction.To);
+                IObject spec = doc.CreateObject(repo.RootFolder, "Spec", "");
+                refers.CreateRelationship(spec, doc.CreateObject(repo.RootFolder, "Drawing", ""), "");
+                refers.CreateRelationship(spec, doc.CreateObject(repo.RootFolder, "Sheet", ""), "");
+                refers.CreateRelationship(doc.CreateObject(repo.RootFolder, "Other", ""), spec, "");
+                fromId = spec.Id;
+            });
+
+            RaltaDor.IceNet.Core.Database.Query.ExpandQuerySpecification expand = IceNetSdk.CreateExpandQuerySpecification();
+            expand.Name = "referenced";
+            expand.AnchorType = ExpandAnchorType.Any;
+            expand.Steps.Add(new ExpandStep { RelTypeName = "Test.Refers", RelDirection = RelDirection.Forward });
+            expand.Fields.Add(new ExpandField { Name = "id", StepRefIndex = 0, ItemType = ExpandItemType.Object, FieldType = ExpandFieldType.Id });
+            expand.Fields.Add(new ExpandField { Name = "name", StepRefIndex = 0, ItemType = ExpandItemType.Object, FieldType = ExpandFieldType.Name });
+            var parameters = (ExpandQueryParameters)expand.GetParameters();
+            parameters.AnchorObjectId = fromId;
+
+            var table = (DbTable)repo.ExecuteQuery(expand, parameters);
+            var names = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < table.Rows.Count; i++)
+            {
+                Assert.AreEqual(repo.GetObject((string)table.Rows[i][0]).Name, table.Rows[i][1]);
+                names.Add((string)table.Rows[i][1]);
+            }
+            names.Sort();
+            CollectionAssert.AreEqual(new[] { "Drawing", "Sheet" }, names);
+        }
+
+        [Test]
         public void LicenceForNoUsersGivesARepositoryThatRefusesLicensedWork()
         {
             IDatabaseRepository repo = Connect(new TestLicense { LicenseType = LicenseType.MultiUser, LicensedUsersCount = 0 });
