@@ -87,7 +87,10 @@ namespace RaltaDor.IceNet.Core.Database {
         /// <summary>
         /// Only an explicit assignment counts; a level on the alias system party does not grant.
         /// </summary>
-        MatchOnlyAssignment = 4
+        MatchOnlyAssignment = 4,
+
+        // Spelling of the callers (059 StudioService): the explicit assignment only
+        AccessRight = MatchOnlyAssignment
     }
 
     /// <summary>
@@ -478,7 +481,48 @@ namespace RaltaDor.IceNet.Core.Database {
         /// <summary>
         /// Filter for hashes of content that start a specified string
         /// </summary>
-        HashStartsWith = 256
+        HashStartsWith = 256,
+
+        // Spellings of the callers (059 StudioService)
+        Nothing = None,
+        Disabled = None,
+        NoVaultNameFilter = None,
+        UsesVaultNameFilter = Vault,
+        VaultNameEquals = Vault,
+        OlderThanEnabled = ChangedBefore,
+        NewerThanEnabled = ChangedAfter,
+        UnreferencedOnly = NotReferenced,
+        UnreferencedEnabled = NotReferenced,
+        UsesUuidPrefix = UuidStartsWith,
+        UuidStartsWithEnabled = UuidStartsWith,
+        UsesUuidGreaterThan = UuidGreaterThan,
+        UuidGreaterThanEnabled = UuidGreaterThan,
+        ByHash = HashEquals,
+        HashValueEqualsEnabled = HashEquals,
+        HashValueStartsWithEnabled = HashStartsWith
+    }
+
+    /// <summary>
+    /// State flags of a file content record, given when the record is created ahead of its data
+    /// (an upload in parts).
+    /// </summary>
+    [Flags]
+    public enum FileContentFlag {
+
+        /// <summary>
+        /// No flag set
+        /// </summary>
+        None = 0,
+
+        /// <summary>
+        /// The content is not yet attached to a file version
+        /// </summary>
+        Detached = 1,
+
+        /// <summary>
+        /// The content may be deleted by a cleanup unless it gets attached
+        /// </summary>
+        ToDelete = 2
     }
 
     /// <summary>

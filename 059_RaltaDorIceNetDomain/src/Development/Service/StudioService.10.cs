@@ -42,7 +42,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			FileContent[] aFileContent = Repository.GetFileContentList(filter, vaultName, DateTimeUtils.MinValueUtc, DateTimeUtils.MinValueUtc, prefix, null, 0);
 
 			// Convert the result to be serializable
-			ltFileContentList = aFileContent.Convert(new List<FileContentInfo>(aFileContent.Length), (t0) => t0);
+			ltFileContentList = CollectionUtils.Convert(aFileContent, new List<FileContentInfo>(aFileContent.Length), (t0) => StudioServiceConvert.FileContentDb2Ws(t0));
 		}
 		
 		/// <summary>
@@ -75,7 +75,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			FileContent[] aFileContent = Repository.GetFileContentList(filter, vaultName, DateTimeUtils.MinValueUtc, DateTimeUtils.MinValueUtc, uuidGreaterThan, null, maxResults);
 
 			// Convert the result to be serializable
-			ltFileContentList = aFileContent.Convert(new List<FileContentInfo>(aFileContent.Length), (t0) => t0);
+			ltFileContentList = CollectionUtils.Convert(aFileContent, new List<FileContentInfo>(aFileContent.Length), (t0) => StudioServiceConvert.FileContentDb2Ws(t0));
 		}
 
 		/// <summary>
@@ -296,7 +296,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			int totalCount;
 			// The same search as SearchObjectsEx starting at offset 0; false means no total count
 			// is asked for, and totalCount is thrown away.
-			DoSearchObjects(folderId, sQueryInfo, 0, maxResults, false, out aSearchResult, out totalCount);
+			SearchObjects(folderId, sQueryInfo, 0, maxResults, false, out aSearchResult, out totalCount);
 		}
 
 		/// <summary>
@@ -308,9 +308,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 		[Description("Finds objects based on specific criteria.")]
 		public void SearchObjectsEx([ServiceParameter("FolderId")] string folderId, [ServiceParameter("QueryInfo")] QueryInfo sQueryInfo, [ServiceParameter("Offset")] Int32 offset, [ServiceParameter("MaxResults")] Int32 maxResults, [ServiceParameter("SearchResult")] out ObjectInfoEx[] aSearchResult, [ServiceParameter("TotalCount")] out Int32 totalCount)
 		{
-			// Passing true asks DoSearchObjects to fill totalCount, so a client can page with
+			// Passing true asks SearchObjects to fill totalCount, so a client can page with
 			// offset and maxResults.
-			DoSearchObjects(folderId, sQueryInfo, offset, maxResults, true, out aSearchResult, out totalCount);
+			SearchObjects(folderId, sQueryInfo, offset, maxResults, true, out aSearchResult, out totalCount);
 		}
 	}
 }

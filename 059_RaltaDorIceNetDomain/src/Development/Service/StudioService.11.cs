@@ -400,7 +400,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IDocumentation vDocumentation = this.Repository.Get<IDocumentation>(documentationId);
             this.Repository.ExecuteTransaction(new Transactional(delegate
             {
-                vDocumentation.SetMarkupText(StudioServiceConvert.DocumentableItemTypeWs2Dev(itemType), itemId, markupText);
+                vDocumentation.SaveMarkupText(StudioServiceConvert.DocumentableItemTypeWs2Dev(itemType),
+                    DocumentableItemUtils.GetItemName(Repository, StudioServiceConvert.DocumentableItemTypeWs2Dev(itemType), itemId), markupText);
             }));
         }
 

@@ -103,7 +103,7 @@ public partial class StudioService
       preview.AllowPackageSorting = true;
       preview.UpdateModel(models);
 
-      aReportLines = preview.Result.Select(item => new ModelUpdateReportLineInfo(item.Level, item.Text)).ToArray();
+      aReportLines = preview.Result.Select(item => StudioServiceConvert.ModelUpdateReportLineDb2Ws(item)).ToArray();
    }
 
    [ServiceMethod]
@@ -154,7 +154,7 @@ public partial class StudioService
       preview.AllowPackageSorting = true;
       preview.UpdateModel(models);
 
-      aReportLines = preview.Result.Select(item => new ModelUpdateReportLineInfo(item.Level, item.Text)).ToArray();
+      aReportLines = preview.Result.Select(item => StudioServiceConvert.ModelUpdateReportLineDb2Ws(item)).ToArray();
    }
 
    private void XmlBytesToModels(byte[] aBinaryXmlDocument, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, bool isStep, out System.Collections.Generic.ICollection<System.Xml.XmlElement> models)
@@ -201,7 +201,7 @@ public partial class StudioService
       {
          Repository.ExecuteTransaction(() =>
          {
-            IXmlModelUpdate xmlModelUpdate = XmlFactory.CreateModelUpdate(Repository);
+            IXmlModelUpdater xmlModelUpdate = XmlFactory.CreateModelUpdater(Repository);
             xmlModelUpdate.UseAdvancedAnalysis = useAnalysis;
             xmlModelUpdate.AllowAttributeTravel = allowAttributeTravel;
             xmlModelUpdate.AllowMainTypeTravel = allowMainTypeTravel;
@@ -213,14 +213,14 @@ public partial class StudioService
       {
          Repository.ExecuteTransaction(() =>
          {
-            XmlFactory.CreateModelImporter(Repository).Import(models);
+            XmlFactory.CreateModelImporter(Repository).ImportModel(models);
          });
       }
       else
       {
          Repository.ExecuteTransaction(() =>
          {
-            XmlFactory.CreateModelUpdateStep(Repository).Update(models.First());
+            XmlFactory.CreateModelImporter(Repository).ImportModel(models.First());
          });
       }
    }

@@ -263,7 +263,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             {
                 Id = o.Id,
                 Name = o.Name,
-                ObjectType = StudioServiceConvert.ObjectTypeDb2Ws(o.ObjectType)
+                ObjTypeName = o.ObjType.Name
             }).ToArray();
         }
         #endregion
@@ -283,7 +283,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
             Repository.ExecuteTransaction(delegate
             {
-                policy.AddObject(objectId);
+                policy.TryAddObject(Repository.GetObject(objectId));
             });
         }
         #endregion
@@ -303,7 +303,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
             Repository.ExecuteTransaction(delegate
             {
-                policy.RemoveObject(objectId);
+                policy.TryRemoveObject(Repository.GetObject(objectId));
             });
         }
         #endregion
@@ -591,7 +591,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [ServiceMethod, ServiceCategory("IceNet.Studio")]
         public void ObjTypeCreateAnnotation([ServiceParameter("AnnotationTypeId")] string annotationTypeId, [ServiceParameter("TargetType")] AnnotationTargetType targetType, [ServiceParameter("TargetId")] string targetId, [ServiceParameter("Name")] string name, [ServiceParameter("Description")] string description, [ServiceParameter("PackageId")] string packageId, [ServiceParameter("CreatedAnnotation")] out AnnotationInfo createdAnnotation)
         {
-            IAnnotationTarget target = GetTargetWithId(targetType, targetId);
+            IAnnotationTarget target = GetAnnotationTargetById(targetType, targetId);
             IPackage package = Repository.GetPackageById(packageId);
 
             CheckAuthorization("System.Development", 30);
@@ -607,28 +607,28 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             AnnotationTargetInfo targetInfo = new AnnotationTargetInfo()
             {
                 Id = targetId,
-                Name = GetTargetName(target),
+                Name = GetNameForAnnotationTarget(target),
                 TargetType = targetType
             };
 
-            createdAnnotation = ConvertToAnnotationInfo(annotation.Cast<IAnnotation>(), targetInfo);
+            createdAnnotation = GetAnnotationInfo(annotation.Cast<IAnnotation>(), targetInfo);
         }
 
         [ServiceMethod, ServiceCategory("IceNet.Studio")]
         public void AnnotationTargetGetAnnotations([ServiceParameter("TargetId")] string targetId, [ServiceParameter("TargetType")] AnnotationTargetType targetType, [ServiceParameter("Annotations")] out AnnotationInfo[] annotations)
         {
-            IAnnotationTarget target = GetTargetWithId(targetType, targetId);
+            IAnnotationTarget target = GetAnnotationTargetById(targetType, targetId);
             CheckAuthorization("System.Development", 30);
 
             AnnotationTargetInfo targetInfo = new AnnotationTargetInfo()
             {
                 Id = targetId,
-                Name = GetTargetName(target),
+                Name = GetNameForAnnotationTarget(target),
                 TargetType = targetType
             };
 
             annotations = target.GetAnnotations().Select(a =>
-                ConvertToAnnotationInfo(a.Cast<IAnnotation>(), targetInfo)
+                GetAnnotationInfo(a.Cast<IAnnotation>(), targetInfo)
             ).ToArray();
         }
 

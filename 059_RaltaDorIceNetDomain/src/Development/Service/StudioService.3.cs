@@ -35,7 +35,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			CheckAuthorization(package, 10);
 			var annotationObjects = package.GetAnnotationObjects();		
 			annotations = annotationObjects.
-				Select(annotationObject => GetAnnotationInfo(annotationObject)).ToArray();
+				Select(annotationObject => AnnotationMd2Ws(annotationObject)).ToArray();
 		}
 
 		/// <summary>
@@ -114,14 +114,14 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			var annotations = result.Select(a => a.Specialize<IAnnotation>());
 			if (options.FilterByAnnotationTargetType)
 			{
-				annotations = annotations.Where(a => a.Target.GetType().ToString() ==
-					options.AnnotationTargetType.ToString());
+				annotations = annotations.Where(a =>
+					AnnotationTargetIsOneOf(a.AnnotationTarget, options.TargetTypes));
 			}
 			if (options.FilterByTargetItemPackage)
 			{
-				annotations = annotations.Where(a => a.Target.Package.Id == options.TargetItemPackageId);
+				annotations = annotations.Where(a => GetAnnotationPackage(a.AnnotationTarget).Id == options.TargetItemPackage);
 			}
-			searchResult = annotations.Select(a => GetAnnotationInfo(a)).ToArray();
+			searchResult = annotations.Select(a => AnnotationMd2Ws(a)).ToArray();
 		}
 
 		/// <summary>
@@ -459,6 +459,26 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 				CheckAuthorization(folder2, authLevel);
 			}
 		}
+
+		/// <summary>
+		/// Checks the read authorization (level 10) of the specified folder.
+		/// Missing authorization results in an exception.
+		/// </summary>
+		/// <param name="folder">The folder.</param>
+		private void CheckAuthorization(IFolder folder)
+		{
+			CheckAuthorization(folder, 10);
+		}
+
+		/// <summary>
+		/// Checks the read authorization (level 10) of the specified profile
+		/// (system item). Missing authorization results in an exception.
+		/// </summary>
+		/// <param name="profileName">The profile name.</param>
+		private void CheckAuthorization(string profileName)
+		{
+			CheckAuthorization(profileName, 10);
+		}
 		#endregion
 
 
@@ -469,7 +489,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 			if (Array.Find(
 					aFolderIds,
-					delegate(string elem) { return elem == ModelUtils.PublicRootFolderId; }
+					delegate(string elem) { return IsRootFolder(elem); }
 				) != null)
 			{
 

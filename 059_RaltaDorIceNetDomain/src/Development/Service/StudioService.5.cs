@@ -233,7 +233,7 @@ public partial class StudioService : IceNetService
                 objDef.Description = objTypeDescr;
                 objDef.IsAbstract = isAbstract;
                 objDef.IsBulk = isBulk;
-                createdInfo = this.CreateObjTypeInfo(objDef);
+                createdInfo = StudioServiceConvert.ObjTypeMd2WsInfo(objDef);
             }
         );
         sObjTypeInfo = createdInfo;
@@ -403,7 +403,7 @@ public partial class StudioService : IceNetService
             objAttrDef.Name = name;
             objAttrDef.DisplayName = displayName;
             objAttrDef.Description = description;
-            objAttrDef.StorageType = storageType;
+            objAttrDef.StorageType = StudioServiceConvert.AttrStorageTypeWs2Md(storageType);
         });
     }
 
@@ -441,6 +441,14 @@ public partial class StudioService : IceNetService
 
         Repository.ExecuteTransaction(() =>
             this.SetAttrDefIndices(objType, aAttrDefIds));
+    }
+
+    /// <summary>
+    /// Orders the attribute definitions of an object type as given by their IDs.
+    /// </summary>
+    private void SetAttrDefIndices(IObjType pObjType, string[] aAttrDefIds)
+    {
+        pObjType.SetAttrDefIndices(System.Array.ConvertAll(aAttrDefIds, attrDefId => Repository.GetObjAttrDefById(attrDefId)));
     }
 
     [ServiceMethod]

@@ -74,7 +74,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			out AttrDefInfo sAttrDefInfo) {
 
 			sAttrDefInfo = new AttrDefInfo();
-			IObjAttrDef attrDef = Repository.GetObjAttrDefById(id);
+			IAttrDef attrDef = Repository.GetObjAttrDefById(id);
 			sAttrDefInfo = StudioServiceConvert.AttrDefMd2Ws(attrDef);
 		}
 
@@ -90,7 +90,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			string attrTypeId) {
 
 			IAttrType newAttrType = Repository.GetAttrTypeById(attrTypeId);
-			IObjAttrDef attrDef = Repository.GetObjAttrDefById(id);
+			IAttrDef attrDef = Repository.GetObjAttrDefById(id);
 
 			Repository.ExecuteTransaction(delegate () {
                 attrDef.AttrType = newAttrType;

@@ -230,7 +230,7 @@ public partial class StudioService : IceNetService
             fc.Hash = hash;
 
             // Save the FileContent instance
-            fc.Save();
+            Repository.GetVaultByName(fc.VaultName).UpdateFileContent(fc.Uuid, fc.Size, fc.Hash);
         };
         // The new size and hash are stored only once this transaction has committed.
         Repository.ExecuteTransaction(cmd);
@@ -346,7 +346,7 @@ public partial class StudioService : IceNetService
                         fc.Uuid, fcUsages.Length));
 
             // Destroy persistent database object
-            fc.Destroy();
+            Repository.GetVaultByName(fc.VaultName).DestroyFileContent(fc.Uuid);
         };
 
         // Nothing is destroyed unless this transaction commits.
@@ -724,7 +724,7 @@ public partial class StudioService : IceNetService
         Transactional cmd = delegate
         {
             // Create the relationship
-            relInfo = new RelationshipInfo(relType.RelateObjects(objFrom, objTo));
+            StudioServiceConvert.RelationshipMd2Ws(ref relInfo, relType.RelateObjects(objFrom, objTo));
         };
         // The relationship exists only once this transaction has committed.
         Repository.ExecuteTransaction(cmd);

@@ -786,6 +786,12 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			sRelInfo.RelTypeDisplayName = pRelationship.RelType.DisplayName;
 		}
 
+		// convert the relationship struct back: copies the changeable properties onto the relationship
+		public static void RelationshipPropsWs2Md(RelationshipInfo sRelInfo, RaltaDor.IceNet.Core.Model.IRelationship pRelationship)
+		{
+			pRelationship.Description = sRelInfo.Description;
+		}
+
 		// convert the folder struct
 		public static void FolderMd2Ws(ref FolderInfoEx sFolderInfo, RaltaDor.IceNet.Core.Model.IFolder pFolder)
 		{
