@@ -34,7 +34,7 @@ namespace RaltaDor.IceNet.Domain.Notification
         {
             // A user level of zero or less means no threshold is set and every message is
             // delivered.
-            int nuserLevelForStandardNotifications = hhjkvo.thcing(pRepository, userName);
+            int nuserLevelForStandardNotifications = NotificationTimerUtils.GetMinimumSeverityLevel(pRepository, userName);
             // A message with no positive severity is treated as severity 20 for the threshold
             // check.
             int severityLevel = message.SeverityLevel > 0 ? message.SeverityLevel : 20;

@@ -219,7 +219,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       if (IceNetUserName != pBaseUser.Name)
         CheckAuthorization("System.Management", 30);
 
-      var aUsers = IceNetService_GetUserMappingAlternatives(pBaseUser);
+      var aUsers = GetInactiveUsers(pBaseUser);
       return aUsers.Select(u => ToPartyInfo(Repository, u)).ToArray();
     }
 
@@ -232,14 +232,14 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       ExceptionUtils.CheckParamNotNull("ID", id);
 
       var pNewUser = Repository.GetUserById(id);
-      var pUserAlternatives = IceNetService_GetUserMappingAlternatives(pNewUser);
+      var pUserAlternatives = GetInactiveUsers(pNewUser);
 
       if (!pUserAlternatives.Any(u => IceNetUserName == u.Name))
         CheckAuthorization("System.Management", 30);
 
       string sCommonPattern;
 
-      sCommonPattern = IceNetService_GetValidUserExternalIdPattern(pNewUser.ExternalId);
+      sCommonPattern = ExtractPersonId(pNewUser.ExternalId);
       if (string.IsNullOrEmpty(sCommonPattern))
         throw new ApplicationException($"Unable to set alternative user: common ExternalID must not be empty.");
 
