@@ -355,7 +355,7 @@ public partial class StudioService : IceNetService
         var newAttrDefId = "";
         Repository.ExecuteTransaction(() =>
         {
-            var attrDef = objType.CreateAttrDef(attrDefName, attrDefDisplayName, attrType, storageType);
+            var attrDef = objType.CreateAttrDef(attrDefName, attrDefDisplayName, attrType, StudioServiceConvert.AttrStorageTypeWs2Md(storageType));
             attrDef.Description = attrDefDescr;
             newAttrDefId = attrDef.Id;
         });
