@@ -1,5 +1,6 @@
 using System.Xml;
 using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
 using System;
 using System.Collections.Generic;
@@ -96,7 +97,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle
 
         protected override void Load(IRepository pRepository)
         {
-            ComponentConfigXml objTypeConfig;
+            IceNetConfig.ComponentConfigXml objTypeConfig;
 
             if (IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out objTypeConfig))
             {

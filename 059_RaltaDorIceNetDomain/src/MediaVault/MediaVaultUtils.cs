@@ -5,6 +5,7 @@ using System.Globalization;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
 
@@ -34,10 +35,10 @@ namespace RaltaDor.IceNet.Domain.MediaVault
 
         private static string CreateMediaUrl(IDatabaseRepository pRepository, string vaultName, string contentUuid, TimeSpan duration)
         {
-            VaultConfig vault;
+            VaultsConfig.VaultConfig vault;
             // Each missing setting throws a configuration error, so no URL is built from a partial
             // vault configuration.
-            if (!VaultsConfigFC.Settings[pRepository].Vaults.TryGetValue(vaultName, out vault))
+            if (!VaultsConfig.Settings[pRepository].Vaults.TryGetValue(vaultName, out vault))
             {
                 ExceptionUtils.ThrowConfigurationError(null, string.Format("Vault [Name={0}] is missing in configuration.", vaultName));
             }
@@ -67,7 +68,7 @@ namespace RaltaDor.IceNet.Domain.MediaVault
             // The signature arrives as Base64 and is re-encoded as lowercase hex so it can sit in
             // a query string without escaping.
             string signature = CollectionUtils.ConvertToHexString(
-                Convert.FromBase64String(SecurityUtils.RsaCreateDigitalSignature(privateKey, SecurityUtils.RsaSigningHash.SHA256, Encoding.ASCII.GetBytes(signContent)))
+                Convert.FromBase64String(SecurityUtils.RsaCreateDigitalSignature(privateKey, SecurityUtils.RsaSigningHash.Sha256, Encoding.ASCII.GetBytes(signContent)))
                 ).ToLowerInvariant();
 
             // Token layout is "<expiry>s<hex signature>", for example 789000000s3fa0… with the

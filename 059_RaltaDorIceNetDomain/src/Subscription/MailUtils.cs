@@ -9,6 +9,7 @@ using System.Xml;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.Domain.AuditTrail.Xml;
 using RaltaDor.IceNet.Domain.Subscription.BusinessObjects;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;

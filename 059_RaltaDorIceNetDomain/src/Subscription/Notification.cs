@@ -43,6 +43,10 @@ namespace RaltaDor.IceNet.Domain.Subscription
         public bool IsRead = false;
         public string Title = "";
         public string Content = "";
+        /// <summary>
+        /// Why the notification was sent; kept with the notification in memory only.
+        /// </summary>
+        public string Why = "";
 
         /// <summary>
         /// A new notification gets a short generated id and the current UTC time; the id-taking

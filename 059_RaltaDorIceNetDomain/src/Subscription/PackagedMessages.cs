@@ -82,11 +82,11 @@ namespace RaltaDor.IceNet.Domain.Subscription
             if (msgHeader.Length > 0)
             {
                 string title = "Changes in " + pSubscribedObj.Name + " by " + userName;
-                Notification notice = new Notification(pRepository);
+                Notification notice = new Notification();
                 notice.Content = msgHeader;
                 notice.CreatedBy = userName;
-                // Time is local and formatted with the current culture.
-                notice.CreatedOn = DateTime.Now.ToString();
+                // Stored as UTC, like every notification time.
+                notice.CreatedOn = DateTime.UtcNow;
                 notice.Title = title;
                 notice.SubscribedObjId = pSubscribedObj.Id;
                 notice.Why = "";

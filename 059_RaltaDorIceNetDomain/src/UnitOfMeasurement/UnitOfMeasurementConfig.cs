@@ -27,9 +27,10 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement {
         /// fields stay unset.
         /// </summary>
         protected override void Load(IRepository pRepository) {
-	        XmlElement pSectionNode;
+	        IceNetConfig.ComponentConfigXml pComponentConfig;
 
-            if (IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out pSectionNode)) {
+            if (IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out pComponentConfig)) {
+                XmlElement pSectionNode = pComponentConfig.ConfigXml;
                 var pSourceNode = (XmlElement)pSectionNode.SelectSingleNode("source");
                 if (pSourceNode != null) {
                     // Enum.Parse throws if the type attribute does not match a UomSourceType name,

@@ -7,6 +7,7 @@ using RaltaDor.IceNet.Domain;
 using RaltaDor.IceNet.Domain.Notification.BusinessObjects;
 using RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries;
 using RaltaDor.IceNet.Domain.Notification.CommonCache;
+using RaltaDor.IceNet.Domain.Notification.Implementation;
 using RaltaDor.IceNet.Domain.UserManagement.BusinessObjects;
 using RaltaDor.IceNet.Domain.UserManagement.CommonCache;
 using RaltaDor.IceNet.Domain.VaultServer;

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Xml;
+using RaltaDor.IceNet.Domain.Notification.Implementation;
 
 namespace RaltaDor.IceNet.Domain.Notification.Setup
 {

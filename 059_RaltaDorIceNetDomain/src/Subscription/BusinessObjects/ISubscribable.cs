@@ -19,5 +19,10 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects
         bool IsSubscribed();
         bool IsSubscribed(string userName);
         void Subscribe(string userName);
+
+        /// <summary>
+        /// Passes the notification on to every subscriber of the object.
+        /// </summary>
+        void Notify(Notification pNotification);
     }
 }

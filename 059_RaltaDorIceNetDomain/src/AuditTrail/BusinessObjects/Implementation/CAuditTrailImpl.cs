@@ -29,7 +29,7 @@ namespace RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects.Implementation
         public void Append(ICollection<IAuditTrailEntry> cnEntries)
         {
             // Add new entry at the end
-            var data = AuditTrailUtils.AppendAuditTrailEntriesToXmlContent(cnEntries);
+            var data = AuditTrailUtils.SerializeToAuditTrailXml(cnEntries);
 
             var file = this.Cast<IFile>();
             // Whether any content version exists decides the path: the first entry creates the
@@ -55,13 +55,13 @@ namespace RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects.Implementation
             if (file.GetContentVersions().Length > 0)
             {
                 file.ReadContent(out byte[] content);
-                return AuditTrailUtils.CreateReaderFromXmlContent(rootElementName, content);
+                return AuditTrailUtils.CreateDocReader(rootElementName, content);
             }
             else
             {
                 // With no stored content the reader is built over an empty document with the given
                 // root, so callers need no separate missing-file branch.
-                return XmlReader.Create(new MemoryStream(AuditTrailUtils.CreateEmptyXmlContent(rootElementName)));
+                return XmlReader.Create(new MemoryStream(AuditTrailUtils.ToEmptyDocXml(rootElementName)));
             }
         }
         public byte[] GetXmlContent(string rootElementName)
@@ -70,11 +70,11 @@ namespace RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects.Implementation
             if (file.GetContentVersions().Length > 0)
             {
                 file.ReadContent(out byte[] content);
-                return AuditTrailUtils.PrepareXmlContentForCurrentScheme(rootElementName, content);
+                return AuditTrailUtils.ToDocXml(rootElementName, content);
             }
             else
             {
-                return AuditTrailUtils.CreateEmptyXmlContent(rootElementName);
+                return AuditTrailUtils.ToEmptyDocXml(rootElementName);
             }
         }
         private void CheckConfiguration(string pVaultName)

@@ -69,7 +69,7 @@ namespace RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects.Implementation
             }
             else
             {
-                byte[] blobContent = AuditTrailUtils.GetXmlContent(entries);
+                byte[] blobContent = AuditTrailUtils.SerializeToAuditTrailXml(entries);
                 ((IBlobObject)this.Cast<IObject>()).SetBlob(blobContent);
             }
         }
@@ -93,11 +93,11 @@ namespace RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects.Implementation
 
                 if (blobContent.Length > 0)
                 {
-                    rtnXmlReader = AuditTrailUtils.GetXmlReader(rootElementName, blobContent);
+                    rtnXmlReader = AuditTrailUtils.CreateDocReader(rootElementName, blobContent);
                 }
                 else
                 {
-                    rtnXmlReader = XmlReader.Create(new System.IO.MemoryStream(AuditTrailUtils.GetEmptyXmlContent(rootElementName)));
+                    rtnXmlReader = XmlReader.Create(new System.IO.MemoryStream(AuditTrailUtils.ToEmptyDocXml(rootElementName)));
                 }
             }
 
@@ -123,11 +123,11 @@ namespace RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects.Implementation
 
                 if (blobContent.Length > 0)
                 {
-                    rtnValue = AuditTrailUtils.GetXmlContent(rootElementName, blobContent);
+                    rtnValue = AuditTrailUtils.ToDocXml(rootElementName, blobContent);
                 }
                 else
                 {
-                    rtnValue = AuditTrailUtils.GetEmptyXmlContent(rootElementName);
+                    rtnValue = AuditTrailUtils.ToEmptyDocXml(rootElementName);
                 }
             }
 
