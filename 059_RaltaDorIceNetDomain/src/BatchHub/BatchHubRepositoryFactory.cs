@@ -45,7 +45,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub
 
             // Checked before anything is built, because the database service and connection string
             // only make sense in Database mode.
-            if (BatchHubConfig.Settings.Mode != BatchHubMode.Database)
+            if (BatchHubConfig.Settings.Mode != BatchHubConfig.ServiceMode.Database)
             {
                 throw new ApplicationException("Creating a BatchHub Repository requires that BatchHub " +
                     "is configured in Database mode (<batchhub mode=\"Database\">).");

@@ -1,3 +1,4 @@
+using System;
 using System.Text;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Sdk.Implementation;
