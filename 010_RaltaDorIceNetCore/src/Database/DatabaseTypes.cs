@@ -87,7 +87,12 @@ namespace RaltaDor.IceNet.Core.Database {
         /// <summary>
         /// Only an explicit assignment counts; a level on the alias system party does not grant.
         /// </summary>
-        MatchOnlyAssignment = 4
+        MatchOnlyAssignment = 4,
+
+        /// <summary>
+        /// Caller spelling: only the access right assigned to the party counts.
+        /// </summary>
+        AccessRight = MatchOnlyAssignment
     }
 
     /// <summary>
@@ -140,7 +145,16 @@ namespace RaltaDor.IceNet.Core.Database {
         /// <summary>
         /// Authorization information is to be specified and retrieved for instances of Core.Security.Accessabilities.IPolicy.
         /// </summary>
-        Policy = 5
+        Policy = 5,
+
+        /// <summary>
+        /// Caller spellings for queries that check no authorization: the query engine accepts only
+        /// Folder, Object and Policy as targets, so they stand for Object.
+        /// </summary>
+        None = Object,
+        NotAuthorizable = Object,
+        ObjectType = Object,
+        Repository = Object
     }
 
     /// <summary>
@@ -478,7 +492,27 @@ namespace RaltaDor.IceNet.Core.Database {
         /// <summary>
         /// Filter for hashes of content that start a specified string
         /// </summary>
-        HashStartsWith = 256
+        HashStartsWith = 256,
+
+        /// <summary>
+        /// Caller spellings of the flags above.
+        /// </summary>
+        Disabled = None,
+        Nothing = None,
+        NoVaultNameFilter = None,
+        VaultNameEquals = Vault,
+        UsesVaultNameFilter = Vault,
+        OlderThanEnabled = ChangedBefore,
+        NewerThanEnabled = ChangedAfter,
+        UnreferencedEnabled = NotReferenced,
+        UnreferencedOnly = NotReferenced,
+        UuidStartsWithEnabled = UuidStartsWith,
+        UsesUuidPrefix = UuidStartsWith,
+        UuidGreaterThanEnabled = UuidGreaterThan,
+        UsesUuidGreaterThan = UuidGreaterThan,
+        HashValueEqualsEnabled = HashEquals,
+        ByHash = HashEquals,
+        HashValueStartsWithEnabled = HashStartsWith
     }
 
     /// <summary>

@@ -54,7 +54,29 @@ public enum AttrValueType
     IceInt = Integer,
     IceFloat = Real,
     IceDateTime = DateTime,
-    ttString = String
+    ttString = String,
+    cString = String,
+    AttrRef = String,
+    Key = String,
+    Cryptstring = Enum,
+    HTMLStringValue = String,
+    StringValue = String,
+    BooleanValue = Bool,
+    NumberValue = Integer,
+    TimeValue = DateTime,
+    StringAttr = String,
+    NumericAttr = Integer,
+    BoolAttr = Bool,
+    avtString = String,
+    avtBool = Bool,
+    avtDouble = Real,
+    Str = String,
+    ValTypeInteger = Integer,
+    ValTypeReal = Real,
+    ValTypeDateTime = DateTime,
+    Amount = Real,
+    eEnum = Enum,
+    eString = String
 }
 
 public enum AttrStorageType
@@ -72,7 +94,10 @@ public enum AttrStorageType
     ltBulk = Bulk,
     ltTable = Table,
     bdsoStoredInModel = 3,
-    Index = Standard
+    Index = Standard,
+    asTableValue = Table,
+    AssocType = Table,
+    LocalString = Bulk
 }
 
 public enum RelDirection
@@ -99,7 +124,17 @@ public enum RelDirection
     RELDIR_IN = Reverse,
     FROM = Reverse,
     FromThis = Forward,
-    FromSource = Reverse
+    FromSource = Reverse,
+    // "from": the object (type) is the source end, as in ObjTypeGetConnectableObjTypes.
+    from = Forward,
+    Foreward = Forward,
+    rdDirFrom = Forward,
+    rdOutbound = Forward,
+    Outbound = Forward,
+    Related = Forward,
+    rdInbound = Reverse,
+    Reversed = Reverse,
+    RelFromObj = Reverse
 }
 
 public enum Direction
@@ -119,7 +154,14 @@ public enum Direction
     Asc = From,
     Incoming = To,
     Backward = To,
-    DIRECTION_IN = To
+    DIRECTION_IN = To,
+    from = From,
+    to = To,
+    RelFrom = From,
+    RelTo = To,
+    Left = From,
+    Right = To,
+    A_TO_B = To
 }
 
 public enum Cardinality
@@ -139,5 +181,15 @@ public enum Cardinality
     CARD_ONE = C1,
     CARD_ZERO_TO_ONE = C0_1,
     ZeroToMax = C0_n,
-    CARD_ONE_TO_MANY = C1_n
+    CARD_ONE_TO_MANY = C1_n,
+    ONE = C1,
+    ExactlyOne = C1,
+    CompositionOne = C1,
+    AggregationOne = C0_1,
+    MANY = C0_n,
+    Multiple = C0_n,
+    AggregationMany = C0_n,
+    CompositionMany = C1_n,
+    Any = Aggregation,
+    Group = Aggregation
 }

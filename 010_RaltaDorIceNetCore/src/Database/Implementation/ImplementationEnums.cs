@@ -43,7 +43,8 @@ public enum PartyRole
     Super,
     Sub,
     Any = All,
-    IsMemberIn = Member
+    IsMemberIn = Member,
+    TeamMember = Super
 }
 
 public enum ObjTypeRole

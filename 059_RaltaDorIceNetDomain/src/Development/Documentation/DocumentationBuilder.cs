@@ -56,7 +56,7 @@ namespace RaltaDor.IceNet.Domain.Development.Documentation
 					destFile.Write(content, 0, content.Length);
 
 				// Any chart not of the ModelChart type is exported as a dataset.
-				var ct = chart.IsOf(Repos.GetObjTypeByName("IceNet.Development.ModelChart")) ? ChartType.Diagram : ChartType.Dataset;
+				var ct = chart.IsOf(Repos.GetObjTypeByName("IceNet.Development.ModelChart")) ? ChartType.ModelChart : ChartType.DataChart;
                 hg.AddOverviewChart(ct, destFilename, GenCompletePath(chart), chart.Name, relationshipCharts.Description);
 			}
 
@@ -78,7 +78,7 @@ namespace RaltaDor.IceNet.Domain.Development.Documentation
 					using (var destFile = File.Create(destFilename))
 						destFile.Write(content, 0, content.Length);
 
-					var ct = chart.IsOf(Repos.GetObjTypeByName("IceNet.Development.ModelChart")) ? ChartType.Diagram : ChartType.Dataset;
+					var ct = chart.IsOf(Repos.GetObjTypeByName("IceNet.Development.ModelChart")) ? ChartType.ModelChart : ChartType.DataChart;
 					hg.AddPackageChart(packageCaption, ct, destFilename, GenCompletePath(chart), chart.Name, relationshipCharts.Description);
 				}
 			}
@@ -171,7 +171,7 @@ namespace RaltaDor.IceNet.Domain.Development.Documentation
 				using (var destFile = File.Create(destFilename))
 					destFile.Write(content, 0, content.Length);
 
-				var ct = chart.IsOf(Repos.GetObjTypeByName("IceNet.Development.ModelChart")) ? ChartType.Diagram : ChartType.Dataset;
+				var ct = chart.IsOf(Repos.GetObjTypeByName("IceNet.Development.ModelChart")) ? ChartType.ModelChart : ChartType.DataChart;
                 hg.AddOverviewChart(ct, destFilename, GenCompletePath(chart), chart.Name, relationshipCharts.Description);
 			}
 
@@ -192,7 +192,7 @@ namespace RaltaDor.IceNet.Domain.Development.Documentation
 					using (var destFile = File.Create(destFilename))
 						destFile.Write(content, 0, content.Length);
 
-					var ct = chart.IsOf(Repos.GetObjTypeByName("IceNet.Development.ModelChart")) ? ChartType.Diagram : ChartType.Dataset;
+					var ct = chart.IsOf(Repos.GetObjTypeByName("IceNet.Development.ModelChart")) ? ChartType.ModelChart : ChartType.DataChart;
 					hg.AddPackageChart(packageCaption, ct, destFilename, GenCompletePath(chart), chart.Name, relationshipCharts.Description);
 				}
 			}

@@ -101,9 +101,9 @@ namespace RaltaDor.IceNet.Domain.Development.Documentation {
          // entirely.
          if (eImage != null) {
             ci.ChartData = Convert.FromBase64String(eImage.InnerText);
-            // Only ModelTypes charts get clickable areas. Every other chart type gets an empty map
+            // Only model charts get clickable areas. Every other chart type gets an empty map
             // string, so MapString adds no areas for it.
-            if (ci.ChartType == ChartType.ModelTypes) {
+            if (ci.ChartType == ChartType.ModelChart) {
                string imageMap = "<map name=\"map_" + ci.ChartId + "\">\n";
                // Scale factors from chart coordinates to image pixels, currently 1:1. Example:
                // Left 10.4, Top 20, Width 100, Height 50 gives coords "10,20,110,70".

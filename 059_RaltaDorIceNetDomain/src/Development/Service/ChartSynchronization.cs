@@ -57,9 +57,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 				{
 					IObject lIObjFrom = pRepository.GetObject(lObjFrom.Id);
 
-					foreach (IRelationship lRel in lIObjFrom.GetRelationships(RelDirection.Outgoing))
+					foreach (IRelationship lRel in lIObjFrom.GetRelationships(Core.Model.RelDirection.Outgoing))
 					{
-						string lObjToId = lRel.GetObject(Direction.To).Id;
+						string lObjToId = lRel.GetObject(Core.Model.Direction.To).Id;
 						// Linear search per relationship, so the cost grows with visible objects
 						// times their relationships.
 						int lToIndex = lObjectList.FindIndex(objInfo => objInfo.Id == lObjToId);
@@ -141,11 +141,11 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 					IObjType lObjType = pRepository.GetObjTypeByName(lGuiObjectTypeNameStack[i]);
 					lObjectTypeList.Add(StudioServiceConvert.ObjTypeMd2WsDetails(lObjType));
 
-					// In Fast mode only the named object types themselves are returned, with no
+					// In AddNothing mode only the named object types themselves are returned, with no
 					// relationship types from this loop.
-					if (syncMode != SyncMode.Fast)
+					if (syncMode != SyncMode.AddNothing)
 					{
-						foreach (IRelType lRelType in lObjType.GetRelTypes(RelDirection.Outgoing))
+						foreach (IRelType lRelType in lObjType.GetRelTypes(Core.Model.RelDirection.Outgoing))
 						{
 							// Determine if this rel type was already added to the sync list
 							bool lRelAlreadyExistsInList = lRelationshipTypeList.FindIndex(relType => relType.RelTypeInfo.Name == lRelType.Name) >= 0;
@@ -156,12 +156,12 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 								List<ObjTypeInfo> lObjTypeFromList = new List<ObjTypeInfo>();
 								List<ObjTypeInfo> lObjTypeToList = new List<ObjTypeInfo>();
 
-								foreach (IObjType lObjTypeCurrent in lRelType.GetRelatedTypes(Direction.To))
+								foreach (IObjType lObjTypeCurrent in lRelType.GetRelatedTypes(Core.Model.Direction.To))
 								{
-									// In Partial mode or below every related type is only
+									// In Complete mode or below every related type is only
 									// referenced; above it, a type not yet known is converted in
 									// full as a candidate to add.
-									if ((syncMode <= SyncMode.Partial) || (lObjectTypeList.FindIndex(objType => objType.ObjTypeInfo.Name == lObjTypeCurrent.Name) >= 0) || lGuiObjectTypeNameStack.Contains(lObjTypeCurrent.Name))
+									if ((syncMode <= SyncMode.Complete) || (lObjectTypeList.FindIndex(objType => objType.ObjTypeInfo.Name == lObjTypeCurrent.Name) >= 0) || lGuiObjectTypeNameStack.Contains(lObjTypeCurrent.Name))
 									{
 										lObjTypeToList.Add(StudioServiceConvert.ObjTypeMd2WsInfo(lObjTypeCurrent));
 									}
@@ -174,9 +174,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 									}
 								}
 
-								foreach (IObjType lObjTypeCurrent in lRelType.GetRelatedTypes(Direction.From))
+								foreach (IObjType lObjTypeCurrent in lRelType.GetRelatedTypes(Core.Model.Direction.From))
 								{
-									if ((syncMode <= SyncMode.Partial) || (lObjectTypeList.FindIndex(objType => objType.ObjTypeInfo.Name == lObjTypeCurrent.Name) >= 0) || lGuiObjectTypeNameStack.Contains(lObjTypeCurrent.Name))
+									if ((syncMode <= SyncMode.Complete) || (lObjectTypeList.FindIndex(objType => objType.ObjTypeInfo.Name == lObjTypeCurrent.Name) >= 0) || lGuiObjectTypeNameStack.Contains(lObjTypeCurrent.Name))
 									{
 										lObjTypeFromList.Add(StudioServiceConvert.ObjTypeMd2WsInfo(lObjTypeCurrent));
 									}
@@ -190,10 +190,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 								}
 
 								bool lBothSidesDone;
-								// From Partial upward a relationship type is kept when each side
-								// has at least one known type; below Partial every newly found
+								// From Complete upward a relationship type is kept when each side
+								// has at least one known type; below Complete every newly found
 								// type must already be known.
-								if (syncMode >= SyncMode.Partial)
+								if (syncMode >= SyncMode.Complete)
 								{
 									lBothSidesDone = (lObjTypeFromList.FindIndex(objType => lGuiObjectTypeNameStack.Contains(objType.Name) || lObjectTypeList.Exists(objTypeDetails => objTypeDetails.ObjTypeInfo.Name == objType.Name)) >= 0) &&
 																	 (lObjTypeToList.FindIndex(objType => lGuiObjectTypeNameStack.Contains(objType.Name) || lObjectTypeList.Exists(objTypeDetails => objTypeDetails.ObjTypeInfo.Name == objType.Name)) >= 0);
@@ -233,9 +233,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 									lRelationshipTypeList.Add(lWsRelType);
 
-									if (syncMode >= SyncMode.Partial)
+									if (syncMode >= SyncMode.Complete)
 									{
-										// Newly found types are published only from Partial
+										// Newly found types are published only from Complete
 										// upward, so later relationship types can count them as
 										// known.
 										lObjectTypeList.AddRange(lObjTypeNewList);
@@ -246,7 +246,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 						// Same handling as the outgoing pass; a relationship type whose both ends
 						// are this object type was already added there and is skipped.
-						foreach (IRelType lRelType in lObjType.GetRelTypes(RelDirection.Incoming))
+						foreach (IRelType lRelType in lObjType.GetRelTypes(Core.Model.RelDirection.Incoming))
 						{
 							// Determine if this rel type was already added to the sync list
 							bool lRelAlreadyExistsInList = lRelationshipTypeList.FindIndex(relType => relType.RelTypeInfo.Name == lRelType.Name) >= 0;
@@ -258,9 +258,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 								List<ObjTypeInfo> lObjTypeFromList = new List<ObjTypeInfo>();
 								List<ObjTypeInfo> lObjTypeToList = new List<ObjTypeInfo>();
 
-								foreach (IObjType lObjTypeCurrent in lRelType.GetRelatedTypes(Direction.To))
+								foreach (IObjType lObjTypeCurrent in lRelType.GetRelatedTypes(Core.Model.Direction.To))
 								{
-									if ((syncMode <= SyncMode.Partial) || (lObjectTypeList.FindIndex(objType => objType.ObjTypeInfo.Name == lObjTypeCurrent.Name) >= 0) || lGuiObjectTypeNameStack.Contains(lObjTypeCurrent.Name))
+									if ((syncMode <= SyncMode.Complete) || (lObjectTypeList.FindIndex(objType => objType.ObjTypeInfo.Name == lObjTypeCurrent.Name) >= 0) || lGuiObjectTypeNameStack.Contains(lObjTypeCurrent.Name))
 									{
 										lObjTypeToList.Add(StudioServiceConvert.ObjTypeMd2WsInfo(lObjTypeCurrent));
 									}
@@ -273,9 +273,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 									}
 								}
 
-								foreach (IObjType lObjTypeCurrent in lRelType.GetRelatedTypes(Direction.From))
+								foreach (IObjType lObjTypeCurrent in lRelType.GetRelatedTypes(Core.Model.Direction.From))
 								{
-									if ((syncMode <= SyncMode.Partial) || (lObjectTypeList.FindIndex(objType => objType.ObjTypeInfo.Name == lObjTypeCurrent.Name) >= 0) || lGuiObjectTypeNameStack.Contains(lObjTypeCurrent.Name))
+									if ((syncMode <= SyncMode.Complete) || (lObjectTypeList.FindIndex(objType => objType.ObjTypeInfo.Name == lObjTypeCurrent.Name) >= 0) || lGuiObjectTypeNameStack.Contains(lObjTypeCurrent.Name))
 									{
 										lObjTypeFromList.Add(StudioServiceConvert.ObjTypeMd2WsInfo(lObjTypeCurrent));
 									}
@@ -289,7 +289,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 								}
 
 								bool lBothSidesDone;
-								if (syncMode >= SyncMode.Partial)
+								if (syncMode >= SyncMode.Complete)
 								{
 									lBothSidesDone = (lObjTypeFromList.FindIndex(objType => lGuiObjectTypeNameStack.Contains(objType.Name) || lObjectTypeList.Exists(objTypeDetails => objTypeDetails.ObjTypeInfo.Name == objType.Name)) >= 0) &&
 																	 (lObjTypeToList.FindIndex(objType => lGuiObjectTypeNameStack.Contains(objType.Name) || lObjectTypeList.Exists(objTypeDetails => objTypeDetails.ObjTypeInfo.Name == objType.Name)) >= 0);
@@ -328,7 +328,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 									lRelationshipTypeList.Add(lWsRelType);
 
-									if (syncMode >= SyncMode.Partial)
+									if (syncMode >= SyncMode.Complete)
 									{
 										lObjectTypeList.AddRange(lObjTypeNewList);
 									}
@@ -371,11 +371,11 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 						List<ObjTypeInfo> lFromList = new List<ObjTypeInfo>();
 						List<ObjTypeInfo> lToList = new List<ObjTypeInfo>();
-						foreach (IObjType lIObjType in lIRelType.GetRelatedTypes(Direction.To))
+						foreach (IObjType lIObjType in lIRelType.GetRelatedTypes(Core.Model.Direction.To))
 						{
 							lToList.Add(StudioServiceConvert.ObjTypeMd2WsInfo(lIObjType));
 						}
-						foreach (IObjType lIObjType in lIRelType.GetRelatedTypes(Direction.From))
+						foreach (IObjType lIObjType in lIRelType.GetRelatedTypes(Core.Model.Direction.From))
 						{
 							lFromList.Add(StudioServiceConvert.ObjTypeMd2WsInfo(lIObjType));
 						}

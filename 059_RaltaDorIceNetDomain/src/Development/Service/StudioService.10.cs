@@ -30,7 +30,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			)
 		{
 			// Check authorization
-			CheckAuthorization("System.All", FeatureAccess.Execute);
+			CheckAuthorization("System.All", AuthorizationLevel.Read);
 
 			// Extract file content records
 			FileContentFilter filter =
@@ -62,7 +62,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			)
 		{
 			// Check authorization
-			CheckAuthorization("System.All", FeatureAccess.Execute);
+			CheckAuthorization("System.All", AuthorizationLevel.Read);
 
 			// Extract file content records
 			FileContentFilter filter =
@@ -123,7 +123,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[ServiceParameter("Id")] out string id
 			)
 		{
-			CheckAuthorization("System.All", FeatureAccess.Modify);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// Declared outside the delegate so the created range can be read once the transaction
 			// has finished.
@@ -149,7 +149,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[ServiceParameter("Id")] string id
 			)
 		{
-			CheckAuthorization("System.All", FeatureAccess.Modify);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// The range is looked up on the service repository before the transaction starts, and
 			// the transaction then deletes that same object through the transactional repository
@@ -173,7 +173,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[ServiceParameter("Id")] string id
 			)
 		{
-			CheckAuthorization("System.All", FeatureAccess.Modify);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// As with delete, the lookup happens outside the transaction and only the reset runs
 			// inside it.
@@ -196,7 +196,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[ServiceParameter("NumberRangeInfo")] NumberRangeInfo sNumberRangeInfo
 			)
 		{
-			CheckAuthorization("System.All", FeatureAccess.Modify);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// Only Id is used to find the range; Name, DisplayName, Description, MinValue and
 			// MaxValue are all written, so a caller must send every field, not just the changed
@@ -248,7 +248,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			// The null check comes before the authorization check, so a null Ids array is rejected
 			// even for callers without Modify access.
 			ExceptionUtils.CheckParamNotNull("Ids", aIds);
-			CheckAuthorization("System.All", FeatureAccess.Modify);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// An empty Ids array gives an empty result without a repository call.
 			aPreviewValues = new long[aIds.Length];
@@ -275,7 +275,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[ServiceParameter("Value")] out long value
 			)
 		{
-			CheckAuthorization("System.All", FeatureAccess.Modify);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			var nr = ((IRepository)Repository).GetNumberRangeById(id);
 			// No transaction wraps this call and blockSize is passed through unchecked, so any

@@ -42,7 +42,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             vQuerySpecification.IsExactType = false;
             if (aPageSpec > 0)
                 vQuerySpecification.IsPaged = true;
-            if (this.HasAuthorization(RightLevels.AllRight.Name, PropAuthorizationLevels.ReadPermission.AuthLevel))
+            if (this.HasAuthorization("System.All", AuthorizationLevel.Read))
                 vQuerySpecification.CheckAuthorization = false;
             else
                 vQuerySpecification.CheckAuthorization = true;
@@ -200,7 +200,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             FindQueryParameters vQueryParameters = (FindQueryParameters)vQuerySpecification.GetParameters();
             vQueryParameters.FolderId = aFolderId;
             vQueryParameters.UserName = this.IceNetUserName;
-            vQueryParameters.MinAuthLevel = PropAuthorizationLevels.ReadPermission.AuthLevel;
+            vQueryParameters.MinAuthLevel = AuthorizationLevel.Read;
             vQueryParameters.PagingOffset = aStartIndex;
             vQueryParameters.MaxResults = aPageSpec;
             if (aQueryInfo.ObjName.AttrValues != null && aQueryInfo.ObjName.AttrValues.Length > 0 &&
@@ -277,7 +277,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [ServiceCategory(DefaultServiceCategories.Studio)]
         public void ServiceImportDevelopmentModel()
         {
-            CheckAuthorization(RightLevels.DevelopmentRight.Name, 30);
+            CheckAuthorization("System.Development", 30);
 
             Repository.ExecuteTransaction(new Transactional(delegate
             {
@@ -294,7 +294,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         public void ReportCreate([ServiceParameter("Name")] string reportName, [ServiceParameter("Parameters")] ReportParam[] aReportParams, [ServiceParameter("XmlContent")] out byte[] aBinaryReport)
         {
             aBinaryReport = null;
-            this.CheckAuthorization(RightLevels.AllRight.Name, PropAuthorizationLevels.ReadPermission.AuthLevel);
+            this.CheckAuthorization("System.All", AuthorizationLevel.Read);
 
             // Build report page
             string vHtmlPage;
@@ -357,8 +357,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
             // Find all documentations
             FindDocumentationsQueryResult[] vFindDocumentationsQueryResults = new FindDocumentationsQuery(this.Repository).Execute(
-                this.HasAuthorization(RightLevels.AllRight.Name, PropAuthorizationLevels.DesignPermission.AuthLevel), this.IceNetUserName,
-                PropAuthorizationLevels.ReadPermission.AuthLevel, 0);
+                this.HasAuthorization("System.All", AuthorizationLevel.Write), this.IceNetUserName,
+                AuthorizationLevel.Read, 0);
             foreach (FindDocumentationsQueryResult vFindDocumentationsQueryResult in vFindDocumentationsQueryResults)
             {
                 DocumentationInfo vDocumentationInfo = new DocumentationInfo();
@@ -423,8 +423,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
             // Find all charts of given package
             FindPackageChartsQueryResult[] vFindResult = new FindPackageChartsQuery(this.Repository).Execute(
-                this.HasAuthorization(RightLevels.AllRight.Name, PropAuthorizationLevels.DesignPermission.AuthLevel), this.IceNetUserName,
-                PropAuthorizationLevels.ReadPermission.AuthLevel, packageName, 0);
+                this.HasAuthorization("System.All", AuthorizationLevel.Write), this.IceNetUserName,
+                AuthorizationLevel.Read, packageName, 0);
             aCharts = new ObjectInfoEx[vFindResult.Length];
             for (int i = 0; i < vFindResult.Length; i++)
             {

@@ -380,8 +380,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 				}
 
 				// get all relationships
-				IRelationship[] incomingRels = obj.GetRelationships(RelDirection.Incoming);
-				IRelationship[] outgoingRels = obj.GetRelationships(RelDirection.Outgoing);
+				IRelationship[] incomingRels = obj.GetRelationships(Core.Model.RelDirection.Incoming);
+				IRelationship[] outgoingRels = obj.GetRelationships(Core.Model.RelDirection.Outgoing);
 
 				// concatenate into one array
 				var rels = new IRelationship[incomingRels.Length + outgoingRels.Length];
@@ -402,8 +402,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 						};
 
 						StudioServiceConvert.RelationshipMd2Ws(ref relInfo, rel);
-						StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjFrom, rel.GetObject(Direction.Source));
-						StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjTo, rel.GetObject(Direction.Target));
+						StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjFrom, rel.GetObject(Core.Model.Direction.Source));
+						StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjTo, rel.GetObject(Core.Model.Direction.Target));
 
 						ilist.Add(relInfo);
 					}
@@ -415,14 +415,14 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			{
 				IRelationship rel = Repository.GetRelationship(relId);
 
-				if (rel.GetObject(Direction.Source).Folder != null &&
-					!folderIds.Contains(rel.GetObject(Direction.Source).Folder.Id) &&
-					rel.GetObject(Direction.Target).Folder != null &&
-					!folderIds.Contains(rel.GetObject(Direction.Target).Folder.Id))
+				if (rel.GetObject(Core.Model.Direction.Source).Folder != null &&
+					!folderIds.Contains(rel.GetObject(Core.Model.Direction.Source).Folder.Id) &&
+					rel.GetObject(Core.Model.Direction.Target).Folder != null &&
+					!folderIds.Contains(rel.GetObject(Core.Model.Direction.Target).Folder.Id))
 				{
 					CheckAuthorization(
-						rel.GetObject(Direction.Source).Folder,
-						rel.GetObject(Direction.Target).Folder, 10);
+						rel.GetObject(Core.Model.Direction.Source).Folder,
+						rel.GetObject(Core.Model.Direction.Target).Folder, 10);
 				}
 
 				if (!relIds.Contains(rel.Id))
@@ -434,8 +434,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 						ObjTo = new ObjectInfoEx()
 					};
 					StudioServiceConvert.RelationshipMd2Ws(ref relInfo, rel);
-					StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjFrom, rel.GetObject(Direction.Source));
-					StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjTo, rel.GetObject(Direction.Target));
+					StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjFrom, rel.GetObject(Core.Model.Direction.Source));
+					StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjTo, rel.GetObject(Core.Model.Direction.Target));
 
 					ilist.Add(relInfo);
 				}
@@ -570,10 +570,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 					PackageId = relType.Package.Id
 				};
 
-				IObjType[] objTypesFrom = relType.GetRelatedTypes(Direction.Source);
+				IObjType[] objTypesFrom = relType.GetRelatedTypes(Core.Model.Direction.Source);
 				CreateObjTypeArray(objTypesFrom, out relTypeInfo.ObjTypesFrom);
 
-				IObjType[] objTypesTo = relType.GetRelatedTypes(Direction.Target);
+				IObjType[] objTypesTo = relType.GetRelatedTypes(Core.Model.Direction.Target);
 				CreateObjTypeArray(objTypesTo, out relTypeInfo.ObjTypesTo);
 
 				aInfo[i] = relTypeInfo;

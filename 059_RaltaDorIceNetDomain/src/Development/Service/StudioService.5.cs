@@ -25,8 +25,8 @@ public partial class StudioService : IceNetService
     {
         var attrType = Repository.GetAttrTypeById(sInfo.Id);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(attrType.Package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(attrType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
         {
@@ -148,8 +148,8 @@ public partial class StudioService : IceNetService
     {
         var attrType = Repository.GetAttrTypeById(attrTypeId);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(attrType.Package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(attrType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
             attrType.AddEnumValue(enumValue));
@@ -165,8 +165,8 @@ public partial class StudioService : IceNetService
     {
         var attrType = Repository.GetAttrTypeById(attrTypeId);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(attrType.Package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(attrType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
             attrType.RemoveEnumValue(enumValue));
@@ -182,8 +182,8 @@ public partial class StudioService : IceNetService
     {
         var attrType = Repository.GetAttrTypeById(attrTypeId);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(attrType.Package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(attrType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
             attrType.SetEnumValueIndices(aEnumValues));
@@ -223,8 +223,8 @@ public partial class StudioService : IceNetService
         
         var package = Repository.GetPackageById(packageId);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(package, AuthorizationLevel.Write);
 
         var createdInfo = new ObjTypeInfo();
         Repository.ExecuteTransaction(() =>
@@ -248,8 +248,8 @@ public partial class StudioService : IceNetService
     {
         var objType = Repository.GetObjTypeById(objTypeId);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(objType.Package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(objType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() => objType.Delete());
     }
@@ -265,9 +265,9 @@ public partial class StudioService : IceNetService
         var objType = Repository.GetObjTypeById(objTypeId);
         var package = Repository.GetPackageById(packageId);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(package, ObjPerms.Edit);
-        CheckAuthorization(objType.Package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(package, AuthorizationLevel.Write);
+        CheckAuthorization(objType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
             objType.Package = package);
@@ -282,8 +282,8 @@ public partial class StudioService : IceNetService
     {
         var objType = Repository.GetObjTypeById(sInfo.Id);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(objType.Package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(objType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
         {
@@ -306,8 +306,8 @@ public partial class StudioService : IceNetService
         var superType = Repository.GetObjTypeById(superTypeId);
         var subType = Repository.GetObjTypeById(subTypeId);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(subType.Package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(subType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
             subType.AddSupertype(superType));
@@ -324,8 +324,8 @@ public partial class StudioService : IceNetService
         var superType = Repository.GetObjTypeById(superTypeId);
         var subType = Repository.GetObjTypeById(subTypeId);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(subType.Package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(subType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
             subType.RemoveSupertype(superType));
@@ -349,13 +349,13 @@ public partial class StudioService : IceNetService
         var objType = Repository.GetObjTypeById(objTypeId);
         var attrType = Repository.GetAttrTypeById(attrTypeId);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(objType.Package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(objType.Package, AuthorizationLevel.Write);
 
         var newAttrDefId = "";
         Repository.ExecuteTransaction(() =>
         {
-            var attrDef = objType.CreateAttrDef(attrDefName, attrDefDisplayName, attrType, storageType);
+            var attrDef = objType.CreateAttrDef(attrDefName, attrDefDisplayName, attrType, StudioServiceConvert.AttrStorageTypeWs2Md(storageType));
             attrDef.Description = attrDefDescr;
             newAttrDefId = attrDef.Id;
         });
@@ -373,8 +373,8 @@ public partial class StudioService : IceNetService
         var objType = Repository.GetObjTypeById(objTypeId);
         var objAttrDef = Repository.GetObjAttrDefById(attrDefId);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(objType.Package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(objType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
             objAttrDef.Delete());
@@ -395,15 +395,15 @@ public partial class StudioService : IceNetService
         var objType = Repository.GetObjTypeById(objTypeId);
         var objAttrDef = Repository.GetObjAttrDefById(attrDefId);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(objType.Package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(objType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
         {
             objAttrDef.Name = name;
             objAttrDef.DisplayName = displayName;
             objAttrDef.Description = description;
-            objAttrDef.StorageType = storageType;
+            objAttrDef.StorageType = StudioServiceConvert.AttrStorageTypeWs2Md(storageType);
         });
     }
 
@@ -418,9 +418,9 @@ public partial class StudioService : IceNetService
         var objAttrDef = Repository.GetObjAttrDefById(attrDefId);
         var objType = Repository.GetObjTypeById(tgtObjTypeId);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(objAttrDef.ObjType.Package, ObjPerms.Edit);
-        CheckAuthorization(objType.Package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(objAttrDef.ObjType.Package, AuthorizationLevel.Write);
+        CheckAuthorization(objType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
             objAttrDef.ObjType = objType);
@@ -436,8 +436,8 @@ public partial class StudioService : IceNetService
     {
         var objType = Repository.GetObjTypeById(objTypeId);
 
-        CheckAuthorization("System.Development", ObjPerms.Edit);
-        CheckAuthorization(objType.Package, ObjPerms.Edit);
+        CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(objType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
             this.SetAttrDefIndices(objType, aAttrDefIds));

@@ -62,8 +62,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             // Both checks run before the transaction opens, so a caller who fails either one
             // causes no write. The caller needs the global development right and the change right
             // on the package that owns the relationship type.
-            CheckAuthorization("System.Development", Permission.change);
-            CheckAuthorization(relType.Package, Permission.change);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
+            CheckAuthorization(relType.Package, AuthorizationLevel.Write);
 
             string newAttrDefId = "";
             // An out parameter cannot be used inside an anonymous method, so the new ID is
@@ -95,8 +95,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IRelType relType = Repository.GetRelTypeById(relTypeId);
             IRelAttrDef attrDef = Repository.GetRelAttrDefById(attrDefId);
 
-            CheckAuthorization("System.Development", Permission.change);
-            CheckAuthorization(relType.Package, Permission.change);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
+            CheckAuthorization(relType.Package, AuthorizationLevel.Write);
             // The attribute definition is looked up by its own ID, independently of relTypeId.
             // Without this ownership check, a caller with rights only on this relationship type's
             // package could remove a definition belonging to a relationship type in another
@@ -130,8 +130,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IRelType relType = Repository.GetRelTypeById(relTypeId);
             IRelAttrDef attrDef = Repository.GetRelAttrDefById(attrDefId);
 
-            CheckAuthorization("System.Development", Permission.change);
-            CheckAuthorization(relType.Package, Permission.change);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
+            CheckAuthorization(relType.Package, AuthorizationLevel.Write);
             // Same ownership check as in RelTypeRemoveAttrDef. The package check above only covers
             // relType, not the package of the type that actually holds attrDef.
             CheckRelAttrDefOwner(relType, attrDef);
@@ -392,10 +392,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             relTypeId = "";
             IPackage package = Repository.GetPackageByName(packageName);
 
-            CheckAuthorization("System.Development", Permission.change);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
             // A new relationship type needs the change right on its target package as well as the
             // global development right.
-            CheckAuthorization(package, Permission.change);
+            CheckAuthorization(package, AuthorizationLevel.Write);
 
             string newRelTypeId = "";
             // The same out-parameter rule applies here. The closure writes newRelTypeId, and
@@ -427,9 +427,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         {
             IRelType relType = Repository.GetRelTypeById(relTypeId);
 
-            CheckAuthorization("System.Development", Permission.change);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
             // Deletion requires the change right on the package that currently owns the type.
-            CheckAuthorization(relType.Package, Permission.change);
+            CheckAuthorization(relType.Package, AuthorizationLevel.Write);
 
             // Deletion runs in its own transaction, so it is rolled back as a whole if
             // DeleteRelType fails.
@@ -449,11 +449,11 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IRelType relType = Repository.GetRelTypeById(relTypeId);
             IPackage target = Repository.GetPackageById(packageId);
 
-            CheckAuthorization("System.Development", Permission.change);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
             // Moving needs the change right on both packages: on the target because the type is
             // added there, and on the current package below because it is taken away from there.
-            CheckAuthorization(target, Permission.change);
-            CheckAuthorization(relType.Package, Permission.change);
+            CheckAuthorization(target, AuthorizationLevel.Write);
+            CheckAuthorization(relType.Package, AuthorizationLevel.Write);
 
             // Assigning Package is the whole move, done inside the transaction so it is applied as
             // one change.
@@ -473,8 +473,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             // connectable types with RelTypeAddObjType and RelTypeRemoveObjType.
             IRelType relType = Repository.GetRelTypeById(sInfo.Id);
 
-            CheckAuthorization("System.Development", Permission.change);
-            CheckAuthorization(relType.Package, Permission.change);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
+            CheckAuthorization(relType.Package, AuthorizationLevel.Write);
 
             // Every editable property is assigned from sInfo, so a caller must send the full
             // current state. A field left out of sInfo is written with whatever default it carries
@@ -509,10 +509,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IObjType objType = Repository.GetObjTypeById(objTypeId);
             RaltaDor.IceNet.Core.Model.Direction dir = StudioServiceConvert.DirectionWs2Md(direction);
 
-            CheckAuthorization("System.Development", Permission.change);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
             // Only the relationship type's package is checked; the connected object type's package
             // is not.
-            CheckAuthorization(relType.Package, Permission.change);
+            CheckAuthorization(relType.Package, AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(delegate
                                       {
@@ -542,9 +542,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IObjType objType = Repository.GetObjTypeById(objTypeId);
             RaltaDor.IceNet.Core.Model.Direction dir = StudioServiceConvert.DirectionWs2Md(direction);
 
-            CheckAuthorization("System.Development", Permission.change);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
             // As in RelTypeAddObjType, only the relationship type's package is checked.
-            CheckAuthorization(relType.Package, Permission.change);
+            CheckAuthorization(relType.Package, AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(delegate
                                       {

@@ -23,8 +23,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 
 			IRelType relType = Repository.GetRelTypeById(relTypeId);
 
-			CheckAuthorization("System.Development", AccessMode.Write);
-			CheckAuthorization(relType.Package, AccessMode.Write);
+			CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			CheckAuthorization(relType.Package, AuthorizationLevel.Write);
 
 			Repository.ExecuteTransaction(delegate () {
 				relType.OrderAttrDefs(aAttrDefIds);
@@ -148,7 +148,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 
 			sObjInfo = new ObjectInfoEx();
 			IFolder folder = Repository.GetFolder(folderId);
-            CheckAuthorization(folder, AccessMode.Write);
+            CheckAuthorization(folder, AuthorizationLevel.Write);
             IObjType objType = Repository.GetObjTypeById(objTypeId);
             ObjectInfoEx objInfo = new ObjectInfoEx();
 
@@ -174,8 +174,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			IObject obj = Repository.GetObject(objId);
 			IFolder folder = Repository.GetFolder(folderId);
 
-			CheckAuthorization(obj.Folder, AccessMode.Write);
-			CheckAuthorization(folder, AccessMode.Write);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Write);
+			CheckAuthorization(folder, AuthorizationLevel.Write);
 
 			Repository.ExecuteTransaction(delegate () {
 				obj.MoveTo(folder);
@@ -192,7 +192,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 
 			IObject obj = Repository.GetObject(objId);
 
-			CheckAuthorization(obj.Folder, AccessMode.Write);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Write);
 
 			Repository.ExecuteTransaction(delegate () {
 				obj.Delete();
@@ -211,7 +211,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 
 			IObject obj = Repository.GetObject(objectId);
 
-			CheckAuthorization(obj.Folder, AccessMode.Write);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Write);
 
 			Repository.ExecuteTransaction(delegate () {
 				obj.ChangeObjType(Repository.GetObjTypeById(objTypeId));
@@ -228,7 +228,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 
 			IObject obj = Repository.GetObject(sObjInfo.Id);
 
-			CheckAuthorization(obj.Folder, AccessMode.Write);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Write);
 
 			Repository.ExecuteTransaction(delegate () {
 				obj.Name = sObjInfo.Name;
@@ -249,13 +249,13 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			sObjDetail = new ObjectDetail();
 			IObject obj = Repository.GetObject(objId);
 
-			CheckAuthorization(obj.Folder, AccessMode.Read);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Read);
 
 			StudioServiceConvert.ObjectMd2Ws(ref sObjDetail.ObjInfo, obj);
 			AttrValue[] aAttrValues = obj.GetAttrValues();
 			sObjDetail.AttrValues = new AttrValueInfo[aAttrValues.Length];
 			for (int i = 0; i < aAttrValues.Length; i++) {
-				bool binary = (aAttrValues[i].AttrDef.StorageType == AttrStorageType.External);
+				bool binary = (aAttrValues[i].AttrDef.StorageType == Core.Model.AttrStorageType.Bulk);
 				AttrValueInfo info = new AttrValueInfo();
 				info.AttrDefId = aAttrValues[i].AttrDef.Id;
 				info.AttrTypeId = aAttrValues[i].AttrDef.AttrType.Id;
@@ -279,7 +279,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			sObject = new ObjectInfoEx();
 			IObject obj = Repository.GetObject(objId);
 
-			CheckAuthorization(obj.Folder, AccessMode.Read);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Read);
 
 			StudioServiceConvert.ObjectMd2Ws(ref sObject, obj);
 		}
@@ -296,7 +296,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
         {
             ExceptionUtils.CheckParamNotNull("Id", objId, true);
 
-            CheckAuthorization("System.All", AccessMode.Read);
+            CheckAuthorization("System.All", AuthorizationLevel.Read);
 
             IObject obj = Repository.GetObject(objId);
             IPolicy[] objectPolicies = Repository.GetPolicies(obj);
@@ -315,7 +315,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 
 			IObject obj = Repository.GetObject(objId);
 
-			CheckAuthorization(obj.Folder, AccessMode.Write);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Write);
 
 			Repository.ExecuteTransaction(delegate () {
 				foreach (AttrValueInfo info in aAttrValues) {
@@ -338,7 +338,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			aTableRows = null;
 			IObject obj = Repository.GetObject(objId);
 
-			CheckAuthorization(obj.Folder, AccessMode.Read);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Read);
 
 			// read table attr values in metamodel format
 			List<AttrValue[]> rows = obj.GetTableAttrValues();
@@ -374,7 +374,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 
 			IObject obj = Repository.GetObject(objId);
 
-			CheckAuthorization(obj.Folder, AccessMode.Write);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Write);
 
 			List<AttrValue[]> rows = new List<AttrValue[]>(aTableRows.Length);
 			if (aTableRows.Length > 0) {
@@ -438,7 +438,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			RaltaDor.IceNet.Core.Model.RelDirection dir = StudioServiceConvert.RelDirectionWs2Md(direction);
 			IObject obj = Repository.GetObject(objId);
 
-			CheckAuthorization(obj.Folder, AccessMode.Read);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Read);
 
 			// retrieve data about source object
 			ObjectInfoEx objFrom = new ObjectInfoEx();
@@ -459,19 +459,19 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 				RelationshipInfo info = new RelationshipInfo();
 				StudioServiceConvert.RelationshipMd2Ws(ref info, relationships[i]);
 				IObject objTo = null;
-				if (direction == RelDirection.To) {
+				if (direction == RelDirection.Forward) {
 					info.ObjFrom = objFrom;
-					objTo = relationships[i].GetObject(Direction.Right);
+					objTo = relationships[i].GetObject(Core.Model.Direction.To);
 				}
 				else {
 					info.ObjTo = objFrom;
-					objTo = relationships[i].GetObject(Direction.Left);
+					objTo = relationships[i].GetObject(Core.Model.Direction.From);
 				}
 
 				ObjectInfoEx objObjTo = new ObjectInfoEx();
 				StudioServiceConvert.ObjectMd2Ws(ref objObjTo, objTo);
 
-				if (direction == RelDirection.To) {
+				if (direction == RelDirection.Forward) {
 					info.ObjTo = objObjTo;
 				}
 				else {
@@ -500,7 +500,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			RaltaDor.IceNet.Core.Model.RelDirection relDirectionMd = StudioServiceConvert.RelDirectionWs2Md(relDirectionWs);
 			IRelType relType = Repository.GetRelTypeById(relTypeId);
 
-			CheckAuthorization(obj.Folder, AccessMode.Write);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Write);
 
 			Repository.ExecuteTransaction(delegate () {
 				obj.OrderRelationships(relType, relDirectionMd, aOrderedRelIds);
@@ -528,7 +528,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			// get information about locked objects
 			IObject obj = Repository.GetObject(objId);
 
-			CheckAuthorization(obj.Folder, AccessMode.Read);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Read);
 
 			bool isLockedDB;
 			string lockUserIdDB;
@@ -553,7 +553,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 
 			IObject obj = Repository.GetObject(objId);
 
-			CheckAuthorization(obj.Folder, AccessMode.Write);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Write);
 
 			Repository.ExecuteTransaction(delegate () {
 				obj.Lock();
@@ -570,7 +570,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 
 			IObject obj = Repository.GetObject(objId);
 
-			CheckAuthorization(obj.Folder, AccessMode.Write);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Write);
 
 			Repository.ExecuteTransaction(delegate () {
 				obj.Unlock();
@@ -589,7 +589,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 
 			IObject obj = Repository.GetObject(objId);
 
-			CheckAuthorization(obj.Folder, AccessMode.Write);
+			CheckAuthorization(obj.Folder, AuthorizationLevel.Write);
 
 			Repository.ExecuteTransaction(delegate () {
 				obj.CreateKey(key);

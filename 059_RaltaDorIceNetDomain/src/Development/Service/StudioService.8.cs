@@ -748,10 +748,10 @@ public partial class StudioService : IceNetService
         IRelationship rel = Repository.GetRelationship(relId);
 
         // Check authorization
-        CheckAuthorization(rel.GetObject(Direction.Home).Folder, 30);
+        CheckAuthorization(rel.GetObject(Core.Model.Direction.From).Folder, 30);
         // Destroying needs write access to the folders of both the home and the visitor object,
         // matching the rule for creation.
-        CheckAuthorization(rel.GetObject(Direction.Visitor).Folder, 30);
+        CheckAuthorization(rel.GetObject(Core.Model.Direction.To).Folder, 30);
 
 
         // The relationship is destroyed in its own transaction.
@@ -779,9 +779,9 @@ public partial class StudioService : IceNetService
         IRelationship rel = Repository.GetRelationship(sInfo.Id);
 
         // Check authorization
-        CheckAuthorization(rel.GetObject(Direction.Home).Folder, 30);
+        CheckAuthorization(rel.GetObject(Core.Model.Direction.From).Folder, 30);
         // Updating follows the same two-folder rule as creating and destroying a relationship.
-        CheckAuthorization(rel.GetObject(Direction.Visitor).Folder, 30);
+        CheckAuthorization(rel.GetObject(Core.Model.Direction.To).Folder, 30);
 
 
         // The properties are copied onto the relationship and saved in one transaction, so a

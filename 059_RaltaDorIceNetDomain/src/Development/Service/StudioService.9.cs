@@ -27,8 +27,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IObject objTo = rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Target);
 
 			// check authorization
-			this.CheckAuthorization(objFrom.Folder);
-			this.CheckAuthorization(objTo.Folder);
+			this.CheckAuthorization(objFrom.Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
+			this.CheckAuthorization(objTo.Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
 
 			// Ausgabeparameter besetzen:
 
@@ -68,8 +68,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IRelationship rel = this.Repository.GetRelationship(relId);
 
 			// check authorization
-			this.CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Source).Folder);
-			this.CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Target).Folder);
+			this.CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Source).Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
+			this.CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Target).Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
 
 			// get the attribute values
 			RaltaDor.IceNet.Core.Model.RelAttrValue[] aAttrValVal = rel.GetAttrValues();
@@ -109,8 +109,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IRelationship rel = this.Repository.GetRelationship(relId);
 
 			// check authorization
-			CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Source).Folder, RaltaDor.IceNet.Core.Auth.AuthorizeConstants.WritePermission);
-			CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Target).Folder, RaltaDor.IceNet.Core.Auth.AuthorizeConstants.WritePermission);
+			CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Source).Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
+			CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Target).Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
 
 			// the transactional method
 			void SetAttributeValues(RaltaDor.IceNet.Core.Model.IObjectModel objModel)
@@ -163,7 +163,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IFolder parentFolder = this.Repository.GetFolder(parentId);
 
 			// check authorization
-			CheckAuthorization(parentFolder, RaltaDor.IceNet.Core.Auth.AuthorizeConstants.WritePermission);
+			CheckAuthorization(parentFolder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
 
             string createdFolderId = "";
 
@@ -204,7 +204,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IFolder folder = this.Repository.GetFolder(folderId);
 
 			// check authorization
-			CheckAuthorization(folder, RaltaDor.IceNet.Core.Auth.AuthorizeConstants.WritePermission);
+			CheckAuthorization(folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
 
 
 			// the transactional method
@@ -234,7 +234,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IFolder folder = this.Repository.GetFolder(sFolderInfo.Id);
 
 			// check authorization
-			CheckAuthorization(folder, RaltaDor.IceNet.Core.Auth.AuthorizeConstants.WritePermission);
+			CheckAuthorization(folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
 
 
 			// the transactional method
@@ -274,8 +274,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 
 			// check authorization
-			CheckAuthorization(folder, RaltaDor.IceNet.Core.Auth.AuthorizeConstants.WritePermission);
-			CheckAuthorization(objectsNewParentFolder, RaltaDor.IceNet.Core.Auth.AuthorizeConstants.WritePermission);
+			CheckAuthorization(folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
+			CheckAuthorization(objectsNewParentFolder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
 
 
 			// the transactional method
@@ -310,7 +310,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IFolder folder = this.Repository.GetFolder(folderId);
 
 			// check authorization
-			CheckAuthorization(folder);
+			CheckAuthorization(folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
 
 
 			// convert the folder into the webservice structure
@@ -341,7 +341,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IFolder folder = this.Repository.GetFolder(folderId);
 
 			// check authorization
-			CheckAuthorization(folder);
+			CheckAuthorization(folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
 
 			// Ausgabeparameter besetzen:
 
@@ -398,7 +398,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IFolder folder = this.Repository.GetFolder(folderId);
 
 			// check authorization
-			CheckAuthorization(folder);
+			CheckAuthorization(folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
 
 
 			// get contained objects
@@ -441,7 +441,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IFolder folder = this.Repository.GetFolder(folderId);
 
 			// check authorization
-			CheckAuthorization(folder);
+			CheckAuthorization(folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
 
 
 			// get contained objects
@@ -479,7 +479,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IFolder folder = this.Repository.GetFolder(folId);
 
 			// check authorization
-			CheckAuthorization(folder, RaltaDor.IceNet.Core.Auth.AuthorizeConstants.WritePermission);
+			CheckAuthorization(folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
 
 
 			// the transactional method
@@ -513,7 +513,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IFolder folder = this.Repository.GetFolder(folId);
 
 			// check authorization
-			CheckAuthorization(folder, RaltaDor.IceNet.Core.Auth.AuthorizeConstants.WritePermission);
+			CheckAuthorization(folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
 
 
 			// the transactional method
@@ -546,7 +546,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IFolder folder = this.Repository.GetFolderByKey(key);
 
 			// check authorization
-			CheckAuthorization(folder);
+			CheckAuthorization(folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
 
 
 			// convert the folder into the webservice structure
@@ -578,7 +578,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IFolder folder = this.Repository.GetFolder(folId);
 
 			// check authorization
-			CheckAuthorization(folder);
+			CheckAuthorization(folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
 
 
 			// get keys
@@ -602,7 +602,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[RaltaDor.IceNet.Core.Model.Implementation.ServiceParameterAttribute("FolderInfoList")] out FolderInfoEx[] aFolders)
 		{
 			// check authorization
-			CheckAuthorization(RaltaDor.IceNet.Core.Auth.AuthorizeConstants.SystemAll);
+			CheckAuthorization("System.All", RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
 
 			RaltaDor.IceNet.Core.Model.IFolder[] aMatchingFolders = RaltaDor.IceNet.Sdk.Utils.ModelUtils.GetFoldersWithKeyPattern(this.Repository, keyPattern);
 
@@ -668,7 +668,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[RaltaDor.IceNet.Core.Model.Implementation.ServiceParameterAttribute("Id")] out string vaultId)
 		{
 			// Check permissions:
-			CheckAuthorization(RaltaDor.IceNet.Core.Auth.AuthorizeConstants.SystemAll, RaltaDor.IceNet.Core.Auth.AuthorizeConstants.WritePermission);
+			CheckAuthorization("System.All", RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
 
 			RaltaDor.IceNet.Core.Database.IVault newVault = null;
 
@@ -700,7 +700,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 		public void VaultDelete([RaltaDor.IceNet.Core.Model.Implementation.ServiceParameterAttribute("Id")] string vaultId)
 		{
 			// Check permissions:
-			CheckAuthorization(RaltaDor.IceNet.Core.Auth.AuthorizeConstants.SystemAll, RaltaDor.IceNet.Core.Auth.AuthorizeConstants.WritePermission);
+			CheckAuthorization("System.All", RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
 		
 			RaltaDor.IceNet.Core.Database.IVault vault = this.Repository.GetVaultById(vaultId);
 
@@ -730,7 +730,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 		public void VaultUpdate([RaltaDor.IceNet.Core.Model.Implementation.ServiceParameterAttribute("VaultInfo")] VaultInfo sVaultInfo)
 		{
 			// Check permissions:
-			CheckAuthorization(RaltaDor.IceNet.Core.Auth.AuthorizeConstants.SystemAll, RaltaDor.IceNet.Core.Auth.AuthorizeConstants.WritePermission);
+			CheckAuthorization("System.All", RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
 
 			RaltaDor.IceNet.Core.Database.IVault vault = this.Repository.GetVaultById(sVaultInfo.Id);
 
@@ -760,7 +760,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[RaltaDor.IceNet.Core.Model.Implementation.ServiceParameterAttribute("VaultParameters")] RaltaDor.IceNet.Core.Database.VaultParameter[] aVaultParameters)
 		{
 			// Check permissions:
-			CheckAuthorization(RaltaDor.IceNet.Core.Auth.AuthorizeConstants.SystemAll, RaltaDor.IceNet.Core.Auth.AuthorizeConstants.WritePermission);
+			CheckAuthorization("System.All", RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
 
 			RaltaDor.IceNet.Core.Database.IVault vault = this.Repository.GetVaultById(vaultId);
 
@@ -789,7 +789,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[RaltaDor.IceNet.Core.Model.Implementation.ServiceParameterAttribute("VaultParameters")] out RaltaDor.IceNet.Core.Database.VaultParameter[] aVaultParameters)
 		{
 			// Check permissions:
-			CheckAuthorization(RaltaDor.IceNet.Core.Auth.AuthorizeConstants.SystemAll);
+			CheckAuthorization("System.All", RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
 
 			RaltaDor.IceNet.Core.Database.IVault vault = this.Repository.GetVaultById(vaultId);
 
@@ -864,7 +864,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[RaltaDor.IceNet.Core.Model.Implementation.ServiceParameterAttribute("FileContentInventory")] out System.Collections.Generic.List<FileContentInfo> ltFileContentList)
 		{
 			// Check permissions:
-			CheckAuthorization(RaltaDor.IceNet.Core.Auth.AuthorizeConstants.SystemAll);
+			CheckAuthorization("System.All", RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
 
 
 			// set verification filter 

@@ -35,7 +35,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         {
             // Creating any party needs update rights on system management, since no party exists
             // yet to check against.
-            CheckAuthorization("System.Management", (int)MethodItemRight.Update);
+            CheckAuthorization("System.Management", (int)AuthorizationLevel.Write);
 
             // A password is checked only for users that keep one; groups, roles and password-less
             // users skip the policy check entirely.
@@ -108,7 +108,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         {
             // The party is loaded first because authorization is checked against the party itself.
             IParty partyInstance = Repository.GetPartyById(partyId);
-            CheckAuthorization(partyInstance, (int)MethodItemRight.Update);
+            CheckAuthorization(partyInstance, (int)AuthorizationLevel.Write);
 
             // Same branching as in PartyCreate: the user management service takes over when its
             // package exists.
@@ -125,7 +125,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         public void PartyUpdate([ServiceParameter("PartyInfo")] PartyInfo sParty)
         {
             IParty partyInstance = Repository.GetPartyById(sParty.Id);
-            CheckAuthorization(partyInstance, (int)MethodItemRight.Update);
+            CheckAuthorization(partyInstance, (int)AuthorizationLevel.Write);
 
             // via user management service, if package is installed
             if (ModelUtils.ExistsPackageName(Repository, "IceNet.UserManagement")) {
@@ -164,7 +164,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             // Users may change their own password without further rights; changing someone else's
             // needs update rights on that user.
             if (IceNetUserName != userInstance.Name) {
-                CheckAuthorization(userInstance, (int)MethodItemRight.Update);
+                CheckAuthorization(userInstance, (int)AuthorizationLevel.Write);
             }
 
             // The policy is skipped when the user is switched to no password.
@@ -191,7 +191,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IParty superPartyInstance = Repository.GetPartyById(superId);
             // Rights are checked only on the including party; the included party is loaded but not
             // authorized separately.
-            CheckAuthorization(superPartyInstance, (int)MethodItemRight.Update);
+            CheckAuthorization(superPartyInstance, (int)AuthorizationLevel.Write);
 
             ITeam superTeam = null;
 
@@ -216,7 +216,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         {
             IParty superPartyInstance = Repository.GetPartyById(superId);
             // As in PartyInclude, only the including party's rights are checked.
-            CheckAuthorization(superPartyInstance, (int)MethodItemRight.Update);
+            CheckAuthorization(superPartyInstance, (int)AuthorizationLevel.Write);
 
             ITeam superTeam = null;
 
@@ -295,9 +295,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             aParty = null;
             IParty[] partyInstances = null;
 
-            // Unknown selects all parties; Sub and Super use basePartyId, which the other roles
+            // All selects all parties; Sub and Super use basePartyId, which the other roles
             // ignore.
-            if (partyRole == PartyRole.Unknown)
+            if (partyRole == PartyRole.All)
                 partyInstances = Repository.GetParties();
             else if (partyRole == PartyRole.Groups)
                 partyInstances = Repository.GetGroups();
@@ -348,7 +348,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
             // Profiles, qualifications and their assignments all need update rights on System.All,
             // a wider scope than party creation.
-            CheckAuthorization("System.All", (int)MethodItemRight.Update);
+            CheckAuthorization("System.All", (int)AuthorizationLevel.Write);
 
             string newId = "";
             // The id is copied out of the delegate through a local because an out parameter cannot
@@ -365,7 +365,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Deletes a profile.")]
         public void ProfileDestroy([ServiceParameter("Id")] string id)
         {
-            CheckAuthorization("System.All", (int)MethodItemRight.Update);
+            CheckAuthorization("System.All", (int)AuthorizationLevel.Write);
 
             // The profile is loaded outside the transaction; only the delete runs inside it.
             var profileInstance = Repository.GetProfileById(id);
@@ -377,7 +377,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Updates a profile.")]
         public void ProfileUpdate([ServiceParameter("ProfileInfo")] ProfileInfo sProfileInfo)
         {
-            CheckAuthorization("System.All", (int)MethodItemRight.Update);
+            CheckAuthorization("System.All", (int)AuthorizationLevel.Write);
 
             // Name and description are both overwritten, so callers must send the full info.
             var profileInstance = Repository.GetProfileById(sProfileInfo.Id);
@@ -418,7 +418,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             // Set early so the out parameter is assigned on every path.
             id = "";
 
-            CheckAuthorization("System.All", (int)MethodItemRight.Update);
+            CheckAuthorization("System.All", (int)AuthorizationLevel.Write);
 
             string newId = "";
             // As in ProfileCreate, the new id leaves the delegate through a local.
@@ -434,7 +434,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Deletes a qualification.")]
         public void QualificationDestroy([ServiceParameter("Id")] string id)
         {
-            CheckAuthorization("System.All", (int)MethodItemRight.Update);
+            CheckAuthorization("System.All", (int)AuthorizationLevel.Write);
 
             // The qualification is loaded outside the transaction; only the delete runs inside it.
             var qualification = Repository.GetQualificationById(id);
@@ -445,7 +445,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Updates a qualification.")]
         public void QualificationUpdate([ServiceParameter("QualificationInfo")] QualificationInfo sQualificationInfo)
         {
-            CheckAuthorization("System.All", (int)MethodItemRight.Update);
+            CheckAuthorization("System.All", (int)AuthorizationLevel.Write);
 
             // All three fields are overwritten, so callers must send the full info.
             var qualificationInstance = Repository.GetQualificationById(sQualificationInfo.Id);
@@ -483,7 +483,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             [ServiceParameter("PropagateToSubItems")] bool propagate
         )
         {
-            CheckAuthorization("System.All", (int)MethodItemRight.Update);
+            CheckAuthorization("System.All", (int)AuthorizationLevel.Write);
 
             // Item lookup and assignment share one transaction, so a failed lookup writes nothing.
             Repository.ExecuteTransaction(delegate {
@@ -522,7 +522,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             [ServiceParameter("PropagateToSubItems")] bool propagate
         )
         {
-            CheckAuthorization("System.All", (int)MethodItemRight.Update);
+            CheckAuthorization("System.All", (int)AuthorizationLevel.Write);
 
             // Mirrors QualificationSetAssignment; lookup and removal share one transaction.
             Repository.ExecuteTransaction(delegate {
@@ -601,7 +601,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         public void PolicyClassGetList([ServiceParameter("PolicyClassList")] out PolicyClassInfo[] aItems)
         {
             // Only read rights are needed, unlike the other System.All operations here.
-            CheckAuthorization("System.All", (int)MethodItemRight.Read);
+            CheckAuthorization("System.All", (int)AuthorizationLevel.Read);
 
             IPolicyClass[] policyClasses = Repository.GetPolicyClasses();
             // Each policy class is converted one to one, keeping the repository order.

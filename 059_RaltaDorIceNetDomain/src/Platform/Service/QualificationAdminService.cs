@@ -50,7 +50,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
             ExceptionUtils.CheckParamNotNull("QualificationCreateInfo.Description", pQualificationCreateInfo.Description);
 
             // Check authorization
-            CheckAuthorization("System.Management", RoleOperation.READ | RoleOperation.WRITE);
+            CheckAuthorization("System.Management", AuthorizationLevel.Read | AuthorizationLevel.Write);
 
             // Code section transactional
             IQualification qualification = null;
@@ -101,7 +101,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
             ExceptionUtils.CheckParamNotNull("QualificationUpdateInfo.Description", pQualificationUpdateInfo.Description);
 
             // Check authorization
-            CheckAuthorization("System.Management", RoleOperation.READ | RoleOperation.WRITE);
+            CheckAuthorization("System.Management", AuthorizationLevel.Read | AuthorizationLevel.Write);
 
             // Retrieve existing qualification
             IQualification qualification = Repository.GetQualificationById(pQualificationUpdateInfo.Id);
@@ -146,7 +146,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
             ExceptionUtils.CheckParamNotNull("ID", id, true);
 
             // Check authorization
-            CheckAuthorization("System.Management", RoleOperation.READ | RoleOperation.WRITE);
+            CheckAuthorization("System.Management", AuthorizationLevel.Read | AuthorizationLevel.Write);
 
             // Retrieve existing qualification
             IQualification qualification = Repository.GetQualificationById(id);
@@ -180,7 +180,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
             ExceptionUtils.CheckParamNotNull("ID", id, true);
 
             // Check authorization
-            CheckAuthorization("System.Management", RoleOperation.READ);
+            CheckAuthorization("System.Management", AuthorizationLevel.Read);
 
             // Retrieve existing qualification
             IQualification qualification = Repository.GetQualificationById(id);
@@ -215,7 +215,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
             ExceptionUtils.CheckParamNotNull("Name", name, true);
 
             // Check authorization
-            CheckAuthorization("System.Management", RoleOperation.READ);
+            CheckAuthorization("System.Management", AuthorizationLevel.Read);
 
             // Retrieve existing qualification
             IQualification qualification = Repository.GetQualificationByName(name);
@@ -244,7 +244,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
         public QualificationAdminQualificationInfo[] QualificationAdminQualificationGetList()
         {
             // Check authorization
-            CheckAuthorization("System.Management", RoleOperation.READ);
+            CheckAuthorization("System.Management", AuthorizationLevel.Read);
 
             // Retrieve result
             return Repository.GetQualifications().Select(qualification => new QualificationAdminQualificationInfo()

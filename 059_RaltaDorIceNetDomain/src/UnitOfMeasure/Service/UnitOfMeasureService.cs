@@ -184,7 +184,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         ExceptionUtils.CheckParamNotNull( "UnitDimensionCreate.Description",
             unitDimensionCreateInfo.Description, false );
 
-        CheckAuthorization( "System.All", AuthType.Write );
+        CheckAuthorization( "System.All", AuthorizationLevel.Write );
         this.CheckDimensionSymbol( unitDimensionCreateInfo.CatalogSymbol );
 
         IFolder folder = Repository.GetFolderByKey( "Config.IceNet.UnitOfMeasure" );
@@ -215,7 +215,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
     {
         ExceptionUtils.CheckParamNotNull( "Id", id );
 
-        CheckAuthorization( "System.All", AuthType.Write );
+        CheckAuthorization( "System.All", AuthorizationLevel.Write );
 
         IUnitDimension unitDimension = Repository.Get<IUnitDimension>( id );
 
@@ -246,7 +246,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
     {
         ExceptionUtils.CheckParamNotNull( "Id", id );
 
-        CheckAuthorization( "System.All", AuthType.Read );
+        CheckAuthorization( "System.All", AuthorizationLevel.Read );
 
         IUnitDimension unitDimension = Repository.Get<IUnitDimension>( id );
 
@@ -260,7 +260,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
     public UnitOfMeasureConfigUnitDimensionInfo[]
         UnitOfMeasureConfigUnitDimensionGetList()
     {
-        CheckAuthorization( "System.All", AuthType.Read );
+        CheckAuthorization( "System.All", AuthorizationLevel.Read );
 
         IFolder folder = Repository.GetFolderByKey( "Config.IceNet.UnitOfMeasure" );
         var query =
@@ -288,7 +288,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         ExceptionUtils.CheckParamNotNull( "UnitDimensionInfo.Description",
             unitDimensionUpdateInfo.Description, false );
 
-        CheckAuthorization( "System.All", AuthType.Write );
+        CheckAuthorization( "System.All", AuthorizationLevel.Write );
 
         IUnitDimension unitDimension =
             Repository.Get<IUnitDimension>( unitDimensionUpdateInfo.Id );
@@ -365,7 +365,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
     {
         ExceptionUtils.CheckParamNotNull( "CatalogSymbol", catalogSymbol );
 
-        CheckAuthorization( "System.All", AuthType.Read );
+        CheckAuthorization( "System.All", AuthorizationLevel.Read );
 
         return this.CheckAnyDimensionSymbol( catalogSymbol, dimensionId );
     }
@@ -392,7 +392,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         ExceptionUtils.CheckParamNotNull( "UnitCreateInfo.DimensionId",
             unitCreateInfo.DimensionId );
 
-        CheckAuthorization( "System.All", AuthType.Write );
+        CheckAuthorization( "System.All", AuthorizationLevel.Write );
 
         // Validation runs outside the transaction, so two concurrent creates with the same symbol
         // can both pass it.
@@ -450,7 +450,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         ExceptionUtils.CheckParamNotNull( "UnitCreateInfo.DimensionId",
             unitUpdateInfo.DimensionId );
 
-        CheckAuthorization( "System.All", AuthType.Write );
+        CheckAuthorization( "System.All", AuthorizationLevel.Write );
 
         IUnit unit = Repository.Get<IUnit>( unitUpdateInfo.Id );
         // The uniqueness check runs only when the symbol changes, because the unit's own current
@@ -526,7 +526,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
     {
         ExceptionUtils.CheckParamNotNull( "Id", id );
 
-        CheckAuthorization( "System.All", AuthType.Write );
+        CheckAuthorization( "System.All", AuthorizationLevel.Write );
 
         var unit = Repository.Get<IUnit>( id );
         // Only base units need the reference check; deleting a derived unit leaves no units
@@ -555,7 +555,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
     {
         ExceptionUtils.CheckParamNotNull( "ID", id );
 
-        CheckAuthorization( "System.All", AuthType.Read );
+        CheckAuthorization( "System.All", AuthorizationLevel.Read );
 
         IUnit unit = Repository.Get<IUnit>( id );
 
@@ -568,7 +568,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
     [return: ServiceRequired]
     public UnitOfMeasureConfigUnitInfo[] UnitOfMeasureConfigUnitGetList()
     {
-        CheckAuthorization( "System.All", AuthType.Read );
+        CheckAuthorization( "System.All", AuthorizationLevel.Read );
 
         IFolder folder = Repository.GetFolderByKey( "Config.IceNet.UnitOfMeasure" );
 
@@ -646,7 +646,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
     {
         ExceptionUtils.CheckParamNotNull( "CatalogSymbol", catalogSymbol );
 
-        CheckAuthorization( "System.All", AuthType.Read );
+        CheckAuthorization( "System.All", AuthorizationLevel.Read );
 
         return this.CheckAnyUnitSymbol( catalogSymbol, unitId );
     }
@@ -681,7 +681,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         ExceptionUtils.CheckParamNotNull( "Options", options );
         ExceptionUtils.CheckParamNotNull( "FileContent", fileContent );
 
-        CheckAuthorization( "System.All", AuthType.Write );
+        CheckAuthorization( "System.All", AuthorizationLevel.Write );
 
         IFolder folder = Repository.GetFolderByKey( "Config.IceNet.UnitOfMeasure" );
         IUnit[] importedUnits = null;
@@ -713,7 +713,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
     public byte[] UnitOfMeasureConfigExport()
     {
         // Export requires write permission, although it only reads data.
-        CheckAuthorization( "System.All", AuthType.Write );
+        CheckAuthorization( "System.All", AuthorizationLevel.Write );
 
         using ( var memStream = new MemoryStream() )
         {
@@ -740,7 +740,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
     [return: Description( "The units that have been imported by this operation." )]
     public UnitOfMeasureConfigUnitInfo[] UnitOfMeasureConfigResetData()
     {
-        CheckAuthorization( "System.All", AuthType.Write );
+        CheckAuthorization( "System.All", AuthorizationLevel.Write );
 
         UnitOfMeasureConfigUnitInfo[] units = null;
         Repository.ExecuteTransaction( () =>
@@ -785,7 +785,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         ExceptionUtils.CheckParamNotNull( "Synonym.CatalogSymbol", synonymInfo.CatalogSymbol );
         ExceptionUtils.CheckParamNotNull( "Synonym.CatalogName", synonymInfo.CatalogName );
         ExceptionUtils.CheckParamNotNull( "Synonym.Description", synonymInfo.Description, false );
-        CheckAuthorization( "System.All", AuthType.Write );
+        CheckAuthorization( "System.All", AuthorizationLevel.Write );
 
         var unit = Repository.Get<IUnit>( id );
         // A new synonym must not clash with any unit symbol or existing synonym, including those
@@ -814,7 +814,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
     {
         ExceptionUtils.CheckParamNotNull( "Id", id );
         ExceptionUtils.CheckParamNotNull( "SynonymSymbol", synonymSymbol );
-        CheckAuthorization( "System.All", AuthType.Write );
+        CheckAuthorization( "System.All", AuthorizationLevel.Write );
 
         var unit = Repository.Get<IUnit>( id );
 
@@ -844,7 +844,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
     {
         ExceptionUtils.CheckParamNotNull( "Id", id );
 
-        CheckAuthorization( "System.All", AuthType.Read );
+        CheckAuthorization( "System.All", AuthorizationLevel.Read );
 
         var unit = Repository.Get<IUnit>( id );
 
@@ -876,7 +876,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         ExceptionUtils.CheckParamNotNull( "Synonym.CatalogSymbol", synonymUpdateInfo.CatalogSymbol );
         ExceptionUtils.CheckParamNotNull( "Synonym.CatalogName", synonymUpdateInfo.CatalogName );
         ExceptionUtils.CheckParamNotNull( "Synonym.Description", synonymUpdateInfo.Description, false );
-        CheckAuthorization( "System.All", AuthType.Write );
+        CheckAuthorization( "System.All", AuthorizationLevel.Write );
 
         var unit = Repository.Get<IUnit>( unitId );
         IRelationship[] synonyms = unit.GetRelationships( "IceNet.UnitOfMeasure.UnitSynonyms",

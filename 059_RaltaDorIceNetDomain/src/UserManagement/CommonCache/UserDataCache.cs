@@ -123,7 +123,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
                                 switch (pRelType.CardinalityTo)
                                 {
                                     // Only exactly-one relationships give a single row to read;
-                                    // One and Any are skipped.
+                                    // C0_1 and Any (aggregation) are skipped.
                                     case Cardinality.ExactlyOne:
                                         IRelationship pRelationship;
                                         if (pUserObject.TryGetSingleRelationship(pRelType, RelDirection.Outbound, out pRelationship))
@@ -141,7 +141,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
                                             }
                                         }
                                         break;
-                                    case Cardinality.One:
+                                    case Cardinality.C0_1:
                                     case Cardinality.Any:
                                         break;
                                 }
@@ -175,7 +175,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
                                             }
                                         }
                                         break;
-                                    case Cardinality.One:
+                                    case Cardinality.C0_1:
                                     case Cardinality.Any:
                                         break;
                                 }

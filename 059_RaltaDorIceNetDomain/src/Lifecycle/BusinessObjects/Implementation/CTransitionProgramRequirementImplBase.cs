@@ -57,7 +57,7 @@ public abstract class CTransitionProgramRequirementImplBase : CObjectImplBase, I
                 // when nothing is assigned yet.
                 if (!IsProgramNameAssigned)
                 {
-                    SetAttrValue("IceNet.Lifecycle.TransitionProgramRequirement", "ProgramName", AttrValueType.String.GetDefaultValue());
+                    SetAttrValue("IceNet.Lifecycle.TransitionProgramRequirement", "ProgramName", ModelUtils.GetDefaultValue(AttrValueType.String));
                 }
             }
             else
