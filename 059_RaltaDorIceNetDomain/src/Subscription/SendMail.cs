@@ -186,7 +186,7 @@ namespace RaltaDor.IceNet.Domain.Subscription
             {
                 if (emailProfile==MailProfile.Immediately || res.SendImmediately)
                     bNeedSend = true;
-                else if (emailProfile != MailProfile.NeverSend)
+                else if (emailProfile != MailProfile.Never)
                 {
                     // Example: with TwiceDay and the last send 13 hours ago, 13 >= 12, so mail is
                     // due; 11 hours would not be.

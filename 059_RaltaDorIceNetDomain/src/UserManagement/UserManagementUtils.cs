@@ -64,7 +64,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement
                 if (RepositoryConfigBase<UserManagementConfig>.Settings[pRepository].Authentication.UseCustomValidation)
                 {
                     // The custom validator can decide the result on its own. Any result other than
-                    // OK or Failed falls through to the built-in IceNet password check, with the
+                    // Success or Failed falls through to the built-in IceNet password check, with the
                     // validator's message kept until that check overwrites it.
                     AuthenticationValidatorResult validationResult =
                         ReflectionUtils.CreateInstance<IAuthenticationValidator>(
@@ -72,7 +72,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement
                         .ValidateAuthentication(pRepository, userName, password, out message);
                     switch (validationResult)
                     {
-                        case AuthenticationValidatorResult.OK:
+                        case AuthenticationValidatorResult.Success:
                             authenticated = true;
                             done = true;
                             break;

@@ -136,9 +136,9 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                     // entries already sorted by a later key.
                     for (int i = pFilter.Sorting.Length - 1; i >= 0; i--)
                     {
-                        if (pFilter.Sorting[i].FieldType == UserManagementPartySelectionFieldType.Id)
+                        if (pFilter.Sorting[i].FieldType == UserManagementPartySelectionFieldType.Name)
                         {
-                            index.Sort((l, r) => l.ObjId.CompareTo(r.ObjId));
+                            index.Sort((l, r) => l.Name.CompareTo(r.Name));
                         }
                         else if (pFilter.Sorting[i].FieldType == UserManagementPartySelectionFieldType.DisplayText)
                         {
