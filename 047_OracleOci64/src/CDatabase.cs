@@ -7,6 +7,8 @@ using Oracle.ManagedDataAccess.Client;
 using System.Data;
 using RaltaDor.IceNet.Core.Database.Query;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public partial class OracleDatabase : IDatabase, ICommandFactory
 {
 }
@@ -410,4 +412,9 @@ public class UpdateContext : IUpdateContext
     {
         this.mTimestamp = DateConverter.EmptyDate;
     }
+}
+
+/// <summary>Base of the driver objects handed out by reference (the transaction context).</summary>
+public abstract class CDatabaseContext : MarshalByRefObject
+{
 }

@@ -3,6 +3,8 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using System.Data.SqlClient;
 using RaltaDor.IceNet.Core.Runtime;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 
 public class DatabaseFactory: IDatabaseFactory
 {

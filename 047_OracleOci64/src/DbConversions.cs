@@ -1,6 +1,5 @@
 using System;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Base;
 
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database.Implementation;
@@ -8,6 +7,8 @@ using System.Globalization;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 using Oracle.ManagedDataAccess.Client;
+
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 
 /// <summary>
 /// Two-way mapping between the codes stored in the Oracle tables and the model enums. Each

@@ -8,6 +8,8 @@ using System.Text;
 using Oracle.ManagedDataAccess.Client;
 using RaltaDor.IceNet.Core.Model;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public partial class OracleDatabase : IDatabase, ICommandFactory
 {
 	// database methods

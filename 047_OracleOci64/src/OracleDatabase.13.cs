@@ -4,6 +4,8 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public partial class OracleDatabase : IDatabase
 {
     #region IDatabase_Rel implementation

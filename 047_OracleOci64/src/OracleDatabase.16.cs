@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 #pragma warning disable S1200 // Classes should not be coupled to too many other classes
 
 public partial class OracleDatabase : IDatabase, RaltaDor.IceNet.Core.Database.Query.ICommandFactory
@@ -292,7 +294,7 @@ public partial class OracleDatabase : IDatabase, RaltaDor.IceNet.Core.Database.Q
   /// finite even when the stored links already form a loop.
   /// </summary>
   private void CollectRelatedParties(string id,
-    string role, VisitedSet<string> visited, OracleConnection connection)
+    string role, UniqueSet<string> visited, OracleConnection connection)
   {
     if (!visited.Contains(id))
     {
@@ -372,10 +374,10 @@ public partial class OracleDatabase : IDatabase, RaltaDor.IceNet.Core.Database.Q
       // it through "SUPER" links. reachableByMember holds the member and every party reached from
       // it through "SUB" links. Example: if 5 includes 7 and the caller asks 7 to include 5, then
       // 5 is reached from 7 in one of these walks and the call is refused.
-      VisitedSet<string> reachableByRole = new VisitedSet<string>();
+      UniqueSet<string> reachableByRole = new UniqueSet<string>();
       CollectRelatedParties(roleId, "SUPER", reachableByRole, conn);
 
-      VisitedSet<string> reachableByMember = new VisitedSet<string>();
+      UniqueSet<string> reachableByMember = new UniqueSet<string>();
       CollectRelatedParties(memberId, "SUB", reachableByMember, conn);
 
       // roleId == memberId is tested on its own as well. It also stops a party from including

@@ -9,6 +9,8 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public partial class OracleDatabase : IDatabase, ICommandFactory
 {
     //

@@ -6,6 +6,8 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Runtime;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 // Class OracleDatabase
 public partial class OracleDatabase : IDatabase, ICommandFactory
 {

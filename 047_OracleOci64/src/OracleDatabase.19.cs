@@ -13,6 +13,8 @@ using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 
 // == OracleDatabase ===========================================================
 

@@ -7,6 +7,8 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public partial class OracleDatabase : IDatabase
 {
     #region IDatabase_Vault implementation

@@ -5,6 +5,8 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using Oracle.ManagedDataAccess.Client;
 using Oracle.ManagedDataAccess.Types;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public partial class OracleDatabase
 {
     #region IDatabase interface

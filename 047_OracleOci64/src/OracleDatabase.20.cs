@@ -5,6 +5,8 @@ using RaltaDor.IceNet.Core.Database;
 using Oracle.ManagedDataAccess.Client;
 using System.Collections.Generic;
 using RaltaDor.IceNet.Core.Runtime;
+
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 #pragma warning disable 1591
 
 #region PolicyClass interface

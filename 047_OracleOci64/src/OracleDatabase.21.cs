@@ -10,11 +10,10 @@ using Oracle.ManagedDataAccess.Client;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Query.Expressions;
-using RaltaDor.IceNet.Core.Database.Query.Visitors;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Database.Query.Schema;
 using RaltaDor.IceNet.Core.Database.Query;
+
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 
 #endregion
 

@@ -9,6 +9,8 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
 using Oracle.ManagedDataAccess.Client;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public partial class OracleDatabase : IDatabase, ICommandFactory
 {
     //***********************************************************************************************************************

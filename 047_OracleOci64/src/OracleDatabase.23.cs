@@ -10,6 +10,8 @@ using RaltaDor.IceNet.Core.Runtime;
 using Oracle.ManagedDataAccess.Client;
 using Oracle.ManagedDataAccess.Types;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public partial class OracleDatabase : IDatabase, ICommandFactory
 {
   #region IDatabase interface

@@ -13,11 +13,9 @@ using System.Text;
 using RaltaDor.IceNet.CoreImpl.Base;
 
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.Authentication;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Database.Schema;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
@@ -27,6 +25,8 @@ using OracleConnection = Oracle.ManagedDataAccess.Client.OracleConnection;
 using OracleParameter = Oracle.ManagedDataAccess.Client.OracleParameter;
 using OracleCommand = Oracle.ManagedDataAccess.Client.OracleCommand;
 using OracleDbType = Oracle.ManagedDataAccess.Client.OracleDbType;
+
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 
 
 

@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 /// <summary>
 /// Represents the native Oracle database implementation.
 /// </summary>

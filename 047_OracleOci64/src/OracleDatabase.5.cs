@@ -4,6 +4,8 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 
 // Section DbBaseMetaModel
 public partial class OracleDatabase : IDatabase, ICommandFactory

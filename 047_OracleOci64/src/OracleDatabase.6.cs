@@ -11,6 +11,8 @@ using System.Globalization;
 using System.Linq;
 using System.Runtime;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public partial class OracleDatabase : IDatabase, ICommandFactory
 {
    public void ObjTypeGetList(ObjTypeRole role, string baseTypeId, out ObjTypeRecord[] aObjTypes)

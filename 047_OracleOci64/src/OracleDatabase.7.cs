@@ -7,6 +7,8 @@ using System.Globalization;
 using System.Linq;
 using Oracle.ManagedDataAccess.Types;
 using Oracle.ManagedDataAccess.Client;
+
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 using Core = global::RaltaDor.IceNet.Core;
 using ServerCore = global::RaltaDor.IceNet.CoreImpl.Base;
 

@@ -4,9 +4,9 @@ using System.Data.Common;
 using System.Globalization;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Types;
-using RaltaDor.IceNet.Core.Utils;
 using Oracle.ManagedDataAccess.Client;
+
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 
 public partial class OracleDatabase : IDatabase, ICommandFactory
 {

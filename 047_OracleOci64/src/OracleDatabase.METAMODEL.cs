@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using Model = RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Database.Implementation.MethodArgRecords;
 using Oracle.ManagedDataAccess.Client;
 using System.Data;
 using System.Globalization;
-using RaltaDor.IceNet.CoreImpl.Base.Database.Implementation;
-using RaltaDor.IceNet.Core.Model.Interface;
 using RaltaDor.IceNet.Core.Runtime;
+
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 
 #pragma warning disable 1591,1573
 

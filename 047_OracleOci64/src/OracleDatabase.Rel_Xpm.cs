@@ -8,6 +8,8 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using IceNet = RaltaDor.IceNet;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public partial class OracleDatabase : IDatabase, ICommandFactory {
 
 	public void RelTypeCreateBulk_Xpm(string id) {

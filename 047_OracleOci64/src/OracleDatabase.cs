@@ -11,6 +11,8 @@ using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementation.IDatabase, RaltaDor.IceNet.Core.Database.Query.ICommandFactory
 {
     private const string ProviderName = "OracleMD";

@@ -6,6 +6,8 @@ using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public sealed class OracleDatabaseSetup : IDatabaseSetup
 {
     // ----

@@ -8,6 +8,8 @@ using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Model;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public partial class OracleDatabase
 {
   #region Instance part (not thread safe)

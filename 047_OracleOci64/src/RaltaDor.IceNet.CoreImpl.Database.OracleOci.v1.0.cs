@@ -8,6 +8,8 @@ using RaltaDor.IceNet.CoreImpl.Base;
 using RaltaDor.IceNet.Core.Runtime;
 using Oracle.ManagedDataAccess.Client;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 //============================= PUBLIC CLASS ===============================
 /// <summary>
 /// Database access level implementation object

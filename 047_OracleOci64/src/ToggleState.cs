@@ -1,3 +1,5 @@
+
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 public enum ToggleState
 {
     /// <summary>

@@ -7,9 +7,10 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Util;
 
-public partial class IceCreamDatabaseImpl : IDatabase, ICommandFactory
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
+
+public partial class SqlDatabase : IDatabase, ICommandFactory
 {
 /// <summary>
 /// Looks up an object type by its name. When nothing matches, isFound is false and sObjType is a

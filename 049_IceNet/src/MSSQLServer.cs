@@ -8,7 +8,9 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.Implementation;
 
-public partial class MSSQLServer : IDatabase, ICommandFactory
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
+
+public partial class SqlDatabase : IDatabase, ICommandFactory
 {
     public IDictionary<string, string> GetDbParameters()
     {

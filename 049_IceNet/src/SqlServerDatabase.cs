@@ -6,7 +6,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
-public partial class SqlServerDatabase : IDatabase, ICommandFactory
+
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
+public partial class SqlDatabase : IDatabase, ICommandFactory
 {
     /// <summary>
     /// Reads one version of an object through up_spdm_file_getversion. A version that does not

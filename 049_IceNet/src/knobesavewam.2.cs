@@ -7,7 +7,9 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Runtime;
 
-public partial class knobesavewam: IDatabase, ICommandFactory {
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
+
+public partial class SqlDatabase: IDatabase, ICommandFactory {
     public void PolicyRemoveItem(String policyId, AuthorizedItemType itemType, 
                                  String itemId) {
         // EnsureOpen runs first in every method, so a closed database is reported before any

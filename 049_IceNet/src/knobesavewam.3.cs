@@ -4,16 +4,16 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.CoreImpl;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Database.Query.Implementation;
-using RaltaDor.IceNet.Core.Exceptions;
 using RaltaDor.IceNet.Core.Runtime;
 
 using Microsoft.Data.SqlClient;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
+
 /// <summary>
 /// Microsoft SQL Server
 /// </summary>
-public partial class knobesavewam: IDatabase,
+public partial class SqlDatabase: IDatabase,
 									           ICommandFactory
 {
 }

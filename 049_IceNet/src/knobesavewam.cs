@@ -7,7 +7,9 @@ using System.Globalization;
 using Microsoft.Data.SqlClient;
 using RaltaDor.IceNet.Core.Runtime;
 
-public partial class knobesavewam : ICommandFactory, IDatabase
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
+
+public partial class SqlDatabase : ICommandFactory, IDatabase
 {
   public void SysAuthGetDetailsByName(string name, out bool isFound, out SysAuthItemRecord sRecord)
   {

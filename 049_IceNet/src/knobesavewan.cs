@@ -3,7 +3,6 @@ using System.Data;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Exceptions;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.CoreImpl;
@@ -11,13 +10,15 @@ using System.Collections.Generic;
 
 using Microsoft.Data.SqlClient;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
+
 public sealed class knobesavewan: fddllecnpdlb, ITransactionContext, IDisposable,
 										IDivisibleTransactionContext
 {
 #region *** Implementation: 
 
 	public bool Disposed;
-	public knobesavewam Database;
+	public SqlDatabase Database;
 	public SqlConnection Connection;
 	public SqlTransaction Transaction;
 	internal bool rolledBack;
@@ -26,7 +27,7 @@ public sealed class knobesavewan: fddllecnpdlb, ITransactionContext, IDisposable
 	private List<IPostCommitAction> postCommitActions;
 	internal bool Marked;
 
-	internal knobesavewan(knobesavewam database, SqlConnection connection, SqlTransaction transaction)
+	internal knobesavewan(SqlDatabase database, SqlConnection connection, SqlTransaction transaction)
 	{
 		Database = database;
 		Connection = connection;
@@ -63,7 +64,7 @@ public sealed class knobesavewan: fddllecnpdlb, ITransactionContext, IDisposable
 		Disposed = true;
 	}
 
-	public static knobesavewan Begin(knobesavewam pDatabase, IsolationLevel isolationLevel = IsolationLevel.Unspecified)
+	public static knobesavewan Begin(SqlDatabase pDatabase, IsolationLevel isolationLevel = IsolationLevel.Unspecified)
 	{
 		if (pDatabase.xsbynebqtoqd != null)
 		{

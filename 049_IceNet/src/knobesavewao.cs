@@ -3,16 +3,18 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using System;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
+
 public class knobesavewao: IUpdateContext
 {
 #region *** Implementation:
 
-	private knobesavewam database;
+	private SqlDatabase database;
 	private DateTime timestamp = fddllecnpdim.phekbmimipoc;
 	private string userName = "";
 	private int userIdInteger = -1;
 
-	public knobesavewao(knobesavewam pDatabase)
+	public knobesavewao(SqlDatabase pDatabase)
 	{
 		database = pDatabase;
 	}

@@ -10,14 +10,14 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
-namespace RaltaDor.IceNet
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
 
 ////////////////////////////////////////////////////////////
 // CDatabaseImpl
 ////////////////////////////////////////////////////////////
 
-public partial class CDatabaseImpl
+public partial class SqlDatabase
 {
 	#region IDatabase interface
 	//***** XS RELATIONSHIP Add

@@ -1,6 +1,6 @@
 using RaltaDor.IceNet.Core.Database.Implementation;
 
-namespace RaltaDor.IceNet.Core.Database
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
 	public partial class SqlDatabase : IDatabase, RaltaDor.IceNet.Core.Database.Query.ICommandFactory
 	{

@@ -6,7 +6,7 @@ using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 
-namespace RaltaDor.IceNet.Core.Database
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
 	public sealed class SqlTransactionContext : TransactionContextBase, ITransactionContext, IDisposable, IDivisibleTransactionContext
 	{

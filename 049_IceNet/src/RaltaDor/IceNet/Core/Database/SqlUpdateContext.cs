@@ -1,6 +1,6 @@
 using RaltaDor.IceNet.Core.Runtime;
 
-namespace RaltaDor.IceNet.Core.Database
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
     public class SqlUpdateContext : IUpdateContext
     {

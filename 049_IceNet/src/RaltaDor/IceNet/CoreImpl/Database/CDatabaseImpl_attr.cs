@@ -1,10 +1,9 @@
-namespace RaltaDor.IceNet.CoreImpl.Database
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
     using Microsoft.Data.SqlClient;
     using RaltaDor.IceNet.Core.Database;
     using RaltaDor.IceNet.Core.Database.Implementation;
     using RaltaDor.IceNet.Core.Database.Query;
-    using RaltaDor.IceNet.Core.Global;
     using RaltaDor.IceNet.Core.Model;
     using RaltaDor.IceNet.Core.Runtime;
     using System;
@@ -14,7 +13,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database
     using System.Data.SqlTypes;
     using System.Globalization;
 
-    public partial class CDatabaseImpl : IDatabase, ICommandFactory
+    public partial class SqlDatabase : IDatabase, ICommandFactory
     {
         #region Object Implementation
         /// <summary>

@@ -1,4 +1,4 @@
-namespace RaltaDor.IceNet.CoreImpl.Database
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
   #region Namespace Imports
 
@@ -23,7 +23,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database
   /// This implementation specifig interface implements the database facade a for specified
   /// database.
   /// </summary>
-  public partial class Database : IDatabase, ICommandFactory
+  public partial class SqlDatabase : IDatabase, ICommandFactory
   {
     #region IDatabase Members
     /// <summary>

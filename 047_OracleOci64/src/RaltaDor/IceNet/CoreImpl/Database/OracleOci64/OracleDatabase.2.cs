@@ -5,7 +5,7 @@ using System;
 
 using ov = RaltaDor.IceNet.Core.Model;
 
-namespace RaltaDor.IceNet.CoreImpl.Database.OracleOci64
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 {
    public partial class OracleDatabase : IDatabase, ICommandFactory
    {

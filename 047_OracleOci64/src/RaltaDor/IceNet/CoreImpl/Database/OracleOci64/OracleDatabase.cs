@@ -5,16 +5,7 @@ using System.Data;
 using System.Text;
 
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Database.Query.Select;
-using RaltaDor.IceNet.Core.Database.Query.Update;
-using RaltaDor.IceNet.Core.Database.Query.CreateDrop;
-using RaltaDor.IceNet.Core.Database.Query.Grant;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Impl;
-using RaltaDor.IceNet.Core.Model.Utils;
-using RaltaDor.IceNet.Core.Diagnostics;
-using RaltaDor.IceNet.Core.Diagnostics.Impl;
-using RaltaDor.IceNet.Core.Util;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using System.Globalization;
@@ -24,7 +15,7 @@ using Oracle.ManagedDataAccess.Client;
 using Oracle.ManagedDataAccess.Types;
 
 
-namespace RaltaDor.IceNet.CoreImpl.Database.OracleOci64
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 {
 	public partial class OracleDatabase : IDatabase, ICommandFactory
 	{

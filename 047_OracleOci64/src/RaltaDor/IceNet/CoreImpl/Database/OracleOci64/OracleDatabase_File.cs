@@ -7,7 +7,7 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using Oracle.ManagedDataAccess.Client;
 
 
-namespace RaltaDor.IceNet.CoreImpl.Database.OracleOci64
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 {
 
     // Methoden für die Behandlung von Dateiinhalten

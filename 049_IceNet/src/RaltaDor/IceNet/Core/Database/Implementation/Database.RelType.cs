@@ -1,12 +1,9 @@
 #pragma warning disable 436
 using System.Runtime.CompilerServices;
 
-using RaltaDor.IceNet.Core.Exception;
-using RaltaDor.IceNet.Core.Internal.Trace;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Internal;
-using RaltaDor.IceNet.Core.Runtime.Internal;
-using RaltaDor.IceNet.CoreImpl.Database.Impl.Sql;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.Implementation;
 
 using System;
 using System.Collections.Generic;
@@ -16,10 +13,11 @@ using System.Linq;
 using System.Text;
 
 #pragma warning disable 618
-namespace RaltaDor.IceNet.Core.Database.Implementation {
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 #pragma warning disable 169, 219, 414, 618
-	public partial class CDatabaseImpl : IDatabase, RaltaDor.IceNet.Core.Database.Query.ICommandFactory {
+	public partial class SqlDatabase : IDatabase, RaltaDor.IceNet.Core.Database.Query.ICommandFactory {
 
+#if SQL_REPEAT // repeat of RelTypeDeleteAttrDefIndex_Xpm in ykmlts.cs (the one built)
 		public void RelTypeDeleteAttrDefIndex_Xpm ( string relTypeId, string attrDefId ) {
 			// check runtime state
 			this.CheckRuntimeState ();
@@ -78,6 +76,7 @@ namespace RaltaDor.IceNet.Core.Database.Implementation {
 				CloseSqlConnection_ ( iceNetSqlConnection );
 			}
 		}
+#endif
 
 		public void ObjectGetRels_Xpm ( string id, string relTypeId, RelDirection direction, out RelArcRecord[] aArcs ) {
 			// check runtime state

@@ -6,12 +6,12 @@ using Microsoft.Data.SqlClient;
 using RaltaDor.IceNet.Core.Runtime;
 #pragma warning disable 1591 // XML-Comment
 
-namespace RaltaDor.IceNet.Core.Database.Implementation
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
     /// <summary>
     /// Datenbank-Implementierung (Metamodell).
     /// </summary>
-    partial class DatabaseImpl
+    public partial class SqlDatabase
     {
         #region --- Objekt-Typ ---
 

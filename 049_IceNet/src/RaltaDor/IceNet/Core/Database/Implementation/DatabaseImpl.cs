@@ -8,11 +8,11 @@ using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
-namespace RaltaDor.IceNet.Core.Database.Implementation
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
     // Raw ADO.NET implementation of the object type and inheritance
     // catalog operations.
-    public partial class DatabaseImpl : IDatabase, ICommandFactory
+    public partial class SqlDatabase : IDatabase, ICommandFactory
     {
         // Returns attribute definitions used by specified attribute type
         public void AttrTypeWhereUsedList (

@@ -2,8 +2,6 @@ using Microsoft.Data.SqlClient;
 using System;
 using System.Linq;
 using System.Text;
-using RaltaDor.IceNet.Core.Base;
-using RaltaDor.IceNet.Core.Database.Definition;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;

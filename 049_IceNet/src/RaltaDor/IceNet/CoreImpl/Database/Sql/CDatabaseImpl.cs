@@ -14,11 +14,10 @@ using RaltaDor.IceNet.Core.Runtime;
 
 using Microsoft.Data.SqlClient;
 using Microsoft.Data.SqlClient.Server;
-using RaltaDor.IceNet.CoreImpl.Database.Sql.Query;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
-  public partial class CDatabaseImpl : IDatabase, ICommandFactory
+  public partial class SqlDatabase : IDatabase, ICommandFactory
   {
 
 

@@ -8,13 +8,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
     using RaltaDor.IceNet.Core.Database.Query;
     using RaltaDor.IceNet.Core.Model;
     using RaltaDor.IceNet.Core.Runtime;
-    using RaltaDor.IceNet.Core.Utils;
 
-    internal partial class CDatabaseImpl : IDatabase, ICommandFactory
+    public partial class SqlDatabase : IDatabase, ICommandFactory
     {
         #region construction
 
-        public CDatabaseImpl(string connectionString)
+        public SqlDatabase(string connectionString)
         {
             // The instance id is derived from the connection string, so it follows from it.
             this.heapUniqueId       = VarUtils.CreateUniqueId(connectionString);

@@ -14,7 +14,7 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 
-public partial class CDatabaseImpl {
+public partial class SqlDatabase {
 
 // =========================================================================
 // IDatabase.RelationshipGetDetails implementation

@@ -13,7 +13,7 @@ using RaltaDor.IceNet.Core.Runtime;
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
   /// <summary>IceNet database layer implementation for Microsoft SQL Server.</summary>
-  public partial class DatabaseSql
+  public partial class SqlDatabase
   {
     // PROFILES
 

@@ -11,7 +11,7 @@ using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
 
-public partial class SqlServerDatabase : IDatabase, ICommandFactory
+public partial class SqlDatabase : IDatabase, ICommandFactory
 {
     /// <summary>
     /// Collects server and database settings as string pairs. Every call opens its own connection

@@ -4,19 +4,16 @@ using Microsoft.Data.SqlClient;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Helpers;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Runtime.Environment;
 using System.Data;
 using System.Globalization;
-using static RaltaDor.IceNet.CoreImpl.Database.Sql.SqlHelper;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
     /// <summary>
     /// IceNet database Sql implementation
     /// </summary>
-    public partial class DalmelorDatabase
+    public partial class SqlDatabase
     {
         #region IceNetDatabase
 

@@ -11,7 +11,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
     /// Database implementation for SQL databases.
     /// </summary>
     /// 
-    public partial class Database : Implementation.IDatabase, ICommandFactory
+    public partial class SqlDatabase : Implementation.IDatabase, ICommandFactory
     {
         /* ########################################
             IDatabase implementation part

@@ -6,14 +6,13 @@ using System.Globalization;
 using System.Collections.Generic;
 
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Type;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.Implementation;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
-    public partial class Database : IDatabase, ICommandFactory
+    public partial class SqlDatabase : IDatabase, ICommandFactory
     {
         #region --- Public methods ---------------------------------------------
 

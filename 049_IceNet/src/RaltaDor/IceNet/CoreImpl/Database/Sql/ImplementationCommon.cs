@@ -13,7 +13,7 @@ using RaltaDor.IceNet.Core.Database.Query;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
-    public partial class Implementation : IDatabase, ICommandFactory
+    public partial class SqlDatabase : IDatabase, ICommandFactory
     {
         #region Attribute bulk
 

@@ -10,7 +10,7 @@ using System.Globalization;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
-    public partial class SQLDatabase
+    public partial class SqlDatabase
     {
         #region IDatabase Members
 
@@ -381,7 +381,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 
 
 
-    partial class SQLDatabase
+    public partial class SqlDatabase
     {
         #region ICommandFactory members
 

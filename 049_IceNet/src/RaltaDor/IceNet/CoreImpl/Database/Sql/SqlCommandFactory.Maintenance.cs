@@ -13,7 +13,7 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
 
-public partial class SqlCommandFactory : IDatabase, ICommandFactory {
+public partial class SqlDatabase : IDatabase, ICommandFactory {
 public void ObjTypeCreateAttrDef_Xpm(string objTypeId, string attrDefId, AttrValueType valueType) {
   beginArgCheck();
   ArgSpec.checkStr("objTypeId", objTypeId, true);

@@ -9,10 +9,7 @@ using RaltaDor.IceNet.Base;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Diagnostic;
-using RaltaDor.IceNet.Core.Diagnostic.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Utility;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {

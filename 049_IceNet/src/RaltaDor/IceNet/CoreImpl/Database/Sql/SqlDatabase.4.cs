@@ -6,7 +6,6 @@ using Microsoft.Data.SqlClient;
 using System.Data;
 using System.Data.SqlTypes;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Logging;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Model;
 

@@ -7,9 +7,6 @@ using System.Linq;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
-using static RaltaDor.IceNet.CoreImpl.Database.Sql.Common.PreconditionChecks;
-using static RaltaDor.IceNet.CoreImpl.Database.Sql.Common.ApiErrors;
-using static RaltaDor.IceNet.CoreImpl.Database.Sql.SqlDatabaseHelpers;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {

@@ -11,12 +11,11 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database;
 
-using RaltaDor.IceNet.Core.Util;
 
 #pragma warning disable CS0618
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
-    public partial class SqlDbImpl : IDatabase, ICommandFactory
+    public partial class SqlDatabase : IDatabase, ICommandFactory
     {
         #region Alias handling: object aliases
 
@@ -556,7 +555,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
         /// Adds parpid and every party reachable from it in the given direction ("SUPER" or "SUB")
         /// to lstid. The caller must have opened cnn, because this method never connects.
         /// </summary>
-        private void GetSubsuperMemberIds(string parpid, string mode, DidList<string> lstid, SqlConnection cnn)
+        private void GetSubsuperMemberIds(string parpid, string mode, UniqueSet<string> lstid, SqlConnection cnn)
         {
             // The visited list stops the walk from revisiting an id. This keeps it finite even if
             // the stored memberships already contain a cycle or a diamond, and each party is
@@ -638,12 +637,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 
                 // Loop checking (we need a connection because this will be executed when
                 // openeing the database)
-                DidList<string> superMemberIds = new DidList<string>();
+                UniqueSet<string> superMemberIds = new UniqueSet<string>();
                 // Collects the role and every party that directly or indirectly includes it. If
                 // the member is in this set, adding it would close a membership loop.
                 GetSubsuperMemberIds(roleId, "SUPER", superMemberIds, cnn);
 
-                DidList<string> subMemberIds = new DidList<string>();
+                UniqueSet<string> subMemberIds = new UniqueSet<string>();
                 // Collects the member and every party it directly or indirectly includes. If the
                 // role is in this set, the new edge would point back into the role's own ancestry.
                 GetSubsuperMemberIds(memberId, "SUB", subMemberIds, cnn);

@@ -12,7 +12,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 	/// <summary>
 	/// This class implements the database interface for SQL Server databases.
 	/// </summary>
-	public partial class knobesavewam : RaltaDor.IceNet.Core.Database.Implementation.IDatabase , RaltaDor.IceNet.Core.Database.Query.ICommandFactory
+	public partial class SqlDatabase : RaltaDor.IceNet.Core.Database.Implementation.IDatabase , RaltaDor.IceNet.Core.Database.Query.ICommandFactory
 	{
 		#region policy classes
 		/// <summary>

@@ -12,7 +12,7 @@ using RaltaDor.IceNet.CoreImpl.Base;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
-    public partial class knobesavewam : IDatabase, ICommandFactory
+    public partial class SqlDatabase : IDatabase, ICommandFactory
     {
         public void FolderGetObjsByType(string id, string objTypeId, bool inclSubtypes, int maxCount,
             out ObjectRecord[] aObjects)

@@ -13,7 +13,7 @@ using System.Globalization;
 using System.IO;
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 {
-    public partial class rlrglk : IDatabase, ICommandFactory
+    public partial class SqlDatabase : IDatabase, ICommandFactory
     {
         public void FileContentWriteBlobAppend(string id, byte[] aContent)
         {

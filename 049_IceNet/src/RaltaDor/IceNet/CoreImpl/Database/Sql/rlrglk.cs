@@ -9,7 +9,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
     using System.Collections.Generic;
     using System.Globalization;
 
-    public partial class rlrglk : IDatabase, ICommandFactory
+    public partial class SqlDatabase : IDatabase, ICommandFactory
     {
         /// <summary>
         /// Lists the object types of one package. The result is an empty array when the procedure

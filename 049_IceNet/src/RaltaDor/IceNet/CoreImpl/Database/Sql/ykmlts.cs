@@ -9,7 +9,7 @@ using RaltaDor.IceNet.Core.Model;
 // ReSharper disable once CheckNamespace
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
 
-public partial class ykmlts : IDatabase, ICommandFactory
+public partial class SqlDatabase : IDatabase, ICommandFactory
 {
     /// <exclude />
     public void RelTypeSwitchExtended_Xpm(string relTypeId, bool isExtended)
