@@ -200,8 +200,8 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
         this.EnsureTransactionActive();
 
         // Get values
-        int packageIdInt = DbConversions.ParseIdOrThrow(args.SecondMessage, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowPackageNotFound));
-        int objTypeIdInt = DbConversions.ParseIdOrThrow(args.FirstMessage, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowObjTypeNotFound));
+        int packageIdInt = DbConversions.ParseIdOrThrow(args.SecondMessage, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowPackageNotFound));
+        int objTypeIdInt = DbConversions.ParseIdOrThrow(args.FirstMessage, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowObjTypeNotFound));
         // The not-found handler is chosen from the target type, so a bad target id is reported as
         // a missing package, type or attribute definition as appropriate.
         int targetIdInt = DbConversions.ParseIdOrThrow(args.TargetValue, DbConversions.GetIdNotFoundHandler(args.TargetType));
@@ -242,9 +242,9 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
             // matching argument. 20006 reports the object type, 20043 the package and 20073 the
             // target. Any other error falls through to the generic database handler.
             args.Error = ex;
-            DbConversions.HandleOracleError(args.Error, ErrorCode20006, new DbConversions.ErrorCodeHandler(args.LogFirstMessage));
-            DbConversions.HandleOracleError(args.Error, ErrorCode20043, new DbConversions.ErrorCodeHandler(args.LogSecondMessage));
-            DbConversions.HandleOracleError(args.Error, ErrorCode20073, new DbConversions.ErrorCodeHandler(args.InvokeTargetHandler));
+            DbConversions.HandleOracleError(args.Error, ErrorCode20006, new DbConversions.ExceptionThrower(args.LogFirstMessage));
+            DbConversions.HandleOracleError(args.Error, ErrorCode20043, new DbConversions.ExceptionThrower(args.LogSecondMessage));
+            DbConversions.HandleOracleError(args.Error, ErrorCode20073, new DbConversions.ExceptionThrower(args.InvokeTargetHandler));
             DbConversions.HandleDatabaseException(args.Error);
         }
         finally
@@ -267,7 +267,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
         this.EnsureTransactionActive();
 
         // Get values
-        int idInt = DbConversions.ParseLocalIdOrThrow(args.Scope, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowObjectNotFound));
+        int idInt = DbConversions.ParseLocalIdOrThrow(args.Scope, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowObjectNotFound));
 
         OracleConnection connection = this.GetConnection();
         try
@@ -291,7 +291,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
             args.Error = ex;
             // 20074 is the code for a missing annotation, and it is reported against the id that
             // was passed in.
-            DbConversions.HandleOracleError(args.Error, ErrorCode20074, new DbConversions.ErrorCodeHandler(args.LogScope));
+            DbConversions.HandleOracleError(args.Error, ErrorCode20074, new DbConversions.ExceptionThrower(args.LogScope));
             DbConversions.HandleDatabaseException(args.Error);
         }
         finally
@@ -315,8 +315,8 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
         this.EnsureTransactionActive();
 
         // Get values
-        int idInt = DbConversions.ParseLocalIdOrThrow(args.Reference, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowObjectNotFound));
-        int objTypeIdInt = DbConversions.ParseIdOrThrow(args.Detail, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowObjTypeNotFound));
+        int idInt = DbConversions.ParseLocalIdOrThrow(args.Reference, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowObjectNotFound));
+        int objTypeIdInt = DbConversions.ParseIdOrThrow(args.Detail, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowObjTypeNotFound));
 
         OracleConnection connection = this.GetConnection();
         try
@@ -341,8 +341,8 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
             args.Error = ex;
             // The same annotation-missing code, 20074, is used here. 20006 maps to the new object
             // type, matching its use in AnnotationCreate.
-            DbConversions.HandleOracleError(args.Error, ErrorCode20074, new DbConversions.ErrorCodeHandler(args.ReportReference));
-            DbConversions.HandleOracleError(args.Error, ErrorCode20006, new DbConversions.ErrorCodeHandler(args.ReportDetail));
+            DbConversions.HandleOracleError(args.Error, ErrorCode20074, new DbConversions.ExceptionThrower(args.ReportReference));
+            DbConversions.HandleOracleError(args.Error, ErrorCode20006, new DbConversions.ExceptionThrower(args.ReportDetail));
             DbConversions.HandleDatabaseException(args.Error);
         }
         finally
@@ -366,7 +366,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
         this.EnsureTransactionActive();
 
         // Get values
-        int idInt = DbConversions.ParseLocalIdOrThrow(args.Parameter, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowObjectNotFound));
+        int idInt = DbConversions.ParseLocalIdOrThrow(args.Parameter, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowObjectNotFound));
 
         OracleConnection connection = this.GetConnection();
         try
@@ -390,7 +390,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
         catch (Exception ex)
         {
             args.Error = ex;
-            DbConversions.HandleOracleError(args.Error, ErrorCode20074, new DbConversions.ErrorCodeHandler(args.ThrowParameter));
+            DbConversions.HandleOracleError(args.Error, ErrorCode20074, new DbConversions.ExceptionThrower(args.ThrowParameter));
             DbConversions.HandleDatabaseException(args.Error);
         }
         finally
@@ -523,8 +523,8 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
         isAttrValueAssigned = false;
 
         // Get values
-        int idInt = DbConversions.ParseLocalIdOrThrow(id, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowObjectNotFound));
-        int attrDefIdInt = DbConversions.ParseIdOrThrow(attrDefId, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowAttrDefNotFound));
+        int idInt = DbConversions.ParseLocalIdOrThrow(id, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowObjectNotFound));
+        int attrDefIdInt = DbConversions.ParseIdOrThrow(attrDefId, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowAttrDefNotFound));
 
         OracleConnection connection = this.GetConnection();
         try
@@ -606,7 +606,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
         ArgumentValidator.CheckString("id", id, true);
 
         // Get values
-        int idInt = DbConversions.ParseLocalIdOrThrow(id, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowObjectNotFound));
+        int idInt = DbConversions.ParseLocalIdOrThrow(id, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowObjectNotFound));
 
         // Read
         List<AttrValueRecord> records = new List<AttrValueRecord>();

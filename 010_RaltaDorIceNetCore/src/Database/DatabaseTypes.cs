@@ -140,7 +140,16 @@ namespace RaltaDor.IceNet.Core.Database {
         /// <summary>
         /// Authorization information is to be specified and retrieved for instances of Core.Security.Accessabilities.IPolicy.
         /// </summary>
-        Policy = 5
+        Policy = 5,
+        // spellings of the Oracle driver (047)
+        Library = Object,
+        Table = Package,
+        Column = Party,
+        Task = Policy,
+        Process = Policy,
+        SysFunction = Profile,
+        System = Profile,
+        ServiceOperation = Profile
     }
 
     /// <summary>
@@ -478,7 +487,14 @@ namespace RaltaDor.IceNet.Core.Database {
         /// <summary>
         /// Filter for hashes of content that start a specified string
         /// </summary>
-        HashStartsWith = 256
+        HashStartsWith = 256,
+        // spellings of the Oracle driver (047)
+        HasVault = Vault,
+        Unreferenced = NotReferenced,
+        MatchPrefix = UuidStartsWith,
+        NextPrefix = UuidGreaterThan,
+        MatchHash = HashEquals,
+        MatchHashPrefix = HashStartsWith
     }
 
     /// <summary>

@@ -11,5 +11,8 @@ public enum VaultType
     None = -1,
     Database = DatabaseVault,
     VAULT_DATABASE = DatabaseVault,
-    ENCRYPTED = CryptoVault
+    ENCRYPTED = CryptoVault,
+    // spellings of the Oracle driver (047): database codes 1 and 2
+    Metadocument = FileVault,
+    Standard = CryptoVault
 }

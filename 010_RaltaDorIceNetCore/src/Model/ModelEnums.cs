@@ -54,7 +54,44 @@ public enum AttrValueType
     IceInt = Integer,
     IceFloat = Real,
     IceDateTime = DateTime,
-    ttString = String
+    ttString = String,
+    // spellings of the Oracle driver (047); an enum value is stored with the strings, as the driver
+    // pairs String with Keyword/Memo/CLOB/Complex/AssocId and Integer with Boolean
+    Keyword = Enum,
+    Memo = Enum,
+    CHARACTER = String,
+    CLOB = Enum,
+    Complex = Enum,
+    Serializable = Binary,
+    BOOLEAN = Bool,
+    INTEGER = Integer,
+    TIMESTAMP = DateTime,
+    VTString = String,
+    VTObjRef = Enum,
+    VTBoolean = Bool,
+    VTInteger = Integer,
+    VTReal = Real,
+    VTDate = DateTime,
+    Vec_Integer = Integer,
+    Vec_Real = Real,
+    eAttrType_String = String,
+    eAttrType_AssocId = Enum,
+    eAttrType_Integer = Integer,
+    eAttrType_LargeInteger = Bool,
+    eAttrType_Real = Real,
+    eAttrType_Date = DateTime,
+    ot_string = String,
+    ot_text = Enum,
+    ot_boolean = Bool,
+    ot_integer = Integer,
+    ot_real = Real,
+    ot_date = DateTime,
+    AVT_STRING = String,
+    AVT_Oid = Enum,
+    AVT_Bool = Bool,
+    AVT_Int = Integer,
+    AVT_Real = Real,
+    AVT_DateTime = DateTime
 }
 
 public enum AttrStorageType
@@ -72,7 +109,12 @@ public enum AttrStorageType
     ltBulk = Bulk,
     ltTable = Table,
     bdsoStoredInModel = 3,
-    Index = Standard
+    Index = Standard,
+    // spellings of the Oracle driver (047): codes D, B, T
+    Db = Standard,
+    File = Bulk,
+    Text = Table,
+    Undefined = Standard
 }
 
 public enum RelDirection
@@ -99,7 +141,11 @@ public enum RelDirection
     RELDIR_IN = Reverse,
     FROM = Reverse,
     FromThis = Forward,
-    FromSource = Reverse
+    FromSource = Reverse,
+    // spellings of the Oracle driver (047)
+    FORWARD = Forward,
+    forward = Forward,
+    reverse = Reverse
 }
 
 public enum Direction
@@ -119,7 +165,11 @@ public enum Direction
     Asc = From,
     Incoming = To,
     Backward = To,
-    DIRECTION_IN = To
+    DIRECTION_IN = To,
+    // spellings of the Oracle driver (047)
+    Outbound = From,
+    Inbound = To,
+    DIRECT = From
 }
 
 public enum Cardinality
@@ -139,5 +189,7 @@ public enum Cardinality
     CARD_ONE = C1,
     CARD_ZERO_TO_ONE = C0_1,
     ZeroToMax = C0_n,
-    CARD_ONE_TO_MANY = C1_n
+    CARD_ONE_TO_MANY = C1_n,
+    // spelling of the Oracle driver (047): code "A"
+    Any = Aggregation
 }

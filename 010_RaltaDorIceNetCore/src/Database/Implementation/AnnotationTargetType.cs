@@ -14,4 +14,16 @@ public enum AnnotationTargetType
     Object,
     AttrDef = ObjAttrDef,
     RELTYPE = RelType,
+    // spellings of the Oracle driver (047)
+    PACKAGE = Package,
+    ATTRTYPE = AttrType,
+    OBJTYPE = ObjType,
+    ATTRDEF = ObjAttrDef,
+    ATTRDEF_R = RelAttrDef,
+    ATTR_TYPE = AttrType,
+    OBJ_TYPE = ObjType,
+    REL_TYPE = RelType,
+    ATTR_DEF = ObjAttrDef,
+    REL_ATTR_DEF = RelAttrDef,
+    RelTypeAttrDef = RelAttrDef
 }

@@ -171,4 +171,7 @@ public enum DatabaseImplErrorCode
     TypedAttributeDeletionFailed = 142,
     TypedAttributeLoadingFailed = 143,
     TypedAttributeLookupFailed = 144,
+    // spellings of the Oracle driver (047)
+    None = Unexpected,
+    PartyIncludeCircularRef = PartyMembershipCycle
 }

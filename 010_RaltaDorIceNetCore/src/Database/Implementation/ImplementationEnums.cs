@@ -29,7 +29,13 @@ public enum ParameterType
     Number = Int,
     DBNUMBER = Int,
     Int64 = Long,
-    UnicodeString = NString
+    UnicodeString = NString,
+    // spellings of the Oracle driver (047)
+    CString = Char,
+    VarChar = String,
+    NVarChar = NString,
+    LongInt = Long,
+    Float = Double
 }
 
 public enum PartyRole
@@ -43,7 +49,14 @@ public enum PartyRole
     Super,
     Sub,
     Any = All,
-    IsMemberIn = Member
+    IsMemberIn = Member,
+    // spellings of the Oracle driver (047)
+    Users = User,
+    Teams = Team,
+    Groups = Group,
+    Roles = Role,
+    Superiors = Super,
+    Subordinates = Sub
 }
 
 public enum ObjTypeRole
