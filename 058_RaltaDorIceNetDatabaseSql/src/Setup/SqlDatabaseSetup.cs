@@ -37,7 +37,7 @@ namespace RaltaDor.IceNet.Database.Sql.Setup
         {
             // The values are copied one by one, so changes made to options after construction have
             // no effect on this setup.
-            IceNet.CoreImpl.Database.Sql.Setup.SqlDatabaseSetupOptions sqlDatabaseSetupOptions = new IceNet.CoreImpl.Database.Sql.Setup.SqlDatabaseSetupOptions()
+            IceNet.CoreImpl.Database.Sql.Setup.SqlDatabaseSetup.SqlDatabaseSetupOptions sqlDatabaseSetupOptions = new IceNet.CoreImpl.Database.Sql.Setup.SqlDatabaseSetup.SqlDatabaseSetupOptions()
             {
                 DatabaseServer = options.DatabaseServer,
                 DatabaseName = options.DatabaseName,

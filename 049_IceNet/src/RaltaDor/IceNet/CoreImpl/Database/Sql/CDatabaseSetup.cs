@@ -9,27 +9,28 @@ using Microsoft.Data.SqlClient;
 using RaltaDor.IceNet.Core.Runtime;
 
 
-namespace RaltaDor.IceNet.CoreImpl.Database.Sql
+namespace RaltaDor.IceNet.CoreImpl.Database.Sql.Setup
 {
-    public sealed class CDatabaseSetup
+    public sealed class SqlDatabaseSetup
     {
         public enum SetupMode
         {
-            ServerAndDatabase,
+            ManagedDatabase,
             SchemaOnly
         }
 
-        public enum DatabaseLoginKind
+        public enum LoginKind
         {
-            Windows,
-            Sql
+            WindowsLogin,
+            SqlLogin
         }
 
-        public class SetupLogin
+        public class SqlDatabaseSetupOptions
         {
             private string mDatabaseServer;
             private string mDatabaseName;
             private bool mDatabaseCreate;
+            private bool mUseTrustedConnection;
             private string mDatabaseLoginName;
             private string mDatabasePassword;
             private bool mDisableEncryption;
@@ -38,13 +39,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             public string DatabaseServer { get => mDatabaseServer; set => mDatabaseServer = value; }
             public string DatabaseName { get => mDatabaseName; set => mDatabaseName = value; }
             public bool DatabaseCreate { get => mDatabaseCreate; set => mDatabaseCreate = value; }
-            public string DatabaseLoginName { get => mDatabaseLoginName; set => mDatabaseLoginName = value; }
-            public string DatabasePassword { get => mDatabasePassword; set => mDatabasePassword = value; }
+            public bool UseTrustedConnection { get => mUseTrustedConnection; set => mUseTrustedConnection = value; }
+            public string UserName { get => mDatabaseLoginName; set => mDatabaseLoginName = value; }
+            public string Password { get => mDatabasePassword; set => mDatabasePassword = value; }
             public bool DisableEncryption { get => mDisableEncryption; set => mDisableEncryption = value; }
             public bool TrustServerCertificate { get => mTrustServerCertificate; set => mTrustServerCertificate = value; }
         }
 
-        public class SetupDatabaseOptions
+        public class InitialSettings
         {
             private int mFilesizeDatabase;
             private int mFilesizeLog;
@@ -58,28 +60,28 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             /// Zero sizes and empty paths mean: leave the server defaults. Sizes and growth are in
             /// megabytes.
             /// </summary>
-            internal SetupDatabaseOptions()
+            internal InitialSettings()
             {
-                FilesizeDatabase        = 0;
-                FilesizeLog             = 0;
-                FilegrowthDatabase      = 0;
-                FilegrowthLog           = 0;
-                PathDatabase            = "";
-                PathLog                 = "";
+                InitialDatabaseSize        = 0;
+                InitialLogSize             = 0;
+                DatabaseGrowthSize      = 0;
+                LogGrowthSize           = 0;
+                DatabaseDirectory            = "";
+                LogFileDirectory                 = "";
             }
 
-            public int FilesizeDatabase { get => mFilesizeDatabase; set => mFilesizeDatabase = value; }
-            public int FilesizeLog { get => mFilesizeLog; set => mFilesizeLog = value; }
-            public int FilegrowthDatabase { get => mFilegrowthDatabase; set => mFilegrowthDatabase = value; }
-            public int FilegrowthLog { get => mFilegrowthLog; set => mFilegrowthLog = value; }
-            public string PathDatabase { get => mPathDatabase; set => mPathDatabase = value; }
-            public string PathLog { get => mPathLog; set => mPathLog = value; }
-            public bool OptionSnapshotIsolation { get => mOptionSnapshotIsolation; set => mOptionSnapshotIsolation = value; }
+            public int InitialDatabaseSize { get => mFilesizeDatabase; set => mFilesizeDatabase = value; }
+            public int InitialLogSize { get => mFilesizeLog; set => mFilesizeLog = value; }
+            public int DatabaseGrowthSize { get => mFilegrowthDatabase; set => mFilegrowthDatabase = value; }
+            public int LogGrowthSize { get => mFilegrowthLog; set => mFilegrowthLog = value; }
+            public string DatabaseDirectory { get => mPathDatabase; set => mPathDatabase = value; }
+            public string LogFileDirectory { get => mPathLog; set => mPathLog = value; }
+            public bool SnapshotIsolation { get => mOptionSnapshotIsolation; set => mOptionSnapshotIsolation = value; }
         }
 
-        public class DatabaseLogin
+        public class Login
         {
-            private DatabaseLoginKind mLoginKind;
+            private LoginKind mLoginKind;
             private string mLoginName;
             private string mLoginPassword;
             private string mDatabaseUserName;
@@ -87,7 +89,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             /// <summary>
             /// A password is needed only for Sql logins; for Windows logins it stays null.
             /// </summary>
-            public DatabaseLogin(DatabaseLoginKind loginKind, string name)
+            public Login(LoginKind loginKind, string name)
             {
                 LoginKind = loginKind;
                 LoginName = name;
@@ -96,14 +98,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             /// <summary>
             /// This overload always creates a SQL-authenticated login.
             /// </summary>
-            public DatabaseLogin(string name, string password)
+            public Login(string name, string password)
             {
-                LoginKind = DatabaseLoginKind.Sql;
+                LoginKind = LoginKind.SqlLogin;
                 LoginName = name;
                 LoginPassword = password;
             }
 
-            public DatabaseLogin(DatabaseLoginKind loginKind, string name, string password, string databaseUserName)
+            public Login(LoginKind loginKind, string name, string password, string databaseUserName)
             {
                 LoginKind = loginKind;
                 LoginName = name;
@@ -111,14 +113,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 DatabaseUserName = databaseUserName;
             }
 
-            public DatabaseLoginKind LoginKind { get => mLoginKind; set => mLoginKind = value; }
+            public LoginKind LoginKind { get => mLoginKind; set => mLoginKind = value; }
             public string LoginName { get => mLoginName; set => mLoginName = value; }
             public string LoginPassword { get => mLoginPassword; set => mLoginPassword = value; }
             public string DatabaseUserName { get => mDatabaseUserName; set => mDatabaseUserName = value; }
         }
 
 
-        private static readonly ILogger mLogger = LogManager.GetLogger("ic.db.sq.sp");
+        private static readonly ILogger mLogger = qwqhmi.semqkr("ic.db.sq.sp");
 
 
         internal SetupMode              mSetupMode;
@@ -127,13 +129,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 
         internal string                 mConnectionStringMaster;
 
-        internal SetupLogin             mSetupLogin;
+        internal SqlDatabaseSetupOptions             mSetupLogin;
 
-        internal SetupDatabaseOptions   mSetupDatabaseOptions = new SetupDatabaseOptions();
+        internal InitialSettings   mSetupDatabaseOptions = new InitialSettings();
 
         //********
 
-        public CDatabaseSetup(SetupMode mode, SetupLogin setupLogin)
+        public SqlDatabaseSetup(SetupMode mode, SqlDatabaseSetupOptions setupLogin)
         {
             if (setupLogin == null) {
                 throw new ArgumentNullException("setupLogin");
@@ -149,16 +151,18 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             
             mSetupLogin = setupLogin;
 
-            mConnectionStringDb               = GenerateConnectionString(setupLogin.DatabaseServer, setupLogin.DatabaseName, setupLogin.DatabaseLoginName, setupLogin.DatabasePassword, setupLogin.DisableEncryption, setupLogin.TrustServerCertificate);
-            mConnectionStringMaster           = GenerateConnectionString(setupLogin.DatabaseServer, null, setupLogin.DatabaseLoginName, setupLogin.DatabasePassword, setupLogin.DisableEncryption, setupLogin.TrustServerCertificate);
+            // A trusted connection passes no login, so the connection strings use Windows authentication.
+            string loginName                  = setupLogin.UseTrustedConnection ? null : setupLogin.UserName;
+            mConnectionStringDb               = GetConnectionString(setupLogin.DatabaseServer, setupLogin.DatabaseName, loginName, setupLogin.Password, setupLogin.DisableEncryption, setupLogin.TrustServerCertificate);
+            mConnectionStringMaster           = GetConnectionString(setupLogin.DatabaseServer, null, loginName, setupLogin.Password, setupLogin.DisableEncryption, setupLogin.TrustServerCertificate);
         }
 
-        public CDatabaseSetup(SetupMode mode, string connectionString)
+        public SqlDatabaseSetup(SetupMode mode, string connectionString)
         {
-            // An explicit connection string carries no SetupLogin, so only schema-only operation
+            // An explicit connection string carries no SqlDatabaseSetupOptions, so only schema-only operation
             // is allowed. mSetupLogin stays null in that case.
             if (mode != SetupMode.SchemaOnly) {
-                Error.Program("CDatabaseSetup constructor parameter error: SetupMode.SchemaOnly required with explicit connection string.");
+                qwqhkm.gpnvzf(null, "SqlDatabaseSetup constructor parameter error: SetupMode.SchemaOnly required with explicit connection string.");
             }
 
             mSetupMode                  = mode;
@@ -169,7 +173,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 
         //********
 
-        public static string programVersion
+        public static string DatabaseSchemaVersion
         {
             [SuppressMessage("Performance", "CA1822:Mark members as static", Justification = "<Ausstehend>")]
             get {
@@ -192,18 +196,18 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
         }
 
         [Obsolete("Use constructor argument instead.")]
-        public SetupLogin setupLogin {
+        public SqlDatabaseSetupOptions DatabaseOptions {
             [SuppressMessage("Performance", "CA1822:Mark members as static", Justification = "<Ausstehend>")]
             get {
                 // This is null when the instance was built from a connection string.
                 if (mSetupLogin == null) {
-                    throw new System.InvalidOperationException("Error accessing CDatabaseSetup.SetupLogin property: the value was not provided to the constructor.");
+                    throw new System.InvalidOperationException("Error accessing SqlDatabaseSetup.SqlDatabaseSetupOptions property: the value was not provided to the constructor.");
                 }
                 return mSetupLogin;
             }
         }
 
-        public SetupDatabaseOptions setupDatabaseOptions {
+        public InitialSettings InitialDatabaseSizes {
             [SuppressMessage("Performance", "CA1822:Mark members as static", Justification = "<Ausstehend>")]
             get {
                 return mSetupDatabaseOptions;
@@ -219,29 +223,29 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
         {
             // Messages are dropped when nobody is subscribed, including server PRINT output
             // forwarded by OnInfoMessage.
-            if (MessageReceived != null) {
-                MessageReceived.Invoke(this, new MessageEventArgs(msg));
+            if (DisplayMessage != null) {
+                DisplayMessage.Invoke(this, new MessageEventArgs(msg));
             }
         }
 
-        public event EventHandler<MessageEventArgs> MessageReceived;
+        public event EventHandler<MessageEventArgs> DisplayMessage;
 
         //********
 
         private void DispatchFireCommand()
         {
-            if (FireCommand != null) {
-                FireCommand.Invoke(this, new EventArgs());
+            if (TimeForApplicationEvents != null) {
+                TimeForApplicationEvents.Invoke(this, new EventArgs());
             }
         }
 
-        public event EventHandler<EventArgs> FireCommand;
+        public event EventHandler<EventArgs> TimeForApplicationEvents;
 
         //********
 
         public bool TestServerConnection(out string errorMessage)
         {
-            mLogger.Debug("Enter CDatabaseSetup.TestServerConnection...");
+            mLogger.Debug("Enter SqlDatabaseSetup.TestServerConnection...");
 
 
             bool ret = true;
@@ -258,16 +262,16 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                     _ = (int)command.ExecuteScalar();
                 }
             } catch (Exception e) {
-                Error.Handled(e);
+                qwqhkm.gpnvys(e);
                 ret = false;
                 errorMessage = e.Message;
             }
 
-            mLogger.DebugFormat("Leave CDatabaseSetup.TestServerConnection, return [{0}], errorMessage = [{1}].", ret, errorMessage);
+            mLogger.DebugFormat("Leave SqlDatabaseSetup.TestServerConnection, return [{0}], errorMessage = [{1}].", ret, errorMessage);
             return ret;
         }
 
-        public bool DatabaseExists(string databaseName)
+        public bool ExistsDatabase(string databaseName)
         {
             if (string.IsNullOrEmpty(databaseName)) {
                 throw new ArgumentException("databaseName must not be empty.", "databaseName");
@@ -304,7 +308,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
         /// </summary>
         /// <param name="loginName"></param>
         /// <returns></returns>
-        public bool LoginExists(string loginName) {
+        public bool ExistsLogin(string loginName) {
 
             if (string.IsNullOrEmpty(loginName)) {
                 throw new ArgumentException("loginName must not be empty.", "loginName");
@@ -341,7 +345,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
         /// </summary>
         /// <param name="userName"></param>
         /// <returns></returns>
-        public bool UserExists(string userName) {
+        public bool ExistsDatabaseUser(string userName) {
 
             if (string.IsNullOrEmpty(userName)) {
                 throw new ArgumentException("loginName must not be empty.", "userName");
@@ -377,7 +381,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
         }
 
 
-        public void CheckDatabase(
+        public void GetDatabaseStatus(
             out bool isIceNetDatabase,
             out string databaseVersion,
             out bool isMatching,
@@ -424,17 +428,17 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 
         public void CreateDatabase()
         {
-            CreateDatabase(new List<DatabaseLogin>());
+            CreateDatabase(new List<Login>());
         }
 
-        public void CreateDatabase(List<DatabaseLogin> ltAuthorizedDatabaseLogins)
+        public void CreateDatabase(List<Login> ltAuthorizedDatabaseLogins)
         {
             if (ltAuthorizedDatabaseLogins == null) {
                 throw new System.ArgumentNullException("ltAuthorizedDatabaseLogins");
             }
 
 
-            if (mSetupMode == SetupMode.ServerAndDatabase) {
+            if (mSetupMode == SetupMode.ManagedDatabase) {
 
                 using (SqlConnection connection = new SqlConnection(mConnectionStringMaster)) {
 
@@ -449,10 +453,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                     // Logins are server-level objects and must exist before the users mapped to
                     // them are created later. The SUSER_ID guard makes a rerun skip logins that
                     // already exist.
-                    foreach (DatabaseLogin login in ltAuthorizedDatabaseLogins) {
+                    foreach (Login login in ltAuthorizedDatabaseLogins) {
                         mLogger.DebugFormat("Creating database login [{0}] of type [{1}]...", login.LoginName, login.LoginKind);
 
-                        if (login.LoginKind == DatabaseLoginKind.Windows) {
+                        if (login.LoginKind == LoginKind.WindowsLogin) {
 
                             ExecuteSqlCommand(connection, "IF SUSER_ID('" + EscapeLiteral(login.LoginName) + "') IS NULL CREATE LOGIN [" + EscapeIdentifier(login.LoginName) + "] FROM WINDOWS");
 
@@ -473,23 +477,23 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                     string sFile    = "CREATE DATABASE [" + EscapeIdentifier(dbName) + "]";
                     
                     // Explicit file placement only when a data path is given. The log goes into
-                    // PathLog, or next to the data file when PathLog is empty. Example:
-                    // PathDatabase "D:\Data", name "Docs" gives D:\Data\Docs.mdf and
+                    // LogFileDirectory, or next to the data file when LogFileDirectory is empty. Example:
+                    // DatabaseDirectory "D:\Data", name "Docs" gives D:\Data\Docs.mdf and
                     // D:\Data\Docs.ldf.
-                    if (!string.IsNullOrEmpty(setupDatabaseOptions.PathDatabase)) {
-                        string pathDb   = System.IO.Path.Combine(setupDatabaseOptions.PathDatabase, dbName + ".mdf");
-                        string pathLog  = System.IO.Path.Combine((!string.IsNullOrEmpty(setupDatabaseOptions.PathLog) ? setupDatabaseOptions.PathLog : setupDatabaseOptions.PathDatabase), dbName + ".ldf");
+                    if (!string.IsNullOrEmpty(InitialDatabaseSizes.DatabaseDirectory)) {
+                        string pathDb   = System.IO.Path.Combine(InitialDatabaseSizes.DatabaseDirectory, dbName + ".mdf");
+                        string pathLog  = System.IO.Path.Combine((!string.IsNullOrEmpty(InitialDatabaseSizes.LogFileDirectory) ? InitialDatabaseSizes.LogFileDirectory : InitialDatabaseSizes.DatabaseDirectory), dbName + ".ldf");
 
                         // SIZE and FILEGROWTH are emitted only for values above zero and are in
-                        // megabytes. Example: FilesizeDatabase 500 adds ", SIZE = 500MB", while 0
+                        // megabytes. Example: InitialDatabaseSize 500 adds ", SIZE = 500MB", while 0
                         // keeps the server default.
                         sFile = sFile
                             + (" ON")
                             + ("     ("
                                 + " NAME = '" + EscapeLiteral(dbName) + "'"
-                            +     ",     FILENAME = '" + EscapeLiteral(pathDb) + "'" + (setupDatabaseOptions.FilesizeDatabase > 0 ? (", SIZE = " + setupDatabaseOptions.FilesizeDatabase + "MB") : "") + (setupDatabaseOptions.FilegrowthDatabase > 0 ? (", FILEGROWTH = " + setupDatabaseOptions.FilegrowthDatabase + "MB") : "") + "") + ") LOG ON"
+                            +     ",     FILENAME = '" + EscapeLiteral(pathDb) + "'" + (InitialDatabaseSizes.InitialDatabaseSize > 0 ? (", SIZE = " + InitialDatabaseSizes.InitialDatabaseSize + "MB") : "") + (InitialDatabaseSizes.DatabaseGrowthSize > 0 ? (", FILEGROWTH = " + InitialDatabaseSizes.DatabaseGrowthSize + "MB") : "") + "") + ") LOG ON"
                             + " (" + " NAME = '" + EscapeLiteral(dbName) + "_log'"
-                            + ", FILENAME = '" + EscapeLiteral(pathLog) + "'" + (setupDatabaseOptions.FilesizeLog > 0 ? (", SIZE = " + setupDatabaseOptions.FilesizeLog + "MB") : "") + (setupDatabaseOptions.FilegrowthLog > 0 ? (", FILEGROWTH = " + setupDatabaseOptions.FilegrowthLog + "MB") : "") + ")";
+                            + ", FILENAME = '" + EscapeLiteral(pathLog) + "'" + (InitialDatabaseSizes.InitialLogSize > 0 ? (", SIZE = " + InitialDatabaseSizes.InitialLogSize + "MB") : "") + (InitialDatabaseSizes.LogGrowthSize > 0 ? (", FILEGROWTH = " + InitialDatabaseSizes.LogGrowthSize + "MB") : "") + ")";
                     }
 
                     mLogger.DebugFormat("SQL command: [{0}].", new object[] { sFile });
@@ -500,11 +504,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                     // Without a path the database is created with server defaults and then
                     // resized. This relies on the default logical file names being the database
                     // name and the name with "_log".
-                    if (setupDatabaseOptions.FilesizeDatabase > 0 && string.IsNullOrEmpty(setupDatabaseOptions.PathDatabase)) {
+                    if (InitialDatabaseSizes.InitialDatabaseSize > 0 && string.IsNullOrEmpty(InitialDatabaseSizes.DatabaseDirectory)) {
 
                         string sDB = "ALTER DATABASE [" + EscapeIdentifier(dbName) + "] MODIFY FILE"
                             + " (" + " NAME = '" + EscapeLiteral(dbName) + "'"
-                            + (setupDatabaseOptions.FilesizeDatabase > 0 ? (", SIZE = " + setupDatabaseOptions.FilesizeDatabase + "MB") : "") + (setupDatabaseOptions.FilegrowthDatabase > 0 ? (", FILEGROWTH = " + setupDatabaseOptions.FilegrowthDatabase + "MB") : "") + ")";
+                            + (InitialDatabaseSizes.InitialDatabaseSize > 0 ? (", SIZE = " + InitialDatabaseSizes.InitialDatabaseSize + "MB") : "") + (InitialDatabaseSizes.DatabaseGrowthSize > 0 ? (", FILEGROWTH = " + InitialDatabaseSizes.DatabaseGrowthSize + "MB") : "") + ")";
 
                         mLogger.DebugFormat("SQL command: [{0}].", new object[] { sDB });
 
@@ -513,7 +517,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 
                         string sLog = "ALTER DATABASE [" + EscapeIdentifier(dbName) + "] MODIFY FILE"
                             + " (" + " NAME = '" + EscapeLiteral(dbName) + "_log'"
-                            + (setupDatabaseOptions.FilesizeLog > 0 ? (", SIZE = " + setupDatabaseOptions.FilesizeLog + "MB") : "") + (setupDatabaseOptions.FilegrowthLog > 0 ? (", FILEGROWTH = " + setupDatabaseOptions.FilegrowthLog + "MB") : "") + ")";
+                            + (InitialDatabaseSizes.InitialLogSize > 0 ? (", SIZE = " + InitialDatabaseSizes.InitialLogSize + "MB") : "") + (InitialDatabaseSizes.LogGrowthSize > 0 ? (", FILEGROWTH = " + InitialDatabaseSizes.LogGrowthSize + "MB") : "") + ")";
 
                         mLogger.DebugFormat("SQL command: [{0}].", new object[] { sLog });
 
@@ -526,7 +530,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                     // The three lines below map isolation choices to options: Serializable is the
                     // same as OFF, Snapshot uses ALLOW_SNAPSHOT_ISOLATION ON, and Read Committed
                     // Snapshot uses READ_COMMITTED_SNAPSHOT ON.
-                    if (mSetupDatabaseOptions.OptionSnapshotIsolation) {
+                    if (mSetupDatabaseOptions.SnapshotIsolation) {
                         // Serializable         : kein Wert entspricht OFF
                         // Snapshot             : ALLOW_SNAPSHOT_ISOLATION ON
                         // Read Committed Snap  : READ_COMMITTED_SNAPSHOT ON
@@ -576,18 +580,18 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 
                 // Users are created only after the schema step, because role spdm_user must
                 // already exist for sp_addrolemember.
-                if (mSetupMode == SetupMode.ServerAndDatabase) {
+                if (mSetupMode == SetupMode.ManagedDatabase) {
 
                     mLogger.Debug("===");
                     mLogger.Debug("=== Creating database users and role associations...");
                     mLogger.Debug("===");
 
-                    foreach (DatabaseLogin login in ltAuthorizedDatabaseLogins) {
+                    foreach (Login login in ltAuthorizedDatabaseLogins) {
                         mLogger.DebugFormat("Creating database user for login [{0}] of type [{1}]...", login.LoginName, login.LoginKind);
 
                         string dbUserName;
 
-                        if (login.LoginKind == DatabaseLoginKind.Windows) {
+                        if (login.LoginKind == LoginKind.WindowsLogin) {
                             // Example: "DOMAIN\USER" becomes the database user "USER". A name
                             // without exactly one backslash-separated domain and user is rejected.
                             string[] loginParts = login.LoginName.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
@@ -606,9 +610,9 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                         }
                         mLogger.DebugFormat("Database user name is [{0}].", dbUserName);
 
-                        // UserExists opens its own connection to the target database, separate
+                        // ExistsDatabaseUser opens its own connection to the target database, separate
                         // from the connection used here.
-                        if (UserExists(dbUserName)) {
+                        if (ExistsDatabaseUser(dbUserName)) {
                             mLogger.DebugFormat("Database user [{0}] already exists.", dbUserName);
                         } else {
                             ExecuteSqlCommand(connection, "CREATE USER [" + EscapeIdentifier(dbUserName) + "] FOR LOGIN [" + EscapeIdentifier(login.LoginName) + "]");
@@ -649,7 +653,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 
         public void DropDatabase()
         {
-            if (mSetupMode == SetupMode.ServerAndDatabase) {
+            if (mSetupMode == SetupMode.ManagedDatabase) {
                 mLogger.Debug("===");
                 mLogger.Debug("=== Dropping database...");
                 mLogger.Debug("===");
@@ -715,7 +719,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             }
         }
 
-        public void ResetSnapshotIsolationOptions() {
+        public void SetSnapshotMode() {
 
             // The database name comes from the catalog of the database connection string. With the
             // connection-string constructor, master and database strings are the same, so the
@@ -747,7 +751,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             // column (case-sensitive) ends a batch, and its text is sent as one command. Any text
             // after the last GO is never executed, so every script must end with GO. Whole-line
             // "--" comments are dropped; comments at the end of a code line stay in the batch.
-            using (StreamReader reader = new StreamReader(typeof(CDatabaseSetup).Assembly.GetManifestResourceStream("RaltaDor.IceNet.CoreImpl.Database.Sql.Setup." + name))) {
+            using (StreamReader reader = new StreamReader(typeof(SqlDatabaseSetup).Assembly.GetManifestResourceStream("RaltaDor.IceNet.CoreImpl.Database.Sql.Setup." + name))) {
                 var sql = "";
                 string line;
                 while ((line = reader.ReadLine()) != null) {
@@ -768,7 +772,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                         }
                         sql = "";
 
-                        // FireCommand is raised once per executed batch, so listeners can count
+                        // TimeForApplicationEvents is raised once per executed batch, so listeners can count
                         // progress.
                         DispatchFireCommand();
                     } else {
@@ -803,7 +807,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
         /// is made. An empty login name switches to integrated Windows security and ignores the
         /// password.
         /// </summary>
-        public static string GenerateConnectionString(string databaseServer, string databaseName, string databaseLoginName, string databasePassword, bool disableEncryption, bool trustServerCertificate)
+        public static string GetConnectionString(string databaseServer, string databaseName, string databaseLoginName, string databasePassword, bool disableEncryption, bool trustServerCertificate)
         {
             var builder                         = new SqlConnectionStringBuilder();
             builder.DataSource                  = databaseServer;
