@@ -1,6 +1,5 @@
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using System.Data.SqlClient;
 using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
@@ -10,6 +9,7 @@ public class DatabaseFactory: IDatabaseFactory
 {
 
 	private ILicenseInfo licenseInfo;
+	private const string FeatureId = "IceNet.Database.OracleMD";
 	private string connectionString = "";
 
 	public DatabaseFactory(string connectionString="")
@@ -36,6 +36,15 @@ public class DatabaseFactory: IDatabaseFactory
 	/// </summary>
 	public IDatabase CreateDatabase() 
 	{
+		// The licence must be present and carry the driver's feature, as for the PostgreSQL driver.
+		if (licenseInfo == null)
+		{
+			ExceptionHelper.ThrowLicenseError1105(null, "Oracle Database Factory requires LicenseInfo property.");
+		}
+		if (!licenseInfo.IsFeatureLicensed(FeatureId))
+		{
+			ExceptionHelper.ThrowFeatureNotLicensed(null, FeatureId);
+		}
 		return new OracleDatabase(connectionString);
 	}
 	#endregion

@@ -363,7 +363,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
     /// <summary>
     ///  Adds an output parameter to the command object.
     /// </summary> 
-    internal static OracleParameter AddOutputParameter2(
+    internal OracleParameter AddOutputParameter2(
         OracleCommand command, string name, ParamDescriptor typeDef)
     {
         var param = command.Parameters.Add(new OracleParameter(name, typeDef.DbType, typeDef.Size));

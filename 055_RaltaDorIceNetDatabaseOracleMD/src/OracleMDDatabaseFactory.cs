@@ -14,7 +14,7 @@ namespace RaltaDor.IceNet.Database.OracleMD
         /// Starts with an empty connection string, so ConnectionString must be set before
         /// CreateDatabase is called.
         /// </summary>
-        private IDatabaseFactory m_pDatabaseFactory = new OracleMDDatabaseFactoryImpl("");
+        private IDatabaseFactory m_pDatabaseFactory = new DatabaseFactory("");
 
         public string ConnectionString
         {

@@ -1,5 +1,6 @@
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 
 namespace RaltaDor.IceNet.Database.OracleOci64
 {
@@ -36,7 +37,7 @@ namespace RaltaDor.IceNet.Database.OracleOci64
 
 		#region [ Private Elements ]
 
-		OracleOci64DatabaseFactoryObject m_ceOracleO64DatabaseFactory = new OracleOci64DatabaseFactoryObject("");
+		DatabaseFactory m_ceOracleO64DatabaseFactory = new DatabaseFactory("");
 
 		#endregion
 	}

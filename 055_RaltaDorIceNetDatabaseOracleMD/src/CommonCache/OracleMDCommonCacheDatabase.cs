@@ -1,5 +1,4 @@
 using System;
-using RaltaDor.IceNet.CoreImpl.Base.Logging;
 using RaltaDor.IceNet.Core.Database.Implementation;
 
 namespace RaltaDor.IceNet.Database.OracleMD.CommonCache

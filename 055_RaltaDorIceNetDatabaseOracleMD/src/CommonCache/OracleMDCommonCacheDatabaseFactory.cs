@@ -19,7 +19,7 @@ namespace RaltaDor.IceNet.Database.OracleMD.CommonCache
         /// </summary>
         public ICommonCacheDatabase CreateDatabase()
         {
-            IDatabase pDatabase = new OracleMDDatabase(ConnectionString);
+            IDatabase pDatabase = new OracleDatabase(ConnectionString);
             return new OracleMDCommonCacheDatabase(pDatabase);
         }
     }

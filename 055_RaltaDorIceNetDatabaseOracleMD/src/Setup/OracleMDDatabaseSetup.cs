@@ -1,5 +1,4 @@
 using System;
-using RaltaDor.IceNet.CoreImpl.Base.Logging;
 using RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
@@ -7,21 +6,21 @@ using RaltaDor.IceNet.Core.Runtime;
 namespace RaltaDor.IceNet.Database.OracleMD.Setup
 {
     /// <summary>
-    /// Public set-up facade over OracleMDDatabaseSetupImpl. It re-raises the inner object's events
+    /// Public set-up facade over OracleDatabaseSetup (047). It re-raises the inner object's events
     /// with this instance as the sender.
     /// </summary>
     public class OracleMDDatabaseSetup : IDatabaseSetup
     {
-        private static readonly ILogger Log = TheLogManager.GetLogger("ic.db.or.sp");
+        private static readonly ILogger Log = qwqhmi.semqkr("ic.db.or.sp");
         
-        private readonly OracleMDDatabaseSetupImpl m_pSetup;
+        private readonly OracleDatabaseSetup m_pSetup;
         
         public event EventHandler<MessageEventArgs> DisplayMessage;
         public event EventHandler<EventArgs> TimeForApplicationEvents;
         
         public OracleMDDatabaseSetup(String connectionString)
         {            
-            m_pSetup = new OracleMDDatabaseSetupImpl(connectionString);            
+            m_pSetup = new OracleDatabaseSetup(connectionString);            
             // Both handlers are attached in the constructor, so messages raised during any later
             // call reach this class's subscribers.
             m_pSetup.DisplayMessage += OracleMDDatabaseSetup_DisplayMessage;    
@@ -30,7 +29,7 @@ namespace RaltaDor.IceNet.Database.OracleMD.Setup
 
         public static String GetConnectionString(string dbTnsName, string dbUser, string dbPassword)
         {        
-            return OracleMDDatabaseSetupImpl.GetConnectionString(dbTnsName, dbUser, dbPassword);    
+            return OracleDatabaseSetup.BuildConnectionString(dbTnsName, dbUser, dbPassword);    
         }
 
         public static void SplitConnectionString(string connectionString, 
@@ -38,7 +37,7 @@ namespace RaltaDor.IceNet.Database.OracleMD.Setup
                                                  out string dbUser, 
                                                  out string dbPassword)
         {
-            OracleMDDatabaseSetupImpl.SplitConnectionString(connectionString, 
+            OracleDatabaseSetup.ParseConnectionString(connectionString, 
                                                             out dbTnsName, 
                                                             out dbUser, 
                                                             out dbPassword);

@@ -2,7 +2,6 @@ using System;
 using Oracle.ManagedDataAccess.Client;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.CoreImpl.Base.Logging;
 using RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 
 namespace RaltaDor.IceNet.Database.OracleMD.Test
@@ -13,7 +12,7 @@ namespace RaltaDor.IceNet.Database.OracleMD.Test
     /// </summary>
     public class OracleMDDatabaseTestBase : IDatabaseTestBase
     {
-        protected static readonly ILogger s_pLog = TheLogManager.GetLogger("ic.db.om.ts");
+        protected static readonly ILogger s_pLog = qwqhmi.semqkr("ic.db.om.ts");
         
         private readonly string m_sConnectionString;
         
@@ -26,7 +25,7 @@ namespace RaltaDor.IceNet.Database.OracleMD.Test
         {
             s_pLog.Info("OracleMDDatabaseTestBase.SetUpDatabase: [" + MaskPassword(m_sConnectionString) + "]...");
             
-            var setup = new OracleMDDatabaseSetupImpl(m_sConnectionString);
+            var setup = new OracleDatabaseSetup(m_sConnectionString);
             setup.CreateDatabase();
         }
         
@@ -38,7 +37,7 @@ namespace RaltaDor.IceNet.Database.OracleMD.Test
         {
             s_pLog.Info("OracleMDDatabaseTestBase.TearDownDatabase: [" + MaskPassword(m_sConnectionString) + "]...");
             
-            var setup = new OracleMDDatabaseSetupImpl(m_sConnectionString);
+            var setup = new OracleDatabaseSetup(m_sConnectionString);
             setup.DropDatabase();
             
             // Pooled connections outlive the drop and would otherwise be handed to the next

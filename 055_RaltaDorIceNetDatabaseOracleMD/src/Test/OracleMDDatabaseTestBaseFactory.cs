@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.CoreImpl.Base.Logging;
 
 namespace RaltaDor.IceNet.Database.OracleMD.Test
 {

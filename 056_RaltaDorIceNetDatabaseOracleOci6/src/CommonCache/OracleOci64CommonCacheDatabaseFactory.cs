@@ -1,5 +1,5 @@
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Database.OracleOci64.Connection;
+using RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 
 namespace RaltaDor.IceNet.Database.OracleOci64.CommonCache
 {
@@ -16,7 +16,7 @@ namespace RaltaDor.IceNet.Database.OracleOci64.CommonCache
 
 		public ICommonCacheDatabase CreateDatabase()
 		{
-			return new OracleOci64CommonCacheDatabase(new OracleOci64Database(ConnectionString));
+			return new OracleOci64CommonCacheDatabase(new OracleDatabase(ConnectionString));
 		}
 
 		#endregion

@@ -4,6 +4,7 @@ using Oracle.ManagedDataAccess.Client;
 
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 
 namespace RaltaDor.IceNet.Database.OracleOci64.Setup
 {
@@ -15,15 +16,15 @@ namespace RaltaDor.IceNet.Database.OracleOci64.Setup
 	{
 		#region [ Private Elements ]
 
-		private static readonly ILogger s_log = LogService.CreateLogger("ic.db.or.sp");
-		private OracleOci64DatabaseSetupObject m_ceOracleDatabaseSetup;
+		private static readonly ILogger s_log = qwqhmi.semqkr("ic.db.or.sp");
+		private OracleDatabaseSetup m_ceOracleDatabaseSetup;
 		#endregion
 
 		#region [ Constructors & Destructors ]
 
 		public OracleOci64DatabaseSetup(string connectionString)
 		{
-			m_ceOracleDatabaseSetup = new OracleOci64DatabaseSetupObject(connectionString);
+			m_ceOracleDatabaseSetup = new OracleDatabaseSetup(connectionString);
 			// Subscribed once in the constructor; the handlers forward only while someone listens
 			// to the public events.
 			m_ceOracleDatabaseSetup.DisplayMessage += OracleDatabaseSetup_DisplayMessage;
@@ -39,10 +40,10 @@ namespace RaltaDor.IceNet.Database.OracleOci64.Setup
 		/// string need no setup instance.
 		/// </summary>
 		public static string GetConnectionString(string dbTnsName, string dbUser, string dbPassword)
-			{ return OracleOci64DatabaseSetupObject.GetConnectionString(dbTnsName, dbUser, dbPassword); }
+			{ return OracleDatabaseSetup.BuildConnectionString(dbTnsName, dbUser, dbPassword); }
 
 		public static void SplitConnectionString(string connectionString, out string dbTnsName, out string dbUser, out string dbPassword)
-			{ OracleOci64DatabaseSetupObject.SplitConnectionString(connectionString, out dbTnsName, out dbUser, out dbPassword); }
+			{ OracleDatabaseSetup.ParseConnectionString(connectionString, out dbTnsName, out dbUser, out dbPassword); }
 
 		public bool TestServerConnection(out string errorMessage)
 			{ return m_ceOracleDatabaseSetup.TestServerConnection(out errorMessage); }

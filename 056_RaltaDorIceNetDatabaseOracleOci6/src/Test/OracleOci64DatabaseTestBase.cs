@@ -63,7 +63,7 @@ namespace RaltaDor.IceNet.Database.OracleOci64.Test
 
 		#region [ Private Elements ]
 
-		protected static readonly ILogger s_pLog = LogService.CreateLogger("ic.db.or.ts");
+		protected static readonly ILogger s_pLog = qwqhmi.semqkr("ic.db.or.ts");
 		private string m_ceConnectionString;
 
 		#endregion
