@@ -25,6 +25,9 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
 
     private const int ErrorCode20003 = 20003;
 
+    // Package not found (the code between 20003 and 20005, raised where a package id is passed).
+    private const int guylusnkoode = 20004;
+
     private const int ErrorCode20005 = 20005;
 
     private const int ErrorCode20006 = 20006;
