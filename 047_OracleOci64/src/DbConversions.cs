@@ -621,6 +621,19 @@ static public class DbConversions
 
 
 	/// <summary>
+	/// The same check with the text to report (a message or the id concerned): a matching Oracle error
+	/// is thrown as a DatabaseImplException carrying that text.
+	/// </summary>
+	static public void HandleOracleError(Exception ex, int errorCode, Func<string> dText)
+	{
+		HandleOracleError(ex, errorCode, delegate {
+			string text = dText();
+			throw new DatabaseImplException(text, DatabaseImplErrorCode.Unexpected, new[] { text }, "", ex);
+		});
+	}
+
+
+	/// <summary>
 	/// Converts any database exception into an application exception. Deadlocks get their own
 	/// exception type so callers can tell them apart from other failures.
 	/// </summary>

@@ -86,7 +86,7 @@ public partial class OracleDatabase : IDatabase, RaltaDor.IceNet.Core.Database.Q
         {
           throw new DatabaseImplException(
             "Built-in group [Name=Everyone] not found.",
-            DatabaseImplErrorCode.NotFound);
+            DatabaseImplErrorCode.PartyNameNotFound, new[] { "Everyone" }, "", null);
         }
 
         PartyInclude(everyoneRecord.Id, id);

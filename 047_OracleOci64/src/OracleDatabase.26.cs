@@ -16,7 +16,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       {
          // The session value is formatted with the invariant culture so the reported text does not
          // change with the thread's regional settings.
-         ArgumentValidator.pruifpgxhhli(Error, Database.Session.uxsytljucbvc.ToString(
+         ArgumentValidator.pruifpgxhhli(Error, Database.Session.UserIdInteger.ToString(
             CultureInfo.InvariantCulture));
       }
    }
@@ -46,7 +46,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       /// </summary>
       internal void ThrowDatabaseValue()
       {
-         ArgumentValidator.pruifpgxhhli(Error, Database.Session.uxsytljucbvc.ToString(
+         ArgumentValidator.pruifpgxhhli(Error, Database.Session.UserIdInteger.ToString(
             CultureInfo.InvariantCulture));
       }
    }
@@ -1120,7 +1120,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       /// </summary>
       internal void ThrowDatabaseValue()
       {
-         ArgumentValidator.pruifpgxhhli(Error, Database.Session.uxsytljucbvc.ToString(
+         ArgumentValidator.pruifpgxhhli(Error, Database.Session.UserIdInteger.ToString(
             CultureInfo.InvariantCulture));
       }
 
@@ -1174,7 +1174,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       /// </summary>
       internal void ThrowDatabaseValue()
       {
-         ArgumentValidator.pruifpgxhhli(Error, Database.Session.uxsytljucbvc.ToString(
+         ArgumentValidator.pruifpgxhhli(Error, Database.Session.UserIdInteger.ToString(
             CultureInfo.InvariantCulture));
       }
 
@@ -1199,7 +1199,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       /// </summary>
       internal void ThrowDatabaseValue()
       {
-         ArgumentValidator.pruifpgxhhli(Error, Database.Session.uxsytljucbvc.ToString(
+         ArgumentValidator.pruifpgxhhli(Error, Database.Session.UserIdInteger.ToString(
             CultureInfo.InvariantCulture));
       }
 
