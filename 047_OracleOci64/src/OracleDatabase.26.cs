@@ -6,6 +6,8 @@ using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public partial class OracleDatabase : IDatabase, ICommandFactory
 {
    private sealed partial class DatabaseFault
@@ -14,7 +16,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       {
          // The session value is formatted with the invariant culture so the reported text does not
          // change with the thread's regional settings.
-         ArgumentValidator.pruifpgxhhli(Error, Database.Session.uxsytljucbvc.ToString(
+         ArgumentValidator.pruifpgxhhli(Error, Database.Session.UserIdInteger.ToString(
             CultureInfo.InvariantCulture));
       }
    }
@@ -44,7 +46,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       /// </summary>
       internal void ThrowDatabaseValue()
       {
-         ArgumentValidator.pruifpgxhhli(Error, Database.Session.uxsytljucbvc.ToString(
+         ArgumentValidator.pruifpgxhhli(Error, Database.Session.UserIdInteger.ToString(
             CultureInfo.InvariantCulture));
       }
    }
@@ -1118,7 +1120,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       /// </summary>
       internal void ThrowDatabaseValue()
       {
-         ArgumentValidator.pruifpgxhhli(Error, Database.Session.uxsytljucbvc.ToString(
+         ArgumentValidator.pruifpgxhhli(Error, Database.Session.UserIdInteger.ToString(
             CultureInfo.InvariantCulture));
       }
 
@@ -1172,7 +1174,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       /// </summary>
       internal void ThrowDatabaseValue()
       {
-         ArgumentValidator.pruifpgxhhli(Error, Database.Session.uxsytljucbvc.ToString(
+         ArgumentValidator.pruifpgxhhli(Error, Database.Session.UserIdInteger.ToString(
             CultureInfo.InvariantCulture));
       }
 
@@ -1197,7 +1199,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       /// </summary>
       internal void ThrowDatabaseValue()
       {
-         ArgumentValidator.pruifpgxhhli(Error, Database.Session.uxsytljucbvc.ToString(
+         ArgumentValidator.pruifpgxhhli(Error, Database.Session.UserIdInteger.ToString(
             CultureInfo.InvariantCulture));
       }
 

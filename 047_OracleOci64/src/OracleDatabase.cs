@@ -11,6 +11,8 @@ using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
+
 public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementation.IDatabase, RaltaDor.IceNet.Core.Database.Query.ICommandFactory
 {
     private const string ProviderName = "OracleMD";
@@ -22,6 +24,9 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
     private const int ErrorCode20002 = 20002;
 
     private const int ErrorCode20003 = 20003;
+
+    // Package not found (the code between 20003 and 20005, raised where a package id is passed).
+    private const int guylusnkoode = 20004;
 
     private const int ErrorCode20005 = 20005;
 
@@ -198,8 +203,8 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
         this.EnsureTransactionActive();
 
         // Get values
-        int packageIdInt = DbConversions.ParseIdOrThrow(args.SecondMessage, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowPackageNotFound));
-        int objTypeIdInt = DbConversions.ParseIdOrThrow(args.FirstMessage, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowObjTypeNotFound));
+        int packageIdInt = DbConversions.ParseIdOrThrow(args.SecondMessage, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowPackageNotFound));
+        int objTypeIdInt = DbConversions.ParseIdOrThrow(args.FirstMessage, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowObjTypeNotFound));
         // The not-found handler is chosen from the target type, so a bad target id is reported as
         // a missing package, type or attribute definition as appropriate.
         int targetIdInt = DbConversions.ParseIdOrThrow(args.TargetValue, DbConversions.GetIdNotFoundHandler(args.TargetType));
@@ -240,9 +245,9 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
             // matching argument. 20006 reports the object type, 20043 the package and 20073 the
             // target. Any other error falls through to the generic database handler.
             args.Error = ex;
-            DbConversions.HandleOracleError(args.Error, ErrorCode20006, new DbConversions.ErrorCodeHandler(args.LogFirstMessage));
-            DbConversions.HandleOracleError(args.Error, ErrorCode20043, new DbConversions.ErrorCodeHandler(args.LogSecondMessage));
-            DbConversions.HandleOracleError(args.Error, ErrorCode20073, new DbConversions.ErrorCodeHandler(args.InvokeTargetHandler));
+            DbConversions.HandleOracleError(args.Error, ErrorCode20006, new DbConversions.ExceptionThrower(args.LogFirstMessage));
+            DbConversions.HandleOracleError(args.Error, ErrorCode20043, new DbConversions.ExceptionThrower(args.LogSecondMessage));
+            DbConversions.HandleOracleError(args.Error, ErrorCode20073, new DbConversions.ExceptionThrower(args.InvokeTargetHandler));
             DbConversions.HandleDatabaseException(args.Error);
         }
         finally
@@ -265,7 +270,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
         this.EnsureTransactionActive();
 
         // Get values
-        int idInt = DbConversions.ParseLocalIdOrThrow(args.Scope, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowObjectNotFound));
+        int idInt = DbConversions.ParseLocalIdOrThrow(args.Scope, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowObjectNotFound));
 
         OracleConnection connection = this.GetConnection();
         try
@@ -289,7 +294,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
             args.Error = ex;
             // 20074 is the code for a missing annotation, and it is reported against the id that
             // was passed in.
-            DbConversions.HandleOracleError(args.Error, ErrorCode20074, new DbConversions.ErrorCodeHandler(args.LogScope));
+            DbConversions.HandleOracleError(args.Error, ErrorCode20074, new DbConversions.ExceptionThrower(args.LogScope));
             DbConversions.HandleDatabaseException(args.Error);
         }
         finally
@@ -313,8 +318,8 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
         this.EnsureTransactionActive();
 
         // Get values
-        int idInt = DbConversions.ParseLocalIdOrThrow(args.Reference, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowObjectNotFound));
-        int objTypeIdInt = DbConversions.ParseIdOrThrow(args.Detail, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowObjTypeNotFound));
+        int idInt = DbConversions.ParseLocalIdOrThrow(args.Reference, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowObjectNotFound));
+        int objTypeIdInt = DbConversions.ParseIdOrThrow(args.Detail, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowObjTypeNotFound));
 
         OracleConnection connection = this.GetConnection();
         try
@@ -339,8 +344,8 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
             args.Error = ex;
             // The same annotation-missing code, 20074, is used here. 20006 maps to the new object
             // type, matching its use in AnnotationCreate.
-            DbConversions.HandleOracleError(args.Error, ErrorCode20074, new DbConversions.ErrorCodeHandler(args.ReportReference));
-            DbConversions.HandleOracleError(args.Error, ErrorCode20006, new DbConversions.ErrorCodeHandler(args.ReportDetail));
+            DbConversions.HandleOracleError(args.Error, ErrorCode20074, new DbConversions.ExceptionThrower(args.ReportReference));
+            DbConversions.HandleOracleError(args.Error, ErrorCode20006, new DbConversions.ExceptionThrower(args.ReportDetail));
             DbConversions.HandleDatabaseException(args.Error);
         }
         finally
@@ -364,7 +369,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
         this.EnsureTransactionActive();
 
         // Get values
-        int idInt = DbConversions.ParseLocalIdOrThrow(args.Parameter, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowObjectNotFound));
+        int idInt = DbConversions.ParseLocalIdOrThrow(args.Parameter, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowObjectNotFound));
 
         OracleConnection connection = this.GetConnection();
         try
@@ -388,7 +393,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
         catch (Exception ex)
         {
             args.Error = ex;
-            DbConversions.HandleOracleError(args.Error, ErrorCode20074, new DbConversions.ErrorCodeHandler(args.ThrowParameter));
+            DbConversions.HandleOracleError(args.Error, ErrorCode20074, new DbConversions.ExceptionThrower(args.ThrowParameter));
             DbConversions.HandleDatabaseException(args.Error);
         }
         finally
@@ -521,8 +526,8 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
         isAttrValueAssigned = false;
 
         // Get values
-        int idInt = DbConversions.ParseLocalIdOrThrow(id, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowObjectNotFound));
-        int attrDefIdInt = DbConversions.ParseIdOrThrow(attrDefId, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowAttrDefNotFound));
+        int idInt = DbConversions.ParseLocalIdOrThrow(id, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowObjectNotFound));
+        int attrDefIdInt = DbConversions.ParseIdOrThrow(attrDefId, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowAttrDefNotFound));
 
         OracleConnection connection = this.GetConnection();
         try
@@ -604,7 +609,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
         ArgumentValidator.CheckString("id", id, true);
 
         // Get values
-        int idInt = DbConversions.ParseLocalIdOrThrow(id, new DbConversions.IdNotFoundHandler(ArgumentValidator.ThrowObjectNotFound));
+        int idInt = DbConversions.ParseLocalIdOrThrow(id, new DbConversions.IdNotFoundThrower(ArgumentValidator.ThrowObjectNotFound));
 
         // Read
         List<AttrValueRecord> records = new List<AttrValueRecord>();

@@ -143,7 +143,16 @@ namespace RaltaDor.IceNet.Core.Database {
         /// <summary>
         /// Authorization information is to be specified and retrieved for instances of Core.Security.Accessabilities.IPolicy.
         /// </summary>
-        Policy = 5
+        Policy = 5,
+        // spellings of the Oracle driver (047)
+        Library = Object,
+        Table = Package,
+        Column = Party,
+        Task = Policy,
+        Process = Policy,
+        SysFunction = Profile,
+        System = Profile,
+        ServiceOperation = Profile
     }
 
     /// <summary>
@@ -499,7 +508,14 @@ namespace RaltaDor.IceNet.Core.Database {
         UuidGreaterThanEnabled = UuidGreaterThan,
         ByHash = HashEquals,
         HashValueEqualsEnabled = HashEquals,
-        HashValueStartsWithEnabled = HashStartsWith
+        HashValueStartsWithEnabled = HashStartsWith,
+        // spellings of the Oracle driver (047)
+        HasVault = Vault,
+        Unreferenced = NotReferenced,
+        MatchPrefix = UuidStartsWith,
+        NextPrefix = UuidGreaterThan,
+        MatchHash = HashEquals,
+        MatchHashPrefix = HashStartsWith
     }
 
     /// <summary>

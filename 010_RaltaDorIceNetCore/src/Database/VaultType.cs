@@ -12,5 +12,8 @@ public enum VaultType
     Database = DatabaseVault,
     VAULT_DATABASE = DatabaseVault,
     ENCRYPTED = CryptoVault,
-    RelationalDatabase = DatabaseVault
+    RelationalDatabase = DatabaseVault,
+    // spellings of the Oracle driver (047): database codes 1 and 2
+    Metadocument = FileVault,
+    Standard = CryptoVault
 }

@@ -76,7 +76,44 @@ public enum AttrValueType
     ValTypeDateTime = DateTime,
     Amount = Real,
     eEnum = Enum,
-    eString = String
+    eString = String,
+    // spellings of the Oracle driver (047); an enum value is stored with the strings, as the driver
+    // pairs String with Keyword/Memo/CLOB/Complex/AssocId and Integer with Boolean
+    Keyword = Enum,
+    Memo = Enum,
+    CHARACTER = String,
+    CLOB = Enum,
+    Complex = Enum,
+    Serializable = Binary,
+    BOOLEAN = Bool,
+    INTEGER = Integer,
+    TIMESTAMP = DateTime,
+    VTString = String,
+    VTObjRef = Enum,
+    VTBoolean = Bool,
+    VTInteger = Integer,
+    VTReal = Real,
+    VTDate = DateTime,
+    Vec_Integer = Integer,
+    Vec_Real = Real,
+    eAttrType_String = String,
+    eAttrType_AssocId = Enum,
+    eAttrType_Integer = Integer,
+    eAttrType_LargeInteger = Bool,
+    eAttrType_Real = Real,
+    eAttrType_Date = DateTime,
+    ot_string = String,
+    ot_text = Enum,
+    ot_boolean = Bool,
+    ot_integer = Integer,
+    ot_real = Real,
+    ot_date = DateTime,
+    AVT_STRING = String,
+    AVT_Oid = Enum,
+    AVT_Bool = Bool,
+    AVT_Int = Integer,
+    AVT_Real = Real,
+    AVT_DateTime = DateTime
 }
 
 public enum AttrStorageType
@@ -97,7 +134,12 @@ public enum AttrStorageType
     Index = Standard,
     asTableValue = Table,
     AssocType = Table,
-    LocalString = Bulk
+    LocalString = Bulk,
+    // spellings of the Oracle driver (047): codes D, B, T
+    Db = Standard,
+    File = Bulk,
+    Text = Table,
+    Undefined = Standard
 }
 
 public enum RelDirection
@@ -134,7 +176,11 @@ public enum RelDirection
     Related = Forward,
     rdInbound = Reverse,
     Reversed = Reverse,
-    RelFromObj = Reverse
+    RelFromObj = Reverse,
+    // spellings of the Oracle driver (047)
+    FORWARD = Forward,
+    forward = Forward,
+    reverse = Reverse
 }
 
 public enum Direction
@@ -161,7 +207,11 @@ public enum Direction
     RelTo = To,
     Left = From,
     Right = To,
-    A_TO_B = To
+    A_TO_B = To,
+    // spellings of the Oracle driver (047)
+    Outbound = From,
+    Inbound = To,
+    DIRECT = From
 }
 
 public enum Cardinality
