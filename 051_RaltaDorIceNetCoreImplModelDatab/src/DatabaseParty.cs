@@ -210,8 +210,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             try
             {
                 PartyRecord[] records;
-                // Lists the parties of which this one is a direct member.
-                Database.PartyGetList(PartyRole.Member, _mId, out records);
+                // Lists the parties of which this one is a direct member (role Super).
+                Database.PartyGetList(PartyRole.Super, _mId, out records);
 
                 List<ITeam> members = new List<ITeam>(records.Length);
                 foreach (PartyRecord member in records)
@@ -257,7 +257,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 }
                 else
                 {
-                    Database.PartyGetList(PartyRole.Member, _mId, out PartyRecord[] memberships);
+                    Database.PartyGetList(PartyRole.Super, _mId, out PartyRecord[] memberships);
                     isMemberOf = Array.FindIndex(memberships, r => r.Id == pTeam.Id) >= 0;
                 }
             }

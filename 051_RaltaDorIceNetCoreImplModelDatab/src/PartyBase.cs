@@ -49,9 +49,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			try
 			{
 				PartyRecord[] ta_oPartyInfo;
-				// Asks the repository for the parties whose role is Member of this team; only
-				// direct members are returned, not members of nested teams.
-				Database.PartyGetList(PartyRole.Member, this.Id, out ta_oPartyInfo);
+				// Asks the repository for the parties below this team (role Sub); only direct
+				// members are returned, not members of nested teams.
+				Database.PartyGetList(PartyRole.Sub, this.Id, out ta_oPartyInfo);
 				List<IParty> tslst_oRetVal
 					= new List<IParty>(ta_oPartyInfo.Length);
                 // Each record becomes a user or a team object, keeping the order the repository
@@ -178,7 +178,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				PartyRecord[] ta_oPartyInfo;
 				// Only direct members are checked; a party belonging through a nested team yields
 				// false.
-				Database.PartyGetList(PartyRole.Member, this.Id, out ta_oPartyInfo);
+				Database.PartyGetList(PartyRole.Sub, this.Id, out ta_oPartyInfo);
 				pvRetVal = Array.FindIndex(ta_oPartyInfo,
 					delegate(PartyRecord oItem) { return oItem.Id == pParty.Id; } ) >= 0;
 			}

@@ -45,7 +45,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement
         /// <summary>
         /// Logger for this class.
         /// </summary>
-        private static readonly ILogger s_log = Log.Get("ic.dm.um");
+        private static readonly ILogger s_log = LoggingUtils.GetLogger("ic.dm.um");
 
         /// <summary>
         /// Policies with more objects than this are not destroyed inside the caller's transaction

@@ -42,6 +42,15 @@ namespace RaltaDor.IceNet.Domain.UserManagement
             public TimeSpan LockDuration = new TimeSpan(0);
         }
 
+        public class ObjectsConfig
+        {
+            /// <summary>
+            /// Party business objects carry a key "[PartyKeyPrefix].[party ID]", by which
+            /// IParty.IsMemberOf finds the party in the repository.
+            /// </summary>
+            public String PartyKeyPrefix = "IceNet.Party";
+        }
+
         public enum VisibilityMode
         {
             Collaborative,
@@ -57,6 +66,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement
 
         public PasswordPolicyConfig PasswordPolicy = new PasswordPolicyConfig();
         public AuthenticationConfig Authentication = new AuthenticationConfig();
+        public ObjectsConfig Objects = new ObjectsConfig();
 
         /// <summary>
         /// Loads a fresh instance of this class using the specified repository.
@@ -127,8 +137,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement
 
             }
 
-            // Password and authentication settings come only from the XML section named by
-            // SectionName, not from the repository object.
+            // Password, authentication and party object settings come only from the XML section
+            // named by SectionName, not from the repository object.
             if (IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out var ci))
             {
                 var xml = ci.ConfigXml;
@@ -165,6 +175,13 @@ namespace RaltaDor.IceNet.Domain.UserManagement
                     {
                         PasswordPolicy.HistorySize = int.Parse(historySize, CultureInfo.InvariantCulture);
                     }
+                }
+
+                // party objects
+                var objects = (System.Xml.XmlElement)xml.SelectSingleNode("objects");
+                if (objects != null && !string.IsNullOrEmpty(objects.GetAttribute("partyKeyPrefix")))
+                {
+                    Objects.PartyKeyPrefix = objects.GetAttribute("partyKeyPrefix");
                 }
 
                 // authentication

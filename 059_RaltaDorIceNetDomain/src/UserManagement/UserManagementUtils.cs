@@ -19,6 +19,7 @@ using RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Queries;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Xml;
+using RaltaDor.IceNet.CoreImpl.Base;
 using IUser = RaltaDor.IceNet.Core.Database.UserManagement.IUser;
 using IParty = RaltaDor.IceNet.Core.Database.UserManagement.IParty;
 using ITeam = RaltaDor.IceNet.Core.Database.UserManagement.ITeam;
@@ -32,6 +33,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement
     public static class UserManagementUtils
     {
         private static readonly ILogger __Logger = LoggingUtils.GetLogger("ic.dm.um.ut");
+
+        /// <summary>
+        /// Name of the built-in administrator user, which can be neither deactivated nor deleted.
+        /// </summary>
+        public const string THE_USER_NAME = "Administrator";
         
        
         /// <summary>
@@ -64,7 +70,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement
                 if (RepositoryConfigBase<UserManagementConfig>.Settings[pRepository].Authentication.UseCustomValidation)
                 {
                     // The custom validator can decide the result on its own. Any result other than
-                    // OK or Failed falls through to the built-in IceNet password check, with the
+                    // Success or Failed falls through to the built-in IceNet password check, with the
                     // validator's message kept until that check overwrites it.
                     AuthenticationValidatorResult validationResult =
                         ReflectionUtils.CreateInstance<IAuthenticationValidator>(
@@ -72,7 +78,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement
                         .ValidateAuthentication(pRepository, userName, password, out message);
                     switch (validationResult)
                     {
-                        case AuthenticationValidatorResult.OK:
+                        case AuthenticationValidatorResult.Success:
                             authenticated = true;
                             done = true;
                             break;
@@ -165,7 +171,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement
                 return null;
 
 
-            if (!(pRepository.ExistsUserName(userName)))
+            if (!(DatabaseUtils.ExistsUserName(pRepository, userName)))
                 return null;
 
             IUserObject userObject;
@@ -893,7 +899,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement
                 char csvDelimiter = useCsvDE ? '"' : CsvWriter.DefaultDelimiter;
                 using (CsvWriter csv = new CsvWriter(tw, csvSeparator, csvDelimiter))
                 {
-                    csv.WriteLine(cols.ToArray());
+                    csv.WriteRow(cols.ToArray());
 
                     //Write all users...
                     foreach (IParty party in parties)
@@ -907,9 +913,9 @@ namespace RaltaDor.IceNet.Domain.UserManagement
                         row[3] = party.ExternalId;
                         row[4] = party.IsInactive ? "Inactive" : "Active";
                         row[5] = party.CreatedBy;
-                        row[6] = party.CreatedOn.SerializeUtc();
+                        row[6] = DateTimeUtils.SerializeUtc(party.CreatedOn);
                         row[7] = party.ChangedBy;
-                        row[8] = party.ChangedOn.SerializeUtc();
+                        row[8] = DateTimeUtils.SerializeUtc(party.ChangedOn);
 
                         IObject userObject;
                         if (!string.IsNullOrEmpty(userObjectsKeyPrefix) && pRepository.TryGetByKey<IObject>(userObjectsKeyPrefix + party.Name, out userObject))
@@ -924,7 +930,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement
                         }
 
                         row = Array.ConvertAll(row, i => i ?? "");
-                        csv.WriteLine(row);
+                        csv.WriteRow(row);
                     }
                 }
             }

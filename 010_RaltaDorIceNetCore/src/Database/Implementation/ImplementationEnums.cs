@@ -43,7 +43,8 @@ public enum PartyRole
     Super,
     Sub,
     Any = All,
-    IsMemberIn = Member
+    IsMemberIn = Super,
+    TeamMember = Super
 }
 
 public enum ObjTypeRole

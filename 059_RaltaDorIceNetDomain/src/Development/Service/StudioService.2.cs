@@ -348,7 +348,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                         }
                         break;
                     case AuthorizedItemType.System:
-                        Repository.AddAuthorization(PrivilegedItem.SYSTEM_ID, party, (int)authLevel);
+                        Repository.AddAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, party.Name, (int)authLevel);
                         break;
                     case AuthorizedItemType.Object:
                         IObject obj = Repository.GetObject(itemId); 
@@ -360,7 +360,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                         break;
                     case AuthorizedItemType.Party:
                         IParty iparty = Repository.GetPartyById(itemId);
-                        iparty.AddAuthorization(party, (int)authLevel);
+                        Repository.AddAuthorization(iparty, party.Name, (int)authLevel);
                         break;
                     case AuthorizedItemType.Policy:
                         IPolicy policy = Repository.GetPolicyById(itemId);
@@ -368,7 +368,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                         break;
                     case AuthorizedItemType.Profile:
                         IProfile profile = Repository.GetProfileById(itemId);
-                        party.AssignPermission(profile.Name, (int)authLevel);
+                        Repository.AddAuthorization(profile.Name, party.Name, (int)authLevel);
                         break;
                     default:
                         throw new ArgumentException(String.Format("Invalid item type {0}", itemType));
@@ -395,7 +395,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                         }
                         break;
                     case AuthorizedItemType.System:
-                        Repository.RemoveAuthorization(PrivilegedItem.SYSTEM_ID, party);
+                        Repository.RemoveAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, party.Name);
                         break;
                     case AuthorizedItemType.Object:
                         IObject obj = Repository.GetObject(itemId);
@@ -407,7 +407,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                         break;
                     case AuthorizedItemType.Party:
                         IParty iparty = Repository.GetPartyById(itemId);
-                        iparty.RemoveAuthorization(party);
+                        Repository.RemoveAuthorization(iparty, party.Name);
                         break;
                     case AuthorizedItemType.Policy:
                         IPolicy policy = Repository.GetPolicyById(itemId);
@@ -415,7 +415,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                         break;
                     case AuthorizedItemType.Profile:
                         IProfile profile = Repository.GetProfileById(itemId);
-                        party.DenyPermission(profile.Name);
+                        Repository.RemoveAuthorization(profile.Name, party.Name);
                         break;
                     default:
                         throw new ArgumentException(String.Format("Invalid item type {0}", itemType));

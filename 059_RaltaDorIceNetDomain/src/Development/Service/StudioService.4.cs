@@ -193,7 +193,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 {
                     PartyId = Repository.GetUserByName(IceNetUserName).Id,
                     PartyName = IceNetUserName,
-                    PartyType = PartyType.User,
+                    PartyType = RaltaDor.IceNet.Core.Database.PartyType.User,
                     Authorization = 50
                 }
             );

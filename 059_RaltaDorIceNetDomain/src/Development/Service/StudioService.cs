@@ -75,13 +75,13 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 Repository.ExecuteTransaction(delegate {
                     switch (partyType) {
                         case PartyType.User:
-                            newParty = Repository.CreateUser(partyName, password);
+                            newParty = Repository.CreateUser(partyName, description, externalId, password);
                             break;
                         case PartyType.Group:
-                            newParty = Repository.CreateGroup(partyName);
+                            newParty = Repository.CreateGroup(partyName, description, externalId);
                             break;
                         case PartyType.Role:
-                            newParty = Repository.CreateRole(partyName);
+                            newParty = Repository.CreateRole(partyName, description, externalId);
                             break;
                         default:
                             // Any party type other than user, group or role aborts the transaction
@@ -91,10 +91,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                     newParty.Description = description;
                     newParty.ExternalId = externalId;
                     newParty.IsInactive = isInactive;
-                    // A user without a password can log in only through the API source; a user
-                    // with a password gets the Studio source.
-                    if (partyType == PartyType.User)
-                        ((IUser)newParty).EnableIceNetLoginBySource = noPassword ? LoginSource.Api : LoginSource.Studio;
+                    // A user without a password can log in only through the API (with an
+                    // authorization token), so a password sent along with NoPassword is cleared.
+                    if (partyType == PartyType.User && noPassword)
+                        ((IUser)newParty).SetPassword(null);
                 });
                 // Read after the transaction returns, so the id is only handed out once the
                 // creation succeeded.
@@ -116,7 +116,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 ServiceAdapter<UserManagementService>.Instance(this).UserManagementPartyDelete(partyId);
             }
             else {
-                Repository.ExecuteTransaction(() => partyInstance.Delete());
+                Repository.ExecuteTransaction(() => partyInstance.Destroy());
             }
         }
 
@@ -174,10 +174,11 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             // direct database
             Repository.ExecuteTransaction(delegate {
                 userInstance.SetPassword(password);
-                // Mirrors PartyCreate: no password limits login to the API source.
-                userInstance.EnableIceNetLoginBySource = noPassword ? LoginSource.Api : LoginSource.Studio;
+                // Mirrors PartyCreate: no password limits login to the API.
+                if (noPassword)
+                    userInstance.SetPassword(null);
                 // A password set here counts as fresh, so any pending expiry is cleared.
-                userInstance.IsPasswordExpired = false;
+                UserManagementUtils.TryTrackPasswordUpdate(Repository, userInstance.Name, noPassword ? null : password);
             });
         }
 
@@ -204,7 +205,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IParty subPartyInstance = Repository.GetPartyById(subId);
 
             Repository.ExecuteTransaction((Transactional)delegate {
-                superTeam.Include(subPartyInstance);
+                superTeam.AddMember(subPartyInstance);
             });
         }
 
@@ -229,7 +230,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IParty subPartyInstance = Repository.GetPartyById(subId);
 
             Repository.ExecuteTransaction((Transactional)delegate {
-                superTeam.Remove(subPartyInstance);
+                superTeam.RemoveMember(subPartyInstance);
             });
         }
 
@@ -295,9 +296,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             aParty = null;
             IParty[] partyInstances = null;
 
-            // Unknown selects all parties; Sub and Super use basePartyId, which the other roles
+            // All selects all parties; Sub and Super use basePartyId, which the other roles
             // ignore.
-            if (partyRole == PartyRole.Unknown)
+            if (partyRole == PartyRole.All)
                 partyInstances = Repository.GetParties();
             else if (partyRole == PartyRole.Groups)
                 partyInstances = Repository.GetGroups();
@@ -354,7 +355,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             // The id is copied out of the delegate through a local because an out parameter cannot
             // be captured by an anonymous method.
             Repository.ExecuteTransaction(delegate {
-                var newProfile = Repository.CreateProfile(name);
+                var newProfile = Repository.CreateProfile(name, description);
                 newProfile.Description = description;
                 newId = newProfile.Id;
             });
@@ -370,7 +371,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             // The profile is loaded outside the transaction; only the delete runs inside it.
             var profileInstance = Repository.GetProfileById(id);
 
-            Repository.ExecuteTransaction(() => profileInstance.Delete());
+            Repository.ExecuteTransaction(() => profileInstance.Destroy());
         }
 
         [ServiceMethod, ServiceCategory("IceNet.API"), ServiceCategory("IceNet.Studio")]
@@ -423,7 +424,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             string newId = "";
             // As in ProfileCreate, the new id leaves the delegate through a local.
             Repository.ExecuteTransaction(delegate {
-                var qualification = Repository.CreateQualification(name, displayName);
+                var qualification = Repository.CreateQualification(name, displayName, description);
                 qualification.Description = description;
                 newId = qualification.Id;
             });
@@ -438,7 +439,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
             // The qualification is loaded outside the transaction; only the delete runs inside it.
             var qualification = Repository.GetQualificationById(id);
-            Repository.ExecuteTransaction(() => qualification.Delete());
+            Repository.ExecuteTransaction(() => qualification.Destroy());
         }
 
         [ServiceMethod, ServiceCategory("IceNet.API"), ServiceCategory("IceNet.Studio")]
@@ -494,15 +495,18 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                         var folder = ((IRepository)Repository).GetFolder(itemId);
                         // The qualification and party are named rather than identified; propagate
                         // also applies the assignment below the item.
-                        Repository.SetQualificationForParty(qualificationName, folder, sPartyName, propagate);
+                        if (propagate)
+                            AddQualificationToFolderRec(qualificationName, folder, sPartyName);
+                        else
+                            Repository.AssignQualification(folder, sPartyName, qualificationName);
                         break;
                     case AuthorizedItemType.Object:
                         var @object = ((IRepository)Repository).GetObject(itemId);
-                        Repository.SetQualificationForParty(qualificationName, @object, sPartyName, propagate);
+                        Repository.AssignQualification(@object, sPartyName, qualificationName);
                         break;
                     case AuthorizedItemType.Policy:
                         var policy = Repository.GetPolicyById(itemId);
-                        Repository.SetQualificationForParty(qualificationName, policy, sPartyName, propagate);
+                        Repository.AssignQualification(policy, sPartyName, qualificationName);
                         break;
                     default:
                         // Unknown item types abort the transaction before any assignment is
@@ -530,15 +534,18 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                     case AuthorizedItemType.Folder:
                         var folder = ((IRepository)Repository).GetFolder(itemId);
                         // Propagate also removes the assignment below the item.
-                        Repository.RemoveQualificationForParty(qualificationName, folder, sPartyName, propagate);
+                        if (propagate)
+                            RemoveQualificationFolderRec(qualificationName, folder, sPartyName);
+                        else
+                            Repository.RemoveQualification(folder, sPartyName, qualificationName);
                         break;
                     case AuthorizedItemType.Object:
                         var @object = ((IRepository)Repository).GetObject(itemId);
-                        Repository.RemoveQualificationForParty(qualificationName, @object, sPartyName, propagate);
+                        Repository.RemoveQualification(@object, sPartyName, qualificationName);
                         break;
                     case AuthorizedItemType.Policy:
                         var policy = Repository.GetPolicyById(itemId);
-                        Repository.RemoveQualificationForParty(qualificationName, policy, sPartyName, propagate);
+                        Repository.RemoveQualification(policy, sPartyName, qualificationName);
                         break;
                     default:
                         // Unknown item types abort before anything is removed.

@@ -1,5 +1,6 @@
 using System;
 using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Domain.UserManagement.Service;
 
 namespace RaltaDor.IceNet.Domain.UserManagement.BusinessObjects
 {
@@ -46,5 +47,43 @@ namespace RaltaDor.IceNet.Domain.UserManagement.BusinessObjects
         public bool IsLastPasswordUpdateAssigned;
         public string PasswordHistory;
         public bool IsPasswordHistoryAssigned;
+
+        public UserAttributeSet()
+        {
+        }
+
+        /// <summary>
+        /// Takes the user data of a party create or update info. A text is assigned when it is not
+        /// null, ActiveUntil as its flag says; the logon state is taken as reported, the last logon
+        /// attempt only when it is set. LastPasswordUpdate and PasswordHistory are not part of the
+        /// user data and stay unassigned.
+        /// </summary>
+        public UserAttributeSet(UserManagementUserDataInfo pUserData)
+        {
+            FirstName = pUserData.FirstName;
+            IsFirstNameAssigned = pUserData.FirstName != null;
+            LastName = pUserData.LastName;
+            IsLastNameAssigned = pUserData.LastName != null;
+            EmailAddress = pUserData.EmailAddress;
+            IsEmailAddressAssigned = pUserData.EmailAddress != null;
+            PhoneNumber = pUserData.PhoneNumber;
+            IsPhoneNumberAssigned = pUserData.PhoneNumber != null;
+            MobilePhoneNumber = pUserData.MobilePhoneNumber;
+            IsMobilePhoneNumberAssigned = pUserData.MobilePhoneNumber != null;
+            Department = pUserData.Department;
+            IsDepartmentAssigned = pUserData.Department != null;
+            Company = pUserData.Company;
+            IsCompanyAssigned = pUserData.Company != null;
+            Timezone = pUserData.Timezone;
+            IsTimezoneAssigned = pUserData.Timezone != null;
+            Language = pUserData.Language;
+            IsLanguageAssigned = pUserData.Language != null;
+            ActiveUntil = pUserData.ActiveUntil;
+            IsActiveUntilAssigned = pUserData.IsActiveUntilAssigned;
+            FailedLogonAttempts = pUserData.FailedLogonAttempts;
+            IsFailedLogonAttemptsAssigned = true;
+            LastLogonAttempt = pUserData.LastLogonAttempt;
+            IsLastLogonAttemptAssigned = pUserData.LastLogonAttempt != default(DateTime);
+        }
     }
 }

@@ -64,13 +64,13 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
                     // A user with no matching query result leaves the result null, and the display
                     // text is then formatted from the party alone.
                     userDataByKey.TryGetValue("IceNet.User." + pParty.Name, out pQueryResult);
-                    pDisplayText = UserManagementUtils.GetUserDisplayText(pConfig, (IUser)pParty, pQueryResult);
+                    pDisplayText = UserManagementUtils.GetDisplayText(pConfig, (IUser)pParty, pQueryResult);
                 }
                 else
                 {
                     // Groups and roles share the team display format, so the cast assumes both are
                     // teams.
-                    pDisplayText = UserManagementUtils.GetTeamDisplayText(pConfig, (ITeam)pParty);
+                    pDisplayText = UserManagementUtils.GetDisplayText(pConfig, (ITeam)pParty);
                 }
 
                 // Inactive parties are indexed too; callers filter on IsInactive.

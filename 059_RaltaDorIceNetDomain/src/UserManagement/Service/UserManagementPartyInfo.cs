@@ -45,5 +45,12 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 		/// </summary>
 		[Description("The user attributes. This information is only relevant/provided if PartyType = User.")]
 		public UserManagementUserDataInfo UserData { get; set; }
+
+		/// <summary>
+		/// Read only on update: Password or PasswordHash sets the password of a user, any other
+		/// type leaves it unchanged. The service does not provide it.
+		/// </summary>
+		[Description("The password update information. This information is only relevant if PartyType = User.")]
+		public UserManagementPasswordUpdateInfo PasswordInfo { get; set; }
 	}
 }

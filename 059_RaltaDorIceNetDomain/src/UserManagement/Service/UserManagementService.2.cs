@@ -194,7 +194,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
             // client can show choices without another call.
             if ((pAttrDef.AttrType.ValueType == AttrValueType.Enum))
             {
-                attrInfo.EnumValues = pAttrDef.AttrType.GetEnumValues().Select(v => new UserManagementEnumValueInfo { EncodedValue = v, DisplayName = pAttrDef.AttrType.GetEnumDisplayName(v) }).ToArray();
+                attrInfo.EnumValues = pAttrDef.AttrType.GetEnumValues().Select(v => new UserManagementEnumValueInfo { Value = v, DisplayValue = ModelUtils.GetEnumDisplayValue(pAttrDef.AttrType, v) }).ToArray();
             }
 
             // Every typed field is filled, but only the one matching the runtime type of value
@@ -221,8 +221,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         {
             // Check whether attribute is confidential
 
-            bool isConfidential = pAttrDef.GetAnnotations().Any(a => a.RelType.AnnotationType == ObjectUtils.VisConfidential) ||
-                pAttrDef.AttrType.GetAnnotations().Any(a => a.RelType.AnnotationType == ObjectUtils.VisConfidential);
+            bool isConfidential = pAttrDef.GetAnnotations().Any(a => a.ObjType.Name == UserManagementConstants.ObjType.ConfidentialAnnotation) ||
+                pAttrDef.AttrType.GetAnnotations().Any(a => a.ObjType.Name == UserManagementConstants.ObjType.ConfidentialAnnotation);
 
             // Build column info object
 
@@ -238,7 +238,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
             if ((pAttrDef.AttrType.ValueType == AttrValueType.Enum))
             {
-                attrInfo.EnumValues = pAttrDef.AttrType.GetEnumValues().Select(v => new UserManagementEnumValueInfo { EncodedValue = v, DisplayName = pAttrDef.AttrType.GetEnumDisplayName(v) }).ToArray();
+                attrInfo.EnumValues = pAttrDef.AttrType.GetEnumValues().Select(v => new UserManagementEnumValueInfo { Value = v, DisplayValue = ModelUtils.GetEnumDisplayValue(pAttrDef.AttrType, v) }).ToArray();
             }
 
             return attrInfo;
@@ -350,19 +350,19 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                 switch (createInfo.PartyType)
                 {
                     case UserManagementPartyType.User:
-                    user = Repository.CreateUser(createInfo.Name, createInfo.Description, createInfo.ExternalId, createInfo.IsInactive);
-                    businessUserObject = UserManagementUtils.GetUserObject(Repository, user);
+                    user = Repository.CreateUser(createInfo.Name, createInfo.Description, createInfo.ExternalId, null, createInfo.IsInactive);
+                    businessUserObject = UserManagementUtils.GetOrCreateUserObject(Repository, user);
                     businessUserObject.SetAttributes(new UserAttributeSet(createInfo.UserData));
                     // PasswordInfo was checked for null above only for users. Any other
                     // PasswordType value leaves the new user with no password set.
                     switch (createInfo.PasswordInfo.PasswordType)
                     {
                         case UserManagementPasswordUpdateType.Password:
-                        UserManagementUtils.SetUserPassword(user, createInfo.PasswordInfo.Password);
+                        user.SetPassword(createInfo.PasswordInfo.Password);
                         break;
 
                         case UserManagementPasswordUpdateType.PasswordHash:
-                        UserManagementUtils.SetUserPasswordHash(user, createInfo.PasswordInfo.PasswordHash);
+                        user.SetPassword(createInfo.PasswordInfo.PasswordHash, createInfo.PasswordInfo.PasswordSalt);
                         break;
                     }
                     party = user;
@@ -447,9 +447,9 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                 {
                     party.Name = updateInfo.Name;
                 }
-                catch (DatabaseNameConflictException)
+                catch (DatabaseException e) when (e.ErrorCode == 4302)
                 {
-                    throw new DatabaseNameConflictException(updateInfo.Name);
+                    ExceptionHelper.ThrowDatabaseError4302(e, updateInfo.Name);
                 }
                 if (party is IUser && updateInfo.PartyType == UserManagementPartyType.User)
                 {
@@ -459,22 +459,22 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                     switch (updateInfo.PasswordInfo.PasswordType)
                     {
                         case UserManagementPasswordUpdateType.Password:
-                        UserManagementUtils.SetUserPassword((IUser)party, updateInfo.PasswordInfo.Password);
+                        ((IUser)party).SetPassword(updateInfo.PasswordInfo.Password);
                         break;
 
                         case UserManagementPasswordUpdateType.PasswordHash:
-                        UserManagementUtils.SetUserPasswordHash((IUser)party, updateInfo.PasswordInfo.PasswordHash);
+                        ((IUser)party).SetPassword(updateInfo.PasswordInfo.PasswordHash, updateInfo.PasswordInfo.PasswordSalt);
                         break;
                     }
                     businessUserObject.SetAttributes(new UserAttributeSet(updateInfo.UserData));
                 }
                 else if (party is IUser)
                 {
-                    UserManagementUtils.SetUserPassword((IUser)party, null);
+                    ((IUser)party).SetPassword(null);
                 }
                 party.ExternalId = updateInfo.ExternalId;
-                // Only a change in state calls Deactivate or Activate, so sending the current
-                // state again does nothing.
+                // Only a change in state sets IsInactive, so sending the current state again does
+                // nothing.
                 if (updateInfo.IsInactive && !party.IsInactive)
                 {
                     // The administrator is identified by name, and only the change from active to
@@ -484,11 +484,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                     {
                         throw new UnauthorizedAccessException("The administrator user cannot be deactivated.");
                     }
-                    party.Deactivate();
+                    party.IsInactive = true;
                 }
                 else if (!updateInfo.IsInactive && party.IsInactive)
                 {
-                    party.Activate();
+                    party.IsInactive = false;
                 }
             });
 
@@ -513,8 +513,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
             // Get the party
 
             var party = Repository.GetPartyById(id);
-            // The name is saved before the delete. It is still needed afterwards to build the
-            // privilege subjects once the party itself is gone.
+            // The name is saved before the delete. It is still needed afterwards to find the
+            // party policies once the party itself is gone.
             var partyName = party.Name;
 
             // Delete party
@@ -527,22 +527,16 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                 {
                     throw new UnauthorizedAccessException("The administrator user cannot be deleted.");
                 }
-                else if (!party.CanDelete)
+                else if (DatabaseUtils.IsBuiltInPartyName(partyName))
                 {
                     throw new InvalidOperationException("The party cannot be deleted.");
                 }
 
-                party.Delete();
-                // Privileges stored for the party are removed in the same transaction as the
-                // party, so a failure keeps both. Teams also have privileges stored under the Team
-                // subject type, and those are removed as well.
-                DeleteIceNetPriv.DeleteData(Repository, new IceNetPriviledgeSubject(ServiceContext.MessageInfo, id, partyName,
-                    PriviledgeSubjectType.Party));
-                if (party is ITeam)
-                {
-                    DeleteIceNetPriv.DeleteData(Repository, new IceNetPriviledgeSubject(ServiceContext.MessageInfo, id, partyName,
-                        PriviledgeSubjectType.Team));
-                }
+                party.Destroy();
+                // The party policies stored for the party (users and teams alike, found by the
+                // party name) are removed in the same transaction as the party, so a failure keeps
+                // both.
+                PartyPolicyUtils.DeletePartyPolicies(Repository, party);
             });
         }
 
@@ -638,13 +632,13 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
             // Apply query
 
-            var query = new PartyListQuery();
-            var queryParams = (PartyListQuery.QueryParameters)query.GetParameters();
+            var query = new GetPartyListQuery();
+            var queryParams = (GetPartyListQuery.Parameters)query.GetParameters();
             // Defaults used when no filter is given: list all parties, starting at the first, and
             // return at most 100 of them.
             queryParams.QueryKind = UserManagementPartyQueryKind.All;
             queryParams.Offset = 0;
-            queryParams.MaxResults = 100;
+            queryParams.Count = 100;
             if (filter != null)
             {
                 queryParams.QueryKind = filter.QueryKind;
@@ -652,17 +646,17 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                 // FilterActive turns filtering on, and InactivityFlag picks the side. Active and
                 // inactive are never both set, so when FilterActive is false the query does no
                 // activity filtering at all.
-                queryParams.FilterActive = filter.FilterActive && !filter.InactivityFlag;
-                queryParams.FilterInactive = filter.FilterActive && filter.InactivityFlag;
+                queryParams.OnlyActive = filter.FilterActive && !filter.InactivityFlag;
+                queryParams.OnlyInactive = filter.FilterActive && filter.InactivityFlag;
                 // The display text fragment only applies when FilterDisplayText is set. Otherwise
                 // a fragment the client sends is dropped and null goes through.
-                queryParams.DisplayTextFragment = filter.FilterDisplayText ? filter.DisplayTextFragment : null;
+                queryParams.FilterText = filter.FilterDisplayText ? filter.DisplayTextFragment : null;
 
                 if (filter.Sorting != null)
                 {
                     foreach (var sorting in filter.Sorting)
                     {
-                        queryParams.Sortings.Add(new Tuple<UserManagementPartyQueryFieldType, SortOrder>(sorting.FieldType, sorting.Order));
+                        queryParams.SortFields.Add(new Tuple<UserManagementPartyQueryFieldType, SortOrder>(sorting.FieldType, sorting.Order));
                     }
                 }
 
@@ -670,12 +664,12 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                 // Offset and MaxResults at 0, those zeros go to the query as they are, so the
                 // default of 100 does not apply.
                 queryParams.Offset = filter.Offset;
-                queryParams.MaxResults = filter.MaxResults;
+                queryParams.Count = filter.MaxResults;
             }
 
-            var result = (PartyListQuery.QueryResult)Repository.ExecuteQuery(query, queryParams);
+            var result = (GetPartyListQuery.QueryResult)Repository.ExecuteQuery(query, queryParams);
 
-            return result.Parties.ToArray();
+            return result.PartyInfos.ToArray();
         }
 
         /// <summary>
@@ -818,7 +812,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                     // A team that already has this member is skipped, so adding the same
                     // membership again does nothing rather than failing. Duplicates are only
                     // caught within the request, not against existing memberships.
-                    if (team.HasAsMember(partyA)) continue;
+                    if (team.HasMember(partyA)) continue;
                     team.AddMember(partyA);
                 }
             });
@@ -858,7 +852,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                     memberships[team.Id] = team;
                 }
 
-                // Party IDs are not deduplicated. A repeated party is harmless because HasAsMember
+                // Party IDs are not deduplicated. A repeated party is harmless because HasMember
                 // skips teams it already belongs to. Since everything runs in one transaction, an
                 // unknown party ID rolls back the memberships already added in this call.
                 foreach (var id in ltIds)
@@ -867,7 +861,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
                     foreach (var team in memberships.Values)
                     {
-                        if (team.HasAsMember(partyA)) continue;
+                        if (team.HasMember(partyA)) continue;
                         team.AddMember(partyA);
                     }
                 }

@@ -30,10 +30,10 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         throw new ArgumentException("Party [ID=" + id + "] is not a team.");
       List<UserManagementPartyInfo> managementPartyInfoList = new List<UserManagementPartyInfo>();
       foreach (IParty member in partyById.GetMembers())
-        managementPartyInfoList.Add(this.ToIncompletePartyInfo(member));
+        managementPartyInfoList.Add(ToIncompletePartyInfo(member));
       // The members are sorted so that the order is stable for callers. Repository enumeration
       // order is not relied on.
-      this.SortPartyLists((List<UserManagementPartyInfo>) managementPartyInfoList);
+      this.SortByDisplayText((List<UserManagementPartyInfo>) managementPartyInfoList);
       return managementPartyInfoList.ToArray();
     }
 
@@ -104,8 +104,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       if (passwordInfo.PasswordType == UserManagementPasswordUpdateType.Password && passwordInfo.Password == null)
         throw new ArgumentNullException("PasswordInfo.Password", "PasswordInfo.Password must not be null.");
       string message;
-      // The policy check runs for every PasswordType, not only Password. For RecoveryKey and
-      // AccountBlockage it receives passwordInfo.Password as it was sent, which may be null, so
+      // The policy check runs for every PasswordType, not only Password. For PasswordHash and
+      // NoPassword it receives passwordInfo.Password as it was sent, which may be null, so
       // those updates also depend on how ValidatePasswordPolicy treats that value.
       if (!UserManagementUtils.ValidatePasswordPolicy(this.Repository, passwordInfo.Password, out message))
         throw new ArgumentException("Password policy violated: " + message, "Password");
@@ -115,21 +115,19 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         {
           case UserManagementPasswordUpdateType.Password:
             // Repeats the earlier null check inside the transaction. If it is removed, a later
-            // change to the outer check could let a null reach ComputeHash while a transaction is
-            // open.
+            // change to the outer check could let a null reach SetPassword, which would clear the
+            // password, while a transaction is open.
             if (passwordInfo.Password == null)
               throw new ArgumentNullException("passwordInfo.Password", "PasswordInfo.Password must not be null.");
-            byte[] hash = this.Repository.ComputeHash(passwordInfo.Password);
-            userById.SetPasswordHashValue(hash);
+            userById.SetPassword(passwordInfo.Password);
             break;
-          case UserManagementPasswordUpdateType.RecoveryKey:
-            // A null RecoveryKey clears the stored recovery hash instead of being rejected.
-            userById.SetRecoveryKeyHashValue(passwordInfo.RecoveryKey != null ? this.Repository.ComputeHash(passwordInfo.RecoveryKey) : (byte[]) null);
+          case UserManagementPasswordUpdateType.PasswordHash:
+            // Hash and salt are stored as given.
+            userById.SetPassword(passwordInfo.PasswordHash, passwordInfo.PasswordSalt);
             break;
-          case UserManagementPasswordUpdateType.AccountBlockage:
-            userById.SetBlockedDate(passwordInfo.AccountBlockedFrom);
-            userById.SetBlockedUntil(passwordInfo.AccountBlockedUntil, passwordInfo.AccountBlockedUntilIsNA);
-            userById.SetBlockedMessage(passwordInfo.AccountBlockedMessage);
+          case UserManagementPasswordUpdateType.NoPassword:
+            // A null password clears the stored hash and salt.
+            userById.SetPassword(null);
             break;
         }
       }));
@@ -199,9 +197,9 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                   foreach (RelAttrValue attrValue in relationship.GetAttrValues())
                   {
                     UserManagementUserAttributeValueInfo attributeValueInfo = this.ToUserAttributeValueInfo(subject, attrValue.AttrDef, attrValue.IsValueAssigned, attrValue.Value);
-                    // Called after the info is built so that list-valued fields are ordered from
-                    // the attribute definition.
-                    this.SortAttributeValueLists(attrValue.AttrDef, attributeValueInfo);
+                    // Called after the info is built so that an integer attribute with an
+                    // integer-enum annotation gets its enum choice list, ordered by IntegerValue.
+                    this.MapAttributeEnum(attrValue.AttrDef, attributeValueInfo);
                     attributeValueInfoList.Add(attributeValueInfo);
                   }
                 }
@@ -210,7 +208,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                   foreach (IRelAttrDef attrDef in iRelType.GetAttrDefs())
                   {
                     UserManagementUserAttributeValueInfo attributeValueInfo = this.ToUserAttributeValueInfo(subject, attrDef, false, (object) null);
-                    this.SortAttributeValueLists(attrDef, attributeValueInfo);
+                    this.MapAttributeEnum(attrDef, attributeValueInfo);
                     attributeValueInfoList.Add(attributeValueInfo);
                   }
                 }
@@ -259,58 +257,38 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
             throw new ApplicationException(string.Format("UserManagementUserSetUserAttributes error: Attribute subject [{0}] not found.", (object) attributeValueInfo.Subject));
           // The attribute name is not validated here. What happens with an unknown name depends on
           // GetAttrDefByName and the setter.
-          IAttrDef attrDefByName = relType.GetAttrDefByName(attributeValueInfo.Name);
-          // An unassigned entry is stored as null whatever Value was sent, which clears the
+          IRelAttrDef attrDefByName = relType.GetAttrDefByName(attributeValueInfo.Name);
+          // An unassigned entry is stored as null whatever value was sent, which clears the
           // attribute.
           if (!attributeValueInfo.IsValueAssigned)
-            attributeValueInfo.Value = (object) null;
+            attributeValueInfo.Value = null;
           // Finds or creates the single relationship row for this subject that holds the values.
           // Each attribute in the loop writes into it.
-          IRelationship relationship = user.AddRelated(relType, true, false).Relationship;
-          switch (attributeValueInfo.ValueType)
+          IRelationship relationship = this.GetOrCreateUserRelationship(user, relType);
+          // An integer-enum attribute comes back as its enum text; it is turned into its integer
+          // before the typed value matching the attribute's own value type is written.
+          this.MapAttributeEnumFinalStep(attrDefByName, attributeValueInfo);
+          switch (attrDefByName.AttrType.ValueType)
           {
             case AttrValueType.STRING:
-              relationship.SetStringAttrValue(attrDefByName, (string) attributeValueInfo.Value);
+            case AttrValueType.Enum:
+              relationship.SetAttrValue(attrDefByName, attributeValueInfo.IsValueAssigned ? attributeValueInfo.StringValue : null);
               continue;
             case AttrValueType.INT:
-              // Convert.ToInt32 and the other converters throw on values that are out of range or
-              // cannot be parsed. That aborts the whole transaction, so no attribute from the
-              // request is saved.
-              relationship.SetIntAttrValue(attrDefByName, attributeValueInfo.Value == null ? new int?() : new int?(Convert.ToInt32(attributeValueInfo.Value)));
-              continue;
-            case AttrValueType.LONG:
-              relationship.SetLongAttrValue(attrDefByName, attributeValueInfo.Value == null ? new long?() : new long?(Convert.ToInt64(attributeValueInfo.Value)));
-              continue;
-            case AttrValueType.DECIMAL:
-              relationship.SetDecimalAttrValue(attrDefByName, attributeValueInfo.Value == null ? new decimal?() : new decimal?(Convert.ToDecimal(attributeValueInfo.Value)));
-              continue;
-            case AttrValueType.FLOAT:
-              relationship.SetFloatAttrValue(attrDefByName, attributeValueInfo.Value == null ? new float?() : new float?(Convert.ToSingle(attributeValueInfo.Value)));
+              relationship.SetAttrValue(attrDefByName, attributeValueInfo.IsValueAssigned ? (object) attributeValueInfo.IntegerValue : null);
               continue;
             case AttrValueType.DOUBLE:
-              relationship.SetDoubleAttrValue(attrDefByName, attributeValueInfo.Value == null ? new double?() : new double?(Convert.ToDouble(attributeValueInfo.Value)));
-              continue;
-            case AttrValueType.DATE:
-              relationship.SetDateAttrValue(attrDefByName, attributeValueInfo.Value == null ? new DateTime?() : new DateTime?(Convert.ToDateTime(attributeValueInfo.Value)));
-              continue;
-            case AttrValueType.TIME:
-              relationship.SetTimeAttrValue(attrDefByName, attributeValueInfo.Value == null ? new DateTime?() : new DateTime?(Convert.ToDateTime(attributeValueInfo.Value)));
+              relationship.SetAttrValue(attrDefByName, attributeValueInfo.IsValueAssigned ? (object) attributeValueInfo.RealValue : null);
               continue;
             case AttrValueType.DATETIME:
-              relationship.SetDateTimeAttrValue(attrDefByName, attributeValueInfo.Value == null ? new DateTime?() : new DateTime?(Convert.ToDateTime(attributeValueInfo.Value)));
+              relationship.SetAttrValue(attrDefByName, attributeValueInfo.IsValueAssigned ? (object) attributeValueInfo.DateTimeValue : null);
               continue;
             case AttrValueType.BOOL:
-              relationship.SetBoolAttrValue(attrDefByName, attributeValueInfo.Value == null ? new bool?() : new bool?(Convert.ToBoolean(attributeValueInfo.Value)));
+              relationship.SetAttrValue(attrDefByName, attributeValueInfo.IsValueAssigned ? (object) attributeValueInfo.BoolValue : null);
               continue;
-            case AttrValueType.BLOB:
-              // BLOB and GUID values cannot be written. Any entry of these types aborts the entire
-              // update.
-              throw new NotSupportedException("IRelationship.SetBlobAttrValue(IAttrDef) not implemented.");
-            case AttrValueType.OID:
-              relationship.SetOIDAttrValue(attrDefByName, attributeValueInfo.Value == null ? new int?() : new int?(Convert.ToInt32(attributeValueInfo.Value)));
-              continue;
-            case AttrValueType.GUID:
-              throw new NotSupportedException("IRelationship.SetGuidAttrValue(IAttrDef, Guid?) not implemented.");
+            case AttrValueType.Binary:
+              // Binary values cannot be written. Any entry of this type aborts the entire update.
+              throw new NotSupportedException("IRelationship.SetAttrValue for binary attribute values not implemented.");
           }
         }
       }));
@@ -443,7 +421,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       if (tableRelType == null)
         throw new ApplicationException(string.Format("UserManagementUserSetUserAttributesTable error: Subject [{0}] not found.", (object) subject));
       // The row update runs in one transaction, so a failing row leaves the table unchanged.
-      this.Repository.ExecuteTransaction((Transactional) (() => this.UpdateUserAttributesTable(user, tableRelType, aRows)));
+      this.Repository.ExecuteTransaction((Transactional) (() => this.UpdateUserSettingsTable(user, tableRelType, aRows)));
     }
 
     [ServiceMethod()]
@@ -521,7 +499,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                   foreach (RelAttrValue attrValue in relationship.GetAttrValues())
                   {
                     UserManagementUserAttributeValueInfo settingInfo = this.ToUserAttributeValueInfo(subject, attrValue.AttrDef, attrValue.IsValueAssigned, (object) attrValue.Value);
-                    this.SortAttributeValueLists(attrValue.AttrDef, settingInfo);
+                    this.MapAttributeEnum(attrValue.AttrDef, settingInfo);
                     settingInfoList.Add(settingInfo);
                   }
                 }
@@ -530,7 +508,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                   foreach (IRelAttrDef attrDef in relType.GetAttrDefs())
                   {
                     UserManagementUserAttributeValueInfo settingInfo = this.ToUserAttributeValueInfo(subject, attrDef, false, (object) null);
-                    this.SortAttributeValueLists(attrDef, settingInfo);
+                    this.MapAttributeEnum(attrDef, settingInfo);
                     settingInfoList.Add(settingInfo);
                   }
                 }

@@ -46,6 +46,136 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 		}
 
 		/// <summary>
+		/// Sorts party infos by display text, compared as the party search index compares it. Infos
+		/// with the same display text (for example incomplete infos, which have none) keep a
+		/// stable order by name.
+		/// </summary>
+		private void SortByDisplayText(List<UserManagementPartyInfo> parties)
+		{
+			parties.Sort((l, r) =>
+			{
+				int result = string.Compare(l.DisplayText, r.DisplayText);
+				return result != 0 ? result : string.Compare(l.Name, r.Name);
+			});
+		}
+
+		/// <summary>
+		/// Returns the single row of a user attributes or user settings relationship type. The
+		/// business user object and the row are created on demand.
+		/// </summary>
+		private IRelationship GetOrCreateUserRelationship(CoreUser user, IRelType relType)
+		{
+			UserObject userObject = UserManagementUtils.GetOrCreateUserObject(Repository, user);
+			IRelationship relationship;
+			if (!userObject.TryGetSingleRelationship(relType, RelDirection.In, out relationship))
+			{
+				relationship = relType.CreateRelationship(userObject, userObject, "");
+			}
+			return relationship;
+		}
+
+		/// <summary>
+		/// Writes user settings. The fixed settings of subject "User" (Language and Timezone) go to
+		/// the business user object; all other settings go to the single row of their
+		/// "[Subject]UserSettings" relationship type and are matched by subject and attribute name.
+		/// Only the typed value that matches the attribute's value type is read. Settings that are
+		/// not sent keep their values.
+		/// </summary>
+		private void UpdateUserSettings(CoreUser user, UserManagementUserAttributeValueInfo[] settings)
+		{
+			UserObject userObject = UserManagementUtils.GetOrCreateUserObject(Repository, user);
+			foreach (UserManagementUserAttributeValueInfo settingInfo in settings)
+			{
+				if (settingInfo.Subject != "User")
+				{
+					continue;
+				}
+				if (settingInfo.Name == "Language")
+				{
+					if (settingInfo.IsValueAssigned)
+						userObject.Language = settingInfo.StringValue;
+					else
+						userObject.IsLanguageAssigned = false;
+				}
+				else if (settingInfo.Name == "Timezone")
+				{
+					if (settingInfo.IsValueAssigned)
+						userObject.Timezone = settingInfo.StringValue;
+					else
+						userObject.IsTimezoneAssigned = false;
+				}
+			}
+			IObjType userObjType = Repository.GetObjTypeByName("IceNet.UserManagement.User");
+			foreach (IRelType relType in userObjType.GetRelTypes(RelDirection.In, false))
+			{
+				// Same selection as UserManagementUserGetUserSettings: single-row settings types
+				// between user objects only.
+				if (!relType.Name.EndsWith("UserSettings") || relType.CardinalityTo != Cardinality.ONE)
+				{
+					continue;
+				}
+				IObjType[] relatedTypes = relType.GetRelatedTypes(Direction.From);
+				int dotIndex = relType.Name.LastIndexOf('.');
+				if (relatedTypes.Length != 1 || relatedTypes[0] != userObjType || dotIndex < 0)
+				{
+					continue;
+				}
+				string subject = relType.Name.Substring(dotIndex + 1, relType.Name.Length - dotIndex - 1 - "UserSettings".Length);
+				// The row is created only when a setting of this subject is sent.
+				if (!settings.Any(v => v.Subject == subject))
+				{
+					continue;
+				}
+				IRelationship relationship = GetOrCreateUserRelationship(user, relType);
+				foreach (RelAttrValue relAttrValue in relationship.GetAttrValues())
+				{
+					UserManagementUserAttributeValueInfo valueInfo = settings.FirstOrDefault(v => IsMatchingAttributeValue(v, subject, relAttrValue));
+					if (valueInfo == null)
+					{
+						continue;
+					}
+					// An integer-enum setting comes back as its enum text and is turned into its
+					// integer first.
+					MapAttributeEnumFinalStep(relAttrValue.AttrDef, valueInfo);
+					object value;
+					if (!valueInfo.IsValueAssigned)
+					{
+						value = null;
+					}
+					else
+					{
+						switch (relAttrValue.AttrDef.AttrType.ValueType)
+						{
+							case AttrValueType.String:
+							case AttrValueType.Enum:
+								value = valueInfo.StringValue;
+								break;
+							case AttrValueType.Boolean:
+								value = valueInfo.BoolValue;
+								break;
+							case AttrValueType.Integer:
+								value = valueInfo.IntegerValue;
+								break;
+							case AttrValueType.Real:
+								value = valueInfo.RealValue;
+								break;
+							case AttrValueType.DateTime:
+								value = valueInfo.DateTimeValue;
+								break;
+							default:
+								// Other value types keep their stored value.
+								continue;
+						}
+					}
+					relationship.SetAttrValue(relAttrValue.AttrDef, value);
+				}
+			}
+			// The user's data cache holds the settings, the session data cache the language.
+			CommonCacheBase<UserDataCache>.Reset(Repository, user.Name);
+			CommonCacheBase<UserSessionDataCache>.Reset(Repository, null);
+		}
+
+		/// <summary>
 		/// Synchronizes the rows of a user settings table with the given input rows.
 		/// </summary>
 		private void UpdateUserSettingsTable(CoreUser user, IRelType rowRelType, UserManagementUserAttributeTableRowInfo[] rows)

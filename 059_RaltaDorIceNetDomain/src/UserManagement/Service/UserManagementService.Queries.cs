@@ -9,6 +9,7 @@ using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk.Implementation;
+using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Domain.UserManagement.Service
 {
@@ -16,7 +17,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
     {
         #region Queries
 
-        internal partial class GetPartyInfosQuery : IQuerySpecificationImpl, IQuerySpecification
+        internal partial class GetPartyListQuery : IQuerySpecificationImpl, IQuerySpecification
         {
             public partial class CompiledQuery : ICompiledQueryImpl, ICompiledQuery
             {
@@ -44,7 +45,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
                     if (((IRepository)repository).TryGetObjTypeByName("IceNet.UserManagement.User", out IObjType userObjType))
                     {
-                        foreach (IAttrDef attrDef in userObjType.GetAttrDefs(onlyManual: false))
+                        foreach (IAttrDef attrDef in userObjType.GetAttrDefs(false))
                         {
                             // The IDs come from repository metadata, not from parameters, and are
                             // concatenated straight into the SQL text.
@@ -183,9 +184,9 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                         }
                         else
                         {
-                            // Throw is called rather than thrown here, so any code after it
-                            // depends on ExceptionUtils.Throw never returning.
-                            ExceptionUtils.Throw(null, "Invalid QueryKind.");
+                            // ThrowInternalError is called rather than thrown here, so any code
+                            // after it depends on ExceptionUtils.ThrowInternalError never returning.
+                            ExceptionUtils.ThrowInternalError(null, "Invalid QueryKind.");
                         }
                     }
 
@@ -307,7 +308,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                     {
                         // The SQL binds base_party_id as Int32, so a BasePartyId that does not
                         // parse fails before the query runs.
-                        if (!NumberUtils.TryParseInt(parameters.BasePartyId, out int basePartyId))
+                        if (!int.TryParse(parameters.BasePartyId, NumberStyles.Integer, CultureInfo.InvariantCulture, out int basePartyId))
                         {
                             throw new ApplicationException("Invalid BasePartyId parameter value.");
                         }
@@ -347,18 +348,18 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                             // Oracle returns the inactive flag as a number, the other databases as
                             // a boolean.
                             part.IsInactive = isOracle ? reader.GetInt32(4) != 0 : reader.GetBoolean(4);
-                            part.LastActiveOn = DateTimeUtils.FromDbTimestamp(reader.GetDateTime(5));
+                            part.LastActiveOn = DateTimeUtils.AsUtc(reader.GetDateTime(5));
                             part.ExternalId = reader.IsDBNull(6) ? "" : reader.GetString(6);
                             // Only whether a hash exists is exposed, never its value; an empty
                             // string counts as no password.
                             part.HasPassword = !reader.IsDBNull(7) && reader.GetString(7).Length > 0;
-                            part.IsBuiltIn = PartyNameUtils.IsBuiltInPartyName(reader.GetString(1));
+                            part.IsBuiltIn = DatabaseUtils.IsBuiltInPartyName(reader.GetString(1));
                             // Creator and modifier names come from inner joins, so these columns
                             // are never NULL for returned rows.
                             part.CreatedBy = reader.GetString(8);
-                            part.CreatedOn = DateTimeUtils.FromDbTimestamp(reader.GetDateTime(9));
+                            part.CreatedOn = DateTimeUtils.AsUtc(reader.GetDateTime(9));
                             part.ChangedBy = reader.GetString(10);
-                            part.ChangedOn = DateTimeUtils.FromDbTimestamp(reader.GetDateTime(11));
+                            part.ChangedOn = DateTimeUtils.AsUtc(reader.GetDateTime(11));
 
                             // Profile attributes join through the alias 'IceNet.User.' + name; for
                             // groups and roles they are not read, and UserData stays unset.
@@ -373,8 +374,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                                     MobilePhoneNumber = reader.IsDBNull(16) ? "" : reader.GetString(16),
                                     Department = reader.IsDBNull(17) ? "" : reader.GetString(17),
                                     Company = reader.IsDBNull(18) ? "" : reader.GetString(18),
-                                    ActiveUntil = reader.IsDBNull(19) ? DateTimeUtils.NullDate : DateTimeUtils.FromDbDate(reader.GetDateTime(19)),
-                                    LastLogonAttempt = reader.IsDBNull(20) ? DateTimeUtils.NullDate : DateTimeUtils.FromDbDate(reader.GetDateTime(20)),
+                                    ActiveUntil = reader.IsDBNull(19) ? DateTimeUtils.MinValueUtc : DateTimeUtils.AsUtc(reader.GetDateTime(19)),
+                                    LastLogonAttempt = reader.IsDBNull(20) ? DateTimeUtils.MinValueUtc : DateTimeUtils.AsUtc(reader.GetDateTime(20)),
                                     FailedLogonAttempts = reader.IsDBNull(21) ? 0 : reader.GetInt64(21),
                                     Timezone = reader.IsDBNull(22) ? "" : reader.GetString(22),
                                     Language = reader.IsDBNull(23) ? "" : reader.GetString(23)
@@ -385,7 +386,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                             {
                                 // Users show profile fields in their display text; the text filter
                                 // below matches that text, not the raw name.
-                                part.DisplayText = UserManagementUtils.FormatPartyDisplayText(
+                                part.DisplayText = UserManagementUtils.GetDisplayText(
                                     settings,
                                     PartyType.User,
                                     part.Name,
@@ -400,7 +401,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                             {
                                 // Groups and roles have no profile fields, so only name and
                                 // description feed the display text.
-                                part.DisplayText = UserManagementUtils.FormatPartyDisplayText(
+                                part.DisplayText = UserManagementUtils.GetDisplayText(
                                     settings,
                                     UserManagementService.ToPartyType(part.PartyType),
                                     part.Name,
@@ -458,7 +459,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                             result = UserManagementPartyType.Role;
                             break;
                         default:
-                            throw ExceptionUtils.Create(null, "PartyType mismatch");
+                            throw ExceptionUtils.CreateInternalError(null, "PartyType mismatch");
                     }
                     return result;
                 }
@@ -488,6 +489,15 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                 /// An empty list falls back to ordering by party name.
                 /// </summary>
                 public List<Tuple<UserManagementPartyQueryFieldType, SortOrder>> SortFields = new List<Tuple<UserManagementPartyQueryFieldType, SortOrder>>();
+                /// <summary>
+                /// Display text fragment; when set, paging is applied after this in-memory filter.
+                /// </summary>
+                public string FilterText;
+                /// <summary>
+                /// Both flags set together return no rows.
+                /// </summary>
+                public bool OnlyActive;
+                public bool OnlyInactive;
             }
 
             public class QueryResult : IQueryResult

@@ -56,34 +56,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                 Company = cachedData.User.Company,
                 Timezone = cachedData.User.Timezone,
                 Language = cachedData.User.Language,
-                UserAttributes = cachedData.UserAttributes.ToDictionary(i => i.Key, i => new UserManagementUserAttributeValueCacheInfo()
-                {
-                    Type = i.Value.AttrType,
-                    ValueType = i.Value.ValueType,
-                    IsArray = i.Value.IsArray,
-                    Override = i.Value.Override,
-                    Readonly = i.Value.Readonly,
-                    Value = i.Value.Value,
-                    StringValue = i.Value.StringValue,
-                    DateValue = i.Value.DateValue,
-                    BooleanValue = i.Value.BooleanValue,
-                    IntegerValue = i.Value.IntegerValue,
-                    DoubleValue = i.Value.DoubleValue
-                }),
-                UserSettings = cachedData.UserSettings.ToDictionary(i => i.Key, i => new UserManagementUserAttributeValueCacheInfo()
-                {
-                    Type = i.Value.AttrType,
-                    ValueType = i.Value.ValueType,
-                    IsArray = i.Value.IsArray,
-                    Override = i.Value.Override,
-                    Readonly = i.Value.Readonly,
-                    Value = i.Value.Value,
-                    StringValue = i.Value.StringValue,
-                    DateValue = i.Value.DateValue,
-                    BooleanValue = i.Value.BooleanValue,
-                    IntegerValue = i.Value.IntegerValue,
-                    DoubleValue = i.Value.DoubleValue
-                })
+                UserAttributes = cachedData.UserAttributes.ToDictionary(i => i.Key, i => ToUserAttributeValueCacheInfo(i.Value)),
+                UserSettings = cachedData.UserSettings.ToDictionary(i => i.Key, i => ToUserAttributeValueCacheInfo(i.Value))
             };
         }
 
@@ -136,9 +110,9 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                     // entries already sorted by a later key.
                     for (int i = pFilter.Sorting.Length - 1; i >= 0; i--)
                     {
-                        if (pFilter.Sorting[i].FieldType == UserManagementPartySelectionFieldType.Id)
+                        if (pFilter.Sorting[i].FieldType == UserManagementPartySelectionFieldType.Name)
                         {
-                            index.Sort((l, r) => l.ObjId.CompareTo(r.ObjId));
+                            index.Sort((l, r) => l.Name.CompareTo(r.Name));
                         }
                         else if (pFilter.Sorting[i].FieldType == UserManagementPartySelectionFieldType.DisplayText)
                         {
@@ -486,18 +460,18 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                     // users, so it is then never reached.
                     queryResultDict.TryGetValue("IceNet.User." + partyInfo.Name, out queryResult);
 
-                    partyInfo.DisplayText = UserManagementUtils.GetUserDisplayName(config, this.Repository.GetUserById(partyInfo.Id), queryResult);
+                    partyInfo.DisplayText = UserManagementUtils.GetDisplayText(config, this.Repository.GetUserById(partyInfo.Id), queryResult);
                     partyInfo.UserData = new UserManagementUserDataInfo();
 
                     // When no data row is found, UserData stays an empty object rather than null.
                     if (queryResult != null)
                     {
-                        this.MapProperties(queryResult, partyInfo.UserData);
+                        MapProperties(queryResult, partyInfo.UserData);
                     }
                 }
                 else
                 {
-                    partyInfo.DisplayText = UserManagementUtils.GetTeamDisplayName(config, this.Repository.GetTeamById(partyInfo.Id));
+                    partyInfo.DisplayText = UserManagementUtils.GetDisplayText(config, this.Repository.GetTeamById(partyInfo.Id));
                 }
             }
         }
@@ -587,7 +561,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
                         userAttrValueInfo.ValueType = AttrValueType.Enum;
 
-                        userAttrValueInfo.EnumValues = enumValues.Select(j => new UserManagementEnumValueInfo() { IntegerValue = j.IntegerValue, EnumValue = j.EnumValue }).ToArray();
+                        userAttrValueInfo.EnumValues = enumValues.Select(j => new UserManagementEnumValueInfo() { Value = j.EnumValue, DisplayValue = j.EnumValue }).ToArray();
 
                         if (userAttrValueInfo.IsValueAssigned)
                         {

@@ -31,7 +31,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       var aSettingsTables = new List<UserManagementUserAttributeTableInfo>();
       var pUserType = Repository.GetObjTypeByName("IceNet.UserManagement.User");
 
-      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To))
+      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To, false))
       {
         if (pPartRelType.Name.EndsWith("UserSettings"))
         {
@@ -81,7 +81,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
       var pUserType = Repository.GetObjTypeByName("IceNet.UserManagement.User");
       IRelType pSettingsTable = null;
-      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To))
+      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To, false))
       {
         if (pPartRelType.Name.EndsWith($".{subject}UserSettings"))
         {
@@ -113,7 +113,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         var aTableRows = new List<UserManagementUserAttributeTableRowInfo>();
         if (pIceNetUser != null)
         {
-          var aRelationships = pIceNetUser.GetRelationships(pSettingsTable);
+          var aRelationships = pIceNetUser.GetRelationships(pSettingsTable, RelDirection.Out);
           foreach (var pRelationship in aRelationships)
           {
             var aValues = pRelationship.GetAttrValues();
@@ -152,7 +152,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
       var pUserType = Repository.GetObjTypeByName("IceNet.UserManagement.User");
       IRelType pSettingsTable = null;
-      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To))
+      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To, false))
       {
         if (pPartRelType.Name.EndsWith($".{subject}UserSettings"))
         {
@@ -170,38 +170,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       if (pSettingsTable == null)
         throw new System.ApplicationException($"UserManagementUserSetUserSettingsTable error: Subject [{subject}] not found.");
 
+      // The rows hang off the user object and are written positionally by the helper, which
+      // also resets the user's cached data.
       Repository.ExecuteTransaction(delegate
       {
-        {
-          var aRelationships = pCompUser.GetRelationships(pSettingsTable);
-          foreach (var pRelationship in aRelationships)
-          {
-            pRelationship.Remove();
-          }
-
-          foreach (var aRow in aRows)
-          {
-            var pRow = aRow;
-            var pRelationship = pCompUser.EstablishRelationship(pSettingsTable);
-
-            var aValues = pRelationship.GetAttrValues();
-
-            foreach (var pValue in pRow.Values)
-            {
-              for (int iValue = 0; iValue < aValues.Length; iValue++)
-              {
-                var pAttrDef = aValues[iValue].AttrDef;
-                if (pAttrDef.Name == pValue.Id)
-                {
-                  string sStrValue = pValue.Value as string;
-                  if (string.IsNullOrEmpty(sStrValue))
-                    sStrValue = null;
-                  pRelationship.SetAttrValue(pAttrDef, FromUserAttributeTableValueInfo(pAttrDef, sStrValue));
-                }
-              }
-            }
-          }
-        }
+        UpdateUserSettingsTable(pCompUser, pSettingsTable, aRows);
       });
     }
 
@@ -219,7 +192,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       if (IceNetUserName != pBaseUser.Name)
         CheckAuthorization("System.Management", 30);
 
-      var aUsers = IceNetService_GetUserMappingAlternatives(pBaseUser);
+      var aUsers = GetInactiveUsers(pBaseUser);
       return aUsers.Select(u => ToPartyInfo(Repository, u)).ToArray();
     }
 
@@ -232,14 +205,14 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       ExceptionUtils.CheckParamNotNull("ID", id);
 
       var pNewUser = Repository.GetUserById(id);
-      var pUserAlternatives = IceNetService_GetUserMappingAlternatives(pNewUser);
+      var pUserAlternatives = GetInactiveUsers(pNewUser);
 
       if (!pUserAlternatives.Any(u => IceNetUserName == u.Name))
         CheckAuthorization("System.Management", 30);
 
       string sCommonPattern;
 
-      sCommonPattern = IceNetService_GetValidUserExternalIdPattern(pNewUser.ExternalId);
+      sCommonPattern = ExtractPersonId(pNewUser.ExternalId);
       if (string.IsNullOrEmpty(sCommonPattern))
         throw new ApplicationException($"Unable to set alternative user: common ExternalID must not be empty.");
 
@@ -284,7 +257,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       Repository.ExecuteTransaction(delegate
       {
         if (!Repository.TryGetByKey("Config.IceNet.UserManagement", out IUserManagementConfig pConfig))
-          pConfig = Repository.Insert<IUserManagementConfig>();
+          pConfig = ConfigUtils.GetOrCreateConfigObject<IUserManagementConfig>(Repository, "Config.IceNet.UserManagement",
+            Repository.GetObjTypeByName("IceNet.UserManagement.UserManagementConfig"), "Config.IceNet.UserManagement", "");
 
         pConfig.UserDisplayTextFormat = pConfigInfo.UserDisplayTextFormat;
         pConfig.TeamDisplayTextFormat = pConfigInfo.TeamDisplayTextFormat;
