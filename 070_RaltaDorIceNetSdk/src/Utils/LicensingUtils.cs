@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
@@ -29,6 +32,33 @@ namespace RaltaDor.IceNet.Sdk.Utils
         public static bool IsFeatureLicensedForUser(IRepository pRepository, string featureName, string userName)
         {
             return pRepository.LicenseInfo != null && pRepository.LicenseInfo.IsFeatureLicensed(featureName);
+        }
+
+        /// <summary>
+        /// Checks the feature profiles of the repository against its licence: a profile named after
+        /// a feature of the licence may be granted to no more users (directly or through their
+        /// teams) than the licence counts; more throw licence error 1120.
+        /// </summary>
+        public static void CheckFeatureLicensing(IDatabaseRepository pRepository)
+        {
+            ILicenseInfo licenseInfo = pRepository.LicenseInfo;
+            foreach (IProfile profile in pRepository.GetProfiles())
+            {
+                if (!licenseInfo.IsFeatureLicensed(profile.Name))
+                    continue;
+                HashSet<string> userIds = new HashSet<string>();
+                foreach (AuthorizationEntry authorization in pRepository.GetAuthorizations(profile.Name))
+                {
+                    IParty party = pRepository.GetPartyById(authorization.PartyId);
+                    if (party is IUser)
+                        userIds.Add(party.Id);
+                    else
+                        foreach (IUser user in DatabaseUtils.GetAllUsers((ITeam)party))
+                            userIds.Add(user.Id);
+                }
+                if (userIds.Count > licenseInfo.LicensedUsersCount)
+                    ExceptionHelper.ThrowLicenseError1120(null, licenseInfo.LicensedUsersCount, userIds.Count);
+            }
         }
     }
 }
