@@ -49,7 +49,7 @@ public enum PartyRole
     Super,
     Sub,
     Any = All,
-    IsMemberIn = Member,
+    IsMemberIn = Super,
     TeamMember = Super,
     // spellings of the Oracle driver (047)
     Users = User,
