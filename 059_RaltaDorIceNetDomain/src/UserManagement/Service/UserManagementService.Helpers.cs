@@ -23,14 +23,6 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 		}
 
 		/// <summary>
-		/// Sorts party infos by their display text (culture-sensitive compare; a null text sorts first).
-		/// </summary>
-		private static void SortByDisplayText(List<UserManagementPartyInfo> ltPartyInfos)
-		{
-			ltPartyInfos.Sort((a, b) => string.Compare(a.DisplayText, b.DisplayText));
-		}
-
-		/// <summary>
 		/// Gives the primary user the external ID and all other users the external ID with a running number suffix.
 		/// </summary>
 		private static void AssignExternalIds(List<CoreUser> users, CoreUser primaryUser, string externalId)
