@@ -253,6 +253,27 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		}
 
 		/// <summary>
+		/// Sets the given vault parameters; parameters that are not in the list are removed.
+		/// </summary>
+		public void SetParameters(VaultParameter[] aParameters)
+		{
+			CCheckImpl.CheckParamNotNull("aParameters", aParameters);
+
+			foreach (VaultParameter sParameter in GetParameters() ?? new VaultParameter[0])
+			{
+				if (!Array.Exists(aParameters, p => p.Name == sParameter.Name))
+				{
+					SetParameter(sParameter.Name, null);
+				}
+			}
+
+			foreach (VaultParameter sParameter in aParameters)
+			{
+				SetParameter(sParameter.Name, sParameter.Value);
+			}
+		}
+
+		/// <summary>
 		/// Gets vault parameters.
 		/// </summary>
 		/// <returns>

@@ -134,7 +134,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// Single file.
     /// </summary>
     public class CFileImpl : RaltaDor.IceNet.CoreImpl.Model.Base.ObjectDecorator,
-        IFile, IObjectEventDestroyImpl, IObjectEventCopyImpl
+        IFile, IContentStorage, IFileAdmin, IObjectEventDestroyImpl, IObjectEventCopyImpl
     {
         private static readonly ILogger logger = qwqhmi.semqkr("ic.md.fi");
 
@@ -215,6 +215,41 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             get => (string)GetAttrValue("Core.File", "Extension");
             set => SetAttrValue("Core.File", "Extension", value);
+        }
+
+        /// <summary>
+        /// Content UUID of the latest version, or null without versions.
+        /// </summary>
+        public string ContentUuid => TryGetContentVersion(-1, out ContentVersion sVersion) ? sVersion.ContentUuid : null;
+
+        /// <summary>
+        /// File name of the latest version, or null without versions.
+        /// </summary>
+        public string FileName => TryGetContentVersion(-1, out ContentVersion sVersion) ? sVersion.FileName : null;
+
+        /// <summary>
+        /// Content of the latest version, or null without versions.
+        /// </summary>
+        public byte[] Content
+        {
+            get
+            {
+                if (!TryGetContentVersion(-1, out ContentVersion _))
+                    return null;
+                ReadContent(out byte[] aContent);
+                return aContent;
+            }
+        }
+
+        /// <summary>
+        /// Connects the latest version to other stored content, keeping its description and file
+        /// name.
+        /// </summary>
+        /// <param name="contentUuid">UUID of the stored content.</param>
+        public void SetContent(string contentUuid)
+        {
+            ContentVersion sVersion = GetContentVersion(-1);
+            ConnectContent(false, sVersion.Description ?? "", sVersion.FileName, contentUuid);
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
 /// File object whose content versions live in memory, with their bytes in vault files named by the
 /// path resolver.
 /// </summary>
-public class CInProcFile : ObjectDecorator, IFile, IObject, IObjectEventDestroyImpl, IObjectEventImpl, IObjectEventCopyImpl
+public class CInProcFile : ObjectDecorator, IFile, IContentStorage, IFileAdmin, IObject, IObjectEventDestroyImpl, IObjectEventImpl, IObjectEventCopyImpl
 {
     private static readonly RaltaDor.IceNet.Core.Runtime.ILogger logger = qwqhmi.semqkr("ic.md.fi");
     private VaultFilePathResolver filePathResolver;
@@ -104,6 +104,46 @@ public class CInProcFile : ObjectDecorator, IFile, IObject, IObjectEventDestroyI
     public ContentVersion[] GetContentVersions()
     {
         return versions.ToArray();
+    }
+
+    /// <summary>
+    /// Content UUID of the latest version, or null without versions.
+    /// </summary>
+    public String ContentUuid
+    {
+        get { ContentVersion sVersion; return TryGetContentVersion(-1, out sVersion) ? sVersion.ContentUuid : null; }
+    }
+
+    /// <summary>
+    /// File name of the latest version, or null without versions.
+    /// </summary>
+    public String FileName
+    {
+        get { ContentVersion sVersion; return TryGetContentVersion(-1, out sVersion) ? sVersion.FileName : null; }
+    }
+
+    /// <summary>
+    /// Content of the latest version, or null without versions.
+    /// </summary>
+    public byte[] Content
+    {
+        get
+        {
+            if (versions.Count == 0)
+                return null;
+            byte[] aContent;
+            ReadContent(out aContent);
+            return aContent;
+        }
+    }
+
+    /// <summary>
+    /// Connects the latest version to other stored content, keeping its description and file name.
+    /// </summary>
+    public void SetContent(string contentUuid)
+    {
+        ContentVersion sVersion = GetContentVersion(-1);
+        ConnectContent(false, sVersion.Description ?? "", sVersion.FileName, contentUuid);
     }
 
     public ContentVersion GetContentVersion(long version)

@@ -16,6 +16,10 @@ public interface IVault
 
     void SetParameter(string name, string value);
     VaultParameter[] GetParameters();
+    /// <summary>
+    /// Sets all given parameters and removes the parameters that are not in the list.
+    /// </summary>
+    void SetParameters(VaultParameter[] aParameters);
 
     [Obsolete("Use CreateFileContent(long size, string hash) instead.")]
     FileContent CreateFileContent(long size);

@@ -27,5 +27,5 @@ public interface IRelType : IAnnotationTarget
     IRelAttrDef[] GetAttrDefs();
     void SetAttrDefIndex(IRelAttrDef pAttrDef, int index);
     void SetAttrDefIndices(IRelAttrDef[] aAttrDefs);
-    IRelationship CreateRelationship(IObject pObjFrom, IObject pObjTo, string description);
+    IRelationship CreateRelationship(IObject pObjFrom, IObject pObjTo, string description = "");
 }

@@ -109,7 +109,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure
 			// owner to tell a repeated synonym from a clashing one.
 			Dictionary<string, string> tmpSynonymSymbols = new Dictionary<string, string>();
 
-			foreach (IUnitDimension tmpUnitDimension in temporaryRepository.RootFolder.Get<IUnitDimension>("IceNet.UnitOfMeasure.UnitDimension"))
+			foreach (IUnitDimension tmpUnitDimension in temporaryRepository.RootFolder.Get<IUnitDimension>("IceNet.UnitOfMeasure.UnitDimension", true, 0))
 			{
 				if (String.IsNullOrEmpty(tmpUnitDimension.CatalogSymbol))
 					throw new ApplicationException("UnitOfMeasure import error: Dimension must not have empty CatalogSymbol attribute.");
@@ -120,7 +120,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure
 				tmpUnitDimensionSymbols.Add(tmpUnitDimension.CatalogSymbol);
 			}
 
-			foreach (IUnit tmpUnit in temporaryRepository.RootFolder.Get<IUnit>("IceNet.UnitOfMeasure.Unit"))
+			foreach (IUnit tmpUnit in temporaryRepository.RootFolder.Get<IUnit>("IceNet.UnitOfMeasure.Unit", true, 0))
 			{
 				if (String.IsNullOrEmpty(tmpUnit.CatalogSymbol))
 					throw new ApplicationException("UnitOfMeasure import error: Unit must not have empty CatalogSymbol attribute.");
@@ -130,7 +130,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure
 
 				tmpUnitSymbols.Add(tmpUnit.CatalogSymbol);
 
-				foreach (IRelationship tmpUnitSynonymLink in tmpUnit.GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms"))
+				foreach (IRelationship tmpUnitSynonymLink in tmpUnit.GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.Forward))
 				{
 					string? tmpSynonymCatalogSymbol;
 					if (!tmpUnitSynonymLink.TryGetAttrValue("CatalogSymbol", out tmpSynonymCatalogSymbol))
@@ -186,7 +186,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure
 				&& !(DevelopmentConfig.Settings.TryGetDebugSetting("IceNet.UnitOfMeasure.InstallSmallCatalog", out sOption) && String.Equals(sOption, "true")))
 			{
 				// sanity check for completeness...
-				IUnit[] sourceUnits = temporaryRepository.RootFolder.Get<IUnit>("IceNet.UnitOfMeasure.Unit").ToArray();
+				IUnit[] sourceUnits = temporaryRepository.RootFolder.Get<IUnit>("IceNet.UnitOfMeasure.Unit", true, 0).ToArray();
 				if (!sourceUnits.Any(x => x.CatalogSymbol == "s")
 					|| !sourceUnits.Any(x => x.CatalogSymbol == "m"))
 					throw new ApplicationException("UnitOfMeasure import error: Replacing unit data requires a minimum of basic units to be imported.");
@@ -201,8 +201,8 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure
 
 			IRelType tmpUnitSynonymsRelType = pRepository.GetRelTypeByName("IceNet.UnitOfMeasure.UnitSynonyms");
 
-			IUnitDimension[] allSourceUnitDimensions = configFolder.Get<IUnitDimension>("IceNet.UnitOfMeasure.UnitDimension");
-			IUnit[] allSourceUnits = configFolder.Get<IUnit>("IceNet.UnitOfMeasure.Unit");
+			IUnitDimension[] allSourceUnitDimensions = configFolder.Get<IUnitDimension>("IceNet.UnitOfMeasure.UnitDimension", true, 0);
+			IUnit[] allSourceUnits = configFolder.Get<IUnit>("IceNet.UnitOfMeasure.Unit", true, 0);
 
 			IDictionary<string, IUnitDimension> allSourceUnitDimensionsById = allSourceUnitDimensions.ToDictionary(x => x.Id);
 			IDictionary<string, IUnit> allSourceUnitsById = allSourceUnits.ToDictionary(x => x.Id);
@@ -218,12 +218,12 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure
 			{
 				Dictionary<string, IUnit> tmpNonImportedUnitsToDelete = new Dictionary<string, IUnit>(tmpUnitsBySymbol);
 
-				foreach (IUnit tmpImportedUnit in temporaryRepository.RootFolder.Get<IUnit>("IceNet.UnitOfMeasure.Unit"))
+				foreach (IUnit tmpImportedUnit in temporaryRepository.RootFolder.Get<IUnit>("IceNet.UnitOfMeasure.Unit", true, 0))
 					tmpNonImportedUnitsToDelete.Remove(tmpImportedUnit.CatalogSymbol);
 
 				Dictionary<string, IUnitDimension> tmpNonImportedUnitDimensionToDelete = new Dictionary<string, IUnitDimension>(tmpUnitDimensionsBySymbol);
 
-				foreach (IUnitDimension tmpImportedUnitDimension in temporaryRepository.RootFolder.Get<IUnitDimension>("IceNet.UnitOfMeasure.UnitDimension"))
+				foreach (IUnitDimension tmpImportedUnitDimension in temporaryRepository.RootFolder.Get<IUnitDimension>("IceNet.UnitOfMeasure.UnitDimension", true, 0))
 					tmpNonImportedUnitDimensionToDelete.Remove(tmpImportedUnitDimension.CatalogSymbol);
 
 				foreach (KeyValuePair<string, IUnit> tmpNonImportedUnit in tmpNonImportedUnitsToDelete)
@@ -245,7 +245,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure
 				}
 			}
 
-			foreach (IUnitDimension tmpImportedUnitDimension in temporaryRepository.RootFolder.Get<IUnitDimension>("IceNet.UnitOfMeasure.UnitDimension"))
+			foreach (IUnitDimension tmpImportedUnitDimension in temporaryRepository.RootFolder.Get<IUnitDimension>("IceNet.UnitOfMeasure.UnitDimension", true, 0))
 			{
 				IUnitDimension? dbUnitDimension = null;
 
@@ -270,7 +270,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure
 
 			List<IUnit> a_resultUnits = new List<IUnit>();
 
-			foreach (IUnit tmpImportedUnit in temporaryRepository.RootFolder.Get<IUnit>("IceNet.UnitOfMeasure.Unit"))
+			foreach (IUnit tmpImportedUnit in temporaryRepository.RootFolder.Get<IUnit>("IceNet.UnitOfMeasure.Unit", true, 0))
 			{
 				IUnit? dbUnit = null;
 
@@ -296,11 +296,11 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure
 
 				dbUnit.UnitDimension = tmpUnitDimensionIdMap[tmpImportedUnit.UnitDimension.Id];
 
-				IRelationship importedUnitDimensionLink = tmpImportedUnit.GetSingleRelationship("IceNet.UnitOfMeasure.UnitDimension");
-				dbUnit.GetSingleRelationship("IceNet.UnitOfMeasure.UnitDimension").SetAttrValue("IsDefaultUnit", importedUnitDimensionLink.GetAttrValue("IsDefaultUnit"));
+				IRelationship importedUnitDimensionLink = tmpImportedUnit.GetSingleRelationship("IceNet.UnitOfMeasure.UnitDimension", RelDirection.Forward);
+				dbUnit.GetSingleRelationship("IceNet.UnitOfMeasure.UnitDimension", RelDirection.Forward).SetAttrValue("IsDefaultUnit", importedUnitDimensionLink.GetAttrValue("IsDefaultUnit"));
 
-				IRelationship[] importedUnitSynonyms = tmpImportedUnit.GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms");
-				IRelationship[] existingUnitSynonyms = dbUnit.GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms");
+				IRelationship[] importedUnitSynonyms = tmpImportedUnit.GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.Forward);
+				IRelationship[] existingUnitSynonyms = dbUnit.GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.Forward);
 				Dictionary<string, IRelationship> importedUnitSynonymsAsDictionary = importedUnitSynonyms.ToDictionary(x => (string)x.GetAttrValue("CatalogSymbol"));
 				Dictionary<string, IRelationship> existingUnitSynonymsAsDictionary = existingUnitSynonyms.ToDictionary(x => (string)x.GetAttrValue("CatalogSymbol"));
 

@@ -7,6 +7,15 @@ namespace RaltaDor.IceNet.Sdk.Utils
 	public static class CollectionExtensions
 	{
 		/// <summary>
+		/// Extension form of <see cref="CollectionUtils.Convert{S, T, C}"/>: adds the converted items
+		/// to the target collection and returns it.
+		/// </summary>
+		public static C Convert<S, T, C>(this IEnumerable<S> cnSource, C cnTarget, Func<S, T> dConversion) where C : ICollection<T>
+		{
+			return CollectionHelpers.Convert<S, T, C>(cnSource, cnTarget, dConversion);
+		}
+
+		/// <summary>
 		/// Keeps the first element for each key and drops later ones; both arguments are checked
 		/// before any enumeration starts.
 		/// </summary>

@@ -1497,6 +1497,34 @@ namespace RaltaDor.IceNet.Sdk.Utils
         }
 
         /// <summary>
+        /// Hands the authorization a party holds on a folder down to all folders below it: each
+        /// descendant folder gets the same level as pFolder, or loses its entry for the party when
+        /// pFolder has none.
+        /// </summary>
+        /// <param name="pRepository"> Database repository reference </param>
+        /// <param name="pFolder"> Folder whose entry is propagated </param>
+        /// <param name="partyName"> Name of the party </param>
+        public static void PropagateFolderAuthorization( IDatabaseRepository pRepository, IFolder pFolder, String partyName )
+        {
+            ExceptionUtils.CheckParamNotNull( "pRepository", pRepository );
+            ExceptionUtils.CheckParamNotNull( "pFolder", pFolder );
+            ExceptionUtils.CheckParamNotNull( "partyName", partyName, true );
+
+            AuthorizationEntry[] aEntries = pRepository.GetAuthorizations( pFolder );
+            int index = Array.FindIndex( aEntries, e => String.Equals( e.PartyName, partyName, StringComparison.OrdinalIgnoreCase ) );
+
+            foreach ( IFolder pChild in pFolder.GetChildFolders() )
+            {
+                if ( index >= 0 )
+                    pRepository.SetAuthorization( pChild, partyName, aEntries[index].Authorization );
+                else if ( Array.Exists( pRepository.GetAuthorizations( pChild ), e => String.Equals( e.PartyName, partyName, StringComparison.OrdinalIgnoreCase ) ) )
+                    pRepository.RemoveAuthorization( pChild, partyName );
+
+                PropagateFolderAuthorization( pRepository, pChild, partyName );
+            }
+        }
+
+        /// <summary>
         /// Function that purges an object neither creating nor executing policies. This function also deletes the content of a file object (the files content).
         /// </summary>
         /// <remarks>

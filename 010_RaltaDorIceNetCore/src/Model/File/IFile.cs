@@ -3,6 +3,14 @@ namespace RaltaDor.IceNet.Core.Model.File;
 public interface IFile : IObject
 {
     string Extension { get; set; }
+    /// <summary>
+    /// UUID of the content behind the latest version, or null when the file has no version.
+    /// </summary>
+    string ContentUuid { get; }
+    /// <summary>
+    /// File name of the latest version, or null when the file has no version.
+    /// </summary>
+    string FileName { get; }
     ContentVersion[] GetContentVersions();
     ContentVersion GetContentVersion(long version);
     bool TryGetContentVersion(long version, out ContentVersion sVersion);

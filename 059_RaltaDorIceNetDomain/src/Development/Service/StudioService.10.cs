@@ -42,7 +42,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			FileContent[] aFileContent = Repository.GetFileContentList(filter, vaultName, DateTimeUtils.MinValueUtc, DateTimeUtils.MinValueUtc, prefix, null, 0);
 
 			// Convert the result to be serializable
-			ltFileContentList = aFileContent.Convert(new List<FileContentInfo>(aFileContent.Length), (t0) => t0);
+			ltFileContentList = aFileContent.Convert(new List<FileContentInfo>(aFileContent.Length), (t0) => StudioServiceConvert.FileContentDb2Ws(t0));
 		}
 		
 		/// <summary>
@@ -75,7 +75,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			FileContent[] aFileContent = Repository.GetFileContentList(filter, vaultName, DateTimeUtils.MinValueUtc, DateTimeUtils.MinValueUtc, uuidGreaterThan, null, maxResults);
 
 			// Convert the result to be serializable
-			ltFileContentList = aFileContent.Convert(new List<FileContentInfo>(aFileContent.Length), (t0) => t0);
+			ltFileContentList = aFileContent.Convert(new List<FileContentInfo>(aFileContent.Length), (t0) => StudioServiceConvert.FileContentDb2Ws(t0));
 		}
 
 		/// <summary>
@@ -128,9 +128,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			// Declared outside the delegate so the created range can be read once the transaction
 			// has finished.
 			INumberRange nr = null;
-			Repository.ExecuteTransaction(new Transactional(pTm =>
+			Repository.ExecuteTransaction(new Transactional(() =>
 			{
-				nr = ((IRepository)pTm).CreateNumberRange(name, displayName, descr, minValue, maxValue);
+				nr = ((IRepository)Repository).CreateNumberRange(name, displayName, descr, minValue, maxValue);
 			}));
 			// nr is assigned inside the transaction delegate, so it is read only after
 			// ExecuteTransaction returns; if the delegate never runs or CreateNumberRange throws,
@@ -152,13 +152,12 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			CheckAuthorization("System.All", FeatureAccess.Modify);
 
 			// The range is looked up on the service repository before the transaction starts, and
-			// the transaction then deletes that same object through the transactional repository
-			// pTm.
+			// the transaction then deletes that same object.
 			var nr = ((IRepository)Repository).GetNumberRangeById(id);
 			Repository.ExecuteTransaction(
-				new Transactional(pTm =>
+				new Transactional(() =>
 				{
-					((IRepository)pTm).DeleteNumberRange(nr);
+					nr.Destroy();
 				}));
 		}
 
@@ -179,9 +178,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			// inside it.
 			var nr = ((IRepository)Repository).GetNumberRangeById(id);
 			Repository.ExecuteTransaction(
-				new Transactional(pTm =>
+				new Transactional(() =>
 				{
-					((IRepository)pTm).ResetNumberRange(nr);
+					nr.Reset();
 				}));
 		}
 
@@ -203,9 +202,13 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			// ones.
 			var nr = ((IRepository)Repository).GetNumberRangeById(sNumberRangeInfo.Id);
 			Repository.ExecuteTransaction(
-				new Transactional(pTm =>
+				new Transactional(() =>
 				{
-					((IRepository)pTm).UpdateNumberRange(nr, sNumberRangeInfo.Name, sNumberRangeInfo.DisplayName, sNumberRangeInfo.Description, sNumberRangeInfo.MinValue, sNumberRangeInfo.MaxValue);
+					nr.Name = sNumberRangeInfo.Name;
+					nr.DisplayName = sNumberRangeInfo.DisplayName;
+					nr.Description = sNumberRangeInfo.Description;
+					nr.MinValue = sNumberRangeInfo.MinValue;
+					nr.MaxValue = sNumberRangeInfo.MaxValue;
 				}));
 		}
 

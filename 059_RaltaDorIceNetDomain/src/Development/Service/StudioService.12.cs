@@ -201,7 +201,7 @@ public partial class StudioService
       {
          Repository.ExecuteTransaction(() =>
          {
-            IXmlModelUpdate xmlModelUpdate = XmlFactory.CreateModelUpdate(Repository);
+            IXmlModelUpdater xmlModelUpdate = XmlFactory.CreateModelUpdater(Repository);
             xmlModelUpdate.UseAdvancedAnalysis = useAnalysis;
             xmlModelUpdate.AllowAttributeTravel = allowAttributeTravel;
             xmlModelUpdate.AllowMainTypeTravel = allowMainTypeTravel;
@@ -213,14 +213,14 @@ public partial class StudioService
       {
          Repository.ExecuteTransaction(() =>
          {
-            XmlFactory.CreateModelImporter(Repository).Import(models);
+            XmlFactory.CreateModelImporter(Repository).ImportModel(models);
          });
       }
       else
       {
          Repository.ExecuteTransaction(() =>
          {
-            XmlFactory.CreateModelUpdateStep(Repository).Update(models.First());
+            XmlFactory.CreateModelImporter(Repository).ImportModel(models.First());
          });
       }
    }
@@ -312,10 +312,10 @@ public partial class StudioService
 
             eXmlWriter.WriteElementString("Id", eFile.Id);
             eXmlWriter.WriteElementString("FileName", eFile.FileName);
-            eXmlWriter.WriteElementString("FileSize", eFile.FileSize != null ? eFile.FileSize.ToString() : "");
-            eXmlWriter.WriteElementString("ContentType", eFile.ContentType);
-            eXmlWriter.WriteElementString("Locked", eFile.Locked ? "True" : "False");
-            eXmlWriter.WriteElementString("CheckedOutPerson", eFile.CheckedOutPerson != null ? eFile.CheckedOutPerson.Id : "");
+            eXmlWriter.WriteElementString("FileSize", eFile.GetContentSize().ToString());
+            eXmlWriter.WriteElementString("ContentType", eFile.Extension);
+            eXmlWriter.WriteElementString("Locked", eFile.IsLocked ? "True" : "False");
+            eXmlWriter.WriteElementString("CheckedOutPerson", eFile.IsLocked ? Repository.GetUserByName(eFile.LockedBy).Id : "");
             eXmlWriter.WriteElementString("ContentUuid", eFile.ContentUuid);
             if (eContent != null)
             {
@@ -335,7 +335,7 @@ public partial class StudioService
 
             if (!exists)
             {
-               files.Add(new Pair<IFile, ContentVersion>(eFile, new ContentVersion(eFile.ContentUuidPrev, eFile.ContentUuid)));
+               files.Add(new Pair<IFile, ContentVersion>(eFile, e.ContentVersion));
             }
 
             eXmlWriter.WriteEndElement();
@@ -564,7 +564,7 @@ public partial class StudioService
                         continue;
                      }
 
-                     byte[] aContent = new byte[Int32.Parse(eFile.FileSize)];
+                     byte[] aContent = new byte[eFile.GetContentSize()];
                      long loadingPos = 0;
                      int binSize = 0;
 
@@ -677,11 +677,11 @@ public partial class StudioService
 
             eXmlWriter.WriteElementString("Id", eFile.Id);
             eXmlWriter.WriteElementString("FileName", eFile.FileName);
-            eXmlWriter.WriteElementString("FileSize", eFile.FileSize != null ? eFile.FileSize.ToString() : "");
-            eXmlWriter.WriteElementString("ContentType", eFile.ContentType);
+            eXmlWriter.WriteElementString("FileSize", eFile.GetContentSize().ToString());
+            eXmlWriter.WriteElementString("ContentType", eFile.Extension);
             eXmlWriter.WriteElementString("Length", ((IContentStorage)eFile).Content.Length.ToString());
-            eXmlWriter.WriteElementString("Locked", eFile.Locked ? "True" : "False");
-            eXmlWriter.WriteElementString("CheckedOutPerson", eFile.CheckedOutPerson != null ? eFile.CheckedOutPerson.Id : "");
+            eXmlWriter.WriteElementString("Locked", eFile.IsLocked ? "True" : "False");
+            eXmlWriter.WriteElementString("CheckedOutPerson", eFile.IsLocked ? Repository.GetUserByName(eFile.LockedBy).Id : "");
             eXmlWriter.WriteElementString("ContentUuid", eFile.ContentUuid);
 
             eXmlWriter.WriteEndElement();

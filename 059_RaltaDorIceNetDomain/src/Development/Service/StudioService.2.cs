@@ -186,7 +186,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IPolicyClass policyClass = Repository.GetPolicyClassById(policyClassId);
             Repository.ExecuteTransaction(delegate
             {
-                createdPolicy = policyClass.CreatePolicy(name, description);
+                createdPolicy = Repository.CreatePolicy(name, description, policyClass);
             });
             id = createdPolicy.Id;
         }
@@ -263,7 +263,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             {
                 Id = o.Id,
                 Name = o.Name,
-                ObjectType = StudioServiceConvert.ObjectTypeDb2Ws(o.ObjectType)
+                ObjTypeId = o.ObjType.Id,
+                ObjTypeName = o.ObjType.Name,
+                ObjTypeDisplayName = o.ObjType.DisplayName
             }).ToArray();
         }
         #endregion
@@ -283,7 +285,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
             Repository.ExecuteTransaction(delegate
             {
-                policy.AddObject(objectId);
+                policy.AddObject(Repository.GetObject(objectId));
             });
         }
         #endregion
@@ -303,7 +305,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
             Repository.ExecuteTransaction(delegate
             {
-                policy.RemoveObject(objectId);
+                policy.RemoveObject(Repository.GetObject(objectId));
             });
         }
         #endregion
@@ -341,10 +343,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 {
                     case AuthorizedItemType.Folder:
                         IFolder folder = Repository.GetFolder(itemId);
-                        folder.AddAuthorization(party,(int)authLevel);
+                        Repository.AddAuthorization(folder, party.Name, (int)authLevel);
                         if (propagate)
                         {
-                           folder.RefreshChildElementProperties(true, StudioServiceConvert.AuthLevelInfo2FolderPropagatable(authLevel));
+                           DatabaseUtils.PropagateFolderAuthorization(Repository, folder, party.Name);
                         }
                         break;
                     case AuthorizedItemType.System:
@@ -352,11 +354,11 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                         break;
                     case AuthorizedItemType.Object:
                         IObject obj = Repository.GetObject(itemId); 
-                        obj.AddAuthorization(party, (int)authLevel);
+                        Repository.AddAuthorization(obj, party.Name, (int)authLevel);
                         break;
                     case AuthorizedItemType.Package:
                         IPackage pack = Repository.GetPackageById(itemId); 
-                        pack.AddAuthorization(party, (int)authLevel);
+                        Repository.AddAuthorization(pack, party.Name, (int)authLevel);
                         break;
                     case AuthorizedItemType.Party:
                         IParty iparty = Repository.GetPartyById(itemId);
@@ -364,7 +366,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                         break;
                     case AuthorizedItemType.Policy:
                         IPolicy policy = Repository.GetPolicyById(itemId);
-                        policy.AddAuthorization(party, (int)authLevel);
+                        Repository.AddAuthorization(policy, party.Name, (int)authLevel);
                         break;
                     case AuthorizedItemType.Profile:
                         IProfile profile = Repository.GetProfileById(itemId);
@@ -388,10 +390,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 {
                     case AuthorizedItemType.Folder:
                         IFolder folder = Repository.GetFolder(itemId);
-                        folder.RemoveAuthorization(party);
+                        Repository.RemoveAuthorization(folder, party.Name);
                         if (propagate)
                         {
-                           folder.RefreshChildElementProperties(true, RaltaDor.IceNet.Core.Database.PropagationDefaults.AUTHORIZED_UP_DOWN_BLOCK);
+                           DatabaseUtils.PropagateFolderAuthorization(Repository, folder, party.Name);
                         }
                         break;
                     case AuthorizedItemType.System:
@@ -399,11 +401,11 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                         break;
                     case AuthorizedItemType.Object:
                         IObject obj = Repository.GetObject(itemId);
-                        obj.RemoveAuthorization(party);
+                        Repository.RemoveAuthorization(obj, party.Name);
                         break;
                     case AuthorizedItemType.Package:
                         IPackage pack = Repository.GetPackageById(itemId);
-                        pack.RemoveAuthorization(party);
+                        Repository.RemoveAuthorization(pack, party.Name);
                         break;
                     case AuthorizedItemType.Party:
                         IParty iparty = Repository.GetPartyById(itemId);
@@ -411,7 +413,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                         break;
                     case AuthorizedItemType.Policy:
                         IPolicy policy = Repository.GetPolicyById(itemId);
-                        policy.RemoveAuthorization(party);
+                        Repository.RemoveAuthorization(policy, party.Name);
                         break;
                     case AuthorizedItemType.Profile:
                         IProfile profile = Repository.GetProfileById(itemId);
@@ -601,7 +603,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
             Repository.ExecuteTransaction(delegate
             {
-                annotation = Repository.CreateAnnotation(annotationTypeId, target, name, description, package);
+                annotation = Repository.GetObjTypeById(annotationTypeId).CreateAnnotation(target, name, description, package);
             });
 
             AnnotationTargetInfo targetInfo = new AnnotationTargetInfo()

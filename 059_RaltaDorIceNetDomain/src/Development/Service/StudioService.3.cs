@@ -111,7 +111,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			{
 				result = result.Where(a => a.ObjType.Id == options.AnnotationTypeId);
 			}
-			var annotations = result.Select(a => a.Specialize<IAnnotation>());
+			var annotations = result.Select(a => a.Cast<IAnnotation>());
 			if (options.FilterByAnnotationTargetType)
 			{
 				annotations = annotations.Where(a => a.Target.GetType().ToString() ==

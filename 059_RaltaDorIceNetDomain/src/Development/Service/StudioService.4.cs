@@ -206,10 +206,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                         // Setting the parameter preserveDeveloper = false is important, because
                         // of the check related to objects' package state and copying.
 
-                        aCopySourceFolder.CopySync(aTargetFolder, false);
+                        ModelUtils.Copy(Repository, aCopySourceFolder, aTargetFolder, ModelUtils.CopyOptions.CopyOutboundRelationships, IceNetUserName);
 
                     foreach (IObject aCopySourceObject in aObjectList)
-                        aCopySourceObject.CopySync(aTargetFolder);
+                        aCopySourceObject.CopyTo(aTargetFolder);
 
                     foreach (AuthorizationEntry aPermission in Repository.GetAuthorizations(aTargetFolder))
                     {
@@ -232,7 +232,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                         }
                     }
 
-                    aTargetFolder.SetAuthorizationList(permissionList.ToArray());
+                    permissionList.ForEach(e => Repository.SetAuthorization(aTargetFolder, e.PartyName, e.Authorization));
                 }
             );
         }
@@ -256,10 +256,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 delegate
                 {
                     foreach (String aId in aFolderIds)
-                        Repository.GetFolder(aId).MoveSync(aTargetFolder);
+                        Repository.GetFolder(aId).MoveTo(aTargetFolder);
 
                     foreach (String aId in aObjectIds)
-                        Repository.GetObject(aId).MoveSync(aTargetFolder);
+                        Repository.GetObject(aId).MoveTo(aTargetFolder);
                 }
             );
         }
@@ -316,7 +316,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             Repository.ExecuteTransaction(
                 delegate
                 {
-                    IPackage aNewPackage = Repository.CreatePackage(packageName);
+                    IPackage aNewPackage = Repository.CreatePackage(packageName, packageDisplayName, packageDescr, packageVersion);
 
                     aNewPackage.DisplayName = packageDisplayName;
                     aNewPackage.Description = packageDescr;
@@ -658,7 +658,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             Repository.ExecuteTransaction(
                 delegate
                 {
-                    IAttrType aNewType = Repository.CreateAttrType(attrTypeName, aPackage);
+                    IAttrType aNewType = Repository.CreateAttrType(attrTypeName, attrTypeDisplayName, attrTypeDescr, attrValueType, attrTypeUom, attrTypeRangeSpec, aPackage);
 
                     aNewType.DisplayName = attrTypeDisplayName;
                     aNewType.Description = attrTypeDescr;
@@ -713,7 +713,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 delegate
                 {
                     // Perform actual operation
-                    aType.MoveTo(aTargetPackage);
+                    aType.MoveToPackage(aTargetPackage);
                 }
             );
         }

@@ -229,7 +229,7 @@ public partial class StudioService : IceNetService
         var createdInfo = new ObjTypeInfo();
         Repository.ExecuteTransaction(() =>
             {
-                var objDef = package.CreateObjType(objTypeName, objTypeDisplayName);
+                var objDef = Repository.CreateObjType(objTypeName, objTypeDisplayName, objTypeDescr, isAbstract, package);
                 objDef.Description = objTypeDescr;
                 objDef.IsAbstract = isAbstract;
                 objDef.IsBulk = isBulk;
@@ -251,7 +251,7 @@ public partial class StudioService : IceNetService
         CheckAuthorization("System.Development", ObjPerms.Edit);
         CheckAuthorization(objType.Package, ObjPerms.Edit);
 
-        Repository.ExecuteTransaction(() => objType.Delete());
+        Repository.ExecuteTransaction(() => objType.Destroy());
     }
 
     [ServiceMethod]
@@ -270,7 +270,7 @@ public partial class StudioService : IceNetService
         CheckAuthorization(objType.Package, ObjPerms.Edit);
 
         Repository.ExecuteTransaction(() =>
-            objType.Package = package);
+            objType.MoveToPackage(package));
     }
 
     [ServiceMethod]
@@ -355,7 +355,8 @@ public partial class StudioService : IceNetService
         var newAttrDefId = "";
         Repository.ExecuteTransaction(() =>
         {
-            var attrDef = objType.CreateAttrDef(attrDefName, attrDefDisplayName, attrType, storageType);
+            var attrDef = objType.CreateAttrDef(attrDefName, attrDefDisplayName, attrDefDescr, attrType);
+            attrDef.StorageType = StudioServiceConvert.AttrStorageTypeWs2Md(storageType);
             attrDef.Description = attrDefDescr;
             newAttrDefId = attrDef.Id;
         });
@@ -377,7 +378,7 @@ public partial class StudioService : IceNetService
         CheckAuthorization(objType.Package, ObjPerms.Edit);
 
         Repository.ExecuteTransaction(() =>
-            objAttrDef.Delete());
+            objAttrDef.Destroy());
     }
 
     [ServiceMethod]
@@ -423,7 +424,7 @@ public partial class StudioService : IceNetService
         CheckAuthorization(objType.Package, ObjPerms.Edit);
 
         Repository.ExecuteTransaction(() =>
-            objAttrDef.ObjType = objType);
+            objAttrDef.MoveToObjType(objType));
     }
 
     [ServiceMethod]

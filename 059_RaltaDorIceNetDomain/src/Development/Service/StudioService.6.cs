@@ -75,8 +75,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 // The storage type is converted from the web-service enum to the model enum inside
                 // the transaction, together with the create, so both are undone together on
                 // failure.
-                IRelAttrDef attrDef = relType.CreateAttrDef(attrDefName, attrDefDisplayName, attrDefDescr, attrType,
-                                                            StudioServiceConvert.AttrStorageTypeWs2Md(storageType));
+                IRelAttrDef attrDef = relType.CreateAttrDef(attrDefName, attrDefDisplayName, attrDefDescr, attrType);
+                attrDef.StorageType = StudioServiceConvert.AttrStorageTypeWs2Md(storageType);
                 newAttrDefId = attrDef.Id;
             });
             attrDefId = newAttrDefId;
@@ -105,7 +105,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
             Repository.ExecuteTransaction(delegate
             {
-                relType.RemoveAttrDef(attrDef);
+                attrDef.Destroy();
             });
         }
 
@@ -432,8 +432,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             CheckAuthorization(relType.Package, Permission.change);
 
             // Deletion runs in its own transaction, so it is rolled back as a whole if
-            // DeleteRelType fails.
-            Repository.ExecuteTransaction(delegate { Repository.DeleteRelType(relType); });
+            // Destroy fails.
+            Repository.ExecuteTransaction(delegate { relType.Destroy(); });
         }
 
         /// <summary>
@@ -455,9 +455,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             CheckAuthorization(target, Permission.change);
             CheckAuthorization(relType.Package, Permission.change);
 
-            // Assigning Package is the whole move, done inside the transaction so it is applied as
+            // MoveToPackage is the whole move, done inside the transaction so it is applied as
             // one change.
-            Repository.ExecuteTransaction(delegate { relType.Package = target; });
+            Repository.ExecuteTransaction(delegate { relType.MoveToPackage(target); });
         }
 
         /// <summary>
@@ -519,9 +519,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                                           // Only Direction.from takes the first branch. Every
                                           // other converted value is treated as the target end.
                                           if (dir == RaltaDor.IceNet.Core.Model.Direction.from)
-                                              relType.AddRelatedType(objType, RaltaDor.IceNet.Core.Model.Direction.from);
+                                              relType.AddObjType(objType, RaltaDor.IceNet.Core.Model.Direction.from);
                                           else
-                                              relType.AddRelatedType(objType, RaltaDor.IceNet.Core.Model.Direction.to);
+                                              relType.AddObjType(objType, RaltaDor.IceNet.Core.Model.Direction.to);
                                       });
         }
 
@@ -552,9 +552,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                                           // the source end, anything else removes at the target
                                           // end.
                                           if (dir == RaltaDor.IceNet.Core.Model.Direction.from)
-                                              relType.RemoveRelatedType(objType, RaltaDor.IceNet.Core.Model.Direction.from);
+                                              relType.RemoveObjType(objType, RaltaDor.IceNet.Core.Model.Direction.from);
                                           else
-                                              relType.RemoveRelatedType(objType, RaltaDor.IceNet.Core.Model.Direction.to);
+                                              relType.RemoveObjType(objType, RaltaDor.IceNet.Core.Model.Direction.to);
 
                                       });
         }

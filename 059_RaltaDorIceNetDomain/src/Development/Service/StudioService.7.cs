@@ -27,7 +27,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			CheckAuthorization(relType.Package, AccessMode.Write);
 
 			Repository.ExecuteTransaction(delegate () {
-				relType.OrderAttrDefs(aAttrDefIds);
+				relType.SetAttrDefIndices(Array.ConvertAll(aAttrDefIds, attrDefId => Repository.GetRelAttrDefById(attrDefId)));
 			});
 		}
 
@@ -74,7 +74,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			out AttrDefInfo sAttrDefInfo) {
 
 			sAttrDefInfo = new AttrDefInfo();
-			IObjAttrDef attrDef = Repository.GetObjAttrDefById(id);
+			IAttrDef attrDef = Repository.GetObjAttrDefById(id);
 			sAttrDefInfo = StudioServiceConvert.AttrDefMd2Ws(attrDef);
 		}
 
@@ -90,10 +90,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			string attrTypeId) {
 
 			IAttrType newAttrType = Repository.GetAttrTypeById(attrTypeId);
-			IObjAttrDef attrDef = Repository.GetObjAttrDefById(id);
+			IAttrDef attrDef = Repository.GetObjAttrDefById(id);
 
 			Repository.ExecuteTransaction(delegate () {
-                attrDef.AttrType = newAttrType;
+                attrDef.ChangeAttrType(newAttrType);
             });
 		}
 
@@ -126,7 +126,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			IAttrType attrType = Repository.GetAttrTypeById(attrTypeId);
 
 			Repository.ExecuteTransaction(delegate () {
-				attrDef.AttrType = attrType;
+				attrDef.ChangeAttrType(attrType);
 			});
 		}
 
@@ -154,7 +154,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 
             Repository.ExecuteTransaction(delegate
             {
-                IObject newObject = folder.CreateObject(objType, objName, objDescr);
+                IObject newObject = objType.CreateObject(folder, objName, objDescr);
                 StudioServiceConvert.ObjectMd2Ws(ref objInfo, newObject);
             });
 
@@ -195,7 +195,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			CheckAuthorization(obj.Folder, AccessMode.Write);
 
 			Repository.ExecuteTransaction(delegate () {
-				obj.Delete();
+				obj.Destroy();
 			});
 		}
 
@@ -319,7 +319,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 
 			Repository.ExecuteTransaction(delegate () {
 				foreach (AttrValueInfo info in aAttrValues) {
-					obj.SetAttrValue(info.AttrDefId, info.IsValueAssigned, info.Value);
+					IAttrDef pAttrDef = Repository.GetObjAttrDefById(info.AttrDefId);
+					obj.SetAttrValue(pAttrDef, info.IsValueAssigned ? StudioServiceConvert.AttrValueWs2Md(pAttrDef.AttrType.ValueType, info.Value) : null);
 				}
 			});
 		}
@@ -503,7 +504,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			CheckAuthorization(obj.Folder, AccessMode.Write);
 
 			Repository.ExecuteTransaction(delegate () {
-				obj.OrderRelationships(relType, relDirectionMd, aOrderedRelIds);
+				obj.SetRelationshipIndices(relDirectionMd, Array.ConvertAll(aOrderedRelIds, relId => Repository.GetRelationship(relId)));
 			});
 		}
 
@@ -556,7 +557,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			CheckAuthorization(obj.Folder, AccessMode.Write);
 
 			Repository.ExecuteTransaction(delegate () {
-				obj.Lock();
+				obj.Lock(IceNetUserName);
 			});
 		}
 
@@ -573,7 +574,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			CheckAuthorization(obj.Folder, AccessMode.Write);
 
 			Repository.ExecuteTransaction(delegate () {
-				obj.Unlock();
+				obj.UnLock();
 			});
 		}
 
@@ -592,7 +593,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			CheckAuthorization(obj.Folder, AccessMode.Write);
 
 			Repository.ExecuteTransaction(delegate () {
-				obj.CreateKey(key);
+				obj.AddKey(key);
 			});
 		}
 	}

@@ -39,7 +39,7 @@ public partial class StudioService : IceNetService
         Transactional cmd = delegate
         {
             // Remove the key from the obj
-            obj.RemoveKey(key);
+            obj.DeleteKey(key);
         };
         // The key is removed only once this transaction has committed.
         Repository.ExecuteTransaction(cmd);
@@ -169,7 +169,7 @@ public partial class StudioService : IceNetService
         Transactional cmd = delegate
         {
             // Remove the specific ContentVersion
-            file.RemoveContentVersion(version);
+            file.DestroyContentVersion(version);
         };
         // The removal is committed in its own transaction.
         Repository.ExecuteTransaction(cmd);
@@ -230,7 +230,7 @@ public partial class StudioService : IceNetService
             fc.Hash = hash;
 
             // Save the FileContent instance
-            fc.Save();
+            Repository.GetVaultByName(fc.VaultName).UpdateFileContent(fc.Uuid, fc.Size, fc.Hash);
         };
         // The new size and hash are stored only once this transaction has committed.
         Repository.ExecuteTransaction(cmd);
@@ -346,7 +346,7 @@ public partial class StudioService : IceNetService
                         fc.Uuid, fcUsages.Length));
 
             // Destroy persistent database object
-            fc.Destroy();
+            Repository.GetVaultByName(fc.VaultName).DestroyFileContent(fc.Uuid);
         };
 
         // Nothing is destroyed unless this transaction commits.
@@ -555,7 +555,7 @@ public partial class StudioService : IceNetService
         Transactional cmd = delegate
         {
             // Add new content version
-            fileVersion = file.WriteContentVersion(uploadId, newFileVersion, description, fileName);
+            fileVersion = file.ConnectContent(newFileVersion, description, fileName, uploadId);
         };
         // Nothing is written unless this transaction commits.
         Repository.ExecuteTransaction(cmd);
@@ -724,7 +724,7 @@ public partial class StudioService : IceNetService
         Transactional cmd = delegate
         {
             // Create the relationship
-            relInfo = new RelationshipInfo(relType.RelateObjects(objFrom, objTo));
+            StudioServiceConvert.RelationshipMd2Ws(ref relInfo, relType.CreateRelationship(objFrom, objTo, null));
         };
         // The relationship exists only once this transaction has committed.
         Repository.ExecuteTransaction(cmd);
@@ -792,7 +792,7 @@ public partial class StudioService : IceNetService
             StudioServiceConvert.RelationshipPropsWs2Md(sInfo, rel);
 
             // Save the relationship
-            rel.Save();
+            rel.Touch();
         };
         // The update is stored only once this transaction has committed.
         Repository.ExecuteTransaction(cmd);

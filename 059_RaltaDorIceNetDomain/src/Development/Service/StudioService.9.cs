@@ -113,13 +113,13 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Target).Folder, RaltaDor.IceNet.Core.Auth.AuthorizeConstants.WritePermission);
 
 			// the transactional method
-			void SetAttributeValues(RaltaDor.IceNet.Core.Model.IObjectModel objModel)
+			void SetAttributeValues()
 			{
 				int i = 0;
 
-				foreach(RaltaDor.IceNet.Core.Model.IRelAttrDef ad in rel.GetRelAttrDefs())
+				foreach(RaltaDor.IceNet.Core.Model.IRelAttrDef ad in rel.RelType.GetAttrDefs())
 				{
-					RaltaDor.IceNet.Core.Model.RelAttrValue attrValue = rel.GetAttrValue(ad.Id);
+					RaltaDor.IceNet.Core.Model.RelAttrValue attrValue = new RaltaDor.IceNet.Core.Model.RelAttrValue(ad, rel.GetAttrValue(ad, out bool isAssigned), isAssigned);
 					
 					// convert the attribute value of the webservice to the appropriate base type of the domain model
 					object oVal = StudioServiceConvert.AttrValueWs2Md(attrValue.AttrDef.AttrType.ValueType, aAttrValues[i].Value);
@@ -127,7 +127,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 					// set the attribute value
 					attrValue.Value = oVal;
 
-					attrValue.Save();
+					rel.SetAttrValue(attrValue.AttrDef, attrValue.Value);
 
 					i++;
 				}
@@ -168,10 +168,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             string createdFolderId = "";
 
 			// the transactional method
-			void CreateFolder(RaltaDor.IceNet.Core.Model.IObjectModel objModel)
+			void CreateFolder()
 			{
 				// create the new folder in the model
-				RaltaDor.IceNet.Core.Model.IFolder newFolder = parentFolder.CreateFolder(folderName, folderDescr);
+				RaltaDor.IceNet.Core.Model.IFolder newFolder = parentFolder.CreateChild(folderName, folderDescr);
 
 				// get engine-managed Uuid
 				createdFolderId = newFolder.Id;
@@ -208,9 +208,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 
 			// the transactional method
-			void DestroyFolder(RaltaDor.IceNet.Core.Model.IObjectModel objModel)
+			void DestroyFolder()
 			{
-				folder.Delete();
+				folder.Destroy();
 			}
 
 			this.Repository.ExecuteTransaction(DestroyFolder);
@@ -238,7 +238,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 
 			// the transactional method
-			void UpdateFolder(RaltaDor.IceNet.Core.Model.IObjectModel objModel)
+			void UpdateFolder()
 			{
 				folder.Name = sFolderInfo.Name;
 				folder.Description = sFolderInfo.Description;
@@ -279,10 +279,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 
 			// the transactional method
-			void MoveFolder(RaltaDor.IceNet.Core.Model.IObjectModel objModel)
+			void MoveFolder()
 			{
 				// Domainfolder verschieben
-				folder.MoveToFolder(objectsNewParentFolder);
+				folder.MoveTo(objectsNewParentFolder);
 			}
 
             this.Repository.ExecuteTransaction(MoveFolder);
@@ -483,9 +483,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 
 			// the transactional method
-			void CreateFolderKey(RaltaDor.IceNet.Core.Model.IObjectModel objModel)
+			void CreateFolderKey()
 			{
-				folder.CreateKey(key);
+				folder.AddKey(key);
 			}
 
 
@@ -517,7 +517,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 
 			// the transactional method
-			void DeleteFolderKey(RaltaDor.IceNet.Core.Model.IObjectModel objModel)
+			void DeleteFolderKey()
 			{
 				folder.DeleteKey(key);
 			}
@@ -674,7 +674,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 
 			// the transactional method
-			void CreateVault(RaltaDor.IceNet.Core.Model.IObjectModel objModel)
+			void CreateVault()
 			{
 				// create the new vault
 				newVault = this.Repository.CreateVault(vaultName, vaultDisplayName, vaultDescr, StudioServiceConvert.VaultTypeWs2Db(vaultType));
@@ -706,9 +706,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 
 			// the transactional method
-			void DeleteVault(RaltaDor.IceNet.Core.Model.IObjectModel objModel)
+			void DeleteVault()
 			{
-				vault.Delete();
+				vault.Destroy();
 			}
 
 
@@ -736,7 +736,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 
 			// the transactional method
-			void UpdateVault(RaltaDor.IceNet.Core.Model.IObjectModel objModel)
+			void UpdateVault()
 			{
 				vault.DisplayName = sVaultInfo.DisplayName;
 				vault.Description = sVaultInfo.Description;
@@ -765,7 +765,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Database.IVault vault = this.Repository.GetVaultById(vaultId);
 
 			// the transactional method
-			void SetVaultParameters(RaltaDor.IceNet.Core.Model.IObjectModel objModel)
+			void SetVaultParameters()
 			{
 				// set all property values
 				vault.SetParameters(aVaultParameters);

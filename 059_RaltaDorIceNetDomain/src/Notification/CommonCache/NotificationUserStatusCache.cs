@@ -40,7 +40,7 @@ namespace RaltaDor.IceNet.Domain.Notification.CommonCache
 
             // If the user or the message relationship is missing, the counts stay 0 and the lists
             // stay empty.
-            if(UserManagementUtils.TryGetUserObject(pRepository, lmtMessages, out var poUserObject) && poUserObject.TryGetSingleRelationship("IceNet.Notification.UserMessages", out var poMessagesRel))
+            if(UserManagementUtils.TryGetUserObject(pRepository, lmtMessages, out var poUserObject) && poUserObject.TryGetSingleRelationship("IceNet.Notification.UserMessages", RaltaDor.IceNet.Core.Model.RelDirection.Forward, out var poMessagesRel))
             {
                 List<Message> lmtUserMessages = poMessagesRel.ObjectTo.Cast<INotificationMessages>().GetMessages();
 

@@ -70,7 +70,7 @@ namespace RaltaDor.IceNet.Domain.Notification.Service
                     "Config.IceNet.Notification", "");
 
                 // Work with existing relationships as long as possible:
-                IRelationship[] relSystemMessages = pConfig.GetRelationships("IceNet.Notification.SystemMessages");
+                IRelationship[] relSystemMessages = pConfig.GetRelationships("IceNet.Notification.SystemMessages", RelDirection.Forward);
                 if (relSystemMessages.Length > aSystemMessages.Length)
                 {
                     for (int i = aSystemMessages.Length; i < relSystemMessages.Length; i++)

@@ -31,7 +31,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       var aSettingsTables = new List<UserManagementUserAttributeTableInfo>();
       var pUserType = Repository.GetObjTypeByName("IceNet.UserManagement.User");
 
-      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To))
+      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To, true))
       {
         if (pPartRelType.Name.EndsWith("UserSettings"))
         {
@@ -81,7 +81,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
       var pUserType = Repository.GetObjTypeByName("IceNet.UserManagement.User");
       IRelType pSettingsTable = null;
-      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To))
+      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To, true))
       {
         if (pPartRelType.Name.EndsWith($".{subject}UserSettings"))
         {
@@ -152,7 +152,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
       var pUserType = Repository.GetObjTypeByName("IceNet.UserManagement.User");
       IRelType pSettingsTable = null;
-      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To))
+      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To, true))
       {
         if (pPartRelType.Name.EndsWith($".{subject}UserSettings"))
         {

@@ -433,7 +433,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 			AttrValue[] avs = new AttrValue[9];
 			// Inherited definitions are listed too. Only those whose owning type is the Unit type
 			// itself fill a slot, so a same-named attribute from a base type is never picked up.
-			foreach (IAttrDef ad in Repository.GetObjTypeByName("IceNet.UnitOfMeasure.Unit").GetAttrDefs(DoInherit: true))
+			foreach (IAttrDef ad in Repository.GetObjTypeByName("IceNet.UnitOfMeasure.Unit").GetAttrDefs(true))
 			{
 				if (ad.ObjType.Name == "IceNet.UnitOfMeasure.Unit" && ad.Name == "CatalogSymbol"){
 				    avs[0].AttrDef = ad;
