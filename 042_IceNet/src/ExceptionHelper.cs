@@ -1587,7 +1587,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4302(Exception innerException, string name)
 	{
-		throw new DatabaseException(CoreTexts.E_PartyNameAlreadyExists(name), innerException, 4302, new string[]
+		throw new DatabaseNameConflictException(CoreTexts.E_PartyNameAlreadyExists(name), innerException, 4302, new string[]
 		{
 			name
 		});

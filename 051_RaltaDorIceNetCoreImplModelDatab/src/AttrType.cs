@@ -116,6 +116,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			{
 				return this.valueType;
 			}
+			set
+			{
+				// The value type of a stored attribute type cannot be changed.
+				if (value != this.valueType)
+				{
+					ExceptionHelper.ThrowRuntimeError1001(null, "Attribute value types cannot be changed.");
+				}
+			}
 		}
 		public String Uom
 		{

@@ -18,7 +18,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
     /// Base class for all built-in business object implementations.
     /// </summary>
     [System.Diagnostics.DebuggerDisplay("Type:[{ObjType.Name}], Id:[{Id}], Name:[{Name}]")]
-    public class CStdObjectImpl : aqdjtp {
+    public class CStdObjectImpl : aqdjtp, CObjectImpl, IBaseObject, IBlobObject {
         aqdjtm aqdjtp.nksgpc => m_objType;
         public List<T> vpclpd<T>() where T : IObjectEventImpl => GetEventImpls<T>();
         void aqdjtp.vpclpe(aqdjtq pRel, Direction dir) => m_oRelMgr.AddCachedRelationship(pRel, dir);
@@ -1384,6 +1384,22 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 throw ExceptionFactory.CreateUnexpected(ex);
             }
         }
+
+        // The trail under the names of CObjectImpl, IBaseObject and IBlobObject.
+
+        public void AppendAttrValue(byte[] aContent) => AppendTrail(aContent);
+        public void DeleteAttrValues() => ResetTrail();
+        public byte[] GetMessagesData() => ReadTrail();
+
+        public void RetraceCreate() => ResetTrail();
+        public void RetraceUpdateAuditTrailContent(byte[] aXmlContent) => AppendTrail(aXmlContent);
+        public byte[] RetraceReadAuditTrailContent() => ReadTrail();
+
+        public void SetBlob(byte[] aContent) {
+            ResetTrail();
+            AppendTrail(aContent);
+        }
+        public byte[] GetBlob() => ReadTrail();
         #endregion
 
         /// <summary>

@@ -35,7 +35,7 @@ public class AttrType : MarshalByRefObject, IAttrType, IAnnotationTarget, IChild
     public Boolean IsValid { get { return true; } }
     public void Reload() {
     }
-    public AttrValueType ValueType { get { return ValueKind; } }
+    public AttrValueType ValueType { get { return ValueKind; } set { if(value!=ValueKind){ ExceptionHelper.ThrowRuntimeError1001(null,"Attribute value types cannot be changed."); } } }
     public String Uom { get { return RawUom; }set { ArgumentGuard.RequireValidString("Uom",value,false); ArgumentGuard.RequireMaxLength("Uom",value,50); OwnerRepository.EnsurePackageMutable(OwnerPackage); ArgumentGuard.RequireInteger("Uom",value); RawUom=value;} }
     public String RangeSpec { get { return RawRangeSpec; }set { ArgumentGuard.RequireValidString("RangeSpec",value,false); ArgumentGuard.RequireMaxLength("RangeSpec",value,512); OwnerRepository.EnsurePackageMutable(OwnerPackage); ArgumentGuard.RequireInteger("RangeSpec",value); RawRangeSpec=value;} }
     public IPackage GetPackage() { return OwnerPackage; }

@@ -12,6 +12,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.InProc;
 public class StoredObject 
   : MarshalByRefObject
   , IObjectImpl
+  , CObjectImpl
+  , IBaseObject
+  , IBlobObject
   , IObject
   , global::RaltaDor.IceNet.Core.Xml.IXmlAuditPropertyUpdater
   , IStoredObject
@@ -1258,6 +1261,23 @@ public class StoredObject
       results = new byte[0];
     return results;
   }
+
+  // The XMF content under the names of CObjectImpl, IBaseObject and IBlobObject.
+
+  public void AppendAttrValue (byte[] aContent) { AppendXmfContent(aContent); }
+  public void DeleteAttrValues () { ClearXmfContent(); }
+  public byte[] GetMessagesData () { return GetXmfContent(); }
+
+  public void RetraceCreate () { ClearXmfContent(); }
+  public void RetraceUpdateAuditTrailContent (byte[] aXmlContent) { AppendXmfContent(aXmlContent); }
+  public byte[] RetraceReadAuditTrailContent () { return GetXmfContent(); }
+
+  public void SetBlob (byte[] aContent)
+  {
+    ClearXmfContent();
+    AppendXmfContent(aContent);
+  }
+  public byte[] GetBlob () { return GetXmfContent(); }
 
   #endregion
 

@@ -19,13 +19,13 @@ internal static class NotificationTimerUtils
 
     internal static int GetMinimumSeverityLevel(IDatabaseRepository repository, string userName)
     {
-        if(!MemoryCacheUtils.TryGetValue(c_strKeyPrefix_UserMinimumSeverityLevel, out Dictionary<string, int> lmtMinimumSeverityLevelByUserName))
+        if(!RaltaDor.IceNet.Sdk.Utils.MemoryCacheUtils.TryGetValue(c_strKeyPrefix_UserMinimumSeverityLevel, out Dictionary<string, int> lmtMinimumSeverityLevelByUserName))
         {
             var lmtResult = new FindMinimumSeverityLevelsQuery(repository).Execute();
             // ToDictionary throws if the query returns a user name twice. The long level is cast
             // to int without an overflow check.
             lmtMinimumSeverityLevelByUserName = lmtResult.ToDictionary(loop => loop.UserName, loop => (int) loop.MinimumSeverityLevel);
-            MemoryCacheUtils.SetValue(c_strKeyPrefix_UserMinimumSeverityLevel, lmtMinimumSeverityLevelByUserName, DateTime.UtcNow.Add(_minimumSeverityLevelCacheDuration));
+            RaltaDor.IceNet.Sdk.Utils.MemoryCacheUtils.SetValue(c_strKeyPrefix_UserMinimumSeverityLevel, lmtMinimumSeverityLevelByUserName, DateTime.UtcNow.Add(_minimumSeverityLevelCacheDuration));
         }
 
         if(lmtMinimumSeverityLevelByUserName.TryGetValue(userName, out int iLevel))

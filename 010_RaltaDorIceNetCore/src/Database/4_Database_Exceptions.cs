@@ -16,6 +16,16 @@ public class DatabaseException : IceNetRuntimeException
 }
 
 /// <summary>
+/// The name given to a party is already taken by another party (error 4302).
+/// </summary>
+public class DatabaseNameConflictException : DatabaseException
+{
+  public DatabaseNameConflictException(string name) : this(name, null) {}
+  public DatabaseNameConflictException(string name, Exception inner) : base(CoreTexts.E_PartyNameAlreadyExists(name), inner, 4302, name) {}
+  public DatabaseNameConflictException(string message, Exception inner, int errorCode, params string[] aErrorValues) : base(message, inner, errorCode, aErrorValues) {}
+}
+
+/// <summary>
 /// Base of the authentication and authorization errors; every subclass must supply an error code
 /// and its values.
 /// </summary>

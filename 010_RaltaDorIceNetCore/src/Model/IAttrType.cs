@@ -8,7 +8,11 @@ public interface IAttrType : IAnnotationTarget
     string DisplayName { get; set; }
     IPackage Package { get; }
     bool IsValid { get; }
-    AttrValueType ValueType { get; }
+    /// <summary>
+    /// The value type is fixed when the attribute type is created; setting it accepts only the
+    /// current value (a different value type needs a new attribute type).
+    /// </summary>
+    AttrValueType ValueType { get; set; }
     string Uom { get; set; }
     string RangeSpec { get; set; }
     IPackage GetPackage();

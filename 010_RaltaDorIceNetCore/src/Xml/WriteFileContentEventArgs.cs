@@ -13,6 +13,12 @@ public class WriteFileContentEventArgs : EventArgs
   public XmlWriter XmlWriter;
   public IFile File;
   public ContentVersion ContentVersion;
+  /// <summary>
+  /// Tells the handlers that follow whether the content still has to be written; a handler that
+  /// writes the content itself (or leaves it out on purpose) sets it to false. The data exporter
+  /// writes no content of its own.
+  /// </summary>
+  public bool WriteStream = true;
 
   public WriteFileContentEventArgs(XmlWriter pXmlWriter, IFile pFile, ContentVersion sContentVersion)
   {

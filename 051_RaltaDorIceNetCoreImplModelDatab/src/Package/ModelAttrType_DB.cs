@@ -90,6 +90,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     public AttrValueType ValueType
     {
       get { return this.attrtype_valuetype; }
+      set { ExceptionHelper.ThrowRuntimeError1020(null, CCheckImpl.GetCallerMethod()); }
     }
 
     public string Uom

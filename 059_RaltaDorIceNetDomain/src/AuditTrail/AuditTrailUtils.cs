@@ -9,6 +9,7 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects;
+using RaltaDor.IceNet.Domain.AuditTrail.Xml;
 
 namespace RaltaDor.IceNet.Domain.AuditTrail
 {

@@ -304,7 +304,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub
         {
             // Decrypts with the local-machine key store, so the encrypted text only decrypts on a
             // machine holding that key.
-            return SecurityUtils.DpDecrypt(s, SecurityUtils.DpKeyStore.LocalMachine);
+            return SecurityUtils.DpDecrypt(s, SecurityUtils.DpKeyStore.Machine);
         }
         #endregion
         

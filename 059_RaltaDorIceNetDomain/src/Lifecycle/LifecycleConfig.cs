@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;
 
 namespace RaltaDor.IceNet.Domain.Lifecycle
@@ -96,7 +97,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle
 
         protected override void Load(IRepository pRepository)
         {
-            ComponentConfigXml objTypeConfig;
+            IceNetConfig.ComponentConfigXml objTypeConfig;
 
             if (IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out objTypeConfig))
             {

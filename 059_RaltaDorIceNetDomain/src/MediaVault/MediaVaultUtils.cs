@@ -67,7 +67,7 @@ namespace RaltaDor.IceNet.Domain.MediaVault
             // The signature arrives as Base64 and is re-encoded as lowercase hex so it can sit in
             // a query string without escaping.
             string signature = CollectionUtils.ConvertToHexString(
-                Convert.FromBase64String(SecurityUtils.RsaCreateDigitalSignature(privateKey, SecurityUtils.RsaSigningHash.SHA256, Encoding.ASCII.GetBytes(signContent)))
+                Convert.FromBase64String(SecurityUtils.RsaCreateDigitalSignature(privateKey, SecurityUtils.RsaSigningHash.Sha256, Encoding.ASCII.GetBytes(signContent)))
                 ).ToLowerInvariant();
 
             // Token layout is "<expiry>s<hex signature>", for example 789000000s3fa0… with the

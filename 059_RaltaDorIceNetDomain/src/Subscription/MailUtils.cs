@@ -13,6 +13,7 @@ using RaltaDor.IceNet.Domain.Subscription.BusinessObjects;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk;
+using RaltaDor.IceNet.Domain.AuditTrail.Xml;
 
 namespace RaltaDor.IceNet.Domain.Subscription
 {

@@ -21,11 +21,12 @@ namespace RaltaDor.IceNet.Domain.Subscription
 
 		protected override void Load(IRepository pRepository)
 		{
-			XmlElement pElem;
+			IceNetConfig.ComponentConfigXml pConfigXml;
 			// When the section is absent, Mail and MessagesVault stay unset unless the repository
 			// record supplies them.
-			if (IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out pElem))
+			if (IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out pConfigXml))
 			{
+				XmlElement pElem = pConfigXml.ConfigXml;
 				XmlElement pMessagesVaultElem = pElem.GetRequiredElement("messagesVault");
 				MessagesVault = pMessagesVaultElem.GetRequiredAttribute("name");
 

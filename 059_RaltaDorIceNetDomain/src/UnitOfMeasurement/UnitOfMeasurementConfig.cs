@@ -27,9 +27,10 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement {
         /// fields stay unset.
         /// </summary>
         protected override void Load(IRepository pRepository) {
-	        XmlElement pSectionNode;
+	        IceNetConfig.ComponentConfigXml pSectionConfig;
 
-            if (IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out pSectionNode)) {
+            if (IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out pSectionConfig)) {
+                XmlElement pSectionNode = pSectionConfig.ConfigXml;
                 var pSourceNode = (XmlElement)pSectionNode.SelectSingleNode("source");
                 if (pSourceNode != null) {
                     // Enum.Parse throws if the type attribute does not match a UomSourceType name,

@@ -23,6 +23,7 @@ using IUser = RaltaDor.IceNet.Core.Database.UserManagement.IUser;
 using IParty = RaltaDor.IceNet.Core.Database.UserManagement.IParty;
 using ITeam = RaltaDor.IceNet.Core.Database.UserManagement.ITeam;
 using IUserObject = RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser;
+using CsvWriter = RaltaDor.IceNet.Domain.DX.Excel.Csv.CsvWriter;
 
 
 namespace RaltaDor.IceNet.Domain.UserManagement

@@ -90,8 +90,8 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		public static T[] ToArray<S, T>(ICollection<S> cnSource, Conversion<S, T> dConversion)
 		{ return CollectionHelpers.ToArray<S, T>(cnSource, obj => dConversion(obj)); }
 
-		// Enum parse, optionally case-insensitive
-		public static T ParseEnum<T>(string text, bool ignoreCase = false)
+		// Enum parse, optionally case-insensitive; also callable as text.ParseEnum<T>()
+		public static T ParseEnum<T>(this string text, bool ignoreCase = false)
 		{ return CollectionHelpers.ParseEnum<T>(text, ignoreCase); }
 		
 		// Convert enum of type 'S' to enum of type 'T'
@@ -114,8 +114,8 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		public static string ConvertToHexString(byte[] aBytes)
 		{ return CollectionHelpers.ConvertToHexString(aBytes); }
 
-		// Convert a uppercase hex string to a byte array
-		public static byte[] ConvertFromHexString(string hexString)
+		// Convert a uppercase hex string to a byte array; also callable as hexString.ConvertFromHexString()
+		public static byte[] ConvertFromHexString(this string hexString)
 		{ return CollectionHelpers.ConvertFromHexString(hexString); }
 
 		// Convert a byte array to an url compatible base64url string

@@ -21,7 +21,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			return CoreImpl.Base.DateTimeExtensions.ToUtcDateTime(time);
 		}
 
-		public static string SerializeUtc(DateTime time)
+		public static string SerializeUtc(this DateTime time)
 		{
 			return CoreImpl.Base.DateTimeExtensions.ToUtcString(time);
 		}

@@ -1,3 +1,4 @@
+using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
@@ -29,6 +30,45 @@ namespace RaltaDor.IceNet.Sdk.Utils
         public static bool IsFeatureLicensedForUser(IRepository pRepository, string featureName, string userName)
         {
             return pRepository.LicenseInfo != null && pRepository.LicenseInfo.IsFeatureLicensed(featureName);
+        }
+
+        /// <summary>
+        /// Throws the core's licence error 1141 when the repository's licence does not cover the
+        /// feature; a repository without licence covers no feature.
+        /// </summary>
+        public static void CheckFeatureLicensed(IRepository pRepository, string featureName)
+        {
+            if (pRepository.LicenseInfo == null || !pRepository.LicenseInfo.IsFeatureLicensed(featureName))
+            {
+                ExceptionHelper.ThrowFeatureNotLicensed(null, featureName);
+            }
+        }
+
+        /// <summary>
+        /// Checks the users granted the profiles that are licensed features against the licensed
+        /// user count and throws the core's licence error 1140 for the first profile with more users
+        /// than licensed. Run after changing users, memberships or profile permissions, inside the
+        /// same transaction, so the check sees the change.
+        /// </summary>
+        public static void CheckFeatureLicensing(IDatabaseRepository pRepository)
+        {
+            ILicenseInfo pLicenseInfo = pRepository.LicenseInfo;
+            if (pLicenseInfo == null)
+            {
+                ExceptionHelper.ThrowLicenseError1105(null, "LicenseInfo");
+            }
+
+            foreach (IProfile pProfile in pRepository.GetProfiles())
+            {
+                if (!pLicenseInfo.IsFeatureLicensed(pProfile.Name))
+                    continue;
+
+                int userCount = DatabaseUtils.GetUsersWithProfileAuthorization(pRepository, pProfile.Name, AuthorizationLevel.Read).Count;
+                if (userCount > pLicenseInfo.LicensedUsersCount)
+                {
+                    ExceptionHelper.ThrowLicenseError1140(null, pProfile.Name, pLicenseInfo.LicensedUsersCount, userCount);
+                }
+            }
         }
     }
 }

@@ -24,7 +24,11 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// </summary>
         public static Type GetType(string classSpecification) { return ReflectionHelper.LoadClass(classSpecification); }
 
-        public static T CreateInstance<T>(string classSpecification) { return ReflectionHelper.LoadClassAndCreateInstance<T>(classSpecification); }
+        /// <summary>
+        /// Instance of the class named by a class specification; also callable as
+        /// classSpecification.CreateInstance&lt;T&gt;().
+        /// </summary>
+        public static T CreateInstance<T>(this string classSpecification) { return ReflectionHelper.LoadClassAndCreateInstance<T>(classSpecification); }
 
         public static byte[] GetBinaryResource(Assembly pAssembly, string resourceName)
         {

@@ -46,12 +46,42 @@ namespace RaltaDor.IceNet.Sdk.Utils
     /// </summary>
     /// <param name="xeElement"></param>
     /// <param name="name"></param>
-    public static void ProcessRequiredElement(XmlElement xeElement, string name, Action<XmlElement> dAction)
+    public static void ProcessRequiredElement(this XmlElement xeElement, string name, Action<XmlElement> dAction)
     {
       // A missing element is handled by GetRequiredElement before dAction is called, so dAction
       // only ever receives the element that was looked up.
       XmlElement xeChildElement = GetRequiredElement(xeElement, name);
       dAction(xeChildElement);
+    }
+
+    /// <summary>
+    /// Reads a block of bytes from a stream holding XML data with binary parts, as a read does:
+    /// the stream position ends behind the block.
+    /// </summary>
+    /// <param name="pStream">The stream to read from.</param>
+    /// <param name="position">Where the block starts; -1 for the current position.</param>
+    /// <param name="count">Number of bytes to read.</param>
+    /// <returns>The bytes read; fewer than count only at the end of the stream.</returns>
+    public static byte[] HandleFromMem(Stream pStream, long position, int count)
+    {
+      if (position >= 0)
+      {
+        pStream.Position = position;
+      }
+
+      byte[] aBuffer = new byte[count];
+      int total = 0;
+      int read;
+      while (total < count && (read = pStream.Read(aBuffer, total, count - total)) > 0)
+      {
+        total += read;
+      }
+
+      if (total < count)
+      {
+        Array.Resize(ref aBuffer, total);
+      }
+      return aBuffer;
     }
 
     /// <summary>

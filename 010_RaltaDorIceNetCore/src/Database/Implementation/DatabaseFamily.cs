@@ -12,6 +12,9 @@ public enum DatabaseFamily
     MSSQL = SqlServer,
     MsSql = SqlServer,
     MicrosoftSqlServer = SqlServer,
+    SQLServer = SqlServer,
+    MSSql = SqlServer,
+    MicrosoftSQL = SqlServer,
     DBMSSqlServer = SqlServer,
     ORACLE = Oracle,
     OraclePlSql = Oracle,
@@ -19,6 +22,7 @@ public enum DatabaseFamily
     PostgreSQL = Postgres,
     PostgreSql = Postgres,
     POSTGRES = Postgres,
+    POSTGRESQL = Postgres,
     DBMSPostgre = Postgres,
     Sqlite = SqLite
 }

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
+using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Domain.Cad.Geometry
 {
@@ -17,7 +18,7 @@ namespace RaltaDor.IceNet.Domain.Cad.Geometry
 		public double Z;
        
         /// <summary>
-        /// Tolerance for the component comparison in Equals, == and !=. MathUtil.DoubleEquals gets
+        /// Tolerance for the component comparison in Equals, == and !=. MathUtils.IsEqual gets
         /// this value, so components this close count as equal.
         /// </summary>
         private const double EPSILON = 1e-12;
@@ -132,7 +133,7 @@ namespace RaltaDor.IceNet.Domain.Cad.Geometry
 
         public override bool Equals(object obj)
         {
-            return obj is Vertex && MathUtil.DoubleEquals(((Vertex)obj).X, X, EPSILON) && MathUtil.DoubleEquals(((Vertex)obj).Y, Y, EPSILON) && MathUtil.DoubleEquals(((Vertex)obj).Z, Z, EPSILON);
+            return obj is Vertex && MathUtils.IsEqual(((Vertex)obj).X, X, EPSILON) && MathUtils.IsEqual(((Vertex)obj).Y, Y, EPSILON) && MathUtils.IsEqual(((Vertex)obj).Z, Z, EPSILON);
         }
 
         public override string ToString()
@@ -348,12 +349,12 @@ namespace RaltaDor.IceNet.Domain.Cad.Geometry
 		public static bool operator==(Vertex left, Vertex right)
 		{
             // Compares per component within EPSILON, so (0,0,0) == (1e-13,0,0) is true.
-            return MathUtil.DoubleEquals(left.X, right.X, EPSILON) && MathUtil.DoubleEquals(left.Y, right.Y, EPSILON) && MathUtil.DoubleEquals(left.Z, right.Z, EPSILON);
+            return MathUtils.IsEqual(left.X, right.X, EPSILON) && MathUtils.IsEqual(left.Y, right.Y, EPSILON) && MathUtils.IsEqual(left.Z, right.Z, EPSILON);
 		}
 
 		public static bool operator!=(Vertex left, Vertex right)
 		{
-            return !MathUtil.DoubleEquals(left.X, right.X, EPSILON) || !MathUtil.DoubleEquals(left.Y, right.Y, EPSILON) || !MathUtil.DoubleEquals(left.Z, right.Z, EPSILON);
+            return !MathUtils.IsEqual(left.X, right.X, EPSILON) || !MathUtils.IsEqual(left.Y, right.Y, EPSILON) || !MathUtils.IsEqual(left.Z, right.Z, EPSILON);
         }
 
 		// scalar multiplikation
@@ -622,12 +623,12 @@ namespace RaltaDor.IceNet.Domain.Cad.Geometry
 		public static bool operator==(Vertex2D left, Vertex2D right)
 		{
             // Compares per component within EPSILON, as in Vertex.
-            return MathUtil.DoubleEquals(left.X, right.X, EPSILON) && MathUtil.DoubleEquals(left.Y, right.Y, EPSILON);
+            return MathUtils.IsEqual(left.X, right.X, EPSILON) && MathUtils.IsEqual(left.Y, right.Y, EPSILON);
 		}
 
 		public static bool operator!=(Vertex2D left, Vertex2D right)
 		{
-            return !MathUtil.DoubleEquals(left.X, right.X, EPSILON) || !MathUtil.DoubleEquals(left.Y, right.Y, EPSILON);
+            return !MathUtils.IsEqual(left.X, right.X, EPSILON) || !MathUtils.IsEqual(left.Y, right.Y, EPSILON);
 		}
 
 		// scalar multiplikation
@@ -650,7 +651,7 @@ namespace RaltaDor.IceNet.Domain.Cad.Geometry
 
         public override bool Equals(object obj)
         {
-            return obj is Vertex2D && MathUtil.DoubleEquals(((Vertex2D)obj).X, X, EPSILON) && MathUtil.DoubleEquals(((Vertex2D)obj).Y, Y, EPSILON);
+            return obj is Vertex2D && MathUtils.IsEqual(((Vertex2D)obj).X, X, EPSILON) && MathUtils.IsEqual(((Vertex2D)obj).Y, Y, EPSILON);
         }
 
         public override int GetHashCode()

@@ -177,7 +177,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             // set the object attribute definition to indexed
             Repository.ExecuteTransaction(delegate
             {
-                Database.ForceIndex(attrDef, isIndexed);
+                Repository.SetIndexed(attrDef, isIndexed);
             });
         }
 
@@ -213,7 +213,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             CheckAuthorization(attrDef.RelType.Package, 30);
 
             // set the rel attribute definition to indexed
-            Repository.ExecuteTransaction(delegate { Database.ForceIndex(attrDef, isIndexed); });
+            Repository.ExecuteTransaction(delegate { Repository.SetIndexed(attrDef, isIndexed); });
         }
 
     }

@@ -469,7 +469,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 			if (Array.Find(
 					aFolderIds,
-					delegate(string elem) { return elem == ModelUtils.PublicRootFolderId; }
+					delegate(string elem) { return elem == Repository.RootFolder.Id; }
 				) != null)
 			{
 

@@ -273,7 +273,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             Repository.ExecuteTransaction(
                 delegate
                 {
-                    Repository.ResetTimestamps(null, null, DateTime.Now);
+                    UpdatedConfig();
                 }
             );
         }
@@ -287,7 +287,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             Repository.ExecuteTransaction(
                 delegate
                 {
-                    Repository.ResetCommonCache();
+                    CommonCacheDataClean();
                 }
             );
         }

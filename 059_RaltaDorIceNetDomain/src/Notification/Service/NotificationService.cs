@@ -15,6 +15,7 @@ using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Platform;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
+using IVaultUrlBuilder = RaltaDor.IceNet.Core.Database.IVaultUrlBuilder;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -14,6 +14,7 @@ using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Platform;
 using RaltaDor.IceNet.Sdk.Service;
+using IVaultUrlBuilder = RaltaDor.IceNet.Core.Database.IVaultUrlBuilder;
 
 namespace RaltaDor.IceNet.Domain.Platform.Service
 {

@@ -41,7 +41,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Setup
 			// The model definition is an embedded resource; the name must match the manifest name,
 			// folder path included.
 			XmlDocument xd = ReflectionUtils.GetXmlResource(typeof(SubscriptionSetup).Assembly, "RaltaDor.IceNet.Domain.Subscription.ModelXml.IceNet.Subscription.icemodel");
-			IModelUpdater updater = XmlFactory.CreateModelUpdater(Repository);
+			RaltaDor.IceNet.Core.Xml.IXmlModelUpdater updater = XmlFactory.CreateModelUpdater(Repository);
 			// Only the "Model" child of the root element is passed to the updater.
 			updater.UpdateModel(xd.DocumentElement["Model"]);			
 		}

@@ -28,7 +28,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
 
             object pValueCache;
             // The key holds the repository id so repositories never share an entry.
-            if (MemoryCacheUtils.TryGetValue(CacheItemKeyPrefix + pRepository.Id, out pValueCache))
+            if (RaltaDor.IceNet.Sdk.Utils.MemoryCacheUtils.TryGetValue(CacheItemKeyPrefix + pRepository.Id, out pValueCache))
                 pUserDisplayTextCache = pValueCache as UserDisplayTextCache;
 
             if (pUserDisplayTextCache == null)
@@ -45,7 +45,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
                     }
                 }
 
-                MemoryCacheUtils.SetValue(CacheItemKeyPrefix + pRepository.Id, pUserDisplayTextCache, DateTime.UtcNow.AddMinutes(CacheItemExpiration));
+                RaltaDor.IceNet.Sdk.Utils.MemoryCacheUtils.SetValue(CacheItemKeyPrefix + pRepository.Id, pUserDisplayTextCache, DateTime.UtcNow.AddMinutes(CacheItemExpiration));
             }
 
             return pUserDisplayTextCache;

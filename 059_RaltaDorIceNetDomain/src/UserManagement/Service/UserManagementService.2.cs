@@ -194,7 +194,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
             // client can show choices without another call.
             if ((pAttrDef.AttrType.ValueType == AttrValueType.Enum))
             {
-                attrInfo.EnumValues = pAttrDef.AttrType.GetEnumValues().Select(v => new UserManagementEnumValueInfo { EncodedValue = v, DisplayName = pAttrDef.AttrType.GetEnumDisplayName(v) }).ToArray();
+                attrInfo.EnumValues = pAttrDef.AttrType.GetEnumValues().Select(v => new UserManagementEnumValueInfo { EncodedValue = v, DisplayName = ModelUtils.GetEnumDisplayValue(pAttrDef.AttrType, v) }).ToArray();
             }
 
             // Every typed field is filled, but only the one matching the runtime type of value
@@ -221,8 +221,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         {
             // Check whether attribute is confidential
 
-            bool isConfidential = pAttrDef.GetAnnotations().Any(a => a.RelType.AnnotationType == ObjectUtils.VisConfidential) ||
-                pAttrDef.AttrType.GetAnnotations().Any(a => a.RelType.AnnotationType == ObjectUtils.VisConfidential);
+            bool isConfidential = pAttrDef.GetAnnotations().Any(a => a.IsOf(UserManagementConstants.ObjType.ConfidentialAnnotation)) ||
+                pAttrDef.AttrType.GetAnnotations().Any(a => a.IsOf(UserManagementConstants.ObjType.ConfidentialAnnotation));
 
             // Build column info object
 
@@ -238,7 +238,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
             if ((pAttrDef.AttrType.ValueType == AttrValueType.Enum))
             {
-                attrInfo.EnumValues = pAttrDef.AttrType.GetEnumValues().Select(v => new UserManagementEnumValueInfo { EncodedValue = v, DisplayName = pAttrDef.AttrType.GetEnumDisplayName(v) }).ToArray();
+                attrInfo.EnumValues = pAttrDef.AttrType.GetEnumValues().Select(v => new UserManagementEnumValueInfo { EncodedValue = v, DisplayName = ModelUtils.GetEnumDisplayValue(pAttrDef.AttrType, v) }).ToArray();
             }
 
             return attrInfo;

@@ -64,7 +64,7 @@ public abstract class CLifecycleProgramActionImplBase : CObjectImplBase, ILifecy
 
     public bool IsProgramNameAssigned
     {
-        get => TryGetAttrValue("IceNet.Lifecycle.LifecycleProgramAction", "ProgramName", out _);
+        get => TryGetAttrValue("IceNet.Lifecycle.LifecycleProgramAction", "ProgramName", out string _);
         set
         {
             // Setting true keeps an existing name and writes the string default only when nothing

@@ -62,7 +62,7 @@ public abstract class CLifecycleScriptActionImplBase : CObjectImplBase, ILifecyc
     {
         // Setting true keeps an existing extension and writes the string default only when nothing
         // is assigned. Setting false writes null.
-        get => TryGetAttrValue("Core.File", "Extension", out _);
+        get => TryGetAttrValue("Core.File", "Extension", out string _);
         set
         {
             if (value)

@@ -264,7 +264,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
         // </summary>
 		public IRelationship AddUnitDimensionReverse(IUnit pItem)
 		{
-			IRelTypeSdk loRelType = Repository.GetRelTypeByName("IceNet.UnitOfMeasure.UnitDimension");
+			IRelType loRelType = Repository.GetRelTypeByName("IceNet.UnitOfMeasure.UnitDimension");
 			// The unit is the source and this dimension the target, matching the unit's
 			// UnitDimension property. No check is made for an existing link. Unlike that
 			// property's setter, links the unit already has to other dimensions stay in place.
