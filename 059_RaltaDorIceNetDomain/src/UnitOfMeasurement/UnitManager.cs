@@ -272,7 +272,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement
                     // name only and relationship types are not walked for supertypes.
                     foreach (IRelAttrDef iRelAttrDef in pRelType.GetAttrDefs())
                     {
-                        IAttrDef attrDef = iRelAttrDef;
+                        IRelAttrDef attrDef = iRelAttrDef;
                         if (attrDef.Name == entry.AttrDefName)
                         {
                             attrDefId = attrDef.Id;

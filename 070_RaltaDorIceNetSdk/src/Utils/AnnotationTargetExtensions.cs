@@ -33,6 +33,24 @@ namespace RaltaDor.IceNet.Sdk.Utils
         }
 
         /// <summary>
+        /// Returns the package the element belongs to: a package itself, the package of a type, the
+        /// package of the type that declares an attribute definition.
+        /// </summary>
+        public static IPackage GetPackage(this IAnnotationTarget annotationTarget)
+        {
+            switch (annotationTarget)
+            {
+                case IPackage package: return package;
+                case IAttrType attrType: return attrType.Package;
+                case IObjType objType: return objType.Package;
+                case IRelType relType: return relType.Package;
+                case IAttrDef attrDef: return attrDef.ObjType.Package;
+                case IRelAttrDef relAttrDef: return relAttrDef.RelType.Package;
+                default: return null;
+            }
+        }
+
+        /// <summary>
         /// Returns the display name of the type.
         /// </summary>
         public static string GetTypeDisplayName(this IAnnotationTarget annotationTarget)

@@ -50,6 +50,68 @@ namespace RaltaDor.IceNet.Sdk.Utils
     }
 
 
+    // Typed setters of relationship attribute values: each hands the value to SetAttrValue in the
+    // CLR type the repository stores for the attribute (long, double, DateTime, bool, string); a
+    // null value unassigns the attribute.
+
+    public static void SetStringAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, string value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value);
+    }
+
+    public static void SetIntAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, int? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)(long)value.Value : null);
+    }
+
+    public static void SetLongAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, long? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+    }
+
+    public static void SetOIDAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, int? value)
+    {
+      SetIntAttrValue(pRelationship, pAttrDef, value);
+    }
+
+    public static void SetDecimalAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, decimal? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)(double)value.Value : null);
+    }
+
+    public static void SetFloatAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, float? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)(double)value.Value : null);
+    }
+
+    public static void SetDoubleAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, double? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+    }
+
+    /// <summary>
+    /// Stores the date part only.
+    /// </summary>
+    public static void SetDateAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, DateTime? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value.Date : null);
+    }
+
+    public static void SetTimeAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, DateTime? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+    }
+
+    public static void SetDateTimeAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, DateTime? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+    }
+
+    public static void SetBoolAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, bool? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+    }
+
     public static bool IsConnected(this IObject pObject, string relTypeName, RelDirection relDirection)
     {
       IRelType relType = pObject.GetRepository().GetRelTypeByName(relTypeName);

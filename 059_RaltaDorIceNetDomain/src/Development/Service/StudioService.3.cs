@@ -114,12 +114,12 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			var annotations = result.Select(a => a.Cast<IAnnotation>());
 			if (options.FilterByAnnotationTargetType)
 			{
-				annotations = annotations.Where(a => a.Target.GetType().ToString() ==
+				annotations = annotations.Where(a => a.AnnotationTarget.GetType().ToString() ==
 					options.AnnotationTargetType.ToString());
 			}
 			if (options.FilterByTargetItemPackage)
 			{
-				annotations = annotations.Where(a => a.Target.Package.Id == options.TargetItemPackageId);
+				annotations = annotations.Where(a => a.AnnotationTarget.GetPackage().Id == options.TargetItemPackageId);
 			}
 			searchResult = annotations.Select(a => GetAnnotationInfo(a)).ToArray();
 		}

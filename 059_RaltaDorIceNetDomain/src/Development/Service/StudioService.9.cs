@@ -931,11 +931,12 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 					result.VaultName = f.VaultName == null ? "" : f.VaultName;
 					result.Uuid = f.Uuid == null ? "" : f.Uuid;
-					result.Filename = f.Filename == null ? "" : f.Filename;
-					result.HashValue = f.HashValue == null ? "" : f.HashValue;
-					result.TimeCreated = f.CreatedUtc;
-					result.TimeSynchronized = f.ModifiedUtc;
-					result.PartSizeRecommendation = f.PartSizeRec;
+					result.Size = f.Size;
+					result.Hash = f.Hash == null ? "" : f.Hash;
+					result.CreatedBy = f.CreatedBy == null ? "" : f.CreatedBy;
+					result.CreatedOn = RaltaDor.IceNet.Sdk.Utils.DateTimeUtils.SerializeUtc(f.CreatedOn);
+					result.ChangedBy = f.ChangedBy == null ? "" : f.ChangedBy;
+					result.ChangedOn = RaltaDor.IceNet.Sdk.Utils.DateTimeUtils.SerializeUtc(f.ChangedOn);
 
 					return result;
 				});

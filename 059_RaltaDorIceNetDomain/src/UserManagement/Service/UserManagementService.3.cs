@@ -259,7 +259,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
             throw new ApplicationException(string.Format("UserManagementUserSetUserAttributes error: Attribute subject [{0}] not found.", (object) attributeValueInfo.Subject));
           // The attribute name is not validated here. What happens with an unknown name depends on
           // GetAttrDefByName and the setter.
-          IAttrDef attrDefByName = relType.GetAttrDefByName(attributeValueInfo.Name);
+          IRelAttrDef attrDefByName = relType.GetAttrDefByName(attributeValueInfo.Name);
           // An unassigned entry is stored as null whatever Value was sent, which clears the
           // attribute.
           if (!attributeValueInfo.IsValueAssigned)

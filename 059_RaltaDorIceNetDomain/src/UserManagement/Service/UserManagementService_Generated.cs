@@ -284,7 +284,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       Repository.ExecuteTransaction(delegate
       {
         if (!Repository.TryGetByKey("Config.IceNet.UserManagement", out IUserManagementConfig pConfig))
-          pConfig = Repository.Insert<IUserManagementConfig>();
+          pConfig = ConfigUtils.GetOrCreateConfigObject<IUserManagementConfig>(Repository, "Config.IceNet.UserManagement",
+            Repository.GetObjTypeByName(UserManagementConstants.ObjType.UserManagementConfig), "Config.IceNet.UserManagement", "");
 
         pConfig.UserDisplayTextFormat = pConfigInfo.UserDisplayTextFormat;
         pConfig.TeamDisplayTextFormat = pConfigInfo.TeamDisplayTextFormat;
