@@ -478,7 +478,25 @@ namespace RaltaDor.IceNet.Core.Database {
         /// <summary>
         /// Filter for hashes of content that start a specified string
         /// </summary>
-        HashStartsWith = 256
+        HashStartsWith = 256,
+
+        // Other spellings of the filters above.
+        Nothing = None,
+        Disabled = None,
+        NoVaultNameFilter = None,
+        UsesVaultNameFilter = Vault,
+        VaultNameEquals = Vault,
+        OlderThanEnabled = ChangedBefore,
+        NewerThanEnabled = ChangedAfter,
+        UnreferencedOnly = NotReferenced,
+        UnreferencedEnabled = NotReferenced,
+        UsesUuidPrefix = UuidStartsWith,
+        UuidStartsWithEnabled = UuidStartsWith,
+        UsesUuidGreaterThan = UuidGreaterThan,
+        UuidGreaterThanEnabled = UuidGreaterThan,
+        ByHash = HashEquals,
+        HashValueEqualsEnabled = HashEquals,
+        HashValueStartsWithEnabled = HashStartsWith
     }
 
     /// <summary>

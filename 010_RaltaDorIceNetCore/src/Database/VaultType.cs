@@ -11,5 +11,7 @@ public enum VaultType
     None = -1,
     Database = DatabaseVault,
     VAULT_DATABASE = DatabaseVault,
-    ENCRYPTED = CryptoVault
+    ENCRYPTED = CryptoVault,
+    RelationalDatabase = DatabaseVault,
+    Tableless = FileVault
 }

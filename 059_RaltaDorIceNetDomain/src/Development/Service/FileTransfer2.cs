@@ -78,7 +78,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			IVaultProtocol pProtocol = pVault.GetProtocol();
 
 			// Start a database transaction.
-			if (pVault.VaultType == VaultType.Tableless) {
+			if (pVault.VaultType == RaltaDor.IceNet.Core.Database.VaultType.Tableless) {
 
 				// Set up the transaction.
 				Transactional trans = delegate {
@@ -137,7 +137,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			IVaultProtocol pProtocol = pVault.GetProtocol();
 
 			// Start a database transaction.
-			if (pVault.VaultType == VaultType.Tableless) {
+			if (pVault.VaultType == RaltaDor.IceNet.Core.Database.VaultType.Tableless) {
 
 				// Set up the transaction.
 				Transactional trans = delegate {

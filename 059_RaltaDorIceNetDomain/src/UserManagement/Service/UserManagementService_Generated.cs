@@ -113,7 +113,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         var aTableRows = new List<UserManagementUserAttributeTableRowInfo>();
         if (pIceNetUser != null)
         {
-          var aRelationships = pIceNetUser.GetRelationships(pSettingsTable);
+          var aRelationships = pIceNetUser.GetRelationships(pSettingsTable, RelDirection.Forward);
           foreach (var pRelationship in aRelationships)
           {
             var aValues = pRelationship.GetAttrValues();
