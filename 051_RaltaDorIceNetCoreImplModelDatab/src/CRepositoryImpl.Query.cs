@@ -83,6 +83,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             return result;
         }
 
+        public SchemaInfo SchemaInfo { get; } = new SchemaInfo();
+
+        public IFolderQuery CreateFolderQuery()
+        {
+            return new CoreImpl.Base.FolderQuery();
+        }
+
+        public IFileQuery CreateFileQuery(IFolderQuery pFolderQuery)
+        {
+            return new CoreImpl.Base.FileQuery(this, pFolderQuery);
+        }
+
         #endregion
     }
 }

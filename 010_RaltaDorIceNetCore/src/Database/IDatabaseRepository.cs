@@ -339,6 +339,16 @@ public interface IDatabaseRepository : IRepository
     IQueryResult ExecuteQuery(ICompiledQuery pQuery, IQueryParameters pParameters);
     IQueryResult ExecuteQuery(IQuerySpecification pQuerySpec, IQueryParameters pParameters);
 
+    /// <summary>
+    /// Ids of the schema items that folder and file queries know.
+    /// </summary>
+    SchemaInfo SchemaInfo { get; }
+    IFolderQuery CreateFolderQuery();
+    /// <summary>
+    /// Query for the files in the folders that the folder query selects.
+    /// </summary>
+    IFileQuery CreateFileQuery(IFolderQuery pFolderQuery);
+
     #endregion query & safequery exection
 
     #region session management

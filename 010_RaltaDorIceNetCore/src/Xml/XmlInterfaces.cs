@@ -84,6 +84,24 @@ public interface IXmlDataImporter
   Dictionary<string, QualificationInfo[]> ObjectQualifications { get; }
   bool PreserveIds { get; set; }
   bool DisableTruncateWarnings { get; set; }
+  /// <summary>Target folder of <see cref="Import(System.IO.Stream)"/>.</summary>
+  IFolder Folder { get; set; }
+  /// <summary>Imports the XML data read from the stream into <see cref="Folder"/>.</summary>
+  void Import(System.IO.Stream pStream);
+  /// <summary>Whether the keys given in the XML are collected (FolderKeys, ObjectKeys); true by default.</summary>
+  bool KeepKey { get; set; }
+  /// <summary>Whether the file contents given in the XML are collected (Files); true by default.</summary>
+  bool IncludeFiles { get; set; }
+  /// <summary>Vault meant for the collected file contents; the importer itself stores no content.</summary>
+  string VaultName { get; set; }
+  /// <summary>Update items that already exist instead of creating new ones; only false (the importer creates new items) is supported.</summary>
+  bool UpdateExisting { get; set; }
+  /// <summary>Raise import triggers for the created items; only false (the importer has none) is supported.</summary>
+  bool Trigger { get; set; }
+  /// <summary>Check the object types of the XML against the target beyond the repository's own checks; only false is supported.</summary>
+  bool TypeCheck { get; set; }
+  /// <summary>Check in the file contents during the import; only false (contents are collected in Files) is supported.</summary>
+  bool CheckIn { get; set; }
 }
 
 /// <summary>Reads the items of a data XML file one by one (foreach).</summary>

@@ -105,7 +105,7 @@ namespace RaltaDor.IceNet.Domain.Development.XmlSchema
             folder = parentFolder.CreateChild(pInfo.Name, pInfo.Description);
 
             iFolders[pInfo.Id] = folder.Id;
-            if (pInfo.Keys != null)
+            if (pInfo.Keys != null && KeepKey)
             {
                 foreach (string key in pInfo.Keys)
                     iFolderKeys[key] = folder.Id;
@@ -121,7 +121,7 @@ namespace RaltaDor.IceNet.Domain.Development.XmlSchema
             obj = iRepository.GetObjTypeByName(pInfo.TypeName).CreateObject(parentFolder, pInfo.Name, pInfo.Description);
 
             iObjects[pInfo.Id] = obj.Id;
-            if (pInfo.Keys != null)
+            if (pInfo.Keys != null && KeepKey)
             {
                 foreach (string key in pInfo.Keys)
                     iObjectKeys[key] = obj.Id;
@@ -165,7 +165,7 @@ namespace RaltaDor.IceNet.Domain.Development.XmlSchema
             }
 
             // Sicherung für später
-            if (pInfo.FileContent != null && pInfo.FileContent.Count > 0)
+            if (pInfo.FileContent != null && pInfo.FileContent.Count > 0 && IncludeFiles)
                 iFiles[obj.Id] = pInfo;
         }
 
@@ -314,6 +314,59 @@ namespace RaltaDor.IceNet.Domain.Development.XmlSchema
         {
             get { return false; }
             set { }
+        }
+
+        /// <summary>
+        /// Target folder of Import(Stream).
+        /// </summary>
+        public IFolder Folder { get; set; }
+
+        public void Import(System.IO.Stream pStream)
+        {
+            if (Folder == null)
+                throw new InvalidOperationException("XML Import: no target folder set.");
+            Import(XmlReader.Create(pStream), Folder);
+        }
+
+        public bool KeepKey { get; set; } = true;
+
+        public bool IncludeFiles { get; set; } = true;
+
+        /// <summary>
+        /// Vault meant for the collected file contents; this importer stores no content itself.
+        /// </summary>
+        public string VaultName { get; set; }
+
+        // Options this importer does not offer: only false is accepted.
+
+        public bool UpdateExisting
+        {
+            get { return false; }
+            set { CheckUnsupportedOption("UpdateExisting", value); }
+        }
+
+        public bool Trigger
+        {
+            get { return false; }
+            set { CheckUnsupportedOption("Trigger", value); }
+        }
+
+        public bool TypeCheck
+        {
+            get { return false; }
+            set { CheckUnsupportedOption("TypeCheck", value); }
+        }
+
+        public bool CheckIn
+        {
+            get { return false; }
+            set { CheckUnsupportedOption("CheckIn", value); }
+        }
+
+        private static void CheckUnsupportedOption(string optionName, bool value)
+        {
+            if (value)
+                throw new NotSupportedException("XML Import: option [" + optionName + "] is not supported by this importer.");
         }
     }
 }

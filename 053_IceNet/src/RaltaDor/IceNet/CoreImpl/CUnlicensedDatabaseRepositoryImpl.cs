@@ -463,6 +463,21 @@ namespace RaltaDor.IceNet.CoreImpl
             throw CreateLicenseException();
         }
 
+        public SchemaInfo SchemaInfo
+        {
+            get { return mpOwner.SchemaInfo; }
+        }
+
+        public IFolderQuery CreateFolderQuery()
+        {
+            throw CreateLicenseException();
+        }
+
+        public IFileQuery CreateFileQuery(IFolderQuery pFolderQuery)
+        {
+            throw CreateLicenseException();
+        }
+
         public IPackage CreatePackage(
             string              name,
             string              displayName,

@@ -142,6 +142,57 @@ namespace RaltaDor.IceNet.CoreImpl.Base {
 			set => this.mIsDisableTruncatingWarnings = value;
 		}
 
+		/// <inheritdoc />
+		public IFolder Folder { get; set; }
+
+		/// <inheritdoc />
+		public void Import(System.IO.Stream pStream)
+		{
+			ExceptionHelper.CheckParameterNotNull("pStream", pStream);
+			ExceptionHelper.CheckParameterNotNull("Folder", this.Folder);
+			this.Import(XmlReader.Create(pStream), this.Folder);
+		}
+
+		/// <inheritdoc />
+		public bool KeepKey { get; set; } = true;
+
+		/// <inheritdoc />
+		public bool IncludeFiles { get; set; } = true;
+
+		/// <inheritdoc />
+		public string VaultName { get; set; }
+
+		/// <inheritdoc />
+		public bool UpdateExisting {
+			get => false;
+			set => CheckUnsupportedOption(nameof(UpdateExisting), value);
+		}
+
+		/// <inheritdoc />
+		public bool Trigger {
+			get => false;
+			set => CheckUnsupportedOption(nameof(Trigger), value);
+		}
+
+		/// <inheritdoc />
+		public bool TypeCheck {
+			get => false;
+			set => CheckUnsupportedOption(nameof(TypeCheck), value);
+		}
+
+		/// <inheritdoc />
+		public bool CheckIn {
+			get => false;
+			set => CheckUnsupportedOption(nameof(CheckIn), value);
+		}
+
+		private static void CheckUnsupportedOption(string optionName, bool value)
+		{
+			if (value) {
+				throw new NotSupportedException($"XML Import: option [{optionName}] is not supported by this importer.");
+			}
+		}
+
 
 		/// <summary>
 		/// An empty reference means the target folder itself, so top-level items land below it; any
@@ -203,7 +254,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base {
 			// any child is created.
 			this.mFolderIdMap[pFolderInfo.Id] = lFolder.Id;
 			
-			if (pFolderInfo.Keys != null) {
+			if (pFolderInfo.Keys != null && this.KeepKey) {
 				foreach (string lKey in pFolderInfo.Keys) {
 					// A key seen twice keeps the id of the last folder that declared it.
 					this.mFolderKeyToIdDict[lKey] = lFolder.Id;
@@ -236,7 +287,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base {
 			}
 			this.mObjectIdMap[pObjectInfo.Id] = lObject.Id;
 
-			if (pObjectInfo.Keys != null) {
+			if (pObjectInfo.Keys != null && this.KeepKey) {
 				foreach (string lKey in pObjectInfo.Keys) {
 					this.mObjectKeyToIdDict[lKey] = lObject.Id;
 				}
@@ -318,7 +369,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base {
 			}
 
 			// Register file content
-			if (pObjectInfo.FileContent != null && pObjectInfo.FileContent.Count > 0) {
+			if (pObjectInfo.FileContent != null && pObjectInfo.FileContent.Count > 0 && this.IncludeFiles) {
 				// File content is only noted here, keyed by the new object id, for a later step to
 				// store.
 				this.mXmlFiles[lObject.Id] = pObjectInfo;
