@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 
@@ -35,29 +33,41 @@ namespace RaltaDor.IceNet.Sdk.Utils
         }
 
         /// <summary>
-        /// Checks the feature profiles of the repository against its licence: a profile named after
-        /// a feature of the licence may be granted to no more users (directly or through their
-        /// teams) than the licence counts; more throw licence error 1120.
+        /// Throws the core's licence error 1141 when the repository's licence does not cover the
+        /// feature; a repository without licence covers no feature.
+        /// </summary>
+        public static void CheckFeatureLicensed(IRepository pRepository, string featureName)
+        {
+            if (pRepository.LicenseInfo == null || !pRepository.LicenseInfo.IsFeatureLicensed(featureName))
+            {
+                ExceptionHelper.ThrowFeatureNotLicensed(null, featureName);
+            }
+        }
+
+        /// <summary>
+        /// Checks the users granted the profiles that are licensed features against the licensed
+        /// user count and throws the core's licence error 1140 for the first profile with more users
+        /// than licensed. Run after changing users, memberships or profile permissions, inside the
+        /// same transaction, so the check sees the change.
         /// </summary>
         public static void CheckFeatureLicensing(IDatabaseRepository pRepository)
         {
-            ILicenseInfo licenseInfo = pRepository.LicenseInfo;
-            foreach (IProfile profile in pRepository.GetProfiles())
+            ILicenseInfo pLicenseInfo = pRepository.LicenseInfo;
+            if (pLicenseInfo == null)
             {
-                if (!licenseInfo.IsFeatureLicensed(profile.Name))
+                ExceptionHelper.ThrowLicenseError1105(null, "LicenseInfo");
+            }
+
+            foreach (IProfile pProfile in pRepository.GetProfiles())
+            {
+                if (!pLicenseInfo.IsFeatureLicensed(pProfile.Name))
                     continue;
-                HashSet<string> userIds = new HashSet<string>();
-                foreach (AuthorizationEntry authorization in pRepository.GetAuthorizations(profile.Name))
+
+                int userCount = DatabaseUtils.GetUsersWithProfileAuthorization(pRepository, pProfile.Name, AuthorizationLevel.Read).Count;
+                if (userCount > pLicenseInfo.LicensedUsersCount)
                 {
-                    IParty party = pRepository.GetPartyById(authorization.PartyId);
-                    if (party is IUser)
-                        userIds.Add(party.Id);
-                    else
-                        foreach (IUser user in DatabaseUtils.GetAllUsers((ITeam)party))
-                            userIds.Add(user.Id);
+                    ExceptionHelper.ThrowLicenseError1140(null, pProfile.Name, pLicenseInfo.LicensedUsersCount, userCount);
                 }
-                if (userIds.Count > licenseInfo.LicensedUsersCount)
-                    ExceptionHelper.ThrowLicenseError1120(null, licenseInfo.LicensedUsersCount, userIds.Count);
             }
         }
     }

@@ -229,7 +229,7 @@ public partial class StudioService : IceNetService
         var createdInfo = new ObjTypeInfo();
         Repository.ExecuteTransaction(() =>
             {
-                var objDef = package.CreateObjType(objTypeName, objTypeDisplayName);
+                var objDef = Repository.CreateObjType(objTypeName, objTypeDisplayName, objTypeDescr, isAbstract, package);
                 objDef.Description = objTypeDescr;
                 objDef.IsAbstract = isAbstract;
                 objDef.IsBulk = isBulk;
@@ -251,7 +251,7 @@ public partial class StudioService : IceNetService
         CheckAuthorization("System.Development", AuthorizationLevel.Write);
         CheckAuthorization(objType.Package, AuthorizationLevel.Write);
 
-        Repository.ExecuteTransaction(() => objType.Delete());
+        Repository.ExecuteTransaction(() => objType.Destroy());
     }
 
     [ServiceMethod]
@@ -270,7 +270,7 @@ public partial class StudioService : IceNetService
         CheckAuthorization(objType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
-            objType.Package = package);
+            objType.MoveToPackage(package));
     }
 
     [ServiceMethod]
@@ -377,7 +377,7 @@ public partial class StudioService : IceNetService
         CheckAuthorization(objType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
-            objAttrDef.Delete());
+            objAttrDef.Destroy());
     }
 
     [ServiceMethod]
@@ -423,7 +423,7 @@ public partial class StudioService : IceNetService
         CheckAuthorization(objType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
-            objAttrDef.ObjType = objType);
+            objAttrDef.MoveToObjType(objType));
     }
 
     [ServiceMethod]

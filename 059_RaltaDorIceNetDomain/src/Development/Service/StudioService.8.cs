@@ -39,7 +39,7 @@ public partial class StudioService : IceNetService
         Transactional cmd = delegate
         {
             // Remove the key from the obj
-            obj.RemoveKey(key);
+            obj.DeleteKey(key);
         };
         // The key is removed only once this transaction has committed.
         Repository.ExecuteTransaction(cmd);
@@ -169,7 +169,7 @@ public partial class StudioService : IceNetService
         Transactional cmd = delegate
         {
             // Remove the specific ContentVersion
-            file.RemoveContentVersion(version);
+            file.DestroyContentVersion(version);
         };
         // The removal is committed in its own transaction.
         Repository.ExecuteTransaction(cmd);
@@ -555,7 +555,7 @@ public partial class StudioService : IceNetService
         Transactional cmd = delegate
         {
             // Add new content version
-            fileVersion = file.WriteContentVersion(uploadId, newFileVersion, description, fileName);
+            fileVersion = file.ConnectContent(newFileVersion, description, fileName, uploadId);
         };
         // Nothing is written unless this transaction commits.
         Repository.ExecuteTransaction(cmd);
@@ -792,7 +792,7 @@ public partial class StudioService : IceNetService
             StudioServiceConvert.RelationshipPropsWs2Md(sInfo, rel);
 
             // Save the relationship
-            rel.Save();
+            rel.Touch();
         };
         // The update is stored only once this transaction has committed.
         Repository.ExecuteTransaction(cmd);
