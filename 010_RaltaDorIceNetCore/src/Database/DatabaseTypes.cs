@@ -152,7 +152,16 @@ namespace RaltaDor.IceNet.Core.Database {
         Process = Policy,
         SysFunction = Profile,
         System = Profile,
-        ServiceOperation = Profile
+        ServiceOperation = Profile,
+
+        /// <summary>
+        /// Caller spellings for queries that check no authorization: the query engine accepts only
+        /// Folder, Object and Policy as targets, so they stand for Object.
+        /// </summary>
+        None = Object,
+        NotAuthorizable = Object,
+        ObjectType = Object,
+        Repository = Object
     }
 
     /// <summary>
@@ -516,29 +525,6 @@ namespace RaltaDor.IceNet.Core.Database {
         NextPrefix = UuidGreaterThan,
         MatchHash = HashEquals,
         MatchHashPrefix = HashStartsWith
-    }
-
-    /// <summary>
-    /// State flags of a file content record, given when the record is created ahead of its data
-    /// (an upload in parts).
-    /// </summary>
-    [Flags]
-    public enum FileContentFlag {
-
-        /// <summary>
-        /// No flag set
-        /// </summary>
-        None = 0,
-
-        /// <summary>
-        /// The content is not yet attached to a file version
-        /// </summary>
-        Detached = 1,
-
-        /// <summary>
-        /// The content may be deleted by a cleanup unless it gets attached
-        /// </summary>
-        ToDelete = 2
     }
 
     /// <summary>

@@ -900,7 +900,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement
                 char csvDelimiter = useCsvDE ? '"' : CsvWriter.DefaultDelimiter;
                 using (CsvWriter csv = new CsvWriter(tw, csvSeparator, csvDelimiter))
                 {
-                    csv.WriteRow(cols.ToArray());
+                    csv.WriteLine(cols.ToArray());
 
                     //Write all users...
                     foreach (IParty party in parties)
@@ -931,7 +931,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement
                         }
 
                         row = Array.ConvertAll(row, i => i ?? "");
-                        csv.WriteRow(row);
+                        csv.WriteLine(row);
                     }
                 }
             }

@@ -30,6 +30,16 @@ namespace RaltaDor.IceNet.Sdk.Utils
       return folderId;
     }
 
+    /// <summary>
+    /// Creates an attribute definition with an empty description and the given storage type.
+    /// </summary>
+    public static IAttrDef CreateAttrDef(this IObjType pObjType, string name, string displayName, IAttrType pAttrType, AttrStorageType storageType)
+    {
+      IAttrDef pAttrDef = pObjType.CreateAttrDef(name, displayName, "", pAttrType);
+      pAttrDef.StorageType = storageType;
+      return pAttrDef;
+    }
+
     public static IRepository GetRepository(this IObject pObject)
     {
       ExceptionUtils.CheckParamNotNull("pObject", pObject);

@@ -9,6 +9,7 @@ public enum DatabaseFamily
     Oracle = 1,
     Postgres = 2,
     SqLite = 3,
+    MySql = 4,
     MSSQL = SqlServer,
     MsSql = SqlServer,
     MicrosoftSqlServer = SqlServer,

@@ -18,6 +18,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         /// <summary>Corresponds to AMO_POLICY authorized-item-type enum value.</summary>
         Policy,
         /// <summary>Corresponds to AMO_PROFILE authorized-item-type enum value.</summary>
-        Profile
+        Profile,
+        /// <summary>System item (a system permission given by its id), as AuthAdd/AuthRemove take it.</summary>
+        System
     }
 }

@@ -3,6 +3,7 @@ using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk.Service;
+using RaltaDor.IceNet.Sdk.Utils;
 using Model = RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 

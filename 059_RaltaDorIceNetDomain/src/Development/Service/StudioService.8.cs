@@ -423,8 +423,8 @@ public partial class StudioService : IceNetService
         // returns nothing; the UUID is only handed out after the commit succeeds.
         Transactional cmd = delegate
         {
-            // Create database object with Content Detached and Todelete flags
-            newUploadId = vault.CreateFileContent(fileSize, fileHash, "", "", (int) (FileContentFlag.Detached | FileContentFlag.ToDelete));
+            // Create the database record of the content; it stays unreferenced until a file version is connected to it
+            newUploadId = vault.CreateFileContent(fileSize, fileHash).Uuid;
         };
 
         // Execute the transaction
@@ -724,7 +724,7 @@ public partial class StudioService : IceNetService
         Transactional cmd = delegate
         {
             // Create the relationship
-            StudioServiceConvert.RelationshipMd2Ws(ref relInfo, relType.RelateObjects(objFrom, objTo));
+            StudioServiceConvert.RelationshipMd2Ws(ref relInfo, relType.CreateRelationship(objFrom, objTo));
         };
         // The relationship exists only once this transaction has committed.
         Repository.ExecuteTransaction(cmd);

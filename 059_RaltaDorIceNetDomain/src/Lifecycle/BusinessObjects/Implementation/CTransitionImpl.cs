@@ -54,7 +54,7 @@ public class CTransitionImpl : CTransitionImplBase, ITransition
             // Execute permission is checked only when the repository is a database repository;
             // other repository kinds pass this step unchecked.
             if (Repository is IDatabaseRepository dbRepository)
-                isAllowed = dbRepository.HasAuthorization(this, userName, ObjectAccessFlags.Execute);
+                isAllowed = dbRepository.HasAuthorization(this, userName, AuthorizationLevel.Write);
         }
 
         // check requirements
