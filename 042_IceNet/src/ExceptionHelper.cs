@@ -235,6 +235,73 @@ public class ExceptionHelper
 		});
 	}
 
+	/// <summary>
+	/// 4004 to 4010 report general refusals of a database call (no authorization, no return value,
+	/// conflict, unique or referential-integrity violation, duplicate object, cardinality
+	/// violation). Like 4003, the one argument is the value the database error carries.
+	/// </summary>
+	public static void ThrowDatabaseError4004(Exception innerException, string message)
+	{
+		throw new DatabaseException(CoreTexts.E_DatabaseNoAuthorization(message), innerException, 4004, new string[]
+		{
+			message
+		});
+	}
+
+
+	public static void ThrowDatabaseError4005(Exception innerException, string message)
+	{
+		throw new DatabaseException(CoreTexts.E_DatabaseNoReturnValue(message), innerException, 4005, new string[]
+		{
+			message
+		});
+	}
+
+
+	public static void ThrowDatabaseError4006(Exception innerException, string message)
+	{
+		throw new DatabaseException(CoreTexts.E_DatabaseConflict(message), innerException, 4006, new string[]
+		{
+			message
+		});
+	}
+
+
+	public static void ThrowDatabaseError4007(Exception innerException, string message)
+	{
+		throw new DatabaseException(CoreTexts.E_DatabaseUniqueViolation(message), innerException, 4007, new string[]
+		{
+			message
+		});
+	}
+
+
+	public static void ThrowDatabaseError4008(Exception innerException, string message)
+	{
+		throw new DatabaseException(CoreTexts.E_DatabaseReferentialIntegrity(message), innerException, 4008, new string[]
+		{
+			message
+		});
+	}
+
+
+	public static void ThrowDatabaseError4009(Exception innerException, string message)
+	{
+		throw new DatabaseException(CoreTexts.E_DatabaseDuplicateObject(message), innerException, 4009, new string[]
+		{
+			message
+		});
+	}
+
+
+	public static void ThrowDatabaseError4010(Exception innerException, string message)
+	{
+		throw new DatabaseException(CoreTexts.E_DatabaseCardinalityViolation(message), innerException, 4010, new string[]
+		{
+			message
+		});
+	}
+
 	public static void ThrowDatabaseError4002(Exception innerException, string serviceName, string message)
 	{
 		throw new DatabaseException(CoreTexts.E_DatabaseImplementationNotLoadable(serviceName, message), innerException, 4002, new string[]

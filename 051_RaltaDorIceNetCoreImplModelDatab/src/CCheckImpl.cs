@@ -251,7 +251,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			// editable.
 			if (pPackage.Name == "Core")
 			{
-				if (!((aqdjti)pPackage).Repository.IsXpmAvailable)
+				var pPackageImpl = (aqdjti)pPackage;
+				if (!pPackageImpl.Repository.IsXpmAvailable)
 				{
 					ExceptionHelper.ThrowModelError2203(null, "Core");
 				}

@@ -155,6 +155,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoRetval, () => PError.NoReturnValue(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex);
       }
       catch (System.Exception ex)
@@ -223,6 +225,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex);
       }
       catch (System.Exception ex)
@@ -639,6 +642,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex, DatabaseImplErrorCode.InheritanceAlreadyExists, () => PError.ObjTypeAddSupertype1(ex, mName, pSupertype.Name));
         PObjectChecker.Treat(ex);
       }
@@ -852,6 +856,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex, DatabaseImplErrorCode.InheritanceNotFound, () => PError.ObjTypeRemoveSupertype2(ex, mName, pSupertype.Name));
         PObjectChecker.Treat(ex);
       }
@@ -943,6 +948,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.Conflict, () => PError.ConflictError(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex, DatabaseImplErrorCode.ObjAttrDefAlreadyExists, () => PError.ObjTypeCreateAttrDef3(ex, mName, name));
         PObjectChecker.Treat(ex);
         throw;
@@ -1143,6 +1150,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex, DatabaseImplErrorCode.Deadlock, () => PError.ConcurrencyError(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex);
       }
@@ -1202,6 +1210,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex, DatabaseImplErrorCode.Deadlock, () => PError.ConcurrencyError(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex);
       }
@@ -1255,6 +1264,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.DuplicateObject, () => PError.DuplicateObject(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex);
         throw;
       }
@@ -1401,6 +1412,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex, DatabaseImplErrorCode.ObjTypeAlreadyExists, () => PError.ObjTypeSetProps2(ex, pName));
         PObjectChecker.Treat(ex);
       }
@@ -1490,7 +1502,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       }
       catch (DatabaseImplException ex)
       {
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoRetval, () => PError.NoReturnValue(ex, ex.InternalErrorValues[0]));
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.Conflict, () => PError.ConflictError(ex, ex.InternalErrorValues[0]));
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.NoAuth, () => PError.NoAuthorization(ex, ex.InternalErrorValues[0]));
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.UniqueViolation, () => PError.UniqueViolation(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex, DatabaseImplErrorCode.Deadlock, () => PError.ConcurrencyError(ex, ex.InternalErrorValues[0]));
+        PObjectChecker.Treat(ex, DatabaseImplErrorCode.ReferentialIntegrity, () => PError.ReferentialIntegrity(ex, ex.InternalErrorValues[0]));
         PObjectChecker.Treat(ex);
       }
       catch (System.Exception ex)

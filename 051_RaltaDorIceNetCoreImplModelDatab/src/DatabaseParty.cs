@@ -372,6 +372,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     DatabaseImplErrorCode.PartyAlreadyExists,
                     () => { ExceptionHelper.ThrowDatabaseError4302(e, e.InternalErrorValues[0]); });
 
+                // An empty-string error from the database is reported against the requested name.
+                CCheckImpl.CheckException(e,
+                    DatabaseImplErrorCode.NullOrEmptyString,
+                    () => { ExceptionHelper.ThrowParameterEmpty(e, name); });
 
                 // Database errors not handled above are rethrown through the shared handler.
                 CCheckImpl.LogAndThrow(e);

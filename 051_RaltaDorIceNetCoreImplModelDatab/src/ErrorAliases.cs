@@ -11,6 +11,12 @@ internal static class PError
 	public static IceNetRuntimeException UnspecifiedError(Exception ex) => ExceptionHelper.CreateRuntimeError1000(ex);
 	public static void UnspecifiedError(Exception ex, string message) => ExceptionHelper.ThrowRuntimeError1001(ex, message);
 	public static void ConcurrencyError(Exception ex, string message) => ExceptionHelper.ThrowDatabaseError4003(ex, message);
+	public static void NoAuthorization(Exception ex, string message) => ExceptionHelper.ThrowDatabaseError4004(ex, message);
+	public static void NoReturnValue(Exception ex, string message) => ExceptionHelper.ThrowDatabaseError4005(ex, message);
+	public static void ConflictError(Exception ex, string message) => ExceptionHelper.ThrowDatabaseError4006(ex, message);
+	public static void UniqueViolation(Exception ex, string message) => ExceptionHelper.ThrowDatabaseError4007(ex, message);
+	public static void ReferentialIntegrity(Exception ex, string message) => ExceptionHelper.ThrowDatabaseError4008(ex, message);
+	public static void DuplicateObject(Exception ex, string message) => ExceptionHelper.ThrowDatabaseError4009(ex, message);
 	public static void ObjTypeDestroy1(Exception ex, string name) => ExceptionHelper.ThrowModelError2403(ex, name);
 	public static void ObjTypeDestroy2(Exception ex, string name) => ExceptionHelper.ThrowModelError2404(ex, name);
 	public static void ObjTypeAddSupertype1(Exception ex, string name, string super) => ExceptionHelper.ThrowModelError2410(ex, name, super);

@@ -337,6 +337,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException ex)
             {
                 CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ReferentialIntegrity, delegate() { ExceptionHelper.ThrowDatabaseError4008(ex, ex.InternalErrorValues[0]); });
                 CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeRelatedObjTypeAlreadyExists, delegate() { ExceptionHelper.ThrowModelError2508(ex, this.mName, pObjType.Name, direction); });
                 CheckUtils.ConvertDatabaseImplException(ex);
             }
@@ -428,6 +429,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException ex)
             {
                 CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.ReferentialIntegrity, delegate() { ExceptionHelper.ThrowDatabaseError4008(ex, ex.InternalErrorValues[0]); });
                 CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeRelatedObjTypeNotFound, delegate() { ExceptionHelper.ThrowModelError2509(ex, this.mName, pObjType.Name, direction); });
                 CheckUtils.ConvertDatabaseImplException(ex);
             }
@@ -479,6 +481,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException ex)
             {
                 CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.InvalidModelEntityName, delegate() { ExceptionHelper.ThrowModelError2100(ex, ex.InternalErrorValues[0]); });
                 CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelAttrDefAlreadyExists, delegate() { ExceptionHelper.ThrowModelError2505(ex, this.mName, name); });
                 CheckUtils.ConvertDatabaseImplException(ex);
                 // This rethrow is reached only if ConvertDatabaseImplException returned without
@@ -626,6 +629,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException ex)
             {
                 CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.IndexOutOfRange, delegate() { ExceptionHelper.ThrowModelError2513(ex, mName, 0, mAttrDefs.Count - 1); });
                 CheckUtils.ConvertDatabaseImplException(ex);
             }
             catch (Exception ex)
@@ -678,6 +682,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException ex)
             {
                 CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.IndexOutOfRange, delegate() { ExceptionHelper.ThrowModelError2513(ex, mName, 0, mAttrDefs.Count - 1); });
                 CheckUtils.ConvertDatabaseImplException(ex);
             }
             catch (Exception ex)
@@ -770,6 +775,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             catch (DatabaseImplException ex)
             {
                 CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.RelTypeIdNotFound, delegate() { ExceptionHelper.ThrowModelError2500(ex, ex.InternalErrorValues[0]); });
+                CheckUtils.CheckForDatabaseImplException(ex, DatabaseImplErrorCode.CardinalityViolation, delegate() { ExceptionHelper.ThrowDatabaseError4010(ex, ex.InternalErrorValues[0]); });
                 CheckUtils.ConvertDatabaseImplException(ex);
                 throw;
             }

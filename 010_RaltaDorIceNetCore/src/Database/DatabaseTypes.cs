@@ -157,6 +157,13 @@ namespace RaltaDor.IceNet.Core.Database {
         DatabaseTimeout = 4001,
         DatabaseImplementationNotLoadable = 4002,
         DatabaseDeadlock = 4003,
+        DatabaseNoAuthorization = 4004,
+        DatabaseNoReturnValue = 4005,
+        DatabaseConflict = 4006,
+        DatabaseUniqueViolation = 4007,
+        DatabaseReferentialIntegrity = 4008,
+        DatabaseDuplicateObject = 4009,
+        DatabaseCardinalityViolation = 4010,
         DatabaseSchemaVersionMismatch = 4020,
         DatabaseAccessUserNameEmpty = 4040,
 

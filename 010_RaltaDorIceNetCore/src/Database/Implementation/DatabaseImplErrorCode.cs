@@ -171,4 +171,20 @@ public enum DatabaseImplErrorCode
     TypedAttributeDeletionFailed = 142,
     TypedAttributeLoadingFailed = 143,
     TypedAttributeLookupFailed = 144,
+    /// <summary>
+    /// General database refusals that the model classes translate (missing authorization, no
+    /// return value, conflict, unique/referential-integrity violation, duplicate object, empty
+    /// string, invalid entity name, index out of range, cardinality violation); the first error
+    /// value carries the item the database names.
+    /// </summary>
+    NoAuth = 145,
+    NoRetval = 146,
+    Conflict = 147,
+    UniqueViolation = 148,
+    ReferentialIntegrity = 149,
+    DuplicateObject = 150,
+    NullOrEmptyString = 151,
+    InvalidModelEntityName = 152,
+    IndexOutOfRange = 153,
+    CardinalityViolation = 154,
 }

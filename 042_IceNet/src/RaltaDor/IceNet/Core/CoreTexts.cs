@@ -152,13 +152,27 @@ namespace RaltaDor.IceNet.Core {
 
 		public static String E_DatabaseAccessUserNameEmpty => GetString("E_DatabaseAccessUserNameEmpty");
 
+		public static String E_DatabaseCardinalityViolation(Object param1) { return CoreTexts.Format("E_DatabaseCardinalityViolation_1", param1); }
+
+		public static String E_DatabaseConflict(Object param1) { return CoreTexts.Format("E_DatabaseConflict_1", param1); }
+
 		public static String E_DatabaseDeadlock(Object param1) { return CoreTexts.Format("E_DatabaseDeadlock_1", param1); }
 
+		public static String E_DatabaseDuplicateObject(Object param1) { return CoreTexts.Format("E_DatabaseDuplicateObject_1", param1); }
+
 		public static String E_DatabaseImplementationNotLoadable(Object param1, Object param2) { return CoreTexts.Format("E_DatabaseImplementationNotLoadable_2", param1, param2); }
+
+		public static String E_DatabaseNoAuthorization(Object param1) { return CoreTexts.Format("E_DatabaseNoAuthorization_1", param1); }
+
+		public static String E_DatabaseNoReturnValue(Object param1) { return CoreTexts.Format("E_DatabaseNoReturnValue_1", param1); }
+
+		public static String E_DatabaseReferentialIntegrity(Object param1) { return CoreTexts.Format("E_DatabaseReferentialIntegrity_1", param1); }
 
 		public static String E_DatabaseSchemaVersionMismatch(Object param1, Object param2) { return CoreTexts.Format("E_DatabaseSchemaVersionMismatch_2", param1, param2); }
 
 		public static String E_DatabaseTimeout(Object param1) { return CoreTexts.Format("E_DatabaseTimeout_1", param1); }
+
+		public static String E_DatabaseUniqueViolation(Object param1) { return CoreTexts.Format("E_DatabaseUniqueViolation_1", param1); }
 
 		public static String E_FileContentIdBlobNotFound(Object param1) { return CoreTexts.Format("E_FileContentIdBlobNotFound_1", param1); }
 
