@@ -106,7 +106,8 @@ internal static class ArgumentValidator
 	public static void pruifpgxhhkj(Exception e, string id) { IsRelTypeId(e, id); }
 
 	public static void ThrowAttrDefRIdxNotFoundException(Exception e, string id) { ExceptionHelper.ThrowModelError2504(e, id); }
-	public static void pruifpgxhhko(Exception e, string id) { ThrowAttrDefRIdxNotFoundException(e, id); }
+	/// <summary>An annotation not found: annotations are objects ("a.N"), reported as the object not found.</summary>
+	public static void pruifpgxhhko(Exception e, string id) { ThrowObjectNotFound(e, id); }
 
 	public static void ThrowFolderNotFound(Exception e, string id) { ExceptionHelper.ThrowModelError2700(e, id); }
 	public static void EncodePathToFolderId(Exception e, string id) { ThrowFolderNotFound(e, id); }
@@ -173,8 +174,8 @@ internal static class ArgumentValidator
 	public static void ThrowTaskNotFound(Exception e, string id) { PolicyIdError(e, id); }
 	public static void pruifpgxhhma(Exception e, string id) { PolicyIdError(e, id); }
 	public static void EncodePathToProcessId(Exception e, string id) { PolicyIdError(e, id); }
-	public static void pruifpgxhhmc(Exception e, string policyId, string objId) { ExceptionHelper.ThrowDatabaseError4470(e, policyId, objId); }
-	public static void pruifpgxhhmd(Exception e, string policyId, string objId) { ExceptionHelper.ThrowDatabaseError4471(e, policyId, objId); }
+	public static void pruifpgxhhmc(Exception e, string policyId, string objId) { ExceptionHelper.ThrowDatabaseError4471(e, policyId, objId); }
+	public static void pruifpgxhhmd(Exception e, string policyId, string objId) { ExceptionHelper.ThrowDatabaseError4470(e, policyId, objId); }
 
 	public static void ThrowTableNotFound(Exception e, string id) { IsPackageId(e, id); }
 

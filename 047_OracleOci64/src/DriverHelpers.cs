@@ -1,4 +1,6 @@
 using System;
+using RaltaDor.IceNet.Core;
+using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.CoreImpl.Base;
 
@@ -103,4 +105,27 @@ internal static class PartyNameRules
 	/// <summary>The parties the repository creates itself, which keep their names.</summary>
 	public static bool IsBuiltInParty(string name) { return name == "Administrator" || name == "Administrators" || name == "Everyone"; }
 	public static bool IsValidName(string name) { return DbHelper.IsValidName(name); }
+}
+
+// The database errors the object methods throw (OracleDatabase.9.cs): each is a
+// DatabaseImplException with its code and the core text for the id concerned.
+
+internal sealed class DBErrObjectDoesNotExist : DatabaseImplException
+{
+	public DBErrObjectDoesNotExist(string id) : base(CoreTexts.E_ObjectIdNotFound(id), DatabaseImplErrorCode.ObjectIdNotFound, new[] { id }) { }
+}
+
+internal sealed class DBErrObjectIsLockedByOtherUser : DatabaseImplException
+{
+	public DBErrObjectIsLockedByOtherUser(string id) : base(CoreTexts.E_ObjectIdAlreadyLocked(id), DatabaseImplErrorCode.ObjectIdAlreadyLocked, new[] { id }) { }
+}
+
+internal sealed class DBErrObjectTypeDoesNotExist : DatabaseImplException
+{
+	public DBErrObjectTypeDoesNotExist(string id) : base(CoreTexts.E_ObjTypeIdNotFound(id), DatabaseImplErrorCode.ObjTypeIdNotFound, new[] { id }) { }
+}
+
+internal sealed class DBErrInvalidTargetFolder : DatabaseImplException
+{
+	public DBErrInvalidTargetFolder(string id) : base(CoreTexts.E_FolderIdNotFound(id), DatabaseImplErrorCode.FolderIdNotFound, new[] { id }) { }
 }

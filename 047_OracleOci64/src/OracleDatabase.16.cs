@@ -386,7 +386,7 @@ public partial class OracleDatabase : IDatabase, RaltaDor.IceNet.Core.Database.Q
           || reachableByMember.Contains(roleId)
           || roleId == memberId)
       {
-        var xMsg = MessageFormatter.CircularReference(memberId, roleId);
+        var xMsg = RaltaDor.IceNet.Core.CoreTexts.E_PartyMembershipNameCycle(memberId, roleId);
         throw new DatabaseImplException(
           xMsg, DatabaseImplErrorCode.PartyIncludeCircularRef, new[] { memberId, roleId });
       }

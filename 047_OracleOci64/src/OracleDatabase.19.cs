@@ -139,9 +139,9 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
   public void QualificationAssignmentSet( AuthorizedItemType itemType, string itemId, string partyId, string qualiId )
   {
     AssignmentContext context = new AssignmentContext();
-    context.ItemId = itemId;
-    context.QualiId = qualiId;
-    context.PartyId = partyId;
+    context.Code = itemId;
+    context.Owner = qualiId;
+    context.Alias = partyId;
 
     LogCallerIfDebugEnabled();
 

@@ -247,9 +247,9 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
             ObjAttrDefRecord[] lObjAttributeList;
             ObjTypeGetAttrDefs(objTypeId, out lObjAttributeList);
 
-            // Only use attributes which are not of mult type UNLIMITED.
+            // Only use attributes stored in the object (single values), not bulk or table attributes.
             ObjAttrDefRecord[] lStandardAttributes =
-                lObjAttributeList.Where(oar => oar.AttrType.MultType != cMultTypeUnlimited).ToArray();
+                lObjAttributeList.Where(oar => oar.StorageType == AttrStorageType.Undefined).ToArray();
 
             // Do nothing if there are no standard attributes.
             if (!(lStandardAttributes.Length == 0))
@@ -382,9 +382,9 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
             ObjAttrDefRecord[] lObjAttributeList;
             ObjTypeGetAttrDefs(id, out lObjAttributeList);
 
-            // Only use attributes which are not of mult type UNLIMITED.
+            // Only use attributes stored in the object (single values), not bulk or table attributes.
             ObjAttrDefRecord[] lStandardAttributes =
-                lObjAttributeList.Where(oar => oar.AttrType.MultType != cMultTypeUnlimited).ToArray();
+                lObjAttributeList.Where(oar => oar.StorageType == AttrStorageType.Undefined).ToArray();
 
             // The side table exists only while at least one single-valued attribute is defined, so
             // the drop runs only in that case.
@@ -550,7 +550,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
             // already exists, so only a column is added; an empty result means the table must be
             // created with this as its first column.
             ObjAttrDefRecord[] lStandardAttrDefs =
-                lParentAttrDefs.Where(oa => oa.Id != attrDefId && oa.AttrType.MultType != cMultTypeUnlimited).ToArray();
+                lParentAttrDefs.Where(oa => oa.Id != attrDefId && oa.StorageType == AttrStorageType.Undefined).ToArray();
 
             // If table has been created, add column.
             if (lStandardAttrDefs.Length > 0)
@@ -628,7 +628,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
             // The attribute being removed is left out. If no other single-valued attribute
             // remains, the whole table is dropped instead of leaving a table that holds only c_id.
             ObjAttrDefRecord[] lStandardAttrDefs =
-                lParentAttrDefs.Where(oa => oa.Id != attrDefId && oa.AttrType.MultType != cMultTypeUnlimited).ToArray();
+                lParentAttrDefs.Where(oa => oa.Id != attrDefId && oa.StorageType == AttrStorageType.Undefined).ToArray();
 
             if (lStandardAttrDefs.Length > 0)
             {

@@ -196,7 +196,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 
         // The context is stored before the update context is reset, so every later GetConnection
         // call returns the transaction's connection.
-        this.Options = OracleTransactionContext.Create(this, isolationLevel);
+        this.Options = OracleTransactionContext.BeginTransaction(this, isolationLevel);
 
         this.ResetUpdateContext();
 

@@ -454,8 +454,11 @@ public partial class OracleDatabase : IDatabase, ICommandFactory {
 
 		// Only the attributes declared on this type are read, because only they are columns of
 		// t_xo_<pDeclType.Id>. Inherited attributes live in an ancestor type's table and are
-		// skipped.
-		IAttrDef[] aAttrDefs = (from attrDef in pDeclType.GetAttrDefs(false) where !attrDef.IsInherited select attrDef).ToArray();
+		// skipped, and so are bulk or table attributes and all attributes of a bulk type, which
+		// have no column (GetAttrValuesContext.IsPlainAttr).
+		GetAttrValuesContext plainAttrs = new GetAttrValuesContext();
+		plainAttrs.ObjectType = pDeclType;
+		IAttrDef[] aAttrDefs = (from attrDef in pDeclType.GetAttrDefs(false) where plainAttrs.IsPlainAttr(attrDef) select attrDef).ToArray();
 
 		// With no declared attributes the SELECT list would be empty, so no SQL is sent and an
 		// empty array comes back without opening a connection.

@@ -338,9 +338,9 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 			f4at.RelAttrDefRecord[] a_rec;
 			RelTypeGetAttrDefs(relTypeId, out a_rec);
 
-			// Only the record attributes flagged as not extended become c_a_ columns of the
-			// dedicated table.
-			var recordsUnextended = a_rec.Where(delegate (f4at.RelAttrDefRecord item) { return item.isExtended == false; }).ToArray();
+			// Only the attributes stored in the record (not bulk or table attributes) become c_a_
+			// columns of the dedicated table.
+			var recordsUnextended = a_rec.Where(delegate (f4at.RelAttrDefRecord item) { return item.StorageType == f4au.AttrStorageType.Undefined; }).ToArray();
 			// If any attribute is Serializable, the table gets a single c_bulk BLOB column, fed
 			// from t_attrinst_r_bulk.
 			bool recordsContainsSerializable =

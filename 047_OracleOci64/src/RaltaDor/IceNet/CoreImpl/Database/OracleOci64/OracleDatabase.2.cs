@@ -141,7 +141,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 
       /// <summary>
       /// Pairs an Oracle type with a bind size so every command binds a given column the same way;
-      /// it has no other behavior.
+      /// besides that it only gives the text of a bound value.
       /// </summary>
       internal struct ParamDescriptor
       {
@@ -153,6 +153,15 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
          {
             DbType = dbType;
             Size = size;
+         }
+
+         /// <summary>
+         /// The text of a value bound with this descriptor (invariant culture), as error reports
+         /// name the value involved.
+         /// </summary>
+         public string Value(object value)
+         {
+            return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
          }
       }
 

@@ -302,8 +302,9 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 			);
 
 			List<RelAttrValueRecord> list = new List<RelAttrValueRecord>();
-			// Hidden attribute types are left out of both the SELECT list and the result.
-			IRelAttrDef[] aAttrDefs = (from x in pRelType.GetAttrDefs() where !x.AttrType.IsHidden select x).ToArray();
+			// Bulk and table attributes, which have no column, are left out of both the SELECT list
+			// and the result.
+			IRelAttrDef[] aAttrDefs = (from x in pRelType.GetAttrDefs() where x.StorageType == AttrStorageType.Undefined select x).ToArray();
 			// With no visible attributes, no statement is run and an empty array is returned. This
 			// also skips the SELECT, which would be invalid with an empty column list.
 			if (aAttrDefs.Length > 0)
