@@ -186,8 +186,8 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       oContext.Error = e;
       // Known Oracle error codes are tried one after another, each with its own report. Anything
       // unmatched falls through to the generic handler on the last line.
-      DbConversions.HandleOracleError(oContext.Error, ErrorCode20066, oContext.ReportIndex);       // Empty name
-      DbConversions.HandleOracleError(oContext.Error, ErrorCode20022, oContext.ReportLabel);       // Timestamp mismatch
+      DbConversions.HandleOracleError(oContext.Error, ErrorCode20066, oContext.ReportIndex);       // Session user not found
+      DbConversions.HandleOracleError(oContext.Error, ErrorCode20022, oContext.ReportLabel);       // Parent folder not found
       DbConversions.HandleDatabaseException(oContext.Error);
     }
     finally
@@ -243,8 +243,8 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       oContext.Error = e;
       // Each of these codes maps to its own report: one for objects still assigned to the folder,
       // one for a folder that is not empty.
-      DbConversions.HandleOracleError(oContext.Error, ErrorCode20025, oContext.ReportValue);          // FK violation due to another object assigned to this folder
-      DbConversions.HandleOracleError(oContext.Error, ErrorCode20046, oContext.ReportValueDetail);    // Attempt to delete non-empty folder
+      DbConversions.HandleOracleError(oContext.Error, ErrorCode20025, oContext.ReportValue);          // Folder not found
+      DbConversions.HandleOracleError(oContext.Error, ErrorCode20046, oContext.ReportValueDetail);    // Folder has child folders
       DbConversions.HandleDatabaseException(oContext.Error);
     }
     finally
@@ -308,8 +308,8 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
     catch (Exception e)
     {
       oContext.Error = e;
-      DbConversions.HandleOracleError(oContext.Error, ErrorCode20066, oContext.ReportIndex);       // Empty name
-      DbConversions.HandleOracleError(oContext.Error, ErrorCode20025, oContext.ReportLabel);       // Timestamp mismatch
+      DbConversions.HandleOracleError(oContext.Error, ErrorCode20066, oContext.ReportIndex);       // Session user not found
+      DbConversions.HandleOracleError(oContext.Error, ErrorCode20025, oContext.ReportLabel);       // Folder not found
       DbConversions.HandleDatabaseException(oContext.Error);
     }
     finally
@@ -364,8 +364,8 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
     catch (Exception e)
     {
       oContext.Error = e;
-      DbConversions.HandleOracleError(oContext.Error, ErrorCode20066, oContext.ReportIndex);       // Empty name
-      DbConversions.HandleOracleError(oContext.Error, ErrorCode20025, oContext.ReportLabel);       // Timestamp mismatch
+      DbConversions.HandleOracleError(oContext.Error, ErrorCode20066, oContext.ReportIndex);       // Session user not found
+      DbConversions.HandleOracleError(oContext.Error, ErrorCode20025, oContext.ReportLabel);       // Folder not found
       DbConversions.HandleDatabaseException(oContext.Error);
     }
     finally
@@ -429,8 +429,8 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       oContext.Error = e;
       // The first code is reported against the moved folder and the second against the intended
       // parent.
-      DbConversions.HandleOracleError(oContext.Error, ErrorCode20025, oContext.ReportFirst);       // Attempt to set root folder as child
-      DbConversions.HandleOracleError(oContext.Error, ErrorCode20022, oContext.ReportSecond);      // Attempt to set circular relation between folders
+      DbConversions.HandleOracleError(oContext.Error, ErrorCode20025, oContext.ReportFirst);       // Folder not found
+      DbConversions.HandleOracleError(oContext.Error, ErrorCode20022, oContext.ReportSecond);      // Parent folder not found
       DbConversions.HandleDatabaseException(oContext.Error);
     }
     finally
@@ -486,7 +486,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
     {
       oContext.Error = e;
       // This is the only mapped code; any other failure goes to the generic handler.
-      DbConversions.HandleOracleError(oContext.Error, ErrorCode20025, oContext.ReportText);        // Position change operation failed
+      DbConversions.HandleOracleError(oContext.Error, ErrorCode20025, oContext.ReportText);        // Folder not found
       DbConversions.HandleDatabaseException(oContext.Error);
     }
     finally
