@@ -920,6 +920,29 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		}
 		
 		/// <summary>
+		/// Drops the cached values, so that the next read goes to the store (the object was reloaded).
+		/// </summary>
+		public void Invalidate ()
+		{
+			InitAttrValues ();
+		}
+
+		public List<AttrValue []> GetTableAttrValues ()
+		{
+			return GetAttrValueTable ();
+		}
+
+		public AttrValue [] GetTableAttrRowValues ()
+		{
+			return GetAttrValueTableDefs ();
+		}
+
+		public void SetTableAttrValues (List<AttrValue []> ltValues)
+		{
+			SetAttrValues (ltValues);
+		}
+
+		/// <summary>
 		/// Retrieves the attribute values describing a row of the attribute table.
 		/// </summary>
 		/// <returns>

@@ -142,7 +142,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
          // The attribute is resolved through the type that declares it, not through the object's
          // own type, so an inherited attribute needs the name of its base type.
-         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfs).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          return GetAttrValue (pAttrDef, out isAssigned);
       }
 
@@ -504,7 +504,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckStringArg ("declaringTypeName", declaringTypeName, true);
          CImplUtil.CheckStringArg ("attrDefName", attrDefName, true);
 
-         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfs).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          return TryGetAttrValue (pAttrDef, out value);
       }
 
@@ -522,7 +522,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckStringArg ("declaringTypeName", declaringTypeName, true);
          CImplUtil.CheckStringArg ("attrDefName", attrDefName, true);
 
-         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfs).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          return TryGetAttrValue (pAttrDef, out value);
       }
 
@@ -540,7 +540,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckStringArg ("declaringTypeName", declaringTypeName, true);
          CImplUtil.CheckStringArg ("attrDefName", attrDefName, true);
 
-         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfs).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          return TryGetAttrValue (pAttrDef, out value);
       }
 
@@ -558,7 +558,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckStringArg ("declaringTypeName", declaringTypeName, true);
          CImplUtil.CheckStringArg ("attrDefName", attrDefName, true);
 
-         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfs).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          return TryGetAttrValue (pAttrDef, out value);
       }
 
@@ -576,7 +576,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckStringArg ("declaringTypeName", declaringTypeName, true);
          CImplUtil.CheckStringArg ("attrDefName", attrDefName, true);
 
-         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfs).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          return TryGetAttrValue (pAttrDef, out value);
       }
 
@@ -594,7 +594,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckStringArg ("declaringTypeName", declaringTypeName, true);
          CImplUtil.CheckStringArg ("attrDefName", attrDefName, true);
 
-         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfs).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          return TryGetAttrValue (pAttrDef, out value);
       }
 
@@ -612,7 +612,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          CImplUtil.CheckStringArg ("attrDefName", attrDefName, true);
 
          // As in GetAttrValue, the attribute is resolved through its declaring type.
-         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfr).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
+         var pAttrDef = ((IRepository)oTarget.nksgpc.yempfs).GetObjTypeByName (declaringTypeName).GetAttrDefByName (attrDefName);
          SetAttrValue (pAttrDef, attrValue);
       }
 

@@ -30,14 +30,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         public aqdjtv repository;
         // info that was retrieved about the object and will be needed later when certain operations are executed:
         private IAnnotationTarget target;                        // the subject
-        private CStdAttrMgrImpl attributes;
+        private CAnnAttrMgrImpl attributes;
         private IDictionary interfaceImpls;           // for this subject all different implementations that refer the object in some way, e.g. document file content
         private IDictionary baseImpls;  // all different implementations that refer the object with another object type
         private IDictionary eventImpls;           // the event implementations of the object, by event type
 
 
         /// <summary>
-        /// Attribute access is delegated to a CStdAttrMgrImpl bound to this object. The
+        /// Attribute access is delegated to a CAnnAttrMgrImpl bound to this object. The
         /// implementation caches start as null and are created when first needed.
         /// </summary>
         public DbObject(aqdjtv pRepository, aqdjtm pObjType, string packId, IAnnotationTarget pTarget, string id, string name, string description)
@@ -53,7 +53,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             target = pTarget;
 
             // create subject for attribute management
-            attributes = new CStdAttrMgrImpl(this);
+            attributes = new CAnnAttrMgrImpl(this);
         }
 
         #region IObject Members
@@ -155,7 +155,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 description = record.Description;
 
                 // Only attributes are invalidated here.
-                attributes.Dispose();         // invalidate all subjects
+                attributes.Invalidate();         // invalidate all subjects
             }
             catch (IceNetRuntimeException)
             {

@@ -714,9 +714,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     ExceptionHelper.ThrowModelError2510To(null, mName, pObjTo.Id, pObjTo.ObjType.Name);
                 }
 
-                // If CardinalityFrom allows at most one source per target (zero-to-one, one, or
-                // one-to-many), the target may not already have an incoming relationship of this
-                // type.
+                // If CardinalityFrom allows at most one source per target (zero-to-one, one, or the
+                // whole of an aggregation), the target may not already have an incoming relationship
+                // of this type.
                 if ((this.CardinalityFrom == Cardinality.CARD_ZERO_TO_ONE) ||
                     (this.CardinalityFrom == Cardinality.CARD_ONE) ||
                     (this.CardinalityFrom == Cardinality.CARD_ONE_TO_MANY))

@@ -478,7 +478,7 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
         // relationship of this type.
         if (CardinalityFrom == Cardinality.C0_1
             || CardinalityFrom == Cardinality.C1
-            || CardinalityFrom == Cardinality.C0_n)
+            || CardinalityFrom == Cardinality._0n)
         {
             var pExisting = default(IRelationship);
             if (pObjTo.TryGetSingleRelationship(this, RelDirection.Reverse, out pExisting))
@@ -489,7 +489,7 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
         // relationship of this type.
         if (CardinalityTo == Cardinality.C0_1
             || CardinalityTo == Cardinality.C1
-            || CardinalityTo == Cardinality.C0_n)
+            || CardinalityTo == Cardinality._0n)
         {
             var pExisting = default(IRelationship);
             if (pObjFrom.TryGetSingleRelationship(this, RelDirection.Forward, out pExisting))

@@ -230,8 +230,10 @@ public enum Cardinality
     OneOrMany = C1_n,
     CARD_ONE = C1,
     CARD_ZERO_TO_ONE = C0_1,
-    ZeroToMax = C0_n,
-    CARD_ONE_TO_MANY = C1_n,
+    // The whole of an aggregation: its checks (051 DbRelType, RelType; 052) allow each part one whole.
+    ZeroToMax = Aggregation,
+    CARD_ONE_TO_MANY = Aggregation,
+    _0n = Aggregation,
     ONE = C1,
     ExactlyOne = C1,
     CompositionOne = C1,

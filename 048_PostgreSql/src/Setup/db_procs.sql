@@ -11,7 +11,8 @@ CREATE OR REPLACE FUNCTION isrev(p TEXT) RETURNS BOOLEAN LANGUAGE sql IMMUTABLE 
 CREATE OR REPLACE FUNCTION vtab(p TEXT) RETURNS TEXT LANGUAGE sql IMMUTABLE AS $$
 SELECT CASE WHEN upper(trim(p)) IN ('INTEGER', 'INT', 'BOOL', 'BOOLEAN') THEN '_int' WHEN upper(trim(p)) IN ('REAL', 'FLOAT', 'DOUBLE') THEN '_real'
  WHEN upper(trim(p)) IN ('DATE', 'DATETIME', 'TIMESTAMP') THEN '_date' ELSE '' END $$;
-CREATE OR REPLACE FUNCTION up_spdm_spdm_utcdatetime(OUT p_timestamp TIMESTAMP) LANGUAGE sql AS $$ SELECT utcnow() $$;
+-- The server's clock (not the transaction's start time): callers wait inside a transaction until it moves on.
+CREATE OR REPLACE FUNCTION up_spdm_spdm_utcdatetime(OUT p_timestamp TIMESTAMP) LANGUAGE sql AS $$ SELECT (clock_timestamp() AT TIME ZONE 'utc')::TIMESTAMP $$;
 CREATE OR REPLACE FUNCTION up_spdm_spdm_model_set_ts(p_id TEXT, p_timestamp TIMESTAMP) RETURNS VOID LANGUAGE sql AS $$
 INSERT INTO t_scmts (c_id, c_timestamp) VALUES (p_id, p_timestamp) ON CONFLICT (c_id) DO UPDATE SET c_timestamp = EXCLUDED.c_timestamp $$;
 -- The model timestamp (read by the SDK's model cache) follows every change to the object types and their inheritance.

@@ -138,7 +138,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
             querySpecification.Constraints[0].AddSteps[0].RelTypeName = "IceNet.UnitOfMeasure.UnitSynonyms";
             querySpecification.Constraints[0].AddSteps[0].RelDirection = RelDirection.Forward;
             querySpecification.Constraints[0].ItemType = FindItemType.ObjectAttribute;
-            querySpecification.Constraints[0].FieldType = FindFieldType.Object;
+            querySpecification.Constraints[0].FieldType = FindFieldType.Id;
             querySpecification.Constraints[0].AttrDefDeclTypeName = "";
             querySpecification.Constraints[0].AttrDefName = "";
             querySpecification.Constraints[0].ConstraintType = FindConstraintType.EmptyNotUndefined;
@@ -150,7 +150,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
             // Field indices 0 to 3 must stay in step with the column indices that Execute reads.
             querySpecification.Fields[0].Name = "UnitId";
             querySpecification.Fields[0].ItemType = FindItemType.MainObject;
-            querySpecification.Fields[0].FieldType = FindFieldType.Object;
+            querySpecification.Fields[0].FieldType = FindFieldType.Id;
             querySpecification.Fields[0].AttrDefDeclTypeName = "";
             querySpecification.Fields[0].AttrDefName = "";
             // field1

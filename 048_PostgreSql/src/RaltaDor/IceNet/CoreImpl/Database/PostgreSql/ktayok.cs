@@ -47,7 +47,9 @@ internal static class ktayok
         if (!DeconcatenateRelationship(id, out localId, out typeId)) onInvalid(id);
     }
 
-    internal static bool fubqhu(string id, out int n) => DatabaseImplUtil.TryParseId(id, out n);
+    /// <summary>Parses a database id; annotation objects carry their number behind the prefix "a."
+    /// (AnnotationCreate), so the prefix is taken off first.</summary>
+    internal static bool fubqhu(string id, out int n) => DatabaseImplUtil.TryParseId(id != null && id.StartsWith("a.") ? id.Substring(2) : id, out n);
 
     /// <summary>Runs the handler when the exception carries the given PDTX_* code.</summary>
     internal static void fubqia(Exception e, string code, pbgcis handler)
@@ -85,15 +87,27 @@ internal static class ktayok
 
     internal static Direction ParseDirection(string s) => s == "FROM" ? Direction.From : Direction.To;
 
-    internal static string fubqhl(Cardinality c) => c == Cardinality.Aggregation ? "A" : c.ToString();
+    // Cardinalities and the other enums below are stored as fixed codes: their ToString() may give any
+    // of the callers' alias spellings.
+    internal static string fubqhl(Cardinality c) => c switch
+    {
+        Cardinality.Aggregation => "A", Cardinality.C1 => "1", Cardinality.C0_1 => "0..1", Cardinality.C0_n => "0..n", _ => "1..n"
+    };
 
-    internal static Cardinality fubqhm(string s) => s == "A" ? Cardinality.Aggregation : (Cardinality)Enum.Parse(typeof(Cardinality), s);
+    internal static Cardinality fubqhm(string s) => s switch
+    {
+        "A" => Cardinality.Aggregation, "1" => Cardinality.C1, "0..1" => Cardinality.C0_1, "0..n" => Cardinality.C0_n, _ => Cardinality.C1_n
+    };
 
     internal static PartyType fubqhn(string s) => s == "G" ? PartyType.Group : s == "R" ? PartyType.Role : PartyType.User;
 
-    internal static string fubqho(PartyType t) => t.ToString().Substring(0, 1);
+    internal static string fubqho(PartyType t) => t == PartyType.Group ? "G" : t == PartyType.Role ? "R" : "U";
 
-    internal static string fubqhp(AuthorizedItemType t) => t == AuthorizedItemType.Profile ? "SYSTEM" : t.ToString().ToUpperInvariant();
+    internal static string fubqhp(AuthorizedItemType t) => t switch
+    {
+        AuthorizedItemType.Object => "OBJECT", AuthorizedItemType.Folder => "FOLDER", AuthorizedItemType.Package => "PACKAGE",
+        AuthorizedItemType.Party => "PARTY", AuthorizedItemType.Policy => "POLICY", _ => "SYSTEM"
+    };
 
     /// <summary>Typed default of an attribute value that has no row.</summary>
     internal static object DefaultValue(AttrValueType t) => t switch
@@ -104,7 +118,8 @@ internal static class ktayok
 
     internal static string TargetTypeCode(AnnotationTargetType t) => t switch
     {
-        AnnotationTargetType.ObjAttrDef => "ATTRDEF", AnnotationTargetType.RelAttrDef => "ATTRDEF_R", _ => t.ToString().ToUpperInvariant()
+        AnnotationTargetType.ObjAttrDef => "ATTRDEF", AnnotationTargetType.RelAttrDef => "ATTRDEF_R", AnnotationTargetType.Package => "PACKAGE",
+        AnnotationTargetType.AttrType => "ATTRTYPE", AnnotationTargetType.ObjType => "OBJTYPE", _ => "RELTYPE"
     };
 
     internal static VaultType fubqhs(int n) => (VaultType)n;
