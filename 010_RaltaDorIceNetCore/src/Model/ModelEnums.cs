@@ -130,7 +130,8 @@ public enum AttrStorageType
     SingleValue = Standard,
     ltBulk = Bulk,
     ltTable = Table,
-    bdsoStoredInModel = 3,
+    // Table values are stored apart from the single values (XmlExport sets them on their own).
+    bdsoStoredInModel = Table,
     Index = Standard,
     asTableValue = Table,
     AssocType = Table,

@@ -1,0 +1,44 @@
+using System.Linq;
+using NUnit.Framework;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Domain.Development.Service;
+using RaltaDor.IceNet.Sdk.Service;
+
+namespace Domain.Tests
+{
+    /// <summary>The Studio service as the web service and the desktop client reach it: built by the SDK's service factory over a repository.</summary>
+    [TestFixture, NonParallelizable]
+    public class StudioServiceTests : DomainTestBase
+    {
+        StudioService Service => RepositoryServiceAdapter<StudioService>.Instance(Repository, "Administrator");
+
+        [Test]
+        public void ModelsAFolderOfObjectsAndReadsThemBack()
+        {
+            StudioService service = Service;
+            service.PackageCreate("Shop", "Shop", "", "1.0", out string packageId);
+            service.AttrTypeCreate("Shop.Colour", "Colour", "", AttrValueType.String, "", "", packageId, out string colourTypeId);
+            service.ObjTypeCreate("Shop.Chair", "Chair", "", false, false, packageId, out ObjTypeInfo chair);
+            service.ObjTypeCreateAttrDef(chair.Id, "Colour", "Colour", "", RaltaDor.IceNet.Domain.Development.Service.AttrStorageType.Standard, colourTypeId, out string colourDefId);
+            service.FolderCreate(Repository.RootFolder.Id, "Chairs", "", out string folderId);
+            service.ObjectCreate(folderId, "Red chair", "", chair.Id, out ObjectInfoEx red);
+            service.ObjectCreate(folderId, "Blue chair", "", chair.Id, out ObjectInfoEx _);
+            service.ObjectSetAttrValues(red.Id, new[] { new AttrValueInfo { AttrDefId = colourDefId, AttrTypeId = colourTypeId, AttrValueType = AttrValueType.String, IsValueAssigned = true, Value = "red" } });
+
+            service.FolderGetObjects(folderId, out ObjectInfoEx[] objects);
+            CollectionAssert.AreEquivalent(new[] { "Red chair", "Blue chair" }, objects.Select(o => o.Name));
+            service.ObjectGetDetails(red.Id, out ObjectDetail detail);
+            Assert.AreEqual("red", detail.AttrValues.Single(v => v.AttrDefId == colourDefId).Value);
+        }
+
+        [Test]
+        public void RefusesAnObjectTypeNameThatExists()
+        {
+            StudioService service = Service;
+            service.PackageCreate("Garden", "Garden", "", "1.0", out string packageId);
+            service.ObjTypeCreate("Garden.Bench", "Bench", "", false, false, packageId, out ObjTypeInfo _);
+            var error = Assert.Catch(() => service.ObjTypeCreate("Garden.Bench", "Bench", "", false, false, packageId, out ObjTypeInfo _));
+            StringAssert.Contains("Garden.Bench", error.Message);
+        }
+    }
+}
