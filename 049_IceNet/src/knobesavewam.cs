@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Microsoft.Data.SqlClient;
+using knobesavewam = RaltaDor.IceNet.CoreImpl.Database.Sql.SqlDatabase;
 using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql;

@@ -33,7 +33,7 @@ public class knobesavewao: IUpdateContext
 		}
 	}
 
-	private string UserId
+	private string UserIdString
 	{
 		get
 		{
@@ -59,7 +59,7 @@ public class knobesavewao: IUpdateContext
 			// -1 marks an unresolved id; after one lookup the parsed id is reused without a query.
 			if (userIdInteger < 0)
 			{
-				string userId = UserId;
+				string userId = UserIdString;
 				int value;
 				if (!fddllecnpdik.pruifpgxhhjl(userId, out value))
 				{
@@ -70,6 +70,12 @@ public class knobesavewao: IUpdateContext
 			return userIdInteger;
 		}
 	}
+
+	// The fragments' names of the integer user id.
+	internal int UserId => UserIdInteger;
+	internal int ppnwrxiwcuyn => UserIdInteger;
+	internal int mUserId => UserIdInteger;
+	internal int UserNum => UserIdInteger;
 
 	public DateTime Timestamp
 	{

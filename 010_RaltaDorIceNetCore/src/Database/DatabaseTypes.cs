@@ -144,6 +144,16 @@ namespace RaltaDor.IceNet.Core.Database {
         /// Authorization information is to be specified and retrieved for instances of Core.Security.Accessabilities.IPolicy.
         /// </summary>
         Policy = 5,
+        // spellings of the SQL Server driver (049)
+        FletTable = Folder,
+        FieldTable = Object,
+        FolderSpace = Package,
+        PageTable = Party,
+        ScmPackage = Policy,
+        Resource = Profile,
+        Folderset = Policy,
+        Application = Object,
+        Class = Object,
         // spellings of the Oracle driver (047)
         Library = Object,
         Table = Package,
@@ -491,6 +501,11 @@ namespace RaltaDor.IceNet.Core.Database {
         /// Filter for hashes of content that start a specified string
         /// </summary>
         HashStartsWith = 256,
+        // spellings of the SQL Server driver (049)
+        UUIDStartsWith = UuidStartsWith,
+        UUIDGreaterThan = UuidGreaterThan,
+        UnreferencedContentsOnly = NotReferenced,
+        ReferencedContentsOnly = Referenced,
 
         // Spellings of the callers (059 StudioService)
         Nothing = None,

@@ -8,5 +8,7 @@ public enum PartyType
     User = 0,
     Group = 1,
     Role = 2,
+    // spellings of the SQL Server driver (049)
+    DevTeam = Group,
     Team = Role,
 }

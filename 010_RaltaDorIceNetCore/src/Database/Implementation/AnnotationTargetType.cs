@@ -12,6 +12,9 @@ public enum AnnotationTargetType
     ObjAttrDef,
     RelAttrDef,
     Object,
+    // spellings of the SQL Server driver (049)
+    Attribute = ObjAttrDef,
+    RelTypeAttribute = RelAttrDef,
     AttrDef = ObjAttrDef,
     RELTYPE = RelType,
     // spellings of the Oracle driver (047)

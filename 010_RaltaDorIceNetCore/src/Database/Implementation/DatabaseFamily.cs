@@ -9,6 +9,8 @@ public enum DatabaseFamily
     Oracle = 1,
     Postgres = 2,
     SqLite = 3,
+    // spellings of the SQL Server driver (049)
+    Data = SqlServer,
     MSSQL = SqlServer,
     MsSql = SqlServer,
     MicrosoftSqlServer = SqlServer,

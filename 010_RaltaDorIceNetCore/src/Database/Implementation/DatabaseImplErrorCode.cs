@@ -93,6 +93,8 @@ public enum DatabaseImplErrorCode
     /// members, and only users belong to everyone.
     /// </summary>
     PartyMembershipCycle = 66,
+    // spellings of the SQL Server driver (049)
+    PartyIncludeInverse = PartyMembershipCycle,
     PartyOnlyTeamsHaveMembers = 67,
     PartyOnlyUsersInEveryone = 68,
     QualificationAlreadyExists = 69,

@@ -10,6 +10,9 @@ public enum ParameterType
     Timestamp,
     Blob,
     Char,
+    // spellings of the SQL Server driver (049)
+    BigInt = Long,
+    VarBinary = Blob,
     Integer = Int,
     NumberInt32 = Int,
     DbInt = Int,
@@ -48,6 +51,10 @@ public enum PartyRole
     Member,
     Super,
     Sub,
+    // spellings of the SQL Server driver (049)
+    AllParties = All,
+    SuperParties = Super,
+    SubParties = Sub,
     Any = All,
     IsMemberIn = Member,
     TeamMember = Super,

@@ -74,10 +74,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 // iterate over all attributes and remove simple values
                 foreach (AttrValueRecord attr in aAttrValues)
                 {
-                    // Char and String share the plain value procedure, and Int32 and Int64 share
+                    // Enum and String share the plain value procedure, and Bool and Int64 share
                     // the integer one. A value type matched by none of the four loops is silently
                     // skipped.
-                    if (attr.ValueType == AttrValueType.Char ||
+                    if (attr.ValueType == AttrValueType.Enum ||
                         attr.ValueType == AttrValueType.String)
                     {
                         int iAttrDefId = CDatabaseUtils.ConvertIceNetIdToInteger(
@@ -114,7 +114,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 // iterate over all attributes and remove integer values
                 foreach (AttrValueRecord attr in aAttrValues)
                 {
-                    if (attr.ValueType == AttrValueType.Int32 ||
+                    if (attr.ValueType == AttrValueType.Bool ||
                         attr.ValueType == AttrValueType.Int64)
                     {
                         int iAttrDefId = CDatabaseUtils.ConvertIceNetIdToInteger(
