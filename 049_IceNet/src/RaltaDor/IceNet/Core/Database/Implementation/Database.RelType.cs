@@ -80,7 +80,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 
 		public void ObjectGetRels_Xpm ( string id, string relTypeId, RelDirection direction, out RelArcRecord[] aArcs ) {
 			// check runtime state
-			this.CheckRuntimeState ();
+			this.TraceFncApi ();
 
 			// check argument
 			IceNet_Params.CheckParam ( "id", id, true );
@@ -209,7 +209,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 		/// </summary>
 		public void ObjectDeleteRels_Xpm ( string id, string relTypeId, RelDirection direction ) {
 			// check runtime state
-			this.CheckRuntimeState ();
+			this.TraceFncApi ();
 
 			// check argument
 			IceNet_Params.CheckParam ( "id", id, true );
@@ -262,7 +262,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 													out object attrValue,
 													out bool isAttrValueAssigned ) {
 			// check runtime state
-			this.CheckRuntimeState ();
+			this.TraceFncApi ();
 
 			// check argument
 			IceNet_Params.CheckParam ( "id", id, true );
@@ -349,7 +349,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 
 		public void ObjectGetAttrValues_Xpm ( string id, IObjType pDeclType, out AttrValueRecord[] aAttrValues ) {
 			// check runtime state
-			this.CheckRuntimeState ();
+			this.TraceFncApi ();
 
 			// check argument
 			IceNet_Params.CheckParam ( "id", id, true );
@@ -467,7 +467,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 														 string declTypeId,
 														 AttrValueRecord[] aAttrValues ) {
 			// check runtime state
-			this.CheckRuntimeState ();
+			this.TraceFncApi ();
 
 			// check argument
 			IceNet_Params.CheckParam ( "id", id, true );
@@ -594,7 +594,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 		// removes explicitly attribute values, so that the object class's default attribute values apply
 		public void ObjectRemoveAttrValues_Xpm ( string id, string declTypeId, AttrValueRecord[] aAttrValues ) {
 			// check runtime state
-			this.CheckRuntimeState ();
+			this.TraceFncApi ();
 
 			// check argument
 			IceNet_Params.CheckParam ( "id", id, true );

@@ -42,7 +42,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             {
                 ExceptionHelper.ThrowFeatureNotLicensed(null, FeatureId);
             }
-            return new SqlDatabase(m_sConnectionString);
+            // The database checks licensed features of its own (object type changes).
+            SqlDatabase database = new SqlDatabase(m_sConnectionString);
+            database.LicenseInfo = m_pLicenseInfo;
+            return database;
         }
     }
 }

@@ -150,7 +150,9 @@ internal static class knobesavewak
 			case "PDTX_SCM_RELTP_AEX": ExceptionHelper.ThrowModelError2502(e, v0); break;
 			case "PDTX_SCM_ROLTP_NEX": throw new DatabaseImplException(e.Message, DatabaseImplErrorCode.RelTypeRelatedObjTypeNotFound, values, "", e);
 			case "PDTX_SCM_ROLTP_AEX": throw new DatabaseImplException(e.Message, DatabaseImplErrorCode.RelTypeRelatedObjTypeAlreadyExists, values, "", e);
-			case "PDTX_SCM_ANOBJ_NEX": case "PDTX_SCM_ANTGT_NEX": ExceptionHelper.ThrowModelError2800(e, v0); break;
+			case "PDTX_SCM_ANOBJ_NEX": ExceptionHelper.ThrowModelError2800(e, v0); break;
+			// (target type, target id)
+			case "PDTX_SCM_ANTGT_NEX": ExceptionHelper.ThrowModelError2800(e, values.Length > 1 ? v1 : v0); break;
 			default: throw new DatabaseImplException(e.Message, DatabaseImplErrorCode.Unexpected, values, "", e);
 		}
 	}
@@ -171,6 +173,129 @@ internal static class knobesavewak
 
 	/// <summary>Party type of its database code (U, G, R).</summary>
 	internal static PartyType rwhovstgbsmt(string s) => s == "G" ? PartyType.Group : s == "R" ? PartyType.Role : PartyType.User;
+
+	internal static string PartyTypeCode(PartyType t) => t == PartyType.Group ? "G" : t == PartyType.Role ? "R" : "U";
+
+	// Database codes of the model enums (048 ktayok), written out because the enums carry alias
+	// members and so give no reliable ToString().
+	internal static string ValueTypeCode(AttrValueType t)
+	{
+		switch (t)
+		{
+			case AttrValueType.Enum: return "ENUM";
+			case AttrValueType.Bool: return "BOOL";
+			case AttrValueType.Integer: return "INTEGER";
+			case AttrValueType.Real: return "REAL";
+			case AttrValueType.DateTime: return "DATE";
+			default: return "STRING";
+		}
+	}
+
+	internal static AttrValueType ParseValueType(string s)
+	{
+		switch (s?.TrimEnd())
+		{
+			case "ENUM": return AttrValueType.Enum;
+			case "BOOL": return AttrValueType.Bool;
+			case "INTEGER": return AttrValueType.Integer;
+			case "REAL": return AttrValueType.Real;
+			case "DATE": return AttrValueType.DateTime;
+			default: return AttrValueType.String;
+		}
+	}
+
+	internal static string StorageTypeCode(AttrStorageType t) => t == AttrStorageType.Bulk ? "B" : t == AttrStorageType.Table ? "T" : "D";
+
+	internal static AttrStorageType ParseStorageType(string s) => s?.TrimEnd() == "B" ? AttrStorageType.Bulk : s?.TrimEnd() == "T" ? AttrStorageType.Table : AttrStorageType.Standard;
+
+	internal static string DirectionCode(Direction d) => d == Direction.From ? "FROM" : "TO";
+
+	internal static Direction ParseDirection(string s) => s?.TrimEnd() == "FROM" ? Direction.From : Direction.To;
+
+	internal static string RelDirectionCode(RelDirection d) => d == RelDirection.Forward ? "FORWARD" : "REVERSE";
+
+	internal static string CardinalityCode(Cardinality c)
+	{
+		switch (c)
+		{
+			case Cardinality.Aggregation: return "A";
+			case Cardinality.C1: return "C1";
+			case Cardinality.C0_1: return "C0_1";
+			case Cardinality.C1_n: return "C1_n";
+			default: return "C0_n";
+		}
+	}
+
+	internal static Cardinality ParseCardinality(string s)
+	{
+		switch (s?.TrimEnd())
+		{
+			case "A": return Cardinality.Aggregation;
+			case "C1": return Cardinality.C1;
+			case "C0_1": return Cardinality.C0_1;
+			case "C1_n": return Cardinality.C1_n;
+			default: return Cardinality.C0_n;
+		}
+	}
+
+	internal static string TargetTypeCode(AnnotationTargetType t)
+	{
+		switch (t)
+		{
+			case AnnotationTargetType.Package: return "PACKAGE";
+			case AnnotationTargetType.AttrType: return "ATTRTYPE";
+			case AnnotationTargetType.ObjType: return "OBJTYPE";
+			case AnnotationTargetType.RelType: return "RELTYPE";
+			case AnnotationTargetType.ObjAttrDef: return "ATTRDEF";
+			case AnnotationTargetType.RelAttrDef: return "ATTRDEF_R";
+			default: return "OBJECT";
+		}
+	}
+
+	/// <summary>Not-found handler for the id of an annotation target.</summary>
+	internal static frtoolymkgfp InvalidIdHandler(AnnotationTargetType t)
+	{
+		switch (t)
+		{
+			case AnnotationTargetType.Package: return qwqhki.cwibfc;
+			case AnnotationTargetType.AttrType: return qwqhki.cwibfg;
+			case AnnotationTargetType.ObjType: return qwqhki.cwibfl;
+			case AnnotationTargetType.RelType: return qwqhki.cwibfr;
+			case AnnotationTargetType.ObjAttrDef: return qwqhki.cwibfp;
+			case AnnotationTargetType.RelAttrDef: return (id, e) => ExceptionHelper.ThrowModelError2504(e, id);
+			default: return qwqhki.cwibgb;
+		}
+	}
+
+	/// <summary>Typed default of an attribute value that has no row.</summary>
+	internal static object DefaultValue(AttrValueType t)
+	{
+		switch (t)
+		{
+			case AttrValueType.Bool: return false;
+			case AttrValueType.Integer: return 0L;
+			case AttrValueType.Real: return 0.0;
+			case AttrValueType.DateTime: return fddllecnpdim.phekbmimipoc;
+			default: return "";
+		}
+	}
+
+	/// <summary>
+	/// Parses an id of the form "&lt;prefix&gt;.&lt;number&gt;" (annotation ids "a.17"); an invalid id goes
+	/// to the not-found handler.
+	/// </summary>
+	internal static int ParsePrefixedId(string id, frtoolymkgfp onInvalid)
+	{
+		if (!TryParsePrefixedId(id, out int n)) onInvalid(id, null);
+		return n;
+	}
+
+	internal static bool TryParsePrefixedId(string id, out int n)
+	{
+		int i = id == null ? -1 : id.IndexOf('.');
+		n = 0;
+		return i > 0 && rwhovstgbsna(id.Substring(i + 1), out n);
+	}
 }
 
 /// <summary>Argument checks and not-found errors of the driver (042 qwqhki).</summary>
