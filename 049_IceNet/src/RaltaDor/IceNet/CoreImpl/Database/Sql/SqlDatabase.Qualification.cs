@@ -284,8 +284,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
          ValidateWithinMethodContract ( nameof ( userName ), userName, isRequired: true );
          ValidateWithinMethodContract ( nameof ( qualiId ), qualiId, isRequired: true );
 
-         // Uses the mostly-modified read-uncommitted level, so the answer may reflect uncommitted
-         // changes.
+         // Runs the pending user cache rebuild first, so the memberships the answer depends on are
+         // current.
          DoGuaranteeReadingProtocol ( SqlReadIsolationLevel.Mostly_Modified_ReadUncommitted );
 
          int cQualiId = qualiId.ConvertTo_DbInteger ( RaiseQualificationNotFound );
@@ -477,7 +477,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
          DoEnsureNotDisposed ();
          ValidateWithinMethodContract ( nameof ( name ), name, isRequired: true );
          ValidateWithinMethodContract ( nameof ( displayName ), displayName, isRequired: true );
-         // The description is optional and is passed through as given, including null.
+         // The description may be empty but not null.
          ValidateWithinMethodContract ( nameof ( description ), (object) description );
 
          DoGuaranteeLockingProtocol ();

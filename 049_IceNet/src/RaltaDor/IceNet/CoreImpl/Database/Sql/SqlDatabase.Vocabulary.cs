@@ -203,4 +203,104 @@ public partial class SqlDatabase
 	}
 
 	#endregion
+
+	#region DalmelorDatabase.cs (vaults, file contents)
+
+	internal void XxMthAInit() => TraceFncApi();
+	internal void XxMthBInit() => NotifyDbModification();
+	internal int XxSqlMapId(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+	internal bool XxSqlTryMapId(string id, out int n) => knobesavewak.rwhovstgbsna(id, out n);
+	internal SqlConnection XxSqlAcquireConnection() => CreateConnectionInternally();
+	internal void XxSqlPrepareCommand(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal void XxSqlReleaseConnection(SqlConnection pConnection) => ReleaseConnectionInternally(pConnection);
+	internal SqlCommand XxSqlGetNamedCommand(SqlConnection pConnection, string procedureName) => CreateSqlCommand(pConnection, procedureName);
+	internal SqlCommand XxSqlGetCommand(SqlConnection pConnection) => CreateBlankSqlCommand(pConnection);
+	internal SqlParameter XxSqlSetParameter(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+	internal SqlParameter XxSqlSetOutputParameter(SqlCommand pDbCommand, string name, ParamType p) => AddOutputParam(pDbCommand, name, p);
+	internal void XxSqlUnknownException(Exception e) => knobesavewak.rwhovstgbsnh(e);
+	internal knobesavewao m_user => waskdqranyqi;
+
+	/// <summary>Maps the code to its error with the values of the anonymous object's properties (id or name).</summary>
+	internal void XxSqlHandleDatabaseException(Exception e, string code, Func<object> values)
+	{
+		if (!knobesavewak.IsErrorCode(e, code)) return;
+		object o = values();
+		knobesavewak.ThrowMapped(e, code, o.GetType().GetProperties().Select(p => Convert.ToString(p.GetValue(o, null))).ToArray());
+	}
+
+	// Parameter types of this fragment: those of its left-out repeat SQLDatabase.cs, parameter by parameter.
+	internal static readonly ParamType xSqlParameterInt32 = IntType1, xSqlParameterNvarchar450 = VarCharType1,
+		xSqlParameterDisplayName = NVarCharType1, xSqlParameterNtext = NVarCharType3, xSqlParameterVaultType = IntType2,
+		xSqlParameterParamValue = NVarCharType8, xSqlParameterNvarchar64 = VarCharType7, xSqlParameterInt64 = BigIntType1,
+		xSqlParameterHash = VarCharType8, xSqlParameterCryptoKey = VarCharType9, xSqlParameterTimestamp = DateTimeType2;
+
+	private static class Check
+	{
+		internal static void Argument(string name, string value, bool checkNotEmpty = false) => qwqhki.cwiber(name, value, checkNotEmpty);
+		internal static void RaiseException(Exception e, string message) => ExceptionHelper.ThrowRuntimeError1001(e, message);
+		internal static void RaiseVaultNotExists(string id, Exception e) => ExceptionHelper.ThrowDatabaseError4500(e, id);
+		internal static void RaiseFileContentNotExists(string id, Exception e) => qwqhki.cwibgm(e, id);
+	}
+
+	#endregion
+
+	#region SqlDatabase.Qualification.cs (qualifications, policy classes)
+
+	internal void DoEnsureNotDisposed() => TraceFncApi();
+	internal void DoGuaranteeLockingProtocol() => NotifyDbModification();
+	internal void DoGuaranteeReadingProtocol(SqlReadIsolationLevel action) => ExecuteRegisteredPreCommitAction((knobesavewap)action);
+	internal void ValidateWithinMethodContract(string name, string value, bool isRequired) => qwqhki.cwiber(name, value, isRequired);
+	internal void ValidateWithinMethodContract(string name, object value) => qwqhki.cwibeq(name, value);
+	internal void ValidateWithinMethodContract(string name, string[] value, bool isRequired, Action<string, int> aCustomValidator) => DatabaseImplUtil.CheckArray(name, value, isRequired, aCustomValidator);
+	internal SqlConnection GetSqlConnection() => CreateConnectionInternally();
+	internal SqlCommand CreateDbSQLCommand(SqlConnection pConnection, string procedureName) => CreateSqlCommand(pConnection, procedureName);
+	internal SqlCommand CreateDbSQLCommand(SqlConnection pConnection) => CreateBlankSqlCommand(pConnection);
+	internal void AddStatementToBatch(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal SqlParameter CreateAndAddDbSQLParameter(SqlCommand pDbCommand, string name, ParamType p) => AddOutputParam(pDbCommand, name, p);
+	internal SqlParameter CreateAndAddDbSQLParameter(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+	internal void DoHandleException(Exception e) => knobesavewak.rwhovstgbsnh(e);
+	internal void DoCheckExceptionForMsgId(Exception e, string code, Action handler) => knobesavewak.rwhovstgbsng(e, code, () => handler());
+	internal void DoHandleApiMisuseException(Exception e, string message) => ExceptionHelper.ThrowRuntimeError1001(e, message);
+	internal void DoHandleApplicationErrorException(Exception e, string message) => ExceptionHelper.ThrowRuntimeError1001(e, message);
+
+	/// <summary>The pre-commit action a reading call runs first: the user cache behind the party checks.</summary>
+	internal enum SqlReadIsolationLevel { Mostly_Modified_ReadUncommitted = knobesavewap.fbggowrivtjg }
+
+	internal static readonly ParamType SqlDbTypeInt = IntType1, SqlDbTypeVarChar = VarCharType1, SqlDbTypeDispName = NVarCharType1,
+		SqlDbTypeDescr = NVarCharType3, SqlDbTypeItemType = CharType7, SqlDbTypeVarCharable = VarCharType4, SqlDbTypeBitField = BitType;
+
+	// Not-found errors, as (id, inner exception) handlers of the id conversion and as (inner exception, id).
+	internal static void RaisePartyNotFound(string id, Exception e = null) => qwqhki.cwibgq(e, id);
+	internal static void RaisePartyNotFound(Exception e, string id) => qwqhki.cwibgq(e, id);
+	internal static void RaiseQualificationNotFound(string id, Exception e = null) => qwqhki.cwibgw(e, id);
+	internal static void RaiseQualificationNotFound(Exception e, string id) => qwqhki.cwibgw(e, id);
+	internal static void RaiseFolderNotFound(string id, Exception e = null) => ExceptionHelper.ThrowModelError2700(e, id);
+	internal static void RaiseFolderNotFound(Exception e, string id) => ExceptionHelper.ThrowModelError2700(e, id);
+	internal static void RaiseObjectNotFound(string id, Exception e = null) => qwqhki.cwibgb(e, id);
+	internal static void RaiseObjectNotFound(Exception e, string id) => qwqhki.cwibgb(e, id);
+	// Folderset items are policies.
+	internal static void RaiseDatasetNotFound(string id, Exception e = null) => ExceptionHelper.ThrowDatabaseError4465(e, id);
+	internal static void RaiseDatasetNotFound(Exception e, string id) => ExceptionHelper.ThrowDatabaseError4465(e, id);
+	internal static void RaisePolicyNotFound(string id, Exception e = null) => ExceptionHelper.ThrowDatabaseError4465(e, id);
+	internal static void RaisePolicyNotFound(Exception e, string id) => ExceptionHelper.ThrowDatabaseError4465(e, id);
+	internal static void RaisePolicyClassNotFound(string id, Exception e = null) => ExceptionHelper.ThrowDatabaseError4460(e, id);
+	internal static void RaisePolicyClassNotFound(Exception e, string id) => ExceptionHelper.ThrowDatabaseError4460(e, id);
+	internal static void RaiseInvalidSetting(Exception e, string setting) => ExceptionHelper.ThrowRuntimeError1001(e, "Invalid setting: " + setting);
+	internal static void RaiseMissingId(Exception e, string kind, string id) => ExceptionHelper.ThrowRuntimeError1001(e, "The " + kind + " [" + id + "] does not exist.");
+	internal static void RaiseObjectAlreadyExists(Exception e, string kind, string name) => ExceptionHelper.ThrowRuntimeError1001(e, "The " + kind + " [" + name + "] already exists.");
+
+	#endregion
+}
+
+/// <summary>Id conversions and database codes the fragments call as extension methods.</summary>
+internal static class SqlDatabaseExtensions
+{
+	internal static int ConvertTo_DbInteger(this string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+	internal static bool TryParse_AsDbInteger(this string id, out int n) => knobesavewak.rwhovstgbsna(id, out n);
+	internal static int ToInt32(this string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+	internal static bool TryToInt32(this string id, out int n) => knobesavewak.rwhovstgbsna(id, out n);
+	/// <summary>"= n" for one id, "IN (n,m,...)" for several.</summary>
+	internal static string MountInSqlTextForNumericIn(this int[] ids) => DatabaseImplUtil.BuildQualificationComparison(ids);
+	internal static string ToContractValue(this AuthorizedItemType t) => knobesavewak.rwhovstgbsmv(t);
+	internal static PartyType ToPartyType(this string code) => knobesavewak.rwhovstgbsmt(code);
 }
