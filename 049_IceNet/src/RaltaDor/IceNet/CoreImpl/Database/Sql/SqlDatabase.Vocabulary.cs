@@ -290,6 +290,74 @@ public partial class SqlDatabase
 	internal static void RaiseObjectAlreadyExists(Exception e, string kind, string name) => ExceptionHelper.ThrowRuntimeError1001(e, "The " + kind + " [" + name + "] already exists.");
 
 	#endregion
+
+	#region SqlDbImpl.settings.cs (aliases, parties)
+
+	internal void Init() => TraceFncApi();
+	internal void CheckRepo() => NotifyDbModification();
+	internal void CheckConsistent(ConsistencyCheckLevel action) => RegisterPreCommitAction((knobesavewap)action);
+	internal void CheckConsistentRead(ConsistencyCheckLevel action) => ExecuteRegisteredPreCommitAction((knobesavewap)action);
+	internal SqlCommand GetCommand(SqlConnection pConnection, string procedureName) => CreateSqlCommand(pConnection, procedureName);
+	internal void Connect(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal void Cleanup(SqlConnection pConnection) => ReleaseConnectionInternally(pConnection);
+	internal SqlParameter AddInParameter(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+	internal SqlParameter AddOutParameter(SqlCommand pDbCommand, string name, ParamType p) => AddOutputParam(pDbCommand, name, p);
+
+	/// <summary>The pre-commit action a party change registers: the user cache rebuild.</summary>
+	internal enum ConsistencyCheckLevel { CheckLevelWrite = knobesavewap.fbggowrivtjg }
+
+	/// <summary>Details of an existing party; a missing party is an error.</summary>
+	internal PartyRecord PartyGetDetailsById(string id)
+	{
+		PartyGetDetails(id, out bool isFound, out PartyRecord record);
+		if (!isFound)
+		{
+			qwqhki.cwibgq(null, id);
+		}
+		return record;
+	}
+
+	private static class StringTools
+	{
+		internal static void CheckArg(string name, string value, bool checkNotEmpty = false) => qwqhki.cwiber(name, value, checkNotEmpty);
+	}
+
+	private static class DatabaseBaseTools
+	{
+		internal static int ConvertItemId(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static string ConvertPartyType(PartyType t) => knobesavewak.PartyTypeCode(t);
+	}
+
+	private static class StringConvert
+	{
+		internal static void ToInt32Inv(string id, Exception e) => qwqhki.cwibgq(e, id);
+		internal static void ObjectIdToInt32Inv(string id, Exception e) => qwqhki.cwibgb(e, id);
+		internal static void FolderIdToInt32Inv(string id, Exception e) => ExceptionHelper.ThrowModelError2700(e, id);
+	}
+
+	private static class BaseDb
+	{
+		/// <summary>Throws the exception the factory builds for the code's DatabaseImplErrorCode when the error carries the code.</summary>
+		internal static void ThrowDbImplException(Exception e, string code, Func<DatabaseImplErrorCode, DatabaseImplException> factory)
+		{
+			if (knobesavewak.IsErrorCode(e, code)) throw factory(knobesavewak.ImplErrorCode(code));
+		}
+		internal static void ThrowDefDbImplException(Exception e) => knobesavewak.rwhovstgbsnh(e);
+		internal static void ThrowErrorNoExc(Exception e, string message) => ExceptionHelper.ThrowRuntimeError1001(e, message);
+	}
+
+	private static class SpDm
+	{
+		internal static bool IsValidPartyName(string name) => RaltaDor.IceNet.CoreImpl.Base.DbHelper.IsValidName(name);
+		internal static bool IsBuiltInParty(string name) => RaltaDor.IceNet.CoreImpl.Base.DbHelper.IsReservedName(name);
+	}
+
+	private static class DatabaseMessages
+	{
+		internal static string PartyIncludeInverse(string memberId, string roleId) => "PartyInclude: party [" + memberId + "] already includes party [" + roleId + "]; including it would make a cycle.";
+	}
+
+	#endregion
 }
 
 /// <summary>Id conversions and database codes the fragments call as extension methods.</summary>

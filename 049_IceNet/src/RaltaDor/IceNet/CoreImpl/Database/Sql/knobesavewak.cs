@@ -157,6 +157,67 @@ internal static class knobesavewak
 		}
 	}
 
+	/// <summary>The DatabaseImplErrorCode a PDTX_* code stands for.</summary>
+	internal static DatabaseImplErrorCode ImplErrorCode(string code)
+	{
+		switch (code)
+		{
+			case "PDTX_ADM_PARTY_NEX": case "PDTX_ADM_USRID_NEX": case "PDTX_ADM_PTYAU_NEX": case "PDTX_ADM_PTYSB_NEX": case "PDTX_ADM_PTYSP_NEX": return DatabaseImplErrorCode.PartyIdNotFound;
+			case "PDTX_ADM_PARTY_AEX": return DatabaseImplErrorCode.PartyAlreadyExists;
+			case "PDTX_ADM_PTYRL_NEX": return DatabaseImplErrorCode.PartyMembershipNotFound;
+			case "PDTX_ADM_PTYRL_AEX": return DatabaseImplErrorCode.PartyMembershipAlreadyExists;
+			case "PDTX_ADM_FNCTN_NEX": return DatabaseImplErrorCode.ProfileIdNotFound;
+			case "PDTX_ADM_FNCTN_AEX": return DatabaseImplErrorCode.ProfileAlreadyExists;
+			case "PDTX_ADM_PLCLS_NEX": return DatabaseImplErrorCode.PolicyClassIdNotFound;
+			case "PDTX_ADM_PLCLS_AEX": return DatabaseImplErrorCode.PolicyClassNameAlreadyExists;
+			case "PDTX_ADM_PLCLS_RFD": return DatabaseImplErrorCode.PolicyClassReferenced;
+			case "PDTX_ADM_POLCY_NEX": return DatabaseImplErrorCode.PolicyIdNotFound;
+			case "PDTX_ADM_POLCY_AEX": return DatabaseImplErrorCode.PolicyNameAlreadyExists;
+			case "PDTX_ADM_PLASS_NEX": return DatabaseImplErrorCode.PolicyObjectAssignmentNotFound;
+			case "PDTX_ADM_PLASS_AEX": return DatabaseImplErrorCode.PolicyObjectAssignmentAlreadyExists;
+			case "PDTX_ADM_QUALI_NEX": return DatabaseImplErrorCode.QualificationIdNotFound;
+			case "PDTX_ADM_QUALI_AEX": return DatabaseImplErrorCode.QualificationAlreadyExists;
+			case "PDTX_ADM_QLASS_NEX": return DatabaseImplErrorCode.QualificationObjectAssignmentNotFound;
+			case "PDTX_ADM_QLASS_AEX": return DatabaseImplErrorCode.QualificationObjectAssignmentAlreadyExists;
+			case "PDTX_INS_ALIAS_NEX": return DatabaseImplErrorCode.ObjectKeyNotFound;
+			case "PDTX_INS_ALIAS_AEX": return DatabaseImplErrorCode.ObjectKeyAlreadyExists;
+			case "PDTX_INS_FLCNT_NEX": return DatabaseImplErrorCode.FileContentIdNotFound;
+			case "PDTX_INS_FLCNT_RFD": return DatabaseImplErrorCode.FileContentReferenced;
+			case "PDTX_INS_FOLDR_NEX": case "PDTX_INS_PRFLD_NEX": return DatabaseImplErrorCode.FolderIdNotFound;
+			case "PDTX_INS_FOLDR_RFD": return DatabaseImplErrorCode.FolderHasChildFolders;
+			case "PDTX_INS_NMBRG_NEX": return DatabaseImplErrorCode.NumberRangeIdNotFound;
+			case "PDTX_INS_NMBRG_AEX": return DatabaseImplErrorCode.NumberRangeAlreadyExists;
+			case "PDTX_INS_OBJCT_NEX": case "PDTX_INS_OBJFR_NEX": case "PDTX_INS_OBJTO_NEX": return DatabaseImplErrorCode.ObjectIdNotFound;
+			case "PDTX_INS_OBJLK_NEX": return DatabaseImplErrorCode.ObjectIdNotLocked;
+			case "PDTX_INS_OBJLK_AEX": return DatabaseImplErrorCode.ObjectIdAlreadyLocked;
+			case "PDTX_INS_RELTN_NEX": return DatabaseImplErrorCode.RelationshipIdNotFound;
+			case "PDTX_INS_VAULT_NEX": return DatabaseImplErrorCode.VaultIdNotFound;
+			case "PDTX_INS_VAULT_AEX": return DatabaseImplErrorCode.VaultAlreadyExists;
+			case "PDTX_INS_VAULT_RFD": return DatabaseImplErrorCode.VaultReferenced;
+			case "PDTX_SCM_PACKG_NEX": case "PDTX_SCM_NOTX_PACKG_NEX": case "PDTX_SCM_PKTGT_NEX": return DatabaseImplErrorCode.PackageIdNotFound;
+			case "PDTX_SCM_PACKG_AEX": return DatabaseImplErrorCode.PackageAlreadyExists;
+			case "PDTX_SCM_PKDPC_NEX": return DatabaseImplErrorCode.PackageDependencyNotFound;
+			case "PDTX_SCM_PKDPC_AEX": return DatabaseImplErrorCode.PackageDependencyAlreadyExists;
+			case "PDTX_SCM_ATRTP_NEX": case "PDTX_SCM_NOTX_ATRTP_NEX": return DatabaseImplErrorCode.AttrTypeIdNotFound;
+			case "PDTX_SCM_ATRTP_AEX": case "PDTX_SCM_NOTX_ATRTP_AEX": return DatabaseImplErrorCode.AttrTypeAlreadyExists;
+			case "PDTX_SCM_ATRTP_RFD": case "PDTX_SCM_NOTX_ATRTP_RFD": return DatabaseImplErrorCode.AttrTypeReferenced;
+			case "PDTX_SCM_ENMVL_NEX": case "PDTX_SCM_NOTX_ENMVL_NEX": return DatabaseImplErrorCode.AttrTypeEnumValueNotFound;
+			case "PDTX_SCM_ENMVL_AEX": case "PDTX_SCM_NOTX_ENMVL_AEX": return DatabaseImplErrorCode.AttrTypeEnumValueAlreadyExists;
+			case "PDTX_SCM_OBJTP_NEX": case "PDTX_SCM_SUBTP_NEX": case "PDTX_SCM_SUPTP_NEX": return DatabaseImplErrorCode.ObjTypeIdNotFound;
+			case "PDTX_SCM_OBJTP_AEX": return DatabaseImplErrorCode.ObjTypeAlreadyExists;
+			case "PDTX_SCM_ATRDF_NEX": return DatabaseImplErrorCode.ObjAttrDefIdNotFound;
+			case "PDTX_SCM_ATRDF_AEX": return DatabaseImplErrorCode.ObjAttrDefAlreadyExists;
+			case "PDTX_SCM_INHER_NEX": return DatabaseImplErrorCode.InheritanceNotFound;
+			case "PDTX_SCM_INHER_AEX": return DatabaseImplErrorCode.InheritanceAlreadyExists;
+			case "PDTX_SCM_RELTP_NEX": return DatabaseImplErrorCode.RelTypeIdNotFound;
+			case "PDTX_SCM_RELTP_AEX": return DatabaseImplErrorCode.RelTypeAlreadyExists;
+			case "PDTX_SCM_ROLTP_NEX": return DatabaseImplErrorCode.RelTypeRelatedObjTypeNotFound;
+			case "PDTX_SCM_ROLTP_AEX": return DatabaseImplErrorCode.RelTypeRelatedObjTypeAlreadyExists;
+			case "PDTX_SCM_ANOBJ_NEX": case "PDTX_SCM_ANTGT_NEX": return DatabaseImplErrorCode.ObjectIdNotFound;
+			default: return DatabaseImplErrorCode.Unexpected;
+		}
+	}
+
 	/// <summary>Database code of an authorized item type.</summary>
 	internal static string rwhovstgbsmv(AuthorizedItemType t)
 	{
