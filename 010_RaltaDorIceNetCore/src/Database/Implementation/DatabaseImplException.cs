@@ -33,6 +33,13 @@ namespace RaltaDor.IceNet.Core.Database.Implementation {
         public DatabaseImplException(string message, DatabaseImplErrorCode errorCode, string[] paramsForExceptionMessage,
             Exception innerException = null) : this(message, errorCode, paramsForExceptionMessage, null, innerException) {}
 
+        /// <summary>
+        /// A database error with a message only (the SQL Server driver's mapped errors); its code
+        /// is Unexpected and it carries no error values.
+        /// </summary>
+        public DatabaseImplException(string message, Exception innerException)
+            : this(message, DatabaseImplErrorCode.Unexpected, new string[0], null, innerException) {}
+
         public DatabaseImplErrorCode InternalErrorCode { get { return m_errorCode; } }
         public string[] InternalErrorValues { get { return m_aErrorValues; } }
         /// <summary>

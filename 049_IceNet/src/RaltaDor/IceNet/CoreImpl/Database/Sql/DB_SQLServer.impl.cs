@@ -384,8 +384,8 @@ public partial class SqlDatabase : IDatabase, ICommandFactory
         CheckOpen();
         ArgCheck.CheckString("userName", userName, true);
         ArgCheck.CheckString("objTypeId", objTypeId, false);
-        // The type cache is loaded before the id is parsed, presumably because parsing looks the
-        // type up there.
+        // A pending rebuild of the object type cache runs before the id is parsed, so the listing
+        // reads the current cache.
         EnsureCache(DbCache.ObjectTypes);
         // -1 is only a placeholder; it is never sent, because the parameter is added only when a
         // type id was given.
@@ -662,8 +662,8 @@ public partial class SqlDatabase : IDatabase, ICommandFactory
         return implSpec!.Compile(pRepository);
     }
     /// <summary>
-    /// Both caches are loaded before the query runs, so the compiled query can resolve object and
-    /// attribute types while reading results. The connection belongs to this call and is closed in
+    /// The pending rebuilds of the object type cache and the user cache run before the query, so the
+    /// compiled query reads current caches. The connection belongs to this call and is closed in
     /// finally, so the query must not keep it beyond Execute.
     /// </summary>
     public IQueryResult? ExecuteQuery(IDatabaseRepository pRepository, ICompiledQuery pQuery, IQueryParameters? pParameters)

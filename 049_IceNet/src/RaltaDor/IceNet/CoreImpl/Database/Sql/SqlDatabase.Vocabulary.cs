@@ -358,6 +358,120 @@ public partial class SqlDatabase
 	}
 
 	#endregion
+
+	#region ImplementationCommon.cs, DB_SQLServer.impl.cs, SqlDatabase.4.cs, SqlDatabase.5.cs, SqlDatabase.2.2.cs
+	// (locks, trails, relationships; sessions, favourites, queries; relationship types; attribute types, packages)
+
+	internal void EnsureInitialized() => TraceFncApi();
+	internal void EnsureWritable() => NotifyDbModification();
+	internal SqlConnection CreateConnection() => CreateConnectionInternally();
+	internal void OpenConnection(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal SqlParameter AddParameter(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+
+	internal void CheckOpen() => TraceFncApi();
+	internal void EnsureCache(DbCache action) => ExecuteRegisteredPreCommitAction((knobesavewap)action);
+
+	internal void AssertDatabaseOpen() => TraceFncApi();
+	internal void BeginModifyDatabase() => NotifyDbModification();
+	internal SqlConnection AcquireDatabaseConnection() => CreateConnectionInternally();
+	internal SqlCommand CreateSpCommand(SqlConnection pConnection, string procedureName) => CreateSqlCommand(pConnection, procedureName);
+	internal void PrepareDatabaseConnection(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal void ReleaseDatabaseConnection(SqlConnection pConnection) => ReleaseConnectionInternally(pConnection);
+
+	internal void SignalOnError() => TraceFncApi();
+	internal void LazyOpen() => NotifyDbModification();
+	internal SqlCommand CmdPrep(SqlConnection pConnection, string procedureName) => CreateSqlCommand(pConnection, procedureName);
+	internal void ConnOpen(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal void ConnClose(SqlConnection pConnection) => ReleaseConnectionInternally(pConnection);
+	internal SqlParameter CmdAddInput(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+	internal SqlParameter CmdAddParamOut(SqlCommand pDbCommand, string name, ParamType p) => AddOutputParam(pDbCommand, name, p);
+	internal SqlParameter CmdAddParamRetVal(SqlCommand pDbCommand) => AddReturnParam(pDbCommand, "@RETURN_VALUE");
+
+	/// <summary>The pending rebuilds a query or listing runs first: the object type cache, the user cache.</summary>
+	internal enum DbCache { ObjectTypes = knobesavewap.fbggowrivtjf, AttributeTypes = knobesavewap.fbggowrivtjg }
+
+	private static class Constants
+	{
+		internal static readonly DateTime NeverMoment = fddllecnpdim.phekbmimipoc;
+	}
+
+	private static class ArgCheck
+	{
+		internal static void CheckString(string name, string value, bool checkNotEmpty) => qwqhki.cwiber(name, value, checkNotEmpty);
+		internal static void CheckNotNull(string name, object value) => qwqhki.cwibeq(name, value);
+		internal static void InvalidObjectId(string id, Exception e) => qwqhki.cwibgb(e, id);
+		internal static void InvalidRelTypeId(string id, Exception e) => qwqhki.cwibfr(e, id);
+		internal static void InvalidRelationshipId(string id, Exception e) => ExceptionHelper.ThrowModelError2900(e, id);
+		internal static void InvalidUserId(string id, Exception e) => ExceptionHelper.ThrowDatabaseError4320(e, id);
+		internal static void InvalidAttrDefId(string id, Exception e) => ExceptionHelper.ThrowModelError2504(e, id);
+		internal static void InvalidAttrTypeId(string id, Exception e) => qwqhki.cwibfg(e, id);
+		internal static void ParseUserId(string id, Exception e) => ExceptionHelper.ThrowDatabaseError4320(e, id);
+		internal static void ParseObjectId(string id, Exception e) => qwqhki.cwibgb(e, id);
+		internal static void ParseObjTypeId(string id, Exception e) => qwqhki.cwibfl(e, id);
+		internal static void ParseFolderId(string id, Exception e) => ExceptionHelper.ThrowModelError2700(e, id);
+	}
+
+	private static class DbHelper
+	{
+		internal static int ParseId(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static void HandleException(Exception e) => knobesavewak.rwhovstgbsnh(e);
+		internal static void MapSqlError(Exception e, string code, Func<Exception> factory)
+		{
+			if (knobesavewak.IsErrorCode(e, code)) throw factory();
+		}
+	}
+
+	private static class DbUtil
+	{
+		internal static int ParseId(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static void HandleException(Exception e) => knobesavewak.rwhovstgbsnh(e);
+	}
+
+	private static class DateUtil
+	{
+		internal static readonly DateTime NullDate = fddllecnpdim.phekbmimipoc;
+		internal static DateTime FromDatabase(DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
+	}
+
+	private static class ErrorUtil
+	{
+		internal static void ThrowInternal(Exception e, string message) => ExceptionHelper.ThrowRuntimeError1001(e, message);
+	}
+
+	private static class SqlDatabaseHelper
+	{
+		internal static int ParseId(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static int ParseIntId(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static bool TryParseId(string id, out int n) => knobesavewak.rwhovstgbsna(id, out n);
+		internal static bool TryParseIntId(string id, out int n) => knobesavewak.rwhovstgbsna(id, out n);
+		internal static void ThrowOnErrorId(Exception e, string code, Action handler) => knobesavewak.rwhovstgbsng(e, code, () => handler());
+		internal static void HandleSqlException(Exception e, string code, Action handler) => knobesavewak.rwhovstgbsng(e, code, () => handler());
+		internal static void HandleSqlException(Exception e) => knobesavewak.rwhovstgbsnh(e);
+		internal static void HandleNativeEx(Exception e) => knobesavewak.rwhovstgbsnh(e);
+		internal static Cardinality ParseCardinality(string s) => knobesavewak.ParseCardinality(s);
+		internal static Cardinality StringToRelCard(string s) => knobesavewak.ParseCardinality(s);
+		internal static AttrValueType ParseValueType(string s) => knobesavewak.ParseValueType(s);
+		internal static AttrValueType StringToValueType(string s) => knobesavewak.ParseValueType(s);
+		internal static string ValueTypeToString(AttrValueType t) => knobesavewak.ValueTypeCode(t);
+		internal static Direction StringToArcDirection(string s) => knobesavewak.ParseDirection(s);
+		internal static AttrStorageType StringToAttrStorageType(string s) => knobesavewak.ParseStorageType(s);
+		internal static string AttrStorageTypeToString(AttrStorageType t) => knobesavewak.StorageTypeCode(t);
+	}
+
+	private static class Guard
+	{
+		internal static void ArgumentNotEmpty(string name, string value) => qwqhki.cwiber(name, value, true);
+		internal static void ArgumentNotNull(string name, object value) => qwqhki.cwibeq(name, value);
+		internal static void AttrTypeIdInvalid(string id, Exception e) => qwqhki.cwibfg(e, id);
+		internal static void PackageIdInvalid(string id, Exception e) => qwqhki.cwibfc(e, id);
+		internal static void AttrTypeNotExist(string id, Exception e) => qwqhki.cwibfg(e, id);
+		internal static void AttrTypeExist(string name, Exception e) => ExceptionHelper.ThrowModelError2302(e, name);
+		internal static void PackageNotExist(string id, Exception e) => qwqhki.cwibfc(e, id);
+		internal static void AttrTypeReferenced(string id, Exception e) => throw new DatabaseImplException(e.Message, DatabaseImplErrorCode.AttrTypeReferenced, new[] { id }, "", e);
+		internal static void EnumValueExist(string value, Exception e) => throw new DatabaseImplException(e.Message, DatabaseImplErrorCode.AttrTypeEnumValueAlreadyExists, new[] { value }, "", e);
+	}
+
+	#endregion
 }
 
 /// <summary>Id conversions and database codes the fragments call as extension methods.</summary>
@@ -371,4 +485,28 @@ internal static class SqlDatabaseExtensions
 	internal static string MountInSqlTextForNumericIn(this int[] ids) => DatabaseImplUtil.BuildQualificationComparison(ids);
 	internal static string ToContractValue(this AuthorizedItemType t) => knobesavewak.rwhovstgbsmv(t);
 	internal static PartyType ToPartyType(this string code) => knobesavewak.rwhovstgbsmt(code);
+	internal static DateTime EnsureUTC(this DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
+	internal static string GetHashString(this Direction d) => knobesavewak.DirectionCode(d);
+}
+// Errors the relationship attribute definition methods (SqlDatabase.4.cs) throw for the codes of
+// their procedures; the callers give no id, so the one error value is empty.
+internal sealed class ObjectNotExistsException : DatabaseImplException
+{
+	/// <summary>The relationship type does not exist.</summary>
+	public ObjectNotExistsException() : base("The relationship type does not exist.", DatabaseImplErrorCode.RelTypeIdNotFound, new[] { "" }) { }
+}
+
+internal sealed class AttrTypeNotExistsException : DatabaseImplException
+{
+	public AttrTypeNotExistsException() : base("The attribute type does not exist.", DatabaseImplErrorCode.AttrTypeIdNotFound, new[] { "" }) { }
+}
+
+internal sealed class AttrDefNotExistsException : DatabaseImplException
+{
+	public AttrDefNotExistsException() : base("The relationship attribute definition does not exist.", DatabaseImplErrorCode.RelAttrDefIdNotFound, new[] { "" }) { }
+}
+
+internal sealed class AttrDefAlreadyExistsException : DatabaseImplException
+{
+	public AttrDefAlreadyExistsException() : base("The relationship attribute definition already exists.", DatabaseImplErrorCode.RelAttrDefAlreadyExists, new[] { "" }) { }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Data.Common;
 using Microsoft.Data.SqlClient;
 using RaltaDor.IceNet.Core.Database;
@@ -96,6 +97,12 @@ internal static class knobesavewak
 	internal static void ThrowMapped(Exception e, string code, params string[] values)
 	{
 		if (!IsErrorCode(e, code)) return;
+		// Errors that name two things (type and value, member and team...) are left to the model
+		// layer, which knows the names, when only one value is at hand.
+		if (values.Length < 2 && TwoValueCodes.Contains(code))
+		{
+			throw new DatabaseImplException(e.Message, ImplErrorCode(code), values, "", e);
+		}
 		string v0 = values.Length > 0 ? values[0] : "";
 		string v1 = values.Length > 1 ? values[1] : "";
 		switch (code)
@@ -156,6 +163,12 @@ internal static class knobesavewak
 			default: throw new DatabaseImplException(e.Message, DatabaseImplErrorCode.Unexpected, values, "", e);
 		}
 	}
+
+	private static readonly string[] TwoValueCodes =
+	{
+		"PDTX_ADM_PTYRL_NEX", "PDTX_ADM_PTYRL_AEX", "PDTX_ADM_PLASS_NEX", "PDTX_ADM_PLASS_AEX", "PDTX_SCM_ENMVL_NEX",
+		"PDTX_SCM_NOTX_ENMVL_NEX", "PDTX_SCM_ENMVL_AEX", "PDTX_SCM_NOTX_ENMVL_AEX", "PDTX_SCM_ATRDF_AEX", "PDTX_SCM_INHER_NEX", "PDTX_SCM_INHER_AEX"
+	};
 
 	/// <summary>The DatabaseImplErrorCode a PDTX_* code stands for.</summary>
 	internal static DatabaseImplErrorCode ImplErrorCode(string code)
