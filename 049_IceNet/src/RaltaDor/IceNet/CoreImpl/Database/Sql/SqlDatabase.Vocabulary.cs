@@ -472,6 +472,56 @@ public partial class SqlDatabase
 	}
 
 	#endregion
+
+	#region Database.2.cs (folders)
+
+	internal void CheckBeforeCall() => TraceFncApi();
+	internal void CheckedLoggedOn() => NotifyDbModification();
+	internal SqlConnection OpenConnection() => CreateConnectionInternally();
+	internal SqlCommand CreateProcCommand(SqlConnection pConnection, string procedureName) => CreateSqlCommand(pConnection, procedureName);
+	internal void AfterConnectionOpened(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal SqlParameter AddInput(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+	internal SqlParameter AddOutput(SqlCommand pDbCommand, string name, ParamType p) => AddOutputParam(pDbCommand, name, p);
+	/// <summary>Name of the user the changes are made for (the update context's user).</summary>
+	internal string LoggedOnUserName => waskdqranyqi.UserName;
+
+	private static class Contract
+	{
+		internal static void ArgNotNull(string name, string value, bool checkNotEmpty = false) => qwqhki.cwiber(name, value, checkNotEmpty);
+		/// <summary>Not-found error of an invalid folder id (the ids this fragment converts are folders).</summary>
+		internal static void ThrowInvalidArg(string id, Exception e) => ExceptionHelper.ThrowModelError2700(e, id);
+	}
+
+	private static class DatabaseUtils
+	{
+		internal static int SafeParse(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static bool SafeParse(string id, out int n) => knobesavewak.rwhovstgbsna(id, out n);
+		internal static void MapExceptionToResult(Exception e, string code, Action<Exception> handler)
+		{
+			if (knobesavewak.IsErrorCode(e, code)) handler(e);
+		}
+		internal static void ThrowException(Exception e) => knobesavewak.rwhovstgbsnh(e);
+		internal static AttrValueType StringToValueType(string s) => knobesavewak.ParseValueType(s);
+		internal static AttrStorageType StringToStorageType(string s) => knobesavewak.ParseStorageType(s);
+	}
+
+	private static class DatabaseConverter
+	{
+		internal static readonly DateTime EmptyDateTime = fddllecnpdim.phekbmimipoc;
+		internal static DateTime ToAppDateTime(DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
+	}
+
+	private static class DatabaseExceptionMappings
+	{
+		internal static void ThrowInvalidUserException(string userName, Exception e) => ExceptionHelper.ThrowDatabaseError4320(e, userName);
+		internal static void ThrowInvalidFolderException(string id, Exception e) => ExceptionHelper.ThrowModelError2700(e, id);
+		internal static void ThrowInvalidParentFolderException(string id, Exception e) => ExceptionHelper.ThrowModelError2700(e, id);
+		internal static void ThrowInvalidNewParentFolderException(string id, Exception e) => ExceptionHelper.ThrowModelError2700(e, id);
+		/// <summary>A folder that still has child folders cannot be deleted; the caller gives no id.</summary>
+		internal static void ThrowRootFolderException(Exception e) => throw new DatabaseImplException(e.Message, DatabaseImplErrorCode.FolderHasChildFolders, new[] { "" }, "", e);
+	}
+
+	#endregion
 }
 
 /// <summary>Id conversions and database codes the fragments call as extension methods.</summary>
