@@ -522,6 +522,49 @@ public partial class SqlDatabase
 	}
 
 	#endregion
+
+	#region CDatabaseImpl_PDIRelationship.cs (relationship attribute values)
+
+	internal void CheckDatabaseOpen() => TraceFncApi();
+	internal void CheckActiveTransaction() => NotifyDbModification();
+	internal void CheckConnection(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal SqlCommand BuildSpCommand(SqlConnection pConnection, string procedureName) => CreateSqlCommand(pConnection, procedureName);
+	internal SqlCommand CreateSqlCommand(SqlConnection pConnection) => CreateBlankSqlCommand(pConnection);
+	internal SqlParameter AddOutParam(SqlCommand pDbCommand, string name, ParamType p) => AddOutputParam(pDbCommand, name, p);
+
+	private static class PDIParams
+	{
+		internal static void CheckStringParam(string name, string value) => qwqhki.cwiber(name, value, true);
+		internal static void CheckParam(string name, object value) => qwqhki.cwibeq(name, value);
+		internal static void CheckAndConvertRelId(string id, Exception e) => ExceptionHelper.ThrowModelError2900(e, id);
+		internal static void CheckAndConvertAttrId(string id, Exception e) => ExceptionHelper.ThrowModelError2504(e, id);
+	}
+
+	private static class CDatabaseUtil
+	{
+		internal static int Value(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static bool IdValueToInteger(string id, out int n) => knobesavewak.rwhovstgbsna(id, out n);
+		internal static string AttrValueTypeToInt(AttrValueType t) => knobesavewak.ValueTypeCode(t);
+		internal static void ThrowException(Exception e) => knobesavewak.rwhovstgbsnh(e);
+		internal static void TranslateException(Exception e, string code, Func<Exception> factory)
+		{
+			if (knobesavewak.IsErrorCode(e, code)) throw factory();
+		}
+	}
+
+	private static class DBConversion
+	{
+		internal static readonly DateTime NoTimeAvailable = fddllecnpdim.phekbmimipoc;
+		internal static DateTime FromDBDateTime(DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
+		internal static DateTime FromDBAttrDateTime(DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
+	}
+
+	private static class PDIException
+	{
+		internal static void Report(Exception e, string message) => ExceptionHelper.ThrowRuntimeError1001(e, message);
+	}
+
+	#endregion
 }
 
 /// <summary>Id conversions and database codes the fragments call as extension methods.</summary>
