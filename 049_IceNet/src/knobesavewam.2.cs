@@ -6,6 +6,7 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl.Base;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
 
@@ -120,7 +121,7 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
                     // A NULL lock column means the object is unlocked. It maps to "" and NullDate
                     // instead of throwing on GetString or GetDateTime.
                     rec.LockedBy = rdr.IsDBNull(9) ? "" : rdr.GetString(9);
-                    rec.LockedOn = rdr.IsDBNull(10) ? DateTimeExtensions.NullDate
+                    rec.LockedOn = rdr.IsDBNull(10) ? DateTimeExtensions.MIN_UTC_VALUE
                         : DateTimeExtensions.AsUtc(rdr.GetDateTime(10));
                     objects.Add(rec);
                 }
@@ -227,7 +228,7 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
                     // Trimming applies only to a non-NULL value; NULL becomes "".
                     rec.LockedBy = rdr.IsDBNull(9) ? 
                         "" : rdr.GetString(9).TrimEnd((char[])null);
-                    rec.LockedOn = rdr.IsDBNull(10) ? DateTimeExtensions.NullDate
+                    rec.LockedOn = rdr.IsDBNull(10) ? DateTimeExtensions.MIN_UTC_VALUE
                         : DateTimeExtensions.AsUtc(rdr.GetDateTime(10));
                     objects.Add(rec);
                 }
@@ -480,7 +481,7 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
         EnsureOpen();
 
         //Initializations...
-        timeStamp = DateTimeExtensions.NullDate;
+        timeStamp = DateTimeExtensions.MIN_UTC_VALUE;
 
         var conn = AcquireConnection();
         try {
@@ -515,7 +516,7 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
         //Initializations...
         isFound = false;
         // timeStamp stays NullDate unless a row is found.
-        timeStamp = DateTimeExtensions.NullDate;
+        timeStamp = DateTimeExtensions.MIN_UTC_VALUE;
 
         var conn = AcquireConnection();
         try {

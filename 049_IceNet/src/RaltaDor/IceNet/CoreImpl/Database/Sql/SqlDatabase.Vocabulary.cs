@@ -565,6 +565,53 @@ public partial class SqlDatabase
 	}
 
 	#endregion
+
+	#region CoreImpl/Database/CDatabaseImpl_attr.cs (object attribute values)
+
+	internal void EnsureConnectionString() => TraceFncApi();
+	internal void EnsureConnectionInTransaction() => NotifyDbModification();
+	internal SqlCommand DbCreateProcCommand(SqlConnection pConnection, string procedureName) => CreateSqlCommand(pConnection, procedureName);
+	internal SqlCommand DbCreateTextCommand(SqlConnection pConnection) => CreateBlankSqlCommand(pConnection);
+	internal SqlParameter DbCreateParameter(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+	internal SqlParameter DbCreateParameterOut(SqlCommand pDbCommand, string name, ParamType p) => AddOutputParam(pDbCommand, name, p);
+	internal void DbOpen(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal void DbClose(SqlConnection pConnection) => ReleaseConnectionInternally(pConnection);
+
+	private static class CDatabase
+	{
+		internal static void CheckToken(string name, string value, bool checkNotEmpty) => qwqhki.cwiber(name, value, checkNotEmpty);
+		internal static void CheckArray(string name, object value) => qwqhki.cwibeq(name, value);
+		internal static void ThrowInvalidId(string id, Exception e) => qwqhki.cwibgb(e, id);
+		internal static void ThrowInvalidAttrDefId(string id, Exception e) => qwqhki.cwibfp(e, id);
+		internal static void ThrowInvalidRelTypeId(string id, Exception e) => qwqhki.cwibfr(e, id);
+		internal static void ThrowObjectNotExists(Exception e, string id) => qwqhki.cwibgb(e, id);
+		internal static void ThrowAttrDefNotExists(Exception e, string id) => qwqhki.cwibfp(e, id);
+	}
+
+	private static class CSqlUtil
+	{
+		internal static int ToInt(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static string ValueTypeToDb(AttrValueType t) => knobesavewak.ValueTypeCode(t);
+		internal static string DirectionToDb(RelDirection d) => knobesavewak.RelDirectionCode(d);
+		internal static void HandleErrorCode(Exception e, string code, Action handler) => knobesavewak.rwhovstgbsng(e, code, () => handler());
+		internal static void HandleException(Exception e) => knobesavewak.rwhovstgbsnh(e);
+	}
+
+	private static class CDateTimeConvert
+	{
+		internal static readonly DateTime MinValue = fddllecnpdim.phekbmimipoc;
+		/// <summary>A time stamp read from the database (stored as UTC).</summary>
+		internal static DateTime ToLocalTime(DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
+		/// <summary>An attribute date read back as the local time it was written as.</summary>
+		internal static DateTime SpecifyLocal(DateTime dt) => DateTime.SpecifyKind(dt, DateTimeKind.Local);
+	}
+
+	private static class CRuntimeErrorHandler
+	{
+		internal static void ThrowRuntimeError(Exception e, string message) => ExceptionHelper.ThrowRuntimeError1001(e, message);
+	}
+
+	#endregion
 }
 
 /// <summary>Id conversions and database codes the fragments call as extension methods.</summary>
