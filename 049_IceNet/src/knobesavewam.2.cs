@@ -187,8 +187,8 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
         //Check parameters...
         BinDaoValChecks.FailNullOrEmptyParam("policyId", policyId, true);
         BinDaoValChecks.FailNullOrEmptyParam("objTypeId", objTypeId, true);
-        // The capability check runs before parsing and before a connection is taken, so an
-        // unsupported server fails without a round trip.
+        // A pending rebuild of the object type cache runs before parsing and before a connection
+        // is taken, so the subtypes are read from the current cache.
         RequireCapability(DbCapability.PolicyObjectsByType);
 
         //Convert arguments...

@@ -612,6 +612,42 @@ public partial class SqlDatabase
 	}
 
 	#endregion
+
+	#region src/knobesavewam.2.cs (policies, model listings, time stamps)
+
+	internal void EnsureOpen() => TraceFncApi();
+	internal SqlConnection AcquireConnection() => CreateConnectionInternally();
+	internal SqlCommand CreateTextCommand(SqlConnection pConnection) => CreateBlankSqlCommand(pConnection);
+	internal SqlParameter AddInParam(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+	internal void RequireCapability(DbCapability action) => ExecuteRegisteredPreCommitAction((knobesavewap)action);
+
+	/// <summary>The pending rebuild a policy listing by object type runs first: the object type cache.</summary>
+	internal enum DbCapability { PolicyObjectsByType = knobesavewap.fbggowrivtjf }
+
+	private static class SqlDbUtils
+	{
+		internal static int ParseId(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static void ThrowDatabaseError(Exception e) => knobesavewak.rwhovstgbsnh(e);
+		/// <summary>Maps the code to its error with the value the delegate gives (the id).</summary>
+		internal static void ThrowOnErrorCode(Exception e, string code, Func<string> value) => knobesavewak.ThrowMapped(e, code, value());
+		internal static string ToSqlValue(AuthorizedItemType t) => knobesavewak.rwhovstgbsmv(t);
+		internal static Direction DirectionFromSqlValue(string s) => knobesavewak.ParseDirection(s);
+	}
+
+	private static class BinDaoValChecks
+	{
+		internal static void FailNullOrEmptyParam(string name, string value, bool checkNotEmpty) => qwqhki.cwiber(name, value, checkNotEmpty);
+		internal static void FailInvalidClassId(string id, Exception e) => qwqhki.cwibgb(e, id);
+		internal static void FailInvalidObjTypeId(string id, Exception e) => qwqhki.cwibfl(e, id);
+		internal static void FailInvalidPolicyId(string id, Exception e) => ExceptionHelper.ThrowDatabaseError4465(e, id);
+	}
+
+	private static class DaoFailures
+	{
+		internal static void ThrowArgument(Exception e, string message) => ExceptionHelper.ThrowRuntimeError1001(e, message);
+	}
+
+	#endregion
 }
 
 /// <summary>Id conversions and database codes the fragments call as extension methods.</summary>
