@@ -421,10 +421,14 @@ public partial class SqlDatabase
 		}
 	}
 
+	// Also the error helpers of CoreImpl/Database/Sql/knobesavewam.2.cs.
 	private static class DbUtil
 	{
 		internal static int ParseId(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
 		internal static void HandleException(Exception e) => knobesavewak.rwhovstgbsnh(e);
+		internal static void ThrowException(Exception e) => knobesavewak.rwhovstgbsnh(e);
+		internal static void ThrowExceptionMatching(Exception e, string code, Action handler) => knobesavewak.rwhovstgbsng(e, code, () => handler());
+		internal static string getItemType(AuthorizedItemType t) => knobesavewak.rwhovstgbsmv(t);
 	}
 
 	private static class DateUtil
@@ -645,6 +649,34 @@ public partial class SqlDatabase
 	private static class DaoFailures
 	{
 		internal static void ThrowArgument(Exception e, string message) => ExceptionHelper.ThrowRuntimeError1001(e, message);
+	}
+
+	#endregion
+
+	#region CoreImpl/Database/Sql/knobesavewam.2.cs (policy classes, policies)
+
+	internal void ThrowOnInvalidConnection() => TraceFncApi();
+	internal void ThrowOnInactiveConnection() => NotifyDbModification();
+	internal SqlCommand AddCommand(SqlConnection pConnection, string procedureName) => CreateSqlCommand(pConnection, procedureName);
+	internal void ActivateConnection(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal void DestroyConnection(SqlConnection pConnection) => ReleaseConnectionInternally(pConnection);
+	internal SqlParameter AddParam(SqlCommand pDbCommand, string name, ParamType p) => AddOutputParam(pDbCommand, name, p);
+
+	private static class Throw
+	{
+		internal static void setAndCheck(string name, string value, bool checkNotEmpty = false) => qwqhki.cwiber(name, value, checkNotEmpty);
+		internal static void Argument(Exception e, string message) => ExceptionHelper.ThrowRuntimeError1001(e, message);
+		internal static void Object(string id, Exception e = null) => qwqhki.cwibgb(e, id);
+		internal static void Object(Exception e, string id) => qwqhki.cwibgb(e, id);
+		internal static void Folder(Exception e, string id) => ExceptionHelper.ThrowModelError2700(e, id);
+		internal static void Policy(string id, Exception e = null) => ExceptionHelper.ThrowDatabaseError4465(e, id);
+		internal static void Policy(Exception e, string id) => ExceptionHelper.ThrowDatabaseError4465(e, id);
+		internal static void PolicyClass(string id, Exception e = null) => ExceptionHelper.ThrowDatabaseError4460(e, id);
+		internal static void PolicyClass(Exception e, string id) => ExceptionHelper.ThrowDatabaseError4460(e, id);
+		internal static void PolicyClassRef(Exception e, string id) => ExceptionHelper.ThrowDatabaseError4464(e, id);
+		internal static void PolicyDup(Exception e, string name) => ExceptionHelper.ThrowDatabaseError4467(e, name);
+		/// <summary>The object is assigned to the policy already; the caller gives the object id only.</summary>
+		internal static void PolicyItem(Exception e, string id) => throw new DatabaseImplException(e.Message, DatabaseImplErrorCode.PolicyObjectAssignmentAlreadyExists, new[] { id }, "", e);
 	}
 
 	#endregion
