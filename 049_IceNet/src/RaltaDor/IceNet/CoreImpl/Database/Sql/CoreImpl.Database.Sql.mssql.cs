@@ -477,8 +477,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
         SqlCommand coCmd = this.NewStoredProcCommand(coCon, "up_spdm_user_cache_initialize");
 
         this.OpenConnection(coCon);
-        // The command timeout is reset to the default after opening because the rebuild may run
-        // longer than a plain query.
+        // The command timeout is raised after opening because the rebuild may run longer than a
+        // plain query.
         this.InitTransactionTimeoutToDefault(coCmd);
         coCmd.ExecuteNonQuery();
       }

@@ -307,15 +307,7 @@ public partial class SqlDatabase
 	internal enum ConsistencyCheckLevel { CheckLevelWrite = knobesavewap.fbggowrivtjg }
 
 	/// <summary>Details of an existing party; a missing party is an error.</summary>
-	internal PartyRecord PartyGetDetailsById(string id)
-	{
-		PartyGetDetails(id, out bool isFound, out PartyRecord record);
-		if (!isFound)
-		{
-			qwqhki.cwibgq(null, id);
-		}
-		return record;
-	}
+	internal PartyRecord PartyGetDetailsById(string id) => GetPartyDetailsById(id);
 
 	private static class StringTools
 	{
@@ -677,6 +669,66 @@ public partial class SqlDatabase
 		internal static void PolicyDup(Exception e, string name) => ExceptionHelper.ThrowDatabaseError4467(e, name);
 		/// <summary>The object is assigned to the policy already; the caller gives the object id only.</summary>
 		internal static void PolicyItem(Exception e, string id) => throw new DatabaseImplException(e.Message, DatabaseImplErrorCode.PolicyObjectAssignmentAlreadyExists, new[] { id }, "", e);
+	}
+
+	#endregion
+
+	#region CoreImpl.Database.Sql.mssql.cs (party details and lists, user cache, profiles)
+
+	internal void CheckConnection() => TraceFncApi();
+	internal void CheckOpenWriteTransactionToInteract() => NotifyDbModification();
+	internal SqlConnection NewConnection() => CreateConnectionInternally();
+	internal SqlCommand NewStoredProcCommand(SqlConnection pConnection, string procedureName) => CreateSqlCommand(pConnection, procedureName);
+	internal SqlCommand NewCommand(SqlConnection pConnection) => CreateBlankSqlCommand(pConnection);
+	internal SqlParameter BindParameter(SqlCommand pDbCommand, string name, ParamType p) => AddOutputParam(pDbCommand, name, p);
+	internal SqlParameter BindParameterIn(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+	internal void InitTransactionTimeoutToDefault(SqlCommand pDbCommand) => PrepareLongCommand(pDbCommand);
+
+	private static class ThrowHelper
+	{
+		internal static void CheckStringArgument(string name, string value, bool checkNotEmpty) => qwqhki.cwiber(name, value, checkNotEmpty);
+		internal static void CheckArgumentNotNull(string name, object value) => qwqhki.cwibeq(name, value);
+		internal static void ThrowFatalPartyDoesNotExist(string id, Exception e = null) => qwqhki.cwibgq(e, id);
+		internal static void ThrowFatalPartyDoesNotExist(Exception e, string id) => qwqhki.cwibgq(e, id);
+		internal static void ThrowFatalSysAuthItemDoesNotExist(string id, Exception e = null) => ExceptionHelper.ThrowDatabaseError4200(e, id);
+		internal static void ThrowFatalSysAuthItemDoesNotExist(Exception e, string id) => ExceptionHelper.ThrowDatabaseError4200(e, id);
+		internal static void ThrowFatalCannotModifySystemAuthItem(Exception e, string message) => ExceptionHelper.ThrowRuntimeError1001(e, message);
+	}
+
+	private static class DbApiSql
+	{
+		internal static void SqlExceptionHandler(Exception e) => knobesavewak.rwhovstgbsnh(e);
+		internal static int TryConvertIdToInt(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static bool TryConvertIdToInt(string id, out int n) => knobesavewak.rwhovstgbsna(id, out n);
+		internal static PartyType SpdmPartyTypeStringToPartyType(string s) => knobesavewak.rwhovstgbsmt(s);
+		internal static string SpdmAuthorizedItemTypeStringValue(AuthorizedItemType t) => knobesavewak.rwhovstgbsmv(t);
+		/// <summary>Throws the error of the code, with the database error the payload carries, when the error carries the code.</summary>
+		internal static void RaiseThrowErrorDataFor_ExceptionForSqlExceptionError(Exception e, string code, Func<SqlExceptionErrorDataPayload> payload)
+		{
+			if (!knobesavewak.IsErrorCode(e, code)) return;
+			Exception error = payload().Data.Error;
+			throw new DatabaseImplException(error.Message, knobesavewak.ImplErrorCode(code), new[] { "" }, "", error);
+		}
+	}
+
+	/// <summary>The database error a mapped error is built from.</summary>
+	private sealed class SqlExceptionErrorData
+	{
+		internal readonly Exception Error;
+		internal SqlExceptionErrorData(Exception error) { Error = error; }
+	}
+
+	private sealed class SqlExceptionErrorDataPayload
+	{
+		internal readonly SqlExceptionErrorData Data;
+		internal SqlExceptionErrorDataPayload(SqlExceptionErrorData data) { Data = data; }
+	}
+
+	private static class DateTimeHelper
+	{
+		internal static DateTime GetUtcDateTime(DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
+		/// <summary>A time that may be unset: the first SQL datetime stands for "never" (a new party's last activity).</summary>
+		internal static DateTime GetNullableUtcDateTime(DateTime dt) => dt <= (DateTime)System.Data.SqlTypes.SqlDateTime.MinValue ? fddllecnpdim.phekbmimipoc : fddllecnpdim.baxcimwftlvz(dt);
 	}
 
 	#endregion
