@@ -732,6 +732,53 @@ public partial class SqlDatabase
 	}
 
 	#endregion
+
+	#region CoreImpl/Database/Sql/Database.cs (relationship types, roles, object type cache)
+
+	internal void PrecondCheckIsInitialised() => TraceFncApi();
+	internal void PrecondCheckIsWriteable() => NotifyDbModification();
+	internal SqlConnection SqlConnect() => CreateConnectionInternally();
+	internal void SqlConnectionOpen(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal void SqlDisconnect(SqlConnection pConnection) => ReleaseConnectionInternally(pConnection);
+	internal SqlCommand CommandCreate(SqlConnection pConnection, string procedureName) => CreateSqlCommand(pConnection, procedureName);
+	internal void CommandSetTimeout(SqlCommand pDbCommand) => PrepareLongCommand(pDbCommand);
+	internal SqlParameter CommandParameterAdd(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+	internal SqlParameter CommandParameterAdd(SqlCommand pDbCommand, string name, ParamType p) => AddOutputParam(pDbCommand, name, p);
+
+	// The errors of this fragment's codes, built for Assertion.CommandException.
+	internal Exception PackageNotExistsExceptionCreate(string id, Exception e) => CaptureException(() => qwqhki.cwibfc(e, id));
+	internal Exception ObjTypeDoesNotExistExceptionCreate(string id, Exception e) => CaptureException(() => qwqhki.cwibfl(e, id));
+	internal Exception RelTypeDoesNotExistExceptionCreate(string id, Exception e) => CaptureException(() => qwqhki.cwibfr(e, id));
+	internal Exception RelTypeAlreadyExistsExceptionCreate(string name, Exception e) => CaptureException(() => ExceptionHelper.ThrowModelError2502(e, name));
+	internal Exception RelTypeRoleTypeAlreadyExistsExceptionCreate(string relTypeId, Direction direction, string objTypeId, Exception e) => CaptureException(() => DatabaseImplUtil.ThrowRelationshipTypeDirectionModificationFailed(e, relTypeId, objTypeId, direction));
+	internal Exception RelTypeRoleTypeDoesNotExistExceptionCreate(string relTypeId, Direction direction, string objTypeId, Exception e) => CaptureException(() => DatabaseImplUtil.ThrowRelationshipTypeDirectionUnsettingFailed(e, relTypeId, objTypeId, direction));
+
+	private static class PreconditionsCheck
+	{
+		internal static void isEmptyString(string name, string value, bool checkNotEmpty) => qwqhki.cwiber(name, value, checkNotEmpty);
+		internal static void isNull(string name, object value) => qwqhki.cwibeq(name, value);
+		internal static void invalidObjTypeId(string id, Exception e) => qwqhki.cwibfl(e, id);
+		internal static void invalidPackageId(string id, Exception e) => qwqhki.cwibfc(e, id);
+		internal static void invalidRelTypeId(string id, Exception e) => qwqhki.cwibfr(e, id);
+	}
+
+	private static class Assertion
+	{
+		internal static int IdParse(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static bool IdTryParse(string id, out int n) => knobesavewak.rwhovstgbsna(id, out n);
+		internal static AttrValueType ValueTp(string s) => knobesavewak.ParseValueType(s);
+		internal static AttrStorageType ObjStorageTp(string s) => knobesavewak.ParseStorageType(s);
+		internal static string CardinalityToStr(Cardinality c) => knobesavewak.CardinalityCode(c);
+		internal static Cardinality CardinalityFromStr(string s) => knobesavewak.ParseCardinality(s);
+		internal static string DirectionToStr(Direction d) => knobesavewak.DirectionCode(d);
+		internal static void CommandException(Exception e, string code, Func<Exception> factory)
+		{
+			if (knobesavewak.IsErrorCode(e, code)) throw factory();
+		}
+		internal static void NavigationalDatabaseExceptionDetected(Exception e) => knobesavewak.rwhovstgbsnh(e);
+	}
+
+	#endregion
 }
 
 /// <summary>Id conversions and database codes the fragments call as extension methods.</summary>
