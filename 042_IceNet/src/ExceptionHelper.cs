@@ -173,6 +173,12 @@ public class ExceptionHelper
 		throw ExceptionHelper.CreateRuntimeError1001(innerException, message);
 	}
 
+	/// <summary>A broken internal assumption: internal error 1001 (the SQL Server driver's spelling).</summary>
+	public static void AssertFailed(Exception innerException, string message)
+	{
+		ExceptionHelper.ThrowRuntimeError1001(innerException, message);
+	}
+
 	public static IceNetRuntimeException CreateRuntimeError1020(Exception innerException, string methodName)
 	{
 		return new IceNetRuntimeException(CoreTexts.E_RuntimeModeMethodNotAvailable(methodName), innerException, 1020, new string[]

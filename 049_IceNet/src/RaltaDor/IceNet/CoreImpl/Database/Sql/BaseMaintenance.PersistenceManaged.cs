@@ -33,11 +33,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 
             try
             {
-                // Only attributes without FlagNotExtendable get a column in the extension table.
+                // Only attributes of standard storage get a column in the extension table.
                 // If none qualify, the whole method does nothing and the type keeps its current
                 // storage.
                 ObjTypeGetAttrDefs( objTypeId, out ObjAttrDefRecord[] arrObjAttrDefRecord );
-                ObjAttrDefRecord[] arrExtendable = arrObjAttrDefRecord.Where( r => !r.FlagNotExtendable ).ToArray();
+                ObjAttrDefRecord[] arrExtendable = arrObjAttrDefRecord.Where( r => r.StorageType == AttrStorageType.Standard ).ToArray();
                 if ( arrExtendable.Length > 0 )
                 {
                     StringBuilder strbSql = new StringBuilder();
@@ -195,7 +195,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 // An extension table exists only while the type has extendable attributes, so the
                 // DROP is issued only in that case.
                 ObjTypeGetAttrDefs( id, out ObjAttrDefRecord[] arrObjAttrDefRecord );
-                ObjAttrDefRecord[] arrExtendable = arrObjAttrDefRecord.Where( r => !r.FlagNotExtendable ).ToArray();
+                ObjAttrDefRecord[] arrExtendable = arrObjAttrDefRecord.Where( r => r.StorageType == AttrStorageType.Standard ).ToArray();
                 if ( arrExtendable.Length > 0 )
                 {
                     string strSql =
@@ -345,7 +345,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 // The attribute being added is left out of the check. If any other extendable
                 // attribute exists, the table is assumed to exist already and only gains a
                 // nullable column. Otherwise the table is created with this single column.
-                if ( arrObjAttrDefRecord.Where( r => !r.FlagNotExtendable && r.Id.ToString() != attrDefId ).ToArray().Length > 0 )
+                if ( arrObjAttrDefRecord.Where( r => r.StorageType == AttrStorageType.Standard && r.Id.ToString() != attrDefId ).ToArray().Length > 0 )
                 {
                     strSql =
                         "ALTER TABLE t_xo_" + objTypeId + " ADD c_a_" + attrDefId + " " + sqlnativetype + " NULL\n\n";
@@ -409,7 +409,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 // When the removed attribute is the last extendable one, the whole table is
                 // dropped instead of leaving a table with only c_id. This matches the rule used
                 // when creating attributes.
-                if ( arrObjAttrDefRecord.Where( r => !r.FlagNotExtendable && r.Id.ToString() != attrDefId ).ToArray().Length > 0 )
+                if ( arrObjAttrDefRecord.Where( r => r.StorageType == AttrStorageType.Standard && r.Id.ToString() != attrDefId ).ToArray().Length > 0 )
                 {
                     strSql =
                         "ALTER TABLE t_xo_" + objTypeId + " DROP COLUMN c_a_" + attrDefId + ";\n";

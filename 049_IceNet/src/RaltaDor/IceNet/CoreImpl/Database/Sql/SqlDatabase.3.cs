@@ -284,8 +284,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
       ParamValidator.CheckParam("packId", packId, true);
                 
       CheckRuntimeState();
-      // The licence check is ordered after the runtime state check and before the package id
-      // conversion and the connection.
+      // The object type cache rebuild is registered after the runtime state check and before the
+      // package id conversion and the connection.
       CheckLicenseFeature(LicenseFeature.Objecttype_Move);
 
       // Check semantic of requested object.
@@ -344,8 +344,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
       ParamValidator.CheckParam("id", id, true);
                 
       CheckRuntimeState();
-      // Delete uses the same licence feature as create and the inheritance operations.
-      // ObjTypeUpdate and ObjTypeMoveToPackage perform no licence check.
+      // Delete registers the same cache rebuild as create and the inheritance operations.
+      // ObjTypeUpdate and ObjTypeMoveToPackage register none.
       CheckLicenseFeature(LicenseFeature.Objecttype_Move);
 
       // Convert parameters to internal representation.

@@ -88,25 +88,14 @@ public partial class SqlDatabase
 	internal SqlCommand CreateProcedureCommand(SqlConnection pConnection, string procedureName) => CreateSqlCommand(pConnection, procedureName);
 	internal void EnsureConnectionOpen(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
 
-	/// <summary>Licence features the driver checks itself.</summary>
-	internal static class LicenseFeature
-	{
-		internal const string Objecttype_Move = "IceNet.Objecttype.Move";
-	}
-
 	/// <summary>
-	/// Licence the factory hands on (SqlDatabaseFactory.LicenseInfo); a feature the licence does not
-	/// include is refused.
+	/// Registers the object type cache rebuild (048 registers it at the same places of the object
+	/// type methods): a change of the type hierarchy (create, delete, inheritance).
 	/// </summary>
-	internal ILicenseInfo LicenseInfo { get; set; }
+	internal void CheckLicenseFeature(LicenseFeature action) => RegisterPreCommitAction((knobesavewap)action);
 
-	internal void CheckLicenseFeature(string featureName)
-	{
-		if (LicenseInfo == null || !LicenseInfo.IsFeatureLicensed(featureName))
-		{
-			ExceptionHelper.ThrowFeatureNotLicensed(null, featureName);
-		}
-	}
+	/// <summary>The pre-commit action an object type change registers: the object type cache rebuild.</summary>
+	internal enum LicenseFeature { Objecttype_Move = knobesavewap.fbggowrivtjf }
 
 	/// <summary>Returns the exception a throwing error helper throws.</summary>
 	private static Exception CaptureException(Action throwing)
@@ -776,6 +765,65 @@ public partial class SqlDatabase
 			if (knobesavewak.IsErrorCode(e, code)) throw factory();
 		}
 		internal static void NavigationalDatabaseExceptionDetected(Exception e) => knobesavewak.rwhovstgbsnh(e);
+	}
+
+	#endregion
+
+	#region BaseMaintenance.PersistenceManaged.cs (object type tables: extension, attribute columns)
+
+	internal void CheckDisposed_Xpm() => TraceFncApi();
+	internal void StartInvoke_Xpm() => NotifyDbModification();
+	internal void CheckAccess_Xpm(AccessMode action) => RegisterPreCommitAction((knobesavewap)action);
+	internal SqlConnection GetRetrieveOrUpdateConnection_Xpm() => CreateConnectionInternally();
+	internal SqlCommand CreateSqlCommand_Xpm(SqlConnection pConnection) => CreateBlankSqlCommand(pConnection);
+	internal void TraceSqlStatement_Xpm(string sql) => TraceSql(sql);
+	internal void BeginTransaction_Xpm(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal void PrepareExecSqlCommand_Xpm(SqlCommand pDbCommand) => PrepareLongCommand(pDbCommand);
+	internal void ConnClose_Xpm(SqlConnection pConnection) => ReleaseConnectionInternally(pConnection);
+	internal SqlParameter AddSqlParameter_Xpm(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+
+	/// <summary>The pre-commit action a change of object type tables registers: the object type cache rebuild.</summary>
+	internal enum AccessMode { SchemaChange = knobesavewap.fbggowrivtjf }
+
+	/// <summary>Table of the object attribute values of a value type.</summary>
+	internal static string GetRealObjAttrTable(AttrValueType t)
+	{
+		switch (t)
+		{
+			case AttrValueType.Bool: case AttrValueType.Integer: return "t_attrinst_int";
+			case AttrValueType.Real: return "t_attrinst_real";
+			case AttrValueType.DateTime: return "t_attrinst_date";
+			default: return "t_attrinst";
+		}
+	}
+
+	/// <summary>Column type of a value type in the extension tables (the types of the value parameters).</summary>
+	internal static string GetNativeTypeName(AttrValueType t)
+	{
+		switch (t)
+		{
+			case AttrValueType.Bool: case AttrValueType.Integer: return "BIGINT";
+			case AttrValueType.Real: return "FLOAT";
+			case AttrValueType.DateTime: return "DATETIME";
+			default: return "NVARCHAR(256)";
+		}
+	}
+
+	private static class Checker
+	{
+		internal static void CheckParam(string name, string value, bool checkNotEmpty) => qwqhki.cwiber(name, value, checkNotEmpty);
+		internal static void CheckParam(string name, object value) => qwqhki.cwibeq(name, value);
+		internal static void InvalidAttrDefId(string id, Exception e) => qwqhki.cwibfp(e, id);
+		internal static void InvalidObjTypeId(string id, Exception e) => qwqhki.cwibfl(e, id);
+		internal static void InvalidRelTypeId(string id, Exception e) => qwqhki.cwibfr(e, id);
+	}
+
+	private static class XpmHelper
+	{
+		/// <summary>Checks that an id is a number before it is pasted into table and column names.</summary>
+		internal static int ConvertIdFromString(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static void TranslateException(Exception e, string code, Func<string> value) => knobesavewak.ThrowMapped(e, code, value());
+		internal static void DefaultExceptionHandling(Exception e) => knobesavewak.rwhovstgbsnh(e);
 	}
 
 	#endregion

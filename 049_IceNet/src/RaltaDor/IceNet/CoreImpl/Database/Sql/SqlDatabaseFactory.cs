@@ -42,10 +42,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             {
                 ExceptionHelper.ThrowFeatureNotLicensed(null, FeatureId);
             }
-            // The database checks licensed features of its own (object type changes).
-            SqlDatabase database = new SqlDatabase(m_sConnectionString);
-            database.LicenseInfo = m_pLicenseInfo;
-            return database;
+            return new SqlDatabase(m_sConnectionString);
         }
     }
 }
