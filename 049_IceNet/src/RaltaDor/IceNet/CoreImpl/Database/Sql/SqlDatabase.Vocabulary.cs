@@ -827,6 +827,62 @@ public partial class SqlDatabase
 	}
 
 	#endregion
+
+	#region ykmlts.cs (relationship type tables: extension, attribute columns, bulk)
+
+	// The ykmlts family's names (no twin; the shapes of 048 ktayom/ktayok/qwqhki, member by member).
+	internal void hfklko() => TraceFncApi();
+	internal void hfklkp() => NotifyDbModification();
+	internal SqlConnection hfklkf() => CreateConnectionInternally();
+	internal void hfklkg(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal void hfklkh(SqlConnection pConnection) => ReleaseConnectionInternally(pConnection);
+	internal SqlCommand hfklkj(SqlConnection pConnection) => CreateBlankSqlCommand(pConnection);
+	internal SqlParameter hfklkk(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+	internal void hfklkd(SqlCommand pDbCommand) => PrepareLongCommand(pDbCommand);
+	internal void hfklla(string sql) => TraceSql(sql);
+	internal static string hfkllb(AttrValueType t) => GetNativeTypeName(t);
+
+	/// <summary>Table of the relationship attribute values of a value type.</summary>
+	internal static string hfklld(AttrValueType t)
+	{
+		switch (t)
+		{
+			case AttrValueType.Bool: case AttrValueType.Integer: return "t_attrinst_r_int";
+			case AttrValueType.Real: return "t_attrinst_r_real";
+			case AttrValueType.DateTime: return "t_attrinst_r_date";
+			default: return "t_attrinst_r";
+		}
+	}
+
+	internal static readonly ParamType obxndf = IntType1;
+
+	/// <summary>Argument checks and not-found errors (042 qwqhki).</summary>
+	private static class spkmkl
+	{
+		internal static void fnmppf(string name, object value) => qwqhki.cwibeq(name, value);
+		internal static void fnmppg(string name, string value, bool checkNotEmpty = false) => qwqhki.cwiber(name, value, checkNotEmpty);
+		internal static void fnmpqa(string id, Exception e) => qwqhki.cwibfl(e, id);
+		internal static void fnmpqe(string id, Exception e) => qwqhki.cwibfp(e, id);
+		internal static void fnmpqg(string id, Exception e) => qwqhki.cwibfr(e, id);
+		internal static void fnmpqi(string id, Exception e) => ExceptionHelper.ThrowModelError2504(e, id);
+	}
+
+	/// <summary>Ids and errors (048 ktayok).</summary>
+	private static class ykmltq
+	{
+		internal static int hdvkty(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		/// <summary>
+		/// The tables and columns these statements name do not raise PDTX codes; a database error that
+		/// names a missing one (the condition) stands for the code's error.
+		/// </summary>
+		internal static void hdvkuf(Exception e, string code, Func<bool> condition)
+		{
+			if (condition()) throw new DatabaseImplException(e.Message, knobesavewak.ImplErrorCode(code), new[] { "" }, "", e);
+		}
+		internal static void hdvkug(Exception e) => knobesavewak.rwhovstgbsnh(e);
+	}
+
+	#endregion
 }
 
 /// <summary>Id conversions and database codes the fragments call as extension methods.</summary>

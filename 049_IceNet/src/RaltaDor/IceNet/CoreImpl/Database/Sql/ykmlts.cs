@@ -34,8 +34,8 @@ public partial class SqlDatabase : IDatabase, ICommandFactory
             // Only scalar attributes get their own c_a_<id> column. All bulk attributes share the
             // single c_bulk column, so it is enough to know that at least one bulk attribute
             // exists.
-            RelAttrDefRecord[] aAttrDefScalar = aRelAttrDefs.Where(ad => !ad.IsBulk).ToArray();
-            bool bHasBulkAttr = aRelAttrDefs.Any(ad => ad.IsBulk);
+            RelAttrDefRecord[] aAttrDefScalar = aRelAttrDefs.Where(ad => ad.StorageType == AttrStorageType.Standard).ToArray();
+            bool bHasBulkAttr = aRelAttrDefs.Any(ad => ad.StorageType == AttrStorageType.Bulk);
 
             StringBuilder sbSql = new StringBuilder();
             // The two branches are mirror images. The true branch moves every relation of this
