@@ -671,9 +671,9 @@ public partial class SqlDatabase
 		NDecomposeId(id, out int localId, out string relTypeId);
 		//***** Prepare defaults first!
 		List<RelAttrValueRecord> attrValues = new List<RelAttrValueRecord>();
-		// Only active attribute definitions are queried. When there are none, no connection is
-		// opened and an empty array is returned.
-		IRelAttrDef[] attrDefs = pRelType.GetAttrDefs().Where(el => el.Flags.IsSet.isActive).ToArray();
+		// Only attribute definitions of standard storage have a column. When there are none, no
+		// connection is opened and an empty array is returned.
+		IRelAttrDef[] attrDefs = pRelType.GetAttrDefs().Where(el => el.StorageType == AttrStorageType.Standard).ToArray();
 		//***** More selecting
 		if (attrDefs.Length != 0)
 		{

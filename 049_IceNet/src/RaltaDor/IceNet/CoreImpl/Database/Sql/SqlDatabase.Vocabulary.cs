@@ -883,6 +883,53 @@ public partial class SqlDatabase
 	}
 
 	#endregion
+
+	#region src/RaltaDor/IceNet/CDatabaseImpl_XUB_REL.cs (relationships in their own tables)
+
+	internal void NCheckInit() => TraceFncApi();
+	internal void NCheckWritable() => NotifyDbModification();
+	internal SqlConnection NOpenConnection() => CreateConnectionInternally();
+	internal void NFinishOpenConnection(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal void NCloseConnection(SqlConnection pConnection) => ReleaseConnectionInternally(pConnection);
+	internal SqlCommand NCreateCommand(SqlConnection pConnection) => CreateBlankSqlCommand(pConnection);
+	internal void NLogCommand(string sql) => TraceSql(sql);
+	internal SqlParameter NAddSqlParam(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+	internal SqlParameter NAddSqlResultParam(SqlCommand pDbCommand, string name, ParamType p) => AddOutputParam(pDbCommand, name, p);
+	internal void NWrapException(Exception e) => knobesavewak.rwhovstgbsnh(e);
+
+	/// <summary>The error of a code this fragment's statements raise; the caller gives no id, the model layer names it.</summary>
+	internal void NMapSqlErrorCode(Exception e, string code)
+	{
+		if (knobesavewak.IsErrorCode(e, code)) throw new DatabaseImplException(e.Message, knobesavewak.ImplErrorCode(code), new[] { "" }, "", e);
+	}
+
+	/// <summary>A type or object id, a number (type ids name the tables t_xr_&lt;id&gt;).</summary>
+	internal int NDecomposeId(string id) => knobesavewak.rwhovstgbsmz(id, (v, e) => ExceptionHelper.ThrowRuntimeError1001(e, "Invalid id [" + v + "]."));
+
+	/// <summary>Splits a relationship id "relTypeId.localId"; an invalid id is a missing relationship.</summary>
+	internal void NDecomposeId(string id, out int localId, out string relTypeId) => knobesavewak.DeconcatenateRelationship(id, v => ExceptionHelper.ThrowModelError2900(null, v), out localId, out relTypeId);
+
+	internal bool NStringToLocalId(string id, out int localId, out string relTypeId) => knobesavewak.DeconcatenateRelationship(id, out localId, out relTypeId);
+
+	private static class FPreconditions
+	{
+		internal static void CheckStringArg(string name, string value, bool checkNotEmpty) => qwqhki.cwiber(name, value, checkNotEmpty);
+		internal static void CheckArgument(string name, object value) => qwqhki.cwibeq(name, value);
+	}
+
+	private static class FUtil
+	{
+		internal static readonly DateTime kIceNetNullDateTime = fddllecnpdim.phekbmimipoc;
+		internal static DateTime NormalizedDT(DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
+		internal static DateTime NormalizedAttrDT(DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
+	}
+
+	private static class FDebugUtil
+	{
+		internal static void NThrowException(Exception e, string message) => ExceptionHelper.ThrowRuntimeError1001(e, message);
+	}
+
+	#endregion
 }
 
 /// <summary>Id conversions and database codes the fragments call as extension methods.</summary>
