@@ -470,8 +470,8 @@ END";
         {
             this.CheckDbConnection();
 
-            // Subtype matching needs the SubTypeConsideration runtime feature. It is checked only
-            // when a type filter is given, because inclSubtypes has no effect without one.
+            // Subtype matching reads the object type cache, so a pending rebuild of it runs first;
+            // only when a type filter is given, because inclSubtypes has no effect without one.
             if (!string.IsNullOrEmpty(objTypeId) && inclSubtypes)
                 this.CheckRuntimeFeature(RuntimeFeature.SubTypeConsideration);
 

@@ -930,6 +930,54 @@ public partial class SqlDatabase
 	}
 
 	#endregion
+
+	#region CDatabaseImpl_Annotation.cs (annotation values, bulk and table content, lists)
+
+	internal void CheckDbConnection() => TraceFncApi();
+	internal void CheckTransaction() => NotifyDbModification();
+	internal void CheckRuntimeFeature(RuntimeFeature action) => ExecuteRegisteredPreCommitAction((knobesavewap)action);
+	internal SqlConnection GetNativeConnection() => CreateConnectionInternally();
+	internal void BeginTransction(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal SqlCommand CreateCommandWithText(SqlConnection pConnection) => CreateBlankSqlCommand(pConnection);
+	internal SqlCommand CreateCommandWithStoredProcedure(SqlConnection pConnection, string procedureName) => CreateSqlCommand(pConnection, procedureName);
+	internal SqlParameter CreateCommandParameter(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+
+	/// <summary>The pending rebuild a listing over subtypes runs first: the object type cache.</summary>
+	internal enum RuntimeFeature { SubTypeConsideration = knobesavewap.fbggowrivtjf }
+
+	internal static readonly ParamType heapIntConverter = IntType1, heapImageConverter = VarBinaryType;
+
+	private static class CDatabaseUtils
+	{
+		internal static int ConvertAnnotationIdToInteger(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.ParsePrefixedId(id, onInvalid);
+		internal static int ConvertIceNetIdToInteger(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static knobesavewak.frtoolymkgfp GetAnnotationTargetExceptionHandler(AnnotationTargetType t) => knobesavewak.InvalidIdHandler(t);
+		internal static void HandleErrorCode(Exception e, string code, Action handler) => knobesavewak.rwhovstgbsng(e, code, () => handler());
+		internal static void HandleException(Exception e) => knobesavewak.rwhovstgbsnh(e);
+	}
+
+	private static class VarUtils
+	{
+		internal static string CreateUniqueId(string connectionString) => DatabaseImplUtil.ComputeLocalRepositoryId(connectionString);
+		internal static void VarNotNull(string name, object value) => qwqhki.cwibeq(name, value);
+		internal static void VarNotNullOrEmpty(string name, string value) => qwqhki.cwiber(name, value, true);
+		internal static void GetAnnotationExceptionHandler(string id, Exception e) => qwqhki.cwibgb(e, id);
+		internal static void GetAttrDefExceptionHandler(string id, Exception e) => qwqhki.cwibfp(e, id);
+		internal static void GetObjTypeExceptionHandler(string id, Exception e) => qwqhki.cwibfl(e, id);
+		internal static void GetPackageExceptionHandler(string id, Exception e) => qwqhki.cwibfc(e, id);
+	}
+
+	private static class ExceptionUtils
+	{
+		internal static Exception GenerateIceNetException(Exception e, string message) => ExceptionHelper.CreateRuntimeError1001(e, message);
+	}
+
+	private static class DateTimeUtils
+	{
+		internal static DateTime ConvertDateTimeFromDb(DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
+	}
+
+	#endregion
 }
 
 /// <summary>Id conversions and database codes the fragments call as extension methods.</summary>
