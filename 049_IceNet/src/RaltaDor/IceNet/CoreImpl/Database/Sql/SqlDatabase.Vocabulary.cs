@@ -978,6 +978,41 @@ public partial class SqlDatabase
 	}
 
 	#endregion
+
+	#region SqlDatabase.FileContent.cs (file contents, files)
+
+	internal void Checks() => TraceFncApi();
+	internal void CheckForWrite() => NotifyDbModification();
+	internal SqlCommand SetupProcedureCommand(SqlConnection pConnection, string procedureName) => CreateSqlCommand(pConnection, procedureName);
+	internal SqlCommand SetupCommand(SqlConnection pConnection) => CreateBlankSqlCommand(pConnection);
+	internal SqlParameter AddSimpleParameter(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+	internal SqlParameter AddSimpleParameter(SqlCommand pDbCommand, string name, ParamType p) => AddOutputParam(pDbCommand, name, p);
+
+	private static class ArgumentChecks
+	{
+		internal static void DebugCheckString(string name, string value, bool checkNotEmpty) => qwqhki.cwiber(name, value, checkNotEmpty);
+		internal static void DebugCheckObject(string name, object value) => qwqhki.cwibeq(name, value);
+		/// <summary>Invalid file content id.</summary>
+		internal static void ParseIdentifier(string id, Exception e) => qwqhki.cwibgm(e, id);
+		/// <summary>Invalid object id.</summary>
+		internal static void ParseInternalIdentifier(string id, Exception e) => qwqhki.cwibgb(e, id);
+		internal static void ParseVaultIdentifier(string id, Exception e) => ExceptionHelper.ThrowDatabaseError4500(e, id);
+	}
+
+	private static class SqlLib
+	{
+		internal static int StringToInt32(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static VaultType ParseVaultType(int n) => (VaultType)n;
+		internal static void ReThrow(Exception e) => knobesavewak.rwhovstgbsnh(e);
+		internal static void TranslateException(Exception e, string code, Func<object[]> values) => knobesavewak.ThrowMapped(e, code, values().Select(v => Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray());
+	}
+
+	private static class DateTimeLib
+	{
+		internal static DateTime ToUniversal(DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
+	}
+
+	#endregion
 }
 
 /// <summary>Id conversions and database codes the fragments call as extension methods.</summary>
