@@ -435,7 +435,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             vCmd.ExecuteNonQuery();
 
             // A DBNull output means no counter row exists for this id, which is raised as a
-            // configuration failure.
+            // missing number range.
             if (Convert.IsDBNull(vNextValParameter.Value))
             {
               TraceCtrl.RAISE_CFGFAIL(null, id);
@@ -506,7 +506,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             SqlParameter vNextValParameter = AddOutputParameter(vCmd, "@nextval", wqydng);
 
             // Zero affected rows means no counter row exists for this id; that is raised as a
-            // configuration failure rather than returning the initial -1.
+            // missing number range rather than returning the initial -1.
             if (vCmd.ExecuteNonQuery() == 0)
             {
               TraceCtrl.RAISE_CFGFAIL(null, id);

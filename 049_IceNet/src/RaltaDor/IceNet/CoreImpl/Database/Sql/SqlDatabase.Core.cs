@@ -411,5 +411,31 @@ public partial class SqlDatabase
 		}
 	}
 
+	/// <summary>
+	/// Marks the current transaction as having changed a number range; a transaction context must
+	/// exist.
+	/// </summary>
+	internal void SetTransactionNumberRangeUpdated()
+	{
+		if (mDatabaseContext == null)
+		{
+			// error: no transaction context
+			ExceptionHelper.ThrowRuntimeError1001(null, "SetTransactionNumberRangeUpdated: no transaction context present.");
+		}
+		mDatabaseContext.Marked = true;
+	}
+
+	/// <summary>
+	/// Drawing number range values needs a transaction that changed no number range (the values
+	/// are drawn on a connection of their own); otherwise error 3210.
+	/// </summary>
+	internal void AssertNumberRangeUpdateOnTransactionAbort()
+	{
+		if (mDatabaseContext != null && mDatabaseContext.Marked)
+		{
+			ExceptionHelper.ThrowModelError3210(null);
+		}
+	}
+
 	#endregion
 }

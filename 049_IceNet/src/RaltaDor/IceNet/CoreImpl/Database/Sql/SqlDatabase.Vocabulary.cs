@@ -1013,6 +1013,48 @@ public partial class SqlDatabase
 	}
 
 	#endregion
+
+	#region CoreImpl/Database/Sql/CDatabaseImpl.cs (number ranges, common cache, command factory)
+
+	internal void EnterFunc() => TraceFncApi();
+	internal void CheckAdminAccess() => SetTransactionNumberRangeUpdated();
+	internal void CheckCounterAccess() => AssertNumberRangeUpdateOnTransactionAbort();
+	internal SqlConnection GetDbConn() => CreateConnectionInternally();
+	internal void FinishAndExecute(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal void DeferDbConn(SqlConnection pConnection) => ReleaseConnectionInternally(pConnection);
+	internal static void RaiseNumberRangeNotFound(Exception e, string id) => ExceptionHelper.ThrowModelError3200(e, id);
+	internal static void RaiseNumberRangeExists(Exception e, string name) => ExceptionHelper.ThrowModelError3202(e, name);
+
+	private static class TraceCtrl
+	{
+		internal static void ASSERT_NONNULL_OR_EMPTY(string name, string value, bool checkNotEmpty) => qwqhki.cwiber(name, value, checkNotEmpty);
+		internal static void ASSERT_NONNULL(string name, object value) => qwqhki.cwibeq(name, value);
+		/// <summary>A number range that does not exist.</summary>
+		internal static void RAISE_CFGFAIL(string id, Exception e = null) => ExceptionHelper.ThrowModelError3200(e, id);
+		internal static void RAISE_CFGFAIL(Exception e, string id) => ExceptionHelper.ThrowModelError3200(e, id);
+	}
+
+	private static class SqlUtil
+	{
+		internal static int ParseInt(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static bool TryParseInt(string id, out int n) => knobesavewak.rwhovstgbsna(id, out n);
+		internal static void MapError(Exception e, string code, Action handler) => knobesavewak.rwhovstgbsng(e, code, () => handler());
+		internal static void HandleError(Exception e) => knobesavewak.rwhovstgbsnh(e);
+	}
+
+	private static class ErrorCtrl
+	{
+		internal static void RAISE(Exception e, string message) => ExceptionHelper.ThrowRuntimeError1001(e, message);
+		internal static Exception ERROR(Exception e, string message) => ExceptionHelper.CreateRuntimeError1001(e, message);
+	}
+
+	private static class DateTimeUtility
+	{
+		internal static readonly DateTime DATETIME_INVALID = fddllecnpdim.phekbmimipoc;
+		internal static DateTime EnsureDateTimeIsUTC(DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
+	}
+
+	#endregion
 }
 
 /// <summary>Id conversions and database codes the fragments call as extension methods.</summary>
