@@ -160,6 +160,8 @@ public enum RelDirection
 {
     Forward = 0,
     Reverse = 1,
+    // spellings of the SQL Server driver (049)
+    RelDirection_FORWARD = Forward,
     To = Forward,
     Out = Forward,
     Outgoing = Forward,

@@ -366,8 +366,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 
 			// internal variables
 			IAttrDef[] aAttrDefs
-				= pDeclType.GetAttrDefs ( fWithSuper: false )
-					.Where ( attrDef => attrDef.AttrType.InternalType != null )
+				= pDeclType.GetAttrDefs ( inherited: false )
+					.Where ( attrDef => attrDef.StorageType == AttrStorageType.Standard )
 					.ToArray ();
 
 			// With nothing to read, no connection is opened and the result is an empty array.

@@ -1055,6 +1055,57 @@ public partial class SqlDatabase
 	}
 
 	#endregion
+
+	#region Core/Database/Implementation/Database.RelType.cs (object relationships and attribute values, Xpm)
+
+	internal void CheckDatabaseUsageCondition() => NotifyDbModification();
+	internal SqlConnection CreateSqlConnection_() => CreateConnectionInternally();
+	internal SqlCommand CreateSqlCommand_(SqlConnection pConnection) => CreateBlankSqlCommand(pConnection);
+	internal void OpenSqlConnection_(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
+	internal void CloseSqlConnection_(SqlConnection pConnection) => ReleaseConnectionInternally(pConnection);
+	internal void LogIceNetSQLText_(string sql) => TraceSql(sql);
+	internal SqlParameter AddSqlParameter_(SqlCommand pDbCommand, string name, ParamType p, object value) => AddInputParam(pDbCommand, name, p, value);
+	internal SqlParameter AddSqlOutParameter_(SqlCommand pDbCommand, string name, ParamType p) => AddOutputParam(pDbCommand, name, p);
+
+	private static class IceNet_Params
+	{
+		internal static void CheckParam(string name, string value, bool checkNotEmpty) => qwqhki.cwiber(name, value, checkNotEmpty);
+		internal static void CheckParam(string name, object value) => qwqhki.cwibeq(name, value);
+		/// <summary>Invalid object id.</summary>
+		internal static void InvalidIdError_Id(string id, Exception e) => qwqhki.cwibgb(e, id);
+		internal static void InvalidIdError_AttrDefId(string id, Exception e) => qwqhki.cwibfp(e, id);
+		internal static void InvalidIdError_RelTypeId(string id, Exception e) => qwqhki.cwibfr(e, id);
+	}
+
+	private static class CDatabaseImplHelper
+	{
+		internal static int GetDecodedId(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
+		internal static void ConvAndReport_OperatorException(Exception e, string code, Func<string> value) => knobesavewak.ThrowMapped(e, code, value());
+		internal static void ThrowOperatorException(Exception e) => knobesavewak.rwhovstgbsnh(e);
+	}
+
+	private static class SqlDateTimeConverter
+	{
+		internal static readonly DateTime SqlDateTimeNull = fddllecnpdim.phekbmimipoc;
+		internal static DateTime ConvertFrom_SqlDateTime(DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
+		internal static DateTime ConvertFrom_SqlDateTimeParam(DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
+	}
+
+	private static class IceNetExceptionHandler
+	{
+		internal static void CheckAssertionAndThrowIceNetInternalException(Exception e, string message) => ExceptionHelper.ThrowRuntimeError1001(e, message);
+	}
+
+	#endregion
+
+	#region SqlDatabase.2.cs (loggers)
+
+	private static class LogFactory
+	{
+		internal static ILogger getLogger(string name) => qwqhmi.semqkr(name);
+	}
+
+	#endregion
 }
 
 /// <summary>Id conversions and database codes the fragments call as extension methods.</summary>
