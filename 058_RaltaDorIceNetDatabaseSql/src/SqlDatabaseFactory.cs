@@ -2,7 +2,6 @@ using System;
 
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Configuration;
 using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.Database.Sql

@@ -274,7 +274,7 @@ namespace RaltaDor.IceNet.Database.Sql.Test
 
         #region Protected declarations
 
-        protected static readonly ILogger s_pLog = LogManager.GetLog("ic.db.sq.ts");
+        protected static readonly ILogger s_pLog = qwqhmi.semqkr("ic.db.sq.ts");
 
         #endregion
     }
