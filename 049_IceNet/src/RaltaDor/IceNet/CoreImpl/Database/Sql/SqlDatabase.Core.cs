@@ -221,15 +221,7 @@ public partial class SqlDatabase
 		}
 		else
 		{
-			try
-			{
-				pConnection.Open();
-			}
-			catch (Exception e)
-			{
-				logger.Error("Cannot open database connection: " + e.Message);
-				DatabaseImplUtil.ThrowConnectionFailed(e, e.Message);
-			}
+			pConnection.Open();
 		}
 	}
 
