@@ -89,8 +89,8 @@ public partial class SqlDatabase
 	internal void EnsureConnectionOpen(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
 
 	/// <summary>
-	/// Registers the object type cache rebuild (048 registers it at the same places of the object
-	/// type methods): a change of the type hierarchy (create, delete, inheritance).
+	/// Registers the object type cache rebuild, as the object type methods of 048 do: here for the
+	/// changes of the type hierarchy (create, delete, inheritance).
 	/// </summary>
 	internal void CheckLicenseFeature(LicenseFeature action) => RegisterPreCommitAction((knobesavewap)action);
 
