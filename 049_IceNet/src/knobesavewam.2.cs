@@ -6,6 +6,7 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl.Base;
 
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
 
@@ -120,7 +121,7 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
                     // A NULL lock column means the object is unlocked. It maps to "" and NullDate
                     // instead of throwing on GetString or GetDateTime.
                     rec.LockedBy = rdr.IsDBNull(9) ? "" : rdr.GetString(9);
-                    rec.LockedOn = rdr.IsDBNull(10) ? DateTimeExtensions.NullDate
+                    rec.LockedOn = rdr.IsDBNull(10) ? DateTimeExtensions.MIN_UTC_VALUE
                         : DateTimeExtensions.AsUtc(rdr.GetDateTime(10));
                     objects.Add(rec);
                 }
@@ -186,8 +187,8 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
         //Check parameters...
         BinDaoValChecks.FailNullOrEmptyParam("policyId", policyId, true);
         BinDaoValChecks.FailNullOrEmptyParam("objTypeId", objTypeId, true);
-        // The capability check runs before parsing and before a connection is taken, so an
-        // unsupported server fails without a round trip.
+        // A pending rebuild of the object type cache runs before parsing and before a connection
+        // is taken, so the subtypes are read from the current cache.
         RequireCapability(DbCapability.PolicyObjectsByType);
 
         //Convert arguments...
@@ -227,7 +228,7 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
                     // Trimming applies only to a non-NULL value; NULL becomes "".
                     rec.LockedBy = rdr.IsDBNull(9) ? 
                         "" : rdr.GetString(9).TrimEnd((char[])null);
-                    rec.LockedOn = rdr.IsDBNull(10) ? DateTimeExtensions.NullDate
+                    rec.LockedOn = rdr.IsDBNull(10) ? DateTimeExtensions.MIN_UTC_VALUE
                         : DateTimeExtensions.AsUtc(rdr.GetDateTime(10));
                     objects.Add(rec);
                 }
@@ -480,7 +481,7 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
         EnsureOpen();
 
         //Initializations...
-        timeStamp = DateTimeExtensions.NullDate;
+        timeStamp = DateTimeExtensions.MIN_UTC_VALUE;
 
         var conn = AcquireConnection();
         try {
@@ -515,7 +516,7 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
         //Initializations...
         isFound = false;
         // timeStamp stays NullDate unless a row is found.
-        timeStamp = DateTimeExtensions.NullDate;
+        timeStamp = DateTimeExtensions.MIN_UTC_VALUE;
 
         var conn = AcquireConnection();
         try {

@@ -10,6 +10,8 @@ public enum DatabaseFamily
     Postgres = 2,
     SqLite = 3,
     MySql = 4,
+    // spellings of the SQL Server driver (049)
+    Data = SqlServer,
     MSSQL = SqlServer,
     MsSql = SqlServer,
     MicrosoftSqlServer = SqlServer,
