@@ -52,7 +52,8 @@ public enum RelationshipStorageType
     ImplicitProperty,
     Native,
     NativeHistorizable,
-    NotInUse,
     External,
-    Default = Info
+    Default = Info,
+    // Spelling of 051's relationship attribute manager: a relationship type that the bridge does not store.
+    NotInUse = Info
 }

@@ -426,7 +426,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
                    new FindAddStep()
             );
             spec.Fields[12].AddSteps[0].RelTypeName = "IceNet.UnitOfMeasure.UnitDimension";
-            spec.Fields[12].AddSteps[0].RelDirection = RelDirection.Source;
+            spec.Fields[12].AddSteps[0].RelDirection = RelDirection.Forward;
             spec.Fields[12].ItemType = FindItemType.Basic;
             spec.Fields[12].FieldType = FindFieldType.ObjId;
             spec.Fields[12].AttrDefDeclTypeName = "";
@@ -440,7 +440,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
                    new FindAddStep()
             );
             spec.Fields[13].AddSteps[0].RelTypeName = "IceNet.UnitOfMeasure.UnitDimension";
-            spec.Fields[13].AddSteps[0].RelDirection = RelDirection.Source;
+            spec.Fields[13].AddSteps[0].RelDirection = RelDirection.Forward;
             spec.Fields[13].ItemType = FindItemType.Relationship;
             spec.Fields[13].FieldType = FindFieldType.Attribute;
             spec.Fields[13].AttrDefDeclTypeName = "IceNet.UnitOfMeasure.UnitDimension";

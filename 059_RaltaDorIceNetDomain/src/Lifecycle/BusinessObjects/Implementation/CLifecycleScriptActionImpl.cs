@@ -13,7 +13,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation;
 /// Lifecycle action that runs a script from a repository file.
 /// </summary>
 ////////////////////////////////////////////////////////////////////////
-public class CLifecycleScriptActionImpl : CLifecycleScriptActionImplBase, ILifecycleScriptAction
+public class CLifecycleScriptActionImpl : CLifecycleScriptActionImplBase, ILifecycleScriptAction, ILifecycleActionExecutePromote
 /*----------------------------------------------------------------------
   Begin of manually extendable area (CLifecycleScriptActionImpl.cs)
 ----------------------------------------------------------------------*/

@@ -345,6 +345,18 @@ namespace RaltaDor.IceNet.CoreImpl.Utils {
                         defaultVal = IceCoreConstants.ByteArrayEmpty;
                         break;
                     }
+                case AttrValueType.Enum:
+                    {
+                        // Enumeration values are stored as their strings.
+                        defaultVal = string.Empty;
+                        break;
+                    }
+                case AttrValueType.DateTime:
+                    {
+                        // The undefined date, as the drivers read an unassigned date.
+                        defaultVal = RaltaDor.IceNet.CoreImpl.Base.DateTimeExtensions.MIN_UTC_VALUE;
+                        break;
+                    }
                 default:
                     {
                         // Any value type without a case here, including newly added ones, throws
