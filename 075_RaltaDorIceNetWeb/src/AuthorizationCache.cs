@@ -2,15 +2,12 @@ using System;
 using System.Web;
 using System.Web.Caching;
 using System.Web.UI;
-using RaltaDor.CTM.CoreImpl.Base;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Security;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Exceptions;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Security;
-using RaltaDor.IceNet.Core.StringUtil;
 using RaltaDor.IceNet.Sdk.Implementation;
+using RaltaDor.IceNet.Sdk.Utils;
+using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.Web
 {
@@ -65,7 +62,7 @@ namespace RaltaDor.IceNet.Web
 
 		public static bool HasAuthorization(IFolder pFolder, int authLevelReqired)
 		{
-			Tools.ThrowOnEmptyArgument("pFolder", pFolder);
+			ExceptionUtils.CheckParamNotNull("pFolder", pFolder);
 			return HasAuthorization(delegate
 			{
 				return GetAuthorizationLevel(pFolder);
@@ -74,7 +71,7 @@ namespace RaltaDor.IceNet.Web
 
 		public static bool HasAuthorization(IObject pObject, int authLevelReqired)
 		{
-			Tools.ThrowOnEmptyArgument("pObject", pObject);
+			ExceptionUtils.CheckParamNotNull("pObject", pObject);
 			return HasAuthorization(delegate
 			{
 				return GetAuthorizationLevel(pObject);
@@ -83,7 +80,7 @@ namespace RaltaDor.IceNet.Web
 
 		public static bool HasAuthorization(IPackage pPackage, int authLevelReqired)
 		{
-			Tools.ThrowOnEmptyArgument("pPackage", pPackage);
+			ExceptionUtils.CheckParamNotNull("pPackage", pPackage);
 			return HasAuthorization(delegate
 			{
 				return GetAuthorizationLevel(pPackage);
@@ -92,7 +89,7 @@ namespace RaltaDor.IceNet.Web
 
 		public static bool HasAuthorization(IParty pParty, int authLevelReqired)
 		{
-			Tools.ThrowOnEmptyArgument("pParty", pParty);
+			ExceptionUtils.CheckParamNotNull("pParty", pParty);
 			return HasAuthorization(delegate
 			{
 				return GetAuthorizationLevel(pParty);
@@ -101,7 +98,7 @@ namespace RaltaDor.IceNet.Web
 
 		public static bool HasAuthorization(string profileName, int authLevelReqired)
 		{
-			Tools.ThrowOnEmptyArgument("profileName", profileName, true);
+			ExceptionUtils.CheckParamNotNull("profileName", profileName, true);
 			return HasAuthorization(delegate
 			{
 				return GetAuthorizationLevel(profileName);
@@ -110,7 +107,7 @@ namespace RaltaDor.IceNet.Web
 
 		public static bool HasAuthorization(IPolicy pPolicy, int authLevelReqired)
 		{
-			Tools.ThrowOnEmptyArgument("pPolicy", pPolicy);
+			ExceptionUtils.CheckParamNotNull("pPolicy", pPolicy);
 			return HasAuthorization(delegate
 			{
 				return GetAuthorizationLevel(pPolicy);
@@ -123,7 +120,7 @@ namespace RaltaDor.IceNet.Web
 		/// </summary>
 		public static bool HasAuthorization(AuthorizedItemType itemType, string itemId, int authLevelReqired)
 		{
-			Tools.ThrowOnEmptyArgument("itemId", itemId, true);
+			ExceptionUtils.CheckParamNotNull("itemId", itemId, true);
 			bool result = false;
 			switch (itemType)
 			{
@@ -177,97 +174,97 @@ namespace RaltaDor.IceNet.Web
 		/// </summary>
 		public static bool HasQualification(IFolder pFolder, string qualificationName)
 		{
-			Tools.ThrowOnEmptyArgument("pFolder", pFolder);
+			ExceptionUtils.CheckParamNotNull("pFolder", pFolder);
 			return GetQualificationLevel(pFolder, qualificationName) != 0;
 		}
 
 		public static bool HasQualification(IObject pObject, string qualificationName)
 		{
-			Tools.ThrowOnEmptyArgument("pObject", pObject);
+			ExceptionUtils.CheckParamNotNull("pObject", pObject);
 			return GetQualificationLevel(pObject, qualificationName) != 0;
 		}
 
 		public static bool HasPolicyQualification(IObject pObject, params string[] aQualificationNames)
 		{
-			Tools.ThrowOnEmptyArgument("pObject", pObject);
+			ExceptionUtils.CheckParamNotNull("pObject", pObject);
 			return GetPolicyQualificationLevel(pObject, aQualificationNames) != 0;
 		}
 
 		public static void CheckAuthorization(IFolder pFolder, int authLevelReqired)
 		{
-			Tools.ThrowOnEmptyArgument("pFolder", pFolder);
+			ExceptionUtils.CheckParamNotNull("pFolder", pFolder);
 			CheckAuthorization(delegate
 			{
 				return GetAuthorizationLevel(pFolder);
 			}, delegate (int num)
 			{
-				Tools.ThrowAccesDeniedFolderException(null, pFolder.Id, num, authLevelReqired);
+				ExceptionHelper.ThrowAuthorizationError4421(null, pFolder.Id, num, authLevelReqired);
 			}, authLevelReqired);
 		}
 
 		public static void CheckAuthorization(IObject pObject, int authLevelReqired)
 		{
-			Tools.ThrowOnEmptyArgument("pObject", pObject);
+			ExceptionUtils.CheckParamNotNull("pObject", pObject);
 			CheckAuthorization(delegate
 			{
 				return GetAuthorizationLevel(pObject);
 			}, delegate (int num)
 			{
-				Tools.ThrowAccesDeniedObjectException(null, pObject.Id, num, authLevelReqired);
+				ExceptionHelper.ThrowAuthorizationError4422(null, pObject.Id, num, authLevelReqired);
 			}, authLevelReqired);
 		}
 
 		public static void CheckAuthorization(IPackage pPackage, int authLevelReqired)
 		{
-			Tools.ThrowOnEmptyArgument("pPackage", pPackage);
+			ExceptionUtils.CheckParamNotNull("pPackage", pPackage);
 			CheckAuthorization(delegate
 			{
 				return GetAuthorizationLevel(pPackage);
 			}, delegate (int num)
 			{
-				Tools.ThrowAccesDeniedPackageException(null, pPackage.Name, num, authLevelReqired);
+				ExceptionHelper.ThrowAuthorizationError4423(null, pPackage.Name, num, authLevelReqired);
 			}, authLevelReqired);
 		}
 
 		public static void CheckAuthorization(IParty pParty, int authLevelReqired)
 		{
-			Tools.ThrowOnEmptyArgument("pParty", pParty);
+			ExceptionUtils.CheckParamNotNull("pParty", pParty);
 			CheckAuthorization(delegate
 			{
 				return GetAuthorizationLevel(pParty);
 			}, delegate (int num)
 			{
-				Tools.ThrowAccesDeniedPartyException(null, pParty.Name, num, authLevelReqired);
+				ExceptionHelper.ThrowAuthorizationError4425(null, pParty.Name, num, authLevelReqired);
 			}, authLevelReqired);
 		}
 
 		public static void CheckAuthorization(string profileName, int authLevelReqired)
 		{
-			Tools.ThrowOnEmptyArgument("profileName", profileName, true);
+			ExceptionUtils.CheckParamNotNull("profileName", profileName, true);
 			CheckAuthorization(delegate
 			{
 				return GetAuthorizationLevel(profileName);
 			}, delegate (int num)
 			{
-				Tools.ThrowAccesDeniedProfileException(null, profileName, num, authLevelReqired);
+				ExceptionHelper.ThrowAuthorizationError4424(null, profileName, num, authLevelReqired);
 			}, authLevelReqired);
 		}
 
 		public static void CheckAuthorization(IPolicy pPolicy, int authLevelReqired)
 		{
-			Tools.ThrowOnEmptyArgument("pPolicy", pPolicy);
+			ExceptionUtils.CheckParamNotNull("pPolicy", pPolicy);
 			CheckAuthorization(delegate
 			{
 				return GetAuthorizationLevel(pPolicy);
 			}, delegate (int num)
 			{
-				Tools.ThrowAccesDeniedPolicyException(null, pPolicy.Name, num, authLevelReqired);
+				ExceptionHelper.ThrowAuthorizationError4426(null, pPolicy.Name, num, authLevelReqired);
 			}, authLevelReqired);
 		}
 
 		public static void CheckAuthorization(AuthorizedItemType itemType, string itemId, int authLevelReqired)
 		{
-			Tools.ThrowOnEmptyArgument("itemId", itemId, true);
+			ExceptionUtils.CheckParamNotNull("itemId", itemId, true);
 			switch (itemType)
 			{
 				case AuthorizedItemType.Folder:
@@ -308,29 +305,29 @@ namespace RaltaDor.IceNet.Web
 
 		public static void CheckQualification(IFolder pFolder, string qualificationName)
 		{
-			Tools.ThrowOnEmptyArgument("pFolder", pFolder);
+			ExceptionUtils.CheckParamNotNull("pFolder", pFolder);
 			if (!HasQualification(pFolder, qualificationName))
 			{
-				Tools.ThrowAccesDeniedFolderException(null, qualificationName, pFolder.Id);
+				ExceptionHelper.ThrowQualificationError4840(null, qualificationName, pFolder.Id);
 			}
 		}
 
 		public static void CheckQualification(IObject pObject, string qualificationName)
 		{
-			Tools.ThrowOnEmptyArgument("pObject", pObject);
+			ExceptionUtils.CheckParamNotNull("pObject", pObject);
 			if (!HasQualification(pObject, qualificationName))
 			{
-				Tools.ThrowAccesDeniedObjectException(null, qualificationName, pObject.Id);
+				ExceptionHelper.ThrowQualificationError4841(null, qualificationName, pObject.Id);
 			}
 		}
 
 		public static void CheckPolicyQualification(IObject pObject, params string[] aQualificationNames)
 		{
-			Tools.ThrowOnEmptyArgument("pObject", pObject);
+			ExceptionUtils.CheckParamNotNull("pObject", pObject);
 			if (!HasPolicyQualification(pObject, aQualificationNames))
 			{
 				// The qualification names are reported as one "|"-separated string.
-				Tools.ThrowAccesDeniedObjectException(null, string.Join("|", aQualificationNames), pObject.Id);
+				ExceptionHelper.ThrowQualificationError4841(null, string.Join("|", aQualificationNames), pObject.Id);
 			}
 		}
 
@@ -432,7 +429,7 @@ namespace RaltaDor.IceNet.Web
 			{
 				// The key holds all qualification names as one string, so a different set or order
 				// of names gets a separate cache entry.
-				return "IceNet_PolQuali#Object#" + qualificationName.ToShortString() + "#" + pObject.Id + "#" + IceNetUserName;
+				return "IceNet_PolQuali#Object#" + string.Join("|", qualificationName) + "#" + pObject.Id + "#" + IceNetUserName;
 			}, delegate
 			{
 				return Repository.HasPolicyQualification(pObject, IceNetUserName, qualificationName) ? 1 : 0;

@@ -765,11 +765,11 @@ namespace RaltaDor.IceNet.Web
             }
             else
             {
-                // With no subscriber, the missing handler is reported through ErrorHelper before
+                // With no subscriber, the missing handler is reported through ExceptionHelper before
                 // the invoke.
                 if (_OnReqVaultProtEvent == null)
                 {
-                    ErrorHelper.HandleMissingHandler((Exception)null);
+                    ExceptionHelper.ThrowDatabaseError4505((Exception)null);
                 }
 
                 RequestVaultProtocolEventArgs args = new RequestVaultProtocolEventArgs(e.Repository, e.VaultName);

@@ -3,12 +3,9 @@ using System.Diagnostics;
 using System.Web;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Security.Authorization;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web.Service.TicketBased;
 using AuthenticationSection = System.Web.Configuration.AuthenticationSection;
-using RaltaDor.IceNet.Core.Implementation;
-using RaltaDor.IceNet.Core.Security;
 
 namespace RaltaDor.IceNet.Web.Integration
 {

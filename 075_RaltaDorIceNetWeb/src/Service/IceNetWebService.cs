@@ -1,10 +1,8 @@
 using System;
 using System.Web;
 using System.Web.Services;
-using RaltaDor.IceNet.Core.ContentModel;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Database.WorkflowManagment;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk.Service;
 

@@ -8,7 +8,6 @@ using System.Resources;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Sdk.I18n;
 using RaltaDor.IceNet.Sdk.Utils;
 using System.ComponentModel;
 using System.Web.UI.Design.WebControls;

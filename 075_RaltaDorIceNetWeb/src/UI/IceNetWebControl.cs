@@ -12,7 +12,6 @@ using System.Resources;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Sdk;
-using RaltaDor.IceNet.Sdk.I18n;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
 using System.ComponentModel;

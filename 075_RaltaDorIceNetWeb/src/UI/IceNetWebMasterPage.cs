@@ -5,14 +5,12 @@ using System.Web.UI;
 using RaltaDor.IceNet.Core.Database;
 
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Database.UserManagement.DTO;
 
 using System.Web;
 using System.Web.SessionState;
 using System.Web.Security;
 using System.Resources;
 
-using RaltaDor.IceNet.Sdk.I18n;
 
 
 namespace RaltaDor.IceNet.Web.UI

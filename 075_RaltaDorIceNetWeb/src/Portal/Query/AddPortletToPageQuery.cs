@@ -2,8 +2,6 @@ using System;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Exceptions;
-using RaltaDor.IceNet.Core.Model.Query;
 using System.Data;
 using System.Data.Common;
 

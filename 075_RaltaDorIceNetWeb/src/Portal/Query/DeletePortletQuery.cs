@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.Common;
+using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 namespace RaltaDor.IceNet.Web.Portal.Query

@@ -4,16 +4,10 @@ using System.Text;
 using System.Web.Security;
 using System.Xml.Serialization;
 
-using RaltaDor.IceNet.Core.Configuration;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Reporting;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Workflow;
-using RaltaDor.IceNet.RequestProcessor;
-using RaltaDor.IceNet.Resources;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;
-using RaltaDor.IceNet.Sdk.Processor;
 using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Web.Service.ServerAuthenticated
@@ -107,7 +101,7 @@ namespace RaltaDor.IceNet.Web.Service.ServerAuthenticated
             else if (WebConfig.Settings.Service.AuthenticationMode ==
                 WebConfig.ServiceAuthenticationMode.Aes)
             {
-                byte[] authTicketBytes = authTicket.HexToBytes();
+                byte[] authTicketBytes = CollectionUtils.ConvertFromHexString(authTicket);
                 byte[] payloadBytes = SecurityUtils.AesVerify(
                     WebConfig.Settings.Service.AuthenticationKey,
                     authTicketBytes);
@@ -198,7 +192,7 @@ namespace RaltaDor.IceNet.Web.Service.ServerAuthenticated
 			    DateTimeUtils.SerializeUtc(expirationTime) + '|' +
 			    data);
             byte[] payloadSigned = SecurityUtils.AesSign(aesKey, payload);
-            return payloadSigned.BytesToHex();
+            return CollectionUtils.ConvertToHexString(payloadSigned);
         }
 
         public class AuthorizationInfo

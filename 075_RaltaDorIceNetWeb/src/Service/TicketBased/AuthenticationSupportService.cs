@@ -1,13 +1,9 @@
 using System;
 using System.ComponentModel;
-using RaltaDor.IceNet.Core.Database.AccessRightsManagment;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Database.VersionControl;
-using RaltaDor.IceNet.Core.Exceptions;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Sdk.Service;
-using RaltaDor.IceNet.Web.Exceptions;
 
 namespace RaltaDor.IceNet.Web.Service.TicketBased
 {

@@ -8,14 +8,9 @@ using System.Xml.Serialization;
 
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Reporting;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Workflow;
-using RaltaDor.IceNet.RequestProcessor;
-using RaltaDor.IceNet.Resources;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;
-using RaltaDor.IceNet.Sdk.Processor;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web.Service;
 
@@ -138,7 +133,7 @@ namespace RaltaDor.IceNet.Web.Service.TicketBased
             {
                 // AES tickets are hex text of the signed bytes written by CreateAesTicket, so the
                 // decoding here must mirror that method's Unicode encoding and '|' layout.
-                byte[] authTicketBytes = authTicket.HexToBytes();
+                byte[] authTicketBytes = CollectionUtils.ConvertFromHexString(authTicket);
                 byte[] payloadBytes = SecurityUtils.AesVerify(
                     serviceConfig.AuthenticationKey,
                     authTicketBytes);
@@ -293,7 +288,7 @@ namespace RaltaDor.IceNet.Web.Service.TicketBased
                 {
                     repository.CheckAuthorization("System.All",
                         logged.Name,
-                        RightLevel.Administrate);
+                        AuthorizationLevel.Administrate);
                 }
                 // The ticket is issued for the name as typed, not logged.Name, so any difference
                 // in spelling is kept in the ticket.
@@ -403,7 +398,7 @@ namespace RaltaDor.IceNet.Web.Service.TicketBased
                 DateTimeUtils.SerializeUtc(expirationTime) + '|' +
                 data);
             byte[] payloadSigned = SecurityUtils.AesSign(aesKey, payload);
-            return payloadSigned.BytesToHex();
+            return CollectionUtils.ConvertToHexString(payloadSigned);
         }
 
         public static string CreateHmacTicket(

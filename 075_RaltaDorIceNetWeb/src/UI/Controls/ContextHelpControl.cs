@@ -1,6 +1,4 @@
 using RaltaDor.IceNet.Sdk.Implementation;
-using RaltaDor.IceNet.Sdk.Managers;
-using RaltaDor.IceNet.Sdk.Managers.Base;
 using System.Web;
 using System.IO;
 using System.Web.UI;

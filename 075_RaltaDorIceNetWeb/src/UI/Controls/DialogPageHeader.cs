@@ -1,7 +1,6 @@
 using System.Web.UI;
 using System.Web;
 using RaltaDor.IceNet.Web.Utils;
-using RaltaDor.IceNet.Core.Session;
 using RaltaDor.IceNet.Core.Model;
 
 namespace RaltaDor.IceNet.Web.UI.Controls

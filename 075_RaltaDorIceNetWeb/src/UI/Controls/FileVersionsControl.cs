@@ -4,9 +4,7 @@ using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Model;
 using System.ComponentModel;
 using System.Web.UI;
-using RaltaDor.IceNet.Web.Utils.UrlGeneration;
 using RaltaDor.IceNet.Web.Utils;
-using RaltaDor.IceNet.Web.Implementation;
 
 namespace RaltaDor.IceNet.Web.UI.Controls
 {

@@ -9,7 +9,6 @@ using RaltaDor.IceNet.Core.Database;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls.WebParts;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Database.Base;
 using RaltaDor.IceNet.Web.Resources;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;

@@ -1,6 +1,5 @@
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.CoreImpl.Base;
-using RaltaDor.IceNet.Sdk.Implementation.Query;
 using RaltaDor.IceNet.Web.Resources;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Web.UI.Controls;

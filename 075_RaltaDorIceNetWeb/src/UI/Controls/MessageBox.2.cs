@@ -4,8 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using RaltaDor.IceNet.Core.I18N;
-using RaltaDor.IceNet.Core.Session;
 
 namespace RaltaDor.IceNet.Web.UI.Controls
 {

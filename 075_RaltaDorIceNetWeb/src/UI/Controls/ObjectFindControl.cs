@@ -8,9 +8,6 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Sdk.Services.Models;
-using RaltaDor.IceNet.Sdk.Services.Tree;
-using RaltaDor.IceNet.Web.UI.Controls.Tree;
 using System.Web.UI.HtmlControls;
 
 namespace RaltaDor.IceNet.Web.UI.Controls

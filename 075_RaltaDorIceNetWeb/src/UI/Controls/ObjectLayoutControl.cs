@@ -2,12 +2,10 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 {
     using RaltaDor.IceNet.Core.Model;
     using RaltaDor.IceNet.Core.Model.Implementation;
-    using RaltaDor.IceNet.Core.Utils;
     using RaltaDor.IceNet.Sdk;
     using RaltaDor.IceNet.Sdk.Application;
     using RaltaDor.IceNet.Sdk.Implementation;
     using RaltaDor.IceNet.Sdk.Model;
-    using RaltaDor.IceNet.Sdk.Modeling.AttrTypes;
     using RaltaDor.IceNet.Sdk.Utils;
     using RaltaDor.IceNet.Web.Utils;
     using System;

@@ -9,14 +9,11 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using RaltaDor.IceNet.Core.Exceptions;
-using RaltaDor.IceNet.Core.Model.Query;
 using RaltaDor.IceNet.Sdk.Database;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Web.UI.Controls;
-using RaltaDor.IceNet.Web.UI.Workspace;
 
 #endregion
 

@@ -6,8 +6,6 @@ using System.Drawing.Design;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using RaltaDor.IceNet.Core.Exceptions;
-using RaltaDor.IceNet.Core.Model.Query;
 using RaltaDor.IceNet.Sdk.Database;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Sdk.Utils;

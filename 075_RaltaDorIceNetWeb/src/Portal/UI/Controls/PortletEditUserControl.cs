@@ -7,8 +7,6 @@ using RaltaDor.IceNet.Web.UI;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using RaltaDor.IceNet.Core.Exceptions;
-using RaltaDor.IceNet.Core.Model.Query;
 using RaltaDor.IceNet.Sdk.Database;
 using RaltaDor.IceNet.Sdk.Utils;
 
