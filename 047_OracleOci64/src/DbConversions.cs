@@ -1,6 +1,5 @@
 using System;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Base;
 
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database.Implementation;
@@ -8,6 +7,8 @@ using System.Globalization;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 using Oracle.ManagedDataAccess.Client;
+
+namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 
 /// <summary>
 /// Two-way mapping between the codes stored in the Oracle tables and the model enums. Each
@@ -616,6 +617,19 @@ static public class DbConversions
 				dThrow();
 			}
 		}
+	}
+
+
+	/// <summary>
+	/// The same check with the text to report (a message or the id concerned): a matching Oracle error
+	/// is thrown as a DatabaseImplException carrying that text.
+	/// </summary>
+	static public void HandleOracleError(Exception ex, int errorCode, Func<string> dText)
+	{
+		HandleOracleError(ex, errorCode, delegate {
+			string text = dText();
+			throw new DatabaseImplException(text, DatabaseImplErrorCode.Unexpected, new[] { text }, "", ex);
+		});
 	}
 
 

@@ -87,7 +87,10 @@ namespace RaltaDor.IceNet.Core.Database {
         /// <summary>
         /// Only an explicit assignment counts; a level on the alias system party does not grant.
         /// </summary>
-        MatchOnlyAssignment = 4
+        MatchOnlyAssignment = 4,
+
+        // Spelling of the callers (059 StudioService): the explicit assignment only
+        AccessRight = MatchOnlyAssignment
     }
 
     /// <summary>
@@ -140,7 +143,16 @@ namespace RaltaDor.IceNet.Core.Database {
         /// <summary>
         /// Authorization information is to be specified and retrieved for instances of Core.Security.Accessabilities.IPolicy.
         /// </summary>
-        Policy = 5
+        Policy = 5,
+        // spellings of the Oracle driver (047)
+        Library = Object,
+        Table = Package,
+        Column = Party,
+        Task = Policy,
+        Process = Policy,
+        SysFunction = Profile,
+        System = Profile,
+        ServiceOperation = Profile
     }
 
     /// <summary>
@@ -478,7 +490,55 @@ namespace RaltaDor.IceNet.Core.Database {
         /// <summary>
         /// Filter for hashes of content that start a specified string
         /// </summary>
-        HashStartsWith = 256
+        HashStartsWith = 256,
+
+        // Spellings of the callers (059 StudioService)
+        Nothing = None,
+        Disabled = None,
+        NoVaultNameFilter = None,
+        UsesVaultNameFilter = Vault,
+        VaultNameEquals = Vault,
+        OlderThanEnabled = ChangedBefore,
+        NewerThanEnabled = ChangedAfter,
+        UnreferencedOnly = NotReferenced,
+        UnreferencedEnabled = NotReferenced,
+        UsesUuidPrefix = UuidStartsWith,
+        UuidStartsWithEnabled = UuidStartsWith,
+        UsesUuidGreaterThan = UuidGreaterThan,
+        UuidGreaterThanEnabled = UuidGreaterThan,
+        ByHash = HashEquals,
+        HashValueEqualsEnabled = HashEquals,
+        HashValueStartsWithEnabled = HashStartsWith,
+        // spellings of the Oracle driver (047)
+        HasVault = Vault,
+        Unreferenced = NotReferenced,
+        MatchPrefix = UuidStartsWith,
+        NextPrefix = UuidGreaterThan,
+        MatchHash = HashEquals,
+        MatchHashPrefix = HashStartsWith
+    }
+
+    /// <summary>
+    /// State flags of a file content record, given when the record is created ahead of its data
+    /// (an upload in parts).
+    /// </summary>
+    [Flags]
+    public enum FileContentFlag {
+
+        /// <summary>
+        /// No flag set
+        /// </summary>
+        None = 0,
+
+        /// <summary>
+        /// The content is not yet attached to a file version
+        /// </summary>
+        Detached = 1,
+
+        /// <summary>
+        /// The content may be deleted by a cleanup unless it gets attached
+        /// </summary>
+        ToDelete = 2
     }
 
     /// <summary>

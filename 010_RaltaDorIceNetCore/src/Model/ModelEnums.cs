@@ -54,7 +54,66 @@ public enum AttrValueType
     IceInt = Integer,
     IceFloat = Real,
     IceDateTime = DateTime,
-    ttString = String
+    ttString = String,
+    cString = String,
+    AttrRef = String,
+    Key = String,
+    Cryptstring = Enum,
+    HTMLStringValue = String,
+    StringValue = String,
+    BooleanValue = Bool,
+    NumberValue = Integer,
+    TimeValue = DateTime,
+    StringAttr = String,
+    NumericAttr = Integer,
+    BoolAttr = Bool,
+    avtString = String,
+    avtBool = Bool,
+    avtDouble = Real,
+    Str = String,
+    ValTypeInteger = Integer,
+    ValTypeReal = Real,
+    ValTypeDateTime = DateTime,
+    Amount = Real,
+    eEnum = Enum,
+    eString = String,
+    // spellings of the Oracle driver (047); an enum value is stored with the strings, as the driver
+    // pairs String with Keyword/Memo/CLOB/Complex/AssocId and Integer with Boolean
+    Keyword = Enum,
+    Memo = Enum,
+    CHARACTER = String,
+    CLOB = Enum,
+    Complex = Enum,
+    Serializable = Binary,
+    BOOLEAN = Bool,
+    INTEGER = Integer,
+    TIMESTAMP = DateTime,
+    VTString = String,
+    VTObjRef = Enum,
+    VTBoolean = Bool,
+    VTInteger = Integer,
+    VTReal = Real,
+    VTDate = DateTime,
+    Vec_Integer = Integer,
+    Vec_Real = Real,
+    eAttrType_String = String,
+    eAttrType_AssocId = Enum,
+    eAttrType_Integer = Integer,
+    eAttrType_LargeInteger = Bool,
+    eAttrType_Real = Real,
+    eAttrType_Date = DateTime,
+    ot_string = String,
+    ot_text = Enum,
+    ot_boolean = Bool,
+    ot_integer = Integer,
+    ot_real = Real,
+    ot_date = DateTime,
+    AVT_STRING = String,
+    AVT_Oid = Enum,
+    AVT_Bool = Bool,
+    AVT_Int = Integer,
+    AVT_Real = Real,
+    AVT_DateTime = DateTime
 }
 
 public enum AttrStorageType
@@ -72,7 +131,15 @@ public enum AttrStorageType
     ltBulk = Bulk,
     ltTable = Table,
     bdsoStoredInModel = 3,
-    Index = Standard
+    Index = Standard,
+    asTableValue = Table,
+    AssocType = Table,
+    LocalString = Bulk,
+    // spellings of the Oracle driver (047): codes D, B, T
+    Db = Standard,
+    File = Bulk,
+    Text = Table,
+    Undefined = Standard
 }
 
 public enum RelDirection
@@ -99,7 +166,21 @@ public enum RelDirection
     RELDIR_IN = Reverse,
     FROM = Reverse,
     FromThis = Forward,
-    FromSource = Reverse
+    FromSource = Reverse,
+    // "from": the object (type) is the source end, as in ObjTypeGetConnectableObjTypes.
+    from = Forward,
+    Foreward = Forward,
+    rdDirFrom = Forward,
+    rdOutbound = Forward,
+    Outbound = Forward,
+    Related = Forward,
+    rdInbound = Reverse,
+    Reversed = Reverse,
+    RelFromObj = Reverse,
+    // spellings of the Oracle driver (047)
+    FORWARD = Forward,
+    forward = Forward,
+    reverse = Reverse
 }
 
 public enum Direction
@@ -119,7 +200,18 @@ public enum Direction
     Asc = From,
     Incoming = To,
     Backward = To,
-    DIRECTION_IN = To
+    DIRECTION_IN = To,
+    from = From,
+    to = To,
+    RelFrom = From,
+    RelTo = To,
+    Left = From,
+    Right = To,
+    A_TO_B = To,
+    // spellings of the Oracle driver (047)
+    Outbound = From,
+    Inbound = To,
+    DIRECT = From
 }
 
 public enum Cardinality
@@ -139,5 +231,15 @@ public enum Cardinality
     CARD_ONE = C1,
     CARD_ZERO_TO_ONE = C0_1,
     ZeroToMax = C0_n,
-    CARD_ONE_TO_MANY = C1_n
+    CARD_ONE_TO_MANY = C1_n,
+    ONE = C1,
+    ExactlyOne = C1,
+    CompositionOne = C1,
+    AggregationOne = C0_1,
+    MANY = C0_n,
+    Multiple = C0_n,
+    AggregationMany = C0_n,
+    CompositionMany = C1_n,
+    Any = Aggregation,
+    Group = Aggregation
 }

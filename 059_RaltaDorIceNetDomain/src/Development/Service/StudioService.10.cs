@@ -30,7 +30,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			)
 		{
 			// Check authorization
-			CheckAuthorization("System.All", FeatureAccess.Execute);
+			CheckAuthorization("System.All", AuthorizationLevel.Read);
 
 			// Extract file content records
 			FileContentFilter filter =
@@ -42,7 +42,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			FileContent[] aFileContent = Repository.GetFileContentList(filter, vaultName, DateTimeUtils.MinValueUtc, DateTimeUtils.MinValueUtc, prefix, null, 0);
 
 			// Convert the result to be serializable
-			ltFileContentList = aFileContent.Convert(new List<FileContentInfo>(aFileContent.Length), (t0) => t0);
+			ltFileContentList = CollectionUtils.Convert(aFileContent, new List<FileContentInfo>(aFileContent.Length), (t0) => StudioServiceConvert.FileContentDb2Ws(t0));
 		}
 		
 		/// <summary>
@@ -62,7 +62,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			)
 		{
 			// Check authorization
-			CheckAuthorization("System.All", FeatureAccess.Execute);
+			CheckAuthorization("System.All", AuthorizationLevel.Read);
 
 			// Extract file content records
 			FileContentFilter filter =
@@ -75,7 +75,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			FileContent[] aFileContent = Repository.GetFileContentList(filter, vaultName, DateTimeUtils.MinValueUtc, DateTimeUtils.MinValueUtc, uuidGreaterThan, null, maxResults);
 
 			// Convert the result to be serializable
-			ltFileContentList = aFileContent.Convert(new List<FileContentInfo>(aFileContent.Length), (t0) => t0);
+			ltFileContentList = CollectionUtils.Convert(aFileContent, new List<FileContentInfo>(aFileContent.Length), (t0) => StudioServiceConvert.FileContentDb2Ws(t0));
 		}
 
 		/// <summary>
@@ -123,7 +123,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[ServiceParameter("Id")] out string id
 			)
 		{
-			CheckAuthorization("System.All", FeatureAccess.Modify);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// Declared outside the delegate so the created range can be read once the transaction
 			// has finished.
@@ -149,7 +149,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[ServiceParameter("Id")] string id
 			)
 		{
-			CheckAuthorization("System.All", FeatureAccess.Modify);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// The range is looked up on the service repository before the transaction starts, and
 			// the transaction then deletes that same object through the transactional repository
@@ -173,7 +173,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[ServiceParameter("Id")] string id
 			)
 		{
-			CheckAuthorization("System.All", FeatureAccess.Modify);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// As with delete, the lookup happens outside the transaction and only the reset runs
 			// inside it.
@@ -196,7 +196,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[ServiceParameter("NumberRangeInfo")] NumberRangeInfo sNumberRangeInfo
 			)
 		{
-			CheckAuthorization("System.All", FeatureAccess.Modify);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// Only Id is used to find the range; Name, DisplayName, Description, MinValue and
 			// MaxValue are all written, so a caller must send every field, not just the changed
@@ -248,7 +248,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			// The null check comes before the authorization check, so a null Ids array is rejected
 			// even for callers without Modify access.
 			ExceptionUtils.CheckParamNotNull("Ids", aIds);
-			CheckAuthorization("System.All", FeatureAccess.Modify);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// An empty Ids array gives an empty result without a repository call.
 			aPreviewValues = new long[aIds.Length];
@@ -275,7 +275,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[ServiceParameter("Value")] out long value
 			)
 		{
-			CheckAuthorization("System.All", FeatureAccess.Modify);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			var nr = ((IRepository)Repository).GetNumberRangeById(id);
 			// No transaction wraps this call and blockSize is passed through unchecked, so any
@@ -296,7 +296,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			int totalCount;
 			// The same search as SearchObjectsEx starting at offset 0; false means no total count
 			// is asked for, and totalCount is thrown away.
-			DoSearchObjects(folderId, sQueryInfo, 0, maxResults, false, out aSearchResult, out totalCount);
+			SearchObjects(folderId, sQueryInfo, 0, maxResults, false, out aSearchResult, out totalCount);
 		}
 
 		/// <summary>
@@ -308,9 +308,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 		[Description("Finds objects based on specific criteria.")]
 		public void SearchObjectsEx([ServiceParameter("FolderId")] string folderId, [ServiceParameter("QueryInfo")] QueryInfo sQueryInfo, [ServiceParameter("Offset")] Int32 offset, [ServiceParameter("MaxResults")] Int32 maxResults, [ServiceParameter("SearchResult")] out ObjectInfoEx[] aSearchResult, [ServiceParameter("TotalCount")] out Int32 totalCount)
 		{
-			// Passing true asks DoSearchObjects to fill totalCount, so a client can page with
+			// Passing true asks SearchObjects to fill totalCount, so a client can page with
 			// offset and maxResults.
-			DoSearchObjects(folderId, sQueryInfo, offset, maxResults, true, out aSearchResult, out totalCount);
+			SearchObjects(folderId, sQueryInfo, offset, maxResults, true, out aSearchResult, out totalCount);
 		}
 	}
 }

@@ -37,8 +37,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         private AnnotationInfo AnnotationMd2Ws(IObject aObject)
         {
             var annotation = aObject.Cast<IAnnotation>();
-            var targetInfo = AnnotationTargetMd2Ws(annotation.AnnotationTarget);
-            return AnnotationMd2Ws(annotation, targetInfo);
+            var targetInfo = GetAnnotationTargetInfo(annotation.AnnotationTarget);
+            return GetAnnotationInfo(annotation, targetInfo);
         }
 
         /// <exclude />

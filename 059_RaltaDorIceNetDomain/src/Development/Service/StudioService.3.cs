@@ -35,7 +35,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			CheckAuthorization(package, 10);
 			var annotationObjects = package.GetAnnotationObjects();		
 			annotations = annotationObjects.
-				Select(annotationObject => GetAnnotationInfo(annotationObject)).ToArray();
+				Select(annotationObject => AnnotationMd2Ws(annotationObject)).ToArray();
 		}
 
 		/// <summary>
@@ -114,14 +114,14 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			var annotations = result.Select(a => a.Specialize<IAnnotation>());
 			if (options.FilterByAnnotationTargetType)
 			{
-				annotations = annotations.Where(a => a.Target.GetType().ToString() ==
-					options.AnnotationTargetType.ToString());
+				annotations = annotations.Where(a =>
+					AnnotationTargetIsOneOf(a.AnnotationTarget, options.TargetTypes));
 			}
 			if (options.FilterByTargetItemPackage)
 			{
-				annotations = annotations.Where(a => a.Target.Package.Id == options.TargetItemPackageId);
+				annotations = annotations.Where(a => GetAnnotationPackage(a.AnnotationTarget).Id == options.TargetItemPackage);
 			}
-			searchResult = annotations.Select(a => GetAnnotationInfo(a)).ToArray();
+			searchResult = annotations.Select(a => AnnotationMd2Ws(a)).ToArray();
 		}
 
 		/// <summary>
@@ -380,8 +380,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 				}
 
 				// get all relationships
-				IRelationship[] incomingRels = obj.GetRelationships(RelDirection.Incoming);
-				IRelationship[] outgoingRels = obj.GetRelationships(RelDirection.Outgoing);
+				IRelationship[] incomingRels = obj.GetRelationships(Core.Model.RelDirection.Incoming);
+				IRelationship[] outgoingRels = obj.GetRelationships(Core.Model.RelDirection.Outgoing);
 
 				// concatenate into one array
 				var rels = new IRelationship[incomingRels.Length + outgoingRels.Length];
@@ -402,8 +402,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 						};
 
 						StudioServiceConvert.RelationshipMd2Ws(ref relInfo, rel);
-						StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjFrom, rel.GetObject(Direction.Source));
-						StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjTo, rel.GetObject(Direction.Target));
+						StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjFrom, rel.GetObject(Core.Model.Direction.Source));
+						StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjTo, rel.GetObject(Core.Model.Direction.Target));
 
 						ilist.Add(relInfo);
 					}
@@ -415,14 +415,14 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			{
 				IRelationship rel = Repository.GetRelationship(relId);
 
-				if (rel.GetObject(Direction.Source).Folder != null &&
-					!folderIds.Contains(rel.GetObject(Direction.Source).Folder.Id) &&
-					rel.GetObject(Direction.Target).Folder != null &&
-					!folderIds.Contains(rel.GetObject(Direction.Target).Folder.Id))
+				if (rel.GetObject(Core.Model.Direction.Source).Folder != null &&
+					!folderIds.Contains(rel.GetObject(Core.Model.Direction.Source).Folder.Id) &&
+					rel.GetObject(Core.Model.Direction.Target).Folder != null &&
+					!folderIds.Contains(rel.GetObject(Core.Model.Direction.Target).Folder.Id))
 				{
 					CheckAuthorization(
-						rel.GetObject(Direction.Source).Folder,
-						rel.GetObject(Direction.Target).Folder, 10);
+						rel.GetObject(Core.Model.Direction.Source).Folder,
+						rel.GetObject(Core.Model.Direction.Target).Folder, 10);
 				}
 
 				if (!relIds.Contains(rel.Id))
@@ -434,8 +434,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 						ObjTo = new ObjectInfoEx()
 					};
 					StudioServiceConvert.RelationshipMd2Ws(ref relInfo, rel);
-					StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjFrom, rel.GetObject(Direction.Source));
-					StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjTo, rel.GetObject(Direction.Target));
+					StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjFrom, rel.GetObject(Core.Model.Direction.Source));
+					StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjTo, rel.GetObject(Core.Model.Direction.Target));
 
 					ilist.Add(relInfo);
 				}
@@ -459,6 +459,26 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 				CheckAuthorization(folder2, authLevel);
 			}
 		}
+
+		/// <summary>
+		/// Checks the read authorization (level 10) of the specified folder.
+		/// Missing authorization results in an exception.
+		/// </summary>
+		/// <param name="folder">The folder.</param>
+		private void CheckAuthorization(IFolder folder)
+		{
+			CheckAuthorization(folder, 10);
+		}
+
+		/// <summary>
+		/// Checks the read authorization (level 10) of the specified profile
+		/// (system item). Missing authorization results in an exception.
+		/// </summary>
+		/// <param name="profileName">The profile name.</param>
+		private void CheckAuthorization(string profileName)
+		{
+			CheckAuthorization(profileName, 10);
+		}
 		#endregion
 
 
@@ -469,7 +489,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 			if (Array.Find(
 					aFolderIds,
-					delegate(string elem) { return elem == ModelUtils.PublicRootFolderId; }
+					delegate(string elem) { return IsRootFolder(elem); }
 				) != null)
 			{
 
@@ -570,10 +590,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 					PackageId = relType.Package.Id
 				};
 
-				IObjType[] objTypesFrom = relType.GetRelatedTypes(Direction.Source);
+				IObjType[] objTypesFrom = relType.GetRelatedTypes(Core.Model.Direction.Source);
 				CreateObjTypeArray(objTypesFrom, out relTypeInfo.ObjTypesFrom);
 
-				IObjType[] objTypesTo = relType.GetRelatedTypes(Direction.Target);
+				IObjType[] objTypesTo = relType.GetRelatedTypes(Core.Model.Direction.Target);
 				CreateObjTypeArray(objTypesTo, out relTypeInfo.ObjTypesTo);
 
 				aInfo[i] = relTypeInfo;

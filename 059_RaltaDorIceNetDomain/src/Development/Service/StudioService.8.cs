@@ -230,7 +230,7 @@ public partial class StudioService : IceNetService
             fc.Hash = hash;
 
             // Save the FileContent instance
-            fc.Save();
+            Repository.GetVaultByName(fc.VaultName).UpdateFileContent(fc.Uuid, fc.Size, fc.Hash);
         };
         // The new size and hash are stored only once this transaction has committed.
         Repository.ExecuteTransaction(cmd);
@@ -346,7 +346,7 @@ public partial class StudioService : IceNetService
                         fc.Uuid, fcUsages.Length));
 
             // Destroy persistent database object
-            fc.Destroy();
+            Repository.GetVaultByName(fc.VaultName).DestroyFileContent(fc.Uuid);
         };
 
         // Nothing is destroyed unless this transaction commits.
@@ -724,7 +724,7 @@ public partial class StudioService : IceNetService
         Transactional cmd = delegate
         {
             // Create the relationship
-            relInfo = new RelationshipInfo(relType.RelateObjects(objFrom, objTo));
+            StudioServiceConvert.RelationshipMd2Ws(ref relInfo, relType.RelateObjects(objFrom, objTo));
         };
         // The relationship exists only once this transaction has committed.
         Repository.ExecuteTransaction(cmd);
@@ -748,10 +748,10 @@ public partial class StudioService : IceNetService
         IRelationship rel = Repository.GetRelationship(relId);
 
         // Check authorization
-        CheckAuthorization(rel.GetObject(Direction.Home).Folder, 30);
+        CheckAuthorization(rel.GetObject(Core.Model.Direction.From).Folder, 30);
         // Destroying needs write access to the folders of both the home and the visitor object,
         // matching the rule for creation.
-        CheckAuthorization(rel.GetObject(Direction.Visitor).Folder, 30);
+        CheckAuthorization(rel.GetObject(Core.Model.Direction.To).Folder, 30);
 
 
         // The relationship is destroyed in its own transaction.
@@ -779,9 +779,9 @@ public partial class StudioService : IceNetService
         IRelationship rel = Repository.GetRelationship(sInfo.Id);
 
         // Check authorization
-        CheckAuthorization(rel.GetObject(Direction.Home).Folder, 30);
+        CheckAuthorization(rel.GetObject(Core.Model.Direction.From).Folder, 30);
         // Updating follows the same two-folder rule as creating and destroying a relationship.
-        CheckAuthorization(rel.GetObject(Direction.Visitor).Folder, 30);
+        CheckAuthorization(rel.GetObject(Core.Model.Direction.To).Folder, 30);
 
 
         // The properties are copied onto the relationship and saved in one transaction, so a
