@@ -11,6 +11,6 @@ namespace RaltaDor.IceNet.Web
         /// Texts from the "Web" resource source take precedence; the embedded resources are
         /// consulted only when that lookup returns null.
         /// </summary>
-        public string L10n(string textId) { return TextUtils.GetResourceText("Web", textId, null) ?? DefaultResourceManager.GetString(textId); }
+        public string L10n(string textId) { return TextUtils.GetResourceText("Web", textId, (string)null) ?? DefaultResourceManager.GetString(textId); }
     }
 }

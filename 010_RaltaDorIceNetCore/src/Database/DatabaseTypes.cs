@@ -152,7 +152,10 @@ namespace RaltaDor.IceNet.Core.Database {
         Process = Policy,
         SysFunction = Profile,
         System = Profile,
-        ServiceOperation = Profile
+        ServiceOperation = Profile,
+        // spellings of the web base (075)
+        IObject = Object,
+        Anything = Object
     }
 
     /// <summary>

@@ -6,5 +6,8 @@ namespace RaltaDor.IceNet.Core.Database;
 public enum SortOrder
 {
     Ascending,
-    Descending
+    Descending,
+    // spellings of the web base (075)
+    ASC = Ascending,
+    DESC = Descending
 }

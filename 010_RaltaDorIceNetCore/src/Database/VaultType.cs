@@ -15,5 +15,10 @@ public enum VaultType
     RelationalDatabase = DatabaseVault,
     // spellings of the Oracle driver (047): database codes 1 and 2
     Metadocument = FileVault,
-    Standard = CryptoVault
+    Standard = CryptoVault,
+    // spellings of the web base (075)
+    Removed = DatabaseVault,
+    Vaultserver = FileVault,
+    CryptoVaultserver = CryptoVault,
+    IceVault = FileVault
 }

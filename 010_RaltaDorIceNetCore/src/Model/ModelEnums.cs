@@ -113,7 +113,15 @@ public enum AttrValueType
     AVT_Bool = Bool,
     AVT_Int = Integer,
     AVT_Real = Real,
-    AVT_DateTime = DateTime
+    AVT_DateTime = DateTime,
+    // spellings of the web base (075)
+    E = Enum,
+    B = Bool,
+    Bit = Bool,
+    DATE = DateTime,
+    FLOAT = Real,
+    ENUM = Enum,
+    LONG = Integer
 }
 
 public enum AttrStorageType
@@ -139,7 +147,11 @@ public enum AttrStorageType
     Db = Standard,
     File = Bulk,
     Text = Table,
-    Undefined = Standard
+    Undefined = Standard,
+    // spellings of the web base (075)
+    BulkObject = Bulk,
+    MEMO = Bulk,
+    XML = Table
 }
 
 public enum RelDirection

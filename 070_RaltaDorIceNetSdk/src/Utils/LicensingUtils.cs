@@ -30,5 +30,52 @@ namespace RaltaDor.IceNet.Sdk.Utils
         {
             return pRepository.LicenseInfo != null && pRepository.LicenseInfo.IsFeatureLicensed(featureName);
         }
+
+        /// <summary>
+        /// The licence state of the repository as the installation page shows it: the licence the
+        /// repository runs with, or that it has none.
+        /// </summary>
+        public static LicensingStatus GetLicensingStatus(IRepository pRepository)
+        {
+            return new LicensingStatus(pRepository.LicenseInfo);
+        }
+    }
+
+    /// <summary>
+    /// Licence state of a repository (see <see cref="LicensingUtils.GetLicensingStatus"/>).
+    /// </summary>
+    public class LicensingStatus
+    {
+        public LicensingStatus(ILicenseInfo licenseInfo)
+        {
+            LicenseInfo = licenseInfo;
+        }
+
+        /// <summary>
+        /// The repository's licence, or null when it runs without one.
+        /// </summary>
+        public ILicenseInfo LicenseInfo { get; private set; }
+
+        public bool IsLicensed
+        {
+            get { return LicenseInfo != null; }
+        }
+
+        /// <summary>
+        /// One line: licence number, type, user count and expiry, or "Not licensed".
+        /// </summary>
+        public string LicensingStatusText
+        {
+            get
+            {
+                if (LicenseInfo == null)
+                {
+                    return "Not licensed";
+                }
+                return string.Format(System.Globalization.CultureInfo.InvariantCulture,
+                    "Licensed: {0} ({1}), {2} users, expires {3:yyyy-MM-dd}",
+                    LicenseInfo.LicenseNumber, LicenseInfo.LicenseType, LicenseInfo.LicensedUsersCount, LicenseInfo.LicenseExpiryDate);
+            }
+        }
     }
 }

@@ -102,10 +102,10 @@ namespace RaltaDor.IceNet.Web.Portal
                     UserInterface.Portlets[ii].Name = portlet.GetAttribute("name");
                     // Any value other than the exact, case sensitive "Control", including an
                     // absent attribute, selects Server.
-                    UserInterface.Portlets[ii].ControlType = (portlet.GetAttribute("controlType") == "Control" ? ConfigUiControlType.Control : ConfigUiControlType.Server);
+                    UserInterface.Portlets[ii].ControlType = (portlet.GetAttribute("controlType") == "Control" ? ConfigUiControlType.Control : ConfigUiControlType.UserControl);
                     // Only the exact value "S" gives Singleton. Every other value, including an
                     // absent attribute, gives MultiInstance.
-                    UserInterface.Portlets[ii].PortletType = (portlet.GetAttribute("portletType") == "S" ? ConfigUiPortletType.Singleton : ConfigUiPortletType.MultiInstance);
+                    UserInterface.Portlets[ii].PortletType = (portlet.GetAttribute("portletType") == "S" ? ConfigUiPortletType.Small : ConfigUiPortletType.Big);
                     UserInterface.Portlets[ii].ControlSource = portlet.GetAttribute("controlSource");
                     UserInterface.Portlets[ii].DisplayName = portlet.GetAttribute("displayName");
                     UserInterface.Portlets[ii].Description = portlet.GetAttribute("description");
@@ -136,7 +136,7 @@ namespace RaltaDor.IceNet.Web.Portal
                         // The edit entry takes the portlet's name, and that shared name is the
                         // only link between the two entries.
                         portletEditConfiguration.Name = portlet.GetAttribute("name");
-                        portletEditConfiguration.ControlType = (editControl.GetAttribute("controlType") == "Control" ? ConfigUiControlType.Control : ConfigUiControlType.Server);
+                        portletEditConfiguration.ControlType = (editControl.GetAttribute("controlType") == "Control" ? ConfigUiControlType.Control : ConfigUiControlType.UserControl);
                         portletEditConfiguration.ControlSource = editControl.GetAttribute("controlSource");
 
                         string editControlClassEntry = editControl.GetAttribute("controlClass");

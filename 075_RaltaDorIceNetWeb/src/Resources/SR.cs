@@ -1021,6 +1021,11 @@ namespace RaltaDor.IceNet.Web.Resources
             }
         }
 
+        public static string T_SaveItem(object param1)
+        {
+            return GetString("T_SaveItem_1", param1);
+        }
+
         public static string T_SavedItem(object param1)
         {
             return GetString("T_SavedItem_1", param1);

@@ -4,6 +4,7 @@ using RaltaDor.IceNet.Core.Model;
 
 using RaltaDor.IceNet.Sdk.Model.AttrRanges;
 using RaltaDor.IceNet.Sdk.Utils;
+using RangeValidator = RaltaDor.IceNet.Sdk.Model.AttrRanges.RangeValidator;
 using System.Globalization;
 
 namespace RaltaDor.IceNet.Web.UI {

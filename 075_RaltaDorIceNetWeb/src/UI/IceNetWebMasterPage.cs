@@ -43,7 +43,7 @@ namespace RaltaDor.IceNet.Web.UI
         private void SetTheme(Object sender, EventArgs e)
         {
             StylesheetHelper helper = new StylesheetHelper();
-            helper.SetTheme(this.GetType(), Page);
+            helper.AddStylesheets(this.GetType(), Page);
         }
 
         #endregion

@@ -26,7 +26,7 @@ namespace RaltaDor.IceNet.Web.UI
         {
             // The stylesheet link is added from an Init handler for the concrete page type, so
             // GetType() returns the derived page class rather than this base class.
-            Init += (_1, _2) => new StylesheetHelper().CheckAndLinkControlStylesheet(GetType(), this);
+            Init += (_1, _2) => new StylesheetHelper().AddStylesheets(GetType(), this);
             base.OnInit(e);
         }
         /// <summary>

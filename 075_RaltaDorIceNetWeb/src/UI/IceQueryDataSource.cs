@@ -131,7 +131,7 @@ namespace RaltaDor.IceNet.Web.UI
         /// </summary>
         protected void ParametersChangedEventHandler(object o, EventArgs e)
         {
-            MyView.RaiseDataSourceViewChanged();
+            MyView.OnDataSourceViewChangedInt();
         }
 
         // ***********************************************

@@ -627,7 +627,7 @@ namespace RaltaDor.IceNet.Web.UI
                     result = System.Type.GetType("System.DateTime");
                     break;
                 case AttrValueType.STRING:
-                case AttrValueType.TEXT:
+                case AttrValueType.Enum:
                     result = System.Type.GetType("System.String");
                     break;
                 case AttrValueType.LONG:

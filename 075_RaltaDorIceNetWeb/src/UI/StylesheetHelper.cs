@@ -34,7 +34,7 @@ namespace RaltaDor.IceNet.Web.UI {
 						if (page.Header==null) throw new ApplicationException("No accessible header was found in this page. Maybe you forgot the runat=\"server\" attribute?");
 
 						// Add default jquery styles
-						if (pageAttribute.StylesheetColor==IceNetStylesheetColor.Default) {
+						if (pageAttribute.StylesheetColor==IceNetStylesheetColor.Blue) {
 							// The jQuery UI sheet goes at index 0 and ice.css at index 1, so
 							// ice.css loads after it and wins on equal selectors.
 							page.Header.Controls.AddAt(0,new LiteralControl("\n<link href=\"" + System.Web.HttpUtility.HtmlEncode(page.ClientScript.GetWebResourceUrl(typeof(IceNetWebControl),"RaltaDor.IceNet.Web.UI.Styles.jquery-ui-1.12.1.css")) + "\" type=\"text/css\" rel=\"stylesheet\" />"));

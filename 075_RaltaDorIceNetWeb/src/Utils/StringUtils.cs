@@ -103,9 +103,9 @@ namespace RaltaDor.IceNet.Web.Utils
         /// <returns>The text with zero-width spaces inserted.</returns>
         public static string InsertZeroWidthSpaces(string text, int maxChunkSize)
         {
-            // The actual placement of break hints is left to TextBreakHelper; this overload only
+            // The actual placement of break hints is left to the SDK's TextUtils; this overload only
             // forwards the chunk size.
-            return TextBreakHelper.WithLinebreaks(text, maxChunkSize);
+            return TextUtils.InsertZeroWidthSpaces(text, maxChunkSize);
         }
 
         /// <summary>

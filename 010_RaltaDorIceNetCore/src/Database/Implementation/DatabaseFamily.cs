@@ -20,5 +20,8 @@ public enum DatabaseFamily
     PostgreSql = Postgres,
     POSTGRES = Postgres,
     DBMSPostgre = Postgres,
-    Sqlite = SqLite
+    Sqlite = SqLite,
+    // spellings of the web base (075)
+    SQLServer = SqlServer,
+    MicrosoftSQL = SqlServer
 }

@@ -35,7 +35,15 @@ public enum ParameterType
     VarChar = String,
     NVarChar = NString,
     LongInt = Long,
-    Float = Double
+    Float = Double,
+    // spellings of the web base (075)
+    AnsiString = String,
+    WideString = NString,
+    AnsiStringFixedLength = Char,
+    Ansi6StringFixedLength = Char,
+    WideVarChar = NString,
+    Signed = Int,
+    Binary = Blob
 }
 
 public enum PartyRole

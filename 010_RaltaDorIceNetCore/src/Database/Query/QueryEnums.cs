@@ -95,7 +95,26 @@ public enum FindFieldType
     ChangedBy = ModifiedBy,
     ChangedOn = ModifiedOn,
     Created = CreatedOn,
-    ObjectKey = AliasId
+    ObjectKey = AliasId,
+    // spellings of the web base (075)
+    ObjTypeName = TypeDisplayName,
+    ObjTypeId = TypeId,
+    ObjTypeSysName = TypeName,
+    ParentFolderId = FolderParentId,
+    AttrDefObjRef = Attr,
+    LocalValue = TypeDisplayName,
+    LocalReference = TypeName,
+    LocalAttrDef = AttrValue,
+    Natural = Id,
+    Text = Name,
+    AnsiText = Description,
+    FileContent = FileName,
+    Integer = FileVersion,
+    Double = FileSize,
+    Blob = FileContentId,
+    Boolean = LockedBy,
+    DateTime = ModifiedOn,
+    AttrDef = Attr
 }
 
 public enum JoinFieldType
@@ -185,7 +204,12 @@ public enum JoinFieldType
     LinkProperty4Values,
     LinkPropertyFlag0Values,
     LinkPropertyFlag1Values,
-    SqlValues
+    SqlValues,
+    // spellings of the web base (075)
+    LocalValue = ObjTypeDisplayName,
+    LocalReference = ObjTypeName,
+    LocalAttrDef = Attribute,
+    Natural = Id
 }
 
 public enum FindConstraintType
@@ -295,7 +319,10 @@ public enum FindRange
     FolderDescendant = FolderTree,
     FolderTreeLimited = FolderTree,
     NoLimit = FolderTree,
-    SubTrees = FolderTree
+    SubTrees = FolderTree,
+    // spellings of the web base (075)
+    Anytime = ObjectOnly,
+    UnderCursor = FolderTree
 }
 
 public enum FindItemType
@@ -311,7 +338,10 @@ public enum FindItemType
     MainObject = Object,
     Irrelevant = Object,
     Attribute = Object,
-    ObjectAttribute = Object
+    ObjectAttribute = Object,
+    // spellings of the web base (075)
+    AnyObj = Object,
+    DbField = Object
 }
 
 public enum JoinItemType
@@ -323,7 +353,9 @@ public enum JoinItemType
     ObjectID = Object,
     Link = Relationship,
     Self = Object,
-    Attribute = Object
+    Attribute = Object,
+    // spellings of the web base (075)
+    DbField = Object
 }
 
 public enum ExpandItemType
@@ -332,7 +364,9 @@ public enum ExpandItemType
     Relationship,
     Link = Relationship,
     ObjectID = Object,
-    ObjId = Object
+    ObjId = Object,
+    // spellings of the web base (075)
+    DbField = Object
 }
 
 public enum ExpandFieldType
@@ -370,7 +404,12 @@ public enum ExpandFieldType
     LinkProperty4Values,
     LinkPropertyFlag0Values,
     LinkPropertyFlag1Values,
-    SqlValues
+    SqlValues,
+    // spellings of the web base (075)
+    LocalValue = Name,
+    LocalReference = Id,
+    LocalAttrDef = Attribute,
+    Natural = Id
 }
 
 public enum JoinAnchorType

@@ -78,7 +78,7 @@ namespace RaltaDor.IceNet.Web.Portal.Query
 						cmd.Dispose();
 					}
 				}
-				else if(pRepository.Database.DatabaseFamily == DatabaseFamily.MySql)
+				else if(pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
 				{
 					string SQLStatement = String.Format(SQLInsert, "@");
 

@@ -69,7 +69,7 @@ namespace RaltaDor.IceNet.Web.Portal.Query
 					cmd.ExecuteNonQuery();
 					cmd.Dispose();
 				}
-				else if(pRepository.Database.DatabaseFamily == DatabaseFamily.MySql)
+				else if(pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
 				{
 					string SQLStatement = String.Format(SQLUpdate, "@");
 

@@ -288,7 +288,7 @@ namespace RaltaDor.IceNet.Web.Service.TicketBased
                 {
                     repository.CheckAuthorization("System.All",
                         logged.Name,
-                        AuthorizationLevel.Administrate);
+                        AuthorizationLevel.Administration);
                 }
                 // The ticket is issued for the name as typed, not logged.Name, so any difference
                 // in spelling is kept in the ticket.

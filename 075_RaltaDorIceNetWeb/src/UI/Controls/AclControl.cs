@@ -13,6 +13,7 @@ using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web.Resources;
 using TableCell = System.Web.UI.WebControls.TableCell;
 using TableRow = System.Web.UI.WebControls.TableRow;
+using Pair = RaltaDor.IceNet.Sdk.Utils.Pair;
 
 namespace RaltaDor.IceNet.Web.UI.Controls
 {

@@ -47,7 +47,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 
 		private void ActionBox_Init(object sender, EventArgs e)
 		{
-			if (m_Items.HasDropDownItems)
+			if (m_Items.HasDropDownItem)
 				ShowDropDownMenu();
 		}
 
@@ -60,7 +60,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 			UpdateContent();
 
 			if (Page != null)
-				if (m_Items.HasDropDownItems)
+				if (m_Items.HasDropDownItem)
 					ShowDropDownMenu();
 		}
 
@@ -214,7 +214,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 
 			int colItemIndex = 0;
 
-			foreach (ActionBoxItemBase item in m_Items.getActionBoxItems())
+			foreach (ActionBoxItemBase item in m_Items.getStandardItems())
 			{
 				// The counter is incremented before the test, so a column is full once it holds
 				// ItemsPerColumn items.
@@ -276,11 +276,11 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 
 			// Dropdown menu
 
-			if (Items.HasDropDownItems)
+			if (Items.HasDropDownItem)
 			{
 				m_DropDownMenu_UL.Controls.Clear();
 
-				foreach (ActionBoxItemBase menuItem in Items.getDropDownMenuItems())
+				foreach (ActionBoxItemBase menuItem in Items.getDropDownItems())
 				{
 					m_DropDownMenu_UL.Controls.Add(menuItem);
 				}

@@ -171,7 +171,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 // here.
                 if (child == pParentFolder)
                     CreateFolderTree(folders, parentIndex - 1, imageUrl, pictureUrl);
-                else if (!CheckReadAuthorization || HasAuthorization(child, AccessCodeMask.ReadMask) || folders.Contains(child))
+                else if (!CheckReadAuthorization || HasAuthorization(child, Core.Database.AuthorizationLevel.Read) || folders.Contains(child))
                     CreateFolderNode(child, pictureUrl);
             }
 
@@ -196,7 +196,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 return;
 
             bool linkEnabled = displayEventArgs.LinkEnabled;
-            if (CheckReadAuthorization && !HasAuthorization(folder, AccessCodeMask.ReadMask))
+            if (CheckReadAuthorization && !HasAuthorization(folder, Core.Database.AuthorizationLevel.Read))
                 linkEnabled = false;
 
             PlaceHolder holder;

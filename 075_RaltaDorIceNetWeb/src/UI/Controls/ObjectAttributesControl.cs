@@ -450,7 +450,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 				if (m_excludedAttrs == null)
 				{
 					m_excludedAttrs = new GenericCollectionBase<AttrDefSpec>();
-					m_excludedAttrs.OnChange += new EventHandler(m_attrSorter_OnChange);
+					m_excludedAttrs.CollectionChanged += new EventHandler(m_attrSorter_OnChange);
 				}
 
 				return m_excludedAttrs;
@@ -491,7 +491,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 				if (m_readonlyAttrs == null)
 				{
 					m_readonlyAttrs = new GenericCollectionBase<AttrDefSpec>();
-					m_readonlyAttrs.OnChange += new EventHandler(m_attrSorter_OnChange);
+					m_readonlyAttrs.CollectionChanged += new EventHandler(m_attrSorter_OnChange);
 				}
 
 				return m_readonlyAttrs;
@@ -525,7 +525,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 				if (m_requiredAttributes == null)
 				{
 					m_requiredAttributes = new GenericCollectionBase<AttrDefSpec>();
-					m_requiredAttributes.OnChange += new EventHandler(m_attrSorter_OnChange);
+					m_requiredAttributes.CollectionChanged += new EventHandler(m_attrSorter_OnChange);
 				}
 
 				return m_requiredAttributes;
@@ -554,7 +554,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 				if (m_customizableAttributes == null)
 				{
 					m_customizableAttributes = new GenericCollectionBase<AttrDefSpec>();
-					m_customizableAttributes.OnChange += new EventHandler(m_attrSorter_OnChange);
+					m_customizableAttributes.CollectionChanged += new EventHandler(m_attrSorter_OnChange);
 				}
 
 				return m_customizableAttributes;

@@ -889,7 +889,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                         this.m_pRequiredAttributes = new GenericCollectionBase<AttrDefSpec>();
 						// Changes to the collection rebuild the child controls, so rows reflect
 						// the new set on the next EnsureChildControls.
-						this.m_pRequiredAttributes.Changed += recreateChildControls;
+						this.m_pRequiredAttributes.CollectionChanged += recreateChildControls;
 					}
 					return this.m_pRequiredAttributes;
 				}
@@ -921,7 +921,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 					if (this.m_pExcludedAttributes == null)
 					{
                         this.m_pExcludedAttributes = new GenericCollectionBase<AttrDefSpec>();
-						this.m_pExcludedAttributes.Changed += recreateChildControls;
+						this.m_pExcludedAttributes.CollectionChanged += recreateChildControls;
 					}
 					return this.m_pExcludedAttributes;
 				}
@@ -939,7 +939,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 						// The property type is List<AttrDefSpec>, while a GenericCollectionBase is
 						// stored here and its Changed event is wired.
 						this.m_pReadOnlyAttributes = new GenericCollectionBase<AttrDefSpec>();
-						this.m_pReadOnlyAttributes.Changed += recreateChildControls;
+						this.m_pReadOnlyAttributes.CollectionChanged += recreateChildControls;
 					}
 					return this.m_pReadOnlyAttributes;
 				}
@@ -956,7 +956,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 					if (this.m_pCustomAttributes == null)
 					{
 						this.m_pCustomAttributes = new GenericCollectionBase<AttrDefSpec>();
-						this.m_pCustomAttributes.Changed += recreateChildControls;
+						this.m_pCustomAttributes.CollectionChanged += recreateChildControls;
 					}
 					return this.m_pCustomAttributes;
 				}

@@ -1900,7 +1900,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 if (templateHardCodedLabel.Attributes["TooltipKey"] != null)
                 {
                     ResourceKey_Tooltip = templateHardCodedLabel.Attributes["TooltipKey"].Value;
-                    Default_Tooltip = TextUtils.GetResourceText("Web", ResourceKey_Tooltip, null);
+                    Default_Tooltip = TextUtils.GetResourceText("Web", ResourceKey_Tooltip, (string)null);
                 }
 
                 if (Default_Tooltip == null && templateHardCodedLabel.Attributes["TooltipDefault"] != null)

@@ -432,7 +432,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 if (_collExcludedAttributes == null)
                 {
                     _collExcludedAttributes = new GenericCollectionBase<AttrDefSpec>();
-                    _collExcludedAttributes.ListChanged += new EventHandler(ExludeAttributes_Changed);
+                    _collExcludedAttributes.CollectionChanged += new EventHandler(ExludeAttributes_Changed);
                 }
                 return _collExcludedAttributes;
             }
@@ -447,7 +447,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 if (_collCustomizableAttributes == null)
                 {
                     _collCustomizableAttributes = new GenericCollectionBase<AttrDefSpec>();
-                    _collCustomizableAttributes.ListChanged += new EventHandler(ExludeAttributes_Changed);
+                    _collCustomizableAttributes.CollectionChanged += new EventHandler(ExludeAttributes_Changed);
                 }
                 return _collCustomizableAttributes;
             }
@@ -462,7 +462,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 if (_collReadOnlyAttributes == null)
                 {
                     _collReadOnlyAttributes = new GenericCollectionBase<AttrDefSpec>();
-                    _collReadOnlyAttributes.ListChanged += new EventHandler(ExludeAttributes_Changed);
+                    _collReadOnlyAttributes.CollectionChanged += new EventHandler(ExludeAttributes_Changed);
                 }
                 return _collReadOnlyAttributes;
             }
@@ -768,8 +768,8 @@ namespace RaltaDor.IceNet.Web.UI.Controls
             IAttrType at = pVA.AttrDef.AttrType;
             // These value types get a text box, or a drop-down if the configuration has a
             // reference value list for the type name. Any type not handled here throws.
-            if (at.ValueType == AttrValueType.BinaryData || at.ValueType == AttrValueType.Text ||
-                at.ValueType == AttrValueType.Numeric || at.ValueType == AttrValueType.DateTime)
+            if (at.ValueType == AttrValueType.Integer || at.ValueType == AttrValueType.Text ||
+                at.ValueType == AttrValueType.Real || at.ValueType == AttrValueType.DateTime)
             {
                 // Nach Enum-Wertliste und textuelle Repraesentation (Anzeigeform) suchen
                 ApplicationConfig.ReferenceValueListConfig valueList;

@@ -184,7 +184,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
             
             if (xeElement.GetAttribute("FormatKey") != "")
             {
-                string sFormatKey = TextUtils.GetResourceText(m_textComponent, xeElement.GetAttribute("FormatKey"), null);
+                string sFormatKey = TextUtils.GetResourceText(m_textComponent, xeElement.GetAttribute("FormatKey"), (string)null);
                 if (sFormatKey != null)
                     sFormat = sFormatKey;
             }

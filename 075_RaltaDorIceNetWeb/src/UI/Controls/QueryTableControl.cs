@@ -1352,7 +1352,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     }
                     else
                     {
-                        string txt = step.PageStepType == HtmlUtils.PageStepType.Back
+                        string txt = step.PageStepType == HtmlUtils.PageStepType.Previous
                             ? "<"
                             : step.PageStepType == HtmlUtils.PageStepType.Next
                             ? ">"

@@ -463,7 +463,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     _customizableAttributes = new GenericCollectionBase<AttrDefSpec>();
                     // Adding or removing entries marks the child controls for a rebuild so the
                     // attribute rows match the list.
-                    _customizableAttributes.Changed += new EventHandler(ResetAttributes_Event);
+                    _customizableAttributes.CollectionChanged += new EventHandler(ResetAttributes_Event);
                 }
                 return _customizableAttributes;
             }
@@ -531,7 +531,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 if (_requiredAttributes == null)
                 {
                     _requiredAttributes = new GenericCollectionBase<AttrDefSpec>();
-                    _requiredAttributes.Changed += new EventHandler(ResetAttributes_Event);
+                    _requiredAttributes.CollectionChanged += new EventHandler(ResetAttributes_Event);
                 }
                 return _requiredAttributes;
             }
@@ -554,7 +554,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 if (_excludedAttributes == null)
                 {
                     _excludedAttributes = new GenericCollectionBase<AttrDefSpec>();
-                    _excludedAttributes.Changed += new EventHandler(ResetAttributes_Event);
+                    _excludedAttributes.CollectionChanged += new EventHandler(ResetAttributes_Event);
                 }
                 return _excludedAttributes;
             }

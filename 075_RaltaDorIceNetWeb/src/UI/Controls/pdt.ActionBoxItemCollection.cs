@@ -230,7 +230,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 			List<ActionBoxItemBase> result = new List<ActionBoxItemBase>();
 			foreach (ActionBoxItemBase item in this)
 			{
-				if (item is ActionBoxItem || item is ActionBoxPostBackItem || item is ActionBoxSeparatorItem || item is ActionBoxColumnSeparator || item is ActionBoxStandardItem)
+				if (item is ActionBoxItem || item is ActionBoxPostBackItem || item is ActionBoxSeparatorItem || item is ActionBoxColumnSeparator || item is ActionBoxImageItem || item is ActionBoxImagePostBackItem)
 				{
 					result.Add(item);
 				}

@@ -183,7 +183,7 @@ namespace RaltaDor.IceNet.Web.Admin.UI.Controls
             public void GetVaultParameterfromVaultValue(IVault vault)
             {
                 // A missing parameter, or one with a null value, yields an empty string.
-                text = vault.GetParameters().FirstOrDefault(p => p.Name == parameterName)?.Value ?? "";
+                text = vault.GetParameters().FirstOrDefault(p => p.Name == parameterName).Value ?? "";
             }
 
             public void CreateTextbox()

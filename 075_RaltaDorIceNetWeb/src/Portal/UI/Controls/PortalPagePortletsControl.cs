@@ -160,7 +160,7 @@ namespace RaltaDor.IceNet.Web.Portal.UI.Controls
                     // out.
                     switch (PortletType)
                     {
-                        case ConfigUiPortletType.Normal:
+                        case ConfigUiPortletType.Big:
 
                             // Normal portlets go to the wide right column and Small portlets go to
                             // the narrow left column.
