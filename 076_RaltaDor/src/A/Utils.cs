@@ -8,7 +8,6 @@ using RaltaDor.IceNet;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.Ajax.UI;
 using RaltaDor.IceNet.Web.Ajax.UI.Controls;
-using RaltaDor.IceNet.Web.Services;
 
 namespace A {
 	class AssemblyInfoAttribute : System.Attribute
@@ -132,7 +131,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
 			{
 				// The argument carries an encoded node id, which is decoded before it reaches
 				// subscribers.
-				DhtmlTreeNodeClickEventArgs pArgs = new DhtmlTreeNodeClickEventArgs(DhtmlTreeManager.TreeNodeInternal.DecodeId(eventArgument));
+				DhtmlTreeNodeClickEventArgs pArgs = new DhtmlTreeNodeClickEventArgs(new DhtmlTreeNodeId(eventArgument));
 				DhtmlTreeNodeClick((Object)this, pArgs);
 			}
 		}

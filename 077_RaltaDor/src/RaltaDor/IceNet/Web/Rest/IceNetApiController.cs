@@ -4,8 +4,8 @@ using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Service;
-using RaltaDor.IceNet.Sdk.Service.Base;
 using RaltaDor.IceNet.Sdk.Utils;
+using RaltaDor.IceNet.Web.Service;
 using RaltaDor.IceNet.Web.Service.TicketBased;
 using System;
 using System.Web.Http;
@@ -141,7 +141,7 @@ namespace RaltaDor.IceNet.Web.Rest
             catch (System.Exception ex)
             {
                 s_logger.Debug("... authentication failed due to technical reasons.", ex);
-                AuthenticationExceptionUtils.ConvertAndRethrowAsAuthenticationException(ex);
+                ResultBuilder.CreateAuthenticationFailedExceptionAndLog(ex);
             }
             // Ticket verfallen?
             DateTime now = DateTime.UtcNow;
@@ -153,7 +153,7 @@ namespace RaltaDor.IceNet.Web.Rest
                                       "User: [{0}], ticket expiration: [{1}], now: [{2}].",
                                       authInfo.Name, authInfo.Expiration, now);
                 // Throws, so the user is never set for an expired ticket.
-                AuthenticationExceptionUtils.ThrowAndLogAuthenticationException(null, authInfo.Name, authInfo.Expiration);   //Throws ICAuthenticationException
+                ResultBuilder.CreateTicketExpiredExceptionAndLog(null, authInfo.Name, authInfo.Expiration);   //Throws ICAuthenticationException
             }
             if (s_logger.IsDebugEnabled)
                 s_logger.DebugFormat("...authenticated by ticket. User: [{0}], ticket expiration: [UTC={1}].",

@@ -82,18 +82,18 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
     /// </summary>
     public DhtmlTreeNodeId(string encodedNodeId) {
       string[] parts = encodedNodeId.Split('-');
-      this.identifiers = DhtmlTreeManager.TreeNodeInternal.DecodeIdentifiers(parts[1]);
+      this.identifiers = DhtmlTreeManager.TreeNodeInternal.DecodeIds(parts[1]);
       this.type = parts[0];
     }
 
     public string EncodedIdentifiers {
-      get { return DhtmlTreeManager.TreeNodeInternal.EncodeIdentifiers(identifiers); }
+      get { return DhtmlTreeManager.TreeNodeInternal.EncodeIds(identifiers); }
     }
 
     public string EncodeNodeId() {
       // The encoded type and identifiers are URL-encoded separately and joined by '-', the
       // separator the string constructor splits on.
-      return HttpUtility.UrlEncode(DhtmlTreeManager.TreeNodeInternal.EncodeType(Type)) + "-" + HttpUtility.UrlEncode(EncodedIdentifiers);
+      return HttpUtility.UrlEncode(DhtmlTreeManager.TreeNodeInternal.EncodeField(Type)) + "-" + HttpUtility.UrlEncode(EncodedIdentifiers);
     }
 
     public DhtmlTreeIdMap<T> GetIdMap<T>() { return new DhtmlTreeIdMap<T>(this); }

@@ -188,7 +188,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
             descriptor.AddProperty("dhtmlTreeManagerIdentifier", m_dhtmlTreeManagerIdentifier);
             descriptor.AddProperty("postBackClientHyperlink", Page.ClientScript.GetPostBackEventReference(postbackLinkButton, "#"));
             descriptor.AddProperty("serviceMethod", ServiceMethod);
-            descriptor.AddProperty("images", DhtmlTreeNode.GetImages(Page, m_aDisplayStyles[(int)DisplayStyle]));
+            descriptor.AddProperty("images", DhtmlTreeImageCache.GetResourcesForSyle(Page, m_aDisplayStyles[(int)DisplayStyle]));
 
             descriptor.AddProperty("popupMenuManagerIdentifier", m_popupMenuControl.PopupMenuManagerIdentifier);
             descriptor.AddProperty("actionTimeout", ActionTimeout);
@@ -247,7 +247,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
             // before the handlers see it.
             if (_dhtmlTreePopupMenuCommandEventHandler != null)
             {
-                DhtmlTreePopupMenuCommandEventArgs args = new DhtmlTreePopupMenuCommandEventArgs(DhtmlTreeManager.TreeNodeInternal.GetNodeEntry(e.ArgValue),
+                DhtmlTreePopupMenuCommandEventArgs args = new DhtmlTreePopupMenuCommandEventArgs(new DhtmlTreeNodeId(e.ArgValue),
                     e.Command);
                     
                 _dhtmlTreePopupMenuCommandEventHandler(this, args);
@@ -326,7 +326,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
             if (m_aLocalRootNodes != null)
                 rootNodes = m_aLocalRootNodes.ToArray();
 
-            return m_pTreeManager.GetInitialTreeStructure(DhtmlTreeNode.GetImages(Page, m_aDisplayStyles[(int)DisplayStyle]), rootNodes);
+            return m_pTreeManager.GetInitialTreeStructure(DhtmlTreeImageCache.GetResourcesForSyle(Page, m_aDisplayStyles[(int)DisplayStyle]), rootNodes);
         }
 
 
@@ -408,12 +408,12 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
                 string strColumnAligment = "left";
                 // Unset alignment keeps the "left" default; otherwise the enum name is lower-cased
                 // for the HTML align attribute.
-                if (i < m_pTreeManager.Columns.Count && (m_pTreeManager.Columns[i].TextAlign != ColumnTextAlign.Unset))
+                if (i < m_pTreeManager.Columns.Count && (m_pTreeManager.Columns[i].TextAlign != HorizontalAlign.NotSet))
                     strColumnAligment = m_pTreeManager.Columns[i].TextAlign.ToString().ToLower();
 
                 colgroup.Append(strColumnAligment);
                 colgroup.Append("\"");
-                string cellCssClass = m_pTreeManager.GetCellCssClass(i);
+                string cellCssClass = m_pTreeManager.GetColumnClass(i);
                 if (cellCssClass != null)
                     colgroup.Append(" class=\"" + cellCssClass + "\"");
 
@@ -432,7 +432,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
                 string strColumnAligment = "right";
                 // When no caption alignment is set the header is centered, so the initial "right"
                 // value is always overwritten.
-                if (i < m_pTreeManager.Columns.Count && (m_pTreeManager.Columns[i].CaptionTextAlign != ColumnTextAlign.Unset))
+                if (i < m_pTreeManager.Columns.Count && (m_pTreeManager.Columns[i].CaptionTextAlign != HorizontalAlign.NotSet))
                     strColumnAligment = m_pTreeManager.Columns[i].CaptionTextAlign.ToString().ToLower();
                 else
                     strColumnAligment = "center";  //forcecenter for header

@@ -903,14 +903,14 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
 			JavaScriptEventItemAppender.Append(simpleC, pNode.NodeInfo.JavaScriptEvents);
 			if (m_highlightNodeOnClick)
 			{
-				JavaScriptEventItemAppender.Append(simpleC, new JavaScriptEventItem(JavaScriptEvent.AtClick, GetHighlightNodeJavaScript(pNode)));
+				JavaScriptEventItemAppender.Append(simpleC, new JavaScriptEventItem(JavaScriptEvent.onClick, GetHighlightNodeJavaScript(pNode)));
 			}
 			if (pNode.NodeInfo.ReferenceType == DhtmlTreeReferenceType.OuterHandler)
 			{
 				string sOuterHandlerJs = GetOuterHandlerJavaScript(pNode);
 				if (!String.IsNullOrEmpty(sOuterHandlerJs))
 				{
-					JavaScriptEventItemAppender.Append(simpleC, new JavaScriptEventItem(JavaScriptEvent.AtClick, sOuterHandlerJs));
+					JavaScriptEventItemAppender.Append(simpleC, new JavaScriptEventItem(JavaScriptEvent.onClick, sOuterHandlerJs));
 				}
 			}
 			simpleC.AddAttributes(htw);
@@ -1262,7 +1262,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
 			if (this.m_idCache == null)
 			{
 				// init image resource index cache
-				this.m_idCache = IceNetCssUtils.GetTreeNodeImages(this.m_pSendActionParams.Settings.TreeDisplayStyle);
+				this.m_idCache = DhtmlTreeImageCache.GetCssClassIndexes(this.m_pSendActionParams.Settings.TreeDisplayStyle);
 			}
 			return this.m_idCache["ice_tree_" + this.m_pSendActionParams.Settings.TreeDisplayStyle + "_" + fileName];
 		}

@@ -9,6 +9,12 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
         /// Node path of the tree node the requested action refers to.
         /// </summary>
         public string nodes;  // node path for requested tree-node access
+
+        /// <summary>
+        /// Separates the full ids of several nodes in <see cref="nodes"/>; the parts of a full id are URL-encoded, so
+        /// the comma never occurs inside one.
+        /// </summary>
+        public const char c_nodeSeparator = ',';
     } 
 
     public class DhtmlTreeControlSettings

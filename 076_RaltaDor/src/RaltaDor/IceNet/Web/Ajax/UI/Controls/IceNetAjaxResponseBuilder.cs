@@ -187,7 +187,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
       // repository is asked.
       if ((username == null) || (username == "")) 
       {
-        throw new RaltaDor.IceNet.Core.IceNetAuthorizationException("Not logged on");
+        ExceptionHelper.ThrowAuthenticationError4400(null);
       }
       Repository.CheckAuthorization(itemType, itemId, username, authLevelReqd);
     }

@@ -121,7 +121,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
                 // Window.open() muss noch aufgerufen werden, obwohl Target gesetzt ist.
                 var value = new JavaScriptEventItemCollection();
 
-                value.Add(JavaScriptEvent.OnClick, "window.open('" + HttpUtility.JavaScriptStringEncode(sHyperLinkDescription.NavigateUrl) + "','" + HttpUtility.JavaScriptStringEncode(sHyperLinkDescription.Target) + "','left=200,top=100,scrollbars=yes,resizable=yes,width=700,height=700'); hidePopup('" + HttpUtility.JavaScriptStringEncode(m_SelectActionParameters.SelectPanelId) + "'); return false;");
+                value.Add(JavaScriptEvent.onClick, "window.open('" + HttpUtility.JavaScriptStringEncode(sHyperLinkDescription.NavigateUrl) + "','" + HttpUtility.JavaScriptStringEncode(sHyperLinkDescription.Target) + "','left=200,top=100,scrollbars=yes,resizable=yes,width=700,height=700'); hidePopup('" + HttpUtility.JavaScriptStringEncode(m_SelectActionParameters.SelectPanelId) + "'); return false;");
                 JavaScriptEventItemAppender.Append(m_Writer, value);
             }
 
@@ -214,7 +214,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
             m_Writer.AddAttribute(HtmlTextWriterAttribute.Href, "/"); // nichts
             var value = new JavaScriptEventItemCollection();
 
-            value.Add(JavaScriptEvent.OnClick, "assignValue('" + HttpUtility.JavaScriptStringEncode(m_SelectActionParameters.SelectPanelId) + "'," + ParamArrayAsJAvaScriptArray(m_SelectActionParameters.AssociatedControlClientIds) + "," + ParamArrayAsJAvaScriptArray(aValues) + "); return false;");
+            value.Add(JavaScriptEvent.onClick, "assignValue('" + HttpUtility.JavaScriptStringEncode(m_SelectActionParameters.SelectPanelId) + "'," + ParamArrayAsJAvaScriptArray(m_SelectActionParameters.AssociatedControlClientIds) + "," + ParamArrayAsJAvaScriptArray(aValues) + "); return false;");
             JavaScriptEventItemAppender.Append(m_Writer, value);
 
             m_Writer.RenderBeginTag(HtmlTextWriterTag.A);
@@ -273,7 +273,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
             m_sDivHeight = Unit.Pixel(0);
 
             var eventItems = new JavaScriptEventItemCollection();
-            eventItems.Add(JavaScriptEvent.OnMouseOver, "stop_bubble(event);");
+            eventItems.Add(JavaScriptEvent.onMouseover, "stop_bubble(event);");
 
             JavaScriptEventItemAppender.Append(m_Writer, eventItems);
             m_Writer.RenderBeginTag(HtmlTextWriterTag.Table); // Öffnen des Tags (<Table>

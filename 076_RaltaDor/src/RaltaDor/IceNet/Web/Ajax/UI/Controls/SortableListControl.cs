@@ -94,7 +94,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
             up.ID = "btnUp";
             up.ImageClass = "sort_up";
             up.ToolTipText = tooltip;
-            up.JavaScriptEvents.Add(JavaScriptEvent.OnClick, "return sortReorderList(true)");
+            up.JavaScriptEvents.Add(JavaScriptEvent.onClick, "return sortReorderList(true)");
             return up;
         }
         /// <summary>
@@ -108,7 +108,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
             down.ID = "btnDown";
             down.ImageClass = "sort_down";
             down.ToolTipText = tooltip;
-            down.JavaScriptEvents.Add(JavaScriptEvent.OnClick, "return sortReorderList(false)");
+            down.JavaScriptEvents.Add(JavaScriptEvent.onClick, "return sortReorderList(false)");
 
             return down;
         }
@@ -125,7 +125,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
             checkAll.ToolTipText = tooltip;
 
             //set all checkboxes checked
-            checkAll.JavaScriptEvents.Add(JavaScriptEvent.OnClick, "jQuery('ul#" + this.ClientID
+            checkAll.JavaScriptEvents.Add(JavaScriptEvent.onClick, "jQuery('ul#" + this.ClientID
                                                                     + " > li').each(" +
                                                                     "  function(i) {"
               + "    jQuery(this).find('input')[0].checked = true;"
@@ -145,7 +145,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
             checkAll.ToolTipText = tooltip;
 
             //set all checkboxes unchecked
-            checkAll.JavaScriptEvents.Add(JavaScriptEvent.OnClick, "jQuery('ul#" + this.ClientID
+            checkAll.JavaScriptEvents.Add(JavaScriptEvent.onClick, "jQuery('ul#" + this.ClientID
                                                                     + " > li').each(" +
                                                                     "  function(i) {"
               + "    jQuery(this).find('input')[0].checked = false;"

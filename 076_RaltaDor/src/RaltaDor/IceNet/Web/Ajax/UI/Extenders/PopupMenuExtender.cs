@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.Text;
 using System.Web.UI;
-using RaltaDor.IceNet.Web.Managers;
 using System.Web.UI.WebControls;
 using System.Xml.Serialization;
 using System.Web.UI.HtmlControls;
-using RaltaDor.IceNet.Sdk.Controls;
 using System.Collections;
 
 namespace RaltaDor.IceNet.Web.Ajax.UI.Extenders

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System;
 using System.Collections;
 using System.Web.UI.HtmlControls;
-using RaltaDor.IceNet.Sdk.Controls;
 
 namespace RaltaDor.IceNet.Web.Ajax.UI.Extenders
 {
