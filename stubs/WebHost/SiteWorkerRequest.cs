@@ -190,6 +190,10 @@ namespace RaltaDor.Stubs.WebHost
 
         public override void FlushResponse(bool finalFlush)
         {
+            // The final flush ends the response; System.Web's error path (an exception while the application
+            // starts) flushes and closes the connection without calling EndOfRequest.
+            if (finalFlush)
+                _done.Set();
         }
 
         public override void SetEndOfSendNotification(EndOfSendNotification callback, object extraData)
@@ -207,6 +211,7 @@ namespace RaltaDor.Stubs.WebHost
 
         public override void CloseConnection()
         {
+            _done.Set();
         }
     }
 }
