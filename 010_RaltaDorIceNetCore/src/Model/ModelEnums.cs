@@ -118,10 +118,7 @@ public enum AttrValueType
     E = Enum,
     B = Bool,
     Bit = Bool,
-    DATE = DateTime,
-    FLOAT = Real,
-    ENUM = Enum,
-    LONG = Integer
+    ENUM = Enum
 }
 
 public enum AttrStorageType

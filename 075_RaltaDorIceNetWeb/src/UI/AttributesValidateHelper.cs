@@ -85,7 +85,7 @@ namespace RaltaDor.IceNet.Web.UI {
             outsideMessage = null;
             argsValue = null;
 
-            if (pType.ValueType == AttrValueType.DATE) {
+            if (pType.ValueType == AttrValueType.DateTime) {
                 DateTimeRangeSpec rangeSpec = RangeSpecBuilder.BuildDateTimeRangeSpec(spec);
                 DateTime dateValue;
                 // Values that parse as a date use the parsed overload; others are passed as text
@@ -113,7 +113,7 @@ namespace RaltaDor.IceNet.Web.UI {
                 return result;
             }
 
-            if (pType.ValueType == AttrValueType.FLOAT) {
+            if (pType.ValueType == AttrValueType.Real) {
                 RealRangeSpec realRangeSpec = RangeSpecBuilder.BuildRealRangeSpec(spec);
                 double doubleValue;
                 bool result = IsDouble(value)
@@ -158,7 +158,7 @@ namespace RaltaDor.IceNet.Web.UI {
                     checkValueResult = false;
                 }
             }
-            else if (m_pType.ValueType == AttrValueType.FLOAT) {
+            else if (m_pType.ValueType == AttrValueType.Real) {
                 try {
                     Double.Parse(value);
                 }
@@ -177,7 +177,7 @@ namespace RaltaDor.IceNet.Web.UI {
                     }
                 }
             }
-            else if (m_pType.ValueType == AttrValueType.DATE) {
+            else if (m_pType.ValueType == AttrValueType.DateTime) {
                 try {
                     DateTime.Parse(value);
                 }

@@ -623,14 +623,14 @@ namespace RaltaDor.IceNet.Web.UI
                 case AttrValueType.BOOL:
                     result = System.Type.GetType("System.Boolean");
                     break;
-                case AttrValueType.DATE:
+                case AttrValueType.DateTime:
                     result = System.Type.GetType("System.DateTime");
                     break;
                 case AttrValueType.STRING:
                 case AttrValueType.Enum:
                     result = System.Type.GetType("System.String");
                     break;
-                case AttrValueType.LONG:
+                case AttrValueType.Integer:
                     result = System.Type.GetType("System.Int64");
                     break;
                 case AttrValueType.DOUBLE:
