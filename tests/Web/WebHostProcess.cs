@@ -10,7 +10,7 @@ using NUnit.Framework;
 namespace RaltaDor.IceNet.Web.Tests
 {
     /// <summary>
-    /// Runs the test site (site/ with the web base and its references in bin/) on the WebHost stand-in, as the
+    /// Runs the test site (site/ with the web base, the REST base and their references in bin/) on the WebHost stand-in, as the
     /// README starts it: mono WebHost.exe --site &lt;folder&gt; --port &lt;port&gt;.
     /// </summary>
     public sealed class WebHostProcess : IDisposable
@@ -34,8 +34,12 @@ namespace RaltaDor.IceNet.Web.Tests
             CopyDirectory(Path.Combine(testDir, "site"), site);
             string bin = Path.Combine(site, "bin");
             Directory.CreateDirectory(bin);
-            foreach (string assembly in ReferenceClosure(Path.Combine(testDir, "RaltaDor.IceNet.Web.dll")))
-                File.Copy(assembly, Path.Combine(bin, Path.GetFileName(assembly)), true);
+            // The REST base (with the web base) and Web API's web host, through which the site routes its controllers.
+            foreach (string root in new[] { "RaltaDor.IceNet.Web.Rest.dll", "System.Web.Http.WebHost.dll" })
+            {
+                foreach (string assembly in ReferenceClosure(Path.Combine(testDir, root)))
+                    File.Copy(assembly, Path.Combine(bin, Path.GetFileName(assembly)), true);
+            }
 
             int port = FreePort();
             var start = new ProcessStartInfo("mono", "\"" + Path.Combine(testDir, "WebHost.exe") + "\" --site \"" + site + "\" --port " + port)

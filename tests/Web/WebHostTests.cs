@@ -1,10 +1,12 @@
 using System.Net;
+using System.Text.RegularExpressions;
 using NUnit.Framework;
 
 namespace RaltaDor.IceNet.Web.Tests
 {
     /// <summary>
-    /// The WebHost stand-in runs the test site: its Global derives from IceNetHttpApplication, web.config maps
+    /// The WebHost stand-in runs the test site: its Global derives from IceNetHttpApplication and routes a Web API
+    /// controller, a page shows an ActionBox of the web base, web.config maps
     /// style/icenetcss.ashx to the web base's StylesheetHttpHandler and sets the colour and font of the "web" section.
     /// </summary>
     [TestFixture]
@@ -32,6 +34,41 @@ namespace RaltaDor.IceNet.Web.Tests
                 string body = WebHostProcess.ReadBody(response);
                 Assert.AreEqual(HttpStatusCode.OK, response.StatusCode, body);
                 StringAssert.Contains("Hello from the ice.NET test site.", body);
+            }
+        }
+
+        [Test]
+        public void PageWithActionBoxServesTheBulletItNames()
+        {
+            string page;
+            using (var response = _host.Get("actions.aspx"))
+            {
+                page = WebHostProcess.ReadBody(response);
+                Assert.AreEqual(HttpStatusCode.OK, response.StatusCode, page);
+            }
+            StringAssert.Contains("Open the help", page);
+            StringAssert.Contains("class=\"ice_separator\"", page);
+
+            // The items' bullet is an embedded web resource of the web base, served through WebResource.axd.
+            Match bullet = Regex.Match(page, @"url\((?<url>/WebResource\.axd\?[^)]+)\)");
+            Assert.IsTrue(bullet.Success, page);
+            using (var response = _host.Get(WebUtility.HtmlDecode(bullet.Groups["url"].Value).TrimStart('/')))
+            {
+                Assert.AreEqual(HttpStatusCode.OK, response.StatusCode);
+                Assert.AreEqual("image/gif", response.ContentType);
+            }
+        }
+
+        [Test]
+        public void WebApiRouteReturnsTheResultEnvelope()
+        {
+            using (var response = _host.Get("api/result/passed"))
+            {
+                string body = WebHostProcess.ReadBody(response);
+                Assert.AreEqual(HttpStatusCode.OK, response.StatusCode, body);
+                StringAssert.StartsWith("application/json", response.ContentType);
+                StringAssert.Contains("\"success\":true", body);
+                StringAssert.Contains("\"errorCategory\":\"None\"", body);
             }
         }
 
