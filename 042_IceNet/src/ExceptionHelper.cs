@@ -173,6 +173,12 @@ public class ExceptionHelper
 		throw ExceptionHelper.CreateRuntimeError1001(innerException, message);
 	}
 
+	/// <summary>A broken internal assumption: internal error 1001 (the SQL Server driver's spelling).</summary>
+	public static void AssertFailed(Exception innerException, string message)
+	{
+		ExceptionHelper.ThrowRuntimeError1001(innerException, message);
+	}
+
 	public static IceNetRuntimeException CreateRuntimeError1020(Exception innerException, string methodName)
 	{
 		return new IceNetRuntimeException(CoreTexts.E_RuntimeModeMethodNotAvailable(methodName), innerException, 1020, new string[]
@@ -230,6 +236,73 @@ public class ExceptionHelper
 	public static void ThrowDatabaseError4003(Exception innerException, string message)
 	{
 		throw new DatabaseException(CoreTexts.E_DatabaseDeadlock(message), innerException, 4003, new string[]
+		{
+			message
+		});
+	}
+
+	/// <summary>
+	/// 4004 to 4010 report general refusals of a database call (no authorization, no return value,
+	/// conflict, unique or referential-integrity violation, duplicate object, cardinality
+	/// violation). Like 4003, the one argument is the value the database error carries.
+	/// </summary>
+	public static void ThrowDatabaseError4004(Exception innerException, string message)
+	{
+		throw new DatabaseException(CoreTexts.E_DatabaseNoAuthorization(message), innerException, 4004, new string[]
+		{
+			message
+		});
+	}
+
+
+	public static void ThrowDatabaseError4005(Exception innerException, string message)
+	{
+		throw new DatabaseException(CoreTexts.E_DatabaseNoReturnValue(message), innerException, 4005, new string[]
+		{
+			message
+		});
+	}
+
+
+	public static void ThrowDatabaseError4006(Exception innerException, string message)
+	{
+		throw new DatabaseException(CoreTexts.E_DatabaseConflict(message), innerException, 4006, new string[]
+		{
+			message
+		});
+	}
+
+
+	public static void ThrowDatabaseError4007(Exception innerException, string message)
+	{
+		throw new DatabaseException(CoreTexts.E_DatabaseUniqueViolation(message), innerException, 4007, new string[]
+		{
+			message
+		});
+	}
+
+
+	public static void ThrowDatabaseError4008(Exception innerException, string message)
+	{
+		throw new DatabaseException(CoreTexts.E_DatabaseReferentialIntegrity(message), innerException, 4008, new string[]
+		{
+			message
+		});
+	}
+
+
+	public static void ThrowDatabaseError4009(Exception innerException, string message)
+	{
+		throw new DatabaseException(CoreTexts.E_DatabaseDuplicateObject(message), innerException, 4009, new string[]
+		{
+			message
+		});
+	}
+
+
+	public static void ThrowDatabaseError4010(Exception innerException, string message)
+	{
+		throw new DatabaseException(CoreTexts.E_DatabaseCardinalityViolation(message), innerException, 4010, new string[]
 		{
 			message
 		});
@@ -1587,7 +1660,7 @@ public class ExceptionHelper
 
 	public static void ThrowDatabaseError4302(Exception innerException, string name)
 	{
-		throw new DatabaseException(CoreTexts.E_PartyNameAlreadyExists(name), innerException, 4302, new string[]
+		throw new DatabaseNameConflictException(CoreTexts.E_PartyNameAlreadyExists(name), innerException, 4302, new string[]
 		{
 			name
 		});

@@ -210,8 +210,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             try
             {
                 PartyRecord[] records;
-                // Lists the parties of which this one is a direct member.
-                Database.PartyGetList(PartyRole.Member, _mId, out records);
+                // Lists the parties of which this one is a direct member (role Super).
+                Database.PartyGetList(PartyRole.Super, _mId, out records);
 
                 List<ITeam> members = new List<ITeam>(records.Length);
                 foreach (PartyRecord member in records)
@@ -257,7 +257,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 }
                 else
                 {
-                    Database.PartyGetList(PartyRole.Member, _mId, out PartyRecord[] memberships);
+                    Database.PartyGetList(PartyRole.Super, _mId, out PartyRecord[] memberships);
                     isMemberOf = Array.FindIndex(memberships, r => r.Id == pTeam.Id) >= 0;
                 }
             }
@@ -372,6 +372,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     DatabaseImplErrorCode.PartyAlreadyExists,
                     () => { ExceptionHelper.ThrowDatabaseError4302(e, e.InternalErrorValues[0]); });
 
+                // An empty-string error from the database is reported against the requested name.
+                CCheckImpl.CheckException(e,
+                    DatabaseImplErrorCode.NullOrEmptyString,
+                    () => { ExceptionHelper.ThrowParameterEmpty(e, name); });
 
                 // Database errors not handled above are rethrown through the shared handler.
                 CCheckImpl.LogAndThrow(e);

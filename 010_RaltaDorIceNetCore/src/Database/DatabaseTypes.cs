@@ -144,6 +144,16 @@ namespace RaltaDor.IceNet.Core.Database {
         /// Authorization information is to be specified and retrieved for instances of Core.Security.Accessabilities.IPolicy.
         /// </summary>
         Policy = 5,
+        // spellings of the SQL Server driver (049)
+        FletTable = Folder,
+        FieldTable = Object,
+        FolderSpace = Package,
+        PageTable = Party,
+        ScmPackage = Policy,
+        Resource = Profile,
+        Folderset = Policy,
+        Application = Object,
+        Class = Object,
         // spellings of the Oracle driver (047)
         Library = Object,
         Table = Package,
@@ -155,7 +165,16 @@ namespace RaltaDor.IceNet.Core.Database {
         ServiceOperation = Profile,
         // spellings of the web base (075)
         IObject = Object,
-        Anything = Object
+        Anything = Object,
+
+        /// <summary>
+        /// Caller spellings for queries that check no authorization: the query engine accepts only
+        /// Folder, Object and Policy as targets, so they stand for Object.
+        /// </summary>
+        None = Object,
+        NotAuthorizable = Object,
+        ObjectType = Object,
+        Repository = Object
     }
 
     /// <summary>
@@ -172,6 +191,13 @@ namespace RaltaDor.IceNet.Core.Database {
         DatabaseTimeout = 4001,
         DatabaseImplementationNotLoadable = 4002,
         DatabaseDeadlock = 4003,
+        DatabaseNoAuthorization = 4004,
+        DatabaseNoReturnValue = 4005,
+        DatabaseConflict = 4006,
+        DatabaseUniqueViolation = 4007,
+        DatabaseReferentialIntegrity = 4008,
+        DatabaseDuplicateObject = 4009,
+        DatabaseCardinalityViolation = 4010,
         DatabaseSchemaVersionMismatch = 4020,
         DatabaseAccessUserNameEmpty = 4040,
 
@@ -494,6 +520,11 @@ namespace RaltaDor.IceNet.Core.Database {
         /// Filter for hashes of content that start a specified string
         /// </summary>
         HashStartsWith = 256,
+        // spellings of the SQL Server driver (049)
+        UUIDStartsWith = UuidStartsWith,
+        UUIDGreaterThan = UuidGreaterThan,
+        UnreferencedContentsOnly = NotReferenced,
+        ReferencedContentsOnly = Referenced,
 
         // Spellings of the callers (059 StudioService)
         Nothing = None,
@@ -519,29 +550,6 @@ namespace RaltaDor.IceNet.Core.Database {
         NextPrefix = UuidGreaterThan,
         MatchHash = HashEquals,
         MatchHashPrefix = HashStartsWith
-    }
-
-    /// <summary>
-    /// State flags of a file content record, given when the record is created ahead of its data
-    /// (an upload in parts).
-    /// </summary>
-    [Flags]
-    public enum FileContentFlag {
-
-        /// <summary>
-        /// No flag set
-        /// </summary>
-        None = 0,
-
-        /// <summary>
-        /// The content is not yet attached to a file version
-        /// </summary>
-        Detached = 1,
-
-        /// <summary>
-        /// The content may be deleted by a cleanup unless it gets attached
-        /// </summary>
-        ToDelete = 2
     }
 
     /// <summary>

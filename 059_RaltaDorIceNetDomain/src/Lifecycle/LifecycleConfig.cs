@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;
 
 namespace RaltaDor.IceNet.Domain.Lifecycle

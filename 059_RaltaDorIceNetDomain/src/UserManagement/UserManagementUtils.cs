@@ -19,10 +19,12 @@ using RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Queries;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Xml;
+using RaltaDor.IceNet.CoreImpl.Base;
 using IUser = RaltaDor.IceNet.Core.Database.UserManagement.IUser;
 using IParty = RaltaDor.IceNet.Core.Database.UserManagement.IParty;
 using ITeam = RaltaDor.IceNet.Core.Database.UserManagement.ITeam;
 using IUserObject = RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser;
+using CsvWriter = RaltaDor.IceNet.Domain.DX.Excel.Csv.CsvWriter;
 
 
 namespace RaltaDor.IceNet.Domain.UserManagement
@@ -32,6 +34,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement
     public static class UserManagementUtils
     {
         private static readonly ILogger __Logger = LoggingUtils.GetLogger("ic.dm.um.ut");
+
+        /// <summary>
+        /// Name of the built-in administrator user, which can be neither deactivated nor deleted.
+        /// </summary>
+        public const string THE_USER_NAME = "Administrator";
         
        
         /// <summary>
@@ -165,7 +172,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement
                 return null;
 
 
-            if (!(pRepository.ExistsUserName(userName)))
+            if (!(DatabaseUtils.ExistsUserName(pRepository, userName)))
                 return null;
 
             IUserObject userObject;
@@ -907,9 +914,9 @@ namespace RaltaDor.IceNet.Domain.UserManagement
                         row[3] = party.ExternalId;
                         row[4] = party.IsInactive ? "Inactive" : "Active";
                         row[5] = party.CreatedBy;
-                        row[6] = party.CreatedOn.SerializeUtc();
+                        row[6] = DateTimeUtils.SerializeUtc(party.CreatedOn);
                         row[7] = party.ChangedBy;
-                        row[8] = party.ChangedOn.SerializeUtc();
+                        row[8] = DateTimeUtils.SerializeUtc(party.ChangedOn);
 
                         IObject userObject;
                         if (!string.IsNullOrEmpty(userObjectsKeyPrefix) && pRepository.TryGetByKey<IObject>(userObjectsKeyPrefix + party.Name, out userObject))

@@ -30,6 +30,16 @@ namespace RaltaDor.IceNet.Sdk.Utils
       return folderId;
     }
 
+    /// <summary>
+    /// Creates an attribute definition with an empty description and the given storage type.
+    /// </summary>
+    public static IAttrDef CreateAttrDef(this IObjType pObjType, string name, string displayName, IAttrType pAttrType, AttrStorageType storageType)
+    {
+      IAttrDef pAttrDef = pObjType.CreateAttrDef(name, displayName, "", pAttrType);
+      pAttrDef.StorageType = storageType;
+      return pAttrDef;
+    }
+
     public static IRepository GetRepository(this IObject pObject)
     {
       ExceptionUtils.CheckParamNotNull("pObject", pObject);
@@ -49,6 +59,68 @@ namespace RaltaDor.IceNet.Sdk.Utils
       return theRepository;
     }
 
+
+    // Typed setters of relationship attribute values: each hands the value to SetAttrValue in the
+    // CLR type the repository stores for the attribute (long, double, DateTime, bool, string); a
+    // null value unassigns the attribute.
+
+    public static void SetStringAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, string value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value);
+    }
+
+    public static void SetIntAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, int? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)(long)value.Value : null);
+    }
+
+    public static void SetLongAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, long? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+    }
+
+    public static void SetOIDAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, int? value)
+    {
+      SetIntAttrValue(pRelationship, pAttrDef, value);
+    }
+
+    public static void SetDecimalAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, decimal? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)(double)value.Value : null);
+    }
+
+    public static void SetFloatAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, float? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)(double)value.Value : null);
+    }
+
+    public static void SetDoubleAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, double? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+    }
+
+    /// <summary>
+    /// Stores the date part only.
+    /// </summary>
+    public static void SetDateAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, DateTime? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value.Date : null);
+    }
+
+    public static void SetTimeAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, DateTime? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+    }
+
+    public static void SetDateTimeAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, DateTime? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+    }
+
+    public static void SetBoolAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, bool? value)
+    {
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+    }
 
     public static bool IsConnected(this IObject pObject, string relTypeName, RelDirection relDirection)
     {

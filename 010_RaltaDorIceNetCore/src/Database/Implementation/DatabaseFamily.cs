@@ -9,9 +9,15 @@ public enum DatabaseFamily
     Oracle = 1,
     Postgres = 2,
     SqLite = 3,
+    MySql = 4,
+    // spellings of the SQL Server driver (049)
+    Data = SqlServer,
     MSSQL = SqlServer,
     MsSql = SqlServer,
     MicrosoftSqlServer = SqlServer,
+    SQLServer = SqlServer,
+    MSSql = SqlServer,
+    MicrosoftSQL = SqlServer,
     DBMSSqlServer = SqlServer,
     ORACLE = Oracle,
     OraclePlSql = Oracle,
@@ -19,6 +25,7 @@ public enum DatabaseFamily
     PostgreSQL = Postgres,
     PostgreSql = Postgres,
     POSTGRES = Postgres,
+    POSTGRESQL = Postgres,
     DBMSPostgre = Postgres,
     Sqlite = SqLite,
     // spellings of the web base (075)

@@ -10,6 +10,9 @@ public enum ParameterType
     Timestamp,
     Blob,
     Char,
+    // spellings of the SQL Server driver (049)
+    BigInt = Long,
+    VarBinary = Blob,
     Integer = Int,
     NumberInt32 = Int,
     DbInt = Int,
@@ -56,8 +59,12 @@ public enum PartyRole
     Member,
     Super,
     Sub,
+    // spellings of the SQL Server driver (049)
+    AllParties = All,
+    SuperParties = Super,
+    SubParties = Sub,
     Any = All,
-    IsMemberIn = Member,
+    IsMemberIn = Super,
     TeamMember = Super,
     // spellings of the Oracle driver (047)
     Users = User,

@@ -186,7 +186,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IPolicyClass policyClass = Repository.GetPolicyClassById(policyClassId);
             Repository.ExecuteTransaction(delegate
             {
-                createdPolicy = policyClass.CreatePolicy(name, description);
+                createdPolicy = Repository.CreatePolicy(name, description, policyClass);
             });
             id = createdPolicy.Id;
         }
@@ -341,34 +341,34 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 {
                     case AuthorizedItemType.Folder:
                         IFolder folder = Repository.GetFolder(itemId);
-                        folder.AddAuthorization(party,(int)authLevel);
+                        Repository.AddAuthorization(folder, party.Name, (int)authLevel);
                         if (propagate)
                         {
-                           folder.RefreshChildElementProperties(true, StudioServiceConvert.AuthLevelInfo2FolderPropagatable(authLevel));
+                           DatabaseUtils.PropagateFolderAuthorization(Repository, folder, party.Name);
                         }
                         break;
                     case AuthorizedItemType.System:
-                        Repository.AddAuthorization(PrivilegedItem.SYSTEM_ID, party, (int)authLevel);
+                        Repository.AddAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, party.Name, (int)authLevel);
                         break;
                     case AuthorizedItemType.Object:
                         IObject obj = Repository.GetObject(itemId); 
-                        obj.AddAuthorization(party, (int)authLevel);
+                        Repository.AddAuthorization(obj, party.Name, (int)authLevel);
                         break;
                     case AuthorizedItemType.Package:
                         IPackage pack = Repository.GetPackageById(itemId); 
-                        pack.AddAuthorization(party, (int)authLevel);
+                        Repository.AddAuthorization(pack, party.Name, (int)authLevel);
                         break;
                     case AuthorizedItemType.Party:
                         IParty iparty = Repository.GetPartyById(itemId);
-                        iparty.AddAuthorization(party, (int)authLevel);
+                        Repository.AddAuthorization(iparty, party.Name, (int)authLevel);
                         break;
                     case AuthorizedItemType.Policy:
                         IPolicy policy = Repository.GetPolicyById(itemId);
-                        policy.AddAuthorization(party, (int)authLevel);
+                        Repository.AddAuthorization(policy, party.Name, (int)authLevel);
                         break;
                     case AuthorizedItemType.Profile:
                         IProfile profile = Repository.GetProfileById(itemId);
-                        party.AssignPermission(profile.Name, (int)authLevel);
+                        Repository.AddAuthorization(profile.Name, party.Name, (int)authLevel);
                         break;
                     default:
                         throw new ArgumentException(String.Format("Invalid item type {0}", itemType));
@@ -388,34 +388,34 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 {
                     case AuthorizedItemType.Folder:
                         IFolder folder = Repository.GetFolder(itemId);
-                        folder.RemoveAuthorization(party);
+                        Repository.RemoveAuthorization(folder, party.Name);
                         if (propagate)
                         {
-                           folder.RefreshChildElementProperties(true, RaltaDor.IceNet.Core.Database.PropagationDefaults.AUTHORIZED_UP_DOWN_BLOCK);
+                           DatabaseUtils.PropagateFolderAuthorization(Repository, folder, party.Name);
                         }
                         break;
                     case AuthorizedItemType.System:
-                        Repository.RemoveAuthorization(PrivilegedItem.SYSTEM_ID, party);
+                        Repository.RemoveAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, party.Name);
                         break;
                     case AuthorizedItemType.Object:
                         IObject obj = Repository.GetObject(itemId);
-                        obj.RemoveAuthorization(party);
+                        Repository.RemoveAuthorization(obj, party.Name);
                         break;
                     case AuthorizedItemType.Package:
                         IPackage pack = Repository.GetPackageById(itemId);
-                        pack.RemoveAuthorization(party);
+                        Repository.RemoveAuthorization(pack, party.Name);
                         break;
                     case AuthorizedItemType.Party:
                         IParty iparty = Repository.GetPartyById(itemId);
-                        iparty.RemoveAuthorization(party);
+                        Repository.RemoveAuthorization(iparty, party.Name);
                         break;
                     case AuthorizedItemType.Policy:
                         IPolicy policy = Repository.GetPolicyById(itemId);
-                        policy.RemoveAuthorization(party);
+                        Repository.RemoveAuthorization(policy, party.Name);
                         break;
                     case AuthorizedItemType.Profile:
                         IProfile profile = Repository.GetProfileById(itemId);
-                        party.DenyPermission(profile.Name);
+                        Repository.RemoveAuthorization(profile.Name, party.Name);
                         break;
                     default:
                         throw new ArgumentException(String.Format("Invalid item type {0}", itemType));
@@ -601,7 +601,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
             Repository.ExecuteTransaction(delegate
             {
-                annotation = Repository.CreateAnnotation(annotationTypeId, target, name, description, package);
+                annotation = Repository.GetObjTypeById(annotationTypeId).CreateAnnotation(target, name, description, package);
             });
 
             AnnotationTargetInfo targetInfo = new AnnotationTargetInfo()

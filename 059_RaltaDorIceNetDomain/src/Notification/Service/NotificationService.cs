@@ -16,6 +16,7 @@ using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Platform;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
+using IVaultUrlBuilder = RaltaDor.IceNet.Core.Database.IVaultUrlBuilder;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -71,7 +72,7 @@ namespace RaltaDor.IceNet.Domain.Notification.Service
                     "Config.IceNet.Notification", "");
 
                 // Work with existing relationships as long as possible:
-                IRelationship[] relSystemMessages = pConfig.GetRelationships("IceNet.Notification.SystemMessages");
+                IRelationship[] relSystemMessages = pConfig.GetRelationships("IceNet.Notification.SystemMessages", RelDirection.Forward);
                 if (relSystemMessages.Length > aSystemMessages.Length)
                 {
                     for (int i = aSystemMessages.Length; i < relSystemMessages.Length; i++)
