@@ -27,8 +27,5 @@ public enum DatabaseFamily
     POSTGRES = Postgres,
     POSTGRESQL = Postgres,
     DBMSPostgre = Postgres,
-    Sqlite = SqLite,
-    // spellings of the web base (075)
-    SQLServer = SqlServer,
-    MicrosoftSQL = SqlServer
+    Sqlite = SqLite
 }

@@ -133,7 +133,7 @@ FROM t_ptl_pagecontent pc WHERE pc.c_pageid = @pageid;
 
                     return lResult;
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MySql)
                 {
                     DbCommand lCommand = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
 
@@ -149,7 +149,7 @@ FROM t_ptl_pagecontent pc WHERE pc.c_pageid = @pageid;
                 }
                 else
                 {
-                    // Only Oracle, SQL Server and PostgreSQL are supported; any other database family
+                    // Only Oracle, SQL Server and MySQL are supported; any other database family
                     // throws.
                     throw new System.ApplicationException("Database implementation not supported by query ");
                 }

@@ -78,7 +78,7 @@ namespace RaltaDor.IceNet.Web.Portal.Query
 						cmd.Dispose();
 					}
 				}
-				else if(pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+				else if(pRepository.Database.DatabaseFamily == DatabaseFamily.MySql)
 				{
 					string SQLStatement = String.Format(SQLInsert, "@");
 

@@ -67,7 +67,7 @@ namespace RaltaDor.IceNet.Web.Portal.Query
 					cmd.ExecuteNonQuery();
 					cmd.Dispose();
 				}
-				else if(pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+				else if(pRepository.Database.DatabaseFamily == DatabaseFamily.MySql)
 				{
 					string SQLStatement = String.Format(SQLUpdate, "@");
 
