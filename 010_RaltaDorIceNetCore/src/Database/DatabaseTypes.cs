@@ -163,6 +163,9 @@ namespace RaltaDor.IceNet.Core.Database {
         SysFunction = Profile,
         System = Profile,
         ServiceOperation = Profile,
+        // spellings of the web base (075)
+        IObject = Object,
+        Anything = Object,
 
         /// <summary>
         /// Caller spellings for queries that check no authorization: the query engine accepts only
