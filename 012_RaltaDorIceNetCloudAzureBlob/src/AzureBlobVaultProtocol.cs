@@ -953,6 +953,43 @@ namespace RaltaDor.IceNet.Cloud.AzureBlob
             throw CreateNotSupportedException("BuildAppendUrl");
         }
 
+        // -- Old command URLs ------------------------------------------------
+        // The vault server's command URLs (create, read ...) have no Azure Blob equivalent: the Build...Url
+        // methods above give the SAS URLs.
+
+        public string BuildUrl(string contentUuid, string command, DateTime expiration)
+        {
+            throw CreateNotSupportedException("BuildUrl");
+        }
+        public string BuildUrl(string contentUuid, string command, string fileName, string mimeType, DateTime expiration)
+        {
+            throw CreateNotSupportedException("BuildUrl");
+        }
+        public string BuildUrl(string contentUuid, string command, string fileName, string mimeType, string contDisp, DateTime expiration)
+        {
+            throw CreateNotSupportedException("BuildUrl");
+        }
+        public string BuildUrl(string contentUuid, string command, long offset, int size, DateTime expiration)
+        {
+            throw CreateNotSupportedException("BuildUrl");
+        }
+        public string BuildUrl(bool isClient, string contentUuid, string command, DateTime expiration)
+        {
+            throw CreateNotSupportedException("BuildUrl");
+        }
+        public string BuildUrl(bool isClient, string contentUuid, string command, string fileName, string mimeType, DateTime expiration)
+        {
+            throw CreateNotSupportedException("BuildUrl");
+        }
+        public string BuildUrl(bool isClient, string contentUuid, string command, string fileName, string mimeType, string contDisp, DateTime expiration)
+        {
+            throw CreateNotSupportedException("BuildUrl");
+        }
+        public string BuildUrl(bool isClient, string contentUuid, string command, long offset, int size, DateTime expiration)
+        {
+            throw CreateNotSupportedException("BuildUrl");
+        }
+
 
         // === Private methods ===============================================
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Sdk.Db;
 using RaltaDor.IceNet.Sdk.Utils;
 
 using Amazon.S3;

@@ -12,5 +12,13 @@ namespace RaltaDor.IceNet.Domain.UserManagement
         Success = 0,
         Failed = 1,
         SkipToDefault = 2,
+
+        /// <summary>
+        /// The LDAP validator's (068) names: a user bound by LDAP, a user not found or refused by LDAP, and a
+        /// user with a password of its own (or Administrator), left to the default validation.
+        /// </summary>
+        Authenticated = Success,
+        UserDoesNotExist = Failed,
+        PasswordDefined = SkipToDefault,
     }
 }
