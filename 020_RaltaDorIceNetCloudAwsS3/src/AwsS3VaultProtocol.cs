@@ -7,7 +7,6 @@ using Amazon;
 using Amazon.Runtime;
 using Amazon.S3;
 using Amazon.S3.Model;
-using Amazon.S3.Util;
 
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Runtime;
@@ -118,12 +117,14 @@ namespace RaltaDor.IceNet.Cloud.AwsS3
             {
                 using (AmazonS3Client pClient = CreateClient(false))
                 {
-                    if (!Run(AmazonS3Util.DoesS3BucketExistV2Async(pClient, m_bucketName)))
-                    {
-                        message = "Vault connection failed: Bucket does not exist.";
-                        return false;
-                    }
+                    // Listing is what the vault needs anyway (ListFileContents); one key is enough.
+                    Run(pClient.ListObjectsV2Async(new ListObjectsV2Request { BucketName = m_bucketName, MaxKeys = 1 }));
                 }
+            }
+            catch (AmazonS3Exception ex) when (ex.ErrorCode == "NoSuchBucket")
+            {
+                message = "Vault connection failed: Bucket does not exist.";
+                return false;
             }
             catch (Exception ex)
             {
