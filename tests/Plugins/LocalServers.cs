@@ -128,7 +128,9 @@ namespace Plugins.Tests
             return port;
         }
 
-        static ProcessStartInfo Info(string program, string arguments) => new ProcessStartInfo(program, arguments)
+        // Debian's servers sit in /usr/sbin, which a user's PATH may lack.
+        static ProcessStartInfo Info(string program, string arguments) => new ProcessStartInfo(
+            File.Exists("/usr/sbin/" + program) ? "/usr/sbin/" + program : program, arguments)
         {
             UseShellExecute = false,
             RedirectStandardOutput = true,
