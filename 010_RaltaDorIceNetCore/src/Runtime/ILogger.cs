@@ -59,5 +59,6 @@ public enum LogLevel
     None = NoLogging,
     Critical = Fatal,
     Warn = Warning,
-    Information = Info
+    Information = Info,
+    Trace = Debug
 }

@@ -368,9 +368,10 @@ namespace RaltaDor.IceNet.Domain.DX.Step.OsebImport
 									}
 
 									// Hack for spezial XMLary -> Copy Partnumber to ObjName for Ice .NET 8 Version
-									if (dctAttrValues.ContainsKey("partnumber") && !string.IsNullOrEmpty((string)dctAttrValues["partnumber"].Value))
+									// (AttrValue is a struct: the map holds copies from before the assignment, so the value is read from the object)
+									if (dctAttrValues.ContainsKey("partnumber") && !string.IsNullOrEmpty((string)pObj.GetAttrValue(dctAttrValues["partnumber"].AttrDef)))
 									{
-										pObj.Name = (string)dctAttrValues["partnumber"].Value;
+										pObj.Name = (string)pObj.GetAttrValue(dctAttrValues["partnumber"].AttrDef);
 									}
 									
 								}
