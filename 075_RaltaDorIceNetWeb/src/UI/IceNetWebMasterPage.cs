@@ -5,14 +5,12 @@ using System.Web.UI;
 using RaltaDor.IceNet.Core.Database;
 
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Database.UserManagement.DTO;
 
 using System.Web;
 using System.Web.SessionState;
 using System.Web.Security;
 using System.Resources;
 
-using RaltaDor.IceNet.Sdk.I18n;
 
 
 namespace RaltaDor.IceNet.Web.UI
@@ -45,7 +43,7 @@ namespace RaltaDor.IceNet.Web.UI
         private void SetTheme(Object sender, EventArgs e)
         {
             StylesheetHelper helper = new StylesheetHelper();
-            helper.SetTheme(this.GetType(), Page);
+            helper.AddStylesheets(this.GetType(), Page);
         }
 
         #endregion
