@@ -4,16 +4,13 @@ using System.Web;
 using System.Security.Principal;
 
 using Core=RaltaDor.IceNet.Core;
-using Providers=RaltaDor.IceNet.Core.Providers;
 using Database=RaltaDor.IceNet.Core.Database;
-using Security=RaltaDor.IceNet.Core.Security;
 using Sdk=RaltaDor.IceNet.Sdk;
 using Web=RaltaDor.IceNet.Web;
 using Ajax=RaltaDor.IceNet.Web.Ajax;
 using IceNetWeb=RaltaDor.IceNet.Web;
 
 using Messaging=RaltaDor.IceNet.Domain.Messaging;
-using Services=RaltaDor.IceNet.Domain.Services;
 
 namespace RaltaDor.IceNet.Domain.Reporting
 {

@@ -306,24 +306,25 @@ namespace RaltaDor.IceNet.Domain.Reporting
                             case JoinFieldType.Attribute:
                                 this.AssignParamAttributes(out displayName, out constraintDescription, out constraintAttrValueType, joinConstraint.ItemType == JoinItemType.Object, joinConstraint.AttrDefDeclTypeName, joinConstraint.AttrDefName);
                                 break;
+                            // Numbers: the join fields with Int and Long parameters in the query engine; text: the name, lock owner and alias.
                             case JoinFieldType.Id:
                             case JoinFieldType.TypeId:
-                            case JoinFieldType.ParentsCount:
-                            case JoinFieldType.ObjId1:
-                            case JoinFieldType.ObjId2:
-                            case JoinFieldType.RelationId:
-                            case JoinFieldType.RelTypeId:
+                            case JoinFieldType.FolderParentId:
+                            case JoinFieldType.ObjectId:
+                            case JoinFieldType.RelatedObjectId:
+                            case JoinFieldType.Position:
+                            case JoinFieldType.PositionAlt:
                             case JoinFieldType.FolderId:
-                            case JoinFieldType.ObjType1:
-                            case JoinFieldType.ObjType2:
-                            case JoinFieldType.ObjName:
-                            case JoinFieldType.ChildrenCount:
+                            case JoinFieldType.ObjectTypeId:
+                            case JoinFieldType.RelatedObjectTypeId:
+                            case JoinFieldType.ContentVersion:
+                            case JoinFieldType.ContentSize:
                                 constraintAttrValueType = AttrValueType.Integer;
                                 displayName = joinConstraint.FieldType.ToString();
                                 break;
                             case JoinFieldType.Name:
-                            case JoinFieldType.Access:
-                            case JoinFieldType.Num:
+                            case JoinFieldType.LockedByLogin:
+                            case JoinFieldType.Alias:
                                 constraintAttrValueType = AttrValueType.Text;
                                 displayName = joinConstraint.FieldType.ToString();
                                 break;
@@ -490,18 +491,19 @@ namespace RaltaDor.IceNet.Domain.Reporting
                         case ExpandFieldType.Attribute:
                             this.AssignParamAttributes(out displayName, out constraintDescription, out constraintAttrValueType, constraint.ItemType == ExpandItemType.Object, constraint.AttrDefDeclTypeName, constraint.AttrDefName);
                             break;
+                        // Parent, child and link ids are the expand fields of those names; the others are expand fields of their own.
                         case ExpandFieldType.Id:
                         case ExpandFieldType.TypeId:
-                        case ExpandFieldType.ParentsCount:
+                        case ExpandFieldType.ParentObjectIds:
                         case ExpandFieldType.ObjId1:
                         case ExpandFieldType.ObjId2:
-                        case ExpandFieldType.RelationId:
+                        case ExpandFieldType.LinkIds:
                         case ExpandFieldType.RelTypeId:
                         case ExpandFieldType.FolderId:
                         case ExpandFieldType.ObjType1:
                         case ExpandFieldType.ObjType2:
                         case ExpandFieldType.ObjName:
-                        case ExpandFieldType.ChildrenCount:
+                        case ExpandFieldType.ChildObjectIds:
                             constraintAttrValueType = AttrValueType.Integer;
                             displayName = constraint.FieldType.ToString();
                             break;
@@ -596,24 +598,25 @@ namespace RaltaDor.IceNet.Domain.Reporting
                     case FindFieldType.Attribute:
                         this.AssignParamAttributes(out displayName, out constraintDescription, out constraintAttrValueType, constraint.ItemType == FindItemType.Object, constraint.AttrDefDeclTypeName, constraint.AttrDefName);
                         break;
+                    // Numbers: the find fields with Int and Long parameters in the query engine; text: the name, lock owner and alias.
                     case FindFieldType.Id:
                     case FindFieldType.TypeId:
-                    case FindFieldType.ParentsCount:
-                    case FindFieldType.ObjId1:
-                    case FindFieldType.ObjId2:
-                    case FindFieldType.RelationId:
-                    case FindFieldType.RelTypeId:
+                    case FindFieldType.FolderParentId:
+                    case FindFieldType.PositionFrom:
+                    case FindFieldType.PositionTo:
+                    case FindFieldType.ObjectQualifiedPartyId:
+                    case FindFieldType.EffectiveObjectQualifiedPartyId:
                     case FindFieldType.FolderId:
-                    case FindFieldType.ObjType1:
-                    case FindFieldType.ObjType2:
-                    case FindFieldType.ObjName:
-                    case FindFieldType.ChildrenCount:
+                    case FindFieldType.FileContentId:
+                    case FindFieldType.FileVaultId:
+                    case FindFieldType.FileVersion:
+                    case FindFieldType.FileSize:
                         constraintAttrValueType = AttrValueType.Integer;
                         displayName = constraint.FieldType.ToString();
                         break;
                     case FindFieldType.Name:
-                    case FindFieldType.Access:
-                    case FindFieldType.Num:
+                    case FindFieldType.LockedBy:
+                    case FindFieldType.AliasId:
                         constraintAttrValueType = AttrValueType.Text;
                         displayName = constraint.FieldType.ToString();
                         break;

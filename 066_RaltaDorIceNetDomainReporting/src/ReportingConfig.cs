@@ -37,10 +37,10 @@ namespace RaltaDor.IceNet.Domain.Reporting
 
         protected override void Load()
         {
-            XmlElement sectionNode;
+            IceNetConfig.ComponentConfigXml sectionNode;
             if (IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out sectionNode))
             {
-                XmlElement sectionElement = (XmlElement)sectionNode;
+                XmlElement sectionElement = sectionNode.ConfigXml;
                 XmlElement options = XmlUtils.GetRequiredElement(sectionElement, "options");
                 // tempDirectory is optional. A relative path is resolved against the application
                 // base, and when the element is absent the system temp path is used.

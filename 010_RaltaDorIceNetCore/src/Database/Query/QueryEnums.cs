@@ -322,7 +322,9 @@ public enum FindRange
     SubTrees = FolderTree,
     // spellings of the web base (075)
     Anytime = ObjectOnly,
-    UnderCursor = FolderTree
+    UnderCursor = FolderTree,
+    // spelling of the reports (066)
+    SystemObjects = ObjectOnly
 }
 
 public enum FindItemType
@@ -405,6 +407,17 @@ public enum ExpandFieldType
     LinkPropertyFlag0Values,
     LinkPropertyFlag1Values,
     SqlValues,
+    // fields the report parameters (066) name and the query engine does not expand
+    TypeId,
+    ObjId1,
+    ObjId2,
+    RelTypeId,
+    FolderId,
+    ObjType1,
+    ObjType2,
+    ObjName,
+    Access,
+    Num,
     // spellings of the web base (075)
     LocalValue = Name,
     LocalReference = Id,

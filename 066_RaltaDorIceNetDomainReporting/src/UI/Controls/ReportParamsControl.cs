@@ -2,8 +2,6 @@ using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Collections.Generic;
-using RaltaDor.IceNet.Auxiliary;
-using RaltaDor.IceNet.Domain.Exceptions;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Model;
@@ -11,8 +9,6 @@ using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.Ajax;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Web.UI.Controls;
-using RaltaDor.IceNet.Web.UI.Oids;
-using RaltaDor.IceNet.Web.Wizard;
 
 namespace RaltaDor.IceNet.Domain.Reporting.UI.Controls
 {
@@ -231,7 +227,7 @@ namespace RaltaDor.IceNet.Domain.Reporting.UI.Controls
 				// leave the picker cell empty.
 				if (pTextBox != null)
 				{
-					if (pReportParam.Type == AttrValueType.DATE)
+					if (pReportParam.Type == AttrValueType.DateTime)
 					{
 						DhtmlCalendar pCalendar = new DhtmlCalendar();
 						pPickerCell.Controls.Add(pCalendar);
@@ -458,7 +454,7 @@ namespace RaltaDor.IceNet.Domain.Reporting.UI.Controls
 						bValid = false;
 					}
 				}
-				else if (m_pType == AttrValueType.REAL)
+				else if (m_pType == AttrValueType.Real)
 				{
 					try
 					{
@@ -473,7 +469,7 @@ namespace RaltaDor.IceNet.Domain.Reporting.UI.Controls
 				{
 
 				}
-				else if (m_pType == AttrValueType.DATE)
+				else if (m_pType == AttrValueType.DateTime)
 				{
 					try
 					{
