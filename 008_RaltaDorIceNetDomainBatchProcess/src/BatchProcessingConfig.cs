@@ -32,9 +32,10 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine
     {
       // A missing batchProcessing section is fatal, because the attribute marks this config as not
       // valid with defaults.
-      XmlElement pSection;
-      if (!IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out pSection))
+      IceNetConfig.ComponentConfigXml pComponentConfig;
+      if (!IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out pComponentConfig))
         ThrowXmlSectionNotFound();
+      XmlElement pSection = pComponentConfig.ConfigXml;
 
       // Each queue element yields one QueueConfig. Only the sub-element matching its mode is read,
       // so the other sub-configs stay null.

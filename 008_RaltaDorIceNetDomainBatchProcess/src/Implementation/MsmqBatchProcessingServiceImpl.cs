@@ -1094,7 +1094,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.Implementation
             {
                 if (s_pLicenseInfo == null)
                 {
-                    s_pLicenseInfo = LicensingUtils.VerifyLicense(IceNetConfig.Settings.LicensePath);
+                    s_pLicenseInfo = LicensingUtils.CheckLicense(IceNetConfig.Settings.LicensePath);
                 }
             }
         }

@@ -89,7 +89,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.Implementation
                             <Constraint Parameter0Name='CorrelationId' ConstraintType='Equal' ItemType='Object' FieldType='Attribute' AttrDefDeclTypeName='IceNet.BatchProcessing.JobResult' AttrDefName='CorrelationId' />
                             <Field Name='JobResultId' ItemType='Object' FieldType='Id'  />
                         </Query>");
-                    var pQueryParameters = pQuerySpec.GetParameters();
+                    var pQueryParameters = (FindQueryParameters)pQuerySpec.GetParameters();
                     pQueryParameters.FolderId = pFolder.Id;
                     pQueryParameters.MaxResults = 1;
                     pQueryParameters.ConstraintValues.Add(new FindConstraintValue("CorrelationId", jobId));
@@ -128,7 +128,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.Implementation
                             <Constraint Parameter0Name='JobId' ConstraintType='Equal' ItemType='Object' FieldType='Id' />
                             <Field Name='JobId' ItemType='Object' FieldType='Id'  />
                         </FindQuery>");
-                    var pQueryParameters = pQuerySpec.GetParameters();
+                    var pQueryParameters = (FindQueryParameters)pQuerySpec.GetParameters();
                     pQueryParameters.FolderId = pFolder.Id;
                     pQueryParameters.ConstraintValues.Add(new FindConstraintValue("JobId", jobId));
                     ICompiledQuery pCompiledQuery = m_pRepository.CompileQuery(pQuerySpec);
@@ -153,7 +153,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.Implementation
                             <Constraint Parameter0Name='CorrelationId' ConstraintType='Equal' ItemType='Object' FieldType='Attribute' AttrDefDeclTypeName='IceNet.BatchProcessing.JobResult' AttrDefName='CorrelationId' />
                             <Field Name='JobResultId' ItemType='Object' FieldType='Id'  />
                         </FindQuery>");
-                    var pQueryParameters = pQuerySpec.GetParameters();
+                    var pQueryParameters = (FindQueryParameters)pQuerySpec.GetParameters();
                     pQueryParameters.FolderId = pFolder.Id;
                     pQueryParameters.ConstraintValues.Add(new FindConstraintValue("CorrelationId", jobId));
                     pQueryParameters.MaxResults = 1;
@@ -209,7 +209,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.Implementation
                 FindQuerySpecification pQuerySpec = DatabaseUtils.GetFindQuerySpecification(@"<FindQuery Name='CountJobs' ObjTypeName='IceNet.BatchProcessing.JobDefinition' IsExactType='true' Range='Folder' CheckAuthorization='false' IsCount='true'>
                         <Field Name='JobId'	ItemType='Object' FieldType='Id' />
                     </FindQuery>");
-                var pQueryParameters = pQuerySpec.GetParameters();
+                var pQueryParameters = (FindQueryParameters)pQuerySpec.GetParameters();
                 pQueryParameters.FolderId = pFolder.Id;
                 ICompiledQuery pCompiledQuery = m_pRepository.CompileQuery(pQuerySpec);
 
@@ -234,7 +234,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.Implementation
                             <Field Name='CreatedOn'        ItemType='Object' FieldType='CreatedOn' SortPriority='2' SortOrder='Ascending' />
                             <Field Name='Description'	   ItemType='Object' FieldType='Description' />
                         </Query>");
-                    var pQueryParameters = pQuerySpec.GetParameters();
+                    var pQueryParameters = (FindQueryParameters)pQuerySpec.GetParameters();
                     pQueryParameters.FolderId = pFolder.Id;
                     pQueryParameters.MaxResults = maxResults;
                     ICompiledQuery pCompiledQuery = m_pRepository.CompileQuery(pQuerySpec);
@@ -432,6 +432,43 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.Implementation
             });
 
             s_pLog.Debug("...done.");
+        }
+
+        // Job properties and logs are files in the data directory of an MSMQ queue (dataPath); the repository's job and
+        // result objects have no place for them, so a Repository queue refuses these calls.
+        public JobProperties[] BatchProcessingGetJobProperties(string queueName, string[] aJobIds)
+        {
+            throw NotSupported("BatchProcessingGetJobProperties", queueName);
+        }
+
+        public void BatchProcessingSetJobProperties(string queueName, string jobId, Dictionary<string, string> dcProperties)
+        {
+            throw NotSupported("BatchProcessingSetJobProperties", queueName);
+        }
+
+        public void BatchProcessingDeleteJobProperties(string queueName, string jobId)
+        {
+            throw NotSupported("BatchProcessingDeleteJobProperties", queueName);
+        }
+
+        public string BatchProcessingReadJobLog(string queueName, string jobId)
+        {
+            throw NotSupported("BatchProcessingReadJobLog", queueName);
+        }
+
+        public void BatchProcessingAppendJobLog(string queueName, string jobId, string logMessage)
+        {
+            throw NotSupported("BatchProcessingAppendJobLog", queueName);
+        }
+
+        public void BatchProcessingDeleteJobLog(string queueName, string jobId)
+        {
+            throw NotSupported("BatchProcessingDeleteJobLog", queueName);
+        }
+
+        private static NotSupportedException NotSupported(string serviceMethod, string queueName)
+        {
+            return new NotSupportedException(String.Format("BatchProcessingService.{0} Queue [Name={1}] error: job properties and logs are kept by MSMQ queues only.", serviceMethod, queueName));
         }
 
         private enum QueueType

@@ -4,21 +4,18 @@ using System.Linq;
 using System.Threading;
 
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Iql;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
 
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Service;
-using RaltaDor.IceNet.Sdk.Service.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
 
 using RaltaDor.IceNet.Domain.BatchProcessing.Engine.BusinessObjects;
 using RaltaDor.IceNet.Domain.BatchProcessing.Engine.Implementation;
 
 using RaltaDor.IceNet.Domain.BatchProcessing.Engine;
-using RaltaDor.IceNet.Core.Security;
 
 namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.Service
 {

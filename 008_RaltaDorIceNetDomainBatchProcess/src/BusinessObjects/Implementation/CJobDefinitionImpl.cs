@@ -1,7 +1,6 @@
 using System;
 
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Iql;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Sdk;

@@ -2,11 +2,6 @@ using System;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Database.Schema;
-using RaltaDor.IceNet.Core.Paradigm;
-using RaltaDor.IceNet.Core.Paradigm.DataTypes;
-using RaltaDor.IceNet.Core.Paradigm.Defaults;
-using RaltaDor.IceNet.Core.Utils;
 using RaltaDor.IceNet.Sdk;
 
 

@@ -114,7 +114,9 @@ public enum FindFieldType
     Blob = FileContentId,
     Boolean = LockedBy,
     DateTime = ModifiedOn,
-    AttrDef = Attr
+    AttrDef = Attr,
+    // spelling of the batch processing queries (008)
+    BoId = Id
 }
 
 public enum JoinFieldType
@@ -234,7 +236,10 @@ public enum FindConstraintType
     NoConstraint = Symbol,
     EmptyNotUndefined = Symbol,
     EqualsParams = Equal,
-    IsInStringArray = InSet
+    IsInStringArray = InSet,
+    // spelling of the batch processing queries (008): a named constraint without condition joins its attribute,
+    // so only objects with a value are found
+    IsNotNull = Symbol
 }
 
 public enum JoinConstraintType
@@ -343,7 +348,9 @@ public enum FindItemType
     ObjectAttribute = Object,
     // spellings of the web base (075)
     AnyObj = Object,
-    DbField = Object
+    DbField = Object,
+    // spelling of the batch processing queries (008)
+    Field = Object
 }
 
 public enum JoinItemType
