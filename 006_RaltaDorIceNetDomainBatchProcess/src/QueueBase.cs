@@ -74,7 +74,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing
         }
 
         /// <summary>
-        /// True only for QueueMode.Remote; every other mode falls through to the local engine path
+        /// True only for QueueMode.WebService (remote); every other mode falls through to the local engine path
         /// in the derived queue.
         /// </summary>
         protected bool IsRemote
@@ -82,7 +82,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing
             get
             {
                 return ( QueueConfig.Mode
-                         == BatchProcessingConfig.QueueMode.Remote );
+                         == BatchProcessingConfig.QueueMode.WebService );
             }
         }
 
