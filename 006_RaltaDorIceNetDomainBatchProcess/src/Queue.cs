@@ -165,9 +165,9 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing
                                                                                       jobId,
                                                                                       checkWaiting,
                                                                                       out r ) );
-                    // ToJobResult reads fields from r without a null check, so the local engine
-                    // must always return a result object here.
-                    serviceJobResult = ToJobResult( r );
+                    // The engine returns a result object only for a completed job (waiting and
+                    // processing jobs have none), and ToJobResult reads its fields without a null check.
+                    serviceJobResult = r != null ? ToJobResult( r ) : null;
                 };
                 ExecuteService( serviceCall );
             }

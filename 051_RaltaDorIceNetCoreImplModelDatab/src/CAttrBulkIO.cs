@@ -65,6 +65,7 @@ public sealed class CAttrBulkReader : IDisposable
             // bulk, are taken; anything else in the blob is ignored and stays unassigned.
             if (aValueSet[attrIndex].AttrDef.ObjType.IsBulk || aValueSet[attrIndex].AttrDef.StorageType == Core.Model.AttrStorageType.ltBulk) {
               switch (aValueSet[attrIndex].AttrDef.AttrType.ValueType) {
+              case Core.Model.AttrValueType.ltUnitAttr :
               case Core.Model.AttrValueType.ltString   : aValueSet[attrIndex].Value = strVal;                                                        break;
               // An empty string becomes zero rather than failing to parse; the writer never emits
               // empty integers, so this only covers blobs from elsewhere.
@@ -136,6 +137,7 @@ public sealed class CAttrBulkReader : IDisposable
             // type selects them here.
             if (aValueSet[attrIndex].AttrDef.StorageType == Core.Model.AttrStorageType.ltBulk) {
               switch (aValueSet[attrIndex].AttrDef.AttrType.ValueType) {
+              case Core.Model.AttrValueType.ltUnitAttr :
               case Core.Model.AttrValueType.ltString   : aValueSet[attrIndex].Value = strVal;                                                        break;
               case Core.Model.AttrValueType.ltInteger  : aValueSet[attrIndex].Value = strVal != "" ? Int64.Parse(strVal, CultureInfo.InvariantCulture) : 0; break;
               case Core.Model.AttrValueType.ltBoolean  : aValueSet[attrIndex].Value = strVal != "" ? (strVal == "t") : false;;                        break;
@@ -214,6 +216,7 @@ public sealed class CAttrBulkWriter : IDisposable
           mWriter.WriteStartElement("a");
           mWriter.WriteAttributeString("id", attrib.AttrDef.Id);
           switch (attrib.AttrDef.AttrType.ValueType) {
+          case Core.Model.AttrValueType.ltUnitAttr :
           case Core.Model.AttrValueType.ltString   : mWriter.WriteString((String)  attrib.Value);                                           break;
           case Core.Model.AttrValueType.ltBoolean  : mWriter.WriteString((Boolean) attrib.Value ? "t" : "f");                               break;
           // Invariant culture keeps the text parseable by the reader on any machine; 1.5 is
@@ -267,6 +270,7 @@ public sealed class CAttrBulkWriter : IDisposable
         mWriter.WriteStartElement("a");
         mWriter.WriteAttributeString("id", attrib.AttrDef.Id);
         switch (attrib.AttrDef.AttrType.ValueType) {
+        case Core.Model.AttrValueType.ltUnitAttr :
         case Core.Model.AttrValueType.ltString   : mWriter.WriteString((String)  attrib.Value);                                           break;
         case Core.Model.AttrValueType.ltBoolean  : mWriter.WriteString((Boolean) attrib.Value ? "t" : "f");                               break;
         case Core.Model.AttrValueType.ltInteger  : mWriter.WriteString(((Int64)  attrib.Value).ToString(CultureInfo.InvariantCulture)); break;

@@ -77,6 +77,7 @@ public sealed class CAttrTableReader : IDisposable
           string strVal = mReader.ReadString();
           if (strVal.Length > 0) {
             switch (attrDef.AttrType.ValueType) {
+            case AttrValueType.ltUnitAttr :
             case AttrValueType.ltString   : rowValues[headerPositions[index]].Value = strVal;                                                         break;
             case AttrValueType.ltInteger  : rowValues[headerPositions[index]].Value = Int64.Parse(strVal, CultureInfo.InvariantCulture);              break;
             // Only "t" reads as true; any other non-empty text is false.
@@ -239,6 +240,7 @@ public sealed class CAttrTableWriter : IDisposable
           string vStd = string.Empty; 
           if (rowValues[x].IsValueAssigned) {
             switch ((rowValues[x].AttrDef.AttrType.ValueType)) {
+            case RaltaDor.IceNet.Core.Model.AttrValueType.ltUnitAttr : 
             case RaltaDor.IceNet.Core.Model.AttrValueType.ltString : 
                 // Null stored in an assigned slot is written as the type's empty or zero text, so
                 // it reads back as that value, not null.

@@ -1041,6 +1041,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          switch (type)
          {
             case AttrValueType.AttrTypeString:
+            case AttrValueType.AttrTypeStringRef:
                if (!(attrValue is string))
                {
                   ExceptionHelper.ThrowModelError2805(null, ((IObject)oTarget).Id,

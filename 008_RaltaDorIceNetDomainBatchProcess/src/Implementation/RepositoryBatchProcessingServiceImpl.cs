@@ -149,7 +149,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.Implementation
             {
                 AccessQueue("BatchProcessingReceiveResult", queueName, QueueType.ResultQueue, delegate(IObjType pObjType, IFolder pFolder)
                 {
-                    FindQuerySpecification pQuerySpec = DatabaseUtils.GetFindQuerySpecification(@"<FindQuery Name='FindResult' ObjTypeName='IceNet.BatchProcessing.JobDefinition' IsExactType='true' Range='Folder' CheckAuthorization='false'>
+                    FindQuerySpecification pQuerySpec = DatabaseUtils.GetFindQuerySpecification(@"<FindQuery Name='FindResult' ObjTypeName='IceNet.BatchProcessing.JobResult' IsExactType='true' Range='Folder' CheckAuthorization='false'>
                             <Constraint Parameter0Name='CorrelationId' ConstraintType='Equal' ItemType='Object' FieldType='Attribute' AttrDefDeclTypeName='IceNet.BatchProcessing.JobResult' AttrDefName='CorrelationId' />
                             <Field Name='JobResultId' ItemType='Object' FieldType='Id'  />
                         </FindQuery>");

@@ -101,7 +101,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.BusinessObjects.Queries
 			query.Constraints.Add(new FindConstraint());
 			query.Constraints[0].Name = "";
 			query.Constraints[0].ItemType = (FindItemType)0;
-			query.Constraints[0].FieldType = (FindFieldType)23;
+			query.Constraints[0].FieldType = FindFieldType.Attribute;
 			query.Constraints[0].AttrDefDeclTypeName = "IceNet.BatchProcessing.JobResult";
 			query.Constraints[0].AttrDefName = "CorrelationId";
 			query.Constraints[0].ConstraintType = (FindConstraintType)1;
@@ -111,7 +111,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.BusinessObjects.Queries
 			query.Fields.Add(new FindField());
 			query.Fields[0].Name = "JobResultId";
 			query.Fields[0].ItemType = (FindItemType)0;
-			query.Fields[0].FieldType = (FindFieldType)0;
+			query.Fields[0].FieldType = FindFieldType.Id;
 			query.Fields[0].AttrDefDeclTypeName = "";
 			query.Fields[0].AttrDefName = "";
 

@@ -21,7 +21,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     public void RelTypeChangeAttrDefAttrType(string attrDefId, string attrTypeId)
     {
         // Every public method runs this check first, before any parameter is looked at.
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // thorough check after all on-line checks
 
         // check parameters
         qwqhki.cwiber("attrDefId", attrDefId, true);
@@ -90,7 +90,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void RelTypeSetAttrDefPos(string attrDefId, int position)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // thorough check after all on-line checks
 
         // check parameters
         qwqhki.cwiber("attrDefId", attrDefId, true);
@@ -149,7 +149,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void RelTypeGetAttrDefs(string id, out RelAttrDefRecord[] aAttrDefs)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // thorough check after all on-line checks
 
         // check parameters
         qwqhki.cwiber("id", id, false);
@@ -241,7 +241,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void RelTypeGetAttrDef(string attrDefId, out bool isFound, out RelAttrDefRecord sAttrDef)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // thorough check after all on-line checks
 
         // check parameters
         qwqhki.cwiber("attrDefId", attrDefId, true);
@@ -378,7 +378,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void FolderCreate(string parentId, string name, string description, out string id)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // thorough check after all on-line checks
 
         // check parameters
         qwqhki.cwiber("parentId", parentId, true);
@@ -464,7 +464,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void FolderDelete(string id)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // thorough check after all on-line checks
 
         // check parameters
         qwqhki.cwiber("id", id, true);
@@ -520,7 +520,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void FolderUpdate(string id, string name, string description)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // thorough check after all on-line checks
 
         // check parameters
         qwqhki.cwiber("id", id, true);
@@ -594,7 +594,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void FolderTouch(string id)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // thorough check after all on-line checks
 
         // check parameters
         qwqhki.cwiber("id", id, true);
@@ -657,7 +657,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void FolderMove(string id, string parentId)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // thorough check after all on-line checks
 
         // check parameters
         qwqhki.cwiber("id", id, true);
@@ -721,7 +721,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void FolderSetPos(string id, int position)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // thorough check after all on-line checks
 
         // check parameters
         qwqhki.cwiber("id", id, true);
@@ -779,7 +779,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void FolderGetDetails(string id, out bool isFound, out FolderRecord sFolder)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // thorough check after all on-line checks
 
         // check parameters
         qwqhki.cwiber("id", id, true);
@@ -870,7 +870,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void FolderGetParent(string id, out bool isFound, out FolderRecord sParentFolder)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // thorough check after all on-line checks
 
         // check parameters
         qwqhki.cwiber("id", id, true);
@@ -963,7 +963,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void FolderGetChildren(string id, out FolderRecord[] aChildFolders)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // thorough check after all on-line checks
 
         // check parameters
         qwqhki.cwiber("id", id, true);
@@ -1037,7 +1037,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void FolderGetObjsCount(string id, out int count)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // thorough check after all on-line checks
 
         // check parameters
         qwqhki.cwiber("id", id, true);
