@@ -36,11 +36,11 @@ namespace RaltaDor.IceNet.AspNetCore.Licensing
                 // until t plus two minutes.
                 string vCacheKey = "ice_user_activity#" + vUserName;
                 object vCacheEntry;
-                if (!MemoryCacheUtils.TryGetValue(vCacheKey, out vCacheEntry)) {
+                if (!RaltaDor.IceNet.Sdk.Utils.MemoryCacheUtils.TryGetValue(vCacheKey, out vCacheEntry)) {
                     var vRepository = pIceNetContext.Repository;
                     string vPartyId = vRepository.GetPartyByName(vUserName).Id;
                     LicensingUtils.UpdateConcurrentUserStatus(vRepository, vPartyId);
-                    MemoryCacheUtils.SetValue(vCacheKey, string.Empty, DateTime.UtcNow + metTrackingInterval);
+                    RaltaDor.IceNet.Sdk.Utils.MemoryCacheUtils.SetValue(vCacheKey, string.Empty, DateTime.UtcNow + metTrackingInterval);
                 }
             }
             catch (Exception vEx) {

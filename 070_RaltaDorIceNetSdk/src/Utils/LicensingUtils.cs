@@ -79,6 +79,16 @@ namespace RaltaDor.IceNet.Sdk.Utils
                 }
             }
         }
+
+        /// <summary>
+        /// Records the party's last activity for the concurrent-user count of the licence (the query the connector
+        /// runs when a user connects), in a transaction of its own.
+        /// </summary>
+        public static void UpdateConcurrentUserStatus(IDatabaseRepository pRepository, string partyId)
+        {
+            var pParameters = new RaltaDor.IceNet.CoreImpl.Sdk.UpdateConcurrentUserStatusQuerySpecification.Parameters { UserId = partyId };
+            pRepository.ExecuteTransaction(delegate { pRepository.ExecuteQuery(new RaltaDor.IceNet.CoreImpl.Sdk.UpdateConcurrentUserStatusQuerySpecification(), pParameters); });
+        }
     }
 
     /// <summary>
