@@ -2,11 +2,6 @@ using System;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Database.Schema;
-using RaltaDor.IceNet.Core.Paradigm;
-using RaltaDor.IceNet.Core.Paradigm.DataTypes;
-using RaltaDor.IceNet.Core.Paradigm.Defaults;
-using RaltaDor.IceNet.Core.Utils;
 using RaltaDor.IceNet.Sdk;
 
 
@@ -106,7 +101,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.BusinessObjects.Queries
 			query.Constraints.Add(new FindConstraint());
 			query.Constraints[0].Name = "";
 			query.Constraints[0].ItemType = (FindItemType)0;
-			query.Constraints[0].FieldType = (FindFieldType)23;
+			query.Constraints[0].FieldType = FindFieldType.Attribute;
 			query.Constraints[0].AttrDefDeclTypeName = "IceNet.BatchProcessing.JobResult";
 			query.Constraints[0].AttrDefName = "CorrelationId";
 			query.Constraints[0].ConstraintType = (FindConstraintType)1;
@@ -116,7 +111,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.BusinessObjects.Queries
 			query.Fields.Add(new FindField());
 			query.Fields[0].Name = "JobResultId";
 			query.Fields[0].ItemType = (FindItemType)0;
-			query.Fields[0].FieldType = (FindFieldType)0;
+			query.Fields[0].FieldType = FindFieldType.Id;
 			query.Fields[0].AttrDefDeclTypeName = "";
 			query.Fields[0].AttrDefName = "";
 

@@ -114,7 +114,9 @@ public enum FindFieldType
     Blob = FileContentId,
     Boolean = LockedBy,
     DateTime = ModifiedOn,
-    AttrDef = Attr
+    AttrDef = Attr,
+    // spelling of the batch processing queries (008)
+    BoId = Id
 }
 
 public enum JoinFieldType
@@ -234,7 +236,10 @@ public enum FindConstraintType
     NoConstraint = Symbol,
     EmptyNotUndefined = Symbol,
     EqualsParams = Equal,
-    IsInStringArray = InSet
+    IsInStringArray = InSet,
+    // spelling of the batch processing queries (008): a named constraint without condition joins its attribute,
+    // so only objects with a value are found
+    IsNotNull = Symbol
 }
 
 public enum JoinConstraintType
@@ -322,7 +327,9 @@ public enum FindRange
     SubTrees = FolderTree,
     // spellings of the web base (075)
     Anytime = ObjectOnly,
-    UnderCursor = FolderTree
+    UnderCursor = FolderTree,
+    // spelling of the reports (066)
+    SystemObjects = ObjectOnly
 }
 
 public enum FindItemType
@@ -341,7 +348,9 @@ public enum FindItemType
     ObjectAttribute = Object,
     // spellings of the web base (075)
     AnyObj = Object,
-    DbField = Object
+    DbField = Object,
+    // spelling of the batch processing queries (008)
+    Field = Object
 }
 
 public enum JoinItemType
@@ -405,6 +414,17 @@ public enum ExpandFieldType
     LinkPropertyFlag0Values,
     LinkPropertyFlag1Values,
     SqlValues,
+    // fields the report parameters (066) name and the query engine does not expand
+    TypeId,
+    ObjId1,
+    ObjId2,
+    RelTypeId,
+    FolderId,
+    ObjType1,
+    ObjType2,
+    ObjName,
+    Access,
+    Num,
     // spellings of the web base (075)
     LocalValue = Name,
     LocalReference = Id,
