@@ -31,7 +31,12 @@ namespace RaltaDor.IceNet.Tools.Installation
             Windows7,
             Windows8,
             Windows8_1,
-            Windows10
+            Windows10,
+			// Spellings of the IIS 6 helpers; Server 2008 reports Vista's version 6.0.
+			WindowsXP = XP,
+			WindowsServer2003 = Server2003,
+			WindowsVista = Vista,
+			WindowsServer2008 = Vista
 		}
 
 		/// <summary>

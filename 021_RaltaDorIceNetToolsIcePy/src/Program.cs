@@ -99,7 +99,7 @@ namespace RaltaDor.IceNet.Tools.IcePy
                         throw new ApplicationException("Only database connections are allowed for icepy.exe.");
 
                     IceNetApplication.DatabaseService = pConnection.DatabaseService;
-                    IceNetApplication.DatabaseConnectString = pConnection.DatabaseConnectString;
+                    IceNetApplication.DatabaseConnectionString = pConnection.DatabaseConnectionString;
                     // Uses the license embedded in this assembly and not a file on disk.
                     IceNetApplication.LicenseFilePath = "builtinlicense://RaltaDor.IceNet.Tools.IcePy.license.xml,icepy";
                     IceNetApplication.IceNetUserName = pConnection.User;

@@ -4,7 +4,7 @@ using System.Linq;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
-using RaltaDor.IceNet.Sdk.Utils.ConnectionSettings;
+using static RaltaDor.IceNet.Sdk.Utils.ConnectionSettings;
 
 namespace RaltaDor.IceNet.Tools.AdminCmd
 {

@@ -5,7 +5,6 @@ using ICSharpCode.SharpZipLib.Zip;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Exceptions;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Xml;

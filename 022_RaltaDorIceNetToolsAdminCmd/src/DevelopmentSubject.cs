@@ -24,7 +24,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
         /// master database.
         /// </summary>
         [CommandAttribute("dbback", Description="Creates a simple backup of a SQL Server database.")]
-        public class DbBackupCommand : CommandBase<CommandLineArguments>
+        public class DbBackupCommand : CommandBase<DbBackupCommand.CommandLineArguments>
         {
             #region Types
 
@@ -126,7 +126,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
         /// default file name.
         /// </summary>
         [CommandAttribute("dbrest", Description="Restores from a simple backup of a SQL Server database.")]
-        public class DbRestoreCommand : CommandBase<CommandLineArguments>
+        public class DbRestoreCommand : CommandBase<DbRestoreCommand.CommandLineArguments>
         {
             #region Types
 
@@ -220,7 +220,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
         /// surfaces as an exception.
         /// </summary>
         [CommandAttribute("checklic", Description="Checks validity of a license file and prints the license details.")]
-        public class CheckLicenseCommand : CommandBase<CommandLineArguments>
+        public class CheckLicenseCommand : CommandBase<CheckLicenseCommand.CommandLineArguments>
         {
             #region Types
 

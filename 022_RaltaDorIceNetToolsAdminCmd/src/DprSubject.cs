@@ -11,6 +11,7 @@ using RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
+using RaltaDor.IceNet.Domain.DX.Excel.Csv;
 
 namespace RaltaDor.IceNet.Tools.AdminCmd
 {
@@ -26,7 +27,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
         /// writes one CSV row per finding.
         /// </summary>
         [CommandAttribute("analyze", Description="")]
-        public class AnalyzeCommand : ServiceCommandBase<CommandLineArguments>
+        public class AnalyzeCommand : ServiceCommandBase<AnalyzeCommand.CommandLineArguments>
         {
             #region Types
 

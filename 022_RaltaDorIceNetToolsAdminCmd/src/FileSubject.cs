@@ -3,7 +3,6 @@ using System.IO;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Core.Exceptions;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
 using RaltaDor.IceNet.Sdk.Utils;

@@ -1,5 +1,4 @@
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Exceptions;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;

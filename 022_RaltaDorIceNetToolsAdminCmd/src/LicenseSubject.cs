@@ -7,6 +7,7 @@ using System.Net;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
+using RaltaDor.IceNet.Domain.DX.Excel.Csv;
 
 namespace RaltaDor.IceNet.Tools.AdminCmd
 {

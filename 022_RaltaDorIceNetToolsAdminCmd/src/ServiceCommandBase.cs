@@ -5,7 +5,7 @@ using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
-using RaltaDor.IceNet.Sdk.VaultsConfig;
+using static RaltaDor.IceNet.Sdk.VaultsConfig;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,6 +13,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml;
+using RaltaDor.IceNet.Domain.DX.Excel.Csv;
 
 namespace RaltaDor.IceNet.Tools.AdminCmd
 {

@@ -7,8 +7,12 @@ using System.Linq;
 
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
+using RaltaDor.IceNet.Domain.DX.Excel.Csv;
 
 namespace RaltaDor.IceNet.Tools.AdminCmd {
+    // The SDK's writer, not the base library's RaltaDor.IceNet.VPacWriter that the parent namespace would give.
+    using VPacWriter = RaltaDor.IceNet.Sdk.Utils.VPacWriter;
+
     /// <summary>
     /// Groups the create, list and extract commands for the vault package format; a package is an
     /// 80-byte ASCII header, a UInt32 item count, one index record per item, then the item bodies.

@@ -6,13 +6,13 @@ using System.Linq;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Database.Query.Specifications;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk.Database;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
-using RaltaDor.IceNet.Sdk.StoragePath;
 using RaltaDor.IceNet.Tools.AdminCmd.Vault;
+
+using RaltaDor.IceNet.Domain.DX.Excel.Csv;
 
 namespace RaltaDor.IceNet.Tools.AdminCmd
 {
@@ -570,7 +570,8 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 					if (m_quContent.Count == 0 && !m_finished)
 					{
 						// load next chunk of entries
-						foreach (var entry in m_pVaultProtocol.ListFileContents(m_continuationToken, m_chunkSize, out bool hasMoreData, out m_continuationToken))
+						bool hasMoreData;
+						foreach (var entry in m_pVaultProtocol.ListFileContents(m_continuationToken, m_chunkSize, out hasMoreData, out m_continuationToken))
 							m_quContent.Enqueue(entry);
 
 						// all read?

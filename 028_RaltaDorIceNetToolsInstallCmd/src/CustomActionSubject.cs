@@ -5,10 +5,7 @@ using RaltaDor.IceNet.Sdk.Utils.CommandLine;
 using RaltaDor.IceNet.Tools.Installation;
 using RaltaDor.IceNet;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Database.MSSql;
-using RaltaDor.IceNet.Database.Oracle;
 using RaltaDor.IceNet.Database.PostgreSQL;
-using RaltaDor.IceNet.Tools.Installation.Parameters;
 using System.Reflection;
 using System.Text;
 
@@ -43,7 +40,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd
                 // Encrypted connection details, when given, are unpacked into the server, port,
                 // database and credential fields passed by ref; a false return stops the command
                 // before any repository is built.
-                if (!DatabaseSubject.HandleEncryptedPostgresConnectionString(Arguments.EncryptedConnectionString,
+                if (!DatabaseSubject.HandleEncryptedPostgresConnectionString<CommandLineArguments>(Arguments.EncryptedConnectionString,
                     ref Arguments.Server, ref Arguments.Port, ref Arguments.Database, ref Arguments.UserName, ref Arguments.Password))
                 {
                     return -1;
@@ -88,7 +85,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd
             {
                 // Only the TNS name and credentials can come from the encrypted string; the OCI
                 // driver choice always comes from the command line.
-                if (!DatabaseSubject.HandleEncryptedOracleConnectionString(Arguments.EncryptedConnectionString,
+                if (!DatabaseSubject.HandleEncryptedOracleConnectionString<CommandLineArguments>(Arguments.EncryptedConnectionString,
                     ref Arguments.TnsName, ref Arguments.UserName, ref Arguments.Password))
                 {
                     return -1;
@@ -129,7 +126,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd
                 // Besides the credentials, the encrypted string can also set trusted connection
                 // and the encryption flags, so the branch below must read them only after this
                 // call.
-                if (!DatabaseSubject.HandleEncryptedMssqlConnectionString(Arguments.EncryptedConnectionString,
+                if (!DatabaseSubject.HandleEncryptedMssqlConnectionString<CommandLineArguments>(Arguments.EncryptedConnectionString,
                     ref Arguments.Server, ref Arguments.Database, ref Arguments.TrustedConnection, ref Arguments.UserName, ref Arguments.Password, ref Arguments.DisableEncryption, ref Arguments.TrustServerCertificate))
                 {
                     return -1;

@@ -34,7 +34,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd
             // Stays false if Install throws, so only a normal return of true gives exit code 0.
             try
             {
-                var pAction = new InstallAction();
+                var pAction = new RaltaDor.IceNet.Domain.Platform.Setup.InstallAction();
                 success = pAction.Install(pRepository, pMessage);
             }
             catch (TargetInvocationException tie)

@@ -171,7 +171,12 @@ namespace RaltaDor.IceNet.Core.Database {
         None = Object,
         NotAuthorizable = Object,
         ObjectType = Object,
-        Repository = Object
+        Repository = Object,
+        // iceadm's party transferacl (022) copies five kinds of authorization: objects, folders,
+        // types (their packages), attribute definitions (profiles) and attribute columns (policies).
+        Type = Package,
+        AttrDef = Profile,
+        AttrTemplCol = Policy
     }
 
     /// <summary>
@@ -546,7 +551,12 @@ namespace RaltaDor.IceNet.Core.Database {
         MatchPrefix = UuidStartsWith,
         NextPrefix = UuidGreaterThan,
         MatchHash = HashEquals,
-        MatchHashPrefix = HashStartsWith
+        MatchHashPrefix = HashStartsWith,
+        // iceadm's (022) spellings: the UUID cursor of its chunked scans, content older (MinAge)
+        // or newer (MaxAge) than a number of hours
+        Repository = UuidGreaterThan,
+        MinAge = ChangedBefore,
+        MaxAge = ChangedAfter
     }
 
     /// <summary>

@@ -15,5 +15,9 @@ public enum VaultType
     RelationalDatabase = DatabaseVault,
     // spellings of the Oracle driver (047): database codes 1 and 2
     Metadocument = FileVault,
-    Standard = CryptoVault
+    Standard = CryptoVault,
+    // iceadm's (022) spellings: the plain file vault, and the database vault whose content is
+    // written in the caller's transaction
+    Vault = FileVault,
+    DataTx = DatabaseVault
 }

@@ -127,7 +127,9 @@ public enum AttrValueType
     AVT_Bool = Bool,
     AVT_Int = Integer,
     AVT_Real = Real,
-    AVT_DateTime = DateTime
+    AVT_DateTime = DateTime,
+    // iceadm's (022) query parameter spelling
+    TEXT = String
 }
 
 public enum AttrStorageType
@@ -154,7 +156,13 @@ public enum AttrStorageType
     Db = Standard,
     File = Bulk,
     Text = Table,
-    Undefined = Standard
+    Undefined = Standard,
+    // spellings of iceinstcmd's database migrations (028): own-column attributes, shared bulk column
+    Column = Standard,
+    Native = Standard,
+    System = Bulk,
+    // iceadm's (022) spelling of the single-value attributes that can be indexed
+    Dynamic = Standard
 }
 
 public enum RelDirection
@@ -260,5 +268,10 @@ public enum Cardinality
     AggregationMany = C0_n,
     CompositionMany = C1_n,
     Any = Aggregation,
-    Group = Aggregation
+    Group = Aggregation,
+    // spellings of iceadm's cardinality check (022): N/Nt no bound, Nm at least one, OneM exactly one
+    OneM = C1,
+    N = C0_n,
+    Nm = C1_n,
+    Nt = Aggregation
 }

@@ -4,8 +4,6 @@ using Oracle.ManagedDataAccess.Client;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Orm.Sql;
-using RaltaDor.IceNet.Core.Orm.Sql.Generic;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
@@ -1221,11 +1219,9 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                             Type colType = typeof(string);
                             switch (attrDef.AttrType.ValueType)
                             {
-                                case AttrValueType.Undefined:
                                 case AttrValueType.String:
                                     colType = typeof(string); 
                                     break;
-                                case AttrValueType.Guid:
                                 case AttrValueType.Int: 
                                     colType = typeof(long); 
                                     break;
@@ -1294,11 +1290,9 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                             Type colType = typeof(string);
                             switch (relAttrDef.AttrType.ValueType)
                             {
-                                case AttrValueType.Undefined:
                                 case AttrValueType.String:
                                     colType = typeof(string);
                                     break;
-                                case AttrValueType.Guid:
                                 case AttrValueType.Int:
                                     colType = typeof(long);
                                     break;
@@ -1503,11 +1497,9 @@ CREATE INDEX IX_t_xr_" + relTypeId + @"_objtoid   ON t_xr_" + relTypeId + @" (c_
 
             switch (valueType)
             {
-                case AttrValueType.Undefined:
                 case AttrValueType.String:
                     attrColumnType = "NVARCHAR(256)";
                     break;
-                case AttrValueType.Guid:
                 case AttrValueType.Int:
                     attrColumnType = "BIGINT";
                     break;

@@ -12,5 +12,8 @@ namespace RaltaDor.IceNet.Database.Sql.Setup
         /// </summary>
         WindowsLogin = 0,
         SqlLogin = 1,
+        // Spellings of the installation library (003) and iceinstcmd (028).
+        WindowsIntegratedSecurity = WindowsLogin,
+        WinUser = WindowsLogin,
     }
 }

@@ -12,5 +12,8 @@ namespace RaltaDor.IceNet.Database.Sql.Setup
         /// </summary>
         ManagedDatabase = 0,
         SchemaOnly = 1,
+        // iceinstcmd's (028) spellings: a setup from options creates the managed database.
+        Install = ManagedDatabase,
+        Create = ManagedDatabase,
     }
 }

@@ -111,7 +111,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		{ return CollectionHelpers.IsInSet<T>(value, aValueSet); }
 
 		// Convert a byte array to a uppercase hex string
-		public static string ConvertToHexString(byte[] aBytes)
+		public static string ConvertToHexString(this byte[] aBytes)
 		{ return CollectionHelpers.ConvertToHexString(aBytes); }
 
 		// Convert a uppercase hex string to a byte array; also callable as hexString.ConvertFromHexString()

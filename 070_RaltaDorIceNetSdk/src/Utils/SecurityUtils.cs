@@ -160,7 +160,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns>
-        public static byte[] ComputeSha1Hash(byte[] value)
+        public static byte[] ComputeSha1Hash(this byte[] value)
         {
             // This wrapper adds no argument checks, so a null array reaches SecurityUtilsImpl as
             // is.
@@ -172,7 +172,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// </summary>
         /// <param name="inputStream"></param>
         /// <returns></returns>
-        public static byte[] ComputeSha1Hash(Stream inputStream)
+        public static byte[] ComputeSha1Hash(this Stream inputStream)
         {
             // The stream is handed over as is. Its position is neither reset here nor afterwards.
             return SecurityUtilsImpl.ComputeSha1Hash(inputStream);
@@ -1064,6 +1064,8 @@ namespace RaltaDor.IceNet.Sdk.Utils
         {
             Default,
             Url,
+            // the service ticket's (022) spelling
+            Simple = Default,
         }
 
         public enum RsaPadding
@@ -1080,6 +1082,9 @@ namespace RaltaDor.IceNet.Sdk.Utils
         {
             Machine,
             User,
+            // iceinstcmd's (028) spellings
+            LocalMachine = Machine,
+            CurrentUser = User,
         }
 
         /// <summary>

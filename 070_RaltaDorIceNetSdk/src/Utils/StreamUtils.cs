@@ -16,7 +16,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// <param name="input"></param>
         /// <param name="output"></param>
         /// <param name="buffer"></param>
-        public static void Copy(Stream input, Stream output, byte[] buffer)
+        public static void Copy(this Stream input, Stream output, byte[] buffer)
         {
             if (buffer == null) throw new ArgumentNullException("buffer");
             if (input == null) throw new ArgumentNullException("input");

@@ -95,7 +95,10 @@ public enum FindFieldType
     ChangedBy = ModifiedBy,
     ChangedOn = ModifiedOn,
     Created = CreatedOn,
-    ObjectKey = AliasId
+    ObjectKey = AliasId,
+    // iceadm's (022) spellings: the object's id, the relationship's id
+    ID = Id,
+    IntRelId = Id
 }
 
 public enum JoinFieldType
@@ -210,7 +213,11 @@ public enum FindConstraintType
     NoConstraint = Symbol,
     EmptyNotUndefined = Symbol,
     EqualsParams = Equal,
-    IsInStringArray = InSet
+    IsInStringArray = InSet,
+    // iceadm's (022) spellings: the Id cursor of its paged scans, and a relationship that exists
+    // (a Symbol constraint adds no condition beyond the join of its steps)
+    IdGreater = Greater,
+    IsNotNull = Symbol
 }
 
 public enum JoinConstraintType
@@ -295,7 +302,11 @@ public enum FindRange
     FolderDescendant = FolderTree,
     FolderTreeLimited = FolderTree,
     NoLimit = FolderTree,
-    SubTrees = FolderTree
+    SubTrees = FolderTree,
+    // iceadm's (022) spellings: objects anywhere, or a folder with its subfolders
+    AnyPath = ObjectOnly,
+    AllVersions = ObjectOnly,
+    Recursive = FolderTree
 }
 
 public enum FindItemType
@@ -311,7 +322,10 @@ public enum FindItemType
     MainObject = Object,
     Irrelevant = Object,
     Attribute = Object,
-    ObjectAttribute = Object
+    ObjectAttribute = Object,
+    // iceadm's (022) spellings
+    Field = Object,
+    RelAttr = Relationship
 }
 
 public enum JoinItemType

@@ -103,7 +103,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
         /// field order in CreateSpecification. A null column becomes an empty string, false or 0,
         /// so a null and a stored zero look the same afterwards.
         /// </summary>
-        public FindAllUnitsQueryResult[] Execute(string folderId, int maxResults)
+        public FindAllUnitsQueryResult[] Execute(string folderId, int maxResults = 0)
         {
             // Double-checked initialisation. The lock makes sure only one thread compiles the
             // query, and the re-check inside the lock skips compiling again after a wait.
@@ -486,7 +486,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
         /// Column indexes 0 to 4 must match the field order in this query's CreateSpecification.
         /// Null values become empty strings.
         /// </summary>
-        public FindAllDimensionsQueryResult[] Execute(string folderId, int maxResults)
+        public FindAllDimensionsQueryResult[] Execute(string folderId, int maxResults = 0)
         {
             // Double-checked initialisation with a memory barrier, the same pattern as in
             // FindAllUnitsQuery.

@@ -27,7 +27,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
             PmDatabaseRepository = pRepository;
         }
 
-        public FindAllSynonymsQueryResult[] Execute(string  folderId, int maxResults)
+        public FindAllSynonymsQueryResult[] Execute(string  folderId, int maxResults = 0)
         {
             // create the parameters for the query execution
             if (PmQuery == null)
