@@ -49,12 +49,12 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 				IFolder parentFolder = Repository.GetFolder(Arguments.FolderId);
 
 				string description;
-				// A missing description stays null, so the object is created with a null
-				// description rather than an empty string.
+				// A missing description becomes an empty string: the repository takes no null
+				// description.
 				if (Arguments.Description != null)
 					description = Arguments.Description;
 				else
-					description = null;
+					description = "";
 
 				// Creation and the confirmation message run inside one transactional delegate, so
 				// the message is written only after CreateObject returns without throwing.

@@ -140,19 +140,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// failure part way leaves the cache and its Loaded flag untouched.
 				List<aqdjtq> cachedRelationships=new List<aqdjtq>();
 				RelArcRecord[] arcrelRecords;
-				if (this.OwnerObject.nksgpc.yempfp==ObjectStorageType.Standard)
+				if (this.OwnerObject.nksgpc.yempfp==ObjectStorageType.Table)
 				{
 					this.OwnerObject.nksgpc.yempfr.ObjectGetRels(((IObject)this.OwnerObject).Id,direction,out arcrelRecords);
 				}
 				else
 				{
-					// Only object storage reads the shared arc records; otherwise rel types of the
-					// Arcrel kind start from an empty set.
+					// Only objects of the native table (Table storage) read the shared arc records;
+					// otherwise the native rel types start from an empty set.
 					arcrelRecords=new RelArcRecord[0];
 				}
 				foreach (aqdjtn pRelType in ((IObjType)this.OwnerObject.nksgpc).GetRelTypes(direction,true))
 				{
-					if (pRelType.rcgyxs==RelationshipStorageType.Native)
+					if (pRelType.rcgyxs==RelationshipStorageType.Default)
 					{
 						// The records read once for the object are shared by every Arcrel rel type
 						// unless that type reads its own through the _Xpm query.

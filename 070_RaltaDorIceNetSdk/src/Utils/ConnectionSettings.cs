@@ -33,7 +33,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
             get
             {
                 Version v = typeof(ConnectionSettings).Assembly.GetName().Version;
-                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create),
                     "RaltaDor", "ice.NET", "Studio", "Configuration", "V" + v.Major + "." + v.Minor, "settings.xml");
             }
         }
