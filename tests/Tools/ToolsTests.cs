@@ -104,6 +104,14 @@ namespace Tools.Tests
         }
 
         [Test]
+        public void IceInstCmd_CustomActionInstallsAFeature()
+        {
+            string[] args = { "customaction", "installpostgres", "/c:RaltaDor.IceNet.Domain.Folders.Setup.InstallAction, RaltaDor.IceNet.Domain" };
+            Assert.AreEqual(0, Run(IceInstCmd, out string o, args.Concat(Db).ToArray()), o);
+            Assert.AreEqual("IceNet.Folders", OpenRepository().GetPackageByName("IceNet.Folders").Name);
+        }
+
+        [Test]
         public void IceAdm_BuildsModelObjectsAndRelation_ExportsAndReimportsModel()
         {
             // folder create returns the new folder's id as its exit code
