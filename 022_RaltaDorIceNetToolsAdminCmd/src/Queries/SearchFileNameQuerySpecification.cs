@@ -95,11 +95,11 @@ namespace RaltaDor.IceNet.Tools.AdminCmd.Queries
                 get
                 {
                     // The SQL is read from an embedded resource named after the database family;
-                    // every family other than Oracle uses the MSSQL file, so both resources must
-                    // exist with these exact names.
+                    // every family other than Oracle and PostgreSQL uses the MSSQL file, so the
+                    // three resources must exist with these exact names.
                     var sqlText = ReflectionUtils.GetTextResource(typeof(SearchFileNameQuerySpecification).GetTypeInfo().Assembly,
                                       "RaltaDor.IceNet.Tools.AdminCmd.Queries.SearchFileNameQuerySpecification_" + 
-                                      (m_databaseFamily == DatabaseFamily.Oracle ? "Oracle" : "MSSQL") + ".sql");
+                                      (m_databaseFamily == DatabaseFamily.Oracle ? "Oracle" : (m_databaseFamily == DatabaseFamily.Postgres ? "Postgres" : "MSSQL")) + ".sql");
                     // Windows line endings are changed to "\n" so the SQL text is the same
                     // whichever way the resource file was saved.
                     return sqlText.Replace(System.Environment.NewLine, "\n");
@@ -109,14 +109,14 @@ namespace RaltaDor.IceNet.Tools.AdminCmd.Queries
             protected override ICollection<Parameter> GetDatabaseParameters(IQueryParameters pParameters)
             {
                 var parameters = (Parameters)pParameters;
-                // Names must match the placeholders in both SQL resources; the booleans are passed
-                // as 0 or 1 integers.
+                // Names must match the placeholders in the SQL resources; the booleans are passed
+                // as 0 or 1 integers, and integers as long, as the SDK's parameter binding takes them.
                 return new List<Parameter>() { new Parameter("rootfolderid", AttrValueType.String, true, parameters.FolderId),
                                                     new Parameter("filename", AttrValueType.String, false, parameters.FileName),
-                                                    new Parameter("check_auth", AttrValueType.Integer, false, parameters.CheckAuthorization ? 1 : 0), 
+                                                    new Parameter("check_auth", AttrValueType.Integer, false, parameters.CheckAuthorization ? 1L : 0L), 
                                                     new Parameter("userid", AttrValueType.String, true, parameters.UserId),
-                                                    new Parameter("min_auth", AttrValueType.Integer, false, parameters.RequiredAuthorization),
-                                                    new Parameter("max_results", AttrValueType.Integer, false, parameters.MaxResults)
+                                                    new Parameter("min_auth", AttrValueType.Integer, false, (long)parameters.RequiredAuthorization),
+                                                    new Parameter("max_results", AttrValueType.Integer, false, (long)parameters.MaxResults)
                                              }.ToArray();
             }
 

@@ -303,8 +303,10 @@ public enum FindRange
     FolderTreeLimited = FolderTree,
     NoLimit = FolderTree,
     SubTrees = FolderTree,
-    // iceadm's (022) spellings: objects anywhere, or a folder with its subfolders
+    // iceadm's (022) spellings: objects anywhere, or a folder with its subfolders; Global is the
+    // spelling of the XML query specifications (Range='Global')
     AnyPath = ObjectOnly,
+    Global = ObjectOnly,
     AllVersions = ObjectOnly,
     Recursive = FolderTree
 }
