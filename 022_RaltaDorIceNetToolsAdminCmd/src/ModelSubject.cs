@@ -527,6 +527,11 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 						objSpecification.IsExactType = true;
 						// All versions are counted, not only the current ones.
 						objSpecification.Range = FindRange.AllVersions;
+						// The query engine takes no query without a field: the count is over the object ids.
+						objSpecification.Fields.Add(new FindField());
+						objSpecification.Fields[0].Name = "Id";
+						objSpecification.Fields[0].ItemType = FindItemType.Object;
+						objSpecification.Fields[0].FieldType = FindFieldType.Id;
 						FindCountQueryResult objResult = (FindCountQueryResult)Repository.ExecuteQuery(objSpecification, objSpecification.GetParameters());
 						Console.WriteLine("O {0,10} : {1}", objResult.Count, objType.Name);
 					}
@@ -555,7 +560,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 						relSpecification.Fields.Add(new FindField());
 						relSpecification.Fields[0].Name = "RelationshipId";
 						relSpecification.Fields[0].ItemType = FindItemType.RelAttr;
-						relSpecification.Fields[0].FieldType = FindFieldType.String;
+						relSpecification.Fields[0].FieldType = FindFieldType.Id;
 						relSpecification.Fields[0].AddSteps = new List<FindAddStep>();
 						relSpecification.Fields[0].AddSteps.Add(new FindAddStep());
 						relSpecification.Fields[0].AddSteps[0].RelTypeName = relType.Name;
