@@ -20,5 +20,9 @@ public enum VaultType
     Removed = DatabaseVault,
     Vaultserver = FileVault,
     CryptoVaultserver = CryptoVault,
-    IceVault = FileVault
+    IceVault = FileVault,
+    // iceadm's (022) spellings: the plain file vault, and the database vault whose content is
+    // written in the caller's transaction
+    Vault = FileVault,
+    DataTx = DatabaseVault
 }

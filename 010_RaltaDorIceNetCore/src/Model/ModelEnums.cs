@@ -132,7 +132,9 @@ public enum AttrValueType
     E = Enum,
     B = Bool,
     Bit = Bool,
-    ENUM = Enum
+    ENUM = Enum,
+    // iceadm's (022) query parameter spelling
+    TEXT = String
 }
 
 public enum AttrStorageType
@@ -163,7 +165,13 @@ public enum AttrStorageType
     // spellings of the web base (075)
     BulkObject = Bulk,
     MEMO = Bulk,
-    XML = Table
+    XML = Table,
+    // spellings of iceinstcmd's database migrations (028): own-column attributes, shared bulk column
+    Column = Standard,
+    Native = Standard,
+    System = Bulk,
+    // iceadm's (022) spelling of the single-value attributes that can be indexed
+    Dynamic = Standard
 }
 
 public enum RelDirection
@@ -269,5 +277,10 @@ public enum Cardinality
     AggregationMany = C0_n,
     CompositionMany = C1_n,
     Any = Aggregation,
-    Group = Aggregation
+    Group = Aggregation,
+    // spellings of iceadm's cardinality check (022): N/Nt no bound, Nm at least one, OneM exactly one
+    OneM = C1,
+    N = C0_n,
+    Nm = C1_n,
+    Nt = Aggregation
 }

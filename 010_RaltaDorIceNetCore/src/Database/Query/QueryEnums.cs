@@ -116,7 +116,10 @@ public enum FindFieldType
     DateTime = ModifiedOn,
     AttrDef = Attr,
     // spelling of the batch processing queries (008)
-    BoId = Id
+    BoId = Id,
+    // iceadm's (022) spellings: the object's id, the relationship's id
+    ID = Id,
+    IntRelId = Id
 }
 
 public enum JoinFieldType
@@ -239,6 +242,9 @@ public enum FindConstraintType
     IsInStringArray = InSet,
     // spelling of the batch processing queries (008): a named constraint without condition joins its attribute,
     // so only objects with a value are found
+    // iceadm's (022) spellings: the Id cursor of its paged scans, and a relationship that exists
+    // (a Symbol constraint adds no condition beyond the join of its steps)
+    IdGreater = Greater,
     IsNotNull = Symbol
 }
 
@@ -329,7 +335,13 @@ public enum FindRange
     Anytime = ObjectOnly,
     UnderCursor = FolderTree,
     // spelling of the reports (066)
-    SystemObjects = ObjectOnly
+    SystemObjects = ObjectOnly,
+    // iceadm's (022) spellings: objects anywhere, or a folder with its subfolders; Global is the
+    // spelling of the XML query specifications (Range='Global')
+    AnyPath = ObjectOnly,
+    Global = ObjectOnly,
+    AllVersions = ObjectOnly,
+    Recursive = FolderTree
 }
 
 public enum FindItemType
@@ -350,7 +362,9 @@ public enum FindItemType
     AnyObj = Object,
     DbField = Object,
     // spelling of the batch processing queries (008)
-    Field = Object
+    Field = Object,
+    // iceadm's (022) spellings
+    RelAttr = Relationship
 }
 
 public enum JoinItemType
