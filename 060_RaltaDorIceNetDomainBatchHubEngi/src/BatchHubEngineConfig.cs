@@ -101,7 +101,7 @@ public class BatchHubEngineConfig : RepositoryConfigBase<BatchHubEngineConfig>
         DefaultQueue.PollingInterval = TimeSpan.FromSeconds(5);
 
         // Queue definitions
-        foreach (var configQueue in configFolder.Get<IQueueConfig>(pRepository.GetObjTypeByName("IceNet.BatchHub.QueueConfig"), false))
+        foreach (var configQueue in configFolder.Get<IQueueConfig>(pRepository.GetObjTypeByName("IceNet.BatchHub.QueueConfig"), false, -1))
         {
             // Attribute values are loaded before any property of the queue object is read below.
             configQueue.GetAttrValues();
@@ -201,7 +201,7 @@ public class BatchHubEngineConfig : RepositoryConfigBase<BatchHubEngineConfig>
         }
 
         // Worker definitions
-        foreach (var configWorker in configFolder.Get<IWorkerConfig>(pRepository.GetObjTypeByName("IceNet.BatchHub.WorkerConfig"), false))
+        foreach (var configWorker in configFolder.Get<IWorkerConfig>(pRepository.GetObjTypeByName("IceNet.BatchHub.WorkerConfig"), false, -1))
         {
             WorkerConfig workerConfig = new WorkerConfig();
 

@@ -171,7 +171,8 @@ namespace RaltaDor.IceNet.Core.Database {
         None = Object,
         NotAuthorizable = Object,
         ObjectType = Object,
-        Repository = Object
+        Repository = Object,
+        Main = Object
     }
 
     /// <summary>

@@ -15,5 +15,7 @@ public enum VaultType
     RelationalDatabase = DatabaseVault,
     // spellings of the Oracle driver (047): database codes 1 and 2
     Metadocument = FileVault,
-    Standard = CryptoVault
+    Standard = CryptoVault,
+    Local = DatabaseVault,
+    General = DatabaseVault
 }

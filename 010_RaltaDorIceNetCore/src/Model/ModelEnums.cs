@@ -127,7 +127,9 @@ public enum AttrValueType
     AVT_Bool = Bool,
     AVT_Int = Integer,
     AVT_Real = Real,
-    AVT_DateTime = DateTime
+    AVT_DateTime = DateTime,
+    Standard = String,
+    AUTO = String
 }
 
 public enum AttrStorageType
@@ -154,7 +156,9 @@ public enum AttrStorageType
     Db = Standard,
     File = Bulk,
     Text = Table,
-    Undefined = Standard
+    Undefined = Standard,
+    Small = Standard,
+    TABLE_ATTR = Table
 }
 
 public enum RelDirection
@@ -197,7 +201,8 @@ public enum RelDirection
     // spellings of the Oracle driver (047)
     FORWARD = Forward,
     forward = Forward,
-    reverse = Reverse
+    reverse = Reverse,
+    IN = Reverse
 }
 
 public enum Direction

@@ -1,7 +1,6 @@
 using System;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Sdk.Client.AttributeHandler;
 
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects{

@@ -1,6 +1,5 @@
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Sdk.Client.AttributeHandler;
 
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects{

@@ -448,6 +448,21 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects
         }
 
         /// <summary>
+        /// Service parameter names (the names the service methods publish their parameters under).
+        /// </summary>
+        public static class ServiceParameters
+        {
+            public const string QueueName = "QueueName";
+            public const string QueueFileContent = "QueueFileContent";
+            public const string QueueMetadata = "QueueMetadata";
+            public const string UpdateQueueConfigInfo = "UpdateConfigInfo";
+            public const string MaxCount = "MaxCount";
+            public const string WorkerName = "WorkerName";
+            public const string Description = "Description";
+            public const string NotificationInterval = "NotificationInterval";
+        }
+
+        /// <summary>
         /// Package name.
         /// </summary>
         public static class Package

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Util;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Utils;
 using static RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling.CompiledQueryImplBase;
 
@@ -55,7 +54,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
 
                 // Each database family gets its own SQL text with its own parameter prefix. Any
                 // other family reaches the internal error branch.
-                if (pRepository.Database.DatabaseFamily == DatabaseFamily.OracleDbDatabase)
+                if (pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle)
                 {
                     // The block first locks the target job row with FOR UPDATE, so a concurrent
                     // completion cannot set status 3 between the check and the insert. If the
@@ -89,7 +88,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.ExecuteNonQuery();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MicrosoftSqlServerDatabase)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
                 {
                     // Without a row lock, a job that is not found or already done simply inserts
                     // zero rows, and no error is raised.
@@ -111,7 +110,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.ExecuteNonQuery();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MySqlDatabase)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     // This text has no trailing semicolon, and it has the same zero-row behaviour
                     // as the SQL Server form.

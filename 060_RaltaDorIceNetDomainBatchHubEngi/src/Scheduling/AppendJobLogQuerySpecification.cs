@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Util;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Utils;
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
@@ -50,7 +49,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                 // The loop runs until the locked read finds the row. A missing row is inserted
                 // empty, and the next pass then locks it and appends, so a new log takes two
                 // passes.
-                if (pRepository.Database.DatabaseFamily == DatabaseFamily.OracleDbDatabase)
+                if (pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle)
                 {
                     bool done = false;
 
@@ -92,7 +91,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                       }
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MicrosoftSqlServerDatabase)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
                 {
                     // UTF-8 without a byte order mark, so the appended bytes carry no marker in
                     // the middle of the log. For example, "é" becomes 2 bytes and "a" becomes 1.
@@ -110,7 +109,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.ExecuteNonQuery();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MySqlDatabase)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     // An update that affects no rows means the log row does not exist yet. In that
                     // case the first entry is inserted as the whole content.

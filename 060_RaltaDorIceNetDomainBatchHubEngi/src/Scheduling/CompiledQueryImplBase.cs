@@ -5,7 +5,6 @@ using System.Globalization;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Util;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Utils;
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Util;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Utils;
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
@@ -45,7 +44,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     throw new ApplicationException("ID not found.", ex);
                 });
 
-                if (pRepository.Database.DatabaseFamily == DatabaseFamily.OracleDbDatabase)
+                if (pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle)
                 {
                     // On failure the DELETE is left out, so the waiting jobs stay blocked. Both
                     // statements run inside one PL/SQL block.
@@ -79,7 +78,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.ExecuteNonQuery();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MicrosoftSqlServerDatabase)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
                 {
                     string cmdText =
                         $"UPDATE t_batch_job\n" +
@@ -105,7 +104,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.ExecuteNonQuery();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MySqlDatabase)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     // Unlike the other forms, the two statements here have no semicolon between
                     // them.

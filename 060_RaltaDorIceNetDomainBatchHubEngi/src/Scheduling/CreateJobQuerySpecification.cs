@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Util;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Utils;
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
@@ -61,7 +60,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                 long status = p.DeferSubmit ? 0 : +1;
 
 
-                if (pRepository.Database.DatabaseFamily == DatabaseFamily.OracleDbDatabase)
+                if (pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle)
                 {
                   string cmdText =
                       $"INSERT INTO t_batch_job (c_objid, c_queueid, c_lane, c_uuid, c_status, c_priority, c_smtd_on)\n" +
@@ -90,7 +89,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                   }
 
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MicrosoftSqlServerDatabase)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
                 {
                     string cmdText =
                         $"INSERT INTO t_batch_job (c_objid, c_queueid, c_lane, c_uuid, c_status, c_priority, c_smtd_on)\n" +
@@ -113,7 +112,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.ExecuteNonQuery();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MySqlDatabase)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     string cmdText =
                         $"INSERT INTO t_batch_job (c_objid, c_queueid, c_lane, c_uuid, c_status, c_priority, c_smtd_on)\n" +

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.Implementation;
-using RaltaDor.IceNet.Core.Util;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Utils;
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
@@ -46,7 +45,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     throw new ApplicationException("ID not found.", ex);
                 });
 
-                if (pRepository.Database.DatabaseFamily == DatabaseFamily.OracleDbDatabase)
+                if (pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle)
                 {
                     // An id that matches no job updates zero rows, and no error is raised.
                     string cmdText =
@@ -66,7 +65,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.ExecuteNonQuery();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MicrosoftSqlServerDatabase)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
                 {
                     string cmdText =
                         "UPDATE t_batch_job\n" +
@@ -87,7 +86,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     }
 
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MySqlDatabase)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     string cmdText =
                         "UPDATE t_batch_job\n" +

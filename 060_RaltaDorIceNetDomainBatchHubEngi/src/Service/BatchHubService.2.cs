@@ -7,15 +7,11 @@ using System.Linq;
 using System.Threading;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Archiving;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.Core.Model.Security;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects;
-using RaltaDor.IceNet.Domain.BatchHub.Engine.Extensibility;
-using RaltaDor.IceNet.Domain.BatchHub.Engine.Service.Archiving;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Service.Extensibility;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Utils;
@@ -23,7 +19,7 @@ using RaltaDor.IceNet.Sdk.Extensibility;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Xml;
-using Cvt = RaltaDor.IceNet.Domain.BatchHub.Engine.Service.BatchHubServiceConvert;
+using Cvt = RaltaDor.IceNet.Domain.BatchHub.Engine.Service.BatchHubService.Cvt;
 
 #endregion
 
@@ -152,8 +148,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
 			while (!bFinished)
 			{
 				RetryOnDeadlock(
-					maxRetries: 10,
-					method: () =>
+					maxAttempts: 10,
+					dAction: () =>
 					{
 						pQueryResult = (ReceiveJobQuerySpecification.Result) Repository.ExecuteQuery(pSpec, pParams);
 					});
@@ -184,8 +180,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
 					//
 
 					RetryOnDeadlock(
-						maxRetries: 10,
-						method: () =>
+						maxAttempts: 10,
+						dAction: () =>
 						{
 							Repository.ExecuteTransaction(
 								new Transactional(delegate
@@ -234,8 +230,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
 					try
 					{
 						RetryOnDeadlock(
-							maxRetries: 10,
-							method: () =>
+							maxAttempts: 10,
+							dAction: () =>
 							{
 								Repository.ExecuteTransaction(
 									new Transactional(delegate
@@ -297,8 +293,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
 
 			ExceptionUtils.CheckParamNotNull("JobId", jobId, true);
 
-			// NA cannot be used to complete a job; only a real completion status may be recorded.
-			if (completionStatus == BatchJobCompletionStatus.NA)
+			// NotCompleted (NA) cannot be used to complete a job; only a real completion status may be recorded.
+			if (completionStatus == BatchJobCompletionStatus.NotCompleted)
 			{
 				BatchHubEngineExceptionUtils.ThrowJobInvalidCompletionStatus(null, completionStatus);
 			}
@@ -307,8 +303,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
 			// the same changes to the same object.
 			var pJob = GetJobByUuid(jobId);
 			RetryOnDeadlock(
-				maxRetries: 10,
-				method: () =>
+				maxAttempts: 10,
+				dAction: () =>
 				{
 					Repository.ExecuteTransaction(
 						new Transactional(delegate
@@ -361,8 +357,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
 
 			var pJob = GetJobByUuid(jobId);
 			RetryOnDeadlock(
-				maxRetries: 10,
-				method: () =>
+				maxAttempts: 10,
+				dAction: () =>
 				{
 					Repository.ExecuteTransaction(
 						new Transactional(delegate
@@ -452,8 +448,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
 
 			var pJob = GetJobByUuid(jobId);
 			RetryOnDeadlock(
-				maxRetries: 10,
-				method: () =>
+				maxAttempts: 10,
+				dAction: () =>
 				{
 					Repository.ExecuteTransaction(
 						new Transactional(delegate
@@ -488,8 +484,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
 			var pJobObjType = Repository.GetObjTypeByName("IceNet.BatchHub.Job");
 			AttrValue[] attrValues = null;
 			RetryOnDeadlock(
-				maxRetries: 10,
-				method: () =>
+				maxAttempts: 10,
+				dAction: () =>
 				{
 					attrValues = pJob.GetAttrValues();
 				});
@@ -538,8 +534,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
 
 			List<AttrValue[]> attrRows = null;
 			RetryOnDeadlock(
-				maxRetries: 10,
-				method: () =>
+				maxAttempts: 10,
+				dAction: () =>
 				{
 					attrRows = pJob.GetTableAttrValues();
 				});
@@ -603,8 +599,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
 			var pJobObjType = Repository.GetObjTypeByName("IceNet.BatchHub.Job");
 			AttrValue[] aAttrValues = null;
 			RetryOnDeadlock(
-				maxRetries: 10,
-				method: () =>
+				maxAttempts: 10,
+				dAction: () =>
 				{
 					// Base job-type attributes are excluded here in the same way as in
 					// BatchJobGetProperties, so callers can set only custom properties.
@@ -631,8 +627,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
 			}
 			// The writes run in their own retried transaction, separate from the read above.
 			RetryOnDeadlock(
-				maxRetries: 10,
-				method: () =>
+				maxAttempts: 10,
+				dAction: () =>
 				{
 					Repository.ExecuteTransaction(
 						new Transactional(delegate

@@ -1,12 +1,7 @@
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Action;
-using RaltaDor.IceNet.Core.Model.Data;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.Core.Model.Metadata;
-using RaltaDor.IceNet.Core.Model.Query;
-using RaltaDor.IceNet.Core.Model.ValueType;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
@@ -15,7 +10,6 @@ using RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Utils;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling;
 using RaltaDor.IceNet.Sdk;
-using RaltaDor.IceNet.Sdk.Runtime;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Xml;
@@ -27,13 +21,13 @@ using System.ComponentModel;
 
 // BatchHub Data Types
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Service;
-using IBatchHubService = RaltaDor.IceNet.Domain.BatchHub.Model.IBatchHubService;
-using BatchJobTablePropertyRowInfo = RaltaDor.IceNet.Domain.BatchHub.Model.BatchJobTablePropertyRowInfo;
-using BatchJobPropertyInfo = RaltaDor.IceNet.Domain.BatchHub.Model.BatchJobPropertyInfo;
-using BatchJobAttachmentCreateInfo = RaltaDor.IceNet.Domain.BatchHub.Model.BatchJobAttachmentCreateInfo;
-using BatchJobAttachmentInfo = RaltaDor.IceNet.Domain.BatchHub.Model.BatchJobAttachmentInfo;
-using BatchWorkerInfo = RaltaDor.IceNet.Domain.BatchHub.Model.BatchWorkerInfo;
-using BatchHubVaultInfo = RaltaDor.IceNet.Domain.BatchHub.Model.BatchHubVaultInfo;
+using IBatchHubService = RaltaDor.IceNet.Domain.BatchHub.Engine.Service.IBatchHubService;
+using BatchJobTablePropertyRowInfo = RaltaDor.IceNet.Domain.BatchHub.Engine.Service.BatchJobTablePropertyRowInfo;
+using BatchJobPropertyInfo = RaltaDor.IceNet.Domain.BatchHub.Engine.Service.BatchJobPropertyInfo;
+using BatchJobAttachmentCreateInfo = RaltaDor.IceNet.Domain.BatchHub.Engine.Service.BatchJobAttachmentCreateInfo;
+using BatchJobAttachmentInfo = RaltaDor.IceNet.Domain.BatchHub.Engine.Service.BatchJobAttachmentInfo;
+using BatchWorkerInfo = RaltaDor.IceNet.Domain.BatchHub.Engine.Service.BatchWorkerInfo;
+using BatchHubVaultInfo = RaltaDor.IceNet.Domain.BatchHub.Engine.Service.BatchHubVaultInfo;
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
 {
@@ -362,7 +356,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
             string url = null;
             RetryOnDeadlock(10, () =>
             {
-                var currentVersion = pJob.GetAttachment(attachmentName).Cast<IFile>().GetContentVersion();
+                var currentVersion = pJob.GetAttachment(attachmentName).Cast<IFile>().GetContentVersion(-1);
 
                 // Get vault
                 IVault v = Repository.GetVaultById(currentVersion.VaultId);

@@ -5,10 +5,8 @@ using System.Linq;
 
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Model.Runtime;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using System.ComponentModel;
-using RaltaDor.IceNet.Core.Model.Implementation.Attributes;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Service;
@@ -45,7 +43,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
          #endregion Check params
 
          // check authorization
-         CheckAuthorization("System.All", ServicePriv.Modify);
+         CheckAuthorization("System.All", AuthorizationLevel.Write);
 
          // get the worker
          IWorkerConfig workerConfig = BatchHubUtils.GetWorkerConfig(Repository, workerName);
@@ -79,7 +77,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
          BatchHubPropertyMetadataInfo MakePropertyInfoByAttrName(IObjType objType, string attrDefName)
          {
             IAttrDef attrDef = objType.GetAttrDefByName(attrDefName);
-            return MakePropertyInfo(attrDef.Name, attrDef.GetDisplayName(), attrDef.GetDescription());
+            return MakePropertyInfo(attrDef.Name, attrDef.GetDisplayName(), ModelUtils.GetDescription(attrDef));
          }
 
          IObjType workerConfigType = Repository.GetObjTypeByName("IceNet.BatchHub.WorkerConfig");
@@ -119,7 +117,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
          #endregion
 
          // check authorization
-         CheckAuthorization("System.All", ServicePriv.Modify);
+         CheckAuthorization("System.All", AuthorizationLevel.Write);
 
          // get the worker
          IWorkerConfig workerConfig = BatchHubUtils.GetWorkerConfig(Repository, workerName);
@@ -149,7 +147,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
          #endregion
 
          // check authorization
-         CheckAuthorization("System.All", ServicePriv.Modify);
+         CheckAuthorization("System.All", AuthorizationLevel.Write);
 
          // Deleting is delegated as a whole. The name must not be empty.
          BatchHubUtils.DeleteWorkerConfig(Repository, workerName);
@@ -166,7 +164,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
       public BatchHubGeneralSettingsInfo BatchHubGeneralSettingsGet()
       {
          // check authorization
-         CheckAuthorization("System.All", ServicePriv.Modify);
+         CheckAuthorization("System.All", AuthorizationLevel.Write);
 
          // Get config object (create it if needed)
          IBatchHubEngineConfig batchHubEngineConfig = BatchHubUtils.GetBatchHubEngineConfig(Repository);
@@ -188,7 +186,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
          #endregion
 
          // check authorization
-         CheckAuthorization("System.All", ServicePriv.Modify);
+         CheckAuthorization("System.All", AuthorizationLevel.Write);
 
          // Get config object (create it if needed)
          IBatchHubEngineConfig batchHubEngineConfig = BatchHubUtils.GetBatchHubEngineConfig(Repository);
@@ -228,7 +226,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
          #endregion
 
          // check authorization
-         CheckAuthorization("System.All", ServicePriv.Modify);
+         CheckAuthorization("System.All", AuthorizationLevel.Write);
 
          IObjType queueType = BatchHubUtils.GetQueueByName(Repository, queueName);
 
@@ -274,7 +272,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
             {
                PropertyName = attrDef.Name,
                PropertyDisplayName = attrDef.GetDisplayName(),
-               PropertyDescription = attrDef.GetDescription(),
+               PropertyDescription = ModelUtils.GetDescription(attrDef),
                Unit = attrType.Uom,
                StorageType = attrDef.StorageType
             };
@@ -362,7 +360,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                                             RepositoryMode mode)
       {
          // check authorization
-         CheckAuthorization("System.All", ServicePriv.Modify);
+         CheckAuthorization("System.All", AuthorizationLevel.Write);
 
          // The mode change is delegated as a whole, and only the Modify privilege on System.All is
          // checked first.
@@ -381,7 +379,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
       public BatchHubDatabaseInfo BatchHubGetDatabaseInfo()
       {
          // check authorization
-         CheckAuthorization("System.All", ServicePriv.Modify);
+         CheckAuthorization("System.All", AuthorizationLevel.Write);
 
          RepositoryMode repositoryMode;
          DateTime databaseTimestamp;
@@ -445,7 +443,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
          #endregion
 
          // check authorization
-         CheckAuthorization("System.All", ServicePriv.Modify);
+         CheckAuthorization("System.All", AuthorizationLevel.Write);
 
          var job = GetJobByUuid(jobId);
          var attachment = job.GetAttachment(attachmentName);
@@ -468,7 +466,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
          };
 
          // The vault service is reached through an adapter that is bound to this service instance.
-         ServiceAdapter<VaultProtocolService> vaultProtocol = ServiceAdapter<VaultProtocolService>.Instance(this);
+         VaultProtocolService vaultProtocol = ServiceAdapter<VaultProtocolService>.Instance(this);
 
          string authenticationUrl = vaultProtocol.VaultProtocolBuildDownloadUrl(authorizationToken, options,
                                                                                 version.ContentUuid, version.FileName, null, null);

@@ -3,28 +3,17 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service {
     using System.Collections.Generic;
     using System.Transactions;
     using RaltaDor.IceNet.Core.Database;
-    using RaltaDor.IceNet.Core.Database.Command;
-    using RaltaDor.IceNet.Core.Database.Criterion;
     using RaltaDor.IceNet.Core.Database.Query;
     using RaltaDor.IceNet.Core.Model;
-    using RaltaDor.IceNet.Core.Resources;
-    using RaltaDor.IceNet.Core.Model.Resources;
     using RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects;
     using RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries;
-    using RaltaDor.IceNet.Domain.BatchHub.Engine.Model;
     using RaltaDor.IceNet.Domain.BatchHub.Engine.Resources;
     using RaltaDor.IceNet.Domain.BatchHub.Engine.Utils;
     using RaltaDor.IceNet.Sdk;
-    using RaltaDor.IceNet.Sdk.Events;
-    using RaltaDor.IceNet.Sdk.Execution;
-    using RaltaDor.IceNet.Sdk.Handler;
     using RaltaDor.IceNet.Sdk.Implementation;
     using RaltaDor.IceNet.Sdk.Service;
-    using RaltaDor.IceNet.Sdk.Service.IceQL;
     using RaltaDor.IceNet.Sdk.Utils;
     using RaltaDor.IceNet.Sdk.Xml;
-    using BatchEventInfoType = RaltaDor.IceNet.Core.Model.DbSchema.Metamodel.BatchEventInfoType;
-    using ModelObjTypeId = RaltaDor.IceNet.Core.Model.DbSchema.Metamodel.ModelObjTypeId;
 
     public partial class BatchHubService : IceNetService, IBatchHubService {
         internal static partial class Cvt {

@@ -9,11 +9,8 @@ using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Utils;
-using RaltaDor.IceNet.Domain.Utils;
 using RaltaDor.IceNet.Sdk.Service;
-using RaltaDor.IceNet.Sdk.Service.Utils;
 using RaltaDor.IceNet.Sdk.Implementation;
-using RaltaDor.IceNet.Domain.Utils.Query;
 using System.Security.Cryptography;
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service

@@ -3,18 +3,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Messaging.Cancellation;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Sdk.Bpm.BusinessObjects.Implementation;
-using RaltaDor.IceNet.Sdk.Hosting;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Xml;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries;
-using RaltaDor.IceNet.Domain.BatchHub.Engine.Json;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Utils;
 
@@ -133,7 +129,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
             // store the same instant.
             DateTime tNow = DateTime.UtcNow;
             object? cached;
-            MemoryCacheUtils.TryGetValue(sCacheId, out cached);
+            RaltaDor.IceNet.Sdk.Utils.MemoryCacheUtils.TryGetValue(sCacheId, out cached);
             DateTime cachedTs = cached != null ? (DateTime) cached : DateTimeUtils.MinValueUtc;
             // Writes are throttled to one per worker every 5 seconds. A call 3 s after the last
             // cached time does nothing, while one at 6 s updates the record.
@@ -163,7 +159,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             {
                                 var pFolder = Repository.GetFolderByKey("IceNet.BatchHub.Workers");
                                 pStatus = Repository.GetObjTypeByName("IceNet.BatchHub.WorkerStatus")
-                                                    .Create<IWorkerStatus>(pFolder, pWorker.Name);
+                                                    .Create<IWorkerStatus>(pFolder, pWorker.Name, "");
                                 pWorker.WorkerStatus = pStatus;
                             }
                             pStatus.LastActive = tNow;
@@ -172,7 +168,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                 }
                 // The cache is set even when the worker was not found. Repeated calls for an
                 // unknown name are thus also limited to one repository lookup per 5 seconds.
-                MemoryCacheUtils.SetValue(sCacheId, tNow);
+                RaltaDor.IceNet.Sdk.Utils.MemoryCacheUtils.SetValue(sCacheId, tNow);
             }
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Text;
 using System.Xml;
 using RaltaDor.IceNet.Core.Database;

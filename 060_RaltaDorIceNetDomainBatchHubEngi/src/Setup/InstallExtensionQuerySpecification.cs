@@ -9,9 +9,6 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Domain.Access;
-using RaltaDor.IceNet.Domain.Utils;
-using RaltaDor.IceNet.Domain.Worker;
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Setup
 {

@@ -28,11 +28,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Setup
 
             // AllVersions retypes historical versions as well, so no older job version points at a
             // plain file.
-            foreach (var job in ModelUtils.GetObjectsOfType(Repository, Repository.GetObjTypeByName("IceNet.BatchHub.Job"), true, FindRange.AllVersions))
+            foreach (var job in ModelUtils.GetObjectsOfType(Repository, Repository.GetObjTypeByName("IceNet.BatchHub.Job"), true, FindRange.AllVersions, null, -1))
             {
                 // ToArray takes a snapshot because ChangeObjType may alter the relationship
                 // collection during enumeration.
-                foreach (var rel in job.GetRelationships("IceNet.BatchHub.JobAttachments").Select(r => r.ObjectTo).ToArray())
+                foreach (var rel in job.GetRelationships("IceNet.BatchHub.JobAttachments", RelDirection.Forward).Select(r => r.ObjectTo).ToArray())
                 {
                     rel.ChangeObjType(Repository.GetObjTypeByName("IceNet.BatchHub.JobAttachment"));
                 }

@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Xsl;
 using System.Xml.XPath;
@@ -144,7 +147,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Utils
                             foreach (var attrInfo in pObj.Attributes)
                             {
                                 var attrDef = m_pRepository.GetObjTypeByName(attrInfo.DeclaringTypeName).GetAttrDefByName(attrInfo.AttrDefName);
-                                pQueueConfig.SetAttrValue(attrDef, attrDef.AttrType.ValueType.ToModelAttrValue(attrInfo.Value));
+                                pQueueConfig.SetAttrValue(attrDef, XmlAttrValueConvert.ToModelAttrValue(attrDef.AttrType.ValueType, attrInfo.Value));
                             }
                         }
                     }

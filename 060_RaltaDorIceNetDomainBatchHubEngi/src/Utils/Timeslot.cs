@@ -1,3 +1,4 @@
+using System;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk.Utils;
 

@@ -52,5 +52,33 @@ namespace RaltaDor.IceNet.Sdk.Utils
             string safe = new string((mimeType ?? string.Empty).Where(c => c >= 32 && c <= 126).ToArray()).Trim();
             return safe.Length > 0 ? safe : "application/octet-stream";
         }
+
+        /// <summary>
+        /// The MIME type of a file by its extension (the common document, image, archive and text
+        /// types); any other extension gives <code>application/octet-stream</code>.
+        /// </summary>
+        public static string GetMimeType(string fileName)
+        {
+            switch (System.IO.Path.GetExtension(fileName ?? string.Empty).ToLowerInvariant())
+            {
+                case ".txt": case ".log": return "text/plain";
+                case ".csv": return "text/csv";
+                case ".htm": case ".html": return "text/html";
+                case ".xml": return "text/xml";
+                case ".json": return "application/json";
+                case ".pdf": return "application/pdf";
+                case ".zip": return "application/zip";
+                case ".gz": return "application/gzip";
+                case ".png": return "image/png";
+                case ".jpg": case ".jpeg": return "image/jpeg";
+                case ".gif": return "image/gif";
+                case ".svg": return "image/svg+xml";
+                case ".doc": return "application/msword";
+                case ".docx": return "application/vnd.openxmlformats-officedocument.wordprocessingml.document";
+                case ".xls": return "application/vnd.ms-excel";
+                case ".xlsx": return "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
+                default: return "application/octet-stream";
+            }
+        }
     }
 }

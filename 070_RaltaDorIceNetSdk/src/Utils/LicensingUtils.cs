@@ -33,6 +33,18 @@ namespace RaltaDor.IceNet.Sdk.Utils
         }
 
         /// <summary>
+        /// Throws the core's licence error 1141 when the feature is not licensed for the user
+        /// (<see cref="IsFeatureLicensedForUser"/>).
+        /// </summary>
+        public static void CheckFeatureLicensedForUser(IRepository pRepository, string featureName, string userName)
+        {
+            if (!IsFeatureLicensedForUser(pRepository, featureName, userName))
+            {
+                ExceptionHelper.ThrowFeatureNotLicensed(null, featureName);
+            }
+        }
+
+        /// <summary>
         /// Throws the core's licence error 1141 when the repository's licence does not cover the
         /// feature; a repository without licence covers no feature.
         /// </summary>

@@ -9,6 +9,15 @@ namespace RaltaDor.IceNet.Sdk.Utils
 {
   public static class ModelExtensions
   {
+    /// <summary>
+    /// All subtypes of the type, recursively (the type itself not included); abstract types only
+    /// when collectAbstractTypes is true. The core's ModelUtils.GetAllSubtypes as an extension.
+    /// </summary>
+    public static System.Collections.Generic.ICollection<IObjType> GetAllSubtypes(this IObjType pObjType, bool collectAbstractTypes = true)
+    {
+      return CoreImpl.Utils.ModelUtils.GetAllSubtypes(pObjType, collectAbstractTypes);
+    }
+
     // works also if pObject is a TransientObject
     public static string GetFolderId(this IObject pObject)
     {

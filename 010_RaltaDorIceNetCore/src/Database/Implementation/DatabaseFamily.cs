@@ -27,5 +27,6 @@ public enum DatabaseFamily
     POSTGRES = Postgres,
     POSTGRESQL = Postgres,
     DBMSPostgre = Postgres,
-    Sqlite = SqLite
+    Sqlite = SqLite,
+    Sql = SqlServer
 }

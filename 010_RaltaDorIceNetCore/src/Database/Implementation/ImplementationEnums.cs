@@ -38,7 +38,9 @@ public enum ParameterType
     VarChar = String,
     NVarChar = NString,
     LongInt = Long,
-    Float = Double
+    Float = Double,
+    IdChar = Int,
+    AsciiString = String
 }
 
 public enum PartyRole

@@ -95,7 +95,14 @@ public enum FindFieldType
     ChangedBy = ModifiedBy,
     ChangedOn = ModifiedOn,
     Created = CreatedOn,
-    ObjectKey = AliasId
+    ObjectKey = AliasId,
+    EnvField = AttrValue,
+    AttrText = AttrValue,
+    StandardField = Name,
+    ThisObjDisplayName = Description,
+    Guid = Id,
+    Loadobject = Object,
+    Changedon = ModifiedOn
 }
 
 public enum JoinFieldType
@@ -210,7 +217,18 @@ public enum FindConstraintType
     NoConstraint = Symbol,
     EmptyNotUndefined = Symbol,
     EqualsParams = Equal,
-    IsInStringArray = InSet
+    IsInStringArray = InSet,
+    EqualNotNull = Equal,
+    Eq = Equal,
+    Ne = NotEqual,
+    Lt = Less,
+    Le = LessOrEqual,
+    Gt = Greater,
+    Ge = GreaterOrEqual,
+    Bt = Between,
+    Lk = Like,
+    GreaterThan = Greater,
+    GreaterThanOrEqual = GreaterOrEqual
 }
 
 public enum JoinConstraintType
@@ -295,7 +313,13 @@ public enum FindRange
     FolderDescendant = FolderTree,
     FolderTreeLimited = FolderTree,
     NoLimit = FolderTree,
-    SubTrees = FolderTree
+    SubTrees = FolderTree,
+    Latest = ObjectOnly,
+    Never = ObjectOnly,
+    From = ObjectOnly,
+    OnlyThis = ObjectOnly,
+    Document = Folder,
+    AllVersions = ObjectOnly
 }
 
 public enum FindItemType
@@ -311,7 +335,9 @@ public enum FindItemType
     MainObject = Object,
     Irrelevant = Object,
     Attribute = Object,
-    ObjectAttribute = Object
+    ObjectAttribute = Object,
+    ThisItem = Object,
+    Default = Object
 }
 
 public enum JoinItemType
@@ -332,7 +358,8 @@ public enum ExpandItemType
     Relationship,
     Link = Relationship,
     ObjectID = Object,
-    ObjId = Object
+    ObjId = Object,
+    Default = Object
 }
 
 public enum ExpandFieldType
@@ -370,7 +397,12 @@ public enum ExpandFieldType
     LinkProperty4Values,
     LinkPropertyFlag0Values,
     LinkPropertyFlag1Values,
-    SqlValues
+    SqlValues,
+    ContentFilename,
+    ContentSize,
+    ContentVaultId,
+    FileName = ContentFilename,
+    VaultId = ContentVaultId
 }
 
 public enum JoinAnchorType

@@ -38,4 +38,7 @@ public interface ICommandFactory
     DbParameter AddInputSetParameter(string queryName, IDbCommand pCommand, string name, ParameterType type, bool isCaseSensitive, string[] values);
     DbParameter AddInputSetParameter(string queryName, IDbCommand pCommand, string name, int[] values);
     string BuildLikeParameterValue(string pattern);
+    void AppendClob(IDataReader pReader, int index, string data);
+    string ReadClob(IDataReader pReader, int index);
+    void RegisterInfoMessageHandler(IDbConnection pConnection, System.EventHandler<RaltaDor.IceNet.Core.Runtime.MessageEventArgs> dHandler);
 }

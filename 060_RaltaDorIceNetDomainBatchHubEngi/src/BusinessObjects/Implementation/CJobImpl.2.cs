@@ -1,7 +1,6 @@
 using System.Data.Common;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
-using RaltaDor.IceNet.Core.Model.Folder;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;
@@ -27,6 +26,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
         }
     }
 
+#if JOBIMPL_REPEAT // an older, emptier repeat of CJobImpl.cs (the one built)
     /// <summary>
     /// Implementation class for IJob
     /// </summary>
@@ -55,4 +55,5 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
         {
         }
     }
+#endif
 }

@@ -3,7 +3,6 @@ using System.Data.Common;
 using System.Text;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
-using RaltaDor.IceNet.Core.Model.Folder;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;
@@ -33,7 +32,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
             IFile fileObj = this.Cast<IFile>();
 
             // Kolla om det finns något innehåll
-            CContentVersion[] versions = fileObj.GetContentVersions();
+            ContentVersion[] versions = fileObj.GetContentVersions();
 
             // The first append creates the content, with this entry as its first bytes. Later
             // appends only add bytes, so earlier entries are never rewritten.
@@ -65,7 +64,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
             string text = "";
 
             // Om ingen version finns returnera tom text
-            CContentVersion[] versions = fileObj.GetContentVersions();
+            ContentVersion[] versions = fileObj.GetContentVersions();
             if (versions.Length != 0)
             {
                 byte[] content;

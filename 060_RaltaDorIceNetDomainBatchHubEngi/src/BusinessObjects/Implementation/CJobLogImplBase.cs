@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 
-using RaltaDor.IceNet.Core.Core;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Exceptions;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;

@@ -1,6 +1,5 @@
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.Sdk.Client.AttributeHandler;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects;
 
 

@@ -28,7 +28,7 @@ public JobAttachmentsQuery(IDatabaseRepository pRepository)
 }
 
 // ===========================================================================
-public JobAttachmentsQueryResult[] Execute(string anchorObjectId, int maxResults)
+public JobAttachmentsQueryResult[] Execute(string anchorObjectId, int maxResults = -1)
 {
    // Get compiled query (allocate statically to allow for multi-threaded
    // access when initializing the query)
@@ -66,7 +66,7 @@ public JobAttachmentsQueryResult[] Execute(string anchorObjectId, int maxResults
    pQueryParams.MaxResults = maxResults;
    
    // Execute query
-   var pQueryResult = m_pRepository.ExecuteQuery( s_pCompiledQuery, pQueryParams );
+   var pQueryResult = (DbTable)m_pRepository.ExecuteQuery( s_pCompiledQuery, pQueryParams );
 
    // Convert result
    var queryResult = new JobAttachmentsQueryResult[pQueryResult.Rows.Count];

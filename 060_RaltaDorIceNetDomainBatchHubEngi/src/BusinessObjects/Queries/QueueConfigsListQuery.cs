@@ -20,7 +20,7 @@ public QueueConfigsListQuery(IDatabaseRepository pRepository)
 }
 
 // ===========================================================================
-public QueueConfigsListQueryResult[] Execute(int maxResults)
+public QueueConfigsListQueryResult[] Execute(int maxResults = -1)
 {
    // Get compiled query (allocate statically to allow for multi-threaded
    // access when initializing the query)
@@ -60,7 +60,7 @@ public QueueConfigsListQueryResult[] Execute(int maxResults)
    pQueryParams.MaxResults = maxResults;
    
    // Execute query
-   var pQueryResult = m_pRepository.ExecuteQuery( s_pCompiledQuery, pQueryParams );
+   var pQueryResult = (DbTable)m_pRepository.ExecuteQuery( s_pCompiledQuery, pQueryParams );
 
    // Convert result
    var queryResult = new QueueConfigsListQueryResult[pQueryResult.Rows.Count];

@@ -1,7 +1,5 @@
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Oid;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Database.Type;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;

@@ -1,7 +1,5 @@
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Oid;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Database.Type;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk;
 using System;
@@ -37,7 +35,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
         /// <summary>
         /// maxResults limits the number of groups returned, not the number of jobs counted.
         /// </summary>
-        public QueueGetStatisticsQueryResult[] Execute(String objTypeId, Int32 maxResults)
+        public QueueGetStatisticsQueryResult[] Execute(String objTypeId, Int32 maxResults = -1)
         {
             if (s_pCompiledQuery == null)
             {

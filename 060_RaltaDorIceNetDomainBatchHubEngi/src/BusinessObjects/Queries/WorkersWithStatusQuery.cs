@@ -34,7 +34,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
         /// <summary>
         /// ObjTypeId is left empty because the specification already names the WorkerConfig type.
         /// </summary>
-        public WorkersWithStatusQueryResult[] Execute(int maxResults)
+        public WorkersWithStatusQueryResult[] Execute(int maxResults = -1)
         {
             if (s_pCompiledQuery == null)
             {

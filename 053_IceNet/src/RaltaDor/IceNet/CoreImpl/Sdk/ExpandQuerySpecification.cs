@@ -266,6 +266,15 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         case ExpandFieldType.SqlValues:
           lFieldType = JoinFieldType.SqlValues;
           break;
+        case ExpandFieldType.ContentFilename:
+          lFieldType = JoinFieldType.ContentFilename;
+          break;
+        case ExpandFieldType.ContentSize:
+          lFieldType = JoinFieldType.ContentSize;
+          break;
+        case ExpandFieldType.ContentVaultId:
+          lFieldType = JoinFieldType.ContentVaultId;
+          break;
         default:
           throw ExceptionHelper.CreateRuntimeError1001(null, "Invalid ExpandFieldType");
       }

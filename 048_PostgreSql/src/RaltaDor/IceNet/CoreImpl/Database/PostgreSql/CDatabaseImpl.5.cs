@@ -181,6 +181,18 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
       return pReader.GetString (index);
     }
 
+    // Character large objects are Oracle's (the BatchHub job log on Oracle); PostgreSQL keeps the
+    // log as bytea and reads and appends it in SQL, as SQL Server does.
+    public void AppendClob (IDataReader pReader, int index, string data)
+    {
+      throw new NotSupportedException ();
+    }
+
+    public string ReadClob (IDataReader pReader, int index)
+    {
+      throw new NotSupportedException ();
+    }
+
     public void RegisterInfoMessageHandler (IDbConnection pConnection, EventHandler<MessageEventArgs> dHandler)
     {
       ((NpgsqlConnection) pConnection).Notice += delegate (object sender, NpgsqlNoticeEventArgs e)

@@ -1,8 +1,8 @@
-using RaltaDor.SynoRo.Core.Database;
-using RaltaDor.SynoRo.Core.Model.Implementation;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Model.Implementation;
 using System.ComponentModel;
 
-namespace RaltaDor.SynoRo.Domain.BatchHub.Engine.Service
+namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
 {
     [Description("Filter definition for properties.")]
     public struct BatchJobFilterPropertyInfo

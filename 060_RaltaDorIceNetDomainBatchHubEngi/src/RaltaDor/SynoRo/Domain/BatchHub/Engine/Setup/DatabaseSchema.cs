@@ -1,11 +1,10 @@
 using System;
 using System.Data.Common;
 
-using RaltaDor.SynoRo.Core;
-using RaltaDor.SynoRo.Core.Database;
-using RaltaDor.SynoRo.Core.Security;
+using RaltaDor.IceNet.Core;
+using RaltaDor.IceNet.Core.Database;
 
-namespace RaltaDor.SynoRo.Domain.BatchHub.Engine.Setup
+namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Setup
 {
     /// <summary>
     /// The database schema version this engine expects to find; a database that reports a different

@@ -1,0 +1,11 @@
+using RaltaDor.IceNet.Core.Model;
+
+namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects
+{
+    /// <summary>
+    /// Business object interface of the object type; its members are declared in IWorkerConfigBase.
+    /// </summary>
+    public interface IWorkerConfig : IWorkerConfigBase, IObject
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using RaltaDor.IceNet.Core.Runtime.Extensibility;
+
+namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service.Extensibility
+{
+	/// <summary>
+	/// Implemented by classes of the extensibility assemblies that want to run when a batch job is
+	/// deactivated; the service triggers it after the transaction has committed.
+	/// </summary>
+	public interface IBatchJobDeactivatedEventImpl : IExtensibilityEvent<BatchJobDeactivatedEventArgs>
+	{
+	}
+}
