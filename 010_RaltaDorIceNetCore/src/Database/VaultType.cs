@@ -16,6 +16,12 @@ public enum VaultType
     // spellings of the Oracle driver (047): database codes 1 and 2
     Metadocument = FileVault,
     Standard = CryptoVault,
+    // spellings of the web base (075)
+    Removed = DatabaseVault,
+    Vaultserver = FileVault,
+    CryptoVaultserver = CryptoVault,
+    IceVault = FileVault,
+    // spellings of the BatchHub engine (060)
     Local = DatabaseVault,
     General = DatabaseVault
 }

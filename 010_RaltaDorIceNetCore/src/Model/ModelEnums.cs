@@ -128,6 +128,12 @@ public enum AttrValueType
     AVT_Int = Integer,
     AVT_Real = Real,
     AVT_DateTime = DateTime,
+    // spellings of the web base (075)
+    E = Enum,
+    B = Bool,
+    Bit = Bool,
+    ENUM = Enum,
+    // spellings of the BatchHub engine (060)
     Standard = String,
     AUTO = String
 }
@@ -157,6 +163,11 @@ public enum AttrStorageType
     File = Bulk,
     Text = Table,
     Undefined = Standard,
+    // spellings of the web base (075)
+    BulkObject = Bulk,
+    MEMO = Bulk,
+    XML = Table,
+    // spellings of the BatchHub engine (060)
     Small = Standard,
     TABLE_ATTR = Table
 }

@@ -4,6 +4,7 @@ using RaltaDor.IceNet.Core.Model;
 
 using RaltaDor.IceNet.Sdk.Model.AttrRanges;
 using RaltaDor.IceNet.Sdk.Utils;
+using RangeValidator = RaltaDor.IceNet.Sdk.Model.AttrRanges.RangeValidator;
 using System.Globalization;
 
 namespace RaltaDor.IceNet.Web.UI {
@@ -84,7 +85,7 @@ namespace RaltaDor.IceNet.Web.UI {
             outsideMessage = null;
             argsValue = null;
 
-            if (pType.ValueType == AttrValueType.DATE) {
+            if (pType.ValueType == AttrValueType.DateTime) {
                 DateTimeRangeSpec rangeSpec = RangeSpecBuilder.BuildDateTimeRangeSpec(spec);
                 DateTime dateValue;
                 // Values that parse as a date use the parsed overload; others are passed as text
@@ -112,7 +113,7 @@ namespace RaltaDor.IceNet.Web.UI {
                 return result;
             }
 
-            if (pType.ValueType == AttrValueType.FLOAT) {
+            if (pType.ValueType == AttrValueType.Real) {
                 RealRangeSpec realRangeSpec = RangeSpecBuilder.BuildRealRangeSpec(spec);
                 double doubleValue;
                 bool result = IsDouble(value)
@@ -157,7 +158,7 @@ namespace RaltaDor.IceNet.Web.UI {
                     checkValueResult = false;
                 }
             }
-            else if (m_pType.ValueType == AttrValueType.FLOAT) {
+            else if (m_pType.ValueType == AttrValueType.Real) {
                 try {
                     Double.Parse(value);
                 }
@@ -176,7 +177,7 @@ namespace RaltaDor.IceNet.Web.UI {
                     }
                 }
             }
-            else if (m_pType.ValueType == AttrValueType.DATE) {
+            else if (m_pType.ValueType == AttrValueType.DateTime) {
                 try {
                     DateTime.Parse(value);
                 }

@@ -39,6 +39,15 @@ public enum ParameterType
     NVarChar = NString,
     LongInt = Long,
     Float = Double,
+    // spellings of the web base (075)
+    AnsiString = String,
+    WideString = NString,
+    AnsiStringFixedLength = Char,
+    Ansi6StringFixedLength = Char,
+    WideVarChar = NString,
+    Signed = Int,
+    Binary = Blob,
+    // spellings of the BatchHub engine (060)
     IdChar = Int,
     AsciiString = String
 }

@@ -96,6 +96,26 @@ public enum FindFieldType
     ChangedOn = ModifiedOn,
     Created = CreatedOn,
     ObjectKey = AliasId,
+    // spellings of the web base (075)
+    ObjTypeName = TypeDisplayName,
+    ObjTypeId = TypeId,
+    ObjTypeSysName = TypeName,
+    ParentFolderId = FolderParentId,
+    AttrDefObjRef = Attr,
+    LocalValue = TypeDisplayName,
+    LocalReference = TypeName,
+    LocalAttrDef = AttrValue,
+    Natural = Id,
+    Text = Name,
+    AnsiText = Description,
+    FileContent = FileName,
+    Integer = FileVersion,
+    Double = FileSize,
+    Blob = FileContentId,
+    Boolean = LockedBy,
+    DateTime = ModifiedOn,
+    AttrDef = Attr,
+    // spellings of the BatchHub engine (060)
     EnvField = AttrValue,
     AttrText = AttrValue,
     StandardField = Name,
@@ -192,7 +212,12 @@ public enum JoinFieldType
     LinkProperty4Values,
     LinkPropertyFlag0Values,
     LinkPropertyFlag1Values,
-    SqlValues
+    SqlValues,
+    // spellings of the web base (075)
+    LocalValue = ObjTypeDisplayName,
+    LocalReference = ObjTypeName,
+    LocalAttrDef = Attribute,
+    Natural = Id
 }
 
 public enum FindConstraintType
@@ -314,6 +339,10 @@ public enum FindRange
     FolderTreeLimited = FolderTree,
     NoLimit = FolderTree,
     SubTrees = FolderTree,
+    // spellings of the web base (075)
+    Anytime = ObjectOnly,
+    UnderCursor = FolderTree,
+    // spellings of the BatchHub engine (060)
     Latest = ObjectOnly,
     Never = ObjectOnly,
     From = ObjectOnly,
@@ -336,6 +365,10 @@ public enum FindItemType
     Irrelevant = Object,
     Attribute = Object,
     ObjectAttribute = Object,
+    // spellings of the web base (075)
+    AnyObj = Object,
+    DbField = Object,
+    // spellings of the BatchHub engine (060)
     ThisItem = Object,
     Default = Object
 }
@@ -349,7 +382,9 @@ public enum JoinItemType
     ObjectID = Object,
     Link = Relationship,
     Self = Object,
-    Attribute = Object
+    Attribute = Object,
+    // spellings of the web base (075)
+    DbField = Object
 }
 
 public enum ExpandItemType
@@ -359,6 +394,9 @@ public enum ExpandItemType
     Link = Relationship,
     ObjectID = Object,
     ObjId = Object,
+    // spellings of the web base (075)
+    DbField = Object,
+    // spellings of the BatchHub engine (060)
     Default = Object
 }
 
@@ -398,11 +436,17 @@ public enum ExpandFieldType
     LinkPropertyFlag0Values,
     LinkPropertyFlag1Values,
     SqlValues,
+    // file fields that the BatchHub engine (060) expands to, as the join query has them
     ContentFilename,
     ContentSize,
     ContentVaultId,
     FileName = ContentFilename,
-    VaultId = ContentVaultId
+    VaultId = ContentVaultId,
+    // spellings of the web base (075)
+    LocalValue = Name,
+    LocalReference = Id,
+    LocalAttrDef = Attribute,
+    Natural = Id
 }
 
 public enum JoinAnchorType
