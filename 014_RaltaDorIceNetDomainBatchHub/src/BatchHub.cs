@@ -9,7 +9,6 @@ using RaltaDor.IceNet.Domain.BatchHub.Service.DatabaseClient;
 using RaltaDor.IceNet.Domain.BatchHub.Service.WebServiceClient;
 using RaltaDor.IceNet.Domain.BatchHub.Service.RestServiceClient;
 using RaltaDor.IceNet.Web.Service.TicketBased;
-using RaltaDor.IceNet.CoreImpl.Base.Utils;
 
 namespace RaltaDor.IceNet.Domain.BatchHub
 {
@@ -168,7 +167,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub
             byte[] clearTicket = Encoding.Unicode.GetBytes(userName + "|" + DateTimeUtils.SerializeUtc(expirationTime) + "|" + data);
 
             // Encrypt ticket.
-            return StringUtils.ConvertByteArrayToHexString(SecurityUtils.AesSign(aesKey, clearTicket));
+            return CoreImpl.Base.StringUtil.ConvertBinaryToHexString(SecurityUtils.AesSign(aesKey, clearTicket));
         }
         /// <summary>
         /// Creates new HMAC login ticket that can be passed to the web service over XML-RPC or SOAP protocols.

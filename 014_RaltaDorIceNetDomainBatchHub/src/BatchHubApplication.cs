@@ -110,7 +110,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub
         
 			// access repository database configuration
 			pDatabaseFactory.DatabaseService = BatchHubConfig.Settings.Database.Service;
-			pDatabaseFactory.DatabaseConnectString = BatchHubConfig.Settings.Database.ConnectionString;
+			pDatabaseFactory.DatabaseConnectionString = BatchHubConfig.Settings.Database.ConnectionString;
 			pDatabaseFactory.LicenseFilePath = IceNetConfig.Settings.LicensePath;
 
 			// User Name

@@ -25,6 +25,10 @@ namespace RaltaDor.IceNet.Domain.BatchHub
         {
             Database = 0,
             RestService = 1,
+            // the SOAP service mode of the BatchHub client (014); this section has no element for it
+            WebService = 2,
+            // spelling of the BatchHub client (014)
+            LocalDatabase = Database,
         }
 
         public enum ServiceAuthenticationMode
@@ -32,6 +36,12 @@ namespace RaltaDor.IceNet.Domain.BatchHub
             Hmac = 0,
             X509 = 1,
             Integrated = 2,
+            // the SOAP ticket modes of the BatchHub client (014); this section has no value for them
+            Ticket = 3,
+            Aes = 4,
+            // spellings of the BatchHub client (014)
+            SslClientCert = X509,
+            IntegratedAuth = Integrated,
         }
         #endregion
         

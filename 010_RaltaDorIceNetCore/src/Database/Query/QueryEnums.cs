@@ -446,7 +446,9 @@ public enum ExpandFieldType
     LocalValue = Name,
     LocalReference = Id,
     LocalAttrDef = Attribute,
-    Natural = Id
+    Natural = Id,
+    // spellings of the BatchHub client (014)
+    AttrDef = Attribute
 }
 
 public enum JoinAnchorType

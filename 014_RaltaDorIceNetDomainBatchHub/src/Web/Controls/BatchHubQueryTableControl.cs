@@ -102,19 +102,19 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Controls
                             e.Cell.Controls.Clear();
                             switch ((long) e.DbRow[index])
                             {
-                                case (long)JobPriority.VeryLow:
+                                case (long)Engine.Service.BatchJobPriority.VeryLow:
                                     e.Cell.Text = Engine.Resources.SR.T_PriorityVeryLow;
                                     break;
-                                case (long)JobPriority.Low:
+                                case (long)Engine.Service.BatchJobPriority.Low:
                                     e.Cell.Text = Engine.Resources.SR.T_PriorityLow;
                                     break;
-                                case (long)JobPriority.Normal:
+                                case (long)Engine.Service.BatchJobPriority.Normal:
                                     e.Cell.Text = Engine.Resources.SR.T_PriorityNormal;
                                     break;
-                                case (long)JobPriority.High:
+                                case (long)Engine.Service.BatchJobPriority.High:
                                     e.Cell.Text = Engine.Resources.SR.T_PriorityHigh;
                                     break;
-                                case (long)JobPriority.VeryHigh:
+                                case (long)Engine.Service.BatchJobPriority.VeryHigh:
                                     e.Cell.Text = Engine.Resources.SR.T_PriorityVeryHigh;
                                     break;
                             }

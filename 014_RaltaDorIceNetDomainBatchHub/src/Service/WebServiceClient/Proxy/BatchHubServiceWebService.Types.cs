@@ -108,6 +108,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Service.WebServiceClient.Proxy {
         public VaultType VaultType { get; set; }
         public bool IsAvailable { get; set; }
         public bool IsHttpSupported { get; set; }
+        public long MaxRequestSize { get; set; }
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ice.example/batchhub/8.4")]
@@ -199,10 +200,15 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Service.WebServiceClient.Proxy {
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ice.example/batchhub/8.4")]
     public partial class BatchJobQueryFieldInfo {
+        public BatchJobQueryFieldType FieldType { get; set; }
+        public string PropertyName { get; set; }
+        public int SortPriority { get; set; }
+        public SortOrder SortOrder { get; set; }
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ice.example/batchhub/8.4")]
     public partial class BatchJobQueryResultRowInfo {
+        public string[] Values { get; set; }
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ice.example/batchhub/8.4")]
@@ -219,6 +225,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Service.WebServiceClient.Proxy {
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ice.example/batchhub/8.4")]
     public partial class BatchScheduleTimeZoneInfo {
+        public string TimeZoneId { get; set; }
+        public string DisplayName { get; set; }
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://ice.example/batchhub/8.4")]
@@ -245,6 +253,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Service.WebServiceClient.Proxy {
         public ServiceErrorCategory ErrorCategory { get; set; }
         public string ErrorMessage { get; set; }
         public string DeveloperDetails { get; set; }
+        public bool IsPlatformException { get; set; }
         public int PlatformErrorCode { get; set; }
         public string[] PlatformErrorValues { get; set; }
     }
