@@ -6,7 +6,9 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
+#if NETCOREAPP // the Oracle driver facade (055) runs on .NET only (Oracle.ManagedDataAccess.Core)
 using RaltaDor.IceNet.Database.OracleMD.Setup;
+#endif
 using RaltaDor.IceNet.Database.PostgreSQL.Setup;
 using RaltaDor.IceNet.Database.Sql.Setup;
 using RaltaDor.IceNet.Domain.BatchHub.Command.Utils;
@@ -822,7 +824,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Command
 					// The decryption uses the internal key store of this machine, so a string
 					// encrypted on another computer fails here and is rethrown as an
 					// ApplicationException carrying the original error as inner exception.
-					strConnectionString = SecurityUtils.DpDecrypt(encryptedConnectionString, SecurityUtils.DpKeyStore.InternalKeyStore);
+					strConnectionString = SecurityUtils.DpDecrypt(encryptedConnectionString, SecurityUtils.DpKeyStore.Machine);
 				}
 				catch (Exception pException1)
 				{
@@ -876,13 +878,14 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Command
 
 				try
 				{
-					strConnectionString = SecurityUtils.DpDecrypt(encryptedConnectionString, SecurityUtils.DpKeyStore.InternalKeyStore);
+					strConnectionString = SecurityUtils.DpDecrypt(encryptedConnectionString, SecurityUtils.DpKeyStore.Machine);
 				}
 				catch (Exception pException1)
 				{
 					throw new ApplicationException("The encrypted connection string cannot be decrypted on this computer. The encryption with iceprotect.exe and the decryption with the installer must be performed on the same computer.", pException1);
 				}
 
+#if NETCOREAPP
 				var pCSB = new Oracle.ManagedDataAccess.Client.OracleConnectionStringBuilder(strConnectionString);
 
 				// The TNS name, user and password all come from the decrypted string, replacing
@@ -890,6 +893,9 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Command
 				tnsName = pCSB.DataSource;
 				userName = pCSB.UserID;
 				password = pCSB.Password;
+#else
+				throw new PlatformNotSupportedException("The Oracle driver (OracleMD, on Oracle.ManagedDataAccess.Core) runs on .NET only, not in this .NET Framework build of icebatch.");
+#endif
 			}
 
 			return true;
@@ -922,7 +928,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Command
 
 		internal static string GetOracleConnectionString(OracleDatabaseCommandLineArgumentsBase args)
 		{
+#if NETCOREAPP
 			return OracleMDDatabaseSetup.GetConnectionString(args.TnsName, args.UserName, args.Password);
+#else
+			throw new PlatformNotSupportedException("The Oracle driver (OracleMD, on Oracle.ManagedDataAccess.Core) runs on .NET only, not in this .NET Framework build of icebatch.");
+#endif
 		}
 
 		internal static string GetPostgresConnectionString(PostgresDatabaseCommandLineArgumentsBase args)

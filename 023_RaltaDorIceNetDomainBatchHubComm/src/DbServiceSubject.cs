@@ -4,7 +4,6 @@ using System;
 using System.Text;
 using System.IO;
 
-using RaltaDor.IceNet.Sdk.Core.Messaging;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Database;

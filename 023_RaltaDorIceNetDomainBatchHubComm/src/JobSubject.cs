@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
 using RaltaDor.IceNet.Domain.BatchHub.Service.Interface;
-using RaltaDor.IceNet.Domain.VaultClient;
+using RaltaDor.PowerTools.VaultClient;
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Command
 {
@@ -430,11 +430,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Command
 					// Property names are resolved against the template of the queue given here, so
 					// a property filter needs a queue whose template holds those names.
 					var props = CreatePropsFromArgs(batchHub, Arguments.QueueName, Arguments.Properties);
-					// The filter uses LikeIgnoreCase, so each value is matched as a
-					// case-insensitive pattern rather than an exact value.
+					// The filter uses Like, so each value is matched as a
+					// pattern rather than an exact value.
 					filter.Properties = props.Select(p => new BatchJobFilterPropertyInfo
 					{
-						ConstraintType = BatchJobFilterConstraintType.LikeIgnoreCase,
+						ConstraintType = BatchJobFilterConstraintType.Like,
 						PropertyName = p.Name,
 						PropertyValue = p.Value,
 					}).ToArray();

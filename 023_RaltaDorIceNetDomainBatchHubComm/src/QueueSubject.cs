@@ -9,7 +9,6 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Utils;
 
 using RaltaDor.IceNet.Domain.BatchHub.Engine;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects;
@@ -499,7 +498,7 @@ public class QueueSubject
                         : Arguments.ChunkSize;
                     // Always fetches from the start; in force mode deleted jobs are gone, so the
                     // next call returns the next jobs.
-                    var jobs = BatchHubApplication.Repository.GetObjectsOfType(queue, false, FindRange.Root, null, numJobs);
+                    var jobs = ModelUtils.GetObjectsOfType(BatchHubApplication.Repository, queue, false, FindRange.Root, null, numJobs);
 
                     if (jobs.Length > 0)
                     {

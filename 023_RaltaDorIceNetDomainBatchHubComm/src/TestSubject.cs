@@ -260,13 +260,13 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Command
                                 }
                             }
 
-                            var nStatus = BatchJobCompletionStatus.Processed;
+                            var nStatus = BatchJobCompletionStatus.Success;
 
                             // NextDouble is in the range [0,1), so a Failure of 1.0 fails every
                             // job, 0 or less fails none, and 0.3 fails about 30% of them.
                             if (this.Arguments.Failure > 0 && m_pRandom.NextDouble() <= this.Arguments.Failure)
                             {
-                                nStatus = BatchJobCompletionStatus.Failed;
+                                nStatus = BatchJobCompletionStatus.Error;
                             }
 
                             bh.Service.BatchJobComplete(pJob.Id, nStatus).CheckResult();
@@ -275,7 +275,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Command
 
                             // X marks a failed completion, * a processed job, and . an empty
                             // receive.
-                            Console.Write( nStatus == BatchJobCompletionStatus.Failed ? this.Cross : this.Star);
+                            Console.Write( nStatus == BatchJobCompletionStatus.Error ? this.Cross : this.Star);
                         }
                         else
                         {

@@ -4,9 +4,7 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Utils;
 using RaltaDor.IceNet.Domain.BatchHub.Service.Interface;
-using RaltaDor.IceNet.Sdk.Service.StarterApp;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Sdk.Utils.Attributes;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
 using System;
 using System.Collections.Generic;
@@ -70,7 +68,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Command
 
                     // The -1 passes no limit, so every worker config of exactly this type is
                     // loaded; FindRange.ThisOnly leaves out derived types.
-                    IObject[] worker_objs = BatchHubApplication.Repository.GetObjectsOfType(wcType, false, FindRange.ThisOnly, null, -1);
+                    IObject[] worker_objs = ModelUtils.GetObjectsOfType(BatchHubApplication.Repository, wcType, false, FindRange.ThisOnly, null, -1);
                     List<Pair<IWorkerConfig, Status>> worker_status_pairs = new List<Pair<IWorkerConfig, Status>>();
 
                     foreach (IWorkerConfig wc in worker_objs.Select(o => o.Cast<IWorkerConfig>()))

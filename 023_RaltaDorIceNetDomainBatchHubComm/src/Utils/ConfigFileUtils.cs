@@ -1,4 +1,6 @@
+#if NETCOREAPP // the Oracle driver facade (055) runs on .NET only (Oracle.ManagedDataAccess.Core)
 using RaltaDor.IceNet.Database.OracleMD.Setup;
+#endif
 using RaltaDor.IceNet.Database.Sql.Setup;
 using RaltaDor.IceNet.Sdk.Utils;
 using System;
@@ -40,11 +42,16 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Command.Utils
             }
 
             // Create connection string:
+#if NETCOREAPP
             string connectionString = OracleMDDatabaseSetup.GetConnectionString(dbTnsName, dbUser, dbPassword);
 
             // The connection string is built a second time with a masked password so the real
             // password never reaches the log.
             s_pLog.InfoFormat("Database connection string: [{0}].", OracleMDDatabaseSetup.GetConnectionString(dbTnsName, dbUser, "*****"));
+#else
+            string connectionString = null;
+            throw new PlatformNotSupportedException("The Oracle driver (OracleMD, on Oracle.ManagedDataAccess.Core) runs on .NET only, not in this .NET Framework build of icebatch.");
+#endif
 
             // Encryption is applied after logging, so the log shows the plain, masked form.
             if (encrypted)
@@ -65,7 +72,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Command.Utils
 
         public static void AdaptConfigFileSql(string configFilePath, string databaseServer, string databaseName, SqlDatabaseLogin databaseLogin, bool disableEncryption, bool trustServerCertificate, bool encrypted = false)
         {
-            if (databaseLogin.LoginKind == SqlDatabaseLoginKind.Integrated)
+            if (databaseLogin.LoginKind == SqlDatabaseLoginKind.WindowsLogin)
             {
                 AdaptConfigFileSql(configFilePath, databaseServer, databaseName, disableEncryption, trustServerCertificate, encrypted);
             }

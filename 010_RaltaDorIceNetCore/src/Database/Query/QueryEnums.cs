@@ -348,7 +348,10 @@ public enum FindRange
     From = ObjectOnly,
     OnlyThis = ObjectOnly,
     Document = Folder,
-    AllVersions = ObjectOnly
+    AllVersions = ObjectOnly,
+    // spellings of the BatchHub tool (023)
+    ThisOnly = ObjectOnly,
+    Root = ObjectOnly
 }
 
 public enum FindItemType
