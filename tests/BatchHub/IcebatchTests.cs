@@ -1,0 +1,24 @@
+using NUnit.Framework;
+
+namespace BatchHub.Tests
+{
+    [TestFixture, NonParallelizable]
+    public class IcebatchTests : BatchHubTestBase
+    {
+        [Test]
+        public void JobsGoFromCreateThroughReceiveToComplete()
+        {
+            Run(0, "worker", "register", "/w:worker1", "/d:test worker");
+            string first = JobId(Run(0, "job", "create", "/q:Test.Work", "/d:first"));
+            string second = JobId(Run(0, "job", "create", "/q:Test.Work", "/d:second", "/ds"));
+            Run(0, "job", "submit", "/id:" + second);
+            string received = JobId(Run(0, "job", "receive", "/q:Test.Work", "/w:worker1"));
+            Assert.AreEqual(first, received);
+            Run(0, "job", "log", "/id:" + received, "/l:hello from the worker");
+            Run(0, "job", "complete", "/id:" + received, "/cs:Success");
+            StringAssert.Contains("hello from the worker", Run(0, "job", "readlog", "/id:" + received));
+            StringAssert.Contains(second, Run(0, "job", "list", "/q:Test.Work", "/s:Waiting"));
+            StringAssert.Contains(first, Run(0, "job", "list", "/q:Test.Work", "/s:Completed"));
+        }
+    }
+}
