@@ -47,12 +47,17 @@ namespace BatchHub.Tests
             cache[factory.LicenseFilePath.GetHashCode()] = new TestLicense();
             var b = new Npgsql.NpgsqlConnectionStringBuilder(Cs);
             Run(0, "database", "installpostgres", "/s:" + b.Host, "/pt:" + b.Port, "/d:" + b.Database, "/u:" + b.Username, "/p:" + b.Password);
+            // One queue (a job subtype with its queue config) for each test, so their jobs stay apart.
+            string types = "", configs = "";
+            foreach (string queue in new[] { "Test.Work", "Test.Deps", "Test.Facade" })
+            {
+                types += "<ObjType Name='" + queue + "' DisplayName='" + queue + "' Abstract='false'><Supertypes><ObjTypeRef Name='IceNet.BatchHub.Job'/></Supertypes><Attributes/></ObjType>";
+                configs += "<Object Name='" + queue + "' Type='IceNet.BatchHub.QueueConfig' Description=''>"
+                    + "<Attribute DeclaringType='IceNet.BatchHub.QueueConfig' AttrDefName='PollingInterval'>00:00:01</Attribute></Object>";
+            }
             File.WriteAllText(Path.Combine(Dir, "test.icequeue"), "<Queue><Model><Package Name='Test' DisplayName='Test' Version='1.0.0.0'>"
-                + "<Dependencies><Dependency PackageRef='IceNet.BatchHub'/></Dependencies><AttrTypes/>"
-                + "<ObjTypes><ObjType Name='Test.Work' DisplayName='Work' Abstract='false'><Supertypes><ObjTypeRef Name='IceNet.BatchHub.Job'/></Supertypes><Attributes/></ObjType></ObjTypes>"
-                + "<RelTypes/></Package></Model><Data><Objects><Object Name='Test.Work' Type='IceNet.BatchHub.QueueConfig' Description=''>"
-                + "<Attribute DeclaringType='IceNet.BatchHub.QueueConfig' AttrDefName='PollingInterval'>00:00:01</Attribute>"
-                + "</Object></Objects></Data></Queue>");
+                + "<Dependencies><Dependency PackageRef='IceNet.BatchHub'/></Dependencies><AttrTypes/><ObjTypes>" + types + "</ObjTypes>"
+                + "<RelTypes/></Package></Model><Data><Objects>" + configs + "</Objects></Data></Queue>");
             Run(0, "queue", "install", "/f:" + Path.Combine(Dir, "test.icequeue"));
         }
 

@@ -20,5 +20,24 @@ namespace BatchHub.Tests
             StringAssert.Contains(second, Run(0, "job", "list", "/q:Test.Work", "/s:Waiting"));
             StringAssert.Contains(first, Run(0, "job", "list", "/q:Test.Work", "/s:Completed"));
         }
+
+        [Test]
+        public void ADependentJobWaitsUntilItsDependencyHasCompleted()
+        {
+            string first = JobId(Run(0, "job", "create", "/q:Test.Deps", "/d:first"));
+            string dependent = JobId(Run(0, "job", "create", "/q:Test.Deps", "/d:dependent", "/ds"));
+            Run(0, "job", "adddep", "/id:" + dependent, "/depid:" + first);
+            Run(0, "job", "submit", "/id:" + dependent);
+            Assert.AreEqual(first, JobId(Run(0, "job", "receive", "/q:Test.Deps", "/w:worker2")));
+            StringAssert.Contains("No job available", Run(0, "job", "receive", "/q:Test.Deps", "/w:worker2"));
+            Run(0, "job", "complete", "/id:" + first, "/cs:Success");
+            Assert.AreEqual(dependent, JobId(Run(0, "job", "receive", "/q:Test.Deps", "/w:worker2")));
+        }
+
+        [Test]
+        public void AnUnknownQueueIsReportedNotThrown()
+        {
+            StringAssert.Contains("No.Such.Queue", Run(-1, "job", "create", "/q:No.Such.Queue", "/d:lost"));
+        }
     }
 }
