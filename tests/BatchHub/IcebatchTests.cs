@@ -1,3 +1,4 @@
+using System.IO;
 using NUnit.Framework;
 
 namespace BatchHub.Tests
@@ -38,6 +39,16 @@ namespace BatchHub.Tests
         public void AnUnknownQueueIsReportedNotThrown()
         {
             StringAssert.Contains("No.Such.Queue", Run(-1, "job", "create", "/q:No.Such.Queue", "/d:lost"));
+        }
+
+        [Test]
+        public void AnAttachmentIsStoredInTheVaultAndReadBack()
+        {
+            string id = JobId(Run(0, "job", "create", "/q:Test.Facade", "/d:with attachment", "/ds"));
+            File.WriteAllText(Path.Combine(Dir, "in.txt"), "attachment text");
+            Run(0, "job", "addattachment", "/id:" + id, "/n:input", "/f:" + Path.Combine(Dir, "in.txt"));
+            Run(0, "job", "readattachment", "/id:" + id, "/n:input", "/f:" + Path.Combine(Dir, "out.txt"));
+            Assert.AreEqual("attachment text", File.ReadAllText(Path.Combine(Dir, "out.txt")));
         }
     }
 }

@@ -351,7 +351,8 @@ public enum FindRange
     AllVersions = ObjectOnly,
     // spellings of the BatchHub tool (023)
     ThisOnly = ObjectOnly,
-    Root = ObjectOnly
+    Root = ObjectOnly,
+    Global = ObjectOnly
 }
 
 public enum FindItemType
