@@ -179,7 +179,8 @@ namespace RaltaDor.IceNet.Core.Database {
         // types (their packages), attribute definitions (profiles) and attribute columns (policies).
         Type = Package,
         AttrDef = Profile,
-        AttrTemplCol = Policy
+        AttrTemplCol = Policy,
+        Main = Object
     }
 
     /// <summary>

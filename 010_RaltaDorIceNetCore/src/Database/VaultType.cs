@@ -24,5 +24,8 @@ public enum VaultType
     // iceadm's (022) spellings: the plain file vault, and the database vault whose content is
     // written in the caller's transaction
     Vault = FileVault,
-    DataTx = DatabaseVault
+    DataTx = DatabaseVault,
+    // spellings of the BatchHub engine (060)
+    Local = DatabaseVault,
+    General = DatabaseVault
 }

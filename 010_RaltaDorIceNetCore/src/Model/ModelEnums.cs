@@ -134,7 +134,10 @@ public enum AttrValueType
     Bit = Bool,
     ENUM = Enum,
     // iceadm's (022) query parameter spelling
-    TEXT = String
+    TEXT = String,
+    // spellings of the BatchHub engine (060)
+    Standard = String,
+    AUTO = String
 }
 
 public enum AttrStorageType
@@ -171,7 +174,10 @@ public enum AttrStorageType
     Native = Standard,
     System = Bulk,
     // iceadm's (022) spelling of the single-value attributes that can be indexed
-    Dynamic = Standard
+    Dynamic = Standard,
+    // spellings of the BatchHub engine (060)
+    Small = Standard,
+    TABLE_ATTR = Table
 }
 
 public enum RelDirection
@@ -214,7 +220,8 @@ public enum RelDirection
     // spellings of the Oracle driver (047)
     FORWARD = Forward,
     forward = Forward,
-    reverse = Reverse
+    reverse = Reverse,
+    IN = Reverse
 }
 
 public enum Direction
