@@ -144,6 +144,8 @@ namespace RaltaDor.IceNet.Tools.Installation
 			XmlUtils.SaveFormatted(configFilePath, doc);
 		}
 
+#if NETCOREAPP
+		// The Oracle settings go through the OracleMD facade (055), which is built on .NET only (ODP.NET Core).
 		/// <summary>
 		/// Updates a XML configuration file so that it matches a specific Oracle Managed Data Access database.
 		/// </summary>
@@ -257,6 +259,7 @@ namespace RaltaDor.IceNet.Tools.Installation
 
 			XmlUtils.SaveFormatted(configFilePath, doc);
 		}
+#endif
 
 		#region SQL Server
 

@@ -9,7 +9,10 @@ using System.Security.Cryptography;
 using Microsoft.Data.SqlClient;
 using RaltaDor.IceNet.Database.Sql.Setup;
 using RaltaDor.IceNet.Tools.Installation;
+#if NETCOREAPP
+// The Oracle facade (055) is built on .NET only (ODP.NET Core).
 using RaltaDor.IceNet.Database.OracleMD.Setup;
+#endif
 
 namespace RaltaDor.IceNet.Tools.Installer
 {
@@ -95,10 +98,12 @@ namespace RaltaDor.IceNet.Tools.Installer
 						String.Equals(this.DatabaseType, "OracleMD", StringComparison.OrdinalIgnoreCase) ||
 						String.Equals(this.DatabaseType, "OracleOci64", StringComparison.OrdinalIgnoreCase))
 					{
+#if NETCOREAPP
 						OracleMDConnectionStringParser.OracleMDConnectionStringParameters pParams = OracleMDConnectionStringParser.Parse(sConnectionString);
 						this.OracleTnsName = pParams.TnsName;
 						this.DatabaseUser = pParams.UserName;
 						this.DatabasePassword = pParams.Password;
+#endif
 					}
 					else
 					{

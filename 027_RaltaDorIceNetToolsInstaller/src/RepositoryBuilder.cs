@@ -2,11 +2,13 @@ using System.Collections.Generic;
 using System.Reflection;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model.Implementation;
+#if NETCOREAPP
+// The Oracle facades (055, 056) are built on .NET only (ODP.NET Core).
 using RaltaDor.IceNet.Database.OracleMD.Setup;
 using RaltaDor.IceNet.Database.OracleOci64.Setup;
+#endif
 using RaltaDor.IceNet.Database.Sql.Setup;
 using RaltaDor.IceNet.Sdk;
-using RaltaDor.IceNet.Sdk.Protocol;
 
 namespace RaltaDor.IceNet.Tools.Installer
 {
@@ -50,6 +52,7 @@ namespace RaltaDor.IceNet.Tools.Installer
 			return factory.CreateRepository();
 		}
 
+#if NETCOREAPP
 		public static IDatabaseRepository CreateRepositoryOracle(string tnsName, string user, string password, bool isOci64Driver)
 		{
 			var factory = IceNetSdk.GetRepositoryFactory();
@@ -81,6 +84,7 @@ namespace RaltaDor.IceNet.Tools.Installer
 
 			return factory.CreateRepository();
 		}
+#endif
 
 		private static void Factory_RequestImplFactories(object sender, RequestImplFactoriesEventArgs e)
 		{

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using RaltaDor.IceNet.Tools.Installation;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Database.Sql.Setup;
+using RaltaDor.IceNet.Client.Studio.UI.Utils;
 
 namespace RaltaDor.IceNet.Tools.Installer.Controls
 {

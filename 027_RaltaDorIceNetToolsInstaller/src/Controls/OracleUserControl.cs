@@ -6,6 +6,7 @@ using RaltaDor.IceNet.Database.OracleOci64.Setup;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
 using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.Client.Studio.UI.Utils;
 
 namespace RaltaDor.IceNet.Tools.Installer.Controls
 {

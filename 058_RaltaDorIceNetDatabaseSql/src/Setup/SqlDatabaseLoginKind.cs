@@ -15,5 +15,8 @@ namespace RaltaDor.IceNet.Database.Sql.Setup
         // Spellings of the installation library (003) and iceinstcmd (028).
         WindowsIntegratedSecurity = WindowsLogin,
         WinUser = WindowsLogin,
+        // Spellings of the GUI installer (027).
+        Windows = WindowsLogin,
+        SqlServer = SqlLogin,
     }
 }

@@ -15,5 +15,7 @@ namespace RaltaDor.IceNet.Database.Sql.Setup
         // iceinstcmd's (028) spellings: a setup from options creates the managed database.
         Install = ManagedDatabase,
         Create = ManagedDatabase,
+        // The GUI installer's (027) spelling: its setup from options creates the database with its schema.
+        DatabaseSchema = ManagedDatabase,
     }
 }
