@@ -4,6 +4,7 @@ using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
+using CommandLine = RaltaDor.IceNet.Sdk.Utils.CommandLine;
 using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Domain.Subscription.Notify

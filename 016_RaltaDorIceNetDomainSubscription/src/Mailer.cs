@@ -97,7 +97,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Notify
             s_pLog.Info("*** Retrieving due mail...");
 
             // Retrieve all due mails.
-            List<NotificationMailRecord> ltDueMails = MailUtils.GetDueMails(m_pRepository);
+            List<NotificationMailRecord> ltDueMails = Domain.Notification.MailUtils.GetDueMails(m_pRepository);
             s_pLog.InfoFormat("--> Retrieved {0} due mail records.", ltDueMails.Count);
 
             // Each record is handled on its own; an error is logged and the loop goes on with the
@@ -114,7 +114,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Notify
 
                     // Generate the mails as XML per email and language.
                     List<MailXmlWithAttachments> ltLocalMailDataWithAttachments = new List<MailXmlWithAttachments>();
-                    byte[] localMailXmlData = MailUtils.GetMailXmlData(m_pRepository, dueMail, dtSentDate, ltLocalMailDataWithAttachments);
+                    byte[] localMailXmlData = Domain.Notification.MailUtils.GetMailXmlData(m_pRepository, dueMail, dtSentDate, ltLocalMailDataWithAttachments);
 
                     // Process the local delivery.
                     if (localMailXmlData != null)
@@ -130,7 +130,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Notify
                     if (SkipUpdateSentDate == false)
                     {
                         // Update the sent date only after all was sent.
-                        m_pRepository.ExecuteTransaction(() => MailUtils.SetSentDate(m_pRepository, dueMail, dtSentDate));
+                        m_pRepository.ExecuteTransaction(() => Domain.Notification.MailUtils.SetSentDate(m_pRepository, dueMail, dtSentDate));
                     }
 
                     s_pLog.DebugFormat("Processing mail completed for user [Name={0}].", dueMail.UserName);

@@ -12,6 +12,7 @@ using RaltaDor.IceNet.Domain.UserManagement;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
+using CommandLine = RaltaDor.IceNet.Sdk.Utils.CommandLine;
 
 namespace RaltaDor.IceNet.Domain.Subscription.Notify
 {
@@ -155,7 +156,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Notify
                         {
                             // The reference type is set only together with an ID; a reference text
                             // without an ID is ignored.
-                            message.ReferenceItemType = ReferenceItemType.EOSI;
+                            message.ReferenceItemType = ReferenceItemType.Object;
                             message.ReferenceItemId = Arguments.RefId;
                             message.ReferenceText = Arguments.RefText;
                         }

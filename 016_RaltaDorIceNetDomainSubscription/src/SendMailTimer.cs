@@ -4,7 +4,6 @@ using System.Timers;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Core.Services.Notification;
 
 namespace RaltaDor.IceNet.Domain.Subscription.Notify
 {

@@ -5,9 +5,6 @@ using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Domain.OutputManagement.Workflow;
-using RaltaDor.IceNet.Domain.Subscription.Handover.Customization.FileHandover;
-using RaltaDor.IceNet.Domain.Subscription.Handover.Customization.FileHandover.imgview;
 
 namespace RaltaDor.IceNet.Domain.Subscription.Notify {
     internal class Service1 : ServiceBase {

@@ -89,7 +89,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
     /// </summary>
     /// <param name="xeElement"></param>
     /// <param name="name"></param>
-    public static void ProcessOptionalElement(XmlElement xeElement, string name, Action<XmlElement> dAction)
+    public static void ProcessOptionalElement(this XmlElement xeElement, string name, Action<XmlElement> dAction)
     {
       // SelectSingleNode takes an XPath expression, so name may be a path and not only a child
       // name. If no node matches, nothing happens; a match that is not an element fails the cast.
