@@ -2,7 +2,6 @@ using System;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Xml;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
-using RaltaDor.IceNet.Sdk.Utils.Reflection;
 
 namespace RaltaDor.IceNet.Studio.BoBuilder
 {

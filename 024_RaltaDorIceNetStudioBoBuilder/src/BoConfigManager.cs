@@ -7,8 +7,6 @@ using RaltaDor.IceNet.Sdk.Xml;
 using System.Xml;
 using System.IO;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Sdk.Utils.Caching;
-using RaltaDor.IceNet.Sdk.Utils.Diagnostics;
 
 namespace RaltaDor.IceNet.Studio.BoBuilder
 {

@@ -7,6 +7,7 @@ using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk.Xml;
+using RaltaDor.IceNet.Core.Xml;
 using System.Linq;
 
 namespace RaltaDor.IceNet.Studio.BoBuilder
@@ -48,7 +49,7 @@ namespace RaltaDor.IceNet.Studio.BoBuilder
         {
           System.Console.WriteLine("Importing package [" + xePackageName + "]...");
           XmlDocument xmlDocModel = GetModelXml(xePackage, Path.GetDirectoryName(xmlConfigFile), xeConfig);
-          IRepositoryModelImporter pModelImporter = XmlFactory.CreateModelImporter(pRepository);
+          IXmlModelImporter pModelImporter = XmlFactory.CreateModelImporter(pRepository);
           pModelImporter.ImportModel((XmlElement)xmlDocModel.DocumentElement.SelectSingleNode("Model"));
         }
       }
