@@ -110,7 +110,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
 				parameters.MinObjectId = minId;
 				parameters.MaxObjectId = maxId;
 				var xpmObjAds = attrColumns.Where(a => a.StorageType == AttrStorageType.Standard).Select(a => a.AttrDef);
-				foreach (var objType in xpmObjAds.DistinctBy(a => a.ObjType.Id).Select(a => a.ObjType))
+				foreach (var objType in RaltaDor.IceNet.Sdk.Utils.CollectionExtensions.DistinctBy(xpmObjAds, a => a.ObjType.Id).Select(a => a.ObjType))
 				{
 					if (!repository.IsExtended(repository.GetObjTypeById(objType.Id)))
 					{

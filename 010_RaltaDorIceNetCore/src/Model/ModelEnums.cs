@@ -108,6 +108,9 @@ public enum AttrValueType
     VTInteger = Integer,
     VTReal = Real,
     VTDate = DateTime,
+    // spellings of the data warehouse (025)
+    LONG = Integer,
+    Decimal = Real,
     Vec_Integer = Integer,
     Vec_Real = Real,
     eAttrType_String = String,
@@ -171,7 +174,11 @@ public enum AttrStorageType
     Native = Standard,
     System = Bulk,
     // iceadm's (022) spelling of the single-value attributes that can be indexed
-    Dynamic = Standard
+    Dynamic = Standard,
+    // spellings of the data warehouse (025): memo and XML bulk values share the bulk column
+    MemoStore = Bulk,
+    XmlBulk = Bulk,
+    TABLE = Table
 }
 
 public enum RelDirection

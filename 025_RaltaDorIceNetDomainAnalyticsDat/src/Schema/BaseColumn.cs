@@ -31,14 +31,10 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.Schema
         {
             switch (valueType)
             {
-                case AttrValueType.Int:
-                    return "INT";
+                // The core has one integer type (Integer, 64-bit) for Int and Long: the Long case
+                // takes it as BIGINT. Likewise HugeString is the core's String, NVARCHAR(256) below.
                 case AttrValueType.DateTime:
                     return "DATETIME";
-                case AttrValueType.HugeString:
-                    // HugeString values share the 256-character limit of String, so longer values
-                    // will not fit.
-                    return "NVARCHAR(256)";
                 case AttrValueType.Long:
                     return "BIGINT";
                 case AttrValueType.Double:

@@ -1,12 +1,9 @@
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Database.Core;
 using RaltaDor.IceNet.Database.Sql;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
-using RaltaDor.IceNet.Sdk.Utils.CommonXml;
-using RaltaDor.IceNet.Sdk.Utils.DataAccess;
 using System.Data.OleDb;
 
 namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.Subjects

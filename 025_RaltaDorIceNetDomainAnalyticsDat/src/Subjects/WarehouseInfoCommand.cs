@@ -4,7 +4,6 @@ using RaltaDor.IceNet.Database.Sql;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
-using RaltaDor.IceNet.Sdk.Utils.DataAccess;
 
 namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.Subjects
 {

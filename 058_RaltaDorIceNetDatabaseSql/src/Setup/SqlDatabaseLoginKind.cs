@@ -15,5 +15,9 @@ namespace RaltaDor.IceNet.Database.Sql.Setup
         // Spellings of the installation library (003) and iceinstcmd (028).
         WindowsIntegratedSecurity = WindowsLogin,
         WinUser = WindowsLogin,
+        // icedw's (025) spellings: a Windows account (an Access entry without password) or a SQL login.
+        Windows = WindowsLogin,
+        Basic = WindowsLogin,
+        Sql = SqlLogin,
     }
 }

@@ -15,5 +15,7 @@ namespace RaltaDor.IceNet.Database.Sql.Setup
         // iceinstcmd's (028) spellings: a setup from options creates the managed database.
         Install = ManagedDatabase,
         Create = ManagedDatabase,
+        // icedw's (025) spelling: a setup of the warehouse database, without a source repository.
+        NoSource = ManagedDatabase,
     }
 }

@@ -210,7 +210,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// <param name="pObjType">The type whose subtypes are to be returned.</param>
 		/// <returns>A collection of all subtypes of <paramref name="pObjType"/>.</returns>
 		/// <remarks>The returned collection is ordered by the subtype definitions of the types.</remarks>
-		public static ICollection<IObjType> GetAllSubtypes( Core.Model.IObjType pObjType )
+		public static ICollection<IObjType> GetAllSubtypes( this Core.Model.IObjType pObjType )
 		{
 			return CoreImpl.Utils.ModelUtils.GetAllSubtypes( pObjType );
 		}
