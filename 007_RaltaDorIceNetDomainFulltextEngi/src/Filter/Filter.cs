@@ -37,7 +37,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Engine.Filter
 
 			FilterResult pResult = null;
 			try {
-				if ( pFilterConfig.FilterType == FulltextEngineConfig.FilterType.TextReader ) {
+				if ( pFilterConfig.FilterType == FulltextEngineConfig.FilterType.Raw ) {
 					// Decoded as UTF-8 unless the file starts with a byte order mark.
 					string text = File.ReadAllText( filename );
 					pResult = new FilterResult() {

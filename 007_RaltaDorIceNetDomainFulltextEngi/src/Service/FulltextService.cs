@@ -2,27 +2,16 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Context;
 using RaltaDor.IceNet.Core.Model.File;
-using RaltaDor.IceNet.Core.Json;
 using RaltaDor.IceNet.Sdk.Service;
-using RaltaDor.IceNet.Sdk.Service.Datatypes;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Sdk.Security;
-using RaltaDor.IceNet.Sdk.Data;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Model;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Exceptions;
-using RaltaDor.IceNet.Core.Security;
-using RaltaDor.IceNet.Core.Query;
-using RaltaDor.IceNet.Core.Data;
 using RaltaDor.IceNet.Core.Model.Implementation;
 
 using RaltaDor.IceNet.Domain.Fulltext.Engine.Service.Datatypes;
 using RaltaDor.IceNet.Domain.Fulltext.Engine.Storage;
-using RaltaDor.IceNet.Core.ServiceDispatcher;
-using RaltaDor.IceNet.Core.Application;
 
 
 namespace RaltaDor.IceNet.Domain.Fulltext.Engine.Service

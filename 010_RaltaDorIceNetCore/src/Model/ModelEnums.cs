@@ -216,6 +216,8 @@ public enum RelDirection
     Outbound = Forward,
     Related = Forward,
     rdInbound = Reverse,
+    // fulltext indexer's (026) spelling of an authorization step against the relationship
+    Inbound = Reverse,
     Reversed = Reverse,
     RelFromObj = Reverse,
     // spellings of the Oracle driver (047)
@@ -267,6 +269,8 @@ public enum Cardinality
     ZeroToOne = C0_1,
     ZeroOrN = C0_n,
     ZeroOrMany = C0_n,
+    // fulltext indexer's (026) spelling
+    Many = C0_n,
     OneOrN = C1_n,
     OneOrMany = C1_n,
     CARD_ONE = C1,

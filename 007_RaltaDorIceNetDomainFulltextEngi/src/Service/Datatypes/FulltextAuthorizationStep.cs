@@ -1,4 +1,3 @@
-using RaltaDor.IceNet.Core.Data;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;

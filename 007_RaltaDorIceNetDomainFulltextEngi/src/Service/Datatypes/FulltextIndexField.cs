@@ -1,5 +1,4 @@
 using System;
-using RaltaDor.IceNet.Core.Data;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml;
-using RaltaDor.IceNet.Core.Data;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Model.Implementation;

@@ -1,13 +1,10 @@
 using System;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Domain;
-using RaltaDor.IceNet.Domain.Security;
 using RaltaDor.IceNet.Sdk;
-using RaltaDor.IceNet.Sdk.Exceptions;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
-using RaltaDor.IceNet.Domain.FullText.Interface;
 
 namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
 {

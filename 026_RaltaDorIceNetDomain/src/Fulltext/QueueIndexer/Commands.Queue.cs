@@ -41,7 +41,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
 				{
 					// The version defaults to -1, which the queue processor reads as the latest
 					// content version.
-					FulltextIndexTask task = new FulltextIndexTask(FulltextIndexTaskType.Upsert, FulltextIndexItemType.VersionFile, Arguments.ObjectId, Arguments.Version);
+					FulltextIndexTask task = new FulltextIndexTask(FulltextIndexTaskType.Update, FulltextIndexItemType.FileVersion, Arguments.ObjectId, Arguments.Version);
 					task.AdditionalText = Arguments.AdditionalText;
 
 					// submit task
@@ -90,8 +90,8 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
 						ContentVersion tVersion = file.GetContentVersion(Arguments.Version);
 
 						// create task
-						FulltextIndexTask task = new FulltextIndexTask(FulltextIndexTaskType.Upsert,
-																		 Arguments.Version >= 0 ? FulltextIndexItemType.VersionFile : FulltextIndexItemType.File,
+						FulltextIndexTask task = new FulltextIndexTask(FulltextIndexTaskType.Update,
+																		 Arguments.Version >= 0 ? FulltextIndexItemType.FileVersion : FulltextIndexItemType.File,
 						                                                 file.Id,
 						                                                 Arguments.Version);
 
@@ -103,7 +103,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
 					else
 					{
 						// create task
-						FulltextIndexTask task = new FulltextIndexTask(FulltextIndexTaskType.Upsert,
+						FulltextIndexTask task = new FulltextIndexTask(FulltextIndexTaskType.Update,
 						                                                 FulltextIndexItemType.Object,
 						                                                 obj.Id,
 						                                                 -1);
@@ -175,7 +175,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
 
 			public override int DoExecute()
 			{
-				FulltextIndexTask task = new FulltextIndexTask(FulltextIndexTaskType.Delete, FulltextIndexItemType.VersionFile, Arguments.ObjectId, Arguments.Version);
+				FulltextIndexTask task = new FulltextIndexTask(FulltextIndexTaskType.Delete, FulltextIndexItemType.FileVersion, Arguments.ObjectId, Arguments.Version);
 
 				// submit task
 				IceNetApplicationServiceAdapter<FulltextService>.Instance.FulltextSubmitIndexTasks(new FulltextIndexTask[] { task }.ToList());
@@ -323,7 +323,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
 									{
 										ProcessDeleteTask(task, indexer);
 									}
-									else if (task.TaskType == FulltextIndexTaskType.Upsert)
+									else if (task.TaskType == FulltextIndexTaskType.Update)
 									{
 										ProcessUpdateTask(task, indexer);
 									}
@@ -482,12 +482,12 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
 					IFile file = null;
 					ContentVersion cv = default(ContentVersion);
 
-					if (pTask.ItemType == FulltextIndexItemType.File || pTask.ItemType == FulltextIndexItemType.VersionFile)
+					if (pTask.ItemType == FulltextIndexItemType.File || pTask.ItemType == FulltextIndexItemType.FileVersion)
 					{
 						file = obj.Cast<IFile>();
 						// A version of -1 selects the latest content version; for item type File
 						// the task's version is ignored.
-						cv = file.GetContentVersion(pTask.ItemType == FulltextIndexItemType.VersionFile ? pTask.FileVersion : -1);
+						cv = file.GetContentVersion(pTask.ItemType == FulltextIndexItemType.FileVersion ? pTask.FileVersion : -1);
 					}
 
 					// create new item 
@@ -647,11 +647,11 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
 							nf.Value = pObject.Description;
 							break;
 
-						case FulltextIndexFieldType.ObjType:
+						case FulltextIndexFieldType.TypeDisplayName:
 							nf.Value = pObject.ObjType.DisplayName;
 							break;
 
-						case FulltextIndexFieldType.Folder:
+						case FulltextIndexFieldType.FolderName:
 							nf.Value = pObject.Folder.Name;
 							break;
 

@@ -35,7 +35,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                 // Works directly on the given file path and needs no write lock, so it can run
                 // beside other commands that hold the index.
                 var r = Filter.GetRawText(Arguments.FileName);
-                if (r.Status != RaltaDor.IceNet.Domain.Fulltext.Engine.Filter.FilterResultStatus.OK)
+                if (r.Status != RaltaDor.IceNet.Domain.Fulltext.Engine.Filter.FilterResultStatus.Success)
                 {
                     Console.WriteLine("*** Filtering failed, result status: [" + r.Status.ToString() + "]: " + r.ErrorMessage);
                     // A failed filter returns -1 before any output file is created, so an existing

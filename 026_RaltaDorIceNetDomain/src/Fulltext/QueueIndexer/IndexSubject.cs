@@ -11,10 +11,8 @@ using System.Text;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
 using RaltaDor.IceNet.Sdk.Service;
-using RaltaDor.IceNet.Core.Data;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Sdk.Controls.Data;
 using RaltaDor.IceNet.Domain.Fulltext.Engine.Filter;
 using RaltaDor.IceNet.Domain.Fulltext.Engine.LuceneClient;
 using RaltaDor.IceNet.Domain.Fulltext.Engine.Service;
@@ -147,8 +145,8 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
             {
                 var basePath = Path.Combine(BasePath, "data");
 
-                // The updater is opened with fCreate: true, the same way rebuild opens it.
-                using (LuceneIndexUpdater indexer = new LuceneIndexUpdater(targetDirectory, fCreate: true))
+                // The updater is opened with createIndex: true, the same way rebuild opens it.
+                using (LuceneIndexUpdater indexer = new LuceneIndexUpdater(targetDirectory, createIndex: true))
                 {
                     CleanupIndex(basePath, indexer);
                 }
@@ -268,9 +266,9 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
             {
                 var basePath = Path.Combine(BasePath, "data");
 
-                // The updater is opened with fCreate: true, and every stored item is added to it
+                // The updater is opened with createIndex: true, and every stored item is added to it
                 // again from the data folder.
-                using (LuceneIndexUpdater indexer = new LuceneIndexUpdater(targetDirectory, fCreate: true))
+                using (LuceneIndexUpdater indexer = new LuceneIndexUpdater(targetDirectory, createIndex: true))
                 {
                     RebuildIndex(basePath, indexer);
                 }
@@ -309,7 +307,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
 
                                 // Items with target NONE are indexed with an empty party list, and
                                 // no authorization file is read or written for them.
-                                if (indexitem.AuthorizationTarget != FulltextAuthorizationTarget.NONE)
+                                if (indexitem.AuthorizationTarget != FulltextAuthorizationTarget.None)
                                 {
                                     // The authorization cache sits next to the item's data file,
                                     // with ".iceftauth" appended to that path.
@@ -364,8 +362,8 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                             {
                                 // something failed, write error/task to error folder
                                 var task = new FulltextIndexTask(
-                                    FulltextIndexTaskType.ADD,
-                                    FulltextIndexItemType.DOCUMENT,
+                                    FulltextIndexTaskType.Update,
+                                    FulltextIndexItemType.Object,
                                     indexitem.ObjectId,
                                     indexitem.FileVersion
                                     )

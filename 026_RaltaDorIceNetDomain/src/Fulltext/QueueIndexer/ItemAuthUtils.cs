@@ -26,7 +26,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
         {
             List<string> s = new List<string>();
             IObject pObj = repository.GetObject(objectId);
-            if (target == FulltextAuthorizationTarget.Owner)
+            if (target == FulltextAuthorizationTarget.Folder)
             {
                 if (ltAuthorizationSteps != null && ltAuthorizationSteps.Count > 0)
                 {
@@ -90,7 +90,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                 IObject relObject = relDir == RelDirection.Inbound ? relationship.ObjectTo : relationship.ObjectFrom;
                 if (ltAuthorizationSteps.Count == 0)
                 {
-                    return from a in (target == FulltextAuthorizationTarget.Owner ?
+                    return from a in (target == FulltextAuthorizationTarget.Folder ?
                                                 repository.GetAuthorizations(relObject.Folder) : repository.GetAuthorizations(relObject))
                            where a.Authorization >= 10
                            select a.PartyName;

@@ -64,7 +64,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
 							}));
 							// The task is built outside the transaction, using the Id the file
 							// received when it was created.
-							var lTask = new FulltextIndexTask (FulltextIndexTaskType.Create, FulltextIndexItemType.File, lFile.Id, -1) {
+							var lTask = new FulltextIndexTask (FulltextIndexTaskType.Update, FulltextIndexItemType.File, lFile.Id, -1) {
 								AdditionalText = lFile.Name
 							};
 							lltTasks.Add (lTask);
@@ -127,7 +127,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                         #region actual test
                         lFile = lRepository.GetObjTypeByName("Core.File").Create<IFile>(lbaseFolder, lFileInfo.Name, "");
                         lFile.WriteContent(true, "", Arguments.VaultName, lFileInfo.Name, System.IO.File.ReadAllBytes(lFileInfo.FullName));
-                        lltTasks.Add(new FulltextIndexTask(FulltextIndexTaskType.Create, FulltextIndexItemType.File, lFile.Id, -1) { AdditionalText = lFile.Name });
+                        lltTasks.Add(new FulltextIndexTask(FulltextIndexTaskType.Update, FulltextIndexItemType.File, lFile.Id, -1) { AdditionalText = lFile.Name });
 
 
                         // The package, types, folder and user have fixed names, so running this
@@ -149,7 +149,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                         var lObjTo = lObjTypeTo.CreateObject(lbaseFolder, "testObjectTo", string.Empty); //this object is a child of the base folder
                         lRelType.CreateRelationship(lObjFrom, lObjTo, string.Empty);
 
-                        var lIndexTask = new FulltextIndexTask(FulltextIndexTaskType.Create, FulltextIndexItemType.Object, lObjTo.Id, -1);
+                        var lIndexTask = new FulltextIndexTask(FulltextIndexTaskType.Update, FulltextIndexItemType.Object, lObjTo.Id, -1);
                         // Backward traversal of Relation1 leads from lObjTo to lObjFrom, whose
                         // parent is lTestFolder; the index entry therefore follows the
                         // relationship rather than lObjTo's own folder.
@@ -157,7 +157,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                         lIndexTask.AuthorizationPath.Add(lAuthorizationStep);
                         // The authorization is taken from the parent of the object reached by the
                         // path, that is lTestFolder, where testuser was granted access.
-                        lIndexTask.AuthorizationTarget = FulltextAuthorizationTarget.ParentId;
+                        lIndexTask.AuthorizationTarget = FulltextAuthorizationTarget.Folder;
                         lltTasks.Add(lIndexTask);
                         #endregion
                         // Submission happens inside the transaction, so the tasks are sent before
