@@ -227,6 +227,12 @@ namespace RaltaDor.IceNet.Sdk.Utils.CommandLine
                 {
                     _field.SetValue(_destination, ConvertValue(_attribute.DefaultValue, _field.FieldType));
                 }
+                else if (!_seen && _field.FieldType.IsArray && _field.GetValue(_destination) == null)
+                {
+                    // A repeatable option that is not given is an empty list (icenotify's
+                    // message dispatch walks its attachments without a check).
+                    _field.SetValue(_destination, Array.CreateInstance(ElementType(_field), 0));
+                }
                 return true;
             }
         }

@@ -81,7 +81,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Implementation
             IRelationship lRelationship;
             // Only a single relationship in the source direction counts; if none is found,
             // pMessages stays null and the method returns false.
-            if (TryGetSingleRelationship(lRelType, RelDirection.Source, out lRelationship))
+            if (TryGetSingleRelationship(lRelType, RelDirection.Forward, out lRelationship))
             {
                 pMessages = lRelationship.ObjectTo.Cast<INotificationMessages>();
             }
