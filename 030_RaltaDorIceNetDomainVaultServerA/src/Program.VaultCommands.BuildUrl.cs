@@ -7,7 +7,6 @@ using System.IO.Compression;
 using System.Net;
 using System.Threading;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Vault.Domain;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
 

@@ -8,7 +8,6 @@ using System.Net;
 using System.Text;
 using System.Xml;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Vault.Domain;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
 

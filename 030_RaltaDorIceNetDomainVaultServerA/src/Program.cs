@@ -1,12 +1,6 @@
 #region Namespaces
 
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Vault;
-using RaltaDor.IceNet.Domain.People;
-using RaltaDor.IceNet.Domain.Share;
-using RaltaDor.IceNet.Sdk.Core;
-using RaltaDor.IceNet.Sdk.Core.Domain;
-using RaltaDor.IceNet.Sdk.Rest;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
 using System;

@@ -4,7 +4,7 @@ using RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestServiceClie
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
-using RaltaDor.IceNet.Sdk.VaultsConfig;
+using static RaltaDor.IceNet.Sdk.VaultsConfig;
 using System;
 using System.Collections.Generic;
 using System.Net;

@@ -4,7 +4,6 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
     using CS = RaltaDor.IceNet.Domain.Development.Service;
     using FK = RaltaDor.IceNet.Sdk.Service;
     using IF = RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface;
-    using LOH = RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Logger;
 
     public partial class StudioServiceDatabaseClient : IF.IStudioServiceImpl
     {

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using RaltaDor.IceNet.Domain.AdminTool.Session;
-using RaltaDor.IceNet.Domain.AdminTool.Subversion;
-using RaltaDor.IceNet.Domain.AdminTool.Tasks.Export;
-using RaltaDor.IceNet.Domain.AdminTool.Tasks.Import;
 using RaltaDor.IceNet.Domain.Development.Service;
 using RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface;
 

@@ -3,25 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 using RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface;
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.Security;
-using RaltaDor.IceNet.Domain.Configuration;
-using RaltaDor.IceNet.Core.Database.Configuration;
-using RaltaDor.IceNet.Domain.Model.ObjectModel;
-using RaltaDor.IceNet.Domain.Model.ObjectModel.TypeResolvers;
-using RaltaDor.IceNet.Domain.Service;
-using RaltaDor.IceNet.Domain.Deployment;
-using RaltaDor.IceNet.Domain.Model.SchemaModel;
-using RaltaDor.IceNet.Domain.Variants;
 
 namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseClient
 {
     public partial class StudioServiceDatabaseClient : IStudioServiceImpl
     {
+#if CLIENT_REPEAT // repeat of the enum in StudioServiceDatabaseClient.cs (the one built)
         public enum MethodParametersType
         {
             Request,
             Response
         }
+#endif
         internal static partial class Convert
         {
             /// <summary>

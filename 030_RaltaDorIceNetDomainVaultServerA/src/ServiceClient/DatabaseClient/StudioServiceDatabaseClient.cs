@@ -14,8 +14,8 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
     using RaltaDor.IceNet.Sdk.Utils;
 
     using RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface;
+    using AttrValueType = RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface.AttrValueType;
 
-    using DsCreateDocument				= RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface.CreateDocument;
 
    
 	public partial class StudioServiceDatabaseClient : IStudioServiceImpl, IStudioService

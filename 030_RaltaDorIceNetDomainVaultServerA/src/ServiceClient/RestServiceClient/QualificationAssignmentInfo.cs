@@ -1,4 +1,3 @@
-using RaltaDor.IceNet.Client;
 
 namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestServiceClient
 {

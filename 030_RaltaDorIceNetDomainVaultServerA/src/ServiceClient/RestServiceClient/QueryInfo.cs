@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using RestSharp;
-using RaltaDor.IceNet.Client;
 
 namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestServiceClient
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using RaltaDor.IceNet.Client;
 
 namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestServiceClient
 {

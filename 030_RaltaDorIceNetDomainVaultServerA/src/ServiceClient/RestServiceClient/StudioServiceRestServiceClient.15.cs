@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RaltaDor.IceNet.Domain.VaultService;
 
 namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestServiceClient
 {

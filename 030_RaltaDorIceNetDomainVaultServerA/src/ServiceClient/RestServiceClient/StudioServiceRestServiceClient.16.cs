@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using RaltaDor.Common.RestImplementation;
 using RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using RaltaDor.IceNet.Domain.PortService.Rest.ClientServices;
 
 using RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface;
 

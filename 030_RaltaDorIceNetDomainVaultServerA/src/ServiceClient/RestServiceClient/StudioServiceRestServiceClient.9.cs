@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Exception;
 
 namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestServiceClient;
 

@@ -1,5 +1,4 @@
 using RestSharp;
-using RaltaDor.IceNet.Client;
 
 namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestServiceClient
 {
