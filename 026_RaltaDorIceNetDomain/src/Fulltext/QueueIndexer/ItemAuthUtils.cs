@@ -18,7 +18,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
         private static readonly ILogger s_pLog = LoggingUtils.GetLogger("ic.dm.ft.qi");
 
         /// <summary>
-        /// Result has no duplicates. Targets other than Owner and Object add nothing from the item,
+        /// Result has no duplicates. Targets other than Folder (the owning folder) and Object add nothing from the item,
         /// so only profiles count then.
         /// </summary>
         public static List<string> GetAuthorizedParties(IDatabaseRepository repository, string objectId, 
@@ -34,7 +34,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                 }
                 else
                 {
-                    // Owner target reads rights from the item's folder, not the item itself. Only
+                    // The Folder target reads rights from the item's folder, not the item itself. Only
                     // entries with level 10 or higher are kept.
                     s.AddRange(from a in repository.GetAuthorizations(pObj.Folder)
                                where a.Authorization >= 10
