@@ -108,6 +108,9 @@ public enum AttrValueType
     VTInteger = Integer,
     VTReal = Real,
     VTDate = DateTime,
+    // spellings of the data warehouse (025)
+    LONG = Integer,
+    Decimal = Real,
     Vec_Integer = Integer,
     Vec_Real = Real,
     eAttrType_String = String,
@@ -177,7 +180,11 @@ public enum AttrStorageType
     Dynamic = Standard,
     // spellings of the BatchHub engine (060)
     Small = Standard,
-    TABLE_ATTR = Table
+    TABLE_ATTR = Table,
+    // spellings of the data warehouse (025): memo and XML bulk values share the bulk column
+    MemoStore = Bulk,
+    XmlBulk = Bulk,
+    TABLE = Table
 }
 
 public enum RelDirection
@@ -215,6 +222,8 @@ public enum RelDirection
     Outbound = Forward,
     Related = Forward,
     rdInbound = Reverse,
+    // fulltext indexer's (026) spelling of an authorization step against the relationship
+    Inbound = Reverse,
     Reversed = Reverse,
     RelFromObj = Reverse,
     // spellings of the Oracle driver (047)
@@ -267,6 +276,8 @@ public enum Cardinality
     ZeroToOne = C0_1,
     ZeroOrN = C0_n,
     ZeroOrMany = C0_n,
+    // fulltext indexer's (026) spelling
+    Many = C0_n,
     OneOrN = C1_n,
     OneOrMany = C1_n,
     CARD_ONE = C1,

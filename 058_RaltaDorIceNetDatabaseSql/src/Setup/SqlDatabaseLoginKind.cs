@@ -18,5 +18,8 @@ namespace RaltaDor.IceNet.Database.Sql.Setup
         // Spellings of the GUI installer (027).
         Windows = WindowsLogin,
         SqlServer = SqlLogin,
+        // icedw's (025) spellings: a Windows account (an Access entry without password) or a SQL login.
+        Basic = WindowsLogin,
+        Sql = SqlLogin,
     }
 }

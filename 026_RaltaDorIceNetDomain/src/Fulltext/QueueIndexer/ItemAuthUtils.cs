@@ -18,7 +18,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
         private static readonly ILogger s_pLog = LoggingUtils.GetLogger("ic.dm.ft.qi");
 
         /// <summary>
-        /// Result has no duplicates. Targets other than Owner and Object add nothing from the item,
+        /// Result has no duplicates. Targets other than Folder (the owning folder) and Object add nothing from the item,
         /// so only profiles count then.
         /// </summary>
         public static List<string> GetAuthorizedParties(IDatabaseRepository repository, string objectId, 
@@ -26,7 +26,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
         {
             List<string> s = new List<string>();
             IObject pObj = repository.GetObject(objectId);
-            if (target == FulltextAuthorizationTarget.Owner)
+            if (target == FulltextAuthorizationTarget.Folder)
             {
                 if (ltAuthorizationSteps != null && ltAuthorizationSteps.Count > 0)
                 {
@@ -34,7 +34,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                 }
                 else
                 {
-                    // Owner target reads rights from the item's folder, not the item itself. Only
+                    // The Folder target reads rights from the item's folder, not the item itself. Only
                     // entries with level 10 or higher are kept.
                     s.AddRange(from a in repository.GetAuthorizations(pObj.Folder)
                                where a.Authorization >= 10
@@ -90,7 +90,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                 IObject relObject = relDir == RelDirection.Inbound ? relationship.ObjectTo : relationship.ObjectFrom;
                 if (ltAuthorizationSteps.Count == 0)
                 {
-                    return from a in (target == FulltextAuthorizationTarget.Owner ?
+                    return from a in (target == FulltextAuthorizationTarget.Folder ?
                                                 repository.GetAuthorizations(relObject.Folder) : repository.GetAuthorizations(relObject))
                            where a.Authorization >= 10
                            select a.PartyName;
