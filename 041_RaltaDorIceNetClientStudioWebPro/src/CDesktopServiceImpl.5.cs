@@ -7,9 +7,7 @@ using System.Collections.Generic;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.WebCult;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Shared;
 using RaltaDor.IceNet.Core.Model.File;
 
 namespace RaltaDor.IceNet.Client.Studio.WebProxy
@@ -89,11 +87,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
 			return true;
 		}
 
-		public bool FileContentGetInfoByUuid(string uuid, out RaltaDor.IceNet.Core.Database.WebCult.FileContentInfo pContent)
+		public bool FileContentGetInfoByUuid(string uuid, out FileContentInfo pContent)
 		{
 			// No content lookup happens here. Every uuid gets the fixed vault name, a size of -1
 			// and "N/N" placeholders, with DateTime.MinValue as text for both times.
-			pContent = new RaltaDor.IceNet.Core.Database.WebCult.FileContentInfo();
+			pContent = new FileContentInfo();
 			pContent.Uuid = uuid;
 			pContent.VaultName = "StandardVault";
 			pContent.Size = -1;
@@ -105,13 +103,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
 			return true;
 		}
 
-		public bool FileContentGetUsagesByUuid(string uuid, out RaltaDor.IceNet.Core.Database.WebCult.FileContentUsage[] aFilesContentUsage)
+		public bool FileContentGetUsagesByUuid(string uuid, out FileContentUsage[] aFilesContentUsage)
 		{
 			aFilesContentUsage = new FileContentUsage[0];	// Not supported, by intention. No client yet.
 			return true;
 		}
 
-		public bool FileContentGetListByHash(string hash, int maxResults, out RaltaDor.IceNet.Core.Database.WebCult.FileContentInfo[] aFileContents)
+		public bool FileContentGetListByHash(string hash, int maxResults, out FileContentInfo[] aFileContents)
 		{
 			aFileContents = new FileContentInfo[0];	// Not supported, by intention. No client yet.
 			return true;

@@ -1,10 +1,8 @@
 using ICSharpCode.SharpZipLib.Zip;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
-using RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient.StudioServiceDatabaseClient;
+using static RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient.StudioServiceDatabaseClient;
 using RaltaDor.IceNet.Client.Studio.WebProxy.Utils;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Integration;
-using RaltaDor.IceNet.Core.Integration.IceNetDevelopment;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Xml;
@@ -12,7 +10,6 @@ using RaltaDor.IceNet.Domain;
 using RaltaDor.IceNet.Domain.Development.BusinessObjects;
 using RaltaDor.IceNet.Domain.Development.Reporting;
 using RaltaDor.IceNet.Domain.Development.Service;
-using RaltaDor.IceNet.Domain.Development.Xml;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Xml;
 using System;
@@ -717,6 +714,32 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
       configTimestamp = DateTime.MinValue;
 
       return true;
+    }
+
+    /// <summary>
+    /// A desktop project has no runtime mode: it stays in Design mode, so only Design is accepted.
+    /// </summary>
+    public bool RepositorySetMode(RepositoryMode repositoryMode)
+    {
+      bool ok = repositoryMode == RepositoryMode.Design;
+      LogWebServiceResult(ok, false, ok ? "Repository mode set." : "A desktop project stays in Design mode.");
+      return ok;
+    }
+
+    /// <summary>
+    /// The desktop project keeps no configuration timestamp (RepositoryGetStatus reports the minimum).
+    /// </summary>
+    public void ResetConfigTimestamp()
+    {
+      LogWebServiceResult(true, false, "Config timestamp reset.");
+    }
+
+    /// <summary>
+    /// The in-process repository has no common cache shared with other clients.
+    /// </summary>
+    public void ResetCommonCache()
+    {
+      LogWebServiceResult(true, false, "Common cache reset.");
     }
 
     public bool GuiServiceSyncModel(string[] aGuiObjectTypeName, string[] aGuiRelationshipTypeName, string[] aGuiPackageName, SyncMode syncMode,

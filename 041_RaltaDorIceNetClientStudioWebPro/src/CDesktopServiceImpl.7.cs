@@ -3,40 +3,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
     using System;
 
     using RaltaDor.IceNet.Core;
-    using RaltaDor.IceNet.Core.Impl.File;
     using RaltaDor.IceNet.Core.Model;
     using RaltaDor.IceNet.Core.Model.File;
-    using RaltaDor.IceNet.Core.Model.UnitTest;
-    using RaltaDor.IceNet.Core.Query.Representation;
-    using RaltaDor.IceNet.Core.Service;
     using RaltaDor.IceNet.Domain.Development.BusinessObjects;
     using RaltaDor.IceNet.Domain.Development.Service;
-    using RaltaDor.IceNet.Domain.Development.Query.Creation.Impl;
-    using RaltaDor.IceNet.Domain.Development.Service.Login;
     using RaltaDor.IceNet.Sdk.Utils;
-    using RaltaDor.IceNet.Core.Query;
-    using RaltaDor.IceNet.Core.Impl;
     using RaltaDor.IceNet.Client.Studio.WebProxy;
-    using RaltaDor.IceNet.Core.Service.ObjectFactory;
-    using RaltaDor.IceNet.Core.Model.Preview;
-    using RaltaDor.IceNet.Core.Impl.Preview;
-    using RaltaDor.IceNet.Core.Model.Security;
-    using RaltaDor.IceNet.Core.Impl.Security;
-    using RaltaDor.IceNet.Core.Query.Interpreter;
-    using RaltaDor.IceNet.Core.Query.Impl;
-    using RaltaDor.IceNet.Domain.Development.Query.Impl;
-    using RaltaDor.IceNet.Domain.Development.Query.Creation;
-    using RaltaDor.IceNet.Domain.Development.Readmodel;
-    using RaltaDor.IceNet.Core.Query.Derivation;
-    using RaltaDor.IceNet.Domain.Development.BusinessObjects.Reports;
-    using RaltaDor.IceNet.Domain.Development.Reports;
-    using RaltaDor.IceNet.Domain.Service;
-    using RaltaDor.IceNet.Domain.Development.Service.Archive.Export;
-    using RaltaDor.IceNet.Domain.Development.Service.Archive.Import;
-    using RaltaDor.IceNet.Domain.Development.Service.Import;
-    using RaltaDor.IceNet.Domain.Development.Service.Export;
-    using RaltaDor.IceNet.Domain.Development.Service.SystemSettings;
-    using RaltaDor.IceNet.Domain.Development.Service.Scripting;
 
     public partial class CDesktopServiceImpl : FileBasedServiceImplBase, IDataService
     {

@@ -6,7 +6,6 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Sdk.Utils;
 using System.Collections.Generic;
-using _ImagePackage = RaltaDor.IceNet.Sdk.Images.ImagePackage;
 using System.Xml;
 using System.IO;
 using RaltaDor.IceNet.Sdk.Xml;

@@ -1,6 +1,5 @@
 namespace RaltaDor.IceNet.Client.Studio.WebProxy
 {
-    using RaltaDor.IceNet.Core.Common;
     using System;
     using System.Collections.Generic;
     using System.Drawing;

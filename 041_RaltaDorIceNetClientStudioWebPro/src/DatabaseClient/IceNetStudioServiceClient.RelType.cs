@@ -11,14 +11,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
     {
         #region RelType
 
-        public ServiceResult RelAttrDefChangeAttrType(string relAttrDefId, string attrTypeId)
+        public Interface.ServiceResult RelAttrDefChangeAttrType(string relAttrDefId, string attrTypeId)
         {
             LogMethodHeader(nameof(RelAttrDefChangeAttrType));
             // Request logging runs outside the try block, so an exception thrown while logging
             // propagates to the caller instead of becoming a failed result. Each value is wrapped
             // in brackets, so a null and an empty string both log as "[]".
             LogMethodParams(MethodParametersType.Request, nameof(relAttrDefId), $"[{relAttrDefId}]", nameof(attrTypeId), $"[{attrTypeId}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             try
             {
                 var service = ServiceFactoryLocator.CreateService<Domain.Development.Service.StudioService>();
@@ -54,11 +54,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult RelAttrDefGetIndexed(string id, out bool indexed)
+        public Interface.ServiceResult RelAttrDefGetIndexed(string id, out bool indexed)
         {
             LogMethodHeader(nameof(RelAttrDefGetIndexed));
             LogMethodParams(MethodParametersType.Request, nameof(id), $"[{id}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             // The out parameter is assigned before the try block because C# requires it to be set
             // on every return path, including the early return in the catch. A caller that gets a
             // failed result therefore always sees false here.
@@ -90,11 +90,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult RelAttrDefGetInfo(string relAttrDefId, out RelAttrDefInfo relAttrDefInfo)
+        public Interface.ServiceResult RelAttrDefGetInfo(string relAttrDefId, out Interface.RelAttrDefInfo relAttrDefInfo)
         {
             LogMethodHeader(nameof(RelAttrDefGetInfo));
             LogMethodParams(MethodParametersType.Request, nameof(relAttrDefId), $"[{relAttrDefId}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             // On failure the caller receives null here, so a null together with a failed result
             // means the call itself failed, not that no info was found.
             relAttrDefInfo = default;
@@ -124,11 +124,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult RelAttrDefSetIndexed(string id, bool indexed)
+        public Interface.ServiceResult RelAttrDefSetIndexed(string id, bool indexed)
         {
             LogMethodHeader(nameof(RelAttrDefSetIndexed));
             LogMethodParams(MethodParametersType.Request, nameof(id), $"[{id}]", nameof(indexed), $"[{indexed}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             try
             {
                 var service = ServiceFactoryLocator.CreateService<Domain.Development.Service.StudioService>();
@@ -153,11 +153,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult RelTypeAddObjType(string id, string objTypeId, Direction direction)
+        public Interface.ServiceResult RelTypeAddObjType(string id, string objTypeId, Interface.Direction direction)
         {
             LogMethodHeader(nameof(RelTypeAddObjType));
             LogMethodParams(MethodParametersType.Request, nameof(id), $"[{id}]", nameof(objTypeId), $"[{objTypeId}]", nameof(direction), $"[{direction}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             try
             {
                 var service = ServiceFactoryLocator.CreateService<Domain.Development.Service.StudioService>();
@@ -188,12 +188,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// any one of them leaves nothing created. The new id is returned only when the call
         /// passes.
         /// </summary>
-        public ServiceResult RelTypeCreate(string name, string displayName, string description, string descriptionFrom, string descriptionTo, Cardinality cardinalityFrom, Cardinality cardinalityTo, bool orderedFrom, bool orderedTo, string packageName, out string id)
+        public Interface.ServiceResult RelTypeCreate(string name, string displayName, string description, string descriptionFrom, string descriptionTo, Interface.Cardinality cardinalityFrom, Interface.Cardinality cardinalityTo, bool orderedFrom, bool orderedTo, string packageName, out string id)
         {
             LogMethodHeader(nameof(RelTypeCreate));
             // Descriptions are logged in full, so long texts produce long request lines.
             LogMethodParams(MethodParametersType.Request, nameof(name), $"[{name}]", nameof(displayName), $"[{displayName}]", nameof(description), $"[{description}]", nameof(descriptionFrom), $"[{descriptionFrom}]", nameof(descriptionTo), $"[{descriptionTo}]", nameof(cardinalityFrom), $"[{cardinalityFrom}]", nameof(cardinalityTo), $"[{cardinalityTo}]", nameof(orderedFrom), $"[{orderedFrom}]", nameof(orderedTo), $"[{orderedTo}]", nameof(packageName), $"[{packageName}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             // On failure the id stays null, so a caller must not use the id without first checking
             // the result.
             id = default;
@@ -236,11 +236,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// and attribute type are passed through after conversion, and the id of the created
         /// definition is returned.
         /// </summary>
-        public ServiceResult RelTypeCreateAttrDef(string id, string attrDefName, string attrDefDisplayName, string attrDefDescription, AttrStorageType attrDefStorageType, string attrTypeId, out string attrDefId)
+        public Interface.ServiceResult RelTypeCreateAttrDef(string id, string attrDefName, string attrDefDisplayName, string attrDefDescription, Interface.AttrStorageType attrDefStorageType, string attrTypeId, out string attrDefId)
         {
             LogMethodHeader(nameof(RelTypeCreateAttrDef));
             LogMethodParams(MethodParametersType.Request, nameof(id), $"[{id}]", nameof(attrDefName), $"[{attrDefName}]", nameof(attrDefDisplayName), $"[{attrDefDisplayName}]", nameof(attrDefDescription), $"[{attrDefDescription}]", nameof(attrDefStorageType), $"[{attrDefStorageType}]", nameof(attrTypeId), $"[{attrTypeId}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             attrDefId = default;
             string setoutprm_attrDefId = default(string);
             try
@@ -278,11 +278,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Destroy is a void call with only the id converted. Any error from the domain service
         /// ends up as a failed result.
         /// </summary>
-        public ServiceResult RelTypeDestroy(string id)
+        public Interface.ServiceResult RelTypeDestroy(string id)
         {
             LogMethodHeader(nameof(RelTypeDestroy));
             LogMethodParams(MethodParametersType.Request, nameof(id), $"[{id}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             try
             {
                 var service = ServiceFactoryLocator.CreateService<Domain.Development.Service.StudioService>();
@@ -304,11 +304,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult RelTypeGetAttrDefs(string id, out RelAttrDefInfo[] attrDefList)
+        public Interface.ServiceResult RelTypeGetAttrDefs(string id, out Interface.RelAttrDefInfo[] attrDefList)
         {
             LogMethodHeader(nameof(RelTypeGetAttrDefs));
             LogMethodParams(MethodParametersType.Request, nameof(id), $"[{id}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             // Null is the failure value here. An empty array can only come from a call that
             // succeeded.
             attrDefList = default;
@@ -342,11 +342,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Both object type ids are passed on as given. Which relation types count as compatible is
         /// decided by the domain service, not here.
         /// </summary>
-        public ServiceResult RelTypeGetCompatibleList(string objTypeFromId, string objTypeToId, out RelTypeInfo[] relTypeList)
+        public Interface.ServiceResult RelTypeGetCompatibleList(string objTypeFromId, string objTypeToId, out Interface.RelTypeInfo[] relTypeList)
         {
             LogMethodHeader(nameof(RelTypeGetCompatibleList));
             LogMethodParams(MethodParametersType.Request, nameof(objTypeFromId), $"[{objTypeFromId}]", nameof(objTypeToId), $"[{objTypeToId}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             relTypeList = default;
             Domain.Development.Service.RelTypeInfo[] setoutprm_relTypeList = default;
             try
@@ -374,11 +374,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult RelTypeGetExtended(string id, out bool extended)
+        public Interface.ServiceResult RelTypeGetExtended(string id, out bool extended)
         {
             LogMethodHeader(nameof(RelTypeGetExtended));
             LogMethodParams(MethodParametersType.Request, nameof(id), $"[{id}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             // As with the other boolean getters, a failed call leaves this false, so false alone
             // does not mean the relation type is not extended.
             extended = default;
@@ -405,11 +405,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult RelTypeGetInfo(string id, out RelTypeInfo relTypeInfo)
+        public Interface.ServiceResult RelTypeGetInfo(string id, out Interface.RelTypeInfo relTypeInfo)
         {
             LogMethodHeader(nameof(RelTypeGetInfo));
             LogMethodParams(MethodParametersType.Request, nameof(id), $"[{id}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             relTypeInfo = default;
             Domain.Development.Service.RelTypeInfo setoutprm_relTypeInfo = default;
             try
@@ -438,11 +438,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// This looks a relation type up by name instead of by id. The name is passed on after the
         /// same string conversion used for ids.
         /// </summary>
-        public ServiceResult RelTypeGetInfoByName(string name, out RelTypeInfo relTypeInfo)
+        public Interface.ServiceResult RelTypeGetInfoByName(string name, out Interface.RelTypeInfo relTypeInfo)
         {
             LogMethodHeader(nameof(RelTypeGetInfoByName));
             LogMethodParams(MethodParametersType.Request, nameof(name), $"[{name}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             relTypeInfo = default;
             Domain.Development.Service.RelTypeInfo setoutprm_relTypeInfo = default;
             try
@@ -473,13 +473,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// This method takes no inputs, so the request entry holds only the marker with no
         /// parameters.
         /// </summary>
-        public ServiceResult RelTypeGetList(out RelTypeInfo[] relTypeList)
+        public Interface.ServiceResult RelTypeGetList(out Interface.RelTypeInfo[] relTypeList)
         {
             LogMethodHeader(nameof(RelTypeGetList));
             // An empty request entry is still written so that every call has matching request and
             // response lines.
             LogMethodParams(MethodParametersType.Request);
-            ServiceResult result;
+            Interface.ServiceResult result;
             relTypeList = default;
             Domain.Development.Service.RelTypeInfo[] setoutprm_relTypeList = default;
             try
@@ -508,11 +508,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// The move is passed on as a pair of ids. Checking that the package exists is left to the
         /// domain service, and any error it raises becomes a failed result.
         /// </summary>
-        public ServiceResult RelTypeMoveTo(string id, string packageId)
+        public Interface.ServiceResult RelTypeMoveTo(string id, string packageId)
         {
             LogMethodHeader(nameof(RelTypeMoveTo));
             LogMethodParams(MethodParametersType.Request, nameof(id), $"[{id}]", nameof(packageId), $"[{packageId}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             try
             {
                 var service = ServiceFactoryLocator.CreateService<Domain.Development.Service.StudioService>();
@@ -538,11 +538,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Removing a definition is a void call, so success is known only from the returned result.
         /// </summary>
-        public ServiceResult RelTypeRemoveAttrDef(string id, string attrDefId)
+        public Interface.ServiceResult RelTypeRemoveAttrDef(string id, string attrDefId)
         {
             LogMethodHeader(nameof(RelTypeRemoveAttrDef));
             LogMethodParams(MethodParametersType.Request, nameof(id), $"[{id}]", nameof(attrDefId), $"[{attrDefId}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             try
             {
                 var service = ServiceFactoryLocator.CreateService<Domain.Development.Service.StudioService>();
@@ -569,11 +569,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Direction is needed as well as the object type id, because removal is addressed by the
         /// same triple that RelTypeAddObjType uses.
         /// </summary>
-        public ServiceResult RelTypeRemoveObjType(string id, string objTypeId, Direction direction)
+        public Interface.ServiceResult RelTypeRemoveObjType(string id, string objTypeId, Interface.Direction direction)
         {
             LogMethodHeader(nameof(RelTypeRemoveObjType));
             LogMethodParams(MethodParametersType.Request, nameof(id), $"[{id}]", nameof(objTypeId), $"[{objTypeId}]", nameof(direction), $"[{direction}]");
-            ServiceResult result;
+            Interface.ServiceResult result;
             try
             {
                 var service = ServiceFactoryLocator.CreateService<Domain.Development.Service.StudioService>();

@@ -1,6 +1,5 @@
 using System;
 using RaltaDor.IceNet.Client.Studio.WebProxy.Interface;
-using RaltaDor.IceNet.Sdk.Service.Exceptions;
 
 namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 {
@@ -13,7 +12,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// conversion or the domain call comes back as a failed ServiceResult, with partyInfo left
         /// null.
         /// </summary>
-        public ServiceResult PartyGetList(PartyRole queryRole, string partyId, out PartyInfo[] partyInfo)
+        public Interface.ServiceResult PartyGetList(Interface.PartyRole queryRole, string partyId, out Interface.PartyInfo[] partyInfo)
         {
             LogMethodHeader("PartyGetList");
             // Request values are wrapped in brackets so that an empty or whitespace id stays
@@ -69,7 +68,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Links includedPartyId under includingPartyId. The argument order matters, because the
         /// two ids are passed to the domain call positionally.
         /// </summary>
-        public ServiceResult PartyInclude(string includingPartyId, string includedPartyId)
+        public Interface.ServiceResult PartyInclude(string includingPartyId, string includedPartyId)
         {
             LogMethodHeader("PartyInclude");
             LogMethodParams(MethodParametersType.Request, "includingPartyId", "[" + includingPartyId + "]", "includedPartyId", "[" + includedPartyId + "]");
@@ -104,7 +103,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Reverses PartyInclude with the same argument order: the including party first, then the
         /// included party.
         /// </summary>
-        public ServiceResult PartyRemove(string includingPartyId, string includedPartyId)
+        public Interface.ServiceResult PartyRemove(string includingPartyId, string includedPartyId)
         {
             LogMethodHeader("PartyRemove");
             LogMethodParams(MethodParametersType.Request, "includingPartyId", "[" + includingPartyId + "]", "includedPartyId", "[" + includedPartyId + "]");
@@ -139,7 +138,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Only the fact that partyInfo is null is logged, never its field values. A null argument
         /// is still passed to the converter, which decides how to handle it.
         /// </summary>
-        public ServiceResult PartyUpdate(PartyInfo partyInfo)
+        public Interface.ServiceResult PartyUpdate(Interface.PartyInfo partyInfo)
         {
             LogMethodHeader("PartyUpdate");
             LogMethodParams(MethodParametersType.Request, "partyInfo", "<PartyInfo" + (partyInfo == null ? ", null" : "") + ">");
@@ -175,7 +174,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// A health check with no inputs or outputs. A passed result means a domain service
         /// instance could be created and its Ping call returned without throwing.
         /// </summary>
-        public ServiceResult Ping()
+        public Interface.ServiceResult Ping()
         {
             LogMethodHeader("Ping");
             LogMethodParams(MethodParametersType.Request);
@@ -210,7 +209,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Adds an object to a policy. Both ids are passed through the string converter without any
         /// check here for null or empty values.
         /// </summary>
-        public ServiceResult PolicyAddObject(string policyId, string objectId)
+        public Interface.ServiceResult PolicyAddObject(string policyId, string objectId)
         {
             LogMethodHeader("PolicyAddObject");
             LogMethodParams(MethodParametersType.Request, "policyId", "[" + policyId + "]", "objectId", "[" + objectId + "]");
@@ -245,7 +244,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// The new id is set only after PolicyClassCreate returns. If creation throws, id stays
         /// null and the result is failed.
         /// </summary>
-        public ServiceResult PolicyClassCreate(string name, string displayName, string description, out string id)
+        public Interface.ServiceResult PolicyClassCreate(string name, string displayName, string description, out string id)
         {
             LogMethodHeader("PolicyClassCreate");
             LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]", "displayName", "[" + displayName + "]", "description", "[" + description + "]");
@@ -288,7 +287,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Deletes the policy class with the given id. Whether a missing id counts as an error is
         /// left to the domain call, and such an error surfaces only through the failed result.
         /// </summary>
-        public ServiceResult PolicyClassDestroy(string id)
+        public Interface.ServiceResult PolicyClassDestroy(string id)
         {
             LogMethodHeader("PolicyClassDestroy");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
@@ -323,7 +322,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// can also be null on success if the domain value converts to null; the response log
         /// records that case as ", null".
         /// </summary>
-        public ServiceResult PolicyClassGetById(string id, out PolicyClassInfo policyClass)
+        public Interface.ServiceResult PolicyClassGetById(string id, out Interface.PolicyClassInfo policyClass)
         {
             LogMethodHeader("PolicyClassGetById");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
@@ -362,7 +361,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Lists all policy classes. On success the array can still be null, and the log shows that
         /// as "&lt;Array, null&gt;".
         /// </summary>
-        public ServiceResult PolicyClassGetList(out PolicyClassInfo[] policyClassList)
+        public Interface.ServiceResult PolicyClassGetList(out Interface.PolicyClassInfo[] policyClassList)
         {
             LogMethodHeader("PolicyClassGetList");
             LogMethodParams(MethodParametersType.Request);
@@ -398,7 +397,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Lists the policies that belong to the policy class with the given id. The out array is
         /// null on failure.
         /// </summary>
-        public ServiceResult PolicyClassGetPolicies(string id, out PolicyInfo[] policyList)
+        public Interface.ServiceResult PolicyClassGetPolicies(string id, out Interface.PolicyInfo[] policyList)
         {
             LogMethodHeader("PolicyClassGetPolicies");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
@@ -435,7 +434,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// The id chooses the target and policyClassUpdate supplies the new values. They are
         /// converted and passed separately, so the id is not read from the update object here.
         /// </summary>
-        public ServiceResult PolicyClassUpdate(string id, PolicyClassInfo policyClassUpdate)
+        public Interface.ServiceResult PolicyClassUpdate(string id, Interface.PolicyClassInfo policyClassUpdate)
         {
             LogMethodHeader("PolicyClassUpdate");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "policyClassUpdate", "<PolicyClassInfo" + (policyClassUpdate == null ? ", null" : "") + ">");
@@ -470,7 +469,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Creates a policy inside the policy class given by policyClassId. The new id is returned
         /// only on success and is null otherwise.
         /// </summary>
-        public ServiceResult PolicyCreate(string name, string description, string policyClassId, out string id)
+        public Interface.ServiceResult PolicyCreate(string name, string description, string policyClassId, out string id)
         {
             LogMethodHeader("PolicyCreate");
             LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]", "description", "[" + description + "]", "policyClassId", "[" + policyClassId + "]");
@@ -509,7 +508,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Deletes the policy with the given id. Any domain error is reported only through the
         /// failed result.
         /// </summary>
-        public ServiceResult PolicyDestroy(string id)
+        public Interface.ServiceResult PolicyDestroy(string id)
         {
             LogMethodHeader("PolicyDestroy");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
@@ -543,7 +542,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Returns one policy through policy. The out value is null on failure and may also be null
         /// on success.
         /// </summary>
-        public ServiceResult PolicyGetById(string id, out PolicyInfo policy)
+        public Interface.ServiceResult PolicyGetById(string id, out Interface.PolicyInfo policy)
         {
             LogMethodHeader("PolicyGetById");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
@@ -581,7 +580,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Lists all policies. A null array on success is logged as "&lt;Array, null&gt;".
         /// </summary>
-        public ServiceResult PolicyGetList(out PolicyInfo[] policyList)
+        public Interface.ServiceResult PolicyGetList(out Interface.PolicyInfo[] policyList)
         {
             LogMethodHeader("PolicyGetList");
             LogMethodParams(MethodParametersType.Request);
@@ -619,7 +618,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// 10 with 25 linked objects could return 10 items and a totalCount of 25. maxCount is not
         /// range-checked here, so zero or negative values reach the domain call unchanged.
         /// </summary>
-        public ServiceResult PolicyGetObjects(string id, int maxCount, out ObjectInfoEx[] objectList, out int totalCount)
+        public Interface.ServiceResult PolicyGetObjects(string id, int maxCount, out Interface.ObjectInfoEx[] objectList, out int totalCount)
         {
             LogMethodHeader("PolicyGetObjects");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "maxCount", "[" + maxCount.ToString() + "]");
@@ -666,7 +665,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Removes an object from a policy, mirroring PolicyAddObject with the same argument order.
         /// </summary>
-        public ServiceResult PolicyRemoveObject(string policyId, string objectId)
+        public Interface.ServiceResult PolicyRemoveObject(string policyId, string objectId)
         {
             LogMethodHeader("PolicyRemoveObject");
             LogMethodParams(MethodParametersType.Request, "policyId", "[" + policyId + "]", "objectId", "[" + objectId + "]");
@@ -701,7 +700,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// The id chooses the target policy and policyUpdate supplies the new values. A null
         /// policyUpdate is only flagged in the log and is still passed to the converter.
         /// </summary>
-        public ServiceResult PolicyUpdate(string id, PolicyInfo policyUpdate)
+        public Interface.ServiceResult PolicyUpdate(string id, Interface.PolicyInfo policyUpdate)
         {
             LogMethodHeader("PolicyUpdate");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "policyUpdate", "<PolicyInfo" + (policyUpdate == null ? ", null" : "") + ">");

@@ -12,12 +12,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// non-null message. Every failure comes back as a failed ServiceResult rather than an
         /// exception.
         /// </summary>
-        public ServiceResult Pong(out string message)
+        public Interface.ServiceResult Pong(out string message)
         {
             LogMethodHeader("Pong");
             LogMethodParams(MethodParametersType.Request, Array.Empty<string>());
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             // Out parameters are cleared before the call because the failure path returns without
             // touching them. A failed call therefore always hands back null.
@@ -64,14 +64,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Creates a profile and returns its service-side id. The two inputs are mapped to the
         /// service model before the call, and the id is mapped back after it.
         /// </summary>
-        public ServiceResult ProfileCreate(string name, string description, out string id)
+        public Interface.ServiceResult ProfileCreate(string name, string description, out string id)
         {
             LogMethodHeader("ProfileCreate");
             // Strings are logged inside brackets so that leading and trailing spaces are visible.
             // A null argument logs as "[]", the same as an empty string.
             LogMethodParams(MethodParametersType.Request, "name", "["+name+"]", "description", "["+description+"]");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             id=null;
             try
@@ -109,12 +109,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Deletes a profile by id. There is no output, so the response log has no parameters.
         /// </summary>
-        public ServiceResult ProfileDestroy(string id)
+        public Interface.ServiceResult ProfileDestroy(string id)
         {
             LogMethodHeader("ProfileDestroy");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             try
             {
@@ -141,12 +141,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Returns all profiles converted to the client model. On failure the list stays null.
         /// </summary>
-        public ServiceResult ProfileGetList(out ProfileInfo[] profileList)
+        public Interface.ServiceResult ProfileGetList(out Interface.ProfileInfo[] profileList)
         {
             LogMethodHeader("ProfileGetList");
             LogMethodParams(MethodParametersType.Request, Array.Empty<string>());
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             profileList=null;
             try
@@ -180,13 +180,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Sends the whole profile to the service in one call. Only whether the argument was null
         /// is logged, not its fields.
         /// </summary>
-        public ServiceResult ProfileUpdate(ProfileInfo profileInfo)
+        public Interface.ServiceResult ProfileUpdate(Interface.ProfileInfo profileInfo)
         {
             LogMethodHeader("ProfileUpdate");
             // A null profile logs as "<ProfileInfo, null>" and a non-null one as "<ProfileInfo>".
             LogMethodParams(MethodParametersType.Request, "profileInfo", "<ProfileInfo"+(profileInfo==null?", null":"")+">");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             try
             {
@@ -214,12 +214,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Same pattern as ProfileCreate, with an extra display name. All three strings are
         /// converted separately and passed in the same order.
         /// </summary>
-        public ServiceResult QualificationCreate(string name, string displayName, string description, out string id)
+        public Interface.ServiceResult QualificationCreate(string name, string displayName, string description, out string id)
         {
             LogMethodHeader("QualificationCreate");
             LogMethodParams(MethodParametersType.Request, "name", "["+name+"]", "displayName", "["+displayName+"]", "description", "["+description+"]");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             id=null;
             try
@@ -251,12 +251,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult QualificationDestroy(string id)
+        public Interface.ServiceResult QualificationDestroy(string id)
         {
             LogMethodHeader("QualificationDestroy");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             try
             {
@@ -284,14 +284,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Lists the qualification assignments of one item. The item is identified by its kind
         /// together with its id.
         /// </summary>
-        public ServiceResult QualificationGetAssignments(AuthorizedItemType authItemType, string id, out QualificationAssignmentInfo[] qualificationEntryList)
+        public Interface.ServiceResult QualificationGetAssignments(Interface.AuthorizedItemType authItemType, string id, out Interface.QualificationAssignmentInfo[] qualificationEntryList)
         {
             LogMethodHeader("QualificationGetAssignments");
             // The enum is logged by its name through ToString, so the log shows the client-side
             // value before conversion.
             LogMethodParams(MethodParametersType.Request, "authItemType", "["+authItemType.ToString()+"]", "id", "["+id+"]");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             qualificationEntryList=null;
             try
@@ -323,12 +323,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult QualificationGetList(out QualificationInfo[] qualificationList)
+        public Interface.ServiceResult QualificationGetList(out Interface.QualificationInfo[] qualificationList)
         {
             LogMethodHeader("QualificationGetList");
             LogMethodParams(MethodParametersType.Request, Array.Empty<string>());
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             qualificationList=null;
             try
@@ -358,13 +358,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Takes the same arguments as QualificationSetAssignment and undoes what it does.
         /// propagateToSubItems is passed on unchanged in meaning, and the service applies it.
         /// </summary>
-        public ServiceResult QualificationRemoveAssignment(string qualificationName, AuthorizedItemType authItemType, string id, string partyName, bool propagateToSubItems)
+        public Interface.ServiceResult QualificationRemoveAssignment(string qualificationName, Interface.AuthorizedItemType authItemType, string id, string partyName, bool propagateToSubItems)
         {
             LogMethodHeader("QualificationRemoveAssignment");
             // All five request arguments are logged, including the flag as "[True]" or "[False]".
             LogMethodParams(MethodParametersType.Request, "qualificationName", "["+qualificationName+"]", "authItemType", "["+authItemType.ToString()+"]", "id", "["+id+"]", "partyName", "["+partyName+"]", "propagateToSubItems", "["+propagateToSubItems.ToString()+"]");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             try
             {
@@ -402,12 +402,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Assigns a named qualification to a party on one item. If propagateToSubItems is true,
         /// the service also applies the assignment to that item's sub-items.
         /// </summary>
-        public ServiceResult QualificationSetAssignment(string qualificationName, AuthorizedItemType authItemType, string id, string partyName, bool propagateToSubItems)
+        public Interface.ServiceResult QualificationSetAssignment(string qualificationName, Interface.AuthorizedItemType authItemType, string id, string partyName, bool propagateToSubItems)
         {
             LogMethodHeader("QualificationSetAssignment");
             LogMethodParams(MethodParametersType.Request, "qualificationName", "["+qualificationName+"]", "authItemType", "["+authItemType.ToString()+"]", "id", "["+id+"]", "partyName", "["+partyName+"]", "propagateToSubItems", "["+propagateToSubItems.ToString()+"]");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             try
             {
@@ -443,12 +443,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Sends the whole qualification to the service in one call. As with ProfileUpdate, only
         /// whether the argument was null is logged.
         /// </summary>
-        public ServiceResult QualificationUpdate(QualificationInfo qualificationInfo)
+        public Interface.ServiceResult QualificationUpdate(Interface.QualificationInfo qualificationInfo)
         {
             LogMethodHeader("QualificationUpdate");
             LogMethodParams(MethodParametersType.Request, "qualificationInfo", "<QualificationInfo"+(qualificationInfo==null?", null":"")+">");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             try
             {
@@ -476,12 +476,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Creates a relationship of type relTypeId from objectFromId to objectToId, and returns
         /// the full relationship instead of just an id.
         /// </summary>
-        public ServiceResult RelationshipCreate(string relTypeId, string objectFromId, string objectToId, out RelationshipInfo relationshipInfo)
+        public Interface.ServiceResult RelationshipCreate(string relTypeId, string objectFromId, string objectToId, out Interface.RelationshipInfo relationshipInfo)
         {
             LogMethodHeader("RelationshipCreate");
             LogMethodParams(MethodParametersType.Request, "relTypeId", "["+relTypeId+"]", "objectFromId", "["+objectFromId+"]", "objectToId", "["+objectToId+"]");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             relationshipInfo=null;
             try
@@ -517,12 +517,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult RelationshipDestroy(string id)
+        public Interface.ServiceResult RelationshipDestroy(string id)
         {
             LogMethodHeader("RelationshipDestroy");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             try
             {
@@ -549,12 +549,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Reads the attribute values of one relationship. On failure the list stays null.
         /// </summary>
-        public ServiceResult RelationshipGetAttrValues(string id, out AttrValueInfo[] attrValueList)
+        public Interface.ServiceResult RelationshipGetAttrValues(string id, out Interface.AttrValueInfo[] attrValueList)
         {
             LogMethodHeader("RelationshipGetAttrValues");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             attrValueList=null;
             try
@@ -585,12 +585,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Fetches one relationship by id. On failure relationshipInfo stays null.
         /// </summary>
-        public ServiceResult RelationshipGetInfo(string id, out RelationshipInfo relationshipInfo)
+        public Interface.ServiceResult RelationshipGetInfo(string id, out Interface.RelationshipInfo relationshipInfo)
         {
             LogMethodHeader("RelationshipGetInfo");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             relationshipInfo=null;
             try
@@ -623,12 +623,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Replaces the attribute values of one relationship. The input array is logged by length
         /// only, with a null array logged as "null".
         /// </summary>
-        public ServiceResult RelationshipSetAttrValues(string id, AttrValueInfo[] attrValueList)
+        public Interface.ServiceResult RelationshipSetAttrValues(string id, Interface.AttrValueInfo[] attrValueList)
         {
             LogMethodHeader("RelationshipSetAttrValues");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]", "attrValueList", "<Array, "+(attrValueList==null?"null":"Length="+attrValueList.Length.ToString())+">");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             try
             {
@@ -660,12 +660,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Sends the whole relationship to the service in one call. Only whether the argument was
         /// null is logged.
         /// </summary>
-        public ServiceResult RelationshipUpdate(RelationshipInfo relationshipInfo)
+        public Interface.ServiceResult RelationshipUpdate(Interface.RelationshipInfo relationshipInfo)
         {
             LogMethodHeader("RelationshipUpdate");
             LogMethodParams(MethodParametersType.Request, "relationshipInfo", "<RelationshipInfo"+(relationshipInfo==null?", null":"")+">");
 
-            ServiceResult result=null;
+            Interface.ServiceResult result=null;
 
             try
             {

@@ -15,7 +15,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// core form, call, convert any outputs back, then log and wrap the outcome as passed or
         /// failed. Exceptions never escape; the caller sees them only through the returned result.
         /// </summary>
-        public ServiceResult RelTypeSetAttrDefIndices(string id, string[] attrDefIds)
+        public Interface.ServiceResult RelTypeSetAttrDefIndices(string id, string[] attrDefIds)
         {
             LogMethodHeader(nameof(RelTypeSetAttrDefIndices));
             // Arrays are logged by length only, never by content, so a null array shows as "null"
@@ -23,7 +23,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             // an empty string both log as "[]".
             LogMethodParams(MethodParametersType.Request, nameof(id), "[" + id + "]", nameof(attrDefIds), "<Array, " + (attrDefIds == null ? "null" : "Length=" + attrDefIds.Length.ToString()) + ">");
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
 
             try
             {
@@ -60,12 +60,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return serviceResult;
         }
 
-        public ServiceResult RelTypeSetExtended(string id, bool extended)
+        public Interface.ServiceResult RelTypeSetExtended(string id, bool extended)
         {
             LogMethodHeader(nameof(RelTypeSetExtended));
             LogMethodParams(MethodParametersType.Request, nameof(id), "[" + id + "]", nameof(extended), "[" + extended.ToString() + "]");
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
 
             try
             {
@@ -89,14 +89,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return serviceResult;
         }
 
-        public ServiceResult RelTypeUpdate(RelTypeInfo relTypeInfo)
+        public Interface.ServiceResult RelTypeUpdate(Interface.RelTypeInfo relTypeInfo)
         {
             LogMethodHeader(nameof(RelTypeUpdate));
             // Only the presence of the object is logged, not its fields, so the log shows whether
             // it was null but nothing of its content.
             LogMethodParams(MethodParametersType.Request, nameof(relTypeInfo), "<RelTypeInfo" + (relTypeInfo == null ? ", null" : "") + ">");
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
 
             try
             {
@@ -119,14 +119,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return serviceResult;
         }
 
-        public ServiceResult RelTypeUpdateAttrDef(string id, string attrDefId, string attrDefName, string attrDefDisplayName, string attrDefDescription, AttrStorageType attrDefStorageType)
+        public Interface.ServiceResult RelTypeUpdateAttrDef(string id, string attrDefId, string attrDefName, string attrDefDisplayName, string attrDefDescription, Interface.AttrStorageType attrDefStorageType)
         {
             LogMethodHeader(nameof(RelTypeUpdateAttrDef));
             // All five strings and the storage type are logged in full, so descriptions of any
             // length end up in the log as given.
             LogMethodParams(MethodParametersType.Request, nameof(id), "[" + id + "]", nameof(attrDefId), "[" + attrDefId + "]", nameof(attrDefName), "[" + attrDefName + "]", nameof(attrDefDisplayName), "[" + attrDefDisplayName + "]", nameof(attrDefDescription), "[" + attrDefDescription + "]", nameof(attrDefStorageType), "[" + attrDefStorageType.ToString() + "]");
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
 
             try
             {
@@ -158,12 +158,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Builds the named report with the given parameters and hands back the report content as
         /// bytes.
         /// </summary>
-        public ServiceResult ReportCreate(string name, ReportParam[] parameters, out byte[] xmlContent)
+        public Interface.ServiceResult ReportCreate(string name, Interface.ReportParam[] parameters, out byte[] xmlContent)
         {
             LogMethodHeader(nameof(ReportCreate));
             LogMethodParams(MethodParametersType.Request, nameof(name), "[" + name + "]", nameof(parameters), "<Array, " + (parameters == null ? "null" : "Length=" + parameters.Length.ToString()) + ">");
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
             // Out parameters must be assigned before any return. Setting the default here means a
             // failed call returns null content, whatever the service had produced before it threw.
             xmlContent = null;
@@ -199,16 +199,16 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Reads the repository mode together with four timestamps in a single service call.
         /// </summary>
-        public ServiceResult RepositoryGetStatus(out RepositoryMode repositoryMode, out DateTime databaseTimestamp, out DateTime runtimeTimestamp, out DateTime modelTimestamp, out DateTime configTimestamp)
+        public Interface.ServiceResult RepositoryGetStatus(out Interface.RepositoryMode repositoryMode, out DateTime databaseTimestamp, out DateTime runtimeTimestamp, out DateTime modelTimestamp, out DateTime configTimestamp)
         {
             LogMethodHeader(nameof(RepositoryGetStatus));
             LogMethodParams(MethodParametersType.Request);
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
             // These are the values a caller gets when the call fails: Design mode and DateTime
             // default values. A caller therefore has to check the result before using them, since
             // Design is also a valid real mode.
-            repositoryMode = RepositoryMode.Design;
+            repositoryMode = Interface.RepositoryMode.Design;
             databaseTimestamp = default;
             runtimeTimestamp = default;
             modelTimestamp = default;
@@ -249,12 +249,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return serviceResult;
         }
 
-        public ServiceResult RepositorySetMode(RepositoryMode repositoryMode)
+        public Interface.ServiceResult RepositorySetMode(Interface.RepositoryMode repositoryMode)
         {
             LogMethodHeader(nameof(RepositorySetMode));
             LogMethodParams(MethodParametersType.Request, nameof(repositoryMode), "[" + repositoryMode.ToString() + "]");
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
 
             try
             {
@@ -281,12 +281,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Takes no input and returns nothing but the result, so the log holds only the header and
         /// the outcome.
         /// </summary>
-        public ServiceResult ResetCommonCache()
+        public Interface.ServiceResult ResetCommonCache()
         {
             LogMethodHeader(nameof(ResetCommonCache));
             LogMethodParams(MethodParametersType.Request);
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
 
             try
             {
@@ -308,12 +308,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return serviceResult;
         }
 
-        public ServiceResult ResetConfigTimestamp()
+        public Interface.ServiceResult ResetConfigTimestamp()
         {
             LogMethodHeader(nameof(ResetConfigTimestamp));
             LogMethodParams(MethodParametersType.Request);
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
 
             try
             {
@@ -340,12 +340,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// passed through unchanged, so any limit on zero or negative counts comes from the
         /// service.
         /// </summary>
-        public ServiceResult SearchObjects(string folderId, QueryInfo queryInfo, int maxResults, out ObjectInfoEx[] searchResult)
+        public Interface.ServiceResult SearchObjects(string folderId, Interface.QueryInfo queryInfo, int maxResults, out Interface.ObjectInfoEx[] searchResult)
         {
             LogMethodHeader(nameof(SearchObjects));
             LogMethodParams(MethodParametersType.Request, nameof(folderId), "[" + folderId + "]", nameof(queryInfo), "<QueryInfo" + (queryInfo == null ? ", null" : "") + ">", nameof(maxResults), "[" + maxResults.ToString() + "]");
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
             // A failed search returns null, not an empty array. Callers can tell failure from "no
             // hits" both by the result and by this null.
             searchResult = null;
@@ -382,12 +382,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// reports the size of the whole match. Both ints are passed as given, with no range check
         /// here.
         /// </summary>
-        public ServiceResult SearchObjectsEx(string folderId, QueryInfo queryInfo, int offset, int maxResults, out ObjectInfoEx[] searchResult, out int totalCount)
+        public Interface.ServiceResult SearchObjectsEx(string folderId, Interface.QueryInfo queryInfo, int offset, int maxResults, out Interface.ObjectInfoEx[] searchResult, out int totalCount)
         {
             LogMethodHeader(nameof(SearchObjectsEx));
             LogMethodParams(MethodParametersType.Request, nameof(folderId), "[" + folderId + "]", nameof(queryInfo), "<QueryInfo" + (queryInfo == null ? ", null" : "") + ">", nameof(offset), "[" + offset.ToString() + "]", nameof(maxResults), "[" + maxResults.ToString() + "]");
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
             searchResult = null;
             // On failure the total is 0 and the array is null, so a caller cannot rely on
             // totalCount alone to spot an error.
@@ -427,12 +427,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Copies the listed folders and objects into the target folder in one service call. Null
         /// or empty lists are passed on as given, and how they are handled is up to the service.
         /// </summary>
-        public ServiceResult ServiceCopy(string[] folderIdList, string[] objectIdList, string targetFolderId)
+        public Interface.ServiceResult ServiceCopy(string[] folderIdList, string[] objectIdList, string targetFolderId)
         {
             LogMethodHeader(nameof(ServiceCopy));
             LogMethodParams(MethodParametersType.Request, nameof(folderIdList), "<Array, " + (folderIdList == null ? "null" : "Length=" + folderIdList.Length.ToString()) + ">", nameof(objectIdList), "<Array, " + (objectIdList == null ? "null" : "Length=" + objectIdList.Length.ToString()) + ">", nameof(targetFolderId), "[" + targetFolderId + "]");
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
 
             try
             {
@@ -461,12 +461,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Takes no arguments and returns nothing but the result. Any output from the import shows
         /// only through the service's own effects.
         /// </summary>
-        public ServiceResult ServiceImportDevelopmentModel()
+        public Interface.ServiceResult ServiceImportDevelopmentModel()
         {
             LogMethodHeader(nameof(ServiceImportDevelopmentModel));
             LogMethodParams(MethodParametersType.Request);
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
 
             try
             {
@@ -492,12 +492,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Even the keep-alive call creates a full service instance and attaches the
         /// infrastructure, so it exercises the same path as the real requests.
         /// </summary>
-        public ServiceResult ServiceKeepAlive()
+        public Interface.ServiceResult ServiceKeepAlive()
         {
             LogMethodHeader(nameof(ServiceKeepAlive));
             LogMethodParams(MethodParametersType.Request);
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
 
             try
             {
@@ -523,12 +523,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Same signature and flow as ServiceCopy, but the service call moves the items instead of
         /// copying them. Keep the two in step when either one changes.
         /// </summary>
-        public ServiceResult ServiceMove(string[] folderIdList, string[] objectIdList, string targetFolderId)
+        public Interface.ServiceResult ServiceMove(string[] folderIdList, string[] objectIdList, string targetFolderId)
         {
             LogMethodHeader(nameof(ServiceMove));
             LogMethodParams(MethodParametersType.Request, nameof(folderIdList), "<Array, " + (folderIdList == null ? "null" : "Length=" + folderIdList.Length.ToString()) + ">", nameof(objectIdList), "<Array, " + (objectIdList == null ? "null" : "Length=" + objectIdList.Length.ToString()) + ">", nameof(targetFolderId), "[" + targetFolderId + "]");
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
 
             try
             {
@@ -557,12 +557,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Generates SQL view text for the named packages. The prefix arguments and the server name
         /// are passed through unchanged, as is the packagePrefix flag.
         /// </summary>
-        public ServiceResult SqlBridgeGenerateViews(string[] packageNames, string objTypePrefix, string relTypePrefix, bool packagePrefix, string tablePrefix, string databaseServer, out string sqlBridgeViews)
+        public Interface.ServiceResult SqlBridgeGenerateViews(string[] packageNames, string objTypePrefix, string relTypePrefix, bool packagePrefix, string tablePrefix, string databaseServer, out string sqlBridgeViews)
         {
             LogMethodHeader(nameof(SqlBridgeGenerateViews));
             LogMethodParams(MethodParametersType.Request, nameof(packageNames), "<Array, " + (packageNames == null ? "null" : "Length=" + packageNames.Length.ToString()) + ">", nameof(objTypePrefix), "[" + objTypePrefix + "]", nameof(relTypePrefix), "[" + relTypePrefix + "]", nameof(packagePrefix), "[" + packagePrefix.ToString() + "]", nameof(tablePrefix), "[" + tablePrefix + "]", nameof(databaseServer), "[" + databaseServer + "]");
 
-            ServiceResult serviceResult;
+            Interface.ServiceResult serviceResult;
             // A failed call returns null text, so an empty string can only come from a successful
             // generation.
             sqlBridgeViews = null;

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using RaltaDor.IceNet.Domain;
 using RaltaDor.IceNet.Domain.Development;
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.NetUtils.ObjectSerializer;
-using RaltaDor.IceNet.Core.Utils;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
@@ -27,14 +25,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// </summary>
         protected static readonly RaltaDor.IceNet.Core.Runtime.ILogger s_pLog = LoggingUtils.GetLogger("svc.sb");
 
-        public ServiceResult VaultCreate(string name, string displayName, string description, VaultType vaultType, out string id)
+        public Interface.ServiceResult VaultCreate(string name, string displayName, string description, Interface.VaultType vaultType, out string id)
         {
             LogMethodHeader("VaultCreate");
             // Strings are wrapped in brackets so that leading and trailing spaces stay visible.
             // Concatenating null gives an empty string, so a null name and an empty name both log
             // as "[]".
             LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]", "displayName", "[" + displayName + "]", "description", "[" + description + "]", "vaultType", "[" + vaultType.ToString() + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Out parameters are cleared before the try block, so every return path leaves them
             // assigned. A caller that gets a failed result always sees null here, never a partial
             // value.
@@ -75,11 +73,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult VaultDelete(string id)
+        public Interface.ServiceResult VaultDelete(string id)
         {
             LogMethodHeader("VaultDelete");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 StudioService pService = ServiceFactory.CreateService<StudioService>();
@@ -104,11 +102,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult VaultGetFileContentInventory(string vaultName, string fileContentUuidPrefix, out List<FileContentInfo> fileContentInventory)
+        public Interface.ServiceResult VaultGetFileContentInventory(string vaultName, string fileContentUuidPrefix, out List<Interface.FileContentInfo> fileContentInventory)
         {
             LogMethodHeader("VaultGetFileContentInventory");
             LogMethodParams(MethodParametersType.Request, "vaultName", "[" + vaultName + "]", "fileContentUuidPrefix", "[" + fileContentUuidPrefix + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             fileContentInventory = null;
             try
             {
@@ -142,11 +140,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// This variant takes a lower bound and a result limit, not a prefix. This layer checks
         /// neither value. A zero or negative maxResults reaches the core service exactly as given.
         /// </summary>
-        public ServiceResult VaultGetFileContentInventory2(string vaultName, string fileContentUuidGreaterThan, bool unreferencedOnly, int maxResults, out List<FileContentInfo> fileContentInventory)
+        public Interface.ServiceResult VaultGetFileContentInventory2(string vaultName, string fileContentUuidGreaterThan, bool unreferencedOnly, int maxResults, out List<Interface.FileContentInfo> fileContentInventory)
         {
             LogMethodHeader("VaultGetFileContentInventory2");
             LogMethodParams(MethodParametersType.Request, "vaultName", "[" + vaultName + "]", "fileContentUuidGreaterThan", "[" + fileContentUuidGreaterThan + "]", "unreferencedOnly", "[" + unreferencedOnly.ToString() + "]", "maxResults", "[" + maxResults.ToString() + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             fileContentInventory = null;
             try
             {
@@ -175,13 +173,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult VaultGetFileContents(string vaultName, FileContentFilterInfo fileContentFilter, int maxResults, out List<FileContentInfo> fileContentInventory)
+        public Interface.ServiceResult VaultGetFileContents(string vaultName, Interface.FileContentFilterInfo fileContentFilter, int maxResults, out List<Interface.FileContentInfo> fileContentInventory)
         {
             LogMethodHeader("VaultGetFileContents");
             // The filter object is logged only by type name, plus a null marker when it is absent.
             // Its field values never appear in the log.
             LogMethodParams(MethodParametersType.Request, "vaultName", "[" + vaultName + "]", "fileContentFilter", "<FileContentFilterInfo" + (fileContentFilter == null ? ", null" : "") + ">", "maxResults", "[" + maxResults.ToString() + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             fileContentInventory = null;
             try
             {
@@ -209,11 +207,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult VaultGetInfo(string id, out VaultInfo vaultInfo)
+        public Interface.ServiceResult VaultGetInfo(string id, out Interface.VaultInfo vaultInfo)
         {
             LogMethodHeader("VaultGetInfo");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             vaultInfo = null;
             try
             {
@@ -241,11 +239,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult VaultGetList(out VaultInfo[] vaultList)
+        public Interface.ServiceResult VaultGetList(out Interface.VaultInfo[] vaultList)
         {
             LogMethodHeader("VaultGetList");
             LogMethodParams(MethodParametersType.Request);
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             vaultList = null;
             try
             {
@@ -271,11 +269,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult VaultGetParameters(string id, out VaultParameter[] vaultParameters)
+        public Interface.ServiceResult VaultGetParameters(string id, out Interface.VaultParameter[] vaultParameters)
         {
             LogMethodHeader("VaultGetParameters");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             vaultParameters = null;
             try
             {
@@ -301,11 +299,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult VaultGetProtocolInfoByName(string name, out VaultProtocolInfo vaultProtocolInfo)
+        public Interface.ServiceResult VaultGetProtocolInfoByName(string name, out Interface.VaultProtocolInfo vaultProtocolInfo)
         {
             LogMethodHeader("VaultGetProtocolInfoByName");
             LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             vaultProtocolInfo = null;
             try
             {
@@ -332,13 +330,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult VaultSetParameters(string id, VaultParameter[] vaultParameters)
+        public Interface.ServiceResult VaultSetParameters(string id, Interface.VaultParameter[] vaultParameters)
         {
             LogMethodHeader("VaultSetParameters");
             // The parameter array is logged by length only, so parameter values never appear in
             // the log.
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "vaultParameters", "<Array, " + (vaultParameters == null ? "null" : "Length=" + vaultParameters.Length.ToString()) + ">");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 StudioService pService = ServiceFactory.CreateService<StudioService>();
@@ -362,12 +360,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult VaultUpdate(VaultInfo vaultInfo)
+        public Interface.ServiceResult VaultUpdate(Interface.VaultInfo vaultInfo)
         {
             LogMethodHeader("VaultUpdate");
             // Only the presence of vaultInfo is logged, not its contents.
             LogMethodParams(MethodParametersType.Request, "vaultInfo", "<VaultInfo" + (vaultInfo == null ? ", null" : "") + ">");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 StudioService pService = ServiceFactory.CreateService<StudioService>();
@@ -407,7 +405,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             }
         }
 
-        internal static class Convert
+        internal static partial class Convert
         {
             /// <summary>
             /// Resolved on each access from the application-wide repository, for the same reason as

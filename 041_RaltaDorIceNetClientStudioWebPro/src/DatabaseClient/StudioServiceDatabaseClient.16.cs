@@ -1,11 +1,5 @@
 using RaltaDor.IceNet.Client.Studio.WebProxy.Interface;
-using RaltaDor.IceNet.Client.Studio.WebProxy.Microinteraction.Restful;
 using System;
-using RaltaDor.IceNet.Core.System.Service;
-using RaltaDor.IceNet.Domain.Development.System.Service;
-using RaltaDor.IceNet.Sdk.BusinessObjects;
-using RaltaDor.IceNet.Sdk.API;
-using RaltaDor.IceNet.Sdk.API.Model;
 
 
 namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient;

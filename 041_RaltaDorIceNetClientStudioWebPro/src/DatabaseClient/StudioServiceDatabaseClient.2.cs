@@ -7,7 +7,6 @@ using System;
 using RaltaDor.IceNet.Core;
 
 using RaltaDor.IceNet.Sdk.Service;
-using RaltaDor.IceNet.Sdk.DataItem;
 
 using RaltaDor.IceNet.Domain.Development;
 using RaltaDor.IceNet.Domain.Development.Service;

@@ -13,13 +13,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// converts the results back. Any exception is turned into a failed ServiceResult instead
         /// of being thrown to the caller.
         /// </summary>
-        public ServiceResult DevelopmentPackageGetCharts(string packageName, out ObjectInfoEx[] chartList)
+        public Interface.ServiceResult DevelopmentPackageGetCharts(string packageName, out Interface.ObjectInfoEx[] chartList)
         {
             LogMethodHeader(nameof(DevelopmentPackageGetCharts));
             // A string wrapped in brackets logs a null and an empty value both as "[]". The log
             // cannot tell those two apart.
             LogMethodParams(MethodParametersType.Request, nameof(packageName), "[" + packageName + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // An out value has to be assigned on every path, the catch return included. Setting it
             // before the try means a failed call hands back null.
             chartList = null;
@@ -62,11 +62,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Takes no input. The Request log line has no values, and only the list length appears in
         /// the response.
         /// </summary>
-        public ServiceResult DocumentationGetList(out DocumentationInfo[] documentations)
+        public Interface.ServiceResult DocumentationGetList(out Interface.DocumentationInfo[] documentations)
         {
             LogMethodHeader(nameof(DocumentationGetList));
             LogMethodParams(MethodParametersType.Request);
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             documentations = null;
             try
             {
@@ -93,11 +93,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Has no out value, so a passed result is its only sign of success. The response log line
         /// is empty.
         /// </summary>
-        public ServiceResult FileContentDestroy(string uuid)
+        public Interface.ServiceResult FileContentDestroy(string uuid)
         {
             LogMethodHeader(nameof(FileContentDestroy));
             LogMethodParams(MethodParametersType.Request, nameof(uuid), "[" + uuid + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 Domain.Development.Service.StudioService service = ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
@@ -121,11 +121,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Looks up one file content record by its uuid and returns it as a FileContentInfo.
         /// </summary>
-        public ServiceResult FileContentGetInfoByUuid(string uuid, out FileContentInfo fileContent)
+        public Interface.ServiceResult FileContentGetInfoByUuid(string uuid, out Interface.FileContentInfo fileContent)
         {
             LogMethodHeader(nameof(FileContentGetInfoByUuid));
             LogMethodParams(MethodParametersType.Request, nameof(uuid), "[" + uuid + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             fileContent = null;
             try
             {
@@ -155,11 +155,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// maxResults is passed to the domain service unchanged. Any limit it sets, and how zero or
         /// a negative value is handled, lie with that service.
         /// </summary>
-        public ServiceResult FileContentGetListByHash(string hash, int maxResults, out FileContentInfo[] fileContents)
+        public Interface.ServiceResult FileContentGetListByHash(string hash, int maxResults, out Interface.FileContentInfo[] fileContents)
         {
             LogMethodHeader(nameof(FileContentGetListByHash));
             LogMethodParams(MethodParametersType.Request, nameof(hash), "[" + hash + "]", nameof(maxResults), "[" + maxResults + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             fileContents = null;
             try
             {
@@ -186,11 +186,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return serviceResult;
         }
 
-        public ServiceResult FileContentGetUsagesByUuid(string uuid, out FileContentUsageInfo[] usages)
+        public Interface.ServiceResult FileContentGetUsagesByUuid(string uuid, out Interface.FileContentUsageInfo[] usages)
         {
             LogMethodHeader(nameof(FileContentGetUsagesByUuid));
             LogMethodParams(MethodParametersType.Request, nameof(uuid), "[" + uuid + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             usages = null;
             try
             {
@@ -218,11 +218,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Returns the whole stored content in one array. For reading in pieces, use
         /// FileReadContentPart.
         /// </summary>
-        public ServiceResult FileContentReadContentByUuid(string uuid, out Byte[] content)
+        public Interface.ServiceResult FileContentReadContentByUuid(string uuid, out Byte[] content)
         {
             LogMethodHeader(nameof(FileContentReadContentByUuid));
             LogMethodParams(MethodParametersType.Request, nameof(uuid), "[" + uuid + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             content = null;
             try
             {
@@ -251,11 +251,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Sets the size and hash for a stored content record. Both are passed as given and are not
         /// checked here.
         /// </summary>
-        public ServiceResult FileContentUpdateByUuid(string uuid, long size, string hash)
+        public Interface.ServiceResult FileContentUpdateByUuid(string uuid, long size, string hash)
         {
             LogMethodHeader(nameof(FileContentUpdateByUuid));
             LogMethodParams(MethodParametersType.Request, nameof(uuid), "[" + uuid + "]", nameof(size), "[" + size + "]", nameof(hash), "[" + hash + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 Domain.Development.Service.StudioService service = ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
@@ -282,11 +282,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Removes a single version of a file. id and version are logged first, so a failed delete
         /// can still be traced back to its target.
         /// </summary>
-        public ServiceResult FileDestroyContentVersion(string id, long version)
+        public Interface.ServiceResult FileDestroyContentVersion(string id, long version)
         {
             LogMethodHeader(nameof(FileDestroyContentVersion));
             LogMethodParams(MethodParametersType.Request, nameof(id), "[" + id + "]", nameof(version), "[" + version + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 Domain.Development.Service.StudioService service = ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
@@ -312,11 +312,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Lists the stored versions of a file. Its length is logged after a pass, as with the
         /// other array results.
         /// </summary>
-        public ServiceResult FileGetContentVersions(string id, out ContentVersionInfo[] contentVersionList)
+        public Interface.ServiceResult FileGetContentVersions(string id, out Interface.ContentVersionInfo[] contentVersionList)
         {
             LogMethodHeader(nameof(FileGetContentVersions));
             LogMethodParams(MethodParametersType.Request, nameof(id), "[" + id + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             contentVersionList = null;
             try
             {
@@ -344,11 +344,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Returns a read URL for a file version. clientUrl is a plain flag passed through to the
         /// domain service.
         /// </summary>
-        public ServiceResult FileGetIceVaultUrlRead(string id, long version, bool clientUrl, out String url)
+        public Interface.ServiceResult FileGetIceVaultUrlRead(string id, long version, bool clientUrl, out String url)
         {
             LogMethodHeader(nameof(FileGetIceVaultUrlRead));
             LogMethodParams(MethodParametersType.Request, nameof(id), "[" + id + "]", nameof(version), "[" + version + "]", nameof(clientUrl), "[" + clientUrl + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             url = null;
             try
             {
@@ -379,11 +379,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Reads the current content of a file in one array. No version argument is taken here.
         /// </summary>
-        public ServiceResult FileReadContent(string id, out Byte[] content)
+        public Interface.ServiceResult FileReadContent(string id, out Byte[] content)
         {
             LogMethodHeader(nameof(FileReadContent));
             LogMethodParams(MethodParametersType.Request, nameof(id), "[" + id + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             content = null;
             try
             {
@@ -413,11 +413,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// size. Besides the slice, the caller also gets totalContentSize, so it can tell when the
         /// last part has been read.
         /// </summary>
-        public ServiceResult FileReadContentPart(string id, long version, long partOffset, int partSize, out Int32 totalContentSize, out Byte[] partContent)
+        public Interface.ServiceResult FileReadContentPart(string id, long version, long partOffset, int partSize, out Int32 totalContentSize, out Byte[] partContent)
         {
             LogMethodHeader(nameof(FileReadContentPart));
             LogMethodParams(MethodParametersType.Request, nameof(id), "[" + id + "]", nameof(version), "[" + version + "]", nameof(partOffset), "[" + partOffset + "]", nameof(partSize), "[" + partSize + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // Zero and null are what the caller sees when the call fails, because the catch
             // returns without touching these values.
             totalContentSize = 0;
@@ -456,11 +456,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// through FileWriteContentPartContinue. partCount is passed as given and is not checked
         /// here.
         /// </summary>
-        public ServiceResult FileWriteContentPartComplete(string folderId, string uploadId, string correlationId, int partCount)
+        public Interface.ServiceResult FileWriteContentPartComplete(string folderId, string uploadId, string correlationId, int partCount)
         {
             LogMethodHeader(nameof(FileWriteContentPartComplete));
             LogMethodParams(MethodParametersType.Request, nameof(folderId), "[" + folderId + "]", nameof(uploadId), "[" + uploadId + "]", nameof(correlationId), "[" + correlationId + "]", nameof(partCount), "[" + partCount + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 Domain.Development.Service.StudioService service = ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
@@ -489,13 +489,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// correlationId, partNumber and offset go through unchanged, so the caller keeps them
         /// consistent across parts.
         /// </summary>
-        public ServiceResult FileWriteContentPartContinue(string folderId, string uploadId, string correlationId, int partNumber, long offset, byte[] content)
+        public Interface.ServiceResult FileWriteContentPartContinue(string folderId, string uploadId, string correlationId, int partNumber, long offset, byte[] content)
         {
             LogMethodHeader(nameof(FileWriteContentPartContinue));
             // The content array is logged by its length only, never its bytes. A null array logs
             // as "null" and an empty one as "Length=0", so the two stay apart in the log.
             LogMethodParams(MethodParametersType.Request, nameof(folderId), "[" + folderId + "]", nameof(uploadId), "[" + uploadId + "]", nameof(correlationId), "[" + correlationId + "]", nameof(partNumber), "[" + partNumber + "]", nameof(offset), "[" + offset + "]", nameof(content), "<Array, " + (content == null ? "null" : "Length=" + content.Length) + ">");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 Domain.Development.Service.StudioService service = ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
@@ -527,11 +527,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// FileWriteVersion takes the uploadId. A caller has to start here before it sends any
         /// part.
         /// </summary>
-        public ServiceResult FileWriteContentPartStart(string folderId, string vaultName, long fileSize, string fileHash, out String uploadId, out String correlationId)
+        public Interface.ServiceResult FileWriteContentPartStart(string folderId, string vaultName, long fileSize, string fileHash, out String uploadId, out String correlationId)
         {
             LogMethodHeader(nameof(FileWriteContentPartStart));
             LogMethodParams(MethodParametersType.Request, nameof(folderId), "[" + folderId + "]", nameof(vaultName), "[" + vaultName + "]", nameof(fileSize), "[" + fileSize + "]", nameof(fileHash), "[" + fileHash + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // Both out values are set to null before the try so that a failed call still leaves
             // them assigned. A caller that gets a failed result must not take a null uploadId to
             // mean an upload exists.
@@ -572,11 +572,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Records a version from a finished upload, named by its uploadId. newFileVersion is
         /// passed through as given; its meaning lies with the domain service.
         /// </summary>
-        public ServiceResult FileWriteVersion(string id, string uploadId, string description, string fileName, bool newFileVersion, out ContentVersionInfo contentVersionInfo)
+        public Interface.ServiceResult FileWriteVersion(string id, string uploadId, string description, string fileName, bool newFileVersion, out Interface.ContentVersionInfo contentVersionInfo)
         {
             LogMethodHeader(nameof(FileWriteVersion));
             LogMethodParams(MethodParametersType.Request, nameof(id), "[" + id + "]", nameof(uploadId), "[" + uploadId + "]", nameof(description), "[" + description + "]", nameof(fileName), "[" + fileName + "]", nameof(newFileVersion), "[" + newFileVersion + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             contentVersionInfo = null;
             try
             {

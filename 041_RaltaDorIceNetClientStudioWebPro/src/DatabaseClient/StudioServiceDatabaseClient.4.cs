@@ -18,14 +18,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="description">Auxiliary de Precondition (non-Null). Ein Text, der den Zweck des Ordners beschreibt.</param>
         /// <param name="id">newly created Id of Folder.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderCreate(System.String parentId, System.String name, System.String description, out System.String id)
+        public Interface.ServiceResult FolderCreate(System.String parentId, System.String name, System.String description, out System.String id)
         {
             LogMethodHeader("FolderCreate");
             // C# string concatenation turns a null argument into an empty string. A null parentId
             // is therefore logged as "[]", exactly like an empty one, so the log cannot tell the
             // two apart.
             LogMethodParams(MethodParametersType.Request, "parentId", "[" + parentId + "]", "name", "[" + name + "]", "description", "[" + description + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             
             // The out value is cleared before the try block, so that C# sees it assigned on the
             // early return in the catch block. A failed result therefore always comes with a null
@@ -79,12 +79,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="id">Auxiliary de Precondition (non-Null). Id eines Studio Ordners.</param>
         /// <param name="key">Auxiliary de Precondition (non-Null). Neuer Schlüssel des Ordners.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderCreateKey(System.String id, System.String key)
+        public Interface.ServiceResult FolderCreateKey(System.String id, System.String key)
         {
             LogMethodHeader("FolderCreateKey");
             // Keys are logged verbatim in the request line, for both creating and deleting a key.
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "key", "[" + key + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             
             try
             {
@@ -118,11 +118,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="id">Auxiliary de Precondition (non-Null). Id eines Studio Ordners.</param>
         /// <param name="key">Auxiliary de Precondition (non-Null). Zu löschender Schlüssel des Ordners.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderDeleteKey(System.String id, System.String key)
+        public Interface.ServiceResult FolderDeleteKey(System.String id, System.String key)
         {
             LogMethodHeader("FolderDeleteKey");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "key", "[" + key + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             
             try
             {
@@ -153,11 +153,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// </summary>
         /// <param name="id">Auxiliary de Precondition (non-Null). Id eines Studio Ordners.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderDestroy(System.String id)
+        public Interface.ServiceResult FolderDestroy(System.String id)
         {
             LogMethodHeader("FolderDestroy");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             
             try
             {
@@ -195,12 +195,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="xmlContent">xmlContent aller inhaltlichen Objekte des abgelegten Ordners.</param>
         /// <param name="exportUuids2Ids">Liste mit allen Uuid-Id-Zuweisungen, falls es Bindings/Abhängigkeiten zu anderen Ordnern gibt.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderExportDataXml(System.String id, System.Boolean zipped, System.Boolean folderStructure, System.Boolean fileContent, out System.Byte[] xmlContent, out System.Collections.Generic.Dictionary<System.String, System.String> exportUuids2Ids)
+        public Interface.ServiceResult FolderExportDataXml(System.String id, System.Boolean zipped, System.Boolean folderStructure, System.Boolean fileContent, out System.Byte[] xmlContent, out System.Collections.Generic.Dictionary<System.String, System.String> exportUuids2Ids)
         {
             LogMethodHeader("FolderExportDataXml");
             // Booleans are logged through ToString, which gives "True" or "False".
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "zipped", "[" + zipped.ToString() + "]", "folderStructure", "[" + folderStructure.ToString() + "]", "fileContent", "[" + fileContent.ToString() + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             
             // Both out values are cleared up front. However, xmlContent is assigned before
             // exportUuids2Ids is converted. If that second conversion throws, the failed result
@@ -250,11 +250,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="parentFolderInfo">Informationen zum übergeordneten Ordner.</param>
         /// <param name="childFolderList">Informationen zu den  untergeordneten Ordnern.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderGetDetails(System.String id, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.FolderInfoEx folderInfo, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.FolderInfoEx parentFolderInfo, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.FolderInfoEx[] childFolderList)
+        public Interface.ServiceResult FolderGetDetails(System.String id, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.FolderInfoEx folderInfo, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.FolderInfoEx parentFolderInfo, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.FolderInfoEx[] childFolderList)
         {
             LogMethodHeader("FolderGetDetails");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             
             // All three outputs are cleared first. They are then converted one after another, so a
             // conversion failure partway through can leave earlier outputs set on a failed result.
@@ -301,11 +301,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="id">Auxiliary de Precondition (non-Null). Id eines  Studio Ordners.</param>
         /// <param name="folderInfo">Informationen zum Ordner.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderGetInfo(System.String id, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.FolderInfoEx folderInfo)
+        public Interface.ServiceResult FolderGetInfo(System.String id, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.FolderInfoEx folderInfo)
         {
             LogMethodHeader("FolderGetInfo");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             
             folderInfo = null;
             try
@@ -341,11 +341,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="key">Auxiliary de Precondition (non-Null). Schlüssel des Folder.</param>
         /// <param name="folderInfo">Informationen zum Ordner.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderGetInfoByKey(System.String key, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.FolderInfoEx folderInfo)
+        public Interface.ServiceResult FolderGetInfoByKey(System.String key, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.FolderInfoEx folderInfo)
         {
             LogMethodHeader("FolderGetInfoByKey");
             LogMethodParams(MethodParametersType.Request, "key", "[" + key + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             
             folderInfo = null;
             try
@@ -380,11 +380,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="id">Auxiliary de Precondition (non-Null). Id eines  Studio Ordners.</param>
         /// <param name="keyList">Liste mit allen Ordern-Schlüsseln.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderGetKeyList(System.String id, out System.String[] keyList)
+        public Interface.ServiceResult FolderGetKeyList(System.String id, out System.String[] keyList)
         {
             LogMethodHeader("FolderGetKeyList");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             
             keyList = null;
             try
@@ -420,11 +420,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="keyPattern">Auxiliary de Precondition (non-Null). Ordner-Schlüsselmuster, der die abzufragenden Ordner einrenzt.</param>
         /// <param name="folderInfoList">Auxiliary de Precondition (non-Null). Liste der  Ordner-Informationen, die dem Ordnerfilter und dem Schlüsselmuster entsprechen.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderGetListByKeyPattern(System.String keyPattern, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.FolderInfoEx[] folderInfoList)
+        public Interface.ServiceResult FolderGetListByKeyPattern(System.String keyPattern, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.FolderInfoEx[] folderInfoList)
         {
             LogMethodHeader("FolderGetListByKeyPattern");
             LogMethodParams(MethodParametersType.Request, "keyPattern", "[" + keyPattern + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             
             folderInfoList = null;
             try
@@ -462,11 +462,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="id">Auxiliary de Precondition (non-Null). Id eines  Studio Ordners.</param>
         /// <param name="objectList">Auxiliary de Precondition (non-Null). Liste der  Objektbeschreibungen der im Ordner hinterlegten Datenobjekte.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderGetObjects(System.String id, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.ObjectInfoEx[] objectList)
+        public Interface.ServiceResult FolderGetObjects(System.String id, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.ObjectInfoEx[] objectList)
         {
             LogMethodHeader("FolderGetObjects");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             
             objectList = null;
             try
@@ -502,11 +502,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="maxCount">Maximale Anzahl der hinterlegten Datenobjekte, die in der Liste zurückgegeben werden soll.</param>
         /// <param name="objectList">Auxiliary de Precondition (non-Null). Liste der  Objektbeschreibung der im Ordner hinterlegten Datenobjekte.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderGetSomeObjects(System.String id, System.Int32 maxCount, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.ObjectInfoEx[] objectList)
+        public Interface.ServiceResult FolderGetSomeObjects(System.String id, System.Int32 maxCount, out RaltaDor.IceNet.Client.Studio.WebProxy.Interface.ObjectInfoEx[] objectList)
         {
             LogMethodHeader("FolderGetSomeObjects");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "maxCount", "[" + maxCount.ToString() + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             
             objectList = null;
             try
@@ -547,13 +547,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="xmlContent">Exportierte Studio-Ordnercontent als XML.</param>
         /// <param name="importUuids2Uuids">Auxiliary de Precondition (non-Null). Liste mit den akuellen Uuid-Id-Zuweisungen des Imports.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderImportDataXml(System.String id, System.String vaultName, System.Boolean keysIncluded, System.Byte[] xmlContent, System.Collections.Generic.Dictionary<System.String, System.String> importUuids2Uuids)
+        public Interface.ServiceResult FolderImportDataXml(System.String id, System.String vaultName, System.Boolean keysIncluded, System.Byte[] xmlContent, System.Collections.Generic.Dictionary<System.String, System.String> importUuids2Uuids)
         {
             LogMethodHeader("FolderImportDataXml");
             // The request log reports only the payload size and the mapping count. A null array or
             // a null dictionary is logged as "null" rather than causing an exception here.
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "vaultName", "[" + vaultName + "]", "keysIncluded", "[" + keysIncluded.ToString() + "]", "xmlContent", "<Array, " + (xmlContent == null ? "null" : "Length=" + xmlContent.Length.ToString()) + ">", "importUuids2Uuids", "<Dictionary, " + (importUuids2Uuids == null ? "null" : "Count=" + importUuids2Uuids.Count.ToString()) + ">");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 RaltaDor.IceNet.Domain.Development.Service.StudioService studioService = RaltaDor.IceNet.Sdk.Service.ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();
@@ -592,14 +592,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="sequenceNumber">Nummer des jeweiligen Tranfers.</param>
         /// <param name="content">XML-Content  analog RaltaDor-Xml-Schema.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderImportDataXmlContentPartContinue(System.String id, System.String uploadId, System.Int32 sequenceNumber, System.Byte[] content)
+        public Interface.ServiceResult FolderImportDataXmlContentPartContinue(System.String id, System.String uploadId, System.Int32 sequenceNumber, System.Byte[] content)
         {
             // One step of the chunked upload. The uploadId must be the one returned by
             // FolderImportDataXmlContentPartStart. This client does not check the order or
             // uniqueness of sequenceNumber; it passes it to the service as given.
             LogMethodHeader("FolderImportDataXmlContentPartContinue");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "uploadId", "[" + uploadId + "]", "sequenceNumber", "[" + sequenceNumber.ToString() + "]", "content", "<Array, " + (content == null ? "null" : "Length=" + content.Length.ToString()) + ">");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 RaltaDor.IceNet.Domain.Development.Service.StudioService studioService = RaltaDor.IceNet.Sdk.Service.ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();
@@ -636,7 +636,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="numberOfParts">Anzahl der übertragenen XML-Content-Teile.</param>
         /// <param name="importUuids2Uuids">Auxiliary de Precondition (non-Null). Liste mit den akuellen Uuid-Id-Zuweisungen des Imports.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderImportDataXmlContentPartFinish(System.String id, System.String vaultName, System.Boolean keysIncluded, System.String uploadId, System.Int32 numberOfParts, System.Collections.Generic.Dictionary<System.String, System.String> importUuids2Uuids)
+        public Interface.ServiceResult FolderImportDataXmlContentPartFinish(System.String id, System.String vaultName, System.Boolean keysIncluded, System.String uploadId, System.Int32 numberOfParts, System.Collections.Generic.Dictionary<System.String, System.String> importUuids2Uuids)
         {
             // Closes a chunked upload that was opened by FolderImportDataXmlContentPartStart and
             // filled through FolderImportDataXmlContentPartContinue. numberOfParts is passed
@@ -644,7 +644,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             // service.
             LogMethodHeader("FolderImportDataXmlContentPartFinish");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "vaultName", "[" + vaultName + "]", "keysIncluded", "[" + keysIncluded.ToString() + "]", "uploadId", "[" + uploadId + "]", "numberOfParts", "[" + numberOfParts.ToString() + "]", "importUuids2Uuids", "<Dictionary, " + (importUuids2Uuids == null ? "null" : "Count=" + importUuids2Uuids.Count.ToString()) + ">");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 RaltaDor.IceNet.Domain.Development.Service.StudioService studioService = RaltaDor.IceNet.Sdk.Service.ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();
@@ -679,13 +679,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="id">Auxiliary de Precondition (non-Null). Optionale ID bzw. null. Potenzielle ID eines Studio Ordners, in den die Importdaten importiert werden sollen..</param>
         /// <param name="uploadId">Id des Uploads um per Id eine Zuweisung herstellen zu können.</param>
         /// <returns>ServiceResult.</returns>
-        public ServiceResult FolderImportDataXmlContentPartStart(System.String id, out System.String uploadId)
+        public Interface.ServiceResult FolderImportDataXmlContentPartStart(System.String id, out System.String uploadId)
         {
             // Opens a chunked upload. The returned uploadId ties together the later Continue and
             // Finish calls for the same import.
             LogMethodHeader("FolderImportDataXmlContentPartStart");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             
             // On failure uploadId stays null. Callers must not go on to Continue or Finish with
             // it.

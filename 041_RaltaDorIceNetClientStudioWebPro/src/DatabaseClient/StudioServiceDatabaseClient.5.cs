@@ -6,7 +6,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 {
     public partial class StudioServiceDatabaseClient : IStudioServiceImpl, IStudioService
     {
-        public ServiceResult FolderMoveTo(string id, string parentFolderId)
+        public Interface.ServiceResult FolderMoveTo(string id, string parentFolderId)
         {
             LogMethodHeader("FolderMoveTo");
             // Request parameters are logged as alternating name and value entries. With id "a" and
@@ -14,7 +14,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             // string concatenates as empty, so a null id and an empty id both log as "[]".
             LogMethodParams(MethodParametersType.Request, new string[] { "id", "[" + id + "]", "parentFolderId", "[" + parentFolderId + "]" });
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 // A new service instance is created for every call and the request infrastructure
@@ -47,14 +47,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult FolderUpdate(FolderInfoEx folderInfo)
+        public Interface.ServiceResult FolderUpdate(Interface.FolderInfoEx folderInfo)
         {
             LogMethodHeader("FolderUpdate");
             // Complex arguments are logged only by type name and by whether they are null, for
             // example "<FolderInfoEx, null>". Their contents never reach the log.
             LogMethodParams(MethodParametersType.Request, new string[] { "folderInfo", "<FolderInfoEx" + (folderInfo == null ? ", null" : "") + ">" });
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -79,14 +79,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult GuiServiceGetRelationships(string[] objectIdList, string[] relationshipIdList, out RelationshipInfo[] relationshipList)
+        public Interface.ServiceResult GuiServiceGetRelationships(string[] objectIdList, string[] relationshipIdList, out Interface.RelationshipInfo[] relationshipList)
         {
             LogMethodHeader("GuiServiceGetRelationships");
             // Arrays are logged only by their length, for example "<Array, Length=3>" or "<Array,
             // null>". Element values never reach the log.
             LogMethodParams(MethodParametersType.Request, new string[] { "objectIdList", "<Array, " + (objectIdList == null ? "null" : "Length=" + objectIdList.Length) + ">", "relationshipIdList", "<Array, " + (relationshipIdList == null ? "null" : "Length=" + relationshipIdList.Length) + ">" });
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // The out argument is cleared before the try block so that the failure path returns
             // null.
             relationshipList = null;
@@ -116,12 +116,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult GuiServiceSyncData(string[] guiObjectList, string[] guiRelationshipList, out string[] deletedObjectList, out string[] deletedRelationshipList, out ObjectInfoEx[] objectList, out RelationshipInfo[] relationshipList)
+        public Interface.ServiceResult GuiServiceSyncData(string[] guiObjectList, string[] guiRelationshipList, out string[] deletedObjectList, out string[] deletedRelationshipList, out Interface.ObjectInfoEx[] objectList, out Interface.RelationshipInfo[] relationshipList)
         {
             LogMethodHeader("GuiServiceSyncData");
             LogMethodParams(MethodParametersType.Request, new string[] { "guiObjectList", "<Array, " + (guiObjectList == null ? "null" : "Length=" + guiObjectList.Length) + ">", "guiRelationshipList", "<Array, " + (guiRelationshipList == null ? "null" : "Length=" + guiRelationshipList.Length) + ">" });
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // The out arguments are set to null before the try block. C# requires every out
             // argument to be assigned on the early return from the catch block, and a failed call
             // hands these nulls back.
@@ -164,12 +164,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult GuiServiceSyncModel(string[] guiObjectTypeNameList, string[] guiRelationshipTypeNameList, string[] guiPackageNameList, SyncMode syncMode, out string[] deletedObjectTypeNameList, out string[] deletedRelationshipTypeNameList, out string[] deletedPackageNameList, out ObjTypeDetails[] objectTypeList, out RelTypeDetails[] relationshipTypeList)
+        public Interface.ServiceResult GuiServiceSyncModel(string[] guiObjectTypeNameList, string[] guiRelationshipTypeNameList, string[] guiPackageNameList, Interface.SyncMode syncMode, out string[] deletedObjectTypeNameList, out string[] deletedRelationshipTypeNameList, out string[] deletedPackageNameList, out Interface.ObjTypeDetails[] objectTypeList, out Interface.RelTypeDetails[] relationshipTypeList)
         {
             LogMethodHeader("GuiServiceSyncModel");
             LogMethodParams(MethodParametersType.Request, new string[] { "guiObjectTypeNameList", "<Array, " + (guiObjectTypeNameList == null ? "null" : "Length=" + guiObjectTypeNameList.Length) + ">", "guiRelationshipTypeNameList", "<Array, " + (guiRelationshipTypeNameList == null ? "null" : "Length=" + guiRelationshipTypeNameList.Length) + ">", "guiPackageNameList", "<Array, " + (guiPackageNameList == null ? "null" : "Length=" + guiPackageNameList.Length) + ">", "syncMode", "[" + syncMode + "]" });
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Every out argument gets a default here so that the return inside the catch block
             // compiles. On failure all five come back null unless a conversion inside the try
             // block had already assigned some of them.
@@ -219,12 +219,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult GuiServiceSyncObjectsAndRelationships(string[] objectIdList, string[] relationshipIdList, out string[] deletedObjectIdList, out string[] deletedRelationshipIdList)
+        public Interface.ServiceResult GuiServiceSyncObjectsAndRelationships(string[] objectIdList, string[] relationshipIdList, out string[] deletedObjectIdList, out string[] deletedRelationshipIdList)
         {
             LogMethodHeader("GuiServiceSyncObjectsAndRelationships");
             LogMethodParams(MethodParametersType.Request, new string[] { "objectIdList", "<Array, " + (objectIdList == null ? "null" : "Length=" + objectIdList.Length) + ">", "relationshipIdList", "<Array, " + (relationshipIdList == null ? "null" : "Length=" + relationshipIdList.Length) + ">" });
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Both deletion lists start as null, so a failure that happens before the domain call
             // returns null for each of them.
             deletedObjectIdList = null;
@@ -255,14 +255,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult NumberRangeCreate(string name, string displayName, string description, long minValue, long maxValue, out string id)
+        public Interface.ServiceResult NumberRangeCreate(string name, string displayName, string description, long minValue, long maxValue, out string id)
         {
             LogMethodHeader("NumberRangeCreate");
             // All five request values are logged in brackets. The long bounds are formatted
             // through string concatenation, for example minValue 1 logs as "[1]".
             LogMethodParams(MethodParametersType.Request, new string[] { "name", "[" + name + "]", "displayName", "[" + displayName + "]", "description", "[" + description + "]", "minValue", "[" + minValue + "]", "maxValue", "[" + maxValue + "]" });
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // The new id stays null unless the domain call and its conversion both succeed.
             id = null;
             try
@@ -295,12 +295,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult NumberRangeDelete(string id)
+        public Interface.ServiceResult NumberRangeDelete(string id)
         {
             LogMethodHeader("NumberRangeDelete");
             LogMethodParams(MethodParametersType.Request, new string[] { "id", "[" + id + "]" });
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -322,12 +322,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult NumberRangeGetInfo(string id, out NumberRangeInfo numberRangeInfo)
+        public Interface.ServiceResult NumberRangeGetInfo(string id, out Interface.NumberRangeInfo numberRangeInfo)
         {
             LogMethodHeader("NumberRangeGetInfo");
             LogMethodParams(MethodParametersType.Request, new string[] { "id", "[" + id + "]" });
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             numberRangeInfo = null;
             try
             {
@@ -356,14 +356,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult NumberRangeGetList(out NumberRangeInfo[] numberRangeList)
+        public Interface.ServiceResult NumberRangeGetList(out Interface.NumberRangeInfo[] numberRangeList)
         {
             LogMethodHeader("NumberRangeGetList");
             // This request has no input parameters, but the request is still logged so that each
             // call has a matching header and request entry.
             LogMethodParams(MethodParametersType.Request);
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // The list stays null on failure.
             numberRangeList = null;
             try
@@ -388,12 +388,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult NumberRangeGetNextValueBlock(string id, int blockSize, out long value)
+        public Interface.ServiceResult NumberRangeGetNextValueBlock(string id, int blockSize, out long value)
         {
             LogMethodHeader("NumberRangeGetNextValueBlock");
             LogMethodParams(MethodParametersType.Request, new string[] { "id", "[" + id + "]", "blockSize", "[" + blockSize + "]" });
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // On failure the value stays 0, which could look like a real value. Callers must use
             // the ServiceResult, not the value, to tell a failed block request from a real one.
             value = 0;
@@ -423,12 +423,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult NumberRangeGetNextValuePreviews(string[] ids, out long[] previewValues)
+        public Interface.ServiceResult NumberRangeGetNextValuePreviews(string[] ids, out long[] previewValues)
         {
             LogMethodHeader("NumberRangeGetNextValuePreviews");
             LogMethodParams(MethodParametersType.Request, new string[] { "ids", "<Array, " + (ids == null ? "null" : "Length=" + ids.Length) + ">" });
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // The preview array stays null on failure. On success, only its length is logged.
             previewValues = null;
             try
@@ -455,12 +455,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult NumberRangeReset(string id)
+        public Interface.ServiceResult NumberRangeReset(string id)
         {
             LogMethodHeader("NumberRangeReset");
             LogMethodParams(MethodParametersType.Request, new string[] { "id", "[" + id + "]" });
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -482,12 +482,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult NumberRangeUpdate(NumberRangeInfo numberRangeInfo)
+        public Interface.ServiceResult NumberRangeUpdate(Interface.NumberRangeInfo numberRangeInfo)
         {
             LogMethodHeader("NumberRangeUpdate");
             LogMethodParams(MethodParametersType.Request, new string[] { "numberRangeInfo", "<NumberRangeInfo" + (numberRangeInfo == null ? ", null" : "") + ">" });
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -512,12 +512,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             return result;
         }
 
-        public ServiceResult ObjAttrDefGetIndexed(string id, out bool indexed)
+        public Interface.ServiceResult ObjAttrDefGetIndexed(string id, out bool indexed)
         {
             LogMethodHeader("ObjAttrDefGetIndexed");
             LogMethodParams(MethodParametersType.Request, new string[] { "id", "[" + id + "]" });
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // On failure indexed stays false, which matches "not indexed". Only the returned
             // ServiceResult tells the two cases apart.
             indexed = false;

@@ -3,12 +3,13 @@ using System;
 using RaltaDor.IceNet.Client.Studio.WebProxy.Interface;
 using RaltaDor.IceNet.Sdk.Service;
 
-using Core = RaltaDor.IceNet.Domain.Development.Service;
 using StudioService = RaltaDor.IceNet.Domain.Development.Service.StudioService;
 
 
 namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 {
+	// Inside the namespace: at file level "Core" binds to the namespace RaltaDor.IceNet.Core.
+	using Core = RaltaDor.IceNet.Domain.Development.Service;
 	public partial class StudioServiceDatabaseClient : IStudioServiceImpl, IStudioService
 	{
 		/// <summary>
@@ -17,14 +18,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 		/// out values back. Any exception is turned into a failed ServiceResult and never rethrown,
 		/// so callers must check the result rather than catch.
 		/// </summary>
-		public ServiceResult ObjAttrDefSetIndexed(string id, bool indexed)
+		public Interface.ServiceResult ObjAttrDefSetIndexed(string id, bool indexed)
 		{
 			LogMethodHeader("ObjAttrDefSetIndexed");
 			// A bool concatenated into a string gives "True" or "False", so the log reads
 			// "[True]". A null id logs as "[]", the same as an empty string.
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "indexed", "[" + indexed + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				// A new service instance is created on every call. The infrastructure handler has
@@ -67,12 +68,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 		/// <summary>
 		/// Changes the type of an existing object to objTypeId.
 		/// </summary>
-		public ServiceResult ObjectChangeObjType(string id, string objTypeId)
+		public Interface.ServiceResult ObjectChangeObjType(string id, string objTypeId)
 		{
 			LogMethodHeader("ObjectChangeObjType");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "objTypeId", "[" + objTypeId + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				var service = ServiceFactory.CreateService<StudioService>();
@@ -104,15 +105,15 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 		/// Creates an object of the given type in the given folder and returns its info through
 		/// objectInfo.
 		/// </summary>
-		public ServiceResult ObjectCreate(string folderId, string name, string description, string objTypeId, out ObjectInfoEx objectInfo)
+		public Interface.ServiceResult ObjectCreate(string folderId, string name, string description, string objTypeId, out Interface.ObjectInfoEx objectInfo)
 		{
 			LogMethodHeader("ObjectCreate");
 			LogMethodParams(MethodParametersType.Request, "folderId", "[" + folderId + "]", "name", "[" + name + "]", "description", "[" + description + "]", "objTypeId", "[" + objTypeId + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// On failure objectInfo stays default(ObjectInfoEx). The response log later checks it
 			// against null, so it is a reference type and the default is null.
-			objectInfo = default(ObjectInfoEx);
+			objectInfo = default(Interface.ObjectInfoEx);
 			try
 			{
 				var service = ServiceFactory.CreateService<StudioService>();
@@ -153,12 +154,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 		/// <summary>
 		/// Adds a key to the object. ObjectDeleteKey removes one the same way.
 		/// </summary>
-		public ServiceResult ObjectCreateKey(string id, string key)
+		public Interface.ServiceResult ObjectCreateKey(string id, string key)
 		{
 			LogMethodHeader("ObjectCreateKey");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "key", "[" + key + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				var service = ServiceFactory.CreateService<StudioService>();
@@ -185,12 +186,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 			return serviceResult;
 		}
 
-		public ServiceResult ObjectDeleteKey(string id, string key)
+		public Interface.ServiceResult ObjectDeleteKey(string id, string key)
 		{
 			LogMethodHeader("ObjectDeleteKey");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "key", "[" + key + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				var service = ServiceFactory.CreateService<StudioService>();
@@ -221,12 +222,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 		/// Destroys the object with the given id. There is no out value, so the ServiceResult is
 		/// the only sign of whether it worked.
 		/// </summary>
-		public ServiceResult ObjectDestroy(string id)
+		public Interface.ServiceResult ObjectDestroy(string id)
 		{
 			LogMethodHeader("ObjectDestroy");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				var service = ServiceFactory.CreateService<StudioService>();
@@ -252,12 +253,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 			return serviceResult;
 		}
 
-		public ServiceResult ObjectExportDataXml(string id, out byte[] xmlContent)
+		public Interface.ServiceResult ObjectExportDataXml(string id, out byte[] xmlContent)
 		{
 			LogMethodHeader("ObjectExportDataXml");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// Out parameters are set before the try block because C# requires every out value to
 			// be assigned before the catch path returns. On failure the caller gets exactly these
 			// defaults, here a null array.
@@ -296,13 +297,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 		/// <summary>
 		/// Returns the object's details through objectDetail, which is null when the call fails.
 		/// </summary>
-		public ServiceResult ObjectGetDetails(string id, out ObjectDetail objectDetail)
+		public Interface.ServiceResult ObjectGetDetails(string id, out Interface.ObjectDetail objectDetail)
 		{
 
 			LogMethodHeader("ObjectGetDetails");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// Set to null before the try block so the failure path returns a definite value.
 			objectDetail = null;
 			try
@@ -336,12 +337,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 			return serviceResult;
 		}
 
-		public ServiceResult ObjectGetInfo(string id, out ObjectInfoEx objectInfo)
+		public Interface.ServiceResult ObjectGetInfo(string id, out Interface.ObjectInfoEx objectInfo)
 		{
 			LogMethodHeader("ObjectGetInfo");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			objectInfo = null;
 			try
 			{
@@ -376,12 +377,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 		/// Looks up an object by key instead of by id. The key is passed through unchanged apart
 		/// from the string conversion.
 		/// </summary>
-		public ServiceResult ObjectGetInfoByKey(string key, out ObjectInfoEx objectInfo)
+		public Interface.ServiceResult ObjectGetInfoByKey(string key, out Interface.ObjectInfoEx objectInfo)
 		{
 			LogMethodHeader("ObjectGetInfoByKey");
 			LogMethodParams(MethodParametersType.Request, "key", "[" + key + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			objectInfo = null;
 			try
 			{
@@ -416,12 +417,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 		/// Returns the object's keys as an array. The log shows only the count, not the key
 		/// strings.
 		/// </summary>
-		public ServiceResult ObjectGetKeyList(string id, out string[] keyList)
+		public Interface.ServiceResult ObjectGetKeyList(string id, out string[] keyList)
 		{
 			LogMethodHeader("ObjectGetKeyList");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			keyList = null;
 			try
 			{
@@ -454,12 +455,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 			return serviceResult;
 		}
 
-		public ServiceResult ObjectGetLock(string id, out bool isLocked, out string lockedBy, out string lockedOn)
+		public Interface.ServiceResult ObjectGetLock(string id, out bool isLocked, out string lockedBy, out string lockedOn)
 		{
 			LogMethodHeader("ObjectGetLock");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// If the service throws, the caller sees isLocked false with null lockedBy and
 			// lockedOn. A failed lookup and an unlocked object look the same unless the
 			// ServiceResult is checked.
@@ -505,12 +506,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 		/// Returns the object's policies converted to interface PolicyInfo values. The array is
 		/// null when the call fails.
 		/// </summary>
-		public ServiceResult ObjectGetPolicies(string id, out PolicyInfo[] policies)
+		public Interface.ServiceResult ObjectGetPolicies(string id, out Interface.PolicyInfo[] policies)
 		{
 			LogMethodHeader("ObjectGetPolicies");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			policies = null;
 			try
 			{
@@ -547,12 +548,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 		/// relDirection is an interface enum. It is mapped to the Core RelDirection before the call
 		/// and logged by its enum name.
 		/// </summary>
-		public ServiceResult ObjectGetRelationships(string id, string relTypeId, RelDirection relDirection, out RelationshipInfo[] relationshipInfoList)
+		public Interface.ServiceResult ObjectGetRelationships(string id, string relTypeId, Interface.RelDirection relDirection, out Interface.RelationshipInfo[] relationshipInfoList)
 		{
 			LogMethodHeader("ObjectGetRelationships");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "relTypeId", "[" + relTypeId + "]", "relDirection", "[" + relDirection + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			relationshipInfoList = null;
 			try
 			{
@@ -590,12 +591,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 		/// <summary>
 		/// Each table-value row is converted to its interface form. Only the row count is logged.
 		/// </summary>
-		public ServiceResult ObjectGetTableAttrValues(string id, out TableAttrValueRowInfo[] tableAttrValues)
+		public Interface.ServiceResult ObjectGetTableAttrValues(string id, out Interface.TableAttrValueRowInfo[] tableAttrValues)
 		{
 			LogMethodHeader("ObjectGetTableAttrValues");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			tableAttrValues = null;
 			try
 			{
@@ -630,12 +631,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 		/// Takes a lock on the object through the service. Lock state can be read back with
 		/// ObjectGetLock.
 		/// </summary>
-		public ServiceResult ObjectLock(string id)
+		public Interface.ServiceResult ObjectLock(string id)
 		{
 			LogMethodHeader("ObjectLock");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				var service = ServiceFactory.CreateService<StudioService>();
@@ -664,12 +665,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 		/// <summary>
 		/// Moves the object into the folder given by folderId.
 		/// </summary>
-		public ServiceResult ObjectMoveTo(string id, string folderId)
+		public Interface.ServiceResult ObjectMoveTo(string id, string folderId)
 		{
 			LogMethodHeader("ObjectMoveTo");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "folderId", "[" + folderId + "]");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				var service = ServiceFactory.CreateService<StudioService>();
@@ -700,14 +701,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 		/// Sends the relationship ids in the wanted order for one relationship type and direction.
 		/// The service receives them in the same order as given.
 		/// </summary>
-		public ServiceResult ObjectOrderRelationships(string id, string relTypeId, RelDirection relDirection, string[] orderesRelationshipIds)
+		public Interface.ServiceResult ObjectOrderRelationships(string id, string relTypeId, Interface.RelDirection relDirection, string[] orderesRelationshipIds)
 		{
 			LogMethodHeader("ObjectOrderRelationships");
 			// Request logging covers a null array too and writes "null" instead of reading Length,
 			// so logging itself cannot throw here.
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "relTypeId", "[" + relTypeId + "]", "relDirection", "[" + relDirection + "]", "orderesRelationshipIds", "<Array, " + (orderesRelationshipIds == null ? "null" : "Length=" + orderesRelationshipIds.Length) + ">");
 
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				var service = ServiceFactory.CreateService<StudioService>();

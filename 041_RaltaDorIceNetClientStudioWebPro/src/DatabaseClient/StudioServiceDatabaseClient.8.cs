@@ -1,7 +1,6 @@
 using System;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Domain;
-using RaltaDor.IceNet.Sdk.Service.Location;
 using RaltaDor.IceNet.Client.Studio.WebProxy.Interface;
 using StudioService = RaltaDor.IceNet.Domain.Development.Service.StudioService;
 
@@ -15,7 +14,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// as a failed ServiceResult. The header and request logging run before the try, so their
         /// exceptions are not caught here.
         /// </summary>
-        public ServiceResult ObjTypeMoveAttrDef(string attrDefId, string targetObjTypeId)
+        public Interface.ServiceResult ObjTypeMoveAttrDef(string attrDefId, string targetObjTypeId)
         {
             LogMethodHeader(nameof(ObjTypeMoveAttrDef));
             LogMethodParams(MethodParametersType.Request,
@@ -28,7 +27,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                 });
             // Stays null until one of the two exits assigns it. The catch returns early, so the
             // passed result below is only built when the service call finished without throwing.
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try 
 			{
                 // A service instance is obtained from the factory on every call and is never kept
@@ -68,7 +67,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// handling as the other members: exceptions become a failed result and nothing is
         /// rethrown.
         /// </summary>
-        public ServiceResult ObjTypeMoveTo(string id, string packageId)
+        public Interface.ServiceResult ObjTypeMoveTo(string id, string packageId)
         {
             LogMethodHeader(nameof(ObjTypeMoveTo));
             LogMethodParams(MethodParametersType.Request,
@@ -79,7 +78,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(packageId), 
                     $"[{packageId}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try 
 			{
                 var service = ServiceFactory.CreateService<StudioService>();
@@ -109,7 +108,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Removes one attribute definition from the object type identified by id. The member
         /// order, logging and failure handling match ObjTypeMoveAttrDef.
         /// </summary>
-        public ServiceResult ObjTypeRemoveAttrDef(string id, string attrDefId)
+        public Interface.ServiceResult ObjTypeRemoveAttrDef(string id, string attrDefId)
         {
             LogMethodHeader(nameof(ObjTypeRemoveAttrDef));
             LogMethodParams(MethodParametersType.Request,
@@ -120,7 +119,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(attrDefId), 
                     $"[{attrDefId}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try 
 			{
                 var service = ServiceFactory.CreateService<StudioService>();
@@ -149,7 +148,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Removes one supertype link from the object type identified by id.
         /// </summary>
-        public ServiceResult ObjTypeRemoveSupertype(string id, string supertypeId)
+        public Interface.ServiceResult ObjTypeRemoveSupertype(string id, string supertypeId)
         {
             LogMethodHeader(nameof(ObjTypeRemoveSupertype));
             LogMethodParams(MethodParametersType.Request,
@@ -160,7 +159,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(supertypeId), 
                     $"[{supertypeId}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try 
 			{
                 var service = ServiceFactory.CreateService<StudioService>();
@@ -190,7 +189,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Passes the attribute definition ids for one object type to the service as a whole array.
         /// Its elements are not logged, only whether it is null and its length.
         /// </summary>
-        public ServiceResult ObjTypeSetAttrDefIndices(string id, string[] attrDefIds)
+        public Interface.ServiceResult ObjTypeSetAttrDefIndices(string id, string[] attrDefIds)
         {
             LogMethodHeader(nameof(ObjTypeSetAttrDefIndices));
             // For the array argument, only null or Length=n is written to the log. A three-element
@@ -203,7 +202,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(attrDefIds), 
                     $"<Array, {(attrDefIds == null ? "null" : $"Length={attrDefIds.Length}")}>"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try 
 			{
                 var service = ServiceFactory.CreateService<StudioService>();
@@ -235,7 +234,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Sets the extended flag of an object type. The bool is logged through ToString, so the
         /// log shows True or False.
         /// </summary>
-        public ServiceResult ObjTypeSetExtended(string id, bool extended)
+        public Interface.ServiceResult ObjTypeSetExtended(string id, bool extended)
         {
             LogMethodHeader(nameof(ObjTypeSetExtended));
             LogMethodParams(MethodParametersType.Request,
@@ -246,7 +245,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(extended), 
                     $"[{extended.ToString()}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try 
 			{
                 var service = ServiceFactory.CreateService<StudioService>();
@@ -276,7 +275,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Sends a whole object type description to the service. The log records only the type
         /// name, with ", null" added when the argument is null.
         /// </summary>
-        public ServiceResult ObjTypeUpdate(ObjTypeInfo objTypeInfo)
+        public Interface.ServiceResult ObjTypeUpdate(Interface.ObjTypeInfo objTypeInfo)
         {
             LogMethodHeader(nameof(ObjTypeUpdate));
             // The fields of objTypeInfo are not logged, so a failure here leaves only the type
@@ -287,7 +286,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(objTypeInfo), 
                     $"<ObjTypeInfo{(objTypeInfo == null ? ", null" : "")}>"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try 
 			{
                 var service = ServiceFactory.CreateService<StudioService>();
@@ -317,7 +316,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Updates one attribute definition of an object type. All six inputs are converted before
         /// the service call, so a conversion failure on any of them stops the call from running.
         /// </summary>
-        public ServiceResult ObjTypeUpdateAttrDef(string id, string attrDefId, string attrDefName, string attrDefDisplayName, string attrDefDescription, AttrStorageType attrDefStorageType)
+        public Interface.ServiceResult ObjTypeUpdateAttrDef(string id, string attrDefId, string attrDefName, string attrDefDisplayName, string attrDefDescription, Interface.AttrStorageType attrDefStorageType)
         {
             LogMethodHeader(nameof(ObjTypeUpdateAttrDef));
             // The storage type is logged by its enum name through ToString, not by its numeric
@@ -338,7 +337,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(attrDefStorageType), 
                     $"[{attrDefStorageType.ToString()}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try 
 			{
                 var service = ServiceFactory.CreateService<StudioService>();
@@ -374,7 +373,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Adds a dependency from the package identified by id to the package toPackageId.
         /// </summary>
-        public ServiceResult PackageAddDependency(string id, string toPackageId)
+        public Interface.ServiceResult PackageAddDependency(string id, string toPackageId)
         {
             LogMethodHeader(nameof(PackageAddDependency));
             LogMethodParams(MethodParametersType.Request,
@@ -385,7 +384,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(toPackageId), 
                     $"[{toPackageId}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try 
 			{
                 var service = ServiceFactory.CreateService<StudioService>();
@@ -415,7 +414,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Creates a package and returns its new id through the out parameter. Unlike the other
         /// members, it checks its inputs and its output before and after the service call.
         /// </summary>
-        public ServiceResult PackageCreate(string name, string displayName, string description, string version, out string id)
+        public Interface.ServiceResult PackageCreate(string name, string displayName, string description, string version, out string id)
         {
             LogMethodHeader(nameof(PackageCreate));
             LogMethodParams(MethodParametersType.Request,
@@ -430,7 +429,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(version), 
                     $"[{version}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // The out parameter must be assigned on every path. It is set first so the caller
             // always gets null on failure, including when a check below throws.
             id = null;
@@ -485,7 +484,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Removes the package identified by id. The caller gets only pass or fail back.
         /// </summary>
-        public ServiceResult PackageDestroy(string id)
+        public Interface.ServiceResult PackageDestroy(string id)
         {
             LogMethodHeader(nameof(PackageDestroy));
             LogMethodParams(MethodParametersType.Request,
@@ -494,7 +493,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(id), 
                     $"[{id}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try 
 			{
                 var service = ServiceFactory.CreateService<StudioService>();
@@ -523,7 +522,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Exports a package as XML bytes through the out parameter. The bytes are logged only by
         /// length.
         /// </summary>
-        public ServiceResult PackageExportXml(string id, out byte[] xmlContent)
+        public Interface.ServiceResult PackageExportXml(string id, out byte[] xmlContent)
         {
             LogMethodHeader(nameof(PackageExportXml));
             LogMethodParams(MethodParametersType.Request,
@@ -532,7 +531,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(id), 
                     $"[{id}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Stays null on every failure path, because the assignment below is the last step
             // inside the try.
             xmlContent = null;
@@ -574,7 +573,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Returns the annotation objects of one package. Only the array length is logged.
         /// </summary>
-        public ServiceResult PackageGetAnnotationObjects(string packageId, out AnnotationInfo[] annotations)
+        public Interface.ServiceResult PackageGetAnnotationObjects(string packageId, out Interface.AnnotationInfo[] annotations)
         {
             LogMethodHeader(nameof(PackageGetAnnotationObjects));
             LogMethodParams(MethodParametersType.Request,
@@ -583,7 +582,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(packageId), 
                     $"[{packageId}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Null on failure. On success it holds whatever the conversion returns for the
             // service's array, which may itself be null; the log then shows "null".
             annotations = null;
@@ -622,7 +621,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Returns the attribute types of a package. It follows the same out-parameter pattern as
         /// PackageGetAnnotationObjects.
         /// </summary>
-        public ServiceResult PackageGetAttrTypes(string id, out AttrTypeInfo[] attrTypeList)
+        public Interface.ServiceResult PackageGetAttrTypes(string id, out Interface.AttrTypeInfo[] attrTypeList)
         {
             LogMethodHeader(nameof(PackageGetAttrTypes));
             LogMethodParams(MethodParametersType.Request,
@@ -631,7 +630,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(id), 
                     $"[{id}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Null on failure. On success it is the converted service array.
             attrTypeList = null;
             try 
@@ -669,7 +668,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Returns the packages that the package identified by id depends on. Compare
         /// PackageGetDependentPackages, which returns the packages that depend on it.
         /// </summary>
-        public ServiceResult PackageGetDependencies(string id, out PackageInfo[] dependencies)
+        public Interface.ServiceResult PackageGetDependencies(string id, out Interface.PackageInfo[] dependencies)
         {
             LogMethodHeader(nameof(PackageGetDependencies));
             LogMethodParams(MethodParametersType.Request,
@@ -678,7 +677,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(id), 
                     $"[{id}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Null on failure. Both dependency members share ToInterface_Array_PackageInfo for the
             // conversion.
             dependencies = null;
@@ -716,7 +715,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Returns the packages that depend on the package identified by id.
         /// </summary>
-        public ServiceResult PackageGetDependentPackages(string id, out PackageInfo[] dependentPackages)
+        public Interface.ServiceResult PackageGetDependentPackages(string id, out Interface.PackageInfo[] dependentPackages)
         {
             LogMethodHeader(nameof(PackageGetDependentPackages));
             LogMethodParams(MethodParametersType.Request,
@@ -725,7 +724,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(id), 
                     $"[{id}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Null on failure. On success it is the converted service array.
             dependentPackages = null;
             try 
@@ -763,7 +762,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Looks up one package by id. The result is logged only as a type marker, with ", null"
         /// when the conversion yields null.
         /// </summary>
-        public ServiceResult PackageGetInfo(string id, out PackageInfo packageInfo)
+        public Interface.ServiceResult PackageGetInfo(string id, out Interface.PackageInfo packageInfo)
         {
             LogMethodHeader(nameof(PackageGetInfo));
             LogMethodParams(MethodParametersType.Request,
@@ -772,7 +771,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(id), 
                     $"[{id}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Null on failure. A passed result may still come with a null packageInfo if the
             // conversion returns null for what the service gave back.
             packageInfo = null;
@@ -812,7 +811,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Looks up one package by name instead of by id. The flow is the same as PackageGetInfo.
         /// </summary>
-        public ServiceResult PackageGetInfoByName(string name, out PackageInfo packageInfo)
+        public Interface.ServiceResult PackageGetInfoByName(string name, out Interface.PackageInfo packageInfo)
         {
             LogMethodHeader(nameof(PackageGetInfoByName));
             LogMethodParams(MethodParametersType.Request,
@@ -821,7 +820,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                     nameof(name), 
                     $"[{name}]"
                 });
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Null on failure. The name is passed on through ToCore_String and is not checked
             // here.
             packageInfo = null;

@@ -12,14 +12,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Gets the list of all Packages
         /// </summary>
-        public ServiceResult PackageGetList(out PackageInfo[] packageList)
+        public Interface.ServiceResult PackageGetList(out Interface.PackageInfo[] packageList)
         {
             // Each call starts a log block with the method name, so the request, result and
             // response lines that follow can be matched to this operation.
             LogMethodHeader(nameof(PackageGetList));
             LogMethodParams(MethodParametersType.Request);
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // The out value is cleared before the try, so a caller that gets a failed result
             // always sees null rather than an unassigned or partial list.
             packageList = null;
@@ -68,7 +68,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Gets the type schema for the given package
         /// </summary>
-        public ServiceResult PackageGetObjTypes(string id, out ObjTypeInfo[] objTypeList)
+        public Interface.ServiceResult PackageGetObjTypes(string id, out Interface.ObjTypeInfo[] objTypeList)
         {
             LogMethodHeader(nameof(PackageGetObjTypes));
             // The brackets make empty values visible in the log. Because C# concatenation treats
@@ -76,7 +76,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             LogMethodParams(MethodParametersType.Request,
                 nameof(id), "[" + id + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Cleared before the try so a failed call hands back null instead of a partial type
             // list.
             objTypeList = null;
@@ -117,13 +117,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Gets the relation type schema for the given package
         /// </summary>
-        public ServiceResult PackageGetRelTypes(string id, out RelTypeInfo[] relTypeList)
+        public Interface.ServiceResult PackageGetRelTypes(string id, out Interface.RelTypeInfo[] relTypeList)
         {
             LogMethodHeader(nameof(PackageGetRelTypes));
             LogMethodParams(MethodParametersType.Request,
                 nameof(id), "[" + id + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Cleared before the try so a failed call hands back null instead of a partial
             // relation type list.
             relTypeList = null;
@@ -161,7 +161,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Imports a given model definition
         /// </summary>
-        public ServiceResult PackageImportXml( byte[] xmlContent,  bool updatePackage, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel)
+        public Interface.ServiceResult PackageImportXml( byte[] xmlContent,  bool updatePackage, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel)
         {
             LogMethodHeader(nameof(PackageImportXml));
             // The model definition is logged by size only, e.g. "<Array, Length=20480>", so its
@@ -173,7 +173,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                 nameof(allowMainTypeTravel), "[" + allowMainTypeTravel.ToString() + "]",
                 nameof(allowAttributeTravel), "[" + allowAttributeTravel.ToString() + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 CoreTypes.StudioService service = ServiceFactory.CreateService<CoreTypes.StudioService>();
@@ -213,14 +213,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Tests whether a package is depended on another package
         /// </summary>
-        public ServiceResult PackageIsDependentOnPackage(string id, string dependency, out bool isDependent)
+        public Interface.ServiceResult PackageIsDependentOnPackage(string id, string dependency, out bool isDependent)
         {
             LogMethodHeader(nameof(PackageIsDependentOnPackage));
             LogMethodParams(MethodParametersType.Request,
                 nameof(id), "[" + id + "]",
                 nameof(dependency), "[" + dependency + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Defaults to false, so a failed call reads as "not dependent". Callers must check the
             // ServiceResult before relying on this value.
             isDependent = false;
@@ -260,7 +260,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Test an import process and deliver the model updates as HTML report.
         /// </summary>
-        public ServiceResult PackagePreviewUpdateStep(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out byte[] htmlReport)
+        public Interface.ServiceResult PackagePreviewUpdateStep(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out byte[] htmlReport)
         {
             LogMethodHeader(nameof(PackagePreviewUpdateStep));
             LogMethodParams(MethodParametersType.Request,
@@ -269,7 +269,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                 nameof(allowMainTypeTravel), "[" + allowMainTypeTravel.ToString() + "]",
                 nameof(allowAttributeTravel), "[" + allowAttributeTravel.ToString() + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Cleared before the try so a failed preview hands back null rather than a partial
             // report.
             htmlReport = null;
@@ -312,7 +312,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Test an import process and deliver the model updates as list of datas.
         /// </summary>
-        public ServiceResult PackagePreviewUpdateStepEx(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out ModelUpdateReportLineInfo[] report)
+        public Interface.ServiceResult PackagePreviewUpdateStepEx(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out Interface.ModelUpdateReportLineInfo[] report)
         {
             LogMethodHeader(nameof(PackagePreviewUpdateStepEx));
             LogMethodParams(MethodParametersType.Request,
@@ -321,7 +321,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                 nameof(allowMainTypeTravel), "[" + allowMainTypeTravel.ToString() + "]",
                 nameof(allowAttributeTravel), "[" + allowAttributeTravel.ToString() + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Cleared before the try so a failed preview hands back null instead of a partial line
             // list.
             report = null;
@@ -363,7 +363,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Test whether a model definition can be imported and deliver the model updates as HTML report.
         /// </summary>
-        public ServiceResult PackagePreviewXml(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out byte[] htmlReport)
+        public Interface.ServiceResult PackagePreviewXml(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out byte[] htmlReport)
         {
             LogMethodHeader(nameof(PackagePreviewXml));
             LogMethodParams(MethodParametersType.Request,
@@ -372,7 +372,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                 nameof(allowMainTypeTravel), "[" + allowMainTypeTravel.ToString() + "]",
                 nameof(allowAttributeTravel), "[" + allowAttributeTravel.ToString() + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Cleared before the try so a failed check hands back null rather than a partial
             // report.
             htmlReport = null;
@@ -413,7 +413,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Test whether a model definition can be imported and deliver the model updates as list of datas.
         /// </summary>
-        public ServiceResult PackagePreviewXmlEx(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out ModelUpdateReportLineInfo[] report)
+        public Interface.ServiceResult PackagePreviewXmlEx(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out Interface.ModelUpdateReportLineInfo[] report)
         {
             LogMethodHeader(nameof(PackagePreviewXmlEx));
             LogMethodParams(MethodParametersType.Request,
@@ -422,7 +422,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                 nameof(allowMainTypeTravel), "[" + allowMainTypeTravel.ToString() + "]",
                 nameof(allowAttributeTravel), "[" + allowAttributeTravel.ToString() + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Cleared before the try so a failed check hands back null instead of a partial line
             // list.
             report = null;
@@ -463,7 +463,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Removes a package dependency
         /// </summary>
-        public ServiceResult PackageRemoveDependency(string id, string toPackageId)
+        public Interface.ServiceResult PackageRemoveDependency(string id, string toPackageId)
         {
             LogMethodHeader(nameof(PackageRemoveDependency));
             // Both ids are logged. The first names the package that owns the dependency and the
@@ -472,7 +472,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                 nameof(id), "[" + id + "]",
                 nameof(toPackageId), "[" + toPackageId + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 CoreTypes.StudioService service = ServiceFactory.CreateService<CoreTypes.StudioService>();
@@ -505,7 +505,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Updates the given package information
         /// </summary>
-        public ServiceResult PackageUpdate(PackageInfo packageInfo)
+        public Interface.ServiceResult PackageUpdate(Interface.PackageInfo packageInfo)
         {
             LogMethodHeader(nameof(PackageUpdate));
             // The package object is logged only as present or null, so none of its fields reach
@@ -513,7 +513,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             LogMethodParams(MethodParametersType.Request,
                 nameof(packageInfo), "<PackageInfo" + (packageInfo == null ? ", null" : "") + ">");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 // The service is created before the input check, so creating it happens even when
@@ -551,7 +551,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Changes the password of the given party (user/institution).
         /// </summary>
-        public ServiceResult PartyChangePwd(string id, string password, bool noPassword)
+        public Interface.ServiceResult PartyChangePwd(string id, string password, bool noPassword)
         {
             LogMethodHeader(nameof(PartyChangePwd));
             // The password is always replaced by the same fixed mask. Its length, and whether it
@@ -561,7 +561,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                 nameof(password), "<*******>",
                 nameof(noPassword), "[" + noPassword.ToString() + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 CoreTypes.StudioService service = ServiceFactory.CreateService<CoreTypes.StudioService>();
@@ -597,7 +597,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Creates a new party.
         /// </summary>
-        public ServiceResult PartyCreate(string name, PartyType partyType, string description, string password, bool noPassword, string externalId, bool isInactive, out string id)
+        public Interface.ServiceResult PartyCreate(string name, Interface.PartyType partyType, string description, string password, bool noPassword, string externalId, bool isInactive, out string id)
         {
             LogMethodHeader(nameof(PartyCreate));
             // Every field except the password is logged as given, including description and
@@ -611,7 +611,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                 nameof(externalId), "[" + externalId + "]",
                 nameof(isInactive), "[" + isInactive.ToString() + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Cleared before the try so a failed create hands back a null id.
             id = null;
             try
@@ -659,13 +659,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Removes a given party.
         /// </summary>
-        public ServiceResult PartyDelete(string id)
+        public Interface.ServiceResult PartyDelete(string id)
         {
             LogMethodHeader(nameof(PartyDelete));
             LogMethodParams(MethodParametersType.Request,
                 nameof(id), "[" + id + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 CoreTypes.StudioService service = ServiceFactory.CreateService<CoreTypes.StudioService>();
@@ -697,13 +697,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Gets the party with the given id.
         /// </summary>
-        public ServiceResult PartyGetInfo(string id, out PartyInfo partyInfo)
+        public Interface.ServiceResult PartyGetInfo(string id, out Interface.PartyInfo partyInfo)
         {
             LogMethodHeader(nameof(PartyGetInfo));
             LogMethodParams(MethodParametersType.Request,
                 nameof(id), "[" + id + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Cleared before the try so a failed lookup hands back null.
             partyInfo = null;
             try
@@ -743,13 +743,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Gets the party with the given name.
         /// </summary>
-        public ServiceResult PartyGetInfoByName(string name, out PartyInfo partyInfo)
+        public Interface.ServiceResult PartyGetInfoByName(string name, out Interface.PartyInfo partyInfo)
         {
             LogMethodHeader(nameof(PartyGetInfoByName));
             LogMethodParams(MethodParametersType.Request,
                 nameof(name), "[" + name + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Cleared before the try so a failed lookup by name hands back null.
             partyInfo = null;
             try

@@ -117,7 +117,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Writes a log for the service result.
         /// </summary>
         /// <param name="result">The service result.</param>
-        public void LogServiceResult(ServiceResult result)
+        public void LogServiceResult(Interface.ServiceResult result)
         {
             // On success only a single line is logged. The error fields are written only for a
             // failed result.
@@ -166,13 +166,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="user">The name of the user to check.</param>
         /// <param name="password">The password of the user to check.</param>
         /// <returns>The result, specifying if the user can log on or not.</returns>
-        public ServiceResult Login(string user, string password)
+        public Interface.ServiceResult Login(string user, string password)
         {
             LogMethodHeader("Login");
             LogMethodParams(MethodParametersType.Request,
                             "user", "[" + user + "]");
 
-            ServiceResult res = null;
+            Interface.ServiceResult res = null;
 
             try
             {
@@ -186,9 +186,9 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                 if (!RaltaDor.IceNet.Domain.UserManagement.UserManagementUtils.ValidateAuthentication(
                     RaltaDor.IceNet.Sdk.IceNetApplication.Repository, user, password, out errorMessage))
                 {
-                    res = new ServiceResult();
+                    res = new Interface.ServiceResult();
                     res.Success = false;
-                    res.ErrorCategory = ServiceErrorCategory.NotAuthenticated;
+                    res.ErrorCategory = Interface.ServiceErrorCategory.NotAuthenticated;
                     res.ErrorMessage = errorMessage;
                     LogServiceResult(res);
                     return res;
@@ -237,11 +237,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// Creates a passed service result object.
         /// </summary>
         /// <returns>The result object.</returns>
-        private ServiceResult CreateServiceResultPassed()
+        private Interface.ServiceResult CreateServiceResultPassed()
         {
             // A default ServiceResult stands for success. The failure path sets Success to false
             // explicitly.
-            return new ServiceResult();
+            return new Interface.ServiceResult();
         }
 
         /// <summary>
@@ -249,11 +249,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// </summary>
         /// <param name="ex">The exception representing the reason of failure.</param>
         /// <returns>The result object.</returns>
-        private ServiceResult CreateServiceResultFailed(Exception ex)
+        private Interface.ServiceResult CreateServiceResultFailed(Exception ex)
         {
             // Every failed result gets a category, a message and developer details. The platform
             // fields are filled only for IceNet exceptions.
-            ServiceResult res = new ServiceResult();
+            Interface.ServiceResult res = new Interface.ServiceResult();
             res.Success = false;
 
             res.ErrorMessage = ex.Message;
@@ -262,11 +262,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             // to Other.
             if (ex is IceNet.Core.Database.AuthenticationException)
             {
-                res.ErrorCategory = ServiceErrorCategory.NotAuthenticated;
+                res.ErrorCategory = Interface.ServiceErrorCategory.NotAuthenticated;
             }
             else if (ex is IceNet.Core.Database.AuthorizationException)
             {
-                res.ErrorCategory = ServiceErrorCategory.NotAuthorized;
+                res.ErrorCategory = Interface.ServiceErrorCategory.NotAuthorized;
 
                 // Lookup of the authorization details is best-effort. If it throws, the error is
                 // only logged, and the result keeps the original exception message set above, so
@@ -286,7 +286,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             }
             else
             {
-                res.ErrorCategory = ServiceErrorCategory.Other;
+                res.ErrorCategory = Interface.ServiceErrorCategory.Other;
             }
 
             // check for platform error code
@@ -309,7 +309,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <param name="sRes">The service result.</param>
         /// <param name="ex">The exception that the service result are failed.</param>
         /// <returns>The details as a multi-line string.</returns>
-        private static string CreateDeveloperDetails(ServiceResult sRes, Exception ex)
+        private static string CreateDeveloperDetails(Interface.ServiceResult sRes, Exception ex)
         {
             StringBuilder sb = new StringBuilder();
             sb.AppendLine(sRes.ErrorMessage);
@@ -344,13 +344,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Searches annotations by the given options.
         /// </summary>
-        public ServiceResult AnnotationSearch(AnnotationSearchOptions searchOptions, out AnnotationInfo[] searchResult)
+        public Interface.ServiceResult AnnotationSearch(Interface.AnnotationSearchOptions searchOptions, out Interface.AnnotationInfo[] searchResult)
         {
             LogMethodHeader("AnnotationSearch");
             LogMethodParams(MethodParametersType.Request,
                             "searchOptions", "<AnnotationSearchOptions" + (searchOptions == null ? ", null" : "") + ">");
 
-            ServiceResult res = null;
+            Interface.ServiceResult res = null;
             // The out value is cleared first, so it stays null whenever the call fails.
             searchResult = null;
 
@@ -388,14 +388,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Finds the targets of the given type that carry annotations of the given annotation type.
         /// </summary>
-        public ServiceResult AnnotationTargetFindAnnotated(AnnotationTargetType targetType, string annotationTypeId, out AnnotationTargetInfo[] annotatedTargets)
+        public Interface.ServiceResult AnnotationTargetFindAnnotated(Interface.AnnotationTargetType targetType, string annotationTypeId, out Interface.AnnotationTargetInfo[] annotatedTargets)
         {
             LogMethodHeader("AnnotationTargetFindAnnotated");
             LogMethodParams(MethodParametersType.Request,
                             "targetType", "[" + targetType.ToString() + "]",
                             "annotationTypeId", "[" + annotationTypeId + "]");
 
-            ServiceResult res = null;
+            Interface.ServiceResult res = null;
             // Stays null when the call throws, so callers must check the result before reading it.
             annotatedTargets = null;
 
@@ -430,14 +430,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Gets the annotations of the given target.
         /// </summary>
-        public ServiceResult AnnotationTargetGetAnnotations(string targetId, AnnotationTargetType targetType, out AnnotationInfo[] annotations)
+        public Interface.ServiceResult AnnotationTargetGetAnnotations(string targetId, Interface.AnnotationTargetType targetType, out Interface.AnnotationInfo[] annotations)
         {
             LogMethodHeader("AnnotationTargetGetAnnotations");
             LogMethodParams(MethodParametersType.Request,
                             "targetId", "[" + targetId + "]",
                             "targetType", "[" + targetType.ToString() + "]");
 
-            ServiceResult res = null;
+            Interface.ServiceResult res = null;
             // Stays null on failure, and the response log shows null or the array length only.
             annotations = null;
 
@@ -470,14 +470,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Changes the attribute type of an attribute definition.
         /// </summary>
-        public ServiceResult AttrDefChangeAttrType(string attrDefId, string attrTypeId)
+        public Interface.ServiceResult AttrDefChangeAttrType(string attrDefId, string attrTypeId)
         {
             LogMethodHeader("AttrDefChangeAttrType");
             LogMethodParams(MethodParametersType.Request,
                             "attrDefId", "[" + attrDefId + "]",
                             "attrTypeId", "[" + attrTypeId + "]");
 
-            ServiceResult res = null;
+            Interface.ServiceResult res = null;
 
             try
             {
@@ -508,13 +508,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Gets the information of an attribute definition.
         /// </summary>
-        public ServiceResult AttrDefGetInfo(string attrDefId, out AttrDefInfo attrDefInfo)
+        public Interface.ServiceResult AttrDefGetInfo(string attrDefId, out Interface.AttrDefInfo attrDefInfo)
         {
             LogMethodHeader("AttrDefGetInfo");
             LogMethodParams(MethodParametersType.Request,
                             "attrDefId", "[" + attrDefId + "]");
 
-            ServiceResult res = null;
+            Interface.ServiceResult res = null;
             // Stays null when the call fails. The response log records only whether the converted
             // info is null.
             attrDefInfo = null;
@@ -547,14 +547,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Adds an enumeration value to an attribute type.
         /// </summary>
-        public ServiceResult AttrTypeAddEnumValue(string id, string enumValue)
+        public Interface.ServiceResult AttrTypeAddEnumValue(string id, string enumValue)
         {
             LogMethodHeader("AttrTypeAddEnumValue");
             LogMethodParams(MethodParametersType.Request,
                             "id", "[" + id + "]",
                             "enumValue", "[" + enumValue + "]");
 
-            ServiceResult res = null;
+            Interface.ServiceResult res = null;
 
             try
             {
@@ -584,7 +584,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Creates a new attribute type.
         /// </summary>
-        public ServiceResult AttrTypeCreate(string name, string displayName, string description, AttrValueType valueType, string unit, string rangeSpec, string packageId, out string id)
+        public Interface.ServiceResult AttrTypeCreate(string name, string displayName, string description, Interface.AttrValueType valueType, string unit, string rangeSpec, string packageId, out string id)
         {
             LogMethodHeader("AttrTypeCreate");
             LogMethodParams(MethodParametersType.Request,
@@ -596,7 +596,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                             "rangeSpec", "[" + rangeSpec + "]",
                             "packageId", "[" + packageId + "]");
 
-            ServiceResult res = null;
+            Interface.ServiceResult res = null;
             // The new id is returned only on success and stays null when creation fails.
             id = null;
 
@@ -636,13 +636,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Destroys an attribute type.
         /// </summary>
-        public ServiceResult AttrTypeDestroy(string id)
+        public Interface.ServiceResult AttrTypeDestroy(string id)
         {
             LogMethodHeader("AttrTypeDestroy");
             LogMethodParams(MethodParametersType.Request,
                             "id", "[" + id + "]");
 
-            ServiceResult res = null;
+            Interface.ServiceResult res = null;
 
             try
             {
@@ -671,13 +671,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Gets the enumeration values of an attribute type.
         /// </summary>
-        public ServiceResult AttrTypeGetEnumValues(string id, out string[] enumValueList)
+        public Interface.ServiceResult AttrTypeGetEnumValues(string id, out string[] enumValueList)
         {
             LogMethodHeader("AttrTypeGetEnumValues");
             LogMethodParams(MethodParametersType.Request,
                             "id", "[" + id + "]");
 
-            ServiceResult res = null;
+            Interface.ServiceResult res = null;
             // Stays null on failure. On success, the converted list may still be null, and the log
             // then shows null rather than a length.
             enumValueList = null;
@@ -710,13 +710,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Gets the information of an attribute type by its id.
         /// </summary>
-        public ServiceResult AttrTypeGetInfo(string id, out AttrTypeInfo attrTypeInfo)
+        public Interface.ServiceResult AttrTypeGetInfo(string id, out Interface.AttrTypeInfo attrTypeInfo)
         {
             LogMethodHeader("AttrTypeGetInfo");
             LogMethodParams(MethodParametersType.Request,
                             "id", "[" + id + "]");
 
-            ServiceResult res = null;
+            Interface.ServiceResult res = null;
             // Stays null when the lookup throws.
             attrTypeInfo = null;
 
@@ -748,13 +748,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Gets the information of an attribute type by its name.
         /// </summary>
-        public ServiceResult AttrTypeGetInfoByName(string name, out AttrTypeInfo attrTypeInfo)
+        public Interface.ServiceResult AttrTypeGetInfoByName(string name, out Interface.AttrTypeInfo attrTypeInfo)
         {
             LogMethodHeader("AttrTypeGetInfoByName");
             LogMethodParams(MethodParametersType.Request,
                             "name", "[" + name + "]");
 
-            ServiceResult res = null;
+            Interface.ServiceResult res = null;
             // A lookup by name that throws leaves the out value null and returns the mapped
             // failure.
             attrTypeInfo = null;
@@ -787,13 +787,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
         /// <summary>
         /// Gets the list of all attribute types.
         /// </summary>
-        public ServiceResult AttrTypeGetList(out AttrTypeInfo[] attrTypeList)
+        public Interface.ServiceResult AttrTypeGetList(out Interface.AttrTypeInfo[] attrTypeList)
         {
             LogMethodHeader("AttrTypeGetList");
             // This method takes no request parameters, so this call writes nothing.
             LogMethodParams(MethodParametersType.Request);
 
-            ServiceResult res = null;
+            Interface.ServiceResult res = null;
             // Stays null on failure. On success the response log shows only the list length.
             attrTypeList = null;
 

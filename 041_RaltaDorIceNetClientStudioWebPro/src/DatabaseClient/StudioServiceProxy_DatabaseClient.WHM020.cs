@@ -2,11 +2,12 @@ using RaltaDor.IceNet.Domain.Development.Service;
 using System;
 using System.Collections.Generic;
 
-using Core = RaltaDor.IceNet.Domain.Development.Service;
 using Interface = RaltaDor.IceNet.Client.Studio.WebProxy.Interface;
 namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
 
 {
+    // Inside the namespace: at file level "Core" binds to the namespace RaltaDor.IceNet.Core.
+    using Core = RaltaDor.IceNet.Domain.Development.Service;
     /// <inheritdoc cref="Interface.IStudioService" />
     public partial class StudioServiceDatabaseClient : Interface.IStudioServiceImpl
     {

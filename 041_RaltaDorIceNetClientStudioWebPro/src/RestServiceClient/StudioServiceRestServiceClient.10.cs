@@ -15,7 +15,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// including a null reply dereference, is caught and returned as a failed result logged as
         /// Technical, so callers never see a thrown exception from these methods.
         /// </summary>
-        public ServiceResult PartyRemove(string includingPartyId, string includedPartyId)
+        public Interface.ServiceResult PartyRemove(string includingPartyId, string includedPartyId)
         {
             this.LogMethodHeader("PartyRemove");
             // Values are wrapped in brackets so empty or space-padded ids stay visible in the log.
@@ -24,7 +24,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 
             // This stays null only until the try block assigns it. Both the try path and the catch
             // path set it before the return.
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try {
                 PartyRemoveRequest requestMessage = new PartyRemoveRequest();
@@ -63,7 +63,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult PartyUpdate(PartyInfo partyInfo)
+        public Interface.ServiceResult PartyUpdate(Interface.PartyInfo partyInfo)
         {
             this.LogMethodHeader("PartyUpdate");
             // Only the type name and whether it is null are logged, not the party's contents. For
@@ -71,7 +71,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             // "<PartyInfo>".
             this.LogMethodParams(MethodParametersType.Request, "partyInfo", "<PartyInfo" + (partyInfo == null ? ", null" : "") + ">");
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try {
                 PartyUpdateRequest requestMessage = new PartyUpdateRequest();
@@ -107,12 +107,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// This method has no inputs and no outputs beyond the ServiceResult. It is useful as a
         /// round-trip check against the API.
         /// </summary>
-        public ServiceResult Ping()
+        public Interface.ServiceResult Ping()
         {
             this.LogMethodHeader("Ping");
             this.LogMethodParams(MethodParametersType.Request);
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try {
                 // An empty request object is still posted as the JSON body, so the endpoint always
@@ -141,12 +141,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult PolicyAddObject(string policyId, string objectId)
+        public Interface.ServiceResult PolicyAddObject(string policyId, string objectId)
         {
             this.LogMethodHeader("PolicyAddObject");
             this.LogMethodParams(MethodParametersType.Request, "policyId", "[" + policyId + "]", "objectId", "[" + objectId + "]");
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try {
                 PolicyAddObjectRequest requestMessage = new PolicyAddObjectRequest();
@@ -177,12 +177,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult PolicyClassCreate(string name, string displayName, string description, out string id)
+        public Interface.ServiceResult PolicyClassCreate(string name, string displayName, string description, out string id)
         {
             this.LogMethodHeader("PolicyClassCreate");
             this.LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]", "displayName", "[" + displayName + "]", "description", "[" + description + "]");
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // The out parameter is preset so it has a defined value on every path. It stays null
             // on service failure and on exception.
             id = null;
@@ -222,12 +222,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult PolicyClassDestroy(string id)
+        public Interface.ServiceResult PolicyClassDestroy(string id)
         {
             this.LogMethodHeader("PolicyClassDestroy");
             this.LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try {
                 PolicyClassDestroyRequest requestMessage = new PolicyClassDestroyRequest();
@@ -257,12 +257,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult PolicyClassGetById(string id, out PolicyClassInfo policyClass)
+        public Interface.ServiceResult PolicyClassGetById(string id, out Interface.PolicyClassInfo policyClass)
         {
             this.LogMethodHeader("PolicyClassGetById");
             this.LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // Preset so that a failed or thrown call leaves policyClass null rather than
             // unassigned.
             policyClass = null;
@@ -300,12 +300,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult PolicyClassGetList(out PolicyClassInfo[] policyClassList)
+        public Interface.ServiceResult PolicyClassGetList(out Interface.PolicyClassInfo[] policyClassList)
         {
             this.LogMethodHeader("PolicyClassGetList");
             this.LogMethodParams(MethodParametersType.Request);
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // Preset to null so callers must check the ServiceResult before using the array. A
             // failure never yields an empty array from this method.
             policyClassList = null;
@@ -340,12 +340,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult PolicyClassGetPolicies(string id, out PolicyInfo[] policyList)
+        public Interface.ServiceResult PolicyClassGetPolicies(string id, out Interface.PolicyInfo[] policyList)
         {
             this.LogMethodHeader("PolicyClassGetPolicies");
             this.LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // Preset to null so that every failure path returns no list.
             policyList = null;
 
@@ -382,14 +382,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult PolicyClassUpdate(string id, PolicyClassInfo policyClassUpdate)
+        public Interface.ServiceResult PolicyClassUpdate(string id, Interface.PolicyClassInfo policyClassUpdate)
         {
             this.LogMethodHeader("PolicyClassUpdate");
             // The id is logged in brackets, while the update object is logged only by its type and
             // whether it is null.
             this.LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "policyClassUpdate", "<PolicyClassInfo" + (policyClassUpdate == null ? ", null" : "") + ">");
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try {
                 PolicyClassUpdateRequest requestMessage = new PolicyClassUpdateRequest();
@@ -422,12 +422,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult PolicyCreate(string name, string description, string policyClassId, out string id)
+        public Interface.ServiceResult PolicyCreate(string name, string description, string policyClassId, out string id)
         {
             this.LogMethodHeader("PolicyCreate");
             this.LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]", "description", "[" + description + "]", "policyClassId", "[" + policyClassId + "]");
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // Preset to null so the id is only non-null after a successful create.
             id = null;
 
@@ -465,12 +465,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult PolicyDestroy(string id)
+        public Interface.ServiceResult PolicyDestroy(string id)
         {
             this.LogMethodHeader("PolicyDestroy");
             this.LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try {
                 PolicyDestroyRequest requestMessage = new PolicyDestroyRequest();
@@ -500,12 +500,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult PolicyGetById(string id, out PolicyInfo policy)
+        public Interface.ServiceResult PolicyGetById(string id, out Interface.PolicyInfo policy)
         {
             this.LogMethodHeader("PolicyGetById");
             this.LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // Preset to null so a failed lookup never leaves a stale value in policy.
             policy = null;
 
@@ -540,12 +540,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult PolicyGetList(out PolicyInfo[] policyList)
+        public Interface.ServiceResult PolicyGetList(out Interface.PolicyInfo[] policyList)
         {
             this.LogMethodHeader("PolicyGetList");
             this.LogMethodParams(MethodParametersType.Request);
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // Preset to null for failure and exception paths.
             policyList = null;
 
@@ -580,12 +580,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// maxCount limits the returned objects, while totalCount reports how many exist in all.
         /// The two can differ when the list is truncated.
         /// </summary>
-        public ServiceResult PolicyGetObjects(string id, int maxCount, out ObjectInfoEx[] objectList, out int totalCount)
+        public Interface.ServiceResult PolicyGetObjects(string id, int maxCount, out Interface.ObjectInfoEx[] objectList, out int totalCount)
         {
             this.LogMethodHeader("PolicyGetObjects");
             this.LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "maxCount", "[" + maxCount + "]");
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // Both out values are preset, so on failure objectList is null and totalCount is 0.
             objectList = null;
             totalCount = 0;
@@ -627,12 +627,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult PolicyRemoveObject(string policyId, string objectId)
+        public Interface.ServiceResult PolicyRemoveObject(string policyId, string objectId)
         {
             this.LogMethodHeader("PolicyRemoveObject");
             this.LogMethodParams(MethodParametersType.Request, "policyId", "[" + policyId + "]", "objectId", "[" + objectId + "]");
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try {
                 PolicyRemoveObjectRequest requestMessage = new PolicyRemoveObjectRequest();
@@ -663,12 +663,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult PolicyUpdate(string id, PolicyInfo policyUpdate)
+        public Interface.ServiceResult PolicyUpdate(string id, Interface.PolicyInfo policyUpdate)
         {
             this.LogMethodHeader("PolicyUpdate");
             this.LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "policyUpdate", "<PolicyInfo" + (policyUpdate == null ? ", null" : "") + ">");
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try {
                 PolicyUpdateRequest requestMessage = new PolicyUpdateRequest();
@@ -701,12 +701,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult Pong(out string message)
+        public Interface.ServiceResult Pong(out string message)
         {
             this.LogMethodHeader("Pong");
             this.LogMethodParams(MethodParametersType.Request);
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // Preset so that message is null on any failure.
             message = null;
 
@@ -738,12 +738,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return serviceResult;
         }
 
-        public ServiceResult ProfileCreate(string name, string description, out string id)
+        public Interface.ServiceResult ProfileCreate(string name, string description, out string id)
         {
             this.LogMethodHeader("ProfileCreate");
             this.LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]", "description", "[" + description + "]");
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // Preset to null so the profile id exists only after a successful create.
             id = null;
 

@@ -10,7 +10,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
     /// Every call is sent as a POST with a JSON body, including the read-only ones. The body is the
     /// request DTO filled in from the interface-side arguments.
     /// </summary>
-    public ServiceResult ProfileDestroy(string id)
+    public Interface.ServiceResult ProfileDestroy(string id)
     {
       // The header is logged before the parameters, so the method name comes first in the log for
       // each call.
@@ -19,7 +19,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
       LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       // Everything from building the request to logging the result is inside this try block. Any
       // exception, including transport or deserialisation errors, becomes a failed ServiceResult
       // of the Technical kind, and none is rethrown to the caller.
@@ -65,14 +65,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
     /// block, so a caller gets null on a service failure and also when an exception is caught.
     /// Always check the returned ServiceResult rather than testing the out value for null.
     /// </summary>
-    public ServiceResult ProfileGetList(out ProfileInfo[] profileList)
+    public Interface.ServiceResult ProfileGetList(out Interface.ProfileInfo[] profileList)
     {
       LogMethodHeader("ProfileGetList");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request);
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       profileList = null;
       try
       {
@@ -109,14 +109,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
       }
       return ret;
     }
-    public ServiceResult ProfileUpdate(ProfileInfo profileInfo)
+    public Interface.ServiceResult ProfileUpdate(Interface.ProfileInfo profileInfo)
     {
       LogMethodHeader("ProfileUpdate");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "profileInfo", "<ProfileInfo"+((profileInfo==null)?", null":"")+">");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       try
       {
         ProfileUpdateRequest req= new ProfileUpdateRequest();
@@ -146,14 +146,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
       }
       return ret;
     }
-    public ServiceResult QualificationCreate(string name, string displayName, string description, out string id)
+    public Interface.ServiceResult QualificationCreate(string name, string displayName, string description, out string id)
     {
       LogMethodHeader("QualificationCreate");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "name", "["+name+"]", "displayName", "["+displayName+"]", "description", "["+description+"]");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       // id is cleared first, so it is null unless the service reports success and returns an id.
       id = null;
       try
@@ -190,14 +190,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
       }
       return ret;
     }
-    public ServiceResult QualificationDestroy(string id)
+    public Interface.ServiceResult QualificationDestroy(string id)
     {
       LogMethodHeader("QualificationDestroy");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       try
       {
         QualificationDestroyRequest req= new QualificationDestroyRequest();
@@ -228,14 +228,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
     /// authItemType is sent together with id, so the same id string can refer to different kinds of
     /// item depending on the type.
     /// </summary>
-    public ServiceResult QualificationGetAssignments(AuthorizedItemType authItemType, string id, out QualificationAssignmentInfo[] qualificationEntryList)
+    public Interface.ServiceResult QualificationGetAssignments(Interface.AuthorizedItemType authItemType, string id, out Interface.QualificationAssignmentInfo[] qualificationEntryList)
     {
       LogMethodHeader("QualificationGetAssignments");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "authItemType", "["+authItemType.ToString()+"]", "id", "["+id+"]");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       qualificationEntryList = null;
       try
       {
@@ -268,14 +268,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
       }
       return ret;
     }
-    public ServiceResult QualificationGetList(out QualificationInfo[] qualificationList)
+    public Interface.ServiceResult QualificationGetList(out Interface.QualificationInfo[] qualificationList)
     {
       LogMethodHeader("QualificationGetList");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request);
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       qualificationList = null;
       try
       {
@@ -310,14 +310,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
     /// This takes the same parameters as QualificationSetAssignment. propagateToSubItems is
     /// forwarded to the service unchanged, and the service decides how far the removal reaches.
     /// </summary>
-    public ServiceResult QualificationRemoveAssignment(string qualificationName, AuthorizedItemType authItemType, string id, string partyName, bool propagateToSubItems)
+    public Interface.ServiceResult QualificationRemoveAssignment(string qualificationName, Interface.AuthorizedItemType authItemType, string id, string partyName, bool propagateToSubItems)
     {
       LogMethodHeader("QualificationRemoveAssignment");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "qualificationName", "["+qualificationName+"]", "authItemType", "["+authItemType.ToString()+"]", "id", "["+id+"]", "partyName", "["+partyName+"]", "propagateToSubItems", "["+propagateToSubItems.ToString()+"]");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       try
       {
         QualificationRemoveAssignmentRequest req= new QualificationRemoveAssignmentRequest();
@@ -354,14 +354,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
     /// The assignment is named by the qualification name, not by an id. It ties the qualification
     /// to partyName on the item given by authItemType and id.
     /// </summary>
-    public ServiceResult QualificationSetAssignment(string qualificationName, AuthorizedItemType authItemType, string id, string partyName, bool propagateToSubItems)
+    public Interface.ServiceResult QualificationSetAssignment(string qualificationName, Interface.AuthorizedItemType authItemType, string id, string partyName, bool propagateToSubItems)
     {
       LogMethodHeader("QualificationSetAssignment");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "qualificationName", "["+qualificationName+"]", "authItemType", "["+authItemType.ToString()+"]", "id", "["+id+"]", "partyName", "["+partyName+"]", "propagateToSubItems", "["+propagateToSubItems.ToString()+"]");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       try
       {
         QualificationSetAssignmentRequest req= new QualificationSetAssignmentRequest();
@@ -392,14 +392,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
       }
       return ret;
     }
-    public ServiceResult QualificationUpdate(QualificationInfo qualificationInfo)
+    public Interface.ServiceResult QualificationUpdate(Interface.QualificationInfo qualificationInfo)
     {
       LogMethodHeader("QualificationUpdate");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "qualificationInfo", "<QualificationInfo"+((qualificationInfo==null)?", null":"")+">");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       try
       {
         QualificationUpdateRequest req= new QualificationUpdateRequest();
@@ -430,14 +430,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
     /// relationshipInfo is returned only on success. The relationship's id for later Destroy,
     /// GetInfo or SetAttrValues calls comes from this object.
     /// </summary>
-    public ServiceResult RelationshipCreate(string relTypeId, string objectFromId, string objectToId, out RelationshipInfo relationshipInfo)
+    public Interface.ServiceResult RelationshipCreate(string relTypeId, string objectFromId, string objectToId, out Interface.RelationshipInfo relationshipInfo)
     {
       LogMethodHeader("RelationshipCreate");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "relTypeId", "["+relTypeId+"]", "objectFromId", "["+objectFromId+"]", "objectToId", "["+objectToId+"]");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       // relationshipInfo is reset so a failed create never hands back a stale object from the
       // caller.
       relationshipInfo = null;
@@ -475,14 +475,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
       }
       return ret;
     }
-    public ServiceResult RelationshipDestroy(string id)
+    public Interface.ServiceResult RelationshipDestroy(string id)
     {
       LogMethodHeader("RelationshipDestroy");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       try
       {
         RelationshipDestroyRequest req= new RelationshipDestroyRequest();
@@ -509,14 +509,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
       }
       return ret;
     }
-    public ServiceResult RelationshipGetAttrValues(string id, out AttrValueInfo[] attrValueList)
+    public Interface.ServiceResult RelationshipGetAttrValues(string id, out Interface.AttrValueInfo[] attrValueList)
     {
       LogMethodHeader("RelationshipGetAttrValues");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       attrValueList = null;
       try
       {
@@ -548,14 +548,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
       }
       return ret;
     }
-    public ServiceResult RelationshipGetInfo(string id, out RelationshipInfo relationshipInfo)
+    public Interface.ServiceResult RelationshipGetInfo(string id, out Interface.RelationshipInfo relationshipInfo)
     {
       LogMethodHeader("RelationshipGetInfo");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       relationshipInfo = null;
       try
       {
@@ -587,14 +587,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
       }
       return ret;
     }
-    public ServiceResult RelationshipSetAttrValues(string id, AttrValueInfo[] attrValueList)
+    public Interface.ServiceResult RelationshipSetAttrValues(string id, Interface.AttrValueInfo[] attrValueList)
     {
       LogMethodHeader("RelationshipSetAttrValues");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "id", "["+id+"]", "attrValueList", (attrValueList == null) ? "<Array, null>" : "<Array, Length=" + attrValueList.Length.ToString() + ">");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       try
       {
         RelationshipSetAttrValuesRequest req= new RelationshipSetAttrValuesRequest();
@@ -624,14 +624,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
       }
       return ret;
     }
-    public ServiceResult RelationshipUpdate(RelationshipInfo relationshipInfo)
+    public Interface.ServiceResult RelationshipUpdate(Interface.RelationshipInfo relationshipInfo)
     {
       LogMethodHeader("RelationshipUpdate");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "relationshipInfo", "<RelationshipInfo"+((relationshipInfo==null)?", null":"")+">");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       try
       {
         RelationshipUpdateRequest req= new RelationshipUpdateRequest();
@@ -662,14 +662,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
     /// Only the two ids are sent. Any effect on existing values of the attribute definition is
     /// decided by the service.
     /// </summary>
-    public ServiceResult RelAttrDefChangeAttrType(string relAttrDefId, string attrTypeId)
+    public Interface.ServiceResult RelAttrDefChangeAttrType(string relAttrDefId, string attrTypeId)
     {
       LogMethodHeader("RelAttrDefChangeAttrType");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "relAttrDefId", "["+relAttrDefId+"]", "attrTypeId", "["+attrTypeId+"]");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       try
       {
         RelAttrDefChangeAttrTypeRequest req= new RelAttrDefChangeAttrTypeRequest();
@@ -697,14 +697,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
       }
       return ret;
     }
-    public ServiceResult RelAttrDefGetIndexed(string id, out bool indexed)
+    public Interface.ServiceResult RelAttrDefGetIndexed(string id, out bool indexed)
     {
       LogMethodHeader("RelAttrDefGetIndexed");
       // Methodenparameter Log
       LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
 
 
-      ServiceResult ret = null;
+      Interface.ServiceResult ret = null;
       // indexed starts as false, so a failed call also yields false. Only ret.Success tells a real
       // false from a failure.
       indexed = false;

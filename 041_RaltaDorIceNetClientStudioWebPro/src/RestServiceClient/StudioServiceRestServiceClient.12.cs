@@ -11,7 +11,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// through relAttrDefInfo. On any failure relAttrDefInfo stays null, so callers must check
         /// the returned result before using it.
         /// </summary>
-        public ServiceResult RelAttrDefGetInfo(string relAttrDefId, out RelAttrDefInfo relAttrDefInfo)
+        public Interface.ServiceResult RelAttrDefGetInfo(string relAttrDefId, out Interface.RelAttrDefInfo relAttrDefInfo)
         {
             LogMethodHeader("RelAttrDefGetInfo");
             // Strings are logged inside brackets. Concatenating a null string in C# gives an empty
@@ -20,7 +20,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 "relAttrDefId", "[" + relAttrDefId + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // The out value is set before the try so that every return path, including the catch,
             // leaves it assigned. A failed call therefore always hands back null, never a partly
             // filled object.
@@ -32,7 +32,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 // Every endpoint here is called with POST and a JSON body, even read-only queries.
                 // The route string must match the server's route exactly, because nothing maps
                 // method names to routes.
-                var rsRequest = new RestSharp.RestRequest("/api/RelAttrDefGetInfo", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelAttrDefGetInfo", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelAttrDefGetInfoResponse response = client.ExecuteRequest<RelAttrDefGetInfoResponse>(rsRequest);
 
@@ -73,7 +73,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Sets the indexed flag of a relationship attribute definition. Only the service result
         /// comes back; there is no out value.
         /// </summary>
-        public ServiceResult RelAttrDefSetIndexed(string id, bool indexed)
+        public Interface.ServiceResult RelAttrDefSetIndexed(string id, bool indexed)
         {
             LogMethodHeader("RelAttrDefSetIndexed");
             LogMethodParams(MethodParametersType.Request, new string[] {
@@ -81,13 +81,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 "indexed", "[" + indexed.ToString() + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 RelAttrDefSetIndexedRequest request = new RelAttrDefSetIndexedRequest();
                 request.id = Convert.ToWS_String(id);
                 request.indexed = Convert.ToWS_Boolean(indexed);
-                var rsRequest = new RestSharp.RestRequest("/api/RelAttrDefSetIndexed", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelAttrDefSetIndexed", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelAttrDefSetIndexedResponse response = client.ExecuteRequest<RelAttrDefSetIndexedResponse>(rsRequest);
 
@@ -114,7 +114,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Links an object type to the relationship type on the side given by direction.
         /// RelTypeRemoveObjType undoes this and takes the same three arguments.
         /// </summary>
-        public ServiceResult RelTypeAddObjType(string id, string objTypeId, Direction direction)
+        public Interface.ServiceResult RelTypeAddObjType(string id, string objTypeId, Interface.Direction direction)
         {
             LogMethodHeader("RelTypeAddObjType");
             LogMethodParams(MethodParametersType.Request, new string[] {
@@ -123,14 +123,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 "direction", "[" + direction.ToString() + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 RelTypeAddObjTypeRequest request = new RelTypeAddObjTypeRequest();
                 request.id = Convert.ToWS_String(id);
                 request.objTypeId = Convert.ToWS_String(objTypeId);
                 request.direction = Convert.ToWS_Direction(direction);
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeAddObjType", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeAddObjType", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeAddObjTypeResponse response = client.ExecuteRequest<RelTypeAddObjTypeResponse>(rsRequest);
 
@@ -155,7 +155,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// and To ends. The new id is returned through id only when the service reports success;
         /// otherwise id stays null.
         /// </summary>
-        public ServiceResult RelTypeCreate(string name, string displayName, string description, string descriptionFrom, string descriptionTo, Cardinality cardinalityFrom, Cardinality cardinalityTo, bool orderedFrom, bool orderedTo, string packageName, out string id)
+        public Interface.ServiceResult RelTypeCreate(string name, string displayName, string description, string descriptionFrom, string descriptionTo, Interface.Cardinality cardinalityFrom, Interface.Cardinality cardinalityTo, bool orderedFrom, bool orderedTo, string packageName, out string id)
         {
             LogMethodHeader("RelTypeCreate");
             LogMethodParams(MethodParametersType.Request, new string[] {
@@ -171,7 +171,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 "packageName", "[" + packageName + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Set to null before the try, so a caller that ignores the result gets null rather
             // than a stale id.
             id = null;
@@ -188,7 +188,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.orderedFrom = Convert.ToWS_Boolean(orderedFrom);
                 request.orderedTo = Convert.ToWS_Boolean(orderedTo);
                 request.packageName = Convert.ToWS_String(packageName);
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeCreate", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeCreate", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeCreateResponse response = client.ExecuteRequest<RelTypeCreateResponse>(rsRequest);
 
@@ -217,7 +217,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Adds an attribute definition to the relationship type id. The new definition's id comes
         /// back through attrDefId, and is null on any failure.
         /// </summary>
-        public ServiceResult RelTypeCreateAttrDef(string id, string attrDefName, string attrDefDisplayName, string attrDefDescription, AttrStorageType attrDefStorageType, string attrTypeId, out string attrDefId)
+        public Interface.ServiceResult RelTypeCreateAttrDef(string id, string attrDefName, string attrDefDisplayName, string attrDefDescription, Interface.AttrStorageType attrDefStorageType, string attrTypeId, out string attrDefId)
         {
             LogMethodHeader("RelTypeCreateAttrDef");
             LogMethodParams(MethodParametersType.Request, new string[] {
@@ -229,7 +229,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 "attrTypeId", "[" + attrTypeId + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             attrDefId = null;
             try
             {
@@ -240,7 +240,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.attrDefDescription = Convert.ToWS_String(attrDefDescription);
                 request.attrDefStorageType = Convert.ToWS_AttrStorageType(attrDefStorageType);
                 request.attrTypeId = Convert.ToWS_String(attrTypeId);
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeCreateAttrDef", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeCreateAttrDef", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeCreateAttrDefResponse response = client.ExecuteRequest<RelTypeCreateAttrDefResponse>(rsRequest);
 
@@ -267,19 +267,19 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Deletes the relationship type. Nothing is returned apart from the result, so a failure
         /// is visible only through result.Success.
         /// </summary>
-        public ServiceResult RelTypeDestroy(string id)
+        public Interface.ServiceResult RelTypeDestroy(string id)
         {
             LogMethodHeader("RelTypeDestroy");
             LogMethodParams(MethodParametersType.Request, new string[] {
                 "id", "[" + id + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 RelTypeDestroyRequest request = new RelTypeDestroyRequest();
                 request.id = Convert.ToWS_String(id);
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeDestroy", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeDestroy", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeDestroyResponse response = client.ExecuteRequest<RelTypeDestroyResponse>(rsRequest);
 
@@ -304,20 +304,20 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// null. On success it can still be null if the converter yields null, which the response
         /// log records as "&lt;Array, null&gt;".
         /// </summary>
-        public ServiceResult RelTypeGetAttrDefs(string id, out RelAttrDefInfo[] attrDefList)
+        public Interface.ServiceResult RelTypeGetAttrDefs(string id, out Interface.RelAttrDefInfo[] attrDefList)
         {
             LogMethodHeader("RelTypeGetAttrDefs");
             LogMethodParams(MethodParametersType.Request, new string[] {
                 "id", "[" + id + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             attrDefList = null;
             try
             {
                 RelTypeGetAttrDefsRequest request = new RelTypeGetAttrDefsRequest();
                 request.id = Convert.ToWS_String(id);
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeGetAttrDefs", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeGetAttrDefs", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeGetAttrDefsResponse response = client.ExecuteRequest<RelTypeGetAttrDefsResponse>(rsRequest);
 
@@ -347,7 +347,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// To type. The argument order matters, because the two ids go into separate request
         /// fields.
         /// </summary>
-        public ServiceResult RelTypeGetCompatibleList(string objTypeFromId, string objTypeToId, out RelTypeInfo[] relTypeList)
+        public Interface.ServiceResult RelTypeGetCompatibleList(string objTypeFromId, string objTypeToId, out Interface.RelTypeInfo[] relTypeList)
         {
             LogMethodHeader("RelTypeGetCompatibleList");
             LogMethodParams(MethodParametersType.Request, new string[] {
@@ -355,14 +355,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 "objTypeToId", "[" + objTypeToId + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             relTypeList = null;
             try
             {
                 RelTypeGetCompatibleListRequest request = new RelTypeGetCompatibleListRequest();
                 request.objTypeFromId = Convert.ToWS_String(objTypeFromId);
                 request.objTypeToId = Convert.ToWS_String(objTypeToId);
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeGetCompatibleList", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeGetCompatibleList", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeGetCompatibleListResponse response = client.ExecuteRequest<RelTypeGetCompatibleListResponse>(rsRequest);
 
@@ -389,14 +389,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// extended starts as false, so a failed call returns false just as a real "not extended"
         /// answer would. Only result.Success tells the two apart.
         /// </summary>
-        public ServiceResult RelTypeGetExtended(string id, out bool extended)
+        public Interface.ServiceResult RelTypeGetExtended(string id, out bool extended)
         {
             LogMethodHeader("RelTypeGetExtended");
             LogMethodParams(MethodParametersType.Request, new string[] {
                 "id", "[" + id + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // A bool out parameter cannot be null, so false is the default left behind on every
             // failure path.
             extended = false;
@@ -404,7 +404,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             {
                 RelTypeGetExtendedRequest request = new RelTypeGetExtendedRequest();
                 request.id = Convert.ToWS_String(id);
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeGetExtended", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeGetExtended", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeGetExtendedResponse response = client.ExecuteRequest<RelTypeGetExtendedResponse>(rsRequest);
 
@@ -431,20 +431,20 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Looks up a relationship type by id. RelTypeGetInfoByName below does the same by name and
         /// fills the same RelTypeInfo shape.
         /// </summary>
-        public ServiceResult RelTypeGetInfo(string id, out RelTypeInfo relTypeInfo)
+        public Interface.ServiceResult RelTypeGetInfo(string id, out Interface.RelTypeInfo relTypeInfo)
         {
             LogMethodHeader("RelTypeGetInfo");
             LogMethodParams(MethodParametersType.Request, new string[] {
                 "id", "[" + id + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             relTypeInfo = null;
             try
             {
                 RelTypeGetInfoRequest request = new RelTypeGetInfoRequest();
                 request.id = Convert.ToWS_String(id);
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeGetInfo", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeGetInfo", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeGetInfoResponse response = client.ExecuteRequest<RelTypeGetInfoResponse>(rsRequest);
 
@@ -467,20 +467,20 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return result;
         }
 
-        public ServiceResult RelTypeGetInfoByName(string name, out RelTypeInfo relTypeInfo)
+        public Interface.ServiceResult RelTypeGetInfoByName(string name, out Interface.RelTypeInfo relTypeInfo)
         {
             LogMethodHeader("RelTypeGetInfoByName");
             LogMethodParams(MethodParametersType.Request, new string[] {
                 "name", "[" + name + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             relTypeInfo = null;
             try
             {
                 RelTypeGetInfoByNameRequest request = new RelTypeGetInfoByNameRequest();
                 request.name = Convert.ToWS_String(name);
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeGetInfoByName", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeGetInfoByName", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeGetInfoByNameResponse response = client.ExecuteRequest<RelTypeGetInfoByNameResponse>(rsRequest);
 
@@ -507,7 +507,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Returns all relationship types. The request object has no fields, but it is still sent
         /// as the JSON body so that every call has the same form.
         /// </summary>
-        public ServiceResult RelTypeGetList(out RelTypeInfo[] relTypeList)
+        public Interface.ServiceResult RelTypeGetList(out Interface.RelTypeInfo[] relTypeList)
         {
             LogMethodHeader("RelTypeGetList");
             // The request parameter list is empty, but a request log entry is still written to
@@ -515,12 +515,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             LogMethodParams(MethodParametersType.Request, new string[] {
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             relTypeList = null;
             try
             {
                 RelTypeGetListRequest request = new RelTypeGetListRequest();
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeGetList", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeGetList", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeGetListResponse response = client.ExecuteRequest<RelTypeGetListResponse>(rsRequest);
 
@@ -547,7 +547,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Moves the relationship type into the package packageId. Note that this takes a package
         /// id, while RelTypeCreate takes a package name.
         /// </summary>
-        public ServiceResult RelTypeMoveTo(string id, string packageId)
+        public Interface.ServiceResult RelTypeMoveTo(string id, string packageId)
         {
             LogMethodHeader("RelTypeMoveTo");
             LogMethodParams(MethodParametersType.Request, new string[] {
@@ -555,13 +555,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 "packageId", "[" + packageId + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 RelTypeMoveToRequest request = new RelTypeMoveToRequest();
                 request.id = Convert.ToWS_String(id);
                 request.packageId = Convert.ToWS_String(packageId);
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeMoveTo", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeMoveTo", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeMoveToResponse response = client.ExecuteRequest<RelTypeMoveToResponse>(rsRequest);
 
@@ -584,7 +584,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <summary>
         /// Removes one attribute definition, attrDefId, from the relationship type id.
         /// </summary>
-        public ServiceResult RelTypeRemoveAttrDef(string id, string attrDefId)
+        public Interface.ServiceResult RelTypeRemoveAttrDef(string id, string attrDefId)
         {
             LogMethodHeader("RelTypeRemoveAttrDef");
             LogMethodParams(MethodParametersType.Request, new string[] {
@@ -592,13 +592,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 "attrDefId", "[" + attrDefId + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 RelTypeRemoveAttrDefRequest request = new RelTypeRemoveAttrDefRequest();
                 request.id = Convert.ToWS_String(id);
                 request.attrDefId = Convert.ToWS_String(attrDefId);
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeRemoveAttrDef", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeRemoveAttrDef", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeRemoveAttrDefResponse response = client.ExecuteRequest<RelTypeRemoveAttrDefResponse>(rsRequest);
 
@@ -622,7 +622,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// The reverse of RelTypeAddObjType. Direction picks which end of the relationship type the
         /// object type is removed from.
         /// </summary>
-        public ServiceResult RelTypeRemoveObjType(string id, string objTypeId, Direction direction)
+        public Interface.ServiceResult RelTypeRemoveObjType(string id, string objTypeId, Interface.Direction direction)
         {
             LogMethodHeader("RelTypeRemoveObjType");
             LogMethodParams(MethodParametersType.Request, new string[] {
@@ -631,14 +631,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 "direction", "[" + direction.ToString() + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 RelTypeRemoveObjTypeRequest request = new RelTypeRemoveObjTypeRequest();
                 request.id = Convert.ToWS_String(id);
                 request.objTypeId = Convert.ToWS_String(objTypeId);
                 request.direction = Convert.ToWS_Direction(direction);
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeRemoveObjType", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeRemoveObjType", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeRemoveObjTypeResponse response = client.ExecuteRequest<RelTypeRemoveObjTypeResponse>(rsRequest);
 
@@ -663,7 +663,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// converter as is, and the request log shows it as "&lt;Array, null&gt;" rather than
         /// throwing.
         /// </summary>
-        public ServiceResult RelTypeSetAttrDefIndices(string id, string[] attrDefIds)
+        public Interface.ServiceResult RelTypeSetAttrDefIndices(string id, string[] attrDefIds)
         {
             LogMethodHeader("RelTypeSetAttrDefIndices");
             // Only the array length is logged, not the ids. For example, two ids log as "<Array,
@@ -673,13 +673,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 "attrDefIds", "<Array, " + (attrDefIds == null ? "null" : "Length=" + attrDefIds.Length.ToString()) + ">"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 RelTypeSetAttrDefIndicesRequest request = new RelTypeSetAttrDefIndicesRequest();
                 request.id = Convert.ToWS_String(id);
                 request.attrDefIds = Convert.ToWS_Array_String(attrDefIds);
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeSetAttrDefIndices", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeSetAttrDefIndices", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeSetAttrDefIndicesResponse response = client.ExecuteRequest<RelTypeSetAttrDefIndicesResponse>(rsRequest);
 
@@ -703,7 +703,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Sets the extended flag that RelTypeGetExtended reads. The value is sent through the same
         /// Boolean converter that the other flag setters use.
         /// </summary>
-        public ServiceResult RelTypeSetExtended(string id, bool extended)
+        public Interface.ServiceResult RelTypeSetExtended(string id, bool extended)
         {
             LogMethodHeader("RelTypeSetExtended");
             LogMethodParams(MethodParametersType.Request, new string[] {
@@ -711,13 +711,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 "extended", "[" + extended.ToString() + "]"
             });
             
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             try
             {
                 RelTypeSetExtendedRequest request = new RelTypeSetExtendedRequest();
                 request.id = Convert.ToWS_String(id);
                 request.extended = Convert.ToWS_Boolean(extended);
-                var rsRequest = new RestSharp.RestRequest("/api/RelTypeSetExtended", RestSharp.Method.Post);
+                var rsRequest = new RestSharp.RestRequest("/api/RelTypeSetExtended", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
                 RelTypeSetExtendedResponse response = client.ExecuteRequest<RelTypeSetExtendedResponse>(rsRequest);
 

@@ -10,14 +10,16 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// This is the single transport shared by every call in this partial class. Each method
         /// builds its own request and sends it through here.
         /// </summary>
+#if REST_CLIENT_REPEAT // declared once, in StudioServiceRestServiceClient.cs
         private StudioServiceRestServiceClient.IceNetRestClient client;
+#endif
 
         /// <summary>
         /// All methods in this class follow the same shape: log the header and inputs, build the
         /// request DTO through Convert, POST it as JSON, map the service result, and log the
         /// result. Exceptions are caught, turned into a failed result, and never rethrown.
         /// </summary>
-        public ServiceResult RelTypeUpdate(RelTypeInfo relTypeInfo)
+        public Interface.ServiceResult RelTypeUpdate(Interface.RelTypeInfo relTypeInfo)
         {
             LogMethodHeader("RelTypeUpdate");
             // Complex objects are logged only as a type tag, with a null marker where needed, and
@@ -28,7 +30,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
               );
             // The result is always reassigned before return, either from the response or in the
             // catch, so this null is never returned.
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -69,7 +71,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Each attribute definition field is sent as a separate value, which makes every argument
         /// visible in the request log.
         /// </summary>
-        public ServiceResult RelTypeUpdateAttrDef(string id, string attrDefId, string attrDefName, string attrDefDisplayName, string attrDefDescription, AttrStorageType attrDefStorageType)
+        public Interface.ServiceResult RelTypeUpdateAttrDef(string id, string attrDefId, string attrDefName, string attrDefDisplayName, string attrDefDescription, Interface.AttrStorageType attrDefStorageType)
         {
             LogMethodHeader("RelTypeUpdateAttrDef");
             LogMethodParams(MethodParametersType.Request
@@ -80,7 +82,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
               , "attrDefDescription", "[" + attrDefDescription + "]"
               , "attrDefStorageType", "[" + attrDefStorageType.ToString() + "]"
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -114,14 +116,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return result;
         }
 
-        public ServiceResult ReportCreate(string name, ReportParam[] parameters, out byte[] xmlContent)
+        public Interface.ServiceResult ReportCreate(string name, Interface.ReportParam[] parameters, out byte[] xmlContent)
         {
             LogMethodHeader("ReportCreate");
             LogMethodParams(MethodParametersType.Request
               , "name", "[" + name + "]"
               , "parameters", "<Array, " + (parameters == null ? "null" : "Length=" + parameters.Length.ToString()) + ">"
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // The out value is cleared before the try block, so every path, including the catch,
             // leaves it assigned and the compiler accepts the method. A caller that gets a failed
             // result always sees null here, never leftover data.
@@ -166,15 +168,15 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return result;
         }
 
-        public ServiceResult RepositoryGetStatus(out RepositoryMode repositoryMode, out DateTime databaseTimestamp, out DateTime runtimeTimestamp, out DateTime modelTimestamp, out DateTime configTimestamp)
+        public Interface.ServiceResult RepositoryGetStatus(out Interface.RepositoryMode repositoryMode, out DateTime databaseTimestamp, out DateTime runtimeTimestamp, out DateTime modelTimestamp, out DateTime configTimestamp)
         {
             LogMethodHeader("RepositoryGetStatus");
             LogMethodParams(MethodParametersType.Request
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Design is only the placeholder the caller receives when the call fails or throws. It
             // is not a reported state, so check the returned result before trusting this value.
-            repositoryMode = RepositoryMode.Design;
+            repositoryMode = Interface.RepositoryMode.Design;
             // The timestamps default to DateTime.MinValue. If the call fails, these are what the
             // caller receives, so callers must not read them as real repository times.
             databaseTimestamp = default;
@@ -227,13 +229,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return result;
         }
 
-        public ServiceResult RepositorySetMode(RepositoryMode repositoryMode)
+        public Interface.ServiceResult RepositorySetMode(Interface.RepositoryMode repositoryMode)
         {
             LogMethodHeader("RepositorySetMode");
             LogMethodParams(MethodParametersType.Request
               , "repositoryMode", "[" + repositoryMode.ToString() + "]"
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -268,12 +270,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// This call takes no input and returns only the result. Any effect on server state is not
         /// reported back.
         /// </summary>
-        public ServiceResult ResetCommonCache()
+        public Interface.ServiceResult ResetCommonCache()
         {
             LogMethodHeader("ResetCommonCache");
             LogMethodParams(MethodParametersType.Request
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -301,12 +303,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return result;
         }
 
-        public ServiceResult ResetConfigTimestamp()
+        public Interface.ServiceResult ResetConfigTimestamp()
         {
             LogMethodHeader("ResetConfigTimestamp");
             LogMethodParams(MethodParametersType.Request
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -334,7 +336,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return result;
         }
 
-        public ServiceResult SearchObjects(string folderId, QueryInfo queryInfo, int maxResults, out ObjectInfoEx[] searchResult)
+        public Interface.ServiceResult SearchObjects(string folderId, Interface.QueryInfo queryInfo, int maxResults, out Interface.ObjectInfoEx[] searchResult)
         {
             LogMethodHeader("SearchObjects");
             LogMethodParams(MethodParametersType.Request
@@ -342,7 +344,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
               , "queryInfo", "<QueryInfo" + (queryInfo == null ? ", null" : "") + ">"
               , "maxResults", "[" + maxResults.ToString() + "]"
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // Null, not an empty array, is what a caller gets on failure or exception. Callers
             // therefore need to check the result or handle null, not just the length.
             searchResult = null;
@@ -384,7 +386,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return result;
         }
 
-        public ServiceResult SearchObjectsEx(string folderId, QueryInfo queryInfo, int offset, int maxResults, out ObjectInfoEx[] searchResult, out int totalCount)
+        public Interface.ServiceResult SearchObjectsEx(string folderId, Interface.QueryInfo queryInfo, int offset, int maxResults, out Interface.ObjectInfoEx[] searchResult, out int totalCount)
         {
             LogMethodHeader("SearchObjectsEx");
             LogMethodParams(MethodParametersType.Request
@@ -393,7 +395,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
               , "offset", "[" + offset.ToString() + "]"
               , "maxResults", "[" + maxResults.ToString() + "]"
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             searchResult = null;
             // totalCount stays 0 on failure. Because 0 is also a valid count for an empty search,
             // the returned result is the only way to tell the two apart.
@@ -444,7 +446,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Folder and object ids travel as two separate lists plus a single target. Either list may
         /// be null or empty, and the log shows which was sent.
         /// </summary>
-        public ServiceResult ServiceCopy(string[] folderIdList, string[] objectIdList, string targetFolderId)
+        public Interface.ServiceResult ServiceCopy(string[] folderIdList, string[] objectIdList, string targetFolderId)
         {
             LogMethodHeader("ServiceCopy");
             LogMethodParams(MethodParametersType.Request
@@ -452,7 +454,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
               , "objectIdList", "<Array, " + (objectIdList == null ? "null" : "Length=" + objectIdList.Length.ToString()) + ">"
               , "targetFolderId", "[" + targetFolderId + "]"
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -483,12 +485,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return result;
         }
 
-        public ServiceResult ServiceImportDevelopmentModel()
+        public Interface.ServiceResult ServiceImportDevelopmentModel()
         {
             LogMethodHeader("ServiceImportDevelopmentModel");
             LogMethodParams(MethodParametersType.Request
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -520,12 +522,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// The call goes through the same logging and error path as the rest, so every keep-alive
         /// request writes log entries.
         /// </summary>
-        public ServiceResult ServiceKeepAlive()
+        public Interface.ServiceResult ServiceKeepAlive()
         {
             LogMethodHeader("ServiceKeepAlive");
             LogMethodParams(MethodParametersType.Request
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -557,7 +559,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// This takes the same argument shape as ServiceCopy but posts to a different endpoint.
         /// Keep the two in step when either signature changes.
         /// </summary>
-        public ServiceResult ServiceMove(string[] folderIdList, string[] objectIdList, string targetFolderId)
+        public Interface.ServiceResult ServiceMove(string[] folderIdList, string[] objectIdList, string targetFolderId)
         {
             LogMethodHeader("ServiceMove");
             LogMethodParams(MethodParametersType.Request
@@ -565,7 +567,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
               , "objectIdList", "<Array, " + (objectIdList == null ? "null" : "Length=" + objectIdList.Length.ToString()) + ">"
               , "targetFolderId", "[" + targetFolderId + "]"
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -596,7 +598,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return result;
         }
 
-        public ServiceResult SqlBridgeGenerateViews(string[] packageNames, string objTypePrefix, string relTypePrefix, bool packagePrefix, string tablePrefix, string databaseServer, out string sqlBridgeViews)
+        public Interface.ServiceResult SqlBridgeGenerateViews(string[] packageNames, string objTypePrefix, string relTypePrefix, bool packagePrefix, string tablePrefix, string databaseServer, out string sqlBridgeViews)
         {
             LogMethodHeader("SqlBridgeGenerateViews");
             LogMethodParams(MethodParametersType.Request
@@ -607,7 +609,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
               , "tablePrefix", "[" + tablePrefix + "]"
               , "databaseServer", "[" + databaseServer + "]"
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // The generated view text stays null unless the service reports success.
             sqlBridgeViews = null;
 
@@ -650,7 +652,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             return result;
         }
 
-        public ServiceResult VaultCreate(string name, string displayName, string description, VaultType vaultType, out string id)
+        public Interface.ServiceResult VaultCreate(string name, string displayName, string description, Interface.VaultType vaultType, out string id)
         {
             LogMethodHeader("VaultCreate");
             LogMethodParams(MethodParametersType.Request
@@ -659,7 +661,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
               , "description", "[" + description + "]"
               , "vaultType", "[" + vaultType.ToString() + "]"
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // id is null on any failure, so a non-null id means the vault was reported as created
             // by this call.
             id = null;
@@ -702,13 +704,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <summary>
         /// No output is returned, so success is the only confirmation that the vault was deleted.
         /// </summary>
-        public ServiceResult VaultDelete(string id)
+        public Interface.ServiceResult VaultDelete(string id)
         {
             LogMethodHeader("VaultDelete");
             LogMethodParams(MethodParametersType.Request
               , "id", "[" + id + "]"
               );
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {

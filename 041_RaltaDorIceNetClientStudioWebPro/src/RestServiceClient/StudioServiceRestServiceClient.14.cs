@@ -1,4 +1,3 @@
-using RaltaDor.IceNet.Core.Domain;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk.Utils;
 using System;
@@ -423,7 +422,9 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// </summary>
         protected static readonly ILogger s_pLog = LoggingUtils.GetLogger("svc.sb");
 
+#if REST_CLIENT_REPEAT // declared once, in StudioServiceRestServiceClient.cs
         private IceNetRestClient client;
+#endif
 
         #region REST client
         public class IceNetRestClient : RestClient

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using RaltaDor.IceNet.Client.Studio.WebProxy.Interface;
-using RaltaDor.IceNet.Client.Studio.WebProxy.LocalServiceResult;
 using RestSharp;
 
 namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
@@ -17,7 +16,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// <param name="id">Id des Attributtyps, der verschoben werden soll.</param>
 		/// <param name="packageId">Id des Ziel-Paketes.</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult AttrTypeMoveTo(System.String id,
+		public Interface.ServiceResult AttrTypeMoveTo(System.String id,
 				System.String packageId)
 		{
 			// Header and parameter logging sit outside the try, so an exception thrown while
@@ -27,7 +26,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 			// id both log as "[]".
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "packageId", "[" + packageId + "]");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			try
 			{
 				// Every call in this class follows the same sequence: build the request DTO, POST
@@ -38,7 +37,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				restRequest.id = Convert.ToWS_String(id);
 				restRequest.packageId = Convert.ToWS_String(packageId);
 				
-				var request = new RestRequest("/api/AttrTypeMoveTo", Method.Post);
+				var request = new RestRequest("/api/AttrTypeMoveTo", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				// If ExecuteRequest returns null, reading serviceResult throws
@@ -72,20 +71,20 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// <param name="id">Id des Attributtyps.</param>
 		/// <param name="enumValue">Aufzählungswert, der entfernt werden soll.</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult AttrTypeRemoveEnumValue(System.String id,
+		public Interface.ServiceResult AttrTypeRemoveEnumValue(System.String id,
 				System.String enumValue)
 		{
 			LogMethodHeader("AttrTypeRemoveEnumValue");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "enumValue", "[" + enumValue + "]");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			try
 			{
 				AttrTypeRemoveEnumValueRequest restRequest = new AttrTypeRemoveEnumValueRequest();
 				restRequest.id = Convert.ToWS_String(id);
 				restRequest.enumValue = Convert.ToWS_String(enumValue);
 				
-				var request = new RestRequest("/api/AttrTypeRemoveEnumValue", Method.Post);
+				var request = new RestRequest("/api/AttrTypeRemoveEnumValue", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				AttrTypeRemoveEnumValueResponse restResponse = client.ExecuteRequest<AttrTypeRemoveEnumValueResponse>(request);
@@ -112,7 +111,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// <param name="id">Id des Aufzählungsuntertyps.</param>
 		/// <param name="enumValueList">Neue Reihenfolge der Aufzählungswerte.</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult AttrTypeSetEnumValueIndices(System.String id,
+		public Interface.ServiceResult AttrTypeSetEnumValueIndices(System.String id,
 				System.String[] enumValueList)
 		{
 			LogMethodHeader("AttrTypeSetEnumValueIndices");
@@ -120,7 +119,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 			// entry reads "<Array, Length=3>", and a null list reads "<Array, null>".
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "enumValueList", "<Array, " + (enumValueList == null ? "null" : "Length=" + enumValueList.Length.ToString()) + ">");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			try
 			{
 				AttrTypeSetEnumValueIndicesRequest restRequest = new AttrTypeSetEnumValueIndicesRequest();
@@ -129,7 +128,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				// through as given and not sorted or deduplicated here.
 				restRequest.enumValueList = Convert.ToWS_Array_String(enumValueList);
 				
-				var request = new RestRequest("/api/AttrTypeSetEnumValueIndices", Method.Post);
+				var request = new RestRequest("/api/AttrTypeSetEnumValueIndices", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				AttrTypeSetEnumValueIndicesResponse restResponse = client.ExecuteRequest<AttrTypeSetEnumValueIndicesResponse>(request);
@@ -155,14 +154,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// </summary>
 		/// <param name="attrTypeInfo">Neue Meta-Information</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult AttrTypeUpdate(AttrTypeInfo attrTypeInfo)
+		public Interface.ServiceResult AttrTypeUpdate(Interface.AttrTypeInfo attrTypeInfo)
 		{
 			LogMethodHeader("AttrTypeUpdate");
 			// Only whether attrTypeInfo is null is logged ("<AttrTypeInfo>" or "<AttrTypeInfo,
 			// null>"), not its fields.
 			LogMethodParams(MethodParametersType.Request, "attrTypeInfo", "<AttrTypeInfo" + (attrTypeInfo == null ? ", null" : "") + ">");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			try
 			{
 				AttrTypeUpdateRequest restRequest = new AttrTypeUpdateRequest();
@@ -170,7 +169,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				// with it decides the result.
 				restRequest.attrTypeInfo = Convert.ToWS_AttrTypeInfo(attrTypeInfo);
 				
-				var request = new RestRequest("/api/AttrTypeUpdate", Method.Post);
+				var request = new RestRequest("/api/AttrTypeUpdate", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				AttrTypeUpdateResponse restResponse = client.ExecuteRequest<AttrTypeUpdateResponse>(request);
@@ -200,7 +199,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// <param name="authLevel">Berechtigungsgrad.</param>
 		/// <param name="propagateToSubItems">zeigt an, ob die Rechtevergabe an Sub-Datei/-paket weitergereicht werden soll.</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult AuthAdd(AuthorizedItemType authItemType,
+		public Interface.ServiceResult AuthAdd(Interface.AuthorizedItemType authItemType,
 				System.String id,
 				System.String partyId,
 				System.Int32 authLevel,
@@ -211,7 +210,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 			// and propagateToSubItems as "[True]" or "[False]".
 			LogMethodParams(MethodParametersType.Request, "authItemType", "[" + authItemType.ToString() + "]", "id", "[" + id + "]", "partyId", "[" + partyId + "]", "authLevel", "[" + authLevel.ToString() + "]", "propagateToSubItems", "[" + propagateToSubItems.ToString() + "]");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			try
 			{
 				AuthAddRequest restRequest = new AuthAddRequest();
@@ -225,7 +224,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				// by earlier grants.
 				restRequest.propagateToSubItems = Convert.ToWS_Boolean(propagateToSubItems);
 				
-				var request = new RestRequest("/api/AuthAdd", Method.Post);
+				var request = new RestRequest("/api/AuthAdd", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				AuthAddResponse restResponse = client.ExecuteRequest<AuthAddResponse>(request);
@@ -252,13 +251,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// <param name="authItemType">Berechtigungsart: fachliches Paket oder fachliche Datei.</param>
 		/// <param name="id">Id der fachlichen Datei oder des fachlichen Paketes</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult AuthApplyToSubstructure(AuthorizedItemType authItemType,
+		public Interface.ServiceResult AuthApplyToSubstructure(Interface.AuthorizedItemType authItemType,
 				System.String id)
 		{
 			LogMethodHeader("AuthApplyToSubstructure");
 			LogMethodParams(MethodParametersType.Request, "authItemType", "[" + authItemType.ToString() + "]", "id", "[" + id + "]");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			try
 			{
 				// Unlike AuthAdd, this takes no party. It copies the item's whole authorization
@@ -267,7 +266,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				restRequest.authItemType = Convert.ToWS_AuthorizedItemType(authItemType);
 				restRequest.id = Convert.ToWS_String(id);
 				
-				var request = new RestRequest("/api/AuthApplyToSubstructure", Method.Post);
+				var request = new RestRequest("/api/AuthApplyToSubstructure", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				AuthApplyToSubstructureResponse restResponse = client.ExecuteRequest<AuthApplyToSubstructureResponse>(request);
@@ -293,12 +292,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// </summary>
 		/// <param name="authLevelList">Alle konfigurierten Rechtelevel</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult AuthGetLevels(out AuthLevelInfo[] authLevelList)
+		public Interface.ServiceResult AuthGetLevels(out Interface.AuthLevelInfo[] authLevelList)
 		{
 			LogMethodHeader("AuthGetLevels");
 			LogMethodParams(MethodParametersType.Request);
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			// Out parameters are assigned before the try because C# requires it on every path. The
 			// exception path returns them unchanged, so on a technical failure the caller gets
 			// null.
@@ -309,7 +308,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				// every endpoint here is a POST.
 				AuthGetLevelsRequest restRequest = new AuthGetLevelsRequest();
 				
-				var request = new RestRequest("/api/AuthGetLevels", Method.Post);
+				var request = new RestRequest("/api/AuthGetLevels", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				AuthGetLevelsResponse restResponse = client.ExecuteRequest<AuthGetLevelsResponse>(request);
@@ -344,14 +343,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// <param name="id">Id der fachlichen Datei oder des Paketes</param>
 		/// <param name="authList">Liste der Rechtevergabe</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult AuthGetList(AuthorizedItemType authItemType,
+		public Interface.ServiceResult AuthGetList(Interface.AuthorizedItemType authItemType,
 				System.String id,
-				out AuthAssignmentInfo[] authList)
+				out Interface.AuthAssignmentInfo[] authList)
 		{
 			LogMethodHeader("AuthGetList");
 			LogMethodParams(MethodParametersType.Request, "authItemType", "[" + authItemType.ToString() + "]", "id", "[" + id + "]");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			// Null, not an empty array, is the value for "no result". Callers must check Success
 			// or test for null before using authList.
 			authList = null;
@@ -361,7 +360,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				restRequest.authItemType = Convert.ToWS_AuthorizedItemType(authItemType);
 				restRequest.id = Convert.ToWS_String(id);
 				
-				var request = new RestRequest("/api/AuthGetList", Method.Post);
+				var request = new RestRequest("/api/AuthGetList", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				AuthGetListResponse restResponse = client.ExecuteRequest<AuthGetListResponse>(request);
@@ -393,7 +392,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// <param name="partyId">Id der Partei</param>
 		/// <param name="propagateToSubItems">zeigt an, ob die Rechtevergabe an Sub-Datei/-paket weitergereicht werden soll.</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult AuthRemove(AuthorizedItemType authItemType,
+		public Interface.ServiceResult AuthRemove(Interface.AuthorizedItemType authItemType,
 				System.String id,
 				System.String partyId,
 				System.Boolean propagateToSubItems)
@@ -403,7 +402,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 			// the flag decides whether sub-items lose it too.
 			LogMethodParams(MethodParametersType.Request, "authItemType", "[" + authItemType.ToString() + "]", "id", "[" + id + "]", "partyId", "[" + partyId + "]", "propagateToSubItems", "[" + propagateToSubItems.ToString() + "]");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			try
 			{
 				AuthRemoveRequest restRequest = new AuthRemoveRequest();
@@ -412,7 +411,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				restRequest.partyId = Convert.ToWS_String(partyId);
 				restRequest.propagateToSubItems = Convert.ToWS_Boolean(propagateToSubItems);
 				
-				var request = new RestRequest("/api/AuthRemove", Method.Post);
+				var request = new RestRequest("/api/AuthRemove", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				AuthRemoveResponse restResponse = client.ExecuteRequest<AuthRemoveResponse>(request);
@@ -439,13 +438,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// <param name="documentationId">Id der Dokumentation, die erzeugt werden soll.</param>
 		/// <param name="htmlZipContent">Zip-Datei, die die HTML-Dateien enthält</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult DevelopmentDocumentationGenerate(System.String documentationId,
+		public Interface.ServiceResult DevelopmentDocumentationGenerate(System.String documentationId,
 				out System.Byte[] htmlZipContent)
 		{
 			LogMethodHeader("DevelopmentDocumentationGenerate");
 			LogMethodParams(MethodParametersType.Request, "documentationId", "[" + documentationId + "]");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			// The archive is returned in one piece in memory. The call blocks until the server has
 			// built it, so large documentations mean long waits and large buffers.
 			htmlZipContent = null;
@@ -454,7 +453,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				DevelopmentDocumentationGenerateRequest restRequest = new DevelopmentDocumentationGenerateRequest();
 				restRequest.documentationId = Convert.ToWS_String(documentationId);
 				
-				var request = new RestRequest("/api/DevelopmentDocumentationGenerate", Method.Post);
+				var request = new RestRequest("/api/DevelopmentDocumentationGenerate", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				DevelopmentDocumentationGenerateResponse restResponse = client.ExecuteRequest<DevelopmentDocumentationGenerateResponse>(request);
@@ -489,7 +488,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// <param name="errorMessage">Fehlermeldung, falls Generierung nicht erfolgreich war.</param>
 		/// <param name="zipContent">Zip-Datei, die die HTML-Dateien enthält</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult DevelopmentDocumentationGenerateGetResult(System.String jobId,
+		public Interface.ServiceResult DevelopmentDocumentationGenerateGetResult(System.String jobId,
 				out System.Boolean finished,
 				out System.Boolean success,
 				out System.String errorMessage,
@@ -498,7 +497,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 			LogMethodHeader("DevelopmentDocumentationGenerateGetResult");
 			LogMethodParams(MethodParametersType.Request, "jobId", "[" + jobId + "]");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			// finished and success start as false, so a failed call reads as "not finished, not
 			// successful" rather than as a completed job.
 			finished = false;
@@ -510,7 +509,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				DevelopmentDocumentationGenerateGetResultRequest restRequest = new DevelopmentDocumentationGenerateGetResultRequest();
 				restRequest.jobId = Convert.ToWS_String(jobId);
 				
-				var request = new RestRequest("/api/DevelopmentDocumentationGenerateGetResult", Method.Post);
+				var request = new RestRequest("/api/DevelopmentDocumentationGenerateGetResult", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				DevelopmentDocumentationGenerateGetResultResponse restResponse = client.ExecuteRequest<DevelopmentDocumentationGenerateGetResultResponse>(request);
@@ -552,14 +551,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// <param name="documentationFormat">Dokumentationsformat (im Moment immer XHtml)</param>
 		/// <param name="jobId">Id des Arbeitsauftrags, der mit DevelopmentDocumentationGenerateGetState erfragt und mit DevelopmentDocumentationGenerateGetResult abgefragt werden kann.</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult DevelopmentDocumentationGenerateStart(System.String documentationId,
-				DocumentionFormat documentationFormat,
+		public Interface.ServiceResult DevelopmentDocumentationGenerateStart(System.String documentationId,
+				Interface.DocumentionFormat documentationFormat,
 				out System.String jobId)
 		{
 			LogMethodHeader("DevelopmentDocumentationGenerateStart");
 			LogMethodParams(MethodParametersType.Request, "documentationId", "[" + documentationId + "]", "documentationFormat", "[" + documentationFormat.ToString() + "]");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			// jobId stays null unless the start succeeds. Polling with a null jobId sends an empty
 			// id to the service.
 			jobId = null;
@@ -571,7 +570,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				// ToWS_DocumentionFormat maps can be sent.
 				restRequest.documentationFormat = Convert.ToWS_DocumentionFormat(documentationFormat);
 				
-				var request = new RestRequest("/api/DevelopmentDocumentationGenerateStart", Method.Post);
+				var request = new RestRequest("/api/DevelopmentDocumentationGenerateStart", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				DevelopmentDocumentationGenerateStartResponse restResponse = client.ExecuteRequest<DevelopmentDocumentationGenerateStartResponse>(request);
@@ -603,13 +602,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// <param name="documentationId">Id der Dokumentation, die erzeugt werden soll.</param>
 		/// <param name="xmlZipContent">Zip-Datei, die die XML-Dateien enthält</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult DevelopmentDocumentationGenerateXml(System.String documentationId,
+		public Interface.ServiceResult DevelopmentDocumentationGenerateXml(System.String documentationId,
 				out System.Byte[] xmlZipContent)
 		{
 			LogMethodHeader("DevelopmentDocumentationGenerateXml");
 			LogMethodParams(MethodParametersType.Request, "documentationId", "[" + documentationId + "]");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			// This method works like DevelopmentDocumentationGenerate, but the archive holds XML
 			// files. It also blocks until the whole archive has been returned.
 			xmlZipContent = null;
@@ -618,7 +617,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				DevelopmentDocumentationGenerateXmlRequest restRequest = new DevelopmentDocumentationGenerateXmlRequest();
 				restRequest.documentationId = Convert.ToWS_String(documentationId);
 				
-				var request = new RestRequest("/api/DevelopmentDocumentationGenerateXml", Method.Post);
+				var request = new RestRequest("/api/DevelopmentDocumentationGenerateXml", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				DevelopmentDocumentationGenerateXmlResponse restResponse = client.ExecuteRequest<DevelopmentDocumentationGenerateXmlResponse>(request);
@@ -650,15 +649,15 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// <param name="itemId">Id des Objektes.</param>
 		/// <param name="markupText">der Markuptext.</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult DevelopmentMarkupTextGet(System.String documentationId,
-				DocumentableItemType itemType,
+		public Interface.ServiceResult DevelopmentMarkupTextGet(System.String documentationId,
+				Interface.DocumentableItemType itemType,
 				System.String itemId,
 				out System.String markupText)
 		{
 			LogMethodHeader("DevelopmentMarkupTextGet");
 			LogMethodParams(MethodParametersType.Request, "documentationId", "[" + documentationId + "]", "itemType", "[" + itemType.ToString() + "]", "itemId", "[" + itemId + "]");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			// A failed lookup leaves markupText null, which the log shows as "[]" like an empty
 			// text. Check Success to tell them apart.
 			markupText = null;
@@ -669,7 +668,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				restRequest.itemType = Convert.ToWS_DocumentableItemType(itemType);
 				restRequest.itemId = Convert.ToWS_String(itemId);
 				
-				var request = new RestRequest("/api/DevelopmentMarkupTextGet", Method.Post);
+				var request = new RestRequest("/api/DevelopmentMarkupTextGet", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				DevelopmentMarkupTextGetResponse restResponse = client.ExecuteRequest<DevelopmentMarkupTextGetResponse>(request);
@@ -703,8 +702,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// <param name="itemId">Id des Objektes.</param>
 		/// <param name="markupText">Der neue Markuptext.</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult DevelopmentMarkupTextSave(System.String documentationId,
-				DocumentableItemType itemType,
+		public Interface.ServiceResult DevelopmentMarkupTextSave(System.String documentationId,
+				Interface.DocumentableItemType itemType,
 				System.String itemId,
 				System.String markupText)
 		{
@@ -712,7 +711,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 			// The new markup text is written to the log in full before the request is sent.
 			LogMethodParams(MethodParametersType.Request, "documentationId", "[" + documentationId + "]", "itemType", "[" + itemType.ToString() + "]", "itemId", "[" + itemId + "]", "markupText", "[" + markupText + "]");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			try
 			{
 				DevelopmentMarkupTextSaveRequest restRequest = new DevelopmentMarkupTextSaveRequest();
@@ -723,7 +722,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				// null text overwrites the old one; it does not keep it.
 				restRequest.markupText = Convert.ToWS_String(markupText);
 				
-				var request = new RestRequest("/api/DevelopmentMarkupTextSave", Method.Post);
+				var request = new RestRequest("/api/DevelopmentMarkupTextSave", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				DevelopmentMarkupTextSaveResponse restResponse = client.ExecuteRequest<DevelopmentMarkupTextSaveResponse>(request);
@@ -750,13 +749,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// <param name="packageName">Name des Modells.</param>
 		/// <param name="chartList">Liste aller gefundenen Diagramme</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult DevelopmentPackageGetCharts(System.String packageName,
-				out ObjectInfoEx[] chartList)
+		public Interface.ServiceResult DevelopmentPackageGetCharts(System.String packageName,
+				out Interface.ObjectInfoEx[] chartList)
 		{
 			LogMethodHeader("DevelopmentPackageGetCharts");
 			LogMethodParams(MethodParametersType.Request, "packageName", "[" + packageName + "]");
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			chartList = null;
 			try
 			{
@@ -765,7 +764,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				// the service knows.
 				restRequest.packageName = Convert.ToWS_String(packageName);
 				
-				var request = new RestRequest("/api/DevelopmentPackageGetCharts", Method.Post);
+				var request = new RestRequest("/api/DevelopmentPackageGetCharts", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				DevelopmentPackageGetChartsResponse restResponse = client.ExecuteRequest<DevelopmentPackageGetChartsResponse>(request);
@@ -796,12 +795,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 		/// </summary>
 		/// <param name="documentations">Liste der Dokumentations-Konfigurationen</param>
 		/// <returns>Ergebnis des Webservice-Aufrufes.</returns>
-		public ServiceResult DocumentationGetList(out DocumentationInfo[] documentations)
+		public Interface.ServiceResult DocumentationGetList(out Interface.DocumentationInfo[] documentations)
 		{
 			LogMethodHeader("DocumentationGetList");
 			LogMethodParams(MethodParametersType.Request);
 
-			ServiceResult returnServiceResult = null;
+			Interface.ServiceResult returnServiceResult = null;
 			documentations = null;
 			try
 			{
@@ -809,7 +808,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				// defines.
 				DocumentationGetListRequest restRequest = new DocumentationGetListRequest();
 				
-				var request = new RestRequest("/api/DocumentationGetList", Method.Post);
+				var request = new RestRequest("/api/DocumentationGetList", Method.POST);
 				request.AddJsonBody(restRequest);
 				
 				DocumentationGetListResponse restResponse = client.ExecuteRequest<DocumentationGetListResponse>(request);

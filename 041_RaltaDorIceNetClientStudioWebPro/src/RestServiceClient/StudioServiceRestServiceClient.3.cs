@@ -11,7 +11,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// a result, so the success branch has nothing to copy. Any exception raised inside the try
         /// becomes a failed result instead of reaching the caller.
         /// </summary>
-        public ServiceResult FileContentDestroy(System.String uuid)
+        public Interface.ServiceResult FileContentDestroy(System.String uuid)
         {
             // The header and request parameters are logged before the try, so they appear even
             // when building or sending the request fails.
@@ -21,7 +21,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             LogMethodParams(MethodParametersType.Request, "uuid", "["+uuid+"]");
             // Every path below assigns result, either from the service result or from the caught
             // exception.
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -68,11 +68,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Looks up the metadata of one file content by uuid. On any failure fileContent stays
         /// null, so callers must check the returned result rather than test the out value.
         /// </summary>
-        public ServiceResult FileContentGetInfoByUuid(System.String uuid, out FileContentInfo fileContent)
+        public Interface.ServiceResult FileContentGetInfoByUuid(System.String uuid, out Interface.FileContentInfo fileContent)
         {
             LogMethodHeader("FileContentGetInfoByUuid");
             LogMethodParams(MethodParametersType.Request, "uuid", "["+uuid+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // Out parameters are set before the try because C# requires them to be assigned on
             // every path, including the exception path.
@@ -116,11 +116,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Finds file contents whose hash matches. maxResults is passed through unchanged, and this
         /// client applies no limit or range check of its own.
         /// </summary>
-        public ServiceResult FileContentGetListByHash(System.String hash, System.Int32 maxResults, out FileContentInfo[] fileContents)
+        public Interface.ServiceResult FileContentGetListByHash(System.String hash, System.Int32 maxResults, out Interface.FileContentInfo[] fileContents)
         {
             LogMethodHeader("FileContentGetListByHash");
             LogMethodParams(MethodParametersType.Request, "hash", "["+hash+"]", "maxResults", "["+maxResults+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             fileContents = null;
             try
@@ -161,11 +161,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Lists where a file content is used. usages stays null on failure. On success it may
         /// still be null if the converter returns null for a missing array.
         /// </summary>
-        public ServiceResult FileContentGetUsagesByUuid(System.String uuid, out FileContentUsageInfo[] usages)
+        public Interface.ServiceResult FileContentGetUsagesByUuid(System.String uuid, out Interface.FileContentUsageInfo[] usages)
         {
             LogMethodHeader("FileContentGetUsagesByUuid");
             LogMethodParams(MethodParametersType.Request, "uuid", "["+uuid+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             usages = null;
             try
@@ -202,11 +202,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Returns the full content bytes in one response. Large contents are held wholly in
         /// memory. FileReadContentPart reads a content in pieces instead.
         /// </summary>
-        public ServiceResult FileContentReadContentByUuid(System.String uuid, out Byte[] content)
+        public Interface.ServiceResult FileContentReadContentByUuid(System.String uuid, out Byte[] content)
         {
             LogMethodHeader("FileContentReadContentByUuid");
             LogMethodParams(MethodParametersType.Request, "uuid", "["+uuid+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             content = null;
             try
@@ -245,11 +245,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Sends a new size and hash for the content with this uuid. Both values are logged as
         /// passed and go to the service unchecked.
         /// </summary>
-        public ServiceResult FileContentUpdateByUuid(System.String uuid, System.Int64 size, System.String hash)
+        public Interface.ServiceResult FileContentUpdateByUuid(System.String uuid, System.Int64 size, System.String hash)
         {
             LogMethodHeader("FileContentUpdateByUuid");
             LogMethodParams(MethodParametersType.Request, "uuid", "["+uuid+"]", "size", "["+size+"]", "hash", "["+hash+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -285,11 +285,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <summary>
         /// Removes one content version of a file, given by id and version number.
         /// </summary>
-        public ServiceResult FileDestroyContentVersion(System.String id, System.Int64 version)
+        public Interface.ServiceResult FileDestroyContentVersion(System.String id, System.Int64 version)
         {
             LogMethodHeader("FileDestroyContentVersion");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]", "version", "["+version+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -324,11 +324,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <summary>
         /// Lists the content versions of a file. contentVersionList is null after any failure.
         /// </summary>
-        public ServiceResult FileGetContentVersions(System.String id, out ContentVersionInfo[] contentVersionList)
+        public Interface.ServiceResult FileGetContentVersions(System.String id, out Interface.ContentVersionInfo[] contentVersionList)
         {
             LogMethodHeader("FileGetContentVersions");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             contentVersionList = null;
             try
@@ -365,11 +365,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Asks the service for a URL to read one version of a file. clientUrl is forwarded as a
         /// flag, and its meaning is up to the service.
         /// </summary>
-        public ServiceResult FileGetIceVaultUrlRead(System.String id, System.Int64 version, System.Boolean clientUrl, out System.String url)
+        public Interface.ServiceResult FileGetIceVaultUrlRead(System.String id, System.Int64 version, System.Boolean clientUrl, out System.String url)
         {
             LogMethodHeader("FileGetIceVaultUrlRead");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]", "version", "["+version+"]", "clientUrl", "["+clientUrl+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             url = null;
             try
@@ -409,11 +409,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Reads the content of a file by id with no version parameter. The whole content comes
         /// back in one response.
         /// </summary>
-        public ServiceResult FileReadContent(System.String id, out Byte[] content)
+        public Interface.ServiceResult FileReadContent(System.String id, out Byte[] content)
         {
             LogMethodHeader("FileReadContent");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             content = null;
             try
@@ -450,11 +450,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Reads one slice of a version, starting at partOffset with up to partSize bytes. The
         /// offset is 64-bit, but partSize and the returned total are 32-bit.
         /// </summary>
-        public ServiceResult FileReadContentPart(System.String id, System.Int64 version, System.Int64 partOffset, System.Int32 partSize, out System.Int32 totalContentSize, out Byte[] partContent)
+        public Interface.ServiceResult FileReadContentPart(System.String id, System.Int64 version, System.Int64 partOffset, System.Int32 partSize, out System.Int32 totalContentSize, out Byte[] partContent)
         {
             LogMethodHeader("FileReadContentPart");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]", "version", "["+version+"]", "partOffset", "["+partOffset+"]", "partSize", "["+partSize+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // totalContentSize stays 0 after a failure. A zero total is therefore ambiguous unless
             // the result is checked first.
@@ -500,11 +500,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Sends partCount to close the part upload named by uploadId and correlationId. The count
         /// is forwarded as given and not checked against the parts that were sent.
         /// </summary>
-        public ServiceResult FileWriteContentPartComplete(System.String folderId, System.String uploadId, System.String correlationId, System.Int32 partCount)
+        public Interface.ServiceResult FileWriteContentPartComplete(System.String folderId, System.String uploadId, System.String correlationId, System.Int32 partCount)
         {
             LogMethodHeader("FileWriteContentPartComplete");
             LogMethodParams(MethodParametersType.Request, "folderId", "["+folderId+"]", "uploadId", "["+uploadId+"]", "correlationId", "["+correlationId+"]", "partCount", "["+partCount+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -542,12 +542,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Sends one part of an upload with its number and byte offset. The offset is 64-bit, so it
         /// can pass 2 GB. A null content is still sent and is logged as "&lt;Array, null&gt;".
         /// </summary>
-        public ServiceResult FileWriteContentPartContinue(System.String folderId, System.String uploadId, System.String correlationId, System.Int32 partNumber, System.Int64 offset, System.Byte[] content)
+        public Interface.ServiceResult FileWriteContentPartContinue(System.String folderId, System.String uploadId, System.String correlationId, System.Int32 partNumber, System.Int64 offset, System.Byte[] content)
         {
             LogMethodHeader("FileWriteContentPartContinue");
             // The content is logged by length only, so large parts do not flood the log.
             LogMethodParams(MethodParametersType.Request, "folderId", "["+folderId+"]", "uploadId", "["+uploadId+"]", "correlationId", "["+correlationId+"]", "partNumber", "["+partNumber+"]", "offset", "["+offset+"]", "content", "<Array, " + (content == null ? "null" : "Length="+content.Length) + ">");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -587,11 +587,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Opens a part upload for a file of the given size and hash in the named vault. Its
         /// uploadId and correlationId are the values the part and version calls take as parameters.
         /// </summary>
-        public ServiceResult FileWriteContentPartStart(System.String folderId, System.String vaultName, System.Int64 fileSize, System.String fileHash, out System.String uploadId, out System.String correlationId)
+        public Interface.ServiceResult FileWriteContentPartStart(System.String folderId, System.String vaultName, System.Int64 fileSize, System.String fileHash, out System.String uploadId, out System.String correlationId)
         {
             LogMethodHeader("FileWriteContentPartStart");
             LogMethodParams(MethodParametersType.Request, "folderId", "["+folderId+"]", "vaultName", "["+vaultName+"]", "fileSize", "["+fileSize+"]", "fileHash", "["+fileHash+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // Both ids stay null unless the service reports success, so a failed start leaves
             // nothing that could be passed on by mistake.
@@ -635,11 +635,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Records a file version from an upload given by uploadId. newFileVersion is forwarded as
         /// a flag. contentVersionInfo is null after any failure.
         /// </summary>
-        public ServiceResult FileWriteVersion(System.String id, System.String uploadId, System.String description, System.String fileName, System.Boolean newFileVersion, out ContentVersionInfo contentVersionInfo)
+        public Interface.ServiceResult FileWriteVersion(System.String id, System.String uploadId, System.String description, System.String fileName, System.Boolean newFileVersion, out Interface.ContentVersionInfo contentVersionInfo)
         {
             LogMethodHeader("FileWriteVersion");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]", "uploadId", "["+uploadId+"]", "description", "["+description+"]", "fileName", "["+fileName+"]", "newFileVersion", "["+newFileVersion+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             contentVersionInfo = null;
             try
@@ -680,11 +680,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Creates a folder under parentId. The new folder's id is returned only on success and is
         /// null otherwise.
         /// </summary>
-        public ServiceResult FolderCreate(System.String parentId, System.String name, System.String description, out System.String id)
+        public Interface.ServiceResult FolderCreate(System.String parentId, System.String name, System.String description, out System.String id)
         {
             LogMethodHeader("FolderCreate");
             LogMethodParams(MethodParametersType.Request, "parentId", "["+parentId+"]", "name", "["+name+"]", "description", "["+description+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             id = null;
             try
@@ -723,11 +723,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Sends a key for the folder with this id. The key appears in the request log in plain
         /// text, like every other string parameter.
         /// </summary>
-        public ServiceResult FolderCreateKey(System.String id, System.String key)
+        public Interface.ServiceResult FolderCreateKey(System.String id, System.String key)
         {
             LogMethodHeader("FolderCreateKey");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]", "key", "["+key+"]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {

@@ -16,21 +16,23 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// with a NullReferenceException, and the catch block turns that into a technical failure
         /// result instead of letting it propagate.
         /// </summary>
+#if REST_CLIENT_REPEAT // declared once, in StudioServiceRestServiceClient.cs
         IceNetRestClient client;
+#endif
 
         /// <summary>
         /// Asks the service to delete the given key from folder id. The result reports the outcome.
         /// Exceptions raised while building, sending or reading the request are not rethrown: the
         /// caller gets a failed ServiceResult instead.
         /// </summary>
-        public ServiceResult FolderDeleteKey(string id, string key)
+        public Interface.ServiceResult FolderDeleteKey(string id, string key)
         {
             LogMethodHeader("FolderDeleteKey");
             // Values are wrapped in brackets so that an empty or whitespace value stays visible in
             // the log. A null id or key is logged as "[]", because concatenating null yields an
             // empty string.
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]", "key", "["+key+"]");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             try
             {
@@ -40,7 +42,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 
                 // All endpoints use POST with a JSON body, including read-only ones, so that every
                 // parameter travels in the body rather than in the URL.
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderDeleteKey", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderDeleteKey", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderDeleteKeyResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderDeleteKeyResponse>(rsRequest);
@@ -74,18 +76,18 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Asks the service to destroy folder id. It follows the same pattern as FolderDeleteKey:
         /// one POST, with failures returned as a ServiceResult rather than thrown.
         /// </summary>
-        public ServiceResult FolderDestroy(string id)
+        public Interface.ServiceResult FolderDestroy(string id)
         {
             LogMethodHeader("FolderDestroy");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             try
             {
                 StudioServiceRestServiceClient.FolderDestroyRequest request = new StudioServiceRestServiceClient.FolderDestroyRequest();
                 request.id = Convert.ToWS_String(id);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderDestroy", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderDestroy", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderDestroyResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderDestroyResponse>(rsRequest);
@@ -112,12 +114,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// through unchanged as flags. On success, xmlContent holds the exported bytes and
         /// exportUuids2Ids the map the service returns. On any failure, both outputs stay null.
         /// </summary>
-        public ServiceResult FolderExportDataXml(string id, bool zipped, bool folderStructure, bool fileContent, out byte[] xmlContent, out Dictionary<string, string> exportUuids2Ids)
+        public Interface.ServiceResult FolderExportDataXml(string id, bool zipped, bool folderStructure, bool fileContent, out byte[] xmlContent, out Dictionary<string, string> exportUuids2Ids)
         {
             LogMethodHeader("FolderExportDataXml");
             // Booleans are logged as "True" or "False", using bool.ToString.
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]", "zipped", "["+zipped.ToString()+"]", "folderStructure", "["+folderStructure.ToString()+"]", "fileContent", "["+fileContent.ToString()+"]");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             // Out parameters are cleared before the try block so they are definitely assigned on
             // every path. A caller that sees a failed result therefore finds null, never partial
@@ -133,7 +135,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.folderStructure = Convert.ToWS_Boolean(folderStructure);
                 request.fileContent = Convert.ToWS_Boolean(fileContent);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderExportDataXml", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderExportDataXml", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderExportDataXmlResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderExportDataXmlResponse>(rsRequest);
@@ -176,11 +178,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// conversion gives null. For example, a folder may have no parent, or the response may
         /// carry no child list.
         /// </summary>
-        public ServiceResult FolderGetDetails(string id, out FolderInfoEx folderInfo, out FolderInfoEx parentFolderInfo, out FolderInfoEx[] childFolderList)
+        public Interface.ServiceResult FolderGetDetails(string id, out Interface.FolderInfoEx folderInfo, out Interface.FolderInfoEx parentFolderInfo, out Interface.FolderInfoEx[] childFolderList)
         {
             LogMethodHeader("FolderGetDetails");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             folderInfo = null;
             parentFolderInfo = null;
@@ -191,7 +193,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 StudioServiceRestServiceClient.FolderGetDetailsRequest request = new StudioServiceRestServiceClient.FolderGetDetailsRequest();
                 request.id = Convert.ToWS_String(id);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderGetDetails", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderGetDetails", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderGetDetailsResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderGetDetailsResponse>(rsRequest);
@@ -227,11 +229,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <summary>
         /// Reads folder id. folderInfo stays null unless the service reports success.
         /// </summary>
-        public ServiceResult FolderGetInfo(string id, out FolderInfoEx folderInfo)
+        public Interface.ServiceResult FolderGetInfo(string id, out Interface.FolderInfoEx folderInfo)
         {
             LogMethodHeader("FolderGetInfo");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             folderInfo = null;
 
@@ -240,7 +242,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 StudioServiceRestServiceClient.FolderGetInfoRequest request = new StudioServiceRestServiceClient.FolderGetInfoRequest();
                 request.id = Convert.ToWS_String(id);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderGetInfo", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderGetInfo", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderGetInfoResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderGetInfoResponse>(rsRequest);
@@ -270,11 +272,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <summary>
         /// Looks up a folder by key instead of by id. Otherwise it is identical to FolderGetInfo.
         /// </summary>
-        public ServiceResult FolderGetInfoByKey(string key, out FolderInfoEx folderInfo)
+        public Interface.ServiceResult FolderGetInfoByKey(string key, out Interface.FolderInfoEx folderInfo)
         {
             LogMethodHeader("FolderGetInfoByKey");
             LogMethodParams(MethodParametersType.Request, "key", "["+key+"]");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             folderInfo = null;
 
@@ -283,7 +285,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 StudioServiceRestServiceClient.FolderGetInfoByKeyRequest request = new StudioServiceRestServiceClient.FolderGetInfoByKeyRequest();
                 request.key = Convert.ToWS_String(key);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderGetInfoByKey", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderGetInfoByKey", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderGetInfoByKeyResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderGetInfoByKeyResponse>(rsRequest);
@@ -314,11 +316,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Lists the keys of folder id. keyList stays null on failure. On success, it may still be
         /// null or empty, depending on the response.
         /// </summary>
-        public ServiceResult FolderGetKeyList(string id, out string[] keyList)
+        public Interface.ServiceResult FolderGetKeyList(string id, out string[] keyList)
         {
             LogMethodHeader("FolderGetKeyList");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             keyList = null;
 
@@ -327,7 +329,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 StudioServiceRestServiceClient.FolderGetKeyListRequest request = new StudioServiceRestServiceClient.FolderGetKeyListRequest();
                 request.id = Convert.ToWS_String(id);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderGetKeyList", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderGetKeyList", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderGetKeyListResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderGetKeyListResponse>(rsRequest);
@@ -358,11 +360,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// keyPattern is sent unchanged. Whatever the pattern syntax is, it is interpreted by the
         /// service, not here.
         /// </summary>
-        public ServiceResult FolderGetListByKeyPattern(string keyPattern, out FolderInfoEx[] folderInfoList)
+        public Interface.ServiceResult FolderGetListByKeyPattern(string keyPattern, out Interface.FolderInfoEx[] folderInfoList)
         {
             LogMethodHeader("FolderGetListByKeyPattern");
             LogMethodParams(MethodParametersType.Request, "keyPattern", "["+keyPattern+"]");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             folderInfoList = null;
 
@@ -371,7 +373,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 StudioServiceRestServiceClient.FolderGetListByKeyPatternRequest request = new StudioServiceRestServiceClient.FolderGetListByKeyPatternRequest();
                 request.keyPattern = Convert.ToWS_String(keyPattern);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderGetListByKeyPattern", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderGetListByKeyPattern", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderGetListByKeyPatternResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderGetListByKeyPatternResponse>(rsRequest);
@@ -401,11 +403,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <summary>
         /// Returns the objects in folder id. objectList stays null unless the service succeeds.
         /// </summary>
-        public ServiceResult FolderGetObjects(string id, out ObjectInfoEx[] objectList)
+        public Interface.ServiceResult FolderGetObjects(string id, out Interface.ObjectInfoEx[] objectList)
         {
             LogMethodHeader("FolderGetObjects");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             objectList = null;
 
@@ -414,7 +416,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 StudioServiceRestServiceClient.FolderGetObjectsRequest request = new StudioServiceRestServiceClient.FolderGetObjectsRequest();
                 request.id = Convert.ToWS_String(id);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderGetObjects", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderGetObjects", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderGetObjectsResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderGetObjectsResponse>(rsRequest);
@@ -445,11 +447,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Like FolderGetObjects, but sends maxCount as well. No range check is made here, so zero
         /// or negative values go to the service unchanged.
         /// </summary>
-        public ServiceResult FolderGetSomeObjects(string id, int maxCount, out ObjectInfoEx[] objectList)
+        public Interface.ServiceResult FolderGetSomeObjects(string id, int maxCount, out Interface.ObjectInfoEx[] objectList)
         {
             LogMethodHeader("FolderGetSomeObjects");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]", "maxCount", "["+maxCount.ToString()+"]");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             objectList = null;
 
@@ -459,7 +461,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.id = Convert.ToWS_String(id);
                 request.maxCount = Convert.ToWS_Int32(maxCount);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderGetSomeObjects", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderGetSomeObjects", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderGetSomeObjectsResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderGetSomeObjectsResponse>(rsRequest);
@@ -491,13 +493,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// JSON body. For content too large to send at once, use the Start, Continue and Finish
         /// calls below.
         /// </summary>
-        public ServiceResult FolderImportDataXml(string id, string vaultName, bool keysIncluded, byte[] xmlContent, Dictionary<string, string> importUuids2Uuids)
+        public Interface.ServiceResult FolderImportDataXml(string id, string vaultName, bool keysIncluded, byte[] xmlContent, Dictionary<string, string> importUuids2Uuids)
         {
             LogMethodHeader("FolderImportDataXml");
             // Request logging handles null xmlContent and a null importUuids2Uuids itself. Whether
             // null is accepted after that depends on Convert and the service.
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]", "vaultName", "["+vaultName+"]", "keysIncluded", "["+keysIncluded.ToString()+"]", "xmlContent", "<Array, " + (xmlContent == null ? "null" : ("Length=" + xmlContent.Length.ToString())) + ">", "importUuids2Uuids", "<Dictionary, " + (importUuids2Uuids == null ? "null" : ("Count=" + importUuids2Uuids.Count.ToString())) + ">");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             try
             {
@@ -508,7 +510,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.xmlContent = Convert.ToWS_Binary(xmlContent);
                 request.importUuids2Uuids = Convert.ToWS_Dictionary_String_String(importUuids2Uuids);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderImportDataXml", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderImportDataXml", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderImportDataXmlResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderImportDataXmlResponse>(rsRequest);
@@ -536,12 +538,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// of this part. Each part is a separate POST, so a failed part is reported on its own and
         /// is not retried here.
         /// </summary>
-        public ServiceResult FolderImportDataXmlContentPartContinue(string id, string uploadId, int sequenceNumber, byte[] content)
+        public Interface.ServiceResult FolderImportDataXmlContentPartContinue(string id, string uploadId, int sequenceNumber, byte[] content)
         {
             LogMethodHeader("FolderImportDataXmlContentPartContinue");
             // Only the length of a part is logged, never its bytes.
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]", "uploadId", "["+uploadId+"]", "sequenceNumber", "["+sequenceNumber.ToString()+"]", "content", "<Array, " + (content == null ? "null" : ("Length=" + content.Length.ToString())) + ">");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             try
             {
@@ -551,7 +553,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.sequenceNumber = Convert.ToWS_Int32(sequenceNumber);
                 request.content = Convert.ToWS_Binary(content);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderImportDataXmlContentPartContinue", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderImportDataXmlContentPartContinue", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderImportDataXmlContentPartContinueResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderImportDataXmlContentPartContinueResponse>(rsRequest);
@@ -579,11 +581,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// the parts. numberOfParts is passed to the service unchanged and is not compared with the
         /// parts sent through this client.
         /// </summary>
-        public ServiceResult FolderImportDataXmlContentPartFinish(string id, string vaultName, bool keysIncluded, string uploadId, int numberOfParts, Dictionary<string, string> importUuids2Uuids)
+        public Interface.ServiceResult FolderImportDataXmlContentPartFinish(string id, string vaultName, bool keysIncluded, string uploadId, int numberOfParts, Dictionary<string, string> importUuids2Uuids)
         {
             LogMethodHeader("FolderImportDataXmlContentPartFinish");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]", "vaultName", "["+vaultName+"]", "keysIncluded", "["+keysIncluded.ToString()+"]", "uploadId", "["+uploadId+"]", "numberOfParts", "["+numberOfParts.ToString()+"]", "importUuids2Uuids", "<Dictionary, " + (importUuids2Uuids == null ? "null" : ("Count=" + importUuids2Uuids.Count.ToString())) + ">");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             try
             {
@@ -595,7 +597,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.numberOfParts = Convert.ToWS_Int32(numberOfParts);
                 request.importUuids2Uuids = Convert.ToWS_Dictionary_String_String(importUuids2Uuids);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderImportDataXmlContentPartFinish", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderImportDataXmlContentPartFinish", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderImportDataXmlContentPartFinishResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderImportDataXmlContentPartFinishResponse>(rsRequest);
@@ -622,11 +624,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Continue and Finish calls together. It stays null if the call fails, and must not then
         /// be used.
         /// </summary>
-        public ServiceResult FolderImportDataXmlContentPartStart(string id, out string uploadId)
+        public Interface.ServiceResult FolderImportDataXmlContentPartStart(string id, out string uploadId)
         {
             LogMethodHeader("FolderImportDataXmlContentPartStart");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             uploadId = null;
 
@@ -635,7 +637,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 StudioServiceRestServiceClient.FolderImportDataXmlContentPartStartRequest request = new StudioServiceRestServiceClient.FolderImportDataXmlContentPartStartRequest();
                 request.id = Convert.ToWS_String(id);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderImportDataXmlContentPartStart", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderImportDataXmlContentPartStart", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderImportDataXmlContentPartStartResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderImportDataXmlContentPartStartResponse>(rsRequest);
@@ -668,11 +670,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Moves folder id under parentFolderId. Both values are sent unchanged. Any check against
         /// moving a folder under itself is left to the service.
         /// </summary>
-        public ServiceResult FolderMoveTo(string id, string parentFolderId)
+        public Interface.ServiceResult FolderMoveTo(string id, string parentFolderId)
         {
             LogMethodHeader("FolderMoveTo");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]", "parentFolderId", "["+parentFolderId+"]");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             try
             {
@@ -680,7 +682,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.id = Convert.ToWS_String(id);
                 request.parentFolderId = Convert.ToWS_String(parentFolderId);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderMoveTo", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderMoveTo", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderMoveToResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderMoveToResponse>(rsRequest);
@@ -707,18 +709,18 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// folderInfo is still logged, as "&lt;FolderInfoEx, null&gt;". What happens to it after
         /// that depends on Convert.ToWS_FolderInfoEx and the service.
         /// </summary>
-        public ServiceResult FolderUpdate(FolderInfoEx folderInfo)
+        public Interface.ServiceResult FolderUpdate(Interface.FolderInfoEx folderInfo)
         {
             LogMethodHeader("FolderUpdate");
             LogMethodParams(MethodParametersType.Request, "folderInfo", "<FolderInfoEx" + (folderInfo == null ? ", null" : "") + ">");
-            ServiceResult r = null;
+            Interface.ServiceResult r = null;
 
             try
             {
                 StudioServiceRestServiceClient.FolderUpdateRequest request = new StudioServiceRestServiceClient.FolderUpdateRequest();
                 request.folderInfo = Convert.ToWS_FolderInfoEx(folderInfo);
 
-                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderUpdate", RestSharp.Method.Post);
+                RestSharp.RestRequest rsRequest = new RestSharp.RestRequest("/api/FolderUpdate", RestSharp.Method.POST);
                 rsRequest.AddJsonBody(request);
 
                 StudioServiceRestServiceClient.FolderUpdateResponse xmlResponse = client.ExecuteRequest<StudioServiceRestServiceClient.FolderUpdateResponse>(rsRequest);

@@ -13,20 +13,22 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Shared by every call in this class and never assigned here. It must be set before any
         /// method runs, or each call fails with a technical failure through its catch block.
         /// </summary>
+#if REST_CLIENT_REPEAT // declared once, in StudioServiceRestServiceClient.cs
         private IceNetRestClient client;
+#endif
 
         /// <summary>
         /// Returns the relationships the server reports for the given object and relationship ids.
         /// The out array is set only when the service result is a success and stays null otherwise.
         /// </summary>
-        public ServiceResult GuiServiceGetRelationships(string[] objectIdList, string[] relationshipIdList, out RelationshipInfo[] relationshipList)
+        public Interface.ServiceResult GuiServiceGetRelationships(string[] objectIdList, string[] relationshipIdList, out Interface.RelationshipInfo[] relationshipList)
         {
             LogMethodHeader("GuiServiceGetRelationships");
             // Arrays are logged only by length, or as "null", so large id lists and their contents
             // never reach the log.
             LogMethodParams(MethodParametersType.Request, "objectIdList", "<Array, " + (objectIdList == null ? "null" : "Length=" + objectIdList.Length.ToString()) + ">", "relationshipIdList", "<Array, " + (relationshipIdList == null ? "null" : "Length=" + relationshipIdList.Length.ToString()) + ">");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // Out parameters are reset before the try block, so callers see null after a service
             // or technical failure rather than a partial value.
@@ -38,7 +40,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.objectIdList = Convert.ToWS_Array_String(objectIdList);
                 request.relationshipIdList = Convert.ToWS_Array_String(relationshipIdList);
 
-                var restRequest = new RestRequest("/api/GuiServiceGetRelationships", Method.Post);
+                var restRequest = new RestRequest("/api/GuiServiceGetRelationships", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 // Any exception thrown while building, sending or reading this call is caught
@@ -78,12 +80,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// plus the current object and relationship data. All four outputs are filled together on
         /// success and left null together on failure.
         /// </summary>
-        public ServiceResult GuiServiceSyncData(string[] guiObjectList, string[] guiRelationshipList, out string[] deletedObjectList, out string[] deletedRelationshipList, out ObjectInfoEx[] objectList, out RelationshipInfo[] relationshipList)
+        public Interface.ServiceResult GuiServiceSyncData(string[] guiObjectList, string[] guiRelationshipList, out string[] deletedObjectList, out string[] deletedRelationshipList, out Interface.ObjectInfoEx[] objectList, out Interface.RelationshipInfo[] relationshipList)
         {
             LogMethodHeader("GuiServiceSyncData");
             LogMethodParams(MethodParametersType.Request, "guiObjectList", "<Array, " + (guiObjectList == null ? "null" : "Length=" + guiObjectList.Length.ToString()) + ">", "guiRelationshipList", "<Array, " + (guiRelationshipList == null ? "null" : "Length=" + guiRelationshipList.Length.ToString()) + ">");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // All four outputs start as null so that none holds data when another has failed to be
             // produced.
@@ -98,7 +100,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.guiObjectList = Convert.ToWS_Array_String(guiObjectList);
                 request.guiRelationshipList = Convert.ToWS_Array_String(guiRelationshipList);
 
-                var restRequest = new RestRequest("/api/GuiServiceSyncData", Method.Post);
+                var restRequest = new RestRequest("/api/GuiServiceSyncData", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 var response = client.ExecuteRequest<GuiServiceSyncDataResponse>(restRequest);
@@ -131,13 +133,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Same pattern as the data sync, but for type and package names. The sync mode is passed
         /// through the converter and sent as part of the request.
         /// </summary>
-        public ServiceResult GuiServiceSyncModel(string[] guiObjectTypeNameList, string[] guiRelationshipTypeNameList, string[] guiPackageNameList, SyncMode syncMode, out string[] deletedObjectTypeNameList, out string[] deletedRelationshipTypeNameList, out string[] deletedPackageNameList, out ObjTypeDetails[] objectTypeList, out RelTypeDetails[] relationshipTypeList)
+        public Interface.ServiceResult GuiServiceSyncModel(string[] guiObjectTypeNameList, string[] guiRelationshipTypeNameList, string[] guiPackageNameList, Interface.SyncMode syncMode, out string[] deletedObjectTypeNameList, out string[] deletedRelationshipTypeNameList, out string[] deletedPackageNameList, out Interface.ObjTypeDetails[] objectTypeList, out Interface.RelTypeDetails[] relationshipTypeList)
         {
             LogMethodHeader("GuiServiceSyncModel");
             // The sync mode is logged by its enum name in brackets, beside the array lengths.
             LogMethodParams(MethodParametersType.Request, "guiObjectTypeNameList", "<Array, " + (guiObjectTypeNameList == null ? "null" : "Length=" + guiObjectTypeNameList.Length.ToString()) + ">", "guiRelationshipTypeNameList", "<Array, " + (guiRelationshipTypeNameList == null ? "null" : "Length=" + guiRelationshipTypeNameList.Length.ToString()) + ">", "guiPackageNameList", "<Array, " + (guiPackageNameList == null ? "null" : "Length=" + guiPackageNameList.Length.ToString()) + ">", "syncMode", "[" + syncMode.ToString() + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // All five outputs start as null, so a failure never returns a mix of set and unset
             // lists.
@@ -155,7 +157,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.guiPackageNameList = Convert.ToWS_Array_String(guiPackageNameList);
                 request.syncMode = Convert.ToWS_SyncMode(syncMode);
 
-                var restRequest = new RestRequest("/api/GuiServiceSyncModel", Method.Post);
+                var restRequest = new RestRequest("/api/GuiServiceSyncModel", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 var response = client.ExecuteRequest<GuiServiceSyncModelResponse>(restRequest);
@@ -189,12 +191,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Returns only the ids from the given lists that the server reports as deleted. Unlike the
         /// data sync, it returns no object or relationship details.
         /// </summary>
-        public ServiceResult GuiServiceSyncObjectsAndRelationships(string[] objectIdList, string[] relationshipIdList, out string[] deletedObjectIdList, out string[] deletedRelationshipIdList)
+        public Interface.ServiceResult GuiServiceSyncObjectsAndRelationships(string[] objectIdList, string[] relationshipIdList, out string[] deletedObjectIdList, out string[] deletedRelationshipIdList)
         {
             LogMethodHeader("GuiServiceSyncObjectsAndRelationships");
             LogMethodParams(MethodParametersType.Request, "objectIdList", "<Array, " + (objectIdList == null ? "null" : "Length=" + objectIdList.Length.ToString()) + ">", "relationshipIdList", "<Array, " + (relationshipIdList == null ? "null" : "Length=" + relationshipIdList.Length.ToString()) + ">");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             deletedObjectIdList = null;
             deletedRelationshipIdList = null;
@@ -205,7 +207,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.objectIdList = Convert.ToWS_Array_String(objectIdList);
                 request.relationshipIdList = Convert.ToWS_Array_String(relationshipIdList);
 
-                var restRequest = new RestRequest("/api/GuiServiceSyncObjectsAndRelationships", Method.Post);
+                var restRequest = new RestRequest("/api/GuiServiceSyncObjectsAndRelationships", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 var response = client.ExecuteRequest<GuiServiceSyncObjectsAndRelationshipsResponse>(restRequest);
@@ -236,14 +238,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// The bounds are sent exactly as given. No check is made here that the minimum is at most
         /// the maximum, so any such rule is left to the server.
         /// </summary>
-        public ServiceResult NumberRangeCreate(string name, string displayName, string description, long minValue, long maxValue, out string id)
+        public Interface.ServiceResult NumberRangeCreate(string name, string displayName, string description, long minValue, long maxValue, out string id)
         {
             LogMethodHeader("NumberRangeCreate");
             // Strings are logged raw inside brackets. A null name logs as "[]", the same as an
             // empty one.
             LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]", "displayName", "[" + displayName + "]", "description", "[" + description + "]", "minValue", "[" + minValue.ToString() + "]", "maxValue", "[" + maxValue.ToString() + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // The new id is known only after the server answers, so it stays null on any failure.
             id = null;
@@ -257,7 +259,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.minValue = Convert.ToWS_Int64(minValue);
                 request.maxValue = Convert.ToWS_Int64(maxValue);
 
-                var restRequest = new RestRequest("/api/NumberRangeCreate", Method.Post);
+                var restRequest = new RestRequest("/api/NumberRangeCreate", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 var response = client.ExecuteRequest<NumberRangeCreateResponse>(restRequest);
@@ -286,19 +288,19 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <summary>
         /// Returns only a result. Success means the server accepted the delete of the given id.
         /// </summary>
-        public ServiceResult NumberRangeDelete(string id)
+        public Interface.ServiceResult NumberRangeDelete(string id)
         {
             LogMethodHeader("NumberRangeDelete");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
                 var request = new NumberRangeDeleteRequest();
                 request.id = Convert.ToWS_String(id);
 
-                var restRequest = new RestRequest("/api/NumberRangeDelete", Method.Post);
+                var restRequest = new RestRequest("/api/NumberRangeDelete", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 var response = client.ExecuteRequest<NumberRangeDeleteResponse>(restRequest);
@@ -327,12 +329,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// The info object is null after a failure. The log marks a null value with ", null", even
         /// after a success.
         /// </summary>
-        public ServiceResult NumberRangeGetInfo(string id, out NumberRangeInfo numberRangeInfo)
+        public Interface.ServiceResult NumberRangeGetInfo(string id, out Interface.NumberRangeInfo numberRangeInfo)
         {
             LogMethodHeader("NumberRangeGetInfo");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             numberRangeInfo = null;
 
@@ -341,7 +343,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 var request = new NumberRangeGetInfoRequest();
                 request.id = Convert.ToWS_String(id);
 
-                var restRequest = new RestRequest("/api/NumberRangeGetInfo", Method.Post);
+                var restRequest = new RestRequest("/api/NumberRangeGetInfo", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 var response = client.ExecuteRequest<NumberRangeGetInfoResponse>(restRequest);
@@ -371,12 +373,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Takes no inputs, yet still posts an empty request object so the endpoint receives a JSON
         /// body like every other call.
         /// </summary>
-        public ServiceResult NumberRangeGetList(out NumberRangeInfo[] numberRangeList)
+        public Interface.ServiceResult NumberRangeGetList(out Interface.NumberRangeInfo[] numberRangeList)
         {
             LogMethodHeader("NumberRangeGetList");
             LogMethodParams(MethodParametersType.Request);
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             numberRangeList = null;
 
@@ -385,7 +387,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 var request = new NumberRangeGetListRequest();
                 // Reads also use POST with a JSON body. Every endpoint in this class follows the
                 // same "/api/<MethodName>" convention.
-                var restRequest = new RestRequest("/api/NumberRangeGetList", Method.Post);
+                var restRequest = new RestRequest("/api/NumberRangeGetList", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 var response = client.ExecuteRequest<NumberRangeGetListResponse>(restRequest);
@@ -415,12 +417,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// The block size is sent unchanged, and a zero or negative size is not rejected here. The
         /// single long returned is what the server reports for the requested block.
         /// </summary>
-        public ServiceResult NumberRangeGetNextValueBlock(string id, int blockSize, out long value)
+        public Interface.ServiceResult NumberRangeGetNextValueBlock(string id, int blockSize, out long value)
         {
             LogMethodHeader("NumberRangeGetNextValueBlock");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "blockSize", "[" + blockSize.ToString() + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // Zero is also what a failed call leaves here. Callers must test the result and not
             // the value, because zero can be a real answer.
@@ -432,7 +434,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.id = Convert.ToWS_String(id);
                 request.blockSize = Convert.ToWS_Int32(blockSize);
 
-                var restRequest = new RestRequest("/api/NumberRangeGetNextValueBlock", Method.Post);
+                var restRequest = new RestRequest("/api/NumberRangeGetNextValueBlock", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 var response = client.ExecuteRequest<NumberRangeGetNextValueBlockResponse>(restRequest);
@@ -462,12 +464,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Sends several range ids in one call and gets back one preview array. Its length is
         /// logged, but not matched against the number of ids.
         /// </summary>
-        public ServiceResult NumberRangeGetNextValuePreviews(string[] ids, out long[] previewValues)
+        public Interface.ServiceResult NumberRangeGetNextValuePreviews(string[] ids, out long[] previewValues)
         {
             LogMethodHeader("NumberRangeGetNextValuePreviews");
             LogMethodParams(MethodParametersType.Request, "ids", "<Array, " + (ids == null ? "null" : "Length=" + ids.Length.ToString()) + ">");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // A failure leaves the previews null rather than an empty array.
             previewValues = null;
@@ -477,7 +479,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 var request = new NumberRangeGetNextValuePreviewsRequest();
                 request.ids = Convert.ToWS_Array_String(ids);
 
-                var restRequest = new RestRequest("/api/NumberRangeGetNextValuePreviews", Method.Post);
+                var restRequest = new RestRequest("/api/NumberRangeGetNextValuePreviews", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 var response = client.ExecuteRequest<NumberRangeGetNextValuePreviewsResponse>(restRequest);
@@ -507,19 +509,19 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Returns only the service result, with no values. A success is logged with an empty
         /// response parameter list.
         /// </summary>
-        public ServiceResult NumberRangeReset(string id)
+        public Interface.ServiceResult NumberRangeReset(string id)
         {
             LogMethodHeader("NumberRangeReset");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
                 var request = new NumberRangeResetRequest();
                 request.id = Convert.ToWS_String(id);
 
-                var restRequest = new RestRequest("/api/NumberRangeReset", Method.Post);
+                var restRequest = new RestRequest("/api/NumberRangeReset", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 var response = client.ExecuteRequest<NumberRangeResetResponse>(restRequest);
@@ -548,19 +550,19 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// The whole info object is converted and sent. A null info is logged as
         /// "&lt;NumberRangeInfo, null&gt;" and still passed to the converter.
         /// </summary>
-        public ServiceResult NumberRangeUpdate(NumberRangeInfo numberRangeInfo)
+        public Interface.ServiceResult NumberRangeUpdate(Interface.NumberRangeInfo numberRangeInfo)
         {
             LogMethodHeader("NumberRangeUpdate");
             LogMethodParams(MethodParametersType.Request, "numberRangeInfo", "<NumberRangeInfo" + (numberRangeInfo == null ? ", null" : "") + ">");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
                 var request = new NumberRangeUpdateRequest();
                 request.numberRangeInfo = Convert.ToWS_NumberRangeInfo(numberRangeInfo);
 
-                var restRequest = new RestRequest("/api/NumberRangeUpdate", Method.Post);
+                var restRequest = new RestRequest("/api/NumberRangeUpdate", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 var response = client.ExecuteRequest<NumberRangeUpdateResponse>(restRequest);
@@ -589,12 +591,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// The default of false is also a valid answer. Only the returned result shows whether
         /// false came from the server.
         /// </summary>
-        public ServiceResult ObjAttrDefGetIndexed(string id, out bool indexed)
+        public Interface.ServiceResult ObjAttrDefGetIndexed(string id, out bool indexed)
         {
             LogMethodHeader("ObjAttrDefGetIndexed");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // Reset before the try block so a failed call never returns a stale flag.
             indexed = false;
@@ -604,7 +606,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 var request = new ObjAttrDefGetIndexedRequest();
                 request.id = Convert.ToWS_String(id);
 
-                var restRequest = new RestRequest("/api/ObjAttrDefGetIndexed", Method.Post);
+                var restRequest = new RestRequest("/api/ObjAttrDefGetIndexed", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 var response = client.ExecuteRequest<ObjAttrDefGetIndexedResponse>(restRequest);
@@ -634,12 +636,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Sets whether the attribute definition with this id is indexed. The flag is sent as
         /// given, even if it already has that value.
         /// </summary>
-        public ServiceResult ObjAttrDefSetIndexed(string id, bool indexed)
+        public Interface.ServiceResult ObjAttrDefSetIndexed(string id, bool indexed)
         {
             LogMethodHeader("ObjAttrDefSetIndexed");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "indexed", "[" + indexed.ToString() + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -647,7 +649,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.id = Convert.ToWS_String(id);
                 request.indexed = Convert.ToWS_Boolean(indexed);
 
-                var restRequest = new RestRequest("/api/ObjAttrDefSetIndexed", Method.Post);
+                var restRequest = new RestRequest("/api/ObjAttrDefSetIndexed", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 var response = client.ExecuteRequest<ObjAttrDefSetIndexedResponse>(restRequest);
@@ -676,13 +678,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Asks the server to give the object with the given id the given object type. Both ids are
         /// sent as strings and not checked here.
         /// </summary>
-        public ServiceResult ObjectChangeObjType(string id, string objTypeId)
+        public Interface.ServiceResult ObjectChangeObjType(string id, string objTypeId)
         {
             LogMethodHeader("ObjectChangeObjType");
             // Both ids are logged in brackets, so a null id logs as "[]".
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "objTypeId", "[" + objTypeId + "]");
 
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -690,7 +692,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.id = Convert.ToWS_String(id);
                 request.objTypeId = Convert.ToWS_String(objTypeId);
 
-                var restRequest = new RestRequest("/api/ObjectChangeObjType", Method.Post);
+                var restRequest = new RestRequest("/api/ObjectChangeObjType", Method.POST);
                 restRequest.AddJsonBody(request);
 
                 var response = client.ExecuteRequest<ObjectChangeObjTypeResponse>(restRequest);

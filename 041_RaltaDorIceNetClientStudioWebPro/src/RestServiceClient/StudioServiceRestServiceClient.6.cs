@@ -2,8 +2,7 @@ using System;
 using RaltaDor.IceNet.Client.Studio.WebProxy.Interface;
 using RestSharp;
 using ServiceInterface = RaltaDor.IceNet.Client.Studio.WebProxy.Interface;
-using RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient.Classes;
-using Convert = RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient.Classes.Convert;
+using Convert = RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient.Convert;
 
 namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 {
@@ -30,7 +29,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 	    /// <returns>
         /// Das Ergebnisobjekt.
         /// </returns>
-	    public ServiceResult ObjectCreate(String folderId, String name, String description, String objTypeId, out ObjectInfoEx objectInfo)
+	    public Interface.ServiceResult ObjectCreate(String folderId, String name, String description, String objTypeId, out Interface.ObjectInfoEx objectInfo)
         {
             LogMethodHeader("ObjectCreate");
             // Parameters are logged before any work is done, so even calls that throw while the
@@ -38,7 +37,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             // so that empty strings and trailing spaces stay visible.
             LogMethodParams(MethodParametersType.Request, new string[] { "folderId", $"[{folderId}]", "name", $"[{name}]", "description", $"[{description}]", "objTypeId", $"[{objTypeId}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // The out value is set before the try block so it has a defined value on every path.
             // After a failed service result or a caught exception, callers get null and must check
             // the returned result before using it.
@@ -100,12 +99,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <param name="key">
         /// Der anzulegende Key.
         /// </param>
-        public ServiceResult ObjectCreateKey(String id, String key)
+        public Interface.ServiceResult ObjectCreateKey(String id, String key)
         {
             LogMethodHeader("ObjectCreateKey");
             LogMethodParams(MethodParametersType.Request, new string[] { "id", $"[{id}]", "key", $"[{key}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try
             {
@@ -145,12 +144,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <param name="key">
         /// Der zu entfernende Key.
         /// </param>
-	    public ServiceResult ObjectDeleteKey(String id, String key)
+	    public Interface.ServiceResult ObjectDeleteKey(String id, String key)
         {
             LogMethodHeader("ObjectDeleteKey");
             LogMethodParams(MethodParametersType.Request, new string[] { "id", $"[{id}]", "key", $"[{key}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try
             {
@@ -187,12 +186,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <param name="id">
         /// Key des zu löschenden Objektes.
         /// </param>
-        public ServiceResult ObjectDestroy(String id)
+        public Interface.ServiceResult ObjectDestroy(String id)
         {
             LogMethodHeader("ObjectDestroy");
             LogMethodParams(MethodParametersType.Request, new string[] {"id", $"[{id}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             
             try
             {
@@ -229,12 +228,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <param name="xmlContent">
         /// Inhalt der exportierten XML-Datendatei.
         /// </param>
-        public ServiceResult ObjectExportDataXml(String id, out byte[] xmlContent)
+        public Interface.ServiceResult ObjectExportDataXml(String id, out byte[] xmlContent)
         {
             LogMethodHeader("ObjectExportDataXml");
             LogMethodParams(MethodParametersType.Request, new string[] {"id", $"[{id}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             xmlContent = null;
 
             try
@@ -281,12 +280,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 	    /// <returns>
         /// Das Ergebnisobjekt
         /// </returns>
-	    public ServiceResult ObjectGetDetails(String id, out ObjectDetail objectDetail)
+	    public Interface.ServiceResult ObjectGetDetails(String id, out Interface.ObjectDetail objectDetail)
         {
             LogMethodHeader("ObjectGetDetails");
             LogMethodParams(MethodParametersType.Request, new string[] {"id", $"[{id}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             objectDetail = null;
 
             try
@@ -331,12 +330,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <returns>
         /// Das Ergebnisobjekt
         /// </returns>
-        public ServiceResult ObjectGetInfo(String id, out ObjectInfoEx objectInfo)
+        public Interface.ServiceResult ObjectGetInfo(String id, out Interface.ObjectInfoEx objectInfo)
         {
             LogMethodHeader("ObjectGetInfo");
             LogMethodParams(MethodParametersType.Request, new string[] { "id", $"[{id}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             objectInfo = null;
 
             try
@@ -382,12 +381,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <returns>
         /// Das Ergebnisobjekt.
         /// </returns>
-        public ServiceResult ObjectGetInfoByKey(String key, out ObjectInfoEx objectInfo)
+        public Interface.ServiceResult ObjectGetInfoByKey(String key, out Interface.ObjectInfoEx objectInfo)
         {
             LogMethodHeader("ObjectGetInfoByKey");
             LogMethodParams(MethodParametersType.Request, new string[] { "key", $"[{key}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             objectInfo = null;
 
             try
@@ -430,12 +429,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <param name="keyList">
         /// Die Liste der vorhandenen Schlüsselwerte.
         /// </param>
-        public ServiceResult ObjectGetKeyList(String id, out String[] keyList)
+        public Interface.ServiceResult ObjectGetKeyList(String id, out String[] keyList)
         {
             LogMethodHeader("ObjectGetKeyList");
             LogMethodParams(MethodParametersType.Request, new string[] { "id", $"[{id}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             keyList = null;
 
             try
@@ -484,12 +483,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <param name="lockedOn">
         /// Zeitpunkt, wann das Objekt gesperrt wurde.
         /// </param>
-        public ServiceResult ObjectGetLock(String id, out bool isLocked, out String lockedBy, out String lockedOn)
+        public Interface.ServiceResult ObjectGetLock(String id, out bool isLocked, out String lockedBy, out String lockedOn)
         {
             LogMethodHeader("ObjectGetLock");
             LogMethodParams(MethodParametersType.Request, new string[] {"id", $"[{id}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // On failure isLocked stays false, the same value as an unlocked object. Only the
             // returned result tells "not locked" apart from "lookup failed", so check Success
             // before trusting these three values.
@@ -535,12 +534,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <param name="id">
         /// Key des zu untersuchenden Server-Objektes.
         /// </param>
-        public ServiceResult ObjectGetPolicies(String id, out PolicyInfo[] policies)
+        public Interface.ServiceResult ObjectGetPolicies(String id, out Interface.PolicyInfo[] policies)
         {
             LogMethodHeader("ObjectGetPolicies");
             LogMethodParams(MethodParametersType.Request, new string[] { "id", $"[{id}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             policies = null;
 
             try
@@ -590,12 +589,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <param name="relationshipInfoList">
         /// Informationen über die Beziehungen
         /// </param>
-        public ServiceResult ObjectGetRelationships(String id, String relTypeId, RelDirection relDirection, out RelationshipInfo[] relationshipInfoList)
+        public Interface.ServiceResult ObjectGetRelationships(String id, String relTypeId, Interface.RelDirection relDirection, out Interface.RelationshipInfo[] relationshipInfoList)
         {
             LogMethodHeader("ObjectGetRelationships");
             LogMethodParams(MethodParametersType.Request, new string[] {"id", $"[{id}]", "relTypeId", $"[{relTypeId}]", "relDirection", $"[{relDirection.ToString()}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             relationshipInfoList = null;
 
             try
@@ -642,12 +641,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <param name="tableAttrValues">
         /// Inhaltsdaten der Tabellenattribute.
         /// </param>
-        public ServiceResult ObjectGetTableAttrValues(String id, out TableAttrValueRowInfo[] tableAttrValues)
+        public Interface.ServiceResult ObjectGetTableAttrValues(String id, out Interface.TableAttrValueRowInfo[] tableAttrValues)
         {
             LogMethodHeader("ObjectGetTableAttrValues");
             LogMethodParams(MethodParametersType.Request, new string[] { "id", $"[{id}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             tableAttrValues = null;
 
             try
@@ -686,12 +685,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <param name="id">
         /// Key des zu sperrenden Objektes.
         /// </param>
-        public ServiceResult ObjectLock(String id)
+        public Interface.ServiceResult ObjectLock(String id)
         {
             LogMethodHeader("ObjectLock");
             LogMethodParams(MethodParametersType.Request, new string[] { "id", $"[{id}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try
             {
@@ -727,12 +726,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <param name="folderId">
         /// Der Objektkey des Ordners, in den das Objekt verschoben werden soll.
         /// </param>
-        public ServiceResult ObjectMoveTo(String id, String folderId)
+        public Interface.ServiceResult ObjectMoveTo(String id, String folderId)
         {
             LogMethodHeader("ObjectMoveTo");
             LogMethodParams(MethodParametersType.Request, new string[] { "id", $"[{id}]", "folderId", $"[{folderId}]" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try
             {
@@ -776,7 +775,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <param name="orderesRelationshipIds">
         /// Die gewünschte Sortierfolge der Relationen.
         /// </param>
-        public ServiceResult ObjectOrderRelationships(String id, String relTypeId, RelDirection relDirection, String[] orderesRelationshipIds)
+        public Interface.ServiceResult ObjectOrderRelationships(String id, String relTypeId, Interface.RelDirection relDirection, String[] orderesRelationshipIds)
         {
             LogMethodHeader("ObjectOrderRelationships");
             // The ordering array is logged by length only. A null array logs "<Array, null>", so a
@@ -784,7 +783,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             // rejected here.
             LogMethodParams(MethodParametersType.Request, new string[] { "id", $"[{id}]", "relTypeId", $"[{relTypeId}]", "relDirection", $"[{relDirection.ToString()}]", "orderesRelationshipIds", $"<Array, {(orderesRelationshipIds == null ? "null" : "Length=" + orderesRelationshipIds.Length.ToString())}>" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try
             {
@@ -825,14 +824,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <param name="attrValueList">
         /// Die Liste der zuzuweisenden Attribut-/Inhaltswerten.
         /// </param>
-        public ServiceResult ObjectSetAttrValues(String id, AttrValueInfo[] attrValueList)
+        public Interface.ServiceResult ObjectSetAttrValues(String id, Interface.AttrValueInfo[] attrValueList)
         {
             LogMethodHeader("ObjectSetAttrValues");
             // Attribute values are logged by count only, so their contents do not appear in the
             // log. A null list is still sent to the server and not rejected here.
             LogMethodParams(MethodParametersType.Request, new string[] { "id", $"[{id}]", "attrValueList", $"<Array, {(attrValueList == null ? "null" : "Length=" + attrValueList.Length.ToString())}>" });
 
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
 
             try
             {

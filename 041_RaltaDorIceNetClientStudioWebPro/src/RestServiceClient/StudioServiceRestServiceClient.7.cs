@@ -12,7 +12,7 @@
                 /// Sends the table attribute rows of one object in a single POST; the outcome is
                 /// reported only through the returned ServiceResult.
                 /// </summary>
-                public ServiceResult ObjectSetTableAttrValues(String id, TableAttrValueRowInfo[] tableAttrValues)
+                public Interface.ServiceResult ObjectSetTableAttrValues(String id, Interface.TableAttrValueRowInfo[] tableAttrValues)
                 {
                     LogMethodHeader("ObjectSetTableAttrValues");
                     // The array is logged only as its length, or "null", so the log does not grow
@@ -21,7 +21,7 @@
                                     "id", "[" + id + "]",
                                     "tableAttrValues", "<Array, " + (tableAttrValues == null ? "null" : "Length=" + tableAttrValues.Length.ToString()) + ">");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
 
                     try
                     {
@@ -70,7 +70,7 @@
                 /// <summary>
                 /// Sends an unlock request for one object; there is no payload beyond the result.
                 /// </summary>
-                public ServiceResult ObjectUnLock(String id)
+                public Interface.ServiceResult ObjectUnLock(String id)
                 {
                     LogMethodHeader("ObjectUnLock");
                     // Square brackets make an empty id ("[]") visible in the log; a null id is
@@ -78,7 +78,7 @@
                     LogMethodParams(MethodParametersType.Request,
                                     "id", "[" + id + "]");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
 
                     try
                     {
@@ -119,7 +119,7 @@
                 /// Sends the whole extended object info for an update; the object is converted to
                 /// its wire form before sending.
                 /// </summary>
-                public ServiceResult ObjectUpdate(ObjectInfoEx objectInfo)
+                public Interface.ServiceResult ObjectUpdate(Interface.ObjectInfoEx objectInfo)
                 {
                     LogMethodHeader("ObjectUpdate");
                     // Only the type name is logged, with ", null" added when no object was passed,
@@ -127,7 +127,7 @@
                     LogMethodParams(MethodParametersType.Request,
                                     "objectInfo", "<ObjectInfoEx" + (objectInfo == null ? ", null" : "") + ">");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
 
                     try
                     {
@@ -166,7 +166,7 @@
                 /// Adds one supertype to a type; both ids are passed through unchanged apart from
                 /// the wire conversion.
                 /// </summary>
-                public ServiceResult ObjTypeAddSupertype(String id, String supertypeId)
+                public Interface.ServiceResult ObjTypeAddSupertype(String id, String supertypeId)
                 {
                     LogMethodHeader("ObjTypeAddSupertype");
                     // Both ids are bracketed so an empty value stays visible in the log, for
@@ -175,7 +175,7 @@
                                     "id", "[" + id + "]",
                                     "supertypeId", "[" + supertypeId + "]");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
 
                     try
                     {
@@ -215,7 +215,7 @@
                 /// Creates a type in the given package and returns its info only when creation
                 /// succeeds.
                 /// </summary>
-                public ServiceResult ObjTypeCreate(String name, String displayName, String description, Boolean _abstract, Boolean bulk, String packageId, out ObjTypeInfo objTypeInfo)
+                public Interface.ServiceResult ObjTypeCreate(String name, String displayName, String description, Boolean _abstract, Boolean bulk, String packageId, out Interface.ObjTypeInfo objTypeInfo)
                 {
                     LogMethodHeader("ObjTypeCreate");
                     // Booleans are logged through ToString, so they appear as "[True]" or
@@ -228,7 +228,7 @@
                                     "bulk", "[" + bulk.ToString() + "]",
                                     "packageId", "[" + packageId + "]");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
                     // Cleared before the try so the caller always gets a defined value; on any
                     // failure, service or technical, objTypeInfo stays null.
                     objTypeInfo = null;
@@ -289,7 +289,7 @@
                 /// Creates an annotation on the target given by targetType and targetId, and
                 /// returns it only on success.
                 /// </summary>
-                public ServiceResult ObjTypeCreateAnnotation(String annotationTypeId, AnnotationTargetType targetType, String targetId, String name, String description, String packageId, out AnnotationInfo createdAnnotation)
+                public Interface.ServiceResult ObjTypeCreateAnnotation(String annotationTypeId, Interface.AnnotationTargetType targetType, String targetId, String name, String description, String packageId, out Interface.AnnotationInfo createdAnnotation)
                 {
                     LogMethodHeader("ObjTypeCreateAnnotation");
                     // The enum is logged by its member name through ToString, not by its numeric
@@ -302,7 +302,7 @@
                                     "description", "[" + description + "]",
                                     "packageId", "[" + packageId + "]");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
                     // Cleared before the try so createdAnnotation is null whenever the call fails.
                     createdAnnotation = null;
 
@@ -355,7 +355,7 @@
                 /// Creates an attribute definition on type id and returns the new definition's id
                 /// only on success.
                 /// </summary>
-                public ServiceResult ObjTypeCreateAttrDef(String id, String attrDefName, String attrDefDisplayName, String attrDefDescription, AttrStorageType attrDefStorageType, String attrTypeId, out String attrDefId)
+                public Interface.ServiceResult ObjTypeCreateAttrDef(String id, String attrDefName, String attrDefDisplayName, String attrDefDescription, Interface.AttrStorageType attrDefStorageType, String attrTypeId, out String attrDefId)
                 {
                     LogMethodHeader("ObjTypeCreateAttrDef");
                     LogMethodParams(MethodParametersType.Request,
@@ -366,7 +366,7 @@
                                     "attrDefStorageType", "[" + attrDefStorageType.ToString() + "]",
                                     "attrTypeId", "[" + attrTypeId + "]");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
                     // Cleared before the try so attrDefId is null whenever the call fails.
                     attrDefId = null;
 
@@ -420,13 +420,13 @@
                 /// <summary>
                 /// Destroys the type with the given id; the result is the only output.
                 /// </summary>
-                public ServiceResult ObjTypeDestroy(String id)
+                public Interface.ServiceResult ObjTypeDestroy(String id)
                 {
                     LogMethodHeader("ObjTypeDestroy");
                     LogMethodParams(MethodParametersType.Request,
                                     "id", "[" + id + "]");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
 
                     try
                     {
@@ -465,14 +465,14 @@
                 /// Returns the relation types that connect in relDirection; the list is null, not
                 /// empty, after a failure.
                 /// </summary>
-                public ServiceResult ObjTypeGetConnectableObjTypes(String id, RelDirection relDirection, out RelTypeInfo[] relTypeList)
+                public Interface.ServiceResult ObjTypeGetConnectableObjTypes(String id, Interface.RelDirection relDirection, out Interface.RelTypeInfo[] relTypeList)
                 {
                     LogMethodHeader("ObjTypeGetConnectableObjTypes");
                     LogMethodParams(MethodParametersType.Request,
                                     "id", "[" + id + "]",
                                     "relDirection", "[" + relDirection.ToString() + "]");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
                     // Cleared before the try so relTypeList is null, not an empty array, whenever
                     // the call fails.
                     relTypeList = null;
@@ -524,14 +524,14 @@
                 /// Returns the type together with its supertypes, subtypes and attribute
                 /// definitions; inherited is passed to the server unchanged.
                 /// </summary>
-                public ServiceResult ObjTypeGetDetails(String id, Boolean inherited, out ObjTypeInfo objTypeInfo, out ObjTypeInfo[] supertypesList, out ObjTypeInfo[] subtypesList, out AttrDefInfo[] attrDefList)
+                public Interface.ServiceResult ObjTypeGetDetails(String id, Boolean inherited, out Interface.ObjTypeInfo objTypeInfo, out Interface.ObjTypeInfo[] supertypesList, out Interface.ObjTypeInfo[] subtypesList, out Interface.AttrDefInfo[] attrDefList)
                 {
                     LogMethodHeader("ObjTypeGetDetails");
                     LogMethodParams(MethodParametersType.Request,
                                     "id", "[" + id + "]",
                                     "inherited", "[" + inherited.ToString() + "]");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
                     // All four outputs are cleared together, so after a failure none of them holds
                     // data from a partial answer.
                     objTypeInfo = null;
@@ -592,13 +592,13 @@
                 /// Asks whether the type is extended; the answer is meaningful only when the result
                 /// reports success.
                 /// </summary>
-                public ServiceResult ObjTypeGetExtended(String id, out Boolean extended)
+                public Interface.ServiceResult ObjTypeGetExtended(String id, out Boolean extended)
                 {
                     LogMethodHeader("ObjTypeGetExtended");
                     LogMethodParams(MethodParametersType.Request,
                                     "id", "[" + id + "]");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
                     // false is the value the caller sees on any failure, so it cannot tell a
                     // failed call from a type that is not extended without checking the result.
                     extended = false;
@@ -645,13 +645,13 @@
                 /// <summary>
                 /// Looks up a type by id.
                 /// </summary>
-                public ServiceResult ObjTypeGetInfo(String id, out ObjTypeInfo objTypeInfo)
+                public Interface.ServiceResult ObjTypeGetInfo(String id, out Interface.ObjTypeInfo objTypeInfo)
                 {
                     LogMethodHeader("ObjTypeGetInfo");
                     LogMethodParams(MethodParametersType.Request,
                                     "id", "[" + id + "]");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
                     // Cleared before the try so objTypeInfo is null whenever the call fails.
                     objTypeInfo = null;
 
@@ -696,13 +696,13 @@
                 /// <summary>
                 /// Looks up a type by name instead of id; a failed lookup leaves objTypeInfo null.
                 /// </summary>
-                public ServiceResult ObjTypeGetInfoByName(String name, out ObjTypeInfo objTypeInfo)
+                public Interface.ServiceResult ObjTypeGetInfoByName(String name, out Interface.ObjTypeInfo objTypeInfo)
                 {
                     LogMethodHeader("ObjTypeGetInfoByName");
                     LogMethodParams(MethodParametersType.Request,
                                     "name", "[" + name + "]");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
                     // Cleared before the try so objTypeInfo is null whenever the lookup fails.
                     objTypeInfo = null;
 
@@ -748,7 +748,7 @@
                 /// Like the connectable-types query, but with the inherited flag passed through as
                 /// well.
                 /// </summary>
-                public ServiceResult ObjTypeGetRoles(String id, RelDirection relDirection, Boolean inherited, out RelTypeInfo[] relTypeList)
+                public Interface.ServiceResult ObjTypeGetRoles(String id, Interface.RelDirection relDirection, Boolean inherited, out Interface.RelTypeInfo[] relTypeList)
                 {
                     LogMethodHeader("ObjTypeGetRoles");
                     LogMethodParams(MethodParametersType.Request,
@@ -756,7 +756,7 @@
                                     "relDirection", "[" + relDirection.ToString() + "]",
                                     "inherited", "[" + inherited.ToString() + "]");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
                     // Cleared before the try so relTypeList is null whenever the call fails.
                     relTypeList = null;
 
@@ -805,14 +805,14 @@
                 /// <summary>
                 /// Moves one attribute definition to another type; only the result comes back.
                 /// </summary>
-                public ServiceResult ObjTypeMoveAttrDef(String attrDefId, String targetObjTypeId)
+                public Interface.ServiceResult ObjTypeMoveAttrDef(String attrDefId, String targetObjTypeId)
                 {
                     LogMethodHeader("ObjTypeMoveAttrDef");
                     LogMethodParams(MethodParametersType.Request,
                                     "attrDefId", "[" + attrDefId + "]",
                                     "targetObjTypeId", "[" + targetObjTypeId + "]");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
 
                     try
                     {
@@ -851,14 +851,14 @@
                 /// <summary>
                 /// Moves a type into another package; only the result comes back.
                 /// </summary>
-                public ServiceResult ObjTypeMoveTo(String id, String packageId)
+                public Interface.ServiceResult ObjTypeMoveTo(String id, String packageId)
                 {
                     LogMethodHeader("ObjTypeMoveTo");
                     LogMethodParams(MethodParametersType.Request,
                                     "id", "[" + id + "]",
                                     "packageId", "[" + packageId + "]");
 
-                    ServiceResult serviceResult = null;
+                    Interface.ServiceResult serviceResult = null;
 
                     try
                     {

@@ -7,7 +7,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 {
     public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudioService
     {
-        public ServiceResult ObjTypeRemoveAttrDef(String id, String attrDefId)
+        public Interface.ServiceResult ObjTypeRemoveAttrDef(String id, String attrDefId)
         {
             LogMethodHeader("ObjTypeRemoveAttrDef");
             // Values are wrapped in square brackets so that empty and null strings stay visible in
@@ -15,7 +15,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]"
                 , "attrDefId", "["+attrDefId+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 ObjTypeRemoveAttrDefRequest request = new ObjTypeRemoveAttrDefRequest();
@@ -57,13 +57,13 @@ request.attrDefId = Convert.ToWS_String(attrDefId);
             return serviceResult;
         }
 
-        public ServiceResult ObjTypeRemoveSupertype(String id, String supertypeId)
+        public Interface.ServiceResult ObjTypeRemoveSupertype(String id, String supertypeId)
         {
             LogMethodHeader("ObjTypeRemoveSupertype");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]"
                 , "supertypeId", "["+supertypeId+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 ObjTypeRemoveSupertypeRequest request = new ObjTypeRemoveSupertypeRequest();
@@ -92,13 +92,13 @@ request.supertypeId = Convert.ToWS_String(supertypeId);
             return serviceResult;
         }
 
-        public ServiceResult ObjTypeSetAttrDefIndices(String id, String[] attrDefIds)
+        public Interface.ServiceResult ObjTypeSetAttrDefIndices(String id, String[] attrDefIds)
         {
             LogMethodHeader("ObjTypeSetAttrDefIndices");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]"
                 , "attrDefIds", "<Array, "+((attrDefIds == null)?"null":"Length="+attrDefIds.Length.ToString())+">"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 ObjTypeSetAttrDefIndicesRequest request = new ObjTypeSetAttrDefIndicesRequest();
@@ -129,13 +129,13 @@ request.attrDefIds = Convert.ToWS_Array_String(attrDefIds);
             return serviceResult;
         }
 
-        public ServiceResult ObjTypeSetExtended(String id, Boolean extended)
+        public Interface.ServiceResult ObjTypeSetExtended(String id, Boolean extended)
         {
             LogMethodHeader("ObjTypeSetExtended");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]"
                 , "extended", "["+extended.ToString()+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 ObjTypeSetExtendedRequest request = new ObjTypeSetExtendedRequest();
@@ -164,14 +164,14 @@ request.extended = Convert.ToWS_Boolean(extended);
             return serviceResult;
         }
 
-        public ServiceResult ObjTypeUpdate(ObjTypeInfo objTypeInfo)
+        public Interface.ServiceResult ObjTypeUpdate(Interface.ObjTypeInfo objTypeInfo)
         {
             LogMethodHeader("ObjTypeUpdate");
             // Only the presence of the object is logged, not its contents: "<ObjTypeInfo>" or
             // "<ObjTypeInfo, null>".
             LogMethodParams(MethodParametersType.Request, "objTypeInfo", "<ObjTypeInfo"+((objTypeInfo == null)?", null":"")+">"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 ObjTypeUpdateRequest request = new ObjTypeUpdateRequest();
@@ -199,7 +199,7 @@ request.objTypeInfo = Convert.ToWS_ObjTypeInfo(objTypeInfo);
             return serviceResult;
         }
 
-        public ServiceResult ObjTypeUpdateAttrDef(String id, String attrDefId, String attrDefName, String attrDefDisplayName, String attrDefDescription, AttrStorageType attrDefStorageType)
+        public Interface.ServiceResult ObjTypeUpdateAttrDef(String id, String attrDefId, String attrDefName, String attrDefDisplayName, String attrDefDescription, Interface.AttrStorageType attrDefStorageType)
         {
             LogMethodHeader("ObjTypeUpdateAttrDef");
             // Every field of the attribute definition is sent in a single request, so each one
@@ -211,7 +211,7 @@ request.objTypeInfo = Convert.ToWS_ObjTypeInfo(objTypeInfo);
                 , "attrDefDescription", "["+attrDefDescription+"]"
                 , "attrDefStorageType", "["+attrDefStorageType.ToString()+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 ObjTypeUpdateAttrDefRequest request = new ObjTypeUpdateAttrDefRequest();
@@ -244,13 +244,13 @@ request.attrDefStorageType = Convert.ToWS_AttrStorageType(attrDefStorageType);
             return serviceResult;
         }
 
-        public ServiceResult PackageAddDependency(String id, String toPackageId)
+        public Interface.ServiceResult PackageAddDependency(String id, String toPackageId)
         {
             LogMethodHeader("PackageAddDependency");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]"
                 , "toPackageId", "["+toPackageId+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 PackageAddDependencyRequest request = new PackageAddDependencyRequest();
@@ -279,7 +279,7 @@ request.toPackageId = Convert.ToWS_String(toPackageId);
             return serviceResult;
         }
 
-        public ServiceResult PackageCreate(String name, String displayName, String description, String version, out String id)
+        public Interface.ServiceResult PackageCreate(String name, String displayName, String description, String version, out String id)
         {
             LogMethodHeader("PackageCreate");
             LogMethodParams(MethodParametersType.Request, "name", "["+name+"]"
@@ -287,7 +287,7 @@ request.toPackageId = Convert.ToWS_String(toPackageId);
                 , "description", "["+description+"]"
                 , "version", "["+version+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // The out parameter is cleared before the try block so that every path, including an
             // exception thrown by the request, returns with id assigned. C# requires this, and
             // callers get null rather than a stale value whenever the result is not a success.
@@ -331,12 +331,12 @@ request.version = Convert.ToWS_String(version);
             return serviceResult;
         }
 
-        public ServiceResult PackageDestroy(String id)
+        public Interface.ServiceResult PackageDestroy(String id)
         {
             LogMethodHeader("PackageDestroy");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 PackageDestroyRequest request = new PackageDestroyRequest();
@@ -364,12 +364,12 @@ request.id = Convert.ToWS_String(id);
             return serviceResult;
         }
 
-        public ServiceResult PackageExportXml(String id, out Byte[] xmlContent)
+        public Interface.ServiceResult PackageExportXml(String id, out Byte[] xmlContent)
         {
             LogMethodHeader("PackageExportXml");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // The buffer is set to null up front so the catch path still satisfies the out
             // contract. A caller that skips checking Success sees null rather than partial
             // content.
@@ -412,12 +412,12 @@ request.id = Convert.ToWS_String(id);
             return serviceResult;
         }
 
-        public ServiceResult PackageGetAnnotationObjects(String packageId, out AnnotationInfo[] annotations)
+        public Interface.ServiceResult PackageGetAnnotationObjects(String packageId, out Interface.AnnotationInfo[] annotations)
         {
             LogMethodHeader("PackageGetAnnotationObjects");
             LogMethodParams(MethodParametersType.Request, "packageId", "["+packageId+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // The out parameter is cleared first so that failure paths return null instead of
             // leaving it unassigned.
             annotations = null;
@@ -455,12 +455,12 @@ request.packageId = Convert.ToWS_String(packageId);
             return serviceResult;
         }
 
-        public ServiceResult PackageGetAttrTypes(String id, out AttrTypeInfo[] attrTypeList)
+        public Interface.ServiceResult PackageGetAttrTypes(String id, out Interface.AttrTypeInfo[] attrTypeList)
         {
             LogMethodHeader("PackageGetAttrTypes");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             attrTypeList = null;
             try
             {
@@ -494,12 +494,12 @@ request.id = Convert.ToWS_String(id);
             return serviceResult;
         }
 
-        public ServiceResult PackageGetDependencies(String id, out PackageInfo[] dependencies)
+        public Interface.ServiceResult PackageGetDependencies(String id, out Interface.PackageInfo[] dependencies)
         {
             LogMethodHeader("PackageGetDependencies");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             dependencies = null;
             try
             {
@@ -533,12 +533,12 @@ request.id = Convert.ToWS_String(id);
             return serviceResult;
         }
 
-        public ServiceResult PackageGetDependentPackages(String id, out PackageInfo[] dependentPackages)
+        public Interface.ServiceResult PackageGetDependentPackages(String id, out Interface.PackageInfo[] dependentPackages)
         {
             LogMethodHeader("PackageGetDependentPackages");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             dependentPackages = null;
             try
             {
@@ -572,12 +572,12 @@ request.id = Convert.ToWS_String(id);
             return serviceResult;
         }
 
-        public ServiceResult PackageGetInfo(String id, out PackageInfo packageInfo)
+        public Interface.ServiceResult PackageGetInfo(String id, out Interface.PackageInfo packageInfo)
         {
             LogMethodHeader("PackageGetInfo");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             packageInfo = null;
             try
             {
@@ -613,12 +613,12 @@ request.id = Convert.ToWS_String(id);
             return serviceResult;
         }
 
-        public ServiceResult PackageGetInfoByName(String name, out PackageInfo packageInfo)
+        public Interface.ServiceResult PackageGetInfoByName(String name, out Interface.PackageInfo packageInfo)
         {
             LogMethodHeader("PackageGetInfoByName");
             LogMethodParams(MethodParametersType.Request, "name", "["+name+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             packageInfo = null;
             try
             {
@@ -652,13 +652,13 @@ request.name = Convert.ToWS_String(name);
             return serviceResult;
         }
 
-        public ServiceResult PackageGetList(out PackageInfo[] packageList)
+        public Interface.ServiceResult PackageGetList(out Interface.PackageInfo[] packageList)
         {
             LogMethodHeader("PackageGetList");
             // The request parameter entry is logged with no name/value pairs, so every call still
             // leaves a request line in the log.
             LogMethodParams(MethodParametersType.Request);
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             packageList = null;
             try
             {
@@ -693,12 +693,12 @@ request.name = Convert.ToWS_String(name);
             return serviceResult;
         }
 
-        public ServiceResult PackageGetObjTypes(String id, out ObjTypeInfo[] objTypeList)
+        public Interface.ServiceResult PackageGetObjTypes(String id, out Interface.ObjTypeInfo[] objTypeList)
         {
             LogMethodHeader("PackageGetObjTypes");
             LogMethodParams(MethodParametersType.Request, "id", "["+id+"]"
                 );
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             objTypeList = null;
             try
             {

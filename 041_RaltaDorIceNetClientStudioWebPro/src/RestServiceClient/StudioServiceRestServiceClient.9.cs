@@ -13,14 +13,14 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// inside the try. Transport, deserialisation and conversion errors come back as a failed
         /// result instead.
         /// </summary>
-        public ServiceResult PackageGetRelTypes(string id, out RelTypeInfo[] relTypeList)
+        public Interface.ServiceResult PackageGetRelTypes(string id, out Interface.RelTypeInfo[] relTypeList)
         {
             this.LogMethodHeader("PackageGetRelTypes");
             // String arguments are wrapped in brackets so that leading or trailing spaces show up
             // in the log. Both null and the empty string log as "[]", because concatenating null
             // in C# yields the empty string.
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // The out value is cleared before the try so that it is defined on every exit path. A
             // caller that gets a failed result, whether from the service or from an exception,
             // always sees null here.
@@ -71,13 +71,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <summary>
         /// Nothing comes back except the result, so success can only be read from result.Success.
         /// </summary>
-        public ServiceResult PackageImportXml(byte[] xmlContent, bool updatePackage, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel)
+        public Interface.ServiceResult PackageImportXml(byte[] xmlContent, bool updatePackage, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel)
         {
             this.LogMethodHeader("PackageImportXml");
             // The XML payload is logged by size only. A 2048-byte file logs "<Array, Length=2048>"
             // and a null array logs "<Array, null>". Boolean flags log as "[True]" or "[False]".
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "xmlContent", "<Array, " + (xmlContent == null ? "null" : "Length=" + xmlContent.Length.ToString()) + ">", "updatePackage", "[" + updatePackage.ToString() + "]", "useAnalysis", "[" + useAnalysis.ToString() + "]", "allowMainTypeTravel", "[" + allowMainTypeTravel.ToString() + "]", "allowAttributeTravel", "[" + allowAttributeTravel.ToString() + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             
             try
             {
@@ -108,11 +108,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             
             return result;
         }
-        public ServiceResult PackageIsDependentOnPackage(string id, string dependency, out bool isDependent)
+        public Interface.ServiceResult PackageIsDependentOnPackage(string id, string dependency, out bool isDependent)
         {
             this.LogMethodHeader("PackageIsDependentOnPackage");
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "id", "[" + id + "]", "dependency", "[" + dependency + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // False is the default the caller sees on any failure. It cannot be told apart from
             // "not dependent" without checking result.Success first.
             isDependent = false;
@@ -151,11 +151,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// This returns the preview as raw HTML bytes. The Ex variant below returns the same kind
         /// of preview as structured report lines.
         /// </summary>
-        public ServiceResult PackagePreviewUpdateStep(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out byte[] htmlReport)
+        public Interface.ServiceResult PackagePreviewUpdateStep(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out byte[] htmlReport)
         {
             this.LogMethodHeader("PackagePreviewUpdateStep");
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "xmlContent", "<Array, " + (xmlContent == null ? "null" : "Length=" + xmlContent.Length.ToString()) + ">", "useAnalysis", "[" + useAnalysis.ToString() + "]", "allowMainTypeTravel", "[" + allowMainTypeTravel.ToString() + "]", "allowAttributeTravel", "[" + allowAttributeTravel.ToString() + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             htmlReport = null;
             
             try
@@ -194,11 +194,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// This is the structured counterpart of PackagePreviewUpdateStep. It takes the same inputs
         /// and endpoint shape, but each entry of report is one ModelUpdateReportLineInfo.
         /// </summary>
-        public ServiceResult PackagePreviewUpdateStepEx(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out ModelUpdateReportLineInfo[] report)
+        public Interface.ServiceResult PackagePreviewUpdateStepEx(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out Interface.ModelUpdateReportLineInfo[] report)
         {
             this.LogMethodHeader("PackagePreviewUpdateStepEx");
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "xmlContent", "<Array, " + (xmlContent == null ? "null" : "Length=" + xmlContent.Length.ToString()) + ">", "useAnalysis", "[" + useAnalysis.ToString() + "]", "allowMainTypeTravel", "[" + allowMainTypeTravel.ToString() + "]", "allowAttributeTravel", "[" + allowAttributeTravel.ToString() + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             report = null;
             
             try
@@ -235,11 +235,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// This previews an import without applying it. It takes the same flags as PackageImportXml
         /// except updatePackage, and returns the report as HTML bytes.
         /// </summary>
-        public ServiceResult PackagePreviewXml(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out byte[] htmlReport)
+        public Interface.ServiceResult PackagePreviewXml(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out byte[] htmlReport)
         {
             this.LogMethodHeader("PackagePreviewXml");
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "xmlContent", "<Array, " + (xmlContent == null ? "null" : "Length=" + xmlContent.Length.ToString()) + ">", "useAnalysis", "[" + useAnalysis.ToString() + "]", "allowMainTypeTravel", "[" + allowMainTypeTravel.ToString() + "]", "allowAttributeTravel", "[" + allowAttributeTravel.ToString() + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             htmlReport = null;
             
             try
@@ -275,11 +275,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// <summary>
         /// This is the structured counterpart of PackagePreviewXml. On failure report stays null.
         /// </summary>
-        public ServiceResult PackagePreviewXmlEx(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out ModelUpdateReportLineInfo[] report)
+        public Interface.ServiceResult PackagePreviewXmlEx(byte[] xmlContent, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, out Interface.ModelUpdateReportLineInfo[] report)
         {
             this.LogMethodHeader("PackagePreviewXmlEx");
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "xmlContent", "<Array, " + (xmlContent == null ? "null" : "Length=" + xmlContent.Length.ToString()) + ">", "useAnalysis", "[" + useAnalysis.ToString() + "]", "allowMainTypeTravel", "[" + allowMainTypeTravel.ToString() + "]", "allowAttributeTravel", "[" + allowAttributeTravel.ToString() + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             report = null;
             
             try
@@ -316,11 +316,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// Both identifiers are passed through unchanged. This client does not check that they
         /// differ or exist, so any such rule rests with the service.
         /// </summary>
-        public ServiceResult PackageRemoveDependency(string id, string toPackageId)
+        public Interface.ServiceResult PackageRemoveDependency(string id, string toPackageId)
         {
             this.LogMethodHeader("PackageRemoveDependency");
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "id", "[" + id + "]", "toPackageId", "[" + toPackageId + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             
             try
             {
@@ -346,13 +346,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             
             return result;
         }
-        public ServiceResult PackageUpdate(PackageInfo packageInfo)
+        public Interface.ServiceResult PackageUpdate(Interface.PackageInfo packageInfo)
         {
             this.LogMethodHeader("PackageUpdate");
             // The package object is never expanded in the log. It logs "<PackageInfo>", or
             // "<PackageInfo, null>" when the argument is null.
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "packageInfo", "<PackageInfo" + (packageInfo == null ? ", null" : "") + ">");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             
             try
             {
@@ -379,13 +379,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             
             return result;
         }
-        public ServiceResult PartyChangePwd(string id, string password, bool noPassword)
+        public Interface.ServiceResult PartyChangePwd(string id, string password, bool noPassword)
         {
             this.LogMethodHeader("PartyChangePwd");
             // The password is always logged as the fixed mask "<*******>", so neither its value
             // nor its length reaches the log.
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "id", "[" + id + "]", "password", "<*******>", "noPassword", "[" + noPassword.ToString() + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             
             try
             {
@@ -414,13 +414,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             
             return result;
         }
-        public ServiceResult PartyCreate(string name, PartyType partyType, string description, string password, bool noPassword, string externalId, bool isInactive, out string id)
+        public Interface.ServiceResult PartyCreate(string name, Interface.PartyType partyType, string description, string password, bool noPassword, string externalId, bool isInactive, out string id)
         {
             this.LogMethodHeader("PartyCreate");
             // The password is masked here as in PartyChangePwd. Every other argument, including
             // description and externalId, is logged in brackets as given.
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "name", "[" + name + "]", "partyType", "[" + partyType.ToString() + "]", "description", "[" + description + "]", "password", "<*******>", "noPassword", "[" + noPassword.ToString() + "]", "externalId", "[" + externalId + "]", "isInactive", "[" + isInactive.ToString() + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // The new identifier is known only after a successful reply. On any failure id stays
             // null.
             id = null;
@@ -464,11 +464,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// This method returns nothing but the result. A failed delete is distinguished only by
         /// result.Success.
         /// </summary>
-        public ServiceResult PartyDelete(string id)
+        public Interface.ServiceResult PartyDelete(string id)
         {
             this.LogMethodHeader("PartyDelete");
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             
             try
             {
@@ -497,11 +497,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// This looks a party up by identifier. PartyGetInfoByName below does the same by name, and
         /// both leave partyInfo null on failure.
         /// </summary>
-        public ServiceResult PartyGetInfo(string id, out PartyInfo partyInfo)
+        public Interface.ServiceResult PartyGetInfo(string id, out Interface.PartyInfo partyInfo)
         {
             this.LogMethodHeader("PartyGetInfo");
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             partyInfo = null;
             
             try
@@ -532,11 +532,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
             
             return result;
         }
-        public ServiceResult PartyGetInfoByName(string name, out PartyInfo partyInfo)
+        public Interface.ServiceResult PartyGetInfoByName(string name, out Interface.PartyInfo partyInfo)
         {
             this.LogMethodHeader("PartyGetInfoByName");
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "name", "[" + name + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             partyInfo = null;
             
             try
@@ -570,11 +570,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// queryRole is logged by its enum name through ToString, for example "[SomeRole]". It is
         /// converted separately for the request.
         /// </summary>
-        public ServiceResult PartyGetList(PartyRole queryRole, string partyId, out PartyInfo[] partyInfo)
+        public Interface.ServiceResult PartyGetList(Interface.PartyRole queryRole, string partyId, out Interface.PartyInfo[] partyInfo)
         {
             this.LogMethodHeader("PartyGetList");
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "queryRole", "[" + queryRole.ToString() + "]", "partyId", "[" + partyId + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             partyInfo = null;
             
             try
@@ -611,11 +611,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         /// The argument order matters: includingPartyId is the container and includedPartyId is the
         /// member being added. Swapping them sends the reverse inclusion.
         /// </summary>
-        public ServiceResult PartyInclude(string includingPartyId, string includedPartyId)
+        public Interface.ServiceResult PartyInclude(string includingPartyId, string includedPartyId)
         {
             this.LogMethodHeader("PartyInclude");
             this.LogMethodParams(StudioServiceRestServiceClient.MethodParametersType.Request, "includingPartyId", "[" + includingPartyId + "]", "includedPartyId", "[" + includedPartyId + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             
             try
             {

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Client.Studio.WebProxy.Interface;
-using RaltaDor.IceNet.Domain.Interface;
 using RaltaDor.IceNet.Domain;
 using RestSharp;
 

@@ -1,9 +1,7 @@
 using RaltaDor.IceNet.Client.Studio.WebProxy.Interface;
 using RestSharp;
-using RaltaDor.IceNet.Core.UTCLTime;
 using System;
 using System.Linq;
-using RaltaDor.IceNet.Sdk.DataFormatServices;
 using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient

@@ -1,3 +1,4 @@
+using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace RaltaDor.IceNet.Client.Studio.WebProxy.Utils;
