@@ -177,6 +177,40 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
       }
     }
 
+    /// <summary>
+    /// True when the target's kind (as MakeAnnotationTargetInfo tags it) is one of the given kinds.
+    /// </summary>
+    private bool isOfTargetType(IAnnotationTarget target, AnnotationTargetType[] targetTypes)
+    {
+      AnnotationTargetType targetType = this.MakeAnnotationTargetInfo(target).TargetType;
+      return targetTypes != null && Array.IndexOf(targetTypes, targetType) >= 0;
+    }
+
+    /// <summary>
+    /// The package that holds the target: the package itself, the package of a type, and the
+    /// package of the owning type for an attribute definition.
+    /// </summary>
+    private IPackage getAnnotationTargetContainerPackage(IAnnotationTarget target)
+    {
+      switch (target)
+      {
+        case IAttrType attrType:
+          return attrType.GetPackage();
+        case IObjType objType:
+          return objType.GetPackage();
+        case IRelType relType:
+          return relType.GetPackage();
+        case IPackage package:
+          return package;
+        case IAttrDef attrDef:
+          return attrDef.ObjType.GetPackage();
+        case IRelAttrDef relAttrDef:
+          return relAttrDef.RelType.GetPackage();
+        default:
+          throw new ArgumentException($"Unsupported annotation target: {target}");
+      }
+    }
+
 		/// <summary>
 		/// The out value is created before the lookup, so the caller always receives an instance.
 		/// If the lookup throws, its fields stay at their defaults.
@@ -868,9 +902,9 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
 
 				IAttrDef attrDef = objType.CreateAttrDef(attrDefName, attrDefDisplayName, attrDefDescr, attrType);
 
-				// As_Default keeps the storage type chosen by CreateAttrDef. Only an explicit
+				// Standard keeps the storage type chosen by CreateAttrDef. Only an explicit
 				// choice is converted and written.
-				if (attrDefStorageType != AttrStorageType.As_Default)
+				if (attrDefStorageType != AttrStorageType.Standard)
 				{
 					attrDef.StorageType = Cvt.AttrStorageTypeWs2Md(attrDefStorageType);
 				}

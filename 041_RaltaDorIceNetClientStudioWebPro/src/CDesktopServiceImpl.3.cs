@@ -653,7 +653,7 @@ public partial class CDesktopServiceImpl : FileBasedServiceImplBase, IDataServic
             IRelAttrDef attrDef = oRelType.CreateAttrDef(attrDefName, attrDefDisplayName, attrDefDescr, oAttrType);
             // The default storage type leaves whatever CreateAttrDef assigned. Any other value
             // overrides it after creation.
-            if (attrDefStorageType != AttrStorageType.StorageTypeDefault)
+            if (attrDefStorageType != AttrStorageType.Standard)
                 attrDef.StorageType = Cvt.AttrStorageTypeWs2Md(attrDefStorageType);
             attrDefId = attrDef.Id;
             m_Touched?.Invoke(this);

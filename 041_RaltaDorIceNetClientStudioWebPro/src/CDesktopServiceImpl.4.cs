@@ -165,10 +165,10 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                 {
                     // ZIP PKZ signature --> extract xml file from zip file
                     Dictionary<string, byte[]> outFiles = new Dictionary<string, byte[]>();
+                    // Each file entry overwrites this, so after the loop it holds the name of
+                    // the last file read. The single-entry branch below relies on that.
+                    String outFilename = null;
                     {
-                        // Each file entry overwrites this, so after the loop it holds the name of
-                        // the last file read. The single-entry branch below relies on that.
-                        String outFilename = null;
                         using (MemoryStream ms = new MemoryStream(aBinaryXmlDocument))
                         using (var zInStream = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(ms))
                         {
@@ -490,8 +490,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                     RelationshipInfo relInfo = new RelationshipInfo();
                     Cvt.RelationshipMd2Ws(ref relInfo, objRelationships[i]);
                     IObject o = null;
-                    // Any direction other than Down is treated like Up here.
-                    if (direction == RelDirection.Down)
+                    // Any direction other than Forward is treated like Up here.
+                    if (direction == RelDirection.Forward)
                     {
                         relInfo.ObjectFrom = objInfo;
                         o = objRelationships[i].GetObject(Core.Model.Direction.Down);
@@ -503,7 +503,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                     }
                     ObjectInfo otherInfo = new ObjectInfo();
                     Cvt.ObjectMd2Ws(ref otherInfo, o);
-                    if (direction == RelDirection.Down)
+                    if (direction == RelDirection.Forward)
                         relInfo.ObjectTo = otherInfo;
                     else
                         relInfo.ObjectFrom = otherInfo;
@@ -922,7 +922,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
         public bool FileWrite(string fileObjId, string description, String vaultName, string fileName, byte[] aFileContent,
                       bool newFileVersion, ContentTransferEventHandler pProgress, out ContentVersionInfo sVersionInfo)
         {
-            return ((Ws.IDataService)this).FileWrite(fileObjId, description, vaultName, fileName, aFileContent.Length, FileUtils.CalculateHash(aFileContent),
+            return ((Ws.IDataService)this).FileWrite(fileObjId, description, vaultName, fileName, aFileContent.Length, Utils.FileUtils.CalculateHash(aFileContent),
                                    new MemoryStream(aFileContent), newFileVersion, pProgress, out sVersionInfo);
         }
 
@@ -971,7 +971,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
         /// </summary>
         public string FileContentUpload(string folderId, string vaultName, byte[] aFileContent, ContentTransferEventHandler pProgress)
         {
-            return ((Ws.IDataService)this).FileContentUpload(folderId, vaultName, aFileContent.Length, FileUtils.CalculateHash(aFileContent),
+            return ((Ws.IDataService)this).FileContentUpload(folderId, vaultName, aFileContent.Length, Utils.FileUtils.CalculateHash(aFileContent),
                                          new MemoryStream(aFileContent), pProgress);
         }
         #endregion

@@ -285,8 +285,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
 			try
 			{
 				IRelationship relationship = Repository.GetRelationship(relId);
-				IObject objFrom = relationship.GetObject(Direction.SOURCE);
-				IObject objTo = relationship.GetObject(Direction.TARGET);
+				IObject objFrom = relationship.GetObject(Core.Model.Direction.Source);
+				IObject objTo = relationship.GetObject(Core.Model.Direction.Target);
 
 				// A second fresh instance replaces the one set above. If the lookup throws, the
 				// caller gets an empty RelationshipInfo instead of null.
@@ -380,10 +380,10 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
             foreach (string objectId in dcObjects.Keys)
             {
                 IObject pObject = Repository.GetObject(objectId);
-                IRelationship[] aRelationships = pObject.GetRelationships(RelDirection.SOURCE);
+                IRelationship[] aRelationships = pObject.GetRelationships(Core.Model.RelDirection.Forward);
                 foreach (IRelationship pRelationship in aRelationships)
                 {
-                    if (dcObjects.Contains(pRelationship.GetObject(Direction.TARGET).Id))
+                    if (dcObjects.Contains(pRelationship.GetObject(Core.Model.Direction.Target).Id))
                     {
                         alObjectSequence.Add(pRelationship.Id);
                     }
@@ -438,8 +438,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
             foreach (string relationshipId in alObjectSequence)
             {
                 IRelationship pSourceRelationship = Repository.GetRelationship(relationshipId);
-                IObject pSourceObjectFrom = pSourceRelationship.GetObject(Direction.SOURCE);
-                IObject pSourceObjectTo = pSourceRelationship.GetObject(Direction.TARGET);
+                IObject pSourceObjectFrom = pSourceRelationship.GetObject(Core.Model.Direction.Source);
+                IObject pSourceObjectTo = pSourceRelationship.GetObject(Core.Model.Direction.Target);
                 IObject pTargetObjectFrom = Repository.GetObject((string)dcCopiedObjects[pSourceObjectFrom.Id]);
                 IObject pTargetObjectTo = Repository.GetObject((string)dcCopiedObjects[pSourceObjectTo.Id]);
                 IRelationship pTargetRelationship = pSourceRelationship.GetRelType().CreateRelationship(pTargetObjectFrom, pTargetObjectTo, pSourceRelationship.Description);

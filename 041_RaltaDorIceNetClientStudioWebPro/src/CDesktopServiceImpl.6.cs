@@ -309,8 +309,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
 
         // Outgoing relationship types of the source type and incoming ones of the destination
         // type; a type qualifies only if it is in both lists.
-        IRelType[] droRelsOfTypeFrom = objectTypeFrom.GetRelTypes(RelDirection.Outgoing, true);
-        IRelType[] droRelsOfTypeTo = objectTypeTo.GetRelTypes(RelDirection.Incoming, true);
+        IRelType[] droRelsOfTypeFrom = objectTypeFrom.GetRelTypes(Core.Model.RelDirection.Outgoing, true);
+        IRelType[] droRelsOfTypeTo = objectTypeTo.GetRelTypes(Core.Model.RelDirection.Incoming, true);
 
         ArrayList aListOfRelsFound = new ArrayList();
 
@@ -845,8 +845,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
           IObject objOfInterest = Repository.GetObject(objid);
           // Outgoing and incoming relationships are joined, so an object's relationships in both
           // directions are returned.
-          IRelationship[] aRels1 = objOfInterest.GetRelationships(RelDirection.Outgoing); // relationships going out
-          IRelationship[] aRels2 = objOfInterest.GetRelationships(RelDirection.Incoming); // relationships coming in
+          IRelationship[] aRels1 = objOfInterest.GetRelationships(Core.Model.RelDirection.Outgoing); // relationships going out
+          IRelationship[] aRels2 = objOfInterest.GetRelationships(Core.Model.RelDirection.Incoming); // relationships coming in
           IRelationship[] aRels = new IRelationship[aRels1.Length + aRels2.Length];
           Array.Copy(aRels1, 0, aRels, 0, aRels1.Length);
           Array.Copy(aRels2, 0, aRels, aRels1.Length, aRels2.Length);
@@ -865,8 +865,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
               relInfo.ObjectFrom = new ObjectInfo();
               relInfo.ObjectTo = new ObjectInfo();
               Cvt.RelationshipMd2Ws(ref relInfo, relship);
-              Cvt.ObjectMd2Ws(ref relInfo.ObjectFrom, relship.GetObject(Direction.From));
-              Cvt.ObjectMd2Ws(ref relInfo.ObjectTo, relship.GetObject(Direction.To));
+              Cvt.ObjectMd2Ws(ref relInfo.ObjectFrom, relship.GetObject(Core.Model.Direction.From));
+              Cvt.ObjectMd2Ws(ref relInfo.ObjectTo, relship.GetObject(Core.Model.Direction.To));
               aList.Add(relInfo);
             }
           }
@@ -883,8 +883,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
             relInfo.ObjectFrom = new ObjectInfo();
             relInfo.ObjectTo = new ObjectInfo();
             Cvt.RelationshipMd2Ws(ref relInfo, relationship);
-            Cvt.ObjectMd2Ws(ref relInfo.ObjectFrom, relationship.GetObject(Direction.From));
-            Cvt.ObjectMd2Ws(ref relInfo.ObjectTo, relationship.GetObject(Direction.To));
+            Cvt.ObjectMd2Ws(ref relInfo.ObjectFrom, relationship.GetObject(Core.Model.Direction.From));
+            Cvt.ObjectMd2Ws(ref relInfo.ObjectTo, relationship.GetObject(Core.Model.Direction.To));
             aList.Add(relInfo);
           }
         }

@@ -408,10 +408,10 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                     case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.AttrType:
                         r_ItemType = DocumentableItemType.AttrType;
                         break;
-                    case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.AttrDef:
+                    case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.ObjAttrDef:
                         r_ItemType = DocumentableItemType.ObjAttrDef;
                         break;
-                    case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.ObjectType:
+                    case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.ObjType:
                         r_ItemType = DocumentableItemType.ObjType;
                         break;
                     case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.Package:
@@ -420,7 +420,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                     case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.RelAttrDef:
                         r_ItemType = DocumentableItemType.RelAttrDef;
                         break;
-                    case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.RelationshipType:
+                    case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.RelType:
                         r_ItemType = DocumentableItemType.RelType;
                         break;
                     default:
@@ -440,10 +440,10 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                         r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.AttrType;
                         break;
                     case DocumentableItemType.ObjAttrDef:
-                        r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.AttrDef;
+                        r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.ObjAttrDef;
                         break;
                     case DocumentableItemType.ObjType:
-                        r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.ObjectType;
+                        r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.ObjType;
                         break;
                     case DocumentableItemType.Package:
                         r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.Package;
@@ -452,18 +452,18 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                         r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.RelAttrDef;
                         break;
                     case DocumentableItemType.RelType:
-                        r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.RelationshipType;
+                        r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.RelType;
                         break;
                 }
                 return r_ItemType;
             }
             /// <summary>
             /// Only AddToComplete, Complete and Complex are mapped. Every other mode throws, so the
-            /// initial DeleteObsolete is never returned.
+            /// initial AddNothing is never returned.
             /// </summary>
             public static RaltaDor.IceNet.Domain.Development.Service.SyncMode ConvertSyncMode(SyncMode attrSyncMode)
             {
-                RaltaDor.IceNet.Domain.Development.Service.SyncMode modSyncMode = RaltaDor.IceNet.Domain.Development.Service.SyncMode.DeleteObsolete;
+                RaltaDor.IceNet.Domain.Development.Service.SyncMode modSyncMode = RaltaDor.IceNet.Domain.Development.Service.SyncMode.AddNothing;
                 switch (attrSyncMode)
                 {
                     case SyncMode.AddToComplete:

@@ -603,12 +603,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                 // Set additional file infos
                 foreach (string fileKey in importer.Files.Keys)
                 {
-                    ObjectInfo fileInfo = importer.Files[fileKey];
+                    Core.Xml.ObjectInfo fileInfo = importer.Files[fileKey];
                     IFile file = this.Repository.Get<IFile>(fileKey);
                     // Files that cannot be resolved are skipped without error.
                     if (file != null)
                     {
-                        foreach (FileContentInfo content in fileInfo.FileContent)
+                        foreach (Core.Xml.FileContentInfo content in fileInfo.FileContent)
                             file.ConnectContent(
                                 true, content.Description, content.FileName, content.ContentUuid);
                     }

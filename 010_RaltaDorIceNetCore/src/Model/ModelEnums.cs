@@ -197,7 +197,9 @@ public enum RelDirection
     // spellings of the Oracle driver (047)
     FORWARD = Forward,
     forward = Forward,
-    reverse = Reverse
+    reverse = Reverse,
+    // spelling of the desktop client (041)
+    RelAToRelB = Forward
 }
 
 public enum Direction
@@ -228,7 +230,12 @@ public enum Direction
     // spellings of the Oracle driver (047)
     Outbound = From,
     Inbound = To,
-    DIRECT = From
+    DIRECT = From,
+    // spellings of the desktop client (041): the end that is asked for, A the from end, B the to end
+    RelAToRelB = From,
+    RelBToRelA = To,
+    Up = From,
+    Down = To
 }
 
 public enum Cardinality

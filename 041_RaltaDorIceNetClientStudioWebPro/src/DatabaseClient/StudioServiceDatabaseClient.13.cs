@@ -584,8 +584,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             /// </summary>
             public static RaltaDor.IceNet.Domain.Development.Service.AnnotationTargetType ToCore_AnnotationTargetType(RaltaDor.IceNet.Client.Studio.WebProxy.Interface.AnnotationTargetType input)
             {
-                if (input == RaltaDor.IceNet.Client.Studio.WebProxy.Interface.AnnotationTargetType.Unspecified)
-                    return RaltaDor.IceNet.Domain.Development.Service.AnnotationTargetType.Unspecified;
+                if (input == RaltaDor.IceNet.Client.Studio.WebProxy.Interface.AnnotationTargetType.Package)
+                    return RaltaDor.IceNet.Domain.Development.Service.AnnotationTargetType.Package;
                 else if (input == RaltaDor.IceNet.Client.Studio.WebProxy.Interface.AnnotationTargetType.AttrType)
                     return RaltaDor.IceNet.Domain.Development.Service.AnnotationTargetType.AttrType;
                 else if (input == RaltaDor.IceNet.Client.Studio.WebProxy.Interface.AnnotationTargetType.ObjType)

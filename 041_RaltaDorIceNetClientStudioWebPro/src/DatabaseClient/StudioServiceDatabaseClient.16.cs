@@ -20,13 +20,13 @@ public partial class StudioServiceDatabaseClient : IStudioServiceImpl
         /// Maps by member name, not by numeric value, so the two enums need not declare their
         /// members in the same order.
         /// </summary>
-        public static RaltaDor.IceNet.Domain.Development.Service.VaultType ToCore_VaultType(VaultType input)
+        public static RaltaDor.IceNet.Domain.Development.Service.VaultType ToCore_VaultType(Interface.VaultType input)
         {
-            if (input == VaultType.DatabaseVault)
+            if (input == Interface.VaultType.DatabaseVault)
                 return RaltaDor.IceNet.Domain.Development.Service.VaultType.DatabaseVault;
-            else if (input == VaultType.FileVault)
+            else if (input == Interface.VaultType.FileVault)
                 return RaltaDor.IceNet.Domain.Development.Service.VaultType.FileVault;
-            else if (input == VaultType.CryptoVault)
+            else if (input == Interface.VaultType.CryptoVault)
                 return RaltaDor.IceNet.Domain.Development.Service.VaultType.CryptoVault;
 
             // Any other value, including an integer cast to VaultType, throws here instead of
@@ -38,14 +38,14 @@ public partial class StudioServiceDatabaseClient : IStudioServiceImpl
         /// This is the inverse of ToCore_VaultType. Keep the pair in step so that a round trip
         /// returns the same kind.
         /// </summary>
-        public static VaultType ToInterface_VaultType(RaltaDor.IceNet.Domain.Development.Service.VaultType input)
+        public static Interface.VaultType ToInterface_VaultType(RaltaDor.IceNet.Domain.Development.Service.VaultType input)
         {
             if (input == RaltaDor.IceNet.Domain.Development.Service.VaultType.DatabaseVault)
-                return VaultType.DatabaseVault;
+                return Interface.VaultType.DatabaseVault;
             else if (input == RaltaDor.IceNet.Domain.Development.Service.VaultType.FileVault)
-                return VaultType.FileVault;
+                return Interface.VaultType.FileVault;
             else if (input == RaltaDor.IceNet.Domain.Development.Service.VaultType.CryptoVault)
-                return VaultType.CryptoVault;
+                return Interface.VaultType.CryptoVault;
 
             throw new ArgumentException("Unexpected value!", nameof(input));
         }

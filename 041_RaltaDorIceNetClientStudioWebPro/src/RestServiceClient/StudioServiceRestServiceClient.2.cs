@@ -48,7 +48,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				// The service result is logged before the response parameters so the log reads
 				// outcome first, then data. Methods without out parameters log an empty response
 				// block on success only.
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					LogMethodParams(MethodParametersType.Response);
@@ -90,7 +90,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				AttrTypeRemoveEnumValueResponse restResponse = client.ExecuteRequest<AttrTypeRemoveEnumValueResponse>(request);
 				returnServiceResult = CreateServiceResult(restResponse.serviceResult);
 				var success = returnServiceResult.Success;
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					LogMethodParams(MethodParametersType.Response);
@@ -134,7 +134,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				AttrTypeSetEnumValueIndicesResponse restResponse = client.ExecuteRequest<AttrTypeSetEnumValueIndicesResponse>(request);
 				returnServiceResult = CreateServiceResult(restResponse.serviceResult);
 				var success = returnServiceResult.Success;
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					LogMethodParams(MethodParametersType.Response);
@@ -175,7 +175,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				AttrTypeUpdateResponse restResponse = client.ExecuteRequest<AttrTypeUpdateResponse>(request);
 				returnServiceResult = CreateServiceResult(restResponse.serviceResult);
 				var success = returnServiceResult.Success;
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					LogMethodParams(MethodParametersType.Response);
@@ -230,7 +230,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				AuthAddResponse restResponse = client.ExecuteRequest<AuthAddResponse>(request);
 				returnServiceResult = CreateServiceResult(restResponse.serviceResult);
 				var success = returnServiceResult.Success;
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					LogMethodParams(MethodParametersType.Response);
@@ -272,7 +272,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				AuthApplyToSubstructureResponse restResponse = client.ExecuteRequest<AuthApplyToSubstructureResponse>(request);
 				returnServiceResult = CreateServiceResult(restResponse.serviceResult);
 				var success = returnServiceResult.Success;
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					LogMethodParams(MethodParametersType.Response);
@@ -319,7 +319,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				{
 					authLevelList = Convert.ToInterface_Array_AuthLevelInfo(restResponse.authLevelList);
 				}
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					// The success check is repeated after LogServiceResult, so the array is logged
@@ -369,7 +369,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				{
 					authList = Convert.ToInterface_Array_AuthAssignmentInfo(restResponse.authList);
 				}
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					LogMethodParams(MethodParametersType.Response, "authList", "<Array, " + (authList == null ? "null" : "Length=" + authList.Length.ToString()) + ">");
@@ -417,7 +417,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				AuthRemoveResponse restResponse = client.ExecuteRequest<AuthRemoveResponse>(request);
 				returnServiceResult = CreateServiceResult(restResponse.serviceResult);
 				var success = returnServiceResult.Success;
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					LogMethodParams(MethodParametersType.Response);
@@ -464,7 +464,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 					// only here. Its length is what the response log below reports.
 					htmlZipContent = Convert.ToInterface_Binary(restResponse.htmlZipContent);
 				}
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					LogMethodParams(MethodParametersType.Response, "htmlZipContent", "<Array, " + (htmlZipContent == null ? "null" : "Length=" + htmlZipContent.Length.ToString()) + ">");
@@ -528,7 +528,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 					// finished is false or success is false.
 					zipContent = Convert.ToInterface_Binary(restResponse.zipContent);
 				}
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					// The job's error message is logged in full, but the zip only by length.
@@ -581,7 +581,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 					// shown here to fetch the result.
 					jobId = Convert.ToInterface_String(restResponse.jobId);
 				}
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					LogMethodParams(MethodParametersType.Response, "jobId", "[" + jobId + "]");
@@ -626,7 +626,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				{
 					xmlZipContent = Convert.ToInterface_Binary(restResponse.xmlZipContent);
 				}
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					LogMethodParams(MethodParametersType.Response, "xmlZipContent", "<Array, " + (xmlZipContent == null ? "null" : "Length=" + xmlZipContent.Length.ToString()) + ">");
@@ -677,7 +677,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				{
 					markupText = Convert.ToInterface_String(restResponse.markupText);
 				}
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					// The markup text is logged in full, not shortened, so long texts make long
@@ -728,7 +728,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 				DevelopmentMarkupTextSaveResponse restResponse = client.ExecuteRequest<DevelopmentMarkupTextSaveResponse>(request);
 				returnServiceResult = CreateServiceResult(restResponse.serviceResult);
 				var success = returnServiceResult.Success;
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					LogMethodParams(MethodParametersType.Response);
@@ -775,7 +775,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 					// be empty when the model has no charts.
 					chartList = Convert.ToInterface_Array_ObjectInfoEx(restResponse.chartList);
 				}
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					LogMethodParams(MethodParametersType.Response, "chartList", "<Array, " + (chartList == null ? "null" : "Length=" + chartList.Length.ToString()) + ">");
@@ -819,7 +819,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 					// markup methods expect.
 					documentations = Convert.ToInterface_Array_DocumentationInfo(restResponse.documentations);
 				}
-				LogServiceResult(returnServiceResult);
+				LogServiceResult(returnServiceResult, FailedServiceResultType.Service);
 				if (returnServiceResult.Success)
 				{
 					LogMethodParams(MethodParametersType.Response, "documentations", "<Array, " + (documentations == null ? "null" : "Length=" + documentations.Length.ToString()) + ">");

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Text;
 using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.Zip.Compression;

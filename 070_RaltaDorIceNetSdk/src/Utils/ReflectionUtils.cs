@@ -74,6 +74,26 @@ namespace RaltaDor.IceNet.Sdk.Utils
         }
 
         /// <summary>
+        /// Acknowledgements text of the about pages: the platform (SDK version, runtime, operating system)
+        /// and the third-party libraries that the SDK references, with their versions.
+        /// </summary>
+        public static string GetPlatformAcknowledgementsText()
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            sb.AppendLine("ice.NET platform " + typeof(IceNetSdk).Assembly.GetName().Version);
+            sb.AppendLine("Runtime: " + Environment.Version + ", " + Environment.OSVersion);
+            sb.AppendLine("Third-party components:");
+            foreach (AssemblyName reference in typeof(IceNetSdk).Assembly.GetReferencedAssemblies())
+            {
+                string name = reference.Name;
+                if (name == "mscorlib" || name == "netstandard" || name.StartsWith("System") || name.StartsWith("Microsoft") || name.StartsWith("RaltaDor"))
+                    continue;
+                sb.AppendLine("  " + name + " " + reference.Version);
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
         /// File version of the assembly that holds T, read once per T.
         /// </summary>
         public static class AssemblyFileVersion<T>

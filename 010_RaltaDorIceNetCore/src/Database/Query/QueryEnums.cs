@@ -295,7 +295,10 @@ public enum FindRange
     FolderDescendant = FolderTree,
     FolderTreeLimited = FolderTree,
     NoLimit = FolderTree,
-    SubTrees = FolderTree
+    SubTrees = FolderTree,
+    // spellings of the desktop client (041)
+    UNLIMITED = ObjectOnly,
+    WITHIN_FOLDER = Folder
 }
 
 public enum FindItemType
