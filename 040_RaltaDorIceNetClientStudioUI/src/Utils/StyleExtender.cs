@@ -7,7 +7,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Utils
         /// <summary>
         /// Called for a control to apply styling; the body changes nothing.
         /// </summary>
-        public static void ApplyStyle(Control control)
+        public static void ApplyStyle(this Control control)
         {
         }
 
