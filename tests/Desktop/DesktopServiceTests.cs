@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using System.Linq;
+using NUnit.Framework;
+using RaltaDor.IceNet.Client.Studio.WebProxy;
+
+namespace Desktop.Tests
+{
+    /// <summary>
+    /// Desktop mode: the in-process project of CDesktopServiceImpl (the "Desktop..." entry of the client).
+    /// </summary>
+    public class DesktopServiceTests
+    {
+        [Test]
+        public void ProjectWithPackageTypeFolderAndObjectsIsSavedAndOpenedAgain()
+        {
+            string project = Path.Combine(Path.GetTempPath(), "desktop-test-" + Guid.NewGuid().ToString("N") + ".iceproj");
+            IDataService service = new CDesktopServiceImpl(false, null);
+            Assert.IsTrue(service.IsDesktop());
+            Assert.IsTrue(service.PackageCreate("Test.Pkg", "Test package", "", "1.0", out string packageId));
+            Assert.IsTrue(service.ObjTypeCreate("Test.Pump", "Pump", "", false, false, packageId, out ObjectTypeInfo pump));
+            Assert.IsTrue(service.FolderCreate(service.RootFolderId, "Plant", "", out string folderId));
+            Assert.IsTrue(service.ObjectCreate(folderId, "P-101", pump.Id, "", out ObjectInfo p101));
+            Assert.IsTrue(service.ObjectCreate(folderId, "P-102", pump.Id, "", out ObjectInfo p102));
+            ((CDesktopServiceImpl)service).FileSaveAs(project);
+
+            var reopened = new CDesktopServiceImpl(false, null);
+            reopened.FileOpen(project);
+            Assert.IsTrue(reopened.PackageGetInfoByName("Test.Pkg", out PackageInfo package));
+            Assert.AreEqual("Test package", package.DisplayName);
+            Assert.IsTrue(reopened.FolderGetObjects(folderId, out ObjectInfo[] objects));
+            CollectionAssert.AreEquivalent(new[] { "P-101", "P-102" }, objects.Select(o => o.Name).ToArray());
+            Assert.AreEqual("Test.Pump", objects[0].ObjTypeName);
+        }
+    }
+}
