@@ -20,8 +20,8 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration.Settings
 		public bool DisableExpect100Continue { get; set; }
 		public bool UseProxy { get; set; }
 		public ServiceConnectionProxySettings Proxy { get; set; } = new ServiceConnectionProxySettings();
-		/// <summary>Database service name as IceNetApplication knows it (SQLServer, PostgreSQL, OracleMD).</summary>
-		public string DatabaseServer { get; set; }
+		/// <summary>The database family of a database connection.</summary>
+		public WebProxy.CDataServiceImpl.DatabaseService DatabaseServer { get; set; }
 		public string DatabaseConnectionString { get; set; }
 		/// <summary>The vaults configuration (XML) of a database connection.</summary>
 		public string Vaults { get; set; }
@@ -36,7 +36,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration.Settings
 			Write(pXmlConnection, "DisableKeepAlive", DisableKeepAlive.ToString());
 			Write(pXmlConnection, "DisableExpect100Continue", DisableExpect100Continue.ToString());
 			Write(pXmlConnection, "UseProxy", UseProxy.ToString());
-			Write(pXmlConnection, "DatabaseServer", DatabaseServer);
+			Write(pXmlConnection, "DatabaseServer", DatabaseServer.ToString());
 			Write(pXmlConnection, "DatabaseConnectionString", DatabaseConnectionString);
 			Write(pXmlConnection, "Vaults", Vaults);
 
@@ -59,7 +59,9 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration.Settings
 			DisableKeepAlive = Read(pXmlConnection, "DisableKeepAlive") == bool.TrueString;
 			DisableExpect100Continue = Read(pXmlConnection, "DisableExpect100Continue") == bool.TrueString;
 			UseProxy = Read(pXmlConnection, "UseProxy") == bool.TrueString;
-			DatabaseServer = Read(pXmlConnection, "DatabaseServer");
+			string databaseServer = Read(pXmlConnection, "DatabaseServer");
+			if (!string.IsNullOrEmpty(databaseServer))
+				DatabaseServer = (WebProxy.CDataServiceImpl.DatabaseService)System.Enum.Parse(typeof(WebProxy.CDataServiceImpl.DatabaseService), databaseServer);
 			DatabaseConnectionString = Read(pXmlConnection, "DatabaseConnectionString");
 			Vaults = Read(pXmlConnection, "Vaults");
 
