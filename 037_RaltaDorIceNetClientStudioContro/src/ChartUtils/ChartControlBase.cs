@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using RaltaDor.IceNet.Client.ChartLib;
 using RaltaDor.IceNet.Client.ChartLib.ChartPrinting;
-using RaltaDor.IceNet.Client.ChartLib.Database.ChartObjects;
 using RaltaDor.IceNet.Client.Studio.Controls.Common;
 using RaltaDor.IceNet.Client.Studio.Resources.Images.Utils;
 using RaltaDor.IceNet.Client.Studio.UI;

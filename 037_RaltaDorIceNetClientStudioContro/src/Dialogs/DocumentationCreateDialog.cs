@@ -6,7 +6,6 @@ using RaltaDor.IceNet.Client.Studio.Controls.WebBrowser;
 using RaltaDor.IceNet.Client.Studio.Resources.Texts;
 using RaltaDor.IceNet.Client.Studio.UI;
 using RaltaDor.IceNet.Client.Studio.UI.Configuration;
-using RaltaDor.IceNet.Client.Studio.UI.DataAccess;
 using RaltaDor.IceNet.Client.Studio.UI.Utils;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 

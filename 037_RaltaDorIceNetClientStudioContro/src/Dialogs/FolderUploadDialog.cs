@@ -4,7 +4,6 @@ using RaltaDor.IceNet.Client.Studio.Controls.Utils;
 using RaltaDor.IceNet.Client.Studio.Resources.Texts;
 using RaltaDor.IceNet.Client.Studio.UI.Configuration;
 using RaltaDor.IceNet.Client.Studio.UI.Utils;
-using RaltaDor.IceNet.Client.Studio.UI.Utils.FileSystemItems;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 using RaltaDor.IceNet.Client.Studio.WebProxy.Utils;
 using System;

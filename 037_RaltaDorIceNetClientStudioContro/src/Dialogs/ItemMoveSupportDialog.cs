@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 using RaltaDor.IceNet.Client.Studio.UI.Utils;
-using RaltaDor.IceNet.Client.Studio.UI.Options;
 using RaltaDor.IceNet.Client.Studio.Resources;
 using RaltaDor.IceNet.Client.Studio.Resources.Images.Utils;
 using ItemType = RaltaDor.IceNet.Client.Studio.UI.ItemType;

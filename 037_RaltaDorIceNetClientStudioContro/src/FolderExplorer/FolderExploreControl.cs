@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 
-using RaltaDor.IceNet.Client.Studio.Components;
 using RaltaDor.IceNet.Client.Studio.Controls.Common;
 using RaltaDor.IceNet.Client.Studio.Controls.Common.Tree;
 using RaltaDor.IceNet.Client.Studio.Controls.FolderBrowser;

@@ -4,7 +4,6 @@ using RaltaDor.IceNet.Client.Studio.Resources.Images.Utils;
 using System.Windows.Forms;
 using RaltaDor.IceNet.Client.Studio.Controls.ChartUtils;
 using RaltaDor.IceNet.Client.Studio.Controls.Utils;
-using RaltaDor.IceNet.Client.Studio.Controls.Forms;
 
 namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 {

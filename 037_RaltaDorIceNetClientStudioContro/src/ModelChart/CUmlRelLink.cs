@@ -1,6 +1,5 @@
 using Lassalle.Flow;
 using RaltaDor.IceNet.Client.ChartLib.Chart;
-using RaltaDor.IceNet.Client.ChartLib.Common;
 using RaltaDor.IceNet.Client.Studio.Controls.ChartUtils;
 using RaltaDor.IceNet.Client.Studio.Controls.Utils;
 using RaltaDor.IceNet.Client.Studio.Resources.Images.Utils;

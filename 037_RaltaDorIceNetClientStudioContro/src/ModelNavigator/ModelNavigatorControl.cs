@@ -21,10 +21,8 @@ using RaltaDor.IceNet.Client.Studio.WebProxy;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.Controls;
 using RaltaDor.IceNet.Client.Studio.UI.Menus;
-using RaltaDor.IceNet.Client.Studio.Controls.Dialogs.Pickers;
 using RaltaDor.IceNet.Client.Studio.Controls.ItemDetails;
 using RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Annotation;
-using RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.RelationType;
 using System.Collections.Generic;
 
 #endregion

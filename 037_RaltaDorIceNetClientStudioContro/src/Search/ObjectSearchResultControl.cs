@@ -7,7 +7,6 @@ using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 
 using RaltaDor.IceNet.Client.Studio.Controls.Dialogs;
-using RaltaDor.IceNet.Client.Studio.Controls.Editor;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 using RaltaDor.IceNet.Client.Studio.Resources.Texts;
 using RaltaDor.IceNet.Client.Studio.UI.Utils;

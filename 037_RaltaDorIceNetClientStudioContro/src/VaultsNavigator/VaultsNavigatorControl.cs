@@ -13,7 +13,6 @@ using RaltaDor.IceNet.Client.Studio.Controls.Common;
 using RaltaDor.IceNet.Client.Studio.Controls.Common.Tree;
 using RaltaDor.IceNet.Client.Studio.Controls.Dialogs;
 using RaltaDor.IceNet.Client.Studio.Resources.Images.Utils;
-using RaltaDor.IceNet.Client.Studio.Resources.Localization;
 using RaltaDor.IceNet.Client.Studio.UI;
 using RaltaDor.IceNet.Client.Studio.UI.Configuration;
 using RaltaDor.IceNet.Client.Studio.UI.Utils;

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.RelationshipAttributeDefinition;
 using RaltaDor.IceNet.Client.Studio.Resources.Texts;
 using RaltaDor.IceNet.Client.Studio.UI;
 using RaltaDor.IceNet.Client.Studio.WebProxy;

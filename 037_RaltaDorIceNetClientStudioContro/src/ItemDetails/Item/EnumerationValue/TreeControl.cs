@@ -18,7 +18,7 @@ using DevExpress.XtraTreeList.Nodes;
 
 namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.EnumerationValue
 {
-    internal class TreeControl  : ClientUI.Controls.Common.ContentTreeListBase
+    internal class TreeControl  : ContentTreeListBase
     {
         #region Constants
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using RaltaDor.IceNet.Client.Studio.Common;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 using RaltaDor.IceNet.Client.Studio.Controls.Common;
 using RaltaDor.IceNet.Client.Studio.UI;

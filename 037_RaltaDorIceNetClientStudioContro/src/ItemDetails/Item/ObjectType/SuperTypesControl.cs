@@ -3,7 +3,6 @@
 using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
-using RaltaDor.IceNet.Client.Studio.Resources.Properties;
 using RaltaDor.IceNet.Client.Studio.Resources.Texts;
 using RaltaDor.IceNet.Client.Studio.UI;
 using RaltaDor.IceNet.Client.Studio.WebProxy;

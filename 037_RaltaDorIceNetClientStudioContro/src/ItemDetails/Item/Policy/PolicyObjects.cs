@@ -2,7 +2,6 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using RaltaDor.IceNet.Client.Studio.Controls.Common.Tree;
 using RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Object;
-using RaltaDor.IceNet.Client.Studio.Controls.Survey.Structure;
 using RaltaDor.IceNet.Client.Studio.Resources.Texts;
 using RaltaDor.IceNet.Client.Studio.UI;
 using RaltaDor.IceNet.Client.Studio.UI.Configuration;

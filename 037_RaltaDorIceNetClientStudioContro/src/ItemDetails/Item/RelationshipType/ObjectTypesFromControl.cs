@@ -12,7 +12,7 @@ using RaltaDor.IceNet.Client.Studio.Controls.Common.Tree;
 namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.RelationshipType
 {
     [ItemDetailsContent(ItemType = ItemType.RelationshipType, Caching = true, MaximumHeight = 77, Priority = 1)]
-    public partial class ObjectTypesFromControl : ContentBase, RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.IContent
+    public partial class ObjectTypesFromControl : ContentBase, RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.IContent
     {
         private RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.ObjectType.TreeControl m_pTreeObjectTypesFrom;
         private System.ComponentModel.IContainer components;

@@ -8,7 +8,7 @@ using RaltaDor.IceNet.Client.Studio.Resources.Texts;
 namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Vault
 {
     [ItemDetailsContent(ItemType = global::RaltaDor.IceNet.Client.Studio.UI.ItemType.Vault, Priority = 0)]
-    public partial class PropertiesControl : ContentBase, global::RaltaDor.IceNet.Client.Studio.UI.IContent
+    public partial class PropertiesControl : ContentBase, RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.IContent
     {
         /// <summary>
         /// Last values known to be saved on the server. Leave handlers compare against it to skip

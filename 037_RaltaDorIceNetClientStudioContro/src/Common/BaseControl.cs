@@ -1,0 +1,91 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using RaltaDor.IceNet.Client.Studio.UI;
+using RaltaDor.IceNet.Client.Studio.UI.Menus;
+using RaltaDor.IceNet.Client.Studio.WebProxy;
+
+namespace RaltaDor.IceNet.Client.Studio.Controls.Common
+{
+    /// <summary>
+    /// Base of the Studio panels: the data service and the main form they work with, their id and
+    /// title (shown on the tab or panel), image and the tool strips the shell enables for them.
+    /// </summary>
+    public class BaseControl : UserControl, IControl
+    {
+        private string m_title;
+        private readonly GuiAccess m_pGuiAccess = new GuiAccess();
+
+        public BaseControl()
+        {
+        }
+
+        public BaseControl(IDataService pService, IMainForm pMainForm, string id, string title)
+        {
+            PreLoadData(pService, pMainForm, title);
+            Id = id;
+        }
+
+        /// <summary>
+        /// Takes the service, the main form and the title before the control loads its data.
+        /// </summary>
+        public virtual void PreLoadData(IDataService pService, IMainForm pMainForm, string title)
+        {
+            Service = pService;
+            MainForm = pMainForm;
+            m_title = title;
+        }
+
+        public IDataService Service { get; set; }
+        public IMainForm MainForm { get; set; }
+        public string Id { get; set; }
+
+        public virtual string Title
+        {
+            get { return m_title; }
+            set
+            {
+                m_title = value;
+                OnTitleChanged();
+            }
+        }
+
+        public virtual Image Image
+        {
+            get { return null; }
+        }
+
+        public GuiAccess GuiAccess
+        {
+            get { return m_pGuiAccess; }
+        }
+
+        public event EventHandler TitleChanged;
+        public event EventHandler ContentChanged;
+        public event MenuRequestEventHandler MenuRequested;
+
+        protected virtual void OnTitleChanged()
+        {
+            TitleChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected virtual void OnContentChanged()
+        {
+            ContentChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Asks the shell for the menu items of an item and adds them to the context menu.
+        /// </summary>
+        protected void RequestToolStripMenuItems(ContextMenuStrip pContextMenuStrip, ItemType itemType, string itemId)
+        {
+            if (MenuRequested != null)
+            {
+                MenuRequestEventArgs e = new MenuRequestEventArgs(itemType, itemId);
+                MenuRequested(this, e);
+                if (e.ToolStripMenuItems != null)
+                    pContextMenuStrip.Items.AddRange(e.ToolStripMenuItems);
+            }
+        }
+    }
+}
