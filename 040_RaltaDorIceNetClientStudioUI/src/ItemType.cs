@@ -94,6 +94,18 @@ namespace RaltaDor.IceNet.Client.Studio.UI
         NUMBER_RANGE = NumberRange,
         SystemAuthorization = SystemAuthorizationItem,
         AuthorizationItem = SystemAuthorizationItem,
-        QUALIFICATION = Qualification
+        QUALIFICATION = Qualification,
+        // objects of the kinds of other products (workflows, options, crypto objects, items with policies)
+        OptionObject = Object,
+        Workflow = Object,
+        WorkflowGroup = Object,
+        WorkflowFilter = Object,
+        ObjectGroup = Object,
+        AESCryptoObject = Object,
+        RSACryptoObject = Object,
+        X509CryptoObject = Object,
+        SigningRequestCsr = Object,
+        Wsp = Object,
+        eSpotPolicy = Policy
     }
 }

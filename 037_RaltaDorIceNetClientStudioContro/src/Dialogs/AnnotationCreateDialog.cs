@@ -66,7 +66,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         #endregion
 
 
-        public AnnotationCreateDialog() : this(null, null, null, AnnotationTargetType.ObjectType)
+        public AnnotationCreateDialog() : this(null, null, null, AnnotationTargetType.ObjType)
         {
         }
 
@@ -83,11 +83,11 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
             m_targetType = targetType;
 
             // fill combo box
-            comboBoxTargetType.Items.Add(AnnotationTargetType.ObjectType);
+            comboBoxTargetType.Items.Add(AnnotationTargetType.ObjType);
             comboBoxTargetType.Items.Add(AnnotationTargetType.ObjAttrDef);
-            comboBoxTargetType.Items.Add(AnnotationTargetType.RelationType);
+            comboBoxTargetType.Items.Add(AnnotationTargetType.RelType);
             comboBoxTargetType.Items.Add(AnnotationTargetType.RelAttrDef);
-            comboBoxTargetType.Items.Add(AnnotationTargetType.GlventAttrDef);
+            comboBoxTargetType.Items.Add(AnnotationTargetType.AttrType);
             comboBoxTargetType.Items.Add(AnnotationTargetType.Package);
 
             // The package list is read once, here. Packages created later are absent from both the
@@ -134,7 +134,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
             string summary;
             switch (targetType)
             {
-                case AnnotationTargetType.GlventAttrDef:
+                case AnnotationTargetType.AttrType:
                     m_pService.AttrTypeGetInfo(targetId, out var attrTypeInfo);
                     summary = attrTypeInfo.Name;
                     break;
@@ -142,11 +142,11 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
                     m_pService.PackageGetInfo(targetId, out var packageInfo);
                     summary = packageInfo.Name;
                     break;
-                case AnnotationTargetType.ObjectType:
+                case AnnotationTargetType.ObjType:
                     m_pService.ObjTypeGetInfo(targetId, out var objTypeInfo);
                     summary = objTypeInfo.Name;
                     break;
-                case AnnotationTargetType.RelationType:
+                case AnnotationTargetType.RelType:
                     m_pService.RelTypeGetInfo(targetId, out var relTypeInfo);
                     summary = relTypeInfo.Name;
                     break;
@@ -253,7 +253,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
             string name;
             switch (targetInfo.TargetType)
             {
-                case AnnotationTargetType.GlventAttrDef:
+                case AnnotationTargetType.AttrType:
                     var attrTypeInfo = targetInfo.AsAttrTypeInfo();
                     m_targetId = attrTypeInfo.Id;
                     name = attrTypeInfo.Name;
@@ -263,12 +263,12 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
                     m_targetId = packageInfo.Id;
                     name = packageInfo.Name;
                     break;
-                case AnnotationTargetType.ObjectType:
+                case AnnotationTargetType.ObjType:
                     var objTypeInfo = targetInfo.AsObjTypeInfo();
                     m_targetId = objTypeInfo.Id;
                     name = objTypeInfo.Name;
                     break;
-                case AnnotationTargetType.RelationType:
+                case AnnotationTargetType.RelType:
                     var relTypeInfo = targetInfo.AsRelTypeInfo();
                     m_targetId = relTypeInfo.Id;
                     name = relTypeInfo.Name;

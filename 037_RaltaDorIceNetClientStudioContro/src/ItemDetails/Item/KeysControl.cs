@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using RaltaDor.IceNet.Client.Studio.UI;
-using RaltaDor.IceNet.Client.Studio.UI.Resources;
 using RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Key;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 using RaltaDor.IceNet.Client.Studio.Controls.Dialogs;

@@ -10,12 +10,12 @@ using RaltaDor.IceNet.Client.Studio.Resources.Texts;
 
 namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item
 {
-    [ItemDetailsContent(ItemType = ItemType.Node,       Priority = 20, Collapsed = true)]
-    [ItemDetailsContent(ItemType = ItemType.Edge,       Priority = 20, Collapsed = true)]
-    [ItemDetailsContent(ItemType = ItemType.File,       Priority = 20, Collapsed = true)]
+    [ItemDetailsContent(ItemType = ItemType.ObjectType, Priority = 20, Collapsed = true)]
+    [ItemDetailsContent(ItemType = ItemType.RelationshipType, Priority = 20, Collapsed = true)]
+    [ItemDetailsContent(ItemType = ItemType.Package,    Priority = 20, Collapsed = true)]
     [ItemDetailsContent(ItemType = ItemType.Attribute,  Priority = 20, Collapsed = true)]
-    [ItemDetailsContent(ItemType = ItemType.Table, Priority = 20, Collapsed = true)]
-    [ItemDetailsContent(ItemType = ItemType.Query, Priority = 20, Collapsed = true)]
+    [ItemDetailsContent(ItemType = ItemType.AttributeType, Priority = 20, Collapsed = true)]
+    [ItemDetailsContent(ItemType = ItemType.RelAttrDef, Priority = 20, Collapsed = true)]
     public partial class MarkupTextControl : ContentBase , IContent
     {
 
@@ -142,17 +142,17 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item
             switch (ItemType)
             {
                 case RaltaDor.IceNet.Client.Studio.UI.ItemType.Attribute:
-                    return DocumentableItemType.eDocumentableItemAttribute;
-                case RaltaDor.IceNet.Client.Studio.UI.ItemType.Node:
-                    return DocumentableItemType.eDocumentableItemNode;
-                case RaltaDor.IceNet.Client.Studio.UI.ItemType.Edge:
-                    return DocumentableItemType.eDocumentableItemEdge;
-                case RaltaDor.IceNet.Client.Studio.UI.ItemType.File:
-                    return DocumentableItemType.eDocumentableItemFile;
-                case RaltaDor.IceNet.Client.Studio.UI.ItemType.Table:
-                    return DocumentableItemType.eDocumentableItemTable;
-                case RaltaDor.IceNet.Client.Studio.UI.ItemType.Query:
-                    return DocumentableItemType.eDocumentableItemQuery;
+                    return DocumentableItemType.ObjAttrDef;
+                case RaltaDor.IceNet.Client.Studio.UI.ItemType.ObjectType:
+                    return DocumentableItemType.ObjType;
+                case RaltaDor.IceNet.Client.Studio.UI.ItemType.RelationshipType:
+                    return DocumentableItemType.RelType;
+                case RaltaDor.IceNet.Client.Studio.UI.ItemType.Package:
+                    return DocumentableItemType.Package;
+                case RaltaDor.IceNet.Client.Studio.UI.ItemType.AttributeType:
+                    return DocumentableItemType.AttrType;
+                case RaltaDor.IceNet.Client.Studio.UI.ItemType.RelAttrDef:
+                    return DocumentableItemType.RelAttrDef;
                 default:
                     // ich will eine Exception
                     throw new Exception("ConvertItemType: wrong parameter");

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using RaltaDor.IceNet.Client.Studio.UI;
 using RaltaDor.IceNet.Client.Studio.UI.Configuration;
-using RaltaDor.IceNet.Client.Studio.UI.Resources;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 using RaltaDor.IceNet.Client.Studio.Controls.Authorization;
 

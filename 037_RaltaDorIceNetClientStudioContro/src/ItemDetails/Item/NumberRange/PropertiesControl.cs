@@ -119,7 +119,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.NumberRange
 			return true;
 		}
 
-		private void m_pButtonSubmit_Click(Object sender, EventArgs e)
+		private void m_pButtonSubmit_Click(object sender, EventArgs e)
 		{
 			try
 			{

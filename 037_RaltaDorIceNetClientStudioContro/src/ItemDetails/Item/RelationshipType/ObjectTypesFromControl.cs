@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 using RaltaDor.IceNet.Client.Studio.UI;
 using RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.ObjectType;
-using RaltaDor.IceNet.Client.Studio.UI.Helper;
 using RaltaDor.IceNet.Client.Studio.Resources.Texts;
 using RaltaDor.IceNet.Client.Studio.Controls.Common.Tree;
 
