@@ -1,7 +1,7 @@
 using System;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 
-namespace RaltaDor.IceNet.Client.Studio.UI
+namespace RaltaDor.IceNet.Client.Studio.UI.Configuration
 {
 	public class ControlsConfig
 	{

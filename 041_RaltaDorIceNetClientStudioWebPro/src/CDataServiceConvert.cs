@@ -12,31 +12,150 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
     {
         private static TOut ByName<TOut>(Enum value)
         {
-            // None of these enums has aliases, so each value has exactly one name.
+            // Only for the enums without other spellings (aliases), where each value has exactly one
+            // name; the others are mapped member by member below.
             return (TOut)Enum.Parse(typeof(TOut), Enum.GetName(value.GetType(), value));
         }
 
         // ----- enums -------------------------------------------------------------------------
 
-        internal static Interface.AttrStorageType AttrStorageTypeCs2Ws(AttrStorageType v) { return ByName<Interface.AttrStorageType>(v); }
-        internal static AttrStorageType AttrStorageTypeWs2Cs(Interface.AttrStorageType v) { return ByName<AttrStorageType>(v); }
-        internal static Interface.AttrValueType AttrValueTypeCs2Ws(AttrValueType v) { return ByName<Interface.AttrValueType>(v); }
-        internal static AttrValueType AttrValueTypeWs2Cs(Interface.AttrValueType v) { return ByName<AttrValueType>(v); }
-        internal static Interface.Cardinality CardinalityCs2Ws(Cardinality v) { return ByName<Interface.Cardinality>(v); }
-        internal static Cardinality CardinalityWs2Cs(Interface.Cardinality v) { return ByName<Cardinality>(v); }
+        internal static Interface.AttrStorageType AttrStorageTypeCs2Ws(AttrStorageType v)
+        {
+            switch (v)
+            {
+                case AttrStorageType.Standard: return Interface.AttrStorageType.Standard;
+                case AttrStorageType.Bulk: return Interface.AttrStorageType.Bulk;
+                case AttrStorageType.Table: return Interface.AttrStorageType.Table;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
+        internal static AttrStorageType AttrStorageTypeWs2Cs(Interface.AttrStorageType v)
+        {
+            switch (v)
+            {
+                case Interface.AttrStorageType.Standard: return AttrStorageType.Standard;
+                case Interface.AttrStorageType.Bulk: return AttrStorageType.Bulk;
+                case Interface.AttrStorageType.Table: return AttrStorageType.Table;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
+        internal static Interface.AttrValueType AttrValueTypeCs2Ws(AttrValueType v)
+        {
+            switch (v)
+            {
+                case AttrValueType.String: return Interface.AttrValueType.String;
+                case AttrValueType.Enum: return Interface.AttrValueType.Enum;
+                case AttrValueType.Bool: return Interface.AttrValueType.Bool;
+                case AttrValueType.Integer: return Interface.AttrValueType.Integer;
+                case AttrValueType.Real: return Interface.AttrValueType.Real;
+                case AttrValueType.DateTime: return Interface.AttrValueType.DateTime;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
+        internal static AttrValueType AttrValueTypeWs2Cs(Interface.AttrValueType v)
+        {
+            switch (v)
+            {
+                case Interface.AttrValueType.String: return AttrValueType.String;
+                case Interface.AttrValueType.Enum: return AttrValueType.Enum;
+                case Interface.AttrValueType.Bool: return AttrValueType.Bool;
+                case Interface.AttrValueType.Integer: return AttrValueType.Integer;
+                case Interface.AttrValueType.Real: return AttrValueType.Real;
+                case Interface.AttrValueType.DateTime: return AttrValueType.DateTime;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
+        internal static Interface.Cardinality CardinalityCs2Ws(Cardinality v)
+        {
+            switch (v)
+            {
+                case Cardinality.Aggregation: return Interface.Cardinality.Aggregation;
+                case Cardinality.C1: return Interface.Cardinality.C1;
+                case Cardinality.C0_1: return Interface.Cardinality.C0_1;
+                case Cardinality.C0_n: return Interface.Cardinality.C0_n;
+                case Cardinality.C1_n: return Interface.Cardinality.C1_n;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
+        internal static Cardinality CardinalityWs2Cs(Interface.Cardinality v)
+        {
+            switch (v)
+            {
+                case Interface.Cardinality.Aggregation: return Cardinality.Aggregation;
+                case Interface.Cardinality.C1: return Cardinality.C1;
+                case Interface.Cardinality.C0_1: return Cardinality.C0_1;
+                case Interface.Cardinality.C0_n: return Cardinality.C0_n;
+                case Interface.Cardinality.C1_n: return Cardinality.C1_n;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
         internal static void CardinalityCs2Ws(ref Cardinality v, ref Interface.Cardinality r) { r = CardinalityCs2Ws(v); }
-        internal static Interface.PartyType PartyTypeCs2Ws(PartyType v) { return ByName<Interface.PartyType>(v); }
-        internal static PartyType PartyTypeWs2Cs(Interface.PartyType v) { return ByName<PartyType>(v); }
+        internal static Interface.PartyType PartyTypeCs2Ws(PartyType v)
+        {
+            switch (v)
+            {
+                case PartyType.User: return Interface.PartyType.User;
+                case PartyType.Group: return Interface.PartyType.Group;
+                case PartyType.Role: return Interface.PartyType.Role;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
+        internal static PartyType PartyTypeWs2Cs(Interface.PartyType v)
+        {
+            switch (v)
+            {
+                case Interface.PartyType.User: return PartyType.User;
+                case Interface.PartyType.Group: return PartyType.Group;
+                case Interface.PartyType.Role: return PartyType.Role;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
         internal static Interface.VaultType VaultTypeCs2Ws(VaultType v) { return ByName<Interface.VaultType>(v); }
         internal static VaultType VaultTypeWs2Cs(Interface.VaultType v) { return ByName<VaultType>(v); }
         internal static Interface.AnnotationTargetType AnnotationTargetTypeCs2Ws(AnnotationTargetType v) { return ByName<Interface.AnnotationTargetType>(v); }
         internal static AnnotationTargetType AnnotationTargetTypeWs2Cs(Interface.AnnotationTargetType v) { return ByName<AnnotationTargetType>(v); }
-        internal static Interface.AttrQueryType AttrQueryTypeCs2Ws(AttrQueryType v) { return ByName<Interface.AttrQueryType>(v); }
-        internal static AttrQueryType AttrQueryTypeWs2Cs(Interface.AttrQueryType v) { return ByName<AttrQueryType>(v); }
+        internal static Interface.AttrQueryType AttrQueryTypeCs2Ws(AttrQueryType v)
+        {
+            switch (v)
+            {
+                case AttrQueryType.None: return Interface.AttrQueryType.None;
+                case AttrQueryType.Equal: return Interface.AttrQueryType.Equal;
+                case AttrQueryType.Like: return Interface.AttrQueryType.Like;
+                case AttrQueryType.Between: return Interface.AttrQueryType.Between;
+                case AttrQueryType.Less: return Interface.AttrQueryType.Less;
+                case AttrQueryType.LessEqual: return Interface.AttrQueryType.LessEqual;
+                case AttrQueryType.Greater: return Interface.AttrQueryType.Greater;
+                case AttrQueryType.GreaterEqual: return Interface.AttrQueryType.GreaterEqual;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
+        internal static AttrQueryType AttrQueryTypeWs2Cs(Interface.AttrQueryType v)
+        {
+            switch (v)
+            {
+                case Interface.AttrQueryType.None: return AttrQueryType.None;
+                case Interface.AttrQueryType.Equal: return AttrQueryType.Equal;
+                case Interface.AttrQueryType.Like: return AttrQueryType.Like;
+                case Interface.AttrQueryType.Between: return AttrQueryType.Between;
+                case Interface.AttrQueryType.Less: return AttrQueryType.Less;
+                case Interface.AttrQueryType.LessEqual: return AttrQueryType.LessEqual;
+                case Interface.AttrQueryType.Greater: return AttrQueryType.Greater;
+                case Interface.AttrQueryType.GreaterEqual: return AttrQueryType.GreaterEqual;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
         internal static Interface.DocumentableItemType DocumentableItemTypeCs2Ws(DocumentableItemType v) { return ByName<Interface.DocumentableItemType>(v); }
         internal static Interface.PartyRole PartyRoleCs2Ws(PartyRole v) { return ByName<Interface.PartyRole>(v); }
         internal static void DirectionCs2Ws(ref Direction v, ref Interface.Direction r) { r = ByName<Interface.Direction>(v); }
-        internal static void RelDirectionCs2Ws(ref RelDirection v, ref Interface.RelDirection r) { r = ByName<Interface.RelDirection>(v); }
+        internal static void RelDirectionCs2Ws(ref RelDirection v, ref Interface.RelDirection r)
+        {
+            switch (v)
+            {
+                case RelDirection.Forward: r = Interface.RelDirection.Forward; break;
+                case RelDirection.Reverse: r = Interface.RelDirection.Reverse; break;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
 
         /// <summary>
         /// System items are the profiles of the service; qualifications are no authorized item kind.

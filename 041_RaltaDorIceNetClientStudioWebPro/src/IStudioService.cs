@@ -42,7 +42,14 @@ public enum AttrStorageType
 {
     Standard,
     Bulk,
-    Table
+    Table,
+    // spellings of the Studio controls (037)
+    Default = Standard,
+    Singular = Standard,
+    asObject = Standard,
+    LOCAL = Standard,
+    asReference = Table,
+    asStream = Bulk
 }
 
 public enum AttrValueType
@@ -52,7 +59,14 @@ public enum AttrValueType
     Bool,
     Integer,
     Real,
-    DateTime
+    DateTime,
+    // spellings of the Studio controls (037)
+    TEXT = String,
+    ENUM = Enum,
+    BOOL = Bool,
+    INT = Integer,
+    REAL = Real,
+    DATETIME = DateTime
 }
 
 public struct AttrDefInfo
@@ -112,7 +126,18 @@ public enum AttrQueryType
     Less,
     LessEqual,
     Greater,
-    GreaterEqual
+    GreaterEqual,
+    // spellings of the Studio controls (037)
+    EQUAL = Equal,
+    LIKE = Like,
+    Pattern = Like,
+    APPROX = Approx,
+    Approximately = Approx,
+    BETWEEN = Between,
+    LESS = Less,
+    LESS_EQUAL = LessEqual,
+    GREATER = Greater,
+    GREATER_EQUAL = GreaterEqual
 }
 
 public enum Cardinality {
@@ -120,7 +145,26 @@ public enum Cardinality {
     C1_n,
     C0_1,
     C1,
-    Aggregation
+    Aggregation,
+    // spellings of the Studio controls (037); the enum is mapped by member, never by name
+    cardinalityZeroToN = C0_n,
+    ZeroToMany = C0_n,
+    Many = C0_n,
+    _0N = C0_n,
+    cardinalityOneToN = C1_n,
+    OneToMany = C1_n,
+    OneOrMany = C1_n,
+    CollectionMandatory = C1_n,
+    _1N = C1_n,
+    cardinalityOneToZeroOpt = C0_1,
+    ZeroToOne = C0_1,
+    _N0 = C0_1,
+    cardinalityOneToOne = C1,
+    One = C1,
+    _11 = C1,
+    cardinalityAggregation = Aggregation,
+    N1 = Aggregation,
+    _N1 = Aggregation
 }
 
 public enum DocumentableItemType

@@ -7,6 +7,9 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
     {
         Info,
         Warning,
-        Error
+        Error,
+        // spellings of the Studio controls (037)
+        Information = Info,
+        error = Error
     }
 }

@@ -58,7 +58,17 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
     {
         User,
         Group,
-        Role
+        Role,
+        // spellings of the Studio controls (037)
+        PartyType_User = User,
+        Person = User,
+        PartyType_Group = Group,
+        GROUP = Group,
+        Team = Group,
+        ExternalOrganization = Group,
+        InternalOrganization = Group,
+        PartyType_Role = Role,
+        AREA = Role
     }
 
     /// <summary>
@@ -149,7 +159,22 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
     public enum RelDirection
     {
         Forward,
-        Reverse
+        Reverse,
+        /// <summary>No direction (a tree node that is no relationship group).</summary>
+        Undefined = -1,
+        // spellings of the Studio controls (037): Forward is from the object (type) to the related one
+        To = Forward,
+        to = Forward,
+        Target = Forward,
+        RelDirTo = Forward,
+        rtSubjectToTarget = Forward,
+        Outgoing = Forward,
+        From = Reverse,
+        from = Reverse,
+        Source = Reverse,
+        RelDirFrom = Reverse,
+        Backward = Reverse,
+        Incoming = Reverse
     }
 
     /// <summary>

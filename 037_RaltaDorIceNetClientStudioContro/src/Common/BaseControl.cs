@@ -20,6 +20,14 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Common
         {
         }
 
+        /// <summary>
+        /// The localized text of a text id (Resources.Texts.Common).
+        /// </summary>
+        public static string L10n(string textId)
+        {
+            return RaltaDor.IceNet.Client.Studio.Resources.Texts.CL10nHelper.L10n(textId);
+        }
+
         public BaseControl(IDataService pService, IMainForm pMainForm, string id, string title)
         {
             PreLoadData(pService, pMainForm, title);

@@ -166,8 +166,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 			this.m_pColumnLock.OptionsColumn.AllowSize = false;
 			this.m_pColumnLock.Width = 20;
 			this.m_pPermissionsEdit = new DevExpress.XtraEditors.Repository.RepositoryItemComboBox();
-			this.m_pPermissionsEdit.Items.Add(new DevExpress.XtraEditors.Controls.ComboBoxItem(RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.LOCKED.ToString()));
-			this.m_pPermissionsEdit.Items.Add(new DevExpress.XtraEditors.Controls.ComboBoxItem(RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.CHECKOUT.ToString()));
+			this.m_pPermissionsEdit.Items.Add(new DevExpress.XtraEditors.Controls.ComboBoxItem(RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.View.ToString()));
+			this.m_pPermissionsEdit.Items.Add(new DevExpress.XtraEditors.Controls.ComboBoxItem(RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.Edit.ToString()));
 			this.m_pPermissionsEdit.ShowDropDown = DevExpress.XtraEditors.Controls.ShowDropDown.SingleClick;
 			this.m_pPermissionsEdit.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
 			this.m_pTree.ShowingEditor += new System.ComponentModel.CancelEventHandler(this.Tree_ShowingEditor);
@@ -708,7 +708,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 		{
 			try
 			{
-				if (pItem.Permissions == RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.LOCKED)
+				if (pItem.Permissions == RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.View)
 				{
 					string objectId = pItem.Id;
 					bool isLocked;
@@ -746,7 +746,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 					RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo structure = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo)(pNode.Tag);
 					this.ObjectUnlock(structure.Id);
 					structure = this.m_pXMLInfo.GetLocalObjectInfo(structure.Id);
-					structure.Permissions = RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.LOCKED;
+					structure.Permissions = RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.View;
 					structure.Locked = true;
 					structure.LockedBy = RaltaDor.IceNet.Client.Studio.UI.Configuration.ControlsConfig.Settings.UserName;
 					this.m_pXMLInfo.ChangeLocalObjectInfo(structure);
@@ -829,7 +829,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 				// The local record and file are removed first. The server lock is released only
 				// for checked-out items. A failure in the unlock still leaves the local copy gone,
 				// and the list is reloaded.
-				if (pItem.Permissions == RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.CHECKOUT)
+				if (pItem.Permissions == RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.Edit)
 				{
 					this.ObjectUnlock(pItem.Id);
 				}
@@ -850,7 +850,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 			try
 			{
 				// Only checked-out copies can be submitted. View copies only get a message.
-				if (pItem.Permissions == RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.CHECKOUT)
+				if (pItem.Permissions == RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.Edit)
 				{
 					RaltaDor.IceNet.Client.Studio.Controls.Dialogs.VersionNewQueryDialog copyQueryDialog = new RaltaDor.IceNet.Client.Studio.Controls.Dialogs.VersionNewQueryDialog(this.m_pXMLInfo, pItem);
 					if (copyQueryDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -1007,7 +1007,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 						bool isLocked;
 						string lockedBy = "";
 						string lockedTime="";
-						RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions currentType = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.LOCKED);
+						RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions currentType = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.View);
 						this.Service.ObjectGetLock(structure.Id, out isLocked, out lockedBy, out lockedTime);
 						// A lock held by another user blocks editing. The user may instead take a
 						// read-only copy of the same version. A lock held by the current user does
@@ -1033,7 +1033,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 							file.Close();
 							// Raises ObjectLocked once the server call succeeds.
 							this.ObjectLock(structure.Id);
-							currentType = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.CHECKOUT);
+							currentType = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.Edit);
 							RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo contentInfo = new RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo();
 							contentInfo.Permissions = currentType;
 							contentInfo.Id = structure.Id;
@@ -1117,7 +1117,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 						{
 							file.Close();
 						}
-						RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions currentType = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.LOCKED);
+						RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions currentType = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.View);
 						// We can make it read only right now, because we are already save on the file system.
 						System.IO.File.SetAttributes(this.FileLocation, System.IO.FileAttributes.ReadOnly);
 						RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo contentInfo = new RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo();

@@ -75,5 +75,13 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item
                 return Math.Min(height, MaximumHeight);
             }
         }
+
+        /// <summary>
+        /// Sets the height to HeightRequired.
+        /// </summary>
+        public void FitHeightToContent()
+        {
+            Height = HeightRequired;
+        }
     }
 }
