@@ -32,5 +32,16 @@ namespace Desktop.Tests
             CollectionAssert.AreEquivalent(new[] { "P-101", "P-102" }, objects.Select(o => o.Name).ToArray());
             Assert.AreEqual("Test.Pump", objects[0].ObjTypeName);
         }
+
+        [Test]
+        public void ASecondPackageOfTheSameNameIsRefusedWithTheServiceMessage()
+        {
+            var errors = new System.Collections.Generic.List<string>();
+            var service = new CDesktopServiceImpl(false, (s, e) => { if (e.MessageType == LogMsgType.Error) errors.Add(e.Message); });
+            Assert.IsTrue(service.PackageCreate("Test.Twice", "Twice", "", "1.0", out string _));
+            var refusal = Assert.Throws<ServiceErrorException>(() => service.PackageCreate("Test.Twice", "Twice", "", "1.0", out string _));
+            StringAssert.Contains("Test.Twice", (string)refusal.ServiceResult["ErrorMessage"]);
+            CollectionAssert.Contains(errors, refusal.ServiceResult["ErrorMessage"]);
+        }
     }
 }
