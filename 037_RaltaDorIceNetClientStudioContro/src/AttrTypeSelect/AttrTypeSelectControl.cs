@@ -276,7 +276,7 @@ public class AttrTypeSelectControl : Form
 	private void AttrTypeSelectControl_Load(object sender, EventArgs e)
 	{
 		StyleExtender.ApplyStyle(this);
-		Icon = Resources.App;
+		Icon = Properties.Resources.App;
 		GetPackages();
 	}
 

@@ -512,7 +512,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 		private void AttrDefCreate_Load(object sender, EventArgs e)
 		{
 			this.ApplyStyle();
-			this.Icon = Resources.App;
+			this.Icon = Properties.Resources.App;
 
             // Localize.
             this.Text = CL10nHelper.L10n("Message.AttrDefCreate");

@@ -163,7 +163,7 @@ public class AttrTypeEnumOrder : Form
 		try
 		{
 			StyleExtender.ApplyStyle(this);
-			base.Icon = Resources.App;
+			base.Icon = Properties.Resources.App;
 		}
 		catch (ServiceErrorException ex)
 		{

@@ -63,7 +63,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         private void DocumentationCreateDialog_Load(object sender, EventArgs e)
         {
             this.ApplyStyle();
-            Icon = Resources.App;
+            Icon = Properties.Resources.App;
         }
 
         private void m_pButtonSelect_Click(object sender, EventArgs e)

@@ -112,7 +112,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         private void FolderUploadDialog_Load(object sender, EventArgs e)
         {
             this.ApplyStyle();
-            this.Icon = Resources.App;
+            this.Icon = Properties.Resources.App;
             this.Text = CL10nHelper.L10n("ContextMenu.ImportFromXml"); ;
         }
 

@@ -47,7 +47,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         /// <param name="service">The service.</param>
         public SearchAnnotatedItemsDialog(IDataService service)
         {
-            this.Icon = Resources.App;
+            this.Icon = Properties.Resources.App;
             Service = service;
             InitializeComponent();
             // Must follow InitializeComponent, because the tree is added to panelTargetTypes,
@@ -124,7 +124,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         {
             this.ApplyStyle();
 
-            this.Icon = Resources.App;
+            this.Icon = Properties.Resources.App;
         }
 
         /// <summary>

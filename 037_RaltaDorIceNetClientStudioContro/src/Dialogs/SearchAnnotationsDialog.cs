@@ -48,7 +48,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 
         public SearchAnnotationsDialog(IDataService service)
         {
-            Icon = Resources.App;
+            Icon = Properties.Resources.App;
 
             Service = service;
             InitializeComponent();
@@ -131,7 +131,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         private void SearchAnnotationTargetDialog_Load(object sender, EventArgs e)
         {
             StyleExtender.ApplyStyle(this);
-            Icon = Resources.App;
+            Icon = Properties.Resources.App;
         }
         #endregion Events (Private)
 

@@ -216,7 +216,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 		private void UsersIncludeDialog_Load(object sender, System.EventArgs e)
 		{
 			UI.Utils.StyleExtender.ApplyStyle( this );
-			Icon = Resources.App;
+			Icon = Properties.Resources.App;
 		}
 
 		/// <summary>

@@ -59,7 +59,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 		private void VaultCreateDialog_Load(object sender, System.EventArgs e)
 		{
 			UI.Utils.StyleExtender.ApplyStyle( this );
-			Icon = Resources.App;
+			Icon = Properties.Resources.App;
 			// Localized texts replace the designer defaults when the form loads.
 			Text = CL10nHelper.L10n("ContextMenu.CreateVault");
 			m_pLabelName.Text = CL10nHelper.L10n("General.Name");

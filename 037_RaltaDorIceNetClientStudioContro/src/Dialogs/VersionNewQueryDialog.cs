@@ -453,7 +453,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         private void VersionNewQueryDialog_Load(object sender, EventArgs e)
         {
             this.ApplyStyle();
-            Icon = Resources.App;
+            Icon = Properties.Resources.App;
         }
 
         private ContentVersionInfo SaveFileOnServer(string fileId, string filePath, string fileName, string objectName)

@@ -9,7 +9,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails
     /// <summary>
     ///     Interface which should be implemented by all controls which intend to put item information into the ItemDetails Tab
     /// </summary>
-    public interface IItemDetailsControl
+    public interface IItemDetailsControl : IControl
     {
         /// <returns> Returns true when the details were loaded successfully otherwise false. </returns>
         bool ShowDetails(ItemType itemType, string itemId);

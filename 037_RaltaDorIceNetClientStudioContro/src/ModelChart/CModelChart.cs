@@ -445,15 +445,15 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 		{
 			get
 			{
-				// The lookup tables are filled only in High consistency mode, so access in any
+				// The lookup tables are filled only in Constrained consistency mode, so access in any
 				// other mode throws.
-				if (ConsistencyMode != ModelChartConsistencyMode.High)
+				if (ConsistencyMode != ModelChartConsistencyMode.Constrained)
 					throw new InvalidOperationException("Item lookup not available in unconstrained mode.");
 				return m_htObjTypes;
 			}
 			set
 			{
-				if (ConsistencyMode != ModelChartConsistencyMode.High)
+				if (ConsistencyMode != ModelChartConsistencyMode.Constrained)
 					throw new InvalidOperationException("Item lookup not available in unconstrained mode.");
 				m_htObjTypes = value;
 			}
@@ -466,13 +466,13 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 		{
 			get
 			{
-				if (ConsistencyMode != ModelChartConsistencyMode.High)
+				if (ConsistencyMode != ModelChartConsistencyMode.Constrained)
 					throw new InvalidOperationException("Item lookup not available in unconstrained mode.");
 				return m_htRelTypes;
 			}
 			set
 			{
-				if (ConsistencyMode != ModelChartConsistencyMode.High)
+				if (ConsistencyMode != ModelChartConsistencyMode.Constrained)
 					throw new InvalidOperationException("Item lookup not available in unconstrained mode.");
 				m_htRelTypes = value;
 			}
@@ -1123,7 +1123,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 		/// </summary>
 		internal bool ContainsOneObjTypeOf(string[] aObjectName)
 		{
-			if (ConsistencyMode != ModelChartConsistencyMode.High)
+			if (ConsistencyMode != ModelChartConsistencyMode.Constrained)
 				throw new InvalidOperationException("Item lookup not available in unconstrained mode.");
 			foreach (string ObjectName in aObjectName)
 				if (m_htObjTypes.Contains(ObjectName))
@@ -1377,7 +1377,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 						, aAttributeDefinitionDisplayName
 						, aAttributeDefinitionStorageType);
 					pNewObjTypeNode.Location = sPointF;
-					if (ConsistencyMode == ModelChartConsistencyMode.High)
+					if (ConsistencyMode == ModelChartConsistencyMode.Constrained)
 						m_htObjTypes.Add(name, pNewObjTypeNode);
 					this.Nodes.Add(pNewObjTypeNode);
 					ObjTypeSizeToFit(pNewObjTypeNode);
@@ -1454,7 +1454,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 					// Negative coordinates are clamped to 0, because items must stay within the
 					// scrollable area.
 					pNewRelTypeNode.Location = new PointF(Math.Max(0, x), Math.Max(0, y));
-					if (ConsistencyMode == ModelChartConsistencyMode.High)
+					if (ConsistencyMode == ModelChartConsistencyMode.Constrained)
 						m_htRelTypes.Add(name, pNewRelTypeNode);
 					this.Nodes.Add(pNewRelTypeNode);
 					UpdateNodeAlignment(pNewRelTypeNode);
@@ -1511,7 +1511,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 						, aAttributeDefinitionDisplayName
 						, aAttributeDefinitionStorageType);
 					pNewRelTypeNode.Location = new PointF(Math.Max(0, x), Math.Max(0, y));
-					if (ConsistencyMode == ModelChartConsistencyMode.High)
+					if (ConsistencyMode == ModelChartConsistencyMode.Constrained)
 						m_htRelTypeSecondary.Add(name, pNewRelTypeNode);
 					this.Nodes.Add(pNewRelTypeNode);
 					UpdateNodeAlignment(pNewRelTypeNode);
@@ -2830,7 +2830,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 		/// </summary>
 		void RemoveObjType(CObjTypeNode pNode)
 		{
-			if (ConsistencyMode == ModelChartConsistencyMode.High)
+			if (ConsistencyMode == ModelChartConsistencyMode.Constrained)
 				m_htObjTypes.Remove(pNode.Name);
 			this.Nodes.Remove(pNode);
 			this.Saved = false;
@@ -2840,7 +2840,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 		/// </summary>
 		void RemoveRelType(CRelTypeNode pNode)
 		{
-			if (ConsistencyMode == ModelChartConsistencyMode.High)
+			if (ConsistencyMode == ModelChartConsistencyMode.Constrained)
 				m_htRelTypes.Remove(pNode.Name);
 			this.Nodes.Remove(pNode);
 			this.Saved = false;
@@ -2851,7 +2851,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 		/// </summary>
 		internal void RemoveRelTypeSecondary(CRelTypeSecondaryNode pNode)
 		{
-			if (ConsistencyMode == ModelChartConsistencyMode.High)
+			if (ConsistencyMode == ModelChartConsistencyMode.Constrained)
 				m_htRelTypeSecondary.Remove(pNode.Name);
 			this.Nodes.Remove(pNode);
 			this.Saved = false;

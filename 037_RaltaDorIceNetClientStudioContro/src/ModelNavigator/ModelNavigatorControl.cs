@@ -1098,6 +1098,23 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator
 			if (m_pTree.FocusedNode != null)
 				RefreshNode(m_pTree.FocusedNode);
 		}
+
+		/// <summary>
+		/// Reloads the children of a node from the service: they are dropped, the node is marked as
+		/// not loaded, and an expanded node is expanded again (which loads them, see Tree_BeforeExpand).
+		/// </summary>
+		private void RefreshNode(TreeListNode pNode)
+		{
+			if (pNode == null)
+				return;
+			bool expanded = pNode.Expanded;
+			m_pTree.BeginUnboundLoad();
+			pNode.Nodes.Clear();
+			pNode.HasChildren = true;
+			m_pTree.EndUnboundLoad();
+			if (expanded)
+				pNode.Expanded = true;
+		}
 		//Creation of Object Type in Contextmenu
 		private void CxtMenu_CreateObjectType(object sender, EventArgs e)
 		{

@@ -36,7 +36,8 @@ namespace DevExpress.XtraTreeList
     {
         public CellValueChangedEventArgs(TreeListNode node, TreeListColumn column, object value) : base(node) { Column = column; Value = value; }
         public TreeListColumn Column { get; }
-        public object Value { get; }
+        /// <summary>The new value; a handler may set another one (e.g. the old one back) for the cell.</summary>
+        public object Value { get; set; }
     }
 
     public class GetCustomNodeCellEditEventArgs : NodeEventArgs

@@ -259,7 +259,9 @@ namespace DevExpress.XtraTreeList
             CloseEditor();
             if (Equals(value, target[2])) return;
             node.SetValue(column, value);
-            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(node, column, value));
+            var args = new CellValueChangedEventArgs(node, column, value);
+            CellValueChanged?.Invoke(this, args);
+            if (!Equals(args.Value, value)) node.SetValue(column, args.Value);
         }
 
         private void CloseEditor()
