@@ -10,6 +10,23 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
         ObjType,
         RelType,
         ObjAttrDef,
-        RelAttrDef
+        RelAttrDef,
+        // spellings of the Studio controls (037)
+        PKG = Package,
+        ATT = AttrType,
+        AttributeType = AttrType,
+        AttributeDefinition = AttrType,
+        OT = ObjType,
+        ObjectType = ObjType,
+        PackageObjectType = ObjType,
+        RT = RelType,
+        RelationshipType = RelType,
+        PackageRelationshipType = RelType,
+        ORA = ObjAttrDef,
+        ObjectAttributeDefinition = ObjAttrDef,
+        PackageAttributeDefinition = ObjAttrDef,
+        RRA = RelAttrDef,
+        RelationshipAttributeDefinition = RelAttrDef,
+        PackageRelAttributeDefinition = RelAttrDef
     }
 }

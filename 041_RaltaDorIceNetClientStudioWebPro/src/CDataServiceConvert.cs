@@ -112,8 +112,32 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
         }
         internal static Interface.VaultType VaultTypeCs2Ws(VaultType v) { return ByName<Interface.VaultType>(v); }
         internal static VaultType VaultTypeWs2Cs(Interface.VaultType v) { return ByName<VaultType>(v); }
-        internal static Interface.AnnotationTargetType AnnotationTargetTypeCs2Ws(AnnotationTargetType v) { return ByName<Interface.AnnotationTargetType>(v); }
-        internal static AnnotationTargetType AnnotationTargetTypeWs2Cs(Interface.AnnotationTargetType v) { return ByName<AnnotationTargetType>(v); }
+        internal static Interface.AnnotationTargetType AnnotationTargetTypeCs2Ws(AnnotationTargetType v)
+        {
+            switch (v)
+            {
+                case AnnotationTargetType.Package: return Interface.AnnotationTargetType.Package;
+                case AnnotationTargetType.AttrType: return Interface.AnnotationTargetType.AttrType;
+                case AnnotationTargetType.ObjType: return Interface.AnnotationTargetType.ObjType;
+                case AnnotationTargetType.RelType: return Interface.AnnotationTargetType.RelType;
+                case AnnotationTargetType.ObjAttrDef: return Interface.AnnotationTargetType.ObjAttrDef;
+                case AnnotationTargetType.RelAttrDef: return Interface.AnnotationTargetType.RelAttrDef;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
+        internal static AnnotationTargetType AnnotationTargetTypeWs2Cs(Interface.AnnotationTargetType v)
+        {
+            switch (v)
+            {
+                case Interface.AnnotationTargetType.Package: return AnnotationTargetType.Package;
+                case Interface.AnnotationTargetType.AttrType: return AnnotationTargetType.AttrType;
+                case Interface.AnnotationTargetType.ObjType: return AnnotationTargetType.ObjType;
+                case Interface.AnnotationTargetType.RelType: return AnnotationTargetType.RelType;
+                case Interface.AnnotationTargetType.ObjAttrDef: return AnnotationTargetType.ObjAttrDef;
+                case Interface.AnnotationTargetType.RelAttrDef: return AnnotationTargetType.RelAttrDef;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
         internal static Interface.AttrQueryType AttrQueryTypeCs2Ws(AttrQueryType v)
         {
             switch (v)
@@ -145,8 +169,28 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
             }
         }
         internal static Interface.DocumentableItemType DocumentableItemTypeCs2Ws(DocumentableItemType v) { return ByName<Interface.DocumentableItemType>(v); }
-        internal static Interface.PartyRole PartyRoleCs2Ws(PartyRole v) { return ByName<Interface.PartyRole>(v); }
-        internal static void DirectionCs2Ws(ref Direction v, ref Interface.Direction r) { r = ByName<Interface.Direction>(v); }
+        internal static Interface.PartyRole PartyRoleCs2Ws(PartyRole v)
+        {
+            switch (v)
+            {
+                case PartyRole.All: return Interface.PartyRole.All;
+                case PartyRole.Users: return Interface.PartyRole.Users;
+                case PartyRole.Roles: return Interface.PartyRole.Roles;
+                case PartyRole.Groups: return Interface.PartyRole.Groups;
+                case PartyRole.Super: return Interface.PartyRole.Super;
+                case PartyRole.Sub: return Interface.PartyRole.Sub;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
+        internal static void DirectionCs2Ws(ref Direction v, ref Interface.Direction r)
+        {
+            switch (v)
+            {
+                case Direction.From: r = Interface.Direction.From; break;
+                case Direction.To: r = Interface.Direction.To; break;
+                default: throw new ArgumentException("Unexpected value!", nameof(v));
+            }
+        }
         internal static void RelDirectionCs2Ws(ref RelDirection v, ref Interface.RelDirection r)
         {
             switch (v)

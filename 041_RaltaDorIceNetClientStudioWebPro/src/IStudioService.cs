@@ -189,7 +189,18 @@ public struct DocumentationInfo
 public enum Direction
 {
     From,
-    To
+    To,
+    // spellings of the Studio controls (037): From is the origin end of a link, To its destination end
+    from = From,
+    Source = From,
+    Outgoing = From,
+    Org = From,
+    Org2Dst = From,
+    to = To,
+    Target = To,
+    Incoming = To,
+    Dst = To,
+    Dst2Org = To
 }
 
 public struct ContentVersionInfo

@@ -51,7 +51,21 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
         // filter for "Super Parties"
         Super,
         // filter for "Sub Parties"
-        Sub
+        Sub,
+        // spellings of the Studio controls (037)
+        None = All,
+        Undefined = All,
+        User = Users,
+        PartyRole_User = Users,
+        Role = Roles,
+        PartyRole_Role = Roles,
+        Group = Groups,
+        PartyRole_Group = Groups,
+        Parent = Super,
+        GENERALIZATION = Super,
+        Child = Sub,
+        SPECIALIZATION = Sub,
+        PartyRole_Member = Sub
     }
 
     public enum PartyType

@@ -7,6 +7,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ChartUtils
     {
         Name,
         DisplayName,
-        Presentation
+        Presentation,
+        // spellings of the callers: the technical name
+        Internal = Name,
+        Technical = Name
     }
 }

@@ -317,8 +317,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
             if (refreshItem == ChartUtils.RefreshItem.Texts || refreshItem == ChartUtils.RefreshItem.Properties ||
                 refreshItem == ChartUtils.RefreshItem.Offline || refreshItem == ChartUtils.RefreshItem.All)
             {
-                // Dev text style shows the technical name, every other style the display name.
-                this.Text = this.m_pChartControl.Chart.TextStyle == ChartUtils.TextStyle.Dev
+                // The Name text style shows the technical name, every other style the display name.
+                this.Text = this.m_pChartControl.Chart.TextStyle == ChartUtils.NameTextStyle.Name
                                 ? this.m_name
                                 : this.m_displayName;
             }
