@@ -63,8 +63,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 			InitializeComponent();
 
 			// Runs after InitializeComponent so the localized texts replace the designer defaults.
-			buttonSearch.Text = Texts.CL10nHelper.L10n("General.Find");
-			m_pLabelMaxHits.Text = Texts.CL10nHelper.L10n("General.MaxHits") + ":";
+			buttonSearch.Text = Resources.Texts.CL10nHelper.L10n("General.Find");
+			m_pLabelMaxHits.Text = Resources.Texts.CL10nHelper.L10n("General.MaxHits") + ":";
 		}
 
     private void SearchObjectDialog_Load(object sender, System.EventArgs e)

@@ -737,6 +737,19 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 				this.FillList();
 			}
 		}
+		/// <summary>
+		/// The row of the local file of an object (rows carry their LocalObjectInfo), or null.
+		/// </summary>
+		private DevExpress.XtraTreeList.Nodes.TreeListNode FindItem(string sId)
+		{
+			foreach (DevExpress.XtraTreeList.Nodes.TreeListNode pNode in this.m_pTree.Nodes)
+			{
+				if (pNode.Tag is RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo && ((RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo)pNode.Tag).Id == sId)
+					return pNode;
+			}
+			return null;
+		}
+
 		private void UnlockObject(DevExpress.XtraTreeList.Nodes.TreeListNode pNode)
 		{
 			try

@@ -279,7 +279,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
                 Tooltip = m_description;
             }
 
-            if (m_pChartControl.Chart.ConsistencyMode == EConsistencyMode.OffLine)
+            if (m_pChartControl.Chart.ConsistencyMode == ModelChartConsistencyMode.Constrained)
             {
                 if (refreshItem == RefreshItem.Colors || refreshItem == RefreshItem.All)
                 {

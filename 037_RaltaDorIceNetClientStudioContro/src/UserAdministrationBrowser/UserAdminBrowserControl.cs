@@ -1273,6 +1273,74 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.UserAdministrationBrowser
         /// <param name="string roleId"> role id </param>
         /// <param name="string roleName"> role name </param>
         /// <param name="string descr"> description </param>
+        /// <summary>
+        /// Removes the selected parties from the group or role they are shown under.
+        /// </summary>
+        private void ExcludeUsers()
+        {
+            try
+            {
+                List<TreeListNode> selParties = new List<TreeListNode>();
+                foreach (TreeListNode pSelNode in m_pTree.Selection)
+                    selParties.Add(pSelNode);
+                if (m_pTree.FocusedNode != null && !selParties.Contains(m_pTree.FocusedNode))
+                    selParties.Add(m_pTree.FocusedNode);
+
+                foreach (TreeListNode pNode in selParties)
+                {
+                    TreeListNode pParentNode = pNode.ParentNode;
+                    if (pParentNode == null || !(pParentNode.Tag is NodeData) ||
+                        (((NodeData)pParentNode.Tag).NodeType != NodeType.Group && ((NodeData)pParentNode.Tag).NodeType != NodeType.Role))
+                        continue;
+                    if (!Service.PartyRemove(GetNodeId(pParentNode), GetNodeId(pNode)))
+                        return;
+                    m_pTree.DeleteNode(pNode);
+                }
+            }
+            catch (ServiceErrorException sEx)
+            {
+                MessageBox.Show("Can't exclude user: " + sEx.ServiceResult["ErrorMessage"].ToString(), "Server error:");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Can't exclude user: " + ex.Message, "Unexpected error:");
+            }
+        }
+
+        /// <summary>
+        /// Sets the password of the focused user (or no password).
+        /// </summary>
+        private void UserActionSetPassword()
+        {
+            TreeListNode pNode = m_pTree.FocusedNode;
+            if (pNode == null || !(pNode.Tag is NodeData) || !(((NodeData)pNode.Tag).Data is PartyInfo))
+                return;
+            try
+            {
+                Dialogs.SetPasswordDialog dlg = new Dialogs.SetPasswordDialog();
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                    Service.PartyChangePwd(GetNodeId(pNode), dlg.textBoxPassword.Text, dlg.checkBoxNoPassword.Checked);
+            }
+            catch (ServiceErrorException sEx)
+            {
+                MessageBox.Show("Can't set password: " + sEx.ServiceResult["ErrorMessage"].ToString(), "Server error:");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Can't set password: " + ex.Message, "Unexpected error:");
+            }
+        }
+
+        /// <summary>
+        /// The id of the party a node shows, or null for the folder nodes.
+        /// </summary>
+        private string GetNodeId(TreeListNode pNode)
+        {
+            if (pNode == null || !(pNode.Tag is NodeData) || !(((NodeData)pNode.Tag).Data is PartyInfo))
+                return null;
+            return ((PartyInfo)((NodeData)pNode.Tag).Data).Id;
+        }
+
         private bool UserActionDragDrop(DevExpress.XtraTreeList.Nodes.TreeListNode pTarget, string roleId, string roleName, PartyType roleType, string descr, NodeData pNodeData)
         {
             // The roleId, roleName, roleType and descr arguments describe the dropped party, not
