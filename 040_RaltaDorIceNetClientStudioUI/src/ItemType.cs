@@ -41,6 +41,14 @@ namespace RaltaDor.IceNet.Client.Studio.UI
         SystemDesignerModel,
         OrgDesignerModel,
         eInstallation,
+        Person,
+        ExternalOrganization,
+        InternalOrganization,
+        Matrix,
+        FileType,
+        ObjectMultiple,
+        ItObjTypeChart,
+        ItRelTypeChart,
 
         Null = None,
         UNDEFINED = None,
@@ -58,6 +66,8 @@ namespace RaltaDor.IceNet.Client.Studio.UI
         FileObject = File,
         StreamFile = File,
         ic_cms_file_content = File,
+        FileContent = File,
+        FilePreview = File,
         relationship_instance = Relationship,
         ItRelationship = Relationship,
         Rel = Relationship,
@@ -89,6 +99,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI
         RELATIONSHIPATTRIBUTEDEFINITION = RelAttrDef,
         PARTY = Party,
         DATACHART = DataChart,
+        chart = DataChart,
         MODELCHART = ModelChart,
         ItModelerDocument = ModelChart,
         PACKAGECHART = PackageChart,
@@ -111,6 +122,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI
         X509CryptoObject = Object,
         SigningRequestCsr = Object,
         Wsp = Object,
+        Content = Object,
         eSpotPolicy = Policy
     }
 }

@@ -8,6 +8,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ChartUtils
         Front,
         OneFront,
         OneBack,
-        Back
+        Back,
+        /// <summary>Keeps the order (ChartOrder only groups links before parties).</summary>
+        None
     }
 }

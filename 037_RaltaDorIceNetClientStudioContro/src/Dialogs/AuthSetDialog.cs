@@ -70,9 +70,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
          m_pService = pService;
          InitializeComponent();
 
-         // The substructure options are offered only for View items and are hidden for every other
+         // The substructure options are offered only for Folder items and are hidden for every other
          // item type.
-         if (itemType != AuthItemType.View)
+         if (itemType != AuthItemType.Folder)
          {
              checkBoxSubAdd.Visible = false;
              checkBoxSubDel.Visible = false;

@@ -45,7 +45,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
                     m_pListBox.Items.Add(new Entry(package.DisplayName + " (" + package.Name + ")", package));
         }
 
-        public PackageInfo PackageInfo
+        public PackageInfo SelectedPackage
         {
             get { return SelectedItem == null ? default(PackageInfo) : (PackageInfo)((Entry)SelectedItem).Value; }
         }

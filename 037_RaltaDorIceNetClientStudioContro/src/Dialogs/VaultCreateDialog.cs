@@ -47,9 +47,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 			//
 			InitializeComponent();
 			// The items are VaultType values, so SelectedItem casts straight back; index 0 makes
-			// External the default, and the DropDownList style keeps a selection present.
+			// DatabaseVault the default, and the DropDownList style keeps a selection present.
 			m_pComboBoxVaultType.Items.AddRange( new object[] {
-				VaultType.External, VaultType.Normal, VaultType.Working } );
+				VaultType.DatabaseVault, VaultType.FileVault, VaultType.CryptoVault } );
 			m_pComboBoxVaultType.SelectedIndex = 0;
             // The Create button has no DialogResult, so the dialog stays open when the name check
             // fails; CreateVault sets the result itself.

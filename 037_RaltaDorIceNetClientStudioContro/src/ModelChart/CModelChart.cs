@@ -2585,7 +2585,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 				this.MouseAction = Lassalle.Flow.MouseAction.MoveNode;
 			else
 				this.MouseAction = Lassalle.Flow.MouseAction.SelectLink;
-			if (ActionMode == ModelChartActionMode.Select)
+			if (ActionMode == ModelChartActionMode.Empty)
 				this.CanDrawLink = false;
 			else
 				this.CanDrawLink = true;

@@ -262,7 +262,7 @@ public class ModelChartControl : ChartControlBase, IModelChartControl
 			// The name tables are rebuilt from the nodes now on the chart, so the names sent to
 			// the server match what is drawn.
 			RefreshHashTables();
-			SyncMode syncMode = SyncMode.Full;
+			SyncMode syncMode = SyncMode.Complete;
 			string[] objTypeNames = new string[m_pChart.ObjTypes.Count];
 			m_pChart.ObjTypes.Keys.CopyTo(objTypeNames, 0);
 			CUmlRelLink[] umlRelLinks = m_pChart.GetUmlRelLinks();

@@ -404,7 +404,7 @@ public class PackageChartControl : ChartControlBase, IPackageChartControl
         try
         {
             ShowWaitCursor = true;
-            return Layout(m_pChart, (mode == ChartLayoutMode.Undefined ? PackageChartSettings.LayoutMode : mode));
+            return Layout(m_pChart, (mode == ChartLayoutMode.Default ? PackageChartSettings.LayoutMode : mode));
         }
         catch (Exception ex)
         {
