@@ -192,7 +192,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
                 return;
             }
 
-            if (m_pSelectedObjType == null)
+            if (m_pSelectedObjType.Id == null)
             {
                 MessageBox.Show(this,
                     "Annotation type is mandatory",

@@ -163,7 +163,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         {
             // Only the type picked through the browse dialog counts. Text typed into the combo box
             // is never used for the search.
-            string strOccObjTypeId = m_pSelectedObjType?.Id;
+            string strOccObjTypeId = m_pSelectedObjType.Id;
             if (string.IsNullOrEmpty(strOccObjTypeId))
             {
                 MessageBox.Show("Please select the annotation type!", CL10nHelper.L10n("General.Note"),

@@ -219,21 +219,21 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 				{
                     case ItemType.Object:
                         {
-                            ObjectInfo pObject = null;
+                            ObjectInfo pObject = default(ObjectInfo);
                             ControlsConfig.Settings.DataService.ObjectGetInfo(pIdStr, out pObject);
                             m_pSearchResult = pObject;
                             break;
                         }
                     case ItemType.Folder:
                         {
-                            FolderInfo pFolder = null;
+                            FolderInfo pFolder = default(FolderInfo);
                             ControlsConfig.Settings.DataService.FolderGetInfo(pIdStr, out pFolder);
                             m_pSearchResult = pFolder;
                             break;
                         }
                     case ItemType.Relationship:
                         {
-                            RelationshipInfo pRole = null;
+                            RelationshipInfo pRole = default(RelationshipInfo);
                             ControlsConfig.Settings.DataService.RelationshipGetInfo(pIdStr, out pRole);
                             m_pSearchResult = pRole;
                             break;

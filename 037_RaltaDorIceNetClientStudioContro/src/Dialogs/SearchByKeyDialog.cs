@@ -212,7 +212,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 				// fails.
 				m_selectedType = ItemType.Object;
 
-				ObjectInfo pSearchedObject = null;
+				ObjectInfo pSearchedObject = default(ObjectInfo);
 				ControlsConfig.Settings.DataService.ObjectGetInfoByKey(keyId, out pSearchedObject);
 
 				// Subscribers run before SearchResult is updated and before the dialog closes. A
@@ -244,7 +244,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 			{
 				m_selectedType = ItemType.Folder;
 
-				FolderInfo pSearchedFolder = null;
+				FolderInfo pSearchedFolder = default(FolderInfo);
 
 				ControlsConfig.Settings.DataService.FolderGetInfoByKey(keyId, out pSearchedFolder);
 

@@ -28,7 +28,7 @@ public class SearchObjectDialog : Form
 	private string? m_folderId;
 	private string? m_folderName;
 	private ObjectInfo[] m_aSearchResult = null!;
-	private ObjectTypeInfo? m_ObjTypeInfo;
+	private ObjectTypeInfo m_ObjTypeInfo;
 	private IContainer? components;
 	private GroupBox groupBoxAttrDeffs = null!;
 	private Button buttonSearch = null!;

@@ -111,8 +111,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item
         private void Tree_DoubleClick(object sender, TreeNodeEventArgs e)
         {
             // The blank placeholder row has no Tag, so a double-click on it does nothing.
-            PolicyInfo sPolicyInfo = e.Node.Tag as PolicyInfo;
-            if (sPolicyInfo == null)
+            PolicyInfo sPolicyInfo = e.Node.Tag is PolicyInfo ? (PolicyInfo)e.Node.Tag : default(PolicyInfo);
+            if (sPolicyInfo.Id == null)
             {
                 return;
             }

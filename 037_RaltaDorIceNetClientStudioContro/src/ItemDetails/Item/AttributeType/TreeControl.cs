@@ -165,7 +165,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.AttributeType
         {
             bool bSuccessful = true;
             //
-            AttrTypeInfo info = null;
+            AttrTypeInfo info = default(AttrTypeInfo);
             // Only rows built from attribute data carry an AttrTypeInfo tag; the placeholder row
             // and anything else are left untouched.
             if (e.Node.Tag is AttrTypeInfo)

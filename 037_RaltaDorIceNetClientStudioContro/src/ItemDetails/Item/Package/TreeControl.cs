@@ -159,7 +159,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Package
         {
             bool bOk = true;
 
-            PackageInfo? pPackageOldCopy;
+            PackageInfo pPackageOldCopy;
             // Only rows carrying a PackageInfo are saved.
             if (e.Node.Tag is PackageInfo pPackageTag)
             {
