@@ -112,7 +112,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
             this.m_pLabelFileName.Text = "Versions for file: " + name;
             // Appended in reverse of the order the service returns, so the newest version comes
             // out on top.
-            foreach (ContentVersionInfo versionsArray in pVersions.Reverse())
+            foreach (ContentVersionInfo versionsArray in System.Linq.Enumerable.Reverse(pVersions))
             {
                 // Values follow column order: Version, Date, Description, Vault. SelectedVersion
                 // reads index 0. A null parent makes every node top-level.

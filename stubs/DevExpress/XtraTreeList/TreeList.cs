@@ -118,6 +118,12 @@ namespace DevExpress.XtraTreeList
             node.Tag = tag;
             return node;
         }
+        public TreeListNode AppendNode(object nodeData, int parentNodeId, object tag)
+        {
+            TreeListNode node = AppendNode(nodeData, parentNodeId);
+            node.Tag = tag;
+            return node;
+        }
         public TreeListNode AppendNode(object nodeData, int parentNodeId, int imageIndex, int selectImageIndex, int stateImageIndex)
             => AppendNode(nodeData, FindNodeByID(parentNodeId), imageIndex, selectImageIndex, stateImageIndex);
         public TreeListNode AppendNode(object nodeData, int parentNodeId, int imageIndex, int selectImageIndex, int stateImageIndex, CheckState checkState)
