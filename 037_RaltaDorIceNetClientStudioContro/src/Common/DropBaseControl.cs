@@ -226,7 +226,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Common
             //Move file in background, and close temporary file afterwards, otherwise the drop cant be done.
             //Note: It seems that this file is locked for some milliseconds after read access. The Explorer
             //      cant access it then so long. 
-            Controls.Dialogs.MultiFileTransferDialog dlg = new Controls.Dialogs.MultiFileTransferDialog(Service);
+            Studio.Controls.Dialogs.MultiFileTransferDialog dlg = new Studio.Controls.Dialogs.MultiFileTransferDialog(Service);
 
             try
             {

@@ -344,7 +344,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 
         protected override bool Apply()
         {
-            if (!Service.NumberRangeCreate(m_pName.Text, m_pDisplayName.Text, m_pDescription.Text, (long)m_pMin.Value, (long)m_pMax.Value, out string id))
+            if (!Service.NumberRangeCreate(m_pName.Text, m_pDisplayName.Text, m_pDescription.Text, (long)(m_pMin.Value ?? 0), (long)(m_pMax.Value ?? long.MaxValue), out string id))
                 return false;
             Service.NumberRangeGetInfo(id, out NumberRangeInfo info);
             NumberRangeInfo = info;

@@ -190,7 +190,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart {
             if (refreshItem == RefreshItem.Colors || refreshItem == RefreshItem.All) {
                 // In consistency mode the fill colour is left untouched so that colouring is not
                 // overwritten by package colours.
-                if (m_pChartControl.Chart.ConsistencyMode == false) {
+                if (m_pChartControl.Chart.ConsistencyMode == ModelChartConsistencyMode.Unconstrained) {
                     string packageName = m_pChartControl.RelTypeGetPackageNameByName(m_name);
                     // A relationship type whose package has no configured colour keeps its current
                     // fill.

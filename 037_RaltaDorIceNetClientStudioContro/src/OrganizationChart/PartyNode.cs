@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Lassalle.Flow;
 using RaltaDor.IceNet.Client.ChartLib.Chart;
+using RaltaDor.IceNet.Client.Studio.Controls.ChartUtils;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 
 namespace RaltaDor.IceNet.Client.Studio.Controls.OrganizationChart
@@ -101,9 +102,18 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.OrganizationChart
 
         internal void RefreshAppearance()
         {
-            Text = m_name;
-            Tooltip = m_description;
-            ImageIndex = m_pChartControl.Chart.ShowImages ? m_hiddenImageIndex : -1;
+            RefreshAppearance(RefreshItem.All);
+        }
+
+        internal void RefreshAppearance(RefreshItem refreshItem)
+        {
+            if (refreshItem == RefreshItem.All || refreshItem == RefreshItem.Texts || refreshItem == RefreshItem.Properties || refreshItem == RefreshItem.Offline)
+            {
+                Text = m_name;
+                Tooltip = m_description;
+            }
+            if (refreshItem == RefreshItem.All || refreshItem == RefreshItem.Images || refreshItem == RefreshItem.Offline)
+                ImageIndex = m_pChartControl.Chart.ShowImages ? m_hiddenImageIndex : -1;
         }
         #endregion
 

@@ -1245,7 +1245,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.UserAdministrationBrowser
                         if (pParentNode.Expanded ||
                             (pParentNode.HasChildren && (pParentNode.Nodes.Count != 0) && !pParentNode.Expanded))
                         {
-                            PartyInfo[] partyInfoArray = dlg.SelectedParties;
+                            PartyInfo[] partyInfoArray = dlg.SelectedParties.ToArray();
 
                             foreach (PartyInfo sInfo in partyInfoArray)
                             {

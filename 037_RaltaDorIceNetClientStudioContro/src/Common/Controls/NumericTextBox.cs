@@ -17,12 +17,15 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Common.Controls
         public bool AllowEmpty { get; set; }
         public decimal EmptyValue { get; set; } = -1;
 
-        public decimal Value
+        /// <summary>
+        /// The number, or null for an empty box (EmptyValue set as value also empties it).
+        /// </summary>
+        public decimal? Value
         {
             get
             {
-                if (AllowEmpty && Text.Trim().Length == 0)
-                    return EmptyValue;
+                if (Text.Trim().Length == 0)
+                    return AllowEmpty ? (decimal?)null : m_value;
                 decimal value;
                 if (decimal.TryParse(Text, NumberStyles.Integer, CultureInfo.CurrentCulture, out value))
                     m_value = Math.Max(Minimum, Math.Min(Maximum, value));
@@ -30,8 +33,13 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Common.Controls
             }
             set
             {
-                m_value = value;
-                Text = (AllowEmpty && value == EmptyValue) ? string.Empty : value.ToString(CultureInfo.CurrentCulture);
+                if (value == null || value == EmptyValue)
+                {
+                    Text = string.Empty;
+                    return;
+                }
+                m_value = value.Value;
+                Text = m_value.ToString(CultureInfo.CurrentCulture);
             }
         }
 
