@@ -2049,8 +2049,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DataChart
                     // explicit position was given. For example, with a distance of 40, (100, 100)
                     // becomes (140, 140), so repeated default placements form a cascade instead of
                     // a stack.
-                    m_pChart.ObjectAppear = new PointF(m_pChart.ObjectAppear.X + m_pChart.Obj2ObjDistance,
-                        m_pChart.ObjectAppear.Y + m_pChart.Obj2ObjDistance);
+                    m_pChart.ObjectAppear = new PointF((float)(m_pChart.ObjectAppear.X + m_pChart.Obj2ObjDistance),
+                        (float)(m_pChart.ObjectAppear.Y + m_pChart.Obj2ObjDistance));
                     m_pChart.Saved = false;
                 }
             }
@@ -2184,8 +2184,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DataChart
             // Offset by Obj2ObjDistance from the click point, so the new node doesn't sit under
             // the cursor. For example, a click at (200, 150) with a distance of 40 places it at
             // (240, 190).
-            m_pChart.ObjectAppear = new PointF(m_lastMouseRightClick.X + m_pChart.Obj2ObjDistance,
-                m_lastMouseRightClick.Y + m_pChart.Obj2ObjDistance);
+            m_pChart.ObjectAppear = new PointF((float)(m_lastMouseRightClick.X + m_pChart.Obj2ObjDistance),
+                (float)(m_lastMouseRightClick.Y + m_pChart.Obj2ObjDistance));
             string createdInstanceId;
             if (!CreateInstance(objTypeToInstantiateId, objTypeToInstantiateDisplayName,
                 objTypeToInstantiateDescription, m_pChart.ObjectAppear, out createdInstanceId))

@@ -16,6 +16,57 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Annotation
         public IDataService Service { get; set; }
         public Control Owner { get; set; }
 
+        /// <summary>The annotations selected in the tree last shown (see TreeAnnotations_SelectionChanged).</summary>
+        public AnnotationInfo[] SelectedAnnotations { get; private set; } = new AnnotationInfo[0];
+
+        /// <summary>
+        /// The item kind of an annotated item's details.
+        /// </summary>
+        public static UI.ItemType GetItemType(AnnotationTargetType targetType)
+        {
+            switch (targetType)
+            {
+                case AnnotationTargetType.Package: return UI.ItemType.Package;
+                case AnnotationTargetType.AttrType: return UI.ItemType.AttributeType;
+                case AnnotationTargetType.ObjType: return UI.ItemType.ObjectType;
+                case AnnotationTargetType.RelType: return UI.ItemType.RelationshipType;
+                case AnnotationTargetType.ObjAttrDef: return UI.ItemType.Attribute;
+                case AnnotationTargetType.RelAttrDef: return UI.ItemType.RelAttrDef;
+                default: return UI.ItemType.None;
+            }
+        }
+
+        /// <summary>A double click on an annotation shows its details.</summary>
+        public void TreeEventManager_DoubleClick(object sender, Common.Tree.TreeNodeEventArgs e)
+        {
+            if (!(e.Node?.Tag is AnnotationInfo))
+                return;
+            AnnotationInfo annotation = (AnnotationInfo)e.Node.Tag;
+            UI.IMainForm pMainForm = UI.Configuration.ControlsConfig.Settings.MainFrame;
+            ItemDetails.ItemDetailsControl pDetails = new ItemDetails.ItemDetailsControl(Service, pMainForm, typeof(ItemDetails.ItemDetailsControl).Name, annotation.Name, UI.ItemType.Object, annotation.Id);
+            pMainForm.DisplayControl(pDetails, UI.DisplayStyle.Document);
+        }
+
+        /// <summary>A right click on an annotation offers to delete the selected annotations.</summary>
+        public void TreeEventManager_NodeMouseUp(object sender, Common.Tree.TreeNodeEventArgs e)
+        {
+            if (e.Button != MouseButtons.Right || !(e.Node?.Tag is AnnotationInfo))
+                return;
+            TreeList pTree = (TreeList)sender;
+            ContextMenuStrip pMenu = new ContextMenuStrip();
+            pMenu.Items.Add(CL10nHelper.L10n("General.Delete"), null, (s, a) => DeleteAnnotations(pTree, Owner, Service));
+            pMenu.Show(pTree, e.X, e.Y);
+        }
+
+        public void TreeAnnotations_SelectionChanged(object sender, System.EventArgs e)
+        {
+            List<AnnotationInfo> annotations = new List<AnnotationInfo>();
+            foreach (TreeListNode node in ((TreeList)sender).Selection)
+                if (node.Tag is AnnotationInfo)
+                    annotations.Add((AnnotationInfo)node.Tag);
+            SelectedAnnotations = annotations.ToArray();
+        }
+
         public void DeleteAnnotations(TreeList pTree, Control pOwner, IDataService pService)
         {
             List<AnnotationInfo> annotations = new List<AnnotationInfo>();

@@ -10,7 +10,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.AttributeType
   [ItemDetailsContent(ItemType = ItemType.AttributeType, Caching = true, MaximumHeight = 250, Priority = 3)]
   public class RelationshipAttributeDefinitionsControl : ContentBase, IContent
   {
-    private TreeControl m_pTreeRelationshipAttributeDefinitions;
+    private RelationshipAttributeDefinition.TreeControl m_pTreeRelationshipAttributeDefinitions;
     private IContainer components;
     private Panel m_pPanelRelationshipAttributeDefinitions;
     private int m_heightRequired = -1;
@@ -24,7 +24,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.AttributeType
 
       // The tree is created here rather than in InitializeComponent, because it needs the item id
       // and the MaximumHeight of 250 from the class attribute.
-      m_pTreeRelationshipAttributeDefinitions = new TreeControl(ItemId, GetAttributes(itemType).MaximumHeight);
+      m_pTreeRelationshipAttributeDefinitions = new RelationshipAttributeDefinition.TreeControl(ItemId, GetAttributes(itemType).MaximumHeight);
       // The tree starts at the panel's size. The panel is anchored on all sides.
       m_pTreeRelationshipAttributeDefinitions.Size = m_pPanelRelationshipAttributeDefinitions.Size;
 

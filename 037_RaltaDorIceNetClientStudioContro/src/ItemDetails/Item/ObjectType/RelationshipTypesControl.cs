@@ -17,7 +17,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.ObjectType
         /// Created in the parameterized constructor, not in InitializeComponent. The parameterless
         /// constructor leaves it null, so UpdateContent then always returns false.
         /// </summary>
-        private TreeControl m_pTreeRelationshipTypes;
+        private RelationshipType.TreeControl m_pTreeRelationshipTypes;
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Panel m_pPanelRelationshipTypes;
         private int m_heightRequired = -1;
@@ -36,7 +36,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.ObjectType
 
             // The tree needs Service and the height limit from the class attribute, so it is built
             // here. It starts at the panel's size.
-            m_pTreeRelationshipTypes = new TreeControl(Service, GetAttributes(itemType).MaximumHeight)
+            m_pTreeRelationshipTypes = new RelationshipType.TreeControl(Service, GetAttributes(itemType).MaximumHeight)
             {
                 Size = m_pPanelRelationshipTypes.Size
             };

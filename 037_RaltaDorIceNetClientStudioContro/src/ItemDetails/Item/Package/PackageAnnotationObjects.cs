@@ -146,7 +146,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Package
 
         private void linkLabelCreate_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            AnnotationCreateDialog annotationCreateDialog = new AnnotationCreateDialog(this.Service, this.ItemId);
+            AnnotationCreateDialog annotationCreateDialog = new AnnotationCreateDialog(this.Service, this.ItemId, null, AnnotationTargetType.ObjType);
 
             if (annotationCreateDialog.ShowDialog() != DialogResult.OK)
             {

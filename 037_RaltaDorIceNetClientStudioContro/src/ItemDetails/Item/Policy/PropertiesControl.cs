@@ -76,8 +76,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Policy
 				SuspendLayout();
 
 				// On failure the fields, the backup and HeightRequired keep their previous values.
-				if (!Service.PolicyGetById(itemId: ItemId, 
-					aPolicy: out PolicyInfo sPolicyInfo))
+				if (!Service.PolicyGetById(id: ItemId, 
+					policyInfo: out PolicyInfo sPolicyInfo))
 				{
 					return false;
 				}
@@ -223,7 +223,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Policy
 					ControlsConfig.Settings.MainFrame, typeof(ItemDetailsControl).Name, id,
 					ItemType.PolicyClass, id);
 
-			ControlsConfig.Settings.MainFrame.DisplayControl(pItemDetailsControl);
+			ControlsConfig.Settings.MainFrame.DisplayControl(pItemDetailsControl, DisplayStyle.Document);
 		}
 
 		protected override void Dispose(bool disposing)

@@ -73,7 +73,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.PolicyClass
 				ItemType.Policy,
 				sPolicyInfo.Id);
 
-			ControlsConfig.Settings.MainFrame.DisplayControl(itemDetailsControl);
+			ControlsConfig.Settings.MainFrame.DisplayControl(itemDetailsControl, DisplayStyle.Document);
 		}
 
 		public PoliciesControl()
@@ -92,8 +92,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.PolicyClass
 				SuspendLayout();
 
 				if (!Service.PolicyClassGetPolicies(
-					itemId: ItemId,
-					aPolicies: out PolicyInfo[] aPolicies))
+					policyClassId: ItemId,
+					policies: out PolicyInfo[] aPolicies))
 				{
 					return false;
 				}
