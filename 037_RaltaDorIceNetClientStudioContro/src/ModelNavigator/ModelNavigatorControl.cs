@@ -3726,6 +3726,141 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator
 		}
 		#endregion
 
+		/// <summary>
+		/// A right click opens the context menu of the node: the create commands of its kind, show
+		/// details, delete and refresh, and the items the shell adds for its item kind. On empty
+		/// space it offers a new package and refreshing all.
+		/// </summary>
+		private void Tree_NodeMouseUp(object sender, TreeNodeEventArgs e)
+		{
+			if (e.Button != MouseButtons.Right || !ContextMenusAllowed)
+				return;
+
+			var pMenu = new ContextMenuStrip { ImageList = CImageHelper.ImageList };
+			if (e.Node == null)
+			{
+				AddMenuItem(pMenu, "ContextMenu.Package", "System-PackageNew", null, CxtMenu_CreatePackage);
+				AddMenuItem(pMenu, "ContextMenu.RefreshAll", "System-Refresh", null, RefreshAll_Click);
+			}
+			else
+			{
+				m_pTree.FocusedNode = e.Node;
+				switch (GetNodeType(e.Node))
+				{
+					case NodeType.Package:
+					case NodeType.ObjectTypesHolder:
+						AddMenuItem(pMenu, "ContextMenu.CreateObjectType", "System-ObjectTypeNew", e.Node, CxtMenu_CreateObjectType);
+						break;
+					case NodeType.ObjectType:
+						AddMenuItem(pMenu, "ContextMenu.CreateObjectType", "System-ObjectTypeNew", e.Node, CxtMenu_CreateSubType);
+						AddMenuItem(pMenu, "ContextMenu.AttributeDefinitionAdd", "System-AttributeDefinition", e.Node, CxtMenu_CreateAttrDef);
+						break;
+					case NodeType.RelationshipTypesHolder:
+						AddMenuItem(pMenu, "ContextMenu.Item", "System-RelationshipType", e.Node, CxtMenu_CreateRelType);
+						break;
+					case NodeType.AttributeTypesHolder:
+						AddMenuItem(pMenu, "ContextMenu.Item", "System-AttributeTypeNew", e.Node, CxtMenu_CreateAttrType);
+						break;
+					case NodeType.AttributeType:
+						AddMenuItem(pMenu, "ContextMenu.Item", "System-Enum", e.Node, CxtMenu_CreateEnum);
+						break;
+					case NodeType.AttributeDefinition:
+						AddMenuItem(pMenu, "ContextMenu.AttributeDefinitionChangeAttributeType", "System-AttributeType", e.Node, CxtMenu_AttributeDefinitionTypeChanged);
+						break;
+				}
+				if (pMenu.Items.Count > 0)
+					pMenu.Items.Add(new ToolStripSeparator());
+				AddMenuItem(pMenu, "ContextMenu.ShowDetails", "System-Edit", e.Node, CxtMenu_ShowDetails);
+				AddMenuItem(pMenu, "ContextMenu.Delete", "System-Delete", e.Node, CxtMenu_DeleteItem);
+				AddMenuItem(pMenu, "ContextMenu.RefreshNode", "System-Refresh", e.Node, (s, a) => RefreshNode(e.Node));
+
+				if (MenuRequested != null)
+				{
+					var args = new MenuRequestEventArgs(NodeItemTypeConverter.NodeTypeGetItemType(GetNodeType(e.Node)), GetNodeId(e.Node));
+					MenuRequested(this, args);
+					if (args.ToolStripMenuItems != null && args.ToolStripMenuItems.Length > 0)
+					{
+						pMenu.Items.Add(new ToolStripSeparator());
+						pMenu.Items.AddRange(args.ToolStripMenuItems);
+					}
+				}
+			}
+			pMenu.Show(m_pTree, e.X, e.Y);
+		}
+
+		private static void AddMenuItem(ContextMenuStrip pMenu, string textId, string imageId, TreeListNode pNode, EventHandler dClick)
+		{
+			var pItem = new ToolStripMenuItem(L10n(textId)) { ImageIndex = CImageHelper.GetIndex(imageId), Tag = pNode };
+			pItem.Click += dClick;
+			pMenu.Items.Add(pItem);
+		}
+
+		/// <summary>
+		/// The focused node decides which tool bar commands apply (see the m_tbbtn handlers).
+		/// </summary>
+		private void Tree_AfterFocusNode(object sender, NodeEventArgs e)
+		{
+			bool hasNode = e.Node != null;
+			m_tbbtnDestroy.Enabled = hasNode;
+			m_tbbtnViewDetails.Enabled = hasNode;
+		}
+
+		/// <summary>
+		/// Only the names, texts and properties of model items are edited in place; holders, the
+		/// root and annotations are not.
+		/// </summary>
+		private void Tree_ShowingEditor(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			if (m_pTree.FocusedNode == null)
+			{
+				e.Cancel = true;
+				return;
+			}
+			switch (GetNodeType(m_pTree.FocusedNode))
+			{
+				case NodeType.Package:
+				case NodeType.ObjectType:
+				case NodeType.RelationshipTypeTop:
+				case NodeType.AttributeType:
+				case NodeType.AttributeTypeEnum:
+				case NodeType.AttributeDefinition:
+				case NodeType.RelationshipAttributeDefinition:
+				case NodeType.PackageChart:
+					e.Cancel = false;
+					break;
+				default:
+					e.Cancel = true;
+					break;
+			}
+		}
+
+		private bool UserActionUpdateAttrTypeLabel(string id, string name, string displayName, string description, string valueType, string uom, string rangeSpec)
+		{
+			try
+			{
+				var updatedAttrType = new AttrTypeInfo();
+				updatedAttrType.Id = id;
+				updatedAttrType.Name = name;
+				updatedAttrType.DisplayName = displayName;
+				updatedAttrType.Description = description;
+				updatedAttrType.ValueType = (AttrValueType)Enum.Parse(typeof(AttrValueType), valueType);
+				updatedAttrType.Uom = uom;
+				updatedAttrType.RangeSpec = rangeSpec;
+
+				Service.AttrTypeUpdate(updatedAttrType);
+				return true;
+			}
+			catch (ServiceErrorException Ex)
+			{
+				MessageBox.Show(@"Can't update label: " + Ex.ServiceResult["ErrorMessage"].ToString());
+			}
+			catch (Exception Ex)
+			{
+				MessageBox.Show(@"Can't update label: " + Ex.Message, @"Unexpected error:");
+			}
+			return false;
+		}
+
 		private void Tree_DoubleClick(object sender, TreeNodeEventArgs e)
 		{
 			ShowDetails(e.Node);
