@@ -176,17 +176,18 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
         Reverse,
         /// <summary>No direction (a tree node that is no relationship group).</summary>
         Undefined = -1,
-        // spellings of the Studio controls (037): Forward is from the object (type) to the related one
-        To = Forward,
-        to = Forward,
-        Target = Forward,
-        RelDirTo = Forward,
+        // spellings of the Studio controls (037): Forward is from the object (type) to the related
+        // one (its relationships start from it), Reverse towards it
+        From = Forward,
+        from = Forward,
+        Source = Forward,
+        RelDirFrom = Forward,
         rtSubjectToTarget = Forward,
         Outgoing = Forward,
-        From = Reverse,
-        from = Reverse,
-        Source = Reverse,
-        RelDirFrom = Reverse,
+        To = Reverse,
+        to = Reverse,
+        Target = Reverse,
+        RelDirTo = Reverse,
         Backward = Reverse,
         Incoming = Reverse
     }
