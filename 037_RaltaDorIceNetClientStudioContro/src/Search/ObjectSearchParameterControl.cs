@@ -301,6 +301,33 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Search
         /// </summary>
         /// <param name="sender">Event sender object.</param>
         /// <param name="e">Event arguments.</param>
+        /// <summary>
+        /// Only the query type and the values are edited; the attribute definition and the unit
+        /// are shown only.
+        /// </summary>
+        private void Tree_ShowingEditor(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            TreeListColumn col = m_pTree.FocusedColumn;
+            e.Cancel = m_pTree.FocusedNode == null || col == m_pColumnAttrDefName || col == m_pColumnUom;
+        }
+
+        /// <summary>
+        /// The query type is chosen from the combo list; a date value is set through the date
+        /// button (the picker dialog), other values are typed.
+        /// </summary>
+        private void Tree_CustomNodeCellEdit(object sender, GetCustomNodeCellEditEventArgs e)
+        {
+            if (e.Column == m_pColumnQueryType)
+            {
+                e.RepositoryItem = m_pComboBoxEdit;
+            }
+            else if ((e.Column == m_pColumnValue0 || e.Column == m_pColumnValue1) && e.Node.Tag is ParamTreeNodeData
+                     && ((ParamTreeNodeData)e.Node.Tag).AttrType.ValueType == AttrValueType.DATETIME)
+            {
+                e.RepositoryItem = m_xtButtonEdit;
+            }
+        }
+
         private void Tree_CellValueChanged(object sender, CellValueChangedEventArgs e)
         {
         }

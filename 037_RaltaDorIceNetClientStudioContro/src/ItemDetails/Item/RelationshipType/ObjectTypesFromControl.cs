@@ -58,6 +58,19 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.RelationshipTy
             m_pTreeObjectTypesFrom.pTreeEventManager.DragDropEmptySpace += Tree_DragDrop;
         }
 
+        /// <summary>
+        /// A dropped object type is allowed on the from side of the relationship type.
+        /// </summary>
+        private void Tree_DragDrop(object sender, TreeNodeDragEventArgs e)
+        {
+            UI.DragDrop.CDragSingleItemData singleItemData = (UI.DragDrop.CDragSingleItemData)e.Data.GetData(typeof(UI.DragDrop.CDragSingleItemData));
+            if (singleItemData == null || singleItemData.ItemType != ItemType.ObjectType)
+                return;
+            ObjectTypeInfo objectTypeInfo = (ObjectTypeInfo)singleItemData.ItemStructure;
+            if (Service.RelTypeAddObjType(ItemId, objectTypeInfo.Id, Direction.From))
+                UpdateContent();
+        }
+
         private void Tree_DragOver(object sender, TreeNodeDragEventArgs e)
         {
             // Every drag is offered copy, move and scroll, whatever data it carries.
