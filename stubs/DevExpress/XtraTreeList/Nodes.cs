@@ -138,6 +138,16 @@ namespace DevExpress.XtraTreeList.Nodes
         }
 
         public int IndexOf(TreeListNode node) => m_aNodes.IndexOf(node);
+
+        /// <summary>Moves a node of this collection to another position (TreeList.SetNodeIndex).</summary>
+        internal void Move(TreeListNode node, int index)
+        {
+            if (!m_aNodes.Remove(node)) return;
+            index = System.Math.Max(0, System.Math.Min(index, m_aNodes.Count));
+            m_aNodes.Insert(index, node);
+            node.ViewNode.Remove();
+            ViewNodes.Insert(index, node.ViewNode);
+        }
         public void RemoveAt(int index) => Remove(m_aNodes[index]);
 
         public void Remove(TreeListNode node)

@@ -139,6 +139,7 @@ namespace DevExpress.XtraTreeList
             return node;
         }
 
+        public void SetNodeIndex(TreeListNode node, int index) => (node.ParentNode == null ? Nodes : node.ParentNode.Nodes).Move(node, index);
         public void DeleteNode(TreeListNode node) => (node.ParentNode == null ? Nodes : node.ParentNode.Nodes).Remove(node);
         public void ClearNodes() => Nodes.Clear();
         public void MakeNodeVisible(TreeListNode node) => node.ViewNode.EnsureVisible();

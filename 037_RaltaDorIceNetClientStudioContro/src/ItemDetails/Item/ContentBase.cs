@@ -62,6 +62,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item
     {
         public int MaximumHeight { get; set; } = 200;
 
+        /// <summary>The rows the list is at least high enough for, even with fewer nodes.</summary>
+        public int MinRowsCount { get; set; }
+
         /// <summary>
         /// The height that shows all visible nodes, at most MaximumHeight.
         /// </summary>
@@ -70,8 +73,14 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item
             get
             {
                 int height = ViewInfo.ColumnPanelHeight + 2 * ViewInfo.BorderSize.Height;
+                int rows = 0;
                 foreach (DevExpress.XtraTreeList.Nodes.TreeListNode node in Nodes)
+                {
                     height += ViewInfo.GetTotalNodeHeight(node);
+                    rows++;
+                }
+                if (rows < MinRowsCount && rows > 0)
+                    height += (MinRowsCount - rows) * ViewInfo.GetTotalNodeHeight(Nodes[0]);
                 return Math.Min(height, MaximumHeight);
             }
         }
