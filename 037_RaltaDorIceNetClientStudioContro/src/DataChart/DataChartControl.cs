@@ -1612,6 +1612,37 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DataChart
         /// Objects are gathered by side first. The right-hand group is shown before the left, each
         /// laid out from the pointed node.
         /// </summary>
+        /// <summary>
+        /// The menu items of an object's relationships in one direction: "all" (its Tag holds every
+        /// relationship), "select from list", and one item per relationship (Tag: the relationship)
+        /// that shows the object at the other end.
+        /// </summary>
+        internal ToolStripItem[] CreateRelationshipCommands(string objectId, string name, string typeName, string typeDisplayName, RelDirection direction)
+        {
+            List<ToolStripItem> items = new List<ToolStripItem>();
+            RaltaDor.IceNet.Client.Studio.WebProxy.RelationshipInfo[] aRelationshipInfo;
+            if (!Service.ObjectGetRelationships(objectId, string.Empty, direction, out aRelationshipInfo) || aRelationshipInfo == null)
+                aRelationshipInfo = new RaltaDor.IceNet.Client.Studio.WebProxy.RelationshipInfo[0];
+
+            ToolStripMenuItem pAll = new ToolStripMenuItem(l10n("General.ShowAll"));
+            pAll.Tag = Array.ConvertAll(aRelationshipInfo, r => (object)r);
+            pAll.Click += Menu_RelationshipShowAllClick;
+            items.Add(pAll);
+            if (aRelationshipInfo.Length > 0)
+                items.Add(new CSelectRelatedObjectsToolStripMenuItem(Menu_SelectRelatedObjects, name, typeName, typeDisplayName, direction, aRelationshipInfo));
+
+            foreach (RaltaDor.IceNet.Client.Studio.WebProxy.RelationshipInfo pRelInfo in aRelationshipInfo)
+            {
+                ObjectInfo other = direction == RelDirection.Outgoing ? pRelInfo.ObjectTo : pRelInfo.ObjectFrom;
+                ToolStripMenuItem pItem = new ToolStripMenuItem(pRelInfo.RelTypeDisplayName + ": " + other.Name);
+                pItem.ImageIndex = ItemGetImageIndex(other.ObjTypeName);
+                pItem.Tag = pRelInfo;
+                pItem.Click += Menu_ObjectClick;
+                items.Add(pItem);
+            }
+            return items.ToArray();
+        }
+
         private void Menu_RelationshipShowAllClick(object sender, EventArgs e)
         {
             object[] values = (object[])((ToolStripMenuItem)sender).Tag;
