@@ -54,7 +54,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         }
 
         /// <summary>A list entry: the text shown and the value behind it.</summary>
-        protected class Entry
+        internal class Entry
         {
             public Entry(string text, object value) { Text = text; Value = value; }
             public string Text { get; }

@@ -627,6 +627,13 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 			}
 		}
 		/// <summary>
+		/// The icon is the row's state image and the lock image is a cell value, so the default
+		/// drawing of the node images is kept.
+		/// </summary>
+		private void m_pTree_CustomDrawNodeImages(object sender, DevExpress.XtraTreeList.CustomDrawNodeImagesEventArgs e)
+		{
+		}
+		/// <summary>
 		/// Returns null when nobody holds the lock. The blue image means the current user holds the
 		/// lock and the red image means someone else does. The name comparison is ordinal and
 		/// case-sensitive.
