@@ -7,8 +7,6 @@ using RaltaDor.IceNet.Client.Studio.UI.Menus;
 using RaltaDor.IceNet.Client.Studio.Controls.Common;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 using RaltaDor.IceNet.Client.Studio.Controls.WebBrowser;
-using RaltaDor.IceNet.Client.Studio.Controls.Settings;
-using RaltaDor.IceNet.Client.Studio.Controls.About;
 using RaltaDor.IceNet.Client.Studio.Controls.Search;
 using RaltaDor.IceNet.Client.Studio.Controls.Annotations;
 using RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator;
@@ -29,11 +27,9 @@ using RaltaDor.IceNet.Client.Studio.Controls.MarkupPreview;
 using RaltaDor.IceNet.Client.Studio.Controls.PolicyClassNavigator;
 using RaltaDor.IceNet.Client.Studio.Controls.PolicyNavigator;
 using RaltaDor.IceNet.Client.Studio.Controls.NumberRangeNavigator;
-using RaltaDor.IceNet.Client.Studio.Controls.Stylesheets;
 using RaltaDor.IceNet.Client.Studio.Controls.VaultsNavigator;
 using RaltaDor.IceNet.Client.Studio.Controls.SystemAuthorizationNavigator;
 using RaltaDor.IceNet.Client.Studio.Controls.QualificationNavigator;
-using RaltaDor.IceNet.Client.Studio.Controls.ObjectOwnershipNavigator;
 
 namespace RaltaDor.IceNet.Client.Studio.SmartClient
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using RaltaDor.IceNet.Client.Studio.Controls.ObjectAttributes;
 using RaltaDor.IceNet.Client.Studio.Controls.FolderBrowser;
 using RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator;
-using RaltaDor.IceNet.Client.Studio.Controls.Navigator;
 using RaltaDor.IceNet.Client.Studio.Controls.RelationshipAttributes;
 using RaltaDor.IceNet.Client.Studio.Controls.UserAdministrationBrowser;
 using RaltaDor.IceNet.Client.Studio.UI;

@@ -3,28 +3,19 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 using System.Collections.Generic;
-using System.Collections.Immutable;
 
 using RaltaDor.IceNet.Client.Studio.UI;
-using RaltaDor.IceNet.Client.Studio.UI.Data;
-using RaltaDor.IceNet.Client.Studio.UI.Graph;
 using RaltaDor.IceNet.Client.Studio.Controls;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
-using RaltaDor.IceNet.Client.Studio.Controls.Forms;
-using RaltaDor.IceNet.Client.Studio.Controls.Trees;
 using RaltaDor.IceNet.Client.Studio.Resources.Texts;
 using RaltaDor.IceNet.Client.Studio.Controls.Dialogs;
 using RaltaDor.IceNet.Client.Studio.UI.Configuration;
-using RaltaDor.IceNet.Client.Studio.Controls.AttrPanel;
-using RaltaDor.IceNet.Client.Studio.Resources.Images.Icons;
 using RaltaDor.IceNet.Client.Studio.Resources.Images.Utils;
 using RaltaDor.IceNet.Client.Studio.Controls.ChartUtils;
-using RaltaDor.IceNet.Client.Studio.SmartClient.SearchResult;
 using RaltaDor.IceNet.Client.Studio.Controls.ModelChart;
 using RaltaDor.IceNet.Client.Studio.Controls.DataChart;
 using RaltaDor.IceNet.Client.Studio.Controls.PackageChart;
 using RaltaDor.IceNet.Client.Studio.Controls.OrganizationChart;
-using RaltaDor.IceNet.Client.Studio.Controls.AttrPanel.Widgets;
 
 namespace RaltaDor.IceNet.Client.Studio.SmartClient
 {

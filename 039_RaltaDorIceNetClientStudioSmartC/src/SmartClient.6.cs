@@ -27,10 +27,8 @@ using RaltaDor.IceNet.Client.Studio.Controls.NumberRangeNavigator;
 using RaltaDor.IceNet.Client.Studio.Controls.MarkupPreview;
 using RaltaDor.IceNet.Client.Studio.Controls.DatabaseStatus;
 using RaltaDor.IceNet.Client.Studio.Controls.Dialogs;
-using RaltaDor.IceNet.Client.Studio.Controls.InstanceComparison;
 using RaltaDor.IceNet.Client.Studio.Resources.Images.Utils;
 using RaltaDor.IceNet.Client.Studio.Resources.Texts;
-using RaltaDor.IceNet.Client.Studio.SmartClient.Properties;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 
 namespace RaltaDor.IceNet.Client.Studio.SmartClient

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using RaltaDor.IceNet.Client.Studio.Resources.Images.Utils;
 using RaltaDor.IceNet.Client.Studio.UI;
-using RaltaDor.IceNet.Client.Studio.WebProxy.Designer;
 using si = RaltaDor.IceNet.Client.ImageLib.CImages;
 using RaltaDor.IceNet.Client.Studio.Controls.Common;
 using RaltaDor.IceNet.Client.Studio.Controls.Dialogs;

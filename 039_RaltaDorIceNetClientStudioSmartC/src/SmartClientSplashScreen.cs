@@ -2,20 +2,16 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using RaltaDor.IceNet.Client.Studio.UI;
-using RaltaDor.IceNet.Client.Studio.UI.Client;
 using RaltaDor.IceNet.Client.Studio.UI.Configuration;
 using RaltaDor.IceNet.Client.Studio.UI.Configuration.Settings;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 using RaltaDor.IceNet.Client.Studio.Resources.Texts;
-using RaltaDor.IceNet.Client.ImageLib.ImageHelper;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Reflection;
 using RaltaDor.IceNet.Client.Studio.UI.Utils;
-using RaltaDor.IceNet.Client.Studio.WebProxy.Encoding;
 using RaltaDor.IceNet.Client.Studio.SmartClient.LoginConfig;
 using RaltaDor.IceNet.Client.Studio.Controls.Dialogs;
-using RaltaDor.IceNet.Client.Studio.SmartClient.UI;
 
 namespace RaltaDor.IceNet.Client.Studio.SmartClient
 {
@@ -186,7 +182,6 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SmartClientSplashScreen));
             label1 = new System.Windows.Forms.Label();
             label2 = new System.Windows.Forms.Label();
             label3 = new System.Windows.Forms.Label();
@@ -312,7 +307,10 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
             // 
             // m_pImageList
             // 
-            m_pImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("m_pImageList.ImageStream")));
+            // The cross images (not in the source tree) are drawn instead of read from the form's resources.
+            m_pImageList.ImageSize = new System.Drawing.Size(20, 20);
+            m_pImageList.ColorDepth = System.Windows.Forms.ColorDepth.Depth32Bit;
+            m_pImageList.Images.AddRange(new System.Drawing.Image[] { RaltaDor.IceNet.Client.Studio.SmartClient.UI.Properties.Resources.Cross(0), RaltaDor.IceNet.Client.Studio.SmartClient.UI.Properties.Resources.Cross(1), RaltaDor.IceNet.Client.Studio.SmartClient.UI.Properties.Resources.Cross(2) });
             m_pImageList.TransparentColor = System.Drawing.Color.Transparent;
             m_pImageList.Images.SetKeyName(0, "cross1.bmp");
             m_pImageList.Images.SetKeyName(1, "cross2.bmp");
@@ -361,7 +359,7 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
             Controls.Add(label2);
             Controls.Add(label1);
             FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
-            Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            Icon = RaltaDor.IceNet.Client.Studio.SmartClient.UI.Properties.Resources.Icon;
             KeyPreview = true;
             Name = "SmartClientSplashScreen";
             StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
