@@ -462,7 +462,7 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
 
             // Attention: iterate all open panels of the MainForm (instead of tracking all opened SmartClient panels, like ModelChartControls, DataChartControls etc.),es
             // because the docking environment might already contain one or more instances
-            List<IControl> m_pControls = m_pMainForm.AllControls;
+            List<IControl> m_pControls = new List<IControl>(m_pMainForm.AllControls);
 
             // The loop walks every open panel of the main form rather than a list kept by this
             // class, so chart panels that came from the docking environment are also closed. Only

@@ -593,22 +593,22 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
 
         private void MenuStrip_ChartCopyToClipboard(object sender, EventArgs e)
         {
-            ChartCopyToClipboard();
+            ((IProject)this).ChartCopyToClipboard();
         }
 
         private void MenuStrip_ChartExport(object sender, EventArgs e)
         {
-            ChartExport();
+            ((IProject)this).ChartExport();
         }
 
         private void MenuStrip_ChartPrint(object sender, EventArgs e)
         {
-            ChartPrint();
+            ((IProject)this).ChartPrint();
         }
 
         private void MenuStrip_ChartPrintPreview(object sender, EventArgs e)
         {
-            ChartPrintPreview();
+            ((IProject)this).ChartPrintPreview();
         }
 
         /// <summary>

@@ -541,17 +541,17 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
 
         private void ToolBar_ChartCopyToClipboard_Click(object sender, EventArgs e)
         {
-            ChartCopyToClipboard();
+            ((IProject)this).ChartCopyToClipboard();
         }
 
         private void ToolBar_ChartPrintPreview_Click(object sender, EventArgs e)
         {
-            ChartPrintPreview();
+            ((IProject)this).ChartPrintPreview();
         }
 
         private void ToolBar_ChartPrint_Click(object sender, EventArgs e)
         {
-            ChartPrint();
+            ((IProject)this).ChartPrint();
         }
 
         private void ToolBar_ChartZoomIn_Click(object sender, EventArgs e)

@@ -10,6 +10,8 @@ namespace RaltaDor.IceNet.Client.Studio.UI
     /// </summary>
     public interface IControl
     {
+        /// <summary>The panel's id (its type name for the shell's panels); restored panels are found by it.</summary>
+        string Id { get; }
         string Title { get; set; }
         Image Image { get; }
         DockStyle Dock { get; set; }

@@ -123,6 +123,12 @@ namespace RaltaDor.IceNet.Client.Studio.UI
         SigningRequestCsr = Object,
         Wsp = Object,
         Content = Object,
-        eSpotPolicy = Policy
+        eSpotPolicy = Policy,
+        // the SmartClient's spellings (039: user administration and plug-in menus)
+        Team = Group,
+        QualificationInstance = Qualification,
+        PlgtVault = Vault,
+        PlgtVaultCheckin_loc = VaultObject,
+        PlgtPolicyClassification = PolicyClass,
     }
 }

@@ -10,6 +10,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ChartUtils
         Hierarchic,
         Orthogonal,
         Symmetric,
-        Tree
+        Tree,
+        // the SmartClient's spelling
+        Hierarchical = Hierarchic
     }
 }

@@ -17,6 +17,12 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Common
             ManageError(pOwner, localMessage, message);
         }
 
+        /// <summary>The main form as owner (the shell passes its IMainForm).</summary>
+        public static void ManageException(UI.IMainForm pOwner, string localMessage, Exception ex)
+        {
+            ManageException(pOwner as Control, localMessage, ex);
+        }
+
         public static void ManageError(Control pOwner, string localMessage, string errorMessage)
         {
             MessageBox.Show(pOwner, localMessage + Environment.NewLine + errorMessage, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -24,7 +24,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FolderExplorer
     /// <summary>
     /// Implements a folder explorer.
     /// </summary>
-    public class FolderExploreControl : BaseControl, IFolderExploreControl
+    public class FolderExploreControl : BaseControl, IFolderExploreControl, Search.ISearchResultControl
     {
         public event ObjectEventHandler ObjectSelected;
         public event ObjectEventHandler RelationshipSelected;
