@@ -30,18 +30,20 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Common
 
         public BaseControl(IDataService pService, IMainForm pMainForm, string id, string title)
         {
-            PreLoadData(pService, pMainForm, title);
-            Id = id;
-        }
-
-        /// <summary>
-        /// Takes the service, the main form and the title before the control loads its data.
-        /// </summary>
-        public virtual void PreLoadData(IDataService pService, IMainForm pMainForm, string title)
-        {
             Service = pService;
             MainForm = pMainForm;
             m_title = title;
+            Id = id;
+            PreLoadData(pService, pMainForm, title);
+        }
+
+        /// <summary>
+        /// Hook called by the constructor after the service, main form, id and title are set, for
+        /// panels that load data before they are shown (the user administration browser loads
+        /// lazily instead and overrides it with nothing).
+        /// </summary>
+        public virtual void PreLoadData(IDataService pService, IMainForm pMainForm, string title)
+        {
         }
 
         public IDataService Service { get; set; }

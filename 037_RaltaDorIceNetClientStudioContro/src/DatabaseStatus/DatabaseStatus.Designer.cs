@@ -33,7 +33,6 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DatabaseStatus
             System.Windows.Forms.ListViewItem listViewItem3 = new System.Windows.Forms.ListViewItem("Runtime Timestamp (UTC)");
             System.Windows.Forms.ListViewItem listViewItem4 = new System.Windows.Forms.ListViewItem("Model Timestamp (UTC)");
             System.Windows.Forms.ListViewItem listViewItem5 = new System.Windows.Forms.ListViewItem("Config Timestamp (UTC)");
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DatabaseStatus));
             this.label1 = new System.Windows.Forms.Label();
             this.listView = new System.Windows.Forms.ListView();
             this.columnHeaderProperty = new System.Windows.Forms.ColumnHeader();
@@ -171,7 +170,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DatabaseStatus
             // toolStripButtonRefresh
             // 
             this.toolStripButtonRefresh.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.toolStripButtonRefresh.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButtonRefresh.Image")));
+            this.toolStripButtonRefresh.Image = RaltaDor.IceNet.Client.Studio.Resources.Images.Utils.CImageHelper.GetImage("System-Refresh");
             this.toolStripButtonRefresh.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonRefresh.Name = "toolStripButtonRefresh";
             this.toolStripButtonRefresh.Size = new System.Drawing.Size(29, 36);
@@ -182,7 +181,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DatabaseStatus
             // toolStripButtonResetConfigTimestamp
             // 
             this.toolStripButtonResetConfigTimestamp.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.toolStripButtonResetConfigTimestamp.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButtonResetConfigTimestamp.Image")));
+            this.toolStripButtonResetConfigTimestamp.Image = RaltaDor.IceNet.Client.Studio.Resources.Images.Utils.CImageHelper.GetImage("System-Undo");
             this.toolStripButtonResetConfigTimestamp.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonResetConfigTimestamp.Name = "toolStripButtonResetConfigTimestamp";
             this.toolStripButtonResetConfigTimestamp.Size = new System.Drawing.Size(29, 36);
@@ -193,7 +192,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DatabaseStatus
             // toolStripButtonResetCommonCache
             // 
             this.toolStripButtonResetCommonCache.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.toolStripButtonResetCommonCache.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButtonResetCommonCache.Image")));
+            this.toolStripButtonResetCommonCache.Image = RaltaDor.IceNet.Client.Studio.Resources.Images.Utils.CImageHelper.GetImage("System-Delete");
             this.toolStripButtonResetCommonCache.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButtonResetCommonCache.Name = "toolStripButtonResetCommonCache";
             this.toolStripButtonResetCommonCache.Size = new System.Drawing.Size(29, 36);

@@ -81,7 +81,6 @@ public class ShowServiceErrorDialog : Form
 
     private void InitializeComponent()
     {
-        ComponentResourceManager resources = new ComponentResourceManager(typeof(ShowServiceErrorDialog));
         panel1 = new Panel();
         m_pErrorMessage = new Label();
         panel2 = new Panel();
@@ -172,7 +171,7 @@ public class ShowServiceErrorDialog : Form
         Controls.Add(panel2);
         Controls.Add(panel1);
         Controls.Add(panel3);
-        Icon = (Icon)resources.GetObject("$this.Icon");
+        Icon = RaltaDor.IceNet.Client.Studio.Controls.Properties.Resources.App;
         MaximizeBox = false;
         MinimizeBox = false;
         Name = "ShowServiceErrorDialog";

@@ -68,7 +68,6 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         /// </summary>
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UserCreateDialog));
             this.m_pTextBoxUserName = new System.Windows.Forms.TextBox();
             this.m_pTextBoxDescription = new System.Windows.Forms.TextBox();
             this.m_pLabelName = new System.Windows.Forms.Label();
@@ -144,7 +143,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
             // m_pRadioButtonGroup
             // 
             this.m_pRadioButtonGroup.FlatStyle = System.Windows.Forms.FlatStyle.System;
-            this.m_pRadioButtonGroup.Image = ((System.Drawing.Image)(resources.GetObject("m_pRadioButtonGroup.Image")));
+            this.m_pRadioButtonGroup.Image = RaltaDor.IceNet.Client.Studio.Resources.Images.Utils.CImageHelper.GetImage("System-Group");
             this.m_pRadioButtonGroup.Location = new System.Drawing.Point(170, 19);
             this.m_pRadioButtonGroup.Name = "m_pRadioButtonGroup";
             this.m_pRadioButtonGroup.Size = new System.Drawing.Size(71, 24);
@@ -155,7 +154,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
             // m_pRadioButtonRole
             // 
             this.m_pRadioButtonRole.FlatStyle = System.Windows.Forms.FlatStyle.System;
-            this.m_pRadioButtonRole.Image = ((System.Drawing.Image)(resources.GetObject("m_pRadioButtonRole.Image")));
+            this.m_pRadioButtonRole.Image = RaltaDor.IceNet.Client.Studio.Resources.Images.Utils.CImageHelper.GetImage("System-Role");
             this.m_pRadioButtonRole.Location = new System.Drawing.Point(93, 19);
             this.m_pRadioButtonRole.Name = "m_pRadioButtonRole";
             this.m_pRadioButtonRole.Size = new System.Drawing.Size(71, 24);
@@ -168,7 +167,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
             // 
             this.m_pRadioButtonUser.Checked = true;
             this.m_pRadioButtonUser.FlatStyle = System.Windows.Forms.FlatStyle.System;
-            this.m_pRadioButtonUser.Image = ((System.Drawing.Image)(resources.GetObject("m_pRadioButtonUser.Image")));
+            this.m_pRadioButtonUser.Image = RaltaDor.IceNet.Client.Studio.Resources.Images.Utils.CImageHelper.GetImage("System-User");
             this.m_pRadioButtonUser.Location = new System.Drawing.Point(6, 19);
             this.m_pRadioButtonUser.Name = "m_pRadioButtonUser";
             this.m_pRadioButtonUser.Size = new System.Drawing.Size(81, 24);

@@ -50,28 +50,12 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RaltaDor.IceNet.Client.Studio.Controls.FileRepository.FileRepositoryControl));
 			this.imageList1 = new System.Windows.Forms.ImageList(this.components);
 			this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
 			this.panelTreeContainer = new System.Windows.Forms.Panel();
 			this.SuspendLayout();
-			this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+			// The list\'s images were form resources that are not in the source tree; nothing shows this list.
 			this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
-			this.imageList1.Images.SetKeyName(0, "");
-			this.imageList1.Images.SetKeyName(1, "");
-			this.imageList1.Images.SetKeyName(2, "");
-			this.imageList1.Images.SetKeyName(3, "");
-			this.imageList1.Images.SetKeyName(4, "");
-			this.imageList1.Images.SetKeyName(5, "");
-			this.imageList1.Images.SetKeyName(6, "");
-			this.imageList1.Images.SetKeyName(7, "");
-			this.imageList1.Images.SetKeyName(8, "");
-			this.imageList1.Images.SetKeyName(9, "");
-			this.imageList1.Images.SetKeyName(10, "");
-			this.imageList1.Images.SetKeyName(11, "");
-			this.imageList1.Images.SetKeyName(12, "");
-			this.imageList1.Images.SetKeyName(13, "");
-			this.imageList1.Images.SetKeyName(14, "");
 			this.saveFileDialog1.FileName = "doc1";
 			this.panelTreeContainer.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
 			this.panelTreeContainer.Location = new System.Drawing.Point(0, 0);

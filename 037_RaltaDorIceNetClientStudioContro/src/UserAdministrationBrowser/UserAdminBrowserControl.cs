@@ -352,28 +352,14 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.UserAdministrationBrowser
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UserAdminBrowserControl));
             this.imageListUsersAdmin = new System.Windows.Forms.ImageList(this.components);
             this.m_pTreeHolderPanel = new System.Windows.Forms.Panel();
             this.SuspendLayout();
             // 
             // imageListUsersAdmin
             // 
-            this.imageListUsersAdmin.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListUsersAdmin.ImageStream")));
+            // The list\'s images were form resources that are not in the source tree; nothing shows this list.
             this.imageListUsersAdmin.TransparentColor = System.Drawing.Color.Transparent;
-            this.imageListUsersAdmin.Images.SetKeyName(0, "");
-            this.imageListUsersAdmin.Images.SetKeyName(1, "");
-            this.imageListUsersAdmin.Images.SetKeyName(2, "");
-            this.imageListUsersAdmin.Images.SetKeyName(3, "");
-            this.imageListUsersAdmin.Images.SetKeyName(4, "");
-            this.imageListUsersAdmin.Images.SetKeyName(5, "");
-            this.imageListUsersAdmin.Images.SetKeyName(6, "");
-            this.imageListUsersAdmin.Images.SetKeyName(7, "");
-            this.imageListUsersAdmin.Images.SetKeyName(8, "");
-            this.imageListUsersAdmin.Images.SetKeyName(9, "");
-            this.imageListUsersAdmin.Images.SetKeyName(10, "");
-            this.imageListUsersAdmin.Images.SetKeyName(11, "");
-            this.imageListUsersAdmin.Images.SetKeyName(12, "");
             // 
             // m_pTreeHolderPanel
             // 

@@ -28,7 +28,6 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Object
         /// </summary>
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(TableAttributesControl));
             this.dataGridView1 = new System.Windows.Forms.DataGridView();
             this.buttonSubmit = new System.Windows.Forms.Button();
             this.buttonDeleteRows = new System.Windows.Forms.Button();
@@ -66,7 +65,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Object
             // buttonDeleteRows
             // 
             this.buttonDeleteRows.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.buttonDeleteRows.Image = ((System.Drawing.Image)(resources.GetObject("buttonDeleteRows.Image")));
+            this.buttonDeleteRows.Image = RaltaDor.IceNet.Client.Studio.Resources.Images.Utils.CImageHelper.GetImage("System-Delete");
             this.buttonDeleteRows.Location = new System.Drawing.Point(54, 280);
             this.buttonDeleteRows.Name = "buttonDeleteRows";
             this.buttonDeleteRows.Size = new System.Drawing.Size(46, 23);
@@ -77,7 +76,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Object
             // buttonInsertRow
             // 
             this.buttonInsertRow.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.buttonInsertRow.Image = ((System.Drawing.Image)(resources.GetObject("buttonInsertRow.Image")));
+            this.buttonInsertRow.Image = RaltaDor.IceNet.Client.Studio.Resources.Images.Utils.CImageHelper.GetImage("System-New");
             this.buttonInsertRow.Location = new System.Drawing.Point(3, 280);
             this.buttonInsertRow.Name = "buttonInsertRow";
             this.buttonInsertRow.Size = new System.Drawing.Size(45, 23);
@@ -88,7 +87,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Object
             // buttonReload
             // 
             this.buttonReload.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.buttonReload.Image = ((System.Drawing.Image)(resources.GetObject("buttonReload.Image")));
+            this.buttonReload.Image = RaltaDor.IceNet.Client.Studio.Resources.Images.Utils.CImageHelper.GetImage("System-Refresh");
             this.buttonReload.Location = new System.Drawing.Point(106, 280);
             this.buttonReload.Name = "buttonReload";
             this.buttonReload.Size = new System.Drawing.Size(45, 23);

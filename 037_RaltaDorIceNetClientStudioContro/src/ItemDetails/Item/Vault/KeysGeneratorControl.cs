@@ -170,7 +170,6 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Vault
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(KeysGeneratorControl));
             this.m_pPanelCreateKeys = new System.Windows.Forms.Panel();
             this.m_pButtonCreateKeys = new System.Windows.Forms.Button();
             this.m_pLabelCreateKeys = new System.Windows.Forms.Label();
@@ -209,7 +208,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Vault
             this.m_pLabelCreateKeys.Name = "m_pLabelCreateKeys";
             this.m_pLabelCreateKeys.Size = new System.Drawing.Size(353, 90);
             this.m_pLabelCreateKeys.TabIndex = 1;
-            this.m_pLabelCreateKeys.Text = resources.GetString("m_pLabelCreateKeys.Text");
+            this.m_pLabelCreateKeys.Text = "Create the private/public RSA key pair of this vault.";
             // 
             // KeysGeneratorControl
             // 
