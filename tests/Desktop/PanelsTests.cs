@@ -1,0 +1,73 @@
+using System.Linq;
+using System.Windows.Forms;
+using NUnit.Framework;
+using RaltaDor.IceNet.Client.Studio.Controls.FolderBrowser;
+using RaltaDor.IceNet.Client.Studio.Controls.ObjectAttributes;
+using RaltaDor.IceNet.Client.Studio.UI.Configuration;
+using RaltaDor.IceNet.Client.Studio.WebProxy;
+
+namespace Desktop.Tests
+{
+    /// <summary>
+    /// Panels of the Studio (037) over a desktop project, on the display (Xvfb in CI).
+    /// </summary>
+    [TestFixture, Apartment(System.Threading.ApartmentState.STA), NonParallelizable]
+    public class PanelsTests
+    {
+        [Test]
+        public void ObjectAttributesShowTheValuesOfAnObjectAndStoreAnEditedValue()
+        {
+            var service = new CDesktopServiceImpl(false, null);
+            Assert.IsTrue(service.PackageCreate("Test.Attrs", "Attributes", "", "1.0", out string packageId));
+            Assert.IsTrue(service.AttrTypeCreate("Test.Rating", "Rating", "", "", "", packageId, AttrValueType.String, out string attrTypeId));
+            Assert.IsTrue(service.ObjTypeCreate("Test.Valve", "Valve", "", false, false, packageId, out ObjectTypeInfo valve));
+            Assert.IsTrue(service.ObjTypeCreateAttrDef(valve.Id, "Test.Rating", "Pressure rating", "", AttrStorageType.Standard, attrTypeId, out string attrDefId));
+            Assert.IsTrue(service.ObjectCreate(service.RootFolderId, "V-1", valve.Id, "", out ObjectInfo v1));
+
+            using (var form = new Form())
+            {
+                var panel = new ObjectAttributesControl(service, null, typeof(ObjectAttributesControl).Name, "Attributes") { Dock = DockStyle.Fill };
+                form.Controls.Add(panel);
+                form.Show();
+                panel.DisplayAttributes(v1.Id);
+                Application.DoEvents();
+
+                var grid = panel.Controls.OfType<DataGridView>().Single();
+                Assert.AreEqual(1, grid.Rows.Count);
+                Assert.AreEqual("Pressure rating", grid.Rows[0].Cells[0].Value);
+                Assert.AreEqual("", grid.Rows[0].Cells[1].Value);
+
+                // The user types a value into the value cell and leaves it.
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                Assert.IsTrue(grid.BeginEdit(true));
+                grid.EditingControl.Text = "PN16";
+                Assert.IsTrue(grid.EndEdit());
+                Application.DoEvents();
+            }
+            Assert.IsTrue(service.ObjectGetDetails(v1.Id, out ObjectDetail detail));
+            var value = detail.AttrValues.Single(a => a.AttrDefId == attrDefId);
+            Assert.IsTrue(value.IsValueAssigned);
+            Assert.AreEqual("PN16", value.Value);
+        }
+
+        [Test]
+        public void FolderBrowserShowsTheFoldersOfTheProject()
+        {
+            var service = new CDesktopServiceImpl(false, null);
+            Assert.IsTrue(service.FolderCreate(service.RootFolderId, "Plant", "", out string _));
+            ControlsConfig.InitSettings(null).DataService = service;
+
+            using (var form = new Form())
+            {
+                var browser = new FolderBrowserControl(true, true, typeof(FolderBrowserControl).Name, "Folders") { Dock = DockStyle.Fill };
+                form.Controls.Add(browser);
+                form.Show();
+                Application.DoEvents();
+                var root = browser.FolderTree.Tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single();
+                browser.FolderTree.ExpandFolder(service.RootFolderId, root, false);
+                var children = root.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Select(n => (string)n.GetValue(0)).ToArray();
+                CollectionAssert.Contains(children, "Plant");
+            }
+        }
+    }
+}
