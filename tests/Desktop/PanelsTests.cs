@@ -14,6 +14,9 @@ namespace Desktop.Tests
     [TestFixture, Apartment(System.Threading.ApartmentState.STA), NonParallelizable]
     public class PanelsTests
     {
+        [SetUp]
+        public void SetUp() => SmartClientTests.ResetControlsConfig();
+
         [Test]
         public void ObjectAttributesShowTheValuesOfAnObjectAndStoreAnEditedValue()
         {
