@@ -7,9 +7,7 @@ using System.Collections.Generic;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.WebCult;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Shared;
 using RaltaDor.IceNet.Core.Model.File;
 
 namespace RaltaDor.IceNet.Client.Studio.WebProxy
@@ -89,11 +87,11 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
 			return true;
 		}
 
-		public bool FileContentGetInfoByUuid(string uuid, out RaltaDor.IceNet.Core.Database.WebCult.FileContentInfo pContent)
+		public bool FileContentGetInfoByUuid(string uuid, out FileContentInfo pContent)
 		{
 			// No content lookup happens here. Every uuid gets the fixed vault name, a size of -1
 			// and "N/N" placeholders, with DateTime.MinValue as text for both times.
-			pContent = new RaltaDor.IceNet.Core.Database.WebCult.FileContentInfo();
+			pContent = new FileContentInfo();
 			pContent.Uuid = uuid;
 			pContent.VaultName = "StandardVault";
 			pContent.Size = -1;
@@ -105,13 +103,13 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
 			return true;
 		}
 
-		public bool FileContentGetUsagesByUuid(string uuid, out RaltaDor.IceNet.Core.Database.WebCult.FileContentUsage[] aFilesContentUsage)
+		public bool FileContentGetUsagesByUuid(string uuid, out FileContentUsage[] aFilesContentUsage)
 		{
 			aFilesContentUsage = new FileContentUsage[0];	// Not supported, by intention. No client yet.
 			return true;
 		}
 
-		public bool FileContentGetListByHash(string hash, int maxResults, out RaltaDor.IceNet.Core.Database.WebCult.FileContentInfo[] aFileContents)
+		public bool FileContentGetListByHash(string hash, int maxResults, out FileContentInfo[] aFileContents)
 		{
 			aFileContents = new FileContentInfo[0];	// Not supported, by intention. No client yet.
 			return true;
@@ -287,8 +285,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
 			try
 			{
 				IRelationship relationship = Repository.GetRelationship(relId);
-				IObject objFrom = relationship.GetObject(Direction.SOURCE);
-				IObject objTo = relationship.GetObject(Direction.TARGET);
+				IObject objFrom = relationship.GetObject(Core.Model.Direction.Source);
+				IObject objTo = relationship.GetObject(Core.Model.Direction.Target);
 
 				// A second fresh instance replaces the one set above. If the lookup throws, the
 				// caller gets an empty RelationshipInfo instead of null.
@@ -382,10 +380,10 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
             foreach (string objectId in dcObjects.Keys)
             {
                 IObject pObject = Repository.GetObject(objectId);
-                IRelationship[] aRelationships = pObject.GetRelationships(RelDirection.SOURCE);
+                IRelationship[] aRelationships = pObject.GetRelationships(Core.Model.RelDirection.Forward);
                 foreach (IRelationship pRelationship in aRelationships)
                 {
-                    if (dcObjects.Contains(pRelationship.GetObject(Direction.TARGET).Id))
+                    if (dcObjects.Contains(pRelationship.GetObject(Core.Model.Direction.Target).Id))
                     {
                         alObjectSequence.Add(pRelationship.Id);
                     }
@@ -440,8 +438,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
             foreach (string relationshipId in alObjectSequence)
             {
                 IRelationship pSourceRelationship = Repository.GetRelationship(relationshipId);
-                IObject pSourceObjectFrom = pSourceRelationship.GetObject(Direction.SOURCE);
-                IObject pSourceObjectTo = pSourceRelationship.GetObject(Direction.TARGET);
+                IObject pSourceObjectFrom = pSourceRelationship.GetObject(Core.Model.Direction.Source);
+                IObject pSourceObjectTo = pSourceRelationship.GetObject(Core.Model.Direction.Target);
                 IObject pTargetObjectFrom = Repository.GetObject((string)dcCopiedObjects[pSourceObjectFrom.Id]);
                 IObject pTargetObjectTo = Repository.GetObject((string)dcCopiedObjects[pSourceObjectTo.Id]);
                 IRelationship pTargetRelationship = pSourceRelationship.GetRelType().CreateRelationship(pTargetObjectFrom, pTargetObjectTo, pSourceRelationship.Description);

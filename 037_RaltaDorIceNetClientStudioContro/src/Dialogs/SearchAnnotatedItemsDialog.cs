@@ -47,7 +47,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         /// <param name="service">The service.</param>
         public SearchAnnotatedItemsDialog(IDataService service)
         {
-            this.Icon = Resources.App;
+            this.Icon = Properties.Resources.App;
             Service = service;
             InitializeComponent();
             // Must follow InitializeComponent, because the tree is added to panelTargetTypes,
@@ -124,7 +124,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         {
             this.ApplyStyle();
 
-            this.Icon = Resources.App;
+            this.Icon = Properties.Resources.App;
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         {
             // Only the type picked through the browse dialog counts. Text typed into the combo box
             // is never used for the search.
-            string strOccObjTypeId = m_pSelectedObjType?.Id;
+            string strOccObjTypeId = m_pSelectedObjType.Id;
             if (string.IsNullOrEmpty(strOccObjTypeId))
             {
                 MessageBox.Show("Please select the annotation type!", CL10nHelper.L10n("General.Note"),

@@ -50,28 +50,12 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RaltaDor.IceNet.Client.Studio.Controls.FileRepository.FileRepositoryControl));
 			this.imageList1 = new System.Windows.Forms.ImageList(this.components);
 			this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
 			this.panelTreeContainer = new System.Windows.Forms.Panel();
 			this.SuspendLayout();
-			this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+			// The list\'s images were form resources that are not in the source tree; nothing shows this list.
 			this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
-			this.imageList1.Images.SetKeyName(0, "");
-			this.imageList1.Images.SetKeyName(1, "");
-			this.imageList1.Images.SetKeyName(2, "");
-			this.imageList1.Images.SetKeyName(3, "");
-			this.imageList1.Images.SetKeyName(4, "");
-			this.imageList1.Images.SetKeyName(5, "");
-			this.imageList1.Images.SetKeyName(6, "");
-			this.imageList1.Images.SetKeyName(7, "");
-			this.imageList1.Images.SetKeyName(8, "");
-			this.imageList1.Images.SetKeyName(9, "");
-			this.imageList1.Images.SetKeyName(10, "");
-			this.imageList1.Images.SetKeyName(11, "");
-			this.imageList1.Images.SetKeyName(12, "");
-			this.imageList1.Images.SetKeyName(13, "");
-			this.imageList1.Images.SetKeyName(14, "");
 			this.saveFileDialog1.FileName = "doc1";
 			this.panelTreeContainer.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
 			this.panelTreeContainer.Location = new System.Drawing.Point(0, 0);
@@ -166,8 +150,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 			this.m_pColumnLock.OptionsColumn.AllowSize = false;
 			this.m_pColumnLock.Width = 20;
 			this.m_pPermissionsEdit = new DevExpress.XtraEditors.Repository.RepositoryItemComboBox();
-			this.m_pPermissionsEdit.Items.Add(new DevExpress.XtraEditors.Controls.ComboBoxItem(RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.LOCKED.ToString()));
-			this.m_pPermissionsEdit.Items.Add(new DevExpress.XtraEditors.Controls.ComboBoxItem(RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.CHECKOUT.ToString()));
+			this.m_pPermissionsEdit.Items.Add(new DevExpress.XtraEditors.Controls.ComboBoxItem(RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.View.ToString()));
+			this.m_pPermissionsEdit.Items.Add(new DevExpress.XtraEditors.Controls.ComboBoxItem(RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.Edit.ToString()));
 			this.m_pPermissionsEdit.ShowDropDown = DevExpress.XtraEditors.Controls.ShowDropDown.SingleClick;
 			this.m_pPermissionsEdit.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
 			this.m_pTree.ShowingEditor += new System.ComponentModel.CancelEventHandler(this.Tree_ShowingEditor);
@@ -627,6 +611,13 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 			}
 		}
 		/// <summary>
+		/// The icon is the row's state image and the lock image is a cell value, so the default
+		/// drawing of the node images is kept.
+		/// </summary>
+		private void m_pTree_CustomDrawNodeImages(object sender, DevExpress.XtraTreeList.CustomDrawNodeImagesEventArgs e)
+		{
+		}
+		/// <summary>
 		/// Returns null when nobody holds the lock. The blue image means the current user holds the
 		/// lock and the red image means someone else does. The name comparison is ordinal and
 		/// case-sensitive.
@@ -708,7 +699,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 		{
 			try
 			{
-				if (pItem.Permissions == RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.LOCKED)
+				if (pItem.Permissions == RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.View)
 				{
 					string objectId = pItem.Id;
 					bool isLocked;
@@ -737,6 +728,19 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 				this.FillList();
 			}
 		}
+		/// <summary>
+		/// The row of the local file of an object (rows carry their LocalObjectInfo), or null.
+		/// </summary>
+		private DevExpress.XtraTreeList.Nodes.TreeListNode FindItem(string sId)
+		{
+			foreach (DevExpress.XtraTreeList.Nodes.TreeListNode pNode in this.m_pTree.Nodes)
+			{
+				if (pNode.Tag is RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo && ((RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo)pNode.Tag).Id == sId)
+					return pNode;
+			}
+			return null;
+		}
+
 		private void UnlockObject(DevExpress.XtraTreeList.Nodes.TreeListNode pNode)
 		{
 			try
@@ -746,7 +750,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 					RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo structure = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo)(pNode.Tag);
 					this.ObjectUnlock(structure.Id);
 					structure = this.m_pXMLInfo.GetLocalObjectInfo(structure.Id);
-					structure.Permissions = RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.LOCKED;
+					structure.Permissions = RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.View;
 					structure.Locked = true;
 					structure.LockedBy = RaltaDor.IceNet.Client.Studio.UI.Configuration.ControlsConfig.Settings.UserName;
 					this.m_pXMLInfo.ChangeLocalObjectInfo(structure);
@@ -829,7 +833,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 				// The local record and file are removed first. The server lock is released only
 				// for checked-out items. A failure in the unlock still leaves the local copy gone,
 				// and the list is reloaded.
-				if (pItem.Permissions == RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.CHECKOUT)
+				if (pItem.Permissions == RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.Edit)
 				{
 					this.ObjectUnlock(pItem.Id);
 				}
@@ -850,7 +854,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 			try
 			{
 				// Only checked-out copies can be submitted. View copies only get a message.
-				if (pItem.Permissions == RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.CHECKOUT)
+				if (pItem.Permissions == RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.Edit)
 				{
 					RaltaDor.IceNet.Client.Studio.Controls.Dialogs.VersionNewQueryDialog copyQueryDialog = new RaltaDor.IceNet.Client.Studio.Controls.Dialogs.VersionNewQueryDialog(this.m_pXMLInfo, pItem);
 					if (copyQueryDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -1007,7 +1011,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 						bool isLocked;
 						string lockedBy = "";
 						string lockedTime="";
-						RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions currentType = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.LOCKED);
+						RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions currentType = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.View);
 						this.Service.ObjectGetLock(structure.Id, out isLocked, out lockedBy, out lockedTime);
 						// A lock held by another user blocks editing. The user may instead take a
 						// read-only copy of the same version. A lock held by the current user does
@@ -1033,7 +1037,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 							file.Close();
 							// Raises ObjectLocked once the server call succeeds.
 							this.ObjectLock(structure.Id);
-							currentType = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.CHECKOUT);
+							currentType = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.Edit);
 							RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo contentInfo = new RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo();
 							contentInfo.Permissions = currentType;
 							contentInfo.Id = structure.Id;
@@ -1117,7 +1121,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 						{
 							file.Close();
 						}
-						RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions currentType = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.LOCKED);
+						RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions currentType = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.View);
 						// We can make it read only right now, because we are already save on the file system.
 						System.IO.File.SetAttributes(this.FileLocation, System.IO.FileAttributes.ReadOnly);
 						RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo contentInfo = new RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo();

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 
-using RaltaDor.IceNet.Client.Studio.Components;
 using RaltaDor.IceNet.Client.Studio.Controls.Common;
 using RaltaDor.IceNet.Client.Studio.Controls.Common.Tree;
 using RaltaDor.IceNet.Client.Studio.Controls.FolderBrowser;
@@ -25,7 +24,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FolderExplorer
     /// <summary>
     /// Implements a folder explorer.
     /// </summary>
-    public class FolderExploreControl : BaseControl, IFolderExploreControl
+    public class FolderExploreControl : BaseControl, IFolderExploreControl, Search.ISearchResultControl
     {
         public event ObjectEventHandler ObjectSelected;
         public event ObjectEventHandler RelationshipSelected;

@@ -370,6 +370,9 @@ public enum FindRange
     // spellings of the BatchHub tool (023)
     ThisOnly = ObjectOnly,
     Root = ObjectOnly,
+    // spellings of the desktop client (041)
+    UNLIMITED = ObjectOnly,
+    WITHIN_FOLDER = Folder
 }
 
 public enum FindItemType
