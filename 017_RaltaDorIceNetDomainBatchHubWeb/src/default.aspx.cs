@@ -200,9 +200,9 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web
                     tableRow.TableSection = TableRowSection.TableBody;
                     tbuilder.NewCell(HttpUtility.HtmlEncode(jobDefinition.Id));
                     tbuilder.NewCell(HttpUtility.HtmlEncode(jobDefinition.ApplicationReference));
-                    // Executed jobs show their completion status after a slash, for example
-                    // "Executed/" followed by the completion status.
-                    tbuilder.NewCell(HttpUtility.HtmlEncode(jobDefinition.Status + (jobDefinition.Status == JobStatus.Executed ? "/" + jobDefinition.CompletionStatus : "")));
+                    // Completed jobs show their completion status after a slash, for example
+                    // "Completed/" followed by the completion status.
+                    tbuilder.NewCell(HttpUtility.HtmlEncode(jobDefinition.Status + (jobDefinition.Status == JobStatus.Completed ? "/" + jobDefinition.CompletionStatus : "")));
                     tbuilder.NewCell(HttpUtility.HtmlEncode(DateTimeUtils.RenderLocal(jobDefinition.CreatedOn)));
                     tbuilder.NewCell(HttpUtility.HtmlEncode(jobDefinition.CreatedBy));
                     tbuilder.NewCell(HttpUtility.HtmlEncode(jobDefinition.Description));
@@ -221,19 +221,19 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web
 		{
 			string queueName = m_ddlQueues.SelectedValue;
 			// The button ID holds "jobId,status", so the id is the text before the first comma and
-			// the status is the text after it. An ID of "42,Executed" gives id "42" and status
-			// "Executed".
+			// the status is the text after it. An ID of "42,Completed" gives id "42" and status
+			// "Completed".
 			string id = ((Button)sender).ID.Substring(0, ((Button)sender).ID.IndexOf(","));
 			string status = ((Button)sender).ID.Substring(((Button)sender).ID.IndexOf(",") + 1);
-			// A status that matches neither Running nor Executed is deleted as Waiting.
+			// A status that matches neither Processing nor Completed is deleted as Waiting.
 			JobStatus js = JobStatus.Waiting;
-			if (status == JobStatus.Running.ToString())
+			if (status == JobStatus.Processing.ToString())
 			{
-				js = JobStatus.Running;
+				js = JobStatus.Processing;
 			}
-			else if (status == JobStatus.Executed.ToString())
+			else if (status == JobStatus.Completed.ToString())
 			{
-				js = JobStatus.Executed;
+				js = JobStatus.Completed;
 			}
 
 			if (!string.IsNullOrEmpty(queueName))

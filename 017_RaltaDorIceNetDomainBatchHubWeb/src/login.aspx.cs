@@ -50,9 +50,9 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web
                 return;
             }
             
-            // When the application is configured for admins only, a valid user without Execute
+            // When the application is configured for admins only, a valid user without Administration
             // permission on "System.All" gets an exception instead of a cookie.
-            if (IceNetConfig.Settings.Authentication.IsAdminOnly && !m_pAdminRepository.HasAuthorization("System.All", loginStr, (int)PermissionType.Execute))
+            if (IceNetConfig.Settings.Authentication.IsAdminOnly && !m_pAdminRepository.HasAuthorization("System.All", loginStr, AuthorizationLevel.Administration))
             {
                 throw new ApplicationException("Application access for adminstrators only.");
             }

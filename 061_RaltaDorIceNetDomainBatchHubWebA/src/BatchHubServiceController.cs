@@ -9,6 +9,9 @@ using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.Rest;
 using RaltaDor.IceNet.Web.Service.TicketBased;
+using ServiceResult = RaltaDor.IceNet.Web.Rest.ServiceResult;
+using ServiceResultBuilder = RaltaDor.IceNet.Web.Rest.ServiceResultBuilder;
+using ServiceErrorCategory = RaltaDor.IceNet.Web.Rest.ServiceErrorCategory;
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 {
@@ -120,7 +123,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 					// Authentication denied
 					serviceResult = new ServiceResult();
 					serviceResult.Success = false;
-					serviceResult.ErrorCategory = ServiceErrorCategory.Authentication;
+					serviceResult.ErrorCategory = ServiceErrorCategory.NotAuthenticated;
 					serviceResult.ErrorMessage = loginDeniedRemark;
 					// Only failures are logged here. A successful login writes no result line.
 					LogServiceResult(serviceResult);

@@ -2,7 +2,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Net.Http;
 using System.Web.Http;
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Domain.BatchHub.Engine.Common;
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 {

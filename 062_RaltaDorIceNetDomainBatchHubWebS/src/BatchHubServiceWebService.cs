@@ -314,7 +314,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
                 {
                     result = new ServiceResult();
                     result.Success = false;
-                    result.ErrorCategory = ServiceErrorCategory.Authentication;
+                    result.ErrorCategory = ServiceErrorCategory.NotAuthenticated;
                     result.ErrorMessage = authError;
                     LogServiceResult(result);
                     return result;
@@ -366,11 +366,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
             result.ErrorMessage = ex.Message;
 
             if (ex is AuthenticationException)
-                result.ErrorCategory = ServiceErrorCategory.Authentication;
+                result.ErrorCategory = ServiceErrorCategory.NotAuthenticated;
             else if (ex is AuthorizationException)
             {
                 // Every exception type not tested for here falls into the Normal category below.
-                result.ErrorCategory = ServiceErrorCategory.Authorization;
+                result.ErrorCategory = ServiceErrorCategory.NotAuthorized;
                 // The fuller message is looked up through the application repository, and that
                 // lookup can fail as well. Its failure is only logged and the exception's own
                 // message stays, so the original error is still the one reported.
@@ -384,7 +384,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
                 }
             }
             else
-                result.ErrorCategory = ServiceErrorCategory.Normal;
+                result.ErrorCategory = ServiceErrorCategory.Other;
 
             // Separate from the category tests: whatever category was chosen, an IceNetException
             // also contributes its code and values.

@@ -1,5 +1,6 @@
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Domain.BatchHub.Engine;
+using RaltaDor.IceNet.Domain.BatchHub.Web.UI.Components;
 using RaltaDor.IceNet.Domain.BatchHub.Web.UI.Controls;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Web.UI.Controls;

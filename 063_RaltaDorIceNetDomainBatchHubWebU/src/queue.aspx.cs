@@ -3,7 +3,6 @@ using RaltaDor.IceNet.Domain.BatchHub.Engine.Utils;
 using RaltaDor.IceNet.Domain.BatchHub.Web.UI.Components;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries;
-using RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Model;
 using RaltaDor.IceNet.Web.UI.Controls;
 using System.Collections.Generic;
 using RaltaDor.IceNet.Sdk.Utils;
@@ -16,7 +15,6 @@ using RaltaDor.IceNet.Domain.BatchHub.Web.UI.Controls;
 using RaltaDor.IceNet.Domain.BatchHub.Engine.Service;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Model.Trans;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Web.Service;
 

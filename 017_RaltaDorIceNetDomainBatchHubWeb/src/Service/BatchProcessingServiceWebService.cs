@@ -134,7 +134,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
 				{
 					result = new ServiceResult();
 					result.Success = false;
-					result.ErrorCategory = ServiceErrorCategory.AuthenticationError;
+					result.ErrorCategory = ServiceErrorCategory.NotAuthenticated;
 					result.ErrorMessage = personId; // is the error message coming from the authentication process
 
 					LogServiceResult(result);
@@ -176,11 +176,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
 
 			if (ex is Core.Database.AuthenticationException)
 			{
-				sRes.ErrorCategory = ServiceErrorCategory.AuthenticationError;
+				sRes.ErrorCategory = ServiceErrorCategory.NotAuthenticated;
 			}
 			else if (ex is RaltaDor.IceNet.Core.Database.AuthorizationException)
 			{
-				sRes.ErrorCategory = ServiceErrorCategory.AuthorizationError;
+				sRes.ErrorCategory = ServiceErrorCategory.NotAuthorized;
 				// If fetching the extra authorization info fails, the message stays ex.Message
 				// from above, so the client still gets a message.
 				try
@@ -195,7 +195,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
 			}
 			else
 			{
-				sRes.ErrorCategory = ServiceErrorCategory.InternalRuntimeError;
+				sRes.ErrorCategory = ServiceErrorCategory.Other;
 			}
 
 			// This check is independent of the category chosen above. Any IceNetException,
@@ -987,6 +987,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
 				return AuthorizationCache.HasQualification(pFolder, qualificationName);
 			}
 
+			public bool HasPolicyQualification(RaltaDor.IceNet.Core.Model.IObject pObject, params string[] aQualificationNames)
+			{
+				return AuthorizationCache.HasPolicyQualification(pObject, aQualificationNames);
+			}
+
 			public void CheckAuthorization(RaltaDor.IceNet.Core.Model.IFolder pFolder, int requiredAuthLevel)
 			{
 				AuthorizationCache.CheckAuthorization(pFolder, requiredAuthLevel);
@@ -1025,6 +1030,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
 			public void CheckAuthorization(string profileName, int requiredAuthLevel)
 			{
 				AuthorizationCache.CheckAuthorization(profileName, requiredAuthLevel);
+			}
+
+			public void CheckPolicyQualification(RaltaDor.IceNet.Core.Model.IObject pObject, params string[] aQualificationNames)
+			{
+				AuthorizationCache.CheckPolicyQualification(pObject, aQualificationNames);
 			}
 
 			#endregion

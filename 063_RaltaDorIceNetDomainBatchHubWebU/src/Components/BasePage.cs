@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Services;
+using DhtmlTreeManager = RaltaDor.IceNet.Web.Ajax.UI.Controls.DhtmlTreeManager;
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Web.UI.Components
 {

@@ -733,6 +733,14 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		}
 
 		/// <summary>
+		/// All objects of a certain IObjType in the range, without folder and without limit.
+		/// </summary>
+		public static IObject[] GetObjectsOfType( IRepository pRepository, IObjType pObjType, bool isInherited, FindRange range )
+		{
+			return GetObjectsOfType( pRepository, pObjType, isInherited, range, null, -1 );
+		}
+
+		/// <summary>
 		/// Returns an array of IObject interfaces of objects that are disposed in in a certain a certain folder and
 		/// have a certain IObjType.
 		/// </summary>

@@ -74,6 +74,15 @@ namespace RaltaDor.IceNet.Sdk.Utils
         }
 
         /// <summary>
+        /// The acknowledgements of the third-party components the platform uses (the SDK's text resource
+        /// Acknowledgements.txt), as the info pages show them.
+        /// </summary>
+        public static string GetPlatformAcknowledgementsText()
+        {
+            return GetTextResource(typeof(ReflectionUtils).Assembly, "RaltaDor.IceNet.Sdk.Acknowledgements.txt");
+        }
+
+        /// <summary>
         /// File version of the assembly that holds T, read once per T.
         /// </summary>
         public static class AssemblyFileVersion<T>

@@ -21,6 +21,15 @@ namespace RaltaDor.IceNet.Web.Service
             get { return IceNetHttpApplicationInstance.Repository; }
         }
 
+        /// <summary>
+        /// Transaction scope over the request's repository.
+        /// </summary>
+        [Obsolete("Use IDatabaseRepository.ExecuteTransaction instead.")]
+        public RaltaDor.IceNet.Sdk.Database.TransactionScope TransactionScope
+        {
+            get { return new RaltaDor.IceNet.Sdk.Database.TransactionScope(Repository); }
+        }
+
         #endregion // data base properties
 
         #region security and authentication properties

@@ -17,6 +17,18 @@ namespace RaltaDor.IceNet.Web.UI
         /// Use theme color value, that is set in WebConfig.
         /// </summary>
         WebConfig,
+        /// <summary>
+        /// Generated stylesheet in grey (the batch processing site, 017).
+        /// </summary>
+        Grey,
+        /// <summary>
+        /// Generated stylesheet in orange (the BatchHub site, 063).
+        /// </summary>
+        Orange,
+        /// <summary>
+        /// Shades of the theme color set in WebConfig (spelling of 063's info page).
+        /// </summary>
+        Color1Shades = WebConfig,
     }
 
     /// <summary>

@@ -127,6 +127,22 @@ namespace RaltaDor.IceNet.Web.UI
 		}
 
 		/// <summary>
+		/// Without page URL and styles (no sorting links, no style classes).
+		/// </summary>
+		public TableBuilder(Table pTable)
+			: this(pTable, null, null)
+		{
+		}
+
+		/// <summary>
+		/// Without styles (no style classes).
+		/// </summary>
+		public TableBuilder(Table pTable, string pageUrl)
+			: this(pTable, pageUrl, null)
+		{
+		}
+
+		/// <summary>
 		/// The chained constructor applies the styles and page URL from the options, then the
 		/// options object itself replaces the one it made, so later changes to pOptions such as
 		/// EnableTableSections take effect. Styles inside pOptions must not be null here, since
@@ -778,7 +794,9 @@ namespace RaltaDor.IceNet.Web.UI
 
 		public enum RowStyle
 		{
-			Standard, Button
+			Standard, Button,
+			// spellings of the BatchHub UI (063): header and data rows are standard rows
+			Header = Standard, HeaderRow = Standard, Data = Standard, AlternatingRow = Standard
 		}
 		public enum CellStyle
 		{

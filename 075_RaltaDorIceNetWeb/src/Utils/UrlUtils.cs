@@ -24,6 +24,13 @@ namespace RaltaDor.IceNet.Web.Utils {
         }
 
         /// <summary>
+        /// Gets the URL of the request without the specified query parameter.
+        /// </summary>
+        public static string GetUrlWithParam(HttpRequest pRequest, string name) {
+            return GetUrlWithParam(pRequest, name, null);
+        }
+
+        /// <summary>
         /// Gets the URL with specified query parameter or unsets it.
         ///
         /// This includes "full path queries" like "http://...?a+b" and URL fragments

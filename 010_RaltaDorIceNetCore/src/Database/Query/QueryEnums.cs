@@ -127,7 +127,10 @@ public enum FindFieldType
     ThisObjDisplayName = Description,
     Guid = Id,
     Loadobject = Object,
-    Changedon = ModifiedOn
+    Changedon = ModifiedOn,
+    // spellings of the BatchHub UI (063): its job name and description columns
+    REGULAR = Name,
+    TEXT = Description
 }
 
 public enum JoinFieldType
@@ -370,6 +373,11 @@ public enum FindRange
     // spellings of the BatchHub tool (023)
     ThisOnly = ObjectOnly,
     Root = ObjectOnly,
+    // spellings of the BatchHub UI (063): queue and worker configs, jobs of a queue, wherever they are
+    Own = ObjectOnly,
+    Folders = ObjectOnly,
+    BothIgnoreCase = ObjectOnly,
+    AllLocal = ObjectOnly,
 }
 
 public enum FindItemType
@@ -395,7 +403,9 @@ public enum FindItemType
     RelAttr = Relationship,
     // spellings of the BatchHub engine (060)
     ThisItem = Object,
-    Default = Object
+    Default = Object,
+    // spelling of the BatchHub UI (063)
+    OBJECT = Object
 }
 
 public enum JoinItemType

@@ -13,6 +13,11 @@ namespace RaltaDor.IceNet.Web.UI.Controls
         SubTitle,
         Error,
         Italic,
-        Bold
+        Bold,
+        // spellings of the BatchHub sites (017, 063)
+        Caption = SubTitle,
+        Heading = SubTitle,
+        LabelStrong = Bold,
+        Warning = Error,
     }
 }

@@ -332,7 +332,9 @@ namespace RaltaDor.IceNet.Web.UI.Controls
         public enum DescriptionDisplayPosition
         {
             Normal,
-            RightMost
+            RightMost,
+            // spelling of the BatchHub UI (063): the description after the value
+            BelowValue = RightMost
         }
 
 

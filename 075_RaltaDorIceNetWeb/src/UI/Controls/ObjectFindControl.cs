@@ -48,7 +48,11 @@ namespace RaltaDor.IceNet.Web.UI.Controls
       /// <summary>
       /// List items are checkboxes followed by a link to an object detail page
       /// </summary>
-      CheckBoxAndLink
+      CheckBoxAndLink,
+      /// <summary>
+      /// Spelling of the BatchHub UI (063): links to the object detail page
+      /// </summary>
+      Detail = Link
     };
 
     private string m_clientIdPrefix = "objsearch_";
