@@ -23,7 +23,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
     /// thrown inside the try block becomes a ServiceResult with Success set to false, so callers
     /// read failures from the returned result.
     /// </summary>
-    [WebService(Namespace = "http://services.example/batchhub/8.4")]
+    [WebService(Namespace = "http://ice.example/batchhub/8.4")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
     public class BatchHubServiceWebService : TicketBasedWebService
     {

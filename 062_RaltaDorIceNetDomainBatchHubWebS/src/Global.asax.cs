@@ -23,6 +23,9 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
             LoggingUtils.GetLogger("main").Info("Start log...");
 
             SecurityUtils.ConfigureNetSecurity();
+
+            // The REST API (061) is served by the same site.
+            System.Web.Http.GlobalConfiguration.Configure(WebApiConfig.Register);
 		}
 
 		/// <summary>

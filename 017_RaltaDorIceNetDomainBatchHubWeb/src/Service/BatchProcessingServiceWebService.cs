@@ -11,7 +11,7 @@ using RaltaDor.IceNet.Domain.BatchProcessing.Engine.Service;
 
 namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
 {
-	[System.Web.Services.WebService(Namespace = "http://batchhub.example/batch/5.0")]
+	[System.Web.Services.WebService(Namespace = "http://services.example/batch/5.0")]
 	[System.Web.Services.WebServiceBinding(ConformsTo = System.Web.Services.WsiProfiles.BasicProfile1_1)]
 	public class BatchProcessingServiceWebService : TicketBasedWebService
 	{

@@ -25,7 +25,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub
         {
             Database = 0,
             RestService = 1,
-            // the SOAP service mode of the BatchHub client (014); this section has no element for it
+            // the SOAP service mode of the BatchHub client (014): element <webService>, read like <restService>
             WebService = 2,
             // spelling of the BatchHub client (014)
             LocalDatabase = Database,
@@ -129,10 +129,10 @@ namespace RaltaDor.IceNet.Domain.BatchHub
                               }); 
                 } 
                   
-                // rest service 
-                else if (Mode == ServiceMode.RestService)
+                // rest service (and the SOAP web service, whose element has the same layout)
+                else if (Mode == ServiceMode.RestService || Mode == ServiceMode.WebService)
                 {
-                    const string path = "restService";
+                    string path = Mode == ServiceMode.WebService ? "webService" : "restService";
                     xml.ProcessRequiredElement(path, ws =>
                               {
                                   WebService = new WebServiceConfig();
