@@ -1,0 +1,9 @@
+using NUnit.Framework;
+
+namespace BatchHubWeb.Tests
+{
+    public partial class BatchHubSitesTests
+    {
+        SiteHost ui;
+    }
+}
