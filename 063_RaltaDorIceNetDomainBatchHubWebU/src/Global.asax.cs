@@ -21,6 +21,14 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.UI
 			LoggingUtils.GetLogger("main").Info("Start log...");
 			SecurityUtils.ConfigureNetSecurity();
 			
+			// Mono's ScriptManager has no ScriptResourceMapping: the mapping is made only where it exists.
+			if (typeof(ScriptManager).GetProperty("ScriptResourceMapping") != null)
+				AddJQueryScriptResourceMapping();
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		static void AddJQueryScriptResourceMapping()
+		{
 			// This maps the "jquery" script name to the copy embedded in the web assembly, so
 			// ScriptManager serves it from that resource.
 			ScriptManager.ScriptResourceMapping.AddDefinition("jquery", new System.Web.UI.ScriptResourceDefinition {

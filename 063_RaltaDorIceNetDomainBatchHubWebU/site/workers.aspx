@@ -1,0 +1,4 @@
+<%@ Page Language="C#" MasterPageFile="~/MasterPage.Master" Inherits="RaltaDor.IceNet.Domain.BatchHub.Web.UI.Workers" Title="BatchHub - Workers" %>
+<asp:Content ContentPlaceHolderID="contentPlaceHolderMain" runat="server">
+  <asp:PlaceHolder ID="phControl" runat="server" />
+</asp:Content>
