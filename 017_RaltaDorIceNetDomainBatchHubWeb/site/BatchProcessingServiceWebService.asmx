@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="RaltaDor.IceNet.Domain.BatchHub.Web.Service.BatchProcessingServiceWebService" %>
