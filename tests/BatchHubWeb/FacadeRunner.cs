@@ -1,13 +1,17 @@
 using System;
 using System.Linq;
 using RaltaDor.IceNet.Domain.BatchHub.Service.Interface;
+using RaltaDor.IceNet.Domain.BatchProcessing;
+using JobPriority = RaltaDor.IceNet.Domain.BatchProcessing.Service.Interface.JobPriority;
+using JobResultStatus = RaltaDor.IceNet.Domain.BatchProcessing.Service.Interface.JobResultStatus;
 using Hub = RaltaDor.IceNet.Domain.BatchHub.BatchHub;
 
 namespace BatchHubWeb.Tests
 {
     /// <summary>
     /// Runs the BatchHub facade (014) in an application domain of its own, whose config file puts it in WebService or
-    /// RestService mode (the facade reads its mode once per program from the program's config file).
+    /// RestService mode (the facade reads its mode once per program from the program's config file), or the batch
+    /// processing client queues (006) in WebService mode.
     /// </summary>
     public class FacadeRunner : MarshalByRefObject
     {
@@ -50,6 +54,21 @@ namespace BatchHubWeb.Tests
                 var result = ((RaltaDor.IceNet.Domain.BatchHub.Service.WebServiceClient.BatchHubServiceWebServiceClient)hub.Service).Proxy.Login(user, password, out ticket);
                 return new[] { result.Success.ToString(), result.ErrorCategory.ToString(), ticket ?? "" };
             }
+        }
+
+        /// <summary>
+        /// A job of the batch processing client queue (006) in WebService mode: submitted and its result asked for through
+        /// the site's SOAP service. Returns the job id, the result status and the ids of the queued jobs.
+        /// </summary>
+        public string[] RemoteBatchJob(string queue)
+        {
+            var client = new ClientQueue<string, string>(queue);
+            string id = client.SubmitJob(JobPriority.Normal, "order-1", "tester", DateTime.UtcNow, "through the batch processing site", "payload");
+            JobResult<string> result;
+            JobResultStatus status = client.ReceiveResult(id, true, out result);
+            JobDefinition<string>[] jobs;
+            client.GetQueuedJobs(10, out jobs);
+            return new[] { id, status.ToString(), string.Join(",", jobs.Select(j => j.Id)) };
         }
 
         static void Check(ServiceResult result)

@@ -35,7 +35,7 @@ namespace BatchHubWeb.Tests
             CopyDirectory(Path.Combine(root, siteInTree), site);
             CopyDirectory(Path.Combine(testDir, "site-extra"), site);
             string config = File.ReadAllText(Path.Combine(site, "web.config"))
-                .Replace("Database=icenet_batchhub;", "Database=" + database + ";")
+                .Replace("Database=icenet_batchhub;", "Database=" + database + ";").Replace("Database=icenet_batch;", "Database=" + database + ";")
                 .Replace("<system.web>", "<system.web><httpModules><add name=\"TestLicense\" type=\"TestLicenseModule\" /></httpModules>");
             File.WriteAllText(Path.Combine(site, "web.config"), config);
 
