@@ -308,7 +308,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
                 IDatabaseRepository repository = IceNetHttpApplication.Current.CreateRepository("Administrator");
                 string authError;
                 // A rejected credential is not an exception. The result is built here with the
-                // Authentication category and the validator's message, without developer details
+                // NotAuthenticated category and the validator's message, without developer details
                 // or a platform error code.
                 if (!UserManagementUtils.ValidateAuthentication(repository, user, password, out authError))
                 {
@@ -369,7 +369,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
                 result.ErrorCategory = ServiceErrorCategory.NotAuthenticated;
             else if (ex is AuthorizationException)
             {
-                // Every exception type not tested for here falls into the Normal category below.
+                // Every exception type not tested for here falls into the Other category below.
                 result.ErrorCategory = ServiceErrorCategory.NotAuthorized;
                 // The fuller message is looked up through the application repository, and that
                 // lookup can fail as well. Its failure is only logged and the exception's own
