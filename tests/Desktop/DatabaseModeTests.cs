@@ -2,7 +2,10 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using NUnit.Framework;
+using RaltaDor.IceNet.Client.Studio.UI.Configuration;
+using RaltaDor.IceNet.Client.Studio.UI.Configuration.Settings;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Runtime;
@@ -63,6 +66,46 @@ namespace Desktop.Tests
             Assert.IsTrue(service.PackageGetList(out PackageInfo[] packages));
             CollectionAssert.Contains(packages.Select(p => p.Name).ToArray(), "Plant");
             Assert.AreEqual(id, packages.Single(p => p.Name == "Plant").Id);
+        }
+
+        [Test, Apartment(System.Threading.ApartmentState.STA)]
+        public void AWrongPasswordAtTheLoginShowsTheCodesMessage()
+        {
+            // A saved Database connection chosen on the login screen, a wrong password typed in.
+            ConfigurationHelper.Service.AddConnection(new ServiceConnectionSettings { Name = "Desktop test database",
+                ConnectionType = ServiceConnectionSettings.ConnectionType_Database, DatabaseServer = CDataServiceImpl.DatabaseService.PostgreSQL,
+                DatabaseConnectionString = Cs, Vaults = "<vaults/>", User = "Administrator" });
+            ConfigurationHelper.Service.General.DefaultConnection = "Desktop test database";
+            SmartClientTests.ResetControlsConfig();
+            Form login = new RaltaDor.IceNet.Client.Studio.SmartClient.SmartClient(null, (string)null).StartForm;
+            string shown = null;
+            // The code reports the refusal in a message box; the test reads and closes it.
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (box == null) return;
+                shown = box.Text + " " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                box.Close();
+            };
+            try
+            {
+                login.Show();
+                LoginConfigDialogTests.Field<TextBox>(login, "m_tbxPwd").Text = "not the password";
+                timer.Start();
+                LoginConfigDialogTests.Field<Button>(login, "m_btnLogin").PerformClick();
+                timer.Stop();
+                // The core's texts are their keys (010's restext), followed by the user name.
+                Assert.AreEqual("Server error: Can't initialize services: E_AuthenticationUserNameNotFoundOrWrongPassword_1 Administrator", shown);
+                Assert.IsTrue(login.Visible, "the login screen stays");
+            }
+            finally
+            {
+                timer.Dispose();
+                login.Close();
+                ConfigurationHelper.Service.RemoveConnection("Desktop test database");
+                ConfigurationHelper.SaveSettings();
+            }
         }
     }
 }
