@@ -108,7 +108,8 @@ namespace DevExpress.XtraBars.Docking
         public Size FloatSize { get; set; } = new Size(200, 200);
         public DockingStyle DockingStyle { get; private set; } = DockingStyle.Float;
 
-        public override string Text { get => base.Text; set { base.Text = value; m_pCaption.Text = value; if (m_pTabs.TabCount > 0) Retab(); } }
+        // A child shown as a tab of its parent names its tab too.
+        public override string Text { get => base.Text; set { base.Text = value; m_pCaption.Text = value; if (m_pTabs.TabCount > 0) Retab(); if (Parent is TabPage page) page.Text = value; } }
 
         public bool Tabbed
         {

@@ -75,6 +75,7 @@ namespace Desktop.Tests
             ConfigurationHelper.Service.AddConnection(new ServiceConnectionSettings { Name = "Desktop test database",
                 ConnectionType = ServiceConnectionSettings.ConnectionType_Database, DatabaseServer = CDataServiceImpl.DatabaseService.PostgreSQL,
                 DatabaseConnectionString = Cs, Vaults = "<vaults/>", User = "Administrator" });
+            string defaultConnection = ConfigurationHelper.Service.General.DefaultConnection;
             ConfigurationHelper.Service.General.DefaultConnection = "Desktop test database";
             SmartClientTests.ResetControlsConfig();
             Form login = new RaltaDor.IceNet.Client.Studio.SmartClient.SmartClient(null, (string)null).StartForm;
@@ -104,6 +105,7 @@ namespace Desktop.Tests
                 timer.Dispose();
                 login.Close();
                 ConfigurationHelper.Service.RemoveConnection("Desktop test database");
+                ConfigurationHelper.Service.General.DefaultConnection = defaultConnection;
                 ConfigurationHelper.SaveSettings();
             }
         }
