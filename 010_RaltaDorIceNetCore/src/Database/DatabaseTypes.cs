@@ -166,6 +166,9 @@ namespace RaltaDor.IceNet.Core.Database {
         // spellings of the web base (075)
         IObject = Object,
         Anything = Object,
+        // spellings of the domain web (067): system authorizations are profiles
+        Packages = Package,
+        SysAuth = Profile,
 
         /// <summary>
         /// Caller spellings for queries that check no authorization: the query engine accepts only

@@ -132,7 +132,10 @@ public enum AttrValueType
     E = Enum,
     B = Bool,
     Bit = Bool,
-    ENUM = Enum
+    ENUM = Enum,
+    // spellings of the domain web (067): "BinaryValue == Yes/No"
+    BinaryValue = Bool,
+    EnumValue = Enum
 }
 
 public enum AttrStorageType
@@ -269,5 +272,8 @@ public enum Cardinality
     AggregationMany = C0_n,
     CompositionMany = C1_n,
     Any = Aggregation,
-    Group = Aggregation
+    Group = Aggregation,
+    // spellings of the domain web (067)
+    C0_N = C0_n,
+    C1_N = C1_n
 }

@@ -56,7 +56,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle
 		{
 			// The cache key is the SHA-1 of the generated dot source, so any change to labels,
 			// styles, URLs or highlights yields a new entry, while identical diagrams share one.
-			string key = HexUtils.ToHexString(SecurityUtils.ComputeSha1Hash(Encoding.Default.GetBytes(pInfoFileContent)));
+			string key = CollectionUtils.ConvertToHexString(SecurityUtils.ComputeSha1Hash(Encoding.Default.GetBytes(pInfoFileContent)));
 
 			HttpContext ctx = HttpContext.Current;
 			// On a cache hit the stored arrays are returned as they are; callers that modify the
@@ -78,7 +78,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle
 
 			File.WriteAllText(infoFile, pInfoFileContent);
 
-			string dotPath = RepositoryConfig<LifecycleConfig>.Settings[mRepository].DotPath;
+			string dotPath = RepositoryConfigBase<LifecycleConfig>.Settings[mRepository].DotPath;
 			if (String.IsNullOrEmpty(dotPath))
 			{
 				// The temp .dot file is already written at this point, so a missing path leaves it
@@ -112,7 +112,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle
 
 			// KeepFiles leaves the .dot, .png and .map on disk, which is useful for inspecting dot
 			// input.
-			if (!RepositoryConfig<LifecycleConfig>.Settings[mRepository].KeepFiles)
+			if (!RepositoryConfigBase<LifecycleConfig>.Settings[mRepository].KeepFiles)
 			{
 				File.Delete(infoFile);
 				File.Delete(outputFilePath);
@@ -144,7 +144,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle
 					String.Format("Lifecycle state not assigned for object [ID={0}].", pObject.Id)
 				);
 			}
-			Cached.LifecycleState objectGraphState = RepositoryConfig<Cached.LifecycleDefinitionConfig>.Settings[mRepository].GetStateById(objectState.Id);
+			Cached.LifecycleState objectGraphState = RepositoryConfigBase<Cached.LifecycleDefinitionConfig>.Settings[mRepository].GetStateById(objectState.Id);
 
 			Cached.LifecycleDefinition objectGraphLifecycle = objectGraphState.Lifecycle;
 
@@ -163,7 +163,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle
 				}
 			}
 
-			LifecycleConfig cfg = RepositoryConfig<LifecycleConfig>.Settings[mRepository];
+			LifecycleConfig cfg = RepositoryConfigBase<LifecycleConfig>.Settings[mRepository];
 
 			strBuilder.Append("digraph lifecycle {\n");
 			if (displayHorizontal)
@@ -301,7 +301,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle
 			IState[] states = pLifecycle.LifecycleStates;
 			bool displayHorizontal = states.Length <= 10;
 
-			LifecycleConfig cfg = RepositoryConfig<LifecycleConfig>.Settings[mRepository];
+			LifecycleConfig cfg = RepositoryConfigBase<LifecycleConfig>.Settings[mRepository];
 
 			strBuilder.Append("digraph lifecycle {\n");
 			if (displayHorizontal)
@@ -438,7 +438,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle
 		/// </summary>
 		public Table GenerateLegendTable(IRepository pRepository)
 		{
-			LifecycleConfig cfg = RepositoryConfig<LifecycleConfig>.Settings[mRepository];
+			LifecycleConfig cfg = RepositoryConfigBase<LifecycleConfig>.Settings[mRepository];
 
 			Table t = new Table();
 			TableBuilder tb = new TableBuilder(t, null, null);

@@ -156,10 +156,10 @@ namespace RaltaDor.IceNet.Domain.MediaVault
                 }
 
                 //
-                // verify signature
+                // verify signature (SHA-256, as MediaVaultUtils signs the ticket)
                 //
                 Byte[] aSignedContent = System.Text.Encoding.ASCII.GetBytes(aVaultName + "#" + aFileId + "#" + aSeconds);
-                if (!SecurityUtils.RsaVerifyDigitalSignature(aVault.PublicKeyXml, SecurityUtils.RsaSigningHash.Sha1, aSignedContent, aSignatureHex))
+                if (!SecurityUtils.RsaVerifyDigitalSignature(aVault.PublicKeyXml, SecurityUtils.RsaSigningHash.Sha256, aSignedContent, aSignatureHex))
                 {
                     FailNotAuthorized(aContext, 403, "Permission denied.", "Ticket is not valid (verification result).");
                 }

@@ -1,4 +1,3 @@
-using RaltaDor.IceNet.Web.Search;
 using RaltaDor.IceNet.Core.Model;
 
 namespace RaltaDor.IceNet.Domain.SearchConfiguration

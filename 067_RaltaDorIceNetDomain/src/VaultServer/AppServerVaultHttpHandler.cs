@@ -36,7 +36,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer
     /// </summary>
     private const int FLUSH_BUFFER_LIMIT = 0x100000;
     private static readonly string[] verbs = new string[]
-      { "create", "append", "delete", "read", "readpart", "getsize" };
+      { "create", "create-start", "create-continue", "create-complete", "create-cancel", "append", "delete", "read", "readpart", "getsize" };
 
 
 
@@ -363,7 +363,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer
       {
         ReportErrorToClient(pContext, 400, String.Format("Vault Service parameter error: {0}", pex.Message), pex);
       }
-      catch (AuthorizationException ax)
+      catch (VaultAuthorizationException ax)
       {
         ReportErrorToClient(pContext, 400, String.Format("Vault Service authorization error: {0}", ax.Message), ax);
       }
@@ -423,7 +423,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer
     }
 
     /// <summary>
-    /// Turns every failure of the ticket check into an AuthorizationException so that
+    /// Turns every failure of the ticket check into a VaultAuthorizationException so that
     /// ProcessRequest answers 400 instead of 500. Service and application errors keep their
     /// message. Any other exception is logged and wrapped as a "technical reason" failure.
     /// </summary>
@@ -434,27 +434,27 @@ namespace RaltaDor.IceNet.Domain.VaultServer
         try
         {
           // The ticket is checked against a scope built from the vault name and a key built from
-          // the file id plus the ticket. The same ticket presented with a different vault or id
-          // yields different arguments to the check.
-          ServiceAuthorizationToken.CheckAuthorization(rep, ticket, "", "appsvault-" + vault, vfile + "-" + ticket);
+          // the command plus the file id (as AppServerVaultUrlBuilder issues it), so a ticket only
+          // covers one command on one id.
+          ServiceAuthorizationToken.CheckAuthorization(rep, ticket, "", "appsvault-" + vault, command + "-" + vfile);
         }
         catch (ApplicationException ax1)
         {
-          throw new AuthorizationException(ax1.Message);
+          throw new VaultAuthorizationException(ax1.Message);
         }
         catch (IceNetServiceException sx)
         {
-          throw new AuthorizationException(sx.Message);
+          throw new VaultAuthorizationException(sx.Message);
         }
       }
-      catch (AuthorizationException)
+      catch (VaultAuthorizationException)
       {
         throw;
       }
       catch (Exception ix)
       {
         log.Debug("Authorization check failed for technical reason: " + ix.Message, ix);
-        throw new AuthorizationException("Authorization check failed for technical reason: " + ix.Message, ix);
+        throw new VaultAuthorizationException("Authorization check failed for technical reason: " + ix.Message, ix);
       }
     }
 
@@ -682,7 +682,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer
     {
       xw.WriteComment(
         ReflectionUtils.GetTextResource(
-          typeof(VaultServerHttpHandler).Assembly,
+          typeof(AppServerVaultHttpHandler).Assembly,
           "RaltaDor.IceNet.Domain.VaultServer.Resources.PadErrorResponse.txt")
       );
     }

@@ -11,7 +11,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// Does nothing with the exception; callers can pass a caught exception here to reference
 		/// it.
 		/// </summary>
-		public static void Touch(Exception ex) {}
+		public static void Touch(this Exception ex) {}
 
 		/// <summary>
 		/// Builds complete message from the ex.Message and inner exception(s) messsages.

@@ -127,6 +127,14 @@ namespace RaltaDor.IceNet.Web.UI
 		}
 
 		/// <summary>
+		/// A table without page URL and with no style classes.
+		/// </summary>
+		public TableBuilder(Table pTable)
+			: this(pTable, null, null)
+		{
+		}
+
+		/// <summary>
 		/// The chained constructor applies the styles and page URL from the options, then the
 		/// options object itself replaces the one it made, so later changes to pOptions such as
 		/// EnableTableSections take effect. Styles inside pOptions must not be null here, since

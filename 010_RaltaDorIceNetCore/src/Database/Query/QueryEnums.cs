@@ -114,7 +114,9 @@ public enum FindFieldType
     Blob = FileContentId,
     Boolean = LockedBy,
     DateTime = ModifiedOn,
-    AttrDef = Attr
+    AttrDef = Attr,
+    // spelling of the domain web (067): a dummy result field, the cheapest one
+    DoNotUse = Id
 }
 
 public enum JoinFieldType
@@ -341,7 +343,9 @@ public enum FindItemType
     ObjectAttribute = Object,
     // spellings of the web base (075)
     AnyObj = Object,
-    DbField = Object
+    DbField = Object,
+    // spelling of the domain web (067)
+    Obj = Object
 }
 
 public enum JoinItemType

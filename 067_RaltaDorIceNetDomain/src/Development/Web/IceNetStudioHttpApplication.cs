@@ -2,14 +2,9 @@ using System.Web;
 using System.Web.SessionState;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Management;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Sdk.Data;
-using RaltaDor.IceNet.Sdk.Security;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Sdk.Version;
 using RaltaDor.IceNet.Web;
-using RaltaDor.IceNet.Web.Security;
 using RaltaDor.IceNet.Web.Utils;
 
 namespace RaltaDor.IceNet.Domain.Development.Web {

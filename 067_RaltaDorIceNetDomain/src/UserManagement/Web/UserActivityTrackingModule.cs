@@ -6,8 +6,6 @@ using System.Security.Principal;
 
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Domain.CustomEvents;
-using RaltaDor.IceNet.Domain.DeliverySync;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Core.Database.Query;
 

@@ -4,16 +4,12 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using RaltaDor.Domain.Base.AttributeGrouping.UI;
 
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Sdk.UserManagement;
-using RaltaDor.IceNet.Sdk.Web;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.Ajax;
-using RaltaDor.IceNet.Web.Ajax.Controls.UI;
 using RaltaDor.IceNet.Web.Utils;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Web.UI.Controls;

@@ -1,8 +1,6 @@
 using System.Web.UI.WebControls;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Management;
 using RaltaDor.IceNet.Web;
-using RaltaDor.IceNet.Web.Security;
 using RaltaDor.IceNet.Web.UI;
 
 namespace RaltaDor.IceNet.Domain.Development.Web.UI {

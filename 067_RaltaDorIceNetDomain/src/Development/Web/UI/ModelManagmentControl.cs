@@ -3,11 +3,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Management;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web;
-using RaltaDor.IceNet.Web.Security;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Web.Utils;
 

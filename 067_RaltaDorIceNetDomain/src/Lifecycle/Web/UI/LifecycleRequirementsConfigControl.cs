@@ -49,7 +49,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web.UI {
             
                     
             //select all transition requirements and add them in alphabetic order            
-            IObject folder = this.Repository.GetFolderByKey(RepositoryConfigBase<LifecycleConfig>.Settings[this.Repository].ConfigurationFolderKey);
+            IFolder folder = this.Repository.GetFolderByKey(RepositoryConfigBase<LifecycleConfig>.Settings[this.Repository].ConfigurationFolderKey);
             // The candidates come from the configuration folder of this repository's lifecycle
             // settings, not from the transition, so every requirement is listed.
             ITransitionRequirement[] requirementsList = folder.Get<ITransitionRequirement>(Repository.GetObjTypeByName("IceNet.Lifecycle.TransitionRequirement"), true, 999);

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web.Services;
 using RaltaDor.IceNet.Web.Service.TicketBased;
 using RaltaDor.IceNet.Web.Service;
-using RaltaDor.IceNet.Core.Plugin;
 using System.Xml.Serialization;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk.Utils;

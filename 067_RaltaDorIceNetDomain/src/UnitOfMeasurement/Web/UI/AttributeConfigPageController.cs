@@ -156,7 +156,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.Web.UI
             if (m_pObjTypeUnits != null)
             {
                 foreach (IRelationship pRelUnitAttr in m_pObjTypeUnits.GetRelationships(
-                    "IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Both))
+                    "IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Forward))
                 {
                     IObject pObjAttrUnit = pRelUnitAttr.GetObject(Direction.Target);
                     string attrDefName = pObjAttrUnit.Name;

@@ -13,6 +13,10 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
         Role,
         User,
         SystemAuthorizations,
-        SystemAuthorization
+        SystemAuthorization,
+        /// <summary>
+        /// No "type" given: the party creation page builds the group form.
+        /// </summary>
+        Undetermined
     }
 }

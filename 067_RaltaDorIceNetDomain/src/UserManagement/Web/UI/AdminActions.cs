@@ -1,18 +1,9 @@
-using RaltaDor.IceNet.Web.Search;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Search;
-using RaltaDor.IceNet.Core.Authentication;
-using RaltaDor.IceNet.Core.Authorization;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Search;
-using RaltaDor.IceNet.Core.Utils;
 using RaltaDor.IceNet.Sdk;
-using RaltaDor.IceNet.Sdk.Module;
-using RaltaDor.IceNet.Sdk.Search;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web;
-using RaltaDor.IceNet.Web.Search;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Web.Utils;
 

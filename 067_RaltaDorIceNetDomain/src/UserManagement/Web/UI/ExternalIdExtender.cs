@@ -6,7 +6,7 @@ using System.Web.UI.WebControls;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.UserManagement;
-using RaltaDor.IceNet.Web.UI.TableBuilder;
+using static RaltaDor.IceNet.Web.UI.TableBuilder;
 using RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Web.UI;
@@ -120,7 +120,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
             // A span of four assumes the host table uses four columns per row.
             cell.ColumnSpan = 4;
             row.Controls.Add(cell);
-            cell.Controls.Add(new IceNetSpan(IceNetTexts.ExternalId, IceNetStyleClass.IceTextStrong));
+            cell.Controls.Add(new IceNetSpan(IceNetTexts.ExternalId, IceNetStyleClass.Bold));
 
             // External ID
             row = new TableRow();

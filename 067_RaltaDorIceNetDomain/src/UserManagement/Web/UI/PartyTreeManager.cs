@@ -9,7 +9,6 @@ using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Web.UI;
 
-using RaltaDor.IceNet.Sdk.Collections;
 using RaltaDor.IceNet.Web.Ajax.UI.Controls;
 
 namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
@@ -309,8 +308,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
     {
       DhtmlTreeNode node = new DhtmlTreeNode();
       node.NodeId.Type = AclTreeNodeType.SystemAuthorization.ToString();
-      node.NodeId.SetId(NodeIdParams.ObjectId, pProfile.Id);
-      node.NodeId.SetId(NodeIdParams.Path, "");
+      node.NodeId.SetId(PartyNodeId.Id, pProfile.Id);
+      node.NodeId.SetId(PartyNodeId.Path, "");
 
       node.Name = pProfile.Name;
       node.HasChildren = false;
@@ -351,8 +350,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
         node.HasChildren = true;
       }
 
-      node.NodeId.SetId(NodeIdParams.ObjectId, pParty.Id);
-      node.NodeId.SetId(NodeIdParams.Path, path);
+      node.NodeId.SetId(PartyNodeId.Id, pParty.Id);
+      node.NodeId.SetId(PartyNodeId.Path, path);
 
       node.Name = pParty.Name;
       node.CollapsedIcon = this.GetCollapsedIcon(pParty, node.NodeId.Type);
@@ -413,22 +412,22 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
       {
         if (nodes[i].Type.Equals(AclTreeNodeType.Role.ToString()))
         {
-          IParty party = this.Repository.GetPartyById(nodes[i].GetId(NodeIdParams.ObjectId));
-          result[i] = this.GetPartyRecordNode(party, nodes[i].GetId(NodeIdParams.Path));
+          IParty party = this.Repository.GetPartyById(nodes[i].GetId(PartyNodeId.Id));
+          result[i] = this.GetPartyRecordNode(party, nodes[i].GetId(PartyNodeId.Path));
         }
         if (nodes[i].Type.Equals(AclTreeNodeType.Group.ToString()))
         {
-          IParty party = this.Repository.GetPartyById(nodes[i].GetId(NodeIdParams.ObjectId));
-          result[i] = this.GetPartyRecordNode(party, nodes[i].GetId(NodeIdParams.Path));
+          IParty party = this.Repository.GetPartyById(nodes[i].GetId(PartyNodeId.Id));
+          result[i] = this.GetPartyRecordNode(party, nodes[i].GetId(PartyNodeId.Path));
         }
         else if (nodes[i].Type.Equals(AclTreeNodeType.User.ToString()))
         {
-          IParty party = this.Repository.GetPartyById(nodes[i].GetId(NodeIdParams.ObjectId));
-          result[i] = this.GetPartyRecordNode(party, nodes[i].GetId(NodeIdParams.Path));
+          IParty party = this.Repository.GetPartyById(nodes[i].GetId(PartyNodeId.Id));
+          result[i] = this.GetPartyRecordNode(party, nodes[i].GetId(PartyNodeId.Path));
         }
         else if (nodes[i].Type.Equals(AclTreeNodeType.SystemAuthorization.ToString()))
         {
-          var profile = this.Repository.GetProfileById(nodes[i].GetId(NodeIdParams.ObjectId));
+          var profile = this.Repository.GetProfileById(nodes[i].GetId(PartyNodeId.Id));
           result[i] = this.GetSystemAuthorizationNode(profile);
         }
         else if (nodes[i].Type.Equals(AclTreeNodeType.Users.ToString()))
@@ -485,7 +484,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
         if (parentNodeId.Type.Equals(AclTreeNodeType.Role.ToString())
             || parentNodeId.Type.Equals(AclTreeNodeType.Group.ToString()))
         {
-          children = ((ITeam)this.Repository.GetPartyById(parentNodeId.GetId(NodeIdParams.ObjectId))).GetMembers();
+          children = ((ITeam)this.Repository.GetPartyById(parentNodeId.GetId(PartyNodeId.Id))).GetMembers();
         }
         else
         {
@@ -525,16 +524,16 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
         foreach (IParty child in children)
         {
           if (!client ||
-            this.HasAuthorization(child, AccessRightValue.AccessRight_ReadPermission))
+            this.HasAuthorization(child, AuthorizationLevel.Read))
           {
             string childpath = "";
             if (parentNodeId.Type.Equals(AclTreeNodeType.Role.ToString())
                 || parentNodeId.Type.Equals(AclTreeNodeType.Group.ToString()))
             {
-              childpath = parentNodeId.GetId(NodeIdParams.ObjectId);
-              if (!string.IsNullOrEmpty(parentNodeId.GetId(NodeIdParams.Path)))
+              childpath = parentNodeId.GetId(PartyNodeId.Id);
+              if (!string.IsNullOrEmpty(parentNodeId.GetId(PartyNodeId.Path)))
               {
-                childpath += "/" + parentNodeId.GetId(NodeIdParams.Path);
+                childpath += "/" + parentNodeId.GetId(PartyNodeId.Path);
               }
             }
 

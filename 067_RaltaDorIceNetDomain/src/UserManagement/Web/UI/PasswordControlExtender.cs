@@ -122,7 +122,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
             else newPwdTitle = IceNetTexts.Password;
             
 
-            builder.NewRow(TableBuilder.RowStyle.Normal).CssClass += " passwordControlExtenderRow";
+            builder.NewRow(TableBuilder.RowStyle.Standard).CssClass += " passwordControlExtenderRow";
             if (attributesControl.InsertNewRowsAt == 0 || TableStyle == PasswordControlStyle.Details)
             {
                 TableCell titleCell = builder.NewCell();
@@ -368,7 +368,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
             }
 
             if (!partyToSetPasswordFor.Name.Equals(IceNetUserName))
-                currentPage.CheckAuthorization(partyToSetPasswordFor, SecurityAction.Change);
+                currentPage.CheckAuthorization(partyToSetPasswordFor, AuthorizationLevel.Write);
 
             if (!NoPassword)
             {

@@ -125,7 +125,7 @@ namespace RaltaDor.IceNet.Domain.Application.Web.UI.Controls
                 IFolder wConfig;
                 // Without the config folder the object stays null and the create link is offered.
                 if (this.Repository.TryGetFolderByKey("Config.IceNet.Application", out wConfig))
-                    _ReferenceValueListObject = Array.Find(wConfig.GetObjects(wReferenceValueList), wO => wO.Name == _ReferenceValueList.Name);
+                    _ReferenceValueListObject = Array.Find(wConfig.GetObjects(wReferenceValueList, false, 0), wO => wO.Name == _ReferenceValueList.Name);
                 if (_ReferenceValueListObject == null)
                 {
                     // Nicht vorhanden -> anlegen

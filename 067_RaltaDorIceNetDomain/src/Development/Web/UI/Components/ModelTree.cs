@@ -118,7 +118,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Components {
 			DhtmlTreeNode node = new DhtmlTreeNode();
 			node.NodeId.Type = ModelTreeNodeTypes.AttrType;
 			node.NodeId.SetId(SimpleNodeId.Id, attrType.Id);
-			node.ReferenceType = DhtmlTreeReferenceType.AlwaysLazy;
+			node.ReferenceType = DhtmlTreeReferenceType.None;
 			node.Name = attrType.Name;
 			node.CollapsedIcon = this.GetCollapsedIcon(node.NodeId.Type);
 			node.ExpandedIcon = node.CollapsedIcon;
@@ -130,7 +130,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Components {
 			cell.NavigateUrl = UrlUtils.GetUrlWithParam(this.UserParams.GetAttribute<ModelTreeAttributes>(ModelTreeAttributes.LinkUrl), "select", attrType.Id);
 
 			// Disabling the cell on click stops a second click while the page reloads.
-			cell.JavaScriptEvents.Add(JavaScriptEvent.OnClick, "this.disabled=true;");
+			cell.JavaScriptEvents.Add(JavaScriptEvent.onClick, "this.disabled=true;");
 
 			node.ExtraCells.Add(cell);
 
@@ -158,7 +158,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Components {
 			DhtmlTreeNode node = new DhtmlTreeNode();
 			node.NodeId.Type = ModelTreeNodeTypes.Package;
 			node.NodeId.SetId(SimpleNodeId.Id, package.Id);
-			node.ReferenceType = DhtmlTreeReferenceType.AlwaysLazy;
+			node.ReferenceType = DhtmlTreeReferenceType.None;
 			node.Name = package.Name;
 			node.CollapsedIcon = this.GetCollapsedIcon(node.NodeId.Type);
 			node.ExpandedIcon = node.CollapsedIcon;

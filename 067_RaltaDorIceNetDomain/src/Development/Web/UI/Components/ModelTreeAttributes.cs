@@ -2,8 +2,6 @@ using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Designer;
-using RaltaDor.IceNet.Sdk.Designer;
 using RaltaDor.IceNet.Sdk;
 
 namespace RaltaDor.IceNet.Domain.Development.Web.UI.Components

@@ -1,4 +1,3 @@
-using RaltaDor.IceNet.Core.Designer;
 using RaltaDor.IceNet.Core.Model;
 
 namespace RaltaDor.IceNet.Domain.Development.Web.UI.Components

@@ -5,14 +5,11 @@ using System.Web.UI.WebControls;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.SchemaModel;
-using RaltaDor.IceNet.Core.DomainModel;
 using RaltaDor.IceNet.CoreImpl.Base;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Web.UI.Controls;
-using RaltaDor.IceNet.Web.Adapter;
 using RaltaDor.IceNet.Domain.Development.Web.UI.Components;
 using RaltaDor.IceNet.Web.Utils;
 
@@ -56,16 +53,16 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 			m_pMessageBox = new MessageBox(
 				WebTexts.DeleteItem(IceNetTexts.AttrDef),
 				WebTexts.DeleteItemConfirmation(m_pAttrDef.DisplayName),
-				MessageBoxButtons.OK_Cancel);
+				MessageBoxButtons.OKCancel);
 			m_pMessageBox.ButtonClicked += new MessageBoxResultEventHandler(delegate(object sender, MessageBoxResultEventArgs e)
 			{
 				if (!Page.IsValid) return;
 
 				CheckAuth(ModelAdminActions.AttrDefDelete, m_pAttrDef.Id);
 
-				// Both OK and Down delete. Any other result returns to BackUrl with nothing
+				// Both OK and Yes delete. Any other result returns to BackUrl with nothing
 				// changed.
-				if (e.Result == MessageBoxResult.OK || e.Result == MessageBoxResult.Down)
+				if (e.Result == MessageBoxResult.OK || e.Result == MessageBoxResult.Yes)
 				{
 					// Checked once more, this time against the owning object type together with
 					// the definition.

@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.SchemaModel;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.UI;

@@ -47,7 +47,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls {
 
             m_pMessageBox = new MessageBox(WebTexts.DeleteItem(IceNetTexts.AttrType),
                 WebTexts.DeleteItemConfirmation(m_attrType.DisplayName),
-                MessageBoxButtons.OkCancel);
+                MessageBoxButtons.OKCancel);
             m_pMessageBox.ButtonClicked += this.MsgBox_ButtonClicked;
             Controls.Add(m_pMessageBox);
         }
@@ -59,7 +59,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls {
                 return;
             }
             // Both Ok and Yes confirm the delete; any other result goes back without a change.
-            if (e.Result == MessageBoxResult.Ok ||
+            if (e.Result == MessageBoxResult.OK ||
                 e.Result == MessageBoxResult.Yes) {
 
                 // Permission is checked again at the moment of deletion, not just when the page is

@@ -174,7 +174,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 			bool isAllowed = this.CheckIsAllowed( out superType );
 			if( !isAllowed ) 
 			{
-				_controlLabelWarning = new Controls.IceNetLabel( SR.Development_YouAreNotAllowedToCreateSubTypeOfType( superType ), Controls.IceNetStyleClass.Warning );
+				_controlLabelWarning = new RaltaDor.IceNet.Web.UI.Controls.IceNetLabel( SR.Development_YouAreNotAllowedToCreateSubTypeOfType( superType ), RaltaDor.IceNet.Web.UI.Controls.IceNetStyleClass.Error );
 			}
 
 			// breadcrumb

@@ -9,8 +9,6 @@ using RaltaDor.IceNet.Web.Utils;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Domain.Development.Web.UI.Controls;
 using RaltaDor.IceNet.Domain.Resources;
-using RaltaDor.IceNet.Domain.Models;
-using RaltaDor.IceNet.Domain.Development.Models;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Domain.Development.Web.UI.Components;

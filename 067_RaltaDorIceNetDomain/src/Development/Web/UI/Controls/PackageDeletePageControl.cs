@@ -49,7 +49,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 			m_pMessageBox = new MessageBox(
 				WebTexts.DeleteItem(IceNetTexts.Package),
 				WebTexts.DeleteItemConfirmation(m_pPackage.DisplayName),
-				MessageBoxButtons.OkCancel);
+				MessageBoxButtons.OKCancel);
 
 			m_pMessageBox.ButtonClicked += new MessageBoxResultEventHandler(OnButtonClicked);
 			Controls.Add(m_pMessageBox);
@@ -61,7 +61,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 			if (!Page.IsValid)
 				return;
 
-			if (e.Result == MessageBoxResult.Ok || e.Result == MessageBoxResult.Yes)
+			if (e.Result == MessageBoxResult.OK || e.Result == MessageBoxResult.Yes)
 			{
 				// Rechecked on postback before the destroy.
 				CheckAuth(ModelAdminActions.PackageDelete, m_pPackage.Id);

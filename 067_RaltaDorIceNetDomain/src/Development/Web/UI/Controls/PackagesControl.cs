@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Web.UI.WebControls;
 using System.Web.UI;
+using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Web.Utils;
 using RaltaDor.IceNet.Sdk;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.UI.WebControls;
 using System.Web.UI;
+using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Web.Utils;
 using RaltaDor.IceNet.Sdk;

@@ -155,13 +155,13 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web.UI.Controls {
 
             if (!this.ReadOnly) {
                 async.Controls.Add(new IceNetLabel(SR.Lifecycle_CurrentState + ": "+ 
-                                LifecycleUtils.GetDisplayName(_object.LifecycleableState), IceNetStyleClass.text_bold));
+                                LifecycleUtils.GetDisplayName(_object.LifecycleableState), IceNetStyleClass.Bold));
                 async.Controls.Add(new IceNetLineBreak());            
 
                  //state description
                 async.Controls.Add(new IceNetLabel(
                 LifecycleUtils.GetDescription(_object.LifecycleableState)
-                , IceNetStyleClass.text_italic));
+                , IceNetStyleClass.Italic));
                 async.Controls.Add(new IceNetLineBreak());
 
             }

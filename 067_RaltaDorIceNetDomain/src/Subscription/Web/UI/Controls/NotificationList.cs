@@ -212,7 +212,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Web.UI.Controls
         private void CreatePagingControls(TableBuilder pBuilder, int pagingOffset, int resultsCount)
         {
             pBuilder.NewRow();
-            TableCell oCell = pBuilder.NewCell(8);
+            TableCell oCell = pBuilder.NewCell(8, "");
             ;
             // The page steps come from the current offset, the page size and the total count.
             var pages = HtmlUtils.CalculatePageSteps(pagingOffset, m_pageSize, false, resultsCount);
@@ -223,7 +223,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Web.UI.Controls
             {
                 plhLeft.Controls.Add(new LiteralControl("&nbsp;"));
                 
-                if (step.PageStepType == HtmlUtils.PageStepType.PageNumber)
+                if (step.PageStepType == HtmlUtils.PageStepType.Number)
                 {
                     if (step.IsCurrent)
                     {
@@ -244,7 +244,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Web.UI.Controls
                         plhLeft.Controls.Add(hylLink);
                     }
                 }
-                else if (step.PageStepType == HtmlUtils.PageStepType.StepForward)
+                else if (step.PageStepType == HtmlUtils.PageStepType.Next)
                 {
                     // step forward link
                     HyperLink hylLink = new HyperLink();
@@ -254,7 +254,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Web.UI.Controls
                         (pagingOffset + m_pageSize).ToString());
                     plhLeft.Controls.Add(hylLink);
                 }
-                else if (step.PageStepType == HtmlUtils.PageStepType.StepBack)
+                else if (step.PageStepType == HtmlUtils.PageStepType.Previous)
                 {
                     // step back link
                     HyperLink hylLink = new HyperLink();
@@ -264,7 +264,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Web.UI.Controls
                         (pagingOffset - m_pageSize).ToString());
                     plhLeft.Controls.Add(hylLink);
                 }
-                else if (step.PageStepType == HtmlUtils.PageStepType.ThreeDots)
+                else if (step.PageStepType == HtmlUtils.PageStepType.Separator)
                 {
                     // Three dots
                     Label lblDots = new Label();

@@ -10,14 +10,13 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
    using RaltaDor.IceNet.Core.Model;
    using RaltaDor.IceNet.Domain.Resources;
    using RaltaDor.IceNet.Domain.UserManagement.BusinessObjects;
+   using IParty = RaltaDor.IceNet.Core.Database.UserManagement.IParty;
    using RaltaDor.IceNet.Sdk;
    using RaltaDor.IceNet.Sdk.Model;
    using RaltaDor.IceNet.Sdk.Utils;
    using RaltaDor.IceNet.Web;
    using RaltaDor.IceNet.Web.UI;
    using RaltaDor.IceNet.Web.UI.Controls;
-   using RaltaDor.IceNet.Web.UI.Controls.QueryTable;
-   using RaltaDor.IceNet.Web.UI.Controls.Wizard;
    using RaltaDor.IceNet.Web.Utils;
 
    public class PartyCreatePageControl
@@ -152,7 +151,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
                if (UserManagementUtils.IsLicensedNumberOfUsersReached(this.Repository) == true)
                {
                   this.pnlData.Controls.Add(new IceNetSpan(SR.UserManagement_LicensedNumberOfUsersReached(UserManagementUtils.GetLicensedNumberOfUsers
-                     (this.Repository)), IceNetStyleClass.TextHighlighted));
+                     (this.Repository)), IceNetStyleClass.Error));
                }
                LicensedNumberOfUsersValidator vldLicensedNumberOfUsersValidator = new LicensedNumberOfUsersValidator(this.partyDetails);
                vldLicensedNumberOfUsersValidator.ErrorMessage = "<br />" + SR.UserManagement_LicenseDoesNotAllowMoreThanUsers(UserManagementUtils.

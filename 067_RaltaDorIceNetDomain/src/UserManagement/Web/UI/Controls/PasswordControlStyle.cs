@@ -1,21 +1,14 @@
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Authentication;
-using RaltaDor.IceNet.Core.Authorization;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Search;
-using RaltaDor.IceNet.Core.Utils;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk;
-using RaltaDor.IceNet.Sdk.Module;
-using RaltaDor.IceNet.Web.Search;
 using System.Web.UI.WebControls;
 using System.Web.UI;
 using System.Web;
 using RaltaDor.IceNet.Web.UI.Controls;
 using RaltaDor.IceNet.Web;
-using RaltaDor.IceNet.Core.Utils;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web.UI.Controls;
 

@@ -97,11 +97,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
             TableBuilder tableBuilder = new TableBuilder(table, Page.Request.RawUrl, styles);
             tableBuilder.NewRow();
             tableBuilder.NewCell();
-            tableBuilder.CurrentCell.Controls.Add(new IceNetSpan(IceNetTexts.Profile, IceNetStyleClass.Operator));
+            tableBuilder.CurrentCell.Controls.Add(new IceNetSpan(IceNetTexts.Profile, IceNetStyleClass.Bold));
             tableBuilder.NewCell();
             // A null profile shows an empty name, so the same control serves both creating a new
             // profile and editing an existing one.
-            tableBuilder.CurrentCell.Controls.Add(new IceNetSpan(m_profile == null ? "" : m_profile.Name, IceNetStyleClass.Operator));
+            tableBuilder.CurrentCell.Controls.Add(new IceNetSpan(m_profile == null ? "" : m_profile.Name, IceNetStyleClass.Bold));
             tableBuilder.NewCell().CssClass = ("ice_details_lastcolumn");
             if (!m_readonly)
             {

@@ -1,4 +1,3 @@
-using RaltaDor.IceNet.Core.Authorization;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk;
@@ -257,7 +256,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
             
             // Must run before the transaction; it is expected to throw when access is denied,
             // which stops the save.
-            CheckAuthorization(m_userManagementPageControl.PartyRecord, AdminAction.UpdateAttrVals);
+            CheckAuthorization(m_userManagementPageControl.PartyRecord, AuthorizationLevel.Write);
             Repository.ExecuteTransaction(
                 delegate {                
                         m_userManagementPageControl.ObjectAttributesControl.Save();

@@ -16,7 +16,7 @@ using RaltaDor.IceNet.Web.Utils;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Domain.Resources;
 using RaltaDor.IceNet.Sdk;
-
+using DhtmlTreeDisplayStyle = RaltaDor.IceNet.Web.Ajax.UI.Controls.DhtmlTreeDisplayStyle;
 
 namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
 {
@@ -442,7 +442,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
          // The link template gets the node id, type and path filled into {0}, {1} and {2}, so tree
          // clicks come back to this page with the query string parsed above.
          dhtmlTreeControl1.TreeId = "0"; 
-         dhtmlTreeControl1.DisplayStyle = DhtmlTreeDisplayStyle.ExplorerWhitAnims;
+         dhtmlTreeControl1.DisplayStyle = DhtmlTreeDisplayStyle.Lined;
 
          // Params
          dhtmlTreeControl1.UserParams.SetAttribute<PartyTreeAttributes>(
@@ -543,19 +543,19 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
                break;
             // Collection nodes have no details of their own, only a section caption.
             case AclTreeNodeType.Parties:
-               placeHolderRight.Controls.Add(new IceNetSpan(IceNetTexts.Parties, IceNetStyleClass.IceNet_SectionText));
+               placeHolderRight.Controls.Add(new IceNetSpan(IceNetTexts.Parties, IceNetStyleClass.SubTitle));
                break;
             case AclTreeNodeType.Roles:
-               placeHolderRight.Controls.Add(new IceNetSpan(IceNetTexts.Roles, IceNetStyleClass.IceNet_SectionText));
+               placeHolderRight.Controls.Add(new IceNetSpan(IceNetTexts.Roles, IceNetStyleClass.SubTitle));
                break;
             case AclTreeNodeType.Groups:
-               placeHolderRight.Controls.Add(new IceNetSpan(IceNetTexts.Groups, IceNetStyleClass.IceNet_SectionText));
+               placeHolderRight.Controls.Add(new IceNetSpan(IceNetTexts.Groups, IceNetStyleClass.SubTitle));
                break;
             case AclTreeNodeType.Users:
-               placeHolderRight.Controls.Add(new IceNetSpan(IceNetTexts.Users, IceNetStyleClass.IceNet_SectionText));
+               placeHolderRight.Controls.Add(new IceNetSpan(IceNetTexts.Users, IceNetStyleClass.SubTitle));
                break;
             case AclTreeNodeType.SystemAuthorizations:
-               placeHolderRight.Controls.Add(new IceNetSpan(IceNetTexts.Profiles, IceNetStyleClass.IceNet_SectionText));
+               placeHolderRight.Controls.Add(new IceNetSpan(IceNetTexts.Profiles, IceNetStyleClass.SubTitle));
                break;
          }
          #endregion
