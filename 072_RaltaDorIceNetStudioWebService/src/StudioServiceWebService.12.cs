@@ -8,8 +8,6 @@ namespace RaltaDor.IceNet.Studio.Web.Service
 	using System.Web.Services;
 
 
-    [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
-    [WebService(Namespace = "http://ice.raltador.de/studio/8.0")]
     public partial class StudioServiceWebService : TicketBasedWebService
     {
     }

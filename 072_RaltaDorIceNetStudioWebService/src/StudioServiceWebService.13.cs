@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Web.Services;
 using System.Xml.Serialization;
-using RaltaDor.IceNet.Core.Logging;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Web.Service.TicketBased;
 

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Core = RaltaDor.IceNet.Core;
 using Domain = RaltaDor.IceNet.Domain;
-using static RaltaDor.IceNet.Web.Service.TicketBased.TicketBasedServiceExceptionUtility;
-using static RaltaDor.IceNet.Web.Service.TicketBased.TicketBasedServiceTransactionUtility;
 
 namespace RaltaDor.IceNet.Studio.Web.Service
 {

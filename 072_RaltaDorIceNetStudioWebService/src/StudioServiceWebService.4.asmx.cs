@@ -9,8 +9,6 @@ namespace RaltaDor.IceNet.Studio.Web.Service
 {
     //---------------------------------------------------------------------------------------------
 
-    [WebService(Namespace="http://ice.raltador.de/studio/8.0")]
-    [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
     public partial class StudioServiceWebService : TicketBasedWebService
     {
         //-----------------------------------------------------------------------------------------

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using System.Web.Services;
 using System.Web.Services.Protocols;
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.Service;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Domain.Development.Service;
 using RaltaDor.IceNet.Web.Service.TicketBased;

@@ -13,8 +13,6 @@ using RaltaDor.IceNet.Sdk.Service;
 
 namespace RaltaDor.IceNet.Studio.Web.Service
 {
-    [WebService(Namespace = "http://ice.raltador.de/studio/8.0")]
-    [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
     public partial class StudioServiceWebService : TicketBasedWebService
     {
         /// <summary>Creates an object of a specific type and returns its ID.</summary>

@@ -18,7 +18,7 @@ using RaltaDor.IceNet.Domain.Development.Service;
 
 namespace RaltaDor.IceNet.Studio.Web.Service
 {
-  [WebService(Namespace = "http://ice.raltador.de/studio/8.0")]
+  [WebService(Namespace = "http://ice.raltador.de/studio/7.2")]
   [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
   public partial class StudioServiceWebService : TicketBasedWebService
   {
@@ -139,7 +139,7 @@ namespace RaltaDor.IceNet.Studio.Web.Service
           // Authentication failed
           var result = new ServiceResult();
           result.Success = false;
-          result.ErrorCategory = ServiceErrorCategory.Authentication;
+          result.ErrorCategory = ServiceErrorCategory.NotAuthenticated;
           result.ErrorMessage = msgInvalidAuthentication;
           this.LogServiceResult(result);
           return result;
@@ -179,12 +179,12 @@ namespace RaltaDor.IceNet.Studio.Web.Service
       result.ErrorMessage = ex.Message;
       if (ex is AuthenticationException)
       {
-        result.ErrorCategory = ServiceErrorCategory.Authentication;
+        result.ErrorCategory = ServiceErrorCategory.NotAuthenticated;
       }
       else if (ex is AuthorizationException)
       {
         // Fill out more detailed information for end user                                
-        result.ErrorCategory = ServiceErrorCategory.Authorization;
+        result.ErrorCategory = ServiceErrorCategory.NotAuthorized;
         try
         {
           // On an authorization failure the plain exception message is replaced with the detailed

@@ -72,7 +72,7 @@ namespace RaltaDor.IceNet.Studio.Web.Service
 				return AuthorizationCache.HasAuthorization(profileName, requiredAuthLevel);
 			}
 
-			public bool HasAuthorization(AuthorizedItemType itemType, string itemId, int requiredAuthLevel)
+			public bool HasAuthorization(RaltaDor.IceNet.Core.Database.AuthorizedItemType itemType, string itemId, int requiredAuthLevel)
 			{
 				return AuthorizationCache.HasAuthorization(itemType, itemId, requiredAuthLevel);
 			}
@@ -117,7 +117,7 @@ namespace RaltaDor.IceNet.Studio.Web.Service
 				AuthorizationCache.CheckAuthorization(profileName, requiredAuthLevel);
 			}
 
-			public void CheckAuthorization(AuthorizedItemType itemType, string itemId, int requiredAuthLevel)
+			public void CheckAuthorization(RaltaDor.IceNet.Core.Database.AuthorizedItemType itemType, string itemId, int requiredAuthLevel)
 			{
 				AuthorizationCache.CheckAuthorization(itemType, itemId, requiredAuthLevel);
 			}
