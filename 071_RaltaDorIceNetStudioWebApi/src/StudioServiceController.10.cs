@@ -1,7 +1,5 @@
 using System;
 using System.Web.Http;
-using RaltaDor.IceNet.Core.Logging;
-using RaltaDor.IceNet.Domain.Development.AccessControl;
 using RaltaDor.IceNet.Domain.Development.Service;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Web.Rest;

@@ -3,7 +3,6 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 	using System;
 	using System.Net.Http;
 	using System.Web.Http;
-	using RaltaDor.IceNet.Core.Meta;
 	using RaltaDor.IceNet.Domain.Development;
 	using RaltaDor.IceNet.Domain.Development.Service;
 	using RaltaDor.IceNet.Sdk.Service;

@@ -2,18 +2,12 @@ using System;
 using System.Linq;
 using System.Web.Http;
 
-using SecurityEnums = RaltaDor.IceNet.Domain.Platform.Enums;
 using CoreEnums = RaltaDor.IceNet.Domain.Development.Enums;
 using CoreService = RaltaDor.IceNet.Sdk.Service;
-using CoreServiceCallbacks = RaltaDor.IceNet.Sdk.Service.Events;
 using CoreServiceTypes = RaltaDor.IceNet.Domain.Development.Service;
 using RaltaDor.IceNet.Sdk.Service;
-using RaltaDor.IceNet.Sdk.Web;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.Rest;
-using RaltaDor.IceNet.Web.Rest.OperationFilters;
-using RaltaDor.IceNet.Web.Rest.Security;
-using RaltaDor.IceNet.Web.RestApi;
 using RaltaDor.IceNet.Domain.Development.Service;
 
 namespace RaltaDor.IceNet.Studio.Web.Api
@@ -89,7 +83,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 		// Starts at default so the out argument has a defined value. It is copied into the
 		// response only after PartyGetInfo returns normally, so a throwing core call never exposes
 		// a partly filled value.
-		PartyInfo partyInfo_arg = default;
+		RaltaDor.IceNet.Domain.Development.Service.PartyInfo partyInfo_arg = default;
                 
                 // perform core service operation
                                
@@ -177,7 +171,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 // validate input
 		string name_arg = Convert_ToCore_String(content.name);
 		
-		PartyInfo partyInfo_arg = default;
+		RaltaDor.IceNet.Domain.Development.Service.PartyInfo partyInfo_arg = default;
                 
                 // perform core service operation
                                
@@ -253,14 +247,14 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                 // validate input
 		
-		PartyRole queryRole_arg = Convert_ToCore_PartyRole(content.queryRole);
+		RaltaDor.IceNet.Domain.Development.Service.PartyRole queryRole_arg = Convert_ToCore_PartyRole(content.queryRole);
 		// queryRole is converted before partyId. If either conversion throws, the core call is
 		// skipped and the failure is reported through serviceResult.
 		string partyId_arg = Convert_ToCore_String(content.partyId);
 		
 		// The array stays at its default until PartyGetList fills it through the out parameter. It
 		// is converted only after the call returns normally.
-		PartyInfo[] partyInfo_arg = default;
+		RaltaDor.IceNet.Domain.Development.Service.PartyInfo[] partyInfo_arg = default;
                 
                 // perform core service operation
                                
@@ -481,7 +475,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                 // validate input
 		
-		PartyInfo partyInfo_arg = Convert_ToCore_PartyInfo(content.partyInfo);
+		RaltaDor.IceNet.Domain.Development.Service.PartyInfo partyInfo_arg = Convert_ToCore_PartyInfo(content.partyInfo);
 		
                 
                 // perform core service operation
@@ -846,7 +840,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 		
 		// Filled only through the out parameter of PolicyClassGetById, then converted after the
 		// call returns.
-		PolicyClassInfo policyClass_arg = default;
+		RaltaDor.IceNet.Domain.Development.Service.PolicyClassInfo policyClass_arg = default;
                 
                 // perform core service operation
                                
@@ -921,7 +915,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                 // validate input
                 
-		PolicyClassInfo[] policyClassList_arg = default;
+		RaltaDor.IceNet.Domain.Development.Service.PolicyClassInfo[] policyClassList_arg = default;
                 
                 // perform core service operation
                                
@@ -997,7 +991,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 		
 		// Holds the policies returned for the given class id. It is converted only after
 		// PolicyClassGetPolicies returns normally.
-		PolicyInfo[] policyList_arg = default;
+		RaltaDor.IceNet.Domain.Development.Service.PolicyInfo[] policyList_arg = default;
                 
                 // perform core service operation
                                
@@ -1074,7 +1068,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 		
 		// The target id and the update data are converted separately and passed to the core
 		// service as two arguments. This method does not check them against each other.
-		PolicyClassInfo policyClassUpdate_arg = Convert_ToCore_PolicyClassInfo(content.policyClassUpdate);
+		RaltaDor.IceNet.Domain.Development.Service.PolicyClassInfo policyClassUpdate_arg = Convert_ToCore_PolicyClassInfo(content.policyClassUpdate);
 		
                 
                 // perform core service operation

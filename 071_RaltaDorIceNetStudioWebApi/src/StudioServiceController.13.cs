@@ -173,7 +173,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				var service = ServiceFactory.CreateService<StudioService>();
 				RegisterProviders(service);
 				String id = Convert_ToCore_String(content.id);
-				PolicyInfo policy = default(PolicyInfo);
+				RaltaDor.IceNet.Domain.Development.Service.PolicyInfo policy = default(RaltaDor.IceNet.Domain.Development.Service.PolicyInfo);
 				// The out value starts as default(PolicyInfo), so whatever the service leaves in
 				// it is converted and returned as is.
 				service.PolicyGetById(id, out policy);
@@ -230,7 +230,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				// call core service
 				var service = ServiceFactory.CreateService<StudioService>();
 				RegisterProviders(service);
-				PolicyInfo[] policyList = null;
+				RaltaDor.IceNet.Domain.Development.Service.PolicyInfo[] policyList = null;
 				service.PolicyGetList(out policyList);
 				response.policyList = Convert_ToWS_Array_PolicyInfo(policyList);
 				// prepare service result
@@ -287,7 +287,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				// maxCount goes through the Int32 conversion helper before it reaches the core
 				// service.
 				Int32 maxCount = Convert_ToCore_Int32(content.maxCount);
-				ObjectInfoEx[] objectList = null;
+				RaltaDor.IceNet.Domain.Development.Service.ObjectInfoEx[] objectList = null;
 				Int32 totalCount;
 				// totalCount is a separate output from objectList, so it need not equal
 				// objectList's length when maxCount limits the list.
@@ -397,7 +397,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				String id = Convert_ToCore_String(content.id);
 				// The update object is converted from the web type to the core type before the
 				// call. content.policyUpdate is not checked for null here.
-				PolicyInfo policyUpdate = Convert_ToCore_PolicyInfo(content.policyUpdate);
+				RaltaDor.IceNet.Domain.Development.Service.PolicyInfo policyUpdate = Convert_ToCore_PolicyInfo(content.policyUpdate);
 				service.PolicyUpdate(id, policyUpdate);
 				// prepare service result
 				serviceResult = ServiceResultBuilder.CreateServiceResultPassed();
@@ -599,7 +599,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				// call core service
 				var service = ServiceFactory.CreateService<StudioService>();
 				RegisterProviders(service);
-				ProfileInfo[] profileList = null;
+				RaltaDor.IceNet.Domain.Development.Service.ProfileInfo[] profileList = null;
 				service.ProfileGetList(out profileList);
 				response.profileList = Convert_ToWS_Array_ProfileInfo(profileList);
 				// prepare service result
@@ -650,7 +650,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				RegisterProviders(service);
 				// The profile is converted from the web type to the core type before the update.
 				// content.profileInfo is not checked for null here.
-				ProfileInfo profileInfo = Convert_ToCore_ProfileInfo(content.profileInfo);
+				RaltaDor.IceNet.Domain.Development.Service.ProfileInfo profileInfo = Convert_ToCore_ProfileInfo(content.profileInfo);
 				service.ProfileUpdate(profileInfo);
 				// prepare service result
 				serviceResult = ServiceResultBuilder.CreateServiceResultPassed();
@@ -804,9 +804,9 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				RegisterProviders(service);
 				// The type is converted before the id and before the call. A failure in this
 				// conversion lands in the catch block as a failed result.
-				AuthorizedItemType authItemType = Convert_ToCore_AuthorizedItemType(content.authItemType);
+				RaltaDor.IceNet.Domain.Development.Service.AuthorizedItemType authItemType = Convert_ToCore_AuthorizedItemType(content.authItemType);
 				String id = Convert_ToCore_String(content.id);
-				QualificationAssignmentInfo[] qualificationEntryList = null;
+				RaltaDor.IceNet.Domain.Development.Service.QualificationAssignmentInfo[] qualificationEntryList = null;
 				service.QualificationGetAssignments(authItemType, id, out qualificationEntryList);
 				// The list stays null in the response when the core call or the conversion fails.
 				response.qualificationEntryList = Convert_ToWS_Array_QualificationAssignmentInfo(qualificationEntryList);

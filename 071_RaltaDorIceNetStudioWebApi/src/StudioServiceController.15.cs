@@ -5,7 +5,6 @@ using System.Web.Http;
 using System.Web.Http.Description;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Domain.Development.Service;
-using RaltaDor.IceNet.Domain.Development.Service.Exception;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Web.Rest;
 
@@ -426,7 +425,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 var id = Convert_ToCore_String(content.id);
 				// This is initialised so that it has a value before the out call. Whatever the
 				// service returns here is what gets converted for the reply.
-				RelAttrDefInfo[] attrDefList = null;
+				RaltaDor.IceNet.Domain.Development.Service.RelAttrDefInfo[] attrDefList = null;
 
                 // Call service method
                 service.RelTypeGetAttrDefs(id, out attrDefList);         
@@ -495,7 +494,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 var objTypeToId = Convert_ToCore_String(content.objTypeToId);
 				// Both object type ids are converted before the call. The service receives them in
 				// from-then-to order, matching its parameter order.
-				RelTypeInfo[] relTypeList = null;
+				RaltaDor.IceNet.Domain.Development.Service.RelTypeInfo[] relTypeList = null;
 
                 // Call service method
                 service.RelTypeGetCompatibleList(objTypeFromId, objTypeToId, out relTypeList);         
@@ -631,7 +630,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 var id = Convert_ToCore_String(content.id);
 				// default(RelTypeInfo) gives the variable a value before the out call. The
 				// conversion below turns what the service returns into the web form.
-				RelTypeInfo relTypeInfo = default(RelTypeInfo);
+				RaltaDor.IceNet.Domain.Development.Service.RelTypeInfo relTypeInfo = default(RaltaDor.IceNet.Domain.Development.Service.RelTypeInfo);
 
                 // Call service method
                 service.RelTypeGetInfo(id, out relTypeInfo);         
@@ -699,7 +698,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                 var name = Convert_ToCore_String(content.name);
 				// This is preset before the out call, in the same way as in RelTypeGetInfo.
-				RelTypeInfo relTypeInfo = default(RelTypeInfo);
+				RaltaDor.IceNet.Domain.Development.Service.RelTypeInfo relTypeInfo = default(RaltaDor.IceNet.Domain.Development.Service.RelTypeInfo);
 
                 // Call service method
                 service.RelTypeGetInfoByName(name, out relTypeInfo);         
@@ -762,7 +761,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 var service = ServiceFactory.CreateService<StudioService>();
                 RegisterProviders(service);
 
-				RelTypeInfo[] relTypeList = null;
+				RaltaDor.IceNet.Domain.Development.Service.RelTypeInfo[] relTypeList = null;
 
                 // Call service method
                 service.RelTypeGetList(out relTypeList);         

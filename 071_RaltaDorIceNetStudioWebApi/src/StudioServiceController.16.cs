@@ -1,13 +1,10 @@
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.Data;
-using RaltaDor.IceNet.Core.Database.Enums;
 using RaltaDor.IceNet.Web.Rest;
 using System;
 using System.Net.Http;
 using System.Web;
 using System.Web.Http;
 using RaltaDor.IceNet.Sdk.Service;
-using RaltaDor.IceNet.Sdk.Sec.Service;
 using RaltaDor.IceNet.Domain.Development.Service;
 
 namespace RaltaDor.IceNet.Studio.Web.Api

@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Web.Http;
 using System.Collections.Generic;
-using Swashbuckle.Swagger.Annotations;
 
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
@@ -256,7 +255,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 string description = Convert_ToCore_String(content.description);
                 // The vault type is converted from its web enum to the core VaultType before the
                 // service call.
-                VaultType vaultType = Convert_ToCore_VaultType(content.vaultType);
+                RaltaDor.IceNet.Domain.Development.Service.VaultType vaultType = Convert_ToCore_VaultType(content.vaultType);
                 string id;
                 service.VaultCreate(name, displayName, description, vaultType, out id);
                 // The id is read only after VaultCreate returns, so a partly created vault never
@@ -488,7 +487,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 string id = Convert_ToCore_String(content.id);
                 // The local is set to its default first, so it is definitely assigned before it is
                 // passed as an out argument.
-                VaultInfo vaultInfo = default(VaultInfo);
+                RaltaDor.IceNet.Domain.Development.Service.VaultInfo vaultInfo = default(RaltaDor.IceNet.Domain.Development.Service.VaultInfo);
                 service.VaultGetInfo(id, out vaultInfo);
                 // Conversion happens only after the service call returns, so a failure leaves the
                 // response vaultInfo null.
@@ -530,7 +529,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 RegisterProviders(service);
 
                 //Pass arguments
-                VaultInfo[] vaultList = null;
+                RaltaDor.IceNet.Domain.Development.Service.VaultInfo[] vaultList = null;
                 service.VaultGetList(out vaultList);
                 response.vaultList = Convert_ToWS_Array_VaultInfo(vaultList);
                 serviceResult = ServiceResultBuilder.CreateServiceResultPassed();
@@ -614,7 +613,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 //Pass arguments
                 string name = Convert_ToCore_String(content.name);
                 // The local is set to its default before the out call, so it is always assigned.
-                VaultProtocolInfo vaultProtocolInfo = default(VaultProtocolInfo);
+                RaltaDor.IceNet.Domain.Development.Service.VaultProtocolInfo vaultProtocolInfo = default(RaltaDor.IceNet.Domain.Development.Service.VaultProtocolInfo);
                 // The protocol info is looked up by name, whereas VaultGetInfo and
                 // VaultGetParameters take an id.
                 service.VaultGetProtocolInfoByName(name, out vaultProtocolInfo);

@@ -59,7 +59,7 @@ else
        // therefore never reaches them, and a conversion error is reported through the failed
        // result.
        Id = Convert_ToCore_String(content.id);
-    VaultParameter[] vaultParameters;
+    RaltaDor.IceNet.Core.Database.VaultParameter[] vaultParameters;
        // A null vaultParameters reaches the service as an empty array, never as null. A null
        // element inside the array makes the element converter throw, and the request fails.
        vaultParameters = Convert_ToCore_Array_VaultParameter(content.vaultParameters);

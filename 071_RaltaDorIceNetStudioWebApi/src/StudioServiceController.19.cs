@@ -10,10 +10,6 @@ using JsonSerializerSettings = Newtonsoft.Json.JsonSerializerSettings;
 using JsonTextReader = Newtonsoft.Json.JsonTextReader;
 using JsonTextWriter = Newtonsoft.Json.JsonTextWriter;
 using ReferenceLoopHandling = Newtonsoft.Json.ReferenceLoopHandling;
-using Utilities = RaltaDor.IceNet.Web.Rest.Utilities;
-using UriBuilder = RaltaDor.IceNet.Web.Rest.UriBuilder;
-using ErrorMessage = RaltaDor.IceNet.Web.Rest.ErrorMessage;
-using HttpError = RaltaDor.IceNet.Web.Rest.HttpError;
 using IceNetApiController = RaltaDor.IceNet.Web.Rest.IceNetApiController;
 using System.Web;
 using RaltaDor.IceNet.Web.Rest;
@@ -21,7 +17,6 @@ using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Web;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json.Linq;
-using RaltaDor.IceNet.Sdk.Development;
 
 
 namespace RaltaDor.IceNet.Studio.Web.Api

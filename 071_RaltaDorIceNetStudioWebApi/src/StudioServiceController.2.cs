@@ -1,27 +1,9 @@
-using RaltaDor.IceNet.Common.Logging;
-using RaltaDor.IceNet.Core.Exceptions;
-using RaltaDor.IceNet.Core.Helpers;
 using RaltaDor.IceNet.Domain.Development.Service;
-using RaltaDor.IceNet.Domain.BasicTypes.DataAccess;
-using RaltaDor.IceNet.Sdk.BasicTypes.DataAccess.Service;
-using RaltaDor.IceNet.Sdk.BasicTypes.DataAccess.Service.Parameters;
 using System;
 using RaltaDor.IceNet.Sdk.Service;
-using RaltaDor.IceNet.Domain.Authorization.Service;
-using RaltaDor.IceNet.Sdk.Authorization.Service;
-using RaltaDor.IceNet.Domain.BasicTypes.Data;
-using RaltaDor.IceNet.Domain.BasicTypes.Security;
 using System.Security.Principal;
-using RaltaDor.IceNet.Sdk.Service.CustomDataObjects;
-using RaltaDor.IceNet.Sdk.Service.Security;
 using RaltaDor.IceNet.Web.Rest;
-using RaltaDor.IceNet.Sdk.Environment;
-using RaltaDor.IceNet.Common.BasicTypes;
-using RaltaDor.IceNet.Sdk.BasicTypes;
-using RaltaDor.IceNet.Domain.PackageSystem.Service;
-using RaltaDor.IceNet.Web.Rest.Base64Helpers;
 using RaltaDor.IceNet.Web;
-using RaltaDor.IceNet.Core.Utils;
 using System.Security.Authentication;
 using System.Security.Cryptography;
 
@@ -101,8 +83,8 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 var id_0 = Convert_ToCore_String(content.id);
 
                 // Both arrays are filled only through the out parameters of the service call.
-                AttrDefInfo[] objAttrDefs_0;
-                RelAttrDefInfo[] relAttrDefs_0;
+                RaltaDor.IceNet.Domain.Development.Service.AttrDefInfo[] objAttrDefs_0;
+                RaltaDor.IceNet.Domain.Development.Service.RelAttrDefInfo[] relAttrDefs_0;
 
                 service.AttrTypeGetWhereUsedList(
                 id_0,
@@ -781,7 +763,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 RegisterProviders(service);
 
             
-                AuthLevelInfo[] authLevelList_0;
+                RaltaDor.IceNet.Domain.Development.Service.AuthLevelInfo[] authLevelList_0;
 
                 service.AuthGetLevels(
                 out  authLevelList_0);
@@ -882,7 +864,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                                 // convert parameters - if conversion needed
                 var id_1 = Convert_ToCore_String(content.id);
 
-                AuthAssignmentInfo[] authList_0;
+                RaltaDor.IceNet.Domain.Development.Service.AuthAssignmentInfo[] authList_0;
 
                 service.AuthGetList(
                 authItemType_0,

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using System.Web.Http;
 using System.ComponentModel.DataAnnotations;
-using Core = RaltaDor.IceNet.Domain.Development.Service;
 
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Domain;
@@ -13,6 +12,9 @@ using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.Rest;
 
 namespace RaltaDor.IceNet.Studio.Web.Api {
+  // Inside the namespace, so that it wins over the namespace RaltaDor.IceNet.Core.
+  using Core = RaltaDor.IceNet.Domain.Development.Service;
+
   public partial class StudioServiceController : IceNetApiController {
     /// <summary>
     /// A null array becomes an empty array, so callers never receive null. A null element is not

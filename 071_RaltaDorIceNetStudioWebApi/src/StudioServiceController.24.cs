@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Net.Http;
 
 using Newtonsoft.Json;
-using Swashbuckle.Swagger.Annotations;
 
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Web;

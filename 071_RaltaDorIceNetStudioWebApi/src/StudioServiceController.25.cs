@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Web.Http;
-using Swashbuckle.Swagger.Annotations;
 using RaltaDor.IceNet.Web.Rest;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

@@ -77,8 +77,8 @@ public partial class StudioServiceController : IceNetApiController
 
 			string _id = Convert_ToCore_String(content.id);
 
-            FolderInfoEx _folderInfo;
-			_folderInfo = default(FolderInfoEx);
+            RaltaDor.IceNet.Domain.Development.Service.FolderInfoEx _folderInfo;
+			_folderInfo = default(RaltaDor.IceNet.Domain.Development.Service.FolderInfoEx);
 
 			coreService.FolderGetInfo(_id, out _folderInfo);
 
@@ -159,8 +159,8 @@ public partial class StudioServiceController : IceNetApiController
 
 			string _key = Convert_ToCore_String(content.key);
 
-            FolderInfoEx _folderInfo;
-			_folderInfo = default(FolderInfoEx);
+            RaltaDor.IceNet.Domain.Development.Service.FolderInfoEx _folderInfo;
+			_folderInfo = default(RaltaDor.IceNet.Domain.Development.Service.FolderInfoEx);
 
 			coreService.FolderGetInfoByKey(_key, out _folderInfo);
 
@@ -316,7 +316,7 @@ public partial class StudioServiceController : IceNetApiController
 
 			string _keyPattern = Convert_ToCore_String(content.keyPattern);
 
-            FolderInfoEx[] _folderInfoList;
+            RaltaDor.IceNet.Domain.Development.Service.FolderInfoEx[] _folderInfoList;
 			_folderInfoList = null;
 
 			// The pattern string is passed through unchanged. How it is matched is decided by the
@@ -396,7 +396,7 @@ public partial class StudioServiceController : IceNetApiController
 
 			string _id = Convert_ToCore_String(content.id);
 
-            ObjectInfoEx[] _objectList;
+            RaltaDor.IceNet.Domain.Development.Service.ObjectInfoEx[] _objectList;
 			_objectList = null;
 
 			coreService.FolderGetObjects(_id, out _objectList);
@@ -479,7 +479,7 @@ public partial class StudioServiceController : IceNetApiController
             // rather than by this endpoint.
             int _maxCount = Convert_ToCore_Int32(content.maxCount);
 
-            ObjectInfoEx[] _objectList;
+            RaltaDor.IceNet.Domain.Development.Service.ObjectInfoEx[] _objectList;
 			_objectList = null;
 
 			coreService.FolderGetSomeObjects(_id, _maxCount, out _objectList);
@@ -982,7 +982,7 @@ public partial class StudioServiceController : IceNetApiController
 
 			// The client's folderInfo, including its revision number, is converted and passed on.
 			// According to the summary, the revision must match for the update to succeed.
-			FolderInfoEx _folderInfo = Convert_ToCore_FolderInfoEx(content.folderInfo);
+			RaltaDor.IceNet.Domain.Development.Service.FolderInfoEx _folderInfo = Convert_ToCore_FolderInfoEx(content.folderInfo);
 
 			coreService.FolderUpdate(_folderInfo);
 
@@ -1055,7 +1055,7 @@ public partial class StudioServiceController : IceNetApiController
             // relationships of the given objects.
             string[] _relationshipIdList = Convert_ToCore_Array_String(content.relationshipIdList);
 
-            RelationshipInfo[] _relationshipList;
+            RaltaDor.IceNet.Domain.Development.Service.RelationshipInfo[] _relationshipList;
 			_relationshipList = null;
 
 			// This endpoint is documented as needing only a valid ticket, not a specific claim,

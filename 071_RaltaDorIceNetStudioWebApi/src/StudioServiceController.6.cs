@@ -4,9 +4,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
     using System.Net.Http;
     using System.Web;
     using System.Web.Http;
-    using RaltaDor.IceNet.Core.Security;
     using RaltaDor.IceNet.Domain.Development.Service;
-    using RaltaDor.IceNet.Sdk.Security;
     using RaltaDor.IceNet.Sdk.Service;
     using RaltaDor.IceNet.Web.Rest;
 
@@ -64,8 +62,8 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                     String[] guiRelationshipList = Convert_ToCore_Array_String(content.guiRelationshipList);
                     String[] deletedObjectList = null;
                     String[] deletedRelationshipList = null;
-                    ObjectInfoEx[] objectList = null;
-                    RelationshipInfo[] relationshipList = null;
+                    RaltaDor.IceNet.Domain.Development.Service.ObjectInfoEx[] objectList = null;
+                    RaltaDor.IceNet.Domain.Development.Service.RelationshipInfo[] relationshipList = null;
 
                     // The four outputs come back only through out parameters. They are copied into
                     // the response after the call returns, so a throw inside the call leaves all
@@ -148,12 +146,12 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                     String[] guiPackageNameList = Convert_ToCore_Array_String(content.guiPackageNameList);
                     // The wire value of syncMode is converted before the service is created, so a
                     // bad value throws inside the try block and comes back as a failed result.
-                    SyncMode syncMode = Convert_ToCore_SyncMode(content.syncMode);
+                    RaltaDor.IceNet.Domain.Development.Service.SyncMode syncMode = Convert_ToCore_SyncMode(content.syncMode);
                     String[] deletedObjectTypeNameList = null;
                     String[] deletedRelationshipTypeNameList = null;
                     String[] deletedPackageNameList = null;
-                    ObjTypeDetails[] objectTypeList = null;
-                    RelTypeDetails[] relationshipTypeList = null;
+                    RaltaDor.IceNet.Domain.Development.Service.ObjTypeDetails[] objectTypeList = null;
+                    RaltaDor.IceNet.Domain.Development.Service.RelTypeDetails[] relationshipTypeList = null;
 
                     iceNetService.GuiServiceSyncModel(
                         guiObjectTypeNameList,
@@ -411,7 +409,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 RegisterProviders(iceNetService);
                 {
                     String id = Convert_ToCore_String(content.id);
-                    NumberRangeInfo numberRangeInfo = new NumberRangeInfo();
+                    RaltaDor.IceNet.Domain.Development.Service.NumberRangeInfo numberRangeInfo = new RaltaDor.IceNet.Domain.Development.Service.NumberRangeInfo();
 
                     iceNetService.NumberRangeGetInfo(
                         id,
@@ -470,7 +468,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 StudioService iceNetService = ServiceFactory.CreateService<StudioService>();
                 RegisterProviders(iceNetService);
                 {
-                    NumberRangeInfo[] numberRangeList = null;
+                    RaltaDor.IceNet.Domain.Development.Service.NumberRangeInfo[] numberRangeList = null;
 
                     iceNetService.NumberRangeGetList(
                         out numberRangeList);
@@ -696,7 +694,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 {
                     // The converted object is passed to the service as a whole. Whether fields the
                     // client left empty overwrite stored values depends on the service.
-                    NumberRangeInfo numberRangeInfo = Convert_ToCore_NumberRangeInfo(content.numberRangeInfo);
+                    RaltaDor.IceNet.Domain.Development.Service.NumberRangeInfo numberRangeInfo = Convert_ToCore_NumberRangeInfo(content.numberRangeInfo);
 
                     iceNetService.NumberRangeUpdate(
                         numberRangeInfo);

@@ -6,7 +6,6 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
   using RaltaDor.IceNet.Sdk.Service;
   using RaltaDor.IceNet.Domain.Development.Service;
   using RaltaDor.IceNet.Web.Rest;
-  using RaltaDor.IceNet.Domain.Development.Service.ExecutionService;
 
   public partial class StudioServiceController : IceNetApiController {
     

@@ -9,19 +9,11 @@ using RaltaDor.IceNet.Sdk.Service;
 
 // Domain classes
 
-using RaltaDor.IceNet.Core.Environment;
-using RaltaDor.IceNet.Domain.Base.Service;
-using RaltaDor.IceNet.Domain.Context.Service;
-using RaltaDor.IceNet.Domain.Identity.Service;
-using RaltaDor.IceNet.Domain.UoM.Service;
-using RaltaDor.IceNet.Domain.SecuredData.Service;
 using RaltaDor.IceNet.Domain.Development.Service;
-using RaltaDor.IceNet.Domain.Types.Service;
 
 // Rest/Web classes
 
 using RaltaDor.IceNet.Web;
-using RaltaDor.IceNet.Web.Security;
 using RaltaDor.IceNet.Web.Rest;
 
 // Controller class
@@ -75,7 +67,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 string id = Convert_ToCore_String(content.id);
                 // Declared without a value because it is an out parameter, which the service
                 // method must assign before returning.
-                TableAttrValueRowInfo[] tableAttrValues;
+                RaltaDor.IceNet.Domain.Development.Service.TableAttrValueRowInfo[] tableAttrValues;
 
                 // call service method
                 domSvc.ObjectGetTableAttrValues(id, out tableAttrValues);
@@ -277,7 +269,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 string relTypeId = Convert_ToCore_String(content.relTypeId);
                 // The direction arrives in the web form and is converted to the domain enumeration
                 // before the call.
-                RelDirection relDirection = Convert_ToCore_RelDirection(content.relDirection);
+                RaltaDor.IceNet.Domain.Development.Service.RelDirection relDirection = Convert_ToCore_RelDirection(content.relDirection);
                 // The order of this array is the order requested for the links; the conversion
                 // keeps the array as a whole and does not sort it here.
                 string[] orderesRelationshipIds = Convert_ToCore_Array_String(content.orderesRelationshipIds);
@@ -342,7 +334,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 string id = Convert_ToCore_String(content.id);
                 // The whole list is converted before the service is called, so a conversion error
                 // fails the call before any value is set.
-                AttrValueInfo[] attrValueList = Convert_ToCore_Array_AttrValueInfo(content.attrValueList);
+                RaltaDor.IceNet.Domain.Development.Service.AttrValueInfo[] attrValueList = Convert_ToCore_Array_AttrValueInfo(content.attrValueList);
 
                 // call service method
                 domSvc.ObjectSetAttrValues(id, attrValueList);
@@ -404,7 +396,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 string id = Convert_ToCore_String(content.id);
                 // Uses the same row type that objectGetTableAttrValues returns, so rows read there
                 // can be sent back here after editing.
-                TableAttrValueRowInfo[] tableAttrValues = Convert_ToCore_Array_TableAttrValueRowInfo(content.tableAttrValues);
+                RaltaDor.IceNet.Domain.Development.Service.TableAttrValueRowInfo[] tableAttrValues = Convert_ToCore_Array_TableAttrValueRowInfo(content.tableAttrValues);
 
                 // call service method
                 domSvc.ObjectSetTableAttrValues(id, tableAttrValues);
@@ -521,7 +513,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 this.RegisterProviders(domSvc);
 
                 // get method parameters
-                ObjectInfoEx objectInfo = Convert_ToCore_ObjectInfoEx(content.objectInfo);
+                RaltaDor.IceNet.Domain.Development.Service.ObjectInfoEx objectInfo = Convert_ToCore_ObjectInfoEx(content.objectInfo);
 
                 // call service method
                 domSvc.ObjectUpdate(objectInfo);
@@ -657,7 +649,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 bool bulk = Convert_ToCore_Boolean(content.bulk);
                 string packageId = Convert_ToCore_String(content.packageId);
                 // Out parameter, assigned by the service method.
-                ObjTypeInfo objTypeInfo;
+                RaltaDor.IceNet.Domain.Development.Service.ObjTypeInfo objTypeInfo;
 
                 // call service method
                 domSvc.ObjTypeCreate(name, displayName, description, _abstract, bulk, packageId, out objTypeInfo);
@@ -729,13 +721,13 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 // get method parameters
                 string annotationTypeId = Convert_ToCore_String(content.annotationTypeId);
                 // The target kind is converted to the domain enumeration before the call.
-                AnnotationTargetType targetType = Convert_ToCore_AnnotationTargetType(content.targetType);
+                RaltaDor.IceNet.Domain.Development.Service.AnnotationTargetType targetType = Convert_ToCore_AnnotationTargetType(content.targetType);
                 string targetId = Convert_ToCore_String(content.targetId);
                 string name = Convert_ToCore_String(content.name);
                 string description = Convert_ToCore_String(content.description);
                 string packageId = Convert_ToCore_String(content.packageId);
                 // Out parameter, assigned by the service method.
-                AnnotationInfo createdAnnotation;
+                RaltaDor.IceNet.Domain.Development.Service.AnnotationInfo createdAnnotation;
 
                 // call service method
                 domSvc.ObjTypeCreateAnnotation(annotationTypeId, targetType, targetId, name, description, packageId, out createdAnnotation);
@@ -811,7 +803,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 string attrDefDisplayName = Convert_ToCore_String(content.attrDefDisplayName);
                 string attrDefDescription = Convert_ToCore_String(content.attrDefDescription);
                 // The storage kind is converted to the domain enumeration before the call.
-                AttrStorageType attrDefStorageType = Convert_ToCore_AttrStorageType(content.attrDefStorageType);
+                RaltaDor.IceNet.Domain.Development.Service.AttrStorageType attrDefStorageType = Convert_ToCore_AttrStorageType(content.attrDefStorageType);
                 string attrTypeId = Convert_ToCore_String(content.attrTypeId);
                 // Out parameter, assigned by the service method.
                 string attrDefId;

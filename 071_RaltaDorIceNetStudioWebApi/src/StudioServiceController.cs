@@ -6,14 +6,12 @@ using Newtonsoft.Json.Serialization;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Domain.Development.Persistence;
 using RaltaDor.IceNet.Domain.Development.Service;
-using RaltaDor.IceNet.Domain.IceTech;
 using RaltaDor.IceNet.Domain.UserManagement;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web.Rest;
-using RaltaDor.IceNet.Web.Service.TicketBased;
+using TicketBasedWebService = RaltaDor.IceNet.Web.Service.TicketBased.TicketBasedWebService;
 
 namespace RaltaDor.IceNet.Studio.Web.Api
 {
@@ -79,13 +77,13 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 {
                     // A missing body is thrown inside the try so the catch turns it into a failed
                     // result with code 1601, rather than an unhandled error escaping the action.
-                    throw new Service.IceNetServiceException("Request parameters for method [Login] could not be retrieved.", 1601, "Login");
+                    throw new IceNetServiceException("Request parameters for method [Login] could not be retrieved.", 1601, "Login");
                 }
 
                 // An empty user name is accepted here and left to the authentication check, but
                 // the password must be neither null nor empty.
-                ExceptionUtils.CheckParamNotNull("Username", content.userName, allowEmpty: true);
-                ExceptionUtils.CheckParamNotNull("Password", content.password, allowEmpty: false);
+                ExceptionUtils.CheckParamNotNull("Username", content.userName, checkNotEmpty: false);
+                ExceptionUtils.CheckParamNotNull("Password", content.password, checkNotEmpty: true);
 
                 // Credentials are checked through a repository opened under the "Administrator"
                 // name, because the caller has no ticket yet on this anonymous route.
@@ -110,7 +108,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                     // stays null.
                     serviceResult = new ServiceResult();
                     serviceResult.Success = false;
-                    serviceResult.ErrorCategory = ServiceErrorCategory.Authentication;
+                    serviceResult.ErrorCategory = ServiceErrorCategory.NotAuthenticated;
                     serviceResult.ErrorMessage = checkResult;
                     // The result is logged here and in the catch, but not on success, so a passed
                     // login leaves no result line in the log.
@@ -162,7 +160,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 // error 1601 even when the ticket is invalid.
                 if(content == null)
                 {
-                    throw new Service.IceNetServiceException("Request parameters for method [AnnotationSearch] could not be retrieved.", 1601, "AnnotationSearch");
+                    throw new IceNetServiceException("Request parameters for method [AnnotationSearch] could not be retrieved.", 1601, "AnnotationSearch");
                 }
                 // Authentication runs inside the try, so an invalid or expired ticket is returned
                 // as a failed result like any other exception, and the service is never created.
@@ -225,7 +223,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new Service.IceNetServiceException("Request parameters for method [AnnotationTargetFindAnnotated] could not be retrieved.", 1601, "AnnotationTargetFindAnnotated");
+                    throw new IceNetServiceException("Request parameters for method [AnnotationTargetFindAnnotated] could not be retrieved.", 1601, "AnnotationTargetFindAnnotated");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -281,7 +279,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new Service.IceNetServiceException("Request parameters for method [AnnotationTargetGetAnnotations] could not be retrieved.", 1601, "AnnotationTargetGetAnnotations");
+                    throw new IceNetServiceException("Request parameters for method [AnnotationTargetGetAnnotations] could not be retrieved.", 1601, "AnnotationTargetGetAnnotations");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -334,7 +332,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new Service.IceNetServiceException("Request parameters for method [AttrDefChangeAttrType] could not be retrieved.", 1601, "AttrDefChangeAttrType");
+                    throw new IceNetServiceException("Request parameters for method [AttrDefChangeAttrType] could not be retrieved.", 1601, "AttrDefChangeAttrType");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -386,7 +384,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new Service.IceNetServiceException("Request parameters for method [AttrDefGetInfo] could not be retrieved.", 1601, "AttrDefGetInfo");
+                    throw new IceNetServiceException("Request parameters for method [AttrDefGetInfo] could not be retrieved.", 1601, "AttrDefGetInfo");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -438,7 +436,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new Service.IceNetServiceException("Request parameters for method [AttrTypeAddEnumValue] could not be retrieved.", 1601, "AttrTypeAddEnumValue");
+                    throw new IceNetServiceException("Request parameters for method [AttrTypeAddEnumValue] could not be retrieved.", 1601, "AttrTypeAddEnumValue");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -498,7 +496,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new Service.IceNetServiceException("Request parameters for method [AttrTypeCreate] could not be retrieved.", 1601, "AttrTypeCreate");
+                    throw new IceNetServiceException("Request parameters for method [AttrTypeCreate] could not be retrieved.", 1601, "AttrTypeCreate");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -555,7 +553,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new Service.IceNetServiceException("Request parameters for method [AttrTypeDestroy] could not be retrieved.", 1601, "AttrTypeDestroy");
+                    throw new IceNetServiceException("Request parameters for method [AttrTypeDestroy] could not be retrieved.", 1601, "AttrTypeDestroy");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -606,7 +604,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new Service.IceNetServiceException("Request parameters for method [AttrTypeGetEnumValues] could not be retrieved.", 1601, "AttrTypeGetEnumValues");
+                    throw new IceNetServiceException("Request parameters for method [AttrTypeGetEnumValues] could not be retrieved.", 1601, "AttrTypeGetEnumValues");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -658,7 +656,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new Service.IceNetServiceException("Request parameters for method [AttrTypeGetInfo] could not be retrieved.", 1601, "AttrTypeGetInfo");
+                    throw new IceNetServiceException("Request parameters for method [AttrTypeGetInfo] could not be retrieved.", 1601, "AttrTypeGetInfo");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -710,7 +708,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new Service.IceNetServiceException("Request parameters for method [AttrTypeGetInfoByName] could not be retrieved.", 1601, "AttrTypeGetInfoByName");
+                    throw new IceNetServiceException("Request parameters for method [AttrTypeGetInfoByName] could not be retrieved.", 1601, "AttrTypeGetInfoByName");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -763,7 +761,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new Service.IceNetServiceException("Request parameters for method [AttrTypeGetList] could not be retrieved.", 1601, "AttrTypeGetList");
+                    throw new IceNetServiceException("Request parameters for method [AttrTypeGetList] could not be retrieved.", 1601, "AttrTypeGetList");
                 }
                 AuthenticateUserAndUpdateTicket();
 

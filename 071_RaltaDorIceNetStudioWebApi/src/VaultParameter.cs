@@ -1,6 +1,5 @@
 using System.Net.Http;
 using System.Web.Http;
-using Swashbuckle.Swagger.Annotations;
 using RaltaDor.IceNet.Web.Rest;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
