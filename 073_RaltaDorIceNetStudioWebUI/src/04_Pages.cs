@@ -107,7 +107,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             {
                 // Rights are checked on each submit, not when the page is shown, so a user with
                 // only read rights can still open the editor.
-                CheckAuthorization(m_pDocumentation.Folder, (int) Privileges.WritePropertiesPriv);
+                CheckAuthorization(m_pDocumentation.Folder, (int) AuthorizationLevel.Write);
 
                 // The markup is saved inside a repository transaction so a failed save leaves no
                 // partial change.
@@ -251,7 +251,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
             // Deleting a version counts as a change to the file's properties, so write rights on
             // the containing folder are required before anything is read or destroyed.
-            CheckAuthorization(pFile.Folder, (int) Privileges.WritePropertiesPriv);
+            CheckAuthorization(pFile.Folder, (int) AuthorizationLevel.Write);
 
             ContentVersion pContentVersion = pFile.GetContentVersion(version);
 
@@ -293,7 +293,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             m_pFile = Repository.Get<IFile>(Request.Params["oid"]);
             // Checked in Init so an unauthorized request fails before the vault list is built or
             // any upload handler runs.
-            CheckAuthorization(m_pFile.Folder, (int)Privileges.WritePropertiesPriv);
+            CheckAuthorization(m_pFile.Folder, (int)AuthorizationLevel.Write);
 
             const string styleSheetResourceName = "RaltaDor.IceNet.Web.UI.Styles.ice.css";
 
@@ -389,7 +389,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             int version = Convert.ToInt32(Request["ver"]);
             IFile pFile = Repository.Get<IFile>(strFileId);
 
-            CheckAuthorization(pFile.Folder, (int)Privileges.ReadContentPriv);
+            CheckAuthorization(pFile.Folder, (int)AuthorizationLevel.Read);
 
             ContentVersion pContentVersion = pFile.GetContentVersion(version);
             IVault vault = Repository.GetVaultByName(pContentVersion.VaultName);

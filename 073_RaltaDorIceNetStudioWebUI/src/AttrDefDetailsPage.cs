@@ -6,7 +6,6 @@ using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Studio.Web.UI.UserControls;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Utilities;
 using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Studio.Web.UI

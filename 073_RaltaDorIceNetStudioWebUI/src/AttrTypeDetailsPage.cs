@@ -7,7 +7,6 @@ using RaltaDor.IceNet.Studio.Web.UI.UserControls;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Utilities;
 
 namespace RaltaDor.IceNet.Studio.Web.UI
 {

@@ -3,7 +3,6 @@ using System.Web;
 
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Domain.Development.Action;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Domain.UserManagement;

@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using RaltaDor.IceNet.Sdk.Controllers;
 using RaltaDor.IceNet.Web;
 
 public class BulletTableListRow : TableRow

@@ -92,8 +92,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
                 m_pRightFolder = Repository.GetRootFolder();
             }
 
-            CheckAuthorization(m_pLeftFolder, Permissions.Read);
-            CheckAuthorization(m_pRightFolder, Permissions.Read);
+            CheckAuthorization(m_pLeftFolder, AuthorizationLevel.Read);
+            CheckAuthorization(m_pRightFolder, AuthorizationLevel.Read);
 
             // store current ids in cookie
 
@@ -137,8 +137,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
         public void DeleteBtn_Click(object sender, EventArgs e)
         {
-            CheckAuthorization(m_pLeftFolder, Permissions.Write);
-            CheckAuthorization(m_pRightFolder, Permissions.Write);
+            CheckAuthorization(m_pLeftFolder, AuthorizationLevel.Write);
+            CheckAuthorization(m_pRightFolder, AuthorizationLevel.Write);
 
             DeleteByItemListControl(htmlItemListLeft);
             DeleteByItemListControl(htmlItemListRight);
@@ -148,8 +148,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
         public void MoveBtn_Click(object sender, EventArgs e)
         {
-            CheckAuthorization(m_pLeftFolder, Permissions.Write);
-            CheckAuthorization(m_pRightFolder, Permissions.Write);
+            CheckAuthorization(m_pLeftFolder, AuthorizationLevel.Write);
+            CheckAuthorization(m_pRightFolder, AuthorizationLevel.Write);
 
             MoveByItemListControl(htmlItemListLeft, htmlItemListRight);
             MoveByItemListControl(htmlItemListRight, htmlItemListLeft);
@@ -159,8 +159,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
         public void CopyBtn_Click(object sender, EventArgs e)
         {
-            CheckAuthorization(m_pLeftFolder, Permissions.Write);
-            CheckAuthorization(m_pRightFolder, Permissions.Write);
+            CheckAuthorization(m_pLeftFolder, AuthorizationLevel.Write);
+            CheckAuthorization(m_pRightFolder, AuthorizationLevel.Write);
 
             CopyByItemListControl(htmlItemListLeft, htmlItemListRight);
             CopyByItemListControl(htmlItemListRight, htmlItemListLeft);
@@ -229,7 +229,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
             if (lt_objectIds.Count > 0)
             {
-                CheckAuthorization(pItemListControl.Folder, Permissions.Read);
+                CheckAuthorization(pItemListControl.Folder, AuthorizationLevel.Read);
                 Repository.ExecuteTransaction(delegate
                 {
                     foreach (string lt_objectId in lt_objectIds)
@@ -280,8 +280,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
             if (lt_folderIds.Count > 0 || lt_objectIds.Count > 0)
             {
-                CheckAuthorization(pSourceItemListControl.Folder, Permissions.Read);
-                CheckAuthorization(pDestinationItemListControl.Folder, Permissions.Write);
+                CheckAuthorization(pSourceItemListControl.Folder, AuthorizationLevel.Read);
+                CheckAuthorization(pDestinationItemListControl.Folder, AuthorizationLevel.Write);
                 Repository.ExecuteTransaction(delegate
                 {
                     WebApplicationServiceAdapter<StudioService>.Instance.ServiceCopy(lt_folderIds.ToArray(), lt_objectIds.ToArray(),
@@ -318,8 +318,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
             if (lt_folderIds.Count > 0 || lt_objectIds.Count > 0)
             {
-                CheckAuthorization(pSourceItemListControl.Folder, Permissions.Write);
-                CheckAuthorization(pDestinationItemListControl.Folder, Permissions.Write);
+                CheckAuthorization(pSourceItemListControl.Folder, AuthorizationLevel.Write);
+                CheckAuthorization(pDestinationItemListControl.Folder, AuthorizationLevel.Write);
                 Repository.ExecuteTransaction(delegate
                 {
                     WebApplicationServiceAdapter<StudioService>.Instance.ServiceMove(lt_folderIds.ToArray(), lt_objectIds.ToArray(),

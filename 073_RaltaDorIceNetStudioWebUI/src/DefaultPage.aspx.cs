@@ -123,7 +123,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
             if (!string.IsNullOrEmpty(param))
             {
-                FileContent content = null;
+                FileContent content = default(FileContent);
                 if (Repository.TryGetFileContentByUuid(param, out content))
                 {
                     Response.Redirect("~/filecontent_details.aspx?fcuuid=" + content.Uuid);
@@ -131,7 +131,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
                 }
 
                 FileContent[] contents = Repository.GetFileContentList(
-                    FileContentFilter.Uuid, null, DateTime.MinValue, DateTime.MinValue, null, param, 1
+                    FileContentFilter.UuidStartsWith, null, DateTime.MinValue, DateTime.MinValue, param, null, 1
                     );
 
                 if (contents.Length != 0)
@@ -203,7 +203,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             if (sessions.Length == 0)
             {
                 IceNetLabel noActiveSessions = new IceNetLabel(
-                    ConcurrentSessionsListControl.NoActiveSessionsMessage, IceNetStyleClass.NoItemText
+                    ConcurrentSessionsListControl.NoActiveSessionsMessage, IceNetStyleClass.Italic
                     );
 
                 aspPlaceHolderActiveUsers.Controls.Add(noActiveSessions);

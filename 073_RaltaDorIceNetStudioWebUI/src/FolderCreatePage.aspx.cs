@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Shared;
 using RaltaDor.IceNet.Domain.Development.Service;
 using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Web;

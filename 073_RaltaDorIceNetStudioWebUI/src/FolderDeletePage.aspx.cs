@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Shared;
 using RaltaDor.IceNet.Domain.Development.Service;
 using RaltaDor.IceNet.Web.Service;
 using RaltaDor.IceNet.Web.UI;

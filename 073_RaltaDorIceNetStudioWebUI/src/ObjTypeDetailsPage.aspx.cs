@@ -86,8 +86,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
         {
             IObjType ot = this.Repository.GetObjTypeById(this.ObjTypeId.Value);
 
-			this.CheckAuthorization("System.Development", AccessLevel.READ_WRITE);
-			this.CheckAuthorization(ot.Package, AccessLevel.READ_WRITE);
+			this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			this.CheckAuthorization(ot.Package, AuthorizationLevel.Write);
 
 			this.Repository.ExecuteTransaction(new Transactional(delegate()
             {
@@ -108,8 +108,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             IObjType    ot = this.Repository.GetObjTypeById(this.ObjTypeId.Value);
             IPackage	tp = this.Repository.GetPackageById(this.Request["CreateSubtypePackId"]);
 
-			this.CheckAuthorization("System.Development", AccessLevel.READ_WRITE);
-			this.CheckAuthorization(ot.Package, AccessLevel.READ_WRITE);
+			this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			this.CheckAuthorization(ot.Package, AuthorizationLevel.Write);
 
             string newId = "";
 
@@ -131,8 +131,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
         {
             IObjType ot = this.Repository.GetObjTypeById(this.ObjTypeId.Value);
 
-			this.CheckAuthorization("System.Development", AccessLevel.READ_WRITE);
-			this.CheckAuthorization(ot.Package, AccessLevel.READ_WRITE);
+			this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			this.CheckAuthorization(ot.Package, AuthorizationLevel.Write);
 
             IObjType[] supertypes = ot.GetSupertypes();
 
@@ -168,8 +168,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             IObjType ot = this.Repository.GetObjTypeById(this.ObjTypeId.Value);
             IObjType st = this.Repository.GetObjTypeById(this.Request["AddSupertypeId"]);
 
-			this.CheckAuthorization("System.Development", AccessLevel.READ_WRITE);
-			this.CheckAuthorization(ot.Package, AccessLevel.READ_WRITE);
+			this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			this.CheckAuthorization(ot.Package, AuthorizationLevel.Write);
 
 			this.Repository.ExecuteTransaction(new Transactional(delegate()
             {
@@ -184,8 +184,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             IObjType    ot = this.Repository.GetObjTypeById(this.ObjTypeId.Value);
             IAttrType	at = this.Repository.GetAttrTypeById(this.Request["AddAttrDefTypeId"]);
 
-			this.CheckAuthorization("System.Development", AccessLevel.READ_WRITE);
-			this.CheckAuthorization(ot.Package, AccessLevel.READ_WRITE);
+			this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			this.CheckAuthorization(ot.Package, AuthorizationLevel.Write);
 
 			this.Repository.ExecuteTransaction(new Transactional(delegate()
             {
@@ -200,8 +200,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             IObjType    ot = this.Repository.GetObjTypeById(this.ObjTypeId.Value);
             IAttrDef[]	ad = ot.GetAttrDefs(false);
 
-			this.CheckAuthorization("System.Development", AccessLevel.READ_WRITE);
-			this.CheckAuthorization(ot.Package, AccessLevel.READ_WRITE);
+			this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			this.CheckAuthorization(ot.Package, AuthorizationLevel.Write);
 
             List<string> attrDefIds = new List<string>();
             foreach (IAttrDef attrDef in ad)
@@ -233,8 +233,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
         {
             IObjType ot = this.Repository.GetObjTypeById(this.ObjTypeId.Value);
 
-			this.CheckAuthorization("System.Development", AccessLevel.READ_WRITE);
-			this.CheckAuthorization(ot.Package, AccessLevel.READ_WRITE);
+			this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			this.CheckAuthorization(ot.Package, AuthorizationLevel.Write);
 
             this.Repository.ExecuteTransaction(new Transactional(delegate()
             {
@@ -249,9 +249,9 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             IObjType    ot = this.Repository.GetObjTypeById(this.ObjTypeId.Value);
             IPackage	tp = this.Repository.GetPackageById(this.Request["MoveToPackId"]);
 
-            this.CheckAuthorization("System.Development", AccessLevel.READ_WRITE);
-			this.CheckAuthorization(ot.Package, AccessLevel.READ_WRITE);
-			this.CheckAuthorization(tp, AccessLevel.READ_WRITE);
+            this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			this.CheckAuthorization(ot.Package, AuthorizationLevel.Write);
+			this.CheckAuthorization(tp, AuthorizationLevel.Write);
 
             this.Repository.ExecuteTransaction(new Transactional(delegate()
             {

@@ -102,8 +102,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
         {
             IPackage package = this.Repository.GetPackageById(this.PackageId.Value);
 
-			this.CheckAuthorization("System.Development", AccessLevel.READ_WRITE);
-			this.CheckAuthorization(package, AccessLevel.READ_WRITE);
+			this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			this.CheckAuthorization(package, AuthorizationLevel.Write);
 
             this.Repository.ExecuteTransaction(new Transactional(delegate()
             {
@@ -118,8 +118,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             IPackage package   = this.Repository.GetPackageById(this.PackageId.Value);
             IPackage dependent = this.Repository.GetPackageById(this.Request["AddDependencyId"]);
 
-			this.CheckAuthorization("System.Development", AccessLevel.READ_WRITE);
-			this.CheckAuthorization(package, AccessLevel.READ_WRITE);
+			this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			this.CheckAuthorization(package, AuthorizationLevel.Write);
 
 			this.Repository.ExecuteTransaction(new Transactional(delegate()
             {
@@ -133,8 +133,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
         {
             IPackage p = this.Repository.GetPackageById(this.PackageId.Value);
 
-			this.CheckAuthorization("System.Development", AccessLevel.READ_WRITE);
-			this.CheckAuthorization(p, AccessLevel.READ_WRITE);
+			this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			this.CheckAuthorization(p, AuthorizationLevel.Write);
 
             IPackage[] dependencies = p.GetDependencies();
 
@@ -157,8 +157,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
         {
             IPackage package = this.Repository.GetPackageById(this.PackageId.Value);
 
-			this.CheckAuthorization("System.Development", AccessLevel.READ_WRITE);
-			this.CheckAuthorization(package, AccessLevel.READ_WRITE);
+			this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			this.CheckAuthorization(package, AuthorizationLevel.Write);
 
             string attrTypeid = "";
 
@@ -177,8 +177,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
         {
             IPackage package = this.Repository.GetPackageById(this.PackageId.Value);
 
-			this.CheckAuthorization("System.Development", AccessLevel.READ_WRITE);
-			this.CheckAuthorization(package, AccessLevel.READ_WRITE);
+			this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			this.CheckAuthorization(package, AuthorizationLevel.Write);
 
             string objTypeId = "";
 
@@ -195,8 +195,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
         {
             IPackage package = this.Repository.GetPackageById(this.PackageId.Value);
 
-			this.CheckAuthorization("System.Development", AccessLevel.READ_WRITE);
-			this.CheckAuthorization(package, AccessLevel.READ_WRITE);
+			this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			this.CheckAuthorization(package, AuthorizationLevel.Write);
 
             string relTypeId = "";
 

@@ -9,8 +9,6 @@ using RaltaDor.IceNet.Studio.Web.UI.Components;
 using RaltaDor.IceNet.Studio.Web.UI.UserControls;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.ModelExtension;
-using RaltaDor.IceNet.Core.Database.PrivShip;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.UI;
@@ -95,8 +93,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
       IRelType pRelType = Repository.GetRelTypeById(RelTypeId.Value);
 
       // Both checks run before the transaction, so a refused request changes nothing.
-      CheckAuthorization("System.Development", AccessMode.Change);
-      CheckAuthorization(pRelType.Package, AccessMode.Change);
+      CheckAuthorization("System.Development", AuthorizationLevel.Write);
+      CheckAuthorization(pRelType.Package, AuthorizationLevel.Write);
 
       Repository.ExecuteTransaction(new Transactional(delegate() {
         pRelType.Name         = UpdateName.Value;
@@ -121,8 +119,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
     public void DestroyBtn_Click(Object sender, EventArgs e) {
       IRelType pRelType = Repository.GetRelTypeById(RelTypeId.Value);
 
-      CheckAuthorization("System.Development", AccessMode.Change);
-      CheckAuthorization(pRelType.Package, AccessMode.Change);
+      CheckAuthorization("System.Development", AuthorizationLevel.Write);
+      CheckAuthorization(pRelType.Package, AuthorizationLevel.Write);
 
       Repository.ExecuteTransaction(new Transactional(delegate() {
         pRelType.Destroy();
@@ -134,8 +132,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
     public void AddRoleBtn_Click(Object sender, EventArgs e) {
       IRelType pRelType = Repository.GetRelTypeById(RelTypeId.Value);
 
-      CheckAuthorization("System.Development", AccessMode.Change);
-      CheckAuthorization(pRelType.Package, AccessMode.Change);
+      CheckAuthorization("System.Development", AuthorizationLevel.Write);
+      CheckAuthorization(pRelType.Package, AuthorizationLevel.Write);
 
       // Get other parameters
       IObjType   pObjType = Repository.GetObjTypeById(Request["ObjTypeId"]);
@@ -152,8 +150,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
     public void DelRoleBtn_Click(Object sender, EventArgs e) {
       IRelType pRelType = Repository.GetRelTypeById(RelTypeId.Value);
 
-      CheckAuthorization("System.Development", AccessMode.Change);
-      CheckAuthorization(pRelType.Package, AccessMode.Change);
+      CheckAuthorization("System.Development", AuthorizationLevel.Write);
+      CheckAuthorization(pRelType.Package, AuthorizationLevel.Write);
 
       Repository.ExecuteTransaction(new Transactional(delegate() {
         // Do the removing
@@ -186,8 +184,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
       // The attribute type is read from raw form data and not from a server control.
       IAttrType pAttrType = Repository.GetAttrTypeById(Request["AddAttrDefTypeId"]);
 
-      CheckAuthorization("System.Development", AccessMode.Change);
-      CheckAuthorization(pRelType.Package, AccessMode.Change);
+      CheckAuthorization("System.Development", AuthorizationLevel.Write);
+      CheckAuthorization(pRelType.Package, AuthorizationLevel.Write);
 
       Repository.ExecuteTransaction(new Transactional(delegate() {
         pRelType.CreateAttrDef(AddAttrDefName.Value, AddAttrDefDispName.Value, AddAttrDefDescr.Value, pAttrType);
@@ -200,8 +198,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
       IRelType pRelType = Repository.GetRelTypeById(RelTypeId.Value);
       IRelAttrDef[] aAttrDefs = pRelType.GetAttrDefs();
 
-      CheckAuthorization("System.Development", AccessMode.Change);
-      CheckAuthorization(pRelType.Package, AccessMode.Change);
+      CheckAuthorization("System.Development", AuthorizationLevel.Write);
+      CheckAuthorization(pRelType.Package, AuthorizationLevel.Write);
 
       // Only destroy AttrDefs when checkmark "rem_<AttrDefId>" is set
       // This is required because Browsers do not post an unchecked checkbox.
@@ -223,10 +221,10 @@ namespace RaltaDor.IceNet.Studio.Web.UI
       IRelType pRelType = Repository.GetRelTypeById(RelTypeId.Value);
       IPackage pPackage = Repository.GetPackageById(Request["MoveToPackId"]);
 
-      CheckAuthorization("System.Development", AccessMode.Change);
-      CheckAuthorization(pRelType.Package, AccessMode.Change);
+      CheckAuthorization("System.Development", AuthorizationLevel.Write);
+      CheckAuthorization(pRelType.Package, AuthorizationLevel.Write);
       // Moving needs change rights on both the current package and the target package.
-      CheckAuthorization(pPackage, AccessMode.Change);
+      CheckAuthorization(pPackage, AuthorizationLevel.Write);
 
       Repository.ExecuteTransaction(new Transactional(delegate() {
         pRelType.MoveToPackage(pPackage);

@@ -10,11 +10,8 @@ using System.Web.UI.HtmlControls;
 using RaltaDor.IceNet.Studio.Web.UI.Components;
 using RaltaDor.IceNet.Studio.Web.UI.UserControls;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Exceptions;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.ModelExtension;
 using RaltaDor.IceNet.Sdk;
-using RaltaDor.IceNet.Sdk.Configuration;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.UI;
@@ -230,8 +227,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
       // Both endpoint folders must allow changes, because the relationship belongs to both
       // objects.
-      CheckAuthorization(pRel.GetObject(Direction.From).Folder, AccessMode.Change);
-      CheckAuthorization(pRel.GetObject(Direction.To  ).Folder, AccessMode.Change);
+      CheckAuthorization(pRel.GetObject(Direction.From).Folder, AuthorizationLevel.Write);
+      CheckAuthorization(pRel.GetObject(Direction.To  ).Folder, AuthorizationLevel.Write);
 
       RelAttrValue[] aAttrValues = pRel.GetAttrValues();
       for (int i = 0; i < aAttrValues.Length; i++) {
@@ -299,8 +296,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
     public void UpdateBtn_Click(Object sender, EventArgs e) {
       IRelationship pRel = this.Repository.GetRelationship(htmlRelId.Value);
 
-      CheckAuthorization(pRel.GetObject(Direction.From).Folder, AccessMode.Change);
-      CheckAuthorization(pRel.GetObject(Direction.To  ).Folder, AccessMode.Change);
+      CheckAuthorization(pRel.GetObject(Direction.From).Folder, AuthorizationLevel.Write);
+      CheckAuthorization(pRel.GetObject(Direction.To  ).Folder, AuthorizationLevel.Write);
 
       Repository.ExecuteTransaction(new Transactional(delegate() {
         pRel.Description = htmlUpdateDescr.Value;
@@ -318,8 +315,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
       IObject pObjSrc = pRel.GetObject(Direction.From);
       IObject pObjDes = pRel.GetObject(Direction.To  );
 
-      CheckAuthorization(pObjSrc.Folder, AccessMode.Change);
-      CheckAuthorization(pObjDes.Folder, AccessMode.Change);
+      CheckAuthorization(pObjSrc.Folder, AuthorizationLevel.Write);
+      CheckAuthorization(pObjDes.Folder, AuthorizationLevel.Write);
 
       Repository.ExecuteTransaction(new Transactional(delegate() {
         pRel.Destroy();

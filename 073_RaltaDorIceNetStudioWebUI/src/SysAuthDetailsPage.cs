@@ -10,10 +10,6 @@ using RaltaDor.IceNet.Studio.Web.UI.Components;
 using RaltaDor.IceNet.Studio.Web.UI.UserControls;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Exceptions;
-using RaltaDor.IceNet.Core.Commands;
-using RaltaDor.IceNet.Core.Serialization;
-using RaltaDor.IceNet.Core.ModelExtension;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.UI;
@@ -62,7 +58,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
     protected void UpdateBtn_Click(object sender, EventArgs e) {
       // Renaming a profile needs change rights on "System.All".
-      CheckAuthorization("System.All", AccessMode.Change);
+      CheckAuthorization("System.All", AuthorizationLevel.Write);
 
       Repository.ExecuteTransaction(new Transactional(delegate() {
         m_pProfile.Name        = htmlInputName.Value;

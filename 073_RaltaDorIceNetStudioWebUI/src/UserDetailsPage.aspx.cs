@@ -7,11 +7,10 @@ using RaltaDor.IceNet.Web.Service;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web.Utils;
-using RaltaDor.IceNet.Web.UI.UserControls;
 using RaltaDor.IceNet.Studio.Web.UI.UserControls;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Studio.Web.UI.IceNetPages;
 using RaltaDor.IceNet.Domain.UserManagement;
+using AuthorizedItemType = RaltaDor.IceNet.Core.Database.AuthorizedItemType;
 
 namespace RaltaDor.IceNet.Studio.Web.UI
 {
@@ -103,7 +102,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 		{
 			// Authorization is checked before anything is read or written, so a refused user
 			// changes nothing.
-			CheckAuthorization(this.m_pParty, InventoryActivity.UpdateMetaData);
+			CheckAuthorization(this.m_pParty, AuthorizationLevel.Write);
 
             PartyInfo pInfo;
             // The current info is fetched first so that fields not on this form keep their stored
@@ -122,7 +121,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
 		protected void AddPartyBtn_Click(Object sender, System.EventArgs e)
 		{
-			CheckAuthorization(this.m_pParty, InventoryActivity.UpdateMetaData);
+			CheckAuthorization(this.m_pParty, AuthorizationLevel.Write);
 
             // The cast fails for a party that is not an ITeam; the add and remove handlers are
             // only meaningful for teams.
@@ -149,7 +148,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
 		protected void RemPartyBtn_Click(Object sender, EventArgs e)
 		{
-			CheckAuthorization(this.m_pParty, InventoryActivity.UpdateMetaData);
+			CheckAuthorization(this.m_pParty, AuthorizationLevel.Write);
 
             ITeam pTeam = (ITeam)m_pParty;
 			Repository.ExecuteTransaction(delegate
@@ -209,7 +208,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             // compares the logged-in name with the party's name.
             if (this.IceNetUserName != m_pParty.Name)
             {
-                CheckAuthorization(this.m_pParty, InventoryActivity.UpdateMetaData);
+                CheckAuthorization(this.m_pParty, AuthorizationLevel.Write);
             }
 
             IUser pUser = (IUser)m_pParty;

@@ -8,13 +8,9 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;
-using RaltaDor.IceNet.Sdk.Implementation.CryptoModule;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web.Utils;
-using RaltaDor.IceNet.Web.UI.IceNetPages;
-using RaltaDor.IceNet.Web.UI.UserControls;
 using RaltaDor.IceNet.Studio.Web.UI.UserControls;
-using RaltaDor.IceNet.Studio.Web.UI.IceNetPages;
 using RaltaDor.IceNet.Domain.VaultServer;
 
 namespace RaltaDor.IceNet.Studio.Web.UI
@@ -221,7 +217,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
         {
             // Vault edits and content changes require Update on "System.All"; listing and testing
             // require Read.
-            CheckAuthorization("System.All", InventoryActivity.Update);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
 
             // execute transaction
             Repository.ExecuteTransaction(delegate
@@ -304,7 +300,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
         public void ListContentBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", InventoryActivity.Read);
+            CheckAuthorization("System.All", AuthorizationLevel.Read);
 
             FileContent[] aFileContents = GetFileContents();
 
@@ -327,7 +323,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
         public void DeleteContentBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", InventoryActivity.Update);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
 
             // Deletion requires the unreferenced filter, so the list used below can only hold
             // contents with no references.
@@ -364,7 +360,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
         public void CreateContentBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", InventoryActivity.Update);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
 
             // An empty or missing upload is ignored and the page simply reloads.
             if (htmlInputFile.PostedFile != null && htmlInputFile.PostedFile.ContentLength > 0)
@@ -381,7 +377,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
         public void TestConnectionBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", InventoryActivity.Read);
+            CheckAuthorization("System.All", AuthorizationLevel.Read);
 
             // The vault configuration cache is dropped first so the test uses the current stored
             // parameters rather than cached ones.

@@ -520,7 +520,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
             // create ordinary parameters
 
-            m_pParams2 = m_pFindSpec2.GetParameters();
+            m_pParams2 = (FindQueryParameters)m_pFindSpec2.GetParameters();
 
             m_pParams2.FolderId = htmlFolderId.Value;
             m_pParams2.UserName = this.IceNetUserName;
@@ -817,7 +817,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
                     }
                 }
 
-                SqlBridgeFindQueryParameters sqlBridgeParams = sqlBridgeSpec.GetParameters();
+                SqlBridgeFindQueryParameters sqlBridgeParams = (SqlBridgeFindQueryParameters)sqlBridgeSpec.GetParameters();
                 sqlBridgeParams.MaxResults = m_pParams2.MaxResults;
                 sqlBridgeParams.PagingOffset = m_pParams2.PagingOffset;
                 // Values keep their parameter names, so they still bind to the copied constraints'
@@ -827,7 +827,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
                     sqlBridgeParams.ConstraintValues.Add(new SqlBridgeFindConstraintValue(constraintValue.Name, constraintValue.Value));
                 }
 
-                DbTable sqlBridgeTable = Repository.ExecuteQuery(sqlBridgeSpec, sqlBridgeParams);
+                DbTable sqlBridgeTable = (DbTable)Repository.ExecuteQuery(sqlBridgeSpec, sqlBridgeParams);
 
                 DbTableColumn[] columns = new DbTableColumn[4] {
                     new DbTableColumn("Object Type", AttrValueType.String),
@@ -853,7 +853,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             }
             else
             {
-                table = Repository.ExecuteQuery(m_pFindSpec2, m_pParams2);
+                table = (DbTable)Repository.ExecuteQuery(m_pFindSpec2, m_pParams2);
             }
 
             htmlFindResults.Controls.Add(new LiteralControl("<table>"));

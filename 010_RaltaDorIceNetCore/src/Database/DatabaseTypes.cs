@@ -90,7 +90,10 @@ namespace RaltaDor.IceNet.Core.Database {
         MatchOnlyAssignment = 4,
 
         // Spelling of the callers (059 StudioService): the explicit assignment only
-        AccessRight = MatchOnlyAssignment
+        AccessRight = MatchOnlyAssignment,
+
+        // Spelling of the Studio site (073): the default query, inherited and direct assignments
+        DefaultInheritedDirect = None
     }
 
     /// <summary>
@@ -169,6 +172,9 @@ namespace RaltaDor.IceNet.Core.Database {
         // spellings of the domain web (067): system authorizations are profiles
         Packages = Package,
         SysAuth = Profile,
+        // spellings of the Studio site (073)
+        PACKAGE = Package,
+        SystemAuth = Profile,
 
         /// <summary>
         /// Caller spellings for queries that check no authorization: the query engine accepts only

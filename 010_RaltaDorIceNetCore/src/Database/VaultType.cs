@@ -20,5 +20,12 @@ public enum VaultType
     Removed = DatabaseVault,
     Vaultserver = FileVault,
     CryptoVaultserver = CryptoVault,
-    IceVault = FileVault
+    IceVault = FileVault,
+    // spellings of the Studio site (073)
+    NotSet = None,
+    Crypto = CryptoVault,
+    FileStorage = FileVault,
+    CommonVault = DatabaseVault,
+    LocalVault = FileVault,
+    DocumentVault = CryptoVault
 }

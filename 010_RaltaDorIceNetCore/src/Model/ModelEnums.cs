@@ -135,7 +135,9 @@ public enum AttrValueType
     ENUM = Enum,
     // spellings of the domain web (067): "BinaryValue == Yes/No"
     BinaryValue = Bool,
-    EnumValue = Enum
+    EnumValue = Enum,
+    // spelling of the Studio site (073)
+    String_Enum = Enum
 }
 
 public enum AttrStorageType
@@ -209,7 +211,10 @@ public enum RelDirection
     // spellings of the Oracle driver (047)
     FORWARD = Forward,
     forward = Forward,
-    reverse = Reverse
+    reverse = Reverse,
+    // spellings of the Studio site (073): the first object's types "to the right", the second's "to the left"
+    Right = Forward,
+    Left = Reverse
 }
 
 public enum Direction
@@ -240,7 +245,10 @@ public enum Direction
     // spellings of the Oracle driver (047)
     Outbound = From,
     Inbound = To,
-    DIRECT = From
+    DIRECT = From,
+    // spellings of the Studio site (073)
+    Out = From,
+    In = To
 }
 
 public enum Cardinality
@@ -275,5 +283,7 @@ public enum Cardinality
     Group = Aggregation,
     // spellings of the domain web (067)
     C0_N = C0_n,
-    C1_N = C1_n
+    C1_N = C1_n,
+    // spelling of the Studio site (073): n:m, a new relationship type's default
+    NM = C0_n
 }

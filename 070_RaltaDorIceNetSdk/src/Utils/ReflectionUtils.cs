@@ -74,6 +74,14 @@ namespace RaltaDor.IceNet.Sdk.Utils
         }
 
         /// <summary>
+        /// The acknowledgements of the third-party libraries the platform uses (resource Acknowledgements.txt).
+        /// </summary>
+        public static string GetPlatformAcknowledgementsText()
+        {
+            return GetTextResource(typeof(ReflectionUtils).Assembly, "RaltaDor.IceNet.Sdk.Acknowledgements.txt");
+        }
+
+        /// <summary>
         /// File version of the assembly that holds T, read once per T.
         /// </summary>
         public static class AssemblyFileVersion<T>

@@ -71,8 +71,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
                 htmlRuntimeTimestamp.InnerText = rtTime == DateTime.MinValue ? "-/-" : RaltaDor.IceNet.Sdk.Utils.DateTimeUtils.SerializeUtc(rtTime);
                 htmlModelTimestamp.InnerText = modelTime == DateTime.MinValue ? "-/-" : RaltaDor.IceNet.Sdk.Utils.DateTimeUtils.SerializeUtc(modelTime);
                 htmlConfigTimestamp.InnerText = cfgTime == DateTime.MinValue ? "-/-" : RaltaDor.IceNet.Sdk.Utils.DateTimeUtils.SerializeUtc(cfgTime);
-                aspRadioButtonDesign.Checked = mode == RepositoryMode.DESIGN;
-                aspRadioButtonRuntime.Checked = mode == RepositoryMode.RUNTIME;
+                aspRadioButtonDesign.Checked = mode == RepositoryMode.Design;
+                aspRadioButtonRuntime.Checked = mode == RepositoryMode.Runtime;
 
                 //
                 // Database Statistics
@@ -122,7 +122,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void SaveRepositoryModeBtn_Click(object sender, EventArgs e)
         {
-            RaltaDor.IceNet.Sdk.Utils.RepositoryModeUtils.SetRepositoryMode(Repository, aspRadioButtonDesign.Checked ? RepositoryMode.DESIGN : RepositoryMode.RUNTIME);
+            RaltaDor.IceNet.Sdk.Utils.RepositoryModeUtils.SetRepositoryMode(Repository, aspRadioButtonDesign.Checked ? RepositoryMode.Design : RepositoryMode.Runtime);
 
             Response.Redirect(Request.RawUrl);
         }

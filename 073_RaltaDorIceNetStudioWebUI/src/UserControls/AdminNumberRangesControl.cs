@@ -14,7 +14,6 @@ using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Domain.Development.Service;
-using RaltaDor.IceNet.Core.Model.ObjectManagement;
 
 namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 {

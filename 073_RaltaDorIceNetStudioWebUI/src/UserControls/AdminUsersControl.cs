@@ -16,6 +16,7 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Domain.Development.Service;
 using RaltaDor.IceNet.Core.Database.UserManagement;
+using PartyType = RaltaDor.IceNet.Domain.Development.Service.PartyType;
 
 namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 {
@@ -91,7 +92,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
                 }
             }
 
-            PartyType type = htmlCreatePartyType.SelectedValue == "group" ? PartyType.GROUP : htmlCreatePartyType.SelectedValue == "role" ? PartyType.ROLE : PartyType.USER;
+            PartyType type = htmlCreatePartyType.SelectedValue == "group" ? PartyType.Group : htmlCreatePartyType.SelectedValue == "role" ? PartyType.Role : PartyType.User;
             string newPartyId;
             WebApplicationServiceAdapter<StudioService>.Instance.PartyCreate(htmlCreatePartyName.Value, type, htmlCreatePartyDescr.Value, htmlCreatePartyPwd.Text, htmlCheckBoxPartyNoPwd.Checked, htmlCreatePartExternalId.Value, htmlCheckBoxPartyInactive.Checked, out newPartyId);
         }

@@ -14,6 +14,7 @@ using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Domain.Development.Service;
+using VaultType = RaltaDor.IceNet.Core.Database.VaultType;
 
 namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 {

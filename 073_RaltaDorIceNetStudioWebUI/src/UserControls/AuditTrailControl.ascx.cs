@@ -11,7 +11,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Datatypes;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Xml;

@@ -7,11 +7,9 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Datatypes;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Studio.Web.UI.Components;
-using RaltaDor.IceNet.Sdk.Version;
 
 namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 {

@@ -84,7 +84,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         /// </remarks>
         public void LockBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization(File.Folder, IceNetAuthorizations.ModifyParent);
+            CheckAuthorization(File.Folder, AuthorizationLevel.Write);
 
             bool bIsLocked;
             string lockUser;
@@ -112,7 +112,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         /// </remarks>
         public void ReleaseBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization(File.Folder, IceNetAuthorizations.ModifyParent);
+            CheckAuthorization(File.Folder, AuthorizationLevel.Write);
 
             bool bIsLocked;
             string lockUser;
@@ -121,7 +121,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
             if (lockUser != UserName)
             {
-                CheckAuthorization("System.All", IceNetAuthorizations.Configurate);
+                CheckAuthorization("System.All", AuthorizationLevel.Administration);
             }
 
             Repository.ExecuteTransaction(new Transactional(

@@ -2,6 +2,7 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Domain.Development.BusinessObjects;
 using RaltaDor.IceNet.Sdk.Utils;
+using RaltaDor.IceNet.Studio.Web.UI.Components;
 using System;
 using System.IO;
 using System.Text.RegularExpressions;

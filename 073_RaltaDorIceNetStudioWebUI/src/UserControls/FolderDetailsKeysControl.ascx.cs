@@ -48,7 +48,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         /// </summary>
         public void CreateAliasBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization(Folder, IceNetAuthorizations.ModifyDefault);
+            CheckAuthorization(Folder, AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(new Transactional(
                                   () => Folder.AddKey(htmlCreateAlias.Value)
@@ -62,7 +62,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         /// </summary>
         public void DeleteAliasBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization(Folder, IceNetAuthorizations.ModifyDefault);
+            CheckAuthorization(Folder, AuthorizationLevel.Write);
 
             String[] aAlias = Folder.GetKeys();
             Repository.ExecuteTransaction(new Transactional(() =>

@@ -90,7 +90,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         public void DeleteObjectBtn_Click(Object sender, EventArgs e)
         {
             IFolder folder = Folder;
-            CheckAuthorization(folder, IceNetAuthorizations.ModifyDefault);
+            CheckAuthorization(folder, AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(new Transactional(() =>
                 {

@@ -90,7 +90,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         public void CreateFolderBtn_Click(Object sender, EventArgs e)
         {
             IFolder folder = Folder;
-            CheckAuthorization(folder, IceNetAuthorizations.ModifyDefault);
+            CheckAuthorization(folder, AuthorizationLevel.Write);
             string childFolderId = "";
             Repository.ExecuteTransaction(new Transactional(() =>
                 {
@@ -111,7 +111,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         public void DeleteChildFoldersBtn_Click(Object sender, EventArgs e)
         {
             IFolder pFolder = Folder;
-            CheckAuthorization(pFolder, IceNetAuthorizations.ModifyDefault);
+            CheckAuthorization(pFolder, AuthorizationLevel.Write);
 
             IFolder[] aChildren = pFolder.GetChildFolders();
             List<string> lFolders = new List<string>();

@@ -73,7 +73,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
                 bool isJustDataIncluded = !aspCheckBoxFolders.Checked;
                 bool isAuthorizationIncluded = aspCheckBoxExportAuthorization.Checked;
 
-                CheckAuthorization(m_pFolder, AuthorizationLevel.ListAndBrowse);
+                CheckAuthorization(m_pFolder, AuthorizationLevel.Read);
 
                 Response.Clear();
 
@@ -207,7 +207,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
                 bool isKeysIncluded = aspCheckBoxImportKeys.Checked;
                 bool isAuthorizationIncluded = aspCheckBoxImportAuthorization.Checked;
 
-                CheckAuthorization(m_pFolder, AuthorizationLevel.Change);
+                CheckAuthorization(m_pFolder, AuthorizationLevel.Write);
 
                 if ((htmlInputFile.PostedFile != null) && (htmlInputFile.PostedFile.ContentLength > 0))
                 {
@@ -327,7 +327,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
                             foreach (string sFolderId in pImporter.FolderIds)
                             {
                                 Repository.AddAuthorization(AuthorizedItemType.Folder, sFolderId, IceNetUserName,
-                                    AuthorizationLevel.All);
+                                    AuthorizationLevel.Administration);
                                 foreach (AuthorizationEntry pAuthorizationEntry in pAuthorizationEntries)
                                 {
                                     Repository.AddAuthorization(AuthorizedItemType.Folder, sFolderId,

@@ -3,7 +3,6 @@ using System.Web.UI.WebControls;
 using RaltaDor.IceNet.Domain.Development.BusinessObjects;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Domain.Shared;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Studio.Web.UI.Components;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
@@ -11,6 +12,7 @@ using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Model;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Xml;
+using RaltaDor.IceNet.Core.Xml;
 using RaltaDor.IceNet.Domain.Development.XmlSchema;
 
 namespace RaltaDor.IceNet.Studio.Web.UI.UserControls

@@ -5,7 +5,6 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
     using RaltaDor.IceNet.Web;
     using RaltaDor.IceNet.Sdk;
     using RaltaDor.IceNet.Studio.Web.UI.Components;
-    using RaltaDor.IceNet.Web.Controls;
     using RaltaDor.IceNet.Web.UI;
     using System;
     using System.Web;

@@ -5,7 +5,6 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
     using RaltaDor.IceNet.Studio.Web.UI.Components;
     using RaltaDor.IceNet.Sdk.Utils;
     using RaltaDor.IceNet.Web;
-    using RaltaDor.IceNet.Web.Controls;
     using System;
     using System.Web;
     using System.Web.Security;

@@ -1,13 +1,10 @@
 namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 {
     using RaltaDor.IceNet.Core.Database;
-    using RaltaDor.IceNet.Core.JobManagement;
     using RaltaDor.IceNet.Core.Model;
     using RaltaDor.IceNet.Studio.Web.UI.Components;
     using RaltaDor.IceNet.Sdk;
     using RaltaDor.IceNet.Web;
-    using RaltaDor.IceNet.Web.Controls;
-    using RaltaDor.IceNet.Web.UI.JobManagement;
     using System;
     using System.Collections.Generic;
     using System.Data;

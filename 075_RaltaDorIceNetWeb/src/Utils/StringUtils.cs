@@ -117,7 +117,7 @@ namespace RaltaDor.IceNet.Web.Utils
         /// <exception cref="ArgumentNullException">
         /// if the passed string is <code>null</code>.
         /// </exception>
-        public static string Truncate(string value, int length)
+        public static string Truncate(this string value, int length)
         {
             // The null check comes first so a null value fails with the parameter name rather than
             // a NullReferenceException on Length.

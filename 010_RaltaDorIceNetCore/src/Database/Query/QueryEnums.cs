@@ -324,7 +324,10 @@ public enum FindRange
     SubTrees = FolderTree,
     // spellings of the web base (075)
     Anytime = ObjectOnly,
-    UnderCursor = FolderTree
+    UnderCursor = FolderTree,
+    // spellings of the Studio site (073): the whole repository, a folder's subtree
+    Repository = ObjectOnly,
+    Subtree = FolderTree
 }
 
 public enum FindItemType

@@ -42,7 +42,9 @@ public enum ObjectStorageType
     Table,
     SQLDatabase,
     Volatile,
-    LowMemory
+    LowMemory,
+    // spelling of the Studio site (073): a type the SQL bridge stores
+    SqlBridge = SQLDatabase
 }
 
 public enum RelationshipStorageType
