@@ -43,11 +43,11 @@ namespace RaltaDor.IceNet.Domain.Cad.Viewing.Catia3DXml
             {
                 // The node name is case-sensitive; GetAttribute returns an empty string when
                 // downloadUrl is missing, which clears the link.
-                System.Xml.XmlElement menu = (System.Xml.XmlElement)configValue.SelectSingleNode("catia3DXmlPlayer");
+                System.Xml.XmlElement menu = (System.Xml.XmlElement)configValue.ConfigXml.SelectSingleNode("catia3DXmlPlayer");
                 if (menu != null)
                     Catia3DXmlPlayerDownloadUrl = menu.GetAttribute("downloadUrl");
 
-                System.Xml.XmlElement auth = (System.Xml.XmlElement)configValue.SelectSingleNode("authorization");
+                System.Xml.XmlElement auth = (System.Xml.XmlElement)configValue.ConfigXml.SelectSingleNode("authorization");
                 // Enum.Parse is case-sensitive here and throws on a strategy outside None, Object
                 // or Folder.
                 if (auth != null)

@@ -42,11 +42,11 @@ namespace RaltaDor.IceNet.Domain.Cad.Viewing.JT
             {
                 // GetAttribute returns an empty string when downloadUrl is missing, so a bare
                 // JTPlayer node clears the link.
-                System.Xml.XmlElement menu = (System.Xml.XmlElement)configValue.SelectSingleNode("JTPlayer");
+                System.Xml.XmlElement menu = (System.Xml.XmlElement)configValue.ConfigXml.SelectSingleNode("JTPlayer");
                 if (menu != null)
                     JTPlayerDownloadUrl = menu.GetAttribute("downloadUrl");
 
-                System.Xml.XmlElement auth = (System.Xml.XmlElement)configValue.SelectSingleNode("authorization");
+                System.Xml.XmlElement auth = (System.Xml.XmlElement)configValue.ConfigXml.SelectSingleNode("authorization");
                 // Enum.Parse is case-sensitive here and throws on a strategy outside None, Object
                 // or Folder.
                 if (auth != null)

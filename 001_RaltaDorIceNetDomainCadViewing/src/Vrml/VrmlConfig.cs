@@ -42,11 +42,11 @@ namespace RaltaDor.IceNet.Domain.Cad.Viewing.Vrml
             {
                 // The node is cast straight to XmlElement; GetAttribute returns an empty string
                 // when downloadUrl is missing, so a bare VrmlPlayer node clears the link.
-                System.Xml.XmlElement menu = (System.Xml.XmlElement) configValue.SelectSingleNode("VrmlPlayer");
+                System.Xml.XmlElement menu = (System.Xml.XmlElement) configValue.ConfigXml.SelectSingleNode("VrmlPlayer");
                 if (menu != null)
                     VrmlPlayerDownloadUrl = menu.GetAttribute("downloadUrl");
 
-                System.Xml.XmlElement auth = (System.Xml.XmlElement) configValue.SelectSingleNode("authorization");
+                System.Xml.XmlElement auth = (System.Xml.XmlElement) configValue.ConfigXml.SelectSingleNode("authorization");
                 // Enum.Parse is case-sensitive here and throws on a strategy value outside None,
                 // Object or Folder.
                 if (auth != null)

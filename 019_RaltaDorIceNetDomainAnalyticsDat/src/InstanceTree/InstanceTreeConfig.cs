@@ -143,9 +143,9 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataVisualization.InstanceTree
         protected override void Load()
         {
             // get the default Settings
-            if (IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out XmlElement xeConfig))
+            if (IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out IceNetConfig.ComponentConfigXml xeConfig))
             {
-                XmlNodeList xnlTreeSpecs = xeConfig.SelectNodes("treeSpecs/treeSpec");
+                XmlNodeList xnlTreeSpecs = xeConfig.ConfigXml.SelectNodes("treeSpecs/treeSpec");
                 if (xnlTreeSpecs != null)
                 {
                     foreach (XmlElement xeSpec in xnlTreeSpecs)

@@ -9,7 +9,6 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataVisualization.InstanceTree
     using System.Collections.Generic;
 
     using RaltaDor.IceNet.Core;
-    using RaltaDor.IceNet.Core.Authorization;
     using RaltaDor.IceNet.Web;
     using RaltaDor.IceNet.Web.Ajax;
     using RaltaDor.IceNet.Web.Ajax.UI;

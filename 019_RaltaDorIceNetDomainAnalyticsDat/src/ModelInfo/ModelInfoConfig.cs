@@ -324,10 +324,10 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataVisualization.ModelInfo
         /// </summary>
         protected override void Load()
         {
-            XmlElement pSpecsElem;
+            IceNetConfig.ComponentConfigXml pSpecsElem;
             if (IceNetConfig.Settings.ComponentConfigsXml.TryGetValue(SectionName, out pSpecsElem))
             {
-                foreach (XmlElement pModelConfigElem in pSpecsElem.SelectNodes("modelInfos/modelInfo"))
+                foreach (XmlElement pModelConfigElem in pSpecsElem.ConfigXml.SelectNodes("modelInfos/modelInfo"))
                 {
 
 

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Web;
+using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Web;
@@ -27,9 +28,9 @@ namespace RaltaDor.IceNet.Domain.Cad.Viewing.Catia3DXml.Web
             IFile pDoc = Repository.Get<IFile>(objectId);
             // With None no check is made and any caller can read the file.
             if (Catia3DXmlConfig.Settings[Repository].Authorization == Catia3DXmlConfig.AuthorizationStrategy.Folder)
-                CheckAuthorization(pDoc.Folder, AccessPermission.Read);
+                CheckAuthorization(pDoc.Folder, AuthorizationLevel.Read);
             else if (Catia3DXmlConfig.Settings[Repository].Authorization == Catia3DXmlConfig.AuthorizationStrategy.Object)
-                CheckAuthorization(pDoc, AccessPermission.Read);
+                CheckAuthorization(pDoc, AuthorizationLevel.Read);
             // If no content version matches, nothing is written and the default status is kept.
             foreach (ContentVersion pVersion in pDoc.GetContentVersions())
             {

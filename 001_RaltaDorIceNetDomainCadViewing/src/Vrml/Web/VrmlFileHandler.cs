@@ -1,5 +1,6 @@
 using System.IO;
 using System.Web;
+using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Web;
@@ -31,9 +32,9 @@ namespace RaltaDor.IceNet.Domain.Cad.Viewing.Vrml.Web
 
             // With None no check is made and any caller can read the file.
             if (VrmlConfig.Settings[Repository].Authorization == VrmlConfig.AuthorizationStrategy.Folder)
-                CheckAuthorization(pDoc.Folder, AccessPermission.Read);
+                CheckAuthorization(pDoc.Folder, AuthorizationLevel.Read);
             else if (VrmlConfig.Settings[Repository].Authorization == VrmlConfig.AuthorizationStrategy.Object)
-                CheckAuthorization(pDoc, AccessPermission.Read);
+                CheckAuthorization(pDoc, AuthorizationLevel.Read);
 
             // If no content version matches, nothing is written and the response keeps its default
             // status.

@@ -7,7 +7,6 @@ namespace RaltaDor.IceNet.Domain.Analytics.InProc.Actions
     using RaltaDor.IceNet.Web;
     using RaltaDor.IceNet.Sdk;
     using RaltaDor.IceNet.Core.Model;
-    using RaltaDor.IceNet.Core.Actions;
     using RaltaDor.IceNet.Sdk.Implementation;
 
 
