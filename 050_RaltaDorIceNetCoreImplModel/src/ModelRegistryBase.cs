@@ -582,9 +582,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model
     {
       public int Compare(Type x, Type y)
       {
-        // Types are ordered by GUID so the sorted lists have a stable key order; two distinct
-        // types with the same GUID would collide as one key.
-        return x.GUID.CompareTo(y.GUID);
+        // Types are ordered by GUID so the sorted lists have a stable key order; types with the
+        // same GUID (Mono gives every type without a GuidAttribute the empty GUID) are told apart
+        // by their assembly-qualified names, so that they do not collide as one key.
+        int result = x.GUID.CompareTo(y.GUID);
+        return result != 0 ? result : string.CompareOrdinal(x.AssemblyQualifiedName, y.AssemblyQualifiedName);
       }
     }
 

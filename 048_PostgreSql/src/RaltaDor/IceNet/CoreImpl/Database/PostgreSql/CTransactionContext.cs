@@ -243,9 +243,9 @@ public sealed class CTransactionContext: CRemotableObject, ITransactionContext, 
         }
         finally
         {
-            // The nested finally blocks clear the transaction, close the connection and unassign
-            // the update and database contexts even when the rollback or close fails, and the
-            // exception is still rethrown.
+            // The nested finally blocks clear the transaction, close the connection, finish the
+            // update context and unassign the database context even when the rollback or close
+            // fails, and the exception is still rethrown.
             mNpgsqlTransaction = null;
 
             try
@@ -263,9 +263,10 @@ public sealed class CTransactionContext: CRemotableObject, ITransactionContext, 
             {
                 mNpgsqlConnection = null;
 
-            //  Unassign transaction
+            //  Unassign transaction; the update context (the repository's user) stays, only its
+            //  pending timestamp is finished, as after a commit
 
-                mDatabase.mUpdateContext = null;
+                mDatabase.deleteUpdateContext();
                 mDatabase.mDatabaseContext = null;
             }
         }

@@ -149,7 +149,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void RelTypeGetAttrDefs(string id, out RelAttrDefRecord[] aAttrDefs)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // a read: no transaction needed (as in the SQL Server and Oracle drivers)
 
         // check parameters
         qwqhki.cwiber("id", id, false);
@@ -241,7 +241,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void RelTypeGetAttrDef(string attrDefId, out bool isFound, out RelAttrDefRecord sAttrDef)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // a read: no transaction needed (as in the SQL Server and Oracle drivers)
 
         // check parameters
         qwqhki.cwiber("attrDefId", attrDefId, true);
@@ -779,7 +779,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void FolderGetDetails(string id, out bool isFound, out FolderRecord sFolder)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // a read: no transaction needed (as in the SQL Server and Oracle drivers)
 
         // check parameters
         qwqhki.cwiber("id", id, true);
@@ -870,7 +870,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void FolderGetParent(string id, out bool isFound, out FolderRecord sParentFolder)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // a read: no transaction needed (as in the SQL Server and Oracle drivers)
 
         // check parameters
         qwqhki.cwiber("id", id, true);
@@ -963,7 +963,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void FolderGetChildren(string id, out FolderRecord[] aChildFolders)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // a read: no transaction needed (as in the SQL Server and Oracle drivers)
 
         // check parameters
         qwqhki.cwiber("id", id, true);
@@ -1037,7 +1037,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
     /// </summary>
     public void FolderGetObjsCount(string id, out int count)
     {
-        NotifyDbModification(); // thorough check after all on-line checks
+        TraceFncApi(); // a read: no transaction needed (as in the SQL Server and Oracle drivers)
 
         // check parameters
         qwqhki.cwiber("id", id, true);

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="RaltaDor.IceNet.Studio.Web.Service.StudioServiceWebService, RaltaDor.IceNet.Studio.Web.Service" %>
