@@ -13,7 +13,9 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.CoreImpl.Sdk;
 using RaltaDor.IceNet.Database.PostgreSQL.Setup;
+using RaltaDor.IceNet.Domain.Development.Service;
 using RaltaDor.IceNet.Sdk;
+using RaltaDor.IceNet.Sdk.Service;
 
 namespace StudioSite.Tests
 {
@@ -34,6 +36,8 @@ namespace StudioSite.Tests
         public static string BaseUrl { get; private set; }
         public static string SiteFolder { get; private set; }
         public static IDatabaseRepository Repository { get; private set; }
+        public static string ChairTypeId { get; private set; }
+        public static string ChairsFolderId { get; private set; }
 
         private class TestLicense : ILicenseInfo
         {
@@ -63,6 +67,16 @@ namespace StudioSite.Tests
             var log = new StringBuilder();
             Assert.IsTrue(new RaltaDor.IceNet.Domain.Platform.Setup.InstallAction().Install(Repository, log), log.ToString());
             Repository.ExecuteTransaction(() => Repository.GetUserByName("Administrator").SetPassword(AdminPassword));
+
+            // What the pages and services are to list: a package with an object type, a folder of chairs, a user.
+            StudioService service = RepositoryServiceAdapter<StudioService>.Instance(Repository, "Administrator");
+            service.PackageCreate("Furniture", "Furniture", "", "1.0", out string packageId);
+            service.ObjTypeCreate("Furniture.Chair", "Chair", "", false, false, packageId, out ObjTypeInfo chair);
+            ChairTypeId = chair.Id;
+            service.FolderCreate(Repository.RootFolder.Id, "Chairs", "", out string folderId);
+            ChairsFolderId = folderId;
+            service.ObjectCreate(folderId, "Red chair", "", chair.Id, out ObjectInfoEx _);
+            Repository.ExecuteTransaction(() => Repository.CreateUser("jdoe", "Jane Doe", "", "Jdoe-Test-1"));
 
             SiteFolder = CopySite();
             _host = StartHost(SiteFolder, out string baseUrl);
