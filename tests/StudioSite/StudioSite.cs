@@ -29,6 +29,7 @@ namespace StudioSite.Tests
     public class StudioSite
     {
         public const string AdminPassword = "Studio-Test-1";
+        public const string VaultName = "StudioTestVault";
 
         public static readonly string ConnectionString = Environment.GetEnvironmentVariable("ICENET_PG_STUDIO_CONNECTION")
             ?? "Host=127.0.0.1;Port=5432;Database=icenet_studiotest;Username=icenet;Password=icenet";
@@ -77,6 +78,7 @@ namespace StudioSite.Tests
             ChairsFolderId = folderId;
             service.ObjectCreate(folderId, "Red chair", "", chair.Id, out ObjectInfoEx _);
             Repository.ExecuteTransaction(() => Repository.CreateUser("jdoe", "Jane Doe", "", "Jdoe-Test-1"));
+            Repository.ExecuteTransaction(() => Repository.CreateVault(VaultName, "Test vault", "", RaltaDor.IceNet.Core.Database.VaultType.DatabaseVault));
 
             SiteFolder = CopySite();
             _host = StartHost(SiteFolder, out string baseUrl);
