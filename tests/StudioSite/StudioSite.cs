@@ -112,20 +112,29 @@ namespace StudioSite.Tests
         /// test's licence module (testsite/) is added to this copy only.</summary>
         internal static string CopySite()
         {
+            return CopySite("site", "testsite", new[] { "RaltaDor.IceNet.Studio.Web.UI.dll", "RaltaDor.IceNet.Domain.Web.dll", "RaltaDor.IceNet.Studio.Web.Service.dll",
+                "RaltaDor.IceNet.Studio.Web.Api.dll", "RaltaDor.IceNet.Domain.CadViewing.dll", "RaltaDor.IceNet.Domain.Analytics.DataVisualization.dll",
+                "RaltaDor.IceNet.Database.PostgreSQL.dll", "System.Web.Http.WebHost.dll" }, true);
+        }
+
+        /// <summary>A site folder copied beside the tests, with bin/ holding the given assemblies and what they
+        /// reference.</summary>
+        internal static string CopySite(string folder, string testAdditions, string[] assemblies, bool isStudioSite)
+        {
             string testDir = TestContext.CurrentContext.TestDirectory;
-            string site = Path.Combine(Path.GetTempPath(), "icenet-studio-site-" + Guid.NewGuid().ToString("N"));
-            CopyDirectory(Path.Combine(testDir, "site"), site);
-            CopyDirectory(Path.Combine(testDir, "testsite"), site);
+            string site = Path.Combine(Path.GetTempPath(), "icenet-" + folder + "-" + Guid.NewGuid().ToString("N"));
+            CopyDirectory(Path.Combine(testDir, folder), site);
+            if (testAdditions != null)
+                CopyDirectory(Path.Combine(testDir, testAdditions), site);
             string bin = Path.Combine(site, "bin");
             Directory.CreateDirectory(bin);
-            // The site's assemblies (as 073's build copies them into site/bin) and what they reference.
-            foreach (string root in new[] { "RaltaDor.IceNet.Studio.Web.UI.dll", "RaltaDor.IceNet.Domain.Web.dll", "RaltaDor.IceNet.Studio.Web.Service.dll",
-                "RaltaDor.IceNet.Studio.Web.Api.dll", "RaltaDor.IceNet.Domain.CadViewing.dll", "RaltaDor.IceNet.Domain.Analytics.DataVisualization.dll",
-                "RaltaDor.IceNet.Database.PostgreSQL.dll", "System.Web.Http.WebHost.dll" })
+            foreach (string root in assemblies)
             {
                 foreach (string assembly in ReferenceClosure(Path.Combine(testDir, root)))
                     File.Copy(assembly, Path.Combine(bin, Path.GetFileName(assembly)), true);
             }
+            if (!isStudioSite)
+                return site;
 
             string webConfig = Path.Combine(site, "web.config");
             var doc = new XmlDocument();

@@ -1,0 +1,1 @@
+<%@ Application Language="C#" Inherits="RaltaDor.IceNet.Domain.MediaVault.MediaVaultHttpApplication" %>
