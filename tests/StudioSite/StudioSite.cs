@@ -37,6 +37,7 @@ namespace StudioSite.Tests
         public static string BaseUrl { get; private set; }
         public static string SiteFolder { get; private set; }
         public static IDatabaseRepository Repository { get; private set; }
+        public static string PackageId { get; private set; }
         public static string ChairTypeId { get; private set; }
         public static string ChairsFolderId { get; private set; }
 
@@ -72,6 +73,7 @@ namespace StudioSite.Tests
             // What the pages and services are to list: a package with an object type, a folder of chairs, a user.
             StudioService service = RepositoryServiceAdapter<StudioService>.Instance(Repository, "Administrator");
             service.PackageCreate("Furniture", "Furniture", "", "1.0", out string packageId);
+            PackageId = packageId;
             service.ObjTypeCreate("Furniture.Chair", "Chair", "", false, false, packageId, out ObjTypeInfo chair);
             ChairTypeId = chair.Id;
             service.FolderCreate(Repository.RootFolder.Id, "Chairs", "", out string folderId);

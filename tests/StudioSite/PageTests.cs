@@ -1,0 +1,61 @@
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using NUnit.Framework;
+
+namespace StudioSite.Tests
+{
+    /// <summary>The Studio pages (073) of site A behind the Forms login of login.aspx.</summary>
+    [TestFixture]
+    public class PageTests
+    {
+        [Test]
+        public void LoggedInUserSeesFoldersObjectTypesAndUsers()
+        {
+            CookieContainer cookies = Login(StudioSite.AdminPassword, out string landing);
+            StringAssert.Contains("User: Administrator", landing);
+
+            string folders = Page("folder_details.aspx?fid=" + StudioSite.Repository.RootFolder.Id, cookies);
+            StringAssert.Contains("Chairs", folders);
+
+            string types = Page("package_details.aspx?pid=" + StudioSite.PackageId, cookies);
+            StringAssert.Contains("Furniture.Chair", types);
+
+            string users = Page("administration.aspx", cookies);
+            StringAssert.Contains("jdoe", users);
+            StringAssert.Contains("Jane Doe", users);
+        }
+
+        [Test]
+        public void WrongPasswordIsRefused()
+        {
+            CookieContainer cookies = Login("wrong", out string page);
+            StringAssert.Contains("id=\"aspUserName\"", page);
+            // Still not logged in: a page sends the browser back to the login.
+            StringAssert.Contains("id=\"aspUserName\"", Page("administration.aspx", cookies));
+        }
+
+        internal static CookieContainer Login(string password, out string page)
+        {
+            var cookies = new CookieContainer();
+            var form = Http.Get("login.aspx", cookies);
+            Assert.AreEqual(HttpStatusCode.OK, form.Status, form.Body);
+            var body = new StringBuilder();
+            foreach (Match hidden in Regex.Matches(form.Body, "<input type=\"hidden\" name=\"(?<n>[^\"]+)\" id=\"[^\"]*\" value=\"(?<v>[^\"]*)\""))
+                body.Append(HttpUtility.UrlEncode(hidden.Groups["n"].Value)).Append('=').Append(HttpUtility.UrlEncode(HttpUtility.HtmlDecode(hidden.Groups["v"].Value))).Append('&');
+            body.Append("aspUserName=Administrator&aspPassword=").Append(HttpUtility.UrlEncode(password)).Append("&aspLogin=Login");
+            var response = Http.Post("login.aspx", "application/x-www-form-urlencoded", body.ToString(), cookies: cookies);
+            Assert.AreEqual(HttpStatusCode.OK, response.Status, response.Body);
+            page = response.Body;
+            return cookies;
+        }
+
+        private static string Page(string url, CookieContainer cookies)
+        {
+            var response = Http.Get(url, cookies);
+            Assert.AreEqual(HttpStatusCode.OK, response.Status, response.Body);
+            return response.Body;
+        }
+    }
+}
