@@ -112,16 +112,16 @@ namespace StudioSite.Tests
 
         /// <summary>073's site folder with bin/ filled from the build and web.config pointed at the test database; the
         /// test's licence module (testsite/) is added to this copy only.</summary>
-        internal static string CopySite()
+        internal static string CopySite(bool withTestLicence = true)
         {
-            return CopySite("site", "testsite", new[] { "RaltaDor.IceNet.Studio.Web.UI.dll", "RaltaDor.IceNet.Domain.Web.dll", "RaltaDor.IceNet.Studio.Web.Service.dll",
+            return CopySite("site", withTestLicence ? "testsite" : null, new[] { "RaltaDor.IceNet.Studio.Web.UI.dll", "RaltaDor.IceNet.Domain.Web.dll", "RaltaDor.IceNet.Studio.Web.Service.dll",
                 "RaltaDor.IceNet.Studio.Web.Api.dll", "RaltaDor.IceNet.Domain.CadViewing.dll", "RaltaDor.IceNet.Domain.Analytics.DataVisualization.dll",
-                "RaltaDor.IceNet.Database.PostgreSQL.dll", "System.Web.Http.WebHost.dll" }, true);
+                "RaltaDor.IceNet.Database.PostgreSQL.dll", "System.Web.Http.WebHost.dll" }, true, withTestLicence);
         }
 
         /// <summary>A site folder copied beside the tests, with bin/ holding the given assemblies and what they
         /// reference.</summary>
-        internal static string CopySite(string folder, string testAdditions, string[] assemblies, bool isStudioSite)
+        internal static string CopySite(string folder, string testAdditions, string[] assemblies, bool isStudioSite, bool withTestLicence = true)
         {
             string testDir = TestContext.CurrentContext.TestDirectory;
             string site = Path.Combine(Path.GetTempPath(), "icenet-" + folder + "-" + Guid.NewGuid().ToString("N"));
@@ -147,7 +147,8 @@ namespace StudioSite.Tests
             module.SetAttribute("name", "TestLicense");
             module.SetAttribute("type", "TestLicenseModule");
             modules.AppendChild(module);
-            doc.SelectSingleNode("configuration/system.web").AppendChild(modules);
+            if (withTestLicence)
+                doc.SelectSingleNode("configuration/system.web").AppendChild(modules);
             doc.Save(webConfig);
             return site;
         }

@@ -7,7 +7,7 @@
 <% foreach (IParty party in Repository.GetParties()) { if (!(party is IUser)) continue; %>
     <tr>
         <td><input type="checkbox" name="deluser_<%= Html(party.Id) %>" /></td>
-        <td><img src="<%= GetPartyTypeIcon(party) %>" alt="<%= Html(GetPartyTypeDisplay(party)) %>" /> <a href="user_details.aspx?id=<%= Url(party.Id) %>"><%= Html(party.Name) %></a></td>
+        <td><img src="<%= GetPartyTypeIcon(party) %>" alt="<%= Html(GetPartyTypeDisplay(party)) %>" /> <a href="user_details.aspx?pid=<%= Url(party.Id) %>"><%= Html(party.Name) %></a></td>
         <td><%= Html(party.Description) %></td>
         <td><%= Html(((IUser)party).ExternalId) %></td>
         <td><%= Html(GetLastActiveOnDisplay(party)) %></td>
@@ -22,7 +22,7 @@
 <% foreach (IParty party in Repository.GetParties()) { if (party is IUser) continue; %>
     <tr>
         <td><input type="checkbox" name="delrole_<%= Html(party.Id) %>" /></td>
-        <td><img src="<%= GetPartyTypeIcon(party) %>" alt="" /> <a href="user_details.aspx?id=<%= Url(party.Id) %>"><%= Html(party.Name) %></a></td>
+        <td><img src="<%= GetPartyTypeIcon(party) %>" alt="" /> <a href="user_details.aspx?pid=<%= Url(party.Id) %>"><%= Html(party.Name) %></a></td>
         <td><%= Html(GetPartyTypeDisplay(party)) %></td>
         <td><%= Html(party.Description) %></td>
     </tr>
