@@ -13,6 +13,10 @@ using RaltaDor.IceNet.Sdk.Service;
 
 namespace RaltaDor.IceNet.Studio.Web.Service
 {
+#if WS_REPEAT // repeats of the attributes on StudioServiceWebService.cs (the ones built; CS0579)
+    [WebService(Namespace = "http://ice.raltador.de/studio/8.0")]
+    [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
+#endif
     public partial class StudioServiceWebService : TicketBasedWebService
     {
         /// <summary>Creates an object of a specific type and returns its ID.</summary>

@@ -7,7 +7,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.8.3928.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Web.Services.WebServiceBindingAttribute(Name="StudioServiceWebServiceSoap", Namespace="http://schemas.example/studio/7.2")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="StudioServiceWebServiceSoap", Namespace="http://ice.raltador.de/studio/7.2")]
     public partial class StudioServiceWebService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback ObjTypeMoveToOperationCompleted;
@@ -43,7 +43,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/studio/7.2/ObjTypeMoveTo", RequestNamespace="http://schemas.example/studio/7.2", ResponseNamespace="http://schemas.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/ObjTypeMoveTo", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult ObjTypeMoveTo(string AuthTicket, string Id, string PackageId, out string AuthTicketUpdate) {
             object[] results = this.Invoke("ObjTypeMoveTo", new object[] {
                         AuthTicket,
@@ -92,7 +92,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/studio/7.2/ObjTypeRemoveAttrDef", RequestNamespace="http://schemas.example/studio/7.2", ResponseNamespace="http://schemas.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/ObjTypeRemoveAttrDef", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult ObjTypeRemoveAttrDef(string AuthTicket, string Id, string AttrDefId, out string AuthTicketUpdate) {
             object[] results = this.Invoke("ObjTypeRemoveAttrDef", new object[] {
                         AuthTicket,
@@ -141,7 +141,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/studio/7.2/ObjTypeRemoveSupertype", RequestNamespace="http://schemas.example/studio/7.2", ResponseNamespace="http://schemas.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/ObjTypeRemoveSupertype", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult ObjTypeRemoveSupertype(string AuthTicket, string Id, string SupertypeId, out string AuthTicketUpdate) {
             object[] results = this.Invoke("ObjTypeRemoveSupertype", new object[] {
                         AuthTicket,
@@ -190,7 +190,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/studio/7.2/ObjTypeSetAttrDefIndices", RequestNamespace="http://schemas.example/studio/7.2", ResponseNamespace="http://schemas.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/ObjTypeSetAttrDefIndices", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult ObjTypeSetAttrDefIndices(string AuthTicket, string Id, [System.Xml.Serialization.XmlElementAttribute("AttrDefIds")] string[] AttrDefIds, out string AuthTicketUpdate) {
             object[] results = this.Invoke("ObjTypeSetAttrDefIndices", new object[] {
                         AuthTicket,
@@ -239,7 +239,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/studio/7.2/ObjTypeSetExtended", RequestNamespace="http://schemas.example/studio/7.2", ResponseNamespace="http://schemas.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/ObjTypeSetExtended", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult ObjTypeSetExtended(string AuthTicket, string Id, bool Extended, out string AuthTicketUpdate) {
             object[] results = this.Invoke("ObjTypeSetExtended", new object[] {
                         AuthTicket,
@@ -288,7 +288,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/studio/7.2/ObjTypeUpdate", RequestNamespace="http://schemas.example/studio/7.2", ResponseNamespace="http://schemas.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/ObjTypeUpdate", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult ObjTypeUpdate(string AuthTicket, ObjTypeInfo ObjTypeInfo, out string AuthTicketUpdate) {
             object[] results = this.Invoke("ObjTypeUpdate", new object[] {
                         AuthTicket,
@@ -334,7 +334,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/studio/7.2/ObjTypeUpdateAttrDef", RequestNamespace="http://schemas.example/studio/7.2", ResponseNamespace="http://schemas.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/ObjTypeUpdateAttrDef", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult ObjTypeUpdateAttrDef(string AuthTicket, string Id, string AttrDefId, string AttrDefName, string AttrDefDisplayName, string AttrDefDescription, AttrStorageType AttrDefStorageType, out string AuthTicketUpdate) {
             object[] results = this.Invoke("ObjTypeUpdateAttrDef", new object[] {
                         AuthTicket,
@@ -395,7 +395,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/studio/7.2/PackageAddDependency", RequestNamespace="http://schemas.example/studio/7.2", ResponseNamespace="http://schemas.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PackageAddDependency", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PackageAddDependency(string AuthTicket, string Id, string ToPackageId, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PackageAddDependency", new object[] {
                         AuthTicket,
@@ -444,7 +444,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/studio/7.2/PackageCreate", RequestNamespace="http://schemas.example/studio/7.2", ResponseNamespace="http://schemas.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PackageCreate", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PackageCreate(string AuthTicket, string Name, string DisplayName, string Description, string Version, out string Id, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PackageCreate", new object[] {
                         AuthTicket,
@@ -501,7 +501,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/studio/7.2/PackageDestroy", RequestNamespace="http://schemas.example/studio/7.2", ResponseNamespace="http://schemas.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PackageDestroy", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PackageDestroy(string AuthTicket, string Id, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PackageDestroy", new object[] {
                         AuthTicket,
@@ -547,7 +547,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/studio/7.2/PackageExportXml", RequestNamespace="http://schemas.example/studio/7.2", ResponseNamespace="http://schemas.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PackageExportXml", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PackageExportXml(string AuthTicket, string Id, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] out byte[] XmlContent, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PackageExportXml", new object[] {
                         AuthTicket,
@@ -595,7 +595,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.example/studio/7.2/PackageGetAttrTypes", RequestNamespace="http://schemas.example/studio/7.2", ResponseNamespace="http://schemas.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PackageGetAttrTypes", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PackageGetAttrTypes(string AuthTicket, string Id, [System.Xml.Serialization.XmlElementAttribute("AttrTypeList")] out AttrTypeInfo[] AttrTypeList, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PackageGetAttrTypes", new object[] {
                         AuthTicket,

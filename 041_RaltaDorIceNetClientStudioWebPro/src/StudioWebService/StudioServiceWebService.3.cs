@@ -31,7 +31,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
         /// values the same way. The action URI and both namespaces must match the service contract
         /// character for character, or the server will not dispatch the call.
         /// </summary>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.studio-service.example/studio/7.2/PackagePreviewXml", RequestNamespace="http://ice.studio-service.example/studio/7.2", ResponseNamespace="http://ice.studio-service.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PackagePreviewXml", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PackagePreviewXml(string AuthTicket, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] XmlContent, bool UseAnalysis, bool AllowMainTypeTravel, bool AllowAttributeTravel, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] out byte[] HtmlReport, out string AuthTicketUpdate) {
             // The string passed to Invoke must be exactly this method's own name. The base class
             // finds the method by that name to read its SoapDocumentMethod attribute and parameter
@@ -116,7 +116,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.studio-service.example/studio/7.2/PackageRemoveDependency", RequestNamespace="http://ice.studio-service.example/studio/7.2", ResponseNamespace="http://ice.studio-service.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PackageRemoveDependency", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PackageRemoveDependency(string AuthTicket, string Id, string ToPackageId, out string AuthTicketUpdate) {
             // This call has a single out parameter, so the result is at index 0 and
             // AuthTicketUpdate at 1. The ticket's index depends on how many out values precede it.
@@ -166,7 +166,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.studio-service.example/studio/7.2/PackageUpdate", RequestNamespace="http://ice.studio-service.example/studio/7.2", ResponseNamespace="http://ice.studio-service.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PackageUpdate", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PackageUpdate(string AuthTicket, PackageInfo PackageInfo, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PackageUpdate", new object[] {
                         AuthTicket,
@@ -215,7 +215,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.studio-service.example/studio/7.2/PartyChangePwd", RequestNamespace="http://ice.studio-service.example/studio/7.2", ResponseNamespace="http://ice.studio-service.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PartyChangePwd", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PartyChangePwd(string AuthTicket, string Id, string Password, bool NoPassword, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PartyChangePwd", new object[] {
                         AuthTicket,
@@ -266,7 +266,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.studio-service.example/studio/7.2/PartyCreate", RequestNamespace="http://ice.studio-service.example/studio/7.2", ResponseNamespace="http://ice.studio-service.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PartyCreate", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PartyCreate(string AuthTicket, string Name, PartyType PartyType, string Description, string Password, bool NoPassword, string ExternalId, bool IsInactive, out string Id, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PartyCreate", new object[] {
                         AuthTicket,
@@ -334,7 +334,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.studio-service.example/studio/7.2/PartyDelete", RequestNamespace="http://ice.studio-service.example/studio/7.2", ResponseNamespace="http://ice.studio-service.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PartyDelete", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PartyDelete(string AuthTicket, string Id, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PartyDelete", new object[] {
                         AuthTicket,
@@ -378,7 +378,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.studio-service.example/studio/7.2/PartyGetInfo", RequestNamespace="http://ice.studio-service.example/studio/7.2", ResponseNamespace="http://ice.studio-service.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PartyGetInfo", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PartyGetInfo(string AuthTicket, string Id, out PartyInfo PartyInfo, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PartyGetInfo", new object[] {
                         AuthTicket,
@@ -423,7 +423,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.studio-service.example/studio/7.2/PartyGetInfoByName", RequestNamespace="http://ice.studio-service.example/studio/7.2", ResponseNamespace="http://ice.studio-service.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PartyGetInfoByName", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PartyGetInfoByName(string AuthTicket, string Name, out PartyInfo PartyInfo, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PartyGetInfoByName", new object[] {
                         AuthTicket,
@@ -468,7 +468,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.studio-service.example/studio/7.2/PartyGetList", RequestNamespace="http://ice.studio-service.example/studio/7.2", ResponseNamespace="http://ice.studio-service.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PartyGetList", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PartyGetList(string AuthTicket, PartyRole QueryRole, string PartyId, [System.Xml.Serialization.XmlElementAttribute("PartyInfo")] out PartyInfo[] PartyInfo, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PartyGetList", new object[] {
                         AuthTicket,
@@ -520,7 +520,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.studio-service.example/studio/7.2/PartyInclude", RequestNamespace="http://ice.studio-service.example/studio/7.2", ResponseNamespace="http://ice.studio-service.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PartyInclude", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PartyInclude(string AuthTicket, string IncludingPartyId, string IncludedPartyId, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PartyInclude", new object[] {
                         AuthTicket,
@@ -564,7 +564,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.studio-service.example/studio/7.2/PartyRemove", RequestNamespace="http://ice.studio-service.example/studio/7.2", ResponseNamespace="http://ice.studio-service.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PartyRemove", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PartyRemove(string AuthTicket, string IncludingPartyId, string IncludedPartyId, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PartyRemove", new object[] {
                         AuthTicket,
@@ -608,7 +608,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.studio-service.example/studio/7.2/PartyUpdate", RequestNamespace="http://ice.studio-service.example/studio/7.2", ResponseNamespace="http://ice.studio-service.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/PartyUpdate", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult PartyUpdate(string AuthTicket, PartyInfo PartyInfo, out string AuthTicketUpdate) {
             object[] results = this.Invoke("PartyUpdate", new object[] {
                         AuthTicket,
@@ -651,7 +651,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.StudioWebService {
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.studio-service.example/studio/7.2/Ping", RequestNamespace="http://ice.studio-service.example/studio/7.2", ResponseNamespace="http://ice.studio-service.example/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://ice.raltador.de/studio/7.2/Ping", RequestNamespace="http://ice.raltador.de/studio/7.2", ResponseNamespace="http://ice.raltador.de/studio/7.2", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public ServiceResult Ping(string AuthTicket, out string AuthTicketUpdate) {
             object[] results = this.Invoke("Ping", new object[] {
                         AuthTicket});

@@ -90,7 +90,8 @@ namespace RaltaDor.IceNet.Domain.Lifecycle
 			String outputFileMap = fileId + ".map";
 
 			Process p = new Process();
-			p.StartInfo.FileName = Path.Combine(dotPath, "dot.exe");
+			// Graphviz's program is dot.exe on Windows and dot elsewhere (Debian's graphviz: /usr/bin/dot).
+			p.StartInfo.FileName = Path.Combine(dotPath, Path.DirectorySeparatorChar == '\\' ? "dot.exe" : "dot");
 			// The output names are relative, so dot writes them into the temp directory; reading
 			// them back depends on this working directory.
 			p.StartInfo.WorkingDirectory = tmpDir;
