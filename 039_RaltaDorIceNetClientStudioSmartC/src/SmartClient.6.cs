@@ -27,10 +27,8 @@ using RaltaDor.IceNet.Client.Studio.Controls.NumberRangeNavigator;
 using RaltaDor.IceNet.Client.Studio.Controls.MarkupPreview;
 using RaltaDor.IceNet.Client.Studio.Controls.DatabaseStatus;
 using RaltaDor.IceNet.Client.Studio.Controls.Dialogs;
-using RaltaDor.IceNet.Client.Studio.Controls.InstanceComparison;
 using RaltaDor.IceNet.Client.Studio.Resources.Images.Utils;
 using RaltaDor.IceNet.Client.Studio.Resources.Texts;
-using RaltaDor.IceNet.Client.Studio.SmartClient.Properties;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 
 namespace RaltaDor.IceNet.Client.Studio.SmartClient
@@ -595,22 +593,22 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
 
         private void MenuStrip_ChartCopyToClipboard(object sender, EventArgs e)
         {
-            ChartCopyToClipboard();
+            ((IProject)this).ChartCopyToClipboard();
         }
 
         private void MenuStrip_ChartExport(object sender, EventArgs e)
         {
-            ChartExport();
+            ((IProject)this).ChartExport();
         }
 
         private void MenuStrip_ChartPrint(object sender, EventArgs e)
         {
-            ChartPrint();
+            ((IProject)this).ChartPrint();
         }
 
         private void MenuStrip_ChartPrintPreview(object sender, EventArgs e)
         {
-            ChartPrintPreview();
+            ((IProject)this).ChartPrintPreview();
         }
 
         /// <summary>

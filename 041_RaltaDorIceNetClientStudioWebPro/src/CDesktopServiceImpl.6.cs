@@ -1,10 +1,8 @@
 using ICSharpCode.SharpZipLib.Zip;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
-using RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient.StudioServiceDatabaseClient;
+using static RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient.StudioServiceDatabaseClient;
 using RaltaDor.IceNet.Client.Studio.WebProxy.Utils;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Core.Integration;
-using RaltaDor.IceNet.Core.Integration.IceNetDevelopment;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Core.Xml;
@@ -12,7 +10,6 @@ using RaltaDor.IceNet.Domain;
 using RaltaDor.IceNet.Domain.Development.BusinessObjects;
 using RaltaDor.IceNet.Domain.Development.Reporting;
 using RaltaDor.IceNet.Domain.Development.Service;
-using RaltaDor.IceNet.Domain.Development.Xml;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Xml;
 using System;
@@ -312,8 +309,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
 
         // Outgoing relationship types of the source type and incoming ones of the destination
         // type; a type qualifies only if it is in both lists.
-        IRelType[] droRelsOfTypeFrom = objectTypeFrom.GetRelTypes(RelDirection.Outgoing, true);
-        IRelType[] droRelsOfTypeTo = objectTypeTo.GetRelTypes(RelDirection.Incoming, true);
+        IRelType[] droRelsOfTypeFrom = objectTypeFrom.GetRelTypes(Core.Model.RelDirection.Outgoing, true);
+        IRelType[] droRelsOfTypeTo = objectTypeTo.GetRelTypes(Core.Model.RelDirection.Incoming, true);
 
         ArrayList aListOfRelsFound = new ArrayList();
 
@@ -719,6 +716,32 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
       return true;
     }
 
+    /// <summary>
+    /// A desktop project has no runtime mode: it stays in Design mode, so only Design is accepted.
+    /// </summary>
+    public bool RepositorySetMode(RepositoryMode repositoryMode)
+    {
+      bool ok = repositoryMode == RepositoryMode.Design;
+      LogWebServiceResult(ok, false, ok ? "Repository mode set." : "A desktop project stays in Design mode.");
+      return ok;
+    }
+
+    /// <summary>
+    /// The desktop project keeps no configuration timestamp (RepositoryGetStatus reports the minimum).
+    /// </summary>
+    public void ResetConfigTimestamp()
+    {
+      LogWebServiceResult(true, false, "Config timestamp reset.");
+    }
+
+    /// <summary>
+    /// The in-process repository has no common cache shared with other clients.
+    /// </summary>
+    public void ResetCommonCache()
+    {
+      LogWebServiceResult(true, false, "Common cache reset.");
+    }
+
     public bool GuiServiceSyncModel(string[] aGuiObjectTypeName, string[] aGuiRelationshipTypeName, string[] aGuiPackageName, SyncMode syncMode,
       out string[] aDeletedObjectTypeName, out string[] aDeletedRelationshipTypeName, out string[] aDeletedPackageName, out ObjectTypeDetails[] aObjectType, out RelTypeDetails[] aRelationshipType)
     {
@@ -822,8 +845,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
           IObject objOfInterest = Repository.GetObject(objid);
           // Outgoing and incoming relationships are joined, so an object's relationships in both
           // directions are returned.
-          IRelationship[] aRels1 = objOfInterest.GetRelationships(RelDirection.Outgoing); // relationships going out
-          IRelationship[] aRels2 = objOfInterest.GetRelationships(RelDirection.Incoming); // relationships coming in
+          IRelationship[] aRels1 = objOfInterest.GetRelationships(Core.Model.RelDirection.Outgoing); // relationships going out
+          IRelationship[] aRels2 = objOfInterest.GetRelationships(Core.Model.RelDirection.Incoming); // relationships coming in
           IRelationship[] aRels = new IRelationship[aRels1.Length + aRels2.Length];
           Array.Copy(aRels1, 0, aRels, 0, aRels1.Length);
           Array.Copy(aRels2, 0, aRels, aRels1.Length, aRels2.Length);
@@ -842,8 +865,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
               relInfo.ObjectFrom = new ObjectInfo();
               relInfo.ObjectTo = new ObjectInfo();
               Cvt.RelationshipMd2Ws(ref relInfo, relship);
-              Cvt.ObjectMd2Ws(ref relInfo.ObjectFrom, relship.GetObject(Direction.From));
-              Cvt.ObjectMd2Ws(ref relInfo.ObjectTo, relship.GetObject(Direction.To));
+              Cvt.ObjectMd2Ws(ref relInfo.ObjectFrom, relship.GetObject(Core.Model.Direction.From));
+              Cvt.ObjectMd2Ws(ref relInfo.ObjectTo, relship.GetObject(Core.Model.Direction.To));
               aList.Add(relInfo);
             }
           }
@@ -860,8 +883,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
             relInfo.ObjectFrom = new ObjectInfo();
             relInfo.ObjectTo = new ObjectInfo();
             Cvt.RelationshipMd2Ws(ref relInfo, relationship);
-            Cvt.ObjectMd2Ws(ref relInfo.ObjectFrom, relationship.GetObject(Direction.From));
-            Cvt.ObjectMd2Ws(ref relInfo.ObjectTo, relationship.GetObject(Direction.To));
+            Cvt.ObjectMd2Ws(ref relInfo.ObjectFrom, relationship.GetObject(Core.Model.Direction.From));
+            Cvt.ObjectMd2Ws(ref relInfo.ObjectTo, relationship.GetObject(Core.Model.Direction.To));
             aList.Add(relInfo);
           }
         }

@@ -3,40 +3,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
     using System;
 
     using RaltaDor.IceNet.Core;
-    using RaltaDor.IceNet.Core.Impl.File;
     using RaltaDor.IceNet.Core.Model;
     using RaltaDor.IceNet.Core.Model.File;
-    using RaltaDor.IceNet.Core.Model.UnitTest;
-    using RaltaDor.IceNet.Core.Query.Representation;
-    using RaltaDor.IceNet.Core.Service;
     using RaltaDor.IceNet.Domain.Development.BusinessObjects;
     using RaltaDor.IceNet.Domain.Development.Service;
-    using RaltaDor.IceNet.Domain.Development.Query.Creation.Impl;
-    using RaltaDor.IceNet.Domain.Development.Service.Login;
     using RaltaDor.IceNet.Sdk.Utils;
-    using RaltaDor.IceNet.Core.Query;
-    using RaltaDor.IceNet.Core.Impl;
     using RaltaDor.IceNet.Client.Studio.WebProxy;
-    using RaltaDor.IceNet.Core.Service.ObjectFactory;
-    using RaltaDor.IceNet.Core.Model.Preview;
-    using RaltaDor.IceNet.Core.Impl.Preview;
-    using RaltaDor.IceNet.Core.Model.Security;
-    using RaltaDor.IceNet.Core.Impl.Security;
-    using RaltaDor.IceNet.Core.Query.Interpreter;
-    using RaltaDor.IceNet.Core.Query.Impl;
-    using RaltaDor.IceNet.Domain.Development.Query.Impl;
-    using RaltaDor.IceNet.Domain.Development.Query.Creation;
-    using RaltaDor.IceNet.Domain.Development.Readmodel;
-    using RaltaDor.IceNet.Core.Query.Derivation;
-    using RaltaDor.IceNet.Domain.Development.BusinessObjects.Reports;
-    using RaltaDor.IceNet.Domain.Development.Reports;
-    using RaltaDor.IceNet.Domain.Service;
-    using RaltaDor.IceNet.Domain.Development.Service.Archive.Export;
-    using RaltaDor.IceNet.Domain.Development.Service.Archive.Import;
-    using RaltaDor.IceNet.Domain.Development.Service.Import;
-    using RaltaDor.IceNet.Domain.Development.Service.Export;
-    using RaltaDor.IceNet.Domain.Development.Service.SystemSettings;
-    using RaltaDor.IceNet.Domain.Development.Service.Scripting;
 
     public partial class CDesktopServiceImpl : FileBasedServiceImplBase, IDataService
     {
@@ -436,10 +408,10 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                     case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.AttrType:
                         r_ItemType = DocumentableItemType.AttrType;
                         break;
-                    case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.AttrDef:
+                    case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.ObjAttrDef:
                         r_ItemType = DocumentableItemType.ObjAttrDef;
                         break;
-                    case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.ObjectType:
+                    case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.ObjType:
                         r_ItemType = DocumentableItemType.ObjType;
                         break;
                     case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.Package:
@@ -448,7 +420,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                     case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.RelAttrDef:
                         r_ItemType = DocumentableItemType.RelAttrDef;
                         break;
-                    case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.RelationshipType:
+                    case RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.RelType:
                         r_ItemType = DocumentableItemType.RelType;
                         break;
                     default:
@@ -468,10 +440,10 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                         r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.AttrType;
                         break;
                     case DocumentableItemType.ObjAttrDef:
-                        r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.AttrDef;
+                        r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.ObjAttrDef;
                         break;
                     case DocumentableItemType.ObjType:
-                        r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.ObjectType;
+                        r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.ObjType;
                         break;
                     case DocumentableItemType.Package:
                         r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.Package;
@@ -480,18 +452,18 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                         r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.RelAttrDef;
                         break;
                     case DocumentableItemType.RelType:
-                        r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.RelationshipType;
+                        r_ItemType = RaltaDor.IceNet.Domain.Development.BusinessObjects.DocumentableItemType.RelType;
                         break;
                 }
                 return r_ItemType;
             }
             /// <summary>
             /// Only AddToComplete, Complete and Complex are mapped. Every other mode throws, so the
-            /// initial DeleteObsolete is never returned.
+            /// initial AddNothing is never returned.
             /// </summary>
             public static RaltaDor.IceNet.Domain.Development.Service.SyncMode ConvertSyncMode(SyncMode attrSyncMode)
             {
-                RaltaDor.IceNet.Domain.Development.Service.SyncMode modSyncMode = RaltaDor.IceNet.Domain.Development.Service.SyncMode.DeleteObsolete;
+                RaltaDor.IceNet.Domain.Development.Service.SyncMode modSyncMode = RaltaDor.IceNet.Domain.Development.Service.SyncMode.AddNothing;
                 switch (attrSyncMode)
                 {
                     case SyncMode.AddToComplete:

@@ -51,14 +51,38 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
         // filter for "Super Parties"
         Super,
         // filter for "Sub Parties"
-        Sub
+        Sub,
+        // spellings of the Studio controls (037)
+        None = All,
+        Undefined = All,
+        User = Users,
+        PartyRole_User = Users,
+        Role = Roles,
+        PartyRole_Role = Roles,
+        Group = Groups,
+        PartyRole_Group = Groups,
+        Parent = Super,
+        GENERALIZATION = Super,
+        Child = Sub,
+        SPECIALIZATION = Sub,
+        PartyRole_Member = Sub
     }
 
     public enum PartyType
     {
         User,
         Group,
-        Role
+        Role,
+        // spellings of the Studio controls (037)
+        PartyType_User = User,
+        Person = User,
+        PartyType_Group = Group,
+        GROUP = Group,
+        Team = Group,
+        ExternalOrganization = Group,
+        InternalOrganization = Group,
+        PartyType_Role = Role,
+        AREA = Role
     }
 
     /// <summary>
@@ -149,7 +173,23 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
     public enum RelDirection
     {
         Forward,
-        Reverse
+        Reverse,
+        /// <summary>No direction (a tree node that is no relationship group).</summary>
+        Undefined = -1,
+        // spellings of the Studio controls (037): Forward is from the object (type) to the related
+        // one (its relationships start from it), Reverse towards it
+        From = Forward,
+        from = Forward,
+        Source = Forward,
+        RelDirFrom = Forward,
+        rtSubjectToTarget = Forward,
+        Outgoing = Forward,
+        To = Reverse,
+        to = Reverse,
+        Target = Reverse,
+        RelDirTo = Reverse,
+        Backward = Reverse,
+        Incoming = Reverse
     }
 
     /// <summary>

@@ -23,7 +23,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
     /// thrown inside the try block becomes a ServiceResult with Success set to false, so callers
     /// read failures from the returned result.
     /// </summary>
-    [WebService(Namespace = "http://services.example/batchhub/8.4")]
+    [WebService(Namespace = "http://ice.example/batchhub/8.4")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
     public class BatchHubServiceWebService : TicketBasedWebService
     {
@@ -308,13 +308,13 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
                 IDatabaseRepository repository = IceNetHttpApplication.Current.CreateRepository("Administrator");
                 string authError;
                 // A rejected credential is not an exception. The result is built here with the
-                // Authentication category and the validator's message, without developer details
+                // NotAuthenticated category and the validator's message, without developer details
                 // or a platform error code.
                 if (!UserManagementUtils.ValidateAuthentication(repository, user, password, out authError))
                 {
                     result = new ServiceResult();
                     result.Success = false;
-                    result.ErrorCategory = ServiceErrorCategory.Authentication;
+                    result.ErrorCategory = ServiceErrorCategory.NotAuthenticated;
                     result.ErrorMessage = authError;
                     LogServiceResult(result);
                     return result;
@@ -366,11 +366,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
             result.ErrorMessage = ex.Message;
 
             if (ex is AuthenticationException)
-                result.ErrorCategory = ServiceErrorCategory.Authentication;
+                result.ErrorCategory = ServiceErrorCategory.NotAuthenticated;
             else if (ex is AuthorizationException)
             {
-                // Every exception type not tested for here falls into the Normal category below.
-                result.ErrorCategory = ServiceErrorCategory.Authorization;
+                // Every exception type not tested for here falls into the Other category below.
+                result.ErrorCategory = ServiceErrorCategory.NotAuthorized;
                 // The fuller message is looked up through the application repository, and that
                 // lookup can fail as well. Its failure is only logged and the exception's own
                 // message stays, so the original error is still the one reported.
@@ -384,7 +384,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Service
                 }
             }
             else
-                result.ErrorCategory = ServiceErrorCategory.Normal;
+                result.ErrorCategory = ServiceErrorCategory.Other;
 
             // Separate from the category tests: whatever category was chosen, an IceNetException
             // also contributes its code and values.

@@ -27,5 +27,12 @@ public enum VaultType
     FileStorage = FileVault,
     CommonVault = DatabaseVault,
     LocalVault = FileVault,
-    DocumentVault = CryptoVault
+    DocumentVault = CryptoVault,
+    // iceadm's (022) spellings: the plain file vault, and the database vault whose content is
+    // written in the caller's transaction
+    Vault = FileVault,
+    DataTx = DatabaseVault,
+    // spellings of the BatchHub engine (060)
+    Local = DatabaseVault,
+    General = DatabaseVault
 }

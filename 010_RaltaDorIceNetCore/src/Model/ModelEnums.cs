@@ -35,10 +35,10 @@ public enum AttrValueType
     Text = String,
     HyperlinkType = String,
     UnicodeString = String,
-    ltUnitAttr = String,
+    ltUnitAttr = Enum,
     CText = String,
     Big_String = String,
-    AttrTypeStringRef = String,
+    AttrTypeStringRef = Enum,
     AttrTypeString = String,
     AttrTypeBool = Bool,
     AttrTypeInt = Integer,
@@ -108,6 +108,9 @@ public enum AttrValueType
     VTInteger = Integer,
     VTReal = Real,
     VTDate = DateTime,
+    // spellings of the data warehouse (025)
+    LONG = Integer,
+    Decimal = Real,
     Vec_Integer = Integer,
     Vec_Real = Real,
     eAttrType_String = String,
@@ -137,7 +140,12 @@ public enum AttrValueType
     BinaryValue = Bool,
     EnumValue = Enum,
     // spelling of the Studio site (073)
-    String_Enum = Enum
+    String_Enum = Enum,
+    // iceadm's (022) query parameter spelling
+    TEXT = String,
+    // spellings of the BatchHub engine (060)
+    Standard = String,
+    AUTO = String
 }
 
 public enum AttrStorageType
@@ -168,7 +176,20 @@ public enum AttrStorageType
     // spellings of the web base (075)
     BulkObject = Bulk,
     MEMO = Bulk,
-    XML = Table
+    XML = Table,
+    // spellings of iceinstcmd's database migrations (028): own-column attributes, shared bulk column
+    Column = Standard,
+    Native = Standard,
+    System = Bulk,
+    // iceadm's (022) spelling of the single-value attributes that can be indexed
+    Dynamic = Standard,
+    // spellings of the BatchHub engine (060)
+    Small = Standard,
+    TABLE_ATTR = Table,
+    // spellings of the data warehouse (025): memo and XML bulk values share the bulk column
+    MemoStore = Bulk,
+    XmlBulk = Bulk,
+    TABLE = Table
 }
 
 public enum RelDirection
@@ -206,6 +227,8 @@ public enum RelDirection
     Outbound = Forward,
     Related = Forward,
     rdInbound = Reverse,
+    // fulltext indexer's (026) spelling of an authorization step against the relationship
+    Inbound = Reverse,
     Reversed = Reverse,
     RelFromObj = Reverse,
     // spellings of the Oracle driver (047)
@@ -214,7 +237,10 @@ public enum RelDirection
     reverse = Reverse,
     // spellings of the Studio site (073): the first object's types "to the right", the second's "to the left"
     Right = Forward,
-    Left = Reverse
+    Left = Reverse,
+    IN = Reverse,
+    // spelling of the desktop client (041)
+    RelAToRelB = Forward
 }
 
 public enum Direction
@@ -248,7 +274,12 @@ public enum Direction
     DIRECT = From,
     // spellings of the Studio site (073)
     Out = From,
-    In = To
+    In = To,
+    // spellings of the desktop client (041): the end that is asked for, A the from end, B the to end
+    RelAToRelB = From,
+    RelBToRelA = To,
+    Up = From,
+    Down = To
 }
 
 public enum Cardinality
@@ -263,6 +294,8 @@ public enum Cardinality
     ZeroToOne = C0_1,
     ZeroOrN = C0_n,
     ZeroOrMany = C0_n,
+    // fulltext indexer's (026) spelling
+    Many = C0_n,
     OneOrN = C1_n,
     OneOrMany = C1_n,
     CARD_ONE = C1,
@@ -285,5 +318,10 @@ public enum Cardinality
     C0_N = C0_n,
     C1_N = C1_n,
     // spelling of the Studio site (073): n:m, a new relationship type's default
-    NM = C0_n
+    NM = C0_n,
+    // spellings of iceadm's cardinality check (022): N/Nt no bound, Nm at least one, OneM exactly one
+    OneM = C1,
+    N = C0_n,
+    Nm = C1_n,
+    Nt = Aggregation
 }

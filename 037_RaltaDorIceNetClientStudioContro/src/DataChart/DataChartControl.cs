@@ -1612,6 +1612,37 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DataChart
         /// Objects are gathered by side first. The right-hand group is shown before the left, each
         /// laid out from the pointed node.
         /// </summary>
+        /// <summary>
+        /// The menu items of an object's relationships in one direction: "all" (its Tag holds every
+        /// relationship), "select from list", and one item per relationship (Tag: the relationship)
+        /// that shows the object at the other end.
+        /// </summary>
+        internal ToolStripItem[] CreateRelationshipCommands(string objectId, string name, string typeName, string typeDisplayName, RelDirection direction)
+        {
+            List<ToolStripItem> items = new List<ToolStripItem>();
+            RaltaDor.IceNet.Client.Studio.WebProxy.RelationshipInfo[] aRelationshipInfo;
+            if (!Service.ObjectGetRelationships(objectId, string.Empty, direction, out aRelationshipInfo) || aRelationshipInfo == null)
+                aRelationshipInfo = new RaltaDor.IceNet.Client.Studio.WebProxy.RelationshipInfo[0];
+
+            ToolStripMenuItem pAll = new ToolStripMenuItem(l10n("General.ShowAll"));
+            pAll.Tag = Array.ConvertAll(aRelationshipInfo, r => (object)r);
+            pAll.Click += Menu_RelationshipShowAllClick;
+            items.Add(pAll);
+            if (aRelationshipInfo.Length > 0)
+                items.Add(new CSelectRelatedObjectsToolStripMenuItem(Menu_SelectRelatedObjects, name, typeName, typeDisplayName, direction, aRelationshipInfo));
+
+            foreach (RaltaDor.IceNet.Client.Studio.WebProxy.RelationshipInfo pRelInfo in aRelationshipInfo)
+            {
+                ObjectInfo other = direction == RelDirection.Outgoing ? pRelInfo.ObjectTo : pRelInfo.ObjectFrom;
+                ToolStripMenuItem pItem = new ToolStripMenuItem(pRelInfo.RelTypeDisplayName + ": " + other.Name);
+                pItem.ImageIndex = ItemGetImageIndex(other.ObjTypeName);
+                pItem.Tag = pRelInfo;
+                pItem.Click += Menu_ObjectClick;
+                items.Add(pItem);
+            }
+            return items.ToArray();
+        }
+
         private void Menu_RelationshipShowAllClick(object sender, EventArgs e)
         {
             object[] values = (object[])((ToolStripMenuItem)sender).Tag;
@@ -2049,8 +2080,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DataChart
                     // explicit position was given. For example, with a distance of 40, (100, 100)
                     // becomes (140, 140), so repeated default placements form a cascade instead of
                     // a stack.
-                    m_pChart.ObjectAppear = new PointF(m_pChart.ObjectAppear.X + m_pChart.Obj2ObjDistance,
-                        m_pChart.ObjectAppear.Y + m_pChart.Obj2ObjDistance);
+                    m_pChart.ObjectAppear = new PointF((float)(m_pChart.ObjectAppear.X + m_pChart.Obj2ObjDistance),
+                        (float)(m_pChart.ObjectAppear.Y + m_pChart.Obj2ObjDistance));
                     m_pChart.Saved = false;
                 }
             }
@@ -2184,8 +2215,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DataChart
             // Offset by Obj2ObjDistance from the click point, so the new node doesn't sit under
             // the cursor. For example, a click at (200, 150) with a distance of 40 places it at
             // (240, 190).
-            m_pChart.ObjectAppear = new PointF(m_lastMouseRightClick.X + m_pChart.Obj2ObjDistance,
-                m_lastMouseRightClick.Y + m_pChart.Obj2ObjDistance);
+            m_pChart.ObjectAppear = new PointF((float)(m_lastMouseRightClick.X + m_pChart.Obj2ObjDistance),
+                (float)(m_lastMouseRightClick.Y + m_pChart.Obj2ObjDistance));
             string createdInstanceId;
             if (!CreateInstance(objTypeToInstantiateId, objTypeToInstantiateDisplayName,
                 objTypeToInstantiateDescription, m_pChart.ObjectAppear, out createdInstanceId))

@@ -3,11 +3,9 @@ using DevExpress.XtraTreeList.Nodes;
 using RaltaDor.IceNet.Client.Studio.Controls.ItemDetails;
 using RaltaDor.IceNet.Client.Studio.Controls.Search;
 using RaltaDor.IceNet.Client.Studio.Controls.Utils;
-using RaltaDor.IceNet.Client.Studio.Controls.WebClient;
 using RaltaDor.IceNet.Client.Studio.Resources;
 using RaltaDor.IceNet.Client.Studio.UI;
 using RaltaDor.IceNet.Client.Studio.UI.Configuration;
-using RaltaDor.IceNet.Client.Studio.UI.Startup;
 using RaltaDor.IceNet.Client.Studio.UI.Utils;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 using System;
@@ -65,8 +63,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 			InitializeComponent();
 
 			// Runs after InitializeComponent so the localized texts replace the designer defaults.
-			buttonSearch.Text = Texts.CL10nHelper.L10n("General.Find");
-			m_pLabelMaxHits.Text = Texts.CL10nHelper.L10n("General.MaxHits") + ":";
+			buttonSearch.Text = Resources.Texts.CL10nHelper.L10n("General.Find");
+			m_pLabelMaxHits.Text = Resources.Texts.CL10nHelper.L10n("General.MaxHits") + ":";
 		}
 
     private void SearchObjectDialog_Load(object sender, System.EventArgs e)

@@ -1,6 +1,5 @@
 using Lassalle.Flow;
 using RaltaDor.IceNet.Client.ChartLib.Chart;
-using RaltaDor.IceNet.Client.ChartLib.Common;
 using RaltaDor.IceNet.Client.Studio.Controls.ChartUtils;
 using RaltaDor.IceNet.Client.Studio.Controls.Utils;
 using RaltaDor.IceNet.Client.Studio.Resources.Images.Utils;
@@ -280,7 +279,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
                 Tooltip = m_description;
             }
 
-            if (m_pChartControl.Chart.ConsistencyMode == EConsistencyMode.OffLine)
+            if (m_pChartControl.Chart.ConsistencyMode == ModelChartConsistencyMode.Constrained)
             {
                 if (refreshItem == RefreshItem.Colors || refreshItem == RefreshItem.All)
                 {

@@ -12,5 +12,14 @@ namespace RaltaDor.IceNet.Database.Sql.Setup
         /// </summary>
         WindowsLogin = 0,
         SqlLogin = 1,
+        // Spellings of the installation library (003) and iceinstcmd (028).
+        WindowsIntegratedSecurity = WindowsLogin,
+        WinUser = WindowsLogin,
+        // Spellings of the GUI installer (027).
+        Windows = WindowsLogin,
+        SqlServer = SqlLogin,
+        // icedw's (025) spellings: a Windows account (an Access entry without password) or a SQL login.
+        Basic = WindowsLogin,
+        Sql = SqlLogin,
     }
 }

@@ -42,6 +42,18 @@ namespace RaltaDor.IceNet.Sdk.Utils
         }
 
         /// <summary>
+        /// Throws the core's licence error 1141 when the feature is not licensed for the user
+        /// (<see cref="IsFeatureLicensedForUser"/>).
+        /// </summary>
+        public static void CheckFeatureLicensedForUser(IRepository pRepository, string featureName, string userName)
+        {
+            if (!IsFeatureLicensedForUser(pRepository, featureName, userName))
+            {
+                ExceptionHelper.ThrowFeatureNotLicensed(null, featureName);
+            }
+        }
+
+        /// <summary>
         /// Throws the core's licence error 1141 when the repository's licence does not cover the
         /// feature; a repository without licence covers no feature.
         /// </summary>
@@ -78,6 +90,16 @@ namespace RaltaDor.IceNet.Sdk.Utils
                     ExceptionHelper.ThrowLicenseError1140(null, pProfile.Name, pLicenseInfo.LicensedUsersCount, userCount);
                 }
             }
+        }
+
+        /// <summary>
+        /// Records the party's last activity for the concurrent-user count of the licence (the query the connector
+        /// runs when a user connects), in a transaction of its own.
+        /// </summary>
+        public static void UpdateConcurrentUserStatus(IDatabaseRepository pRepository, string partyId)
+        {
+            var pParameters = new RaltaDor.IceNet.CoreImpl.Sdk.UpdateConcurrentUserStatusQuerySpecification.Parameters { UserId = partyId };
+            pRepository.ExecuteTransaction(delegate { pRepository.ExecuteQuery(new RaltaDor.IceNet.CoreImpl.Sdk.UpdateConcurrentUserStatusQuerySpecification(), pParameters); });
         }
     }
 

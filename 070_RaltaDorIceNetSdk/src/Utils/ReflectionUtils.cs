@@ -74,11 +74,23 @@ namespace RaltaDor.IceNet.Sdk.Utils
         }
 
         /// <summary>
-        /// The acknowledgements of the third-party libraries the platform uses (resource Acknowledgements.txt).
+        /// Acknowledgements text of the about pages: the platform (SDK version, runtime, operating system)
+        /// and the third-party libraries that the SDK references, with their versions.
         /// </summary>
         public static string GetPlatformAcknowledgementsText()
         {
-            return GetTextResource(typeof(ReflectionUtils).Assembly, "RaltaDor.IceNet.Sdk.Acknowledgements.txt");
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            sb.AppendLine("ice.NET platform " + typeof(IceNetSdk).Assembly.GetName().Version);
+            sb.AppendLine("Runtime: " + Environment.Version + ", " + Environment.OSVersion);
+            sb.AppendLine("Third-party components:");
+            foreach (AssemblyName reference in typeof(IceNetSdk).Assembly.GetReferencedAssemblies())
+            {
+                string name = reference.Name;
+                if (name == "mscorlib" || name == "netstandard" || name.StartsWith("System") || name.StartsWith("Microsoft") || name.StartsWith("RaltaDor"))
+                    continue;
+                sb.AppendLine("  " + name + " " + reference.Version);
+            }
+            return sb.ToString();
         }
 
         /// <summary>

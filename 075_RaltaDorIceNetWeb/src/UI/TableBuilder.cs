@@ -127,10 +127,18 @@ namespace RaltaDor.IceNet.Web.UI
 		}
 
 		/// <summary>
-		/// A table without page URL and with no style classes.
+		/// Without page URL and styles (no sorting links, no style classes).
 		/// </summary>
 		public TableBuilder(Table pTable)
 			: this(pTable, null, null)
+		{
+		}
+
+		/// <summary>
+		/// Without styles (no style classes).
+		/// </summary>
+		public TableBuilder(Table pTable, string pageUrl)
+			: this(pTable, pageUrl, null)
 		{
 		}
 
@@ -786,7 +794,9 @@ namespace RaltaDor.IceNet.Web.UI
 
 		public enum RowStyle
 		{
-			Standard, Button
+			Standard, Button,
+			// spellings of the BatchHub UI (063): header and data rows are standard rows
+			Header = Standard, HeaderRow = Standard, Data = Standard, AlternatingRow = Standard
 		}
 		public enum CellStyle
 		{

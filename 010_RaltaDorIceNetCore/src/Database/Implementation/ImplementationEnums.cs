@@ -46,7 +46,10 @@ public enum ParameterType
     Ansi6StringFixedLength = Char,
     WideVarChar = NString,
     Signed = Int,
-    Binary = Blob
+    Binary = Blob,
+    // spellings of the BatchHub engine (060)
+    IdChar = Int,
+    AsciiString = String
 }
 
 public enum PartyRole

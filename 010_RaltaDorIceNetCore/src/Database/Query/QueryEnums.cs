@@ -116,7 +116,23 @@ public enum FindFieldType
     DateTime = ModifiedOn,
     AttrDef = Attr,
     // spelling of the domain web (067): a dummy result field, the cheapest one
-    DoNotUse = Id
+    DoNotUse = Id,
+    // spelling of the batch processing queries (008)
+    BoId = Id,
+    // iceadm's (022) spellings: the object's id, the relationship's id
+    ID = Id,
+    IntRelId = Id,
+    // spellings of the BatchHub engine (060)
+    EnvField = AttrValue,
+    AttrText = AttrValue,
+    StandardField = Name,
+    ThisObjDisplayName = Description,
+    Guid = Id,
+    Loadobject = Object,
+    Changedon = ModifiedOn,
+    // spellings of the BatchHub UI (063): its job name and description columns
+    REGULAR = Name,
+    TEXT = Description
 }
 
 public enum JoinFieldType
@@ -236,7 +252,24 @@ public enum FindConstraintType
     NoConstraint = Symbol,
     EmptyNotUndefined = Symbol,
     EqualsParams = Equal,
-    IsInStringArray = InSet
+    IsInStringArray = InSet,
+    // spelling of the batch processing queries (008): a named constraint without condition joins its attribute,
+    // so only objects with a value are found
+    // iceadm's (022) spellings: the Id cursor of its paged scans, and a relationship that exists
+    // (a Symbol constraint adds no condition beyond the join of its steps)
+    IdGreater = Greater,
+    IsNotNull = Symbol,
+    EqualNotNull = Equal,
+    Eq = Equal,
+    Ne = NotEqual,
+    Lt = Less,
+    Le = LessOrEqual,
+    Gt = Greater,
+    Ge = GreaterOrEqual,
+    Bt = Between,
+    Lk = Like,
+    GreaterThan = Greater,
+    GreaterThanOrEqual = GreaterOrEqual
 }
 
 public enum JoinConstraintType
@@ -327,7 +360,32 @@ public enum FindRange
     UnderCursor = FolderTree,
     // spellings of the Studio site (073): the whole repository, a folder's subtree
     Repository = ObjectOnly,
-    Subtree = FolderTree
+    Subtree = FolderTree,
+    // spelling of the reports (066)
+    SystemObjects = ObjectOnly,
+    // iceadm's (022) spellings: objects anywhere, or a folder with its subfolders; Global is the
+    // spelling of the XML query specifications (Range='Global')
+    AnyPath = ObjectOnly,
+    Global = ObjectOnly,
+    AllVersions = ObjectOnly,
+    Recursive = FolderTree,
+    // spellings of the BatchHub engine (060)
+    Latest = ObjectOnly,
+    Never = ObjectOnly,
+    From = ObjectOnly,
+    OnlyThis = ObjectOnly,
+    Document = Folder,
+    // spellings of the BatchHub tool (023)
+    ThisOnly = ObjectOnly,
+    Root = ObjectOnly,
+    // spellings of the desktop client (041)
+    UNLIMITED = ObjectOnly,
+    WITHIN_FOLDER = Folder,
+    // spellings of the BatchHub UI (063): queue and worker configs, jobs of a queue, wherever they are
+    Own = ObjectOnly,
+    Folders = ObjectOnly,
+    BothIgnoreCase = ObjectOnly,
+    AllLocal = ObjectOnly,
 }
 
 public enum FindItemType
@@ -348,7 +406,16 @@ public enum FindItemType
     AnyObj = Object,
     DbField = Object,
     // spelling of the domain web (067)
-    Obj = Object
+    Obj = Object,
+    // spelling of the batch processing queries (008)
+    Field = Object,
+    // iceadm's (022) spellings
+    RelAttr = Relationship,
+    // spellings of the BatchHub engine (060)
+    ThisItem = Object,
+    Default = Object,
+    // spelling of the BatchHub UI (063)
+    OBJECT = Object
 }
 
 public enum JoinItemType
@@ -373,7 +440,9 @@ public enum ExpandItemType
     ObjectID = Object,
     ObjId = Object,
     // spellings of the web base (075)
-    DbField = Object
+    DbField = Object,
+    // spellings of the BatchHub engine (060)
+    Default = Object
 }
 
 public enum ExpandFieldType
@@ -412,11 +481,30 @@ public enum ExpandFieldType
     LinkPropertyFlag0Values,
     LinkPropertyFlag1Values,
     SqlValues,
+    // fields the report parameters (066) name and the query engine does not expand
+    TypeId,
+    ObjId1,
+    ObjId2,
+    RelTypeId,
+    FolderId,
+    ObjType1,
+    ObjType2,
+    ObjName,
+    Access,
+    Num,
+    // file fields that the BatchHub engine (060) expands to, as the join query has them
+    ContentFilename,
+    ContentSize,
+    ContentVaultId,
+    FileName = ContentFilename,
+    VaultId = ContentVaultId,
     // spellings of the web base (075)
     LocalValue = Name,
     LocalReference = Id,
     LocalAttrDef = Attribute,
-    Natural = Id
+    Natural = Id,
+    // spellings of the BatchHub client (014)
+    AttrDef = Attribute
 }
 
 public enum JoinAnchorType
