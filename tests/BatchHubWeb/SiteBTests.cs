@@ -37,6 +37,23 @@ namespace BatchHubWeb.Tests
             StringAssert.Contains(job, page);
         }
 
+        [Test]
+        public void TheAdminPageShowsTheUsersOfTheRepository()
+        {
+            ui = ui ?? SiteHost.Start("063_RaltaDorIceNetDomainBatchHubWebU/site", "icenet_batchhubwebtest");
+            var cookies = new CookieContainer();
+            string login = Request(ui.BaseUrl + "admin.aspx?tab=users", cookies, null, out string url);
+            var form = Regex.Matches(login, "<input[^>]*type=\"hidden\"[^>]*name=\"([^\"]+)\"[^>]*value=\"([^\"]*)\"")
+                .Cast<Match>().ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
+            form["UserName"] = "Administrator";
+            form["Password"] = Password;
+            form["Submit1"] = "Login";
+            string page = Request(url, cookies, form, out url);
+            StringAssert.Contains("admin.aspx", url, page);
+            // 067's user administration lists the repository's parties, among them the user icebatch installed.
+            StringAssert.Contains("type=user\">BatchHub</a>", page);
+        }
+
         static string Request(string url, CookieContainer cookies, Dictionary<string, string> form, out string finalUrl)
         {
             var request = (HttpWebRequest)WebRequest.Create(url);
