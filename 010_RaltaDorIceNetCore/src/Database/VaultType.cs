@@ -21,6 +21,13 @@ public enum VaultType
     Vaultserver = FileVault,
     CryptoVaultserver = CryptoVault,
     IceVault = FileVault,
+    // spellings of the Studio site (073)
+    NotSet = None,
+    Crypto = CryptoVault,
+    FileStorage = FileVault,
+    CommonVault = DatabaseVault,
+    LocalVault = FileVault,
+    DocumentVault = CryptoVault,
     // iceadm's (022) spellings: the plain file vault, and the database vault whose content is
     // written in the caller's transaction
     Vault = FileVault,

@@ -136,6 +136,11 @@ public enum AttrValueType
     B = Bool,
     Bit = Bool,
     ENUM = Enum,
+    // spellings of the domain web (067): "BinaryValue == Yes/No"
+    BinaryValue = Bool,
+    EnumValue = Enum,
+    // spelling of the Studio site (073)
+    String_Enum = Enum,
     // iceadm's (022) query parameter spelling
     TEXT = String,
     // spellings of the BatchHub engine (060)
@@ -230,6 +235,9 @@ public enum RelDirection
     FORWARD = Forward,
     forward = Forward,
     reverse = Reverse,
+    // spellings of the Studio site (073): the first object's types "to the right", the second's "to the left"
+    Right = Forward,
+    Left = Reverse,
     IN = Reverse,
     // spelling of the desktop client (041)
     RelAToRelB = Forward
@@ -264,6 +272,9 @@ public enum Direction
     Outbound = From,
     Inbound = To,
     DIRECT = From,
+    // spellings of the Studio site (073)
+    Out = From,
+    In = To,
     // spellings of the desktop client (041): the end that is asked for, A the from end, B the to end
     RelAToRelB = From,
     RelBToRelA = To,
@@ -303,6 +314,11 @@ public enum Cardinality
     CompositionMany = C1_n,
     Any = Aggregation,
     Group = Aggregation,
+    // spellings of the domain web (067)
+    C0_N = C0_n,
+    C1_N = C1_n,
+    // spelling of the Studio site (073): n:m, a new relationship type's default
+    NM = C0_n,
     // spellings of iceadm's cardinality check (022): N/Nt no bound, Nm at least one, OneM exactly one
     OneM = C1,
     N = C0_n,

@@ -115,6 +115,8 @@ public enum FindFieldType
     Boolean = LockedBy,
     DateTime = ModifiedOn,
     AttrDef = Attr,
+    // spelling of the domain web (067): a dummy result field, the cheapest one
+    DoNotUse = Id,
     // spelling of the batch processing queries (008)
     BoId = Id,
     // iceadm's (022) spellings: the object's id, the relationship's id
@@ -356,6 +358,9 @@ public enum FindRange
     // spellings of the web base (075)
     Anytime = ObjectOnly,
     UnderCursor = FolderTree,
+    // spellings of the Studio site (073): the whole repository, a folder's subtree
+    Repository = ObjectOnly,
+    Subtree = FolderTree,
     // spelling of the reports (066)
     SystemObjects = ObjectOnly,
     // iceadm's (022) spellings: objects anywhere, or a folder with its subfolders; Global is the
@@ -400,6 +405,8 @@ public enum FindItemType
     // spellings of the web base (075)
     AnyObj = Object,
     DbField = Object,
+    // spelling of the domain web (067)
+    Obj = Object,
     // spelling of the batch processing queries (008)
     Field = Object,
     // iceadm's (022) spellings
