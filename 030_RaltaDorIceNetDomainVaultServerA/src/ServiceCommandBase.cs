@@ -223,7 +223,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool
         /// Writes the developer details, then throws with the error message, so callers can treat a
         /// returned call as successful.
         /// </summary>
-        protected void CallChecked(ServiceResult serviceResult)
+        protected void CallChecked(ServiceClient.Interface.ServiceResult serviceResult)
         {
             if (!serviceResult.Success)
             {

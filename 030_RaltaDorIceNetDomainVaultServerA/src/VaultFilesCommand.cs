@@ -1,6 +1,7 @@
 using RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
+using RaltaDor.IceNet.Domain.DX.Excel.Csv;
 using System;
 using System.Globalization;
 using System.IO;

@@ -57,7 +57,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool
 
                 // Only database vaults can be processed without a root path, because every other
                 // type hashes files from disk.
-                if (vault.VaultType != VaultInfo.VaultTypes.Database && String.IsNullOrEmpty(Arguments.VaultRootPath))
+                if (vault.VaultType != VaultType.DatabaseVault && String.IsNullOrEmpty(Arguments.VaultRootPath))
                 {
                     Console.WriteLine("Missing required argument '/vaultroot' for non-database vaults.");
                     return -1;
@@ -86,7 +86,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool
                                 {
                                     Console.WriteLine(from + " -- Hash missing.");
 
-                                    if (vault.VaultType == VaultInfo.VaultTypes.Database)
+                                    if (vault.VaultType == VaultType.DatabaseVault)
                                     {
                                         byte[] buffer;
                                         // A failed read is reported and skipped rather than

@@ -1,6 +1,7 @@
 using System;
 using RaltaDor.IceNet.Sdk.Utils.CommandLine;
 using RaltaDor.IceNet.Sdk.Utils;
+using RaltaDor.IceNet.Domain.DX.Excel.Csv;
 using System.IO;
 using System.Collections.Generic;
 using RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface;

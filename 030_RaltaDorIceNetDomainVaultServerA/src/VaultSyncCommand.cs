@@ -204,7 +204,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool
             [Argument(ArgumentType.AtMostOnce,
                 LongName = "authorizationmethod", ShortName = "am",
                 HelpText = "Authorization method. Defaults to RSA.")]
-            public IceNetVaultAuthorizationMethod AuthorizationMethod = IceNetVaultAuthorizationMethod.RSA;
+            public IceNetVaultAuthorizationMethod AuthorizationMethod = IceNetVaultAuthorizationMethod.Rsa;
 
             /// <summary>
             /// Gets or sets name of the vault.

@@ -661,9 +661,9 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             /// </summary>
             public static RaltaDor.IceNet.Core.Model.AttrValueType ToCore_AttrValueType(RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface.AttrValueType input)
             {
-                if ((input == RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface.AttrValueType.Text))
+                if ((input == RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface.AttrValueType.String))
                 {
-                    return RaltaDor.IceNet.Core.Model.AttrValueType.Text;
+                    return RaltaDor.IceNet.Core.Model.AttrValueType.String;
                 }
                 if ((input == RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface.AttrValueType.Enum))
                 {

@@ -288,15 +288,15 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             }
 
             /// <summary>
-            /// Aggregation on the interface side maps to Association in the core model, not to a
-            /// member of the same name. ToInterface_Cardinality maps it back the same way, so the
-            /// pair round-trips, but a new member needs both methods kept in step.
+            /// Aggregation on the interface side maps to Aggregation in the core model.
+            /// ToInterface_Cardinality maps it back the same way, so the pair round-trips, but a
+            /// new member needs both methods kept in step.
             /// </summary>
             public static RaltaDor.IceNet.Domain.Development.Service.Cardinality ToCore_Cardinality(RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface.Cardinality input)
             {
                 if (input == RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface.Cardinality.Aggregation)
                 {
-                    return RaltaDor.IceNet.Domain.Development.Service.Cardinality.Association;
+                    return RaltaDor.IceNet.Domain.Development.Service.Cardinality.Aggregation;
                 }
                 else if (input == RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface.Cardinality.C1)
                 {
@@ -322,9 +322,9 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
             public static RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface.Cardinality ToInterface_Cardinality(RaltaDor.IceNet.Domain.Development.Service.Cardinality input)
             {
-                // Inverse of ToCore_Cardinality: Association in the core model becomes Aggregation
+                // Inverse of ToCore_Cardinality: Aggregation in the core model becomes Aggregation
                 // on the interface side. Any other name pairing would break round trips.
-                if (input == RaltaDor.IceNet.Domain.Development.Service.Cardinality.Association)
+                if (input == RaltaDor.IceNet.Domain.Development.Service.Cardinality.Aggregation)
                 {
                     return RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface.Cardinality.Aggregation;
                 }

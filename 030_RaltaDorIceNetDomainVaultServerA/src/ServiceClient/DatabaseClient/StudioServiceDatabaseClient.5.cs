@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using RaltaDor.IceNet.Sdk.Service;
 using CoreApi = RaltaDor.IceNet.Domain.Development.Service;
 using InterfaceApi = RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface;
+using StudioService = RaltaDor.IceNet.Domain.Development.Service.StudioService;
 
 using RaltaDor.IceNet.Domain.Development.Service;
 

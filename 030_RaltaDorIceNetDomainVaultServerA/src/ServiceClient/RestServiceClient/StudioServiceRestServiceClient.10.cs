@@ -6,13 +6,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 {
     public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudioService
     {
-        public ServiceResult PartyDelete(System.String id)
+        public Interface.ServiceResult PartyDelete(System.String id)
         {
             LogMethodHeader("PartyDelete");
             // Concatenating a null string gives an empty string in C#. So a null id and an empty
             // id both log as "[]", and an id of 42 logs as "[42]".
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -21,7 +21,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
                 // All operations, including the read-only lookups, are sent as POST with a JSON
                 // body. The relative path must match the server route exactly.
-                RestRequest restRequest = new RestRequest("/api/PartyDelete", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PartyDelete", Method.POST);
                 restRequest.AddJsonBody(request);
                 // The request is executed through the shared client field, so all calls in this
                 // class use the same base address and settings.
@@ -52,11 +52,11 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// This returns the party with the given id. The result tells success apart from failure,
         /// and partyInfo is filled only on success.
         /// </summary>
-        public ServiceResult PartyGetInfo(System.String id, out PartyInfo partyInfo)
+        public Interface.ServiceResult PartyGetInfo(System.String id, out Interface.PartyInfo partyInfo)
         {
             LogMethodHeader("PartyGetInfo");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             // The out value is cleared before the try block so that callers get null on every
             // failure path. These include a service failure, a transport exception, and an
             // exception thrown while converting the response.
@@ -67,7 +67,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 PartyGetInfoRequest request = new PartyGetInfoRequest();
                 request.id = Convert.ToWS_String(id);
 
-                RestRequest restRequest = new RestRequest("/api/PartyGetInfo", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PartyGetInfo", Method.POST);
                 restRequest.AddJsonBody(request);
                 PartyGetInfoResponse response = client.ExecuteRequest<PartyGetInfoResponse>(restRequest);
 
@@ -104,11 +104,11 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// <summary>
         /// This does the same as PartyGetInfo, but looks the party up by name instead of by id.
         /// </summary>
-        public ServiceResult PartyGetInfoByName(System.String name, out PartyInfo partyInfo)
+        public Interface.ServiceResult PartyGetInfoByName(System.String name, out Interface.PartyInfo partyInfo)
         {
             LogMethodHeader("PartyGetInfoByName");
             LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             partyInfo = null;
 
             try
@@ -116,7 +116,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 PartyGetInfoByNameRequest request = new PartyGetInfoByNameRequest();
                 request.name = Convert.ToWS_String(name);
 
-                RestRequest restRequest = new RestRequest("/api/PartyGetInfoByName", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PartyGetInfoByName", Method.POST);
                 restRequest.AddJsonBody(request);
                 PartyGetInfoByNameResponse response = client.ExecuteRequest<PartyGetInfoByNameResponse>(restRequest);
 
@@ -144,14 +144,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// reports success. A successful call can still yield a null array if the conversion
         /// returns one.
         /// </summary>
-        public ServiceResult PartyGetList(PartyRole queryRole, System.String partyId, out PartyInfo[] partyInfo)
+        public Interface.ServiceResult PartyGetList(Interface.PartyRole queryRole, System.String partyId, out Interface.PartyInfo[] partyInfo)
         {
             LogMethodHeader("PartyGetList");
             // queryRole is an enum, so ToString gives its member name, or a number for an
             // undefined value, and cannot be null.
             LogMethodParams(MethodParametersType.Request, "queryRole", "[" + queryRole.ToString() + "]"
                 , "partyId", "[" + partyId + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             partyInfo = null;
 
             try
@@ -162,7 +162,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 request.queryRole = Convert.ToWS_PartyRole(queryRole);
                 request.partyId = Convert.ToWS_String(partyId);
 
-                RestRequest restRequest = new RestRequest("/api/PartyGetList", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PartyGetList", Method.POST);
                 restRequest.AddJsonBody(request);
                 PartyGetListResponse response = client.ExecuteRequest<PartyGetListResponse>(restRequest);
 
@@ -193,12 +193,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// This makes includedPartyId a member of includingPartyId. The argument order matters, and
         /// swapping the two ids reverses the relationship.
         /// </summary>
-        public ServiceResult PartyInclude(System.String includingPartyId, System.String includedPartyId)
+        public Interface.ServiceResult PartyInclude(System.String includingPartyId, System.String includedPartyId)
         {
             LogMethodHeader("PartyInclude");
             LogMethodParams(MethodParametersType.Request, "includingPartyId", "[" + includingPartyId + "]"
                 , "includedPartyId", "[" + includedPartyId + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -206,7 +206,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 request.includingPartyId = Convert.ToWS_String(includingPartyId);
                 request.includedPartyId = Convert.ToWS_String(includedPartyId);
 
-                RestRequest restRequest = new RestRequest("/api/PartyInclude", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PartyInclude", Method.POST);
                 restRequest.AddJsonBody(request);
                 PartyIncludeResponse response = client.ExecuteRequest<PartyIncludeResponse>(restRequest);
 
@@ -228,12 +228,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// <summary>
         /// This undoes PartyInclude for the same pair of ids, in the same argument order.
         /// </summary>
-        public ServiceResult PartyRemove(System.String includingPartyId, System.String includedPartyId)
+        public Interface.ServiceResult PartyRemove(System.String includingPartyId, System.String includedPartyId)
         {
             LogMethodHeader("PartyRemove");
             LogMethodParams(MethodParametersType.Request, "includingPartyId", "[" + includingPartyId + "]"
                 , "includedPartyId", "[" + includedPartyId + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -241,7 +241,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 request.includingPartyId = Convert.ToWS_String(includingPartyId);
                 request.includedPartyId = Convert.ToWS_String(includedPartyId);
 
-                RestRequest restRequest = new RestRequest("/api/PartyRemove", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PartyRemove", Method.POST);
                 restRequest.AddJsonBody(request);
                 PartyRemoveResponse response = client.ExecuteRequest<PartyRemoveResponse>(restRequest);
 
@@ -264,19 +264,19 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// This sends the whole party object. A null partyInfo is still passed to the conversion
         /// and sent, and any rejection comes back from the server or as a caught exception.
         /// </summary>
-        public ServiceResult PartyUpdate(PartyInfo partyInfo)
+        public Interface.ServiceResult PartyUpdate(Interface.PartyInfo partyInfo)
         {
             LogMethodHeader("PartyUpdate");
             // Only whether the object is null is logged, never its contents.
             LogMethodParams(MethodParametersType.Request, "partyInfo", "<PartyInfo" + (partyInfo == null ? ", null" : "") + ">");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
                 PartyUpdateRequest request = new PartyUpdateRequest();
                 request.partyInfo = Convert.ToWS_PartyInfo(partyInfo);
 
-                RestRequest restRequest = new RestRequest("/api/PartyUpdate", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PartyUpdate", Method.POST);
                 restRequest.AddJsonBody(request);
                 PartyUpdateResponse response = client.ExecuteRequest<PartyUpdateResponse>(restRequest);
 
@@ -299,17 +299,17 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// Ping sends an empty request object as its JSON body and reports only the service result.
         /// A success result is the only sign that the server answered and could be parsed.
         /// </summary>
-        public ServiceResult Ping()
+        public Interface.ServiceResult Ping()
         {
             LogMethodHeader("Ping");
             LogMethodParams(MethodParametersType.Request);
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
                 PingRequest request = new PingRequest();
 
-                RestRequest restRequest = new RestRequest("/api/Ping", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/Ping", Method.POST);
                 restRequest.AddJsonBody(request);
                 PingResponse response = client.ExecuteRequest<PingResponse>(restRequest);
 
@@ -332,12 +332,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// This attaches objectId to the policy policyId. Both are passed through as strings
         /// without checks on this side.
         /// </summary>
-        public ServiceResult PolicyAddObject(System.String policyId, System.String objectId)
+        public Interface.ServiceResult PolicyAddObject(System.String policyId, System.String objectId)
         {
             LogMethodHeader("PolicyAddObject");
             LogMethodParams(MethodParametersType.Request, "policyId", "[" + policyId + "]"
                 , "objectId", "[" + objectId + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -345,7 +345,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 request.policyId = Convert.ToWS_String(policyId);
                 request.objectId = Convert.ToWS_String(objectId);
 
-                RestRequest restRequest = new RestRequest("/api/PolicyAddObject", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PolicyAddObject", Method.POST);
                 restRequest.AddJsonBody(request);
                 PolicyAddObjectResponse response = client.ExecuteRequest<PolicyAddObjectResponse>(restRequest);
 
@@ -368,13 +368,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// This creates a policy class and returns its new id through the out parameter. id stays
         /// null unless the server reports success.
         /// </summary>
-        public ServiceResult PolicyClassCreate(System.String name, System.String displayName, System.String description, out System.String id)
+        public Interface.ServiceResult PolicyClassCreate(System.String name, System.String displayName, System.String description, out System.String id)
         {
             LogMethodHeader("PolicyClassCreate");
             LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]"
                 , "displayName", "[" + displayName + "]"
                 , "description", "[" + description + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             id = null;
 
             try
@@ -384,7 +384,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 request.displayName = Convert.ToWS_String(displayName);
                 request.description = Convert.ToWS_String(description);
 
-                RestRequest restRequest = new RestRequest("/api/PolicyClassCreate", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PolicyClassCreate", Method.POST);
                 restRequest.AddJsonBody(request);
                 PolicyClassCreateResponse response = client.ExecuteRequest<PolicyClassCreateResponse>(restRequest);
 
@@ -414,18 +414,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// <summary>
         /// This removes the policy class with the given id. Only the service result is returned.
         /// </summary>
-        public ServiceResult PolicyClassDestroy(System.String id)
+        public Interface.ServiceResult PolicyClassDestroy(System.String id)
         {
             LogMethodHeader("PolicyClassDestroy");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
                 PolicyClassDestroyRequest request = new PolicyClassDestroyRequest();
                 request.id = Convert.ToWS_String(id);
 
-                RestRequest restRequest = new RestRequest("/api/PolicyClassDestroy", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PolicyClassDestroy", Method.POST);
                 restRequest.AddJsonBody(request);
                 PolicyClassDestroyResponse response = client.ExecuteRequest<PolicyClassDestroyResponse>(restRequest);
 
@@ -447,11 +447,11 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// <summary>
         /// This returns one policy class by id. policyClass is null unless the call succeeds.
         /// </summary>
-        public ServiceResult PolicyClassGetById(System.String id, out PolicyClassInfo policyClass)
+        public Interface.ServiceResult PolicyClassGetById(System.String id, out Interface.PolicyClassInfo policyClass)
         {
             LogMethodHeader("PolicyClassGetById");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             policyClass = null;
 
             try
@@ -459,7 +459,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 PolicyClassGetByIdRequest request = new PolicyClassGetByIdRequest();
                 request.id = Convert.ToWS_String(id);
 
-                RestRequest restRequest = new RestRequest("/api/PolicyClassGetById", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PolicyClassGetById", Method.POST);
                 restRequest.AddJsonBody(request);
                 PolicyClassGetByIdResponse response = client.ExecuteRequest<PolicyClassGetByIdResponse>(restRequest);
 
@@ -486,18 +486,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// This lists all policy classes. The request carries no fields, but an empty JSON body is
         /// still sent.
         /// </summary>
-        public ServiceResult PolicyClassGetList(out PolicyClassInfo[] policyClassList)
+        public Interface.ServiceResult PolicyClassGetList(out Interface.PolicyClassInfo[] policyClassList)
         {
             LogMethodHeader("PolicyClassGetList");
             LogMethodParams(MethodParametersType.Request);
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             policyClassList = null;
 
             try
             {
                 PolicyClassGetListRequest request = new PolicyClassGetListRequest();
 
-                RestRequest restRequest = new RestRequest("/api/PolicyClassGetList", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PolicyClassGetList", Method.POST);
                 restRequest.AddJsonBody(request);
                 PolicyClassGetListResponse response = client.ExecuteRequest<PolicyClassGetListResponse>(restRequest);
 
@@ -524,11 +524,11 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// This returns the policies that belong to the given policy class. policyList is null
         /// unless the call succeeds.
         /// </summary>
-        public ServiceResult PolicyClassGetPolicies(System.String id, out PolicyInfo[] policyList)
+        public Interface.ServiceResult PolicyClassGetPolicies(System.String id, out Interface.PolicyInfo[] policyList)
         {
             LogMethodHeader("PolicyClassGetPolicies");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             policyList = null;
 
             try
@@ -536,7 +536,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 PolicyClassGetPoliciesRequest request = new PolicyClassGetPoliciesRequest();
                 request.id = Convert.ToWS_String(id);
 
-                RestRequest restRequest = new RestRequest("/api/PolicyClassGetPolicies", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PolicyClassGetPolicies", Method.POST);
                 restRequest.AddJsonBody(request);
                 PolicyClassGetPoliciesResponse response = client.ExecuteRequest<PolicyClassGetPoliciesResponse>(restRequest);
 
@@ -563,12 +563,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// This sends the id and the new class data as separate fields. The id picks the target,
         /// and the object holds the values to store.
         /// </summary>
-        public ServiceResult PolicyClassUpdate(System.String id, PolicyClassInfo policyClassUpdate)
+        public Interface.ServiceResult PolicyClassUpdate(System.String id, Interface.PolicyClassInfo policyClassUpdate)
         {
             LogMethodHeader("PolicyClassUpdate");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]"
                 , "policyClassUpdate", "<PolicyClassInfo" + (policyClassUpdate == null ? ", null" : "") + ">");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
@@ -576,7 +576,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 request.id = Convert.ToWS_String(id);
                 request.policyClassUpdate = Convert.ToWS_PolicyClassInfo(policyClassUpdate);
 
-                RestRequest restRequest = new RestRequest("/api/PolicyClassUpdate", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PolicyClassUpdate", Method.POST);
                 restRequest.AddJsonBody(request);
                 PolicyClassUpdateResponse response = client.ExecuteRequest<PolicyClassUpdateResponse>(restRequest);
 
@@ -599,13 +599,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// This creates a policy in the class policyClassId and returns its new id. id is null
         /// unless the call succeeds.
         /// </summary>
-        public ServiceResult PolicyCreate(System.String name, System.String description, System.String policyClassId, out System.String id)
+        public Interface.ServiceResult PolicyCreate(System.String name, System.String description, System.String policyClassId, out System.String id)
         {
             LogMethodHeader("PolicyCreate");
             LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]"
                 , "description", "[" + description + "]"
                 , "policyClassId", "[" + policyClassId + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             id = null;
 
             try
@@ -615,7 +615,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 request.description = Convert.ToWS_String(description);
                 request.policyClassId = Convert.ToWS_String(policyClassId);
 
-                RestRequest restRequest = new RestRequest("/api/PolicyCreate", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PolicyCreate", Method.POST);
                 restRequest.AddJsonBody(request);
                 PolicyCreateResponse response = client.ExecuteRequest<PolicyCreateResponse>(restRequest);
 
@@ -641,18 +641,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// <summary>
         /// This removes the policy with the given id. Only the service result is returned.
         /// </summary>
-        public ServiceResult PolicyDestroy(System.String id)
+        public Interface.ServiceResult PolicyDestroy(System.String id)
         {
             LogMethodHeader("PolicyDestroy");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             try
             {
                 PolicyDestroyRequest request = new PolicyDestroyRequest();
                 request.id = Convert.ToWS_String(id);
 
-                RestRequest restRequest = new RestRequest("/api/PolicyDestroy", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PolicyDestroy", Method.POST);
                 restRequest.AddJsonBody(request);
                 PolicyDestroyResponse response = client.ExecuteRequest<PolicyDestroyResponse>(restRequest);
 
@@ -674,11 +674,11 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
         /// <summary>
         /// This returns one policy by id. policy is null unless the call succeeds.
         /// </summary>
-        public ServiceResult PolicyGetById(System.String id, out PolicyInfo policy)
+        public Interface.ServiceResult PolicyGetById(System.String id, out Interface.PolicyInfo policy)
         {
             LogMethodHeader("PolicyGetById");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult result = null;
+            Interface.ServiceResult result = null;
             policy = null;
 
             try
@@ -686,7 +686,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 PolicyGetByIdRequest request = new PolicyGetByIdRequest();
                 request.id = Convert.ToWS_String(id);
 
-                RestRequest restRequest = new RestRequest("/api/PolicyGetById", Method.Post);
+                RestRequest restRequest = new RestRequest("/api/PolicyGetById", Method.POST);
                 restRequest.AddJsonBody(request);
                 PolicyGetByIdResponse response = client.ExecuteRequest<PolicyGetByIdResponse>(restRequest);
 

@@ -12,7 +12,9 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// This is the single REST client that every call in this class goes through.
 		/// ExecuteRequest returns the deserialized response body for the given type.
 		/// </summary>
+#if CLIENT_REPEAT // repeat of the field in StudioServiceRestServiceClient.cs (the one built)
 		private IceNetRestClient client;
+#endif
 
       /// <summary>
       /// Every method in this class follows the same shape. It logs the request, resets the out
@@ -20,19 +22,19 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       /// the result. Any exception is caught and returned as a failed result, so callers must check
       /// Success rather than rely on try/catch.
       /// </summary>
-      public ServiceResult PolicyGetList(
-         out PolicyInfo[] policyList)
+      public Interface.ServiceResult PolicyGetList(
+         out Interface.PolicyInfo[] policyList)
       {
          this.LogMethodHeader(nameof (PolicyGetList));
          this.LogMethodParams(MethodParametersType.Request);
-         ServiceResult serviceResult = (ServiceResult) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
          // The out value is cleared before the try so that it is defined on every path. If the
          // server reports a failure or an exception is caught, the caller gets null.
-         policyList = (PolicyInfo[]) null;
+         policyList = (Interface.PolicyInfo[]) null;
          try
          {
             PolicyGetListRequest o = new PolicyGetListRequest();
-            RestRequest restRequest = new RestRequest("/api/PolicyGetList", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/PolicyGetList", Method.POST);
             restRequest.AddJsonBody((object)o);
             PolicyGetListResponse response = this.client.ExecuteRequest<PolicyGetListResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -62,20 +64,20 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult PolicyGetObjects(
+      public Interface.ServiceResult PolicyGetObjects(
          string id,
          int maxCount,
-         out ObjectInfoEx[] objectList,
+         out Interface.ObjectInfoEx[] objectList,
          out int totalCount)
       {
          this.LogMethodHeader(nameof (PolicyGetObjects));
          // Strings are wrapped in brackets so that leading or trailing spaces show in the log. A
          // null and an empty id both print as "[]", so the log cannot tell them apart.
          this.LogMethodParams(MethodParametersType.Request, nameof (id), "[" + id + "]", nameof (maxCount), "[" + maxCount.ToString() + "]");
-         ServiceResult serviceResult = (ServiceResult) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
          // Both outputs are reset up front. On any failure objectList is null and totalCount is 0,
          // never stale values from the caller.
-         objectList = (ObjectInfoEx[]) null;
+         objectList = (Interface.ObjectInfoEx[]) null;
          totalCount = 0;
          try
          {
@@ -84,7 +86,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             // maxCount is passed through unchanged. This client does no range check, so zero or
             // negative values reach the server as given.
             o.maxCount = Convert.ToWS_Int32(maxCount);
-            RestRequest restRequest = new RestRequest("/api/PolicyGetObjects", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/PolicyGetObjects", Method.POST);
             restRequest.AddJsonBody((object)o);
             PolicyGetObjectsResponse response = this.client.ExecuteRequest<PolicyGetObjectsResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -111,17 +113,17 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult PolicyRemoveObject(string policyId, string objectId)
+      public Interface.ServiceResult PolicyRemoveObject(string policyId, string objectId)
       {
          this.LogMethodHeader(nameof (PolicyRemoveObject));
          this.LogMethodParams(MethodParametersType.Request, nameof (policyId), "[" + policyId + "]", nameof (objectId), "[" + objectId + "]");
-         ServiceResult serviceResult = (ServiceResult) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
          try
          {
             PolicyRemoveObjectRequest o = new PolicyRemoveObjectRequest();
             o.policyId = Convert.ToWS_String(policyId);
             o.objectId = Convert.ToWS_String(objectId);
-            RestRequest restRequest = new RestRequest("/api/PolicyRemoveObject", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/PolicyRemoveObject", Method.POST);
             restRequest.AddJsonBody((object)o);
             PolicyRemoveObjectResponse response = this.client.ExecuteRequest<PolicyRemoveObjectResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -137,13 +139,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult PolicyUpdate(string id, PolicyInfo policyUpdate)
+      public Interface.ServiceResult PolicyUpdate(string id, Interface.PolicyInfo policyUpdate)
       {
          this.LogMethodHeader(nameof (PolicyUpdate));
          // The policy object itself is not logged, only its type and whether it is null. A null
          // policyUpdate is still sent, so the server decides how to treat it.
          this.LogMethodParams(MethodParametersType.Request, nameof (id), "[" + id + "]", nameof (policyUpdate), "<PolicyInfo" + (policyUpdate == null ? ", null" : "") + ">");
-         ServiceResult serviceResult = (ServiceResult) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
          try
          {
             PolicyUpdateRequest o = new PolicyUpdateRequest();
@@ -151,7 +153,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             // The id and the update body travel as separate fields. The id in the request is the
             // one that selects the policy.
             o.policyUpdate = Convert.ToWS_PolicyInfo(policyUpdate);
-            RestRequest restRequest = new RestRequest("/api/PolicyUpdate", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/PolicyUpdate", Method.POST);
             restRequest.AddJsonBody((object)o);
             PolicyUpdateResponse response = this.client.ExecuteRequest<PolicyUpdateResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -171,18 +173,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       /// Pong is a connectivity check. It sends an empty request and returns the server's message,
       /// which is set only when the call succeeds.
       /// </summary>
-      public ServiceResult Pong(out string message)
+      public Interface.ServiceResult Pong(out string message)
       {
          this.LogMethodHeader(nameof (Pong));
          this.LogMethodParams(MethodParametersType.Request);
-         ServiceResult serviceResult = (ServiceResult) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
          message = (string) null;
          try
          {
             PongRequest o = new PongRequest();
             // Requests with no fields are still sent as POST with a JSON body, the same as every
             // other endpoint, so the server sees one request shape.
-            RestRequest restRequest = new RestRequest("/api/Pong", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/Pong", Method.POST);
             restRequest.AddJsonBody((object)o);
             PongResponse response = this.client.ExecuteRequest<PongResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -200,14 +202,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult ProfileCreate(
+      public Interface.ServiceResult ProfileCreate(
          string name,
          string description,
          out string id)
       {
          this.LogMethodHeader(nameof (ProfileCreate));
          this.LogMethodParams(MethodParametersType.Request, nameof (name), "[" + name + "]", nameof (description), "[" + description + "]");
-         ServiceResult serviceResult = (ServiceResult) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
          // The id is set only when the create succeeds. A null id after return means nothing is
          // known to have been created.
          id = (string) null;
@@ -216,7 +218,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             ProfileCreateRequest o = new ProfileCreateRequest();
             o.name = Convert.ToWS_String(name);
             o.description = Convert.ToWS_String(description);
-            RestRequest restRequest = new RestRequest("/api/ProfileCreate", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/ProfileCreate", Method.POST);
             restRequest.AddJsonBody((object)o);
             ProfileCreateResponse response = this.client.ExecuteRequest<ProfileCreateResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -234,18 +236,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult ProfileDestroy(string id)
+      public Interface.ServiceResult ProfileDestroy(string id)
       {
          this.LogMethodHeader(nameof (ProfileDestroy));
          // Destroy is identified by id alone, and nothing on this side checks it before the
          // request is sent.
          this.LogMethodParams(MethodParametersType.Request, nameof (id), "[" + id + "]");
-         ServiceResult serviceResult = (ServiceResult) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
          try
          {
             ProfileDestroyRequest o = new ProfileDestroyRequest();
             o.id = Convert.ToWS_String(id);
-            RestRequest restRequest = new RestRequest("/api/ProfileDestroy", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/ProfileDestroy", Method.POST);
             restRequest.AddJsonBody((object)o);
             ProfileDestroyResponse response = this.client.ExecuteRequest<ProfileDestroyResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -263,16 +265,16 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult ProfileGetList(out ProfileInfo[] profileList)
+      public Interface.ServiceResult ProfileGetList(out Interface.ProfileInfo[] profileList)
       {
          this.LogMethodHeader(nameof (ProfileGetList));
          this.LogMethodParams(MethodParametersType.Request);
-         ServiceResult serviceResult = (ServiceResult) null;
-         profileList = (ProfileInfo[]) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         profileList = (Interface.ProfileInfo[]) null;
          try
          {
             ProfileGetListRequest o = new ProfileGetListRequest();
-            RestRequest restRequest = new RestRequest("/api/ProfileGetList", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/ProfileGetList", Method.POST);
             restRequest.AddJsonBody((object)o);
             ProfileGetListResponse response = this.client.ExecuteRequest<ProfileGetListResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -292,18 +294,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult ProfileUpdate(ProfileInfo profileInfo)
+      public Interface.ServiceResult ProfileUpdate(Interface.ProfileInfo profileInfo)
       {
          this.LogMethodHeader(nameof (ProfileUpdate));
          // As with the other update calls, only the presence of the object is logged. The object's
          // own id, held inside ProfileInfo, is what selects the record on the server.
          this.LogMethodParams(MethodParametersType.Request, nameof (profileInfo), "<ProfileInfo" + (profileInfo == null ? ", null" : "") + ">");
-         ServiceResult serviceResult = (ServiceResult) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
          try
          {
             ProfileUpdateRequest o = new ProfileUpdateRequest();
             o.profileInfo = Convert.ToWS_ProfileInfo(profileInfo);
-            RestRequest restRequest = new RestRequest("/api/ProfileUpdate", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/ProfileUpdate", Method.POST);
             restRequest.AddJsonBody((object)o);
             ProfileUpdateResponse response = this.client.ExecuteRequest<ProfileUpdateResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -319,7 +321,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult QualificationCreate(
+      public Interface.ServiceResult QualificationCreate(
          string name,
          string displayName,
          string description,
@@ -329,7 +331,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          // All three text fields are logged in full, so anything placed in description ends up in
          // the log.
          this.LogMethodParams(MethodParametersType.Request, nameof (name), "[" + name + "]", nameof (displayName), "[" + displayName + "]", nameof (description), "[" + description + "]");
-         ServiceResult serviceResult = (ServiceResult) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
          id = (string) null;
          try
          {
@@ -337,7 +339,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             o.name = Convert.ToWS_String(name);
             o.displayName = Convert.ToWS_String(displayName);
             o.description = Convert.ToWS_String(description);
-            RestRequest restRequest = new RestRequest("/api/QualificationCreate", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/QualificationCreate", Method.POST);
             restRequest.AddJsonBody((object)o);
             QualificationCreateResponse response = this.client.ExecuteRequest<QualificationCreateResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -355,16 +357,16 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult QualificationDestroy(string id)
+      public Interface.ServiceResult QualificationDestroy(string id)
       {
          this.LogMethodHeader(nameof (QualificationDestroy));
          this.LogMethodParams(MethodParametersType.Request, nameof (id), "[" + id + "]");
-         ServiceResult serviceResult = (ServiceResult) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
          try
          {
             QualificationDestroyRequest o = new QualificationDestroyRequest();
             o.id = Convert.ToWS_String(id);
-            RestRequest restRequest = new RestRequest("/api/QualificationDestroy", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/QualificationDestroy", Method.POST);
             restRequest.AddJsonBody((object)o);
             QualificationDestroyResponse response = this.client.ExecuteRequest<QualificationDestroyResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -380,17 +382,17 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult QualificationGetAssignments(
-         AuthorizedItemType authItemType,
+      public Interface.ServiceResult QualificationGetAssignments(
+         Interface.AuthorizedItemType authItemType,
          string id,
-         out QualificationAssignmentInfo[] qualificationEntryList)
+         out Interface.QualificationAssignmentInfo[] qualificationEntryList)
       {
          this.LogMethodHeader(nameof (QualificationGetAssignments));
          // The item type is logged by its enum name. The value is converted to the wire type
          // before sending, so both enums must stay in step.
          this.LogMethodParams(MethodParametersType.Request, nameof (authItemType), "[" + authItemType.ToString() + "]", nameof (id), "[" + id + "]");
-         ServiceResult serviceResult = (ServiceResult) null;
-         qualificationEntryList = (QualificationAssignmentInfo[]) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         qualificationEntryList = (Interface.QualificationAssignmentInfo[]) null;
          try
          {
             QualificationGetAssignmentsRequest o = new QualificationGetAssignmentsRequest();
@@ -398,7 +400,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             // alone does not say which kind of item is meant.
             o.authItemType = Convert.ToWS_AuthorizedItemType(authItemType);
             o.id = Convert.ToWS_String(id);
-            RestRequest restRequest = new RestRequest("/api/QualificationGetAssignments", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/QualificationGetAssignments", Method.POST);
             restRequest.AddJsonBody((object)o);
             QualificationGetAssignmentsResponse response = this.client.ExecuteRequest<QualificationGetAssignmentsResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -418,17 +420,17 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult QualificationGetList(
-         out QualificationInfo[] qualificationList)
+      public Interface.ServiceResult QualificationGetList(
+         out Interface.QualificationInfo[] qualificationList)
       {
          this.LogMethodHeader(nameof (QualificationGetList));
          this.LogMethodParams(MethodParametersType.Request);
-         ServiceResult serviceResult = (ServiceResult) null;
-         qualificationList = (QualificationInfo[]) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         qualificationList = (Interface.QualificationInfo[]) null;
          try
          {
             QualificationGetListRequest o = new QualificationGetListRequest();
-            RestRequest restRequest = new RestRequest("/api/QualificationGetList", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/QualificationGetList", Method.POST);
             restRequest.AddJsonBody((object)o);
             QualificationGetListResponse response = this.client.ExecuteRequest<QualificationGetListResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -448,9 +450,9 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult QualificationRemoveAssignment(
+      public Interface.ServiceResult QualificationRemoveAssignment(
          string qualificationName,
-         AuthorizedItemType authItemType,
+         Interface.AuthorizedItemType authItemType,
          string id,
          string partyName,
          bool propagateToSubItems)
@@ -459,7 +461,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          // Remove and set take the same five arguments. The assignment is named by qualification
          // name, item type, item id and party name, not by an assignment id.
          this.LogMethodParams(MethodParametersType.Request, nameof (qualificationName), "[" + qualificationName + "]", nameof (authItemType), "[" + authItemType.ToString() + "]", nameof (id), "[" + id + "]", nameof (partyName), "[" + partyName + "]", nameof (propagateToSubItems), "[" + propagateToSubItems.ToString() + "]");
-         ServiceResult serviceResult = (ServiceResult) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
          try
          {
             QualificationRemoveAssignmentRequest o = new QualificationRemoveAssignmentRequest();
@@ -472,7 +474,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             // propagateToSubItems is sent as given. Whether sub-items are affected is decided by
             // the server.
             o.propagateToSubItems = Convert.ToWS_Boolean(propagateToSubItems);
-            RestRequest restRequest = new RestRequest("/api/QualificationRemoveAssignment", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/QualificationRemoveAssignment", Method.POST);
             restRequest.AddJsonBody((object)o);
             QualificationRemoveAssignmentResponse response = this.client.ExecuteRequest<QualificationRemoveAssignmentResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -488,16 +490,16 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult QualificationSetAssignment(
+      public Interface.ServiceResult QualificationSetAssignment(
          string qualificationName,
-         AuthorizedItemType authItemType,
+         Interface.AuthorizedItemType authItemType,
          string id,
          string partyName,
          bool propagateToSubItems)
       {
          this.LogMethodHeader(nameof (QualificationSetAssignment));
          this.LogMethodParams(MethodParametersType.Request, nameof (qualificationName), "[" + qualificationName + "]", nameof (authItemType), "[" + authItemType.ToString() + "]", nameof (id), "[" + id + "]", nameof (partyName), "[" + partyName + "]", nameof (propagateToSubItems), "[" + propagateToSubItems.ToString() + "]");
-         ServiceResult serviceResult = (ServiceResult) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
          try
          {
             QualificationSetAssignmentRequest o = new QualificationSetAssignmentRequest();
@@ -507,7 +509,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             o.partyName = Convert.ToWS_String(partyName);
             // This flag is sent the same way as in QualificationRemoveAssignment.
             o.propagateToSubItems = Convert.ToWS_Boolean(propagateToSubItems);
-            RestRequest restRequest = new RestRequest("/api/QualificationSetAssignment", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/QualificationSetAssignment", Method.POST);
             restRequest.AddJsonBody((object)o);
             QualificationSetAssignmentResponse response = this.client.ExecuteRequest<QualificationSetAssignmentResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -523,19 +525,19 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult QualificationUpdate(
-         QualificationInfo qualificationInfo)
+      public Interface.ServiceResult QualificationUpdate(
+         Interface.QualificationInfo qualificationInfo)
       {
          this.LogMethodHeader(nameof (QualificationUpdate));
          this.LogMethodParams(MethodParametersType.Request, nameof (qualificationInfo), "<QualificationInfo" + (qualificationInfo == null ? ", null" : "") + ">");
-         ServiceResult serviceResult = (ServiceResult) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
          try
          {
             QualificationUpdateRequest o = new QualificationUpdateRequest();
             // The whole QualificationInfo is sent as the update. Which record changes is decided
             // by the data inside it.
             o.qualificationInfo = Convert.ToWS_QualificationInfo(qualificationInfo);
-            RestRequest restRequest = new RestRequest("/api/QualificationUpdate", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/QualificationUpdate", Method.POST);
             restRequest.AddJsonBody((object)o);
             QualificationUpdateResponse response = this.client.ExecuteRequest<QualificationUpdateResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
@@ -551,17 +553,17 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          return serviceResult;
       }
 
-      public ServiceResult RelationshipCreate(
+      public Interface.ServiceResult RelationshipCreate(
          string relTypeId,
          string objectFromId,
          string objectToId,
-         out RelationshipInfo relationshipInfo)
+         out Interface.RelationshipInfo relationshipInfo)
       {
          this.LogMethodHeader(nameof (RelationshipCreate));
          this.LogMethodParams(MethodParametersType.Request, nameof (relTypeId), "[" + relTypeId + "]", nameof (objectFromId), "[" + objectFromId + "]", nameof (objectToId), "[" + objectToId + "]");
-         ServiceResult serviceResult = (ServiceResult) null;
+         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
          // relationshipInfo stays null unless the server reports success.
-         relationshipInfo = (RelationshipInfo) null;
+         relationshipInfo = (Interface.RelationshipInfo) null;
          try
          {
             RelationshipCreateRequest o = new RelationshipCreateRequest();
@@ -570,7 +572,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             o.relTypeId = Convert.ToWS_String(relTypeId);
             o.objectFromId = Convert.ToWS_String(objectFromId);
             o.objectToId = Convert.ToWS_String(objectToId);
-            RestRequest restRequest = new RestRequest("/api/RelationshipCreate", Method.Post);
+            RestRequest restRequest = new RestRequest("/api/RelationshipCreate", Method.POST);
             restRequest.AddJsonBody((object)o);
             RelationshipCreateResponse response = this.client.ExecuteRequest<RelationshipCreateResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);

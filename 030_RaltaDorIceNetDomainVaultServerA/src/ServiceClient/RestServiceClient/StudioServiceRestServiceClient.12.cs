@@ -11,7 +11,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// and returns a ServiceResult instead of throwing. Keep new operations to this shape so
 	/// callers can rely on checking Success alone.
 	/// </summary>
-	public ServiceResult RelationshipDestroy(string id)
+	public Interface.ServiceResult RelationshipDestroy(string id)
 	{
 		LogMethodHeader("RelationshipDestroy");
 		// Null and empty ids both log as "[]" through interpolation, so the log cannot tell them
@@ -21,7 +21,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			"id", $"[{id}]"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		try
 		{
 			RelationshipDestroyRequest request = new RelationshipDestroyRequest();
@@ -29,7 +29,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 
 			// The endpoint is a POST with a JSON body even for a pure delete, so the id travels in
 			// the body rather than the URL. The path string must match the server route exactly.
-			var client_request = new RestSharp.RestRequest("/api/RelationshipDestroy", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelationshipDestroy", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelationshipDestroyResponse response = client.ExecuteRequest<RelationshipDestroyResponse>(client_request);
 
@@ -56,14 +56,14 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		return serviceResult;
 	}
 
-	public ServiceResult RelationshipGetAttrValues(string id, out AttrValueInfo[] attrValueList)
+	public Interface.ServiceResult RelationshipGetAttrValues(string id, out Interface.AttrValueInfo[] attrValueList)
 	{
 		LogMethodHeader("RelationshipGetAttrValues");
 		LogMethodParams(MethodParametersType.Request,
 			"id", $"[{id}]"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		// The out value is reset before the try so that every exit path leaves it defined. That
 		// includes the catch path and a server-side failure, where it stays null.
 		attrValueList = null;
@@ -72,7 +72,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			RelationshipGetAttrValuesRequest request = new RelationshipGetAttrValuesRequest();
 			request.id = Convert.ToWS_String(id);
 
-			var client_request = new RestSharp.RestRequest("/api/RelationshipGetAttrValues", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelationshipGetAttrValues", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelationshipGetAttrValuesResponse response = client.ExecuteRequest<RelationshipGetAttrValuesResponse>(client_request);
 
@@ -106,21 +106,21 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		return serviceResult;
 	}
 
-	public ServiceResult RelationshipGetInfo(string id, out RelationshipInfo relationshipInfo)
+	public Interface.ServiceResult RelationshipGetInfo(string id, out Interface.RelationshipInfo relationshipInfo)
 	{
 		LogMethodHeader("RelationshipGetInfo");
 		LogMethodParams(MethodParametersType.Request,
 			"id", $"[{id}]"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		relationshipInfo = null;
 		try
 		{
 			RelationshipGetInfoRequest request = new RelationshipGetInfoRequest();
 			request.id = Convert.ToWS_String(id);
 
-			var client_request = new RestSharp.RestRequest("/api/RelationshipGetInfo", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelationshipGetInfo", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelationshipGetInfoResponse response = client.ExecuteRequest<RelationshipGetInfoResponse>(client_request);
 
@@ -150,7 +150,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		return serviceResult;
 	}
 	
-	public ServiceResult RelationshipSetAttrValues(string id, AttrValueInfo[] attrValueList)
+	public Interface.ServiceResult RelationshipSetAttrValues(string id, Interface.AttrValueInfo[] attrValueList)
 	{
 		LogMethodHeader("RelationshipSetAttrValues");
 		LogMethodParams(MethodParametersType.Request,
@@ -158,14 +158,14 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			"attrValueList", $"<Array, {(attrValueList == null ? "null" : "Length=" + attrValueList.Length)}>"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		try
 		{
 			RelationshipSetAttrValuesRequest request = new RelationshipSetAttrValuesRequest();
 			request.id = Convert.ToWS_String(id);
 			request.attrValueList = Convert.ToWS_Array_AttrValueInfo(attrValueList);
 
-			var client_request = new RestSharp.RestRequest("/api/RelationshipSetAttrValues", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelationshipSetAttrValues", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelationshipSetAttrValuesResponse response = client.ExecuteRequest<RelationshipSetAttrValuesResponse>(client_request);
 
@@ -186,15 +186,15 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		return serviceResult;
 	}
 
-	public ServiceResult RelationshipUpdate(
-		RelationshipInfo relationshipInfo)
+	public Interface.ServiceResult RelationshipUpdate(
+		Interface.RelationshipInfo relationshipInfo)
 	{
 		LogMethodHeader("RelationshipUpdate");
 		LogMethodParams(MethodParametersType.Request,
 			nameof(relationshipInfo), $"<RelationshipInfo{(relationshipInfo == null ? ", null" : "")}>"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		try
 		{
 			RelationshipUpdateRequest request = new RelationshipUpdateRequest();
@@ -202,7 +202,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			// determines whether the server or the catch reports the failure.
 			request.relationshipInfo = Convert.ToWS_RelationshipInfo(relationshipInfo);
 
-			var client_request = new RestSharp.RestRequest("/api/RelationshipUpdate", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelationshipUpdate", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelationshipUpdateResponse response = client.ExecuteRequest<RelationshipUpdateResponse>(client_request);
 
@@ -223,7 +223,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		return serviceResult;
 	}
 	
-	public ServiceResult RelAttrDefChangeAttrType(string relAttrDefId, string attrTypeId)
+	public Interface.ServiceResult RelAttrDefChangeAttrType(string relAttrDefId, string attrTypeId)
 	{
 		LogMethodHeader("RelAttrDefChangeAttrType");
 		LogMethodParams(MethodParametersType.Request,
@@ -231,14 +231,14 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			"attrTypeId", $"[{attrTypeId}]"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		try
 		{
 			RelAttrDefChangeAttrTypeRequest request = new RelAttrDefChangeAttrTypeRequest();
 			request.relAttrDefId = Convert.ToWS_String(relAttrDefId);
 			request.attrTypeId = Convert.ToWS_String(attrTypeId);
 
-			var client_request = new RestSharp.RestRequest("/api/RelAttrDefChangeAttrType", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelAttrDefChangeAttrType", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelAttrDefChangeAttrTypeResponse response = client.ExecuteRequest<RelAttrDefChangeAttrTypeResponse>(client_request);
 
@@ -259,14 +259,14 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		return serviceResult;
 	}
 
-	public ServiceResult RelAttrDefGetIndexed(string id, out bool indexed)
+	public Interface.ServiceResult RelAttrDefGetIndexed(string id, out bool indexed)
 	{
 		LogMethodHeader("RelAttrDefGetIndexed");
 		LogMethodParams(MethodParametersType.Request,
 			"id", $"[{id}]"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		// false is both the reset value and a valid answer. After a failed call indexed reads
 		// false, so only Success tells "not indexed" from "unknown".
 		indexed = false;
@@ -275,7 +275,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			RelAttrDefGetIndexedRequest request = new RelAttrDefGetIndexedRequest();
 			request.id = Convert.ToWS_String(id);
 
-			var client_request = new RestSharp.RestRequest("/api/RelAttrDefGetIndexed", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelAttrDefGetIndexed", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelAttrDefGetIndexedResponse response = client.ExecuteRequest<RelAttrDefGetIndexedResponse>(client_request);
 
@@ -303,21 +303,21 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		return serviceResult;
 	}
 
-	public ServiceResult RelAttrDefGetInfo(string relAttrDefId, out RelAttrDefInfo relAttrDefInfo)
+	public Interface.ServiceResult RelAttrDefGetInfo(string relAttrDefId, out Interface.RelAttrDefInfo relAttrDefInfo)
 	{
 		LogMethodHeader("RelAttrDefGetInfo");
 		LogMethodParams(MethodParametersType.Request,
 			"relAttrDefId", $"[{relAttrDefId}]"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		relAttrDefInfo = null;
 		try
 		{
 			RelAttrDefGetInfoRequest request = new RelAttrDefGetInfoRequest();
 			request.relAttrDefId = Convert.ToWS_String(relAttrDefId);
 
-			var client_request = new RestSharp.RestRequest("/api/RelAttrDefGetInfo", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelAttrDefGetInfo", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelAttrDefGetInfoResponse response = client.ExecuteRequest<RelAttrDefGetInfoResponse>(client_request);
 
@@ -343,7 +343,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		return serviceResult;
 	}
 	
-	public ServiceResult RelAttrDefSetIndexed(string id, bool indexed)
+	public Interface.ServiceResult RelAttrDefSetIndexed(string id, bool indexed)
 	{
 		LogMethodHeader("RelAttrDefSetIndexed");
 		LogMethodParams(MethodParametersType.Request,
@@ -351,7 +351,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			"indexed", $"[{indexed.ToString()}]"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		try
 		{
 			RelAttrDefSetIndexedRequest request = new RelAttrDefSetIndexedRequest();
@@ -360,7 +360,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			// unchanged. This assumes the server treats the field as a plain value.
 			request.indexed = Convert.ToWS_Boolean(indexed);
 
-			var client_request = new RestSharp.RestRequest("/api/RelAttrDefSetIndexed", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelAttrDefSetIndexed", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelAttrDefSetIndexedResponse response = client.ExecuteRequest<RelAttrDefSetIndexedResponse>(client_request);
 
@@ -381,7 +381,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		return serviceResult;
 	}
 
-	public ServiceResult RelTypeAddObjType(string id, string objTypeId, Direction direction)
+	public Interface.ServiceResult RelTypeAddObjType(string id, string objTypeId, Interface.Direction direction)
 	{
 		LogMethodHeader("RelTypeAddObjType");
 		// The enum is logged by name through ToString, for example "[From]" for a member of that
@@ -392,7 +392,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			"direction", $"[{direction.ToString()}]"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		try
 		{
 			RelTypeAddObjTypeRequest request = new RelTypeAddObjTypeRequest();
@@ -402,7 +402,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			// matching wire mapping in Convert.
 			request.direction = Convert.ToWS_Direction(direction);
 
-			var client_request = new RestSharp.RestRequest("/api/RelTypeAddObjType", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelTypeAddObjType", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelTypeAddObjTypeResponse response = client.ExecuteRequest<RelTypeAddObjTypeResponse>(client_request);
 
@@ -423,14 +423,14 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		return serviceResult;
 	}
 
-	public ServiceResult RelTypeCreate(
+	public Interface.ServiceResult RelTypeCreate(
 		string name,
 		string displayName,
 		string description,
 		string descriptionFrom,
 		string descriptionTo,
-		Cardinality cardinalityFrom,
-		Cardinality cardinalityTo,
+		Interface.Cardinality cardinalityFrom,
+		Interface.Cardinality cardinalityTo,
 		bool orderedFrom,
 		bool orderedTo,
 		string packageName,
@@ -452,7 +452,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			"packageName", $"[{packageName}]"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		// id stays null unless the server confirms creation. A null id after a call means nothing
 		// usable was created, or the result was lost in conversion.
 		id = null;
@@ -472,7 +472,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			request.orderedTo = Convert.ToWS_Boolean(orderedTo);
 			request.packageName = Convert.ToWS_String(packageName);
 
-			var client_request = new RestSharp.RestRequest("/api/RelTypeCreate", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelTypeCreate", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelTypeCreateResponse response = client.ExecuteRequest<RelTypeCreateResponse>(client_request);
 
@@ -500,12 +500,12 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		return serviceResult;
 	}
 
-	public ServiceResult RelTypeCreateAttrDef(
+	public Interface.ServiceResult RelTypeCreateAttrDef(
 		string id,
 		string attrDefName,
 		string attrDefDisplayName,
 		string attrDefDescription,
-		AttrStorageType attrDefStorageType,
+		Interface.AttrStorageType attrDefStorageType,
 		string attrTypeId,
 		out string attrDefId)
 	{
@@ -519,7 +519,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			"attrTypeId", $"[{attrTypeId}]"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		// attrDefId is reset for the same reason as id in RelTypeCreate. On any failure it stays
 		// null, and callers must not use it to refer to a definition.
 		attrDefId = null;
@@ -535,7 +535,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			request.attrDefStorageType = Convert.ToWS_AttrStorageType(attrDefStorageType);
 			request.attrTypeId = Convert.ToWS_String(attrTypeId);
 
-			var client_request = new RestSharp.RestRequest("/api/RelTypeCreateAttrDef", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelTypeCreateAttrDef", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelTypeCreateAttrDefResponse response = client.ExecuteRequest<RelTypeCreateAttrDefResponse>(client_request);
 
@@ -561,20 +561,20 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		return serviceResult;
 	}
 
-	public ServiceResult RelTypeDestroy(string id)
+	public Interface.ServiceResult RelTypeDestroy(string id)
 	{
 		LogMethodHeader("RelTypeDestroy");
 		LogMethodParams(MethodParametersType.Request,
 			"id", $"[{id}]"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		try
 		{
 			RelTypeDestroyRequest request = new RelTypeDestroyRequest();
 			request.id = Convert.ToWS_String(id);
 
-			var client_request = new RestSharp.RestRequest("/api/RelTypeDestroy", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelTypeDestroy", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelTypeDestroyResponse response = client.ExecuteRequest<RelTypeDestroyResponse>(client_request);
 
@@ -595,14 +595,14 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		return serviceResult;
 	}
 
-	public ServiceResult RelTypeGetAttrDefs(string id, out RelAttrDefInfo[] attrDefList)
+	public Interface.ServiceResult RelTypeGetAttrDefs(string id, out Interface.RelAttrDefInfo[] attrDefList)
 	{
 		LogMethodHeader("RelTypeGetAttrDefs");
 		LogMethodParams(MethodParametersType.Request,
 			"id", $"[{id}]"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		// attrDefList stays null on failure. On success it is whatever Convert returns for the
 		// wire list.
 		attrDefList = null;
@@ -611,7 +611,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			RelTypeGetAttrDefsRequest request = new RelTypeGetAttrDefsRequest();
 			request.id = Convert.ToWS_String(id);
 
-			var client_request = new RestSharp.RestRequest("/api/RelTypeGetAttrDefs", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelTypeGetAttrDefs", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelTypeGetAttrDefsResponse response = client.ExecuteRequest<RelTypeGetAttrDefsResponse>(client_request);
 
@@ -641,7 +641,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// Both object type ids are sent as given, with no client-side check for null or equal ids.
 	/// Filtering happens on the server.
 	/// </summary>
-	public ServiceResult RelTypeGetCompatibleList(string objTypeFromId, string objTypeToId, out RelTypeInfo[] relTypeList)
+	public Interface.ServiceResult RelTypeGetCompatibleList(string objTypeFromId, string objTypeToId, out Interface.RelTypeInfo[] relTypeList)
 	{
 		LogMethodHeader("RelTypeGetCompatibleList");
 		LogMethodParams(MethodParametersType.Request,
@@ -649,7 +649,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			"objTypeToId", $"[{objTypeToId}]"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		relTypeList = null;
 		try
 		{
@@ -657,7 +657,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			request.objTypeFromId = Convert.ToWS_String(objTypeFromId);
 			request.objTypeToId = Convert.ToWS_String(objTypeToId);
 
-			var client_request = new RestSharp.RestRequest("/api/RelTypeGetCompatibleList", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelTypeGetCompatibleList", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelTypeGetCompatibleListResponse response = client.ExecuteRequest<RelTypeGetCompatibleListResponse>(client_request);
 
@@ -685,14 +685,14 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		return serviceResult;
 	}
 	
-	public ServiceResult RelTypeGetExtended(string id, out bool extended)
+	public Interface.ServiceResult RelTypeGetExtended(string id, out bool extended)
 	{
 		LogMethodHeader("RelTypeGetExtended");
 		LogMethodParams(MethodParametersType.Request,
 			"id", $"[{id}]"
 		);
 	
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		// As with indexed, false here stands for both "not extended" and "call failed". Read
 		// Success first.
 		extended = false;
@@ -701,7 +701,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			RelTypeGetExtendedRequest request = new RelTypeGetExtendedRequest();
 			request.id = Convert.ToWS_String(id);
 
-			var client_request = new RestSharp.RestRequest("/api/RelTypeGetExtended", RestSharp.Method.Post);
+			var client_request = new RestSharp.RestRequest("/api/RelTypeGetExtended", RestSharp.Method.POST);
 			client_request.AddJsonBody(request);
 			RelTypeGetExtendedResponse response = client.ExecuteRequest<RelTypeGetExtendedResponse>(client_request);
 

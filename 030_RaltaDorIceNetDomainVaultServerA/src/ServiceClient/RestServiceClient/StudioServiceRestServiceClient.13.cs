@@ -6,7 +6,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     {
         // --- RelTypeGetInfo ---
 
-        public ServiceResult RelTypeGetInfo(string id, out RelTypeInfo relTypeInfo)
+        public Interface.ServiceResult RelTypeGetInfo(string id, out Interface.RelTypeInfo relTypeInfo)
         {
             // Every method follows one pattern: log the header and request values, send a JSON
             // POST to the matching /api route, map the service result, and copy out values only
@@ -15,7 +15,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             // never rethrows, so callers must check the returned result and not the out value.
             LogMethodHeader("RelTypeGetInfo");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // The out value is reset before the try so it holds default, not a partial value, when
             // the call fails or throws; C# also requires every out parameter to be assigned on all
             // paths.
@@ -24,7 +24,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             {
                 var req = new RelTypeGetInfoRequest();
                 req.id = Convert.ToWS_String(id);
-                var httpReq = new RestSharp.RestRequest("/api/RelTypeGetInfo", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/RelTypeGetInfo", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<RelTypeGetInfoResponse>(httpReq);
                 // If the response or its serviceResult is missing, the dereference or the
@@ -63,17 +63,17 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- RelTypeGetInfoByName ---
 
-        public ServiceResult RelTypeGetInfoByName(string name, out RelTypeInfo relTypeInfo)
+        public Interface.ServiceResult RelTypeGetInfoByName(string name, out Interface.RelTypeInfo relTypeInfo)
         {
             LogMethodHeader("RelTypeGetInfoByName");
             LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             relTypeInfo = default;
             try
             {
                 var req = new RelTypeGetInfoByNameRequest();
                 req.name = Convert.ToWS_String(name);
-                var httpReq = new RestSharp.RestRequest("/api/RelTypeGetInfoByName", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/RelTypeGetInfoByName", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<RelTypeGetInfoByNameResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);
@@ -99,20 +99,20 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- RelTypeGetList ---
 
-        public ServiceResult RelTypeGetList(out RelTypeInfo[] relTypeList)
+        public Interface.ServiceResult RelTypeGetList(out Interface.RelTypeInfo[] relTypeList)
         {
             LogMethodHeader("RelTypeGetList");
             // With no request arguments this logs an empty parameter list, which still marks where
             // the request section begins in the log.
             LogMethodParams(MethodParametersType.Request);
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             relTypeList = default;
             try
             {
                 // The request object has no fields, but it is still sent as the JSON body so every
                 // route receives a body of the same shape.
                 var req = new RelTypeGetListRequest();
-                var httpReq = new RestSharp.RestRequest("/api/RelTypeGetList", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/RelTypeGetList", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<RelTypeGetListResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);
@@ -138,19 +138,19 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- RelTypeMoveTo ---
 
-        public ServiceResult RelTypeMoveTo(string id, string packageId)
+        public Interface.ServiceResult RelTypeMoveTo(string id, string packageId)
         {
             LogMethodHeader("RelTypeMoveTo");
             // Both identifiers are logged in brackets so that empty or whitespace values stay
             // visible; an empty id shows as "[]".
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "packageId", "[" + packageId + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 var req = new RelTypeMoveToRequest();
                 req.id = Convert.ToWS_String(id);
                 req.packageId = Convert.ToWS_String(packageId);
-                var httpReq = new RestSharp.RestRequest("/api/RelTypeMoveTo", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/RelTypeMoveTo", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<RelTypeMoveToResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);
@@ -172,17 +172,17 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- RelTypeRemoveAttrDef ---
 
-        public ServiceResult RelTypeRemoveAttrDef(string id, string attrDefId)
+        public Interface.ServiceResult RelTypeRemoveAttrDef(string id, string attrDefId)
         {
             LogMethodHeader("RelTypeRemoveAttrDef");
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "attrDefId", "[" + attrDefId + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 var req = new RelTypeRemoveAttrDefRequest();
                 req.id = Convert.ToWS_String(id);
                 req.attrDefId = Convert.ToWS_String(attrDefId);
-                var httpReq = new RestSharp.RestRequest("/api/RelTypeRemoveAttrDef", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/RelTypeRemoveAttrDef", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<RelTypeRemoveAttrDefResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);
@@ -202,13 +202,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- RelTypeRemoveObjType ---
 
-        public ServiceResult RelTypeRemoveObjType(string id, string objTypeId, Direction direction)
+        public Interface.ServiceResult RelTypeRemoveObjType(string id, string objTypeId, Interface.Direction direction)
         {
             LogMethodHeader("RelTypeRemoveObjType");
             // The enum is concatenated into the log through its name, for example "[In]" for a
             // member named In, not through its number.
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "objTypeId", "[" + objTypeId + "]", "direction", "[" + direction + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 var req = new RelTypeRemoveObjTypeRequest();
@@ -217,7 +217,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 // The direction is mapped to the wire enum; a value with no mapping fails inside
                 // the try and is reported as a Technical failure.
                 req.direction = Convert.ToWS_Direction(direction);
-                var httpReq = new RestSharp.RestRequest("/api/RelTypeRemoveObjType", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/RelTypeRemoveObjType", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<RelTypeRemoveObjTypeResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);
@@ -237,13 +237,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- RelTypeSetAttrDefIndices ---
 
-        public ServiceResult RelTypeSetAttrDefIndices(string id, string[] attrDefIds)
+        public Interface.ServiceResult RelTypeSetAttrDefIndices(string id, string[] attrDefIds)
         {
             LogMethodHeader("RelTypeSetAttrDefIndices");
             // A null array and an empty array are told apart in the log: null logs "<Array, null>"
             // and an empty one logs "<Array, Length=0>".
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "attrDefIds", "<Array, " + (attrDefIds == null ? "null" : "Length=" + attrDefIds.Length.ToString()) + ">");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 var req = new RelTypeSetAttrDefIndicesRequest();
@@ -251,7 +251,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 // The order of attrDefIds is passed on unchanged, since the server takes its
                 // indices from the position of each id in the array.
                 req.attrDefIds = Convert.ToWS_Array_String(attrDefIds);
-                var httpReq = new RestSharp.RestRequest("/api/RelTypeSetAttrDefIndices", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/RelTypeSetAttrDefIndices", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<RelTypeSetAttrDefIndicesResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);
@@ -271,18 +271,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- RelTypeSetExtended ---
 
-        public ServiceResult RelTypeSetExtended(string id, bool extended)
+        public Interface.ServiceResult RelTypeSetExtended(string id, bool extended)
         {
             LogMethodHeader("RelTypeSetExtended");
             // The bool is logged through its ToString form, which is "True" or "False".
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "extended", "[" + extended + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 var req = new RelTypeSetExtendedRequest();
                 req.id = Convert.ToWS_String(id);
                 req.extended = Convert.ToWS_Boolean(extended);
-                var httpReq = new RestSharp.RestRequest("/api/RelTypeSetExtended", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/RelTypeSetExtended", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<RelTypeSetExtendedResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);
@@ -302,18 +302,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- RelTypeUpdate ---
 
-        public ServiceResult RelTypeUpdate(RelTypeInfo relTypeInfo)
+        public Interface.ServiceResult RelTypeUpdate(Interface.RelTypeInfo relTypeInfo)
         {
             LogMethodHeader("RelTypeUpdate");
             LogMethodParams(MethodParametersType.Request, "relTypeInfo", "<RelTypeInfo" + (relTypeInfo == null ? ", null" : "") + ">");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 var req = new RelTypeUpdateRequest();
                 // relTypeInfo may be null here; whatever the conversion does with null decides
                 // what is sent, and any exception it throws becomes a Technical failure.
                 req.relTypeInfo = Convert.ToWS_RelTypeInfo(relTypeInfo);
-                var httpReq = new RestSharp.RestRequest("/api/RelTypeUpdate", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/RelTypeUpdate", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<RelTypeUpdateResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);
@@ -333,13 +333,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- RelTypeUpdateAttrDef ---
 
-        public ServiceResult RelTypeUpdateAttrDef(string id, string attrDefId, string attrDefName, string attrDefDisplayName, string attrDefDescription, AttrStorageType attrDefStorageType)
+        public Interface.ServiceResult RelTypeUpdateAttrDef(string id, string attrDefId, string attrDefName, string attrDefDisplayName, string attrDefDescription, Interface.AttrStorageType attrDefStorageType)
         {
             LogMethodHeader("RelTypeUpdateAttrDef");
             // Every attribute definition field, including the description, is written to the log
             // in clear, so the log holds the full text of the update.
             LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "attrDefId", "[" + attrDefId + "]", "attrDefName", "[" + attrDefName + "]", "attrDefDisplayName", "[" + attrDefDisplayName + "]", "attrDefDescription", "[" + attrDefDescription + "]", "attrDefStorageType", "[" + attrDefStorageType + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 var req = new RelTypeUpdateAttrDefRequest();
@@ -349,7 +349,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 req.attrDefDisplayName = Convert.ToWS_String(attrDefDisplayName);
                 req.attrDefDescription = Convert.ToWS_String(attrDefDescription);
                 req.attrDefStorageType = Convert.ToWS_AttrStorageType(attrDefStorageType);
-                var httpReq = new RestSharp.RestRequest("/api/RelTypeUpdateAttrDef", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/RelTypeUpdateAttrDef", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<RelTypeUpdateAttrDefResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);
@@ -369,19 +369,19 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- ReportCreate ---
 
-        public ServiceResult ReportCreate(string name, ReportParam[] parameters, out byte[] xmlContent)
+        public Interface.ServiceResult ReportCreate(string name, Interface.ReportParam[] parameters, out byte[] xmlContent)
         {
             LogMethodHeader("ReportCreate");
             // Report parameters are logged only by count, so their values never reach the log.
             LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]", "parameters", "<Array, " + (parameters == null ? "null" : "Length=" + parameters.Length.ToString()) + ">");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             xmlContent = default;
             try
             {
                 var req = new ReportCreateRequest();
                 req.name = Convert.ToWS_String(name);
                 req.parameters = Convert.ToWS_Array_ReportParam(parameters);
-                var httpReq = new RestSharp.RestRequest("/api/ReportCreate", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/ReportCreate", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<ReportCreateResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);
@@ -407,14 +407,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- RepositoryGetStatus ---
 
-        public ServiceResult RepositoryGetStatus(out RepositoryMode repositoryMode, out System.DateTime databaseTimestamp, out System.DateTime runtimeTimestamp, out System.DateTime modelTimestamp, out System.DateTime configTimestamp)
+        public Interface.ServiceResult RepositoryGetStatus(out Interface.RepositoryMode repositoryMode, out System.DateTime databaseTimestamp, out System.DateTime runtimeTimestamp, out System.DateTime modelTimestamp, out System.DateTime configTimestamp)
         {
             LogMethodHeader("RepositoryGetStatus");
             LogMethodParams(MethodParametersType.Request);
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             // The mode starts at Design rather than at the enum default, so a failed call reports
             // Design; callers must check the result before relying on it.
-            repositoryMode = RepositoryMode.Design;
+            repositoryMode = Interface.RepositoryMode.Design;
             // The timestamps stay at DateTime.MinValue on failure, which cannot be told apart from
             // a real value except through the returned result.
             databaseTimestamp = default(System.DateTime);
@@ -424,7 +424,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             try
             {
                 var req = new RepositoryGetStatusRequest();
-                var httpReq = new RestSharp.RestRequest("/api/RepositoryGetStatus", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/RepositoryGetStatus", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<RepositoryGetStatusResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);
@@ -457,18 +457,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- RepositorySetMode ---
 
-        public ServiceResult RepositorySetMode(RepositoryMode repositoryMode)
+        public Interface.ServiceResult RepositorySetMode(Interface.RepositoryMode repositoryMode)
         {
             LogMethodHeader("RepositorySetMode");
             LogMethodParams(MethodParametersType.Request, "repositoryMode", "[" + repositoryMode + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 var req = new RepositorySetModeRequest();
                 // The mode change applies on the server; this client keeps no local copy of the
                 // mode to update.
                 req.repositoryMode = Convert.ToWS_RepositoryMode(repositoryMode);
-                var httpReq = new RestSharp.RestRequest("/api/RepositorySetMode", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/RepositorySetMode", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<RepositorySetModeResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);
@@ -488,17 +488,17 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- ResetCommonCache ---
 
-        public ServiceResult ResetCommonCache()
+        public Interface.ServiceResult ResetCommonCache()
         {
             LogMethodHeader("ResetCommonCache");
             LogMethodParams(MethodParametersType.Request);
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 // The reset calls carry no parameters and return nothing but the result, so
                 // success means only that the server accepted the request.
                 var req = new ResetCommonCacheRequest();
-                var httpReq = new RestSharp.RestRequest("/api/ResetCommonCache", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/ResetCommonCache", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<ResetCommonCacheResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);
@@ -518,15 +518,15 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- ResetConfigTimestamp ---
 
-        public ServiceResult ResetConfigTimestamp()
+        public Interface.ServiceResult ResetConfigTimestamp()
         {
             LogMethodHeader("ResetConfigTimestamp");
             LogMethodParams(MethodParametersType.Request);
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             try
             {
                 var req = new ResetConfigTimestampRequest();
-                var httpReq = new RestSharp.RestRequest("/api/ResetConfigTimestamp", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/ResetConfigTimestamp", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<ResetConfigTimestampResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);
@@ -546,13 +546,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 
         // --- SearchObjects ---
 
-        public ServiceResult SearchObjects(string folderId, QueryInfo queryInfo, int maxResults, out ObjectInfoEx[] searchResult)
+        public Interface.ServiceResult SearchObjects(string folderId, Interface.QueryInfo queryInfo, int maxResults, out Interface.ObjectInfoEx[] searchResult)
         {
             LogMethodHeader("SearchObjects");
             // queryInfo is logged only as present or null, so its conditions never reach the log;
             // maxResults is logged as a plain number.
             LogMethodParams(MethodParametersType.Request, "folderId", "[" + folderId + "]", "queryInfo", "<QueryInfo" + (queryInfo == null ? ", null" : "") + ">", "maxResults", "[" + maxResults + "]");
-            ServiceResult serviceResult = null;
+            Interface.ServiceResult serviceResult = null;
             searchResult = default;
             try
             {
@@ -562,7 +562,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 // maxResults is passed through without a range check, so zero or negative values
                 // are left for the server to interpret.
                 req.maxResults = Convert.ToWS_Int32(maxResults);
-                var httpReq = new RestSharp.RestRequest("/api/SearchObjects", RestSharp.Method.Post);
+                var httpReq = new RestSharp.RestRequest("/api/SearchObjects", RestSharp.Method.POST);
                 httpReq.AddJsonBody(req);
                 var resp = client.ExecuteRequest<SearchObjectsResponse>(httpReq);
                 serviceResult = CreateServiceResult(resp.serviceResult);

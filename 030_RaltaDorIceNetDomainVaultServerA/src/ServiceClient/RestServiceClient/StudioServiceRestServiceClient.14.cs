@@ -9,18 +9,20 @@ using RestSharp;
 
 public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudioService {
     protected static readonly ILogger s_pLog = LoggingUtils.GetLogger("svc.sb");
+#if CLIENT_REPEAT // repeat of the field in StudioServiceRestServiceClient.cs (the one built)
     private IceNetRestClient client;
+#endif
 
     /// <summary>
     /// Sends both ID lists and the target folder in one POST, so the server sees the copy as a
     /// single call. Only the array lengths are logged, never the IDs, so a long selection keeps the
     /// log line short.
     /// </summary>
-    public ServiceResult ServiceCopy(string[] folderIdList, string[] objectIdList, string targetFolderId) {
+    public Interface.ServiceResult ServiceCopy(string[] folderIdList, string[] objectIdList, string targetFolderId) {
         LogMethodHeader("ServiceCopy");
         LogMethodParams(MethodParametersType.Request, "folderIdList", "<Array, " + (folderIdList == null ? "null" : "Length=" + folderIdList.Length) + ">", "objectIdList", "<Array, " + (objectIdList == null ? "null" : "Length=" + objectIdList.Length) + ">", "targetFolderId", "[" + targetFolderId + "]");
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         try {
             ServiceCopyRequest request = new ServiceCopyRequest();
             request.folderIdList = Convert.ToWS_Array_String(folderIdList);
@@ -54,11 +56,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
     /// The request object has no fields, but it is still serialized as a JSON body so every
     /// endpoint gets the same POST-with-body shape.
     /// </summary>
-    public ServiceResult ServiceImportDevelopmentModel() {
+    public Interface.ServiceResult ServiceImportDevelopmentModel() {
         LogMethodHeader("ServiceImportDevelopmentModel");
         LogMethodParams(MethodParametersType.Request/*, no parameters */);
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         try {
             ServiceImportDevelopmentModelRequest request = new ServiceImportDevelopmentModelRequest();
             var restRequest = new RestRequest("/api/ServiceImportDevelopmentModel", Method.POST);
@@ -84,11 +86,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
     /// says whether the session is still alive, and a failure is reported through the result, not
     /// by an exception.
     /// </summary>
-    public ServiceResult ServiceKeepAlive() {
+    public Interface.ServiceResult ServiceKeepAlive() {
         LogMethodHeader("ServiceKeepAlive");
         LogMethodParams(MethodParametersType.Request/*, no parameters */);
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         try {
             ServiceKeepAliveRequest request = new ServiceKeepAliveRequest();
             var restRequest = new RestRequest("/api/ServiceKeepAlive", Method.POST);
@@ -113,11 +115,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
     /// Mirrors ServiceCopy apart from the endpoint. Any change to the request fields or logging
     /// here should be made in both methods.
     /// </summary>
-    public ServiceResult ServiceMove(string[] folderIdList, string[] objectIdList, string targetFolderId) {
+    public Interface.ServiceResult ServiceMove(string[] folderIdList, string[] objectIdList, string targetFolderId) {
         LogMethodHeader("ServiceMove");
         LogMethodParams(MethodParametersType.Request, "folderIdList", "<Array, " + (folderIdList == null ? "null" : "Length=" + folderIdList.Length) + ">", "objectIdList", "<Array, " + (objectIdList == null ? "null" : "Length=" + objectIdList.Length) + ">", "targetFolderId", "[" + targetFolderId + "]");
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         try {
             ServiceMoveRequest request = new ServiceMoveRequest();
             request.folderIdList = Convert.ToWS_Array_String(folderIdList);
@@ -145,11 +147,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
     /// The generated view text is returned only through sqlBridgeViews. It stays null unless the
     /// service reports success.
     /// </summary>
-    public ServiceResult SqlBridgeGenerateViews(string[] packageNames, string objTypePrefix, string relTypePrefix, bool packagePrefix, string tablePrefix, string databaseServer, out string sqlBridgeViews) {
+    public Interface.ServiceResult SqlBridgeGenerateViews(string[] packageNames, string objTypePrefix, string relTypePrefix, bool packagePrefix, string tablePrefix, string databaseServer, out string sqlBridgeViews) {
         LogMethodHeader("SqlBridgeGenerateViews");
         LogMethodParams(MethodParametersType.Request, "packageNames", "<Array, " + (packageNames == null ? "null" : "Length=" + packageNames.Length) + ">", "objTypePrefix", "[" + objTypePrefix + "]", "relTypePrefix", "[" + relTypePrefix + "]", "packagePrefix", "[" + packagePrefix + "]", "tablePrefix", "[" + tablePrefix + "]", "databaseServer", "[" + databaseServer + "]");
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         // The out parameter is cleared before the try block so that it is definitely null on every
         // failure path, including exceptions thrown before the response arrives.
         sqlBridgeViews = null;
@@ -190,11 +192,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
     /// The new vault's id is set only when the service reports success. On failure it stays null,
     /// so the caller must check result.Success before using it.
     /// </summary>
-    public ServiceResult VaultCreate(string name, string displayName, string description, VaultType vaultType, out string id) {
+    public Interface.ServiceResult VaultCreate(string name, string displayName, string description, Interface.VaultType vaultType, out string id) {
         LogMethodHeader("VaultCreate");
         LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]", "displayName", "[" + displayName + "]", "description", "[" + description + "]", "vaultType", "[" + vaultType + "]");
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         // Cleared up front because out parameters must be assigned on every path, and null is the
         // value callers see on failure.
         id = null;
@@ -225,11 +227,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 
     }
 
-    public ServiceResult VaultDelete(string id) {
+    public Interface.ServiceResult VaultDelete(string id) {
         LogMethodHeader("VaultDelete");
         LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         try {
             VaultDeleteRequest request = new VaultDeleteRequest();
             request.id = Convert.ToWS_String(id);
@@ -255,11 +257,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
     /// Filters the inventory by a UUID prefix. VaultGetFileContentInventory2 instead pages by a
     /// lower bound and caps the result size.
     /// </summary>
-    public ServiceResult VaultGetFileContentInventory(string vaultName, string fileContentUuidPrefix, out List<FileContentInfo> fileContentInventory) {
+    public Interface.ServiceResult VaultGetFileContentInventory(string vaultName, string fileContentUuidPrefix, out List<Interface.FileContentInfo> fileContentInventory) {
         LogMethodHeader("VaultGetFileContentInventory");
         LogMethodParams(MethodParametersType.Request, "vaultName", "[" + vaultName + "]", "fileContentUuidPrefix", "[" + fileContentUuidPrefix + "]");
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         fileContentInventory = null;
         try {
             VaultGetFileContentInventoryRequest request = new VaultGetFileContentInventoryRequest();
@@ -294,11 +296,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
     /// limit the page with maxResults. For example, with maxResults 100 a second call starts after
     /// the 100th UUID returned by the first.
     /// </summary>
-    public ServiceResult VaultGetFileContentInventory2(string vaultName, string fileContentUuidGreaterThan, bool unreferencedOnly, int maxResults, out List<FileContentInfo> fileContentInventory) {
+    public Interface.ServiceResult VaultGetFileContentInventory2(string vaultName, string fileContentUuidGreaterThan, bool unreferencedOnly, int maxResults, out List<Interface.FileContentInfo> fileContentInventory) {
         LogMethodHeader("VaultGetFileContentInventory2");
         LogMethodParams(MethodParametersType.Request, "vaultName", "[" + vaultName + "]", "fileContentUuidGreaterThan", "[" + fileContentUuidGreaterThan + "]", "unreferencedOnly", "[" + unreferencedOnly + "]", "maxResults", "[" + maxResults + "]");
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         fileContentInventory = null;
         try {
             VaultGetFileContentInventory2Request request = new VaultGetFileContentInventory2Request();
@@ -333,11 +335,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
     /// A null filter is still passed to the converter and sent. The log marks it as ", null" so an
     /// unfiltered call can be told apart in the trace.
     /// </summary>
-    public ServiceResult VaultGetFileContents(string vaultName, FileContentFilterInfo fileContentFilter, int maxResults, out List<FileContentInfo> fileContentInventory) {
+    public Interface.ServiceResult VaultGetFileContents(string vaultName, Interface.FileContentFilterInfo fileContentFilter, int maxResults, out List<Interface.FileContentInfo> fileContentInventory) {
         LogMethodHeader("VaultGetFileContents");
         LogMethodParams(MethodParametersType.Request, "vaultName", "[" + vaultName + "]", "fileContentFilter", "<FileContentFilterInfo" + (fileContentFilter == null ? ", null" : "") + ">", "maxResults", "[" + maxResults + "]");
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         fileContentInventory = null;
         try {
             VaultGetFileContentsRequest request = new VaultGetFileContentsRequest();
@@ -368,11 +370,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
     /// <summary>
     /// The vault is looked up by id. vaultInfo stays null unless the call succeeds.
     /// </summary>
-    public ServiceResult VaultGetInfo(string id, out VaultInfo vaultInfo) {
+    public Interface.ServiceResult VaultGetInfo(string id, out Interface.VaultInfo vaultInfo) {
         LogMethodHeader("VaultGetInfo");
         LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         vaultInfo = null;
         try {
             VaultGetInfoRequest request = new VaultGetInfoRequest();
@@ -403,11 +405,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
     /// The list request takes no arguments and returns every vault the server reports. The log
     /// records only the array length.
     /// </summary>
-    public ServiceResult VaultGetList(out VaultInfo[] vaultList) {
+    public Interface.ServiceResult VaultGetList(out Interface.VaultInfo[] vaultList) {
         LogMethodHeader("VaultGetList");
         LogMethodParams(MethodParametersType.Request/*, no parameters */);
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         vaultList = null;
         try {
             VaultGetListRequest request = new VaultGetListRequest();
@@ -436,11 +438,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
     /// Reads parameters by vault id. The array is converted only on success and otherwise stays
     /// null.
     /// </summary>
-    public ServiceResult VaultGetParameters(string id, out VaultParameter[] vaultParameters) {
+    public Interface.ServiceResult VaultGetParameters(string id, out Interface.VaultParameter[] vaultParameters) {
         LogMethodHeader("VaultGetParameters");
         LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         vaultParameters = null;
         try {
             VaultGetParametersRequest request = new VaultGetParametersRequest();
@@ -469,11 +471,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
     /// <summary>
     /// Unlike the other vault lookups, this one is keyed by name, not by id.
     /// </summary>
-    public ServiceResult VaultGetProtocolInfoByName(string name, out VaultProtocolInfo vaultProtocolInfo) {
+    public Interface.ServiceResult VaultGetProtocolInfoByName(string name, out Interface.VaultProtocolInfo vaultProtocolInfo) {
         LogMethodHeader("VaultGetProtocolInfoByName");
         LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]");
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         vaultProtocolInfo = null;
         try {
             VaultGetProtocolInfoByNameRequest request = new VaultGetProtocolInfoByNameRequest();
@@ -503,11 +505,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
     /// The whole parameter array is sent in one call. A null array is passed to the converter as is
     /// and logged as "null".
     /// </summary>
-    public ServiceResult VaultSetParameters(string id, VaultParameter[] vaultParameters) {
+    public Interface.ServiceResult VaultSetParameters(string id, Interface.VaultParameter[] vaultParameters) {
         LogMethodHeader("VaultSetParameters");
         LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "vaultParameters", "<Array, " + (vaultParameters == null ? "null" : "Length=" + vaultParameters.Length) + ">");
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         try {
             VaultSetParametersRequest request = new VaultSetParametersRequest();
             request.id = Convert.ToWS_String(id);
@@ -534,11 +536,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
     /// The full VaultInfo is sent. Nothing in this method checks that it is non-null before
     /// conversion, so a null value is handled by the converter or rejected by the service.
     /// </summary>
-    public ServiceResult VaultUpdate(VaultInfo vaultInfo) {
+    public Interface.ServiceResult VaultUpdate(Interface.VaultInfo vaultInfo) {
         LogMethodHeader("VaultUpdate");
         LogMethodParams(MethodParametersType.Request, "vaultInfo", "<VaultInfo" + (vaultInfo == null ? ", null" : "") + ">");
 
-        ServiceResult result = null;
+        Interface.ServiceResult result = null;
         try {
             VaultUpdateRequest request = new VaultUpdateRequest();
             request.vaultInfo = Convert.ToWS_VaultInfo(vaultInfo);

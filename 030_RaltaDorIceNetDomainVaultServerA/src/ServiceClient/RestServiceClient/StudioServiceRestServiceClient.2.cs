@@ -14,11 +14,11 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// to be assigned on all paths, including the catch. A caller that gets a failed result
 		/// therefore sees null arrays, never data from an earlier call.
 		/// </summary>
-		public ServiceResult AttrTypeGetWhereUsedList(string id, out AttrDefInfo[] objAttrDefs, out RelAttrDefInfo[] relAttrDefs)
+		public Interface.ServiceResult AttrTypeGetWhereUsedList(string id, out Interface.AttrDefInfo[] objAttrDefs, out Interface.RelAttrDefInfo[] relAttrDefs)
 		{
 			LogMethodHeader("AttrTypeGetWhereUsedList");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 			objAttrDefs = null;
 			relAttrDefs = null;
 
@@ -31,7 +31,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				request.id = Convert.ToWS_String(id);
 				// Every endpoint uses POST with a JSON body, including read-only queries, so
 				// request parameters travel in the body rather than the query string.
-				RestRequest restRequest = new RestRequest("/api/AttrTypeGetWhereUsedList", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/AttrTypeGetWhereUsedList", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				// If the call throws, or returns no response so that reading
 				// response.serviceResult fails, control goes to the catch. There the failure is
@@ -72,18 +72,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// The service result is the only outcome, so a successful response is logged with no
 		/// parameter values.
 		/// </summary>
-		public ServiceResult AttrTypeMoveTo(string id, string packageId)
+		public Interface.ServiceResult AttrTypeMoveTo(string id, string packageId)
 		{
 			LogMethodHeader("AttrTypeMoveTo");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "packageId", "[" + packageId + "]");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 
 			try
 			{
 				AttrTypeMoveToRequest request = new AttrTypeMoveToRequest();
 				request.id = Convert.ToWS_String(id);
 				request.packageId = Convert.ToWS_String(packageId);
-				RestRequest restRequest = new RestRequest("/api/AttrTypeMoveTo", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/AttrTypeMoveTo", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				AttrTypeMoveToResponse response = client.ExecuteRequest<AttrTypeMoveToResponse>(restRequest);
 				result = CreateServiceResult(response.serviceResult);
@@ -103,18 +103,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return result;
 		}
 
-		public ServiceResult AttrTypeRemoveEnumValue(string id, string enumValue)
+		public Interface.ServiceResult AttrTypeRemoveEnumValue(string id, string enumValue)
 		{
 			LogMethodHeader("AttrTypeRemoveEnumValue");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "enumValue", "[" + enumValue + "]");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 
 			try
 			{
 				AttrTypeRemoveEnumValueRequest request = new AttrTypeRemoveEnumValueRequest();
 				request.id = Convert.ToWS_String(id);
 				request.enumValue = Convert.ToWS_String(enumValue);
-				RestRequest restRequest = new RestRequest("/api/AttrTypeRemoveEnumValue", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/AttrTypeRemoveEnumValue", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				AttrTypeRemoveEnumValueResponse response = client.ExecuteRequest<AttrTypeRemoveEnumValueResponse>(restRequest);
 				result = CreateServiceResult(response.serviceResult);
@@ -134,20 +134,20 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return result;
 		}
 
-		public ServiceResult AttrTypeSetEnumValueIndices(string id, string[] enumValueList)
+		public Interface.ServiceResult AttrTypeSetEnumValueIndices(string id, string[] enumValueList)
 		{
 			LogMethodHeader("AttrTypeSetEnumValueIndices");
 			// Only the array length is logged, never its items. The order of enumValueList is what
 			// gets sent, so callers should pass the values in the order they want kept.
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "enumValueList", "<Array, " + (enumValueList == null ? "null" : "Length=" + enumValueList.Length) + ">");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 
 			try
 			{
 				AttrTypeSetEnumValueIndicesRequest request = new AttrTypeSetEnumValueIndicesRequest();
 				request.id = Convert.ToWS_String(id);
 				request.enumValueList = Convert.ToWS_Array_String(enumValueList);
-				RestRequest restRequest = new RestRequest("/api/AttrTypeSetEnumValueIndices", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/AttrTypeSetEnumValueIndices", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				AttrTypeSetEnumValueIndicesResponse response = client.ExecuteRequest<AttrTypeSetEnumValueIndicesResponse>(restRequest);
 				result = CreateServiceResult(response.serviceResult);
@@ -167,19 +167,19 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return result;
 		}
 
-		public ServiceResult AttrTypeUpdate(AttrTypeInfo attrTypeInfo)
+		public Interface.ServiceResult AttrTypeUpdate(Interface.AttrTypeInfo attrTypeInfo)
 		{
 			LogMethodHeader("AttrTypeUpdate");
 			// The whole AttrTypeInfo object is not serialized into the log. Only its type, and
 			// whether it is null, is recorded.
 			LogMethodParams(MethodParametersType.Request, "attrTypeInfo", "<AttrTypeInfo" + (attrTypeInfo == null ? ", null" : "") + ">");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 
 			try
 			{
 				AttrTypeUpdateRequest request = new AttrTypeUpdateRequest();
 				request.attrTypeInfo = Convert.ToWS_AttrTypeInfo(attrTypeInfo);
-				RestRequest restRequest = new RestRequest("/api/AttrTypeUpdate", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/AttrTypeUpdate", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				AttrTypeUpdateResponse response = client.ExecuteRequest<AttrTypeUpdateResponse>(restRequest);
 				result = CreateServiceResult(response.serviceResult);
@@ -199,13 +199,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return result;
 		}
 
-		public ServiceResult AuthAdd(AuthorizedItemType authItemType, string id, string partyId, int authLevel, bool propagateToSubItems)
+		public Interface.ServiceResult AuthAdd(Interface.AuthorizedItemType authItemType, string id, string partyId, int authLevel, bool propagateToSubItems)
 		{
 			LogMethodHeader("AuthAdd");
 			// authLevel and propagateToSubItems are logged as their string forms, so a log line
 			// shows, for example, "[2]" and "[True]".
 			LogMethodParams(MethodParametersType.Request, "authItemType", "[" + authItemType.ToString() + "]", "id", "[" + id + "]", "partyId", "[" + partyId + "]", "authLevel", "[" + authLevel.ToString() + "]", "propagateToSubItems", "[" + propagateToSubItems.ToString() + "]");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 
 			try
 			{
@@ -215,7 +215,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				request.partyId = Convert.ToWS_String(partyId);
 				request.authLevel = Convert.ToWS_Int32(authLevel);
 				request.propagateToSubItems = Convert.ToWS_Boolean(propagateToSubItems);
-				RestRequest restRequest = new RestRequest("/api/AuthAdd", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/AuthAdd", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				AuthAddResponse response = client.ExecuteRequest<AuthAddResponse>(restRequest);
 				result = CreateServiceResult(response.serviceResult);
@@ -235,18 +235,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return result;
 		}
 
-		public ServiceResult AuthApplyToSubstructure(AuthorizedItemType authItemType, string id)
+		public Interface.ServiceResult AuthApplyToSubstructure(Interface.AuthorizedItemType authItemType, string id)
 		{
 			LogMethodHeader("AuthApplyToSubstructure");
 			LogMethodParams(MethodParametersType.Request, "authItemType", "[" + authItemType.ToString() + "]", "id", "[" + id + "]");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 
 			try
 			{
 				AuthApplyToSubstructureRequest request = new AuthApplyToSubstructureRequest();
 				request.authItemType = Convert.ToWS_AuthorizedItemType(authItemType);
 				request.id = Convert.ToWS_String(id);
-				RestRequest restRequest = new RestRequest("/api/AuthApplyToSubstructure", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/AuthApplyToSubstructure", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				AuthApplyToSubstructureResponse response = client.ExecuteRequest<AuthApplyToSubstructureResponse>(restRequest);
 				result = CreateServiceResult(response.serviceResult);
@@ -270,17 +270,17 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// The out list starts as null so that it has a defined value on exception and on service
 		/// failure.
 		/// </summary>
-		public ServiceResult AuthGetLevels(out AuthLevelInfo[] authLevelList)
+		public Interface.ServiceResult AuthGetLevels(out Interface.AuthLevelInfo[] authLevelList)
 		{
 			LogMethodHeader("AuthGetLevels");
 			LogMethodParams(MethodParametersType.Request);
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 			authLevelList = null;
 
 			try
 			{
 				AuthGetLevelsRequest request = new AuthGetLevelsRequest();
-				RestRequest restRequest = new RestRequest("/api/AuthGetLevels", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/AuthGetLevels", RestSharp.Method.POST);
 				// The request object has no fields, but a body is still sent so that every
 				// endpoint receives the same JSON POST shape.
 				restRequest.AddJsonBody(request);
@@ -306,11 +306,11 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return result;
 		}
 
-		public ServiceResult AuthGetList(AuthorizedItemType authItemType, string id, out AuthAssignmentInfo[] authList)
+		public Interface.ServiceResult AuthGetList(Interface.AuthorizedItemType authItemType, string id, out Interface.AuthAssignmentInfo[] authList)
 		{
 			LogMethodHeader("AuthGetList");
 			LogMethodParams(MethodParametersType.Request, "authItemType", "[" + authItemType.ToString() + "]", "id", "[" + id + "]");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 			authList = null;
 
 			try
@@ -318,7 +318,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				AuthGetListRequest request = new AuthGetListRequest();
 				request.authItemType = Convert.ToWS_AuthorizedItemType(authItemType);
 				request.id = Convert.ToWS_String(id);
-				RestRequest restRequest = new RestRequest("/api/AuthGetList", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/AuthGetList", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				AuthGetListResponse response = client.ExecuteRequest<AuthGetListResponse>(restRequest);
 				result = CreateServiceResult(response.serviceResult);
@@ -346,11 +346,11 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// Unlike AuthAdd, this call takes no authLevel. Only the item type, item id, party and
 		/// propagation flag identify what is removed.
 		/// </summary>
-		public ServiceResult AuthRemove(AuthorizedItemType authItemType, string id, string partyId, bool propagateToSubItems)
+		public Interface.ServiceResult AuthRemove(Interface.AuthorizedItemType authItemType, string id, string partyId, bool propagateToSubItems)
 		{
 			LogMethodHeader("AuthRemove");
 			LogMethodParams(MethodParametersType.Request, "authItemType", "[" + authItemType.ToString() + "]", "id", "[" + id + "]", "partyId", "[" + partyId + "]", "propagateToSubItems", "[" + propagateToSubItems.ToString() + "]");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 
 			try
 			{
@@ -359,7 +359,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				request.id = Convert.ToWS_String(id);
 				request.partyId = Convert.ToWS_String(partyId);
 				request.propagateToSubItems = Convert.ToWS_Boolean(propagateToSubItems);
-				RestRequest restRequest = new RestRequest("/api/AuthRemove", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/AuthRemove", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				AuthRemoveResponse response = client.ExecuteRequest<AuthRemoveResponse>(restRequest);
 				result = CreateServiceResult(response.serviceResult);
@@ -385,18 +385,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// DevelopmentDocumentationGenerateGetResult splits the same kind of work into a job and
 		/// later queries.
 		/// </summary>
-		public ServiceResult DevelopmentDocumentationGenerate(string documentationId, out byte[] htmlZipContent)
+		public Interface.ServiceResult DevelopmentDocumentationGenerate(string documentationId, out byte[] htmlZipContent)
 		{
 			LogMethodHeader("DevelopmentDocumentationGenerate");
 			LogMethodParams(MethodParametersType.Request, "documentationId", "[" + documentationId + "]");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 			htmlZipContent = null;
 
 			try
 			{
 				DevelopmentDocumentationGenerateRequest request = new DevelopmentDocumentationGenerateRequest();
 				request.documentationId = Convert.ToWS_String(documentationId);
-				RestRequest restRequest = new RestRequest("/api/DevelopmentDocumentationGenerate", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/DevelopmentDocumentationGenerate", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				DevelopmentDocumentationGenerateResponse response = client.ExecuteRequest<DevelopmentDocumentationGenerateResponse>(restRequest);
 				result = CreateServiceResult(response.serviceResult);
@@ -427,11 +427,11 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// while finished and success describe the job that was queried. A successful result can
 		/// still carry finished set to false.
 		/// </summary>
-		public ServiceResult DevelopmentDocumentationGenerateGetResult(string jobId, out bool finished, out bool success, out string errorMessage, out byte[] zipContent)
+		public Interface.ServiceResult DevelopmentDocumentationGenerateGetResult(string jobId, out bool finished, out bool success, out string errorMessage, out byte[] zipContent)
 		{
 			LogMethodHeader("DevelopmentDocumentationGenerateGetResult");
 			LogMethodParams(MethodParametersType.Request, "jobId", "[" + jobId + "]");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 			// All four outputs get defaults first. This means that when the query fails, a caller
 			// reads finished and success as false and never mistakes the failure for a completed
 			// job.
@@ -444,7 +444,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			{
 				DevelopmentDocumentationGenerateGetResultRequest request = new DevelopmentDocumentationGenerateGetResultRequest();
 				request.jobId = Convert.ToWS_String(jobId);
-				RestRequest restRequest = new RestRequest("/api/DevelopmentDocumentationGenerateGetResult", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/DevelopmentDocumentationGenerateGetResult", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				DevelopmentDocumentationGenerateGetResultResponse response = client.ExecuteRequest<DevelopmentDocumentationGenerateGetResultResponse>(restRequest);
 				result = CreateServiceResult(response.serviceResult);
@@ -479,11 +479,11 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// The jobId returned here is the value passed to DevelopmentDocumentationGenerateGetResult
 		/// to query the job.
 		/// </summary>
-		public ServiceResult DevelopmentDocumentationGenerateStart(string documentationId, DocumentionFormat documentationFormat, out string jobId)
+		public Interface.ServiceResult DevelopmentDocumentationGenerateStart(string documentationId, Interface.DocumentionFormat documentationFormat, out string jobId)
 		{
 			LogMethodHeader("DevelopmentDocumentationGenerateStart");
 			LogMethodParams(MethodParametersType.Request, "documentationId", "[" + documentationId + "]", "documentationFormat", "[" + documentationFormat.ToString() + "]");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 			// jobId stays null unless the server reports success, so a null jobId after this call
 			// means no job id was obtained.
 			jobId = null;
@@ -493,7 +493,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				DevelopmentDocumentationGenerateStartRequest request = new DevelopmentDocumentationGenerateStartRequest();
 				request.documentationId = Convert.ToWS_String(documentationId);
 				request.documentationFormat = Convert.ToWS_DocumentionFormat(documentationFormat);
-				RestRequest restRequest = new RestRequest("/api/DevelopmentDocumentationGenerateStart", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/DevelopmentDocumentationGenerateStart", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				DevelopmentDocumentationGenerateStartResponse response = client.ExecuteRequest<DevelopmentDocumentationGenerateStartResponse>(restRequest);
 				result = CreateServiceResult(response.serviceResult);
@@ -521,18 +521,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// This mirrors DevelopmentDocumentationGenerate, but it returns the XML output as a zip
 		/// byte array.
 		/// </summary>
-		public ServiceResult DevelopmentDocumentationGenerateXml(string documentationId, out byte[] xmlZipContent)
+		public Interface.ServiceResult DevelopmentDocumentationGenerateXml(string documentationId, out byte[] xmlZipContent)
 		{
 			LogMethodHeader("DevelopmentDocumentationGenerateXml");
 			LogMethodParams(MethodParametersType.Request, "documentationId", "[" + documentationId + "]");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 			xmlZipContent = null;
 
 			try
 			{
 				DevelopmentDocumentationGenerateXmlRequest request = new DevelopmentDocumentationGenerateXmlRequest();
 				request.documentationId = Convert.ToWS_String(documentationId);
-				RestRequest restRequest = new RestRequest("/api/DevelopmentDocumentationGenerateXml", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/DevelopmentDocumentationGenerateXml", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				DevelopmentDocumentationGenerateXmlResponse response = client.ExecuteRequest<DevelopmentDocumentationGenerateXmlResponse>(restRequest);
 				result = CreateServiceResult(response.serviceResult);
@@ -560,11 +560,11 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// The documentation, the item kind and the item id together identify which markup text is
 		/// read.
 		/// </summary>
-		public ServiceResult DevelopmentMarkupTextGet(string documentationId, DocumentableItemType itemType, string itemId, out string markupText)
+		public Interface.ServiceResult DevelopmentMarkupTextGet(string documentationId, Interface.DocumentableItemType itemType, string itemId, out string markupText)
 		{
 			LogMethodHeader("DevelopmentMarkupTextGet");
 			LogMethodParams(MethodParametersType.Request, "documentationId", "[" + documentationId + "]", "itemType", "[" + itemType.ToString() + "]", "itemId", "[" + itemId + "]");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 			markupText = null;
 
 			try
@@ -573,7 +573,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				request.documentationId = Convert.ToWS_String(documentationId);
 				request.itemType = Convert.ToWS_DocumentableItemType(itemType);
 				request.itemId = Convert.ToWS_String(itemId);
-				RestRequest restRequest = new RestRequest("/api/DevelopmentMarkupTextGet", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/DevelopmentMarkupTextGet", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				DevelopmentMarkupTextGetResponse response = client.ExecuteRequest<DevelopmentMarkupTextGetResponse>(restRequest);
 				result = CreateServiceResult(response.serviceResult);
@@ -599,13 +599,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return result;
 		}
 
-		public ServiceResult DevelopmentMarkupTextSave(string documentationId, DocumentableItemType itemType, string itemId, string markupText)
+		public Interface.ServiceResult DevelopmentMarkupTextSave(string documentationId, Interface.DocumentableItemType itemType, string itemId, string markupText)
 		{
 			LogMethodHeader("DevelopmentMarkupTextSave");
 			// The full markupText is written into the request log before the call is made,
 			// whatever its size.
 			LogMethodParams(MethodParametersType.Request, "documentationId", "[" + documentationId + "]", "itemType", "[" + itemType.ToString() + "]", "itemId", "[" + itemId + "]", "markupText", "[" + markupText + "]");
-			ServiceResult result = null;
+			Interface.ServiceResult result = null;
 
 			try
 			{
@@ -614,7 +614,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				request.itemType = Convert.ToWS_DocumentableItemType(itemType);
 				request.itemId = Convert.ToWS_String(itemId);
 				request.markupText = Convert.ToWS_String(markupText);
-				RestRequest restRequest = new RestRequest("/api/DevelopmentMarkupTextSave", RestSharp.Method.Post);
+				RestRequest restRequest = new RestRequest("/api/DevelopmentMarkupTextSave", RestSharp.Method.POST);
 				restRequest.AddJsonBody(request);
 				DevelopmentMarkupTextSaveResponse response = client.ExecuteRequest<DevelopmentMarkupTextSaveResponse>(restRequest);
 				result = CreateServiceResult(response.serviceResult);

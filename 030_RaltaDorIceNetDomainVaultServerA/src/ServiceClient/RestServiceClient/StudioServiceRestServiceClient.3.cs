@@ -15,7 +15,9 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 	{
 		// ### PRIVATE MEMBERS #############################
 
+#if CLIENT_REPEAT // repeat of the field in StudioServiceRestServiceClient.cs (the one built)
 		private IceNetRestClient client;
+#endif
 
 		// ### METHODS #####################################
 
@@ -40,7 +42,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				DevelopmentPackageGetChartsRequest request = new DevelopmentPackageGetChartsRequest();
 				request.packageName = Convert.ToWS_String( packageName );
 
-				RestRequest restRequest = new RestRequest( "/api/DevelopmentPackageGetCharts", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/DevelopmentPackageGetCharts", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				DevelopmentPackageGetChartsResponse response =
@@ -98,7 +100,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				// always receives the request type it expects.
 				DocumentationGetListRequest request = new DocumentationGetListRequest();
 
-				RestRequest restRequest = new RestRequest( "/api/DocumentationGetList", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/DocumentationGetList", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				DocumentationGetListResponse response =
@@ -144,7 +146,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				FileContentDestroyRequest request = new FileContentDestroyRequest();
 				request.uuid = Convert.ToWS_String( uuid );
 
-				RestRequest restRequest = new RestRequest( "/api/FileContentDestroy", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/FileContentDestroy", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				FileContentDestroyResponse response =
@@ -189,7 +191,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				FileContentGetInfoByUuidRequest request = new FileContentGetInfoByUuidRequest();
 				request.uuid = Convert.ToWS_String( uuid );
 
-				RestRequest restRequest = new RestRequest( "/api/FileContentGetInfoByUuid", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/FileContentGetInfoByUuid", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				FileContentGetInfoByUuidResponse response =
@@ -239,7 +241,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				request.hash = Convert.ToWS_String( hash );
 				request.maxResults = Convert.ToWS_Int32( maxResults );
 
-				RestRequest restRequest = new RestRequest( "/api/FileContentGetListByHash", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/FileContentGetListByHash", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				FileContentGetListByHashResponse response =
@@ -283,7 +285,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				FileContentGetUsagesByUuidRequest request = new FileContentGetUsagesByUuidRequest();
 				request.uuid = Convert.ToWS_String( uuid );
 
-				RestRequest restRequest = new RestRequest( "/api/FileContentGetUsagesByUuid", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/FileContentGetUsagesByUuid", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				FileContentGetUsagesByUuidResponse response =
@@ -331,7 +333,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				FileContentReadContentByUuidRequest request = new FileContentReadContentByUuidRequest();
 				request.uuid = Convert.ToWS_String( uuid );
 
-				RestRequest restRequest = new RestRequest( "/api/FileContentReadContentByUuid", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/FileContentReadContentByUuid", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				FileContentReadContentByUuidResponse response =
@@ -382,7 +384,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				request.size = Convert.ToWS_Int64( size );
 				request.hash = Convert.ToWS_String( hash );
 
-				RestRequest restRequest = new RestRequest( "/api/FileContentUpdateByUuid", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/FileContentUpdateByUuid", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				FileContentUpdateByUuidResponse response =
@@ -425,7 +427,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				request.id = Convert.ToWS_String( id );
 				request.version = Convert.ToWS_Int64( version );
 
-				RestRequest restRequest = new RestRequest( "/api/FileDestroyContentVersion", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/FileDestroyContentVersion", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				FileDestroyContentVersionResponse response =
@@ -464,7 +466,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				FileGetContentVersionsRequest request = new FileGetContentVersionsRequest();
 				request.id = Convert.ToWS_String( id );
 
-				RestRequest restRequest = new RestRequest( "/api/FileGetContentVersions", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/FileGetContentVersions", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				FileGetContentVersionsResponse response =
@@ -515,7 +517,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				request.version = Convert.ToWS_Int64( version );
 				request.clientUrl = Convert.ToWS_Boolean( clientUrl );
 
-				RestRequest restRequest = new RestRequest( "/api/FileGetIceVaultUrlRead", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/FileGetIceVaultUrlRead", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				FileGetIceVaultUrlReadResponse response =
@@ -561,7 +563,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				FileReadContentRequest request = new FileReadContentRequest();
 				request.id = Convert.ToWS_String( id );
 
-				RestRequest restRequest = new RestRequest( "/api/FileReadContent", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/FileReadContent", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				FileReadContentResponse response =
@@ -622,7 +624,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				request.partOffset = Convert.ToWS_Int64( partOffset );
 				request.partSize = Convert.ToWS_Int32( partSize );
 
-				RestRequest restRequest = new RestRequest( "/api/FileReadContentPart", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/FileReadContentPart", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				FileReadContentPartResponse response =
@@ -681,7 +683,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				request.correlationId = Convert.ToWS_String( correlationId );
 				request.partCount = Convert.ToWS_Int32( partCount );
 
-				RestRequest restRequest = new RestRequest( "/api/FileWriteContentPartComplete", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/FileWriteContentPartComplete", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				FileWriteContentPartCompleteResponse response =
@@ -737,7 +739,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				// is left to the converter and the server.
 				request.content = Convert.ToWS_Binary( content );
 
-				RestRequest restRequest = new RestRequest( "/api/FileWriteContentPartContinue", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/FileWriteContentPartContinue", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				FileWriteContentPartContinueResponse response =
@@ -791,7 +793,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				request.fileSize = Convert.ToWS_Int64( fileSize );
 				request.fileHash = Convert.ToWS_String( fileHash );
 
-				RestRequest restRequest = new RestRequest( "/api/FileWriteContentPartStart", Method.Post );
+				RestRequest restRequest = new RestRequest( "/api/FileWriteContentPartStart", Method.POST );
 				restRequest.AddJsonBody( request );
 
 				FileWriteContentPartStartResponse response =

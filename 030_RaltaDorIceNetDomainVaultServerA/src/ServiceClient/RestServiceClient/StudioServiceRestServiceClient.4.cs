@@ -9,7 +9,9 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 {
   public partial class StudioServiceRestServiceClient: IStudioServiceImpl, IStudioService
   {
+#if CLIENT_REPEAT // repeat of the field in StudioServiceRestServiceClient.cs (the one built)
     private IceNetRestClient client;
+#endif
 
     /// <summary>
     /// Sends one file version to the server and returns its version info. The method never throws:
@@ -17,7 +19,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// result and logged as technical. contentVersionInfo stays null unless the server reports
     /// success.
     /// </summary>
-    public ServiceResult FileWriteVersion(string id, string uploadId, string description, string fileName, bool newFileVersion, out ContentVersionInfo contentVersionInfo)
+    public Interface.ServiceResult FileWriteVersion(string id, string uploadId, string description, string fileName, bool newFileVersion, out Interface.ContentVersionInfo contentVersionInfo)
     {
       LogMethodHeader("FileWriteVersion");
       // Each value is logged in square brackets, so an empty string shows as "[]" and can be told
@@ -25,7 +27,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       // treats null as empty.
       LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "uploadId", "[" + uploadId + "]", "description", "[" + description + "]", "fileName", "[" + fileName + "]", "newFileVersion", "[" + newFileVersion.ToString() + "]");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
       // An out parameter must be assigned on every path. Setting it to null first means callers
       // get null on every failure path, including when an exception is thrown before the response
       // is read.
@@ -80,12 +82,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// Creates a folder under parentId. On success, id holds the new folder's id as the server
     /// returned it. On failure, id is null.
     /// </summary>
-    public ServiceResult FolderCreate(string parentId, string name, string description, out string id)
+    public Interface.ServiceResult FolderCreate(string parentId, string name, string description, out string id)
     {
       LogMethodHeader("FolderCreate");
       LogMethodParams(MethodParametersType.Request, "parentId", "[" + parentId + "]", "name", "[" + name + "]", "description", "[" + description + "]");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
       id = null;
 
       try
@@ -124,13 +126,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// Adds a key to the folder. Only the service result is returned, and on success the response
     /// log entry has no values.
     /// </summary>
-    public ServiceResult FolderCreateKey(string id, string key)
+    public Interface.ServiceResult FolderCreateKey(string id, string key)
     {
       LogMethodHeader("FolderCreateKey");
       // The key is written to the log in full, as part of the request.
       LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "key", "[" + key + "]");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
 
       try
       {
@@ -163,12 +165,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// Removes a key from the folder. Logging and error handling follow the same pattern as
     /// FolderCreateKey.
     /// </summary>
-    public ServiceResult FolderDeleteKey(string id, string key)
+    public Interface.ServiceResult FolderDeleteKey(string id, string key)
     {
       LogMethodHeader("FolderDeleteKey");
       LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "key", "[" + key + "]");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
 
       try
       {
@@ -201,12 +203,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// Asks the server to destroy the folder. The client performs no confirmation and no check of
     /// its own before sending the request.
     /// </summary>
-    public ServiceResult FolderDestroy(string id)
+    public Interface.ServiceResult FolderDestroy(string id)
     {
       LogMethodHeader("FolderDestroy");
       LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
 
       try
       {
@@ -239,12 +241,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// xmlContent holds the bytes as returned, and exportUuids2Ids holds the mapping the server
     /// sent. Both outputs are null on failure.
     /// </summary>
-    public ServiceResult FolderExportDataXml(string id, bool zipped, bool folderStructure, bool fileContent, out byte[] xmlContent, out Dictionary<string, string> exportUuids2Ids)
+    public Interface.ServiceResult FolderExportDataXml(string id, bool zipped, bool folderStructure, bool fileContent, out byte[] xmlContent, out Dictionary<string, string> exportUuids2Ids)
     {
       LogMethodHeader("FolderExportDataXml");
       LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "zipped", "[" + zipped.ToString() + "]", "folderStructure", "[" + folderStructure.ToString() + "]", "fileContent", "[" + fileContent.ToString() + "]");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
       xmlContent = null;
       exportUuids2Ids = null;
 
@@ -290,12 +292,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// unless the call succeeds. Even on success, any of them may be null if the server returns
     /// none.
     /// </summary>
-    public ServiceResult FolderGetDetails(string id, out FolderInfoEx folderInfo, out FolderInfoEx parentFolderInfo, out FolderInfoEx[] childFolderList)
+    public Interface.ServiceResult FolderGetDetails(string id, out Interface.FolderInfoEx folderInfo, out Interface.FolderInfoEx parentFolderInfo, out Interface.FolderInfoEx[] childFolderList)
     {
       LogMethodHeader("FolderGetDetails");
       LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
       folderInfo = null;
       parentFolderInfo = null;
       childFolderList = null;
@@ -337,12 +339,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// <summary>
     /// Looks up one folder by its id. folderInfo is null unless the call succeeds.
     /// </summary>
-    public ServiceResult FolderGetInfo(string id, out FolderInfoEx folderInfo)
+    public Interface.ServiceResult FolderGetInfo(string id, out Interface.FolderInfoEx folderInfo)
     {
       LogMethodHeader("FolderGetInfo");
       LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
       folderInfo = null;
 
       try
@@ -378,12 +380,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// <summary>
     /// Looks up one folder by key instead of by id. The key is passed to the server unchanged.
     /// </summary>
-    public ServiceResult FolderGetInfoByKey(string key, out FolderInfoEx folderInfo)
+    public Interface.ServiceResult FolderGetInfoByKey(string key, out Interface.FolderInfoEx folderInfo)
     {
       LogMethodHeader("FolderGetInfoByKey");
       LogMethodParams(MethodParametersType.Request, "key", "[" + key + "]");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
       folderInfo = null;
 
       try
@@ -419,12 +421,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// <summary>
     /// Lists the keys of a folder. Only the number of keys is logged, not the keys themselves.
     /// </summary>
-    public ServiceResult FolderGetKeyList(string id, out string[] keyList)
+    public Interface.ServiceResult FolderGetKeyList(string id, out string[] keyList)
     {
       LogMethodHeader("FolderGetKeyList");
       LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
       keyList = null;
 
       try
@@ -461,12 +463,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// Finds the folders whose keys match keyPattern. The client sends the pattern unchanged, so
     /// any matching rules are applied on the server.
     /// </summary>
-    public ServiceResult FolderGetListByKeyPattern(string keyPattern, out FolderInfoEx[] folderInfoList)
+    public Interface.ServiceResult FolderGetListByKeyPattern(string keyPattern, out Interface.FolderInfoEx[] folderInfoList)
     {
       LogMethodHeader("FolderGetListByKeyPattern");
       LogMethodParams(MethodParametersType.Request, "keyPattern", "[" + keyPattern + "]");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
       folderInfoList = null;
 
       try
@@ -503,12 +505,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// Lists the objects contained in a folder. objectList is null on failure, and a successful
     /// call logs only the array length.
     /// </summary>
-    public ServiceResult FolderGetObjects(string id, out ObjectInfoEx[] objectList)
+    public Interface.ServiceResult FolderGetObjects(string id, out Interface.ObjectInfoEx[] objectList)
     {
       LogMethodHeader("FolderGetObjects");
       LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
       objectList = null;
 
       try
@@ -545,12 +547,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// Works like FolderGetObjects but passes maxCount to the server. The value is not checked
     /// here, so zero or a negative number is sent as is.
     /// </summary>
-    public ServiceResult FolderGetSomeObjects(string id, int maxCount, out ObjectInfoEx[] objectList)
+    public Interface.ServiceResult FolderGetSomeObjects(string id, int maxCount, out Interface.ObjectInfoEx[] objectList)
     {
       LogMethodHeader("FolderGetSomeObjects");
       LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "maxCount", "[" + maxCount.ToString() + "]");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
       objectList = null;
 
       try
@@ -588,14 +590,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// Imports XML data into the folder. The content and the uuid mapping are sent in the JSON
     /// body. Only their sizes are logged, so large imports do not flood the log.
     /// </summary>
-    public ServiceResult FolderImportDataXml(string id, string vaultName, bool keysIncluded, byte[] xmlContent, Dictionary<string, string> importUuids2Uuids)
+    public Interface.ServiceResult FolderImportDataXml(string id, string vaultName, bool keysIncluded, byte[] xmlContent, Dictionary<string, string> importUuids2Uuids)
     {
       LogMethodHeader("FolderImportDataXml");
       // A null xmlContent or importUuids2Uuids is logged as "null" instead of a length or count,
       // and is still passed on to the request conversion.
       LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "vaultName", "[" + vaultName + "]", "keysIncluded", "[" + keysIncluded.ToString() + "]", "xmlContent", "<Array, " + (xmlContent == null ? "null" : "Length=" + xmlContent.Length.ToString()) + ">", "importUuids2Uuids", "<Dictionary, " + (importUuids2Uuids == null ? "null" : "Count=" + importUuids2Uuids.Count.ToString()) + ">");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
 
       try
       {
@@ -631,14 +633,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// Sends one part of a multi-part import under uploadId. sequenceNumber is passed to the server
     /// unchanged, and the client does not check ordering or duplicate part numbers.
     /// </summary>
-    public ServiceResult FolderImportDataXmlContentPartContinue(string id, string uploadId, int sequenceNumber, byte[] content)
+    public Interface.ServiceResult FolderImportDataXmlContentPartContinue(string id, string uploadId, int sequenceNumber, byte[] content)
     {
       LogMethodHeader("FolderImportDataXmlContentPartContinue");
       // Only the length of the part is logged. For example, a 65536-byte part logs "<Array,
       // Length=65536>".
       LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "uploadId", "[" + uploadId + "]", "sequenceNumber", "[" + sequenceNumber.ToString() + "]", "content", "<Array, " + (content == null ? "null" : "Length=" + content.Length.ToString()) + ">");
       
-      ServiceResult serviceResult = null;
+      Interface.ServiceResult serviceResult = null;
 
       try
       {

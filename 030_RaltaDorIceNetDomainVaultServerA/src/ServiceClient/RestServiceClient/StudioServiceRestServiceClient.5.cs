@@ -14,7 +14,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// ServiceResult: a server-reported failure is logged as Service and a thrown exception as
 	/// Technical, so callers must inspect Success rather than catch.
 	/// </summary>
-	public ServiceResult FolderImportDataXmlContentPartFinish(string id, string vaultName, bool keysIncluded, string uploadId, int numberOfParts, Dictionary<string, string> importUuids2Uuids)
+	public Interface.ServiceResult FolderImportDataXmlContentPartFinish(string id, string vaultName, bool keysIncluded, string uploadId, int numberOfParts, Dictionary<string, string> importUuids2Uuids)
 	{
 		LogMethodHeader("FolderImportDataXmlContentPartFinish");
 		// The dictionary is logged only by its count, or "null", never by its entries. For
@@ -22,7 +22,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "vaultName", "[" + vaultName + "]", "keysIncluded", "[" + keysIncluded.ToString() + "]", "uploadId", "[" + uploadId + "]", "numberOfParts", "[" + numberOfParts.ToString() + "]", "importUuids2Uuids", "<Dictionary, " + ((importUuids2Uuids == null) ? "null" : ("Count=" + importUuids2Uuids.Count.ToString())) + ">");
 		// Stays null only until one of the two paths below assigns it. Both the try and the catch
 		// set it before the return, so the method never returns null.
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		try
 		{
 			FolderImportDataXmlContentPartFinishRequest folderImportDataXmlContentPartFinishRequest = new FolderImportDataXmlContentPartFinishRequest();
@@ -32,7 +32,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			folderImportDataXmlContentPartFinishRequest.uploadId = Convert.ToWS_String(uploadId);
 			folderImportDataXmlContentPartFinishRequest.numberOfParts = Convert.ToWS_Int32(numberOfParts);
 			folderImportDataXmlContentPartFinishRequest.importUuids2Uuids = Convert.ToWS_Dictionary_String_String(importUuids2Uuids);
-			RestRequest restRequest = new RestRequest("/api/FolderImportDataXmlContentPartFinish", Method.Post);
+			RestRequest restRequest = new RestRequest("/api/FolderImportDataXmlContentPartFinish", Method.POST);
 			restRequest.AddJsonBody(folderImportDataXmlContentPartFinishRequest);
 			FolderImportDataXmlContentPartFinishResponse folderImportDataXmlContentPartFinishResponse = client.ExecuteRequest<FolderImportDataXmlContentPartFinishResponse>(restRequest);
 			// If the response object or its serviceResult is null, the dereference or the
@@ -60,11 +60,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// Finish call must carry. On any failure uploadId stays null, so callers should check Success
 	/// before using it.
 	/// </summary>
-	public ServiceResult FolderImportDataXmlContentPartStart(string id, out string uploadId)
+	public Interface.ServiceResult FolderImportDataXmlContentPartStart(string id, out string uploadId)
 	{
 		LogMethodHeader("FolderImportDataXmlContentPartStart");
 		LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		// An out parameter must be assigned on every path, including the exception path. Setting
 		// it first means a failed call always yields null rather than a partial value.
 		uploadId = null;
@@ -72,7 +72,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 		{
 			FolderImportDataXmlContentPartStartRequest folderImportDataXmlContentPartStartRequest = new FolderImportDataXmlContentPartStartRequest();
 			folderImportDataXmlContentPartStartRequest.id = Convert.ToWS_String(id);
-			RestRequest restRequest = new RestRequest("/api/FolderImportDataXmlContentPartStart", Method.Post);
+			RestRequest restRequest = new RestRequest("/api/FolderImportDataXmlContentPartStart", Method.POST);
 			restRequest.AddJsonBody(folderImportDataXmlContentPartStartRequest);
 			FolderImportDataXmlContentPartStartResponse folderImportDataXmlContentPartStartResponse = client.ExecuteRequest<FolderImportDataXmlContentPartStartResponse>(restRequest);
 			serviceResult = CreateServiceResult(folderImportDataXmlContentPartStartResponse.serviceResult);
@@ -104,17 +104,17 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// Sends the folder id and the new parent id to the server. No checks are made here on either
 	/// id, so an empty or null id reaches the server as whatever Convert.ToWS_String makes of it.
 	/// </summary>
-	public ServiceResult FolderMoveTo(string id, string parentFolderId)
+	public Interface.ServiceResult FolderMoveTo(string id, string parentFolderId)
 	{
 		LogMethodHeader("FolderMoveTo");
 		LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "parentFolderId", "[" + parentFolderId + "]");
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		try
 		{
 			FolderMoveToRequest folderMoveToRequest = new FolderMoveToRequest();
 			folderMoveToRequest.id = Convert.ToWS_String(id);
 			folderMoveToRequest.parentFolderId = Convert.ToWS_String(parentFolderId);
-			RestRequest restRequest = new RestRequest("/api/FolderMoveTo", Method.Post);
+			RestRequest restRequest = new RestRequest("/api/FolderMoveTo", Method.POST);
 			restRequest.AddJsonBody(folderMoveToRequest);
 			FolderMoveToResponse folderMoveToResponse = client.ExecuteRequest<FolderMoveToResponse>(restRequest);
 			serviceResult = CreateServiceResult(folderMoveToResponse.serviceResult);
@@ -137,16 +137,16 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// absent, never by its contents. A null folderInfo is still passed on to the conversion and
 	/// the request.
 	/// </summary>
-	public ServiceResult FolderUpdate(FolderInfoEx folderInfo)
+	public Interface.ServiceResult FolderUpdate(Interface.FolderInfoEx folderInfo)
 	{
 		LogMethodHeader("FolderUpdate");
 		LogMethodParams(MethodParametersType.Request, "folderInfo", "<FolderInfoEx" + ((folderInfo == null) ? ", null" : "") + ">");
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		try
 		{
 			FolderUpdateRequest folderUpdateRequest = new FolderUpdateRequest();
 			folderUpdateRequest.folderInfo = Convert.ToWS_FolderInfoEx(folderInfo);
-			RestRequest restRequest = new RestRequest("/api/FolderUpdate", Method.Post);
+			RestRequest restRequest = new RestRequest("/api/FolderUpdate", Method.POST);
 			restRequest.AddJsonBody(folderUpdateRequest);
 			FolderUpdateResponse folderUpdateResponse = client.ExecuteRequest<FolderUpdateResponse>(restRequest);
 			serviceResult = CreateServiceResult(folderUpdateResponse.serviceResult);
@@ -168,11 +168,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// Both id arrays are sent as they are. relationshipList is filled only on success and
 	/// otherwise stays null, and it can also be null on success if the conversion yields null.
 	/// </summary>
-	public ServiceResult GuiServiceGetRelationships(string[] objectIdList, string[] relationshipIdList, out RelationshipInfo[] relationshipList)
+	public Interface.ServiceResult GuiServiceGetRelationships(string[] objectIdList, string[] relationshipIdList, out Interface.RelationshipInfo[] relationshipList)
 	{
 		LogMethodHeader("GuiServiceGetRelationships");
 		LogMethodParams(MethodParametersType.Request, "objectIdList", "<Array, " + ((objectIdList == null) ? "null" : ("Length=" + objectIdList.Length.ToString())) + ">", "relationshipIdList", "<Array, " + ((relationshipIdList == null) ? "null" : ("Length=" + relationshipIdList.Length.ToString())) + ">");
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		// Assigned before the try so the out parameter is set on every path, including the
 		// exception path.
 		relationshipList = null;
@@ -181,7 +181,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			GuiServiceGetRelationshipsRequest guiServiceGetRelationshipsRequest = new GuiServiceGetRelationshipsRequest();
 			guiServiceGetRelationshipsRequest.objectIdList = Convert.ToWS_Array_String(objectIdList);
 			guiServiceGetRelationshipsRequest.relationshipIdList = Convert.ToWS_Array_String(relationshipIdList);
-			RestRequest restRequest = new RestRequest("/api/GuiServiceGetRelationships", Method.Post);
+			RestRequest restRequest = new RestRequest("/api/GuiServiceGetRelationships", Method.POST);
 			restRequest.AddJsonBody(guiServiceGetRelationshipsRequest);
 			GuiServiceGetRelationshipsResponse guiServiceGetRelationshipsResponse = client.ExecuteRequest<GuiServiceGetRelationshipsResponse>(restRequest);
 			serviceResult = CreateServiceResult(guiServiceGetRelationshipsResponse.serviceResult);
@@ -210,11 +210,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// the ids the server reports as deleted, plus object and relationship data. All four outputs
 	/// are null unless Success is true.
 	/// </summary>
-	public ServiceResult GuiServiceSyncData(string[] guiObjectList, string[] guiRelationshipList, out string[] deletedObjectList, out string[] deletedRelationshipList, out ObjectInfoEx[] objectList, out RelationshipInfo[] relationshipList)
+	public Interface.ServiceResult GuiServiceSyncData(string[] guiObjectList, string[] guiRelationshipList, out string[] deletedObjectList, out string[] deletedRelationshipList, out Interface.ObjectInfoEx[] objectList, out Interface.RelationshipInfo[] relationshipList)
 	{
 		LogMethodHeader("GuiServiceSyncData");
 		LogMethodParams(MethodParametersType.Request, "guiObjectList", "<Array, " + ((guiObjectList == null) ? "null" : ("Length=" + guiObjectList.Length.ToString())) + ">", "guiRelationshipList", "<Array, " + ((guiRelationshipList == null) ? "null" : ("Length=" + guiRelationshipList.Length.ToString())) + ">");
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		// Every out array is reset up front. This way a failure, whether reported or thrown, never
 		// leaves any of them unassigned or half-filled.
 		deletedObjectList = null;
@@ -226,7 +226,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			GuiServiceSyncDataRequest guiServiceSyncDataRequest = new GuiServiceSyncDataRequest();
 			guiServiceSyncDataRequest.guiObjectList = Convert.ToWS_Array_String(guiObjectList);
 			guiServiceSyncDataRequest.guiRelationshipList = Convert.ToWS_Array_String(guiRelationshipList);
-			RestRequest restRequest = new RestRequest("/api/GuiServiceSyncData", Method.Post);
+			RestRequest restRequest = new RestRequest("/api/GuiServiceSyncData", Method.POST);
 			restRequest.AddJsonBody(guiServiceSyncDataRequest);
 			GuiServiceSyncDataResponse guiServiceSyncDataResponse = client.ExecuteRequest<GuiServiceSyncDataResponse>(restRequest);
 			serviceResult = CreateServiceResult(guiServiceSyncDataResponse.serviceResult);
@@ -258,11 +258,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// Works like GuiServiceSyncData, but for type and package names, and it also passes syncMode.
 	/// The five outputs are set only on success; otherwise they stay null.
 	/// </summary>
-	public ServiceResult GuiServiceSyncModel(string[] guiObjectTypeNameList, string[] guiRelationshipTypeNameList, string[] guiPackageNameList, SyncMode syncMode, out string[] deletedObjectTypeNameList, out string[] deletedRelationshipTypeNameList, out string[] deletedPackageNameList, out ObjTypeDetails[] objectTypeList, out RelTypeDetails[] relationshipTypeList)
+	public Interface.ServiceResult GuiServiceSyncModel(string[] guiObjectTypeNameList, string[] guiRelationshipTypeNameList, string[] guiPackageNameList, Interface.SyncMode syncMode, out string[] deletedObjectTypeNameList, out string[] deletedRelationshipTypeNameList, out string[] deletedPackageNameList, out Interface.ObjTypeDetails[] objectTypeList, out Interface.RelTypeDetails[] relationshipTypeList)
 	{
 		LogMethodHeader("GuiServiceSyncModel");
 		LogMethodParams(MethodParametersType.Request, "guiObjectTypeNameList", "<Array, " + ((guiObjectTypeNameList == null) ? "null" : ("Length=" + guiObjectTypeNameList.Length.ToString())) + ">", "guiRelationshipTypeNameList", "<Array, " + ((guiRelationshipTypeNameList == null) ? "null" : ("Length=" + guiRelationshipTypeNameList.Length.ToString())) + ">", "guiPackageNameList", "<Array, " + ((guiPackageNameList == null) ? "null" : ("Length=" + guiPackageNameList.Length.ToString())) + ">", "syncMode", "[" + syncMode.ToString() + "]");
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		deletedObjectTypeNameList = null;
 		deletedRelationshipTypeNameList = null;
 		deletedPackageNameList = null;
@@ -277,7 +277,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			// syncMode is a value type, so it is always logged and sent. Unlike the arrays, it has
 			// no null case.
 			guiServiceSyncModelRequest.syncMode = Convert.ToWS_SyncMode(syncMode);
-			RestRequest restRequest = new RestRequest("/api/GuiServiceSyncModel", Method.Post);
+			RestRequest restRequest = new RestRequest("/api/GuiServiceSyncModel", Method.POST);
 			restRequest.AddJsonBody(guiServiceSyncModelRequest);
 			GuiServiceSyncModelResponse guiServiceSyncModelResponse = client.ExecuteRequest<GuiServiceSyncModelResponse>(restRequest);
 			serviceResult = CreateServiceResult(guiServiceSyncModelResponse.serviceResult);
@@ -309,11 +309,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// The client sends the object and relationship ids it holds, and on success the server returns
 	/// the ids it reports as deleted. Both outputs are null unless Success is true.
 	/// </summary>
-	public ServiceResult GuiServiceSyncObjectsAndRelationships(string[] objectIdList, string[] relationshipIdList, out string[] deletedObjectIdList, out string[] deletedRelationshipIdList)
+	public Interface.ServiceResult GuiServiceSyncObjectsAndRelationships(string[] objectIdList, string[] relationshipIdList, out string[] deletedObjectIdList, out string[] deletedRelationshipIdList)
 	{
 		LogMethodHeader("GuiServiceSyncObjectsAndRelationships");
 		LogMethodParams(MethodParametersType.Request, "objectIdList", "<Array, " + ((objectIdList == null) ? "null" : ("Length=" + objectIdList.Length.ToString())) + ">", "relationshipIdList", "<Array, " + ((relationshipIdList == null) ? "null" : ("Length=" + relationshipIdList.Length.ToString())) + ">");
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		deletedObjectIdList = null;
 		deletedRelationshipIdList = null;
 		try
@@ -321,7 +321,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			GuiServiceSyncObjectsAndRelationshipsRequest guiServiceSyncObjectsAndRelationshipsRequest = new GuiServiceSyncObjectsAndRelationshipsRequest();
 			guiServiceSyncObjectsAndRelationshipsRequest.objectIdList = Convert.ToWS_Array_String(objectIdList);
 			guiServiceSyncObjectsAndRelationshipsRequest.relationshipIdList = Convert.ToWS_Array_String(relationshipIdList);
-			RestRequest restRequest = new RestRequest("/api/GuiServiceSyncObjectsAndRelationships", Method.Post);
+			RestRequest restRequest = new RestRequest("/api/GuiServiceSyncObjectsAndRelationships", Method.POST);
 			restRequest.AddJsonBody(guiServiceSyncObjectsAndRelationshipsRequest);
 			GuiServiceSyncObjectsAndRelationshipsResponse guiServiceSyncObjectsAndRelationshipsResponse = client.ExecuteRequest<GuiServiceSyncObjectsAndRelationshipsResponse>(restRequest);
 			serviceResult = CreateServiceResult(guiServiceSyncObjectsAndRelationshipsResponse.serviceResult);
@@ -349,11 +349,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// maxValue. Any such rule is left to the server. On success the new range's id is returned;
 	/// otherwise id stays null.
 	/// </summary>
-	public ServiceResult NumberRangeCreate(string name, string displayName, string description, long minValue, long maxValue, out string id)
+	public Interface.ServiceResult NumberRangeCreate(string name, string displayName, string description, long minValue, long maxValue, out string id)
 	{
 		LogMethodHeader("NumberRangeCreate");
 		LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]", "displayName", "[" + displayName + "]", "description", "[" + description + "]", "minValue", "[" + minValue.ToString() + "]", "maxValue", "[" + maxValue.ToString() + "]");
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		id = null;
 		try
 		{
@@ -364,7 +364,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			// The longs are passed through Convert.ToWS_Int64 and are not narrowed here.
 			numberRangeCreateRequest.minValue = Convert.ToWS_Int64(minValue);
 			numberRangeCreateRequest.maxValue = Convert.ToWS_Int64(maxValue);
-			RestRequest restRequest = new RestRequest("/api/NumberRangeCreate", Method.Post);
+			RestRequest restRequest = new RestRequest("/api/NumberRangeCreate", Method.POST);
 			restRequest.AddJsonBody(numberRangeCreateRequest);
 			NumberRangeCreateResponse numberRangeCreateResponse = client.ExecuteRequest<NumberRangeCreateResponse>(restRequest);
 			serviceResult = CreateServiceResult(numberRangeCreateResponse.serviceResult);
@@ -390,16 +390,16 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// A reported failure and a thrown exception both come back as a failed ServiceResult. They
 	/// differ only in the logged type, Service or Technical.
 	/// </summary>
-	public ServiceResult NumberRangeDelete(string id)
+	public Interface.ServiceResult NumberRangeDelete(string id)
 	{
 		LogMethodHeader("NumberRangeDelete");
 		LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		try
 		{
 			NumberRangeDeleteRequest numberRangeDeleteRequest = new NumberRangeDeleteRequest();
 			numberRangeDeleteRequest.id = Convert.ToWS_String(id);
-			RestRequest restRequest = new RestRequest("/api/NumberRangeDelete", Method.Post);
+			RestRequest restRequest = new RestRequest("/api/NumberRangeDelete", Method.POST);
 			restRequest.AddJsonBody(numberRangeDeleteRequest);
 			NumberRangeDeleteResponse numberRangeDeleteResponse = client.ExecuteRequest<NumberRangeDeleteResponse>(restRequest);
 			serviceResult = CreateServiceResult(numberRangeDeleteResponse.serviceResult);
@@ -421,17 +421,17 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// Returns null numberRangeInfo on any failure. Even on success, the response log distinguishes
 	/// a null result as "&lt;NumberRangeInfo, null&gt;".
 	/// </summary>
-	public ServiceResult NumberRangeGetInfo(string id, out NumberRangeInfo numberRangeInfo)
+	public Interface.ServiceResult NumberRangeGetInfo(string id, out Interface.NumberRangeInfo numberRangeInfo)
 	{
 		LogMethodHeader("NumberRangeGetInfo");
 		LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		numberRangeInfo = null;
 		try
 		{
 			NumberRangeGetInfoRequest numberRangeGetInfoRequest = new NumberRangeGetInfoRequest();
 			numberRangeGetInfoRequest.id = Convert.ToWS_String(id);
-			RestRequest restRequest = new RestRequest("/api/NumberRangeGetInfo", Method.Post);
+			RestRequest restRequest = new RestRequest("/api/NumberRangeGetInfo", Method.POST);
 			restRequest.AddJsonBody(numberRangeGetInfoRequest);
 			NumberRangeGetInfoResponse numberRangeGetInfoResponse = client.ExecuteRequest<NumberRangeGetInfoResponse>(restRequest);
 			serviceResult = CreateServiceResult(numberRangeGetInfoResponse.serviceResult);
@@ -457,16 +457,16 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// The request body is an empty request object, but it is still posted as JSON, like every
 	/// other call here.
 	/// </summary>
-	public ServiceResult NumberRangeGetList(out NumberRangeInfo[] numberRangeList)
+	public Interface.ServiceResult NumberRangeGetList(out Interface.NumberRangeInfo[] numberRangeList)
 	{
 		LogMethodHeader("NumberRangeGetList");
 		LogMethodParams(MethodParametersType.Request);
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		numberRangeList = null;
 		try
 		{
 			NumberRangeGetListRequest numberRangeGetListRequest = new NumberRangeGetListRequest();
-			RestRequest restRequest = new RestRequest("/api/NumberRangeGetList", Method.Post);
+			RestRequest restRequest = new RestRequest("/api/NumberRangeGetList", Method.POST);
 			restRequest.AddJsonBody(numberRangeGetListRequest);
 			NumberRangeGetListResponse numberRangeGetListResponse = client.ExecuteRequest<NumberRangeGetListResponse>(restRequest);
 			serviceResult = CreateServiceResult(numberRangeGetListResponse.serviceResult);
@@ -492,11 +492,11 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// Requests blockSize values from the range in a single call and returns one long, value.
 	/// blockSize is sent without any local check for zero or negative values.
 	/// </summary>
-	public ServiceResult NumberRangeGetNextValueBlock(string id, int blockSize, out long value)
+	public Interface.ServiceResult NumberRangeGetNextValueBlock(string id, int blockSize, out long value)
 	{
 		LogMethodHeader("NumberRangeGetNextValueBlock");
 		LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "blockSize", "[" + blockSize.ToString() + "]");
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		// A failed call leaves value at 0. Since 0 can also be a real value, only Success tells
 		// the two cases apart.
 		value = 0L;
@@ -505,7 +505,7 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 			NumberRangeGetNextValueBlockRequest numberRangeGetNextValueBlockRequest = new NumberRangeGetNextValueBlockRequest();
 			numberRangeGetNextValueBlockRequest.id = Convert.ToWS_String(id);
 			numberRangeGetNextValueBlockRequest.blockSize = Convert.ToWS_Int32(blockSize);
-			RestRequest restRequest = new RestRequest("/api/NumberRangeGetNextValueBlock", Method.Post);
+			RestRequest restRequest = new RestRequest("/api/NumberRangeGetNextValueBlock", Method.POST);
 			restRequest.AddJsonBody(numberRangeGetNextValueBlockRequest);
 			NumberRangeGetNextValueBlockResponse numberRangeGetNextValueBlockResponse = client.ExecuteRequest<NumberRangeGetNextValueBlockResponse>(restRequest);
 			serviceResult = CreateServiceResult(numberRangeGetNextValueBlockResponse.serviceResult);
@@ -532,17 +532,17 @@ public partial class StudioServiceRestServiceClient : IStudioServiceImpl, IStudi
 	/// Sends a list of range ids and returns previewValues. This client does not check that the
 	/// result has the same length as ids; only the length is logged.
 	/// </summary>
-	public ServiceResult NumberRangeGetNextValuePreviews(string[] ids, out long[] previewValues)
+	public Interface.ServiceResult NumberRangeGetNextValuePreviews(string[] ids, out long[] previewValues)
 	{
 		LogMethodHeader("NumberRangeGetNextValuePreviews");
 		LogMethodParams(MethodParametersType.Request, "ids", "<Array, " + ((ids == null) ? "null" : ("Length=" + ids.Length.ToString())) + ">");
-		ServiceResult serviceResult = null;
+		Interface.ServiceResult serviceResult = null;
 		previewValues = null;
 		try
 		{
 			NumberRangeGetNextValuePreviewsRequest numberRangeGetNextValuePreviewsRequest = new NumberRangeGetNextValuePreviewsRequest();
 			numberRangeGetNextValuePreviewsRequest.ids = Convert.ToWS_Array_String(ids);
-			RestRequest restRequest = new RestRequest("/api/NumberRangeGetNextValuePreviews", Method.Post);
+			RestRequest restRequest = new RestRequest("/api/NumberRangeGetNextValuePreviews", Method.POST);
 			restRequest.AddJsonBody(numberRangeGetNextValuePreviewsRequest);
 			NumberRangeGetNextValuePreviewsResponse numberRangeGetNextValuePreviewsResponse = client.ExecuteRequest<NumberRangeGetNextValuePreviewsResponse>(restRequest);
 			serviceResult = CreateServiceResult(numberRangeGetNextValuePreviewsResponse.serviceResult);

@@ -9,7 +9,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// <summary>
 		/// Posts the id to the reset endpoint. No data comes back besides the result.
 		/// </summary>
-		public ServiceResult NumberRangeReset(string id)
+		public Interface.ServiceResult NumberRangeReset(string id)
 		{
 			LogMethodHeader("NumberRangeReset");
 			// Parameters are logged as alternating name and value entries. Values sit in brackets,
@@ -18,13 +18,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "id", "[" + id + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				var restServiceRequest = new NumberRangeResetRequest();
 				restServiceRequest.id = Convert.ToWS_String(id);
 
-				var request = new RestRequest("/api/NumberRangeReset", Method.Post);
+				var request = new RestRequest("/api/NumberRangeReset", Method.POST);
 				// The request object is serialized as the JSON body of a POST.
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<NumberRangeResetResponse>(request);
@@ -61,7 +61,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// <summary>
 		/// Sends the whole number range record. Its null handling rests on the converter.
 		/// </summary>
-		public ServiceResult NumberRangeUpdate(NumberRangeInfo numberRangeInfo)
+		public Interface.ServiceResult NumberRangeUpdate(Interface.NumberRangeInfo numberRangeInfo)
 		{
 			LogMethodHeader("NumberRangeUpdate");
 			// Only the type name and a null marker are logged, never the field values. A null
@@ -70,13 +70,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "numberRangeInfo", "<NumberRangeInfo" + (numberRangeInfo == null ? ", null" : "") + ">"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				var restServiceRequest = new NumberRangeUpdateRequest();
 				restServiceRequest.numberRangeInfo = Convert.ToWS_NumberRangeInfo(numberRangeInfo);
 
-				var request = new RestRequest("/api/NumberRangeUpdate", Method.Post);
+				var request = new RestRequest("/api/NumberRangeUpdate", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<NumberRangeUpdateResponse>(request);
 
@@ -96,13 +96,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return serviceResult;
 		}
 
-		public ServiceResult ObjAttrDefGetIndexed(string id, out bool indexed)
+		public Interface.ServiceResult ObjAttrDefGetIndexed(string id, out bool indexed)
 		{
 			LogMethodHeader("ObjAttrDefGetIndexed");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "id", "[" + id + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// Out values are set before the try so that every exit, including the catch, returns a
 			// defined value. On any failure the caller gets false here, not a stale value.
 			indexed = default(bool);
@@ -111,7 +111,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				var restServiceRequest = new ObjAttrDefGetIndexedRequest();
 				restServiceRequest.id = Convert.ToWS_String(id);
 
-				var request = new RestRequest("/api/ObjAttrDefGetIndexed", Method.Post);
+				var request = new RestRequest("/api/ObjAttrDefGetIndexed", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjAttrDefGetIndexedResponse>(request);
 
@@ -144,20 +144,20 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// <summary>
 		/// Sets the indexed flag on the attribute definition with the given id.
 		/// </summary>
-		public ServiceResult ObjAttrDefSetIndexed(string id, bool indexed)
+		public Interface.ServiceResult ObjAttrDefSetIndexed(string id, bool indexed)
 		{
 			LogMethodHeader("ObjAttrDefSetIndexed");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "id", "[" + id + "]", "indexed", "[" + indexed.ToString() + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				var restServiceRequest = new ObjAttrDefSetIndexedRequest();
 				restServiceRequest.id = Convert.ToWS_String(id);
 				restServiceRequest.indexed = Convert.ToWS_Boolean(indexed);
 
-				var request = new RestRequest("/api/ObjAttrDefSetIndexed", Method.Post);
+				var request = new RestRequest("/api/ObjAttrDefSetIndexed", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjAttrDefSetIndexedResponse>(request);
 
@@ -180,20 +180,20 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// <summary>
 		/// Asks the server to move the object to another object type.
 		/// </summary>
-		public ServiceResult ObjectChangeObjType(string id, string objTypeId)
+		public Interface.ServiceResult ObjectChangeObjType(string id, string objTypeId)
 		{
 			LogMethodHeader("ObjectChangeObjType");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "id", "[" + id + "]", "objTypeId", "[" + objTypeId + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				var restServiceRequest = new ObjectChangeObjTypeRequest();
 				restServiceRequest.id = Convert.ToWS_String(id);
 				restServiceRequest.objTypeId = Convert.ToWS_String(objTypeId);
 
-				var request = new RestRequest("/api/ObjectChangeObjType", Method.Post);
+				var request = new RestRequest("/api/ObjectChangeObjType", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjectChangeObjTypeResponse>(request);
 
@@ -217,13 +217,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// Creates an object in the given folder and returns its info. The description is sent even
 		/// when null.
 		/// </summary>
-		public ServiceResult ObjectCreate(string folderId, string name, string description, string objTypeId, out ObjectInfoEx objectInfo)
+		public Interface.ServiceResult ObjectCreate(string folderId, string name, string description, string objTypeId, out Interface.ObjectInfoEx objectInfo)
 		{
 			LogMethodHeader("ObjectCreate");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "folderId", "[" + folderId + "]", "name", "[" + name + "]", "description", "[" + description + "]", "objTypeId", "[" + objTypeId + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// Cleared up front so a failed or throwing call always returns null, never a partly
 			// built object.
 			objectInfo = null;
@@ -235,7 +235,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				restServiceRequest.description = Convert.ToWS_String(description);
 				restServiceRequest.objTypeId = Convert.ToWS_String(objTypeId);
 
-				var request = new RestRequest("/api/ObjectCreate", Method.Post);
+				var request = new RestRequest("/api/ObjectCreate", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjectCreateResponse>(request);
 
@@ -267,20 +267,20 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// <summary>
 		/// Adds a key to the object. ObjectDeleteKey mirrors this with the same id and key pair.
 		/// </summary>
-		public ServiceResult ObjectCreateKey(string id, string key)
+		public Interface.ServiceResult ObjectCreateKey(string id, string key)
 		{
 			LogMethodHeader("ObjectCreateKey");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "id", "[" + id + "]", "key", "[" + key + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				var restServiceRequest = new ObjectCreateKeyRequest();
 				restServiceRequest.id = Convert.ToWS_String(id);
 				restServiceRequest.key = Convert.ToWS_String(key);
 
-				var request = new RestRequest("/api/ObjectCreateKey", Method.Post);
+				var request = new RestRequest("/api/ObjectCreateKey", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjectCreateKeyResponse>(request);
 
@@ -300,20 +300,20 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return serviceResult;
 		}
 
-		public ServiceResult ObjectDeleteKey(string id, string key)
+		public Interface.ServiceResult ObjectDeleteKey(string id, string key)
 		{
 			LogMethodHeader("ObjectDeleteKey");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "id", "[" + id + "]", "key", "[" + key + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				var restServiceRequest = new ObjectDeleteKeyRequest();
 				restServiceRequest.id = Convert.ToWS_String(id);
 				restServiceRequest.key = Convert.ToWS_String(key);
 
-				var request = new RestRequest("/api/ObjectDeleteKey", Method.Post);
+				var request = new RestRequest("/api/ObjectDeleteKey", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjectDeleteKeyResponse>(request);
 
@@ -336,19 +336,19 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		/// <summary>
 		/// Destroys the object with the given id. Nothing is returned besides the result.
 		/// </summary>
-		public ServiceResult ObjectDestroy(string id)
+		public Interface.ServiceResult ObjectDestroy(string id)
 		{
 			LogMethodHeader("ObjectDestroy");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "id", "[" + id + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			try
 			{
 				var restServiceRequest = new ObjectDestroyRequest();
 				restServiceRequest.id = Convert.ToWS_String(id);
 
-				var request = new RestRequest("/api/ObjectDestroy", Method.Post);
+				var request = new RestRequest("/api/ObjectDestroy", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjectDestroyResponse>(request);
 
@@ -368,13 +368,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return serviceResult;
 		}
 
-		public ServiceResult ObjectExportDataXml(string id, out byte[] xmlContent)
+		public Interface.ServiceResult ObjectExportDataXml(string id, out byte[] xmlContent)
 		{
 			LogMethodHeader("ObjectExportDataXml");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "id", "[" + id + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// Starts as null. The caller gets bytes only after a successful call.
 			xmlContent = null;
 			try
@@ -382,7 +382,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				var restServiceRequest = new ObjectExportDataXmlRequest();
 				restServiceRequest.id = Convert.ToWS_String(id);
 
-				var request = new RestRequest("/api/ObjectExportDataXml", Method.Post);
+				var request = new RestRequest("/api/ObjectExportDataXml", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjectExportDataXmlResponse>(request);
 
@@ -409,13 +409,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return serviceResult;
 		}
 
-		public ServiceResult ObjectGetDetails(string id, out ObjectDetail objectDetail)
+		public Interface.ServiceResult ObjectGetDetails(string id, out Interface.ObjectDetail objectDetail)
 		{
 			LogMethodHeader("ObjectGetDetails");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "id", "[" + id + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// Null unless the call succeeds.
 			objectDetail = null;
 			try
@@ -423,7 +423,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				var restServiceRequest = new ObjectGetDetailsRequest();
 				restServiceRequest.id = Convert.ToWS_String(id);
 
-				var request = new RestRequest("/api/ObjectGetDetails", Method.Post);
+				var request = new RestRequest("/api/ObjectGetDetails", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjectGetDetailsResponse>(request);
 
@@ -448,20 +448,20 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return serviceResult;
 		}
 
-		public ServiceResult ObjectGetInfo(string id, out ObjectInfoEx objectInfo)
+		public Interface.ServiceResult ObjectGetInfo(string id, out Interface.ObjectInfoEx objectInfo)
 		{
 			LogMethodHeader("ObjectGetInfo");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "id", "[" + id + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			objectInfo = null;
 			try
 			{
 				var restServiceRequest = new ObjectGetInfoRequest();
 				restServiceRequest.id = Convert.ToWS_String(id);
 
-				var request = new RestRequest("/api/ObjectGetInfo", Method.Post);
+				var request = new RestRequest("/api/ObjectGetInfo", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjectGetInfoResponse>(request);
 
@@ -486,21 +486,21 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return serviceResult;
 		}
 
-		public ServiceResult ObjectGetInfoByKey(string key, out ObjectInfoEx objectInfo)
+		public Interface.ServiceResult ObjectGetInfoByKey(string key, out Interface.ObjectInfoEx objectInfo)
 		{
 			// The lookup is by key rather than by id. The key is sent and logged unchanged.
 			LogMethodHeader("ObjectGetInfoByKey");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "key", "[" + key + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			objectInfo = null;
 			try
 			{
 				var restServiceRequest = new ObjectGetInfoByKeyRequest();
 				restServiceRequest.key = Convert.ToWS_String(key);
 
-				var request = new RestRequest("/api/ObjectGetInfoByKey", Method.Post);
+				var request = new RestRequest("/api/ObjectGetInfoByKey", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjectGetInfoByKeyResponse>(request);
 
@@ -525,13 +525,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return serviceResult;
 		}
 
-		public ServiceResult ObjectGetKeyList(string id, out string[] keyList)
+		public Interface.ServiceResult ObjectGetKeyList(string id, out string[] keyList)
 		{
 			LogMethodHeader("ObjectGetKeyList");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "id", "[" + id + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// Null until a successful call. An empty list and a missing list are logged
 			// differently below.
 			keyList = null;
@@ -540,7 +540,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				var restServiceRequest = new ObjectGetKeyListRequest();
 				restServiceRequest.id = Convert.ToWS_String(id);
 
-				var request = new RestRequest("/api/ObjectGetKeyList", Method.Post);
+				var request = new RestRequest("/api/ObjectGetKeyList", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjectGetKeyListResponse>(request);
 
@@ -566,13 +566,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return serviceResult;
 		}
 
-		public ServiceResult ObjectGetLock(string id, out bool isLocked, out string lockedBy, out string lockedOn)
+		public Interface.ServiceResult ObjectGetLock(string id, out bool isLocked, out string lockedBy, out string lockedOn)
 		{
 			LogMethodHeader("ObjectGetLock");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "id", "[" + id + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// All three lock outputs are reset together, so on failure isLocked is false and
 			// lockedBy and lockedOn are null.
 			isLocked = default(bool);
@@ -583,7 +583,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				var restServiceRequest = new ObjectGetLockRequest();
 				restServiceRequest.id = Convert.ToWS_String(id);
 
-				var request = new RestRequest("/api/ObjectGetLock", Method.Post);
+				var request = new RestRequest("/api/ObjectGetLock", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjectGetLockResponse>(request);
 
@@ -613,13 +613,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return serviceResult;
 		}
 
-		public ServiceResult ObjectGetPolicies(string id, out PolicyInfo[] policies)
+		public Interface.ServiceResult ObjectGetPolicies(string id, out Interface.PolicyInfo[] policies)
 		{
 			LogMethodHeader("ObjectGetPolicies");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "id", "[" + id + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// Null until a successful call.
 			policies = null;
 			try
@@ -627,7 +627,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				var restServiceRequest = new ObjectGetPoliciesRequest();
 				restServiceRequest.id = Convert.ToWS_String(id);
 
-				var request = new RestRequest("/api/ObjectGetPolicies", Method.Post);
+				var request = new RestRequest("/api/ObjectGetPolicies", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjectGetPoliciesResponse>(request);
 
@@ -653,13 +653,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 			return serviceResult;
 		}
 
-		public ServiceResult ObjectGetRelationships(string id, string relTypeId, RelDirection relDirection, out RelationshipInfo[] relationshipInfoList)
+		public Interface.ServiceResult ObjectGetRelationships(string id, string relTypeId, Interface.RelDirection relDirection, out Interface.RelationshipInfo[] relationshipInfoList)
 		{
 			LogMethodHeader("ObjectGetRelationships");
 			LogMethodParams(MethodParametersType.Request,
 				new string[] { "id", "[" + id + "]", "relTypeId", "[" + relTypeId + "]", "relDirection", "[" + relDirection.ToString() + "]"});
 			
-			ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// Null until a successful call.
 			relationshipInfoList = null;
 			try
@@ -671,7 +671,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 				// null included.
 				restServiceRequest.relDirection = Convert.ToWS_RelDirection(relDirection);
 
-				var request = new RestRequest("/api/ObjectGetRelationships", Method.Post);
+				var request = new RestRequest("/api/ObjectGetRelationships", Method.POST);
 				request.AddJsonBody(restServiceRequest);
 				var restServiceResponse = client.ExecuteRequest<ObjectGetRelationshipsResponse>(request);
 

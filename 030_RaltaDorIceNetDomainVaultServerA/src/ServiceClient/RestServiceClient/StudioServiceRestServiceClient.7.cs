@@ -17,13 +17,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// Reads the table attribute rows of one object. tableAttrValues is null whenever the
             /// returned result is not successful, so callers must check Success before using it.
             /// </summary>
-            public ServiceResult ObjectGetTableAttrValues(String id, out TableAttrValueRowInfo[] tableAttrValues)
+            public Interface.ServiceResult ObjectGetTableAttrValues(String id, out Interface.TableAttrValueRowInfo[] tableAttrValues)
             {
                 LogMethodHeader("ObjectGetTableAttrValues");
                 LogMethodParams(MethodParametersType.Request,
                     "id", "[" + id + "]");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 // An out parameter must be assigned on every path, including the catch block.
                 // Setting it to null here means a failed call or a thrown exception always hands
                 // back null, never stale data.
@@ -83,7 +83,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// Locks one object on the server. The call has no out values, so a successful response
             /// is logged with an empty parameter list.
             /// </summary>
-            public ServiceResult ObjectLock(String id)
+            public Interface.ServiceResult ObjectLock(String id)
             {
                 LogMethodHeader("ObjectLock");
                 // Ids are written between brackets so that empty strings and surrounding spaces
@@ -92,7 +92,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                 LogMethodParams(MethodParametersType.Request,
                     "id", "[" + id + "]");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 
                 try
                 {
@@ -126,14 +126,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// Moves an object into another folder. Both ids are sent as given, with no client-side
             /// check that they are non-empty.
             /// </summary>
-            public ServiceResult ObjectMoveTo(String id, String folderId)
+            public Interface.ServiceResult ObjectMoveTo(String id, String folderId)
             {
                 LogMethodHeader("ObjectMoveTo");
                 LogMethodParams(MethodParametersType.Request,
                     "id", "[" + id + "]",
                     "folderId", "[" + folderId + "]");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 
                 try
                 {
@@ -166,7 +166,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// Sets the order of an object's relationships of one type and direction. The array is
             /// sent in the order the caller provides.
             /// </summary>
-            public ServiceResult ObjectOrderRelationships(String id, String relTypeId, RelDirection relDirection, String[] orderesRelationshipIds)
+            public Interface.ServiceResult ObjectOrderRelationships(String id, String relTypeId, Interface.RelDirection relDirection, String[] orderesRelationshipIds)
             {
                 LogMethodHeader("ObjectOrderRelationships");
                 LogMethodParams(MethodParametersType.Request,
@@ -175,7 +175,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                     "relDirection",  "[" + relDirection.ToString() + "]",
                     "orderesRelationshipIds", "<Array, " + (ReferenceEquals(orderesRelationshipIds,null)?"null":"Length=" + orderesRelationshipIds.Length.ToString()) + ">");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 
                 try
                 {
@@ -212,14 +212,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// Writes plain attribute values of one object. Only the number of entries is logged,
             /// not the values themselves.
             /// </summary>
-            public ServiceResult ObjectSetAttrValues(String id, AttrValueInfo[] attrValueList)
+            public Interface.ServiceResult ObjectSetAttrValues(String id, Interface.AttrValueInfo[] attrValueList)
             {
                 LogMethodHeader("ObjectSetAttrValues");
                 LogMethodParams(MethodParametersType.Request,
                     "id", "[" + id + "]",
                     "attrValueList", "<Array, " + (ReferenceEquals(attrValueList,null)?"null":"Length=" + attrValueList.Length.ToString()) + ">");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 
                 try
                 {
@@ -252,14 +252,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// Writes table attribute rows of one object. It is the counterpart of
             /// ObjectGetTableAttrValues and uses the same row type.
             /// </summary>
-            public ServiceResult ObjectSetTableAttrValues(String id, TableAttrValueRowInfo[] tableAttrValues)
+            public Interface.ServiceResult ObjectSetTableAttrValues(String id, Interface.TableAttrValueRowInfo[] tableAttrValues)
             {
                 LogMethodHeader("ObjectSetTableAttrValues");
                 LogMethodParams(MethodParametersType.Request,
                     "id", "[" + id + "]",
                     "tableAttrValues", "<Array, " + (ReferenceEquals(tableAttrValues,null)?"null":"Length=" + tableAttrValues.Length.ToString()) + ">");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 
                 try
                 {
@@ -292,13 +292,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// Releases a lock on one object. It follows the same request, response and logging
             /// pattern as ObjectLock.
             /// </summary>
-            public ServiceResult ObjectUnLock(String id)
+            public Interface.ServiceResult ObjectUnLock(String id)
             {
                 LogMethodHeader("ObjectUnLock");
                 LogMethodParams(MethodParametersType.Request,
                     "id", "[" + id + "]");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 
                 try
                 {
@@ -330,13 +330,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// Sends a whole extended object description. The log records only whether it was null,
             /// because its fields may be large or confidential.
             /// </summary>
-            public ServiceResult ObjectUpdate(ObjectInfoEx objectInfo)
+            public Interface.ServiceResult ObjectUpdate(Interface.ObjectInfoEx objectInfo)
             {
                 LogMethodHeader("ObjectUpdate");
                 LogMethodParams(MethodParametersType.Request,
                     "objectInfo", "<ObjectInfoEx" + (ReferenceEquals(objectInfo,null)?", null":"") + ">");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 
                 try
                 {
@@ -367,14 +367,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// <summary>
             /// Adds a supertype to an object type identified by id.
             /// </summary>
-            public ServiceResult ObjTypeAddSupertype(String id, String supertypeId)
+            public Interface.ServiceResult ObjTypeAddSupertype(String id, String supertypeId)
             {
                 LogMethodHeader("ObjTypeAddSupertype");
                 LogMethodParams(MethodParametersType.Request,
                     "id", "[" + id + "]",
                     "supertypeId", "[" + supertypeId + "]");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 
                 try
                 {
@@ -407,7 +407,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// Creates an object type. The parameter is named _abstract because abstract is a C#
             /// keyword and cannot be used as an identifier.
             /// </summary>
-            public ServiceResult ObjTypeCreate(String name, String displayName, String description, Boolean _abstract, Boolean bulk, String packageId, out ObjTypeInfo objTypeInfo)
+            public Interface.ServiceResult ObjTypeCreate(String name, String displayName, String description, Boolean _abstract, Boolean bulk, String packageId, out Interface.ObjTypeInfo objTypeInfo)
             {
                 LogMethodHeader("ObjTypeCreate");
                 LogMethodParams(MethodParametersType.Request,
@@ -418,7 +418,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                     "bulk",  "[" + bulk.ToString() + "]",
                     "packageId", "[" + packageId + "]");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 // Stays null unless the server reports success, as described for the other out
                 // values.
                 objTypeInfo=null;
@@ -466,7 +466,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// Creates an annotation on a target of the given target type. The created annotation
             /// is returned only when the server reports success.
             /// </summary>
-            public ServiceResult ObjTypeCreateAnnotation(String annotationTypeId, AnnotationTargetType targetType, String targetId, String name, String description, String packageId, out AnnotationInfo createdAnnotation)
+            public Interface.ServiceResult ObjTypeCreateAnnotation(String annotationTypeId, Interface.AnnotationTargetType targetType, String targetId, String name, String description, String packageId, out Interface.AnnotationInfo createdAnnotation)
             {
                 LogMethodHeader("ObjTypeCreateAnnotation");
                 LogMethodParams(MethodParametersType.Request,
@@ -477,7 +477,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                     "description", "[" + description + "]",
                     "packageId", "[" + packageId + "]");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 createdAnnotation=null;
                 
                 try
@@ -520,7 +520,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// Creates an attribute definition on the object type id. The new definition's id comes
             /// back through attrDefId and stays null on any failure.
             /// </summary>
-            public ServiceResult ObjTypeCreateAttrDef(String id, String attrDefName, String attrDefDisplayName, String attrDefDescription, AttrStorageType attrDefStorageType, String attrTypeId, out String attrDefId)
+            public Interface.ServiceResult ObjTypeCreateAttrDef(String id, String attrDefName, String attrDefDisplayName, String attrDefDescription, Interface.AttrStorageType attrDefStorageType, String attrTypeId, out String attrDefId)
             {
                 LogMethodHeader("ObjTypeCreateAttrDef");
                 LogMethodParams(MethodParametersType.Request,
@@ -531,7 +531,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
                     "attrDefStorageType",  "[" + attrDefStorageType.ToString() + "]",
                     "attrTypeId", "[" + attrTypeId + "]");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 attrDefId=null;
                 
                 try
@@ -574,13 +574,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// Deletes an object type. No out values are returned, so success is visible only
             /// through the ServiceResult.
             /// </summary>
-            public ServiceResult ObjTypeDestroy(String id)
+            public Interface.ServiceResult ObjTypeDestroy(String id)
             {
                 LogMethodHeader("ObjTypeDestroy");
                 LogMethodParams(MethodParametersType.Request,
                     "id", "[" + id + "]");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 
                 try
                 {
@@ -612,14 +612,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// Lists the relationship types that can connect to the object type in the given
             /// direction.
             /// </summary>
-            public ServiceResult ObjTypeGetConnectableObjTypes(String id, RelDirection relDirection, out RelTypeInfo[] relTypeList)
+            public Interface.ServiceResult ObjTypeGetConnectableObjTypes(String id, Interface.RelDirection relDirection, out Interface.RelTypeInfo[] relTypeList)
             {
                 LogMethodHeader("ObjTypeGetConnectableObjTypes");
                 LogMethodParams(MethodParametersType.Request,
                     "id", "[" + id + "]",
                     "relDirection",  "[" + relDirection.ToString() + "]");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 relTypeList=null;
                 
                 try
@@ -660,14 +660,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             /// Fetches a type together with its supertypes, subtypes and attribute definitions. The
             /// inherited flag is passed through to the server unchanged.
             /// </summary>
-            public ServiceResult ObjTypeGetDetails(String id, Boolean inherited, out ObjTypeInfo objTypeInfo, out ObjTypeInfo[] supertypesList, out ObjTypeInfo[] subtypesList, out AttrDefInfo[] attrDefList)
+            public Interface.ServiceResult ObjTypeGetDetails(String id, Boolean inherited, out Interface.ObjTypeInfo objTypeInfo, out Interface.ObjTypeInfo[] supertypesList, out Interface.ObjTypeInfo[] subtypesList, out Interface.AttrDefInfo[] attrDefList)
             {
                 LogMethodHeader("ObjTypeGetDetails");
                 LogMethodParams(MethodParametersType.Request,
                     "id", "[" + id + "]",
                     "inherited",  "[" + inherited.ToString() + "]");
 
-                ServiceResult serviceResult=null;
+                Interface.ServiceResult serviceResult=null;
                 // All four out values start as null, so each one is defined on every exit path.
                 objTypeInfo=null;
                 supertypesList=null;

@@ -12,12 +12,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
     /// JSON, map the returned service result, copy outputs only on success, then log. A thrown
     /// exception never escapes; it becomes a failed result logged as technical.
     /// </summary>
-    public ServiceResult ObjTypeGetExtended(string id, out bool extended)
+    public Interface.ServiceResult ObjTypeGetExtended(string id, out bool extended)
     {
       LogMethodHeader("ObjTypeGetExtended");
       LogMethodParams(MethodParametersType.Request,
       "id", "["+id+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
     // The out value is set before the try so it holds false whenever the call fails or throws,
     // because the catch block does not assign it.
     extended = false;
@@ -58,12 +58,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult ObjTypeGetInfo(string id, out ObjTypeInfo objTypeInfo)
+    public Interface.ServiceResult ObjTypeGetInfo(string id, out Interface.ObjTypeInfo objTypeInfo)
     {
       LogMethodHeader("ObjTypeGetInfo");
       LogMethodParams(MethodParametersType.Request,
       "id", "["+id+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
     // The out value starts as null so callers get null on every failure path.
     objTypeInfo = null;
       try
@@ -93,12 +93,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult ObjTypeGetInfoByName(string name, out ObjTypeInfo objTypeInfo)
+    public Interface.ServiceResult ObjTypeGetInfoByName(string name, out Interface.ObjTypeInfo objTypeInfo)
     {
       LogMethodHeader("ObjTypeGetInfoByName");
       LogMethodParams(MethodParametersType.Request,
       "name", "["+name+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
     // The out value starts as null and stays null when the name lookup fails or throws.
     objTypeInfo = null;
       try
@@ -126,14 +126,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult ObjTypeGetRoles(string id, RelDirection relDirection, bool inherited, out RelTypeInfo[] relTypeList)
+    public Interface.ServiceResult ObjTypeGetRoles(string id, Interface.RelDirection relDirection, bool inherited, out Interface.RelTypeInfo[] relTypeList)
     {
       LogMethodHeader("ObjTypeGetRoles");
       // The enum and bool are logged through ToString, so a relDirection of Incoming, for example,
       // appears as "[Incoming]".
       LogMethodParams(MethodParametersType.Request,
       "id", "["+id+"]", "relDirection", "["+relDirection.ToString()+"]", "inherited", "["+inherited.ToString()+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
     // Stays null on failure; on success it holds whatever the array conversion returns, which the
     // log below allows to be null.
     relTypeList = null;
@@ -164,12 +164,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult ObjTypeMoveAttrDef(string attrDefId, string targetObjTypeId)
+    public Interface.ServiceResult ObjTypeMoveAttrDef(string attrDefId, string targetObjTypeId)
     {
       LogMethodHeader("ObjTypeMoveAttrDef");
       LogMethodParams(MethodParametersType.Request,
       "attrDefId", "["+attrDefId+"]", "targetObjTypeId", "["+targetObjTypeId+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
       try
       {
         var requestBody = new ObjTypeMoveAttrDefRequest();
@@ -198,12 +198,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult ObjTypeMoveTo(string id, string packageId)
+    public Interface.ServiceResult ObjTypeMoveTo(string id, string packageId)
     {
       LogMethodHeader("ObjTypeMoveTo");
       LogMethodParams(MethodParametersType.Request,
       "id", "["+id+"]", "packageId", "["+packageId+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
       try
       {
         var requestBody = new ObjTypeMoveToRequest();
@@ -228,12 +228,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult ObjTypeRemoveAttrDef(string id, string attrDefId)
+    public Interface.ServiceResult ObjTypeRemoveAttrDef(string id, string attrDefId)
     {
       LogMethodHeader("ObjTypeRemoveAttrDef");
       LogMethodParams(MethodParametersType.Request,
       "id", "["+id+"]", "attrDefId", "["+attrDefId+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
       try
       {
         var requestBody = new ObjTypeRemoveAttrDefRequest();
@@ -258,12 +258,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult ObjTypeRemoveSupertype(string id, string supertypeId)
+    public Interface.ServiceResult ObjTypeRemoveSupertype(string id, string supertypeId)
     {
       LogMethodHeader("ObjTypeRemoveSupertype");
       LogMethodParams(MethodParametersType.Request,
       "id", "["+id+"]", "supertypeId", "["+supertypeId+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
       try
       {
         var requestBody = new ObjTypeRemoveSupertypeRequest();
@@ -288,12 +288,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult ObjTypeSetAttrDefIndices(string id, string[] attrDefIds)
+    public Interface.ServiceResult ObjTypeSetAttrDefIndices(string id, string[] attrDefIds)
     {
       LogMethodHeader("ObjTypeSetAttrDefIndices");
       LogMethodParams(MethodParametersType.Request,
       "id", "["+id+"]", "attrDefIds", "<Array, "+(attrDefIds==null ? "null" : "Length="+attrDefIds.Length.ToString())+">");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
       try
       {
         var requestBody = new ObjTypeSetAttrDefIndicesRequest();
@@ -320,12 +320,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult ObjTypeSetExtended(string id, bool extended)
+    public Interface.ServiceResult ObjTypeSetExtended(string id, bool extended)
     {
       LogMethodHeader("ObjTypeSetExtended");
       LogMethodParams(MethodParametersType.Request,
       "id", "["+id+"]", "extended", "["+extended.ToString()+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
       try
       {
         var requestBody = new ObjTypeSetExtendedRequest();
@@ -350,12 +350,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult ObjTypeUpdate(ObjTypeInfo objTypeInfo)
+    public Interface.ServiceResult ObjTypeUpdate(Interface.ObjTypeInfo objTypeInfo)
     {
       LogMethodHeader("ObjTypeUpdate");
       LogMethodParams(MethodParametersType.Request,
       "objTypeInfo", "<ObjTypeInfo"+(objTypeInfo==null ? ", null" : "")+">");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
       try
       {
         var requestBody = new ObjTypeUpdateRequest();
@@ -379,14 +379,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult ObjTypeUpdateAttrDef(string id, string attrDefId, string attrDefName, string attrDefDisplayName, string attrDefDescription, AttrStorageType attrDefStorageType)
+    public Interface.ServiceResult ObjTypeUpdateAttrDef(string id, string attrDefId, string attrDefName, string attrDefDisplayName, string attrDefDescription, Interface.AttrStorageType attrDefStorageType)
     {
       LogMethodHeader("ObjTypeUpdateAttrDef");
       // Every string argument is logged in full, including the description, so long text shows up
       // in the log as it stands.
       LogMethodParams(MethodParametersType.Request,
       "id", "["+id+"]", "attrDefId", "["+attrDefId+"]", "attrDefName", "["+attrDefName+"]", "attrDefDisplayName", "["+attrDefDisplayName+"]", "attrDefDescription", "["+attrDefDescription+"]", "attrDefStorageType", "["+attrDefStorageType.ToString()+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
       try
       {
         var requestBody = new ObjTypeUpdateAttrDefRequest();
@@ -415,12 +415,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult PackageAddDependency(string id, string toPackageId)
+    public Interface.ServiceResult PackageAddDependency(string id, string toPackageId)
     {
       LogMethodHeader("PackageAddDependency");
       LogMethodParams(MethodParametersType.Request,
       "id", "["+id+"]", "toPackageId", "["+toPackageId+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
       try
       {
         var requestBody = new PackageAddDependencyRequest();
@@ -445,12 +445,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult PackageCreate(string name, string displayName, string description, string version, out string id)
+    public Interface.ServiceResult PackageCreate(string name, string displayName, string description, string version, out string id)
     {
       LogMethodHeader("PackageCreate");
       LogMethodParams(MethodParametersType.Request,
       "name", "["+name+"]", "displayName", "["+displayName+"]", "description", "["+description+"]", "version", "["+version+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
     // The id starts as null so a failed create never hands the caller an id to use.
     id = null;
       try
@@ -483,12 +483,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult PackageDestroy(string id)
+    public Interface.ServiceResult PackageDestroy(string id)
     {
       LogMethodHeader("PackageDestroy");
       LogMethodParams(MethodParametersType.Request,
       "id", "["+id+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
       try
       {
         var requestBody = new PackageDestroyRequest();
@@ -512,12 +512,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult PackageExportXml(string id, out byte[] xmlContent)
+    public Interface.ServiceResult PackageExportXml(string id, out byte[] xmlContent)
     {
       LogMethodHeader("PackageExportXml");
       LogMethodParams(MethodParametersType.Request,
       "id", "["+id+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
     // The content starts as null and is replaced only on success, so a failed export never returns
     // a partial buffer.
     xmlContent = null;
@@ -546,12 +546,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       return result;
     }
 
-    public ServiceResult PackageGetAnnotationObjects(string packageId, out AnnotationInfo[] annotations)
+    public Interface.ServiceResult PackageGetAnnotationObjects(string packageId, out Interface.AnnotationInfo[] annotations)
     {
       LogMethodHeader("PackageGetAnnotationObjects");
       LogMethodParams(MethodParametersType.Request,
       "packageId", "["+packageId+"]");
-      ServiceResult result = null;
+      Interface.ServiceResult result = null;
     // The array stays null on failure, so a null result together with a successful result means
     // the converter returned null rather than that the call failed.
     annotations = null;

@@ -34,7 +34,7 @@ public partial class StudioServiceRestServiceClient :
             // Execute the request with connection check, authentication & service result check
             var request = new PackageGetAttrTypesRequest(); 
             request.id = Convert.ToWS_String(id);
-            var wsRequest = new RestSharp.RestRequest("/api/PackageGetAttrTypes", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PackageGetAttrTypes", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             // Per the comment above, connection, authentication and result checks happen inside
             // ExecuteRequest. Any exception it throws is handled by the catch below and never
@@ -92,7 +92,7 @@ public partial class StudioServiceRestServiceClient :
             // Execute the request with connection check, authentication & service result check
             var request = new PackageGetDependenciesRequest(); 
             request.id = Convert.ToWS_String(id);
-            var wsRequest = new RestSharp.RestRequest("/api/PackageGetDependencies", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PackageGetDependencies", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PackageGetDependenciesResponse>(wsRequest);
 
@@ -138,7 +138,7 @@ public partial class StudioServiceRestServiceClient :
             // Execute the request with connection check, authentication & service result check
             var request = new PackageGetDependentPackagesRequest(); 
             request.id = Convert.ToWS_String(id);
-            var wsRequest = new RestSharp.RestRequest("/api/PackageGetDependentPackages", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PackageGetDependentPackages", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PackageGetDependentPackagesResponse>(wsRequest);
 
@@ -183,7 +183,7 @@ public partial class StudioServiceRestServiceClient :
             // Execute the request with connection check, authentication & service result check
             var request = new PackageGetInfoRequest(); 
             request.id = Convert.ToWS_String(id);
-            var wsRequest = new RestSharp.RestRequest("/api/PackageGetInfo", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PackageGetInfo", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PackageGetInfoResponse>(wsRequest);
 
@@ -231,7 +231,7 @@ public partial class StudioServiceRestServiceClient :
             // Execute the request with connection check, authentication & service result check
             var request = new PackageGetInfoByNameRequest(); 
             request.name = Convert.ToWS_String(name);
-            var wsRequest = new RestSharp.RestRequest("/api/PackageGetInfoByName", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PackageGetInfoByName", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PackageGetInfoByNameResponse>(wsRequest);
 
@@ -273,7 +273,7 @@ public partial class StudioServiceRestServiceClient :
         {
             // Execute the request with connection check, authentication & service result check
             var request = new PackageGetListRequest(); 
-            var wsRequest = new RestSharp.RestRequest("/api/PackageGetList", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PackageGetList", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PackageGetListResponse>(wsRequest);
 
@@ -317,7 +317,7 @@ public partial class StudioServiceRestServiceClient :
             // Execute the request with connection check, authentication & service result check
             var request = new PackageGetObjTypesRequest(); 
             request.id = Convert.ToWS_String(id);
-            var wsRequest = new RestSharp.RestRequest("/api/PackageGetObjTypes", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PackageGetObjTypes", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PackageGetObjTypesResponse>(wsRequest);
 
@@ -361,7 +361,7 @@ public partial class StudioServiceRestServiceClient :
             // Execute the request with connection check, authentication & service result check
             var request = new PackageGetRelTypesRequest(); 
             request.id = Convert.ToWS_String(id);
-            var wsRequest = new RestSharp.RestRequest("/api/PackageGetRelTypes", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PackageGetRelTypes", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PackageGetRelTypesResponse>(wsRequest);
 
@@ -412,7 +412,7 @@ public partial class StudioServiceRestServiceClient :
             request.useAnalysis = Convert.ToWS_Boolean(useAnalysis);
             request.allowMainTypeTravel = Convert.ToWS_Boolean(allowMainTypeTravel);
             request.allowAttributeTravel = Convert.ToWS_Boolean(allowAttributeTravel);
-            var wsRequest = new RestSharp.RestRequest("/api/PackageImportXml", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PackageImportXml", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PackageImportXmlResponse>(wsRequest);
 
@@ -455,7 +455,7 @@ public partial class StudioServiceRestServiceClient :
             var request = new PackageIsDependentOnPackageRequest(); 
             request.id = Convert.ToWS_String(id);
             request.dependency = Convert.ToWS_String(dependency);
-            var wsRequest = new RestSharp.RestRequest("/api/PackageIsDependentOnPackage", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PackageIsDependentOnPackage", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PackageIsDependentOnPackageResponse>(wsRequest);
 
@@ -506,7 +506,7 @@ public partial class StudioServiceRestServiceClient :
             request.useAnalysis = Convert.ToWS_Boolean(useAnalysis);
             request.allowMainTypeTravel = Convert.ToWS_Boolean(allowMainTypeTravel);
             request.allowAttributeTravel = Convert.ToWS_Boolean(allowAttributeTravel);
-            var wsRequest = new RestSharp.RestRequest("/api/PackagePreviewUpdateStep", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PackagePreviewUpdateStep", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PackagePreviewUpdateStepResponse>(wsRequest);
 
@@ -557,7 +557,7 @@ public partial class StudioServiceRestServiceClient :
             request.useAnalysis = Convert.ToWS_Boolean(useAnalysis);
             request.allowMainTypeTravel = Convert.ToWS_Boolean(allowMainTypeTravel);
             request.allowAttributeTravel = Convert.ToWS_Boolean(allowAttributeTravel);
-            var wsRequest = new RestSharp.RestRequest("/api/PackagePreviewXml", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PackagePreviewXml", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PackagePreviewXmlResponse>(wsRequest);
 
@@ -601,7 +601,7 @@ public partial class StudioServiceRestServiceClient :
             var request = new PackageRemoveDependencyRequest(); 
             request.id = Convert.ToWS_String(id);
             request.toPackageId = Convert.ToWS_String(toPackageId);
-            var wsRequest = new RestSharp.RestRequest("/api/PackageRemoveDependency", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PackageRemoveDependency", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PackageRemoveDependencyResponse>(wsRequest);
 
@@ -642,7 +642,7 @@ public partial class StudioServiceRestServiceClient :
             // A null packageInfo is still passed through the converter; how it is handled there
             // decides what the server receives.
             request.packageInfo = Convert.ToWS_PackageInfo(packageInfo);
-            var wsRequest = new RestSharp.RestRequest("/api/PackageUpdate", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PackageUpdate", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PackageUpdateResponse>(wsRequest);
 
@@ -686,7 +686,7 @@ public partial class StudioServiceRestServiceClient :
             // noPassword is sent alongside the password, so the server receives both even when one
             // of them is meaningless.
             request.noPassword = Convert.ToWS_Boolean(noPassword);
-            var wsRequest = new RestSharp.RestRequest("/api/PartyChangePwd", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PartyChangePwd", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PartyChangePwdResponse>(wsRequest);
 
@@ -736,7 +736,7 @@ public partial class StudioServiceRestServiceClient :
             request.noPassword = Convert.ToWS_Boolean(noPassword);
             request.externalId = Convert.ToWS_String(externalId);
             request.isInactive = Convert.ToWS_Boolean(isInactive);
-            var wsRequest = new RestSharp.RestRequest("/api/PartyCreate", RestSharp.Method.Post);
+            var wsRequest = new RestSharp.RestRequest("/api/PartyCreate", RestSharp.Method.POST);
             wsRequest.AddJsonBody(request);
             var wsResponse = client.ExecuteRequest<PartyCreateResponse>(wsRequest);
 
