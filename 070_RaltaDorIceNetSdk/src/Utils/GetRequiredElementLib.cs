@@ -78,7 +78,18 @@ namespace RaltaDor.IceNet.Sdk.Utils
             return doc;
         }
 
-        public static XmlDocument LoadSafeDocument(byte[] aXml) { return LoadSafeDocument(new MemoryStream(aXml)); }
+        /// <summary>
+        /// The bytes are decoded as text first (UTF-8 unless a byte order mark says otherwise), so an XML
+        /// declaration of a document serialized from a string (encoding="utf-16", as icevaultadm's vault
+        /// tickets carry it over ASCII bytes) does not switch the decoding.
+        /// </summary>
+        public static XmlDocument LoadSafeDocument(byte[] aXml)
+        {
+            var doc = new XmlDocument { XmlResolver = null };
+            using (var text = new StreamReader(new MemoryStream(aXml), Encoding.UTF8, true))
+            using (XmlReader r = XmlReader.Create(text, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null })) doc.Load(r);
+            return doc;
+        }
 
         public static string SerializeToXmlString(object toSerialize)
         {
