@@ -230,7 +230,9 @@ public enum RelDirection
     FORWARD = Forward,
     forward = Forward,
     reverse = Reverse,
-    IN = Reverse
+    IN = Reverse,
+    // spelling of the desktop client (041)
+    RelAToRelB = Forward
 }
 
 public enum Direction
@@ -261,7 +263,12 @@ public enum Direction
     // spellings of the Oracle driver (047)
     Outbound = From,
     Inbound = To,
-    DIRECT = From
+    DIRECT = From,
+    // spellings of the desktop client (041): the end that is asked for, A the from end, B the to end
+    RelAToRelB = From,
+    RelBToRelA = To,
+    Up = From,
+    Down = To
 }
 
 public enum Cardinality

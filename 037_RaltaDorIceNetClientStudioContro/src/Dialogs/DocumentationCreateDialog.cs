@@ -6,7 +6,6 @@ using RaltaDor.IceNet.Client.Studio.Controls.WebBrowser;
 using RaltaDor.IceNet.Client.Studio.Resources.Texts;
 using RaltaDor.IceNet.Client.Studio.UI;
 using RaltaDor.IceNet.Client.Studio.UI.Configuration;
-using RaltaDor.IceNet.Client.Studio.UI.DataAccess;
 using RaltaDor.IceNet.Client.Studio.UI.Utils;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 
@@ -64,7 +63,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         private void DocumentationCreateDialog_Load(object sender, EventArgs e)
         {
             this.ApplyStyle();
-            Icon = Resources.App;
+            Icon = Properties.Resources.App;
         }
 
         private void m_pButtonSelect_Click(object sender, EventArgs e)

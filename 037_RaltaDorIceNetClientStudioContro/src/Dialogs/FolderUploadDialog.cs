@@ -4,7 +4,6 @@ using RaltaDor.IceNet.Client.Studio.Controls.Utils;
 using RaltaDor.IceNet.Client.Studio.Resources.Texts;
 using RaltaDor.IceNet.Client.Studio.UI.Configuration;
 using RaltaDor.IceNet.Client.Studio.UI.Utils;
-using RaltaDor.IceNet.Client.Studio.UI.Utils.FileSystemItems;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 using RaltaDor.IceNet.Client.Studio.WebProxy.Utils;
 using System;
@@ -113,7 +112,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         private void FolderUploadDialog_Load(object sender, EventArgs e)
         {
             this.ApplyStyle();
-            this.Icon = Resources.App;
+            this.Icon = Properties.Resources.App;
             this.Text = CL10nHelper.L10n("ContextMenu.ImportFromXml"); ;
         }
 
