@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RaltaDor.IceNet.Reflection;
 using System.IO;
 using System.Reflection;
 using RaltaDor.IceNet.Studio.ServiceBuilder.Engine;

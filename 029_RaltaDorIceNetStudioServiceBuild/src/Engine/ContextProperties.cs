@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RaltaDor.IceNet.Studio.ServiceBuilder.Extensions;
 
 namespace RaltaDor.IceNet.Studio.ServiceBuilder.Engine;
 
