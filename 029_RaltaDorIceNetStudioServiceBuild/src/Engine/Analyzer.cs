@@ -1107,7 +1107,8 @@ public class Analyzer : MarshalByRefObject, IDisposable
     /// The attribute readers below match attributes by full type name, because attribute data from
     /// the metadata context cannot be created as real attribute objects. FromMemberInfo returns
     /// null when none is present; only the first instance is read and a named argument overrides
-    /// the constructor value.
+    /// the constructor value. The type is read from the attribute's constructor: Mono's
+    /// CustomAttributeData.AttributeType reads a field that the metadata context's data leaves empty.
     /// </summary>
     internal class DescriptionAttributeData
     {
@@ -1125,18 +1126,18 @@ public class Analyzer : MarshalByRefObject, IDisposable
 
         public static bool IsDefined(MemberInfo pMember)
         {
-            return pMember.GetCustomAttributesData().Any(d => d.AttributeType.FullName == typeof(System.ComponentModel.DescriptionAttribute).FullName);
+            return pMember.GetCustomAttributesData().Any(d => d.Constructor.DeclaringType.FullName == typeof(System.ComponentModel.DescriptionAttribute).FullName);
         }
 
         public static bool IsDefined(ParameterInfo pParameter)
         {
-            return pParameter.GetCustomAttributesData().Any(d => d.AttributeType.FullName == typeof(System.ComponentModel.DescriptionAttribute).FullName);
+            return pParameter.GetCustomAttributesData().Any(d => d.Constructor.DeclaringType.FullName == typeof(System.ComponentModel.DescriptionAttribute).FullName);
         }
 
         public static DescriptionAttributeData FromMemberInfo(MemberInfo pMember)
         {
             DescriptionAttributeData result = null;
-            var descAttrs = pMember.GetCustomAttributesData().Where(d => d.AttributeType.FullName == typeof(System.ComponentModel.DescriptionAttribute).FullName).ToArray();
+            var descAttrs = pMember.GetCustomAttributesData().Where(d => d.Constructor.DeclaringType.FullName == typeof(System.ComponentModel.DescriptionAttribute).FullName).ToArray();
             if (descAttrs.Length > 0)
             {
                 var descAttr = descAttrs[0];
@@ -1159,7 +1160,7 @@ public class Analyzer : MarshalByRefObject, IDisposable
         public static DescriptionAttributeData FromParameterInfo(ParameterInfo pParameter)
         {
             DescriptionAttributeData result = null;
-            var descAttrs = pParameter.GetCustomAttributesData().Where(d => d.AttributeType.FullName == typeof(System.ComponentModel.DescriptionAttribute).FullName).ToArray();
+            var descAttrs = pParameter.GetCustomAttributesData().Where(d => d.Constructor.DeclaringType.FullName == typeof(System.ComponentModel.DescriptionAttribute).FullName).ToArray();
             if (descAttrs.Length > 0)
             {
                 var descAttr = descAttrs[0];
@@ -1198,13 +1199,13 @@ public class Analyzer : MarshalByRefObject, IDisposable
 
         public static bool IsDefined(MemberInfo pMember)
         {
-            return pMember.GetCustomAttributesData().Any(d => d.AttributeType.FullName == typeof(DebuggerDisplayAttribute).FullName);
+            return pMember.GetCustomAttributesData().Any(d => d.Constructor.DeclaringType.FullName == typeof(DebuggerDisplayAttribute).FullName);
         }
 
         public static DebuggerDisplayAttributeData FromMemberInfo(MemberInfo pMember)
         {
             DebuggerDisplayAttributeData result = null;
-            var descAttrs = pMember.GetCustomAttributesData().Where(d => d.AttributeType.FullName == typeof(DebuggerDisplayAttribute).FullName).ToArray();
+            var descAttrs = pMember.GetCustomAttributesData().Where(d => d.Constructor.DeclaringType.FullName == typeof(DebuggerDisplayAttribute).FullName).ToArray();
             if (descAttrs.Length > 0)
             {
                 var descAttr = descAttrs[0];
@@ -1243,13 +1244,13 @@ public class Analyzer : MarshalByRefObject, IDisposable
 
         public static bool IsDefined(MemberInfo pMember)
         {
-            return pMember.GetCustomAttributesData().Any(d => d.AttributeType.FullName == typeof(ObsoleteAttribute).FullName);
+            return pMember.GetCustomAttributesData().Any(d => d.Constructor.DeclaringType.FullName == typeof(ObsoleteAttribute).FullName);
         }
 
         public static ObsoleteAttributeData FromMemberInfo(MemberInfo pMember)
         {
             ObsoleteAttributeData result = null;
-            var descAttrs = pMember.GetCustomAttributesData().Where(d => d.AttributeType.FullName == typeof(ObsoleteAttribute).FullName).ToArray();
+            var descAttrs = pMember.GetCustomAttributesData().Where(d => d.Constructor.DeclaringType.FullName == typeof(ObsoleteAttribute).FullName).ToArray();
             if (descAttrs.Length > 0)
             {
                 var descAttr = descAttrs[0];
@@ -1288,7 +1289,7 @@ public class Analyzer : MarshalByRefObject, IDisposable
 
         public static bool IsDefined(MethodInfo pMethod)
         {
-            return pMethod.GetCustomAttributesData().Any(d => d.AttributeType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceCategoryAttribute).FullName);
+            return pMethod.GetCustomAttributesData().Any(d => d.Constructor.DeclaringType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceCategoryAttribute).FullName);
         }
 
         /// <summary>
@@ -1296,7 +1297,7 @@ public class Analyzer : MarshalByRefObject, IDisposable
         /// </summary>
         public static ServiceCategoryAttributeData[] FromMethodInfo(MethodInfo pMethod)
         {
-            var methodDescAttrs = pMethod.GetCustomAttributesData().Where(d => d.AttributeType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceCategoryAttribute).FullName).ToArray();
+            var methodDescAttrs = pMethod.GetCustomAttributesData().Where(d => d.Constructor.DeclaringType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceCategoryAttribute).FullName).ToArray();
             var result = new List<ServiceCategoryAttributeData>();
             foreach (var methodDescAttr in methodDescAttrs)
             {
@@ -1349,7 +1350,7 @@ public class Analyzer : MarshalByRefObject, IDisposable
 
         public static bool IsDefined(MethodInfo pMethod)
         {
-            return pMethod.GetCustomAttributesData().Any(d => d.AttributeType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceMethodAttribute).FullName);
+            return pMethod.GetCustomAttributesData().Any(d => d.Constructor.DeclaringType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceMethodAttribute).FullName);
         }
 
         /// <summary>
@@ -1358,7 +1359,7 @@ public class Analyzer : MarshalByRefObject, IDisposable
         public static ServiceMethodAttributeData FromMethodInfo(MethodInfo pMethod)
         {
             ServiceMethodAttributeData result = null;
-            var methodDescAttrs = pMethod.GetCustomAttributesData().Where(d => d.AttributeType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceMethodAttribute).FullName).ToArray();
+            var methodDescAttrs = pMethod.GetCustomAttributesData().Where(d => d.Constructor.DeclaringType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceMethodAttribute).FullName).ToArray();
             if (methodDescAttrs.Length > 0)
             {
                 var methodDescAttr = methodDescAttrs[0];
@@ -1413,13 +1414,13 @@ public class Analyzer : MarshalByRefObject, IDisposable
 
         public static bool IsDefined(ParameterInfo pParameter)
         {
-            return pParameter.GetCustomAttributesData().Any(d => d.AttributeType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceParameterAttribute).FullName);
+            return pParameter.GetCustomAttributesData().Any(d => d.Constructor.DeclaringType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceParameterAttribute).FullName);
         }
 
         public static ServiceParameterAttributeData FromParameterInfo(ParameterInfo pParameter)
         {
             ServiceParameterAttributeData result = null;
-            var methodDescAttrs = pParameter.GetCustomAttributesData().Where(d => d.AttributeType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceParameterAttribute).FullName).ToArray();
+            var methodDescAttrs = pParameter.GetCustomAttributesData().Where(d => d.Constructor.DeclaringType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceParameterAttribute).FullName).ToArray();
             if (methodDescAttrs.Length > 0)
             {
                 var methodDescAttr = methodDescAttrs[0];
@@ -1466,18 +1467,18 @@ public class Analyzer : MarshalByRefObject, IDisposable
 
         public static bool IsDefined(MemberInfo pMember)
         {
-            return pMember.GetCustomAttributesData().Any(d => d.AttributeType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceRequiredAttribute).FullName);
+            return pMember.GetCustomAttributesData().Any(d => d.Constructor.DeclaringType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceRequiredAttribute).FullName);
         }
 
         public static bool IsDefined(ParameterInfo pParameter)
         {
-            return pParameter.GetCustomAttributesData().Any(d => d.AttributeType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceRequiredAttribute).FullName);
+            return pParameter.GetCustomAttributesData().Any(d => d.Constructor.DeclaringType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceRequiredAttribute).FullName);
         }
 
         public static ServiceRequiredAttributeData FromMemberInfo(MemberInfo pMember)
         {
             ServiceRequiredAttributeData result = null;
-            var requireAttrs = pMember.GetCustomAttributesData().Where(d => d.AttributeType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceRequiredAttribute).FullName).ToArray();
+            var requireAttrs = pMember.GetCustomAttributesData().Where(d => d.Constructor.DeclaringType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceRequiredAttribute).FullName).ToArray();
             if (requireAttrs.Length > 0)
             {
                 var requireAttr = requireAttrs[0];
@@ -1496,7 +1497,7 @@ public class Analyzer : MarshalByRefObject, IDisposable
         public static ServiceRequiredAttributeData FromParameterInfo(ParameterInfo pParameter)
         {
             ServiceRequiredAttributeData result = null;
-            var requireAttrs = pParameter.GetCustomAttributesData().Where(d => d.AttributeType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceRequiredAttribute).FullName).ToArray();
+            var requireAttrs = pParameter.GetCustomAttributesData().Where(d => d.Constructor.DeclaringType.FullName == typeof(RaltaDor.IceNet.Core.Model.Implementation.ServiceRequiredAttribute).FullName).ToArray();
             if (requireAttrs.Length > 0)
             {
                 var requireAttr = requireAttrs[0];

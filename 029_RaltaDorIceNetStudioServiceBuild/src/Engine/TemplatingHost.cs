@@ -227,6 +227,16 @@ public class TemplatingHost : MarshalByRefObject,
     /// </summary>
     public AppDomain ProvideTemplatingAppDomain(string content)
     {
+        // Mono.TextTemplating, which stands in for the Visual Studio engine, cannot start a compiled
+        // template in another domain (it hands the template's constructor values over as activation
+        // attributes, which the runtime refuses): with it the template runs in this domain, where the
+        // model is published too.
+        if (typeof(Microsoft.VisualStudio.TextTemplating.Engine).Assembly.GetName().Name == "Mono.TextTemplating")
+        {
+            Context.Analysis = m_pAnalysis;
+            Context.ContextProperties = m_pContextProperties;
+            return null;
+        }
         AppDomain appDomain = AppDomain.CreateDomain("Generation App Domain");
         // The Transfer assembly must load here so the unwrapped proxy and Context point at the
         // same static state.
