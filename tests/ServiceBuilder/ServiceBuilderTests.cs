@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using NUnit.Framework;
+using RaltaDor.IceNet.Studio.ServiceBuilder;
+
+namespace ServiceBuilder.Tests
+{
+    /// <summary>
+    /// The service builder's build command through its Main: a service config is read, the domain assembly
+    /// analysed and the built-in templates rendered.
+    /// </summary>
+    [TestFixture]
+    public class ServiceBuilderTests
+    {
+        private string dir;
+
+        [SetUp]
+        public void SetUp()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "sbtest-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+        }
+
+        [TearDown]
+        public void TearDown()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        private int Run(string assembly, out string output)
+        {
+            var config = Path.Combine(dir, "service.xml");
+            File.WriteAllText(config,
+                "<ServiceBuilder SuppressDetailedVersion='true'>" +
+                "<Service Name='Unit' DisplayName='Units'><Assembly FileName='" + assembly + "' />" +
+                "<Filter Namespace='RaltaDor.IceNet.Domain.UnitOfMeasure' /></Service>" +
+                "<CodeGeneration><Product Type='Interface' TargetDirectory='" + Path.Combine(dir, "out") + "'>" +
+                "<Param Name='Namespace' Value='Acme.Unit' /></Product></CodeGeneration></ServiceBuilder>");
+            var console = Console.Out;
+            var writer = new StringWriter();
+            Console.SetOut(writer);
+            try
+            {
+                return (int)typeof(BuildCommand).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "build", "/f:" + config } });
+            }
+            finally
+            {
+                Console.SetOut(console);
+                output = writer.ToString();
+            }
+        }
+
+        [Test]
+        public void BuildGeneratesTheServiceInterfaceFromTheDomainAssembly()
+        {
+            var domain = Path.Combine(TestContext.CurrentContext.TestDirectory, "RaltaDor.IceNet.Domain.dll");
+            Assert.AreEqual(0, Run(domain, out var output), output);
+            var text = File.ReadAllText(Path.Combine(dir, "out", "IUnitService.cs"));
+            StringAssert.Contains("public interface IUnitService", text);
+            StringAssert.Contains("ServiceResult UnitOfMeasureConfigExport(out System.Byte[] result);", text);
+            StringAssert.Contains("public static class UnitService", File.ReadAllText(Path.Combine(dir, "out", "UnitService.cs")));
+        }
+
+        [Test]
+        public void BuildRefusesAConfigNamingAMissingAssembly()
+        {
+            Assert.AreEqual(-1, Run("Missing.dll", out var output));
+            StringAssert.Contains("Error: Business Logic Assembly [Missing.dll] not found.", output);
+            Assert.IsFalse(Directory.Exists(Path.Combine(dir, "out")));
+        }
+    }
+}
