@@ -23,7 +23,7 @@ namespace Desktop.Tests
     [NonParallelizable]
     public class DatabaseModeTests
     {
-        static readonly string Cs = Environment.GetEnvironmentVariable("ICENET_PG_DESKTOP_CONNECTION")
+        internal static readonly string Cs = Environment.GetEnvironmentVariable("ICENET_PG_DESKTOP_CONNECTION")
             ?? "Host=127.0.0.1;Port=5432;Database=icenet_desktoptest;Username=icenet;Password=icenet";
 
         class TestLicense : ILicenseInfo
@@ -47,6 +47,11 @@ namespace Desktop.Tests
             setup.CreateDatabase();
             // The client's saved Database connection.
             service = new CDataServiceImpl("local", "Administrator", CDataServiceImpl.DatabaseService.PostgreSQL, Cs, "<vaults/>", false, null);
+            HandTestLicence();
+        }
+
+        internal static void HandTestLicence()
+        {
             var cache = (ConcurrentDictionary<int, ILicenseInfo>)typeof(RepositoryConnector)
                 .GetField("mLicenseInfoCache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             cache[IceNetApplication.CreateRepositoryFactory().LicenseFilePath.GetHashCode()] = new TestLicense();
