@@ -27,7 +27,7 @@ namespace ServiceBuilder.Tests
             Directory.Delete(dir, true);
         }
 
-        private int Run(string assembly, out string output)
+        private int Run(string assembly, out string output, params string[] moreTypes)
         {
             var config = Path.Combine(dir, "service.xml");
             File.WriteAllText(config,
@@ -35,7 +35,9 @@ namespace ServiceBuilder.Tests
                 "<Service Name='Unit' DisplayName='Units'><Assembly FileName='" + assembly + "' />" +
                 "<Filter Namespace='RaltaDor.IceNet.Domain.UnitOfMeasure' /></Service>" +
                 "<CodeGeneration><Product Type='Interface' TargetDirectory='" + Path.Combine(dir, "out") + "'>" +
-                "<Param Name='Namespace' Value='Acme.Unit' /></Product></CodeGeneration></ServiceBuilder>");
+                "<Param Name='Namespace' Value='Acme.Unit' /></Product>" +
+                string.Concat(Array.ConvertAll(moreTypes, t => "<Product Type='" + t + "' TargetDirectory='" + Path.Combine(dir, "out") + "' />")) +
+                "</CodeGeneration></ServiceBuilder>");
             var console = Console.Out;
             var writer = new StringWriter();
             Console.SetOut(writer);
@@ -59,6 +61,22 @@ namespace ServiceBuilder.Tests
             StringAssert.Contains("public interface IUnitService", text);
             StringAssert.Contains("ServiceResult UnitOfMeasureConfigExport(out System.Byte[] result);", text);
             StringAssert.Contains("public static class UnitService", File.ReadAllText(Path.Combine(dir, "out", "UnitService.cs")));
+        }
+
+        [Test]
+        public void BuildGeneratesEveryBuiltInProductType()
+        {
+            var domain = Path.Combine(TestContext.CurrentContext.TestDirectory, "RaltaDor.IceNet.Domain.dll");
+            Assert.AreEqual(0, Run(domain, out var output, "DatabaseClient", "WebService", "WebServiceClient", "RestServiceCoreController",
+                "RestServiceClient", "PythonWebServiceClient", "PythonRestServiceClient", "AngularRestServiceClient"), output);
+            foreach (var file in new[] { "UnitServiceDatabaseClient.cs", "UnitService.asmx", "UnitService.asmx.cs", "UnitServiceWebServiceClient.cs",
+                "UnitServiceController.cs", "UnitServiceRestServiceClient.cs", "UnitServiceWebServiceClient.py", "UnitServiceRestServiceClient.py", "Unit.service.ts" })
+            {
+                var text = File.ReadAllText(Path.Combine(dir, "out", file));
+                StringAssert.Contains("UnitService", text, file);
+                if (!file.EndsWith(".asmx"))
+                    StringAssert.Contains("nitOfMeasureConfigExport", text, file);
+            }
         }
 
         [Test]
