@@ -5,10 +5,8 @@ using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Xml;
-using RaltaDor.IceNet.CoreImpl.Base.Implementation;
 using RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects;
 using RaltaDor.IceNet.Sdk;
-using RaltaDor.IceNet.Sdk.Ctx;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Xml;
 

@@ -32,6 +32,7 @@ public abstract class NUnitRdbSetUpFixtureBase : RestoreableDBSetUpFixtureBase
     [OneTimeSetUp]
     protected override void OneTimeSetUpBase()
     {
+        TestLicense.Register(m_licenseFilePath);
         base.OneTimeSetUpBase();
     }
 

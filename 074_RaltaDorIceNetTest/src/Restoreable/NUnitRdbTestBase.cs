@@ -28,6 +28,7 @@ public abstract class NUnitRdbTestBase : RestoreableDBTestBase
     [SetUp]
     protected override void SetUpBase()
     {
+        TestLicense.Register(m_licenseFilePath);
         base.SetUpBase();
     }
 

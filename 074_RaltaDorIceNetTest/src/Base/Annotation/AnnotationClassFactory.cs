@@ -1,10 +1,6 @@
 using NUnit.Framework;
 
-using RaltaDor.IceNet.CoreImpl.Impl_ixml;
-using RaltaDor.IceNet.CoreImpl.Impl_ixml.LOD;
 
-using RaltaDor.IceNet.Core.AuthenticationInfo;
-using RaltaDor.IceNet.Core.ErrorHandling.Implementation;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 

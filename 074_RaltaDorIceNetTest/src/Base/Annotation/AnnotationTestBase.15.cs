@@ -1,11 +1,7 @@
 using NUnit.Framework;
 
-using RaltaDor.IceNet.Core.AuthenticationInfo;
-using RaltaDor.IceNet.Core.ErrorHandling.Implementation;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.Core.Persistence.Mapping;
-using RaltaDor.IceNet.CoreImpl.Impl_ixml;
 using System;
 
 namespace RaltaDor.IceNet.Test.Base.Annotation

@@ -1,7 +1,6 @@
 using NUnit.Framework;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.CoreImpl.Impl_ixml.LOD;
 using System;
 
 namespace RaltaDor.IceNet.Test.Base.Annotation

@@ -4,10 +4,8 @@ using System.Linq;
 using NUnit.Framework;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Exceptions;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Services;
 
 namespace RaltaDor.IceNet.Test.Base.Annotation
 {

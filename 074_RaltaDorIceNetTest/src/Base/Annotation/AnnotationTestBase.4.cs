@@ -5,7 +5,6 @@ using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk.Utils;
 using System;
 using System.Linq;
-using static RaltaDor.IceNet.Core.PredefValue;
 
 namespace RaltaDor.IceNet.Test.Base.Annotation
 {

@@ -4,10 +4,6 @@ using System.Linq;
 using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.DataTypes;
-using RaltaDor.IceNet.Core.ObjectSpy;
-using RaltaDor.IceNet.Domain.Name;
-using RaltaDor.IceNet.Domain.Query;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
 

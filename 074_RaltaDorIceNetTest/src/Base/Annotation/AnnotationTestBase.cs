@@ -9,7 +9,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
 	/// <summary>
 	/// Tests regarding IceNet annotations
 	/// </summary>
-	public abstract class AnnotationTestBase {
+	public abstract partial class AnnotationTestBase {
 
 		#region Helpers
 		/// <summary>

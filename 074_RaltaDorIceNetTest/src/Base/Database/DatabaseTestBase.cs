@@ -51,6 +51,8 @@ namespace RaltaDor.IceNet.Test.Base.Database {
                 DatabaseSettings.Service = sService;
                 DatabaseSettings.ConnectionString = ConfigurationManager.AppSettings["Test.Database.ConnectionString"];
             }
+            // The test's own licence for the built-in licence key (see TestLicense).
+            TestLicense.Register(LicenseFilePath);
             // Module setup.
             base.SetUpBase();
         }

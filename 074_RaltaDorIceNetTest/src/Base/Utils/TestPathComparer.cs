@@ -32,13 +32,15 @@ namespace RaltaDor.IceNet.Test.Base.Utils
         /// outcome and the asserts are never reached.
         /// </summary>
         [Test]
-        [ExpectedException(typeof(ArgumentException))]
         public void TestEmptyParam()
         {
-            String path1 = "";
-            String path2 = @"c:\\";
-            Assert.IsTrue(comparer.Equals(path1, path2));
-            Assert.AreEqual(comparer.Compare(path1, path2), 0);
+            Assert.Throws<ArgumentException>(() =>
+            {
+                String path1 = "";
+                String path2 = @"c:\\";
+                Assert.IsTrue(comparer.Equals(path1, path2));
+                Assert.AreEqual(comparer.Compare(path1, path2), 0);
+            });
         }
 
         [Test]
@@ -142,13 +144,15 @@ namespace RaltaDor.IceNet.Test.Base.Utils
         /// than compare.
         /// </summary>
         [Test]
-        [ExpectedException(typeof(ArgumentException))]
         public void TestInvalidPathCharacters()
         {
-            String path1 = @"c:/TEMP/<dir1>/dir2";
-            String path2 = @"c:\temp\<dir1>\dir2\";
-            Assert.IsTrue(comparer.Equals(path1, path2));
-            Assert.AreEqual(comparer.Compare(path1, path2), 0);
+            Assert.Throws<ArgumentException>(() =>
+            {
+                String path1 = @"c:/TEMP/<dir1>/dir2";
+                String path2 = @"c:\temp\<dir1>\dir2\";
+                Assert.IsTrue(comparer.Equals(path1, path2));
+                Assert.AreEqual(comparer.Compare(path1, path2), 0);
+            });
         }
 
         [Test]

@@ -8,20 +8,15 @@ using Xml = System.Xml;
 using NUnit.Framework;
 
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Model.Attr;
-using RaltaDor.IceNet.Core.Model.Search;
 using RaltaDor.IceNet.Core.Xml;
 using RaltaDor.IceNet.Test.Base;
 using RaltaDor.IceNet.Test.Base.Database;
-using static RaltaDor.IceNet.Test.Base.OutputText;
+using static RaltaDor.IceNet.Test.OutputText;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Sdk.Security;
-using RaltaDor.IceNet.Domain.Security.Models;
 using RaltaDor.IceNet.Domain.AuditTrail;
 using RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Core.Database.Query;
-using RaltaDor.IceNet.Sdk.Config;
 using RaltaDor.IceNet.Sdk.Xml;
 using RaltaDor.IceNet.Sdk;
 

@@ -7,8 +7,6 @@ using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects;
-using RaltaDor.IceNet.Domain.Base;
-using RaltaDor.IceNet.Domain.DX.Model;
 using RaltaDor.IceNet.Domain.Notification;
 using RaltaDor.IceNet.Domain.Notification.BusinessObjects;
 using RaltaDor.IceNet.Domain.Notification.CommonCache;

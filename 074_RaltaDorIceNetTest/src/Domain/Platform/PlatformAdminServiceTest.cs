@@ -7,23 +7,14 @@ using RaltaDor.IceNet.Sdk.Test;
 
 using DatabaseTestBase = RaltaDor.IceNet.Test.Base.Database.DatabaseTestBase;
 
-using RaltaDor.IceNet.Sdk.Report;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Implementation;
-using RaltaDor.IceNet.Sdk.ObjectDevelopment;
-using RaltaDor.IceNet.Sdk.BusinessObjects;
-using RaltaDor.IceNet.Sdk.Exceptions;
 
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Reflection;
 using RaltaDor.IceNet.Core.Database;
 
-using WriteableBlobStream = RaltaDor.IceNet.Core.Database.WriteableBlobStream;
 
 using RaltaDor.IceNet.Domain.Platform.Service;
-using RaltaDor.IceNet.Domain.Platform.Entity;
-using RaltaDor.IceNet.Domain.Platform.DataHolder;
-using RaltaDor.IceNet.Domain.Platform.BusinessObjects;
 
 namespace RaltaDor.IceNet.Test.Domain.Platform
 {

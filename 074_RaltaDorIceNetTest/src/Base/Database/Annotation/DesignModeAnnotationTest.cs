@@ -6,9 +6,6 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
-using RaltaDor.IceNet.Core.Support;
-using RaltaDor.IceNet.DB;
-using RaltaDor.IceNet.Test.Base.Core;
 
 namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 {

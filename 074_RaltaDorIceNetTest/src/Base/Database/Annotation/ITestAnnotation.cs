@@ -1,7 +1,5 @@
 using Microsoft.Data.SqlClient;
 using NUnit.Framework;
-using RaltaDor.IceNet.Core.AuthenticationInfo;
-using RaltaDor.IceNet.Core.ErrorHandling.Implementation;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Database.Sql;

@@ -9,16 +9,10 @@ using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
-using RaltaDor.IceNet.Core.Model.Search;
-using RaltaDor.IceNet.Core.Model.IndexedSearch;
 using RaltaDor.IceNet.Core.Database.UserManagement;
 
-using RaltaDor.IceNet.Base.Utils;
-using RaltaDor.IceNet.Base.Process;
 
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Base.Client;
-using RaltaDor.IceNet.Core.Exceptions;
 using RaltaDor.IceNet.Core.Database.Implementation;
 
 namespace RaltaDor.IceNet.Test.Base.Database.Implementation

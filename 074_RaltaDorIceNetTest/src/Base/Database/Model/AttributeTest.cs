@@ -1,7 +1,6 @@
 using System;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Utilities.Helpers;
 using NUnit.Framework;
 
 namespace RaltaDor.IceNet.Test.Base.Database.Model

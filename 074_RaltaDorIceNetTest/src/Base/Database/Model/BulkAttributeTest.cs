@@ -3,7 +3,6 @@ using System.Linq;
 using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Database.Sql.Model;
 using RaltaDor.IceNet.Sdk.Model;
 using RaltaDor.IceNet.Sdk.Utils;
 

@@ -1,7 +1,6 @@
 using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Sdk.Base.Model;
 using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Test.Base.Database.Model

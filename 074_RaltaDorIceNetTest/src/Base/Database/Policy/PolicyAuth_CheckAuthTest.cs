@@ -1,9 +1,6 @@
 using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Version;
-using RaltaDor.IceNet.Domain.ChangeManagement;
-using RaltaDor.IceNet.Domain.Common;
 // ReSharper disable PossibleNullReferenceException
 // ReSharper disable AccessToDisposedClosure
 
@@ -19,10 +16,10 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     public class PolicyAuth_CheckAuthTest : DatabaseTestBase
     {
         /// <summary>
-        /// Each access builds a new ObjectManager over the same Repository, so it holds no state
+        /// Each access builds a new PolicyTestHelper over the same Repository, so it holds no state
         /// between calls.
         /// </summary>
-        private ObjectManager om => new ObjectManager(Repository);
+        private PolicyTestHelper om => new PolicyTestHelper(Repository);
         
         public PolicyAuth_CheckAuthTest() : base("RaltaDor.IceNet.Domain")
         {
@@ -31,8 +28,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyCheckAuth_ObjectNotInAnyPolicy_UserNotInAnyPolicy_ZeroLevel()
         {
-            om.CreateAndSavePartyInState();
-            var testObject = om.CreateAndSaveSimpleObject();
+            om.CreateTestUser();
+            var testObject = om.CreateTestObject();
             // A required level of zero passes even when the user has no policy level at all, since
             // the user's level of 0 meets it.
             Assert.DoesNotThrow(() => Repository.CheckPolicyAuthorization(testObject, "TestUser", 0));
@@ -41,7 +38,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyCheckAuth_ObjectNotInAnyPolicy_UserNotInAnyPolicy_NotZeroLevel_UserAdmin()
         {
-            var testObject = om.CreateAndSaveSimpleObject();
+            var testObject = om.CreateTestObject();
             // No party is created here; the administrator passes a level-10 check with no policy
             // membership at all.
             Assert.DoesNotThrow(() => Repository.CheckPolicyAuthorization(testObject, "Administrator", 10));
@@ -50,8 +47,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyCheckAuth_ObjectNotInAnyPolicy_UserNotInAnyPolicy_NotZeroLevel_UserNotAdmin()
         {
-            om.CreateAndSavePartyInState();
-            var testObject = om.CreateAndSaveSimpleObject();
+            om.CreateTestUser();
+            var testObject = om.CreateTestObject();
             // An object in no policy gives a non-admin user an effective score of 0, so any
             // positive requirement fails.
             var ex = IceAssert.ThrowsWithCode<ObjectAuthorizationException>(() => Repository.CheckPolicyAuthorization(testObject, "TestUser", 10), 4422);
@@ -65,9 +62,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [TestCase(50)]
         public void PolicyCheckAuth_ObjectInOnePolicy_UserInThePolicy_NotAdmin_SufficientLevel(int assignedLevel)
         {
-            var policy = om.CreateAndSavePolicy("TestPolicy");
-            var testObject = om.CreateAndSaveSimpleObject();
-            om.CreateAndSavePartyInState();
+            var policy = om.CreatePolicy("TestPolicy");
+            var testObject = om.CreateTestObject();
+            om.CreateTestUser();
             // Adding the object to the policy and granting the level share one transaction, so the
             // check sees both or neither.
             Repository.ExecuteTransaction(() =>
@@ -85,9 +82,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [TestCase(30)]
         public void PolicyCheckAuth_ObjectInOnePolicy_UserInThePolicy_NotAdmin_InsufficientLevel(int assignedLevel)
         {
-            var policy = om.CreateAndSavePolicy("TestPolicy");
-            var testObject = om.CreateAndSaveSimpleObject();
-            om.CreateAndSavePartyInState();
+            var policy = om.CreatePolicy("TestPolicy");
+            var testObject = om.CreateTestObject();
+            om.CreateTestUser();
             Repository.ExecuteTransaction(() =>
             {
                 policy.AddObject(testObject);
@@ -107,9 +104,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [TestCase(30)]
         public void PolicyCheckAuth_ObjectInOnePolicy_UserInThePolicy_Admin_InsufficientLevel(int assignedLevel)
         {
-            var policy = om.CreateAndSavePolicy("TestPolicy");
-            var testObject = om.CreateAndSaveSimpleObject();
-            om.CreateAndSavePartyInState();
+            var policy = om.CreatePolicy("TestPolicy");
+            var testObject = om.CreateTestObject();
+            om.CreateTestUser();
             Repository.ExecuteTransaction(() =>
             {
                 policy.AddObject(testObject);
@@ -123,8 +120,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyCheckAuth_ObjectInOnePolicy_UserNotInThePolicy_NotAdmin()
         {
-            var policy = om.CreateAndSavePolicy("TestPolicy");
-            var testObject = om.CreateAndSaveSimpleObject();
+            var policy = om.CreatePolicy("TestPolicy");
+            var testObject = om.CreateTestObject();
             Repository.ExecuteTransaction(() =>
             {
                 policy.AddObject(testObject);
@@ -141,8 +138,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyCheckAuth_ObjectInOnePolicy_UserNotInThePolicy_Admin()
         {
-            var policy = om.CreateAndSavePolicy("TestPolicy");
-            var testObject = om.CreateAndSaveSimpleObject();
+            var policy = om.CreatePolicy("TestPolicy");
+            var testObject = om.CreateTestObject();
             Repository.ExecuteTransaction(() =>
             {
                 policy.AddObject(testObject);
@@ -153,9 +150,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyCheckAuth_ObjectInTwoPolicies_UserInBothPolicies_NotAdmin_SufficientLevel()
         {
-            var policies = om.CreateAndSavePolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
-            var testObject = om.CreateAndSaveSimpleObject();
-            om.CreateAndSavePartyInState();
+            var policies = om.CreatePolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
+            var testObject = om.CreateTestObject();
+            om.CreateTestUser();
             Repository.ExecuteTransaction(() =>
             {
                 policies[0].AddObject(testObject);
@@ -171,9 +168,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyCheckAuth_ObjectInTwoPolicies_UserInBothPolicies_NotAdmin_InsufficientLevel()
         {
-            var policies = om.CreateAndSavePolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
-            var testObject = om.CreateAndSaveSimpleObject();
-            om.CreateAndSavePartyInState();
+            var policies = om.CreatePolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
+            var testObject = om.CreateTestObject();
+            om.CreateTestUser();
             Repository.ExecuteTransaction(() =>
             {
                 policies[0].AddObject(testObject);
@@ -193,9 +190,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyCheckAuth_ObjectInTwoPolicies_UserInBothPolicies_Admin_InsufficientLevel()
         {
-            var policies = om.CreateAndSavePolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
-            var testObject = om.CreateAndSaveSimpleObject();
-            om.CreateAndSavePartyInState();
+            var policies = om.CreatePolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
+            var testObject = om.CreateTestObject();
+            om.CreateTestUser();
             Repository.ExecuteTransaction(() =>
             {
                 policies[0].AddObject(testObject);

@@ -2,8 +2,6 @@ using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
-using RaltaDor.IceNet.Core.Version;
-using RaltaDor.IceNet.Domain.ChangeManagement;
 // ReSharper disable PossibleNullReferenceException
 
 namespace RaltaDor.IceNet.Test.Base.Database.Policy
@@ -16,7 +14,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Category("Database")]
     public class PolicyAuth_GetAuthLevelTest : DatabaseTestBase
     {
-        private ObjectManager om => new ObjectManager(Repository);
+        private PolicyTestHelper om => new PolicyTestHelper(Repository);
         
         public PolicyAuth_GetAuthLevelTest() : base("RaltaDor.IceNet.Domain")
         {
@@ -27,7 +25,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyGetAuthLevel_ObjectNotInAnyPolicy_UserNotInAnyPolicy()
         {
-            var testObject = om.CreateAndSaveSimpleObject();
+            var testObject = om.CreateTestObject();
             // Unlike the check, the level query applies no administrator bypass: an administrator
             // with no grants still gets 0.
             var authLevel = Repository.GetPolicyAuthorizationLevel(testObject, "Administrator");
@@ -40,8 +38,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [TestCase(50)]
         public void PolicyGetAuthLevel_ObjectInOnePolicy_UserInThePolicy(int assignedLevel)
         {
-            var testPolicy = om.CreateAndSavePolicy("TestPolicy");
-            var testObject = om.CreateAndSaveSimpleObject();
+            var testPolicy = om.CreatePolicy("TestPolicy");
+            var testObject = om.CreateTestObject();
             Repository.ExecuteTransaction(() =>
             {
                 testPolicy.AddObject(testObject);
@@ -54,8 +52,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyGetAuthLevel_ObjectInOnePolicy_UserNotInThePolicy()
         {
-            var testPolicy = om.CreateAndSavePolicy("TestPolicy");
-            var testObject = om.CreateAndSaveSimpleObject();
+            var testPolicy = om.CreatePolicy("TestPolicy");
+            var testObject = om.CreateTestObject();
             Repository.ExecuteTransaction(() =>
             {
                 testPolicy.AddObject(testObject);
@@ -67,8 +65,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyGetAuthLevel_ObjectInTwoPolicies_UserInBothPolicies()
         {
-            var testPolicies = om.CreateAndSavePolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
-            var testObject = om.CreateAndSaveSimpleObject();
+            var testPolicies = om.CreatePolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
+            var testObject = om.CreateTestObject();
             Repository.ExecuteTransaction(() =>
             {
                 testPolicies[0].AddObject(testObject);
@@ -84,8 +82,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyGetAuthLevel_ObjectInTwoPolicies_UserInOnePolicy()
         {
-            var testPolicies = om.CreateAndSavePolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
-            var testObject = om.CreateAndSaveSimpleObject();
+            var testPolicies = om.CreatePolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
+            var testObject = om.CreateTestObject();
             Repository.ExecuteTransaction(() =>
             {
                 testPolicies[0].AddObject(testObject);
@@ -113,14 +111,14 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyGetAuthLevel_NullPartyName()
         {
-            var testObject = om.CreateAndSaveSimpleObject();
+            var testObject = om.CreateTestObject();
             IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.GetPolicyAuthorizationLevel(testObject, null), 1300);
         }
 
         [Test]
         public void PolicyGetAuthLevel_EmptyPartyName()
         {
-            var testObject = om.CreateAndSaveSimpleObject();
+            var testObject = om.CreateTestObject();
             // An empty party name gets its own code, 1301, distinct from null.
             IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.GetPolicyAuthorizationLevel(testObject, ""), 1301);
         }
@@ -128,7 +126,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyGetAuthLevel_UserDoesNotExist()
         {
-            var testObject = om.CreateAndSaveSimpleObject();
+            var testObject = om.CreateTestObject();
             // The starting value of 50 is non-zero so the check below proves the call really
             // returned 0 instead of leaving the variable as it was.
             var authLevel = 50;

@@ -11,10 +11,10 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     public class PolicyAuth_HasAuthTest : DatabaseTestBase
     {
         /// <summary>
-        /// Each access constructs a new typeManager over the current Repository, so nothing it
+        /// Each access constructs a new PolicyTestHelper over the current Repository, so nothing it
         /// holds carries over from one call to the next.
         /// </summary>
-        private typeManager TypeMgr => new typeManager(Repository);
+        private PolicyTestHelper TypeMgr => new PolicyTestHelper(Repository);
 
 
         public PolicyAuth_HasAuthTest() : base("RaltaDor.IceNet.Domain")
@@ -26,8 +26,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyHasAuth_ObjectNotInAnyPolicy_UserNotInAnyPolicy_ZeroLevel()
         {
-            TypeMgr.CreateConfigurationObjectType();
-            var testObject = TypeMgr.CreateConfigurationObject();
+            TypeMgr.CreateTestUser();
+            var testObject = TypeMgr.CreateTestObject();
             // With the object in no policy, level 0 is granted even to a non-administrator; the
             // level-10 case below is refused.
             Assert.IsTrue(Repository.HasPolicyAuthorization(testObject, "TestUser", 0));
@@ -37,7 +37,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyHasAuth_ObjectNotInAnyPolicy_UserNotInAnyPolicy_NotZeroLevel_UserAdmin()
         {
-            var testObject = TypeMgr.CreateConfigurationObject();
+            var testObject = TypeMgr.CreateTestObject();
             // "Administrator" passes a nonzero level even though no policy or authorization
             // exists.
             Assert.IsTrue(Repository.HasPolicyAuthorization(testObject, "Administrator", 10));
@@ -47,8 +47,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyHasAuth_ObjectNotInAnyPolicy_UserNotInAnyPolicy_NotZeroLevel_UserNotAdmin()
         {
-            TypeMgr.CreateConfigurationObjectType();
-            var testObject = TypeMgr.CreateConfigurationObject();
+            TypeMgr.CreateTestUser();
+            var testObject = TypeMgr.CreateTestObject();
             // Same setup as the level-0 case; raising the requested level from 0 to 10 turns the
             // result to false.
             Assert.IsFalse(Repository.HasPolicyAuthorization(testObject, "TestUser", 10));
@@ -58,9 +58,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [TestCase(10), TestCase(30), TestCase(50)]
         public void PolicyHasAuth_ObjectInOnePolicy_UserInThePolicy_NotAdmin_SufficientLevel(int assignedLevel)
         {
-            var policy = TypeMgr.CreateRestrictingPolicy("TestPolicy", "");
-            var testObject = TypeMgr.CreateConfigurationObject();
-            TypeMgr.CreateConfigurationObjectType();
+            var policy = TypeMgr.CreatePolicy("TestPolicy", "");
+            var testObject = TypeMgr.CreateTestObject();
+            TypeMgr.CreateTestUser();
             // Membership and authorization are set up in one transaction, and the check runs only
             // after that block has finished.
             Repository.ExecuteTransaction(() =>
@@ -78,9 +78,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [TestCase(0), TestCase(10), TestCase(30)]
         public void PolicyHasAuth_ObjectInOnePolicy_UserInThePolicy_NotAdmin_InsufficientLevel(int assignedLevel)
         {
-            var policy = TypeMgr.CreateRestrictingPolicy("TestPolicy", "");
-            var testObject = TypeMgr.CreateConfigurationObject();
-            TypeMgr.CreateConfigurationObjectType();
+            var policy = TypeMgr.CreatePolicy("TestPolicy", "");
+            var testObject = TypeMgr.CreateTestObject();
+            TypeMgr.CreateTestUser();
             Repository.ExecuteTransaction(() =>
             {
                 policy.AddObject(testObject);
@@ -95,9 +95,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [TestCase(0), TestCase(10), TestCase(30)]
         public void PolicyHasAuth_ObjectInOnePolicy_UserInThePolicy_Admin_InsufficientLevel(int assignedLevel)
         {
-            var policy = TypeMgr.CreateRestrictingPolicy("TestPolicy", "");
-            var testObject = TypeMgr.CreateConfigurationObject();
-            TypeMgr.CreateConfigurationObjectType();
+            var policy = TypeMgr.CreatePolicy("TestPolicy", "");
+            var testObject = TypeMgr.CreateTestObject();
+            TypeMgr.CreateTestUser();
             Repository.ExecuteTransaction(() =>
             {
                 policy.AddObject(testObject);
@@ -113,8 +113,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyHasAuth_ObjectInOnePolicy_UserNotInThePolicy_NotAdmin()
         {
-            var policy = TypeMgr.CreateRestrictingPolicy("TestPolicy", "");
-            var testObject = TypeMgr.CreateConfigurationObject();
+            var policy = TypeMgr.CreatePolicy("TestPolicy", "");
+            var testObject = TypeMgr.CreateTestObject();
             Repository.ExecuteTransaction(() =>
             {
                 policy.AddObject(testObject);
@@ -128,8 +128,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyHasAuth_ObjectInOnePolicy_UserNotInThePolicy_Admin()
         {
-            var policy = TypeMgr.CreateRestrictingPolicy("TestPolicy", "");
-            var testObject = TypeMgr.CreateConfigurationObject();
+            var policy = TypeMgr.CreatePolicy("TestPolicy", "");
+            var testObject = TypeMgr.CreateTestObject();
             Repository.ExecuteTransaction(() =>
             {
                 policy.AddObject(testObject);
@@ -142,9 +142,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyHasAuth_ObjectInTwoPolicies_UserInBothPolicies_NotAdmin_SufficientLevel()
         {
-            var policies = TypeMgr.CreateRestrictingPolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
-            var testObject = TypeMgr.CreateConfigurationObject();
-            TypeMgr.CreateConfigurationObjectType();
+            var policies = TypeMgr.CreatePolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
+            var testObject = TypeMgr.CreateTestObject();
+            TypeMgr.CreateTestUser();
             Repository.ExecuteTransaction(() =>
             {
                 policies[0].AddObject(testObject);
@@ -163,9 +163,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyHasAuth_ObjectInTwoPolicies_UserInBothPolicies_NotAdmin_InsufficientLevel()
         {
-            var policies = TypeMgr.CreateRestrictingPolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
-            var testObject = TypeMgr.CreateConfigurationObject();
-            TypeMgr.CreateConfigurationObjectType();
+            var policies = TypeMgr.CreatePolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
+            var testObject = TypeMgr.CreateTestObject();
+            TypeMgr.CreateTestUser();
             Repository.ExecuteTransaction(() =>
             {
                 policies[0].AddObject(testObject);
@@ -182,9 +182,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyHasAuth_ObjectInTwoPolicies_UserInBothPolicies_Admin_InsufficientLevel()
         {
-            var policies = TypeMgr.CreateRestrictingPolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
-            var testObject = TypeMgr.CreateConfigurationObject();
-            TypeMgr.CreateConfigurationObjectType();
+            var policies = TypeMgr.CreatePolicies(("TestPolicy1", ""), ("TestPolicy2", ""));
+            var testObject = TypeMgr.CreateTestObject();
+            TypeMgr.CreateTestUser();
             Repository.ExecuteTransaction(() =>
             {
                 policies[0].AddObject(testObject);

@@ -10,7 +10,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [TestFixture, Category("Database")]
     public class PolicyCascadeDeleteTest : DatabaseTestBase
     {
-        private typeManager TypeMgr => new typeManager(Repository);
+        private PolicyTestHelper TypeMgr => new PolicyTestHelper(Repository);
 
 
         // ---------------------------------------------------------------------
@@ -23,8 +23,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void DeleteAssignedObject()
         {
-            var policy = TypeMgr.CreateRestrictingPolicy("TestPolicy", "Test Policy");
-            var configurationObject = TypeMgr.CreateConfigurationObject();
+            var policy = TypeMgr.CreatePolicy("TestPolicy", "Test Policy");
+            var configurationObject = TypeMgr.CreateTestObject();
             Repository.ExecuteTransaction(() =>
             {
                 policy.AddObject(configurationObject);
@@ -48,7 +48,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void DeleteAuthorizedUser()
         {
-            var policy = TypeMgr.CreateRestrictingPolicy("TestPolicy", "Test Policy");
+            var policy = TypeMgr.CreatePolicy("TestPolicy", "Test Policy");
             Repository.ExecuteTransaction(() =>
             {
                 Repository.CreateUser("TestUser", "", "", "");
@@ -72,7 +72,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void DeleteAuthorizedParty()
         {
-            var policy = TypeMgr.CreateRestrictingPolicy("TestPolicy", "Test Policy");
+            var policy = TypeMgr.CreatePolicy("TestPolicy", "Test Policy");
             Repository.ExecuteTransaction(() =>
             {
                 Repository.CreateRole("TestRole", "", "");

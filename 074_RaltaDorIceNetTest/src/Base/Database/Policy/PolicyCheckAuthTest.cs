@@ -19,7 +19,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 		/// A new accessor is built on every read. It keeps no state of its own, only the repository
 		/// it wraps.
 		/// </summary>
-		private IceRepositoryAccess Accessor { get { return new IceRepositoryAccess(Repository); } }
+		private PolicyTestHelper Accessor { get { return new PolicyTestHelper(Repository); } }
 
 		public PolicyCheckAuthTest()
 			: base(new[] { "RaltaDor.IceNet.Domain" })

@@ -11,7 +11,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 	[Category("Database")]
 	public class PolicyContainsObjectTest : DatabaseTestBase
 	{
-		private IceRepositoryAccess Accessor { get { return new IceRepositoryAccess(Repository); } }
+		private PolicyTestHelper Accessor { get { return new PolicyTestHelper(Repository); } }
 
 		public PolicyContainsObjectTest()
 			: base(new[] { "RaltaDor.IceNet.Domain" })
@@ -25,7 +25,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 		public void PolicyContainsObject_No()
 		{
 			var policy = Accessor.CreatePolicy("TestPolicy", "Test Policy");
-			var obj = Accessor.CreateObject();
+			var obj = Accessor.CreateTestObject();
 
 			Assert.IsFalse(policy.ContainsObject(obj));
 		}
@@ -35,7 +35,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 		public void PolicyContainsObject_Yes()
 		{
 			var policy = Accessor.CreatePolicy("TestPolicy", "Test Policy");
-			var obj = Accessor.CreateObject();
+			var obj = Accessor.CreateTestObject();
 
 			Repository.ExecuteTransaction(
 				() => policy.AddObject(obj));
@@ -68,7 +68,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 		public void PolicyContainsObject_DeletedObject()
 		{
 			var policy = Accessor.CreatePolicy("TestPolicy", "Test Policy");
-			var obj = Accessor.CreateObject();
+			var obj = Accessor.CreateTestObject();
 
 			Repository.ExecuteTransaction(
 				() =>

@@ -11,7 +11,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 	[Category("Database")]
 	public class PolicyDeleteTest : DatabaseTestBase
 	{
-		private IceRepositoryAccess Accessor { get { return new IceRepositoryAccess(Repository); } }
+		private PolicyTestHelper Accessor { get { return new PolicyTestHelper(Repository); } }
 
 		public PolicyDeleteTest()
 			: base(new[] { "RaltaDor.IceNet.Domain" })
@@ -56,7 +56,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 		public void DeletePolicy_WithObjects_WithoutAcls()
 		{
 			var policy = Accessor.CreatePolicy("TestPolicy", "Test Policy");
-			var obj = Accessor.CreateObject();
+			var obj = Accessor.CreateTestObject();
 
 			Repository.ExecuteTransaction(
 				() => policy.AddObject(obj));
@@ -105,7 +105,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 		public void DeletePolicy_WithObjects_WithAcls()
 		{
 			var policy = Accessor.CreatePolicy("TestPolicy", "Test Policy");
-			var obj = Accessor.CreateObject();
+			var obj = Accessor.CreateTestObject();
 
 			Repository.ExecuteTransaction(
 				() =>

@@ -17,11 +17,11 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
         }
 
-        private PolicyRepository Policies
+        private PolicyTestHelper Policies
         {
-            // A new PolicyRepository is built on every access, so it holds no state between calls
+            // A new PolicyTestHelper is built on every access, so it holds no state between calls
             // beyond what Repository itself keeps.
-            get => new PolicyRepository(Repository);
+            get => new PolicyTestHelper(Repository);
         }
 
         [Test]

@@ -18,9 +18,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
         }
 
-        private PolicyRepository Policies
+        private PolicyTestHelper Policies
         {
-            get => new PolicyRepository(Repository);
+            get => new PolicyTestHelper(Repository);
         }
 
         [Test]

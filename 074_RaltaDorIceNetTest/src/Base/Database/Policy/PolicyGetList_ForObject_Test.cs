@@ -17,9 +17,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
         }
 
-        private PolicyRepository Policies
+        private PolicyTestHelper Policies
         {
-            get => new PolicyRepository(Repository);
+            get => new PolicyTestHelper(Repository);
         }
 
         [Test]
@@ -28,7 +28,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
             // The policy exists but is not assigned, which shows that lookup goes by assignment,
             // not by existence.
             Policies.CreatePolicy("TestPolicy", "Test Policy");
-            var obj = Policies.CreateObject();
+            var obj = Policies.CreateTestObject();
 
             var policies = Repository.GetPolicies(obj);
 
@@ -40,7 +40,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         public void PolicyGetListForObject_OnePolicyAssigned()
         {
             var policy = Policies.CreatePolicy("TestPolicy", "Test Policy");
-            var obj = Policies.CreateObject();
+            var obj = Policies.CreateTestObject();
             
             Repository.ExecuteTransaction(() => policy.AddObject(obj));
             
@@ -65,13 +65,13 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
             var policies = Policies.CreatePolicies((PolicyName: "TestPolicyA", PolicyTitle: ""),
                                                    (PolicyName: "TestPolicyB", PolicyTitle: ""),
                                                    (PolicyName: "TestPolicyC", PolicyTitle: ""));
-            var objA = Policies.CreateObject();
-            var objB = Policies.CreateObject();
-            var objC = Policies.CreateObject();
+            var objA = Policies.CreateTestObject();
+            var objB = Policies.CreateTestObject();
+            var objC = Policies.CreateTestObject();
 
             // This extra object is never assigned; it checks that unrelated objects do not leak
             // into any result.
-            Policies.CreateObject();
+            Policies.CreateTestObject();
             
             Repository.ExecuteTransaction(() =>
             {

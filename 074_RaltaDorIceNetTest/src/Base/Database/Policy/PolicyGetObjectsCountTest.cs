@@ -17,9 +17,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
         }
 
-        private PolicyRepository Policies
+        private PolicyTestHelper Policies
         {
-            get => new PolicyRepository(Repository);
+            get => new PolicyTestHelper(Repository);
         }
 
         [Test]
@@ -36,7 +36,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         public void PolicyGetObjectsCount_OneAssignedObject()
         {
             var policy = Policies.CreatePolicy("TestPolicy", "Test Policy");
-            var obj = Policies.CreateObject();
+            var obj = Policies.CreateTestObject();
             Repository.ExecuteTransaction(() => policy.AddObject(obj));
             
             var count = policy.GetObjectsCount();
@@ -54,8 +54,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
                                                    (PolicyName: "TestPolicy3", PolicyTitle: "Test Policy 3"),
                                                    (PolicyName: "TestPolicy12", PolicyTitle: "Test Policy 12"));
 
-            var obj1 = Policies.CreateObject();
-            var obj2 = Policies.CreateObject();
+            var obj1 = Policies.CreateTestObject();
+            var obj2 = Policies.CreateTestObject();
             
             Repository.ExecuteTransaction(() =>
             {

@@ -17,9 +17,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
         }
 
-        private PolicyRepository Policies
+        private PolicyTestHelper Policies
         {
-            get => new PolicyRepository(Repository);
+            get => new PolicyTestHelper(Repository);
         }
 
         [Test]
@@ -39,7 +39,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         public void PolicyGetObjects_ByType_OneAssignedObject()
         {
             var policy = Policies.CreatePolicy("TestPolicy", "Test Policy");
-            var obj = Policies.CreateObject();
+            var obj = Policies.CreateTestObject();
 
             Repository.ExecuteTransaction(() => policy.AddObject(obj));
 

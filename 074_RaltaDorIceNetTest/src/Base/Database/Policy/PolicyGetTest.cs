@@ -16,7 +16,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     /// A new helper is built on every access, so it always wraps the current Repository rather than
     /// one captured earlier.
     /// </summary>
-    private ntnrrkdxnqow TestData => new ntnrrkdxnqow(Repository);
+    private PolicyTestHelper TestData => new PolicyTestHelper(Repository);
 
     public PolicyGetTest()
       : base("RaltaDor.IceNet.Domain")
@@ -123,7 +123,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void GetPolicyById_PolicyExists()
     {
-      IPolicy test1 = TestData.xhaxrprqqbfr("TestPolicy", "Test Policy");
+      IPolicy test1 = TestData.CreatePolicy("TestPolicy", "Test Policy");
       
       IPolicy result = Repository.GetPolicyById(test1.Id);
       
@@ -135,7 +135,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void TryGetPolicyById_PolicyExists()
     {
-      IPolicy test1 = TestData.xhaxrprqqbfr("TestPolicy", "Test Policy");
+      IPolicy test1 = TestData.CreatePolicy("TestPolicy", "Test Policy");
 
       bool found = Repository.TryGetPolicyById(test1.Id, out IPolicy result);
 
@@ -146,7 +146,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void GetPolicyByName_PolicyExists()
     {
-      IPolicy test1 = TestData.xhaxrprqqbfr("TestPolicy", "Test Policy");
+      IPolicy test1 = TestData.CreatePolicy("TestPolicy", "Test Policy");
 
       IPolicy result = Repository.GetPolicyByName("TestPolicy");
 
@@ -162,7 +162,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void TryGetPolicyByName_PolicyExists()
     {
-      IPolicy test1 = TestData.xhaxrprqqbfr("TestPolicy", "Test Policy");
+      IPolicy test1 = TestData.CreatePolicy("TestPolicy", "Test Policy");
 
       bool found = Repository.TryGetPolicyByName("TestPolicy", out IPolicy result);
 

@@ -11,7 +11,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     /// <summary>
     /// A new helper is built on every access, bound to the current Repository.
     /// </summary>
-    private ntnrrkdxnqow TestData => new ntnrrkdxnqow(Repository);
+    private PolicyTestHelper TestData => new PolicyTestHelper(Repository);
 
     public PolicyHasAuthTest() : base("RaltaDor.IceNet.Domain")
     {
@@ -25,8 +25,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void PolicyHasAuth_NonZero_NotAssigned_NonAdmin()
     {
-      IPolicy p1 = TestData.xhaxrprqqbfr("TestPolicy", "");
-      TestData.xhaxrprqqbfu("TestUser");
+      IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
+      TestData.CreateUser("TestUser");
 
       Assert.IsFalse(Repository.HasAuthorization(p1, "TestUser", 10));
     }
@@ -34,7 +34,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void PolicyHasAuth_NonZero_NotAssigned_Admin()
     {
-      IPolicy p1 = TestData.xhaxrprqqbfr("TestPolicy", "");
+      IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
 
       // No user is created for "Administrator", so the account is expected to exist already in the
       // base data.
@@ -44,8 +44,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void PolicyHasAuth_LevelZero_NotAssigned_NonAdmin()
     {
-      IPolicy p1 = TestData.xhaxrprqqbfr("TestPolicy", "");
-      TestData.xhaxrprqqbfu("TestUser");
+      IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
+      TestData.CreateUser("TestUser");
 
       // Level 0 succeeds even with nothing assigned, so zero acts as "no requirement".
       Assert.IsTrue(Repository.HasAuthorization(p1, "TestUser", 0));
@@ -54,7 +54,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void PolicyHasAuth_LevelZero_NotAssigned_Admin()
     {
-      IPolicy p1 = TestData.xhaxrprqqbfr("TestPolicy", "");
+      IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
 
       Assert.IsTrue(Repository.HasAuthorization(p1, "Administrator", 0));
     }
@@ -62,7 +62,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void PolicyHasAuth_UserDoesNotExist()
     {
-      IPolicy p1 = TestData.xhaxrprqqbfr("TestPolicy", "");
+      IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
       bool result = true;
 
       // An unknown user name is treated as unauthorized, not as an error.
@@ -84,7 +84,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void PolicyHasAuth_NullUserName()
     {
-      IPolicy p1 = TestData.xhaxrprqqbfr("TestPolicy", "");
+      IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
 
       IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.HasAuthorization(p1, null, 0),
                                                        1300);
@@ -93,7 +93,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void PolicyHasAuth_EmptyUserName()
     {
-      IPolicy p1 = TestData.xhaxrprqqbfr("TestPolicy", "");
+      IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
 
       IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.HasAuthorization(p1, "", 0),
                                                        1301);
@@ -102,8 +102,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void PolicyHasAuth_Insufficient_NonAdmin()
     {
-      IPolicy p1 = TestData.xhaxrprqqbfr("TestPolicy", "");
-      TestData.xhaxrprqqbfu("TestUser");
+      IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
+      TestData.CreateUser("TestUser");
       // Assignments change stored state and are made inside a transaction.
       Repository.ExecuteTransaction(() => Repository.SetAuthorization(p1, "TestUser", 10));
 
@@ -113,7 +113,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void PolicyHasAuth_Insufficient_Admin()
     {
-      IPolicy p1 = TestData.xhaxrprqqbfr("TestPolicy", "");
+      IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
       Repository.ExecuteTransaction(() => Repository.SetAuthorization(p1, "Administrator", 10));
 
       // Administrator rights override an explicit lower assignment: 10 assigned, 50 requested,
@@ -124,8 +124,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void PolicyHasAuth_SufficientGreater_NonAdmin()
     {
-      IPolicy p1 = TestData.xhaxrprqqbfr("TestPolicy", "");
-      TestData.xhaxrprqqbfu("TestUser");
+      IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
+      TestData.CreateUser("TestUser");
       Repository.ExecuteTransaction(() => Repository.SetAuthorization(p1, "TestUser", 30));
 
       Assert.IsTrue(Repository.HasAuthorization(p1, "TestUser", 10));
@@ -134,8 +134,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     [Test()]
     public void PolicyHasAuth_SufficientExact_NonAdmin()
     {
-      IPolicy p1 = TestData.xhaxrprqqbfr("TestPolicy", "");
-      TestData.xhaxrprqqbfu("TestUser");
+      IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
+      TestData.CreateUser("TestUser");
       // Equal levels pass, so the comparison is "at least", not "greater than".
       Repository.ExecuteTransaction(() => Repository.SetAuthorization(p1, "TestUser", 30));
 

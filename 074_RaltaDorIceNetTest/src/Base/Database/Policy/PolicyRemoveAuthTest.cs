@@ -6,7 +6,7 @@ using RaltaDor.IceNet.Core.Runtime;
 namespace RaltaDor.IceNet.Test.Base.Database.Policy
 {
 	/// <summary>
-	/// Each test creates its own policy through PolicyTestUtils and runs the action under test
+	/// Each test creates its own policy through PolicyTestHelper and runs the action under test
 	/// inside a transaction checked by IceAssert.
 	/// </summary>
 	[TestFixture]
@@ -20,7 +20,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 		/// <summary>
 		/// A new helper is built on each access, tied to the current Repository.
 		/// </summary>
-		PolicyTestUtils TestUtils => new PolicyTestUtils(Repository);
+		PolicyTestHelper TestUtils => new PolicyTestHelper(Repository);
 
 		[Test]
 		public void PolicyRemoveAuth_RemoveIfNotSetYet()

@@ -16,7 +16,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
         }
 
-        PolicyTestUtils TestUtils => new PolicyTestUtils(Repository);
+        PolicyTestHelper TestUtils => new PolicyTestHelper(Repository);
 
         [Test]
         public void PolicyRemoveObject_AllOk()

@@ -1,10 +1,8 @@
 using RaltaDor.IceNet.Core;
-using RaltaDor.IceNet.Core.Configuration;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk;
-using RaltaDor.IceNet.Sdk.Extensions;
 
 namespace RaltaDor.IceNet.Test.Base.Database.Query
 {

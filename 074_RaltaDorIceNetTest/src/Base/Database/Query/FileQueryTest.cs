@@ -4,11 +4,7 @@ using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.FindQuery;
-using RaltaDor.IceNet.Domain.Util;
 using RaltaDor.IceNet.Sdk.Utils;
-using Tests.Database;
-using Tests.Objects.CAD;
 
 namespace RaltaDor.IceNet.Test.Base.Database.Query
 {

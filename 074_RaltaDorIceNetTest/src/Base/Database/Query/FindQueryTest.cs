@@ -7,7 +7,6 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Domain;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Core.Exception;
 
 namespace RaltaDor.IceNet.Test.Base.Database.Query
 {

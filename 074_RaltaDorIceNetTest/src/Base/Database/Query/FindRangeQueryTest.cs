@@ -1,5 +1,4 @@
 using System;
-using RaltaDor.IceNet.Core.Configuration;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.UserManagement;

@@ -6,11 +6,8 @@ using NUnit.Framework;
 
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Raw;
-using RaltaDor.IceNet.Core.Database.Transform;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Sdk.Utils;
-using RaltaDor.IceNet.Core.Interface;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Sdk;
 

@@ -731,6 +731,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
         private static Object s_pLockObject = new Object();
     }
 
+#if QUERIES_REPEAT
+    // Repeat of ComponentsAsObjectsQueryResult in ComponentsAsObjectsQuery.cs (the one built).
     /// <summary>
     /// Result row holding a component master with its id, name and type, plus a component revision.
     /// </summary>
@@ -742,4 +744,5 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
         public String ComponentMasterType;
         public IObject ComponentRevision;
     }
+#endif
 }

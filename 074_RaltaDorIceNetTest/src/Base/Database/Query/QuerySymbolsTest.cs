@@ -1,9 +1,6 @@
 using NUnit.Framework;
 using System;
-using RaltaDor.IceNet.Domain.Documents;
 using RaltaDor.IceNet.Test.Base.Database;
-using RaltaDor.IceNet.Sdk.Modeling;
-using RaltaDor.IceNet.Sdk.DataTransfer;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Model;
