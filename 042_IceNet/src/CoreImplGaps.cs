@@ -98,11 +98,11 @@ namespace RaltaDor.IceNet.Base.Basics
         { return string.Join(",", Array.ConvertAll(aFields, f => CoreImpl.Base.StringUtil.EncodeStringFieldForEscapedString(f, ","))); }
     }
 
-    /// <summary>Splits a Stringifier record back into its fields.</summary>
+    /// <summary>Splits a Stringifier record back into its fields; the empty record is no fields.</summary>
     internal static class StringRestorer
     {
         internal static string[] Restore(string record)
-        { return Array.ConvertAll(record.Split(','), f => CoreImpl.Base.StringUtil.DecodeStringFieldFromEscapedString(f, ',')); }
+        { return record.Length == 0 ? new string[0] : Array.ConvertAll(record.Split(','), f => CoreImpl.Base.StringUtil.DecodeStringFieldFromEscapedString(f, ',')); }
     }
 }
 

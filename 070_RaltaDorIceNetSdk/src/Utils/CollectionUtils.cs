@@ -72,10 +72,10 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		public static C CreateFiltered2<S, T, C>(IEnumerable<S> cnSource, Predicate<S> dPredicate) where S : T where C : ICollection<T>, new()
 		{ return CollectionHelpers.CreateFiltered2<S, T, C>(cnSource, dPredicate); }
 
-		public static bool IsNullOrEmpty<T>(IEnumerable<T> enumerable)
+		public static bool IsNullOrEmpty<T>(this IEnumerable<T> enumerable)
 		{ return CollectionHelpers.IsNullOrEmpty<T>(enumerable); }
 
-		public static bool IsNullOrEmpty(IEnumerable enumerable)
+		public static bool IsNullOrEmpty(this IEnumerable enumerable)
 		{ return CollectionHelpers.IsNullOrEmpty(enumerable); }
 
 		// Create a standard array from a collection

@@ -52,5 +52,31 @@ namespace RaltaDor.IceNet.Sdk.Utils
             string safe = new string((mimeType ?? string.Empty).Where(c => c >= 32 && c <= 126).ToArray()).Trim();
             return safe.Length > 0 ? safe : "application/octet-stream";
         }
+
+        /// <summary>
+        /// Returns the MIME type of a file name by its extension (the common document, image, archive and text types);
+        /// an empty name or an unknown extension gives <code>application/octet-stream</code>.
+        /// </summary>
+        public static string GetMimeType(string fileName)
+        {
+            string extension = string.IsNullOrEmpty(fileName) ? string.Empty : Path.GetExtension(fileName).ToLowerInvariant();
+            string mimeType;
+            return s_pMimeTypes.TryGetValue(extension, out mimeType) ? mimeType : "application/octet-stream";
+        }
+
+        private static readonly System.Collections.Generic.Dictionary<string, string> s_pMimeTypes = new System.Collections.Generic.Dictionary<string, string>
+        {
+            { ".txt", "text/plain" }, { ".csv", "text/csv" }, { ".htm", "text/html" }, { ".html", "text/html" },
+            { ".css", "text/css" }, { ".xml", "text/xml" }, { ".js", "application/javascript" }, { ".json", "application/json" },
+            { ".pdf", "application/pdf" }, { ".zip", "application/x-zip-compressed" }, { ".gz", "application/x-gzip" },
+            { ".rtf", "application/rtf" }, { ".doc", "application/msword" }, { ".xls", "application/vnd.ms-excel" },
+            { ".ppt", "application/vnd.ms-powerpoint" },
+            { ".docx", "application/vnd.openxmlformats-officedocument.wordprocessingml.document" },
+            { ".xlsx", "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet" },
+            { ".pptx", "application/vnd.openxmlformats-officedocument.presentationml.presentation" },
+            { ".png", "image/png" }, { ".jpg", "image/jpeg" }, { ".jpeg", "image/jpeg" }, { ".gif", "image/gif" },
+            { ".bmp", "image/bmp" }, { ".tif", "image/tiff" }, { ".tiff", "image/tiff" }, { ".svg", "image/svg+xml" },
+            { ".ico", "image/x-icon" }, { ".mp4", "video/mp4" }, { ".mp3", "audio/mpeg" }, { ".wav", "audio/wav" }
+        };
     }
 }

@@ -220,7 +220,7 @@ namespace RaltaDor.IceNet.Sdk.Utils {
             return StrUtils.WildcardToRegEx(pattern);
         }
 
-        public static string InsertZeroWidthSpaces(string text, int maxChunkSize) {
+        public static string InsertZeroWidthSpaces(this string text, int maxChunkSize) {
             return StrUtils.InsertZeroWidthSpaces(text, maxChunkSize);
         }
 
@@ -280,7 +280,7 @@ namespace RaltaDor.IceNet.Sdk.Utils {
         /// </summary>
         /// <param name="s">The original text.</param>
         /// <returns>The text in camel case.</returns>
-        public static string ToCamelCase(string s) {
+        public static string ToCamelCase(this string s) {
             return StrUtils.ToCamelCase(s);
         }
 

@@ -2,6 +2,7 @@ using System.Security.Cryptography;
 using System.Text;
 using NUnit.Framework;
 using RaltaDor.IceNet.Sdk.Utils;
+using RaltaDor.IceNet.Domain.DX.Excel.Csv;
 
 namespace RaltaDor.IceNet.Test.Base.Security
 {

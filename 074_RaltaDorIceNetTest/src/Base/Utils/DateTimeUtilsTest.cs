@@ -27,11 +27,11 @@ namespace RaltaDor.IceNet.Test.Base.Utils
         [Test]
         public void ParseValidTest()
         {
-            DateTime d = dateStringValid.FromIso8601();
+            DateTime d = DateTimeUtils.ParseUtc(dateStringValid);
             Assert.AreEqual(33, d.Second);
 
             // TryParseIso8601 must agree with FromIso8601 on the same input and set the out value.
-            Assert.IsTrue(dateStringValid.TryParseIso8601(out d), "Valid input must be recognized.");
+            Assert.IsTrue(DateTimeUtils.TryParseUtc(dateStringValid, out d), "Valid input must be recognized.");
             Assert.AreEqual(33, d.Second);
         }
 
@@ -43,7 +43,7 @@ namespace RaltaDor.IceNet.Test.Base.Utils
         {
             DateTime d1;
 
-            Assert.IsFalse(dateStringInvalid.TryParseIso8601(out d1), "Invalid input must be recognized.");
+            Assert.IsFalse(DateTimeUtils.TryParseUtc(dateStringInvalid, out d1), "Invalid input must be recognized.");
         }
 
         /// <summary>
@@ -54,10 +54,10 @@ namespace RaltaDor.IceNet.Test.Base.Utils
         {
             // Only output is produced; the test passes as long as parsing and formatting the
             // boundary value does not throw.
-            OutputText.WriteLine(DateTime.MinValue.ToIso8601());
-            DateTime d1 = dateStringMinValue.FromIso8601();
+            OutputText.WriteLine(DateTime.MinValue.SerializeUtc());
+            DateTime d1 = DateTimeUtils.ParseUtc(dateStringMinValue);
             OutputText.WriteLine(d1);
-            OutputText.WriteLine(d1.ToIso8601());
+            OutputText.WriteLine(d1.SerializeUtc());
         }
 
         /// <summary>
@@ -68,10 +68,10 @@ namespace RaltaDor.IceNet.Test.Base.Utils
         {
             // DateTime.MaxValue carries fractional ticks beyond the second, so its formatted form
             // may differ from the parsed string.
-            OutputText.WriteLine(DateTime.MaxValue.ToIso8601());
-            DateTime d1 = dateStringMaxValue.FromIso8601();
+            OutputText.WriteLine(DateTime.MaxValue.SerializeUtc());
+            DateTime d1 = DateTimeUtils.ParseUtc(dateStringMaxValue);
             OutputText.WriteLine(d1);
-            OutputText.WriteLine(d1.ToIso8601());
+            OutputText.WriteLine(d1.SerializeUtc());
         }
     }
 }

@@ -1,11 +1,13 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using RaltaDor.IceNet.Sdk.Utils;
 using NUnit.Framework;
 
 namespace RaltaDor.IceNet.Test.Base.Utils
 {
+    // Inside the namespace, so the SDK's DistinctBy is found before System.Linq's (.NET 6+).
+    using RaltaDor.IceNet.Sdk.Utils;
+
     /// <summary>
     /// Unit tests for the extension methods class <see cref="CollectionExtensions"/>
     /// </summary>

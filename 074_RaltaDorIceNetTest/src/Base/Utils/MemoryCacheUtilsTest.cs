@@ -1,10 +1,12 @@
 using System;
 using NUnit.Framework;
 
-using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Test.Base.Utils
 {
+  // Inside the namespace, so MemoryCacheUtils is the SDK's and not the core's global one.
+  using RaltaDor.IceNet.Sdk.Utils;
+
 
     /// <summary>
     /// Testfälle für die Klasse <see cref='MemoryCacheUtilsTest'/>.<br/>

@@ -41,50 +41,50 @@ namespace RaltaDor.IceNet.Test.Base.Utils
 
             // Relative paths resolve from the directory of the base file, so one level up from
             // Release is bin, where no app.config exists.
-            Assert.IsFalse(PathUtils.
-                TryResolveConfigOverwriteFile(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "../app.config", out resolvedOverwriteFile));
+            Assert.IsFalse(RaltaDor.IceNet.CoreImpl.Internal.FileUtils.
+                ResolveFilePath(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "../app.config", out resolvedOverwriteFile));
 
-            Assert.IsTrue(PathUtils.
-                TryResolveConfigOverwriteFile(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "../../app.config", out resolvedOverwriteFile));
+            Assert.IsTrue(RaltaDor.IceNet.CoreImpl.Internal.FileUtils.
+                ResolveFilePath(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "../../app.config", out resolvedOverwriteFile));
             FileAssert.AreEqual(Path.Combine(path, "app", "app.config"), resolvedOverwriteFile);
 
-            Assert.IsTrue(PathUtils.
-                TryResolveConfigOverwriteFile(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "../Debug/app.dll.config", out resolvedOverwriteFile));
+            Assert.IsTrue(RaltaDor.IceNet.CoreImpl.Internal.FileUtils.
+                ResolveFilePath(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "../Debug/app.dll.config", out resolvedOverwriteFile));
             FileAssert.AreEqual(Path.Combine(path, "app", "bin", "Debug", "app.dll.config"), resolvedOverwriteFile);
 
             // An absolute override path is accepted as is when the file exists.
-            Assert.IsTrue(PathUtils.
-                TryResolveConfigOverwriteFile(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), Path.Combine(path, "app", "app.config"), out resolvedOverwriteFile));
+            Assert.IsTrue(RaltaDor.IceNet.CoreImpl.Internal.FileUtils.
+                ResolveFilePath(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), Path.Combine(path, "app", "app.config"), out resolvedOverwriteFile));
             FileAssert.AreEqual(Path.Combine(path, "app", "app.config"), resolvedOverwriteFile);
 
-            Assert.IsTrue(PathUtils.
-                TryResolveConfigOverwriteFile(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "**/app.config", out resolvedOverwriteFile));
+            Assert.IsTrue(RaltaDor.IceNet.CoreImpl.Internal.FileUtils.
+                ResolveFilePath(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "**/app.config", out resolvedOverwriteFile));
             FileAssert.AreEqual(Path.Combine(path, "app", "app.config"), resolvedOverwriteFile);
 
             // The upward search starts in the base file's own directory, so it finds the base file
             // itself first.
-            Assert.IsTrue(PathUtils.
-                TryResolveConfigOverwriteFile(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "**/app.dll.config", out resolvedOverwriteFile));
+            Assert.IsTrue(RaltaDor.IceNet.CoreImpl.Internal.FileUtils.
+                ResolveFilePath(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "**/app.dll.config", out resolvedOverwriteFile));
             FileAssert.AreEqual(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), resolvedOverwriteFile);
 
-            Assert.IsFalse(PathUtils.
-                TryResolveConfigOverwriteFile(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "**/../app.dll.config", out resolvedOverwriteFile));
+            Assert.IsFalse(RaltaDor.IceNet.CoreImpl.Internal.FileUtils.
+                ResolveFilePath(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "**/../app.dll.config", out resolvedOverwriteFile));
 
-            Assert.IsTrue(PathUtils.
-                TryResolveConfigOverwriteFile(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "**/Debug/app.dll.config", out resolvedOverwriteFile));
+            Assert.IsTrue(RaltaDor.IceNet.CoreImpl.Internal.FileUtils.
+                ResolveFilePath(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "**/Debug/app.dll.config", out resolvedOverwriteFile));
             FileAssert.AreEqual(Path.Combine(path, "app", "bin", "Debug", "app.dll.config"), resolvedOverwriteFile);
 
             // When no ancestor holds the file, the result is false.
-            Assert.IsFalse(PathUtils.
-                TryResolveConfigOverwriteFile(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "**/appXY.config", out resolvedOverwriteFile));
+            Assert.IsFalse(RaltaDor.IceNet.CoreImpl.Internal.FileUtils.
+                ResolveFilePath(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "**/appXY.config", out resolvedOverwriteFile));
 
-            Assert.IsFalse(PathUtils.
-                TryResolveConfigOverwriteFile(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "**/../../appXY.config", out resolvedOverwriteFile));
+            Assert.IsFalse(RaltaDor.IceNet.CoreImpl.Internal.FileUtils.
+                ResolveFilePath(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "**/../../appXY.config", out resolvedOverwriteFile));
             
             // The subdirectory form also finds configuration under app, two levels above the base
             // file.
-            Assert.IsTrue(PathUtils.
-                TryResolveConfigOverwriteFile(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "**/configuration/connection.config", out resolvedOverwriteFile));
+            Assert.IsTrue(RaltaDor.IceNet.CoreImpl.Internal.FileUtils.
+                ResolveFilePath(Path.Combine(path, "app", "bin", "Release", "app.dll.config"), "**/configuration/connection.config", out resolvedOverwriteFile));
             FileAssert.AreEqual(Path.Combine(path, "app", "configuration", "connection.config"), resolvedOverwriteFile);
 
             // Cleanup runs only when every assertion passes; a failure leaves the temp directory

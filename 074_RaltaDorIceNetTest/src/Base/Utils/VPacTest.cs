@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using NUnit.Framework;
-using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Test.Base.Utils
 {
+	// Inside the namespace, so VPacReader/VPacWriter are the SDK's and not RaltaDor.IceNet's (042).
+	using RaltaDor.IceNet.Sdk.Utils;
+
 	/// <summary>Tests the VPAC API.</summary>
 	public class VPacTest
 	{

@@ -14,10 +14,12 @@ using RaltaDor.IceNet.Domain.UserManagement.Service;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.CommonCache;
 using RaltaDor.IceNet.Sdk.Test;
-using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Test.Domain.Notification
 {
+  // Inside the namespace, so MemoryCacheUtils is the SDK's and not the core's global one.
+  using RaltaDor.IceNet.Sdk.Utils;
+
   [TestFixture]
   [Category("Database")]
   public class NotificationTest : RaltaDor.IceNet.Test.Base.Database.DatabaseTestBase

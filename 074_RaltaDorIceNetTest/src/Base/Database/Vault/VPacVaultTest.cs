@@ -8,10 +8,12 @@ using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.File;
 using RaltaDor.IceNet.Sdk;
-using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Test.Base.Database.Vault
 {
+    // Inside the namespace, so VPacReader/VPacWriter are the SDK's and not RaltaDor.IceNet's (042).
+    using RaltaDor.IceNet.Sdk.Utils;
+
     [TestFixture]
     [Category("Database")]
     public class VPacVaultTest : DatabaseTestBase

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using NUnit.Framework;
 using RaltaDor.IceNet.Sdk.Utils;
+using RaltaDor.IceNet.Domain.DX.Excel.Csv;
 using RaltaDor.IceNet.Test;
 
 namespace RaltaDor.IceNet.Test.Domain.DX.Excel.Csv

@@ -3,6 +3,7 @@ using System.Xml;
 using NUnit.Framework;
 using RaltaDor.IceNet.Domain.DX.Excel.Xml;
 using RaltaDor.IceNet.Sdk.Utils;
+using RaltaDor.IceNet.Domain.DX.Excel.Csv;
 using RaltaDor.IceNet.Test;
 
 namespace RaltaDor.IceNet.Test.Domain.DX.Excel.Xml
