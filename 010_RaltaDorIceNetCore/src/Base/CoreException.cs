@@ -11,4 +11,11 @@ public class CoreException : IceNetRuntimeException
 {
     public CoreException(string message) : base(message) {}
     public CoreException(string message, Exception inner) : base(message, inner) {}
+
+    /// <summary>The parameter errors' codes: a null parameter (1300), an empty party name (1301).</summary>
+    public enum ErrorCodes
+    {
+        csmParameterError = 1300,
+        csmInvalidPartyName = 1301
+    }
 }

@@ -179,7 +179,11 @@ namespace RaltaDor.IceNet.Core.Database {
         // types (their packages), attribute definitions (profiles) and attribute columns (policies).
         Type = Package,
         AttrDef = Profile,
-        AttrTemplCol = Policy
+        AttrTemplCol = Policy,
+        // spellings of the product's tests (074)
+        ObjTypeFrom = Object,
+        PrimaryObjectSet = Object,
+        User = Object
     }
 
     /// <summary>
@@ -559,7 +563,9 @@ namespace RaltaDor.IceNet.Core.Database {
         // or newer (MaxAge) than a number of hours
         Repository = UuidGreaterThan,
         MinAge = ChangedBefore,
-        MaxAge = ChangedAfter
+        MaxAge = ChangedAfter,
+        // spellings of the product's tests (074)
+        UnTouchedSince = ChangedBefore
     }
 
     /// <summary>

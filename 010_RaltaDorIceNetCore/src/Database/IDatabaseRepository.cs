@@ -74,7 +74,7 @@ public interface IDatabaseRepository : IRepository
 
     // policy management
 
-    IPolicyClass CreatePolicyClass(string name, string displayName, string description);
+    IPolicyClass CreatePolicyClass(string name, string displayName, string description = "");
 
     IPolicyClass[] GetPolicyClasses();
     IPolicyClass GetPolicyClassById(string id);
@@ -227,7 +227,7 @@ public interface IDatabaseRepository : IRepository
 
     #region qualification management
 
-    IQualification CreateQualification(string name, string displayName, string description);
+    IQualification CreateQualification(string name, string displayName, string description = "");
 
     IQualification[] GetQualifications();
     IQualification GetQualificationById(string id);
@@ -365,7 +365,7 @@ public interface IDatabaseRepository : IRepository
     /// <summary>
     /// The vault type is fixed here; IVault exposes it read-only.
     /// </summary>
-    IVault CreateVault(string name, string displayName, string description, VaultType vaultType);
+    IVault CreateVault(string name, string displayName, string description, VaultType vaultType = VaultType.DatabaseVault);
 
     IVault GetVaultById(string id);
     bool TryGetVaultById(string id, out IVault pResult);

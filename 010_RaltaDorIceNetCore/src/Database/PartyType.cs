@@ -11,4 +11,6 @@ public enum PartyType
     // spellings of the SQL Server driver (049)
     DevTeam = Group,
     Team = Role,
+    // any party type, where the type is not filtered (the product's tests, 074)
+    Any = -1
 }

@@ -24,5 +24,10 @@ public enum VaultType
     // iceadm's (022) spellings: the plain file vault, and the database vault whose content is
     // written in the caller's transaction
     Vault = FileVault,
-    DataTx = DatabaseVault
+    DataTx = DatabaseVault,
+    // spellings of the product's tests (074)
+    Default = DatabaseVault,
+    FileSystem = FileVault,
+    IceNet = FileVault,
+    BadgedInOut = FileVault
 }

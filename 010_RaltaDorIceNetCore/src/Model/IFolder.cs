@@ -28,7 +28,7 @@ public interface IFolder
     IObject[] GetObjects();
     IObject[] GetObjects(int maxCount);
     IObject[] GetObjects(IObjType pObjType, bool inclSubtypes, int maxCount);
-    IObject[] GetObjects(string objTypeName, bool inclSubtypes, int maxCount);
+    IObject[] GetObjects(string objTypeName, bool inclSubtypes = false, int maxCount = -1);
     T[] Get<T>(IObjType pObjType, bool inclSubtypes, int maxCount) where T : class, IObject;
     T[] Get<T>(string objTypeName, bool inclSubtypes, int maxCount) where T : class, IObject;
     void MoveTo(IFolder pFolder);

@@ -25,8 +25,8 @@ public interface IObjType : IAnnotationTarget
     IAttrDef[] GetAttrDefs(bool inherited);
     void SetAttrDefIndex(IAttrDef pAttrDef, int index);
     void SetAttrDefIndices(IAttrDef[] aAttrDefs);
-    IObject CreateObject(IFolder pFolder, string name, string description);
-    T Create<T>(IFolder pFolder, string name, string description) where T : class, IObject;
+    IObject CreateObject(IFolder pFolder, string name, string description = "");
+    T Create<T>(IFolder pFolder, string name, string description = "") where T : class, IObject;
     IObject[] GetAnnotations(bool inherited);
     IObject[] GetAnnotations(IObjType annotationObjType, bool inherited);
     IObject[] GetAnnotations(string annotationObjTypeName, bool inherited);

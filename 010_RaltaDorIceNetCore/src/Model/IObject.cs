@@ -13,7 +13,7 @@ public interface IObject
     void AddKey(string key);
     void DeleteKey(string key);
     void Touch();
-    void SetAttrValues(AttrValue[] aValues);
+    void SetAttrValues(params AttrValue[] aValues);
     IRelationship[] GetRelationships(IRelType pRelType, RelDirection direction);
     IRelationship[] GetRelationships(string relTypeName, RelDirection direction);
     IRelationship[] GetRelationships(RelDirection direction);

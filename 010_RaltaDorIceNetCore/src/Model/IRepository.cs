@@ -7,7 +7,7 @@ public interface IRepository
 {
     string Id { get; }
     ILicenseInfo LicenseInfo { get; }
-    IPackage CreatePackage(string name, string displayName, string description, string version);
+    IPackage CreatePackage(string name, string displayName, string description = "", string version = "1.0.0.0");
     IPackage GetPackageById(string id);
     bool TryGetPackageById(string id, out IPackage pPackage);
     IPackage GetPackageByName(string name);

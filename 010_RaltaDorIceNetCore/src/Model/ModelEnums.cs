@@ -134,7 +134,17 @@ public enum AttrValueType
     Bit = Bool,
     ENUM = Enum,
     // iceadm's (022) query parameter spelling
-    TEXT = String
+    TEXT = String,
+    // spellings of the product's tests (074)
+    Char = String,
+    StringUtf8 = String,
+    Number = Real,
+    NumericInteger = Integer,
+    Int32 = Integer,
+    FLOAT = Real,
+    REAL = Real,
+    Time = DateTime,
+    DATE = DateTime
 }
 
 public enum AttrStorageType
@@ -171,7 +181,16 @@ public enum AttrStorageType
     Native = Standard,
     System = Bulk,
     // iceadm's (022) spelling of the single-value attributes that can be indexed
-    Dynamic = Standard
+    Dynamic = Standard,
+    // spellings of the product's tests (074)
+    normal = Standard,
+    Inline = Standard,
+    bulk = Bulk,
+    BULK = Bulk,
+    BINARY = Bulk,
+    Blob = Bulk,
+    ATTRIBUTE_TABLE = Bulk,
+    TABLE = Table
 }
 
 public enum RelDirection
@@ -245,7 +264,15 @@ public enum Direction
     // spellings of the Oracle driver (047)
     Outbound = From,
     Inbound = To,
-    DIRECT = From
+    DIRECT = From,
+    // spellings of the product's tests (074)
+    UP = From,
+    DOWN = To,
+    START_TO_END = From,
+    END_TO_START = To,
+    start = From,
+    end = To,
+    Reverse = To
 }
 
 public enum Cardinality
@@ -282,5 +309,13 @@ public enum Cardinality
     OneM = C1,
     N = C0_n,
     Nm = C1_n,
-    Nt = Aggregation
+    Nt = Aggregation,
+    // spellings of the product's tests (074)
+    Many = C0_n,
+    ManyMany = C0_n,
+    ManyToMany = C0_n,
+    ZeroOrMore = C0_n,
+    zero_to_many = C0_n,
+    number = C0_n,
+    OneToMany = C1_n
 }

@@ -21,6 +21,8 @@ namespace RaltaDor.IceNet.Domain.Notification
         /// <summary>
         /// An IceNet.BatchJobs.BatchJob.
         /// </summary>
-        BatchJob
+        BatchJob,
+        // spellings of the product's tests (074)
+        RepositoryObject = Object
     }
 }

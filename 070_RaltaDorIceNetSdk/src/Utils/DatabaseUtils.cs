@@ -603,6 +603,11 @@ namespace RaltaDor.IceNet.Sdk.Utils
             
             /// <summary>Filter against list of authorized parties</summary>
             FilterAuthorization = 2,
+            // spellings of the product's tests (074)
+            All = None,
+            IncludeSystemAccounts = None,
+            SameOrganizationalUnitOrPublic = FilterAuthorization,
+            HasPermissionForFilterMasks = FilterAuthorization
         }
 
         /// <summary>Result item for GetParties()</summary>

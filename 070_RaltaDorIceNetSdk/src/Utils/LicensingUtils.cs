@@ -54,6 +54,18 @@ namespace RaltaDor.IceNet.Sdk.Utils
         }
 
         /// <summary>
+        /// Throws the core's licence error 1141 when the repository's licence does not cover the
+        /// feature for the user (as IsFeatureLicensedForUser tells).
+        /// </summary>
+        public static void CheckFeatureLicensedForUser(IRepository pRepository, string featureName, string userName)
+        {
+            if (!IsFeatureLicensedForUser(pRepository, featureName, userName))
+            {
+                ExceptionHelper.ThrowFeatureNotLicensed(null, featureName);
+            }
+        }
+
+        /// <summary>
         /// Checks the users granted the profiles that are licensed features against the licensed
         /// user count and throws the core's licence error 1140 for the first profile with more users
         /// than licensed. Run after changing users, memberships or profile permissions, inside the

@@ -31,6 +31,43 @@ namespace RaltaDor.IceNet.Sdk.Utils
     }
 
     /// <summary>
+    /// The objects of a type (and its subtypes) in a folder's range, cast to T: the folder alone (Folder), the folder
+    /// and its subfolders (FolderTree, ChildFolders: the subfolders only), or every folder of the repository (the others).
+    /// </summary>
+    public static T[] Get<T>(this IFolder pFolder, IObjType pObjType, bool inclSubtypes, FindRange range) where T : class, IObject
+    {
+      ExceptionUtils.CheckParamNotNull("pFolder", pFolder);
+      var result = new System.Collections.Generic.List<T>();
+      var folders = new System.Collections.Generic.Queue<IFolder>();
+      IFolder start = pFolder;
+      if (range != FindRange.Folder && range != FindRange.FolderTree && range != FindRange.ChildFolders)
+      {
+        while (!start.IsRootFolder)
+        {
+          start = start.ParentFolder;
+        }
+      }
+      if (range == FindRange.ChildFolders)
+      {
+        Array.ForEach(start.GetChildFolders(), folders.Enqueue);
+      }
+      else
+      {
+        folders.Enqueue(start);
+      }
+      while (folders.Count > 0)
+      {
+        IFolder folder = folders.Dequeue();
+        result.AddRange(folder.Get<T>(pObjType, inclSubtypes, -1));
+        if (range != FindRange.Folder)
+        {
+          Array.ForEach(folder.GetChildFolders(), folders.Enqueue);
+        }
+      }
+      return result.ToArray();
+    }
+
+    /// <summary>
     /// Creates an attribute definition with an empty description and the given storage type.
     /// </summary>
     public static IAttrDef CreateAttrDef(this IObjType pObjType, string name, string displayName, IAttrType pAttrType, AttrStorageType storageType)

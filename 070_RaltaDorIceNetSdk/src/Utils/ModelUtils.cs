@@ -752,7 +752,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// that inproc database wrappers cannot make use of database query specifications,
 		/// instead an object extent is using var <see cref="VisitFolders"/>.
 		/// </remarks>
-		public static IObject[] GetObjectsOfType( IRepository pRepository, IObjType pObjType, bool isInherited, FindRange range, IFolder pFolder, int maxResults )
+		public static IObject[] GetObjectsOfType( this IRepository pRepository, IObjType pObjType, bool isInherited, FindRange range = FindRange.RepositoryRootFolder, IFolder pFolder = null, int maxResults = -1 )
 		{
 			// Database repositories get one query, and maxResults is passed on unchanged. Other
 			// repositories are searched folder by folder through VisitFolders.

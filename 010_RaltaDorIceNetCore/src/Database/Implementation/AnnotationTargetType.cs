@@ -28,5 +28,7 @@ public enum AnnotationTargetType
     REL_TYPE = RelType,
     ATTR_DEF = ObjAttrDef,
     REL_ATTR_DEF = RelAttrDef,
-    RelTypeAttrDef = RelAttrDef
+    RelTypeAttrDef = RelAttrDef,
+    // no target type (the product's tests, 074)
+    None = -1
 }

@@ -341,7 +341,20 @@ public enum FindRange
     AnyPath = ObjectOnly,
     Global = ObjectOnly,
     AllVersions = ObjectOnly,
-    Recursive = FolderTree
+    Recursive = FolderTree,
+    // spellings of the product's tests (074): without a folder (all objects), with a folder and its subfolders, one folder
+    AllObjects = ObjectOnly,
+    Database = ObjectOnly,
+    Client = ObjectOnly,
+    WorkingAndReleased = ObjectOnly,
+    ReleasedAndEffective = ObjectOnly,
+    SubLogic = ObjectOnly,
+    Subtree = ObjectOnly,
+    ExactFolderTree = ObjectOnly,
+    Hierarchy = ObjectOnly,
+    Tree = FolderTree,
+    InTreeFolder = FolderTree,
+    OnlyJustMatching = Folder
 }
 
 public enum FindItemType

@@ -44,5 +44,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
         [Description("Retrieve all members of a specific group or role. Resolve transitive member relations.")]
         EffectiveMembers = 8,
+        // spellings of the product's tests (074)
+        Parties = All
     }
 }

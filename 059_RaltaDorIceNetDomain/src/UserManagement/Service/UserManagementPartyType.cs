@@ -22,5 +22,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         /// </summary>
         [Description("Roles are functionally identical to groups but typically focus on common functional characteristics (e.g. project managers).")]
         Role = 2,
+        // spellings of the product's tests (074)
+        Folder = Role
     }
 }

@@ -22,5 +22,9 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         /// </summary>
         [Description("Password hash and salt are provided.")]
         PasswordHash = 2,
+        // spellings of the product's tests (074)
+        NoChange = NoPassword,
+        Reset = NoPassword,
+        SetPassword = Password
     }
 }

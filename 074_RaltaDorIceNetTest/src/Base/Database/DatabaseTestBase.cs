@@ -165,6 +165,12 @@ namespace RaltaDor.IceNet.Test.Base.Database {
             StringComparison.OrdinalIgnoreCase
         );
 
+        /// <summary>Checks that an exception is a T with the given error code.</summary>
+        protected void ExpectIceNetExceptionErrorCode<T>(Exception ex, int errorCode) where T : RaltaDor.IceNet.Core.Runtime.IceNetException {
+            Assert.IsInstanceOf<T>(ex);
+            Assert.AreEqual(errorCode, ((T)ex).ErrorCode);
+        }
+
         protected void DropPrecompiledSql<TQuery>() {
             // Resetting the cached compiled query forces it to be built again, so a test can run
             // against changed SQL. GetField returns null if TQuery has no such field, and SetValue

@@ -117,7 +117,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml
         public void ModelUpdate1()
         {
             // Local analysis implementation needed for advanced model updates
-            IXmlModelUpdatePreview pModelUpdater = new XmlModelUpdatePreviewLocal(m_pRepository);
+            IXmlModelUpdatePreview pModelUpdater = new RaltaDor.IceNet.CoreImpl.Base.XmlModelUpdatePreview(m_pRepository);
             // Attribute travel, main type travel and package sorting are enabled together, so the
             // update may move definitions between types and packages instead of deleting and
             // recreating them.

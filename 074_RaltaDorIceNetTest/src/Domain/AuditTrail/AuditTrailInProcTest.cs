@@ -68,7 +68,7 @@ namespace RaltaDor.IceNet.Test.Domain.AuditTrail
 
 			// Import objects from the class definition XML files
 
-			XmlNode pModelNode = ReflectionUtils.GetXmlResource(
+			XmlElement pModelNode = ReflectionUtils.GetXmlResource(
 				typeof(ITraceable).Assembly,
 				@"RaltaDor.IceNet.Domain.AuditTrail.ModelXml.IceNet.AuditTrail.icemodel").DocumentElement["Model"];
 

@@ -159,7 +159,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 		[Test]
 		public void TestBootstrap()
 		{
-			IPackage rootFolder = Repository.RootFolder;
+			IFolder rootFolder = Repository.RootFolder;
 		}
 
 		[Test]

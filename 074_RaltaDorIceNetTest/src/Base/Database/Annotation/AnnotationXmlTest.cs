@@ -32,7 +32,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 		[Test]
 		public void TestBootstrap()
 		{
-			IPackage rPackage = Repository.RootFolder;
+			IFolder rPackage = Repository.RootFolder;
 		}
 
 		[Test]

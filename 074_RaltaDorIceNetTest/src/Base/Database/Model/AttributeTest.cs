@@ -161,13 +161,13 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 				rt.AddObjType(o2, Direction.Right);
 
 				// Relationship attributes are addressed by name alone, with no declaring type.
-				IAttrDef ad1 = rt.CreateAttrDef("A1", "A1", "", at1);
+				IRelAttrDef ad1 = rt.CreateAttrDef("A1", "A1", "", at1);
 				ad1.StorageType = AttrStorageType.Inline;
-				IAttrDef ad2 = rt.CreateAttrDef("A2", "A2", "", at2);
+				IRelAttrDef ad2 = rt.CreateAttrDef("A2", "A2", "", at2);
 				ad2.StorageType = AttrStorageType.Inline;
-				IAttrDef ad1b = rt.CreateAttrDef("A1_B", "A1 Bulk", "", at1);
+				IRelAttrDef ad1b = rt.CreateAttrDef("A1_B", "A1 Bulk", "", at1);
 				ad1b.StorageType = AttrStorageType.Bulk;
-				IAttrDef ad2b = rt.CreateAttrDef("A2_B", "A2 Bulk", "", at2);
+				IRelAttrDef ad2b = rt.CreateAttrDef("A2_B", "A2 Bulk", "", at2);
 				ad2b.StorageType = AttrStorageType.Bulk;
 
 				IObject left = Repository.GetObjTypeByName("P.OT1").CreateObject(Repository.RootFolder, "O1", "");

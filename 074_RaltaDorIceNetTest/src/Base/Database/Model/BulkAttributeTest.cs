@@ -48,10 +48,10 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 				o = (IObject)Repository.GetObjTypeByName("P.OT3").CreateObject(Repository.RootFolder, "O1", "");
 				AttrValue[] vals = o.GetAttrValues();
 				// set of all values
-				foreach (AttrValue val in vals) {
+				for (int i = 0; i < vals.Length; i++) {
 					// Marking every value as assigned forces the binary attributes A3B and A4B
 					// into the write, so bulk storage must be created.
-					val.IsValueAssigned = true;
+					vals[i].IsValueAssigned = true;
 				}
 				o.SetAttrValues(vals);
 			});
@@ -148,8 +148,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 										.CreateObject(Repository.RootFolder, "O1", "");
 				AttrValue[] vals = o.GetAttrValues();
 				// set of all values
-				foreach (AttrValue val in vals) {
-					val.IsValueAssigned = true;
+				for (int i = 0; i < vals.Length; i++) {
+					vals[i].IsValueAssigned = true;
 				}
 				o.SetAttrValues(vals);
 			});
@@ -199,8 +199,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 					.CreateRelationship(o1, o2, "");
 				RelAttrValue[] vals = r.GetAttrValues();
 				// set of all values
-				foreach (RelAttrValue val in vals) {
-					val.IsValueAssigned = true;
+				for (int i = 0; i < vals.Length; i++) {
+					vals[i].IsValueAssigned = true;
 				}
 				r.SetAttrValues(vals);
 			});
@@ -244,8 +244,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 							  .CreateRelationship(o1, o2, "");
 				RelAttrValue[] vals = r.GetAttrValues();
 				// set of all values
-				foreach (RelAttrValue val in vals) {
-					val.IsValueAssigned = true;
+				for (int i = 0; i < vals.Length; i++) {
+					vals[i].IsValueAssigned = true;
 				}
 				r.SetAttrValues(vals);
 			});

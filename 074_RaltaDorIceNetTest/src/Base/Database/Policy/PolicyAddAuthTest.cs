@@ -25,7 +25,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyAddAuth_AllOk()
         {
-            var policy = TestHelper.CreatePolicyInRootFolder("TestPolicy");
+            var policy = TestHelper.CreatePolicy("TestPolicy");
             // A single grant to an existing user yields exactly one authorization entry.
             IceAssert.TransactionDoesNotThrow(Repository, () => Repository.AddAuthorization(policy, "Administrator", 10));
             Assert.AreEqual(1, Repository.GetAuthorizations(policy).Length);
@@ -34,7 +34,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyAddAuth_UserDoesNotExist()
         {
-            var policy = TestHelper.CreatePolicyInRootFolder("TestPolicy");
+            var policy = TestHelper.CreatePolicy("TestPolicy");
             // An unknown party name fails in the database layer with code 4301.
             IceAssert.TransactionThrowsWithCode<DatabaseException>(Repository, () => Repository.AddAuthorization(policy, "ThisUserDoesNotExist", 10), 4301);
         }
@@ -51,7 +51,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyAddAuth_NullPartyName()
         {
-            var policy = TestHelper.CreatePolicyInRootFolder("TestPolicy");
+            var policy = TestHelper.CreatePolicy("TestPolicy");
             // A null name is treated as a missing argument (1300), not as an empty one.
             IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository, () => Repository.AddAuthorization(policy, null, 10), 1300);
         }
@@ -59,7 +59,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyAddAuth_EmptyPartyName()
         {
-            var policy = TestHelper.CreatePolicyInRootFolder("TestPolicy");
+            var policy = TestHelper.CreatePolicy("TestPolicy");
             // An empty name gives 1301, not the 1300 of a null name.
             IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository, () => Repository.AddAuthorization(policy, "", 10), 1301);
         }
@@ -70,7 +70,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyAddAuth_AddTwice_IncreaseLevel()
         {
-            var policy = TestHelper.CreatePolicyInRootFolder("TestPolicy");
+            var policy = TestHelper.CreatePolicy("TestPolicy");
             Repository.ExecuteTransaction(() => Repository.AddAuthorization(policy, "Administrator", 10));
             IceAssert.TransactionDoesNotThrow(Repository, () => Repository.AddAuthorization(policy, "Administrator", 30));
             var level = Repository.GetAuthorizationLevel(policy, "Administrator");
@@ -84,7 +84,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyAddAuth_AddTwice_DecreaseLevel()
         {
-            var policy = TestHelper.CreatePolicyInRootFolder("TestPolicy");
+            var policy = TestHelper.CreatePolicy("TestPolicy");
             Repository.ExecuteTransaction(() => Repository.AddAuthorization(policy, "Administrator", 50));
             IceAssert.TransactionDoesNotThrow(Repository, () => Repository.AddAuthorization(policy, "Administrator", 10));
             var level = Repository.GetAuthorizationLevel(policy, "Administrator");
@@ -95,7 +95,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Ignore("see https://jira.example/browse/ICE-304")]
         public void PolicyAddAuth_AddNoneDoesNotAdd()
         {
-            var policy = TestHelper.CreatePolicyInRootFolder("TestPolicy");
+            var policy = TestHelper.CreatePolicy("TestPolicy");
             IceAssert.TransactionDoesNotThrow(Repository, () => Repository.AddAuthorization(policy, "Administrator", 0));
             Assert.IsEmpty(Repository.GetAuthorizations(policy));
         }

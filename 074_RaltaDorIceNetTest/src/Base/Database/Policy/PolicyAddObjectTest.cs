@@ -23,8 +23,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         public void PolicyAddObject_AllOk()
         {
             // The policy and object are created before the transaction that links them.
-            var policy = TestHelper.CreatePolicyInRootFolder("TestPolicy", "Test Policy");
-            var someObject = TestHelper.CreateSomeObjectInRootFolder();
+            var policy = TestHelper.CreatePolicy("TestPolicy", "Test Policy");
+            var someObject = TestHelper.CreateTestObject();
             Repository.ExecuteTransaction(() => policy.AddObject(someObject));
             Assert.IsTrue(policy.ContainsObject(someObject));
         }
@@ -32,7 +32,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyAddObject_NullObject()
         {
-            var policy = TestHelper.CreatePolicyInRootFolder("TestPolicy", "Test Policy");
+            var policy = TestHelper.CreatePolicy("TestPolicy", "Test Policy");
             // The cast selects the IObject overload for the null argument, which raises code 1300.
             IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository, () => policy.AddObject((IObject)null), 1300);
         }
@@ -44,8 +44,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyAddObject_AddTwice()
         {
-            var policy = TestHelper.CreatePolicyInRootFolder("TestPolicy", "Test Policy");
-            var someObject = TestHelper.CreateSomeObjectInRootFolder();
+            var policy = TestHelper.CreatePolicy("TestPolicy", "Test Policy");
+            var someObject = TestHelper.CreateTestObject();
             Repository.ExecuteTransaction(() => policy.AddObject(someObject));
             // The first add commits in its own transaction, so the duplicate is detected against
             // stored data with code 4471.
@@ -58,8 +58,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyTryAddObject_AllOk()
         {
-            var policy = TestHelper.CreatePolicyInRootFolder("TestPolicy", "Test Policy");
-            var someObject = TestHelper.CreateSomeObjectInRootFolder();
+            var policy = TestHelper.CreatePolicy("TestPolicy", "Test Policy");
+            var someObject = TestHelper.CreateTestObject();
             Repository.ExecuteTransaction(() => Assert.IsTrue(policy.TryAddObject(someObject)));
             // The failed second try must leave the object that was added first still in the
             // policy.

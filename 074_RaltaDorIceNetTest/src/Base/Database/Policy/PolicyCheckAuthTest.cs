@@ -104,7 +104,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 		public void PolicyCheckAuth_NullPolicy()
 		{
 			IceAssert.ThrowsWithCode<IceNetRuntimeException>(
-				() => Repository.CheckAuthorization(null, "Administrator", 0),
+				() => Repository.CheckAuthorization((IPolicy)null, "Administrator", 0),
 				EngineErrorCodes.InvalidParameterValue);
 		}
 

@@ -66,7 +66,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyGetAuthLevel_NullPolicy()
         {
-            IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.GetAuthorizationLevel(null, "Administrator"), 1300);
+            IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.GetAuthorizationLevel((IPolicy)null, "Administrator"), 1300);
         }
 
         [Test]

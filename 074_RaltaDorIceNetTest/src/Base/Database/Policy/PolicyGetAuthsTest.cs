@@ -85,7 +85,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         [Test]
         public void PolicyGetAuths_NullPolicy()
         {
-            IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.GetAuthorizations(null), 1300);
+            IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.GetAuthorizations((IPolicy)null), 1300);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using NUnit.Framework;
+using RaltaDor.IceNet.Core.Base;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Runtime;
 
@@ -62,7 +63,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 			IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository,
 				() =>
 				{
-					Repository.RemoveAuthorization(null, "Administrator");
+					Repository.RemoveAuthorization((IPolicy)null, "Administrator");
 				}, (int)CoreException.ErrorCodes.csmParameterError
 			);
 		}

@@ -1,4 +1,5 @@
 using NUnit.Framework;
+using RaltaDor.IceNet.Core.Base;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Runtime;
 

@@ -43,11 +43,11 @@ namespace RaltaDor.IceNet.Test.Base.Database.Vault
 
             // The upper time bound is an hour ahead so that content created just now is inside the
             // window; a page size of 0 returns every match in one call.
-            var results = Repository.GetFileContentList(FileContentFilter.NoContentReferenceInIdoLog | FileContentFilter.NoIdoAttachedReference | FileContentFilter.Versions, "Default", DateTime.UtcNow.AddHours(1), DateTime.MinValue, "", null, 0);
+            var results = Repository.GetFileContentList(FileContentFilter.NotReferenced | FileContentFilter.Vault | FileContentFilter.ChangedBefore | FileContentFilter.UuidGreaterThan, "Default", DateTime.UtcNow.AddHours(1), DateTime.MinValue, "", null, 0);
             Assert.AreEqual(10, results.Length);
 
             // With pagination
-            results = Repository.GetFileContentList(FileContentFilter.NoContentReferenceInIdoLog | FileContentFilter.NoIdoAttachedReference | FileContentFilter.Versions, "Default", DateTime.UtcNow.AddHours(1), DateTime.MinValue, "", null, 1000);
+            results = Repository.GetFileContentList(FileContentFilter.NotReferenced | FileContentFilter.Vault | FileContentFilter.ChangedBefore | FileContentFilter.UuidGreaterThan, "Default", DateTime.UtcNow.AddHours(1), DateTime.MinValue, "", null, 1000);
             // A page size of 1000 is larger than the number of orphans, so the result is the same
             // 10 rows.
             Assert.AreEqual(10, results.Length);
@@ -57,7 +57,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Vault
             {
                 // Pages of 3 keyed by the last uuid seen; the loop ends on the first empty page,
                 // which for 10 rows comes after 3 + 3 + 3 + 1.
-                results = Repository.GetFileContentList(FileContentFilter.NoContentReferenceInIdoLog | FileContentFilter.NoIdoAttachedReference | FileContentFilter.Versions, "Default", DateTime.UtcNow.AddHours(1), DateTime.MinValue, lastUuid, null, 3);
+                results = Repository.GetFileContentList(FileContentFilter.NotReferenced | FileContentFilter.Vault | FileContentFilter.ChangedBefore | FileContentFilter.UuidGreaterThan, "Default", DateTime.UtcNow.AddHours(1), DateTime.MinValue, lastUuid, null, 3);
                 Console.WriteLine("Paged results: {0} rows.", results.Length);
                 if (results.Length == 0)
                     break;

@@ -24,7 +24,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Vault
             {
                 // The platform setup must run before any download URL can be built from the
                 // repository.
-                var setup = new Domain.Platform.Setup.PlatformSetup(Repository, new System.Text.StringBuilder());
+                var setup = new RaltaDor.IceNet.Domain.Platform.Setup.PlatformSetup(Repository, new System.Text.StringBuilder());
                 setup.Setup();
             });
         }
