@@ -56,15 +56,6 @@ namespace RaltaDor.IceNet.CoreImpl.Internal
 
 namespace RaltaDor.IceNet.CoreImpl.Base
 {
-    /// <summary>
-    /// The audit trail of an object implementation (XmlDataWriter casts the object to it). No
-    /// repository object implements it yet, so WriteAuditTrail throws as its comment says.
-    /// </summary>
-    public interface ObjectImpl { byte[] GetAuditTrail(); }
-
-    /// <summary>Takes the imported audit trail of an object (DataImporter casts the object to it).</summary>
-    public interface ObjectWrapper { void AddAuditEvents(byte[] auditTrailContent); }
-
     /// <summary>Attribute reading of the XML model files (070 XmlUtils.GetOptionalAttribute, re-created here).</summary>
     internal static class XmlHelper
     {

@@ -3,17 +3,18 @@ using System.Text;
 namespace RaltaDor.IceNet.CoreImpl.Model
 {
   /// <summary>
-  /// Schema name rules: dot-separated parts of [A-Za-z0-9_], none starting with a digit; the
-  /// empty string counts as valid.
+  /// Schema name rules: dot-separated non-empty parts of [A-Za-z0-9_], the name not starting with a
+  /// digit (a later part may, as in "NR.1"); the empty string counts as valid.
   /// </summary>
   public static class SchemaNameUtilsImpl
   {
     public static bool IsGoodName(string str)
     {
       if (str.Length == 0) return true;
+      if (char.IsDigit(str[0])) return false;
       foreach (string part in str.Split('.'))
       {
-        if (part.Length == 0 || char.IsDigit(part[0])) return false;
+        if (part.Length == 0) return false;
         foreach (char c in part)
           if (!IsNameChar(c)) return false;
       }

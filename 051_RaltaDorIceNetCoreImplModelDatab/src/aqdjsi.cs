@@ -153,7 +153,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CCheckImpl.CheckParamNotTooLong("name", name, ModelUtils.MaxNameLength);
             CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
             CCheckImpl.CheckParamNotNull("name", name, true);
-            CCheckImpl.CheckParamNotNull("description", description, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
             CCheckImpl.CheckParamHasValidChars("name", name);
 
             // The current name is checked as well as the new one, so a policy whose name starts

@@ -192,7 +192,8 @@ public class CInProcFile : ObjectDecorator, IFile, IContentStorage, IFileAdmin, 
 
         String extension = Path.GetExtension(filename);
         long contentSize = aContent.Length;
-        String contentHash = StringUtil.ConvertBinaryToHexString(SecurityUtils.Sha1Compute(aContent));
+        // Content hashes are lower-case hexadecimal, as the SDK's FileUtils.CalculateHash gives them.
+        String contentHash = StringUtil.ConvertBinaryToHexString(SecurityUtils.Sha1Compute(aContent)).ToLowerInvariant();
 
         ContentVersion created = WriteContentVersion(newVersion, description, filename, contentSize, contentHash, null);
         Extension = extension;

@@ -313,7 +313,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
     l_i := itm(p_itemtype);
     chk(has('t_party', p_partyid), 20037, 'PDTX_ADM_PARTY_NEX');
     chk(has(l_i.itab, p_itemid2), l_i.code, l_i.nex);
-    EXECUTE IMMEDIATE 'UPDATE ' || l_i.acl || ' SET c_auth = :1 WHERE ' || l_i.col || ' = :2 AND c_partyid = :3' USING p_auth, p_itemid2, p_partyid;
+    EXECUTE IMMEDIATE 'UPDATE ' || l_i.acl || ' SET c_auth = GREATEST(c_auth, :1) WHERE ' || l_i.col || ' = :2 AND c_partyid = :3' USING p_auth, p_itemid2, p_partyid;
     IF SQL%ROWCOUNT = 0 THEN
       EXECUTE IMMEDIATE 'INSERT INTO ' || l_i.acl || ' (' || l_i.col || ', c_partyid, c_auth) VALUES (:1, :2, :3)' USING p_itemid2, p_partyid, p_auth;
     END IF;
@@ -364,7 +364,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
     chk(has('t_partyinfo', p_userid), 20066, 'PDTX_ADM_USRID_NEX');
     chk(has('t_objinst', p_objid), 20029, 'PDTX_INS_OBJCT_NEX');
     chk(has('t_filecontent', p_contentid), 20063, 'PDTX_INS_FLCNT_NEX');
-    SELECT NVL(MAX(c_version), 0) + 1 INTO p_version FROM t_file WHERE c_objid = p_objid;
+    SELECT NVL(MAX(c_version), -1) + 1 INTO p_version FROM t_file WHERE c_objid = p_objid;
     INSERT INTO t_file (c_objid, c_version, c_descr, c_contentid, c_filename, c_crtd_by, c_crtd_on, c_mdfd_by, c_mdfd_on)
     VALUES (p_objid, p_version, p_descr, p_contentid, p_filename, p_userid, l_ts, p_userid, l_ts);
   END up_spdm_file_create;
@@ -379,7 +379,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
       p_size OUT NUMBER, p_hash OUT VARCHAR2, p_crtd_by OUT VARCHAR2, p_crtd_on OUT DATE, p_mdfd_by OUT VARCHAR2, p_mdfd_on OUT DATE) IS
     l_version NUMBER := p_version;
   BEGIN
-    IF l_version IS NULL OR l_version <= 0 THEN SELECT MAX(c_version) INTO l_version FROM t_file WHERE c_objid = p_objid; END IF;
+    IF l_version IS NULL OR l_version < 0 THEN SELECT MAX(c_version) INTO l_version FROM t_file WHERE c_objid = p_objid; END IF;
     SELECT f.c_version, f.c_descr, v.c_id, v.c_name, v.c_dispname, v.c_vaulttype, fc.c_id, fc.c_uuid, f.c_filename, fc.c_size, fc.c_hash, pc.c_name, f.c_crtd_on,
       pm.c_name, f.c_mdfd_on
     INTO p_is_version, p_descr, p_vaultid, p_vaultname, p_vaultdispname, p_vaulttype, p_contentid, p_fileuuid, p_filename, p_size, p_hash, p_crtd_by, p_crtd_on,

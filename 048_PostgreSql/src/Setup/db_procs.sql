@@ -774,7 +774,7 @@ BEGIN
   IF NOT EXISTS (SELECT 1 FROM t_party WHERE c_id = p_partyid) THEN PERFORM pdtx('PDTX_ADM_PARTY_NEX'); END IF;
   PERFORM chk_item(p_itemtype, p_itemid2);
   SELECT * INTO i FROM itm(p_itemtype);
-  EXECUTE format('INSERT INTO %I (%I, c_partyid, c_auth) VALUES ($1, $2, $3) ON CONFLICT (%I, c_partyid) DO UPDATE SET c_auth = EXCLUDED.c_auth', i.acl, i.col, i.col) USING p_itemid2, p_partyid, p_auth;
+  EXECUTE format('INSERT INTO %I (%I, c_partyid, c_auth) VALUES ($1, $2, $3) ON CONFLICT (%I, c_partyid) DO UPDATE SET c_auth = greatest(%I.c_auth, EXCLUDED.c_auth)', i.acl, i.col, i.col, i.acl) USING p_itemid2, p_partyid, p_auth;
 END $$;
 CREATE OR REPLACE FUNCTION up_spdm_auth_remove(p_partyid INT, p_itemtype TEXT, p_itemid2 INT) RETURNS VOID LANGUAGE plpgsql AS $$
 DECLARE i RECORD; n INT;
@@ -1052,7 +1052,7 @@ BEGIN
   PERFORM chk_user(p_userid);
   IF NOT EXISTS (SELECT 1 FROM t_objinst WHERE c_id = p_objid) THEN PERFORM pdtx('PDTX_INS_OBJCT_NEX'); END IF;
   IF NOT EXISTS (SELECT 1 FROM t_filecontent WHERE c_id = p_contentid) THEN PERFORM pdtx('PDTX_INS_FLCNT_NEX'); END IF;
-  SELECT coalesce(max(c_version), 0) + 1 INTO p_version FROM t_file WHERE c_objid = p_objid;
+  SELECT coalesce(max(c_version), -1) + 1 INTO p_version FROM t_file WHERE c_objid = p_objid;
   INSERT INTO t_file (c_objid, c_version, c_descr, c_contentid, c_filename, c_crtd_by, c_crtd_on, c_mdfd_by, c_mdfd_on)
   VALUES (p_objid, p_version, coalesce(p_descr, ''), p_contentid, coalesce(p_filename, ''), p_userid, coalesce(p_timestamp, utcnow()), p_userid, coalesce(p_timestamp, utcnow()));
 END $$;
@@ -1078,7 +1078,7 @@ FROM t_file f JOIN t_filecontent fc ON fc.c_id = f.c_contentid JOIN t_vault v ON
 CREATE OR REPLACE FUNCTION up_spdm_file_getversion(p_objid INT, p_version BIGINT, OUT p_is_version BIGINT, OUT p_descr TEXT, OUT p_vaultid INT, OUT p_vaultname TEXT, OUT p_vaultdispname TEXT,
   OUT p_vaulttype INT, OUT p_contentid INT, OUT p_fileuuid TEXT, OUT p_filename TEXT, OUT p_size BIGINT, OUT p_hash TEXT, OUT p_crtd_by TEXT, OUT p_crtd_on TIMESTAMP,
   OUT p_mdfd_by TEXT, OUT p_mdfd_on TIMESTAMP) LANGUAGE sql AS $$
-SELECT * FROM up_spdm_file_getversions(p_objid) WHERE r_version = CASE WHEN p_version > 0 THEN p_version ELSE (SELECT max(c_version) FROM t_file WHERE c_objid = p_objid) END $$;
+SELECT * FROM up_spdm_file_getversions(p_objid) WHERE r_version = CASE WHEN p_version >= 0 THEN p_version ELSE (SELECT max(c_version) FROM t_file WHERE c_objid = p_objid) END $$;
 -- number ranges, common cache
 CREATE OR REPLACE FUNCTION up_spdm_numberrange_create(p_name TEXT, p_dispname TEXT, p_descr TEXT, p_minval BIGINT, p_maxval BIGINT, OUT p_id INT) LANGUAGE plpgsql AS $$
 BEGIN

@@ -1487,7 +1487,7 @@ BEGIN
   SELECT @acl = acl, @col = col, @nex = nex FROM dbo.uf_itm(@itemtype);
   IF NOT EXISTS (SELECT 1 FROM t_party WHERE c_id = @partyid) BEGIN RAISERROR('PDTX_ADM_PARTY_NEX', 16, 1); RETURN; END;
   IF dbo.uf_item_exists(@itemtype, @itemid2) = 0 BEGIN RAISERROR(@nex, 16, 1); RETURN; END;
-  SET @sql = N'UPDATE ' + @acl + N' SET c_auth = @auth WHERE ' + @col + N' = @itemid AND c_partyid = @partyid;
+  SET @sql = N'UPDATE ' + @acl + N' SET c_auth = CASE WHEN c_auth > @auth THEN c_auth ELSE @auth END WHERE ' + @col + N' = @itemid AND c_partyid = @partyid;
 IF @@ROWCOUNT = 0 INSERT INTO ' + @acl + N' (' + @col + N', c_partyid, c_auth) VALUES (@itemid, @partyid, @auth);';
   EXEC sp_executesql @sql, N'@itemid INT, @partyid INT, @auth INT', @itemid2, @partyid, @auth;
 END
@@ -1916,7 +1916,7 @@ BEGIN
   IF NOT EXISTS (SELECT 1 FROM t_objinst WHERE c_id = @objid) BEGIN RAISERROR('PDTX_INS_OBJCT_NEX', 16, 1); RETURN; END;
   IF NOT EXISTS (SELECT 1 FROM t_filecontent WHERE c_id = @contentid) BEGIN RAISERROR('PDTX_INS_FLCNT_NEX', 16, 1); RETURN; END;
   SET @timestamp = ISNULL(@timestamp, GETUTCDATE());
-  SELECT @version = ISNULL(MAX(c_version), 0) + 1 FROM t_file WHERE c_objid = @objid;
+  SELECT @version = ISNULL(MAX(c_version), -1) + 1 FROM t_file WHERE c_objid = @objid;
   INSERT INTO t_file (c_objid, c_version, c_descr, c_contentid, c_filename, c_crtd_by, c_crtd_on, c_mdfd_by, c_mdfd_on)
   VALUES (@objid, @version, ISNULL(@descr, ''), @contentid, ISNULL(@filename, ''), @userid, @timestamp, @userid, @timestamp);
 END
@@ -1955,13 +1955,13 @@ BEGIN
   WHERE f.c_objid = @objid ORDER BY f.c_version;
 END
 GO
--- @version 0 or less: the latest version
+-- @version below 0: the latest version (versions are numbered from 0)
 CREATE OR ALTER PROCEDURE up_spdm_file_getversion @objid INT, @version BIGINT, @is_version BIGINT OUTPUT, @descr NVARCHAR(256) OUTPUT, @vaultid INT OUTPUT, @vaultname VARCHAR(128) OUTPUT,
   @vaultdispname NVARCHAR(64) OUTPUT, @vaulttype INT OUTPUT, @contentid INT OUTPUT, @fileuuid VARCHAR(64) OUTPUT, @filename NVARCHAR(256) OUTPUT, @size BIGINT OUTPUT,
   @hash VARCHAR(40) OUTPUT, @crtd_by VARCHAR(128) OUTPUT, @crtd_on DATETIME OUTPUT, @mdfd_by VARCHAR(128) OUTPUT, @mdfd_on DATETIME OUTPUT AS
 BEGIN
   SET NOCOUNT ON;
-  IF @version IS NULL OR @version <= 0 SELECT @version = MAX(c_version) FROM t_file WHERE c_objid = @objid;
+  IF @version IS NULL OR @version < 0 SELECT @version = MAX(c_version) FROM t_file WHERE c_objid = @objid;
   SELECT @is_version = f.c_version, @descr = f.c_descr, @vaultid = v.c_id, @vaultname = v.c_name, @vaultdispname = v.c_dispname, @vaulttype = v.c_vaulttype, @contentid = fc.c_id,
     @fileuuid = fc.c_uuid, @filename = f.c_filename, @size = fc.c_size, @hash = fc.c_hash, @crtd_by = pc.c_name, @crtd_on = f.c_crtd_on, @mdfd_by = pm.c_name, @mdfd_on = f.c_mdfd_on
   FROM t_file f JOIN t_filecontent fc ON fc.c_id = f.c_contentid JOIN t_vault v ON v.c_id = fc.c_vaultid

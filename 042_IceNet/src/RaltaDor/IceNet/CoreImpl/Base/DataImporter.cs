@@ -382,10 +382,10 @@ namespace RaltaDor.IceNet.CoreImpl.Base {
 				this.mXmlObjectQualifications.Add(lObject.Id, pObjectInfo.Qualifications.ToArray());
 			}
 			
-			// Audit events are added through the object wrapper, which requires the cast object to
-			// be of that type.
+			// Audit events are appended to the base object's trail (IBaseObject), which requires the cast
+			// object to be of that type.
 			if (pObjectInfo.AuditTrailContent != null && pObjectInfo.AuditTrailContent.Length > 0) {
-				((ObjectWrapper)lObject.Cast<IObject>()).AddAuditEvents(pObjectInfo.AuditTrailContent);
+				((IBaseObject)lObject.Cast<IObject>()).RetraceUpdateAuditTrailContent(pObjectInfo.AuditTrailContent);
 			}
 		}
 

@@ -471,9 +471,9 @@ public class XmlDataWriter : IXmlDataWriter
 
     public void WriteAuditTrail(IObject pObject)
     {
-        // The audit trail is read through the concrete ObjectImpl, so this cast throws for any
-        // IObject implementation that is not backed by ObjectImpl.
-        byte[] auditTrail = ((ObjectImpl)pObject.Cast<IObject>()).GetAuditTrail();
+        // The audit trail is read through the base object's trail (IBaseObject), so this cast throws
+        // for any IObject implementation that has no trail.
+        byte[] auditTrail = ((IBaseObject)pObject.Cast<IObject>()).RetraceReadAuditTrailContent();
         // An empty audit trail writes no AuditTrail element at all, rather than an empty one.
         if (auditTrail.Length == 0)
             return;

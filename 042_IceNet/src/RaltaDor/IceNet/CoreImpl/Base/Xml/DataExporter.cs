@@ -430,9 +430,11 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 			}
 			catch (Exception ex)
 			{
-				// A failed object is logged and skipped. Output for that object may already be
-				// partly written.
-				ReportException("WriteObject", String.Format("Error writing object [ID={0}]: {1}", pObject.Id, ex.Message), ex);
+				// A failed object is logged and ends the export with an XML error that names the
+				// object. Output for that object may already be partly written.
+				string message = String.Format("Error writing object [ID={0}]: {1}", pObject.Id, ex.Message);
+				ReportException("WriteObject", message, ex);
+				throw ExceptionHelper.CreateXmlError1400(ex, message);
 			}
 		}
 

@@ -398,10 +398,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             ExecuteRegisteredPreCommitAction(ktayop.eoxhro);
 
             int itemId2 = -1;
-            // Only policy items are accepted here. Every other type is refused before the database
-            // is called.
-            if (itemType == AuthorizedItemType.Policy)
-                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
+            // Only objects are accepted here (the repository asks for an object's level over the
+            // policies it belongs to). Every other type is refused before the database is called.
+            if (itemType == AuthorizedItemType.Object)
+                itemId2 = ktayok.fubqht(itemId, qwqhki.cwibfc);
             else qwqhkm.gpnvzf(null, $"Unsupported authorized item type [{itemType}]");
 
             authLevel = 0;
