@@ -644,9 +644,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         IsValueAssigned = false
                     };
 
-                    // Bulk attributes are left out of the result entirely, not returned with
-                    // default values.
-                    if (attrDef.StorageType == AttrStorageType.Bulk)
+                    // Table attributes (not stored with relationships) are left out of the result
+                    // entirely, not returned with default values.
+                    if (attrDef.StorageType == AttrStorageType.Table)
                     {
                         continue;
                     }
@@ -855,9 +855,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         CheckAttrValueType(attrValue.AttrDef, attrValue.Value);
                     }
 
-                    // Bulk attributes are checked for type but never stored here. They add no
+                    // Table attributes are checked for type but never stored here. They add no
                     // record and do not set usesBulkAttributes.
-                    if (attrValue.AttrDef.StorageType == AttrStorageType.Bulk)
+                    if (attrValue.AttrDef.StorageType == AttrStorageType.Table)
                     {
                         continue;
                     }

@@ -301,8 +301,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <param name="isInactive">New inactive status of user party</param>
         protected virtual void Update(string name, string description, string externalId, bool isInactive)
         {
-            // Check properties (a null external id is no external id, see ExternalId)
-            externalId = externalId ?? string.Empty;
+            // Check properties
             CCheckImpl.CheckParamNotNull("name", name, true);
             CCheckImpl.CheckParamNotNull("description", description, false);
             CCheckImpl.CheckParamNotNull("externalId", externalId, false);

@@ -141,7 +141,6 @@ public enum AttrValueType
     Number = Real,
     NumericInteger = Integer,
     Int32 = Integer,
-    FLOAT = Real,
     REAL = Real,
     Time = DateTime,
     DATE = DateTime

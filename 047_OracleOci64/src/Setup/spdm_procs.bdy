@@ -1004,6 +1004,8 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
   PROCEDURE up_spdm_objtype_delete (p_id IN NUMBER) IS
   BEGIN
     chk(has('t_objtype', p_id), 20006, 'PDTX_SCM_OBJTP_NEX');
+    DELETE FROM t_relinst WHERE c_objfromid IN (SELECT c_id FROM t_objinst WHERE c_objtypeid = p_id) OR c_objtoid IN (SELECT c_id FROM t_objinst WHERE c_objtypeid = p_id);
+    DELETE FROM t_objinst WHERE c_objtypeid = p_id;
     DELETE FROM t_attrdef WHERE c_objtypeid = p_id;
     DELETE FROM t_inherit WHERE c_super = p_id OR c_sub = p_id;
     DELETE FROM t_roletype WHERE c_objtypeid = p_id;

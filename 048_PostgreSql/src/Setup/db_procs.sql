@@ -155,6 +155,8 @@ END $$;
 CREATE OR REPLACE FUNCTION up_spdm_objtype_delete(p_id INT) RETURNS VOID LANGUAGE plpgsql AS $$
 BEGIN
   IF NOT EXISTS (SELECT 1 FROM t_objtype WHERE c_id = p_id) THEN PERFORM pdtx('PDTX_SCM_OBJTP_NEX'); END IF;
+  DELETE FROM t_relinst WHERE c_objfromid IN (SELECT c_id FROM t_objinst WHERE c_objtypeid = p_id) OR c_objtoid IN (SELECT c_id FROM t_objinst WHERE c_objtypeid = p_id);
+  DELETE FROM t_objinst WHERE c_objtypeid = p_id;
   DELETE FROM t_attrdef WHERE c_objtypeid = p_id;
   DELETE FROM t_inherit WHERE c_super = p_id OR c_sub = p_id;
   DELETE FROM t_roletype WHERE c_objtypeid = p_id;

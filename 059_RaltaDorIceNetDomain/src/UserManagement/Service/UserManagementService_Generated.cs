@@ -220,7 +220,9 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       {
         foreach (var pUserAlternative in pUserAlternatives)
         {
-          pUserAlternative.ExternalId = null;
+          // The alternatives keep the common pattern with a number of their own ("u1:7"), so they
+          // stay alternatives of the mapped user, which alone gets the bare pattern.
+          pUserAlternative.ExternalId = sCommonPattern + ":" + pUserAlternative.Id;
         }
         pNewUser.ExternalId = sCommonPattern;
       });

@@ -300,10 +300,10 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 		private void SetUpModelForAttributeTest()
 		{
 			IPackage vsPackage = Repository.CreatePackage("P", "P", "", "1.0.0.0");
-			IAttrType at1 = Repository.CreateAttrType("P.AT1", "AT1", "", AttrValueType.INTEGER, "", "", vsPackage);
-			IAttrType at2 = Repository.CreateAttrType("P.AT2", "AT2", "", AttrValueType.FLOAT, "", "", vsPackage);
-			IAttrType at3B = Repository.CreateAttrType("P.AT3B", "AT3 B", "", AttrValueType.INTEGER, "", "", vsPackage);
-			IAttrType at4B = Repository.CreateAttrType("P.AT4B", "AT4 B", "", AttrValueType.FLOAT, "", "", vsPackage);
+			IAttrType at1 = Repository.CreateAttrType("P.AT1", "AT1", "", AttrValueType.String, "", "", vsPackage);
+			IAttrType at2 = Repository.CreateAttrType("P.AT2", "AT2", "", AttrValueType.DateTime, "", "", vsPackage);
+			IAttrType at3B = Repository.CreateAttrType("P.AT3B", "AT3 B", "", AttrValueType.String, "", "", vsPackage);
+			IAttrType at4B = Repository.CreateAttrType("P.AT4B", "AT4 B", "", AttrValueType.DateTime, "", "", vsPackage);
 			IObjType ot1 = Repository.CreateObjType("P.OT1", "OT1", "", false, vsPackage);
 			IObjType ot2 = Repository.CreateObjType("P.OT2", "OT2", "", false, vsPackage);
 			IObjType ot3 = Repository.CreateObjType("P.OT3", "OT3", "", false, vsPackage);

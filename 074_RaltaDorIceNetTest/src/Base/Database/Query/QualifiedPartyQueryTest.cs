@@ -196,7 +196,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			DatabaseUtils.PrintResultSet(Console.Out, table);
 
 			// query at least one match
-			findQuerySpecification.Constraints[findQuerySpecification.Constraints.Count - 1].ConstraintType = FindConstraintType.In;
+			findQuerySpecification.Constraints[findQuerySpecification.Constraints.Count - 1].ConstraintType = FindConstraintType.InSet;
 
 			// The earlier single value is removed so that only the array reaches the In
 			// constraint.

@@ -565,10 +565,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         ObjAttrDefRecord [] aoAttrDefsDummy;
         ObjTypeGetAttrDefs (objTypeId, out aoAttrDefsDummy);
 
-        // This inspects the attribute definitions as they stand when the call is made. If any
-        // extended attribute already exists, the side table is assumed to exist and only a column
-        // is added. Otherwise the table is created with this single attribute column.
-        if( aoAttrDefsDummy.Where(x => x.StorageType == AttrStorageType.Standard == true).ToArray().Length > 0 )
+        // This inspects the other attribute definitions (the new one is stored already). If any
+        // other extended attribute exists, the side table exists and only a column is added.
+        // Otherwise the table is created with this single attribute column.
+        if( aoAttrDefsDummy.Where(x => x.StorageType == AttrStorageType.Standard && x.Id != attrDefId).ToArray().Length > 0 )
         {
           sql =
             "ALTER TABLE t_xo_" + objTypeId +
@@ -638,10 +638,9 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         ObjAttrDefRecord [] aoAttrDefsDummy;
         ObjTypeGetAttrDefs (objTypeId, out aoAttrDefsDummy);
 
-        // This branch assumes the definitions still show other extended attributes after this one
-        // is removed. In that case only the column is dropped, and otherwise the whole side table
-        // goes.
-        if ( aoAttrDefsDummy.Where(x => x.StorageType == AttrStorageType.Standard == true).ToArray().Length > 0 )
+        // When other extended attributes remain besides this one (whose row is still stored),
+        // only the column is dropped; otherwise the whole side table goes.
+        if ( aoAttrDefsDummy.Where(x => x.StorageType == AttrStorageType.Standard && x.Id != attrDefId).ToArray().Length > 0 )
         {
           sql =
             "ALTER TABLE t_xo_" + objTypeId +

@@ -350,8 +350,9 @@ public partial class CDatabase : IDatabase, ICommandFactory
 
         List<RelAttrValueRecord> aAttrValuesList = new List<RelAttrValueRecord> ();
 
-        // include only existing non reference attributes.
-        IRelAttrDef[] aAttrDefs = pRelType.GetAttrDefs ().Where (_ => _.AttrType.ValueType != AttrValueType.Enum).ToArray ();
+        // include only the attributes with a column of their own (t_xr_<relTypeId> holds one per
+        // single-value attribute; bulk values are in c_bulk).
+        IRelAttrDef[] aAttrDefs = pRelType.GetAttrDefs ().Where (_ => _.StorageType == AttrStorageType.Standard).ToArray ();
 
 
         // With no columns the SELECT would be invalid SQL, so no query is sent and an empty array
