@@ -142,7 +142,7 @@ public enum AttrValueType
     NumericInteger = Integer,
     Int32 = Integer,
     REAL = Real,
-    Time = DateTime,
+    Time = Real,
     DATE = DateTime
 }
 

@@ -953,7 +953,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Implementation
             attrType0 = Repository.CreateAttrType("AT0", "AT0", "AT0", AttrValueType.Bool, "", "", package);
             attrType1 = Repository.CreateAttrType("AT1", "AT1", "AT1", AttrValueType.Real, "", "", package);
             attrType2 = Repository.CreateAttrType("AT2", "AT2", "AT2", AttrValueType.DateTime, "", "", package);
-            attrType3 = Repository.CreateAttrType("AT3", "AT3", "AT3", AttrValueType.Int32, "", "", package);
+            attrType3 = Repository.CreateAttrType("AT3", "AT3", "AT3", AttrValueType.Enum, "", "", package);
             attrType4 = Repository.CreateAttrType("AT4", "AT4", "AT4", AttrValueType.Date, "", "", package);
             attrType5 = Repository.CreateAttrType("AT5", "AT5", "AT5", AttrValueType.Time, "", "", package);
             // AT6 backs two object type definitions and two relationship type definitions, which
