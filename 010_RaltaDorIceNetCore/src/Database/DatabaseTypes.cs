@@ -183,7 +183,8 @@ namespace RaltaDor.IceNet.Core.Database {
         // spellings of the product's tests (074)
         ObjTypeFrom = Object,
         PrimaryObjectSet = Object,
-        User = Object
+        User = Object,
+        Main = Object
     }
 
     /// <summary>

@@ -29,5 +29,8 @@ public enum VaultType
     Default = DatabaseVault,
     FileSystem = FileVault,
     IceNet = FileVault,
-    BadgedInOut = FileVault
+    BadgedInOut = FileVault,
+    // spellings of the BatchHub engine (060)
+    Local = DatabaseVault,
+    General = DatabaseVault
 }

@@ -108,6 +108,9 @@ public enum AttrValueType
     VTInteger = Integer,
     VTReal = Real,
     VTDate = DateTime,
+    // spellings of the data warehouse (025)
+    LONG = Integer,
+    Decimal = Real,
     Vec_Integer = Integer,
     Vec_Real = Real,
     eAttrType_String = String,
@@ -143,7 +146,10 @@ public enum AttrValueType
     Int32 = Integer,
     REAL = Real,
     Time = Real,
-    DATE = DateTime
+    DATE = DateTime,
+    // spellings of the BatchHub engine (060)
+    Standard = String,
+    AUTO = String
 }
 
 public enum AttrStorageType
@@ -189,6 +195,12 @@ public enum AttrStorageType
     BINARY = Bulk,
     Blob = Bulk,
     ATTRIBUTE_TABLE = Bulk,
+    // spellings of the BatchHub engine (060)
+    Small = Standard,
+    TABLE_ATTR = Table,
+    // spellings of the data warehouse (025): memo and XML bulk values share the bulk column
+    MemoStore = Bulk,
+    XmlBulk = Bulk,
     TABLE = Table
 }
 
@@ -227,12 +239,17 @@ public enum RelDirection
     Outbound = Forward,
     Related = Forward,
     rdInbound = Reverse,
+    // fulltext indexer's (026) spelling of an authorization step against the relationship
+    Inbound = Reverse,
     Reversed = Reverse,
     RelFromObj = Reverse,
     // spellings of the Oracle driver (047)
     FORWARD = Forward,
     forward = Forward,
-    reverse = Reverse
+    reverse = Reverse,
+    IN = Reverse,
+    // spelling of the desktop client (041)
+    RelAToRelB = Forward
 }
 
 public enum Direction
@@ -271,7 +288,12 @@ public enum Direction
     END_TO_START = To,
     start = From,
     end = To,
-    Reverse = To
+    Reverse = To,
+    // spellings of the desktop client (041): the end that is asked for, A the from end, B the to end
+    RelAToRelB = From,
+    RelBToRelA = To,
+    Up = From,
+    Down = To
 }
 
 public enum Cardinality
@@ -286,6 +308,8 @@ public enum Cardinality
     ZeroToOne = C0_1,
     ZeroOrN = C0_n,
     ZeroOrMany = C0_n,
+    // fulltext indexer's (026) spelling
+    Many = C0_n,
     OneOrN = C1_n,
     OneOrMany = C1_n,
     CARD_ONE = C1,
@@ -310,7 +334,6 @@ public enum Cardinality
     Nm = C1_n,
     Nt = Aggregation,
     // spellings of the product's tests (074)
-    Many = C0_n,
     ManyMany = C0_n,
     ManyToMany = C0_n,
     ZeroOrMore = C0_n,

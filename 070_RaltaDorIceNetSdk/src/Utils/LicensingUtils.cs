@@ -42,12 +42,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
         }
 
         /// <summary>
-        /// Throws the core's licence error 1141 when the repository's licence does not cover the
-        /// feature; a repository without licence covers no feature.
+        /// Throws the core's licence error 1141 when the feature is not licensed for the user
+        /// (<see cref="IsFeatureLicensedForUser"/>).
         /// </summary>
-        public static void CheckFeatureLicensed(IRepository pRepository, string featureName)
+        public static void CheckFeatureLicensedForUser(IRepository pRepository, string featureName, string userName)
         {
-            if (pRepository.LicenseInfo == null || !pRepository.LicenseInfo.IsFeatureLicensed(featureName))
+            if (!IsFeatureLicensedForUser(pRepository, featureName, userName))
             {
                 ExceptionHelper.ThrowFeatureNotLicensed(null, featureName);
             }
@@ -55,11 +55,11 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
         /// <summary>
         /// Throws the core's licence error 1141 when the repository's licence does not cover the
-        /// feature for the user (as IsFeatureLicensedForUser tells).
+        /// feature; a repository without licence covers no feature.
         /// </summary>
-        public static void CheckFeatureLicensedForUser(IRepository pRepository, string featureName, string userName)
+        public static void CheckFeatureLicensed(IRepository pRepository, string featureName)
         {
-            if (!IsFeatureLicensedForUser(pRepository, featureName, userName))
+            if (pRepository.LicenseInfo == null || !pRepository.LicenseInfo.IsFeatureLicensed(featureName))
             {
                 ExceptionHelper.ThrowFeatureNotLicensed(null, featureName);
             }

@@ -118,6 +118,12 @@ namespace DevExpress.XtraTreeList
             node.Tag = tag;
             return node;
         }
+        public TreeListNode AppendNode(object nodeData, int parentNodeId, object tag)
+        {
+            TreeListNode node = AppendNode(nodeData, parentNodeId);
+            node.Tag = tag;
+            return node;
+        }
         public TreeListNode AppendNode(object nodeData, int parentNodeId, int imageIndex, int selectImageIndex, int stateImageIndex)
             => AppendNode(nodeData, FindNodeByID(parentNodeId), imageIndex, selectImageIndex, stateImageIndex);
         public TreeListNode AppendNode(object nodeData, int parentNodeId, int imageIndex, int selectImageIndex, int stateImageIndex, CheckState checkState)
@@ -133,6 +139,7 @@ namespace DevExpress.XtraTreeList
             return node;
         }
 
+        public void SetNodeIndex(TreeListNode node, int index) => (node.ParentNode == null ? Nodes : node.ParentNode.Nodes).Move(node, index);
         public void DeleteNode(TreeListNode node) => (node.ParentNode == null ? Nodes : node.ParentNode.Nodes).Remove(node);
         public void ClearNodes() => Nodes.Clear();
         public void MakeNodeVisible(TreeListNode node) => node.ViewNode.EnsureVisible();
@@ -259,7 +266,9 @@ namespace DevExpress.XtraTreeList
             CloseEditor();
             if (Equals(value, target[2])) return;
             node.SetValue(column, value);
-            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(node, column, value));
+            var args = new CellValueChangedEventArgs(node, column, value);
+            CellValueChanged?.Invoke(this, args);
+            if (!Equals(args.Value, value)) node.SetValue(column, args.Value);
         }
 
         private void CloseEditor()

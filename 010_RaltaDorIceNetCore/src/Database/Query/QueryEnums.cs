@@ -119,7 +119,18 @@ public enum FindFieldType
     BoId = Id,
     // iceadm's (022) spellings: the object's id, the relationship's id
     ID = Id,
-    IntRelId = Id
+    IntRelId = Id,
+    // spellings of the BatchHub engine (060)
+    EnvField = AttrValue,
+    AttrText = AttrValue,
+    StandardField = Name,
+    ThisObjDisplayName = Description,
+    Guid = Id,
+    Loadobject = Object,
+    Changedon = ModifiedOn,
+    // spellings of the BatchHub UI (063): its job name and description columns
+    REGULAR = Name,
+    TEXT = Description
 }
 
 public enum JoinFieldType
@@ -246,7 +257,18 @@ public enum FindConstraintType
     // iceadm's (022) spellings: the Id cursor of its paged scans, and a relationship that exists
     // (a Symbol constraint adds no condition beyond the join of its steps)
     IdGreater = Greater,
-    IsNotNull = Symbol
+    IsNotNull = Symbol,
+    EqualNotNull = Equal,
+    Eq = Equal,
+    Ne = NotEqual,
+    Lt = Less,
+    Le = LessOrEqual,
+    Gt = Greater,
+    Ge = GreaterOrEqual,
+    Bt = Between,
+    Lk = Like,
+    GreaterThan = Greater,
+    GreaterThanOrEqual = GreaterOrEqual
 }
 
 public enum JoinConstraintType
@@ -355,7 +377,24 @@ public enum FindRange
     Hierarchy = ObjectOnly,
     Tree = FolderTree,
     InTreeFolder = FolderTree,
-    OnlyJustMatching = Folder
+    OnlyJustMatching = Folder,
+    // spellings of the BatchHub engine (060)
+    Latest = ObjectOnly,
+    Never = ObjectOnly,
+    From = ObjectOnly,
+    OnlyThis = ObjectOnly,
+    Document = Folder,
+    // spellings of the BatchHub tool (023)
+    ThisOnly = ObjectOnly,
+    Root = ObjectOnly,
+    // spellings of the desktop client (041)
+    UNLIMITED = ObjectOnly,
+    WITHIN_FOLDER = Folder,
+    // spellings of the BatchHub UI (063): queue and worker configs, jobs of a queue, wherever they are
+    Own = ObjectOnly,
+    Folders = ObjectOnly,
+    BothIgnoreCase = ObjectOnly,
+    AllLocal = ObjectOnly,
 }
 
 public enum FindItemType
@@ -378,7 +417,12 @@ public enum FindItemType
     // spelling of the batch processing queries (008)
     Field = Object,
     // iceadm's (022) spellings
-    RelAttr = Relationship
+    RelAttr = Relationship,
+    // spellings of the BatchHub engine (060)
+    ThisItem = Object,
+    Default = Object,
+    // spelling of the BatchHub UI (063)
+    OBJECT = Object
 }
 
 public enum JoinItemType
@@ -403,7 +447,9 @@ public enum ExpandItemType
     ObjectID = Object,
     ObjId = Object,
     // spellings of the web base (075)
-    DbField = Object
+    DbField = Object,
+    // spellings of the BatchHub engine (060)
+    Default = Object
 }
 
 public enum ExpandFieldType
@@ -453,11 +499,19 @@ public enum ExpandFieldType
     ObjName,
     Access,
     Num,
+    // file fields that the BatchHub engine (060) expands to, as the join query has them
+    ContentFilename,
+    ContentSize,
+    ContentVaultId,
+    FileName = ContentFilename,
+    VaultId = ContentVaultId,
     // spellings of the web base (075)
     LocalValue = Name,
     LocalReference = Id,
     LocalAttrDef = Attribute,
-    Natural = Id
+    Natural = Id,
+    // spellings of the BatchHub client (014)
+    AttrDef = Attribute
 }
 
 public enum JoinAnchorType

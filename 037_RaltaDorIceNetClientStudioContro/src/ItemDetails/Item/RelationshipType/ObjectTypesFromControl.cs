@@ -5,14 +5,13 @@ using System.Windows.Forms;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 using RaltaDor.IceNet.Client.Studio.UI;
 using RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.ObjectType;
-using RaltaDor.IceNet.Client.Studio.UI.Helper;
 using RaltaDor.IceNet.Client.Studio.Resources.Texts;
 using RaltaDor.IceNet.Client.Studio.Controls.Common.Tree;
 
 namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.RelationshipType
 {
     [ItemDetailsContent(ItemType = ItemType.RelationshipType, Caching = true, MaximumHeight = 77, Priority = 1)]
-    public partial class ObjectTypesFromControl : ContentBase, RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.IContent
+    public partial class ObjectTypesFromControl : ContentBase, RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.IContent
     {
         private RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.ObjectType.TreeControl m_pTreeObjectTypesFrom;
         private System.ComponentModel.IContainer components;
@@ -57,6 +56,19 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.RelationshipTy
             m_pTreeObjectTypesFrom.pTreeEventManager.DragOverEmptySpace += Tree_DragOver;
             m_pTreeObjectTypesFrom.pTreeEventManager.DragDrop += Tree_DragDrop;
             m_pTreeObjectTypesFrom.pTreeEventManager.DragDropEmptySpace += Tree_DragDrop;
+        }
+
+        /// <summary>
+        /// A dropped object type is allowed on the from side of the relationship type.
+        /// </summary>
+        private void Tree_DragDrop(object sender, TreeNodeDragEventArgs e)
+        {
+            UI.DragDrop.CDragSingleItemData singleItemData = (UI.DragDrop.CDragSingleItemData)e.Data.GetData(typeof(UI.DragDrop.CDragSingleItemData));
+            if (singleItemData == null || singleItemData.ItemType != ItemType.ObjectType)
+                return;
+            ObjectTypeInfo objectTypeInfo = (ObjectTypeInfo)singleItemData.ItemStructure;
+            if (Service.RelTypeAddObjType(ItemId, objectTypeInfo.Id, Direction.From))
+                UpdateContent();
         }
 
         private void Tree_DragOver(object sender, TreeNodeDragEventArgs e)
