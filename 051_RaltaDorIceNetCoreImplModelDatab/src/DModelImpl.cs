@@ -398,12 +398,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CCheckImpl.CheckParamNotNull(nameof(vaultName), vaultName, true);
             CCheckImpl.CheckParamNotNull(nameof(aContent), aContent);
 
-            // compute the checksum of the written data
+            // compute the checksum of the written data (SHA-1, lower-case hexadecimal, as FileUtils.CalculateHash of the SDK)
             IVault pVault = dbRepository.GetVaultByName(vaultName);
             // The vault content record is created with size and checksum first, then its database
             // id is looked up by UUID for linking.
             FileContent pFileContent = pVault.CreateFileContent(
-                aContent.Length, IdUtils.GetXxHashId(aContent));
+                aContent.Length, RaltaDor.IceNet.CoreImpl.Base.StringUtil.ConvertBinaryToHexString(RaltaDor.IceNet.Base.Basics.SecurityUtils.Sha1Compute(aContent)).ToLowerInvariant());
             string sId = GetNewlyCreatedFileContentId(pFileContent.Uuid);
 
             // Database vaults keep the bytes as a blob by content id; file and crypto vaults receive

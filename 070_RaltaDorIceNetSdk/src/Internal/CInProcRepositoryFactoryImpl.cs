@@ -82,6 +82,10 @@ namespace RaltaDor.IceNet.Sdk.Internal
         /// </summary>
         internal bool m_enforceDependencies = true;
         internal List<Assembly> m_ltImplAssemblies = new List<Assembly>();
-        internal List<IObjectImplFactory> m_ltImplFactories = new List<IObjectImplFactory>();
+        /// <summary>
+        /// The in-process repository's built-in annotation factory is always first (as the database
+        /// connector's CAnnotationImplFactory), so annotation objects cast to IAnnotation.
+        /// </summary>
+        internal List<IObjectImplFactory> m_ltImplFactories = new List<IObjectImplFactory> { new AnnotationImplFactory() };
     }
 }
