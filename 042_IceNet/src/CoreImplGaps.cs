@@ -56,15 +56,6 @@ namespace RaltaDor.IceNet.CoreImpl.Internal
 
 namespace RaltaDor.IceNet.CoreImpl.Base
 {
-    /// <summary>
-    /// The audit trail of an object implementation (XmlDataWriter casts the object to it). No
-    /// repository object implements it yet, so WriteAuditTrail throws as its comment says.
-    /// </summary>
-    public interface ObjectImpl { byte[] GetAuditTrail(); }
-
-    /// <summary>Takes the imported audit trail of an object (DataImporter casts the object to it).</summary>
-    public interface ObjectWrapper { void AddAuditEvents(byte[] auditTrailContent); }
-
     /// <summary>Attribute reading of the XML model files (070 XmlUtils.GetOptionalAttribute, re-created here).</summary>
     internal static class XmlHelper
     {
@@ -98,11 +89,11 @@ namespace RaltaDor.IceNet.Base.Basics
         { return string.Join(",", Array.ConvertAll(aFields, f => CoreImpl.Base.StringUtil.EncodeStringFieldForEscapedString(f, ","))); }
     }
 
-    /// <summary>Splits a Stringifier record back into its fields.</summary>
+    /// <summary>Splits a Stringifier record back into its fields; the empty record is no fields.</summary>
     internal static class StringRestorer
     {
         internal static string[] Restore(string record)
-        { return Array.ConvertAll(record.Split(','), f => CoreImpl.Base.StringUtil.DecodeStringFieldFromEscapedString(f, ',')); }
+        { return record.Length == 0 ? new string[0] : Array.ConvertAll(record.Split(','), f => CoreImpl.Base.StringUtil.DecodeStringFieldFromEscapedString(f, ',')); }
     }
 }
 

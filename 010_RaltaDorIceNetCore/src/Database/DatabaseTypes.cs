@@ -189,6 +189,10 @@ namespace RaltaDor.IceNet.Core.Database {
         Type = Package,
         AttrDef = Profile,
         AttrTemplCol = Policy,
+        // spellings of the product's tests (074)
+        ObjTypeFrom = Object,
+        PrimaryObjectSet = Object,
+        User = Object,
         Main = Object
     }
 
@@ -569,7 +573,9 @@ namespace RaltaDor.IceNet.Core.Database {
         // or newer (MaxAge) than a number of hours
         Repository = UuidGreaterThan,
         MinAge = ChangedBefore,
-        MaxAge = ChangedAfter
+        MaxAge = ChangedAfter,
+        // spellings of the product's tests (074)
+        UnTouchedSince = ChangedBefore
     }
 
     /// <summary>

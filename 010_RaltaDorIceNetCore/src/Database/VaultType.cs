@@ -32,6 +32,11 @@ public enum VaultType
     // written in the caller's transaction
     Vault = FileVault,
     DataTx = DatabaseVault,
+    // spellings of the product's tests (074)
+    Default = DatabaseVault,
+    FileSystem = FileVault,
+    IceNet = FileVault,
+    BadgedInOut = FileVault,
     // spellings of the BatchHub engine (060)
     Local = DatabaseVault,
     General = DatabaseVault

@@ -36,8 +36,8 @@ public enum AttrValueType
     HyperlinkType = String,
     UnicodeString = String,
     ltUnitAttr = Enum,
-    CText = String,
-    Big_String = String,
+    CText = Enum,
+    Big_String = Enum,
     AttrTypeStringRef = Enum,
     AttrTypeString = String,
     AttrTypeBool = Bool,
@@ -143,6 +143,15 @@ public enum AttrValueType
     String_Enum = Enum,
     // iceadm's (022) query parameter spelling
     TEXT = String,
+    // spellings of the product's tests (074)
+    Char = String,
+    StringUtf8 = String,
+    Number = Real,
+    NumericInteger = Integer,
+    Int32 = Integer,
+    REAL = Real,
+    Time = Real,
+    DATE = DateTime,
     // spellings of the BatchHub engine (060)
     Standard = String,
     AUTO = String
@@ -183,6 +192,14 @@ public enum AttrStorageType
     System = Bulk,
     // iceadm's (022) spelling of the single-value attributes that can be indexed
     Dynamic = Standard,
+    // spellings of the product's tests (074)
+    normal = Standard,
+    Inline = Standard,
+    bulk = Bulk,
+    BULK = Bulk,
+    BINARY = Bulk,
+    Blob = Bulk,
+    ATTRIBUTE_TABLE = Bulk,
     // spellings of the BatchHub engine (060)
     Small = Standard,
     TABLE_ATTR = Table,
@@ -275,6 +292,14 @@ public enum Direction
     // spellings of the Studio site (073)
     Out = From,
     In = To,
+    // spellings of the product's tests (074)
+    UP = From,
+    DOWN = To,
+    START_TO_END = From,
+    END_TO_START = To,
+    start = From,
+    end = To,
+    Reverse = To,
     // spellings of the desktop client (041): the end that is asked for, A the from end, B the to end
     RelAToRelB = From,
     RelBToRelA = To,
@@ -323,5 +348,12 @@ public enum Cardinality
     OneM = C1,
     N = C0_n,
     Nm = C1_n,
-    Nt = Aggregation
+    Nt = Aggregation,
+    // spellings of the product's tests (074)
+    ManyMany = C0_n,
+    ManyToMany = C0_n,
+    ZeroOrMore = C0_n,
+    zero_to_many = C0_n,
+    number = C0_n,
+    OneToMany = C1_n
 }

@@ -51,6 +51,8 @@ namespace RaltaDor.IceNet.Test.Base.Database {
                 DatabaseSettings.Service = sService;
                 DatabaseSettings.ConnectionString = ConfigurationManager.AppSettings["Test.Database.ConnectionString"];
             }
+            // The test's own licence for the built-in licence key (see TestLicense).
+            TestLicense.Register(LicenseFilePath);
             // Module setup.
             base.SetUpBase();
         }
@@ -162,6 +164,12 @@ namespace RaltaDor.IceNet.Test.Base.Database {
             ConfigurationManager.AppSettings["Test.HighSpeed"], "true",
             StringComparison.OrdinalIgnoreCase
         );
+
+        /// <summary>Checks that an exception is a T with the given error code.</summary>
+        protected void ExpectIceNetExceptionErrorCode<T>(Exception ex, int errorCode) where T : RaltaDor.IceNet.Core.Runtime.IceNetException {
+            Assert.IsInstanceOf<T>(ex);
+            Assert.AreEqual(errorCode, ((T)ex).ErrorCode);
+        }
 
         protected void DropPrecompiledSql<TQuery>() {
             // Resetting the cached compiled query forces it to be built again, so a test can run

@@ -7,8 +7,6 @@ using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects;
-using RaltaDor.IceNet.Domain.Base;
-using RaltaDor.IceNet.Domain.DX.Model;
 using RaltaDor.IceNet.Domain.Notification;
 using RaltaDor.IceNet.Domain.Notification.BusinessObjects;
 using RaltaDor.IceNet.Domain.Notification.CommonCache;
@@ -16,10 +14,12 @@ using RaltaDor.IceNet.Domain.UserManagement.Service;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.CommonCache;
 using RaltaDor.IceNet.Sdk.Test;
-using RaltaDor.IceNet.Sdk.Utils;
 
 namespace RaltaDor.IceNet.Test.Domain.Notification
 {
+  // Inside the namespace, so MemoryCacheUtils is the SDK's and not the core's global one.
+  using RaltaDor.IceNet.Sdk.Utils;
+
   [TestFixture]
   [Category("Database")]
   public class NotificationTest : RaltaDor.IceNet.Test.Base.Database.DatabaseTestBase

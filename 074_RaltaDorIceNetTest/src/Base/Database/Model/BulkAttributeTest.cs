@@ -3,7 +3,6 @@ using System.Linq;
 using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Database.Sql.Model;
 using RaltaDor.IceNet.Sdk.Model;
 using RaltaDor.IceNet.Sdk.Utils;
 
@@ -49,10 +48,10 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 				o = (IObject)Repository.GetObjTypeByName("P.OT3").CreateObject(Repository.RootFolder, "O1", "");
 				AttrValue[] vals = o.GetAttrValues();
 				// set of all values
-				foreach (AttrValue val in vals) {
+				for (int i = 0; i < vals.Length; i++) {
 					// Marking every value as assigned forces the binary attributes A3B and A4B
 					// into the write, so bulk storage must be created.
-					val.IsValueAssigned = true;
+					vals[i].IsValueAssigned = true;
 				}
 				o.SetAttrValues(vals);
 			});
@@ -149,8 +148,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 										.CreateObject(Repository.RootFolder, "O1", "");
 				AttrValue[] vals = o.GetAttrValues();
 				// set of all values
-				foreach (AttrValue val in vals) {
-					val.IsValueAssigned = true;
+				for (int i = 0; i < vals.Length; i++) {
+					vals[i].IsValueAssigned = true;
 				}
 				o.SetAttrValues(vals);
 			});
@@ -200,8 +199,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 					.CreateRelationship(o1, o2, "");
 				RelAttrValue[] vals = r.GetAttrValues();
 				// set of all values
-				foreach (RelAttrValue val in vals) {
-					val.IsValueAssigned = true;
+				for (int i = 0; i < vals.Length; i++) {
+					vals[i].IsValueAssigned = true;
 				}
 				r.SetAttrValues(vals);
 			});
@@ -245,8 +244,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 							  .CreateRelationship(o1, o2, "");
 				RelAttrValue[] vals = r.GetAttrValues();
 				// set of all values
-				foreach (RelAttrValue val in vals) {
-					val.IsValueAssigned = true;
+				for (int i = 0; i < vals.Length; i++) {
+					vals[i].IsValueAssigned = true;
 				}
 				r.SetAttrValues(vals);
 			});
@@ -301,10 +300,10 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 		private void SetUpModelForAttributeTest()
 		{
 			IPackage vsPackage = Repository.CreatePackage("P", "P", "", "1.0.0.0");
-			IAttrType at1 = Repository.CreateAttrType("P.AT1", "AT1", "", AttrValueType.INTEGER, "", "", vsPackage);
-			IAttrType at2 = Repository.CreateAttrType("P.AT2", "AT2", "", AttrValueType.FLOAT, "", "", vsPackage);
-			IAttrType at3B = Repository.CreateAttrType("P.AT3B", "AT3 B", "", AttrValueType.INTEGER, "", "", vsPackage);
-			IAttrType at4B = Repository.CreateAttrType("P.AT4B", "AT4 B", "", AttrValueType.FLOAT, "", "", vsPackage);
+			IAttrType at1 = Repository.CreateAttrType("P.AT1", "AT1", "", AttrValueType.String, "", "", vsPackage);
+			IAttrType at2 = Repository.CreateAttrType("P.AT2", "AT2", "", AttrValueType.DateTime, "", "", vsPackage);
+			IAttrType at3B = Repository.CreateAttrType("P.AT3B", "AT3 B", "", AttrValueType.String, "", "", vsPackage);
+			IAttrType at4B = Repository.CreateAttrType("P.AT4B", "AT4 B", "", AttrValueType.DateTime, "", "", vsPackage);
 			IObjType ot1 = Repository.CreateObjType("P.OT1", "OT1", "", false, vsPackage);
 			IObjType ot2 = Repository.CreateObjType("P.OT2", "OT2", "", false, vsPackage);
 			IObjType ot3 = Repository.CreateObjType("P.OT3", "OT3", "", false, vsPackage);

@@ -1,4 +1,5 @@
 using NUnit.Framework;
+using RaltaDor.IceNet.Core.Base;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Runtime;
 
@@ -16,7 +17,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
         }
 
-        PolicyTestUtils TestUtils => new PolicyTestUtils(Repository);
+        PolicyTestHelper TestUtils => new PolicyTestHelper(Repository);
 
         [Test]
         public void PolicyRemoveObject_AllOk()
