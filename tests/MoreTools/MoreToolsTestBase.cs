@@ -54,7 +54,7 @@ namespace MoreTools.Tests
                 + "<license path='" + LicensePath + "'/>"
                 + "<businessObjects><implementationAssembly assemblyName='RaltaDor.IceNet.Domain'/></businessObjects>"
                 + "<components>"
-                + "<icenotify><defaultMailSubject>ice.NET notification</defaultMailSubject><landingPageUrlTemplate>http://127.0.0.1/</landingPageUrlTemplate>"
+                + "<icenotify><service interval='00:00:01'/><defaultMailSubject>ice.NET notification</defaultMailSubject><landingPageUrlTemplate>http://127.0.0.1/</landingPageUrlTemplate>"
                 + "<mailSettings><smtp from='icenet@localhost'><network host='127.0.0.1' port='" + SmtpPort + "'/></smtp></mailSettings></icenotify>"
                 + "<fulltext.engine><index basePath='" + Path.Combine(Dir, "fulltext") + "'/><filters><filter extensions='.txt' type='Raw'/></filters></fulltext.engine>"
                 + "</components></ice.net></configuration>");

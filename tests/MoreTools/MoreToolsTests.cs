@@ -20,10 +20,10 @@ namespace MoreTools.Tests
         static readonly Assembly IceDw = typeof(RaltaDor.IceNet.Domain.Analytics.DataWarehouse.BaseTable).Assembly;
         static readonly Assembly IceFix = typeof(RaltaDor.IceNet.Domain.Fulltext.QueueIndexer.Program).Assembly;
 
-        [Test]
-        public void IceNotify_MailsADueMessageOverSmtpAndMarksItSent()
+        /// <summary>Dispatches a message to the Administrator and makes it due at once.</summary>
+        static void DispatchDueMessage(string title)
         {
-            Run(IceNotify, out string o, "message", "dispatch", "/p:Administrator", "/title:Pump 7 released", "/text:The pump was released.", "/nologo");
+            Run(IceNotify, out string o, "message", "dispatch", "/p:Administrator", "/title:" + title, "/text:The pump was released.", "/nologo");
             // the user object the dispatch made, reached as the tools reach the repository
             using (RaltaDor.IceNet.Sdk.IceNetApplication.AccessRepository())
             {
@@ -37,7 +37,13 @@ namespace MoreTools.Tests
                     ((IObject)messages).SetAttrValue("IceNet.Notification.NotificationMessages", "SendImmediately", true);
                 });
             }
+        }
 
+        [Test]
+        public void IceNotify_MailsADueMessageOverSmtpAndMarksItSent()
+        {
+            DispatchDueMessage("Pump 7 released");
+            string o;
             using (var smtp = new SmtpListener(SmtpPort))
             {
                 Run(IceNotify, out o, "message", "mail", "/nologo");
@@ -47,6 +53,27 @@ namespace MoreTools.Tests
             }
             using (RaltaDor.IceNet.Sdk.IceNetApplication.AccessRepository())
                 Assert.IsEmpty(RaltaDor.IceNet.Domain.Notification.MailUtils.GetDueMails(RaltaDor.IceNet.Sdk.IceNetApplication.Repository), "sent mail is no longer due");
+        }
+
+        [Test]
+        public void IceNotify_ServiceModeMailsADueMessageOnItsTimerUntilStopped()
+        {
+            // a message's time is stored to the second: one sent in the second of the last send counts as sent
+            System.Threading.Thread.Sleep(1000);
+            DispatchDueMessage("Pump 8 released");
+            using (var smtp = new SmtpListener(SmtpPort))
+            {
+                // "/s": Service1 on the service host stand-in, its timer ticking every second (the test config)
+                var service = new System.Threading.Thread(() => IceNotify.EntryPoint.Invoke(null, new object[] { new[] { "/s" } }));
+                service.Start();
+                for (int i = 0; i < 200 && smtp.Messages.Count == 0; i++) System.Threading.Thread.Sleep(100);
+                var running = (System.Collections.IList)typeof(System.ServiceProcess.ServiceBase)
+                    .GetField("s_running", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                foreach (System.ServiceProcess.ServiceBase s in running.Cast<System.ServiceProcess.ServiceBase>().ToArray()) s.Stop();
+                Assert.IsTrue(service.Join(10000), "Run returns when its service stopped");
+                Assert.AreEqual(1, smtp.Messages.Count);
+                StringAssert.Contains("Subject: Pump 8 released", smtp.Messages[0]);
+            }
         }
 
         [Test]
