@@ -9,5 +9,7 @@ public enum SortOrder
     Descending,
     // spellings of the web base (075)
     ASC = Ascending,
-    DESC = Descending
+    DESC = Descending,
+    // spelling of the product's tests (074)
+    Asc = Ascending
 }

@@ -257,7 +257,13 @@ public enum RelDirection
     Left = Reverse,
     IN = Reverse,
     // spelling of the desktop client (041)
-    RelAToRelB = Forward
+    RelAToRelB = Forward,
+    // spellings of the product's tests (074): towards the target (destination), back to the source
+    Direct = Forward,
+    RelTo = Forward,
+    Destination = Forward,
+    RelFrom = Reverse,
+    BackwardFromParent = Reverse
 }
 
 public enum Direction

@@ -1334,6 +1334,15 @@ namespace RaltaDor.IceNet.Sdk.Utils
         }
 
         /// <summary>
+        /// Executes a query specification and returns its result as the result type the caller expects
+        /// (a DbTable for find, join and expand queries).
+        /// </summary>
+        public static TResult ExecuteQuery<TResult>( this IDatabaseRepository pRepository, IQuerySpecification pQuerySpec, IQueryParameters pParameters ) where TResult : IQueryResult
+        {
+            return (TResult)pRepository.ExecuteQuery( pQuerySpec, pParameters );
+        }
+
+        /// <summary>
         /// Function that returns a new find query specification given an Xml resource name.
         /// </summary>
         /// <param name="pAssembly"> Assembly containing Xml resource </param>

@@ -132,7 +132,21 @@ public enum FindFieldType
     Changedon = ModifiedOn,
     // spellings of the BatchHub UI (063): its job name and description columns
     REGULAR = Name,
-    TEXT = Description
+    TEXT = Description,
+    // spellings of the product's tests (074) and their generated queries: the object's own fields, its type's
+    // name, its folder, an attribute's value, a relationship's position at its source end
+    ObjType = TypeName,
+    ObjectType = TypeName,
+    Type = TypeName,
+    SelfObjectType = TypeName,
+    ObjectId = Id,
+    SelfObjectId = Id,
+    SelfObjectName = Name,
+    SelfObject = Object,
+    ParentId = FolderId,
+    SelfFolderId = FolderId,
+    AttributeDefinition = AttrValue,
+    Position = PositionFrom
 }
 
 public enum JoinFieldType
@@ -227,7 +241,10 @@ public enum JoinFieldType
     LocalValue = ObjTypeDisplayName,
     LocalReference = ObjTypeName,
     LocalAttrDef = Attribute,
-    Natural = Id
+    Natural = Id,
+    // spellings of the product's tests (074)
+    ObjId = Id,
+    ObjAttribute = Attribute
 }
 
 public enum FindConstraintType
@@ -270,7 +287,14 @@ public enum FindConstraintType
     Bt = Between,
     Lk = Like,
     GreaterThan = Greater,
-    GreaterThanOrEqual = GreaterOrEqual
+    GreaterThanOrEqual = GreaterOrEqual,
+    // spellings of the product's tests (074): a value in a set parameter, an id in a subquery's result, a named
+    // constraint without condition (its name is used in SQL constraints)
+    DynamicValueEquals = InSet,
+    InQuery = IsIncludedInSet,
+    IsInSubquery = IsIncludedInSet,
+    ComparisonGreater = Greater,
+    Is = Symbol
 }
 
 public enum JoinConstraintType
@@ -323,7 +347,19 @@ public enum ExpandConstraintType
     LinkPropertiesContainsValueIgnoreCase,
     LinkPropertiesContainedInvariant,
     LinkPropertiesContainedInvariantIgnoreCase,
-    Subquery
+    Subquery,
+    // constraints of the join query that the product's tests (074) use on expanded objects: a value like a
+    // pattern, at most a value, in a set parameter, equal to a parameter
+    ValueIsLike,
+    LessThanOrEqual,
+    InSet,
+    Equal,
+    // spellings of the product's tests (074)
+    Employs = IsIncludedInSet,
+    Like = ValueIsLike,
+    SmallerOrEqual = LessThanOrEqual,
+    DynamicValueEquals = InSet,
+    UserParameter = Equal
 }
 
 public enum FindRange
@@ -428,7 +464,11 @@ public enum FindItemType
     ThisItem = Object,
     Default = Object,
     // spelling of the BatchHub UI (063)
-    OBJECT = Object
+    OBJECT = Object,
+    // spellings of the product's tests (074)
+    ThisObject = Object,
+    Self = Object,
+    TargetObject = Object
 }
 
 public enum JoinItemType
@@ -442,7 +482,9 @@ public enum JoinItemType
     Self = Object,
     Attribute = Object,
     // spellings of the web base (075)
-    DbField = Object
+    DbField = Object,
+    // spelling of the product's tests (074)
+    TargetObject = Object
 }
 
 public enum ExpandItemType
@@ -455,7 +497,12 @@ public enum ExpandItemType
     // spellings of the web base (075)
     DbField = Object,
     // spellings of the BatchHub engine (060)
-    Default = Object
+    Default = Object,
+    // spellings of the product's tests (074)
+    ThisObject = Object,
+    Self = Object,
+    TargetObject = Object,
+    Relation = Relationship
 }
 
 public enum ExpandFieldType
@@ -494,7 +541,7 @@ public enum ExpandFieldType
     LinkPropertyFlag0Values,
     LinkPropertyFlag1Values,
     SqlValues,
-    // fields the report parameters (066) name and the query engine does not expand
+    // fields the report parameters (066) name; of these the query engine expands only TypeId
     TypeId,
     ObjId1,
     ObjId2,
@@ -509,6 +556,13 @@ public enum ExpandFieldType
     ContentFilename,
     ContentSize,
     ContentVaultId,
+    // fields of the join query that the product's tests (074) expand to: the object's type name, the object
+    // itself, its file's version and checksum, the relationship's position
+    ObjTypeName,
+    Object,
+    ContentVersion,
+    ContentChecksum,
+    Position,
     FileName = ContentFilename,
     VaultId = ContentVaultId,
     // spellings of the web base (075)
@@ -517,7 +571,25 @@ public enum ExpandFieldType
     LocalAttrDef = Attribute,
     Natural = Id,
     // spellings of the BatchHub client (014)
-    AttrDef = Attribute
+    AttrDef = Attribute,
+    // spellings of the product's tests (074)
+    TypeName = ObjTypeName,
+    Type = ObjTypeName,
+    ObjType = ObjTypeName,
+    SelfObjectType = ObjTypeName,
+    Reference = Object,
+    File_Version = ContentVersion,
+    File_Hash = ContentChecksum,
+    File_Name = ContentFilename,
+    Integer = ContentSize,
+    RelationshipOrder = Position,
+    RelationshipReferences = TypeId,
+    ObjectId = Id,
+    ObjId = Id,
+    SelfObjectId = Id,
+    SelfObjectName = Name,
+    ObjAttribute = Attribute,
+    AttributeDefinition = Attribute
 }
 
 public enum JoinAnchorType
@@ -530,7 +602,9 @@ public enum JoinAnchorType
     ObjectSet = Set,
     Template = OneObject,
     Anchor = OneObject,
-    Root = OneObject
+    Root = OneObject,
+    // spelling of the product's tests (074)
+    AnchorObjectSet = Set
 }
 
 public enum ExpandAnchorType
@@ -542,7 +616,11 @@ public enum ExpandAnchorType
     AnchorIsFrom = Any,
     ObjectSet = All,
     ObjectId = Any,
-    ANCHOR_OBJECT_ID = Any
+    ANCHOR_OBJECT_ID = Any,
+    // spellings of the product's tests (074): one anchor object, the anchor object set
+    Master = Any,
+    Self = Any,
+    AnchorObjectSet = All
 }
 
 public enum Aggregation

@@ -61,7 +61,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 		        </FindQuery>");
             // This only prints the result set and asserts nothing, so a wrong result will not fail
             // the test.
-            var resultSet = Repository.ExecuteQuery(findQuerySpec, findQuerySpec.GetParameters());
+            var resultSet = (DbTable)Repository.ExecuteQuery(findQuerySpec, findQuerySpec.GetParameters());
 
             DatabaseUtils.PrintResultSet(Console.Out, resultSet);
          }
@@ -79,7 +79,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			        <Field Name='FileSize'  ItemType='Object' FieldType='FileContentSize' />
 			        <Field Name='FileHash'  ItemType='Object' FieldType='FileContentHash' />
 		        </FindQuery>");
-            var resultSet = Repository.ExecuteQuery(findQuerySpec, findQuerySpec.GetParameters());
+            var resultSet = (DbTable)Repository.ExecuteQuery(findQuerySpec, findQuerySpec.GetParameters());
 
             DatabaseUtils.PrintResultSet(Console.Out, resultSet);
         }
@@ -102,7 +102,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // The name must match Parameter0Name in the XML, "SmallerThan", or the constraint gets
             // no value.
             parameters.ConstraintValues.Add(new FindConstraintValue("SmallerThan", 10));
-            var resultSet = Repository.ExecuteQuery(findQuerySpec, parameters);
+            var resultSet = (DbTable)Repository.ExecuteQuery(findQuerySpec, parameters);
 
             DatabaseUtils.PrintResultSet(Console.Out, resultSet);
         }
@@ -126,7 +126,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // The vault is resolved by name at run time because SetUp wrote every content to
             // "System.Database". A different vault name would leave no rows.
             parameters.ConstraintValues.Add(new FindConstraintValue("VaultId",  Repository.GetVaultByName("System.Database").Id));
-            var resultSet = Repository.ExecuteQuery(findQuerySpec, parameters);
+            var resultSet = (DbTable)Repository.ExecuteQuery(findQuerySpec, parameters);
 
             DatabaseUtils.PrintResultSet(Console.Out, resultSet);
         }
@@ -149,7 +149,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 		        </FindQuery>");
             var parameters = ((FindQueryParameters)findQuerySpec.GetParameters());
             parameters.ConstraintValues.Add(new FindConstraintValue("VaultId", Repository.GetVaultByName("System.Database").Id));
-            var resultSet = Repository.ExecuteQuery(findQuerySpec, parameters);
+            var resultSet = (DbTable)Repository.ExecuteQuery(findQuerySpec, parameters);
 
             DatabaseUtils.PrintResultSet(Console.Out, resultSet);
         }
@@ -169,7 +169,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			        <Field Name='VaultId'   ItemType='Object' AddStepRelTypeName='Test.CAD.AssemblyRevisions' AddStepRelDirection='Forward' FieldType='FileContentVaultId' />
 		        </FindQuery>");
             var parameters = ((FindQueryParameters)findQuerySpec.GetParameters());
-            var resultSet = Repository.ExecuteQuery(findQuerySpec, parameters);
+            var resultSet = (DbTable)Repository.ExecuteQuery(findQuerySpec, parameters);
 
             DatabaseUtils.PrintResultSet(Console.Out, resultSet);
         }

@@ -128,7 +128,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // Folder with Bob's bookings (without qualification) do not matter
             param.UserName = "Administrator";
             // Read is the level granted in the setup. A higher level would return no rows.
-            param.MinAuthLevel = AuthLevel.Read;
+            param.MinAuthLevel = AuthorizationLevel.Read;
 			DbTable resultSet = (DbTable)Repository.ExecuteQuery( query, param);
 			DatabaseUtils.PrintResultSet( Console.Out, resultSet);
             // Expecting: restricted to 'qualified' objects in 'qualified' folders
@@ -158,7 +158,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             Repository.ExecuteTransaction( ClearBobsBookingsQualificationSetUp);
             // Bob's bookings (without qualification) do not matter
             param.UserName = "Administrator";
-            param.MinAuthLevel = AuthLevel.Read;
+            param.MinAuthLevel = AuthorizationLevel.Read;
 			DbTable resultSet = (DbTable)Repository.ExecuteQuery( query, param);
 			DatabaseUtils.PrintResultSet( Console.Out, resultSet);
             // Expecting: restricted to 'qualified' objects
@@ -307,7 +307,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // With auth. check
 			param.FolderId = Repository.GetFolderByKey( "F1.2").Id;
 			param.UserName = "Administrator";
-			param.MinAuthLevel = AuthLevel.Read;
+			param.MinAuthLevel = AuthorizationLevel.Read;
             
 			DbTable resultSet = (DbTable)Repository.ExecuteQuery( query, param);
 			DatabaseUtils.PrintResultSet( Console.Out, resultSet);
@@ -318,7 +318,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			System.Console.WriteLine( "========== Alice's bookings (write permission)... ==============");
 
             // With auth. check
-			param.MinAuthLevel = AuthLevel.Write;
+			param.MinAuthLevel = AuthorizationLevel.Write;
 
 			resultSet = (DbTable)Repository.ExecuteQuery( query, param);
 			DatabaseUtils.PrintResultSet( Console.Out, resultSet);
@@ -333,7 +333,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			param.MaxFolderLevel = 5;
             // Reset to Read because the previous step left the level at Write, and the same param
             // object is reused.
-            param.MinAuthLevel = AuthLevel.Read;
+            param.MinAuthLevel = AuthorizationLevel.Read;
             
 			resultSet = (DbTable)Repository.ExecuteQuery( query, param);
 			DatabaseUtils.PrintResultSet( Console.Out, resultSet);
@@ -346,7 +346,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // Implicit + MaxFolderLevel
 			param.FolderId = m_MainFolder.Id;
 			param.MaxFolderLevel = 4;
-            param.MinAuthLevel = AuthLevel.Read;
+            param.MinAuthLevel = AuthorizationLevel.Read;
             
 			resultSet = (DbTable)Repository.ExecuteQuery( query, param);
 			DatabaseUtils.PrintResultSet( Console.Out, resultSet);
@@ -459,7 +459,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 
 			param.FolderId = Repository.GetFolderByKey( "F1.2").Id;
 			param.UserName = "Administrator";
-			param.MinAuthLevel = AuthLevel.Read;
+			param.MinAuthLevel = AuthorizationLevel.Read;
             
 			DbTable resultSet = (DbTable)Repository.ExecuteQuery( query, param);
 			DatabaseUtils.PrintResultSet( Console.Out, resultSet);
@@ -469,7 +469,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 
 			System.Console.WriteLine( "========== Alice's bookings (write permission + 'Owner' qualification)... ==============");
 
-			param.MinAuthLevel = AuthLevel.Write;
+			param.MinAuthLevel = AuthorizationLevel.Write;
 
 			resultSet = (DbTable)Repository.ExecuteQuery( query, param);
 			DatabaseUtils.PrintResultSet( Console.Out, resultSet);
@@ -483,7 +483,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			param.FolderId = m_MainFolder.Id;
 			param.MaxFolderLevel = 5;
             // Reset from Write, which was left on param by the step before.
-            param.MinAuthLevel = AuthLevel.Read;
+            param.MinAuthLevel = AuthorizationLevel.Read;
             
 			resultSet = (DbTable)Repository.ExecuteQuery( query, param);
 			DatabaseUtils.PrintResultSet( Console.Out, resultSet);
@@ -496,7 +496,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // Implicit + MaxFolderLevel
 			param.FolderId = m_MainFolder.Id;
 			param.MaxFolderLevel = 4;
-            param.MinAuthLevel = AuthLevel.Read;
+            param.MinAuthLevel = AuthorizationLevel.Read;
             
 			resultSet = (DbTable)Repository.ExecuteQuery( query, param);
 			DatabaseUtils.PrintResultSet( Console.Out, resultSet);
@@ -667,8 +667,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             while( queue.Count > 0 && (folder = queue.Dequeue()) != null) {
                 // Only read permission is granted to Administrator, never write. That is why every
                 // write-level search in these tests expects 0 rows.
-                Repository.AddAuthorization( folder, "Administrator", AuthLevel.Read);
-                Array.ForEach( folder.GetObjects(), delegate( IObject obj) { Repository.AddAuthorization( obj, "Administrator", AuthLevel.Read);});
+                Repository.AddAuthorization( folder, "Administrator", AuthorizationLevel.Read);
+                Array.ForEach( folder.GetObjects(), delegate( IObject obj) { Repository.AddAuthorization( obj, "Administrator", AuthorizationLevel.Read);});
                 Repository.AssignQualification( folder, "Administrator", "Owner");
                 Array.ForEach( folder.GetObjects(), delegate( IObject obj) { Repository.AssignQualification( obj, "Administrator", "Owner");});
                 // Child folders are queued only after the current folder is handled, so each level

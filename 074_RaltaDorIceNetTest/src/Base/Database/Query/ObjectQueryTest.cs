@@ -65,7 +65,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 
 			// Parameters come from the specification and are passed back to ExecuteQuery together
 			// with it.
-			QueryParameters parameters = spec.GetParameters();
+			IQueryParameters parameters = spec.GetParameters();
 			DbTable table = (DbTable) Repository.ExecuteQuery(spec, parameters);
 			foreach (DbTableRow row in table.Rows)
 			{

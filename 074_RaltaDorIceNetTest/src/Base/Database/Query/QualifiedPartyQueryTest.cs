@@ -184,7 +184,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 
 
 			// The parameters come from the specification so they carry its constraint names.
-			FindQueryParameters parameters = findQuerySpecification.GetParameters();
+			FindQueryParameters parameters = (FindQueryParameters)findQuerySpecification.GetParameters();
 			// The administrator account is looked up by name, so it must already exist in the
 			// repository.
 			parameters.ConstraintValues.Add(new FindConstraintValue("UserId", Repository.GetUserByName("Administrator").Id));
@@ -236,7 +236,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 
 			// The sub-query parameters are created together with the outer ones and are keyed by
 			// the sub-query name.
-			FindQueryParameters parameters = findQuerySpecification.GetParameters();
+			FindQueryParameters parameters = (FindQueryParameters)findQuerySpecification.GetParameters();
 			// The key must match the sub-query's Name attribute, otherwise the lookup fails.
 			FindQueryParameters subqueryParameters = (FindQueryParameters)parameters.SubqueryParameters["QualifiedObjects"];
 			// The user value goes to the sub-query parameters because the UserId constraint lives
@@ -257,7 +257,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 		public void PartySubqueryConstraintBobTest()
 		{
 			// execute query
-			RaltaDor.IceNet.Domain.AllObjectsWithQualifiedPartiesQuery query = new RaltaDor.IceNet.Domain.AllObjectsWithQualifiedPartiesQuery(Repository);
+			AllObjectsWithQualifiedPartiesQuery query = new AllObjectsWithQualifiedPartiesQuery(Repository);
 			// The user id and 9999 are the arguments of the generated domain query.
 			AllObjectsWithQualifiedPartiesQueryResult[] results = query.Execute( Repository.GetUserByName("Administrator").Id, 9999);
 			foreach (AllObjectsWithQualifiedPartiesQueryResult result in results)
@@ -286,7 +286,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 
 
 			// This query declares no parameters, so the defaults are passed on unchanged.
-			FindQueryParameters parameters = findQuerySpecification.GetParameters();
+			FindQueryParameters parameters = (FindQueryParameters)findQuerySpecification.GetParameters();
 
 			// execute query
 			DbTable table = (DbTable)Repository.ExecuteQuery(findQuerySpecification, parameters);
@@ -314,7 +314,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 
 
 			// No constraint values are needed here.
-			FindQueryParameters parameters = findQuerySpecification.GetParameters();
+			FindQueryParameters parameters = (FindQueryParameters)findQuerySpecification.GetParameters();
 
 			// execute query
 			DbTable table = (DbTable)Repository.ExecuteQuery(findQuerySpecification, parameters);
@@ -340,7 +340,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			        <Field      Name='OwnerField'	                            ItemType='Object' AddStepRelTypeName='Test.CAD.AssemblyRevisions' AddStepRelDirection='Reverse' FieldType='EffectiveObjectQualifiedPartyId' Qualifications='CAD.PartOwner' />
 		        </FindQuery>");
 
-			FindQueryParameters parameters = findQuerySpecification.GetParameters();
+			FindQueryParameters parameters = (FindQueryParameters)findQuerySpecification.GetParameters();
 
 			// execute query
 			DbTable table = (DbTable)Repository.ExecuteQuery(findQuerySpecification, parameters);
@@ -366,7 +366,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			        <Field      Name='OwnerField'	                            ItemType='Object' AddStepRelTypeName='Test.CAD.AssemblyRevisions' AddStepRelDirection='Reverse' FieldType='EffectiveObjectQualifiedPartyId' Qualifications='CAD.PartOwner' />
 		        </FindQuery>");
 
-			FindQueryParameters parameters = findQuerySpecification.GetParameters();
+			FindQueryParameters parameters = (FindQueryParameters)findQuerySpecification.GetParameters();
 
 			// execute query
 			DbTable table = (DbTable)Repository.ExecuteQuery(findQuerySpecification, parameters);
@@ -392,7 +392,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			        <Field      Name='OwnerField'	                            ItemType='Object' FieldType='EffectiveObjectQualifiedPartyId' Qualifications='CAD.PartOwner' />
 		        </FindQuery>");
 
-			FindQueryParameters parameters = findQuerySpecification.GetParameters();
+			FindQueryParameters parameters = (FindQueryParameters)findQuerySpecification.GetParameters();
 
 			// execute query
 			DbTable table = (DbTable)Repository.ExecuteQuery(findQuerySpecification, parameters);

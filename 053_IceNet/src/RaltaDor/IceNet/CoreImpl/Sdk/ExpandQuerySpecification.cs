@@ -275,6 +275,24 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         case ExpandFieldType.ContentVaultId:
           lFieldType = JoinFieldType.ContentVaultId;
           break;
+        case ExpandFieldType.ObjTypeName:
+          lFieldType = JoinFieldType.ObjTypeName;
+          break;
+        case ExpandFieldType.Object:
+          lFieldType = JoinFieldType.Object;
+          break;
+        case ExpandFieldType.ContentVersion:
+          lFieldType = JoinFieldType.ContentVersion;
+          break;
+        case ExpandFieldType.ContentChecksum:
+          lFieldType = JoinFieldType.ContentChecksum;
+          break;
+        case ExpandFieldType.Position:
+          lFieldType = JoinFieldType.Position;
+          break;
+        case ExpandFieldType.TypeId:
+          lFieldType = JoinFieldType.TypeId;
+          break;
         default:
           throw ExceptionHelper.CreateRuntimeError1001(null, "Invalid ExpandFieldType");
       }
@@ -327,6 +345,18 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
           break;
         case ExpandConstraintType.Subquery:
           lConstraintType = JoinConstraintType.Subquery;
+          break;
+        case ExpandConstraintType.ValueIsLike:
+          lConstraintType = JoinConstraintType.ValueIsLike;
+          break;
+        case ExpandConstraintType.LessThanOrEqual:
+          lConstraintType = JoinConstraintType.LessThanOrEqual;
+          break;
+        case ExpandConstraintType.InSet:
+          lConstraintType = JoinConstraintType.InSet;
+          break;
+        case ExpandConstraintType.Equal:
+          lConstraintType = JoinConstraintType.Equal;
           break;
         default:
           throw ExceptionHelper.CreateRuntimeError1001(null, "Invalid ExpandConstraintType");
