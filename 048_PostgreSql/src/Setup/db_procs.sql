@@ -760,7 +760,7 @@ CREATE OR REPLACE FUNCTION up_spdm_sys_auth_getdetail(p_id INT, OUT p_name TEXT,
 CREATE OR REPLACE FUNCTION up_spdm_sys_auth_getdetail_byname(p_name TEXT, OUT p_id INT, OUT p_descr TEXT) LANGUAGE sql AS $$ SELECT c_id, c_descr::TEXT FROM t_sys_auth WHERE c_name = p_name $$;
 CREATE OR REPLACE FUNCTION itm(p TEXT, OUT acl TEXT, OUT col TEXT, OUT itab TEXT, OUT nex TEXT, OUT qtab TEXT) LANGUAGE sql IMMUTABLE AS $$
 SELECT a[1], a[2], a[3], a[4], a[5] FROM (SELECT CASE itype(p) WHEN 'OBJECT' THEN ARRAY['t_obj_acl', 'c_objid', 't_objinst', 'PDTX_INS_OBJCT_NEX', 't_obj_qlass'] WHEN 'FOLDER' THEN ARRAY['t_fol_acl', 'c_folderid', 't_folder', 'PDTX_INS_FOLDR_NEX', 't_fol_qlass']
-  WHEN 'PACKAGE' THEN ARRAY['t_pck_acl', 'c_packid', 't_package', 'PDTX_SCM_PACKG_NEX', NULL] WHEN 'PARTY' THEN ARRAY['t_pty_acl', 'c_itemid', 't_party', 'PDTX_ADM_PARTY_NEX', NULL]
+  WHEN 'PACKAGE' THEN ARRAY['t_pck_acl', 'c_packid', 't_package', 'PDTX_SCM_PACKG_NEX', NULL] WHEN 'PARTY' THEN ARRAY['t_pty_acl', 'c_authptyid', 't_party', 'PDTX_ADM_PARTY_NEX', NULL]
   WHEN 'POLICY' THEN ARRAY['t_pol_acl', 'c_policyid', 't_policy', 'PDTX_ADM_POLCY_NEX', 't_pol_qlass'] ELSE ARRAY['t_sys_acl', 'c_authid', 't_sys_auth', 'PDTX_ADM_FNCTN_NEX', NULL] END
   AS a) x $$;
 CREATE OR REPLACE FUNCTION chk_item(p_itemtype TEXT, p_itemid INT) RETURNS VOID LANGUAGE plpgsql AS $$

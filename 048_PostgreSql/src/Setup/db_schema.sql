@@ -90,7 +90,7 @@ CREATE TABLE t_ann_attrinst_table (c_objid INT PRIMARY KEY REFERENCES t_ann_obji
 CREATE TABLE t_obj_acl (c_objid INT NOT NULL REFERENCES t_objinst (c_id) ON DELETE CASCADE, c_partyid INT NOT NULL REFERENCES t_party (c_id) ON DELETE CASCADE, c_auth INT NOT NULL, PRIMARY KEY (c_objid, c_partyid));
 CREATE TABLE t_fol_acl (c_folderid INT NOT NULL REFERENCES t_folder (c_id) ON DELETE CASCADE, c_partyid INT NOT NULL REFERENCES t_party (c_id) ON DELETE CASCADE, c_auth INT NOT NULL, PRIMARY KEY (c_folderid, c_partyid));
 CREATE TABLE t_pck_acl (c_packid INT NOT NULL REFERENCES t_package (c_id) ON DELETE CASCADE, c_partyid INT NOT NULL REFERENCES t_party (c_id) ON DELETE CASCADE, c_auth INT NOT NULL, PRIMARY KEY (c_packid, c_partyid));
-CREATE TABLE t_pty_acl (c_itemid INT NOT NULL REFERENCES t_party (c_id) ON DELETE CASCADE, c_partyid INT NOT NULL REFERENCES t_party (c_id) ON DELETE CASCADE, c_auth INT NOT NULL, PRIMARY KEY (c_itemid, c_partyid));
+CREATE TABLE t_pty_acl (c_authptyid INT NOT NULL REFERENCES t_party (c_id) ON DELETE CASCADE, c_partyid INT NOT NULL REFERENCES t_party (c_id) ON DELETE CASCADE, c_auth INT NOT NULL, PRIMARY KEY (c_authptyid, c_partyid));
 CREATE TABLE t_sys_acl (c_authid INT NOT NULL REFERENCES t_sys_auth (c_id) ON DELETE CASCADE, c_partyid INT NOT NULL REFERENCES t_party (c_id) ON DELETE CASCADE, c_auth INT NOT NULL, PRIMARY KEY (c_authid, c_partyid));
 CREATE TABLE t_policy_class (c_id SERIAL PRIMARY KEY, c_name VARCHAR(128) NOT NULL UNIQUE, c_dispname VARCHAR(64) NOT NULL DEFAULT '', c_descr VARCHAR(256) NOT NULL DEFAULT '');
 CREATE TABLE t_policy (c_id SERIAL PRIMARY KEY, c_name VARCHAR(128) NOT NULL UNIQUE, c_descr VARCHAR(256) NOT NULL DEFAULT '', c_classid INT NOT NULL REFERENCES t_policy_class (c_id));

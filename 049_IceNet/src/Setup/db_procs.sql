@@ -32,7 +32,7 @@ SELECT x.acl, x.col, x.itab, x.nex, x.qtab FROM (VALUES
   ('OBJECT', 't_obj_acl', 'c_objid', 't_objinst', 'PDTX_INS_OBJCT_NEX', 't_obj_qlass'),
   ('FOLDER', 't_fol_acl', 'c_folderid', 't_folder', 'PDTX_INS_FOLDR_NEX', 't_fol_qlass'),
   ('PACKAGE', 't_pck_acl', 'c_packid', 't_package', 'PDTX_SCM_PACKG_NEX', NULL),
-  ('PARTY', 't_pty_acl', 'c_itemid', 't_party', 'PDTX_ADM_PARTY_NEX', NULL),
+  ('PARTY', 't_pty_acl', 'c_authptyid', 't_party', 'PDTX_ADM_PARTY_NEX', NULL),
   ('POLICY', 't_pol_acl', 'c_policyid', 't_policy', 'PDTX_ADM_POLCY_NEX', 't_pol_qlass'),
   ('SYSTEM', 't_sys_acl', 'c_authid', 't_sys_auth', 'PDTX_ADM_FNCTN_NEX', NULL)) x (itype, acl, col, itab, nex, qtab)
 WHERE x.itype = dbo.uf_itype(@p)
@@ -53,7 +53,7 @@ CREATE OR ALTER VIEW v_acl AS
 SELECT 'OBJECT' AS c_itemtype, c_objid AS c_itemid, c_partyid, c_auth FROM t_obj_acl UNION ALL
 SELECT 'FOLDER', c_folderid, c_partyid, c_auth FROM t_fol_acl UNION ALL
 SELECT 'PACKAGE', c_packid, c_partyid, c_auth FROM t_pck_acl UNION ALL
-SELECT 'PARTY', c_itemid, c_partyid, c_auth FROM t_pty_acl UNION ALL
+SELECT 'PARTY', c_authptyid, c_partyid, c_auth FROM t_pty_acl UNION ALL
 SELECT 'POLICY', c_policyid, c_partyid, c_auth FROM t_pol_acl UNION ALL
 SELECT 'SYSTEM', c_authid, c_partyid, c_auth FROM t_sys_acl
 GO
@@ -1344,7 +1344,7 @@ BEGIN
   SET NOCOUNT ON;
   IF NOT EXISTS (SELECT 1 FROM t_party WHERE c_id = @id) BEGIN RAISERROR('PDTX_ADM_PARTY_NEX', 16, 1); RETURN; END;
   DELETE FROM t_member WHERE c_memberid = @id;
-  DELETE FROM t_pty_acl WHERE c_itemid = @id;
+  DELETE FROM t_pty_acl WHERE c_authptyid = @id;
   DELETE FROM t_party WHERE c_id = @id;
   DELETE FROM t_aspsid WHERE c_uid = @id;
   EXEC up_spdm_user_cache_initialize;

@@ -106,7 +106,7 @@ CREATE TABLE t_obj_acl (c_objid INT NOT NULL REFERENCES t_objinst (c_id) ON DELE
 CREATE TABLE t_fol_acl (c_folderid INT NOT NULL REFERENCES t_folder (c_id) ON DELETE CASCADE, c_partyid INT NOT NULL REFERENCES t_party (c_id) ON DELETE CASCADE, c_auth INT NOT NULL, PRIMARY KEY (c_folderid, c_partyid));
 CREATE TABLE t_pck_acl (c_packid INT NOT NULL REFERENCES t_package (c_id) ON DELETE CASCADE, c_partyid INT NOT NULL REFERENCES t_party (c_id) ON DELETE CASCADE, c_auth INT NOT NULL, PRIMARY KEY (c_packid, c_partyid));
 -- the rows of a deleted party as item are deleted by up_spdm_party_delete (one cascading path only)
-CREATE TABLE t_pty_acl (c_itemid INT NOT NULL REFERENCES t_party (c_id), c_partyid INT NOT NULL REFERENCES t_party (c_id) ON DELETE CASCADE, c_auth INT NOT NULL, PRIMARY KEY (c_itemid, c_partyid));
+CREATE TABLE t_pty_acl (c_authptyid INT NOT NULL REFERENCES t_party (c_id), c_partyid INT NOT NULL REFERENCES t_party (c_id) ON DELETE CASCADE, c_auth INT NOT NULL, PRIMARY KEY (c_authptyid, c_partyid));
 CREATE TABLE t_sys_acl (c_authid INT NOT NULL REFERENCES t_sys_auth (c_id) ON DELETE CASCADE, c_partyid INT NOT NULL REFERENCES t_party (c_id) ON DELETE CASCADE, c_auth INT NOT NULL, PRIMARY KEY (c_authid, c_partyid));
 CREATE TABLE t_policy_class (c_id INT IDENTITY(1,1) NOT NULL PRIMARY KEY, c_name VARCHAR(128) NOT NULL UNIQUE, c_dispname NVARCHAR(64) NOT NULL DEFAULT '', c_descr NVARCHAR(256) NOT NULL DEFAULT '');
 CREATE TABLE t_policy (c_id INT IDENTITY(1,1) NOT NULL PRIMARY KEY, c_name VARCHAR(128) NOT NULL UNIQUE, c_descr NVARCHAR(256) NOT NULL DEFAULT '', c_classid INT NOT NULL REFERENCES t_policy_class (c_id));
