@@ -839,7 +839,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CCheckImpl.CheckParamNotTooLong("description", description, ModelUtils.MaxDescriptionLength);
             CCheckImpl.CheckParamNotNull("name", name, true);
             CCheckImpl.CheckParamNotNull("displayName", displayName, true);
-            CCheckImpl.CheckParamNotNull("description", description, true);
+            CCheckImpl.CheckParamNotNull("description", description, false);
             CCheckImpl.CheckParamHasValidChars("name", name);
 
             if (Name.StartsWith("System."))

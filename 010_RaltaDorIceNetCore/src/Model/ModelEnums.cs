@@ -213,18 +213,19 @@ public enum RelDirection
 {
     Forward = 0,
     Reverse = 1,
-    // spellings of the SQL Server driver (049)
+    // spellings of the SQL Server driver (049). From/Source/To/Target name the end the object sits on
+    // (From: the object is the From end, so its relationships run Forward, as 051 and 059 use them).
     RelDirection_FORWARD = Forward,
-    To = Forward,
+    To = Reverse,
     Out = Forward,
     Outgoing = Forward,
     Output = Forward,
-    Target = Forward,
-    From = Reverse,
+    Target = Reverse,
+    From = Forward,
     In = Reverse,
     Incoming = Reverse,
     Input = Reverse,
-    Source = Reverse,
+    Source = Forward,
     Backward = Reverse,
     AtoB = Forward,
     leftToRight = Forward,
@@ -233,7 +234,7 @@ public enum RelDirection
     BtoA = Reverse,
     rightToLeft = Reverse,
     RELDIR_IN = Reverse,
-    FROM = Reverse,
+    FROM = Forward,
     FromThis = Forward,
     FromSource = Reverse,
     // "from": the object (type) is the source end, as in ObjTypeGetConnectableObjTypes.

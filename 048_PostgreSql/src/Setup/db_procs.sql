@@ -659,7 +659,8 @@ BEGIN
 END $$;
 CREATE OR REPLACE FUNCTION up_spdm_rel_setpos(p_id INT, p_direction TEXT, p_pos INT) RETURNS VOID LANGUAGE plpgsql AS $$
 BEGIN
-  IF isrev(p_direction) THEN UPDATE t_relinst SET c_posfrom = p_pos WHERE c_id = p_id; ELSE UPDATE t_relinst SET c_posto = p_pos WHERE c_id = p_id; END IF;
+  -- The core (051) names the end whose order is kept: TO is the From object's list (c_posfrom), FROM the To object's.
+  IF isrev(p_direction) THEN UPDATE t_relinst SET c_posto = p_pos WHERE c_id = p_id; ELSE UPDATE t_relinst SET c_posfrom = p_pos WHERE c_id = p_id; END IF;
   IF NOT FOUND THEN PERFORM pdtx('PDTX_INS_RELTN_NEX'); END IF;
 END $$;
 CREATE OR REPLACE FUNCTION up_spdm_rel_getdetail(p_id INT, OUT p_reltypeid INT, OUT p_objfromid INT, OUT p_objtoid INT, OUT p_descr TEXT, OUT p_crtd_by TEXT, OUT p_crtd_on TIMESTAMP,

@@ -54,7 +54,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                 querySpecification.CheckAuthorization = false;
                 querySpecification.Steps.Add(new Core.Database.Query.ExpandStep());
                 querySpecification.Steps[0].RelTypeName = mRelType.Name;
-                querySpecification.Steps[0].RelDirection = Core.Model.RelDirection.To;
+                querySpecification.Steps[0].RelDirection = Core.Model.RelDirection.Forward;
                 // Sorting by position makes the row order follow the relationship indices that
                 // InsertRowAt and ReorderRows maintain.
                 querySpecification.Steps[0].SortByPosition = true;
@@ -187,7 +187,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                 // A repository that is not a database is read through the object model, one
                 // relationship at a time. Here null attribute values are passed to the row
                 // unchanged.
-                Core.Model.IRelationship[] relationships = mObject.GetRelationships(mRelType, Core.Model.RelDirection.To);
+                Core.Model.IRelationship[] relationships = mObject.GetRelationships(mRelType, Core.Model.RelDirection.Forward);
                 rows = new TRow[relationships.Length];
                 for (int i = 0; i < relationships.Length; i++)
                 {
@@ -313,7 +313,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         {
             Core.Model.IRelationship relationship = addRow(row);
             // The row is first appended, then moved to the given index in the To direction.
-            mObject.SetRelationshipIndex(Core.Model.RelDirection.To, relationship, position);
+            mObject.SetRelationshipIndex(Core.Model.RelDirection.Forward, relationship, position);
             return relationship.Id;
         }
 
@@ -357,7 +357,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
             // Otherwise there are no indices to set.
             if (!mRelType.IsOrderedTo)
                 throw new ApplicationException(string.Format("RelType [Name={0}] must be ordered in [Direction=To] to support reordering rows.", mRelType.Name));
-            Core.Model.IRelationship[] relationships = mObject.GetRelationships(mRelType, Core.Model.RelDirection.To);
+            Core.Model.IRelationship[] relationships = mObject.GetRelationships(mRelType, Core.Model.RelDirection.Forward);
             // The ID list must have exactly one entry per existing row. A shorter or longer list
             // throws before anything is changed.
             if (relationships.Length != aRowIds.Length)
@@ -369,7 +369,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                 // order.
                 relationships[i] = mObjectRepository.GetRelationship(aRowIds[i]);
             }
-            mObject.SetRelationshipIndices(Core.Model.RelDirection.To, relationships);
+            mObject.SetRelationshipIndices(Core.Model.RelDirection.Forward, relationships);
         }
 
         #region Private Members

@@ -300,7 +300,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                 // The object id is read from the relationship row (c_objtoid or
                                 // c_objfromid) of this step. For that reason Id fields never
                                 // require joining t_objinst.
-                                fdns[i] = "~r_" + ps + ".c_obj" + (Spec.Paths[pix].Steps[six].RelDirection == RelDirection.To ? "to" : "from") + "id";
+                                fdns[i] = "~r_" + ps + ".c_obj" + (Spec.Paths[pix].Steps[six].RelDirection == RelDirection.Forward ? "to" : "from") + "id";
                                 break;
                             case JoinFieldType.Name:
                                 fdns[i] = "~o" + stpStr + ".c_name";
@@ -476,7 +476,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                             case JoinFieldType.Id:
                                 // The direction of the last additional step picks the column,
                                 // mirroring line 247.
-                                fdns[i] = "~ra_" + key + ".c_obj" + (f.AddSteps[f.AddSteps.Count - 1].RelDirection == RelDirection.To ? "to" : "from") + "id";
+                                fdns[i] = "~ra_" + key + ".c_obj" + (f.AddSteps[f.AddSteps.Count - 1].RelDirection == RelDirection.Forward ? "to" : "from") + "id";
                                 break;
                             case JoinFieldType.Name:
                                 fdns[i] = "~oa_" + key + ".c_name";
@@ -643,13 +643,13 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                     JoinStep step = Spec.Paths[pix].Steps[six];
                     JoinStepInfo info = StepInfos[pix][six];
                     IRelType dtype = Database.GetRelTypeByName (step.RelTypeName);
-                    string relOper = step.RelDirection == RelDirection.To ? "to" : "from";
+                    string relOper = step.RelDirection == RelDirection.Forward ? "to" : "from";
                     string lhboid;
                     // The step's relationship joins to the far-side object id of the next step's
                     // relationship row; the direction is flipped relative to that row. The last
                     // step joins to the root id.
                     if (six != Spec.Paths[pix].Steps.Count - 1) {
-                        lhboid = "~r_" + pix + "_" + (six + 1) + ".c_obj" + (Spec.Paths[pix].Steps[six + 1].RelDirection == RelDirection.To ? "from" : "to") + "id";
+                        lhboid = "~r_" + pix + "_" + (six + 1) + ".c_obj" + (Spec.Paths[pix].Steps[six + 1].RelDirection == RelDirection.Forward ? "from" : "to") + "id";
                     } else {
                         lhboid = "~o.c_id";
                     }
@@ -749,18 +749,18 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                     // 2) previous step belongs to a subpath sharing the same prefix
                                     int pathIx = sp.SharedIndex;
                                     int kixx = sp.SharedLength;
-                                    string relOperOp = subpaths[pathIx].Steps[kixx - 1].RelDirection == RelDirection.To ? "to" : "from";
+                                    string relOperOp = subpaths[pathIx].Steps[kixx - 1].RelDirection == RelDirection.Forward ? "to" : "from";
                                     lhboidx = "~ra_" + ps + "_" + pathIx + "_" + (kixx - 1) + ".c_obj" + relOperOp + "id";
                                 } else {
                                     // 3) in all other cases; the lhboid column comes from the previous step of this subpath
-                                    string relOperOp = sp.Steps[kix - 1].RelDirection == RelDirection.To ? "to" : "from";
+                                    string relOperOp = sp.Steps[kix - 1].RelDirection == RelDirection.Forward ? "to" : "from";
                                     lhboidx = "~ra_" + ps + "_" + jix + "_" + (kix - 1) + ".c_obj" + relOperOp + "id";
                                 }
 
                                 IRelType rtypex = Database.GetRelTypeByName (sp.Steps[kix].RelTypeName);
                                 // The relationship is joined on its near side (opposite to its
                                 // direction); the object on its far side uses rboidxx below.
-                                string rboidx = sp.Steps[kix].RelDirection == RelDirection.To ? "from" : "to";
+                                string rboidx = sp.Steps[kix].RelDirection == RelDirection.Forward ? "from" : "to";
                                 string srkey = ps + "_" + jix + "_" + kix;
 
                                 // Base relationship-reference.
@@ -770,7 +770,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                     sb.AppendLine ("INNER JOIN t_relinst ~ra_" + srkey + " ON ~ra_" + srkey + ".c_obj" + rboidx + "id = " + lhboidx + " AND ~ra_" + srkey + ".c_reltypeid = " + rtypex.Id);
                                 }
 
-                                string rboidxx = sp.Steps[kix].RelDirection == RelDirection.To ? "to" : "from";
+                                string rboidxx = sp.Steps[kix].RelDirection == RelDirection.Forward ? "to" : "from";
                                 JoinAddStepInfo st = sp.Steps[kix];
                                 if (st.InnerObj) {
                                     sb.AppendLine ("INNER JOIN t_objinst ~oa_" + srkey + " ON ~ra_" + srkey + ".c_obj" + rboidxx + "id = ~oa_" + srkey + ".c_id");
@@ -839,7 +839,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                 for (int six = 0; six < Spec.Paths[pix].Steps.Count; six++) {
                     JoinStep step = Spec.Paths[pix].Steps[six];
                     JoinStepInfo info = StepInfos[pix][six];
-                    string relOper = step.RelDirection == RelDirection.To ? "to" : "from";
+                    string relOper = step.RelDirection == RelDirection.Forward ? "to" : "from";
                     string rboid = six == Spec.Paths[pix].Steps.Count - 1 ? "~o" : "~o_" + pix + "_" + six;
                     string ps = pix + "_" + six;
 
@@ -910,15 +910,15 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                 } else if (kix == sp.SharedLength && sp.SharedIndex >= 0) {
                                     int pathIx = sp.SharedIndex;
                                     int kixx = sp.SharedLength;
-                                    string relOperOp = subpaths[pathIx].Steps[kixx - 1].RelDirection == RelDirection.To ? "to" : "from";
+                                    string relOperOp = subpaths[pathIx].Steps[kixx - 1].RelDirection == RelDirection.Forward ? "to" : "from";
                                     lhboidx = "~ra_" + ps + "_" + pathIx + "_" + (kixx - 1) + ".c_obj" + relOperOp + "id";
                                 } else {
-                                    string relOperOp = sp.Steps[kix - 1].RelDirection == RelDirection.To ? "to" : "from";
+                                    string relOperOp = sp.Steps[kix - 1].RelDirection == RelDirection.Forward ? "to" : "from";
                                     lhboidx = "~ra_" + ps + "_" + jix + "_" + (kix - 1) + ".c_obj" + relOperOp + "id";
                                 }
 
                                 IRelType rtypex = Database.GetRelTypeByName (sp.Steps[kix].RelTypeName);
-                                string rboidx = sp.Steps[kix].RelDirection == RelDirection.To ? "from" : "to";
+                                string rboidx = sp.Steps[kix].RelDirection == RelDirection.Forward ? "from" : "to";
                                 string srkey = ps + "_" + jix + "_" + kix;
                                 if (Database.IsExtended (rtypex)) {
                                     sb.AppendLine ("LEFT OUTER JOIN t_xr_" + rtypex.Id + " ~ra_" + srkey + " ON ~ra_" + srkey + ".c_obj" + rboidx + "id = " + lhboidx);
@@ -936,7 +936,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                             for (int kix = sp.SharedLength; kix < sp.Steps.Count; kix++) {
                                 IRelType rtypex = Database.GetRelTypeByName (sp.Steps[kix].RelTypeName);
                                 string srkey = ps + "_" + jix + "_" + kix;
-                                string rboidxx = sp.Steps[kix].RelDirection == RelDirection.To ? "to" : "from";
+                                string rboidxx = sp.Steps[kix].RelDirection == RelDirection.Forward ? "to" : "from";
                                 JoinAddStepInfo st = sp.Steps[kix];
                                 if (st.OuterObj) {
                                     sb.AppendLine ("LEFT OUTER JOIN t_objinst ~oa_" + srkey + " ON ~ra_" + srkey + ".c_obj" + rboidxx + "id = ~oa_" + srkey + ".c_id");
@@ -1008,7 +1008,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
 
             // Outermost WHERE-Conditions on path anchors.
             for (int pix = 0; pix < Spec.Paths.Count; pix++) {
-                string relOper = Spec.Paths[pix].Steps[0].RelDirection == RelDirection.To ? "from" : "to";
+                string relOper = Spec.Paths[pix].Steps[0].RelDirection == RelDirection.Forward ? "from" : "to";
                 string lhboid = "~r_" + pix + "_0.c_obj" + relOper + "id";
 
                 string v = string.Empty;
@@ -1057,7 +1057,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                             // The Id column comes from this step's own
                                             // relationship row, even for root steps, so ps is not
                                             // used here.
-                                            constraint = "~r_" + pix + "_" + six + ".c_obj" + (Spec.Paths[pix].Steps[six].RelDirection == RelDirection.To ? "to" : "from") + "id";
+                                            constraint = "~r_" + pix + "_" + six + ".c_obj" + (Spec.Paths[pix].Steps[six].RelDirection == RelDirection.Forward ? "to" : "from") + "id";
                                             break;
                                         case JoinFieldType.Name:
                                             constraintAVT = AttrValueType.String;
@@ -1256,7 +1256,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                     switch (c.FieldType) {
                                         case JoinFieldType.Id:
                                             constraintAVT = AttrValueType.Integer;
-                                            constraint = "~ra_" + stpStr + ".c_obj" + (c.AddSteps[c.AddSteps.Count - 1].RelDirection == RelDirection.To ? "to" : "from") + "id";
+                                            constraint = "~ra_" + stpStr + ".c_obj" + (c.AddSteps[c.AddSteps.Count - 1].RelDirection == RelDirection.Forward ? "to" : "from") + "id";
                                             break;
                                         case JoinFieldType.Name:
                                             constraintAVT = AttrValueType.String;
@@ -1579,7 +1579,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                     string obc = "";
                     for (int ix = 0; ix < outputPosFields.Count; ix++) {
                         obc += (first ? "" : ", ") + outputPosFields[ix].Key + ".c_pos" +
-                            (outputPosFields[ix].Value == RelDirection.To ? "to" : "from") + " ASC";
+                            (outputPosFields[ix].Value == RelDirection.Forward ? "to" : "from") + " ASC";
                         first = false;
                     }
                     for (int ix = 0; ix < outputSortPriFields.Count; ix++) {

@@ -69,15 +69,15 @@ public partial class CDatabase : IDatabase, ICommandFactory
                 "\t\t\t\t ol.c_name,\n" +
                 "\t\t\t\t lk.c_timestamp\n" +
                 $"FROM\t\t\t t_xr_{SqlName(relTypeId)} ri\n" +
-                $"INNER JOIN\t\t t_objinst oi ON ri.c_obj{((direction == RelDirection.To) ? "to" : "from")}id = oi.c_id\n" +
+                $"INNER JOIN\t\t t_objinst oi ON ri.c_obj{((direction == RelDirection.Forward) ? "to" : "from")}id = oi.c_id\n" +
                 "INNER JOIN      t_partyinfo   rc ON ri.c_crtd_by = rc.c_id\n" +
                 "INNER JOIN      t_partyinfo   rm ON ri.c_mdfd_by = rm.c_id\n" +
                 "INNER JOIN      t_partyinfo   oc ON oi.c_crtd_by = oc.c_id\n" +
                 "INNER JOIN      t_partyinfo   om ON oi.c_mdfd_by = om.c_id\n" +
                 "LEFT OUTER JOIN t_lock        lk ON oi.c_id      = lk.c_objid\n" +
                 "LEFT OUTER JOIN t_partyinfo   ol ON lk.c_userid  = ol.c_id\n" +
-                $"WHERE\t\t\t ri.c_obj{((direction == RelDirection.To) ? "from" : "to")}id = @id\n" +
-                $"ORDER BY\t\t ri.c_pos{((direction == RelDirection.To) ? "to" : "from")}";
+                $"WHERE\t\t\t ri.c_obj{((direction == RelDirection.Forward) ? "from" : "to")}id = @id\n" +
+                $"ORDER BY\t\t ri.c_pos{((direction == RelDirection.Forward) ? "to" : "from")}";
             logger.Debug(commandText);
             var command = CreateBlankSqlCommand(connection);
             command.CommandText = commandText;
@@ -177,7 +177,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
             var commandText =
                 $"DELETE\n" +
                 $"FROM   t_xr_{SqlName(relTypeId)}\n" +
-                $"WHERE  c_obj{((direction == RelDirection.To) ? "from" : "to")}id = @id;";
+                $"WHERE  c_obj{((direction == RelDirection.Forward) ? "from" : "to")}id = @id;";
             logger.Debug(commandText);
             var command = CreateBlankSqlCommand(connection);
             command.CommandText = commandText;
