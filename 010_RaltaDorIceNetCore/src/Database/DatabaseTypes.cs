@@ -190,7 +190,7 @@ namespace RaltaDor.IceNet.Core.Database {
         AttrDef = Profile,
         AttrTemplCol = Policy,
         // spellings of the product's tests (074)
-        ObjTypeFrom = Object,
+        ObjTypeFrom = Folder, // DatabaseImplTest reads back the folder authorization of a user
         PrimaryObjectSet = Object,
         User = Object,
         Main = Object
