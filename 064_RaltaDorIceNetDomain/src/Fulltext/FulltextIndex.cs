@@ -10,6 +10,7 @@ using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.Service.TicketBased;
+using ServiceResult = RaltaDor.IceNet.Domain.Fulltext.Service.Interface.ServiceResult;
 
 namespace RaltaDor.IceNet.Domain.Fulltext
 {
@@ -203,7 +204,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext
             return new Service.Interface.FulltextAuthorizationStep
             {
                 RelTypeName = input.RelTypeName,
-                Direction = (input.Direction == Core.Model.RelDirection.Incoming) ? Service.Interface.RelDirection.Incoming : Service.Interface.RelDirection.Outgoing
+                Direction = (input.Direction == Core.Model.RelDirection.Incoming) ? Service.Interface.RelDirection.Reverse : Service.Interface.RelDirection.Forward
             };
         }
 

@@ -2,9 +2,6 @@ using System.Linq.Expressions;
 
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Core.Expressions;
-using RaltaDor.IceNet.Core.Expressions.EMC;
-using RaltaDor.IceNet.Core.Util.Expressions;
 
 namespace RaltaDor.IceNet.Domain.Fulltext
 {

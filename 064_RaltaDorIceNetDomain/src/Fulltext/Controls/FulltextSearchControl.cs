@@ -111,7 +111,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Controls
 			{
 				// mit SubTreee (gilt nicht für Custom)
                 fParams.ObjTypes = ModelUtils.GetAllObjTypesOf(
-                    Repository.GetObjTypeByName(ObjectTypeFilter)).Select(ot => ot.Name).ToArray();
+                    Repository.GetObjTypeByName(ObjectTypeFilter), false).Select(ot => ot.Name).ToArray();
 			}
 
 		

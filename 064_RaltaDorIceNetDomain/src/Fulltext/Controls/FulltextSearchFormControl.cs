@@ -1,6 +1,5 @@
 using System;
 using System.Web.UI.WebControls;
-using RaltaDor.IceNet.Core.Logging;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Web;

@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Search;
 using RaltaDor.IceNet.Web;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Web.Utils;

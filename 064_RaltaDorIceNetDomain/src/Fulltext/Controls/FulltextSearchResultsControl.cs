@@ -11,7 +11,6 @@ using System.Xml.Xsl;
 
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Search;
 using Xml = System.Xml;
 
 using RaltaDor.IceNet.Domain.Fulltext;

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 
-using RaltaDor.IceNet.Domain.Fulltext.Service.Interface;
 
 using RaltaDor.IceNet.Domain.Fulltext.Engine;
 
@@ -15,6 +14,7 @@ using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.Domain.Fulltext.Service.DatabaseClient
 {
+    using RaltaDor.IceNet.Domain.Fulltext.Service.Interface;
     /// <summary>
     /// Client-ProxyKlasse für expliziten RPC mittels Datenbank.
     /// </summary>

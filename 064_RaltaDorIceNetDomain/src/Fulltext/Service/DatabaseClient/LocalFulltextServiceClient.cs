@@ -2,7 +2,6 @@ using RaltaDor.IceNet.Sdk.Service;
 using RaltaDor.IceNet.Domain;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Database;
-using RaltaDor.IceNet.Core.Database.Search;
 using RaltaDor.IceNet.Core.Model;
 
 namespace RaltaDor.IceNet.Domain.Fulltext.Service.DatabaseClient

@@ -4,14 +4,13 @@ using System.Linq;
 using System.IO;
 using System.Net;
 
-using RaltaDor.IceNet.Domain.Fulltext.Service.Interface;
 using RaltaDor.IceNet.Sdk.Utils;
 
-using RaltaDor.IceNet.Core.Util;
 
 
 namespace RaltaDor.IceNet.Domain.Fulltext.Service.WebServiceClient
 {
+    using RaltaDor.IceNet.Domain.Fulltext.Service.Interface;
 	/// <summary>
 	/// Client for the full-text search service that talks to it through the SOAP proxy. Every
 	/// service call logs its header and request values, converts between interface and proxy types,
