@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using NUnit.Framework;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Model.File;
+using RaltaDor.IceNet.Core.Runtime;
+using RaltaDor.IceNet.CoreImpl.Sdk;
+using RaltaDor.IceNet.Database.PostgreSQL.Setup;
+using RaltaDor.IceNet.Domain.Fulltext;
+using RaltaDor.IceNet.Sdk;
+
+namespace Fulltext.Tests
+{
+    /// <summary>
+    /// The fulltext facade (064) in Local mode on a PostgreSQL repository with the platform (icenet_fulltexttest, made by
+    /// .ci/run; config in App.config): tasks submitted through the facade reach 007's queue, icefix (026) drains the queue
+    /// into the index in the test's process, and the facade's search finds the file.
+    /// </summary>
+    public class FulltextTests
+    {
+        const string Cs = "Host=127.0.0.1;Port=5432;Database=icenet_fulltexttest;Username=icenet;Password=icenet";
+
+        class TestLicense : ILicenseInfo
+        {
+            public LicenseType LicenseType => LicenseType.Test;
+            public int LicensedUsersCount => 5;
+            public string LicenseText => "";
+            public string LicenseNumber => "";
+            public DateTime LicenseExpiryDate => DateTime.MaxValue;
+            public bool IsFeatureLicensed(string featureName) => true;
+        }
+
+        IDatabaseRepository repository;
+
+        [OneTimeSetUp]
+        public void InstallRepository()
+        {
+            new PostgreSQLDatabaseSetup(Cs).DropDatabase();
+            new PostgreSQLDatabaseSetup(Cs).CreateDatabase();
+            IceNetApplication.IceNetUserName = "Administrator";
+            IDatabaseRepositoryFactory factory = IceNetApplication.CreateRepositoryFactory();
+            var cache = (ConcurrentDictionary<int, ILicenseInfo>)typeof(RepositoryConnector)
+                .GetField("mLicenseInfoCache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            cache[factory.LicenseFilePath.GetHashCode()] = new TestLicense();
+            repository = factory.CreateRepository();
+            var log = new StringBuilder();
+            Assert.IsTrue(new RaltaDor.IceNet.Domain.Platform.Setup.InstallAction().Install(repository, log), log.ToString());
+            string index = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fulltext");
+            if (Directory.Exists(index)) Directory.Delete(index, true);
+        }
+
+        [OneTimeTearDown]
+        public void DropRepository()
+        {
+            RepositoryConnector.ClearCaches();
+            new PostgreSQLDatabaseSetup(Cs).DropDatabase();
+        }
+
+        /// <summary>Runs icefix's Main with the arguments; returns its exit code.</summary>
+        static int IceFix(params string[] args)
+        {
+            var sw = new StringWriter();
+            TextWriter old = Console.Out;
+            Console.SetOut(sw);
+            try { return RaltaDor.IceNet.Domain.Fulltext.QueueIndexer.Program.Main(args); }
+            finally { Console.SetOut(old); TestContext.Out.WriteLine("> icefix " + string.Join(" ", args) + Environment.NewLine + sw); }
+        }
+
+        IFile CheckIn(string name, string text)
+        {
+            IFile file = null;
+            repository.ExecuteTransaction(() =>
+            {
+                file = repository.GetObjTypeByName("Core.File").Create<IFile>(repository.GetFolder("0"), name, "");
+                file.WriteContent(true, "", "System.Database", name, Encoding.UTF8.GetBytes(text));
+            });
+            return file;
+        }
+
+        [Test]
+        public void Facade_SubmitsTwoFilesAndFindsOneByAWord()
+        {
+            // index install as a program of its own (its write lock is held by the process), with its own icefix.exe.config:
+            // the same index folder below the test's bin folder
+            var start = new ProcessStartInfo("mono", "icefix.exe index install") { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, RedirectStandardOutput = true, UseShellExecute = false };
+            using (Process p = Process.Start(start))
+            {
+                string install = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                Assert.AreEqual(0, p.ExitCode, install);
+            }
+            IFile pump = CheckIn("pump.txt", "The centrifugal pump moves water.");
+            IFile valve = CheckIn("valve.txt", "A ball valve stops the flow.");
+
+            FulltextIndex.SubmitIndexTasks(new List<FulltextIndexTask> {
+                new FulltextIndexTask(FulltextIndexTaskType.Update, FulltextIndexItemType.File, pump.Id),
+                new FulltextIndexTask(FulltextIndexTaskType.Update, FulltextIndexItemType.File, valve.Id) });
+            Assert.AreEqual(0, IceFix("queue", "process"));
+
+            List<FulltextSearchResult> found = FulltextIndex.Search(new FulltextSearchParameters("centrifugal") { RequestPreview = true });
+            Assert.AreEqual(new[] { pump.Id }, found.Select(r => r.Item.ObjectId).ToArray());
+            StringAssert.Contains("<h>centrifugal</h>", found[0].PreviewXml);
+        }
+    }
+}
