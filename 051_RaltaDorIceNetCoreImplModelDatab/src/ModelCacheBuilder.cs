@@ -442,7 +442,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // new package with a fresh GUID id that is not in the database.
             foreach (System.Xml.XmlElement packageElement in pXmlDoc.SelectNodes("D5/Model/Package"))
             {
-                var packageName = packageElement["Name"].InnerText;
+                var packageName = packageElement.GetAttribute("Name");
                 if (!pCache.PackagesByName.TryGetValue(packageName, out CModelCache.Package package))
                 {
                     // Create new package...
@@ -450,9 +450,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     {
                         Id = Guid.NewGuid().ToString(),
                         Name = packageName,
-                        DisplayName = packageElement["DisplayName"].InnerText,
+                        DisplayName = packageElement.GetAttribute("DisplayName"),
                         Description = (packageElement["Description"]?.InnerText ?? ""),
-                        Version = packageElement["Version"].InnerText,
+                        Version = packageElement.GetAttribute("Version"),
                     };
                     package = newPackage;
                     pCache.PackagesById[package.Id] = newPackage;
@@ -462,12 +462,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // already be in the cache, either from the database or from earlier XML.
                 foreach (System.Xml.XmlElement annotationElement in packageElement.SelectNodes("Annotations/Annotation"))
                 {
-                    var targetType = annotationElement["TargetType"].InnerText;
-                    var targetName = annotationElement["Target"].InnerText;
-                    var typeName = annotationElement["Type"].InnerText;
-                    var name = annotationElement["Name"].InnerText;
+                    var targetType = annotationElement.GetAttribute("TargetType");
+                    var targetName = annotationElement.GetAttribute("Target");
+                    var typeName = annotationElement.GetAttribute("Type");
+                    var name = annotationElement.GetAttribute("Name");
                     // Description is optional and defaults to an empty string; the other fields
-                    // are read with GetString.
+                    // are the element's XML attributes, as the model export writes them.
                     var description = (annotationElement.SelectSingleNode("Description") as System.Xml.XmlElement)?.InnerText ?? "";
 
                     Log.DebugFormat("    Annotation [Type={0}] for [TargetType={1}] [TargetName={2}]...", typeName, targetType, targetName);
@@ -494,8 +494,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                     foreach (System.Xml.XmlElement attributeElement in annotationElement.SelectNodes("Attributes/Attribute"))
                     {
-                        var declaringTypeName = attributeElement["DeclaringType"].InnerText;
-                        var attrDefName = attributeElement["AttrDefName"].InnerText;
+                        var declaringTypeName = attributeElement.GetAttribute("DeclaringType");
+                        var attrDefName = attributeElement.GetAttribute("AttrDefName");
                         var valueText = attributeElement.InnerText;
 
                         // An unknown declaring type is reported as a missing attribute definition,
