@@ -342,6 +342,7 @@ BEGIN
   IF NOT EXISTS (SELECT 1 FROM t_objtype WHERE c_id = @id) BEGIN RAISERROR('PDTX_SCM_OBJTP_NEX', 16, 1); RETURN; END;
   DELETE FROM t_relinst WHERE c_objfromid IN (SELECT c_id FROM t_objinst WHERE c_objtypeid = @id) OR c_objtoid IN (SELECT c_id FROM t_objinst WHERE c_objtypeid = @id);
   DELETE FROM t_objinst WHERE c_objtypeid = @id;
+  DELETE FROM t_ann_objinst WHERE c_objtypeid = @id;
   DELETE FROM t_attrdef WHERE c_objtypeid = @id;
   DELETE FROM t_inherit WHERE c_super = @id OR c_sub = @id;
   DELETE FROM t_roletype WHERE c_objtypeid = @id;

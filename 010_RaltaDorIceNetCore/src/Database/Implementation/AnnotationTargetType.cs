@@ -11,7 +11,6 @@ public enum AnnotationTargetType
     RelType,
     ObjAttrDef,
     RelAttrDef,
-    Object,
     // spellings of the SQL Server driver (049)
     Attribute = ObjAttrDef,
     RelTypeAttribute = RelAttrDef,
@@ -29,6 +28,8 @@ public enum AnnotationTargetType
     ATTR_DEF = ObjAttrDef,
     REL_ATTR_DEF = RelAttrDef,
     RelTypeAttrDef = RelAttrDef,
+    // spellings of the product's tests (074) and 051's GetAnnotated: Object for an object type target
+    Object = ObjType,
     // no target type (the product's tests, 074)
     None = -1
 }

@@ -51,6 +51,9 @@ namespace RaltaDor.IceNet.Test.Base.Database {
                 DatabaseSettings.Service = sService;
                 DatabaseSettings.ConnectionString = ConfigurationManager.AppSettings["Test.Database.ConnectionString"];
             }
+            // Every test gets a new database under the same id (the connection string), so the
+            // connector's caches of the last one (runtime mode timestamp, model cache) are dropped.
+            RaltaDor.IceNet.CoreImpl.Sdk.RepositoryConnector.ClearCaches();
             // The test's own licence for the built-in licence key (see TestLicense).
             TestLicense.Register(LicenseFilePath);
             // Module setup.

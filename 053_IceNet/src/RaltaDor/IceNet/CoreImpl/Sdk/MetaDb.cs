@@ -29,6 +29,9 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
 				{
 					database.TimestampDelete(TS_RUNTIME);
 				}
+				// The mode is read through the five-second timestamp cache; it is reset so that a
+				// repository created next in this process already has the new mode.
+				RuntimeTimestamp.ResetTimestampRuntimeCache();
 			}
 			catch (Core.Runtime.IceNetRuntimeException)
 			{

@@ -546,7 +546,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			TraceFncApi();
 
 			bool filterObjType = !string.IsNullOrEmpty(objTypeId);
-			bool filterTarget  = !string.IsNullOrEmpty(targetId);
+			// A target id without a target type (None) filters nothing, as there is no table to look it up in.
+			bool filterTarget  = !string.IsNullOrEmpty(targetId) && targetType != AnnotationTargetType.None;
 			bool filterPackage = !string.IsNullOrEmpty(packageId);
 			// Subtype matching joins t_objtype_cache, so the object type hierarchy cache must be
 			// filled before the query runs.

@@ -339,13 +339,13 @@ public partial class CDatabase
         {
             p_itemid2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2700(null, v));
         }
-        else if (itemType == AuthorizedItemType.Party)
+        else if (itemType == AuthorizedItemType.Policy)
         {
             p_itemid2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
         }
         else
         {
-            // Only object, folder and user items are accepted; any other enum value is rejected
+            // Only object, folder and policy items are accepted; any other enum value is rejected
             // here.
             qwqhkm.gpnvzf(null, $"Unsupported item type [{itemType}]");
         }
@@ -382,7 +382,7 @@ public partial class CDatabase
             ktayok.fubqia(exc, "PDTX_INS_FOLDR_NEX", () => ExceptionHelper.ThrowModelError2700(exc, itemId));
             ktayok.fubqia(exc, "PDTX_ADM_POLCY_NEX", () => qwqhki.cwibgb(exc, itemId));
             // The already-assigned code is reported through the error for the item's own type, so
-            // the caller sees which object, folder or user already holds the assignment.
+            // the caller sees which object, folder or policy already holds the assignment.
             if (itemType == AuthorizedItemType.Object)
             {
                 ktayok.fubqia(exc, "PDTX_ADM_QLASS_AEX", () => qwqhki.cwibgb(exc, itemId));
@@ -391,7 +391,7 @@ public partial class CDatabase
             {
                 ktayok.fubqia(exc, "PDTX_ADM_QLASS_AEX", () => ExceptionHelper.ThrowModelError2700(exc, itemId));
             }
-            else if (itemType == AuthorizedItemType.Party)
+            else if (itemType == AuthorizedItemType.Policy)
             {
                 ktayok.fubqia(exc, "PDTX_ADM_QLASS_AEX", () => qwqhki.cwibgb(exc, itemId));
             }
@@ -460,7 +460,7 @@ public partial class CDatabase
         {
             p_itemid2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2700(null, v));
         }
-        else if (itemType == AuthorizedItemType.Party)
+        else if (itemType == AuthorizedItemType.Policy)
         {
             p_itemid2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
         }
@@ -506,7 +506,7 @@ public partial class CDatabase
             {
                 ktayok.fubqia(exc, "PDTX_ADM_QLASS_NEX", () => ExceptionHelper.ThrowModelError2700(exc, itemId));
             }
-            else if (itemType == AuthorizedItemType.Party)
+            else if (itemType == AuthorizedItemType.Policy)
             {
                 ktayok.fubqia(exc, "PDTX_ADM_QLASS_NEX", () => qwqhki.cwibgb(exc, itemId));
             }
@@ -562,7 +562,7 @@ public partial class CDatabase
         {
             p_itemid2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2700(null, v));
         }
-        else if (itemType == AuthorizedItemType.Party)
+        else if (itemType == AuthorizedItemType.Policy)
         {
             p_itemid2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
         }
@@ -637,7 +637,7 @@ public partial class CDatabase
         {
             p_itemid2 = ktayok.fubqht(itemId, v => ExceptionHelper.ThrowModelError2700(null, v));
         }
-        else if (itemType == AuthorizedItemType.Party)
+        else if (itemType == AuthorizedItemType.Policy)
         {
             p_itemid2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
         }
@@ -737,9 +737,9 @@ public partial class CDatabase
             .Select(id => ktayok.fubqht(id, qwqhki.cwibgw))
             .ToArray();
         int p_itemid2 = -1;
-        // Only users are supported here, although the SQL below matches the ID against object
-        // assignments.
-        if (itemType == AuthorizedItemType.Party)
+        // Only objects are supported here: the SQL below matches the ID against the objects of
+        // the policies.
+        if (itemType == AuthorizedItemType.Object)
         {
             p_itemid2 = ktayok.fubqht(itemId, qwqhki.cwibgb);
         }
