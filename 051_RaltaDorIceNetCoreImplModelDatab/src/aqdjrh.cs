@@ -421,7 +421,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
 
                     if (!found)
                     {
-                        IAttrDef attrDef = new aqdjry(dbAttrDef.Id, dbAttrDef.Name, dbAttrDef.DisplayName, dbAttrDef.Description,
+                        IAttrDef attrDef = new ObjAttrDef_DB(dbAttrDef.Id, dbAttrDef.Name, dbAttrDef.DisplayName, dbAttrDef.Description,
                             dbAttrDef.StorageType, dbAttrDef.IsIndexed, this, this.repository.GetAttrTypeById(dbAttrDef.AttrType.Id));
                         this.ownAttrDefs.Add(attrDef);
                     }

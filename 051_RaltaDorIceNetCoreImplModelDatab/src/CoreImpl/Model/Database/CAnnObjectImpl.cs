@@ -761,7 +761,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// <summary>
         /// Attempts to get a string attribute of a given declaration.
         /// </summary>
-        /// <param name="pAttrDef">Exact attribute definition of the attribute. Must be of attribute type String or Clob.</param>
+        /// <param name="pAttrDef">Exact attribute definition of the attribute. Must be of attribute type String or Enum.</param>
         /// <param name="value">Attribute value, if attempt succeeded, otherwise null.</param>
         /// <returns>True if attribute exists, otherwise false.</returns>
         public bool TryGetAttrValue(IAttrDef pAttrDef, out string value)
@@ -769,9 +769,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
 
             // The type check runs before any values are loaded. A definition with a non-string
-            // value type fails even when a value is stored for it. Both String and Clob are read
+            // value type fails even when a value is stored for it. Both String and Enum are read
             // as string.
-            if (pAttrDef.AttrType.ValueType != AttrValueType.String && pAttrDef.AttrType.ValueType != AttrValueType.Text)
+            if (pAttrDef.AttrType.ValueType != AttrValueType.String && pAttrDef.AttrType.ValueType != AttrValueType.Enum)
             {
                 ExceptionHelper.ThrowModelError2805(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(string));
             }
