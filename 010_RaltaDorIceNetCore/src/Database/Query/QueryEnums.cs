@@ -146,7 +146,11 @@ public enum FindFieldType
     ParentId = FolderId,
     SelfFolderId = FolderId,
     AttributeDefinition = AttrValue,
-    Position = PositionFrom
+    Position = PositionFrom,
+    // the file fields of the product's tests' (074) XML queries: the size, vault and hash of the file's content
+    FileContentSize = FileSize,
+    FileContentVaultId = FileVaultId,
+    FileContentHash = FileHash
 }
 
 public enum JoinFieldType
@@ -349,17 +353,20 @@ public enum ExpandConstraintType
     LinkPropertiesContainedInvariantIgnoreCase,
     Subquery,
     // constraints of the join query that the product's tests (074) use on expanded objects: a value like a
-    // pattern, at most a value, in a set parameter, equal to a parameter
+    // pattern, at most a value, in a set parameter, equal to a parameter, less than a value, of a type (or its subtypes)
     ValueIsLike,
     LessThanOrEqual,
     InSet,
     Equal,
+    LessThan,
+    TypeOf,
     // spellings of the product's tests (074)
     Employs = IsIncludedInSet,
+    Less = LessThan,
     Like = ValueIsLike,
     SmallerOrEqual = LessThanOrEqual,
     DynamicValueEquals = InSet,
-    UserParameter = Equal
+    UserParameter = TypeOf
 }
 
 public enum FindRange
@@ -589,7 +596,11 @@ public enum ExpandFieldType
     SelfObjectId = Id,
     SelfObjectName = Name,
     ObjAttribute = Attribute,
-    AttributeDefinition = Attribute
+    AttributeDefinition = Attribute,
+    FileVersion = ContentVersion,
+    FileContentSize = ContentSize,
+    FileContentHash = ContentChecksum,
+    FileContentVaultId = ContentVaultId
 }
 
 public enum JoinAnchorType

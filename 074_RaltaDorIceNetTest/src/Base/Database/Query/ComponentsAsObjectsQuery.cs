@@ -187,14 +187,14 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pQuerySpec.Fields[0].Name = "ComponentMasterId";
             pQuerySpec.Fields[0].StepRefIndex = 0;
             pQuerySpec.Fields[0].ItemType = ExpandItemType.ThisObject;
-            pQuerySpec.Fields[0].FieldType = ExpandFieldType.AttrDef;
+            pQuerySpec.Fields[0].FieldType = ExpandFieldType.Id;
             pQuerySpec.Fields[0].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[0].AttrDefName = "";
             pQuerySpec.Fields.Add(new ExpandField());
             pQuerySpec.Fields[1].Name = "ComponentMasterName";
             pQuerySpec.Fields[1].StepRefIndex = 0;
             pQuerySpec.Fields[1].ItemType = ExpandItemType.ThisObject;
-            pQuerySpec.Fields[1].FieldType = ExpandFieldType.ObjName;
+            pQuerySpec.Fields[1].FieldType = ExpandFieldType.Name;
             pQuerySpec.Fields[1].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[1].AttrDefName = "";
             pQuerySpec.Fields.Add(new ExpandField());

@@ -43,7 +43,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			spec.Fields.Add(new FindField());
 			spec.Fields[0].Name = "Revision";
 			spec.Fields[0].ItemType = FindItemType.Object;
-			spec.Fields[0].FieldType = FindFieldType.Id;
+			spec.Fields[0].FieldType = FindFieldType.Object;
 
 			// Master
 			spec.Fields.Add(new FindField());
@@ -55,7 +55,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			// holds the master of each revision row.
 			spec.Fields[1].AddSteps[0].RelDirection = RelDirection.Backward;
 			spec.Fields[1].ItemType = FindItemType.Object;
-			spec.Fields[1].FieldType = FindFieldType.Id;
+			spec.Fields[1].FieldType = FindFieldType.Object;
 
 			// LockedBy
 			spec.Fields.Add(new FindField());

@@ -217,7 +217,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pQuerySpec.Constraints[1].AddSteps[0].RelTypeName = 
                 "Test.CAD.AssemblyRevisions";
             pQuerySpec.Constraints[1].AddSteps[0].RelDirection = 
-                RelDirection.Source;
+                RelDirection.Reverse;
             pQuerySpec.Constraints[1].ItemType = FindItemType.Self;
             pQuerySpec.Constraints[1].FieldType =
                 FindFieldType.SelfObjectId;
@@ -716,7 +716,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pQuerySpec.Fields[1].AddSteps[0].RelTypeName = 
                 "Test.CAD.AssemblyRevisions";
             pQuerySpec.Fields[1].AddSteps[0].RelDirection =
-                RelDirection.Source;
+                RelDirection.Reverse;
             pQuerySpec.Fields[1].ItemType = FindItemType.Self;
             pQuerySpec.Fields[1].FieldType = FindFieldType.SelfObject;
             pQuerySpec.Fields[1].AttrDefDeclTypeName = "";

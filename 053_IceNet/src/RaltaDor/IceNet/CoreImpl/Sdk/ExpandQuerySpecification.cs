@@ -358,6 +358,12 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         case ExpandConstraintType.Equal:
           lConstraintType = JoinConstraintType.Equal;
           break;
+        case ExpandConstraintType.LessThan:
+          lConstraintType = JoinConstraintType.LessThan;
+          break;
+        case ExpandConstraintType.TypeOf:
+          lConstraintType = JoinConstraintType.TypeOf;
+          break;
         default:
           throw ExceptionHelper.CreateRuntimeError1001(null, "Invalid ExpandConstraintType");
       }
