@@ -225,7 +225,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query {
 			spec_sub_QualifiedObjects.Constraints.Add(new FindConstraint());
 			spec_sub_QualifiedObjects.Constraints[0].Name = "";
 			spec_sub_QualifiedObjects.Constraints[0].ItemType = FindItemType.Object;
-			spec_sub_QualifiedObjects.Constraints[0].FieldType = FindFieldType.Integer;
+			spec_sub_QualifiedObjects.Constraints[0].FieldType = FindFieldType.EffectiveObjectQualifiedPartyId;
 			spec_sub_QualifiedObjects.Constraints[0].AttrDefDeclTypeName = "";
 			spec_sub_QualifiedObjects.Constraints[0].AttrDefName = "";
 			spec_sub_QualifiedObjects.Constraints[0].Qualifications = new string[] {"PEP.Owner", "CAD.PartOwner"};
