@@ -596,8 +596,9 @@ public enum JoinAnchorType
 {
     Any,
     OneObject,
-    All,
     Set,
+    // the expand query's anchor object set (053 ExpandQuerySpecification)
+    All = Set,
     SingleObjectInObjectSet = OneObject,
     ObjectSet = Set,
     Template = OneObject,
