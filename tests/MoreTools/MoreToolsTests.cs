@@ -71,6 +71,8 @@ namespace MoreTools.Tests
                     .GetField("s_running", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
                 foreach (System.ServiceProcess.ServiceBase s in running.Cast<System.ServiceProcess.ServiceBase>().ToArray()) s.Stop();
                 Assert.IsTrue(service.Join(10000), "Run returns when its service stopped");
+                // Stop only disables the timer: the tick that sent the mail still marks it sent on the tools' connection
+                System.Threading.Thread.Sleep(2000);
                 Assert.AreEqual(1, smtp.Messages.Count);
                 StringAssert.Contains("Subject: Pump 8 released", smtp.Messages[0]);
             }
