@@ -362,6 +362,11 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 				// Relationships are written in their own section once all objects are known, so
 				// they are never embedded in an object.
 				writeOptions &= ~WriteObjectOptions.IncludeRelationships;
+				// Like a parent folder, the object's folder is named only when it is in the export;
+				// otherwise the importer could not resolve the reference and places the object in its
+				// target folder.
+				if (pObject.Folder == null || !m_FoldersToWrite.ContainsKey(pObject.Folder.Id))
+					writeOptions &= ~WriteObjectOptions.IncludeFolderInfo;
 				if (!pFiles)
 					writeOptions &= ~WriteObjectOptions.IncludeFileContents;
 				if (!this.IncludeSystemObjects)
@@ -447,7 +452,8 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 		{
 			try
 			{
-				WriteRelationshipOptions writeOptions = WriteRelationshipOptions.IncludeObjectFrom | WriteRelationshipOptions.IncludeObjectTo | WriteRelationshipOptions.IncludeSystemObjects;
+				// Relationship attributes are exported like object attributes, so an import restores them.
+				WriteRelationshipOptions writeOptions = WriteRelationshipOptions.IncludeObjectFrom | WriteRelationshipOptions.IncludeObjectTo | WriteRelationshipOptions.IncludeSystemObjects | WriteRelationshipOptions.Attributes;
 				if (!this.IncludeSystemObjects)
 					writeOptions &= ~WriteRelationshipOptions.IncludeSystemObjects;
 				if (IncludeAuditInfo)
