@@ -28,6 +28,42 @@ namespace StudioSite.Tests
         }
 
         [Test]
+        public void PackagesNumberRangesAndVaultsAreListedAndDeletedByTheirCheckboxes()
+        {
+            var repository = StudioSite.Repository;
+            string[] ids = null;
+            repository.ExecuteTransaction(() => ids = new[] {
+                repository.CreatePackage("ListPackageA", "A").Id, repository.CreatePackage("ListPackageB", "B").Id,
+                repository.CreateNumberRange("ListRangeA", "A", "", 1, 100).Id, repository.CreateNumberRange("ListRangeB", "B", "", 1, 100).Id,
+                repository.CreateVault("ListVaultA", "A", "", RaltaDor.IceNet.Core.Database.VaultType.DatabaseVault).Id,
+                repository.CreateVault("ListVaultB", "B", "", RaltaDor.IceNet.Core.Database.VaultType.DatabaseVault).Id });
+            CookieContainer cookies = Login(StudioSite.AdminPassword, out string _);
+
+            ListsBothAndDeletesB("model.aspx", "ListPackage", "del_pck_" + ids[1], "htmlBtnDeletePackage", cookies);
+            ListsBothAndDeletesB("administration.aspx?tab=nr", "ListRange", "delnr_" + ids[3], "htmlBtnDeleteNumberRange", cookies);
+            ListsBothAndDeletesB("administration.aspx?tab=vlt", "ListVault", "delvault_" + ids[5], "htmlBtnDeleteVault", cookies);
+        }
+
+        // The page lists <name>A and <name>B; posted back with B's checkbox and the delete button, it lists A only.
+        private static void ListsBothAndDeletesB(string url, string name, string checkbox, string button, CookieContainer cookies)
+        {
+            string page = Page(url, cookies);
+            StringAssert.Contains(name + "A", page);
+            StringAssert.Contains(name + "B", page);
+            StringAssert.Contains("name=\"" + checkbox + "\"", page);
+            var body = new StringBuilder();
+            foreach (Match hidden in Regex.Matches(page, "<input type=\"hidden\" name=\"(?<n>[^\"]+)\" id=\"[^\"]*\" value=\"(?<v>[^\"]*)\""))
+                body.Append(HttpUtility.UrlEncode(hidden.Groups["n"].Value)).Append('=').Append(HttpUtility.UrlEncode(HttpUtility.HtmlDecode(hidden.Groups["v"].Value))).Append('&');
+            Match submit = Regex.Match(page, "<input[^>]*name=\"(?<n>[^\"]*" + button + ")\"[^>]*>");
+            string value = Regex.Match(submit.Value, "value=\"(?<v>[^\"]*)\"").Groups["v"].Value;
+            body.Append(checkbox).Append("=on&").Append(HttpUtility.UrlEncode(submit.Groups["n"].Value)).Append('=').Append(HttpUtility.UrlEncode(value));
+            var response = Http.Post(url, "application/x-www-form-urlencoded", body.ToString(), cookies: cookies);
+            Assert.AreEqual(HttpStatusCode.OK, response.Status, response.Body);
+            StringAssert.Contains(name + "A", response.Body);
+            StringAssert.DoesNotContain(name + "B", response.Body);
+        }
+
+        [Test]
         public void WrongPasswordIsRefused()
         {
             CookieContainer cookies = Login("wrong", out string page);
