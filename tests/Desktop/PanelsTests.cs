@@ -72,5 +72,38 @@ namespace Desktop.Tests
                 CollectionAssert.Contains(children, "Plant");
             }
         }
+
+        [Test, Timeout(60000)]
+        public void FolderBrowserOpensTwoFoldersWithTwoObjectsEach()
+        {
+            var service = new CDesktopServiceImpl(false, null);
+            Assert.IsTrue(service.PackageCreate("Test.Plant", "Plant", "", "1.0", out string packageId));
+            Assert.IsTrue(service.ObjTypeCreate("Test.Pump", "Pump", "", false, false, packageId, out ObjectTypeInfo pump));
+            foreach (string area in new[] { "Area 1", "Area 2" })
+            {
+                Assert.IsTrue(service.FolderCreate(service.RootFolderId, area, "", out string folderId));
+                Assert.IsTrue(service.ObjectCreate(folderId, area + " P-1", pump.Id, "", out ObjectInfo _));
+                Assert.IsTrue(service.ObjectCreate(folderId, area + " P-2", pump.Id, "", out ObjectInfo _));
+            }
+            ControlsConfig.InitSettings(null).DataService = service;
+
+            using (var form = new Form())
+            {
+                var browser = new FolderBrowserControl(true, true, typeof(FolderBrowserControl).Name, "Folders") { Dock = DockStyle.Fill };
+                form.Controls.Add(browser);
+                form.Show();
+                Application.DoEvents();
+                // The user opens the root and both folders with their expanders; the tree is painted again. (A failed
+                // expand shows its message box and waits: the timeout ends the test.)
+                var root = browser.FolderTree.Tree.Nodes.Single();
+                root.Expanded = true;
+                foreach (var folder in root.Nodes) folder.Expanded = true;
+                form.Refresh();
+                Application.DoEvents();
+                CollectionAssert.AreEqual(new[] { "Area 1", "Area 2" }, root.Nodes.Select(n => n.GetValue(0)).ToArray());
+                CollectionAssert.AreEqual(new[] { "Area 1 P-1", "Area 1 P-2" }, root.Nodes[0].Nodes.Select(n => n.GetValue(0)).ToArray());
+                CollectionAssert.AreEqual(new[] { "Area 2 P-1", "Area 2 P-2" }, root.Nodes[1].Nodes.Select(n => n.GetValue(0)).ToArray());
+            }
+        }
     }
 }

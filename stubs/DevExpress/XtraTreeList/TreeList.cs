@@ -281,11 +281,15 @@ namespace DevExpress.XtraTreeList
             View.Focus();
         }
 
+        /// <summary>Sorts at the end of a load; a sorter left on the view would sort each node in as it is
+        /// appended, before its caller has set its Tag.</summary>
         private void Sort()
         {
             if (CompareNodeValues == null) return;
             View.TreeViewNodeSorter = new NodeComparer(this);
             View.Sort();
+            View.TreeViewNodeSorter = null;
+            View.Sorted = false;
         }
 
         private class NodeComparer : System.Collections.IComparer
