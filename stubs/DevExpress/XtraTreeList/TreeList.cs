@@ -18,6 +18,7 @@ namespace DevExpress.XtraTreeList
         private readonly Panel m_pHeader = new Panel();
         private Control m_pEditor;
         private int m_iLoad;
+        private TreeListNode m_pFocusedNode;
 
         public TreeList()
         {
@@ -36,6 +37,8 @@ namespace DevExpress.XtraTreeList
             Controls.Add(m_pHeader);
             m_pHeader.Paint += (s, e) => PaintHeader(e.Graphics);
             View.DrawNode += (s, e) => PaintNode(e);
+            // Mono's TreeView forgets its selected node with its handle (a closed dialog); the tree list keeps it.
+            View.HandleDestroyed += (s, e) => m_pFocusedNode = Node(View.SelectedNode);
             View.BeforeExpand += (s, e) => e.Cancel = !Expanding(Node(e.Node));
             View.BeforeCollapse += (s, e) =>
             {
@@ -88,8 +91,8 @@ namespace DevExpress.XtraTreeList
 
         public TreeListNode FocusedNode
         {
-            get => Node(View.SelectedNode);
-            set => View.SelectedNode = value?.ViewNode;
+            get => View.IsHandleCreated ? Node(View.SelectedNode) : m_pFocusedNode;
+            set { m_pFocusedNode = value; View.SelectedNode = value?.ViewNode; }
         }
 
         public int TopVisibleNodeIndex
