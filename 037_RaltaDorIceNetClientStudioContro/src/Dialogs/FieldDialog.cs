@@ -27,8 +27,6 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
             MinimizeBox = false;
             MaximizeBox = false;
             Icon = Properties.Resources.App;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
 
             m_pFields.ColumnCount = 2;
             m_pFields.AutoSize = true;
@@ -46,6 +44,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
             Controls.Add(pButtons);
             AcceptButton = m_pButtonOk;
             CancelButton = m_pButtonCancel;
+            // The dialog takes its panels' size (Mono's auto-size leaves docked children out of a form's width).
+            Load += (s, e) => ClientSize = new Size(Math.Max(m_pFields.PreferredSize.Width, pButtons.PreferredSize.Width), m_pFields.PreferredSize.Height + pButtons.PreferredSize.Height);
         }
 
         protected IDataService Service { get; set; } = ControlsConfig.Settings?.DataService;
