@@ -3,7 +3,7 @@ DO $$
 DECLARE s TEXT;
 BEGIN
   SELECT string_agg(p.oid::regprocedure::TEXT, ', ') INTO s FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace WHERE n.nspname = current_schema()
-    AND (p.proname LIKE 'up\_spdm\_%' OR p.proname IN ('pdtx', 'utcnow', 'pname', 'chk_user', 'itype', 'isrev', 'vtab', 'objlist', 'uid', 'uidx', 'itm', 'chk_item', 'qlass_exists'));
+    AND (p.proname LIKE 'up\_spdm\_%' OR p.proname IN ('pdtx', 'utcnow', 'pname', 'chk_user', 'itype', 'isrev', 'vtab', 'objlist', 'uid', 'uidx', 'itm', 'chk_item', 'qlass_exists', 'bool_eq_int', 'bool_ne_int'));
   IF s IS NOT NULL THEN EXECUTE 'DROP FUNCTION IF EXISTS ' || s || ' CASCADE'; END IF;
 END $$;
 DROP VIEW IF EXISTS v_party CASCADE;

@@ -11,6 +11,13 @@ CREATE OR REPLACE FUNCTION isrev(p TEXT) RETURNS BOOLEAN LANGUAGE sql IMMUTABLE 
 CREATE OR REPLACE FUNCTION vtab(p TEXT) RETURNS TEXT LANGUAGE sql IMMUTABLE AS $$
 SELECT CASE WHEN upper(trim(p)) IN ('INTEGER', 'INT', 'BOOL', 'BOOLEAN') THEN '_int' WHEN upper(trim(p)) IN ('REAL', 'FLOAT', 'DOUBLE') THEN '_real'
  WHEN upper(trim(p)) IN ('DATE', 'DATETIME', 'TIMESTAMP') THEN '_date' ELSE '' END $$;
+-- The given SQL of the domain and SDK compares the flag columns (BOOLEAN here, BIT/NUMBER(1) on SQL Server/Oracle) with 0.
+CREATE OR REPLACE FUNCTION bool_eq_int(p_b BOOLEAN, p_i INT) RETURNS BOOLEAN LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT p_b::INT = p_i $$;
+CREATE OR REPLACE FUNCTION bool_ne_int(p_b BOOLEAN, p_i INT) RETURNS BOOLEAN LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT p_b::INT <> p_i $$;
+DROP OPERATOR IF EXISTS = (BOOLEAN, INT);
+DROP OPERATOR IF EXISTS <> (BOOLEAN, INT);
+CREATE OPERATOR = (LEFTARG = BOOLEAN, RIGHTARG = INT, FUNCTION = bool_eq_int, NEGATOR = <>);
+CREATE OPERATOR <> (LEFTARG = BOOLEAN, RIGHTARG = INT, FUNCTION = bool_ne_int, NEGATOR = =);
 -- The server's clock (not the transaction's start time): callers wait inside a transaction until it moves on.
 CREATE OR REPLACE FUNCTION up_spdm_spdm_utcdatetime(OUT p_timestamp TIMESTAMP) LANGUAGE sql AS $$ SELECT (clock_timestamp() AT TIME ZONE 'utc')::TIMESTAMP $$;
 CREATE OR REPLACE FUNCTION up_spdm_spdm_model_set_ts(p_id TEXT, p_timestamp TIMESTAMP) RETURNS VOID LANGUAGE sql AS $$
