@@ -28,6 +28,15 @@ namespace StudioSite.Tests
         }
 
         [Test]
+        public void ModelReportListsInstancesOfAbstractTypes()
+        {
+            CookieContainer cookies = Login(StudioSite.AdminPassword, out string landing);
+            string report = Page("model.aspx?tab=report", cookies);
+            StringAssert.Contains("Instances of abstract Object Types", report);
+            StringAssert.Contains("<th class='ice_datatable'>Object Type Display Name</th>", report);
+        }
+
+        [Test]
         public void WrongPasswordIsRefused()
         {
             CookieContainer cookies = Login("wrong", out string page);

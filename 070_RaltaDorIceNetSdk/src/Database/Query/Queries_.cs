@@ -222,7 +222,7 @@ namespace RaltaDor.IceNet.Sdk.Database.Query
                     // with the row limit and the other with nothing, so the emitted SQL never
                     // contains a brace marker. With maxResults 50 SQL Server gets "SELECT TOP 50"
                     // and Oracle gets "AND ROWNUM <= 50".
-                    return @"SELECT {sql: top}
+                    return (@"SELECT {sql: top}
                 o.c_id,
                 o.c_name,
                 ot.c_id,
@@ -236,9 +236,9 @@ INNER JOIN      t_objtype       ot   ON  ot.c_id          = o.c_objtypeid
 " : "") +
 @"WHERE           ot.c_abstract != 0
 {ora: and rownum}
-"
+")
                     .Replace("{@}", databaseFamily == DatabaseFamily.Oracle ? ":" : "@")
-                    .Replace("{sql: top}", databaseFamily != DatabaseFamily.Oracle && maxResults > 0 ? "TOP " + maxResults.ToString() : "")
+                    .Replace("{sql: top}", databaseFamily == DatabaseFamily.SqlServer && maxResults > 0 ? "TOP " + maxResults.ToString() : "")
                     .Replace("{ora: and rownum}", databaseFamily == DatabaseFamily.Oracle && maxResults > 0 ? "AND ROWNUM <= " + maxResults.ToString() : "");
                 }
             }
