@@ -48,9 +48,10 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
 		/// <summary>
 		/// Read only on update: Password or PasswordHash sets the password of a user, any other
-		/// type leaves it unchanged. The service does not provide it.
+		/// type leaves it unchanged. A party info the service reads starts with NoChange, so it can be
+		/// sent back as an update.
 		/// </summary>
 		[Description("The password update information. This information is only relevant if PartyType = User.")]
-		public UserManagementPasswordUpdateInfo PasswordInfo { get; set; }
+		public UserManagementPasswordUpdateInfo PasswordInfo { get; set; } = new UserManagementPasswordUpdateInfo();
 	}
 }
