@@ -336,8 +336,10 @@ public enum Cardinality
     ZeroToMax = Aggregation,
     CARD_ONE_TO_MANY = Aggregation,
     _0n = Aggregation,
-    ONE = C1,
-    ExactlyOne = C1,
+    // the user-management service's and cache's (059) spellings of a user's attributes/settings relationship, which the
+    // SDK's AdditionalRelAttributes (070) spells ZeroToOne; the cache skips One (1)
+    ONE = C0_1,
+    ExactlyOne = C0_1,
     CompositionOne = C1,
     AggregationOne = C0_1,
     MANY = C0_n,

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.CommonCache;
@@ -123,7 +124,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
                                 switch (pRelType.CardinalityTo)
                                 {
                                     // Only exactly-one relationships give a single row to read;
-                                    // C0_1 and Any (aggregation) are skipped.
+                                    // One and Any are skipped.
                                     case Cardinality.ExactlyOne:
                                         IRelationship pRelationship;
                                         if (pUserObject.TryGetSingleRelationship(pRelType, RelDirection.Outbound, out pRelationship))
@@ -136,12 +137,12 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
                                                 {
                                                     ValueType = pAssignedRelAttrValue.AttrDef.AttrType.ValueType,
                                                     IsValueAssigned = pAssignedRelAttrValue.IsValueAssigned,
-                                                    Value = XmlAttrValueConvert.ToXmlAttrValue(pAssignedRelAttrValue.AttrDef.AttrType.ValueType, pAssignedRelAttrValue.Value)
+                                                    Value = ToCachedValue(pRepository, pAssignedRelAttrValue)
                                                 };
                                             }
                                         }
                                         break;
-                                    case Cardinality.C0_1:
+                                    case Cardinality.One:
                                     case Cardinality.Any:
                                         break;
                                 }
@@ -170,12 +171,12 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
                                                 {
                                                     ValueType = pAssignedRelAttrValue.AttrDef.AttrType.ValueType,
                                                     IsValueAssigned = pAssignedRelAttrValue.IsValueAssigned,
-                                                    Value = XmlAttrValueConvert.ToXmlAttrValue(pAssignedRelAttrValue.AttrDef.AttrType.ValueType, pAssignedRelAttrValue.Value)
+                                                    Value = ToCachedValue(pRepository, pAssignedRelAttrValue)
                                                 };
                                             }
                                         }
                                         break;
-                                    case Cardinality.C0_1:
+                                    case Cardinality.One:
                                     case Cardinality.Any:
                                         break;
                                 }
@@ -184,6 +185,31 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The XML text of an attribute value; an integer attribute named by an integer-enum annotation is kept by the
+        /// name of its value, as the service's uncached read (MapAttributeEnum) gives it.
+        /// </summary>
+        private static string ToCachedValue(IDatabaseRepository pRepository, RelAttrValue pAttrValue)
+        {
+            string value = XmlAttrValueConvert.ToXmlAttrValue(pAttrValue.AttrDef.AttrType.ValueType, pAttrValue.Value);
+            IObjType objType;
+            if (pAttrValue.IsValueAssigned && pAttrValue.AttrDef.AttrType.ValueType == AttrValueType.Integer
+                && pRepository.TryGetObjTypeByName("IceNet.UserManagement.IntegerEnumAnnotation", out objType))
+            {
+                var annotations = pAttrValue.AttrDef.AttrType.GetAnnotations<IIntegerEnumAnnotation>(objType);
+                if (annotations.Length > 0)
+                {
+                    value = "";
+                    foreach (IntegerEnumAnnotationTableAttributeRow enumValue in annotations[0].GetTableAttributes().OrderBy(i => i.IntegerValue))
+                    {
+                        if (Convert.ToInt64(pAttrValue.Value) >= enumValue.IntegerValue)
+                            value = enumValue.EnumValue;
+                    }
+                }
+            }
+            return value;
         }
 
         /// <summary>
