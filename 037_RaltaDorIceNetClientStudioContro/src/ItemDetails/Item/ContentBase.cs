@@ -79,8 +79,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item
                     height += ViewInfo.GetTotalNodeHeight(node);
                     rows++;
                 }
-                if (rows < MinRowsCount && rows > 0)
-                    height += (MinRowsCount - rows) * ViewInfo.GetTotalNodeHeight(Nodes[0]);
+                // An empty list keeps its rows too (a tree view's row: font height + 3), or nodes
+                // added later find no room.
+                if (rows < MinRowsCount)
+                    height += (MinRowsCount - rows) * (rows > 0 ? ViewInfo.GetTotalNodeHeight(Nodes[0]) : Font.Height + 3);
                 return Math.Min(height, MaximumHeight);
             }
         }
