@@ -73,6 +73,15 @@ namespace Desktop.Tests
             Assert.AreEqual(id, packages.Single(p => p.Name == "Plant").Id);
         }
 
+        [Test]
+        public void ImportDevelopmentImportsTheDevelopmentModel()
+        {
+            // Tools > ImportDevelopment of the client.
+            service.ServiceImportDevelopmentModel();
+            Assert.IsTrue(service.PackageGetInfoByName("IceNet.Development", out PackageInfo package));
+            Assert.AreEqual("Development", package.DisplayName);
+        }
+
         [Test, Apartment(System.Threading.ApartmentState.STA)]
         public void AWrongPasswordAtTheLoginShowsTheCodesMessage()
         {

@@ -1,13 +1,13 @@
 using System.Xml;
 using RaltaDor.IceNet.Core.Model;
-using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Xml;
 
 namespace RaltaDor.IceNet.Domain.Development
 {
     /// <summary>
     /// Imports the development base package into a repository: its model from the manifest
-    /// (an .icemodel file, validated against the XML model schema when one is given), then the
+    /// (an .icemodel file, validated against the XML model schema when one is given; without a
+    /// configured manifest the Development model embedded in this assembly), then the
     /// objects of its content (an .icedata file, optional) into the root folder. A package that
     /// already exists is updated in place, a missing one is imported. Runs inside the caller's
     /// transaction.
@@ -24,11 +24,6 @@ namespace RaltaDor.IceNet.Domain.Development
 
         public void Import()
         {
-            if ( string.IsNullOrEmpty( mBasePackageManifestFileName ))
-            {
-                ExceptionUtils.ThrowConfigurationError( null, "DevelopmentXmlModelImporter: no base package manifest is configured (development/xmlModel/@basePackageManifest)." );
-            }
-
             // Model of the base package
             XmlReaderSettings lSettings = new XmlReaderSettings();
             if ( !string.IsNullOrEmpty( mXmlModelSchemaFileName ))
@@ -37,7 +32,9 @@ namespace RaltaDor.IceNet.Domain.Development
                 lSettings.ValidationType = ValidationType.Schema;
             }
             XmlDocument lManifest = new XmlDocument();
-            using ( XmlReader lReader = XmlReader.Create( mBasePackageManifestFileName, lSettings ))
+            using ( XmlReader lReader = string.IsNullOrEmpty( mBasePackageManifestFileName )
+                ? XmlReader.Create( typeof( DevelopmentXmlModelImporter ).Assembly.GetManifestResourceStream( "RaltaDor.IceNet.Domain.Development.ModelXml.IceNet.Development.icemodel" ), lSettings )
+                : XmlReader.Create( mBasePackageManifestFileName, lSettings ))
             {
                 lManifest.Load( lReader );
             }
