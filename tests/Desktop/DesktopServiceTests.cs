@@ -43,5 +43,19 @@ namespace Desktop.Tests
             StringAssert.Contains("Test.Twice", (string)refusal.ServiceResult["ErrorMessage"]);
             CollectionAssert.Contains(errors, refusal.ServiceResult["ErrorMessage"]);
         }
+
+        [Test]
+        public void FindInFolderListsTheFoldersObjects()
+        {
+            IDataService service = new CDesktopServiceImpl(false, null);
+            Assert.IsTrue(service.PackageCreate("Test.Find", "Find", "", "1.0", out string packageId));
+            Assert.IsTrue(service.ObjTypeCreate("Test.Valve", "Valve", "", false, false, packageId, out ObjectTypeInfo valve));
+            Assert.IsTrue(service.FolderCreate(service.RootFolderId, "Plant", "", out string folderId));
+            Assert.IsTrue(service.ObjectCreate(folderId, "V-1", valve.Id, "", out ObjectInfo _));
+            Assert.IsTrue(service.ObjectCreate(folderId, "V-2", valve.Id, "", out ObjectInfo _));
+            var query = new QueryInfo { ObjTypeName = "Test.Valve", AttrQueries = new QueryAttrValueInfo[0] };
+            Assert.IsTrue(service.SearchObjects(folderId, query, 100, out ObjectInfo[] found));
+            CollectionAssert.AreEquivalent(new[] { "V-1", "V-2" }, found.Select(o => o.Name).ToArray());
+        }
     }
 }
