@@ -18,6 +18,7 @@ namespace StudioSite.Tests
 
             string folders = Page("folder_details.aspx?fid=" + StudioSite.Repository.RootFolder.Id, cookies);
             StringAssert.Contains("Chairs", folders);
+            StringAssert.Contains(">Create folder</a>", Page("commander.aspx", cookies));
 
             string types = Page("package_details.aspx?pid=" + StudioSite.PackageId, cookies);
             StringAssert.Contains("Furniture.Chair", types);
@@ -36,6 +37,20 @@ namespace StudioSite.Tests
             StringAssert.Contains("id=\"aspUserName\"", Page("administration.aspx", cookies));
         }
 
+        [Test]
+        public void AddAttrDefListsTheNewAttributeDefinition()
+        {
+            CookieContainer cookies = Login(StudioSite.AdminPassword, out string _);
+            string url = "objtype_details.aspx?otid=" + StudioSite.ChairTypeId;
+            string form = Page(url, cookies);
+            Match type = Regex.Match(form, "<select name=\"AddAttrDefTypeId\">\\s*<option value=\"(?<id>[^\"]+)\">(?<name>[^<]+)</option>");
+            Assert.IsTrue(type.Success, form);
+
+            string page = PostBack(url, form, "Add Attr Def", cookies, "AddAttrDefName=SeatHeight&AddAttrDefDispName=Seat+height&AddAttrDefTypeId=" + HttpUtility.UrlEncode(type.Groups["id"].Value));
+            StringAssert.Contains(">SeatHeight</a>", page);
+            StringAssert.Contains(">" + type.Groups["name"].Value + "</a>", page);
+        }
+
         internal static CookieContainer Login(string password, out string page)
         {
             var cookies = new CookieContainer();
@@ -49,6 +64,27 @@ namespace StudioSite.Tests
             Assert.AreEqual(HttpStatusCode.OK, response.Status, response.Body);
             page = response.Body;
             return cookies;
+        }
+
+        /// <summary>Posts a page's form back with its hidden fields, the named button and the given fields (runat
+        /// server inputs by the end of their name).</summary>
+        private static string PostBack(string url, string form, string button, CookieContainer cookies, string fields)
+        {
+            var body = new StringBuilder();
+            foreach (Match input in Regex.Matches(form, "<input[^>]*>"))
+            {
+                string name = Regex.Match(input.Value, "name=\"([^\"]+)\"").Groups[1].Value;
+                string value = HttpUtility.HtmlDecode(Regex.Match(input.Value, "value=\"([^\"]*)\"").Groups[1].Value);
+                if (input.Value.Contains("type=\"hidden\"") || value == button)
+                    body.Append(HttpUtility.UrlEncode(name)).Append('=').Append(HttpUtility.UrlEncode(value)).Append('&');
+                foreach (string field in fields.Split('&'))
+                    if (name.EndsWith("$" + field.Split('=')[0]))
+                        body.Append(HttpUtility.UrlEncode(name)).Append('=').Append(field.Split('=')[1]).Append('&');
+            }
+            body.Append(fields);
+            var response = Http.Post(url, "application/x-www-form-urlencoded", body.ToString(), cookies: cookies);
+            Assert.AreEqual(HttpStatusCode.OK, response.Status, response.Body);
+            return response.Body;
         }
 
         private static string Page(string url, CookieContainer cookies)
