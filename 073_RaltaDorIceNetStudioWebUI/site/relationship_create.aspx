@@ -1,7 +1,12 @@
 <%@ Page Language="C#" AutoEventWireup="false" MasterPageFile="~/MasterPage.master" Inherits="RaltaDor.IceNet.Studio.Web.UI.RelationshipCreatePage" %>
 <asp:Content ID="Body" ContentPlaceHolderID="aspContentPlaceHolderBody" runat="server">
-<div class="ice_section"><asp:PlaceHolder ID="aspRelTypeListRight" runat="server" /></div>
-<div class="ice_section"><asp:PlaceHolder ID="aspRelTypeListLeft" runat="server" /></div>
-<div class="ice_section"><textarea id="htmlCreateRelDescr" runat="server" rows="3" cols="40"></textarea></div>
-<div class="ice_section"><asp:Button runat="server" Text="Create Rel" OnClick="CreateRelBtn_Click" /></div>
+<p class="ice_text_title">Create relationship</p>
+<table class="ice_details">
+    <tr><td>From <a href="object_details.aspx?oid=<%= Url(m_pFirstObject.Id) %>"><%= Html(m_pFirstObject.Name) %></a> to <a href="object_details.aspx?oid=<%= Url(m_pSecondObject.Id) %>"><%= Html(m_pSecondObject.Name) %></a></td><td><asp:PlaceHolder ID="aspRelTypeListRight" runat="server" /></td></tr>
+<% if (m_unknownDirection) { %>
+    <tr><td>From <a href="object_details.aspx?oid=<%= Url(m_pSecondObject.Id) %>"><%= Html(m_pSecondObject.Name) %></a> to <a href="object_details.aspx?oid=<%= Url(m_pFirstObject.Id) %>"><%= Html(m_pFirstObject.Name) %></a></td><td><asp:PlaceHolder ID="aspRelTypeListLeft" runat="server" /></td></tr>
+<% } %>
+    <tr><td>Description</td><td><textarea id="htmlCreateRelDescr" runat="server" rows="3" cols="40"></textarea></td></tr>
+    <tr><td></td><td><asp:Button runat="server" Text="Create" OnClick="CreateRelBtn_Click" /></td></tr>
+</table>
 </asp:Content>

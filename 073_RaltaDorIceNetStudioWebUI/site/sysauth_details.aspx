@@ -1,10 +1,13 @@
 <%@ Page Language="C#" AutoEventWireup="false" MasterPageFile="~/MasterPage.master" Inherits="RaltaDor.IceNet.Studio.Web.UI.SysAuthDetailsPage" %>
 <%@ Register TagPrefix="uc" TagName="AuthorizationControl" Src="~/UserControls/AuthorizationControl.ascx" %>
 <asp:Content ID="Body" ContentPlaceHolderID="aspContentPlaceHolderBody" runat="server">
-<div class="ice_section"><input type="hidden" id="SystemItemId" runat="server" /></div>
-<div class="ice_section"><input type="text" id="htmlInputName" runat="server" /></div>
-<div class="ice_section"><textarea id="htmlInputDescr" runat="server" rows="3" cols="40"></textarea></div>
-<div class="ice_section"><input type="submit" id="htmlBtnSubmit" runat="server" value="Submit" /></div>
-<div class="ice_section"><uc:AuthorizationControl ID="AuthCtl" runat="server" /></div>
-<div class="ice_section"><asp:Button runat="server" Text="Update" OnClick="UpdateBtn_Click" /></div>
+<input type="hidden" id="SystemItemId" runat="server" />
+<p class="ice_text_title">System authorization <%= Html(m_pProfile.Name) %></p>
+<table class="ice_details">
+    <tr><td>Name</td><td><input type="text" id="htmlInputName" runat="server" /></td></tr>
+    <tr><td>Description</td><td><textarea id="htmlInputDescr" runat="server" rows="3" cols="40"></textarea></td></tr>
+    <tr><td></td><td><input type="submit" id="htmlBtnSubmit" runat="server" value="Update" onserverclick="UpdateBtn_Click" /></td></tr>
+</table>
+<p class="ice_text_subtitle">Authorizations</p>
+<uc:AuthorizationControl ID="AuthCtl" runat="server" />
 </asp:Content>

@@ -1,4 +1,12 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="RaltaDor.IceNet.Studio.Web.UI.UserControls.ObjectDetailsPolicyControl" %>
-<div class="ice_section"><asp:Button ID="htmlBtnRemovePolicy" runat="server" Text="Remove Policy" OnClick="RemovePolicyBtn_Click" /></div>
-<div class="ice_section"><input type="text" id="htmlAddPolicy" runat="server" /></div>
-<div class="ice_section"><asp:Button ID="htmlBtnAddPolicy" runat="server" Text="Add Policy" OnClick="AddPolicyBtn_Click" /></div>
+<%@ Import Namespace="RaltaDor.IceNet.Core.Database" %>
+<%-- The policies the object is in; the remove button takes it out of the checked ones (sel_policy_<id>). --%>
+<table class="ice_datatable">
+    <tr><th></th><th>Policy</th><th>Description</th></tr>
+<% foreach (IPolicy policy in Repository.GetPolicies(Object)) { %>
+    <tr><td><input type="checkbox" name="sel_policy_<%= Url(policy.Id) %>" /></td><td><a href="policy_details.aspx?itemid=<%= Url(policy.Id) %>"><%= Html(policy.Name) %></a></td><td><%= Html(policy.Description) %></td></tr>
+<% } %>
+</table>
+<asp:Button ID="htmlBtnRemovePolicy" runat="server" Text="Remove" OnClick="RemovePolicyBtn_Click" />
+Policy name <input type="text" id="htmlAddPolicy" runat="server" />
+<asp:Button ID="htmlBtnAddPolicy" runat="server" Text="Add to policy" OnClick="AddPolicyBtn_Click" />

@@ -1,3 +1,5 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="RaltaDor.IceNet.Studio.Web.UI.UserControls.VaultSimpleFileVaultParamsControl" %>
-<div class="ice_section"><asp:TextBox ID="aspTextBoxBasePath" runat="server" /></div>
-<div class="ice_section"><asp:Button ID="aspButtonSave" runat="server" Text="Save" OnClick="SaveButton_Click" /></div>
+<table class="ice_details">
+    <tr><td>Base path</td><td><asp:TextBox ID="aspTextBoxBasePath" runat="server" /></td></tr>
+    <tr><td></td><td><asp:Button ID="aspButtonSave" runat="server" Text="Save" OnClick="SaveButton_Click" /></td></tr>
+</table>
