@@ -1,2 +1,3 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="RaltaDor.IceNet.Studio.Web.UI.UserControls.ClipboardControl" %>
-<div class="ice_section"><div id="htmlCurrentItems" runat="server"></div></div>
+<div id="htmlCurrentItems" runat="server"></div>
+<input type="submit" name="clipbd_clear_cmd" value="Clear clipboard" />
