@@ -1,21 +1,26 @@
 <%@ Page Language="C#" AutoEventWireup="false" MasterPageFile="~/MasterPage.master" Inherits="RaltaDor.IceNet.Studio.Web.UI.AttrDefDetailsPage" %>
 <asp:Content ID="Body" ContentPlaceHolderID="aspContentPlaceHolderBody" runat="server">
-<div class="ice_section"><asp:Label ID="aspLabelCaption" runat="server" /></div>
-<div class="ice_section"><a id="htmlAnchorDeclaringType" runat="server" href="#" onserverclick="ChangeAttrTypeBtn_Click">Anchor Declaring Type</a></div>
-<div class="ice_section"><input type="text" id="htmlInputName" runat="server" /></div>
-<div class="ice_section"><input type="text" id="htmlInputDispName" runat="server" /></div>
-<div class="ice_section"><input type="text" id="htmlInputDescr" runat="server" /></div>
-<div class="ice_section"><a id="htmlAnchorAttributeType" runat="server" href="#">Anchor Attribute Type</a></div>
-<div class="ice_section"><asp:DropDownList ID="aspDropDownListStorageType" runat="server" /></div>
-<div class="ice_section"><asp:CheckBox ID="aspCheckBoxIndexed" runat="server" /></div>
-<div class="ice_section"><div id="htmlAnnotationsContainer" runat="server"></div></div>
-<div class="ice_section"><div id="Div1" runat="server"></div></div>
-<div class="ice_section"><div id="htmlDivMoveSection" runat="server"></div></div>
-<div class="ice_section"><asp:DropDownList ID="aspDropDownListMoveToObjType" runat="server" /></div>
-<div class="ice_section"><input type="submit" id="Submit1" runat="server" value="Submit" /></div>
-<div class="ice_section"><asp:DropDownList ID="aspDropDownListChangeAttrType" runat="server" /></div>
-<div class="ice_section"><input type="submit" id="Submit2" runat="server" value="Submit" /></div>
-<div class="ice_section"><asp:Button runat="server" Text="Update" OnClick="UpdateBtn_Click" /></div>
-<div class="ice_section"><asp:Button runat="server" Text="Destroy" OnClick="DestroyBtn_Click" /></div>
-<div class="ice_section"><asp:Button runat="server" Text="Move" OnClick="MoveBtn_Click" /></div>
+<p class="ice_text_title">Attribute definition <asp:Label ID="aspLabelCaption" runat="server" /></p>
+<table class="ice_details">
+    <tr><td>Declaring type</td><td><a id="htmlAnchorDeclaringType" runat="server" href="#"></a></td></tr>
+    <tr><td>Name</td><td><input type="text" id="htmlInputName" runat="server" /></td></tr>
+    <tr><td>Display name</td><td><input type="text" id="htmlInputDispName" runat="server" /></td></tr>
+    <tr><td>Description</td><td><input type="text" id="htmlInputDescr" runat="server" /></td></tr>
+    <tr><td>Attribute type</td><td><a id="htmlAnchorAttributeType" runat="server" href="#"></a></td></tr>
+    <tr><td>Storage type</td><td><asp:DropDownList ID="aspDropDownListStorageType" runat="server" /></td></tr>
+    <tr><td></td><td><asp:CheckBox ID="aspCheckBoxIndexed" runat="server" Text="Indexed" /></td></tr>
+    <tr><td></td><td><asp:Button runat="server" Text="Update" OnClick="UpdateBtn_Click" /> <asp:Button runat="server" Text="Destroy" OnClick="DestroyBtn_Click" /></td></tr>
+</table>
+<div id="Div1" runat="server">
+    <div id="htmlDivMoveSection" runat="server">
+        <p class="ice_text_subtitle">Move to object type</p>
+        <asp:DropDownList ID="aspDropDownListMoveToObjType" runat="server" />
+        <input type="submit" id="Submit1" runat="server" value="Move" onserverclick="MoveBtn_Click" />
+    </div>
+</div>
+<p class="ice_text_subtitle">Change attribute type</p>
+<asp:DropDownList ID="aspDropDownListChangeAttrType" runat="server" />
+<input type="submit" id="Submit2" runat="server" value="Change" onserverclick="ChangeAttrTypeBtn_Click" />
+<p class="ice_text_subtitle">Annotations</p>
+<div id="htmlAnnotationsContainer" runat="server"></div>
 </asp:Content>
