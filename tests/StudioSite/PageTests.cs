@@ -66,8 +66,8 @@ namespace StudioSite.Tests
             return cookies;
         }
 
-        /// <summary>Posts a page's form back with its hidden fields, the named button and the given fields (runat
-        /// server inputs by the end of their name).</summary>
+        /// <summary>Posts a page's form back with its hidden fields, the named button and the given fields (as they
+        /// are, and for the page's server inputs whose name ends in theirs).</summary>
         private static string PostBack(string url, string form, string button, CookieContainer cookies, string fields)
         {
             var body = new StringBuilder();
