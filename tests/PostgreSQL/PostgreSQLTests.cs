@@ -7,6 +7,7 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Database.PostgreSQL;
 using RaltaDor.IceNet.Database.PostgreSQL.Setup;
+using RaltaDor.IceNet.Tools.InstallCmd.Database;
 
 namespace PostgreSQL.Tests
 {
@@ -112,6 +113,18 @@ namespace PostgreSQL.Tests
         public void UnknownNumberRangeIsRefused()
         {
             Assert.AreEqual(3200, Assert.Throws<ModelException>(() => db.NumberRangeGetNextValue("999", 1, out _)).ErrorCode);
+        }
+
+        [Test]
+        public void Db2PostgresFindsEveryTableAndColumnItCopies()
+        {
+            // db2postgres's steps on the repository made by the scripts, as source and target: emptied first, every
+            // table spec of the migration is read and copied (no rows), so each missing table or column ends in 42P01/42703.
+            var migration = new PostgresMigration("PostgreSQL", Cs, Cs);
+            migration.DeleteTables();
+            migration.MigrateTables();
+            migration.MigrateBlobDataTables();
+            migration.ReseedTables();
         }
 
         [Test]

@@ -217,7 +217,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
   BEGIN
     chk(has('t_package', p_packid), 20004, 'PDTX_SCM_PACKG_NEX');
     chk(NOT exists_name('t_attrtype', p_name), 20001, 'PDTX_SCM_ATRTP_AEX');
-    INSERT INTO t_attrtype (c_id, c_name, c_dispname, c_descr, c_valtype, c_uom, c_rangespec, c_packid)
+    INSERT INTO t_attrtype (c_id, c_name, c_dispname, c_descr, c_type, c_uom, c_rangespec, c_packid)
     VALUES (sq_attrtype.NEXTVAL, p_name, p_dispname, p_descr, TRIM(p_valtype), p_uom, p_rangespec, p_packid) RETURNING c_id INTO p_id;
   END up_spdm_attrtype_create;
 
@@ -253,7 +253,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
   PROCEDURE up_spdm_attrtype_getdetail (p_id IN NUMBER, p_name OUT VARCHAR2, p_dispname OUT NVARCHAR2, p_descr OUT NVARCHAR2, p_valtype OUT VARCHAR2, p_uom OUT VARCHAR2,
       p_rangespec OUT NVARCHAR2, p_packid OUT NUMBER) IS
   BEGIN
-    SELECT c_name, c_dispname, c_descr, c_valtype, c_uom, c_rangespec, c_packid INTO p_name, p_dispname, p_descr, p_valtype, p_uom, p_rangespec, p_packid
+    SELECT c_name, c_dispname, c_descr, c_type, c_uom, c_rangespec, c_packid INTO p_name, p_dispname, p_descr, p_valtype, p_uom, p_rangespec, p_packid
     FROM t_attrtype WHERE c_id = p_id;
   EXCEPTION WHEN NO_DATA_FOUND THEN NULL;
   END up_spdm_attrtype_getdetail;
@@ -261,14 +261,14 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
   PROCEDURE up_spdm_attrtype_getdetail_bn (p_id OUT NUMBER, p_name IN VARCHAR2, p_dispname OUT NVARCHAR2, p_descr OUT NVARCHAR2, p_valtype OUT VARCHAR2,
       p_uom OUT VARCHAR2, p_rangespec OUT NVARCHAR2, p_packid OUT NUMBER) IS
   BEGIN
-    SELECT c_id, c_dispname, c_descr, c_valtype, c_uom, c_rangespec, c_packid INTO p_id, p_dispname, p_descr, p_valtype, p_uom, p_rangespec, p_packid
+    SELECT c_id, c_dispname, c_descr, c_type, c_uom, c_rangespec, c_packid INTO p_id, p_dispname, p_descr, p_valtype, p_uom, p_rangespec, p_packid
     FROM t_attrtype WHERE c_name = p_name;
   EXCEPTION WHEN NO_DATA_FOUND THEN NULL;
   END up_spdm_attrtype_getdetail_bn;
 
   PROCEDURE up_spdm_attrtype_getlist (io_cursor OUT SYS_REFCURSOR) IS
   BEGIN
-    OPEN io_cursor FOR SELECT c_id, c_name, c_dispname, c_descr, c_valtype, c_uom, c_rangespec, c_packid FROM t_attrtype ORDER BY c_name;
+    OPEN io_cursor FOR SELECT c_id, c_name, c_dispname, c_descr, c_type, c_uom, c_rangespec, c_packid FROM t_attrtype ORDER BY c_name;
   END up_spdm_attrtype_getlist;
 
   PROCEDURE up_spdm_attrtype_movetopack (p_id IN NUMBER, p_packid IN NUMBER) IS
@@ -898,7 +898,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
       p_at_descr OUT NVARCHAR2, p_at_valtype OUT VARCHAR2, p_at_uom OUT VARCHAR2, p_at_rangespec OUT NVARCHAR2, p_at_packid OUT NUMBER) IS
   BEGIN
     SELECT ad.c_objtypeid, ad.c_name, ad.c_dispname, ad.c_descr, ad.c_storagetype, ad.c_indexed, ad.c_pos,
-      at.c_id, at.c_name, at.c_dispname, at.c_descr, at.c_valtype, at.c_uom, at.c_rangespec, at.c_packid
+      at.c_id, at.c_name, at.c_dispname, at.c_descr, at.c_type, at.c_uom, at.c_rangespec, at.c_packid
     INTO p_objtypeid, p_name, p_dispname, p_descr, p_storagetype, p_is_indexed, p_pos, p_at_id, p_at_name, p_at_dispname, p_at_descr, p_at_valtype, p_at_uom, p_at_rangespec, p_at_packid
     FROM t_attrdef ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_id = p_adid;
   EXCEPTION WHEN NO_DATA_FOUND THEN NULL;
@@ -907,7 +907,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
   PROCEDURE up_spdm_objtype_atrdf_getlist (p_id IN NUMBER, io_cursor OUT SYS_REFCURSOR) IS
   BEGIN
     OPEN io_cursor FOR SELECT ad.c_objtypeid, ad.c_attrtypeid, ad.c_id, ad.c_name, ad.c_dispname, ad.c_descr, ad.c_storagetype, ad.c_indexed, ad.c_pos,
-      at.c_name, at.c_dispname, at.c_descr, at.c_valtype, at.c_uom, at.c_rangespec, at.c_packid
+      at.c_name, at.c_dispname, at.c_descr, at.c_type, at.c_uom, at.c_rangespec, at.c_packid
     FROM t_attrdef ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_objtypeid = p_id ORDER BY ad.c_pos;
   END up_spdm_objtype_atrdf_getlist;
 
@@ -1051,8 +1051,8 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
   PROCEDURE up_spdm_objtype_roles_getlist (p_id IN NUMBER, p_direction IN VARCHAR2, io_cursor OUT SYS_REFCURSOR) IS
     l_dir VARCHAR2(10) := CASE WHEN UPPER(TRIM(p_direction)) IN ('TO', 'REVERSE') THEN 'TO' ELSE 'FROM' END;
   BEGIN
-    OPEN io_cursor FOR SELECT rt.c_id, rt.c_name, rt.c_dispname, rt.c_descr, rt.c_roledescr_from, rt.c_roledescr_to, rt.c_card_from, rt.c_card_to, rt.c_ordered_from,
-      rt.c_ordered_to, rt.c_packid, rt.c_extended
+    OPEN io_cursor FOR SELECT rt.c_id, rt.c_name, rt.c_dispname, rt.c_descr, rt.c_descrfrom, rt.c_descrto, rt.c_cardfrom, rt.c_cardto, rt.c_orderedfrom,
+      rt.c_orderedto, rt.c_packid, rt.c_extended
     FROM t_reltype rt WHERE rt.c_id IN (SELECT ro.c_reltypeid FROM t_roletype ro JOIN t_objtype_cache otc ON ro.c_objtypeid = otc.c_objtypeid
       WHERE otc.c_subtypeid = p_id AND ro.c_direction = l_dir)
     ORDER BY rt.c_name;
@@ -1117,7 +1117,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
 
   PROCEDURE up_spdm_package_getattrtypes (p_id IN NUMBER, io_cursor OUT SYS_REFCURSOR) IS
   BEGIN
-    OPEN io_cursor FOR SELECT c_id, c_name, c_dispname, c_descr, c_valtype, c_uom, c_rangespec, c_packid FROM t_attrtype WHERE c_packid = p_id ORDER BY c_name;
+    OPEN io_cursor FOR SELECT c_id, c_name, c_dispname, c_descr, c_type, c_uom, c_rangespec, c_packid FROM t_attrtype WHERE c_packid = p_id ORDER BY c_name;
   END up_spdm_package_getattrtypes;
 
   PROCEDURE up_spdm_package_getdependent (p_id IN NUMBER, io_cursor OUT SYS_REFCURSOR) IS
@@ -1151,7 +1151,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
 
   PROCEDURE up_spdm_package_getreltypes (p_id IN NUMBER, io_cursor OUT SYS_REFCURSOR) IS
   BEGIN
-    OPEN io_cursor FOR SELECT c_id, c_name, c_dispname, c_descr, c_roledescr_from, c_roledescr_to, c_card_from, c_card_to, c_ordered_from, c_ordered_to, c_packid, c_extended
+    OPEN io_cursor FOR SELECT c_id, c_name, c_dispname, c_descr, c_descrfrom, c_descrto, c_cardfrom, c_cardto, c_orderedfrom, c_orderedto, c_packid, c_extended
       FROM t_reltype WHERE c_packid = p_id ORDER BY c_name;
   END up_spdm_package_getreltypes;
 
@@ -1641,7 +1641,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
       p_at_descr OUT NVARCHAR2, p_at_valtype OUT VARCHAR2, p_at_uom OUT VARCHAR2, p_at_rangespec OUT NVARCHAR2, p_at_packid OUT NUMBER) IS
   BEGIN
     SELECT ad.c_reltypeid, ad.c_name, ad.c_dispname, ad.c_descr, ad.c_storagetype, ad.c_indexed, ad.c_pos,
-      at.c_id, at.c_name, at.c_dispname, at.c_descr, at.c_valtype, at.c_uom, at.c_rangespec, at.c_packid
+      at.c_id, at.c_name, at.c_dispname, at.c_descr, at.c_type, at.c_uom, at.c_rangespec, at.c_packid
     INTO p_reltypeid, p_name, p_dispname, p_descr, p_storagetype, p_is_indexed, p_pos, p_at_id, p_at_name, p_at_dispname, p_at_descr, p_at_valtype, p_at_uom, p_at_rangespec, p_at_packid
     FROM t_attrdef_r ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_id = p_adid;
   EXCEPTION WHEN NO_DATA_FOUND THEN NULL;
@@ -1650,7 +1650,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
   PROCEDURE up_spdm_reltype_atrdf_getlist (p_id IN NUMBER, io_cursor OUT SYS_REFCURSOR) IS
   BEGIN
     OPEN io_cursor FOR SELECT ad.c_reltypeid, ad.c_attrtypeid, ad.c_id, ad.c_name, ad.c_dispname, ad.c_descr, ad.c_storagetype, ad.c_indexed, ad.c_pos,
-      at.c_name, at.c_dispname, at.c_descr, at.c_valtype, at.c_uom, at.c_rangespec, at.c_packid
+      at.c_name, at.c_dispname, at.c_descr, at.c_type, at.c_uom, at.c_rangespec, at.c_packid
     FROM t_attrdef_r ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_reltypeid = p_id ORDER BY ad.c_pos;
   END up_spdm_reltype_atrdf_getlist;
 
@@ -1723,7 +1723,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
   BEGIN
     chk(has('t_package', p_packid), 20004, 'PDTX_SCM_PACKG_NEX');
     chk(NOT exists_name('t_reltype', p_name), 20016, 'PDTX_SCM_RELTP_AEX');
-    INSERT INTO t_reltype (c_id, c_name, c_dispname, c_descr, c_roledescr_from, c_roledescr_to, c_card_from, c_card_to, c_ordered_from, c_ordered_to, c_packid, c_extended)
+    INSERT INTO t_reltype (c_id, c_name, c_dispname, c_descr, c_descrfrom, c_descrto, c_cardfrom, c_cardto, c_orderedfrom, c_orderedto, c_packid, c_extended)
     VALUES (sq_reltype.NEXTVAL, p_name, p_dispname, p_descr, p_roledescr_from, p_roledescr_to, TRIM(p_card_from), TRIM(p_card_to), NVL(p_ordered_from, 0), NVL(p_ordered_to, 0),
       p_packid, NVL(p_is_extended, 0)) RETURNING c_id INTO p_id;
   END up_spdm_reltype_create;
@@ -1740,7 +1740,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
       p_roledescr_to OUT NVARCHAR2, p_card_from OUT VARCHAR2, p_card_to OUT VARCHAR2, p_ordered_from OUT NUMBER, p_ordered_to OUT NUMBER, p_packid OUT NUMBER,
       p_is_extended OUT NUMBER) IS
   BEGIN
-    SELECT c_name, c_dispname, c_descr, c_roledescr_from, c_roledescr_to, c_card_from, c_card_to, c_ordered_from, c_ordered_to, c_packid, c_extended
+    SELECT c_name, c_dispname, c_descr, c_descrfrom, c_descrto, c_cardfrom, c_cardto, c_orderedfrom, c_orderedto, c_packid, c_extended
     INTO p_name, p_dispname, p_descr, p_roledescr_from, p_roledescr_to, p_card_from, p_card_to, p_ordered_from, p_ordered_to, p_packid, p_is_extended
     FROM t_reltype WHERE c_id = p_id;
   EXCEPTION WHEN NO_DATA_FOUND THEN NULL;
@@ -1750,7 +1750,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
       p_roledescr_to OUT NVARCHAR2, p_card_from OUT VARCHAR2, p_card_to OUT VARCHAR2, p_ordered_from OUT NUMBER, p_ordered_to OUT NUMBER, p_packid OUT NUMBER,
       p_is_extended OUT NUMBER) IS
   BEGIN
-    SELECT c_id, c_dispname, c_descr, c_roledescr_from, c_roledescr_to, c_card_from, c_card_to, c_ordered_from, c_ordered_to, c_packid, c_extended
+    SELECT c_id, c_dispname, c_descr, c_descrfrom, c_descrto, c_cardfrom, c_cardto, c_orderedfrom, c_orderedto, c_packid, c_extended
     INTO p_id, p_dispname, p_descr, p_roledescr_from, p_roledescr_to, p_card_from, p_card_to, p_ordered_from, p_ordered_to, p_packid, p_is_extended
     FROM t_reltype WHERE c_name = p_name;
   EXCEPTION WHEN NO_DATA_FOUND THEN NULL;
@@ -1758,7 +1758,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
 
   PROCEDURE up_spdm_reltype_getlist (io_cursor OUT SYS_REFCURSOR) IS
   BEGIN
-    OPEN io_cursor FOR SELECT c_id, c_name, c_dispname, c_descr, c_roledescr_from, c_roledescr_to, c_card_from, c_card_to, c_ordered_from, c_ordered_to, c_packid, c_extended
+    OPEN io_cursor FOR SELECT c_id, c_name, c_dispname, c_descr, c_descrfrom, c_descrto, c_cardfrom, c_cardto, c_orderedfrom, c_orderedto, c_packid, c_extended
       FROM t_reltype ORDER BY c_name;
   END up_spdm_reltype_getlist;
 
@@ -1808,8 +1808,8 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
   BEGIN
     chk(has('t_reltype', p_id), 20017, 'PDTX_SCM_RELTP_NEX');
     chk(NOT exists_name('t_reltype', p_name, p_id), 20016, 'PDTX_SCM_RELTP_AEX');
-    UPDATE t_reltype SET c_name = p_name, c_dispname = p_dispname, c_descr = p_descr, c_roledescr_from = p_roledescr_from, c_roledescr_to = p_roledescr_to,
-      c_card_from = TRIM(p_card_from), c_card_to = TRIM(p_card_to), c_ordered_from = NVL(p_ordered_from, 0), c_ordered_to = NVL(p_ordered_to, 0),
+    UPDATE t_reltype SET c_name = p_name, c_dispname = p_dispname, c_descr = p_descr, c_descrfrom = p_roledescr_from, c_descrto = p_roledescr_to,
+      c_cardfrom = TRIM(p_card_from), c_cardto = TRIM(p_card_to), c_orderedfrom = NVL(p_ordered_from, 0), c_orderedto = NVL(p_ordered_to, 0),
       c_extended = NVL(p_is_extended, 0) WHERE c_id = p_id;
   END up_spdm_reltype_update;
 

@@ -70,17 +70,17 @@ BEGIN
   RETURN QUERY SELECT p.c_id, p.c_name::TEXT, p.c_dispname::TEXT, p.c_descr::TEXT, p.c_version::TEXT FROM t_packdepend d JOIN t_package p ON p.c_id = d.c_depsrcid WHERE d.c_deptgtid = p_id ORDER BY p.c_name;
 END $$;
 CREATE OR REPLACE FUNCTION up_spdm_package_getattrtypes(p_id INT) RETURNS TABLE (r_id INT, r_name TEXT, r_dispname TEXT, r_descr TEXT, r_valtype TEXT, r_uom TEXT, r_rangespec TEXT, r_packid INT) LANGUAGE sql AS $$
-SELECT c_id, c_name, c_dispname, c_descr, c_valtype, c_uom, c_rangespec, c_packid FROM t_attrtype WHERE c_packid = p_id ORDER BY c_name $$;
+SELECT c_id, c_name, c_dispname, c_descr, c_type, c_uom, c_rangespec, c_packid FROM t_attrtype WHERE c_packid = p_id ORDER BY c_name $$;
 CREATE OR REPLACE FUNCTION up_spdm_package_getobjtypes(p_id INT) RETURNS TABLE (r_id INT, r_name TEXT, r_dispname TEXT, r_descr TEXT, r_abstract BOOLEAN, r_bulk BOOLEAN, r_packid INT, r_extended BOOLEAN) LANGUAGE sql AS $$
 SELECT c_id, c_name, c_dispname, c_descr, c_abstract, c_bulk, c_packid, c_extended FROM t_objtype WHERE c_packid = p_id ORDER BY c_name $$;
 CREATE OR REPLACE FUNCTION up_spdm_package_getreltypes(p_id INT) RETURNS TABLE (r_id INT, r_name TEXT, r_dispname TEXT, r_descr TEXT, r_df TEXT, r_dt TEXT, r_cf TEXT, r_ct TEXT, r_of BOOLEAN, r_ot BOOLEAN, r_packid INT, r_extended BOOLEAN) LANGUAGE sql AS $$
-SELECT c_id, c_name, c_dispname, c_descr, c_roledescr_from, c_roledescr_to, c_card_from, c_card_to, c_ordered_from, c_ordered_to, c_packid, c_extended FROM t_reltype WHERE c_packid = p_id ORDER BY c_name $$;
+SELECT c_id, c_name, c_dispname, c_descr, c_descrfrom, c_descrto, c_cardfrom, c_cardto, c_orderedfrom, c_orderedto, c_packid, c_extended FROM t_reltype WHERE c_packid = p_id ORDER BY c_name $$;
 -- attribute types
 CREATE OR REPLACE FUNCTION up_spdm_attrtype_create(p_name TEXT, p_dispname TEXT, p_descr TEXT, p_valtype TEXT, p_uom TEXT, p_rangespec TEXT, p_packid INT, OUT p_id INT) LANGUAGE plpgsql AS $$
 BEGIN
   IF NOT EXISTS (SELECT 1 FROM t_package WHERE c_id = p_packid) THEN PERFORM pdtx('PDTX_SCM_PACKG_NEX'); END IF;
   IF EXISTS (SELECT 1 FROM t_attrtype WHERE c_name = p_name) THEN PERFORM pdtx('PDTX_SCM_ATRTP_AEX'); END IF;
-  INSERT INTO t_attrtype (c_name, c_dispname, c_descr, c_valtype, c_uom, c_rangespec, c_packid)
+  INSERT INTO t_attrtype (c_name, c_dispname, c_descr, c_type, c_uom, c_rangespec, c_packid)
   VALUES (p_name, coalesce(p_dispname, ''), coalesce(p_descr, ''), trim(p_valtype), coalesce(p_uom, ''), coalesce(p_rangespec, ''), p_packid) RETURNING c_id INTO p_id;
 END $$;
 CREATE OR REPLACE FUNCTION up_spdm_attrtype_delete(p_id INT) RETURNS VOID LANGUAGE plpgsql AS $$
@@ -102,11 +102,11 @@ BEGIN
   UPDATE t_attrtype SET c_packid = p_packid WHERE c_id = p_id;
 END $$;
 CREATE OR REPLACE FUNCTION up_spdm_attrtype_getdetail(p_id INT, OUT p_name TEXT, OUT p_dispname TEXT, OUT p_descr TEXT, OUT p_valtype TEXT, OUT p_uom TEXT, OUT p_rangespec TEXT, OUT p_packid INT) LANGUAGE sql AS $$
-SELECT c_name, c_dispname, c_descr, c_valtype, c_uom, c_rangespec, c_packid FROM t_attrtype WHERE c_id = p_id $$;
+SELECT c_name, c_dispname, c_descr, c_type, c_uom, c_rangespec, c_packid FROM t_attrtype WHERE c_id = p_id $$;
 CREATE OR REPLACE FUNCTION up_spdm_attrtype_getdetail_byname(p_name TEXT, OUT p_id INT, OUT p_dispname TEXT, OUT p_descr TEXT, OUT p_valtype TEXT, OUT p_uom TEXT, OUT p_rangespec TEXT, OUT p_packid INT) LANGUAGE sql AS $$
-SELECT c_id, c_dispname::TEXT, c_descr::TEXT, c_valtype::TEXT, c_uom::TEXT, c_rangespec::TEXT, c_packid FROM t_attrtype WHERE c_name = p_name $$;
+SELECT c_id, c_dispname::TEXT, c_descr::TEXT, c_type::TEXT, c_uom::TEXT, c_rangespec::TEXT, c_packid FROM t_attrtype WHERE c_name = p_name $$;
 CREATE OR REPLACE FUNCTION up_spdm_attrtype_getlist() RETURNS TABLE (r_id INT, r_name TEXT, r_dispname TEXT, r_descr TEXT, r_valtype TEXT, r_uom TEXT, r_rangespec TEXT, r_packid INT) LANGUAGE sql AS $$
-SELECT c_id, c_name, c_dispname, c_descr, c_valtype, c_uom, c_rangespec, c_packid FROM t_attrtype ORDER BY c_name $$;
+SELECT c_id, c_name, c_dispname, c_descr, c_type, c_uom, c_rangespec, c_packid FROM t_attrtype ORDER BY c_name $$;
 CREATE OR REPLACE FUNCTION up_spdm_attrtype_add_enum(p_atid INT, p_value TEXT, p_pos INT) RETURNS VOID LANGUAGE plpgsql AS $$
 DECLARE l_max INT;
 BEGIN
@@ -217,7 +217,7 @@ WHERE CASE upper(trim(p_role))
   ELSE TRUE END
 ORDER BY c_name $$;
 CREATE OR REPLACE FUNCTION up_spdm_objtype_roles_getlist(p_id INT, p_direction TEXT) RETURNS TABLE (r_id INT, r_name TEXT, r_dispname TEXT, r_descr TEXT, r_df TEXT, r_dt TEXT, r_cf TEXT, r_ct TEXT, r_of BOOLEAN, r_ot BOOLEAN, r_packid INT, r_extended BOOLEAN) LANGUAGE sql AS $$
-SELECT rt.c_id, rt.c_name, rt.c_dispname, rt.c_descr, rt.c_roledescr_from, rt.c_roledescr_to, rt.c_card_from, rt.c_card_to, rt.c_ordered_from, rt.c_ordered_to, rt.c_packid, rt.c_extended
+SELECT rt.c_id, rt.c_name, rt.c_dispname, rt.c_descr, rt.c_descrfrom, rt.c_descrto, rt.c_cardfrom, rt.c_cardto, rt.c_orderedfrom, rt.c_orderedto, rt.c_packid, rt.c_extended
 FROM t_reltype rt WHERE rt.c_id IN (SELECT ro.c_reltypeid FROM t_roletype ro JOIN t_objtype_cache otc ON ro.c_objtypeid = otc.c_objtypeid
   WHERE otc.c_subtypeid = p_id AND ro.c_direction = CASE WHEN upper(trim(p_direction)) IN ('TO', 'REVERSE') THEN 'TO' ELSE 'FROM' END)
 ORDER BY rt.c_name $$;
@@ -282,12 +282,12 @@ END $$;
 CREATE OR REPLACE FUNCTION up_spdm_objtype_attrdef_getlist(p_id INT) RETURNS TABLE (r_otid INT, r_atid INT, r_id INT, r_name TEXT, r_dispname TEXT, r_descr TEXT, r_st TEXT, r_idx BOOLEAN, r_pos INT,
   r_at_name TEXT, r_at_dispname TEXT, r_at_descr TEXT, r_at_valtype TEXT, r_at_uom TEXT, r_at_rangespec TEXT, r_at_packid INT) LANGUAGE sql AS $$
 SELECT ad.c_objtypeid, ad.c_attrtypeid, ad.c_id, ad.c_name, ad.c_dispname, ad.c_descr, ad.c_storagetype, ad.c_indexed, ad.c_pos,
-  at.c_name, at.c_dispname, at.c_descr, at.c_valtype, at.c_uom, at.c_rangespec, at.c_packid
+  at.c_name, at.c_dispname, at.c_descr, at.c_type, at.c_uom, at.c_rangespec, at.c_packid
 FROM t_attrdef ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE (p_id = -1 OR ad.c_objtypeid = p_id) ORDER BY ad.c_objtypeid, ad.c_pos $$;
 CREATE OR REPLACE FUNCTION up_spdm_objtype_attrdef_getdetail(p_adid INT, OUT p_objtypeid INT, OUT p_name TEXT, OUT p_dispname TEXT, OUT p_descr TEXT, OUT p_storagetype TEXT, OUT p_indexed BOOLEAN, OUT p_pos INT,
   OUT p_at_id INT, OUT p_at_name TEXT, OUT p_at_dispname TEXT, OUT p_at_descr TEXT, OUT p_at_valtype TEXT, OUT p_at_uom TEXT, OUT p_at_rangespec TEXT, OUT p_at_packid INT) LANGUAGE sql AS $$
 SELECT ad.c_objtypeid, ad.c_name::TEXT, ad.c_dispname::TEXT, ad.c_descr::TEXT, ad.c_storagetype::TEXT, ad.c_indexed, ad.c_pos,
-  at.c_id, at.c_name::TEXT, at.c_dispname::TEXT, at.c_descr::TEXT, at.c_valtype::TEXT, at.c_uom::TEXT, at.c_rangespec::TEXT, at.c_packid
+  at.c_id, at.c_name::TEXT, at.c_dispname::TEXT, at.c_descr::TEXT, at.c_type::TEXT, at.c_uom::TEXT, at.c_rangespec::TEXT, at.c_packid
 FROM t_attrdef ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_id = p_adid $$;
 -- relationship types
 CREATE OR REPLACE FUNCTION up_spdm_reltype_create(p_name TEXT, p_dispname TEXT, p_descr TEXT, p_roledescr_from TEXT, p_roledescr_to TEXT, p_card_from TEXT, p_card_to TEXT,
@@ -295,7 +295,7 @@ CREATE OR REPLACE FUNCTION up_spdm_reltype_create(p_name TEXT, p_dispname TEXT, 
 BEGIN
   IF NOT EXISTS (SELECT 1 FROM t_package WHERE c_id = p_packid) THEN PERFORM pdtx('PDTX_SCM_PACKG_NEX'); END IF;
   IF EXISTS (SELECT 1 FROM t_reltype WHERE c_name = p_name) THEN PERFORM pdtx('PDTX_SCM_RELTP_AEX'); END IF;
-  INSERT INTO t_reltype (c_name, c_dispname, c_descr, c_roledescr_from, c_roledescr_to, c_card_from, c_card_to, c_ordered_from, c_ordered_to, c_packid, c_extended)
+  INSERT INTO t_reltype (c_name, c_dispname, c_descr, c_descrfrom, c_descrto, c_cardfrom, c_cardto, c_orderedfrom, c_orderedto, c_packid, c_extended)
   VALUES (p_name, coalesce(p_dispname, ''), coalesce(p_descr, ''), coalesce(p_roledescr_from, ''), coalesce(p_roledescr_to, ''), trim(p_card_from), trim(p_card_to),
     coalesce(p_ordered_from, FALSE), coalesce(p_ordered_to, FALSE), p_packid, coalesce(p_extended, FALSE)) RETURNING c_id INTO p_id;
 END $$;
@@ -311,9 +311,9 @@ CREATE OR REPLACE FUNCTION up_spdm_reltype_update(p_id INT, p_name TEXT, p_dispn
 BEGIN
   IF NOT EXISTS (SELECT 1 FROM t_reltype WHERE c_id = p_id) THEN PERFORM pdtx('PDTX_SCM_RELTP_NEX'); END IF;
   IF EXISTS (SELECT 1 FROM t_reltype WHERE c_name = p_name AND c_id <> p_id) THEN PERFORM pdtx('PDTX_SCM_RELTP_AEX'); END IF;
-  UPDATE t_reltype SET c_name = p_name, c_dispname = coalesce(p_dispname, ''), c_descr = coalesce(p_descr, ''), c_roledescr_from = coalesce(p_roledescr_from, ''),
-    c_roledescr_to = coalesce(p_roledescr_to, ''), c_card_from = trim(p_card_from), c_card_to = trim(p_card_to), c_ordered_from = coalesce(p_ordered_from, FALSE),
-    c_ordered_to = coalesce(p_ordered_to, FALSE), c_extended = coalesce(p_extended, FALSE) WHERE c_id = p_id;
+  UPDATE t_reltype SET c_name = p_name, c_dispname = coalesce(p_dispname, ''), c_descr = coalesce(p_descr, ''), c_descrfrom = coalesce(p_roledescr_from, ''),
+    c_descrto = coalesce(p_roledescr_to, ''), c_cardfrom = trim(p_card_from), c_cardto = trim(p_card_to), c_orderedfrom = coalesce(p_ordered_from, FALSE),
+    c_orderedto = coalesce(p_ordered_to, FALSE), c_extended = coalesce(p_extended, FALSE) WHERE c_id = p_id;
 END $$;
 CREATE OR REPLACE FUNCTION up_spdm_reltype_movetopack(p_id INT, p_packid INT) RETURNS VOID LANGUAGE plpgsql AS $$
 BEGIN
@@ -332,13 +332,13 @@ SELECT up_spdm_inherit_delete_prep_rels(p_objtypeid, p_reltypeid, p_direction) $
 CREATE OR REPLACE FUNCTION up_spdm_reltype_role_delete(p_reltypeid INT, p_objtypeid INT, p_direction TEXT) RETURNS VOID LANGUAGE sql AS $$
 DELETE FROM t_roletype WHERE c_reltypeid = p_reltypeid AND c_objtypeid = p_objtypeid AND c_direction = upper(trim(p_direction)) $$;
 CREATE OR REPLACE FUNCTION up_spdm_reltype_getlist() RETURNS TABLE (r_id INT, r_name TEXT, r_dispname TEXT, r_descr TEXT, r_df TEXT, r_dt TEXT, r_cf TEXT, r_ct TEXT, r_of BOOLEAN, r_ot BOOLEAN, r_packid INT, r_extended BOOLEAN) LANGUAGE sql AS $$
-SELECT c_id, c_name, c_dispname, c_descr, c_roledescr_from, c_roledescr_to, c_card_from, c_card_to, c_ordered_from, c_ordered_to, c_packid, c_extended FROM t_reltype ORDER BY c_name $$;
+SELECT c_id, c_name, c_dispname, c_descr, c_descrfrom, c_descrto, c_cardfrom, c_cardto, c_orderedfrom, c_orderedto, c_packid, c_extended FROM t_reltype ORDER BY c_name $$;
 CREATE OR REPLACE FUNCTION up_spdm_reltype_getdetail(p_id INT, OUT p_name TEXT, OUT p_dispname TEXT, OUT p_descr TEXT, OUT p_roledescr_from TEXT, OUT p_roledescr_to TEXT, OUT p_card_from TEXT, OUT p_card_to TEXT,
   OUT p_ordered_from BOOLEAN, OUT p_ordered_to BOOLEAN, OUT p_packid INT, OUT p_extended BOOLEAN) LANGUAGE sql AS $$
-SELECT c_name, c_dispname, c_descr, c_roledescr_from, c_roledescr_to, c_card_from, c_card_to, c_ordered_from, c_ordered_to, c_packid, c_extended FROM t_reltype WHERE c_id = p_id $$;
+SELECT c_name, c_dispname, c_descr, c_descrfrom, c_descrto, c_cardfrom, c_cardto, c_orderedfrom, c_orderedto, c_packid, c_extended FROM t_reltype WHERE c_id = p_id $$;
 CREATE OR REPLACE FUNCTION up_spdm_reltype_getdetail_byname(p_name TEXT, OUT p_id INT, OUT p_dispname TEXT, OUT p_descr TEXT, OUT p_roledescr_from TEXT, OUT p_roledescr_to TEXT, OUT p_card_from TEXT, OUT p_card_to TEXT,
   OUT p_ordered_from BOOLEAN, OUT p_ordered_to BOOLEAN, OUT p_packid INT, OUT p_extended BOOLEAN) LANGUAGE sql AS $$
-SELECT c_id, c_dispname::TEXT, c_descr::TEXT, c_roledescr_from::TEXT, c_roledescr_to::TEXT, c_card_from::TEXT, c_card_to::TEXT, c_ordered_from, c_ordered_to, c_packid, c_extended FROM t_reltype WHERE c_name = p_name $$;
+SELECT c_id, c_dispname::TEXT, c_descr::TEXT, c_descrfrom::TEXT, c_descrto::TEXT, c_cardfrom::TEXT, c_cardto::TEXT, c_orderedfrom, c_orderedto, c_packid, c_extended FROM t_reltype WHERE c_name = p_name $$;
 CREATE OR REPLACE FUNCTION up_spdm_reltype_getroles(p_id INT) RETURNS TABLE (r_otid INT, r_rtid INT, r_direction TEXT) LANGUAGE sql AS $$
 SELECT c_objtypeid, c_reltypeid, c_direction FROM t_roletype WHERE c_reltypeid = p_id ORDER BY c_direction, c_objtypeid $$;
 CREATE OR REPLACE FUNCTION up_spdm_reltype_attrdef_create(p_reltypeid INT, p_attrtypeid INT, p_name TEXT, p_dispname TEXT, p_descr TEXT, p_storagetype TEXT, p_indexed BOOLEAN, p_pos INT, OUT p_id INT) LANGUAGE plpgsql AS $$
@@ -391,12 +391,12 @@ END $$;
 CREATE OR REPLACE FUNCTION up_spdm_reltype_attrdef_getlist(p_id INT) RETURNS TABLE (r_rtid INT, r_atid INT, r_id INT, r_name TEXT, r_dispname TEXT, r_descr TEXT, r_st TEXT, r_idx BOOLEAN, r_pos INT,
   r_at_name TEXT, r_at_dispname TEXT, r_at_descr TEXT, r_at_valtype TEXT, r_at_uom TEXT, r_at_rangespec TEXT, r_at_packid INT) LANGUAGE sql AS $$
 SELECT ad.c_reltypeid, ad.c_attrtypeid, ad.c_id, ad.c_name, ad.c_dispname, ad.c_descr, ad.c_storagetype, ad.c_indexed, ad.c_pos,
-  at.c_name, at.c_dispname, at.c_descr, at.c_valtype, at.c_uom, at.c_rangespec, at.c_packid
+  at.c_name, at.c_dispname, at.c_descr, at.c_type, at.c_uom, at.c_rangespec, at.c_packid
 FROM t_attrdef_r ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_reltypeid = p_id ORDER BY ad.c_pos $$;
 CREATE OR REPLACE FUNCTION up_spdm_reltype_attrdef_getdetail(p_adid INT, OUT p_reltypeid INT, OUT p_name TEXT, OUT p_dispname TEXT, OUT p_descr TEXT, OUT p_storagetype TEXT, OUT p_indexed BOOLEAN, OUT p_pos INT,
   OUT p_at_id INT, OUT p_at_name TEXT, OUT p_at_dispname TEXT, OUT p_at_descr TEXT, OUT p_at_valtype TEXT, OUT p_at_uom TEXT, OUT p_at_rangespec TEXT, OUT p_at_packid INT) LANGUAGE sql AS $$
 SELECT ad.c_reltypeid, ad.c_name::TEXT, ad.c_dispname::TEXT, ad.c_descr::TEXT, ad.c_storagetype::TEXT, ad.c_indexed, ad.c_pos,
-  at.c_id, at.c_name::TEXT, at.c_dispname::TEXT, at.c_descr::TEXT, at.c_valtype::TEXT, at.c_uom::TEXT, at.c_rangespec::TEXT, at.c_packid
+  at.c_id, at.c_name::TEXT, at.c_dispname::TEXT, at.c_descr::TEXT, at.c_type::TEXT, at.c_uom::TEXT, at.c_rangespec::TEXT, at.c_packid
 FROM t_attrdef_r ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_id = p_adid $$;
 -- attribute values of objects, relationships and annotations
 DO $$
@@ -614,21 +614,21 @@ CREATE OR REPLACE FUNCTION up_spdm_object_alias_find(p_aliasid TEXT, OUT p_id IN
 CREATE OR REPLACE FUNCTION uid(p_username TEXT) RETURNS INT LANGUAGE sql STABLE AS $$ SELECT pi.c_id FROM t_partyinfo pi JOIN t_party py ON py.c_id = pi.c_id WHERE pi.c_name = p_username $$;
 CREATE OR REPLACE FUNCTION uidx(p_username TEXT) RETURNS INT LANGUAGE plpgsql AS $$ BEGIN IF uid(p_username) IS NULL THEN PERFORM pdtx('PDTX_ADM_USRID_NEX'); END IF; RETURN uid(p_username); END $$;
 CREATE OR REPLACE FUNCTION up_spdm_favorite_add(p_username TEXT, p_objid INT, p_descr TEXT) RETURNS VOID LANGUAGE sql AS $$
-INSERT INTO t_favorite (c_userid, c_objid, c_descr) VALUES (uidx(p_username), p_objid, coalesce(p_descr, '')) ON CONFLICT (c_userid, c_objid) DO UPDATE SET c_descr = EXCLUDED.c_descr $$;
+INSERT INTO t_favobj (c_userid, c_objid, c_descr) VALUES (uidx(p_username), p_objid, coalesce(p_descr, '')) ON CONFLICT (c_userid, c_objid) DO UPDATE SET c_descr = EXCLUDED.c_descr $$;
 CREATE OR REPLACE FUNCTION up_spdm_favorite_set_description(p_username TEXT, p_objid INT, p_descr TEXT) RETURNS VOID LANGUAGE sql AS $$
-UPDATE t_favorite SET c_descr = coalesce(p_descr, '') WHERE c_userid = uid(p_username) AND c_objid = p_objid $$;
-CREATE OR REPLACE FUNCTION up_spdm_favorite_delete(p_username TEXT, p_objid INT) RETURNS VOID LANGUAGE sql AS $$ DELETE FROM t_favorite WHERE c_userid = uid(p_username) AND c_objid = p_objid $$;
+UPDATE t_favobj SET c_descr = coalesce(p_descr, '') WHERE c_userid = uid(p_username) AND c_objid = p_objid $$;
+CREATE OR REPLACE FUNCTION up_spdm_favorite_delete(p_username TEXT, p_objid INT) RETURNS VOID LANGUAGE sql AS $$ DELETE FROM t_favobj WHERE c_userid = uid(p_username) AND c_objid = p_objid $$;
 CREATE OR REPLACE FUNCTION up_spdm_favorite_getlist(p_username TEXT, p_objtypeid INT) RETURNS TABLE (r_objid INT, r_name TEXT, r_otid INT, r_otname TEXT, r_otdispname TEXT, r_descr TEXT) LANGUAGE sql AS $$
-SELECT oi.c_id, oi.c_name, oi.c_objtypeid, ot.c_name, ot.c_dispname, fv.c_descr FROM t_favorite fv JOIN t_objinst oi ON oi.c_id = fv.c_objid JOIN t_objtype ot ON ot.c_id = oi.c_objtypeid
+SELECT oi.c_id, oi.c_name, oi.c_objtypeid, ot.c_name, ot.c_dispname, fv.c_descr FROM t_favobj fv JOIN t_objinst oi ON oi.c_id = fv.c_objid JOIN t_objtype ot ON ot.c_id = oi.c_objtypeid
 WHERE fv.c_userid = uid(p_username) AND (p_objtypeid IS NULL OR p_objtypeid <= 0 OR oi.c_objtypeid IN (SELECT c_subtypeid FROM t_objtype_cache WHERE c_objtypeid = p_objtypeid)) ORDER BY oi.c_name $$;
 CREATE OR REPLACE FUNCTION up_spdm_favorite_folder_add(p_username TEXT, p_folderid INT, p_descr TEXT) RETURNS VOID LANGUAGE sql AS $$
-INSERT INTO t_favorite_folder (c_userid, c_folderid, c_descr) VALUES (uidx(p_username), p_folderid, coalesce(p_descr, '')) ON CONFLICT (c_userid, c_folderid) DO UPDATE SET c_descr = EXCLUDED.c_descr $$;
+INSERT INTO t_favfolder (c_userid, c_folderid, c_descr) VALUES (uidx(p_username), p_folderid, coalesce(p_descr, '')) ON CONFLICT (c_userid, c_folderid) DO UPDATE SET c_descr = EXCLUDED.c_descr $$;
 CREATE OR REPLACE FUNCTION up_spdm_favorite_folder_set_description(p_username TEXT, p_folderid INT, p_descr TEXT) RETURNS VOID LANGUAGE sql AS $$
-UPDATE t_favorite_folder SET c_descr = coalesce(p_descr, '') WHERE c_userid = uid(p_username) AND c_folderid = p_folderid $$;
+UPDATE t_favfolder SET c_descr = coalesce(p_descr, '') WHERE c_userid = uid(p_username) AND c_folderid = p_folderid $$;
 CREATE OR REPLACE FUNCTION up_spdm_favorite_folder_delete(p_username TEXT, p_folderid INT) RETURNS VOID LANGUAGE sql AS $$
-DELETE FROM t_favorite_folder WHERE c_userid = uid(p_username) AND c_folderid = p_folderid $$;
+DELETE FROM t_favfolder WHERE c_userid = uid(p_username) AND c_folderid = p_folderid $$;
 CREATE OR REPLACE FUNCTION up_spdm_favorite_folder_getlist(p_username TEXT) RETURNS TABLE (r_id INT, r_name TEXT, r_descr TEXT, r_fdescr TEXT) LANGUAGE sql AS $$
-SELECT f.c_id, f.c_name, f.c_descr, ff.c_descr FROM t_favorite_folder ff JOIN t_folder f ON f.c_id = ff.c_folderid WHERE ff.c_userid = uid(p_username) ORDER BY f.c_name $$;
+SELECT f.c_id, f.c_name, f.c_descr, ff.c_descr FROM t_favfolder ff JOIN t_folder f ON f.c_id = ff.c_folderid WHERE ff.c_userid = uid(p_username) ORDER BY f.c_name $$;
 -- relationships
 CREATE OR REPLACE FUNCTION up_spdm_rel_create(p_reltypeid INT, p_objfromid INT, p_objtoid INT, p_descr TEXT, p_posfrom INT, p_posto INT, p_userid INT, p_timestamp TIMESTAMP, OUT p_id INT) LANGUAGE plpgsql AS $$
 BEGIN

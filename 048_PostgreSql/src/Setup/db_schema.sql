@@ -18,7 +18,7 @@ CREATE TABLE t_sys_auth (c_id SERIAL PRIMARY KEY, c_name VARCHAR(128) NOT NULL U
 CREATE TABLE t_package (c_id SERIAL PRIMARY KEY, c_name VARCHAR(128) NOT NULL UNIQUE, c_dispname VARCHAR(64) NOT NULL DEFAULT '', c_descr VARCHAR(256) NOT NULL DEFAULT '', c_version VARCHAR(64) NOT NULL DEFAULT '');
 CREATE TABLE t_packdepend (c_depsrcid INT NOT NULL REFERENCES t_package (c_id) ON DELETE CASCADE, c_deptgtid INT NOT NULL REFERENCES t_package (c_id) ON DELETE CASCADE, PRIMARY KEY (c_depsrcid, c_deptgtid));
 CREATE TABLE t_attrtype (c_id SERIAL PRIMARY KEY, c_name VARCHAR(128) NOT NULL UNIQUE, c_dispname VARCHAR(64) NOT NULL DEFAULT '', c_descr VARCHAR(256) NOT NULL DEFAULT '',
-  c_valtype VARCHAR(10) NOT NULL, c_uom VARCHAR(50) NOT NULL DEFAULT '', c_rangespec VARCHAR(512) NOT NULL DEFAULT '', c_packid INT NOT NULL REFERENCES t_package (c_id));
+  c_type VARCHAR(10) NOT NULL, c_uom VARCHAR(50) NOT NULL DEFAULT '', c_rangespec VARCHAR(512) NOT NULL DEFAULT '', c_packid INT NOT NULL REFERENCES t_package (c_id));
 CREATE TABLE t_attrtype_enum (c_atid INT NOT NULL REFERENCES t_attrtype (c_id) ON DELETE CASCADE, c_value VARCHAR(256) NOT NULL, c_pos INT NOT NULL, PRIMARY KEY (c_atid, c_value));
 CREATE TABLE t_objtype (c_id SERIAL PRIMARY KEY, c_name VARCHAR(128) NOT NULL UNIQUE, c_dispname VARCHAR(64) NOT NULL DEFAULT '', c_descr VARCHAR(256) NOT NULL DEFAULT '',
   c_abstract BOOLEAN NOT NULL DEFAULT FALSE, c_bulk BOOLEAN NOT NULL DEFAULT FALSE, c_packid INT NOT NULL REFERENCES t_package (c_id), c_extended BOOLEAN NOT NULL DEFAULT FALSE);
@@ -30,8 +30,8 @@ CREATE TABLE t_attrdef (c_id INT PRIMARY KEY DEFAULT nextval('s_attrdef'), c_obj
   c_name VARCHAR(128) NOT NULL, c_dispname VARCHAR(64) NOT NULL DEFAULT '', c_descr VARCHAR(256) NOT NULL DEFAULT '', c_storagetype CHAR(1) NOT NULL DEFAULT 'D',
   c_indexed BOOLEAN NOT NULL DEFAULT FALSE, c_pos INT NOT NULL DEFAULT 0);
 CREATE TABLE t_reltype (c_id SERIAL PRIMARY KEY, c_name VARCHAR(128) NOT NULL UNIQUE, c_dispname VARCHAR(64) NOT NULL DEFAULT '', c_descr VARCHAR(256) NOT NULL DEFAULT '',
-  c_roledescr_from VARCHAR(256) NOT NULL DEFAULT '', c_roledescr_to VARCHAR(256) NOT NULL DEFAULT '', c_card_from VARCHAR(10) NOT NULL, c_card_to VARCHAR(10) NOT NULL,
-  c_ordered_from BOOLEAN NOT NULL DEFAULT FALSE, c_ordered_to BOOLEAN NOT NULL DEFAULT FALSE, c_packid INT NOT NULL REFERENCES t_package (c_id), c_extended BOOLEAN NOT NULL DEFAULT FALSE);
+  c_descrfrom VARCHAR(256) NOT NULL DEFAULT '', c_descrto VARCHAR(256) NOT NULL DEFAULT '', c_cardfrom VARCHAR(10) NOT NULL, c_cardto VARCHAR(10) NOT NULL,
+  c_orderedfrom BOOLEAN NOT NULL DEFAULT FALSE, c_orderedto BOOLEAN NOT NULL DEFAULT FALSE, c_packid INT NOT NULL REFERENCES t_package (c_id), c_extended BOOLEAN NOT NULL DEFAULT FALSE);
 CREATE TABLE t_roletype (c_objtypeid INT NOT NULL REFERENCES t_objtype (c_id), c_reltypeid INT NOT NULL REFERENCES t_reltype (c_id) ON DELETE CASCADE, c_direction VARCHAR(10) NOT NULL,
   PRIMARY KEY (c_reltypeid, c_direction, c_objtypeid));
 CREATE TABLE t_attrdef_r (c_id INT PRIMARY KEY DEFAULT nextval('s_attrdef'), c_reltypeid INT NOT NULL REFERENCES t_reltype (c_id), c_attrtypeid INT NOT NULL REFERENCES t_attrtype (c_id),
@@ -60,8 +60,9 @@ CREATE TABLE t_lock (c_objid INT PRIMARY KEY REFERENCES t_objinst (c_id) ON DELE
 CREATE TABLE t_trail (c_objid INT PRIMARY KEY REFERENCES t_objinst (c_id) ON DELETE CASCADE, c_content OID NOT NULL);
 CREATE TABLE t_alias_object (c_aliasid VARCHAR(256) PRIMARY KEY, c_id INT NOT NULL REFERENCES t_objinst (c_id) ON DELETE CASCADE);
 CREATE TABLE t_alias_folder (c_aliasid VARCHAR(256) PRIMARY KEY, c_id INT NOT NULL REFERENCES t_folder (c_id) ON DELETE CASCADE);
-CREATE TABLE t_favorite (c_userid INT NOT NULL, c_objid INT NOT NULL REFERENCES t_objinst (c_id) ON DELETE CASCADE, c_descr VARCHAR(256) NOT NULL DEFAULT '', PRIMARY KEY (c_userid, c_objid));
-CREATE TABLE t_favorite_folder (c_userid INT NOT NULL, c_folderid INT NOT NULL REFERENCES t_folder (c_id) ON DELETE CASCADE, c_descr VARCHAR(256) NOT NULL DEFAULT '', PRIMARY KEY (c_userid, c_folderid));
+CREATE TABLE t_favobj (c_userid INT NOT NULL, c_objid INT NOT NULL REFERENCES t_objinst (c_id) ON DELETE CASCADE, c_descr VARCHAR(256) NOT NULL DEFAULT '', PRIMARY KEY (c_userid, c_objid));
+CREATE TABLE t_favfolder (c_userid INT NOT NULL, c_folderid INT NOT NULL REFERENCES t_folder (c_id) ON DELETE CASCADE, c_descr VARCHAR(256) NOT NULL DEFAULT '', PRIMARY KEY (c_userid, c_folderid));
+CREATE TABLE t_project (c_id SERIAL PRIMARY KEY, c_name VARCHAR(256) NOT NULL, c_descr VARCHAR(256) NOT NULL DEFAULT '', c_folderid INT NOT NULL);
 -- relationships
 CREATE TABLE t_relinst (c_id SERIAL PRIMARY KEY, c_reltypeid INT NOT NULL REFERENCES t_reltype (c_id), c_objfromid INT NOT NULL REFERENCES t_objinst (c_id), c_objtoid INT NOT NULL REFERENCES t_objinst (c_id),
   c_descr VARCHAR(256) NOT NULL DEFAULT '', c_posfrom INT NOT NULL DEFAULT 0, c_posto INT NOT NULL DEFAULT 0, c_crtd_by INT NOT NULL, c_crtd_on TIMESTAMP NOT NULL, c_mdfd_by INT NOT NULL, c_mdfd_on TIMESTAMP NOT NULL);
@@ -115,6 +116,11 @@ CREATE INDEX ix_t_file_content ON t_file (c_contentid);
 -- number ranges
 CREATE TABLE t_numberrange (c_id SERIAL PRIMARY KEY, c_name VARCHAR(128) NOT NULL UNIQUE, c_dispname VARCHAR(64) NOT NULL DEFAULT '', c_descr VARCHAR(256) NOT NULL DEFAULT '', c_minval BIGINT NOT NULL, c_maxval BIGINT NOT NULL);
 CREATE TABLE t_numberrange_ctr (c_id INT PRIMARY KEY REFERENCES t_numberrange (c_id) ON DELETE CASCADE, c_nextval BIGINT NOT NULL);
+-- portal pages and portlets (075's portal queries)
+CREATE TABLE t_ptl_portlet (c_id SERIAL PRIMARY KEY, c_name VARCHAR(128) NOT NULL, c_dispname VARCHAR(64) NOT NULL DEFAULT '', c_descr VARCHAR(256) NOT NULL DEFAULT '', c_type VARCHAR(256) NOT NULL DEFAULT '');
+CREATE TABLE t_ptl_page (c_id SERIAL PRIMARY KEY, c_name VARCHAR(128) NOT NULL, c_descr VARCHAR(256) NOT NULL DEFAULT '', c_userid INT NOT NULL, c_pos INT NOT NULL DEFAULT 0);
+CREATE TABLE t_ptl_pagecontent (c_pageid INT NOT NULL, c_portletid INT NOT NULL, c_pos INT NOT NULL DEFAULT 0, PRIMARY KEY (c_pageid, c_portletid));
+CREATE TABLE t_ptl_portletdata (c_userid INT NOT NULL, c_portletid INT NOT NULL, c_name VARCHAR(128) NOT NULL, c_value TEXT NOT NULL DEFAULT '');
 -- object list row returned by several functions
 CREATE TYPE ty_objrec AS (r_id INT, r_otid INT, r_folderid INT, r_name TEXT, r_descr TEXT, r_crtd_by TEXT, r_crtd_on TIMESTAMP, r_mdfd_by TEXT, r_mdfd_on TIMESTAMP, r_lckd_by TEXT, r_lckd_on TIMESTAMP);
 -- large objects are unlinked with their rows

@@ -183,7 +183,7 @@ GO
 CREATE OR ALTER PROCEDURE up_spdm_package_getattrtypes @id INT AS
 BEGIN
   SET NOCOUNT ON;
-  SELECT c_id, c_name, c_dispname, c_descr, c_valtype, c_uom, c_rangespec, c_packid FROM t_attrtype WHERE c_packid = @id ORDER BY c_name;
+  SELECT c_id, c_name, c_dispname, c_descr, c_type, c_uom, c_rangespec, c_packid FROM t_attrtype WHERE c_packid = @id ORDER BY c_name;
 END
 GO
 CREATE OR ALTER PROCEDURE up_spdm_package_getobjtypes @id INT AS
@@ -195,7 +195,7 @@ GO
 CREATE OR ALTER PROCEDURE up_spdm_package_getreltypes @id INT AS
 BEGIN
   SET NOCOUNT ON;
-  SELECT c_id, c_name, c_dispname, c_descr, c_roledescr_from, c_roledescr_to, c_card_from, c_card_to, c_ordered_from, c_ordered_to, c_packid, c_extended
+  SELECT c_id, c_name, c_dispname, c_descr, c_descrfrom, c_descrto, c_cardfrom, c_cardto, c_orderedfrom, c_orderedto, c_packid, c_extended
   FROM t_reltype WHERE c_packid = @id ORDER BY c_name;
 END
 GO
@@ -206,7 +206,7 @@ BEGIN
   SET NOCOUNT ON;
   IF NOT EXISTS (SELECT 1 FROM t_package WHERE c_id = @packid) BEGIN RAISERROR('PDTX_SCM_PACKG_NEX', 16, 1); RETURN; END;
   IF EXISTS (SELECT 1 FROM t_attrtype WHERE c_name = @name) BEGIN RAISERROR('PDTX_SCM_ATRTP_AEX', 16, 1); RETURN; END;
-  INSERT INTO t_attrtype (c_name, c_dispname, c_descr, c_valtype, c_uom, c_rangespec, c_packid)
+  INSERT INTO t_attrtype (c_name, c_dispname, c_descr, c_type, c_uom, c_rangespec, c_packid)
   VALUES (@name, ISNULL(@dispname, ''), ISNULL(@descr, ''), RTRIM(@valtype), ISNULL(@uom, ''), ISNULL(@rangespec, ''), @packid);
   SET @id = SCOPE_IDENTITY();
 END
@@ -239,20 +239,20 @@ CREATE OR ALTER PROCEDURE up_spdm_attrtype_getdetail @id INT, @name VARCHAR(128)
   @uom VARCHAR(50) OUTPUT, @rangespec NVARCHAR(512) OUTPUT, @packid INT OUTPUT AS
 BEGIN
   SET NOCOUNT ON;
-  SELECT @name = c_name, @dispname = c_dispname, @descr = c_descr, @valtype = c_valtype, @uom = c_uom, @rangespec = c_rangespec, @packid = c_packid FROM t_attrtype WHERE c_id = @id;
+  SELECT @name = c_name, @dispname = c_dispname, @descr = c_descr, @valtype = c_type, @uom = c_uom, @rangespec = c_rangespec, @packid = c_packid FROM t_attrtype WHERE c_id = @id;
 END
 GO
 CREATE OR ALTER PROCEDURE up_spdm_attrtype_getdetail_byname @name VARCHAR(128), @id INT OUTPUT, @dispname NVARCHAR(64) OUTPUT, @descr NVARCHAR(256) OUTPUT, @valtype VARCHAR(10) OUTPUT,
   @uom VARCHAR(50) OUTPUT, @rangespec NVARCHAR(512) OUTPUT, @packid INT OUTPUT AS
 BEGIN
   SET NOCOUNT ON;
-  SELECT @id = c_id, @dispname = c_dispname, @descr = c_descr, @valtype = c_valtype, @uom = c_uom, @rangespec = c_rangespec, @packid = c_packid FROM t_attrtype WHERE c_name = @name;
+  SELECT @id = c_id, @dispname = c_dispname, @descr = c_descr, @valtype = c_type, @uom = c_uom, @rangespec = c_rangespec, @packid = c_packid FROM t_attrtype WHERE c_name = @name;
 END
 GO
 CREATE OR ALTER PROCEDURE up_spdm_attrtype_getlist AS
 BEGIN
   SET NOCOUNT ON;
-  SELECT c_id, c_name, c_dispname, c_descr, c_valtype, c_uom, c_rangespec, c_packid FROM t_attrtype ORDER BY c_name;
+  SELECT c_id, c_name, c_dispname, c_descr, c_type, c_uom, c_rangespec, c_packid FROM t_attrtype ORDER BY c_name;
 END
 GO
 CREATE OR ALTER PROCEDURE up_spdm_attrtype_add_enum @atid INT, @value NVARCHAR(256), @pos INT AS
@@ -439,7 +439,7 @@ GO
 CREATE OR ALTER PROCEDURE up_spdm_objtype_roles_getlist @id INT, @direction VARCHAR(10) AS
 BEGIN
   SET NOCOUNT ON;
-  SELECT rt.c_id, rt.c_name, rt.c_dispname, rt.c_descr, rt.c_roledescr_from, rt.c_roledescr_to, rt.c_card_from, rt.c_card_to, rt.c_ordered_from, rt.c_ordered_to, rt.c_packid, rt.c_extended
+  SELECT rt.c_id, rt.c_name, rt.c_dispname, rt.c_descr, rt.c_descrfrom, rt.c_descrto, rt.c_cardfrom, rt.c_cardto, rt.c_orderedfrom, rt.c_orderedto, rt.c_packid, rt.c_extended
   FROM t_reltype rt WHERE rt.c_id IN (SELECT ro.c_reltypeid FROM t_roletype ro JOIN t_objtype_cache otc ON ro.c_objtypeid = otc.c_objtypeid
     WHERE otc.c_subtypeid = @id AND ro.c_direction = CASE WHEN UPPER(RTRIM(@direction)) IN ('TO', 'REVERSE') THEN 'TO' ELSE 'FROM' END)
   ORDER BY rt.c_name;
@@ -522,7 +522,7 @@ CREATE OR ALTER PROCEDURE up_spdm_objtype_attrdef_getlist @id INT AS
 BEGIN
   SET NOCOUNT ON;
   SELECT ad.c_objtypeid, ad.c_attrtypeid, ad.c_id, ad.c_name, ad.c_dispname, ad.c_descr, ad.c_storagetype, ad.c_indexed, ad.c_pos,
-    at.c_name, at.c_dispname, at.c_descr, at.c_valtype, at.c_uom, at.c_rangespec, at.c_packid
+    at.c_name, at.c_dispname, at.c_descr, at.c_type, at.c_uom, at.c_rangespec, at.c_packid
   FROM t_attrdef ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_objtypeid = @id ORDER BY ad.c_pos;
 END
 GO
@@ -532,7 +532,7 @@ CREATE OR ALTER PROCEDURE up_spdm_objtype_attrdef_getdetail @adid INT, @objtypei
 BEGIN
   SET NOCOUNT ON;
   SELECT @objtypeid = ad.c_objtypeid, @name = ad.c_name, @dispname = ad.c_dispname, @descr = ad.c_descr, @storagetype = ad.c_storagetype, @indexed = ad.c_indexed, @pos = ad.c_pos,
-    @at_id = at.c_id, @at_name = at.c_name, @at_dispname = at.c_dispname, @at_descr = at.c_descr, @at_valtype = at.c_valtype, @at_uom = at.c_uom, @at_rangespec = at.c_rangespec,
+    @at_id = at.c_id, @at_name = at.c_name, @at_dispname = at.c_dispname, @at_descr = at.c_descr, @at_valtype = at.c_type, @at_uom = at.c_uom, @at_rangespec = at.c_rangespec,
     @at_packid = at.c_packid
   FROM t_attrdef ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_id = @adid;
 END
@@ -544,7 +544,7 @@ BEGIN
   SET NOCOUNT ON;
   IF NOT EXISTS (SELECT 1 FROM t_package WHERE c_id = @packid) BEGIN RAISERROR('PDTX_SCM_PACKG_NEX', 16, 1); RETURN; END;
   IF EXISTS (SELECT 1 FROM t_reltype WHERE c_name = @name) BEGIN RAISERROR('PDTX_SCM_RELTP_AEX', 16, 1); RETURN; END;
-  INSERT INTO t_reltype (c_name, c_dispname, c_descr, c_roledescr_from, c_roledescr_to, c_card_from, c_card_to, c_ordered_from, c_ordered_to, c_packid, c_extended)
+  INSERT INTO t_reltype (c_name, c_dispname, c_descr, c_descrfrom, c_descrto, c_cardfrom, c_cardto, c_orderedfrom, c_orderedto, c_packid, c_extended)
   VALUES (@name, ISNULL(@dispname, ''), ISNULL(@descr, ''), ISNULL(@roledescr_from, ''), ISNULL(@roledescr_to, ''), RTRIM(@card_from), RTRIM(@card_to),
     ISNULL(@ordered_from, 0), ISNULL(@ordered_to, 0), @packid, ISNULL(@extended, 0));
   SET @id = SCOPE_IDENTITY();
@@ -565,9 +565,9 @@ BEGIN
   SET NOCOUNT ON;
   IF NOT EXISTS (SELECT 1 FROM t_reltype WHERE c_id = @id) BEGIN RAISERROR('PDTX_SCM_RELTP_NEX', 16, 1); RETURN; END;
   IF EXISTS (SELECT 1 FROM t_reltype WHERE c_name = @name AND c_id <> @id) BEGIN RAISERROR('PDTX_SCM_RELTP_AEX', 16, 1); RETURN; END;
-  UPDATE t_reltype SET c_name = @name, c_dispname = ISNULL(@dispname, ''), c_descr = ISNULL(@descr, ''), c_roledescr_from = ISNULL(@roledescr_from, ''),
-    c_roledescr_to = ISNULL(@roledescr_to, ''), c_card_from = RTRIM(@card_from), c_card_to = RTRIM(@card_to), c_ordered_from = ISNULL(@ordered_from, 0),
-    c_ordered_to = ISNULL(@ordered_to, 0), c_extended = ISNULL(@extended, 0) WHERE c_id = @id;
+  UPDATE t_reltype SET c_name = @name, c_dispname = ISNULL(@dispname, ''), c_descr = ISNULL(@descr, ''), c_descrfrom = ISNULL(@roledescr_from, ''),
+    c_descrto = ISNULL(@roledescr_to, ''), c_cardfrom = RTRIM(@card_from), c_cardto = RTRIM(@card_to), c_orderedfrom = ISNULL(@ordered_from, 0),
+    c_orderedto = ISNULL(@ordered_to, 0), c_extended = ISNULL(@extended, 0) WHERE c_id = @id;
 END
 GO
 CREATE OR ALTER PROCEDURE up_spdm_reltype_movetopack @id INT, @packid INT AS
@@ -611,7 +611,7 @@ GO
 CREATE OR ALTER PROCEDURE up_spdm_reltype_getlist AS
 BEGIN
   SET NOCOUNT ON;
-  SELECT c_id, c_name, c_dispname, c_descr, c_roledescr_from, c_roledescr_to, c_card_from, c_card_to, c_ordered_from, c_ordered_to, c_packid, c_extended FROM t_reltype ORDER BY c_name;
+  SELECT c_id, c_name, c_dispname, c_descr, c_descrfrom, c_descrto, c_cardfrom, c_cardto, c_orderedfrom, c_orderedto, c_packid, c_extended FROM t_reltype ORDER BY c_name;
 END
 GO
 -- the details in the output parameters, the roles (object type, relationship type, direction) as result set
@@ -619,8 +619,8 @@ CREATE OR ALTER PROCEDURE up_spdm_reltype_getdetail @id INT, @name VARCHAR(128) 
   @roledescr_to NVARCHAR(256) OUTPUT, @card_from VARCHAR(10) OUTPUT, @card_to VARCHAR(10) OUTPUT, @ordered_from BIT OUTPUT, @ordered_to BIT OUTPUT, @packid INT OUTPUT, @extended BIT OUTPUT AS
 BEGIN
   SET NOCOUNT ON;
-  SELECT @name = c_name, @dispname = c_dispname, @descr = c_descr, @roledescr_from = c_roledescr_from, @roledescr_to = c_roledescr_to, @card_from = c_card_from, @card_to = c_card_to,
-    @ordered_from = c_ordered_from, @ordered_to = c_ordered_to, @packid = c_packid, @extended = c_extended FROM t_reltype WHERE c_id = @id;
+  SELECT @name = c_name, @dispname = c_dispname, @descr = c_descr, @roledescr_from = c_descrfrom, @roledescr_to = c_descrto, @card_from = c_cardfrom, @card_to = c_cardto,
+    @ordered_from = c_orderedfrom, @ordered_to = c_orderedto, @packid = c_packid, @extended = c_extended FROM t_reltype WHERE c_id = @id;
   SELECT c_objtypeid, c_reltypeid, c_direction FROM t_roletype WHERE c_reltypeid = @id ORDER BY c_direction, c_objtypeid;
 END
 GO
@@ -628,8 +628,8 @@ CREATE OR ALTER PROCEDURE up_spdm_reltype_getdetail_byname @name VARCHAR(128), @
   @roledescr_to NVARCHAR(256) OUTPUT, @card_from VARCHAR(10) OUTPUT, @card_to VARCHAR(10) OUTPUT, @ordered_from BIT OUTPUT, @ordered_to BIT OUTPUT, @packid INT OUTPUT, @extended BIT OUTPUT AS
 BEGIN
   SET NOCOUNT ON;
-  SELECT @id = c_id, @dispname = c_dispname, @descr = c_descr, @roledescr_from = c_roledescr_from, @roledescr_to = c_roledescr_to, @card_from = c_card_from, @card_to = c_card_to,
-    @ordered_from = c_ordered_from, @ordered_to = c_ordered_to, @packid = c_packid, @extended = c_extended FROM t_reltype WHERE c_name = @name;
+  SELECT @id = c_id, @dispname = c_dispname, @descr = c_descr, @roledescr_from = c_descrfrom, @roledescr_to = c_descrto, @card_from = c_cardfrom, @card_to = c_cardto,
+    @ordered_from = c_orderedfrom, @ordered_to = c_orderedto, @packid = c_packid, @extended = c_extended FROM t_reltype WHERE c_name = @name;
   SELECT c_objtypeid, c_reltypeid, c_direction FROM t_roletype WHERE c_reltypeid = @id ORDER BY c_direction, c_objtypeid;
 END
 GO
@@ -697,7 +697,7 @@ CREATE OR ALTER PROCEDURE up_spdm_reltype_attrdef_getlist @id INT AS
 BEGIN
   SET NOCOUNT ON;
   SELECT ad.c_reltypeid, ad.c_attrtypeid, ad.c_id, ad.c_name, ad.c_dispname, ad.c_descr, ad.c_storagetype, ad.c_indexed, ad.c_pos,
-    at.c_name, at.c_dispname, at.c_descr, at.c_valtype, at.c_uom, at.c_rangespec, at.c_packid
+    at.c_name, at.c_dispname, at.c_descr, at.c_type, at.c_uom, at.c_rangespec, at.c_packid
   FROM t_attrdef_r ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_reltypeid = @id ORDER BY ad.c_pos;
 END
 GO
@@ -707,7 +707,7 @@ CREATE OR ALTER PROCEDURE up_spdm_reltype_attrdef_getdetail @adid INT, @reltypei
 BEGIN
   SET NOCOUNT ON;
   SELECT @reltypeid = ad.c_reltypeid, @name = ad.c_name, @dispname = ad.c_dispname, @descr = ad.c_descr, @storagetype = ad.c_storagetype, @indexed = ad.c_indexed, @pos = ad.c_pos,
-    @at_id = at.c_id, @at_name = at.c_name, @at_dispname = at.c_dispname, @at_descr = at.c_descr, @at_valtype = at.c_valtype, @at_uom = at.c_uom, @at_rangespec = at.c_rangespec,
+    @at_id = at.c_id, @at_name = at.c_name, @at_dispname = at.c_dispname, @at_descr = at.c_descr, @at_valtype = at.c_type, @at_uom = at.c_uom, @at_rangespec = at.c_rangespec,
     @at_packid = at.c_packid
   FROM t_attrdef_r ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_id = @adid;
 END

@@ -24,7 +24,7 @@ CREATE TABLE t_package (c_id INT IDENTITY(1,1) NOT NULL PRIMARY KEY, c_name VARC
 -- the dependencies of a deleted package are deleted by up_spdm_package_delete (one cascading path only)
 CREATE TABLE t_packdepend (c_depsrcid INT NOT NULL REFERENCES t_package (c_id) ON DELETE CASCADE, c_deptgtid INT NOT NULL REFERENCES t_package (c_id), PRIMARY KEY (c_depsrcid, c_deptgtid));
 CREATE TABLE t_attrtype (c_id INT IDENTITY(1,1) NOT NULL PRIMARY KEY, c_name VARCHAR(128) NOT NULL UNIQUE, c_dispname NVARCHAR(64) NOT NULL DEFAULT '', c_descr NVARCHAR(256) NOT NULL DEFAULT '',
-  c_valtype VARCHAR(10) NOT NULL, c_uom VARCHAR(50) NOT NULL DEFAULT '', c_rangespec NVARCHAR(512) NOT NULL DEFAULT '', c_packid INT NOT NULL REFERENCES t_package (c_id));
+  c_type VARCHAR(10) NOT NULL, c_uom VARCHAR(50) NOT NULL DEFAULT '', c_rangespec NVARCHAR(512) NOT NULL DEFAULT '', c_packid INT NOT NULL REFERENCES t_package (c_id));
 CREATE TABLE t_attrtype_enum (c_atid INT NOT NULL REFERENCES t_attrtype (c_id) ON DELETE CASCADE, c_value NVARCHAR(256) NOT NULL, c_pos INT NOT NULL, PRIMARY KEY (c_atid, c_value));
 CREATE TABLE t_objtype (c_id INT IDENTITY(1,1) NOT NULL PRIMARY KEY, c_name VARCHAR(128) NOT NULL UNIQUE, c_dispname NVARCHAR(64) NOT NULL DEFAULT '', c_descr NVARCHAR(256) NOT NULL DEFAULT '',
   c_abstract BIT NOT NULL DEFAULT 0, c_bulk BIT NOT NULL DEFAULT 0, c_packid INT NOT NULL REFERENCES t_package (c_id), c_extended BIT NOT NULL DEFAULT 0);
@@ -38,8 +38,8 @@ CREATE TABLE t_attrdef (c_id INT NOT NULL PRIMARY KEY DEFAULT (NEXT VALUE FOR s_
   c_name VARCHAR(128) NOT NULL, c_dispname NVARCHAR(64) NOT NULL DEFAULT '', c_descr NVARCHAR(256) NOT NULL DEFAULT '', c_storagetype CHAR(1) NOT NULL DEFAULT 'D',
   c_indexed BIT NOT NULL DEFAULT 0, c_pos INT NOT NULL DEFAULT 0);
 CREATE TABLE t_reltype (c_id INT IDENTITY(1,1) NOT NULL PRIMARY KEY, c_name VARCHAR(128) NOT NULL UNIQUE, c_dispname NVARCHAR(64) NOT NULL DEFAULT '', c_descr NVARCHAR(256) NOT NULL DEFAULT '',
-  c_roledescr_from NVARCHAR(256) NOT NULL DEFAULT '', c_roledescr_to NVARCHAR(256) NOT NULL DEFAULT '', c_card_from VARCHAR(10) NOT NULL, c_card_to VARCHAR(10) NOT NULL,
-  c_ordered_from BIT NOT NULL DEFAULT 0, c_ordered_to BIT NOT NULL DEFAULT 0, c_packid INT NOT NULL REFERENCES t_package (c_id), c_extended BIT NOT NULL DEFAULT 0);
+  c_descrfrom NVARCHAR(256) NOT NULL DEFAULT '', c_descrto NVARCHAR(256) NOT NULL DEFAULT '', c_cardfrom VARCHAR(10) NOT NULL, c_cardto VARCHAR(10) NOT NULL,
+  c_orderedfrom BIT NOT NULL DEFAULT 0, c_orderedto BIT NOT NULL DEFAULT 0, c_packid INT NOT NULL REFERENCES t_package (c_id), c_extended BIT NOT NULL DEFAULT 0);
 CREATE TABLE t_roletype (c_objtypeid INT NOT NULL REFERENCES t_objtype (c_id), c_reltypeid INT NOT NULL REFERENCES t_reltype (c_id) ON DELETE CASCADE, c_direction VARCHAR(10) NOT NULL,
   PRIMARY KEY (c_reltypeid, c_direction, c_objtypeid));
 CREATE TABLE t_attrdef_r (c_id INT NOT NULL PRIMARY KEY DEFAULT (NEXT VALUE FOR s_attrdef), c_reltypeid INT NOT NULL REFERENCES t_reltype (c_id), c_attrtypeid INT NOT NULL REFERENCES t_attrtype (c_id),
