@@ -8,6 +8,7 @@ using System.Text.RegularExpressions;
 using Npgsql;
 using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.CoreImpl.Sdk;
 using RaltaDor.IceNet.Database.PostgreSQL.Setup;
@@ -63,6 +64,28 @@ namespace Tools.Tests
 
         string[] Db => new[] { "/s:" + Cs.Host, "/pt:" + Cs.Port, "/d:" + Cs.Database, "/u:" + Cs.Username, "/p:" + Cs.Password, "/nologo" };
 
+        static void HandLicences()
+        {
+            var cache = (ConcurrentDictionary<int, ILicenseInfo>)typeof(RepositoryConnector)
+                .GetField("mLicenseInfoCache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            foreach (string key in new[] { "InstallCmd.license.xml,iceinstcmd", "AdminCmd.license.xml,iceadm", "IcePy.license.xml,icepy" })
+            {
+                cache[("builtinlicense://RaltaDor.IceNet.Tools." + key).GetHashCode()] = new TestLicense();
+            }
+        }
+
+        /// <summary>The connector's caches (mode, model) and the domain's compiled queries emptied, as in a new process of the tool.</summary>
+        static void NewProcess()
+        {
+            RepositoryConnector.ClearCaches();
+            HandLicences();
+            foreach (FieldInfo f in typeof(RaltaDor.IceNet.Domain.UnitOfMeasure.UnitOfMeasureUtils).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.NonPublic)).Where(f => f.FieldType == typeof(ICompiledQuery)))
+            {
+                f.SetValue(null, null);
+            }
+        }
+
         [OneTimeSetUp]
         public void InstallRepository()
         {
@@ -75,12 +98,7 @@ namespace Tools.Tests
                 + Cs.ConnectionString + "' encrypted='false'/>"
                 + "<businessObjects><implementationAssembly assemblyName='RaltaDor.IceNet.Domain'/></businessObjects></ice.net></configuration>");
             Environment.SetEnvironmentVariable("ICE_CONFIG_PATH", config);
-            var cache = (ConcurrentDictionary<int, ILicenseInfo>)typeof(RepositoryConnector)
-                .GetField("mLicenseInfoCache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            foreach (string key in new[] { "InstallCmd.license.xml,iceinstcmd", "AdminCmd.license.xml,iceadm", "IcePy.license.xml,icepy" })
-            {
-                cache[("builtinlicense://RaltaDor.IceNet.Tools." + key).GetHashCode()] = new TestLicense();
-            }
+            HandLicences();
             new PostgreSQLDatabaseSetup(Cs.ConnectionString).DropDatabase();
 
             Assert.AreEqual(0, Run(IceInstCmd, out string o1, new[] { "database", "installpostgres" }.Concat(Db).ToArray()), o1);
@@ -138,6 +156,26 @@ namespace Tools.Tests
             Assert.AreEqual(0, Run(IceAdm, out o, "model", "export", "/s:tooltest", "/f:" + export, "/p:Test"), o);
             StringAssert.Contains("Test.Uses", File.ReadAllText(export));
             Assert.AreEqual(0, Run(IceAdm, out o, "model", "import", "/s:tooltest", "/f:" + export), o);
+        }
+
+        [Test]
+        public void IceAdm_UomValidateInRuntimeMode()
+        {
+            // Runtime mode builds the model cache with every relationship type's attribute definitions in one call.
+            string[] uom = { "customaction", "installpostgres", "/c:RaltaDor.IceNet.Domain.UnitOfMeasure.Setup.InstallAction, RaltaDor.IceNet.Domain" };
+            Assert.AreEqual(0, Run(IceInstCmd, out string o, uom.Concat(Db).ToArray()), o);
+            Assert.AreEqual(0, Run(IceAdm, out o, "repository", "setmode", "/s:tooltest", "/m:Runtime"), o);
+            try
+            {
+                NewProcess();
+                Assert.AreEqual(0, Run(IceAdm, out o, "uom", "validate", "/s:tooltest"), o);
+                StringAssert.DoesNotContain("ICE-", o);
+            }
+            finally
+            {
+                Run(IceAdm, out o, "repository", "setmode", "/s:tooltest", "/m:Design");
+                NewProcess();
+            }
         }
 
         [Test]

@@ -908,7 +908,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
   BEGIN
     OPEN io_cursor FOR SELECT ad.c_objtypeid, ad.c_attrtypeid, ad.c_id, ad.c_name, ad.c_dispname, ad.c_descr, ad.c_storagetype, ad.c_indexed, ad.c_pos,
       at.c_name, at.c_dispname, at.c_descr, at.c_type, at.c_uom, at.c_rangespec, at.c_packid
-    FROM t_attrdef ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_objtypeid = p_id ORDER BY ad.c_pos;
+    FROM t_attrdef ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE (p_id = -1 OR ad.c_objtypeid = p_id) ORDER BY ad.c_objtypeid, ad.c_pos;
   END up_spdm_objtype_atrdf_getlist;
 
   PROCEDURE up_spdm_objtype_attrdef_chatp (p_attrdefid IN NUMBER, p_attrtypeid IN NUMBER) IS
@@ -1651,7 +1651,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
   BEGIN
     OPEN io_cursor FOR SELECT ad.c_reltypeid, ad.c_attrtypeid, ad.c_id, ad.c_name, ad.c_dispname, ad.c_descr, ad.c_storagetype, ad.c_indexed, ad.c_pos,
       at.c_name, at.c_dispname, at.c_descr, at.c_type, at.c_uom, at.c_rangespec, at.c_packid
-    FROM t_attrdef_r ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_reltypeid = p_id ORDER BY ad.c_pos;
+    FROM t_attrdef_r ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE (p_id = -1 OR ad.c_reltypeid = p_id) ORDER BY ad.c_reltypeid, ad.c_pos;
   END up_spdm_reltype_atrdf_getlist;
 
   PROCEDURE up_spdm_reltype_attrdef_chatp (p_attrdefid IN NUMBER, p_attrtypeid IN NUMBER) IS

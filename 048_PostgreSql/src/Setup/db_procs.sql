@@ -392,7 +392,7 @@ CREATE OR REPLACE FUNCTION up_spdm_reltype_attrdef_getlist(p_id INT) RETURNS TAB
   r_at_name TEXT, r_at_dispname TEXT, r_at_descr TEXT, r_at_valtype TEXT, r_at_uom TEXT, r_at_rangespec TEXT, r_at_packid INT) LANGUAGE sql AS $$
 SELECT ad.c_reltypeid, ad.c_attrtypeid, ad.c_id, ad.c_name, ad.c_dispname, ad.c_descr, ad.c_storagetype, ad.c_indexed, ad.c_pos,
   at.c_name, at.c_dispname, at.c_descr, at.c_type, at.c_uom, at.c_rangespec, at.c_packid
-FROM t_attrdef_r ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_reltypeid = p_id ORDER BY ad.c_pos $$;
+FROM t_attrdef_r ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE (p_id = -1 OR ad.c_reltypeid = p_id) ORDER BY ad.c_reltypeid, ad.c_pos $$;
 CREATE OR REPLACE FUNCTION up_spdm_reltype_attrdef_getdetail(p_adid INT, OUT p_reltypeid INT, OUT p_name TEXT, OUT p_dispname TEXT, OUT p_descr TEXT, OUT p_storagetype TEXT, OUT p_indexed BOOLEAN, OUT p_pos INT,
   OUT p_at_id INT, OUT p_at_name TEXT, OUT p_at_dispname TEXT, OUT p_at_descr TEXT, OUT p_at_valtype TEXT, OUT p_at_uom TEXT, OUT p_at_rangespec TEXT, OUT p_at_packid INT) LANGUAGE sql AS $$
 SELECT ad.c_reltypeid, ad.c_name::TEXT, ad.c_dispname::TEXT, ad.c_descr::TEXT, ad.c_storagetype::TEXT, ad.c_indexed, ad.c_pos,

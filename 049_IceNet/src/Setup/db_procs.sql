@@ -523,7 +523,7 @@ BEGIN
   SET NOCOUNT ON;
   SELECT ad.c_objtypeid, ad.c_attrtypeid, ad.c_id, ad.c_name, ad.c_dispname, ad.c_descr, ad.c_storagetype, ad.c_indexed, ad.c_pos,
     at.c_name, at.c_dispname, at.c_descr, at.c_type, at.c_uom, at.c_rangespec, at.c_packid
-  FROM t_attrdef ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_objtypeid = @id ORDER BY ad.c_pos;
+  FROM t_attrdef ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE (@id = -1 OR ad.c_objtypeid = @id) ORDER BY ad.c_objtypeid, ad.c_pos;
 END
 GO
 CREATE OR ALTER PROCEDURE up_spdm_objtype_attrdef_getdetail @adid INT, @objtypeid INT OUTPUT, @name VARCHAR(128) OUTPUT, @dispname NVARCHAR(64) OUTPUT, @descr NVARCHAR(256) OUTPUT,
@@ -698,7 +698,7 @@ BEGIN
   SET NOCOUNT ON;
   SELECT ad.c_reltypeid, ad.c_attrtypeid, ad.c_id, ad.c_name, ad.c_dispname, ad.c_descr, ad.c_storagetype, ad.c_indexed, ad.c_pos,
     at.c_name, at.c_dispname, at.c_descr, at.c_type, at.c_uom, at.c_rangespec, at.c_packid
-  FROM t_attrdef_r ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE ad.c_reltypeid = @id ORDER BY ad.c_pos;
+  FROM t_attrdef_r ad JOIN t_attrtype at ON ad.c_attrtypeid = at.c_id WHERE (@id = -1 OR ad.c_reltypeid = @id) ORDER BY ad.c_reltypeid, ad.c_pos;
 END
 GO
 CREATE OR ALTER PROCEDURE up_spdm_reltype_attrdef_getdetail @adid INT, @reltypeid INT OUTPUT, @name VARCHAR(128) OUTPUT, @dispname NVARCHAR(64) OUTPUT, @descr NVARCHAR(256) OUTPUT,
