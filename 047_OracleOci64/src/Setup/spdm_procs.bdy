@@ -62,7 +62,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
       WHEN 'OBJECT' THEN l.acl := 't_obj_acl'; l.col := 'c_objid'; l.itab := 't_objinst'; l.code := 20029; l.nex := 'PDTX_INS_OBJCT_NEX'; l.qtab := 't_obj_qlass';
       WHEN 'FOLDER' THEN l.acl := 't_fol_acl'; l.col := 'c_folderid'; l.itab := 't_folder'; l.code := 20025; l.nex := 'PDTX_INS_FOLDR_NEX'; l.qtab := 't_fol_qlass';
       WHEN 'PACKAGE' THEN l.acl := 't_pck_acl'; l.col := 'c_packid'; l.itab := 't_package'; l.code := 20043; l.nex := 'PDTX_SCM_PACKG_NEX';
-      WHEN 'PARTY' THEN l.acl := 't_pty_acl'; l.col := 'c_itemid'; l.itab := 't_party'; l.code := 20037; l.nex := 'PDTX_ADM_PARTY_NEX';
+      WHEN 'PARTY' THEN l.acl := 't_pty_acl'; l.col := 'c_authptyid'; l.itab := 't_party'; l.code := 20037; l.nex := 'PDTX_ADM_PARTY_NEX';
       WHEN 'POLICY' THEN l.acl := 't_pol_acl'; l.col := 'c_policyid'; l.itab := 't_policy'; l.code := 20079; l.nex := 'PDTX_ADM_POLCY_NEX'; l.qtab := 't_pol_qlass';
       ELSE l.acl := 't_sys_acl'; l.col := 'c_authid'; l.itab := 't_sys_auth'; l.code := 20051; l.nex := 'PDTX_ADM_FNCTN_NEX';
     END CASE;
