@@ -1,6 +1,7 @@
 using NUnit.Framework;
 using RaltaDor.IceNet.Core;
 using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Core.Runtime;
 
 namespace RaltaDor.IceNet.Test.Base.Annotation
 {

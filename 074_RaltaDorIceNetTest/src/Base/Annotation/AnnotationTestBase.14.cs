@@ -157,11 +157,11 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       // type. Lookups by annotationTypeToFind must therefore filter by type, not by name.
       IObject annotationToSkip = annotationTypeToSkip.CreateAnnotation((IAnnotationTarget)attrDef, "testAnnotation", "", modelTypePackage);
 
-      ((IAnnotationTarget)(IAttributable)attrDef).GetAnnotations(annotationTypeToFind);
-      ((IAnnotationTarget)(IAttributable)attrDef).GetAnnotations("TestAnnotationTypeToFind");
+      ((IAnnotationTarget)attrDef).GetAnnotations(annotationTypeToFind);
+      ((IAnnotationTarget)attrDef).GetAnnotations("TestAnnotationTypeToFind");
 
-      ((IAnnotationTarget)(IAttributable)attrDef).GetAnnotations<IAnnotation>(annotationTypeToFind);
-      ((IAnnotationTarget)(IAttributable)attrDef).GetAnnotations<IAnnotation>("TestAnnotationTypeToFind");
+      ((IAnnotationTarget)attrDef).GetAnnotations<IAnnotation>(annotationTypeToFind);
+      ((IAnnotationTarget)attrDef).GetAnnotations<IAnnotation>("TestAnnotationTypeToFind");
 
       modelTypePackage.Destroy();
     }
