@@ -712,7 +712,7 @@ public class IceNetCoreLogger : ILogger
     {
         switch(level)
         {
-            case RaltaDor.IceNet.Core.Runtime.LogLevel.None:
+            case RaltaDor.IceNet.Core.Runtime.LogLevel.NoLogging:
                 return LogLevel.None;
 
             case RaltaDor.IceNet.Core.Runtime.LogLevel.Fatal:
@@ -721,7 +721,7 @@ public class IceNetCoreLogger : ILogger
             case RaltaDor.IceNet.Core.Runtime.LogLevel.Error:
                 return LogLevel.Error;
 
-            case RaltaDor.IceNet.Core.Runtime.LogLevel.Warn:
+            case RaltaDor.IceNet.Core.Runtime.LogLevel.Warning:
                 return LogLevel.Warning;
 
             case RaltaDor.IceNet.Core.Runtime.LogLevel.Info:

@@ -222,7 +222,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
                     // The count comes from a separate recursive query under the folder after the
                     // export. It is not taken from the exporter, so it can differ from what was
                     // actually written.
-                    objectsCount = Sdk.Utils.ModelUtils.GetObjectsOfType(Repository, Repository.RootObjType, true, FindRange.Recursive, folder, 0).Length;
+                    objectsCount = Sdk.Utils.ModelUtils.GetObjectsOfType(Repository, Repository.RootObjType, true, FindRange.FolderTree, folder, 0).Length;
                 }
             }
 
@@ -554,7 +554,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
                 IVault pVault = Repository.GetVaultByName(Arguments.VaultName);
                 // For a DataTx vault, creating and filling the content both run inside one outer
                 // transaction. Other vaults stream the bytes outside any transaction.
-                if (pVault.VaultType == VaultType.DataTx)
+                if (pVault.VaultType == VaultType.DatabaseVault)
                 {
                     Repository.ExecuteTransaction(delegate {
                         DoImportFile(pStream, pVault, fileName, fileSize);

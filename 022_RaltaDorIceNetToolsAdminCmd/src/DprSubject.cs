@@ -238,7 +238,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
             // of objects that is scanned.
             pCountQuery.IsPaged = false;
             pCountQuery.IsCount = true;
-            pCountQuery.Range = FindRange.AnyPath;
+            pCountQuery.Range = FindRange.Global;
 
             pCountQuery.ObjTypeName = "Core.Object";
             if (!string.IsNullOrEmpty(ObjectType))
@@ -251,8 +251,8 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 
             pCountQuery.Fields.Add(new FindField());
             pCountQuery.Fields[0].Name = "Id";
-            pCountQuery.Fields[0].ItemType = FindItemType.Field;
-            pCountQuery.Fields[0].FieldType = FindFieldType.ID;
+            pCountQuery.Fields[0].ItemType = FindItemType.Object;
+            pCountQuery.Fields[0].FieldType = FindFieldType.Id;
 
 
             int iTotal = ((FindCountQueryResult)m_pRepository.ExecuteQuery(pCountQuery,
@@ -271,7 +271,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
                 var pQuery = IceNetSdk.CreateFindQuerySpecification();
                 pQuery.IsPaged = false;
                 pQuery.IsCount = false;
-                pQuery.Range = FindRange.AnyPath;
+                pQuery.Range = FindRange.Global;
 
                 pQuery.ObjTypeName = "Core.Object";
                 if (!string.IsNullOrEmpty(ObjectType))
@@ -282,23 +282,23 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 
                 pQuery.Fields.Add(new FindField());
                 pQuery.Fields[0].Name = "Id";
-                pQuery.Fields[0].ItemType = FindItemType.Field;
-                pQuery.Fields[0].FieldType = FindFieldType.ID;
+                pQuery.Fields[0].ItemType = FindItemType.Object;
+                pQuery.Fields[0].FieldType = FindFieldType.Id;
                 // Sorting by Id is required so that the last row of a page is the highest Id, and
                 // no object is skipped or repeated by the IdGreater cursor.
                 pQuery.Fields[0].SortPriority = 1;
 
                 pQuery.Fields.Add(new FindField());
                 pQuery.Fields[1].Name = "Object";
-                pQuery.Fields[1].ItemType = FindItemType.Field;
+                pQuery.Fields[1].ItemType = FindItemType.Object;
                 pQuery.Fields[1].FieldType = FindFieldType.Object;
 
                 pQuery.Constraints.Add(new FindConstraint()
                 {
                     Name = "IdConstraint",
-                    ItemType = FindItemType.Field,
-                    FieldType = FindFieldType.ID,
-                    ConstraintType = FindConstraintType.IdGreater, // Note: performance tweak here!
+                    ItemType = FindItemType.Object,
+                    FieldType = FindFieldType.Id,
+                    ConstraintType = FindConstraintType.Greater, // Note: performance tweak here!
                     Parameter0Name = "ProcessedId"
                 });
 

@@ -352,7 +352,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
                                 {
                                     // Only dynamic attribute definitions are exported, but import
                                     // resets unlisted ones to not indexed.
-                                    if (attrDef.StorageType == AttrStorageType.Dynamic)
+                                    if (attrDef.StorageType == AttrStorageType.Standard)
                                     {
 										row = new string[columnNames.Count];
 										row[0] = "ObjAttrDef";
@@ -377,7 +377,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 
 								foreach (IRelAttrDef relAttrDef in relType.GetAttrDefs())
                                 {
-									if (relAttrDef.StorageType == AttrStorageType.Dynamic)
+									if (relAttrDef.StorageType == AttrStorageType.Standard)
 									{
 										row = new string[columnNames.Count];
 										row[0] = "RelAttrDef";
@@ -526,7 +526,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 						// Exact type, so instances of subtypes are not included in a type's count.
 						objSpecification.IsExactType = true;
 						// All versions are counted, not only the current ones.
-						objSpecification.Range = FindRange.AllVersions;
+						objSpecification.Range = FindRange.Global;
 						// The query engine takes no query without a field: the count is over the object ids.
 						objSpecification.Fields.Add(new FindField());
 						objSpecification.Fields[0].Name = "Id";
@@ -545,26 +545,26 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 						// that are the source of a relationship of this type with a non-null id.
 						relSpecification.ObjTypeName = "Core.Object";
 						relSpecification.IsExactType = false;
-						relSpecification.Range = FindRange.AllVersions;
+						relSpecification.Range = FindRange.Global;
 						relSpecification.Constraints.Add(new FindConstraint());
 						relSpecification.Constraints[0].Name = "RelationshipIdConstraint";
-						relSpecification.Constraints[0].ItemType = FindItemType.RelAttr;
-						relSpecification.Constraints[0].FieldType = FindFieldType.IntRelId;
-						relSpecification.Constraints[0].ConstraintType = FindConstraintType.IsNotNull;
+						relSpecification.Constraints[0].ItemType = FindItemType.Relationship;
+						relSpecification.Constraints[0].FieldType = FindFieldType.Id;
+						relSpecification.Constraints[0].ConstraintType = FindConstraintType.Symbol;
 						relSpecification.Constraints[0].AddSteps = new List<FindAddStep>();
 						relSpecification.Constraints[0].AddSteps.Add(new FindAddStep());
 						relSpecification.Constraints[0].AddSteps[0].RelTypeName = relType.Name;
 						// The constraint and the field both follow the same relationship type from
 						// the source side.
-						relSpecification.Constraints[0].AddSteps[0].RelDirection = RelDirection.Source;
+						relSpecification.Constraints[0].AddSteps[0].RelDirection = RelDirection.Forward;
 						relSpecification.Fields.Add(new FindField());
 						relSpecification.Fields[0].Name = "RelationshipId";
-						relSpecification.Fields[0].ItemType = FindItemType.RelAttr;
+						relSpecification.Fields[0].ItemType = FindItemType.Relationship;
 						relSpecification.Fields[0].FieldType = FindFieldType.Id;
 						relSpecification.Fields[0].AddSteps = new List<FindAddStep>();
 						relSpecification.Fields[0].AddSteps.Add(new FindAddStep());
 						relSpecification.Fields[0].AddSteps[0].RelTypeName = relType.Name;
-						relSpecification.Fields[0].AddSteps[0].RelDirection = RelDirection.Source;
+						relSpecification.Fields[0].AddSteps[0].RelDirection = RelDirection.Forward;
 						FindCountQueryResult relResult = (FindCountQueryResult)Repository.ExecuteQuery(relSpecification, relSpecification.GetParameters());
 						Console.WriteLine("R {0,10} : {1}", relResult.Count, relType.Name);
 					}

@@ -56,8 +56,8 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 
                     foreach (AuthorizedItemType enType in new AuthorizedItemType[]
                         {
-                            AuthorizedItemType.Object, AuthorizedItemType.Type, AuthorizedItemType.Folder,
-                            AuthorizedItemType.AttrDef, AuthorizedItemType.AttrTemplCol
+                            AuthorizedItemType.Object, AuthorizedItemType.Package, AuthorizedItemType.Folder,
+                            AuthorizedItemType.Profile, AuthorizedItemType.Policy
                         })
                     {
                         // Records are read from the source party by id, while the add and remove

@@ -133,7 +133,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 
 						// set up parameters
 						return new Parameter[] {
-							new Parameter("name", AttrValueType.TEXT, true, sParameter.VaultId)
+							new Parameter("name", AttrValueType.String, true, sParameter.VaultId)
 						};
 					}
 
@@ -165,7 +165,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 				// Only a plain vault can be switched. This check runs before the key file is
 				// created.
 				IVault vault = Repository.GetVaultByName(Arguments.VaultName);
-				if (vault.VaultType != VaultType.Vault)
+				if (vault.VaultType != VaultType.FileVault)
 					throw new ApplicationException("The [encrypt] command is available for type FileVault only.");
 
 				using (TextWriter tw = File.CreateText(Arguments.KeyListFile))
@@ -185,7 +185,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 						{
 							// load next chunk
 							var cl = Repository.GetFileContentList(
-								 FileContentFilter.Repository |
+								 FileContentFilter.UuidGreaterThan |
 								 FileContentFilter.Vault,
 								 Arguments.VaultName,
 								 DateTime.MinValue, DateTime.MinValue,
@@ -700,7 +700,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 						{
 							// load next chunk
 							FileContentFilter filter =
-								FileContentFilter.Repository |
+								FileContentFilter.UuidGreaterThan |
 								FileContentFilter.Vault;
 
 							// DateTime.MinValue together with the flag left unset means there is
@@ -710,7 +710,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 							if (Arguments.MinAge > 0.0)
 							{
 								// set filter flag
-								filter |= FileContentFilter.MinAge;
+								filter |= FileContentFilter.ChangedBefore;
 
 								// set parameter values
 								minTs = dbTime.AddHours(-1.0 * Arguments.MinAge);
@@ -720,7 +720,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 							if (Arguments.MaxAge > 0.0)
 							{
 								// set filter flag
-								filter |= FileContentFilter.MaxAge;
+								filter |= FileContentFilter.ChangedAfter;
 
 								// set parameter values
 								maxTs = dbTime.AddHours(-1.0 * Arguments.MaxAge);
@@ -944,10 +944,10 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 
 						// build filter flags
 						FileContentFilter filter =
-							FileContentFilter.Repository |
+							FileContentFilter.UuidGreaterThan |
 							FileContentFilter.Vault |
-							FileContentFilter.MinAge |
-							FileContentFilter.Unreferenced;
+							FileContentFilter.ChangedBefore |
+							FileContentFilter.NotReferenced;
 
 						// get chunk of content records without vault versions linked
 						FileContent[] cl = Repository.GetFileContentList(
@@ -1111,7 +1111,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 					{
 						// load chunk
 						FileContent[] cl = m_pRepository.GetFileContentList(
-							 FileContentFilter.Repository
+							 FileContentFilter.UuidGreaterThan
 							 | FileContentFilter.Vault,
 							 m_pVault.Name,
 							 DateTime.MinValue, DateTime.MinValue,

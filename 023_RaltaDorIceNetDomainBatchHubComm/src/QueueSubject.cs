@@ -498,7 +498,7 @@ public class QueueSubject
                         : Arguments.ChunkSize;
                     // Always fetches from the start; in force mode deleted jobs are gone, so the
                     // next call returns the next jobs.
-                    var jobs = ModelUtils.GetObjectsOfType(BatchHubApplication.Repository, queue, false, FindRange.Root, null, numJobs);
+                    var jobs = ModelUtils.GetObjectsOfType(BatchHubApplication.Repository, queue, false, FindRange.Global, null, numJobs);
 
                     if (jobs.Length > 0)
                     {

@@ -68,7 +68,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Command
 
                     // The -1 passes no limit, so every worker config of exactly this type is
                     // loaded; FindRange.ThisOnly leaves out derived types.
-                    IObject[] worker_objs = ModelUtils.GetObjectsOfType(BatchHubApplication.Repository, wcType, false, FindRange.ThisOnly, null, -1);
+                    IObject[] worker_objs = ModelUtils.GetObjectsOfType(BatchHubApplication.Repository, wcType, false, FindRange.Global, null, -1);
                     List<Pair<IWorkerConfig, Status>> worker_status_pairs = new List<Pair<IWorkerConfig, Status>>();
 
                     foreach (IWorkerConfig wc in worker_objs.Select(o => o.Cast<IWorkerConfig>()))

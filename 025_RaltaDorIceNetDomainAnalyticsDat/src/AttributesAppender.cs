@@ -138,16 +138,16 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
 				// Each value type has its own typed query, which runs only when some
 				// standard-storage column needs it. String and Text share one query, and Long and
 				// Boolean share another.
-				if (attrColumns.Any(ai => ai.StorageType == AttrStorageType.Standard && (ai.ValueType == AttrValueType.String || ai.ValueType == AttrValueType.Text)))
+				if (attrColumns.Any(ai => ai.StorageType == AttrStorageType.Standard && (ai.ValueType == AttrValueType.String || ai.ValueType == AttrValueType.String)))
 				{
 					resultSets.AddRange(GetObjAttributes<string>(repository, parameters));
 				}
 
-				if (attrColumns.Any(ai => ai.StorageType == AttrStorageType.Standard && (ai.ValueType == AttrValueType.Long || ai.ValueType == AttrValueType.Boolean)))
+				if (attrColumns.Any(ai => ai.StorageType == AttrStorageType.Standard && (ai.ValueType == AttrValueType.Integer || ai.ValueType == AttrValueType.Bool)))
 				{
-					if (attrColumns.Any(a => a.ValueType == AttrValueType.Boolean))
+					if (attrColumns.Any(a => a.ValueType == AttrValueType.Bool))
 					{
-						var booleanAttrDefIds = new HashSet<int>(attrColumns.Where(ac => ac.ValueType == AttrValueType.Boolean).Select(ac => int.Parse(ac.AttrDef.Id)));
+						var booleanAttrDefIds = new HashSet<int>(attrColumns.Where(ac => ac.ValueType == AttrValueType.Bool).Select(ac => int.Parse(ac.AttrDef.Id)));
 						var resultList = GetObjAttributes<long>(repository, parameters).ToList();
 						foreach (var result in resultList)
 						{
@@ -164,7 +164,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
 						resultSets.AddRange(GetObjAttributes<long>(repository, parameters));
 				}
 
-				if (attrColumns.Any(ai => ai.StorageType == AttrStorageType.Standard && ai.ValueType == AttrValueType.Double))
+				if (attrColumns.Any(ai => ai.StorageType == AttrStorageType.Standard && ai.ValueType == AttrValueType.Real))
 				{
 					resultSets.AddRange(GetObjAttributes<double>(repository, parameters));
 				}
@@ -178,7 +178,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
 
 			// Memo-store attributes always come from the bulk query, whether or not the schema is
 			// extended.
-			if (attrColumns.Any(ai => ai.StorageType == AttrStorageType.MemoStore))
+			if (attrColumns.Any(ai => ai.StorageType == AttrStorageType.Bulk))
 			{
 				var parameters = new BulkObjAttrQueryParameters();
 				parameters.ObjTypeId = tableSchema.ObjTypeId;
@@ -250,9 +250,9 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
 							// Table attribute values arrive as strings and are parsed according to
 							// the column type. Boolean is true only for "t". Any parse failure
 							// stores DBNull instead of stopping the export.
-							if (valueType == AttrValueType.Long) attr.Value = long.Parse(attr.Value as string);
-							else if (valueType == AttrValueType.Boolean) attr.Value = attr.Value as string == "t";
-							else if (valueType == AttrValueType.Double) attr.Value = double.Parse(attr.Value as string);
+							if (valueType == AttrValueType.Integer) attr.Value = long.Parse(attr.Value as string);
+							else if (valueType == AttrValueType.Bool) attr.Value = attr.Value as string == "t";
+							else if (valueType == AttrValueType.Real) attr.Value = double.Parse(attr.Value as string);
 							else if (valueType == AttrValueType.DateTime) attr.Value = DateTimeUtils.ParseUtc(attr.Value as string);
 							else attr.Value = attr.Value as string;
 						}
@@ -381,16 +381,16 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
 
 			// Relation columns are not filtered by storage type: every attribute column counts
 			// toward choosing which typed queries to run.
-			if (attrColumns.Any(a => a.ValueType == AttrValueType.String || a.ValueType == AttrValueType.Text))
+			if (attrColumns.Any(a => a.ValueType == AttrValueType.String || a.ValueType == AttrValueType.String))
 			{
 				resultSets.AddRange(GetRelAttributes<string>(repository, parameters));
 			}
 
-			if (attrColumns.Any(a => a.ValueType == AttrValueType.Long || a.ValueType == AttrValueType.Boolean))
+			if (attrColumns.Any(a => a.ValueType == AttrValueType.Integer || a.ValueType == AttrValueType.Bool))
 			{
-				if (attrColumns.Any(a => a.ValueType == AttrValueType.Boolean))
+				if (attrColumns.Any(a => a.ValueType == AttrValueType.Bool))
 				{
-					var booleanAttrDefIds = new HashSet<int>(attrColumns.Where(ac => ac.ValueType == AttrValueType.Boolean).Select(ac => int.Parse(ac.RelAttrDef.Id)));
+					var booleanAttrDefIds = new HashSet<int>(attrColumns.Where(ac => ac.ValueType == AttrValueType.Bool).Select(ac => int.Parse(ac.RelAttrDef.Id)));
 					var resultList = GetRelAttributes<long>(repository, parameters).ToList();
 					foreach (var result in resultList)
 					{
@@ -402,7 +402,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
 				else
 					resultSets.AddRange(GetRelAttributes<long>(repository, parameters));
 			}
-			if (attrColumns.Any(a => a.ValueType == AttrValueType.Double))
+			if (attrColumns.Any(a => a.ValueType == AttrValueType.Real))
 			{
 				resultSets.AddRange(GetRelAttributes<double>(repository, parameters));
 			}

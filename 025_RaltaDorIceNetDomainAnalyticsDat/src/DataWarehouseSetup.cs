@@ -141,7 +141,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
 
                     // Add attributes
                     var attrDefs = objType.GetAttrDefs(true);
-                    foreach (var attrDef in attrDefs.Where(attrDef => attrDef.StorageType != AttrStorageType.TABLE))  // skip TBL attribute
+                    foreach (var attrDef in attrDefs.Where(attrDef => attrDef.StorageType != AttrStorageType.Table))  // skip TBL attribute
                     {
                         // Exclusion keys are the type name joined directly to the attribute name,
                         // with no separator.
@@ -164,14 +164,14 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
                     }
 
                     // Add TBL attribute tables
-                    if (attrDefs.Any(attrDef => attrDef.StorageType == AttrStorageType.TABLE))
+                    if (attrDefs.Any(attrDef => attrDef.StorageType == AttrStorageType.Table))
                     {
                         var tblTableSchema = new ObjTypeAttrsTableSchema(objType, IceNetApplication.Repository.IsExtended(objType));
                         m_tables.Add(tblTableSchema);
                         m_tblTables.Add(objType.Id, tblTableSchema);
 
                         // Add table attribute columns
-                        foreach (var attrDef in attrDefs.Where(attrDef => attrDef.StorageType == AttrStorageType.TABLE))  // TBL attribute
+                        foreach (var attrDef in attrDefs.Where(attrDef => attrDef.StorageType == AttrStorageType.Table))  // TBL attribute
                         {
                             if (Config.ExcludeObjAttrDefs.Contains(objType.Name + attrDef.Name))
                             {
@@ -638,24 +638,24 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
                             // column by column.
                             table.Columns.Clear();
                             table.Columns.AddRange(new List<DbTableColumn> {
-                                new DbTableColumn("ObjectId", AttrValueType.LONG),
-                                new DbTableColumn("Version", AttrValueType.LONG),
-                                new DbTableColumn("Description", AttrValueType.STRING),
-                                new DbTableColumn("FileName", AttrValueType.STRING),
-                                new DbTableColumn("CreatedBy", AttrValueType.STRING),
-                                new DbTableColumn("CreatedOn", AttrValueType.DATETIME),
-                                new DbTableColumn("ChangedBy", AttrValueType.STRING),
-                                new DbTableColumn("ChangedOn", AttrValueType.DATETIME),
-                                new DbTableColumn("ContentId", AttrValueType.LONG),
-                                new DbTableColumn("ContentUuid", AttrValueType.STRING),
-                                new DbTableColumn("VaultId", AttrValueType.LONG),
-                                new DbTableColumn("VaultName", AttrValueType.STRING),
-                                new DbTableColumn("ContentSize", AttrValueType.LONG),
-                                new DbTableColumn("ContentHash", AttrValueType.STRING),
-                                new DbTableColumn("ContentCreatedBy", AttrValueType.STRING),
-                                new DbTableColumn("ContentCreatedOn", AttrValueType.DATETIME),
-                                new DbTableColumn("ContentChangedBy", AttrValueType.STRING),
-                                new DbTableColumn("ContentChangedOn", AttrValueType.DATETIME),
+                                new DbTableColumn("ObjectId", AttrValueType.Integer),
+                                new DbTableColumn("Version", AttrValueType.Integer),
+                                new DbTableColumn("Description", AttrValueType.String),
+                                new DbTableColumn("FileName", AttrValueType.String),
+                                new DbTableColumn("CreatedBy", AttrValueType.String),
+                                new DbTableColumn("CreatedOn", AttrValueType.DateTime),
+                                new DbTableColumn("ChangedBy", AttrValueType.String),
+                                new DbTableColumn("ChangedOn", AttrValueType.DateTime),
+                                new DbTableColumn("ContentId", AttrValueType.Integer),
+                                new DbTableColumn("ContentUuid", AttrValueType.String),
+                                new DbTableColumn("VaultId", AttrValueType.Integer),
+                                new DbTableColumn("VaultName", AttrValueType.String),
+                                new DbTableColumn("ContentSize", AttrValueType.Integer),
+                                new DbTableColumn("ContentHash", AttrValueType.String),
+                                new DbTableColumn("ContentCreatedBy", AttrValueType.String),
+                                new DbTableColumn("ContentCreatedOn", AttrValueType.DateTime),
+                                new DbTableColumn("ContentChangedBy", AttrValueType.String),
+                                new DbTableColumn("ContentChangedOn", AttrValueType.DateTime),
                             });
 
                             m_sqlSetup.WriteToDatabase(databaseName, table.ToDataTable(tableName));
@@ -704,14 +704,14 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
                             // GetSqlSchema.
                             table.Columns.Clear();
                             table.Columns.AddRange(new List<DbTableColumn> {
-                                new DbTableColumn("Id", AttrValueType.LONG),
-                                new DbTableColumn("Name", AttrValueType.STRING),
-                                new DbTableColumn("Description", AttrValueType.STRING),
-                                new DbTableColumn("ParentId", AttrValueType.LONG),
-                                new DbTableColumn("CreatedBy", AttrValueType.STRING),
-                                new DbTableColumn("CreatedOn", AttrValueType.DATETIME),
-                                new DbTableColumn("ChangedBy", AttrValueType.STRING),
-                                new DbTableColumn("ChangedOn", AttrValueType.DATETIME),
+                                new DbTableColumn("Id", AttrValueType.Integer),
+                                new DbTableColumn("Name", AttrValueType.String),
+                                new DbTableColumn("Description", AttrValueType.String),
+                                new DbTableColumn("ParentId", AttrValueType.Integer),
+                                new DbTableColumn("CreatedBy", AttrValueType.String),
+                                new DbTableColumn("CreatedOn", AttrValueType.DateTime),
+                                new DbTableColumn("ChangedBy", AttrValueType.String),
+                                new DbTableColumn("ChangedOn", AttrValueType.DateTime),
                             });
 
                             m_sqlSetup.WriteToDatabase(databaseName, table.ToDataTable(tableName));

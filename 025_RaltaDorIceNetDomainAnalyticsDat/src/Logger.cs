@@ -35,14 +35,14 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
                 }
             }
 
-            var logLevel = RaltaDor.IceNet.Core.Runtime.LogLevel.None;
+            var logLevel = RaltaDor.IceNet.Core.Runtime.LogLevel.NoLogging;
             switch (logType)
             {
                 case LogType.Info:
                     logLevel = RaltaDor.IceNet.Core.Runtime.LogLevel.Info;
                     break;
                 case LogType.Warn:
-                    logLevel = RaltaDor.IceNet.Core.Runtime.LogLevel.Warn;
+                    logLevel = RaltaDor.IceNet.Core.Runtime.LogLevel.Warning;
                     break;
                 case LogType.Error:
                     logLevel = RaltaDor.IceNet.Core.Runtime.LogLevel.Error;

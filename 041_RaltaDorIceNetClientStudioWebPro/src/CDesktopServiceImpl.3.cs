@@ -133,14 +133,14 @@ public partial class CDesktopServiceImpl : FileBasedServiceImplBase, IDataServic
                     // collected into ObjTypesTo, and ObjTypesFrom is set to an empty array rather
                     // than null. The else branch mirrors this, so callers get exactly one
                     // populated side per role.
-                    if (realDirection == RaltaDor.IceNet.Core.Model.RelDirection.RelAToRelB)
+                    if (realDirection == RaltaDor.IceNet.Core.Model.RelDirection.Forward)
                     {
                         var aTargetTypes = new System.Collections.Generic.List<ObjectTypeInfo>();
                         // The related types on the opposite end of the role are expanded by
                         // ModelUtils.GetAllObjTypesOf with false. Each role therefore lists every
                         // type that GetAllObjTypesOf returns for that end, not only the types
                         // declared on the relationship.
-                        foreach (var oType in oItem.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.RelBToRelA))
+                        foreach (var oType in oItem.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.To))
                         {
                             // A type returned for several declared participants is added once per
                             // participant. The list is not de-duplicated.
@@ -166,7 +166,7 @@ public partial class CDesktopServiceImpl : FileBasedServiceImplBase, IDataServic
                     else
                     {
                         var aTargetTypes = new System.Collections.Generic.List<ObjectTypeInfo>();
-                        foreach (var oType in oItem.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.RelAToRelB))
+                        foreach (var oType in oItem.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.From))
                         {
                             foreach (var subType in ModelUtils.GetAllObjTypesOf(oType, false))
                             {
@@ -244,7 +244,7 @@ public partial class CDesktopServiceImpl : FileBasedServiceImplBase, IDataServic
 
                     // Unlike ObjectTypeGetConnectableObjectTypes, both sides are filled here, and
                     // only with the directly declared participants. Subtypes are not expanded.
-                    var aTypesFrom = oItem.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.RelAToRelB);
+                    var aTypesFrom = oItem.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.From);
                     sInfo.ObjTypesFrom = new ObjectTypeInfo[aTypesFrom.Length];
                     for (int j = 0; j < aTypesFrom.Length; j++)
                     {
@@ -262,7 +262,7 @@ public partial class CDesktopServiceImpl : FileBasedServiceImplBase, IDataServic
                         sInfo.ObjTypesFrom[j] = sOtInfoItem;
                     }
 
-                    var aTypesTo = oItem.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.RelBToRelA);
+                    var aTypesTo = oItem.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.To);
                     sInfo.ObjTypesTo = new ObjectTypeInfo[aTypesTo.Length];
                     for (int j = 0; j < aTypesTo.Length; j++)
                     {
@@ -536,7 +536,7 @@ public partial class CDesktopServiceImpl : FileBasedServiceImplBase, IDataServic
             // The From side is read with RelAToRelB and the To side with RelBToRelA. The same
             // mapping is used in ObjTypeGetRoles, so both endpoints return identical side
             // assignments.
-            var aTypesFrom = oRelType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.RelAToRelB);
+            var aTypesFrom = oRelType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.From);
             sRelTypeInfo.ObjTypesFrom = new ObjectTypeInfo[aTypesFrom.Length];
             for (int i = 0; i < aTypesFrom.Length; i++)
             {
@@ -554,7 +554,7 @@ public partial class CDesktopServiceImpl : FileBasedServiceImplBase, IDataServic
                 sRelTypeInfo.ObjTypesFrom[i] = sInfo;
             }
 
-            var aTypesTo = oRelType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.RelBToRelA);
+            var aTypesTo = oRelType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.To);
             sRelTypeInfo.ObjTypesTo = new ObjectTypeInfo[aTypesTo.Length];
             for (int i = 0; i < aTypesTo.Length; i++)
             {

@@ -494,12 +494,12 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                     if (direction == RelDirection.Forward)
                     {
                         relInfo.ObjectFrom = objInfo;
-                        o = objRelationships[i].GetObject(Core.Model.Direction.Down);
+                        o = objRelationships[i].GetObject(Core.Model.Direction.To);
                     }
                     else
                     {
                         relInfo.ObjectTo = objInfo;
-                        o = objRelationships[i].GetObject(Core.Model.Direction.Up);
+                        o = objRelationships[i].GetObject(Core.Model.Direction.From);
                     }
                     ObjectInfo otherInfo = new ObjectInfo();
                     Cvt.ObjectMd2Ws(ref otherInfo, o);

@@ -285,8 +285,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
 			try
 			{
 				IRelationship relationship = Repository.GetRelationship(relId);
-				IObject objFrom = relationship.GetObject(Core.Model.Direction.Source);
-				IObject objTo = relationship.GetObject(Core.Model.Direction.Target);
+				IObject objFrom = relationship.GetObject(Core.Model.Direction.From);
+				IObject objTo = relationship.GetObject(Core.Model.Direction.To);
 
 				// A second fresh instance replaces the one set above. If the lookup throws, the
 				// caller gets an empty RelationshipInfo instead of null.
@@ -383,7 +383,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                 IRelationship[] aRelationships = pObject.GetRelationships(Core.Model.RelDirection.Forward);
                 foreach (IRelationship pRelationship in aRelationships)
                 {
-                    if (dcObjects.Contains(pRelationship.GetObject(Core.Model.Direction.Target).Id))
+                    if (dcObjects.Contains(pRelationship.GetObject(Core.Model.Direction.To).Id))
                     {
                         alObjectSequence.Add(pRelationship.Id);
                     }
@@ -438,8 +438,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
             foreach (string relationshipId in alObjectSequence)
             {
                 IRelationship pSourceRelationship = Repository.GetRelationship(relationshipId);
-                IObject pSourceObjectFrom = pSourceRelationship.GetObject(Core.Model.Direction.Source);
-                IObject pSourceObjectTo = pSourceRelationship.GetObject(Core.Model.Direction.Target);
+                IObject pSourceObjectFrom = pSourceRelationship.GetObject(Core.Model.Direction.From);
+                IObject pSourceObjectTo = pSourceRelationship.GetObject(Core.Model.Direction.To);
                 IObject pTargetObjectFrom = Repository.GetObject((string)dcCopiedObjects[pSourceObjectFrom.Id]);
                 IObject pTargetObjectTo = Repository.GetObject((string)dcCopiedObjects[pSourceObjectTo.Id]);
                 IRelationship pTargetRelationship = pSourceRelationship.GetRelType().CreateRelationship(pTargetObjectFrom, pTargetObjectTo, pSourceRelationship.Description);
@@ -726,7 +726,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
 			{
 				LogWebServiceResult(false, true, "SearchObjects - Service method doesn't support searching by Description");
 			}
-			FindRange findRange = string.IsNullOrEmpty(folderId) ? FindRange.UNLIMITED : FindRange.WITHIN_FOLDER;
+			FindRange findRange = string.IsNullOrEmpty(folderId) ? FindRange.Global : FindRange.Folder;
 
 			// maxResults is passed through to the search helper. Each hit is converted to an
 			// ObjectInfo in the order the helper yields it.

@@ -166,7 +166,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
       try
       {
         IObjType documentationType = Repository.GetObjTypeByName(documentationConstant);
-        IObject[] allDocs = ModelUtils.GetObjectsOfType(Repository, documentationType, false, FindRange.All, null, -1);
+        IObject[] allDocs = ModelUtils.GetObjectsOfType(Repository, documentationType, false, FindRange.Global, null, -1);
 
         // The array is sized from the query result, and idx fills it in the same order, so every
         // slot is set exactly once.
@@ -309,8 +309,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
 
         // Outgoing relationship types of the source type and incoming ones of the destination
         // type; a type qualifies only if it is in both lists.
-        IRelType[] droRelsOfTypeFrom = objectTypeFrom.GetRelTypes(Core.Model.RelDirection.Outgoing, true);
-        IRelType[] droRelsOfTypeTo = objectTypeTo.GetRelTypes(Core.Model.RelDirection.Incoming, true);
+        IRelType[] droRelsOfTypeFrom = objectTypeFrom.GetRelTypes(Core.Model.RelDirection.Forward, true);
+        IRelType[] droRelsOfTypeTo = objectTypeTo.GetRelTypes(Core.Model.RelDirection.Reverse, true);
 
         ArrayList aListOfRelsFound = new ArrayList();
 
@@ -845,8 +845,8 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
           IObject objOfInterest = Repository.GetObject(objid);
           // Outgoing and incoming relationships are joined, so an object's relationships in both
           // directions are returned.
-          IRelationship[] aRels1 = objOfInterest.GetRelationships(Core.Model.RelDirection.Outgoing); // relationships going out
-          IRelationship[] aRels2 = objOfInterest.GetRelationships(Core.Model.RelDirection.Incoming); // relationships coming in
+          IRelationship[] aRels1 = objOfInterest.GetRelationships(Core.Model.RelDirection.Forward); // relationships going out
+          IRelationship[] aRels2 = objOfInterest.GetRelationships(Core.Model.RelDirection.Reverse); // relationships coming in
           IRelationship[] aRels = new IRelationship[aRels1.Length + aRels2.Length];
           Array.Copy(aRels1, 0, aRels, 0, aRels1.Length);
           Array.Copy(aRels2, 0, aRels, aRels1.Length, aRels2.Length);

@@ -243,7 +243,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                     case RaltaDor.IceNet.Core.Model.AttrValueType.String:
                         r_attrValueType = AttrValueType.String;
                         break;
-                    case RaltaDor.IceNet.Core.Model.AttrValueType.Enumeration:
+                    case RaltaDor.IceNet.Core.Model.AttrValueType.Enum:
                         r_attrValueType = AttrValueType.Enum;
                         break;
                     case RaltaDor.IceNet.Core.Model.AttrValueType.Bool:
@@ -276,7 +276,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                         r_attrValueType = RaltaDor.IceNet.Core.Model.AttrValueType.String;
                         break;
                     case AttrValueType.Enum:
-                        r_attrValueType = RaltaDor.IceNet.Core.Model.AttrValueType.Enumeration;
+                        r_attrValueType = RaltaDor.IceNet.Core.Model.AttrValueType.Enum;
                         break;
                     case AttrValueType.Bool:
                         r_attrValueType = RaltaDor.IceNet.Core.Model.AttrValueType.Bool;
@@ -352,16 +352,16 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                     case RaltaDor.IceNet.Core.Model.Cardinality.Aggregation:
                         r_card = Cardinality.Aggregation;
                         break;
-                    case RaltaDor.IceNet.Core.Model.Cardinality.One:
+                    case RaltaDor.IceNet.Core.Model.Cardinality.C1:
                         r_card = Cardinality.C1;
                         break;
-                    case RaltaDor.IceNet.Core.Model.Cardinality.ZeroOrOne:
+                    case RaltaDor.IceNet.Core.Model.Cardinality.C0_1:
                         r_card = Cardinality.C0_1;
                         break;
-                    case RaltaDor.IceNet.Core.Model.Cardinality.ZeroOrN:
+                    case RaltaDor.IceNet.Core.Model.Cardinality.C0_n:
                         r_card = Cardinality.C0_n;
                         break;
-                    case RaltaDor.IceNet.Core.Model.Cardinality.OneOrN:
+                    case RaltaDor.IceNet.Core.Model.Cardinality.C1_n:
                         r_card = Cardinality.C1_n;
                         break;
                     default:
@@ -374,23 +374,23 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
             /// </summary>
             public static RaltaDor.IceNet.Core.Model.Cardinality CardinalityWs2Md(Cardinality card)
             {
-                RaltaDor.IceNet.Core.Model.Cardinality r_card = RaltaDor.IceNet.Core.Model.Cardinality.One;
+                RaltaDor.IceNet.Core.Model.Cardinality r_card = RaltaDor.IceNet.Core.Model.Cardinality.C1;
                 switch (card)
                 {
                     case Cardinality.Aggregation:
                         r_card = RaltaDor.IceNet.Core.Model.Cardinality.Aggregation;
                         break;
                     case Cardinality.C1:
-                        r_card = RaltaDor.IceNet.Core.Model.Cardinality.One;
+                        r_card = RaltaDor.IceNet.Core.Model.Cardinality.C1;
                         break;
                     case Cardinality.C0_1:
-                        r_card = RaltaDor.IceNet.Core.Model.Cardinality.ZeroOrOne;
+                        r_card = RaltaDor.IceNet.Core.Model.Cardinality.C0_1;
                         break;
                     case Cardinality.C0_n:
-                        r_card = RaltaDor.IceNet.Core.Model.Cardinality.ZeroOrN;
+                        r_card = RaltaDor.IceNet.Core.Model.Cardinality.C0_n;
                         break;
                     case Cardinality.C1_n:
-                        r_card = RaltaDor.IceNet.Core.Model.Cardinality.OneOrN;
+                        r_card = RaltaDor.IceNet.Core.Model.Cardinality.C1_n;
                         break;
                     default:
                         throw new ApplicationException("ConvertCardinalityWs2Md mismatch");
@@ -489,7 +489,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
             {
                 object objTypeValue = null;
                 if (valueType == RaltaDor.IceNet.Core.Model.AttrValueType.String ||
-                    valueType == RaltaDor.IceNet.Core.Model.AttrValueType.Enumeration)
+                    valueType == RaltaDor.IceNet.Core.Model.AttrValueType.Enum)
                 {
                     // Strings and enumeration values are cut to 256 characters. The same limit
                     // applies in AttrValueMd2Ws, so both directions agree. For example, a
@@ -542,7 +542,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
             {
                 string strAttrValue = null;
                 if (valueType == RaltaDor.IceNet.Core.Model.AttrValueType.String || 
-                    valueType == RaltaDor.IceNet.Core.Model.AttrValueType.Enumeration)
+                    valueType == RaltaDor.IceNet.Core.Model.AttrValueType.Enum)
                 {
                     strAttrValue = (string)attrValue;
                     // Same 256-character limit as AttrValueWs2Md, so a value that goes out and

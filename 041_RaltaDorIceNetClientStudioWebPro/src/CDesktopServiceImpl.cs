@@ -180,9 +180,9 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                 lRTI.IsOrderedFrom = lRelType.IsOrderedFrom;
                 lRTI.IsOrderedTo = lRelType.IsOrderedTo;
                 lRTI.PackageId = lRelType.GetPackage().Id;
-                IObjType[] lObjsFrom = lRelType.GetRelatedTypes(Core.Model.Direction.from);
+                IObjType[] lObjsFrom = lRelType.GetRelatedTypes(Core.Model.Direction.From);
                 CreateObjTypeArray(lObjsFrom, out lRTI.ObjTypesFrom);
-                IObjType[] lObjsTo = lRelType.GetRelatedTypes(Core.Model.Direction.to);
+                IObjType[] lObjsTo = lRelType.GetRelatedTypes(Core.Model.Direction.To);
                 CreateObjTypeArray(lObjsTo, out lRTI.ObjTypesTo);
                 aInfo[i] = lRTI;
             }

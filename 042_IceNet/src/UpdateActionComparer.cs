@@ -45,7 +45,7 @@ internal class UpdateActionComparer : System.Collections.Generic.IComparer<MainT
 			return -1;
 		}
 
-		if (lDifferenceSetXRef.UpdateAction == ModelUpdateAnalysisAction.Modify &&
+		if (lDifferenceSetXRef.UpdateAction == ModelUpdateAnalysisAction.Update &&
 			rDifferenceSetXRef.UpdateAction != ModelUpdateAnalysisAction.Delete &&
 			rDifferenceSetXRef.UpdateAction != ModelUpdateAnalysisAction.Insert)
 		{

@@ -258,7 +258,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
          string strPackageName = key.packageName;
 
          ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.AttrType, strPackageName, strMainTypeName);
-         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Destroy && actionDescriptor.ActionAllowed)
+         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Delete && actionDescriptor.ActionAllowed)
          {
             IAttrType targetAttrType = repository.GetAttrTypeByName(strMainTypeName);
             targetAttrType.Destroy();
@@ -275,11 +275,11 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
          ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.AttrType, strPackageName, strMainTypeName);
          XmlElement xePart = analysisResult.GetMainTypeElement(ModelItemType.AttrType, strPackageName, strMainTypeName);
 
-         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Create && actionDescriptor.ActionAllowed)
+         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Add && actionDescriptor.ActionAllowed)
          {
             CreateAttrType(xePart, targetPackage);
          }
-         else if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Modify && actionDescriptor.ActionAllowed)
+         else if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Update && actionDescriptor.ActionAllowed)
          {
             AttrValueType newValueType = XmlConvert.AttrValueTypeXm2Md(xePart.GetAttribute("Type"));
             IAttrType existingAttrType = repository.GetAttrTypeByName(strMainTypeName);
@@ -295,7 +295,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
                UpdateAttrType(xePart, targetPackage);
             }
          }
-         else if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Travel && actionDescriptor.ActionAllowed)
+         else if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Renamed && actionDescriptor.ActionAllowed)
          {
             // For a travel the XML part is fetched through a separate lookup rather than the one
             // taken above, and the type is then moved and renamed to the location the analysis
@@ -328,7 +328,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
 
          /* We need the travel actions for the super type references, but they must be carried out
             before supertype specializations were created. */
-         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Travel && actionDescriptor.ActionAllowed)
+         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Renamed && actionDescriptor.ActionAllowed)
          {
             MainTypeAnalysisKey keyCorrectLocation = analysisResult.GetRenameTarget(ModelItemType.ObjType, strPackageName, strMainTypeName);
             IObjType existingObjType = repository.GetObjTypeByName(strMainTypeName);
@@ -350,7 +350,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
 
          // Unused supertype references are removed before new object types are created and before
          // new supertypes are added, so the add pass only has to add what is still missing.
-         if ((actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Unchanged) || (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Modify))
+         if ((actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.None) || (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Update))
          {
             if (actionDescriptor.ActionAllowed)
             {
@@ -364,7 +364,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       foreach (MainTypeAnalysisKey key in objTypeKeys)
       {
          ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.ObjType, key.packageName, key.mainTypeName);
-         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Destroy && actionDescriptor.ActionAllowed)
+         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Delete && actionDescriptor.ActionAllowed)
          {
             IObjType existingObjType = repository.GetObjTypeByName(key.mainTypeName);
             IObjType[] existingSupertypes = existingObjType.GetSupertypes();
@@ -386,7 +386,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       foreach (MainTypeAnalysisKey key in objTypeKeys)
       {
          ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.ObjType, key.packageName, key.mainTypeName);
-         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Destroy && actionDescriptor.ActionAllowed)
+         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Delete && actionDescriptor.ActionAllowed)
          {
             IObjType existingObjType = repository.GetObjTypeByName(key.mainTypeName);
             existingObjType.Destroy();
@@ -406,7 +406,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
          // New object types are created only after all destroys, so a new type may reuse the name
          // of a destroyed one. They are created before the update pass so supertype references
          // between new types can be resolved.
-         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Create && actionDescriptor.ActionAllowed)
+         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Add && actionDescriptor.ActionAllowed)
          {
             CreateObjType(xePart, targetPackage);
          }
@@ -417,7 +417,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       foreach (MainTypeAnalysisKey key in objTypeKeys)
       {
          ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.ObjType, key.packageName, key.mainTypeName);
-         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Create || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Modify || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Unchanged)
+         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Add || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Update || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.None)
          {
             if (actionDescriptor.ActionAllowed)
             {
@@ -433,7 +433,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       foreach (MainTypeAnalysisKey key in objTypeKeys)
       {
          ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.ObjType, key.packageName, key.mainTypeName);
-         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Create || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Modify || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Unchanged)
+         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Add || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Update || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.None)
          {
             if (actionDescriptor.ActionAllowed)
             {
@@ -449,7 +449,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
       foreach (MainTypeAnalysisKey key in objTypeKeys)
       {
          ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.ObjType, key.packageName, key.mainTypeName);
-         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Create || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Modify || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Unchanged)
+         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Add || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Update || actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.None)
          {
             if (actionDescriptor.ActionAllowed)
             {
@@ -471,7 +471,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
          string strMainTypeName = key.mainTypeName;
          string strPackageName = key.packageName;
          ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.RelType, strPackageName, strMainTypeName);
-         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Destroy && actionDescriptor.ActionAllowed)
+         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Delete && actionDescriptor.ActionAllowed)
          {
             IRelType existingRelType = repository.GetRelTypeByName(strMainTypeName);
             existingRelType.Destroy();
@@ -486,17 +486,17 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
          string strPackageName = key.packageName;
          ModelUpdateAnalysisResult actionDescriptor = analysisResult.GetAnalysisResult(ModelItemType.RelType, strPackageName, strMainTypeName);
          XmlElement xePart = analysisResult.GetMainTypeElement(ModelItemType.RelType, strPackageName, strMainTypeName);
-         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Create && actionDescriptor.ActionAllowed)
+         if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Add && actionDescriptor.ActionAllowed)
          {
             IPackage targetPackage = repository.GetPackageByName(strPackageName);
             CreateRelType(xePart, targetPackage);
          }
-         else if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Modify && actionDescriptor.ActionAllowed)
+         else if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Update && actionDescriptor.ActionAllowed)
          {
             IPackage targetPackage = repository.GetPackageByName(strPackageName);
             UpdateRelType(xePart, targetPackage);
          }
-         else if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Travel && actionDescriptor.ActionAllowed)
+         else if (actionDescriptor.UpdateAction == ModelUpdateAnalysisAction.Renamed && actionDescriptor.ActionAllowed)
          {
             // Move existing to its new package first, then update it.
 
@@ -829,7 +829,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
          string description = GetDescription(xeAttrDef, "Description", xeAttrDef.GetAttribute("Description"));
          // Storage defaults to Normal when StorageType is absent, so an existing non-Normal
          // storage type is reset by the comparison below.
-         AttrStorageType storage, temp_storage = AttrStorageType.Normal;
+         AttrStorageType storage, temp_storage = AttrStorageType.Standard;
          if (xeAttrDef.HasAttribute("StorageType"))
          {
             temp_storage = XmlConvert.AttrStorageTypeXm2Md(xeAttrDef.GetAttribute("StorageType"));
@@ -849,7 +849,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
                attrDef = existingObjType.CreateAttrDef(strAttrDefName, displayName, description, attrType);
                // Normal is the value skipped on creation, so a new definition is only changed when
                // a different storage type is requested.
-               if (storage != AttrStorageType.Normal)
+               if (storage != AttrStorageType.Standard)
                {
                   attrDef.StorageType = storage;
                }
@@ -872,7 +872,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
                {
                   attrDef.Destroy();
                   attrDef = existingObjType.CreateAttrDef(strAttrDefName, displayName, description, attrType);
-                  if (storage != AttrStorageType.Normal)
+                  if (storage != AttrStorageType.Standard)
                   {
                      attrDef.StorageType = storage;
                   }
@@ -919,7 +919,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
                {
                   string displayName = xeTargetObjTypeDefinition.GetAttribute("DisplayName");
                   string description = GetDescription(xeTargetObjTypeDefinition, "Description", xeTargetObjTypeDefinition.GetAttribute("Description"));
-                  AttrStorageType storage, temp_storage0 = AttrStorageType.Normal;
+                  AttrStorageType storage, temp_storage0 = AttrStorageType.Standard;
                   if (xeTargetObjTypeDefinition.HasAttribute("StorageType"))
                   {
                      temp_storage0 = XmlConvert.AttrStorageTypeXm2Md(xeTargetObjTypeDefinition.GetAttribute("StorageType"));
@@ -1113,7 +1113,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
          string strAttrDefName = xeAttrDef.GetAttribute("Name");
          string attrDisplayName = xeAttrDef.GetAttribute("DisplayName");
          string attrDescription = GetDescription(xeAttrDef, "Description", xeAttrDef.GetAttribute("Description"));
-         AttrStorageType storage, temp_storage1 = AttrStorageType.Normal;
+         AttrStorageType storage, temp_storage1 = AttrStorageType.Standard;
          if (xeAttrDef.HasAttribute("StorageType"))
          {
             temp_storage1 = XmlConvert.AttrStorageTypeXm2Md(xeAttrDef.GetAttribute("StorageType"));
@@ -1126,7 +1126,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
          {
             IAttrType attrType = repository.GetAttrTypeByName(strAttrTypeRef);
             attrDef = existingRelType.CreateAttrDef(strAttrDefName, attrDisplayName, attrDescription, attrType);
-            if (storage != AttrStorageType.Normal)
+            if (storage != AttrStorageType.Standard)
             {
                attrDef.StorageType = storage;
             }
@@ -1136,7 +1136,7 @@ public class XmlModelUpdater : RaltaDor.IceNet.Core.Xml.IXmlModelUpdater
             IAttrType attrType = repository.GetAttrTypeByName(strAttrTypeRef);
             attrDef.Destroy();
             attrDef = existingRelType.CreateAttrDef(strAttrDefName, attrDisplayName, attrDescription, attrType);
-            if (storage != AttrStorageType.Normal)
+            if (storage != AttrStorageType.Standard)
             {
                attrDef.StorageType = storage;
             }

@@ -46,7 +46,7 @@ namespace App.Data
 
                 cmd.ExecuteNonQuery();
 
-                if(attrValueType == AttrValueType.AVT_STRING || attrValueType == AttrValueType.AVT_REF)
+                if(attrValueType == AttrValueType.String || attrValueType == AttrValueType.AVT_REF)
                 {
                     attrValue = Convert.IsDBNull(paramStrValue.Value) ? "" : (string)paramStrValue.Value;
                     isAttrValueAssigned = !Convert.IsDBNull(paramStrValue.Value);
@@ -130,7 +130,7 @@ namespace App.Data
 
                         rec.ObjId = id;
                         rec.AttrDefId = dr.GetInt32(0).ToString(CultureInfo.InvariantCulture);
-                        rec.ValueType = AttrValueType.AVT_STRING;
+                        rec.ValueType = AttrValueType.String;
                         rec.AttrValue = dr.IsDBNull(1) ? "" : dr.GetString(1);
 
                         l.Add(rec);
@@ -224,7 +224,7 @@ namespace App.Data
 
                 foreach(AttrValueRecord ar in aAttrValues)
                 {
-                    if(ar.ValueType == AttrValueType.AVT_STRING || ar.ValueType == AttrValueType.AVT_REF)
+                    if(ar.ValueType == AttrValueType.String || ar.ValueType == AttrValueType.AVT_REF)
                     {
                         int iAttrDefId = ModelDbMappings.ParseIntOrNotify(ar.AttrDefId, new ModelDbMappings.NotFoundHandler(ArgumentChecker.AttrDefIdPattern));
 
@@ -355,7 +355,7 @@ namespace App.Data
 
                 foreach(AttrValueRecord ar in aAttrValues)
                 {
-                    if(ar.ValueType == AttrValueType.AVT_STRING || ar.ValueType == AttrValueType.AVT_REF)
+                    if(ar.ValueType == AttrValueType.String || ar.ValueType == AttrValueType.AVT_REF)
                     {
                         int iAttrDefId = ModelDbMappings.ParseIntOrNotify(ar.AttrDefId, new ModelDbMappings.NotFoundHandler(ArgumentChecker.AttrDefIdPattern));
 

@@ -35,10 +35,10 @@ namespace App.Data
 			{
 				case "STRING":	nAttrValueType = AttrValueType.String; break;
 				case "BOOL":		nAttrValueType = AttrValueType.Bool; break;
-				case "INTEGER":	nAttrValueType = AttrValueType.Int; break;
+				case "INTEGER":	nAttrValueType = AttrValueType.Integer; break;
 				case "REAL":		nAttrValueType = AttrValueType.Real; break;
 				case "ENUM":		nAttrValueType = AttrValueType.Enum; break;
-				case "DATE":		nAttrValueType = AttrValueType.Date; break;
+				case "DATE":		nAttrValueType = AttrValueType.DateTime; break;
 				default: throw ErrorLogger.CreateException(null, "AttrValueTypeDbi2Md mismatch");
 			}
 			return nAttrValueType;
@@ -58,10 +58,10 @@ namespace App.Data
 			{
 				case AttrValueType.String:	strAttrValueType = "STRING"; break;
 				case AttrValueType.Bool:	strAttrValueType = "BOOL"; break;
-				case AttrValueType.Int:		strAttrValueType = "INTEGER"; break;
+				case AttrValueType.Integer:		strAttrValueType = "INTEGER"; break;
 				case AttrValueType.Real:	strAttrValueType = "REAL"; break;
 				case AttrValueType.Enum:	strAttrValueType = "ENUM"; break;
-				case AttrValueType.Date:	strAttrValueType = "DATE"; break;
+				case AttrValueType.DateTime:	strAttrValueType = "DATE"; break;
 				default: throw ErrorLogger.CreateException(null, "AttrValueTypeMd2Dbi mismatch");
 			}
 
@@ -79,8 +79,8 @@ namespace App.Data
 
 			switch (strAttrStorageType)
 			{
-				case "D":	nAttrStorageType = AttrStorageType.Dynamic; break;
-				case "B":	nAttrStorageType = AttrStorageType.Blob; break;
+				case "D":	nAttrStorageType = AttrStorageType.Standard; break;
+				case "B":	nAttrStorageType = AttrStorageType.Bulk; break;
 				case "T":	nAttrStorageType = AttrStorageType.Table; break;
 				default: throw ErrorLogger.CreateException(null, "AttrStorageTypeDbi2Md mismatch");
 			}
@@ -97,8 +97,8 @@ namespace App.Data
 
 			switch (nAttrStorageType)
 			{
-				case AttrStorageType.Dynamic:	strAttrStorageType = "D"; break;
-				case AttrStorageType.Blob:		strAttrStorageType = "B"; break;
+				case AttrStorageType.Standard:	strAttrStorageType = "D"; break;
+				case AttrStorageType.Bulk:		strAttrStorageType = "B"; break;
 				case AttrStorageType.Table:		strAttrStorageType = "T"; break;
 				default: throw ErrorLogger.CreateException(null, "AttrStorageTypeMd2Dbi mismatch");
 			}
@@ -176,8 +176,8 @@ namespace App.Data
 
 			switch (nCardinality)
 			{
-				case Cardinality.Any:	strCardinalityDb = "A"; break;
-				case Cardinality.One:	strCardinalityDb = "C1"; break;
+				case Cardinality.Aggregation:	strCardinalityDb = "A"; break;
+				case Cardinality.C1:	strCardinalityDb = "C1"; break;
 				case Cardinality.ZeroOne:	strCardinalityDb = "C0_1"; break;
 				case Cardinality.ZeroMore:	strCardinalityDb = "C0_n"; break;
 				case Cardinality.OneMore: strCardinalityDb = "C1_n"; break;
@@ -194,12 +194,12 @@ namespace App.Data
 		public static Cardinality ParseCardinality(string strCardinality)
 		{
 			// The starting value is never returned, because every code that is not listed throws.
-			Cardinality carCardinality = Cardinality.One;
+			Cardinality carCardinality = Cardinality.C1;
 
 			switch (strCardinality)
 			{
-				case "A"   : carCardinality = Cardinality.Any; break;
-				case "C1"  : carCardinality = Cardinality.One; break;
+				case "A"   : carCardinality = Cardinality.Aggregation; break;
+				case "C1"  : carCardinality = Cardinality.C1; break;
 				case "C0_1": carCardinality = Cardinality.ZeroOne; break;
 				case "C0_n": carCardinality = Cardinality.ZeroMore; break;
 				case "C1_n": carCardinality = Cardinality.OneMore; break;
@@ -261,7 +261,7 @@ namespace App.Data
 				case AuthorizedItemType.Folder:	strAuthItemType = "FOLDER"; break;
 				case AuthorizedItemType.Package: strAuthItemType = "PACKAGE"; break;
 				case AuthorizedItemType.Party:	strAuthItemType = "PARTY"; break;
-				case AuthorizedItemType.System:	strAuthItemType = "SYSTEM"; break;
+				case AuthorizedItemType.Profile:	strAuthItemType = "SYSTEM"; break;
 				default: throw ErrorLogger.CreateException(null, "AuthItemTypeDb2Dbi mismatch");
 			}
 			return strAuthItemType;
@@ -275,7 +275,7 @@ namespace App.Data
 		{
 			// The default of System is never returned, because codes that are not listed throw
 			// instead of falling back to it.
-			AuthorizedItemType tipAuthItemType = AuthorizedItemType.System;
+			AuthorizedItemType tipAuthItemType = AuthorizedItemType.Profile;
 
 			switch (strAuthItemType)
 			{
@@ -283,7 +283,7 @@ namespace App.Data
 				case "FOLDER":	tipAuthItemType = AuthorizedItemType.Folder; break;
 				case "PACKAGE":	tipAuthItemType = AuthorizedItemType.Package; break;
 				case "PARTY":	tipAuthItemType = AuthorizedItemType.Party; break;
-				case "SYSTEM":	tipAuthItemType = AuthorizedItemType.System; break;
+				case "SYSTEM":	tipAuthItemType = AuthorizedItemType.Profile; break;
 				default: throw ErrorLogger.CreateException(null, "AuthItemTypeDbi2Db mismatch");
 			}
 

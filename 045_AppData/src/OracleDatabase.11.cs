@@ -343,7 +343,7 @@ namespace App.Data
                 OracleCommand cmd = CreateStoredProcedureCommand(cnMetaModelSchema, "spdm_procs.up_spdm_objtype_roles_getlist");
                 AddInputParameter(cmd, "p_id", IdParam, intId);
                 // Any direction other than From is sent as To.
-                AddInputParameter(cmd, "p_direction", DirectionParam, ModelDbMappings.FormatDirection(direction == RelDirection.From ? Direction.From : Direction.To));
+                AddInputParameter(cmd, "p_direction", DirectionParam, ModelDbMappings.FormatDirection(direction == RelDirection.Forward ? Direction.From : Direction.To));
                 AddOutputParameter(cmd, "io_cursor", CursorParam);
 
                 OpenConnectionInternal(cnMetaModelSchema);

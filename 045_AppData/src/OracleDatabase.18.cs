@@ -418,7 +418,7 @@ namespace App.Data
 
                 // Only the output parameter matching the requested type is read; the other three
                 // are ignored even when the procedure fills them.
-                if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.Text)
+                if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.String)
                 {
                     // An unassigned value still yields a usable default ("" here, 0, 0.0, false or
                     // the null date below), so isAttrValueAssigned is the only way to tell "not
@@ -447,7 +447,7 @@ namespace App.Data
                     attrValue = Convert.IsDBNull(_prmtValueReal.Value) ? 0.0 : (double)_prmtValueReal.Value;
                     isAttrValueAssigned = !Convert.IsDBNull(_prmtValueReal.Value);
                 }
-                else if (attrValueType == AttrValueType.Date)
+                else if (attrValueType == AttrValueType.DateTime)
                 {
                     // Dates pass through NormalizeDate like the audit dates in
                     // RelationshipGetDetails, so values read here compare consistently with those.

@@ -206,7 +206,7 @@ namespace App.Data
                 foreach (Implementation.RelAttrValueRecord param2 in aAttrValues)
                 {
                     if (param2.ValueType == Core.Model.AttrValueType.Integer ||
-                        param2.ValueType == Core.Model.AttrValueType.Boolean)
+                        param2.ValueType == Core.Model.AttrValueType.Bool)
                     {
                         int attrDefOracleId = ModelDbMappings.ParseIntOrNotify(param2.AttrDefId,
                             new ModelDbMappings.NotFoundHandler(ArgumentChecker.OnInvalidAttrDefId));
@@ -215,7 +215,7 @@ namespace App.Data
                         paramInt_attrdefid.Value = attrDefOracleId;
                         // For example, true is stored as 1L and false as 0L. Integer values pass
                         // through unchanged.
-                        paramInt_value.Value = param2.ValueType == Core.Model.AttrValueType.Boolean ? ((bool)param2.AttrValue ? 1L : 0L) : param2.AttrValue; // To store boolean as 1 or 0
+                        paramInt_value.Value = param2.ValueType == Core.Model.AttrValueType.Bool ? ((bool)param2.AttrValue ? 1L : 0L) : param2.AttrValue; // To store boolean as 1 or 0
 
                         // Store the relationship attirbute
                         state.LastAttrDefId = param2.AttrDefId;
@@ -361,7 +361,7 @@ namespace App.Data
                 foreach (Implementation.RelAttrValueRecord param2 in aAttrValues)
                 {
                     if (param2.ValueType == Core.Model.AttrValueType.Integer ||
-                        param2.ValueType == Core.Model.AttrValueType.Boolean)
+                        param2.ValueType == Core.Model.AttrValueType.Bool)
                     {
                         int attrDefOracleId = ModelDbMappings.ParseIntOrNotify(param2.AttrDefId,
                             new ModelDbMappings.NotFoundHandler(ArgumentChecker.OnInvalidAttrDefId));

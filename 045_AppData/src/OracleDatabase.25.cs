@@ -239,15 +239,15 @@ namespace App.Data
             partyRoleTLA = "ALL";
             break;
 
-          case PartyRole.Users:
+          case PartyRole.User:
             partyRoleTLA = "USERS";
             break;
 
-          case PartyRole.Teams:
+          case PartyRole.Team:
             partyRoleTLA = "TEAMS";
             break;
 
-          case PartyRole.Groups:
+          case PartyRole.Group:
             partyRoleTLA = "GROUPS";
             break;
 

@@ -413,7 +413,7 @@ namespace App.Data
 
             // Each item type parses the item id the same way but gives a different callback for a
             // non-numeric id.
-            if (itemType == AuthorizedItemType.Class)
+            if (itemType == AuthorizedItemType.Object)
             {
                 tmpItemId2 = ModelDbMappings.ParseIntOrNotify(lParams.itemId, ArgumentChecker.NonNullCheck);
             }

@@ -195,12 +195,12 @@ namespace App.Data
                 OracleCommand command = CreateCommand(connection);
 
                 // set the commandString to the appropriate string.
-                if (orderBy == ObjTypeRole.Supertype)
+                if (orderBy == ObjTypeRole.Super)
                 {
                     command.CommandText =
                         "SELECT c_super, c_sub FROM t_inherit ORDER by c_super";
                 }
-                else if (orderBy == ObjTypeRole.Subtype)
+                else if (orderBy == ObjTypeRole.Sub)
                 {
                     command.CommandText =
                         "SELECT c_super, c_sub FROM t_inherit ORDER by c_sub";

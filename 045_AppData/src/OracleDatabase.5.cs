@@ -78,7 +78,7 @@ namespace App.Data
 				 ol.c_name,
 				 lk.c_timestamp
 FROM			 t_xr_" + relTypeId + @" ri
-INNER JOIN		 t_objinst oi ON ri.c_obj" + (direction == RelDirection.Source ? "to" : "from")
+INNER JOIN		 t_objinst oi ON ri.c_obj" + (direction == RelDirection.Forward ? "to" : "from")
                                             + @"id = oi.c_id
 INNER JOIN      t_partyinfo   rc ON ri.c_crtd_by = rc.c_id
 INNER JOIN      t_partyinfo   rm ON ri.c_mdfd_by = rm.c_id
@@ -86,9 +86,9 @@ INNER JOIN      t_partyinfo   oc ON oi.c_crtd_by = oc.c_id
 INNER JOIN      t_partyinfo   om ON oi.c_mdfd_by = om.c_id
 LEFT OUTER JOIN t_lock        lk ON oi.c_id      = lk.c_objid
 LEFT OUTER JOIN t_partyinfo   ol ON lk.c_userid  = ol.c_id
-WHERE			 ri.c_obj" + (direction == RelDirection.Source ? "from" : "to")
+WHERE			 ri.c_obj" + (direction == RelDirection.Forward ? "from" : "to")
                           + @"id = :id
-ORDER BY		 ri.c_pos" + (direction == RelDirection.Source ? "to" : "from");
+ORDER BY		 ri.c_pos" + (direction == RelDirection.Forward ? "to" : "from");
                 LogSql(cmdText);
 
                 cmd             = CreateCommand(con);
@@ -186,7 +186,7 @@ ORDER BY		 ri.c_pos" + (direction == RelDirection.Source ? "to" : "from");
 
                 cmdText = @"DELETE
 FROM   t_xr_" + relTypeId + @"
-WHERE  c_obj" + (direction == RelDirection.Source ? "from" : "to")
+WHERE  c_obj" + (direction == RelDirection.Forward ? "from" : "to")
                           + @"id = :id";
                 LogSql(cmdText);
 
@@ -269,11 +269,11 @@ END;
                 OracleParamType
                                isetValueParam = ColumnDefinition29;
 
-                if (attrValueType == AttrValueType.Bool    || attrValueType == AttrValueType.Int)
+                if (attrValueType == AttrValueType.Bool    || attrValueType == AttrValueType.Integer)
                 {
                     isetValueParam = ColumnDefinition30;
                 }
-                else if (attrValueType == AttrValueType.Float)
+                else if (attrValueType == AttrValueType.Real)
                 {
                     isetValueParam = ColumnDefinition31;
                 }
@@ -293,7 +293,7 @@ END;
                 // its neutral value ("", false, 0L, 0.0 or NullDate) and sets isAttrValueAssigned
                 // to false, so callers must check the flag to tell an empty value from an absent
                 // one.
-                if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.Date)
+                if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.DateTime)
                 {
                     attrValue            = Convert.IsDBNull(value.Value)
                                          ? "" : (string      )value.Value;
@@ -306,13 +306,13 @@ END;
                                          && Convert.ToInt64((decimal     )value.Value) != 0L;
                     isAttrValueAssigned  = ! Convert.IsDBNull(value.Value);
                 }
-                else if (attrValueType == AttrValueType.Int)
+                else if (attrValueType == AttrValueType.Integer)
                 {
                     attrValue            = Convert.IsDBNull(value.Value)
                                          ? 0L : Convert.ToInt64((decimal     )value.Value);
                     isAttrValueAssigned  = ! Convert.IsDBNull(value.Value);
                 }
-                else if (attrValueType == AttrValueType.Float)
+                else if (attrValueType == AttrValueType.Real)
                 {
                     attrValue            = Convert.IsDBNull(value.Value)
                                          ? 0.0 : (double      )value.Value;
@@ -424,11 +424,11 @@ END;
                                     isetValueParam = ColumnDefinition29;
 
                         if (aAttrDef.AttrType.ValueType == AttrValueType.Bool    ||
-                            aAttrDef.AttrType.ValueType == AttrValueType.Int)
+                            aAttrDef.AttrType.ValueType == AttrValueType.Integer)
                         {
                             isetValueParam = ColumnDefinition30;
                         }
-                        else if (aAttrDef.AttrType.ValueType == AttrValueType.Float)
+                        else if (aAttrDef.AttrType.ValueType == AttrValueType.Real)
                         {
                             isetValueParam = ColumnDefinition31;
                         }
@@ -460,7 +460,7 @@ END;
                             rec.ValueType       = aAttrDef.AttrType.ValueType;
 
                             if (aAttrDef.AttrType.ValueType == AttrValueType.String ||
-                                aAttrDef.AttrType.ValueType == AttrValueType.Date)
+                                aAttrDef.AttrType.ValueType == AttrValueType.DateTime)
                             {
                                 rec.AttrValue     = (string      )paramValue.Value;
                             }
@@ -469,11 +469,11 @@ END;
                                 rec.AttrValue     = Convert.ToInt64((decimal     )paramValue.Value) !=
                                                                                                 0L;
                             }
-                            else if (aAttrDef.AttrType.ValueType == AttrValueType.Int)
+                            else if (aAttrDef.AttrType.ValueType == AttrValueType.Integer)
                             {
                                 rec.AttrValue     = Convert.ToInt64((decimal     )paramValue.Value);
                             }
-                            else if (aAttrDef.AttrType.ValueType == AttrValueType.Float)
+                            else if (aAttrDef.AttrType.ValueType == AttrValueType.Real)
                             {
                                 rec.AttrValue     = (double      )paramValue.Value;
                             }
@@ -620,7 +620,7 @@ END;");
                 foreach (AttrValueRecord aAttrValue in aAttrValues)
                 {
                     if (aAttrValue.ValueType == AttrValueType.String ||
-                        aAttrValue.ValueType == AttrValueType.Date)
+                        aAttrValue.ValueType == AttrValueType.DateTime)
                     {
                         AddInputParameter(cmd, ":value_" + aAttrValue.AttrDefId, ColumnDefinition29,
                                       (string      )aAttrValue.AttrValue);
@@ -630,12 +630,12 @@ END;");
                         AddInputParameter(cmd, ":value_" + aAttrValue.AttrDefId, ColumnDefinition30,
                                      ((bool        )aAttrValue.AttrValue) ? 1L  : 0L);
                     }
-                    else if (aAttrValue.ValueType == AttrValueType.Int)
+                    else if (aAttrValue.ValueType == AttrValueType.Integer)
                     {
                         AddInputParameter(cmd, ":value_" + aAttrValue.AttrDefId, ColumnDefinition30,
                                       (long        )aAttrValue.AttrValue);
                     }
-                    else if (aAttrValue.ValueType == AttrValueType.Float)
+                    else if (aAttrValue.ValueType == AttrValueType.Real)
                     {
                         AddInputParameter(cmd, ":value_" + aAttrValue.AttrDefId, ColumnDefinition31,
                                       (double      )aAttrValue.AttrValue);

@@ -348,7 +348,7 @@ END;
             string attr_type = null;
             switch (valueType)
             {
-                case (AttrValueType.AVT_STRING):
+                case (AttrValueType.String):
                 case (AttrValueType.AVT_OBJECTID):
 
                     attr_type = "NVARCHAR2(256)";
@@ -385,7 +385,7 @@ END;
             string attr_type = null;
             switch (valueType)
             {
-                case (AttrValueType.AVT_STRING):
+                case (AttrValueType.String):
                 case (AttrValueType.AVT_OBJECTID):
 
                     attr_type = "t_attrinst";
@@ -422,7 +422,7 @@ END;
             string attr_type = null;
             switch (valueType)
             {
-                case (AttrValueType.AVT_STRING):
+                case (AttrValueType.String):
                 case (AttrValueType.AVT_OBJECTID):
 
                     attr_type = "t_attrinst_r";

@@ -248,7 +248,7 @@ END;
                 // The output type follows the attribute value type: booleans and integers share
                 // one type, and types not listed keep the text default.
                 OracleParamType oracleType = ColumnDefinition29;
-                if( attrValueType == AttrValueType.BooleanValue ||
+                if( attrValueType == AttrValueType.Bool ||
                     attrValueType == AttrValueType.IntegerValue )
                 {
                     oracleType = ColumnDefinition30;
@@ -270,7 +270,7 @@ END;
 
                 switch (attrValueType)
                 {
-                    case AttrValueType.BooleanValue:
+                    case AttrValueType.Bool:
                     {
             			// A null column yields false with isAttrValueAssigned false, so callers
             			// tell "unset" from "false" only by the flag; any non-zero number reads as
@@ -386,7 +386,7 @@ END;
                     foreach (IRelAttrDef ad in aAttrDefs)
                     {
                         OracleParamType oracleType = ColumnDefinition29;
-                        if (ad.AttrType.ValueType == AttrValueType.BooleanValue ||
+                        if (ad.AttrType.ValueType == AttrValueType.Bool ||
                             ad.AttrType.ValueType == AttrValueType.IntegerValue)
                         {
                             oracleType = ColumnDefinition30;
@@ -423,7 +423,7 @@ END;
 
                             switch (ad.AttrType.ValueType)
                             {
-                                case AttrValueType.BooleanValue:
+                                case AttrValueType.Bool:
                                 {
                                     avr.AttrValue = Convert.ToInt64((decimal)sqlp.Value) != 0;
                                     break;
@@ -551,7 +551,7 @@ BEGIN
                 {
                     // Booleans are stored as 1 or 0 in the same numeric type as integers, matching
                     // the non-zero test used when reading them back.
-                    if (r.ValueType == AttrValueType.BooleanValue)
+                    if (r.ValueType == AttrValueType.Bool)
                         AddInputParameter(dbCmd, ":value_" + r.AttrDefId, ColumnDefinition30, (bool)r.AttrValue ? 1L : 0L);
                     else if (r.ValueType == AttrValueType.IntegerValue)
                         AddInputParameter(dbCmd, ":value_" + r.AttrDefId, ColumnDefinition30, (Int64)r.AttrValue);

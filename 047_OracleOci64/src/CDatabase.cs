@@ -130,7 +130,7 @@ public sealed class OracleTransactionContext : CDatabaseContext, ITransactionCon
 		catch(Exception ex) {
 			// Driver failures are wrapped so callers see a single exception type, with the
 			// original kept as the inner exception.
-			throw new DatabaseImplException("Cannot open database connection: " + ex.Message, DatabaseImplErrorCode.None, new string[0], "", ex);
+			throw new DatabaseImplException("Cannot open database connection: " + ex.Message, DatabaseImplErrorCode.Unexpected, new string[0], "", ex);
 		}
 
 		OracleTransaction lTransaction;
@@ -145,7 +145,7 @@ public sealed class OracleTransactionContext : CDatabaseContext, ITransactionCon
 			}
 		}
 		catch(Exception ex) {
-			throw new DatabaseImplException("Cannot begin transaction: " + ex.Message, DatabaseImplErrorCode.None, new string[0], "", ex);
+			throw new DatabaseImplException("Cannot begin transaction: " + ex.Message, DatabaseImplErrorCode.Unexpected, new string[0], "", ex);
 		}
 
 		return new OracleTransactionContext(pDatabase, lConnection, lTransaction);

@@ -45,7 +45,7 @@ static public class DbConversions
 				attrValueType = RaltaDor.IceNet.Core.Model.AttrValueType.Enum;
 				break;
 			case "DATE":
-				attrValueType = RaltaDor.IceNet.Core.Model.AttrValueType.Date;
+				attrValueType = RaltaDor.IceNet.Core.Model.AttrValueType.DateTime;
 				break;
 			default:
 				throw ErrorLogger.CreateInternalException(null, "AttrValueTypeDbi2Md mismatch");
@@ -77,7 +77,7 @@ static public class DbConversions
 			case RaltaDor.IceNet.Core.Model.AttrValueType.Enum:
 				attrValueTypeString = "ENUM";
 				break;
-			case RaltaDor.IceNet.Core.Model.AttrValueType.Date:
+			case RaltaDor.IceNet.Core.Model.AttrValueType.DateTime:
 				attrValueTypeString = "DATE";
 				break;
 			default:
@@ -93,26 +93,26 @@ static public class DbConversions
 	/// </summary>
 	static public RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType ParseAnnotationTargetType(string annotationTargetType)
 	{
-		RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType modelTargetType = RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.PACKAGE;
+		RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType modelTargetType = RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.Package;
 
 		switch(annotationTargetType)  {
 			case "PACKAGE":
-				modelTargetType = RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.PACKAGE;
+				modelTargetType = RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.Package;
 				break;
 			case "ATTRTYPE":
-				modelTargetType = RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ATTRTYPE;
+				modelTargetType = RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.AttrType;
 				break;
 			case "OBJTYPE":
-				modelTargetType = RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.OBJTYPE;
+				modelTargetType = RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ObjType;
 				break;
 			case "RELTYPE":
-				modelTargetType = RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.RELTYPE;
+				modelTargetType = RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.RelType;
 				break;
 			case "ATTRDEF":
-				modelTargetType = RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ATTRDEF;
+				modelTargetType = RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ObjAttrDef;
 				break;
 			case "ATTRDEF_R":
-				modelTargetType = RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ATTRDEF_R;
+				modelTargetType = RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.RelAttrDef;
 				break;
 			default:
 				throw ErrorLogger.CreateInternalException(null, "AnnotationTargetTypeDbi2Md mismatch");
@@ -125,22 +125,22 @@ static public class DbConversions
 		String targetTypeString = "";
 
 		switch(annotationTargetType) {
-			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.PACKAGE:
+			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.Package:
 				targetTypeString = "PACKAGE";
 				break;
-			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ATTRTYPE:
+			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.AttrType:
 				targetTypeString = "ATTRTYPE";
 				break;
-			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.OBJTYPE:
+			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ObjType:
 				targetTypeString = "OBJTYPE";
 				break;
-			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.RELTYPE:
+			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.RelType:
 				targetTypeString = "RELTYPE";
 				break;
-			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ATTRDEF:
+			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ObjAttrDef:
 				targetTypeString = "ATTRDEF";
 				break;
-			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ATTRDEF_R:
+			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.RelAttrDef:
 				targetTypeString = "ATTRDEF_R";
 				break;
 			default:
@@ -158,17 +158,17 @@ static public class DbConversions
 	/// </summary>
 	static public RaltaDor.IceNet.Core.Model.AttrStorageType ParseAttrStorageType(string attrStorageTypeString)
 	{
-		RaltaDor.IceNet.Core.Model.AttrStorageType attrStorageType = RaltaDor.IceNet.Core.Model.AttrStorageType.Db;
+		RaltaDor.IceNet.Core.Model.AttrStorageType attrStorageType = RaltaDor.IceNet.Core.Model.AttrStorageType.Standard;
 
 		switch(attrStorageTypeString)  {
 			case "D":
-				attrStorageType = RaltaDor.IceNet.Core.Model.AttrStorageType.Db;
+				attrStorageType = RaltaDor.IceNet.Core.Model.AttrStorageType.Standard;
 				break;
 			case "B":
-				attrStorageType = RaltaDor.IceNet.Core.Model.AttrStorageType.File;
+				attrStorageType = RaltaDor.IceNet.Core.Model.AttrStorageType.Bulk;
 				break;
 			case "T":
-				attrStorageType = RaltaDor.IceNet.Core.Model.AttrStorageType.Text;
+				attrStorageType = RaltaDor.IceNet.Core.Model.AttrStorageType.Table;
 				break;
 			default:
 				throw ErrorLogger.CreateInternalException(null, "AttrStorageTypeDbi2Md mismatch");
@@ -181,13 +181,13 @@ static public class DbConversions
 		String attrValueTypeString = "";
 		
 		switch(attrValueType) {
-			case RaltaDor.IceNet.Core.Model.AttrStorageType.Db:
+			case RaltaDor.IceNet.Core.Model.AttrStorageType.Standard:
 				attrValueTypeString = "D";
 				break;
-			case RaltaDor.IceNet.Core.Model.AttrStorageType.File:
+			case RaltaDor.IceNet.Core.Model.AttrStorageType.Bulk:
 				attrValueTypeString = "B";
 				break;
-			case RaltaDor.IceNet.Core.Model.AttrStorageType.Text:
+			case RaltaDor.IceNet.Core.Model.AttrStorageType.Table:
 				attrValueTypeString = "T";
 				break;
 			default:
@@ -242,10 +242,10 @@ static public class DbConversions
 	{
 		String directionString = "";
 		switch (direction) {
-			case RelDirection.forward:
+			case RelDirection.Forward:
 				directionString = "FORWARD";
 				break;
-			case RelDirection.reverse:
+			case RelDirection.Reverse:
 				directionString = "REVERSE";
 				break;
 			default:
@@ -264,19 +264,19 @@ static public class DbConversions
 	{
 		String dbiCardinality = "";
 		switch (card) {
-			case Cardinality.Any:
+			case Cardinality.Aggregation:
 				dbiCardinality = "A";
 				break;
-			case Cardinality.One:
+			case Cardinality.C1:
 				dbiCardinality = "C1";
 				break;
-			case Cardinality.ZeroOrOne:
+			case Cardinality.C0_1:
 				dbiCardinality = "C0_1";
 				break;
-			case Cardinality.ZeroOrMany:
+			case Cardinality.C0_n:
 				dbiCardinality = "C0_n";
 				break;
-			case Cardinality.OneOrMany:
+			case Cardinality.C1_n:
 				dbiCardinality = "C1_n";
 				break;
 			default:
@@ -287,22 +287,22 @@ static public class DbConversions
 
 	static public Cardinality ParseCardinality(string card)
 	{
-		Cardinality modelCardinality = Cardinality.One;
+		Cardinality modelCardinality = Cardinality.C1;
 		switch (card) {
 			case "A":
-				modelCardinality = Cardinality.Any;
+				modelCardinality = Cardinality.Aggregation;
 				break;
 			case "C1":
-				modelCardinality = Cardinality.One;
+				modelCardinality = Cardinality.C1;
 				break;
 			case "C0_1":
-				modelCardinality = Cardinality.ZeroOrOne;
+				modelCardinality = Cardinality.C0_1;
 				break;
 			case "C0_n":
-				modelCardinality = Cardinality.ZeroOrMany;
+				modelCardinality = Cardinality.C0_n;
 				break;
 			case "C1_n":
-				modelCardinality = Cardinality.OneOrMany;
+				modelCardinality = Cardinality.C1_n;
 				break;
 			default:
 				throw ErrorLogger.CreateInternalException(null, "CardinalityDb2Md mismatch");
@@ -375,7 +375,7 @@ static public class DbConversions
 			case AuthorizedItemType.Policy:
 				itemTypeString = "POLICY";
 				break;
-			case AuthorizedItemType.System:
+			case AuthorizedItemType.Profile:
 				itemTypeString = "SYSTEM";
 				break;
 			default:
@@ -386,7 +386,7 @@ static public class DbConversions
 
 	static public AuthorizedItemType ParseAuthorizedItemType(string dbItemType)
 	{
-		AuthorizedItemType itemType = AuthorizedItemType.System;
+		AuthorizedItemType itemType = AuthorizedItemType.Profile;
 
 		switch(dbItemType)  {
 			case "OBJECT":
@@ -405,7 +405,7 @@ static public class DbConversions
 				itemType = AuthorizedItemType.Policy;
 				break;
 			case "SYSTEM":
-				itemType = AuthorizedItemType.System;
+				itemType = AuthorizedItemType.Profile;
 				break;
 			default:
 				throw ErrorLogger.CreateInternalException(null, "AuthItemTypeDbi2Db mismatch");
@@ -423,13 +423,13 @@ static public class DbConversions
 	{
 		int dbType = 0;
 		switch(vaultType) {
-			case VaultType.Database:
+			case VaultType.DatabaseVault:
 				dbType = 0;
 				break;
-			case VaultType.Metadocument:
+			case VaultType.FileVault:
 				dbType = 1;
 				break;
-			case VaultType.Standard:
+			case VaultType.CryptoVault:
 				dbType = 2;
 				break;
 			default:
@@ -440,17 +440,17 @@ static public class DbConversions
 
 	static public VaultType VaultTypeFromDbValue(int dbVaultType)
 	{
-		VaultType vaultType = VaultType.Database;
+		VaultType vaultType = VaultType.DatabaseVault;
 
 		switch(dbVaultType)  {
 			case 0:
-				vaultType = VaultType.Database;
+				vaultType = VaultType.DatabaseVault;
 				break;
 			case 1:
-				vaultType = VaultType.Metadocument;
+				vaultType = VaultType.FileVault;
 				break;
 			case 2:
-				vaultType = VaultType.Standard;
+				vaultType = VaultType.CryptoVault;
 				break;
 			default:
 				throw ErrorLogger.CreateInternalException(null, "VaultTypeDbi2Db mismatch");
@@ -562,22 +562,22 @@ static public class DbConversions
 		IdNotFoundThrower idxNotFoundException = ArgumentValidator.ThrowPkgIdxNotFoundException;
 
 		switch (targetType) {
-			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.PACKAGE:
+			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.Package:
 				idxNotFoundException = ArgumentValidator.ThrowPkgIdxNotFoundException;
 				break;
-			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ATTRTYPE:
+			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.AttrType:
 				idxNotFoundException = ArgumentValidator.ThrowAttrTypeIdxNotFoundException;
 				break;
-			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.OBJTYPE:
+			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ObjType:
 				idxNotFoundException = ArgumentValidator.ThrowObjTypeIdxNotFoundException;
 				break;
-			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.RELTYPE:
+			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.RelType:
 				idxNotFoundException = ArgumentValidator.ThrowRelTypeIdxNotFoundException;
 				break;
-			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ATTRDEF:
+			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ObjAttrDef:
 				idxNotFoundException = ArgumentValidator.ThrowAttrDefIdxNotFoundException;
 				break;
-			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.ATTRDEF_R:
+			case RaltaDor.IceNet.Core.Database.Implementation.AnnotationTargetType.RelAttrDef:
 				idxNotFoundException = ArgumentValidator.ThrowAttrDefRIdxNotFoundException;
 				break;
 			default:

@@ -284,7 +284,7 @@ LEFT OUTER JOIN t_partyinfo pl ON lk.c_userid  = pl.c_id
 
 			// String and Text share the string out parameter. Boolean and Integer share the 64-bit
 			// integer one.
-			if ((attrValueType == AttrValueType.String) || (attrValueType == AttrValueType.Text))
+			if ((attrValueType == AttrValueType.String) || (attrValueType == AttrValueType.String))
 			{
 				// A DB null gives a neutral default ("", false, 0, 0.0 or InvalidDate) and sets
 				// isAttrValueAssigned to false. That flag lets a caller tell a stored default from
@@ -292,7 +292,7 @@ LEFT OUTER JOIN t_partyinfo pl ON lk.c_userid  = pl.c_id
 				attrValue           = (Convert.IsDBNull (p_string.Value) ? "" : (string)p_string.Value);
 				isAttrValueAssigned = ! Convert.IsDBNull (p_string.Value);
 			}
-			else if (attrValueType == AttrValueType.Boolean)
+			else if (attrValueType == AttrValueType.Bool)
 			{
 				// Any non-zero stored integer reads as true. For example, 2 gives true and 0 gives
 				// false.
@@ -309,7 +309,7 @@ LEFT OUTER JOIN t_partyinfo pl ON lk.c_userid  = pl.c_id
 				attrValue           = (Convert.IsDBNull (p_real.Value) ? (double)0.0 : (double)p_real.Value);
 				isAttrValueAssigned = ! Convert.IsDBNull (p_real.Value);
 			}
-			else if (attrValueType == AttrValueType.Date)
+			else if (attrValueType == AttrValueType.DateTime)
 			{
 				attrValue           = (Convert.IsDBNull (p_date.Value) ? DateConverter.InvalidDate : DateConverter.ToUtcTime ((DateTime)p_date.Value));
 				isAttrValueAssigned = ! Convert.IsDBNull (p_date.Value);
@@ -411,7 +411,7 @@ LEFT OUTER JOIN t_partyinfo pl ON lk.c_userid  = pl.c_id
 					var attrValue           = new AttrValueRecord();
 					attrValue.ObjId         = id;
 					attrValue.AttrDefId     = sqlRes.GetInt32(0).ToString (System.Globalization.CultureInfo.InvariantCulture);
-					attrValue.ValueType     = AttrValueType.Date;
+					attrValue.ValueType     = AttrValueType.DateTime;
 					attrValue.AttrValue     = DateConverter.ToUtcTime (sqlRes.GetDateTime(1));
 					sAttrValues.Add (attrValue);
 				}
@@ -489,7 +489,7 @@ LEFT OUTER JOIN t_partyinfo pl ON lk.c_userid  = pl.c_id
 				foreach (AttrValueRecord attrValuePair in aAttrValues)
 				{
 					if ((attrValuePair.ValueType == AttrValueType.String) ||
-						(attrValuePair.ValueType == AttrValueType.Text) )
+						(attrValuePair.ValueType == AttrValueType.String) )
 					{
 						// An invalid attribute definition id throws partway through the loop.
 						// Values already executed stay inside the caller's transaction.
@@ -517,14 +517,14 @@ LEFT OUTER JOIN t_partyinfo pl ON lk.c_userid  = pl.c_id
 				foreach (AttrValueRecord attrValuePair in aAttrValues)
 				{
 					if ((attrValuePair.ValueType == AttrValueType.Integer) ||
-						(attrValuePair.ValueType == AttrValueType.Boolean) )
+						(attrValuePair.ValueType == AttrValueType.Bool) )
 					{
 						int          attrDefIdInt = DbConversions.ParseIdOrThrow (attrValuePair.AttrDefId, ArgumentValidator.ReportInvalidAttrDefId);
 						p_id.Value        = idInt;
 						p_attrdefid.Value = attrDefIdInt;
 						// Booleans are stored as 1 or 0 through the integer procedure, which
 						// matches the read path where any non-zero value means true.
-						p_value.Value     = (attrValuePair.ValueType == AttrValueType.Boolean) ? (((bool)attrValuePair.AttrValue)?1L:0L) : (attrValuePair.AttrValue);
+						p_value.Value     = (attrValuePair.ValueType == AttrValueType.Bool) ? (((bool)attrValuePair.AttrValue)?1L:0L) : (attrValuePair.AttrValue);
 						failure.Detail    = attrValuePair.AttrDefId;
 						cmd.ExecuteNonQuery ();
 					}
@@ -565,7 +565,7 @@ LEFT OUTER JOIN t_partyinfo pl ON lk.c_userid  = pl.c_id
 
 				foreach (AttrValueRecord attrValuePair in aAttrValues)
 				{
-					if (attrValuePair.ValueType == AttrValueType.Date)
+					if (attrValuePair.ValueType == AttrValueType.DateTime)
 					{
 						int          attrDefIdInt = DbConversions.ParseIdOrThrow (attrValuePair.AttrDefId, ArgumentValidator.ReportInvalidAttrDefId);
 						p_id.Value        = idInt;

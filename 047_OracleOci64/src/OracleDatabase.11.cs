@@ -51,8 +51,8 @@ public partial class OracleDatabase : IDatabase, ICommandFactory {
             // String and association-id values share one procedure. Integer and large integer
             // values share another below. Any value type not listed in these four loops is skipped
             // without an error.
-            if ((lAttrValue.ValueType == AttrValueType.eAttrType_String)
-                || (lAttrValue.ValueType == AttrValueType.eAttrType_AssocId)) {
+            if ((lAttrValue.ValueType == AttrValueType.String)
+                || (lAttrValue.ValueType == AttrValueType.Enum)) {
               int lActObjAttrDefId = DbConversions.ParseIdOrThrow(lAttrValue.AttrDefId, ArgumentValidator.ThrowInvalidAttrDefId);
 
               // Update
@@ -72,8 +72,8 @@ public partial class OracleDatabase : IDatabase, ICommandFactory {
           OracleParameter paramActAttrDefId2 = AddInputParameter2(command2, "p_attrdefid", IdParam, -1);
 
           foreach (AttrValueRecord lAttrValue in aAttrValues) {
-            if ((lAttrValue.ValueType == AttrValueType.eAttrType_LargeInteger)
-                || (lAttrValue.ValueType == AttrValueType.eAttrType_Integer)) {
+            if ((lAttrValue.ValueType == AttrValueType.Bool)
+                || (lAttrValue.ValueType == AttrValueType.Integer)) {
               int lActObjAttrDefId = DbConversions.ParseIdOrThrow(lAttrValue.AttrDefId, ArgumentValidator.ThrowInvalidAttrDefId);
 
               // Update
@@ -90,7 +90,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory {
           OracleParameter paramActObjId3 = AddInputParameter2(command3, "p_id", IdParam, -1);
           OracleParameter paramActAttrDefId3 = AddInputParameter2(command3, "p_attrdefid", IdParam, -1);
           foreach (AttrValueRecord lAttrValue in aAttrValues) {
-            if ((lAttrValue.ValueType == AttrValueType.eAttrType_Real)) {
+            if ((lAttrValue.ValueType == AttrValueType.Real)) {
               int lActObjAttrDefId = DbConversions.ParseIdOrThrow(lAttrValue.AttrDefId, ArgumentValidator.ThrowInvalidAttrDefId);
 
               // Update
@@ -108,7 +108,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory {
           OracleParameter paramActAttrDefId4 = AddInputParameter2(command4, "p_attrdefid", IdParam, -1);
 
           foreach (AttrValueRecord lAttrValue in aAttrValues) {
-            if ((lAttrValue.ValueType == AttrValueType.eAttrType_Date)) {
+            if ((lAttrValue.ValueType == AttrValueType.DateTime)) {
               int lActObjAttrDefId = DbConversions.ParseIdOrThrow(lAttrValue.AttrDefId, ArgumentValidator.ThrowInvalidAttrDefId);
 
               // Update

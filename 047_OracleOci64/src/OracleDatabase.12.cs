@@ -435,13 +435,13 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
             switch (attrValueType)
             {
                 // An object reference comes back in the string output, the same as plain text.
-                case AttrValueType.VTString: // fallthrough
-                case AttrValueType.VTObjRef:
+                case AttrValueType.String: // fallthrough
+                case AttrValueType.Enum:
                     attrValue = (Convert.IsDBNull(pOut_ValueString.Value)) ? string.Empty : ((string)(pOut_ValueString.Value));
                     isAttrValueAssigned = !(Convert.IsDBNull(pOut_ValueString.Value));
                     break;
 
-                case AttrValueType.VTBoolean:
+                case AttrValueType.Bool:
                     // The boolean is stored as a number, and any nonzero value counts as true. A
                     // null value gives false with isAttrValueAssigned false.
                     attrValue = !Convert.IsDBNull(pOut_ValueInteger.Value)
@@ -449,18 +449,18 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
                     isAttrValueAssigned = !(Convert.IsDBNull(pOut_ValueInteger.Value));
                     break;
 
-                case AttrValueType.VTInteger:
+                case AttrValueType.Integer:
                     attrValue = (Convert.IsDBNull(pOut_ValueInteger.Value)) ? (Int64)(0) :
                         Convert.ToInt64((Decimal)(pOut_ValueInteger.Value));
                     isAttrValueAssigned = !Convert.IsDBNull(pOut_ValueInteger.Value);
                     break;
 
-                case AttrValueType.VTReal:
+                case AttrValueType.Real:
                     attrValue = (Convert.IsDBNull(pOut_ValueReal.Value)) ? (Double)(0.0) : ((Double)(pOut_ValueReal.Value));
                     isAttrValueAssigned = !(Convert.IsDBNull(pOut_ValueReal.Value));
                     break;
 
-                case AttrValueType.VTDate:
+                case AttrValueType.DateTime:
                     attrValue = (Convert.IsDBNull(pOut_ValueDate.Value)) ? DateConverter.InvalidTimestamp :
                         DateConverter.ToBaseTimestamp((DateTime)(pOut_ValueDate.Value));
                     isAttrValueAssigned = !(Convert.IsDBNull(pOut_ValueDate.Value));
@@ -536,7 +536,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
                     {
                         RelId = id,
                         AttrDefId = (oReader.GetInt32(0)).ToString(CultureInfo.InvariantCulture),
-                        ValueType = AttrValueType.VTString,
+                        ValueType = AttrValueType.String,
                         AttrValue = (oReader.IsDBNull(1)) ? string.Empty : oReader.GetString(1)
                     };
                     aAttrValues_List.Add(oAttrValue);
@@ -554,7 +554,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
                     {
                         RelId = id,
                         AttrDefId = (oReader.GetInt32(0)).ToString(CultureInfo.InvariantCulture),
-                        ValueType = AttrValueType.VTInteger,
+                        ValueType = AttrValueType.Integer,
                         AttrValue = oReader.GetInt64(1)
                     };
                     aAttrValues_List.Add(oAttrValue);
@@ -570,7 +570,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
                     {
                         RelId = id,
                         AttrDefId = (oReader.GetInt32(0)).ToString(CultureInfo.InvariantCulture),
-                        ValueType = AttrValueType.VTReal,
+                        ValueType = AttrValueType.Real,
                         AttrValue = oReader.GetDouble(1)
                     };
                     aAttrValues_List.Add(oAttrValue);
@@ -586,7 +586,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
                     {
                         RelId = id,
                         AttrDefId = (oReader.GetInt32(0)).ToString(CultureInfo.InvariantCulture),
-                        ValueType = AttrValueType.VTDate,
+                        ValueType = AttrValueType.DateTime,
                         AttrValue = DateConverter.ToBaseTimestamp(oReader.GetDateTime(1))
                     };
                     aAttrValues_List.Add(oAttrValue);

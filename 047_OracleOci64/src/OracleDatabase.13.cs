@@ -102,7 +102,7 @@ public partial class OracleDatabase : IDatabase
             foreach (var sAttr in aAttrValues)
             {
                 // String and complex values share one procedure and one binary parameter.
-                if ((sAttr.ValueType != AttrValueType.String) && (sAttr.ValueType != AttrValueType.Complex))
+                if ((sAttr.ValueType != AttrValueType.String) && (sAttr.ValueType != AttrValueType.Enum))
                 {
                     continue;
                 }
@@ -129,7 +129,7 @@ public partial class OracleDatabase : IDatabase
             foreach (var sAttr in aAttrValues)
             {
                 // Booleans are stored through the integer procedure.
-                if ((sAttr.ValueType != AttrValueType.Integer) && (sAttr.ValueType != AttrValueType.Boolean))
+                if ((sAttr.ValueType != AttrValueType.Integer) && (sAttr.ValueType != AttrValueType.Bool))
                 {
                     continue;
                 }
@@ -141,7 +141,7 @@ public partial class OracleDatabase : IDatabase
                 pAttrDefId_int.Value = attrDefId;
                 // A boolean becomes the long value 1 or 0, so true is stored as 1. An integer
                 // value is passed on as it is.
-                pValue_int.Value = (sAttr.ValueType == AttrValueType.Boolean)
+                pValue_int.Value = (sAttr.ValueType == AttrValueType.Bool)
                                        ? (object) (long) (((bool) sAttr.AttrValue) ? 1 : 0)
                                        : sAttr.AttrValue;
 
@@ -301,7 +301,7 @@ public partial class OracleDatabase : IDatabase
             // remove the string and complex attributes
             foreach (var sAttr in aAttrValues)
             {
-                if ((sAttr.ValueType != AttrValueType.String) && (sAttr.ValueType != AttrValueType.Complex))
+                if ((sAttr.ValueType != AttrValueType.String) && (sAttr.ValueType != AttrValueType.Enum))
                 {
                     continue;
                 }
@@ -325,7 +325,7 @@ public partial class OracleDatabase : IDatabase
             {
                 // Booleans are removed through the integer procedure, the same as when they are
                 // set.
-                if ((sAttr.ValueType != AttrValueType.Integer) && (sAttr.ValueType != AttrValueType.Boolean))
+                if ((sAttr.ValueType != AttrValueType.Integer) && (sAttr.ValueType != AttrValueType.Bool))
                 {
                     continue;
                 }

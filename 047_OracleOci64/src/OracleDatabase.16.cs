@@ -337,7 +337,7 @@ public partial class OracleDatabase : IDatabase, RaltaDor.IceNet.Core.Database.Q
   private void ValidateIncludable(string id)
   {
     var record = PartyGetDetailsOrThrow(id);
-    if (record.PartyType != PartyType.Team && record.PartyType != PartyType.Group)
+    if (record.PartyType != PartyType.Role && record.PartyType != PartyType.Group)
       ArgumentValidator.ThrowHere(null, $"PartyInclude: Only groups/roles can include other parties");
   }
 
@@ -388,7 +388,7 @@ public partial class OracleDatabase : IDatabase, RaltaDor.IceNet.Core.Database.Q
       {
         var xMsg = RaltaDor.IceNet.Core.CoreTexts.E_PartyMembershipNameCycle(memberId, roleId);
         throw new DatabaseImplException(
-          xMsg, DatabaseImplErrorCode.PartyIncludeCircularRef, new[] { memberId, roleId });
+          xMsg, DatabaseImplErrorCode.PartyMembershipCycle, new[] { memberId, roleId });
       }
 
       var cmd = CreateProcedureCommand(conn, "spdm_procs.up_spdm_party_include");

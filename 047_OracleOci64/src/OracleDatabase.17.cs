@@ -119,7 +119,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
         // -----------------------
         // Check parameter values.
         // -----------------------
-        if (partyRole == PartyRole.Subordinates || partyRole == PartyRole.Superiors)
+        if (partyRole == PartyRole.Sub || partyRole == PartyRole.Super)
         {
             pkeyBasePartyId = DbConversions.ParseIdOrThrow(basePartyId, ArgumentValidator.Throw_IceNetDbPartyNotFoundException);
         }
@@ -137,12 +137,12 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
                 switch (partyRole)
                 {
                     case PartyRole.All: sp_party_role = "ALL"; break;
-                    case PartyRole.Users: sp_party_role = "USERS"; break;
-                    case PartyRole.Teams: sp_party_role = "TEAMS"; break;
-                    case PartyRole.Groups: sp_party_role = "GROUPS"; break;
-                    case PartyRole.Roles: sp_party_role = "ROLES"; break;
-                    case PartyRole.Superiors: sp_party_role = "SUPER"; break;
-                    case PartyRole.Subordinates: sp_party_role = "SUB"; break;
+                    case PartyRole.User: sp_party_role = "USERS"; break;
+                    case PartyRole.Team: sp_party_role = "TEAMS"; break;
+                    case PartyRole.Group: sp_party_role = "GROUPS"; break;
+                    case PartyRole.Role: sp_party_role = "ROLES"; break;
+                    case PartyRole.Super: sp_party_role = "SUPER"; break;
+                    case PartyRole.Sub: sp_party_role = "SUB"; break;
                     // Any other role value is sent as an empty role code; what the procedure does
                     // with it is decided on the database side.
                     default: sp_party_role = ""; break;

@@ -38,7 +38,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 		// reported the same way as an id the database cannot find. Column has no dedicated error
 		// and reports an invalid parameter.
 		int lItemId2 = -1;
-		if (itemType == AuthorizedItemType.Library)
+		if (itemType == AuthorizedItemType.Object)
 		{
 			lItemId2 = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowLibraryNotFound);
 		}
@@ -46,19 +46,19 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 		{
 			lItemId2 = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowFolderNotFound);
 		}
-		else if (itemType == AuthorizedItemType.Table)
+		else if (itemType == AuthorizedItemType.Package)
 		{
 			lItemId2 = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowTableNotFound);
 		}
-		else if (itemType == AuthorizedItemType.Column)
+		else if (itemType == AuthorizedItemType.Party)
 		{
 			lItemId2 = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowInvalidParameterValue);
 		}
-		else if (itemType == AuthorizedItemType.Task)
+		else if (itemType == AuthorizedItemType.Policy)
 		{
 			lItemId2 = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowTaskNotFound);
 		}
-		else if (itemType == AuthorizedItemType.SysFunction)
+		else if (itemType == AuthorizedItemType.Profile)
 		{
 			lItemId2 = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowSysAuthNotFound);
 		}
@@ -182,7 +182,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 		int lPartyId = DbConversions.ParseIdOrThrow(partyId, ArgumentValidator.ThrowInvalidParameterValue);
 
 		int lItemId2 = -1;
-		if (itemType == AuthorizedItemType.Library)
+		if (itemType == AuthorizedItemType.Object)
 		{
 			lItemId2 = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowLibraryNotFound);
 		}
@@ -190,19 +190,19 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 		{
 			lItemId2 = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowFolderNotFound);
 		}
-		else if (itemType == AuthorizedItemType.Table)
+		else if (itemType == AuthorizedItemType.Package)
 		{
 			lItemId2 = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowTableNotFound);
 		}
-		else if (itemType == AuthorizedItemType.Column)
+		else if (itemType == AuthorizedItemType.Party)
 		{
 			lItemId2 = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowInvalidParameterValue);
 		}
-		else if (itemType == AuthorizedItemType.Task)
+		else if (itemType == AuthorizedItemType.Policy)
 		{
 			lItemId2 = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowTaskNotFound);
 		}
-		else if (itemType == AuthorizedItemType.SysFunction)
+		else if (itemType == AuthorizedItemType.Profile)
 		{
 			lItemId2 = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowSysAuthNotFound);
 		}
@@ -215,7 +215,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 		}
 
 		// Retrieve name informations
-		if (itemType == AuthorizedItemType.SysFunction)
+		if (itemType == AuthorizedItemType.Profile)
 		{
 			bool isFound;
 			SysAuthItemRecord sSystemAuthorizationItem;
@@ -343,7 +343,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 		ExecutePreCommitAction(ToggleState.On);
 
 		int lItemId = -1;
-		if (itemType == AuthorizedItemType.Library)
+		if (itemType == AuthorizedItemType.Object)
 		{
 			lItemId = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowLibraryNotFound);
 		}
@@ -351,19 +351,19 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 		{
 			lItemId = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowFolderNotFound);
 		}
-		else if (itemType == AuthorizedItemType.Table)
+		else if (itemType == AuthorizedItemType.Package)
 		{
 			lItemId = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowTableNotFound);
 		}
-		else if (itemType == AuthorizedItemType.Column)
+		else if (itemType == AuthorizedItemType.Party)
 		{
 			lItemId = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowInvalidParameterValue);
 		}
-		else if (itemType == AuthorizedItemType.Task)
+		else if (itemType == AuthorizedItemType.Policy)
 		{
 			lItemId = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowTaskNotFound);
 		}
-		else if (itemType == AuthorizedItemType.SysFunction)
+		else if (itemType == AuthorizedItemType.Profile)
 		{
 			lItemId = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowSysAuthNotFound);
 		}
@@ -543,7 +543,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 		ArgumentValidator.CheckValue("itemId", itemId, true);
 
 		int lItemId = -1;
-		if (itemType == AuthorizedItemType.Library)
+		if (itemType == AuthorizedItemType.Object)
 		{
 			lItemId = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowLibraryNotFound);
 		}
@@ -551,19 +551,19 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 		{
 			lItemId = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowFolderNotFound);
 		}
-		else if (itemType == AuthorizedItemType.Table)
+		else if (itemType == AuthorizedItemType.Package)
 		{
 			lItemId = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowTableNotFound);
 		}
-		else if (itemType == AuthorizedItemType.Column)
+		else if (itemType == AuthorizedItemType.Party)
 		{
 			lItemId = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowInvalidParameterValue);
 		}
-		else if (itemType == AuthorizedItemType.Task)
+		else if (itemType == AuthorizedItemType.Policy)
 		{
 			lItemId = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowTaskNotFound);
 		}
-		else if (itemType == AuthorizedItemType.SysFunction)
+		else if (itemType == AuthorizedItemType.Profile)
 		{
 			lItemId = DbConversions.ParseIdOrThrow(itemId, ArgumentValidator.ThrowSysAuthNotFound);
 		}

@@ -161,7 +161,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 
     // The string item id is converted by a separate parser for each item type. The resulting
     // numeric id is sent as p_itemid2 together with the formatted item type.
-    if ( itemType == AuthorizedItemType.Process )
+    if ( itemType == AuthorizedItemType.Policy )
     {
       lnItemId2 = DbConversions.ParseIdOrThrow( itemId, ArgumentValidator.EncodePathToProcessId );
     }
@@ -221,7 +221,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       {
         DbConversions.HandleOracleError( context.Error, ErrorCode20069, context.ThrowCodeOrdered );
       }
-      else if ( itemType == AuthorizedItemType.Process )
+      else if ( itemType == AuthorizedItemType.Policy )
       {
         DbConversions.HandleOracleError( context.Error, ErrorCode20069, context.ThrowCodeMatch );
       }
@@ -253,7 +253,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
     int lnQualiId = DbConversions.ParseIdOrThrow( qualiId, ArgumentValidator.CheckInt32 );
     int lnItemId2 = -1;
 
-    if ( itemType == AuthorizedItemType.Process )
+    if ( itemType == AuthorizedItemType.Policy )
     {
       lnItemId2 = DbConversions.ParseIdOrThrow( itemId, ArgumentValidator.EncodePathToProcessId );
     }
@@ -311,7 +311,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       {
         DbConversions.HandleOracleError( context.Error, ErrorCode20070, context.ThrowNameOrdered );
       }
-      else if ( itemType == AuthorizedItemType.Process )
+      else if ( itemType == AuthorizedItemType.Policy )
       {
         DbConversions.HandleOracleError( context.Error, ErrorCode20070, context.ThrowNameMatch );
       }
@@ -338,7 +338,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
     int lnQualiId = DbConversions.ParseIdOrThrow( qualiId, ArgumentValidator.CheckInt32 );
     int lnItemId2 = -1;
 
-    if ( itemType == AuthorizedItemType.Process )
+    if ( itemType == AuthorizedItemType.Policy )
     {
       lnItemId2 = DbConversions.ParseIdOrThrow( itemId, ArgumentValidator.EncodePathToProcessId );
     }
@@ -403,7 +403,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 
     int lnItemId2 = -1;
 
-    if ( itemType == AuthorizedItemType.Process )
+    if ( itemType == AuthorizedItemType.Policy )
     {
       lnItemId2 = DbConversions.ParseIdOrThrow( itemId, ArgumentValidator.EncodePathToProcessId );
     }

@@ -84,7 +84,7 @@ public partial class OracleDatabase
             foreach (AttrValueRecord aAttrValue in aAttrValues)
             {
                 // Booleans share the integer-vector procedure and its Int64 parameter.
-                if (aAttrValue.ValueType == AttrValueType.Vec_Integer || aAttrValue.ValueType == AttrValueType.Boolean)
+                if (aAttrValue.ValueType == AttrValueType.Integer || aAttrValue.ValueType == AttrValueType.Bool)
                 {
                     int iAttrDefId = DbConversions.ParseIdOrThrow(aAttrValue.AttrDefId, ArgumentValidator.ReportInvalidAttrDefId);
 
@@ -92,7 +92,7 @@ public partial class OracleDatabase
                     parAttrDefId.Value = iAttrDefId;
                     // A Boolean is stored as 1 for true and 0 for false. A Vec_Integer value is
                     // passed through unchanged.
-                    parValueVecInt.Value = (aAttrValue.ValueType == AttrValueType.Boolean) ? (bool)aAttrValue.AttrValue ? (long)1 : (long)0 : aAttrValue.AttrValue;
+                    parValueVecInt.Value = (aAttrValue.ValueType == AttrValueType.Bool) ? (bool)aAttrValue.AttrValue ? (long)1 : (long)0 : aAttrValue.AttrValue;
                     errLog.Detail = aAttrValue.AttrDefId;
 
                     ocmd.ExecuteNonQuery();
@@ -108,7 +108,7 @@ public partial class OracleDatabase
 
             foreach (AttrValueRecord aAttrValue in aAttrValues)
             {
-                if (aAttrValue.ValueType == AttrValueType.Vec_Real)
+                if (aAttrValue.ValueType == AttrValueType.Real)
                 {
                     int iAttrDefId = DbConversions.ParseIdOrThrow(aAttrValue.AttrDefId, ArgumentValidator.ReportInvalidAttrDefId);
 
@@ -234,7 +234,7 @@ public partial class OracleDatabase
             {
                 // Booleans are removed through the integer-vector procedure because that is where
                 // they are stored.
-                if (aAttrValue.ValueType == AttrValueType.Vec_Integer || aAttrValue.ValueType == AttrValueType.Boolean)
+                if (aAttrValue.ValueType == AttrValueType.Integer || aAttrValue.ValueType == AttrValueType.Bool)
                 {
                     int iAttrDefId = DbConversions.ParseIdOrThrow(aAttrValue.AttrDefId, ArgumentValidator.ReportInvalidAttrDefId);
 
@@ -254,7 +254,7 @@ public partial class OracleDatabase
 
             foreach (AttrValueRecord aAttrValue in aAttrValues)
             {
-                if (aAttrValue.ValueType == AttrValueType.Vec_Real)
+                if (aAttrValue.ValueType == AttrValueType.Real)
                 {
                     int iAttrDefId = DbConversions.ParseIdOrThrow(aAttrValue.AttrDefId, ArgumentValidator.ReportInvalidAttrDefId);
 

@@ -727,7 +727,7 @@ public partial class OracleDatabase
         // connection is taken, so the -1 placeholder never reaches the database.
         switch (itemType)
         {
-            case AuthorizedItemType.ServiceOperation:
+            case AuthorizedItemType.Profile:
                 // A non-numeric item id is reported as a missing service operation.
                 nitemId = DbConversions.ParseIdOrThrow(itemId,
                     ArgumentValidator.ThrowServiceOperationNotFound);

@@ -469,11 +469,11 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 			OracleCommand dbCommand = CreateCommand2(dbConnection);
 			// Only Supertype and Subtype are valid sort orders; any other value is reported as an
 			// internal fatal error, and the command would then have no text.
-			if (orderBy == ObjTypeRole.Supertype)
+			if (orderBy == ObjTypeRole.Super)
 			{
 				dbCommand.CommandText = "SELECT c_super, c_sub FROM t_inherit ORDER by c_super";
 			}
-			else if (orderBy == ObjTypeRole.Subtype)
+			else if (orderBy == ObjTypeRole.Sub)
 			{
 				dbCommand.CommandText = "SELECT c_super, c_sub FROM t_inherit ORDER by c_sub";
 			}

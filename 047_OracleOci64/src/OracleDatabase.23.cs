@@ -771,11 +771,11 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
     // Oracle.
     OracleParameter dbParam = (pCommand as OracleCommand).Parameters.Add(new OracleParameter());
     dbParam.ParameterName   = name;
-    if(type == ParameterType.VarChar)
+    if(type == ParameterType.String)
     {
       dbParam.OracleDbType = OracleDbType.Varchar2;
     }
-    else if(type == ParameterType.NVarChar)
+    else if(type == ParameterType.NString)
     {
       dbParam.OracleDbType = OracleDbType.NVarchar2;
     }

@@ -33,27 +33,27 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
         OracleParameter lParameter;
         switch (pParameterType)
         {
-            case ParameterType.CString:
+            case ParameterType.Char:
                 lParameter = lCommand.Parameters.Add(pName, OracleDbType.Char, pSize);
                 break;
-            case ParameterType.VarChar:
+            case ParameterType.String:
                 lParameter = lCommand.Parameters.Add(pName, OracleDbType.Varchar2, pSize);
                 break;
-            case ParameterType.NVarChar:
+            case ParameterType.NString:
                 lParameter = lCommand.Parameters.Add(pName, OracleDbType.NVarchar2, pSize);
                 break;
             case ParameterType.Int:
                 lParameter = lCommand.Parameters.Add(pName, OracleDbType.Int32, 4);
                 break;
-            case ParameterType.LongInt:
+            case ParameterType.Long:
                 // LongInt is bound as Decimal with size 22, which is wide enough for NUMBER values
                 // beyond the Int32 range.
                 lParameter = lCommand.Parameters.Add(pName, OracleDbType.Decimal, 22);
                 break;
-            case ParameterType.Float:
+            case ParameterType.Double:
                 lParameter = lCommand.Parameters.Add(pName, OracleDbType.Double, 8);
                 break;
-            case ParameterType.DateTime:
+            case ParameterType.Timestamp:
                 lParameter = lCommand.Parameters.Add(pName, OracleDbType.Date, 8);
                 break;
             case ParameterType.Blob:
@@ -249,7 +249,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 
             // Only use attributes stored in the object (single values), not bulk or table attributes.
             ObjAttrDefRecord[] lStandardAttributes =
-                lObjAttributeList.Where(oar => oar.StorageType == AttrStorageType.Undefined).ToArray();
+                lObjAttributeList.Where(oar => oar.StorageType == AttrStorageType.Standard).ToArray();
 
             // Do nothing if there are no standard attributes.
             if (!(lStandardAttributes.Length == 0))
@@ -384,7 +384,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 
             // Only use attributes stored in the object (single values), not bulk or table attributes.
             ObjAttrDefRecord[] lStandardAttributes =
-                lObjAttributeList.Where(oar => oar.StorageType == AttrStorageType.Undefined).ToArray();
+                lObjAttributeList.Where(oar => oar.StorageType == AttrStorageType.Standard).ToArray();
 
             // The side table exists only while at least one single-valued attribute is defined, so
             // the drop runs only in that case.
@@ -550,7 +550,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
             // already exists, so only a column is added; an empty result means the table must be
             // created with this as its first column.
             ObjAttrDefRecord[] lStandardAttrDefs =
-                lParentAttrDefs.Where(oa => oa.Id != attrDefId && oa.StorageType == AttrStorageType.Undefined).ToArray();
+                lParentAttrDefs.Where(oa => oa.Id != attrDefId && oa.StorageType == AttrStorageType.Standard).ToArray();
 
             // If table has been created, add column.
             if (lStandardAttrDefs.Length > 0)
@@ -628,7 +628,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
             // The attribute being removed is left out. If no other single-valued attribute
             // remains, the whole table is dropped instead of leaving a table that holds only c_id.
             ObjAttrDefRecord[] lStandardAttrDefs =
-                lParentAttrDefs.Where(oa => oa.Id != attrDefId && oa.StorageType == AttrStorageType.Undefined).ToArray();
+                lParentAttrDefs.Where(oa => oa.Id != attrDefId && oa.StorageType == AttrStorageType.Standard).ToArray();
 
             if (lStandardAttrDefs.Length > 0)
             {

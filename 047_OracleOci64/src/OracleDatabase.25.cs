@@ -79,23 +79,23 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 			// AttrValue does not hold exactly the expected CLR type.
 			foreach (AttrValueRecord attrValueRecord in array)
 			{
-				if (attrValueRecord.ValueType == AttrValueType.AVT_STRING || attrValueRecord.ValueType == AttrValueType.AVT_Oid)
+				if (attrValueRecord.ValueType == AttrValueType.String || attrValueRecord.ValueType == AttrValueType.Enum)
 				{
 					AddInputParameter2(oracleCommand, ":value_" + attrValueRecord.AttrDefId, BinarySpec256G, (string)attrValueRecord.AttrValue);
 				}
-				else if (attrValueRecord.ValueType == AttrValueType.AVT_Bool)
+				else if (attrValueRecord.ValueType == AttrValueType.Bool)
 				{
 					AddInputParameter2(oracleCommand, ":value_" + attrValueRecord.AttrDefId, Int64ParamType, ((bool)attrValueRecord.AttrValue) ? 1L : 0L);
 				}
-				else if (attrValueRecord.ValueType == AttrValueType.AVT_Int)
+				else if (attrValueRecord.ValueType == AttrValueType.Integer)
 				{
 					AddInputParameter2(oracleCommand, ":value_" + attrValueRecord.AttrDefId, Int64ParamType, (long)attrValueRecord.AttrValue);
 				}
-				else if (attrValueRecord.ValueType == AttrValueType.AVT_Real)
+				else if (attrValueRecord.ValueType == AttrValueType.Real)
 				{
 					AddInputParameter2(oracleCommand, ":value_" + attrValueRecord.AttrDefId, DoubleBindType, (double)attrValueRecord.AttrValue);
 				}
-				else if (attrValueRecord.ValueType == AttrValueType.AVT_DateTime)
+				else if (attrValueRecord.ValueType == AttrValueType.DateTime)
 				{
 					AddInputParameter2(oracleCommand, ":value_" + attrValueRecord.AttrDefId, DateValueParam, (DateTime)attrValueRecord.AttrValue);
 				}
@@ -435,7 +435,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 		{
 			// Only the column suffix depends on direction. The position value itself always goes
 			// through the :pos bind.
-			string text = "DECLARE\n    l_nb_entries NUMBER;\nBEGIN\n\n    SELECT COUNT(*)\n    INTO   l_nb_entries\n    FROM   t_xr_" + aOutRelTypeId + " ri\n    WHERE  ri.c_localid = :localid;\n\n    IF l_nb_entries = 0 THEN\n        raise_application_error(-" + ErrorCode20032 + ", 'PDTX_INS_RELTN_NEX');\n    END IF;\n\n    UPDATE t_xr_" + aOutRelTypeId + "\n    SET c_pos" + ((direction == Direction.DIRECT) ? "from" : "to") + " = :pos\n    WHERE c_localid = :localid;\nEND;\n";
+			string text = "DECLARE\n    l_nb_entries NUMBER;\nBEGIN\n\n    SELECT COUNT(*)\n    INTO   l_nb_entries\n    FROM   t_xr_" + aOutRelTypeId + " ri\n    WHERE  ri.c_localid = :localid;\n\n    IF l_nb_entries = 0 THEN\n        raise_application_error(-" + ErrorCode20032 + ", 'PDTX_INS_RELTN_NEX');\n    END IF;\n\n    UPDATE t_xr_" + aOutRelTypeId + "\n    SET c_pos" + ((direction == Direction.From) ? "from" : "to") + " = :pos\n    WHERE c_localid = :localid;\nEND;\n";
 			LogSql(text);
 			Oracle.ManagedDataAccess.Client.OracleCommand oracleCommand = CreateCommand2(connection);
 			oracleCommand.CommandText = text;

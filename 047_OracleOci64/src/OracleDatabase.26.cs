@@ -762,7 +762,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       /// </summary>
       internal bool MatchesPlainAttr(ObjAttrDefRecord record)
       {
-         return record.Id != ExcludedId && record.StorageType == AttrStorageType.Undefined;
+         return record.Id != ExcludedId && record.StorageType == AttrStorageType.Standard;
       }
    }
 
@@ -814,7 +814,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       /// </summary>
       internal bool MatchesAttr(ObjAttrDefRecord record)
       {
-         return record.Id != ExcludedId && record.StorageType == AttrStorageType.Undefined;
+         return record.Id != ExcludedId && record.StorageType == AttrStorageType.Standard;
       }
    }
 
@@ -1063,7 +1063,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       /// </summary>
       internal bool IsPlainAttr(IAttrDef attrDef)
       {
-         return !ObjectType.IsBulk && attrDef.StorageType == AttrStorageType.Undefined;
+         return !ObjectType.IsBulk && attrDef.StorageType == AttrStorageType.Standard;
       }
    }
 

@@ -709,12 +709,12 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
                     assColumn = "c_reltypeid";
                     break;
 
-                case (AnnotationTargetType.AttrDef):
+                case (AnnotationTargetType.ObjAttrDef):
                     assTable  = "t_ann_attrdef_ass";
                     assColumn = "c_attrdefid";
                     break;
 
-                case (AnnotationTargetType.RelTypeAttrDef):
+                case (AnnotationTargetType.RelAttrDef):
                     assTable  = "t_ann_attrdef_r_ass";
                     assColumn = "c_attrdefid";
                     break;
@@ -863,12 +863,12 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
                     }
                     else if (!reader.IsDBNull(9))
                     {
-                        record.TargetType = AnnotationTargetType.AttrDef;
+                        record.TargetType = AnnotationTargetType.ObjAttrDef;
                         record.TargetId   = reader.GetInt32(9).ToString(CultureInfo.InvariantCulture);
                     }
                     else if (!reader.IsDBNull(10))
                     {
-                        record.TargetType = AnnotationTargetType.RelTypeAttrDef;
+                        record.TargetType = AnnotationTargetType.RelAttrDef;
                         record.TargetId   = reader.GetInt32(10).ToString(CultureInfo.InvariantCulture);
                     }
 

@@ -31,9 +31,9 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       // with it.
       string sDbRole = "";
       switch (role) {
-         case ObjTypeRole.StructuralBase: sDbRole = "BASE"; break;
-         case ObjTypeRole.Supertypes: sDbRole = "SUPER"; break;
-         case ObjTypeRole.Subtypes: sDbRole = "SUB"; break;
+         case ObjTypeRole.Base: sDbRole = "BASE"; break;
+         case ObjTypeRole.Super: sDbRole = "SUPER"; break;
+         case ObjTypeRole.Sub: sDbRole = "SUB"; break;
          case ObjTypeRole.All: sDbRole = "ALL"; break;
       }
 
@@ -101,7 +101,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
          // Source is sent as outbound and every other direction as inbound, so only two directions
          // reach the procedure.
          AddInputParameter2(oaCommand, "p_direction", DirectionParam,
-            DbConversions.FormatDirection(direction == RelDirection.Source ? Direction.Outbound : Direction.Inbound));
+            DbConversions.FormatDirection(direction == RelDirection.Forward ? Direction.From : Direction.To));
          AddOutputParameter2(oaCommand, "io_cursor", CursorParam);
 
          OpenConnection(oaConnection);

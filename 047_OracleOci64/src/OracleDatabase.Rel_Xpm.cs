@@ -239,15 +239,15 @@ public partial class OracleDatabase : IDatabase, ICommandFactory {
 				"\t\t\t\t ol.c_name,",
 				"\t\t\t\t lk.c_timestamp",
 				"FROM\t\t\t t_xr_" + relTypeId + " ri",
-				"INNER JOIN\t\t t_objinst oi ON ri.c_obj" + (direction == RelDirection.FORWARD ? "to" : "from") + "id = oi.c_id",
+				"INNER JOIN\t\t t_objinst oi ON ri.c_obj" + (direction == RelDirection.Forward ? "to" : "from") + "id = oi.c_id",
 				"INNER JOIN      t_partyinfo   rc ON ri.c_crtd_by = rc.c_id",
 				"INNER JOIN      t_partyinfo   rm ON ri.c_mdfd_by = rm.c_id",
 				"INNER JOIN      t_partyinfo   oc ON oi.c_crtd_by = oc.c_id",
 				"INNER JOIN      t_partyinfo   om ON oi.c_mdfd_by = om.c_id",
 				"LEFT OUTER JOIN t_lock        lk ON oi.c_id      = lk.c_objid",
 				"LEFT OUTER JOIN t_partyinfo   ol ON lk.c_userid  = ol.c_id",
-				"WHERE\t\t\t ri.c_obj" + (direction == RelDirection.FORWARD ? "from" : "to") + "id = :id",
-				"ORDER BY\t\t ri.c_pos" + (direction == RelDirection.FORWARD ? "to" : "from")
+				"WHERE\t\t\t ri.c_obj" + (direction == RelDirection.Forward ? "from" : "to") + "id = :id",
+				"ORDER BY\t\t ri.c_pos" + (direction == RelDirection.Forward ? "to" : "from")
 			});
 
 			LogSql(sSql);
@@ -325,7 +325,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory {
 			string sSql = string.Join("\n", new string[] {
 				"DELETE",
 				"FROM   t_xr_" + relTypeId,
-				"WHERE  c_obj" + (direction == RelDirection.FORWARD ? "from" : "to") + "id = :id"
+				"WHERE  c_obj" + (direction == RelDirection.Forward ? "from" : "to") + "id = :id"
 			});
 			LogSql(sSql);
 
@@ -393,11 +393,11 @@ public partial class OracleDatabase : IDatabase, ICommandFactory {
 			// bindings. This mapping is repeated in ObjectGetAttrValues_Xpm and must match there.
 			ParamDescriptor dbValueType = BinarySpec256G;
 			{
-				if (attrValueType == AttrValueType.BOOLEAN || attrValueType == AttrValueType.INTEGER)
+				if (attrValueType == AttrValueType.Bool || attrValueType == AttrValueType.Integer)
 					dbValueType = Int64ParamType;
-				else if (attrValueType == AttrValueType.DOUBLE)
+				else if (attrValueType == AttrValueType.Real)
 					dbValueType = DoubleBindType;
-				else if (attrValueType == AttrValueType.TIMESTAMP)
+				else if (attrValueType == AttrValueType.DateTime)
 					dbValueType = DateValueParam;
 			}
 
@@ -410,23 +410,23 @@ public partial class OracleDatabase : IDatabase, ICommandFactory {
 			//
 			// Return attr value
 			//
-			if (attrValueType == AttrValueType.CHARACTER || attrValueType == AttrValueType.CLOB) {
+			if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.Enum) {
 				// A NULL value still yields a typed default ("" here, 0, 0.0, false or
 				// ZeroTimestamp below). Only isAttrValueAssigned tells an unset value from a
 				// stored default.
 				attrValue = Convert.IsDBNull(pValue.Value) ? "" : (string)pValue.Value;
 				isAttrValueAssigned = !Convert.IsDBNull(pValue.Value);
-			} else if (attrValueType == AttrValueType.BOOLEAN) {
+			} else if (attrValueType == AttrValueType.Bool) {
 				// BOOLEAN is stored as an integer, and any non-zero value counts as true.
 				attrValue = !Convert.IsDBNull(pValue.Value) && Convert.ToInt64(pValue.Value) != 0 ? true : false;
 				isAttrValueAssigned = !Convert.IsDBNull(pValue.Value);
-			} else if (attrValueType == AttrValueType.INTEGER) {
+			} else if (attrValueType == AttrValueType.Integer) {
 				attrValue = Convert.IsDBNull(pValue.Value) ? 0L : Convert.ToInt64(pValue.Value);
 				isAttrValueAssigned = !Convert.IsDBNull(pValue.Value);
-			} else if (attrValueType == AttrValueType.DOUBLE) {
+			} else if (attrValueType == AttrValueType.Real) {
 				attrValue = Convert.IsDBNull(pValue.Value) ? 0.0 : (double)pValue.Value;
 				isAttrValueAssigned = !Convert.IsDBNull(pValue.Value);
-			} else if (attrValueType == AttrValueType.TIMESTAMP) {
+			} else if (attrValueType == AttrValueType.DateTime) {
 				attrValue = Convert.IsDBNull(pValue.Value) ? DateConverter.ZeroTimestamp : DateConverter.ToTimestamp((DateTime)pValue.Value);
 				isAttrValueAssigned = !Convert.IsDBNull(pValue.Value);
 			} else {
@@ -507,11 +507,11 @@ public partial class OracleDatabase : IDatabase, ICommandFactory {
 				foreach (var attrDef in aAttrDefs) {
 					ParamDescriptor dbValueType = BinarySpec256G;
 					{
-						if (attrDef.AttrType.ValueType == AttrValueType.BOOLEAN || attrDef.AttrType.ValueType == AttrValueType.INTEGER)
+						if (attrDef.AttrType.ValueType == AttrValueType.Bool || attrDef.AttrType.ValueType == AttrValueType.Integer)
 							dbValueType = Int64ParamType;
-						else if (attrDef.AttrType.ValueType == AttrValueType.DOUBLE)
+						else if (attrDef.AttrType.ValueType == AttrValueType.Real)
 							dbValueType = DoubleBindType;
-						else if (attrDef.AttrType.ValueType == AttrValueType.TIMESTAMP)
+						else if (attrDef.AttrType.ValueType == AttrValueType.DateTime)
 							dbValueType = DateValueParam;
 					}
 
@@ -538,15 +538,15 @@ public partial class OracleDatabase : IDatabase, ICommandFactory {
 						record.AttrDefId = attrDef.Id;
 						record.ValueType = attrDef.AttrType.ValueType;
 
-						if (attrDef.AttrType.ValueType == AttrValueType.CHARACTER || attrDef.AttrType.ValueType == AttrValueType.CLOB) {
+						if (attrDef.AttrType.ValueType == AttrValueType.String || attrDef.AttrType.ValueType == AttrValueType.Enum) {
 							record.AttrValue = (string)pValue.Value;
-						} else if (attrDef.AttrType.ValueType == AttrValueType.BOOLEAN) {
+						} else if (attrDef.AttrType.ValueType == AttrValueType.Bool) {
 							record.AttrValue = Convert.ToInt64(pValue.Value) != 0 ? true : false;
-						} else if (attrDef.AttrType.ValueType == AttrValueType.INTEGER) {
+						} else if (attrDef.AttrType.ValueType == AttrValueType.Integer) {
 							record.AttrValue = Convert.ToInt64(pValue.Value);
-						} else if (attrDef.AttrType.ValueType == AttrValueType.DOUBLE) {
+						} else if (attrDef.AttrType.ValueType == AttrValueType.Real) {
 							record.AttrValue = (double)pValue.Value;
-						} else if (attrDef.AttrType.ValueType == AttrValueType.TIMESTAMP) {
+						} else if (attrDef.AttrType.ValueType == AttrValueType.DateTime) {
 							record.AttrValue = DateConverter.ToTimestamp((DateTime)pValue.Value);
 						} else {
 							ErrorLogger.AssertUnlikely(null, "CDatabaseImpl.ObjectGetAttrValues_Xpm: unknown attribute value type");

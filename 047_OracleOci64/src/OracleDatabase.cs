@@ -461,32 +461,32 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
                 // all are null, the mismatch is logged and the record keeps its default target.
                 if (!Convert.IsDBNull(assPackageIdParam.Value))
                 {
-                    sDetails.TargetType = AnnotationTargetType.PACKAGE;
+                    sDetails.TargetType = AnnotationTargetType.Package;
                     sDetails.TargetId = ((int)assPackageIdParam.Value).ToString(CultureInfo.InvariantCulture);
                 }
                 else if (!Convert.IsDBNull(assAttrTypeIdParam.Value))
                 {
-                    sDetails.TargetType = AnnotationTargetType.ATTR_TYPE;
+                    sDetails.TargetType = AnnotationTargetType.AttrType;
                     sDetails.TargetId = ((int)assAttrTypeIdParam.Value).ToString(CultureInfo.InvariantCulture);
                 }
                 else if (!Convert.IsDBNull(assObjTypeIdParam.Value))
                 {
-                    sDetails.TargetType = AnnotationTargetType.OBJ_TYPE;
+                    sDetails.TargetType = AnnotationTargetType.ObjType;
                     sDetails.TargetId = ((int)assObjTypeIdParam.Value).ToString(CultureInfo.InvariantCulture);
                 }
                 else if (!Convert.IsDBNull(assRelTypeIdParam.Value))
                 {
-                    sDetails.TargetType = AnnotationTargetType.REL_TYPE;
+                    sDetails.TargetType = AnnotationTargetType.RelType;
                     sDetails.TargetId = ((int)assRelTypeIdParam.Value).ToString(CultureInfo.InvariantCulture);
                 }
                 else if (!Convert.IsDBNull(assAttrDefIdParam.Value))
                 {
-                    sDetails.TargetType = AnnotationTargetType.ATTR_DEF;
+                    sDetails.TargetType = AnnotationTargetType.ObjAttrDef;
                     sDetails.TargetId = ((int)assAttrDefIdParam.Value).ToString(CultureInfo.InvariantCulture);
                 }
                 else if (!Convert.IsDBNull(assRelAttrDefIdParam.Value))
                 {
-                    sDetails.TargetType = AnnotationTargetType.REL_ATTR_DEF;
+                    sDetails.TargetType = AnnotationTargetType.RelAttrDef;
                     sDetails.TargetId = ((int)assRelAttrDefIdParam.Value).ToString(CultureInfo.InvariantCulture);
                 }
                 else
@@ -549,29 +549,29 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
             // For an unassigned value, the default is "" for text, false for boolean, 0 for
             // numbers and the default date for dates. isAttrValueAssigned tells a real zero or
             // empty value apart from a missing one.
-            if (attrValueType == AttrValueType.ot_string || attrValueType == AttrValueType.ot_text)
+            if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.Enum)
             {
                 attrValue = Convert.IsDBNull(stringParam.Value) ? "" : (string)stringParam.Value;
                 isAttrValueAssigned = !Convert.IsDBNull(stringParam.Value);
             }
-            else if (attrValueType == AttrValueType.ot_boolean)
+            else if (attrValueType == AttrValueType.Bool)
             {
                 // Integer outputs come back as decimal and are unboxed to decimal before
                 // conversion. Any nonzero value counts as true.
                 attrValue = !Convert.IsDBNull(integerParam.Value) && Convert.ToInt64((decimal)integerParam.Value) != 0;
                 isAttrValueAssigned = !Convert.IsDBNull(integerParam.Value);
             }
-            else if (attrValueType == AttrValueType.ot_integer)
+            else if (attrValueType == AttrValueType.Integer)
             {
                 attrValue = Convert.IsDBNull(integerParam.Value) ? 0 : Convert.ToInt64((decimal)integerParam.Value);
                 isAttrValueAssigned = !Convert.IsDBNull(integerParam.Value);
             }
-            else if (attrValueType == AttrValueType.ot_real)
+            else if (attrValueType == AttrValueType.Real)
             {
                 attrValue = Convert.IsDBNull(realParam.Value) ? 0 : (double)realParam.Value;
                 isAttrValueAssigned = !Convert.IsDBNull(realParam.Value);
             }
-            else if (attrValueType == AttrValueType.ot_date)
+            else if (attrValueType == AttrValueType.DateTime)
             {
                 // Dates are converted to UTC on the way out, and the same conversion is applied in
                 // AnnotationGetAttrValues.
@@ -639,7 +639,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
                     AttrValueRecord stringRecord = new RaltaDor.IceNet.Core.Database.Implementation.AttrValueRecord();
                     stringRecord.ObjId = id;
                     stringRecord.AttrDefId = (reader.GetInt32(0)).ToString(CultureInfo.InvariantCulture);
-                    stringRecord.ValueType = AttrValueType.ot_string;
+                    stringRecord.ValueType = AttrValueType.String;
                     // A null text value becomes "". The integer, real and date loops read column 1
                     // without a null check, so they rely on the procedure returning only non-null
                     // values.
@@ -654,7 +654,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
                     AttrValueRecord integerRecord = new RaltaDor.IceNet.Core.Database.Implementation.AttrValueRecord();
                     integerRecord.ObjId = id;
                     integerRecord.AttrDefId = (reader.GetInt32(0)).ToString(CultureInfo.InvariantCulture);
-                    integerRecord.ValueType = AttrValueType.ot_integer;
+                    integerRecord.ValueType = AttrValueType.Integer;
                     integerRecord.AttrValue = reader.GetInt64(1);
                     records.Add(integerRecord);
                 }
@@ -666,7 +666,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
                     AttrValueRecord realRecord = new RaltaDor.IceNet.Core.Database.Implementation.AttrValueRecord();
                     realRecord.ObjId = id;
                     realRecord.AttrDefId = (reader.GetInt32(0)).ToString(CultureInfo.InvariantCulture);
-                    realRecord.ValueType = AttrValueType.ot_real;
+                    realRecord.ValueType = AttrValueType.Real;
                     realRecord.AttrValue = reader.GetDouble(1);
                     records.Add(realRecord);
                 }
@@ -678,7 +678,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
                     AttrValueRecord dateRecord = new RaltaDor.IceNet.Core.Database.Implementation.AttrValueRecord();
                     dateRecord.ObjId = id;
                     dateRecord.AttrDefId = (reader.GetInt32(0)).ToString(CultureInfo.InvariantCulture);
-                    dateRecord.ValueType = AttrValueType.ot_date;
+                    dateRecord.ValueType = AttrValueType.DateTime;
                     dateRecord.AttrValue = DateConverter.ToUtc(reader.GetDateTime(1));
                     records.Add(dateRecord);
                 }

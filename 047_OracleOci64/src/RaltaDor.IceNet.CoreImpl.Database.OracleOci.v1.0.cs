@@ -340,11 +340,11 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 
 			// Only the attributes stored in the record (not bulk or table attributes) become c_a_
 			// columns of the dedicated table.
-			var recordsUnextended = a_rec.Where(delegate (f4at.RelAttrDefRecord item) { return item.StorageType == f4au.AttrStorageType.Undefined; }).ToArray();
+			var recordsUnextended = a_rec.Where(delegate (f4at.RelAttrDefRecord item) { return item.StorageType == f4au.AttrStorageType.Standard; }).ToArray();
 			// If any attribute is Serializable, the table gets a single c_bulk BLOB column, fed
 			// from t_attrinst_r_bulk.
 			bool recordsContainsSerializable =
-				a_rec.Any(delegate (f4at.RelAttrDefRecord item) { return item.AttrType.ValueType == f4au.AttrValueType.Serializable; });
+				a_rec.Any(delegate (f4at.RelAttrDefRecord item) { return item.AttrType.ValueType == f4au.AttrValueType.Binary; });
 
 			if (isExtended)
 			{

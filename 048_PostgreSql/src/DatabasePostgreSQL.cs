@@ -248,14 +248,14 @@ public partial class CDatabase: IDatabase, ICommandFactory
 
 			// IsDerivedFrom sorts the pairs by supertype and IsDerivedTo sorts them by subtype.
 			// Callers that group the pairs rely on this ordering.
-			if (orderBy == ObjTypeRole.Supertype)
+			if (orderBy == ObjTypeRole.Super)
 				{
 				cmd.CommandText = 
 					"SELECT c_super, c_sub " +
 					"FROM t_inherit " +
 					"ORDER by c_super";
 				}
-			else if (orderBy == ObjTypeRole.Subtype)
+			else if (orderBy == ObjTypeRole.Sub)
 				{
 				cmd.CommandText = 
 					"SELECT c_super, c_sub " +

@@ -346,7 +346,7 @@ public partial class SqlDatabase : IDatabase, ICommandFactory
 				}
 				else if (!Convert.IsDBNull(oPmAssocAttrDefId.Value))
 				{
-					sDetails.TargetType = AnnotationTargetType.AttrDef;
+					sDetails.TargetType = AnnotationTargetType.ObjAttrDef;
 					sDetails.TargetId = ((int)(oPmAssocAttrDefId.Value)).ToString(CultureInfo.InvariantCulture);
 				}
 				else if (!Convert.IsDBNull(oPmAssocRelAttrDefId.Value))
@@ -419,15 +419,15 @@ public partial class SqlDatabase : IDatabase, ICommandFactory
 
 			switch (attrValueType)
 			{
-			case AttrValueType.FreeText:
-			case AttrValueType.Keyword:
+			case AttrValueType.String:
+			case AttrValueType.Enum:
 				// An unassigned value returns a type default ("", false, 0, 0.0 or InitialDate)
 				// with isAttrValueAssigned = false. Callers must check the flag rather than the
 				// value.
 				attrValue = (Convert.IsDBNull(oPmValueText.Value) ? "" : ((string)(oPmValueText.Value)));
 				isAttrValueAssigned = (!Convert.IsDBNull(oPmValueText.Value));
 				break;
-			case AttrValueType.Boolean:
+			case AttrValueType.Bool:
 				// The NULL test must come first, since casting DBNull to long would throw.
 				attrValue = ((!Convert.IsDBNull(oPmValueInteger.Value)) && ((long)(oPmValueInteger.Value) != 0));
 				isAttrValueAssigned = (!Convert.IsDBNull(oPmValueInteger.Value));
@@ -442,7 +442,7 @@ public partial class SqlDatabase : IDatabase, ICommandFactory
 				attrValue = (Convert.IsDBNull(oPmValueDouble.Value) ? (double)(0) : ((double)(oPmValueDouble.Value)));
 				isAttrValueAssigned = (!Convert.IsDBNull(oPmValueDouble.Value));
 				break;
-			case AttrValueType.Date:
+			case AttrValueType.DateTime:
 				// Stored dates pass through ConvertDateFromBackend; the unassigned default does
 				// not.
 				attrValue = (Convert.IsDBNull(oPmValueDate.Value) ? DateUtils.InitialDate : DateUtils.ConvertDateFromBackend((DateTime)(oPmValueDate.Value)));
@@ -505,7 +505,7 @@ public partial class SqlDatabase : IDatabase, ICommandFactory
 					// one.
 					sValueRecord.ObjId = id;
 					sValueRecord.AttrDefId = (oReader.GetInt32(0)).ToString(CultureInfo.InvariantCulture);
-					sValueRecord.ValueType = AttrValueType.FreeText;
+					sValueRecord.ValueType = AttrValueType.String;
 					sValueRecord.AttrValue = oReader.GetString(1);
 
 					aResult.Add(sValueRecord);
@@ -553,7 +553,7 @@ public partial class SqlDatabase : IDatabase, ICommandFactory
 
 					sValueRecord.ObjId = id;
 					sValueRecord.AttrDefId = (oReader.GetInt32(0)).ToString(CultureInfo.InvariantCulture);
-					sValueRecord.ValueType = AttrValueType.Date;
+					sValueRecord.ValueType = AttrValueType.DateTime;
 					sValueRecord.AttrValue = DateUtils.ConvertDateFromBackend(oReader.GetDateTime(1));
 
 					aResult.Add(sValueRecord);
@@ -626,8 +626,8 @@ public partial class SqlDatabase : IDatabase, ICommandFactory
 			// for every matching record.
 			foreach (AttrValueRecord sValue in aAttrValues)
 			{
-				if (sValue.ValueType == AttrValueType.FreeText ||
-					sValue.ValueType == AttrValueType.Keyword)
+				if (sValue.ValueType == AttrValueType.String ||
+					sValue.ValueType == AttrValueType.Enum)
 				{
 					int nAttrDefId = Utils.DecodeId1(sValue.AttrDefId, ParmUtils.DecodeAttrDefId);
 
@@ -649,7 +649,7 @@ public partial class SqlDatabase : IDatabase, ICommandFactory
 			foreach (AttrValueRecord sValue in aAttrValues)
 			{
 				if (sValue.ValueType == AttrValueType.Integer ||
-					sValue.ValueType == AttrValueType.Boolean)
+					sValue.ValueType == AttrValueType.Bool)
 				{
 					int nAttrDefId = Utils.DecodeId1(sValue.AttrDefId, ParmUtils.DecodeAttrDefId);
 
@@ -658,7 +658,7 @@ public partial class SqlDatabase : IDatabase, ICommandFactory
 					// Boolean values are stored in the integer column as 1 or 0;
 					// AnnotationGetAttrValue reads any nonzero value back as true. Integer records
 					// pass AttrValue through unchanged, so it must already hold a long.
-					oPmIntValueInteger.Value = (sValue.ValueType == AttrValueType.Boolean ? (object)(long)(((bool)(sValue.AttrValue)) ? 1 : 0) : sValue.AttrValue);
+					oPmIntValueInteger.Value = (sValue.ValueType == AttrValueType.Bool ? (object)(long)(((bool)(sValue.AttrValue)) ? 1 : 0) : sValue.AttrValue);
 					attrDefId = sValue.AttrDefId;
 
 					oCmdInteger.ExecuteNonQuery();
@@ -694,7 +694,7 @@ public partial class SqlDatabase : IDatabase, ICommandFactory
 
 			foreach (AttrValueRecord sValue in aAttrValues)
 			{
-				if (sValue.ValueType == AttrValueType.Date)
+				if (sValue.ValueType == AttrValueType.DateTime)
 				{
 					int nAttrDefId = Utils.DecodeId1(sValue.AttrDefId, ParmUtils.DecodeAttrDefId);
 

@@ -253,7 +253,7 @@ public void ObjTypeGetRoles(string id, RelDirection direction,
 		SqlParameter p_direction = m_BuildParamIn(cmd,
 			"@direction", xsbynebqtoqq,
 			SqlDatabaseUtil.ToDirectionCodeStr(
-			(direction == RelDirection.From) ?
+			(direction == RelDirection.Forward) ?
 			RaltaDor.IceNet.Core.Model.Direction.From :
 			RaltaDor.IceNet.Core.Model.Direction.To));
 

@@ -31,7 +31,7 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
         // -1 only satisfies definite assignment. Item types other than Class are rejected here,
         // before any connection is acquired, so the procedure always receives a parsed class id.
         var id2 = -1;
-        if(itemType == AuthorizedItemType.Class) {
+        if(itemType == AuthorizedItemType.Object) {
             id2 = SqlDbUtils.ParseId(itemId, BinDaoValChecks.FailInvalidClassId);
         } else {
             DaoFailures.ThrowArgument(null, String.Format(@"Unsupported item type [{0}]",
@@ -65,7 +65,7 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
 
             // The class error code is mapped only for class items, which are the only item type
             // that gets this far.
-            if(itemType == AuthorizedItemType.Class) {
+            if(itemType == AuthorizedItemType.Object) {
                 SqlDbUtils.ThrowOnErrorCode(ex, "PDTX_ADM_PLASS_NEX", 
                                                  () => itemId);
             }
@@ -267,7 +267,7 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
         // As in PolicyRemoveItem, -1 is never sent. Non-class item types raise before the query
         // runs.
         var id2 = -1;
-        if(itemType == AuthorizedItemType.Class) {
+        if(itemType == AuthorizedItemType.Object) {
             id2 = SqlDbUtils.ParseId(itemId, BinDaoValChecks.FailInvalidClassId);
         } else {
             DaoFailures.ThrowArgument(null, String.Format(@"Unsupported item type [{0}]",
@@ -356,10 +356,10 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
             SqlCommand cmd = CreateTextCommand(conn);
             // orderBy picks the sort column only. Both branches return the same two columns in the
             // same order.
-            if(orderBy == ObjTypeRole.Supertype) {
+            if(orderBy == ObjTypeRole.Super) {
                 cmd.CommandText = 
                     "SELECT c_super, c_sub FROM t_inherit ORDER by c_super";
-            } else if(orderBy == ObjTypeRole.Subtype) {
+            } else if(orderBy == ObjTypeRole.Sub) {
                 cmd.CommandText = 
                     "SELECT c_super, c_sub FROM t_inherit ORDER by c_sub";
             } else {

@@ -76,17 +76,17 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     int partyIdNum = knobesavewak.rwhovstgbsmz(scope.faxslpqjfhcp, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhli));
     // The value -1 is sent only if the unsupported-type branch returns instead of throwing.
     int itemIdNum = -1;
-    if (itemType == AuthorizedItemType.FletTable)
+    if (itemType == AuthorizedItemType.Folder)
       itemIdNum = knobesavewak.rwhovstgbsmz(scope.faxslpqjfhcq, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhkp));
-    else if (itemType == AuthorizedItemType.FieldTable)
+    else if (itemType == AuthorizedItemType.Object)
       itemIdNum = knobesavewak.rwhovstgbsmz(scope.faxslpqjfhcq, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhkt));
-    else if (itemType == AuthorizedItemType.FolderSpace)
+    else if (itemType == AuthorizedItemType.Package)
       itemIdNum = knobesavewak.rwhovstgbsmz(scope.faxslpqjfhcq, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhju));
-    else if (itemType == AuthorizedItemType.PageTable)
+    else if (itemType == AuthorizedItemType.Party)
       itemIdNum = knobesavewak.rwhovstgbsmz(scope.faxslpqjfhcq, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhli));
-    else if (itemType == AuthorizedItemType.ScmPackage)
+    else if (itemType == AuthorizedItemType.Policy)
       itemIdNum = knobesavewak.rwhovstgbsmz(scope.faxslpqjfhcq, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhma));
-    else if (itemType == AuthorizedItemType.Resource)
+    else if (itemType == AuthorizedItemType.Profile)
       itemIdNum = knobesavewak.rwhovstgbsmz(scope.faxslpqjfhcq, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhlm));
     else
       fddllecnpdio.ovdrvuahggnz((Exception) null, string.Format("Unsupported authorized item type [{0}]", (object) itemType));
@@ -144,24 +144,24 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     this.nepjchjwapup();
     int partyIdNum = knobesavewak.rwhovstgbsmz(scope.ydrlmnapkyxj, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhli));
     int itemIdNum = -1;
-    if (itemType == AuthorizedItemType.FletTable)
+    if (itemType == AuthorizedItemType.Folder)
       itemIdNum = knobesavewak.rwhovstgbsmz(scope.ydrlmnapkyxk, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhkp));
-    else if (itemType == AuthorizedItemType.FieldTable)
+    else if (itemType == AuthorizedItemType.Object)
       itemIdNum = knobesavewak.rwhovstgbsmz(scope.ydrlmnapkyxk, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhkt));
-    else if (itemType == AuthorizedItemType.FolderSpace)
+    else if (itemType == AuthorizedItemType.Package)
       itemIdNum = knobesavewak.rwhovstgbsmz(scope.ydrlmnapkyxk, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhju));
-    else if (itemType == AuthorizedItemType.PageTable)
+    else if (itemType == AuthorizedItemType.Party)
       itemIdNum = knobesavewak.rwhovstgbsmz(scope.ydrlmnapkyxk, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhli));
-    else if (itemType == AuthorizedItemType.ScmPackage)
+    else if (itemType == AuthorizedItemType.Policy)
       itemIdNum = knobesavewak.rwhovstgbsmz(scope.ydrlmnapkyxk, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhma));
-    else if (itemType == AuthorizedItemType.Resource)
+    else if (itemType == AuthorizedItemType.Profile)
       itemIdNum = knobesavewak.rwhovstgbsmz(scope.ydrlmnapkyxk, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhlm));
     else
       fddllecnpdio.ovdrvuahggnz((Exception) null, string.Format("Unsupported authorized item type [{0}]", (object) itemType));
     // Only Resource items carry the extra guard. The [System.All] grant held by the party named
     // [Administrators] must never be removed, so the refusal is raised before any connection is
     // taken for the delete.
-    if (itemType == AuthorizedItemType.Resource)
+    if (itemType == AuthorizedItemType.Profile)
     {
       bool isFound;
       SysAuthItemRecord sRecord;
@@ -223,17 +223,17 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     fddllecnpdik.pruifpgxhhjj("userName", userName, true);
     this.nepjchjwapur(knobesavewap.fbggowrivtjg);
     int itemIdNum = -1;
-    if (itemType == AuthorizedItemType.FletTable)
+    if (itemType == AuthorizedItemType.Folder)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhkp));
-    else if (itemType == AuthorizedItemType.FieldTable)
+    else if (itemType == AuthorizedItemType.Object)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhkt));
-    else if (itemType == AuthorizedItemType.FolderSpace)
+    else if (itemType == AuthorizedItemType.Package)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhju));
-    else if (itemType == AuthorizedItemType.PageTable)
+    else if (itemType == AuthorizedItemType.Party)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhli));
-    else if (itemType == AuthorizedItemType.ScmPackage)
+    else if (itemType == AuthorizedItemType.Policy)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhma));
-    else if (itemType == AuthorizedItemType.Resource)
+    else if (itemType == AuthorizedItemType.Profile)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhlm));
     else
       fddllecnpdio.ovdrvuahggnz((Exception) null, string.Format("Unsupported authorized item type [{0}]", (object) itemType));
@@ -281,7 +281,7 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     int itemIdNum = -1;
     // Policy authorization is supported only for FieldTable items. Every other type goes to the
     // unsupported-type branch.
-    if (itemType == AuthorizedItemType.FieldTable)
+    if (itemType == AuthorizedItemType.Object)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhkt));
     else
       fddllecnpdio.ovdrvuahggnz((Exception) null, string.Format("Unsupported authorized item type [{0}]", (object) itemType));
@@ -363,17 +363,17 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     // Unlike the methods that change grants, listing needs no call to nepjchjwapup or
     // nepjchjwapur. It only checks the argument.
     int itemIdNum = -1;
-    if (itemType == AuthorizedItemType.FletTable)
+    if (itemType == AuthorizedItemType.Folder)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhkp));
-    else if (itemType == AuthorizedItemType.FieldTable)
+    else if (itemType == AuthorizedItemType.Object)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhkt));
-    else if (itemType == AuthorizedItemType.FolderSpace)
+    else if (itemType == AuthorizedItemType.Package)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhju));
-    else if (itemType == AuthorizedItemType.PageTable)
+    else if (itemType == AuthorizedItemType.Party)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhli));
-    else if (itemType == AuthorizedItemType.ScmPackage)
+    else if (itemType == AuthorizedItemType.Policy)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhma));
-    else if (itemType == AuthorizedItemType.Resource)
+    else if (itemType == AuthorizedItemType.Profile)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhlm));
     else
       fddllecnpdio.ovdrvuahggnz((Exception) null, string.Format("Unsupported authorized item type [{0}]", (object) itemType));

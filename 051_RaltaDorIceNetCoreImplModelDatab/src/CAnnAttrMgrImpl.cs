@@ -298,7 +298,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			CCheckUtil.CheckNotNull ("pAttrDef", pAttrDef);
 			
 			// CText is accepted next to CString, because both are held as string values.
-			if (pAttrDef.AttrType.ValueType != AttrValueType.CString && pAttrDef.AttrType.ValueType != AttrValueType.CText) {
+			if (pAttrDef.AttrType.ValueType != AttrValueType.String && pAttrDef.AttrType.ValueType != AttrValueType.Enum) {
 				ThrowUtil.TAttrValueTypeIncompatible (
 					null, mObject.Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (string));
 			}	
@@ -340,7 +340,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{	
 			CCheckUtil.CheckNotNull ("pAttrDef", pAttrDef);
 			
-			if (pAttrDef.AttrType.ValueType != AttrValueType.CBoolean) {
+			if (pAttrDef.AttrType.ValueType != AttrValueType.Bool) {
 				ThrowUtil.TAttrValueTypeIncompatible (
 					null, mObject.Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (bool));
 			}	
@@ -381,7 +381,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{	
 			CCheckUtil.CheckNotNull ("pAttrDef", pAttrDef);
 			
-			if (pAttrDef.AttrType.ValueType != AttrValueType.CLong) {
+			if (pAttrDef.AttrType.ValueType != AttrValueType.Integer) {
 				ThrowUtil.TAttrValueTypeIncompatible (
 					null, mObject.Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (long));
 			}	
@@ -419,7 +419,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{	
 			CCheckUtil.CheckNotNull ("pAttrDef", pAttrDef);
 			
-			if (pAttrDef.AttrType.ValueType != AttrValueType.CDouble) {
+			if (pAttrDef.AttrType.ValueType != AttrValueType.Real) {
 				ThrowUtil.TAttrValueTypeIncompatible (
 					null, mObject.Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (double));
 			}	
@@ -457,7 +457,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{	
 			CCheckUtil.CheckNotNull ("pAttrDef", pAttrDef);
 			
-			if (pAttrDef.AttrType.ValueType != AttrValueType.CDateTime) {
+			if (pAttrDef.AttrType.ValueType != AttrValueType.DateTime) {
 				ThrowUtil.TAttrValueTypeIncompatible (
 					null, mObject.Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (DateTime));
 			}	
@@ -880,7 +880,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 								// For types that are not extended, booleans come back from the
 								// store as a long 0 or 1 and are turned into bool here. Example:
 								// 1L becomes true and 0L becomes false.
-								if (lType == AttrValueType.CBoolean && !mObject.nksgpc.yempfs.IsExtended (lAttrDef.ObjType)) {
+								if (lType == AttrValueType.Bool && !mObject.nksgpc.yempfs.IsExtended (lAttrDef.ObjType)) {
 									lValue.Value = (long) lRecord.AttrValue != 0L;
 								} else {
 									lValue.Value = lRecord.AttrValue;
@@ -1253,7 +1253,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{
 			AttrValueType lType = pAttrDef.AttrType.ValueType;
 			
-			if (lType == AttrValueType.CString || lType == AttrValueType.CText) {
+			if (lType == AttrValueType.String || lType == AttrValueType.Enum) {
 				if (!(attrValue is string)) {
 					ThrowUtil.TAttrValueTypeIncompatible (
 						null, mObject.Id, pAttrDef.ObjType.Name, pAttrDef.Name, lType, attrValue.GetType ());
@@ -1272,19 +1272,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// Strings return early. All other types fall through to the end of the if chain.
 				return;
 			}
-			else if (lType == AttrValueType.CBoolean) {	
+			else if (lType == AttrValueType.Bool) {	
 				if (!(attrValue is bool)) {
 					ThrowUtil.TAttrValueTypeIncompatible (
 						null, mObject.Id, pAttrDef.ObjType.Name, pAttrDef.Name, lType, attrValue.GetType ());
 				}
 			}
-			else if (lType == AttrValueType.CLong) {	
+			else if (lType == AttrValueType.Integer) {	
 				if (!(attrValue is long)) {
 					ThrowUtil.TAttrValueTypeIncompatible (
 						null, mObject.Id, pAttrDef.ObjType.Name, pAttrDef.Name, lType, attrValue.GetType ());
 				}
 			}
-			else if (lType == AttrValueType.CDouble) {		
+			else if (lType == AttrValueType.Real) {		
 				if (!(attrValue is double)) {
 					ThrowUtil.TAttrValueTypeIncompatible (
 						null, mObject.Id, pAttrDef.ObjType.Name, pAttrDef.Name, lType, attrValue.GetType ());
@@ -1301,7 +1301,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 					ThrowUtil.TAttrValueOutOfRange (null, mObject.Id, pAttrDef.ObjType.Name, pAttrDef.Name);			    	
 			  }
 			}
-			else if (lType == AttrValueType.CDateTime) {		
+			else if (lType == AttrValueType.DateTime) {		
 				if (!(attrValue is DateTime)) {
 					ThrowUtil.TAttrValueTypeIncompatible (
 						null, mObject.Id, pAttrDef.ObjType.Name, pAttrDef.Name, lType, attrValue.GetType ());

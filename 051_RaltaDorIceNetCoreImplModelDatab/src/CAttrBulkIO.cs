@@ -63,18 +63,18 @@ public sealed class CAttrBulkReader : IDisposable
           if (dictAttrDefIndex.TryGetValue(attrDefId, out attrIndex)) {
             // Same filter as the writer: values of a bulk object type, or attributes stored as
             // bulk, are taken; anything else in the blob is ignored and stays unassigned.
-            if (aValueSet[attrIndex].AttrDef.ObjType.IsBulk || aValueSet[attrIndex].AttrDef.StorageType == Core.Model.AttrStorageType.ltBulk) {
+            if (aValueSet[attrIndex].AttrDef.ObjType.IsBulk || aValueSet[attrIndex].AttrDef.StorageType == Core.Model.AttrStorageType.Bulk) {
               switch (aValueSet[attrIndex].AttrDef.AttrType.ValueType) {
-              case Core.Model.AttrValueType.ltUnitAttr :
-              case Core.Model.AttrValueType.ltString   : aValueSet[attrIndex].Value = strVal;                                                        break;
+              case Core.Model.AttrValueType.Enum :
+              case Core.Model.AttrValueType.String   : aValueSet[attrIndex].Value = strVal;                                                        break;
               // An empty string becomes zero rather than failing to parse; the writer never emits
               // empty integers, so this only covers blobs from elsewhere.
-              case Core.Model.AttrValueType.ltInteger  : aValueSet[attrIndex].Value = strVal != "" ? Int64.Parse(strVal, CultureInfo.InvariantCulture) : 0; break;
+              case Core.Model.AttrValueType.Integer  : aValueSet[attrIndex].Value = strVal != "" ? Int64.Parse(strVal, CultureInfo.InvariantCulture) : 0; break;
               // Only "t" reads as true; "f" and any other text read as false.
-              case Core.Model.AttrValueType.ltBoolean  : aValueSet[attrIndex].Value = strVal != "" ? (strVal == "t") : false;;                        break;
-              case Core.Model.AttrValueType.ltFloat    : aValueSet[attrIndex].Value = strVal != "" ? Double.Parse(strVal, CultureInfo.InvariantCulture) : 0; break;
+              case Core.Model.AttrValueType.Bool  : aValueSet[attrIndex].Value = strVal != "" ? (strVal == "t") : false;;                        break;
+              case Core.Model.AttrValueType.Real    : aValueSet[attrIndex].Value = strVal != "" ? Double.Parse(strVal, CultureInfo.InvariantCulture) : 0; break;
               // An empty date maps to the shared unassigned date marker instead of a parsed value.
-              case Core.Model.AttrValueType.ltDateTime : aValueSet[attrIndex].Value = strVal != "" ? DateTimeExtensions.ParseUtcString(strVal) : DateTimeExtensions.MIN_UTC_VALUE; break;
+              case Core.Model.AttrValueType.DateTime : aValueSet[attrIndex].Value = strVal != "" ? DateTimeExtensions.ParseUtcString(strVal) : DateTimeExtensions.MIN_UTC_VALUE; break;
               default : throw ExceptionHelper.CreateRuntimeError1001(null, "CAttrBulkReader.ReadAttributes(...): AttrValueType mismatch.");
               }
               // Set only after a successful conversion; a parse exception leaves this slot
@@ -135,14 +135,14 @@ public sealed class CAttrBulkReader : IDisposable
           if (dictAttrDefIndex.TryGetValue(attrDefId, out attrIndex)) {
             // Relationship attributes have no owning bulk object type, so only the bulk storage
             // type selects them here.
-            if (aValueSet[attrIndex].AttrDef.StorageType == Core.Model.AttrStorageType.ltBulk) {
+            if (aValueSet[attrIndex].AttrDef.StorageType == Core.Model.AttrStorageType.Bulk) {
               switch (aValueSet[attrIndex].AttrDef.AttrType.ValueType) {
-              case Core.Model.AttrValueType.ltUnitAttr :
-              case Core.Model.AttrValueType.ltString   : aValueSet[attrIndex].Value = strVal;                                                        break;
-              case Core.Model.AttrValueType.ltInteger  : aValueSet[attrIndex].Value = strVal != "" ? Int64.Parse(strVal, CultureInfo.InvariantCulture) : 0; break;
-              case Core.Model.AttrValueType.ltBoolean  : aValueSet[attrIndex].Value = strVal != "" ? (strVal == "t") : false;;                        break;
-              case Core.Model.AttrValueType.ltFloat    : aValueSet[attrIndex].Value = strVal != "" ? Double.Parse(strVal, CultureInfo.InvariantCulture) : 0; break;
-              case Core.Model.AttrValueType.ltDateTime : aValueSet[attrIndex].Value = strVal != "" ? DateTimeExtensions.ParseUtcString(strVal) : DateTimeExtensions.MIN_UTC_VALUE; break;
+              case Core.Model.AttrValueType.Enum :
+              case Core.Model.AttrValueType.String   : aValueSet[attrIndex].Value = strVal;                                                        break;
+              case Core.Model.AttrValueType.Integer  : aValueSet[attrIndex].Value = strVal != "" ? Int64.Parse(strVal, CultureInfo.InvariantCulture) : 0; break;
+              case Core.Model.AttrValueType.Bool  : aValueSet[attrIndex].Value = strVal != "" ? (strVal == "t") : false;;                        break;
+              case Core.Model.AttrValueType.Real    : aValueSet[attrIndex].Value = strVal != "" ? Double.Parse(strVal, CultureInfo.InvariantCulture) : 0; break;
+              case Core.Model.AttrValueType.DateTime : aValueSet[attrIndex].Value = strVal != "" ? DateTimeExtensions.ParseUtcString(strVal) : DateTimeExtensions.MIN_UTC_VALUE; break;
               default : throw ExceptionHelper.CreateRuntimeError1001(null, "CAttrBulkReader.ReadAttributes(...): AttrValueType mismatch.");
               }
               aValueSet[attrIndex].IsValueAssigned = true;
@@ -212,18 +212,18 @@ public sealed class CAttrBulkWriter : IDisposable
     foreach (Core.Model.AttrValue attrib in aAttribs) {
       if (attrib.IsValueAssigned) {
         // Must match the reader's filter exactly, or written values would be dropped on load.
-        if (attrib.AttrDef.ObjType.IsBulk || attrib.AttrDef.StorageType == Core.Model.AttrStorageType.ltBulk) {
+        if (attrib.AttrDef.ObjType.IsBulk || attrib.AttrDef.StorageType == Core.Model.AttrStorageType.Bulk) {
           mWriter.WriteStartElement("a");
           mWriter.WriteAttributeString("id", attrib.AttrDef.Id);
           switch (attrib.AttrDef.AttrType.ValueType) {
-          case Core.Model.AttrValueType.ltUnitAttr :
-          case Core.Model.AttrValueType.ltString   : mWriter.WriteString((String)  attrib.Value);                                           break;
-          case Core.Model.AttrValueType.ltBoolean  : mWriter.WriteString((Boolean) attrib.Value ? "t" : "f");                               break;
+          case Core.Model.AttrValueType.Enum :
+          case Core.Model.AttrValueType.String   : mWriter.WriteString((String)  attrib.Value);                                           break;
+          case Core.Model.AttrValueType.Bool  : mWriter.WriteString((Boolean) attrib.Value ? "t" : "f");                               break;
           // Invariant culture keeps the text parseable by the reader on any machine; 1.5 is
           // written as "1.5", never "1,5".
-          case Core.Model.AttrValueType.ltInteger  : mWriter.WriteString(((Int64)  attrib.Value).ToString(CultureInfo.InvariantCulture)); break;
-          case Core.Model.AttrValueType.ltFloat    : mWriter.WriteString(((Double) attrib.Value).ToString(CultureInfo.InvariantCulture)); break;
-          case Core.Model.AttrValueType.ltDateTime : mWriter.WriteString(DateTimeExtensions.ToUtcString((DateTime) attrib.Value));        break;
+          case Core.Model.AttrValueType.Integer  : mWriter.WriteString(((Int64)  attrib.Value).ToString(CultureInfo.InvariantCulture)); break;
+          case Core.Model.AttrValueType.Real    : mWriter.WriteString(((Double) attrib.Value).ToString(CultureInfo.InvariantCulture)); break;
+          case Core.Model.AttrValueType.DateTime : mWriter.WriteString(DateTimeExtensions.ToUtcString((DateTime) attrib.Value));        break;
           default : throw ExceptionHelper.CreateRuntimeError1001(null, "CAttrBulkWriter.WriteAttributes(...): AttrValueType mismatch.");
           }
           mWriter.WriteEndElement();
@@ -266,16 +266,16 @@ public sealed class CAttrBulkWriter : IDisposable
     foreach (Core.Model.RelAttrValue attrib in aAttribs) {
       // Unassigned values are not written at all, so after a round trip they stay unassigned in
       // the reader's preallocated array.
-      if (attrib.IsValueAssigned && attrib.AttrDef.StorageType == Core.Model.AttrStorageType.ltBulk) {
+      if (attrib.IsValueAssigned && attrib.AttrDef.StorageType == Core.Model.AttrStorageType.Bulk) {
         mWriter.WriteStartElement("a");
         mWriter.WriteAttributeString("id", attrib.AttrDef.Id);
         switch (attrib.AttrDef.AttrType.ValueType) {
-        case Core.Model.AttrValueType.ltUnitAttr :
-        case Core.Model.AttrValueType.ltString   : mWriter.WriteString((String)  attrib.Value);                                           break;
-        case Core.Model.AttrValueType.ltBoolean  : mWriter.WriteString((Boolean) attrib.Value ? "t" : "f");                               break;
-        case Core.Model.AttrValueType.ltInteger  : mWriter.WriteString(((Int64)  attrib.Value).ToString(CultureInfo.InvariantCulture)); break;
-        case Core.Model.AttrValueType.ltFloat    : mWriter.WriteString(((Double) attrib.Value).ToString(CultureInfo.InvariantCulture)); break;
-        case Core.Model.AttrValueType.ltDateTime : mWriter.WriteString(DateTimeExtensions.ToUtcString((DateTime) attrib.Value));        break;
+        case Core.Model.AttrValueType.Enum :
+        case Core.Model.AttrValueType.String   : mWriter.WriteString((String)  attrib.Value);                                           break;
+        case Core.Model.AttrValueType.Bool  : mWriter.WriteString((Boolean) attrib.Value ? "t" : "f");                               break;
+        case Core.Model.AttrValueType.Integer  : mWriter.WriteString(((Int64)  attrib.Value).ToString(CultureInfo.InvariantCulture)); break;
+        case Core.Model.AttrValueType.Real    : mWriter.WriteString(((Double) attrib.Value).ToString(CultureInfo.InvariantCulture)); break;
+        case Core.Model.AttrValueType.DateTime : mWriter.WriteString(DateTimeExtensions.ToUtcString((DateTime) attrib.Value));        break;
         default : throw ExceptionHelper.CreateRuntimeError1001(null, "CAttrBulkWriter.WriteAttributes(...): AttrValueType mismatch.");
         }
         mWriter.WriteEndElement();

@@ -77,13 +77,13 @@ public sealed class CAttrTableReader : IDisposable
           string strVal = mReader.ReadString();
           if (strVal.Length > 0) {
             switch (attrDef.AttrType.ValueType) {
-            case AttrValueType.ltUnitAttr :
-            case AttrValueType.ltString   : rowValues[headerPositions[index]].Value = strVal;                                                         break;
-            case AttrValueType.ltInteger  : rowValues[headerPositions[index]].Value = Int64.Parse(strVal, CultureInfo.InvariantCulture);              break;
+            case AttrValueType.Enum :
+            case AttrValueType.String   : rowValues[headerPositions[index]].Value = strVal;                                                         break;
+            case AttrValueType.Integer  : rowValues[headerPositions[index]].Value = Int64.Parse(strVal, CultureInfo.InvariantCulture);              break;
             // Only "t" reads as true; any other non-empty text is false.
-            case AttrValueType.ltBoolean  : rowValues[headerPositions[index]].Value = strVal == "t";                                                  break;                            
-            case AttrValueType.ltFloat    : rowValues[headerPositions[index]].Value = Double.Parse(strVal, CultureInfo.InvariantCulture);             break;
-            case AttrValueType.ltDateTime : rowValues[headerPositions[index]].Value = DateTimeExtensions.ParseUtcString(strVal);                           break;
+            case AttrValueType.Bool  : rowValues[headerPositions[index]].Value = strVal == "t";                                                  break;                            
+            case AttrValueType.Real    : rowValues[headerPositions[index]].Value = Double.Parse(strVal, CultureInfo.InvariantCulture);             break;
+            case AttrValueType.DateTime : rowValues[headerPositions[index]].Value = DateTimeExtensions.ParseUtcString(strVal);                           break;
             default : throw ExceptionHelper.CreateRuntimeError1001(null, "CAttrTableReader.ReadAttributes(...): AttrValueType mismatch.");
             }
           } else {
@@ -143,7 +143,7 @@ public sealed class CAttrTableReader : IDisposable
     List<IAttrDef> table = new List<IAttrDef>();
 
     foreach (var attr in attrs) {
-      if (attr.StorageType == AttrStorageType.ltTable) {
+      if (attr.StorageType == AttrStorageType.Table) {
         table.Add(attr);
       }
     }
@@ -204,7 +204,7 @@ public sealed class CAttrTableWriter : IDisposable
       // Collect schema table attributes
       attrs = new List<string>(headers.Length);
       for (int i = 0; i < headers.Length; i++) {
-        if (headers[i].StorageType == RaltaDor.IceNet.Core.Model.AttrStorageType.ltTable) {
+        if (headers[i].StorageType == RaltaDor.IceNet.Core.Model.AttrStorageType.Table) {
           attrs.Add(headers[i].Id);
         }
       }
@@ -214,7 +214,7 @@ public sealed class CAttrTableWriter : IDisposable
 
       // Header row
       for (int j = 0; j < ltValues[0].Length; j++) {
-        if (ltValues[0][j].AttrDef.StorageType != RaltaDor.IceNet.Core.Model.AttrStorageType.ltTable) {
+        if (ltValues[0][j].AttrDef.StorageType != RaltaDor.IceNet.Core.Model.AttrStorageType.Table) {
           ExceptionHelper.ThrowModelError2809(null, mObjId, ltValues[0][j].AttrDef.ObjType.Name, ltValues[0][j].AttrDef.Name);
         }
         if (!attrs.Contains(ltValues[0][j].AttrDef.Id)) {
@@ -240,22 +240,22 @@ public sealed class CAttrTableWriter : IDisposable
           string vStd = string.Empty; 
           if (rowValues[x].IsValueAssigned) {
             switch ((rowValues[x].AttrDef.AttrType.ValueType)) {
-            case RaltaDor.IceNet.Core.Model.AttrValueType.ltUnitAttr : 
-            case RaltaDor.IceNet.Core.Model.AttrValueType.ltString : 
+            case RaltaDor.IceNet.Core.Model.AttrValueType.Enum : 
+            case RaltaDor.IceNet.Core.Model.AttrValueType.String : 
                 // Null stored in an assigned slot is written as the type's empty or zero text, so
                 // it reads back as that value, not null.
                 vStd = (string)(rowValues[x].Value ?? ""); 
                 break;
-            case RaltaDor.IceNet.Core.Model.AttrValueType.ltInteger : 
+            case RaltaDor.IceNet.Core.Model.AttrValueType.Integer : 
                 vStd = ((Int64)(rowValues[x].Value ?? 0L)).ToString(CultureInfo.InvariantCulture); 
                 break;
-            case RaltaDor.IceNet.Core.Model.AttrValueType.ltBoolean : 
+            case RaltaDor.IceNet.Core.Model.AttrValueType.Bool : 
                 vStd = ((Boolean)(rowValues[x].Value ?? false)) ? "t" : "f"; 
                 break;
-            case RaltaDor.IceNet.Core.Model.AttrValueType.ltFloat : 
+            case RaltaDor.IceNet.Core.Model.AttrValueType.Real : 
                 vStd = ((Double)(rowValues[x].Value ?? 0.0)).ToString(CultureInfo.InvariantCulture); 
                 break;
-            case RaltaDor.IceNet.Core.Model.AttrValueType.ltDateTime : 
+            case RaltaDor.IceNet.Core.Model.AttrValueType.DateTime : 
                 vStd = DateTimeExtensions.ToUtcString((DateTime)(rowValues[x].Value ?? DateTimeExtensions.MIN_UTC_VALUE)); 
                 break;   
             default :  throw ExceptionHelper.CreateRuntimeError1001(null, "CAttrTableWriter.WriteAttributes(...): AttrValueType mismatch."); 

@@ -1445,7 +1445,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 AnnotationRecord[] sAnnotationRecords;
 
-                Database.AnnotationGetList(pAnnotationType.Id, true, AnnotationTargetType.Object,
+                Database.AnnotationGetList(pAnnotationType.Id, true, AnnotationTargetType.ObjType,
                                            null,
                                            null,
                                            out sAnnotationRecords);

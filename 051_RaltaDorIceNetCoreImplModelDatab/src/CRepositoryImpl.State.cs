@@ -2145,7 +2145,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             try
             {
                 PartyRecord[] records;
-                Database.PartyGetList(PartyRole.Any, "", out records);
+                Database.PartyGetList(PartyRole.All, "", out records);
 
                 var result = new List<IParty>(records.Length);
 

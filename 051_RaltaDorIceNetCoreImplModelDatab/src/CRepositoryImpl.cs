@@ -756,7 +756,7 @@ public class aqdjre : aqdjtv
 
 			// Outgoing selects relationship types for which the object type is the source; every
 			// other direction selects those for which it is the target.
-			List<CModelCache.RelType> ptRelTypeEntries = direction == RelDirection.Outgoing
+			List<CModelCache.RelType> ptRelTypeEntries = direction == RelDirection.Forward
 				? pEntry.RelTypesForward
 				: pEntry.RelTypesReverse;
 

@@ -212,7 +212,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             object value = null;
 
             // The bulk flag has to get the value from the bulk attribute information
-            if (pAttrDef.ObjType.IsBulk || pAttrDef.StorageType == AttrStorageType.StorageBulk)
+            if (pAttrDef.ObjType.IsBulk || pAttrDef.StorageType == AttrStorageType.Bulk)
             {
                oTarget.nksgpc.yempfr.ObjectGetAttrBulk (((IObject)oTarget).Id, out var data);
 
@@ -317,7 +317,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
          // A mismatch between the requested CLR type and the declared value type is an error, not
          // a false result. False means only "not assigned".
-         if (pAttrDef.AttrType.ValueType != AttrValueType.AttrTypeString && pAttrDef.AttrType.ValueType != AttrValueType.AttrTypeStringRef)
+         if (pAttrDef.AttrType.ValueType != AttrValueType.String && pAttrDef.AttrType.ValueType != AttrValueType.Enum)
          {
             ExceptionHelper.ThrowModelError2805(null,
                ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (string));
@@ -357,7 +357,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       {
          CImplUtil.CheckObjectArg ("pAttrDef", pAttrDef);
 
-         if (pAttrDef.AttrType.ValueType != AttrValueType.AttrTypeBool)
+         if (pAttrDef.AttrType.ValueType != AttrValueType.Bool)
          {
             ExceptionHelper.ThrowModelError2805(null,
                ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (bool));
@@ -394,7 +394,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       {
          CImplUtil.CheckObjectArg ("pAttrDef", pAttrDef);
 
-         if (pAttrDef.AttrType.ValueType != AttrValueType.AttrTypeInt)
+         if (pAttrDef.AttrType.ValueType != AttrValueType.Integer)
          {
             ExceptionHelper.ThrowModelError2805(null,
                ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (long));
@@ -430,7 +430,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       {
          CImplUtil.CheckObjectArg ("pAttrDef", pAttrDef);
 
-         if (pAttrDef.AttrType.ValueType != AttrValueType.AttrTypeFloat)
+         if (pAttrDef.AttrType.ValueType != AttrValueType.Real)
          {
             ExceptionHelper.ThrowModelError2805(null,
                ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (double));
@@ -466,7 +466,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       {
          CImplUtil.CheckObjectArg ("pAttrDef", pAttrDef);
 
-         if (pAttrDef.AttrType.ValueType != AttrValueType.AttrTypeDate)
+         if (pAttrDef.AttrType.ValueType != AttrValueType.DateTime)
          {
             ExceptionHelper.ThrowModelError2805(null,
                ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (DateTime));
@@ -639,12 +639,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             AttrValue[] aValues = null;
 
             int idx = -1;
-            if (pAttrDef.ObjType.IsBulk || pAttrDef.StorageType == AttrStorageType.StorageBulk)
+            if (pAttrDef.ObjType.IsBulk || pAttrDef.StorageType == AttrStorageType.Bulk)
             {
                // The full set of bulk definitions of the type hierarchy is collected because the
                // bulk block is rewritten as a whole. Writing only this one attribute would drop
                // every other stored bulk value.
-               aValues = ((IObject)oTarget).ObjType.GetAttrDefs (true).Where (attrDef => attrDef.StorageType == AttrStorageType.StorageBulk || attrDef.ObjType.IsBulk)
+               aValues = ((IObject)oTarget).ObjType.GetAttrDefs (true).Where (attrDef => attrDef.StorageType == AttrStorageType.Bulk || attrDef.ObjType.IsBulk)
                   .ToList ().Select (attrDef => { return new AttrValue {AttrDef = attrDef, IsValueAssigned = false, Value = null}; }).ToList ().ToArray ();
                // Loads the current values first, so the untouched bulk attributes are written back
                // unchanged.
@@ -663,7 +663,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                // For bulk attributes the old value is already in aValues, so no second read is
                // needed.
-               if (pAttrDef.ObjType.IsBulk || pAttrDef.StorageType == AttrStorageType.StorageBulk)
+               if (pAttrDef.ObjType.IsBulk || pAttrDef.StorageType == AttrStorageType.Bulk)
                {
                   wasAssigned = aValues[idx].IsValueAssigned;
                   oldValue = aValues[idx].Value;
@@ -683,7 +683,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
 
             // set new attribute
-            if (pAttrDef.ObjType.IsBulk || pAttrDef.StorageType == AttrStorageType.StorageBulk)
+            if (pAttrDef.ObjType.IsBulk || pAttrDef.StorageType == AttrStorageType.Bulk)
             {
                // Null clears only the assigned flag. The stale Value stays in the array, so
                // serialization has to go by the flag.
@@ -887,7 +887,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                if (attrDef.StorageType != AttrStorageType.Table)
                {
                   // bulk attribute?
-                  if (attrDef.ObjType.IsBulk || attrDef.StorageType == AttrStorageType.StorageBulk)
+                  if (attrDef.ObjType.IsBulk || attrDef.StorageType == AttrStorageType.Bulk)
                   {
                      hasBulkAttrs = true;
 
@@ -908,7 +908,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                            // Regular storage returns bool values as long, so they are converted
                            // here: 0 → false, any other number → true. Extended storage already
                            // returns them as bool.
-                           if (type == AttrValueType.AttrTypeBool && !((IDatabaseRepository)oTarget.nksgpc.yempfs).IsExtended (attrDef.ObjType))
+                           if (type == AttrValueType.Bool && !((IDatabaseRepository)oTarget.nksgpc.yempfs).IsExtended (attrDef.ObjType))
                            {
                               attrValue.Value = ((long)value.AttrValue) != 0L;
                            }
@@ -1040,8 +1040,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          // before calling.
          switch (type)
          {
-            case AttrValueType.AttrTypeString:
-            case AttrValueType.AttrTypeStringRef:
+            case AttrValueType.String:
+            case AttrValueType.Enum:
                if (!(attrValue is string))
                {
                   ExceptionHelper.ThrowModelError2805(null, ((IObject)oTarget).Id,
@@ -1058,7 +1058,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                // The content check applies to every string, whatever its storage.
                CImplUtil.CheckStringContent ("attrValue", (string)attrValue);
                break;
-            case AttrValueType.AttrTypeBool:
+            case AttrValueType.Bool:
                if (!(attrValue is bool))
                {
                   ExceptionHelper.ThrowModelError2805(null, ((IObject)oTarget).Id,
@@ -1066,7 +1066,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                }
 
                break;
-            case AttrValueType.AttrTypeInt:
+            case AttrValueType.Integer:
                // Int attributes accept only long. A boxed int is rejected, not widened.
                if (!(attrValue is long))
                {
@@ -1075,7 +1075,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                }
 
                break;
-            case AttrValueType.AttrTypeFloat:
+            case AttrValueType.Real:
                // Float attributes accept only double, so a float or decimal is rejected.
                if (!(attrValue is double))
                {
@@ -1091,7 +1091,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                }
 
                break;
-            case AttrValueType.AttrTypeDate:
+            case AttrValueType.DateTime:
                if (!(attrValue is DateTime))
                {
                   ExceptionHelper.ThrowModelError2805(null, ((IObject)oTarget).Id,
@@ -1190,7 +1190,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                      aValue.AttrDef.ObjType.Name, aValue.AttrDef.Name);
                }
                // bulk attribute?
-               else if (aValue.AttrDef.ObjType.IsBulk || aValue.AttrDef.StorageType == AttrStorageType.StorageBulk)
+               else if (aValue.AttrDef.ObjType.IsBulk || aValue.AttrDef.StorageType == AttrStorageType.Bulk)
                {
                   bulkFlag = true;
                }
@@ -1299,7 +1299,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                }
 
                // If some attributes are assigned (has a value), store/delete/update bulk data to/from the database.
-               if (attrValues.Any (value => value.IsValueAssigned && (value.AttrDef.ObjType.IsBulk || value.AttrDef.StorageType == AttrStorageType.StorageBulk)))
+               if (attrValues.Any (value => value.IsValueAssigned && (value.AttrDef.ObjType.IsBulk || value.AttrDef.StorageType == AttrStorageType.Bulk)))
                {
                   // The full value array is passed to the serializer, not a bulk-only subset.
                   var dataBulk = CAttrBulkWriter.WriteAttributesToBytes(attrValues);

@@ -183,12 +183,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         // Inherited relation types are included, so every extended relation type that can reach
         // this type through inheritance gets its role prepared for removal.
-        foreach (aqdjtn relType in GetRelTypes(RelDirection.Output, true))
+        foreach (aqdjtn relType in GetRelTypes(RelDirection.Forward, true))
         {
           if (relType.rcgyxt)
             Database.RelTypeDeleteRolePrepare_Xpm(((IRelType)relType).Id, Direction.From, new string[] { mId });
         }
-        foreach (aqdjtn relType in GetRelTypes(RelDirection.Input, true))
+        foreach (aqdjtn relType in GetRelTypes(RelDirection.Reverse, true))
         {
           if (relType.rcgyxt)
             Database.RelTypeDeleteRolePrepare_Xpm(((IRelType)relType).Id, Direction.To, new string[] { mId });
@@ -487,7 +487,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
       try
       {
-        if (direction == RelDirection.Output)
+        if (direction == RelDirection.Forward)
         {
           if (mRelTypesOutputsRead == false)
           {
@@ -608,7 +608,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             foreach (IObjType item in ModelUtils.GetTypeAndAllSubtypes(this, true))
             {
-              if (item.GetRelTypes(RelDirection.Output, true).Length > 0 || item.GetRelTypes(RelDirection.Input, true).Length > 0)
+              if (item.GetRelTypes(RelDirection.Forward, true).Length > 0 || item.GetRelTypes(RelDirection.Reverse, true).Length > 0)
                 PError.ObjTypeAddSupertype4(null, item.Name);
               if (AnyRepository.IsExtended(item))
                 PError.ObjTypeAddSupertype5(null, item.Name);
@@ -692,9 +692,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       {
         pSupertypes.Add(pItem);
 
-        foreach (var item in pItem.GetRelTypes(RelDirection.Output, false))
+        foreach (var item in pItem.GetRelTypes(RelDirection.Forward, false))
           pRelTypes.Add(item);
-        foreach (var item in pItem.GetRelTypes(RelDirection.Input, false))
+        foreach (var item in pItem.GetRelTypes(RelDirection.Reverse, false))
           pRelTypeInputs.Add(item);
 
         foreach (var item in pItem.GetSupertypes())
@@ -929,9 +929,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         string defId;
         Database.ObjTypeCreateAttrDef(mId, pAttrType.Id, name, displayName, description,
-          AttrStorageType.Normal, false, -1, out defId);
+          AttrStorageType.Standard, false, -1, out defId);
         attrDef = new aqdjry(defId, name, displayName, description,
-          AttrStorageType.Normal, false, this, pAttrType);
+          AttrStorageType.Standard, false, this, pAttrType);
 
         mAttrDefs.Add(attrDef);
 
@@ -1479,7 +1479,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         }
         else if (pTarget is IAttrDef)
         {
-          targetType = AnnotationTargetType.AttrDef;
+          targetType = AnnotationTargetType.ObjAttrDef;
           targetId = ((IAttrDef)pTarget).Id;
         }
         else if (pTarget is IRelAttrDef)

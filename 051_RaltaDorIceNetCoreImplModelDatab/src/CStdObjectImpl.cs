@@ -290,7 +290,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             List<EventImpl> oEvents = this.GetEventImpls<EventImpl>();
 
             if(oEvents != null) {
-                if(order == ObjectEventOrder.GoesFirst) {
+                if(order == ObjectEventOrder.FifoOrder) {
                     for(int i = 0; i < oEvents.Count; i++) {
                         oEvents[i].Execute(args);
                     }
@@ -963,13 +963,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             CheckWriteAccess();
 
             try {
-                IRelType[] aSourceRelationships = pObjType.GetRelTypes(RelDirection.Source, true);
-                IRelType[] aTargetRelationships = pObjType.GetRelTypes(RelDirection.Target, true);
+                IRelType[] aSourceRelationships = pObjType.GetRelTypes(RelDirection.Forward, true);
+                IRelType[] aTargetRelationships = pObjType.GetRelTypes(RelDirection.Reverse, true);
 
                 // Relationships whose type the new object type does not allow as source are
                 // destroyed before the type is changed; allowed types include inherited ones
                 // because GetRelTypes is called with true.
-                IRelationship[] aRelationships = GetRelationships(RelDirection.Source);
+                IRelationship[] aRelationships = GetRelationships(RelDirection.Forward);
                 for(int i = 0; i < aRelationships.Length; i++) {
                     IRelType pRelType = aRelationships[i].RelType;
 
@@ -987,7 +987,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
 
                 // Relationships are fetched again for the target side, since destroying source
                 // relationships may have changed the relationship manager's lists.
-                aRelationships = GetRelationships(RelDirection.Target);
+                aRelationships = GetRelationships(RelDirection.Reverse);
                 for(int i = 0; i < aRelationships.Length; i++) {
                     IRelType pRelType = aRelationships[i].RelType;
 
@@ -1065,16 +1065,16 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 // Only relationships of extended types are removed here, one database
                 // call per type and direction; relationships of other types are left to the object
                 // delete itself.
-                IRelType[] aSourceRelTypes = ObjType.GetRelTypes(RelDirection.Source, true);
+                IRelType[] aSourceRelTypes = ObjType.GetRelTypes(RelDirection.Forward, true);
                 for(int i = 0; i < aSourceRelTypes.Length; i++) {
                     if(((aqdjtn)aSourceRelTypes[i]).rcgyxt) {
-                        ObjTypeImpl.yempfr.ObjectDeleteRels_Xpm(m_strId, aSourceRelTypes[i].Id, RelDirection.Source);
+                        ObjTypeImpl.yempfr.ObjectDeleteRels_Xpm(m_strId, aSourceRelTypes[i].Id, RelDirection.Forward);
                     }
                 }
-                IRelType[] aTargetRelTypes = ObjType.GetRelTypes(RelDirection.Target, true);
+                IRelType[] aTargetRelTypes = ObjType.GetRelTypes(RelDirection.Reverse, true);
                 for(int i = 0; i < aTargetRelTypes.Length; i++) {
                     if(((aqdjtn)aTargetRelTypes[i]).rcgyxt) {
-                        ObjTypeImpl.yempfr.ObjectDeleteRels_Xpm(m_strId, aTargetRelTypes[i].Id, RelDirection.Target);
+                        ObjTypeImpl.yempfr.ObjectDeleteRels_Xpm(m_strId, aTargetRelTypes[i].Id, RelDirection.Reverse);
                     }
                 }
 

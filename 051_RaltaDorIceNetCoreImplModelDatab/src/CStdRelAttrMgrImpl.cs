@@ -110,7 +110,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // This path always reports isAssigned as true, even when the attribute holds no stored
             // value.
-            if (mRel.wccopo.rcgyxs != RelationshipStorageType.NotInUse)
+            if (mRel.wccopo.rcgyxs != RelationshipStorageType.Info)
             {
                 isAssigned = true;
                 return mRel.wccopo.rcgyxv.SqlBridge.GetRelAttributeValue(mRel.wccopo.rcgyxv, mRel, pAttrDef);
@@ -211,7 +211,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // Check value type.
             if (pAttrDef.AttrType.ValueType != AttrValueType.String &&
-                pAttrDef.AttrType.ValueType != AttrValueType.Big_String)
+                pAttrDef.AttrType.ValueType != AttrValueType.Enum)
             {
                 ExceptionHelper.ThrowModelError2901(null, mRel.Id, pAttrDef.RelType.Name, pAttrDef.Name,
                 pAttrDef.AttrType.ValueType, typeof(string));
@@ -275,7 +275,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CCheckImpl.CheckParamNotNull(nameof(pAttrDef), pAttrDef);
 
             // Check value type.
-            if (pAttrDef.AttrType.ValueType != AttrValueType.Int)
+            if (pAttrDef.AttrType.ValueType != AttrValueType.Integer)
             {
                 ExceptionHelper.ThrowModelError2901(null, mRel.Id, pAttrDef.RelType.Name, pAttrDef.Name,
                 pAttrDef.AttrType.ValueType, typeof(long));
@@ -611,7 +611,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // When the type uses a storage mode other than NotInUse, the values come from the
             // SQL bridge and mValues is never filled on this path.
-            if (mRel.wccopo.rcgyxs != RelationshipStorageType.NotInUse)
+            if (mRel.wccopo.rcgyxs != RelationshipStorageType.Info)
             {
                 return mRel.wccopo.rcgyxv.SqlBridge.GetRelAttributeValues(mRel.wccopo.rcgyxv, mRel);
             }
@@ -744,7 +744,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             AttrValueType valueType = pAttrDef.AttrType.ValueType;
 
-            if (valueType == AttrValueType.String || valueType == AttrValueType.Big_String)
+            if (valueType == AttrValueType.String || valueType == AttrValueType.Enum)
             {
                 if (!(attrValue is string))
                 {
@@ -753,7 +753,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 }
                 // Single-stored strings are limited to ModelUtils.MaxStringLength. Every string, whatever
                 // its storage, must also pass the big-string length check.
-                if (pAttrDef.StorageType == AttrStorageType.Single)
+                if (pAttrDef.StorageType == AttrStorageType.Standard)
                 {
                     CCheckImpl.CheckParamNotTooLong(nameof(attrValue), (string)attrValue,
                     ModelUtils.MaxStringLength);
@@ -768,7 +768,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     pAttrDef.Name, valueType, attrValue.GetType());
                 }
             }
-            else if (valueType == AttrValueType.Int)
+            else if (valueType == AttrValueType.Integer)
             {
                 // Int attributes accept only a boxed long. A boxed int fails this check even when
                 // its value fits.
@@ -865,7 +865,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     {
                         usesBulkAttributes = true;
                     }
-                    else if (attrValue.AttrDef.StorageType == AttrStorageType.Single)
+                    else if (attrValue.AttrDef.StorageType == AttrStorageType.Standard)
                     {
                         var record = new RelAttrValueRecord
                         {

@@ -359,7 +359,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// Unencrypted vaults store an empty key string. Only encrypted vaults get a
 				// freshly generated AES key, which is stored in encrypted form.
 				string lEncryptedKey = "";
-				if (VaultType == VaultType.ENCRYPTED)
+				if (VaultType == VaultType.CryptoVault)
 				{
 					// Prepare encrypted content key
 

@@ -62,7 +62,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             oMap["0"] = new string[] { };
 
             // register all other objects ...
-            Database.InheritGetlist(ObjTypeRole.Subtype, out InheritRecord[] aInheritList);
+            Database.InheritGetlist(ObjTypeRole.Sub, out InheritRecord[] aInheritList);
 
             // The first record's subtype seeds the running key, so an empty inherit list fails
             // here; records must arrive grouped by SubtypeId or a subtype split across groups
@@ -408,7 +408,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // Database vaults keep the bytes as a blob by content id; file and crypto vaults receive
             // them through the vault protocol by UUID.
-            if (pVault.VaultType == VaultType.VAULT_DATABASE)
+            if (pVault.VaultType == VaultType.DatabaseVault)
                 db.FileContentWriteBlob(sId, aContent);
             else if (pVault.VaultType == VaultType.FileVault || pVault.VaultType == VaultType.CryptoVault)
                 dbRepository.GetVaultByName(vaultName).GetProtocol().CreateFileContent(pFileContent.Uuid, aContent);
@@ -494,7 +494,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             if (aExtContentVersions.Length > 1)
             {
                 // version is shared, clone version
-                if (sVersion.VaultType == VaultType.VAULT_DATABASE)
+                if (sVersion.VaultType == VaultType.DatabaseVault)
                 {
                     // create a new file content
                     FileContent newFileContent = vault.CreateFileContent(sVersion.ContentSize, "");
@@ -520,7 +520,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
 
             // append content to file content
-            if (sVersion.VaultType == VaultType.VAULT_DATABASE)
+            if (sVersion.VaultType == VaultType.DatabaseVault)
             {
                 db.FileContentWriteBlobAppend(newContentId, aContent);
                 // New size is old size plus appended bytes, e.g. 1000 + 24 = 1024; the checksum is
@@ -571,7 +571,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             if (!found) ExceptionHelper.ThrowModelError3120(null, Id, version);
 
             aContent = null;
-            if (sVersion.VaultType == VaultType.VAULT_DATABASE)
+            if (sVersion.VaultType == VaultType.DatabaseVault)
                 db.FileContentReadBlob(sVersion.ContentId, out aContent);
             else if (sVersion.VaultType == VaultType.FileVault || sVersion.VaultType == VaultType.CryptoVault)
                 dbRepository.GetVaultByName(sVersion.VaultName).GetProtocol()
@@ -617,7 +617,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             int size = (int)System.Math.Min(partSize, contentSize - partOffset);
 
             aPartContent = null;
-            if (sVersion.VaultType == VaultType.VAULT_DATABASE)
+            if (sVersion.VaultType == VaultType.DatabaseVault)
                 db.FileContentReadBlobPart(sVersion.ContentId, partOffset, size, out aPartContent);
             else if (sVersion.VaultType == VaultType.FileVault || sVersion.VaultType == VaultType.CryptoVault)
                 dbRepository.GetVaultByName(sVersion.VaultName).GetProtocol()
@@ -703,7 +703,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             db.FileGetVersion(Id, version, out bool found, out ContentVersionRecord sVersion);
             if (!found) ExceptionHelper.ThrowModelError3120(null, Id, version);
 
-            if (sVersion.VaultType == VaultType.VAULT_DATABASE)
+            if (sVersion.VaultType == VaultType.DatabaseVault)
                 db.FileContentGetBlobSize(sVersion.ContentId, out lSize);
             else if (sVersion.VaultType == VaultType.FileVault || sVersion.VaultType == VaultType.CryptoVault)
                 lSize = dbRepository.GetVaultByName(sVersion.VaultName).GetProtocol()

@@ -255,7 +255,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             List<EventImpl> l = GetEventImpls<EventImpl>();
             if (l != null)
             {
-                if (order == ObjectEventOrder.Ascending)
+                if (order == ObjectEventOrder.FifoOrder)
                 {
                     for (int i = 0; i < l.Count; i++)
                     {

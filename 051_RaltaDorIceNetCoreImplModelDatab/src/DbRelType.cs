@@ -244,7 +244,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public string GetDescription(Direction direction)
         {
-            if (direction == Direction.FromTo)
+            if (direction == Direction.From)
                 return _descriptionFrom;
 
             return _descriptionTo;
@@ -261,7 +261,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // An id missing from RelTypesById raises KeyNotFoundException, which the last
                 // catch logs and wraps.
                 CModelCache.RelType record = Cache.RelTypesById[_id];
-                List<CModelCache.ObjType> aObjTypes = direction == Direction.FromTo ? record.ObjTypesFrom : record.ObjTypesTo;
+                List<CModelCache.ObjType> aObjTypes = direction == Direction.From ? record.ObjTypesFrom : record.ObjTypesTo;
                 IObjType[] aResult = new IObjType[aObjTypes.Count];
                 int i = 0;
                 foreach (CModelCache.ObjType ot in aObjTypes)
@@ -418,11 +418,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 // Inherited relationship types count, as the true argument asks for them, so an
                 // object of a subtype may take part.
-                if (!pObjFrom.ObjType.GetRelTypes(RelDirection.From, true).Contains(this))
+                if (!pObjFrom.ObjType.GetRelTypes(RelDirection.Forward, true).Contains(this))
                 {
                     ExceptionHelper.ThrowModelError2510From(null, _name, pObjFrom.Id, pObjFrom.ObjType.Name);
                 }
-                if (!pObjTo.ObjType.GetRelTypes(RelDirection.To, true).Contains(this))
+                if (!pObjTo.ObjType.GetRelTypes(RelDirection.Reverse, true).Contains(this))
                 {
                     ExceptionHelper.ThrowModelError2510To(null, _name, pObjTo.Id, pObjTo.ObjType.Name);
                 }
@@ -431,18 +431,18 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // The From cardinality limits how many relationships may arrive at the To object.
                 // With ZeroToOne, a second link to the same target is rejected even if it comes
                 // from a different source.
-                if (this.CardinalityFrom == Cardinality.One || this.CardinalityFrom == Cardinality.ZeroToOne || this.CardinalityFrom == Cardinality.ZeroToMax)
+                if (this.CardinalityFrom == Cardinality.C1 || this.CardinalityFrom == Cardinality.C0_1 || this.CardinalityFrom == Cardinality.Aggregation)
                 {
-                    if (pObjTo.GetRelationships(this, RelDirection.To).Length != 0)
+                    if (pObjTo.GetRelationships(this, RelDirection.Reverse).Length != 0)
                     {
                         ExceptionHelper.ThrowModelError2511To(null, _name, pObjTo.Id, pObjTo.ObjType.Name);
                     }
                 }
                 // This is the mirror rule: the To cardinality limits how many relationships may
                 // leave the From object.
-                if (CardinalityTo == Cardinality.One || this.CardinalityTo == Cardinality.ZeroToOne || this.CardinalityTo == Cardinality.ZeroToMax)
+                if (CardinalityTo == Cardinality.C1 || this.CardinalityTo == Cardinality.C0_1 || this.CardinalityTo == Cardinality.Aggregation)
                 {
-                    if (pObjFrom.GetRelationships(this, RelDirection.From).Length != 0)
+                    if (pObjFrom.GetRelationships(this, RelDirection.Forward).Length != 0)
                     {
                         ExceptionHelper.ThrowModelError2511From(null, _name, pObjFrom.Id, pObjFrom.ObjType.Name);
                     }
@@ -539,7 +539,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         aqdjtp pObjTo = null;
                         // The arc direction tells which end pObject is: From means pObject is the
                         // source and the related object is the target.
-                        if (record.Direction == RelDirection.From)
+                        if (record.Direction == RelDirection.Forward)
                         {
                             pObjFrom = pObject;
                             pObjTo = pObjRel;

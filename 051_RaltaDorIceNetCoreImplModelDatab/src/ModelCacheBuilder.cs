@@ -152,7 +152,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 Log.Info("..." + cache.ObjTypesById.Count.ToString() + " items done.");
 
                 RaltaDor.IceNet.Core.Database.Implementation.InheritRecord[] inheritRecords;
-                pDatabase.InheritGetlist(RaltaDor.IceNet.Core.Database.Implementation.ObjTypeRole.Supertype, out inheritRecords);
+                pDatabase.InheritGetlist(RaltaDor.IceNet.Core.Database.Implementation.ObjTypeRole.Super, out inheritRecords);
                 foreach (var inheritRecord in inheritRecords)
                 {
                     var supertypeId = inheritRecord.SupertypeId;
@@ -319,7 +319,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     }
                     object value;
 
-                    if (attrDef.AttrType.ValueType == AttrValueType.Boolean)
+                    if (attrDef.AttrType.ValueType == AttrValueType.Bool)
                     {
                         // Boolean values are stored as integers; any nonzero value becomes true.
                         // The cast requires the stored value to be a boxed long.

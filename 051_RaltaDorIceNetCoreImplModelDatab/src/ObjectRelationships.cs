@@ -84,7 +84,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			this.OwnerObject.nksgpc.yempfs.CheckMatchingRepository(pRelType);
 			try
 			{
-				if (direction==RelDirection.From&&this.FromLoaded)
+				if (direction==RelDirection.Forward&&this.FromLoaded)
 				{
 					// Filters by reference equality on the rel type, so only the same rel type
 					// instance matches, not an equal copy.
@@ -93,7 +93,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 						return ((object)pRel.RelType==(object)pRelType);
 					}).ToArray();
 				}
-				if (direction==RelDirection.To&&this.ToLoaded)
+				if (direction==RelDirection.Reverse&&this.ToLoaded)
 				{
 					return qwqhkh.ktywho<aqdjtq,IRelationship,List<IRelationship>>(this.ToRelationships,(aqdjtq pRel)=>
 					{
@@ -128,11 +128,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 		{
 			try
 			{
-				if (direction==RelDirection.From&&this.FromLoaded)
+				if (direction==RelDirection.Forward&&this.FromLoaded)
 				{
 					return qwqhkh.ktywhs<aqdjtq,IRelationship>(this.FromRelationships);
 				}
-				if (direction==RelDirection.To&&this.ToLoaded)
+				if (direction==RelDirection.Reverse&&this.ToLoaded)
 				{
 					return qwqhkh.ktywhs<aqdjtq,IRelationship>(this.ToRelationships);
 				}
@@ -152,7 +152,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				}
 				foreach (aqdjtn pRelType in ((IObjType)this.OwnerObject.nksgpc).GetRelTypes(direction,true))
 				{
-					if (pRelType.rcgyxs==RelationshipStorageType.Default)
+					if (pRelType.rcgyxs==RelationshipStorageType.Info)
 					{
 						// The records read once for the object are shared by every Arcrel rel type
 						// unless that type reads its own through the _Xpm query.
@@ -178,12 +178,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				}
 				// Only From and To set a Loaded flag; any other direction value is rebuilt on
 				// every call.
-				if (direction==RelDirection.From)
+				if (direction==RelDirection.Forward)
 				{
 					this.FromRelationships=cachedRelationships;
 					this.FromLoaded=true;
 				}
-				else if (direction==RelDirection.To)
+				else if (direction==RelDirection.Reverse)
 				{
 					this.ToRelationships=cachedRelationships;
 					this.ToLoaded=true;
@@ -223,7 +223,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				List<IRelationship> relationships=new List<IRelationship>(pRelationships);
 				if (!relationships.Contains(pRelationship))
 				{
-					qwqhkm.gpnwdi(null,((IObject)this.OwnerObject).Id,pRelationship.Id,(direction==RelDirection.From)?Direction.From:Direction.To);
+					qwqhkm.gpnwdi(null,((IObject)this.OwnerObject).Id,pRelationship.Id,(direction==RelDirection.Forward)?Direction.From:Direction.To);
 				}
 				relationships.Remove(pRelationship);
 				relationships.Insert(index,pRelationship);
@@ -274,9 +274,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				// Writing a From order requires IsOrderedTo and writing a To order requires
 				// IsOrderedFrom, so the stored position belongs to the opposite end of each
 				// relationship.
-				if ((direction==RelDirection.From&&!pRelType.IsOrderedTo)||(direction==RelDirection.To&&!pRelType.IsOrderedFrom))
+				if ((direction==RelDirection.Forward&&!pRelType.IsOrderedTo)||(direction==RelDirection.Reverse&&!pRelType.IsOrderedFrom))
 				{
-					qwqhkm.gpnwby(null,pRelType.Name,(direction==RelDirection.From)?Direction.To:Direction.From);
+					qwqhkm.gpnwby(null,pRelType.Name,(direction==RelDirection.Forward)?Direction.To:Direction.From);
 				}
 				IRelationship[] relationships=this.GetRelationships(pRelType,direction);
 				// The caller must pass every relationship of this type in this direction. The
@@ -288,10 +288,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 				}
 				foreach (IRelationship pRelationship in aOrderedRelationships)
 				{
-					Direction pairDirection=((direction==RelDirection.From)?Direction.From:Direction.To);
+					Direction pairDirection=((direction==RelDirection.Forward)?Direction.From:Direction.To);
 					if (pRelationship.GetObject(pairDirection).Id!=((IObject)this.OwnerObject).Id)
 					{
-						qwqhkm.gpnwdi(null,((IObject)this.OwnerObject).Id,pRelationship.Id,(direction==RelDirection.From)?Direction.From:Direction.To);
+						qwqhkm.gpnwdi(null,((IObject)this.OwnerObject).Id,pRelationship.Id,(direction==RelDirection.Forward)?Direction.From:Direction.To);
 					}
 					if (pRelationship.RelType.Id!=pRelType.Id)
 					{
@@ -308,12 +308,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 					}
 					if (!found)
 					{
-						qwqhkm.gpnwdi(null,((IObject)this.OwnerObject).Id,pRelationship.Id,(direction==RelDirection.From)?Direction.From:Direction.To);
+						qwqhkm.gpnwdi(null,((IObject)this.OwnerObject).Id,pRelationship.Id,(direction==RelDirection.Forward)?Direction.From:Direction.To);
 					}
 				}
 				// Positions are written for the opposite direction, matching the ordering check
 				// above.
-				Direction pairDirection2=((direction==RelDirection.From)?Direction.To:Direction.From);
+				Direction pairDirection2=((direction==RelDirection.Forward)?Direction.To:Direction.From);
 				// Positions are 0-based and follow the array order, so the first element gets 0.
 				Int32 num=0;
 				foreach (IRelationship pOrdered in aOrderedRelationships)

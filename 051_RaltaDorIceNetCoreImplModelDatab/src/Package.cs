@@ -243,7 +243,7 @@ public class Package: aqdjti, IPackage, IAnnotationTarget
 	         }
 	         // Both directions are checked, because another package's relation type may point
 	         // either to or from one of these object types.
-	         RelDirection[] directions = new RelDirection[]{RelDirection.Outgoing, RelDirection.Incoming};
+	         RelDirection[] directions = new RelDirection[]{RelDirection.Forward, RelDirection.Reverse};
 	         foreach (RelDirection direction in directions)
 	         {
 	            foreach (IRelType relType in objType.GetRelTypes(direction, false))

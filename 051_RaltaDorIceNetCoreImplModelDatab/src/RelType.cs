@@ -158,14 +158,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // Arc types are removed from both sides' object types before the repository entry
                 // and database rows are deleted. After the database delete, GetRelatedTypes would
                 // report the type as deprecated.
-                foreach (IObjType ot in GetRelatedTypes(Direction.DIRECTION_OUT))
+                foreach (IObjType ot in GetRelatedTypes(Direction.From))
                 {
-                    aqdjth arc = new StructDirectedRelType(this, Direction.DIRECTION_OUT);
+                    aqdjth arc = new StructDirectedRelType(this, Direction.From);
                     ((aqdjtm)ot).kvktya(arc);
                 }
-                foreach (IObjType ot in GetRelatedTypes(Direction.DIRECTION_IN))
+                foreach (IObjType ot in GetRelatedTypes(Direction.To))
                 {
-                    aqdjth arc = new StructDirectedRelType(this, Direction.DIRECTION_IN);
+                    aqdjth arc = new StructDirectedRelType(this, Direction.To);
                     ((aqdjtm)ot).kvktya(arc);
                 }
 
@@ -254,7 +254,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public string GetDescription(Direction direction)
         {
-            if (direction == Direction.DIRECTION_OUT)
+            if (direction == Direction.From)
             {
                 return this.DescriptionFrom;
             }
@@ -705,11 +705,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // Both ends are checked against the relation types of their object types, with the
                 // second argument true, before any cardinality lookup. A wrong direction is
                 // reported ahead of a cardinality clash.
-                if (!pObjFrom.ObjType.GetRelTypes(RelDirection.RELDIR_OUT, true).Contains(this))
+                if (!pObjFrom.ObjType.GetRelTypes(RelDirection.Forward, true).Contains(this))
                 {
                     ExceptionHelper.ThrowModelError2510From(null, mName, pObjFrom.Id, pObjFrom.ObjType.Name);
                 }
-                if (!pObjTo.ObjType.GetRelTypes(RelDirection.RELDIR_IN, true).Contains(this))
+                if (!pObjTo.ObjType.GetRelTypes(RelDirection.Reverse, true).Contains(this))
                 {
                     ExceptionHelper.ThrowModelError2510To(null, mName, pObjTo.Id, pObjTo.ObjType.Name);
                 }
@@ -717,22 +717,22 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 // If CardinalityFrom allows at most one source per target (zero-to-one, one, or the
                 // whole of an aggregation), the target may not already have an incoming relationship
                 // of this type.
-                if ((this.CardinalityFrom == Cardinality.CARD_ZERO_TO_ONE) ||
-                    (this.CardinalityFrom == Cardinality.CARD_ONE) ||
-                    (this.CardinalityFrom == Cardinality.CARD_ONE_TO_MANY))
+                if ((this.CardinalityFrom == Cardinality.C0_1) ||
+                    (this.CardinalityFrom == Cardinality.C1) ||
+                    (this.CardinalityFrom == Cardinality.Aggregation))
                 {
-                    if (pObjTo.GetRelationships(this, RelDirection.RELDIR_IN).Length > 0)
+                    if (pObjTo.GetRelationships(this, RelDirection.Reverse).Length > 0)
                     {
                         ExceptionHelper.ThrowModelError2511To(null, mName, pObjTo.Id, pObjTo.ObjType.Name);
                     }
                 }
                 // The mirror rule applies here: if CardinalityTo allows at most one target per
                 // source, the source may not already have an outgoing relationship of this type.
-                if ((this.CardinalityTo == Cardinality.CARD_ZERO_TO_ONE) ||
-                    (this.CardinalityTo == Cardinality.CARD_ONE) ||
-                    (this.CardinalityTo == Cardinality.CARD_ONE_TO_MANY))
+                if ((this.CardinalityTo == Cardinality.C0_1) ||
+                    (this.CardinalityTo == Cardinality.C1) ||
+                    (this.CardinalityTo == Cardinality.Aggregation))
                 {
-                    if (pObjFrom.GetRelationships(this, RelDirection.RELDIR_OUT).Length > 0)
+                    if (pObjFrom.GetRelationships(this, RelDirection.Forward).Length > 0)
                     {
                         ExceptionHelper.ThrowModelError2511From(null, mName, pObjFrom.Id, pObjFrom.ObjType.Name);
                     }
@@ -832,7 +832,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         aqdjtp objTo;
                         // RelDirection.Out means pObject is the source, and any other direction makes
                         // it the target.
-                        if (sRecord.Direction == RelDirection.Out)
+                        if (sRecord.Direction == RelDirection.Forward)
                         {
                             objFrom = pObject;
                             objTo = relatedObject;
@@ -864,7 +864,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
             else
             {
-                if (RelationshipStorageType == RelationshipStorageType.Default)
+                if (RelationshipStorageType == RelationshipStorageType.Info)
                 {
                     Database.ObjectGetRels(pObject.Id, RelTypeId, direction, out aRecords);
                 }
@@ -967,7 +967,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 AnnotationRecord[] records;
                 // Passing a null object type with false as the filter flag lists annotations of
                 // every type on this relation type.
-                Repository.Database.AnnotationGetList(null, false, AnnotationTargetType.RELTYPE, RelTypeId, null, out records);
+                Repository.Database.AnnotationGetList(null, false, AnnotationTargetType.RelType, RelTypeId, null, out records);
                 sRecords = records.Select(delegate(AnnotationRecord sRecord) { return Repository.GetObject(sRecord); }).ToArray();
             }
             catch (IceNetRuntimeException)
@@ -996,7 +996,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             try
             {
                 AnnotationRecord[] records;
-                Repository.Database.AnnotationGetList(pObjType.Id, true, AnnotationTargetType.RELTYPE, RelTypeId, null, out records);
+                Repository.Database.AnnotationGetList(pObjType.Id, true, AnnotationTargetType.RelType, RelTypeId, null, out records);
                 sRecords = records.Select(delegate(AnnotationRecord sRecord) { return Repository.GetObject(sRecord); }).ToArray();
             }
             catch (IceNetRuntimeException)

@@ -128,7 +128,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             // Check concurrent user limit:
             var repoex = mRepository;
-            if (repoex.LicenseInfo.LicenseType == LicenseType.Concurrent)
+            if (repoex.LicenseInfo.LicenseType == LicenseType.MultiUser)
             {
                 DateTime now;
                 Database.GetCurrentTimestamp(out now);

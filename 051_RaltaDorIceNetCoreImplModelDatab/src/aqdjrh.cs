@@ -233,7 +233,7 @@ public class aqdjrh : aqdjtm, IObjType, IAnnotationTarget
         {
             var relTypes = new List<aqdjtn>();
 
-            if (direction == RelDirection.FROM)
+            if (direction == RelDirection.Forward)
             {
                 // Each direction has its own cache and loaded flag, so reading FROM does not load
                 // TO; any direction other than FROM uses the TO cache.

@@ -136,7 +136,7 @@ public class aqdjry :
                 SetIndexed(value: false);
                 // Only Default storage has a separate extended column to drop. Bulk and Table
                 // attributes skip this call.
-                if (_storageType == AttrStorageType.Default)
+                if (_storageType == AttrStorageType.Standard)
                 {
                     morsdp.yempfr.ObjTypeDeleteAttrDef_Xpm(morsdp.Id, _id);
                 }
@@ -352,14 +352,14 @@ public class aqdjry :
             // non-Default kinds touch only the definition row.
             if (morsdp.yempfq && _storageType != value)
             {
-                if (_storageType == AttrStorageType.Default && value != AttrStorageType.Default)
+                if (_storageType == AttrStorageType.Standard && value != AttrStorageType.Standard)
                 {
                     // The index must be dropped before its storage is deleted. Otherwise the index
                     // would refer to a missing column.
                     SetIndexed(value: false);
                     morsdp.yempfr.ObjTypeDeleteAttrDef_Xpm(morsdp.Id, _id);
                 }
-                else if (_storageType != AttrStorageType.Default && value == AttrStorageType.Default)
+                else if (_storageType != AttrStorageType.Standard && value == AttrStorageType.Standard)
                 {
                     morsdp.yempfr.ObjTypeCreateAttrDef_Xpm(morsdp.Id, _id, morsdq.ValueType);
                 }

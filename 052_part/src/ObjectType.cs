@@ -172,10 +172,10 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
 
         // Links held by relationship types, supertypes and the package are cleared only after all
         // instances are gone, while IsOf still walks the full hierarchy.
-        foreach ( IRelType rt in GetRelTypes( RelDirection.Out, false ) ) {
+        foreach ( IRelType rt in GetRelTypes( RelDirection.Forward, false ) ) {
             ( (RelationshipType)rt ).FromObjTypes.Remove( this );
         }
-        foreach ( IRelType rt in GetRelTypes( RelDirection.In, false ) ) {
+        foreach ( IRelType rt in GetRelTypes( RelDirection.Reverse, false ) ) {
             ( (RelationshipType)rt ).ToObjTypes.Remove( this );
         }
         foreach ( IObjType ct in GetSupertypes() ) {
@@ -211,7 +211,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
 
     public IRelType[] GetRelTypes( RelDirection direction, bool inherited ) {
         List<RelationshipType> relTypes = new List<RelationshipType>();
-        if ( direction == RelDirection.Out ) {
+        if ( direction == RelDirection.Forward ) {
             relTypes.AddRange( ForwardRelTypes );
         }
         else {

@@ -146,7 +146,7 @@ public class Package : MarshalByRefObject, IPackage, IAnnotationTarget, IChildCo
             "ObjType " + subtype.Name + " -> ObjType " + objType.Name);
       }
 
-      foreach (RelDirection d in new RelDirection[] { RelDirection.In, RelDirection.Out }) {
+      foreach (RelDirection d in new RelDirection[] { RelDirection.Reverse, RelDirection.Forward }) {
         foreach (IRelType relType in objType.GetRelTypes(d, false)) {
           if (relType.Package != this)
             ModelErrors.PackageReferencedByOther(null, relType.Package.Name, Name,

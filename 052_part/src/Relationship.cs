@@ -287,7 +287,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
     {
         //check attribute definition
         ArgumentGuard.RequireNotNull("pAttrDef", pAttrDef);
-        if (pAttrDef.AttrType.ValueType != AttrValueType.Int64)
+        if (pAttrDef.AttrType.ValueType != AttrValueType.Integer)
         {
             ModelErrors.ThrowGenericTryGetAttrValueFailedException(null, Id,
                 pAttrDef.RelType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(long));
@@ -321,7 +321,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
     {
         //check attribute definition
         ArgumentGuard.RequireNotNull("pAttrDef", pAttrDef);
-        if (pAttrDef.AttrType.ValueType != AttrValueType.Double)
+        if (pAttrDef.AttrType.ValueType != AttrValueType.Real)
         {
             ModelErrors.ThrowGenericTryGetAttrValueFailedException(null, Id,
                 pAttrDef.RelType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(double));
@@ -542,7 +542,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
                     pAttrDef.RelType.Name, pAttrDef.Name, valueType, attrValue.GetType());
             }
         }
-        else if (valueType == AttrValueType.Int64)
+        else if (valueType == AttrValueType.Integer)
         {
             if (!(attrValue is long))
             {
@@ -550,7 +550,7 @@ public class Relationship : MarshalByRefObject, IRelationship, IXmlAuditProperty
                     pAttrDef.RelType.Name, pAttrDef.Name, valueType, attrValue.GetType());
             }
         }
-        else if (valueType == AttrValueType.Double)
+        else if (valueType == AttrValueType.Real)
         {
             if (!(attrValue is double))
             {

@@ -342,7 +342,7 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
         // New attribute definitions get a fresh GUID as their id and the default storage type.
         // They are appended, so they come last in the order.
         var pAttrDef = new RelAttrDef(Guid.NewGuid().ToString(), name, displayName, description,
-            AttrStorageType.Default, this, (AttrType)pAttrType);
+            AttrStorageType.Standard, this, (AttrType)pAttrType);
 
         AttrDefList.Add(pAttrDef);
 
@@ -478,7 +478,7 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
         // relationship of this type.
         if (CardinalityFrom == Cardinality.C0_1
             || CardinalityFrom == Cardinality.C1
-            || CardinalityFrom == Cardinality._0n)
+            || CardinalityFrom == Cardinality.Aggregation)
         {
             var pExisting = default(IRelationship);
             if (pObjTo.TryGetSingleRelationship(this, RelDirection.Reverse, out pExisting))
@@ -489,7 +489,7 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
         // relationship of this type.
         if (CardinalityTo == Cardinality.C0_1
             || CardinalityTo == Cardinality.C1
-            || CardinalityTo == Cardinality._0n)
+            || CardinalityTo == Cardinality.Aggregation)
         {
             var pExisting = default(IRelationship);
             if (pObjFrom.TryGetSingleRelationship(this, RelDirection.Forward, out pExisting))

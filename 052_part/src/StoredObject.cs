@@ -230,7 +230,7 @@ public class StoredObject
     {
       // ExternalFirst runs implementations in registry order. Any other order runs them last to
       // first.
-      if (order == ObjectEventOrder.ExternalFirst)
+      if (order == ObjectEventOrder.FifoOrder)
       {
         for (int i=0; i < impList.Count; i++)
           impList[i].Execute (args);
@@ -381,7 +381,7 @@ public class StoredObject
     IRelationship[] relationships = this.GetRelationships (pRelationship.RelType, direction);
     List<IRelationship> collection = new List<IRelationship> (relationships);
     if (!collection.Contains (pRelationship))
-      ModelErrors.ThrowRelationshipNotConnected(null,ObjectId,pRelationship.Id,direction == RelDirection.Out ? Direction.From : Direction.To);
+      ModelErrors.ThrowRelationshipNotConnected(null,ObjectId,pRelationship.Id,direction == RelDirection.Forward ? Direction.From : Direction.To);
 
     collection.Remove (pRelationship);
     // The index counts from zero among relationships of this type and direction, after the moved
@@ -411,9 +411,9 @@ public class StoredObject
     // The first entry fixes the relationship type. Every other entry must have the same type,
     // which the loop below checks.
     IRelType relType = aOrderedRelationships[0].RelType;
-    if ((direction == global::RaltaDor.IceNet.Core.Model.RelDirection.Out && !relType.IsOrderedTo) ||
-      (direction == global::RaltaDor.IceNet.Core.Model.RelDirection.In && !relType.IsOrderedFrom))
-      ModelErrors.ThrowRelTypeNotOrdered(null,relType.Name,direction == RelDirection.Out ? Direction.To : Direction.From);
+    if ((direction == global::RaltaDor.IceNet.Core.Model.RelDirection.Forward && !relType.IsOrderedTo) ||
+      (direction == global::RaltaDor.IceNet.Core.Model.RelDirection.Reverse && !relType.IsOrderedFrom))
+      ModelErrors.ThrowRelTypeNotOrdered(null,relType.Name,direction == RelDirection.Forward ? Direction.To : Direction.From);
 
     IRelationship[] currentRelationships = this.GetRelationships (relType, direction);
 
@@ -426,8 +426,8 @@ public class StoredObject
     
     foreach (IRelationship aRelationship in aOrderedRelationships)
     {
-      if (aRelationship.GetObject (direction == RelDirection.Out ? Direction.From : Direction.To) != this)
-        ModelErrors.ThrowRelationshipNotConnected(null,ObjectId,aRelationship.Id,direction == RelDirection.Out ? Direction.From : Direction.To);
+      if (aRelationship.GetObject (direction == RelDirection.Forward ? Direction.From : Direction.To) != this)
+        ModelErrors.ThrowRelationshipNotConnected(null,ObjectId,aRelationship.Id,direction == RelDirection.Forward ? Direction.From : Direction.To);
       
       if (aRelationship.RelType != relType)
         ModelErrors.ThrowRelTypeMismatch(null,ObjectId,aRelationship.Id,relType.Name);
@@ -442,12 +442,12 @@ public class StoredObject
         }
       }
       if (!found)
-        ModelErrors.ThrowRelationshipNotConnected(null,ObjectId,aRelationship.Id,direction == RelDirection.Out ? Direction.From : Direction.To);
+        ModelErrors.ThrowRelationshipNotConnected(null,ObjectId,aRelationship.Id,direction == RelDirection.Forward ? Direction.From : Direction.To);
     }
 
     // Reordering touches only this object's own cache. The relationship's position in the other
     // end's cache is left alone.
-    List<Relationship> relationshipCache = (direction == RelDirection.Out) ? ForwardRelationships : ReverseRelationships;
+    List<Relationship> relationshipCache = (direction == RelDirection.Forward) ? ForwardRelationships : ReverseRelationships;
 
     // Each listed relationship is removed and appended again in the given order. Relationships of
     // other types keep their places, and the ordered ones end up at the tail in the requested
@@ -487,7 +487,7 @@ public class StoredObject
 
     // The loop does not stop at the first match, so the last matching relationship in cache order
     // wins. With several relationships of the type, the result is the last one, not an error.
-    if (direction == RelDirection.Out)
+    if (direction == RelDirection.Forward)
     {
       foreach (IRelationship rel in ForwardRelationships)
         if (rel.RelType == pRelType)
@@ -514,7 +514,7 @@ public class StoredObject
     TypeDefinition.Repository.EnsureRelTypeBelongs(pRelType);
 
     List<IRelationship> results = new List<IRelationship>();
-    List<Relationship> relationshipCache = (direction == RelDirection.Out) ? ForwardRelationships : ReverseRelationships;
+    List<Relationship> relationshipCache = (direction == RelDirection.Forward) ? ForwardRelationships : ReverseRelationships;
     foreach (IRelationship relationship in relationshipCache)
     {
       if (relationship.RelType == pRelType)
@@ -525,7 +525,7 @@ public class StoredObject
 
   public IRelationship[] GetRelationships (RelDirection direction)
   {
-    return CollectionExtensions.ConvertToArray<Relationship,IRelationship>((direction == RelDirection.Out) ? ForwardRelationships : ReverseRelationships);
+    return CollectionExtensions.ConvertToArray<Relationship,IRelationship>((direction == RelDirection.Forward) ? ForwardRelationships : ReverseRelationships);
   }
   
   public object GetAttrValue (string declaringTypeName, string attrDefName)
@@ -554,7 +554,7 @@ public class StoredObject
     TypeDefinition.Repository.EnsureAttrDefBelongs(pAttrDef);
 
     // Table-entry attributes live in TableRows, not in AttrValues, so reading one here is refused.
-    if (pAttrDef.StorageType == AttrStorageType.TableEntry)
+    if (pAttrDef.StorageType == AttrStorageType.Table)
       ModelErrors.ThrowStorageTypeNotSupported(null,ObjectId,pAttrDef.ObjType.Name,pAttrDef.Name);
 
     object result = null;
@@ -642,7 +642,7 @@ public class StoredObject
   {
     ArgumentGuard.RequireNotNull("pAttrDef",pAttrDef);
     
-    if (pAttrDef.AttrType.ValueType != AttrValueType.Int64)
+    if (pAttrDef.AttrType.ValueType != AttrValueType.Integer)
       ModelErrors.ThrowAttrValueTypeMismatch(null,Id,pAttrDef.ObjType.Name,pAttrDef.Name,pAttrDef.AttrType.ValueType,typeof(long));
     
     bool isAssigned;
@@ -669,7 +669,7 @@ public class StoredObject
   {
     ArgumentGuard.RequireNotNull("pAttrDef",pAttrDef);
     
-    if (pAttrDef.AttrType.ValueType != AttrValueType.Double)
+    if (pAttrDef.AttrType.ValueType != AttrValueType.Real)
       ModelErrors.ThrowAttrValueTypeMismatch(null,Id,pAttrDef.ObjType.Name,pAttrDef.Name,pAttrDef.AttrType.ValueType,typeof(double));
     
     bool isAssigned;
@@ -806,7 +806,7 @@ public class StoredObject
 
     foreach (IAttrDef attrDef in attrDefs)
     {
-      if (attrDef.StorageType != AttrStorageType.TableEntry)
+      if (attrDef.StorageType != AttrStorageType.Table)
       {
         AttrValue value;
         value = new AttrValue();
@@ -852,13 +852,13 @@ public class StoredObject
         ModelErrors.ThrowAttrValueTypeMismatch(null,Id,pAttrDef.ObjType.Name,pAttrDef.Name,attrValueType,attrValue.GetType());
     }
     // long
-    else if (attrValueType == AttrValueType.Int64)
+    else if (attrValueType == AttrValueType.Integer)
     {
       if (!(attrValue is long))
         ModelErrors.ThrowAttrValueTypeMismatch(null,Id,pAttrDef.ObjType.Name,pAttrDef.Name,attrValueType,attrValue.GetType());
     }
     // double
-    else if (attrValueType == AttrValueType.Double)
+    else if (attrValueType == AttrValueType.Real)
     {
       if (!(attrValue is double))
         ModelErrors.ThrowAttrValueTypeMismatch(null,Id,pAttrDef.ObjType.Name,pAttrDef.Name,attrValueType,attrValue.GetType());
@@ -897,7 +897,7 @@ public class StoredObject
       if (Array.FindIndex(attrDefs,(IAttrDef attrDef)=>attrDef == pValues.AttrDef) < 0)
         ModelErrors.ThrowAttrDefNotOfObjType(null,this.Id,this.ObjType.Name,pValues.AttrDef.ObjType.Name,pValues.AttrDef.Name);
 
-      if (pValues.AttrDef.StorageType == AttrStorageType.TableEntry)
+      if (pValues.AttrDef.StorageType == AttrStorageType.Table)
         ModelErrors.ThrowStorageTypeNotSupported(null,this.Id,pValues.AttrDef.ObjType.Name,pValues.AttrDef.Name);
     
       if (pValues.IsValueAssigned)
@@ -941,7 +941,7 @@ public class StoredObject
 
     foreach (IAttrDef attrDef in attrDefs)
     {
-      if (attrDef.StorageType == AttrStorageType.TableEntry)
+      if (attrDef.StorageType == AttrStorageType.Table)
         tableValuesList.Add (attrDef);
     }
     return tableValuesList.ConvertAll(new Converter<IAttrDef,AttrValue>(delegate(IAttrDef pAttrDef) 
@@ -971,7 +971,7 @@ public class StoredObject
     if (ltValues.Count > 0)
       for (int i = 0; i < ltValues[0].Length; i++) 
       {
-        if (ltValues[0][i].AttrDef.StorageType != AttrStorageType.TableEntry)
+        if (ltValues[0][i].AttrDef.StorageType != AttrStorageType.Table)
           ModelErrors.ThrowStorageTypeNotSupported(null,ObjectId,ltValues[0][i].AttrDef.ObjType.Name,ltValues[0][i].AttrDef.Name);
         if (Array.FindIndex(attrDefs,(IAttrDef attrDef)=>attrDef == ltValues[0][i].AttrDef) < 0)
           ModelErrors.ThrowAttrDefNotOfObjType(null,ObjectId,TypeDefinition.Name,ltValues[0][i].AttrDef.ObjType.Name,ltValues[0][i].AttrDef.Name);
@@ -1078,19 +1078,19 @@ public class StoredObject
 
     // Relationships whose type is not allowed on the new object type, inherited types included,
     // are destroyed before the switch.
-    IRelType[] aOutgoing = pObjType.GetRelTypes (RelDirection.Out,true);
-    IRelType[] aIncomig = pObjType.GetRelTypes (RelDirection.In,true);
+    IRelType[] aOutgoing = pObjType.GetRelTypes (RelDirection.Forward,true);
+    IRelType[] aIncomig = pObjType.GetRelTypes (RelDirection.Reverse,true);
     
     // GetRelationships returns a fresh array, so destroying relationships inside the loop does not
     // change the sequence being iterated.
-    foreach (IRelationship relationship in GetRelationships (RelDirection.Out))
+    foreach (IRelationship relationship in GetRelationships (RelDirection.Forward))
     {
       IRelType relType = relationship.RelType;
       if (Array.IndexOf (aOutgoing, relType) < 0)
         relationship.Destroy();
     }
 
-    foreach (IRelationship relationship in GetRelationships (RelDirection.In))
+    foreach (IRelationship relationship in GetRelationships (RelDirection.Reverse))
     {
       IRelType relType = relationship.RelType;
       if (Array.IndexOf (aIncomig, relType) < 0)
@@ -1115,9 +1115,9 @@ public class StoredObject
     // Destroy handlers run first, while relationships, folder membership and keys are all still in
     // place.
     OnBeforeDestroy();
-    foreach (IRelationship relationship in GetRelationships (RelDirection.Out))
+    foreach (IRelationship relationship in GetRelationships (RelDirection.Forward))
       relationship.Destroy();
-    foreach (IRelationship relationship in GetRelationships (RelDirection.In))
+    foreach (IRelationship relationship in GetRelationships (RelDirection.Reverse))
       relationship.Destroy();
 
     // Annotations are held by their annotation containers rather than by a folder, so they are
@@ -1158,9 +1158,9 @@ public class StoredObject
 
   public virtual void DestroyRelationships()
   {
-    foreach (IRelationship relationship in GetRelationships (RelDirection.Out))
+    foreach (IRelationship relationship in GetRelationships (RelDirection.Forward))
       relationship.Destroy();
-    foreach (IRelationship relationship in GetRelationships (RelDirection.In))
+    foreach (IRelationship relationship in GetRelationships (RelDirection.Reverse))
       relationship.Destroy();
   }
 
@@ -1334,7 +1334,7 @@ public class StoredObject
     if (attrValue.IsValueAssigned)
       ArgumentGuard.RequireNotNull("aValues[i].Value",attrValue.Value);
     
-    if (attrValue.AttrDef.StorageType == AttrStorageType.TableEntry)
+    if (attrValue.AttrDef.StorageType == AttrStorageType.Table)
       ModelErrors.ThrowStorageTypeNotSupported(null,Id,attrValue.AttrDef.ObjType.Name,attrValue.AttrDef.Name);
     TypeDefinition.Repository.EnsureAttrDefBelongs (attrValue.AttrDef);
   }

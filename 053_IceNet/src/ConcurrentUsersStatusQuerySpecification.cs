@@ -57,7 +57,7 @@ public class ConcurrentUsersStatusQuerySpecification : IQuerySpecificationImpl
                 command.CommandText = query;
                 pCommandFactory.AddInputParameter(command, ":rel_ts", ParameterType.Timestamp, 0, rel_ts);
                 pCommandFactory.AddInputParameter(command, ":uname", ParameterType.String, 128, uname);
-                var p1 = pCommandFactory.AddOutputParameter(command, ":ccu_count", ParameterType.NumberInt32, 4);
+                var p1 = pCommandFactory.AddOutputParameter(command, ":ccu_count", ParameterType.Int, 4);
                 // A size of 0 is passed for timestamps, matching the input bindings elsewhere.
                 var p2 = pCommandFactory.AddOutputParameter(command, ":own_ts", ParameterType.Timestamp, 0);
                 command.ExecuteNonQuery();
@@ -100,7 +100,7 @@ public class ConcurrentUsersStatusQuerySpecification : IQuerySpecificationImpl
                 command.CommandText = query;
                 pCommandFactory.AddInputParameter(command, "@rel_ts", ParameterType.Timestamp, 0, rel_ts);
                 pCommandFactory.AddInputParameter(command, "@uname", ParameterType.String, 128, uname);
-                var p1 = pCommandFactory.AddOutputParameter(command, "@ccu_count", ParameterType.NumberInt32, 4);
+                var p1 = pCommandFactory.AddOutputParameter(command, "@ccu_count", ParameterType.Int, 4);
                 var p2 = pCommandFactory.AddOutputParameter(command, "@own_ts", ParameterType.Timestamp, 0);
                 command.ExecuteNonQuery();
                 // A direct cast is used because the output parameter is declared NumberInt32.

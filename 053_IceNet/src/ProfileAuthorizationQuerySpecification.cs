@@ -58,7 +58,7 @@ public class ProfileAuthorizationQuerySpecification : IQuerySpecificationImpl
                 command.CommandText = query;
                 pCommandFactory.AddInputParameter(command, ":profile_name", ParameterType.String, 128, ((ProfileAuthorizationQuerySpecification.ProfileAuthorizationParameters)pParameters).ProfileName);
                 // The comparison uses >=, so a user holding exactly MinAuthLevel is included.
-                pCommandFactory.AddInputParameter(command, ":min_auth", ParameterType.NumberInt32, 4, ((ProfileAuthorizationQuerySpecification.ProfileAuthorizationParameters)pParameters).MinAuthLevel);
+                pCommandFactory.AddInputParameter(command, ":min_auth", ParameterType.Int, 4, ((ProfileAuthorizationQuerySpecification.ProfileAuthorizationParameters)pParameters).MinAuthLevel);
                 using(var reader = command.ExecuteReader())
                 {
                     while(reader.Read())
@@ -84,7 +84,7 @@ public class ProfileAuthorizationQuerySpecification : IQuerySpecificationImpl
                 command.CommandType = System.Data.CommandType.Text;
                 command.CommandText = query;
                 pCommandFactory.AddInputParameter(command, "@profile_name", ParameterType.String, 128, ((ProfileAuthorizationQuerySpecification.ProfileAuthorizationParameters)pParameters).ProfileName);
-                pCommandFactory.AddInputParameter(command, "@min_auth", ParameterType.NumberInt32, 4, ((ProfileAuthorizationQuerySpecification.ProfileAuthorizationParameters)pParameters).MinAuthLevel);
+                pCommandFactory.AddInputParameter(command, "@min_auth", ParameterType.Int, 4, ((ProfileAuthorizationQuerySpecification.ProfileAuthorizationParameters)pParameters).MinAuthLevel);
                 using(var reader = command.ExecuteReader())
                 {
                     while(reader.Read())

@@ -55,11 +55,11 @@ public class UpdateConcurrentUserStatusQuerySpecification : IQuerySpecificationI
                 command.CommandText = query;
                 // int.Parse throws if UserId is null or not a whole number, so the command is
                 // never built for such a value.
-                pCommandFactory.AddInputParameter(command, ":uid", ParameterType.NumberInt32, 4, int.Parse(uid));
+                pCommandFactory.AddInputParameter(command, ":uid", ParameterType.Int, 4, int.Parse(uid));
                 pCommandFactory.AddInputParameter(command, ":ts", ParameterType.Timestamp, 0, ts);
                 command.ExecuteNonQuery();
             }
-            else if(pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL) 
+            else if(pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres) 
             {
                 // RETURNING 1 lets ExecuteScalar report whether any row was updated. It returns
                 // null when none matched.
@@ -67,7 +67,7 @@ public class UpdateConcurrentUserStatusQuerySpecification : IQuerySpecificationI
                 var command1 = pCommandFactory.CreateCommand(pOpenConnection);
                 command1.CommandType = System.Data.CommandType.Text;
                 command1.CommandText = query1;
-                pCommandFactory.AddInputParameter(command1, "@uid", ParameterType.NumberInt32, 4, int.Parse(uid));
+                pCommandFactory.AddInputParameter(command1, "@uid", ParameterType.Int, 4, int.Parse(uid));
                 pCommandFactory.AddInputParameter(command1, "@ts", ParameterType.Timestamp, 0, ts);
                 object result = command1.ExecuteScalar();                
                 // A null result means no row exists yet, so a new row is inserted with the same
@@ -78,12 +78,12 @@ public class UpdateConcurrentUserStatusQuerySpecification : IQuerySpecificationI
                     var command2 = pCommandFactory.CreateCommand(pOpenConnection);
                     command2.CommandType = System.Data.CommandType.Text;
                     command2.CommandText = query2;
-                    pCommandFactory.AddInputParameter(command2, "@uid", ParameterType.NumberInt32, 4, int.Parse(uid));
+                    pCommandFactory.AddInputParameter(command2, "@uid", ParameterType.Int, 4, int.Parse(uid));
                     pCommandFactory.AddInputParameter(command2, "@ts", ParameterType.Timestamp, 0, ts);
                     command2.ExecuteNonQuery();
                 }
             }
-            else if(pRepository.Database.DatabaseFamily == DatabaseFamily.SQLServer) 
+            else if(pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer) 
             {
                 // EXISTS picks UPDATE or INSERT, so a user keeps a single row across repeated
                 // calls.
@@ -91,7 +91,7 @@ public class UpdateConcurrentUserStatusQuerySpecification : IQuerySpecificationI
                 var command = pCommandFactory.CreateCommand(pOpenConnection);
                 command.CommandType = System.Data.CommandType.Text;
                 command.CommandText = query;
-                pCommandFactory.AddInputParameter(command, "@uid", ParameterType.NumberInt32, 4, int.Parse(uid));
+                pCommandFactory.AddInputParameter(command, "@uid", ParameterType.Int, 4, int.Parse(uid));
                 pCommandFactory.AddInputParameter(command, "@ts", ParameterType.Timestamp, 0, ts);
                 command.ExecuteNonQuery();
             }

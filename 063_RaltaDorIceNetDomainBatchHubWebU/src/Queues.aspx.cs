@@ -73,7 +73,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.UI {
 
                     // Looks up at most one queue config whose name matches the queue type name,
                     // ignoring case.
-                    var pQueueProperties = ModelUtils.GetObjectsWithName(Repository, Repository.GetObjTypeByName("IceNet.BatchHub.QueueConfig"), true, FindRange.BothIgnoreCase, null, queueType.Name, 1);
+                    var pQueueProperties = ModelUtils.GetObjectsWithName(Repository, Repository.GetObjTypeByName("IceNet.BatchHub.QueueConfig"), true, FindRange.Global, null, queueType.Name, 1);
                     if (pQueueProperties.Any()) {
                         var pQueueProperty = pQueueProperties[0].Cast<IQueueConfig>();
                         // Attribute values are loaded before any Is...Assigned flag or value is

@@ -166,7 +166,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.UI
 
                         // Queue configs are looked up by the queue's name, limited to one result,
                         // so only the first match is used.
-                        IObject[] aQueueConfigs = ModelUtils.GetObjectsWithName(Repository, Repository.GetObjTypeByName("IceNet.BatchHub.QueueConfig"), true, FindRange.Folders, null, pQueue.Name, 1);
+                        IObject[] aQueueConfigs = ModelUtils.GetObjectsWithName(Repository, Repository.GetObjTypeByName("IceNet.BatchHub.QueueConfig"), true, FindRange.Global, null, pQueue.Name, 1);
                         if (aQueueConfigs.Any())
                         {
                             IQueueConfig pQueueConfig;

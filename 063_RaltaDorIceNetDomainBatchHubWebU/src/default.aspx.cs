@@ -88,7 +88,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.UI
 
 					// A queue's config object has the same name as its type; only the first match
 					// is read, and without one the lock cell stays empty.
-					IObject[] pMatchingQueueConfig = ModelUtils.GetObjectsWithName(Repository, Repository.GetObjTypeByName("IceNet.BatchHub.QueueConfig"), true, FindRange.Own, null, pQueueType.Name, 1);
+					IObject[] pMatchingQueueConfig = ModelUtils.GetObjectsWithName(Repository, Repository.GetObjTypeByName("IceNet.BatchHub.QueueConfig"), true, FindRange.Global, null, pQueueType.Name, 1);
 					if (pMatchingQueueConfig.Any())
 					{
 						IQueueConfig pQueueConfig = pMatchingQueueConfig[0].Cast<IQueueConfig>();
@@ -130,7 +130,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.UI
 
 
 			IObjType pWorkerConfigType = Repository.GetObjTypeByName("IceNet.BatchHub.WorkerConfig");
-			IObject[] pWorkers = ModelUtils.GetObjectsOfType(Repository, pWorkerConfigType, false, FindRange.Own);
+			IObject[] pWorkers = ModelUtils.GetObjectsOfType(Repository, pWorkerConfigType, false, FindRange.Global);
 
 			pWorkers = pWorkers.OrderBy(w => w.Name).ToArray();
 

@@ -116,14 +116,14 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.UI {
         case "search":
           // Object find
           var find = new ObjectFindControl();
-          find.SearchRange = FindRange.All;
+          find.SearchRange = FindRange.Global;
           find.ParentFolder = Repository.GetFolderByKey("IceNet.BatchHub.Jobs");
           find.PossibleObjTypes = new[] { m_pQueue };
           find.DisplayType = ObjectFindControl.ListDisplayType.Detail;
           find.ShowName = false;
           find.ClearAddFields();
-          find.AddField(new FindField() { Name = "Name", ItemType = FindItemType.OBJECT, FieldType = FindFieldType.REGULAR }, "Job");
-          find.AddField(new FindField() { Name = "Description", ItemType = FindItemType.OBJECT, FieldType = FindFieldType.TEXT }, "Description");
+          find.AddField(new FindField() { Name = "Name", ItemType = FindItemType.Object, FieldType = FindFieldType.Name }, "Job");
+          find.AddField(new FindField() { Name = "Description", ItemType = FindItemType.Object, FieldType = FindFieldType.Description }, "Description");
           find.Display += (sender2, e2) => {
             // The job name field is URL-encoded before it goes into the job link.
             e2.NavigateUrl = "~/job.aspx?jobid=" + Url((string)e2.FindFieldValue);
@@ -192,7 +192,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.UI {
           tabControl.ContentControls.Add(new IceNetButton("Purge", (sender2, e2) => {
             // Purge deletes jobs of this queue whatever their status, up to the limit, with no
             // confirmation step.
-            var objs = ModelUtils.GetObjectsOfType(Repository, BatchHubUtils.GetQueueByName(Repository, m_pQueue.Name), false, FindRange.AllLocal, null, int.Parse(tbxMaxItems.Text));
+            var objs = ModelUtils.GetObjectsOfType(Repository, BatchHubUtils.GetQueueByName(Repository, m_pQueue.Name), false, FindRange.Global, null, int.Parse(tbxMaxItems.Text));
             DestroyInChunks(objs.Select(o => o.Cast<IJob>()));
             // The message reports how many jobs were found, taken after deletion ran.
             lblMessage.Text = "Purged " + objs.Length.ToString() + " jobs.";

@@ -298,7 +298,7 @@ namespace RaltaDor.IceNet.Domain.Reporting
                     foreach (JoinConstraint joinConstraint in joinStep.Constraints)
                     {
                         // Date is the value type for any field type the switch does not list.
-                        AttrValueType constraintAttrValueType = AttrValueType.Date;
+                        AttrValueType constraintAttrValueType = AttrValueType.DateTime;
                         string displayName = "";
                         string constraintDescription = "";
                         switch (joinConstraint.FieldType)
@@ -325,7 +325,7 @@ namespace RaltaDor.IceNet.Domain.Reporting
                             case JoinFieldType.Name:
                             case JoinFieldType.LockedByLogin:
                             case JoinFieldType.Alias:
-                                constraintAttrValueType = AttrValueType.Text;
+                                constraintAttrValueType = AttrValueType.String;
                                 displayName = joinConstraint.FieldType.ToString();
                                 break;
                         }
@@ -482,7 +482,7 @@ namespace RaltaDor.IceNet.Domain.Reporting
             {
                 foreach(var constraint in step.Constraints)
                 {
-                    AttrValueType constraintAttrValueType = AttrValueType.Date;
+                    AttrValueType constraintAttrValueType = AttrValueType.DateTime;
                     string displayName = "";
                     string constraintDescription = "";
 
@@ -510,7 +510,7 @@ namespace RaltaDor.IceNet.Domain.Reporting
                         case ExpandFieldType.Name:
                         case ExpandFieldType.Access:
                         case ExpandFieldType.Num:
-                            constraintAttrValueType = AttrValueType.Text;
+                            constraintAttrValueType = AttrValueType.String;
                             displayName = constraint.FieldType.ToString();
                             break;
                     }
@@ -535,7 +535,7 @@ namespace RaltaDor.IceNet.Domain.Reporting
             List<ReportParam> list = new List<ReportParam>();
             ReportParam reportParam = null;
             ParamConfig paramConfig = null;
-            if (pQuerySpec.Range != FindRange.SystemObjects)
+            if (pQuerySpec.Range != FindRange.Global)
             {
                 reportParam = new ReportParam(this);
                 reportParam.Optional = false;
@@ -589,7 +589,7 @@ namespace RaltaDor.IceNet.Domain.Reporting
             }
             foreach (var constraint in pQuerySpec.Constraints)
             {
-                AttrValueType constraintAttrValueType = AttrValueType.Date;
+                AttrValueType constraintAttrValueType = AttrValueType.DateTime;
                 string displayName = "";
                 string constraintDescription = "";
 
@@ -608,16 +608,16 @@ namespace RaltaDor.IceNet.Domain.Reporting
                     case FindFieldType.EffectiveObjectQualifiedPartyId:
                     case FindFieldType.FolderId:
                     case FindFieldType.FileContentId:
-                    case FindFieldType.FileVaultId:
+                    case FindFieldType.FileContentVaultId:
                     case FindFieldType.FileVersion:
-                    case FindFieldType.FileSize:
+                    case FindFieldType.FileContentSize:
                         constraintAttrValueType = AttrValueType.Integer;
                         displayName = constraint.FieldType.ToString();
                         break;
                     case FindFieldType.Name:
                     case FindFieldType.LockedBy:
-                    case FindFieldType.AliasId:
-                        constraintAttrValueType = AttrValueType.Text;
+                    case FindFieldType.Key:
+                        constraintAttrValueType = AttrValueType.String;
                         displayName = constraint.FieldType.ToString();
                         break;
                 }

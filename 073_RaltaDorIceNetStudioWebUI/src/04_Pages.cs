@@ -226,7 +226,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             // rather than null.
             if (!string.IsNullOrEmpty(m_sFileContent.Hash))
             {
-                m_aFileContentDuplicates = Repository.GetFileContentList(FileContentFilter.ByHash, null, DateTime.MinValue, DateTime.MinValue, null, m_sFileContent.Hash, -1);
+                m_aFileContentDuplicates = Repository.GetFileContentList(FileContentFilter.HashEquals, null, DateTime.MinValue, DateTime.MinValue, null, m_sFileContent.Hash, -1);
                 // The hash query also returns this content itself, so it is removed to leave only
                 // other contents with the same hash.
                 m_aFileContentDuplicates = Array.FindAll<FileContent>(m_aFileContentDuplicates, delegate(FileContent fc) { return fc.Uuid != m_sFileContent.Uuid; });

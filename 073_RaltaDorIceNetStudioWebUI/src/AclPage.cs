@@ -57,7 +57,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
           m_itemType = AuthorizedItemType.Party;
           break;
         case "sys":
-          m_itemType = AuthorizedItemType.SystemAuth;
+          m_itemType = AuthorizedItemType.Profile;
           break;
         case "pcy":
           m_itemType = AuthorizedItemType.Policy;
@@ -105,7 +105,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
           SelectedMainTab = "Admin";
           break;
-        case AuthorizedItemType.SystemAuth:
+        case AuthorizedItemType.Profile:
           m_itemUrl = "sysauth_details.aspx?itemid=" + Url(m_itemId);
           m_itemIcon = "images/system.gif";
           m_displayType = IceNetTexts.Profile;
@@ -252,7 +252,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
         {
         // Skipping existing assignments keeps repeated or overlapping propagation from adding the
         // qualification twice.
-        if (!Repository.HasQualification(pFolder, partyName, qualiName, AuthorizationQueryOptions.DefaultInheritedDirect))
+        if (!Repository.HasQualification(pFolder, partyName, qualiName, AuthorizationQueryOptions.None))
           Repository.AssignQualification(pFolder, partyName, qualiName);
         foreach (var child in pFolder.GetChildFolders())
           {

@@ -89,12 +89,12 @@ namespace RaltaDor.IceNet.Studio.Web.UI
                 this.UpdateDescr.Value		= package.Description;
                 this.UpdateVersion.Value		= package.Version;
 
-                this.htmlSelectRelTypeCardFrom.SelectedValue = ConvertCardinalityModel2Asp(Cardinality.NM);
-                this.htmlSelectRelTypeCardTo.SelectedValue = ConvertCardinalityModel2Asp(Cardinality.NM);
+                this.htmlSelectRelTypeCardFrom.SelectedValue = ConvertCardinalityModel2Asp(Cardinality.C0_n);
+                this.htmlSelectRelTypeCardTo.SelectedValue = ConvertCardinalityModel2Asp(Cardinality.C0_n);
             }
 
 			
-			this.AuthCtl.ItemType			= AuthorizedItemType.PACKAGE;
+			this.AuthCtl.ItemType			= AuthorizedItemType.Package;
 			this.AuthCtl.ItemId				= this.PackageId.Value;
 		}
 

@@ -88,8 +88,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 		  if (!IsPostBack) 
 		  { // init them only the first time!
         //Preparation 
-        IRelType[] firstObjRelTypesRight = m_pFirstObject.ObjType.GetRelTypes(RelDirection.Right, true);
-        IRelType[] secondObjRelTypesLeft = m_pSecondObject.ObjType.GetRelTypes(RelDirection.Left, true);
+        IRelType[] firstObjRelTypesRight = m_pFirstObject.ObjType.GetRelTypes(RelDirection.Forward, true);
+        IRelType[] secondObjRelTypesLeft = m_pSecondObject.ObjType.GetRelTypes(RelDirection.Reverse, true);
         
         foreach (IRelType currType in firstObjRelTypesRight)
         {
@@ -109,8 +109,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
         {
           // The roles are swapped so that types running from the second object to the first appear
           // in the left list.
-          firstObjRelTypesRight = m_pSecondObject.ObjType.GetRelTypes(RelDirection.Right, true);
-          secondObjRelTypesLeft = m_pFirstObject.ObjType.GetRelTypes(RelDirection.Left, true);
+          firstObjRelTypesRight = m_pSecondObject.ObjType.GetRelTypes(RelDirection.Forward, true);
+          secondObjRelTypesLeft = m_pFirstObject.ObjType.GetRelTypes(RelDirection.Reverse, true);
         
           foreach (IRelType currType in firstObjRelTypesRight)
           {

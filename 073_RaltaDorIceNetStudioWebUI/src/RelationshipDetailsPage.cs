@@ -71,7 +71,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
         // Enum and boolean attributes get a drop-down whose first item "?" has an empty value,
         // which on save means "no value assigned".
-        if (pRelAttrDef.AttrType.ValueType == AttrValueType.String_Enum || pRelAttrDef.AttrType.ValueType == AttrValueType.Boolean) {
+        if (pRelAttrDef.AttrType.ValueType == AttrValueType.Enum || pRelAttrDef.AttrType.ValueType == AttrValueType.Bool) {
           DropDownList htmlAttrListBox = new DropDownList();
           htmlAttributesContainer.Controls.Add(htmlAttrListBox);
           // Each editor is stored under the attribute definition ID, which is also the control ID;
@@ -82,14 +82,14 @@ namespace RaltaDor.IceNet.Studio.Web.UI
           htmlAttrListBox.ID = pRelAttrDef.Id;
           htmlAttrListBox.Style["width"] = "100%";
           htmlAttrListBox.Items.Add(new ListItem("?", ""));
-          if (pRelAttrDef.AttrType.ValueType == AttrValueType.String_Enum) {
+          if (pRelAttrDef.AttrType.ValueType == AttrValueType.Enum) {
 
             string[] aEnumValues = pRelAttrDef.AttrType.GetEnumValues();
             foreach (string EnumValue in aEnumValues) {
               htmlAttrListBox.Items.Add(new ListItem(EnumValue, EnumValue));
             }
           }
-          else if (pRelAttrDef.AttrType.ValueType == AttrValueType.Boolean) {
+          else if (pRelAttrDef.AttrType.ValueType == AttrValueType.Bool) {
             // The item order must stay "?", No, Yes, because Page_Load selects boolean values by
             // index 0, 1 and 2.
             htmlAttrListBox.Items.Add(new ListItem(IceNetTexts.No, "false"));
@@ -181,7 +181,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
               // they match what the validator and Double.Parse accept on save.
               sValue = ((double)oRelAttrValue.Value).ToString(CultureInfo.InvariantCulture.NumberFormat);
             }
-            else if (pRelAttrDef.AttrType.ValueType == AttrValueType.Datetime) {
+            else if (pRelAttrDef.AttrType.ValueType == AttrValueType.DateTime) {
               sValue = DateTimeUtils.RenderLocal((DateTime)oRelAttrValue.Value);
             }
 
@@ -189,7 +189,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
           }
           DropDownList htmlAttrListBox = (DropDownList)aAttrListBoxes[pRelAttrDef.Id];
           if (htmlAttrListBox != null) {
-            if (pRelAttrDef.AttrType.ValueType == AttrValueType.String_Enum) {
+            if (pRelAttrDef.AttrType.ValueType == AttrValueType.Enum) {
               int num = 0;
               foreach (ListItem oListItem in htmlAttrListBox.Items) {
                 // If the stored value matches no item, index 0 "?" stays selected.
@@ -253,7 +253,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
               aAttrValues[i].Value = sAttrValue != "" ? Double.Parse(sAttrValue, CultureInfo.InvariantCulture.NumberFormat) : (Double)0;
               break;
 
-            case AttrValueType.Datetime:
+            case AttrValueType.DateTime:
               // An empty date is stored as DateTime.MinValue, with IsValueAssigned set to false.
               aAttrValues[i].Value = sAttrValue != "" ? DateTimeUtils.ParseLocal(sAttrValue) : DateTime.MinValue;
               break;
@@ -266,11 +266,11 @@ namespace RaltaDor.IceNet.Studio.Web.UI
           string sAttrValue = htmlAttrListBox.SelectedItem.Value;
 
           switch (pAttrDef.AttrType.ValueType) {
-            case AttrValueType.String_Enum:
+            case AttrValueType.Enum:
               aAttrValues[i].Value = sAttrValue;
               break;
 
-            case AttrValueType.Boolean:
+            case AttrValueType.Bool:
             // Any list type other than String_Enum is read as a boolean, true only for the value
             // "true" in any letter case.
             default:

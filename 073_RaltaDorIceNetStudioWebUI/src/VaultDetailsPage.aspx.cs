@@ -70,7 +70,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
             // An unset vault gets no parameter section at all, so none of the kind selection below
             // runs.
-            if (m_pVault.VaultType == VaultType.NotSet)
+            if (m_pVault.VaultType == VaultType.None)
             {
                 htmlDivVaultParamsContainer.Controls.Remove(htmlDivVaultParams);
                 return;
@@ -78,7 +78,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
             // A crypto vault can only stay crypto or move to the non-file kinds, and a non-crypto
             // vault can never become crypto; the opposite radio buttons are disabled.
-            if (m_pVault.VaultType == VaultType.Crypto)
+            if (m_pVault.VaultType == VaultType.CryptoVault)
             {
                 this.aspRadioButtonSimpleFileVault.Enabled = false;
                 this.aspRadioButtonIceVault.Enabled = false;
@@ -102,23 +102,23 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 			}
 
             string sVaultType = "without";
-            if (m_pVault.VaultType == VaultType.FileStorage && sProtocolFactory == "RaltaDor.IceNet.Domain.VaultServer.IceNetVaultProtocolFactory,RaltaDor.IceNet.Domain")
+            if (m_pVault.VaultType == VaultType.FileVault && sProtocolFactory == "RaltaDor.IceNet.Domain.VaultServer.IceNetVaultProtocolFactory,RaltaDor.IceNet.Domain")
             {
                 sVaultType = "ice";
             }
-            else if (m_pVault.VaultType == VaultType.Crypto     && sProtocolFactory == "RaltaDor.IceNet.Domain.VaultServer.CryptoVaultProtocolFactory,RaltaDor.IceNet.Domain")
+            else if (m_pVault.VaultType == VaultType.CryptoVault     && sProtocolFactory == "RaltaDor.IceNet.Domain.VaultServer.CryptoVaultProtocolFactory,RaltaDor.IceNet.Domain")
             {
                 sVaultType = "crypto";
             }
-            else if (m_pVault.VaultType == VaultType.FileStorage && sProtocolFactory == "RaltaDor.IceNet.Cloud.AwsS3.AwsS3VaultProtocolFactory,RaltaDor.IceNet.Cloud.AwsS3")
+            else if (m_pVault.VaultType == VaultType.FileVault && sProtocolFactory == "RaltaDor.IceNet.Cloud.AwsS3.AwsS3VaultProtocolFactory,RaltaDor.IceNet.Cloud.AwsS3")
             {
                 sVaultType = "awss3";
             }
-            else if (m_pVault.VaultType == VaultType.FileStorage && sProtocolFactory == "RaltaDor.IceNet.Cloud.AzureBlob.AzureBlobVaultProtocolFactory,RaltaDor.IceNet.Cloud.AzureBlob")
+            else if (m_pVault.VaultType == VaultType.FileVault && sProtocolFactory == "RaltaDor.IceNet.Cloud.AzureBlob.AzureBlobVaultProtocolFactory,RaltaDor.IceNet.Cloud.AzureBlob")
             {
                 sVaultType = "azure";
             }
-            else if (m_pVault.VaultType == VaultType.FileStorage && sProtocolFactory == null)
+            else if (m_pVault.VaultType == VaultType.FileVault && sProtocolFactory == null)
             {
                 // A file-storage vault without a factory counts as "simple" only if it has a
                 // "BasePath"; otherwise it stays "without".
@@ -284,7 +284,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             FileContent[] aFileContents = Repository.GetFileContentList(
                 FileContentFilter.None |
                 (this.aspCheckBoxAllVaults.Checked ? FileContentFilter.None : FileContentFilter.Vault) |
-                (this.aspCheckBoxUnreferenced.Checked ? FileContentFilter.Unreferenced : FileContentFilter.None) |
+                (this.aspCheckBoxUnreferenced.Checked ? FileContentFilter.NotReferenced : FileContentFilter.None) |
                 (aspTextBoxChangedBefore.Text.Trim().Length > 0 ? FileContentFilter.ChangedBefore : FileContentFilter.None) |
                 (sUuidStartsWith.Length > 0 ? FileContentFilter.UuidStartsWith : FileContentFilter.None) |
                 (sHashStartsWith.Length > 0 ? FileContentFilter.HashStartsWith : FileContentFilter.None),

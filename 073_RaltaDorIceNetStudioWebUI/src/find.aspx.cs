@@ -492,29 +492,29 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             m_pFindSpec2.CheckAuthorization = !bCheckAuthorization;
             // A search starting at the repository root covers the whole repository. Any other
             // folder, including an empty id, searches only that folder's subtree.
-            m_pFindSpec2.Range = Repository.RootFolder.Id == htmlFolderId.Value? FindRange.Repository : FindRange.Subtree;
+            m_pFindSpec2.Range = Repository.RootFolder.Id == htmlFolderId.Value? FindRange.Global : FindRange.FolderTree;
 
             FindField fieldTypeName = new FindField();
             fieldTypeName.Name = "TypeDisplayName";
-            fieldTypeName.ItemType = FindItemType.AnyObj;
+            fieldTypeName.ItemType = FindItemType.Object;
             fieldTypeName.FieldType = FindFieldType.TypeDisplayName;
             m_pFindSpec2.Fields.Add(fieldTypeName);
 
             FindField fieldId = new FindField();
             fieldId.Name = "Id";
-            fieldId.ItemType = FindItemType.AnyObj;
+            fieldId.ItemType = FindItemType.Object;
             fieldId.FieldType = FindFieldType.Id;
             m_pFindSpec2.Fields.Add(fieldId);
 
             FindField fieldName = new FindField();
             fieldName.Name = "Name";
-            fieldName.ItemType = FindItemType.AnyObj;
+            fieldName.ItemType = FindItemType.Object;
             fieldName.FieldType = FindFieldType.Name;
             m_pFindSpec2.Fields.Add(fieldName);
 
             FindField fieldDescr = new FindField();
             fieldDescr.Name = "Description";
-            fieldDescr.ItemType = FindItemType.AnyObj;
+            fieldDescr.ItemType = FindItemType.Object;
             fieldDescr.FieldType = FindFieldType.Description;
             m_pFindSpec2.Fields.Add(fieldDescr);
 
@@ -536,7 +536,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             if (sName != null && sName.Trim() != "")
             {
                 FindConstraint nameConstraint = new FindConstraint();
-                nameConstraint.ItemType = FindItemType.AnyObj;
+                nameConstraint.ItemType = FindItemType.Object;
                 nameConstraint.FieldType = FindFieldType.Name;
                 nameConstraint.Parameter0Name = "name";
                 // Any value other than "equal" becomes a Like match.
@@ -552,7 +552,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             if (sDescr != null && sDescr.Trim() != "")
             {
                 FindConstraint descrConstraint = new FindConstraint();
-                descrConstraint.ItemType = FindItemType.AnyObj;
+                descrConstraint.ItemType = FindItemType.Object;
                 descrConstraint.FieldType = FindFieldType.Description;
                 descrConstraint.Parameter0Name = "description";
                 descrConstraint.ConstraintType = (sDescrQueryType == "equal" ? FindConstraintType.Equal : FindConstraintType.Like);
@@ -579,7 +579,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
                 if (sItemValue.Trim() != "" && sItemValue.Trim() != "*")
                 {
                     FindConstraint constraint = new FindConstraint();
-                    constraint.ItemType = FindItemType.AnyObj;
+                    constraint.ItemType = FindItemType.Object;
                     constraint.FieldType = FindFieldType.Attr;
                     constraint.AttrDefDeclTypeName = htAttrDefs[attrId].ObjType.Name;
                     constraint.AttrDefName = htAttrDefs[attrId].Name;
@@ -603,7 +603,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
                 if (sInputValue.Trim() != "")
                 {
                     FindConstraint constraint = new FindConstraint();
-                    constraint.ItemType = FindItemType.AnyObj;
+                    constraint.ItemType = FindItemType.Object;
                     constraint.FieldType = FindFieldType.Attr;
                     constraint.AttrDefDeclTypeName = htAttrDefs[attrId].ObjType.Name;
                     constraint.AttrDefName = htAttrDefs[attrId].Name;
@@ -625,7 +625,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
                 if (sInputValue1.Trim() != "")
                 {
                     FindConstraint constraint = new FindConstraint();
-                    constraint.ItemType = FindItemType.AnyObj;
+                    constraint.ItemType = FindItemType.Object;
                     constraint.FieldType = FindFieldType.Attr;
                     constraint.AttrDefDeclTypeName = htAttrDefs[attrId].ObjType.Name;
                     constraint.AttrDefName = htAttrDefs[attrId].Name;
@@ -679,7 +679,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
                 if (sInputValue1.Trim() != "")
                 {
                     FindConstraint constraint = new FindConstraint();
-                    constraint.ItemType = FindItemType.AnyObj;
+                    constraint.ItemType = FindItemType.Object;
                     constraint.FieldType = FindFieldType.Attr;
                     constraint.AttrDefDeclTypeName = htAttrDefs[attrId].ObjType.Name;
                     constraint.AttrDefName = htAttrDefs[attrId].Name;
@@ -719,7 +719,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
                 if (sInputValue1.Trim() != "")
                 {
                     FindConstraint constraint = new FindConstraint();
-                    constraint.ItemType = FindItemType.AnyObj;
+                    constraint.ItemType = FindItemType.Object;
                     constraint.FieldType = FindFieldType.Attr;
                     constraint.AttrDefDeclTypeName = htAttrDefs[attrId].ObjType.Name;
                     constraint.AttrDefName = htAttrDefs[attrId].Name;
@@ -777,7 +777,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             // SqlBridge-stored types cannot run the generic find spec. The spec is rebuilt field
             // by field as a SqlBridge spec, and its result is reshaped into the same four-column
             // layout the generic query returns, so the rendering loop below serves both paths.
-            if (this.Repository.GetStorageType(m_pObjType) == ObjectStorageType.SqlBridge)
+            if (this.Repository.GetStorageType(m_pObjType) == ObjectStorageType.SQLDatabase)
             {
                 SqlBridgeFindQuerySpecification sqlBridgeSpec = IceNetSdk.CreateSqlBridgeFindQuerySpecification();
 

@@ -90,7 +90,7 @@ namespace AspNetCore.Tests
             repo = factory.CreateRepository();
             var log = new StringBuilder();
             Assert.IsTrue(new RaltaDor.IceNet.Domain.Platform.Setup.InstallAction().Install(repo, log), log.ToString());
-            repo.ExecuteTransaction(delegate { repo.CreateVault("Files", "Files", "", VaultType.Database); });
+            repo.ExecuteTransaction(delegate { repo.CreateVault("Files", "Files", "", VaultType.DatabaseVault); });
             RepositoryServiceAdapter<UserManagementService>.Instance(repo, "Administrator").UserManagementPartyCreate(new UserManagementPartyCreateInfo
             {
                 Name = "jdoe", Description = "Jane Doe", ExternalId = "", PartyType = UserManagementPartyType.User,

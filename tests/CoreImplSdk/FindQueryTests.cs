@@ -60,8 +60,8 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Tests
 
         QuerySpecification FindByNumber()
         {
-            var spec = new QuerySpecification { Name = "byNumber", ObjTypeName = "Doc", Range = FindRange.ObjectOnly };
-            spec.Constraints.Add(new FindConstraint { FieldType = FindFieldType.AttrValue, AttrDefDeclTypeName = "Doc", AttrDefName = "Number", ConstraintType = FindConstraintType.Equal, Parameter0Name = "n" });
+            var spec = new QuerySpecification { Name = "byNumber", ObjTypeName = "Doc", Range = FindRange.Global };
+            spec.Constraints.Add(new FindConstraint { FieldType = FindFieldType.Attribute, AttrDefDeclTypeName = "Doc", AttrDefName = "Number", ConstraintType = FindConstraintType.Equal, Parameter0Name = "n" });
             spec.Fields.Add(new FindField { Name = "id", FieldType = FindFieldType.Id });
             spec.Fields.Add(new FindField { Name = "name", FieldType = FindFieldType.Name });
             return spec;

@@ -63,7 +63,7 @@ namespace DX.Tests
             IObject bracket = folder.GetObjects().Single(o => o.ObjType.Name == "SMARAGD_PDM_SCHEMA.Part");
             Assert.AreEqual("P-100", bracket.Name);
             Assert.AreEqual("Steel", bracket.GetAttrValue("SMARAGD_PDM_SCHEMA.Part", "Material"));
-            Assert.AreEqual("Drawing", bracket.GetRelationships(RelDirection.Outgoing).Single().GetObject(Direction.Right).Name);
+            Assert.AreEqual("Drawing", bracket.GetRelationships(RelDirection.Forward).Single().GetObject(Direction.To).Name);
 
             var stream = new MemoryStream();
             new IceToOsebDataConverter(repo).ExportDataSmaragd(folder, "parts", "test", "ice.NET", "test", "", "", "", stream);
@@ -85,7 +85,7 @@ namespace DX.Tests
             IFolder again = repo.RootFolder.CreateChild("Again", "");
             importer.ImportData(again, exported);
             Assert.AreEqual(2, again.GetObjects().Length);
-            Assert.AreEqual(1, again.GetObjects().Single(o => o.Name == "P-100").GetRelationships(RelDirection.Outgoing).Length);
+            Assert.AreEqual(1, again.GetObjects().Single(o => o.Name == "P-100").GetRelationships(RelDirection.Forward).Length);
         }
     }
 }

@@ -56,9 +56,9 @@ namespace InProc.Tests
 
             IRelationship rel = contains.CreateRelationship(book, chapter, "");
 
-            Assert.AreEqual(new[] { rel }, book.GetRelationships(contains, RelDirection.Out));
+            Assert.AreEqual(new[] { rel }, book.GetRelationships(contains, RelDirection.Forward));
             Assert.AreSame(chapter, repo.GetRelationship(rel.Id).ObjectTo);
-            Assert.AreSame(book, chapter.GetSingleRelationship(contains, RelDirection.In).ObjectFrom);
+            Assert.AreSame(book, chapter.GetSingleRelationship(contains, RelDirection.Reverse).ObjectFrom);
         }
 
         [Test]

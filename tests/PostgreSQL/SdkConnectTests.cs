@@ -76,8 +76,8 @@ namespace PostgreSQL.Tests
             FindQuerySpecification spec = IceNetSdk.CreateFindQuerySpecification();
             spec.Name = "byNumber";
             spec.ObjTypeName = "Test.Doc";
-            spec.Range = FindRange.ObjectOnly;
-            spec.Constraints.Add(new FindConstraint { FieldType = FindFieldType.AttrValue, AttrDefDeclTypeName = "Test.Doc", AttrDefName = "Number", ConstraintType = FindConstraintType.Equal, Parameter0Name = "n" });
+            spec.Range = FindRange.Global;
+            spec.Constraints.Add(new FindConstraint { FieldType = FindFieldType.Attribute, AttrDefDeclTypeName = "Test.Doc", AttrDefName = "Number", ConstraintType = FindConstraintType.Equal, Parameter0Name = "n" });
             spec.Fields.Add(new FindField { Name = "name", FieldType = FindFieldType.Name });
             var parameters = (FindQueryParameters)spec.GetParameters();
             parameters.ConstraintValues["n"] = "A-1";

@@ -63,7 +63,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Controls
                if(pos >= 0)
                {
                   FindField field = findQS.Fields[pos];
-                  if( field != null && field.FieldType == FindFieldType.AttrValue )
+                  if( field != null && field.FieldType == FindFieldType.Attribute )
                   {
                      attrDef =
                         Repository.GetObjTypeByName( field.AttrDefDeclTypeName ).GetAttrDefByName( field.AttrDefName );

@@ -63,26 +63,26 @@ namespace RaltaDor.IceNet.Tools.AdminCmd.Data
             {
                 // OneM and Nm require at least one relationship; N, Nm and Nt place no upper
                 // bound, everything else allows at most one.
-                int min = (Aggregation && pRelType.CardinalityTo == Cardinality.One) || pRelType.CardinalityTo == Cardinality.OneM || pRelType.CardinalityTo == Cardinality.Nm ? 1 : 0;
-                int max = pRelType.CardinalityTo == Cardinality.N || pRelType.CardinalityTo == Cardinality.Nm || pRelType.CardinalityTo == Cardinality.Nt ? Int32.MaxValue : 1;
+                int min = (Aggregation && pRelType.CardinalityTo == Cardinality.C1) || pRelType.CardinalityTo == Cardinality.C1 || pRelType.CardinalityTo == Cardinality.C1_n ? 1 : 0;
+                int max = pRelType.CardinalityTo == Cardinality.C0_n || pRelType.CardinalityTo == Cardinality.C1_n || pRelType.CardinalityTo == Cardinality.Aggregation ? Int32.MaxValue : 1;
 
                 // Pairs with no lower bound and no upper bound cannot break the rule and are not
                 // queried.
                 if (min > 0 || max < Int32.MaxValue)
                 {
-                    Check(pObjType, pRelType, RelDirection.From, min, max);
+                    Check(pObjType, pRelType, RelDirection.Forward, min, max);
                 }
             }
 
             // to : from
             foreach (IObjType pObjType in pRelType.GetRelatedTypes(Direction.To))
             {
-                int min = (Aggregation && pRelType.CardinalityFrom == Cardinality.One) || pRelType.CardinalityFrom == Cardinality.OneM || pRelType.CardinalityFrom == Cardinality.Nm ? 1 : 0;
-                int max = pRelType.CardinalityFrom == Cardinality.N || pRelType.CardinalityFrom == Cardinality.Nm || pRelType.CardinalityFrom == Cardinality.Nt ? Int32.MaxValue : 1;
+                int min = (Aggregation && pRelType.CardinalityFrom == Cardinality.C1) || pRelType.CardinalityFrom == Cardinality.C1 || pRelType.CardinalityFrom == Cardinality.C1_n ? 1 : 0;
+                int max = pRelType.CardinalityFrom == Cardinality.C0_n || pRelType.CardinalityFrom == Cardinality.C1_n || pRelType.CardinalityFrom == Cardinality.Aggregation ? Int32.MaxValue : 1;
 
                 if (min > 0 || max < Int32.MaxValue)
                 {
-                    Check(pObjType, pRelType, RelDirection.To, min, max);
+                    Check(pObjType, pRelType, RelDirection.Reverse, min, max);
                 }
             }
         }
@@ -94,7 +94,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd.Data
         /// </summary>
         public void Check(IObjType pObjType, IRelType pRelType, RelDirection direction, int min, int max)
         {
-            Console.WriteLine("----- Processing ObjTypeType [Name={0}] {1} RelType [Name={2}] ({3})...", pObjType.Name, direction == RelDirection.From ? "-->" : "<--", pRelType.Name, direction == RelDirection.From ? pRelType.CardinalityTo : pRelType.CardinalityFrom);
+            Console.WriteLine("----- Processing ObjTypeType [Name={0}] {1} RelType [Name={2}] ({3})...", pObjType.Name, direction == RelDirection.Forward ? "-->" : "<--", pRelType.Name, direction == RelDirection.Forward ? pRelType.CardinalityTo : pRelType.CardinalityFrom);
 
 
             FindQuerySpecification pQuerySpec = DatabaseUtils.GetFindQuerySpecification(@"<FindQuery Name='Objects' IsExactType='false' ObjTypeName='" + pObjType.Name + @"' Range='Global' CheckAuthorization='false' IsPaged='false'>

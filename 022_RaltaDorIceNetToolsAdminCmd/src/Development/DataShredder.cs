@@ -101,7 +101,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd.Development
                 }
                 // Only outgoing relationships are handled, so each relationship is visited once,
                 // from its source object.
-                foreach (var pRship in pObj.GetRelationships(RelDirection.Outgoing))
+                foreach (var pRship in pObj.GetRelationships(RelDirection.Forward))
                 {
                     pRship.Description = GetShreddedString(r, pRship.Description);
                     foreach (RelAttrValue relAttrVal in pRship.GetAttrValues())

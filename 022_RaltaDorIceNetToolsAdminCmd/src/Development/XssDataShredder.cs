@@ -207,7 +207,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd.Development
                 {
                     // Only text attributes that hold a value and are not listed as skipped are
                     // rewritten.
-                    if (pAttrValue.AttrDef.AttrType.ValueType != AttrValueType.Text || !pAttrValue.IsValueAssigned || IsSkipped(pAttrValue.AttrDef))
+                    if (pAttrValue.AttrDef.AttrType.ValueType != AttrValueType.String || !pAttrValue.IsValueAssigned || IsSkipped(pAttrValue.AttrDef))
                     {
                         continue;
                     }
@@ -225,7 +225,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd.Development
                     {
                         for (int i = 0; i < pTableRow.Length; i++)
                         {
-                            if (pTableRow[i].AttrDef.AttrType.ValueType != AttrValueType.Text || !pTableRow[i].IsValueAssigned || IsSkipped(pTableRow[i].AttrDef))
+                            if (pTableRow[i].AttrDef.AttrType.ValueType != AttrValueType.String || !pTableRow[i].IsValueAssigned || IsSkipped(pTableRow[i].AttrDef))
                             {
                                 continue;
                             }
@@ -248,14 +248,14 @@ namespace RaltaDor.IceNet.Tools.AdminCmd.Development
                 }
 
                 // Relationships
-                foreach (IRelationship pRel in pObject.GetRelationships(RelDirection.From))
+                foreach (IRelationship pRel in pObject.GetRelationships(RelDirection.Forward))
                 {
                     // Description
                     pRel.Description = GetShreddedString("RelationshipDescription", pRel.Description, 256);
 
                     foreach (RelAttrValue pRelAttrValue in pRel.GetAttrValues())
                     {
-                        if (pRelAttrValue.AttrDef.AttrType.ValueType != AttrValueType.Text || !pRelAttrValue.IsValueAssigned || IsSkipped(pRelAttrValue.AttrDef))
+                        if (pRelAttrValue.AttrDef.AttrType.ValueType != AttrValueType.String || !pRelAttrValue.IsValueAssigned || IsSkipped(pRelAttrValue.AttrDef))
                         {
                             continue;
                         }

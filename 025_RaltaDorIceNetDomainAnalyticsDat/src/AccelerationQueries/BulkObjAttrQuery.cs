@@ -51,9 +51,9 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.AccelerationQueries
                 cmd.CommandText = m_sql;
                 // The Id parameters are strings in BulkObjAttrQueryParameters. The type Id is
                 // parsed here and throws on text that is not numeric.
-                commandFactory.AddInputParameter(cmd, m_paramPrefix + "objtypeid", ParameterType.Integer, 4, int.Parse(myParameters.ObjTypeId));
-                commandFactory.AddInputParameter(cmd, m_paramPrefix + "minobjid", ParameterType.Integer, 4, myParameters.MinObjectId);
-                commandFactory.AddInputParameter(cmd, m_paramPrefix + "maxobjid", ParameterType.Integer, 4, myParameters.MaxObjectId);
+                commandFactory.AddInputParameter(cmd, m_paramPrefix + "objtypeid", ParameterType.Int, 4, int.Parse(myParameters.ObjTypeId));
+                commandFactory.AddInputParameter(cmd, m_paramPrefix + "minobjid", ParameterType.Int, 4, myParameters.MinObjectId);
+                commandFactory.AddInputParameter(cmd, m_paramPrefix + "maxobjid", ParameterType.Int, 4, myParameters.MaxObjectId);
                 // Timeout is in seconds, and bulk reads over a wide Id range can be slow.
                 cmd.CommandTimeout = 3600; //up to 1h
 

@@ -71,7 +71,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.AccelerationQueries
             using (IDbCommand cmd = commandFactory.CreateCommand(openConnection))
             {
                 cmd.CommandText = query;
-                commandFactory.AddInputParameter(cmd, "lastobjectid", ParameterType.Integer, 4, lastObjectId);
+                commandFactory.AddInputParameter(cmd, "lastobjectid", ParameterType.Int, 4, lastObjectId);
                 // The version is sent as an 8-byte Double parameter.
                 commandFactory.AddInputParameter(cmd, "lastversion", ParameterType.Double, 8, lastVersion);
 

@@ -54,7 +54,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.AccelerationQueries
             using (IDbCommand cmd = commandFactory.CreateCommand(openConnection))
             {
                 cmd.CommandText = query;
-                commandFactory.AddInputParameter(cmd, "lastfolderid", ParameterType.Integer, 4, lastfolderid);
+                commandFactory.AddInputParameter(cmd, "lastfolderid", ParameterType.Int, 4, lastfolderid);
 
                 using (IDataReader r = cmd.ExecuteReader())
                 {

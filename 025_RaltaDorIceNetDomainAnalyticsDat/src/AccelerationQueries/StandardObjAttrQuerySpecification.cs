@@ -136,9 +136,9 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.AccelerationQueries
 
                 // The type ID is parsed here, while the range bounds go through as strings and
                 // rely on the provider to convert them to Int32.
-                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "objtypeid", ParameterType.Int32, 4,                               (int) Int32.Parse(p.ObjTypeId));
-                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "minobjid",  ParameterType.Int32, 4,                               p.MinObjectId);
-                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "maxobjid",  ParameterType.Int32, 4,                               p.MaxObjectId);
+                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "objtypeid", ParameterType.Int, 4,                               (int) Int32.Parse(p.ObjTypeId));
+                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "minobjid",  ParameterType.Int, 4,                               p.MinObjectId);
+                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "maxobjid",  ParameterType.Int, 4,                               p.MaxObjectId);
 
                 // One hour, because a whole ID range of attribute values is read in one query.
                 dbCommand.CommandTimeout = 3600;

@@ -122,9 +122,9 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.AccelerationQueries
             {
                 dbCommand.CommandText = m_sql;
 
-                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "reltypeid", ParameterType.Int32, 4,                               (int) Int32.Parse(p.RelTypeId));
-                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "minrelid",  ParameterType.Int32, 4,                               p.MinObjectId);
-                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "maxrelid",  ParameterType.Int32, 4,                               p.MaxObjectId);
+                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "reltypeid", ParameterType.Int, 4,                               (int) Int32.Parse(p.RelTypeId));
+                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "minrelid",  ParameterType.Int, 4,                               p.MinObjectId);
+                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "maxrelid",  ParameterType.Int, 4,                               p.MaxObjectId);
 
                 // No command timeout is set here, so the provider default applies.
                 var reader = dbCommand.ExecuteReader();

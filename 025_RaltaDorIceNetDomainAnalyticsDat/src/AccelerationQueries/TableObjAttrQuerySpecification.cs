@@ -83,9 +83,9 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.AccelerationQueries
             {
                 dbCommand.CommandText = m_sql;
 
-                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "objtypeid", ParameterType.Int32, 4,                               (int) Int32.Parse(p.ObjTypeId));
-                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "minobjid",  ParameterType.Int32, 4,                               p.MinObjectId);
-                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "maxobjid",  ParameterType.Int32, 4,                               p.MaxObjectId);
+                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "objtypeid", ParameterType.Int, 4,                               (int) Int32.Parse(p.ObjTypeId));
+                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "minobjid",  ParameterType.Int, 4,                               p.MinObjectId);
+                commandFactory.AddInputParameter(dbCommand, m_paramPrefix + "maxobjid",  ParameterType.Int, 4,                               p.MaxObjectId);
 
                 // One hour, since whole blobs are read for every object in the range.
                 dbCommand.CommandTimeout = 3600;

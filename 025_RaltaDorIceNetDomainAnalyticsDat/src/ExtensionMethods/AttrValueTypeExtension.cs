@@ -15,11 +15,11 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.ExtensionMethods
             {
                 return typeof(long);
             }
-            else if (col == AttrValueType.Boolean)
+            else if (col == AttrValueType.Bool)
             {
                 return typeof(bool);
             }
-            else if (col == AttrValueType.Decimal)
+            else if (col == AttrValueType.Real)
             {
                 return typeof(double);
             }

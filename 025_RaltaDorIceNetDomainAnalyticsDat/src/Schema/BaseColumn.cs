@@ -35,9 +35,9 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.Schema
                 // takes it as BIGINT. Likewise HugeString is the core's String, NVARCHAR(256) below.
                 case AttrValueType.DateTime:
                     return "DATETIME";
-                case AttrValueType.Long:
+                case AttrValueType.Integer:
                     return "BIGINT";
-                case AttrValueType.Double:
+                case AttrValueType.Real:
                     return "FLOAT";
                 case AttrValueType.String:
                     return "NVARCHAR(256)";

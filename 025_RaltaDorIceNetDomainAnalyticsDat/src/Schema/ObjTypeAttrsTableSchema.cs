@@ -37,8 +37,8 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.Schema
                 prefix = ObjTypeShortName;
             }
 
-            Columns.Add(new BaseColumn(prefix + "Id", AttrValueType.Long));
-            Columns.Add(new BaseColumn(prefix + "Row", AttrValueType.Long));
+            Columns.Add(new BaseColumn(prefix + "Id", AttrValueType.Integer));
+            Columns.Add(new BaseColumn(prefix + "Row", AttrValueType.Integer));
         }
 
         public IEnumerable<AttrColumn> GetAttrColumns()

@@ -40,12 +40,12 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.Schema
             }
 
             // These columns are added in a fixed order, and the order of later columns follows it.
-            Columns.Add(new BaseColumn(prefix + "Id", AttrValueType.Long));
+            Columns.Add(new BaseColumn(prefix + "Id", AttrValueType.Integer));
             Columns.Add(new BaseColumn(prefix + "Name", AttrValueType.String));
             Columns.Add(new BaseColumn(prefix + "Description", AttrValueType.String));
             Columns.Add(new BaseColumn(prefix + "Type", AttrValueType.String));
             Columns.Add(new BaseColumn(prefix + "TypeDisplayName", AttrValueType.String));
-            Columns.Add(new BaseColumn(prefix + "FolderId", AttrValueType.Long));
+            Columns.Add(new BaseColumn(prefix + "FolderId", AttrValueType.Integer));
             Columns.Add(new BaseColumn(prefix + "Folder", AttrValueType.String));
             Columns.Add(new BaseColumn(prefix + "CreatedBy", AttrValueType.String));
             Columns.Add(new BaseColumn(prefix + "CreatedOn", AttrValueType.DateTime));

@@ -18,7 +18,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.Schema
         public bool IsExtended;
 
         public RelColumn(IObjType objType, IRelType relType)
-            : base(objType.GetShortName() + "Id", AttrValueType.Long)
+            : base(objType.GetShortName() + "Id", AttrValueType.Integer)
         {
             ObjTypeId = objType.Id;
             SubObjTypeIds = new List<int>();

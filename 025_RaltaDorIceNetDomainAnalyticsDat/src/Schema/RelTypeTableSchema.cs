@@ -39,12 +39,12 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.Schema
                 prefix = RelTypeShortName;
             }
 
-            Columns.Add(new BaseColumn(prefix + "Id", AttrValueType.Long));
+            Columns.Add(new BaseColumn(prefix + "Id", AttrValueType.Integer));
             Columns.Add(new BaseColumn(prefix + "Description", AttrValueType.String));
             Columns.Add(new BaseColumn(prefix + "Type", AttrValueType.String));
             Columns.Add(new BaseColumn(prefix + "TypeDisplayName", AttrValueType.String));
-            Columns.Add(new BaseColumn(prefix + "FromId", AttrValueType.Long));
-            Columns.Add(new BaseColumn(prefix + "ToId", AttrValueType.Long));
+            Columns.Add(new BaseColumn(prefix + "FromId", AttrValueType.Integer));
+            Columns.Add(new BaseColumn(prefix + "ToId", AttrValueType.Integer));
             Columns.Add(new BaseColumn(prefix + "CreatedBy", AttrValueType.String));
             Columns.Add(new BaseColumn(prefix + "CreatedOn", AttrValueType.DateTime));
             Columns.Add(new BaseColumn(prefix + "ChangedBy", AttrValueType.String));

@@ -1214,7 +1214,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                     // own column. Other attributes are not part of this table.
                     foreach (IAttrDef attrDef in objType.GetAttrDefs(inherited: false))
                     {
-                        if (attrDef.StorageType == AttrStorageType.Column)
+                        if (attrDef.StorageType == AttrStorageType.Standard)
                         {
                             Type colType = typeof(string);
                             switch (attrDef.AttrType.ValueType)
@@ -1222,10 +1222,10 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                                 case AttrValueType.String:
                                     colType = typeof(string); 
                                     break;
-                                case AttrValueType.Int: 
+                                case AttrValueType.Integer: 
                                     colType = typeof(long); 
                                     break;
-                                case AttrValueType.Double: 
+                                case AttrValueType.Real: 
                                     colType = typeof(double); 
                                     break;
                                 case AttrValueType.DateTime: 
@@ -1293,10 +1293,10 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                                 case AttrValueType.String:
                                     colType = typeof(string);
                                     break;
-                                case AttrValueType.Int:
+                                case AttrValueType.Integer:
                                     colType = typeof(long);
                                     break;
-                                case AttrValueType.Double:
+                                case AttrValueType.Real:
                                     colType = typeof(double);
                                     break;
                                 case AttrValueType.DateTime:
@@ -1336,7 +1336,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
             pRepository.Database.ObjTypeGetAttrDefs(objTypeId, out ObjAttrDefRecord[] attrDefs);
             // Only attributes stored as columns shape the table. If a type has none, no table is
             // created at all.
-            ObjAttrDefRecord[] directAttrDefs = attrDefs.Where(ad => ad.StorageType == AttrStorageType.Column).ToArray();
+            ObjAttrDefRecord[] directAttrDefs = attrDefs.Where(ad => ad.StorageType == AttrStorageType.Standard).ToArray();
 
             if (directAttrDefs.Length > 0)
             {
@@ -1404,7 +1404,7 @@ ALTER TABLE t_xo_" + objTypeId + @" ADD CONSTRAINT FK_t_xr_" + objTypeId + @"_ob
 
             pRepository.Database.RelTypeGetAttrDefs(relTypeId, out RelAttrDefRecord[] attrDefs);
 
-            RelAttrDefRecord[] directAttrDefs = attrDefs.Where(ad => ad.StorageType == AttrStorageType.Column).ToArray();
+            RelAttrDefRecord[] directAttrDefs = attrDefs.Where(ad => ad.StorageType == AttrStorageType.Standard).ToArray();
             bool bAnyIndirect = attrDefs.Any(ad => ad.StorageType == AttrStorageType.Table);
 
             StringBuilder sb = new StringBuilder();
@@ -1500,10 +1500,10 @@ CREATE INDEX IX_t_xr_" + relTypeId + @"_objtoid   ON t_xr_" + relTypeId + @" (c_
                 case AttrValueType.String:
                     attrColumnType = "NVARCHAR(256)";
                     break;
-                case AttrValueType.Int:
+                case AttrValueType.Integer:
                     attrColumnType = "BIGINT";
                     break;
-                case AttrValueType.Double:
+                case AttrValueType.Real:
                     attrColumnType = "FLOAT";
                     break;
                 case AttrValueType.DateTime:

@@ -1735,14 +1735,14 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                     tableSpec.Columns = new List<ColumnSpec>() { new ColumnSpec() { Name = "c_id", IsId = true, Type = typeof(int) } };
                     foreach (var attrDef in objType.GetAttrDefs(false))
                     {
-                        if (attrDef.StorageType == AttrStorageType.Native)
+                        if (attrDef.StorageType == AttrStorageType.Standard)
                         {
                             var type = (Type)typeof(string);
                             switch (attrDef.AttrType.ValueType)
                             {
                                 case AttrValueType.String:
                                 case AttrValueType.Enum: type = typeof(string); break;
-                                case AttrValueType.Int:
+                                case AttrValueType.Integer:
                                 // Booleans are stored as BIGINT, matching GetAttrColumnType_Xpm,
                                 // so they travel as long values.
                                 case AttrValueType.Bool: type = typeof(long); break;
@@ -1787,7 +1787,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                     {
                         // Attributes with System storage share a single c_bulk BYTEA column. It is
                         // appended after the native attributes, matching the table definition.
-                        if (attrDef.StorageType == AttrStorageType.System)
+                        if (attrDef.StorageType == AttrStorageType.Bulk)
                         {
                             bulkColRequireed = true;
                         }
@@ -1798,7 +1798,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                             {
                                 case AttrValueType.String:
                                 case AttrValueType.Enum: type = typeof(string); break;
-                                case AttrValueType.Int:
+                                case AttrValueType.Integer:
                                 case AttrValueType.Bool: type = typeof(long); break;
                                 case AttrValueType.Real: type = typeof(double); break;
                                 case AttrValueType.DateTime: type = typeof(DateTime); break;
@@ -1829,7 +1829,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
 
             // Only native attributes get their own column. An object type with none of them gets
             // no table at all.
-            var nativeAttrDefs = objAttrDefData.Where(ad => ad.StorageType == AttrStorageType.Native).ToArray();
+            var nativeAttrDefs = objAttrDefData.Where(ad => ad.StorageType == AttrStorageType.Standard).ToArray();
             if (nativeAttrDefs.Length > 0)
             {
                 var sb = new System.Text.StringBuilder();
@@ -1884,9 +1884,9 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
 
             pRepository.Database.RelTypeGetAttrDefs(relTypeId, out var relAttrDefData);
 
-            var nativeAttrDefs = relAttrDefData.Where(ad => ad.StorageType == AttrStorageType.Native).ToArray();
+            var nativeAttrDefs = relAttrDefData.Where(ad => ad.StorageType == AttrStorageType.Standard).ToArray();
 
-            bool hasBulkAttr = relAttrDefData.Any(ad => ad.StorageType == AttrStorageType.System);
+            bool hasBulkAttr = relAttrDefData.Any(ad => ad.StorageType == AttrStorageType.Bulk);
 
             var sb = new System.Text.StringBuilder();
 
@@ -1958,7 +1958,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                 case AttrValueType.Enum:
                     dbType = "VARCHAR(256)";
                     break;
-                case AttrValueType.Int:
+                case AttrValueType.Integer:
                 case AttrValueType.Bool:
                     dbType = "BIGINT";
                     break;

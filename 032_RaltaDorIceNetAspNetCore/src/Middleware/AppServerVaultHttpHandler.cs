@@ -693,7 +693,7 @@ namespace RaltaDor.IceNet.AspNetCore.Middleware
 		private void CheckVaultProtocol(IVault pVault, IVaultProtocol pVaultProtocol)
 		{
 			// Return on database vaults - always supported...
-			if (pVault.VaultType == VaultType.Database)
+			if (pVault.VaultType == VaultType.DatabaseVault)
 				return;
 
 			// Get plain protocol representation...
@@ -719,7 +719,7 @@ namespace RaltaDor.IceNet.AspNetCore.Middleware
 		private void CheckContentSizeLimit(IDatabaseRepository pDb, IVault pVault, long pFileSizeNoNum)
 		{
 			if	(
-				pVault.VaultType == VaultType.Database &&
+				pVault.VaultType == VaultType.DatabaseVault &&
 				pFileSizeNoNum > 5L * 1024L * 1024L
 				)
 			{

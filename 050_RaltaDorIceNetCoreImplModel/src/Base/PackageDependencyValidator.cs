@@ -86,7 +86,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Base
             }
 
             // Check relation types
-            foreach (RaltaDor.IceNet.Core.Model.RelDirection d in new[] { RaltaDor.IceNet.Core.Model.RelDirection.leftToRight, RaltaDor.IceNet.Core.Model.RelDirection.rightToLeft })
+            foreach (RaltaDor.IceNet.Core.Model.RelDirection d in new[] { RaltaDor.IceNet.Core.Model.RelDirection.Forward, RaltaDor.IceNet.Core.Model.RelDirection.Reverse })
             {
                 // Relation types reached in both directions must be able to see the type in its
                 // new package.
@@ -103,7 +103,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Base
             )
         {
             // Checks related types
-            foreach (RaltaDor.IceNet.Core.Model.Direction d in new[] { RaltaDor.IceNet.Core.Model.Direction.left, RaltaDor.IceNet.Core.Model.Direction.right })
+            foreach (RaltaDor.IceNet.Core.Model.Direction d in new[] { RaltaDor.IceNet.Core.Model.Direction.From, RaltaDor.IceNet.Core.Model.Direction.To })
             {
                 foreach (RaltaDor.IceNet.Core.Model.IObjType ot in pRelType.GetRelatedTypes(d))
                 {
@@ -319,7 +319,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Base
             {
                 // Evaluate relation endpoint types
                 // Significance: undeclared dependency of the endpoint type's package
-                foreach (RaltaDor.IceNet.Core.Model.Direction d in new[] { RaltaDor.IceNet.Core.Model.Direction.left, RaltaDor.IceNet.Core.Model.Direction.right })
+                foreach (RaltaDor.IceNet.Core.Model.Direction d in new[] { RaltaDor.IceNet.Core.Model.Direction.From, RaltaDor.IceNet.Core.Model.Direction.To })
                 {
                     // Both endpoint sides are checked, matching VerifyRelTypeMove.
                     foreach (RaltaDor.IceNet.Core.Model.IObjType endpointType in relType.GetRelatedTypes(d))

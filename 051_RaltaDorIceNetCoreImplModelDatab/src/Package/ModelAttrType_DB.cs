@@ -138,7 +138,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     {
       // Asking a type that is not an enum for its values is reported through
       // the not-an-enum error with the type name.
-      if (this.attrtype_valuetype != AttrValueType.AttrValueType_ENUM)
+      if (this.attrtype_valuetype != AttrValueType.Enum)
       {
         ExceptionHelper.ThrowModelError2305(null, this.attrtype_name);
       }

@@ -249,7 +249,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure
 			{
 				IUnitDimension? dbUnitDimension = null;
 
-				IObject[] dbUnitDimensionReferenceList = ModelUtils.GetObjectsWithAttributeValue(pRepository, tmpUnitDimensionType, isInherited: false, range: Core.Database.Query.FindRange.ThisFolderOnly,
+				IObject[] dbUnitDimensionReferenceList = ModelUtils.GetObjectsWithAttributeValue(pRepository, tmpUnitDimensionType, isInherited: false, range: Core.Database.Query.FindRange.Folder,
 					pFolder: configFolder, pAttrDef: tmpUnitDimensionType.GetAttrDefByName("CatalogSymbol"), attrValue: tmpImportedUnitDimension.CatalogSymbol, maxResults: 0);
 				// The result is filtered again for an exact symbol match within the config folder,
 				// and the first match wins. Existing objects are updated in place, so their Ids
@@ -274,7 +274,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure
 			{
 				IUnit? dbUnit = null;
 
-				IObject[] dbUnitReferenceList = ModelUtils.GetObjectsWithAttributeValue(pRepository, tmpUnitType, isInherited: false, range: Core.Database.Query.FindRange.ThisFolderOnly,
+				IObject[] dbUnitReferenceList = ModelUtils.GetObjectsWithAttributeValue(pRepository, tmpUnitType, isInherited: false, range: Core.Database.Query.FindRange.Folder,
 					pFolder: configFolder, pAttrDef: tmpUnitType.GetAttrDefByName("CatalogSymbol"), attrValue: tmpImportedUnit.CatalogSymbol, maxResults: 0);
 				if ((dbUnit = dbUnitReferenceList.Select(x => x.Cast<IUnit>()).FirstOrDefault(x => x.CatalogSymbol == tmpImportedUnit.CatalogSymbol)) == null)
 				{

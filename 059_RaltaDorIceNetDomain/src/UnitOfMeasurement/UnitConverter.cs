@@ -53,7 +53,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement {
 			string newStringPoint = newValueString;
 			// The comma is replaced only for real values when the option is enabled, so other
 			// value types keep their commas.
-			if (sOldValue.AttrDef.AttrType.ValueType == AttrValueType.ValTypeReal && AcceptCommaAsFloatingPoint) {
+			if (sOldValue.AttrDef.AttrType.ValueType == AttrValueType.Real && AcceptCommaAsFloatingPoint) {
 				newStringPoint = newValueString.Replace(',', '.');
 			}
 
@@ -73,9 +73,9 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement {
 		/// </summary>
 		private string GetSymbol(IAttrType pAttrType, object attrValue) {
 			string res = "";
-			if (pAttrType.ValueType == AttrValueType.ValTypeInteger || pAttrType.ValueType == AttrValueType.ValTypeReal) {
+			if (pAttrType.ValueType == AttrValueType.Integer || pAttrType.ValueType == AttrValueType.Real) {
 				if (pAttrType.RangeSpec != "") {
-					if (pAttrType.ValueType == AttrValueType.ValTypeInteger) {
+					if (pAttrType.ValueType == AttrValueType.Integer) {
 						IntegerRangeSpec pIntRangeSpec = RangeSpecBuilder.BuildIntRangeSpec(pAttrType.RangeSpec);
 						string message = "";
 						long valueNormalized = 0; //<< unused
@@ -84,7 +84,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement {
 							res = message;
 						}
 					}
-					else if (pAttrType.ValueType == AttrValueType.ValTypeReal) {
+					else if (pAttrType.ValueType == AttrValueType.Real) {
 						RealRangeSpec pRealRangeSpec = RangeSpecBuilder.BuildRealRangeSpec(pAttrType.RangeSpec);
 						double valueOut = 0;
 						string message = "";
@@ -104,10 +104,10 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement {
 			if (sAttrValue.IsValueAssigned) {
 				string value;
 
-				if (sAttrValue.AttrDef.AttrType.ValueType == AttrValueType.ValTypeDateTime) {
+				if (sAttrValue.AttrDef.AttrType.ValueType == AttrValueType.DateTime) {
 					value = DateTimeUtils.RenderLocal((DateTime)sAttrValue.Value);
 				}
-				else if (sAttrValue.AttrDef.AttrType.ValueType == AttrValueType.ValTypeReal) {
+				else if (sAttrValue.AttrDef.AttrType.ValueType == AttrValueType.Real) {
 					// The invariant culture always writes a point as the decimal separator,
 					// whatever the server locale is.
 					value = ((double)sAttrValue.Value).ToString(CultureInfo.InvariantCulture.NumberFormat);
@@ -184,7 +184,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement {
 			ProvideUnits();
 
 			AttrValueType attrType = sAttrValue.AttrDef.AttrType.ValueType;
-			if (attrType == AttrValueType.ValTypeReal) {
+			if (attrType == AttrValueType.Real) {
 				AttributeUnit pAttrUnit = null;
 				if (m_dcUnits.TryGetValue(sAttrValue.AttrDef.Id, out pAttrUnit)) {
 					// Real values are converted from the base unit to the application unit before
@@ -196,7 +196,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement {
 					}
 					return base.RenderValueModel2UI(newAttrValue);
 				}
-			} else if (attrType == AttrValueType.ValTypeDateTime) {
+			} else if (attrType == AttrValueType.DateTime) {
 				AttributeUnit pAttrUnit = null;
 				if (m_dcUnits.TryGetValue(sAttrValue.AttrDef.Id, out pAttrUnit)) {
 					if (sAttrValue.IsValueAssigned && !string.IsNullOrEmpty(pAttrUnit.Format)) {
@@ -215,7 +215,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement {
 		public override object ParseValueUI2Model(AttrValue sOldValue, string newValueString, out bool isChanged) {
 			ProvideUnits();
 
-			if (sOldValue.AttrDef.AttrType.ValueType == AttrValueType.ValTypeReal) {
+			if (sOldValue.AttrDef.AttrType.ValueType == AttrValueType.Real) {
 				// Compares against the converted rendering, so an unedited value round-trips
 				// without losing precision.
 				if (RenderValueModel2UI(sOldValue) == newValueString) {

@@ -199,7 +199,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement
                 AttributeUnit conv;
                 // Only Amount attributes with a configured unit are converted. All others keep the
                 // value and report the attribute type's own Uom as their unit.
-                if (res[i].AttrDef.AttrType.ValueType == AttrValueType.Amount && dcConvUnits.TryGetValue(res[i].AttrDef.Id, out conv))
+                if (res[i].AttrDef.AttrType.ValueType == AttrValueType.Real && dcConvUnits.TryGetValue(res[i].AttrDef.Id, out conv))
                 {
                     res[i].ApplicationUnit = conv.ApplicationUnitSymbol;
                     // The cast assumes an assigned Amount value is boxed as double; an unassigned
@@ -228,7 +228,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement
                 aBaseValues[i].AttrDef = aAppValues[i].AttrDef;
                 aBaseValues[i].IsValueAssigned = aAppValues[i].IsValueAssigned;
                 AttributeUnit conv;
-                if (aAppValues[i].AttrDef.AttrType.ValueType == AttrValueType.Amount && dcConvUnits.TryGetValue(aAppValues[i].AttrDef.Id, out conv))
+                if (aAppValues[i].AttrDef.AttrType.ValueType == AttrValueType.Real && dcConvUnits.TryGetValue(aAppValues[i].AttrDef.Id, out conv))
                 {
                     // Input must carry exactly the application unit that the configuration gives
                     // for this attribute; a mismatch throws rather than converting from another
@@ -315,7 +315,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement
                 res[i].AttrDef = attrValues[i].AttrDef;
                 res[i].IsValueAssigned = attrValues[i].IsValueAssigned;
                 AttributeUnit conv;
-                if (res[i].AttrDef.AttrType.ValueType == AttrValueType.Amount && dcConvUnits.TryGetValue(res[i].AttrDef.Id, out conv))
+                if (res[i].AttrDef.AttrType.ValueType == AttrValueType.Real && dcConvUnits.TryGetValue(res[i].AttrDef.Id, out conv))
                 {
                     res[i].ApplicationUnit = conv.ApplicationUnitSymbol;
                     res[i].Value = conv.ConvertBase2AppUnit((double)attrValues[i].Value);
@@ -339,7 +339,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement
                 aBaseValues[i].AttrDef = aAppValues[i].AttrDef;
                 aBaseValues[i].IsValueAssigned = aAppValues[i].IsValueAssigned;
                 AttributeUnit conv;
-                if (aAppValues[i].AttrDef.AttrType.ValueType == AttrValueType.Amount && dcConvUnits.TryGetValue(aAppValues[i].AttrDef.Id, out conv))
+                if (aAppValues[i].AttrDef.AttrType.ValueType == AttrValueType.Real && dcConvUnits.TryGetValue(aAppValues[i].AttrDef.Id, out conv))
                 {
                     if (aAppValues[i].ApplicationUnit != conv.ApplicationUnitSymbol)
                     {

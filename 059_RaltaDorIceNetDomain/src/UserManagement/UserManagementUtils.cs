@@ -484,7 +484,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement
         public static bool IsLicensedNumberOfUsersReached(IDatabaseRepository pRepository)
         {
             bool result = false;
-            if ((pRepository.LicenseInfo.LicenseType == LicenseType.Test) || (pRepository.LicenseInfo.LicenseType == LicenseType.Std))
+            if ((pRepository.LicenseInfo.LicenseType == LicenseType.Test) || (pRepository.LicenseInfo.LicenseType == LicenseType.Standard))
             {
                 IUser[] users = pRepository.GetUsers();
                 DateTime databaseTime;

@@ -362,7 +362,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer
       }
       catch (Exception ex)
       {
-        var errorCode = ex is WebException && IsFileUnavailable((WebException)ex) ? VaultProtocolErrorCode.ErrProtocol_ContentNotFound : VaultProtocolErrorCode.ErrProtocol;
+        var errorCode = ex is WebException && IsFileUnavailable((WebException)ex) ? VaultProtocolErrorCode.VaultProtocolUuidNotFound : VaultProtocolErrorCode.VaultProtocolOthers;
         string msg = string.Format("FtpFileProtocol [URL={0}] error processing [{1}] operation on file content [UUID={2}]: {3}", m_baseUrl, operation, contentUuid, ex.Message);
         s_pLog.ErrorFormat("{0}", msg);
         throw new VaultProtocolException("N/N", (int)errorCode, msg, "", ex);

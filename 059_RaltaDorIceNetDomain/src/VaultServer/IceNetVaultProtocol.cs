@@ -598,7 +598,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer
           string message, details;
           TryGetErrorDetails(response, out message, out details);
           ThrowVaultProtocolException(
-            response.StatusCode == HttpStatusCode.NotFound ? VaultProtocolErrorCode.ErrProtocol_ContentNotFound : VaultProtocolErrorCode.ErrProtocol,
+            response.StatusCode == HttpStatusCode.NotFound ? VaultProtocolErrorCode.VaultProtocolUuidNotFound : VaultProtocolErrorCode.VaultProtocolOthers,
             command, string.Format("Received status code [{0}], expected [{1}]: {2}", (int)response.StatusCode, expectedStatus, message), details, null);
         }
 
@@ -611,7 +611,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer
       }
       catch (Exception ex)
       {
-        ThrowVaultProtocolException(VaultProtocolErrorCode.ErrProtocol, command, "Communication with the vault server failed: " + ExceptionUtils.GetCompleteMessage(ex), "", ex);
+        ThrowVaultProtocolException(VaultProtocolErrorCode.VaultProtocolOthers, command, "Communication with the vault server failed: " + ExceptionUtils.GetCompleteMessage(ex), "", ex);
       }
       finally
       {
@@ -630,7 +630,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer
     {
       string value = GetHeader(response, name);
       if (value == null)
-        ThrowVaultProtocolException(VaultProtocolErrorCode.ErrProtocol, command, "Required response header [" + name + "] value not found.", "", null);
+        ThrowVaultProtocolException(VaultProtocolErrorCode.VaultProtocolOthers, command, "Required response header [" + name + "] value not found.", "", null);
       return value;
     }
 

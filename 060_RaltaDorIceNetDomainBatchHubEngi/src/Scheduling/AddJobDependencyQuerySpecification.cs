@@ -82,13 +82,13 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         command.CommandType = CommandType.Text;
                         command.CommandText = cmdText;
-                        pCommandFactory.AddInputParameter(command, ":fromjobid", ParameterType.Int32, 4, fromObjectId);
-                        pCommandFactory.AddInputParameter(command, ":tojobid", ParameterType.Int32, 4, toObjectId);
+                        pCommandFactory.AddInputParameter(command, ":fromjobid", ParameterType.Int, 4, fromObjectId);
+                        pCommandFactory.AddInputParameter(command, ":tojobid", ParameterType.Int, 4, toObjectId);
 
                         command.ExecuteNonQuery();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     // Without a row lock, a job that is not found or already done simply inserts
                     // zero rows, and no error is raised.
@@ -104,8 +104,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         command.CommandType = CommandType.Text;
                         command.CommandText = cmdText;
-                        pCommandFactory.AddInputParameter(command, "@fromjobid", ParameterType.Int32, 4, fromObjectId);
-                        pCommandFactory.AddInputParameter(command, "@tojobid", ParameterType.Int32, 4, toObjectId);
+                        pCommandFactory.AddInputParameter(command, "@fromjobid", ParameterType.Int, 4, fromObjectId);
+                        pCommandFactory.AddInputParameter(command, "@tojobid", ParameterType.Int, 4, toObjectId);
 
                         command.ExecuteNonQuery();
                     }
@@ -125,8 +125,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         command.CommandType = CommandType.Text;
                         command.CommandText = cmdText;
-                        pCommandFactory.AddInputParameter(command, "@fromjobid", ParameterType.Int32, 4, fromObjectId);
-                        pCommandFactory.AddInputParameter(command, "@tojobid", ParameterType.Int32, 4, toObjectId);
+                        pCommandFactory.AddInputParameter(command, "@fromjobid", ParameterType.Int, 4, fromObjectId);
+                        pCommandFactory.AddInputParameter(command, "@tojobid", ParameterType.Int, 4, toObjectId);
 
                         command.ExecuteNonQuery();
                     }

@@ -61,7 +61,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         //oracle: actual table reservation
                         command.CommandText = "SELECT c_log FROM t_batch_joblog WHERE c_objid = :p_id FOR UPDATE";
 
-                        pCommandFactory.AddInputParameter(command, ":p_id", ParameterType.Int32, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, ":p_id", ParameterType.Int, 4, objectId);
 
                         using (IDataReader reader = command.ExecuteReader())
                         {
@@ -84,14 +84,14 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                             command.CommandType = CommandType.Text;
                             command.CommandText = "INSERT INTO t_batch_joblog (c_objid, c_log) VALUES ( :p_id, EMPTY_CLOB() )";
 
-                            pCommandFactory.AddInputParameter(command, ":p_id", ParameterType.Int32, 4, objectId);
+                            pCommandFactory.AddInputParameter(command, ":p_id", ParameterType.Int, 4, objectId);
 
                             command.ExecuteNonQuery();
                         }
                       }
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     // UTF-8 without a byte order mark, so the appended bytes carry no marker in
                     // the middle of the log. For example, "é" becomes 2 bytes and "a" becomes 1.
@@ -102,7 +102,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.CommandType = CommandType.StoredProcedure;
                         command.CommandText = "up_spdm_batch_log_append";
 
-                        pCommandFactory.AddInputParameter(command, "p_objid", ParameterType.Int32, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, "p_objid", ParameterType.Int, 4, objectId);
                         // The blob length is the byte count, not the character count.
                         pCommandFactory.AddInputParameter(command, "p_content", ParameterType.Blob, content.Length, content);
 
@@ -120,7 +120,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.CommandType = CommandType.Text;
                         command.CommandText = "UPDATE t_batch_joblog SET c_log.WRITE(@buffer, NULL, NULL) WHERE c_objid = @objid";
 
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int32, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, objectId);
                         pCommandFactory.AddInputParameter(command, "@buffer", ParameterType.String, -1, p.LogEntry);
 
                         rowsAffected = command.ExecuteNonQuery();
@@ -134,7 +134,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                             command.CommandType = CommandType.Text;
                             command.CommandText = "INSERT INTO t_batch_joblog (c_objid, c_log) VALUES (@objid, @buffer)";
 
-                            pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int32, 4, objectId);
+                            pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, objectId);
                             pCommandFactory.AddInputParameter(command, "@buffer", ParameterType.String, -1, p.LogEntry);
 
                             command.ExecuteNonQuery();

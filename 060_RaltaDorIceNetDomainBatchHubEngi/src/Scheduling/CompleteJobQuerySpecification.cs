@@ -69,16 +69,16 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.CommandType = CommandType.Text;
                         command.CommandText = cmdText;
 
-                        pCommandFactory.AddInputParameter(command, ":objid", ParameterType.Int32, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, ":objid", ParameterType.Int, 4, objectId);
 
                         // The status mapping is failed → 2, success → 3. It must match the
                         // c_status != 3 check in AddJobDependencyQuerySpecification.
-                        pCommandFactory.AddInputParameter(command, ":status", ParameterType.Int32, 4, p.IsFailed ? 2 : 3);
+                        pCommandFactory.AddInputParameter(command, ":status", ParameterType.Int, 4, p.IsFailed ? 2 : 3);
 
                         command.ExecuteNonQuery();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     string cmdText =
                         $"UPDATE t_batch_job\n" +
@@ -97,9 +97,9 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.CommandType = CommandType.Text;
                         command.CommandText = cmdText;
 
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int32, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, objectId);
 
-                        pCommandFactory.AddInputParameter(command, "@status", ParameterType.Int32, 4, p.IsFailed ? 2 : 3);
+                        pCommandFactory.AddInputParameter(command, "@status", ParameterType.Int, 4, p.IsFailed ? 2 : 3);
 
                         command.ExecuteNonQuery();
                     }
@@ -125,9 +125,9 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.CommandType = CommandType.Text;
                         command.CommandText = cmdText;
 
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int32, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, objectId);
 
-                        pCommandFactory.AddInputParameter(command, "@status", ParameterType.Int32, 4, p.IsFailed ? 2 : 3);
+                        pCommandFactory.AddInputParameter(command, "@status", ParameterType.Int, 4, p.IsFailed ? 2 : 3);
 
                         command.ExecuteNonQuery();
                     }

@@ -73,23 +73,23 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                       command.CommandType = CommandType.Text;
                       command.CommandText = cmdText;
 
-                      pCommandFactory.AddInputParameter(command, ":objid", ParameterType.Int32, 4, objectId);
-                      pCommandFactory.AddInputParameter(command, ":queueid", ParameterType.Int32, 4, queueId);
-                      pCommandFactory.AddInputParameter(command, ":lane", ParameterType.Int64, 8, p.Lane);
+                      pCommandFactory.AddInputParameter(command, ":objid", ParameterType.Int, 4, objectId);
+                      pCommandFactory.AddInputParameter(command, ":queueid", ParameterType.Int, 4, queueId);
+                      pCommandFactory.AddInputParameter(command, ":lane", ParameterType.Long, 8, p.Lane);
                       // Declared as ASCII text with size 64.
-                      pCommandFactory.AddInputParameter(command, ":uuid", ParameterType.AsciiString, 64, p.Uuid);
-                      pCommandFactory.AddInputParameter(command, ":status", ParameterType.Int64, 8, status);
-                      pCommandFactory.AddInputParameter(command, ":priority", ParameterType.Int64, 8, p.Priority);
+                      pCommandFactory.AddInputParameter(command, ":uuid", ParameterType.String, 64, p.Uuid);
+                      pCommandFactory.AddInputParameter(command, ":status", ParameterType.Long, 8, status);
+                      pCommandFactory.AddInputParameter(command, ":priority", ParameterType.Long, 8, p.Priority);
                       // UTC is used so that submit times compare the same way whatever the
                       // server's time zone is. The declared size here is 4, while
                       // DeactivateJobQuerySpecification uses 8 for the same column.
-                      pCommandFactory.AddInputParameter(command, ":smtd_on", ParameterType.DateTime, 4, DateTime.UtcNow);
+                      pCommandFactory.AddInputParameter(command, ":smtd_on", ParameterType.Timestamp, 4, DateTime.UtcNow);
 
                       command.ExecuteNonQuery();
                   }
 
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     string cmdText =
                         $"INSERT INTO t_batch_job (c_objid, c_queueid, c_lane, c_uuid, c_status, c_priority, c_smtd_on)\n" +
@@ -101,13 +101,13 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.CommandType = CommandType.Text;
                         command.CommandText = cmdText;
 
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int32, 4, objectId);
-                        pCommandFactory.AddInputParameter(command, "@queueid", ParameterType.Int32, 4, queueId);
-                        pCommandFactory.AddInputParameter(command, "@lane", ParameterType.Int64, 8, p.Lane);
-                        pCommandFactory.AddInputParameter(command, "@uuid", ParameterType.AsciiString, 64, p.Uuid);
-                        pCommandFactory.AddInputParameter(command, "@status", ParameterType.Int64, 8, status);
-                        pCommandFactory.AddInputParameter(command, "@priority", ParameterType.Int64, 8, p.Priority);
-                        pCommandFactory.AddInputParameter(command, "@smtd_on", ParameterType.DateTime, 4, DateTime.UtcNow);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, "@queueid", ParameterType.Int, 4, queueId);
+                        pCommandFactory.AddInputParameter(command, "@lane", ParameterType.Long, 8, p.Lane);
+                        pCommandFactory.AddInputParameter(command, "@uuid", ParameterType.String, 64, p.Uuid);
+                        pCommandFactory.AddInputParameter(command, "@status", ParameterType.Long, 8, status);
+                        pCommandFactory.AddInputParameter(command, "@priority", ParameterType.Long, 8, p.Priority);
+                        pCommandFactory.AddInputParameter(command, "@smtd_on", ParameterType.Timestamp, 4, DateTime.UtcNow);
 
                         command.ExecuteNonQuery();
                     }
@@ -124,13 +124,13 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.CommandType = CommandType.Text;
                         command.CommandText = cmdText;
 
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int32, 4, objectId);
-                        pCommandFactory.AddInputParameter(command, "@queueid", ParameterType.Int32, 4, queueId);
-                        pCommandFactory.AddInputParameter(command, "@lane", ParameterType.Int64, 8, p.Lane);
-                        pCommandFactory.AddInputParameter(command, "@uuid", ParameterType.AsciiString, 64, p.Uuid);
-                        pCommandFactory.AddInputParameter(command, "@status", ParameterType.Int64, 8, status);
-                        pCommandFactory.AddInputParameter(command, "@priority", ParameterType.Int64, 8, p.Priority);
-                        pCommandFactory.AddInputParameter(command, "@smtd_on", ParameterType.DateTime, 4, DateTime.UtcNow);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, "@queueid", ParameterType.Int, 4, queueId);
+                        pCommandFactory.AddInputParameter(command, "@lane", ParameterType.Long, 8, p.Lane);
+                        pCommandFactory.AddInputParameter(command, "@uuid", ParameterType.String, 64, p.Uuid);
+                        pCommandFactory.AddInputParameter(command, "@status", ParameterType.Long, 8, status);
+                        pCommandFactory.AddInputParameter(command, "@priority", ParameterType.Long, 8, p.Priority);
+                        pCommandFactory.AddInputParameter(command, "@smtd_on", ParameterType.Timestamp, 4, DateTime.UtcNow);
 
                         command.ExecuteNonQuery();
                     }

@@ -59,13 +59,13 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         command.CommandType = CommandType.Text;
                         command.CommandText = cmdText;
-                        pCommandFactory.AddInputParameter(command, ":objid", ParameterType.Int32, 4, objectId);
-                        pCommandFactory.AddInputParameter(command, ":smtd_on", ParameterType.DateTime, 8, DateTime.UtcNow);
+                        pCommandFactory.AddInputParameter(command, ":objid", ParameterType.Int, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, ":smtd_on", ParameterType.Timestamp, 8, DateTime.UtcNow);
 
                         command.ExecuteNonQuery();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     string cmdText =
                         "UPDATE t_batch_job\n" +
@@ -79,8 +79,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.CommandType = CommandType.Text;
                         command.CommandText = cmdText;
 
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int32, 4, objectId);
-                        pCommandFactory.AddInputParameter(command, "@smtd_on", ParameterType.DateTime, 8, DateTime.UtcNow);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, "@smtd_on", ParameterType.Timestamp, 8, DateTime.UtcNow);
 
                         command.ExecuteNonQuery();
                     }
@@ -100,8 +100,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.CommandType = CommandType.Text;
                         command.CommandText = cmdText;
 
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int32, 4, objectId);
-                        pCommandFactory.AddInputParameter(command, "@smtd_on", ParameterType.DateTime, 8, DateTime.UtcNow);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, "@smtd_on", ParameterType.Timestamp, 8, DateTime.UtcNow);
 
                         command.ExecuteNonQuery();
                     }

@@ -78,11 +78,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         command.CommandType = CommandType.Text;
                         command.CommandText = sql;
-                        pCommandFactory.AddInputParameter(command, ":objid", ParameterType.Integer, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, ":objid", ParameterType.Int, 4, objectId);
                         command.ExecuteNonQuery();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSql)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     // PostgreSQL runs the semicolon-separated statements as one batch. The order
                     // matches Oracle: links going out, then links coming in, then the job.
@@ -103,7 +103,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         command.CommandType = CommandType.Text;
                         command.CommandText = sql;
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Integer, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, objectId);
                         command.ExecuteNonQuery();
                     }
                 }
@@ -129,7 +129,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         command.CommandType = CommandType.Text;
                         command.CommandText = sql;
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Integer, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, objectId);
                         command.ExecuteNonQuery();
                     }
                 }

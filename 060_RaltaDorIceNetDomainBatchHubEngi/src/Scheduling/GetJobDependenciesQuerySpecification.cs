@@ -55,8 +55,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                 // For IN, rows are matched on c_fromjobid and c_tojobid is returned; for any other
                 // Direction the columns are swapped. Only these fixed literals are concatenated
                 // into the SQL, so the statement stays parameterized for the ID.
-                String fromcol = parameters.Direction == RelDirection.IN ? "from" : "to";
-                String tocol = parameters.Direction == RelDirection.IN ? "to" : "from";
+                String fromcol = parameters.Direction == RelDirection.Reverse ? "from" : "to";
+                String tocol = parameters.Direction == RelDirection.Reverse ? "to" : "from";
 
                 List<String> result = new List<String>();
 
@@ -73,7 +73,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         command.CommandType = CommandType.Text;
                         command.CommandText = sql;
-                        pCommandFactory.AddInputParameter(command, ":objid", ParameterType.Integer, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, ":objid", ParameterType.Int, 4, objectId);
                         using (IDataReader reader = command.ExecuteReader())
                         {
                             while (reader.Read())
@@ -86,7 +86,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         }
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSql)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     String sql =
                         "SELECT jd.c_" + tocol + "jobid\n" +
@@ -97,7 +97,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         command.CommandType = CommandType.Text;
                         command.CommandText = sql;
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Integer, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, objectId);
                         using (IDataReader reader = command.ExecuteReader())
                         {
                             while (reader.Read())
@@ -119,7 +119,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         command.CommandType = CommandType.Text;
                         command.CommandText = sql;
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Integer, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, objectId);
                         using (IDataReader reader = command.ExecuteReader())
                         {
                             while (reader.Read())

@@ -99,10 +99,10 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         command.CommandType = CommandType.Text;
                         command.CommandText = sql;
-                        pCommandFactory.AddInputParameter(command, ":queueid", ParameterType.Integer, 4, queueId);
-                        pCommandFactory.AddInputParameter(command, ":objid", ParameterType.Integer, 4, previousObjectId);
+                        pCommandFactory.AddInputParameter(command, ":queueid", ParameterType.Int, 4, queueId);
+                        pCommandFactory.AddInputParameter(command, ":objid", ParameterType.Int, 4, previousObjectId);
                         if (parameters.MaxResults > 0)
-                            pCommandFactory.AddInputParameter(command, ":max_results", ParameterType.Integer, 4, parameters.MaxResults);
+                            pCommandFactory.AddInputParameter(command, ":max_results", ParameterType.Int, 4, parameters.MaxResults);
                         using (IDataReader reader = command.ExecuteReader())
                         {
                             while (reader.Read())
@@ -122,7 +122,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         }
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSql)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     String sql =
                         "SELECT   c_objid,\n" +
@@ -146,10 +146,10 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         command.CommandType = CommandType.Text;
                         command.CommandText = sql;
-                        pCommandFactory.AddInputParameter(command, "@queueid", ParameterType.Integer, 4, queueId);
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Integer, 4, previousObjectId);
+                        pCommandFactory.AddInputParameter(command, "@queueid", ParameterType.Int, 4, queueId);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, previousObjectId);
                         if (parameters.MaxResults > 0)
-                            pCommandFactory.AddInputParameter(command, "@max_results", ParameterType.Integer, 4, parameters.MaxResults);
+                            pCommandFactory.AddInputParameter(command, "@max_results", ParameterType.Int, 4, parameters.MaxResults);
                         using (IDataReader reader = command.ExecuteReader())
                         {
                             while (reader.Read())
@@ -191,10 +191,10 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         command.CommandType = CommandType.Text;
                         command.CommandText = sql;
-                        pCommandFactory.AddInputParameter(command, "@queueid", ParameterType.Integer, 4, queueId);
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Integer, 4, previousObjectId);
+                        pCommandFactory.AddInputParameter(command, "@queueid", ParameterType.Int, 4, queueId);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, previousObjectId);
                         if (parameters.MaxResults > 0)
-                            pCommandFactory.AddInputParameter(command, "@max_results", ParameterType.Integer, 4, parameters.MaxResults);
+                            pCommandFactory.AddInputParameter(command, "@max_results", ParameterType.Int, 4, parameters.MaxResults);
                         using (IDataReader reader = command.ExecuteReader())
                         {
                             while (reader.Read())

@@ -60,7 +60,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         command.CommandType = CommandType.Text;
                         // On Oracle c_log is read as a CLOB through the command factory helper.
                         command.CommandText = "SELECT c_log FROM t_batch_joblog WHERE c_objid = :p_id";
-                        pCommandFactory.AddInputParameter(command, ":p_id", ParameterType.Integer, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, ":p_id", ParameterType.Int, 4, objectId);
                         using (IDataReader reader = command.ExecuteReader())
                         {
                             if (reader.Read())
@@ -70,7 +70,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         }
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSql)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     using (IDbCommand command = pCommandFactory.CreateCommand(pOpenConnection))
                     {
@@ -78,7 +78,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                         // On PostgreSQL c_log holds a large object reference. lo_get returns its
                         // whole content as bytea, which is decoded here as UTF-8.
                         command.CommandText = "SELECT lo_get(c_log) FROM t_batch_joblog WHERE c_objid = @objid;";
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Integer, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, objectId);
                         // SequentialAccess streams the column instead of buffering the row. The
                         // value must then be read in increasing offsets, which the loop does.
                         using (IDataReader reader = command.ExecuteReader(CommandBehavior.SequentialAccess))
@@ -110,7 +110,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         command.CommandType = CommandType.Text;
                         command.CommandText = "SELECT c_log FROM t_batch_joblog WHERE c_objid = @objid";
-                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Integer, 4, objectId);
+                        pCommandFactory.AddInputParameter(command, "@objid", ParameterType.Int, 4, objectId);
                         using (IDataReader reader = command.ExecuteReader(CommandBehavior.SequentialAccess))
                         {
                             if (reader.Read())

@@ -120,16 +120,16 @@ END;
                     cmd.CommandText = sql;
                     // The lane parameter is added only when the lane filter was added to the SQL
                     // text, so the two conditions must stay identical.
-                    pCommandFactory.AddInputParameter(cmd, ":queueid", ParameterType.IdChar, 4, queueId);
+                    pCommandFactory.AddInputParameter(cmd, ":queueid", ParameterType.Int, 4, queueId);
 
                     if (parameters.Lane >= 0)
                     {
-                        pCommandFactory.AddInputParameter(cmd, ":lane", ParameterType.Integer, 8, parameters.Lane);
+                        pCommandFactory.AddInputParameter(cmd, ":lane", ParameterType.Int, 8, parameters.Lane);
                     }
 
                     // The PL/SQL block sets this to NULL when the cursor finds no row, so a DBNull
                     // value means no job was claimed.
-                    p_objid = pCommandFactory.AddOutputParameter(cmd, ":objid", ParameterType.IdChar, 4);
+                    p_objid = pCommandFactory.AddOutputParameter(cmd, ":objid", ParameterType.Int, 4);
 
                     cmd.ExecuteNonQuery();
 
@@ -141,7 +141,7 @@ END;
 
                     #endregion
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     #region Postgres specific code
 
@@ -173,14 +173,14 @@ RETURNING j1.c_objid;";
                     using var cmd = pCommandFactory.CreateCommand(pOpenConnection);
                     cmd.CommandType = CommandType.Text;
                     cmd.CommandText = sql;
-                    pCommandFactory.AddInputParameter(cmd, "@queueid", ParameterType.IdChar, 4, queueId);
+                    pCommandFactory.AddInputParameter(cmd, "@queueid", ParameterType.Int, 4, queueId);
 
                     if (parameters.Lane >= 0)
                     {
-                        pCommandFactory.AddInputParameter(cmd, "@lane", ParameterType.Integer, 8, parameters.Lane);
+                        pCommandFactory.AddInputParameter(cmd, "@lane", ParameterType.Int, 8, parameters.Lane);
                     }
 
-                    pCommandFactory.AddOutputParameter(cmd, "@objid", ParameterType.IdChar, 4);
+                    pCommandFactory.AddOutputParameter(cmd, "@objid", ParameterType.Int, 4);
 
                     // UPDATE with RETURNING yields the id as a scalar; an empty result gives null,
                     // which leaves objId null.
@@ -191,7 +191,7 @@ RETURNING j1.c_objid;";
 
                     #endregion
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MSSql)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     #region MSSQL Server specific code
 
@@ -226,11 +226,11 @@ OUTPUT
                     using var cmd = pCommandFactory.CreateCommand(pOpenConnection);
                     cmd.CommandType = CommandType.Text;
                     cmd.CommandText = sql;
-                    pCommandFactory.AddInputParameter(cmd, "@queueid", ParameterType.IdChar, 4, queueId);
+                    pCommandFactory.AddInputParameter(cmd, "@queueid", ParameterType.Int, 4, queueId);
 
                     if (parameters.Lane >= 0)
                     {
-                        pCommandFactory.AddInputParameter(cmd, "@lane", ParameterType.Integer, 8, parameters.Lane);
+                        pCommandFactory.AddInputParameter(cmd, "@lane", ParameterType.Int, 8, parameters.Lane);
                     }
 
                     using IDataReader r = cmd.ExecuteReader();

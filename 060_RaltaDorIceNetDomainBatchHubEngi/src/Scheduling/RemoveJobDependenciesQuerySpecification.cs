@@ -76,13 +76,13 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         cmd.CommandType = CommandType.Text;
                         cmd.CommandText = sql;
-                        pCommandFactory.AddInputParameter(cmd, ":tojobid", ParameterType.IdChar, 4, toId);
+                        pCommandFactory.AddInputParameter(cmd, ":tojobid", ParameterType.Int, 4, toId);
                         cmd.ExecuteNonQuery();
                     }
 
                     #endregion
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     #region Postgres specific code
 
@@ -100,14 +100,14 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         cmd.CommandType = CommandType.Text;
                         cmd.CommandText = sql;
-                        pCommandFactory.AddInputParameter(cmd, "@tojobid", ParameterType.IdChar, 4, toId);
+                        pCommandFactory.AddInputParameter(cmd, "@tojobid", ParameterType.Int, 4, toId);
                         Console.Write(toId.ToString() + " ");
                         cmd.ExecuteNonQuery();
                     }
 
                     #endregion
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MSSql)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     #region MSSQL Server specific code
 
@@ -125,7 +125,7 @@ WHERE c_tojobid = @tojobid
                     {
                         cmd.CommandType = CommandType.Text;
                         cmd.CommandText = sql;
-                        pCommandFactory.AddInputParameter(cmd, "@tojobid", ParameterType.IdChar, 4, toId);
+                        pCommandFactory.AddInputParameter(cmd, "@tojobid", ParameterType.Int, 4, toId);
                         Console.Write(toId.ToString() + " ");
                         cmd.ExecuteNonQuery();
                     }

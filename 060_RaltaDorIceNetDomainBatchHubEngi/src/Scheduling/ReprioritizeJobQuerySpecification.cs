@@ -79,14 +79,14 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         cmd.CommandType = CommandType.Text;
                         cmd.CommandText = sql;
-                        pCommandFactory.AddInputParameter(cmd, ":objid", ParameterType.IdChar, 4, objId);
-                        pCommandFactory.AddInputParameter(cmd, ":priority", ParameterType.Integer, 8, parameters.Priority);
+                        pCommandFactory.AddInputParameter(cmd, ":objid", ParameterType.Int, 4, objId);
+                        pCommandFactory.AddInputParameter(cmd, ":priority", ParameterType.Int, 8, parameters.Priority);
                         cmd.ExecuteNonQuery();
                     }
 
                     #endregion
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     #region Postgres specific code
 
@@ -104,14 +104,14 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         cmd.CommandType = CommandType.Text;
                         cmd.CommandText = sql;
-                        pCommandFactory.AddInputParameter(cmd, "@objid", ParameterType.IdChar, 4, objId);
-                        pCommandFactory.AddInputParameter(cmd, "@priority", ParameterType.Integer, 8, parameters.Priority);
+                        pCommandFactory.AddInputParameter(cmd, "@objid", ParameterType.Int, 4, objId);
+                        pCommandFactory.AddInputParameter(cmd, "@priority", ParameterType.Int, 8, parameters.Priority);
                         cmd.ExecuteNonQuery();
                     }
 
                     #endregion
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MSSql)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     #region MSSQL Server specific code
 
@@ -129,8 +129,8 @@ WHERE c_objid = @objid
                     {
                         cmd.CommandType = CommandType.Text;
                         cmd.CommandText = sql;
-                        pCommandFactory.AddInputParameter(cmd, "@objid", ParameterType.IdChar, 4, objId);
-                        pCommandFactory.AddInputParameter(cmd, "@priority", ParameterType.Integer, 8, parameters.Priority);
+                        pCommandFactory.AddInputParameter(cmd, "@objid", ParameterType.Int, 4, objId);
+                        pCommandFactory.AddInputParameter(cmd, "@priority", ParameterType.Int, 8, parameters.Priority);
                         cmd.ExecuteNonQuery();
                     }
 

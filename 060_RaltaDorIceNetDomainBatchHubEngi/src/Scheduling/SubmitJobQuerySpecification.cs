@@ -76,16 +76,16 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         cmd.CommandType = CommandType.Text;
                         cmd.CommandText = sql;
-                        pCommandFactory.AddInputParameter(cmd, ":objid", ParameterType.IdChar, 4, objId);
+                        pCommandFactory.AddInputParameter(cmd, ":objid", ParameterType.Int, 4, objId);
                         // UTC is stored; the receive query sorts on c_smtd_on, so equal-priority
                         // jobs are claimed in submission order.
-                        pCommandFactory.AddInputParameter(cmd, ":smtd_on", ParameterType.DateTime, 8, DateTime.UtcNow);
+                        pCommandFactory.AddInputParameter(cmd, ":smtd_on", ParameterType.Timestamp, 8, DateTime.UtcNow);
                         cmd.ExecuteNonQuery();
                     }
 
                     #endregion
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     #region Postgres specific code
 
@@ -104,14 +104,14 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         cmd.CommandType = CommandType.Text;
                         cmd.CommandText = sql;
-                        pCommandFactory.AddInputParameter(cmd, "@objid", ParameterType.IdChar, 4, objId);
-                        pCommandFactory.AddInputParameter(cmd, "@smtd_on", ParameterType.DateTime, 8, DateTime.UtcNow);
+                        pCommandFactory.AddInputParameter(cmd, "@objid", ParameterType.Int, 4, objId);
+                        pCommandFactory.AddInputParameter(cmd, "@smtd_on", ParameterType.Timestamp, 8, DateTime.UtcNow);
                         cmd.ExecuteNonQuery();
                     }
 
                     #endregion
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MSSql)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     #region MSSQL Server specific code
 
@@ -130,8 +130,8 @@ WHERE c_objid = @objid
                     {
                         cmd.CommandType = CommandType.Text;
                         cmd.CommandText = sql;
-                        pCommandFactory.AddInputParameter(cmd, "@objid", ParameterType.IdChar, 4, objId);
-                        pCommandFactory.AddInputParameter(cmd, "@smtd_on", ParameterType.DateTime, 8, DateTime.UtcNow);
+                        pCommandFactory.AddInputParameter(cmd, "@objid", ParameterType.Int, 4, objId);
+                        pCommandFactory.AddInputParameter(cmd, "@smtd_on", ParameterType.Timestamp, 8, DateTime.UtcNow);
                         cmd.ExecuteNonQuery();
                     }
 

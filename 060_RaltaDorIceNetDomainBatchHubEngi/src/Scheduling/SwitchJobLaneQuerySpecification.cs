@@ -80,14 +80,14 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         cmd.CommandType = CommandType.Text;
                         cmd.CommandText = sql;
-                        pCommandFactory.AddInputParameter(cmd, ":objid", ParameterType.IdChar, 4, objId);
-                        pCommandFactory.AddInputParameter(cmd, ":lane", ParameterType.Integer, 8, parameters.Lane);
+                        pCommandFactory.AddInputParameter(cmd, ":objid", ParameterType.Int, 4, objId);
+                        pCommandFactory.AddInputParameter(cmd, ":lane", ParameterType.Int, 8, parameters.Lane);
                         cmd.ExecuteNonQuery();
                     }
 
                     #endregion
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     #region Postgres specific code
 
@@ -105,14 +105,14 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Scheduling
                     {
                         cmd.CommandType = CommandType.Text;
                         cmd.CommandText = sql;
-                        pCommandFactory.AddInputParameter(cmd, "@objid", ParameterType.IdChar, 4, objId);
-                        pCommandFactory.AddInputParameter(cmd, "@lane", ParameterType.Integer, 8, parameters.Lane);
+                        pCommandFactory.AddInputParameter(cmd, "@objid", ParameterType.Int, 4, objId);
+                        pCommandFactory.AddInputParameter(cmd, "@lane", ParameterType.Int, 8, parameters.Lane);
                         cmd.ExecuteNonQuery();
                     }
 
                     #endregion
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MSSql)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     #region MSSQL Server specific code
 
@@ -130,8 +130,8 @@ WHERE c_objid = @objid
                     {
                         cmd.CommandType = CommandType.Text;
                         cmd.CommandText = sql;
-                        pCommandFactory.AddInputParameter(cmd, "@objid", ParameterType.IdChar, 4, objId);
-                        pCommandFactory.AddInputParameter(cmd, "@lane", ParameterType.Integer, 8, parameters.Lane);
+                        pCommandFactory.AddInputParameter(cmd, "@objid", ParameterType.Int, 4, objId);
+                        pCommandFactory.AddInputParameter(cmd, "@lane", ParameterType.Int, 8, parameters.Lane);
                         cmd.ExecuteNonQuery();
                     }
 

@@ -256,7 +256,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                 // resulting ContentUuid. For the Database vault the ContentUuid stays empty, so
                 // the bytes are written inside the transaction by the other CreateAttachment
                 // overload.
-                if (pContentVault.VaultType != Core.Database.VaultType.Database)
+                if (pContentVault.VaultType != Core.Database.VaultType.DatabaseVault)
                 {
                     // Create content BEFORE the connect transaction
                     pAttachment.ContentUuid = DatabaseUtils.CreateFileContentBeforeConnectTransaction(Repository, pContentVault.Name, pAttachment.Content);

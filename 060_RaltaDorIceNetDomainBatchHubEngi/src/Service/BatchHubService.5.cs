@@ -242,8 +242,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
             PropertyDisplayName = IceNetTexts.Id,
             PropertyDescription = "",
             Unit = "",
-            StorageType = AttrStorageType.Small,
-            ValueType = AttrValueType.Standard,
+            StorageType = AttrStorageType.Standard,
+            ValueType = AttrValueType.String,
             EnumerationValues = emptyEnumArr
          };
          batchJobMetadataInfo.Description = new BatchJobPropertyMetadataInfo()
@@ -252,8 +252,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
             PropertyDisplayName = IceNetTexts.Description,
             PropertyDescription = "",
             Unit = "",
-            StorageType = AttrStorageType.Small,
-            ValueType = AttrValueType.Standard,
+            StorageType = AttrStorageType.Standard,
+            ValueType = AttrValueType.String,
             EnumerationValues = emptyEnumArr
          };
 
@@ -282,7 +282,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
             // they always match what Cvt produces and accepts.
             if (attrDef.Name == "Priority")
             {
-               jobProperty.ValueType = AttrValueType.Enumeration;
+               jobProperty.ValueType = AttrValueType.Enum;
                jobProperty.EnumerationValues = new[]
                {
                   Cvt.ToEnumerationValue(BatchJobPriority.VeryLow),
@@ -294,7 +294,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
             }
             else if (attrDef.Name == "CompletionStatus")
             {
-               jobProperty.ValueType = AttrValueType.Enumeration;
+               jobProperty.ValueType = AttrValueType.Enum;
                jobProperty.EnumerationValues = new[]
                {
                  Cvt.ToEnumerationValue(BatchJobCompletionStatus.NotCompleted),
@@ -303,9 +303,9 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                  Cvt.ToEnumerationValue(BatchJobCompletionStatus.Error)
                };
             }
-            else if (attrType.ValueType == AttrValueType.Enumeration)
+            else if (attrType.ValueType == AttrValueType.Enum)
             {
-               jobProperty.ValueType = AttrValueType.Enumeration;
+               jobProperty.ValueType = AttrValueType.Enum;
                // Each enum value is converted together with its attribute type, so the enumeration
                // values come from that type's own definition.
                jobProperty.EnumerationValues = attrType.GetEnumValues().Select(enumValue => Cvt.ToEnumerationValue(attrType, enumValue)).ToArray();
@@ -572,14 +572,14 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
             BatchJobFilterConstraintType batchJobConstraintType = BatchJobFilterConstraintType.Equal;
             switch (constraintType)
             {
-               case FindConstraintType.Eq: batchJobConstraintType = BatchJobFilterConstraintType.Equal; break;
-               case FindConstraintType.Ne: batchJobConstraintType = BatchJobFilterConstraintType.NotEqual; break;
-               case FindConstraintType.Lk: batchJobConstraintType = BatchJobFilterConstraintType.Like; break;
-               case FindConstraintType.Lt: batchJobConstraintType = BatchJobFilterConstraintType.Less; break;
-               case FindConstraintType.Le: batchJobConstraintType = BatchJobFilterConstraintType.LessEqual; break;
-               case FindConstraintType.Gt: batchJobConstraintType = BatchJobFilterConstraintType.Greater; break;
-               case FindConstraintType.Ge: batchJobConstraintType = BatchJobFilterConstraintType.GreaterEqual; break;
-               case FindConstraintType.Bt: batchJobConstraintType = BatchJobFilterConstraintType.Between; break;
+               case FindConstraintType.Equal: batchJobConstraintType = BatchJobFilterConstraintType.Equal; break;
+               case FindConstraintType.NotEqual: batchJobConstraintType = BatchJobFilterConstraintType.NotEqual; break;
+               case FindConstraintType.Like: batchJobConstraintType = BatchJobFilterConstraintType.Like; break;
+               case FindConstraintType.Less: batchJobConstraintType = BatchJobFilterConstraintType.Less; break;
+               case FindConstraintType.LessOrEqual: batchJobConstraintType = BatchJobFilterConstraintType.LessEqual; break;
+               case FindConstraintType.Greater: batchJobConstraintType = BatchJobFilterConstraintType.Greater; break;
+               case FindConstraintType.GreaterOrEqual: batchJobConstraintType = BatchJobFilterConstraintType.GreaterEqual; break;
+               case FindConstraintType.Between: batchJobConstraintType = BatchJobFilterConstraintType.Between; break;
 
                default: throw BatchHubEngineExceptionUtils.CreateInternalError(null, "Wrong constraint type.");
             }
@@ -593,17 +593,17 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
          /// </summary>
          internal static FindConstraintType ToConstraintType(BatchJobFilterConstraintType constraintType)
          {
-            FindConstraintType constraint = FindConstraintType.Eq;
+            FindConstraintType constraint = FindConstraintType.Equal;
             switch (constraintType)
             {
-               case BatchJobFilterConstraintType.Equal: constraint = FindConstraintType.Eq; break;
-               case BatchJobFilterConstraintType.NotEqual: constraint = FindConstraintType.Ne; break;
-               case BatchJobFilterConstraintType.Like: constraint = FindConstraintType.Lk; break;
-               case BatchJobFilterConstraintType.Less: constraint = FindConstraintType.Lt; break;
-               case BatchJobFilterConstraintType.LessEqual: constraint = FindConstraintType.Le; break;
-               case BatchJobFilterConstraintType.Greater: constraint = FindConstraintType.Gt; break;
-               case BatchJobFilterConstraintType.GreaterEqual: constraint = FindConstraintType.Ge; break;
-               case BatchJobFilterConstraintType.Between: constraint = FindConstraintType.Bt; break;
+               case BatchJobFilterConstraintType.Equal: constraint = FindConstraintType.Equal; break;
+               case BatchJobFilterConstraintType.NotEqual: constraint = FindConstraintType.NotEqual; break;
+               case BatchJobFilterConstraintType.Like: constraint = FindConstraintType.Like; break;
+               case BatchJobFilterConstraintType.Less: constraint = FindConstraintType.Less; break;
+               case BatchJobFilterConstraintType.LessEqual: constraint = FindConstraintType.LessOrEqual; break;
+               case BatchJobFilterConstraintType.Greater: constraint = FindConstraintType.Greater; break;
+               case BatchJobFilterConstraintType.GreaterEqual: constraint = FindConstraintType.GreaterOrEqual; break;
+               case BatchJobFilterConstraintType.Between: constraint = FindConstraintType.Between; break;
 
                default: throw BatchHubEngineExceptionUtils.CreateInternalError(null, "Wrong constraint type.");
             }

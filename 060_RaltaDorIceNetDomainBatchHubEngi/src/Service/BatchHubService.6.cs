@@ -281,7 +281,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service {
                                     } else if (value is long) {
                                         pResult[i].Values[col] = XmlAttrValueConvert.ToXmlAttrValue(AttrValueType.Integer, value);
                                     } else if (value is double) {
-                                        pResult[i].Values[col] = XmlAttrValueConvert.ToXmlAttrValue(AttrValueType.Float, value);
+                                        pResult[i].Values[col] = XmlAttrValueConvert.ToXmlAttrValue(AttrValueType.Real, value);
                                     } else if (value is DateTime) {
                                         pResult[i].Values[col] = XmlAttrValueConvert.ToXmlAttrValue(AttrValueType.DateTime, value);
                                     }
@@ -449,7 +449,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service {
             private FindQuerySpecification CreateSpecification(BatchJobFilterInfo filter, bool isPaged) {
                 FindQuerySpecification pSpecification = IceNetSdk.CreateFindQuerySpecification();
                 pSpecification.Name = "JobList";
-                pSpecification.Range = FindRange.From;
+                pSpecification.Range = FindRange.Global;
                 pSpecification.IsPaged = isPaged;
                 this.BuildConstraints(pSpecification, filter);
                 this.BuildFields(pSpecification);
@@ -463,7 +463,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service {
             private FindQuerySpecification CreateSpecification(BatchJobFilterInfo filter, BatchJobQueryFieldInfo[] fields, bool isPaged) {
                 FindQuerySpecification pSpecification = IceNetSdk.CreateFindQuerySpecification();
                 pSpecification.Name = "JobList";
-                pSpecification.Range = FindRange.From;
+                pSpecification.Range = FindRange.Global;
                 pSpecification.IsPaged = isPaged;
                 this.BuildConstraints(pSpecification, filter);
                 this.BuildFields(pSpecification, filter, fields);

@@ -83,11 +83,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                     pSpec.Constraints.Add(new FindConstraint
                     {
                         Name = "Constraint_Lane",
-                        ItemType = FindItemType.ThisItem,
-                        FieldType = FindFieldType.EnvField,
+                        ItemType = FindItemType.Object,
+                        FieldType = FindFieldType.Attribute,
                         AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                         AttrDefName = "Lane",
-                        ConstraintType = FindConstraintType.EqualNotNull,
+                        ConstraintType = FindConstraintType.Equal,
                         Parameter0Name = "lane",
                         Parameter1Name = "",
                     });
@@ -97,11 +97,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                     pSpec.Constraints.Add(new FindConstraint
                     {
                         Name = "Constraint_Status",
-                        ItemType = FindItemType.ThisItem,
-                        FieldType = FindFieldType.EnvField,
+                        ItemType = FindItemType.Object,
+                        FieldType = FindFieldType.Attribute,
                         AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                         AttrDefName = "Status",
-                        ConstraintType = FindConstraintType.EqualNotNull,
+                        ConstraintType = FindConstraintType.Equal,
                         Parameter0Name = "status",
                         Parameter1Name = "",
                     });
@@ -111,11 +111,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                     pSpec.Constraints.Add(new FindConstraint
                     {
                         Name = "Constraint_CompletionStatus",
-                        ItemType = FindItemType.ThisItem,
-                        FieldType = FindFieldType.EnvField,
+                        ItemType = FindItemType.Object,
+                        FieldType = FindFieldType.Attribute,
                         AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                         AttrDefName = "CompletionStatus",
-                        ConstraintType = FindConstraintType.EqualNotNull,
+                        ConstraintType = FindConstraintType.Equal,
                         Parameter0Name = "completionStatus",
                         Parameter1Name = "",
                     });
@@ -130,19 +130,19 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                     pSpec.Constraints.Add(new FindConstraint
                     {
                         Name = "Constraint_Status_Processing",
-                        ItemType = FindItemType.ThisItem,
-                        FieldType = FindFieldType.EnvField,
+                        ItemType = FindItemType.Object,
+                        FieldType = FindFieldType.Attribute,
                         AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                         AttrDefName = "Status",
-                        ConstraintType = FindConstraintType.EqualNotNull,
+                        ConstraintType = FindConstraintType.Equal,
                         Parameter0Name = "status_Processing",
                         Parameter1Name = "",
                     });
                     pSpec.Constraints.Add(new FindConstraint
                     {
                         Name = "Constraint_ScheduledOn_Less",
-                        ItemType = FindItemType.ThisItem,
-                        FieldType = FindFieldType.EnvField,
+                        ItemType = FindItemType.Object,
+                        FieldType = FindFieldType.Attribute,
                         AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                         AttrDefName = "ScheduledOn",
                         ConstraintType = FindConstraintType.Less,
@@ -159,8 +159,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                     pSpec.Constraints.Add(new FindConstraint
                     {
                         Name = "Constraint_Priority",
-                        ItemType = FindItemType.ThisItem,
-                        FieldType = FindFieldType.EnvField,
+                        ItemType = FindItemType.Object,
+                        FieldType = FindFieldType.Attribute,
                         AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                         AttrDefName = "Priority",
                         ConstraintType = BatchHubService.Cvt.ToConstraintType(filter.PriorityFilterType),
@@ -173,11 +173,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                     pSpec.Constraints.Add(new FindConstraint
                     {
                         Name = "Constraint_SubmittedBy",
-                        ItemType = FindItemType.ThisItem,
-                        FieldType = FindFieldType.EnvField,
+                        ItemType = FindItemType.Object,
+                        FieldType = FindFieldType.Attribute,
                         AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                         AttrDefName = "SubmittedBy",
-                        ConstraintType = FindConstraintType.EqualNotNull,
+                        ConstraintType = FindConstraintType.Equal,
                         Parameter0Name = "submittedBy",
                         Parameter1Name = "",
                     });
@@ -187,8 +187,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                     pSpec.Constraints.Add(new FindConstraint
                     {
                         Name = "Constraint_SubmittedOn",
-                        ItemType = FindItemType.ThisItem,
-                        FieldType = FindFieldType.EnvField,
+                        ItemType = FindItemType.Object,
+                        FieldType = FindFieldType.Attribute,
                         AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                         AttrDefName = "SubmittedOn",
                         ConstraintType = BatchHubService.Cvt.ToConstraintType(filter.SubmittedOnFilterType),
@@ -201,11 +201,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                     pSpec.Constraints.Add(new FindConstraint
                     {
                         Name = "Constraint_ProcessedBy",
-                        ItemType = FindItemType.ThisItem,
-                        FieldType = FindFieldType.EnvField,
+                        ItemType = FindItemType.Object,
+                        FieldType = FindFieldType.Attribute,
                         AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                         AttrDefName = "ProcessedBy",
-                        ConstraintType = FindConstraintType.EqualNotNull,
+                        ConstraintType = FindConstraintType.Equal,
                         Parameter0Name = "processedBy",
                         Parameter1Name = "",
                     });
@@ -215,8 +215,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                     pSpec.Constraints.Add(new FindConstraint
                     {
                         Name = "Constraint_ScheduledOn",
-                        ItemType = FindItemType.ThisItem,
-                        FieldType = FindFieldType.EnvField,
+                        ItemType = FindItemType.Object,
+                        FieldType = FindFieldType.Attribute,
                         AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                         AttrDefName = "ScheduledOn",
                         ConstraintType = BatchHubService.Cvt.ToConstraintType(filter.ScheduledOnFilterType),
@@ -229,8 +229,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                     pSpec.Constraints.Add(new FindConstraint
                     {
                         Name = "Constraint_CompletedOn",
-                        ItemType = FindItemType.ThisItem,
-                        FieldType = FindFieldType.EnvField,
+                        ItemType = FindItemType.Object,
+                        FieldType = FindFieldType.Attribute,
                         AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                         AttrDefName = "CompletedOn",
                         ConstraintType = BatchHubService.Cvt.ToConstraintType(filter.CompletedOnFilterType),
@@ -252,12 +252,12 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             new FindAddStep()
                             {
                                 RelTypeName = "IceNet.BatchHub.JobDependency",
-                                RelDirection = RelDirection.Source,
+                                RelDirection = RelDirection.Forward,
                             }
                         },
-                        ItemType = FindItemType.ThisItem,
-                        FieldType = FindFieldType.StandardField,
-                        ConstraintType = FindConstraintType.EqualNotNull,
+                        ItemType = FindItemType.Object,
+                        FieldType = FindFieldType.Name,
+                        ConstraintType = FindConstraintType.Equal,
                         Parameter0Name = "dependenciesOf_0",
                         Parameter1Name = "",
                     });
@@ -272,12 +272,12 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             new FindAddStep()
                             {
                                 RelTypeName = "IceNet.BatchHub.JobDependency",
-                                RelDirection = RelDirection.Target,
+                                RelDirection = RelDirection.Reverse,
                             }
                         },
-                        ItemType = FindItemType.ThisItem,
-                        FieldType = FindFieldType.StandardField,
-                        ConstraintType = FindConstraintType.EqualNotNull,
+                        ItemType = FindItemType.Object,
+                        FieldType = FindFieldType.Name,
+                        ConstraintType = FindConstraintType.Equal,
                         Parameter0Name = "dependingOn_0",
                         Parameter1Name = "",
                     });
@@ -295,8 +295,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                         pSpec.Constraints.Add(new FindConstraint
                         {
                             Name = "Constraint_prop_" + attrDef.Name,
-                            ItemType = FindItemType.ThisItem,
-                            FieldType = FindFieldType.EnvField,
+                            ItemType = FindItemType.Object,
+                            FieldType = FindFieldType.Attribute,
                             AttrDefDeclTypeName = attrDef.ObjType.Name,
                             AttrDefName = attrDef.Name,
                             ConstraintType = BatchHubService.Cvt.ToConstraintType(prop.ConstraintType),
@@ -319,15 +319,15 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                 pSpec.Fields.Add(new FindField
                 {
                     Name = "JobObjTypeId",
-                    ItemType = FindItemType.ThisItem,
-                    FieldType = FindFieldType.ThisObjTypeId,
+                    ItemType = FindItemType.Object,
+                    FieldType = FindFieldType.TypeId,
                 });
                 // Lane
                 pSpec.Fields.Add(new FindField
                 {
                     Name = "Lane",
-                    ItemType = FindItemType.ThisItem,
-                    FieldType = FindFieldType.EnvField,
+                    ItemType = FindItemType.Object,
+                    FieldType = FindFieldType.Attribute,
                     AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                     AttrDefName = "Lane",
                 });
@@ -335,29 +335,29 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                 pSpec.Fields.Add(new FindField
                 {
                     Name = "JobId",
-                    ItemType = FindItemType.ThisItem,
-                    FieldType = FindFieldType.StandardField,
+                    ItemType = FindItemType.Object,
+                    FieldType = FindFieldType.Name,
                 });
                 // JobObjectId
                 pSpec.Fields.Add(new FindField
                 {
                     Name = "JobObjectId",
-                    ItemType = FindItemType.ThisItem,
-                    FieldType = FindFieldType.ThisObjId,
+                    ItemType = FindItemType.Object,
+                    FieldType = FindFieldType.Id,
                 });
                 // Description
                 pSpec.Fields.Add(new FindField
                 {
                     Name = "Description",
-                    ItemType = FindItemType.ThisItem,
-                    FieldType = FindFieldType.ThisObjDisplayName,
+                    ItemType = FindItemType.Object,
+                    FieldType = FindFieldType.Description,
                 });
                 // Status
                 pSpec.Fields.Add(new FindField
                 {
                     Name = "Status",
-                    ItemType = FindItemType.ThisItem,
-                    FieldType = FindFieldType.EnvField,
+                    ItemType = FindItemType.Object,
+                    FieldType = FindFieldType.Attribute,
                     AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                     AttrDefName = "Status",
                 });
@@ -365,8 +365,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                 pSpec.Fields.Add(new FindField
                 {
                     Name = "CompletionStatus",
-                    ItemType = FindItemType.ThisItem,
-                    FieldType = FindFieldType.EnvField,
+                    ItemType = FindItemType.Object,
+                    FieldType = FindFieldType.Attribute,
                     AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                     AttrDefName = "CompletionStatus",
                 });
@@ -374,8 +374,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                 pSpec.Fields.Add(new FindField
                 {
                     Name = "Priority",
-                    ItemType = FindItemType.ThisItem,
-                    FieldType = FindFieldType.EnvField,
+                    ItemType = FindItemType.Object,
+                    FieldType = FindFieldType.Attribute,
                     AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                     AttrDefName = "Priority",
                     SortPriority = 1,
@@ -385,8 +385,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                 pSpec.Fields.Add(new FindField
                 {
                     Name = "SubmittedOn",
-                    ItemType = FindItemType.ThisItem,
-                    FieldType = FindFieldType.EnvField,
+                    ItemType = FindItemType.Object,
+                    FieldType = FindFieldType.Attribute,
                     AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                     AttrDefName = "SubmittedOn",
                     SortPriority = 2,
@@ -396,8 +396,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                 pSpec.Fields.Add(new FindField
                 {
                     Name = "SubmittedBy",
-                    ItemType = FindItemType.ThisItem,
-                    FieldType = FindFieldType.EnvField,
+                    ItemType = FindItemType.Object,
+                    FieldType = FindFieldType.Attribute,
                     AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                     AttrDefName = "SubmittedBy",
                 });
@@ -405,8 +405,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                 pSpec.Fields.Add(new FindField
                 {
                     Name = "ScheduledOn",
-                    ItemType = FindItemType.ThisItem,
-                    FieldType = FindFieldType.EnvField,
+                    ItemType = FindItemType.Object,
+                    FieldType = FindFieldType.Attribute,
                     AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                     AttrDefName = "ScheduledOn",
                 });
@@ -414,8 +414,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                 pSpec.Fields.Add(new FindField
                 {
                     Name = "ProcessedBy",
-                    ItemType = FindItemType.ThisItem,
-                    FieldType = FindFieldType.EnvField,
+                    ItemType = FindItemType.Object,
+                    FieldType = FindFieldType.Attribute,
                     AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                     AttrDefName = "ProcessedBy",
                 });
@@ -423,8 +423,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                 pSpec.Fields.Add(new FindField
                 {
                     Name = "CompletedOn",
-                    ItemType = FindItemType.ThisItem,
-                    FieldType = FindFieldType.EnvField,
+                    ItemType = FindItemType.Object,
+                    FieldType = FindFieldType.Attribute,
                     AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                     AttrDefName = "CompletedOn",
                 });
@@ -455,15 +455,15 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                     // Column names come from fieldIndex below, not from i. This findField object
                     // is never added to pSpec.
                     findField.Name = "field_" + i;
-                    findField.ItemType = FindItemType.ThisItem;
+                    findField.ItemType = FindItemType.Object;
                     switch (field.FieldType)
                     {
                         case BatchJobQueryFieldType.Id:
                             pSpec.Fields.Add(new FindField
                             {
                                 Name = "field_" + fieldIndex,
-                                ItemType = FindItemType.ThisItem,
-                                FieldType = FindFieldType.StandardField,
+                                ItemType = FindItemType.Object,
+                                FieldType = FindFieldType.Name,
                                 SortPriority = field.SortPriority > 0 ? field.SortPriority : -1,
                                 SortOrder = field.SortOrder,
                             });
@@ -473,8 +473,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             pSpec.Fields.Add(new FindField
                             {
                                 Name = "field_" + fieldIndex,
-                                ItemType = FindItemType.ThisItem,
-                                FieldType = FindFieldType.ThisObjDisplayName,
+                                ItemType = FindItemType.Object,
+                                FieldType = FindFieldType.Description,
                                 SortPriority = field.SortPriority > 0 ? field.SortPriority : -1,
                                 SortOrder = field.SortOrder,
                             });
@@ -484,8 +484,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             pSpec.Fields.Add(new FindField
                             {
                                 Name = "field_" + fieldIndex,
-                                ItemType = FindItemType.ThisItem,
-                                FieldType = FindFieldType.ThisObjTypeName,
+                                ItemType = FindItemType.Object,
+                                FieldType = FindFieldType.TypeName,
                                 SortPriority = field.SortPriority > 0 ? field.SortPriority : -1,
                                 SortOrder = field.SortOrder,
                             });
@@ -498,8 +498,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             pSpec.Fields.Add(new FindField
                             {
                                 Name = "field_" + fieldIndex,
-                                ItemType = FindItemType.ThisItem,
-                                FieldType = FindFieldType.EnvField,
+                                ItemType = FindItemType.Object,
+                                FieldType = FindFieldType.Attribute,
                                 AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                                 AttrDefName = "Lane",
                                 SortPriority = field.SortPriority > 0 ? field.SortPriority : -1,
@@ -511,8 +511,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             pSpec.Fields.Add(new FindField
                             {
                                 Name = "field_" + fieldIndex,
-                                ItemType = FindItemType.ThisItem,
-                                FieldType = FindFieldType.EnvField,
+                                ItemType = FindItemType.Object,
+                                FieldType = FindFieldType.Attribute,
                                 AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                                 AttrDefName = "Priority",
                                 SortPriority = field.SortPriority > 0 ? field.SortPriority : -1,
@@ -524,8 +524,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             pSpec.Fields.Add(new FindField
                             {
                                 Name = "field_" + fieldIndex,
-                                ItemType = FindItemType.ThisItem,
-                                FieldType = FindFieldType.EnvField,
+                                ItemType = FindItemType.Object,
+                                FieldType = FindFieldType.Attribute,
                                 AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                                 AttrDefName = "Status",
                                 SortPriority = field.SortPriority > 0 ? field.SortPriority : -1,
@@ -538,8 +538,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             pSpec.Fields.Add(new FindField
                             {
                                 Name = "field_" + fieldIndex,
-                                ItemType = FindItemType.ThisItem,
-                                FieldType = FindFieldType.EnvField,
+                                ItemType = FindItemType.Object,
+                                FieldType = FindFieldType.Attribute,
                                 AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                                 AttrDefName = "CompletionStatus",
                                 SortPriority = field.SortPriority > 0 ? field.SortPriority : -1,
@@ -561,8 +561,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                                 pSpec.Fields.Add(new FindField
                                 {
                                     Name = "field_" + fieldIndex,
-                                    ItemType = FindItemType.ThisItem,
-                                    FieldType = FindFieldType.ThisObjTypeName,
+                                    ItemType = FindItemType.Object,
+                                    FieldType = FindFieldType.TypeName,
                                 });
                                 m_queueNameFieldIndex = fieldIndex;
                                 fieldIndex++;
@@ -573,8 +573,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                                 pSpec.Fields.Add(new FindField
                                 {
                                     Name = "field_" + fieldIndex,
-                                    ItemType = FindItemType.ThisItem,
-                                    FieldType = FindFieldType.EnvField,
+                                    ItemType = FindItemType.Object,
+                                    FieldType = FindFieldType.Attribute,
                                     AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                                     AttrDefName = "Status",
                                 });
@@ -587,8 +587,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                                 pSpec.Fields.Add(new FindField
                                 {
                                     Name = "field_" + fieldIndex,
-                                    ItemType = FindItemType.ThisItem,
-                                    FieldType = FindFieldType.EnvField,
+                                    ItemType = FindItemType.Object,
+                                    FieldType = FindFieldType.Attribute,
                                     AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                                     AttrDefName = "ScheduledOn",
                                 });
@@ -601,8 +601,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             pSpec.Fields.Add(new FindField
                             {
                                 Name = "field_" + fieldIndex,
-                                ItemType = FindItemType.ThisItem,
-                                FieldType = FindFieldType.EnvField,
+                                ItemType = FindItemType.Object,
+                                FieldType = FindFieldType.Attribute,
                                 AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                                 AttrDefName = "SubmittedBy",
                                 SortPriority = field.SortPriority > 0 ? field.SortPriority : -1,
@@ -614,8 +614,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             pSpec.Fields.Add(new FindField
                             {
                                 Name = "field_" + fieldIndex,
-                                ItemType = FindItemType.ThisItem,
-                                FieldType = FindFieldType.EnvField,
+                                ItemType = FindItemType.Object,
+                                FieldType = FindFieldType.Attribute,
                                 AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                                 AttrDefName = "SubmittedOn",
                                 SortPriority = field.SortPriority > 0 ? field.SortPriority : -1,
@@ -627,8 +627,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             pSpec.Fields.Add(new FindField
                             {
                                 Name = "field_" + fieldIndex,
-                                ItemType = FindItemType.ThisItem,
-                                FieldType = FindFieldType.EnvField,
+                                ItemType = FindItemType.Object,
+                                FieldType = FindFieldType.Attribute,
                                 AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                                 AttrDefName = "ScheduledOn",
                                 SortPriority = field.SortPriority > 0 ? field.SortPriority : -1,
@@ -641,8 +641,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             pSpec.Fields.Add(new FindField
                             {
                                 Name = "field_" + fieldIndex,
-                                ItemType = FindItemType.ThisItem,
-                                FieldType = FindFieldType.EnvField,
+                                ItemType = FindItemType.Object,
+                                FieldType = FindFieldType.Attribute,
                                 AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                                 AttrDefName = "ProcessedBy",
                                 SortPriority = field.SortPriority > 0 ? field.SortPriority : -1,
@@ -654,8 +654,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             pSpec.Fields.Add(new FindField
                             {
                                 Name = "field_" + fieldIndex,
-                                ItemType = FindItemType.ThisItem,
-                                FieldType = FindFieldType.EnvField,
+                                ItemType = FindItemType.Object,
+                                FieldType = FindFieldType.Attribute,
                                 AttrDefDeclTypeName = "IceNet.BatchHub.Job",
                                 AttrDefName = "CompletedOn",
                                 SortPriority = field.SortPriority > 0 ? field.SortPriority : -1,
@@ -676,8 +676,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                             pSpec.Fields.Add(new FindField
                             {
                                 Name = "field_" + fieldIndex,
-                                ItemType = FindItemType.ThisItem,
-                                FieldType = FindFieldType.EnvField,
+                                ItemType = FindItemType.Object,
+                                FieldType = FindFieldType.Attribute,
                                 AttrDefDeclTypeName = attrDef.ObjType.Name,
                                 AttrDefName = attrDef.Name,
                                 SortPriority = field.SortPriority > 0 ? field.SortPriority : -1,

@@ -138,7 +138,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
                 var aFound = ModelUtils.GetObjectsWithName(Repository,
                                                            Repository.GetObjTypeByName("IceNet.BatchHub.WorkerConfig"),
                                                            false,
-                                                           FindRange.All, null,
+                                                           FindRange.Global, null,
                                                            workerName,
                                                            1);
                 // Only an exact single match is updated. With no match, no status is written, but
@@ -183,7 +183,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
             pDependOnJobScheduled.ObjectId = pJob.Id; // Specify object to retrieve dependency records for
             // Reversed direction returns the records for jobs that depend on this job. These are
             // compared against the ids from JobDependencyReverse.
-            pDependOnJobScheduled.Direction = RelDirection.Reversed; // Specify direction: I want explicit dependencies (which have been dependent on me)
+            pDependOnJobScheduled.Direction = RelDirection.Reverse; // Specify direction: I want explicit dependencies (which have been dependent on me)
             GetJobDependenciesQuerySpecification.Result pGetDepResult = (GetJobDependenciesQuerySpecification.Result) Repository.ExecuteQuery(pQuerySpecification, pDependOnJobScheduled);
 
             // (3) Determine missing dependency ID's

@@ -130,7 +130,7 @@ public partial class BatchHubService : IceNetService, IBatchHubService
         // file write sits inside the retried block. The new ContentUuid is written back into the
         // caller's array entry. A deadlock retry then reuses the stored content instead of storing
         // it again.
-        if ((vaultNoTransaction.VaultType != VaultType.General) && (aAttachments != null) && (aAttachments.Length > 0))
+        if ((vaultNoTransaction.VaultType != VaultType.DatabaseVault) && (aAttachments != null) && (aAttachments.Length > 0))
         {
             for (int i = 0; i < aAttachments.Length; i++)
             {

@@ -130,7 +130,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Setup
         private void VaultSetup(IDatabaseRepository pRepository)
         {
             if (!DatabaseUtils.ExistsVaultName(pRepository, "IceNet.BatchHub.Attachments"))
-                pRepository.CreateVault("IceNet.BatchHub.Attachments", "BatchHub Attachments", "", VaultType.Local);
+                pRepository.CreateVault("IceNet.BatchHub.Attachments", "BatchHub Attachments", "", VaultType.DatabaseVault);
         }
 
         private void ConfigSetup(IDatabaseRepository pRepository)

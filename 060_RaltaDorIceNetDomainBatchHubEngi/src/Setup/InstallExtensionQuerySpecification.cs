@@ -288,7 +288,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Setup
         {
           InstallOracle(pOpenConnection, pCommandFactory);
         }
-        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Sql)
+        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
         {
           InstallMSSql(pOpenConnection, pCommandFactory);
         }

@@ -240,7 +240,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Setup
                 {
                     this.UninstallOracle(pOpenConnection, pCommandFactory);
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MSSql)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     this.UninstallMSSql(pOpenConnection, pCommandFactory);
                 }

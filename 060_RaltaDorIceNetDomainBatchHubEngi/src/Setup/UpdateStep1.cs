@@ -28,7 +28,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Setup
 
             // AllVersions retypes historical versions as well, so no older job version points at a
             // plain file.
-            foreach (var job in ModelUtils.GetObjectsOfType(Repository, Repository.GetObjTypeByName("IceNet.BatchHub.Job"), true, FindRange.AllVersions, null, -1))
+            foreach (var job in ModelUtils.GetObjectsOfType(Repository, Repository.GetObjTypeByName("IceNet.BatchHub.Job"), true, FindRange.Global, null, -1))
             {
                 // ToArray takes a snapshot because ChangeObjType may alter the relationship
                 // collection during enumeration.

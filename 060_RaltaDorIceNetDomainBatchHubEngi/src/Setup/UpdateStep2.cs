@@ -22,7 +22,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Setup
             // Index 0 places Lane first in the job's attribute order.
             Repository.GetObjTypeByName("IceNet.BatchHub.Job").SetAttrDefIndex(att, 0);
 
-            foreach (var job in ModelUtils.GetObjectsOfType(Repository, Repository.GetObjTypeByName("IceNet.BatchHub.Job"), true, FindRange.AllVersions, null, -1))
+            foreach (var job in ModelUtils.GetObjectsOfType(Repository, Repository.GetObjTypeByName("IceNet.BatchHub.Job"), true, FindRange.Global, null, -1))
             {
                 // 0L is a long to match the Integer value type; every version is filled so none
                 // holds an empty value.

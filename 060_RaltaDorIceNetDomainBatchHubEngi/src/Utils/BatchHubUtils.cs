@@ -77,7 +77,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Utils
       var workerConfigType = pRepository.GetObjTypeByName("IceNet.BatchHub.WorkerConfig");
 
       // Get the WorkerConfig
-      var tmpObjects = ModelUtils.GetObjectsWithName(pRepository, workerConfigType, false, FindRange.Document, workerConfigFolder, workerName, 2);
+      var tmpObjects = ModelUtils.GetObjectsWithName(pRepository, workerConfigType, false, FindRange.Folder, workerConfigFolder, workerName, 2);
       if (tmpObjects.Length > 1)
       {
         BatchHubEngineExceptionUtils.ThrowInternalError(null, $"More than one Worker [Name={workerName}] found.");
@@ -169,7 +169,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Utils
       var type = pRepository.GetObjTypeByName("IceNet.BatchHub.QueueConfig");
       // This lookup is limited to 1, so the more-than-one check can never fire for duplicate queue
       // configs.
-      var theObjects = ModelUtils.GetObjectsWithName(pRepository, type, false, FindRange.Document, folder, queueName, 1);
+      var theObjects = ModelUtils.GetObjectsWithName(pRepository, type, false, FindRange.Folder, folder, queueName, 1);
       if (theObjects.Length > 1)
       {
         BatchHubEngineExceptionUtils.ThrowInternalError(null, $"More than one Queue [Name={queueName}] found.");
@@ -289,7 +289,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Utils
 
       // Every job of the queue type counts, whatever its status or age, up to jobsMaxCount.
       // GetQueueByName throws for unknown or abstract queue names.
-      var expiredJobsQueryResults = ModelUtils.GetObjectsOfType(pRepository, GetQueueByName(pRepository, queueName), false, FindRange.All, null, jobsMaxCount);
+      var expiredJobsQueryResults = ModelUtils.GetObjectsOfType(pRepository, GetQueueByName(pRepository, queueName), false, FindRange.Global, null, jobsMaxCount);
       DestroyInChunks(pRepository, expiredJobsQueryResults);
       return expiredJobsQueryResults.Length;
     }
@@ -328,7 +328,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Utils
       // Validate if the queue is empty
       foreach (var ot in queueTypes)
       {
-        var jobs = ModelUtils.GetObjectsOfType(pRepository, ot, false, FindRange.All, null, 1);
+        var jobs = ModelUtils.GetObjectsOfType(pRepository, ot, false, FindRange.Global, null, 1);
         if (jobs.Length != 0)
         {
           BatchHubEngineExceptionUtils.ThrowQueueNameDeleteNotEmpty(null, queueName);

@@ -204,7 +204,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext
             return new Service.Interface.FulltextAuthorizationStep
             {
                 RelTypeName = input.RelTypeName,
-                Direction = (input.Direction == Core.Model.RelDirection.Incoming) ? Service.Interface.RelDirection.Reverse : Service.Interface.RelDirection.Forward
+                Direction = (input.Direction == Core.Model.RelDirection.Reverse) ? Service.Interface.RelDirection.Reverse : Service.Interface.RelDirection.Forward
             };
         }
 

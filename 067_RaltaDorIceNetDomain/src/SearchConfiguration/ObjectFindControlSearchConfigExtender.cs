@@ -131,8 +131,8 @@ namespace RaltaDor.IceNet.Domain.SearchConfiguration
                 // Add dummy field: otherwise queries will return "all" fields
                 fControl.ClearAddFields();
                 FindField aDummy = new FindField();
-                aDummy.ItemType = FindItemType.Obj;
-                aDummy.FieldType = FindFieldType.DoNotUse;
+                aDummy.ItemType = FindItemType.Object;
+                aDummy.FieldType = FindFieldType.Id;
                 // A fresh GUID gives each added field a unique name, so repeated calls never
                 // collide.
                 aDummy.Name = Guid.NewGuid().ToString();
@@ -155,7 +155,7 @@ namespace RaltaDor.IceNet.Domain.SearchConfiguration
                     FindField aField = new FindField();
                     aField.AttrDefDeclTypeName = aAttrDefSpec.DeclTypeName;
                     aField.AttrDefName = aAttrDefSpec.AttrDefName;
-                    aField.ItemType = FindItemType.Obj;
+                    aField.ItemType = FindItemType.Object;
                     aField.FieldType = FindFieldType.AttributeValue;
                     aField.Name = Guid.NewGuid().ToString();
                     fControl.AddField(aField);

@@ -162,7 +162,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer
           // and only when the system stage is exactly "Production" or "Training" (a case-sensitive
           // compare). Other stages and vault types accept any size. The check runs after the whole
           // body has been buffered and before anything is written.
-          if( vaultEntity.VaultType==VaultType.Standard && fileContent.Length > 5 * 1024 * 1024 )
+          if( vaultEntity.VaultType==VaultType.CryptoVault && fileContent.Length > 5 * 1024 * 1024 )
           {
             string systemStage = PlatformConfig.Settings[rep].SystemStage;
             if( systemStage=="Production" || systemStage=="Training" )
@@ -186,7 +186,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer
           log.DebugFormat("--> transferSize = {0:#,0} bytes", fileContent.Length);
           IVault vaultEntity = rep.GetVaultByName(vault);
           IVaultProtocol proto = vaultEntity.GetProtocol();
-          if (vaultEntity.VaultType == VaultType.Standard && fileContent.Length > 5 * 1024 * 1024)
+          if (vaultEntity.VaultType == VaultType.CryptoVault && fileContent.Length > 5 * 1024 * 1024)
           {
             string systemStage = PlatformConfig.Settings[rep].SystemStage;
             if (systemStage == "Production" || systemStage == "Training")
@@ -213,7 +213,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer
           log.DebugFormat("--> transferSize = {0:#,0} bytes", fileContent.Length);
           IVault vaultEntity = rep.GetVaultByName(vault);
           IVaultProtocol proto = vaultEntity.GetProtocol();
-          if (vaultEntity.VaultType == VaultType.Standard && fileContent.Length > 5 * 1024 * 1024)
+          if (vaultEntity.VaultType == VaultType.CryptoVault && fileContent.Length > 5 * 1024 * 1024)
           {
             string systemStage = PlatformConfig.Settings[rep].SystemStage;
             if (systemStage == "Production" || systemStage == "Training")
@@ -258,7 +258,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer
           // stored bytes plus 1,300,000 new bytes gives 5,300,000, which exceeds 5,242,880 and is
           // refused. The size is read before the append, so it must stay before AppendFileContent.
           long size = proto.GetFileContentSize(vfile);
-          if (vaultEntity.VaultType == VaultType.Standard && size + fileContent.Length > 5 * 1024 * 1024)
+          if (vaultEntity.VaultType == VaultType.CryptoVault && size + fileContent.Length > 5 * 1024 * 1024)
           {
             string systemStage = PlatformConfig.Settings[rep].SystemStage;
             if (systemStage == "Production" || systemStage == "Training")

@@ -66,7 +66,7 @@ namespace RaltaDor.IceNet.Sdk.Application
         {
             IObjType rvlType = pRepository.GetObjTypeByName( "IceNet.Application.ReferenceValueList" );
 
-            foreach ( IObject pRvl in ModelUtils.GetObjectsOfType( pRepository, rvlType, true, FindRange.Direct, pConfigFolder, 0 ) )
+            foreach ( IObject pRvl in ModelUtils.GetObjectsOfType( pRepository, rvlType, true, FindRange.Folder, pConfigFolder, 0 ) )
             {
                 var config = new ReferenceValueListConfig
                 {

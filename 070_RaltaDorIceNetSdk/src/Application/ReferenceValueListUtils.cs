@@ -19,7 +19,7 @@ namespace RaltaDor.IceNet.Sdk.Application
             // Both conditions must hold: only string attribute types whose range specification is
             // exactly "[ReferenceValue]" count, and the comparison is ordinal and case-sensitive,
             // so "[referencevalue]" or added whitespace excludes the type.
-            return attrType.ValueType == AttrValueType.ttString && attrType.RangeSpec == "[ReferenceValue]";
+            return attrType.ValueType == AttrValueType.String && attrType.RangeSpec == "[ReferenceValue]";
         }
         #endregion [utils]
 
@@ -76,7 +76,7 @@ namespace RaltaDor.IceNet.Sdk.Application
             // list, the same as a list with no values.
             if (ModelUtils.ExistsPackageName(pRepository, "IceNet.Application") && pRepository.TryGetFolderByKey("Config.IceNet.Application", out var folder))
             {
-                var ao = ModelUtils.GetObjectsWithName(pRepository, pRepository.GetObjTypeByName("IceNet.Application.ReferenceValueList"), true, Core.Database.Query.FindRange.AllObjectsInModel, folder, attrTypeRV.Name, 0);
+                var ao = ModelUtils.GetObjectsWithName(pRepository, pRepository.GetObjTypeByName("IceNet.Application.ReferenceValueList"), true, Core.Database.Query.FindRange.Global, folder, attrTypeRV.Name, 0);
                 // Two configuration objects for one attribute type make the intended list
                 // ambiguous, so this throws instead of picking one.
                 if (ao.Length > 1) throw new ApplicationException("ReferenceValue configuration error: More than one configuration setting for AttrType [Name=" + attrTypeRV.Name + "].");
@@ -113,7 +113,7 @@ namespace RaltaDor.IceNet.Sdk.Application
                 folder = RepositoryConfigBase<ApplicationConfig>.GetOrCreateConfigRootFolder(pRepository).CreateChild("Config.IceNet.Application", "");
                 folder.AddKey("Config.IceNet.Application");
             }
-            var ao = ModelUtils.GetObjectsWithName(pRepository, pRepository.GetObjTypeByName("IceNet.Application.ReferenceValueList"), true, Core.Database.Query.FindRange.AllObjectsInModel, folder, attrTypeRV.Name, 0);
+            var ao = ModelUtils.GetObjectsWithName(pRepository, pRepository.GetObjTypeByName("IceNet.Application.ReferenceValueList"), true, Core.Database.Query.FindRange.Global, folder, attrTypeRV.Name, 0);
             if (ao.Length > 1) throw new ApplicationException("ReferenceValue configuration error: More than one configuration setting for AttrType [Name=" + attrTypeRV.Name + "].");
             IObject configObject;
             // The configuration object is named after the attribute type, which is what the name

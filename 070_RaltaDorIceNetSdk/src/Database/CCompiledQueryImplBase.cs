@@ -93,16 +93,16 @@ namespace RaltaDor.IceNet.Sdk.Database
               CApplicationException.GenerateWithDetailText(
                   null, "CCompiledQueryImplBase", "CCompiledQueryImplBase parameter error: " + queryParameter.NeutralName + " is not a valid ID.");
 
-            pCommandFactory.AddInputParameter(command, ":" + queryParameter.NeutralName, ParameterType.Integer, 0, i);
+            pCommandFactory.AddInputParameter(command, ":" + queryParameter.NeutralName, ParameterType.Int, 0, i);
           }
           else
           {
             switch (queryParameter.ValueType)
             {
-              case AttrValueType.Boolean:
+              case AttrValueType.Bool:
                 // Booleans are bound as 1 or 0. The read side turns any nonzero number back into
                 // true.
-                pCommandFactory.AddInputParameter(command, ":" + queryParameter.NeutralName, ParameterType.Number, 0,
+                pCommandFactory.AddInputParameter(command, ":" + queryParameter.NeutralName, ParameterType.Int, 0,
                     ((bool)queryParameter.Value == true ? 1L : 0L));
                 break;
               case AttrValueType.String:
@@ -110,13 +110,13 @@ namespace RaltaDor.IceNet.Sdk.Database
                 break;
               case AttrValueType.Integer:
                 // The value must be a boxed long. A boxed int fails this unboxing cast.
-                pCommandFactory.AddInputParameter(command, ":" + queryParameter.NeutralName, ParameterType.Number, 0, (long)queryParameter.Value);
+                pCommandFactory.AddInputParameter(command, ":" + queryParameter.NeutralName, ParameterType.Int, 0, (long)queryParameter.Value);
                 break;
               case AttrValueType.Real:
-                pCommandFactory.AddInputParameter(command, ":" + queryParameter.NeutralName, ParameterType.Real, 0, (double)queryParameter.Value);
+                pCommandFactory.AddInputParameter(command, ":" + queryParameter.NeutralName, ParameterType.Double, 0, (double)queryParameter.Value);
                 break;
-              case AttrValueType.Timestamp:
-                pCommandFactory.AddInputParameter(command, ":" + queryParameter.NeutralName, ParameterType.DateTime, 0, (DateTime)queryParameter.Value);
+              case AttrValueType.DateTime:
+                pCommandFactory.AddInputParameter(command, ":" + queryParameter.NeutralName, ParameterType.Timestamp, 0, (DateTime)queryParameter.Value);
                 break;
               default:
                 throw CApplicationException.GenerateWithDetailText(null, "Wrong parameter type");
@@ -162,11 +162,11 @@ namespace RaltaDor.IceNet.Sdk.Database
               {
                 switch (dbColumns[i].ValueType)
                 {
-                  case AttrValueType.Boolean:
+                  case AttrValueType.Bool:
                     // Boolean columns come back as numbers, and any nonzero value means true.
                     values[i] = reader.GetInt64(i) != 0;
                     break;
-                  case AttrValueType.HyperlinkType:
+                  case AttrValueType.String:
                     values[i] = reader.GetString(i);
                     break;
                   case AttrValueType.Integer:
@@ -179,7 +179,7 @@ namespace RaltaDor.IceNet.Sdk.Database
                     // calls GetDouble directly.
                     values[i] = pCommandFactory.ReadDouble(reader, i);
                     break;
-                  case AttrValueType.Timestamp:
+                  case AttrValueType.DateTime:
                     // Oracle timestamps go through ConvertToSystemTime, while the other branch
                     // uses ConvertFromDatabaseTime. Keep each branch paired with its own
                     // conversion.
@@ -195,7 +195,7 @@ namespace RaltaDor.IceNet.Sdk.Database
           }
         }
       }
-      else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MsSql || pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
+      else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer || pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
       {
         IDbCommand command = pCommandFactory.CreateCommand(pOpenConnection);
         command.CommandType = CommandType.Text;
@@ -209,27 +209,27 @@ namespace RaltaDor.IceNet.Sdk.Database
               CApplicationException.GenerateWithDetailText(
                   null, "CCompiledQueryImplBase", "CCompiledQueryImplBase parameter error: " + queryParameter.NeutralName + " is not a valid ID.");
 
-            pCommandFactory.AddInputParameter(command, "@" + queryParameter.NeutralName, ParameterType.Integer, 0, i);
+            pCommandFactory.AddInputParameter(command, "@" + queryParameter.NeutralName, ParameterType.Int, 0, i);
           }
           else
           {
             switch (queryParameter.ValueType)
             {
-              case AttrValueType.Boolean:
-                pCommandFactory.AddInputParameter(command, "@" + queryParameter.NeutralName, ParameterType.Number, 0,
+              case AttrValueType.Bool:
+                pCommandFactory.AddInputParameter(command, "@" + queryParameter.NeutralName, ParameterType.Int, 0,
                     ((bool)queryParameter.Value == true ? 1L : 0L));
                 break;
               case AttrValueType.String:
                 pCommandFactory.AddInputParameter(command, "@" + queryParameter.NeutralName, ParameterType.String, 0, ((string)queryParameter.Value));
                 break;
               case AttrValueType.Integer:
-                pCommandFactory.AddInputParameter(command, "@" + queryParameter.NeutralName, ParameterType.Number, 0, (long)queryParameter.Value);
+                pCommandFactory.AddInputParameter(command, "@" + queryParameter.NeutralName, ParameterType.Int, 0, (long)queryParameter.Value);
                 break;
               case AttrValueType.Real:
-                pCommandFactory.AddInputParameter(command, "@" + queryParameter.NeutralName, ParameterType.Real, 0, (double)queryParameter.Value);
+                pCommandFactory.AddInputParameter(command, "@" + queryParameter.NeutralName, ParameterType.Double, 0, (double)queryParameter.Value);
                 break;
-              case AttrValueType.Timestamp:
-                pCommandFactory.AddInputParameter(command, "@" + queryParameter.NeutralName, ParameterType.DateTime, 0, (DateTime)queryParameter.Value);
+              case AttrValueType.DateTime:
+                pCommandFactory.AddInputParameter(command, "@" + queryParameter.NeutralName, ParameterType.Timestamp, 0, (DateTime)queryParameter.Value);
                 break;
               default:
                 throw CApplicationException.GenerateWithDetailText(null, "Wrong parameter type");
@@ -264,10 +264,10 @@ namespace RaltaDor.IceNet.Sdk.Database
               {
                 switch (dbColumns[i].ValueType)
                 {
-                  case AttrValueType.Boolean:
+                  case AttrValueType.Bool:
                     values[i] = reader.GetInt64(i) != 0;
                     break;
-                  case AttrValueType.HyperlinkType:
+                  case AttrValueType.String:
                     values[i] = reader.GetString(i);
                     break;
                   case AttrValueType.Integer:
@@ -276,7 +276,7 @@ namespace RaltaDor.IceNet.Sdk.Database
                   case AttrValueType.Real:
                     values[i] = reader.GetDouble(i);
                     break;
-                  case AttrValueType.Timestamp:
+                  case AttrValueType.DateTime:
                     values[i] = SystemTimeConverter.ConvertFromDatabaseTime(reader.GetDateTime(i));
                     break;
                   default:

@@ -170,7 +170,7 @@ namespace RaltaDor.IceNet.Sdk.Model
                         isChanged = true;
                 }
             }
-            else if (valueType == AttrValueType.Boolean)
+            else if (valueType == AttrValueType.Bool)
             {
                 // Throws FormatException on text other than true or false, so isValid is never
                 // false here.
@@ -349,7 +349,7 @@ namespace RaltaDor.IceNet.Sdk.Model
         {
             string errorMsg = "CompareAttrValues: [{0}] expected {1}";
 
-            if (valueType == AttrValueType.Boolean)
+            if (valueType == AttrValueType.Bool)
             {
                 if (!(value1 is bool)) throw new ApplicationException(string.Format(errorMsg, "value1", "boolean"));
                 if (!(value2 is bool)) throw new ApplicationException(string.Format(errorMsg, "value2", "boolean"));

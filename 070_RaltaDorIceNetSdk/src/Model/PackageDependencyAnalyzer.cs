@@ -51,11 +51,11 @@ namespace RaltaDor.IceNet.Sdk.Model
         }
         foreach (IRelType irt in ((PackageDependencyAnalyzer.PackageInfo) m_hashIdToPackageInfo[sPackageId]).m_package.GetRelTypes())
         {
-          foreach (IObjType iotFrom in irt.GetRelatedTypes(Direction.Forward))
+          foreach (IObjType iotFrom in irt.GetRelatedTypes(Direction.From))
           {
             ((PackageDependencyAnalyzer.PackageInfo) m_hashIdToPackageInfo[sPackageId]).m_hashDependentPackges[iotFrom.Package.Id] = null;
           }
-          foreach (IObjType iotTo in irt.GetRelatedTypes(Direction.Backward))
+          foreach (IObjType iotTo in irt.GetRelatedTypes(Direction.To))
           {
             ((PackageDependencyAnalyzer.PackageInfo) m_hashIdToPackageInfo[sPackageId]).m_hashDependentPackges[iotTo.Package.Id] = null;
           }

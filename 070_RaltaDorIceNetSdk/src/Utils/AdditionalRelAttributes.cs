@@ -56,7 +56,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         {
             List<AdditionalAttributeDefinitionInfo> additionalAttributeDefinitions = new List<AdditionalAttributeDefinitionInfo>();
 
-            foreach (IRelType relType in this.mObjType.GetRelTypes(RelDirection.FromThis, true))
+            foreach (IRelType relType in this.mObjType.GetRelTypes(RelDirection.Forward, true))
             {
                 // Only relationship types whose name ends with the postfix carry additional
                 // attributes; an empty postfix matches every outgoing relationship type.
@@ -83,7 +83,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                                 string subject = relType.Name.Substring(subjectIndex + 1, relType.Name.Length - subjectIndex - 1 - this.mRelTypeNamePostfix.Length);
 
                                 // we only support 1:1 relationships, else we wouldn't know what to do with multiple referenced children
-                                if (relType.CardinalityTo == Cardinality.ZeroToOne)
+                                if (relType.CardinalityTo == Cardinality.C0_1)
                                 {
                                     foreach (IRelAttrDef relAttrDef in relType.GetAttrDefs())
                                     {
@@ -109,7 +109,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         {
             List<AdditionalAttributeValueInfo> additionalAttributes = new List<AdditionalAttributeValueInfo>();
 
-            foreach (IRelType relType in this.mObjType.GetRelTypes(RelDirection.FromThis, true))
+            foreach (IRelType relType in this.mObjType.GetRelTypes(RelDirection.Forward, true))
             {
                 if (relType.Name.EndsWith(this.mRelTypeNamePostfix))
                 {
@@ -127,7 +127,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                                 string subject = relType.Name.Substring(subjectIndex + 1, relType.Name.Length - subjectIndex - 1 - this.mRelTypeNamePostfix.Length);
 
                                 // we only support 1:1 relationships, else we wouldn't know what to do with multiple referenced children
-                                if (relType.CardinalityTo == Cardinality.ZeroToOne)
+                                if (relType.CardinalityTo == Cardinality.C0_1)
                                 {
                                     foreach (IRelAttrDef relAttrDef in relType.GetAttrDefs())
                                     {
@@ -154,7 +154,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         {
             List<AdditionalAttributeValueInfo> additionalAttributes = new List<AdditionalAttributeValueInfo>();
 
-            foreach (IRelType relType in this.mObjType.GetRelTypes(RelDirection.FromThis, true))
+            foreach (IRelType relType in this.mObjType.GetRelTypes(RelDirection.Forward, true))
             {
                 if (relType.Name.EndsWith(this.mRelTypeNamePostfix))
                 {
@@ -172,13 +172,13 @@ namespace RaltaDor.IceNet.Sdk.Utils
                                 string subject = relType.Name.Substring(subjectIndex + 1, relType.Name.Length - subjectIndex - 1 - this.mRelTypeNamePostfix.Length);
 
                                 //we only support 1:1 relationships, else we wouldn't know what to do with multiple referenced children
-                                if (relType.CardinalityTo == Cardinality.ZeroToOne)
+                                if (relType.CardinalityTo == Cardinality.C0_1)
                                 {
                                     IRelationship rel;
                                     // With no relationship on the object, the template built from
                                     // the definitions is returned instead, so every subject still
                                     // lists all its attributes, each marked as unassigned.
-                                    if (pObject.TryGetSingleRelationship(relType, RelDirection.FromThis, out rel))
+                                    if (pObject.TryGetSingleRelationship(relType, RelDirection.Forward, out rel))
                                     {
                                         foreach (RelAttrValue relAttrValue in rel.GetAttrValues())
                                         {
@@ -215,7 +215,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
             // Unlike the reading methods, this passes false to GetRelTypes, so the relationship
             // types handled here can differ from those returned by GetAttributes.
-            foreach (IRelType relType in this.mObjType.GetRelTypes(RelDirection.FromThis, false))
+            foreach (IRelType relType in this.mObjType.GetRelTypes(RelDirection.Forward, false))
             {
                 if (relType.Name.EndsWith(this.mRelTypeNamePostfix))
                 {
@@ -233,10 +233,10 @@ namespace RaltaDor.IceNet.Sdk.Utils
                                 string subject = relType.Name.Substring(subjectIndex + 1, relType.Name.Length - subjectIndex - 1 - this.mRelTypeNamePostfix.Length);
 
                                 // we only support 1:1 relationships, else we wouldn't know what to do with multiple referenced children
-                                if (relType.CardinalityTo == Cardinality.ZeroToOne)
+                                if (relType.CardinalityTo == Cardinality.C0_1)
                                 {
                                     IRelationship rel;
-                                    if (!pObject.TryGetSingleRelationship(relType, RelDirection.FromThis, out rel))
+                                    if (!pObject.TryGetSingleRelationship(relType, RelDirection.Forward, out rel))
                                     {
                                         // only create relationship if there is at least one attribute with a value
                                         if (aAdditionalAttributes.Any(aa => aa.Subject == subject && aa.IsValueAssigned))

@@ -96,7 +96,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				}
 				// SQL Server copies the table-valued parameter into a local table variable before
 				// filtering on it.
-				if (pRepository.Database.DatabaseFamily == DatabaseFamily.MSSQL)
+				if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
 				{
 					compiledQueryImpl.mQueryString = string.Concat(new string[]
 					{
@@ -111,7 +111,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 						" IN (SELECT c_value FROM @t_set_ids)\n"
 					});
 				}
-				else if (pRepository.Database.DatabaseFamily == DatabaseFamily.ORACLE)
+				else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle)
 				{
 					// Oracle binds the ids as an associative array and copies them into a nested
 					// table so TABLE() can query them; the copy is skipped when the array is empty
@@ -132,7 +132,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				}
 				else
 				{
-					if (pRepository.Database.DatabaseFamily != DatabaseFamily.POSTGRES)
+					if (pRepository.Database.DatabaseFamily != DatabaseFamily.Postgres)
 					{
 						throw ExceptionUtils.CreateInternalError(null, "Unsupported Database Provider.");
 					}
@@ -203,7 +203,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				pCommandFactory.AddInputSetParameter("BulkAttrCompiledQuery", dbCommand, "p_ids", array);
 				// Only the Oracle block returns its rows through a cursor parameter, so only
 				// Oracle needs it.
-				if (pRepository.Database.DatabaseFamily == DatabaseFamily.ORACLE)
+				if (pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle)
 				{
 					pCommandFactory.AddOutputCursorParameter(dbCommand, "io_cursor");
 				}

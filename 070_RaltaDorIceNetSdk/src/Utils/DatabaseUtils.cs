@@ -588,7 +588,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
             // Column 0 is the party name and column 1 is the type code. The mapping here has to
             // stay in step with the one in GetPartiesSpec.GetDatabaseParameters.
-            return ( pRepository.ExecuteQuery( spec, parameters ) as DbTable ).Rows.Select( r => new PartyResult() { PartyName = ( string ) r[0], PartyType = ( ( string ) r[1] ) == "R" ? PartyType.Team : ( ( string ) r[1] ) == "G" ? PartyType.Group: PartyType.User } ).ToList();
+            return ( pRepository.ExecuteQuery( spec, parameters ) as DbTable ).Rows.Select( r => new PartyResult() { PartyName = ( string ) r[0], PartyType = ( ( string ) r[1] ) == "R" ? PartyType.Role : ( ( string ) r[1] ) == "G" ? PartyType.Group: PartyType.User } ).ToList();
         }
 
         /// <summary>Flags for GetParties().</summary>
@@ -1325,7 +1325,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         {
             long tSize = 0;
 
-            foreach ( IObject tFile in ModelUtils.GetObjectsOfType( pRepository, pRepository.GetObjTypeByName( "Core.File" ), true, FindRange.FindInFolder, pFolder, -1 ) )
+            foreach ( IObject tFile in ModelUtils.GetObjectsOfType( pRepository, pRepository.GetObjTypeByName( "Core.File" ), true, FindRange.Folder, pFolder, -1 ) )
             {
                 tSize += GetUsedVaultCapacity( tFile.Cast<IFile>() );
             }
@@ -1642,7 +1642,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
             // For a database vault, the record and its data are written in the same transaction,
             // so both commit or neither does. For other vaults, the record is committed first, and
             // the data is transferred afterwards outside any transaction.
-            if ( tVault.VaultType == VaultType.Database )
+            if ( tVault.VaultType == VaultType.DatabaseVault )
             {
                 pRepository.ExecuteTransaction( delegate
                    {
@@ -1748,7 +1748,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
             };
 
             // Write filecontent record
-            if ( tVault.VaultType == VaultType.Database )
+            if ( tVault.VaultType == VaultType.DatabaseVault )
             {
                 pRepository.ExecuteTransaction( delegate
                    {
@@ -2015,7 +2015,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                         // The type codes here must match the mapping used when GetParties reads
                         // rows (R, G, or U).
                         tList.Add( new Parameter( "party_type", AttrValueType.String, false,
-                            tParameters.PartyType == PartyType.Team ? "R" : tParameters.PartyType == PartyType.Group ? "G" : "U" ) );
+                            tParameters.PartyType == PartyType.Role ? "R" : tParameters.PartyType == PartyType.Group ? "G" : "U" ) );
                     }
 
                     if ( filterAuthorization )
@@ -2214,12 +2214,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
                             throw new ApplicationException( "Invalid CreatedBy parameter value." );
                         }
 
-                        pCommandFactory.AddInputParameter( tCommand, "crtd_by", ParameterType.Int32, 4, tCreatedById );
+                        pCommandFactory.AddInputParameter( tCommand, "crtd_by", ParameterType.Int, 4, tCreatedById );
                     }
 
                     if ( tParameters.SetCreatedOn )
                     {
-                        pCommandFactory.AddInputParameter( tCommand, "crtd_on", ParameterType.DateTime, 4, tParameters.CreatedOn );
+                        pCommandFactory.AddInputParameter( tCommand, "crtd_on", ParameterType.Timestamp, 4, tParameters.CreatedOn );
                     }
 
                     if ( tParameters.SetChangedBy )
@@ -2231,15 +2231,15 @@ namespace RaltaDor.IceNet.Sdk.Utils
                             throw new ApplicationException( "Invalid ChangedBy parameter value." );
                         }
 
-                        pCommandFactory.AddInputParameter( tCommand, "mdfd_by", ParameterType.Int32, 4, tChangedById );
+                        pCommandFactory.AddInputParameter( tCommand, "mdfd_by", ParameterType.Int, 4, tChangedById );
                     }
 
                     if ( tParameters.SetChangedOn )
                     {
-                        pCommandFactory.AddInputParameter( tCommand, "mdfd_on", ParameterType.DateTime, 4, tParameters.ChangedOn );
+                        pCommandFactory.AddInputParameter( tCommand, "mdfd_on", ParameterType.Timestamp, 4, tParameters.ChangedOn );
                     }
 
-                    pCommandFactory.AddInputParameter( tCommand, "id", ParameterType.Int32, 0, tId );
+                    pCommandFactory.AddInputParameter( tCommand, "id", ParameterType.Int, 0, tId );
 
                     tCommand.ExecuteNonQuery();
 
@@ -2366,7 +2366,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                     tCommand.CommandType = CommandType.Text;
                     tCommand.CommandText = tSqlText;
 
-                    pCommandFactory.AddInputParameter( tCommand, "vaultid", ParameterType.Int32, 4, tVaultId );
+                    pCommandFactory.AddInputParameter( tCommand, "vaultid", ParameterType.Int, 4, tVaultId );
                     pCommandFactory.AddInputParameter( tCommand, "uuid", ParameterType.String, 64, tParameters.ContentUuid );
 
                     tCommand.ExecuteNonQuery();
@@ -2441,8 +2441,8 @@ namespace RaltaDor.IceNet.Sdk.Utils
                         int tTimeoutSeconds = (int) tParameters.TimeOut.TotalSeconds;
 
                         pCommandFactory.AddInputParameter( tCommand, "p_mutex", ParameterType.String, 0, tParameters.MutexName );
-                        pCommandFactory.AddInputParameter( tCommand, "p_timeout", ParameterType.Int32, 0, tTimeoutSeconds );
-                        DbParameter tSuccess = pCommandFactory.AddOutputParameter( tCommand, "p_success", ParameterType.Int32, 4 );
+                        pCommandFactory.AddInputParameter( tCommand, "p_timeout", ParameterType.Int, 0, tTimeoutSeconds );
+                        DbParameter tSuccess = pCommandFactory.AddOutputParameter( tCommand, "p_success", ParameterType.Int, 4 );
 
                         tCommand.ExecuteNonQuery();
 
@@ -2467,15 +2467,15 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
                         int tTimeoutMilliseconds = (int) tParameters.TimeOut.TotalMilliseconds;
 
-                        pCommandFactory.AddInputParameter( tCommand, "mutex", ParameterType.UnicodeString, 0, tParameters.MutexName );
-                        pCommandFactory.AddInputParameter( tCommand, "timeout", ParameterType.Int32, 0, tTimeoutMilliseconds );
-                        DbParameter tSuccess = pCommandFactory.AddOutputParameter( tCommand, "success", ParameterType.Int32, 4 );
+                        pCommandFactory.AddInputParameter( tCommand, "mutex", ParameterType.NString, 0, tParameters.MutexName );
+                        pCommandFactory.AddInputParameter( tCommand, "timeout", ParameterType.Int, 0, tTimeoutMilliseconds );
+                        DbParameter tSuccess = pCommandFactory.AddOutputParameter( tCommand, "success", ParameterType.Int, 4 );
 
                         tCommand.ExecuteNonQuery();
 
                         tResult.Success = (int) tSuccess.Value != 0;
                     }
-                    else if ( pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSql )
+                    else if ( pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres )
                     {
                         IDbCommand tCommand = pCommandFactory.CreateCommand( pConnection );
                         tCommand.CommandType = CommandType.StoredProcedure;
@@ -2485,7 +2485,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                         // UTF-8 name, read as an Int64.
                         long tLockKey = BitConverter.ToInt64( SecurityUtils.ComputeSha1Hash( Encoding.UTF8.GetBytes( tParameters.MutexName ) ), 0 );
 
-                        pCommandFactory.AddInputParameter( tCommand, "", ParameterType.Int64, 8, tLockKey );
+                        pCommandFactory.AddInputParameter( tCommand, "", ParameterType.Long, 8, tLockKey );
 
                         // pg_try_advisory_xact_lock does not wait, so it is called at least once
                         // and then retried every 200 ms until it succeeds or the timeout passes. A
@@ -2734,7 +2734,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
                         pCommandFactory.AddInputParameter( tCommand, "p_partyname", ParameterType.String, 0, tParameters.PartyName );
                         pCommandFactory.AddInputParameter( tCommand, "p_teamname", ParameterType.String, 0, tParameters.TeamName );
-                        DbParameter tEntries = pCommandFactory.AddOutputParameter( tCommand, "nb_entries", ParameterType.Int32, 4 );
+                        DbParameter tEntries = pCommandFactory.AddOutputParameter( tCommand, "nb_entries", ParameterType.Int, 4 );
 
                         tCommand.ExecuteNonQuery();
 
@@ -2756,7 +2756,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
                         pCommandFactory.AddInputParameter( tCommand, "@partyname", ParameterType.String, 0, tParameters.PartyName );
                         pCommandFactory.AddInputParameter( tCommand, "@teamname", ParameterType.String, 0, tParameters.TeamName );
-                        DbParameter tUserId = pCommandFactory.AddOutputParameter( tCommand, "@userid", ParameterType.Int32, 4 );
+                        DbParameter tUserId = pCommandFactory.AddOutputParameter( tCommand, "@userid", ParameterType.Int, 4 );
 
                         tCommand.ExecuteNonQuery();
 
@@ -2839,12 +2839,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
                     // The ids are strings in the parameters but have to parse as invariant-culture
                     // Int32 values, or int.Parse throws.
-                    pCommandFactory.AddInputParameter( tCommand, "p_partyid", ParameterType.Int32, 4, int.Parse( tParameters.PartyId, CultureInfo.InvariantCulture ) );
-                    pCommandFactory.AddInputParameter( tCommand, "p_qualiid", ParameterType.Int32, 4, int.Parse( tParameters.QualificationId, CultureInfo.InvariantCulture ) );
+                    pCommandFactory.AddInputParameter( tCommand, "p_partyid", ParameterType.Int, 4, int.Parse( tParameters.PartyId, CultureInfo.InvariantCulture ) );
+                    pCommandFactory.AddInputParameter( tCommand, "p_qualiid", ParameterType.Int, 4, int.Parse( tParameters.QualificationId, CultureInfo.InvariantCulture ) );
 
                     if ( !String.IsNullOrEmpty( tParameters.ObjectTypeId ) )
                     {
-                        pCommandFactory.AddInputParameter( tCommand, "p_objtypeid", ParameterType.Int32, 4, int.Parse( tParameters.ObjectTypeId, CultureInfo.InvariantCulture ) );
+                        pCommandFactory.AddInputParameter( tCommand, "p_objtypeid", ParameterType.Int, 4, int.Parse( tParameters.ObjectTypeId, CultureInfo.InvariantCulture ) );
                     }
 
                     List<string> tObjectIds = new List<string>();

@@ -192,7 +192,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
             switch (valueType)
             {
-                case AttrValueType.INT:
+                case AttrValueType.Integer:
                     if (src == null)
                     {
                         tgt = 0L;
@@ -256,7 +256,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                         result = false;
                     }
                     break;
-                case AttrValueType.BOOL:
+                case AttrValueType.Bool:
                     if (src == null)
                     {
                         tgt = false;
@@ -280,7 +280,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                         result = false;
                     }
                     break;
-                case AttrValueType.DOUBLE:
+                case AttrValueType.Real:
                     if (src == null)
                     {
                         tgt = (double)0.0;
@@ -333,7 +333,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                         result = false;
                     }
                     break;
-                case AttrValueType.DATETIME:
+                case AttrValueType.DateTime:
                     if (src == null)
                     {
                         tgt = DateTimeUtils.MinValueUtc;

@@ -188,15 +188,15 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
         ExpandQuerySpecification qSpec = IceNetSdk.CreateExpandQuerySpecification();
         qSpec.Name = "ModelExtensions_IsReferenced";
-        qSpec.AnchorType = ExpandAnchorType.Object;
+        qSpec.AnchorType = ExpandAnchorType.Any;
         qSpec.Steps.Add(new ExpandStep());
         qSpec.Steps[0].RelTypeName = pRelType.Name;
         qSpec.Steps[0].RelDirection = relDirection;
         qSpec.Fields.Add(new ExpandField());
         qSpec.Fields[0].Name = "RelatedId";
         qSpec.Fields[0].StepRefIndex = 0;
-        qSpec.Fields[0].ItemType = ExpandItemType.ObjectID;
-        qSpec.Fields[0].FieldType = ExpandFieldType.Column;
+        qSpec.Fields[0].ItemType = ExpandItemType.Object;
+        qSpec.Fields[0].FieldType = ExpandFieldType.Id;
 
         // The parameters come from the finished specification, so the step and field above must be
         // set before this call.

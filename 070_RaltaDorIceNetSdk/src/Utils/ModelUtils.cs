@@ -700,16 +700,16 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		{
 			// With RepositoryRootFolder the given start folder is ignored and the walk always
 			// starts at the root.
-			if ( range == FindRange.RepositoryRootFolder )
+			if ( range == FindRange.Global )
 				pStartFolder = pRepository.RootFolder;
 
 			// SpecifiedFolderOnly visits just the start folder, and the callback's result has no
 			// effect.
-			if ( range == FindRange.SpecifiedFolderOnly )
+			if ( range == FindRange.Folder )
 			{
 				dVisitFolder( pStartFolder );
 			}
-			else if ( range == FindRange.SpecifiedFolderWithChildren )
+			else if ( range == FindRange.FolderTree )
 			{
 				foreach ( IFolder pChildFolder in pStartFolder.GetChildFolders() )
 					if ( !dVisitFolder( pChildFolder ) )
@@ -760,7 +760,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// that inproc database wrappers cannot make use of database query specifications,
 		/// instead an object extent is using var <see cref="VisitFolders"/>.
 		/// </remarks>
-		public static IObject[] GetObjectsOfType( this IRepository pRepository, IObjType pObjType, bool isInherited, FindRange range = FindRange.RepositoryRootFolder, IFolder pFolder = null, int maxResults = -1 )
+		public static IObject[] GetObjectsOfType( this IRepository pRepository, IObjType pObjType, bool isInherited, FindRange range = FindRange.Global, IFolder pFolder = null, int maxResults = -1 )
 		{
 			// Database repositories get one query, and maxResults is passed on unchanged. Other
 			// repositories are searched folder by folder through VisitFolders.
@@ -775,8 +775,8 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				qspec.Range = range;
 				qspec.Fields.Add( new FindField() );
 				qspec.Fields[0].Name = "Object";
-				qspec.Fields[0].ItemType = FindItemType.ObjType;
-				qspec.Fields[0].FieldType = FindFieldType.IObject;
+				qspec.Fields[0].ItemType = FindItemType.Object;
+				qspec.Fields[0].FieldType = FindFieldType.Object;
 
 				IQueryParameters pParameters = qspec.GetParameters();
 				( ( FindQueryParameters ) pParameters ).FolderId = ( pFolder != null ) ? pFolder.Id : "";
@@ -841,12 +841,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				qspec.Range = range;
 				qspec.Fields.Add( new FindField() );
 				qspec.Fields[0].Name = "Object";
-				qspec.Fields[0].ItemType = FindItemType.ObjType;
-				qspec.Fields[0].FieldType = FindFieldType.IObject;
+				qspec.Fields[0].ItemType = FindItemType.Object;
+				qspec.Fields[0].FieldType = FindFieldType.Object;
 				qspec.Constraints.Add( new FindConstraint() );
-				qspec.Constraints[0].ConstraintType = FindConstraintType.Value;
-				qspec.Constraints[0].FieldType = FindFieldType.IAttribute;
-				qspec.Constraints[0].ItemType = FindItemType.ObjType;
+				qspec.Constraints[0].ConstraintType = FindConstraintType.Equal;
+				qspec.Constraints[0].FieldType = FindFieldType.Attribute;
+				qspec.Constraints[0].ItemType = FindItemType.Object;
 				qspec.Constraints[0].Name = "AttributeValue";
 				qspec.Constraints[0].Parameter0Name = "AttributeValue";
 				qspec.Constraints[0].AttrDefDeclTypeName = pAttrDef.ObjType.Name;
@@ -957,16 +957,16 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				qspec.Range = range;
 				qspec.Fields.Add( new FindField() );
 				qspec.Fields[0].Name = "Object";
-				qspec.Fields[0].ItemType = FindItemType.ObjType;
-				qspec.Fields[0].FieldType = FindFieldType.IObject;
+				qspec.Fields[0].ItemType = FindItemType.Object;
+				qspec.Fields[0].FieldType = FindFieldType.Object;
 				// Constraint names and parameter names must stay the same, because the values
 				// added below are matched to their constraints by these names.
 				if ( name != null )
 				{
 					FindConstraint cons = new FindConstraint();
-					cons.ConstraintType = FindConstraintType.Value;
+					cons.ConstraintType = FindConstraintType.Equal;
 					cons.FieldType = FindFieldType.Name;
-					cons.ItemType = FindItemType.ObjType;
+					cons.ItemType = FindItemType.Object;
 					cons.Name = "Name";
 					cons.Parameter0Name = "Name";
 					qspec.Constraints.Add( cons );
@@ -974,9 +974,9 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				for ( int i=0; i<ltAttrValues.Count; i++ )
 				{
 					FindConstraint cons = new FindConstraint();
-					cons.ConstraintType = FindConstraintType.Value;
-					cons.FieldType = FindFieldType.IAttribute;
-					cons.ItemType = FindItemType.ObjType;
+					cons.ConstraintType = FindConstraintType.Equal;
+					cons.FieldType = FindFieldType.Attribute;
+					cons.ItemType = FindItemType.Object;
 					// The index suffix keeps the constraint names distinct when two pairs use the
 					// same attribute definition. Values are bound further down with the same
 					// names.
@@ -1072,12 +1072,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				qspec.Range = range;
 				qspec.Fields.Add( new FindField() );
 				qspec.Fields[0].Name = "Object";
-				qspec.Fields[0].ItemType = FindItemType.ObjType;
-				qspec.Fields[0].FieldType = FindFieldType.IObject;
+				qspec.Fields[0].ItemType = FindItemType.Object;
+				qspec.Fields[0].FieldType = FindFieldType.Object;
 				FindConstraint cons = new FindConstraint();
 				cons.ConstraintType = FindConstraintType.Like;
 				cons.FieldType = FindFieldType.Key;
-				cons.ItemType = FindItemType.ObjType;
+				cons.ItemType = FindItemType.Object;
 				cons.Name = "KeyPattern";
 				cons.Parameter0Name = "KeyPattern";
 				qspec.Constraints.Add( cons );
@@ -1154,7 +1154,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			{
 				List<IFolder> llResult = new List<IFolder>();
 				Regex re = new Regex( StrUtils.WildcardToRegEx( keyPattern ) );
-				VisitFolders( pRepository, FindRange.RepositoryRootFolder, pRepository.RootFolder,
+				VisitFolders( pRepository, FindRange.Global, pRepository.RootFolder,
 					delegate( IFolder pFold )
 					{
 						if ( Array.Exists( pFold.GetKeys(), delegate( string key )
@@ -1206,12 +1206,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				JoinQuerySpecification qspec = IceNetSdk.CreateJoinQuerySpecification();
 				qspec.Name = "ModelUtils_GetRelationshipsBetweenObjects";
 				qspec.Paths.Add( new JoinPath() );
-				qspec.Paths[0].AnchorType = JoinAnchorType.Template;
+				qspec.Paths[0].AnchorType = JoinAnchorType.OneObject;
 				qspec.Paths[0].Steps.Add( new JoinStep() );
 				qspec.Paths[0].Steps[0].RelTypeName = pRelType.Name;
-				qspec.Paths[0].Steps[0].RelDirection = RelDirection.AtoB;
+				qspec.Paths[0].Steps[0].RelDirection = RelDirection.Forward;
 				qspec.Paths[0].Steps[0].Constraints.Add( new JoinConstraint() );
-				qspec.Paths[0].Steps[0].Constraints[0].ItemType = JoinItemType.ObjType;
+				qspec.Paths[0].Steps[0].Constraints[0].ItemType = JoinItemType.Object;
 				qspec.Paths[0].Steps[0].Constraints[0].FieldType = JoinFieldType.Id;
 				qspec.Paths[0].Steps[0].Constraints[0].ConstraintType = JoinConstraintType.Equal;
 				qspec.Paths[0].Steps[0].Constraints[0].Parameter0Name = "objectToId";
@@ -1219,7 +1219,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				qspec.Fields[0].Name = "RelationshipId";
 				qspec.Fields[0].PathRefIndex = 0;
 				qspec.Fields[0].StepRefIndex = 0;
-				qspec.Fields[0].ItemType = JoinItemType.RelType;
+				qspec.Fields[0].ItemType = JoinItemType.Relationship;
 				qspec.Fields[0].FieldType = JoinFieldType.Id;
 
 				IQueryParameters pParameters = qspec.GetParameters();
@@ -1234,7 +1234,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			}
 			else
 			{
-				lResult = CollectionUtils.Filter<IRelationship, List<IRelationship> >( pObjectFrom.GetRelationships( pRelType, RelDirection.AtoB ), new List<IRelationship>(),
+				lResult = CollectionUtils.Filter<IRelationship, List<IRelationship> >( pObjectFrom.GetRelationships( pRelType, RelDirection.Forward ), new List<IRelationship>(),
 					delegate( IRelationship pRelationship )
 					{
 						// Objects are compared by Id, not by reference.
@@ -1258,7 +1258,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				JoinQuerySpecification qspec = IceNetSdk.CreateJoinQuerySpecification();
 				qspec.Name = "ModelUtils_GetConnectionObjects";
 				qspec.Paths.Add( new JoinPath() );
-				qspec.Paths[0].AnchorType = JoinAnchorType.Template;
+				qspec.Paths[0].AnchorType = JoinAnchorType.OneObject;
 				qspec.Paths[0].Steps.Add( new JoinStep() );
 				qspec.Paths[0].Steps[0].RelTypeName = pRelType0.Name;
 				qspec.Paths[0].Steps[0].RelDirection = direction0;
@@ -1266,13 +1266,13 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				qspec.Fields[0].Name = "ConnectionObject";
 				qspec.Fields[0].PathRefIndex = 0;
 				qspec.Fields[0].StepRefIndex = 0;
-				qspec.Fields[0].ItemType = JoinItemType.ObjType;
+				qspec.Fields[0].ItemType = JoinItemType.Object;
 				qspec.Fields[0].FieldType = JoinFieldType.Object;
 				qspec.Paths[0].Steps.Add( new JoinStep() );
 				qspec.Paths[0].Steps[1].RelTypeName = pRelType1.Name;
 				qspec.Paths[0].Steps[1].RelDirection = direction1;
 				qspec.Paths[0].Steps[1].Constraints.Add( new JoinConstraint() );
-				qspec.Paths[0].Steps[1].Constraints[0].ItemType = JoinItemType.ObjType;
+				qspec.Paths[0].Steps[1].Constraints[0].ItemType = JoinItemType.Object;
 				qspec.Paths[0].Steps[1].Constraints[0].FieldType = JoinFieldType.Id;
 				qspec.Paths[0].Steps[1].Constraints[0].ConstraintType = JoinConstraintType.Equal;
 				qspec.Paths[0].Steps[1].Constraints[0].Parameter0Name = "Object1Id";
@@ -1366,7 +1366,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				Sdk.Database.Query.DeleteAllObjectsOfTypeQuerySpecification qspec = new Sdk.Database.Query.DeleteAllObjectsOfTypeQuerySpecification();
 				qspec.Scope = Sdk.Database.Query.DeleteAllObjectsOfTypeQuerySpecification.ObjectScope.ObjType;
 				qspec.RecurseSubtypes = recurseSubtypes;
-				qspec.FindRange = FindRange.SpecifiedFolderOnly;
+				qspec.FindRange = FindRange.Folder;
 
 				IQueryParameters pParameters = qspec.GetParameters();
 				( ( Sdk.Database.Query.DeleteAllObjectsOfTypeQuerySpecification.Parameters ) pParameters ).ObjTypeId = pObjType.Id;
@@ -1376,7 +1376,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			}
 			else
 			{
-				IObject[] ltObjects = ModelUtils.GetObjectsOfType( pRepository, pObjType, recurseSubtypes, FindRange.SpecifiedFolderOnly, pFolder, -1 );
+				IObject[] ltObjects = ModelUtils.GetObjectsOfType( pRepository, pObjType, recurseSubtypes, FindRange.Folder, pFolder, -1 );
 				foreach ( IObject pObject in ltObjects )
 					if ( pObject.IsValid )
 						pObject.Destroy();
@@ -1394,7 +1394,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			{
 				Sdk.Database.Query.DeleteAllObjectsOfTypeQuerySpecification qspec = new Sdk.Database.Query.DeleteAllObjectsOfTypeQuerySpecification();
 				qspec.Scope = Sdk.Database.Query.DeleteAllObjectsOfTypeQuerySpecification.ObjectScope.Package;
-				qspec.FindRange = FindRange.SpecifiedFolderOnly;
+				qspec.FindRange = FindRange.Folder;
 
 				IQueryParameters pParameters = qspec.GetParameters();
 				( ( Sdk.Database.Query.DeleteAllObjectsOfTypeQuerySpecification.Parameters ) pParameters ).PackageId = pPackage.Id;
@@ -1420,7 +1420,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				Sdk.Database.Query.DeleteAllObjectsOfTypeQuerySpecification qspec = new Sdk.Database.Query.DeleteAllObjectsOfTypeQuerySpecification();
 				qspec.Scope = Sdk.Database.Query.DeleteAllObjectsOfTypeQuerySpecification.ObjectScope.ObjType;
 				qspec.RecurseSubtypes = recurseSubtypes;
-				qspec.FindRange = FindRange.RepositoryRootFolder;
+				qspec.FindRange = FindRange.Global;
 
 				IQueryParameters pParameters = qspec.GetParameters();
 				( ( Sdk.Database.Query.DeleteAllObjectsOfTypeQuerySpecification.Parameters ) pParameters ).ObjTypeId = pObjType.Id;
@@ -1429,7 +1429,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			}
 			else
 			{
-				IObject[] ltObjects = ModelUtils.GetObjectsOfType( pRepository, pObjType, recurseSubtypes, FindRange.RepositoryRootFolder, null, -1 );
+				IObject[] ltObjects = ModelUtils.GetObjectsOfType( pRepository, pObjType, recurseSubtypes, FindRange.Global, null, -1 );
 				foreach ( IObject pObject in ltObjects )
 					if ( pObject.IsValid )
 						pObject.Destroy();
@@ -1590,7 +1590,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				// Types of ordered relationships must be copied separately because relationship keys
 				// need to be retained (= set order of relationships). Therefore, we sort out all
 				// ordered relationships that must be copied in one pass after all other relationships.
-				IRelationship[] ltRelationshipsFrom = pOldObject.GetRelationships( RelDirection.AtoB );
+				IRelationship[] ltRelationshipsFrom = pOldObject.GetRelationships( RelDirection.Forward );
 				List<IRelationship> ltCopyRelationships = new List<IRelationship>( ltRelationshipsFrom.Length );
 				UniqueSet<IRelType> lOrderedRelationships = new UniqueSet<IRelType>();
 				foreach ( IRelationship pRelationship in ltRelationshipsFrom )
@@ -1603,7 +1603,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 						if ( !lOrderedRelationships.Contains( pRelationship.RelType ) )
 						{
 							// Collect all relationships of this type here
-							ltCopyRelationships.AddRange( pOldObject.GetRelationships( pRelationship.RelType, RelDirection.AtoB ) );
+							ltCopyRelationships.AddRange( pOldObject.GetRelationships( pRelationship.RelType, RelDirection.Forward ) );
 							lOrderedRelationships.Add( pRelationship.RelType );
 						}
 					}
@@ -1648,7 +1648,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				}
 				if ( Utils.CollectionUtils.IsFlagSet( options, CopyOptions.CopyInboundRelationships ) )
 				{
-					IRelationship[] ltRelationshipsTo = pOldObject.GetRelationships( RelDirection.BtoA );
+					IRelationship[] ltRelationshipsTo = pOldObject.GetRelationships( RelDirection.Reverse );
 					foreach ( IRelationship pRelationshipTo in ltRelationshipsTo )
 					{
 						// If the relationship has been copied already, or comes from a copied object
@@ -1680,8 +1680,8 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				// the type on the copy needs a counterpart among the originals' clones. A count
 				// mismatch or an unmapped original throws, and no relationships are reordered for
 				// that pair. Objects and relationships already copied stay in place.
-				IRelationship[] ltOldRelationships = pPair.First.GetRelationships( pPair.Second, RelDirection.BtoA );
-				IRelationship[] ltNewRelationships = mpObject2Object[ pPair.First ].GetRelationships( pPair.Second, RelDirection.BtoA );
+				IRelationship[] ltOldRelationships = pPair.First.GetRelationships( pPair.Second, RelDirection.Reverse );
+				IRelationship[] ltNewRelationships = mpObject2Object[ pPair.First ].GetRelationships( pPair.Second, RelDirection.Reverse );
 				if ( ltNewRelationships.Length != ltOldRelationships.Length )
 					throw new ApplicationException( String.Format( "Copy error: cannot order relationships of type [Name={0}] to object [ID={1}] of type [Name={2}]. The number of original relationships does not match the number of cloned relationships.", pPair.Second.Name, mpObject2Object[ pPair.First ].Id, mpObject2Object[ pPair.First ].ObjType.Name ) );
 
@@ -1695,7 +1695,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 						throw new ApplicationException( String.Format( "Copy error: cannot order relationships of type [Name={0}] to object [ID={1}] of type [Name={2}]. Cannot find corresponding clone of relationship [ID={3}].", pPair.Second.Name, mpObject2Object[ pPair.First ].Id, mpObject2Object[ pPair.First ].ObjType.Name, ltOldRelationships[i].Id ) );
 					ltIndices[i] = pCloneRelationship;
 				}
-				mpObject2Object[ pPair.First ].SetRelationshipIndices( RelDirection.BtoA, ltIndices );
+				mpObject2Object[ pPair.First ].SetRelationshipIndices( RelDirection.Reverse, ltIndices );
 			}
 
 			List<IFolder> ltRootResults = new List<IFolder>();
@@ -1782,11 +1782,11 @@ namespace RaltaDor.IceNet.Sdk.Utils
 					// Both string types compare as string, and the tolerance matters only for
 					// Double.
 					return SubIsAttrValueEqual<string>( val0, val1, maxRelDiff );
-				case AttrValueType.Boolean:
+				case AttrValueType.Bool:
 					return SubIsAttrValueEqual<bool>( val0, val1, maxRelDiff );
 				case AttrValueType.Integer:
 					return SubIsAttrValueEqual<long>( val0, val1, maxRelDiff );
-				case AttrValueType.Double:
+				case AttrValueType.Real:
 					return SubIsAttrValueEqual<double>( val0, val1, maxRelDiff );
 				case AttrValueType.DateTime:
 					return SubIsAttrValueEqual<DateTime>( val0, val1, maxRelDiff );
@@ -1861,7 +1861,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				public CompiledQuery( Core.Database.Implementation.DatabaseFamily databaseFamily )
 				{
 					this.m_databaseFamily = databaseFamily;
-					this.Sqlite = databaseFamily == Core.Database.Implementation.DatabaseFamily.Sqlite;
+					this.Sqlite = databaseFamily == Core.Database.Implementation.DatabaseFamily.SqLite;
 				}
 
 				#region CCompiledQueryImplBase Members

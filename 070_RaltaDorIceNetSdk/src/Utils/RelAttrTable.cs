@@ -48,7 +48,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                 querySpecification.IsDistinct = false;
                 // The anchor is the source side, and the step walks in the To direction, so only
                 // relationships leaving the context object become rows.
-                querySpecification.AnchorType = Core.Database.Query.ExpandAnchorType.AnchorIsFrom;
+                querySpecification.AnchorType = Core.Database.Query.ExpandAnchorType.Any;
                 // The query runs without authorization checks, so rows are returned for any caller
                 // that can reach this object.
                 querySpecification.CheckAuthorization = false;
@@ -84,7 +84,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                     querySpecification.Fields[querySpecification.Fields.Count - 1].Name = attrName;
                     querySpecification.Fields[querySpecification.Fields.Count - 1].StepRefIndex = 0;
                     querySpecification.Fields[querySpecification.Fields.Count - 1].ItemType = Core.Database.Query.ExpandItemType.Relationship;
-                    querySpecification.Fields[querySpecification.Fields.Count - 1].FieldType = Core.Database.Query.ExpandFieldType.Attr3;
+                    querySpecification.Fields[querySpecification.Fields.Count - 1].FieldType = Core.Database.Query.ExpandFieldType.Attribute;
                     querySpecification.Fields[querySpecification.Fields.Count - 1].AttrDefDeclTypeName = mRelType.Name;
                     querySpecification.Fields[querySpecification.Fields.Count - 1].AttrDefName = attrName;
                 }
@@ -139,7 +139,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                             // "NotesBulk" pairs with "Notes". The pair counts only if the partner
                             // is a String attribute with Normal storage. A Bulk attribute without
                             // such a partner is ignored.
-                            Core.Model.IRelAttrDef matchingRelTypeAttrDef = mRelTypeAttrDefs.FirstOrDefault(attrDef => attrDef.Name == relTypeAttrDef.Name.Substring(0, relTypeAttrDef.Name.Length - 4) && attrDef.AttrType.ValueType == Core.Model.AttrValueType.String && attrDef.StorageType == Core.Model.AttrStorageType.Normal);
+                            Core.Model.IRelAttrDef matchingRelTypeAttrDef = mRelTypeAttrDefs.FirstOrDefault(attrDef => attrDef.Name == relTypeAttrDef.Name.Substring(0, relTypeAttrDef.Name.Length - 4) && attrDef.AttrType.ValueType == Core.Model.AttrValueType.String && attrDef.StorageType == Core.Model.AttrStorageType.Standard);
                             if (matchingRelTypeAttrDef != null)
                             {
                                 mRelTypeBulkAttrDefs.Add(matchingRelTypeAttrDef);
@@ -221,7 +221,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                         }
                         else if (relTypeAttrDef.AttrType.ValueType == Core.Model.AttrValueType.String && relTypeAttrDef.StorageType == Core.Model.AttrStorageType.Bulk && relTypeAttrDef.Name.EndsWith("Bulk"))
                         {
-                            Core.Model.IRelAttrDef matchingRelTypeAttrDef = mRelTypeAttrDefs.FirstOrDefault(attrDef => attrDef.Name == relTypeAttrDef.Name.Substring(0, relTypeAttrDef.Name.Length - 4) && attrDef.AttrType.ValueType == Core.Model.AttrValueType.String && attrDef.StorageType == Core.Model.AttrStorageType.Normal);
+                            Core.Model.IRelAttrDef matchingRelTypeAttrDef = mRelTypeAttrDefs.FirstOrDefault(attrDef => attrDef.Name == relTypeAttrDef.Name.Substring(0, relTypeAttrDef.Name.Length - 4) && attrDef.AttrType.ValueType == Core.Model.AttrValueType.String && attrDef.StorageType == Core.Model.AttrStorageType.Standard);
                             if (matchingRelTypeAttrDef != null)
                             {
                                 mRelTypeBulkAttrDefs.Add(matchingRelTypeAttrDef);
@@ -409,7 +409,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                     }
                     else if (relTypeAttrDef.AttrType.ValueType == Core.Model.AttrValueType.String && relTypeAttrDef.StorageType == Core.Model.AttrStorageType.Bulk && relTypeAttrDef.Name.EndsWith("Bulk"))
                     {
-                        Core.Model.IRelAttrDef matchingRelTypeAttrDef = mRelTypeAttrDefs.FirstOrDefault(attrDef => attrDef.Name == relTypeAttrDef.Name.Substring(0, relTypeAttrDef.Name.Length - 4) && attrDef.AttrType.ValueType == Core.Model.AttrValueType.String && attrDef.StorageType == Core.Model.AttrStorageType.Normal);
+                        Core.Model.IRelAttrDef matchingRelTypeAttrDef = mRelTypeAttrDefs.FirstOrDefault(attrDef => attrDef.Name == relTypeAttrDef.Name.Substring(0, relTypeAttrDef.Name.Length - 4) && attrDef.AttrType.ValueType == Core.Model.AttrValueType.String && attrDef.StorageType == Core.Model.AttrStorageType.Standard);
                         if (matchingRelTypeAttrDef != null)
                         {
                             mRelTypeBulkAttrDefs.Add(matchingRelTypeAttrDef);

@@ -62,7 +62,7 @@ namespace RaltaDor.IceNet.Sdk.Utils {
         /// </summary>
         private static IVaultProtocol GetVaultProtocol(IDatabaseRepository pRepository, string tempVaultName) {
             var tempVault = pRepository.GetVaultByName(tempVaultName);
-            if (tempVault.VaultType == VaultType.Database) {
+            if (tempVault.VaultType == VaultType.DatabaseVault) {
                 throw new ArgumentException("TempVaultData does not support database vaults.", "tempVaultName");
             }
             return tempVault.GetProtocol();

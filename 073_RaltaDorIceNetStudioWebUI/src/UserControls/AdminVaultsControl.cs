@@ -57,18 +57,18 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         {
             CheckAuthorization("System.All", 30);
 
-            VaultType vaultType = VaultType.CommonVault;
+            VaultType vaultType = VaultType.DatabaseVault;
             if (htmlCreateVaultType.SelectedValue == "D")
             {
-                vaultType = VaultType.CommonVault;
+                vaultType = VaultType.DatabaseVault;
             }
             else if (htmlCreateVaultType.SelectedValue == "F")
             {
-                vaultType = VaultType.LocalVault;
+                vaultType = VaultType.FileVault;
             }
             else if (htmlCreateVaultType.SelectedValue == "C")
             {
-                vaultType = VaultType.DocumentVault;
+                vaultType = VaultType.CryptoVault;
             }
             else
             {

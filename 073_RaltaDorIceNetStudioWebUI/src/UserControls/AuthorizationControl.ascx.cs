@@ -59,7 +59,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 					m_displayType = pParty is IRole ? IceNetTexts.Role : (pParty is IGroup ? IceNetTexts.Group : IceNetTexts.User); m_itemTypeUrlEncoded = "pty";
 					break;
 				}
-				case AuthorizedItemType.System: m_displayType = IceNetTexts.Profile; m_itemTypeUrlEncoded = "sys"; break;
+				case AuthorizedItemType.Profile: m_displayType = IceNetTexts.Profile; m_itemTypeUrlEncoded = "sys"; break;
 				case AuthorizedItemType.Policy: m_displayType = IceNetTexts.Policy; m_itemTypeUrlEncoded = "pcy"; break;
 			}
 		}

@@ -99,10 +99,10 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
             // Collect the IDs of the child object types the user can create
             // and the corresponding transport types
             Hashtable htAvailable = new Hashtable();
-            IRelType[] aRelTypesFrom = pObject.ObjType.GetRelTypes(RelDirection.Out, true);
+            IRelType[] aRelTypesFrom = pObject.ObjType.GetRelTypes(RelDirection.Forward, true);
             foreach (IRelType pRelType in aRelTypesFrom)
             {
-                IObjType[] aObjTypesTo = pRelType.GetRelatedTypes(Direction.In);
+                IObjType[] aObjTypesTo = pRelType.GetRelatedTypes(Direction.To);
                 foreach (IObjType pObjTypeTo in aObjTypesTo)
                 {
                     string displayedRelTypeName = htmlCheckBoxShowTypeNames.Checked ?
@@ -113,10 +113,10 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
             // Collect the IDs of the parent object types the user can create
             // and the corresponding transport types.
-            IRelType[] aRelTypesTo = pObject.ObjType.GetRelTypes(RelDirection.In, true);
+            IRelType[] aRelTypesTo = pObject.ObjType.GetRelTypes(RelDirection.Reverse, true);
             foreach (IRelType pRelType in aRelTypesTo)
             {
-                IObjType[] aObjTypesFrom = pRelType.GetRelatedTypes(Direction.Out);
+                IObjType[] aObjTypesFrom = pRelType.GetRelatedTypes(Direction.From);
                 foreach (IObjType pObjTypeFrom in aObjTypesFrom)
                 {
                     string displayedRelTypeName = htmlCheckBoxShowTypeNames.Checked ?
@@ -166,7 +166,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
             {
                 return;
             }
-            Direction dir = aActionAndTypeId[0].Equals("F") ? Direction.Out : Direction.In;
+            Direction dir = aActionAndTypeId[0].Equals("F") ? Direction.From : Direction.To;
 
             IRelType pRelType = Repository.GetRelTypeById(aActionAndTypeId[1]);
             IObjType pObjType = Repository.GetObjTypeById(aActionAndTypeId[2]);
@@ -174,7 +174,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
             Repository.ExecuteTransaction(new Transactional(delegate
             {
                 IObject pObjNew = pObjType.CreateObject(pObject.Folder, name, "");
-                if (dir == Direction.Out)
+                if (dir == Direction.From)
                 {
                     pRelType.CreateRelationship(pObject, pObjNew, "");
                 }

@@ -60,13 +60,13 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
             CClipboard objClipboard = new CClipboard(Page);
             objClipboard.Load();
             objClipboard.Clear();
-            RelDirection[] directions = new RelDirection[] { RelDirection.Out, RelDirection.In };
+            RelDirection[] directions = new RelDirection[] { RelDirection.Forward, RelDirection.Reverse };
             foreach (RelDirection dir in directions)
             {
                 IRelationship[] aRelations = pObject.GetRelationships(dir);
                 foreach (IRelationship relationship in aRelations)
                 {
-                    IObject pRelObj = relationship.GetObject(dir == RelDirection.Out ? Direction.In : Direction.Out);
+                    IObject pRelObj = relationship.GetObject(dir == RelDirection.Forward ? Direction.To : Direction.From);
                     string checkboxName = "obj_" + pRelObj.Id;
                     string sel = Request.Params[checkboxName];
                     if (sel != null)

@@ -116,13 +116,13 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
                     case AttrValueType.Bool:
                         dCol.DataType = typeof(bool);
                         break;
-                    case AttrValueType.Int:
+                    case AttrValueType.Integer:
                         dCol.DataType = typeof(Int64);
                         break;
                     case AttrValueType.Real:
                         dCol.DataType = typeof(Double);
                         break;
-                    case AttrValueType.Datetime:
+                    case AttrValueType.DateTime:
                         dCol.DataType = typeof(DateTime);
                         break;
                     default:
@@ -145,13 +145,13 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
                             case AttrValueType.Bool:
                                 values[i] = av.Value ?? false;
                                 break;
-                            case AttrValueType.Int:
+                            case AttrValueType.Integer:
                                 values[i] = av.Value ?? (Int64)0;
                                 break;
                             case AttrValueType.Real:
                                 values[i] = av.Value ?? (Double)0;
                                 break;
-                            case AttrValueType.Datetime:
+                            case AttrValueType.DateTime:
                                 values[i] = av.Value ?? DateTime.MinValue;
                                 break;
                             default:

@@ -47,7 +47,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         {
             switch (m_pVault.VaultType)
             {
-                case VaultType.IceVault:
+                case VaultType.FileVault:
                     m_protocolFactoryName = "RaltaDor.IceNet.Domain.VaultServer.IceNetVaultProtocolFactory,RaltaDor.IceNet.Domain";
                     break;
                 case VaultType.CryptoVault:

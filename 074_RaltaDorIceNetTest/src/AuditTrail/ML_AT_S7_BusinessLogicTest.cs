@@ -95,8 +95,8 @@ namespace RaltaDor.IceNet.Test.AuditTrail
 			// every test.
 			IPackage pPackage = Repository.CreatePackage("P", "P", "", "1.0.0.0");
 			pPackage.AddDependency(Repository.GetPackageByName("IceNet.AuditTrail"));
-			IAttrType pSerialNumberAttrType = Repository.CreateAttrType("P.AT1", "AT1", "", AttrValueType.Text, "", "", pPackage);
-			IAttrType pTimestampValueType = Repository.CreateAttrType("P.AT2", "AT2", "", AttrValueType.Date, "", "", pPackage);
+			IAttrType pSerialNumberAttrType = Repository.CreateAttrType("P.AT1", "AT1", "", AttrValueType.String, "", "", pPackage);
+			IAttrType pTimestampValueType = Repository.CreateAttrType("P.AT2", "AT2", "", AttrValueType.DateTime, "", "", pPackage);
 			IObjType pT1ObjType = Repository.CreateObjType("P.OT1", "OT1", "", false, pPackage);
 			pT1ObjType.CreateAttrDef("SerialNumber", "Serial Number", "", pSerialNumberAttrType);
 			pT1ObjType.CreateAttrDef("Timestamp", "Timestamp", "", pTimestampValueType);
@@ -138,7 +138,7 @@ namespace RaltaDor.IceNet.Test.AuditTrail
 
 			// Only the traceable object is expected to exist, so appending entries must not create
 			// a separate audit-trail object.
-			Assert.AreEqual(1, Repository.GetObjectsOfType(Repository.RootObjType, true, FindRange.AllObjects, null, -1).Length,
+			Assert.AreEqual(1, Repository.GetObjectsOfType(Repository.RootObjType, true, FindRange.Global, null, -1).Length,
 			                "One objects expected: traceable (audit trail is not created anymore as of 6.2).");
 
 			WriteAuditTrailXml(pTraceable);
@@ -152,7 +152,7 @@ namespace RaltaDor.IceNet.Test.AuditTrail
 			                            	});
 
 			// After the object is destroyed, no objects are expected to remain in the repository.
-			Assert.AreEqual(0, Repository.GetObjectsOfType(Repository.RootObjType, true, FindRange.AllObjects, null, -1).Length,
+			Assert.AreEqual(0, Repository.GetObjectsOfType(Repository.RootObjType, true, FindRange.Global, null, -1).Length,
 			                "Zero objects expected: traceable and audit trail deleted.");
 		}
 

@@ -65,7 +65,7 @@ namespace RaltaDor.IceNet.Web.UI {
                 // A range spec from either the type or the constructor triggers a range check;
                 // enum types always go to the basic check.
                 if (((m_pType.RangeSpec != null && m_pType.RangeSpec != "") || (m_rangeSpec != null && m_rangeSpec != ""))
-                    && m_pType.ValueType != AttrValueType.ENUM)    //check ob ein range restriction vorhanden ist und nicht enum type
+                    && m_pType.ValueType != AttrValueType.Enum)    //check ob ein range restriction vorhanden ist und nicht enum type
                 {
                     // A constructor spec wins whenever it is non-null, even if empty, in which
                     // case the type spec is ignored.
@@ -99,7 +99,7 @@ namespace RaltaDor.IceNet.Web.UI {
                 return result;
             }
 
-            if (pType.ValueType == AttrValueType.INTEGER) {
+            if (pType.ValueType == AttrValueType.Integer) {
                 IntegerRangeSpec intRangeSpec = RangeSpecBuilder.BuildIntRangeSpec(spec);
                 long longValue;
                 // The parse check uses current culture but the conversion uses invariant culture,
@@ -125,7 +125,7 @@ namespace RaltaDor.IceNet.Web.UI {
                 return result;
             }
 
-            if (pType.ValueType == AttrValueType.STRING) {
+            if (pType.ValueType == AttrValueType.String) {
                 StringRangeSpec stringRangeSpec = RangeSpecBuilder.BuildStringRangeSpec(spec);
                 bool result = RangeValidator.CheckStringValue(value, stringRangeSpec);
                 if (result) {
@@ -148,7 +148,7 @@ namespace RaltaDor.IceNet.Web.UI {
             bool checkValueResult = true;
 
             // Zahlen auf ihren Typ überprüfen
-            if (m_pType.ValueType == AttrValueType.INTEGER) {
+            if (m_pType.ValueType == AttrValueType.Integer) {
                 try {
                     // Parsing uses the thread culture, which the request-language helper may have
                     // set.
@@ -166,7 +166,7 @@ namespace RaltaDor.IceNet.Web.UI {
                     checkValueResult = false;
                 }
             }
-            else if (m_pType.ValueType == AttrValueType.ENUM) {
+            else if (m_pType.ValueType == AttrValueType.Enum) {
                 checkValueResult = false;
 
                 // Matching is exact and case-sensitive; every entry is scanned even after a match.
@@ -188,7 +188,7 @@ namespace RaltaDor.IceNet.Web.UI {
             else {
                 // Non-memo text is limited to 256 characters; memo storage has no length limit
                 // here.
-                if (m_storageType != AttrStorageType.MEMO && value.Length > 256) {
+                if (m_storageType != AttrStorageType.Bulk && value.Length > 256) {
                     checkValueResult = false;
                 }
             }

@@ -69,7 +69,7 @@ namespace RaltaDor.IceNet.Web.UI
                     // for users who type "3,5".
                     sRetval = ((double)sAttrValue.Value).ToString(CultureInfo.InvariantCulture.NumberFormat);
                 }
-                else if (sAttrValue.AttrDef.AttrType.ValueType == AttrValueType.Boolean)
+                else if (sAttrValue.AttrDef.AttrType.ValueType == AttrValueType.Bool)
                 {
                     sRetval = ((bool)sAttrValue.Value) ? RaltaDor.IceNet.Sdk.IceNetTexts.Yes : RaltaDor.IceNet.Sdk.IceNetTexts.No;
                 }
@@ -115,7 +115,7 @@ namespace RaltaDor.IceNet.Web.UI
                 {
                     sRetval = ((double)sAttrValue.Value).ToString(CultureInfo.InvariantCulture.NumberFormat);
                 }
-                else if (sAttrValue.AttrDef.AttrType.ValueType == AttrValueType.Boolean)
+                else if (sAttrValue.AttrDef.AttrType.ValueType == AttrValueType.Bool)
                 {
                     sRetval = ((bool)sAttrValue.Value) ? RaltaDor.IceNet.Sdk.IceNetTexts.Yes : RaltaDor.IceNet.Sdk.IceNetTexts.No;
                 }

@@ -356,10 +356,10 @@ namespace RaltaDor.IceNet.Web.UI
                     // including "desc", sorts ascending.
                     string[] sresult = pArguments.SortExpression.Split(" ".ToCharArray(), 2);
                     string sname = sresult[0];
-                    SortOrder sorder = SortOrder.ASC;
+                    SortOrder sorder = SortOrder.Ascending;
                     if (sresult.Length > 1 && sresult[1].Equals("DESC"))
                     {
-                        sorder = SortOrder.DESC;
+                        sorder = SortOrder.Descending;
                     }
 
                     // Every field whose name matches gets priority 1. Sort settings from earlier
@@ -383,10 +383,10 @@ namespace RaltaDor.IceNet.Web.UI
                 {
                     string[] sresult = pArguments.SortExpression.Split(" ".ToCharArray(), 2);
                     string sname = sresult[0];
-                    SortOrder sorder = SortOrder.ASC;
+                    SortOrder sorder = SortOrder.Ascending;
                     if (sresult.Length > 1 && sresult[1].Equals("DESC"))
                     {
-                        sorder = SortOrder.DESC;
+                        sorder = SortOrder.Descending;
                     }
 
                     foreach (ExpandField efield in espec.Fields)
@@ -407,10 +407,10 @@ namespace RaltaDor.IceNet.Web.UI
                 {
                     string[] sresult = pArguments.SortExpression.Split(" ".ToCharArray(), 2);
                     string sname = sresult[0];
-                    SortOrder sorder = SortOrder.ASC;
+                    SortOrder sorder = SortOrder.Ascending;
                     if (sresult.Length > 1 && sresult[1].Equals("DESC"))
                     {
-                        sorder = SortOrder.DESC;
+                        sorder = SortOrder.Descending;
                     }
 
                     foreach (FindField ffield in fspec.Fields)
@@ -620,20 +620,20 @@ namespace RaltaDor.IceNet.Web.UI
             Type result = null;
             switch (value)
             {
-                case AttrValueType.BOOL:
+                case AttrValueType.Bool:
                     result = System.Type.GetType("System.Boolean");
                     break;
                 case AttrValueType.DateTime:
                     result = System.Type.GetType("System.DateTime");
                     break;
-                case AttrValueType.STRING:
+                case AttrValueType.String:
                 case AttrValueType.Enum:
                     result = System.Type.GetType("System.String");
                     break;
                 case AttrValueType.Integer:
                     result = System.Type.GetType("System.Int64");
                     break;
-                case AttrValueType.DOUBLE:
+                case AttrValueType.Real:
                     result = System.Type.GetType("System.Double");
                     break;
             }

@@ -210,12 +210,12 @@ namespace RaltaDor.IceNet.Domain.DX.Step.OsebExport
 
 					writer.WriteEndElement(); // tag
 
-					IRelationship[] rs = o.GetRelationships(RelDirection.Outgoing);
+					IRelationship[] rs = o.GetRelationships(RelDirection.Forward);
 					foreach (IRelationship rel in rs)
 					{
 							// Only relations whose right-hand object is in the Smaragd package are
 							// kept; the left object is the exported one.
-							if (rel.GetObject(Direction.Right).ObjType.Package.Name == "SMARAGD_PDM_SCHEMA")
+							if (rel.GetObject(Direction.To).ObjType.Package.Name == "SMARAGD_PDM_SCHEMA")
 								rels.Add(rel);
 						
 					}
@@ -237,8 +237,8 @@ namespace RaltaDor.IceNet.Domain.DX.Step.OsebExport
 
 				writer.WriteAttributeString("x-id", id);
 
-				IObject o1 = rel.GetObject(Direction.Left);
-				IObject o2 = rel.GetObject(Direction.Right);
+				IObject o1 = rel.GetObject(Direction.From);
+				IObject o2 = rel.GetObject(Direction.To);
 
 				// With new ids, an end object that was never exported has no map entry and the
 				// lookup throws.
@@ -284,10 +284,10 @@ namespace RaltaDor.IceNet.Domain.DX.Step.OsebExport
 				{
 					if (o.GetObjType().IsSubtypeOf(dataItemObjType))
 					{                        
-						if (o.GetRelationships(j2AttachRelType, RelDirection.Incoming).Length == 0)
+						if (o.GetRelationships(j2AttachRelType, RelDirection.Reverse).Length == 0)
 						{
 							string objDescription = o.Id + " " + o.Name + " " + o.Description;
-							Log(LogLevel.Trace, "Object: " + objDescription + " skipped because of missing parent structure");
+							Log(LogLevel.Debug, "Object: " + objDescription + " skipped because of missing parent structure");
 						}
 						else
 							filteredResult.Add(o);

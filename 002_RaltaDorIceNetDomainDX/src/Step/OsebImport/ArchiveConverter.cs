@@ -289,7 +289,7 @@ namespace RaltaDor.IceNet.Domain.DX.Step.OsebImport
 								{
 									if (objT.IsAbstract)
 									{
-										Log(LogLevel.Warn, "ObjType \"" + objType + "\" for \"" + strName + "\" is abstract and cannot be instantiated.");
+										Log(LogLevel.Warning, "ObjType \"" + objType + "\" for \"" + strName + "\" is abstract and cannot be instantiated.");
 										continue;
 									}
 
@@ -297,7 +297,7 @@ namespace RaltaDor.IceNet.Domain.DX.Step.OsebImport
 									// Add throws if two elements share the same x-id.
 									m_dctObjects.Add(strId, pObj);
 
-									Log(LogLevel.Trace, "Create Object [" + pObj.Name + "] of Type [" + objT.Name + "].");
+									Log(LogLevel.Debug, "Create Object [" + pObj.Name + "] of Type [" + objT.Name + "].");
 
 									AttrValue[] attrValues = pObj.GetAttrValues();
 
@@ -377,7 +377,7 @@ namespace RaltaDor.IceNet.Domain.DX.Step.OsebImport
 								}
 								else
 								{
-									Log(LogLevel.Warn, "ObjType \"" + objType + "\" for \"" + strName + "\" was not found in Package \"" + IcePackageName + "\".");
+									Log(LogLevel.Warning, "ObjType \"" + objType + "\" for \"" + strName + "\" was not found in Package \"" + IcePackageName + "\".");
 								}
 							}
 						}
@@ -437,7 +437,7 @@ namespace RaltaDor.IceNet.Domain.DX.Step.OsebImport
 
 											IRelationship pRel = relT.CreateRelationship(pObj1, pObj2, "");
 
-											Log(LogLevel.Trace, "Create Relation of Type [" + relT.Name + "] between [" + pObj1.Name + "] and [" + pObj2.Name + "].");
+											Log(LogLevel.Debug, "Create Relation of Type [" + relT.Name + "] between [" + pObj1.Name + "] and [" + pObj2.Name + "].");
 
 											RelAttrValue[] attrValues = pRel.GetAttrValues();
 
@@ -498,16 +498,16 @@ namespace RaltaDor.IceNet.Domain.DX.Step.OsebImport
 										else
 										{
 											if (pObj1 == null)
-												Log(LogLevel.Warn, "Relation \"" + strId + "\" (" + objType + ") has no referring Object.");
+												Log(LogLevel.Warning, "Relation \"" + strId + "\" (" + objType + ") has no referring Object.");
 											if (pObj2 == null)
-												Log(LogLevel.Warn, "Relation \"" + strId + "\" (" + objType + ") has no referred Object.");
+												Log(LogLevel.Warning, "Relation \"" + strId + "\" (" + objType + ") has no referred Object.");
 
 										}
 
 									}
 									else
 									{
-										Log(LogLevel.Warn, "RelType \"" + objType + "\" was not found in Package \"" + IcePackageName + "\".");
+										Log(LogLevel.Warning, "RelType \"" + objType + "\" was not found in Package \"" + IcePackageName + "\".");
 
 									}
 								}
@@ -532,7 +532,7 @@ namespace RaltaDor.IceNet.Domain.DX.Step.OsebImport
 		{
 			log.Log(level, message, exception);
 				
-			if (level == LogLevel.Debug || level == LogLevel.Info || level == LogLevel.Warn)
+			if (level == LogLevel.Debug || level == LogLevel.Info || level == LogLevel.Warning)
 				ImportLog.Add(message);
 
 			if (this.logGenerated != null)

@@ -90,13 +90,13 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.BusinessObjects.Queries
       pSpec.IsDistinct = false;
       pSpec.ObjTypeName = "IceNet.BatchProcessing.JobResult";
       pSpec.IsExactType = true;
-      pSpec.Range = FindRange.NoLimit;
+      pSpec.Range = FindRange.FolderTree;
       pSpec.CheckAuthorization = false;
       pSpec.AuthorizationTarget = AuthorizedItemType.Folder;
       pSpec.Fields.Add( new FindField() );
       pSpec.Fields[0].Name = "JobId";
-      pSpec.Fields[0].ItemType = FindItemType.Field;
-      pSpec.Fields[0].FieldType = FindFieldType.BoId;
+      pSpec.Fields[0].ItemType = FindItemType.Object;
+      pSpec.Fields[0].FieldType = FindFieldType.Id;
       pSpec.Fields[0].AttrDefDeclTypeName = "";
       pSpec.Fields[0].AttrDefName = "";
 

@@ -141,28 +141,28 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.BusinessObjects.Queries
       // This query reads JobDefinition objects, not JobResult, and IsExactType excludes subtypes.
       pSpec.ObjTypeName = "IceNet.BatchProcessing.JobDefinition";
       pSpec.IsExactType = true;
-      pSpec.Range = FindRange.NoLimit;
+      pSpec.Range = FindRange.FolderTree;
       pSpec.CheckAuthorization = false;
       pSpec.AuthorizationTarget = AuthorizedItemType.Folder;
       pSpec.Constraints.Add(new FindConstraint());
       pSpec.Constraints[0].Name = "PriorityExists";
-      pSpec.Constraints[0].ItemType = FindItemType.Field;
+      pSpec.Constraints[0].ItemType = FindItemType.Object;
       pSpec.Constraints[0].FieldType = FindFieldType.Attribute;
       pSpec.Constraints[0].AttrDefDeclTypeName = "IceNet.BatchProcessing.JobDefinition";
       pSpec.Constraints[0].AttrDefName = "JobPriority";
       // Jobs without a JobPriority value are never returned.
-      pSpec.Constraints[0].ConstraintType = FindConstraintType.IsNotNull;
+      pSpec.Constraints[0].ConstraintType = FindConstraintType.Symbol;
       pSpec.Constraints[0].Parameter0Name = "";
       pSpec.Constraints[0].Parameter1Name = "";
       pSpec.Fields.Add(new FindField());
       pSpec.Fields[0].Name = "JobId";
-      pSpec.Fields[0].ItemType = FindItemType.Field;
-      pSpec.Fields[0].FieldType = FindFieldType.BoId;
+      pSpec.Fields[0].ItemType = FindItemType.Object;
+      pSpec.Fields[0].FieldType = FindFieldType.Id;
       pSpec.Fields[0].AttrDefDeclTypeName = "";
       pSpec.Fields[0].AttrDefName = "";
       pSpec.Fields.Add(new FindField());
       pSpec.Fields[1].Name = "Priority";
-      pSpec.Fields[1].ItemType = FindItemType.Field;
+      pSpec.Fields[1].ItemType = FindItemType.Object;
       pSpec.Fields[1].FieldType = FindFieldType.Attribute;
       pSpec.Fields[1].AttrDefDeclTypeName = "IceNet.BatchProcessing.JobDefinition";
       pSpec.Fields[1].AttrDefName = "JobPriority";
@@ -173,7 +173,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.BusinessObjects.Queries
       pSpec.Fields[1].SortOrder = SortOrder.Descending;
       pSpec.Fields.Add(new FindField());
       pSpec.Fields[2].Name = "CreatedOn";
-      pSpec.Fields[2].ItemType = FindItemType.Field;
+      pSpec.Fields[2].ItemType = FindItemType.Object;
       pSpec.Fields[2].FieldType = FindFieldType.CreatedOn;
       pSpec.Fields[2].AttrDefDeclTypeName = "";
       pSpec.Fields[2].AttrDefName = "";

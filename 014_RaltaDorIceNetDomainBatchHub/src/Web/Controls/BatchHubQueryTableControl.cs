@@ -65,7 +65,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Controls
                     if (index >= 0)
                     {
                         var field = querySpec.Fields[index];
-                        if (field != null && field.FieldType == FindFieldType.AttrDef)
+                        if (field != null && field.FieldType == FindFieldType.Attr)
                             attrDef = Repository.GetObjTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName);
                     }
                 } else if (Specification.QuerySpec is ExpandQuerySpecification)
@@ -75,7 +75,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Controls
                     if (index >= 0)
                     {
                         var field = expandSpec.Fields[index];
-                        if (field != null && field.FieldType == ExpandFieldType.AttrDef)
+                        if (field != null && field.FieldType == ExpandFieldType.Attribute)
                             attrDef = Repository.GetObjTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName);
                     }
                 }

@@ -32,7 +32,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.AccelerationQueries.Xpm
         public string GetExIceColumnName(IRelAttrDef attrDef)
         {
             // XML bulk attributes all share one column, so this name carries no alias or ID.
-            if (attrDef.StorageType == AttrStorageType.XmlBulk)
+            if (attrDef.StorageType == AttrStorageType.Bulk)
                 return "c_bulk";
 
             if (attrDef.StorageType == AttrStorageType.Table)

@@ -93,9 +93,9 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.AccelerationQueries.Xpm
             using (var dbCommand = commandFactory.CreateCommand(openConnection))
             {
                 dbCommand.CommandText = sql;
-                commandFactory.AddInputParameter(dbCommand, "@objtypeid", ParameterType.Int32, 4, Int32.Parse(p.ObjType.Id));
-                commandFactory.AddInputParameter(dbCommand, "@minobjid", ParameterType.Int32, 4, p.MinObjectId);
-                commandFactory.AddInputParameter(dbCommand, "@maxobjid", ParameterType.Int32, 4, p.MaxObjectId);
+                commandFactory.AddInputParameter(dbCommand, "@objtypeid", ParameterType.Int, 4, Int32.Parse(p.ObjType.Id));
+                commandFactory.AddInputParameter(dbCommand, "@minobjid", ParameterType.Int, 4, p.MinObjectId);
+                commandFactory.AddInputParameter(dbCommand, "@maxobjid", ParameterType.Int, 4, p.MaxObjectId);
                 dbCommand.CommandTimeout = 3600;
                 using (var reader = dbCommand.ExecuteReader())
                 {
@@ -158,8 +158,8 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.AccelerationQueries.Xpm
             using (var dbCommand = commandFactory.CreateCommand(openConnection))
             {
                 dbCommand.CommandText = sql;
-                commandFactory.AddInputParameter(dbCommand, "@minrelid", ParameterType.Int64, 8, p.MinRelId);
-                commandFactory.AddInputParameter(dbCommand, "@maxrelid", ParameterType.Int64, 8, p.MaxRelId);
+                commandFactory.AddInputParameter(dbCommand, "@minrelid", ParameterType.Long, 8, p.MinRelId);
+                commandFactory.AddInputParameter(dbCommand, "@maxrelid", ParameterType.Long, 8, p.MaxRelId);
                 dbCommand.CommandTimeout = 3600;
                 using (var reader = dbCommand.ExecuteReader())
                 {
@@ -229,8 +229,8 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.AccelerationQueries.Xpm
             using (var dbCommand = commandFactory.CreateCommand(openConnection))
             {
                 dbCommand.CommandText = sql;
-                commandFactory.AddInputParameter(dbCommand, "@maxresults", ParameterType.Int32, 4, p.MaxResults);
-                commandFactory.AddInputParameter(dbCommand, "@minrelid", ParameterType.Int64, 8, p.MinRelId);
+                commandFactory.AddInputParameter(dbCommand, "@maxresults", ParameterType.Int, 4, p.MaxResults);
+                commandFactory.AddInputParameter(dbCommand, "@minrelid", ParameterType.Long, 8, p.MinRelId);
                 dbCommand.CommandTimeout = 3600;
                 using (var reader = dbCommand.ExecuteReader())
                 {

@@ -82,12 +82,12 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
             {
                 FulltextAuthorizationStep step = ltAuthorizationSteps.First();
                 // Any direction other than Inbound is treated as Outbound.
-                RelDirection relDir = step.Direction == RelDirection.Inbound ? RelDirection.Inbound : RelDirection.Outbound;
+                RelDirection relDir = step.Direction == RelDirection.Reverse ? RelDirection.Reverse : RelDirection.Forward;
                 IRelationship relationship = pObjInvoked.GetSingleRelationship(step.RelTypeName, relDir);
                 // Removes the step just taken. Except also drops any equal steps later in the
                 // list, so a repeated step is followed only once.
                 ltAuthorizationSteps = ltAuthorizationSteps.Except(new List<FulltextAuthorizationStep> { step }).ToList();
-                IObject relObject = relDir == RelDirection.Inbound ? relationship.ObjectTo : relationship.ObjectFrom;
+                IObject relObject = relDir == RelDirection.Reverse ? relationship.ObjectTo : relationship.ObjectFrom;
                 if (ltAuthorizationSteps.Count == 0)
                 {
                     return from a in (target == FulltextAuthorizationTarget.Folder ?

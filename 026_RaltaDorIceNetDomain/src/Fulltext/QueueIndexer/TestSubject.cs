@@ -135,9 +135,9 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                         var lPackage = lRepository.CreatePackage("FullTextTest", "FullText Test", string.Empty, "1.0.0.0");
                         var lObjTypeFrom = lRepository.CreateObjType("ObjType1", "Object Type 1", string.Empty, false, lPackage);
                         var lObjTypeTo = lRepository.CreateObjType("ObjType2", "Object Type 2", string.Empty, false, lPackage);
-                        var lRelType = lRepository.CreateRelType("Relation1", "Relation 1", string.Empty, string.Empty, string.Empty, Cardinality.Many, Cardinality.Many, false, false, lPackage);
-                        lRelType.AddObjType(lObjTypeFrom, Direction.from);
-                        lRelType.AddObjType(lObjTypeTo, Direction.to);
+                        var lRelType = lRepository.CreateRelType("Relation1", "Relation 1", string.Empty, string.Empty, string.Empty, Cardinality.C0_n, Cardinality.C0_n, false, false, lPackage);
+                        lRelType.AddObjType(lObjTypeFrom, Direction.From);
+                        lRelType.AddObjType(lObjTypeTo, Direction.To);
 
                         var lTestFolder = lbaseFolder.CreateChild("TestFolder", string.Empty); //folder authorized for user testuser
                         var lUser = lRepository.CreateUser ("testuser", string.Empty, string.Empty, string.Empty);
@@ -153,7 +153,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                         // Backward traversal of Relation1 leads from lObjTo to lObjFrom, whose
                         // parent is lTestFolder; the index entry therefore follows the
                         // relationship rather than lObjTo's own folder.
-                        var lAuthorizationStep = new FulltextAuthorizationStep(lRelType.Name, RelDirection.Backward);
+                        var lAuthorizationStep = new FulltextAuthorizationStep(lRelType.Name, RelDirection.Reverse);
                         lIndexTask.AuthorizationPath.Add(lAuthorizationStep);
                         // The authorization is taken from the parent of the object reached by the
                         // path, that is lTestFolder, where testuser was granted access.

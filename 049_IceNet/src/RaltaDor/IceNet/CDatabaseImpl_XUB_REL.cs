@@ -592,11 +592,11 @@ public partial class SqlDatabase
 			// The result parameter type follows the value type. Bool and Int share one type and
 			// are read back as long, Flt is read as double, Dtt as DateTime, and everything else
 			// as string.
-			if (attrValueType == AttrValueType.Flt)
+			if (attrValueType == AttrValueType.Real)
 				dbType = xsbynebqtorm;
-			else if ((attrValueType == AttrValueType.Bool) || (attrValueType == AttrValueType.Int))
+			else if ((attrValueType == AttrValueType.Bool) || (attrValueType == AttrValueType.Integer))
 			  dbType = xsbynebqtorl;
-			else if (attrValueType == AttrValueType.Dtt)
+			else if (attrValueType == AttrValueType.DateTime)
 				dbType = xsbynebqtorn;
 			//* Set command parameters
 			NAddSqlParam (command, "@localid", xsbynebqtoqi, localId);
@@ -606,7 +606,7 @@ public partial class SqlDatabase
 			//* Execute statement
 			command.ExecuteNonQuery();
 			//* Check if attr value is assigned
-			if (attrValueType == AttrValueType.Str || attrValueType == AttrValueType.Txt)
+			if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.Enum)
 			{
 				// An unassigned value yields a type default: "" for strings, false, 0, 0.0, or
 				// kIceNetNullDateTime for dates. isAttrValueAssigned is the only way to tell such
@@ -620,17 +620,17 @@ public partial class SqlDatabase
 				attrValue = Convert.IsDBNull(objAttrValue.Value) ? (bool) false : ((long) objAttrValue.Value != 0L);
 				isAttrValueAssigned = !Convert.IsDBNull(objAttrValue.Value);
 			}
-			else if (attrValueType == AttrValueType.Int)
+			else if (attrValueType == AttrValueType.Integer)
 			{
 				attrValue = Convert.IsDBNull(objAttrValue.Value) ? (long) 0 : (long) objAttrValue.Value;
 				isAttrValueAssigned = !Convert.IsDBNull(objAttrValue.Value);
 			}
-			else if (attrValueType == AttrValueType.Flt)
+			else if (attrValueType == AttrValueType.Real)
 			{
 				attrValue = Convert.IsDBNull(objAttrValue.Value) ? (double) 0 : (double) objAttrValue.Value;
 				isAttrValueAssigned = !Convert.IsDBNull(objAttrValue.Value);
 			}
-			else if (attrValueType == AttrValueType.Dtt)
+			else if (attrValueType == AttrValueType.DateTime)
 			{
 				attrValue = Convert.IsDBNull(objAttrValue.Value) ? FUtil.kIceNetNullDateTime 
 					: FUtil.NormalizedAttrDT((DateTime) objAttrValue.Value);
@@ -703,11 +703,11 @@ public partial class SqlDatabase
 				{
 					//* Prepare result parameter
 					var dbType = xsbynebqtork;
-					if (attrDef.AttrType.ValueType == AttrValueType.Flt)
+					if (attrDef.AttrType.ValueType == AttrValueType.Real)
 						dbType = xsbynebqtorm;
-					else if ((attrDef.AttrType.ValueType == AttrValueType.Bool) || (attrDef.AttrType.ValueType == AttrValueType.Int))
+					else if ((attrDef.AttrType.ValueType == AttrValueType.Bool) || (attrDef.AttrType.ValueType == AttrValueType.Integer))
 					  dbType = xsbynebqtorl;
-					else if (attrDef.AttrType.ValueType == AttrValueType.Dtt)
+					else if (attrDef.AttrType.ValueType == AttrValueType.DateTime)
 						dbType = xsbynebqtorn;
 					// The parameter names must match the ones written into the SQL above, because
 					// values are looked up by those same names after execution.
@@ -733,15 +733,15 @@ public partial class SqlDatabase
 					sAttrValue.RelId = id;
 					sAttrValue.AttrDefId = attrDef.Id;
 					sAttrValue.ValueType = attrDef.AttrType.ValueType;
-					if (attrDef.AttrType.ValueType == AttrValueType.Str || attrDef.AttrType.ValueType == AttrValueType.Txt)
+					if (attrDef.AttrType.ValueType == AttrValueType.String || attrDef.AttrType.ValueType == AttrValueType.Enum)
 						sAttrValue.AttrValue = (string) objAttrValue.Value;
 					else if (attrDef.AttrType.ValueType == AttrValueType.Bool)
 						sAttrValue.AttrValue = (long) objAttrValue.Value != 0L;
-					else if (attrDef.AttrType.ValueType == AttrValueType.Int)
+					else if (attrDef.AttrType.ValueType == AttrValueType.Integer)
 						sAttrValue.AttrValue = (long) objAttrValue.Value;
-					else if (attrDef.AttrType.ValueType == AttrValueType.Flt)
+					else if (attrDef.AttrType.ValueType == AttrValueType.Real)
 						sAttrValue.AttrValue = (double) objAttrValue.Value;
-					else if (attrDef.AttrType.ValueType == AttrValueType.Dtt)
+					else if (attrDef.AttrType.ValueType == AttrValueType.DateTime)
 						sAttrValue.AttrValue = FUtil.NormalizedAttrDT((DateTime) objAttrValue.Value);
 					else
 						FDebugUtil.NThrowException (null, "CDatabaseImpl.RelationshipGetAttrValue: unknown attribute value type");

@@ -44,7 +44,7 @@ namespace RaltaDor.IceNet.Domain.Development.Documentation
 				hg.MarkupTexts[Pair.Make(itemType, itemName)] = markupText;
 			}
 			// charts
-			foreach (var relationshipCharts in _documentation.GetRelationships("IceNet.Development.OverviewCharts", RelDirection.Outgoing))
+			foreach (var relationshipCharts in _documentation.GetRelationships("IceNet.Development.OverviewCharts", RelDirection.Forward))
 			{
 				var chart = relationshipCharts.ObjectTo.Cast<IChart>();
 				// A fresh GUID per chart keeps file names unique even when several charts share a
@@ -69,7 +69,7 @@ namespace RaltaDor.IceNet.Domain.Development.Documentation
 				packages.Add(fromPackage);
 				var packageCaption = fromPackage.Name;
 				// charts
-				foreach (var relationshipCharts in docModPackage.GetRelationships("IceNet.Development.PackageCharts", RelDirection.Outgoing))
+				foreach (var relationshipCharts in docModPackage.GetRelationships("IceNet.Development.PackageCharts", RelDirection.Forward))
 				{
 					var chart = relationshipCharts.ObjectTo.Cast<IChart>();
 					var destFilename = Path.Combine(targetDirectory, ("chart_" + Guid.NewGuid()) + ".xml");
@@ -162,7 +162,7 @@ namespace RaltaDor.IceNet.Domain.Development.Documentation
 				hg.MarkupTexts[Pair.Make(itemType, itemName)] = markupText;
 			}
 			// charts
-			foreach (var relationshipCharts in _documentation.GetRelationships("IceNet.Development.OverviewCharts", RelDirection.Outgoing))
+			foreach (var relationshipCharts in _documentation.GetRelationships("IceNet.Development.OverviewCharts", RelDirection.Forward))
 			{
 				var chart = relationshipCharts.ObjectTo.Cast<IChart>();
 				var destFilename = Path.Combine(targetDirectory, ("chart_" + Guid.NewGuid()) + ".xml");
@@ -183,7 +183,7 @@ namespace RaltaDor.IceNet.Domain.Development.Documentation
 				packages.Add(fromPackage);
 				var packageCaption = fromPackage.Name;
 				// charts
-				foreach (var relationshipCharts in docModPackage.GetRelationships("IceNet.Development.PackageCharts", RelDirection.Outgoing))
+				foreach (var relationshipCharts in docModPackage.GetRelationships("IceNet.Development.PackageCharts", RelDirection.Forward))
 				{
 					var chart = relationshipCharts.ObjectTo.Cast<IChart>();
 					var destFilename = Path.Combine(targetDirectory, ("chart_" + Guid.NewGuid()) + ".xml");

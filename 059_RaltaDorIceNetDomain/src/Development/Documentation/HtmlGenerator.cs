@@ -184,11 +184,11 @@ namespace RaltaDor.IceNet.Domain.Development.Documentation {
          // XML output.
          string typeStr = "";
          switch (aType) {
-            case Cardinality.AggregationMany: typeStr = "0..n"; break;
-            case Cardinality.AggregationOne: typeStr = "0..1"; break;
-            case Cardinality.CompositionMany: typeStr = "1..n"; break;
-            case Cardinality.CompositionOne: typeStr = "1"; break;
-            case Cardinality.Group: typeStr = "Aggregation"; break;
+            case Cardinality.C0_n: typeStr = "0..n"; break;
+            case Cardinality.C0_1: typeStr = "0..1"; break;
+            case Cardinality.C1_n: typeStr = "1..n"; break;
+            case Cardinality.C1: typeStr = "1"; break;
+            case Cardinality.Aggregation: typeStr = "Aggregation"; break;
          }
          return typeStr;
       }
@@ -512,8 +512,8 @@ namespace RaltaDor.IceNet.Domain.Development.Documentation {
                      // The "Related from" and "Relating to" lines are printed only for directions
                      // that have related types. Each is followed by that direction's cardinality
                      // and the ordered flag.
-                     IObjType[] oFroms = rt.GetRelatedTypes(Direction.RelFrom);
-                     IObjType[] oTos = rt.GetRelatedTypes(Direction.RelTo);
+                     IObjType[] oFroms = rt.GetRelatedTypes(Direction.From);
+                     IObjType[] oTos = rt.GetRelatedTypes(Direction.To);
                      if (oFroms.Length > 0) {
                         stream.Write("<small>Related from</small> ");
                         for (int i = 0; i < oFroms.Length; i++){
@@ -878,8 +878,8 @@ namespace RaltaDor.IceNet.Domain.Development.Documentation {
                      writer.WriteElementString("Description", rt.Description);
                      MarkupTextField(writer, DocumentableItemType.RelType, rt.Name);
                      // From / to objtypes
-                     IObjType[] oFroms = rt.GetRelatedTypes(Direction.RelFrom);
-                     IObjType[] oTos = rt.GetRelatedTypes(Direction.RelTo);
+                     IObjType[] oFroms = rt.GetRelatedTypes(Direction.From);
+                     IObjType[] oTos = rt.GetRelatedTypes(Direction.To);
                      foreach (IObjType oFrom in oFroms){
                         writer.WriteStartElement("ObjTypeFrom");
                         writer.WriteAttributeString("Id", "obj" + oFrom.Id);

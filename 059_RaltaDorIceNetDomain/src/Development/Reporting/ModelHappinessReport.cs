@@ -194,7 +194,7 @@ public class ModelHappinessReport
     {
         var found = false;
 
-        foreach (var dir in new[] { Direction.Forward, Direction.Backward })
+        foreach (var dir in new[] { Direction.From, Direction.To })
         {
             if (relType.GetRelatedTypes(dir).Length == 0)
             {
@@ -241,11 +241,11 @@ public class ModelHappinessReport
 
         foreach (var attrDef in attrDefs)
         {
-            if (attrDef.StorageType == AttrStorageType.AssocType)
+            if (attrDef.StorageType == AttrStorageType.Table)
             {
                 // Not directly relevant here...
             }
-            else if (attrDef.StorageType == AttrStorageType.LocalString || attrDef.ObjType.IsBulk)
+            else if (attrDef.StorageType == AttrStorageType.Bulk || attrDef.ObjType.IsBulk)
             {
                 // Claimed as bulk attr...
                 usedAsBulkAttr = true;
@@ -259,11 +259,11 @@ public class ModelHappinessReport
 
         foreach (var relAttrDef in relAttrDefs)
         {
-            if (relAttrDef.StorageType == AttrStorageType.AssocType)
+            if (relAttrDef.StorageType == AttrStorageType.Table)
             {
                 // Not directly relevant here...
             }
-            else if (relAttrDef.StorageType == AttrStorageType.LocalString)
+            else if (relAttrDef.StorageType == AttrStorageType.Bulk)
             {
                 // Claimed as bulk attr...
                 usedAsBulkAttr = true;

@@ -57,7 +57,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 				{
 					IObject lIObjFrom = pRepository.GetObject(lObjFrom.Id);
 
-					foreach (IRelationship lRel in lIObjFrom.GetRelationships(Core.Model.RelDirection.Outgoing))
+					foreach (IRelationship lRel in lIObjFrom.GetRelationships(Core.Model.RelDirection.Forward))
 					{
 						string lObjToId = lRel.GetObject(Core.Model.Direction.To).Id;
 						// Linear search per relationship, so the cost grows with visible objects
@@ -145,7 +145,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 					// relationship types from this loop.
 					if (syncMode != SyncMode.AddNothing)
 					{
-						foreach (IRelType lRelType in lObjType.GetRelTypes(Core.Model.RelDirection.Outgoing, false))
+						foreach (IRelType lRelType in lObjType.GetRelTypes(Core.Model.RelDirection.Forward, false))
 						{
 							// Determine if this rel type was already added to the sync list
 							bool lRelAlreadyExistsInList = lRelationshipTypeList.FindIndex(relType => relType.RelTypeInfo.Name == lRelType.Name) >= 0;
@@ -246,7 +246,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 						// Same handling as the outgoing pass; a relationship type whose both ends
 						// are this object type was already added there and is skipped.
-						foreach (IRelType lRelType in lObjType.GetRelTypes(Core.Model.RelDirection.Incoming, false))
+						foreach (IRelType lRelType in lObjType.GetRelTypes(Core.Model.RelDirection.Reverse, false))
 						{
 							// Determine if this rel type was already added to the sync list
 							bool lRelAlreadyExistsInList = lRelationshipTypeList.FindIndex(relType => relType.RelTypeInfo.Name == lRelType.Name) >= 0;

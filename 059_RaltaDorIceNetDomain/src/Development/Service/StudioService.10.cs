@@ -34,8 +34,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 			// Extract file content records
 			FileContentFilter filter =
-				(string.IsNullOrEmpty(vaultName) ? FileContentFilter.NoVaultNameFilter : FileContentFilter.UsesVaultNameFilter)
-				| FileContentFilter.UsesUuidPrefix;
+				(string.IsNullOrEmpty(vaultName) ? FileContentFilter.None : FileContentFilter.Vault)
+				| FileContentFilter.UuidStartsWith;
 			// Both dates are MinValueUtc, so neither one limits the result, and a maximum of 0 is
 			// passed. Only the vault name and the UUID prefix narrow the list; an empty prefix can
 			// return every record.
@@ -66,9 +66,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 			// Extract file content records
 			FileContentFilter filter =
-				(string.IsNullOrEmpty(vaultName) ? FileContentFilter.NoVaultNameFilter : FileContentFilter.UsesVaultNameFilter)
-				| FileContentFilter.UsesUuidGreaterThan
-				| (unreferencedOnly ? FileContentFilter.UnreferencedOnly : FileContentFilter.Nothing);
+				(string.IsNullOrEmpty(vaultName) ? FileContentFilter.None : FileContentFilter.Vault)
+				| FileContentFilter.UuidGreaterThan
+				| (unreferencedOnly ? FileContentFilter.NotReferenced : FileContentFilter.None);
 			// Paging is keyset based: the next call passes the last UUID of this page as
 			// uuidGreaterThan. An empty vaultName selects NoVaultNameFilter, so every vault is
 			// searched.

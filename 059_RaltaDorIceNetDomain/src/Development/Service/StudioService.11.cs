@@ -35,9 +35,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
             // Search flags
             if (aFolderId.Equals("0"))
-                vQuerySpecification.Range = FindRange.AllFolders;
+                vQuerySpecification.Range = FindRange.Global;
             else
-                vQuerySpecification.Range = FindRange.ExplicitFolder;
+                vQuerySpecification.Range = FindRange.Folder;
             vQuerySpecification.ObjTypeName = aQueryInfo.ObjTypeName;
             vQuerySpecification.IsExactType = false;
             if (aPageSpec > 0)
@@ -52,7 +52,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 !String.IsNullOrEmpty(aQueryInfo.ObjName.AttrValues[0]))
             {
                 FindConstraint vFindConstraint = new FindConstraint();
-                vFindConstraint.ItemType = FindItemType.Attribute;
+                vFindConstraint.ItemType = FindItemType.Object;
                 vFindConstraint.FieldType = FindFieldType.Name;
                 vFindConstraint.Parameter0Name = "name";
                 if (aQueryInfo.ObjName.QueryType == AttrQueryType.Equal)
@@ -65,7 +65,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 !String.IsNullOrEmpty(aQueryInfo.ObjDescription.AttrValues[0]))
             {
                 FindConstraint vFindConstraint = new FindConstraint();
-                vFindConstraint.ItemType = FindItemType.Attribute;
+                vFindConstraint.ItemType = FindItemType.Object;
                 vFindConstraint.FieldType = FindFieldType.Description;
                 vFindConstraint.Parameter0Name = "description";
                 if (aQueryInfo.ObjDescription.QueryType == AttrQueryType.Equal)
@@ -78,7 +78,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             {
                 QueryAttrValueInfo vAttrQuery = aQueryInfo.AttrQueries[i];
                 FindConstraint vFindConstraint = new FindConstraint();
-                vFindConstraint.ItemType = FindItemType.Attribute;
+                vFindConstraint.ItemType = FindItemType.Object;
                 if (vAttrQuery.AttrDefDeclTypeName == "Core.Object" && vAttrQuery.AttrDefName == "CreatedBy")
                     vFindConstraint.FieldType = FindFieldType.CreatedBy;
                 else if (vAttrQuery.AttrDefDeclTypeName == "Core.Object" && vAttrQuery.AttrDefName == "CreatedOn")
@@ -93,7 +93,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                     vFindConstraint.FieldType = FindFieldType.LockedOn;
                 else
                 {
-                    vFindConstraint.FieldType = FindFieldType.Atr;
+                    vFindConstraint.FieldType = FindFieldType.Attribute;
                     vFindConstraint.AttrDefDeclTypeName = vAttrQuery.AttrDefDeclTypeName;
                     vFindConstraint.AttrDefName = vAttrQuery.AttrDefName;
                 }
@@ -106,92 +106,92 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             // Id field
             FindField vFindField0 = new FindField();
             vFindField0.Name = "Id";
-            vFindField0.ItemType = FindItemType.Attribute;
-            vFindField0.FieldType = FindFieldType.BusObjId;
+            vFindField0.ItemType = FindItemType.Object;
+            vFindField0.FieldType = FindFieldType.Id;
             vFindField0.SortPriority = (vQuerySpecification.IsPaged) ? 1 : -1;
             vQuerySpecification.Fields.Add(vFindField0);
 
             // Name field
             FindField vFindField1 = new FindField();
             vFindField1.Name = "Name";
-            vFindField1.ItemType = FindItemType.Attribute;
+            vFindField1.ItemType = FindItemType.Object;
             vFindField1.FieldType = FindFieldType.Name;
             vQuerySpecification.Fields.Add(vFindField1);
 
             // Description field
             FindField vFindField2 = new FindField();
             vFindField2.Name = "Description";
-            vFindField2.ItemType = FindItemType.Attribute;
+            vFindField2.ItemType = FindItemType.Object;
             vFindField2.FieldType = FindFieldType.Description;
             vQuerySpecification.Fields.Add(vFindField2);
 
             // Type_Id field
             FindField vFindField3 = new FindField();
             vFindField3.Name = "TypeId";
-            vFindField3.ItemType = FindItemType.Attribute;
+            vFindField3.ItemType = FindItemType.Object;
             vFindField3.FieldType = FindFieldType.TypeId;
             vQuerySpecification.Fields.Add(vFindField3);
 
             // Type_Name field
             FindField vFindField4 = new FindField();
             vFindField4.Name = "TypeName";
-            vFindField4.ItemType = FindItemType.Attribute;
+            vFindField4.ItemType = FindItemType.Object;
             vFindField4.FieldType = FindFieldType.TypeName;
             vQuerySpecification.Fields.Add(vFindField4);
 
             // Folder_Id field
             FindField vFindField5 = new FindField();
             vFindField5.Name = "FolderId";
-            vFindField5.ItemType = FindItemType.Attribute;
-            vFindField5.FieldType = FindFieldType.StorageFolder;
+            vFindField5.ItemType = FindItemType.Object;
+            vFindField5.FieldType = FindFieldType.FolderId;
             vQuerySpecification.Fields.Add(vFindField5);
 
             // CreatedBy field
             FindField vFindField6 = new FindField();
             vFindField6.Name = "CreatedBy";
-            vFindField6.ItemType = FindItemType.Attribute;
+            vFindField6.ItemType = FindItemType.Object;
             vFindField6.FieldType = FindFieldType.CreatedBy;
             vQuerySpecification.Fields.Add(vFindField6);
 
             // CreatedOn field
             FindField vFindField7 = new FindField();
             vFindField7.Name = "CreatedOn";
-            vFindField7.ItemType = FindItemType.Attribute;
+            vFindField7.ItemType = FindItemType.Object;
             vFindField7.FieldType = FindFieldType.CreatedOn;
             vQuerySpecification.Fields.Add(vFindField7);
 
             // ChangedBy field
             FindField vFindField8 = new FindField();
             vFindField8.Name = "ChangedBy";
-            vFindField8.ItemType = FindItemType.Attribute;
+            vFindField8.ItemType = FindItemType.Object;
             vFindField8.FieldType = FindFieldType.ChangedBy;
             vQuerySpecification.Fields.Add(vFindField8);
 
             // ChangedOn field
             FindField vFindField9 = new FindField();
             vFindField9.Name = "ChangedOn";
-            vFindField9.ItemType = FindItemType.Attribute;
+            vFindField9.ItemType = FindItemType.Object;
             vFindField9.FieldType = FindFieldType.ChangedOn;
             vQuerySpecification.Fields.Add(vFindField9);
 
             // TypeDisplayName field
             FindField vFindField10 = new FindField();
             vFindField10.Name = "TypeDisplayName";
-            vFindField10.ItemType = FindItemType.Attribute;
+            vFindField10.ItemType = FindItemType.Object;
             vFindField10.FieldType = FindFieldType.TypeDisplayName;
             vQuerySpecification.Fields.Add(vFindField10);
 
             // LockedBy field
             FindField vFindField11 = new FindField();
             vFindField11.Name = "LockedBy";
-            vFindField11.ItemType = FindItemType.Attribute;
+            vFindField11.ItemType = FindItemType.Object;
             vFindField11.FieldType = FindFieldType.LockedBy;
             vQuerySpecification.Fields.Add(vFindField11);
 
             // LockedOn field
             FindField vFindField12 = new FindField();
             vFindField12.Name = "LockedOn";
-            vFindField12.ItemType = FindItemType.Attribute;
+            vFindField12.ItemType = FindItemType.Object;
             vFindField12.FieldType = FindFieldType.LockedOn;
             vQuerySpecification.Fields.Add(vFindField12);
 
@@ -221,15 +221,15 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                         continue;
                     object vValue = null;
                     if (aQueryInfo.AttrQueries[i].AttrDefDeclTypeName == "Core.Object" && aQueryInfo.AttrQueries[i].AttrDefName == "CreatedBy")
-                        vValue = StudioServiceConvert.AttrValueWs2Md(AttrValueType.AttrRef, aQueryInfo.AttrQueries[i].AttrValues[j]);
+                        vValue = StudioServiceConvert.AttrValueWs2Md(AttrValueType.String, aQueryInfo.AttrQueries[i].AttrValues[j]);
                     else if (aQueryInfo.AttrQueries[i].AttrDefDeclTypeName == "Core.Object" && aQueryInfo.AttrQueries[i].AttrDefName == "CreatedOn")
                         vValue = StudioServiceConvert.AttrValueWs2Md(AttrValueType.DateTime, aQueryInfo.AttrQueries[i].AttrValues[j]);
                     else if (aQueryInfo.AttrQueries[i].AttrDefDeclTypeName == "Core.Object" && aQueryInfo.AttrQueries[i].AttrDefName == "ChangedBy")
-                        vValue = StudioServiceConvert.AttrValueWs2Md(AttrValueType.AttrRef, aQueryInfo.AttrQueries[i].AttrValues[j]);
+                        vValue = StudioServiceConvert.AttrValueWs2Md(AttrValueType.String, aQueryInfo.AttrQueries[i].AttrValues[j]);
                     else if (aQueryInfo.AttrQueries[i].AttrDefDeclTypeName == "Core.Object" && aQueryInfo.AttrQueries[i].AttrDefName == "ChangedOn")
                         vValue = StudioServiceConvert.AttrValueWs2Md(AttrValueType.DateTime, aQueryInfo.AttrQueries[i].AttrValues[j]);
                     else if (aQueryInfo.AttrQueries[i].AttrDefDeclTypeName == "Core.Object" && aQueryInfo.AttrQueries[i].AttrDefName == "LockedBy")
-                        vValue = StudioServiceConvert.AttrValueWs2Md(AttrValueType.AttrRef, aQueryInfo.AttrQueries[i].AttrValues[j]);
+                        vValue = StudioServiceConvert.AttrValueWs2Md(AttrValueType.String, aQueryInfo.AttrQueries[i].AttrValues[j]);
                     else if (aQueryInfo.AttrQueries[i].AttrDefDeclTypeName == "Core.Object" && aQueryInfo.AttrQueries[i].AttrDefName == "LockedOn")
                         vValue = StudioServiceConvert.AttrValueWs2Md(AttrValueType.DateTime, aQueryInfo.AttrQueries[i].AttrValues[j]);
                     else

@@ -380,8 +380,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 				}
 
 				// get all relationships
-				IRelationship[] incomingRels = obj.GetRelationships(Core.Model.RelDirection.Incoming);
-				IRelationship[] outgoingRels = obj.GetRelationships(Core.Model.RelDirection.Outgoing);
+				IRelationship[] incomingRels = obj.GetRelationships(Core.Model.RelDirection.Reverse);
+				IRelationship[] outgoingRels = obj.GetRelationships(Core.Model.RelDirection.Forward);
 
 				// concatenate into one array
 				var rels = new IRelationship[incomingRels.Length + outgoingRels.Length];
@@ -402,8 +402,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 						};
 
 						StudioServiceConvert.RelationshipMd2Ws(ref relInfo, rel);
-						StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjFrom, rel.GetObject(Core.Model.Direction.Source));
-						StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjTo, rel.GetObject(Core.Model.Direction.Target));
+						StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjFrom, rel.GetObject(Core.Model.Direction.From));
+						StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjTo, rel.GetObject(Core.Model.Direction.To));
 
 						ilist.Add(relInfo);
 					}
@@ -415,14 +415,14 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			{
 				IRelationship rel = Repository.GetRelationship(relId);
 
-				if (rel.GetObject(Core.Model.Direction.Source).Folder != null &&
-					!folderIds.Contains(rel.GetObject(Core.Model.Direction.Source).Folder.Id) &&
-					rel.GetObject(Core.Model.Direction.Target).Folder != null &&
-					!folderIds.Contains(rel.GetObject(Core.Model.Direction.Target).Folder.Id))
+				if (rel.GetObject(Core.Model.Direction.From).Folder != null &&
+					!folderIds.Contains(rel.GetObject(Core.Model.Direction.From).Folder.Id) &&
+					rel.GetObject(Core.Model.Direction.To).Folder != null &&
+					!folderIds.Contains(rel.GetObject(Core.Model.Direction.To).Folder.Id))
 				{
 					CheckAuthorization(
-						rel.GetObject(Core.Model.Direction.Source).Folder,
-						rel.GetObject(Core.Model.Direction.Target).Folder, 10);
+						rel.GetObject(Core.Model.Direction.From).Folder,
+						rel.GetObject(Core.Model.Direction.To).Folder, 10);
 				}
 
 				if (!relIds.Contains(rel.Id))
@@ -434,8 +434,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 						ObjTo = new ObjectInfoEx()
 					};
 					StudioServiceConvert.RelationshipMd2Ws(ref relInfo, rel);
-					StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjFrom, rel.GetObject(Core.Model.Direction.Source));
-					StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjTo, rel.GetObject(Core.Model.Direction.Target));
+					StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjFrom, rel.GetObject(Core.Model.Direction.From));
+					StudioServiceConvert.ObjectMd2Ws(ref relInfo.ObjTo, rel.GetObject(Core.Model.Direction.To));
 
 					ilist.Add(relInfo);
 				}
@@ -590,10 +590,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 					PackageId = relType.Package.Id
 				};
 
-				IObjType[] objTypesFrom = relType.GetRelatedTypes(Core.Model.Direction.Source);
+				IObjType[] objTypesFrom = relType.GetRelatedTypes(Core.Model.Direction.From);
 				CreateObjTypeArray(objTypesFrom, out relTypeInfo.ObjTypesFrom);
 
-				IObjType[] objTypesTo = relType.GetRelatedTypes(Core.Model.Direction.Target);
+				IObjType[] objTypesTo = relType.GetRelatedTypes(Core.Model.Direction.To);
 				CreateObjTypeArray(objTypesTo, out relTypeInfo.ObjTypesTo);
 
 				aInfo[i] = relTypeInfo;
@@ -649,7 +649,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			if (HasAuthorization(pFolder, 50))
 			{
 				if (!Repository.
-					HasQualification(pFolder, partyName, qualificationName, AuthorizationQueryOptions.AccessRight))
+					HasQualification(pFolder, partyName, qualificationName, AuthorizationQueryOptions.MatchOnlyAssignment))
 				{
 					Repository.AssignQualification(pFolder, partyName,
 						qualificationName);
@@ -668,7 +668,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			if (HasAuthorization(pFolder, 50))
 			{
 				if (Repository.
-					HasQualification(pFolder, partyName, qualificationName, AuthorizationQueryOptions.AccessRight))
+					HasQualification(pFolder, partyName, qualificationName, AuthorizationQueryOptions.MatchOnlyAssignment))
 				{
 					Repository.RemoveQualification(pFolder, partyName,
 						qualificationName);

@@ -215,7 +215,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
                 // Unlike ObjTypeGetConnectableObjTypes, both ends are listed exactly as declared
                 // on the relationship type, with no subtype expansion.
-                IObjType[] objTypes = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.from);
+                IObjType[] objTypes = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.From);
                 aRelTypeInfo[i].ObjTypesFrom = new ObjTypeInfo[objTypes.Length];
                 for (int j = 0; j < objTypes.Length; ++j)
                 {
@@ -229,7 +229,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                     aRelTypeInfo[i].ObjTypesFrom[j].IsBulk = tmpObjType.IsBulk;
                     aRelTypeInfo[i].ObjTypesFrom[j].PackageId = tmpObjType.Package.Id;
                 }
-                objTypes = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.to);
+                objTypes = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.To);
                 aRelTypeInfo[i].ObjTypesTo = new ObjTypeInfo[objTypes.Length];
                 for (int j = 0; j < objTypes.Length; ++j)
                 {
@@ -298,11 +298,11 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 // filled. Each target type is expanded through ModelUtils.GetAllObjTypesOf and
                 // every result is added. No deduplication is done: if two target types yield the
                 // same type, it appears twice in ObjTypesTo.
-                if (dir == RaltaDor.IceNet.Core.Model.RelDirection.from)
+                if (dir == RaltaDor.IceNet.Core.Model.RelDirection.Forward)
                 {
                     // Wir brauchen nur die Ziele (die sind im "to")!
                     System.Collections.Generic.List<ObjTypeInfo> connectable = new System.Collections.Generic.List<ObjTypeInfo>();
-                    IObjType[] objTypesTo = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.to);
+                    IObjType[] objTypesTo = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.To);
                     foreach (IObjType tmpOt in objTypesTo)
                     {
                         // Each related type is expanded before conversion, so one declared target
@@ -331,7 +331,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                     System.Collections.Generic.List<ObjTypeInfo> connectable = new System.Collections.Generic.List<ObjTypeInfo>();
                     // Despite its name, objTypesTo holds the source-end types here, because for
                     // this direction the object type sits at the target end.
-                    IObjType[] objTypesTo = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.from);
+                    IObjType[] objTypesTo = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.From);
                     foreach (IObjType tmpOt in objTypesTo)
                     {
                         foreach (IObjType tmpObjType in ModelUtils.GetAllObjTypesOf(tmpOt, false))
@@ -518,10 +518,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                                       {
                                           // Only Direction.from takes the first branch. Every
                                           // other converted value is treated as the target end.
-                                          if (dir == RaltaDor.IceNet.Core.Model.Direction.from)
-                                              relType.AddObjType(objType, RaltaDor.IceNet.Core.Model.Direction.from);
+                                          if (dir == RaltaDor.IceNet.Core.Model.Direction.From)
+                                              relType.AddObjType(objType, RaltaDor.IceNet.Core.Model.Direction.From);
                                           else
-                                              relType.AddObjType(objType, RaltaDor.IceNet.Core.Model.Direction.to);
+                                              relType.AddObjType(objType, RaltaDor.IceNet.Core.Model.Direction.To);
                                       });
         }
 
@@ -551,10 +551,10 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                                           // Same mapping as in RelTypeAddObjType: from removes at
                                           // the source end, anything else removes at the target
                                           // end.
-                                          if (dir == RaltaDor.IceNet.Core.Model.Direction.from)
-                                              relType.RemoveObjType(objType, RaltaDor.IceNet.Core.Model.Direction.from);
+                                          if (dir == RaltaDor.IceNet.Core.Model.Direction.From)
+                                              relType.RemoveObjType(objType, RaltaDor.IceNet.Core.Model.Direction.From);
                                           else
-                                              relType.RemoveObjType(objType, RaltaDor.IceNet.Core.Model.Direction.to);
+                                              relType.RemoveObjType(objType, RaltaDor.IceNet.Core.Model.Direction.To);
 
                                       });
         }
@@ -592,7 +592,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             sRelTypeInfo.ObjTypesTo = null;
 
             // Related types are listed as declared, without subtype expansion.
-            IObjType[] objTypes = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.from);
+            IObjType[] objTypes = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.From);
             sRelTypeInfo.ObjTypesFrom = new ObjTypeInfo[objTypes.Length];
             for (int i = 0; i < objTypes.Length; ++i)
             {
@@ -607,7 +607,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 sRelTypeInfo.ObjTypesFrom[i].PackageId = tmpObjType.Package.Id;
             }
 
-            objTypes = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.to);
+            objTypes = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.To);
             sRelTypeInfo.ObjTypesTo = new ObjTypeInfo[objTypes.Length];
             for (int i = 0; i < objTypes.Length; ++i)
             {
@@ -654,7 +654,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             sRelTypeInfo.ObjTypesFrom = null;
             sRelTypeInfo.ObjTypesTo = null;
 
-            IObjType[] objTypes = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.from);
+            IObjType[] objTypes = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.From);
             sRelTypeInfo.ObjTypesFrom = new ObjTypeInfo[objTypes.Length];
             for (int i = 0; i < objTypes.Length; ++i)
             {
@@ -669,7 +669,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 sRelTypeInfo.ObjTypesFrom[i].PackageId = tmpObjType.Package.Id;
             }
 
-            objTypes = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.to);
+            objTypes = relType.GetRelatedTypes(RaltaDor.IceNet.Core.Model.Direction.To);
             sRelTypeInfo.ObjTypesTo = new ObjTypeInfo[objTypes.Length];
             for (int i = 0; i < objTypes.Length; ++i)
             {

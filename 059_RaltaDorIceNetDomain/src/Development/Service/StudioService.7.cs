@@ -47,8 +47,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
 			IObjType from = Repository.GetObjTypeById(objTypeFromId);
 			IObjType to = Repository.GetObjTypeById(objTypeToId);
 
-			IRelType[] aRelTypeFrom = from.GetRelTypes(RaltaDor.IceNet.Core.Model.RelDirection.To, true);
-			IRelType[] aRelTypeTo = to.GetRelTypes(RaltaDor.IceNet.Core.Model.RelDirection.From, true);
+			IRelType[] aRelTypeFrom = from.GetRelTypes(RaltaDor.IceNet.Core.Model.RelDirection.Reverse, true);
+			IRelType[] aRelTypeTo = to.GetRelTypes(RaltaDor.IceNet.Core.Model.RelDirection.Forward, true);
 
 			// intersect the two sets of relationship types
 			ArrayList result = new ArrayList();
@@ -403,7 +403,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service {
                         if (colMapping[i] >= 0)
                         {
                             templateRow[colMapping[i]].IsValueAssigned = row.AttrValues[i].IsValueAssigned &&
-                                (templateRow[colMapping[i]].AttrDef.AttrType.ValueType == AttrValueType.Key ||
+                                (templateRow[colMapping[i]].AttrDef.AttrType.ValueType == AttrValueType.String ||
                                  row.AttrValues[i].Value.Length > 0);
                             if (templateRow[colMapping[i]].IsValueAssigned)
                             {

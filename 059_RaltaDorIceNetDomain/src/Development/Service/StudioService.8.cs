@@ -306,7 +306,7 @@ public partial class StudioService : IceNetService
         CheckAuthorization("System.All", 10);
 
         // Open the file contents 
-        FileContent[] fileContents = Repository.GetFileContentList(FileContentFilter.ByHash, "", DateTime.UtcNow, DateTime.UtcNow, "", hash, maxResults);
+        FileContent[] fileContents = Repository.GetFileContentList(FileContentFilter.HashEquals, "", DateTime.UtcNow, DateTime.UtcNow, "", hash, maxResults);
 
         // Create file content info object
         aFileContents = new FileContentInfo[fileContents.Length];

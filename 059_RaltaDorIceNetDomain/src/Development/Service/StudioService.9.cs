@@ -23,8 +23,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			// get relationship
 			RaltaDor.IceNet.Core.Model.IRelationship rel = this.Repository.GetRelationship(relId);
 
-			RaltaDor.IceNet.Core.Model.IObject objFrom = rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Source);
-			RaltaDor.IceNet.Core.Model.IObject objTo = rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Target);
+			RaltaDor.IceNet.Core.Model.IObject objFrom = rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.From);
+			RaltaDor.IceNet.Core.Model.IObject objTo = rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.To);
 
 			// check authorization
 			this.CheckAuthorization(objFrom.Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
@@ -68,8 +68,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IRelationship rel = this.Repository.GetRelationship(relId);
 
 			// check authorization
-			this.CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Source).Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
-			this.CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Target).Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
+			this.CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.From).Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
+			this.CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.To).Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Read);
 
 			// get the attribute values
 			RaltaDor.IceNet.Core.Model.RelAttrValue[] aAttrValVal = rel.GetAttrValues();
@@ -109,8 +109,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			RaltaDor.IceNet.Core.Model.IRelationship rel = this.Repository.GetRelationship(relId);
 
 			// check authorization
-			CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Source).Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
-			CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.Target).Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
+			CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.From).Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
+			CheckAuthorization(rel.GetObject(RaltaDor.IceNet.Core.Model.Direction.To).Folder, RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
 
 			// the transactional method
 			void SetAttributeValues()
@@ -868,7 +868,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 
 			// set verification filter 
-			RaltaDor.IceNet.Core.Database.FileContentFilter baseFilter = RaltaDor.IceNet.Core.Database.FileContentFilter.Disabled;
+			RaltaDor.IceNet.Core.Database.FileContentFilter baseFilter = RaltaDor.IceNet.Core.Database.FileContentFilter.None;
 			System.DateTime tOlderThan = RaltaDor.IceNet.Sdk.Utils.DateTimeUtils.MinValueUtc;
 			System.DateTime tNewerThan = RaltaDor.IceNet.Sdk.Utils.DateTimeUtils.MinValueUtc;
 			string uuidCriterion = "";
@@ -876,47 +876,47 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 			if (!string.IsNullOrEmpty(vaultName))
 			{
-				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.VaultNameEquals;
+				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.Vault;
 			}
 
 			if (filter.FilterUnreferenced)
 			{
-				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.UnreferencedEnabled;
+				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.NotReferenced;
 			}
 
 			if (filter.FilterOlderThan)
 			{
-				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.OlderThanEnabled;
+				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.ChangedBefore;
 				tOlderThan = filter.OlderThan;
 			}
 
 			if (filter.FilterNewerThan)
 			{
-				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.NewerThanEnabled;
+				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.ChangedAfter;
 				tNewerThan = filter.NewerThan;
 			}
 
 			if (filter.FilterHashEquals)
 			{
-				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.HashValueEqualsEnabled;
+				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.HashEquals;
 				hashCriterion = filter.HashEquals;
 			}
 
 			if (filter.FilterHashStartsWith)
 			{
-				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.HashValueStartsWithEnabled;
+				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.HashStartsWith;
 				hashCriterion = filter.HashStartsWith;
 			}
 
 			if (filter.FilterUuidGreaterThan)
 			{
-				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.UuidGreaterThanEnabled;
+				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.UuidGreaterThan;
 				uuidCriterion = filter.UuidGreaterThan;
 			}
 
 			if (filter.FilterUuidUuidStartsWith)
 			{
-				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.UuidStartsWithEnabled;
+				baseFilter = baseFilter | RaltaDor.IceNet.Core.Database.FileContentFilter.UuidStartsWith;
 				uuidCriterion = filter.UuidStartsWith;
 			}
 

@@ -552,7 +552,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 		public static System.Object AttrValueWs2Md(RaltaDor.IceNet.Core.Model.AttrValueType valueType, String attrValue, bool isBulk)
 		{
 			object result = null;
-			if ((valueType == RaltaDor.IceNet.Core.Model.AttrValueType.String) || (valueType == RaltaDor.IceNet.Core.Model.AttrValueType.Cryptstring))
+			if ((valueType == RaltaDor.IceNet.Core.Model.AttrValueType.String) || (valueType == RaltaDor.IceNet.Core.Model.AttrValueType.Enum))
 			{
 				// Non-bulk string and cryptstring values are cut to their first 256 characters;
 				// bulk values pass through whole. A null attrValue throws here, because Length is
@@ -591,7 +591,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 				// a number still throws a FormatException.
 				result = (attrValue != "") ? Double.Parse(attrValue, CultureInfo.InvariantCulture) : (Double)0;
 			}
-			else if (valueType == RaltaDor.IceNet.Core.Model.AttrValueType.Date)
+			else if (valueType == RaltaDor.IceNet.Core.Model.AttrValueType.DateTime)
 			{
 				// An empty string maps to DateTimeUtils.MinValueUtc instead of failing, so an
 				// unset date comes back as that minimum.
@@ -616,7 +616,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 		public static String AttrValueMd2Ws(RaltaDor.IceNet.Core.Model.AttrValueType valueType, Object attrValue, bool isBulk)
 		{
 			String result = null;
-			if ((valueType == RaltaDor.IceNet.Core.Model.AttrValueType.String) || (valueType == RaltaDor.IceNet.Core.Model.AttrValueType.Cryptstring))
+			if ((valueType == RaltaDor.IceNet.Core.Model.AttrValueType.String) || (valueType == RaltaDor.IceNet.Core.Model.AttrValueType.Enum))
 			{
 				// The cast requires attrValue to be a string or null. A null value then throws at
 				// the Length check below, and non-bulk values longer than 256 characters are
@@ -643,7 +643,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 				// branch of AttrValueWs2Md reads back.
 				result = ((double)attrValue).ToString(CultureInfo.InvariantCulture.NumberFormat);
 			}
-			else if (valueType == RaltaDor.IceNet.Core.Model.AttrValueType.Date)
+			else if (valueType == RaltaDor.IceNet.Core.Model.AttrValueType.DateTime)
 			{
 				result = DateTimeUtils.SerializeUtc((DateTime)attrValue);
 			}

@@ -103,9 +103,9 @@ namespace RaltaDor.IceNet.Domain.Development.XmlSchema
             // written last.
             foreach ( var lWrittenObjectId in mWrittenObjectIds )
             {
-                foreach ( var lRel in mRepository.GetObject( lWrittenObjectId ).GetRelationships( RelDirection.Outgoing ))
+                foreach ( var lRel in mRepository.GetObject( lWrittenObjectId ).GetRelationships( RelDirection.Forward ))
                 {
-                    var lTargetObject = lRel.GetObject( Direction.Target );
+                    var lTargetObject = lRel.GetObject( Direction.To );
                     if ( mWrittenObjectIds.Contains( lTargetObject.Id ))
                     {
                         mExWriter.WriteRelationship( lRel, WriteRelationshipOptions.WriteSource | WriteRelationshipOptions.WriteTarget );
@@ -148,7 +148,7 @@ namespace RaltaDor.IceNet.Domain.Development.XmlSchema
         {
             var lOptions = WriteObjectOptions.WriteId | WriteObjectOptions.WriteObjTypeId | WriteObjectOptions.WriteName | WriteObjectOptions.WriteModTimestamp | WriteObjectOptions.WriteAttributes | WriteObjectOptions.WriteRelationshipsHashcode;
             // ACLs are always left out, whatever IncludeAccessControlLists says.
-            lOptions &= ~WriteObjectOptions.WriteAcl;
+            lOptions &= ~WriteObjectOptions.WriteSecurity;
             // Only objects found through folders keep the relationships hash code.
             if ( !isRelatedObject )
             {

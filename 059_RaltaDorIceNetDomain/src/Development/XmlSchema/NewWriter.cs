@@ -75,7 +75,7 @@ namespace RaltaDor.IceNet.Domain.Development.XmlSchema
 
             // Attribute elements must follow Description, since the reader looks for Description
             // first and only reads later siblings as attributes.
-            if ((flags & WriteObjectOptions.Attributes) != 0)
+            if ((flags & WriteObjectOptions.WriteAttributes) != 0)
                 WriteObjectAttributes(pObject, flags);
         }
 
@@ -170,12 +170,12 @@ namespace RaltaDor.IceNet.Domain.Development.XmlSchema
             iWriter.WriteAttributeString("Id", "R_" + pRelationship.Id);
             // The left end is written as From and the right end as To. The importer creates the
             // relationship from From to To.
-            iWriter.WriteAttributeString("From", "O_" + pRelationship.GetObject(Direction.Left).Id);
-            iWriter.WriteAttributeString("To", "O_" + pRelationship.GetObject(Direction.Right).Id);
+            iWriter.WriteAttributeString("From", "O_" + pRelationship.GetObject(Direction.From).Id);
+            iWriter.WriteAttributeString("To", "O_" + pRelationship.GetObject(Direction.To).Id);
 
             iWriter.WriteElementString("Description", pRelationship.Description);
 
-            if ((flags & WriteRelationshipOptions.Attributes) != 0)
+            if ((flags & WriteRelationshipOptions.WriteAttributes) != 0)
                 WriteRelationshipAttributes(pRelationship, flags);
         }
 

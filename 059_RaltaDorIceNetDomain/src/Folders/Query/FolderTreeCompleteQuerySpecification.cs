@@ -65,7 +65,7 @@ namespace RaltaDor.IceNet.Domain.Folders.Query
                     // Picks the SQL file by database family; any family other than Oracle or
                     // PostgreSQL uses the MSSQL file.
                     string filename = "RaltaDor.IceNet.Domain.Folders.Query.FolderTreeCompleteQuerySpecification_"
-                        + (_databaseFamily == DatabaseFamily.ORACLE ? "Oracle" : (_databaseFamily == DatabaseFamily.POSTGRESQL ? "Postgres" : "MSSQL"))
+                        + (_databaseFamily == DatabaseFamily.Oracle ? "Oracle" : (_databaseFamily == DatabaseFamily.Postgres ? "Postgres" : "MSSQL"))
                         + ".sql";
                     
                     return ReflectionUtils.GetTextResource(typeof(FolderTreeCompleteQuerySpecification).Assembly, filename)

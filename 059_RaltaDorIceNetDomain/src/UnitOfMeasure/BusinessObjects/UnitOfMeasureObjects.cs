@@ -312,7 +312,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
             // IsExactType and AnyNumberOfLevels are set here, and the only limit at run time is
             // the folder id passed in Execute.
             spec.IsExactType = true;
-            spec.Range = FindRange.AnyNumberOfLevels;
+            spec.Range = FindRange.FolderTree;
             // Authorization is not checked, so every unit is returned whoever the user is.
             spec.CheckAuthorization = false;
             spec.AuthorizationTarget = AuthorizedItemType.Object;
@@ -323,31 +323,31 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
                 new FindField()
             );
             spec.Fields[0].Name = "Id";
-            spec.Fields[0].ItemType = FindItemType.Basic;
-            spec.Fields[0].FieldType = FindFieldType.ObjId;
+            spec.Fields[0].ItemType = FindItemType.Object;
+            spec.Fields[0].FieldType = FindFieldType.Id;
             spec.Fields[0].AttrDefDeclTypeName = "";
             spec.Fields[0].AttrDefName = "";
             spec.Fields.Add(
                 new FindField()
             );
             spec.Fields[1].Name = "Name";
-            spec.Fields[1].ItemType = FindItemType.Basic;
-            spec.Fields[1].FieldType = FindFieldType.ObjName;
+            spec.Fields[1].ItemType = FindItemType.Object;
+            spec.Fields[1].FieldType = FindFieldType.Name;
             spec.Fields[1].AttrDefDeclTypeName = "";
             spec.Fields[1].AttrDefName = "";
             spec.Fields.Add(
                 new FindField()
             );
             spec.Fields[2].Name = "Description";
-            spec.Fields[2].ItemType = FindItemType.Basic;
-            spec.Fields[2].FieldType = FindFieldType.ObjDescription;
+            spec.Fields[2].ItemType = FindItemType.Object;
+            spec.Fields[2].FieldType = FindFieldType.Description;
             spec.Fields[2].AttrDefDeclTypeName = "";
             spec.Fields[2].AttrDefName = "";
             spec.Fields.Add(
                 new FindField()
             );
             spec.Fields[3].Name = "CatalogSymbol";
-            spec.Fields[3].ItemType = FindItemType.Basic;
+            spec.Fields[3].ItemType = FindItemType.Object;
             spec.Fields[3].FieldType = FindFieldType.Attribute;
             spec.Fields[3].AttrDefDeclTypeName = "IceNet.UnitOfMeasure.Unit";
             spec.Fields[3].AttrDefName = "CatalogSymbol";
@@ -355,7 +355,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
                 new FindField()
             );
             spec.Fields[4].Name = "CatalogName";
-            spec.Fields[4].ItemType = FindItemType.Basic;
+            spec.Fields[4].ItemType = FindItemType.Object;
             spec.Fields[4].FieldType = FindFieldType.Attribute;
             spec.Fields[4].AttrDefDeclTypeName = "IceNet.UnitOfMeasure.Unit";
             spec.Fields[4].AttrDefName = "CatalogName";
@@ -363,7 +363,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
                 new FindField()
             );
             spec.Fields[5].Name = "IsBaseUnit";
-            spec.Fields[5].ItemType = FindItemType.Basic;
+            spec.Fields[5].ItemType = FindItemType.Object;
             spec.Fields[5].FieldType = FindFieldType.Attribute;
             spec.Fields[5].AttrDefDeclTypeName = "IceNet.UnitOfMeasure.Unit";
             spec.Fields[5].AttrDefName = "IsBaseUnit";
@@ -371,7 +371,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
                 new FindField()
             );
             spec.Fields[6].Name = "BaseUnitSymbol";
-            spec.Fields[6].ItemType = FindItemType.Basic;
+            spec.Fields[6].ItemType = FindItemType.Object;
             spec.Fields[6].FieldType = FindFieldType.Attribute;
             spec.Fields[6].AttrDefDeclTypeName = "IceNet.UnitOfMeasure.Unit";
             spec.Fields[6].AttrDefName = "BaseUnitSymbol";
@@ -379,7 +379,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
                 new FindField()
             );
             spec.Fields[7].Name = "IsHidden";
-            spec.Fields[7].ItemType = FindItemType.Basic;
+            spec.Fields[7].ItemType = FindItemType.Object;
             spec.Fields[7].FieldType = FindFieldType.Attribute;
             spec.Fields[7].AttrDefDeclTypeName = "IceNet.UnitOfMeasure.Unit";
             spec.Fields[7].AttrDefName = "IsHidden";
@@ -387,7 +387,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
                 new FindField()
             );
             spec.Fields[8].Name = "A";
-            spec.Fields[8].ItemType = FindItemType.Basic;
+            spec.Fields[8].ItemType = FindItemType.Object;
             spec.Fields[8].FieldType = FindFieldType.Attribute;
             spec.Fields[8].AttrDefDeclTypeName = "IceNet.UnitOfMeasure.Unit";
             spec.Fields[8].AttrDefName = "A";
@@ -395,7 +395,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
                 new FindField()
             );
             spec.Fields[9].Name = "B";
-            spec.Fields[9].ItemType = FindItemType.Basic;
+            spec.Fields[9].ItemType = FindItemType.Object;
             spec.Fields[9].FieldType = FindFieldType.Attribute;
             spec.Fields[9].AttrDefDeclTypeName = "IceNet.UnitOfMeasure.Unit";
             spec.Fields[9].AttrDefName = "B";
@@ -403,7 +403,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
                 new FindField()
             );
             spec.Fields[10].Name = "C";
-            spec.Fields[10].ItemType = FindItemType.Basic;
+            spec.Fields[10].ItemType = FindItemType.Object;
             spec.Fields[10].FieldType = FindFieldType.Attribute;
             spec.Fields[10].AttrDefDeclTypeName = "IceNet.UnitOfMeasure.Unit";
             spec.Fields[10].AttrDefName = "C";
@@ -411,7 +411,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
                 new FindField()
             );
             spec.Fields[11].Name = "D";
-            spec.Fields[11].ItemType = FindItemType.Basic;
+            spec.Fields[11].ItemType = FindItemType.Object;
             spec.Fields[11].FieldType = FindFieldType.Attribute;
             spec.Fields[11].AttrDefDeclTypeName = "IceNet.UnitOfMeasure.Unit";
             spec.Fields[11].AttrDefName = "D";
@@ -427,8 +427,8 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
             );
             spec.Fields[12].AddSteps[0].RelTypeName = "IceNet.UnitOfMeasure.UnitDimension";
             spec.Fields[12].AddSteps[0].RelDirection = RelDirection.Forward;
-            spec.Fields[12].ItemType = FindItemType.Basic;
-            spec.Fields[12].FieldType = FindFieldType.ObjId;
+            spec.Fields[12].ItemType = FindItemType.Object;
+            spec.Fields[12].FieldType = FindFieldType.Id;
             spec.Fields[12].AttrDefDeclTypeName = "";
             spec.Fields[12].AttrDefName = "";
             spec.Fields.Add(
@@ -590,7 +590,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
             spec.IsDistinct = false;
             spec.ObjTypeName = "IceNet.UnitOfMeasure.UnitDimension";
             spec.IsExactType = true;
-            spec.Range = FindRange.AnyNumberOfLevels;
+            spec.Range = FindRange.FolderTree;
             // Authorization is not checked, so every dimension in range is returned.
             spec.CheckAuthorization = false;
             spec.AuthorizationTarget = AuthorizedItemType.Object;
@@ -601,31 +601,31 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
                 new FindField()
             );
             spec.Fields[0].Name = "Id";
-            spec.Fields[0].ItemType = FindItemType.Basic;
-            spec.Fields[0].FieldType = FindFieldType.ObjId;
+            spec.Fields[0].ItemType = FindItemType.Object;
+            spec.Fields[0].FieldType = FindFieldType.Id;
             spec.Fields[0].AttrDefDeclTypeName = "";
             spec.Fields[0].AttrDefName = "";
             spec.Fields.Add(
                 new FindField()
             );
             spec.Fields[1].Name = "Name";
-            spec.Fields[1].ItemType = FindItemType.Basic;
-            spec.Fields[1].FieldType = FindFieldType.ObjName;
+            spec.Fields[1].ItemType = FindItemType.Object;
+            spec.Fields[1].FieldType = FindFieldType.Name;
             spec.Fields[1].AttrDefDeclTypeName = "";
             spec.Fields[1].AttrDefName = "";
             spec.Fields.Add(
                 new FindField()
             );
             spec.Fields[2].Name = "Description";
-            spec.Fields[2].ItemType = FindItemType.Basic;
-            spec.Fields[2].FieldType = FindFieldType.ObjDescription;
+            spec.Fields[2].ItemType = FindItemType.Object;
+            spec.Fields[2].FieldType = FindFieldType.Description;
             spec.Fields[2].AttrDefDeclTypeName = "";
             spec.Fields[2].AttrDefName = "";
             spec.Fields.Add(
                 new FindField()
             );
             spec.Fields[3].Name = "CatalogSymbol";
-            spec.Fields[3].ItemType = FindItemType.Basic;
+            spec.Fields[3].ItemType = FindItemType.Object;
             spec.Fields[3].FieldType = FindFieldType.Attribute;
             spec.Fields[3].AttrDefDeclTypeName = "IceNet.UnitOfMeasure.UnitDimension";
             spec.Fields[3].AttrDefName = "CatalogSymbol";
@@ -633,7 +633,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
                 new FindField()
             );
             spec.Fields[4].Name = "CatalogName";
-            spec.Fields[4].ItemType = FindItemType.Basic;
+            spec.Fields[4].ItemType = FindItemType.Object;
             spec.Fields[4].FieldType = FindFieldType.Attribute;
             spec.Fields[4].AttrDefDeclTypeName = "IceNet.UnitOfMeasure.UnitDimension";
             spec.Fields[4].AttrDefName = "CatalogName";

@@ -41,7 +41,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         IFolder folder = Repository.GetFolderByKey( "Config.IceNet.UnitOfMeasure" );
         var objType = Repository.GetObjTypeByName( "IceNet.UnitOfMeasure.UnitDimension" );
         if ( ModelUtils.GetObjectsWithAttributeValue( Repository, objType, false,
-                 FindRange.All, folder,
+                 FindRange.Global, folder,
                  objType.GetAttrDefByName( "CatalogSymbol" ),
                  symbol, 0 ).Select( o => o.Cast<IUnitDimension>() )
              .Any( d => d.CatalogSymbol == symbol ) )
@@ -59,7 +59,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         IFolder folder = Repository.GetFolderByKey( "Config.IceNet.UnitOfMeasure" );
         var objType = Repository.GetObjTypeByName( "IceNet.UnitOfMeasure.Unit" );
         if ( ModelUtils.GetObjectsWithAttributeValue( Repository, objType, false,
-                 FindRange.All, folder,
+                 FindRange.Global, folder,
                  objType.GetAttrDefByName( "CatalogSymbol" ),
                  symbol, 0 ).Select( o => o.Cast<IUnit>() )
              .Any( u => u.CatalogSymbol == symbol ) )
@@ -86,7 +86,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         IFolder folder = Repository.GetFolderByKey( "Config.IceNet.UnitOfMeasure" );
         var objType = Repository.GetObjTypeByName( "IceNet.UnitOfMeasure.Unit" );
         if ( ModelUtils.GetObjectsWithAttributeValue( Repository, objType, false,
-                 FindRange.All, folder,
+                 FindRange.Global, folder,
                  objType.GetAttrDefByName( "IsBaseUnit" ),
                  true, 0 ).Select( o => o.Cast<IUnit>() )
              .All( u => u.CatalogSymbol != unitSymbol ) )
@@ -105,7 +105,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         var objType = Repository.GetObjTypeByName( "IceNet.UnitOfMeasure.Unit" );
         IObject[] objects =
             ModelUtils.GetObjectsWithAttributeValue( Repository, objType, false,
-                FindRange.All, folder,
+                FindRange.Global, folder,
                 objType.GetAttrDefByName( "BaseUnitSymbol" ),
                 unitSymbol, 0 );
         if ( objects.Length > 0 )
@@ -126,7 +126,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         IFolder folder = Repository.GetFolderByKey( "Config.IceNet.UnitOfMeasure" );
         var objType = Repository.GetObjTypeByName( "IceNet.UnitOfMeasure.Unit" );
         if ( ModelUtils.GetObjectsWithAttributeValue( Repository, objType, false,
-                 FindRange.All, folder,
+                 FindRange.Global, folder,
                  objType.GetAttrDefByName( "CatalogSymbol" ),
                  unitSymbol, 0 ).Select( o => o.Cast<IUnit>() )
              .Where( u => u.Id != unitIdToIgnore )
@@ -154,7 +154,7 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
         IFolder folder = Repository.GetFolderByKey( "Config.IceNet.UnitOfMeasure" );
         var objType = Repository.GetObjTypeByName( "IceNet.UnitOfMeasure.UnitDimension" );
         return ModelUtils.GetObjectsWithAttributeValue( Repository, objType, false,
-                 FindRange.All, folder,
+                 FindRange.Global, folder,
                  objType.GetAttrDefByName( "CatalogSymbol" ),
                  dimensionSymbol, 0 ).Select( o => o.Cast<IUnitDimension>() )
              .Where( d => d.Id != dimensionIdToIgnore )

@@ -105,7 +105,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
                 IObjType pUserObjType = pUserObject.ObjType;
                 // Only outbound relationship types ending in UserAttributes or UserSettings are
                 // read; names ending in both match the first branch only.
-                foreach (IRelType pRelType in pUserObjType.GetRelTypes(RelDirection.Outbound, false))
+                foreach (IRelType pRelType in pUserObjType.GetRelTypes(RelDirection.Forward, false))
                 {
                     if (pRelType.Name.EndsWith("UserAttributes"))
                     {
@@ -125,9 +125,9 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
                                 {
                                     // Only exactly-one relationships give a single row to read;
                                     // One and Any are skipped.
-                                    case Cardinality.ExactlyOne:
+                                    case Cardinality.C0_1:
                                         IRelationship pRelationship;
-                                        if (pUserObject.TryGetSingleRelationship(pRelType, RelDirection.Outbound, out pRelationship))
+                                        if (pUserObject.TryGetSingleRelationship(pRelType, RelDirection.Forward, out pRelationship))
                                         {
                                             foreach (RelAttrValue pAssignedRelAttrValue in pRelationship.GetAttrValues())
                                             {
@@ -142,8 +142,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
                                             }
                                         }
                                         break;
-                                    case Cardinality.One:
-                                    case Cardinality.Any:
+                                    case Cardinality.C1:
+                                    case Cardinality.Aggregation:
                                         break;
                                 }
                             }
@@ -161,9 +161,9 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
                                 string pCategoryName = pRelType.Name.Substring(pSepSign + 1, pRelType.Name.Length - pSepSign - 1 - "UserSettings".Length);
                                 switch (pRelType.CardinalityTo)
                                 {
-                                    case Cardinality.ExactlyOne:
+                                    case Cardinality.C0_1:
                                         IRelationship pRelationship;
-                                        if (pUserObject.TryGetSingleRelationship(pRelType, RelDirection.Outbound, out pRelationship))
+                                        if (pUserObject.TryGetSingleRelationship(pRelType, RelDirection.Forward, out pRelationship))
                                         {
                                             foreach (RelAttrValue pAssignedRelAttrValue in pRelationship.GetAttrValues())
                                             {
@@ -176,8 +176,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
                                             }
                                         }
                                         break;
-                                    case Cardinality.One:
-                                    case Cardinality.Any:
+                                    case Cardinality.C1:
+                                    case Cardinality.Aggregation:
                                         break;
                                 }
                             }

@@ -174,11 +174,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       // A relationship type qualifies only if its name ends with "UserAttributes", its A side is
       // exactly the user type, and its target cardinality is ONE. Types with cardinality MANY are
       // listed as tables instead.
-      foreach (IRelType iRelType in objTypeByName.GetRelTypes(RelDirection.In, false))
+      foreach (IRelType iRelType in objTypeByName.GetRelTypes(RelDirection.Reverse, false))
       {
         if (iRelType.Name.EndsWith("UserAttributes"))
         {
-          IObjType[] relatedTypes = iRelType.GetRelatedTypes(Direction.A_TO_B);
+          IObjType[] relatedTypes = iRelType.GetRelatedTypes(Direction.To);
           if (relatedTypes.Length == 1 && relatedTypes[0] == objTypeByName)
           {
             int num = iRelType.Name.LastIndexOf('.');
@@ -189,10 +189,10 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
               // 14 = 3 and the subject is "Crm". A name with no dot is skipped by the check above,
               // so the substring never starts before the name.
               string subject = iRelType.Name.Substring(num + 1, iRelType.Name.Length - num - 1 - "UserAttributes".Length);
-              if (iRelType.CardinalityTo == Cardinality.ONE)
+              if (iRelType.CardinalityTo == Cardinality.C0_1)
               {
                 IRelationship relationship;
-                if (dataObj != null && dataObj.TryGetSingleRelationship(iRelType, RelDirection.In, out relationship))
+                if (dataObj != null && dataObj.TryGetSingleRelationship(iRelType, RelDirection.Reverse, out relationship))
                 {
                   foreach (RelAttrValue attrValue in relationship.GetAttrValues())
                   {
@@ -242,14 +242,14 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
           IRelType relType = (IRelType) null;
           // The loop does not break, so if several relationship types end with the same subject
           // suffix, the last match in enumeration order wins.
-          foreach (IRelType iRelType in objTypeByName.GetRelTypes(RelDirection.In, false))
+          foreach (IRelType iRelType in objTypeByName.GetRelTypes(RelDirection.Reverse, false))
           {
             // The leading dot ties the match to the whole last segment. Subject "Crm" does not
             // match "App.MyCrmUserAttributes".
             if (iRelType.Name.EndsWith("." + attributeValueInfo.Subject + "UserAttributes"))
             {
-              IObjType[] relatedTypes = iRelType.GetRelatedTypes(Direction.A_TO_B);
-              if (relatedTypes.Length == 1 && relatedTypes[0] == objTypeByName && iRelType.CardinalityTo == Cardinality.ONE)
+              IObjType[] relatedTypes = iRelType.GetRelatedTypes(Direction.To);
+              if (relatedTypes.Length == 1 && relatedTypes[0] == objTypeByName && iRelType.CardinalityTo == Cardinality.C0_1)
                 relType = iRelType;
             }
           }
@@ -270,20 +270,20 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
           this.MapAttributeEnumFinalStep(attrDefByName, attributeValueInfo);
           switch (attrDefByName.AttrType.ValueType)
           {
-            case AttrValueType.STRING:
+            case AttrValueType.String:
             case AttrValueType.Enum:
               relationship.SetAttrValue(attrDefByName, attributeValueInfo.IsValueAssigned ? attributeValueInfo.StringValue : null);
               continue;
-            case AttrValueType.INT:
+            case AttrValueType.Integer:
               relationship.SetAttrValue(attrDefByName, attributeValueInfo.IsValueAssigned ? (object) attributeValueInfo.IntegerValue : null);
               continue;
-            case AttrValueType.DOUBLE:
+            case AttrValueType.Real:
               relationship.SetAttrValue(attrDefByName, attributeValueInfo.IsValueAssigned ? (object) attributeValueInfo.RealValue : null);
               continue;
-            case AttrValueType.DATETIME:
+            case AttrValueType.DateTime:
               relationship.SetAttrValue(attrDefByName, attributeValueInfo.IsValueAssigned ? (object) attributeValueInfo.DateTimeValue : null);
               continue;
-            case AttrValueType.BOOL:
+            case AttrValueType.Bool:
               relationship.SetAttrValue(attrDefByName, attributeValueInfo.IsValueAssigned ? (object) attributeValueInfo.BoolValue : null);
               continue;
             case AttrValueType.Binary:
@@ -308,11 +308,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       this.CheckAuthorization("System.Management", 10);
       List<UserManagementUserAttributeTableInfo> tableInfoList = new List<UserManagementUserAttributeTableInfo>();
       IObjType userObjType = this.Repository.GetObjTypeByName("IceNet.UserManagement.User");
-      foreach (IRelType relType in userObjType.GetRelTypes(RelDirection.In, false))
+      foreach (IRelType relType in userObjType.GetRelTypes(RelDirection.Reverse, false))
       {
         if (relType.Name.EndsWith("UserAttributes"))
         {
-          IObjType[] relatedTypes = relType.GetRelatedTypes(Direction.A_TO_B);
+          IObjType[] relatedTypes = relType.GetRelatedTypes(Direction.To);
           if (relatedTypes.Length == 1 && relatedTypes[0] == userObjType)
           {
             int dotIndex = relType.Name.LastIndexOf('.');
@@ -323,7 +323,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
               string subject = relType.Name.Substring(dotIndex + 1, relType.Name.Length - dotIndex - 1 - "UserAttributes".Length);
               // Only relationship types with cardinality MANY become tables. Types with
               // cardinality ONE are served as single attributes.
-              if (relType.CardinalityTo == Cardinality.MANY)
+              if (relType.CardinalityTo == Cardinality.C0_n)
               {
                 tableInfoList.Add(new UserManagementUserAttributeTableInfo()
                 {
@@ -355,13 +355,13 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       UserManagementUtils.TryGetUserObject(this.Repository, user, out dataObj);
       IObjType userObjType = this.Repository.GetObjTypeByName("IceNet.UserManagement.User");
       IRelType tableRelType = (IRelType) null;
-      foreach (IRelType relType in userObjType.GetRelTypes(RelDirection.In, false))
+      foreach (IRelType relType in userObjType.GetRelTypes(RelDirection.Reverse, false))
       {
         if (relType.Name.EndsWith("." + subject + "UserAttributes"))
         {
-          IObjType[] relatedTypes = relType.GetRelatedTypes(Direction.A_TO_B);
+          IObjType[] relatedTypes = relType.GetRelatedTypes(Direction.To);
           // The last matching relationship type wins, the same rule the setter applies.
-          if (relatedTypes.Length == 1 && relatedTypes[0] == userObjType && relType.CardinalityTo == Cardinality.MANY)
+          if (relatedTypes.Length == 1 && relatedTypes[0] == userObjType && relType.CardinalityTo == Cardinality.C0_n)
             tableRelType = relType;
         }
       }
@@ -376,7 +376,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       List<UserManagementUserAttributeTableRowInfo> rowList = new List<UserManagementUserAttributeTableRowInfo>();
       if (dataObj != null)
       {
-        foreach (IRelationship relationship in dataObj.GetRelationships(tableRelType, RelDirection.In))
+        foreach (IRelationship relationship in dataObj.GetRelationships(tableRelType, RelDirection.Reverse))
         {
           // Row values follow the order GetAttrValues returns. They are not matched against the
           // column order, so clients rely on both orders being the same.
@@ -409,12 +409,12 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       IUser user = this.Repository.GetUserById(id);
       IObjType userObjType = this.Repository.GetObjTypeByName("IceNet.UserManagement.User");
       IRelType tableRelType = (IRelType) null;
-      foreach (IRelType relType in userObjType.GetRelTypes(RelDirection.In, false))
+      foreach (IRelType relType in userObjType.GetRelTypes(RelDirection.Reverse, false))
       {
         if (relType.Name.EndsWith("." + subject + "UserAttributes"))
         {
-          IObjType[] relatedTypes = relType.GetRelatedTypes(Direction.A_TO_B);
-          if (relatedTypes.Length == 1 && relatedTypes[0] == userObjType && relType.CardinalityTo == Cardinality.MANY)
+          IObjType[] relatedTypes = relType.GetRelatedTypes(Direction.To);
+          if (relatedTypes.Length == 1 && relatedTypes[0] == userObjType && relType.CardinalityTo == Cardinality.C0_n)
             tableRelType = relType;
         }
       }
@@ -457,7 +457,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         Name = "Language",
         DisplayName = ModelUtils.GetDisplayName(userObjType.GetAttrDefByName("Language")),
         Description = ModelUtils.GetDescription(userObjType.GetAttrDefByName("Language")),
-        ValueType = AttrValueType.STRING,
+        ValueType = AttrValueType.String,
         IsBulk = false,
         IsValueAssigned = dataObj != null && dataObj.IsLanguageAssigned,
         Value = dataObj != null ? dataObj.Language : "",
@@ -470,19 +470,19 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         Name = "Timezone",
         DisplayName = ModelUtils.GetDisplayName(userObjType.GetAttrDefByName("Timezone")),
         Description = ModelUtils.GetDescription(userObjType.GetAttrDefByName("Timezone")),
-        ValueType = AttrValueType.STRING,
+        ValueType = AttrValueType.String,
         IsBulk = false,
         IsValueAssigned = dataObj != null && dataObj.IsTimezoneAssigned,
         Value = dataObj != null ? dataObj.Timezone : "",
         StringValue = dataObj != null ? dataObj.Timezone : ""
       });
-      foreach (IRelType relType in userObjType.GetRelTypes(RelDirection.In, false))
+      foreach (IRelType relType in userObjType.GetRelTypes(RelDirection.Reverse, false))
       {
         // Settings use the "UserSettings" suffix and only cardinality ONE, so they never overlap
         // with UserAttributes relationship types.
         if (relType.Name.EndsWith("UserSettings"))
         {
-          IObjType[] relatedTypes = relType.GetRelatedTypes(Direction.A_TO_B);
+          IObjType[] relatedTypes = relType.GetRelatedTypes(Direction.To);
           if (relatedTypes.Length == 1 && relatedTypes[0] == userObjType)
           {
             int dotIndex = relType.Name.LastIndexOf('.');
@@ -491,10 +491,10 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
               // Subject extraction with the shorter suffix. For "App.UiUserSettings", dotIndex is
               // 3, so the length is 18 - 3 - 1 - 12 = 2 and the subject is "Ui".
               string subject = relType.Name.Substring(dotIndex + 1, relType.Name.Length - dotIndex - 1 - "UserSettings".Length);
-              if (relType.CardinalityTo == Cardinality.ONE)
+              if (relType.CardinalityTo == Cardinality.C0_1)
               {
                 IRelationship relationship;
-                if (dataObj != null && dataObj.TryGetSingleRelationship(relType, RelDirection.In, out relationship))
+                if (dataObj != null && dataObj.TryGetSingleRelationship(relType, RelDirection.Reverse, out relationship))
                 {
                   foreach (RelAttrValue attrValue in relationship.GetAttrValues())
                   {

@@ -332,7 +332,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
             // Only relation types from the user type that end in "UserAttributes", point back to
             // the user type itself, have a dotted name and have C1 cardinality are treated as
             // single-value attribute groups. Any other relation type is skipped.
-            foreach (var rt in ot.GetRelTypes(RelDirection.From, false))
+            foreach (var rt in ot.GetRelTypes(RelDirection.Forward, false))
             {
                 if (!rt.Name.EndsWith("UserAttributes"))
                 {
@@ -365,7 +365,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                 // A missing relationship is created only when at least one input value for this
                 // subject is assigned. Clearing values never creates an empty relationship; r
                 // stays null and the subject is skipped.
-                if (!u.TryGetSingleRelationship(rt, RelDirection.From, out r)
+                if (!u.TryGetSingleRelationship(rt, RelDirection.Forward, out r)
                     && values.Any(info => info.Subject == subject && info.IsValueAssigned))
                 {
                     r = rt.CreateRelationship(u, u);
@@ -404,11 +404,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                         // value type. Enum values are written as their string form. A value type
                         // not listed here is skipped without error.
                         if (av.AttrDef.AttrType.ValueType == AttrValueType.Enum
-                            || av.AttrDef.AttrType.ValueType == AttrValueType.Text)
+                            || av.AttrDef.AttrType.ValueType == AttrValueType.String)
                         {
                             r.SetAttrValue(av.AttrDef, value.StringValue);
                         }
-                        else if (av.AttrDef.AttrType.ValueType == AttrValueType.Boolean)
+                        else if (av.AttrDef.AttrType.ValueType == AttrValueType.Bool)
                         {
                             r.SetAttrValue(av.AttrDef, value.BoolValue);
                         }
@@ -445,7 +445,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
             // Every relation type ending in "UserAttributes" that points back to the user type is
             // replaced by the same table. Unlike the single-value setter, subjects are not checked
             // here, and neither is the cardinality.
-            foreach (var rt in ot.GetRelTypes(RelDirection.From, false))
+            foreach (var rt in ot.GetRelTypes(RelDirection.Forward, false))
             {
                 if (!rt.Name.EndsWith("UserAttributes"))
                 {
@@ -458,7 +458,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                     continue;
                 }
 
-                IRelationship[] rs = u.GetRelationships(rt, RelDirection.From);
+                IRelationship[] rs = u.GetRelationships(rt, RelDirection.Forward);
                 List<IRelationship> rList = rs.ToList();
                 // Brings the number of relationships for this type to exactly one per input row.
                 // Extra rows are created, and surplus ones are destroyed from the end, so earlier
@@ -495,11 +495,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                         else if (values[j].Values[i].IsValueAssigned)
                         {
                             if (avs[i].AttrDef.AttrType.ValueType == AttrValueType.Enum
-                                || avs[i].AttrDef.AttrType.ValueType == AttrValueType.Text)
+                                || avs[i].AttrDef.AttrType.ValueType == AttrValueType.String)
                             {
                                 r.SetAttrValue(avs[i].AttrDef, values[j].Values[i].StringValue);
                             }
-                            else if (avs[i].AttrDef.AttrType.ValueType == AttrValueType.Boolean)
+                            else if (avs[i].AttrDef.AttrType.ValueType == AttrValueType.Bool)
                             {
                                 r.SetAttrValue(avs[i].AttrDef, values[j].Values[i].BoolValue);
                             }
@@ -564,7 +564,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
             }
 
             IObjType ot = u.ObjType;
-            foreach (var rt in ot.GetRelTypes(RelDirection.From, false))
+            foreach (var rt in ot.GetRelTypes(RelDirection.Forward, false))
             {
                 if (!rt.Name.EndsWith("UserSettings"))
                 {
@@ -593,7 +593,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                 }
 
                 IRelationship r;
-                if (!u.TryGetSingleRelationship(rt, RelDirection.From, out r)
+                if (!u.TryGetSingleRelationship(rt, RelDirection.Forward, out r)
                     && values.Any(info => info.Subject == subject && info.IsValueAssigned))
                 {
                     r = rt.CreateRelationship(u, u);
@@ -622,11 +622,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                     else if (value.IsValueAssigned)
                     {
                         if (av.AttrDef.AttrType.ValueType == AttrValueType.Enum
-                            || av.AttrDef.AttrType.ValueType == AttrValueType.Text)
+                            || av.AttrDef.AttrType.ValueType == AttrValueType.String)
                         {
                             r.SetAttrValue(av.AttrDef, value.StringValue);
                         }
-                        else if (av.AttrDef.AttrType.ValueType == AttrValueType.Boolean)
+                        else if (av.AttrDef.AttrType.ValueType == AttrValueType.Bool)
                         {
                             r.SetAttrValue(av.AttrDef, value.BoolValue);
                         }

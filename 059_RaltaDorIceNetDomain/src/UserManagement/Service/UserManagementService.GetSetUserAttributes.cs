@@ -63,7 +63,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 						{
 							relAttrValue.Value = userAttributeValueInfo.StringValue;
 						}
-						else if (relAttrValue.AttrDef.AttrType.ValueType == AttrValueType.Boolean)
+						else if (relAttrValue.AttrDef.AttrType.ValueType == AttrValueType.Bool)
 						{
 							relAttrValue.Value = userAttributeValueInfo.BoolValue;
 						}

@@ -67,7 +67,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 		{
 			UserObject userObject = UserManagementUtils.GetOrCreateUserObject(Repository, user);
 			IRelationship relationship;
-			if (!userObject.TryGetSingleRelationship(relType, RelDirection.In, out relationship))
+			if (!userObject.TryGetSingleRelationship(relType, RelDirection.Reverse, out relationship))
 			{
 				relationship = relType.CreateRelationship(userObject, userObject, "");
 			}
@@ -106,11 +106,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 				}
 			}
 			IObjType userObjType = Repository.GetObjTypeByName("IceNet.UserManagement.User");
-			foreach (IRelType relType in userObjType.GetRelTypes(RelDirection.In, false))
+			foreach (IRelType relType in userObjType.GetRelTypes(RelDirection.Reverse, false))
 			{
 				// Same selection as UserManagementUserGetUserSettings: single-row settings types
 				// between user objects only.
-				if (!relType.Name.EndsWith("UserSettings") || relType.CardinalityTo != Cardinality.ONE)
+				if (!relType.Name.EndsWith("UserSettings") || relType.CardinalityTo != Cardinality.C0_1)
 				{
 					continue;
 				}
@@ -150,7 +150,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 							case AttrValueType.Enum:
 								value = valueInfo.StringValue;
 								break;
-							case AttrValueType.Boolean:
+							case AttrValueType.Bool:
 								value = valueInfo.BoolValue;
 								break;
 							case AttrValueType.Integer:
@@ -187,7 +187,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 			{
 				userObject = UserManagementUtils.CreateUserObject(Repository, user);
 			}
-			List<IRelationship> relationships = userObject.GetRelationships(rowRelType, RelDirection.Outbound).ToList();
+			List<IRelationship> relationships = userObject.GetRelationships(rowRelType, RelDirection.Forward).ToList();
 			// Existing rows are reused in their current order and only the count is adjusted.
 			// Input row i overwrites whatever row i held before.
 			while (relationships.Count < rows.Length)
@@ -236,7 +236,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 							case AttrValueType.Enum:
 								value = valueInfo.StringValue;
 								break;
-							case AttrValueType.Boolean:
+							case AttrValueType.Bool:
 								value = valueInfo.BoolValue;
 								break;
 							case AttrValueType.Integer:

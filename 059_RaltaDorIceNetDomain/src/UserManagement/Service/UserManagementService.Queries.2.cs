@@ -73,7 +73,7 @@ public partial class UserManagementService
 
                 var queryResult = new QueryPartyBaseIdsSpec.QueryPartyBaseIdsResult();
 
-                var iscPostgreSQL = repo.Database.DatabaseFamily == DatabaseFamily.PostgreSQL;
+                var iscPostgreSQL = repo.Database.DatabaseFamily == DatabaseFamily.Postgres;
 
                 var cmd = commandFactory.CreateCommand(connection);
 
@@ -241,14 +241,14 @@ public partial class UserManagementService
                     if (!int.TryParse(queryParams.Id, out var baseRoleIntId))
                         throw new ApplicationException("Invalid Id parameter value.");
 
-                    commandFactory.AddInputParameter(cmd, "base_party_id", ParameterType.Integer, 4, baseRoleIntId);
+                    commandFactory.AddInputParameter(cmd, "base_party_id", ParameterType.Int, 4, baseRoleIntId);
                 }
                 // Offset counts rows to skip and Count the page size; e.g. Offset 40 and Count 20
                 // returns rows 41 to 60.
                 commandFactory.AddInputParameter(
-                  cmd, "pg_offset", ParameterType.Integer, 4, queryParams.Offset);
+                  cmd, "pg_offset", ParameterType.Int, 4, queryParams.Offset);
                 commandFactory.AddInputParameter(
-                  cmd, "pg_size", ParameterType.Integer, 4, queryParams.Count);
+                  cmd, "pg_size", ParameterType.Int, 4, queryParams.Count);
 
                 using (var reader = cmd.ExecuteReader())
                 {

@@ -71,7 +71,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                     bool isOracle = repository.Database.DatabaseFamily == DatabaseFamily.Oracle;
                     bool isMySql = repository.Database.DatabaseFamily == DatabaseFamily.MySql;
                     // Only SQL Server concatenates strings with "+"; the other families use "||".
-                    bool usePlusConcat = repository.Database.DatabaseFamily == DatabaseFamily.SQLServer;
+                    bool usePlusConcat = repository.Database.DatabaseFamily == DatabaseFamily.SqlServer;
                     string concatOp = usePlusConcat ? "+" : "||";
 
                     // Determine pagination mode: with a text filter, paging is applied after filtering
@@ -312,17 +312,17 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                         {
                             throw new ApplicationException("Invalid BasePartyId parameter value.");
                         }
-                        commandFactory.AddInputParameter(command, "base_party_id", ParameterType.Int32, 4, basePartyId);
+                        commandFactory.AddInputParameter(command, "base_party_id", ParameterType.Int, 4, basePartyId);
                     }
 
                     // pg_offset is always bound because OFFSET is always in the SQL; pg_size is
                     // bound only when FETCH was added.
-                    commandFactory.AddInputParameter(command, "pg_offset", ParameterType.Int32, 4, pageOffset);
+                    commandFactory.AddInputParameter(command, "pg_offset", ParameterType.Int, 4, pageOffset);
                     if (pageSize > 0)
                     {
                         // pageSize > 0 only when there is no text filter, so parameters.Count
                         // equals pageSize here.
-                        commandFactory.AddInputParameter(command, "pg_size", ParameterType.Int32, 4, parameters.Count);
+                        commandFactory.AddInputParameter(command, "pg_size", ParameterType.Int, 4, parameters.Count);
                     }
 
                     #endregion

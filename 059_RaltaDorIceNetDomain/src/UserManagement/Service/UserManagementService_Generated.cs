@@ -31,11 +31,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       var aSettingsTables = new List<UserManagementUserAttributeTableInfo>();
       var pUserType = Repository.GetObjTypeByName("IceNet.UserManagement.User");
 
-      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To, false))
+      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.Reverse, false))
       {
         if (pPartRelType.Name.EndsWith("UserSettings"))
         {
-          var aPartRelatedTypes = pPartRelType.GetRelatedTypes(Direction.Source);
+          var aPartRelatedTypes = pPartRelType.GetRelatedTypes(Direction.From);
 
           if (aPartRelatedTypes.Length == 1 && aPartRelatedTypes[0] == pUserType)
           {
@@ -44,7 +44,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
             {
               string sSubject = pPartRelType.Name.Substring(iTypeSep + 1, pPartRelType.Name.Length - iTypeSep - 1 - "UserSettings".Length);
 
-              if (pPartRelType.CardinalityTo == Cardinality.Multiple)
+              if (pPartRelType.CardinalityTo == Cardinality.C0_n)
               {
                 var pSettingsTable = new UserManagementUserAttributeTableInfo
                 {
@@ -81,15 +81,15 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
       var pUserType = Repository.GetObjTypeByName("IceNet.UserManagement.User");
       IRelType pSettingsTable = null;
-      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To, false))
+      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.Reverse, false))
       {
         if (pPartRelType.Name.EndsWith($".{subject}UserSettings"))
         {
-          var aPartRelatedTypes = pPartRelType.GetRelatedTypes(Direction.Source);
+          var aPartRelatedTypes = pPartRelType.GetRelatedTypes(Direction.From);
 
           if (aPartRelatedTypes.Length == 1 && aPartRelatedTypes[0] == pUserType)
           {
-            if (pPartRelType.CardinalityTo == Cardinality.Multiple)
+            if (pPartRelType.CardinalityTo == Cardinality.C0_n)
             {
               pSettingsTable = pPartRelType;
             }
@@ -113,7 +113,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         var aTableRows = new List<UserManagementUserAttributeTableRowInfo>();
         if (pIceNetUser != null)
         {
-          var aRelationships = pIceNetUser.GetRelationships(pSettingsTable, RelDirection.Out);
+          var aRelationships = pIceNetUser.GetRelationships(pSettingsTable, RelDirection.Forward);
           foreach (var pRelationship in aRelationships)
           {
             var aValues = pRelationship.GetAttrValues();
@@ -152,15 +152,15 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
       var pUserType = Repository.GetObjTypeByName("IceNet.UserManagement.User");
       IRelType pSettingsTable = null;
-      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.To, false))
+      foreach (var pPartRelType in pUserType.GetRelTypes(RelDirection.Reverse, false))
       {
         if (pPartRelType.Name.EndsWith($".{subject}UserSettings"))
         {
-          var aPartRelatedTypes = pPartRelType.GetRelatedTypes(Direction.Source);
+          var aPartRelatedTypes = pPartRelType.GetRelatedTypes(Direction.From);
 
           if (aPartRelatedTypes.Length == 1 && aPartRelatedTypes[0] == pUserType)
           {
-            if (pPartRelType.CardinalityTo == Cardinality.Multiple)
+            if (pPartRelType.CardinalityTo == Cardinality.C0_n)
             {
               pSettingsTable = pPartRelType;
             }

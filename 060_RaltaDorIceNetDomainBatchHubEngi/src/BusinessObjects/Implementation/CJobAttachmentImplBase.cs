@@ -144,28 +144,28 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
 			get
 			{
 				IJob lItem = null;
-				var lRels = GetRelationships(PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments, RelDirection.Backward);
+				var lRels = GetRelationships(PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments, RelDirection.Reverse);
 				if (lRels.Length == 1)
 					lItem = lRels[0].ObjectFrom.Cast<IJob>();
 				else if (lRels.Length > 1)
-					ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, PredefinedKeys.OBJTYPE_IceNetBatchHubJob, PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments, RelDirection.Backward);
+					ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, PredefinedKeys.OBJTYPE_IceNetBatchHubJob, PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments, RelDirection.Reverse);
 
 				if (lItem == null)
-					ExceptionUtils.ThrowBoRelationshipCardinalityMissingReference(Id, ObjType.Name, PredefinedKeys.OBJTYPE_IceNetBatchHubJob, PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments, RelDirection.Backward);
+					ExceptionUtils.ThrowBoRelationshipCardinalityMissingReference(Id, ObjType.Name, PredefinedKeys.OBJTYPE_IceNetBatchHubJob, PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments, RelDirection.Reverse);
 
 				return lItem;
 			}
 			set
 			{
 				var lRelType = Repository.GetRelTypeByName(PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments);
-				var lRels = GetRelationships(PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments, RelDirection.Backward);
+				var lRels = GetRelationships(PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments, RelDirection.Reverse);
 
 				// The old link is removed before the new one is made, so the attachment never ends
 				// up with two owning jobs.
 				if (lRels.Length == 1)
 					lRels[0].Destroy();
 				else if (lRels.Length > 1)
-					ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, PredefinedKeys.OBJTYPE_IceNetBatchHubJob, PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments, RelDirection.Backward);
+					ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, PredefinedKeys.OBJTYPE_IceNetBatchHubJob, PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments, RelDirection.Reverse);
 
 				// Null only removes the link, leaving the attachment without a job.
 				if (value != null)
@@ -180,11 +180,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
 		public bool TryGetJobAttachmentsReverse(out IJob pItem)
 		{
 			pItem = null;
-			var lRels = GetRelationships(PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments, RelDirection.Backward);	
+			var lRels = GetRelationships(PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments, RelDirection.Reverse);	
 			if (lRels.Length == 1)
 				lRels[0].ObjectFrom.TryCast(out pItem);
 			else if (lRels.Length > 1)
-				ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, PredefinedKeys.OBJTYPE_IceNetBatchHubJob, PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments, RelDirection.Backward);
+				ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, PredefinedKeys.OBJTYPE_IceNetBatchHubJob, PredefinedKeys.RELTYPE_IceNetBatchHubJobAttachments, RelDirection.Reverse);
 
 			return pItem != null;
 		}

@@ -65,7 +65,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
                 if (value)
                 {
                     if (!IsLaneAssigned)
-                        SetAttrValue("IceNet.BatchHub.Job", "Lane", RaltaDor.IceNet.Sdk.Utils.ModelUtils.GetDefaultValue(AttrValueType.Int64));
+                        SetAttrValue("IceNet.BatchHub.Job", "Lane", RaltaDor.IceNet.Sdk.Utils.ModelUtils.GetDefaultValue(AttrValueType.Integer));
                 }
                 else
                     SetAttrValue("IceNet.BatchHub.Job", "Lane", null);
@@ -109,7 +109,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
                 if (value)
                 {
                     if (!IsPriorityAssigned)
-                        SetAttrValue("IceNet.BatchHub.Job", "Priority", RaltaDor.IceNet.Sdk.Utils.ModelUtils.GetDefaultValue(AttrValueType.Int64));
+                        SetAttrValue("IceNet.BatchHub.Job", "Priority", RaltaDor.IceNet.Sdk.Utils.ModelUtils.GetDefaultValue(AttrValueType.Integer));
                 }
                 else
                     SetAttrValue("IceNet.BatchHub.Job", "Priority", null);
@@ -241,7 +241,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
                 if (value)
                 {
                     if (!IsSubmittedByAssigned)
-                        SetAttrValue("IceNet.BatchHub.Job", "SubmittedBy", RaltaDor.IceNet.Sdk.Utils.ModelUtils.GetDefaultValue(AttrValueType.AUTO));
+                        SetAttrValue("IceNet.BatchHub.Job", "SubmittedBy", RaltaDor.IceNet.Sdk.Utils.ModelUtils.GetDefaultValue(AttrValueType.String));
                 }
                 else
                     SetAttrValue("IceNet.BatchHub.Job", "SubmittedBy", null);
@@ -373,7 +373,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
                 if (value)
                 {
                     if (!IsProcessedByAssigned)
-                        SetAttrValue("IceNet.BatchHub.Job", "ProcessedBy", RaltaDor.IceNet.Sdk.Utils.ModelUtils.GetDefaultValue(AttrValueType.AUTO));
+                        SetAttrValue("IceNet.BatchHub.Job", "ProcessedBy", RaltaDor.IceNet.Sdk.Utils.ModelUtils.GetDefaultValue(AttrValueType.String));
                 }
                 else
                     SetAttrValue("IceNet.BatchHub.Job", "ProcessedBy", null);

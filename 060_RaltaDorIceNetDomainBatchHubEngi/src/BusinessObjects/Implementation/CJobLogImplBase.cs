@@ -139,27 +139,27 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
             {
                 IJob lResult = null;
                 // JobLog is the target of the relationship, so the Job is ObjectFrom.
-                IRelationship[] lRelationships = GetRelationships("IceNet.BatchHub.JobLog", RelDirection.Backward);
+                IRelationship[] lRelationships = GetRelationships("IceNet.BatchHub.JobLog", RelDirection.Reverse);
                 if (lRelationships.Length == 1)
                 {
                     lResult = lRelationships[0].ObjectFrom.Cast<IJob>();
                 }
                 else if (lRelationships.Length > 1)
                 {
-                    ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.Job",  "IceNet.BatchHub.JobLog", RelDirection.Backward);
+                    ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.Job",  "IceNet.BatchHub.JobLog", RelDirection.Reverse);
                 }
                 // Reached with null both when no relationship exists and when the source is not an
                 // IJob.
                 if (lResult == null)
                 {
-                    ExceptionUtils.ThrowBoRelationshipCardinalityMissingReference(Id, ObjType.Name, "IceNet.BatchHub.Job", "IceNet.BatchHub.JobLog", RelDirection.Backward);
+                    ExceptionUtils.ThrowBoRelationshipCardinalityMissingReference(Id, ObjType.Name, "IceNet.BatchHub.Job", "IceNet.BatchHub.JobLog", RelDirection.Reverse);
                 }
                 return lResult;
             }
             set
             {
                 var lRelType = Repository.GetRelTypeByName("IceNet.BatchHub.JobLog");
-                IRelationship[] lRelationships = GetRelationships("IceNet.BatchHub.JobLog", RelDirection.Backward);
+                IRelationship[] lRelationships = GetRelationships("IceNet.BatchHub.JobLog", RelDirection.Reverse);
                 // The existing link is removed before the new one is made, keeping at most one
                 // Job; assigning null only removes it.
                 if (lRelationships.Length == 1)
@@ -168,7 +168,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
                 }
                 else if (lRelationships.Length > 1)
                 {
-                    ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.Job", "IceNet.BatchHub.JobLog", RelDirection.Backward);
+                    ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.Job", "IceNet.BatchHub.JobLog", RelDirection.Reverse);
                 }
                 if (value != null)
                 {
@@ -182,7 +182,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
         public bool TryGetJobLogReverse(out IJob pItem)
         {
             pItem = null;
-            IRelationship[] lRelationships = GetRelationships("IceNet.BatchHub.JobLog", RelDirection.Backward);
+            IRelationship[] lRelationships = GetRelationships("IceNet.BatchHub.JobLog", RelDirection.Reverse);
             // Unlike the getter, no relationship or a failed cast just returns false; only more
             // than one relationship is reported.
             if (lRelationships.Length == 1)
@@ -191,7 +191,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
             }
             else if(lRelationships.Length > 1)
             {
-                ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.Job", "IceNet.BatchHub.JobLog", RelDirection.Backward);
+                ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.Job", "IceNet.BatchHub.JobLog", RelDirection.Reverse);
             }
             return pItem != null;
         }

@@ -44,7 +44,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
                         {
                             if (!this.IsRetentionPeriodAssigned)
                             {
-                                SetAttrValue("IceNet.BatchHub.QueueConfig", "RetentionPeriod", ModelUtils.GetDefaultValue(AttrValueType.STRING));
+                                SetAttrValue("IceNet.BatchHub.QueueConfig", "RetentionPeriod", ModelUtils.GetDefaultValue(AttrValueType.String));
                             }
                         }
                         else { SetAttrValue("IceNet.BatchHub.QueueConfig", "RetentionPeriod", null); }
@@ -76,7 +76,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
                         {
                             if (!this.IsRetentionPeriodWarningAssigned)
                             {
-                                SetAttrValue("IceNet.BatchHub.QueueConfig", "RetentionPeriodWarning", ModelUtils.GetDefaultValue(AttrValueType.STRING));
+                                SetAttrValue("IceNet.BatchHub.QueueConfig", "RetentionPeriodWarning", ModelUtils.GetDefaultValue(AttrValueType.String));
                             }
                         }
                         else { SetAttrValue("IceNet.BatchHub.QueueConfig", "RetentionPeriodWarning", null); }
@@ -101,7 +101,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
                         {
                             if (!this.IsRetentionPeriodErrorAssigned)
                             {
-                                SetAttrValue("IceNet.BatchHub.QueueConfig", "RetentionPeriodError", ModelUtils.GetDefaultValue(AttrValueType.STRING));
+                                SetAttrValue("IceNet.BatchHub.QueueConfig", "RetentionPeriodError", ModelUtils.GetDefaultValue(AttrValueType.String));
                             }
                         }
                         else { SetAttrValue("IceNet.BatchHub.QueueConfig", "RetentionPeriodError", null); }
@@ -126,7 +126,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
                         {
                             if (!this.IsPollingIntervalAssigned)
                             {
-                                SetAttrValue("IceNet.BatchHub.QueueConfig", "PollingInterval", ModelUtils.GetDefaultValue(AttrValueType.STRING));
+                                SetAttrValue("IceNet.BatchHub.QueueConfig", "PollingInterval", ModelUtils.GetDefaultValue(AttrValueType.String));
                             }
                         }
                         else { SetAttrValue("IceNet.BatchHub.QueueConfig", "PollingInterval", null); }
@@ -151,7 +151,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
                         {
                             if (!this.IsProcessingDurationAssigned)
                             {
-                                SetAttrValue("IceNet.BatchHub.QueueConfig", "ProcessingDuration", ModelUtils.GetDefaultValue(AttrValueType.STRING));
+                                SetAttrValue("IceNet.BatchHub.QueueConfig", "ProcessingDuration", ModelUtils.GetDefaultValue(AttrValueType.String));
                             }
                         }
                         else { SetAttrValue("IceNet.BatchHub.QueueConfig", "ProcessingDuration", null); }
@@ -181,7 +181,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
                             {
                                 // Uses the BOOLEAN default, unlike the string attributes, which
                                 // use the STRING default.
-                                SetAttrValue("IceNet.BatchHub.QueueConfig", "SchedulingLock", ModelUtils.GetDefaultValue(AttrValueType.BOOLEAN));
+                                SetAttrValue("IceNet.BatchHub.QueueConfig", "SchedulingLock", ModelUtils.GetDefaultValue(AttrValueType.Bool));
                             }
                         }
                         else { SetAttrValue("IceNet.BatchHub.QueueConfig", "SchedulingLock", null); }
@@ -206,7 +206,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
                         {
                             if (!this.IsSchedulingTimeslotTimezoneAssigned)
                             {
-                                SetAttrValue("IceNet.BatchHub.QueueConfig", "SchedulingTimeslotTimezone", ModelUtils.GetDefaultValue(AttrValueType.STRING));
+                                SetAttrValue("IceNet.BatchHub.QueueConfig", "SchedulingTimeslotTimezone", ModelUtils.GetDefaultValue(AttrValueType.String));
                             }
                         }
                         else { SetAttrValue("IceNet.BatchHub.QueueConfig", "SchedulingTimeslotTimezone", null); }
@@ -501,7 +501,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
                                 var attrDef = attrDefs[i];
                                 // Only table-stored definitions count here, so scalar attributes
                                 // never appear in AdditionalAttributes.
-                                if (attrDef.StorageType == AttrStorageType.TABLE_ATTR)
+                                if (attrDef.StorageType == AttrStorageType.Table)
                                 {
                                         if (attrDef.ObjType.Name == "IceNet.BatchHub.QueueConfig" && attrDef.Name ==  "SchedulingTimeslotDay")
                                         {

@@ -193,7 +193,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
 			get
 			{
 				IWorkerStatus retVal = null;
-				var rels = GetRelationships("IceNet.BatchHub.WorkerStatus", RelDirection.Outgoing);
+				var rels = GetRelationships("IceNet.BatchHub.WorkerStatus", RelDirection.Forward);
 
 				// Zero relationships give null. More than one breaks the single-reference rule and
 				// throws.
@@ -203,7 +203,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
 				}
 				else if (rels.Length > 1)
 				{
-				    ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.WorkerStatus", "IceNet.BatchHub.WorkerStatus", RelDirection.Outgoing);
+				    ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.WorkerStatus", "IceNet.BatchHub.WorkerStatus", RelDirection.Forward);
 				}
 
 				return retVal;
@@ -212,7 +212,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
 			set
 			{
 				var reltype = Repository.GetRelTypeByName("IceNet.BatchHub.WorkerStatus");
-				var rels = GetRelationships("IceNet.BatchHub.WorkerStatus", RelDirection.Outgoing);
+				var rels = GetRelationships("IceNet.BatchHub.WorkerStatus", RelDirection.Forward);
 
 				// The current link is removed first, so at most one outgoing link exists.
 				// Assigning null only removes it.
@@ -222,7 +222,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
 				}
 				else if (rels.Length > 1)
 				{
-				    ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.WorkerStatus", "IceNet.BatchHub.WorkerStatus", RelDirection.Outgoing);
+				    ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.WorkerStatus", "IceNet.BatchHub.WorkerStatus", RelDirection.Forward);
 				}
 
 				if (value != null)

@@ -165,7 +165,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
 				IWorkerConfig retVal = null;
 				// This is the same relationship type the configuration follows as outgoing, read
 				// here from the other end.
-				var rels = GetRelationships("IceNet.BatchHub.WorkerStatus", RelDirection.Incoming);
+				var rels = GetRelationships("IceNet.BatchHub.WorkerStatus", RelDirection.Reverse);
 
 				if (rels.Length == 1)
 				{
@@ -173,14 +173,14 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
 				}
 				else if (rels.Length > 1)
 				{
-				    ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.WorkerConfig", "IceNet.BatchHub.WorkerStatus", RelDirection.Incoming);
+				    ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.WorkerConfig", "IceNet.BatchHub.WorkerStatus", RelDirection.Reverse);
 				}
 
 				// Unlike the configuration side, a missing link throws here, because a status must
 				// have a configuration. Use TryGetWorkerStatusReverse where none may exist.
 				if (retVal == null)
 				{
-				    ExceptionUtils.ThrowBoRelationshipCardinalityMissingReference(Id, ObjType.Name, "IceNet.BatchHub.WorkerConfig", "IceNet.BatchHub.WorkerStatus", RelDirection.Incoming);
+				    ExceptionUtils.ThrowBoRelationshipCardinalityMissingReference(Id, ObjType.Name, "IceNet.BatchHub.WorkerConfig", "IceNet.BatchHub.WorkerStatus", RelDirection.Reverse);
 				}
 
 				return retVal;
@@ -189,7 +189,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
 			set
 			{
 				var reltype = Repository.GetRelTypeByName("IceNet.BatchHub.WorkerStatus");
-				var rels = GetRelationships("IceNet.BatchHub.WorkerStatus", RelDirection.Incoming);
+				var rels = GetRelationships("IceNet.BatchHub.WorkerStatus", RelDirection.Reverse);
 
 				// The existing incoming link is removed before the new configuration is linked,
 				// which keeps at most one.
@@ -199,7 +199,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
 				}
 				else if (rels.Length > 1)
 				{
-				    ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.WorkerConfig", "IceNet.BatchHub.WorkerStatus", RelDirection.Incoming);
+				    ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.WorkerConfig", "IceNet.BatchHub.WorkerStatus", RelDirection.Reverse);
 				}
 
 				if (value != null)
@@ -219,7 +219,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
 		public bool TryGetWorkerStatusReverse(out IWorkerConfig pItem)
 		{
 			pItem = null;
-			var rels = GetRelationships("IceNet.BatchHub.WorkerStatus", RelDirection.Incoming);
+			var rels = GetRelationships("IceNet.BatchHub.WorkerStatus", RelDirection.Reverse);
 			
 			if (rels.Length == 1)
 			{
@@ -229,7 +229,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
 			}
 			else if (rels.Length > 1)
 			{
-			    ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.WorkerConfig", "IceNet.BatchHub.WorkerStatus", RelDirection.Incoming);
+			    ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.BatchHub.WorkerConfig", "IceNet.BatchHub.WorkerStatus", RelDirection.Reverse);
 			}
 
 			return (pItem != null);

@@ -103,7 +103,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             spec.IsExactType = false;
             // Range is set to Never and authorization checks are off, so the lookup ignores the
             // caller's rights.
-            spec.Range = FindRange.Never;
+            spec.Range = FindRange.Global;
             spec.CheckAuthorization = false;
             spec.AuthorizationTarget = AuthorizedItemType.Object;
             // The empty array leaves the qualification list unchanged.

@@ -103,12 +103,12 @@ public ExpandQuerySpecification CreateSpecification()
    pQuerySpec.IsDistinct = false;
 
    // WHERE clause
-   pQuerySpec.AnchorType = ExpandAnchorType.ObjectId;
+   pQuerySpec.AnchorType = ExpandAnchorType.Any;
    pQuerySpec.CheckAuthorization = false;
-   pQuerySpec.AuthorizationTarget = AuthorizedItemType.Main;
+   pQuerySpec.AuthorizationTarget = AuthorizedItemType.Object;
 
    pQuerySpec.CheckQualifications.AddRange( new string[0] );
-   pQuerySpec.QualificationTarget = AuthorizedItemType.Main;
+   pQuerySpec.QualificationTarget = AuthorizedItemType.Object;
 
    // Every field reads from this step through StepRefIndex zero, so it must stay the first step.
    pQuerySpec.Steps.Add( new ExpandStep() );
@@ -123,36 +123,36 @@ public ExpandQuerySpecification CreateSpecification()
    // These fields are built-in item properties, hence the empty attribute names.
    pQuerySpec.Fields[0].Name = "Id";
    pQuerySpec.Fields[0].StepRefIndex = 0;
-   pQuerySpec.Fields[0].ItemType = ExpandItemType.Default;
+   pQuerySpec.Fields[0].ItemType = ExpandItemType.Object;
    pQuerySpec.Fields[0].FieldType = ExpandFieldType.Id;
    pQuerySpec.Fields[0].AttrDefDeclTypeName = "";
    pQuerySpec.Fields[0].AttrDefName = "";
    pQuerySpec.Fields.Add( new ExpandField() );
    pQuerySpec.Fields[1].Name = "Name";
    pQuerySpec.Fields[1].StepRefIndex = 0;
-   pQuerySpec.Fields[1].ItemType = ExpandItemType.Default;
+   pQuerySpec.Fields[1].ItemType = ExpandItemType.Object;
    pQuerySpec.Fields[1].FieldType = ExpandFieldType.Name;
    pQuerySpec.Fields[1].AttrDefDeclTypeName = "";
    pQuerySpec.Fields[1].AttrDefName = "";
    pQuerySpec.Fields.Add( new ExpandField() );
    pQuerySpec.Fields[2].Name = "FileName";
    pQuerySpec.Fields[2].StepRefIndex = 0;
-   pQuerySpec.Fields[2].ItemType = ExpandItemType.Default;
+   pQuerySpec.Fields[2].ItemType = ExpandItemType.Object;
    pQuerySpec.Fields[2].FieldType = ExpandFieldType.FileName;
    pQuerySpec.Fields[2].AttrDefDeclTypeName = "";
    pQuerySpec.Fields[2].AttrDefName = "";
    pQuerySpec.Fields.Add( new ExpandField() );
    pQuerySpec.Fields[3].Name = "ContentSize";
    pQuerySpec.Fields[3].StepRefIndex = 0;
-   pQuerySpec.Fields[3].ItemType = ExpandItemType.Default;
-   pQuerySpec.Fields[3].FieldType = ExpandFieldType.ContentSize;
+   pQuerySpec.Fields[3].ItemType = ExpandItemType.Object;
+   pQuerySpec.Fields[3].FieldType = ExpandFieldType.FileContentSize;
    pQuerySpec.Fields[3].AttrDefDeclTypeName = "";
    pQuerySpec.Fields[3].AttrDefName = "";
    pQuerySpec.Fields.Add( new ExpandField() );
    pQuerySpec.Fields[4].Name = "VaultId";
    pQuerySpec.Fields[4].StepRefIndex = 0;
-   pQuerySpec.Fields[4].ItemType = ExpandItemType.Default;
-   pQuerySpec.Fields[4].FieldType = ExpandFieldType.VaultId;
+   pQuerySpec.Fields[4].ItemType = ExpandItemType.Object;
+   pQuerySpec.Fields[4].FieldType = ExpandFieldType.FileContentVaultId;
    pQuerySpec.Fields[4].AttrDefDeclTypeName = "";
    pQuerySpec.Fields[4].AttrDefName = "";
    

@@ -101,54 +101,54 @@ public FindQuerySpecification CreateSpecification()
    // Where clause
    pQuerySpec.ObjTypeName = "IceNet.BatchHub.QueueConfig";
    pQuerySpec.IsExactType = true;
-   pQuerySpec.Range = FindRange.OnlyThis;
+   pQuerySpec.Range = FindRange.Global;
    pQuerySpec.CheckAuthorization = false;
-   pQuerySpec.AuthorizationTarget = AuthorizedItemType.Main;
+   pQuerySpec.AuthorizationTarget = AuthorizedItemType.Object;
 
    // Adds no qualifications; the empty array keeps the list as it was.
    pQuerySpec.CheckQualifications.AddRange( new string[0] );
-   pQuerySpec.QualificationTarget = AuthorizedItemType.Main;
+   pQuerySpec.QualificationTarget = AuthorizedItemType.Object;
 
    // SELECT clause
    pQuerySpec.Fields.Add( new FindField() );
    pQuerySpec.Fields[0].Name = "Name";
-   pQuerySpec.Fields[0].ItemType  = FindItemType.Default;
+   pQuerySpec.Fields[0].ItemType  = FindItemType.Object;
    pQuerySpec.Fields[0].FieldType = FindFieldType.Name;
    pQuerySpec.Fields[0].AttrDefDeclTypeName = "";
    pQuerySpec.Fields[0].AttrDefName = "";
    pQuerySpec.Fields[0].Qualifications = null;
    pQuerySpec.Fields.Add( new FindField() );
    pQuerySpec.Fields[1].Name = "PollingInterval";
-   pQuerySpec.Fields[1].ItemType  = FindItemType.Default;
-   pQuerySpec.Fields[1].FieldType = FindFieldType.AttrText;
+   pQuerySpec.Fields[1].ItemType  = FindItemType.Object;
+   pQuerySpec.Fields[1].FieldType = FindFieldType.Attribute;
    pQuerySpec.Fields[1].AttrDefDeclTypeName = "IceNet.BatchHub.QueueConfig";
    pQuerySpec.Fields[1].AttrDefName = "PollingInterval";
    pQuerySpec.Fields[1].Qualifications = null;
    pQuerySpec.Fields.Add( new FindField() );
    pQuerySpec.Fields[2].Name = "RetentionPeriod";
-   pQuerySpec.Fields[2].ItemType  = FindItemType.Default;
-   pQuerySpec.Fields[2].FieldType = FindFieldType.AttrText;
+   pQuerySpec.Fields[2].ItemType  = FindItemType.Object;
+   pQuerySpec.Fields[2].FieldType = FindFieldType.Attribute;
    pQuerySpec.Fields[2].AttrDefDeclTypeName = "IceNet.BatchHub.QueueConfig";
    pQuerySpec.Fields[2].AttrDefName = "RetentionPeriod";
    pQuerySpec.Fields[2].Qualifications = null;
    pQuerySpec.Fields.Add( new FindField() );
    pQuerySpec.Fields[3].Name = "RetentionPeriodWarning";
-   pQuerySpec.Fields[3].ItemType  = FindItemType.Default;
-   pQuerySpec.Fields[3].FieldType = FindFieldType.AttrText;
+   pQuerySpec.Fields[3].ItemType  = FindItemType.Object;
+   pQuerySpec.Fields[3].FieldType = FindFieldType.Attribute;
    pQuerySpec.Fields[3].AttrDefDeclTypeName = "IceNet.BatchHub.QueueConfig";
    pQuerySpec.Fields[3].AttrDefName = "RetentionPeriodWarning";
    pQuerySpec.Fields[3].Qualifications = null;
    pQuerySpec.Fields.Add( new FindField() );
    pQuerySpec.Fields[4].Name = "RetentionPeriodError";
-   pQuerySpec.Fields[4].ItemType  = FindItemType.Default;
-   pQuerySpec.Fields[4].FieldType = FindFieldType.AttrText;
+   pQuerySpec.Fields[4].ItemType  = FindItemType.Object;
+   pQuerySpec.Fields[4].FieldType = FindFieldType.Attribute;
    pQuerySpec.Fields[4].AttrDefDeclTypeName = "IceNet.BatchHub.QueueConfig";
    pQuerySpec.Fields[4].AttrDefName = "RetentionPeriodError";
    pQuerySpec.Fields[4].Qualifications = null;
    pQuerySpec.Fields.Add( new FindField() );
    pQuerySpec.Fields[5].Name = "SchedulingLock";
-   pQuerySpec.Fields[5].ItemType  = FindItemType.Default;
-   pQuerySpec.Fields[5].FieldType = FindFieldType.AttrText;
+   pQuerySpec.Fields[5].ItemType  = FindItemType.Object;
+   pQuerySpec.Fields[5].FieldType = FindFieldType.Attribute;
    pQuerySpec.Fields[5].AttrDefDeclTypeName = "IceNet.BatchHub.QueueConfig";
    pQuerySpec.Fields[5].AttrDefName = "SchedulingLock";
    pQuerySpec.Fields[5].Qualifications = null;

@@ -70,7 +70,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQSpec.IsDistinct = false;
             pFQSpec.ObjTypeName = "";
             pFQSpec.IsExactType = true;
-            pFQSpec.Range = FindRange.Latest;
+            pFQSpec.Range = FindRange.Global;
             pFQSpec.CheckAuthorization = false;
             pFQSpec.AuthorizationTarget = AuthorizedItemType.Object;
             pFQSpec.CheckQualifications.AddRange(new string[0]);

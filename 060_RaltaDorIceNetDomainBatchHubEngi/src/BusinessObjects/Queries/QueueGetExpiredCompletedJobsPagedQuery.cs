@@ -129,7 +129,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQSpec.IsDistinct = false;
             pFQSpec.ObjTypeName = "";
             pFQSpec.IsExactType = true;
-            pFQSpec.Range = FindRange.Latest;
+            pFQSpec.Range = FindRange.Global;
             pFQSpec.CheckAuthorization = false;
             pFQSpec.AuthorizationTarget = AuthorizedItemType.Object;
             pFQSpec.CheckQualifications.AddRange(new string[0]);
@@ -160,11 +160,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQSpec.Constraints.Add(new FindConstraint());
             pFQSpec.Constraints[2].Name = "";
             pFQSpec.Constraints[2].ItemType = FindItemType.Object;
-            pFQSpec.Constraints[2].FieldType = FindFieldType.Changedon;
+            pFQSpec.Constraints[2].FieldType = FindFieldType.ChangedOn;
             pFQSpec.Constraints[2].AttrDefDeclTypeName = "";
             pFQSpec.Constraints[2].AttrDefName = "";
             pFQSpec.Constraints[2].Qualifications = null;
-            pFQSpec.Constraints[2].ConstraintType = FindConstraintType.GreaterThan;
+            pFQSpec.Constraints[2].ConstraintType = FindConstraintType.Greater;
             pFQSpec.Constraints[2].Parameter0Name = "changedOn";
             pFQSpec.Constraints[2].Parameter1Name = "";
 
@@ -177,7 +177,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQSpec.Constraints[3].AttrDefDeclTypeName = "";
             pFQSpec.Constraints[3].AttrDefName = "";
             pFQSpec.Constraints[3].Qualifications = null;
-            pFQSpec.Constraints[3].ConstraintType = FindConstraintType.GreaterThanOrEqual;
+            pFQSpec.Constraints[3].ConstraintType = FindConstraintType.GreaterOrEqual;
             pFQSpec.Constraints[3].Parameter0Name = "currentObjectId";
             pFQSpec.Constraints[3].Parameter1Name = "";
 
@@ -196,7 +196,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQSpec.Fields.Add(new FindField());
             pFQSpec.Fields[1].Name = "JobObject";
             pFQSpec.Fields[1].ItemType = FindItemType.Object;
-            pFQSpec.Fields[1].FieldType = FindFieldType.Loadobject;
+            pFQSpec.Fields[1].FieldType = FindFieldType.Object;
             pFQSpec.Fields[1].AttrDefDeclTypeName = "";
             pFQSpec.Fields[1].AttrDefName = "";
             pFQSpec.Fields[1].Qualifications = null;

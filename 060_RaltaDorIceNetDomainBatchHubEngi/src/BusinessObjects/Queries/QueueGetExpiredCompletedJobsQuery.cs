@@ -115,7 +115,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQSpec.IsDistinct = false;
             pFQSpec.ObjTypeName = "";
             pFQSpec.IsExactType = true;
-            pFQSpec.Range = FindRange.Latest;
+            pFQSpec.Range = FindRange.Global;
             pFQSpec.CheckAuthorization = false;
             pFQSpec.AuthorizationTarget = AuthorizedItemType.Object;
             pFQSpec.CheckQualifications.AddRange(new string[0]);
@@ -148,18 +148,18 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQSpec.Constraints.Add(new FindConstraint());
             pFQSpec.Constraints[2].Name = "";
             pFQSpec.Constraints[2].ItemType = FindItemType.Object;
-            pFQSpec.Constraints[2].FieldType = FindFieldType.Changedon;
+            pFQSpec.Constraints[2].FieldType = FindFieldType.ChangedOn;
             pFQSpec.Constraints[2].AttrDefDeclTypeName = "";
             pFQSpec.Constraints[2].AttrDefName = "";
             pFQSpec.Constraints[2].Qualifications = null;
-            pFQSpec.Constraints[2].ConstraintType = FindConstraintType.GreaterThan;
+            pFQSpec.Constraints[2].ConstraintType = FindConstraintType.Greater;
             pFQSpec.Constraints[2].Parameter0Name = "changedOn";
             pFQSpec.Constraints[2].Parameter1Name = "";
 
             pFQSpec.Fields.Add(new FindField());
             pFQSpec.Fields[0].Name = "JobObject";
             pFQSpec.Fields[0].ItemType = FindItemType.Object;
-            pFQSpec.Fields[0].FieldType = FindFieldType.Loadobject;
+            pFQSpec.Fields[0].FieldType = FindFieldType.Object;
             pFQSpec.Fields[0].AttrDefDeclTypeName = "";
             pFQSpec.Fields[0].AttrDefName = "";
             pFQSpec.Fields[0].Qualifications = null;

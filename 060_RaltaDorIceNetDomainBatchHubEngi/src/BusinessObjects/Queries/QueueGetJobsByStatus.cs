@@ -196,7 +196,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             spec.IsDistinct = false;
             spec.ObjTypeName = "";
             spec.IsExactType = true;
-            spec.Range = FindRange.Never;
+            spec.Range = FindRange.Global;
             spec.CheckAuthorization = false;
             spec.AuthorizationTarget = AuthorizedItemType.Object;
             spec.CheckQualifications.AddRange(new String[] { });
@@ -221,7 +221,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             spec.Fields.Add(new FindField());
             spec.Fields[1].Name = "JobObjectId";
             spec.Fields[1].ItemType = FindItemType.Object;
-            spec.Fields[1].FieldType = FindFieldType.Guid;
+            spec.Fields[1].FieldType = FindFieldType.Id;
             spec.Fields[1].AttrDefDeclTypeName = "";
             spec.Fields[1].AttrDefName = "";
             spec.Fields[1].Qualifications = null;

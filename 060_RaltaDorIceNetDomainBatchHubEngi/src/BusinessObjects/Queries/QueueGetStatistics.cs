@@ -108,7 +108,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             spec.IsDistinct = false;
             spec.ObjTypeName = "";
             spec.IsExactType = true;
-            spec.Range = FindRange.Never;
+            spec.Range = FindRange.Global;
             spec.CheckAuthorization = false;
             spec.AuthorizationTarget = AuthorizedItemType.Object;
             spec.CheckQualifications.AddRange(new String[] { });
@@ -116,7 +116,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             spec.Fields.Add(new FindField());
             spec.Fields[0].Name = "JobsCount";
             spec.Fields[0].ItemType = FindItemType.Object;
-            spec.Fields[0].FieldType = FindFieldType.Guid;
+            spec.Fields[0].FieldType = FindFieldType.Id;
             spec.Fields[0].AttrDefDeclTypeName = "";
             spec.Fields[0].AttrDefName = "";
             spec.Fields[0].Qualifications = null;

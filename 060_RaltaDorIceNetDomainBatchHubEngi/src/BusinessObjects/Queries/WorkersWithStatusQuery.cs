@@ -121,7 +121,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQSpec.IsDistinct = false;
             pFQSpec.ObjTypeName = "IceNet.BatchHub.WorkerConfig";
             pFQSpec.IsExactType = true;
-            pFQSpec.Range = FindRange.Latest;
+            pFQSpec.Range = FindRange.Global;
             pFQSpec.CheckAuthorization = false;
             pFQSpec.AuthorizationTarget = AuthorizedItemType.Object;
             pFQSpec.CheckQualifications.AddRange(new string[0]);
@@ -161,7 +161,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQSpec.Fields[3].AddSteps = new System.Collections.Generic.List<FindAddStep>();
             pFQSpec.Fields[3].AddSteps.Add(new FindAddStep());
             pFQSpec.Fields[3].AddSteps[0].RelTypeName = "IceNet.BatchHub.WorkerStatus";
-            pFQSpec.Fields[3].AddSteps[0].RelDirection = RelDirection.Source;
+            pFQSpec.Fields[3].AddSteps[0].RelDirection = RelDirection.Forward;
             pFQSpec.Fields[3].ItemType = FindItemType.Object;
             pFQSpec.Fields[3].FieldType = FindFieldType.Attribute;
             pFQSpec.Fields[3].AttrDefDeclTypeName = "IceNet.BatchHub.WorkerStatus";

@@ -168,7 +168,7 @@ namespace RaltaDor.IceNet.Domain.Reporting.UI.Controls
 				DropDownList pDropDownList = null;
 				switch (pReportParam.Type)
 				{
-					case AttrValueType.BOOL:
+					case AttrValueType.Bool:
 						pDropDownList = new DropDownList();
 						if (EnableEmptyEnumerations)
 							pDropDownList.Items.Add(new ListItem("?", "?"));
@@ -180,7 +180,7 @@ namespace RaltaDor.IceNet.Domain.Reporting.UI.Controls
 						pValueCell.Controls.Add(pDropDownList);
 						m_mapParamDropDownList.Add(pReportParam.Name, pDropDownList);
 						break;
-					case AttrValueType.ENUM:
+					case AttrValueType.Enum:
 						pDropDownList = new DropDownList();
 						pDropDownList.CssClass = "ice_input";
 						pDropDownList.Style["width"] = "20em";
@@ -443,7 +443,7 @@ namespace RaltaDor.IceNet.Domain.Reporting.UI.Controls
 			private bool ValidateValueType(string value)
 			{
 				bool bValid = true;
-				if (m_pType == AttrValueType.INT)
+				if (m_pType == AttrValueType.Integer)
 				{
 					try
 					{
@@ -465,7 +465,7 @@ namespace RaltaDor.IceNet.Domain.Reporting.UI.Controls
 						bValid = false;
 					}
 				}
-				else if (m_pType == AttrValueType.ENUM)
+				else if (m_pType == AttrValueType.Enum)
 				{
 
 				}

@@ -28,15 +28,15 @@ namespace RaltaDor.IceNet.Sdk.Database.Query {
             // The parameters are cast to InstantiatedSubtypes2QueryParameters, while GetParameters
             // returns InstantiatedSubtypesQueryParameters.
             return new Parameter[] {
-                        new Parameter("objtypeid", AttrValueType.STRING, true, ((InstantiatedSubtypes2QueryParameters) pParameters).ObjTypeId),
-                        new Parameter("folderid", AttrValueType.STRING, true, ((InstantiatedSubtypes2QueryParameters) pParameters).FolderId)
+                        new Parameter("objtypeid", AttrValueType.String, true, ((InstantiatedSubtypes2QueryParameters) pParameters).ObjTypeId),
+                        new Parameter("folderid", AttrValueType.String, true, ((InstantiatedSubtypes2QueryParameters) pParameters).FolderId)
                     };
         }
         protected override DbTableColumn[] GetDbTableSchema() {
             return new DbTableColumn[] {
-                        new DbTableColumn("ObjTypeId", AttrValueType.STRING),
-                        new DbTableColumn("ObjTypeName", AttrValueType.STRING),
-                        new DbTableColumn("ObjTypeDisplayName", AttrValueType.STRING)
+                        new DbTableColumn("ObjTypeId", AttrValueType.String),
+                        new DbTableColumn("ObjTypeName", AttrValueType.String),
+                        new DbTableColumn("ObjTypeDisplayName", AttrValueType.String)
                     };
         }
     }

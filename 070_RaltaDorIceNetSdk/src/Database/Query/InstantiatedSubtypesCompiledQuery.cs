@@ -23,20 +23,20 @@ namespace RaltaDor.IceNet.Sdk.Database.Query {
             // throw a NullReferenceException.
             InstantiatedSubtypesQueryParameters queryParameters = (pParameters as InstantiatedSubtypesQueryParameters);
             DbTable result = null;
-            if ((pRepository.Database.DatabaseFamily == DatabaseFamily.OraclePlSql)) {
+            if ((pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle)) {
                 IDbCommand cmdInstantiatedSubtypes = pCommandFactory.CreateCommand(pOpenConnection);
                 // Oracle takes : as its bind-variable prefix, so every @ in the SQL text is
                 // replaced.
                 cmdInstantiatedSubtypes.CommandText = m_sql.Replace("@", ":");
                 // Both ids are parsed with int.Parse, so a non-numeric id throws FormatException
                 // before the query runs.
-                pCommandFactory.AddInputParameter(cmdInstantiatedSubtypes, ":objtypeid", ParameterType.DBNUMBER, 4, int.Parse(queryParameters.ObjTypeId));
-                pCommandFactory.AddInputParameter(cmdInstantiatedSubtypes, ":folderid", ParameterType.DBNUMBER, 4, int.Parse(queryParameters.FolderId));
+                pCommandFactory.AddInputParameter(cmdInstantiatedSubtypes, ":objtypeid", ParameterType.Int, 4, int.Parse(queryParameters.ObjTypeId));
+                pCommandFactory.AddInputParameter(cmdInstantiatedSubtypes, ":folderid", ParameterType.Int, 4, int.Parse(queryParameters.FolderId));
                 using (var dr = cmdInstantiatedSubtypes.ExecuteReader()) {
                     result = (new DbTable(new DbTableColumn[] {
-                                        new DbTableColumn("ObjTypeId", AttrValueType.STRING),
-                                        new DbTableColumn("ObjTypeName", AttrValueType.STRING),
-                                        new DbTableColumn("ObjTypeDisplayName", AttrValueType.STRING)}));
+                                        new DbTableColumn("ObjTypeId", AttrValueType.String),
+                                        new DbTableColumn("ObjTypeName", AttrValueType.String),
+                                        new DbTableColumn("ObjTypeDisplayName", AttrValueType.String)}));
                     while (dr.Read()) {
                         // The type id is read as Int32 and formatted with the invariant culture to
                         // match the string column. A null name or display name makes GetString
@@ -48,16 +48,16 @@ namespace RaltaDor.IceNet.Sdk.Database.Query {
                         result.Rows.Add(new DbTableRow(values));
                     }
                 }
-            } else if ((pRepository.Database.DatabaseFamily == DatabaseFamily.MicrosoftSqlServer)) {
+            } else if ((pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)) {
                 IDbCommand cmdInstantiatedSubtypes = pCommandFactory.CreateCommand(pOpenConnection);
                 cmdInstantiatedSubtypes.CommandText = m_sql;
-                pCommandFactory.AddInputParameter(cmdInstantiatedSubtypes, "@objtypeid", ParameterType.DBNUMBER, 4, int.Parse(queryParameters.ObjTypeId));
-                pCommandFactory.AddInputParameter(cmdInstantiatedSubtypes, "@folderid", ParameterType.DBNUMBER, 4, int.Parse(queryParameters.FolderId));
+                pCommandFactory.AddInputParameter(cmdInstantiatedSubtypes, "@objtypeid", ParameterType.Int, 4, int.Parse(queryParameters.ObjTypeId));
+                pCommandFactory.AddInputParameter(cmdInstantiatedSubtypes, "@folderid", ParameterType.Int, 4, int.Parse(queryParameters.FolderId));
                 using (var dr = cmdInstantiatedSubtypes.ExecuteReader()) {
                     result = (new DbTable(new DbTableColumn[] {
-                                        new DbTableColumn("ObjTypeId", AttrValueType.STRING),
-                                        new DbTableColumn("ObjTypeName", AttrValueType.STRING),
-                                        new DbTableColumn("ObjTypeDisplayName", AttrValueType.STRING)}));
+                                        new DbTableColumn("ObjTypeId", AttrValueType.String),
+                                        new DbTableColumn("ObjTypeName", AttrValueType.String),
+                                        new DbTableColumn("ObjTypeDisplayName", AttrValueType.String)}));
                     while (dr.Read()) {
                         Object[] values = new Object[] {
                                 dr.GetInt32(0).ToString(CultureInfo.InvariantCulture),

@@ -99,8 +99,8 @@ ORDER BY   ot.c_name";
                 // the type name.
                 DbTableColumn[] schema = new DbTableColumn[]
                 {
-                    new DbTableColumn("ObjTypeName", AttrValueType.AttrTypeString),
-                    new DbTableColumn("Count", AttrValueType.AttrTypeInt)
+                    new DbTableColumn("ObjTypeName", AttrValueType.String),
+                    new DbTableColumn("Count", AttrValueType.Integer)
                 };
 
                 return schema;

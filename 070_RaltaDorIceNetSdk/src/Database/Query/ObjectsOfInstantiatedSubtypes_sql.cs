@@ -75,9 +75,9 @@ AND             oi.c_folderid  = @folderid
         protected override ICollection<CCompiledQueryImplBase.Parameter> GetDatabaseParameters(IQueryParameters pParameters)
         {
             return new CCompiledQueryImplBase.Parameter[]
-                    { new CCompiledQueryImplBase.Parameter("objtypeid", Core.Model.AttrValueType.AttrTypeString, true,
+                    { new CCompiledQueryImplBase.Parameter("objtypeid", Core.Model.AttrValueType.String, true,
                         ((InstantiatedSubtypes2QueryParameters)pParameters).ObjTypeId),
-                      new CCompiledQueryImplBase.Parameter("folderid", Core.Model.AttrValueType.AttrTypeString, true,
+                      new CCompiledQueryImplBase.Parameter("folderid", Core.Model.AttrValueType.String, true,
                         ((InstantiatedSubtypes2QueryParameters)pParameters).FolderId)
                     };
         }
@@ -85,9 +85,9 @@ AND             oi.c_folderid  = @folderid
         protected override DbTableColumn[] GetDbTableSchema()
         {
             return new DbTableColumn[] {
-            new DbTableColumn("ObjTypeId", AttrValueType.AttrTypeString),
-            new DbTableColumn("ObjTypeName", AttrValueType.AttrTypeString),
-            new DbTableColumn("ObjTypeDisplayName", AttrValueType.AttrTypeString),
+            new DbTableColumn("ObjTypeId", AttrValueType.String),
+            new DbTableColumn("ObjTypeName", AttrValueType.String),
+            new DbTableColumn("ObjTypeDisplayName", AttrValueType.String),
         };
         }
     }

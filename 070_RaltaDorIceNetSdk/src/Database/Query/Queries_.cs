@@ -105,9 +105,9 @@ namespace RaltaDor.IceNet.Sdk.Database.Query
                     // normalize CR+LF
                     sql = sql.Replace(Environment.NewLine, "\n");
                     // replace all/{parent} statement
-                    if (findRange == FindRange.All)
+                    if (findRange == FindRange.Global)
                         sql = sql.Replace("${oi_folder_clause}", "AND oi.c_folderid = " + bindMarker + "folderid");
-                    else if (findRange == FindRange.SubHierarchy)
+                    else if (findRange == FindRange.FolderTree)
                         sql = sql.Replace("${oi_folder_clause}", "");
                     else
                         throw new ApplicationException("DeleteAllObjectsOfTypeQuerySpecification: Find Range [" + findRange.ToString() + "] is not supported.");
@@ -125,15 +125,15 @@ namespace RaltaDor.IceNet.Sdk.Database.Query
                 // Exactly one of packageid or objtypeid is bound, matching the resource picked by
                 // Scope; the other parameter field is never read.
                 if (scope == ObjectScope.Package)
-                    parameters.Add(new Parameter("packageid", AttrValueType.AttrTypeString, true, ((Parameters)pParameters).PackageId));
+                    parameters.Add(new Parameter("packageid", AttrValueType.String, true, ((Parameters)pParameters).PackageId));
                 else
-                    parameters.Add(new Parameter("objtypeid", AttrValueType.AttrTypeString, true, ((Parameters)pParameters).ObjTypeId));
+                    parameters.Add(new Parameter("objtypeid", AttrValueType.String, true, ((Parameters)pParameters).ObjTypeId));
 
                 // Mirrors the Sql getter: only the All range adds the folder clause, so only then
                 // is folderid bound. Adding a range here without adding it there would bind a name
                 // the SQL lacks.
-                if (findRange == FindRange.All)
-                    parameters.Add(new Parameter("folderid", AttrValueType.AttrTypeString, true, ((Parameters)pParameters).FolderId));
+                if (findRange == FindRange.Global)
+                    parameters.Add(new Parameter("folderid", AttrValueType.String, true, ((Parameters)pParameters).FolderId));
 
                 return parameters.ToArray();
             }
@@ -247,7 +247,7 @@ INNER JOIN      t_objtype       ot   ON  ot.c_id          = o.c_objtypeid
             {
                 // The supertype is bound only when the SQL joins on it.
                 return specificSupertype
-                    ? new Parameter[] { new Parameter("supertypeid", AttrValueType.AttrTypeString, true, ((Parameters)pParameters).SupertypeId) }
+                    ? new Parameter[] { new Parameter("supertypeid", AttrValueType.String, true, ((Parameters)pParameters).SupertypeId) }
                     : new Parameter[0];
             }
 
@@ -258,11 +258,11 @@ INNER JOIN      t_objtype       ot   ON  ot.c_id          = o.c_objtypeid
             {
                 return new DbTableColumn[]
                 {
-                    new DbTableColumn("ObjectId", AttrValueType.AttrTypeString),
-                    new DbTableColumn("ObjectName", AttrValueType.AttrTypeString),
-                    new DbTableColumn("ObjTypeId", AttrValueType.AttrTypeString),
-                    new DbTableColumn("ObjTypeName", AttrValueType.AttrTypeString),
-                    new DbTableColumn("ObjTypeDisplayName", AttrValueType.AttrTypeString),
+                    new DbTableColumn("ObjectId", AttrValueType.String),
+                    new DbTableColumn("ObjectName", AttrValueType.String),
+                    new DbTableColumn("ObjTypeId", AttrValueType.String),
+                    new DbTableColumn("ObjTypeName", AttrValueType.String),
+                    new DbTableColumn("ObjTypeDisplayName", AttrValueType.String),
                 };
             }
         }

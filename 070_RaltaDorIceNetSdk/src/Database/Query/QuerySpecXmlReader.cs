@@ -44,7 +44,7 @@ namespace RaltaDor.IceNet.Sdk.Database.Query
             // Any value other than "ObjectSet", including a missing attribute, selects
             // SingleObjectInObjectSet.
             expandSpec.AnchorType = string.Equals(xeQuery.GetAttribute("AnchorType"), "ObjectSet", StringComparison.OrdinalIgnoreCase)
-                ? ExpandAnchorType.ObjectSet : ExpandAnchorType.SingleObjectInObjectSet;
+                ? ExpandAnchorType.All : ExpandAnchorType.Any;
 
             // read query steps
             int stepRefIndex = 0;
@@ -254,7 +254,7 @@ namespace RaltaDor.IceNet.Sdk.Database.Query
                 // Each path has its own anchor type. Any value other than "ObjectSet" gives
                 // SingleObjectInObjectSet.
                 joinSpec.Paths[pathRefIndex].AnchorType = string.Equals(xePath.GetAttribute("AnchorType"), "ObjectSet", StringComparison.OrdinalIgnoreCase)
-                    ? JoinAnchorType.ObjectSet : JoinAnchorType.SingleObjectInObjectSet;
+                    ? JoinAnchorType.Set : JoinAnchorType.OneObject;
 
                 // Step indexes restart at zero for every path, so a step is identified by its path
                 // index plus its step index.
@@ -587,7 +587,7 @@ namespace RaltaDor.IceNet.Sdk.Database.Query
         /// </summary>
         private static RelDirection ParseDirection(System.Xml.XmlElement xeEntity, string dirAttr, string relDirAttr)
         {
-            RelDirection direction = RelDirection.Out;
+            RelDirection direction = RelDirection.Forward;
             // RelDirection takes precedence when both attributes are present. Direction is only
             // consulted when RelDirection is absent.
             if (xeEntity.HasAttribute(relDirAttr))
@@ -597,8 +597,8 @@ namespace RaltaDor.IceNet.Sdk.Database.Query
             else if (xeEntity.HasAttribute(dirAttr))
             {
                 // Direction.Asc maps to Out. Every other Direction value maps to In.
-                direction = (Direction)Enum.Parse(typeof(Direction), xeEntity.GetAttribute(dirAttr)) == Direction.Asc ?
-                    RelDirection.Out : RelDirection.In;
+                direction = (Direction)Enum.Parse(typeof(Direction), xeEntity.GetAttribute(dirAttr)) == Direction.From ?
+                    RelDirection.Forward : RelDirection.Reverse;
             }
             else
             {

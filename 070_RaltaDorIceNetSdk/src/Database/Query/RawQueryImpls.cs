@@ -71,15 +71,15 @@ AND             oi.c_folderid  = @folderid
 
                 // The ids arrive as strings and are parsed to 4-byte integers; a null or
                 // non-numeric id throws before the command runs.
-                commandFactory.AddInputParameter(command, ":objtypeid", ParameterType.PAR_IN, 4, Int32.Parse(parameters.ObjTypeId));
-                commandFactory.AddInputParameter(command, ":folderid", ParameterType.PAR_IN, 4, Int32.Parse(parameters.FolderId));
+                commandFactory.AddInputParameter(command, ":objtypeid", ParameterType.Int, 4, Int32.Parse(parameters.ObjTypeId));
+                commandFactory.AddInputParameter(command, ":folderid", ParameterType.Int, 4, Int32.Parse(parameters.FolderId));
 
                 using (IDataReader reader = command.ExecuteReader())
                 {
                     querytable = new DbTable(new DbTableColumn[] {
-                        new DbTableColumn("ObjTypeId", AttrValueType.AttrTypeString),
-                        new DbTableColumn("ObjTypeName", AttrValueType.AttrTypeString),
-                        new DbTableColumn("ObjTypeDisplayName", AttrValueType.AttrTypeString),
+                        new DbTableColumn("ObjTypeId", AttrValueType.String),
+                        new DbTableColumn("ObjTypeName", AttrValueType.String),
+                        new DbTableColumn("ObjTypeDisplayName", AttrValueType.String),
                     });
 
                     while (reader.Read())
@@ -96,20 +96,20 @@ AND             oi.c_folderid  = @folderid
                     }
                 }
             }
-            else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MSSQL)
+            else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
             {
                 IDbCommand command = commandFactory.CreateCommand(pConnection);
                 command.CommandText = sqlSelectDisregardAccess;
 
-                commandFactory.AddInputParameter(command, "@objtypeid", ParameterType.PAR_IN, 4, Int32.Parse(parameters.ObjTypeId));
-                commandFactory.AddInputParameter(command, "@folderid", ParameterType.PAR_IN, 4, Int32.Parse(parameters.FolderId));
+                commandFactory.AddInputParameter(command, "@objtypeid", ParameterType.Int, 4, Int32.Parse(parameters.ObjTypeId));
+                commandFactory.AddInputParameter(command, "@folderid", ParameterType.Int, 4, Int32.Parse(parameters.FolderId));
 
                 using (IDataReader reader = command.ExecuteReader())
                 {
                     querytable = new DbTable(new DbTableColumn[] {
-                        new DbTableColumn("ObjTypeId", AttrValueType.AttrTypeString),
-                        new DbTableColumn("ObjTypeName", AttrValueType.AttrTypeString),
-                        new DbTableColumn("ObjTypeDisplayName", AttrValueType.AttrTypeString),
+                        new DbTableColumn("ObjTypeId", AttrValueType.String),
+                        new DbTableColumn("ObjTypeName", AttrValueType.String),
+                        new DbTableColumn("ObjTypeDisplayName", AttrValueType.String),
                     });
 
                     while (reader.Read())

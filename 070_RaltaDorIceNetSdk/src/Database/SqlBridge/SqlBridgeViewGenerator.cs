@@ -122,7 +122,7 @@ namespace RaltaDor.IceNet.Sdk.Database.SqlBridge
           // Only attributes with Index storage become view columns; all others are left out.
           attr_defs = Array.FindAll(attr_defs, delegate(IAttrDef ad)
           {
-            return ad.StorageType == AttrStorageType.Index;
+            return ad.StorageType == AttrStorageType.Standard;
           });
 
           sb.AppendLine("-- Object Type [" + obj_type.Name + "]");
@@ -181,7 +181,7 @@ namespace RaltaDor.IceNet.Sdk.Database.SqlBridge
           {
             // The value table follows the value type: Timestamp uses _date, Real uses _real,
             // Integer and Boolean use _int, and anything else uses the plain table.
-            string postfix = attr_defs[i].AttrType.ValueType == AttrValueType.Timestamp ? "_date" : (attr_defs[i].AttrType.ValueType == AttrValueType.Real ? "_real" : (attr_defs[i].AttrType.ValueType == AttrValueType.Integer || attr_defs[i].AttrType.ValueType == AttrValueType.Boolean ? "_int" : ""));
+            string postfix = attr_defs[i].AttrType.ValueType == AttrValueType.DateTime ? "_date" : (attr_defs[i].AttrType.ValueType == AttrValueType.Real ? "_real" : (attr_defs[i].AttrType.ValueType == AttrValueType.Integer || attr_defs[i].AttrType.ValueType == AttrValueType.Bool ? "_int" : ""));
             // LEFT OUTER JOIN keeps objects that have no value for an attribute; that column is
             // then NULL.
             sb.AppendLine("LEFT OUTER JOIN  " + TablePrefix + "t_attrinst" + postfix + " a_" + i.ToString() + " ON a_" + i.ToString() + ".c_objid = o.c_id AND a_" + i.ToString() + ".c_attrdefid = " + attr_defs[i].Id);
@@ -259,7 +259,7 @@ namespace RaltaDor.IceNet.Sdk.Database.SqlBridge
           }
           for (int i = 0; i < attr_defs.Length; i++)
           {
-            string postfix = attr_defs[i].AttrType.ValueType == AttrValueType.Timestamp ? "_date" : (attr_defs[i].AttrType.ValueType == AttrValueType.Real ? "_real" : (attr_defs[i].AttrType.ValueType == AttrValueType.Integer || attr_defs[i].AttrType.ValueType == AttrValueType.Boolean ? "_int" : ""));
+            string postfix = attr_defs[i].AttrType.ValueType == AttrValueType.DateTime ? "_date" : (attr_defs[i].AttrType.ValueType == AttrValueType.Real ? "_real" : (attr_defs[i].AttrType.ValueType == AttrValueType.Integer || attr_defs[i].AttrType.ValueType == AttrValueType.Bool ? "_int" : ""));
             sb.AppendLine("LEFT OUTER JOIN  " + TablePrefix + "t_attrinst_r" + postfix + " a_" + i.ToString() + " ON a_" + i.ToString() + ".c_relid = r.c_id AND a_" + i.ToString() + ".c_attrdefid = " + attr_defs[i].Id);
           }
 

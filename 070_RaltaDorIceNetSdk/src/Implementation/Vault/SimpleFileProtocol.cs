@@ -114,7 +114,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
             catch (Exception exc)
             {
                 RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol,
+                    VaultProtocolErrorCode.VaultProtocolOthers,
                     string.Format("Error creating file content [UUID={0}]: {1}", contentUuid, exc.Message), 
                     "", exc);
             }
@@ -164,7 +164,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
             catch (Exception exc)
             {
                 RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol,
+                    VaultProtocolErrorCode.VaultProtocolOthers,
                     string.Format("Error starting file content [UUID={0}] creation: {1}", contentUuid, exc.Message),
                     "", exc);
             }
@@ -199,7 +199,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
                 if (!File.Exists(filePath))
                 {
                     RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol_ContentNotFound,
+                    VaultProtocolErrorCode.VaultProtocolUuidNotFound,
                     string.Format("CreateFileContentPartContinue failed: partial file content [UUID={0}] [CID={1}] not found.", contentUuid, correlationId),
                     "");
                 }
@@ -221,7 +221,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
             catch (Exception exc)
             {
                 RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol,
+                    VaultProtocolErrorCode.VaultProtocolOthers,
                     string.Format("Error continuing file content [UUID={0}] creation: {1}", contentUuid, exc.Message),
                     "", exc);
             }
@@ -251,7 +251,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
                 if (!File.Exists(filePathTmp))
                 {
                     RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol_ContentNotFound,
+                    VaultProtocolErrorCode.VaultProtocolUuidNotFound,
                     string.Format("CreateFileContentPartComplete failed: partial file content [UUID={0}] [CID={1}] not found.", contentUuid, correlationId),
                     "");
                 }
@@ -268,7 +268,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
             catch (Exception exc)
             {
                 RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol,
+                    VaultProtocolErrorCode.VaultProtocolOthers,
                     string.Format("Error completing file content [UUID={0}] creation: {1}", contentUuid, exc.Message),
                     "", exc);
             }
@@ -306,7 +306,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
             catch (Exception exc)
             {
                 RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol,
+                    VaultProtocolErrorCode.VaultProtocolOthers,
                     string.Format("Error cancelling file content [UUID={0}] creation: {1}", contentUuid, exc.Message),
                     "", exc);
             }
@@ -341,7 +341,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
                 if (!File.Exists(filePath))
                 {
                     RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol_ContentNotFound,
+                    VaultProtocolErrorCode.VaultProtocolUuidNotFound,
                     string.Format("AppendFileContent failed: file content [UUID={0}] not found.", contentUuid),
                     "");
                 }
@@ -361,7 +361,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
             catch (Exception exc)
             {
                 RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol,
+                    VaultProtocolErrorCode.VaultProtocolOthers,
                     string.Format("Error appending to file content [UUID={0}]: {1}", contentUuid, exc.Message),
                     "", exc);
             }
@@ -385,7 +385,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
                 if (!File.Exists(filePath))
                 {
                     RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol_ContentNotFound,
+                    VaultProtocolErrorCode.VaultProtocolUuidNotFound,
                     string.Format("DeleteFileContent failed: file content [UUID={0}] not found.", contentUuid),
                     "");
                 }
@@ -399,7 +399,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
             catch (Exception exc)
             {
                 RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol,
+                    VaultProtocolErrorCode.VaultProtocolOthers,
                     string.Format("Error deleting file content [UUID={0}]: {1}", contentUuid, exc.Message),
                     "", exc);
             }
@@ -429,7 +429,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
                 if (!File.Exists(filePath))
                 {
                     RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol_ContentNotFound,
+                    VaultProtocolErrorCode.VaultProtocolUuidNotFound,
                     string.Format("RetrieveFileContent failed: file content [UUID={0}] not found.", contentUuid),
                     "");
                 }
@@ -443,7 +443,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
             catch (Exception exc)
             {
                 RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol,
+                    VaultProtocolErrorCode.VaultProtocolOthers,
                     string.Format("Error retrieving file content [UUID={0}]: {1}", contentUuid, exc.Message),
                     "", exc);
             }
@@ -475,7 +475,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
                 if (!File.Exists(filePath))
                 {
                     RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol_ContentNotFound,
+                    VaultProtocolErrorCode.VaultProtocolUuidNotFound,
                     string.Format("RetrieveFileContentPart failed: file content [UUID={0}] not found.", contentUuid),
                     "");
                 }
@@ -503,7 +503,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
             catch (Exception exc)
             {
                 RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol,
+                    VaultProtocolErrorCode.VaultProtocolOthers,
                     string.Format("Error retrieving part of file content [UUID={0}]: {1}", contentUuid, exc.Message),
                     "", exc);
             }
@@ -535,7 +535,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
                 if (!File.Exists(filePath))
                 {
                     RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol_ContentNotFound,
+                    VaultProtocolErrorCode.VaultProtocolUuidNotFound,
                     string.Format("GetFileContentSize failed: file content [UUID={0}] not found.", contentUuid),
                     "");
                 }
@@ -550,7 +550,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
             catch (Exception exc)
             {
                 RaiseVaultProtocolException(
-                    VaultProtocolErrorCode.ErrProtocol,
+                    VaultProtocolErrorCode.VaultProtocolOthers,
                     string.Format("Error retrieving file content [UUID={0}] size: {1}", contentUuid, exc.Message),
                     "", exc);
             }

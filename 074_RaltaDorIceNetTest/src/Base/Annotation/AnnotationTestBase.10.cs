@@ -30,7 +30,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             TransactionDoesNotThrow(delegate
             {
                 rootPackage = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
-                attrType = TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.STRING, "", "", rootPackage);
+                attrType = TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.String, "", "", rootPackage);
                 objType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "Object type with an annotations assigned", false, rootPackage);
                 relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.ZERO_ONE, Cardinality.ZERO_ONE, false, false, rootPackage);
                 objAttrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
@@ -184,7 +184,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             {
                 // Test package
                 package = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
-                attrType = TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.STRING, "", "", package);
+                attrType = TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.String, "", "", package);
                 annotatedType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "Object type with an annotations assigned", false, package);
                 relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.ZERO_ONE, Cardinality.ZERO_ONE, false, false, package);
                 attrDef = annotatedType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
@@ -267,7 +267,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 annotationContainerPackage.AddDependency(annotationModelPackage);
                 annotationContainerPackage.AddDependency(businessModelPackage);
 
-                attrType = TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.STRING, "", "", businessModelPackage);
+                attrType = TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.String, "", "", businessModelPackage);
                 objType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "Object type with an annotations assigned", false, businessModelPackage);
                 relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.ZERO_ONE, Cardinality.ZERO_ONE, false, false, businessModelPackage);
                 attrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
@@ -401,11 +401,11 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
 
                 annotationType = TestRepository.CreateObjType("AnnotationType", "Test Annotation Type", "", false, annotationContainerPackage);
                 annotationType.AddSupertype(AnnotationBaseType);
-                IAttrType stringAttrType = TestRepository.CreateAttrType("StringAttrType", "StringAttrType", "", AttrValueType.STRING, "", "", annotationContainerPackage);
+                IAttrType stringAttrType = TestRepository.CreateAttrType("StringAttrType", "StringAttrType", "", AttrValueType.String, "", "", annotationContainerPackage);
 
                 // Setting TABLE storage makes the attribute hold rows, which is why the values
                 // below are written through the template row and not a single value.
-                annotationType.CreateAttrDef("TableStringAttr", "StringAttr", "", stringAttrType).StorageType = AttrStorageType.TABLE;
+                annotationType.CreateAttrDef("TableStringAttr", "StringAttr", "", stringAttrType).StorageType = AttrStorageType.Table;
 
                 // A first annotation without table values sits next to the one that has them, so
                 // there is more than one annotation of this type on the target.

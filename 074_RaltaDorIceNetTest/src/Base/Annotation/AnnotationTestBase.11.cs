@@ -599,7 +599,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
 
             // The relationship type is created with no annotation on it. The test checks that the
             // package can still be destroyed.
-            this.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            this.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
 
             // Destroy the library
             // Repository will be destroyed by the "TearDown"
@@ -615,7 +615,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
 
             // Cardinality.One on both ends is used here, and a relationship type can also be an
             // annotation target.
-            var testRelationshipType = this.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            var testRelationshipType = this.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
 
             // Create annotation
             var testAnnotation = testAnnotationType.CreateAnnotation(testRelationshipType, "testAnnotation", "", testPackage);

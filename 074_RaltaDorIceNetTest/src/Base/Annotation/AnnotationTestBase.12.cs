@@ -18,7 +18,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
                 // Without this supertype the object type is not an annotation type, and creating
                 // an annotation from it is expected to fail.
                 tmbfwchkyqok.AddSupertype(tmbfwchkyqoj.ANNOTATION_TYPE);
-                tmbfwchkyqol = tmbfwchkyqoj.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.ONE, Cardinality.ONE, false, false, tmbfwchkyqoi);
+                tmbfwchkyqol = tmbfwchkyqoj.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, tmbfwchkyqoi);
                 tmbfwchkyqom = tmbfwchkyqok.CreateAnnotation(tmbfwchkyqol, "testAnnotation", "", tmbfwchkyqoi);
             }
             /// <summary>
@@ -50,7 +50,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
                 package = test.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
                 annotationType = test.TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
                 annotationType.AddSupertype(test.ANNOTATION_TYPE);
-                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.ONE, Cardinality.ONE, false, false, package);
+                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, package);
             }
             internal void CreateWithNullTarget() {
                 // The cast picks the IAnnotationTarget overload, so the null reaches the target
@@ -81,7 +81,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
                 package = test.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
                 annotationType = test.TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
                 annotationType.AddSupertype(test.ANNOTATION_TYPE);
-                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.ONE, Cardinality.ONE, false, false, package);
+                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, package);
                 annotation = annotationType.CreateAnnotation(relType, "testAnnotation", "", package);
             }
             internal void Cleanup() {
@@ -109,7 +109,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
                 relTypePackage.AddDependency(annotationTypePackage);
                 annotationType = test.TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, annotationTypePackage);
                 annotationType.AddSupertype(test.ANNOTATION_TYPE);
-                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.ONE, Cardinality.ONE, false, false, relTypePackage);
+                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, relTypePackage);
                 annotation = annotationType.CreateAnnotation(relType, "testAnnotationInObjTypePackage", "", relTypePackage);
             }
             /// <summary>
@@ -142,7 +142,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
                 annotationTypePackage.AddDependency(relTypePackage);
                 annotationType = test.TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, annotationTypePackage);
                 annotationType.AddSupertype(test.ANNOTATION_TYPE);
-                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.ONE, Cardinality.ONE, false, false, relTypePackage);
+                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, relTypePackage);
                 annotation = annotationType.CreateAnnotation(relType, "testAnnotationInAnnotationTypePackage", "", annotationTypePackage);
             }
             /// <summary>
@@ -177,7 +177,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
                 containerPackage.AddDependency(annotationTypePackage);
                 annotationType = test.TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, annotationTypePackage);
                 annotationType.AddSupertype(test.ANNOTATION_TYPE);
-                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.ONE, Cardinality.ONE, false, false, relTypePackage);
+                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, relTypePackage);
                 annotation = annotationType.CreateAnnotation(relType, "testAnnotationInContainerPackage", "", containerPackage);
             }
             /// <summary>
@@ -206,7 +206,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
 
             internal void Setup() {
                 package = test.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
-                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.ONE, Cardinality.ONE, false, false, package);
+                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, package);
                 annotationTypeToFind = test.TestRepository.CreateObjType("TestAnnotationTypeToFind", "Test Annotation Type to Find", "", false, package);
                 annotationTypeToFind.AddSupertype(test.ANNOTATION_TYPE);
                 annotationToFind = annotationTypeToFind.CreateAnnotation(relType, "testAnnotation", "", package);
@@ -235,7 +235,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
                 package = test.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
                 annotationType = test.TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
                 annotationType.AddSupertype(test.ANNOTATION_TYPE);
-                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.ONE, Cardinality.ONE, false, false, package);
+                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, package);
                 annotation = annotationType.CreateAnnotation(relType, "testAnnotation", "", package);
             }
             internal void Cleanup() {
@@ -277,7 +277,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
             internal void Setup() {
                 package = test.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
                 objType = test.TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
-                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.ONE, Cardinality.ONE, false, false, package);
+                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, package);
             }
             internal void Cleanup() {
                 package.Destroy();
@@ -297,7 +297,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
 
             internal void Setup() {
                 package = test.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
-                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.ONE, Cardinality.ONE, false, false, package);
+                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, package);
             }
             internal void GetByType() {
                 relType.GetAnnotations(annotationType);
@@ -343,7 +343,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
                 package = test.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
                 annotationType = test.TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
                 annotationType.AddSupertype(test.ANNOTATION_TYPE);
-                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.ONE, Cardinality.ONE, false, false, package);
+                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, package);
                 annotation = annotationType.CreateAnnotation(relType, "testAnnotation", "", package);
             }
             internal void Cleanup() {
@@ -366,9 +366,9 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
                 package = test.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
                 annotationType = test.TestRepository.CreateObjType("TestAnnotationWithAttributes", "Test Annotation Type With Attributes", "", false, package);
                 annotationType.AddSupertype(test.ANNOTATION_TYPE);
-                IAttrType attrType = test.TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.STRING, "", "", package);
+                IAttrType attrType = test.TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", package);
                 annotationType.CreateAttrDef("TestStringAttribute", "Test String Attribute", "", attrType);
-                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.ONE, Cardinality.ONE, false, false, package);
+                relType = test.TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, package);
                 annotation = annotationType.CreateAnnotation(relType, "testAnnotation", "", package);
                 // The first argument names the type that defines the attribute, which must match
                 // the type created above.
@@ -390,7 +390,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
 
             internal void Setup() {
                 package = test.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
-                attrType = test.TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.STRING, "", "", package);
+                attrType = test.TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.String, "", "", package);
             }
             internal void Cleanup() {
                 package.Destroy();
@@ -411,7 +411,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
                 package = test.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
                 annotationType = test.TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
                 annotationType.AddSupertype(test.ANNOTATION_TYPE);
-                attrType = test.TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.STRING, "", "", package);
+                attrType = test.TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.String, "", "", package);
             }
             internal void CreateAndCheck() {
                 IObject annotation = annotationType.CreateAnnotation(attrType, "testAnnotation", "", package);
@@ -439,7 +439,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
                 package = test.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
                 annotationType = test.TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
                 annotationType.AddSupertype(test.ANNOTATION_TYPE);
-                attrType = test.TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.STRING, "", "", package);
+                attrType = test.TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.String, "", "", package);
                 annotation = annotationType.CreateAnnotation(attrType, "testAnnotation", "", package);
             }
             internal void DestroyAnnotation() {
@@ -464,7 +464,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
                 package = test.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
                 annotationType = test.TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
                 annotationType.AddSupertype(test.ANNOTATION_TYPE);
-                attrType = test.TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.STRING, "", "", package);
+                attrType = test.TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.String, "", "", package);
             }
             internal void CreateWithNullTarget() {
                 annotationType.CreateAnnotation((IAnnotationTarget) null, "testAnnotation", "", package);
@@ -491,7 +491,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
                 package = test.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
                 annotationType = test.TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
                 annotationType.AddSupertype(test.ANNOTATION_TYPE);
-                attrType = test.TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.STRING, "", "", package);
+                attrType = test.TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.String, "", "", package);
                 annotation = annotationType.CreateAnnotation(attrType, "testAnnotation", "", package);
             }
             internal void Cleanup() {

@@ -24,7 +24,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             // and never create one.
             annotationType.AddSupertype(mAnnotationBaseType);
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, package);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, package);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", package);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -53,7 +53,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             annotationType.AddSupertype(mAnnotationBaseType);
 
             IPackage package2 = TestRepository.CreatePackage("RelTypePackage", "Relationship Type Test Package", "", "0.0.0.0");
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, package2);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, package2);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", package2);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -86,7 +86,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObjType annotationType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
             annotationType.AddSupertype(mAnnotationBaseType);
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, package);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, package);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", package);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -118,7 +118,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObjType annotationType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
             annotationType.AddSupertype(mAnnotationBaseType);
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, package);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, package);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", package);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -152,7 +152,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             annotationType.AddSupertype(mAnnotationBaseType);
 
             IPackage package2 = TestRepository.CreatePackage("RelTypePackage", "Relationship Type Test Package", "", "0.0.0.0");
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, package2);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, package2);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", package2);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -185,7 +185,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             annotationType.AddSupertype(mAnnotationBaseType);
 
             IPackage package2 = TestRepository.CreatePackage("RelTypePackage", "Relationship Type Test Package", "", "0.0.0.0");
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, package2);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, package2);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", package2);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -223,7 +223,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObjType annotationType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package2);
             annotationType.AddSupertype(mAnnotationBaseType);
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, package1);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, package1);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", package1);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -249,7 +249,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObjType annotationType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, containingPackage);
             annotationType.AddSupertype(mAnnotationBaseType);
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, referencedPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, referencedPackage);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", referencedPackage);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -287,7 +287,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
         {
             IPackage createdPackage = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, createdPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, createdPackage);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", createdPackage);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -315,7 +315,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
         {
             IPackage testPackage = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -334,7 +334,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
         {
             IPackage testPackage = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -359,7 +359,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
         {
             IPackage testPackage = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -381,7 +381,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
         {
             IPackage testPackage = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -408,7 +408,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
         {
             IPackage testPackage = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -424,7 +424,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
         {
             IPackage testPackage = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -442,7 +442,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
         {
             IPackage testPackage = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -466,7 +466,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
         {
             IPackage testPackage = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -498,7 +498,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IAttrType stringAttrTypeforAnnotation = TestRepository.CreateAttrType("TestStringAttrTypeForAnnotation", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IAttrDef attrDefInAnnotation = annotationWithAttributes.CreateAttrDef("TestStringAttribute", "Test String Attribute", "", stringAttrTypeforAnnotation);
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
             IAttrType stringAttrTypeforModel = TestRepository.CreateAttrType("TestStringAttrTypeForModel", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IRelAttrDef attrDefToAnnotate = relType.CreateAttrDef("AnnotatedAttrDef", "Annotated Attribute Definition", "", stringAttrTypeforModel);
 

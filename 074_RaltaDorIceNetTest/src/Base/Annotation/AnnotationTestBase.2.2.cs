@@ -25,7 +25,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IAttrType stringAttrTypeforAnnotation = TestRepository.CreateAttrType("TestStringAttrTypeForAnnotation", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IAttrDef attrDefInAnnotation = annotatedObjType.CreateAttrDef("TestStringAttribute", "Test String Attribute", "", stringAttrTypeforAnnotation);
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
             IAttrType stringAttrTypeforModel = TestRepository.CreateAttrType("TestStringAttrTypeForModel", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IRelAttrDef attrDefToAnnotate = relType.CreateAttrDef("AnnotatedAttrDef", "Annotated Attribute Definition", "", stringAttrTypeforModel);
 
@@ -51,7 +51,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObjType objType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, testPackage);
             objType.AddSupertype(mAnnotationBaseType);
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -75,7 +75,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObjType objType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, testPackage);
             objType.AddSupertype(mAnnotationBaseType);
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -99,7 +99,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObjType objType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, testPackage);
             objType.AddSupertype(mAnnotationBaseType);
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, testPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, testPackage);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", testPackage);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 
@@ -180,7 +180,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
         {
             IPackage pIPackage = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
 
-            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false, false, pIPackage);
+            IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false, false, pIPackage);
             IAttrType stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", AttrValueType.String, "", "", pIPackage);
             IRelAttrDef attrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", stringAttrType);
 

@@ -58,7 +58,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 "AttrTypeDate",
                 "Date Attr Type",
                 "",
-                AttrValueType.Date,
+                AttrValueType.DateTime,
                 "",
                 "",
                 package
@@ -76,7 +76,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 "AttrTypeInt",
                 "Int Attr Type",
                 "",
-                AttrValueType.Int,
+                AttrValueType.Integer,
                 "",
                 "",
                 package
@@ -302,7 +302,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 "AttrTypeDate",
                 "Date Attr Type",
                 "",
-                AttrValueType.Date,
+                AttrValueType.DateTime,
                 "",
                 "",
                 package
@@ -320,7 +320,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 "AttrTypeInt",
                 "Int Attr Type",
                 "",
-                AttrValueType.Int,
+                AttrValueType.Integer,
                 "",
                 "",
                 package
@@ -732,9 +732,9 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
 
             // Each search runs twice: over the whole hierarchy starting with a null folder, and
             // limited to the annotation's folder.
-            CollectionAssert.IsEmpty(ModelUtils.GetObjectsOfType(TestRepository, pcsthudiqsrn, true, FindRange.Hierarchy, null));
+            CollectionAssert.IsEmpty(ModelUtils.GetObjectsOfType(TestRepository, pcsthudiqsrn, true, FindRange.Global, null));
             CollectionAssert.IsEmpty(ModelUtils.GetObjectsOfType(TestRepository, pcsthudiqsrn, true, FindRange.Folder, theAnnotationFolder));
-            CollectionAssert.IsEmpty(ModelUtils.GetObjectsWithName(TestRepository, pcsthudiqsrn, true, FindRange.Hierarchy, null, "testAnnotation"));
+            CollectionAssert.IsEmpty(ModelUtils.GetObjectsWithName(TestRepository, pcsthudiqsrn, true, FindRange.Global, null, "testAnnotation"));
             CollectionAssert.IsEmpty(ModelUtils.GetObjectsWithName(TestRepository, pcsthudiqsrn, true, FindRange.Folder, theAnnotationFolder, "testAnnotation"));
 
             IObjType annotationType = TestRepository.GetObjTypeByName("TestAnnotationType");
@@ -742,7 +742,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 IAttrDef stringAttrDef = annotationType.GetAttrDefByName("StringAttribute");
 
                 CollectionAssert.IsEmpty(ModelUtils.GetObjectsWithAttributeValue(
-                    TestRepository, pcsthudiqsrn, true, FindRange.Hierarchy, null, stringAttrDef, "TestValue"));
+                    TestRepository, pcsthudiqsrn, true, FindRange.Global, null, stringAttrDef, "TestValue"));
                 CollectionAssert.IsEmpty(ModelUtils.GetObjectsWithAttributeValue(
                     TestRepository, pcsthudiqsrn, true, FindRange.Folder, theAnnotationFolder, stringAttrDef, "TestValue"));
 
@@ -752,13 +752,13 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 };
 
                 CollectionAssert.IsEmpty(ModelUtils.GetObjectsWithAttributeValues(
-                    TestRepository, pcsthudiqsrn, true, FindRange.Hierarchy, null, testList));
+                    TestRepository, pcsthudiqsrn, true, FindRange.Global, null, testList));
                 CollectionAssert.IsEmpty(ModelUtils.GetObjectsWithAttributeValues(
                     TestRepository, pcsthudiqsrn, true, FindRange.Folder, theAnnotationFolder, testList));
 
                 // These two calls repeat the two above with the same arguments.
                 CollectionAssert.IsEmpty(ModelUtils.GetObjectsWithAttributeValues(
-                    TestRepository, pcsthudiqsrn, true, FindRange.Hierarchy, null, testList));
+                    TestRepository, pcsthudiqsrn, true, FindRange.Global, null, testList));
                 CollectionAssert.IsEmpty(ModelUtils.GetObjectsWithAttributeValues(
                     TestRepository, pcsthudiqsrn, true, FindRange.Folder, theAnnotationFolder, testList));
             }

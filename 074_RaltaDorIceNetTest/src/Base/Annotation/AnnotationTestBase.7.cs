@@ -28,17 +28,17 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                                                                   "", "0.0.0.0");
 
       IAttrType boolTestAttrType = TestRepository.CreateAttrType("AttrTypeBool", "Bool Attr Type",
-                                                                 "", AttrValueType.BOOL, "", "", modelPackage);
+                                                                 "", AttrValueType.Bool, "", "", modelPackage);
       IAttrType dateTestAttrType = TestRepository.CreateAttrType("AttrTypeDate", "Date Attr Type",
-                                                                 "", AttrValueType.DATE, "", "", modelPackage);
+                                                                 "", AttrValueType.DateTime, "", "", modelPackage);
       IAttrType enumTestAttrType = TestRepository.CreateAttrType("AttrTypeEnum", "Enum Attr Type",
-                                                                 "", AttrValueType.ENUM, "", "", modelPackage);
+                                                                 "", AttrValueType.Enum, "", "", modelPackage);
       IAttrType intTestAttrType = TestRepository.CreateAttrType("AttrTypeInt", "Int Attr Type",
-                                                                "", AttrValueType.INT, "", "", modelPackage);
+                                                                "", AttrValueType.Integer, "", "", modelPackage);
       IAttrType realTestAttrType = TestRepository.CreateAttrType("AttrTypeReal", "Real Attr Type",
-                                                                 "", AttrValueType.REAL, "", "", modelPackage);
+                                                                 "", AttrValueType.Real, "", "", modelPackage);
       IAttrType stringTestAttrType = TestRepository.CreateAttrType("AttrTypeString", "String Attr Type",
-                                                                   "", AttrValueType.STRING, "", "", modelPackage);
+                                                                   "", AttrValueType.String, "", "", modelPackage);
 
 
       // The last argument, false, is the same for both object types created in this file.
@@ -62,25 +62,25 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       // Bulk storage is chosen per definition after it is created. Each bulk attribute holds a
       // value with a clear prefix (10013, 10042.5, "100_Foo", year 2121) so it cannot be mistaken
       // for the matching regular value.
-      boolBulkAttrDef.StorageType = AttrStorageType.BULK;
+      boolBulkAttrDef.StorageType = AttrStorageType.Bulk;
       IAttrDef dateBulkAttrDef = annotationType.CreateAttrDef("BulkDateAttr", "Bulk Date Attr", "", dateTestAttrType);
-      dateBulkAttrDef.StorageType = AttrStorageType.BULK;
+      dateBulkAttrDef.StorageType = AttrStorageType.Bulk;
       IAttrDef enumBulkAttrDef = annotationType.CreateAttrDef("BulkEnumAttr", "Bulk Enum Attr", "", enumTestAttrType);
-      enumBulkAttrDef.StorageType = AttrStorageType.BULK;
+      enumBulkAttrDef.StorageType = AttrStorageType.Bulk;
       IAttrDef intBulkAttrDef = annotationType.CreateAttrDef("BulkIntAttr", "Bulk Int Attr", "", intTestAttrType);
-      intBulkAttrDef.StorageType = AttrStorageType.BULK;
+      intBulkAttrDef.StorageType = AttrStorageType.Bulk;
       IAttrDef realBulkAttrDef = annotationType.CreateAttrDef("BulkRealAttr", "Bulk Real Attr", "", realTestAttrType);
-      realBulkAttrDef.StorageType = AttrStorageType.BULK;
+      realBulkAttrDef.StorageType = AttrStorageType.Bulk;
       IAttrDef stringBulkAttrDef = annotationType.CreateAttrDef("BulkStringAttr", "Bulk String Attr", "", stringTestAttrType);
-      stringBulkAttrDef.StorageType = AttrStorageType.BULK;
+      stringBulkAttrDef.StorageType = AttrStorageType.Bulk;
 
       // define table attributes
-      annotationType.CreateAttrDef("TableBoolAttr", "Table Bool Attr", "", boolTestAttrType).StorageType = AttrStorageType.TABLE;
-      annotationType.CreateAttrDef("TableDateAttr", "Table Date Attr", "",  dateTestAttrType).StorageType = AttrStorageType.TABLE;
-      annotationType.CreateAttrDef("TableEnumAttr", "Table Enum Attr", "", enumTestAttrType).StorageType = AttrStorageType.TABLE;
-      annotationType.CreateAttrDef("TableIntAttr", "Table Int Attr", "", intTestAttrType).StorageType = AttrStorageType.TABLE;
-      annotationType.CreateAttrDef("TableRealAttr", "Table Real Attr", "", realTestAttrType).StorageType = AttrStorageType.TABLE;
-      annotationType.CreateAttrDef("TableStringAttr", "Table String Attr", "", stringTestAttrType).StorageType = AttrStorageType.TABLE;
+      annotationType.CreateAttrDef("TableBoolAttr", "Table Bool Attr", "", boolTestAttrType).StorageType = AttrStorageType.Table;
+      annotationType.CreateAttrDef("TableDateAttr", "Table Date Attr", "",  dateTestAttrType).StorageType = AttrStorageType.Table;
+      annotationType.CreateAttrDef("TableEnumAttr", "Table Enum Attr", "", enumTestAttrType).StorageType = AttrStorageType.Table;
+      annotationType.CreateAttrDef("TableIntAttr", "Table Int Attr", "", intTestAttrType).StorageType = AttrStorageType.Table;
+      annotationType.CreateAttrDef("TableRealAttr", "Table Real Attr", "", realTestAttrType).StorageType = AttrStorageType.Table;
+      annotationType.CreateAttrDef("TableStringAttr", "Table String Attr", "", stringTestAttrType).StorageType = AttrStorageType.Table;
 
 
       // define a test object type

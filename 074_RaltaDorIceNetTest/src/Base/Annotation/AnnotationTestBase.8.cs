@@ -42,7 +42,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             false, package);
         relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type",
             "Relationship type with no annotations assigned", "", "",
-            Cardinality.One, Cardinality.One, false, false, package);
+            Cardinality.C1, Cardinality.C1, false, false, package);
         attrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
         relAttrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
         annotationType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
@@ -95,7 +95,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             false, package);
         relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type",
             "Relationship type with no annotations assigned", "", "",
-            Cardinality.One, Cardinality.One, false, false, package);
+            Cardinality.C1, Cardinality.C1, false, false, package);
         attrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
         relAttrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
         annotationType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
@@ -171,7 +171,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             false, package);
         relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type",
             "Relationship type with no annotations assigned", "", "",
-            Cardinality.One, Cardinality.One, false, false, package);
+            Cardinality.C1, Cardinality.C1, false, false, package);
         attrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
         relAttrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
         annotationType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
@@ -249,7 +249,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             false, package);
         relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type",
             "Relationship type with no annotations assigned", "", "",
-            Cardinality.One, Cardinality.One, false, false, package);
+            Cardinality.C1, Cardinality.C1, false, false, package);
         attrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
         relAttrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
         // This type never gets the annotation supertype and no annotation is created, so every
@@ -318,7 +318,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             false, package);
         relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type",
             "Relationship type with no annotations assigned", "", "",
-            Cardinality.One, Cardinality.One, false, false, package);
+            Cardinality.C1, Cardinality.C1, false, false, package);
         attrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
         relAttrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
         annotationType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, package);
@@ -393,7 +393,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             false, package);
         relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type",
             "Relationship type with no annotations assigned", "", "",
-            Cardinality.One, Cardinality.One, false, false, package);
+            Cardinality.C1, Cardinality.C1, false, false, package);
         attrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
         relAttrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
       });

@@ -165,7 +165,7 @@ public abstract partial class AnnotationTestBase
                 "Test Annotation Type With Attributes", "", false, model);
             annotationType.AddSupertype(AnnotationSupertype);
             var stringAttrType = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "",
-                AttrValueType.StringUtf8, "", "", model);
+                AttrValueType.String, "", "", model);
             annotationType.CreateAttrDef("TestStringAttribute", "Test String Attribute", "", stringAttrType);
             var objectType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "", false, model);
             annotation = annotationType.CreateAnnotation(objectType, "testAnnotation", "", model);
@@ -272,11 +272,11 @@ public abstract partial class AnnotationTestBase
         {
             model = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
             attrType = TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "",
-                AttrValueType.StringUtf8, "", "", model);
+                AttrValueType.String, "", "", model);
             objectType = TestRepository.CreateObjType("TestObjType", "Test Object Type",
                 "Object type with an annotations assigned", false, model);
             relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type",
-                "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false,
+                "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false,
                 false, model);
             attrDef = objectType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
             relAttrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
@@ -305,11 +305,11 @@ public abstract partial class AnnotationTestBase
         {
             model = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
             attrType = TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "",
-                AttrValueType.StringUtf8, "", "", model);
+                AttrValueType.String, "", "", model);
             objectType = TestRepository.CreateObjType("TestObjType", "Test Object Type",
                 "Object type with an annotations assigned", false, model);
             relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type",
-                "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false,
+                "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false,
                 false, model);
             attrDef = objectType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
             relAttrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
@@ -348,11 +348,11 @@ public abstract partial class AnnotationTestBase
         {
             model = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
             attrType = TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "",
-                AttrValueType.StringUtf8, "", "", model);
+                AttrValueType.String, "", "", model);
             objectType = TestRepository.CreateObjType("TestObjType", "Test Object Type",
                 "Object type with an annotations assigned", false, model);
             relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type",
-                "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false,
+                "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false,
                 false, model);
             attrDef = objectType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
             relAttrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
@@ -427,11 +427,11 @@ public abstract partial class AnnotationTestBase
         {
             model = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
             attrType = TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "",
-                AttrValueType.StringUtf8, "", "", model);
+                AttrValueType.String, "", "", model);
             objectType = TestRepository.CreateObjType("TestObjType", "Test Object Type",
                 "Object type with an annotations assigned", false, model);
             relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type",
-                "Relationship type with no annotations assigned", "", "", Cardinality.One, Cardinality.One, false,
+                "Relationship type with no annotations assigned", "", "", Cardinality.C1, Cardinality.C1, false,
                 false, model);
             attrDef = objectType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
             relAttrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);

@@ -89,7 +89,7 @@ public class RepositoryFactoryTest
 
     var aRepoFactory = CreateRepositoryFactoryMT(0);
     // Only this first factory is switched to read-only, before any threads start.
-    aRepoFactory.SetRepositoryMode(RepositoryMode.Readonly);
+    aRepoFactory.SetRepositoryMode(RepositoryMode.Runtime);
 
     for (var i = 0; i < 2; i++)
     {

@@ -198,7 +198,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 			ModelUpdateAnalysisResult result1 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enRelTypeName , "RaltaDor.Test1", "RaltaDor.Test1.RelType1");
 			ModelUpdateAnalysisResult result2 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enRelTypeName , "RaltaDor.Test2", "RaltaDor.Test2.RelType1");
 
-			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Travel));
+			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Renamed));
 			Assert.That(result1.ActionAllowed , Is.EqualTo(true));
 
 			Assert.That(result2.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Nothing));
@@ -229,7 +229,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 			Assert.That(result2.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Add));
 			Assert.That(result2.ActionAllowed, Is.EqualTo(true));
 
-			Assert.That(result3.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(result3.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(result3.ActionAllowed, Is.EqualTo(true));
 
 		}
@@ -250,13 +250,13 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 			ModelUpdateAnalysisResult result4 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enObjTypeName, "RaltaDor.Test2", "RaltaDor.Test2.ObjType2");
 			ModelUpdateAnalysisResult result5 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enObjTypeName, "RaltaDor.Test2", "RaltaDor.Test2.ObjType3");
 
-			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Travel));
+			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Renamed));
 			Assert.That(result1.ActionAllowed, Is.EqualTo(true));
 
 			Assert.That(result2.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Nothing));
 			Assert.That(result2.ActionAllowed, Is.EqualTo(true));
 
-			Assert.That(result3.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Travel));
+			Assert.That(result3.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Renamed));
 			Assert.That(result3.ActionAllowed, Is.EqualTo(true));
 
 			Assert.That(result4.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Nothing));
@@ -283,7 +283,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 			ModelUpdateAnalysisResult result1 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enObjTypeName, "RaltaDor.Test1", "ObjType4");
 			ModelUpdateAnalysisResult result2 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enObjTypeName, "RaltaDor.Test2", "ObjType4");
 
-			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(result1.ActionAllowed, Is.EqualTo(true));
 
 
@@ -307,7 +307,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 
 			ModelUpdateAnalysisResult result1 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enObjTypeName, "RaltaDor.Test3", "RaltaDor.Test3.Supertype1");
 
-			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(result1.ActionAllowed, Is.EqualTo(true));
 		}
 
@@ -323,7 +323,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 			updateAnalyzer2.AnalyzeModelUpdate(pModel);
 
 			ModelUpdateAnalysisResult result1 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enObjTypeName, "RaltaDor.Test3", "RaltaDor.Test3.Supertype1");
-			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(result1.ActionAllowed, Is.EqualTo(true));
 
 			ModelUpdateAnalysisResult result2 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enObjTypeName, "RaltaDor.Test3", "RaltaDor.Test3.Subtype1");
@@ -348,7 +348,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 
 
 			ModelUpdateAnalysisResult result1 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enObjTypeName, "RaltaDor.Test3", "RaltaDor.Test3.Supertype1");
-			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(result1.ActionAllowed, Is.EqualTo(true));
 		}
 
@@ -366,7 +366,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 
 			ModelUpdateAnalysisResult result1 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enObjTypeName, "RaltaDor.Test3", "RaltaDor.Test3.Supertype1");
 
-			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			// Removal is still reported as the action, but ActionAllowed is false because subtypes
 			// remain attached to Supertype1.
 			Assert.That(result1.ActionAllowed, Is.EqualTo(false));
@@ -385,13 +385,13 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 			updateAnalyzer2.AnalyzeModelUpdate(pModel);
 
 			ModelUpdateAnalysisResult result1 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enObjTypeName, "RaltaDor.Test3", "RaltaDor.Test3.Supertype1");
-			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(result1.ActionAllowed, Is.EqualTo(false));
 
 			ModelUpdateAnalysisResult result2 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enObjTypeName, "RaltaDor.Test3", "RaltaDor.Test3.Subtype1");
 			// Subtype1's removal is refused, so Supertype1 keeps a subtype. Its removal is
 			// therefore refused as well: one refusal spreads up the hierarchy.
-			Assert.That(result2.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(result2.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(result2.ActionAllowed, Is.EqualTo(false));
 
 		}
@@ -408,7 +408,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 			updateAnalyzer2.AnalyzeModelUpdate(pModel);
 
 			ModelUpdateAnalysisResult result1 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enObjTypeName, "RaltaDor.Test3", "RaltaDor.Test3.Supertype1");
-			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			// Same initial repository as ObjectTypeRemoveAllowed3. Here the referencing relation
 			// is kept, so removing Supertype1 is refused.
 			Assert.That(result1.ActionAllowed, Is.EqualTo(false));
@@ -430,7 +430,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 			// The description says AttrType1 cannot travel because its unit changed. It is
 			// therefore reported as Remove from Test5 and Add to Test6. Probability, which is
 			// unchanged, is reported as a single Travel.
-			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(result1.ActionAllowed, Is.EqualTo(true));
 
 			ModelUpdateAnalysisResult result2 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enAttrTypeName, "RaltaDor.Test6", "RaltaDor.Test6.AttrType1");
@@ -438,7 +438,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 			Assert.That(result2.ActionAllowed, Is.EqualTo(true));
 
 			ModelUpdateAnalysisResult result3 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enAttrTypeName, "RaltaDor.Test5", "RaltaDor.Test5.Probability");
-			Assert.That(result3.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Travel));
+			Assert.That(result3.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Renamed));
 			Assert.That(result3.ActionAllowed, Is.EqualTo(true));
 
 			ModelUpdateAnalysisResult result4 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enAttrTypeName, "RaltaDor.Test6", "RaltaDor.Test6.Probability");
@@ -468,13 +468,13 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 			updateAnalyzer2.AnalyzeModelUpdate(pModel);
 
 			ModelUpdateAnalysisResult result1 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enAttrTypeName, "RaltaDor.Test5", "RaltaDor.Test5.Probability");
-			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			// Removal of Probability is refused, while AttrType3 in the same package may go.
 			// Whether a removal is allowed is decided per attribute type, not per package.
 			Assert.That(result1.ActionAllowed, Is.EqualTo(false));
 
 			ModelUpdateAnalysisResult result2 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enAttrTypeName, "RaltaDor.Test5", "RaltaDor.Test5.AttrType3");
-			Assert.That(result2.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(result2.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(result2.ActionAllowed, Is.EqualTo(true));
 
 			
@@ -662,7 +662,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 			ModelUpdateAnalysisResult result1 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enObjTypeName, "RaltaDor.Test1", "ObjType4");
 			ModelUpdateAnalysisResult result2 = updateAnalyzer2.AnalyzeTypeAction(EnModelElementType.enObjTypeName, "RaltaDor.Test2", "ObjType4");
 
-			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(result1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(result1.ActionAllowed, Is.EqualTo(true));
 			
 			Assert.That(result2.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Add));
@@ -687,16 +687,16 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 			
 			// Travel.Test1 appears in the import without these types, so every one of them reports
 			// Remove.
-			Assert.That(resultObj1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(resultObj1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(resultObj1.ActionAllowed, Is.EqualTo(true));
 
-			Assert.That(resultObj2.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(resultObj2.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(resultObj2.ActionAllowed, Is.EqualTo(true));
 
-			Assert.That(resultRel1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(resultRel1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(resultRel1.ActionAllowed, Is.EqualTo(true));
 
-			Assert.That(resultAttr1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(resultAttr1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(resultAttr1.ActionAllowed, Is.EqualTo(true));
 		}
 
@@ -762,16 +762,16 @@ namespace RaltaDor.IceNet.Test.Base.Xml
 			ModelUpdateAnalysisResult resultRel2 = updateAnalyzer.AnalyzeTypeAction(EnModelElementType.enRelTypeName, "RaltaDor.Travel.Test2", "RelNC1");
 			ModelUpdateAnalysisResult resultAttr2 = updateAnalyzer.AnalyzeTypeAction(EnModelElementType.enAttrTypeName, "RaltaDor.Travel.Test2", "AttrNC1");
 
-			Assert.That(resultObj1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(resultObj1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(resultObj1.ActionAllowed, Is.EqualTo(true));
 
-			Assert.That(resultObj2.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(resultObj2.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(resultObj2.ActionAllowed, Is.EqualTo(true));
 
-			Assert.That(resultRel1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(resultRel1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(resultRel1.ActionAllowed, Is.EqualTo(true));
 
-			Assert.That(resultAttr1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Remove));
+			Assert.That(resultAttr1.UpdateAction, Is.EqualTo(ModelUpdateAnalysisAction.Delete));
 			Assert.That(resultAttr1.ActionAllowed, Is.EqualTo(true));
 			
 			// Once Travel.Test1 is in the import and its types are removed, the same names can be

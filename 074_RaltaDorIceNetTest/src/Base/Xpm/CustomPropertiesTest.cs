@@ -170,12 +170,12 @@ namespace RaltaDor.IceNet.Test.Base.Xpm
 			IAttrType nameAttrType = Repository.CreateAttrType("Props.PropName", "Property Name", "", AttrValueType.String, "", "", package);
 			IAttrType valueAttrType = Repository.CreateAttrType("Props.PropValue", "Property Value", "", AttrValueType.String, "", "", package);
 			IRelType relType = Repository.CreateRelType("Props.ObjectProperties", "Object Properties", "", "", "",
-				Cardinality.Many, Cardinality.Many, false, false, package);
+				Cardinality.C0_n, Cardinality.C0_n, false, false, package);
 
 			// Root object type on both ends lets a relationship link any object, including an
 			// object to itself, as the data setup does.
-			relType.AddObjType(Repository.RootObjType, Direction.Forward);
-			relType.AddObjType(Repository.RootObjType, Direction.Reverse);
+			relType.AddObjType(Repository.RootObjType, Direction.From);
+			relType.AddObjType(Repository.RootObjType, Direction.To);
 
 			relType.CreateAttrDef("PropName", "Property Name", "", nameAttrType);
 			relType.CreateAttrDef("PropValue", "Property Value", "", valueAttrType);

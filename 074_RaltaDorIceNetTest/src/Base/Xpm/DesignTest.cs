@@ -82,15 +82,15 @@ namespace RaltaDor.IceNet.Test.Base.Xpm
 
             m_pAttrType1 = Repository.CreateAttrType("P.AT1", "AT1", "", AttrValueType.String, "", "", p);
             m_pAttrType2 = Repository.CreateAttrType("P.AT2", "AT2", "", AttrValueType.DateTime, "", "", p);
-            m_pAttrType3 = Repository.CreateAttrType("P.AT3", "AT3", "", AttrValueType.NumericInteger, "", "", p);
+            m_pAttrType3 = Repository.CreateAttrType("P.AT3", "AT3", "", AttrValueType.Integer, "", "", p);
 
             m_pObjType1 = Repository.CreateObjType("P.OT1", "OT1", "", false, p);
             m_pObjType2 = Repository.CreateObjType("P.OT2", "OT2", "", false, p);
             m_pObjType3 = Repository.CreateObjType("P.OT3", "OT3", "", false, p);
 
-            m_pRelType1 = Repository.CreateRelType("P.RT1", "RT1", "", "", "", Cardinality.ManyToMany, Cardinality.ManyToMany, false, false, p);
-            m_pRelType2 = Repository.CreateRelType("P.RT2", "RT2", "", "", "", Cardinality.ManyToMany, Cardinality.ManyToMany, false, false, p);
-            m_pRelType3 = Repository.CreateRelType("P.RT3", "RT3", "", "", "", Cardinality.ManyToMany, Cardinality.ManyToMany, false, false, p);
+            m_pRelType1 = Repository.CreateRelType("P.RT1", "RT1", "", "", "", Cardinality.C0_n, Cardinality.C0_n, false, false, p);
+            m_pRelType2 = Repository.CreateRelType("P.RT2", "RT2", "", "", "", Cardinality.C0_n, Cardinality.C0_n, false, false, p);
+            m_pRelType3 = Repository.CreateRelType("P.RT3", "RT3", "", "", "", Cardinality.C0_n, Cardinality.C0_n, false, false, p);
         }
         //-----------------------------------------------------------------------
 

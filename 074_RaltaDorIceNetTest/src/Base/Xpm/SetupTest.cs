@@ -196,7 +196,7 @@ namespace RaltaDor.IceNet.Test.Base.Xpm
 
             IRelType rt = Repository.CreateRelType(
                 "P.RT12", "RT 1->2", "", "", "",
-                Cardinality.ManyToMany, Cardinality.ManyToMany,
+                Cardinality.C0_n, Cardinality.C0_n,
                 false, false, p);
 
             // The relationship type accepts OT1 at the From end and OT2 at the To end, which fixes

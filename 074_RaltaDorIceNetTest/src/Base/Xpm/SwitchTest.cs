@@ -45,9 +45,9 @@ namespace RaltaDor.IceNet.Test.Base.Xpm
 				#region Create attribute types
 				// One attribute type per value kind (character, number, float) so indexing covers
 				// each storage column kind.
-				m_pAttrType1	= Repository.CreateAttrType("P.AT1", "AT1", "", AttrValueType.Char, "", "", package);
-				m_pAttrType2	= Repository.CreateAttrType("P.AT2", "AT2", "", AttrValueType.Number, "", "", package);
-				m_pAttrType3	= Repository.CreateAttrType("P.AT3", "AT3", "", AttrValueType.Float, "", "", package);
+				m_pAttrType1	= Repository.CreateAttrType("P.AT1", "AT1", "", AttrValueType.String, "", "", package);
+				m_pAttrType2	= Repository.CreateAttrType("P.AT2", "AT2", "", AttrValueType.Real, "", "", package);
+				m_pAttrType3	= Repository.CreateAttrType("P.AT3", "AT3", "", AttrValueType.Real, "", "", package);
 				#endregion
 				#region Create object types
 				m_pObjType1	= Repository.CreateObjType("P.OT1", "OT1", "", false, package);
@@ -62,19 +62,19 @@ namespace RaltaDor.IceNet.Test.Base.Xpm
 				m_pObjType1.CreateAttrDef("A3", "A3", "", m_pAttrType3);
 				#endregion
 				#region Create relationship types
-				m_pRelType1	= Repository.CreateRelType("P.RT1", "RT1", "", "", "", Cardinality.OneToMany, Cardinality.OneToMany, false, false, package);
-				m_pRelType2	= Repository.CreateRelType("P.RT2", "RT2", "", "", "", Cardinality.OneToMany, Cardinality.OneToMany, false, false, package);
-				m_pRelType3	= Repository.CreateRelType("P.RT3", "RT3", "", "", "", Cardinality.OneToMany, Cardinality.OneToMany, false, false, package);
+				m_pRelType1	= Repository.CreateRelType("P.RT1", "RT1", "", "", "", Cardinality.C1_n, Cardinality.C1_n, false, false, package);
+				m_pRelType2	= Repository.CreateRelType("P.RT2", "RT2", "", "", "", Cardinality.C1_n, Cardinality.C1_n, false, false, package);
+				m_pRelType3	= Repository.CreateRelType("P.RT3", "RT3", "", "", "", Cardinality.C1_n, Cardinality.C1_n, false, false, package);
 				#endregion
 				#region Align object types to relationships
 				// The three relationship types link OT1, OT2 and OT3 in a ring, so every object
 				// type takes part in two relationship types.
-				m_pRelType1.AddObjType(m_pObjType1, Direction.START_TO_END);
-				m_pRelType1.AddObjType(m_pObjType2, Direction.END_TO_START);
-				m_pRelType2.AddObjType(m_pObjType2, Direction.START_TO_END);
-				m_pRelType2.AddObjType(m_pObjType3, Direction.END_TO_START);
-				m_pRelType3.AddObjType(m_pObjType3, Direction.START_TO_END);
-				m_pRelType3.AddObjType(m_pObjType1, Direction.END_TO_START);
+				m_pRelType1.AddObjType(m_pObjType1, Direction.From);
+				m_pRelType1.AddObjType(m_pObjType2, Direction.To);
+				m_pRelType2.AddObjType(m_pObjType2, Direction.From);
+				m_pRelType2.AddObjType(m_pObjType3, Direction.To);
+				m_pRelType3.AddObjType(m_pObjType3, Direction.From);
+				m_pRelType3.AddObjType(m_pObjType1, Direction.To);
 				#endregion
 				#region Create attribute definitions for relationship types
 				// Only RT1 carries attributes, matching OT1, the only object type with attribute

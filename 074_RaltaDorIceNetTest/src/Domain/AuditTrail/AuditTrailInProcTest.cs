@@ -87,7 +87,7 @@ namespace RaltaDor.IceNet.Test.Domain.AuditTrail
 
 			IAttrType pAttrSerialNumber = Repository.CreateAttrType(
 				"P.AT1", "AT1",
-				"", AttrValueType.Text, "", "",
+				"", AttrValueType.String, "", "",
 				pPackage);
 
 			IAttrType pAttrTimestamp = Repository.CreateAttrType(

@@ -119,7 +119,7 @@ namespace RaltaDor.IceNet.Test.Domain.AuditTrail
 
             // Check audit trail is not created as of release 6.2
             Assert.AreEqual(1, Repository.GetObjectsOfType(Repository.RootObjType,
-                true, FindRange.All, null, -1).Length, "One objects expected: traceable (audit trail is not created anymore as of 6.2).");
+                true, FindRange.Global, null, -1).Length, "One objects expected: traceable (audit trail is not created anymore as of 6.2).");
             
             PrintAuditTrail(t);
 
@@ -135,7 +135,7 @@ namespace RaltaDor.IceNet.Test.Domain.AuditTrail
 
             // Check objects in database
             Assert.AreEqual(0, Repository.GetObjectsOfType(Repository.RootObjType,
-                true, FindRange.All, null, -1).Length, "Zero objects expected: traceable and audit trail deleted.");
+                true, FindRange.Global, null, -1).Length, "Zero objects expected: traceable and audit trail deleted.");
         }
 
         /// <summary>
@@ -276,7 +276,7 @@ namespace RaltaDor.IceNet.Test.Domain.AuditTrail
 
             // Index 0 assumes the import created exactly one traceable; an empty result throws
             // here before any printing.
-            t = Repository.RootFolder.Get<ITraceable>(Repository.RootObjType, true, FindRange.All)[0];
+            t = Repository.RootFolder.Get<ITraceable>(Repository.RootObjType, true, FindRange.Global)[0];
             PrintAuditTrail(t);
 
             // Print export with .icepkg.content.

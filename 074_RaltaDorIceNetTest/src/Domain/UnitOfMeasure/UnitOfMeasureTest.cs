@@ -58,7 +58,7 @@ namespace RaltaDor.IceNet.Test.Domain.UnitOfMeasure
                     // standard data imported above must contain a unit with symbol "gauss" or
                     // setup fails here.
                     IObject gaussUnit = ModelUtils.GetObjectsWithAttributeValue(Repository, uomUnitType
-                        , false, FindRange.OnlyJustMatching, uomFolder, uomUnitType.GetAttrDefByName("CatalogSymbol")
+                        , false, FindRange.Folder, uomFolder, uomUnitType.GetAttrDefByName("CatalogSymbol")
                         , "gauss", 1)[0];
                     // The synonym is a relationship from the unit to itself; the alternate symbol
                     // and name live on the relationship, not on a second unit object, which is why

@@ -448,16 +448,16 @@ namespace RaltaDor.IceNet.Test.Domain.UserManagement
             // Template values are defaults. Strings are empty, and the numeric Weight is converted
             // from text and compared as 0.
             Assert.AreEqual("", attributeTemplate.First(x => x.Subject == "Test" && x.Name == "Nickname").Value);
-            Assert.AreEqual(0d, XmlAttrValueConvert.ToModelAttrValue(AttrValueType.Double, attributeTemplate.First(x => x.Subject == "Test" && x.Name == "Weight").Value));
+            Assert.AreEqual(0d, XmlAttrValueConvert.ToModelAttrValue(AttrValueType.Real, attributeTemplate.First(x => x.Subject == "Test" && x.Name == "Weight").Value));
             Assert.AreEqual("", attributeTemplate.First(x => x.Subject == "Toast" && x.Name == "ToastBurnGrade").Value);
 
             // Get attribute definitions and check attribute types
             RaltaDor.IceNet.Sdk.Utils.AdditionalRelAttributes.AdditionalAttributeDefinitionInfo[] attributeDefinitions = 
                 additionalAttr.GetAttributeDefinitions();
             Assert.AreEqual(AttrValueType.String, attributeDefinitions.First(x => x.Subject == "Test" && x.Name == "Nickname").ValueType);
-            Assert.AreEqual(AttrValueType.Double, attributeDefinitions.First(x => x.Subject == "Test" && x.Name == "Weight").ValueType);
+            Assert.AreEqual(AttrValueType.Real, attributeDefinitions.First(x => x.Subject == "Test" && x.Name == "Weight").ValueType);
             // The Int32 type of ToastBurnGrade comes from the test model imported in SetUp.
-            Assert.AreEqual(AttrValueType.Int32, attributeDefinitions.First(x => x.Subject == "Toast" && x.Name == "ToastBurnGrade").ValueType);
+            Assert.AreEqual(AttrValueType.Integer, attributeDefinitions.First(x => x.Subject == "Toast" && x.Name == "ToastBurnGrade").ValueType);
         }
 
 

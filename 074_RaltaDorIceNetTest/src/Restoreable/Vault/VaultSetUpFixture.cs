@@ -20,7 +20,7 @@ namespace RaltaDor.IceNet.Test.Restoreable.Vault
 		{
 			this.Repository.ExecuteTransaction(() =>
 			{
-				this.Repository.CreateVault("V1", "V1", "", VaultType.BadgedInOut);
+				this.Repository.CreateVault("V1", "V1", "", VaultType.FileVault);
 			});
 		}
 	}

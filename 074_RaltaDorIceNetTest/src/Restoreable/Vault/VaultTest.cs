@@ -28,7 +28,7 @@ namespace RaltaDor.IceNet.Test.Restoreable.Vault
 		{
 			// "V2" is created before each test, while "V1" comes from the one-time fixture.
 			this.Repository.ExecuteTransaction(() => {
-				this.Repository.CreateVault("V2", "V2", "", VaultType.BadgedInOut);
+				this.Repository.CreateVault("V2", "V2", "", VaultType.FileVault);
 			});
 		}
 

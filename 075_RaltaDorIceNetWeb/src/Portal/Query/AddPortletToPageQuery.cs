@@ -110,8 +110,8 @@ FROM t_ptl_pagecontent pc WHERE pc.c_pageid = @pageid;
 
                     // Both Ids must be integer strings; int.Parse throws on null or non-numeric
                     // input before any command runs.
-                    pCommandFactory.AddInputParameter(lCommand, ":pageid", ParameterType.Signed, 4, int.Parse(((Parameters)pParameters).PageId));
-                    pCommandFactory.AddInputParameter(lCommand, ":portletid", ParameterType.Signed, 4, int.Parse(((Parameters)pParameters).PortletId));
+                    pCommandFactory.AddInputParameter(lCommand, ":pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
+                    pCommandFactory.AddInputParameter(lCommand, ":portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
                     // An exception from ExecuteNonQuery skips Dispose, which then depends on the
                     // caller's connection handling.
                     lCommand.ExecuteNonQuery();
@@ -126,8 +126,8 @@ FROM t_ptl_pagecontent pc WHERE pc.c_pageid = @pageid;
                     lCommand.CommandType = CommandType.Text;
                     lCommand.CommandText = commandTextSqlServer;
 
-                    pCommandFactory.AddInputParameter(lCommand, "@pageid", ParameterType.Signed, 4, int.Parse(((Parameters)pParameters).PageId));
-                    pCommandFactory.AddInputParameter(lCommand, "@portletid", ParameterType.Signed, 4, int.Parse(((Parameters)pParameters).PortletId));
+                    pCommandFactory.AddInputParameter(lCommand, "@pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
+                    pCommandFactory.AddInputParameter(lCommand, "@portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
                     lCommand.ExecuteNonQuery();
                     lCommand.Dispose();
 
@@ -140,8 +140,8 @@ FROM t_ptl_pagecontent pc WHERE pc.c_pageid = @pageid;
                     lCommand.CommandType = CommandType.Text;
                     lCommand.CommandText = commandTextMySql;
 
-                    pCommandFactory.AddInputParameter(lCommand, "@pageid", ParameterType.Signed, 4, int.Parse(((Parameters)pParameters).PageId));
-                    pCommandFactory.AddInputParameter(lCommand, "@portletid", ParameterType.Signed, 4, int.Parse(((Parameters)pParameters).PortletId));
+                    pCommandFactory.AddInputParameter(lCommand, "@pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
+                    pCommandFactory.AddInputParameter(lCommand, "@portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
                     lCommand.ExecuteNonQuery();
                     lCommand.Dispose();
 

@@ -51,11 +51,11 @@ namespace RaltaDor.IceNet.Web.Portal.Query
                     DbCommand vCom = (DbCommand)(pCommandFactory.CreateCommand(pOpenConnection));
                     vCom.CommandType = CommandType.Text;
                     vCom.CommandText = ORACLE;
-                    pCommandFactory.AddInputParameter(vCom, ":name", ParameterType.AnsiString, 256, ((Parameters)pParameters).Name);
-                    pCommandFactory.AddInputParameter(vCom, ":descr", ParameterType.AnsiString, 256, ((Parameters)pParameters).Description);
+                    pCommandFactory.AddInputParameter(vCom, ":name", ParameterType.String, 256, ((Parameters)pParameters).Name);
+                    pCommandFactory.AddInputParameter(vCom, ":descr", ParameterType.String, 256, ((Parameters)pParameters).Description);
                     // The user id is bound as fixed-length text of 16 here, but as an int on
                     // PostgreSQL, so the same UserId string must suit both.
-                    pCommandFactory.AddInputParameter(vCom, ":userid", ParameterType.Ansi6StringFixedLength, 16, ((Parameters)pParameters).UserId);
+                    pCommandFactory.AddInputParameter(vCom, ":userid", ParameterType.Char, 16, ((Parameters)pParameters).UserId);
                     pCommandFactory.AddOutputParameter(vCom, ":id", ParameterType.Int, 4);
                     vCom.ExecuteNonQuery();
 
@@ -64,13 +64,13 @@ namespace RaltaDor.IceNet.Web.Portal.Query
                     vResult.PageId = ((int)vCom.Parameters[":id"].Value).ToString();
 
                     vCom.Dispose();
-                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MsSql) {
+                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer) {
                     DbCommand vCom = (DbCommand)(pCommandFactory.CreateCommand(pOpenConnection));
                     vCom.CommandType = CommandType.Text;
                     vCom.CommandText = MSSQL;
-                    pCommandFactory.AddInputParameter(vCom, "@name", ParameterType.AnsiString, 256, ((Parameters)pParameters).Name);
-                    pCommandFactory.AddInputParameter(vCom, "@descr", ParameterType.AnsiString, 256, ((Parameters)pParameters).Description);
-                    pCommandFactory.AddInputParameter(vCom, "@userid", ParameterType.Ansi6StringFixedLength, 16, ((Parameters)pParameters).UserId);
+                    pCommandFactory.AddInputParameter(vCom, "@name", ParameterType.String, 256, ((Parameters)pParameters).Name);
+                    pCommandFactory.AddInputParameter(vCom, "@descr", ParameterType.String, 256, ((Parameters)pParameters).Description);
+                    pCommandFactory.AddInputParameter(vCom, "@userid", ParameterType.Char, 16, ((Parameters)pParameters).UserId);
                     pCommandFactory.AddOutputParameter(vCom, "@id", ParameterType.Int, 4);
                     vCom.ExecuteNonQuery();
 
@@ -79,12 +79,12 @@ namespace RaltaDor.IceNet.Web.Portal.Query
                     vResult.PageId = ((int)vCom.Parameters["@id"].Value).ToString();
 
                     vCom.Dispose();
-                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSql) {
+                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres) {
                     DbCommand vCom = (DbCommand)(pCommandFactory.CreateCommand(pOpenConnection));
                     vCom.CommandType = CommandType.Text;
                     vCom.CommandText = POSTGRESQL;
-                    pCommandFactory.AddInputParameter(vCom, "@name", ParameterType.AnsiString, 256, ((Parameters)pParameters).Name);
-                    pCommandFactory.AddInputParameter(vCom, "@descr", ParameterType.AnsiString, 256, ((Parameters)pParameters).Description);
+                    pCommandFactory.AddInputParameter(vCom, "@name", ParameterType.String, 256, ((Parameters)pParameters).Name);
+                    pCommandFactory.AddInputParameter(vCom, "@descr", ParameterType.String, 256, ((Parameters)pParameters).Description);
                     // int.Parse throws FormatException on non-numeric text and
                     // ArgumentNullException on null, before anything reaches the database.
                     pCommandFactory.AddInputParameter(vCom, "@userid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).UserId));

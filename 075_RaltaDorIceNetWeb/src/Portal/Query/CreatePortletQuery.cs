@@ -60,10 +60,10 @@ namespace RaltaDor.IceNet.Web.Portal.Query
                     vCom.CommandText = ORACLE;
                     // Name is bound as fixed-length text, so a shorter value may be blank-padded
                     // to 128 when compared or stored.
-                    pCommandFactory.AddInputParameter(vCom, ":name", ParameterType.AnsiStringFixedLength, 128, ((Parameters)pParameters).Name);
-                    pCommandFactory.AddInputParameter(vCom, ":dispname", ParameterType.AnsiString, 64, ((Parameters)pParameters).DisplayName);
-                    pCommandFactory.AddInputParameter(vCom, ":descr", ParameterType.AnsiString, 256, ((Parameters)pParameters).Description);
-                    pCommandFactory.AddInputParameter(vCom, ":type", ParameterType.Ansi6StringFixedLength, 1, ((Parameters)pParameters).PortletType);
+                    pCommandFactory.AddInputParameter(vCom, ":name", ParameterType.Char, 128, ((Parameters)pParameters).Name);
+                    pCommandFactory.AddInputParameter(vCom, ":dispname", ParameterType.String, 64, ((Parameters)pParameters).DisplayName);
+                    pCommandFactory.AddInputParameter(vCom, ":descr", ParameterType.String, 256, ((Parameters)pParameters).Description);
+                    pCommandFactory.AddInputParameter(vCom, ":type", ParameterType.Char, 1, ((Parameters)pParameters).PortletType);
                     pCommandFactory.AddOutputParameter(vCom, ":id", ParameterType.Int, 4);
                     vCom.ExecuteNonQuery();
 
@@ -72,14 +72,14 @@ namespace RaltaDor.IceNet.Web.Portal.Query
                     vResult.PortletId = ((int)vCom.Parameters[":id"].Value).ToString();
 
                     vCom.Dispose();
-                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MsSql) {
+                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer) {
                     DbCommand vCom = (DbCommand)(pCommandFactory.CreateCommand(pOpenConnection));
                     vCom.CommandType = CommandType.Text;
                     vCom.CommandText = MSSQL;
-                    pCommandFactory.AddInputParameter(vCom, "@name", ParameterType.AnsiStringFixedLength, 128, ((Parameters)pParameters).Name);
-                    pCommandFactory.AddInputParameter(vCom, "@dispname", ParameterType.AnsiString, 64, ((Parameters)pParameters).DisplayName);
-                    pCommandFactory.AddInputParameter(vCom, "@descr", ParameterType.AnsiString, 256, ((Parameters)pParameters).Description);
-                    pCommandFactory.AddInputParameter(vCom, "@type", ParameterType.Ansi6StringFixedLength, 1, ((Parameters)pParameters).PortletType);
+                    pCommandFactory.AddInputParameter(vCom, "@name", ParameterType.Char, 128, ((Parameters)pParameters).Name);
+                    pCommandFactory.AddInputParameter(vCom, "@dispname", ParameterType.String, 64, ((Parameters)pParameters).DisplayName);
+                    pCommandFactory.AddInputParameter(vCom, "@descr", ParameterType.String, 256, ((Parameters)pParameters).Description);
+                    pCommandFactory.AddInputParameter(vCom, "@type", ParameterType.Char, 1, ((Parameters)pParameters).PortletType);
                     pCommandFactory.AddOutputParameter(vCom, "@id", ParameterType.Int, 4);
                     vCom.ExecuteNonQuery();
 
@@ -87,14 +87,14 @@ namespace RaltaDor.IceNet.Web.Portal.Query
                     vResult.PortletId = ((int)vCom.Parameters["@id"].Value).ToString();
 
                     vCom.Dispose();
-                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSql) {
+                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres) {
                     DbCommand vCom = (DbCommand)(pCommandFactory.CreateCommand(pOpenConnection));
                     vCom.CommandType = CommandType.Text;
                     vCom.CommandText = POSTGRESQL;
-                    pCommandFactory.AddInputParameter(vCom, "@name", ParameterType.AnsiStringFixedLength, 128, ((Parameters)pParameters).Name);
-                    pCommandFactory.AddInputParameter(vCom, "@dispname", ParameterType.AnsiString, 64, ((Parameters)pParameters).DisplayName);
-                    pCommandFactory.AddInputParameter(vCom, "@descr", ParameterType.AnsiString, 256, ((Parameters)pParameters).Description);
-                    pCommandFactory.AddInputParameter(vCom, "@type", ParameterType.Ansi6StringFixedLength, 1, ((Parameters)pParameters).PortletType);
+                    pCommandFactory.AddInputParameter(vCom, "@name", ParameterType.Char, 128, ((Parameters)pParameters).Name);
+                    pCommandFactory.AddInputParameter(vCom, "@dispname", ParameterType.String, 64, ((Parameters)pParameters).DisplayName);
+                    pCommandFactory.AddInputParameter(vCom, "@descr", ParameterType.String, 256, ((Parameters)pParameters).Description);
+                    pCommandFactory.AddInputParameter(vCom, "@type", ParameterType.Char, 1, ((Parameters)pParameters).PortletType);
 
                     // The id is read from the RETURNING row; the cast to int assumes c_id maps to
                     // a 32-bit integer.

@@ -64,7 +64,7 @@ WHERE  c_id = {0}id
                     // The empty Result is returned only after ExecuteNonQuery succeeds; a database
                     // error propagates and skips Dispose.
                     return vResult;
-                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MsSql) {
+                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer) {
                     string vSql = string.Format(@"DELETE
 FROM   t_ptl_page
 WHERE  c_id = {0}id
@@ -79,7 +79,7 @@ WHERE  c_id = {0}id
                     vCom.Dispose();
 
                     return vResult;
-                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSql) {
+                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres) {
                     string vSql = string.Format(@"DELETE
 FROM   t_ptl_page
 WHERE  c_id = {0}id

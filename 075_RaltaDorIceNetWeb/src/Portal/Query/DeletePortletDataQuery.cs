@@ -60,7 +60,7 @@ AND    c_portletid = {0}portletid
                     DbCommand vCom = (DbCommand)(pCommandFactory.CreateCommand(pOpenConnection));
                     vCom.CommandType = CommandType.Text;
                     vCom.CommandText = vSql;
-                    pCommandFactory.AddInputParameter(vCom, ":userid", ParameterType.Ansi6StringFixedLength, 16, ((Parameters)pParameters).UserId);
+                    pCommandFactory.AddInputParameter(vCom, ":userid", ParameterType.Char, 16, ((Parameters)pParameters).UserId);
                     // PortletId is parsed after UserId has been added, so a bad PortletId throws
                     // before execution with the command left undisposed.
                     pCommandFactory.AddInputParameter(vCom, ":portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
@@ -69,7 +69,7 @@ AND    c_portletid = {0}portletid
                     vCom.Dispose();
 
                     return vResult;
-                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MsSql) {
+                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer) {
                     string vSql = string.Format(@"DELETE
 FROM   t_ptl_portletdata
 WHERE  c_userid  = {0}userid
@@ -79,14 +79,14 @@ AND    c_portletid = {0}portletid
                     DbCommand vCom = (DbCommand)(pCommandFactory.CreateCommand(pOpenConnection));
                     vCom.CommandType = CommandType.Text;
                     vCom.CommandText = vSql;
-                    pCommandFactory.AddInputParameter(vCom, "@userid", ParameterType.Ansi6StringFixedLength, 16, ((Parameters)pParameters).UserId);
+                    pCommandFactory.AddInputParameter(vCom, "@userid", ParameterType.Char, 16, ((Parameters)pParameters).UserId);
                     pCommandFactory.AddInputParameter(vCom, "@portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
                     vCom.ExecuteNonQuery();
 
                     vCom.Dispose();
 
                     return vResult;
-                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSql) {
+                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres) {
                     string vSql = string.Format(@"DELETE
 FROM   t_ptl_portletdata
 WHERE  c_userid  = {0}userid

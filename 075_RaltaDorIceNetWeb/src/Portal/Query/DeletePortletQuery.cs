@@ -61,7 +61,7 @@ WHERE  c_id = {0}id
                     vCom.Dispose();
 
                     return vResult;
-                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MsSql) {
+                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer) {
                     string vSql = string.Format(@"DELETE
 FROM   t_ptl_portlet
 WHERE  c_id = {0}id
@@ -76,7 +76,7 @@ WHERE  c_id = {0}id
                     vCom.Dispose();
 
                     return vResult;
-                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSql) {
+                } else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres) {
                     string vSql = string.Format(@"DELETE
 FROM   t_ptl_portlet
 WHERE  c_id = {0}id

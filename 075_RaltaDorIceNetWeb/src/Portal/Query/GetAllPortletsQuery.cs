@@ -63,7 +63,7 @@ namespace RaltaDor.IceNet.Web.Portal.Query
             }
           }
         }
-        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SQLServer)
+        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
         {
           var _cmdTotal = pCommandFactory.CreateCommand(pOpenConnection);
           _cmdTotal.CommandType = CommandType.Text;
@@ -81,7 +81,7 @@ namespace RaltaDor.IceNet.Web.Portal.Query
             }
           }
         }
-        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
         {
           var _cmdTotal = pCommandFactory.CreateCommand(pOpenConnection);
           _cmdTotal.CommandType = CommandType.Text;

@@ -77,12 +77,12 @@ namespace RaltaDor.IceNet.Web.Portal.Query
           _cmdTotal.CommandText = sqlOracle; 
           // PageId must be a decimal integer string; int.Parse throws FormatException for text and
           // OverflowException past Int32 range before anything runs.
-          pCommandFactory.AddInputParameter(_cmdTotal, ":id", ParameterType.Integer, 4, int.Parse(((Parameters)pParameters).PageId));
+          pCommandFactory.AddInputParameter(_cmdTotal, ":id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
           pCommandFactory.AddOutputParameter(_cmdTotal, ":name", ParameterType.String, 256);
           pCommandFactory.AddOutputParameter(_cmdTotal, ":descr", ParameterType.String, 256);
           // The owner id comes back as a 16-byte binary value, matching the width used for user
           // ids in the other queries.
-          pCommandFactory.AddOutputParameter(_cmdTotal, ":userid", ParameterType.Binary, 16);
+          pCommandFactory.AddOutputParameter(_cmdTotal, ":userid", ParameterType.Blob, 16);
           _cmdTotal.ExecuteNonQuery();
           // The id echoes the input parameter, so it is the requested id, not a value read from
           // the row.
@@ -93,27 +93,27 @@ namespace RaltaDor.IceNet.Web.Portal.Query
           _result.Page.Description = (Convert.IsDBNull(_cmdTotal.Parameters[":descr"].Value) ? "" : (string)_cmdTotal.Parameters[":descr"].Value);
           _cmdTotal.Dispose();
         }
-        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SQLServer)
+        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
         {
           var _cmdTotal = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
           _cmdTotal.CommandType = CommandType.Text;
           _cmdTotal.CommandText = sqlSqlServer;
-          pCommandFactory.AddInputParameter(_cmdTotal, "@id", ParameterType.Integer, 4, int.Parse(((Parameters)pParameters).PageId));
+          pCommandFactory.AddInputParameter(_cmdTotal, "@id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
           pCommandFactory.AddOutputParameter(_cmdTotal, "@name", ParameterType.String, 256);
           pCommandFactory.AddOutputParameter(_cmdTotal, "@descr", ParameterType.String, 256);
-          pCommandFactory.AddOutputParameter(_cmdTotal, "@userid", ParameterType.Binary, 16);
+          pCommandFactory.AddOutputParameter(_cmdTotal, "@userid", ParameterType.Blob, 16);
           _cmdTotal.ExecuteNonQuery();
           _result.Page.Id = ((int)_cmdTotal.Parameters["@id"].Value).ToString();
           _result.Page.Name = (string)_cmdTotal.Parameters["@name"].Value;
           _result.Page.Description = (string)_cmdTotal.Parameters["@descr"].Value;
           _cmdTotal.Dispose();
         }
-        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
         {
           var _cmdTotal = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
           _cmdTotal.CommandType = CommandType.Text;
           _cmdTotal.CommandText = sqlPostgreSql;
-          pCommandFactory.AddInputParameter(_cmdTotal, "@id", ParameterType.Integer, 4, int.Parse(((Parameters)pParameters).PageId));
+          pCommandFactory.AddInputParameter(_cmdTotal, "@id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
           // Each row read overwrites the same fields, so the last row returned wins; with no rows
           // the fields are never assigned.
           using (var _x = _cmdTotal.ExecuteReader())

@@ -47,7 +47,7 @@ namespace RaltaDor.IceNet.Web.Portal.Query
           _cmdTotal.CommandText = _sql; 
           // The string UserId is bound as 16-byte binary; its conversion is left to the command
           // factory.
-          pCommandFactory.AddInputParameter(_cmdTotal, ":userid", ParameterType.Binary, 16, ((Parameters)pParameters).UserId);
+          pCommandFactory.AddInputParameter(_cmdTotal, ":userid", ParameterType.Blob, 16, ((Parameters)pParameters).UserId);
           using (var _x = _cmdTotal.ExecuteReader())
           {
             while (_x.Read())
@@ -63,13 +63,13 @@ namespace RaltaDor.IceNet.Web.Portal.Query
             }
           }
         }
-        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SQLServer)
+        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
         {
           var _sql = string.Format(sqlTemplate, "@");
           var _cmdTotal = pCommandFactory.CreateCommand(pOpenConnection);
           _cmdTotal.CommandType = CommandType.Text;
           _cmdTotal.CommandText = _sql;
-          pCommandFactory.AddInputParameter(_cmdTotal, "@userid", ParameterType.Binary, 16, ((Parameters)pParameters).UserId);
+          pCommandFactory.AddInputParameter(_cmdTotal, "@userid", ParameterType.Blob, 16, ((Parameters)pParameters).UserId);
           using (var _x = _cmdTotal.ExecuteReader())
           {
             while (_x.Read())
@@ -82,13 +82,13 @@ namespace RaltaDor.IceNet.Web.Portal.Query
             }
           }
         }
-        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
         {
           var _sql = string.Format(sqlTemplate, "@");
           var _cmdTotal = pCommandFactory.CreateCommand(pOpenConnection);
           _cmdTotal.CommandType = CommandType.Text;
           _cmdTotal.CommandText = _sql;
-          pCommandFactory.AddInputParameter(_cmdTotal, "@userid", ParameterType.Binary, 16, ((Parameters)pParameters).UserId);
+          pCommandFactory.AddInputParameter(_cmdTotal, "@userid", ParameterType.Blob, 16, ((Parameters)pParameters).UserId);
           using (var _x = _cmdTotal.ExecuteReader())
           {
             while (_x.Read())

@@ -55,7 +55,7 @@ namespace RaltaDor.IceNet.Web.Portal.Query
           _cmdTotal.CommandText = _sql; 
           // PageId must parse as an Int32; non-numeric or out-of-range text throws before the
           // command executes.
-          pCommandFactory.AddInputParameter(_cmdTotal, ":pageid", ParameterType.Integer, 4, int.Parse(((Parameters)pParameters).PageId));
+          pCommandFactory.AddInputParameter(_cmdTotal, ":pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
           using (var _x = _cmdTotal.ExecuteReader())
           {
             while (_x.Read())
@@ -72,13 +72,13 @@ namespace RaltaDor.IceNet.Web.Portal.Query
             }
           }
         }
-        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SQLServer)
+        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
         {
           var _sql = string.Format(sqlTemplate, "@");
           var _cmdTotal = pCommandFactory.CreateCommand(pOpenConnection);
           _cmdTotal.CommandType = CommandType.Text;
           _cmdTotal.CommandText = _sql;
-          pCommandFactory.AddInputParameter(_cmdTotal, "@pageid", ParameterType.Integer, 4, int.Parse(((Parameters)pParameters).PageId));
+          pCommandFactory.AddInputParameter(_cmdTotal, "@pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
           using (var _x = _cmdTotal.ExecuteReader())
           {
             while (_x.Read())
@@ -91,13 +91,13 @@ namespace RaltaDor.IceNet.Web.Portal.Query
             }
           }
         }
-        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
         {
           var _sql = string.Format(sqlTemplate, "@");
           var _cmdTotal = pCommandFactory.CreateCommand(pOpenConnection);
           _cmdTotal.CommandType = CommandType.Text;
           _cmdTotal.CommandText = _sql;
-          pCommandFactory.AddInputParameter(_cmdTotal, "@pageid", ParameterType.Integer, 4, int.Parse(((Parameters)pParameters).PageId));
+          pCommandFactory.AddInputParameter(_cmdTotal, "@pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
           using (var _x = _cmdTotal.ExecuteReader())
           {
             while (_x.Read())

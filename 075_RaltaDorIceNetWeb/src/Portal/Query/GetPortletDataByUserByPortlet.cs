@@ -50,10 +50,10 @@ namespace RaltaDor.IceNet.Web.Portal.Query
           _cmdTotal.CommandText = _sql; 
           // PortletId must be a decimal Int32 string; int.Parse throws otherwise, before the
           // command executes.
-          pCommandFactory.AddInputParameter(_cmdTotal, ":portletid", ParameterType.Integer, 4, int.Parse(((Parameters)pParameters).PortletId));
+          pCommandFactory.AddInputParameter(_cmdTotal, ":portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
           // On Oracle and SQL Server the user id is bound as 16-byte binary from the string as
           // given.
-          pCommandFactory.AddInputParameter(_cmdTotal, ":userid", ParameterType.Binary, 16, ((Parameters)pParameters).UserId);
+          pCommandFactory.AddInputParameter(_cmdTotal, ":userid", ParameterType.Blob, 16, ((Parameters)pParameters).UserId);
           using (var _x = _cmdTotal.ExecuteReader())
           {
             while (_x.Read())
@@ -68,14 +68,14 @@ namespace RaltaDor.IceNet.Web.Portal.Query
             }
           }
         }
-        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SQLServer)
+        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
         {
           var _sql = string.Format(sqlTemplate, "@");
           var _cmdTotal = pCommandFactory.CreateCommand(pOpenConnection);
           _cmdTotal.CommandType = CommandType.Text;
           _cmdTotal.CommandText = _sql;
-          pCommandFactory.AddInputParameter(_cmdTotal, "@portletid", ParameterType.Integer, 4, int.Parse(((Parameters)pParameters).PortletId));
-          pCommandFactory.AddInputParameter(_cmdTotal, "@userid", ParameterType.Binary, 16, ((Parameters)pParameters).UserId);
+          pCommandFactory.AddInputParameter(_cmdTotal, "@portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
+          pCommandFactory.AddInputParameter(_cmdTotal, "@userid", ParameterType.Blob, 16, ((Parameters)pParameters).UserId);
           using (var _x = _cmdTotal.ExecuteReader())
           {
             while (_x.Read())
@@ -88,16 +88,16 @@ namespace RaltaDor.IceNet.Web.Portal.Query
             }
           }
         }
-        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+        else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
         {
           var _sql = string.Format(sqlTemplate, "@");
           var _cmdTotal = pCommandFactory.CreateCommand(pOpenConnection);
           _cmdTotal.CommandType = CommandType.Text;
           _cmdTotal.CommandText = _sql;
-          pCommandFactory.AddInputParameter(_cmdTotal, "@portletid", ParameterType.Integer, 4, int.Parse(((Parameters)pParameters).PortletId));
+          pCommandFactory.AddInputParameter(_cmdTotal, "@portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
           // On PostgreSQL the user id is bound as a 4-byte integer, so UserId must parse as an
           // Int32 here or int.Parse throws.
-          pCommandFactory.AddInputParameter(_cmdTotal, "@userid", ParameterType.Integer, 4, int.Parse(((Parameters)pParameters).UserId));
+          pCommandFactory.AddInputParameter(_cmdTotal, "@userid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).UserId));
           using (var _x = _cmdTotal.ExecuteReader())
           {
             while (_x.Read())

@@ -83,10 +83,10 @@ WHERE 		pt.c_id  = @id;
                     DbCommand Command = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
                     Command.CommandType = CommandType.Text;
                     Command.CommandText = sSQLPLSQL;
-                    pCommandFactory.AddInputParameter(Command, ":id", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PortletId));
+                    pCommandFactory.AddInputParameter(Command, ":id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
                     pCommandFactory.AddOutputParameter(Command, ":name", ParameterType.String, 128);
-                    pCommandFactory.AddOutputParameter(Command, ":dispname", ParameterType.AnsiString, 64);
-                    pCommandFactory.AddOutputParameter(Command, ":descr", ParameterType.AnsiString, 256);
+                    pCommandFactory.AddOutputParameter(Command, ":dispname", ParameterType.String, 64);
+                    pCommandFactory.AddOutputParameter(Command, ":descr", ParameterType.String, 256);
                     Command.ExecuteNonQuery();
                     // The id is read back from the input parameter, so it is the parsed request
                     // value rather than a column from the row.
@@ -98,15 +98,15 @@ WHERE 		pt.c_id  = @id;
                     Result.Portlet.Description = Convert.IsDBNull(Command.Parameters[":descr"].Value) ? "" : (string)Command.Parameters[":descr"].Value;
                     Command.Dispose();
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MicrosoftSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     DbCommand Command = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
                     Command.CommandType = CommandType.Text;
                     Command.CommandText = sSQLTSQL;
-                    pCommandFactory.AddInputParameter(Command, "@id", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PortletId));
+                    pCommandFactory.AddInputParameter(Command, "@id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
                     pCommandFactory.AddOutputParameter(Command, "@name", ParameterType.String, 128);
-                    pCommandFactory.AddOutputParameter(Command, "@dispname", ParameterType.AnsiString, 64);
-                    pCommandFactory.AddOutputParameter(Command, "@descr", ParameterType.AnsiString, 256);
+                    pCommandFactory.AddOutputParameter(Command, "@dispname", ParameterType.String, 64);
+                    pCommandFactory.AddOutputParameter(Command, "@descr", ParameterType.String, 256);
                     Command.ExecuteNonQuery();
                     Result.Portlet.Id = ((int)Command.Parameters["@id"].Value).ToString();
                     Result.Portlet.Name = (string)Command.Parameters["@name"].Value;
@@ -114,12 +114,12 @@ WHERE 		pt.c_id  = @id;
                     Result.Portlet.Description = (string)Command.Parameters["@descr"].Value;
                     Command.Dispose();
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     DbCommand Command = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
                     Command.CommandType = CommandType.Text;
                     Command.CommandText = sSQLPGSQL;
-                    pCommandFactory.AddInputParameter(Command, "@id", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PortletId));
+                    pCommandFactory.AddInputParameter(Command, "@id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
                     // If no row matches, the loop never runs and the portlet fields keep their
                     // defaults; if several rows match, the last one wins.
                     using (IDataReader Reader = Command.ExecuteReader())

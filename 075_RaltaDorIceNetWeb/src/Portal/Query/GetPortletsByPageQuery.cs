@@ -49,7 +49,7 @@ ORDER BY   pc.c_pos
                     DbCommand Command = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
                     Command.CommandType = CommandType.Text;
                     Command.CommandText = sSQLPLSQL;
-                    pCommandFactory.AddInputParameter(Command, ":pageid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PageId));
+                    pCommandFactory.AddInputParameter(Command, ":pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
                     using (IDataReader Reader = Command.ExecuteReader())
                     {
                         while (Reader.Read())
@@ -66,13 +66,13 @@ ORDER BY   pc.c_pos
                         }
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MicrosoftSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     string sSQLTSQL = string.Format(sSQL, "@");
                     DbCommand Command = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
                     Command.CommandType = CommandType.Text;
                     Command.CommandText = sSQLTSQL;
-                    pCommandFactory.AddInputParameter(Command, "@pageid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PageId));
+                    pCommandFactory.AddInputParameter(Command, "@pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
                     using (IDataReader Reader = Command.ExecuteReader())
                     {
                         while (Reader.Read())
@@ -87,13 +87,13 @@ ORDER BY   pc.c_pos
                         }
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     string sSQLPGSQL = string.Format(sSQL, "@");
                     DbCommand Command = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
                     Command.CommandType = CommandType.Text;
                     Command.CommandText = sSQLPGSQL;
-                    pCommandFactory.AddInputParameter(Command, "@pageid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PageId));
+                    pCommandFactory.AddInputParameter(Command, "@pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
                     using (IDataReader Reader = Command.ExecuteReader())
                     {
                         while (Reader.Read())

@@ -50,14 +50,14 @@ WHERE  c_id       = {0}id
                         DbCommand Command = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
                         Command.CommandType = CommandType.Text;
                         Command.CommandText = sSQLPLSQL;
-                        pCommandFactory.AddInputParameter(Command, ":id", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).OrderedPageIds[i]));
+                        pCommandFactory.AddInputParameter(Command, ":id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).OrderedPageIds[i]));
                         // The position is the loop index, not a value taken from the caller.
-                        pCommandFactory.AddInputParameter(Command, ":pos", ParameterType.Number, 4, i);
+                        pCommandFactory.AddInputParameter(Command, ":pos", ParameterType.Int, 4, i);
                         Command.ExecuteNonQuery();
                         Command.Dispose();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MicrosoftSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     string sSQLTSQL = string.Format(sSQL, "@");
                     for (int i = 0; i < ((Parameters)pParameters).OrderedPageIds.Length; i++)
@@ -65,13 +65,13 @@ WHERE  c_id       = {0}id
                         DbCommand Command = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
                         Command.CommandType = CommandType.Text;
                         Command.CommandText = sSQLTSQL;
-                        pCommandFactory.AddInputParameter(Command, "@id", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).OrderedPageIds[i]));
-                        pCommandFactory.AddInputParameter(Command, "@pos", ParameterType.Number, 4, i);
+                        pCommandFactory.AddInputParameter(Command, "@id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).OrderedPageIds[i]));
+                        pCommandFactory.AddInputParameter(Command, "@pos", ParameterType.Int, 4, i);
                         Command.ExecuteNonQuery();
                         Command.Dispose();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     string sSQLPGSQL = string.Format(sSQL, "@");
                     for (int i = 0; i < ((Parameters)pParameters).OrderedPageIds.Length; i++)
@@ -79,8 +79,8 @@ WHERE  c_id       = {0}id
                         DbCommand Command = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
                         Command.CommandType = CommandType.Text;
                         Command.CommandText = sSQLPGSQL;
-                        pCommandFactory.AddInputParameter(Command, "@id", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).OrderedPageIds[i]));
-                        pCommandFactory.AddInputParameter(Command, "@pos", ParameterType.Number, 4, i);
+                        pCommandFactory.AddInputParameter(Command, "@id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).OrderedPageIds[i]));
+                        pCommandFactory.AddInputParameter(Command, "@pos", ParameterType.Int, 4, i);
                         Command.ExecuteNonQuery();
                         Command.Dispose();
                     }

@@ -57,14 +57,14 @@ AND    c_portletid = {0}portletid
                         Command.CommandText = sSQLPLSQL;
                         // PageId is parsed again for every item, so an invalid page id fails on
                         // the first item before anything is updated.
-                        pCommandFactory.AddInputParameter(Command, ":pageid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PageId));
-                        pCommandFactory.AddInputParameter(Command, ":portletid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).OrderedPortletsIds[i]));
-                        pCommandFactory.AddInputParameter(Command, ":pos", ParameterType.Number, 4, i);
+                        pCommandFactory.AddInputParameter(Command, ":pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
+                        pCommandFactory.AddInputParameter(Command, ":portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).OrderedPortletsIds[i]));
+                        pCommandFactory.AddInputParameter(Command, ":pos", ParameterType.Int, 4, i);
                         Command.ExecuteNonQuery();
                         Command.Dispose();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MicrosoftSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     string sSQLTSQL = string.Format(sSQL, "@");
                     for (int i = 0; i < ((Parameters)pParameters).OrderedPortletsIds.Length; i++)
@@ -72,14 +72,14 @@ AND    c_portletid = {0}portletid
                         DbCommand Command = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
                         Command.CommandType = CommandType.Text;
                         Command.CommandText = sSQLTSQL;
-                        pCommandFactory.AddInputParameter(Command, "@pageid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PageId));
-                        pCommandFactory.AddInputParameter(Command, "@portletid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).OrderedPortletsIds[i]));
-                        pCommandFactory.AddInputParameter(Command, "@pos", ParameterType.Number, 4, i);
+                        pCommandFactory.AddInputParameter(Command, "@pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
+                        pCommandFactory.AddInputParameter(Command, "@portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).OrderedPortletsIds[i]));
+                        pCommandFactory.AddInputParameter(Command, "@pos", ParameterType.Int, 4, i);
                         Command.ExecuteNonQuery();
                         Command.Dispose();
                     }
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     string sSQLPGSQL = string.Format(sSQL, "@");
                     for (int i = 0; i < ((Parameters)pParameters).OrderedPortletsIds.Length; i++)
@@ -87,9 +87,9 @@ AND    c_portletid = {0}portletid
                         DbCommand Command = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
                         Command.CommandType = CommandType.Text;
                         Command.CommandText = sSQLPGSQL;
-                        pCommandFactory.AddInputParameter(Command, "@pageid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PageId));
-                        pCommandFactory.AddInputParameter(Command, "@portletid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).OrderedPortletsIds[i]));
-                        pCommandFactory.AddInputParameter(Command, "@pos", ParameterType.Number, 4, i);
+                        pCommandFactory.AddInputParameter(Command, "@pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
+                        pCommandFactory.AddInputParameter(Command, "@portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).OrderedPortletsIds[i]));
+                        pCommandFactory.AddInputParameter(Command, "@pos", ParameterType.Int, 4, i);
                         Command.ExecuteNonQuery();
                         Command.Dispose();
                     }

@@ -47,34 +47,34 @@ AND    c_portletid = {0}portletid
                     Command.CommandText = sSQLPLSQL;
                     // Both ids are parsed before the command runs, so non-numeric input fails
                     // without touching the database.
-                    pCommandFactory.AddInputParameter(Command, ":pageid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PageId));
-                    pCommandFactory.AddInputParameter(Command, ":portletid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PortletId));
+                    pCommandFactory.AddInputParameter(Command, ":pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
+                    pCommandFactory.AddInputParameter(Command, ":portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
                     Command.ExecuteNonQuery();
                     Command.Dispose();
                     // Other portlets on the page keep their c_pos values, so the removed position
                     // is left as a gap.
                     return Result;
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.MicrosoftSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.SqlServer)
                 {
                     string sSQLTSQL = string.Format(sSQL, "@");
                     DbCommand Command = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
                     Command.CommandType = CommandType.Text;
                     Command.CommandText = sSQLTSQL;
-                    pCommandFactory.AddInputParameter(Command, "@pageid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PageId));
-                    pCommandFactory.AddInputParameter(Command, "@portletid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PortletId));
+                    pCommandFactory.AddInputParameter(Command, "@pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
+                    pCommandFactory.AddInputParameter(Command, "@portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
                     Command.ExecuteNonQuery();
                     Command.Dispose();
                     return Result;
                 }
-                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.PostgreSQL)
+                else if (pRepository.Database.DatabaseFamily == DatabaseFamily.Postgres)
                 {
                     string sSQLPGSQL = string.Format(sSQL, "@");
                     DbCommand Command = (DbCommand)pCommandFactory.CreateCommand(pOpenConnection);
                     Command.CommandType = CommandType.Text;
                     Command.CommandText = sSQLPGSQL;
-                    pCommandFactory.AddInputParameter(Command, "@pageid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PageId));
-                    pCommandFactory.AddInputParameter(Command, "@portletid", ParameterType.Number, 4, int.Parse(((Parameters)pParameters).PortletId));
+                    pCommandFactory.AddInputParameter(Command, "@pageid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PageId));
+                    pCommandFactory.AddInputParameter(Command, "@portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
                     Command.ExecuteNonQuery();
                     Command.Dispose();
                     return Result;

@@ -52,8 +52,8 @@ namespace RaltaDor.IceNet.Web.Portal.Query
 
 						pCommandFactory.AddInputParameter(cmd, ":userid", ParameterType.String, 16, ((Parameters)pParameters).UserId);
 						pCommandFactory.AddInputParameter(cmd, ":portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
-						pCommandFactory.AddInputParameter(cmd, ":name", ParameterType.WideVarChar, 64, ((Parameters)pParameters).PortletData[i].Name);
-						pCommandFactory.AddInputParameter(cmd, ":value", ParameterType.WideString, 1024, ((Parameters)pParameters).PortletData[i].Value);
+						pCommandFactory.AddInputParameter(cmd, ":name", ParameterType.NString, 64, ((Parameters)pParameters).PortletData[i].Name);
+						pCommandFactory.AddInputParameter(cmd, ":value", ParameterType.NString, 1024, ((Parameters)pParameters).PortletData[i].Value);
 
 						cmd.ExecuteNonQuery();
 						cmd.Dispose();
@@ -71,8 +71,8 @@ namespace RaltaDor.IceNet.Web.Portal.Query
 
 						pCommandFactory.AddInputParameter(cmd, "@userid", ParameterType.String, 16, ((Parameters)pParameters).UserId);
 						pCommandFactory.AddInputParameter(cmd, "@portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
-						pCommandFactory.AddInputParameter(cmd, "@name", ParameterType.WideVarChar, 64, ((Parameters)pParameters).PortletData[i].Name);
-						pCommandFactory.AddInputParameter(cmd, "@value", ParameterType.WideString, 1024, ((Parameters)pParameters).PortletData[i].Value);
+						pCommandFactory.AddInputParameter(cmd, "@name", ParameterType.NString, 64, ((Parameters)pParameters).PortletData[i].Name);
+						pCommandFactory.AddInputParameter(cmd, "@value", ParameterType.NString, 1024, ((Parameters)pParameters).PortletData[i].Value);
 
 						cmd.ExecuteNonQuery();
 						cmd.Dispose();
@@ -90,8 +90,8 @@ namespace RaltaDor.IceNet.Web.Portal.Query
 
 						pCommandFactory.AddInputParameter(cmd, "@userid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).UserId));
 						pCommandFactory.AddInputParameter(cmd, "@portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
-						pCommandFactory.AddInputParameter(cmd, "@name", ParameterType.WideVarChar, 64, ((Parameters)pParameters).PortletData[i].Name);
-						pCommandFactory.AddInputParameter(cmd, "@value", ParameterType.WideString, 1024, ((Parameters)pParameters).PortletData[i].Value);
+						pCommandFactory.AddInputParameter(cmd, "@name", ParameterType.NString, 64, ((Parameters)pParameters).PortletData[i].Name);
+						pCommandFactory.AddInputParameter(cmd, "@value", ParameterType.NString, 1024, ((Parameters)pParameters).PortletData[i].Value);
 
 						cmd.ExecuteNonQuery();
 						cmd.Dispose();

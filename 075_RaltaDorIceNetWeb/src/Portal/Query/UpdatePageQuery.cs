@@ -46,8 +46,8 @@ namespace RaltaDor.IceNet.Web.Portal.Query
 					cmd.CommandText = SQLStatement;
 
 					pCommandFactory.AddInputParameter(cmd, ":id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).Page.Id));
-					pCommandFactory.AddInputParameter(cmd, ":name", ParameterType.WideString, 256, ((Parameters)pParameters).Page.Name);
-					pCommandFactory.AddInputParameter(cmd, ":descr", ParameterType.WideString, 256, ((Parameters)pParameters).Page.Description);
+					pCommandFactory.AddInputParameter(cmd, ":name", ParameterType.NString, 256, ((Parameters)pParameters).Page.Name);
+					pCommandFactory.AddInputParameter(cmd, ":descr", ParameterType.NString, 256, ((Parameters)pParameters).Page.Description);
 
 					cmd.ExecuteNonQuery();
 					cmd.Dispose();
@@ -61,8 +61,8 @@ namespace RaltaDor.IceNet.Web.Portal.Query
 					cmd.CommandText = SQLStatement;
 
 					pCommandFactory.AddInputParameter(cmd, "@id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).Page.Id));
-					pCommandFactory.AddInputParameter(cmd, "@name", ParameterType.WideString, 256, ((Parameters)pParameters).Page.Name);
-					pCommandFactory.AddInputParameter(cmd, "@descr", ParameterType.WideString, 256, ((Parameters)pParameters).Page.Description);
+					pCommandFactory.AddInputParameter(cmd, "@name", ParameterType.NString, 256, ((Parameters)pParameters).Page.Name);
+					pCommandFactory.AddInputParameter(cmd, "@descr", ParameterType.NString, 256, ((Parameters)pParameters).Page.Description);
 
 					cmd.ExecuteNonQuery();
 					cmd.Dispose();
@@ -76,8 +76,8 @@ namespace RaltaDor.IceNet.Web.Portal.Query
 					cmd.CommandText = SQLStatement;
 
 					pCommandFactory.AddInputParameter(cmd, "@id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).Page.Id));
-					pCommandFactory.AddInputParameter(cmd, "@name", ParameterType.WideString, 256, ((Parameters)pParameters).Page.Name);
-					pCommandFactory.AddInputParameter(cmd, "@descr", ParameterType.WideString, 256, ((Parameters)pParameters).Page.Description);
+					pCommandFactory.AddInputParameter(cmd, "@name", ParameterType.NString, 256, ((Parameters)pParameters).Page.Name);
+					pCommandFactory.AddInputParameter(cmd, "@descr", ParameterType.NString, 256, ((Parameters)pParameters).Page.Description);
 
 					cmd.ExecuteNonQuery();
 					cmd.Dispose();

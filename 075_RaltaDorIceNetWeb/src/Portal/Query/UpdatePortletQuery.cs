@@ -46,9 +46,9 @@ namespace RaltaDor.IceNet.Web.Portal.Query
 					cmd.CommandText = SQLStatement;
 
 					pCommandFactory.AddInputParameter(cmd, ":id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).Portlet.Id));
-					pCommandFactory.AddInputParameter(cmd, ":name", ParameterType.WideVarChar, 128, ((Parameters)pParameters).Portlet.Name);
-					pCommandFactory.AddInputParameter(cmd, ":dispname", ParameterType.WideString, 64, ((Parameters)pParameters).Portlet.DisplayName);
-					pCommandFactory.AddInputParameter(cmd, ":descr", ParameterType.WideString, 256, ((Parameters)pParameters).Portlet.Description);
+					pCommandFactory.AddInputParameter(cmd, ":name", ParameterType.NString, 128, ((Parameters)pParameters).Portlet.Name);
+					pCommandFactory.AddInputParameter(cmd, ":dispname", ParameterType.NString, 64, ((Parameters)pParameters).Portlet.DisplayName);
+					pCommandFactory.AddInputParameter(cmd, ":descr", ParameterType.NString, 256, ((Parameters)pParameters).Portlet.Description);
 
 					cmd.ExecuteNonQuery();
 					cmd.Dispose();
@@ -62,9 +62,9 @@ namespace RaltaDor.IceNet.Web.Portal.Query
 					cmd.CommandText = SQLStatement;
 
 					pCommandFactory.AddInputParameter(cmd, "@id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).Portlet.Id));
-					pCommandFactory.AddInputParameter(cmd, "@name", ParameterType.WideVarChar, 128, ((Parameters)pParameters).Portlet.Name);
-					pCommandFactory.AddInputParameter(cmd, "@dispname", ParameterType.WideString, 64, ((Parameters)pParameters).Portlet.DisplayName);
-					pCommandFactory.AddInputParameter(cmd, "@descr", ParameterType.WideString, 256, ((Parameters)pParameters).Portlet.Description);
+					pCommandFactory.AddInputParameter(cmd, "@name", ParameterType.NString, 128, ((Parameters)pParameters).Portlet.Name);
+					pCommandFactory.AddInputParameter(cmd, "@dispname", ParameterType.NString, 64, ((Parameters)pParameters).Portlet.DisplayName);
+					pCommandFactory.AddInputParameter(cmd, "@descr", ParameterType.NString, 256, ((Parameters)pParameters).Portlet.Description);
 
 					cmd.ExecuteNonQuery();
 					cmd.Dispose();
@@ -78,9 +78,9 @@ namespace RaltaDor.IceNet.Web.Portal.Query
 					cmd.CommandText = SQLStatement;
 
 					pCommandFactory.AddInputParameter(cmd, "@id", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).Portlet.Id));
-					pCommandFactory.AddInputParameter(cmd, "@name", ParameterType.WideVarChar, 128, ((Parameters)pParameters).Portlet.Name);
-					pCommandFactory.AddInputParameter(cmd, "@dispname", ParameterType.WideString, 64, ((Parameters)pParameters).Portlet.DisplayName);
-					pCommandFactory.AddInputParameter(cmd, "@descr", ParameterType.WideString, 256, ((Parameters)pParameters).Portlet.Description);
+					pCommandFactory.AddInputParameter(cmd, "@name", ParameterType.NString, 128, ((Parameters)pParameters).Portlet.Name);
+					pCommandFactory.AddInputParameter(cmd, "@dispname", ParameterType.NString, 64, ((Parameters)pParameters).Portlet.DisplayName);
+					pCommandFactory.AddInputParameter(cmd, "@descr", ParameterType.NString, 256, ((Parameters)pParameters).Portlet.Description);
 
 					cmd.ExecuteNonQuery();
 					cmd.Dispose();

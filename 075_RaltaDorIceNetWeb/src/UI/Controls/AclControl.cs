@@ -265,7 +265,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
             // shown only if its name appears in that list.
             if (Qualifications.Count > 0)
             {
-                if (ItemType == AuthorizedItemType.IObject)
+                if (ItemType == AuthorizedItemType.Object)
                 {
                     qualifications = Repository.GetQualifications(Repository.GetObject(ItemId));
                 }
@@ -427,7 +427,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     cell_r.RowSpan = 1;
                     innerTR.Cells.Add(cell_r);
                 }
-                else if (ItemType == AuthorizedItemType.IObject && _enableSubstructureControls)
+                else if (ItemType == AuthorizedItemType.Object && _enableSubstructureControls)
                 {
                     remove.Style["width"] = "100%";
 
@@ -451,7 +451,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
             {
                 // && binds tighter than ||, so this reads as (folder and subfolders enabled) or
                 // (object and substructure enabled).
-                if (ItemType == AuthorizedItemType.Folder && _enableSubfoldersControls || ItemType == AuthorizedItemType.IObject && _enableSubstructureControls)
+                if (ItemType == AuthorizedItemType.Folder && _enableSubfoldersControls || ItemType == AuthorizedItemType.Object && _enableSubstructureControls)
                 {
                     this.Controls.Add(new LiteralControl("<br />"));
                     CreateApplyToTable();
@@ -518,7 +518,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 _addAccessLevels.Items.Add(new ListItem(customAuthLevel.DisplayName, customAuthLevel.Value.ToString()));
             }
 
-            if (ItemType == AuthorizedItemType.IObject || ItemType == AuthorizedItemType.Folder)
+            if (ItemType == AuthorizedItemType.Object || ItemType == AuthorizedItemType.Folder)
             {
                 foreach (IQualification q in _qualifications)
                 {
@@ -560,7 +560,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 _addToSubfoldersCheck.Text = Web.Resources.SR.Acl_AddPermissionToSubfolders;
                 cell_r.Controls.Add(_addToSubfoldersCheck);
             }
-            else if (ItemType == AuthorizedItemType.IObject && _enableSubstructureControls)
+            else if (ItemType == AuthorizedItemType.Object && _enableSubstructureControls)
             {
                 _addToSubstructureCheck = new CheckBox();
                 _addToSubstructureCheck.ID = "substructurecheck";
@@ -928,7 +928,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 {
                     Repository.AssignQualification(Repository.GetFolder(ItemId), AddAuthParty, AddQualification.Name);
                 }
-                else if (ItemType == AuthorizedItemType.IObject)
+                else if (ItemType == AuthorizedItemType.Object)
                 {
                     Repository.AssignQualification(Repository.GetObject(ItemId), AddAuthParty, AddQualification.Name);
                 }
@@ -1000,7 +1000,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     // _qualificationChecks was filled.
                     Repository.RemoveQualification(Repository.GetFolder(ItemId), Repository.GetPartyById(qfset.Second).Name, Repository.GetQualificationById(qfset.First).Name);
                 }
-                else if (ItemType == AuthorizedItemType.IObject)
+                else if (ItemType == AuthorizedItemType.Object)
                 {
                     Repository.RemoveQualification(Repository.GetObject(ItemId), Repository.GetPartyById(qfset.Second).Name, Repository.GetQualificationById(qfset.First).Name);
                 }

@@ -250,35 +250,35 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                         insertRow = true;
                     }
                 }
-                else if (filter.FieldType == FindFieldType.Text.ToString())
+                else if (filter.FieldType == FindFieldType.Name.ToString())
                 {
                     AddFilterText(i, filter, tr);
                 }
-                else if (filter.FieldType == FindFieldType.FileContent.ToString())
+                else if (filter.FieldType == FindFieldType.FileName.ToString())
                 {
                     AddFilterText(i, filter, tr);
                 }
-                else if (filter.FieldType == FindFieldType.Blob.ToString())
+                else if (filter.FieldType == FindFieldType.FileContentId.ToString())
                 {
                     AddFilterEqualToNull(i, filter, tr);
                 }
-                else if (filter.FieldType == FindFieldType.Integer.ToString())
+                else if (filter.FieldType == FindFieldType.FileVersion.ToString())
                 {
                     AddFilterText(i, filter, tr);
                 }
-                else if (filter.FieldType == FindFieldType.Boolean.ToString())
+                else if (filter.FieldType == FindFieldType.LockedBy.ToString())
                 {
                     AddFilterEqualToNull(i, filter, tr);
                 }
-                else if (filter.FieldType == FindFieldType.Double.ToString())
+                else if (filter.FieldType == FindFieldType.FileContentSize.ToString())
                 {
                     AddFilterText(i, filter, tr);
                 }
-                else if (filter.FieldType == FindFieldType.AnsiText.ToString())
+                else if (filter.FieldType == FindFieldType.Description.ToString())
                 {
                     AddFilterText(i, filter, tr);
                 }
-                else if (filter.FieldType == FindFieldType.DateTime.ToString())
+                else if (filter.FieldType == FindFieldType.ChangedOn.ToString())
                 {
                     // Without an attribute-definition filter, a DateTime field gets its own type
                     // list built from the subtypes of pObjectTypeID. With one, it reuses the
@@ -319,7 +319,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                         filter.DropDownList = attrDefObj.DropDownList;
                     }
                 }
-                else if (filter.FieldType == FindFieldType.AttrDef.ToString())
+                else if (filter.FieldType == FindFieldType.Attr.ToString())
                 {
                     // The attribute definition is looked up by its declaring type name and its own
                     // name. If the type has no attribute type, the branch adds no cells, but the
@@ -419,17 +419,17 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                             // layout with calendars.
                             AddFilterEqualToNull(i, filter, tr);
                         }
-                        else if (iat.ValueType == AttrValueType.Long)
+                        else if (iat.ValueType == AttrValueType.Integer)
                         {
                             // Long attributes get the full set of six comparisons. Double
                             // attributes get only between, less and greater.
                             tc = AddFilterCompare(i, filter, tr);
                         }
-                        else if (iat.ValueType == AttrValueType.Text)
+                        else if (iat.ValueType == AttrValueType.String)
                         {
                             AddFilterText(i, filter, tr);
                         }
-                        else if (iat.ValueType == AttrValueType.Double)
+                        else if (iat.ValueType == AttrValueType.Real)
                         {
                             tc = AddFilterMatch(i, filter, tr);
                         }

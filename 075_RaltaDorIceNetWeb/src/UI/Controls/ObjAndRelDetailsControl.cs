@@ -433,14 +433,14 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     if (!ReadOnly)
                     {
                         //Big part of the function depends on whether it is a enum-attribute.
-                        if (pAttrDef.AttrType.ValueType == AttrValueType.E)
+                        if (pAttrDef.AttrType.ValueType == AttrValueType.Enum)
                         {
                             DropDownList pList = GetEnumList(pAttrDef.AttrType);
                             pList.ID = "relattr_" + pAttrDef.Id;
                             AddRelAttrRow(pList, pAttrDef);
                             m_pRelAttrControls.Add(key, pList);
                         }
-                        else if (pAttrDef.AttrType.ValueType == AttrValueType.B)
+                        else if (pAttrDef.AttrType.ValueType == AttrValueType.Bool)
                         {
                             DropDownList pList = new DropDownList();
                             pList.ID = "relattr_" + pAttrDef.Id;
@@ -586,7 +586,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     //the type of control.
                     if (!ReadOnly)
                     {
-                        if (aRelAttrs[i].AttrDef.AttrType.ValueType == AttrValueType.E)
+                        if (aRelAttrs[i].AttrDef.AttrType.ValueType == AttrValueType.Enum)
                         {
                             // An enum type with no values has nothing to select, so the drop-down
                             // is left at its default.
@@ -604,7 +604,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                                 }
                             }
                         }
-                        else if (aRelAttrs[i].AttrDef.AttrType.ValueType == AttrValueType.B)
+                        else if (aRelAttrs[i].AttrDef.AttrType.ValueType == AttrValueType.Bool)
                         {
                             DropDownList pList = (DropDownList)m_pRelAttrControls[key];
 
@@ -661,7 +661,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     //the type of control.
                     if (!ReadOnly)
                     {
-                        if (attrDefs[i].AttrType.ValueType == AttrValueType.E)
+                        if (attrDefs[i].AttrType.ValueType == AttrValueType.Enum)
                         {
                             if (attrDefs[i].AttrType.GetEnumValues().Length > 0)
                             {
@@ -760,7 +760,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 if (m_pRelAttrControls.Contains(key))
                 {
                     //The big part of this function depends on whether it is a enum-attribute.
-                    if (aRelAttrs[i].AttrDef.AttrType.ValueType == AttrValueType.E)
+                    if (aRelAttrs[i].AttrDef.AttrType.ValueType == AttrValueType.Enum)
                     {
                         if (aRelAttrs[i].AttrDef.AttrType.GetEnumValues().Length > 0)
                         {
@@ -779,7 +779,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                             }
                         }
                     }
-                    else if (aRelAttrs[i].AttrDef.AttrType.ValueType == AttrValueType.B)
+                    else if (aRelAttrs[i].AttrDef.AttrType.ValueType == AttrValueType.Bool)
                     {
                         DropDownList pBoolList = (DropDownList)m_pRelAttrControls[key];
 

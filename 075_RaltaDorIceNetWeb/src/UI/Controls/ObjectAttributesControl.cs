@@ -892,7 +892,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 								}
 							}
 						}
-						else if (pAttrDefs[i].AttrType.ValueType == AttrValueType.Bit)
+						else if (pAttrDefs[i].AttrType.ValueType == AttrValueType.Bool)
 						{
 							if (m_pDropDownLists.ContainsKey(sAttrDefId))
 							{
@@ -1216,7 +1216,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 
 							pCntrl = pLink;
 						}
-						else if (pAttrDef.AttrType.ValueType == AttrValueType.Bit)
+						else if (pAttrDef.AttrType.ValueType == AttrValueType.Bool)
 						{
 							DropDownList pYesNoDropDownList = new DropDownList();
 							
@@ -1733,7 +1733,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 							    newAttrValue.IsValueAssigned =
 								    !string.IsNullOrEmpty((string) newValue);
 							}
-							else if (attributes[i].AttrDef.AttrType.ValueType == AttrValueType.Bit)
+							else if (attributes[i].AttrDef.AttrType.ValueType == AttrValueType.Bool)
 							{
 								newAttrValue.Value = newValue;
 								newAttrValue.IsValueAssigned = newValue != null;

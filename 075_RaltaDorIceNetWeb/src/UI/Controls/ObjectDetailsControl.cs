@@ -1286,7 +1286,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 					// A boolean list always posts a value ("?" when nothing is chosen), so a
 					// RequiredFieldValidator would always pass. The custom validator rejects "?"
 					// instead.
-					if (pAttrDef.AttrType.ValueType == AttrValueType.Boolean)
+					if (pAttrDef.AttrType.ValueType == AttrValueType.Bool)
                     {
 						m_pValidatorPlaceholder.Controls.Add(
 							CreateRequiredFieldBoolValidator(pControl.ID, ModelUtils.GetDisplayName(pAttrDef)));
@@ -1387,7 +1387,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
             bool multiselect = false;
 
 			string[] result;
-			if (pAttrType.ValueType == AttrValueType.Enumeration)
+			if (pAttrType.ValueType == AttrValueType.Enum)
 			{
 				result = pAttrType.GetEnumValues();
 			}
@@ -1444,7 +1444,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 			var pAttrDefs = CollectionUtils.Filter(
                 this.ObjType.GetAttrDefs(true),
                 new List<IAttrDef>(),
-                d => d.StorageType != AttrStorageType.XML);
+                d => d.StorageType != AttrStorageType.Table);
 			foreach (IAttrDef pAttrDef in pAttrDefs)
 			{
 				if (this.showAttr(pAttrDef))
@@ -1452,7 +1452,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 					string controlID = pAttrDef.Id;
 					if (!this.ReadOnly && !this.readOnlyAttr(pAttrDef))
 					{
-						if (pAttrDef.AttrType.ValueType == AttrValueType.Enumeration
+						if (pAttrDef.AttrType.ValueType == AttrValueType.Enum
 						    || useDropDown(pAttrDef.AttrType))
 						{
                             DropDownList dropDownList = GetEnumList(pAttrDef.AttrType, pAttrDef);
@@ -1460,7 +1460,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 							this.AddTableRow(dropDownList, pAttrDef);
                             m_attrCtrlList.Add(controlID, dropDownList);
 						}
-						else if (pAttrDef.AttrType.ValueType == AttrValueType.Boolean)
+						else if (pAttrDef.AttrType.ValueType == AttrValueType.Bool)
                         {
 							DropDownList boolList = new DropDownList();
                             boolList.ID = "attr_" + pAttrDef.Id;
@@ -1481,7 +1481,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 							// registered afterwards.
 							m_attrCtrlList.Add(controlID, attrCtrl);
 							this.AddTableRow(attrCtrl, pAttrDef);
-							if (this.m_showBulkAttrsAsMultiline && pAttrDef.StorageType == AttrStorageType.BulkObject)
+							if (this.m_showBulkAttrsAsMultiline && pAttrDef.StorageType == AttrStorageType.Bulk)
 					{
 								attrCtrl.TextMode = TextBoxMode.MultiLine;
 								attrCtrl.Style["width"] = this.m_textBoxWidth.ToString();
@@ -1515,7 +1515,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 				string controlID = attrDef.Id;
 				if (!this.ReadOnly && !this.readOnlyAttr(attrDef))
 				{
-					if (attrDef.AttrType.ValueType == AttrValueType.Enumeration
+					if (attrDef.AttrType.ValueType == AttrValueType.Enum
 					    || useDropDown(attrDef.AttrType))
 					{
 						DropDownList enumDropDown = (DropDownList) m_attrCtrlList[controlID];
@@ -1527,7 +1527,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 							enumDropDown.SelectedValue = enumValue;
 						}
 					}
-					else if (attrDef.AttrType.ValueType == AttrValueType.Boolean)
+					else if (attrDef.AttrType.ValueType == AttrValueType.Bool)
 					{
 						DropDownList boolDropDown = (DropDownList) m_attrCtrlList[controlID];
 						if (attrValue.IsValueAssigned)
@@ -1558,7 +1558,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 					// not encoded.
 					if (m_showBulkAttrsAsMultiline
 					    && attrDef.AttrType.ValueType == AttrValueType.String
-					    && attrDef.StorageType == AttrStorageType.BulkObject)
+					    && attrDef.StorageType == AttrStorageType.Bulk)
 					{
 						attrLabel.Text = attrLabel.Text.Replace("\n", "<br />");
 					}
@@ -1585,7 +1585,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 				}
 				if (!this.ReadOnly && !this.readOnlyAttr(attrDef))
 				{
-					if (attrDef.AttrType.ValueType == AttrValueType.Enumeration
+					if (attrDef.AttrType.ValueType == AttrValueType.Enum
 					    || useDropDown(attrDef.AttrType))
 					{
 						DropDownList enumDropDown = (DropDownList) m_attrCtrlList[controlID];
@@ -1595,7 +1595,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 							enumDropDown.SelectedValue = (string) predefinedValue;
 						}
 					}
-					else if (attrDef.AttrType.ValueType == AttrValueType.Boolean)
+					else if (attrDef.AttrType.ValueType == AttrValueType.Bool)
 					{
 						DropDownList boolDropDown = (DropDownList) m_attrCtrlList[controlID];
 						if (boolDropDown != null)
@@ -1740,7 +1740,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 			isValueAssigned = false;
             if (this.m_attrCtrlList.Contains(controlID))
             {
-                if (pAttrDef.AttrType.ValueType == AttrValueType.Enumeration
+                if (pAttrDef.AttrType.ValueType == AttrValueType.Enum
                     || useDropDown(pAttrDef.AttrType))
                 {
                     DropDownList enumDropDown = (DropDownList) this.m_attrCtrlList[controlID];
@@ -1756,7 +1756,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 					return enumDropDown.SelectedValue;
 
 				}
-				else if (pAttrDef.AttrType.ValueType == AttrValueType.Boolean)
+				else if (pAttrDef.AttrType.ValueType == AttrValueType.Bool)
 				{
 					DropDownList boolDropDown = (DropDownList)this.m_attrCtrlList[controlID];
 					if (boolDropDown.SelectedValue == "?")
@@ -1796,7 +1796,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 if (!this.readOnlyAttr(pAttrValues[i].AttrDef) 
                     && this.m_attrCtrlList.Contains(controlID))
                 {
-                    if (pAttrValues[i].AttrDef.AttrType.ValueType == AttrValueType.Enumeration
+                    if (pAttrValues[i].AttrDef.AttrType.ValueType == AttrValueType.Enum
                         || this.useDropDown(pAttrValues[i].AttrDef.AttrType))
                     {
                         DropDownList enumDropDown = (DropDownList) this.m_attrCtrlList[controlID];
@@ -1849,7 +1849,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                                 }
                             }
                     }
-                    else if (pAttrValues[i].AttrDef.AttrType.ValueType == AttrValueType.Boolean)
+                    else if (pAttrValues[i].AttrDef.AttrType.ValueType == AttrValueType.Bool)
                     {
 						DropDownList boolDropDown = (DropDownList)this.m_attrCtrlList[controlID];
                         // An update is recorded when the assigned state differs from whether "?"

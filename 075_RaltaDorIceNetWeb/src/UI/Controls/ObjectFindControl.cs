@@ -204,11 +204,11 @@ namespace RaltaDor.IceNet.Web.UI.Controls
     }
 
 
-    private FindRange m_searchRange = FindRange.UnderCursor;
+    private FindRange m_searchRange = FindRange.FolderTree;
 
     private bool m_checkAuthorization = false;
 
-    private AuthorizedItemType m_authorizationTarget = AuthorizedItemType.Anything;
+    private AuthorizedItemType m_authorizationTarget = AuthorizedItemType.Object;
 
     private Dictionary<FindField, string> m_fields = new Dictionary<FindField, string>();
 
@@ -646,7 +646,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
       InitControl();
       // A folder-scoped search needs somewhere to search: either ParentFolder or at least one
       // predefined target folder. Only FindRange.Anytime may run without either.
-      if ((ParentFolder == null) && (PredefinedTargetFolders.Count == 0) && (SearchRange != FindRange.Anytime))
+      if ((ParentFolder == null) && (PredefinedTargetFolders.Count == 0) && (SearchRange != FindRange.Global))
       {
         throw new ApplicationException("ObjectFindParameterControl: ParentFolder == null and PredefinedTargetFolders empty");
       }
@@ -841,7 +841,7 @@ function objectFindControl_CheckUncheckAll(htmlCheckUncheckAllBox) {
             {
               switch (spField.FieldType)
               {
-                case FindFieldType.AttrDefObjRef:
+                case FindFieldType.Attr:
                   strCaption =
                     ModelUtils.GetDisplayName(Repository.GetObjTypeByName(spField.AttrDefDeclTypeName).GetAttrDefByName(spField.AttrDefName));
                   break;
@@ -866,7 +866,7 @@ function objectFindControl_CheckUncheckAll(htmlCheckUncheckAllBox) {
                 case FindFieldType.FolderName:
                   strCaption = Sdk.IceNetTexts.Folder + Sdk.IceNetTexts.Name;
                   break;
-                case FindFieldType.ParentFolderId:
+                case FindFieldType.FolderParentId:
                   strCaption = Sdk.IceNetTexts.ParentFolder + Sdk.IceNetTexts.Id;
                   break;
                 case FindFieldType.LockedBy:
@@ -878,13 +878,13 @@ function objectFindControl_CheckUncheckAll(htmlCheckUncheckAllBox) {
                 case FindFieldType.Name:
                   strCaption = Sdk.IceNetTexts.Name;
                   break;
-                case FindFieldType.ObjTypeName:
+                case FindFieldType.TypeDisplayName:
                   strCaption = WebTexts.Type + Sdk.IceNetTexts.DisplayName;
                   break;
-                case FindFieldType.ObjTypeId:
+                case FindFieldType.TypeId:
                   strCaption = WebTexts.Type + Sdk.IceNetTexts.Id;
                   break;
-                case FindFieldType.ObjTypeSysName:
+                case FindFieldType.TypeName:
                   strCaption = WebTexts.Type + Sdk.IceNetTexts.Name;
                   break;
                 default:
@@ -951,7 +951,7 @@ function objectFindControl_CheckUncheckAll(htmlCheckUncheckAllBox) {
       {
         FindField field = new FindField();
         field.Name = "type";
-        field.FieldType = FindFieldType.ObjTypeName;
+        field.FieldType = FindFieldType.TypeDisplayName;
         m_fields.Add(field, null);
         
         field = new FindField();
@@ -1031,7 +1031,7 @@ function objectFindControl_CheckUncheckAll(htmlCheckUncheckAllBox) {
       }
 
       List<IFolder> search = new List<IFolder>();
-      if (SearchRange != FindRange.Anytime)
+      if (SearchRange != FindRange.Global)
       {
         if (m_findParameterControl.TargetFolders.Count > 0)
         {

@@ -269,13 +269,13 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 			if (m_createdByBox.Visible)
 				AddTextConstraint(pSpecification, pParameters, FindFieldType.CreatedBy, "createdby", m_createdByBox.Text);
 			if (m_modifiedByBox.Visible)
-				AddTextConstraint(pSpecification, pParameters, FindFieldType.ModifiedBy, "modifiedby", m_modifiedByBox.Text);
+				AddTextConstraint(pSpecification, pParameters, FindFieldType.ChangedBy, "modifiedby", m_modifiedByBox.Text);
 
 			if (m_lockList.Visible && m_lockList.SelectedValue != LockAny)
 			{
 				// Locked objects have a lock owner: "locked" matches any LockedBy value.
 				FindConstraint lockConstraint = new FindConstraint();
-				lockConstraint.ItemType = FindItemType.AnyObj;
+				lockConstraint.ItemType = FindItemType.Object;
 				lockConstraint.FieldType = FindFieldType.LockedBy;
 				lockConstraint.Parameter0Name = "lockedby";
 				lockConstraint.ConstraintType = FindConstraintType.Like;
@@ -291,7 +291,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 					continue;
 
 				FindConstraint constraint = new FindConstraint();
-				constraint.ItemType = FindItemType.AnyObj;
+				constraint.ItemType = FindItemType.Object;
 				constraint.FieldType = FindFieldType.Attr;
 				constraint.AttrDefDeclTypeName = attrDef.ObjType.Name;
 				constraint.AttrDefName = attrDef.Name;
@@ -358,7 +358,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 					case FindFieldType.CreatedBy:
 						m_createdByBox.Text = text;
 						break;
-					case FindFieldType.ModifiedBy:
+					case FindFieldType.ChangedBy:
 						m_modifiedByBox.Text = text;
 						break;
 					case FindFieldType.LockedBy:
@@ -503,7 +503,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 				return;
 
 			FindConstraint constraint = new FindConstraint();
-			constraint.ItemType = FindItemType.AnyObj;
+			constraint.ItemType = FindItemType.Object;
 			constraint.FieldType = fieldType;
 			constraint.Parameter0Name = parameterName;
 			constraint.ConstraintType = (UsePatterns || text.Contains("*")) ? FindConstraintType.Like : FindConstraintType.Equal;

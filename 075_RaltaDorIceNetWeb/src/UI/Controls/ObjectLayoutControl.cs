@@ -865,7 +865,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     // File-stored attributes, attributes already placed elsewhere in the layout,
                     // and excluded attributes are left out. "remaining" therefore shows each
                     // attribute at most once together with the rest of the layout.
-                    if (pAttrDef.StorageType == AttrStorageType.File || this.usedAttrDefs.Contains(pAttrDef) || this.ExcludedAttributes.Contains(new AttrDefSpec(pAttrDef))) { continue; }
+                    if (pAttrDef.StorageType == AttrStorageType.Bulk || this.usedAttrDefs.Contains(pAttrDef) || this.ExcludedAttributes.Contains(new AttrDefSpec(pAttrDef))) { continue; }
 
                     string usedTemplate = template;
 
@@ -1435,7 +1435,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                         currentObject.Controls.Add(tempDropDownListBOOL);
                         this.ApplyAttributes(tempDropDownListBOOL, templateAttributeLabel);
                         break;
-                    case AttrValueType.Int:
+                    case AttrValueType.Integer:
                         TextBox tempTextBoxInteger = new IceNetTextBox();
                         tempTextBoxInteger.TextMode = inputMode;
                         this.AddAttrType(tempTextBoxInteger, "integer");
@@ -1767,7 +1767,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     // The unit label is always added, and stays empty for non-numeric types or
                     // when ShowUnits is off.
                     Label tempLABELUnit = new IceNetLabel();
-                    if ((pAttrDef.AttrType.ValueType == AttrValueType.Int) || (pAttrDef.AttrType.ValueType == AttrValueType.Real))
+                    if ((pAttrDef.AttrType.ValueType == AttrValueType.Integer) || (pAttrDef.AttrType.ValueType == AttrValueType.Real))
                     {
                         AlignNumbersText(LABEL);
 

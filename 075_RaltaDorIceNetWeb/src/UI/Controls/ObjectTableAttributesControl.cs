@@ -768,7 +768,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
             IAttrType at = pVA.AttrDef.AttrType;
             // These value types get a text box, or a drop-down if the configuration has a
             // reference value list for the type name. Any type not handled here throws.
-            if (at.ValueType == AttrValueType.Integer || at.ValueType == AttrValueType.Text ||
+            if (at.ValueType == AttrValueType.Integer || at.ValueType == AttrValueType.String ||
                 at.ValueType == AttrValueType.Real || at.ValueType == AttrValueType.DateTime)
             {
                 // Nach Enum-Wertliste und textuelle Repraesentation (Anzeigeform) suchen
@@ -804,14 +804,14 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     controlAdded = control;
                 }
             }
-            else if (at.ValueType == AttrValueType.Boolean || at.ValueType == AttrValueType.Enum)
+            else if (at.ValueType == AttrValueType.Bool || at.ValueType == AttrValueType.Enum)
             {
                 IceNetListBox textControl = new IceNetListBox(1);
                 textControl.ID = controlIdPrefix + pVA.AttrDef.Id;
                 textControl.EnableViewState = true;
                 cell.Controls.Add(textControl);
 
-                if (at.ValueType == AttrValueType.Boolean)
+                if (at.ValueType == AttrValueType.Bool)
                 {
                     textControl.Items.Add(new ListItem("?", ""));
                     textControl.Items.Add(new ListItem(IceNetTexts.Yes, "true"));

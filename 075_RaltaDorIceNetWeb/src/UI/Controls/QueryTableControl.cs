@@ -819,8 +819,8 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     // Takes the last natural DbField without added steps as the Id field. Paging
                     // needs it for a deterministic order.
                     for (var i = 0; i < spec.Fields.Count; i++)
-                        if (spec.Fields[i].ItemType == JoinItemType.DbField
-                            && spec.Fields[i].FieldType == JoinFieldType.Natural)
+                        if (spec.Fields[i].ItemType == JoinItemType.Object
+                            && spec.Fields[i].FieldType == JoinFieldType.Id)
                             if (spec.Fields[i].AddSteps == null || spec.Fields[i].AddSteps.Count == 0)
                                 idIndex = i;
 
@@ -895,8 +895,8 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 {
                     var idIndex = -1;
                     for (var i = 0; i < spec.Fields.Count; i++)
-                        if (spec.Fields[i].ItemType == ExpandItemType.DbField
-                            && spec.Fields[i].FieldType == ExpandFieldType.Natural)
+                        if (spec.Fields[i].ItemType == ExpandItemType.Object
+                            && spec.Fields[i].FieldType == ExpandFieldType.Id)
                             if (spec.Fields[i].AddSteps == null || spec.Fields[i].AddSteps.Count == 0)
                                 idIndex = i;
 
@@ -962,8 +962,8 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 {
                     var idIndex = -1;
                     for (var i = 0; i < spec.Fields.Count; i++)
-                        if (spec.Fields[i].ItemType == FindItemType.DbField
-                            && spec.Fields[i].FieldType == FindFieldType.Natural)
+                        if (spec.Fields[i].ItemType == FindItemType.Object
+                            && spec.Fields[i].FieldType == FindFieldType.Id)
                             if (spec.Fields[i].AddSteps == null || spec.Fields[i].AddSteps.Count == 0)
                                 idIndex = i;
 

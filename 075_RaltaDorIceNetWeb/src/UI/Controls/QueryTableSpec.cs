@@ -188,7 +188,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls {
 
                 for (int i = 0; i < pQueryTyped.Fields.Count; i++) {
 
-                    if (pQueryTyped.Fields [i].FieldType == ExpandFieldType.LocalValue) {
+                    if (pQueryTyped.Fields [i].FieldType == ExpandFieldType.Name) {
                         // Dictionary.Add throws on a duplicate key. Each i is visited once, so
                         // this cannot happen within a single call.
                         localizedToUnlocalizedValueFieldIndex.Add(i, GetExpandLocalReferenceFieldIndex(
@@ -201,7 +201,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls {
 
                 for (int i = 0; i < pQueryTyped.Fields.Count; i++) {
 
-                    if (pQueryTyped.Fields[i].FieldType == JoinFieldType.LocalValue) {
+                    if (pQueryTyped.Fields[i].FieldType == JoinFieldType.ObjTypeDisplayName) {
                         localizedToUnlocalizedValueFieldIndex.Add(i, GetJoinLocalReferenceFieldIndex(
                             pQueryTyped, pQueryTyped.Fields[i]));
                     }
@@ -212,7 +212,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls {
 
                 for (int i = 0; i < pQueryTyped.Fields.Count; i++) {
 
-                    if (pQueryTyped.Fields[i].FieldType == FindFieldType.LocalValue) {
+                    if (pQueryTyped.Fields[i].FieldType == FindFieldType.TypeDisplayName) {
                         localizedToUnlocalizedValueFieldIndex.Add(i, GetFindLocalReferenceFieldIndex(
                             pQueryTyped, pQueryTyped.Fields[i]));
                     }
@@ -246,7 +246,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls {
 
                 // A match needs the same step reference and the same added relation steps. If
                 // several fields match, the last one is kept.
-                if (field.FieldType == ExpandFieldType.LocalReference && field.StepRefIndex == pField.StepRefIndex) {
+                if (field.FieldType == ExpandFieldType.Id && field.StepRefIndex == pField.StepRefIndex) {
                     if (ListsEqual(field.AddSteps, pField.AddSteps, delegate(ExpandAddStep a1, ExpandAddStep a2) {
                         return (a1.RelTypeName == a2.RelTypeName && a1.RelDirection == a2.RelDirection) ? 0 : 1;
                     })) {
@@ -264,7 +264,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls {
                 // serves.
                 expandField.Name = pField.Name + "~L10nName";
                 expandField.AddSteps = pField.AddSteps;
-                expandField.FieldType = ExpandFieldType.LocalReference;
+                expandField.FieldType = ExpandFieldType.Id;
                 expandField.ItemType = pField.ItemType;
                 expandField.StepRefIndex = pField.StepRefIndex;
                 pQuery.Fields.Add(expandField);
@@ -281,7 +281,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls {
                 JoinField field = pQuery.Fields[i];
 
                 // Join fields must also match on path reference, not just step reference.
-                if (field.FieldType == JoinFieldType.LocalReference && field.PathRefIndex == pField.PathRefIndex && field.StepRefIndex == pField.StepRefIndex) {
+                if (field.FieldType == JoinFieldType.ObjTypeName && field.PathRefIndex == pField.PathRefIndex && field.StepRefIndex == pField.StepRefIndex) {
                     if (ListsEqual(field.AddSteps, pField.AddSteps, delegate(JoinAddStep a1, JoinAddStep a2) {
                         return (a1.RelTypeName == a2.RelTypeName && a1.RelDirection == a2.RelDirection) ? 0 : 1;
                     })) {
@@ -294,7 +294,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls {
                 JoinField joinField = new JoinField();
                 joinField.Name = pField.Name + "~L10nName";
                 joinField.AddSteps = pField.AddSteps;
-                joinField.FieldType = JoinFieldType.LocalReference;
+                joinField.FieldType = JoinFieldType.ObjTypeName;
                 joinField.ItemType = pField.ItemType;
                 joinField.PathRefIndex = pField.PathRefIndex;
                 joinField.StepRefIndex = pField.StepRefIndex;
@@ -313,7 +313,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls {
 
                 // Find fields have no step or path reference, so only the added steps decide the
                 // match.
-                if (field.FieldType == FindFieldType.LocalReference) {
+                if (field.FieldType == FindFieldType.TypeName) {
                     if (ListsEqual(field.AddSteps, pField.AddSteps, delegate(FindAddStep a1, FindAddStep a2) {
                         return (a1.RelTypeName == a2.RelTypeName && a1.RelDirection == a2.RelDirection) ? 0 : 1;
                     })) {
@@ -326,7 +326,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls {
                 FindField findField = new FindField();
                 findField.Name = pField.Name + "~L10nName";
                 findField.AddSteps = pField.AddSteps;
-                findField.FieldType = FindFieldType.LocalReference;
+                findField.FieldType = FindFieldType.TypeName;
                 findField.ItemType = pField.ItemType;
                 pQuery.Fields.Add(findField);
                 result = pQuery.Fields.Count - 1;
@@ -349,7 +349,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls {
                 for (int i = 0; i < pQueryTyped.Fields.Count; i++) {
                     ExpandField field = pQueryTyped.Fields[i];
 
-                    if (field.FieldType == ExpandFieldType.LocalAttrDef) {
+                    if (field.FieldType == ExpandFieldType.Attribute) {
                         IAttrType attrType;
                         if (field.ItemType == ExpandItemType.Object) {
                             attrType = pRepository.GetObjTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName).AttrType;
@@ -370,7 +370,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls {
                 for (int i = 0; i < pQueryTyped.Fields.Count; i++) {
                     JoinField field = pQueryTyped.Fields[i];
 
-                    if (field.FieldType == JoinFieldType.LocalAttrDef) {
+                    if (field.FieldType == JoinFieldType.Attribute) {
                         IAttrType attrType;
                         if (field.ItemType == JoinItemType.Object) {
                             attrType = pRepository.GetObjTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName).AttrType;
@@ -389,7 +389,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls {
                 for (int i = 0; i < pQueryTyped.Fields.Count; i++) {
                     FindField field = pQueryTyped.Fields[i];
 
-                    if (field.FieldType == FindFieldType.LocalAttrDef) {
+                    if (field.FieldType == FindFieldType.Attribute) {
                         IAttrType attrType;
                         if (field.ItemType == FindItemType.Object) {
                             attrType = pRepository.GetObjTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName).AttrType;

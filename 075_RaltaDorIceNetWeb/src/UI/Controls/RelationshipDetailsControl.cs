@@ -739,7 +739,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
         {
             DropDownList enumList = new DropDownList();
             string[] values;
-            if (pAttrType.ValueType == AttrValueType.Enumeration)
+            if (pAttrType.ValueType == AttrValueType.Enum)
             {
                 values = pAttrType.GetEnumValues();
             }
@@ -781,7 +781,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 string id = attrDef.Id;
                 if (!ReadOnly)
                 {
-                    if (attrDef.AttrType.ValueType == AttrValueType.Enumeration ||
+                    if (attrDef.AttrType.ValueType == AttrValueType.Enum ||
                         IsReferenceValueListAttrType(attrDef.AttrType))
                     {
                         DropDownList enumList = GetEnumList(attrDef.AttrType);
@@ -789,7 +789,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                         DisplayAttributeRow(enumList, attrDef);
                         _controls.Add(id, enumList);
                     }
-                    else if (attrDef.AttrType.ValueType == AttrValueType.Boolean)
+                    else if (attrDef.AttrType.ValueType == AttrValueType.Bool)
                     {
                         DropDownList list = new DropDownList();
                         list.ID = "attr_" + attrDef.Id;
@@ -835,7 +835,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 string id = attrValues[i].AttrDef.Id;
                 if (!ReadOnly)
                 {
-                    if (attrValues[i].AttrDef.AttrType.ValueType == AttrValueType.Enumeration
+                    if (attrValues[i].AttrDef.AttrType.ValueType == AttrValueType.Enum
                             || IsReferenceValueListAttrType(attrValues[i].AttrDef.AttrType))
                     {
                         DropDownList list = (DropDownList)_controls[id];
@@ -847,7 +847,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                             list.SelectedValue = (string)attrValues[i].Value;
                         }
                     }
-                    else if (attrValues[i].AttrDef.AttrType.ValueType == AttrValueType.Boolean)
+                    else if (attrValues[i].AttrDef.AttrType.ValueType == AttrValueType.Bool)
                     {
                         DropDownList list = (DropDownList)_controls[id];
                         if (attrValues[i].IsValueAssigned)
@@ -912,7 +912,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 string id = relAttr[i].AttrDef.Id;
                 if (_controls.Contains(id))
                 {
-                    if (relAttr[i].AttrDef.AttrType.ValueType == AttrValueType.Enumeration
+                    if (relAttr[i].AttrDef.AttrType.ValueType == AttrValueType.Enum
                         || IsReferenceValueListAttrType(relAttr[i].AttrDef.AttrType))
                     {
                         DropDownList list = (DropDownList)_controls[id];
@@ -924,7 +924,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                                 list.SelectedValue, list.SelectedValue != ""));
                         }
                     }
-                    else if (relAttr[i].AttrDef.AttrType.ValueType == AttrValueType.Boolean)
+                    else if (relAttr[i].AttrDef.AttrType.ValueType == AttrValueType.Bool)
                     {
                         DropDownList list = (DropDownList)_controls[id];
                         // A boolean counts as changed when its assigned state flips or when its

@@ -227,7 +227,7 @@ namespace RaltaDor.IceNet.CoreImpl
                 string sDisplayName2 = xe.GetAttribute("DisplayName");
                 string sDescription2 = UpdateModel_GetElementText(xe, "Description", xe.GetAttribute("Description"));
                 // StorageType is optional and defaults to Inline when the attribute is absent.
-                AttrStorageType eStorageType2 = xe.HasAttribute("StorageType") ? ModelUpdateComOutput.ConvertAttrStorageTypeFromString(xe.GetAttribute("StorageType")) : AttrStorageType.Inline;
+                AttrStorageType eStorageType2 = xe.HasAttribute("StorageType") ? ModelUpdateComOutput.ConvertAttrStorageTypeFromString(xe.GetAttribute("StorageType")) : AttrStorageType.Standard;
 
                 string sAttrTypeName = xe.GetAttribute("AttrTypeRef");
                 IAttrDef attrDef = null;
@@ -772,7 +772,7 @@ namespace RaltaDor.IceNet.CoreImpl
                 string sAttrName = xe.GetAttribute("Name");
                 string sDisplayName2 = xe.GetAttribute("DisplayName");
                 string sDescription2 = UpdateModel_GetElementText(xe, "Description", xe.GetAttribute("Description"));
-                AttrStorageType eStorageType2 = xe.HasAttribute("StorageType") ? ModelUpdateComOutput.ConvertAttrStorageTypeFromString(xe.GetAttribute("StorageType")) : AttrStorageType.Inline;
+                AttrStorageType eStorageType2 = xe.HasAttribute("StorageType") ? ModelUpdateComOutput.ConvertAttrStorageTypeFromString(xe.GetAttribute("StorageType")) : AttrStorageType.Standard;
 
                 string sAttrTypeName = xe.GetAttribute("AttrTypeRef");
                 IRelAttrDef attrDef = null;

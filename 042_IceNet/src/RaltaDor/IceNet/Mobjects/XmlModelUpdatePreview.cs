@@ -178,7 +178,7 @@ public class XmlModelUpdatePreview : IXmlModelUpdatePreview
             // add nothing at this level.
             ModelUpdateAnalysisResult modelUpdateAnalysisResult = thisModelAnalysisResult.fetchResult(MainTypeCategory.AttrType, packageName, mainTypeName);
             XmlElement xmlElement = thisModelAnalysisResult.fetchModelElement(MainTypeCategory.AttrType, packageName, mainTypeName);
-            if (modelUpdateAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.Create && modelUpdateAnalysisResult.ActionAllowed)
+            if (modelUpdateAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.Add && modelUpdateAnalysisResult.ActionAllowed)
             {
                 AddResultFormat(true, 1, "Create AttrType [{0}]", mainTypeName);
             }
@@ -216,7 +216,7 @@ public class XmlModelUpdatePreview : IXmlModelUpdatePreview
 
             ModelUpdateAnalysisResult modelUpdateAnalysisResult2 = thisModelAnalysisResult.fetchResult(MainTypeCategory.ObjType, packageName, mainTypeName2);
             XmlElement xmlElement2 = thisModelAnalysisResult.fetchModelElement(MainTypeCategory.ObjType, packageName, mainTypeName2);
-            if (modelUpdateAnalysisResult2.UpdateAction == ModelUpdateAnalysisAction.Create && modelUpdateAnalysisResult2.ActionAllowed)
+            if (modelUpdateAnalysisResult2.UpdateAction == ModelUpdateAnalysisAction.Add && modelUpdateAnalysisResult2.ActionAllowed)
             {
                 AddResultFormat(true, 1, "Create ObjType [{0}]", mainTypeName2);
             }
@@ -255,7 +255,7 @@ public class XmlModelUpdatePreview : IXmlModelUpdatePreview
 
             ModelUpdateAnalysisResult modelUpdateAnalysisResult3 = thisModelAnalysisResult.fetchResult(MainTypeCategory.RelType, packageName, mainTypeName3);
             XmlElement xmlElement3 = thisModelAnalysisResult.fetchModelElement(MainTypeCategory.RelType, packageName, mainTypeName3);
-            if (modelUpdateAnalysisResult3.UpdateAction == ModelUpdateAnalysisAction.Create && modelUpdateAnalysisResult3.ActionAllowed)
+            if (modelUpdateAnalysisResult3.UpdateAction == ModelUpdateAnalysisAction.Add && modelUpdateAnalysisResult3.ActionAllowed)
             {
                 PreviewCreateRelType(xmlElement3);
             }

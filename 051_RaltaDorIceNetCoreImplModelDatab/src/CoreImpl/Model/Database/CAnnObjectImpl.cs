@@ -848,7 +848,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // Only Long definitions are accepted. An Int or Double definition is not widened or
             // narrowed to long.
-            if (pAttrDef.AttrType.ValueType != AttrValueType.Long)
+            if (pAttrDef.AttrType.ValueType != AttrValueType.Integer)
             {
                 ExceptionHelper.ThrowModelError2805(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(long));
             }
@@ -884,7 +884,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
 
             // Only Double definitions are accepted. Long definitions are not converted.
-            if (pAttrDef.AttrType.ValueType != AttrValueType.Double)
+            if (pAttrDef.AttrType.ValueType != AttrValueType.Real)
             {
                 ExceptionHelper.ThrowModelError2805(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(double));
             }
@@ -920,7 +920,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CCheckImpl.CheckParamNotNull("pAttrDef", pAttrDef);
 
             // Only Date definitions are accepted.
-            if (pAttrDef.AttrType.ValueType != AttrValueType.Date)
+            if (pAttrDef.AttrType.ValueType != AttrValueType.DateTime)
             {
                 ExceptionHelper.ThrowModelError2805(null, Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof(DateTime));
             }

@@ -125,13 +125,13 @@ namespace RaltaDor.IceNet.CoreImpl
                             } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjAttr) {
                                 if (columns [f].ValueType == AttrValueType.Enum || columns [f].ValueType == AttrValueType.String) {
                                     values [f] = reader.GetString (i);
-                                } else if (columns [f].ValueType == AttrValueType.Boolean) {
+                                } else if (columns [f].ValueType == AttrValueType.Bool) {
                                     // Booleans are read as integers, with any value other than
                                     // zero taken as true.
                                     values [f] = reader.GetInt64 (i) != 0;
-                                } else if (columns [f].ValueType == AttrValueType.Int64) {
+                                } else if (columns [f].ValueType == AttrValueType.Integer) {
                                     values [f] = reader.GetInt64 (i);
-                                } else if (columns [f].ValueType == AttrValueType.Double) {
+                                } else if (columns [f].ValueType == AttrValueType.Real) {
                                     values [f] = factory.ReadDouble (reader, i);
                                 } else if (columns [f].ValueType == AttrValueType.DateTime) {
                                     values [f] = qwqhkk.pypmtc (reader.GetDateTime (i));
@@ -198,11 +198,11 @@ namespace RaltaDor.IceNet.CoreImpl
                             } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjAttr) {
                                 if (columns [f].ValueType == AttrValueType.Enum || columns [f].ValueType == AttrValueType.String) {
                                     values [f] = reader.GetString (i);
-                                } else if (columns [f].ValueType == AttrValueType.Boolean) {
+                                } else if (columns [f].ValueType == AttrValueType.Bool) {
                                     values [f] = reader.GetInt64 (i) != 0;
-                                } else if (columns [f].ValueType == AttrValueType.Int64) {
+                                } else if (columns [f].ValueType == AttrValueType.Integer) {
                                     values [f] = reader.GetInt64 (i);
-                                } else if (columns [f].ValueType == AttrValueType.Double) {
+                                } else if (columns [f].ValueType == AttrValueType.Real) {
                                     // Read directly from the reader here, whereas the PostgreSQL
                                     // branch goes through factory.ReadDouble.
                                     values [f] = reader.GetDouble (i);

@@ -407,9 +407,9 @@ namespace RaltaDor.IceNet.CoreImpl
          }
          else if (pAttrValueType == AttrValueType.Enum && pConstraintType == SqlBridgeFindConstraintType.Equal)
             constraint_sql = $"{pFieldClause} = {pn}{pParameter0Name} ";
-         else if (pAttrValueType == AttrValueType.Boolean && pConstraintType == SqlBridgeFindConstraintType.Equal)
+         else if (pAttrValueType == AttrValueType.Bool && pConstraintType == SqlBridgeFindConstraintType.Equal)
             constraint_sql = $"{pFieldClause} = {pn}{pParameter0Name} ";
-         else if (pAttrValueType == AttrValueType.Boolean && pConstraintType == SqlBridgeFindConstraintType.NotEqual)
+         else if (pAttrValueType == AttrValueType.Bool && pConstraintType == SqlBridgeFindConstraintType.NotEqual)
             constraint_sql = $"{pFieldClause} != {pn}{pParameter0Name} ";
          else if (pAttrValueType == AttrValueType.String && pConstraintType == SqlBridgeFindConstraintType.Equal)
             constraint_sql = $"{pFieldClause} = {pn}{pParameter0Name} ";
@@ -431,11 +431,11 @@ namespace RaltaDor.IceNet.CoreImpl
             constraint_sql = $"{pFieldClause} >= {pn}{pParameter0Name} ";
          else if (pAttrValueType == AttrValueType.Integer && pConstraintType == SqlBridgeFindConstraintType.IsBetween)
             constraint_sql = $"{pFieldClause} >= {pn}{pParameter0Name} AND {pFieldClause} <= {pn}{pParameter1Name} ";
-         else if (pAttrValueType == AttrValueType.Float && pConstraintType == SqlBridgeFindConstraintType.IsLessThan)
+         else if (pAttrValueType == AttrValueType.Real && pConstraintType == SqlBridgeFindConstraintType.IsLessThan)
             constraint_sql = $"{pFieldClause} < {pn}{pParameter0Name} ";
-         else if (pAttrValueType == AttrValueType.Float && pConstraintType == SqlBridgeFindConstraintType.IsGreaterThan)
+         else if (pAttrValueType == AttrValueType.Real && pConstraintType == SqlBridgeFindConstraintType.IsGreaterThan)
             constraint_sql = $"{pFieldClause} > {pn}{pParameter0Name} ";
-         else if (pAttrValueType == AttrValueType.Float && pConstraintType == SqlBridgeFindConstraintType.IsBetween)
+         else if (pAttrValueType == AttrValueType.Real && pConstraintType == SqlBridgeFindConstraintType.IsBetween)
             constraint_sql = $"{pFieldClause} >= {pn}{pParameter0Name} AND {pFieldClause} <= {pn}{pParameter1Name} ";
          else if (pAttrValueType == AttrValueType.DateTime && pConstraintType == SqlBridgeFindConstraintType.Equal)
             constraint_sql = $"{pFieldClause} = {pn}{pParameter0Name} ";

@@ -84,7 +84,7 @@ namespace RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects.Implementation
             if (Repository is IDatabaseRepository databaseRepository)
             {
                 // The target Vault must be a database vault - check for configuration error
-                if (databaseRepository.GetVaultByName(pVaultName).VaultType != VaultType.RelationalDatabase)
+                if (databaseRepository.GetVaultByName(pVaultName).VaultType != VaultType.DatabaseVault)
                 {
                     // This throws before WriteContent runs, so no file content is created in a
                     // wrong vault.

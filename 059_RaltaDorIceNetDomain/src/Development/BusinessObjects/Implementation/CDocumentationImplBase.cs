@@ -68,7 +68,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
         {
           if (!IsPublishingPathAssigned)
           {
-            SetAttrValue(@"IceNet.Development.Documentation", "PublishingPath", ModelUtils.GetDefaultValue(AttrValueType.cString));
+            SetAttrValue(@"IceNet.Development.Documentation", "PublishingPath", ModelUtils.GetDefaultValue(AttrValueType.String));
           }
         }
         else
@@ -110,7 +110,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
         {
           if (!IsAuthorAssigned)
           {
-            SetAttrValue(@"IceNet.Development.Documentation", "Author", ModelUtils.GetDefaultValue(AttrValueType.cString));
+            SetAttrValue(@"IceNet.Development.Documentation", "Author", ModelUtils.GetDefaultValue(AttrValueType.String));
           }
         }
         else
@@ -152,7 +152,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
         {
           if (!IsCompanyAssigned)
           {
-            SetAttrValue(@"IceNet.Development.Documentation", "Company", ModelUtils.GetDefaultValue(AttrValueType.cString));
+            SetAttrValue(@"IceNet.Development.Documentation", "Company", ModelUtils.GetDefaultValue(AttrValueType.String));
           }
         }
         else
@@ -194,7 +194,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
         {
           if (!IsVersionAssigned)
           {
-            SetAttrValue(@"IceNet.Development.Documentation", "Version", ModelUtils.GetDefaultValue(AttrValueType.cString));
+            SetAttrValue(@"IceNet.Development.Documentation", "Version", ModelUtils.GetDefaultValue(AttrValueType.String));
           }
         }
         else
@@ -236,7 +236,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
         {
           if (!IsDocumentationMarkupTextAssigned)
           {
-            SetAttrValue(@"IceNet.Development.Documentation", "DocumentationMarkupText", ModelUtils.GetDefaultValue(AttrValueType.cString));
+            SetAttrValue(@"IceNet.Development.Documentation", "DocumentationMarkupText", ModelUtils.GetDefaultValue(AttrValueType.String));
           }
         }
         else
@@ -278,7 +278,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
         {
           if (!IsHeaderTextAssigned)
           {
-            SetAttrValue(@"IceNet.Development.Documentation", "HeaderText", ModelUtils.GetDefaultValue(AttrValueType.cString));
+            SetAttrValue(@"IceNet.Development.Documentation", "HeaderText", ModelUtils.GetDefaultValue(AttrValueType.String));
           }
         }
         else
@@ -320,7 +320,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
         {
           if (!IsFooterTextAssigned)
           {
-            SetAttrValue(@"IceNet.Development.Documentation", "FooterText", ModelUtils.GetDefaultValue(AttrValueType.cString));
+            SetAttrValue(@"IceNet.Development.Documentation", "FooterText", ModelUtils.GetDefaultValue(AttrValueType.String));
           }
         }
         else
@@ -593,7 +593,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
       {
         IAttrDef lAttrDef = lRowAttrDefs[i];
         // Attributes stored outside the table are skipped entirely.
-        if (lAttrDef.StorageType == AttrStorageType.asTableValue)
+        if (lAttrDef.StorageType == AttrStorageType.Table)
         {
           if (lAttrDef.ObjType.Name == @"IceNet.Development.Documentation" && lAttrDef.Name == "ItemType")
           {
@@ -699,14 +699,14 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
       get
       {
         IFile lRet = null;
-        IRelationship[] lRelationships = GetRelationships("IceNet.Development.DocumentationLogo", RelDirection.rdDirFrom);
+        IRelationship[] lRelationships = GetRelationships("IceNet.Development.DocumentationLogo", RelDirection.Forward);
         if (lRelationships.Length == 1)
         {
           lRet = lRelationships[0].ObjectTo.Cast<IFile>();
         }
         else if (lRelationships.Length > 1)
         {
-          ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "Core.File", "IceNet.Development.DocumentationLogo", RelDirection.rdDirFrom);
+          ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "Core.File", "IceNet.Development.DocumentationLogo", RelDirection.Forward);
         }
 
         return lRet;
@@ -716,14 +716,14 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
       set
       {
         IRelType lRelType = Repository.GetRelTypeByName("IceNet.Development.DocumentationLogo");
-        IRelationship[] lRelationships = GetRelationships(@"IceNet.Development.DocumentationLogo", RelDirection.rdDirFrom);
+        IRelationship[] lRelationships = GetRelationships(@"IceNet.Development.DocumentationLogo", RelDirection.Forward);
         if (lRelationships.Length == 1)
         {
           lRelationships[0].Destroy();
         }
         else if (lRelationships.Length > 1)
         {
-          ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "Core.File", "IceNet.Development.DocumentationLogo", RelDirection.rdDirFrom);
+          ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "Core.File", "IceNet.Development.DocumentationLogo", RelDirection.Forward);
         }
 
         if (value != null)
@@ -742,7 +742,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
     {
       get
       {
-        IRelationship[] lRelationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.rdDirFrom);
+        IRelationship[] lRelationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.Forward);
         IModelingPackage[] lRet = new IModelingPackage[lRelationships.Length];
         for(int i = 0; i < lRelationships.Length; i++)
         {
@@ -766,7 +766,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
     public IRelationship InsertDocumentedPackages(int index, IModelingPackage pItem)
     {
       IRelationship ret = Repository.GetRelTypeByName("IceNet.Development.DocumentedPackages").CreateRelationship(this, pItem, "");
-      SetRelationshipIndex(RelDirection.rdDirFrom, ret, index);
+      SetRelationshipIndex(RelDirection.Forward, ret, index);
       return ret;
     }
 
@@ -776,7 +776,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
     /// </summary>
     public int RemoveDocumentedPackages(IModelingPackage pItem)
     {
-      IRelationship[] lRelationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.rdDirFrom);
+      IRelationship[] lRelationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.Forward);
       int ret = 0;
       foreach (IRelationship lRelationship in lRelationships)
       {
@@ -794,7 +794,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
     /// </summary>
     public void ClearDocumentedPackages()
     {
-      IRelationship[] lRelationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.rdDirFrom);
+      IRelationship[] lRelationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.Forward);
       foreach (IRelationship lRelationship in lRelationships)
       {
         lRelationship.Destroy();
@@ -803,7 +803,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
 
     public bool ContainsDocumentedPackages(IModelingPackage pItem)
     {
-      IRelationship[] lRelationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.rdDirFrom);
+      IRelationship[] lRelationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.Forward);
       foreach (IRelationship lRelationship in lRelationships)
       {
         if (lRelationship.ObjectTo.Id == pItem.Id)
@@ -822,7 +822,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
     {
       get
       {
-        IRelationship[] lRelationships = GetRelationships("IceNet.Development.OverviewCharts", RelDirection.rdDirFrom);
+        IRelationship[] lRelationships = GetRelationships("IceNet.Development.OverviewCharts", RelDirection.Forward);
         IChart[] lRet = new IChart[lRelationships.Length];
         for(int i = 0; i < lRelationships.Length; i++)
         {
@@ -840,13 +840,13 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
     public IRelationship InsertOverviewCharts(int index, IChart pItem)
     {
       IRelationship ret = Repository.GetRelTypeByName("IceNet.Development.OverviewCharts").CreateRelationship(this, pItem, "");
-      SetRelationshipIndex(RelDirection.rdDirFrom, ret, index);
+      SetRelationshipIndex(RelDirection.Forward, ret, index);
       return ret;
     }
 
     public int RemoveOverviewCharts(IChart pItem)
     {
-      IRelationship[] lRelationships = GetRelationships("IceNet.Development.OverviewCharts", RelDirection.rdDirFrom);
+      IRelationship[] lRelationships = GetRelationships("IceNet.Development.OverviewCharts", RelDirection.Forward);
       int ret = 0;
       foreach (IRelationship lRelationship in lRelationships)
       {
@@ -861,7 +861,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
 
     public void ClearOverviewCharts()
     {
-      IRelationship[] lRelationships = GetRelationships("IceNet.Development.OverviewCharts", RelDirection.rdDirFrom);
+      IRelationship[] lRelationships = GetRelationships("IceNet.Development.OverviewCharts", RelDirection.Forward);
       foreach (IRelationship lRelationship in lRelationships)
       {
         lRelationship.Destroy();
@@ -870,7 +870,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
 
     public bool ContainsOverviewCharts(IChart pItem)
     {
-      IRelationship[] lRelationships = GetRelationships("IceNet.Development.OverviewCharts", RelDirection.rdDirFrom);
+      IRelationship[] lRelationships = GetRelationships("IceNet.Development.OverviewCharts", RelDirection.Forward);
       foreach (IRelationship lRelationship in lRelationships)
       {
         if (lRelationship.ObjectTo.Id == pItem.Id)

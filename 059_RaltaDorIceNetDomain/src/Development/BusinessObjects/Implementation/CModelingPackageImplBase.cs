@@ -81,7 +81,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
             {
                 // Reads PackageCharts links that start at this package, in the order
                 // GetRelationships returns them. The result is an empty array when there are none.
-                var relationships = GetRelationships("IceNet.Development.PackageCharts", RelDirection.Output);
+                var relationships = GetRelationships("IceNet.Development.PackageCharts", RelDirection.Forward);
                 var retVal = new IChart[relationships.Length];
                 for (int i = 0; i < relationships.Length; i++)
                 {
@@ -122,7 +122,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
             // The link is created first and only then moved to the given position. The index is
             // not range-checked here.
             IRelationship relationship = relType.CreateRelationship(this, pItem, "");
-            SetRelationshipIndex(RelDirection.Output, relationship, index);
+            SetRelationshipIndex(RelDirection.Forward, relationship, index);
             return relationship;
         }
         #endregion
@@ -139,7 +139,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
             // Matches by Id rather than by reference and destroys every matching link. The count
             // is therefore above one when the chart was linked twice, and zero when it was not
             // linked. A null item throws NullReferenceException.
-            var relationships = GetRelationships("IceNet.Development.PackageCharts", RelDirection.Output);
+            var relationships = GetRelationships("IceNet.Development.PackageCharts", RelDirection.Forward);
             int counter = 0;
             foreach (var relationship in relationships)
             {
@@ -163,7 +163,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
         {
             // Destroys only outgoing PackageCharts links. Links of other types and incoming links
             // stay.
-            var relationships = GetRelationships("IceNet.Development.PackageCharts", RelDirection.Output);
+            var relationships = GetRelationships("IceNet.Development.PackageCharts", RelDirection.Forward);
             foreach (var relationship in relationships)
             {
                 relationship.Destroy();
@@ -181,7 +181,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
             IChart pItem)
         {
             // Compares by Id, as RemovePackageCharts does, and stops at the first match.
-            var relationships = GetRelationships("IceNet.Development.PackageCharts", RelDirection.Output);
+            var relationships = GetRelationships("IceNet.Development.PackageCharts", RelDirection.Forward);
             foreach (var relationship in relationships)
             {
                 if (relationship.ObjectTo.Id == pItem.Id)
@@ -205,7 +205,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
             {
                 // This package is the destination of DocumentedPackages, so each documentation
                 // object is read from the source end of the link.
-                var relationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.Input);
+                var relationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.Reverse);
                 var retVal = new IDocumentation[relationships.Length];
                 for (int i = 0; i < relationships.Length; i++)
                 {
@@ -243,7 +243,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
         {
             // Matches on the source end by Id and destroys every link from that documentation
             // object, returning how many went.
-            var relationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.Input);
+            var relationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.Reverse);
             int counter = 0;
             foreach (var relationship in relationships)
             {
@@ -266,7 +266,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
         public void ClearDocumentedPackagesReverse()
         {
             // Destroys only incoming DocumentedPackages links to this package.
-            var relationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.Input);
+            var relationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.Reverse);
             foreach (var relationship in relationships)
             {
                 relationship.Destroy();
@@ -284,7 +284,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Implementation
             IDocumentation pItem)
         {
             // Matches on the source end by Id and stops at the first match.
-            var relationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.Input);
+            var relationships = GetRelationships("IceNet.Development.DocumentedPackages", RelDirection.Reverse);
             foreach (var relationship in relationships)
             {
                 if (relationship.ObjectFrom.Id == pItem.Id)

@@ -174,7 +174,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Queries
 			// Searches the core chart type and, because IsExactType is false, all of its subtypes.
 			result.ObjTypeName = "Core.Chart";
 			result.IsExactType = false;
-			result.Range = FindRange.AllObjectsWithoutFolders;
+			result.Range = FindRange.Global;
 			// Authorization is off, so every matching chart is returned regardless of user, which
 			// is why Execute takes no user.
 			result.CheckAuthorization = false;
@@ -199,13 +199,13 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Queries
 			result.Fields[2].Name = "TypeId";
 			result.Fields[2].ItemType = FindItemType.Object;
 			// TypeId and TypeName identify the base type of each chart.
-			result.Fields[2].FieldType = FindFieldType.BaseType;
+			result.Fields[2].FieldType = FindFieldType.TypeId;
 			result.Fields[2].AttrDefDeclTypeName = "";
 			result.Fields[2].AttrDefName = "";
 			result.Fields.Add(new FindField());
 			result.Fields[3].Name = "TypeName";
 			result.Fields[3].ItemType = FindItemType.Object;
-			result.Fields[3].FieldType = FindFieldType.BaseTypeName;
+			result.Fields[3].FieldType = FindFieldType.TypeName;
 			result.Fields[3].AttrDefDeclTypeName = "";
 			result.Fields[3].AttrDefName = "";
 				

@@ -200,7 +200,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Queries
 			// IsExactType true matches only this type, not subtypes of documentation.
 			result.ObjTypeName = "IceNet.Development.Documentation";
 			result.IsExactType = true;
-			result.Range = FindRange.AllObjectsWithoutFolders;
+			result.Range = FindRange.Global;
 			result.CheckAuthorization = true;
 			result.AuthorizationTarget = AuthorizedItemType.Object;
 			// Empty list: no qualification checks are applied beyond authorization.
@@ -231,13 +231,13 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Queries
 			result.Fields[3].ItemType = FindItemType.Object;
 			// The folder id and name come from the object's folder even though the range excludes
 			// folder objects themselves.
-			result.Fields[3].FieldType = FindFieldType.ObjectFolderId;
+			result.Fields[3].FieldType = FindFieldType.FolderId;
 			result.Fields[3].AttrDefDeclTypeName = "";
 			result.Fields[3].AttrDefName = "";
 			result.Fields.Add(new FindField());
 			result.Fields[4].Name = "FolderName";
 			result.Fields[4].ItemType = FindItemType.Object;
-			result.Fields[4].FieldType = FindFieldType.ObjectFolderName;
+			result.Fields[4].FieldType = FindFieldType.FolderName;
 			result.Fields[4].AttrDefDeclTypeName = "";
 			result.Fields[4].AttrDefName = "";
 				

@@ -224,7 +224,7 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Queries
 			// IsExactType false includes charts of subtypes, so every chart kind in the package is
 			// returned.
 			result.IsExactType = false;
-			result.Range = FindRange.AllObjectsWithoutFolders;
+			result.Range = FindRange.Global;
 			result.CheckAuthorization = true;
 			result.AuthorizationTarget = AuthorizedItemType.Object;
 			result.CheckQualifications.AddRange (new string[] {
@@ -237,10 +237,10 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Queries
 			result.Constraints[0].Name = "";
 			result.Constraints[0].ItemType = FindItemType.Object;
 			// AttrStrValAny compares against the attribute's string value.
-			result.Constraints[0].FieldType = FindFieldType.AttrStrValAny;
+			result.Constraints[0].FieldType = FindFieldType.Attribute;
 			result.Constraints[0].AttrDefDeclTypeName = "IceNet.Development.Chart";
 			result.Constraints[0].AttrDefName = "PackageName";
-			result.Constraints[0].ConstraintType = FindConstraintType.EqualsParams;
+			result.Constraints[0].ConstraintType = FindConstraintType.Equal;
 			// Bound by name from Execute. Parameter1Name stays empty because EqualsParams here
 			// uses one value.
 			result.Constraints[0].Parameter0Name = "packageName";
@@ -268,25 +268,25 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Queries
 			result.Fields[3].ItemType = FindItemType.Object;
 			// BaseType supplies the type id and the next two fields its name and display name, so
 			// one chart row carries its type.
-			result.Fields[3].FieldType = FindFieldType.BaseType;
+			result.Fields[3].FieldType = FindFieldType.TypeId;
 			result.Fields[3].AttrDefDeclTypeName = "";
 			result.Fields[3].AttrDefName = "";
 			result.Fields.Add(new FindField());
 			result.Fields[4].Name = "TypeName";
 			result.Fields[4].ItemType = FindItemType.Object;
-			result.Fields[4].FieldType = FindFieldType.BaseTypeName;
+			result.Fields[4].FieldType = FindFieldType.TypeName;
 			result.Fields[4].AttrDefDeclTypeName = "";
 			result.Fields[4].AttrDefName = "";
 			result.Fields.Add(new FindField());
 			result.Fields[5].Name = "TypeDisplayName";
 			result.Fields[5].ItemType = FindItemType.Object;
-			result.Fields[5].FieldType = FindFieldType.BaseTypeDisplayName;
+			result.Fields[5].FieldType = FindFieldType.TypeDisplayName;
 			result.Fields[5].AttrDefDeclTypeName = "";
 			result.Fields[5].AttrDefName = "";
 			result.Fields.Add(new FindField());
 			result.Fields[6].Name = "FolderId";
 			result.Fields[6].ItemType = FindItemType.Object;
-			result.Fields[6].FieldType = FindFieldType.ObjectFolderId;
+			result.Fields[6].FieldType = FindFieldType.FolderId;
 			result.Fields[6].AttrDefDeclTypeName = "";
 			result.Fields[6].AttrDefName = "";
 				

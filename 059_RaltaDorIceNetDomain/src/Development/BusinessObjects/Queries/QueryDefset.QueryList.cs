@@ -129,43 +129,43 @@ namespace RaltaDor.IceNet.Domain.Development.BusinessObjects.Queries
 			fqs.ObjTypeName = "IceNet.Development.Documentation";
 			fqs.IsExactType = true;
 			// Searches only the folder itself, not subfolders.
-			fqs.Range = Core.Database.Query.FindRange.OnlyFolder;
+			fqs.Range = Core.Database.Query.FindRange.Folder;
 			// Callers get records regardless of the user's rights; any access check is theirs.
 			fqs.CheckAuthorization = false;
-			fqs.AuthorizationTarget = Core.Database.AuthorizedItemType.Repository;
+			fqs.AuthorizationTarget = Core.Database.AuthorizedItemType.Object;
 			fqs.CheckQualifications.AddRange(new string[]
 				{
 					});
 
-			fqs.QualificationTarget = Core.Database.AuthorizedItemType.Repository;
+			fqs.QualificationTarget = Core.Database.AuthorizedItemType.Object;
 			// Field order here fixes the column indexes read in Execute.
 			fqs.Fields.Add(new FindField());
 			fqs.Fields[0].Name = "Id";
-			fqs.Fields[0].ItemType = Core.Database.Query.FindItemType.ObjectAttribute;
+			fqs.Fields[0].ItemType = Core.Database.Query.FindItemType.Object;
 			fqs.Fields[0].FieldType = Core.Database.Query.FindFieldType.Id;
 			fqs.Fields[0].AttrDefDeclTypeName = "";
 			fqs.Fields[0].AttrDefName = "";
 			fqs.Fields.Add(new FindField());
 			fqs.Fields[1].Name = "Name";
-			fqs.Fields[1].ItemType = Core.Database.Query.FindItemType.ObjectAttribute;
+			fqs.Fields[1].ItemType = Core.Database.Query.FindItemType.Object;
 			fqs.Fields[1].FieldType = Core.Database.Query.FindFieldType.Name;
 			fqs.Fields[1].AttrDefDeclTypeName = "";
 			fqs.Fields[1].AttrDefName = "";
 			fqs.Fields.Add(new FindField());
 			fqs.Fields[2].Name = "Description";
-			fqs.Fields[2].ItemType = Core.Database.Query.FindItemType.ObjectAttribute;
+			fqs.Fields[2].ItemType = Core.Database.Query.FindItemType.Object;
 			fqs.Fields[2].FieldType = Core.Database.Query.FindFieldType.Description;
 			fqs.Fields[2].AttrDefDeclTypeName = "";
 			fqs.Fields[2].AttrDefName = "";
 			fqs.Fields.Add(new FindField());
 			fqs.Fields[3].Name = "FolderId";
-			fqs.Fields[3].ItemType = Core.Database.Query.FindItemType.ObjectAttribute;
+			fqs.Fields[3].ItemType = Core.Database.Query.FindItemType.Object;
 			fqs.Fields[3].FieldType = Core.Database.Query.FindFieldType.FolderId;
 			fqs.Fields[3].AttrDefDeclTypeName = "";
 			fqs.Fields[3].AttrDefName = "";
 			fqs.Fields.Add(new FindField());
 			fqs.Fields[4].Name = "FolderName";
-			fqs.Fields[4].ItemType = Core.Database.Query.FindItemType.ObjectAttribute;
+			fqs.Fields[4].ItemType = Core.Database.Query.FindItemType.Object;
 			fqs.Fields[4].FieldType = Core.Database.Query.FindFieldType.FolderName;
 			fqs.Fields[4].AttrDefDeclTypeName = "";
 			fqs.Fields[4].AttrDefName = "";

@@ -123,14 +123,14 @@ namespace RaltaDor.IceNet.Domain.Folders.BusinessObjects.Queries
 			spec.IsExactType = false;
 			// Combined with CheckAuthorization true, only direct children the user may access are
 			// returned.
-			spec.Range = FindRange.FirstFolderLevel;
+			spec.Range = FindRange.ChildFolders;
 			spec.CheckAuthorization = true;
 			spec.AuthorizationTarget = AuthorizedItemType.Folder;
 			spec.CheckQualifications.AddRange(new String[] {});
 			spec.QualificationTarget = AuthorizedItemType.Folder;
 			spec.Constraints.Add(new FindConstraint());
 			spec.Constraints[0].Name = "";
-			spec.Constraints[0].ItemType = FindItemType.Unknown;
+			spec.Constraints[0].ItemType = FindItemType.Object;
 			spec.Constraints[0].FieldType = FindFieldType.TypeName;
 			spec.Constraints[0].AttrDefDeclTypeName = "";
 			spec.Constraints[0].AttrDefName = "";
@@ -139,26 +139,26 @@ namespace RaltaDor.IceNet.Domain.Folders.BusinessObjects.Queries
 			spec.Constraints[0].Parameter1Name = "";
 			spec.Fields.Add(new FindField());
 			spec.Fields[0].Name = "FolderId";
-			spec.Fields[0].ItemType = FindItemType.Unknown;
+			spec.Fields[0].ItemType = FindItemType.Object;
 			spec.Fields[0].FieldType = FindFieldType.Id;
 			spec.Fields[0].AttrDefDeclTypeName = "";
 			spec.Fields[0].AttrDefName = "";
 			spec.Fields.Add(new FindField());
 			spec.Fields[1].Name = "FolderName";
-			spec.Fields[1].ItemType = FindItemType.Unknown;
+			spec.Fields[1].ItemType = FindItemType.Object;
 			spec.Fields[1].FieldType = FindFieldType.Name;
 			spec.Fields[1].AttrDefDeclTypeName = "";
 			spec.Fields[1].AttrDefName = "";
 			spec.Fields.Add(new FindField());
 			spec.Fields[2].Name = "FolderTypeName";
-			spec.Fields[2].ItemType = FindItemType.Unknown;
+			spec.Fields[2].ItemType = FindItemType.Object;
 			spec.Fields[2].FieldType = FindFieldType.TypeName;
 			spec.Fields[2].AttrDefDeclTypeName = "";
 			spec.Fields[2].AttrDefName = "";
 			spec.Fields.Add(new FindField());
 			spec.Fields[3].Name = "FolderTypeDisplayName";
-			spec.Fields[3].ItemType = FindItemType.Unknown;
-			spec.Fields[3].FieldType = FindFieldType.Label;
+			spec.Fields[3].ItemType = FindItemType.Object;
+			spec.Fields[3].FieldType = FindFieldType.TypeDisplayName;
 			spec.Fields[3].AttrDefDeclTypeName = "";
 			spec.Fields[3].AttrDefName = "";
 			return spec;

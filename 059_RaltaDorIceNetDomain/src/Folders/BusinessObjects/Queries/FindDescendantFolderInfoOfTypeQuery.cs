@@ -82,7 +82,7 @@ namespace RaltaDor.IceNet.Domain.Folders.BusinessObjects.Queries
 			// The type name is blank because the type is given per call through ObjTypeId.
 			lSpecification.ObjTypeName = "";
 			lSpecification.IsExactType = false;
-			lSpecification.Range = FindRange.FolderDescendant;
+			lSpecification.Range = FindRange.FolderTree;
 			lSpecification.CheckAuthorization = false;
 			lSpecification.AuthorizationTarget = AuthorizedItemType.Object;
 			lSpecification.CheckQualifications.AddRange(new string[]{
@@ -90,20 +90,20 @@ namespace RaltaDor.IceNet.Domain.Folders.BusinessObjects.Queries
 			lSpecification.QualificationTarget = AuthorizedItemType.Object;
 			lSpecification.Fields.Add(new FindField());
 			lSpecification.Fields[0].Name = "FolderId";
-			lSpecification.Fields[0].ItemType = FindItemType.This;
-			lSpecification.Fields[0].FieldType = FindFieldType.ThisFolderId;
+			lSpecification.Fields[0].ItemType = FindItemType.Object;
+			lSpecification.Fields[0].FieldType = FindFieldType.FolderId;
 			lSpecification.Fields[0].AttrDefDeclTypeName = "";
 			lSpecification.Fields[0].AttrDefName = "";
 			lSpecification.Fields.Add(new FindField());
 			lSpecification.Fields[1].Name = "FolderName";
-			lSpecification.Fields[1].ItemType = FindItemType.This;
-			lSpecification.Fields[1].FieldType = FindFieldType.ThisFolderName;
+			lSpecification.Fields[1].ItemType = FindItemType.Object;
+			lSpecification.Fields[1].FieldType = FindFieldType.FolderName;
 			lSpecification.Fields[1].AttrDefDeclTypeName = "";
 			lSpecification.Fields[1].AttrDefName = "";
 			lSpecification.Fields.Add(new FindField());
 			lSpecification.Fields[2].Name = "FolderInfoId";
-			lSpecification.Fields[2].ItemType = FindItemType.This;
-			lSpecification.Fields[2].FieldType = FindFieldType.ThisObjId;
+			lSpecification.Fields[2].ItemType = FindItemType.Object;
+			lSpecification.Fields[2].FieldType = FindFieldType.Id;
 			lSpecification.Fields[2].AttrDefDeclTypeName = "";
 			lSpecification.Fields[2].AttrDefName = "";
 			return lSpecification;

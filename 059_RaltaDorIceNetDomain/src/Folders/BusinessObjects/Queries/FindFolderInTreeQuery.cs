@@ -72,14 +72,14 @@ namespace RaltaDor.IceNet.Domain.Folders.BusinessObjects.Queries
             lSpecification.ObjTypeName = "IceNet.Folders.FolderInfo";
             lSpecification.IsExactType = false;
             // FolderTreeLimited is why Execute supplies FolderId and MaxFolderLevel.
-            lSpecification.Range = FindRange.FolderTreeLimited;
+            lSpecification.Range = FindRange.FolderTree;
             lSpecification.CheckAuthorization = false;
             lSpecification.AuthorizationTarget = AuthorizedItemType.Object;
             lSpecification.CheckQualifications.AddRange(new string[] {});
             lSpecification.QualificationTarget = AuthorizedItemType.Object;
             lSpecification.Constraints.Add(new FindConstraint());
             lSpecification.Constraints[0].Name = "";
-            lSpecification.Constraints[0].ItemType = FindItemType.Irrelevant;
+            lSpecification.Constraints[0].ItemType = FindItemType.Object;
             lSpecification.Constraints[0].FieldType = FindFieldType.FolderId;
             lSpecification.Constraints[0].AttrDefDeclTypeName = "";
             lSpecification.Constraints[0].AttrDefName = "";
@@ -90,19 +90,19 @@ namespace RaltaDor.IceNet.Domain.Folders.BusinessObjects.Queries
             // index.
             lSpecification.Fields.Add(new FindField());
             lSpecification.Fields[0].Name = "FolderId";
-            lSpecification.Fields[0].ItemType = FindItemType.Irrelevant;
+            lSpecification.Fields[0].ItemType = FindItemType.Object;
             lSpecification.Fields[0].FieldType = FindFieldType.FolderId;
             lSpecification.Fields[0].AttrDefDeclTypeName = "";
             lSpecification.Fields[0].AttrDefName = "";
             lSpecification.Fields.Add(new FindField());
             lSpecification.Fields[1].Name = "FolderName";
-            lSpecification.Fields[1].ItemType = FindItemType.Irrelevant;
+            lSpecification.Fields[1].ItemType = FindItemType.Object;
             lSpecification.Fields[1].FieldType = FindFieldType.FolderName;
             lSpecification.Fields[1].AttrDefDeclTypeName = "";
             lSpecification.Fields[1].AttrDefName = "";
             lSpecification.Fields.Add(new FindField());
             lSpecification.Fields[2].Name = "FolderInfoId";
-            lSpecification.Fields[2].ItemType = FindItemType.Irrelevant;
+            lSpecification.Fields[2].ItemType = FindItemType.Object;
             lSpecification.Fields[2].FieldType = FindFieldType.Id;
             lSpecification.Fields[2].AttrDefDeclTypeName = "";
             lSpecification.Fields[2].AttrDefName = "";

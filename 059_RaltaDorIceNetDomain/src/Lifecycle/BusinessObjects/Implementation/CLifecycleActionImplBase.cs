@@ -75,7 +75,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 			{
 				// In StateEnterActions the state is the From end and this action the To end, so
 				// states are read from ObjectFrom. An empty array means no state runs this action.
-				var lRelationships = base.GetRelationships( "IceNet.Lifecycle.StateEnterActions", RelDirection.To );
+				var lRelationships = base.GetRelationships( "IceNet.Lifecycle.StateEnterActions", RelDirection.Reverse );
 
 				var lReturnValue = new RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.IState[lRelationships.Length];
 				for( int i = 0; i < lRelationships.Length; i++ )
@@ -104,7 +104,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 		/// <returns>Count of BusinessObjects removed.</returns>
 		public int RemoveStateEnterActionsReverse( IState pItem )
 		{
-			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.StateEnterActions", RelDirection.To );
+			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.StateEnterActions", RelDirection.Reverse );
 			var lCount = 0;
 			foreach( var lRelationship in lRelationships ) {
 				// States are matched by Id, not by reference, so every link from that state is
@@ -122,7 +122,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 		/// </summary>
 		public void ClearStateEnterActionsReverse()
 		{
-			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.StateEnterActions", RelDirection.To );
+			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.StateEnterActions", RelDirection.Reverse );
 			// Only the links are destroyed; the states and this action remain.
 			foreach( var lRelationship in lRelationships ) {
 					lRelationship.Destroy();
@@ -136,7 +136,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 		/// <returns>True iff at least one instance of the value is found.</returns>
 		public bool ContainsStateEnterActionsReverse( IState pItem )
 		{
-			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.StateEnterActions", RelDirection.To );
+			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.StateEnterActions", RelDirection.Reverse );
 			foreach( var lRelationship in lRelationships ) {
 				// Returns at the first link whose state has the same Id.
 				if( lRelationship.ObjectFrom.Id == pItem.Id )
@@ -158,7 +158,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 			{
 				// In TransitionActions the transition is the From end and this action the To end,
 				// so transitions are read from ObjectFrom.
-				var lRelationships = base.GetRelationships( "IceNet.Lifecycle.TransitionActions", RelDirection.To );
+				var lRelationships = base.GetRelationships( "IceNet.Lifecycle.TransitionActions", RelDirection.Reverse );
 
 				var lReturnValue = new RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.ITransition[lRelationships.Length];
 				for( int i = 0; i < lRelationships.Length; i++ )
@@ -187,7 +187,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 		/// <returns>Count of BusinessObjects removed.</returns>
 		public int RemoveTransitionActionsReverse( ITransition pItem )
 		{
-			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.TransitionActions", RelDirection.To );
+			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.TransitionActions", RelDirection.Reverse );
 			var lCount = 0;
 			foreach( var lRelationship in lRelationships ) {
 				// Transitions are matched by Id, so every duplicate link is destroyed and counted.
@@ -203,7 +203,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 		/// </summary>
 		public void ClearTransitionActionsReverse()
 		{
-			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.TransitionActions", RelDirection.To );
+			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.TransitionActions", RelDirection.Reverse );
 			foreach( var lRelationship in lRelationships ) {
 					// Only the links are destroyed; the transitions and this action remain.
 					lRelationship.Destroy();
@@ -217,7 +217,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 		/// <returns>True iff at least one instance of the value is found.</returns>
 		public bool ContainsTransitionActionsReverse( ITransition pItem )
 		{
-			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.TransitionActions", RelDirection.To );
+			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.TransitionActions", RelDirection.Reverse );
 			foreach( var lRelationship in lRelationships ) {
 				// Returns at the first link whose transition has the same Id.
 				if( lRelationship.ObjectFrom.Id == pItem.Id )

@@ -75,7 +75,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 			{
 				// The lifecycle is the From end and each state the To end. The array follows
 				// relationship order, which InsertLifecycleStates can change.
-				var lRelationships = base.GetRelationships( "IceNet.Lifecycle.LifecycleStates", RelDirection.From );
+				var lRelationships = base.GetRelationships( "IceNet.Lifecycle.LifecycleStates", RelDirection.Forward );
 
 				var lReturnValue = new RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.IState[lRelationships.Length];
 				for( int i = 0; i < lRelationships.Length; i++ )
@@ -108,7 +108,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 			// The link is created first and then moved to the zero-based index among this
 			// lifecycle's outgoing LifecycleStates links.
 			var lRelationship = base.Repository.GetRelTypeByName( "IceNet.Lifecycle.LifecycleStates" ).CreateRelationship( this, pItem );
-			base.SetRelationshipIndex( RelDirection.From, lRelationship, index );
+			base.SetRelationshipIndex( RelDirection.Forward, lRelationship, index );
 			return lRelationship;
 		}
 
@@ -119,7 +119,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 		/// <returns>Count of BusinessObjects removed.</returns>
 		public int RemoveLifecycleStates( IState pItem )
 		{
-			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.LifecycleStates", RelDirection.From );
+			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.LifecycleStates", RelDirection.Forward );
 			var lCount = 0;
 			foreach( var lRelationship in lRelationships ) {
 				// States are matched by Id, so every duplicate link is destroyed and counted. Zero
@@ -136,7 +136,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 		/// </summary>
 		public void ClearLifecycleStates()
 		{
-			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.LifecycleStates", RelDirection.From );
+			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.LifecycleStates", RelDirection.Forward );
 			foreach( var lRelationship in lRelationships ) {
 					// Only the links are destroyed and the states remain as objects, unlike
 					// DeleteLifecycle, which deletes each state.
@@ -151,7 +151,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 		/// <returns>True iff at least one instance of the value is found.</returns>
 		public bool ContainsLifecycleStates( IState pItem )
 		{
-			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.LifecycleStates", RelDirection.From );
+			var lRelationships = this.GetRelationships( "IceNet.Lifecycle.LifecycleStates", RelDirection.Forward );
 			foreach( var lRelationship in lRelationships ) {
 				// Returns at the first link whose state has the same Id.
 				if( lRelationship.ObjectTo.Id == pItem.Id )

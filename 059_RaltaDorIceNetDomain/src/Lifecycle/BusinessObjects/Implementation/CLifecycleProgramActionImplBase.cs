@@ -73,7 +73,7 @@ public abstract class CLifecycleProgramActionImplBase : CObjectImplBase, ILifecy
             {
                 if (!IsProgramNameAssigned)
                 {
-                    SetAttrValue("IceNet.Lifecycle.LifecycleProgramAction", "ProgramName", ModelUtils.GetDefaultValue(AttrValueType.CString));
+                    SetAttrValue("IceNet.Lifecycle.LifecycleProgramAction", "ProgramName", ModelUtils.GetDefaultValue(AttrValueType.String));
                 }
             }
             else

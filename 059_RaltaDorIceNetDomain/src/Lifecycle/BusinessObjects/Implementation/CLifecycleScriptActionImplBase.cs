@@ -69,7 +69,7 @@ public abstract class CLifecycleScriptActionImplBase : CObjectImplBase, ILifecyc
             {
                 if (!IsExtensionAssigned)
                 {
-                    SetAttrValue("Core.File", "Extension", ModelUtils.GetDefaultValue(AttrValueType.CString));
+                    SetAttrValue("Core.File", "Extension", ModelUtils.GetDefaultValue(AttrValueType.String));
                 }
             }
             else

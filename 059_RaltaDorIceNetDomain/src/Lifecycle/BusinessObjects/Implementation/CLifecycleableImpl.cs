@@ -65,8 +65,8 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 			// to-state by TransitionToState. This collects every object linked to both.
 			var lTransitionObjs = ModelUtils.GetConnectionObjects( this.Repository,
 				lFromState, pToState,
-				this.Repository.GetRelTypeByName( "IceNet.Lifecycle.TransitionFromState" ), RaltaDor.IceNet.Core.Model.RelDirection.To,
-				this.Repository.GetRelTypeByName( "IceNet.Lifecycle.TransitionToState" ), RaltaDor.IceNet.Core.Model.RelDirection.From
+				this.Repository.GetRelTypeByName( "IceNet.Lifecycle.TransitionFromState" ), RaltaDor.IceNet.Core.Model.RelDirection.Reverse,
+				this.Repository.GetRelTypeByName( "IceNet.Lifecycle.TransitionToState" ), RaltaDor.IceNet.Core.Model.RelDirection.Forward
 			);
 			// Zero matches and several matches both throw before any requirement or action runs,
 			// so the item is left unchanged.

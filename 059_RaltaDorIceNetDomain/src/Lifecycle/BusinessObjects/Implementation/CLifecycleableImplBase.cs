@@ -77,13 +77,13 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 			get
 			{
 				var lReturnValue = (RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.IState)null;
-				var lRelationships = base.GetRelationships( "IceNet.Lifecycle.LifecycleableState", RelDirection.From );
+				var lRelationships = base.GetRelationships( "IceNet.Lifecycle.LifecycleableState", RelDirection.Forward );
 				// At most one state link is allowed. None gives null, and more than one throws
 				// instead of picking one.
 				if( lRelationships.Length == 1 )
 					lReturnValue = lRelationships[0].ObjectTo.Cast<RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.IState>();
 				else if( lRelationships.Length > 1 )
-					ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference( base.Id, base.ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.LifecycleableState", RaltaDor.IceNet.Core.Model.RelDirection.From );
+					ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference( base.Id, base.ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.LifecycleableState", RaltaDor.IceNet.Core.Model.RelDirection.Forward );
 				return lReturnValue;
 			}
 			set
@@ -92,11 +92,11 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 				// The existing link is destroyed before a new one is created, so the state is
 				// replaced, not added. With two or more links, the setter throws before changing
 				// anything.
-				var lRelationships = base.GetRelationships( "IceNet.Lifecycle.LifecycleableState", RelDirection.From );
+				var lRelationships = base.GetRelationships( "IceNet.Lifecycle.LifecycleableState", RelDirection.Forward );
 				if( lRelationships.Length == 1 )
 					lRelationships[0].Destroy();
 				else if( lRelationships.Length > 1 )
-					ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference( base.Id, base.ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.LifecycleableState", RaltaDor.IceNet.Core.Model.RelDirection.From );
+					ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference( base.Id, base.ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.LifecycleableState", RaltaDor.IceNet.Core.Model.RelDirection.Forward );
 				// Assigning null only removes the current state link.
 				if( value != null )
 					lRelType.CreateRelationship( this, value );

@@ -83,7 +83,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     {
         get
         {
-            var rels = this.GetRelationships("IceNet.Lifecycle.StateEnterActions", RelDirection.Source);
+            var rels = this.GetRelationships("IceNet.Lifecycle.StateEnterActions", RelDirection.Forward);
             var result = new ILifecycleAction[rels.Length];
             for (int i = 0; i < rels.Length; i++)
             {
@@ -114,7 +114,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     {
         // The index is set after creation and applies among this state's source relationships.
         IRelationship rel = Repository.GetRelTypeByName("IceNet.Lifecycle.StateEnterActions").CreateRelationship(this, pItem, "");
-        SetRelationshipIndex(RelDirection.Source, rel, index);
+        SetRelationshipIndex(RelDirection.Forward, rel, index);
         return rel;
     }
 
@@ -127,7 +127,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     {
         // Matching is by Id, not by reference. Every matching relationship is destroyed, and the
         // count is 0 when none matches.
-        IRelationship[] rels = GetRelationships("IceNet.Lifecycle.StateEnterActions", RelDirection.Source);
+        IRelationship[] rels = GetRelationships("IceNet.Lifecycle.StateEnterActions", RelDirection.Forward);
         int counter = 0;
         foreach (var rel in rels)
         {
@@ -145,7 +145,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     /// </summary>
     public void ClearStateEnterActions()
     {
-        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.StateEnterActions", RelDirection.Source))
+        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.StateEnterActions", RelDirection.Forward))
         {
             rel.Destroy();
         }
@@ -159,7 +159,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     public bool ContainsStateEnterActions(ILifecycleAction pItem)
     {
         // A linear scan over the relationships, comparing Ids.
-        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.StateEnterActions", RelDirection.Source))
+        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.StateEnterActions", RelDirection.Forward))
         {
             if (rel.ObjectTo.Id == pItem.Id)
             {
@@ -175,7 +175,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     {
         get
         {
-            var rels = this.GetRelationships("IceNet.Lifecycle.LifecycleableState", RelDirection.Target);
+            var rels = this.GetRelationships("IceNet.Lifecycle.LifecycleableState", RelDirection.Reverse);
             var result = new ILifecycleable[rels.Length];
             for (int i = 0; i < rels.Length; i++)
             {
@@ -205,7 +205,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     public int RemoveLifecycleableStateReverse(ILifecycleable pItem)
     {
         // Every relationship from the given item is destroyed, by Id, and the count is returned.
-        IRelationship[] rels = GetRelationships("IceNet.Lifecycle.LifecycleableState", RelDirection.Target);
+        IRelationship[] rels = GetRelationships("IceNet.Lifecycle.LifecycleableState", RelDirection.Reverse);
         int counter = 0;
         foreach (var rel in rels)
         {
@@ -223,7 +223,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     /// </summary>
     public void ClearLifecycleableStateReverse()
     {
-        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.LifecycleableState", RelDirection.Target))
+        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.LifecycleableState", RelDirection.Reverse))
         {
             rel.Destroy();
         }
@@ -236,7 +236,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     /// <returns>True if relationship exists</returns>
     public bool ContainsLifecycleableStateReverse(ILifecycleable pItem)
     {
-        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.LifecycleableState", RelDirection.Target))
+        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.LifecycleableState", RelDirection.Reverse))
         {
             if (rel.ObjectFrom.Id == pItem.Id)
             {
@@ -253,19 +253,19 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
         get
         {
             ILifecycle? result = null;
-            var rels = this.GetRelationships("IceNet.Lifecycle.LifecycleStates", RelDirection.Target);
+            var rels = this.GetRelationships("IceNet.Lifecycle.LifecycleStates", RelDirection.Reverse);
             if (rels.Length == 1)
             {
                 result = rels[0].ObjectFrom.Cast<ILifecycle>();
             }
             else if (rels.Length > 1)
             {
-                ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.Lifecycle", "IceNet.Lifecycle.LifecycleStates", RelDirection.Target);
+                ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.Lifecycle", "IceNet.Lifecycle.LifecycleStates", RelDirection.Reverse);
             }
 
             if (result is null)
             {
-                ExceptionUtils.ThrowBoRelationshipCardinalityMissingReference(Id, ObjType.Name, "IceNet.Lifecycle.Lifecycle", "IceNet.Lifecycle.LifecycleStates", RelDirection.Target);
+                ExceptionUtils.ThrowBoRelationshipCardinalityMissingReference(Id, ObjType.Name, "IceNet.Lifecycle.Lifecycle", "IceNet.Lifecycle.LifecycleStates", RelDirection.Reverse);
             }
 
             return result!;
@@ -275,14 +275,14 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
             // The existing link is removed first, so at most one remains. More than one throws
             // before anything is removed. Null only removes.
             IRelType relType = Repository.GetRelTypeByName("IceNet.Lifecycle.LifecycleStates");
-            var rels = this.GetRelationships("IceNet.Lifecycle.LifecycleStates", RelDirection.Target);
+            var rels = this.GetRelationships("IceNet.Lifecycle.LifecycleStates", RelDirection.Reverse);
             if (rels.Length == 1)
             {
                 rels[0].Destroy();
             }
             else if (rels.Length > 1)
             {
-                ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.Lifecycle", "IceNet.Lifecycle.LifecycleStates", RelDirection.Target);
+                ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.Lifecycle", "IceNet.Lifecycle.LifecycleStates", RelDirection.Reverse);
             }
             if (!(value is null))
             {
@@ -301,14 +301,14 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
         // Returns false when there is no lifecycle or the cast does not succeed. More than one
         // still throws.
         pItem = null;
-        var rels = this.GetRelationships("IceNet.Lifecycle.LifecycleStates", RelDirection.Target);
+        var rels = this.GetRelationships("IceNet.Lifecycle.LifecycleStates", RelDirection.Reverse);
         if (rels.Length == 1)
         {
             rels[0].ObjectFrom.TryCast(out pItem);
         }
         else if (rels.Length > 1)
         {
-            ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.Lifecycle", "IceNet.Lifecycle.LifecycleStates", RelDirection.Target);
+            ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.Lifecycle", "IceNet.Lifecycle.LifecycleStates", RelDirection.Reverse);
         }
         return pItem is not null;
     }
@@ -319,7 +319,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     {
         get
         {
-            var rels = this.GetRelationships("IceNet.Lifecycle.TransitionFromState", RelDirection.Target);
+            var rels = this.GetRelationships("IceNet.Lifecycle.TransitionFromState", RelDirection.Reverse);
             var result = new ITransition[rels.Length];
             for (int i = 0; i < rels.Length; i++)
             {
@@ -348,7 +348,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     public int RemoveTransitionFromStateReverse(ITransition pItem)
     {
         // Matching is by Id. Every match is destroyed and the count is returned.
-        IRelationship[] rels = GetRelationships("IceNet.Lifecycle.TransitionFromState", RelDirection.Target);
+        IRelationship[] rels = GetRelationships("IceNet.Lifecycle.TransitionFromState", RelDirection.Reverse);
         int counter = 0;
         foreach (var rel in rels)
         {
@@ -366,7 +366,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     /// </summary>
     public void ClearTransitionFromStateReverse()
     {
-        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.TransitionFromState", RelDirection.Target))
+        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.TransitionFromState", RelDirection.Reverse))
         {
             rel.Destroy();
         }
@@ -379,7 +379,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     /// <returns>True if relationship exists</returns>
     public bool ContainsTransitionFromStateReverse(ITransition pItem)
     {
-        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.TransitionFromState", RelDirection.Target))
+        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.TransitionFromState", RelDirection.Reverse))
         {
             if (rel.ObjectFrom.Id == pItem.Id)
             {
@@ -395,7 +395,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     {
         get
         {
-            var rels = this.GetRelationships("IceNet.Lifecycle.TransitionToState", RelDirection.Target);
+            var rels = this.GetRelationships("IceNet.Lifecycle.TransitionToState", RelDirection.Reverse);
             var result = new ITransition[rels.Length];
             for (int i = 0; i < rels.Length; i++)
             {
@@ -424,7 +424,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     public int RemoveTransitionToStateReverse(ITransition pItem)
     {
         // Matching is by Id. Every match is destroyed and the count is returned.
-        IRelationship[] rels = GetRelationships("IceNet.Lifecycle.TransitionToState", RelDirection.Target);
+        IRelationship[] rels = GetRelationships("IceNet.Lifecycle.TransitionToState", RelDirection.Reverse);
         int counter = 0;
         foreach (var rel in rels)
         {
@@ -442,7 +442,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     /// </summary>
     public void ClearTransitionToStateReverse()
     {
-        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.TransitionToState", RelDirection.Target))
+        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.TransitionToState", RelDirection.Reverse))
         {
             rel.Destroy();
         }
@@ -455,7 +455,7 @@ public abstract class CStateImplBase : CObjectImplBase, IStateBase
     /// <returns>True if relationship exists</returns>
     public bool ContainsTransitionToStateReverse(ITransition pItem)
     {
-        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.TransitionToState", RelDirection.Target))
+        foreach (IRelationship rel in GetRelationships("IceNet.Lifecycle.TransitionToState", RelDirection.Reverse))
         {
             if (rel.ObjectFrom.Id == pItem.Id)
             {

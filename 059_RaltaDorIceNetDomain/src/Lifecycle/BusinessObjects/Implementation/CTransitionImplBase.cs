@@ -93,7 +93,7 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
         {
             // The result has one entry per relationship, in collection order. It is empty, never
             // null, when no actions are linked.
-            var relationships = GetRelationships("IceNet.Lifecycle.TransitionActions", RelDirection.From);
+            var relationships = GetRelationships("IceNet.Lifecycle.TransitionActions", RelDirection.Forward);
             var result = new ILifecycleAction[relationships.Length];
             for (int index = 0; index < relationships.Length; index++)
             {
@@ -124,7 +124,7 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
         // The relationship is created first and then moved, so the index refers to the
         // From-direction ordering of this relationship type.
         var relationship = Repository.GetRelTypeByName("IceNet.Lifecycle.TransitionActions").CreateRelationship(this, pItem);
-        SetRelationshipIndex(RelDirection.From, relationship, index);
+        SetRelationshipIndex(RelDirection.Forward, relationship, index);
         return relationship;
     }
 
@@ -137,7 +137,7 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
     {
         // Links are matched by target Id, not by reference. Every link to that action is
         // destroyed, and 0 is returned when none exists. pItem must not be null.
-        var relationships = GetRelationships("IceNet.Lifecycle.TransitionActions", RelDirection.From);
+        var relationships = GetRelationships("IceNet.Lifecycle.TransitionActions", RelDirection.Forward);
 
         var result = 0;
         foreach (var relationship in relationships)
@@ -157,7 +157,7 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
     public void ClearTransitionActions()
     {
         // Only the relationships are destroyed; the linked action objects stay.
-        var relationships = GetRelationships("IceNet.Lifecycle.TransitionActions", RelDirection.From);
+        var relationships = GetRelationships("IceNet.Lifecycle.TransitionActions", RelDirection.Forward);
 
         foreach (var relationship in relationships)
         {
@@ -173,7 +173,7 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
     public Boolean ContainsTransitionActions(ILifecycleAction pItem)
     {
         // pItem must not be null; the search stops at the first link whose target Id matches.
-        var relationships = GetRelationships("IceNet.Lifecycle.TransitionActions", RelDirection.From);
+        var relationships = GetRelationships("IceNet.Lifecycle.TransitionActions", RelDirection.Forward);
 
         foreach (var relationship in relationships)
         {
@@ -197,20 +197,20 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
             IState result = default;
             // Exactly one link is valid. Zero links and more than one link each raise a
             // cardinality error.
-            var relationships = GetRelationships("IceNet.Lifecycle.TransitionFromState", RelDirection.From);
+            var relationships = GetRelationships("IceNet.Lifecycle.TransitionFromState", RelDirection.Forward);
             if (relationships.Length == 1)
             {
                 result = relationships[0].ObjectTo.Cast<IState>();
             }
             else if (relationships.Length > 1)
             {
-                ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionFromState", RelDirection.From);
+                ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionFromState", RelDirection.Forward);
             }
 
             // Reached with no link, since result is still null then.
             if (result == null)
             {
-                ExceptionUtils.ThrowBoRelationshipCardinalityMissingReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionFromState", RelDirection.From);
+                ExceptionUtils.ThrowBoRelationshipCardinalityMissingReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionFromState", RelDirection.Forward);
             }
 
             return result;
@@ -220,7 +220,7 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
             // With more than one link, the error is raised before anything is destroyed or
             // created.
             var relType = Repository.GetRelTypeByName("IceNet.Lifecycle.TransitionFromState");
-            var relationships = GetRelationships("IceNet.Lifecycle.TransitionFromState", RelDirection.From);
+            var relationships = GetRelationships("IceNet.Lifecycle.TransitionFromState", RelDirection.Forward);
             if (relationships.Length == 1)
             {
                 // The old link is destroyed before the new one is created, keeping at most one
@@ -229,7 +229,7 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
             }
             else if (relationships.Length > 1)
             {
-                ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionFromState", RelDirection.From);
+                ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionFromState", RelDirection.Forward);
             }
             // Assigning null only removes the link. The getter then raises the missing-reference
             // error until a state is assigned again.
@@ -248,14 +248,14 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
         // Returns false when there is no link or when its target is not an IState. More than one
         // link still raises an error.
         pItem = default;
-        var relationships = GetRelationships("IceNet.Lifecycle.TransitionFromState", RelDirection.From);
+        var relationships = GetRelationships("IceNet.Lifecycle.TransitionFromState", RelDirection.Forward);
         if (relationships.Length == 1)
         {
             relationships[0].ObjectTo.TryCast(out pItem);
         }
         else if (relationships.Length > 1)
         {
-            ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionFromState", RelDirection.From);
+            ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionFromState", RelDirection.Forward);
         }
 
         return pItem != null;
@@ -270,7 +270,7 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
         {
             // One entry per linked requirement in collection order; an empty array when none
             // exist. IsPromoteable passes when this is empty.
-            var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.From);
+            var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.Forward);
             var result = new ITransitionRequirement[relationships.Length];
             for (int index = 0; index < relationships.Length; index++)
             {
@@ -300,7 +300,7 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
     {
         // Matched by target Id. All links to that requirement are destroyed and the count is
         // returned, 0 when none matched. pItem must not be null.
-        var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.From);
+        var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.Forward);
 
         var result = 0;
         foreach (var relationship in relationships)
@@ -320,7 +320,7 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
     public void ClearTransitionRequirements()
     {
         // The requirement objects themselves stay; only the links are destroyed.
-        var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.From);
+        var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.Forward);
 
         foreach (var relationship in relationships)
         {
@@ -335,7 +335,7 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
     /// <returns>returns true, if relationship to the target instance already exists</returns>
     public Boolean ContainsTransitionRequirements(ITransitionRequirement pItem)
     {
-        var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.From);
+        var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.Forward);
 
         foreach (var relationship in relationships)
         {
@@ -358,20 +358,20 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
         {
             IState result = default;
             // Exactly one link is valid, as for TransitionFromState.
-            var relationships = GetRelationships("IceNet.Lifecycle.TransitionToState", RelDirection.From);
+            var relationships = GetRelationships("IceNet.Lifecycle.TransitionToState", RelDirection.Forward);
             if (relationships.Length == 1)
             {
                 result = relationships[0].ObjectTo.Cast<IState>();
             }
             else if (relationships.Length > 1)
             {
-                ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionToState", RelDirection.From);
+                ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionToState", RelDirection.Forward);
             }
 
             // Reached with no link, since result is still null then.
             if (result == null)
             {
-                ExceptionUtils.ThrowBoRelationshipCardinalityMissingReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionToState", RelDirection.From);
+                ExceptionUtils.ThrowBoRelationshipCardinalityMissingReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionToState", RelDirection.Forward);
             }
 
             return result;
@@ -379,7 +379,7 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
         set
         {
             var relType = Repository.GetRelTypeByName("IceNet.Lifecycle.TransitionToState");
-            var relationships = GetRelationships("IceNet.Lifecycle.TransitionToState", RelDirection.From);
+            var relationships = GetRelationships("IceNet.Lifecycle.TransitionToState", RelDirection.Forward);
             // The old link is destroyed before the new one is created, so at most one link
             // remains. Null leaves the transition without a target state.
             if (relationships.Length == 1)
@@ -388,7 +388,7 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
             }
             else if (relationships.Length > 1)
             {
-                ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionToState", RelDirection.From);
+                ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionToState", RelDirection.Forward);
             }
             if (value != null)
             {
@@ -405,14 +405,14 @@ public abstract class CTransitionImplBase : CObjectImplBase, ITransitionBase
         pItem = default;
         // Returns false when there is no link or when its target is not an IState. More than one
         // link still raises an error.
-        var relationships = GetRelationships("IceNet.Lifecycle.TransitionToState", RelDirection.From);
+        var relationships = GetRelationships("IceNet.Lifecycle.TransitionToState", RelDirection.Forward);
         if (relationships.Length == 1)
         {
             relationships[0].ObjectTo.TryCast(out pItem);
         }
         else if (relationships.Length > 1)
         {
-            ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionToState", RelDirection.From);
+            ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.Lifecycle.State", "IceNet.Lifecycle.TransitionToState", RelDirection.Forward);
         }
 
         return pItem != null;

@@ -94,7 +94,7 @@ public abstract class CTransitionRequirementImplBase : CObjectImplBase, ITransit
             // This is the same relationship type as TransitionRequirements on a transition, read
             // from the target side. One requirement can therefore belong to several transitions.
             // The result is empty, never null, when none exist.
-            var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.To);
+            var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.Reverse);
             var result = new ITransition[relationships.Length];
             for (int index = 0; index < relationships.Length; index++)
             {
@@ -125,7 +125,7 @@ public abstract class CTransitionRequirementImplBase : CObjectImplBase, ITransit
     {
         // Matched by source Id. Every link from that transition to this requirement is destroyed,
         // and 0 is returned when none matched. pItem must not be null.
-        var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.To);
+        var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.Reverse);
 
         var result = 0;
         foreach (var relationship in relationships)
@@ -145,7 +145,7 @@ public abstract class CTransitionRequirementImplBase : CObjectImplBase, ITransit
     public void ClearTransitionRequirementsReverse()
     {
         // Detaches this requirement from every transition; the transitions themselves remain.
-        var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.To);
+        var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.Reverse);
 
         foreach (var relationship in relationships)
         {
@@ -161,7 +161,7 @@ public abstract class CTransitionRequirementImplBase : CObjectImplBase, ITransit
     public Boolean ContainsTransitionRequirementsReverse(ITransition pItem)
     {
         // pItem must not be null; the search stops at the first link whose source Id matches.
-        var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.To);
+        var relationships = GetRelationships("IceNet.Lifecycle.TransitionRequirements", RelDirection.Reverse);
 
         foreach (var relationship in relationships)
         {

@@ -93,13 +93,13 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Queries
             oepQuSpec.IsCount = false;
             oepQuSpec.IsPaged = false;
             oepQuSpec.IsDistinct = false;
-            oepQuSpec.AnchorType = ExpandAnchorType.ObjectId;
+            oepQuSpec.AnchorType = ExpandAnchorType.Any;
             // Authorization is off in the specification, so SkipAuthCheck and UserName in Execute
             // do not filter the results.
             oepQuSpec.CheckAuthorization = false;
-            oepQuSpec.AuthorizationTarget = AuthorizedItemType.ObjectType;
+            oepQuSpec.AuthorizationTarget = AuthorizedItemType.Object;
             oepQuSpec.CheckQualifications.AddRange(new string[] { });
-            oepQuSpec.QualificationTarget = AuthorizedItemType.ObjectType;
+            oepQuSpec.QualificationTarget = AuthorizedItemType.Object;
             oepQuSpec.Steps.Add(new ExpandStep());
             oepQuSpec.Steps[0].RelTypeName = "IceNet.Lifecycle.LifecycleStates";
             oepQuSpec.Steps[0].RelDirection = RelDirection.Forward;
@@ -118,7 +118,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Queries
             // Takes ids from step 1, the objects reached at the end, not from the states.
             oepQuSpec.Fields[0].StepRefIndex = 1;
             oepQuSpec.Fields[0].ItemType = ExpandItemType.Object;
-            oepQuSpec.Fields[0].FieldType = ExpandFieldType.ExpandIdList;
+            oepQuSpec.Fields[0].FieldType = ExpandFieldType.Id;
             oepQuSpec.Fields[0].AttrDefDeclTypeName = "";
             oepQuSpec.Fields[0].AttrDefName = "";
 

@@ -64,7 +64,7 @@ public class LifecycleStateExpandReferencingLifecycleablesQuery {
         spec.IsCount = false;
         spec.IsPaged = false;
         spec.IsDistinct = false;
-        spec.AnchorType = ExpandAnchorType.ANCHOR_OBJECT_ID;
+        spec.AnchorType = ExpandAnchorType.Any;
         spec.CheckAuthorization = false;
         spec.AuthorizationTarget = AuthorizedItemType.Object;
         spec.CheckQualifications.AddRange(new string[] {
@@ -74,14 +74,14 @@ public class LifecycleStateExpandReferencingLifecycleablesQuery {
         // The single step follows the LifecycleableState relation from the anchor state back to
         // its items, with no object-type filter.
         spec.Steps[0].RelTypeName = "IceNet.Lifecycle.LifecycleableState";
-        spec.Steps[0].RelDirection = RelDirection.RelFromObj;
+        spec.Steps[0].RelDirection = RelDirection.Reverse;
         spec.Steps[0].IsObjTypeRelevant = false;
         spec.Steps[0].ObjTypeName = "";
         spec.Steps[0].SortByPosition = false;
         spec.Fields.Add(new ExpandField());
         spec.Fields[0].Name = "LifecycleableId";
         spec.Fields[0].StepRefIndex = 0;
-        spec.Fields[0].ItemType = ExpandItemType.ObjId;
+        spec.Fields[0].ItemType = ExpandItemType.Object;
         spec.Fields[0].FieldType = ExpandFieldType.Id;
         spec.Fields[0].AttrDefDeclTypeName = "";
         spec.Fields[0].AttrDefName = "";

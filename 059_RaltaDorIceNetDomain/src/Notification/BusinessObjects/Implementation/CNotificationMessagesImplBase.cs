@@ -529,27 +529,27 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Implementation
                 IUser lReturnObject = null;
                 // The From direction is used, so this object is the target and the user is the
                 // source of the relationship.
-                IRelationship[] lRelations = this.GetRelationships("IceNet.Notification.UserMessages", RelDirection.From);
+                IRelationship[] lRelations = this.GetRelationships("IceNet.Notification.UserMessages", RelDirection.Forward);
                 // Zero relationships gives null, exactly one gives the owning user, and more than
                 // one throws.
                 if (lRelations.Length == 1)
                     lReturnObject = lRelations[0].ObjectFrom.Cast<IUser>();
                 else if (lRelations.Length > 1)
-                    RaltaDor.IceNet.Sdk.Utils.ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(this.Id, this.ObjType.Name, "IceNet.UserManagement.User", "IceNet.Notification.UserMessages", RaltaDor.IceNet.Core.Model.RelDirection.From);
+                    RaltaDor.IceNet.Sdk.Utils.ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(this.Id, this.ObjType.Name, "IceNet.UserManagement.User", "IceNet.Notification.UserMessages", RaltaDor.IceNet.Core.Model.RelDirection.Forward);
                 return lReturnObject;
             }
             set
             {
                 // The relationship type is resolved before the existing link is destroyed.
                 IRelType lRelType = this.Repository.GetRelTypeByName("IceNet.Notification.UserMessages");
-                IRelationship[] lRelations = this.GetRelationships("IceNet.Notification.UserMessages", RelDirection.From);
+                IRelationship[] lRelations = this.GetRelationships("IceNet.Notification.UserMessages", RelDirection.Forward);
                 // More than one existing relationship throws before anything is destroyed. Exactly
                 // one is destroyed before the new one is created, so the object keeps at most one
                 // owning user.
                 if (lRelations.Length == 1)
                     lRelations[0].Destroy();
                 else if (lRelations.Length > 1)
-                    RaltaDor.IceNet.Sdk.Utils.ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(this.Id, this.ObjType.Name, "IceNet.UserManagement.User", "IceNet.Notification.UserMessages", RaltaDor.IceNet.Core.Model.RelDirection.From);
+                    RaltaDor.IceNet.Sdk.Utils.ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(this.Id, this.ObjType.Name, "IceNet.UserManagement.User", "IceNet.Notification.UserMessages", RaltaDor.IceNet.Core.Model.RelDirection.Forward);
                 // The user is the source and this object is the target, which matches the From
                 // direction the getter reads. Assigning null only removes the existing link.
                 if (value != null) lRelType.CreateRelationship(value, this, "");

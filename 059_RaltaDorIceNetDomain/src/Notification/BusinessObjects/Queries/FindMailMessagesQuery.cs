@@ -179,43 +179,43 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             specification.IsDistinct = false;
             specification.ObjTypeName = "IceNet.Notification.NotificationMessages";
             specification.IsExactType = true;
-            specification.Range = FindRange.AllObjectsInDatabase;
+            specification.Range = FindRange.Global;
             specification.CheckAuthorization = false;
             specification.AuthorizationTarget = AuthorizedItemType.Object;
             specification.CheckQualifications.AddRange(new String[] {});
             specification.QualificationTarget = AuthorizedItemType.Object;
             specification.Fields.Add(new FindField());
             specification.Fields[0].Name = "Id";
-            specification.Fields[0].ItemType = FindItemType.Root;
+            specification.Fields[0].ItemType = FindItemType.Object;
             specification.Fields[0].FieldType = FindFieldType.Id;
             specification.Fields[0].AttrDefDeclTypeName = "";
             specification.Fields[0].AttrDefName = "";
             specification.Fields[0].Qualifications = null;
             specification.Fields.Add(new FindField());
             specification.Fields[1].Name = "CreatedOn";
-            specification.Fields[1].ItemType = FindItemType.Root;
+            specification.Fields[1].ItemType = FindItemType.Object;
             specification.Fields[1].FieldType = FindFieldType.CreatedOn;
             specification.Fields[1].AttrDefDeclTypeName = "";
             specification.Fields[1].AttrDefName = "";
             specification.Fields[1].Qualifications = null;
             specification.Fields.Add(new FindField());
             specification.Fields[2].Name = "LastSendDate";
-            specification.Fields[2].ItemType = FindItemType.Root;
-            specification.Fields[2].FieldType = FindFieldType.TypedAttribute;
+            specification.Fields[2].ItemType = FindItemType.Object;
+            specification.Fields[2].FieldType = FindFieldType.Attribute;
             specification.Fields[2].AttrDefDeclTypeName = "IceNet.Notification.NotificationMessages";
             specification.Fields[2].AttrDefName = "LastSendDate";
             specification.Fields[2].Qualifications = null;
             specification.Fields.Add(new FindField());
             specification.Fields[3].Name = "LastWriteDate";
-            specification.Fields[3].ItemType = FindItemType.Root;
-            specification.Fields[3].FieldType = FindFieldType.TypedAttribute;
+            specification.Fields[3].ItemType = FindItemType.Object;
+            specification.Fields[3].FieldType = FindFieldType.Attribute;
             specification.Fields[3].AttrDefDeclTypeName = "IceNet.Notification.NotificationMessages";
             specification.Fields[3].AttrDefName = "LastWriteDate";
             specification.Fields[3].Qualifications = null;
             specification.Fields.Add(new FindField());
             specification.Fields[4].Name = "SendImmediately";
-            specification.Fields[4].ItemType = FindItemType.Root;
-            specification.Fields[4].FieldType = FindFieldType.TypedAttribute;
+            specification.Fields[4].ItemType = FindItemType.Object;
+            specification.Fields[4].FieldType = FindFieldType.Attribute;
             specification.Fields[4].AttrDefDeclTypeName = "IceNet.Notification.NotificationMessages";
             specification.Fields[4].AttrDefName = "SendImmediately";
             specification.Fields[4].Qualifications = null;
@@ -225,8 +225,8 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             specification.Fields[5].AddSteps.Add(new FindAddStep());
             specification.Fields[5].AddSteps[0].RelTypeName = "IceNet.Notification.UserMessages";
             // Backward here goes from the message to the user that holds it through UserMessages.
-            specification.Fields[5].AddSteps[0].RelDirection = RelDirection.Backward;
-            specification.Fields[5].ItemType = FindItemType.Root;
+            specification.Fields[5].AddSteps[0].RelDirection = RelDirection.Reverse;
+            specification.Fields[5].ItemType = FindItemType.Object;
             specification.Fields[5].FieldType = FindFieldType.Name;
             specification.Fields[5].AttrDefDeclTypeName = "";
             specification.Fields[5].AttrDefName = "";
@@ -236,9 +236,9 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             specification.Fields[6].AddSteps = new System.Collections.Generic.List<FindAddStep>();
             specification.Fields[6].AddSteps.Add(new FindAddStep());
             specification.Fields[6].AddSteps[0].RelTypeName = "IceNet.Notification.UserMessages";
-            specification.Fields[6].AddSteps[0].RelDirection = RelDirection.Backward;
-            specification.Fields[6].ItemType = FindItemType.Root;
-            specification.Fields[6].FieldType = FindFieldType.TypedAttribute;
+            specification.Fields[6].AddSteps[0].RelDirection = RelDirection.Reverse;
+            specification.Fields[6].ItemType = FindItemType.Object;
+            specification.Fields[6].FieldType = FindFieldType.Attribute;
             // The attribute is declared on the User type, even though the query root is the
             // message.
             specification.Fields[6].AttrDefDeclTypeName = "IceNet.UserManagement.User";
@@ -249,9 +249,9 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             specification.Fields[7].AddSteps = new System.Collections.Generic.List<FindAddStep>();
             specification.Fields[7].AddSteps.Add(new FindAddStep());
             specification.Fields[7].AddSteps[0].RelTypeName = "IceNet.Notification.UserMessages";
-            specification.Fields[7].AddSteps[0].RelDirection = RelDirection.Backward;
-            specification.Fields[7].ItemType = FindItemType.Root;
-            specification.Fields[7].FieldType = FindFieldType.TypedAttribute;
+            specification.Fields[7].AddSteps[0].RelDirection = RelDirection.Reverse;
+            specification.Fields[7].ItemType = FindItemType.Object;
+            specification.Fields[7].FieldType = FindFieldType.Attribute;
             specification.Fields[7].AttrDefDeclTypeName = "IceNet.UserManagement.User";
             specification.Fields[7].AttrDefName = "Language";
             specification.Fields[7].Qualifications = null;
@@ -260,16 +260,16 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             specification.Fields[8].AddSteps = new System.Collections.Generic.List<FindAddStep>();
             specification.Fields[8].AddSteps.Add(new FindAddStep());
             specification.Fields[8].AddSteps[0].RelTypeName = "IceNet.Notification.UserMessages";
-            specification.Fields[8].AddSteps[0].RelDirection = RelDirection.Backward;
+            specification.Fields[8].AddSteps[0].RelDirection = RelDirection.Reverse;
             // Second step: from the user reached in step 0, forward to the settings relationship,
             // whose attributes give the frequency values.
             specification.Fields[8].AddSteps.Add(new FindAddStep());
             specification.Fields[8].AddSteps[1].RelTypeName = "IceNet.Notification.NotificationUserSettings";
-            specification.Fields[8].AddSteps[1].RelDirection = RelDirection.Foreward;
+            specification.Fields[8].AddSteps[1].RelDirection = RelDirection.Forward;
             // ItemType is Relationship because EmailFrequency is an attribute of the settings
             // relationship, not of an object.
             specification.Fields[8].ItemType = FindItemType.Relationship;
-            specification.Fields[8].FieldType = FindFieldType.TypedAttribute;
+            specification.Fields[8].FieldType = FindFieldType.Attribute;
             specification.Fields[8].AttrDefDeclTypeName = "IceNet.Notification.NotificationUserSettings";
             specification.Fields[8].AttrDefName = "EmailFrequency";
             specification.Fields[8].Qualifications = null;
@@ -278,12 +278,12 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             specification.Fields[9].AddSteps = new System.Collections.Generic.List<FindAddStep>();
             specification.Fields[9].AddSteps.Add(new FindAddStep());
             specification.Fields[9].AddSteps[0].RelTypeName = "IceNet.Notification.UserMessages";
-            specification.Fields[9].AddSteps[0].RelDirection = RelDirection.Backward;
+            specification.Fields[9].AddSteps[0].RelDirection = RelDirection.Reverse;
             specification.Fields[9].AddSteps.Add(new FindAddStep());
             specification.Fields[9].AddSteps[1].RelTypeName = "IceNet.Notification.NotificationUserSettings";
-            specification.Fields[9].AddSteps[1].RelDirection = RelDirection.Foreward;
+            specification.Fields[9].AddSteps[1].RelDirection = RelDirection.Forward;
             specification.Fields[9].ItemType = FindItemType.Relationship;
-            specification.Fields[9].FieldType = FindFieldType.TypedAttribute;
+            specification.Fields[9].FieldType = FindFieldType.Attribute;
             specification.Fields[9].AttrDefDeclTypeName = "IceNet.Notification.NotificationUserSettings";
             specification.Fields[9].AttrDefName = "CustomEmailFrequency";
             specification.Fields[9].Qualifications = null;

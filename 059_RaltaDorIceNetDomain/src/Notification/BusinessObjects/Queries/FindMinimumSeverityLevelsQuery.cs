@@ -101,7 +101,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             specification.IsDistinct = false;
             specification.ObjTypeName = "IceNet.UserManagement.User";
             specification.IsExactType = true;
-            specification.Range = FindRange.AllObjectsInDatabase;
+            specification.Range = FindRange.Global;
             specification.CheckAuthorization = false;
             specification.AuthorizationTarget = AuthorizedItemType.Object;
             specification.CheckQualifications.AddRange(new String[] {});
@@ -113,18 +113,18 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             specification.Constraints[0].AddSteps = new System.Collections.Generic.List<FindAddStep>();
             specification.Constraints[0].AddSteps.Add(new FindAddStep());
             specification.Constraints[0].AddSteps[0].RelTypeName = "IceNet.Notification.NotificationUserSettings";
-            specification.Constraints[0].AddSteps[0].RelDirection = RelDirection.Foreward;
+            specification.Constraints[0].AddSteps[0].RelDirection = RelDirection.Forward;
             specification.Constraints[0].ItemType = FindItemType.Relationship;
             specification.Constraints[0].FieldType = FindFieldType.Id;
             specification.Constraints[0].AttrDefDeclTypeName = "";
             specification.Constraints[0].AttrDefName = "";
             specification.Constraints[0].Qualifications = null;
-            specification.Constraints[0].ConstraintType = FindConstraintType.NoConstraint;
+            specification.Constraints[0].ConstraintType = FindConstraintType.Symbol;
             specification.Constraints[0].Parameter0Name = "";
             specification.Constraints[0].Parameter1Name = "";
             specification.Fields.Add(new FindField());
             specification.Fields[0].Name = "UserName";
-            specification.Fields[0].ItemType = FindItemType.Root;
+            specification.Fields[0].ItemType = FindItemType.Object;
             specification.Fields[0].FieldType = FindFieldType.Name;
             specification.Fields[0].AttrDefDeclTypeName = "";
             specification.Fields[0].AttrDefName = "";
@@ -134,11 +134,11 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             specification.Fields[1].AddSteps = new System.Collections.Generic.List<FindAddStep>();
             specification.Fields[1].AddSteps.Add(new FindAddStep());
             specification.Fields[1].AddSteps[0].RelTypeName = "IceNet.Notification.NotificationUserSettings";
-            specification.Fields[1].AddSteps[0].RelDirection = RelDirection.Foreward;
+            specification.Fields[1].AddSteps[0].RelDirection = RelDirection.Forward;
             // The value is an attribute of the relationship, so ItemType is Relationship and the
             // declaring type is the relationship type.
             specification.Fields[1].ItemType = FindItemType.Relationship;
-            specification.Fields[1].FieldType = FindFieldType.TypedAttribute;
+            specification.Fields[1].FieldType = FindFieldType.Attribute;
             specification.Fields[1].AttrDefDeclTypeName = "IceNet.Notification.NotificationUserSettings";
             specification.Fields[1].AttrDefName = "MinimumSeverityLevel";
             specification.Fields[1].Qualifications = null;

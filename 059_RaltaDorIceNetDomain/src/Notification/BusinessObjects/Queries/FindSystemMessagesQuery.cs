@@ -126,7 +126,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             // SystemMessages relationship.
             specification.ObjTypeName = "IceNet.Notification.NotificationConfig";
             specification.IsExactType = true;
-            specification.Range = FindRange.AllObjectsInDatabase;
+            specification.Range = FindRange.Global;
             specification.CheckAuthorization = false;
             specification.AuthorizationTarget = AuthorizedItemType.Object;
             specification.CheckQualifications.AddRange(new String[] {});
@@ -138,13 +138,13 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             specification.Constraints[0].AddSteps = new System.Collections.Generic.List<FindAddStep>();
             specification.Constraints[0].AddSteps.Add(new FindAddStep());
             specification.Constraints[0].AddSteps[0].RelTypeName = "IceNet.Notification.SystemMessages";
-            specification.Constraints[0].AddSteps[0].RelDirection = RelDirection.Foreward;
+            specification.Constraints[0].AddSteps[0].RelDirection = RelDirection.Forward;
             specification.Constraints[0].ItemType = FindItemType.Relationship;
             specification.Constraints[0].FieldType = FindFieldType.Id;
             specification.Constraints[0].AttrDefDeclTypeName = "";
             specification.Constraints[0].AttrDefName = "";
             specification.Constraints[0].Qualifications = null;
-            specification.Constraints[0].ConstraintType = FindConstraintType.NoConstraint;
+            specification.Constraints[0].ConstraintType = FindConstraintType.Symbol;
             specification.Constraints[0].Parameter0Name = "";
             specification.Constraints[0].Parameter1Name = "";
             specification.Fields.Add(new FindField());
@@ -152,9 +152,9 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             specification.Fields[0].AddSteps = new System.Collections.Generic.List<FindAddStep>();
             specification.Fields[0].AddSteps.Add(new FindAddStep());
             specification.Fields[0].AddSteps[0].RelTypeName = "IceNet.Notification.SystemMessages";
-            specification.Fields[0].AddSteps[0].RelDirection = RelDirection.Foreward;
+            specification.Fields[0].AddSteps[0].RelDirection = RelDirection.Forward;
             specification.Fields[0].ItemType = FindItemType.Relationship;
-            specification.Fields[0].FieldType = FindFieldType.TypedAttribute;
+            specification.Fields[0].FieldType = FindFieldType.Attribute;
             specification.Fields[0].AttrDefDeclTypeName = "IceNet.Notification.SystemMessages";
             specification.Fields[0].AttrDefName = "SeverityLevel";
             specification.Fields[0].Qualifications = null;
@@ -163,9 +163,9 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             specification.Fields[1].AddSteps = new System.Collections.Generic.List<FindAddStep>();
             specification.Fields[1].AddSteps.Add(new FindAddStep());
             specification.Fields[1].AddSteps[0].RelTypeName = "IceNet.Notification.SystemMessages";
-            specification.Fields[1].AddSteps[0].RelDirection = RelDirection.Foreward;
+            specification.Fields[1].AddSteps[0].RelDirection = RelDirection.Forward;
             specification.Fields[1].ItemType = FindItemType.Relationship;
-            specification.Fields[1].FieldType = FindFieldType.TypedAttribute;
+            specification.Fields[1].FieldType = FindFieldType.Attribute;
             specification.Fields[1].AttrDefDeclTypeName = "IceNet.Notification.SystemMessages";
             specification.Fields[1].AttrDefName = "MessageText";
             specification.Fields[1].Qualifications = null;
@@ -174,9 +174,9 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             specification.Fields[2].AddSteps = new System.Collections.Generic.List<FindAddStep>();
             specification.Fields[2].AddSteps.Add(new FindAddStep());
             specification.Fields[2].AddSteps[0].RelTypeName = "IceNet.Notification.SystemMessages";
-            specification.Fields[2].AddSteps[0].RelDirection = RelDirection.Foreward;
+            specification.Fields[2].AddSteps[0].RelDirection = RelDirection.Forward;
             specification.Fields[2].ItemType = FindItemType.Relationship;
-            specification.Fields[2].FieldType = FindFieldType.TypedAttribute;
+            specification.Fields[2].FieldType = FindFieldType.Attribute;
             specification.Fields[2].AttrDefDeclTypeName = "IceNet.Notification.SystemMessages";
             specification.Fields[2].AttrDefName = "EffectiveFrom";
             specification.Fields[2].Qualifications = null;
@@ -185,9 +185,9 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             specification.Fields[3].AddSteps = new System.Collections.Generic.List<FindAddStep>();
             specification.Fields[3].AddSteps.Add(new FindAddStep());
             specification.Fields[3].AddSteps[0].RelTypeName = "IceNet.Notification.SystemMessages";
-            specification.Fields[3].AddSteps[0].RelDirection = RelDirection.Foreward;
+            specification.Fields[3].AddSteps[0].RelDirection = RelDirection.Forward;
             specification.Fields[3].ItemType = FindItemType.Relationship;
-            specification.Fields[3].FieldType = FindFieldType.TypedAttribute;
+            specification.Fields[3].FieldType = FindFieldType.Attribute;
             specification.Fields[3].AttrDefDeclTypeName = "IceNet.Notification.SystemMessages";
             specification.Fields[3].AttrDefName = "EffectiveTo";
             specification.Fields[3].Qualifications = null;

@@ -80,7 +80,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                    	{                                           
 						// The default comes from ModelUtils for the attribute's value type, so the
 						// stored value depends on which AttrValueType is passed here.
-						SetAttrValue("IceNet.Subscription.Subscriber", "NotifyOwnChanges", ModelUtils.GetDefaultValue(AttrValueType.BooleanValue));
+						SetAttrValue("IceNet.Subscription.Subscriber", "NotifyOwnChanges", ModelUtils.GetDefaultValue(AttrValueType.Bool));
                    	}
                	}
                	else
@@ -131,7 +131,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                    	{                                           
 						// This default is taken for AttrValueType.HTMLStringValue, not
 						// StringValue, so its value is whatever ModelUtils returns for that type.
-						SetAttrValue("IceNet.Subscription.Subscriber", "SendEmailFrequency", ModelUtils.GetDefaultValue(AttrValueType.HTMLStringValue));
+						SetAttrValue("IceNet.Subscription.Subscriber", "SendEmailFrequency", ModelUtils.GetDefaultValue(AttrValueType.String));
                    	}
                	}
                	else
@@ -174,7 +174,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                	{                           
                    	if (!IsEmailSignatureAssigned)
                    	{                                           
-						SetAttrValue("IceNet.Subscription.Subscriber", "EmailSignature", ModelUtils.GetDefaultValue(AttrValueType.StringValue));
+						SetAttrValue("IceNet.Subscription.Subscriber", "EmailSignature", ModelUtils.GetDefaultValue(AttrValueType.String));
                    	}
                	}
                	else
@@ -217,7 +217,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                	{                           
                    	if (!IsLanguageAssigned)
                    	{                                           
-						SetAttrValue("IceNet.Subscription.Subscriber", "Language", ModelUtils.GetDefaultValue(AttrValueType.StringValue));
+						SetAttrValue("IceNet.Subscription.Subscriber", "Language", ModelUtils.GetDefaultValue(AttrValueType.String));
                    	}
                	}
                	else
@@ -265,7 +265,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                	{                           
                    	if (!IsFirstNameAssigned)
                    	{                                           
-						SetAttrValue("IceNet.UserManagement.User", "FirstName", ModelUtils.GetDefaultValue(AttrValueType.StringValue));
+						SetAttrValue("IceNet.UserManagement.User", "FirstName", ModelUtils.GetDefaultValue(AttrValueType.String));
                    	}
                	}
                	else
@@ -308,7 +308,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                	{                           
                    	if (!IsLastNameAssigned)
                    	{                                           
-						SetAttrValue("IceNet.UserManagement.User", "LastName", ModelUtils.GetDefaultValue(AttrValueType.StringValue));
+						SetAttrValue("IceNet.UserManagement.User", "LastName", ModelUtils.GetDefaultValue(AttrValueType.String));
                    	}
                	}
                	else
@@ -351,7 +351,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                	{                           
                    	if (!IsEmailAddressAssigned)
                    	{                                           
-						SetAttrValue("IceNet.UserManagement.User", "EmailAddress", ModelUtils.GetDefaultValue(AttrValueType.StringValue));
+						SetAttrValue("IceNet.UserManagement.User", "EmailAddress", ModelUtils.GetDefaultValue(AttrValueType.String));
                    	}
                	}
                	else
@@ -399,7 +399,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                	{                           
                    	if (!IsFailedLogonAttemptsAssigned)
                    	{                                           
-						SetAttrValue("IceNet.UserManagement.User", "FailedLogonAttempts", ModelUtils.GetDefaultValue(AttrValueType.NumberValue));
+						SetAttrValue("IceNet.UserManagement.User", "FailedLogonAttempts", ModelUtils.GetDefaultValue(AttrValueType.Integer));
                    	}
                	}
                	else
@@ -446,7 +446,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                	{                           
                    	if (!IsLastLogonAttemptAssigned)
                    	{                                           
-						SetAttrValue("IceNet.UserManagement.User", "LastLogonAttempt", ModelUtils.GetDefaultValue(AttrValueType.TimeValue));
+						SetAttrValue("IceNet.UserManagement.User", "LastLogonAttempt", ModelUtils.GetDefaultValue(AttrValueType.DateTime));
                    	}
                	}
                	else
@@ -493,7 +493,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                	{                           
                    	if (!IsLastPasswordUpdateAssigned)
                    	{                                           
-						SetAttrValue("IceNet.UserManagement.User", "LastPasswordUpdate", ModelUtils.GetDefaultValue(AttrValueType.TimeValue));
+						SetAttrValue("IceNet.UserManagement.User", "LastPasswordUpdate", ModelUtils.GetDefaultValue(AttrValueType.DateTime));
                    	}
                	}
                	else
@@ -536,7 +536,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                	{                           
                    	if (!IsPasswordHistoryAssigned)
                    	{                                           
-						SetAttrValue("IceNet.UserManagement.User", "PasswordHistory", ModelUtils.GetDefaultValue(AttrValueType.StringValue));
+						SetAttrValue("IceNet.UserManagement.User", "PasswordHistory", ModelUtils.GetDefaultValue(AttrValueType.String));
                    	}
                	}
                	else

@@ -107,7 +107,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                     {
                         // The default comes from the string attribute type. It must match the
                         // declared type of the property, or the typed getter may not read it back.
-                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "MessagesVault", ModelUtils.GetDefaultValue(AttrValueType.StringAttr));
+                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "MessagesVault", ModelUtils.GetDefaultValue(AttrValueType.String));
                     }
                 }
                 else
@@ -179,7 +179,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                 {
                     if (IsEmailTitleAssigned == false)
                     {
-                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "EmailTitle", ModelUtils.GetDefaultValue(AttrValueType.StringAttr));
+                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "EmailTitle", ModelUtils.GetDefaultValue(AttrValueType.String));
                     }
                 }
                 else
@@ -247,7 +247,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                 {
                     if (IsServerNameAssigned == false)
                     {
-                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "ServerName", ModelUtils.GetDefaultValue(AttrValueType.StringAttr));
+                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "ServerName", ModelUtils.GetDefaultValue(AttrValueType.String));
                     }
                 }
                 else
@@ -319,7 +319,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                     {
                         // The numeric default type is used because the property is long; a string
                         // or bool default would not match the typed read.
-                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "PortNumber", ModelUtils.GetDefaultValue(AttrValueType.NumericAttr));
+                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "PortNumber", ModelUtils.GetDefaultValue(AttrValueType.Integer));
                     }
                 }
                 else
@@ -388,7 +388,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                 {
                     if (IsServerUserAssigned == false)
                     {
-                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "ServerUser", ModelUtils.GetDefaultValue(AttrValueType.StringAttr));
+                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "ServerUser", ModelUtils.GetDefaultValue(AttrValueType.String));
                     }
                 }
                 else
@@ -456,7 +456,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                 {
                     if (IsServerPasswordAssigned == false)
                     {
-                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "ServerPassword", ModelUtils.GetDefaultValue(AttrValueType.StringAttr));
+                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "ServerPassword", ModelUtils.GetDefaultValue(AttrValueType.String));
                     }
                 }
                 else
@@ -525,7 +525,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                     if (IsSendMailAllowedAssigned == false)
                     {
                         // Bool attributes take the bool default type, matching the bool property.
-                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "SendMailAllowed", ModelUtils.GetDefaultValue(AttrValueType.BoolAttr));
+                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "SendMailAllowed", ModelUtils.GetDefaultValue(AttrValueType.Bool));
                     }
                 }
                 else
@@ -596,7 +596,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                     if (IsServerEnableSslAssigned == false)
                     {
                         // Bool attributes take the bool default type, matching the bool property.
-                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "ServerEnableSsl", ModelUtils.GetDefaultValue(AttrValueType.BoolAttr));
+                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "ServerEnableSsl", ModelUtils.GetDefaultValue(AttrValueType.Bool));
                     }
                 }
                 else
@@ -664,7 +664,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                 {
                     if (IsDefaultFromAssigned == false)
                     {
-                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "DefaultFrom", ModelUtils.GetDefaultValue(AttrValueType.StringAttr));
+                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "DefaultFrom", ModelUtils.GetDefaultValue(AttrValueType.String));
                     }
                 }
                 else
@@ -733,7 +733,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                     if (IsOverwriteUserAddressAssigned == false)
                     {
                         // Bool attributes take the bool default type, matching the bool property.
-                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "OverwriteUserAddress", ModelUtils.GetDefaultValue(AttrValueType.BoolAttr));
+                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "OverwriteUserAddress", ModelUtils.GetDefaultValue(AttrValueType.Bool));
                     }
                 }
                 else
@@ -803,7 +803,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                     if (IsMailIntervalAssigned == false)
                     {
                         // The numeric default type is used because the property is long.
-                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "MailInterval", ModelUtils.GetDefaultValue(AttrValueType.NumericAttr));
+                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "MailInterval", ModelUtils.GetDefaultValue(AttrValueType.Integer));
                     }
                 }
                 else
@@ -871,7 +871,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                 {
                     if (IsRedirectPageAssigned == false)
                     {
-                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "RedirectPage", ModelUtils.GetDefaultValue(AttrValueType.StringAttr));
+                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "RedirectPage", ModelUtils.GetDefaultValue(AttrValueType.String));
                     }
                 }
                 else
@@ -939,7 +939,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Implementation
                 {
                     if (IsStyleXslAssigned == false)
                     {
-                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "StyleXsl", ModelUtils.GetDefaultValue(AttrValueType.StringAttr));
+                        SetAttrValue("IceNet.Subscription.SubscriptionConfig", "StyleXsl", ModelUtils.GetDefaultValue(AttrValueType.String));
                     }
                 }
                 else

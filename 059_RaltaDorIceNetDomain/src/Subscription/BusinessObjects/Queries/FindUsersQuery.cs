@@ -131,12 +131,12 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Queries
 			pModel.IsDistinct = false;
 			pModel.ObjTypeName = "IceNet.Subscription.Subscriber";
 			pModel.IsExactType = false;
-			pModel.Range = FindRange.Default;
+			pModel.Range = FindRange.FolderTree;
 			pModel.CheckAuthorization = false;
-			pModel.AuthorizationTarget = AuthorizedItemType.None;
+			pModel.AuthorizationTarget = AuthorizedItemType.Object;
 			// An empty list adds no qualification checks.
 			pModel.CheckQualifications.AddRange(new string[] { });
-			pModel.QualificationTarget = AuthorizedItemType.None;
+			pModel.QualificationTarget = AuthorizedItemType.Object;
 			pModel.Fields.Add(new FindField());
 			pModel.Fields[0].Name = "Id";
 			pModel.Fields[0].ItemType = FindItemType.Object;
@@ -166,7 +166,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Queries
 			pModel.Fields.Add(new FindField());
 			pModel.Fields[4].Name = "CreatedOn";
 			pModel.Fields[4].ItemType = FindItemType.Object;
-			pModel.Fields[4].FieldType = FindFieldType.Created;
+			pModel.Fields[4].FieldType = FindFieldType.CreatedOn;
 			pModel.Fields[4].AttrDefDeclTypeName = "";
 			pModel.Fields[4].AttrDefName = "";
 			pModel.Fields.Add(new FindField());
@@ -176,7 +176,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Queries
 			pModel.Fields[5].AddSteps = new System.Collections.Generic.List<FindAddStep>();
 			pModel.Fields[5].AddSteps.Add(new FindAddStep());
 			pModel.Fields[5].AddSteps[0].RelTypeName = "IceNet.Subscription.AllMessages";
-			pModel.Fields[5].AddSteps[0].RelDirection = RaltaDor.IceNet.Core.Model.RelDirection.Out;
+			pModel.Fields[5].AddSteps[0].RelDirection = RaltaDor.IceNet.Core.Model.RelDirection.Forward;
 			pModel.Fields[5].ItemType = FindItemType.Object;
 			pModel.Fields[5].FieldType = FindFieldType.Attribute;
 			pModel.Fields[5].AttrDefDeclTypeName = "IceNet.Subscription.Messages";
@@ -186,7 +186,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Queries
 			pModel.Fields[6].AddSteps = new System.Collections.Generic.List<FindAddStep>();
 			pModel.Fields[6].AddSteps.Add(new FindAddStep());
 			pModel.Fields[6].AddSteps[0].RelTypeName = "IceNet.Subscription.AllMessages";
-			pModel.Fields[6].AddSteps[0].RelDirection = RaltaDor.IceNet.Core.Model.RelDirection.Out;
+			pModel.Fields[6].AddSteps[0].RelDirection = RaltaDor.IceNet.Core.Model.RelDirection.Forward;
 			pModel.Fields[6].ItemType = FindItemType.Object;
 			pModel.Fields[6].FieldType = FindFieldType.Attribute;
 			pModel.Fields[6].AttrDefDeclTypeName = "IceNet.Subscription.Messages";
@@ -196,7 +196,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Queries
 			pModel.Fields[7].AddSteps = new System.Collections.Generic.List<FindAddStep>();
 			pModel.Fields[7].AddSteps.Add(new FindAddStep());
 			pModel.Fields[7].AddSteps[0].RelTypeName = "IceNet.Subscription.AllMessages";
-			pModel.Fields[7].AddSteps[0].RelDirection = RaltaDor.IceNet.Core.Model.RelDirection.Out;
+			pModel.Fields[7].AddSteps[0].RelDirection = RaltaDor.IceNet.Core.Model.RelDirection.Forward;
 			pModel.Fields[7].ItemType = FindItemType.Object;
 			pModel.Fields[7].FieldType = FindFieldType.Attribute;
 			pModel.Fields[7].AttrDefDeclTypeName = "IceNet.Subscription.Messages";

@@ -248,7 +248,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 			{
 				// RelDirection.To selects links that end at this dimension, so each unit is on the
 				// ObjectFrom side. With no links, the result is an empty array.
-				IRelationship[] loRelationships = GetRelationships("IceNet.UnitOfMeasure.UnitDimension", RelDirection.To);
+				IRelationship[] loRelationships = GetRelationships("IceNet.UnitOfMeasure.UnitDimension", RelDirection.Reverse);
 				IUnit[] loObjectsArray = new IUnit[loRelationships.Length];
 				for (int i = 0; i < loRelationships.Length; i++)
 				{
@@ -277,7 +277,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
         // </summary>
 		public int RemoveUnitDimensionReverse(IUnit pItem)
 		{
-			IRelationship[] loRelationships = GetRelationships("IceNet.UnitOfMeasure.UnitDimension", RelDirection.To);
+			IRelationship[] loRelationships = GetRelationships("IceNet.UnitOfMeasure.UnitDimension", RelDirection.Reverse);
 			int loRemovedCount = 0;
 			foreach (IRelationship loDef in loRelationships)
 			{
@@ -298,7 +298,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 		public void ClearUnitDimensionReverse()
 		{
 			// Destroys every incoming UnitDimension link, whatever unit it comes from.
-			IRelationship[] loRelationships = GetRelationships("IceNet.UnitOfMeasure.UnitDimension", RelDirection.To);
+			IRelationship[] loRelationships = GetRelationships("IceNet.UnitOfMeasure.UnitDimension", RelDirection.Reverse);
 			foreach (IRelationship loDef in loRelationships)
 			{
 				loDef.Destroy();
@@ -310,7 +310,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
         // </summary>
 		public bool ContainsUnitDimensionReverse(IUnit pItem)
 		{
-			IRelationship[] loRelationships = GetRelationships("IceNet.UnitOfMeasure.UnitDimension", RelDirection.To);
+			IRelationship[] loRelationships = GetRelationships("IceNet.UnitOfMeasure.UnitDimension", RelDirection.Reverse);
 			foreach (IRelationship loRel in loRelationships)
 			{
 				// Compared by Id, so a different instance of the same unit still counts as linked.

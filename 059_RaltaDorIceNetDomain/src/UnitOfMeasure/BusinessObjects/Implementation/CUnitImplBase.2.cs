@@ -56,7 +56,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
    				{
 					if (IsCatalogSymbolAssigned == false)
 					{
-						SetAttrValue("IceNet.UnitOfMeasure.Unit", "CatalogSymbol", ModelUtils.GetDefaultValue(AttrValueType.avtString));
+						SetAttrValue("IceNet.UnitOfMeasure.Unit", "CatalogSymbol", ModelUtils.GetDefaultValue(AttrValueType.String));
 					}
 				}
 				else
@@ -98,7 +98,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
    				{
 					if (IsCatalogNameAssigned == false)
 					{
-						SetAttrValue("IceNet.UnitOfMeasure.Unit", "CatalogName", ModelUtils.GetDefaultValue(AttrValueType.avtString));
+						SetAttrValue("IceNet.UnitOfMeasure.Unit", "CatalogName", ModelUtils.GetDefaultValue(AttrValueType.String));
 					}
 				}
 				else
@@ -144,7 +144,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
    				{
 					if (IsIsBaseUnitAssigned == false)
 					{
-						SetAttrValue("IceNet.UnitOfMeasure.Unit", "IsBaseUnit", ModelUtils.GetDefaultValue(AttrValueType.avtBool));
+						SetAttrValue("IceNet.UnitOfMeasure.Unit", "IsBaseUnit", ModelUtils.GetDefaultValue(AttrValueType.Bool));
 					}
 				}
 				else
@@ -186,7 +186,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
    				{
 					if (IsIsHiddenAssigned == false)
 					{
-						SetAttrValue("IceNet.UnitOfMeasure.Unit", "IsHidden", ModelUtils.GetDefaultValue(AttrValueType.avtBool));
+						SetAttrValue("IceNet.UnitOfMeasure.Unit", "IsHidden", ModelUtils.GetDefaultValue(AttrValueType.Bool));
 					}
 				}
 				else
@@ -228,7 +228,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
    				{
 					if (IsBaseUnitSymbolAssigned == false)
 					{
-						SetAttrValue("IceNet.UnitOfMeasure.Unit", "BaseUnitSymbol", ModelUtils.GetDefaultValue(AttrValueType.avtString));
+						SetAttrValue("IceNet.UnitOfMeasure.Unit", "BaseUnitSymbol", ModelUtils.GetDefaultValue(AttrValueType.String));
 					}
 				}
 				else
@@ -274,7 +274,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
    				{
 					if (IsAAssigned == false)
 					{
-						SetAttrValue("IceNet.UnitOfMeasure.Unit", "A", ModelUtils.GetDefaultValue(AttrValueType.avtDouble));
+						SetAttrValue("IceNet.UnitOfMeasure.Unit", "A", ModelUtils.GetDefaultValue(AttrValueType.Real));
 					}
 				}
 				else
@@ -316,7 +316,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
    				{
 					if (IsBAssigned == false)
 					{
-						SetAttrValue("IceNet.UnitOfMeasure.Unit", "B", ModelUtils.GetDefaultValue(AttrValueType.avtDouble));
+						SetAttrValue("IceNet.UnitOfMeasure.Unit", "B", ModelUtils.GetDefaultValue(AttrValueType.Real));
 					}
 				}
 				else
@@ -358,7 +358,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
    				{
 					if (IsCAssigned == false)
 					{
-						SetAttrValue("IceNet.UnitOfMeasure.Unit", "C", ModelUtils.GetDefaultValue(AttrValueType.avtDouble));
+						SetAttrValue("IceNet.UnitOfMeasure.Unit", "C", ModelUtils.GetDefaultValue(AttrValueType.Real));
 					}
 				}
 				else
@@ -400,7 +400,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
    				{
 					if (IsDAssigned == false)
 					{
-						SetAttrValue("IceNet.UnitOfMeasure.Unit", "D", ModelUtils.GetDefaultValue(AttrValueType.avtDouble));
+						SetAttrValue("IceNet.UnitOfMeasure.Unit", "D", ModelUtils.GetDefaultValue(AttrValueType.Real));
 					}
 				}
 				else
@@ -586,21 +586,21 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 				// The unit links to at most one dimension through an outbound relationship. With
 				// no link the result is null, and more than one raises the cardinality error.
 				IUnitDimension value = null;
-				IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitDimension", RelDirection.rdOutbound);
+				IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitDimension", RelDirection.Forward);
 				if (rels.Length == 1)
 				{
 					value = rels[0].ObjectTo.Cast<IUnitDimension>();
 				}
 				else if (rels.Length > 1)
 				{
-					ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.UnitOfMeasure.UnitDimension", "IceNet.UnitOfMeasure.UnitDimension", RelDirection.rdOutbound);
+					ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.UnitOfMeasure.UnitDimension", "IceNet.UnitOfMeasure.UnitDimension", RelDirection.Forward);
 				}
 				return value;
 			}
 			set
 			{
 				IRelType relType = Repository.GetRelTypeByName("IceNet.UnitOfMeasure.UnitDimension");
-				IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitDimension", RelDirection.rdOutbound);
+				IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitDimension", RelDirection.Forward);
 				// The old link is destroyed before the new one is created, so at most one
 				// dimension link is kept. When more than one already exists, none is destroyed
 				// here.
@@ -610,7 +610,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 				}
 				else if (rels.Length > 1)
 				{
-					ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.UnitOfMeasure.UnitDimension", "IceNet.UnitOfMeasure.UnitDimension", RelDirection.rdOutbound);
+					ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(Id, ObjType.Name, "IceNet.UnitOfMeasure.UnitDimension", "IceNet.UnitOfMeasure.UnitDimension", RelDirection.Forward);
 				}
 				// Assigning null only removes the current link.
 				if (value != null)
@@ -628,7 +628,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 		{
 			get
 			{
-				IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.rdOutbound);
+				IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.Forward);
 				IUnit[] values = new IUnit[rels.Length];
 				for (int i = 0; i < rels.Length; i++)
 				{
@@ -653,7 +653,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 		/// </summary>
 		public int RemoveUnitSynonyms(IUnit pItem)
 		{
-			IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.rdOutbound);
+			IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.Forward);
 			int result = 0;
 			foreach (IRelationship rel in rels)
 			{
@@ -670,7 +670,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 		{
 			// The links are fetched into an array before any is destroyed, so destroying does not
 			// disturb the iteration.
-			IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.rdOutbound);
+			IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.Forward);
 			for(int i = 0; i < rels.Length; i++)
 			{
 				rels[i].Destroy();
@@ -683,7 +683,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 		/// </summary>
 		public bool ContainsUnitSynonyms(IUnit pItem)
 		{
-			IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.rdOutbound);
+			IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.Forward);
 			foreach (IRelationship rel in rels)
 			{
 				if (rel.ObjectTo.Id == pItem.Id)
@@ -703,7 +703,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 		{
 			get
 			{
-				IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.rdInbound);
+				IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.Reverse);
 				IUnit[] values = new IUnit[rels.Length];
 				for (int i = 0; i < rels.Length; i++)
 				{
@@ -728,7 +728,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 		/// </summary>
 		public int RemoveUnitSynonymsReverse(IUnit pItem)
 		{
-			IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.rdInbound);
+			IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.Reverse);
 			int result = 0;
 			foreach (IRelationship rel in rels)
 			{
@@ -745,7 +745,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 		{
 			// The inbound links are fetched before any is destroyed, so the loop works on a fixed
 			// list.
-			IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.rdInbound);
+			IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.Reverse);
 			for(int i = 0; i < rels.Length; i++)
 			{
 				rels[i].Destroy();
@@ -757,7 +757,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 		/// </summary>
 		public bool ContainsUnitSynonymsReverse(IUnit pItem)
 		{
-			IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.rdInbound);
+			IRelationship[] rels = GetRelationships("IceNet.UnitOfMeasure.UnitSynonyms", RelDirection.Reverse);
 			foreach (IRelationship rel in rels)
 			{
 				if (rel.ObjectFrom.Id == pItem.Id)

@@ -312,7 +312,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 			{
 				// RelDirection.From selects links that start at this unit. If several exist, only
 				// the first one returned is used. If none exist, the result is null.
-				IRelationship[] loRelationships = GetRelationships(Core.UnitOfMeasure.Model.CUnit.UnitDimension.OT, RelDirection.From);
+				IRelationship[] loRelationships = GetRelationships(Core.UnitOfMeasure.Model.CUnit.UnitDimension.OT, RelDirection.Forward);
 				if (loRelationships.Length > 0)
 				{
 					IUnitDimension loRelObject = loRelationships[0].ObjectTo.Cast<IUnitDimension>();
@@ -328,7 +328,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 			{
 				// All current links are destroyed before the new one is created, so after this
 				// setter the unit has at most one UnitDimension link. Assigning null only clears.
-				IRelationship[] loRelationships = GetRelationships(Core.UnitOfMeasure.Model.CUnit.UnitDimension.OT, RelDirection.From);
+				IRelationship[] loRelationships = GetRelationships(Core.UnitOfMeasure.Model.CUnit.UnitDimension.OT, RelDirection.Forward);
 				foreach (IRelationship loRel in loRelationships)
 				{
 					loRel.Destroy();
@@ -349,7 +349,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
         // </summary>
 		public bool ContainsUnitDimension(IUnitDimension pItem)
 		{
-			IRelationship[] loRelationships = GetRelationships(Core.UnitOfMeasure.Model.CUnit.UnitDimension.OT, RelDirection.From);
+			IRelationship[] loRelationships = GetRelationships(Core.UnitOfMeasure.Model.CUnit.UnitDimension.OT, RelDirection.Forward);
 			foreach (IRelationship loRel in loRelationships)
 			{
 				// Compared by Id, not by reference. pItem must not be null whenever at least one

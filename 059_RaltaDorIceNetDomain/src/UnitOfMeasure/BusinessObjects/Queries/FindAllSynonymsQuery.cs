@@ -137,11 +137,11 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
             querySpecification.Constraints[0].AddSteps.Add(new FindAddStep());
             querySpecification.Constraints[0].AddSteps[0].RelTypeName = "IceNet.UnitOfMeasure.UnitSynonyms";
             querySpecification.Constraints[0].AddSteps[0].RelDirection = RelDirection.Forward;
-            querySpecification.Constraints[0].ItemType = FindItemType.ObjectAttribute;
+            querySpecification.Constraints[0].ItemType = FindItemType.Object;
             querySpecification.Constraints[0].FieldType = FindFieldType.Id;
             querySpecification.Constraints[0].AttrDefDeclTypeName = "";
             querySpecification.Constraints[0].AttrDefName = "";
-            querySpecification.Constraints[0].ConstraintType = FindConstraintType.EmptyNotUndefined;
+            querySpecification.Constraints[0].ConstraintType = FindConstraintType.Symbol;
             querySpecification.Constraints[0].Parameter0Name = "";
             querySpecification.Constraints[0].Parameter1Name = "";
             // fields
@@ -149,7 +149,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Queries
             querySpecification.Fields.Add(new FindField());
             // Field indices 0 to 3 must stay in step with the column indices that Execute reads.
             querySpecification.Fields[0].Name = "UnitId";
-            querySpecification.Fields[0].ItemType = FindItemType.MainObject;
+            querySpecification.Fields[0].ItemType = FindItemType.Object;
             querySpecification.Fields[0].FieldType = FindFieldType.Id;
             querySpecification.Fields[0].AttrDefDeclTypeName = "";
             querySpecification.Fields[0].AttrDefName = "";

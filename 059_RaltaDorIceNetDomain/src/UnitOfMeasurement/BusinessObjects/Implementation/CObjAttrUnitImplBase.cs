@@ -232,11 +232,11 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Implementatio
 	      get   
 	      {   
 	        IObjTypeUnits result = null;   
-	        IRelationship[] relationships = GetRelationships("IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Reversed);   
+	        IRelationship[] relationships = GetRelationships("IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Reverse);   
 	        if (relationships.Length == 1)   
 	          result = relationships[0].ObjectFrom.Cast<IObjTypeUnits>();   
 	        else if (relationships.Length > 1)   
-	          ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(this.Id, this.ObjType.Name, "IceNet.UnitOfMeasurement.ObjTypeUnits", "IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Reversed);   
+	          ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(this.Id, this.ObjType.Name, "IceNet.UnitOfMeasurement.ObjTypeUnits", "IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Reverse);   
 	        return result;   
 	      }   
 	      // The old link is destroyed before the new one is created, so assigning the same owner
@@ -244,14 +244,14 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Implementatio
 	      set   
 	      {   
 	        IRelType relType = Repository.GetRelTypeByName("IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits");
-	        IRelationship[] relationships = GetRelationships("IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Reversed);   
+	        IRelationship[] relationships = GetRelationships("IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Reverse);   
 	        if (relationships.Length == 1)   
 	        {   
 	          relationships[0].Destroy();   
 	        }   
 	        else if (relationships.Length > 1)   
 	        {   
-	          ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(this.Id, this.ObjType.Name, "IceNet.UnitOfMeasurement.ObjTypeUnits", "IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Reversed);   
+	          ExceptionUtils.ThrowBoRelationshipCardinalityMoreThanOneReference(this.Id, this.ObjType.Name, "IceNet.UnitOfMeasurement.ObjTypeUnits", "IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Reverse);   
 	        }   
 	        if (value != null)   
 	        {   

@@ -55,7 +55,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Implementatio
 	    { 
 	      get 
 	      { 
-	        IRelationship[] relationships = GetRelationships("IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Related);   
+	        IRelationship[] relationships = GetRelationships("IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Forward);   
 	        BusinessObjects.IObjAttrUnit[] result = new BusinessObjects.IObjAttrUnit[relationships.Length];   
 	        for (int i = 0; i < relationships.Length; i++)   
 	        { 
@@ -81,7 +81,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Implementatio
 	    /// </summary>
 	    public int RemoveObjTypeHasAttrUnits(IObjAttrUnit pItem)   
 	    { 
-	      IRelationship[] relationships = GetRelationships("IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Related);   
+	      IRelationship[] relationships = GetRelationships("IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Forward);   
 	      int deletedCount = 0; 
 	      foreach (IRelationship relationship in relationships)   
 	      {   
@@ -98,7 +98,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Implementatio
 	    {   
 	      // The links are fetched before any is destroyed, so the loop is not affected by the
 	      // removals.
-	      IRelationship[] relationships = GetRelationships("IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Related);   
+	      IRelationship[] relationships = GetRelationships("IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Forward);   
 	      foreach (IRelationship relationship in relationships)   
 	      {   
 	        relationship.Destroy();   
@@ -110,7 +110,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Implementatio
 	    /// </summary>
 	    public bool ContainsObjTypeHasAttrUnits(IObjAttrUnit pItem)   
 	    { 
-	      IRelationship[] relationships = GetRelationships("IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Related);   
+	      IRelationship[] relationships = GetRelationships("IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Forward);   
 	      foreach (IRelationship relationship in relationships)   
 	      {   
 	        if (relationship.ObjectTo.Id == pItem.Id)   

@@ -55,7 +55,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Implementatio
                 if (value)
                 {
                     if (!(this.IsApplicationUnitAssigned))
-                        base.SetAttrValue ("IceNet.UnitOfMeasurement.RelAttrUnit", "ApplicationUnit", ModelUtils.GetDefaultValue (AttrValueType.Str));
+                        base.SetAttrValue ("IceNet.UnitOfMeasurement.RelAttrUnit", "ApplicationUnit", ModelUtils.GetDefaultValue (AttrValueType.String));
                 }
                 else
                     base.SetAttrValue ("IceNet.UnitOfMeasurement.RelAttrUnit", "ApplicationUnit", null);
@@ -93,7 +93,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Implementatio
                 if (value)
                 {
                     if (!(this.IsFormatAssigned))
-                        base.SetAttrValue ("IceNet.UnitOfMeasurement.RelAttrUnit", "Format", ModelUtils.GetDefaultValue (AttrValueType.Str));
+                        base.SetAttrValue ("IceNet.UnitOfMeasurement.RelAttrUnit", "Format", ModelUtils.GetDefaultValue (AttrValueType.String));
                 }
                 else
                     base.SetAttrValue ("IceNet.UnitOfMeasurement.RelAttrUnit", "Format", null);

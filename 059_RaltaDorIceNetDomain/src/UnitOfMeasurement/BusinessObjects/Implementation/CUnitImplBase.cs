@@ -56,7 +56,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Implementatio
                 if (value)
                 {
                     if (!(this.IsCatalogSymbolAssigned))
-                        base.SetAttrValue ("IceNet.UnitOfMeasurement.Unit", "CatalogSymbol", ModelUtils.GetDefaultValue (AttrValueType.Str));
+                        base.SetAttrValue ("IceNet.UnitOfMeasurement.Unit", "CatalogSymbol", ModelUtils.GetDefaultValue (AttrValueType.String));
                 }
                 else
                     base.SetAttrValue ("IceNet.UnitOfMeasurement.Unit", "CatalogSymbol", null);
@@ -142,7 +142,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Implementatio
                 if (value)
                 {
                     if (!(this.IsBaseUnitAssigned))
-                        base.SetAttrValue ("IceNet.UnitOfMeasurement.Unit", "BaseUnit", ModelUtils.GetDefaultValue (AttrValueType.Str));
+                        base.SetAttrValue ("IceNet.UnitOfMeasurement.Unit", "BaseUnit", ModelUtils.GetDefaultValue (AttrValueType.String));
                 }
                 else
                     base.SetAttrValue ("IceNet.UnitOfMeasurement.Unit", "BaseUnit", null);

@@ -158,26 +158,26 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Queries
 			pSpecification.ObjTypeName = ("IceNet.UnitOfMeasurement.Unit");
 			// Exact type only, so objects of types derived from Unit are not returned.
 			pSpecification.IsExactType = (true);
-			pSpecification.Range = (FindRange.Self);
+			pSpecification.Range = (FindRange.Folder);
 
 			// set query authorization parameters
 			pSpecification.CheckAuthorization = (false);
-			pSpecification.AuthorizationTarget = AuthorizedItemType.NotAuthorizable;
+			pSpecification.AuthorizationTarget = AuthorizedItemType.Object;
 			pSpecification.CheckQualifications.AddRange(new string[] { });
-			pSpecification.QualificationTarget = AuthorizedItemType.NotAuthorizable;
+			pSpecification.QualificationTarget = AuthorizedItemType.Object;
 
 			// set query result properties
 			pSpecification.Fields.Add(new FindField());
 			pSpecification.Fields[0].Name = ("Name");
 			pSpecification.Fields[0].ItemType = FindItemType.Object;
-			pSpecification.Fields[0].FieldType = FindFieldType.ModelObjectName;
+			pSpecification.Fields[0].FieldType = FindFieldType.Name;
 			pSpecification.Fields[0].AttrDefDeclTypeName = ("");
 			pSpecification.Fields[0].AttrDefName = ("");
  
 			pSpecification.Fields.Add(new FindField());
 			pSpecification.Fields[1].Name = ("Description");
 			pSpecification.Fields[1].ItemType = FindItemType.Object;
-			pSpecification.Fields[1].FieldType = FindFieldType.ModelObjectDescription;
+			pSpecification.Fields[1].FieldType = FindFieldType.Description;
 			pSpecification.Fields[1].AttrDefDeclTypeName = ("");
 			pSpecification.Fields[1].AttrDefName = ("");
  

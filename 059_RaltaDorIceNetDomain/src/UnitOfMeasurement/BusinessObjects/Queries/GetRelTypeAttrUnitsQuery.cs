@@ -112,13 +112,13 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Queries
 			pSpecification.IsDistinct = (false);
 			pSpecification.ObjTypeName = ("IceNet.UnitOfMeasurement.RelAttrUnit");
 			pSpecification.IsExactType = (true);
-			pSpecification.Range = (FindRange.Self);
+			pSpecification.Range = (FindRange.Folder);
 
 			// set query authorization parameters
 			pSpecification.CheckAuthorization = (false);
-			pSpecification.AuthorizationTarget = AuthorizedItemType.NotAuthorizable;
+			pSpecification.AuthorizationTarget = AuthorizedItemType.Object;
 			pSpecification.CheckQualifications.AddRange(new string[] { });
-			pSpecification.QualificationTarget = AuthorizedItemType.NotAuthorizable;
+			pSpecification.QualificationTarget = AuthorizedItemType.Object;
 
 			// set query result properties
 			pSpecification.Fields.Add(new FindField());
@@ -129,7 +129,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Queries
 			pSpecification.Fields[0].AddSteps[0].RelTypeName = ("IceNet.UnitOfMeasurement.RelTypeHasAttrUnits");
 			pSpecification.Fields[0].AddSteps[0].RelDirection = RelDirection.Reverse;
 			pSpecification.Fields[0].ItemType = FindItemType.Object;
-			pSpecification.Fields[0].FieldType = FindFieldType.ModelObjectName;
+			pSpecification.Fields[0].FieldType = FindFieldType.Name;
 			pSpecification.Fields[0].AttrDefDeclTypeName = ("");
 			pSpecification.Fields[0].AttrDefName = ("");
  
@@ -137,7 +137,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Queries
 			// No add step here, so this is the attribute-unit object's own name.
 			pSpecification.Fields[1].Name = ("AttrDefName");
 			pSpecification.Fields[1].ItemType = FindItemType.Object;
-			pSpecification.Fields[1].FieldType = FindFieldType.ModelObjectName;
+			pSpecification.Fields[1].FieldType = FindFieldType.Name;
 			pSpecification.Fields[1].AttrDefDeclTypeName = ("");
 			pSpecification.Fields[1].AttrDefName = ("");
  

@@ -105,13 +105,13 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Queries
 
 			// set query authorization parameters
 			pSpecification.CheckAuthorization = (true);
-			pSpecification.AuthorizationTarget = AuthorizedItemType.NotAuthorizable;
+			pSpecification.AuthorizationTarget = AuthorizedItemType.Object;
 			pSpecification.CheckQualifications.AddRange(new string[] { });
-			pSpecification.QualificationTarget = AuthorizedItemType.NotAuthorizable;
+			pSpecification.QualificationTarget = AuthorizedItemType.Object;
 
 			// set query result properties
 			pSpecification.Paths.Add(new JoinPath());
-			pSpecification.Paths[0].AnchorType = JoinAnchorType.Anchor;
+			pSpecification.Paths[0].AnchorType = JoinAnchorType.OneObject;
 			pSpecification.Paths[0].Steps.Add(new JoinStep());
 			pSpecification.Paths[0].Steps[0].RelTypeName = ("IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits");
 			pSpecification.Paths[0].Steps[0].RelDirection = RelDirection.Forward;
@@ -127,8 +127,8 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Queries
 			pSpecification.Fields[0].PathRefIndex = 0;
 			pSpecification.Fields[0].StepRefIndex = 0;
 
-			pSpecification.Fields[0].ItemType = JoinItemType.Self;
-			pSpecification.Fields[0].FieldType = JoinFieldType.ModelObjectName;
+			pSpecification.Fields[0].ItemType = JoinItemType.Object;
+			pSpecification.Fields[0].FieldType = JoinFieldType.Name;
 			pSpecification.Fields[0].AttrDefDeclTypeName = ("");
 			pSpecification.Fields[0].AttrDefName = ("");
  
@@ -137,7 +137,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Queries
 			pSpecification.Fields[1].PathRefIndex = 0;
 			pSpecification.Fields[1].StepRefIndex = 0;
 
-			pSpecification.Fields[1].ItemType = JoinItemType.Self;
+			pSpecification.Fields[1].ItemType = JoinItemType.Object;
 			pSpecification.Fields[1].FieldType = JoinFieldType.Attribute;
 			pSpecification.Fields[1].AttrDefDeclTypeName = ("IceNet.UnitOfMeasurement.ObjAttrUnit");
 			pSpecification.Fields[1].AttrDefName = ("DeclTypeName");
@@ -147,7 +147,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Queries
 			pSpecification.Fields[2].PathRefIndex = 0;
 			pSpecification.Fields[2].StepRefIndex = 0;
 
-			pSpecification.Fields[2].ItemType = JoinItemType.Self;
+			pSpecification.Fields[2].ItemType = JoinItemType.Object;
 			pSpecification.Fields[2].FieldType = JoinFieldType.Attribute;
 			pSpecification.Fields[2].AttrDefDeclTypeName = ("IceNet.UnitOfMeasurement.ObjAttrUnit");
 			pSpecification.Fields[2].AttrDefName = ("ApplicationUnit");

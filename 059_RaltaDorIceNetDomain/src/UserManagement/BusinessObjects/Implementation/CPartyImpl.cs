@@ -63,7 +63,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Implementation
 				String IdToCheck = IDsToCheck.Dequeue();
 				PartyRecord[] roles;
 
-				vDB.PartyGetList(PartyRole.TeamMember, IdToCheck, out roles);
+				vDB.PartyGetList(PartyRole.Super, IdToCheck, out roles);
 				foreach (PartyRecord role in roles)
 				{
 					if (role.Id == otherKey)

@@ -42,7 +42,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Implementation {
                 // existing value is kept. Setting false writes null whatever the current state is.
                 if (value) {
                     if (!IsUserDisplayTextFormatAssigned) {
-                        SetAttrValue("IceNet.UserManagement.UserManagementConfig", "UserDisplayTextFormat", ModelUtils.GetDefaultValue(AttrValueType.eString));
+                        SetAttrValue("IceNet.UserManagement.UserManagementConfig", "UserDisplayTextFormat", ModelUtils.GetDefaultValue(AttrValueType.String));
                     }
                 }
                 else {
@@ -71,7 +71,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Implementation {
             set {
                 if (value) {
                     if (!IsTeamDisplayTextFormatAssigned) {
-                        SetAttrValue("IceNet.UserManagement.UserManagementConfig", "TeamDisplayTextFormat", ModelUtils.GetDefaultValue(AttrValueType.eString));
+                        SetAttrValue("IceNet.UserManagement.UserManagementConfig", "TeamDisplayTextFormat", ModelUtils.GetDefaultValue(AttrValueType.String));
                     }
                 }
                 else {
@@ -102,7 +102,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Implementation {
                     if (!IsPartyVisibilityModeAssigned) {
                         // This attribute takes the enum default rather than the string default,
                         // although the property exposes it as a string.
-                        SetAttrValue("IceNet.UserManagement.UserManagementConfig", "PartyVisibilityMode", ModelUtils.GetDefaultValue(AttrValueType.eEnum));
+                        SetAttrValue("IceNet.UserManagement.UserManagementConfig", "PartyVisibilityMode", ModelUtils.GetDefaultValue(AttrValueType.Enum));
                     }
                 }
                 else {
@@ -131,7 +131,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Implementation {
             set {
                 if (value) {
                     if (!IsDefaultTimezoneAssigned) {
-                        SetAttrValue("IceNet.UserManagement.UserManagementConfig", "DefaultTimezone", ModelUtils.GetDefaultValue(AttrValueType.eString));
+                        SetAttrValue("IceNet.UserManagement.UserManagementConfig", "DefaultTimezone", ModelUtils.GetDefaultValue(AttrValueType.String));
                     }
                 }
                 else {
@@ -160,7 +160,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Implementation {
             set {
                 if (value) {
                     if (!IsDefaultLanguageAssigned) {
-                        SetAttrValue("IceNet.UserManagement.UserManagementConfig", "DefaultLanguage", ModelUtils.GetDefaultValue(AttrValueType.eString));
+                        SetAttrValue("IceNet.UserManagement.UserManagementConfig", "DefaultLanguage", ModelUtils.GetDefaultValue(AttrValueType.String));
                     }
                 }
                 else {

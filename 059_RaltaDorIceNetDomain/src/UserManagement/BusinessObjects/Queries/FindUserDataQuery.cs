@@ -75,7 +75,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Queries {
 			pFindQuerySpec.IsDistinct = false;
 			pFindQuerySpec.ObjTypeName = "IceNet.UserManagement.User";
 			pFindQuerySpec.IsExactType = false;
-			pFindQuerySpec.Range = FindRange.SubTrees;
+			pFindQuerySpec.Range = FindRange.FolderTree;
 			pFindQuerySpec.CheckAuthorization = false;
 			pFindQuerySpec.AuthorizationTarget = AuthorizedItemType.Object;
 			pFindQuerySpec.CheckQualifications.AddRange(new string[] { });
@@ -83,29 +83,29 @@ namespace RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Queries {
 			// Reordering these fields shifts the column indexes that Execute reads.
 			pFindQuerySpec.Fields.Add(new FindField());
 			pFindQuerySpec.Fields[0].Name = "Key";
-			pFindQuerySpec.Fields[0].ItemType = FindItemType.Result;
+			pFindQuerySpec.Fields[0].ItemType = FindItemType.Object;
 			pFindQuerySpec.Fields[0].FieldType = FindFieldType.Key;
 			pFindQuerySpec.Fields[0].AttrDefDeclTypeName = "";
 			pFindQuerySpec.Fields[0].AttrDefName = "";
 
 			pFindQuerySpec.Fields.Add(new FindField());
 			pFindQuerySpec.Fields[1].Name = "FirstName";
-			pFindQuerySpec.Fields[1].ItemType = FindItemType.Result;
-			pFindQuerySpec.Fields[1].FieldType = FindFieldType.String;
+			pFindQuerySpec.Fields[1].ItemType = FindItemType.Object;
+			pFindQuerySpec.Fields[1].FieldType = FindFieldType.Attribute;
 			pFindQuerySpec.Fields[1].AttrDefDeclTypeName = "IceNet.UserManagement.User";
 			pFindQuerySpec.Fields[1].AttrDefName = "FirstName";
 
 			pFindQuerySpec.Fields.Add(new FindField());
 			pFindQuerySpec.Fields[2].Name = "LastName";
-			pFindQuerySpec.Fields[2].ItemType = FindItemType.Result;
-			pFindQuerySpec.Fields[2].FieldType = FindFieldType.String;
+			pFindQuerySpec.Fields[2].ItemType = FindItemType.Object;
+			pFindQuerySpec.Fields[2].FieldType = FindFieldType.Attribute;
 			pFindQuerySpec.Fields[2].AttrDefDeclTypeName = "IceNet.UserManagement.User";
 			pFindQuerySpec.Fields[2].AttrDefName = "LastName";
 
 			pFindQuerySpec.Fields.Add(new FindField());
 			pFindQuerySpec.Fields[3].Name = "EmailAddress";
-			pFindQuerySpec.Fields[3].ItemType = FindItemType.Result;
-			pFindQuerySpec.Fields[3].FieldType = FindFieldType.String;
+			pFindQuerySpec.Fields[3].ItemType = FindItemType.Object;
+			pFindQuerySpec.Fields[3].FieldType = FindFieldType.Attribute;
 			pFindQuerySpec.Fields[3].AttrDefDeclTypeName = "IceNet.UserManagement.User";
 			pFindQuerySpec.Fields[3].AttrDefName = "EmailAddress";
 

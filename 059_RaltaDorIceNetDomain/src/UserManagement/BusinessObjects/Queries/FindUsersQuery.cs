@@ -84,29 +84,29 @@ namespace RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.Queries {
 			pFindQuerySpec.IsDistinct = false;
 			pFindQuerySpec.ObjTypeName = "IceNet.UserManagement.User";
 			pFindQuerySpec.IsExactType = false;
-			pFindQuerySpec.Range = FindRange.SubTrees;
+			pFindQuerySpec.Range = FindRange.FolderTree;
 			pFindQuerySpec.CheckAuthorization = false;
 			pFindQuerySpec.AuthorizationTarget = AuthorizedItemType.Object;
 			pFindQuerySpec.CheckQualifications.AddRange(new string[] {});
 			pFindQuerySpec.QualificationTarget = AuthorizedItemType.Object;
 			pFindQuerySpec.Fields.Add(new FindField());
 			pFindQuerySpec.Fields[0].Name = "Id";
-			pFindQuerySpec.Fields[0].ItemType = FindItemType.Result;
-			pFindQuerySpec.Fields[0].FieldType = FindFieldType.ObjId;
+			pFindQuerySpec.Fields[0].ItemType = FindItemType.Object;
+			pFindQuerySpec.Fields[0].FieldType = FindFieldType.Id;
 			pFindQuerySpec.Fields[0].AttrDefDeclTypeName = "";
 			pFindQuerySpec.Fields[0].AttrDefName = "";
 
 			pFindQuerySpec.Fields.Add(new FindField());
 			pFindQuerySpec.Fields[1].Name = "Name";
-			pFindQuerySpec.Fields[1].ItemType = FindItemType.Result;
-			pFindQuerySpec.Fields[1].FieldType = FindFieldType.ObjName;
+			pFindQuerySpec.Fields[1].ItemType = FindItemType.Object;
+			pFindQuerySpec.Fields[1].FieldType = FindFieldType.Name;
 			pFindQuerySpec.Fields[1].AttrDefDeclTypeName = "";
 			pFindQuerySpec.Fields[1].AttrDefName = "";
 
 			pFindQuerySpec.Fields.Add(new FindField());
 			pFindQuerySpec.Fields[2].Name = "EmailAddress";
-			pFindQuerySpec.Fields[2].ItemType = FindItemType.Result;
-			pFindQuerySpec.Fields[2].FieldType = FindFieldType.String;
+			pFindQuerySpec.Fields[2].ItemType = FindItemType.Object;
+			pFindQuerySpec.Fields[2].FieldType = FindFieldType.Attribute;
 			pFindQuerySpec.Fields[2].AttrDefDeclTypeName = "IceNet.UserManagement.User";
 			pFindQuerySpec.Fields[2].AttrDefName = "EmailAddress";
 

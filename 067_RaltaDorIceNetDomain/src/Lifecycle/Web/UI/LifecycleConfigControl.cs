@@ -684,7 +684,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web.UI
                 case "order":
                     // The relationships, not the states, are listed and reordered, because the
                     // order is stored as relationship indices.
-                    IRelationship[] rels = lifecycle.GetRelationships("IceNet.Lifecycle.LifecycleStates", RelDirection.From);
+                    IRelationship[] rels = lifecycle.GetRelationships("IceNet.Lifecycle.LifecycleStates", RelDirection.Forward);
                     // With no states the order tab is left empty, with no list and no save button.
                     if (rels.Length == 0)
                         break;
@@ -760,7 +760,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web.UI
                                                                orderedRels[i] = rel;
                                                    Repository.ExecuteTransaction(delegate 
                                                                                  {
-                                                                                 lifecycle.SetRelationshipIndices(RelDirection.From, orderedRels);
+                                                                                 lifecycle.SetRelationshipIndices(RelDirection.Forward, orderedRels);
 
                                                                                  lifecycle.Touch();
                                                                                  ConfigUtils.UpdatedConfig(Repository);

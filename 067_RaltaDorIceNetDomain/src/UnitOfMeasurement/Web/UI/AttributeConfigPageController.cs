@@ -158,7 +158,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.Web.UI
                 foreach (IRelationship pRelUnitAttr in m_pObjTypeUnits.GetRelationships(
                     "IceNet.UnitOfMeasurement.ObjTypeHasAttrUnits", RelDirection.Forward))
                 {
-                    IObject pObjAttrUnit = pRelUnitAttr.GetObject(Direction.Target);
+                    IObject pObjAttrUnit = pRelUnitAttr.GetObject(Direction.To);
                     string attrDefName = pObjAttrUnit.Name;
                     string attrDefTypeName =
                         (string)pObjAttrUnit.GetAttrValue(

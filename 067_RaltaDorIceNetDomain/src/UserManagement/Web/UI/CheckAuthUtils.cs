@@ -56,15 +56,15 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
                     break;
                 case AdminActions.SysAuthShowDetails:
                     CheckAuth(control, pControl.RequiredSysAuth, 10);
-                    CheckAuth(control, AuthorizedItemType.System, relatedId, 10);
+                    CheckAuth(control, AuthorizedItemType.Profile, relatedId, 10);
                     break;
                 case AdminActions.SysAuthEditDetails:
                     CheckAuth(control, pControl.RequiredSysAuth, 30);
-                    CheckAuth(control, AuthorizedItemType.System, relatedId, 30);
+                    CheckAuth(control, AuthorizedItemType.Profile, relatedId, 30);
                     break;
                 case AdminActions.SysAuthAdministrate:
                     CheckAuth(control, pControl.RequiredSysAuth, 30);
-                    CheckAuth(control, AuthorizedItemType.System, relatedId, 50);
+                    CheckAuth(control, AuthorizedItemType.Profile, relatedId, 50);
                     break;
                 case AdminActions.SysAuthCreate:
                     // for create new sysauth, the "System.All" function is required

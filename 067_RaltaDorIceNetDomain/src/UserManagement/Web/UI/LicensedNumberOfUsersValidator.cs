@@ -41,11 +41,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
             // The default is valid, so license types other than Reader and Admin never limit the
             // number of users.
             e.IsValid = true;
-            if (Repository.LicenseInfo.LicenseType == LicenseType.Reader)
+            if (Repository.LicenseInfo.LicenseType == LicenseType.Test)
             {
                 e.IsValid = !UserManagementUtils.IsLicensedNumberOfUsersReached(Repository);
             }
-            else if (Repository.LicenseInfo.LicenseType == LicenseType.Admin)
+            else if (Repository.LicenseInfo.LicenseType == LicenseType.Standard)
             {
                 // Under an Admin license, saving an inactive party is allowed even when the limit
                 // is reached, because it does not add a licensed user.

@@ -588,7 +588,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
             if (pParty.IsInactive)
             {
               //check "IceNet only" license, display other inactive icon (since 2020.1)
-              if (((IRepository)this.Repository).LicenseInfo.LicenseType == LicenseType.IceNetOnlyLicense)
+              if (((IRepository)this.Repository).LicenseInfo.LicenseType == LicenseType.SingleUserWithTimeSpreadUsersCount)
               {
                 DateTime now = this.Repository.DatabaseTime;
                 if (pParty.LastActiveOn + TimeSpan.FromDays(1) > now)

@@ -35,12 +35,12 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 			Repository.ExecuteTransaction(() =>
 			{
 				IPackage modelPackage = Repository.CreatePackage("AnnotationModelPackage", "Test Annotation Model Package");
-				IAttrType attrTypeBool = Repository.CreateAttrType("AttrTypeBool", "Bool Attr Type", "", AttrValueType.BOOL, "", "", modelPackage);
-				IAttrType attrTypeDate = Repository.CreateAttrType("AttrTypeDate", "Date Attr Type", "", AttrValueType.DATETIME, "", "", modelPackage);
-				IAttrType attrTypeEnum = Repository.CreateAttrType("AttrTypeEnum", "Enum Attr Type", "", AttrValueType.ENUM, "", "", modelPackage);
-				IAttrType attrTypeInt = Repository.CreateAttrType("AttrTypeInt", "Int Attr Type", "", AttrValueType.INT, "", "", modelPackage);
-				IAttrType attrTypeReal = Repository.CreateAttrType("AttrTypeReal", "Real Attr Type", "", AttrValueType.REAL, "", "", modelPackage);
-				IAttrType attrTypeString = Repository.CreateAttrType("AttrTypeString", "String Attr Type", "", AttrValueType.STRING, "", "", modelPackage);
+				IAttrType attrTypeBool = Repository.CreateAttrType("AttrTypeBool", "Bool Attr Type", "", AttrValueType.Bool, "", "", modelPackage);
+				IAttrType attrTypeDate = Repository.CreateAttrType("AttrTypeDate", "Date Attr Type", "", AttrValueType.DateTime, "", "", modelPackage);
+				IAttrType attrTypeEnum = Repository.CreateAttrType("AttrTypeEnum", "Enum Attr Type", "", AttrValueType.Enum, "", "", modelPackage);
+				IAttrType attrTypeInt = Repository.CreateAttrType("AttrTypeInt", "Int Attr Type", "", AttrValueType.Integer, "", "", modelPackage);
+				IAttrType attrTypeReal = Repository.CreateAttrType("AttrTypeReal", "Real Attr Type", "", AttrValueType.Real, "", "", modelPackage);
+				IAttrType attrTypeString = Repository.CreateAttrType("AttrTypeString", "String Attr Type", "", AttrValueType.String, "", "", modelPackage);
 
 				IObjType objTypeAnnotation = Repository.CreateObjType("AnnotationObjType", "Test Annotion Object Type", "", false, modelPackage);
 				// Objects of this type can be created as annotations only because Core.Annotation
@@ -53,29 +53,29 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 				IAttrDef regularAttr5 = objTypeAnnotation.CreateAttrDef("RegularRealAttr", "Regular Real Attr", "", attrTypeReal);
 				IAttrDef regularAttr6 = objTypeAnnotation.CreateAttrDef("RegularStringAttr", "Regular String Attr", "", attrTypeString);
 				IAttrDef bulkAttr1 = objTypeAnnotation.CreateAttrDef("BulkBoolAttr", "Bulk Bool Attr", "", attrTypeBool);
-				bulkAttr1.StorageType = AttrStorageType.ATTRIBUTE_TABLE;
+				bulkAttr1.StorageType = AttrStorageType.Bulk;
 				IAttrDef bulkAttr2 = objTypeAnnotation.CreateAttrDef("BulkDateAttr", "Bulk Date Attr", "", attrTypeDate);
-				bulkAttr2.StorageType = AttrStorageType.ATTRIBUTE_TABLE;
+				bulkAttr2.StorageType = AttrStorageType.Bulk;
 				IAttrDef bulkAttr3 = objTypeAnnotation.CreateAttrDef("BulkEnumAttr", "Bulk Enum Attr", "", attrTypeEnum);
-				bulkAttr3.StorageType = AttrStorageType.ATTRIBUTE_TABLE;
+				bulkAttr3.StorageType = AttrStorageType.Bulk;
 				IAttrDef bulkAttr4 = objTypeAnnotation.CreateAttrDef("BulkIntAttr", "Bulk Int Attr", "", attrTypeInt);
-				bulkAttr4.StorageType = AttrStorageType.ATTRIBUTE_TABLE;
+				bulkAttr4.StorageType = AttrStorageType.Bulk;
 				IAttrDef bulkAttr5 = objTypeAnnotation.CreateAttrDef("BulkRealAttr", "Bulk Real Attr", "", attrTypeReal);
-				bulkAttr5.StorageType = AttrStorageType.ATTRIBUTE_TABLE;
+				bulkAttr5.StorageType = AttrStorageType.Bulk;
 				IAttrDef bulkAttr6 = objTypeAnnotation.CreateAttrDef("BulkStringAttr", "Bulk String Attr", "", attrTypeString);
-				bulkAttr6.StorageType = AttrStorageType.ATTRIBUTE_TABLE;
+				bulkAttr6.StorageType = AttrStorageType.Bulk;
 				IAttrDef tableAttr1 = objTypeAnnotation.CreateAttrDef("TableBoolAttr", "Table Bool Attr", "", attrTypeBool);
-				tableAttr1.StorageType = AttrStorageType.TABLE;
+				tableAttr1.StorageType = AttrStorageType.Table;
 				IAttrDef tableAttr2 = objTypeAnnotation.CreateAttrDef("TableDateAttr", "Table Date Attr", "", attrTypeDate);
-				tableAttr2.StorageType = AttrStorageType.TABLE;
+				tableAttr2.StorageType = AttrStorageType.Table;
 				IAttrDef tableAttr3 = objTypeAnnotation.CreateAttrDef("TableEnumAttr", "Table Enum Attr", "", attrTypeEnum);
-				tableAttr3.StorageType = AttrStorageType.TABLE;
+				tableAttr3.StorageType = AttrStorageType.Table;
 				IAttrDef tableAttr4 = objTypeAnnotation.CreateAttrDef("TableIntAttr", "Table Int Attr", "", attrTypeInt);
-				tableAttr4.StorageType = AttrStorageType.TABLE;
+				tableAttr4.StorageType = AttrStorageType.Table;
 				IAttrDef tableAttr5 = objTypeAnnotation.CreateAttrDef("TableRealAttr", "Table Real Attr", "", attrTypeReal);
-				tableAttr5.StorageType = AttrStorageType.TABLE;
+				tableAttr5.StorageType = AttrStorageType.Table;
 				IAttrDef tableAttr6 = objTypeAnnotation.CreateAttrDef("TableStringAttr", "Table String Attr", "", attrTypeString);
-				tableAttr6.StorageType = AttrStorageType.TABLE;
+				tableAttr6.StorageType = AttrStorageType.Table;
 
 				IPackage objModelPackage = Repository.CreatePackage("ModelPackage", "Test Model Package");
 				IObjType objType = Repository.CreateObjType("AnnotatedObjType", "Test Annotated Object Type", "", false, objModelPackage);
@@ -152,7 +152,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 			// tests expect edits to be refused in this mode. Discarding the repository afterwards
 			// makes every test load a fresh instance, so the values are read back from storage and
 			// not from objects cached during setup.
-			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.RUNTIME);
+			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Runtime);
 			DiscardCurrentRepository();
 		}
 
@@ -168,7 +168,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 			// Creating data needs design-time mode, and the repository has to be reloaded for the
 			// mode switch to take effect. The same switch-and-discard pair is repeated before each
 			// read or write phase below.
-			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.DESIGN_TIME);
+			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Design);
 			DiscardCurrentRepository();
 
 			// create date instance
@@ -185,7 +185,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 				dateAnnotation.SetAttrValue("AnnotationObjType", "RegularDateAttr", DateTime.MinValue);
 			});
 
-			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.RUNTIME);
+			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Runtime);
 			DiscardCurrentRepository();
 
 			IObject dateTestAnnot = Repository.GetPackageByName("DateTestPackage")
@@ -194,7 +194,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 
 			// The date package is removed again in design-time mode so that it does not stay in
 			// the repository for other tests.
-			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.DESIGN_TIME);
+			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Design);
 			DiscardCurrentRepository();
 
 			// delete date instance
@@ -215,7 +215,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 
 			// The test ends in runtime mode, which is the state the other tests expect after
 			// setup.
-			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.RUNTIME);
+			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Runtime);
 			DiscardCurrentRepository();
 		}
 

@@ -29,7 +29,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 			});
 			// Static mode has to be set before the discard so the reloaded repository takes
 			// annotations from the XML file rather than the database.
-			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Static);
+			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Runtime);
 			DiscardCurrentRepository();
 		}
 

@@ -40,7 +40,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 			});
 			// Unlike the XML fixtures, no annotations.xml is written here, so after the discard
 			// the annotations must come from the database rows created above.
-			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Static);
+			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Runtime);
 			DiscardCurrentRepository();
 		}
 

@@ -43,7 +43,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 
 			// In this fixture each test chooses which XML file to write before switching to static
 			// mode and reloading.
-			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Static);
+			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Runtime);
 			DiscardCurrentRepository();
 
 			// Check for an annotation on a type
@@ -71,7 +71,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 			// exact text.
 			File.WriteAllBytes(strAnnotationFilePath, ReflectionUtils.GetBinaryResource(GetType().Assembly, "RaltaDor.IceNet.Test.Base.Database.Annotation.annotations.bulk.xml"));
 
-			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Static);
+			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Runtime);
 			DiscardCurrentRepository();
 
 			// Check for an annotation on a type
@@ -97,7 +97,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 			string strAnnotationFilePath = PathUtils.GetAbsolutePathRelativeToApplication("annotations.xml");
 			File.WriteAllBytes(strAnnotationFilePath, ReflectionUtils.GetBinaryResource(GetType().Assembly, "RaltaDor.IceNet.Test.Base.Database.Annotation.annotations.xml"));
 
-			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Static);
+			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Runtime);
 			DiscardCurrentRepository();
 
 			// Export the result
@@ -122,7 +122,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 			// Table attributes in an annotation file are not supported; loading them must fail.
 			File.WriteAllBytes(strAnnotationFilePath, ReflectionUtils.GetBinaryResource(GetType().Assembly, "RaltaDor.IceNet.Test.Base.Database.Annotation.annotations.table.xml"));
 
-			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Static);
+			RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Runtime);
 			DiscardCurrentRepository();
 
 			// This attribute will cause a NotSupportedException

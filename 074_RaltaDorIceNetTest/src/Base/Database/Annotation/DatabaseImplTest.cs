@@ -55,7 +55,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 				package = Repository.CreatePackage( "RaltaDor.ICR.AnnotationsAssignment", "Ice Car Rental Annotations Assignment", "", "1.0.0.0" );
 				// The annotation id comes back through an out parameter and is the key for every
 				// later call in this test.
-				Repository.Database.AnnotationCreate( package.Id, Repository.GetObjTypeByName( "RaltaDor.ICR.Annotation.TestAnnotation" ).Id, AnnotationTargetType.Object, Repository.GetObjTypeByName( "RaltaDor.ICR.Customer" ).Id, "Test", "", out annotationId );
+				Repository.Database.AnnotationCreate( package.Id, Repository.GetObjTypeByName( "RaltaDor.ICR.Annotation.TestAnnotation" ).Id, AnnotationTargetType.ObjType, Repository.GetObjTypeByName( "RaltaDor.ICR.Customer" ).Id, "Test", "", out annotationId );
 			} );
 			
 			// Annotation.Get
@@ -94,7 +94,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 			Repository.Database.AnnotationGetList( Repository.GetObjTypeByName( "RaltaDor.ICR.Annotation.TestAnnotation" ).Id, false, AnnotationTargetType.None, null, null, out retAnnotations );
 			
 			// Call with TargetType parameters
-			Repository.Database.AnnotationGetList( null, false, AnnotationTargetType.Object, Repository.GetObjTypeByName( "RaltaDor.ICR.Customer" ).Id, null, out retAnnotations );
+			Repository.Database.AnnotationGetList( null, false, AnnotationTargetType.ObjType, Repository.GetObjTypeByName( "RaltaDor.ICR.Customer" ).Id, null, out retAnnotations );
 			
 			// Call with IsAssigned parameters
 			Repository.Database.AnnotationGetList( Repository.GetObjTypeByName( "RaltaDor.ICR.Annotation.TestAnnotation" ).Id, true, AnnotationTargetType.None, Repository.GetObjTypeByName( "RaltaDor.ICR.Customer" ).Id, null, out retAnnotations );

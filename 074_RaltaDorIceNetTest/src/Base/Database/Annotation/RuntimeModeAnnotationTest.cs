@@ -45,10 +45,10 @@ public class RuntimeModeAnnotationTest
   /// </summary>
   protected override void ExecuteReadonly(Action dAction)
   {
-    _Test.SetRepositoryMode(RepositoryMode.Readonly);
+    _Test.SetRepositoryMode(RepositoryMode.Runtime);
     dAction();
     // Restoring read-write mode here lets later transactions in the same test write again.
-    _Test.SetRepositoryMode(RepositoryMode.ReadWrite);
+    _Test.SetRepositoryMode(RepositoryMode.Design);
   }
 
   #endregion

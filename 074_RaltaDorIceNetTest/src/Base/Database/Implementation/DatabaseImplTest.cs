@@ -112,10 +112,10 @@ namespace RaltaDor.IceNet.Test.Base.Database.Implementation
             DatabaseStatistics statistics = default(DatabaseStatistics);
 
             // Check Repository faster mode is stored as time
-            RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.FasterSaveDangerous);
+            RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Runtime);
             // Switching back must clear the stored faster-mode state. The status read below checks
             // for this.
-            RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Normal);
+            RepositoryModeUtils.SetRepositoryMode(Repository, RepositoryMode.Design);
 
             Repository.ExecuteTransaction(() =>
             {
@@ -127,7 +127,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Implementation
             });
 
             RepositoryModeUtils.GetRepositoryStatus(Repository, out var mode, out _, out _, out _, out _);
-            Assert.AreEqual(RepositoryMode.Normal, mode, "Repository timestamp not deleted.");
+            Assert.AreEqual(RepositoryMode.Design, mode, "Repository timestamp not deleted.");
             
             Assert.AreEqual(1, package2.GetDependencies().Count(), "Error in package dependencies.");
             // Zero holds only because no sub-test has created objects before this one runs.
@@ -531,12 +531,12 @@ namespace RaltaDor.IceNet.Test.Base.Database.Implementation
 
 
                 relAttrDef = xpmRelType3.CreateAttrDef("XRADB1", "XRADB1", "", attrType12);
-                relAttrDef.StorageType = AttrStorageType.Blob;
+                relAttrDef.StorageType = AttrStorageType.Bulk;
 
                 // This is created with Blob storage and destroyed in the same transaction. It must
                 // not appear in the reordered list below.
                 relAttrDef = xpmRelType3.CreateAttrDef("XRADB2", "XRADB2", "XRADB2", attrType12);
-                relAttrDef.StorageType = AttrStorageType.Blob;
+                relAttrDef.StorageType = AttrStorageType.Bulk;
                 relAttrDef.Destroy();
 
                 relAttrDef = xpmRelType3.GetAttrDefByName("XRAD4");
@@ -620,18 +620,18 @@ namespace RaltaDor.IceNet.Test.Base.Database.Implementation
 
                 // Once relationship0 is destroyed, relationship1 and relationship2 are object0's
                 // From links here. The index list names both in the reverse of creation order.
-                object0.SetRelationshipIndices(RelDirection.From, new IRelationship[] { relationship2, relationship1 });
+                object0.SetRelationshipIndices(RelDirection.Forward, new IRelationship[] { relationship2, relationship1 });
                 // relationship3 is gone, which leaves 4 and 5 as xpmObject0's From links. They are
                 // reordered the same way.
-                xpmObject0.SetRelationshipIndices(RelDirection.From, new IRelationship[] { relationship5, relationship4 });
+                xpmObject0.SetRelationshipIndices(RelDirection.Forward, new IRelationship[] { relationship5, relationship4 });
             });
 
             Assert.IsFalse(Repository.TryGetRelationship(nonXpm0Id, out relationship0), "Relationship was not deleted.");
             Assert.IsFalse(Repository.TryGetRelationship(nonXpm1Id, out relationship3), "XPM Relationship was not deleted.");
             Assert.AreEqual("Rel 2", relationship1.Description, "Relationship was not updated.");
             Assert.AreEqual("RelXpm 2", relationship4.Description, "XPM Relationship was not updated.");
-            Assert.IsTrue(object0.GetRelationships(RelDirection.From).SequenceEqual(new IRelationship[] { relationship2, relationship1 }), "Relationships are in wrong order.");
-            Assert.IsTrue(xpmObject0.GetRelationships(RelDirection.From).SequenceEqual(new IRelationship[] { relationship5, relationship4 }), "Relationships are in wrong order.");
+            Assert.IsTrue(object0.GetRelationships(RelDirection.Forward).SequenceEqual(new IRelationship[] { relationship2, relationship1 }), "Relationships are in wrong order.");
+            Assert.IsTrue(xpmObject0.GetRelationships(RelDirection.Forward).SequenceEqual(new IRelationship[] { relationship5, relationship4 }), "Relationships are in wrong order.");
         }
 
         /// <summary>
@@ -770,7 +770,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Implementation
                 historicParties = Repository.GetHistoricParties();
 
                 Repository.Database.PartyGetUserCache(out userCacheRecords);
-                Repository.Database.PartyGetAuths(user0.Id, AuthorizedItemType.ObjTypeFrom, out authRecords);
+                Repository.Database.PartyGetAuths(user0.Id, AuthorizedItemType.Folder, out authRecords);
 
                 //Profile
                 profile0 = Repository.CreateProfile("Profile1", "");
@@ -833,7 +833,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Implementation
 
             Repository.ExecuteTransaction(() =>
             {
-                vault0 = Repository.CreateVault("VaultTest1", "Vault Test 1", "", VaultType.IceNet);
+                vault0 = Repository.CreateVault("VaultTest1", "Vault Test 1", "", VaultType.FileVault);
                 vault1 = Repository.CreateVault("VaultTest2", "Vault Test 2", "DBVault2");
                 vault2 = Repository.CreateVault("VaultTest3", "Vault Test 3", "DBVault3");
 
@@ -879,7 +879,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Implementation
                     Repository.Database.FileContentTouch(foundByUuid.Id);
                 }
 
-                Repository.Database.FileContentGetList(FileContentFilter.UnTouchedSince, vault2.Id, DateTime.MinValue, DateTime.MinValue, "", "", 999, out var std);
+                Repository.Database.FileContentGetList(FileContentFilter.ChangedBefore, vault2.Id, DateTime.MinValue, DateTime.MinValue, "", "", 999, out var std);
             });
 
             Assert.IsFalse(Repository.TryGetVaultById(vault0Id, out vault0), "Vault was not deleted.");
@@ -935,17 +935,17 @@ namespace RaltaDor.IceNet.Test.Base.Database.Implementation
             xpmObjType3.AddSupertype(xpmObjType2);
 
             //RelTypes
-            relType0 = Repository.CreateRelType("RT0", "RT0", "RT0", "RT0 From", "RT0 To", Cardinality.ManyToMany, Cardinality.ManyToMany, false, false, package);
-            relType1 = Repository.CreateRelType("RT1", "RT1", "RT1", "RT1 From", "RT1 To", Cardinality.ManyToMany, Cardinality.ManyToMany, false, false, package);
-            relType2 = Repository.CreateRelType("RT2", "RT2", "", "", "", Cardinality.ManyToMany, Cardinality.ManyToMany, false, false, package);
-            relType3 = Repository.CreateRelType("RT3", "RT3", "RT3", "RT3 From", "RT3 To", Cardinality.ManyToMany, Cardinality.ManyToMany, false, true, package);
-            xpmRelType0 = Repository.CreateRelType("XRT0", "XRT0", "", "", "", Cardinality.ManyToMany, Cardinality.ManyToMany, false, false, package);
+            relType0 = Repository.CreateRelType("RT0", "RT0", "RT0", "RT0 From", "RT0 To", Cardinality.C0_n, Cardinality.C0_n, false, false, package);
+            relType1 = Repository.CreateRelType("RT1", "RT1", "RT1", "RT1 From", "RT1 To", Cardinality.C0_n, Cardinality.C0_n, false, false, package);
+            relType2 = Repository.CreateRelType("RT2", "RT2", "", "", "", Cardinality.C0_n, Cardinality.C0_n, false, false, package);
+            relType3 = Repository.CreateRelType("RT3", "RT3", "RT3", "RT3 From", "RT3 To", Cardinality.C0_n, Cardinality.C0_n, false, true, package);
+            xpmRelType0 = Repository.CreateRelType("XRT0", "XRT0", "", "", "", Cardinality.C0_n, Cardinality.C0_n, false, false, package);
             Repository.SetExtended(xpmRelType0, true);
-            xpmRelType1 = Repository.CreateRelType("XRT1", "XRT1", "XRT1", "XRT1 From", "XRT1 To", Cardinality.ManyToMany, Cardinality.ManyToMany, false, false, package);
+            xpmRelType1 = Repository.CreateRelType("XRT1", "XRT1", "XRT1", "XRT1 From", "XRT1 To", Cardinality.C0_n, Cardinality.C0_n, false, false, package);
             Repository.SetExtended(xpmRelType1, true);
-            xpmRelType2 = Repository.CreateRelType("XRT2", "XRT2", "XRT2", "XRT2 From", "XRT2 To", Cardinality.ManyToMany, Cardinality.ManyToMany, false, false, package);
+            xpmRelType2 = Repository.CreateRelType("XRT2", "XRT2", "XRT2", "XRT2 From", "XRT2 To", Cardinality.C0_n, Cardinality.C0_n, false, false, package);
             Repository.SetExtended(xpmRelType2, true);
-            xpmRelType3 = Repository.CreateRelType("XRT3", "XRT3", "XRT3", "XRT3 From", "XRT3 To", Cardinality.ManyToMany, Cardinality.ManyToMany, false, true, package);
+            xpmRelType3 = Repository.CreateRelType("XRT3", "XRT3", "XRT3", "XRT3 From", "XRT3 To", Cardinality.C0_n, Cardinality.C0_n, false, true, package);
             Repository.SetExtended(xpmRelType3, true);
 
 
@@ -954,16 +954,16 @@ namespace RaltaDor.IceNet.Test.Base.Database.Implementation
             attrType1 = Repository.CreateAttrType("AT1", "AT1", "AT1", AttrValueType.Real, "", "", package);
             attrType2 = Repository.CreateAttrType("AT2", "AT2", "AT2", AttrValueType.DateTime, "", "", package);
             attrType3 = Repository.CreateAttrType("AT3", "AT3", "AT3", AttrValueType.Enum, "", "", package);
-            attrType4 = Repository.CreateAttrType("AT4", "AT4", "AT4", AttrValueType.Date, "", "", package);
-            attrType5 = Repository.CreateAttrType("AT5", "AT5", "AT5", AttrValueType.Time, "", "", package);
+            attrType4 = Repository.CreateAttrType("AT4", "AT4", "AT4", AttrValueType.DateTime, "", "", package);
+            attrType5 = Repository.CreateAttrType("AT5", "AT5", "AT5", AttrValueType.Real, "", "", package);
             // AT6 backs two object type definitions and two relationship type definitions, which
             // gives the usage counts of 2 in AttrTypeTests.
             attrType6 = Repository.CreateAttrType("AT6", "AT6", "", AttrValueType.Bool, "", "", package);
             attrType7 = Repository.CreateAttrType("AT7", "AT7", "AT7", AttrValueType.Real, "", "", package2);
             attrType8 = Repository.CreateAttrType("AT8", "AT8", "AT8", AttrValueType.DateTime, "", "", package2);
-            attrType9 = Repository.CreateAttrType("AT9", "AT9", "AT9", AttrValueType.Int32, "", "", package2);
-            attrType10 = Repository.CreateAttrType("AT10", "AT10", "AT10", AttrValueType.Date, "", "", package2);
-            attrType11 = Repository.CreateAttrType("AT11", "AT11", "AT11", AttrValueType.Time, "", "", package2);
+            attrType9 = Repository.CreateAttrType("AT9", "AT9", "AT9", AttrValueType.Integer, "", "", package2);
+            attrType10 = Repository.CreateAttrType("AT10", "AT10", "AT10", AttrValueType.DateTime, "", "", package2);
+            attrType11 = Repository.CreateAttrType("AT11", "AT11", "AT11", AttrValueType.Real, "", "", package2);
             attrType12 = Repository.CreateAttrType("AT12", "AT12", "", AttrValueType.Bool, "", "", package2);
 
             // ObjTypes attributeDefs

@@ -156,15 +156,15 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 
 				// Many-to-many in both directions, with OT1 on the left and OT2 on the right,
 				// matching the objects created below.
-				IRelType rt = Repository.CreateRelType("P.RT12", "RT 1->2", "", "", "", Cardinality.ManyToMany, Cardinality.ManyToMany, false, false, p);
-				rt.AddObjType(o1, Direction.Left);
-				rt.AddObjType(o2, Direction.Right);
+				IRelType rt = Repository.CreateRelType("P.RT12", "RT 1->2", "", "", "", Cardinality.C0_n, Cardinality.C0_n, false, false, p);
+				rt.AddObjType(o1, Direction.From);
+				rt.AddObjType(o2, Direction.To);
 
 				// Relationship attributes are addressed by name alone, with no declaring type.
 				IRelAttrDef ad1 = rt.CreateAttrDef("A1", "A1", "", at1);
-				ad1.StorageType = AttrStorageType.Inline;
+				ad1.StorageType = AttrStorageType.Standard;
 				IRelAttrDef ad2 = rt.CreateAttrDef("A2", "A2", "", at2);
-				ad2.StorageType = AttrStorageType.Inline;
+				ad2.StorageType = AttrStorageType.Standard;
 				IRelAttrDef ad1b = rt.CreateAttrDef("A1_B", "A1 Bulk", "", at1);
 				ad1b.StorageType = AttrStorageType.Bulk;
 				IRelAttrDef ad2b = rt.CreateAttrDef("A2_B", "A2 Bulk", "", at2);

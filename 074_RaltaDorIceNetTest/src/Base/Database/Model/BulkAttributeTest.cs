@@ -313,18 +313,18 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 			ot2.CreateAttrDef("A2", "A2", "", at2);
 			// StorageType is set right after the definition is created, before any object writes
 			// values for it.
-			ot1.CreateAttrDef("A3B", "A3 B", "", at3B).StorageType = AttrStorageType.BINARY;
-			ot2.CreateAttrDef("A4B", "A4 B", "", at4B).StorageType = AttrStorageType.BINARY;
+			ot1.CreateAttrDef("A3B", "A3 B", "", at3B).StorageType = AttrStorageType.Bulk;
+			ot2.CreateAttrDef("A4B", "A4 B", "", at4B).StorageType = AttrStorageType.Bulk;
 			IRelType rt1 = Repository.CreateRelType("P.RT1", "RT1", "", "", "",
-							Cardinality.MANY, Cardinality.MANY, false, false, vsPackage);
+							Cardinality.C0_n, Cardinality.C0_n, false, false, vsPackage);
 			rt1.CreateAttrDef("A1", "A1", "", at1);
 			rt1.CreateAttrDef("A2", "A2", "", at2);
-			rt1.CreateAttrDef("A3B", "A3 B", "", at3B).StorageType = AttrStorageType.BINARY;
-			rt1.CreateAttrDef("A4B", "A4 B", "", at4B).StorageType = AttrStorageType.BINARY;
+			rt1.CreateAttrDef("A3B", "A3 B", "", at3B).StorageType = AttrStorageType.Bulk;
+			rt1.CreateAttrDef("A4B", "A4 B", "", at4B).StorageType = AttrStorageType.Bulk;
 			// RT1 links OT1 on the up side and OT2 on the down side; the relationship tests create
 			// one object of each to match.
-			rt1.AddObjType(ot1, Direction.UP);
-			rt1.AddObjType(ot2, Direction.DOWN);
+			rt1.AddObjType(ot1, Direction.From);
+			rt1.AddObjType(ot2, Direction.To);
 		}
 
 		#endregion

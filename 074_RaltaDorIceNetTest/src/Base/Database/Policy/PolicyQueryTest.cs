@@ -143,7 +143,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
             ExpandQuerySpecification eqs = IceNetSdk.CreateExpandQuerySpecification();
 	        eqs.Name = "VehicleModels";
-	        eqs.AnchorType = ExpandAnchorType.ObjectSet;
+	        eqs.AnchorType = ExpandAnchorType.All;
 	        eqs.CheckAuthorization = true;
 	        eqs.AuthorizationTarget = AuthorizedItemType.Policy;
 	        

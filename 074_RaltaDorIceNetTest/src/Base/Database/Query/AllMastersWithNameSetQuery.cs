@@ -190,7 +190,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pQuerySpec.ObjTypeName = "Test.CAD.CADMaster";
 			// Not exact type, so derived types of the CAD master type can also match.
 			pQuerySpec.IsExactType = false;
-			pQuerySpec.Range = FindRange.WorkingAndReleased;
+			pQuerySpec.Range = FindRange.Global;
 			// Authorization is off in the specification, so SkipAuthCheck and UserName in the
 			// parameters have no shown effect.
 			pQuerySpec.CheckAuthorization = false;
@@ -204,27 +204,27 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pQuerySpec.Constraints[0].AttrDefDeclTypeName = "";
 			pQuerySpec.Constraints[0].AttrDefName = "";
 			pQuerySpec.Constraints[0].Qualifications = null;
-			pQuerySpec.Constraints[0].ConstraintType = FindConstraintType.DynamicValueEquals;
+			pQuerySpec.Constraints[0].ConstraintType = FindConstraintType.InSet;
 			pQuerySpec.Constraints[0].Parameter0Name = "nameSet";
 			pQuerySpec.Constraints[0].Parameter1Name = "";
 			pQuerySpec.Constraints.Add(new FindConstraint());
 			pQuerySpec.Constraints[1].Name = "";
 			pQuerySpec.Constraints[1].ItemType = FindItemType.Object;
-			pQuerySpec.Constraints[1].FieldType = FindFieldType.ObjType;
+			pQuerySpec.Constraints[1].FieldType = FindFieldType.TypeName;
 			pQuerySpec.Constraints[1].AttrDefDeclTypeName = "";
 			pQuerySpec.Constraints[1].AttrDefName = "";
 			pQuerySpec.Constraints[1].Qualifications = null;
-			pQuerySpec.Constraints[1].ConstraintType = FindConstraintType.DynamicValueEquals;
+			pQuerySpec.Constraints[1].ConstraintType = FindConstraintType.InSet;
 			pQuerySpec.Constraints[1].Parameter0Name = "typeNameSet";
 			pQuerySpec.Constraints[1].Parameter1Name = "";
 			pQuerySpec.Constraints.Add(new FindConstraint());
 			pQuerySpec.Constraints[2].Name = "";
 			pQuerySpec.Constraints[2].ItemType = FindItemType.Object;
-			pQuerySpec.Constraints[2].FieldType = FindFieldType.ParentId;
+			pQuerySpec.Constraints[2].FieldType = FindFieldType.FolderId;
 			pQuerySpec.Constraints[2].AttrDefDeclTypeName = "";
 			pQuerySpec.Constraints[2].AttrDefName = "";
 			pQuerySpec.Constraints[2].Qualifications = null;
-			pQuerySpec.Constraints[2].ConstraintType = FindConstraintType.DynamicValueEquals;
+			pQuerySpec.Constraints[2].ConstraintType = FindConstraintType.InSet;
 			pQuerySpec.Constraints[2].Parameter0Name = "folderIdSet";
 			pQuerySpec.Constraints[2].Parameter1Name = "";
 			// Field order sets the column index read in Execute; reordering or inserting fields
@@ -232,7 +232,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pQuerySpec.Fields.Add(new FindField());
 			pQuerySpec.Fields[0].Name = "MasterId";
 			pQuerySpec.Fields[0].ItemType = FindItemType.Object;
-			pQuerySpec.Fields[0].FieldType = FindFieldType.ObjectId;
+			pQuerySpec.Fields[0].FieldType = FindFieldType.Id;
 			pQuerySpec.Fields[0].AttrDefDeclTypeName = "";
 			pQuerySpec.Fields[0].AttrDefName = "";
 			pQuerySpec.Fields[0].Qualifications = null;
@@ -246,7 +246,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pQuerySpec.Fields.Add(new FindField());
 			pQuerySpec.Fields[2].Name = "MasterType";
 			pQuerySpec.Fields[2].ItemType = FindItemType.Object;
-			pQuerySpec.Fields[2].FieldType = FindFieldType.ObjType;
+			pQuerySpec.Fields[2].FieldType = FindFieldType.TypeName;
 			pQuerySpec.Fields[2].AttrDefDeclTypeName = "";
 			pQuerySpec.Fields[2].AttrDefName = "";
 			pQuerySpec.Fields[2].Qualifications = null;

@@ -188,7 +188,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query {
 			// IsExactType false allows subtypes of Test.CAD.CADRevision to match as well.
 			spec.ObjTypeName = "Test.CAD.CADRevision";
 			spec.IsExactType = false;
-			spec.Range = FindRange.Client;
+			spec.Range = FindRange.Global;
 			spec.CheckAuthorization = false;
 			spec.AuthorizationTarget = AuthorizedItemType.Object;
 			spec.CheckQualifications.AddRange(new string[] {});
@@ -203,7 +203,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query {
 			spec.Constraints[0].Qualifications = null;
 			// InQuery keeps only objects whose Id is among the ObjectId values returned by the
 			// subquery, so the subquery's single field must stay an Id.
-			spec.Constraints[0].ConstraintType = FindConstraintType.InQuery;
+			spec.Constraints[0].ConstraintType = FindConstraintType.In;
 			spec.Constraints[0].Parameter0Name = "";
 			spec.Constraints[0].Parameter1Name = "";
 			spec.Constraints[0].Subquery = IceNetSdk.CreateFindQuerySpecification();
@@ -216,7 +216,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query {
 			// constraint.
 			spec_sub_QualifiedObjects.ObjTypeName = "Core.Object";
 			spec_sub_QualifiedObjects.IsExactType = false;
-			spec_sub_QualifiedObjects.Range = FindRange.Client;
+			spec_sub_QualifiedObjects.Range = FindRange.Global;
 			spec_sub_QualifiedObjects.CheckAuthorization = false;
 			spec_sub_QualifiedObjects.AuthorizationTarget = AuthorizedItemType.Object;
 			spec_sub_QualifiedObjects.CheckQualifications.AddRange(new string[] {});
@@ -265,7 +265,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query {
 			spec.Fields[2].AddSteps[0].RelTypeName = "Test.CAD.AssemblyRevisions";
 			// Backward direction walks from the revision back to its master, the reverse of the
 			// forward walk that ComponentFilesQuery uses from master to revision.
-			spec.Fields[2].AddSteps[0].RelDirection = RelDirection.Backward;
+			spec.Fields[2].AddSteps[0].RelDirection = RelDirection.Reverse;
 			spec.Fields[2].ItemType = FindItemType.Object;
 			spec.Fields[2].FieldType = FindFieldType.Name;
 			spec.Fields[2].AttrDefDeclTypeName = "";

@@ -143,7 +143,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // includes every version rather than only the current one.
             pQuerySpec.ObjTypeName = "Test.CAD.AssemblyRevision";
             pQuerySpec.IsExactType = false;
-            pQuerySpec.Range = FindRange.AllVersions;
+            pQuerySpec.Range = FindRange.Global;
             pQuerySpec.CheckAuthorization = false;
             pQuerySpec.AuthorizationTarget = AuthorizedItemType.Object;
             pQuerySpec.CheckQualifications.AddRange(new string[]
@@ -152,7 +152,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pQuerySpec.QualificationTarget = AuthorizedItemType.Object;
             pQuerySpec.Fields.Add(new FindField());
             pQuerySpec.Fields[0].Name = "Revision";
-            pQuerySpec.Fields[0].ItemType = FindItemType.ThisObject;
+            pQuerySpec.Fields[0].ItemType = FindItemType.Object;
             pQuerySpec.Fields[0].FieldType = FindFieldType.Attr;
             pQuerySpec.Fields[0].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[0].AttrDefName = "";
@@ -165,7 +165,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pQuerySpec.Fields[1].AddSteps.Add(new FindAddStep());
             pQuerySpec.Fields[1].AddSteps[0].RelTypeName = "Test.CAD.AssemblyRevisions";
             pQuerySpec.Fields[1].AddSteps[0].RelDirection = RelDirection.Reverse;
-            pQuerySpec.Fields[1].ItemType = FindItemType.ThisObject;
+            pQuerySpec.Fields[1].ItemType = FindItemType.Object;
             pQuerySpec.Fields[1].FieldType = FindFieldType.Attr;
             pQuerySpec.Fields[1].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[1].AttrDefName = "";

@@ -138,7 +138,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pQuerySpec.IsDistinct = false;
             pQuerySpec.ObjTypeName = "Test.CAD.AssemblyRevision";
             pQuerySpec.IsExactType = false;
-            pQuerySpec.Range = FindRange.AllVersions;
+            pQuerySpec.Range = FindRange.Global;
             pQuerySpec.CheckAuthorization = false;
             pQuerySpec.AuthorizationTarget = AuthorizedItemType.Object;
             // The single qualification is checked against the user rather than the object, as
@@ -147,10 +147,10 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             {
                 "CAD.PartOwner",
             });
-            pQuerySpec.QualificationTarget = AuthorizedItemType.User;
+            pQuerySpec.QualificationTarget = AuthorizedItemType.Object;
             pQuerySpec.Fields.Add(new FindField());
             pQuerySpec.Fields[0].Name = "Revision";
-            pQuerySpec.Fields[0].ItemType = FindItemType.ThisObject;
+            pQuerySpec.Fields[0].ItemType = FindItemType.Object;
             pQuerySpec.Fields[0].FieldType = FindFieldType.Attr;
             pQuerySpec.Fields[0].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[0].AttrDefName = "";
@@ -163,7 +163,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pQuerySpec.Fields[1].AddSteps.Add(new FindAddStep());
             pQuerySpec.Fields[1].AddSteps[0].RelTypeName = "Test.CAD.AssemblyRevisions";
             pQuerySpec.Fields[1].AddSteps[0].RelDirection = RelDirection.Reverse;
-            pQuerySpec.Fields[1].ItemType = FindItemType.ThisObject;
+            pQuerySpec.Fields[1].ItemType = FindItemType.Object;
             pQuerySpec.Fields[1].FieldType = FindFieldType.Attr;
             pQuerySpec.Fields[1].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[1].AttrDefName = "";

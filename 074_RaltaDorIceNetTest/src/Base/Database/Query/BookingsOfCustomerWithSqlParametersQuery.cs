@@ -234,7 +234,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pSpec.IsPaged = false;
 			pSpec.IsDistinct = false;
 			// The expansion starts at one object, given at run time as AnchorObjectId.
-			pSpec.AnchorType = ExpandAnchorType.Object;
+			pSpec.AnchorType = ExpandAnchorType.Any;
 			pSpec.CheckAuthorization = false;
 			pSpec.AuthorizationTarget = AuthorizedItemType.Object;
 			pSpec.CheckQualifications.AddRange(new string[] {  });
@@ -244,7 +244,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			// From the anchor customer, follows CustomerBookings in its direct direction to the
 			// bookings.
 			pSpec.Steps[0].RelTypeName = "RaltaDor.ICR.CustomerBookings";
-			pSpec.Steps[0].RelDirection = RelDirection.Direct;
+			pSpec.Steps[0].RelDirection = RelDirection.Forward;
 			pSpec.Steps[0].IsObjTypeRelevant = false;
 			pSpec.Steps[0].ObjTypeName = "";
 			pSpec.Steps[0].SortByPosition = false;
@@ -268,7 +268,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pSpec.Steps[0].Constraints[1].AttrDefName = "";
 			// Employs keeps only bookings whose Id appears in the subquery's result; the subquery
 			// therefore returns only the Id field.
-			pSpec.Steps[0].Constraints[1].ConstraintType = ExpandConstraintType.Employs;
+			pSpec.Steps[0].Constraints[1].ConstraintType = ExpandConstraintType.IsIncludedInSet;
 			pSpec.Steps[0].Constraints[1].Parameter0Name = "";
 			pSpec.Steps[0].Constraints[1].Parameter1Name = "";
 			pSpec.Steps[0].Constraints[1].Subquery = IceNetSdk.CreateFindQuerySpecification();
@@ -280,7 +280,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pSubquerySpec0.IsDistinct = false;
 			pSubquerySpec0.ObjTypeName = "RaltaDor.ICR.Booking";
 			pSubquerySpec0.IsExactType = false;
-			pSubquerySpec0.Range = FindRange.Subtree;
+			pSubquerySpec0.Range = FindRange.FolderTree;
 			pSubquerySpec0.CheckAuthorization = false;
 			pSubquerySpec0.AuthorizationTarget = AuthorizedItemType.Object;
 			pSubquerySpec0.CheckQualifications.AddRange(new string[] {  });
@@ -345,7 +345,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pSpec.Fields[3].Name = "Type";
 			pSpec.Fields[3].StepRefIndex = 0;
 			pSpec.Fields[3].ItemType = ExpandItemType.Object;
-			pSpec.Fields[3].FieldType = ExpandFieldType.Type;
+			pSpec.Fields[3].FieldType = ExpandFieldType.TypeName;
 			pSpec.Fields[3].AttrDefDeclTypeName = "";
 			pSpec.Fields[3].AttrDefName = "";
 

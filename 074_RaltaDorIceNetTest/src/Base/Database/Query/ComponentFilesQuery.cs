@@ -217,7 +217,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query {
 			spec.IsCount = false;
 			spec.IsPaged = false;
 			spec.IsDistinct = false;
-			spec.AnchorType = ExpandAnchorType.Master;
+			spec.AnchorType = ExpandAnchorType.Any;
 			spec.CheckAuthorization = false;
 			spec.AuthorizationTarget = AuthorizedItemType.Object;
 			spec.CheckQualifications.AddRange(new string[] {});
@@ -241,10 +241,10 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query {
 			spec.Steps[0].Constraints[0].AddSteps[0].RelTypeName = "Test.CAD.AssemblyRevisions";
 			spec.Steps[0].Constraints[0].AddSteps[0].RelDirection = RelDirection.Forward;
 			spec.Steps[0].Constraints[0].ItemType = ExpandItemType.Object;
-			spec.Steps[0].Constraints[0].FieldType = ExpandFieldType.Integer;
+			spec.Steps[0].Constraints[0].FieldType = ExpandFieldType.FileContentSize;
 			spec.Steps[0].Constraints[0].AttrDefDeclTypeName = "";
 			spec.Steps[0].Constraints[0].AttrDefName = "";
-			spec.Steps[0].Constraints[0].ConstraintType = ExpandConstraintType.SmallerOrEqual;
+			spec.Steps[0].Constraints[0].ConstraintType = ExpandConstraintType.LessThanOrEqual;
 			spec.Steps[0].Constraints[0].Parameter0Name = "SmallerThan";
 			spec.Steps[0].Constraints[0].Parameter1Name = "";
 
@@ -295,7 +295,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query {
 			spec.Fields[4].AddSteps[0].RelDirection = RelDirection.Forward;
 			spec.Fields[4].StepRefIndex = 0;
 			spec.Fields[4].ItemType = ExpandItemType.Object;
-			spec.Fields[4].FieldType = ExpandFieldType.File_Version;
+			spec.Fields[4].FieldType = ExpandFieldType.FileVersion;
 			spec.Fields[4].AttrDefDeclTypeName = "";
 			spec.Fields[4].AttrDefName = "";
 
@@ -307,7 +307,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query {
 			spec.Fields[5].AddSteps[0].RelDirection = RelDirection.Forward;
 			spec.Fields[5].StepRefIndex = 0;
 			spec.Fields[5].ItemType = ExpandItemType.Object;
-			spec.Fields[5].FieldType = ExpandFieldType.File_Name;
+			spec.Fields[5].FieldType = ExpandFieldType.FileName;
 			spec.Fields[5].AttrDefDeclTypeName = "";
 			spec.Fields[5].AttrDefName = "";
 
@@ -319,7 +319,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query {
 			spec.Fields[6].AddSteps[0].RelDirection = RelDirection.Forward;
 			spec.Fields[6].StepRefIndex = 0;
 			spec.Fields[6].ItemType = ExpandItemType.Object;
-			spec.Fields[6].FieldType = ExpandFieldType.Integer;
+			spec.Fields[6].FieldType = ExpandFieldType.FileContentSize;
 			spec.Fields[6].AttrDefDeclTypeName = "";
 			spec.Fields[6].AttrDefName = "";
 
@@ -331,7 +331,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query {
 			spec.Fields[7].AddSteps[0].RelDirection = RelDirection.Forward;
 			spec.Fields[7].StepRefIndex = 0;
 			spec.Fields[7].ItemType = ExpandItemType.Object;
-			spec.Fields[7].FieldType = ExpandFieldType.File_Hash;
+			spec.Fields[7].FieldType = ExpandFieldType.FileContentHash;
 			spec.Fields[7].AttrDefDeclTypeName = "";
 			spec.Fields[7].AttrDefName = "";
 

@@ -159,7 +159,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pQuerySpec.IsCount = false;
 			pQuerySpec.IsPaged = false;
 			pQuerySpec.IsDistinct = false;
-			pQuerySpec.AnchorType = ExpandAnchorType.Object;
+			pQuerySpec.AnchorType = ExpandAnchorType.Any;
 			pQuerySpec.CheckAuthorization = false;
 			pQuerySpec.AuthorizationTarget = AuthorizedItemType.Folder;
 			pQuerySpec.CheckQualifications.AddRange(new string[] { });
@@ -168,7 +168,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pQuerySpec.Steps[0].RelTypeName = "Test.CAD.AssemblyStructure";
 			// Direction and relation type together decide which side of the assembly structure is
 			// returned; changing either changes what counts as a component.
-			pQuerySpec.Steps[0].RelDirection = RelDirection.BackwardFromParent;
+			pQuerySpec.Steps[0].RelDirection = RelDirection.Reverse;
 			pQuerySpec.Steps[0].IsObjTypeRelevant = false;
 			pQuerySpec.Steps[0].ObjTypeName = "";
 			pQuerySpec.Steps[0].SortByPosition = false;
@@ -177,10 +177,10 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pQuerySpec.Steps[0].Constraints.Add(new ExpandConstraint());
 			pQuerySpec.Steps[0].Constraints[0].Name = "";
 			pQuerySpec.Steps[0].Constraints[0].ItemType = ExpandItemType.Object;
-			pQuerySpec.Steps[0].Constraints[0].FieldType = ExpandFieldType.ObjType;
+			pQuerySpec.Steps[0].Constraints[0].FieldType = ExpandFieldType.TypeName;
 			pQuerySpec.Steps[0].Constraints[0].AttrDefDeclTypeName = "";
 			pQuerySpec.Steps[0].Constraints[0].AttrDefName = "";
-			pQuerySpec.Steps[0].Constraints[0].ConstraintType = ExpandConstraintType.DynamicValueEquals;
+			pQuerySpec.Steps[0].Constraints[0].ConstraintType = ExpandConstraintType.InSet;
 			pQuerySpec.Steps[0].Constraints[0].Parameter0Name = "componentTypeNameSet";
 			pQuerySpec.Steps[0].Constraints[0].Parameter1Name = "";
 			pQuerySpec.Fields.Add(new ExpandField());
@@ -189,7 +189,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			// index past the last step would name no step.
 			pQuerySpec.Fields[0].StepRefIndex = 0;
 			pQuerySpec.Fields[0].ItemType = ExpandItemType.Object;
-			pQuerySpec.Fields[0].FieldType = ExpandFieldType.ObjectId;
+			pQuerySpec.Fields[0].FieldType = ExpandFieldType.Id;
 			pQuerySpec.Fields[0].AttrDefDeclTypeName = "";
 			pQuerySpec.Fields[0].AttrDefName = "";
 			pQuerySpec.Fields.Add(new ExpandField());
@@ -203,7 +203,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pQuerySpec.Fields[2].Name = "ComponentType";
 			pQuerySpec.Fields[2].StepRefIndex = 0;
 			pQuerySpec.Fields[2].ItemType = ExpandItemType.Object;
-			pQuerySpec.Fields[2].FieldType = ExpandFieldType.ObjType;
+			pQuerySpec.Fields[2].FieldType = ExpandFieldType.TypeName;
 			pQuerySpec.Fields[2].AttrDefDeclTypeName = "";
 			pQuerySpec.Fields[2].AttrDefName = "";
 			return pQuerySpec;

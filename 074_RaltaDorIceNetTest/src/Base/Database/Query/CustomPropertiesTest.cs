@@ -106,13 +106,13 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			IObjType propObjType     = Repository.CreateObjType    ("Props.Object",   "Property Object", "", true, props);
 			IAttrType propNameType  = Repository.CreateAttrType   ("Props.PropName",  "Property Name", "", AttrValueType.String, "", "", props);
 			IAttrType propValueType = Repository.CreateAttrType   ("Props.PropValue", "Property Value", "", AttrValueType.String, "", "", props);
-			var objectProperties = Repository.CreateRelType("Props.ObjectProperties", "Object Properties", "", "", "", Cardinality.ZeroOrMore, Cardinality.ZeroOrMore, false, false, props);
+			var objectProperties = Repository.CreateRelType("Props.ObjectProperties", "Object Properties", "", "", "", Cardinality.C0_n, Cardinality.C0_n, false, false, props);
 			// Registering the root object type at both ends lets any object carry properties. This
 			// is also why the self-relationships in the data are allowed.
-			objectProperties.AddObjType(Repository.RootObjType, Direction.Forward);
+			objectProperties.AddObjType(Repository.RootObjType, Direction.From);
 			// Without the Backward end, the Backward add steps in FindByProps would have no object
 			// type to start from.
-			objectProperties.AddObjType(Repository.RootObjType, Direction.Backward);
+			objectProperties.AddObjType(Repository.RootObjType, Direction.To);
 			objectProperties.CreateAttrDef("PropName",  "Property Name",  "", propNameType);
 			objectProperties.CreateAttrDef("PropValue", "Property Value", "", propValueType);
 
@@ -204,7 +204,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			QS.Constraints[QS.Constraints.Count - 1].AddSteps[0].RelTypeName  = "Props.ObjectProperties";
 			// The second property pair follows the relationship Backward. This finds the same rows
 			// only because every property relationship has the same object at both ends.
-			QS.Constraints[QS.Constraints.Count - 1].AddSteps[0].RelDirection = RelDirection.Backward;
+			QS.Constraints[QS.Constraints.Count - 1].AddSteps[0].RelDirection = RelDirection.Reverse;
 			QS.Constraints.Add(new FindConstraint());
 			QS.Constraints[QS.Constraints.Count - 1].Name = "Prop-Value-2";
 			QS.Constraints[QS.Constraints.Count - 1].ItemType = FindItemType.Relationship;
@@ -216,7 +216,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			QS.Constraints[QS.Constraints.Count - 1].AddSteps = new System.Collections.Generic.List<FindAddStep>();
 			QS.Constraints[QS.Constraints.Count - 1].AddSteps.Add(new FindAddStep());
 			QS.Constraints[QS.Constraints.Count - 1].AddSteps[0].RelTypeName  = "Props.ObjectProperties";
-			QS.Constraints[QS.Constraints.Count - 1].AddSteps[0].RelDirection = RelDirection.Backward;
+			QS.Constraints[QS.Constraints.Count - 1].AddSteps[0].RelDirection = RelDirection.Reverse;
 
 			var compiledQuery = Repository.CompileQuery(QS);
 

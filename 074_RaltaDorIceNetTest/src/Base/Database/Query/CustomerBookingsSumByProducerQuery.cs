@@ -154,7 +154,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pSpec.IsCount = false;
             pSpec.IsPaged = false;
             pSpec.IsDistinct = false;
-            pSpec.AnchorType = ExpandAnchorType.Object;
+            pSpec.AnchorType = ExpandAnchorType.Any;
             pSpec.CheckAuthorization = false;
             pSpec.AuthorizationTarget = AuthorizedItemType.Object;
             pSpec.CheckQualifications.AddRange(new string[] {});
@@ -162,7 +162,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // Step 0 walks CustomerBookings backward from the anchor object to reach its bookings.
             pSpec.Steps.Add(new ExpandStep());
             pSpec.Steps[0].RelTypeName = "RaltaDor.ICR.CustomerBookings";
-            pSpec.Steps[0].RelDirection = RelDirection.Backward;
+            pSpec.Steps[0].RelDirection = RelDirection.Reverse;
             pSpec.Steps[0].IsObjTypeRelevant = false;
             pSpec.Steps[0].ObjTypeName = "";
             pSpec.Steps[0].SortByPosition = false;
@@ -170,8 +170,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pSpec.Fields.Add(new ExpandField());
             pSpec.Fields[0].Name = "PriceSum";
             pSpec.Fields[0].StepRefIndex = 0;
-            pSpec.Fields[0].ItemType = ExpandItemType.Relation;
-            pSpec.Fields[0].FieldType = ExpandFieldType.AttributeDefinition;
+            pSpec.Fields[0].ItemType = ExpandItemType.Relationship;
+            pSpec.Fields[0].FieldType = ExpandFieldType.Attribute;
             pSpec.Fields[0].AttrDefDeclTypeName = "RaltaDor.ICR.Booking";
             pSpec.Fields[0].AttrDefName = "Price";
             pSpec.Fields[0].Aggregation = Aggregation.Sum;
@@ -182,13 +182,13 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pSpec.Fields[1].AddSteps = new System.Collections.Generic.List<ExpandAddStep>();
             pSpec.Fields[1].AddSteps.Add(new ExpandAddStep());
             pSpec.Fields[1].AddSteps[0].RelTypeName = "RaltaDor.ICR.BookedVehicle";
-            pSpec.Fields[1].AddSteps[0].RelDirection = RelDirection.Backward;
+            pSpec.Fields[1].AddSteps[0].RelDirection = RelDirection.Reverse;
             pSpec.Fields[1].AddSteps.Add(new ExpandAddStep());
             pSpec.Fields[1].AddSteps[1].RelTypeName = "RaltaDor.ICR.VehicleModel";
-            pSpec.Fields[1].AddSteps[1].RelDirection = RelDirection.Backward;
+            pSpec.Fields[1].AddSteps[1].RelDirection = RelDirection.Reverse;
             pSpec.Fields[1].StepRefIndex = 0;
-            pSpec.Fields[1].ItemType = ExpandItemType.Relation;
-            pSpec.Fields[1].FieldType = ExpandFieldType.AttributeDefinition;
+            pSpec.Fields[1].ItemType = ExpandItemType.Relationship;
+            pSpec.Fields[1].FieldType = ExpandFieldType.Attribute;
             pSpec.Fields[1].AttrDefDeclTypeName = "RaltaDor.ICR.Model";
             pSpec.Fields[1].AttrDefName = "Manufacturer";
             // GroupPriority turns the manufacturer into the grouping key, so each row is one

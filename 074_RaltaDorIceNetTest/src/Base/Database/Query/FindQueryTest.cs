@@ -201,7 +201,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			spec.ObjTypeName = "RaltaDor.ICR.Booking";
             // A tree range searches the start folder and its subfolders. Depth can be capped with
             // MaxFolderLevel.
-            spec.Range = FindRange.Tree;
+            spec.Range = FindRange.FolderTree;
             spec.Fields.Add( new FindField());
             spec.Fields[spec.Fields.Count - 1].Name = "Id";
             spec.Fields[spec.Fields.Count - 1].ItemType = FindItemType.Object;
@@ -279,7 +279,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			FindQuerySpecification spec = IceNetSdk.CreateFindQuerySpecification();
             spec.Name = "AlicesBookingsInTree";
 			spec.ObjTypeName = "RaltaDor.ICR.Booking";
-            spec.Range = FindRange.Tree;
+            spec.Range = FindRange.FolderTree;
             spec.CheckAuthorization = true;
             spec.AuthorizationTarget = AuthorizedItemType.Folder;
             spec.Fields.Add( new FindField());
@@ -361,7 +361,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			FindQuerySpecification spec = IceNetSdk.CreateFindQuerySpecification();
             spec.Name = "AlicesBookingsInTree";
 			spec.ObjTypeName = "RaltaDor.ICR.Booking";
-            spec.Range = FindRange.Tree;
+            spec.Range = FindRange.FolderTree;
             spec.CheckQualifications.Add( "Owner");
             spec.QualificationTarget = AuthorizedItemType.Folder;
             spec.Fields.Add( new FindField());
@@ -430,7 +430,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			FindQuerySpecification spec = IceNetSdk.CreateFindQuerySpecification();
             spec.Name = "AlicesBookingsInTree";
 			spec.ObjTypeName = "RaltaDor.ICR.Booking";
-            spec.Range = FindRange.Tree;
+            spec.Range = FindRange.FolderTree;
             spec.CheckAuthorization = true;
             spec.AuthorizationTarget = authItemType;
             spec.CheckQualifications.Add( "Owner");
@@ -560,7 +560,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             spec.Fields[spec.Fields.Count - 1].AddSteps = new List<FindAddStep>();
             spec.Fields[spec.Fields.Count - 1].AddSteps.Add( new FindAddStep());
             spec.Fields[spec.Fields.Count - 1].AddSteps[0].RelTypeName = "RaltaDor.ICR.BookedVehicle";
-            spec.Fields[spec.Fields.Count - 1].AddSteps[0].RelDirection = RelDirection.RelTo;
+            spec.Fields[spec.Fields.Count - 1].AddSteps[0].RelDirection = RelDirection.Forward;
             spec.Fields.Add( new FindField());
             spec.Fields[spec.Fields.Count - 1].Name = "CustomerBookingsRelId";
             spec.Fields[spec.Fields.Count - 1].ItemType = FindItemType.Relationship;
@@ -568,7 +568,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             spec.Fields[spec.Fields.Count - 1].AddSteps = new List<FindAddStep>();
             spec.Fields[spec.Fields.Count - 1].AddSteps.Add( new FindAddStep());
             spec.Fields[spec.Fields.Count - 1].AddSteps[0].RelTypeName = "RaltaDor.ICR.CustomerBookings";
-            spec.Fields[spec.Fields.Count - 1].AddSteps[0].RelDirection = RelDirection.RelFrom;
+            spec.Fields[spec.Fields.Count - 1].AddSteps[0].RelDirection = RelDirection.Reverse;
             
             // The query is compiled against the current repository. It is then run on a fresh one,
             // which shows that a compiled query can be reused after the repository is discarded.
@@ -595,12 +595,12 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             spec.Range = FindRange.Global;
             spec.Constraints.Add( new FindConstraint());
             spec.Constraints[spec.Constraints.Count - 1].ItemType = FindItemType.Relationship;
-            spec.Constraints[spec.Constraints.Count - 1].FieldType = FindFieldType.Position;
-            spec.Constraints[spec.Constraints.Count - 1].ConstraintType = FindConstraintType.ComparisonGreater;
+            spec.Constraints[spec.Constraints.Count - 1].FieldType = FindFieldType.PositionFrom;
+            spec.Constraints[spec.Constraints.Count - 1].ConstraintType = FindConstraintType.Greater;
             spec.Constraints[spec.Constraints.Count - 1].AddSteps = new List<FindAddStep>();
             spec.Constraints[spec.Constraints.Count - 1].AddSteps.Add( new FindAddStep());
             spec.Constraints[spec.Constraints.Count - 1].AddSteps[0].RelTypeName = "RaltaDor.ICR.BookedVehicle";
-            spec.Constraints[spec.Constraints.Count - 1].AddSteps[0].RelDirection = RelDirection.RelTo;
+            spec.Constraints[spec.Constraints.Count - 1].AddSteps[0].RelDirection = RelDirection.Forward;
             // Names the constraint parameter. The same name must be used in FindConstraintValue
             // when the query runs, or the value cannot be bound.
             spec.Constraints[spec.Constraints.Count - 1].Parameter0Name = "RelPosTo";
@@ -614,11 +614,11 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             spec.Fields.Add( new FindField());
             spec.Fields[spec.Fields.Count - 1].Name = "BookedVehicleRelPos";
             spec.Fields[spec.Fields.Count - 1].ItemType = FindItemType.Relationship;
-            spec.Fields[spec.Fields.Count - 1].FieldType = FindFieldType.Position;
+            spec.Fields[spec.Fields.Count - 1].FieldType = FindFieldType.PositionFrom;
             spec.Fields[spec.Fields.Count - 1].AddSteps = new List<FindAddStep>();
             spec.Fields[spec.Fields.Count - 1].AddSteps.Add( new FindAddStep());
             spec.Fields[spec.Fields.Count - 1].AddSteps[0].RelTypeName = "RaltaDor.ICR.BookedVehicle";
-            spec.Fields[spec.Fields.Count - 1].AddSteps[0].RelDirection = RelDirection.RelTo;
+            spec.Fields[spec.Fields.Count - 1].AddSteps[0].RelDirection = RelDirection.Forward;
             spec.Fields[spec.Fields.Count - 1].SortPriority = 2; // 2nd priority
             spec.Fields.Add( new FindField());
             spec.Fields[spec.Fields.Count - 1].Name = "BookedVehicleRelId";
@@ -627,7 +627,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             spec.Fields[spec.Fields.Count - 1].AddSteps = new List<FindAddStep>();
             spec.Fields[spec.Fields.Count - 1].AddSteps.Add( new FindAddStep());
             spec.Fields[spec.Fields.Count - 1].AddSteps[0].RelTypeName = "RaltaDor.ICR.BookedVehicle";
-            spec.Fields[spec.Fields.Count - 1].AddSteps[0].RelDirection = RelDirection.RelTo;
+            spec.Fields[spec.Fields.Count - 1].AddSteps[0].RelDirection = RelDirection.Forward;
             
             ICompiledQuery query = Repository.CompileQuery( spec);
 

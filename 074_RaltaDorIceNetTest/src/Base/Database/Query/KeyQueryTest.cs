@@ -38,7 +38,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pSpec.Name = "AllObjectsWithKeys";
 			// The root type together with Subtree range finds objects of every type.
 			pSpec.ObjTypeName = this.Repository.RootObjType.Name;
-			pSpec.Range = FindRange.Subtree;
+			pSpec.Range = FindRange.FolderTree;
 
 			pSpec.Fields.Add(new FindField());
 			pSpec.Fields[pSpec.Fields.Count - 1].Name = "Id";
@@ -53,7 +53,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pSpec.Fields.Add(new FindField());
 			pSpec.Fields[pSpec.Fields.Count - 1].Name = "Type";
 			pSpec.Fields[pSpec.Fields.Count - 1].ItemType = FindItemType.Object;
-			pSpec.Fields[pSpec.Fields.Count - 1].FieldType = FindFieldType.Type;
+			pSpec.Fields[pSpec.Fields.Count - 1].FieldType = FindFieldType.TypeName;
 
 			pSpec.Fields.Add(new FindField());
 			pSpec.Fields[pSpec.Fields.Count - 1].Name = "Key";
@@ -73,7 +73,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			FindQuerySpecification pSpec = IceNetSdk.CreateFindQuerySpecification();
 			pSpec.Name = "FindBookingsWithCustomersKeys";
 			pSpec.ObjTypeName = "RaltaDor.ICR.Booking";
-			pSpec.Range = FindRange.Subtree;
+			pSpec.Range = FindRange.FolderTree;
 
 			pSpec.Fields.Add(new FindField());
 			pSpec.Fields[pSpec.Fields.Count - 1].Name = "Id";
@@ -88,7 +88,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pSpec.Fields.Add(new FindField());
 			pSpec.Fields[pSpec.Fields.Count - 1].Name = "Type";
 			pSpec.Fields[pSpec.Fields.Count - 1].ItemType = FindItemType.Object;
-			pSpec.Fields[pSpec.Fields.Count - 1].FieldType = FindFieldType.Type;
+			pSpec.Fields[pSpec.Fields.Count - 1].FieldType = FindFieldType.TypeName;
 
 			pSpec.Fields.Add(new FindField());
 			pSpec.Fields[pSpec.Fields.Count - 1].Name = "CustomerKey";
@@ -116,7 +116,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			FindQuerySpecification pSpec = IceNetSdk.CreateFindQuerySpecification();
 			pSpec.Name = "FindBookingsOfCustomers";
 			pSpec.ObjTypeName = "RaltaDor.ICR.Booking";
-			pSpec.Range = FindRange.Subtree;
+			pSpec.Range = FindRange.FolderTree;
 
 			pSpec.Constraints.Add(new FindConstraint());
 			pSpec.Constraints[pSpec.Constraints.Count - 1].Name = "Key";
@@ -144,7 +144,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pSpec.Fields.Add(new FindField());
 			pSpec.Fields[pSpec.Fields.Count - 1].Name = "Type";
 			pSpec.Fields[pSpec.Fields.Count - 1].ItemType = FindItemType.Object;
-			pSpec.Fields[pSpec.Fields.Count - 1].FieldType = FindFieldType.Type;
+			pSpec.Fields[pSpec.Fields.Count - 1].FieldType = FindFieldType.TypeName;
 
 			ICompiledQuery pQuery = Repository.CompileQuery(pSpec);
 
@@ -192,7 +192,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			ICompiledQuery pQuery = Repository.CompileQuery(pSpec);
 
 			// all vehicles
-			foreach(IObject pVehicle in ModelUtils.GetObjectsOfType(this.Repository, this.Repository.GetObjTypeByName("RaltaDor.ICR.Vehicle"), false, FindRange.Subtree, null, 0))
+			foreach(IObject pVehicle in ModelUtils.GetObjectsOfType(this.Repository, this.Repository.GetObjTypeByName("RaltaDor.ICR.Vehicle"), false, FindRange.FolderTree, null, 0))
 			{
 				OutputText.WriteLine();
 				OutputText.WriteLine(pVehicle.Name);

@@ -158,7 +158,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pSpec.ObjTypeName = "RaltaDor.ICR.Booking";
             // IsExactType false also counts bookings whose type derives from RaltaDor.ICR.Booking.
             pSpec.IsExactType = false;
-            pSpec.Range = FindRange.SubLogic;
+            pSpec.Range = FindRange.Global;
             pSpec.CheckAuthorization = false;
             pSpec.AuthorizationTarget = AuthorizedItemType.Object;
             pSpec.CheckQualifications.AddRange(new string[] {});
@@ -170,12 +170,12 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pSpec.Fields[0].AddSteps = new System.Collections.Generic.List<FindAddStep>();
             pSpec.Fields[0].AddSteps.Add(new FindAddStep());
             pSpec.Fields[0].AddSteps[0].RelTypeName = "RaltaDor.ICR.BookedVehicle";
-            pSpec.Fields[0].AddSteps[0].RelDirection = RelDirection.Backward;
+            pSpec.Fields[0].AddSteps[0].RelDirection = RelDirection.Reverse;
             pSpec.Fields[0].AddSteps.Add(new FindAddStep());
             pSpec.Fields[0].AddSteps[1].RelTypeName = "RaltaDor.ICR.VehicleModel";
-            pSpec.Fields[0].AddSteps[1].RelDirection = RelDirection.Backward;
+            pSpec.Fields[0].AddSteps[1].RelDirection = RelDirection.Reverse;
             pSpec.Fields[0].ItemType = FindItemType.Object;
-            pSpec.Fields[0].FieldType = FindFieldType.AttributeDefinition;
+            pSpec.Fields[0].FieldType = FindFieldType.Attribute;
             pSpec.Fields[0].AttrDefDeclTypeName = "RaltaDor.ICR.Model";
             pSpec.Fields[0].AttrDefName = "Manufacturer";
             pSpec.Fields[0].Qualifications = null;

@@ -35,7 +35,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			FindQuerySpecification spec = IceNetSdk.CreateFindQuerySpecification();
 			spec.Name = "RevisionsAsObjects";
 			spec.ObjTypeName = "Test.CAD.AssemblyRevision";
-			spec.Range = FindRange.ReleasedAndEffective;
+			spec.Range = FindRange.Global;
 			// Authorization is turned off so the returned rows depend only on the imported data.
 			spec.CheckAuthorization = false;
 
@@ -53,7 +53,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			spec.Fields[1].AddSteps[0].RelTypeName = "Test.CAD.AssemblyRevisions";
 			// Backward on AssemblyRevisions goes from the revision to its master, so this field
 			// holds the master of each revision row.
-			spec.Fields[1].AddSteps[0].RelDirection = RelDirection.Backward;
+			spec.Fields[1].AddSteps[0].RelDirection = RelDirection.Reverse;
 			spec.Fields[1].ItemType = FindItemType.Object;
 			spec.Fields[1].FieldType = FindFieldType.Object;
 
@@ -87,11 +87,11 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 					);
 				// The master reached through the query field has to have the same id as the one
 				// reached by following the relationship from the revision.
-				Assert.AreEqual(((IObject) items[1]).Id, ((IObject) items[0]).GetSingleRelationship("Test.CAD.AssemblyRevisions", RelDirection.Backward).GetObject(Direction.Forward).Id);
+				Assert.AreEqual(((IObject) items[1]).Id, ((IObject) items[0]).GetSingleRelationship("Test.CAD.AssemblyRevisions", RelDirection.Reverse).GetObject(Direction.From).Id);
 				// Beyond equal ids, the master built for the query row must be the same instance
 				// that the revision's relationship resolves to, so both paths share one object
 				// buffer.
-				Assert.AreSame((IObject) items[1], ((IObject) items[0]).GetSingleRelationship("Test.CAD.AssemblyRevisions", RelDirection.Backward).GetObject(Direction.Forward));
+				Assert.AreSame((IObject) items[1], ((IObject) items[0]).GetSingleRelationship("Test.CAD.AssemblyRevisions", RelDirection.Reverse).GetObject(Direction.From));
 			}
 		}
 
@@ -117,7 +117,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 					result.Revision.ChangedOn + "|" +
 					result.Revision.Folder.Name
 				);
-				Assert.AreSame(result.Master, result.Revision.GetSingleRelationship("Test.CAD.AssemblyRevisions", RelDirection.Backward).GetObject(Direction.Forward));
+				Assert.AreSame(result.Master, result.Revision.GetSingleRelationship("Test.CAD.AssemblyRevisions", RelDirection.Reverse).GetObject(Direction.From));
 			}
 		}
 
@@ -127,7 +127,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			DropPrecompiledSql<ComponentsAsObjectsQuery>();
 
 			// Get anchor object
-			string objId = Array.Find(ModelUtils.GetObjectsOfType(Repository, Repository.RootObjType, true, FindRange.All, null, -1), delegate(IObject type) { return type.Name == "A1"; }).Id;
+			string objId = Array.Find(ModelUtils.GetObjectsOfType(Repository, Repository.RootObjType, true, FindRange.Global, null, -1), delegate(IObject type) { return type.Name == "A1"; }).Id;
 
 			// Clearing the buffer drops the objects loaded while looking up the anchor, so the
 			// expand query has to build its own result objects rather than reuse cached ones.
@@ -154,14 +154,14 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 				// when ComponentRevision is set; the output line prints "-/-" in those columns
 				// instead.
 				if (result.ComponentRevision != null)
-					Assert.AreSame(result.ComponentMaster, result.ComponentRevision.GetSingleRelationship("Test.CAD.AssemblyRevisions", RelDirection.Backward).GetObject(Direction.Forward));
+					Assert.AreSame(result.ComponentMaster, result.ComponentRevision.GetSingleRelationship("Test.CAD.AssemblyRevisions", RelDirection.Reverse).GetObject(Direction.From));
 			}
 		}
 
 		[ Test ] public void ExpandNullObjectTest()
 		{
 			// Get anchor object
-			string objId = Array.Find(ModelUtils.GetObjectsOfType(Repository, Repository.RootObjType, true, FindRange.All, null, -1), delegate(IObject type) { return type.Name == "A1"; }).Id;
+			string objId = Array.Find(ModelUtils.GetObjectsOfType(Repository, Repository.RootObjType, true, FindRange.Global, null, -1), delegate(IObject type) { return type.Name == "A1"; }).Id;
 
 			ExpandQuerySpecification query = DatabaseUtils.GetExpandQuerySpecification
 			(

@@ -68,7 +68,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             FindQuerySpecification querySpec = RaltaDor.IceNet.Sdk.IceNetSdk.CreateFindQuerySpecification ();
             querySpec.Name = "AlicesBookingsInTree";
             querySpec.ObjTypeName = "RaltaDor.ICR.Booking";
-            querySpec.Range = FindRange.Tree;
+            querySpec.Range = FindRange.FolderTree;
             querySpec.IsPaged = true;
 
             // **** define select list
@@ -90,7 +90,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             querySpec.Fields.Add (new FindField ());
             querySpec.Fields[querySpec.Fields.Count - 1].Name = "Type";
             querySpec.Fields[querySpec.Fields.Count - 1].ItemType = FindItemType.Object;
-            querySpec.Fields[querySpec.Fields.Count - 1].FieldType = FindFieldType.ObjTypeName;
+            querySpec.Fields[querySpec.Fields.Count - 1].FieldType = FindFieldType.TypeDisplayName;
 
             
             ICompiledQuery compiledQuery = Repository.CompileQuery ( querySpec );
@@ -131,7 +131,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             FindQuerySpecification querySpec = RaltaDor.IceNet.Sdk.IceNetSdk.CreateFindQuerySpecification ();
             querySpec.Name = "AlicesBookingsInTree";
             querySpec.ObjTypeName = "RaltaDor.ICR.Booking";
-            querySpec.Range = FindRange.Tree;
+            querySpec.Range = FindRange.FolderTree;
             // Without paging and without a sort field, MaxResults only caps the row count. The
             // assert therefore checks only that 2 rows come back, not which 2.
             querySpec.IsPaged = false;
@@ -152,7 +152,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             querySpec.Fields.Add ( new FindField () );
             querySpec.Fields[querySpec.Fields.Count - 1].Name = "Type";
             querySpec.Fields[querySpec.Fields.Count - 1].ItemType = FindItemType.Object;
-            querySpec.Fields[querySpec.Fields.Count - 1].FieldType = FindFieldType.ObjTypeName;
+            querySpec.Fields[querySpec.Fields.Count - 1].FieldType = FindFieldType.TypeDisplayName;
 
 
             ICompiledQuery compiledQuery = Repository.CompileQuery ( querySpec );
@@ -174,7 +174,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
         {
             ExpandQuerySpecification querySpec = IceNetSdk.CreateExpandQuerySpecification ();
             querySpec.Name = "CustomerBookings";
-            querySpec.AnchorType = ExpandAnchorType.Object;
+            querySpec.AnchorType = ExpandAnchorType.Any;
             querySpec.Steps.Add ( new ExpandStep () );
             querySpec.Steps[0].RelTypeName = "RaltaDor.ICR.CustomerBookings";
             querySpec.Steps[0].RelDirection = RelDirection.Forward;

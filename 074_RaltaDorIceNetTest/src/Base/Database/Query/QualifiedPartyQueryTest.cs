@@ -72,7 +72,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			// without assignments.
 			findQuerySpecification.Name = "AllObjectsWithQualifiedParties";
 			findQuerySpecification.ObjTypeName = Repository.RootObjType.Name;
-			findQuerySpecification.Range = FindRange.Database;
+			findQuerySpecification.Range = FindRange.Global;
 
 			// add select fields
 			findQuerySpecification.Fields.Add(new FindField());
@@ -90,7 +90,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			findQuerySpecification.Fields.Add(new FindField());
 			findQuerySpecification.Fields[findQuerySpecification.Fields.Count - 1].Name = "Type";
 			findQuerySpecification.Fields[findQuerySpecification.Fields.Count - 1].ItemType = FindItemType.Object;
-			findQuerySpecification.Fields[findQuerySpecification.Fields.Count - 1].FieldType = FindFieldType.ObjectType;
+			findQuerySpecification.Fields[findQuerySpecification.Fields.Count - 1].FieldType = FindFieldType.TypeName;
 
 
 			// query QualifiedParty
@@ -151,7 +151,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			FindQuerySpecification findQuerySpecification = IceNetSdk.CreateFindQuerySpecification();
 			findQuerySpecification.Name = "AllObjectsWithQualifiedParties";
 			findQuerySpecification.ObjTypeName = Repository.RootObjType.Name;
-			findQuerySpecification.Range = FindRange.Database;
+			findQuerySpecification.Range = FindRange.Global;
 
 			// add select fields
 			findQuerySpecification.Fields.Add(new FindField());
@@ -167,7 +167,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			findQuerySpecification.Fields.Add(new FindField());
 			findQuerySpecification.Fields[findQuerySpecification.Fields.Count - 1].Name = "Type";
 			findQuerySpecification.Fields[findQuerySpecification.Fields.Count - 1].ItemType = FindItemType.Object;
-			findQuerySpecification.Fields[findQuerySpecification.Fields.Count - 1].FieldType = FindFieldType.ObjectType;
+			findQuerySpecification.Fields[findQuerySpecification.Fields.Count - 1].FieldType = FindFieldType.TypeName;
 
 			// query QualifiedParty
 			findQuerySpecification.Constraints.Add(new FindConstraint());

@@ -198,13 +198,13 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // Create constraints
             pQuerySpec.Constraints.Add(new FindConstraint());
             pQuerySpec.Constraints[0].Name = "FolderId";
-            pQuerySpec.Constraints[0].ItemType = FindItemType.Self;
-            pQuerySpec.Constraints[0].FieldType = FindFieldType.SelfFolderId;
+            pQuerySpec.Constraints[0].ItemType = FindItemType.Object;
+            pQuerySpec.Constraints[0].FieldType = FindFieldType.FolderId;
             pQuerySpec.Constraints[0].AttrDefDeclTypeName = "";
             pQuerySpec.Constraints[0].AttrDefName = "";
             pQuerySpec.Constraints[0].Qualifications = null;
             pQuerySpec.Constraints[0].ConstraintType =
-                FindConstraintType.Is;
+                FindConstraintType.Symbol;
             pQuerySpec.Constraints[0].Parameter0Name = "";
             pQuerySpec.Constraints[0].Parameter1Name = "";
             // The second constraint reaches the master through "Test.CAD.AssemblyRevisions" and
@@ -218,14 +218,14 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
                 "Test.CAD.AssemblyRevisions";
             pQuerySpec.Constraints[1].AddSteps[0].RelDirection = 
                 RelDirection.Reverse;
-            pQuerySpec.Constraints[1].ItemType = FindItemType.Self;
+            pQuerySpec.Constraints[1].ItemType = FindItemType.Object;
             pQuerySpec.Constraints[1].FieldType =
-                FindFieldType.SelfObjectId;
+                FindFieldType.Id;
             pQuerySpec.Constraints[1].AttrDefDeclTypeName = "";
             pQuerySpec.Constraints[1].AttrDefName = "";
             pQuerySpec.Constraints[1].Qualifications = null;
             pQuerySpec.Constraints[1].ConstraintType =
-                FindConstraintType.IsInSubquery;
+                FindConstraintType.In;
             pQuerySpec.Constraints[1].Parameter0Name = "";
             pQuerySpec.Constraints[1].Parameter1Name = "";
 
@@ -238,7 +238,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pQuerySpec_1.IsDistinct = false;
             pQuerySpec_1.ObjTypeName = "Test.CAD.AssemblyRevision";
             pQuerySpec_1.IsExactType = false;
-            pQuerySpec_1.Range = FindRange.All;
+            pQuerySpec_1.Range = FindRange.Global;
             pQuerySpec_1.CheckAuthorization = false;
             pQuerySpec_1.AuthorizationTarget = AuthorizedItemType.Object;
             pQuerySpec_1.CheckQualifications.AddRange(new string[] {  });
@@ -249,13 +249,13 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // The name "ParentFolderId" is referenced by the SQL expression below, so renaming it
             // here requires changing the placeholder too.
             pQuerySpec_1.Constraints[0].Name = "ParentFolderId";
-            pQuerySpec_1.Constraints[0].ItemType = FindItemType.Self;
-            pQuerySpec_1.Constraints[0].FieldType = FindFieldType.SelfFolderId;
+            pQuerySpec_1.Constraints[0].ItemType = FindItemType.Object;
+            pQuerySpec_1.Constraints[0].FieldType = FindFieldType.FolderId;
             pQuerySpec_1.Constraints[0].AttrDefDeclTypeName = "";
             pQuerySpec_1.Constraints[0].AttrDefName = "";
             pQuerySpec_1.Constraints[0].Qualifications = null;
             pQuerySpec_1.Constraints[0].ConstraintType =
-                FindConstraintType.Is;
+                FindConstraintType.Symbol;
             pQuerySpec_1.Constraints[0].Parameter0Name = "";
             pQuerySpec_1.Constraints[0].Parameter1Name = "";
 
@@ -276,9 +276,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // destination from each revision.
             pQuerySpec_1.Fields[0].AddSteps[0].RelTypeName = "Test.CAD.AssemblyStructure";
             pQuerySpec_1.Fields[0].AddSteps[0].RelDirection =
-                RelDirection.Destination;
-            pQuerySpec_1.Fields[0].ItemType = FindItemType.Self;
-            pQuerySpec_1.Fields[0].FieldType = FindFieldType.SelfObjectId;
+                RelDirection.Forward;
+            pQuerySpec_1.Fields[0].ItemType = FindItemType.Object;
+            pQuerySpec_1.Fields[0].FieldType = FindFieldType.Id;
             pQuerySpec_1.Fields[0].AttrDefDeclTypeName = "";
             pQuerySpec_1.Fields[0].AttrDefName = "";
             pQuerySpec_1.Fields[0].Qualifications = null;
@@ -287,24 +287,24 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pQuerySpec.Fields.Add(new FindField());
             pQuerySpec.Fields[0].Name =
                 "RevisionId";
-            pQuerySpec.Fields[0].ItemType = FindItemType.Self;
-            pQuerySpec.Fields[0].FieldType = FindFieldType.SelfObjectId;
+            pQuerySpec.Fields[0].ItemType = FindItemType.Object;
+            pQuerySpec.Fields[0].FieldType = FindFieldType.Id;
             pQuerySpec.Fields[0].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[0].AttrDefName = "";
             pQuerySpec.Fields[0].Qualifications = null;
             pQuerySpec.Fields.Add(new FindField());
             pQuerySpec.Fields[1].Name =
                 "RevisionName";
-            pQuerySpec.Fields[1].ItemType = FindItemType.Self;
-            pQuerySpec.Fields[1].FieldType = FindFieldType.SelfObjectName;
+            pQuerySpec.Fields[1].ItemType = FindItemType.Object;
+            pQuerySpec.Fields[1].FieldType = FindFieldType.Name;
             pQuerySpec.Fields[1].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[1].AttrDefName = "";
             pQuerySpec.Fields[1].Qualifications = null;
             pQuerySpec.Fields.Add(new FindField());
             pQuerySpec.Fields[2].Name =
                 "RevisionType";
-            pQuerySpec.Fields[2].ItemType = FindItemType.Self;
-            pQuerySpec.Fields[2].FieldType = FindFieldType.SelfObjectType;
+            pQuerySpec.Fields[2].ItemType = FindItemType.Object;
+            pQuerySpec.Fields[2].FieldType = FindFieldType.TypeName;
             pQuerySpec.Fields[2].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[2].AttrDefName = "";
             pQuerySpec.Fields[2].Qualifications = null;
@@ -480,7 +480,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pQuerySpec.IsCount = false;
             pQuerySpec.IsPaged = false;
             pQuerySpec.IsDistinct = false;
-            pQuerySpec.AnchorType = ExpandAnchorType.Self;
+            pQuerySpec.AnchorType = ExpandAnchorType.Any;
             pQuerySpec.CheckAuthorization = false;
             pQuerySpec.AuthorizationTarget = AuthorizedItemType.Object;
             pQuerySpec.CheckQualifications.AddRange(new string[] {  });
@@ -489,7 +489,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // Create steps
             pQuerySpec.Steps.Add(new ExpandStep());
             pQuerySpec.Steps[0].RelTypeName = "Test.CAD.AssemblyStructure";
-            pQuerySpec.Steps[0].RelDirection = RelDirection.Destination;
+            pQuerySpec.Steps[0].RelDirection = RelDirection.Forward;
             pQuerySpec.Steps[0].IsObjTypeRelevant = false;
             pQuerySpec.Steps[0].ObjTypeName = "";
             // Position sorting on the step is off; row order comes only from the ComponentOrder
@@ -499,13 +499,13 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // Create constraints
             pQuerySpec.Steps[0].Constraints.Add(new ExpandConstraint());
             pQuerySpec.Steps[0].Constraints[0].Name = "";
-            pQuerySpec.Steps[0].Constraints[0].ItemType = ExpandItemType.Self;
+            pQuerySpec.Steps[0].Constraints[0].ItemType = ExpandItemType.Object;
             pQuerySpec.Steps[0].Constraints[0].FieldType =
-                ExpandFieldType.RelationshipReferences;
+                ExpandFieldType.TypeId;
             pQuerySpec.Steps[0].Constraints[0].AttrDefDeclTypeName = "";
             pQuerySpec.Steps[0].Constraints[0].AttrDefName = "";
             pQuerySpec.Steps[0].Constraints[0].ConstraintType =
-                ExpandConstraintType.UserParameter;
+                ExpandConstraintType.TypeOf;
             pQuerySpec.Steps[0].Constraints[0].Parameter0Name = "componentTypeId";
             pQuerySpec.Steps[0].Constraints[0].Parameter1Name = "";
 
@@ -516,35 +516,35 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // StepRefIndex 0 ties every field to the first and only step.
             pQuerySpec.Fields[0].StepRefIndex = 0;
             pQuerySpec.Fields[0].ItemType = ExpandItemType.Relationship;
-            pQuerySpec.Fields[0].FieldType = ExpandFieldType.RelationshipOrder;
+            pQuerySpec.Fields[0].FieldType = ExpandFieldType.Position;
             pQuerySpec.Fields[0].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[0].AttrDefName = "";
             // Rows are sorted ascending by relationship order, so results come back in assembly
             // position order.
             pQuerySpec.Fields[0].SortPriority = 1;
-            pQuerySpec.Fields[0].SortOrder = SortOrder.Asc;
+            pQuerySpec.Fields[0].SortOrder = SortOrder.Ascending;
             pQuerySpec.Fields.Add(new ExpandField());
             pQuerySpec.Fields[1].Name =
                  "ComponentId";
             pQuerySpec.Fields[1].StepRefIndex = 0;
-            pQuerySpec.Fields[1].ItemType = ExpandItemType.Self;
-            pQuerySpec.Fields[1].FieldType = ExpandFieldType.SelfObjectId;
+            pQuerySpec.Fields[1].ItemType = ExpandItemType.Object;
+            pQuerySpec.Fields[1].FieldType = ExpandFieldType.Id;
             pQuerySpec.Fields[1].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[1].AttrDefName = "";
             pQuerySpec.Fields.Add(new ExpandField());
             pQuerySpec.Fields[2].Name =
                 "ComponentName";
             pQuerySpec.Fields[2].StepRefIndex = 0;
-            pQuerySpec.Fields[2].ItemType = ExpandItemType.Self;
-            pQuerySpec.Fields[2].FieldType = ExpandFieldType.SelfObjectName;
+            pQuerySpec.Fields[2].ItemType = ExpandItemType.Object;
+            pQuerySpec.Fields[2].FieldType = ExpandFieldType.Name;
             pQuerySpec.Fields[2].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[2].AttrDefName = "";
             pQuerySpec.Fields.Add(new ExpandField());
             pQuerySpec.Fields[3].Name =
                 "ComponentType";
             pQuerySpec.Fields[3].StepRefIndex = 0;
-            pQuerySpec.Fields[3].ItemType = ExpandItemType.Self;
-            pQuerySpec.Fields[3].FieldType = ExpandFieldType.SelfObjectType;
+            pQuerySpec.Fields[3].ItemType = ExpandItemType.Object;
+            pQuerySpec.Fields[3].FieldType = ExpandFieldType.TypeName;
             pQuerySpec.Fields[3].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[3].AttrDefName = "";
 
@@ -691,7 +691,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pQuerySpec.IsDistinct = false;
             pQuerySpec.ObjTypeName = "Test.CAD.AssemblyRevision";
             pQuerySpec.IsExactType = false;
-            pQuerySpec.Range = FindRange.All;
+            pQuerySpec.Range = FindRange.Global;
             pQuerySpec.CheckAuthorization = false;
             pQuerySpec.AuthorizationTarget = AuthorizedItemType.Object;
             pQuerySpec.CheckQualifications.AddRange(new string[] {  });
@@ -701,8 +701,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pQuerySpec.Fields.Add(new FindField());
             pQuerySpec.Fields[0].Name =
                 "Revision";
-            pQuerySpec.Fields[0].ItemType = FindItemType.Self;
-            pQuerySpec.Fields[0].FieldType = FindFieldType.SelfObject;
+            pQuerySpec.Fields[0].ItemType = FindItemType.Object;
+            pQuerySpec.Fields[0].FieldType = FindFieldType.Object;
             pQuerySpec.Fields[0].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[0].AttrDefName = "";
             pQuerySpec.Fields[0].Qualifications = null;
@@ -717,8 +717,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
                 "Test.CAD.AssemblyRevisions";
             pQuerySpec.Fields[1].AddSteps[0].RelDirection =
                 RelDirection.Reverse;
-            pQuerySpec.Fields[1].ItemType = FindItemType.Self;
-            pQuerySpec.Fields[1].FieldType = FindFieldType.SelfObject;
+            pQuerySpec.Fields[1].ItemType = FindItemType.Object;
+            pQuerySpec.Fields[1].FieldType = FindFieldType.Object;
             pQuerySpec.Fields[1].AttrDefDeclTypeName = "";
             pQuerySpec.Fields[1].AttrDefName = "";
             pQuerySpec.Fields[1].Qualifications = null;

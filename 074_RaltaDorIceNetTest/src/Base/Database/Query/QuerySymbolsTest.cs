@@ -77,7 +77,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             DropPrecompiledSql<ComponentsOfTypeQuery>();
 
             //Alleine BeginstÃ¼ck 7410().CAD.Master.StÃ¼ckliste()
-            string f1Id = Array.Find(ModelUtils.GetObjectsOfType(Repository, Repository.RootObjType, true, FindRange.ExactFolderTree, null),
+            string f1Id = Array.Find(ModelUtils.GetObjectsOfType(Repository, Repository.RootObjType, true, FindRange.Global, null),
                                     obj => obj.Name == "A1").Id;
 
             //BeginstÃ¼cke generischer FÃ¼gebaugruppenmaster.

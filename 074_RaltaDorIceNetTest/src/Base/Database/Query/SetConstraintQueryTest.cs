@@ -42,7 +42,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // number.
             query.IsPaged = false;
             query.IsCount = false;
-            query.Range = FindRange.ExactFolderTree;      //All folders
+            query.Range = FindRange.Global;      //All folders
             query.ObjTypeName = "Test.CAD.CADMaster";
             query.IsExactType = false;
             // Fields are addressed by index below, so the order of the Add calls fixes the column
@@ -122,7 +122,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 
             // Throws a NullReferenceException if the sample data has no object named A1, since
             // Array.Find then returns null.
-            string f1Id = Array.Find(ModelUtils.GetObjectsOfType(Repository, Repository.RootObjType, true, FindRange.ExactFolderTree, null),
+            string f1Id = Array.Find(ModelUtils.GetObjectsOfType(Repository, Repository.RootObjType, true, FindRange.Global, null),
                                    obj => obj.Name == "A1").Id;
 
             //Beginstuecke generischer Fuegebaugruppenmaster.

@@ -28,28 +28,28 @@ namespace RaltaDor.IceNet.Test.Base.Database.Utils
                 IAttrType at2_normal = Repository.CreateAttrType("P.AT2", "AT2 Normal", "", AttrValueType.String, "", "", package);
                 IAttrType at3_bulk = Repository.CreateAttrType("P.AT3_B", "AT3 Bulk", "", AttrValueType.String, "", "", package);
                 IAttrType at4_normal = Repository.CreateAttrType("P.AT4", "AT4 Normal", "", AttrValueType.String, "", "", package);
-                IAttrType at4_bulk = Repository.CreateAttrType("P.AT4_B", "AT4 Bulk No String", "", AttrValueType.Int32, "", "", package);
+                IAttrType at4_bulk = Repository.CreateAttrType("P.AT4_B", "AT4 Bulk No String", "", AttrValueType.Integer, "", "", package);
 
                 IObjType ot1 = Repository.CreateObjType("P.OT1", "OT1", "", false, package);
                 // RT1 runs from OT1 to OT1. Both ends are registered below, which lets the test
                 // relate an object to itself.
-                IRelType rt1 = Repository.CreateRelType("P.RT1", "R1 RelTable", "", "P.OT1", "P.OT1", Cardinality.number, Cardinality.number, false, false, package);
+                IRelType rt1 = Repository.CreateRelType("P.RT1", "R1 RelTable", "", "P.OT1", "P.OT1", Cardinality.C0_n, Cardinality.C0_n, false, false, package);
 
-                ot1.CreateAttrDef("A1", "A1", "", at1_normal).StorageType = AttrStorageType.normal;
-                ot1.CreateAttrDef("A1Bulk", "A2 Bulk", "", at1_bulk).StorageType = AttrStorageType.bulk;
-                ot1.CreateAttrDef("A2", "A2", "", at2_normal).StorageType = AttrStorageType.normal;
-                ot1.CreateAttrDef("A3Bulk", "A3 Bulk", "", at3_bulk).StorageType = AttrStorageType.bulk;
-                ot1.CreateAttrDef("A4", "A4", "", at4_normal).StorageType = AttrStorageType.normal;
-                ot1.CreateAttrDef("A4Bulk", "A4 Bulk", "", at4_bulk).StorageType = AttrStorageType.bulk;
+                ot1.CreateAttrDef("A1", "A1", "", at1_normal).StorageType = AttrStorageType.Standard;
+                ot1.CreateAttrDef("A1Bulk", "A2 Bulk", "", at1_bulk).StorageType = AttrStorageType.Bulk;
+                ot1.CreateAttrDef("A2", "A2", "", at2_normal).StorageType = AttrStorageType.Standard;
+                ot1.CreateAttrDef("A3Bulk", "A3 Bulk", "", at3_bulk).StorageType = AttrStorageType.Bulk;
+                ot1.CreateAttrDef("A4", "A4", "", at4_normal).StorageType = AttrStorageType.Standard;
+                ot1.CreateAttrDef("A4Bulk", "A4 Bulk", "", at4_bulk).StorageType = AttrStorageType.Bulk;
 
-                rt1.CreateAttrDef("A1", "A1", "", at1_normal).StorageType = AttrStorageType.normal;
-                rt1.CreateAttrDef("A1Bulk", "A2 Bulk", "", at1_bulk).StorageType = AttrStorageType.bulk;
-                rt1.CreateAttrDef("A2", "A2", "", at2_normal).StorageType = AttrStorageType.normal;
-                rt1.CreateAttrDef("A3Bulk", "A3 Bulk", "", at3_bulk).StorageType = AttrStorageType.bulk;
-                rt1.CreateAttrDef("A4", "A4", "", at4_normal).StorageType = AttrStorageType.normal;
-                rt1.CreateAttrDef("A4Bulk", "A4 Bulk", "", at4_bulk).StorageType = AttrStorageType.bulk;
-                rt1.AddObjType(ot1, Direction.start);
-                rt1.AddObjType(ot1, Direction.end);
+                rt1.CreateAttrDef("A1", "A1", "", at1_normal).StorageType = AttrStorageType.Standard;
+                rt1.CreateAttrDef("A1Bulk", "A2 Bulk", "", at1_bulk).StorageType = AttrStorageType.Bulk;
+                rt1.CreateAttrDef("A2", "A2", "", at2_normal).StorageType = AttrStorageType.Standard;
+                rt1.CreateAttrDef("A3Bulk", "A3 Bulk", "", at3_bulk).StorageType = AttrStorageType.Bulk;
+                rt1.CreateAttrDef("A4", "A4", "", at4_normal).StorageType = AttrStorageType.Standard;
+                rt1.CreateAttrDef("A4Bulk", "A4 Bulk", "", at4_bulk).StorageType = AttrStorageType.Bulk;
+                rt1.AddObjType(ot1, Direction.From);
+                rt1.AddObjType(ot1, Direction.To);
             });
         }
 

@@ -18,7 +18,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Vault
             {
                 // Each test needs a file-system vault named "Default", because the tests below
                 // look it up by that name.
-                Repository.CreateVault("Default", "Default", "", VaultType.FileSystem);
+                Repository.CreateVault("Default", "Default", "", VaultType.FileVault);
             });
         }
 

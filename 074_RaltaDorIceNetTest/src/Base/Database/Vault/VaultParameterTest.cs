@@ -21,7 +21,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Vault
         {
             Repository.ExecuteTransaction(delegate()
             {
-                Repository.CreateVault("Default", "Default", "", Core.Database.VaultType.Default);
+                Repository.CreateVault("Default", "Default", "", Core.Database.VaultType.DatabaseVault);
             });
         }
 

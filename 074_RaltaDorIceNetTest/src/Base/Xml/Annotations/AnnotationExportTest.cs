@@ -51,7 +51,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml.Annotations
             IObjType pOTAnnotation = m_pRepository.CreateObjType("P.OT1", "OT1", "", false, pPackage);
             IAttrDef pADName = pOTAnnotation.CreateAttrDef("AD1", "AD1", "", pATName);
             IRelType pRelTypeName = m_pRepository.CreateRelType("P.RT1", "RT1", "", "", "",
-                Cardinality.ZeroOrMany, Cardinality.ZeroOrMany, false, false, pPackage);
+                Cardinality.C0_n, Cardinality.C0_n, false, false, pPackage);
             IRelAttrDef pRelAttrDef = pRelTypeName.CreateAttrDef("RA1", "RA1", "", pATName);
 
             IObjType pAnnotationType = m_pRepository.CreateObjType("P.AOT1", "AOT1", "", false, pPackage);
@@ -165,7 +165,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml.Annotations
             // setup model 
             IPackage pPackage = m_pRepository.CreatePackage("P", "P", "", "1.0.0.0");
             IObjType pOTAnnotation = m_pRepository.CreateObjType("P.OT1", "OT1", "", false, pPackage);
-            IAttrType pATBool = m_pRepository.CreateAttrType("P.ATB", "ATB", "", AttrValueType.Boolean, "",
+            IAttrType pATBool = m_pRepository.CreateAttrType("P.ATB", "ATB", "", AttrValueType.Bool, "",
                 "", pPackage);
             IAttrType pATDateTime = m_pRepository.CreateAttrType("P.ATD", "ATD", "", AttrValueType.DateTime, "",
                 "", pPackage);
@@ -255,7 +255,7 @@ namespace RaltaDor.IceNet.Test.Base.Xml.Annotations
             // setup model 
             IPackage pPackage = m_pRepository.CreatePackage("P", "P", "", "1.0.0.0");
             IObjType pOTAnnotation = m_pRepository.CreateObjType("P.OT1", "OT1", "", false, pPackage);
-            IAttrType pATBool = m_pRepository.CreateAttrType("P.ATB", "ATB", "", AttrValueType.Boolean, "",
+            IAttrType pATBool = m_pRepository.CreateAttrType("P.ATB", "ATB", "", AttrValueType.Bool, "",
                 "", pPackage);
             IAttrType pATDateTime = m_pRepository.CreateAttrType("P.ATD", "ATD", "", AttrValueType.DateTime, "",
                 "", pPackage);

@@ -47,15 +47,15 @@ namespace RaltaDor.IceNet.Test.Base.Xml.Annotations
 			var pOT1 = m_pRepository.CreateObjType("P.OT1", "OT1", "", false, pPackage);
 			var pAD1 = pOT1.CreateAttrDef("AD1", "AD1", "", pAT1);
 
-			var pRT1 = m_pRepository.CreateRelType("P.RT1", "RT1", "", "", "", Cardinality.zero_to_many, Cardinality.zero_to_many, false, false, pPackage);
+			var pRT1 = m_pRepository.CreateRelType("P.RT1", "RT1", "", "", "", Cardinality.C0_n, Cardinality.C0_n, false, false, pPackage);
 			var pRA1 = pRT1.CreateAttrDef("RA1", "RA1", "", pAT1);
 
 			// Setup an annotation type and add annotations of all supported types.
 			// Create attribute types for all attribute types/storage types. String type regular attribute is created before and reused.
-			var pATB = m_pRepository.CreateAttrType("P.ATB", "ATB", "", AttrValueType.Boolean, "", "", pPackage);
-			var pATD = m_pRepository.CreateAttrType("P.ATD", "ATD", "", AttrValueType.Date, "", "", pPackage);
+			var pATB = m_pRepository.CreateAttrType("P.ATB", "ATB", "", AttrValueType.Bool, "", "", pPackage);
+			var pATD = m_pRepository.CreateAttrType("P.ATD", "ATD", "", AttrValueType.DateTime, "", "", pPackage);
 			var pATE = m_pRepository.CreateAttrType("P.ATE", "ATE", "", AttrValueType.Enum, "", "", pPackage);
-			var pATI = m_pRepository.CreateAttrType("P.ATI", "ATI", "", AttrValueType.Int, "", "", pPackage);
+			var pATI = m_pRepository.CreateAttrType("P.ATI", "ATI", "", AttrValueType.Integer, "", "", pPackage);
 			var pATR = m_pRepository.CreateAttrType("P.ATR", "ATR", "", AttrValueType.Real, "", "", pPackage);
 			var pATS = m_pRepository.CreateAttrType("P.ATS", "ATS", "", AttrValueType.String, "", "", pPackage);
 
@@ -223,10 +223,10 @@ namespace RaltaDor.IceNet.Test.Base.Xml.Annotations
 			var pOT = m_pRepository.CreateObjType("P.OT1", "OT1", "", false, pPackage);
 
 			// AttrTypes are actually irrelevant here.
-			var pATB = m_pRepository.CreateAttrType("P.ATB", "ATB", "", AttrValueType.Boolean, "", "", pPackage);
-			var pATD = m_pRepository.CreateAttrType("P.ATD", "ATD", "", AttrValueType.Date, "", "", pPackage);
+			var pATB = m_pRepository.CreateAttrType("P.ATB", "ATB", "", AttrValueType.Bool, "", "", pPackage);
+			var pATD = m_pRepository.CreateAttrType("P.ATD", "ATD", "", AttrValueType.DateTime, "", "", pPackage);
 			var pATE = m_pRepository.CreateAttrType("P.ATE", "ATE", "", AttrValueType.Enum, "", "", pPackage);
-			var pATI = m_pRepository.CreateAttrType("P.ATI", "ATI", "", AttrValueType.Int, "", "", pPackage);
+			var pATI = m_pRepository.CreateAttrType("P.ATI", "ATI", "", AttrValueType.Integer, "", "", pPackage);
 			var pATR = m_pRepository.CreateAttrType("P.ATR", "ATR", "", AttrValueType.Real, "", "", pPackage);
 			var pATS = m_pRepository.CreateAttrType("P.ATS", "ATS", "", AttrValueType.String, "", "", pPackage);
 
@@ -315,10 +315,10 @@ namespace RaltaDor.IceNet.Test.Base.Xml.Annotations
 			var pOT1 = m_pRepository.CreateObjType("P.OT1", "OT1", "", false, pPackage);
 
 			// AttrTypes are actually irrelevant here.
-			var pATB = m_pRepository.CreateAttrType("P.ATB", "ATB", "", AttrValueType.Boolean, "", "", pPackage);
-			var pATD = m_pRepository.CreateAttrType("P.ATD", "ATD", "", AttrValueType.Date, "", "", pPackage);
+			var pATB = m_pRepository.CreateAttrType("P.ATB", "ATB", "", AttrValueType.Bool, "", "", pPackage);
+			var pATD = m_pRepository.CreateAttrType("P.ATD", "ATD", "", AttrValueType.DateTime, "", "", pPackage);
 			var pATE = m_pRepository.CreateAttrType("P.ATE", "ATE", "", AttrValueType.Enum, "", "", pPackage);
-			var pATI = m_pRepository.CreateAttrType("P.ATI", "ATI", "", AttrValueType.Int, "", "", pPackage);
+			var pATI = m_pRepository.CreateAttrType("P.ATI", "ATI", "", AttrValueType.Integer, "", "", pPackage);
 			var pATR = m_pRepository.CreateAttrType("P.ATR", "ATR", "", AttrValueType.Real, "", "", pPackage);
 			var pATS = m_pRepository.CreateAttrType("P.ATS", "ATS", "", AttrValueType.String, "", "", pPackage);
 

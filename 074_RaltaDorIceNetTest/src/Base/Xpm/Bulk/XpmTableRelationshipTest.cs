@@ -50,7 +50,7 @@ namespace RaltaDor.IceNet.Test.Base.Xpm.Bulk
                 Repository.CreateAttrType(
                     "RaltaDor.ICR.PositionCoordinate",
                     "Position Coordinate", "",
-                    AttrValueType.Double,
+                    AttrValueType.Real,
                     "", "", pPackage);
 
                 // REL TYPES
@@ -60,7 +60,7 @@ namespace RaltaDor.IceNet.Test.Base.Xpm.Bulk
                     "RaltaDor.ICR.BookingGpsData",
                     "GPS Data", "Tracks GPS Data during vehicle usage", "",
                     "",
-                    Cardinality.ManyMany, Cardinality.ManyMany,
+                    Cardinality.C0_n, Cardinality.C0_n,
                     false, false, pPackage);
 
                 // The booking is added both as From and To, because CreateBooking links each

@@ -71,7 +71,7 @@ namespace RaltaDor.IceNet.Web.Admin.UI.Controls
 
 			var container = new WebControl(HtmlTextWriterTag.Div);
 			// A new or Removed vault gets only the details table.
-			if (this.Vault != null && this.Vault.VaultType != VaultType.Removed)
+			if (this.Vault != null && this.Vault.VaultType != VaultType.DatabaseVault)
 			{
 				this.BuildFileVaultProtocol(container);
 				this.Controls.Add(AddPanel(container, IceNetTexts.VaultProtocol));
@@ -94,7 +94,7 @@ namespace RaltaDor.IceNet.Web.Admin.UI.Controls
 			// The dropdown value is matched against the enum names. When nothing matches, the type
 			// stays Removed.
 			var values = Enum.GetValues(typeof(VaultType)).Cast<VaultType>();
-			var vaultType = VaultType.Removed;
+			var vaultType = VaultType.DatabaseVault;
 			foreach (var value in values)
 			{
 				if (vaultTypefield.SelectedValue == value.ToString())
@@ -214,11 +214,11 @@ namespace RaltaDor.IceNet.Web.Admin.UI.Controls
 			container.Controls.Add(this.protocolselection);
 
 			var container2 = new WebControl(HtmlTextWriterTag.Div);
-			if (this.Vault != null && this.Vault.VaultType != VaultType.Removed)
+			if (this.Vault != null && this.Vault.VaultType != VaultType.DatabaseVault)
 			{
 				// A crypto vault cannot switch to the simple or ice protocol, and every other type
 				// cannot switch to crypto.
-				if (Vault.VaultType == VaultType.CryptoVaultserver)
+				if (Vault.VaultType == VaultType.CryptoVault)
 				{
 					protocolselection.Items.FindByValue("simple").Enabled = false;
 					protocolselection.Items.FindByValue("ice").Enabled = false;
@@ -232,15 +232,15 @@ namespace RaltaDor.IceNet.Web.Admin.UI.Controls
 				// Detection needs both the vault type and the exact factory name. For example, a
 				// Vaultserver with no ProtocolFactory but a BasePath parameter is "simple". Any
 				// other non-empty factory is "custom", and everything else is "without".
-				if (this.Vault.VaultType == VaultType.Vaultserver && protocolFactory == "RaltaDor.IceNet.Domain.VaultServer.IceNetVaultProtocolFactory,RaltaDor.IceNet.Domain")
+				if (this.Vault.VaultType == VaultType.FileVault && protocolFactory == "RaltaDor.IceNet.Domain.VaultServer.IceNetVaultProtocolFactory,RaltaDor.IceNet.Domain")
 					param = "ice";
-				else if (this.Vault.VaultType == VaultType.CryptoVaultserver && protocolFactory == "RaltaDor.IceNet.Domain.VaultServer.CryptoVaultProtocolFactory,RaltaDor.IceNet.Domain")
+				else if (this.Vault.VaultType == VaultType.CryptoVault && protocolFactory == "RaltaDor.IceNet.Domain.VaultServer.CryptoVaultProtocolFactory,RaltaDor.IceNet.Domain")
 					param = "crypto";
-				else if (this.Vault.VaultType == VaultType.Vaultserver && protocolFactory == "RaltaDor.IceNet.Cloud.AwsS3.AwsS3VaultProtocolFactory,RaltaDor.IceNet.Cloud.AwsS3")
+				else if (this.Vault.VaultType == VaultType.FileVault && protocolFactory == "RaltaDor.IceNet.Cloud.AwsS3.AwsS3VaultProtocolFactory,RaltaDor.IceNet.Cloud.AwsS3")
 					param = "awss3";
-				else if (this.Vault.VaultType == VaultType.Vaultserver && protocolFactory == "RaltaDor.IceNet.Cloud.AzureBlob.AzureBlobVaultProtocolFactory,RaltaDor.IceNet.Cloud.AzureBlob")
+				else if (this.Vault.VaultType == VaultType.FileVault && protocolFactory == "RaltaDor.IceNet.Cloud.AzureBlob.AzureBlobVaultProtocolFactory,RaltaDor.IceNet.Cloud.AzureBlob")
 					param = "azureBlob";
-				else if (this.Vault.VaultType == VaultType.Vaultserver && protocolFactory == null && 
+				else if (this.Vault.VaultType == VaultType.FileVault && protocolFactory == null && 
 					parameters.Any(p => p.Name == "BasePath"))
 					param = "simple";
 				else if (!String.IsNullOrEmpty(protocolFactory))

@@ -49,7 +49,7 @@ namespace RaltaDor.IceNet.Web.Admin.UI.Controls
             // vault type stops the control from being built.
             switch (Vault.VaultType)
             {
-                case VaultType.IceVault:
+                case VaultType.FileVault:
                     _protocolFactory = "RaltaDor.IceNet.Domain.VaultServer.IceNetVaultProtocolFactory,RaltaDor.IceNet.Domain";
                     break;
                 case VaultType.CryptoVault:

@@ -125,7 +125,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     CreateDescriptionElement(xeAttrTypeNode, "Description", attrType.Description);
 
                     // enum values
-                    if (attrType.ValueType == AttrValueType.AttrValueTypeEnumeration)
+                    if (attrType.ValueType == AttrValueType.Enum)
                     {
                         foreach (string strValue in attrType.GetEnumValues())
                         {
@@ -230,7 +230,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
                         // "StorageType" is omitted for in-object storage. On import a missing
                         // attribute means AttrStorageTypeInObject.
-                        if (attrDef.StorageType != AttrStorageType.AttrStorageTypeInObject)
+                        if (attrDef.StorageType != AttrStorageType.Standard)
                         {
                             xeAttribute.SetAttribute("StorageType", XmlConvert.AttrStorageTypeMd2Xm(attrDef.StorageType));
                         }
@@ -272,7 +272,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     XmlElement xeObjTypesFrom = xdoc.CreateElement("ObjTypesFrom");
                     xeRelType.AppendChild(xeObjTypesFrom);
 
-                    IObjType[] aObjTypesFrom = relType.GetRelatedTypes(Direction.DirectionFrom);
+                    IObjType[] aObjTypesFrom = relType.GetRelatedTypes(Direction.From);
                     System.Array.Sort(aObjTypesFrom, new ObjTypeComparer());     // sort by name
 
                     foreach (IObjType objType in aObjTypesFrom)
@@ -289,7 +289,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     XmlElement xeObjTypesTo = xdoc.CreateElement("ObjTypesTo");
                     xeRelType.AppendChild(xeObjTypesTo);
 
-                    IObjType[] aObjTypesTo = relType.GetRelatedTypes(Direction.DirectionTo);
+                    IObjType[] aObjTypesTo = relType.GetRelatedTypes(Direction.To);
                     System.Array.Sort(aObjTypesTo, new ObjTypeComparer());     // sort by name
 
                     foreach (IObjType objType in aObjTypesTo)
@@ -321,7 +321,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                         // AttrDef.Description
                         CreateDescriptionElement(xeAttribute, "Description", attrDef.Description);
 
-                        if (attrDef.StorageType != AttrStorageType.AttrStorageTypeInObject)
+                        if (attrDef.StorageType != AttrStorageType.Standard)
                         {
                             xeAttribute.SetAttribute("StorageType", XmlConvert.AttrStorageTypeMd2Xm(attrDef.StorageType));
                         }
@@ -671,7 +671,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     IAttrType attrTypeNode = _Repository.CreateAttrType(strAttrTypeName,
                         strAttrTypeDisplayName, strDescriptionAT, attrType, strUnit, strRangeSpec, pkg);
 
-                    if (attrType == AttrValueType.AttrValueTypeEnumeration)
+                    if (attrType == AttrValueType.Enum)
                     {
                         // add enumeration values
                         foreach (XmlElement xeEnumValue in xeAttrType.SelectNodes("EnumValue"))
@@ -732,7 +732,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                         string strAttrDefName = xeAttribute.GetAttribute("Name");
                         string strAttrDefDisplayName = xeAttribute.GetAttribute("DisplayName");
                         string strDescriptionAttr = ExtractDescription(xeAttribute, "Description", xeAttribute.GetAttribute("Description"));
-                        AttrStorageType storageType = xeAttribute.HasAttribute("StorageType") ? XmlConvert.AttrStorageTypeXm2Md(xeAttribute.GetAttribute("StorageType")) : AttrStorageType.AttrStorageTypeInObject;
+                        AttrStorageType storageType = xeAttribute.HasAttribute("StorageType") ? XmlConvert.AttrStorageTypeXm2Md(xeAttribute.GetAttribute("StorageType")) : AttrStorageType.Standard;
                         string strAttrTypeName = xeAttribute.GetAttribute("AttrTypeRef");
                         IAttrType attrType = this._Repository.GetAttrTypeByName(strAttrTypeName);
 
@@ -740,7 +740,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                             strAttrDefDisplayName, strDescriptionAttr, attrType);
 
                         // storage type
-                        if (storageType != AttrStorageType.AttrStorageTypeInObject)
+                        if (storageType != AttrStorageType.Standard)
                         {
                             attrDef.StorageType = storageType;
                         }
@@ -817,7 +817,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                         "ObjTypesFrom/ObjTypeRef"))
                     {
                         IObjType objType = this._Repository.GetObjTypeByName(xeRelObjTypeFrom.GetAttribute("Name"));
-                        relType.AddObjType(objType, Direction.DirectionFrom);
+                        relType.AddObjType(objType, Direction.From);
                     }
 
                     // object types to
@@ -825,7 +825,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                         "ObjTypesTo/ObjTypeRef"))
                     {
                         IObjType objType = this._Repository.GetObjTypeByName(xeRelObjTypeTo.GetAttribute("Name"));
-                        relType.AddObjType(objType, Direction.DirectionTo);
+                        relType.AddObjType(objType, Direction.To);
                     }
 
                     #region Attribute Definitions
@@ -836,7 +836,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                         string strAttrDefName = xeAttribute.GetAttribute("Name");
                         string strAttrDefDisplayName = xeAttribute.GetAttribute("DisplayName");
                         string strDescriptionAttr = ExtractDescription(xeAttribute, "Description", xeAttribute.GetAttribute("Description"));
-                        AttrStorageType storageType = xeAttribute.HasAttribute("StorageType") ? XmlConvert.AttrStorageTypeXm2Md(xeAttribute.GetAttribute("StorageType")) : AttrStorageType.AttrStorageTypeInObject;
+                        AttrStorageType storageType = xeAttribute.HasAttribute("StorageType") ? XmlConvert.AttrStorageTypeXm2Md(xeAttribute.GetAttribute("StorageType")) : AttrStorageType.Standard;
                         string strAttrTypeName = xeAttribute.GetAttribute("AttrTypeRef");
                         IAttrType attrType = this._Repository.GetAttrTypeByName(strAttrTypeName);
 
@@ -844,7 +844,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                             strAttrDefDisplayName, strDescriptionAttr, attrType);
 
                         // storage type
-                        if (storageType != AttrStorageType.AttrStorageTypeInObject)
+                        if (storageType != AttrStorageType.Standard)
                         {
                             attrDef.StorageType = storageType;
                         }

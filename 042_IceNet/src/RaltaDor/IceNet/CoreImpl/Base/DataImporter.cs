@@ -74,12 +74,12 @@ namespace RaltaDor.IceNet.CoreImpl.Base {
             // 5, 9.
             foreach (var lEntry in this.mRelationshipIndexToDict) {
             	lEntry.Value.Sort((pX, pY) => pX.Item2.CompareTo(pY.Item2));
-            	lEntry.Key.Item1.SetRelationshipIndices(RelDirection.ToTarget,
+            	lEntry.Key.Item1.SetRelationshipIndices(RelDirection.Forward,
             		lEntry.Value.Select(pX => pX.Item1).ToArray());
             }
             foreach (var lEntry in this.mRelationshipIndexFromDict) {
             	lEntry.Value.Sort((pX, pY) => pX.Item2.CompareTo(pY.Item2));
-            	lEntry.Key.Item1.SetRelationshipIndices(RelDirection.FromSource,
+            	lEntry.Key.Item1.SetRelationshipIndices(RelDirection.Reverse,
             		lEntry.Value.Select(pX => pX.Item1).ToArray());
             }
 		}

@@ -368,7 +368,7 @@ public static class DbHelper
 
   static internal void _GetTransitiveMemberTeamIdsRecursive(IDatabase pDatabase, string partyId, List<string> teamIds)
   {
-    pDatabase.PartyGetList(PartyRole.IsMemberIn, partyId, out PartyRecord[] teamRecords);
+    pDatabase.PartyGetList(PartyRole.Super, partyId, out PartyRecord[] teamRecords);
     foreach (PartyRecord teamRecord in teamRecords)
     {
       // List.Contains is linear, so the cost grows with the square of the team count. It also

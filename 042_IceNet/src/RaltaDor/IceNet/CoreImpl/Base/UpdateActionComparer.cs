@@ -47,15 +47,15 @@ internal class UpdateActionComparer : IComparer<MainTypeAnalysisKey>
         {
             return 0;
         }
-        if (a.UpdateAction == PIN.Remove)
+        if (a.UpdateAction == PIN.Delete)
         {
             return -1;
         }
-        if (a.UpdateAction == PIN.Change && b.UpdateAction != PIN.Remove)
+        if (a.UpdateAction == PIN.Update && b.UpdateAction != PIN.Delete)
         {
             return -1;
         }
-        if (a.UpdateAction == PIN.Extend && b.UpdateAction != PIN.Remove && b.UpdateAction != PIN.Change)
+        if (a.UpdateAction == PIN.Add && b.UpdateAction != PIN.Delete && b.UpdateAction != PIN.Update)
         {
             return -1;
         }

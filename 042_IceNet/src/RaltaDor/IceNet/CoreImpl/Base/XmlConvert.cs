@@ -131,13 +131,13 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             {
                 case Cardinality.Aggregation:
                     strCard = "Aggregation"; break;
-                case Cardinality.One:
+                case Cardinality.C1:
                     strCard = "1"; break;
-                case Cardinality.ZeroOrOne:
+                case Cardinality.C0_1:
                     strCard = "0..1"; break;
-                case Cardinality.ZeroOrN:
+                case Cardinality.C0_n:
                     strCard = "0..n"; break;
-                case Cardinality.OneOrN:
+                case Cardinality.C1_n:
                     strCard = "1..n"; break;
                 default: throw ExceptionHelper.CreateRuntimeError1001(null, "XmlConvert.CardinalityMd2Xm mismatch");
             }
@@ -146,7 +146,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
         public static Cardinality CardinalityXm2Md(string card)
         {
-            var c = Cardinality.One;
+            var c = Cardinality.C1;
 
             switch (card)
             {
@@ -154,16 +154,16 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     c = Cardinality.Aggregation;
                     break;
                 case "1":
-                    c = Cardinality.One;
+                    c = Cardinality.C1;
                     break;
                 case "0..1":
-                    c = Cardinality.ZeroOrOne;
+                    c = Cardinality.C0_1;
                     break;
                 case "0..n":
-                    c = Cardinality.ZeroOrN;
+                    c = Cardinality.C0_n;
                     break;
                 case "1..n":
-                    c = Cardinality.OneOrN;
+                    c = Cardinality.C1_n;
                     break;
                 default:
                     throw ExceptionHelper.CreateXmlError1400(null, "XmlConvert.CardinalityXm2Md error: invalid cardinality string [" + card + "].");

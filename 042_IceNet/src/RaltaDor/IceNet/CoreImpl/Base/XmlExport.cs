@@ -353,7 +353,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     // attributes then overwrite their entries. Any attribute the XML omits is
                     // therefore cleared instead of keeping its old value.
                     var lAttrValueMap = lAnnotationObject.ObjType.GetAttrDefs(true)
-                        .Where(pAttrDef => pAttrDef.StorageType != AttrStorageType.bdsoStoredInModel)
+                        .Where(pAttrDef => pAttrDef.StorageType != AttrStorageType.Table)
                         .ToDictionary(pAttrDef => pAttrDef.Id, pAttrDef => new AttrValue(pAttrDef, null, false));
 
                     foreach (AttrValue lAttrValue in ParseAttributes(lXmlAnnotation))
@@ -679,7 +679,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
                     // Every attribute definition not stored in the model gets a line, and omitted
                     // ones are set to null. This mirrors the clearing done in UpdateAnnotations.
-                    foreach (var lObjAttrDef in Repository.GetObjTypeByName(lTypeName).GetAttrDefs(true).Where(a => a.StorageType != AttrStorageType.bdsoStoredInModel))
+                    foreach (var lObjAttrDef in Repository.GetObjTypeByName(lTypeName).GetAttrDefs(true).Where(a => a.StorageType != AttrStorageType.Table))
                     {
                         var lTypeName2 = lObjAttrDef.ObjType.Name;
                         var lAttrDefName = lObjAttrDef.Name;

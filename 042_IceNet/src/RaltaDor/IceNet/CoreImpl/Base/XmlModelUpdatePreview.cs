@@ -196,15 +196,15 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 if (vAttrTypeAnalyzeKey.packageName != packageName) continue;
                 var vAnalysisResult = mAnalyzer.GetAnalysisResult(ModelItemType.AttrType, packageName, pAttrTypeName);
                 XmlElement xeAttrTypeCfg = mAnalyzer.GetMainTypeElement(ModelItemType.AttrType, packageName, pAttrTypeName);
-                if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.CreateMainType && vAnalysisResult.ActionAllowed)
+                if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.Add && vAnalysisResult.ActionAllowed)
                 {
                     GenerateCreateAttrType(xeAttrTypeCfg);
                 }
-                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.ModifyMainType && vAnalysisResult.ActionAllowed)
+                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.Update && vAnalysisResult.ActionAllowed)
                 {
                     GenerateUpdateAttrType(xeAttrTypeCfg);
                 }
-                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.MoveMainType && vAnalysisResult.ActionAllowed)
+                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.Renamed && vAnalysisResult.ActionAllowed)
                 {
                     // For a move, the configuration is re-read with GetRenameTargetElement and the target key with
                     // GetRenameTarget. The key's packageName is the destination package, not the package
@@ -218,7 +218,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     // without one makes the index 1 lookup throw IndexOutOfRangeException.
                     AddFormattedLine(true, 3, "Repository.GetAttrTypeByName(\"{0}\").Name = \"{1}.{2}\";", pAttrTypeName, key.packageName, pAttrTypeName.Split(Convert.ToChar("."))[1]);
                 }
-                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.DeleteMainType && vAnalysisResult.ActionAllowed)
+                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.Delete && vAnalysisResult.ActionAllowed)
                 {
                     AddFormattedLine(true, 3, "Repository.GetAttrTypeByName(\"{0}\").Destroy();", pAttrTypeName);
                 }
@@ -243,12 +243,12 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 if (vObjTypeAnalyzeKey.packageName != packageName) continue;
                 var vAnalysisResult = mAnalyzer.GetAnalysisResult(ModelItemType.ObjType, packageName, pObjTypeName);
                 XmlElement xeObjTypeCfg = mAnalyzer.GetMainTypeElement(ModelItemType.ObjType, packageName, pObjTypeName);
-                if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.CreateMainType && vAnalysisResult.ActionAllowed)
+                if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.Add && vAnalysisResult.ActionAllowed)
                 {
                     GenerateCreateObjType(xeObjTypeCfg);
                     cnIntermediateObjectTypeUpdateNoes.Add(xeObjTypeCfg);
                 }
-                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.MoveMainType && vAnalysisResult.ActionAllowed)
+                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.Renamed && vAnalysisResult.ActionAllowed)
                 {
                     MainTypeAnalysisKey key = mAnalyzer.GetRenameTarget(ModelItemType.ObjType, packageName, pObjTypeName);
                     // The object type is moved and renamed first. GenerateUpdateObjType is then
@@ -259,11 +259,11 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     xeObjTypeCfg = mAnalyzer.GetRenameTargetElement(ModelItemType.ObjType, packageName, pObjTypeName);
                     GenerateUpdateObjType(xeObjTypeCfg);
                 }
-                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.ModifyMainType && vAnalysisResult.ActionAllowed)
+                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.Update && vAnalysisResult.ActionAllowed)
                 {
                     GenerateUpdateObjType(xeObjTypeCfg);
                 }
-                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.DeleteMainType && vAnalysisResult.ActionAllowed)
+                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.Delete && vAnalysisResult.ActionAllowed)
                 {
                     AddFormattedLine(true, 3, "Repository.GetObjTypeByName(\"{0}\").Destroy();", pObjTypeName);
                 }
@@ -293,21 +293,21 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 if (vRelTypeAnalyzeKey.packageName != packageName) continue;
                 var vAnalysisResult = mAnalyzer.GetAnalysisResult(ModelItemType.RelType, packageName, pRelTypeName);
                 XmlElement xeRelTypeCfg = mAnalyzer.GetMainTypeElement(ModelItemType.RelType, packageName, pRelTypeName);
-                if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.CreateMainType && vAnalysisResult.ActionAllowed)
+                if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.Add && vAnalysisResult.ActionAllowed)
                 {
                     GenerateCreateRelType(xeRelTypeCfg);
                 }
-                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.MoveMainType && vAnalysisResult.ActionAllowed)
+                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.Renamed && vAnalysisResult.ActionAllowed)
                 {
                     MainTypeAnalysisKey key = mAnalyzer.GetRenameTarget(ModelItemType.RelType, packageName, pRelTypeName);
                     AddFormattedLine(true, 3, "Repository.GetRelTypeByName(\"{0}\").MoveToPackage(Repository.GetPackageByName(\"{1}\"));", pRelTypeName, key.packageName);
                     AddFormattedLine(true, 3, "Repository.GetRelTypeByName(\"{0}\").Name = \"{1}.{2}\";", pRelTypeName, key.packageName, pRelTypeName.Split(Convert.ToChar("."))[1]);
                 }
-                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.ModifyMainType && vAnalysisResult.ActionAllowed)
+                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.Update && vAnalysisResult.ActionAllowed)
                 {
                     GenerateUpdateRelType(xeRelTypeCfg);
                 }
-                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.DeleteMainType && vAnalysisResult.ActionAllowed)
+                else if (vAnalysisResult.UpdateAction == ModelUpdateAnalysisAction.Delete && vAnalysisResult.ActionAllowed)
                 {
                     AddFormattedLine(true, 3, "Repository.GetRelTypeByName(\"{0}\").Destroy();", pRelTypeName);
                 }
@@ -544,10 +544,10 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 string vAttributeDefDescription = GetElementOrAttributeText(xeaAttributeDefCfg, "Description", xeaAttributeDefCfg.GetAttribute("Description"));
                 AttrStorageType vAttributeDefStorageType = xeaAttributeDefCfg.HasAttribute("StorageType")
                     ? XmlConvert.AttrStorageTypeXm2Md(xeaAttributeDefCfg.GetAttribute("StorageType"))
-                    : AttrStorageType.Normal;
+                    : AttrStorageType.Standard;
                 string vAttributeDefAtrTypeName = xeaAttributeDefCfg.GetAttribute("AttrTypeRef");
 
-                if (vAttributeDefStorageType == AttrStorageType.Normal)
+                if (vAttributeDefStorageType == AttrStorageType.Standard)
                 {
                     AddFormattedLine(true, 3, "Repository.GetObjTypeByName(\"{0}\").CreateAttrDef(\"{1}\", \"{2}\", \"{3}\", Repository.GetAttrTypeByName(\"{4}\"));",
                         vObjTypeName, vAttributeDefName, vAttributeDefDisplayName, vAttributeDefDescription, vAttributeDefAtrTypeName);
@@ -613,7 +613,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     if (vAnalyzedType.mainTypeName == vSupertypeName)
                     {
                         var vAnalyzeResult = mAnalyzer.GetAnalysisResult(ModelItemType.ObjType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName);
-                        if (vAnalyzeResult.UpdateAction == ModelUpdateAnalysisAction.RenameMainType &&
+                        if (vAnalyzeResult.UpdateAction == ModelUpdateAnalysisAction.Rename &&
                             vAnalyzeResult.ActionAllowed)
                         {
                             vSupertypeName = mAnalyzer.GetRenameSource(ModelItemType.ObjType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName).mainTypeName;
@@ -643,7 +643,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 string vAttrdefDescription = GetElementOrAttributeText(xeaAttributeDefCfg, "Description", xeaAttributeDefCfg.GetAttribute("Description"));
                 AttrStorageType vAttributeDefStorageType = xeaAttributeDefCfg.HasAttribute("StorageType")
                     ? XmlConvert.AttrStorageTypeXm2Md(xeaAttributeDefCfg.GetAttribute("StorageType"))
-                    : AttrStorageType.Normal;
+                    : AttrStorageType.Standard;
                 string vAttrdefAtrTypeName = xeaAttributeDefCfg.GetAttribute("AttrTypeRef");
 
 
@@ -662,7 +662,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                         if (vCurrentAttrTypeName == vAnalyzedType.mainTypeName)
                         {
                             var vAnalyzeResult = mAnalyzer.GetAnalysisResult(ModelItemType.AttrType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName);
-                            if (vAnalyzeResult.UpdateAction == ModelUpdateAnalysisAction.MoveMainType &&
+                            if (vAnalyzeResult.UpdateAction == ModelUpdateAnalysisAction.Renamed &&
                                 vAnalyzeResult.ActionAllowed)
                             {
                                 vCurrentAttrTypeName = mAnalyzer.GetRenameTarget(ModelItemType.AttrType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName).mainTypeName;
@@ -686,7 +686,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     {
                         AddFormattedLine(true, 3, "Repository.GetObjTypeByName(\"{0}\").CreateAttrDef(\"{1}\", \"{2}\", \"{3}\", Repository.GetAttrTypeByName(\"{4}\"));",
                             vObjTypeName, vAttrdefName, vAttrdefDisplayName, vAttrdefDescription, vAttrdefAtrTypeName);
-                        if (vAttributeDefStorageType != AttrStorageType.Normal)
+                        if (vAttributeDefStorageType != AttrStorageType.Standard)
                         {
                             AddFormattedLine(true, 3, "Repository.GetObjTypeByName(\"{0}\").GetAttrDefByName(\"{1}\").StorageType = AttrStorageType.{2};",
                                 vObjTypeName, vAttrdefName, vAttributeDefStorageType.ToString());
@@ -785,13 +785,13 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
                 AttrStorageType vRelAttrTypeStorageType = xeRelAttrDef.HasAttribute("StorageType")
                     ? XmlConvert.AttrStorageTypeXm2Md(xeRelAttrDef.GetAttribute("StorageType"))
-                    : AttrStorageType.Normal;
+                    : AttrStorageType.Standard;
 
                 string vRelAttrTypeAtrTypeRef = xeRelAttrDef.GetAttribute("AttrTypeRef");
 
                 AddFormattedLine(true, 3, "Repository.GetRelTypeByName(\"{0}\").CreateAttrDef(\"{1}\", \"{2}\", \"{3}\", Repository.GetAttrTypeByName(\"{4}\"));",
                         vRelTypeName, vRelAttrTypeName, vRelAttrTypeDisplayName, vRelAttrTypeDescription, vRelAttrTypeAtrTypeRef);
-                if (vRelAttrTypeStorageType != AttrStorageType.Normal)
+                if (vRelAttrTypeStorageType != AttrStorageType.Standard)
                 {
                     AddFormattedLine(true, 3, "Repository.GetRelTypeByName(\"{0}\").GetAttrDefByName(\"{1}\").StorageType = AttrStorageType.{2};",
                         vRelTypeName, vRelAttrTypeName, vRelAttrTypeStorageType.ToString());
@@ -860,7 +860,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     if (strCurrnentTypeName == vAnalyzedType.mainTypeName)
                     {
                         var vAnalyzeResult = mAnalyzer.GetAnalysisResult(ModelItemType.ObjType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName);
-                        if (vAnalyzeResult.UpdateAction == ModelUpdateAnalysisAction.MoveMainType &&
+                        if (vAnalyzeResult.UpdateAction == ModelUpdateAnalysisAction.Renamed &&
                             vAnalyzeResult.ActionAllowed)
                         {
                             strCurrnentTypeName = mAnalyzer.GetRenameTarget(ModelItemType.ObjType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName).mainTypeName;
@@ -903,7 +903,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     if (strCurrnentTypeName == vAnalyzedType.mainTypeName)
                     {
                         var vAnalyzeResult = mAnalyzer.GetAnalysisResult(ModelItemType.ObjType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName);
-                        if (vAnalyzeResult.UpdateAction == ModelUpdateAnalysisAction.MoveMainType &&
+                        if (vAnalyzeResult.UpdateAction == ModelUpdateAnalysisAction.Renamed &&
                             vAnalyzeResult.ActionAllowed)
                         {
                             strCurrnentTypeName = mAnalyzer.GetRenameTarget(ModelItemType.ObjType, vAnalyzedType.packageName, vAnalyzedType.mainTypeName).mainTypeName;
@@ -942,7 +942,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
                 AttrStorageType vRelAttrTypeStorageType = incomingAttrRef.HasAttribute("StorageType")
                     ? XmlConvert.AttrStorageTypeXm2Md(incomingAttrRef.GetAttribute("StorageType"))
-                    : AttrStorageType.Normal;
+                    : AttrStorageType.Standard;
 
                 string vIncomingRelAttrTypeAtrTypeRef = incomingAttrRef.GetAttribute("AttrTypeRef");
 

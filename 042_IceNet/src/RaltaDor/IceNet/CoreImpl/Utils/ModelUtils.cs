@@ -246,11 +246,11 @@ namespace RaltaDor.IceNet.CoreImpl.Utils {
             }
             foreach (IRelType relType in pPackage.GetRelTypes())
             {
-                foreach (IObjType relObjType in relType.GetRelatedTypes(Direction.Outgoing))
+                foreach (IObjType relObjType in relType.GetRelatedTypes(Direction.From))
                 {
                     dependencies.Add(relObjType.Package);
                 }
-                foreach (IObjType relObjType in relType.GetRelatedTypes(Direction.Incoming))
+                foreach (IObjType relObjType in relType.GetRelatedTypes(Direction.To))
                 {
                     dependencies.Add(relObjType.Package);
                 }
@@ -330,12 +330,12 @@ namespace RaltaDor.IceNet.CoreImpl.Utils {
                         defaultVal = (System.Int64)0;
                         break;
                     }
-                case AttrValueType.Boolean:
+                case AttrValueType.Bool:
                     {
                         defaultVal = false;
                         break;
                     }
-                case AttrValueType.Double:
+                case AttrValueType.Real:
                     {
                         defaultVal = (double)0;
                         break;

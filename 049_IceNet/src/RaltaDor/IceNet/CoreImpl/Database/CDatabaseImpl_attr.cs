@@ -125,12 +125,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 // Character and DataObject share the string output. An unassigned value comes back
                 // as a default (empty string, false, 0, 0.0 or the minimum date), and
                 // isAttrValueAssigned tells it apart from a real value.
-                if (attrValueType == AttrValueType.Character || attrValueType == AttrValueType.DataObject)
+                if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.Enum)
                 {
                     attrValue = Convert.IsDBNull(pStrValue.Value) ? "" : (string)pStrValue.Value;
                     isAttrValueAssigned = !Convert.IsDBNull(pStrValue.Value);
                 }
-                else if (attrValueType == AttrValueType.Boolean)
+                else if (attrValueType == AttrValueType.Bool)
                 {
                     // A NULL integer yields false, and any non-zero stored value counts as true.
                     attrValue = !Convert.IsDBNull(pIntValue.Value) && ((long)pIntValue.Value != 0L);
@@ -141,7 +141,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                     attrValue = Convert.IsDBNull(pIntValue.Value) ? 0L : (long)pIntValue.Value;
                     isAttrValueAssigned = !Convert.IsDBNull(pIntValue.Value);
                 }
-                else if (attrValueType == AttrValueType.Float)
+                else if (attrValueType == AttrValueType.Real)
                 {
                     attrValue = Convert.IsDBNull(pRealValue.Value) ? 0.0 : (double)pRealValue.Value;
                     isAttrValueAssigned = !Convert.IsDBNull(pRealValue.Value);
@@ -202,7 +202,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                         AttrValueRecord attrValue = default(AttrValueRecord);
                         attrValue.ObjId = id;
                         attrValue.AttrDefId = reader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
-                        attrValue.ValueType = AttrValueType.Character;
+                        attrValue.ValueType = AttrValueType.String;
                         attrValue.AttrValue = reader.GetString(1);
                         attrValues.Add(attrValue);
                     }
@@ -226,7 +226,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                         AttrValueRecord attrValue = default(AttrValueRecord);
                         attrValue.ObjId = id;
                         attrValue.AttrDefId = reader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
-                        attrValue.ValueType = AttrValueType.Float;
+                        attrValue.ValueType = AttrValueType.Real;
                         attrValue.AttrValue = reader.GetDouble(1);
                         attrValues.Add(attrValue);
                     }
@@ -294,7 +294,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 // type are skipped.
                 foreach (AttrValueRecord attrValue in aAttrValues)
                 {
-                    if (attrValue.ValueType == AttrValueType.Character || attrValue.ValueType == AttrValueType.DataObject)
+                    if (attrValue.ValueType == AttrValueType.String || attrValue.ValueType == AttrValueType.Enum)
                     {
                         int _attrDefId = CSqlUtil.ToInt(attrValue.AttrDefId, CDatabase.ThrowInvalidAttrDefId);
                         idStr.Value = _id;
@@ -312,7 +312,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 SqlParameter valueInt = this.DbCreateParameter(stmtInt, "@value", xsbynebqtorl, 0L);
                 foreach (AttrValueRecord attrValue in aAttrValues)
                 {
-                    if (attrValue.ValueType == AttrValueType.Integer || attrValue.ValueType == AttrValueType.Boolean)
+                    if (attrValue.ValueType == AttrValueType.Integer || attrValue.ValueType == AttrValueType.Bool)
                     {
                         int _attrDefId = CSqlUtil.ToInt(attrValue.AttrDefId, CDatabase.ThrowInvalidAttrDefId);
                         idInt.Value = _id;
@@ -321,7 +321,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                         // ObjectGetAttrValue reads them back as true whenever the integer is
                         // non-zero. AttrValue must hold a bool for Boolean records and a long for
                         // Integer records, otherwise the cast or the parameter conversion fails.
-                        valueInt.Value = (attrValue.ValueType == AttrValueType.Boolean) ? ((bool)attrValue.AttrValue ? 1L : 0L) : attrValue.AttrValue; // convert boolean to int value!
+                        valueInt.Value = (attrValue.ValueType == AttrValueType.Bool) ? ((bool)attrValue.AttrValue ? 1L : 0L) : attrValue.AttrValue; // convert boolean to int value!
                         attrDefId = attrValue.AttrDefId;
                         stmtInt.ExecuteNonQuery();
                     }
@@ -332,7 +332,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 SqlParameter valueReal = this.DbCreateParameter(stmtReal, "@value", xsbynebqtorm, 0.0);
                 foreach (AttrValueRecord attrValue in aAttrValues)
                 {
-                    if (attrValue.ValueType == AttrValueType.Float)
+                    if (attrValue.ValueType == AttrValueType.Real)
                     {
                         int _attrDefId = CSqlUtil.ToInt(attrValue.AttrDefId, CDatabase.ThrowInvalidAttrDefId);
                         idReal.Value = _id;
@@ -424,7 +424,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 SqlParameter attrDefIdStr = this.DbCreateParameter(stmtStr, "@attrdefid", xsbynebqtoqi, -1);
                 foreach (AttrValueRecord attrValue in aAttrValues)
                 {
-                    if (attrValue.ValueType == AttrValueType.Character || attrValue.ValueType == AttrValueType.DataObject)
+                    if (attrValue.ValueType == AttrValueType.String || attrValue.ValueType == AttrValueType.Enum)
                     {
                         int _attrDefId = CSqlUtil.ToInt(attrValue.AttrDefId, CDatabase.ThrowInvalidAttrDefId);
                         idStr.Value = _id;
@@ -438,7 +438,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 SqlParameter attrDefIdInt = this.DbCreateParameter(stmtInt, "@attrdefid", xsbynebqtoqi, -1);
                 foreach (AttrValueRecord attrValue in aAttrValues)
                 {
-                    if (attrValue.ValueType == AttrValueType.Integer || attrValue.ValueType == AttrValueType.Boolean)
+                    if (attrValue.ValueType == AttrValueType.Integer || attrValue.ValueType == AttrValueType.Bool)
                     {
                         int _attrDefId = CSqlUtil.ToInt(attrValue.AttrDefId, CDatabase.ThrowInvalidAttrDefId);
                         idInt.Value = _id;
@@ -452,7 +452,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 SqlParameter attrDefIdReal = this.DbCreateParameter(stmtReal, "@attrdefid", xsbynebqtoqi, -1);
                 foreach (AttrValueRecord attrValue in aAttrValues)
                 {
-                    if (attrValue.ValueType == AttrValueType.Float)
+                    if (attrValue.ValueType == AttrValueType.Real)
                     {
                         int _attrDefId = CSqlUtil.ToInt(attrValue.AttrDefId, CDatabase.ThrowInvalidAttrDefId);
                         idReal.Value = _id;

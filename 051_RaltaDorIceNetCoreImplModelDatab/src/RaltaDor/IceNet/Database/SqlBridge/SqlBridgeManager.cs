@@ -330,7 +330,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 
 				pRepository.ExecuteQuery(dataReachReader, null);
 			}
-            else if (nativeRelType == RelationshipStorageType.ImplicitProperty && direction == RelDirection.Backward)
+            else if (nativeRelType == RelationshipStorageType.ImplicitProperty && direction == RelDirection.Reverse)
             {
                 var objType = this.GetRelatedObjType(pRepository, pRelType, Direction.To);
                 var objProperty = configuration.RelTypes[pRelType.Name].ImplicitFieldMatches[0].ExternalColumnName;
@@ -417,7 +417,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 											lsRelArcs.Add(CreateRelArc(pRelType.Id, 
 																 "!" + pRelType.Id + ',' + reader.GetInt32(0).ToString(CultureInfo.InvariantCulture) + '~' + objId,
 																 "-",
-																 RelDirection.Backward,
+																 RelDirection.Reverse,
 																 reader.GetInt32(0).ToString(CultureInfo.InvariantCulture),
 																 "[SQLBridge]",
 																 DateTimeExtensions.MIN_UTC_VALUE,
@@ -496,7 +496,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
 
                 pRepository.ExecuteQuery(dataReachReader, null);
             }
-            else if (nativeRelType == RelationshipStorageType.ExplicitTable && direction == RelDirection.Backward)
+            else if (nativeRelType == RelationshipStorageType.ExplicitTable && direction == RelDirection.Reverse)
             {
                 // This mirrors the forward case with the ends swapped. FROM is the end that is
                 // read and TO is the filter.
@@ -540,7 +540,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
                                             lsRelArcs.Add(CreateBridgedRelArc(pRelType.Id,
                                                                  "!" + pRelType.Id + ',' + this.ReadRelId(reader, 0, relTypeConfig),
                                                                  !reader.IsDBNull(relIdFields) ? this.ReadString(reader, relIdFields) : "",
-                                                                 RelDirection.Backward,
+                                                                 RelDirection.Reverse,
                                                                  isSourceObjTypeTable ? this.ReadObjId(reader, relIdFields + 1, sourceObjTypeConfig) : "!" + sourceObjType.Id + ',' + this.ReadObjId(reader, relIdFields + 1, sourceObjTypeConfig),
                                                                  sourceObjType.Id,
                                                                  this.ReadString(reader, relIdFields + sourceIdFields + 1),
@@ -863,10 +863,10 @@ namespace RaltaDor.IceNet.Database.SqlBridge
                     case AttrValueType.Enum:
                         value = irdSource.GetString(Index);
                         break;
-                    case AttrValueType.Text:
+                    case AttrValueType.String:
                         value = irdSource.GetString(Index);
                         break;
-                    case AttrValueType.Boolean:
+                    case AttrValueType.Bool:
                         // Booleans are stored as integers, and any non-zero value means true.
                         value = (irdSource.GetInt32(Index) != 0);
                         break;
@@ -879,7 +879,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
                         // separator depends on it.
                         value = irdSource.GetValue(Index) is double ? irdSource.GetDouble(Index) : Double.Parse(irdSource.GetValue(Index).ToString());
                         break;
-                    case AttrValueType.Date:
+                    case AttrValueType.DateTime:
                         value = DateTimeExtensions.AsUtcDefaultIfMin(irdSource.GetDateTime(Index));
                         break;
                     default:
@@ -907,10 +907,10 @@ namespace RaltaDor.IceNet.Database.SqlBridge
                 case AttrValueType.Enum:
                     attrValueTable = "t_attrinst";
                     break;
-                case AttrValueType.Text:
+                case AttrValueType.String:
                     attrValueTable = "t_attrinst";
                     break;
-                case AttrValueType.Boolean:
+                case AttrValueType.Bool:
                     attrValueTable = "t_attrinst_int";
                     break;
                 case AttrValueType.Integer:
@@ -919,7 +919,7 @@ namespace RaltaDor.IceNet.Database.SqlBridge
                 case AttrValueType.Real:
                     attrValueTable = "t_attrinst_real";
                     break;
-                case AttrValueType.Date:
+                case AttrValueType.DateTime:
                     attrValueTable = "t_attrinst_date";
                     break;
                 default:

@@ -157,7 +157,7 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
                 Int32 itmp0;
                 if (!DatabaseImplUtil.TryParseId(qPara.AnchorParameters[i].ObjectId, out itmp0))
                     ExceptionHelper.ThrowDatabaseError4701(null, qScpf.Name, "JoinQuery parameter error: AnchorParameters[i].ObjectId is not valid.");
-                factory.AddInputParameter(command, qpn0, ParameterType.DbInt, 4, itmp0);
+                factory.AddInputParameter(command, qpn0, ParameterType.Int, 4, itmp0);
             }
             else
             {
@@ -181,11 +181,11 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
             {
                 // The user id is bound only when SkipAuthCheck is false. With SkipAuthCheck set,
                 // the compiled SQL is expected to carry no userid or minauthlevel placeholders.
-                factory.AddInputParameter(command, pch + pd + "userid", ParameterType.DbInt, 4, userId);
+                factory.AddInputParameter(command, pch + pd + "userid", ParameterType.Int, 4, userId);
             }
             if (qScpf.CheckAuthorization) // explicit Authorization check
             {
-                factory.AddInputParameter(command, pch + pd + "minauthlevel", ParameterType.DbInt, 4, qPara.MinAuthLevel);
+                factory.AddInputParameter(command, pch + pd + "minauthlevel", ParameterType.Int, 4, qPara.MinAuthLevel);
             }
         }
 
@@ -216,7 +216,7 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
 
                 // max_results gets no prefix, so it is bound only by the top-level query. Within
                 // one command the name is global.
-                factory.AddInputParameter(command, pch + "max_results", ParameterType.DbInt, 4, qPara.MaxResults);
+                factory.AddInputParameter(command, pch + "max_results", ParameterType.Int, 4, qPara.MaxResults);
             }
             else
             {
@@ -311,7 +311,7 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
                 else
                 {
                     Int32 itmp0 = QueryImplUtils.GetIdParameter("JoinQuery", qScpf.Name, c.Parameter0Name, cvalVal);
-                    factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.DbInt, 4, itmp0);
+                    factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.Int, 4, itmp0);
                 }
             }
             // if BaseType is string type:
@@ -343,14 +343,14 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
                         svalue = factory.BuildLikeParameterValue(svalue);
                     // The string size is its character length, so an empty string is bound with
                     // size 0.
-                    factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.DbGeneralString, svalue.Length, svalue);
+                    factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.String, svalue.Length, svalue);
                 }
             }
             // if BaseType is int or id type:
             else if (c.FieldType == JoinFieldType.Attribute && ucpp.BaseValueType == AttrValueType.Integer)
             {
                 Int64 itmp0 = QueryImplUtils.GetLongParameter("JoinQuery", qScpf.Name, pn, cvalVal);
-                factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.DbBigInt, 8, itmp0);
+                factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.Long, 8, itmp0);
             }
             // if BaseType is id type:
             else if (c.FieldType == JoinFieldType.Attribute && ucpp.BaseValueType == AttrValueType.Bool ||
@@ -359,13 +359,13 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
             {
                 // Object reference ids are 64-bit here, while anchor ids above are 32-bit.
                 Int64 itmp0 = ucpp.BaseValueType == AttrValueType.Bool ? QueryImplUtils.GetBoolParameter("JoinQuery", qScpf.Name, pn, cvalVal) : QueryImplUtils.GetLongParameter("JoinQuery", qScpf.Name, pn, cvalVal);
-                factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.DbBigInt, 8, itmp0);
+                factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.Long, 8, itmp0);
             }
             // if BaseType is double type:
-            else if (c.FieldType == JoinFieldType.Attribute && ucpp.BaseValueType == AttrValueType.Double)
+            else if (c.FieldType == JoinFieldType.Attribute && ucpp.BaseValueType == AttrValueType.Real)
             {
                 Double dtmp0 = QueryImplUtils.GetRealParameter("JoinQuery", qScpf.Name, pn, cvalVal);
-                factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.DbDouble, 8, dtmp0);
+                factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.Double, 8, dtmp0);
             }
             // if BaseType is date type:
             else if (c.FieldType == JoinFieldType.CreatedOn || c.FieldType == JoinFieldType.ModifiedOn ||
@@ -378,7 +378,7 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
                 // value unchanged.
                 if (isMsSql && ddtmp0 < SqlDateTime.MinValue.Value)
                     ddtmp0 = SqlDateTime.MinValue.Value;
-                factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.DbDateTime, 8, ddtmp0);
+                factory.AddInputParameter(command, ucpp.ParameterName, ParameterType.Timestamp, 8, ddtmp0);
             }
             else
             {
@@ -409,28 +409,28 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
             {
                 String svalue = QueryImplUtils.GetStringParameter("JoinQuery", qScpf.Name, pn, cvalVal);
                 // always TexT for type String
-                factory.AddInputParameter(command, sParamEntry.ParameterName, ParameterType.DbGeneralString, svalue.Length, svalue);
+                factory.AddInputParameter(command, sParamEntry.ParameterName, ParameterType.String, svalue.Length, svalue);
             }
             // if BaseType is int type: Attribute (integer), AttributeSetElement.NextLevelObjectId, ObjectSetManager IDs and NextLevelObjectId
             else if (sParamEntry.BaseValueType == AttrValueType.Integer)
             {
                 Int64 itmp0 = QueryImplUtils.GetLongParameter("JoinQuery", qScpf.Name, pn, cvalVal);
                 // always BigInt for type Integer
-                factory.AddInputParameter(command, sParamEntry.ParameterName, ParameterType.DbBigInt, 8, itmp0);
+                factory.AddInputParameter(command, sParamEntry.ParameterName, ParameterType.Long, 8, itmp0);
             }
             // if BaseType is id type: Attribute (AttrObjectRef), AttributeRefId, ObjectRefNameWithAttribute, AttributeSetElement.ObjectRefIdNextLevelObject, AttributeSetElement.ObjectRefName, ObjectReferenceNameWith...
             else if (sParamEntry.BaseValueType == AttrValueType.Bool)
             {
                 Int64 itmp0 = QueryImplUtils.GetBoolParameter("JoinQuery", qScpf.Name, pn, cvalVal);
                 // always BigInt for type AttrObjectRef
-                factory.AddInputParameter(command, sParamEntry.ParameterName, ParameterType.DbBigInt, 8, itmp0);
+                factory.AddInputParameter(command, sParamEntry.ParameterName, ParameterType.Long, 8, itmp0);
             }
             // if BaseType is double type: Attribute (double)
-            else if (sParamEntry.BaseValueType == AttrValueType.Double)
+            else if (sParamEntry.BaseValueType == AttrValueType.Real)
             {
                 Double dtmp0 = QueryImplUtils.GetRealParameter("JoinQuery", qScpf.Name, pn, cvalVal);
                 // always Double for type Double
-                factory.AddInputParameter(command, sParamEntry.ParameterName, ParameterType.DbDouble, 8, dtmp0);
+                factory.AddInputParameter(command, sParamEntry.ParameterName, ParameterType.Double, 8, dtmp0);
             }
             // if BaseType is date type: Attribute (DateTime), Modification
             else if (sParamEntry.BaseValueType == AttrValueType.DateTime)
@@ -439,7 +439,7 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
                 // Same SQL Server lower-bound clamp as for constraint dates.
                 if (isMsSql && dtmp0 < SqlDateTime.MinValue.Value)
                     dtmp0 = SqlDateTime.MinValue.Value;
-                factory.AddInputParameter(command, sParamEntry.ParameterName, ParameterType.DbDateTime, 8, dtmp0);
+                factory.AddInputParameter(command, sParamEntry.ParameterName, ParameterType.Timestamp, 8, dtmp0);
             }
             else
             {
@@ -460,8 +460,8 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
 
             // pg_offset and pg_rows carry no prefix either, so only the top-level call should bind
             // them.
-            factory.AddInputParameter(command, pch + "pg_offset", ParameterType.DbInt, 4, qPara.PagingOffset);
-            factory.AddInputParameter(command, pch + "pg_rows", ParameterType.DbInt, 4, qPara.MaxResults);
+            factory.AddInputParameter(command, pch + "pg_offset", ParameterType.Int, 4, qPara.PagingOffset);
+            factory.AddInputParameter(command, pch + "pg_rows", ParameterType.Int, 4, qPara.MaxResults);
         }
 
         // An Oracle command starting with DECLARE is a PL/SQL block that returns rows through a
@@ -528,7 +528,7 @@ internal class JoinQueryParametersImpl : JoinQueryParameters, IQueryParametersIm
                 foreach (JoinConstraint c in st.Constraints)
                 {
                     // skip constraints that use no text values
-                    if (c.ConstraintType != JoinConstraintType.Symbol && c.ConstraintType != JoinConstraintType.IsSubqueryResult && c.ConstraintType != JoinConstraintType.IsSubqueryResultNeg)
+                    if (c.ConstraintType != JoinConstraintType.Symbol && c.ConstraintType != JoinConstraintType.IsIncludedInSet && c.ConstraintType != JoinConstraintType.IsExcludedFromSet)
                     {
                         // ValueIsBetween needs both a lower and an upper value. Every other type
                         // that takes a value needs only Parameter0Name.

@@ -167,8 +167,8 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         case ExpandItemType.Object:
           lItemType = JoinItemType.Object;
           break;
-        case ExpandItemType.Link:
-          lItemType = JoinItemType.Link;
+        case ExpandItemType.Relationship:
+          lItemType = JoinItemType.Relationship;
           break;
         default:
           throw ExceptionHelper.CreateRuntimeError1001(null, "Invalid ExpandItemType");
@@ -182,11 +182,11 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
     /// </summary>
     private JoinFieldType ConvertFieldType(ExpandFieldType pFieldType)
     {
-      JoinFieldType lFieldType = JoinFieldType.ObjectIds;
+      JoinFieldType lFieldType = JoinFieldType.Id;
       switch (pFieldType)
       {
-        case ExpandFieldType.ObjectIds:
-          lFieldType = JoinFieldType.ObjectIds;
+        case ExpandFieldType.Id:
+          lFieldType = JoinFieldType.Id;
           break;
         case ExpandFieldType.LinkIds:
           lFieldType = JoinFieldType.LinkIds;
@@ -203,17 +203,17 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         case ExpandFieldType.ModifyDates:
           lFieldType = JoinFieldType.ModifyDates;
           break;
-        case ExpandFieldType.ObjectPropertyValues:
-          lFieldType = JoinFieldType.ObjectPropertyValues;
+        case ExpandFieldType.Attribute:
+          lFieldType = JoinFieldType.Attribute;
           break;
         case ExpandFieldType.ObjectProperty0Values:
           lFieldType = JoinFieldType.ObjectProperty0Values;
           break;
-        case ExpandFieldType.ObjectProperty1Values:
-          lFieldType = JoinFieldType.ObjectProperty1Values;
+        case ExpandFieldType.Name:
+          lFieldType = JoinFieldType.Name;
           break;
-        case ExpandFieldType.ObjectProperty2Values:
-          lFieldType = JoinFieldType.ObjectProperty2Values;
+        case ExpandFieldType.Description:
+          lFieldType = JoinFieldType.Description;
           break;
         case ExpandFieldType.ObjectProperty3Values:
           lFieldType = JoinFieldType.ObjectProperty3Values;
@@ -266,25 +266,25 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         case ExpandFieldType.SqlValues:
           lFieldType = JoinFieldType.SqlValues;
           break;
-        case ExpandFieldType.ContentFilename:
+        case ExpandFieldType.FileName:
           lFieldType = JoinFieldType.ContentFilename;
           break;
-        case ExpandFieldType.ContentSize:
+        case ExpandFieldType.FileContentSize:
           lFieldType = JoinFieldType.ContentSize;
           break;
-        case ExpandFieldType.ContentVaultId:
+        case ExpandFieldType.FileContentVaultId:
           lFieldType = JoinFieldType.ContentVaultId;
           break;
-        case ExpandFieldType.ObjTypeName:
+        case ExpandFieldType.TypeName:
           lFieldType = JoinFieldType.ObjTypeName;
           break;
         case ExpandFieldType.Object:
           lFieldType = JoinFieldType.Object;
           break;
-        case ExpandFieldType.ContentVersion:
+        case ExpandFieldType.FileVersion:
           lFieldType = JoinFieldType.ContentVersion;
           break;
-        case ExpandFieldType.ContentChecksum:
+        case ExpandFieldType.FileContentHash:
           lFieldType = JoinFieldType.ContentChecksum;
           break;
         case ExpandFieldType.Position:
@@ -304,14 +304,14 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
     /// </summary>
     private JoinConstraintType ConvertConstraintType(ExpandConstraintType pConstraintType)
     {
-      JoinConstraintType lConstraintType = JoinConstraintType.NotSame;
+      JoinConstraintType lConstraintType = JoinConstraintType.IsExcludedFromSet;
       switch (pConstraintType)
       {
-        case ExpandConstraintType.Same:
-          lConstraintType = JoinConstraintType.Same;
+        case ExpandConstraintType.IsIncludedInSet:
+          lConstraintType = JoinConstraintType.IsIncludedInSet;
           break;
-        case ExpandConstraintType.NotSame:
-          lConstraintType = JoinConstraintType.NotSame;
+        case ExpandConstraintType.IsExcludedFromSet:
+          lConstraintType = JoinConstraintType.IsExcludedFromSet;
           break;
         case ExpandConstraintType.LinkPropertiesEqualsValue:
           lConstraintType = JoinConstraintType.LinkPropertiesEqualsValue;
@@ -346,7 +346,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         case ExpandConstraintType.Subquery:
           lConstraintType = JoinConstraintType.Subquery;
           break;
-        case ExpandConstraintType.ValueIsLike:
+        case ExpandConstraintType.Like:
           lConstraintType = JoinConstraintType.ValueIsLike;
           break;
         case ExpandConstraintType.LessThanOrEqual:
@@ -358,7 +358,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
         case ExpandConstraintType.Equal:
           lConstraintType = JoinConstraintType.Equal;
           break;
-        case ExpandConstraintType.LessThan:
+        case ExpandConstraintType.Less:
           lConstraintType = JoinConstraintType.LessThan;
           break;
         case ExpandConstraintType.TypeOf:
@@ -382,7 +382,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
           lAnchorType = JoinAnchorType.Any;
           break;
         case ExpandAnchorType.All:
-          lAnchorType = JoinAnchorType.All;
+          lAnchorType = JoinAnchorType.Set;
           break;
         default:
           throw ExceptionHelper.CreateRuntimeError1001(null, "Invalid ExpandAnchorType");

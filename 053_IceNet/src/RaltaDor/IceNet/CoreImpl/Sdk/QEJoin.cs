@@ -622,7 +622,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                     for (int j = 0; j < colns.Length; j++) {
                         sb.AppendLine ("        " + colns[j] + " AS ~fd_" + i + "_" + j + ((j < colns.Length - 1) ? "," : comma));
                     }
-                } else if (f.Aggregation != Aggregation.Undefined) {
+                } else if (f.Aggregation != Aggregation.None) {
                     // The aggregate is applied only in the select list. The bare fdns expression
                     // is still the one registered as the symbol and used in GROUP BY.
                     sb.AppendLine ("        " + QueryImplUtils.GetSqlAggregation (f.Aggregation) + "(" + fdns[i] + ") AS ~fd_" + i + comma);
@@ -1804,7 +1804,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
             // GROUP BY and aggregation checks.
             if (Spec.IsPaged || Spec.IsCount) {
                 foreach (JoinField f in Spec.Fields) {
-                    if (f.Aggregation != Aggregation.Undefined || f.GroupPriority >= 0) {
+                    if (f.Aggregation != Aggregation.None || f.GroupPriority >= 0) {
                         ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Field [" + f.Name + "]: Cannot use paging or IsCount together with grouping and aggregation.");
                     }
                 }
@@ -1877,8 +1877,8 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                         // constraint needs a unique Parameter0Name, and ranges also need
                         // Parameter1Name.
                         if (c.ConstraintType != JoinConstraintType.Symbol &&
-                                c.ConstraintType != JoinConstraintType.IsSubqueryResult &&
-                                c.ConstraintType != JoinConstraintType.IsSubqueryResultNeg) {
+                                c.ConstraintType != JoinConstraintType.IsIncludedInSet &&
+                                c.ConstraintType != JoinConstraintType.IsExcludedFromSet) {
                             if (string.IsNullOrEmpty (c.Parameter0Name)) {
                                 ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Constraint without Parameter0Name property is not allowed.");
                             }
@@ -1937,7 +1937,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
             foreach (JoinPath p in Spec.Paths) {
                 foreach (JoinStep s in p.Steps) {
                     foreach (JoinConstraint c in s.Constraints) {
-                        if (c.ConstraintType == JoinConstraintType.IsSubqueryResult || c.ConstraintType == JoinConstraintType.IsSubqueryResultNeg) {
+                        if (c.ConstraintType == JoinConstraintType.IsIncludedInSet || c.ConstraintType == JoinConstraintType.IsExcludedFromSet) {
                             if (c.Subquery == null) {
                                 ExceptionHelper.ThrowDatabaseError4700 (null, Spec.Name, "JoinQuery: Constraint of type [" + c.ConstraintType + "] requires subquery specification.");
                             }
@@ -2018,7 +2018,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                     case AttrValueType.Enum:
                         attrsheet = "t_attrinst";
                         break;
-                    case AttrValueType.Boolean:
+                    case AttrValueType.Bool:
                     case AttrValueType.Integer:
                         attrsheet = "t_attrinst_int";
                         break;
@@ -2035,7 +2035,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                     case AttrValueType.Enum:
                         attrsheet = "t_attrinst_r";
                         break;
-                    case AttrValueType.Boolean:
+                    case AttrValueType.Bool:
                     case AttrValueType.Integer:
                         attrsheet = "t_attrinst_r_int";
                         break;
@@ -2504,7 +2504,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
             if (atype == AttrValueType.Integer && ctype == JoinConstraintType.TypeOf) {
                 // Object type cache table for polymorphism support.
                 sql = field + " IN ( SELECT c_subtypeid FROM t_objtype_cache WHERE c_objtypeid = " + pm + pn0 + " ) ";
-            } else if (atype == AttrValueType.Boolean && ctype == JoinConstraintType.Equal) {
+            } else if (atype == AttrValueType.Bool && ctype == JoinConstraintType.Equal) {
                 sql = field + " = " + pm + pn0 + " ";
             } else if (atype == AttrValueType.Enum && ctype == JoinConstraintType.Equal) {
                 sql = field + " = " + pm + pn0 + " ";
@@ -2591,7 +2591,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                     // Match the first field of the subquery only.
                     subsql = "SELECT " + qprefix + "sq." + qprefix + "fd_0 FROM ( " + subsql + " ) " + qprefix + "sq";
                 }
-                sql = field + (ctype == JoinConstraintType.IsSubqueryResultNeg ? " NOT" : "") + " IN (\n" + subsql + ") ";
+                sql = field + (ctype == JoinConstraintType.IsExcludedFromSet ? " NOT" : "") + " IN (\n" + subsql + ") ";
                 // Subquery bindings are merged into this query. A parameter name repeated anywhere
                 // in the tree throws.
                 foreach (string pname in sq.ParameterMap.Parameters.Keys) {

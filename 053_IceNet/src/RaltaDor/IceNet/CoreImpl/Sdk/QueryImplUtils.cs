@@ -74,7 +74,7 @@ internal static class QueryImplUtils
 
     internal static bool IsSetConstraint(FindConstraint c)
     {
-        return c.ConstraintType == FindConstraintType.IsIncludedInSet || c.ConstraintType == FindConstraintType.IsExcludedFromSet;
+        return c.ConstraintType == FindConstraintType.In || c.ConstraintType == FindConstraintType.IsExcludedFromSet;
     }
 
     /// <summary>
@@ -525,19 +525,19 @@ internal static class QueryImplUtils
                 parameterType = ParameterType.String;
                 break;
             case FindFieldType.CreatedOn:
-                parameterType = ParameterType.DBBlob;
+                parameterType = ParameterType.Blob;
                 break;
             case FindFieldType.FileName:
                 parameterType = ParameterType.String;
                 break;
-            case FindFieldType.ModifiedOn:
-                parameterType = ParameterType.DBBlob;
+            case FindFieldType.ChangedOn:
+                parameterType = ParameterType.Blob;
                 break;
             case FindFieldType.FileUuid:
                 parameterType = ParameterType.String;
                 break;
             case FindFieldType.LockedOn:
-                parameterType = ParameterType.DBBlob;
+                parameterType = ParameterType.Blob;
                 break;
             case FindFieldType.FolderParentId:
                 parameterType = ParameterType.Int;
@@ -548,7 +548,7 @@ internal static class QueryImplUtils
             case FindFieldType.FileContentId:
                 parameterType = ParameterType.Int;
                 break;
-            case FindFieldType.FileVaultId:
+            case FindFieldType.FileContentVaultId:
                 parameterType = ParameterType.Int;
                 break;
             case FindFieldType.TypeId:
@@ -558,7 +558,7 @@ internal static class QueryImplUtils
             case FindFieldType.FileVersion:
                 parameterType = ParameterType.Long;
                 break;
-            case FindFieldType.ModifiedBy:
+            case FindFieldType.ChangedBy:
                 parameterType = ParameterType.NString;
                 break;
             case FindFieldType.PositionFrom:
@@ -567,13 +567,13 @@ internal static class QueryImplUtils
             case FindFieldType.PositionTo:
                 parameterType = ParameterType.Int;
                 break;
-            case FindFieldType.FileHash:
+            case FindFieldType.FileContentHash:
                 parameterType = ParameterType.String;
                 break;
-            case FindFieldType.FileSize:
+            case FindFieldType.FileContentSize:
                 parameterType = ParameterType.Long;
                 break;
-            case FindFieldType.AliasId:
+            case FindFieldType.Key:
                 parameterType = ParameterType.String;
                 break;
             case FindFieldType.Description:
@@ -585,7 +585,7 @@ internal static class QueryImplUtils
             case FindFieldType.EffectiveObjectQualifiedPartyId:
                 parameterType = ParameterType.Int;
                 break;
-            case FindFieldType.AttrValue:
+            case FindFieldType.Attribute:
 
                 // The attribute's model value type decides the type only for the Attribute field;
                 // it is ignored otherwise.
@@ -596,14 +596,14 @@ internal static class QueryImplUtils
                         parameterType = ParameterType.NString;
                         break;
                     case AttrValueType.Integer:
-                    case AttrValueType.Boolean:
+                    case AttrValueType.Bool:
                         parameterType = ParameterType.Long;
                         break;
                     case AttrValueType.Real:
-                        parameterType = ParameterType.Real;
+                        parameterType = ParameterType.Double;
                         break;
                     case AttrValueType.DateTime:
-                        parameterType = ParameterType.DBBlob;
+                        parameterType = ParameterType.Blob;
                         break;
                     default:
                         qwqhkm.gpnvzf(null, "QueryImplUtils.GetParameterType: invalid attribute value type.");
@@ -650,19 +650,19 @@ internal static class QueryImplUtils
                 parameterType = ParameterType.String;
                 break;
             case JoinFieldType.CreatedOn:
-                parameterType = ParameterType.DBBlob;
+                parameterType = ParameterType.Blob;
                 break;
             case JoinFieldType.ContentFilename:
                 parameterType = ParameterType.String;
                 break;
             case JoinFieldType.ModifiedOn:
-                parameterType = ParameterType.DBBlob;
+                parameterType = ParameterType.Blob;
                 break;
             case JoinFieldType.ContentUuid:
                 parameterType = ParameterType.String;
                 break;
             case JoinFieldType.LockedOn:
-                parameterType = ParameterType.DBBlob;
+                parameterType = ParameterType.Blob;
                 break;
             case JoinFieldType.FolderParentId:
                 parameterType = ParameterType.Int;
@@ -712,14 +712,14 @@ internal static class QueryImplUtils
                         parameterType = ParameterType.NString;
                         break;
                     case AttrValueType.Integer:
-                    case AttrValueType.Boolean:
+                    case AttrValueType.Bool:
                         parameterType = ParameterType.Long;
                         break;
                     case AttrValueType.Real:
-                        parameterType = ParameterType.Real;
+                        parameterType = ParameterType.Double;
                         break;
                     case AttrValueType.DateTime:
-                        parameterType = ParameterType.DBBlob;
+                        parameterType = ParameterType.Blob;
                         break;
                     default:
                         qwqhkm.gpnvzf(null, "QueryImplUtils.GetParameterType: invalid attribute value type.");
@@ -748,7 +748,7 @@ internal static class QueryImplUtils
         // Only set constraints carry subqueries, so only they are recursed into.
         foreach (FindConstraint c in query.Constraints)
         {
-            if ((c.ConstraintType == FindConstraintType.IsIncludedInSet) || (c.ConstraintType == FindConstraintType.IsExcludedFromSet))
+            if ((c.ConstraintType == FindConstraintType.In) || (c.ConstraintType == FindConstraintType.IsExcludedFromSet))
             {
                 if (SubqueryHasDatabaseAccess(c.Subquery))
                 {
@@ -858,7 +858,7 @@ internal static class QueryImplUtils
 
         foreach (FindConstraint c in query.Constraints)
         {
-            if ((c.ConstraintType == FindConstraintType.IsIncludedInSet) || (c.ConstraintType == FindConstraintType.IsExcludedFromSet))
+            if ((c.ConstraintType == FindConstraintType.In) || (c.ConstraintType == FindConstraintType.IsExcludedFromSet))
             {
                 RemoveSubqueryDatabaseAccess(c.Subquery);
             }
@@ -948,7 +948,7 @@ internal static class QueryImplUtils
     {
         string value = "";
 
-        if (dbFamily == DatabaseFamily.DBMSSqlServer)
+        if (dbFamily == DatabaseFamily.SqlServer)
         {
             // Any value other than Ascending is treated as descending.
             if (sortOrder != SortOrder.Ascending)
@@ -960,7 +960,7 @@ internal static class QueryImplUtils
                 return "ASC";
             }
         }
-        else if ((dbFamily == DatabaseFamily.DBMSOracle) || (dbFamily == DatabaseFamily.DBMSPostgre))
+        else if ((dbFamily == DatabaseFamily.Oracle) || (dbFamily == DatabaseFamily.Postgres))
         {
             if (sortOrder != SortOrder.Ascending)
             {

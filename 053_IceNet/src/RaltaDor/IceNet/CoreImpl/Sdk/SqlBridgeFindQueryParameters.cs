@@ -56,7 +56,7 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
         {
             /* add parameters for the query */
             if (!pSqlBridgeFindQuerySpecification.IsPaged && !pSqlBridgeFindQuerySpecification.IsCount)
-                pCommandFactory.AddInputParameter(pCommand, ":max_results", ParameterType.Integer, 4, (pSqlBridgeFindQueryParameters.MaxResults > 0 ? pSqlBridgeFindQueryParameters.MaxResults : 9999));
+                pCommandFactory.AddInputParameter(pCommand, ":max_results", ParameterType.Int, 4, (pSqlBridgeFindQueryParameters.MaxResults > 0 ? pSqlBridgeFindQueryParameters.MaxResults : 9999));
 
             for (int i = 0; i < pSqlBridgeFindQueryParameters.ConstraintValues.Count; i++)
             {
@@ -82,7 +82,7 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
                     lConstraint.FieldType == SqlBridgeFindFieldType.ObjName ||
                     lConstraint.FieldType == SqlBridgeFindFieldType.ObjDescription ||
                     (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.String) ||
-                    (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Text))
+                    (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.String))
                 {
                     string parameterValueString = QueryImplUtils.GetStringParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
 
@@ -97,7 +97,7 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
                     // value binds with size zero.
                     pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.String, parameterValueString.Length, parameterValueString);
                 }
-                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Int)
+                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Integer)
                 {
                     long parameterValueInt = QueryImplUtils.GetLongParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
                     pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.Long, 8, parameterValueInt);
@@ -108,15 +108,15 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
                     long parameterValueInt = QueryImplUtils.GetBoolParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
                     pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.Long, 8, parameterValueInt);
                 }
-                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Float)
+                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Real)
                 {
                     double parameterValueFloat = QueryImplUtils.GetRealParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
                     pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.Double, 8, parameterValueFloat);
                 }
-                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Datetime)
+                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.DateTime)
                 {
                     System.DateTime parameterValueDatetimeUtc = QueryImplUtils.GetDateTimeParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
-                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.DateTime, 8, parameterValueDatetimeUtc);
+                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.Timestamp, 8, parameterValueDatetimeUtc);
                 }
                 else
                 {
@@ -131,8 +131,8 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
             {
                 // The bounds are one-based, and the upper bound is exclusive if the SQL uses
                 // less-than. For example, offset 20 and MaxResults 10 give bounds 21 and 31.
-                pCommandFactory.AddInputParameter(pCommand, ":rownum_lower", ParameterType.Integer, 4, pSqlBridgeFindQueryParameters.PagingOffset + 1);
-                pCommandFactory.AddInputParameter(pCommand, ":rownum_upper", ParameterType.Integer, 4, pSqlBridgeFindQueryParameters.PagingOffset + 1 + pSqlBridgeFindQueryParameters.MaxResults);
+                pCommandFactory.AddInputParameter(pCommand, ":rownum_lower", ParameterType.Int, 4, pSqlBridgeFindQueryParameters.PagingOffset + 1);
+                pCommandFactory.AddInputParameter(pCommand, ":rownum_upper", ParameterType.Int, 4, pSqlBridgeFindQueryParameters.PagingOffset + 1 + pSqlBridgeFindQueryParameters.MaxResults);
             }
 
         }
@@ -140,7 +140,7 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
         {
             /* add parameters for the query */
             if (!pSqlBridgeFindQuerySpecification.IsPaged && !pSqlBridgeFindQuerySpecification.IsCount)
-                pCommandFactory.AddInputParameter(pCommand, "@max_results", ParameterType.Integer, 4, (pSqlBridgeFindQueryParameters.MaxResults > 0 ? pSqlBridgeFindQueryParameters.MaxResults : 0));
+                pCommandFactory.AddInputParameter(pCommand, "@max_results", ParameterType.Int, 4, (pSqlBridgeFindQueryParameters.MaxResults > 0 ? pSqlBridgeFindQueryParameters.MaxResults : 0));
 
             for (int i = 0; i < pSqlBridgeFindQueryParameters.ConstraintValues.Count; i++)
             {
@@ -159,7 +159,7 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
                     lConstraint.FieldType == SqlBridgeFindFieldType.ObjName ||
                     lConstraint.FieldType == SqlBridgeFindFieldType.ObjDescription ||
                     (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.String) ||
-                    (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Text))
+                    (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.String))
                 {
                     string parameterValueString = QueryImplUtils.GetStringParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
 
@@ -170,7 +170,7 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
 
                     pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.String, parameterValueString.Length, parameterValueString);
                 }
-                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Int)
+                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Integer)
                 {
                     long parameterValueInt = QueryImplUtils.GetLongParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
                     pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.Long, 8, parameterValueInt);
@@ -180,12 +180,12 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
                     long parameterValueInt = QueryImplUtils.GetBoolParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
                     pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.Long, 8, parameterValueInt);
                 }
-                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Float)
+                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Real)
                 {
                     double parameterValueFloat = QueryImplUtils.GetRealParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
                     pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.Double, 8, parameterValueFloat);
                 }
-                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.Datetime)
+                else if (lConstraint.FieldType == SqlBridgeFindFieldType.ObjAttr && (otCpt).BaseValueType == AttrValueType.DateTime)
                 {
                     System.DateTime parameterValueDatetimeUtc = QueryImplUtils.GetDateTimeParameter("SqlBridgeFindQuery", pSqlBridgeFindQuerySpecification.Name, parameterName, parameterValue);
 
@@ -193,7 +193,7 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
                     if (parameterValueDatetimeUtc < System.Data.SqlTypes.SqlDateTime.MinValue.Value)
                         parameterValueDatetimeUtc = System.Data.SqlTypes.SqlDateTime.MinValue.Value;
 
-                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.DateTime, 8, parameterValueDatetimeUtc);
+                    pCommandFactory.AddInputParameter(pCommand, (otCpt).ParameterName, ParameterType.Timestamp, 8, parameterValueDatetimeUtc);
                 }
                 else
                 {
@@ -204,8 +204,8 @@ internal class SqlBridgeFindQueryParameters : global::RaltaDor.IceNet.Core.Datab
             /* if paged, add the parameters to enclose the result set */
             if (pSqlBridgeFindQuerySpecification.IsPaged && !pSqlBridgeFindQuerySpecification.IsCount)
             {
-                pCommandFactory.AddInputParameter(pCommand, "@rownum_lower", ParameterType.Integer, 4, pSqlBridgeFindQueryParameters.PagingOffset + 1);
-                pCommandFactory.AddInputParameter(pCommand, "@rownum_upper", ParameterType.Integer, 4, pSqlBridgeFindQueryParameters.PagingOffset + 1 + pSqlBridgeFindQueryParameters.MaxResults);
+                pCommandFactory.AddInputParameter(pCommand, "@rownum_lower", ParameterType.Int, 4, pSqlBridgeFindQueryParameters.PagingOffset + 1);
+                pCommandFactory.AddInputParameter(pCommand, "@rownum_upper", ParameterType.Int, 4, pSqlBridgeFindQueryParameters.PagingOffset + 1 + pSqlBridgeFindQueryParameters.MaxResults);
             }
         }
         else

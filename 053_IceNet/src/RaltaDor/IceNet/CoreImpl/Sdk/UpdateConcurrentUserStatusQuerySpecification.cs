@@ -73,8 +73,8 @@ END;";
           lCommand.CommandText = lStatement_Og;
 
           // The same named parameter appears twice in the block, but each is added once here.
-          pCommandFactory.AddInputParameter(lCommand, ":uid", ParameterType.NUMBER, 4, Int32.Parse(lUserId));
-          pCommandFactory.AddInputParameter(lCommand, ":ts", ParameterType.DATETIME, 0, lDateTime);
+          pCommandFactory.AddInputParameter(lCommand, ":uid", ParameterType.Int, 4, Int32.Parse(lUserId));
+          pCommandFactory.AddInputParameter(lCommand, ":ts", ParameterType.Timestamp, 0, lDateTime);
 
           lCommand.ExecuteNonQuery();
 
@@ -92,8 +92,8 @@ END;";
           lUpdateCommand.CommandType = CommandType.Text;
           lUpdateCommand.CommandText = lStatement_Og;
 
-          pCommandFactory.AddInputParameter(lUpdateCommand, "@uid", ParameterType.NUMBER, 4, Int32.Parse(lUserId));
-          pCommandFactory.AddInputParameter(lUpdateCommand, "@ts", ParameterType.DATETIME, 0, lDateTime);
+          pCommandFactory.AddInputParameter(lUpdateCommand, "@uid", ParameterType.Int, 4, Int32.Parse(lUserId));
+          pCommandFactory.AddInputParameter(lUpdateCommand, "@ts", ParameterType.Timestamp, 0, lDateTime);
 
           object lValue = lUpdateCommand.ExecuteScalar();
 
@@ -109,8 +109,8 @@ END;";
             lInsertCommand.CommandType = CommandType.Text;
             lInsertCommand.CommandText = lInsertStatement;
 
-            pCommandFactory.AddInputParameter(lInsertCommand, "@uid", ParameterType.NUMBER, 4, Int32.Parse(lUserId));
-            pCommandFactory.AddInputParameter(lInsertCommand, "@ts", ParameterType.DATETIME, 0, lDateTime);
+            pCommandFactory.AddInputParameter(lInsertCommand, "@uid", ParameterType.Int, 4, Int32.Parse(lUserId));
+            pCommandFactory.AddInputParameter(lInsertCommand, "@ts", ParameterType.Timestamp, 0, lDateTime);
 
             lInsertCommand.ExecuteNonQuery();
 
@@ -138,8 +138,8 @@ END;";
           lCommand.CommandType = CommandType.Text;
           lCommand.CommandText = lStatement_ISE;
 
-          pCommandFactory.AddInputParameter(lCommand, "@uid", ParameterType.NUMBER, 4, Int32.Parse(lUserId));
-          pCommandFactory.AddInputParameter(lCommand, "@ts", ParameterType.DATETIME, 0, lDateTime);
+          pCommandFactory.AddInputParameter(lCommand, "@uid", ParameterType.Int, 4, Int32.Parse(lUserId));
+          pCommandFactory.AddInputParameter(lCommand, "@ts", ParameterType.Timestamp, 0, lDateTime);
 
           lCommand.ExecuteNonQuery();
 

@@ -114,14 +114,14 @@ namespace RaltaDor.IceNet.Domain.AuditTrail.Web.UI.Controls {
 
 					// The literal strings "true" and "false" become Yes/No; any other text is left
 					// unchanged.
-					if (attrDef.AttrType.ValueType == AttrValueType.BinaryValue) { // BinaryValue == Yes/No in IceNet
+					if (attrDef.AttrType.ValueType == AttrValueType.Bool) { // BinaryValue == Yes/No in IceNet
 						XmlElement oldValue = (XmlElement)attrUpdate.SelectSingleNode("oldValue");
 						XmlElement newValue = (XmlElement)attrUpdate.SelectSingleNode("newValue");
 						if (oldValue != null && newValue != null) {
 							if (oldValue.InnerText == "true") { oldValue.InnerText = IceNetTexts.Yes; } else if (oldValue.InnerText == "false") { oldValue.InnerText = IceNetTexts.No; }
 							if (newValue.InnerText == "true") { newValue.InnerText = IceNetTexts.Yes; } else if (newValue.InnerText == "false") { newValue.InnerText = IceNetTexts.No; }
 						}
-					} else if (attrDef.AttrType.ValueType == AttrValueType.EnumValue) {
+					} else if (attrDef.AttrType.ValueType == AttrValueType.Enum) {
 						XmlElement oldValue = (XmlElement)attrUpdate.SelectSingleNode("oldValue");
 						XmlElement newValue = (XmlElement)attrUpdate.SelectSingleNode("newValue");
 						// Both values must exist before either is rewritten; empty values are

@@ -159,7 +159,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
                     this.objectNav.ContentControls.Add(pks);
                     break;
                 case "acl":
-                    var acl = new RaltaDor.IceNet.Web.UI.Controls.AclControl(AuthorizedItemType.Packages, Package.Id);
+                    var acl = new RaltaDor.IceNet.Web.UI.Controls.AclControl(AuthorizedItemType.Package, Package.Id);
                     // Permissions are shown for viewing only on this page, even in edit mode.
                     acl.ReadOnly = true;
                     acl.CheckPartiesAcl = true;

@@ -57,13 +57,13 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
                 case Cardinality.C0_1:
                     text = "0..1";
                     break;
-                case Cardinality.C0_N:
+                case Cardinality.C0_n:
                     text = "0..n";
                     break;
                 case Cardinality.C1:
                     text = "1";
                     break;
-                case Cardinality.C1_N:
+                case Cardinality.C1_n:
                     text = "1..n";
                     break;
             }

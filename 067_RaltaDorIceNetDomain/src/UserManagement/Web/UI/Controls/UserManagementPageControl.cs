@@ -1323,7 +1323,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
                {
                   // For profiles the raw request id is used, which is the same id the profile was
                   // loaded with.
-                  aclControl = new AclControl(AuthorizedItemType.SysAuth, Page.Request["id"]);
+                  aclControl = new AclControl(AuthorizedItemType.Profile, Page.Request["id"]);
                }
                else
                {
@@ -1843,7 +1843,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
          aclControl.AddAuth();
 
          // Only ACL changes on profiles are checked against licensing.
-         if (aclControl.ItemType == AuthorizedItemType.SysAuth)
+         if (aclControl.ItemType == AuthorizedItemType.Profile)
          {
             LicensingUtils.CheckFeatureLicensing(Repository);
          }

@@ -216,7 +216,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 			foreach (var obj in m_ObjectsToWrite)
 			{
 				IObject acti = m_Repository.GetObject(obj.Key);
-				IRelationship[] relCollection = acti.GetRelationships(RelDirection.From);
+				IRelationship[] relCollection = acti.GetRelationships(RelDirection.Forward);
 
 				List<IRelType> processedRelTypes = new List<IRelType>();
 				foreach (IRelationship rel in relCollection)
@@ -231,7 +231,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 							if (!processedRelTypes.Contains(rel.RelType))
 							{
 								int relOrder = 0;
-								foreach (IRelationship rel2 in acti.GetRelationships(rel.RelType, RelDirection.From))
+								foreach (IRelationship rel2 in acti.GetRelationships(rel.RelType, RelDirection.Forward))
 								{
 									if (m_ObjectsToWrite.ContainsKey(rel2.ObjectTo.Id))
 									{
@@ -285,7 +285,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 			foreach (KeyValuePair<IObject, IRelType> target in processed)
 			{
 				int i = 0;
-				foreach (IRelationship rel2 in target.Key.GetRelationships(target.Value, RelDirection.To))
+				foreach (IRelationship rel2 in target.Key.GetRelationships(target.Value, RelDirection.Reverse))
 				{
 					if (m_ObjectsToWrite.ContainsKey(rel2.ObjectFrom.Id))
 					{
@@ -313,17 +313,17 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 
 				if (m_IncludeFolders)
 				{
-					WriteFolderOptions writeOptions = WriteFolderOptions.IncludeEffectiveName | WriteFolderOptions.IncludeParentFolder;
+					WriteFolderOptions writeOptions = WriteFolderOptions.WriteKeys | WriteFolderOptions.WriteParent;
 
 					// A parent reference is written only if the parent was already written in this
 					// export. Folders are registered before their children, so a recursive walk
 					// keeps the parent links.
 					if (pFolder.ParentFolder != null && !m_FoldersToWrite.ContainsKey(pFolder.ParentFolder.Id))
-						writeOptions &= ~WriteFolderOptions.IncludeParentFolder;
+						writeOptions &= ~WriteFolderOptions.WriteParent;
 					if (m_IncludeAccessControlLists)
-						writeOptions |= WriteFolderOptions.IncludeAccessControlList;
+						writeOptions |= WriteFolderOptions.WriteSecurity;
 					if (m_IncludeAuditInfo)
-						writeOptions |= WriteFolderOptions.IncludeAuditInfo;
+						writeOptions |= WriteFolderOptions.WriteMetaData;
 					m_ExportWriter.WriteFolder(m_DatabaseRepository, pFolder, writeOptions);
 				}
 
@@ -354,11 +354,11 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 		{
 			try
 			{
-				WriteObjectOptions writeOptions = WriteObjectOptions.IncludeFileContents | WriteObjectOptions.IncludeSystemObjects | WriteObjectOptions.IncludeFolderInfo | WriteObjectOptions.IncludeObjectIds |
-						WriteObjectOptions.IncludeEffectiveName | WriteObjectOptions.IncludeAccessControlList | WriteObjectOptions.ExportEmbeddedObjects;
+				WriteObjectOptions writeOptions = WriteObjectOptions.IncludeFileContents | WriteObjectOptions.IncludeSystemObjects | WriteObjectOptions.WriteFolder | WriteObjectOptions.WriteAttributes |
+						WriteObjectOptions.WriteKeys | WriteObjectOptions.WriteSecurity | WriteObjectOptions.ExportEmbeddedObjects;
 				// The access control list is written by this class after the object body, and only
 				// for a database repository, so it is removed from the writer's options here.
-				writeOptions &= ~WriteObjectOptions.IncludeAccessControlList;
+				writeOptions &= ~WriteObjectOptions.WriteSecurity;
 				// Relationships are written in their own section once all objects are known, so
 				// they are never embedded in an object.
 				writeOptions &= ~WriteObjectOptions.IncludeRelationships;
@@ -366,13 +366,13 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 				// otherwise the importer could not resolve the reference and places the object in its
 				// target folder.
 				if (pObject.Folder == null || !m_FoldersToWrite.ContainsKey(pObject.Folder.Id))
-					writeOptions &= ~WriteObjectOptions.IncludeFolderInfo;
+					writeOptions &= ~WriteObjectOptions.WriteFolder;
 				if (!pFiles)
 					writeOptions &= ~WriteObjectOptions.IncludeFileContents;
 				if (!this.IncludeSystemObjects)
 					writeOptions &= ~WriteObjectOptions.IncludeSystemObjects;
 				if (IncludeAuditInfo)
-					writeOptions |= WriteObjectOptions.IncludeAuditInfo;
+					writeOptions |= WriteObjectOptions.WriteMetaData;
 				if (this.ExportEmbeddedObjects)
 					writeOptions |= WriteObjectOptions.ExportEmbeddedObjects;
 				KeyInfo[] keys = new KeyInfo[0];
@@ -453,11 +453,11 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 			try
 			{
 				// Relationship attributes are exported like object attributes, so an import restores them.
-				WriteRelationshipOptions writeOptions = WriteRelationshipOptions.IncludeObjectFrom | WriteRelationshipOptions.IncludeObjectTo | WriteRelationshipOptions.IncludeSystemObjects | WriteRelationshipOptions.Attributes;
+				WriteRelationshipOptions writeOptions = WriteRelationshipOptions.WriteSource | WriteRelationshipOptions.WriteTarget | WriteRelationshipOptions.IncludeSystemObjects | WriteRelationshipOptions.WriteAttributes;
 				if (!this.IncludeSystemObjects)
 					writeOptions &= ~WriteRelationshipOptions.IncludeSystemObjects;
 				if (IncludeAuditInfo)
-					writeOptions |= WriteRelationshipOptions.IncludeAuditInfo;
+					writeOptions |= WriteRelationshipOptions.WriteMetaData;
 
 				m_ExportWriter.WriteRelationship(pRelationship, pWriteIndex, pReadIndex, writeOptions);
 			}

@@ -405,7 +405,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
             if (str_rangespec != attrtype.RangeSpec) { attrtype.RangeSpec = str_rangespec; }
 
             // If it is an enum attribute, we must read the enumerated values
-            if (attrtype.ValueType == AttrValueType.ENUM)
+            if (attrtype.ValueType == AttrValueType.Enum)
             {
                 // 1. Copy existing enum values into an array
                 qwqhkz<string> existingEnumValues = new qwqhkz<string>();

@@ -19,19 +19,19 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
          switch (valueType)
          {
             // Keyword and Text share one table, so a change here moves both.
-            case ov.AttrValueType.Keyword:
-            case ov.AttrValueType.Text:
+            case ov.AttrValueType.Enum:
+            case ov.AttrValueType.String:
                tableName = "t_attrinst_r";
                break;
             // Boolean values live in the integer table alongside Integer.
-            case ov.AttrValueType.Boolean:
+            case ov.AttrValueType.Bool:
             case ov.AttrValueType.Integer:
                tableName = "t_attrinst_r_int";
                break;
             case ov.AttrValueType.Real:
                tableName = "t_attrinst_r_real";
                break;
-            case ov.AttrValueType.Date:
+            case ov.AttrValueType.DateTime:
                tableName = "t_attrinst_r_date";
                break;
             // Any unlisted value type throws here rather than returning null, so callers never get

@@ -202,11 +202,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 				// the read branches below cast the output to match it: NUMBER comes back as
 				// decimal, FLOAT as double, DATE as DateTime and the default as string.
 				ParamDescriptor oraHndlr = OracleDatabase.BinarySpec256G;
-				if (attrValueType == AttrValueType.Boolean || attrValueType == AttrValueType.Long)
+				if (attrValueType == AttrValueType.Bool || attrValueType == AttrValueType.Integer)
 				{
 					oraHndlr = OracleDatabase.Int64ParamType;
 				}
-				else if (attrValueType == AttrValueType.Double)
+				else if (attrValueType == AttrValueType.Real)
 				{
 					oraHndlr = OracleDatabase.DoubleBindType;
 				}
@@ -224,24 +224,24 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 				// For an unassigned value, the out value falls back to a type default ("", false,
 				// 0, 0.0 or NullDate), so callers have to check isAttrValueAssigned to tell a
 				// stored zero or empty string from no value.
-				if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.Memo)
+				if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.Enum)
 				{
 					attrValue			= Convert.IsDBNull(prmValue.Value) ? "" : (string)prmValue.Value;
 					isAttrValueAssigned	= !Convert.IsDBNull(prmValue.Value);
 				}
-				else if (attrValueType == AttrValueType.Boolean)
+				else if (attrValueType == AttrValueType.Bool)
 				{
 					// Boolean is stored as NUMBER, so any non-zero value reads as true; for
 					// example, 2 gives true and 0 gives false.
 					attrValue			= !Convert.IsDBNull(prmValue.Value) && Convert.ToInt64((decimal)prmValue.Value) != 0 ? true : false;
 					isAttrValueAssigned	= !Convert.IsDBNull(prmValue.Value);
 				}
-				else if (attrValueType == AttrValueType.Long)
+				else if (attrValueType == AttrValueType.Integer)
 				{
 					attrValue			= Convert.IsDBNull(prmValue.Value) ? (long)0 : Convert.ToInt64((decimal)prmValue.Value);
 					isAttrValueAssigned	= !Convert.IsDBNull(prmValue.Value);
 				}
-				else if (attrValueType == AttrValueType.Double)
+				else if (attrValueType == AttrValueType.Real)
 				{
 					attrValue			= Convert.IsDBNull(prmValue.Value) ? (double)0 : (double)prmValue.Value;
 					isAttrValueAssigned	= !Convert.IsDBNull(prmValue.Value);
@@ -304,7 +304,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 			List<RelAttrValueRecord> list = new List<RelAttrValueRecord>();
 			// Bulk and table attributes, which have no column, are left out of both the SELECT list
 			// and the result.
-			IRelAttrDef[] aAttrDefs = (from x in pRelType.GetAttrDefs() where x.StorageType == AttrStorageType.Undefined select x).ToArray();
+			IRelAttrDef[] aAttrDefs = (from x in pRelType.GetAttrDefs() where x.StorageType == AttrStorageType.Standard select x).ToArray();
 			// With no visible attributes, no statement is run and an empty array is returned. This
 			// also skips the SELECT, which would be invalid with an empty column list.
 			if (aAttrDefs.Length > 0)
@@ -349,11 +349,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 					foreach (IRelAttrDef attrDef in aAttrDefs)
 					{
 						ParamDescriptor oraHndlr = OracleDatabase.BinarySpec256G;
-						if (attrDef.AttrType.ValueType == AttrValueType.Boolean || attrDef.AttrType.ValueType == AttrValueType.Long)
+						if (attrDef.AttrType.ValueType == AttrValueType.Bool || attrDef.AttrType.ValueType == AttrValueType.Integer)
 						{
 							oraHndlr = OracleDatabase.Int64ParamType;
 						}
-						else if (attrDef.AttrType.ValueType == AttrValueType.Double)
+						else if (attrDef.AttrType.ValueType == AttrValueType.Real)
 						{
 							oraHndlr = OracleDatabase.DoubleBindType;
 						}
@@ -379,19 +379,19 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 							record.RelId = id;
 							record.AttrDefId = attrDef.Id;
 							record.ValueType = attrDef.AttrType.ValueType;
-							if (attrDef.AttrType.ValueType == AttrValueType.String || attrDef.AttrType.ValueType == AttrValueType.Memo)
+							if (attrDef.AttrType.ValueType == AttrValueType.String || attrDef.AttrType.ValueType == AttrValueType.Enum)
 							{
 								record.AttrValue = (string)prmValue.Value;
 							}
-							else if (attrDef.AttrType.ValueType == AttrValueType.Boolean)
+							else if (attrDef.AttrType.ValueType == AttrValueType.Bool)
 							{
 								record.AttrValue = Convert.ToInt64((decimal)prmValue.Value) != 0 ? true : false;
 							}
-							else if (attrDef.AttrType.ValueType == AttrValueType.Long)
+							else if (attrDef.AttrType.ValueType == AttrValueType.Integer)
 							{
 								record.AttrValue = Convert.ToInt64((decimal)prmValue.Value);
 							}
-							else if (attrDef.AttrType.ValueType == AttrValueType.Double)
+							else if (attrDef.AttrType.ValueType == AttrValueType.Real)
 							{
 								record.AttrValue = (double)prmValue.Value;
 							}
@@ -510,23 +510,23 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 					AddInputParameter2(cmd, ":localid", OracleDatabase.IdParam, localId); //ID
 					foreach (RelAttrValueRecord attrValue in aAttrValues)
 					{
-						if (attrValue.ValueType == AttrValueType.String || attrValue.ValueType == AttrValueType.Memo)
+						if (attrValue.ValueType == AttrValueType.String || attrValue.ValueType == AttrValueType.Enum)
 						{
 							// Strings are bound with BinarySpec256G, while their columns are
 							// NVARCHAR2(256) according to GetAttrValueDbTypeName.
 							AddInputParameter2(cmd, ":value_" + attrValue.AttrDefId, OracleDatabase.BinarySpec256G, (String)attrValue.AttrValue);
 						}
-						else if (attrValue.ValueType == AttrValueType.Boolean)
+						else if (attrValue.ValueType == AttrValueType.Bool)
 						{
 							// Booleans are written as 1 or 0 so that they round-trip through the
 							// non-zero test used when reading.
 							AddInputParameter2(cmd, ":value_" + attrValue.AttrDefId, OracleDatabase.Int64ParamType, (bool)attrValue.AttrValue == true ? 1L : 0L);
 						}
-						else if (attrValue.ValueType == AttrValueType.Long)
+						else if (attrValue.ValueType == AttrValueType.Integer)
 						{
 							AddInputParameter2(cmd, ":value_" + attrValue.AttrDefId, OracleDatabase.Int64ParamType, (long)attrValue.AttrValue);
 						}
-						else if (attrValue.ValueType == AttrValueType.Double)
+						else if (attrValue.ValueType == AttrValueType.Real)
 						{
 							AddInputParameter2(cmd, ":value_" + attrValue.AttrDefId, OracleDatabase.DoubleBindType, (double)attrValue.AttrValue);
 						}
@@ -892,15 +892,15 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 			switch (attrValueType)
 			{
 				case AttrValueType.String:
-				case AttrValueType.Memo:
+				case AttrValueType.Enum:
 				{
 					// String and Memo share one column type, so Memo values are also limited to
 					// 256 characters.
 					rslt = "NVARCHAR2(256)";
 					break;
 				}
-				case AttrValueType.Boolean:
-				case AttrValueType.Long:
+				case AttrValueType.Bool:
+				case AttrValueType.Integer:
 				{
 					// Boolean and Long share NUMBER(22, 0), which is read back as decimal and
 					// converted with Convert.ToInt64. That conversion overflows for values outside
@@ -908,7 +908,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 					rslt = "NUMBER(22, 0)";
 					break;
 				}
-				case AttrValueType.Double:
+				case AttrValueType.Real:
 				{
 					rslt = "FLOAT";
 					break;
@@ -943,18 +943,18 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 			switch (attrValueType)
 			{
 				case AttrValueType.String:
-				case AttrValueType.Memo:
+				case AttrValueType.Enum:
 				{
 					rslt = "t_attrinst";
 					break;
 				}
-				case AttrValueType.Boolean:
-				case AttrValueType.Long:
+				case AttrValueType.Bool:
+				case AttrValueType.Integer:
 				{
 					rslt = "t_attrinst_int";
 					break;
 				}
-				case AttrValueType.Double:
+				case AttrValueType.Real:
 				{
 					rslt = "t_attrinst_real";
 					break;

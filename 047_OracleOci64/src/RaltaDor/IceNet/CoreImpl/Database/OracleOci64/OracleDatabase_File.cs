@@ -25,7 +25,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
             int vaultKey = -1;
             // The vault id is parsed only when HasVault is set, so an empty or malformed vaultId
             // is ignored otherwise; vaultKey stays -1 and is never bound.
-            if (EnumFlags.IsFlagSet (filter, FileContentFilter.HasVault))
+            if (EnumFlags.IsFlagSet (filter, FileContentFilter.Vault))
                 vaultKey = DbConversions.ParseIdOrThrow (vaultId, ArgumentValidator.InvalidVaultId);
 
             OracleConnection conn = GetConnection();
@@ -33,20 +33,20 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
             {
                 // SQL-Where-Klausel zusammenbauen --> DBMS
                 List<string> aWhereClause = new List<string>();
-                if (EnumFlags.IsFlagSet (filter, FileContentFilter.HasVault)) aWhereClause.Add ("fc.c_vaultid = :vaultid");
+                if (EnumFlags.IsFlagSet (filter, FileContentFilter.Vault)) aWhereClause.Add ("fc.c_vaultid = :vaultid");
                 if (EnumFlags.IsFlagSet (filter, FileContentFilter.ChangedBefore)) aWhereClause.Add ("fc.c_mdfd_on < :changed_before");
                 if (EnumFlags.IsFlagSet (filter, FileContentFilter.ChangedAfter)) aWhereClause.Add ("fc.c_mdfd_on > :changed_after");
                 // Unreferenced and Referenced are opposites; if both flags are set, the query
                 // returns no rows.
-                if (EnumFlags.IsFlagSet (filter, FileContentFilter.Unreferenced)) aWhereClause.Add ("fc.c_id NOT IN ( SELECT f.c_contentid FROM t_file f )");
+                if (EnumFlags.IsFlagSet (filter, FileContentFilter.NotReferenced)) aWhereClause.Add ("fc.c_id NOT IN ( SELECT f.c_contentid FROM t_file f )");
                 if (EnumFlags.IsFlagSet (filter, FileContentFilter.Referenced)) aWhereClause.Add ("fc.c_id IN ( SELECT f.c_contentid FROM t_file f )");
-                if (EnumFlags.IsFlagSet (filter, FileContentFilter.MatchPrefix)) aWhereClause.Add ("fc.c_uuid LIKE :uuid_pattern ESCAPE N'|'");
+                if (EnumFlags.IsFlagSet (filter, FileContentFilter.UuidStartsWith)) aWhereClause.Add ("fc.c_uuid LIKE :uuid_pattern ESCAPE N'|'");
                 // NextPrefix resumes a listing after a given uuid; it compares binary sort keys,
                 // like the ORDER BY below, so paging stays consistent whatever the session's
                 // NLS_SORT.
-                if (EnumFlags.IsFlagSet (filter, FileContentFilter.NextPrefix)) aWhereClause.Add ("NLSSORT(fc.c_uuid, 'NLS_SORT=BINARY') > NLSSORT(:uuid_gt, 'NLS_SORT=BINARY')");
-                if (EnumFlags.IsFlagSet (filter, FileContentFilter.MatchHash)) aWhereClause.Add ("fc.c_hash = :hash");
-                if (EnumFlags.IsFlagSet (filter, FileContentFilter.MatchHashPrefix)) aWhereClause.Add ("fc.c_hash LIKE :hash_pattern ESCAPE N'|'");
+                if (EnumFlags.IsFlagSet (filter, FileContentFilter.UuidGreaterThan)) aWhereClause.Add ("NLSSORT(fc.c_uuid, 'NLS_SORT=BINARY') > NLSSORT(:uuid_gt, 'NLS_SORT=BINARY')");
+                if (EnumFlags.IsFlagSet (filter, FileContentFilter.HashEquals)) aWhereClause.Add ("fc.c_hash = :hash");
+                if (EnumFlags.IsFlagSet (filter, FileContentFilter.HashStartsWith)) aWhereClause.Add ("fc.c_hash LIKE :hash_pattern ESCAPE N'|'");
 
                 string szQuery = 
                     "SELECT\n" +
@@ -86,22 +86,22 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
                 cmd.CommandText = szQuery;                
                 
                 // Parameter konfigurieren
-                if (EnumFlags.IsFlagSet (filter, FileContentFilter.HasVault)) AddInputParameter2 (cmd, ":vaultid", IdParam, vaultKey);
+                if (EnumFlags.IsFlagSet (filter, FileContentFilter.Vault)) AddInputParameter2 (cmd, ":vaultid", IdParam, vaultKey);
                 if (EnumFlags.IsFlagSet (filter, FileContentFilter.ChangedBefore)) AddInputParameter2 (cmd, ":changed_before", TimestampParam, changedBefore);
                 if (EnumFlags.IsFlagSet (filter, FileContentFilter.ChangedAfter)) AddInputParameter2 (cmd, ":changed_after", TimestampParam, changedAfter);
                 // The trailing "*" is appended before BuildLikeParameterValue, so the pattern
                 // matches every uuid that starts with uuidParameter; the ESCAPE N'|' in the clause
                 // must agree with the escape character that helper uses.
-                if (EnumFlags.IsFlagSet (filter, FileContentFilter.MatchPrefix)) AddInputParameter2 (cmd, ":uuid_pattern", UuidParameter, BuildLikeParameterValue(uuidParameter+"*"));
-                if (EnumFlags.IsFlagSet (filter, FileContentFilter.NextPrefix)) {
+                if (EnumFlags.IsFlagSet (filter, FileContentFilter.UuidStartsWith)) AddInputParameter2 (cmd, ":uuid_pattern", UuidParameter, BuildLikeParameterValue(uuidParameter+"*"));
+                if (EnumFlags.IsFlagSet (filter, FileContentFilter.UuidGreaterThan)) {
                     // An empty or null prefix becomes a single space, so the comparison still has
                     // a value to bind and starts at the bottom of the binary sort order instead of
                     // comparing against NULL.
                     string gtPattern = !String.IsNullOrEmpty(uuidParameter) ? uuidParameter : " ";
                     AddInputParameter2 (cmd, ":uuid_gt", UuidParameter, gtPattern);
                 }
-                if (EnumFlags.IsFlagSet (filter, FileContentFilter.MatchHash)) AddInputParameter2 (cmd, ":hash", HashParam, hashParameter);
-                if (EnumFlags.IsFlagSet (filter, FileContentFilter.MatchHashPrefix)) AddInputParameter2 (cmd, ":hash_pattern", HashParam, BuildLikeParameterValue(hashParameter+"*"));
+                if (EnumFlags.IsFlagSet (filter, FileContentFilter.HashEquals)) AddInputParameter2 (cmd, ":hash", HashParam, hashParameter);
+                if (EnumFlags.IsFlagSet (filter, FileContentFilter.HashStartsWith)) AddInputParameter2 (cmd, ":hash_pattern", HashParam, BuildLikeParameterValue(hashParameter+"*"));
                 if (maxResults > 0) AddInputParameter2 (cmd, ":max_results", CountParamType, maxResults);
 
                 List<ContentRecord> aTmp = new List<ContentRecord>();

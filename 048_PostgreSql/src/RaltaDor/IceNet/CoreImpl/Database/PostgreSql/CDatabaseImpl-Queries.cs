@@ -281,7 +281,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
                         {
                             attrValue = reader.GetString(0);
                         }
-                        else if (attrValueType == AttrValueType.Boolean)
+                        else if (attrValueType == AttrValueType.Bool)
                         {
                             attrValue = (reader.GetInt64(0) != 0);
                         }
@@ -289,11 +289,11 @@ public partial class CDatabase : IDatabase, ICommandFactory
                         {
                             attrValue = reader.GetInt64(0);
                         }
-                        else if (attrValueType == AttrValueType.Float)
+                        else if (attrValueType == AttrValueType.Real)
                         {
                             attrValue = reader.GetDouble(0);
                         }
-                        else if (attrValueType == AttrValueType.Datetime)
+                        else if (attrValueType == AttrValueType.DateTime)
                         {
                             attrValue = qwqhkk.pypmtc(reader.GetDateTime(0));
                         }
@@ -401,7 +401,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
                             {
                                 record.AttrValue = reader.GetString(i);
                             }
-                            else if (record.ValueType == AttrValueType.Boolean)
+                            else if (record.ValueType == AttrValueType.Bool)
                             {
                                 record.AttrValue = (reader.GetInt64(i) != 0);
                             }
@@ -409,11 +409,11 @@ public partial class CDatabase : IDatabase, ICommandFactory
                             {
                                 record.AttrValue = reader.GetInt64(i);
                             }
-                            else if (record.ValueType == AttrValueType.Float)
+                            else if (record.ValueType == AttrValueType.Real)
                             {
                                 record.AttrValue = reader.GetDouble(i);
                             }
-                            else if (record.ValueType == AttrValueType.Datetime)
+                            else if (record.ValueType == AttrValueType.DateTime)
                             {
                                 record.AttrValue = qwqhkk.pypmtc(reader.GetDateTime(i));
                             }
@@ -537,7 +537,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
                 {
                     AddInputParam(command, $"@value_{value.AttrDefId}", Varchar256Param9, (string)value.AttrValue);
                 }
-                else if (value.ValueType == AttrValueType.Boolean)
+                else if (value.ValueType == AttrValueType.Bool)
                 {
                     // Booleans are written as 1 or 0 in a 64-bit column, to match the read side,
                     // where any non-zero value is true.
@@ -547,11 +547,11 @@ public partial class CDatabase : IDatabase, ICommandFactory
                 {
                     AddInputParam(command, $"@value_{value.AttrDefId}", BigintParam3, (long)value.AttrValue);
                 }
-                else if (value.ValueType == AttrValueType.Float)
+                else if (value.ValueType == AttrValueType.Real)
                 {
                     AddInputParam(command, $"@value_{value.AttrDefId}", DoubleParam, (double)value.AttrValue);
                 }
-                else if (value.ValueType == AttrValueType.Datetime)
+                else if (value.ValueType == AttrValueType.DateTime)
                 {
                     AddInputParam(command, $"@value_{value.AttrDefId}", TimestampParam1, (DateTime)value.AttrValue);
                 }

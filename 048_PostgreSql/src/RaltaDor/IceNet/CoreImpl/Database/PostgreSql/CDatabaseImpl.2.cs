@@ -82,7 +82,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 		/// </summary>
 		public DatabaseFamily DatabaseFamily
 		{
-			get {return DatabaseFamily.PostgreSQL;}
+			get {return DatabaseFamily.Postgres;}
 		}
 
 
@@ -268,10 +268,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				// One procedure per storage table; String and Text share the plain table and
 				// Boolean and Integer share the integer table. Value types matched by none of
 				// these four are skipped.
-				removeValues("up_spdm_ann_obj_removeattrval", valueType => valueType == AttrValueType.String || valueType == AttrValueType.Text);
-				removeValues("up_spdm_ann_obj_removeattrval_int", valueType => valueType == AttrValueType.Boolean || valueType == AttrValueType.Integer);
+				removeValues("up_spdm_ann_obj_removeattrval", valueType => valueType == AttrValueType.String || valueType == AttrValueType.String);
+				removeValues("up_spdm_ann_obj_removeattrval_int", valueType => valueType == AttrValueType.Bool || valueType == AttrValueType.Integer);
 				removeValues("up_spdm_ann_obj_removeattrval_real", valueType => valueType == AttrValueType.Real);
-				removeValues("up_spdm_ann_obj_removeattrval_date", valueType => valueType == AttrValueType.Date);
+				removeValues("up_spdm_ann_obj_removeattrval_date", valueType => valueType == AttrValueType.DateTime);
 			}
 			catch (IceNetRuntimeException)
 			{

@@ -162,14 +162,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 					attrValue = (dprStr.Value == System.DBNull.Value) ? string.Empty : (string)dprStr.Value;
 					isAttrValueAssigned = (dprStr.Value != System.DBNull.Value);
 				}
-				else if (attrValueType == AttrValueType.Boolean)
+				else if (attrValueType == AttrValueType.Bool)
 				{
 					// Boolean values share the integer output parameter, and any non-zero integer
 					// reads as true. The cast to long requires that output to hold an Int64.
 					attrValue = ((dprInt.Value != System.DBNull.Value) && ((long)dprInt.Value != 0));
 					isAttrValueAssigned = (dprInt.Value != System.DBNull.Value);
 				}
-				else if (attrValueType == AttrValueType.Int)
+				else if (attrValueType == AttrValueType.Integer)
 				{
 					// The conditional has type long, so an unassigned value is boxed as long 0,
 					// the same type as an assigned one.
@@ -181,7 +181,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 					attrValue = (dprReal.Value == System.DBNull.Value) ? 0.0 : (double)dprReal.Value;
 					isAttrValueAssigned = (dprReal.Value != System.DBNull.Value);
 				}
-				else if (attrValueType == AttrValueType.Date)
+				else if (attrValueType == AttrValueType.DateTime)
 				{
 					// Dates are converted to local time here; an unassigned date gives
 					// qwqhkk.sjfjjl, not null.
@@ -278,7 +278,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 						avr.AttrDefId = drBol.GetInt32(0).ToString(CultureInfo.InvariantCulture);
 						// Integer rows are tagged Int even where the attribute is a Boolean, so
 						// callers get a long 0 or 1 for flags.
-						avr.ValueType = AttrValueType.Int;
+						avr.ValueType = AttrValueType.Integer;
 						avr.AttrValue = drBol.GetInt64(1);
 						colResult.Add(avr);
 					}
@@ -308,7 +308,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 						AttrValueRecord avr = new AttrValueRecord();
 						avr.ObjId = id;
 						avr.AttrDefId = drTm.GetInt32(0).ToString(CultureInfo.InvariantCulture);
-						avr.ValueType = AttrValueType.Date;
+						avr.ValueType = AttrValueType.DateTime;
 						// Dates use ToLocalDate here, while ObjectGetAttrValue uses ToLocal for
 						// the same kind of value.
 						avr.AttrValue = drTm.GetDateTime(1).AsUtc();
@@ -421,7 +421,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
 				foreach (AttrValueRecord avr in aAttrValues)
 				{
-					if ((avr.ValueType == AttrValueType.Int) || (avr.ValueType == AttrValueType.Boolean))
+					if ((avr.ValueType == AttrValueType.Integer) || (avr.ValueType == AttrValueType.Bool))
 					{
 						int iAttrDefId = ktayok.fubqht(avr.AttrDefId, qwqhki.cwibfp);
 
@@ -429,7 +429,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 						dprIntAttrDefId.Value = iAttrDefId;
 						// Booleans are stored as 1L or 0L in the integer procedure; Int values are
 						// passed as they are and must already be long-compatible.
-						dprIntValue.Value = (avr.ValueType == AttrValueType.Boolean) ? ((((bool)(avr.AttrValue) != false) ? 1L : 0L)) : avr.AttrValue;
+						dprIntValue.Value = (avr.ValueType == AttrValueType.Bool) ? ((((bool)(avr.AttrValue) != false) ? 1L : 0L)) : avr.AttrValue;
 						sCurrAttrDefId = avr.AttrDefId;
 						cmdInt.ExecuteNonQuery();
 					}
@@ -469,7 +469,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
 				foreach (AttrValueRecord avr in aAttrValues)
 				{
-					if (avr.ValueType == AttrValueType.Date)
+					if (avr.ValueType == AttrValueType.DateTime)
 					{
 						int iAttrDefId = ktayok.fubqht(avr.AttrDefId, qwqhki.cwibfp);
 
@@ -570,7 +570,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				NpgsqlParameter dprIntAttrDefId = AddInputParam(cmdInt, "p_attrdefid", IntegerParam1, -1);
 				foreach (AttrValueRecord avr in aAttrValues)
 				{
-					if ((avr.ValueType == AttrValueType.Int) || (avr.ValueType == AttrValueType.Boolean))
+					if ((avr.ValueType == AttrValueType.Integer) || (avr.ValueType == AttrValueType.Bool))
 					{
 						int iAttrDefId = ktayok.fubqht(avr.AttrDefId, qwqhki.cwibfp);
 
@@ -610,7 +610,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 				NpgsqlParameter dprDatAttrDefId = AddInputParam(cmdDat, "p_attrdefid", IntegerParam1, -1);
 				foreach (AttrValueRecord avr in aAttrValues)
 				{
-					if (avr.ValueType == AttrValueType.Date)
+					if (avr.ValueType == AttrValueType.DateTime)
 					{
 						int iAttrDefId = ktayok.fubqht(avr.AttrDefId, qwqhki.cwibfp);
 

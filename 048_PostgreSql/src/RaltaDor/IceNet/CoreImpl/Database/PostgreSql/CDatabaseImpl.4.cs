@@ -726,7 +726,7 @@ public void RelationshipGetAttrValue(String id, String attrDefId, AttrValueType 
 
 		// STRING and CLSENUM both use the string output column; the other outputs stay unset for
 		// these types.
-		if(attrValueType == AttrValueType.STRING || attrValueType == AttrValueType.Enum) 
+		if(attrValueType == AttrValueType.String || attrValueType == AttrValueType.Enum) 
 		{
 			attrValue = Convert.IsDBNull(valueStringPara.Value) ? String.Empty : (String)valueStringPara.Value;
 			isAttrValueAssigned = !Convert.IsDBNull(valueStringPara.Value);

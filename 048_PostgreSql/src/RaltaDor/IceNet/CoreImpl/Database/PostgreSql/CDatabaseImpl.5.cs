@@ -88,7 +88,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
       // Only string sets are accepted here. The value array is passed to PostgreSQL as a varchar[]
       // for use with ANY or IN-style matching. isCaseSensitive and queryName are not used.
-      if (type == ParameterType.VARCHAR || type == ParameterType.NVARCHAR)
+      if (type == ParameterType.String || type == ParameterType.NString)
       {
         oParameter.NpgsqlDbType = NpgsqlDbType.Array | NpgsqlDbType.Varchar;
       }
@@ -142,11 +142,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         case ParameterType.Char:
           oParameter = oCommand.Parameters.Add(name, NpgsqlDbType.Char, size);
           break;
-        case ParameterType.VARCHAR:
+        case ParameterType.String:
           oParameter = oCommand.Parameters.Add(name, NpgsqlDbType.Varchar, size);
           break;
         // NVARCHAR maps to Varchar because PostgreSQL text is already Unicode.
-        case ParameterType.NVARCHAR:
+        case ParameterType.NString:
           oParameter = oCommand.Parameters.Add(name, NpgsqlDbType.Varchar, size);
           break;
         case ParameterType.Int:
@@ -158,7 +158,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
         case ParameterType.Double:
           oParameter = oCommand.Parameters.Add(name, NpgsqlDbType.Double, 8);
           break;
-        case ParameterType.DATETIME:
+        case ParameterType.Timestamp:
           oParameter = oCommand.Parameters.Add(name, NpgsqlDbType.Timestamp, 8);
           break;
         case ParameterType.Blob:

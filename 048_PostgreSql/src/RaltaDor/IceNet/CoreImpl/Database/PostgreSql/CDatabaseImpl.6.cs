@@ -288,13 +288,13 @@ public partial class CDatabase : IDatabase, ICommandFactory
                         {
                             attrValue = npgSqlDataReader.GetString (0);
                         }
-                        else if (attrValueType == AttrValueType.BOOL)
+                        else if (attrValueType == AttrValueType.Bool)
                         {
                             // BOOL is stored in a BIGINT column, so any non-zero value reads as
                             // true, e.g. 5 gives true and 0 gives false.
                             attrValue = (npgSqlDataReader.GetInt64 (0) == 0 ? false : true);
                         }
-                        else if (attrValueType == AttrValueType.INT)
+                        else if (attrValueType == AttrValueType.Integer)
                         {
                             attrValue = npgSqlDataReader.GetInt64 (0);
                         }
@@ -411,11 +411,11 @@ public partial class CDatabase : IDatabase, ICommandFactory
                             {
                                 sRelAttrValue.AttrValue = npgSqlDataReader.GetString (i);
                             }
-                            else if (sRelAttrValue.ValueType == AttrValueType.BOOL)
+                            else if (sRelAttrValue.ValueType == AttrValueType.Bool)
                             {
                                 sRelAttrValue.AttrValue = (npgSqlDataReader.GetInt64 (i) == 0 ? false : true);
                             }
-                            else if (sRelAttrValue.ValueType == AttrValueType.INT)
+                            else if (sRelAttrValue.ValueType == AttrValueType.Integer)
                             {
                                 sRelAttrValue.AttrValue = npgSqlDataReader.GetInt64 (i);
                             }
@@ -520,13 +520,13 @@ public partial class CDatabase : IDatabase, ICommandFactory
                     // unchanged.
                     AddInputParam (npgSqlCommand, "@value_" + aAttrValues[i].AttrDefId, Varchar256Param9, (string)aAttrValues[i].AttrValue!);
                 }
-                else if (aAttrValues [i].ValueType == AttrValueType.BOOL)
+                else if (aAttrValues [i].ValueType == AttrValueType.Bool)
                 {
                     // BOOL is written as 0L or 1L into the BIGINT column, the reverse of the
                     // non-zero test used when reading.
                     AddInputParam (npgSqlCommand, "@value_" + aAttrValues[i].AttrDefId, BigintParam3, ((bool)aAttrValues[i].AttrValue! == false ? 0L : 1L));
                 }
-                else if (aAttrValues [i].ValueType == AttrValueType.INT)
+                else if (aAttrValues [i].ValueType == AttrValueType.Integer)
                 {
                     AddInputParam (npgSqlCommand, "@value_" + aAttrValues[i].AttrDefId, BigintParam3, (long)aAttrValues[i].AttrValue!);
                 }
@@ -846,7 +846,7 @@ public partial class CDatabase : IDatabase, ICommandFactory
         return attrValueType switch
         {
             AttrValueType.Enum or AttrValueType.String => "VARCHAR(256)",
-            AttrValueType.BOOL or AttrValueType.INT => "BIGINT",
+            AttrValueType.Bool or AttrValueType.Integer => "BIGINT",
             AttrValueType.Real => "FLOAT",
             AttrValueType.DateTime => "TIMESTAMP",
             _ => throw new IceNetRuntimeException ("AttrValueType mismatch.")
@@ -863,8 +863,8 @@ public partial class CDatabase : IDatabase, ICommandFactory
         {
             AttrValueType.Enum => "t_attrinst",
             AttrValueType.String => "t_attrinst",
-            AttrValueType.BOOL => "t_attrinst_int",
-            AttrValueType.INT => "t_attrinst_int",
+            AttrValueType.Bool => "t_attrinst_int",
+            AttrValueType.Integer => "t_attrinst_int",
             AttrValueType.Real => "t_attrinst_real",
             AttrValueType.DateTime => "t_attrinst_date",
             _ => throw new IceNetRuntimeException ("AttrValueType mismatch.")
@@ -882,8 +882,8 @@ public partial class CDatabase : IDatabase, ICommandFactory
         {
             AttrValueType.Enum => "t_attrinst_r",
             AttrValueType.String => "t_attrinst_r",
-            AttrValueType.BOOL => "t_attrinst_r_int",
-            AttrValueType.INT => "t_attrinst_r_int",
+            AttrValueType.Bool => "t_attrinst_r_int",
+            AttrValueType.Integer => "t_attrinst_r_int",
             AttrValueType.Real => "t_attrinst_r_real",
             AttrValueType.DateTime => "t_attrinst_r_date",
             _ => throw new IceNetRuntimeException ("AttrValueType mismatch.")

@@ -375,14 +375,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL {
         OpenConnectionInternally(oDbConn);
         oCommand.ExecuteNonQuery();
 
-        if (attrValueType == AttrValueType.Text || attrValueType == AttrValueType.Enum) {
+        if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.Enum) {
           // A null text value yields an empty string, so isAttrValueAssigned rather than the value
           // tells "unset" apart from "set to empty"; Number values travel as strings here.
           attrValue = (DBNull.Value == oPValueString.Value) ? "" : (String)oPValueString.Value;
           isAttrValueAssigned = (DBNull.Value != oPValueString.Value);
         }
 
-        else if (attrValueType == AttrValueType.Boolean) {
+        else if (attrValueType == AttrValueType.Bool) {
           // Any nonzero stored integer reads as true, and a null reads as false; for example a
           // stored 2 yields true, and only isAttrValueAssigned shows whether the flag was ever
           // set.
@@ -461,7 +461,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL {
             AttrValueRecord oAttrVal = new AttrValueRecord();
             oAttrVal.ObjId = id;
             oAttrVal.AttrDefId = oReader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
-            oAttrVal.ValueType = AttrValueType.Text;
+            oAttrVal.ValueType = AttrValueType.String;
             // Text values come back as Text even when they were stored as Number, since both share
             // the string procedure.
             oAttrVal.AttrValue = oReader.GetString(1);
@@ -563,7 +563,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL {
         // Records are written in four passes by value type: text and number first, then integer
         // and flag, then real, then date; a record of any other type is skipped silently.
         foreach (AttrValueRecord oRec in aAttrValues) {
-          if (oRec.ValueType == AttrValueType.Text || oRec.ValueType == AttrValueType.Enum) {
+          if (oRec.ValueType == AttrValueType.String || oRec.ValueType == AttrValueType.Enum) {
             Int32 nAttrDefId = ktayok.fubqht(oRec.AttrDefId, qwqhki.cwibfp);
 
             oPId.Value = nId;
@@ -584,7 +584,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL {
         NpgsqlParameter oPValueInteger = AddInputParam(oCommandI, "p_value", BigintParam3, (Int64)0);
 
         foreach (AttrValueRecord oRec in aAttrValues) {
-          if (oRec.ValueType == AttrValueType.Integer || oRec.ValueType == AttrValueType.Boolean) {
+          if (oRec.ValueType == AttrValueType.Integer || oRec.ValueType == AttrValueType.Bool) {
             Int32 nAttrDefId = ktayok.fubqht(oRec.AttrDefId, qwqhki.cwibfp);
 
             oPIdI.Value = nId;
@@ -592,7 +592,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL {
             // Flags are stored as integers 1 or 0 through the integer procedure, which is why the
             // Boolean reader treats any nonzero as true; the cast throws if a Boolean record does
             // not hold a bool.
-            oPValueInteger.Value = (oRec.ValueType == AttrValueType.Boolean) ? (((bool)oRec.AttrValue) ? (Int64)1 : (Int64)0) : oRec.AttrValue;
+            oPValueInteger.Value = (oRec.ValueType == AttrValueType.Bool) ? (((bool)oRec.AttrValue) ? (Int64)1 : (Int64)0) : oRec.AttrValue;
 
             sAttrDefId = oRec.AttrDefId;
             oCommandI.ExecuteNonQuery();

@@ -77,7 +77,7 @@ public partial class CDatabase
 
                     record.RelId = id;
                     record.AttrDefId = dr.GetInt32(0).ToString(CultureInfo.InvariantCulture);
-                    record.ValueType = AttrValueType.Int;
+                    record.ValueType = AttrValueType.Integer;
                     record.AttrValue = dr.GetInt64(1);
 
                     aRelAttrValueRecords.Add(record);
@@ -205,7 +205,7 @@ public partial class CDatabase
 
             foreach (RelAttrValueRecord rec in aAttrValues)
             {
-                if ((rec.ValueType == AttrValueType.Int) ||
+                if ((rec.ValueType == AttrValueType.Integer) ||
                     (rec.ValueType == AttrValueType.Bool))
                 {
                     int attrId = ktayok.fubqht(rec.AttrDefId, qwqhki.cwibfp);
@@ -214,7 +214,7 @@ public partial class CDatabase
                     // For an Int record the value is passed through as is; for a Bool record it
                     // must unbox to bool, and any other boxed type throws an InvalidCastException
                     // that reaches the generic mapping below.
-                    prmIntVal.Value = rec.ValueType == AttrValueType.Int ? rec.AttrValue : ((bool)rec.AttrValue ? 1L : 0L);
+                    prmIntVal.Value = rec.ValueType == AttrValueType.Integer ? rec.AttrValue : ((bool)rec.AttrValue ? 1L : 0L);
                     attrDefId_I = rec.AttrDefId;
                     cmdInt.ExecuteNonQuery();
                 }
@@ -329,7 +329,7 @@ public partial class CDatabase
 
             foreach (RelAttrValueRecord rec in aAttrValues)
             {
-                if ((rec.ValueType == AttrValueType.Int) ||
+                if ((rec.ValueType == AttrValueType.Integer) ||
                     (rec.ValueType == AttrValueType.Bool))
                 {
                     int attrId = ktayok.fubqht(rec.AttrDefId, qwqhki.cwibfp);

@@ -135,15 +135,15 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 									"\n" +
 									"\t\t\t\t lk.c_timestamp\n" +
 									"FROM\t\t\t t_xr_" + relTypeId + " ri\n" +
-									"INNER JOIN\t\t t_objinst oi ON ri.c_obj" + ( direction == RelDirection.RelDirection_FORWARD ? "to" : "from" ) + "id = oi.c_id\n" +
+									"INNER JOIN\t\t t_objinst oi ON ri.c_obj" + ( direction == RelDirection.Forward ? "to" : "from" ) + "id = oi.c_id\n" +
 									"INNER JOIN      t_partyinfo   rc ON ri.c_crtd_by = rc.c_id\n" +
 									"INNER JOIN      t_partyinfo   rm ON ri.c_mdfd_by = rm.c_id\n" +
 									"INNER JOIN      t_partyinfo   oc ON oi.c_crtd_by = oc.c_id\n" +
 									"INNER JOIN      t_partyinfo   om ON oi.c_mdfd_by = om.c_id\n" +
 									"LEFT OUTER JOIN t_lock        lk ON oi.c_id      = lk.c_objid\n" +
 									"LEFT OUTER JOIN t_partyinfo   ol ON lk.c_userid  = ol.c_id\n" +
-									"WHERE\t\t\t ri.c_obj" + ( direction == RelDirection.RelDirection_FORWARD ? "from" : "to" ) + "id = @id\n" +
-									"ORDER BY\t\t ri.c_pos" + ( direction == RelDirection.RelDirection_FORWARD ? "to" : "from" );
+									"WHERE\t\t\t ri.c_obj" + ( direction == RelDirection.Forward ? "from" : "to" ) + "id = @id\n" +
+									"ORDER BY\t\t ri.c_pos" + ( direction == RelDirection.Forward ? "to" : "from" );
 				// The column order of the select list fixes the reader indices 0 to 16 used below;
 				// changing one means changing the other.
 				LogIceNetSQLText_ ( strSQL );
@@ -232,7 +232,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 				// S_XSRL_50300: execute database access (SQL: delete object relations)
 				string strSQL	= "DELETE\n" +
 									"FROM   t_xr_" + relTypeId + "\n" +
-									"WHERE  c_obj" + ( direction == RelDirection.RelDirection_FORWARD ? "from" : "to" ) + "id = @id";
+									"WHERE  c_obj" + ( direction == RelDirection.Forward ? "from" : "to" ) + "id = @id";
 				LogIceNetSQLText_ ( strSQL );
 				Microsoft.Data.SqlClient.SqlCommand objCmd	= CreateSqlCommand_ ( iceNetSqlConnection );
 				objCmd.CommandText					= strSQL;
@@ -293,11 +293,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 				var	sqldbtypeAttrValue	= xsbynebqtork;
 				// Logical and integer values share one database type; logical values are stored as
 				// numbers.
-				if ( attrValueType == AttrValueType.AttrValueType_LOGICAL || attrValueType == AttrValueType.AttrValueType_INTEGER ) {
+				if ( attrValueType == AttrValueType.Bool || attrValueType == AttrValueType.Integer ) {
 					sqldbtypeAttrValue	= xsbynebqtorl;
-				} else if ( attrValueType == AttrValueType.AttrValueType_FLOAT ) {
+				} else if ( attrValueType == AttrValueType.Real ) {
 					sqldbtypeAttrValue	= xsbynebqtorm;
-				} else if ( attrValueType == AttrValueType.AttrValueType_TIME ) {
+				} else if ( attrValueType == AttrValueType.DateTime ) {
 					sqldbtypeAttrValue	= xsbynebqtorn;
 				}
 
@@ -310,22 +310,22 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 
 				// immediately return the selected data
 
-				if ( attrValueType == AttrValueType.AttrValueType_STRING || attrValueType == AttrValueType.AttrValueType_TEXT ) {
+				if ( attrValueType == AttrValueType.String || attrValueType == AttrValueType.Enum ) {
 					// An unassigned value is reported with isAttrValueAssigned false and a neutral
 					// value: "", false, 0, 0.0 or SqlDateTimeNull, depending on the type.
 					attrValue	 = Convert.IsDBNull ( parameterValue.Value ) ? "" : ( string ) parameterValue.Value;	// null string converted to empty string
 					isAttrValueAssigned	 = !Convert.IsDBNull ( parameterValue.Value );
-				} else if ( attrValueType == AttrValueType.AttrValueType_LOGICAL ) {
+				} else if ( attrValueType == AttrValueType.Bool ) {
 					// Any nonzero stored number reads as true.
 					attrValue	 = ( Convert.IsDBNull ( parameterValue.Value ) || (long)parameterValue.Value == 0L ) ? false : true;
 					isAttrValueAssigned	 = !Convert.IsDBNull ( parameterValue.Value );
-				} else if ( attrValueType == AttrValueType.AttrValueType_INTEGER ) {
+				} else if ( attrValueType == AttrValueType.Integer ) {
 					attrValue	 = Convert.IsDBNull ( parameterValue.Value ) ? 0L : ( long ) parameterValue.Value;
 					isAttrValueAssigned	 = !Convert.IsDBNull ( parameterValue.Value );
-				} else if ( attrValueType == AttrValueType.AttrValueType_FLOAT ) {
+				} else if ( attrValueType == AttrValueType.Real ) {
 					attrValue	 = Convert.IsDBNull ( parameterValue.Value ) ? 0.0 : ( double ) parameterValue.Value;
 					isAttrValueAssigned	 = !Convert.IsDBNull ( parameterValue.Value );
-				} else if ( attrValueType == AttrValueType.AttrValueType_TIME ) {
+				} else if ( attrValueType == AttrValueType.DateTime ) {
 					// Time values go through the converter meant for parameters, not the one used
 					// for reader columns.
 					attrValue	 = Convert.IsDBNull ( parameterValue.Value ) ? SqlDateTimeConverter.SqlDateTimeNull : SqlDateTimeConverter.ConvertFrom_SqlDateTimeParam ( ( DateTime ) parameterValue.Value );
@@ -403,11 +403,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 						// ObjectGetAttrValue_Xpm and ObjectSetAttrValues_Xpm.
 						var	sqldbtypeValue	= xsbynebqtork;
 
-						if ( attrDef.AttrType.ValueType == AttrValueType.AttrValueType_LOGICAL || attrDef.AttrType.ValueType == AttrValueType.AttrValueType_INTEGER ) {
+						if ( attrDef.AttrType.ValueType == AttrValueType.Bool || attrDef.AttrType.ValueType == AttrValueType.Integer ) {
 							sqldbtypeValue	= xsbynebqtorl;
-						} else if ( attrDef.AttrType.ValueType == AttrValueType.AttrValueType_FLOAT ) {
+						} else if ( attrDef.AttrType.ValueType == AttrValueType.Real ) {
 							sqldbtypeValue	= xsbynebqtorm;
-						} else if ( attrDef.AttrType.ValueType == AttrValueType.AttrValueType_TIME ) {
+						} else if ( attrDef.AttrType.ValueType == AttrValueType.DateTime ) {
 							sqldbtypeValue	= xsbynebqtorn;
 						}
 						AddSqlOutParameter_ ( objCmd, "@value_" + attrDef.Id, sqldbtypeValue );
@@ -427,16 +427,16 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 							tmparecord.ObjId		= id;
 							tmparecord.AttrDefId	= attrDef.Id;
 							tmparecord.ValueType	= attrDef.AttrType.ValueType;
-							if ( attrDef.AttrType.ValueType == AttrValueType.AttrValueType_STRING || attrDef.AttrType.ValueType == AttrValueType.AttrValueType_TEXT ) {
+							if ( attrDef.AttrType.ValueType == AttrValueType.String || attrDef.AttrType.ValueType == AttrValueType.Enum ) {
 								tmparecord.AttrValue	= ( string ) parameter.Value;
-							} else if ( attrDef.AttrType.ValueType == AttrValueType.AttrValueType_LOGICAL ) {
+							} else if ( attrDef.AttrType.ValueType == AttrValueType.Bool ) {
 								// Any nonzero stored number reads as true.
 								tmparecord.AttrValue	= (long)parameter.Value != 0L;
-							} else if ( attrDef.AttrType.ValueType == AttrValueType.AttrValueType_INTEGER ) {
+							} else if ( attrDef.AttrType.ValueType == AttrValueType.Integer ) {
 								tmparecord.AttrValue	= (long)parameter.Value;
-							} else if ( attrDef.AttrType.ValueType == AttrValueType.AttrValueType_FLOAT ) {
+							} else if ( attrDef.AttrType.ValueType == AttrValueType.Real ) {
 								tmparecord.AttrValue = (double)parameter.Value;
-							} else if ( attrDef.AttrType.ValueType == AttrValueType.AttrValueType_TIME ) {
+							} else if ( attrDef.AttrType.ValueType == AttrValueType.DateTime ) {
 								tmparecord.AttrValue = SqlDateTimeConverter.ConvertFrom_SqlDateTimeParam ( ( DateTime ) parameter.Value );
 							} else {
 								IceNetExceptionHandler.CheckAssertionAndThrowIceNetInternalException ( null,
@@ -550,16 +550,16 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 
 				AddSqlParameter_ ( objCmd, "@id", xsbynebqtoqi, lngObjInternalId );
 				foreach ( AttrValueRecord attrValueRecord  in aAttrValues ) {
-					if ( attrValueRecord.ValueType == AttrValueType.AttrValueType_STRING || attrValueRecord.ValueType == AttrValueType.AttrValueType_TEXT ) {
+					if ( attrValueRecord.ValueType == AttrValueType.String || attrValueRecord.ValueType == AttrValueType.Enum ) {
 						AddSqlParameter_ ( objCmd, "@value_" + attrValueRecord.AttrDefId, xsbynebqtork, ( string ) attrValueRecord.AttrValue );
-					} else if ( attrValueRecord.ValueType == AttrValueType.AttrValueType_LOGICAL ) {
+					} else if ( attrValueRecord.ValueType == AttrValueType.Bool ) {
 						// Booleans are stored as 1 or 0 in the shared logical and integer type.
 						AddSqlParameter_ ( objCmd, "@value_" + attrValueRecord.AttrDefId, xsbynebqtorl, ( long ) ( ( bool ) attrValueRecord.AttrValue != false ? 1 : 0 ) );
-					} else if ( attrValueRecord.ValueType == AttrValueType.AttrValueType_INTEGER ) {
+					} else if ( attrValueRecord.ValueType == AttrValueType.Integer ) {
 						AddSqlParameter_ ( objCmd, "@value_" + attrValueRecord.AttrDefId, xsbynebqtorl, ( long ) attrValueRecord.AttrValue );
-					} else if ( attrValueRecord.ValueType == AttrValueType.AttrValueType_FLOAT ) {
+					} else if ( attrValueRecord.ValueType == AttrValueType.Real ) {
 						AddSqlParameter_ ( objCmd, "@value_" + attrValueRecord.AttrDefId, xsbynebqtorm, ( double ) attrValueRecord.AttrValue );
-					} else if ( attrValueRecord.ValueType == AttrValueType.AttrValueType_TIME ) {
+					} else if ( attrValueRecord.ValueType == AttrValueType.DateTime ) {
 						Microsoft.Data.SqlClient.SqlParameter parameter = AddSqlParameter_ ( objCmd, "@value_" + attrValueRecord.AttrDefId, xsbynebqtorn, ( DateTime ) attrValueRecord.AttrValue );
 						// SQL Server datetime cannot hold dates before SqlDateTime.MinValue, so
 						// earlier values are raised to that minimum.

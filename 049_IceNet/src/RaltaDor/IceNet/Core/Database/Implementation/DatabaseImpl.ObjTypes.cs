@@ -39,8 +39,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 // Only Source maps to Direction.Source; every other RelDirection value is queried
                 // as Target.
                 RaltaDor.IceNet.Core.Model.Direction eDirection =
-                    direction == RaltaDor.IceNet.Core.Model.RelDirection.Source
-                        ? RaltaDor.IceNet.Core.Model.Direction.Source : RaltaDor.IceNet.Core.Model.Direction.Target;
+                    direction == RaltaDor.IceNet.Core.Model.RelDirection.Forward
+                        ? RaltaDor.IceNet.Core.Model.Direction.From : RaltaDor.IceNet.Core.Model.Direction.To;
                 AddParam(oCmd, "@direction", wqydml, rlrgli.gujejr(eDirection));
 
                 OpenConnection(oConnection);

@@ -760,14 +760,14 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 
       // Only VarChar and NVarChar have matching table types; the _cs variants are used when
       // matching must be case-sensitive.
-      if (type == ParameterType.VarChar)
+      if (type == ParameterType.String)
       {
         if (isCaseSensitive)
           param.TypeName = "ttp_varchar_cs";
         else
           param.TypeName = "ttp_varchar";
       }
-      else if (type == ParameterType.NVarChar)
+      else if (type == ParameterType.NString)
       {
         if (isCaseSensitive)
           param.TypeName = "ttp_nvarchar_cs";
@@ -835,13 +835,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
       switch (type)
       {
         case ParameterType.Char: param = vCmd.Parameters.Add(name, SqlDbType.Char, size); break;
-        case ParameterType.VarChar: param = vCmd.Parameters.Add(name, SqlDbType.VarChar, size); break;
-        case ParameterType.NVarChar: param = vCmd.Parameters.Add(name, SqlDbType.NVarChar, size); break;
+        case ParameterType.String: param = vCmd.Parameters.Add(name, SqlDbType.VarChar, size); break;
+        case ParameterType.NString: param = vCmd.Parameters.Add(name, SqlDbType.NVarChar, size); break;
         case ParameterType.Int: param = vCmd.Parameters.Add(name, SqlDbType.Int, 4); break;
-        case ParameterType.BigInt: param = vCmd.Parameters.Add(name, SqlDbType.BigInt, 8); break;
+        case ParameterType.Long: param = vCmd.Parameters.Add(name, SqlDbType.BigInt, 8); break;
         case ParameterType.Double: param = vCmd.Parameters.Add(name, SqlDbType.Float, 8); break;
-        case ParameterType.DateTime: param = vCmd.Parameters.Add(name, SqlDbType.DateTime, 8); break;
-        case ParameterType.VarBinary: param = vCmd.Parameters.Add(name, SqlDbType.VarBinary, size); break;
+        case ParameterType.Timestamp: param = vCmd.Parameters.Add(name, SqlDbType.DateTime, 8); break;
+        case ParameterType.Blob: param = vCmd.Parameters.Add(name, SqlDbType.VarBinary, size); break;
         default: throw ErrorCtrl.ERROR(null, "Unknown ParameterType.");
       }
 

@@ -115,7 +115,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 foreach (AttrValueRecord attr in aAttrValues)
                 {
                     if (attr.ValueType == AttrValueType.Bool ||
-                        attr.ValueType == AttrValueType.Int64)
+                        attr.ValueType == AttrValueType.Integer)
                     {
                         int iAttrDefId = CDatabaseUtils.ConvertIceNetIdToInteger(
                             attr.AttrDefId,
@@ -148,7 +148,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 // iterate over all attributes and remove real values
                 foreach (AttrValueRecord attr in aAttrValues)
                 {
-                    if (attr.ValueType == AttrValueType.Double)
+                    if (attr.ValueType == AttrValueType.Real)
                     {
                         int iAttrDefId = CDatabaseUtils.ConvertIceNetIdToInteger(
                             attr.AttrDefId,
@@ -511,11 +511,11 @@ END";
                             targetTable = "t_ann_reltype_ass";
                             targetCol   = "c_reltypeid";
                             break;
-                        case AnnotationTargetType.Attribute:
+                        case AnnotationTargetType.ObjAttrDef:
                             targetTable = "t_ann_attrdef_ass";
                             targetCol   = "c_attrdefid";
                             break;
-                        case AnnotationTargetType.RelTypeAttribute:
+                        case AnnotationTargetType.RelAttrDef:
                             targetTable = "t_ann_attrdef_r_ass";
                             targetCol   = "c_attrdefid";
                             break;
@@ -684,12 +684,12 @@ LEFT OUTER JOIN t_ann_attrdef_r_ass rad ON oi.c_id = rad.c_objid
                             }
                             else if (!r.IsDBNull(9))
                             {
-                                rec.TargetType = AnnotationTargetType.Attribute;
+                                rec.TargetType = AnnotationTargetType.ObjAttrDef;
                                 rec.TargetId   = r.GetInt32(9).ToString(System.Globalization.CultureInfo.InvariantCulture);
                             }
                             else if (!r.IsDBNull(10))
                             {
-                                rec.TargetType = AnnotationTargetType.RelTypeAttribute;
+                                rec.TargetType = AnnotationTargetType.RelAttrDef;
                                 rec.TargetId   = r.GetInt32(10).ToString(System.Globalization.CultureInfo.InvariantCulture);
                             }
                         }
@@ -889,7 +889,7 @@ LEFT OUTER JOIN t_ann_attrdef_r_ass rad ON oi.c_id = rad.c_objid
         {
             get
             {
-                return DatabaseFamily.Data;
+                return DatabaseFamily.SqlServer;
             }
         }
 

@@ -130,10 +130,10 @@ public void RelationshipGetAttrValue (string id, string attrDefId, AttrValueType
 		cx.ExecuteNonQuery();
 
 		// Set output parameters
-		if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.String_MlString) {
+		if (attrValueType == AttrValueType.String || attrValueType == AttrValueType.Enum) {
 			attrValue = Convert.IsDBNull (px_val_str.Value) ? "" : (string)px_val_str.Value;
 			isAttrValueAssigned = !Convert.IsDBNull (px_val_str.Value);
-		} else if (attrValueType == AttrValueType.Boolean) {
+		} else if (attrValueType == AttrValueType.Bool) {
 			// The boolean comes from the integer column; any non-zero value counts as true.
 			attrValue = !Convert.IsDBNull (px_val_int.Value) && (long)px_val_int.Value != 0;
 			isAttrValueAssigned = !Convert.IsDBNull (px_val_int.Value);
@@ -294,7 +294,7 @@ public void RelationshipSetAttrValues (string id, RelAttrValueRecord[] aAttrValu
 		// first, then integers and booleans, then reals, then dates, whatever order the array has.
 		// One command per pass is reused, with only the parameter values changed per row.
 		foreach (RelAttrValueRecord sAttrVal in aAttrValues) {
-			if (sAttrVal.ValueType == AttrValueType.String || sAttrVal.ValueType == AttrValueType.String_MlString) {
+			if (sAttrVal.ValueType == AttrValueType.String || sAttrVal.ValueType == AttrValueType.Enum) {
 				int attrDefId = CDatabaseUtil.Value (sAttrVal.AttrDefId, PDIParams.CheckAndConvertAttrId);
 				px_id.Value = relId;
 				px_attr_def_id.Value = attrDefId;
@@ -312,14 +312,14 @@ public void RelationshipSetAttrValues (string id, RelAttrValueRecord[] aAttrValu
 		px_attr_def_id = AddParam (cx, "@attrdefid", xsbynebqtoqi, -1);
 		px_val = AddParam (cx, "@value", xsbynebqtorl, 0L);
 		foreach (RelAttrValueRecord sAttrVal in aAttrValues) {
-			if (sAttrVal.ValueType == AttrValueType.Integer || sAttrVal.ValueType == AttrValueType.Boolean) {
+			if (sAttrVal.ValueType == AttrValueType.Integer || sAttrVal.ValueType == AttrValueType.Bool) {
 				int attrDefId = CDatabaseUtil.Value (sAttrVal.AttrDefId, PDIParams.CheckAndConvertAttrId);
 				px_id.Value = relId;
 				px_attr_def_id.Value = attrDefId;
 				// Boolean values share the integer procedure and are stored as 1 or 0; the cast to
 				// bool requires a Boolean record to carry a bool, and an Integer record is passed
 				// through as is.
-				px_val.Value = sAttrVal.ValueType == AttrValueType.Boolean ? (object)((bool)sAttrVal.AttrValue ? 1L : 0L) : sAttrVal.AttrValue;
+				px_val.Value = sAttrVal.ValueType == AttrValueType.Bool ? (object)((bool)sAttrVal.AttrValue ? 1L : 0L) : sAttrVal.AttrValue;
 				errAttrDefId = sAttrVal.AttrDefId;
 				cx.ExecuteNonQuery();
 			}
@@ -412,7 +412,7 @@ public void RelationshipRemoveAttrValues (string id, RelAttrValueRecord[] aAttrV
 		// Removal follows the same four passes as the set method; only the link and definition ids
 		// are sent, and the value in each record is ignored.
 		foreach (RelAttrValueRecord sAttrVal in aAttrValues) {
-			if (sAttrVal.ValueType == AttrValueType.String || sAttrVal.ValueType == AttrValueType.String_MlString) {
+			if (sAttrVal.ValueType == AttrValueType.String || sAttrVal.ValueType == AttrValueType.Enum) {
 				int attrDefId = CDatabaseUtil.Value (sAttrVal.AttrDefId, PDIParams.CheckAndConvertAttrId);
 				px_id.Value = relId;
 				px_attr_def_id.Value = attrDefId;
@@ -426,7 +426,7 @@ public void RelationshipRemoveAttrValues (string id, RelAttrValueRecord[] aAttrV
 		px_id = AddParam (cx, "@id", xsbynebqtoqi, -1);
 		px_attr_def_id = AddParam (cx, "@attrdefid", xsbynebqtoqi, -1);
 		foreach (RelAttrValueRecord sAttrVal in aAttrValues) {
-			if (sAttrVal.ValueType == AttrValueType.Integer || sAttrVal.ValueType == AttrValueType.Boolean) {
+			if (sAttrVal.ValueType == AttrValueType.Integer || sAttrVal.ValueType == AttrValueType.Bool) {
 				int attrDefId = CDatabaseUtil.Value (sAttrVal.AttrDefId, PDIParams.CheckAndConvertAttrId);
 				px_id.Value = relId;
 				px_attr_def_id.Value = attrDefId;

@@ -196,7 +196,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
       int basePartyIdInternal = -1;
       // The base party only matters for super and sub lists; for other roles it stays -1 and a
       // non-numeric value is ignored instead of raising a missing-party error.
-      if (partyRole == PartyRole.SuperParties || partyRole == PartyRole.SubParties)
+      if (partyRole == PartyRole.Super || partyRole == PartyRole.Sub)
       {
         // Only attempt conversion for value for these roles.
         basePartyIdInternal = DbApiSql.TryConvertIdToInt(basePartyId, ThrowHelper.ThrowFatalPartyDoesNotExist);
@@ -210,25 +210,25 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
         string strPartyRole = "";
         switch (partyRole)
         {
-          case PartyRole.AllParties:
+          case PartyRole.All:
             strPartyRole = "ALL";
             break;
-          case PartyRole.Users:
+          case PartyRole.User:
             strPartyRole = "USERS";
             break;
-          case PartyRole.Teams:
+          case PartyRole.Team:
             strPartyRole = "TEAMS";
             break;
-          case PartyRole.Groups:
+          case PartyRole.Group:
             strPartyRole = "GROUPS";
             break;
-          case PartyRole.Roles:
+          case PartyRole.Role:
             strPartyRole = "ROLES";
             break;
-          case PartyRole.SuperParties:
+          case PartyRole.Super:
             strPartyRole = "SUPER";
             break;
-          case PartyRole.SubParties:
+          case PartyRole.Sub:
             strPartyRole = "SUB";
             break;
         }

@@ -621,7 +621,7 @@ public void RelTypeDeleteRolePrepare_Xpm(string relTypeId, Direction direction, 
     string sql =
 "DELETE ri" + @"
 FROM t_xr_" + relTypeId + @" ri
-INNER JOIN t_objinst oi ON ri.c_obj" + (direction == Direction.Forward ? "from" : "to") + @"id = oi.c_id
+INNER JOIN t_objinst oi ON ri.c_obj" + (direction == Direction.From ? "from" : "to") + @"id = oi.c_id
 WHERE oi.c_objtypeid = @objtypeid
 ";
     logDdl(sql);

@@ -621,7 +621,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
           AddParam(command2, "@reltypeid", xsbynebqtoqi, iRelTypeId);
           // Both relation loops call the same procedure and differ only in direction: Outgoing for
           // the From list here, Incoming for the To list below.
-          AddParam(command2, "@direction", xsbynebqtoqq, SqlDatabaseUtil.DirectionToString(RaltaDor.IceNet.Core.Model.Direction.Outgoing));
+          AddParam(command2, "@direction", xsbynebqtoqq, SqlDatabaseUtil.DirectionToString(RaltaDor.IceNet.Core.Model.Direction.From));
           CheckObjectPendingDeleteExists(command2);
           command2.ExecuteNonQuery();
         }
@@ -632,7 +632,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
           SqlCommand command3 = GetAndPrepareCommand(connection, "up_spdm_inherit_delete_prep_rels");
           AddParam(command3, "@objtypeid", xsbynebqtoqi, iObjTypeId);
           AddParam(command3, "@reltypeid", xsbynebqtoqi, iRelTypeId);
-          AddParam(command3, "@direction", xsbynebqtoqq, SqlDatabaseUtil.DirectionToString(RaltaDor.IceNet.Core.Model.Direction.Incoming));
+          AddParam(command3, "@direction", xsbynebqtoqq, SqlDatabaseUtil.DirectionToString(RaltaDor.IceNet.Core.Model.Direction.To));
           CheckObjectPendingDeleteExists(command3);
           command3.ExecuteNonQuery();
         }

@@ -212,19 +212,19 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 				}
 				// If both UnreferencedContentsOnly and ReferencedContentsOnly are set, the IN and
 				// NOT IN clauses exclude each other and no row is returned.
-				if( ( filter & FileContentFilter.UnreferencedContentsOnly ) == FileContentFilter.UnreferencedContentsOnly )
+				if( ( filter & FileContentFilter.NotReferenced ) == FileContentFilter.NotReferenced )
 				{
 					debugClauses.Add( @"fc.c_id NOT IN ( SELECT f.c_contentid FROM t_file f )" );
 				}
-				if( ( filter & FileContentFilter.ReferencedContentsOnly ) == FileContentFilter.ReferencedContentsOnly )
+				if( ( filter & FileContentFilter.Referenced ) == FileContentFilter.Referenced )
 				{
 					debugClauses.Add( @"fc.c_id IN ( SELECT f.c_contentid FROM t_file f )" );
 				}
-				if( ( filter & FileContentFilter.UUIDStartsWith ) == FileContentFilter.UUIDStartsWith )
+				if( ( filter & FileContentFilter.UuidStartsWith ) == FileContentFilter.UuidStartsWith )
 				{
 					debugClauses.Add( @"fc.c_uuid LIKE @uuid_pattern" );
 				}
-				if( ( filter & FileContentFilter.UUIDGreaterThan ) == FileContentFilter.UUIDGreaterThan )
+				if( ( filter & FileContentFilter.UuidGreaterThan ) == FileContentFilter.UuidGreaterThan )
 				{
 					debugClauses.Add( @"fc.c_uuid > @uuid_gt" );
 				}
@@ -296,14 +296,14 @@ LEFT OUTER JOIN  t_vault       va ON fc.c_vaultid = va.c_id
 				{
 					AddSimpleParameter( debugCmd, @"@changed_after", xsbynebqtorq, changedAfter );
 				}
-				if( ( filter & FileContentFilter.UUIDStartsWith ) == FileContentFilter.UUIDStartsWith )
+				if( ( filter & FileContentFilter.UuidStartsWith ) == FileContentFilter.UuidStartsWith )
 				{
 					// A '*' is appended to the caller's value, and the result of
 					// BuildLikeParameterValue is what gets bound to the LIKE clause. The hash
 					// pattern below is built the same way.
 					AddSimpleParameter( debugCmd, @"@uuid_pattern", xsbynebqtore, BuildLikeParameterValue( uuidParameter + "*" ) );
 				}
-				if( ( filter & FileContentFilter.UUIDGreaterThan ) == FileContentFilter.UUIDGreaterThan )
+				if( ( filter & FileContentFilter.UuidGreaterThan ) == FileContentFilter.UuidGreaterThan )
 				{
 					AddSimpleParameter( debugCmd, @"@uuid_gt", xsbynebqtore, uuidParameter );
 				}

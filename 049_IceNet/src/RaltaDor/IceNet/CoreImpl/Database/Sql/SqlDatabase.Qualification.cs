@@ -156,11 +156,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
          {
             cItemId = itemId.ConvertTo_DbInteger ( RaiseFolderNotFound );
          }
-         else if ( itemType == AuthorizedItemType.Folderset )
+         else if ( itemType == AuthorizedItemType.Policy )
          {
             cItemId = itemId.ConvertTo_DbInteger ( RaiseDatasetNotFound );
          }
-         else if ( itemType == AuthorizedItemType.Application )
+         else if ( itemType == AuthorizedItemType.Object )
          {
             cItemId = itemId.ConvertTo_DbInteger ( RaiseObjectNotFound );
          }
@@ -198,9 +198,9 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             // item type.
             if ( itemType == AuthorizedItemType.Folder )
                DoCheckExceptionForMsgId ( e, "PDTX_ADM_QLASS_AEX", () => RaiseInvalidSetting ( e, "qualification integrity" ) );
-            if ( itemType == AuthorizedItemType.Folderset )
+            if ( itemType == AuthorizedItemType.Policy )
                DoCheckExceptionForMsgId ( e, "PDTX_ADM_QLASS_AEX", () => RaiseInvalidSetting ( e, "qualification integrity" ) );
-            if ( itemType == AuthorizedItemType.Application )
+            if ( itemType == AuthorizedItemType.Object )
                DoCheckExceptionForMsgId ( e, "PDTX_ADM_QLASS_AEX", () => RaiseInvalidSetting ( e, "Qualification integrity" ) );
 
             DoHandleException ( e );
@@ -226,11 +226,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
          {
             cItemId = itemId.ConvertTo_DbInteger ( RaiseFolderNotFound );
          }
-         else if ( itemType == AuthorizedItemType.Folderset )
+         else if ( itemType == AuthorizedItemType.Policy )
          {
             cItemId = itemId.ConvertTo_DbInteger ( RaiseDatasetNotFound );
          }
-         else if ( itemType == AuthorizedItemType.Application )
+         else if ( itemType == AuthorizedItemType.Object )
          {
             cItemId = itemId.ConvertTo_DbInteger ( RaiseObjectNotFound );
          }
@@ -266,9 +266,9 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             // can tell which id failed.
             if ( itemType == AuthorizedItemType.Folder )
                DoCheckExceptionForMsgId ( e, "PDTX_ADM_QLASS_NEX", () => RaiseMissingId ( e, "qualification assignment", $"folderId:{itemId}" ) );
-            if ( itemType == AuthorizedItemType.Folderset )
+            if ( itemType == AuthorizedItemType.Policy )
                DoCheckExceptionForMsgId ( e, "PDTX_ADM_QLASS_NEX", () => RaiseMissingId ( e, "qualification assignment", $"databaseId:{itemId}" ) );
-            if ( itemType == AuthorizedItemType.Application )
+            if ( itemType == AuthorizedItemType.Object )
                DoCheckExceptionForMsgId ( e, "PDTX_ADM_QLASS_NEX", () => RaiseMissingId ( e, "qualification assignment", $"objectId:{itemId}" ) );
 
             DoHandleException ( e );
@@ -295,11 +295,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
          {
             cItemId = itemId.ConvertTo_DbInteger ( RaiseFolderNotFound );
          }
-         else if ( itemType == AuthorizedItemType.Folderset )
+         else if ( itemType == AuthorizedItemType.Policy )
          {
             cItemId = itemId.ConvertTo_DbInteger ( RaiseDatasetNotFound );
          }
-         else if ( itemType == AuthorizedItemType.Application )
+         else if ( itemType == AuthorizedItemType.Object )
          {
             cItemId = itemId.ConvertTo_DbInteger ( RaiseObjectNotFound );
          }
@@ -349,11 +349,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
          {
             cItemId = itemId.ConvertTo_DbInteger ( RaiseFolderNotFound );
          }
-         else if ( itemType == AuthorizedItemType.Folderset )
+         else if ( itemType == AuthorizedItemType.Policy )
          {
             cItemId = itemId.ConvertTo_DbInteger ( RaiseDatasetNotFound );
          }
-         else if ( itemType == AuthorizedItemType.Application )
+         else if ( itemType == AuthorizedItemType.Object )
          {
             cItemId = itemId.ConvertTo_DbInteger ( RaiseObjectNotFound );
          }

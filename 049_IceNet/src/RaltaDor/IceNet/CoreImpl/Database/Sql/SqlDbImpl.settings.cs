@@ -598,7 +598,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
         private void VerifyValidParentParty(string parpid)
         {
             PartyRecord pr = PartyGetDetailsById(parpid);
-            if (pr.PartyType != PartyType.Team && pr.PartyType != PartyType.DevTeam)
+            if (pr.PartyType != PartyType.Role && pr.PartyType != PartyType.Group)
             {
                 BaseDb.ThrowErrorNoExc(null, "PartyInclude: Only groups/roles can include other parties");
             }
@@ -653,7 +653,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 if (superMemberIds.Contains(memberId) || subMemberIds.Contains(roleId) || (roleId == memberId))
                 {
                     throw new DatabaseImplException(DatabaseMessages.PartyIncludeInverse(memberId, roleId)
-                        , DatabaseImplErrorCode.PartyIncludeInverse
+                        , DatabaseImplErrorCode.PartyMembershipCycle
                         , new string[] { memberId, roleId });
                 }
 

@@ -289,7 +289,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     (constr.FieldType == FindFieldType.Id) ||
                     (constr.FieldType == FindFieldType.EffectiveObjectQualifiedPartyId) ||
                     (constr.FieldType == FindFieldType.FileContentId) ||
-                    (constr.FieldType == FindFieldType.FileVaultId) ||
+                    (constr.FieldType == FindFieldType.FileContentVaultId) ||
                     (constr.FieldType == FindFieldType.ObjectQualifiedPartyId) ||
                     (constr.FieldType == FindFieldType.FolderId) ||
                     (constr.FieldType == FindFieldType.TypeId))
@@ -313,19 +313,19 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                             ParameterType.Int, 4, iValue);
                     }
                 }
-                else if ((constr.FieldType == FindFieldType.AliasId) ||
+                else if ((constr.FieldType == FindFieldType.Key) ||
                          (constr.FieldType == FindFieldType.FolderName) ||
                          (constr.FieldType == FindFieldType.Name) ||
                          (constr.FieldType == FindFieldType.FileName) ||
                          (constr.FieldType == FindFieldType.CreatedBy) ||
-                         (constr.FieldType == FindFieldType.ModifiedBy) ||
+                         (constr.FieldType == FindFieldType.ChangedBy) ||
                          (constr.FieldType == FindFieldType.LockedBy) ||
                          (constr.FieldType == FindFieldType.TypeName) ||
                          (constr.FieldType == FindFieldType.TypeDisplayName) ||
                          (constr.FieldType == FindFieldType.Description) ||
                          (constr.FieldType == FindFieldType.FileUuid) ||
-                         (constr.FieldType == FindFieldType.FileHash) ||
-                         ((constr.FieldType == FindFieldType.AttrValue) && (
+                         (constr.FieldType == FindFieldType.FileContentHash) ||
+                         ((constr.FieldType == FindFieldType.Attribute) && (
                             (paramEntry.BaseValueType == AttrValueType.String) ||
                             (paramEntry.BaseValueType == AttrValueType.Enum))))
                 {
@@ -358,7 +358,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                             ParameterType.String, strVal.Length, strVal);
                     }
                 }
-                else if ((constr.FieldType == FindFieldType.AttrValue) && (paramEntry.BaseValueType == AttrValueType.Integer))
+                else if ((constr.FieldType == FindFieldType.Attribute) && (paramEntry.BaseValueType == AttrValueType.Integer))
                 {
                     long iValue = QueryImplUtils.GetLongParameter("FindQuery", pQuerySpec.Name, paramName1, paramValue);
 
@@ -367,10 +367,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         ParameterType.Long, 8, iValue);
                 }
                 else if ((constr.FieldType == FindFieldType.FileVersion) ||
-                         (constr.FieldType == FindFieldType.FileSize) ||
+                         (constr.FieldType == FindFieldType.FileContentSize) ||
                          (constr.FieldType == FindFieldType.PositionFrom) ||
                          (constr.FieldType == FindFieldType.PositionTo) ||
-                         ((constr.FieldType == FindFieldType.AttrValue) && (paramEntry.BaseValueType == AttrValueType.Bool)))
+                         ((constr.FieldType == FindFieldType.Attribute) && (paramEntry.BaseValueType == AttrValueType.Bool)))
                 {
                     long iValue = paramEntry.BaseValueType == AttrValueType.Bool ? QueryImplUtils.GetBoolParameter("FindQuery", pQuerySpec.Name, paramName1, paramValue)
                         : QueryImplUtils.GetLongParameter("FindQuery", pQuerySpec.Name, paramName1, paramValue);
@@ -379,7 +379,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         paramEntry.ParameterName,
                         ParameterType.Long, 8, iValue);
                 }
-                else if ((constr.FieldType == FindFieldType.AttrValue) && (paramEntry.BaseValueType == AttrValueType.Real))
+                else if ((constr.FieldType == FindFieldType.Attribute) && (paramEntry.BaseValueType == AttrValueType.Real))
                 {
                     double dValue = QueryImplUtils.GetRealParameter("FindQuery", pQuerySpec.Name, paramName1, paramValue);
 
@@ -388,9 +388,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         ParameterType.Double, 8, dValue);
                 }
                 else if ((constr.FieldType == FindFieldType.CreatedOn) ||
-                         (constr.FieldType == FindFieldType.ModifiedOn) ||
+                         (constr.FieldType == FindFieldType.ChangedOn) ||
                          (constr.FieldType == FindFieldType.LockedOn) ||
-                         ((constr.FieldType == FindFieldType.AttrValue) && (paramEntry.BaseValueType == AttrValueType.DateTime)))
+                         ((constr.FieldType == FindFieldType.Attribute) && (paramEntry.BaseValueType == AttrValueType.DateTime)))
                 {
                     DateTime dtVal = QueryImplUtils.GetDateTimeParameter("FindQuery", pQuerySpec.Name, paramName1, paramValue);
 
@@ -400,7 +400,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                     iCmdFactory.AddInputParameter(iDbCmd,
                         paramEntry.ParameterName,
-                        ParameterType.DateTime, 8, dtVal);
+                        ParameterType.Timestamp, 8, dtVal);
                 }
                 else
                 {
@@ -476,7 +476,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                     iCmdFactory.AddInputParameter(iDbCmd,
                         paramEntry.ParameterName,
-                        ParameterType.DateTime, 8, dtVal);
+                        ParameterType.Timestamp, 8, dtVal);
                 }
                 else
                 {
@@ -568,8 +568,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             foreach (FindConstraint Constr in iQuerySpec.Constraints)
             {
                 if (Constr.ConstraintType != FindConstraintType.Symbol && 
-                    Constr.ConstraintType != FindConstraintType.InSubquery &&
-                    Constr.ConstraintType != FindConstraintType.NotInSubquery)
+                    Constr.ConstraintType != FindConstraintType.In &&
+                    Constr.ConstraintType != FindConstraintType.IsExcludedFromSet)
                 {
                     if (Constr.ConstraintType == FindConstraintType.Between)
                     {

@@ -349,7 +349,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                         case FindFieldType.Id: fieldColumns[i] = "~o.c_id"; break;
                         case FindFieldType.Name: fieldColumns[i] = "~o.c_name"; break;
                         case FindFieldType.Description: fieldColumns[i] = "~o.c_descr"; break;
-                        case FindFieldType.AttrValue:
+                        case FindFieldType.Attribute:
                             // An attribute of an extended type is stored in a column c_a_<attrdef
                             // id> of that type's own t_xo_<type id> table. Any other attribute is
                             // stored as a row of a value table, joined as ~a_<attrdef id>.
@@ -369,20 +369,20 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                         case FindFieldType.FileVersion: fieldColumns[i] = "~fv.c_version"; break;
                         case FindFieldType.FileName: fieldColumns[i] = "~fv.c_filename"; break;
                         case FindFieldType.FileContentId: fieldColumns[i] = "~fv.c_contentid"; break;
-                        case FindFieldType.FileVaultId: fieldColumns[i] = "~fc.c_vaultid"; break;
+                        case FindFieldType.FileContentVaultId: fieldColumns[i] = "~fc.c_vaultid"; break;
                         case FindFieldType.FileUuid: fieldColumns[i] = "~fc.c_uuid"; break;
-                        case FindFieldType.FileSize: fieldColumns[i] = "~fc.c_size"; break;
-                        case FindFieldType.FileHash: fieldColumns[i] = "~fc.c_hash"; break;
+                        case FindFieldType.FileContentSize: fieldColumns[i] = "~fc.c_size"; break;
+                        case FindFieldType.FileContentHash: fieldColumns[i] = "~fc.c_hash"; break;
                         case FindFieldType.TypeId: fieldColumns[i] = "~o.c_objtypeid"; break;
                         case FindFieldType.TypeName: fieldColumns[i] = "~ot.c_name"; break;
                         case FindFieldType.TypeDisplayName: fieldColumns[i] = "~ot.c_dispname"; break;
                         case FindFieldType.CreatedBy: fieldColumns[i] = "~pc.c_name"; break;
                         case FindFieldType.CreatedOn: fieldColumns[i] = "~o.c_crtd_on"; break;
-                        case FindFieldType.ModifiedBy: fieldColumns[i] = "~pm.c_name"; break;
-                        case FindFieldType.ModifiedOn: fieldColumns[i] = "~o.c_mdfd_on"; break;
+                        case FindFieldType.ChangedBy: fieldColumns[i] = "~pm.c_name"; break;
+                        case FindFieldType.ChangedOn: fieldColumns[i] = "~o.c_mdfd_on"; break;
                         case FindFieldType.LockedBy: fieldColumns[i] = "~pl.c_name"; break;
                         case FindFieldType.LockedOn: fieldColumns[i] = "~l.c_timestamp"; break;
-                        case FindFieldType.AliasId: fieldColumns[i] = "~k.c_aliasid"; break;
+                        case FindFieldType.Key: fieldColumns[i] = "~k.c_aliasid"; break;
                         case FindFieldType.ObjectQualifiedPartyId:
                             // The qualification key makes the join alias unique for each set of
                             // qualifications. Two fields with the same qualifications therefore
@@ -442,7 +442,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                                 break;
                             case FindFieldType.Name: fieldColumns[i] = "~oa_" + alias + ".c_name"; break;
                             case FindFieldType.Description: fieldColumns[i] = "~oa_" + alias + ".c_descr"; break;
-                            case FindFieldType.AttrValue:
+                            case FindFieldType.Attribute:
                                 IAttrDef attrDef = _repository.GetObjTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName);
                                 if (_repository.IsExtended(attrDef.ObjType))
                                 {
@@ -459,20 +459,20 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             case FindFieldType.FileVersion: fieldColumns[i] = "~fva_" + alias + ".c_version"; break;
                             case FindFieldType.FileName: fieldColumns[i] = "~fva_" + alias + ".c_filename"; break;
                             case FindFieldType.FileContentId: fieldColumns[i] = "~fva_" + alias + ".c_contentid"; break;
-                            case FindFieldType.FileVaultId: fieldColumns[i] = "~fca_" + alias + ".c_vaultid"; break;
+                            case FindFieldType.FileContentVaultId: fieldColumns[i] = "~fca_" + alias + ".c_vaultid"; break;
                             case FindFieldType.FileUuid: fieldColumns[i] = "~fca_" + alias + ".c_uuid"; break;
-                            case FindFieldType.FileSize: fieldColumns[i] = "~fca_" + alias + ".c_size"; break;
-                            case FindFieldType.FileHash: fieldColumns[i] = "~fca_" + alias + ".c_hash"; break;
+                            case FindFieldType.FileContentSize: fieldColumns[i] = "~fca_" + alias + ".c_size"; break;
+                            case FindFieldType.FileContentHash: fieldColumns[i] = "~fca_" + alias + ".c_hash"; break;
                             case FindFieldType.TypeId: fieldColumns[i] = "~oa_" + alias + ".c_objtypeid"; break;
                             case FindFieldType.TypeName: fieldColumns[i] = "~ota_" + alias + ".c_name"; break;
                             case FindFieldType.TypeDisplayName: fieldColumns[i] = "~ota_" + alias + ".c_dispname"; break;
                             case FindFieldType.CreatedBy: fieldColumns[i] = "~opca_" + alias + ".c_name"; break;
                             case FindFieldType.CreatedOn: fieldColumns[i] = "~oa_" + alias + ".c_crtd_on"; break;
-                            case FindFieldType.ModifiedBy: fieldColumns[i] = "~opma_" + alias + ".c_name"; break;
-                            case FindFieldType.ModifiedOn: fieldColumns[i] = "~oa_" + alias + ".c_mdfd_on"; break;
+                            case FindFieldType.ChangedBy: fieldColumns[i] = "~opma_" + alias + ".c_name"; break;
+                            case FindFieldType.ChangedOn: fieldColumns[i] = "~oa_" + alias + ".c_mdfd_on"; break;
                             case FindFieldType.LockedBy: fieldColumns[i] = "~pla_" + alias + ".c_name"; break;
                             case FindFieldType.LockedOn: fieldColumns[i] = "~la_" + alias + ".c_timestamp"; break;
-                            case FindFieldType.AliasId: fieldColumns[i] = "~ka_" + alias + ".c_aliasid"; break;
+                            case FindFieldType.Key: fieldColumns[i] = "~ka_" + alias + ".c_aliasid"; break;
                             case FindFieldType.ObjectQualifiedPartyId:
                                 fieldColumns[i] = "~qoaa_" + alias + "_" + GetQualificationKey(field.Qualifications) + ".c_partyid";
                                 break;
@@ -509,7 +509,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                                 }
                                 break;
                             case FindFieldType.Description: fieldColumns[i] = "~ra_" + alias + ".c_descr"; break;
-                            case FindFieldType.AttrValue:
+                            case FindFieldType.Attribute:
                                 String relAttrDefId = _repository.GetRelTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName).Id;
                                 if (_repository.IsExtended(relType))
                                 {
@@ -536,8 +536,8 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             case FindFieldType.TypeDisplayName: fieldColumns[i] = "~rta_" + alias + ".c_dispname"; break;
                             case FindFieldType.CreatedBy: fieldColumns[i] = "~rpca_" + alias + ".c_name"; break;
                             case FindFieldType.CreatedOn: fieldColumns[i] = "~ra_" + alias + ".c_crtd_on"; break;
-                            case FindFieldType.ModifiedBy: fieldColumns[i] = "~rpma_" + alias + ".c_name"; break;
-                            case FindFieldType.ModifiedOn: fieldColumns[i] = "~ra_" + alias + ".c_mdfd_on"; break;
+                            case FindFieldType.ChangedBy: fieldColumns[i] = "~rpma_" + alias + ".c_name"; break;
+                            case FindFieldType.ChangedOn: fieldColumns[i] = "~ra_" + alias + ".c_mdfd_on"; break;
                             case FindFieldType.PositionFrom: fieldColumns[i] = "~ra_" + alias + ".c_posfrom"; break;
                             case FindFieldType.PositionTo: fieldColumns[i] = "~ra_" + alias + ".c_posto"; break;
                             default:
@@ -1202,8 +1202,8 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             case FindFieldType.FolderId: valueType = AttrValueType.Integer; column = "~o.c_folderid"; break;
                             case FindFieldType.CreatedBy: valueType = AttrValueType.String; column = "~pc.c_name"; break;
                             case FindFieldType.CreatedOn: valueType = AttrValueType.DateTime; column = "~o.c_crtd_on"; break;
-                            case FindFieldType.ModifiedBy: valueType = AttrValueType.String; column = "~pm.c_name"; break;
-                            case FindFieldType.ModifiedOn: valueType = AttrValueType.DateTime; column = "~o.c_mdfd_on"; break;
+                            case FindFieldType.ChangedBy: valueType = AttrValueType.String; column = "~pm.c_name"; break;
+                            case FindFieldType.ChangedOn: valueType = AttrValueType.DateTime; column = "~o.c_mdfd_on"; break;
                             case FindFieldType.LockedBy: valueType = AttrValueType.String; column = "~pl.c_name"; break;
                             case FindFieldType.LockedOn: valueType = AttrValueType.DateTime; column = "~l.c_timestamp"; break;
                             case FindFieldType.TypeName: valueType = AttrValueType.String; column = "~ot.c_name"; break;
@@ -1213,11 +1213,11 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             case FindFieldType.FileVersion: valueType = AttrValueType.Integer; column = "~fv.c_version"; break;
                             case FindFieldType.FileName: valueType = AttrValueType.String; column = "~fv.c_filename"; break;
                             case FindFieldType.FileContentId: valueType = AttrValueType.Integer; column = "~fv.c_contentid"; break;
-                            case FindFieldType.FileVaultId: valueType = AttrValueType.Integer; column = "~fc.c_vaultid"; break;
+                            case FindFieldType.FileContentVaultId: valueType = AttrValueType.Integer; column = "~fc.c_vaultid"; break;
                             case FindFieldType.FileUuid: valueType = AttrValueType.String; column = "~fc.c_uuid"; break;
-                            case FindFieldType.FileSize: valueType = AttrValueType.Integer; column = "~fc.c_size"; break;
-                            case FindFieldType.FileHash: valueType = AttrValueType.String; column = "~fc.c_hash"; break;
-                            case FindFieldType.AliasId: valueType = AttrValueType.String; column = "~k.c_aliasid"; break;
+                            case FindFieldType.FileContentSize: valueType = AttrValueType.Integer; column = "~fc.c_size"; break;
+                            case FindFieldType.FileContentHash: valueType = AttrValueType.String; column = "~fc.c_hash"; break;
+                            case FindFieldType.Key: valueType = AttrValueType.String; column = "~k.c_aliasid"; break;
                             case FindFieldType.ObjectQualifiedPartyId:
                                 valueType = AttrValueType.String;
                                 column = "~qoa_" + GetQualificationKey(constraint.Qualifications) + ".c_partyid";
@@ -1226,7 +1226,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                                 valueType = AttrValueType.String;
                                 column = "~qoam_" + GetQualificationKey(constraint.Qualifications) + ".c_userid";
                                 break;
-                            case FindFieldType.AttrValue:
+                            case FindFieldType.Attribute:
                                 IAttrDef attrDef = _repository.GetObjTypeByName(constraint.AttrDefDeclTypeName).GetAttrDefByName(constraint.AttrDefName);
                                 valueType = attrDef.AttrType.ValueType;
                                 if (_repository.IsExtended(attrDef.ObjType))
@@ -1285,8 +1285,8 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             case FindFieldType.FolderId: valueType = AttrValueType.Integer; column = "~oa_" + alias + ".c_folderid"; break;
                             case FindFieldType.CreatedBy: valueType = AttrValueType.String; column = "~opca_" + alias + ".c_name"; break;
                             case FindFieldType.CreatedOn: valueType = AttrValueType.DateTime; column = "~oa_" + alias + ".c_crtd_on"; break;
-                            case FindFieldType.ModifiedBy: valueType = AttrValueType.String; column = "~opma_" + alias + ".c_name"; break;
-                            case FindFieldType.ModifiedOn: valueType = AttrValueType.DateTime; column = "~oa_" + alias + ".c_mdfd_on"; break;
+                            case FindFieldType.ChangedBy: valueType = AttrValueType.String; column = "~opma_" + alias + ".c_name"; break;
+                            case FindFieldType.ChangedOn: valueType = AttrValueType.DateTime; column = "~oa_" + alias + ".c_mdfd_on"; break;
                             case FindFieldType.LockedBy: valueType = AttrValueType.String; column = "~pla_" + alias + ".c_name"; break;
                             case FindFieldType.LockedOn: valueType = AttrValueType.DateTime; column = "~la_" + alias + ".c_timestamp"; break;
                             case FindFieldType.TypeName: valueType = AttrValueType.String; column = "~ota_" + alias + ".c_name"; break;
@@ -1296,11 +1296,11 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             case FindFieldType.FileVersion: valueType = AttrValueType.Integer; column = "~fva_" + alias + ".c_version"; break;
                             case FindFieldType.FileName: valueType = AttrValueType.String; column = "~fva_" + alias + ".c_filename"; break;
                             case FindFieldType.FileContentId: valueType = AttrValueType.Integer; column = "~fva_" + alias + ".c_contentid"; break;
-                            case FindFieldType.FileVaultId: valueType = AttrValueType.Integer; column = "~fca_" + alias + ".c_vaultid"; break;
+                            case FindFieldType.FileContentVaultId: valueType = AttrValueType.Integer; column = "~fca_" + alias + ".c_vaultid"; break;
                             case FindFieldType.FileUuid: valueType = AttrValueType.String; column = "~fca_" + alias + ".c_uuid"; break;
-                            case FindFieldType.FileSize: valueType = AttrValueType.Integer; column = "~fca_" + alias + ".c_size"; break;
-                            case FindFieldType.FileHash: valueType = AttrValueType.String; column = "~fca_" + alias + ".c_hash"; break;
-                            case FindFieldType.AliasId: valueType = AttrValueType.String; column = "~ka_" + alias + ".c_aliasid"; break;
+                            case FindFieldType.FileContentSize: valueType = AttrValueType.Integer; column = "~fca_" + alias + ".c_size"; break;
+                            case FindFieldType.FileContentHash: valueType = AttrValueType.String; column = "~fca_" + alias + ".c_hash"; break;
+                            case FindFieldType.Key: valueType = AttrValueType.String; column = "~ka_" + alias + ".c_aliasid"; break;
                             case FindFieldType.ObjectQualifiedPartyId:
                                 valueType = AttrValueType.String;
                                 column = "~qoaa_" + alias + "_" + GetQualificationKey(constraint.Qualifications) + ".c_partyid";
@@ -1309,7 +1309,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                                 valueType = AttrValueType.String;
                                 column = "~qoama_" + alias + "_" + GetQualificationKey(constraint.Qualifications) + ".c_userid";
                                 break;
-                            case FindFieldType.AttrValue:
+                            case FindFieldType.Attribute:
                                 IAttrDef attrDef = _repository.GetObjTypeByName(constraint.AttrDefDeclTypeName).GetAttrDefByName(constraint.AttrDefName);
                                 valueType = attrDef.AttrType.ValueType;
                                 if (_repository.IsExtended(attrDef.ObjType))
@@ -1334,13 +1334,13 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             case FindFieldType.TypeId: valueType = AttrValueType.Integer; column = "~ra_" + alias + ".c_reltypeid"; break;
                             case FindFieldType.CreatedBy: valueType = AttrValueType.String; column = "~rpca_" + alias + ".c_name"; break;
                             case FindFieldType.CreatedOn: valueType = AttrValueType.DateTime; column = "~ra_" + alias + ".c_crtd_on"; break;
-                            case FindFieldType.ModifiedBy: valueType = AttrValueType.String; column = "~rpma_" + alias + ".c_name"; break;
-                            case FindFieldType.ModifiedOn: valueType = AttrValueType.DateTime; column = "~ra_" + alias + ".c_mdfd_on"; break;
+                            case FindFieldType.ChangedBy: valueType = AttrValueType.String; column = "~rpma_" + alias + ".c_name"; break;
+                            case FindFieldType.ChangedOn: valueType = AttrValueType.DateTime; column = "~ra_" + alias + ".c_mdfd_on"; break;
                             case FindFieldType.PositionFrom: valueType = AttrValueType.Integer; column = "~ra_" + alias + ".c_posfrom"; break;
                             case FindFieldType.PositionTo: valueType = AttrValueType.Integer; column = "~ra_" + alias + ".c_posto"; break;
                             case FindFieldType.TypeName: valueType = AttrValueType.String; column = "~rta_" + alias + ".c_name"; break;
                             case FindFieldType.TypeDisplayName: valueType = AttrValueType.String; column = "~rta_" + alias + ".c_dispname"; break;
-                            case FindFieldType.AttrValue:
+                            case FindFieldType.Attribute:
                                 IRelAttrDef relAttrDef = _repository.GetRelTypeByName(constraint.AttrDefDeclTypeName).GetAttrDefByName(constraint.AttrDefName);
                                 valueType = relAttrDef.AttrType.ValueType;
                                 if (_repository.IsExtended(relAttrDef.RelType))
@@ -1506,15 +1506,15 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                     case FindFieldType.PositionFrom:
                     case FindFieldType.PositionTo:
                     case FindFieldType.FileVersion:
-                    case FindFieldType.FileSize:
+                    case FindFieldType.FileContentSize:
                         valueType = AttrValueType.Integer;
                         break;
                     case FindFieldType.CreatedOn:
-                    case FindFieldType.ModifiedOn:
+                    case FindFieldType.ChangedOn:
                     case FindFieldType.LockedOn:
                         valueType = AttrValueType.DateTime;
                         break;
-                    case FindFieldType.AttrValue:
+                    case FindFieldType.Attribute:
                         if (constraint.ItemType == FindItemType.Object)
                         {
                             valueType = _repository.GetObjTypeByName(constraint.AttrDefDeclTypeName).GetAttrDefByName(constraint.AttrDefName).AttrType.ValueType;
@@ -1559,15 +1559,15 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                     case FindFieldType.PositionFrom:
                     case FindFieldType.PositionTo:
                     case FindFieldType.FileVersion:
-                    case FindFieldType.FileSize:
+                    case FindFieldType.FileContentSize:
                         valueType = AttrValueType.Integer;
                         break;
                     case FindFieldType.CreatedOn:
-                    case FindFieldType.ModifiedOn:
+                    case FindFieldType.ChangedOn:
                     case FindFieldType.LockedOn:
                         valueType = AttrValueType.DateTime;
                         break;
-                    case FindFieldType.AttrValue:
+                    case FindFieldType.Attribute:
                         if (constraint.ItemType == FindItemType.Object)
                         {
                             valueType = _repository.GetObjTypeByName(constraint.AttrDefDeclTypeName).GetAttrDefByName(constraint.AttrDefName).AttrType.ValueType;
@@ -1589,15 +1589,15 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 switch (field.FieldType)
                 {
                     case FindFieldType.FileVersion:
-                    case FindFieldType.FileSize:
+                    case FindFieldType.FileContentSize:
                         valueType = AttrValueType.Integer;
                         break;
                     case FindFieldType.CreatedOn:
-                    case FindFieldType.ModifiedOn:
+                    case FindFieldType.ChangedOn:
                     case FindFieldType.LockedOn:
                         valueType = AttrValueType.DateTime;
                         break;
-                    case FindFieldType.AttrValue:
+                    case FindFieldType.Attribute:
                         if (field.ItemType == FindItemType.Object)
                         {
                             valueType = _repository.GetObjTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName).AttrType.ValueType;
@@ -1811,8 +1811,8 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 // constraint needs a Parameter0Name that is unique among all parameters of this
                 // query.
                 if (constraint.ConstraintType != FindConstraintType.Symbol &&
-                    constraint.ConstraintType != FindConstraintType.InSubquery &&
-                    constraint.ConstraintType != FindConstraintType.NotInSubquery)
+                    constraint.ConstraintType != FindConstraintType.In &&
+                    constraint.ConstraintType != FindConstraintType.IsExcludedFromSet)
                 {
                     if (String.IsNullOrEmpty(constraint.Parameter0Name))
                     {
@@ -1854,13 +1854,13 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             {
                 // Only narrow attributes have a single value column that can be joined. Bulk and
                 // table attributes are rejected for both fields and constraints.
-                if (field.FieldType == FindFieldType.AttrValue && field.ItemType == FindItemType.Object &&
+                if (field.FieldType == FindFieldType.Attribute && field.ItemType == FindItemType.Object &&
                     _repository.GetObjTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName).StorageType
                     != AttrStorageType.Standard)
                 {
                     ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Field [" + field.Name + "] refers to a bulk or table attribute.");
                 }
-                if (field.FieldType == FindFieldType.AttrValue && field.ItemType == FindItemType.Relationship &&
+                if (field.FieldType == FindFieldType.Attribute && field.ItemType == FindItemType.Relationship &&
                     _repository.GetRelTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName).StorageType
                     != AttrStorageType.Standard)
                 {
@@ -1869,13 +1869,13 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             }
             foreach (FindConstraint constraint in _findQuery.Constraints)
             {
-                if (constraint.FieldType == FindFieldType.AttrValue && constraint.ItemType == FindItemType.Object &&
+                if (constraint.FieldType == FindFieldType.Attribute && constraint.ItemType == FindItemType.Object &&
                     _repository.GetObjTypeByName(constraint.AttrDefDeclTypeName).GetAttrDefByName(constraint.AttrDefName).StorageType
                     != AttrStorageType.Standard)
                 {
                     ExceptionHelper.ThrowDatabaseError4700(null, _findQuery.Name, "FindQuery: Constraint refers to a bulk or table attribute.");
                 }
-                if (constraint.FieldType == FindFieldType.AttrValue && constraint.ItemType == FindItemType.Relationship &&
+                if (constraint.FieldType == FindFieldType.Attribute && constraint.ItemType == FindItemType.Relationship &&
                     _repository.GetRelTypeByName(constraint.AttrDefDeclTypeName).GetAttrDefByName(constraint.AttrDefName).StorageType
                     != AttrStorageType.Standard)
                 {
@@ -1888,8 +1888,8 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
             // ----------------------------------------------------------------
             foreach (FindConstraint constraint in _findQuery.Constraints)
             {
-                if (constraint.ConstraintType == FindConstraintType.InSubquery ||
-                    constraint.ConstraintType == FindConstraintType.NotInSubquery)
+                if (constraint.ConstraintType == FindConstraintType.In ||
+                    constraint.ConstraintType == FindConstraintType.IsExcludedFromSet)
                 {
                     if (constraint.Subquery == null)
                     {
@@ -2017,7 +2017,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                     case FindFieldType.Name:
                     case FindFieldType.Description:
                     case FindFieldType.CreatedOn:
-                    case FindFieldType.ModifiedOn:
+                    case FindFieldType.ChangedOn:
                     case FindFieldType.FolderId:
                     case FindFieldType.TypeId:
                         step.InnerObject = true;
@@ -2038,15 +2038,15 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                         step.InnerObject = true;
                         step.InnerFile = true;
                         break;
-                    case FindFieldType.FileVaultId:
+                    case FindFieldType.FileContentVaultId:
                     case FindFieldType.FileUuid:
-                    case FindFieldType.FileSize:
-                    case FindFieldType.FileHash:
+                    case FindFieldType.FileContentSize:
+                    case FindFieldType.FileContentHash:
                         step.InnerObject = true;
                         step.InnerFile = true;
                         step.InnerFileContent = true;
                         break;
-                    case FindFieldType.AliasId:
+                    case FindFieldType.Key:
                         step.InnerObject = true;
                         step.InnerAlias = true;
                         break;
@@ -2073,7 +2073,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                         step.InnerObject = true;
                         step.InnerObjCreator = true;
                         break;
-                    case FindFieldType.ModifiedBy:
+                    case FindFieldType.ChangedBy:
                         step.InnerObject = true;
                         step.InnerObjModifier = true;
                         break;
@@ -2082,7 +2082,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                         step.InnerLock = true;
                         step.InnerLocker = true;
                         break;
-                    case FindFieldType.AttrValue:
+                    case FindFieldType.Attribute:
                         step.InnerObject = true;
                         IAttrDef attrDef = _repository.GetObjTypeByName(constraint.AttrDefDeclTypeName).GetAttrDefByName(constraint.AttrDefName);
                         if (_repository.IsExtended(attrDef.ObjType))
@@ -2110,10 +2110,10 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                     case FindFieldType.CreatedBy:
                         step.InnerRelCreator = true;
                         break;
-                    case FindFieldType.ModifiedBy:
+                    case FindFieldType.ChangedBy:
                         step.InnerRelModifier = true;
                         break;
-                    case FindFieldType.AttrValue:
+                    case FindFieldType.Attribute:
                         IRelAttrDef relAttrDef = _repository.GetRelTypeByName(constraint.AttrDefDeclTypeName).GetAttrDefByName(constraint.AttrDefName);
                         // An attribute of an extended relationship is a column of the relationship
                         // row itself and needs no join.
@@ -2168,10 +2168,10 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             step.OuterFile = true;
                         }
                         break;
-                    case FindFieldType.FileVaultId:
+                    case FindFieldType.FileContentVaultId:
                     case FindFieldType.FileUuid:
-                    case FindFieldType.FileSize:
-                    case FindFieldType.FileHash:
+                    case FindFieldType.FileContentSize:
+                    case FindFieldType.FileContentHash:
                         if (!step.InnerFile)
                         {
                             step.OuterFile = true;
@@ -2181,7 +2181,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             step.OuterFileContent = true;
                         }
                         break;
-                    case FindFieldType.AliasId:
+                    case FindFieldType.Key:
                         if (!step.InnerAlias)
                         {
                             step.OuterAlias = true;
@@ -2221,7 +2221,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             step.OuterObjCreator = true;
                         }
                         break;
-                    case FindFieldType.ModifiedBy:
+                    case FindFieldType.ChangedBy:
                         if (!step.InnerObjModifier)
                         {
                             step.OuterObjModifier = true;
@@ -2237,7 +2237,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             step.OuterLocker = true;
                         }
                         break;
-                    case FindFieldType.AttrValue:
+                    case FindFieldType.Attribute:
                         IAttrDef attrDef = _repository.GetObjTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName);
                         if (_repository.IsExtended(attrDef.ObjType))
                         {
@@ -2290,13 +2290,13 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             step.OuterRelCreator = true;
                         }
                         break;
-                    case FindFieldType.ModifiedBy:
+                    case FindFieldType.ChangedBy:
                         if (!step.InnerRelModifier)
                         {
                             step.OuterRelModifier = true;
                         }
                         break;
-                    case FindFieldType.AttrValue:
+                    case FindFieldType.Attribute:
                         IRelAttrDef relAttrDef = _repository.GetRelTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName);
                         if (!_repository.IsExtended(relAttrDef.RelType) && !step.InnerRelAttrDefs.Contains(relAttrDef.Id) && !step.OuterRelAttrDefs.Contains(relAttrDef.Id))
                         {
@@ -2320,7 +2320,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                     case FindFieldType.Name:
                     case FindFieldType.Description:
                     case FindFieldType.CreatedOn:
-                    case FindFieldType.ModifiedOn:
+                    case FindFieldType.ChangedOn:
                     case FindFieldType.FolderId:
                     case FindFieldType.TypeId:
                         _joinPlan.ConstraintUsesObject = true;
@@ -2341,15 +2341,15 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                         _joinPlan.ConstraintUsesObject = true;
                         _joinPlan.InnerFile = true;
                         break;
-                    case FindFieldType.FileVaultId:
+                    case FindFieldType.FileContentVaultId:
                     case FindFieldType.FileUuid:
-                    case FindFieldType.FileSize:
-                    case FindFieldType.FileHash:
+                    case FindFieldType.FileContentSize:
+                    case FindFieldType.FileContentHash:
                         _joinPlan.ConstraintUsesObject = true;
                         _joinPlan.InnerFile = true;
                         _joinPlan.InnerFileContent = true;
                         break;
-                    case FindFieldType.AliasId:
+                    case FindFieldType.Key:
                         _joinPlan.ConstraintUsesObject = true;
                         _joinPlan.InnerAlias = true;
                         break;
@@ -2374,7 +2374,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                         _joinPlan.ConstraintUsesObject = true;
                         _joinPlan.InnerCreator = true;
                         break;
-                    case FindFieldType.ModifiedBy:
+                    case FindFieldType.ChangedBy:
                         _joinPlan.ConstraintUsesObject = true;
                         _joinPlan.InnerModifier = true;
                         break;
@@ -2383,7 +2383,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                         _joinPlan.InnerLock = true;
                         _joinPlan.InnerLocker = true;
                         break;
-                    case FindFieldType.AttrValue:
+                    case FindFieldType.Attribute:
                         _joinPlan.ConstraintUsesObject = true;
                         IAttrDef attrDef = _repository.GetObjTypeByName(constraint.AttrDefDeclTypeName).GetAttrDefByName(constraint.AttrDefName);
                         if (_repository.IsExtended(attrDef.ObjType))
@@ -2444,10 +2444,10 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             _joinPlan.OuterFile = true;
                         }
                         break;
-                    case FindFieldType.FileVaultId:
+                    case FindFieldType.FileContentVaultId:
                     case FindFieldType.FileUuid:
-                    case FindFieldType.FileSize:
-                    case FindFieldType.FileHash:
+                    case FindFieldType.FileContentSize:
+                    case FindFieldType.FileContentHash:
                         if (!_joinPlan.InnerFile)
                         {
                             _joinPlan.OuterFile = true;
@@ -2457,7 +2457,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             _joinPlan.OuterFileContent = true;
                         }
                         break;
-                    case FindFieldType.AliasId:
+                    case FindFieldType.Key:
                         if (!_joinPlan.InnerAlias)
                         {
                             _joinPlan.OuterAlias = true;
@@ -2493,7 +2493,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             _joinPlan.OuterCreator = true;
                         }
                         break;
-                    case FindFieldType.ModifiedBy:
+                    case FindFieldType.ChangedBy:
                         if (!_joinPlan.InnerModifier)
                         {
                             _joinPlan.OuterModifier = true;
@@ -2509,7 +2509,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                             _joinPlan.OuterLocker = true;
                         }
                         break;
-                    case FindFieldType.AttrValue:
+                    case FindFieldType.Attribute:
                         IAttrDef attrDef = _repository.GetObjTypeByName(field.AttrDefDeclTypeName).GetAttrDefByName(field.AttrDefName);
                         if (_repository.IsExtended(attrDef.ObjType))
                         {
@@ -2579,7 +2579,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 {
                     case AttrValueType.String: table = "t_attrinst"; break;
                     case AttrValueType.Enum: table = "t_attrinst"; break;
-                    case AttrValueType.Boolean: table = "t_attrinst_int"; break;
+                    case AttrValueType.Bool: table = "t_attrinst_int"; break;
                     case AttrValueType.Integer: table = "t_attrinst_int"; break;
                     case AttrValueType.Real: table = "t_attrinst_real"; break;
                     case AttrValueType.DateTime: table = "t_attrinst_date"; break;
@@ -2591,7 +2591,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 {
                     case AttrValueType.String: table = "t_attrinst_r"; break;
                     case AttrValueType.Enum: table = "t_attrinst_r"; break;
-                    case AttrValueType.Boolean: table = "t_attrinst_r_int"; break;
+                    case AttrValueType.Bool: table = "t_attrinst_r_int"; break;
                     case AttrValueType.Integer: table = "t_attrinst_r_int"; break;
                     case AttrValueType.Real: table = "t_attrinst_r_real"; break;
                     case AttrValueType.DateTime: table = "t_attrinst_r_date"; break;
@@ -2621,7 +2621,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 // cache.
                 condition = column + " IN ( SELECT c_subtypeid FROM t_objtype_cache WHERE c_objtypeid = " + prefix + parameter0 + " ) ";
             }
-            else if (valueType == AttrValueType.Boolean && constraintType == FindConstraintType.Equal)
+            else if (valueType == AttrValueType.Bool && constraintType == FindConstraintType.Equal)
             {
                 condition = column + " = " + prefix + parameter0 + " ";
             }
@@ -2783,7 +2783,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                     subquerySql = "SELECT " + subqueryPrepend + "sq." + subqueryPrepend + "fd_0 FROM ( " + subquerySql + " ) " + subqueryPrepend + "sq";
                 }
 
-                condition = column + (constraintType == FindConstraintType.NotInSubquery ? " NOT" : "") + " IN (\n" + subquerySql + ") ";
+                condition = column + (constraintType == FindConstraintType.IsExcludedFromSet ? " NOT" : "") + " IN (\n" + subquerySql + ") ";
 
                 // The subquery's binding names are merged into this map, and a name already
                 // present throws. Callers bind all parameters through the top-level map.
@@ -2834,7 +2834,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                 if (constraint.ItemType == firstField.ItemType && constraint.FieldType == firstField.FieldType &&
                     GetStepCount(constraint.AddSteps) == GetStepCount(firstField.AddSteps))
                 {
-                    if (constraint.FieldType != FindFieldType.AttrValue ||
+                    if (constraint.FieldType != FindFieldType.Attribute ||
                         (constraint.AttrDefDeclTypeName == firstField.AttrDefDeclTypeName && constraint.AttrDefName == firstField.AttrDefName))
                     {
                         Boolean sameSteps = true;

@@ -139,7 +139,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 									// type. For a value type not listed here, the item stays null.
 									if ( vResultColumns[i].ValueType == AttrValueType.String || vResultColumns[i].ValueType == AttrValueType.Enum ) {
 										vItems[i] = vDataReader.GetString( vItemIdx );
-									} else if ( vResultColumns[i].ValueType == AttrValueType.Boolean ) {
+									} else if ( vResultColumns[i].ValueType == AttrValueType.Bool ) {
 										// Booleans come back as an integer column, and any nonzero
 										// value counts as true. For example, 2 gives true and 0
 										// gives false.
@@ -282,7 +282,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Attribute ) {
 									if ( vResultColumns[i].ValueType == AttrValueType.String || vResultColumns[i].ValueType == AttrValueType.Enum ) {
 										vItems[i] = vDataReader.GetString( vItemIdx );
-									} else if ( vResultColumns[i].ValueType == AttrValueType.Boolean ) {
+									} else if ( vResultColumns[i].ValueType == AttrValueType.Bool ) {
 										vItems[i] = (vDataReader.GetInt64( vItemIdx ) != 0);
 									} else if ( vResultColumns[i].ValueType == AttrValueType.Integer ) {
 										vItems[i] = vDataReader.GetInt64( vItemIdx );
@@ -393,7 +393,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 								} else if ( mSpec.Fields[i].FieldType == JoinFieldType.Attribute ) {
 									if ( vResultColumns[i].ValueType == AttrValueType.String || vResultColumns[i].ValueType == AttrValueType.Enum ) {
 										vItems[i] = vDataReader.GetString( vItemIdx );
-									} else if ( vResultColumns[i].ValueType == AttrValueType.Boolean ) {
+									} else if ( vResultColumns[i].ValueType == AttrValueType.Bool ) {
 										vItems[i] = (vDataReader.GetInt64( vItemIdx ) != 0);
 									} else if ( vResultColumns[i].ValueType == AttrValueType.Integer ) {
 										vItems[i] = vDataReader.GetInt64( vItemIdx );

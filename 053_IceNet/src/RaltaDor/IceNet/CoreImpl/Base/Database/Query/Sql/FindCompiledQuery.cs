@@ -97,7 +97,7 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                                 || fieldType == FindFieldType.FolderId
                                 || fieldType == FindFieldType.FolderParentId
                                 || fieldType == FindFieldType.FileContentId
-                                || fieldType == FindFieldType.FileVaultId
+                                || fieldType == FindFieldType.FileContentVaultId
                                 || fieldType == FindFieldType.TypeId
                                 || fieldType == FindFieldType.ObjectQualifiedPartyId
                                 || fieldType == FindFieldType.EffectiveObjectQualifiedPartyId) {
@@ -105,7 +105,7 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                                     // the table as invariant-culture strings, e.g. 42 becomes
                                     // "42".
                                     values[fieldIndex] = dataReader.GetInt32(column).ToString(CultureInfo.InvariantCulture);
-                                } else if (fieldType == FindFieldType.AliasId
+                                } else if (fieldType == FindFieldType.Key
                                 || fieldType == FindFieldType.Name
                                 || fieldType == FindFieldType.Description
                                 || fieldType == FindFieldType.TypeName
@@ -113,8 +113,8 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                                 || fieldType == FindFieldType.FolderName
                                 || fieldType == FindFieldType.FileName
                                 || fieldType == FindFieldType.FileUuid
-                                || fieldType == FindFieldType.FileHash
-                                || fieldType == FindFieldType.ModifiedBy
+                                || fieldType == FindFieldType.FileContentHash
+                                || fieldType == FindFieldType.ChangedBy
                                 || fieldType == FindFieldType.CreatedBy
                                 || fieldType == FindFieldType.LockedBy) {
                                     values[fieldIndex] = dataReader.GetString(column);
@@ -125,13 +125,13 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                                     // rid kinds.
                                     values[fieldIndex] = (long)dataReader.GetInt32(column);
                                 } else if (fieldType == FindFieldType.FileVersion
-                                || fieldType == FindFieldType.FileSize) {
+                                || fieldType == FindFieldType.FileContentSize) {
                                     values[fieldIndex] = dataReader.GetInt64(column);
                                 } else if (fieldType == FindFieldType.CreatedOn
-                                || fieldType == FindFieldType.ModifiedOn
+                                || fieldType == FindFieldType.ChangedOn
                                 || fieldType == FindFieldType.LockedOn) {
                                     values[fieldIndex] = qwqhkk.pypmtc(dataReader.GetDateTime(column));
-                                } else if (fieldType == FindFieldType.AttrValue) {
+                                } else if (fieldType == FindFieldType.Attribute) {
                                     // For user attributes the value type set at compile time picks
                                     // the reader call. A value type that matches none of these
                                     // branches leaves the cell null.
@@ -143,9 +143,9 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                                         values[fieldIndex] = dataReader.GetInt64(column) != 0L;
                                     } else if (columns[fieldIndex].ValueType == AttrValueType.Integer) {
                                         values[fieldIndex] = dataReader.GetInt64(column);
-                                    } else if (columns[fieldIndex].ValueType == AttrValueType.Double) {
+                                    } else if (columns[fieldIndex].ValueType == AttrValueType.Real) {
                                         values[fieldIndex] = commandFactory.ReadDouble(dataReader, column);
-                                    } else if (columns[fieldIndex].ValueType == AttrValueType.Date) {
+                                    } else if (columns[fieldIndex].ValueType == AttrValueType.DateTime) {
                                         values[fieldIndex] = qwqhkk.pypmtc(dataReader.GetDateTime(column));
                                     }
                                 } else if (fieldType == FindFieldType.Object) {
@@ -216,12 +216,12 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                             || query.Fields[fieldIndex].FieldType == FindFieldType.FolderId
                             || query.Fields[fieldIndex].FieldType == FindFieldType.FolderParentId
                             || query.Fields[fieldIndex].FieldType == FindFieldType.FileContentId
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileVaultId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileContentVaultId
                             || query.Fields[fieldIndex].FieldType == FindFieldType.TypeId
                             || query.Fields[fieldIndex].FieldType == FindFieldType.ObjectQualifiedPartyId
                             || query.Fields[fieldIndex].FieldType == FindFieldType.EffectiveObjectQualifiedPartyId) {
                                 itemArray[fieldIndex] = dataReader.GetInt32(column).ToString(CultureInfo.InvariantCulture);
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.AliasId
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.Key
                             || query.Fields[fieldIndex].FieldType == FindFieldType.Name
                             || query.Fields[fieldIndex].FieldType == FindFieldType.Description
                             || query.Fields[fieldIndex].FieldType == FindFieldType.TypeName
@@ -229,8 +229,8 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                             || query.Fields[fieldIndex].FieldType == FindFieldType.FolderName
                             || query.Fields[fieldIndex].FieldType == FindFieldType.FileName
                             || query.Fields[fieldIndex].FieldType == FindFieldType.FileUuid
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileHash
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.ModifiedBy
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileContentHash
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.ChangedBy
                             || query.Fields[fieldIndex].FieldType == FindFieldType.CreatedBy
                             || query.Fields[fieldIndex].FieldType == FindFieldType.LockedBy) {
                                 itemArray[fieldIndex] = dataReader.GetString(column);
@@ -238,22 +238,22 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                             || query.Fields[fieldIndex].FieldType == FindFieldType.PositionTo) {
                                 itemArray[fieldIndex] = (long)dataReader.GetInt32(column);
                             } else if (query.Fields[fieldIndex].FieldType == FindFieldType.FileVersion
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileSize) {
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileContentSize) {
                                 itemArray[fieldIndex] = dataReader.GetInt64(column);
                             } else if (query.Fields[fieldIndex].FieldType == FindFieldType.CreatedOn
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.ModifiedOn
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.ChangedOn
                             || query.Fields[fieldIndex].FieldType == FindFieldType.LockedOn) {
                                 itemArray[fieldIndex] = qwqhkk.pypmtc(dataReader.GetDateTime(column));
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.AttrValue) {
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.Attribute) {
                                 if (columns[fieldIndex].ValueType == AttrValueType.String || columns[fieldIndex].ValueType == AttrValueType.Enum) {
                                     itemArray[fieldIndex] = dataReader.GetString(column);
                                 } else if (columns[fieldIndex].ValueType == AttrValueType.Bool) {
                                     itemArray[fieldIndex] = (dataReader.GetInt64(column) != 0L);
                                 } else if (columns[fieldIndex].ValueType == AttrValueType.Integer) {
                                     itemArray[fieldIndex] = dataReader.GetInt64(column);
-                                } else if (columns[fieldIndex].ValueType == AttrValueType.Double) {
+                                } else if (columns[fieldIndex].ValueType == AttrValueType.Real) {
                                     itemArray[fieldIndex] = commandFactory.ReadDouble(dataReader, column);
-                                } else if (columns[fieldIndex].ValueType == AttrValueType.Date) {
+                                } else if (columns[fieldIndex].ValueType == AttrValueType.DateTime) {
                                     itemArray[fieldIndex] = qwqhkk.pypmtc(dataReader.GetDateTime(column));
                                 }
                             } else if (query.Fields[fieldIndex].FieldType == FindFieldType.Object) {
@@ -313,12 +313,12 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                             || query.Fields[fieldIndex].FieldType == FindFieldType.FolderId
                             || query.Fields[fieldIndex].FieldType == FindFieldType.FolderParentId
                             || query.Fields[fieldIndex].FieldType == FindFieldType.FileContentId
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileVaultId
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileContentVaultId
                             || query.Fields[fieldIndex].FieldType == FindFieldType.TypeId
                             || query.Fields[fieldIndex].FieldType == FindFieldType.ObjectQualifiedPartyId
                             || query.Fields[fieldIndex].FieldType == FindFieldType.EffectiveObjectQualifiedPartyId) {
                                 values[fieldIndex] = dataReader.GetInt32(column).ToString(CultureInfo.InvariantCulture);
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.AliasId
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.Key
                             || query.Fields[fieldIndex].FieldType == FindFieldType.Name
                             || query.Fields[fieldIndex].FieldType == FindFieldType.Description
                             || query.Fields[fieldIndex].FieldType == FindFieldType.TypeName
@@ -326,8 +326,8 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                             || query.Fields[fieldIndex].FieldType == FindFieldType.FolderName
                             || query.Fields[fieldIndex].FieldType == FindFieldType.FileName
                             || query.Fields[fieldIndex].FieldType == FindFieldType.FileUuid
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileHash
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.ModifiedBy
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileContentHash
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.ChangedBy
                             || query.Fields[fieldIndex].FieldType == FindFieldType.CreatedBy
                             || query.Fields[fieldIndex].FieldType == FindFieldType.LockedBy) {
                                 values[fieldIndex] = dataReader.GetString(column);
@@ -335,26 +335,26 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
                             || query.Fields[fieldIndex].FieldType == FindFieldType.PositionTo) {
                                 values[fieldIndex] = (long)dataReader.GetInt32(column);
                             } else if (query.Fields[fieldIndex].FieldType == FindFieldType.FileVersion
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileSize) {
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.FileContentSize) {
                                 values[fieldIndex] = dataReader.GetInt64(column);
                             } else if (query.Fields[fieldIndex].FieldType == FindFieldType.CreatedOn
-                            || query.Fields[fieldIndex].FieldType == FindFieldType.ModifiedOn
+                            || query.Fields[fieldIndex].FieldType == FindFieldType.ChangedOn
                             || query.Fields[fieldIndex].FieldType == FindFieldType.LockedOn) {
                                 // PostgreSQL dates go through ToStoredValue rather than ToValue.
                                 // Object-record created and changed dates still use ToValue.
                                 values[fieldIndex] = qwqhkk.pypmtc(dataReader.GetDateTime(column));
-                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.AttrValue) {
+                            } else if (query.Fields[fieldIndex].FieldType == FindFieldType.Attribute) {
                                 if (columns[fieldIndex].ValueType == AttrValueType.String || columns[fieldIndex].ValueType == AttrValueType.Enum) {
                                     values[fieldIndex] = dataReader.GetString(column);
                                 } else if (columns[fieldIndex].ValueType == AttrValueType.Bool) {
                                     values[fieldIndex] = (dataReader.GetInt64(column) != 0L);
                                 } else if (columns[fieldIndex].ValueType == AttrValueType.Integer) {
                                     values[fieldIndex] = dataReader.GetInt64(column);
-                                } else if (columns[fieldIndex].ValueType == AttrValueType.Double) {
+                                } else if (columns[fieldIndex].ValueType == AttrValueType.Real) {
                                     // Doubles are read straight from the reader here, not through
                                     // commandFactory.ReadDouble as in the other branches.
                                     values[fieldIndex] = dataReader.GetDouble(column);
-                                } else if (columns[fieldIndex].ValueType == AttrValueType.Date) {
+                                } else if (columns[fieldIndex].ValueType == AttrValueType.DateTime) {
                                     values[fieldIndex] = qwqhkk.pypmtc(dataReader.GetDateTime(column));
                                 }
                             } else if (query.Fields[fieldIndex].FieldType == FindFieldType.Object) {
