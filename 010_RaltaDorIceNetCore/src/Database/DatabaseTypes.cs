@@ -88,12 +88,6 @@ namespace RaltaDor.IceNet.Core.Database {
         /// Only an explicit assignment counts; a level on the alias system party does not grant.
         /// </summary>
         MatchOnlyAssignment = 4,
-
-        // Spelling of the callers (059 StudioService): the explicit assignment only
-        AccessRight = MatchOnlyAssignment,
-
-        // Spelling of the Studio site (073): the default query, inherited and direct assignments
-        DefaultInheritedDirect = None
     }
 
     /// <summary>
@@ -146,54 +140,7 @@ namespace RaltaDor.IceNet.Core.Database {
         /// <summary>
         /// Authorization information is to be specified and retrieved for instances of Core.Security.Accessabilities.IPolicy.
         /// </summary>
-        Policy = 5,
-        // spellings of the SQL Server driver (049)
-        FletTable = Folder,
-        FieldTable = Object,
-        FolderSpace = Package,
-        PageTable = Party,
-        ScmPackage = Policy,
-        Resource = Profile,
-        Folderset = Policy,
-        Application = Object,
-        Class = Object,
-        // spellings of the Oracle driver (047)
-        Library = Object,
-        Table = Package,
-        Column = Party,
-        Task = Policy,
-        Process = Policy,
-        SysFunction = Profile,
-        System = Profile,
-        ServiceOperation = Profile,
-        // spellings of the web base (075)
-        IObject = Object,
-        Anything = Object,
-        // spellings of the domain web (067): system authorizations are profiles
-        Packages = Package,
-        SysAuth = Profile,
-        // spellings of the Studio site (073)
-        PACKAGE = Package,
-        SystemAuth = Profile,
-
-        /// <summary>
-        /// Caller spellings for queries that check no authorization: the query engine accepts only
-        /// Folder, Object and Policy as targets, so they stand for Object.
-        /// </summary>
-        None = Object,
-        NotAuthorizable = Object,
-        ObjectType = Object,
-        Repository = Object,
-        // iceadm's party transferacl (022) copies five kinds of authorization: objects, folders,
-        // types (their packages), attribute definitions (profiles) and attribute columns (policies).
-        Type = Package,
-        AttrDef = Profile,
-        AttrTemplCol = Policy,
-        // spellings of the product's tests (074)
-        ObjTypeFrom = Folder, // DatabaseImplTest reads back the folder authorization of a user
-        PrimaryObjectSet = Object,
-        User = Object,
-        Main = Object
+        Policy = 5
     }
 
     /// <summary>
@@ -538,44 +485,7 @@ namespace RaltaDor.IceNet.Core.Database {
         /// <summary>
         /// Filter for hashes of content that start a specified string
         /// </summary>
-        HashStartsWith = 256,
-        // spellings of the SQL Server driver (049)
-        UUIDStartsWith = UuidStartsWith,
-        UUIDGreaterThan = UuidGreaterThan,
-        UnreferencedContentsOnly = NotReferenced,
-        ReferencedContentsOnly = Referenced,
-
-        // Spellings of the callers (059 StudioService)
-        Nothing = None,
-        Disabled = None,
-        NoVaultNameFilter = None,
-        UsesVaultNameFilter = Vault,
-        VaultNameEquals = Vault,
-        OlderThanEnabled = ChangedBefore,
-        NewerThanEnabled = ChangedAfter,
-        UnreferencedOnly = NotReferenced,
-        UnreferencedEnabled = NotReferenced,
-        UsesUuidPrefix = UuidStartsWith,
-        UuidStartsWithEnabled = UuidStartsWith,
-        UsesUuidGreaterThan = UuidGreaterThan,
-        UuidGreaterThanEnabled = UuidGreaterThan,
-        ByHash = HashEquals,
-        HashValueEqualsEnabled = HashEquals,
-        HashValueStartsWithEnabled = HashStartsWith,
-        // spellings of the Oracle driver (047)
-        HasVault = Vault,
-        Unreferenced = NotReferenced,
-        MatchPrefix = UuidStartsWith,
-        NextPrefix = UuidGreaterThan,
-        MatchHash = HashEquals,
-        MatchHashPrefix = HashStartsWith,
-        // iceadm's (022) spellings: the UUID cursor of its chunked scans, content older (MinAge)
-        // or newer (MaxAge) than a number of hours
-        Repository = UuidGreaterThan,
-        MinAge = ChangedBefore,
-        MaxAge = ChangedAfter,
-        // spellings of the product's tests (074)
-        UnTouchedSince = ChangedBefore
+        HashStartsWith = 256
     }
 
     /// <summary>

@@ -8,7 +8,6 @@ namespace RaltaDor.IceNet.Core.Database;
 public enum LogicalOperator
 {
     Default = 0,
-    And = Default
 }
 
 /// <summary>
@@ -17,7 +16,6 @@ public enum LogicalOperator
 public enum QueryOperator
 {
     Default = 0,
-    Equal = Default
 }
 
 /// <summary>

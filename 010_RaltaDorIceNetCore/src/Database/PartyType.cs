@@ -8,9 +8,6 @@ public enum PartyType
     User = 0,
     Group = 1,
     Role = 2,
-    // spellings of the SQL Server driver (049)
-    DevTeam = Group,
-    Team = Role,
     // any party type, where the type is not filtered (the product's tests, 074)
     Any = -1
 }

@@ -6,13 +6,5 @@ namespace RaltaDor.IceNet.Core.Database;
 public enum RepositoryMode
 {
     Design = 0,
-    Runtime = 1,
-    // spellings of the product's tests (074)
-    DESIGN_TIME = Design,
-    ReadWrite = Design,
-    Normal = Design,
-    RUNTIME = Runtime,
-    Static = Runtime,
-    Readonly = Runtime,
-    FasterSaveDangerous = Runtime
+    Runtime = 1
 }

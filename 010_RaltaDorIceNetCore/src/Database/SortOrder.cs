@@ -6,10 +6,5 @@ namespace RaltaDor.IceNet.Core.Database;
 public enum SortOrder
 {
     Ascending,
-    Descending,
-    // spellings of the web base (075)
-    ASC = Ascending,
-    DESC = Descending,
-    // spelling of the product's tests (074)
-    Asc = Ascending
+    Descending
 }

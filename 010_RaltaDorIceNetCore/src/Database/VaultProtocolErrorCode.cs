@@ -8,7 +8,5 @@ public enum VaultProtocolErrorCode
     // common vault protocol errors
     VaultProtocolOthers                             = 6000,
     VaultProtocolUuidNotFound                       = 6001,
-    VaultProtocolUuidAlreadyExists                  = 6002,
-    ErrProtocol = VaultProtocolOthers,
-    ErrProtocol_ContentNotFound = VaultProtocolUuidNotFound
+    VaultProtocolUuidAlreadyExists                  = 6002
 }

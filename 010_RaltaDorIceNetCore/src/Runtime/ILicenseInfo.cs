@@ -18,11 +18,4 @@ public enum LicenseType
     Evaluation,
     Standard,
     Test,
-    Concurrent = MultiUser,
-    Std = Standard,
-    // spellings of the domain web (067), after 059's user count (IsLicensedNumberOfUsersReached: on Test every user
-    // counts, on Std an inactive user only within a day) and 053's time-spread count
-    Reader = Test,
-    Admin = Standard,
-    IceNetOnlyLicense = SingleUserWithTimeSpreadUsersCount
 }

@@ -56,9 +56,4 @@ public enum LogLevel
     Warning,
     Info,
     Debug,
-    None = NoLogging,
-    Critical = Fatal,
-    Warn = Warning,
-    Information = Info,
-    Trace = Debug
 }

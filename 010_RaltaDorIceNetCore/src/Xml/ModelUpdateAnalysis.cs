@@ -12,19 +12,6 @@ public enum ModelUpdateAnalysisAction
   Delete,
   Renamed,
   Rename,
-  Unchanged = None,
-  Create = Add,
-  CreateMainType = Add,
-  Extend = Add,
-  Modify = Update,
-  ModifyMainType = Update,
-  Change = Update,
-  Destroy = Delete,
-  DeleteMainType = Delete,
-  Remove = Delete,
-  Travel = Renamed,
-  MoveMainType = Renamed,
-  RenameMainType = Rename
 }
 
 /// <summary>The analysis of one main type: its action and whether the update may carry it out.</summary>

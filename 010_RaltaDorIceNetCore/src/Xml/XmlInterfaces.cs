@@ -193,10 +193,6 @@ public enum WriteFolderOptions
   WriteName = 16,
   WriteModTimestamp = 32,
   WriteObjRefs = 64,
-  IncludeParentFolder = WriteParent,
-  IncludeAuditInfo = WriteMetaData,
-  IncludeEffectiveName = WriteKeys,
-  IncludeAccessControlList = WriteSecurity
 }
 
 [Flags]
@@ -221,13 +217,6 @@ public enum WriteObjectOptions
   WriteModTimestamp = 32768,
   WriteObjTypeId = 65536,
   WriteRelationshipsHashcode = 131072,
-  Attributes = WriteAttributes,
-  WriteAcl = WriteSecurity,
-  IncludeFolderInfo = WriteFolder,
-  IncludeAuditInfo = WriteMetaData,
-  IncludeEffectiveName = WriteKeys,
-  IncludeObjectIds = WriteAttributes,
-  IncludeAccessControlList = WriteSecurity
 }
 
 [Flags]
@@ -240,8 +229,4 @@ public enum WriteRelationshipOptions
   WriteSource = 8,
   WriteTarget = 16,
   IncludeSystemObjects = 32,
-  Attributes = WriteAttributes,
-  IncludeAuditInfo = WriteMetaData,
-  IncludeObjectFrom = WriteSource,
-  IncludeObjectTo = WriteTarget
 }

@@ -93,8 +93,6 @@ public enum DatabaseImplErrorCode
     /// members, and only users belong to everyone.
     /// </summary>
     PartyMembershipCycle = 66,
-    // spellings of the SQL Server driver (049)
-    PartyIncludeInverse = PartyMembershipCycle,
     PartyOnlyTeamsHaveMembers = 67,
     PartyOnlyUsersInEveryone = 68,
     QualificationAlreadyExists = 69,
@@ -189,7 +187,4 @@ public enum DatabaseImplErrorCode
     InvalidModelEntityName = 152,
     IndexOutOfRange = 153,
     CardinalityViolation = 154,
-    // spellings of the Oracle driver (047)
-    None = Unexpected,
-    PartyIncludeCircularRef = PartyMembershipCycle,
 }

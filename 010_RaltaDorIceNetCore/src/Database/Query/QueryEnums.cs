@@ -2,17 +2,17 @@ namespace RaltaDor.IceNet.Core.Database.Query;
 
 public enum FindFieldType
 {
-    AttrValue,
+    Attribute,
     EffectiveObjectQualifiedPartyId,
     TypeName,
     TypeDisplayName,
     CreatedBy,
-    ModifiedBy,
+    ChangedBy,
     FileVersion,
-    FileSize,
+    FileContentSize,
     TypeId,
     CreatedOn,
-    ModifiedOn,
+    ChangedOn,
     LockedOn,
     ObjectQualifiedPartyId,
     Id,
@@ -22,11 +22,11 @@ public enum FindFieldType
     FolderParentId,
     FileName,
     FileContentId,
-    FileVaultId,
+    FileContentVaultId,
     FileUuid,
-    FileHash,
+    FileContentHash,
     LockedBy,
-    AliasId,
+    Key,
     FolderId,
     UserObjectRecord,
     Name,
@@ -62,95 +62,6 @@ public enum FindFieldType
     OLockedOn,
     UseroAttr,
     IndexJoinOwner,
-    IObject = Object,
-    IAttribute = AttrValue,
-    Key = AliasId,
-    Attribute = AttrValue,
-    Value = AttrValue,
-    String = AttrValue,
-    TypedAttribute = AttrValue,
-    Atr = AttrValue,
-    AttrStrValAny = AttrValue,
-    ObjId = Id,
-    ThisObjId = Id,
-    BusObjId = Id,
-    ObjName = Name,
-    ThisObjName = Name,
-    ModelObjectName = Name,
-    ObjDescription = Description,
-    ThisObjDescription = Description,
-    ModelObjectDescription = Description,
-    ThisFolderId = FolderId,
-    ObjectFolderId = FolderId,
-    StorageFolder = FolderId,
-    ThisFolderName = FolderName,
-    ObjectFolderName = FolderName,
-    ThisObjTypeId = TypeId,
-    BaseType = TypeId,
-    ThisObjTypeName = TypeName,
-    BaseTypeName = TypeName,
-    ThisObjTypeDisplayName = TypeDisplayName,
-    BaseTypeDisplayName = TypeDisplayName,
-    Label = TypeDisplayName,
-    ChangedBy = ModifiedBy,
-    ChangedOn = ModifiedOn,
-    Created = CreatedOn,
-    ObjectKey = AliasId,
-    // spellings of the web base (075)
-    ObjTypeName = TypeDisplayName,
-    ObjTypeId = TypeId,
-    ObjTypeSysName = TypeName,
-    ParentFolderId = FolderParentId,
-    AttrDefObjRef = Attr,
-    LocalValue = TypeDisplayName,
-    LocalReference = TypeName,
-    LocalAttrDef = AttrValue,
-    Natural = Id,
-    Text = Name,
-    AnsiText = Description,
-    FileContent = FileName,
-    Integer = FileVersion,
-    Double = FileSize,
-    Blob = FileContentId,
-    Boolean = LockedBy,
-    DateTime = ModifiedOn,
-    AttrDef = Attr,
-    // spelling of the domain web (067): a dummy result field, the cheapest one
-    DoNotUse = Id,
-    // spelling of the batch processing queries (008)
-    BoId = Id,
-    // iceadm's (022) spellings: the object's id, the relationship's id
-    ID = Id,
-    IntRelId = Id,
-    // spellings of the BatchHub engine (060)
-    EnvField = AttrValue,
-    AttrText = AttrValue,
-    StandardField = Name,
-    ThisObjDisplayName = Description,
-    Guid = Id,
-    Loadobject = Object,
-    Changedon = ModifiedOn,
-    // spellings of the BatchHub UI (063): its job name and description columns
-    REGULAR = Name,
-    TEXT = Description,
-    // spellings of the product's tests (074) and their generated queries: the object's own fields, its type's
-    // name, its folder, an attribute's value, a relationship's position at its source end
-    ObjType = TypeName,
-    ObjectType = TypeName,
-    Type = TypeName,
-    SelfObjectType = TypeName,
-    ObjectId = Id,
-    SelfObjectId = Id,
-    SelfObjectName = Name,
-    SelfObject = Object,
-    ParentId = FolderId,
-    SelfFolderId = FolderId,
-    AttributeDefinition = AttrValue,
-    Position = PositionFrom,
-    // the file fields of the product's tests' (074) XML queries: the size, vault and hash of the file's content
-    FileContentSize = FileSize,
-    FileContentVaultId = FileVaultId,
-    FileContentHash = FileHash
 }
 
 public enum JoinFieldType
@@ -209,15 +120,6 @@ public enum JoinFieldType
     ObjectChangedOn,
     RelatedObjectCreatedOn,
     AttrValue,
-    ObjectIds = Id,
-    Column = Id,
-    Attr3 = Attribute,
-    ModelObjectName = Name,
-    AttributeName = Name,
-    AttributeValue = Attribute,
-    ObjectProperty1Values = Name,
-    ObjectProperty2Values = Description,
-    ObjectPropertyValues = Attribute,
     LinkIds,
     ChildObjectIds,
     ParentObjectIds,
@@ -241,14 +143,6 @@ public enum JoinFieldType
     LinkPropertyFlag0Values,
     LinkPropertyFlag1Values,
     SqlValues,
-    // spellings of the web base (075)
-    LocalValue = ObjTypeDisplayName,
-    LocalReference = ObjTypeName,
-    LocalAttrDef = Attribute,
-    Natural = Id,
-    // spellings of the product's tests (074)
-    ObjId = Id,
-    ObjAttribute = Attribute
 }
 
 public enum FindConstraintType
@@ -259,46 +153,13 @@ public enum FindConstraintType
     Symbol,
     Less,
     Greater,
-    IsIncludedInSet,
+    In,
     IsExcludedFromSet,
     TypeOf,
     Like,
     LessOrEqual,
     GreaterOrEqual,
     InSet,
-    InSubquery = IsIncludedInSet,
-    NotInSubquery = IsExcludedFromSet,
-    // the spelling of the product's tests (074) and their XML queries for a subquery constraint
-    In = IsIncludedInSet,
-    Value = Equal,
-    NoConstraint = Symbol,
-    EmptyNotUndefined = Symbol,
-    EqualsParams = Equal,
-    IsInStringArray = InSet,
-    // spelling of the batch processing queries (008): a named constraint without condition joins its attribute,
-    // so only objects with a value are found
-    // iceadm's (022) spellings: the Id cursor of its paged scans, and a relationship that exists
-    // (a Symbol constraint adds no condition beyond the join of its steps)
-    IdGreater = Greater,
-    IsNotNull = Symbol,
-    EqualNotNull = Equal,
-    Eq = Equal,
-    Ne = NotEqual,
-    Lt = Less,
-    Le = LessOrEqual,
-    Gt = Greater,
-    Ge = GreaterOrEqual,
-    Bt = Between,
-    Lk = Like,
-    GreaterThan = Greater,
-    GreaterThanOrEqual = GreaterOrEqual,
-    // spellings of the product's tests (074): a value in a set parameter, an id in a subquery's result, a named
-    // constraint without condition (its name is used in SQL constraints)
-    DynamicValueEquals = InSet,
-    InQuery = IsIncludedInSet,
-    IsInSubquery = IsIncludedInSet,
-    ComparisonGreater = Greater,
-    Is = Symbol
 }
 
 public enum JoinConstraintType
@@ -317,11 +178,7 @@ public enum JoinConstraintType
     LessThanOrEqual,
     GreaterThanOrEqual,
     InSet,
-    NotSame = IsExcludedFromSet,
     ValueIsLike,
-    IsSubqueryResult = IsIncludedInSet,
-    IsSubqueryResultNeg = IsExcludedFromSet,
-    Same = IsIncludedInSet,
     LinkPropertiesEqualsValue,
     LinkPropertiesNotEqualsValue,
     LinkPropertiesGreaterThanValue,
@@ -339,8 +196,6 @@ public enum ExpandConstraintType
 {
     IsIncludedInSet,
     IsExcludedFromSet,
-    Same = IsIncludedInSet,
-    NotSame = IsExcludedFromSet,
     LinkPropertiesEqualsValue,
     LinkPropertiesNotEqualsValue,
     LinkPropertiesGreaterThanValue,
@@ -354,19 +209,12 @@ public enum ExpandConstraintType
     Subquery,
     // constraints of the join query that the product's tests (074) use on expanded objects: a value like a
     // pattern, at most a value, in a set parameter, equal to a parameter, less than a value, of a type (or its subtypes)
-    ValueIsLike,
+    Like,
     LessThanOrEqual,
     InSet,
     Equal,
-    LessThan,
+    Less,
     TypeOf,
-    // spellings of the product's tests (074)
-    Employs = IsIncludedInSet,
-    Less = LessThan,
-    Like = ValueIsLike,
-    SmallerOrEqual = LessThanOrEqual,
-    DynamicValueEquals = InSet,
-    UserParameter = TypeOf
 }
 
 public enum FindRange
@@ -374,142 +222,26 @@ public enum FindRange
     FolderTree,
     Folder,
     ChildFolders,
-    ObjectOnly,
+    Global,
     FolderContent,
-    SpecifiedFolderOnly = Folder,
-    FindInFolder = Folder,
-    SpecifiedFolderWithChildren = FolderTree,
-    SubHierarchy = FolderTree,
-    Direct = Folder,
-    All = ObjectOnly,
-    AllObjectsInModel = ObjectOnly,
-    RepositoryRootFolder = ObjectOnly,
-    AllFolders = ObjectOnly,
-    AllObjectsInDatabase = ObjectOnly,
-    AllObjectsWithoutFolders = ObjectOnly,
-    ExplicitFolder = Folder,
-    OnlyFolder = Folder,
-    ThisFolderOnly = Folder,
-    Self = Folder,
-    FirstFolderLevel = ChildFolders,
-    FolderChild = ChildFolders,
-    Default = FolderTree,
-    AnyNumberOfLevels = FolderTree,
-    FolderDescendant = FolderTree,
-    FolderTreeLimited = FolderTree,
-    NoLimit = FolderTree,
-    SubTrees = FolderTree,
-    // spellings of the web base (075)
-    Anytime = ObjectOnly,
-    UnderCursor = FolderTree,
-    // spellings of the Studio site (073): the whole repository, a folder's subtree
-    Repository = ObjectOnly,
-    Subtree = FolderTree,
-    // spelling of the reports (066)
-    SystemObjects = ObjectOnly,
-    // iceadm's (022) spellings: objects anywhere, or a folder with its subfolders; Global is the
-    // spelling of the XML query specifications (Range='Global')
-    AnyPath = ObjectOnly,
-    Global = ObjectOnly,
-    AllVersions = ObjectOnly,
-    Recursive = FolderTree,
-    // spellings of the product's tests (074): without a folder (all objects), with a folder and its subfolders, one folder
-    AllObjects = ObjectOnly,
-    Database = ObjectOnly,
-    Client = ObjectOnly,
-    WorkingAndReleased = ObjectOnly,
-    ReleasedAndEffective = ObjectOnly,
-    SubLogic = ObjectOnly,
-    ExactFolderTree = ObjectOnly,
-    Hierarchy = ObjectOnly,
-    Tree = FolderTree,
-    InTreeFolder = FolderTree,
-    OnlyJustMatching = Folder,
-    // spellings of the BatchHub engine (060)
-    Latest = ObjectOnly,
-    Never = ObjectOnly,
-    From = ObjectOnly,
-    OnlyThis = ObjectOnly,
-    Document = Folder,
-    // spellings of the BatchHub tool (023)
-    ThisOnly = ObjectOnly,
-    Root = ObjectOnly,
-    // spellings of the desktop client (041)
-    UNLIMITED = ObjectOnly,
-    WITHIN_FOLDER = Folder,
-    // spellings of the BatchHub UI (063): queue and worker configs, jobs of a queue, wherever they are
-    Own = ObjectOnly,
-    Folders = ObjectOnly,
-    BothIgnoreCase = ObjectOnly,
-    AllLocal = ObjectOnly,
 }
 
 public enum FindItemType
 {
     Object,
     Relationship,
-    ObjType = Object,
-    This = Object,
-    Unknown = Object,
-    Basic = Object,
-    Result = Object,
-    Root = Object,
-    MainObject = Object,
-    Irrelevant = Object,
-    Attribute = Object,
-    ObjectAttribute = Object,
-    // spellings of the web base (075)
-    AnyObj = Object,
-    DbField = Object,
-    // spelling of the domain web (067)
-    Obj = Object,
-    // spelling of the batch processing queries (008)
-    Field = Object,
-    // iceadm's (022) spellings
-    RelAttr = Relationship,
-    // spellings of the BatchHub engine (060)
-    ThisItem = Object,
-    Default = Object,
-    // spelling of the BatchHub UI (063)
-    OBJECT = Object,
-    // spellings of the product's tests (074)
-    ThisObject = Object,
-    Self = Object,
-    TargetObject = Object
 }
 
 public enum JoinItemType
 {
     Object,
     Relationship,
-    ObjType = Object,
-    RelType = Relationship,
-    ObjectID = Object,
-    Link = Relationship,
-    Self = Object,
-    Attribute = Object,
-    // spellings of the web base (075)
-    DbField = Object,
-    // spelling of the product's tests (074)
-    TargetObject = Object
 }
 
 public enum ExpandItemType
 {
     Object,
     Relationship,
-    Link = Relationship,
-    ObjectID = Object,
-    ObjId = Object,
-    // spellings of the web base (075)
-    DbField = Object,
-    // spellings of the BatchHub engine (060)
-    Default = Object,
-    // spellings of the product's tests (074)
-    ThisObject = Object,
-    Self = Object,
-    TargetObject = Object,
-    Relation = Relationship
 }
 
 public enum ExpandFieldType
@@ -518,13 +250,6 @@ public enum ExpandFieldType
     Name,
     Description,
     Attribute,
-    Column = Id,
-    Attr3 = Attribute,
-    ExpandIdList = Id,
-    ObjectIds = Id,
-    ObjectProperty1Values = Name,
-    ObjectProperty2Values = Description,
-    ObjectPropertyValues = Attribute,
     LinkIds,
     ChildObjectIds,
     ParentObjectIds,
@@ -560,47 +285,16 @@ public enum ExpandFieldType
     Access,
     Num,
     // file fields that the BatchHub engine (060) expands to, as the join query has them
-    ContentFilename,
-    ContentSize,
-    ContentVaultId,
+    FileName,
+    FileContentSize,
+    FileContentVaultId,
     // fields of the join query that the product's tests (074) expand to: the object's type name, the object
     // itself, its file's version and checksum, the relationship's position
-    ObjTypeName,
+    TypeName,
     Object,
-    ContentVersion,
-    ContentChecksum,
+    FileVersion,
+    FileContentHash,
     Position,
-    FileName = ContentFilename,
-    VaultId = ContentVaultId,
-    // spellings of the web base (075)
-    LocalValue = Name,
-    LocalReference = Id,
-    LocalAttrDef = Attribute,
-    Natural = Id,
-    // spellings of the BatchHub client (014)
-    AttrDef = Attribute,
-    // spellings of the product's tests (074)
-    TypeName = ObjTypeName,
-    Type = ObjTypeName,
-    ObjType = ObjTypeName,
-    SelfObjectType = ObjTypeName,
-    Reference = Object,
-    File_Version = ContentVersion,
-    File_Hash = ContentChecksum,
-    File_Name = ContentFilename,
-    Integer = ContentSize,
-    RelationshipOrder = Position,
-    RelationshipReferences = TypeId,
-    ObjectId = Id,
-    ObjId = Id,
-    SelfObjectId = Id,
-    SelfObjectName = Name,
-    ObjAttribute = Attribute,
-    AttributeDefinition = Attribute,
-    FileVersion = ContentVersion,
-    FileContentSize = ContentSize,
-    FileContentHash = ContentChecksum,
-    FileContentVaultId = ContentVaultId
 }
 
 public enum JoinAnchorType
@@ -608,31 +302,12 @@ public enum JoinAnchorType
     Any,
     OneObject,
     Set,
-    // the expand query's anchor object set (053 ExpandQuerySpecification)
-    All = Set,
-    SingleObjectInObjectSet = OneObject,
-    ObjectSet = Set,
-    Template = OneObject,
-    Anchor = OneObject,
-    Root = OneObject,
-    // spelling of the product's tests (074)
-    AnchorObjectSet = Set
 }
 
 public enum ExpandAnchorType
 {
     Any,
     All,
-    Object = Any,
-    SingleObjectInObjectSet = Any,
-    AnchorIsFrom = Any,
-    ObjectSet = All,
-    ObjectId = Any,
-    ANCHOR_OBJECT_ID = Any,
-    // spellings of the product's tests (074): one anchor object, the anchor object set
-    Master = Any,
-    Self = Any,
-    AnchorObjectSet = All
 }
 
 public enum Aggregation
@@ -643,5 +318,4 @@ public enum Aggregation
     Min,
     Max,
     Avg,
-    Undefined = None
 }

@@ -43,8 +43,6 @@ public enum ObjectStorageType
     SQLDatabase,
     Volatile,
     LowMemory,
-    // spelling of the Studio site (073): a type the SQL bridge stores
-    SqlBridge = SQLDatabase
 }
 
 public enum RelationshipStorageType
@@ -55,7 +53,4 @@ public enum RelationshipStorageType
     Native,
     NativeHistorizable,
     External,
-    Default = Info,
-    // Spelling of 051's relationship attribute manager: a relationship type that the bridge does not store.
-    NotInUse = Info
 }

@@ -46,9 +46,6 @@ public enum ObjectEventOrder
 {
     FifoOrder = 0,
     LifoOrder = 1,
-    Ascending = FifoOrder,
-    GoesFirst = FifoOrder,
-    ExternalFirst = FifoOrder
 }
 
 public delegate void RequestImplAssembliesEventHandler(object pSender, RequestImplAssembliesEventArgs pArgs);
