@@ -202,6 +202,20 @@ namespace Tools.Tests
         }
 
         [Test]
+        public void IceAdm_VaultList_PrintsVaultTypes()
+        {
+            IDatabaseRepository repository = OpenRepository();
+            repository.ExecuteTransaction(() =>
+            {
+                repository.CreateVault("ListFiles", "List files", "", VaultType.FileVault);
+                repository.CreateVault("ListCrypto", "List crypto", "", VaultType.CryptoVault);
+            });
+            Assert.AreEqual(0, Run(IceAdm, out string o, "vault", "list", "/s:tooltest"), o);
+            StringAssert.IsMatch(@"ListFiles\s+FileVault\s", o);
+            StringAssert.IsMatch(@"ListCrypto\s+CryptoVault\s", o);
+        }
+
+        [Test]
         public void IceAdm_ConnectionAddThenList()
         {
             Assert.AreEqual(0, Run(IceAdm, out string o, "connection", "add", "/n:second", "/dbs:PostgreSQL", "/dbc:Host=127.0.0.1;Database=other"), o);
