@@ -23,6 +23,11 @@ public struct AttrValue
     Value = attrValue;
     IsValueAssigned = isValueAssigned;
   }
+
+  /// <summary>An assigned value.</summary>
+  public AttrValue(IAttrDef pAttrDef, object attrValue) : this(pAttrDef, attrValue, true)
+  {
+  }
 }
 
 /// <summary>

@@ -828,6 +828,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// array have the expected values for the attributes of which the
 		/// IAttrDef interfaces are specified.
 		/// </remarks>
+		/// <summary>As the overload with maxResults, without a limit of results.</summary>
+		public static IObject[] GetObjectsWithAttributeValue( IRepository pRepository, IObjType pObjType, bool isInherited, FindRange range, IFolder pFolder, IAttrDef pAttrDef, object attrValue )
+		{
+			return GetObjectsWithAttributeValue( pRepository, pObjType, isInherited, range, pFolder, pAttrDef, attrValue, 0 );
+		}
+
 		public static IObject[] GetObjectsWithAttributeValue( IRepository pRepository, IObjType pObjType, bool isInherited, FindRange range, IFolder pFolder, IAttrDef pAttrDef, object attrValue, int maxResults )
 		{
 			IDatabaseRepository pDatabaseRepository = pRepository as IDatabaseRepository;
@@ -910,6 +916,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// array have the expected values for the attributes of which the
 		/// IAttrDef interfaces are specified.
 		/// </remarks>
+		/// <summary>As the overload with maxResults, without a limit of results.</summary>
+		public static IObject[] GetObjectsWithName( IRepository pRepository, IObjType pObjType, bool isInherited, FindRange range, IFolder pFolder, string name )
+		{
+			return GetObjectsWithName( pRepository, pObjType, isInherited, range, pFolder, name, 0 );
+		}
+
 		public static IObject[] GetObjectsWithName( IRepository pRepository, IObjType pObjType, bool isInherited, FindRange range, IFolder pFolder, string name, int maxResults )
 		{
 			return GetObjectsWithAttributeValues( pRepository, pObjType, isInherited, range, pFolder, name, new List< Pair<IAttrDef,object> >(), maxResults );
@@ -935,6 +947,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// array have the expected values for the attributes of which the
 		/// IAttrDef interfaces are specified.
 		/// </remarks>
+		/// <summary>As the overload with maxResults, without a limit of results.</summary>
+		public static IObject[] GetObjectsWithAttributeValues( IRepository pRepository, IObjType pObjType, bool isInherited, FindRange range, IFolder pFolder, IList< Pair<IAttrDef,object> > ltAttrValues )
+		{
+			return GetObjectsWithAttributeValues( pRepository, pObjType, isInherited, range, pFolder, ltAttrValues, 0 );
+		}
+
 		public static IObject[] GetObjectsWithAttributeValues( IRepository pRepository, IObjType pObjType, bool isInherited, FindRange range, IFolder pFolder, IList< Pair<IAttrDef,object> > ltAttrValues, int maxResults )
 		{
 			return GetObjectsWithAttributeValues( pRepository, pObjType, isInherited, range, pFolder, null, ltAttrValues, maxResults );
@@ -1059,6 +1077,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
 		/// array have the expected values for the attributes of which the
 		/// IAttrDef interfaces are specified.
 		/// </remarks>
+		/// <summary>As the overload with maxResults, without a limit of results.</summary>
+		public static IObject[] GetObjectsWithKeyPattern( IRepository pRepository, IObjType pObjType, bool isInherited, FindRange range, IFolder pFolder, string keyPattern )
+		{
+			return GetObjectsWithKeyPattern( pRepository, pObjType, isInherited, range, pFolder, keyPattern, 0 );
+		}
+
 		public static IObject[] GetObjectsWithKeyPattern( IRepository pRepository, IObjType pObjType, bool isInherited, FindRange range, IFolder pFolder, string keyPattern, int maxResults )
 		{
 			IDatabaseRepository pDatabaseRepository = pRepository as IDatabaseRepository;

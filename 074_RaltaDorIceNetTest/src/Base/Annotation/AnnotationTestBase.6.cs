@@ -526,8 +526,8 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 "Relationship type with no annotations assigned",
                 "",
                 "",
-                Cardinality.OneToOne,
-                Cardinality.OneToOne,
+                Cardinality.One,
+                Cardinality.One,
                 false,
                 false,
                 package
