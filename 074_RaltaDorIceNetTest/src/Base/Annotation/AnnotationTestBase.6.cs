@@ -526,8 +526,8 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 "Relationship type with no annotations assigned",
                 "",
                 "",
-                Cardinality.One,
-                Cardinality.One,
+                Cardinality.C1,
+                Cardinality.C1,
                 false,
                 false,
                 package
