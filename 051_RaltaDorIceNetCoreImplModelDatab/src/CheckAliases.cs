@@ -31,7 +31,6 @@ internal static class CheckUtils
 
 internal static class Guard
 {
-	public static string CallerName() => CCheckImpl.GetCallerMethod();
 	public static void OnErrorCode(DatabaseImplException ex, DatabaseImplErrorCode code, ThrowCallback dThrow) => CCheckImpl.CheckException(ex, code, dThrow);
 	public static void HandleErrorCode(DatabaseImplException ex, DatabaseImplErrorCode code, ThrowCallback dThrow) => CCheckImpl.CheckException(ex, code, dThrow);
 	public static void RethrowDatabaseError(DatabaseImplException ex) => CCheckImpl.LogAndThrow(ex);

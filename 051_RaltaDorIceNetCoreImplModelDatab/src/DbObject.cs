@@ -565,23 +565,23 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public void SetRelationshipIndex(RelDirection direction, IRelationship pRelationship, int index)
         {
-            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, CCheckImpl.GetCallerMethod());
         }
 
         public void SetRelationshipIndices(RelDirection direction, IRelationship[] aOrderedRelationships)
         {
-            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, CCheckImpl.GetCallerMethod());
         }
 
         public IRelationship GetSingleRelationship(IRelType pRelType, RelDirection direction)
         {
-            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, CCheckImpl.GetCallerMethod());
             return null;
         }
 
         public IRelationship GetSingleRelationship(string relTypeName, RelDirection direction)
         {
-            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, CCheckImpl.GetCallerMethod());
             return null;
         }
 
@@ -738,20 +738,20 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
        
         public void MoveTo(IFolder pFolder)
         {
-            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, CCheckImpl.GetCallerMethod());
         }
 
 
         public virtual IObject CopyTo(IFolder pFolder)
         {
-            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, CCheckImpl.GetCallerMethod());
             return null;
         }
 
 
         public virtual IObject ChangeObjType(IObjType pObjType)
         {
-            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, CCheckImpl.GetCallerMethod());
             return null;
         }
 
@@ -823,7 +823,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public void AddKey(string key)
         {
-            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, CCheckImpl.GetCallerMethod());
         }
 
         /// <summary>
@@ -831,7 +831,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public void DeleteKey(string key)
         {
-            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, CCheckImpl.GetCallerMethod());
         }
 
 
@@ -856,12 +856,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         public void Lock(string userName)
         {
-            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, CCheckImpl.GetCallerMethod());
         }
 
         public void UnLock()
         {
-            ExceptionHelper.ThrowModelError3300(null, Guard.CallerName());
+            ExceptionHelper.ThrowModelError3300(null, CCheckImpl.GetCallerMethod());
         }
 
 

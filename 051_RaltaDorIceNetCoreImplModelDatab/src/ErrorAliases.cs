@@ -71,8 +71,8 @@ internal static class ExceptionFactory
 	public static IceNetRuntimeException CreateUnexpected(Exception ex) => ExceptionHelper.CreateRuntimeError1000(ex);
 	public static IceNetRuntimeException Wrap(Exception ex) => ExceptionHelper.CreateRuntimeError1000(ex);
 	public static void ThrowInternalError(Exception ex, string message) => ExceptionHelper.ThrowRuntimeError1001(ex, message);
-	public static void ThrowNotSupported(Exception ex, string methodName) => ExceptionHelper.ThrowRuntimeError1020(ex, methodName);
-	public static void ThrowOperationNotAllowed(Exception ex, string methodName) => ExceptionHelper.ThrowRuntimeError1020(ex, methodName);
+	public static void ThrowNotSupported(Exception ex, string methodName) => ExceptionHelper.ThrowModelError3300(ex, methodName);
+	public static void ThrowOperationNotAllowed(Exception ex, string methodName) => ExceptionHelper.ThrowModelError3300(ex, methodName);
 	public static void ThrowReadOnlyRepository(Exception ex) => ExceptionHelper.ThrowRuntimeError1020(ex, CCheckImpl.GetCallerMethod());
 	public static void ThrowObjectNotFound(Exception ex, string id) => ExceptionHelper.ThrowModelError2800(ex, id);
 	public static void ThrowFolderNotFound(Exception ex, string id) => ExceptionHelper.ThrowModelError2700(ex, id);

@@ -37,8 +37,8 @@ public static class ModelErrors
     public static void ThrowInvalidOperation(Exception e, string message) { ExceptionHelper.ThrowRuntimeError1001(e, message); }
     public static void ThrowInvalidOperation(Exception e, string paramName, string message) { ExceptionHelper.ThrowRuntimeError1302(e, paramName, message); }
     public static void ovdrvuahggnz(Exception e, string message) { ExceptionHelper.ThrowRuntimeError1001(e, message); }
-    public static void ThrowOperationNotSupported(Exception e, string methodName) { ExceptionHelper.ThrowRuntimeError1020(e, methodName); }
-    public static void ThrowRootFolderOperation(Exception e, string methodName) { ExceptionHelper.ThrowRuntimeError1020(e, methodName); }
+    public static void ThrowOperationNotSupported(Exception e, string methodName) { ExceptionHelper.ThrowModelError3300(e, methodName); }
+    public static void ThrowRootFolderOperation(Exception e, string methodName) { ExceptionHelper.ThrowModelError3300(e, methodName); }
     public static void ovdrvuahggqw(Exception e, string methodName) { ExceptionHelper.ThrowModelError3300(e, methodName); }
     public static void ThrowForeignImplementation(Exception e) { ExceptionHelper.ThrowModelError2000(e); }
     public static IceNetRuntimeException WrapException(Exception e) { return ExceptionHelper.CreateRuntimeError1000(e); }

@@ -32,7 +32,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 rootPackage = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
                 attrType = TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.String, "", "", rootPackage);
                 objType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "Object type with an annotations assigned", false, rootPackage);
-                relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.ZERO_ONE, Cardinality.ZERO_ONE, false, false, rootPackage);
+                relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, rootPackage);
                 objAttrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
                 relAttrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
 
@@ -186,7 +186,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 package = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
                 attrType = TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.String, "", "", package);
                 annotatedType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "Object type with an annotations assigned", false, package);
-                relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.ZERO_ONE, Cardinality.ZERO_ONE, false, false, package);
+                relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, package);
                 attrDef = annotatedType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
                 relAttrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
 
@@ -269,7 +269,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
 
                 attrType = TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.String, "", "", businessModelPackage);
                 objType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "Object type with an annotations assigned", false, businessModelPackage);
-                relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.ZERO_ONE, Cardinality.ZERO_ONE, false, false, businessModelPackage);
+                relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", Cardinality.C0_1, Cardinality.C0_1, false, false, businessModelPackage);
                 attrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
                 relAttrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrType);
 
@@ -451,7 +451,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             {
                 rootPackage = TestRepository.CreatePackage("TestModelPackage", "Test Package", "", "0.0.0.0");
                 // ZERO_MANY on both ends leaves room to add the annotation type on either side.
-                relationshipType = TestRepository.CreateRelType("TestRelationshipType", "Test Relationship Type", "", "", "", Cardinality.ZERO_MANY, Cardinality.ZERO_MANY, false, false, rootPackage);
+                relationshipType = TestRepository.CreateRelType("TestRelationshipType", "Test Relationship Type", "", "", "", Cardinality.C0_n, Cardinality.C0_n, false, false, rootPackage);
                 relationshipAnnotationType = TestRepository.CreateObjType("AnnotationTypeForObjType", "Test Annotation Type", "", false, rootPackage);
                 relationshipAnnotationType.AddSupertype(AnnotationBaseType);
             });
@@ -459,8 +459,8 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             // An annotation type is added as an allowed end of the relationship type, first on the
             // FROM side and then on the TO side. Each side has its own transaction, so a refusal
             // on one side is reported by itself.
-            TransactionDoesNotThrow(() => relationshipType.AddObjType(relationshipAnnotationType, Direction.FROM));
-            TransactionDoesNotThrow(() => relationshipType.AddObjType(relationshipAnnotationType, Direction.TO));
+            TransactionDoesNotThrow(() => relationshipType.AddObjType(relationshipAnnotationType, Direction.From));
+            TransactionDoesNotThrow(() => relationshipType.AddObjType(relationshipAnnotationType, Direction.To));
             TransactionDoesNotThrow(() => rootPackage.Destroy());
         }
 
@@ -538,6 +538,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             TransactionDoesNotThrow(() => package.Destroy());
         }
 
+#if VERSION_STATE // version states (VersionState, ChangeVersionState) exist in no part of the product
         [Description(@"Test to check if an type used in an annotation is deprecated ,then the type should not be deprecated directly after the delete ")]
         [Test]
         [Apartment(System.Threading.ApartmentState.STA)]
@@ -588,5 +589,6 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 annotationContainerPackage.ChangeVersionState(VersionState.DEPRECATED);
             });
         }
+#endif
     }
 }

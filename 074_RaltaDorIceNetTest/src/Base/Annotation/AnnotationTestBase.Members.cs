@@ -8,7 +8,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
 {
     /// <summary>
     /// The members the joined pieces of AnnotationTestBase use and no compiled piece declares: the three the
-    /// fixtures override (as AnnotationTestBase.cs, left out, declares them), the transaction assert and the
+    /// fixtures override (as AnnotationTestBase.cs, left out, declares them), the transaction asserts and the
     /// Core.Annotation supertype under the names the pieces give it.
     /// </summary>
     public abstract partial class AnnotationTestBase
@@ -30,9 +30,24 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             return exception;
         }
 
+        public void TransactionDoesNotThrow(TestDelegate code)
+        {
+            Assert.DoesNotThrow(() => ExecuteTransaction(() => code()));
+        }
+
+        /// <returns>the exception, of any IceNetException type, for further checks</returns>
+        public IceNetException TransactionThrows(TestDelegate code, int expectedCode)
+        {
+            var exception = Assert.Catch<IceNetException>(() => ExecuteTransaction(() => code()));
+            Assert.AreEqual(expectedCode, exception.ErrorCode);
+            return exception;
+        }
+
         private IObjType ANNOTATION_TYPE => TestRepository.GetObjTypeByName("Core.Annotation");
 
         private IObjType pcsthudiqsrn => ANNOTATION_TYPE;
+
+        private IObjType AnnotationBaseType => ANNOTATION_TYPE;
 
         private sealed partial class wptobgybhdic
         {
