@@ -59,7 +59,7 @@ public class IceNetException : Exception
   public static IceNetException Throw(Exception inner, string message) => ThrowLogicError(inner, message);
   public static IceNetException Throw(Exception inner, string name, string message) => ThrowLogicError(inner, "[" + name + "] " + message);
   public static IceNetException ThrowLogicError(Exception inner, string message) => throw new IceNetRuntimeException(CoreTexts.E_InternalError(message), inner, 1001, message);
-  public static IceNetException ThrowNotImplemented(Exception inner, string methodName) => ThrowLogicError(inner, methodName);
+  public static IceNetException ThrowNotImplemented(Exception inner, string methodName) => ThrowNotSupported(inner, methodName);
   /// <summary>A method that the repository's mode does not offer (error 1020).</summary>
   public static IceNetException ThrowNotSupported(Exception inner, string methodName) => throw new IceNetRuntimeException(CoreTexts.E_RuntimeModeMethodNotAvailable(methodName), inner, 1020, methodName);
   public static IceNetException ThrowConfigError(Exception inner, string name, string message) => throw new ConfigurationException(CoreTexts.E_ConfigurationError("[" + name + "] " + message), inner, 1200, name, message);
