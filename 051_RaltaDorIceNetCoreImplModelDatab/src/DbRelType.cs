@@ -560,8 +560,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             return result.ToArray();
         }
         /// <summary>
-        /// Extended types use the _Xpm query, Native storage uses the plain query, and every
-        /// other storage type goes through the repository's relationship storage.
+        /// Extended types use the _Xpm query, Info storage (a type the SQL bridge does not
+        /// configure) uses the plain query, and every other storage type goes through the
+        /// repository's relationship storage.
         /// </summary>
         public aqdjtq[] GetRelationships(aqdjtp pObject, RelDirection direction)
         {
@@ -570,7 +571,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             {
                 Database.ObjectGetRels_Xpm(pObject.Id, this.Id, direction, out records);
             }
-            else if (this.StorageType == RelationshipStorageType.Native)
+            else if (this.StorageType == RelationshipStorageType.Info)
             {
                 Database.ObjectGetRels(pObject.Id, this.Id, direction, out records);
             }

@@ -168,6 +168,10 @@ namespace Tools.Tests
             try
             {
                 NewProcess();
+                // relationships of a type the SQL bridge does not configure read as plain ones
+                string units = Path.Combine(TestContext.CurrentContext.TestDirectory, "Data", "CustomUnits.icedata");
+                Assert.AreEqual(0, Run(IceAdm, out o, "uom", "import", "/s:tooltest", "/f:" + units), o);
+                Assert.Contains("pc (Piece)", OpenRepository().GetFolderByKey("Config.IceNet.UnitOfMeasure").GetObjects().Select(u => u.Name).ToArray());
                 Assert.AreEqual(0, Run(IceAdm, out o, "uom", "validate", "/s:tooltest"), o);
                 StringAssert.DoesNotContain("ICE-", o);
             }
