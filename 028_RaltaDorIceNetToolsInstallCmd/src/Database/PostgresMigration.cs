@@ -1507,7 +1507,9 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
             sb.Append("SELECT");
             for (int i = 0; i < tableSpec.Columns.Count; ++i)
             {
-                sb.Append((i == 0 ? "" : ",") + " " + tableSpec.Columns[i].Name);
+                // A PostgreSQL source holds the content as a large object (an OID column): lo_get reads its bytes.
+                bool isLargeObject = tableSpec.Columns[i].Type == typeof(byte[]) && string.Equals(m_sourceServiceName, "POSTGRESQL", StringComparison.OrdinalIgnoreCase);
+                sb.Append((i == 0 ? "" : ",") + " " + (isLargeObject ? "lo_get(" + tableSpec.Columns[i].Name + ")" : tableSpec.Columns[i].Name));
             }
             sb.AppendLine();
             sb.AppendLine("FROM " + tableSpec.Name);
