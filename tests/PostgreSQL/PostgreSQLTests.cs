@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using Npgsql;
 using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
@@ -7,7 +9,6 @@ using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Database.PostgreSQL;
 using RaltaDor.IceNet.Database.PostgreSQL.Setup;
-using RaltaDor.IceNet.Tools.InstallCmd.Database;
 
 namespace PostgreSQL.Tests
 {
@@ -17,6 +18,8 @@ namespace PostgreSQL.Tests
     {
         static readonly string Cs = Environment.GetEnvironmentVariable("ICENET_PG_DRIVER_CONNECTION")
             ?? "Host=127.0.0.1;Port=5432;Database=icenet_pgtest;Username=icenet;Password=icenet";
+        // db2postgres's target (made by .ci/run).
+        const string TargetCs = "Host=127.0.0.1;Port=5432;Database=icenet_pgtest2;Username=icenet;Password=icenet";
 
         // The test's own licence, handed to the factory in process.
         class TestLicense : ILicenseInfo
@@ -116,15 +119,50 @@ namespace PostgreSQL.Tests
         }
 
         [Test]
-        public void Db2PostgresFindsEveryTableAndColumnItCopies()
+        public void Db2PostgresCopiesObjectsAndDatabaseFileContent()
         {
-            // db2postgres's steps on the repository made by the scripts, as source and target: emptied first, every
-            // table spec of the migration is read and copied (no rows), so each missing table or column ends in 42P01/42703.
-            var migration = new PostgresMigration("PostgreSQL", Cs, Cs);
-            migration.DeleteTables();
-            migration.MigrateTables();
-            migration.MigrateBlobDataTables();
-            migration.ReseedTables();
+            // Source: this repository with two objects and a file content in the database vault (1, System.Database).
+            string fId, cId;
+            using (ITransactionContext tx = db.BeginTransaction())
+            {
+                db.UpdateContext.UserName = "Administrator";
+                db.PackageCreate("Test", "Test", "", "1", out string pId);
+                db.ObjTypeCreate("Doc", "Doc", "", false, false, pId, false, out string otId);
+                db.FolderCreate("0", "Docs", "", out fId);
+                db.ObjectCreate(fId, otId, "A", "", out _);
+                db.ObjectCreate(fId, otId, "B", "", out _);
+                db.FileContentCreate("1", Guid.NewGuid().ToString(), 3, "", "", out cId);
+                db.FileContentWriteBlob(cId, new byte[] { 1, 2, 3 });
+                tx.Commit();
+            }
+            var target = new PostgreSQLDatabaseSetup(TargetCs);
+            target.CreateDatabase();
+            try
+            {
+                // iceinstcmd from its build folder, as the README starts it; it has no licence, so its last step, XPM,
+                // ends in the licence refusal after every table is copied and reseeded.
+                string root = TestContext.CurrentContext.TestDirectory;
+                while (!File.Exists(Path.Combine(root, "IceNet.sln"))) root = Path.GetDirectoryName(root);
+                var start = new ProcessStartInfo("dotnet") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true,
+                    WorkingDirectory = Path.Combine(root, "028_RaltaDorIceNetToolsInstallCmd", "bin", "Debug", "net10.0") };
+                foreach (string a in new[] { "iceinstcmd.dll", "database", "db2postgres", "/ssn:PostgreSQL", "/scs:" + Cs, "/pcs:" + TargetCs })
+                    start.ArgumentList.Add(a);
+                using (Process iceinstcmd = Process.Start(start))
+                {
+                    string output = iceinstcmd.StandardOutput.ReadToEnd() + iceinstcmd.StandardError.ReadToEnd();
+                    iceinstcmd.WaitForExit();
+                    StringAssert.Contains("ICE-1101", output);
+                }
+                IDatabase copy = new PostgreSQLDatabaseFactory { ConnectionString = TargetCs, LicenseInfo = new TestLicense() }.CreateDatabase();
+                copy.FolderGetObjs(fId, 10, out ObjectRecord[] objs);
+                Assert.AreEqual(2, objs.Length);
+                copy.FileContentReadBlob(cId, out byte[] content);
+                CollectionAssert.AreEqual(new byte[] { 1, 2, 3 }, content);
+            }
+            finally
+            {
+                target.DropDatabase();
+            }
         }
 
         [Test]

@@ -33,6 +33,15 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
 
         private static readonly Encoding s_UTF8withoutBOM = new UTF8Encoding(false);
 
+        /// <summary>
+        /// The steps call PostgreSQL functions as stored procedures and open the repository for XPM,
+        /// so the switch is set before Npgsql first reads it, as PostgreSQLDatabaseSetup does.
+        /// </summary>
+        static PostgresMigration()
+        {
+            AppContext.SetSwitch("Npgsql.EnableStoredProcedureCompatMode", true);
+        }
+
         public int Timeout { get; set; } = 3600;   // seconds
         public int ChunkSizeData { get; set; } = 10000;
         public int ChunkSizeBinary { get; set; } = 1000;
