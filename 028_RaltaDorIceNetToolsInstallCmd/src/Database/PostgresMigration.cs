@@ -33,6 +33,15 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
 
         private static readonly Encoding s_UTF8withoutBOM = new UTF8Encoding(false);
 
+        /// <summary>
+        /// The steps call PostgreSQL functions as stored procedures and open the repository for XPM,
+        /// so the switch is set before Npgsql first reads it, as PostgreSQLDatabaseSetup does.
+        /// </summary>
+        static PostgresMigration()
+        {
+            AppContext.SetSwitch("Npgsql.EnableStoredProcedureCompatMode", true);
+        }
+
         public int Timeout { get; set; } = 3600;   // seconds
         public int ChunkSizeData { get; set; } = 10000;
         public int ChunkSizeBinary { get; set; } = 1000;
@@ -1507,7 +1516,9 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
             sb.Append("SELECT");
             for (int i = 0; i < tableSpec.Columns.Count; ++i)
             {
-                sb.Append((i == 0 ? "" : ",") + " " + tableSpec.Columns[i].Name);
+                // A PostgreSQL source holds the content as a large object (an OID column): lo_get reads its bytes.
+                bool isLargeObject = tableSpec.Columns[i].Type == typeof(byte[]) && string.Equals(m_sourceServiceName, "POSTGRESQL", StringComparison.OrdinalIgnoreCase);
+                sb.Append((i == 0 ? "" : ",") + " " + (isLargeObject ? "lo_get(" + tableSpec.Columns[i].Name + ")" : tableSpec.Columns[i].Name));
             }
             sb.AppendLine();
             sb.AppendLine("FROM " + tableSpec.Name);
