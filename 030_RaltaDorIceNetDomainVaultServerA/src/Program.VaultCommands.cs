@@ -241,8 +241,10 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool
           // signature data contains content id and permission "c" {create}, "r" {read / getsize}, "w" {append}, "d" {delete}
           byte[] signatureData = Encoding.ASCII.GetBytes(Arguments.VaultName + id + permission + expiration);
 
-          // sign with RSA private key
-          signature = SecurityUtils.RsaCreateDigitalSignature(File.ReadAllText(Arguments.RsaKeyFile), signatureData);
+          // sign with RSA private key; with a crypto key over SHA-1, as CryptoVaultProtocol signs crypto-vault tickets
+          signature = string.IsNullOrEmpty(Arguments.CryptoKey)
+            ? SecurityUtils.RsaCreateDigitalSignature(File.ReadAllText(Arguments.RsaKeyFile), signatureData)
+            : SecurityUtils.RsaCreateDigitalSignature(File.ReadAllText(Arguments.RsaKeyFile), SecurityUtils.RsaSigningHash.Sha1, signatureData);
         }
 
         return signature;

@@ -245,6 +245,11 @@ namespace VaultAdmin.Tests
             string ticket = VaultServerProcess.Ticket("CryptoVault", uuid, "r", SecurityUtils.RsaSigningHash.Sha1, File.ReadAllText(key));
             string read = server.CommandUrl("/cryptovault", "read", "CryptoVault", uuid, ticket) + "&key=" + hexKey;
             Assert.AreEqual("Counter mode keeps the length of the file.", VaultServerProcess.Http.GetStringAsync(read).GetAwaiter().GetResult());
+            // so does icevaultadm's readpart URL with the key (/ck)
+            string part = Path.Combine(dir, "cryptopart.txt");
+            Run(out o, "readcontentpart", "/v:CryptoVault", "/url:" + server.Url + "/cryptovault", "/key:" + key, "/uuid:" + uuid, "/ck:" + hexKey, "/fn:" + part, "/of:8", "/sz:4");
+            StringAssert.Contains("transferred 4 bytes", o);
+            Assert.AreEqual("mode", File.ReadAllText(part));
         }
 
         [Test]
