@@ -1,8 +1,10 @@
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 using NUnit.Framework;
+using RaltaDor.IceNet.Core.Model;
 
 namespace StudioSite.Tests
 {
@@ -19,6 +21,10 @@ namespace StudioSite.Tests
             string folders = Page("folder_details.aspx?fid=" + StudioSite.Repository.RootFolder.Id, cookies);
             StringAssert.Contains("Chairs", folders);
             StringAssert.Contains(">Create folder</a>", Page("commander.aspx", cookies));
+            string root = StudioSite.Repository.RootFolder.Id, chairs = StudioSite.ChairsFolderId;
+            string commander = Page("commander.aspx?fid_left=" + root + "&fid_right=" + chairs, cookies);
+            StringAssert.Contains("href=\"commander.aspx?fid_left=" + root + "&amp;fid_right=" + chairs + "\"", commander);
+            StringAssert.DoesNotContain("&amp;amp;", commander);
 
             string types = Page("package_details.aspx?pid=" + StudioSite.PackageId, cookies);
             StringAssert.Contains("Furniture.Chair", types);
@@ -94,6 +100,57 @@ namespace StudioSite.Tests
             string page = PostBack(url, form, "Add Attr Def", cookies, "AddAttrDefName=SeatHeight&AddAttrDefDispName=Seat+height&AddAttrDefTypeId=" + HttpUtility.UrlEncode(type.Groups["id"].Value));
             StringAssert.Contains(">SeatHeight</a>", page);
             StringAssert.Contains(">" + type.Groups["name"].Value + "</a>", page);
+        }
+
+        [Test]
+        public void OrderEnumsPageSavesTheOrderOfItsList()
+        {
+            var repository = StudioSite.Repository;
+            string id = null;
+            repository.ExecuteTransaction(() =>
+            {
+                IAttrType colour = repository.CreateAttrType("Furniture.Colour", "Colour", "", AttrValueType.Enum, "", "", repository.GetPackageById(StudioSite.PackageId));
+                foreach (string value in new[] { "Red", "Green", "Blue" })
+                    colour.AddEnumValue(value);
+                id = colour.Id;
+            });
+            CollectionAssert.AreEqual(new[] { "enum_Blue", "enum_Green", "enum_Red" }, SaveReversedOrder("attrtype_orderenums.aspx?atid=" + id));
+        }
+
+        [Test]
+        public void FolderPageSavesTheOrderOfItsSubfolderList()
+        {
+            var repository = StudioSite.Repository;
+            string parent = null;
+            string[] ids = null;
+            repository.ExecuteTransaction(() =>
+            {
+                IFolder shelves = repository.RootFolder.CreateChild("Shelves", "");
+                parent = shelves.Id;
+                ids = new[] { "Top", "Middle", "Bottom" }.Select(name => "subf_" + shelves.CreateChild(name, "").Id).ToArray();
+            });
+            CollectionAssert.AreEqual(ids.Reverse(), SaveReversedOrder("folder_details.aspx?fid=" + parent + "&tab=sub&sub_order=true"));
+        }
+
+        // The ordering page's list (its first) posted back reversed as doSubmit posts it (every option's value in list
+        // order, as a multiple select sends them); gives the list as the page then shows it.
+        private static string[] SaveReversedOrder(string url)
+        {
+            CookieContainer cookies = Login(StudioSite.AdminPassword, out string _);
+            string form = Page(url, cookies);
+            string select = HttpUtility.UrlEncode(List(form).Groups["n"].Value);
+            PostBack(url, form, "Save order", cookies, string.Join("&", Options(form).Reverse().Select(value => select + "=" + HttpUtility.UrlEncode(value))));
+            return Options(Page(url, cookies));
+        }
+
+        private static Match List(string page)
+        {
+            return Regex.Match(page, "<select name=\"(?<n>[^\"]+)\"[^>]*>(?<o>.*?)</select>", RegexOptions.Singleline);
+        }
+
+        private static string[] Options(string page)
+        {
+            return Regex.Matches(List(page).Groups["o"].Value, "value=\"([^\"]*)\"").Cast<Match>().Select(option => HttpUtility.HtmlDecode(option.Groups[1].Value)).ToArray();
         }
 
         internal static CookieContainer Login(string password, out string page)
