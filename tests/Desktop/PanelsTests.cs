@@ -54,6 +54,39 @@ namespace Desktop.Tests
         }
 
         [Test]
+        public void ARefusedValueIsReportedAndTheGridShowsTheStoredValue()
+        {
+            var service = new CDesktopServiceImpl(false, null);
+            Assert.IsTrue(service.PackageCreate("Test.Attrs", "Attributes", "", "1.0", out string packageId));
+            Assert.IsTrue(service.AttrTypeCreate("Test.Weight", "Weight", "", "kg", "", packageId, AttrValueType.Real, out string attrTypeId));
+            Assert.IsTrue(service.ObjTypeCreate("Test.Valve", "Valve", "", false, false, packageId, out ObjectTypeInfo valve));
+            foreach (string name in new[] { "Test.Weight", "Test.Weight2" })
+                Assert.IsTrue(service.ObjTypeCreateAttrDef(valve.Id, name, name, "", AttrStorageType.Standard, attrTypeId, out string _));
+            Assert.IsTrue(service.ObjectCreate(service.RootFolderId, "V-1", valve.Id, "", out ObjectInfo v1));
+
+            var shown = new System.Collections.Generic.List<string>();
+            using (var form = new Form())
+            using (ShowDetailsTests.WatchMessageBoxes(shown))
+            {
+                var panel = new ObjectAttributesControl(service, null, typeof(ObjectAttributesControl).Name, "Attributes") { Dock = DockStyle.Fill };
+                form.Controls.Add(panel);
+                form.Show();
+                panel.DisplayAttributes(v1.Id);
+                var grid = panel.Controls.OfType<DataGridView>().Single();
+                // The user types "abc" for the Real value and leaves the cell with the Down key (its key message to
+                // the editing box); the code's message box is closed.
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                Assert.IsTrue(grid.BeginEdit(true));
+                grid.EditingControl.Text = "abc";
+                var down = Message.Create(grid.EditingControl.Handle, 0x100 /* WM_KEYDOWN */, (System.IntPtr)Keys.Down, System.IntPtr.Zero);
+                typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid.EditingControl, new object[] { down });
+                Application.DoEvents();
+                CollectionAssert.AreEqual(new[] { "Can't set attribute value: Input string was not in a correct format." }, shown);
+                Assert.AreEqual("", grid.Rows[0].Cells[1].Value);
+            }
+        }
+
+        [Test]
         public void FolderBrowserShowsTheFoldersOfTheProject()
         {
             var service = new CDesktopServiceImpl(false, null);

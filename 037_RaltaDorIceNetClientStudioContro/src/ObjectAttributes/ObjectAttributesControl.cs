@@ -155,7 +155,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ObjectAttributes
             catch (ServiceErrorException e1)
             {
                 MessageBox.Show("Can't set attribute value: " + e1.ServiceResult[CFaultCodes.s_ErrorMessage], "Server error:");
-                DisplayAttributes(m_objectId);
+                // The grid is still ending the edit that reported the value: it is redrawn once that edit has ended.
+                BeginInvoke((Action)(() => DisplayAttributes(m_objectId)));
             }
         }
     }

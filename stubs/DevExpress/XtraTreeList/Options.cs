@@ -52,7 +52,7 @@ namespace DevExpress.Utils
 {
     public class AppearanceObject
     {
-        public Font Font { get; set; }
+        public Font Font { get; set; } = System.Windows.Forms.Control.DefaultFont;
         public Color ForeColor { get; set; }
     }
 }
