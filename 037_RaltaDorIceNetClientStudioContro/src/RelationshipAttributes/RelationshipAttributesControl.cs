@@ -91,7 +91,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.RelationshipAttributes
             catch (ServiceErrorException e1)
             {
                 MessageBox.Show("Can't set attribute value: " + e1.ServiceResult[CFaultCodes.s_ErrorMessage], "Server error:");
-                DisplayAttributes(m_relationshipId);
+                // The grid is still ending the edit that reported the value: it is redrawn once that edit has ended.
+                BeginInvoke((Action)(() => DisplayAttributes(m_relationshipId)));
             }
         }
     }
