@@ -109,9 +109,10 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 
 			protected override int DoExecute()
 			{
-				// Each supertype returned is printed by name. An empty result prints nothing and
-				// still returns 0.
-				IObjType[] types = Repository.GetObjTypeById(Arguments.ObjectId).GetSupertypes();
+				// The object's own type is printed first, then each of its supertypes by name.
+				IObjType objType = Repository.GetObject(Arguments.ObjectId).ObjType;
+				Console.WriteLine("Type name: "+objType.Name);
+				IObjType[] types = objType.GetSupertypes();
 
 				foreach (IObjType obj in types)
 				{

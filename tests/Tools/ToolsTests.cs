@@ -159,6 +159,21 @@ namespace Tools.Tests
         }
 
         [Test]
+        public void IceAdm_ObjectGetType_PrintsTheObjectsTypeAndItsSupertypes()
+        {
+            int folderId = Run(IceAdm, out string o, "folder", "create", "/s:tooltest", "/pid:0", "/n:Typed");
+            IDatabaseRepository repository = OpenRepository();
+            string obj = null;
+            repository.ExecuteTransaction(() => obj = repository.GetObjTypeByName("Test.Part").CreateObject(repository.GetFolder(folderId.ToString()), "Typed part", "").Id);
+            Assert.AreEqual(0, Run(IceAdm, out o, "object", "gettype", "/s:tooltest", "/oid:" + obj), o);
+            StringAssert.Contains("Type name: Test.Part", o);
+            StringAssert.Contains("Type name: Core.Object", o);
+            // an object id that does not exist
+            Assert.AreNotEqual(0, Run(IceAdm, out o, "object", "gettype", "/s:tooltest", "/oid:999999"));
+            StringAssert.Contains("E_ObjectIdNotFound_1 999999", o);
+        }
+
+        [Test]
         public void IceAdm_UomValidateInRuntimeMode()
         {
             // Runtime mode builds the model cache with every relationship type's attribute definitions in one call.
