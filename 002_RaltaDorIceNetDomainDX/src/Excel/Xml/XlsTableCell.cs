@@ -16,12 +16,11 @@ namespace RaltaDor.IceNet.Domain.DX.Excel.Xml {
 		}
 
 		/// <summary>
-		/// Pads the row to index cells first, then overwrites the slot there; if the row is exactly
-		/// index long, the indexer throws.
+		/// Pads the row so that the slot at index exists, then overwrites that slot.
 		/// </summary>
 		public XlsTableCell(XlsTableRow row, int index, string value) {
 			this.Value = value;
-			row.FillupRow(index);
+			row.FillupRow(index + 1);
 			row.Cells[index] = this;
 		}
 
