@@ -194,9 +194,17 @@ namespace RaltaDor.IceNet.Tools.Installation
 			Process pProc = new Process();
 			pProc.StartInfo = pPSI;
 			pProc.Start();
-			// Blocks until aspnet_regiis exits. Its output is redirected but never read and its
-			// exit code is not checked, so a failed registration goes unreported.
+			// Both streams are drained while aspnet_regiis runs, then its exit code is checked
+			// so a failed registration is reported.
+			var pErrorTask = pProc.StandardError.ReadToEndAsync();
+			string sOutput = pProc.StandardOutput.ReadToEnd();
 			pProc.WaitForExit();
+			string sError = pErrorTask.Result;
+			s_pLog.Debug("aspnet_regiis output: " + sOutput);
+			if (pProc.ExitCode != 0)
+			{
+				throw new ApplicationException("Error registering ASP.NET for virtual directory (exit code " + pProc.ExitCode + "): " + sError + sOutput);
+			}
 
 			s_pLog.Debug("Iis6Utils.CreateVirtualDirectory() finished.");
 		}
@@ -257,9 +265,8 @@ namespace RaltaDor.IceNet.Tools.Installation
 			}
 			else if (WindowsUtils.GetWindowsVersion() == WindowsUtils.WindowsVersion.WindowsXP)
 			{
-				// On XP the IIS_WPG group on the local machine is used, unlike the ASPNET user on
-				// Windows 2000.
-				impersonationAccount = Environment.MachineName + @"\IIS_WPG";
+				// On XP the ASPNET user on the local machine is used, as on Windows 2000.
+				impersonationAccount = Environment.MachineName + @"\ASPNET";
 			}
 			else if (WindowsUtils.GetWindowsVersion() == WindowsUtils.WindowsVersion.WindowsServer2003 ||
 								WindowsUtils.GetWindowsVersion() == WindowsUtils.WindowsVersion.WindowsVista ||
