@@ -18,6 +18,9 @@ namespace RaltaDor.IceNet.Tools.Installation
         [DllImport("Kernel32.dll", CharSet = CharSet.Auto, SetLastError = true)]
         static extern uint GetFinalPathNameByHandle([In] IntPtr hFile, [MarshalAs(UnmanagedType.LPTStr)] StringBuilder lpszFilePath, [In] uint cchFilePath, [In] uint dwFlags);
 
+        [DllImport("Kernel32.dll", CharSet = CharSet.Auto, SetLastError = true)]
+        static extern SafeFileHandle CreateFile(string lpFileName, uint dwDesiredAccess, uint dwShareMode, IntPtr lpSecurityAttributes, uint dwCreationDisposition, uint dwFlagsAndAttributes, IntPtr hTemplateFile);
+
 		/// <summary>
 		/// Windows versions.
 		/// </summary>
@@ -290,12 +293,21 @@ namespace RaltaDor.IceNet.Tools.Installation
 
             // The small initial buffer is intended; a longer result is handled by the retry below.
             StringBuilder sb = new StringBuilder(10);
-            // Opening a directory with FileStream fails, so this only succeeds for files. The
+            const uint FILE_READ_ATTRIBUTES = 0x80;
+            const uint FILE_SHARE_ALL = 0x07;
+            const uint OPEN_EXISTING = 3;
+            const uint FILE_FLAG_BACKUP_SEMANTICS = 0x02000000;
+            // Backup semantics allow opening directories as well as files. The
             // broad share mode avoids conflicts with other handles already open on the file.
-            using (System.IO.FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read | FileShare.Write | FileShare.Delete))
+            using (SafeFileHandle fh = CreateFile(path, FILE_READ_ATTRIBUTES, FILE_SHARE_ALL, IntPtr.Zero, OPEN_EXISTING, FILE_FLAG_BACKUP_SEMANTICS, IntPtr.Zero))
             {
-                // The handle is used only while fs is open, inside this block.
-                IntPtr handle = fs.SafeFileHandle.DangerousGetHandle();
+                if (fh.IsInvalid)
+                {
+                    throw new Win32Exception(Marshal.GetLastWin32Error());
+                }
+
+                // The handle is used only while fh is open, inside this block.
+                IntPtr handle = fh.DangerousGetHandle();
 
                 var res = GetFinalPathNameByHandle(handle, sb, (uint)sb.Capacity, VOLUME_NAME_DOS);
 
