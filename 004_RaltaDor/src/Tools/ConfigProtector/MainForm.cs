@@ -61,7 +61,7 @@ namespace Tools.ConfigProtector
             try
             {
                 string ProtectString = textBoxConfigEntry.Text;
-                byte[] ProtectByteArray = Encoding.ASCII.GetBytes(ProtectString);
+                byte[] ProtectByteArray = Encoding.UTF8.GetBytes(ProtectString);
 
                 // LocalMachine scope lets any account on this machine decrypt the result, but no
                 // other machine can. The optional entropy is null, so Unprotect must also pass
@@ -99,7 +99,7 @@ namespace Tools.ConfigProtector
                 // The scope and entropy must match Protect. Data protected on another machine
                 // throws CryptographicException here.
                 byte[] ProtectByteArray2 = ProtectedData.Unprotect(ProtectedDataArr, null, DataProtectionScope.LocalMachine);
-                textBoxConfigEntry.Text = Encoding.ASCII.GetString(ProtectByteArray2);
+                textBoxConfigEntry.Text = Encoding.UTF8.GetString(ProtectByteArray2);
             }
             catch (Exception ex)
             {
