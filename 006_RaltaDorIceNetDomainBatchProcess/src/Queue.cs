@@ -99,8 +99,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing
         }
 
         /// <summary>
-        /// The remote result comes from the service; the local branch ignores the engine's outcome,
-        /// so a local delete always returns false.
+        /// The remote result comes from the service; the local result comes from the engine.
         /// </summary>
         public bool DeleteJob( string jobId, JobStatus jobStatus )
         {
@@ -123,7 +122,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing
                 ServiceCall serviceCall = delegate( BatchProcessingService s )
                 {
                     // invoke the service method
-                    s.BatchProcessingDeleteJob( QueueName, jobId, ToJobStatus( jobStatus ) );
+                    result = s.BatchProcessingDeleteJob( QueueName, jobId, ToJobStatus( jobStatus ) );
                 };
 
                 ExecuteService( serviceCall );
