@@ -28,10 +28,10 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Service.Interface
         #region members
 
         /// <summary>
-        /// Shared across all threads; the counter and scope fields are updated without locks,
-        /// unlike the event accessors.
+        /// Shared across all threads; the counter and scope fields are updated under s_scopeLock.
         /// </summary>
         internal static IBatchProcessingServiceImpl s_pInstance = null;
+        static readonly object s_scopeLock = new object();
         internal static Int32 s_accessCounter = 0;
         internal static IDisposable s_pCurrentClientScope = null;
 
@@ -158,10 +158,13 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Service.Interface
         /// </summary>
         internal static void BeginScope()
         {
-            if( s_accessCounter == 0 )
-                s_pCurrentClientScope = ( (IBatchProcessingServiceImpl)Instance ).BeginAccess();
+            lock( s_scopeLock )
+            {
+                if( s_accessCounter == 0 )
+                    s_pCurrentClientScope = ( (IBatchProcessingServiceImpl)Instance ).BeginAccess();
 
-            s_accessCounter += 1;
+                s_accessCounter += 1;
+            }
         }
 
         /// <summary>
@@ -170,12 +173,15 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Service.Interface
         /// </summary>
         internal static void EndScope()
         {
-            s_accessCounter -= 1;
-
-            if( s_accessCounter == 0 && s_pCurrentClientScope != null )
+            lock( s_scopeLock )
             {
-                s_pCurrentClientScope.Dispose();
-                s_pCurrentClientScope = null;
+                s_accessCounter -= 1;
+
+                if( s_accessCounter == 0 && s_pCurrentClientScope != null )
+                {
+                    s_pCurrentClientScope.Dispose();
+                    s_pCurrentClientScope = null;
+                }
             }
         }
 
