@@ -270,7 +270,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Engine.Service.Datatypes
                 {
                   while (xrAdditional.Read())
                   {
-                    if (xrAdditional.IsStartElement("Field"))
+                    while (xrAdditional.IsStartElement("Field"))
                     {
                       FulltextIndexFieldType pFieldType = CollectionUtils.ParseEnum<FulltextIndexFieldType>(xrAdditional["Type"], false);
                       
