@@ -67,7 +67,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.Install
                         MessageQueue queue = MessageQueue.Create(pConfig.Msmq.JobQueuePath);
                         queue.Label = sKey;
                         sbMessages.AppendLine("    --> Setting permissions...");
-                        SetPermissions(queue, WindowsUtils.GetAccount(WellKnownSidType.WorldSid), MessageQueueAccessRights.GenericRead | MessageQueueAccessRights.GenericWrite);
+                        SetPermissions(queue, WindowsUtils.GetAccount(WellKnownSidType.BuiltinAdministratorsSid), MessageQueueAccessRights.GenericRead | MessageQueueAccessRights.GenericWrite);
                         SetPermissions(queue, WebServerUtils.GetWebApplicationAccount());
                     }
                     sbMessages.AppendLine("Installing MSMQ message queue: " + pConfig.Msmq.ResultQueuePath);
@@ -81,7 +81,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.Install
                         MessageQueue queue = MessageQueue.Create(pConfig.Msmq.ResultQueuePath);
                         queue.Label = sKey;
                         sbMessages.AppendLine("    --> Setting permissions...");
-                        SetPermissions(queue, WindowsUtils.GetAccount(WellKnownSidType.WorldSid), MessageQueueAccessRights.GenericRead | MessageQueueAccessRights.GenericWrite);
+                        SetPermissions(queue, WindowsUtils.GetAccount(WellKnownSidType.BuiltinAdministratorsSid), MessageQueueAccessRights.GenericRead | MessageQueueAccessRights.GenericWrite);
                         SetPermissions(queue, WebServerUtils.GetWebApplicationAccount());
                     }
                 }
