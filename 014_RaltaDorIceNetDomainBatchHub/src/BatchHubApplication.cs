@@ -21,11 +21,12 @@ namespace RaltaDor.IceNet.Domain.BatchHub
 	public abstract class BatchHubApplication
 	{
 		/// <summary>
-		/// Shared by every thread and caller; nothing here synchronizes it. Each AccessRepository
+		/// Shared by every thread and caller; access is guarded by s_syncRoot. Each AccessRepository
 		/// call must be matched by one scope Dispose.
 		/// </summary>
 		internal static int								s_repositoryAccessCounter = 0;											// multi-level nested access count
 		internal	static IDatabaseRepository			s_pRepository;															// the current instance of IDatabaseRepository
+		private static readonly object					s_syncRoot = new object();												// guards counter and repository
 
 		/// <summary>
 		/// Opens a nested access scope. Only the counter changes here; the repository itself is
@@ -33,7 +34,10 @@ namespace RaltaDor.IceNet.Domain.BatchHub
 		/// </summary>
 		public static RepositoryServiceScope AccessRepository()
 		{
-			s_repositoryAccessCounter++;    
+			lock (s_syncRoot)
+			{
+				s_repositoryAccessCounter++;
+			}
 			return new RepositoryServiceScope();
 		}
     
@@ -44,6 +48,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub
 		/// </summary>
 		internal static void EndAccessRepository()
 		{
+			lock (s_syncRoot)
+			{
 			if (s_repositoryAccessCounter == 0)
 			{
 				throw new ApplicationException("Calling BatchHubApplication.EndAccessRepository() outside access scope.");
@@ -53,6 +59,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub
 			{
 				// The reference is only dropped here, not closed.
 				s_pRepository = null;
+			}
 			}
 		}
 
@@ -64,6 +71,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub
 		{
 			get 
 			{
+				lock (s_syncRoot)
+				{
 				if (s_repositoryAccessCounter == 0)
 				{
 					throw new ApplicationException("Repository is not available to be accessed. Use 'using (BatchHubApplication.AccessRepository()) {...}' to define the repository access scope.");
@@ -73,6 +82,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub
 					s_pRepository = CreateRepository();
 				}
 				return s_pRepository;
+				}
 			}
 		}
 
