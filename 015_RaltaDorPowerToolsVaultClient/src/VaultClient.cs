@@ -395,9 +395,10 @@ namespace RaltaDor.PowerTools.VaultClient
                 {
                     // Asks for only the first two bytes. The size then comes from the total in
                     // Content-Range, e.g. "bytes 0-1/1048576" gives 1048576.
-                    s_pHttpClient.DefaultRequestHeaders.Range = new RangeHeaderValue(0, 1);
+                    HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, url);
+                    request.Headers.Range = new RangeHeaderValue(0, 1);
 
-                    HttpResponseMessage response = await s_pHttpClient.GetAsync(url).ConfigureAwait(false);
+                    HttpResponseMessage response = await s_pHttpClient.SendAsync(request).ConfigureAwait(false);
                     response.EnsureSuccessStatusCode();
 
                     CheckS3Header(response.Headers);
@@ -423,12 +424,6 @@ namespace RaltaDor.PowerTools.VaultClient
                 {
                     s_pLog.Error("VaultClientException", ex);
                     throw new IceVaultClientException("Error getting size from s3 vault: cannot properly access the request stream: " + ex.Message, "", ex);
-                }
-                finally
-                {
-                    // The range is set on the shared client, so it must be cleared on every path.
-                    // Otherwise all later requests would also fetch only two bytes.
-                    s_pHttpClient.DefaultRequestHeaders.Range = null;
                 }
 
             }
