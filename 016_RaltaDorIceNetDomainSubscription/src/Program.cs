@@ -52,9 +52,8 @@ namespace RaltaDor.IceNet.Domain.Subscription.Notify
             }
             else {
                 s_pLog.Info( "Starting in interactive mode." );
-                // Its exit code is discarded, so Main always ends with process exit code 0 in
-                // interactive mode.
-                MainInteractive( args );
+                // Its exit code becomes the process exit code in interactive mode.
+                Environment.ExitCode = MainInteractive( args );
             }
         }
 
