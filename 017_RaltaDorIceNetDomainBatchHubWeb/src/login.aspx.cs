@@ -69,6 +69,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web
 
             HttpCookie authCookie = new HttpCookie(
                 FormsAuthentication.FormsCookieName, encryptedTicket);
+            authCookie.HttpOnly = true;
 
             // Only persistent logins get an expiry, three months from now. Without one, the cookie
             // lasts only for the browser session.
