@@ -327,13 +327,14 @@ namespace RaltaDor.IceNet.Studio.ServiceBuilder.Engine
 
         /// <summary>
         /// Emits each class only after its base, in LocalName order otherwise. For example, B : A
-        /// with LocalNames B and A gives A, B. If B : Z and Z is never emitted, B is moved to the
-        /// back forever and the loop does not end.
+        /// with LocalNames B and A gives A, B. If B : Z and Z is not in the list, B is emitted in
+        /// its LocalName order without waiting for Z.
         /// </summary>
         private List<BoDataType> OrderAlphabeticallyWithInheritance(List<BoDataType> ltDataTypes)
         {
             var ltDataTypesOrdered = new List<BoDataType>();
             var set = new HashSet<string>();
+            var names = new HashSet<string>(ltDataTypes.Select(dt => dt.Name));
 
             var queue = new LinkedList<BoDataType>(ltDataTypes.OrderBy(dt => dt.LocalName));
             while (queue.Count > 0)
@@ -345,6 +346,7 @@ namespace RaltaDor.IceNet.Studio.ServiceBuilder.Engine
                 // so they compare in the same form.
                 if (dataType.Type == BoDataTypeType.Class 
                     && ! string.IsNullOrEmpty(dataType.BaseName) 
+                    && names.Contains(dataType.BaseName)
                     && ! set.Contains(dataType.BaseName))
                 { 
                     Console.WriteLine("    REORDER (INHERITANCE): " + dataType.Name + " -> " + dataType.BaseName);
