@@ -227,8 +227,8 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataVisualization.InstanceTree
                 pInfo.Path = pNode.GetId<ObjectNodeIds>(ObjectNodeIds.Path);
 
                 pInfos.Add(pInfo);
-                // Duplicate ids among the requested nodes make Add throw.
-                dctInfos.Add(pInfo.Id, pInfo);
+                // Duplicate ids among the requested nodes keep the last entry.
+                dctInfos[pInfo.Id] = pInfo;
             }
 
             List<DhtmlTreeNode> pNodes = new List<DhtmlTreeNode>();
