@@ -105,8 +105,9 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataVisualization.ModelInfo
         protected void LoadConfig(string packageName, string language, XmlDocument pXml)
         {
 
-            if (m_lstLoadedLanguages.Contains(language) == false)
+            if (m_lstLoadedLanguages.Contains(packageName + "|" + language) == false)
             {
+                    m_lstLoadedLanguages.Add(packageName + "|" + language);
                     string defaultLanguage = language; 
             
                     // A file with no such elements adds nothing.
@@ -205,7 +206,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataVisualization.ModelInfo
                                 string tAttr = (pTitleAttr).GetAttribute("value");
                                 XmlElement attrElem = (XmlElement)pElem.SelectSingleNode("Attribute[@id = '" + tAttr + "']");
 
-                                if(attrElem != null)
+                                if(attrElem != null && !pENtity.Titleattributes.Contains(attrElem.GetAttribute("name")))
                                 {
                                     pENtity.Titleattributes.Add(attrElem.GetAttribute("name"));
                                 }
