@@ -384,7 +384,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
                                 string entryName = Path.GetFileName(entry.Name);
                                 // The entry size is read from the entry header before its bytes
                                 // are streamed, and is used to size the vault content.
-                                int entrySize = (int)entry.Size;
+                                long entrySize = entry.Size;
                                 switch (entryName)
                                 {
                                     case "folder.icedata":
