@@ -195,6 +195,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 
                         using (var cmd = new SqlCommand(strRestoreCommand, conn))
                         {
+                            cmd.CommandTimeout = 0;
                             cmd.ExecuteNonQuery();
                         }
                     }
