@@ -68,7 +68,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 																 Console.WriteLine("Created object [{0}] of type [{1}] in folder [{2}].", Arguments.Name,  Repository.GetObjTypeById(Arguments.ObjectTypeId).DisplayName, parentFolder.Name);
 																 }));
 
-				return int.Parse(Arguments.FolderId);
+				return 0; //To indicate all is ok.
 			}
 		}
 
