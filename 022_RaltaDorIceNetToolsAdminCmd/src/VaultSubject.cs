@@ -773,7 +773,8 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 							}
 
 							// verify hash
-							if (Arguments.VerifyHash && status == Status.Found && entry.Size >= 0 && entry.Size <= (1024 * 1024 * Arguments.VerifyHashSizeLimit))
+							long hashCheckSize = entry.Size >= 0 ? entry.Size : (entry.Hash != null ? streamedContentSize : -1L);
+							if (Arguments.VerifyHash && status == Status.Found && hashCheckSize >= 0 && hashCheckSize <= (1024 * 1024 * Arguments.VerifyHashSizeLimit))
 							{
 								// convert to URL builder interface
 								if (protocol is IVaultUrlBuilder urlBuilder)
