@@ -532,7 +532,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Command
 				{
 
 					BatchJobAttachmentInfo[] attachments;
-					batchHub.Service.BatchJobGetAttachments(Arguments.JobId, out attachments);
+					batchHub.Service.BatchJobGetAttachments(Arguments.JobId, out attachments).CheckResult();
 					var attachment = attachments.FirstOrDefault(a => a.Name == Arguments.Name);
 					if (attachment == null)
 					{
@@ -759,7 +759,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Command
 
 					BatchJobInfo currJob;
 					BatchJobPropertyInfo[] currProps;
-					batchHub.Service.BatchJobGetDetails(Arguments.JobId, out currJob, out currProps);
+					batchHub.Service.BatchJobGetDetails(Arguments.JobId, out currJob, out currProps).CheckResult();
 
 					// Properties are checked against the template of the queue the job already
 					// belongs to, so no queue argument is needed here.
