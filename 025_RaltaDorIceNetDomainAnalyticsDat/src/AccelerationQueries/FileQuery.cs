@@ -16,7 +16,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.AccelerationQueries
 
         public IQueryParameters GetParameters()
         {
-            var parameters = new FolderQueryParameters();
+            var parameters = new FileQueryParameters();
             return parameters;
         }
 
@@ -38,9 +38,9 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.AccelerationQueries
                         c.c_size        AS f_content_size,
                         c.c_hash        AS f_content_hash,
                         cpc.c_name      AS f_content_crtdby,
-                        f.c_crtd_on     AS f_content_crtdon,
+                        c.c_crtd_on     AS f_content_crtdon,
                         cpm.c_name      AS f_content_mdfdby,
-                        f.c_mdfd_on     AS f_content_mdfdon
+                        c.c_mdfd_on     AS f_content_mdfdon
                 FROM t_file f
                 LEFT OUTER JOIN t_partyinfo   fpc ON f.c_crtd_by = fpc.c_id
                 LEFT OUTER JOIN t_partyinfo   fpm ON f.c_mdfd_by = fpm.c_id
@@ -48,7 +48,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.AccelerationQueries
                 LEFT OUTER JOIN t_partyinfo   cpc ON c.c_crtd_by = cpc.c_id
                 LEFT OUTER JOIN t_partyinfo   cpm ON c.c_mdfd_by = cpm.c_id
                 LEFT OUTER JOIN t_vault       v   ON c.c_vaultid = v.c_id
-                WHERE f.c_objid > @lastobjectid OR f.c_objid > @lastobjectid AND f.c_version > @lastversion
+                WHERE f.c_objid > @lastobjectid OR (f.c_objid = @lastobjectid AND f.c_version > @lastversion)
                 ORDER BY f.c_objid, f.c_version ASC
                 OFFSET 0 ROWS FETCH NEXT {0} ROWS ONLY";
 
