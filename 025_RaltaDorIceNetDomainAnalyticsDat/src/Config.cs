@@ -364,10 +364,9 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
                         string attrField = attrDefNode.GetAttribute("Field");
                         if (!string.IsNullOrEmpty(attrDefName) && !string.IsNullOrEmpty(attrField))
                         {
-                            // Relation attribute remaps are stored in RemapObjAttrDefs, so an
-                            // object and a relation type keys with the same combined name collide
-                            // and Add throws.
-                            RemapObjAttrDefs.Add(relationTypeName + attrDefName, attrField);
+                            // Relation attribute remaps are stored in RemapRelAttrDefs, keyed by
+                            // relation type name plus attribute name.
+                            RemapRelAttrDefs.Add(relationTypeName + attrDefName, attrField);
                         }
                     }
                 }

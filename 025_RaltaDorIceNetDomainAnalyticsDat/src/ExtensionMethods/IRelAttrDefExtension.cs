@@ -10,15 +10,15 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.ExtensionMethods
     {
         /// <summary>
         /// The remap key is the relationship type name joined to the attribute name, and the lookup
-        /// uses the same dictionary as object attributes.
+        /// uses the relation attribute remaps.
         /// </summary>
         public static string GetFieldName(this IRelAttrDef relAttrDef)
         {
             string name;
 
-            if (Config.RemapObjAttrDefs.ContainsKey(relAttrDef.RelType.Name + relAttrDef.Name))
+            if (Config.RemapRelAttrDefs.ContainsKey(relAttrDef.RelType.Name + relAttrDef.Name))
             {
-                name = Config.RemapObjAttrDefs[relAttrDef.RelType.Name + relAttrDef.Name];
+                name = Config.RemapRelAttrDefs[relAttrDef.RelType.Name + relAttrDef.Name];
             }
             else
             {
