@@ -61,7 +61,14 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.ExtensionMethods
                     // the exclusive lower bound for the next page, which relies on the ascending
                     // Id sort.
                     lastId = long.Parse((string)results.Rows.Last().Items[0]);
-                    result.Rows.AddRange(results.Rows);
+                    if (result.Rows.Any())
+                    {
+                        result.Rows.AddRange(results.Rows);
+                    }
+                    else
+                    {
+                        result = results;
+                    }
                     Logger.ConsoleClearLine();
                     Logger.Console("\r...finding row {0}", result.Rows.Count);
                 }
