@@ -95,12 +95,12 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
         }
 
         /// <summary>
-        /// The message is formatted here and passed as the format string, so braces in the
-        /// arguments will be parsed again by the inner overload.
+        /// The message is formatted here and passed on as finished text, so braces in the
+        /// arguments are not parsed again.
         /// </summary>
         public static void Console(string format, params object[] args)
         {
-            Console(0, string.Format(format, args));
+            Log(LogType.ConsoleOnly, 0, string.Format(format, args));
         }
 
         /// <summary>
