@@ -55,12 +55,15 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse.Subjects
                     // these two steps.
                     setup.DropDatabase(Config.DatabaseName);   // New database replaces old database
 
-                    setup.MoveDatabase(sTempDatabaseName, Config.DatabaseName);
+                    var sBuiltDatabaseName = sTempDatabaseName;
+                    sTempDatabaseName = null;   // Keep the built database if the move fails
+
+                    setup.MoveDatabase(sBuiltDatabaseName, Config.DatabaseName);
                 }
                 finally
                 {
-                    // Always runs, so a failed build leaves no temporary database; after a
-                    // successful move this drop is assumed to find nothing to remove.
+                    // Always runs, so a failed build leaves no temporary database; once the live
+                    // database is dropped, the temporary database is kept.
                     if (!string.IsNullOrEmpty(sTempDatabaseName)) setup.DropDatabase(sTempDatabaseName);
                 }
 
