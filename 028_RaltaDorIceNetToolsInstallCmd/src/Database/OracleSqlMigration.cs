@@ -1245,8 +1245,12 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                         }
                     }
 
-                    // The single key column c_id drives chunked paging through this table.
-                    this.MigrateTable(tableSpec, this.ChunkSizeData);
+                    // The single key column c_id drives chunked paging through this table. A type
+                    // without column attributes has no table, so there is nothing to copy.
+                    if (tableSpec.Columns.Count > 1)
+                    {
+                        this.MigrateTable(tableSpec, this.ChunkSizeData);
+                    }
                 }
             }
 
