@@ -1292,11 +1292,11 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
             }
             else if (idColumns.Count == 3)
             {
-                // The three-column condition follows the same pattern as the two-column one, but
-                // its last branch requires c2 > id2 together with c3 > id3 rather than c2 = id2.
+                // The three-column condition follows the same pattern as the two-column one, with
+                // a last branch that requires c1 = id1 and c2 = id2 together with c3 > id3.
                 // The parameters id1__ and id2_ carry the same values as id1 and id2 under
                 // distinct names.
-                sb.AppendLine("WHERE " + idColumns[0].Name + " > " + m_dbIdPrefix + @"id1 OR " + idColumns[0].Name + " = " + m_dbIdPrefix + @"id1_ AND " + idColumns[1].Name + " > " + m_dbIdPrefix + @"id2 OR " + idColumns[0].Name + " = " + m_dbIdPrefix + @"id1__ AND " + idColumns[1].Name + " > " + m_dbIdPrefix + @"id2_ AND " + idColumns[2].Name + " > " + m_dbIdPrefix + @"id3");
+                sb.AppendLine("WHERE " + idColumns[0].Name + " > " + m_dbIdPrefix + @"id1 OR " + idColumns[0].Name + " = " + m_dbIdPrefix + @"id1_ AND " + idColumns[1].Name + " > " + m_dbIdPrefix + @"id2 OR " + idColumns[0].Name + " = " + m_dbIdPrefix + @"id1__ AND " + idColumns[1].Name + " = " + m_dbIdPrefix + @"id2_ AND " + idColumns[2].Name + " > " + m_dbIdPrefix + @"id3");
                 sb.AppendLine("ORDER BY " + idColumns[0].Name + ", " + idColumns[1].Name + ", " + idColumns[2].Name);
                 sb.AppendLine("OFFSET 0 ROWS FETCH NEXT " + chunkSize.ToString() + " ROWS ONLY");
             }
@@ -1735,8 +1735,8 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                 {
                     // migrate new XPM/Object-Type table
                     Console.WriteLine("XPM(OT): " + objType.Name);
-                    // When an extended type has no native attributes, no table is created, yet
-                    // MigrateTable still reads from and copies into t_xo_ for that type.
+                    // When an extended type has no native attributes, no table is created, and
+                    // no t_xo_ table is migrated for that type.
                     CreateObjTypeTable_Xpm(postgreSQLDbRepository, objType.Id);
 
                     var tableSpec = new TableSpec();
@@ -1765,7 +1765,10 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                             tableSpec.Columns.Add(new ColumnSpec() { Name = string.Format("c_a_{0}", attrDef.Id), IsId = false, Type = type, IsXpmAttr = true });
                         }
                     }
-                    MigrateTable(tableSpec, ChunkSizeData);
+                    if (tableSpec.Columns.Count > 1)
+                    {
+                        MigrateTable(tableSpec, ChunkSizeData);
+                    }
                 }
             }
             foreach (var relType in postgreSQLDbRepository.GetRelTypes())
@@ -1826,6 +1829,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                         tableSpec.Columns.Add(new ColumnSpec() { Name = "c_bulk", IsId = false, Type = typeof(byte[]) });
                     }
                     MigrateTable(tableSpec, ChunkSizeData);
+                    ReseedRelTypeTable_Xpm(relType.Id);
                 }
             }
         }
@@ -1946,6 +1950,20 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
             }
 
             var sql = sb.ToString();
+            var postgreSQLDbItemFactory = new DbItemFactory("POSTGRESQL");
+            using (var conn = (NpgsqlConnection)postgreSQLDbItemFactory.CreateConnection(m_PostgresConnectionString))
+            {
+                conn.Open();
+                using (var cmd = new NpgsqlCommand(sql, conn))
+                {
+                    cmd.ExecuteNonQuery();
+                }
+            }
+        }
+
+        private void ReseedRelTypeTable_Xpm(string relTypeId)
+        {
+            var sql = "SELECT SETVAL(pg_get_serial_sequence('t_xr_" + relTypeId + "', 'c_localid'), (SELECT MAX(c_localid) FROM t_xr_" + relTypeId + "));";
             var postgreSQLDbItemFactory = new DbItemFactory("POSTGRESQL");
             using (var conn = (NpgsqlConnection)postgreSQLDbItemFactory.CreateConnection(m_PostgresConnectionString))
             {
