@@ -12,7 +12,7 @@ namespace RaltaDor.IceNet.Studio.ServiceBuilder
     public class AsmxWsdlReflector : MarshalByRefObject
     {
         /// <summary>
-        /// The type must match by full name, namespace included, and carry WebServiceAttribute
+        /// When a name is given, the type must match by full name, namespace included; it must carry WebServiceAttribute
         /// directly, since inherited attributes are not searched; otherwise the call throws.
         /// </summary>
         public byte[] GetWsdl(string assemblyName, string webServiceClassName)
@@ -22,7 +22,7 @@ namespace RaltaDor.IceNet.Studio.ServiceBuilder
             // If several types matched, the last one found would win.
             foreach (Type type in asmx_assembly.GetTypes())
             {
-                if (type.FullName == webServiceClassName)
+                if (webServiceClassName == null || type.FullName == webServiceClassName)
                 {
                     if (type.GetCustomAttributes(typeof(WebServiceAttribute), false).Length > 0)
                     {
