@@ -80,9 +80,9 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool
           Console.WriteLine(exception);
         }
 
-        // Failures are printed above but still return 0, so callers cannot tell success from
+        // Failures are printed above and return 1, so callers can tell success from
         // failure by exit code.
-        return 0;
+        return 1;
       }
 
       /// <summary>
