@@ -334,7 +334,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool
             /// Path to directory to move unreferenced files to.
             /// </summary>
             /// <remarks>Only required if <see cref="CommandLineArguments.Force"/> is set, optional otherwise.</remarks>
-            [Argument(ArgumentType.Required,
+            [Argument(ArgumentType.AtMostOnce,
                 LongName = "moveroot", ShortName = "m",
                 HelpText = "The unreferenced files will be moved to this directory.")]
             public string MoveRootPath = "";
