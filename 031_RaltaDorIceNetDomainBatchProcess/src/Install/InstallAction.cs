@@ -95,7 +95,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Service.Install {
                     MessageQueue mq = MessageQueue.Create(queueconfig.JobQueuePath);
                     mq.Label = qname;
                     sbMessages.AppendLine("    --> Setting permissions...");
-                    SetPermissions(mq, WindowsUtils.GetAccount(System.Security.Principal.WellKnownSidType.WorldSid));
+                    mq.SetPermissions(WindowsUtils.GetAccount(System.Security.Principal.WellKnownSidType.WorldSid), MessageQueueAccessRights.GetQueueProperties | MessageQueueAccessRights.GetQueuePermissions);
                     SetPermissions(mq, WebServerUtils.GetWebApplicationAccount());
                 }
                 sbMessages.AppendLine("Installing MSMQ message queue: " + queueconfig.ResultQueuePath);
@@ -106,7 +106,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Service.Install {
                     MessageQueue mq = MessageQueue.Create(queueconfig.ResultQueuePath);
                     mq.Label = qname;
                     sbMessages.AppendLine("    --> Setting permissions...");
-                    SetPermissions(mq, WindowsUtils.GetAccount(System.Security.Principal.WellKnownSidType.WorldSid));
+                    mq.SetPermissions(WindowsUtils.GetAccount(System.Security.Principal.WellKnownSidType.WorldSid), MessageQueueAccessRights.GetQueueProperties | MessageQueueAccessRights.GetQueuePermissions);
                     SetPermissions(mq, WebServerUtils.GetWebApplicationAccount());
                 }
             }
