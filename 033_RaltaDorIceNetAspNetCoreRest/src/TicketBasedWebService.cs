@@ -171,11 +171,11 @@ namespace RaltaDor.IceNet.AspNetCore.Rest
 
 		/// <summary>
 		/// Issues a fresh ticket for the same user with the configured timeout, regardless of how
-		/// long the old one had left; the old ticket's expiry is not checked.
+		/// long the old one had left; an expired old ticket is rejected.
 		/// </summary>
 		protected String UpdateAuthTicket(String authTicket)
 		{
-			return CreateTicket(DecryptTicket(authTicket, HttpContextAccessor.HttpContext).Name, DateTime.UtcNow.AddMinutes(WebConfig.Service.AuthenticationTimeout), "");
+			return CreateTicket(AuthenticateUser(authTicket).Name, DateTime.UtcNow.AddMinutes(WebConfig.Service.AuthenticationTimeout), "");
 		}
 
 		#endregion public functions
