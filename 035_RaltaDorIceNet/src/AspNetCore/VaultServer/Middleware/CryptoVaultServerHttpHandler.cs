@@ -1541,7 +1541,7 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
                                     }
                                 }
 
-                                isReplicationCompleted = true;
+                                isReplicationCompleted = !pContext.RequestAborted.IsCancellationRequested;
                             }
                         }
                     }
