@@ -1625,8 +1625,8 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
                                 }
                             }
 
-                            // Mark replication as completed.
-                            isReplicationCompleted = true;
+                            // Mark replication as completed, unless the client aborted it.
+                            isReplicationCompleted = !pContext.RequestAborted.IsCancellationRequested;
                         }
                     }
                     finally
@@ -1914,8 +1914,8 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
                 // using block disposes it.
                 if (unflushedSize >= flushSize)
                 {
-                    // This returns as a normal completion, not as an exception, so the caller's
-                    // code after the copy still runs.
+                    // This returns as a normal completion, not as an exception; the caller
+                    // checks the abort before it treats the copy as complete.
                     if (context.RequestAborted.IsCancellationRequested)
                         return;
                     await contextOutputStream.FlushAsync().ConfigureAwait(false);
