@@ -147,6 +147,17 @@ namespace RaltaDor.IceNet.Client.ChartLib.ChartPrinting {
 
 			// Pages before the start of the chosen range are stepped over without drawing, but the
 			// offsets still advance so the first printed page shows the right tile.
+			while (m_pageNumber < m_startPageNumber) {
+				int	metaWidth	=	(int)(m_pMetafile.Width * 100 / metaDpiX);
+				int metaHeight	=	(int)(m_pMetafile.Height * 100 / metaDpiY);
+				if (m_xOffsetPrint + ppea.MarginBounds.Width < metaWidth)
+					m_xOffsetPrint	+=	ppea.MarginBounds.Width;
+				else if (m_yOffsetPrint + ppea.MarginBounds.Height < metaHeight) {
+					m_xOffsetPrint	=	0;
+					m_yOffsetPrint	+=	ppea.MarginBounds.Height;
+				}
+				m_pageNumber++;
+			}
 			if (m_pageNumber >= m_startPageNumber) {	
 				Graphics	g	=	ppea.Graphics;
 				RectangleF	rcDest;
