@@ -435,12 +435,14 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ChartUtils
                 sBoundingBox = aBoundedNode[0].Rect;
                 foreach (Lassalle.Flow.Node node in aBoundedNode)
                 {
-                    // X and Y must be updated before width and height, since the new width and
+                    // Right and bottom are taken before X and Y move, since the new width and
                     // height are measured from the updated origin.
+                    float right = Math.Max(sBoundingBox.Right, node.Location.X + node.Size.Width);
+                    float bottom = Math.Max(sBoundingBox.Bottom, node.Location.Y + node.Size.Height);
                     sBoundingBox.X = Math.Min(sBoundingBox.Left, node.Location.X);
-                    sBoundingBox.Width = Math.Max(sBoundingBox.Right, node.Location.X + node.Size.Width) - sBoundingBox.X;
+                    sBoundingBox.Width = right - sBoundingBox.X;
                     sBoundingBox.Y = Math.Min(sBoundingBox.Top, node.Location.Y);
-                    sBoundingBox.Height = Math.Max(sBoundingBox.Bottom, node.Location.Y + node.Size.Height) - sBoundingBox.Y;
+                    sBoundingBox.Height = bottom - sBoundingBox.Y;
                 }
                 return true;
             }
