@@ -50,6 +50,14 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Common
 				{
 					components.Dispose();
 				}
+				if(m_aWatcher != null)
+				{
+					foreach (FileSystemWatcher watcher in m_aWatcher)
+					{
+						watcher.EnableRaisingEvents = false;
+						watcher.Dispose();
+					}
+				}
 			}
 			base.Dispose( disposing );
 		}
@@ -165,6 +173,11 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Common
                 FileInfo fi = new FileInfo(e.FullPath.ToLower());
                 // The ignored path is compared case-insensitively, so the temp folder copy is
                 // skipped however the watcher cases the path.
+                if (m_ignoreFile == null)
+                {
+                    //no drag was started by this control
+                    return;
+                }
                 FileInfo fi2 = new FileInfo(m_ignoreFile.ToLower());
 
                 if (fi.FullName == fi2.FullName)
@@ -196,7 +209,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Common
                 // only the downloaded documents.
                 fiTemp.Delete(); //to ignore changes only once!
 
-                DownloadFiles(aFileIds, new DirectoryInfo(Path.GetDirectoryName(e.FullPath)));
+                DirectoryInfo dstDir = new DirectoryInfo(Path.GetDirectoryName(e.FullPath));
+                Invoke(new MethodInvoker(delegate { DownloadFiles(aFileIds, dstDir); }));
 
                 m_finished = true;
             }
