@@ -565,6 +565,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DataChart
                     pNode.ImageIndex = -1;
                 }
                 m_pChart.Images.Clear();
+                m_pChart.ImageIndex.Clear();
 
                 //Destroy the deleted objects.
                 foreach (string deletedObj in aObjDeleteIds)
@@ -1995,8 +1996,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DataChart
 
         /// <summary>
         /// Writes the chart XML into memory and returns the bytes. The bytes are copied out inside
-        /// the using block, before the stream is disposed. The chart is marked saved here, before
-        /// the caller uploads the bytes.
+        /// the using block, before the stream is disposed. The caller marks the chart saved once
+        /// the bytes are uploaded.
         /// </summary>
         private byte[] SaveFile()
         {
@@ -2006,7 +2007,6 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DataChart
             using (ms)
             {
                 pWriter.Write(ms);
-                m_pChart.Saved = true;
                 return ms.ToArray();
             }
 #pragma warning restore IDE0063 // Use simple 'using' statement
