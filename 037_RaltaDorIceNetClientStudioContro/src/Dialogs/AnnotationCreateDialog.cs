@@ -201,6 +201,16 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
                     MessageBoxIcon.Warning);
                 return;
             }
+
+            if (m_targetId == null)
+            {
+                MessageBox.Show(this,
+                    "Target is mandatory",
+                    "Error",
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Warning);
+                return;
+            }
             // Sends the current target id and type, the chosen type's Id and the resolved
             // package's Id. The name and description text are passed as typed.
             m_pService.AnnotationTargetCreateAnnotation(m_targetType, m_targetId, m_pSelectedObjType.Id,
