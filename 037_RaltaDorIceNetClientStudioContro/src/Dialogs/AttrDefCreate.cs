@@ -260,7 +260,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 					m_pRelAttrDefInfo.AttrTypeId = attrTypeInfo.Id;
 					m_pRelAttrDefInfo.AttrTypeName = this.m_pTextBoxAttributeType.Text;
 					m_pRelAttrDefInfo.AttrTypeDisplayName = attrTypeInfo.DisplayName;
-                    m_pAttrDefInfo.StorageType = MapAttributeStorageType.GetAttributeStorageTypeFromDisplayValue(this.m_pComboBoxStorageType.Text);
+                    m_pRelAttrDefInfo.StorageType = MapAttributeStorageType.GetAttributeStorageTypeFromDisplayValue(this.m_pComboBoxStorageType.Text);
 				
 				return m_pRelAttrDefInfo;
 			}
