@@ -185,8 +185,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
                         {
                             var entry = (ZipEntry)enumerator.Current;
                             // Only these exact entry names at the archive root count as the folder
-                            // data; if both are present, the one read last wins. Every other entry
-                            // is uploaded as an attached file.
+                            // data; if both are present, the one read last wins. Every other
+                            // non-directory entry is uploaded as an attached file.
                             if (entry.Name == "folder.icedata" || entry.Name == "folder.xml")
                             {
                                 using (var entryStream = zipFile.GetInputStream(entry))
@@ -195,7 +195,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
                                     data = binaryReader.ReadBytes((int)entry.Size);
                                 }
                             }
-                            else
+                            else if (!entry.IsDirectory)
                             {
                                 String checksum = "";
                                 using (var entryStream = zipFile.GetInputStream(entry))
