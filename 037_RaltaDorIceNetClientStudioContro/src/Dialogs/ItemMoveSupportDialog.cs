@@ -91,8 +91,12 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
                     m_pTextBoxOldName.Text = objectType.Name;
 
                     //Setzen des Icons
-                    pImage = new Bitmap(CImageHelper.ImageList.Images[GetImageIndex(objectType.Name)], 16, 16);
-                    this.Icon = Icon.FromHandle(pImage.GetHicon());
+                    Int32 imageIndex = GetImageIndex(objectType.Name);
+                    if (imageIndex >= 0)
+                    {
+                        pImage = new Bitmap(CImageHelper.ImageList.Images[imageIndex], 16, 16);
+                        this.Icon = Icon.FromHandle(pImage.GetHicon());
+                    }
 
 
                     //Setzen des Titels
@@ -319,29 +323,29 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
                             //Transfer and Update ObjectType 
                             RaltaDor.IceNet.Client.Studio.WebProxy.ObjectTypeInfo objectType = (RaltaDor.IceNet.Client.Studio.WebProxy.ObjectTypeInfo)this.Tag;
 
+                            objectType.Name = m_pTextBoxNameSuggestion.Text;
                             //Transfer ObjectType (with Update) via TransferObject-Method
                             m_pService.ObjTypeUpdateAndMoveTo(objectType, m_destinationId);
                             //Rename ObjectType                             
 
-                            objectType.Name = m_pTextBoxNameSuggestion.Text;
                             break;
                         case ItemType.ItemTypeRelationshipType:
 
                             RaltaDor.IceNet.Client.Studio.WebProxy.RelTypeInfo relType = (RaltaDor.IceNet.Client.Studio.WebProxy.RelTypeInfo)this.Tag;
 
+                            relType.Name = m_pTextBoxNameSuggestion.Text;
                             //Transfer RelationshipType (with Update) via TransferObject-Method
                             m_pService.RelTypeUpdateAndMoveTo(relType, m_destinationId);
                             //Rename RelationshipType                              
-                            relType.Name = m_pTextBoxNameSuggestion.Text;
                             break;
                         case ItemType.ItemTypeAttributeType:
 
                             RaltaDor.IceNet.Client.Studio.WebProxy.AttrTypeInfo attrType = (RaltaDor.IceNet.Client.Studio.WebProxy.AttrTypeInfo)this.Tag;
 
+                            attrType.Name = m_pTextBoxNameSuggestion.Text;
                             //Transfer AttributeType (with Update) via TransferObject-Method
                             m_pService.AttrTypeUpdateAndMoveTo(attrType, m_destinationId);
                             //Rename AttributeType                              
-                            attrType.Name = m_pTextBoxNameSuggestion.Text;
                             break;
                         //ObjectAttrDef and RelationshipAttrDef will be transfered with their Subtypes so we don't have to deal with them here
 
