@@ -551,8 +551,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
     {
       List<string> newSelectedPackages = new List<string>();
       List<string> selectedPackages = new List<string>();
+      bool anyNewChecked;
       do
       {
+        anyNewChecked = false;
         foreach (ListViewItem lvi in this.lvwPackages.Items)
         {
           if (lvi.Checked)
@@ -574,8 +576,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         }
 
         // selectedPackages keeps growing across passes, so names checked in earlier passes are
-        // removed from the pending list. The loop ends only when every collected name belongs to a
-        // checked package or is one of the two names removed below.
+        // removed from the pending list. The loop ends when a pass checks no further package.
         foreach (var item in selectedPackages)
         {
           newSelectedPackages.Remove(item);
@@ -592,11 +593,15 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
           var pacInfo = (PackageInfo)lvi.Tag;
           if (newSelectedPackages.Contains(pacInfo.Name))
           {
+            if (!lvi.Checked)
+            {
+              anyNewChecked = true;
+            }
             lvi.Checked = true;
           }
         }
 
-      } while (newSelectedPackages.Count != 0);
+      } while (anyNewChecked);
 
       // Refresh redraws the check boxes changed during the passes.
       this.lvwPackages.Refresh();
@@ -613,8 +618,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
     {
       List<string> newDependentPackages = new List<string>();
       List<string> selectedPackages = new List<string>();
+      bool anyNewChecked;
       do
       {
+        anyNewChecked = false;
         foreach (ListViewItem lvi in this.lvwPackages.Items)
         {
           if (lvi.Checked)
@@ -644,11 +651,15 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 
           if (newDependentPackages.Contains(pacInfo.Name))
           {
+            if (!lvi.Checked)
+            {
+              anyNewChecked = true;
+            }
             lvi.Checked = true;
           }
         }
 
-      } while (newDependentPackages.Count != 0);
+      } while (anyNewChecked);
 
       this.lvwPackages.Refresh();
       MessageBox.Show("Done!", "Done!");
