@@ -813,15 +813,21 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FolderExplorer
                 DisplayToolBar();
             // Each wrap copies the invocation list this control's event holds right now, so the
             // host must attach its handlers before Load; handlers added later are not forwarded.
-            // Each of these seven events must already have a handler at this point, because
-            // wrapping an empty event throws.
-            m_pFolderTree.ShowDetails += new EventHandler(ShowDetails);
-            m_pFolderTree.ShowFolderContentInChart += new EventHandler(ShowFolderContentInChart);
-            m_pFolderTree.FindObjectInFolder += new EventHandler(FindObjectInFolder);
-            m_pFolderTree.NewBrowser += new EventHandler(NewBrowser);
-            m_pFolderTree.ShowObjectInChart += new EventHandler(ShowObjectInChart);
-            m_pFolderTree.ViewImage += new EventHandler(ViewImage);
-            m_pFolderTree.LoadChart += new EventHandler(LoadChart);
+            // An event that has no handler at this point is not wrapped.
+            if (ShowDetails != null)
+                m_pFolderTree.ShowDetails += new EventHandler(ShowDetails);
+            if (ShowFolderContentInChart != null)
+                m_pFolderTree.ShowFolderContentInChart += new EventHandler(ShowFolderContentInChart);
+            if (FindObjectInFolder != null)
+                m_pFolderTree.FindObjectInFolder += new EventHandler(FindObjectInFolder);
+            if (NewBrowser != null)
+                m_pFolderTree.NewBrowser += new EventHandler(NewBrowser);
+            if (ShowObjectInChart != null)
+                m_pFolderTree.ShowObjectInChart += new EventHandler(ShowObjectInChart);
+            if (ViewImage != null)
+                m_pFolderTree.ViewImage += new EventHandler(ViewImage);
+            if (LoadChart != null)
+                m_pFolderTree.LoadChart += new EventHandler(LoadChart);
         }
 
         private void FolderTree_MenuRequested(object sender, MenuRequestEventArgs e)
