@@ -132,6 +132,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.AttributeType
           if(bFound)
           {
             m_pTaskItemPackage.Text = sPackage.DisplayName;
+            m_pTaskItemPackage.LinkClicked -= m_pTaskItemPackage_LinkClicked;
             m_pTaskItemPackage.LinkClicked += m_pTaskItemPackage_LinkClicked;
             m_pTaskItemPackage.Tag = sPackage.Id;
             break;
