@@ -286,18 +286,25 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item
                     // Nodes are collected and removed only after the loop, so the selection is not
                     // altered while it is being enumerated.
                     List<TreeListNode> pRemovedNodes = new List<TreeListNode>(pSelectedNodes.Count);
-                    foreach (TreeListNode pNode in pSelectedNodes)
+                    try
                     {
-                        if (      pNode != null
-                              &&  pNode.Tag != null)
+                        foreach (TreeListNode pNode in pSelectedNodes)
                         {
-                            ContentVersionInfo aInfo = (ContentVersionInfo)pNode.Tag;
-                            // Versions are destroyed on the server one by one. If a call throws,
-                            // earlier versions are already gone on the server, no node is removed
-                            // from the tree, and the exception leaves this handler.
-                            Service.FileDestroyContentVersion(ItemId, aInfo.Version);
-                            pRemovedNodes.Add(pNode);
+                            if (      pNode != null
+                                  &&  pNode.Tag != null)
+                            {
+                                ContentVersionInfo aInfo = (ContentVersionInfo)pNode.Tag;
+                                // Versions are destroyed on the server one by one. If a call throws,
+                                // the versions already destroyed are still removed from the tree,
+                                // and the error is shown to the user.
+                                Service.FileDestroyContentVersion(ItemId, aInfo.Version);
+                                pRemovedNodes.Add(pNode);
+                            }
                         }
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, "Delete version...", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     foreach (TreeListNode pRemovedNode in pRemovedNodes)
                     {
