@@ -220,14 +220,14 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Key
                     // Nodes without a key Tag are skipped without a service call.
                     if(sKey!=null)
                     {
-                        // Any item type other than Object is deleted as a folder key.
-                        if (m_referenceItemType == ItemType.Object)
+                        // Any item type other than Folder is deleted as an object key.
+                        if (m_referenceItemType != ItemType.Folder)
                         {
-                            m_pService.ObjectDeleteKey(m_referenceItemId, sKey);
+                            if (!m_pService.ObjectDeleteKey(m_referenceItemId, sKey)) { throw new InvalidOperationException(sKey); }
                         }
                         else
                         {
-                            m_pService.FolderDeleteKey(m_referenceItemId, sKey);
+                            if (!m_pService.FolderDeleteKey(m_referenceItemId, sKey)) { throw new InvalidOperationException(sKey); }
                         }
                         DeleteNode(pTreeListNode);
                     }
@@ -263,8 +263,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Key
         }
 
         /// <summary>
-        /// Rename is sent as delete-old then create-new; any false result, exception or unknown
-        /// item type clears bOK, and the finally block puts the old name back into the cell.
+        /// Rename is sent as create-new then delete-old (delete-old then create-new for the Object
+        /// type); any false result or exception clears bOK, and the finally block puts the old
+        /// name back into the cell.
         /// </summary>
         private void TreeControl_CellValueChanged(object sender, DevExpress.XtraTreeList.CellValueChangedEventArgs e)
         {
@@ -296,10 +297,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Key
                 {
                     case ItemType.Folder:
                         {
-                            // If the delete succeeds but the create fails, the old key is already
-                            // gone on the service while the cell is reverted to show it.
-                            if (!m_pService.FolderDeleteKey(m_referenceItemId, aOldValues[Nodes.IndexOf(e.Node)])) { bOK = false; return; }
+                            // The new key is created first, so a failed create leaves the old key
+                            // in place while the cell is reverted to show it.
                             if (!m_pService.FolderCreateKey(m_referenceItemId, e.Value.ToString())) { bOK = false; return; }
+                            if (!m_pService.FolderDeleteKey(m_referenceItemId, aOldValues[Nodes.IndexOf(e.Node)])) { bOK = false; m_pService.FolderDeleteKey(m_referenceItemId, e.Value.ToString()); return; }
                         }
                         break;
                     case ItemType.Object:
@@ -310,9 +311,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Key
                         break;
                     default:
                         {
-                            bOK = false;
-                            return;
+                            if (!m_pService.ObjectCreateKey(m_referenceItemId, e.Value.ToString())) { bOK = false; return; }
+                            if (!m_pService.ObjectDeleteKey(m_referenceItemId, aOldValues[Nodes.IndexOf(e.Node)])) { bOK = false; m_pService.ObjectDeleteKey(m_referenceItemId, e.Value.ToString()); return; }
                         }
+                        break;
                 }
             }
             catch
