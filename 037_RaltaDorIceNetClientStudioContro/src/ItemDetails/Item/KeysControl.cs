@@ -118,9 +118,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item
                         return false;
                 }
 
-                // Old nodes are cleared only when the new list has entries. With an empty list,
-                // whatever remains is left to DisplayKeys.
-                if (aKeys.Length > 0)
+                // Old nodes are cleared before every reload, including when the new list is
+                // empty.
+                if (aKeys.Length >= 0)
                 {
                     m_pTreeKeys.ClearNodes();
                 }
