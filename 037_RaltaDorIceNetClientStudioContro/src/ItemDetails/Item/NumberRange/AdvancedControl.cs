@@ -113,9 +113,13 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.NumberRange
             try
             {
                 // Asks for BlockSize values starting at firstValue, but only the first is shown.
-                // The call's own result is not read, so failure shows up only through the
-                // exceptions caught below.
-                Service.NumberRangeGetNextValueBlock(m_rangeId, BlockSize, out var firstValue);
+                // A false result leaves the shown value as it is and shows a message.
+                if (!Service.NumberRangeGetNextValueBlock(m_rangeId, BlockSize, out var firstValue))
+                {
+                    MessageBox.Show("Can't retrieve the next value.",
+                                    "Server error:");
+                    return;
+                }
                 m_pTextBoxCurrentValue.Text = firstValue.ToString();
                 OnForceUpdateContent();
             }
