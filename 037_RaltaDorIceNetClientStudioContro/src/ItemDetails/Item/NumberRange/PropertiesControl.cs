@@ -153,8 +153,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.NumberRange
 			pNumberRange.Name = m_pTextBoxName.Text;
 			pNumberRange.DisplayName = m_pTextBoxDisplayName.Text;
 			pNumberRange.Description = m_pTextBoxDescription.Text;
-			pNumberRange.MinValue = (Int64)m_pTextBoxMin.Value!.Value;
-			pNumberRange.MaxValue = (Int64)m_pTextBoxMax.Value!.Value;
+			pNumberRange.MinValue = (Int64)(m_pTextBoxMin.Value ?? -1);
+			pNumberRange.MaxValue = (Int64)(m_pTextBoxMax.Value ?? -1);
 
 			if (!Service.NumberRangeUpdate(pNumberRange))
 			{
