@@ -327,8 +327,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.ObjectType
                 // The extended flag needs its own call and is sent only when it changed.
                 if (m_pCheckBoxIsExtended.Checked != m_backupIsExtended)
                 {
-                    Service.ObjTypeSetExtended(sInfo.Id, m_pCheckBoxIsExtended.Checked);
-                    m_backupIsExtended = m_pCheckBoxIsExtended.Checked;
+                    if (Service.ObjTypeSetExtended(sInfo.Id, m_pCheckBoxIsExtended.Checked))
+                        m_backupIsExtended = m_pCheckBoxIsExtended.Checked;
                 }
             }
             catch
