@@ -62,16 +62,16 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.ObjectType
                 SuspendLayout();
                 RelTypeInfo[] pRelationshipTypes;
                 if (!Service.ObjTypeGetRoles(ItemId, RelDirection.Source, true, out pRelationshipTypes)) return false;
-                // ClearNodes runs at most once per refresh, just before the first non-empty list.
+                // ClearNodes runs once per refresh, just before the first non-empty list, or before the target pass if both are empty.
                 // Example: with 0 source and 3 target types, the tree is cleared after the source
-                // pass and before the target pass. With both lists empty it is not cleared.
+                // pass and before the target pass. With both lists empty it is cleared as well.
                 bool bClear = pRelationshipTypes.Length != 0;
                 if (bClear)
                     m_pTreeRelationshipTypes.ClearNodes();
                 if (!m_pTreeRelationshipTypes.DisplayRelationshipTypes(pRelationshipTypes, ItemId, Direction.Source))
                     return false;
                 if (!Service.ObjTypeGetRoles(ItemId, RelDirection.Target, true, out pRelationshipTypes)) return false;
-                if (!bClear && pRelationshipTypes.Length != 0)
+                if (!bClear)
                     m_pTreeRelationshipTypes.ClearNodes();
                 if (!m_pTreeRelationshipTypes.DisplayRelationshipTypes(pRelationshipTypes, ItemId, Direction.Target))
                     return false;
