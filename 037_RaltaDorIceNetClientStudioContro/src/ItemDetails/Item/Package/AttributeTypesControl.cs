@@ -67,8 +67,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Package
 				AttrTypeInfo[] pAttributeTypes;
 				if (Service.PackageGetAttrTypes(ItemId, out pAttributeTypes) == false)
 					return false;
-				if (pAttributeTypes.Length > 0)
-					m_pTreeAttributeTypes.ClearNodes();
+				m_pTreeAttributeTypes.ClearNodes();
 				if (m_pTreeAttributeTypes.DisplayAttributeTypes(pAttributeTypes) == false)
 						return false;
 				// The tree's height plus the margins around the panel. Example: control 30, panel
