@@ -69,8 +69,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Package
 				PackageInfo[] pDependend;
 				if (Service.PackageGetDependendPackages(ItemId, out pDependend)==false)
 					return false;
-				if (pDependend.Length > 0)
-					m_pTreeDependendPackages.ClearNodes();
+				m_pTreeDependendPackages.ClearNodes();
 				if (m_pTreeDependendPackages.DisplayPackages(pDependend) == false)
 					return false;
 				// Adds the margin between control and panel to the tree height. Example: control
