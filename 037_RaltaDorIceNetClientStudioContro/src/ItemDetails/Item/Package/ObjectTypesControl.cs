@@ -68,8 +68,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Package
 				ObjectTypeInfo[] pObjectTypes;
 				if (Service.PackageGetObjTypes(ItemId, out pObjectTypes) == false)
 					return false;
-				if (pObjectTypes.Length > 0)
-					m_pTreeObjectTypes.ClearNodes();
+				m_pTreeObjectTypes.ClearNodes();
 				if (m_pTreeObjectTypes.DisplayObjectTypes(pObjectTypes) == false)
 						return false;
 				// Tree height plus the space the control leaves around the panel. Example: control
