@@ -63,10 +63,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Package
                 if (!Service.PackageGetDependencies(ItemId, out packageInfos))
                     return false;
 
-                if (packageInfos.Length != 0)
-                {
-                    m_pTreePackageDependencies.ClearNodes();
-                }
+                m_pTreePackageDependencies.ClearNodes();
                 
                 if (!m_pTreePackageDependencies.DisplayPackages(packageInfos))
                 {                    
