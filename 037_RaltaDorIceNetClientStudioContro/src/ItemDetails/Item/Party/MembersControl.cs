@@ -49,6 +49,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Party
             // Initialize the member controls
             this.InitializeComponent();
 
+            // Assign the l10n texts with the appropriate controls
+            this.m_pLinkLabelAddMember.Text = CL10nHelper.L10n("ContextMenu.AddMember");
+            this.m_pLinkLabelRemoveMember.Text = CL10nHelper.L10n("ContextMenu.RemoveMember");
+
             // Docking style
             this.Dock = DockStyle.Fill;
 
