@@ -60,6 +60,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.PolicyClass
 
 		private void Tree_DoubleClick(object sender, TreeNodeEventArgs e)
 		{
+			if (e.Node.Tag == null) return;
 			ShowPolicyDetails((PolicyInfo)e.Node.Tag);
 		}
 
