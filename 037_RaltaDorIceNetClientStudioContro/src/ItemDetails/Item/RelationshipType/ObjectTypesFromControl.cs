@@ -95,10 +95,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.RelationshipTy
                 }
 
                 // display Object types
-                if (pInfo.ObjTypesFrom.Length > 0)
-                {
-                    m_pTreeObjectTypesFrom.ClearNodes();
-                }
+                m_pTreeObjectTypesFrom.ClearNodes();
                 // On success, the required height is the control height plus the tree's extra
                 // height over its panel. For example, 30 + 77 - 24 = 83.
                 if (!m_pTreeObjectTypesFrom.DisplayObjectTypes(pInfo.ObjTypesFrom))
