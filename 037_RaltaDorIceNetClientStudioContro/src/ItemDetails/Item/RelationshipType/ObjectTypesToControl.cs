@@ -97,10 +97,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.RelationshipTy
                 }
 
                 // display Object types
-                if (pInfo.ObjTypesTo.Length > 0)
-                {
-                    m_pTreeObjectTypesTo.ClearNodes();
-                }
+                m_pTreeObjectTypesTo.ClearNodes();
                 // On success, the required height is the control height plus the tree's extra
                 // height over its panel. For example, 30 + 77 - 24 = 83.
                 if (!m_pTreeObjectTypesTo.DisplayObjectTypes(pInfo.ObjTypesTo))
