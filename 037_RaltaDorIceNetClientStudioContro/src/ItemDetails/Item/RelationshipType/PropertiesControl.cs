@@ -176,6 +176,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.RelationshipTy
                     MapCardinality.GetDisplayValueFromCardinality(Cardinality.Many)
                 };
                 // Both combo boxes get the same entries in the same order.
+                m_pComboBoxCardinalityFrom.Items.Clear();
+                m_pComboBoxCardinalityTo.Items.Clear();
                 m_pComboBoxCardinalityFrom.Items.AddRange(cardinalities);
                 m_pComboBoxCardinalityTo.Items.AddRange(cardinalities);
 
