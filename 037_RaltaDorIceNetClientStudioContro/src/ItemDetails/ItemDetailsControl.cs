@@ -164,6 +164,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails
         //--------------------------------------------------------------------
         public bool ShowDetails(ItemType itemType, string itemId)
         {
+            ItemType requestedType = itemType;
             try
             {
                 switch (itemType)
@@ -458,6 +459,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails
                 // The stored type and id are updated only after the lookup succeeded, so a failed
                 // call leaves the previous item in place. For Party subtypes the stored type is
                 // the rewritten Party value.
+                if ((requestedType != m_itemSuperClassType) || (itemId != m_itemId))
+                {
+                    m_itemType = requestedType;
+                }
                 m_itemSuperClassType = itemType;
                 m_itemId = itemId;
                 return ShowDetails();
