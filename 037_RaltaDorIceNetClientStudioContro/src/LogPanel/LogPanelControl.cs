@@ -45,8 +45,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.LogPanel
 
             // add event handlers
             Service.Log+=new LogEventHandler(Log);
-            // Both handlers are attached to the service and are not detached in Dispose, so the
-            // service keeps a reference to this control for as long as it lives.
+            // Both handlers are attached to the service and are detached again in Dispose.
             Service.ServiceError+=new ServiceErrorEventHandler(ShowServiceError);
 		}
 
@@ -87,9 +86,11 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.LogPanel
         /// </summary>
 		protected override void Dispose(bool disposing)
 		{
-			// Only designer components are disposed here; the service subscriptions stay in place.
+			// Designer components are disposed and the service subscriptions are removed here.
 			if(disposing)
 			{
+				Service.Log-=new LogEventHandler(Log);
+				Service.ServiceError-=new ServiceErrorEventHandler(ShowServiceError);
 				if (components != null)
 					components.Dispose();
 			}
@@ -255,7 +256,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.LogPanel
         /// <param name="e">event arguments</param>
         private void CxtMenu_CopyToClipboard(object sender, System.EventArgs e)
         {
-            Clipboard.SetText(GetTextFromListBox());
+            string text = GetTextFromListBox();
+            if (text.Length > 0)
+                Clipboard.SetText(text);
         }
         
         /// <summary>
