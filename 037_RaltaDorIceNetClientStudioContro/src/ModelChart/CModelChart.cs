@@ -211,6 +211,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 		[DllImport("user32.dll")]
 		static extern IntPtr GetDCEx(IntPtr hwnd, IntPtr hrgn, uint flags);
 
+		[DllImport("user32.dll")]
+		static extern int ReleaseDC(IntPtr hwnd, IntPtr hdc);
+
 
 		/// <summary>
 		/// Konstruktor.
@@ -1955,7 +1958,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 			ChartUpdate = true;
 			// A desktop device context is used so text can be measured outside a paint event. The
 			// Graphics is disposed at the end of the using block.
-			IntPtr hdc = GetDCEx(GetDesktopWindow(), (IntPtr)0, (uint)(0x00000001 + 0x00000002 + 0x00000400));
+			IntPtr hwndDesktop = GetDesktopWindow();
+			IntPtr hdc = GetDCEx(hwndDesktop, (IntPtr)0, (uint)(0x00000001 + 0x00000002 + 0x00000400));
+			try
+			{
 			using (Graphics pGraph = Graphics.FromHdc(hdc))
 			{
 				// Pen, brush and the bold fonts are created once, from the colour and font of the
@@ -2010,6 +2016,11 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 				if (pNode.Size != objSize)
 					this.Saved = false;
 				pNode.Size = objSize;
+			}
+			}
+			finally
+			{
+				ReleaseDC(hwndDesktop, hdc);
 			}
 
 			// Runs after sizing, because grid alignment adjusts the size computed above.
@@ -2717,8 +2728,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 				case AlignmentEnum.AlignFrom:
 					// Offsets the label c_TextSpace (15) units along the segment's slope from its
 					// end point.
-					Ay = c_TextSpace * dy / dx;
-					Ax = Ay * dx / dy;
+					Ay = dx != 0 ? c_TextSpace * dy / dx : c_TextSpace * Math.Sign(dy);
+					Ax = dx != 0 ? Ay * dx / dy : 0;
 
 					switch (Node)
 					{
