@@ -2037,21 +2037,21 @@ public class ModelChartControl : ChartControlBase, IModelChartControl
 						CObjTypeNode cObjTypeNode = (CObjTypeNode)m_pChart.PointedItem;
 						contextMenu.Items.AddRange(cObjTypeNode.GetToolStripMenuItems());
 						menuRequestEventArgs = new MenuRequestEventArgs(ItemType.ObjectType, Service_GetObjectTypeIdByTypeName(cObjTypeNode.Name));
-						OnObjectTypeSelected(cObjTypeNode.Name);
+						OnObjectTypeSelected(Service_GetObjectTypeIdByTypeName(cObjTypeNode.Name));
 					}
 					else if (m_pChart.PointedItem is CRelTypeNode)
 					{
 						CRelTypeNode cRelTypeNode = (CRelTypeNode)m_pChart.PointedItem;
 						contextMenu.Items.AddRange(cRelTypeNode.GetToolStripMenuItems());
 						menuRequestEventArgs = new MenuRequestEventArgs(ItemType.RelationshipType, Service_GetRelTypeIdByTypeName(cRelTypeNode.Name));
-						OnRelationshipTypeSelected(cRelTypeNode.Name);
+						OnRelationshipTypeSelected(Service_GetRelTypeIdByTypeName(cRelTypeNode.Name));
 					}
 					else if (m_pChart.PointedItem is CRelTypeSecondaryNode)
 					{
 						CRelTypeSecondaryNode cRelTypeSecondaryNode = (CRelTypeSecondaryNode)m_pChart.PointedItem;
 						contextMenu.Items.AddRange(cRelTypeSecondaryNode.GetToolStripMenuItems());
 						menuRequestEventArgs = new MenuRequestEventArgs(ItemType.RelationshipType, Service_GetRelTypeIdByTypeName(cRelTypeSecondaryNode.Name));
-						OnRelationshipTypeSelected(cRelTypeSecondaryNode.Name);
+						OnRelationshipTypeSelected(Service_GetRelTypeIdByTypeName(cRelTypeSecondaryNode.Name));
 					}
 					contextMenu.Items.Add(new ToolStripSeparator());
 				}
@@ -2067,7 +2067,7 @@ public class ModelChartControl : ChartControlBase, IModelChartControl
 						CUmlRelLink cUmlRelLink = (CUmlRelLink)m_pChart.PointedItem;
 						contextMenu.Items.AddRange(cUmlRelLink.GetToolStripMenuItems());
 						menuRequestEventArgs = new MenuRequestEventArgs(ItemType.RelationshipType, Service_GetRelTypeIdByTypeName(cUmlRelLink.Name));
-						OnRelationshipTypeSelected(cUmlRelLink.Name);
+						OnRelationshipTypeSelected(Service_GetRelTypeIdByTypeName(cUmlRelLink.Name));
 					}
 					else if (m_pChart.PointedItem is CInheritanceLink)
 					{
@@ -2901,7 +2901,7 @@ public class ModelChartControl : ChartControlBase, IModelChartControl
 	/// </summary>
 	private void RefreshObjType2ObjTypeLinks(CObjTypeNode pNode)
 	{
-		foreach (Link inLink in pNode.InLinks)
+		foreach (Link inLink in pNode.InLinks.Cast<Link>().ToList())
 		{
 			if (inLink is CInheritanceLink)
 			{
