@@ -940,69 +940,77 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator
 			}
 			if (eNodeType == NodeType.AttributeType)
 			{
-				// For attribute types the cached info in the tag is never updated here, so the
-				// next edit sends the old values of the other fields.
+				// The cached info is updated after each successful edit, so the next edit sends the
+				// current values of the other fields.
 				var typeInfo = (AttrTypeInfo)((NodeData)e.Node.Tag).Data;
 				if (e.Column == m_pColumnName)
 				{
-					UserActionUpdateAttrTypeLabel(typeInfo.Id,
+					if (UserActionUpdateAttrTypeLabel(typeInfo.Id,
 												  e.Value.ToString(),
 												  typeInfo.DisplayName,
 												  typeInfo.Description,
 												  typeInfo.ValueType.ToString(),
 												  typeInfo.Uom,
-												  typeInfo.RangeSpec);
+												  typeInfo.RangeSpec))
+						typeInfo.Name = e.Value.ToString();
 				}
 				if (e.Column == m_pColumnDisplayName)
 				{
-					UserActionUpdateAttrTypeLabel(typeInfo.Id,
+					if (UserActionUpdateAttrTypeLabel(typeInfo.Id,
 												  typeInfo.Name,
 												  e.Value.ToString(),
 												  typeInfo.Description,
 												  typeInfo.ValueType.ToString(),
 												  typeInfo.Uom,
-												  typeInfo.RangeSpec);
+												  typeInfo.RangeSpec))
+						typeInfo.DisplayName = e.Value.ToString();
 				}
 				if (e.Column == m_pColumnDescription)
 				{
-					UserActionUpdateAttrTypeLabel(typeInfo.Id,
+					if (UserActionUpdateAttrTypeLabel(typeInfo.Id,
 												  typeInfo.Name,
 												  typeInfo.DisplayName,
 												  e.Value.ToString(),
 												  typeInfo.ValueType.ToString(),
 												  typeInfo.Uom,
-												  typeInfo.RangeSpec);
+												  typeInfo.RangeSpec))
+						typeInfo.Description = e.Value.ToString();
 				}
 				if (e.Column == m_pColumnValueType)
 				{
-					UserActionUpdateAttrTypeLabel(typeInfo.Id,
+					if (UserActionUpdateAttrTypeLabel(typeInfo.Id,
 												  typeInfo.Name,
 												  typeInfo.DisplayName,
 												  typeInfo.Description,
 												  e.Value.ToString(),
 												  typeInfo.Uom,
-												  typeInfo.RangeSpec);
+												  typeInfo.RangeSpec))
+						typeInfo.ValueType = (AttrValueType)Enum.Parse(typeof(AttrValueType), e.Value.ToString());
 				}
 				if (e.Column == m_pColumnUnits)
 				{
-					UserActionUpdateAttrTypeLabel(typeInfo.Id,
+					if (UserActionUpdateAttrTypeLabel(typeInfo.Id,
 												  typeInfo.Name,
 												  typeInfo.DisplayName,
 												  typeInfo.Description,
 												  typeInfo.ValueType.ToString(),
 												  e.Value.ToString(),
-												  typeInfo.RangeSpec);
+												  typeInfo.RangeSpec))
+						typeInfo.Uom = e.Value.ToString();
 				}
 				if (e.Column == m_pColumnRangeSpec)
 				{
-					UserActionUpdateAttrTypeLabel(typeInfo.Id,
+					if (UserActionUpdateAttrTypeLabel(typeInfo.Id,
 												  typeInfo.Name,
 												  typeInfo.DisplayName,
 												  typeInfo.Description,
 												  typeInfo.ValueType.ToString(),
 												  typeInfo.Uom,
-												  e.Value.ToString());
+												  e.Value.ToString()))
+						typeInfo.RangeSpec = e.Value.ToString();
 				}
+				// AttrTypeInfo is a struct: the updated copy goes back into the tag.
+				((NodeData)e.Node.Tag).Data = typeInfo;
 			}
 			else if (eNodeType == NodeType.AttributeTypeEnum)
 			{
@@ -1011,9 +1019,12 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator
 					// An enum value is renamed by removing the old value and adding the new one,
 					// so its position among the values can change. If the add fails after the
 					// remove succeeds, the value is lost.
-					UserActionEnumLabel(GetAttrTypeInfo(e.Node.ParentNode).Id,
+					if (UserActionEnumLabel(GetAttrTypeInfo(e.Node.ParentNode).Id,
 										GetAttrTypeEnumValue(e.Node),
-										e.Value.ToString());
+										e.Value.ToString()))
+					{
+						((NodeData)e.Node.Tag).Data = e.Value.ToString();
+					}
 				}
 			}
 			else if (eNodeType == NodeType.AttributeDefinition || eNodeType == NodeType.RelationshipAttributeDefinition)
@@ -1474,7 +1485,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator
 				string strTargetId = GetNodeId(pTargetNode);
 
 				DropItemAction eDropAction = DropSingleData((new DragItemInfo(sSingleItemData.ItemType, sSingleItemData.ItemStructure)), bIsChart, pTargetNode, strTargetId, eTargetNodeType);
-				sSingleItemData.m_pDropFeedback(ItemType.PACKAGE, strTargetId, eDropAction);
+				if (sSingleItemData.m_pDropFeedback != null)
+					sSingleItemData.m_pDropFeedback(ItemType.PACKAGE, strTargetId, eDropAction);
 			} else if (sMultipleItemData != null)
 			{
 				bool charts = true;
@@ -1510,7 +1522,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator
 				}
 				// Only the action of the last dropped item reaches the feedback, so the source
 				// clean-up follows that item.
-				sMultipleItemData.DropFeedbackDelegate(ItemType.PACKAGE, strTargetId, eDropAction);
+				if (sMultipleItemData.DropFeedbackDelegate != null)
+					sMultipleItemData.DropFeedbackDelegate(ItemType.PACKAGE, strTargetId, eDropAction);
 			}
 
 		}
@@ -1574,9 +1587,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator
 			{
 				var sInfo = (ObjectTypeInfo)sItemData.ItemStructure;
 				TreeListNode pTargetObjTypeNode = pTargetNode;
-				// A type can't be both values at once, so this is always true, and the code below
-				// always takes the target package from the root node.
-				bool bRelationToBePerformed = targetType == NodeType.Package && targetType == NodeType.ObjectTypesHolder ? false : true;
+				// False for a package or object-types holder target; otherwise the code below
+				// takes the target package from the root node.
+				bool bRelationToBePerformed = targetType == NodeType.Package || targetType == NodeType.ObjectTypesHolder ? false : true;
 
 				if (bRelationToBePerformed == true)
 				{
@@ -2196,7 +2209,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator
 				if (dialog.ShowDialog() == DialogResult.OK)
 				{
 					TreeListNode pTypeHolder = GetTypeHolderNodeFromPackage(GetPackageNode(dialog.SelectedPackageName), ItemType.RELATIONTYPE);
-					if (pTypeHolder != null)
+					if (pTypeHolder != null && IsNodeExpanded(pTypeHolder))
 					{
 						CreateRelTypeNode(dialog.RelationshipType, pTypeHolder);
 					}
@@ -2210,7 +2223,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator
 
 
 		/// <summary>
-		/// A new object type is appended under its package's holder. If a super type was given and
+		/// A new object type is appended under its package's holder once that holder's children are
+		/// loaded. If a super type was given and
 		/// its node is expanded, the new type is also added under that node's sub-type holder so
 		/// the open view stays current.
 		/// </summary>
@@ -2223,7 +2237,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator
 				if (dialog.ShowDialog() == DialogResult.OK)
 				{
 					TreeListNode pTypeHolder = GetTypeHolderNodeFromPackage(GetPackageNode(dialog.SelectedPackageName), ItemType.OBJECTTYPE);
-					if (pTypeHolder != null)
+					if (pTypeHolder != null && IsNodeExpanded(pTypeHolder))
 					{
 						CreateObjectTypeNode(dialog.ObjectType, pTypeHolder);
 					}
@@ -2299,7 +2313,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator
 				if (dialog.ShowDialog() == DialogResult.OK)
 				{
 					TreeListNode pTypeHolder = GetTypeHolderNodeFromPackage(GetPackageNode(dialog.SelectedPackageName), ItemType.ATTRIBUTETYPE);
-					if (pTypeHolder != null)
+					if (pTypeHolder != null && IsNodeExpanded(pTypeHolder))
 					{
 						CreateAttributeTypeNode(dialog.AttributeType, pTypeHolder);
 					}
@@ -4121,7 +4135,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator
 				case NodeType.RelationshipTypeTop:
 					if (itemType != ItemType.ATTRIBUTETYPE)
 					{
-						return GetTypeHolderNodeFromPackage(pBaseNode, itemType, isChart);
+						return GetTypeHolderNodeFromPackage(GetPackageNode(pBaseNode), itemType, isChart);
 					}
 					return pBaseNode;
 				case NodeType.Package:
@@ -4270,7 +4284,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelNavigator
 				// chains. Without this skip it would keep expanding object types below one
 				// another.
 				string name = (tn.GetDisplayText(displayNameName));
-				if (name != superTypeName && name != subTypeName)
+				NodeType tnType = GetNodeType(tn);
+				if (name != superTypeName && name != subTypeName && tnType != NodeType.ModelBrowser_ToRelTypes && tnType != NodeType.ModelBrowser_FromRelTypes)
 					if (MatchesFilterString(tn, columns, filterString) == true)
 					{
 						nodeMatches = true;
