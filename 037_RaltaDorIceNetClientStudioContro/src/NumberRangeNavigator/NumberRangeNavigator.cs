@@ -340,8 +340,6 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.NumberRangeNavigator
                     InsertNumberRange(info, imageIndex);
                 }
 
-                m_pTree.EndUnboundLoad();
-                m_pTree.Update();
             }
             catch (ServiceErrorException ex)
             {
@@ -350,6 +348,11 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.NumberRangeNavigator
             catch (Exception ex)
             {
                 MessageBox.Show("Can't show number ranges: " + ex.Message, "Unexpected error:");
+            }
+            finally
+            {
+                m_pTree.EndUnboundLoad();
+                m_pTree.Update();
             }
         }
 
