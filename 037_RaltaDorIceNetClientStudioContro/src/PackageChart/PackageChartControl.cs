@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Lassalle.Flow;
 using RaltaDor.IceNet.Client.ChartLib.Chart;
@@ -163,6 +164,8 @@ public class PackageChartControl : ChartControlBase, IPackageChartControl
                 sPositionAddFlow = new PointF(sPositionAddFlow.X + m_pChart.PackageDistance.Width, sPositionAddFlow.Y + m_pChart.PackageDistance.Height);
                 if (!DisplayPackage(pPackage, true, sPositionAddFlow)) return false;
             }
+
+            return true;
         }
         catch (ServiceErrorException pError)
         {
@@ -178,8 +181,7 @@ public class PackageChartControl : ChartControlBase, IPackageChartControl
             ShowWaitCursor = false;
         }
 
-        // This method never returns true, even when every package is shown; callers get false on
-        // success too.
+        // Reached only when a step failed or threw; success returns true inside the try.
         return false;
     }
 
@@ -303,16 +305,16 @@ public class PackageChartControl : ChartControlBase, IPackageChartControl
                 {
                     pValue.DisplayName = pPackage.DisplayName;
                     pValue.Description = pPackage.Description;
-                    Service.PackageGetDependendPackages(pPackage.Id, out var pDepends);
+                    Service.PackageGetDependencies(pPackage.Id, out var pDepends);
 
                     var aDepends = new List<string>();
                     foreach (var pDepend in pDepends) aDepends.Add(pDepend.Name);
 
-                    // Each incoming link whose origin is still a server dependent is struck off
+                    // Each incoming link whose origin is still a server dependency is struck off
                     // the pending list, and links the server no longer reports are removed. What
-                    // is left over afterwards is server dependents that have no link on the chart
+                    // is left over afterwards is server dependencies that have no link on the chart
                     // yet.
-                    foreach (Link pLink in pValue.InLinks)
+                    foreach (Link pLink in pValue.InLinks.Cast<Link>().ToList())
                     {
                         var sName = ((PackageNode)pLink.Org).Name;
                         if (aDepends.Contains(sName))
@@ -328,13 +330,13 @@ public class PackageChartControl : ChartControlBase, IPackageChartControl
                     if (aDepends.Count > 0)
                     {
                         // A missing link is drawn only when its origin package is already on the
-                        // chart; dependents that are not displayed are skipped, not added.
+                        // chart; dependencies that are not displayed are skipped, not added.
                         for (var i = 0; i < aDepends.Count; i++)
                         {
                             var pPackageOrg = (PackageNode?)m_pChart.Package[aDepends[i]];
                             if (pPackageOrg != null)
                             {
-                                pValue.Links.Add(new DependencyLink(this), pPackageOrg);
+                                pPackageOrg.Links.Add(new DependencyLink(this), pValue);
                             }
                         }
                     }
@@ -348,7 +350,7 @@ public class PackageChartControl : ChartControlBase, IPackageChartControl
 
                     if (pResult == DialogResult.Yes)
                     {
-                        foreach (DependencyLink pLink in pValue.InLinks)
+                        foreach (DependencyLink pLink in pValue.InLinks.Cast<Link>().ToList())
                         {
                             m_pChart.RemoveDependencyLink(pLink);
                         }
