@@ -334,8 +334,6 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.PolicyClassNavigator
 						-1, iIndex, -1, iIndex);
 					pPolicyClassNode.Tag = sPolicyClassInfo;
 				}
-				m_pTree.EndUnboundLoad();
-				m_pTree.Update();
 			}
 			catch (ServiceErrorException pEx)
 			{
@@ -344,6 +342,11 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.PolicyClassNavigator
 			catch(Exception pEx)
 			{
 				MessageBox.Show("Can't show policy classes: " + pEx.Message, "Unexpected error:");
+			}
+			finally
+			{
+				m_pTree.EndUnboundLoad();
+				m_pTree.Update();
 			}
 		}
 		#endregion
