@@ -359,10 +359,6 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.PolicyNavigator
 
                     pTreeListNode.Tag = sPolicyInfo;
                 }
-
-                m_pTree.EndUnboundLoad();
-
-                m_pTree.Update();
             }
             catch (ServiceErrorException exc)
             {
@@ -371,6 +367,12 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.PolicyNavigator
             catch (Exception exc)
             {
                 MessageBox.Show("Can't show policy: " + exc.Message, "Unexpected error:");
+            }
+            finally
+            {
+                m_pTree.EndUnboundLoad();
+
+                m_pTree.Update();
             }
         }
 
