@@ -296,8 +296,6 @@ public class QualificationNavigator : BaseControl, IQualificationNavigator
                 rulenode.Tag = qualificationinfo;
             }
 
-            m_pTree.EndUnboundLoad();
-            m_pTree.Update();
         }
         catch (ServiceErrorException error)
         {
@@ -307,6 +305,11 @@ public class QualificationNavigator : BaseControl, IQualificationNavigator
         catch (Exception error)
         {
             MessageBox.Show("Can't show Qualifications: " + error.Message, "Unexpected error:");
+        }
+        finally
+        {
+            m_pTree.EndUnboundLoad();
+            m_pTree.Update();
         }
     }
 
@@ -364,9 +367,9 @@ public class QualificationNavigator : BaseControl, IQualificationNavigator
             {
                 var node = m_pTree.FocusedNode;
                 var index = m_pTree.Nodes.IndexOf(node);
-                // Reads the entry by the node's position, so aAuthList must stay in the same order
-                // as the root nodes; the tree is flat, so IndexOf on Nodes covers every row.
-                var authRuleInfo = aAuthList[index];
+                // Reads the entry from the node's Tag, set when the node was appended, so the
+                // display order of the rows does not matter.
+                var authRuleInfo = (QualificationInfo)node.Tag;
                 // Column 0 is the Name column, shown in the confirmation text.
                 var rulename = (string)m_pTree.FocusedNode[0];
                 if (MessageBox.Show(this, string.Format(L10n("InfoPopup.DeleteQualification"), rulename),
