@@ -280,6 +280,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Search
                 ParamTreeNodeData pData = (ParamTreeNodeData)m_pTree.FocusedNode.Tag;
                 // "*" is listed first so the user can pick any value. GetAttrQueryInfo leaves a
                 // row with "*" out of the query.
+                pComboBox.Properties.Items.Clear();
                 pComboBox.Properties.Items.Add("*");
 
                 if (pData.AttrType.ValueType == AttrValueType.BOOL)
