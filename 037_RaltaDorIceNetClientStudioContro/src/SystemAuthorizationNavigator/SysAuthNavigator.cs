@@ -244,13 +244,14 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.SystemAuthorizationNavigator
 					pNode.Tag=aAuthInfo;
 				}
 
-				m_pTree.EndUnboundLoad();
-				m_pTree.Update();
 			} catch (WebProxy.ServiceErrorException wex) {
         // Server failures carry their text in the result's ErrorMessage entry.
         System.Windows.Forms.MessageBox.Show("Can't show profiles: "+wex.ServiceResult["ErrorMessage"].ToString(),"Server error:");
       } catch (Exception ex) {
         System.Windows.Forms.MessageBox.Show("Can't show profiles: "+ex.Message, "Unexpected error:");
+      } finally {
+        m_pTree.EndUnboundLoad();
+        m_pTree.Update();
       }
 		}
 
