@@ -1008,7 +1008,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.UserAdministrationBrowser
         {
             // The party type comes from the radio buttons, and is User when neither Group nor Role
             // is checked. A null id from PartyCreate means nothing is added to the tree. Otherwise
-            // the new node is appended under the matching folder node.
+            // the new node is appended under the matching folder node, unless that folder has not
+            // been loaded yet, in which case its first expand loads the new party with the rest.
             try
             {
                 string result = null;
@@ -1054,6 +1055,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.UserAdministrationBrowser
                             if (Service.PartyChangePwd(result, dlg.m_pTextBoxConfirmPassword.Text, noPassword))
                             {
                                 //create a tree node
+                                if (!(m_pTreeNodeUsers.Expanded || m_pTreeNodeUsers.Nodes.Count != 0))
+                                    return;
                                 DevExpress.XtraTreeList.Nodes.TreeListNode pCurrentNode = m_pTree.AppendNode(CreateNodeObject(result, partyName, partyDescr), m_pTreeNodeUsers);
                                 pCurrentNode.ImageIndex = CImageHelper.GetIndex("System-User");
                                 pCurrentNode.SelectImageIndex = CImageHelper.GetIndex("System-User");
@@ -1074,6 +1077,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.UserAdministrationBrowser
                         {
 
                             //create a tree node
+                            if (!(m_pTreeNodeRoles.Expanded || m_pTreeNodeRoles.Nodes.Count != 0))
+                                return;
                             DevExpress.XtraTreeList.Nodes.TreeListNode pCurrentNode = m_pTree.AppendNode(CreateNodeObject(result, partyName, partyDescr), m_pTreeNodeRoles);
                             pCurrentNode.ImageIndex = CImageHelper.GetIndex("System-Role");
                             pCurrentNode.SelectImageIndex = CImageHelper.GetIndex("System-Role");
@@ -1092,6 +1097,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.UserAdministrationBrowser
                         else
                         {
                             //create a tree node
+                            if (!(m_pTreeNodeGroups.Expanded || m_pTreeNodeGroups.Nodes.Count != 0))
+                                return;
                             DevExpress.XtraTreeList.Nodes.TreeListNode pCurrentNode = m_pTree.AppendNode(CreateNodeObject(result, partyName, partyDescr), m_pTreeNodeGroups);
                             pCurrentNode.ImageIndex = CImageHelper.GetIndex("System-Group");
                             pCurrentNode.SelectImageIndex = CImageHelper.GetIndex("System-Group");
