@@ -386,9 +386,6 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.VaultsNavigator
 					node.Tag = sVaultInfo;
 				}
 
-				m_pTree.EndUnboundLoad();
-				m_pTree.Update();
-
 			}
 			catch (ServiceErrorException ex)
 			{
@@ -397,6 +394,11 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.VaultsNavigator
 			catch (Exception ex)
 			{
 				MessageBox.Show("Can't show Vaults: " + ex.Message, "Unexpected error:");
+			}
+			finally
+			{
+				m_pTree.EndUnboundLoad();
+				m_pTree.Update();
 			}
 
 			
