@@ -151,6 +151,14 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.WebBrowser
               continue;
             }
 
+            if (item.IsDirectory)
+            {
+              Directory.CreateDirectory(filePath);
+              item = z.GetNextEntry();
+              continue;
+            }
+            Directory.CreateDirectory(Path.GetDirectoryName(filePath));
+
             int iFileSize = (int)item.Size;
             MemoryStream writer = new MemoryStream();
             
@@ -167,7 +175,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.WebBrowser
             
             using (FileStream stream = File.Create(filePath))
             {
-              stream.Write(unzippedReport, 0, iFileSize);
+              stream.Write(unzippedReport, 0, unzippedReport.Length);
             }
             item = z.GetNextEntry();
           }
