@@ -407,9 +407,9 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient.LoginConfig
 				{
 					UseIEProxy = false;
 
-					// On a partial refresh the typed URL is kept unless it is null, so toggling a
+					// On a partial refresh the typed URL is kept unless it is empty, so toggling a
 					// check box does not overwrite unsaved text.
-					if(updateAll == true || Url == null)
+					if(updateAll == true || string.IsNullOrEmpty(Url))
 						Url						= ConfigurationHelper.Service.Connection(m_name).Proxy.SmartClient.Url;
 					
 					m_pGroupBoxUseIEProxy.Enabled			= true;
@@ -430,9 +430,9 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient.LoginConfig
 					{
 						AuthorizationRequired = true;
 
-						// Same rule as the URL: keep typed text unless the box is null or
+						// Same rule as the URL: keep typed text unless the box is empty or
 						// everything is being reloaded.
-						if(updateAll == true || User == null)
+						if(updateAll == true || string.IsNullOrEmpty(User))
 							User				= ConfigurationHelper.Service.Connection(m_name).Proxy.SmartClient.Authentication.User;
 						
 						m_pGroupBoxAuthenticationRequired.Enabled = true;
@@ -453,7 +453,7 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient.LoginConfig
 						{
 							SavePassword	= true;
 
-							if(updateAll == true || Password == null)
+							if(updateAll == true || string.IsNullOrEmpty(Password))
 								Password		= ConfigurationHelper.Service.Connection(m_name).Proxy.SmartClient.Authentication.Password;
 							
 							m_pTextBoxPassword.Enabled			= true;
