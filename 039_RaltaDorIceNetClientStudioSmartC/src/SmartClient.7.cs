@@ -57,12 +57,12 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
                 // empty session rather than the old one.
                 ClearAll();
                 OpenFile(pDialog.FileName);
-            }
 
-            // Runs whether or not the dialog was confirmed, so on cancel the title is reset from
-            // the dialog's file name, which still holds the current session name when one was set.
-            RefreshAll();
-            ChangeDesktopFileName(pDialog.FileName, false);
+                // Runs only when the dialog was confirmed; the title takes the name set by a
+                // successful load, or the new-session text when the load failed.
+                RefreshAll();
+                ChangeDesktopFileName(this.zipFile.FileName, false);
+            }
         }
 
         /// <summary>
@@ -116,6 +116,7 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
             try
             {
                 ((CDesktopServiceImpl)m_pService).FileOpen(fileName);
+                ChangeDesktopFileName(fileName, false);
                 waitCursor.Dispose();
             }
             catch (Exception ex)
