@@ -184,7 +184,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration
 		{
 			try
 			{
-				if (s_pXmlState != null)
+				if (s_pXmlState != null && s_pXmlState.DocumentElement != null)
 				{
 					try
 					{
@@ -266,9 +266,12 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration
 				if (!InitializeState())
 					return null;
 			}
-			// identifier is an XPath expression evaluated from the document node, so a plain name
-			// matches only a top-level element.
-			return (XmlElement)s_pXmlState.SelectSingleNode(identifier);
+			// identifier is an XPath expression evaluated from the document node first and then
+			// from the root element, so a plain name matches the root or one of its children.
+			XmlElement pFound = (XmlElement)s_pXmlState.SelectSingleNode(identifier);
+			if (pFound == null && s_pXmlState.DocumentElement != null)
+				pFound = (XmlElement)s_pXmlState.DocumentElement.SelectSingleNode(identifier);
+			return pFound;
 		}
 		public static string Get(string identifier, string name)
 		{
@@ -302,11 +305,13 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration
 			XmlElement pNode = GetXmlNode(identifier);
 			if (pNode == null)
 			{
-				// New elements are appended to the document node itself; since Load leaves one
-				// root element, a second top-level element makes the later Save throw, so Save
-				// returns false.
+				// New elements become the root when the document has none; otherwise they are
+				// appended under the existing root element.
 				pNode = (XmlElement)s_pXmlState.CreateElement(identifier);
-				s_pXmlState.AppendChild(pNode);
+				if (s_pXmlState.DocumentElement != null)
+					s_pXmlState.DocumentElement.AppendChild(pNode);
+				else
+					s_pXmlState.AppendChild(pNode);
 			}
 
 			XmlElement pElement = (XmlElement)pNode.SelectSingleNode(name);
@@ -424,8 +429,8 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration
 			return false;
 		}
 		/// <summary>
-		/// Rebuilds each custom settings object fresh and writes it; the table entry is replaced by
-		/// the new instance, not the one callers may have edited.
+		/// Writes each custom settings object, using the instance held in the table when there is
+		/// one and a fresh instance otherwise.
 		/// </summary>
 		static bool SerializeSettings()
 		{
@@ -481,6 +486,8 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration
 					if (customType.FindInterfaces(delegate(Type pInterface, object pCriteria) { return pInterface.FullName == c_customSettingsInterfaceName; }, null).Length > 0)
 					{
 						ICustomSettings pSettings = (ICustomSettings)Activator.CreateInstance(customType);
+						if (s_htGuiSettings.Contains(pSettings.TypeId))
+							pSettings = (ICustomSettings)s_htGuiSettings[pSettings.TypeId];
 						XmlElement pXmlSettings2 = (XmlElement)pXmlGUI.SelectSingleNode(pSettings.TypeId);
 						if (pXmlSettings2 == null)
 						{
