@@ -2096,9 +2096,10 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
           // The result is polled once a second until the service reports it finished. There is no
           // limit on attempts, so a request that never finishes blocks the caller.
           Thread.Sleep(1000);
-          // The polled results are not passed through LogWebServiceResult; failure is judged only
-          // by isSuccess and error after the loop.
-          StudioService.Instance.DevelopmentDocumentationGenerateGetResult(requestId, out isFinished, out isSuccess, out error, out aHtmlZipContent);
+          // A failed poll is passed to LogWebServiceResult, which throws; a failed generation is
+          // judged by isSuccess and error after the loop.
+          ServiceResult pollResult = StudioService.Instance.DevelopmentDocumentationGenerateGetResult(requestId, out isFinished, out isSuccess, out error, out aHtmlZipContent);
+          if (!pollResult.Success) LogWebServiceResult(pollResult, "");
         }
         // A finished but failed generation throws with the error text from the service, and the
         // zip content is then left unused.
@@ -2123,8 +2124,9 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
         {
           Thread.Sleep(1000);
           // Each poll overwrites aXmlZipContent, so only the content from the final finished poll
-          // is returned.
-          StudioService.Instance.DevelopmentDocumentationGenerateGetResult(requestId, out isFinished, out isSuccess, out error, out aXmlZipContent);
+          // is returned. A failed poll is passed to LogWebServiceResult, which throws.
+          ServiceResult pollResult = StudioService.Instance.DevelopmentDocumentationGenerateGetResult(requestId, out isFinished, out isSuccess, out error, out aXmlZipContent);
+          if (!pollResult.Success) LogWebServiceResult(pollResult, "");
         }
         if (!isSuccess) throw new System.ApplicationException(error);
 
