@@ -617,7 +617,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
 			numberRange.MinValue = sNumberRangeInfo.MinValue;
 			numberRange.MaxValue = sNumberRangeInfo.MaxValue;
 			LogWebServiceResult(true, false, "NumberRange [" + sNumberRangeInfo.Id + "] updated");
-			return false;
+			return true;
 		}
 
 		public bool NumberRangeDelete(string id)
@@ -625,7 +625,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
 			INumberRange numberRange = Repository.GetNumberRangeById(id);
 			numberRange.Destroy();
 			LogWebServiceResult(true, false, "NumberRange [" + id + "] deleted");
-			return false;
+			return true;
 		}
 
 		public bool NumberRangeReset(string id)
