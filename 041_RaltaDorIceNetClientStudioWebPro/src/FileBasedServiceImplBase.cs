@@ -432,9 +432,10 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
                         FileInfo fileInfo = new FileInfo(filePath);
                         ZipEntry fileEntry = zipFile.GetEntry(fileName);
 
-                        // Only a session file larger than the stored entry's uncompressed size is
-                        // rewritten; an edit that keeps or reduces the size is not detected here.
-                        if (fileInfo.Length > fileEntry.Size)
+                        // A session file whose size or content differs from the stored entry is
+                        // rewritten.
+                        if (fileInfo.Length != fileEntry.Size
+                            || !SameContent(File.ReadAllBytes(filePath), ZipRetrieveEntry(zipFile, fileName)))
                         {
                             // Update entry
                             filesToUpdate.Add(efi);
@@ -829,6 +830,19 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
             }
 
             return fileBuffer;
+        }
+
+        /// <summary>
+        /// Compares two buffers byte by byte.
+        /// </summary>
+        private static bool SameContent(byte[] a, byte[] b)
+        {
+            if (a == null || b == null || a.Length != b.Length)
+                return false;
+            for (int i = 0; i < a.Length; i++)
+                if (a[i] != b[i])
+                    return false;
+            return true;
         }
 
         #endregion ZIP helper methods
