@@ -66,12 +66,18 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.Utils
             Image image = GetLocalImage(imageId);
             if (image != null)
             {
-                m_hashImages[imageId] = image;
+                lock (m_hashImages.SyncRoot)
+                {
+                    m_hashImages[imageId] = image;
+                }
                 pImage = image;
             }
 
             // A missing resource is cached as null, so later calls return null without retrying.
-            m_hashImages[imageId] = image;
+            lock (m_hashImages.SyncRoot)
+            {
+                m_hashImages[imageId] = image;
+            }
         }
 
         /// <summary>
@@ -97,7 +103,10 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.Utils
                 image = DummyImage();
             }
             // Save loaded image to cache
-            m_hashImages[imageId] = image;
+            lock (m_hashImages.SyncRoot)
+            {
+                m_hashImages[imageId] = image;
+            }
             pImage = image;
         }
     }
