@@ -23,15 +23,25 @@ public static class FileMappingNativeMethods
 
     // メモリ拡張(マルチプロセス間でやりとり)
     [System.Runtime.InteropServices.DllImport("kernel32",
+         EntryPoint = "CreateFileMapping",
          CharSet = System.Runtime.InteropServices.CharSet.Auto,
          SetLastError = true)]
-    public static extern IntPtr CreateFileMapping(
+    private static extern IntPtr CreateFileMappingNative(
+       IntPtr hFile,
+       IntPtr lpAttributes,
+       int flProtect,
+       int dwMaximumSizeHigh,
+       int dwMaximumSizeLow,
+       string lpName);
+
+    public static IntPtr CreateFileMapping(
        IntPtr hFile,
        IntPtr lpAttributes, // null
        int flProtect,
        int dwMaximumSizeLow,
        int dwMaximumSizeHigh,
-       string lpName);
+       string lpName)
+       => CreateFileMappingNative(hFile, lpAttributes, flProtect, dwMaximumSizeHigh, dwMaximumSizeLow, lpName);
 
     /// <summary>
     /// Returns IntPtr.Zero on failure. SetLastError lets Marshal.GetLastWin32Error report the
