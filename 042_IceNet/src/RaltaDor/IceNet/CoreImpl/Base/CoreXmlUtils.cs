@@ -635,22 +635,6 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 // add package to dictionary
                 dPackages.Add(pkg.Name, pkg);
 
-                #region Dependencies
-
-                // recurse Dependencies nodes
-                foreach (XmlElement xeDependency in xePackage.SelectNodes(
-                    "Dependencies/Dependency"))
-                {
-                    // retrieve dependency attributes
-                    string strDependentPackageName = xeDependency.GetAttribute("PackageRef");
-
-                    // assign dependency
-                    IPackage pkgDependency = this._Repository.GetPackageByName(strDependentPackageName);
-                    pkg.AddDependency(pkgDependency);
-                }
-
-                #endregion
-
                 #region Attribute Types
 
                 // recurse AttrType nodes
@@ -683,6 +667,30 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 }
 
                 #endregion
+            }
+
+            #endregion
+
+            #region Dependencies
+
+            // Dependencies are assigned after every package exists, so a package can depend on a
+            // package that appears later in the document.
+            foreach (XmlElement xePackage in aPackages)
+            {
+                // package
+                IPackage pkg = dPackages[xePackage.GetAttribute("Name")];
+
+                // recurse Dependencies nodes
+                foreach (XmlElement xeDependency in xePackage.SelectNodes(
+                    "Dependencies/Dependency"))
+                {
+                    // retrieve dependency attributes
+                    string strDependentPackageName = xeDependency.GetAttribute("PackageRef");
+
+                    // assign dependency
+                    IPackage pkgDependency = this._Repository.GetPackageByName(strDependentPackageName);
+                    pkg.AddDependency(pkgDependency);
+                }
             }
 
             #endregion
