@@ -277,6 +277,11 @@ public static class DbHelper
 
   static internal void _GetAllUsersRecursive(Dictionary<string, IUser> mapUsers, ITeam pTeam)
   {
+    _GetAllUsersRecursive(mapUsers, pTeam, new HashSet<string>());
+  } // _GetAllUsersRecursive
+
+  private static void _GetAllUsersRecursive(Dictionary<string, IUser> mapUsers, ITeam pTeam, HashSet<string> visitedTeamIds)
+  {
     IParty[] members = pTeam.GetMembers();
     foreach (IParty memberParty in members)
     {
@@ -291,10 +296,13 @@ public static class DbHelper
       }
       else
       {
-        // Any member that is not a user is cast to ITeam, so a party of another kind throws
-        // InvalidCastException. Nested teams are not tracked as visited, so a cycle of teams
-        // recurses without end.
-        _GetAllUsersRecursive(mapUsers, (ITeam)memberParty);
+        // Nested teams are walked once each, so a cycle of teams ends. Parties that are neither
+        // users nor teams are skipped.
+        ITeam memberAsTeam = memberParty as ITeam;
+        if (memberAsTeam != null && visitedTeamIds.Add(memberParty.Id))
+        {
+          _GetAllUsersRecursive(mapUsers, memberAsTeam, visitedTeamIds);
+        }
       }
     }
   } // _GetAllUsersRecursive
