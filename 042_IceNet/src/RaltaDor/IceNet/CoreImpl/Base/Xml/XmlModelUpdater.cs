@@ -633,9 +633,9 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
                         // What do we do here? At first we have to decide whether the type was changed
                         // or if the attribute was replaced by another one. It's tricky: the user could
                         // have changed both at the same time. Only two cases make sense...
-                        repository.TryGetAttrTypeByName(str_attrdefname, out IAttrType newatyt);
-                        // The attribute type is looked up by the attribute definition's name, not
-                        // by the referenced type name. It is reused only if its value type and
+                        repository.TryGetAttrTypeByName(str_attrtyperef, out IAttrType newatyt);
+                        // The attribute type is looked up by the referenced type name from
+                        // AttrTypeRef. It is reused only if its value type and
                         // unit match the current type. Otherwise the definition is rebuilt against
                         // AttrTypeRef.
                         if (newatyt != null && newatyt.ValueType == attrdef.AttrType.ValueType && newatyt.Uom == attrdef.AttrType.Uom)
