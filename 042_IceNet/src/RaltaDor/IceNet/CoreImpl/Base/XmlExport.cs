@@ -325,9 +325,9 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             {
                 String lAnnotationTypeName = lKey.Item1;
 
-                // Deletes through the target's GetAnnotations for that type name, not through the
-                // package's lookup group.
-                foreach (IObject lAnnotation in lKey.Item2.GetAnnotations(lAnnotationTypeName))
+                // Deletes through the package's lookup group for that type name and target, so
+                // annotations of other packages on the same target stay.
+                foreach (IObject lAnnotation in lModelAnnotations[lKey])
                 {
                     lAnnotation.Destroy();
                 }
@@ -616,8 +616,8 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
                 foreach (var lAnnotation in lXmlAnnotations[lKey])
                 {
-                    var lAnnotationName = XmlHelper.GetAttribute(lAnnotation, "Name");
-                    var lAnnotationDescription = (lAnnotation.SelectSingleNode("Description")?.InnerText ?? "");
+                    var lAnnotationName = EscapeScriptString(XmlHelper.GetAttribute(lAnnotation, "Name"));
+                    var lAnnotationDescription = EscapeScriptString(lAnnotation.SelectSingleNode("Description")?.InnerText ?? "");
 
                     String lTargetScript = ToObjectScript(lTargetType, lTargetName);
 
@@ -669,10 +669,10 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     var lXmlAnnotation = lXmlAnnotationList[lAnnotationIndex];
 
                     var lXmlName = XmlHelper.GetAttribute(lXmlAnnotation, "Name");
-                    _AddLine(3, true, $"annotations{lVariableCounter}[{lAnnotationIndex}].Name = \"{lXmlName}\";");
+                    _AddLine(3, true, $"annotations{lVariableCounter}[{lAnnotationIndex}].Name = \"{EscapeScriptString(lXmlName)}\";");
 
                     var lXmlDescription = (lXmlAnnotation.SelectSingleNode("Description")?.InnerText ?? "");
-                    _AddLine(3, true, $"annotations{lVariableCounter}[{lAnnotationIndex}].Description = \"{lXmlDescription}\";");
+                    _AddLine(3, true, $"annotations{lVariableCounter}[{lAnnotationIndex}].Description = \"{EscapeScriptString(lXmlDescription)}\";");
 
                     var lAnnotationAttributeMap = (lXmlAnnotationList[lAnnotationIndex]
                         .SelectNodes("Attributes/Attribute").Cast<XmlElement>().ToDictionary(ParseAttribute));
@@ -694,6 +694,10 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                         }
                     }
 
+                    if (lXmlAnnotation.SelectSingleNode("TableAttributes") == null)
+                    {
+                        _AddLine(3, true, $"annotations{lVariableCounter}[{lAnnotationIndex}].SetTableAttrValues(new System.Collections.Generic.List<AttrValue[]>());");
+                    }
                     _AddTableAttributes(lXmlAnnotation, $"annotations{lVariableCounter}[{lAnnotationIndex}]", 3);
                 }
 
@@ -707,8 +711,8 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 for (Int32 lAnnotationIndex = lCount; lAnnotationIndex < lXmlAnnotationList.Count; ++lAnnotationIndex)
                 {
                     var lXmlAnnotation = lXmlAnnotationList[lAnnotationIndex];
-                    var lAnnotationName = XmlHelper.GetAttribute(lXmlAnnotation, "Name");
-                    var lAnnotationDescription = (lXmlAnnotation.SelectSingleNode("Description")?.InnerText ?? "");
+                    var lAnnotationName = EscapeScriptString(XmlHelper.GetAttribute(lXmlAnnotation, "Name"));
+                    var lAnnotationDescription = EscapeScriptString(lXmlAnnotation.SelectSingleNode("Description")?.InnerText ?? "");
 
                     String lTargetScript = ToObjectScript(lTargetType, lTargetName);
 
@@ -854,7 +858,31 @@ namespace RaltaDor.IceNet.CoreImpl.Base
         /// </summary>
         internal static String ToModelValueScript(String pDeclaringType, String pAttrDefName, String pInnerText)
         {
-            return $"XmlAttrValueConvert.ToModelAttrValue(Repository.GetObjTypeByName(\"{pDeclaringType}\").GetAttrDefByName(\"{pAttrDefName}\").AttrType.ValueType, \"{pInnerText}\")";
+            return $"XmlAttrValueConvert.ToModelAttrValue(Repository.GetObjTypeByName(\"{pDeclaringType}\").GetAttrDefByName(\"{pAttrDefName}\").AttrType.ValueType, \"{EscapeScriptString(pInnerText)}\")";
+        }
+
+        private static String EscapeScriptString(String pText)
+        {
+            var lBuilder = new System.Text.StringBuilder();
+            foreach (Char lChar in pText)
+            {
+                switch (lChar)
+                {
+                    case '\\': lBuilder.Append("\\\\"); break;
+                    case '"': lBuilder.Append("\\\""); break;
+                    default:
+                        if (Char.IsControl(lChar) || lChar == '\u2028' || lChar == '\u2029')
+                        {
+                            lBuilder.Append("\\u").Append(((Int32)lChar).ToString("x4"));
+                        }
+                        else
+                        {
+                            lBuilder.Append(lChar);
+                        }
+                        break;
+                }
+            }
+            return lBuilder.ToString();
         }
 
         /// <summary>
