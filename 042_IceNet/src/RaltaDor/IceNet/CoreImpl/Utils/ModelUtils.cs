@@ -195,12 +195,15 @@ namespace RaltaDor.IceNet.CoreImpl.Utils {
         /// <param name="pPackage">The package to iterate the dependenc tree for.</param>
         internal static void GetAllPackageDependencies(Set<IPackage> pDependentPackages, IPackage pPackage)
         {
-            // No visited check is made here, so a dependency reached along several paths is walked
-            // again each time, and a cycle between packages would recurse without end.
+            // Packages already in the set are not walked again, which keeps cyclic package graphs
+            // finite.
             foreach (IPackage dependentPackage in pPackage.GetDependencies())
             {
-                pDependentPackages.Add(dependentPackage);
-                GetAllPackageDependencies(pDependentPackages, dependentPackage);
+                if (!pDependentPackages.Contains(dependentPackage))
+                {
+                    pDependentPackages.Add(dependentPackage);
+                    GetAllPackageDependencies(pDependentPackages, dependentPackage);
+                }
             }
         }
 
