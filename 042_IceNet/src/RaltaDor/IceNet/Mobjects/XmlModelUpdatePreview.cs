@@ -410,12 +410,12 @@ public class XmlModelUpdatePreview : IXmlModelUpdatePreview
         if (!signsDifferent)
         {
             // This runs only when both sets are equal, so the counts are expected to match, and
-            // indexing the repository array by the XML position stays in range unless the XML has
-            // duplicate values. Example: repository [A,B] and XML [B,A] give no add or remove, but
+            // an XML position beyond the repository array, caused by duplicate XML values, counts
+            // as a difference. Example: repository [A,B] and XML [B,A] give no add or remove, but
             // position 0 differs, so a reorder is reported.
             for (var k = 0; k < xmlNodeList.Count; k++)
             {
-                if (array[k] != xmlNodeList[k].InnerText)
+                if (k >= array.Length || array[k] != xmlNodeList[k].InnerText)
                 {
                     signsDifferent = true;
                 }
