@@ -79,6 +79,7 @@ namespace RaltaDor.IceNet
         public VPacReader(Stream inputStream)
         {
             mstmInput = inputStream;
+            mnInputStartOffset = inputStream.CanSeek ? inputStream.Position : 0;
 
             try
             {
@@ -199,9 +200,9 @@ namespace RaltaDor.IceNet
                 throw new ApplicationException(String.Format("VPac item [Name={0}] not found.", itemName));
             }
 
-            // Offsets are absolute positions in the stream as the writer counted them from its
-            // start. Seeking to them assumes the stream position matches that origin.
-            mstmInput.Position = item.Offset;
+            // Offsets are positions as the writer counted them from its start. They are applied
+            // relative to the stream position on entry to the constructor.
+            mstmInput.Position = mnInputStartOffset + item.Offset;
             Extractor(item, mstmInput, outputStream);
         }
 
@@ -285,6 +286,11 @@ namespace RaltaDor.IceNet
         /// Input stream, or null if not set.
         /// </summary>
         private Stream mstmInput = null;
+
+        /// <summary>
+        /// Position of the input stream when the reader was constructed.
+        /// </summary>
+        private long mnInputStartOffset = 0;
 
         #endregion Private Members
         //////////////////////////////////////////////////////
