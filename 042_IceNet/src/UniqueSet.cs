@@ -37,7 +37,7 @@ public class UniqueSet<TItem> : ICollection<TItem>, ICollection
     public UniqueSet(UniqueSet<TItem> original)
     {
         // copy efficiently
-        data = new Dictionary<TItem, Marker>(original.data);
+        data = new Dictionary<TItem, Marker>(original.data, original.data.Comparer);
     }
     public UniqueSet(IEnumerable<TItem> original)
     {
