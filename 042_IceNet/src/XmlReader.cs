@@ -358,7 +358,8 @@ public class XmlDataReader : IXmlDataReader
                         fci.VaultName = pXml["VaultName"];
 
                         int nContentDepth = pXml.Depth;
-                        while (pXml.Read() && pXml.Depth > nContentDepth)
+                        bool bContentEmpty = pXml.IsEmptyElement;
+                        while (!bContentEmpty && pXml.Read() && pXml.Depth > nContentDepth)
                             {
                             if (pXml.IsStartElement("Description"))
                                 { fci.Description = pXml.ReadString(); }
@@ -451,7 +452,7 @@ public class XmlDataReader : IXmlDataReader
         pXml.IsStartElement("Data");
 
         pXml.Read();
-        while (!pXml.IsStartElement()) pXml.Read();   // Skip additional stuff
+        while (!pXml.IsStartElement() && pXml.NodeType != XmlNodeType.EndElement && pXml.Read()) { }   // Skip additional stuff
         // The Folders list is optional; without it reading goes straight on to the Objects list.
         if (pXml.LocalName == "Folders")
             {
@@ -473,6 +474,8 @@ public class XmlDataReader : IXmlDataReader
                 // element.
                 pXml.Read();
                 }
+            else
+                { pXml.Read(); }
             }
 
         pXml.IsStartElement("Objects");
@@ -505,15 +508,16 @@ public class XmlDataReader : IXmlDataReader
                 ri.Id = pXml["Id"];
                 ri.Description = pXml["Description"];
                 ri.TypeName = pXml["Type"];
+                int nRelDepth = pXml.Depth;
                 // ObjectFrom must come before ObjectTo inside a Relationship, since both are found
                 // by moving forward only.
                 pXml.ReadToDescendant("ObjectFrom");
                 ri.ObjectFromId = pXml["ObjRef"];
                 pXml.ReadToNextSibling("ObjectTo");
                 ri.ObjectToId = pXml["ObjRef"];
-                // Steps off ObjectTo so that the next ReadToNextSibling can look for the next
-                // Relationship.
-                pXml.Read();
+                // Reads on to the Relationship end tag so that the next ReadToNextSibling can look
+                // for the next Relationship.
+                while (pXml.Read() && pXml.Depth > nRelDepth) { }
                 yield return ri;
                 }
             while (pXml.ReadToNextSibling("Relationship"));
