@@ -167,7 +167,7 @@ public static class DirectoryAccessHelper
     }
 
     /// <summary>
-    /// Builds the rule without inheritance flags. RemoveAccessRule clears the given rights from
+    /// Builds the rule with the same inheritance flags as AddDirectoryAccessRule. RemoveAccessRule clears the given rights from
     /// matching entries, and entries with other rights keep their remaining bits.
     /// </summary>
     public static void RemoveDirectoryAccessRule(string path, string account,
@@ -182,7 +182,8 @@ public static class DirectoryAccessHelper
 
         // Remove the FileSystemAccessRule from the security settings.
         dSecurity.RemoveAccessRule(new FileSystemAccessRule(account,
-        rights, controlType));
+        rights, InheritanceFlags.ContainerInherit |
+            InheritanceFlags.ObjectInherit, PropagationFlags.None, controlType));
 
         // Set the new access settings.
         dInfo.SetAccessControl(dSecurity);
@@ -203,7 +204,8 @@ public static class DirectoryAccessHelper
 
         // Remove the FileSystemAccessRule from the security settings.
         dSecurity.RemoveAccessRule(new FileSystemAccessRule(account,
-        rights, controlType));
+        rights, InheritanceFlags.ContainerInherit |
+            InheritanceFlags.ObjectInherit, PropagationFlags.None, controlType));
 
         // Set the new access settings.
         dInfo.SetAccessControl(dSecurity);
