@@ -250,6 +250,7 @@ namespace App.Data
             }
             catch (Exception ex)
             {
+                lConnection.Dispose();
                 throw new DatabaseImplException("Cannot begin transaction: " + ex.Message, default(DatabaseImplErrorCode), new string[0], "", ex);
             }
 
