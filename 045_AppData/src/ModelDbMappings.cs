@@ -395,12 +395,14 @@ namespace App.Data
 			}
 
 			// item part
-			if (! ArgumentChecker.TryParseInt(sId.Substring(iRevEndPos + 1), out iRev))
+			int iItem ;
+			if (! ArgumentChecker.TryParseInt(sId.Substring(iRevEndPos + 1), out iItem))
 			{
 				return false ;
 			}
 
 			// encode
+			iRev = iItem ;
 			sEncRef = iPublishedRev.ToString(CultureInfo.InvariantCulture) ;
 			return true ;
 		}
