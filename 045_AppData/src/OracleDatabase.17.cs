@@ -64,26 +64,33 @@ namespace App.Data
                     OracleParameter parBlob = AddOutputParameter(command2, "p_tempblob", BlobParam);
                     command2.ExecuteNonQuery();
                     OracleLob blob2 = (OracleLob)parBlob.Value;
-                    // Grouping the write between BeginBatch and EndBatch keeps the LOB open for
-                    // the whole write, so it is not reopened and closed for each chunk.
-                    blob2.BeginBatch(OracleLobOpenMode.ReadWrite);
-                    blob2.Write(aDbAttrBulk, 0, aDbAttrBulk.Length);
-                    blob2.EndBatch();
+                    try
+                    {
+                        // Grouping the write between BeginBatch and EndBatch keeps the LOB open for
+                        // the whole write, so it is not reopened and closed for each chunk.
+                        blob2.BeginBatch(OracleLobOpenMode.ReadWrite);
+                        blob2.Write(aDbAttrBulk, 0, aDbAttrBulk.Length);
+                        blob2.EndBatch();
 
-                    //теперь в нужную запись в базе вносим данные
-                    string commandText =
-                        "BEGIN\n" +
-                        "    UPDATE t_attrinst_bulk SET c_content = :p_blob WHERE c_objid = :p_objid;\n" +
-                        "    IF SQL%ROWCOUNT = 0 THEN\n" +
-                        "        INSERT INTO t_attrinst_bulk (c_objid, c_content) VALUES (:p_objid, :p_blob);\n" +
-                        "    END IF;\n" +
-                        "END;";
+                        //теперь в нужную запись в базе вносим данные
+                        string commandText =
+                            "BEGIN\n" +
+                            "    UPDATE t_attrinst_bulk SET c_content = :p_blob WHERE c_objid = :p_objid;\n" +
+                            "    IF SQL%ROWCOUNT = 0 THEN\n" +
+                            "        INSERT INTO t_attrinst_bulk (c_objid, c_content) VALUES (:p_objid, :p_blob);\n" +
+                            "    END IF;\n" +
+                            "END;";
 
-                    OracleCommand command = CreateCommand(connection);
-                    command.CommandText = commandText;
-                    AddInputParameter(command, "p_objid", IdParam, objId);
-                    AddInputParameter(command, "p_blob", BlobParam, blob2);
-                    command.ExecuteNonQuery();
+                        OracleCommand command = CreateCommand(connection);
+                        command.CommandText = commandText;
+                        AddInputParameter(command, "p_objid", IdParam, objId);
+                        AddInputParameter(command, "p_blob", BlobParam, blob2);
+                        command.ExecuteNonQuery();
+                    }
+                    finally
+                    {
+                        blob2.Dispose();
+                    }
                 }
             }
             catch (IceNetRuntimeException)
@@ -247,24 +254,31 @@ namespace App.Data
                     OracleParameter parBlob = AddOutputParameter(command2, "p_tempblob", BlobParam);
                     command2.ExecuteNonQuery();
                     OracleLob blob2 = (OracleLob)parBlob.Value;
-                    blob2.BeginBatch(OracleLobOpenMode.ReadWrite);
-                    blob2.Write(aDbAttrTable, 0, aDbAttrTable.Length);
-                    blob2.EndBatch();
+                    try
+                    {
+                        blob2.BeginBatch(OracleLobOpenMode.ReadWrite);
+                        blob2.Write(aDbAttrTable, 0, aDbAttrTable.Length);
+                        blob2.EndBatch();
 
-                    //теперь в нужную запись в базе вносим данные
-                    string commandText =
-                        "BEGIN\n" +
-                        "    UPDATE t_attrinst_table SET c_content = :p_blob WHERE c_objid = :p_objid;\n" +
-                        "    IF SQL%ROWCOUNT = 0 THEN\n" +
-                        "        INSERT INTO t_attrinst_table (c_objid, c_content) VALUES (:p_objid, :p_blob);\n" +
-                        "    END IF;\n" +
-                        "END;";
+                        //теперь в нужную запись в базе вносим данные
+                        string commandText =
+                            "BEGIN\n" +
+                            "    UPDATE t_attrinst_table SET c_content = :p_blob WHERE c_objid = :p_objid;\n" +
+                            "    IF SQL%ROWCOUNT = 0 THEN\n" +
+                            "        INSERT INTO t_attrinst_table (c_objid, c_content) VALUES (:p_objid, :p_blob);\n" +
+                            "    END IF;\n" +
+                            "END;";
 
-                    OracleCommand command = CreateCommand(connection);
-                    command.CommandText = commandText;
-                    AddInputParameter(command, "p_objid", IdParam, objId);
-                    AddInputParameter(command, "p_blob", BlobParam, blob2);
-                    command.ExecuteNonQuery();
+                        OracleCommand command = CreateCommand(connection);
+                        command.CommandText = commandText;
+                        AddInputParameter(command, "p_objid", IdParam, objId);
+                        AddInputParameter(command, "p_blob", BlobParam, blob2);
+                        command.ExecuteNonQuery();
+                    }
+                    finally
+                    {
+                        blob2.Dispose();
+                    }
                 }
             }
             catch (IceNetRuntimeException)
