@@ -623,6 +623,8 @@ END;";
 
                 AddInputParameter(command, "p_relid", IdParam, idOracleId);
 
+                OpenConnectionInternal(connection);
+
                 command.ExecuteNonQuery();
             }
             catch (IceNetRuntimeException)
