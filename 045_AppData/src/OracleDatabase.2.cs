@@ -285,6 +285,9 @@ namespace App.Data
             ArgumentChecker.RequireArgument("objTypeIdTgt", objTypeIdTgt, true);
             ArgumentChecker.RequireArgument("attrDefId", attrDefId, true);
             RequireActiveTransaction();
+            ModelDbMappings.ParseIntOrNotify(objTypeIdSrc, ArgumentChecker.ObjTypeIdFormat);
+            ModelDbMappings.ParseIntOrNotify(objTypeIdTgt, ArgumentChecker.ObjTypeIdFormat);
+            ModelDbMappings.ParseIntOrNotify(attrDefId, ArgumentChecker.AttrDefIdPattern);
             // Runs before any statement of the move is built or executed.
             ExecutePreCommitAction(AccessMode.Default);
                         
