@@ -264,6 +264,8 @@ namespace App.Data
 
                 cmdTempBlob.ExecuteNonQuery();
                 OracleLob blob = (OracleLob)parTempBlob.Value;
+                try
+                {
 
                 // BeginBatch and EndBatch bracket the write so it is done as one batched LOB
                 // operation instead of separate open and close steps.
@@ -282,6 +284,12 @@ namespace App.Data
                 AddInputParameter(contentCommand, "p_blob", App.Data.OracleDatabase.BlobParam, blob);
                 
                 contentCommand.ExecuteNonQuery();
+                }
+                finally
+                {
+                    // The temporary LOB is released once the upsert has used it.
+                    blob.Dispose();
+                }
             }
             catch (IceNetRuntimeException)
             {
