@@ -46,7 +46,7 @@ namespace App.Data
             try
             {
                 string script =
-                    $"CREATE INDEX IX_t_xo_{args.objTypeId}_a_{args.attrDefId} ON t_xo_{args.objTypeId} (c_a_{args.attrDefId})\n\n";
+                    $"CREATE INDEX IX_t_xo_{args.objTypeId}_a_{args.attrDefId} ON t_xo_{args.objTypeId} (c_a_{args.attrDefId});\n\n";
                 // The statement is logged both before and after it is wrapped for execution.
                 LogSql(script);
                 script = BuildExecuteImmediateBlock(script);
