@@ -173,6 +173,7 @@ BEGIN
             string tableSuffix;
             ModelDbMappings.ParseDottedOrNotify(state.Id, new ModelDbMappings.NotFoundHandler(ArgumentChecker.OnNotFound), out localid, out tableSuffix);
 
+            OracleLob tempBlob = null;
             OracleConnection conn = CreateConnection();
             try
             {
@@ -232,7 +233,7 @@ END;");
                     // The output parameter carries the server-side temporary LOB. Writing inside
                     // BeginBatch/EndBatch fills it before it is bound as :p_blob in the second
                     // block.
-                    OracleLob tempBlob = (OracleLob)p_lob.Value;
+                    tempBlob = (OracleLob)p_lob.Value;
                     tempBlob.BeginBatch(OracleLobOpenMode.ReadWrite);
                     tempBlob.Write(aDbAttrBulk, 0, aDbAttrBulk.Length);
                     tempBlob.EndBatch();
@@ -286,6 +287,8 @@ END;");
             }
             finally
             {
+                if (tempBlob != null)
+                    tempBlob.Dispose();
                 ReleaseConnectionInternal(conn);
             }
         }
