@@ -186,11 +186,10 @@ namespace App.Data
 				// attempt to upgrade any database.
 				//
 				using (OracleCommand newCommand = new OracleCommand(
-					@"SELECT COUNT(*) FROM all_tables WHERE table_name = 'T_VERSION'", newConnection))
+					@"SELECT COUNT(*) FROM user_tables WHERE table_name = 'T_VERSION'", newConnection))
 				{
-					// all_tables lists the tables of every schema the user can see, so a T_VERSION
-					// owned by another schema also counts. Unquoted names are stored in upper
-					// case, hence 'T_VERSION'.
+					// user_tables lists only the tables of the connecting user's own schema. Unquoted
+					// names are stored in upper case, hence 'T_VERSION'.
 					decimal count = (decimal)newCommand.ExecuteScalar();
 					isIceNetDatabase = count > 0;
 				}
