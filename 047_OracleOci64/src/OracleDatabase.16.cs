@@ -188,6 +188,8 @@ public partial class OracleDatabase : IDatabase, RaltaDor.IceNet.Core.Database.Q
     var record = PartyGetDetailsOrThrow(id);
     if (PartyNameRules.IsBuiltInParty(record.Name) && name != record.Name)
       ArgumentValidator.ThrowHere(null, $"Cannot modify built-in party [{record.Name}]");
+    if (name != record.Name && !PartyNameRules.IsValidName(name))
+      ArgumentValidator.ThrowHere(null, $"Update party: [{name}] is not a valid party name.");
 
     var conn = GetConnection();
     try
