@@ -542,6 +542,8 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 
 		ArgumentValidator.CheckValue("itemId", itemId, true);
 
+		ExecutePreCommitAction(ToggleState.On);
+
 		int lItemId = -1;
 		if (itemType == AuthorizedItemType.Object)
 		{
