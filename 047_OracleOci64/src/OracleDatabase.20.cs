@@ -219,9 +219,10 @@ public partial class OracleDatabase
                 sPolicyClass.Id =
                     ((int)pId.Value).ToString(CultureInfo.InvariantCulture);
                 sPolicyClass.Name = (string)pName.Value;
-                // The display name is cast without a null check, so the procedure is expected to
-                // return a value whenever the name is present.
-                sPolicyClass.DisplayName = (string)pDispName.Value;
+                // A null display name comes back as an empty string, as in the list method.
+                sPolicyClass.DisplayName =
+                    Convert.IsDBNull(pDispName.Value) ? "" :
+                        (string)pDispName.Value;
                 sPolicyClass.Description =
                     Convert.IsDBNull(pDescr.Value) ? "" :
                         (string)pDescr.Value;
