@@ -77,7 +77,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
         StringBuilder lSb = new StringBuilder();
         // Produces <s><v>a</v><v>b</v></s>. XmlWriter escapes the element text, so values
         // containing '<' or '&' survive. A null element is written as an empty <v/>.
-        using (XmlWriter lWriter = XmlWriter.Create(lSb))
+        using (XmlWriter lWriter = XmlWriter.Create(lSb, new XmlWriterSettings { OmitXmlDeclaration = true }))
         {
             lWriter.WriteStartElement("s");
             foreach (string s in pParameters)
@@ -451,7 +451,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
                     "DELETE\nFROM t_xo_" + s + "\nWHERE c_id IN" +
                     "\n  ( SELECT oi.c_id" +
                     "\n    FROM t_objinst oi" +
-                    "\n    WHERE oi.c_objtypeid = :objtypeid );\n";
+                    "\n    WHERE oi.c_objtypeid = :objtypeid )\n";
 
                 LogSql(lDelObjInfo);
                 OracleCommand lSqlCommand = CreateCommand2(lConn);
@@ -475,7 +475,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
                     "\nWHERE c_objfromid IN" +
                     "\n  ( SELECT  oi.c_id" +
                     "\n    FROM t_objinst oi " +
-                    "\n    WHERE oi.c_objtypeid = :objtypeid );\n";
+                    "\n    WHERE oi.c_objtypeid = :objtypeid )\n";
 
                 LogSql(lDelRelFrom);
                 OracleCommand lSqlCommand = CreateCommand2(lConn);
@@ -496,7 +496,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
                     "\nWHERE c_objtoid IN" +
                     "\n  ( SELECT oi.c_id" +
                     "\n    FROM t_objinst oi" +
-                    "\n    WHERE oi.c_objtypeid = :objtypeid );\n";
+                    "\n    WHERE oi.c_objtypeid = :objtypeid )\n";
 
                 LogSql(lDelRelTo);
                 OracleCommand lSqlCommand = CreateCommand2(lConn);
