@@ -159,7 +159,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
             AddInputParameter2(cmd, "p_descr", DescriptionParam, description);
             AddInputParameter2(cmd, "p_is_abstract", FlagParamType, (isAbstract ? 1 : 0));
             AddInputParameter2(cmd, "p_is_bulk", FlagParamType, (isBulk ? 1 : 0));
-            AddInputParameter2(cmd, "p_packid", IdParam, packId);
+            AddInputParameter2(cmd, "p_packid", IdParam, intPackId);
             AddInputParameter2(cmd, "p_is_extended", FlagParamType, (isExtended ? 1 : 0));
             OracleParameter _p_id = AddOutputParameter2(cmd, "p_id", IdParam);
 
@@ -534,7 +534,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
                 int intDelPrRelToId = DbConversions.ParseIdOrThrow(delPrRelTo, ArgumentValidator.IsRelTypeId);
                 OracleCommand cmd = CreateProcedureCommand(oraConn, "spdm_procs.up_spdm_inherit_delete_prrels");
                 AddInputParameter2(cmd, "p_objtypeid", IdParam, intObjTypeId);
-                AddInputParameter2(cmd, "p_reltypeid", IdParam, delPrRelTo);
+                AddInputParameter2(cmd, "p_reltypeid", IdParam, intDelPrRelToId);
                 AddInputParameter2(cmd, "p_direction", DirectionParam, DbConversions.FormatDirection(Model.Direction.To));
                 cmd.ExecuteNonQuery();
             }
