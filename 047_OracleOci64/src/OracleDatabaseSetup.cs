@@ -134,10 +134,10 @@ public sealed class OracleDatabaseSetup : IDatabaseSetup
 
             using (var cmd = lDbConnection.CreateCommand())
             {
-                // all_tables also lists tables from other schemas visible to the user, so a
-                // T_VERSION table owned by another schema also counts here. COUNT(*) never errors
+                // user_tables lists only tables owned by the connected schema, so a T_VERSION
+                // table owned by another schema does not count here. COUNT(*) never errors
                 // when no tables exist; it just yields 0.
-                cmd.CommandText = "SELECT COUNT(*) FROM all_tables WHERE table_name = 'T_VERSION'";
+                cmd.CommandText = "SELECT COUNT(*) FROM user_tables WHERE table_name = 'T_VERSION'";
                 decimal val = (decimal)cmd.ExecuteScalar();
                 isIceNetDatabase = (val > decimal.Zero);
             }
