@@ -162,6 +162,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 
 			ArgumentValidator.CheckString("id", id, true);
 			ArgumentValidator.CheckString("attrDefId", attrDefId, true);
+			CheckSqlIdentifier(attrDefId);
 
 			attrValue = null;
 			isAttrValueAssigned = false;
@@ -467,6 +468,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 				out itemTypeId										// ItemTypeId, out
 			);
 
+			foreach (RelAttrValueRecord attrValue in aAttrValues)
+			{
+				CheckSqlIdentifier(attrValue.AttrDefId);
+			}
+
 			// An empty array is a no-op, because an UPDATE with an empty SET list would be invalid
 			// SQL. In that case the existence check is also skipped, so a missing relationship is
 			// not reported.
@@ -582,6 +588,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 
 			ArgumentValidator.CheckString("id", id, true);
 			ArgumentValidator.CheckNotNull("aAttrValues", aAttrValues);
+			foreach (RelAttrValueRecord attrValue in aAttrValues)
+			{
+				CheckSqlIdentifier(attrValue.AttrDefId);
+			}
 
 			EnsureTransactionActive();
 
