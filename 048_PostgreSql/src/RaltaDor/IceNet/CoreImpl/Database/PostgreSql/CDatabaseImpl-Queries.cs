@@ -751,19 +751,19 @@ public partial class CDatabase : IDatabase, ICommandFactory
                               "    @objfromid,\n" +
                               "    @objtoid,\n");
             if (posFrom < 0) {
-                // With a negative posFrom the position is computed in the database as the current
-                // highest c_posfrom among rows pointing to the same target object, or 0 when there
-                // are none. For example, existing positions 1, 2 and 5 give 5, so the new row
-                // shares the highest position rather than taking the next one. The @posfrom
+                // With a negative posFrom the position is computed in the database as one more than
+                // the current highest c_posfrom among rows pointing to the same target object, or 0
+                // when there are none. For example, existing positions 1, 2 and 5 give 6, so the new
+                // row takes the next position. The @posfrom
                 // parameter is still added but is not referenced in this case.
-                strBuilder.Append($"    ( SELECT COALESCE(MAX(ri.c_posfrom), 0) FROM t_xr_{relTypeId} ri WHERE ri.c_objtoid = @objtoid ),\n");
+                strBuilder.Append($"    ( SELECT COALESCE(MAX(ri.c_posfrom) + 1, 0) FROM t_xr_{relTypeId} ri WHERE ri.c_objtoid = @objtoid ),\n");
             } else {
                 strBuilder.Append(            "    @posfrom,\n");
             }
             if (posTo < 0) {
                 // With a negative posTo the position is computed in the same way over rows issued
                 // by the same source object, using c_posto; the @posto parameter is then unused.
-                strBuilder.Append($"    ( SELECT COALESCE(MAX(ri.c_posto), 0) FROM t_xr_{relTypeId} ri WHERE ri.c_objfromid = @objfromid ),\n");
+                strBuilder.Append($"    ( SELECT COALESCE(MAX(ri.c_posto) + 1, 0) FROM t_xr_{relTypeId} ri WHERE ri.c_objfromid = @objfromid ),\n");
             } else {
                 strBuilder.Append(            "    @posto,\n");
             }
