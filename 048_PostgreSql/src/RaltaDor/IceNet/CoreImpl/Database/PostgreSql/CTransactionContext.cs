@@ -209,11 +209,12 @@ public sealed class CTransactionContext: CRemotableObject, ITransactionContext, 
 
     //  Commit database transaction
 
+        IsolationLevel lIsolationLevel = mNpgsqlTransaction.IsolationLevel;
         mNpgsqlTransaction.Commit();
 
     //  Start a new transaction (re-use existing IsolationLevel)
 
-        mNpgsqlTransaction = mNpgsqlConnection.BeginTransaction();
+        mNpgsqlTransaction = mNpgsqlConnection.BeginTransaction(lIsolationLevel);
     }
 
     /// <summary>
