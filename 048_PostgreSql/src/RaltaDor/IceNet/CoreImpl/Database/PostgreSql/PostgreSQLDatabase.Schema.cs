@@ -277,8 +277,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
             // --------------------------
             qwqhki.cwiber("relTypeId", relTypeId);
             qwqhki.cwiber("objTypeId", objTypeId);
-            // The array is only checked as optional text, but the loop below reads its length
-            // directly.
+            // The array is only checked as optional text, and the loop below skips a null array.
             qwqhki.cwibeq("aObjTypesDelete", aObjTypesDelete);
 
             // --------------------------
@@ -303,7 +302,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                 // ------------------------
                 // remove the definitions for the object types
                 // ------------------------
-                for (int i = 0; i < aObjTypesDelete.Length; i++)
+                for (int i = 0; aObjTypesDelete != null && i < aObjTypesDelete.Length; i++)
                 {
                     string strObjTypid = aObjTypesDelete[i];
 
@@ -410,11 +409,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                         sRelType.Name = reader.GetString(1);
                         sRelType.DisplayName = reader.GetString(2);
 
-                        // The descriptions are read with GetString, which throws on a database
-                        // null.
-                        sRelType.Description = reader.GetString(3);
-                        sRelType.DescriptionFrom = reader.GetString(4);
-                        sRelType.DescriptionTo = reader.GetString(5);
+                        // Database nulls in the descriptions become empty strings.
+                        sRelType.Description = reader.IsDBNull(3) ? "" : reader.GetString(3);
+                        sRelType.DescriptionFrom = reader.IsDBNull(4) ? "" : reader.GetString(4);
+                        sRelType.DescriptionTo = reader.IsDBNull(5) ? "" : reader.GetString(5);
 
                         // TrimEnd with a null array strips trailing whitespace before mapping. For
                         // example, a padded value "x   " maps the same as "x".
@@ -541,11 +539,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                     sRelType.Name = (string)pName.Value;
                     sRelType.DisplayName = (string)pDispName.Value;
 
-                    // These description outputs are cast directly, so a database null here would
-                    // fail the cast.
-                    sRelType.Description = (string)pDescription.Value;
-                    sRelType.DescriptionFrom = (string)pDescrFrom.Value;
-                    sRelType.DescriptionTo = (string)pDescrTo.Value;
+                    // Database nulls in the descriptions become empty strings.
+                    sRelType.Description = Convert.IsDBNull(pDescription.Value) ? "" : (string)pDescription.Value;
+                    sRelType.DescriptionFrom = Convert.IsDBNull(pDescrFrom.Value) ? "" : (string)pDescrFrom.Value;
+                    sRelType.DescriptionTo = Convert.IsDBNull(pDescrTo.Value) ? "" : (string)pDescrTo.Value;
 
                     // Cardinality outputs are trimmed of trailing whitespace before mapping, the
                     // same as in the list reader.
