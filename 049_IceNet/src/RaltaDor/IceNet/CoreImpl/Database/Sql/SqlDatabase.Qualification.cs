@@ -417,11 +417,11 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
 
          int cItemId = -1;
 
-         // Only folders carry policies in this check; every other item type is rejected as API
+         // Only objects carry policies in this check; every other item type is rejected as API
          // misuse.
-         if ( itemType == AuthorizedItemType.Folder )
+         if ( itemType == AuthorizedItemType.Object )
          {
-            cItemId = itemId.ConvertTo_DbInteger ( RaiseFolderNotFound );
+            cItemId = itemId.ConvertTo_DbInteger ( RaiseObjectNotFound );
          }
          else
          {
