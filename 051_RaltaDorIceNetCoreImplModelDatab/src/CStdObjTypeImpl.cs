@@ -729,11 +729,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         // RemoveSupertype re-links a type to the root when it loses its last supertype, so
         // root-provided types and relation types must not be prepared for deletion.
         IObjType v = AnyRepository.RootObjType;
-        // The edge to skip is passed as (pSuper, this). At the top call pItem is this, so the
+        // The edge to skip is passed as (this, pSuper). At the top call pItem is this, so the
         // skipped link is this object type's own link to pSuper. Subtypes reached deeper down
         // reach pSuper through this, so that path is cut for them as well.
-        _RemoveSupertype_Rec(pItem, sub_new, rt_new, rtin_new, pSuper, this);
-        _RemoveSupertype_Rec(v, sub_new, rt_new, rtin_new, pSuper, this);
+        _RemoveSupertype_Rec(pItem, sub_new, rt_new, rtin_new, this, pSuper);
+        _RemoveSupertype_Rec(v, sub_new, rt_new, rtin_new, this, pSuper);
 
         List<IObjType> sub_del = new List<IObjType>();
         List<IRelType> rt_del = new List<IRelType>();
@@ -805,10 +805,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
           UniqueSet<IObjType> sub = new UniqueSet<IObjType>();
           UniqueSet<IRelType> outp = new UniqueSet<IRelType>();
           UniqueSet<IRelType> inp = new UniqueSet<IRelType>();
-          // Passing (pSupertype, this) with this as the start walks the hierarchy as if the edge
+          // Passing (this, pSupertype) with this as the start walks the hierarchy as if the edge
           // to pSupertype were already gone. The walk thus shows whether the type would still
           // derive from Core.Annotation after the removal.
-          _RemoveSupertype_Rec(this, sub, outp, inp, pSupertype, this);
+          _RemoveSupertype_Rec(this, sub, outp, inp, this, pSupertype);
           // When the type would stop being an annotation type, existing instances or annotations
           // of it block the removal. The object query asks for at most one row, since only whether
           // one exists matters.
