@@ -193,9 +193,9 @@ public class aqdjry :
             {
                 SetIndexed(value: false);
             }
-            // The extended data move is needed when either side is extended. Both flags are passed
+            // The extended data move is needed for Standard storage when either side is extended. Both flags are passed
             // so the call can create or drop storage as needed.
-            if (morsdp.yempfq || ((IDatabaseRepository)rrapfl).IsExtended(pObjType))
+            if (_storageType == AttrStorageType.Standard && (morsdp.yempfq || ((IDatabaseRepository)rrapfl).IsExtended(pObjType)))
             {
                 morsdp.yempfr.ObjTypeMoveAttrDef_Xpm(morsdp.Id, pObjType.Id, _id, morsdq.ValueType, morsdp.yempfq, ((IDatabaseRepository)rrapfl).IsExtended(pObjType));
             }
