@@ -730,8 +730,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			wftpci.CheckMatchingRepository(pChildFolder);
 			try
 			{
-				// Checks the index against the cached child list, which may not be loaded yet;
+				// Loads the child list first, then checks the index against it;
 				// with three loaded children the valid range is 0 to 2.
+				((IFolder)this).GetChildFolders();
 				if (index < 0 || index > m_childFolders.Count - 1)
 					qwqhkm.gpnwcs(null, m_id, 0, m_childFolders.Count - 1);
 				// Works on a copy, so the cached order only changes through SetChildFolderIndices
