@@ -178,22 +178,24 @@ public class NumberRange : MarshalByRefObject, INumberRange {
       if (maxValue >= 0 && minValue > maxValue)
         ModelErrors.ThrowInvalidNumberRange(null, rangeName);
 
-      long curr = currentValue;
+      lock (valueLock) {
+        long curr = currentValue;
 
-      if (curr < minValue)
-        ModelErrors.ThrowInvalidNumberRange(null, rangeName);
+        if (curr < minValue)
+          ModelErrors.ThrowInvalidNumberRange(null, rangeName);
 
-      // The check runs before the counter moves, so an exhausted request leaves the counter
-      // unchanged.
-      if (maxValue >= 0 && curr + blockSize - 1 > maxValue)
-        ModelErrors.ThrowNumberRangeExhausted(null, rangeName);
+        // The check runs before the counter moves, so an exhausted request leaves the counter
+        // unchanged.
+        if (maxValue >= 0 && curr + blockSize - 1 > maxValue)
+          ModelErrors.ThrowNumberRangeExhausted(null, rangeName);
 
-      result = currentValue;
+        result = currentValue;
 
-      currentValue += blockSize;
+        currentValue += blockSize;
 
-      if (maxValue >= 0 && result + blockSize - 1 > maxValue)
-        ModelErrors.ThrowNumberRangeExhausted(null, rangeName);
+        if (maxValue >= 0 && result + blockSize - 1 > maxValue)
+          ModelErrors.ThrowNumberRangeExhausted(null, rangeName);
+      }
     } catch (IceNetRuntimeException) {
       throw;
     } catch (Exception exc) {
@@ -225,6 +227,7 @@ public class NumberRange : MarshalByRefObject, INumberRange {
   private long minValue;
   private long maxValue;
   private long currentValue;
+  private readonly object valueLock = new object();
 
   private bool isActive;
 
