@@ -430,7 +430,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
             ModelErrors.ThrowWrongNumberOfAttrDef( null, ObjectName, aAttrDefs.Length, AttrDefs.Count );
         }
         foreach ( IAttrDef attr in aAttrDefs ) {
-            if ( !AttrDefs.Contains( (AttributeDefinition)attr ) ) {
+            if ( !AttrDefs.Contains( (AttributeDefinition)attr ) || Array.IndexOf( aAttrDefs, attr ) != Array.LastIndexOf( aAttrDefs, attr ) ) {
                 ModelErrors.ThrowWrongAttrDef( null, ObjectName, attr.ObjType.Name, attr.Name );
             }
         }
