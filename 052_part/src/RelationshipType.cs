@@ -146,7 +146,9 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
         // type where it was.
         OwningRepository.Dependencies.VerifyRelTypeMove(this, pPackage);
 
+        OwningPackage.RelTypes.Remove(this);
         OwningPackage = (Package)pPackage;
+        OwningPackage.RelTypes.Add(this);
     }
 
     public void Destroy()
