@@ -324,6 +324,10 @@ public class CInProcFile : ObjectDecorator, IFile, IContentStorage, IFileAdmin, 
             crtVersion = WriteContentVersion(false, crtVersion.Description, crtVersion.FileName, crtVersion.ContentSize + aContent.Length, "", null);
             System.IO.File.Copy(sourceFileName, getFileNameForVersion(crtVersion.Version));
         }
+        else
+        {
+            crtVersion = WriteContentVersion(false, crtVersion.Description, crtVersion.FileName, GetContentSize(crtVersion.Version) + aContent.Length, "", crtVersion.ContentUuid);
+        }
 
         using (FileStream stream = new FileStream(getFileNameForVersion(crtVersion.Version), FileMode.Append))
         {
