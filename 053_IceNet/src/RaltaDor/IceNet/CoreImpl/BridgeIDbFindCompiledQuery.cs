@@ -146,6 +146,8 @@ namespace RaltaDor.IceNet.CoreImpl
                                 // A null ObjectIds field becomes an empty string; other null
                                 // fields stay null in the row.
                                 values [f] = ""; // empty list (not known yet)
+                            } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjID && objTypeConfig.NumberOfIdFields > 1) {
+                                i += objTypeConfig.NumberOfIdFields - 1;
                             }
                         }
                         // Moves past the last column used by this field; the id loop above has
@@ -214,6 +216,8 @@ namespace RaltaDor.IceNet.CoreImpl
                             } else {
                                 ExceptionHelper.ThrowDatabaseError4701 (null, schema.Name, "SqlBridgeFindCompiledQuery.Execute: result field [Name=" + schema.Fields [f].Name + "] type mismatch");
                             }
+                        } else if (schema.Fields [f].FieldType == SqlBridgeFindFieldType.ObjID && objTypeConfig.NumberOfIdFields > 1) {
+                            i += objTypeConfig.NumberOfIdFields - 1;
                         }
                         i++;
                     } // for
