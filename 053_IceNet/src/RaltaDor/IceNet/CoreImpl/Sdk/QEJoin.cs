@@ -454,6 +454,10 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                     // Field using additional steps; find the corresponding subpath.
                     int pix = f.PathRefIndex;
                     int six = f.StepRefIndex;
+                    if (six == Spec.Paths[pix].Steps.Count - 1) {
+                        pix = 0;
+                        six = Spec.Paths[0].Steps.Count - 1;
+                    }
                     int jn = -1;
                     JoinSubpath subpath = null;
                     for (int jix = 0; jix < StepInfos[pix][six].Subpaths.Count; jix++) {
@@ -678,7 +682,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                         sb.AppendLine ("INNER JOIN t_objtype ~ot_" + ps + " ON " + rboid + ".c_objtypeid = ~ot_" + ps + ".c_id");
                     }
                     if (info.InnerRelType) {
-                        sb.AppendLine ("INNER JOIN t_reltype ~rt_" + ps + " ON ~r_" + ps + ".c_reltypeid = ~rt_" + ps + ".c_id");
+                        sb.AppendLine ("INNER JOIN t_reltype ~rt_" + ps + " ON " + (Database.IsExtended (dtype) ? dtype.Id : "~r_" + ps + ".c_reltypeid") + " = ~rt_" + ps + ".c_id");
                     }
                     if (info.InnerFolder) {
                         sb.AppendLine ("INNER JOIN t_folder ~f_" + ps + " ON " + rboid + ".c_folderid = ~f_" + ps + ".c_id");
@@ -852,7 +856,8 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                         sb.AppendLine ("LEFT OUTER JOIN t_objtype ~ot_" + ps + " ON " + rboid + ".c_objtypeid = ~ot_" + ps + ".c_id");
                     }
                     if (info.OuterRelType) {
-                        sb.AppendLine ("LEFT OUTER JOIN t_reltype ~rt_" + ps + " ON ~r_" + ps + ".c_reltypeid = ~rt_" + ps + ".c_id");
+                        IRelType steptype = Database.GetRelTypeByName (step.RelTypeName);
+                        sb.AppendLine ("LEFT OUTER JOIN t_reltype ~rt_" + ps + " ON " + (Database.IsExtended (steptype) ? steptype.Id : "~r_" + ps + ".c_reltypeid") + " = ~rt_" + ps + ".c_id");
                     }
                     if (info.OuterFolder) {
                         sb.AppendLine ("LEFT OUTER JOIN t_folder ~f_" + ps + " ON " + rboid + ".c_folderid = ~f_" + ps + ".c_id");
@@ -1237,20 +1242,23 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                             } else {
                                 // Constraint using additional steps; find the corresponding subpath.
                                 int jn = -1;
+                                bool spIsRoot = six == Spec.Paths[pix].Steps.Count - 1;
+                                int spix = spIsRoot ? 0 : pix;
+                                int ssix = spIsRoot ? Spec.Paths[0].Steps.Count - 1 : six;
                                 JoinSubpath pProperSubpath = null;
-                                for (int i = 0; i < StepInfos[pix][six].Subpaths.Count; i++) {
-                                    if ((object) c == StepInfos[pix][six].Subpaths[i].Constraint) {
+                                for (int i = 0; i < StepInfos[spix][ssix].Subpaths.Count; i++) {
+                                    if ((object) c == StepInfos[spix][ssix].Subpaths[i].Constraint) {
                                         jn = i;
-                                        pProperSubpath = StepInfos[pix][six].Subpaths[jn];
+                                        pProperSubpath = StepInfos[spix][ssix].Subpaths[jn];
                                     }
                                 }
                                 // Switch to proper subpath, if this subpath is identical with another subpath.
                                 if (pProperSubpath.IsIdentical) {
                                     jn = pProperSubpath.SharedIndex;
-                                    pProperSubpath = StepInfos[pix][six].Subpaths[jn];
+                                    pProperSubpath = StepInfos[spix][ssix].Subpaths[jn];
                                 }
 
-                                string stpStr = pix + "_" + six + "_" + jn + "_" + (c.AddSteps.Count - 1);
+                                string stpStr = spix + "_" + ssix + "_" + jn + "_" + (c.AddSteps.Count - 1);
 
                                 if (c.ItemType == JoinItemType.Object) {
                                     switch (c.FieldType) {
@@ -1583,7 +1591,8 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                         first = false;
                     }
                     for (int ix = 0; ix < outputSortPriFields.Count; ix++) {
-                        obc += ((first) ? "" : ", ") + "~fd_" + outputSortPriFields[ix].Key + " " +
+                        obc += ((first) ? "" : ", ") + "~fd_" + outputSortPriFields[ix].Key +
+                            (outputSortPriFields[ix].Value.FieldType == JoinFieldType.Object ? "_0" : "") + " " +
                             QueryImplUtils.GetSqlSortOrder (Database.Database.DatabaseFamily, Spec.Name, outputSortPriFields[ix].Value.SortOrder);
                         first = false;
                     }
