@@ -129,9 +129,9 @@ internal static class QueryImplUtils
             }
             else
             {
-                // Unlike the other failure paths, this result is not thrown, so tableType stays ""
-                // and the DECLARE is emitted without a type.
-                qwqhkm.gpnvze(null, "BuildArrayParamPrologSql error: Invalid ParameterType/IsCaseSensitive combination.");
+                // As on the other failure paths, this result is thrown, so no DECLARE is emitted
+                // without a type.
+                throw qwqhkm.gpnvze(null, "BuildArrayParamPrologSql error: Invalid ParameterType/IsCaseSensitive combination.");
             }
             // The table variable name is "@t_set_" plus the parameter name, and rows are copied
             // from the column c_value of the table-valued parameter of the same name.
