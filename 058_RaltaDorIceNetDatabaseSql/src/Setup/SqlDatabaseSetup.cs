@@ -24,9 +24,10 @@ namespace RaltaDor.IceNet.Database.Sql.Setup
         /// <version>8.5.0</version>
         public SqlDatabaseSetup(SqlDatabaseSetupMode mode, string connectionString)
         {
-            // This constructor leaves m_pInitialSettings null, so InitialSettings returns null
+            // The wrapper shares the inner sizing object, so InitialSettings is also available
             // when the object is built from a connection string.
             m_pSetup = new IceNet.CoreImpl.Database.Sql.Setup.SqlDatabaseSetup(ConvertSetupMode(mode), connectionString);
+            m_pInitialSettings = new SqlDatabaseInitialSettings(m_pSetup.InitialDatabaseSizes);
 
             m_pSetup.DisplayMessage += OnDisplayMessage;
             m_pSetup.TimeForApplicationEvents += OnTimeForApplicationEvents;
