@@ -41,7 +41,7 @@ namespace RaltaDor.IceNet.Domain.Cad.Geometry
         // clockwise gives -1.
         for (int i = 0, j = this.Count - 1; i < this.Count; j = i++) 
         {
-          Area+= this[i].X * this[j].Y - this[j].X * this[i].Y;
+          Area+= this[j].X * this[i].Y - this[i].X * this[j].Y;
         }
         // Signed result: negative for clockwise order, 0 for an empty polygon.
         return 0.5 * Area;
