@@ -400,11 +400,9 @@ namespace RaltaDor.IceNet.Domain.Cad.Geometry
         {
             // choose large primes to avoid hashing collisions 
             int hash = HASH_PRIME; // prime number 
-            // Builds ((17*127 + hX)*127 + hY)*127 + hZ from the components' own double hashes. Int
-            // overflow wraps in an unchecked context.
-            hash = HASH_MULTIPLIER * hash + (X).GetHashCode(); 
-            hash = HASH_MULTIPLIER * hash + (Y).GetHashCode(); 
-            hash = HASH_MULTIPLIER * hash + (Z).GetHashCode(); 
+            // Equals and == accept components within EPSILON, a relation that is not transitive, so
+            // equal vertices can only share a hash if it ignores the component values.
+            hash = HASH_MULTIPLIER * hash; 
             return hash;
         }
 
@@ -658,8 +656,8 @@ namespace RaltaDor.IceNet.Domain.Cad.Geometry
         {
             //choose large primes to avoid hashing collisions 
             int hash = HASH_PRIME; // prime number 
-            hash = HASH_MULTIPLIER * hash + (X).GetHashCode(); 
-            hash = HASH_MULTIPLIER * hash + (Y).GetHashCode(); 
+            // The tolerant Equals is not transitive, so the hash ignores the component values.
+            hash = HASH_MULTIPLIER * hash; 
             return hash;
 	    }
 
