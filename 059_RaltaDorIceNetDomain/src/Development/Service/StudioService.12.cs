@@ -566,6 +566,7 @@ public partial class StudioService
 
                      byte[] aContent = new byte[eFile.GetContentSize()];
                      long loadingPos = 0;
+                     importStream.Position = loadingPos;
                      int binSize = 0;
 
                      while (loadingPos < importStream.Length)
@@ -609,6 +610,10 @@ public partial class StudioService
             initUuidsOfExtendedXml(isKeysIncluded);
 
             // Import XML-Document
+            if (importStream != null)
+            {
+               importStream.Position = 0;
+            }
             importer.Import(importStream);
 
             // Update content of files
@@ -679,7 +684,10 @@ public partial class StudioService
             eXmlWriter.WriteElementString("FileName", eFile.FileName);
             eXmlWriter.WriteElementString("FileSize", eFile.GetContentSize().ToString());
             eXmlWriter.WriteElementString("ContentType", eFile.Extension);
-            eXmlWriter.WriteElementString("Length", ((IContentStorage)eFile).Content.Length.ToString());
+            if (((IContentStorage)eFile).Content != null)
+            {
+               eXmlWriter.WriteElementString("Length", ((IContentStorage)eFile).Content.Length.ToString());
+            }
             eXmlWriter.WriteElementString("Locked", eFile.IsLocked ? "True" : "False");
             eXmlWriter.WriteElementString("CheckedOutPerson", eFile.IsLocked ? Repository.GetUserByName(eFile.LockedBy).Id : "");
             eXmlWriter.WriteElementString("ContentUuid", eFile.ContentUuid);
