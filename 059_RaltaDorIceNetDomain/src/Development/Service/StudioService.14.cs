@@ -515,7 +515,7 @@ public partial class StudioService : IceNetService
   {
     // Each pass imports only the models whose dependency packages already exist. A model is
     // removed from the collection once imported, and the passes repeat until the collection is
-    // empty. A model imported in one pass can therefore satisfy the dependencies of a model in a
+    // empty or a pass imports nothing. A model imported in one pass can therefore satisfy the dependencies of a model in a
     // later pass.
     do
     {
@@ -575,6 +575,8 @@ public partial class StudioService : IceNetService
       // Removal happens after the foreach, because changing the collection while enumerating it
       // would throw.
       foreach (var node in doRemove) xmlModelCollection.Remove((XmlElement)node);
+      if (doRemove.Count == 0)
+        break;
     } while (xmlModelCollection.Count != 0);
   }
 
@@ -639,7 +641,7 @@ public partial class StudioService : IceNetService
           string md5Hash = null;
           if (md5Hashes.TryGetValue(uuId, out md5Hash))
           {
-            file.ConnectContent(true, fileContentInfo.Description, fileContentInfo.FileName, md5Hash);
+            file.ConnectContent(true, fileContentInfo.Description, fileContentInfo.FileName, uuId);
           }
         }
       }
