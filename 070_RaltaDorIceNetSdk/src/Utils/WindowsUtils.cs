@@ -5,6 +5,7 @@ using System.Security.Principal;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Text;
+using Microsoft.Win32.SafeHandles;
 
 namespace RaltaDor.IceNet.Sdk.Utils
 {
@@ -159,12 +160,17 @@ namespace RaltaDor.IceNet.Sdk.Utils
             StringBuilder sb = new StringBuilder(10);
 
             // Sharing read, write and delete lets this open a file that other processes already
-            // hold open.
-            using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read | FileShare.Write | FileShare.Delete))
+            // hold open; backup semantics let it open a directory as well.
+            using (SafeFileHandle fh = CreateFile(path, 0x80 /* FILE_READ_ATTRIBUTES */, 0x07 /* FILE_SHARE_ALL */, IntPtr.Zero, 3 /* OPEN_EXISTING */, 0x02000000 /* FILE_FLAG_BACKUP_SEMANTICS */, IntPtr.Zero))
             {
-                // The raw handle is only used inside the using block, while the stream still keeps
-                // it alive.
-                IntPtr handle = fs.SafeFileHandle.DangerousGetHandle();
+                if (fh.IsInvalid)
+                {
+                    throw new Win32Exception(Marshal.GetLastWin32Error());
+                }
+
+                // The raw handle is only used inside the using block, while fh still keeps it
+                // alive.
+                IntPtr handle = fh.DangerousGetHandle();
 
                 uint len = GetFinalPathNameByHandle(handle, sb, (uint)sb.Capacity, 0);
                 if (len == 0)
@@ -204,5 +210,8 @@ namespace RaltaDor.IceNet.Sdk.Utils
                                                             uint cchFilePath,
                                                             uint dwFlags
                                                            );
+
+        [DllImport("Kernel32.dll", CharSet = CharSet.Auto, SetLastError = true)]
+        private static extern SafeFileHandle CreateFile(string lpFileName, uint dwDesiredAccess, uint dwShareMode, IntPtr lpSecurityAttributes, uint dwCreationDisposition, uint dwFlagsAndAttributes, IntPtr hTemplateFile);
     }
 }
