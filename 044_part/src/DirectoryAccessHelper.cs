@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Text;
+using Microsoft.Win32.SafeHandles;
 
 #pragma warning disable
 
@@ -12,6 +13,9 @@ public static class DirectoryAccessHelper
 {
     [DllImport("Kernel32.dll", SetLastError = true, CharSet = CharSet.Auto)]
     static extern uint GetFinalPathNameByHandle(IntPtr hFile, [MarshalAs(UnmanagedType.LPTStr)] StringBuilder lpszFilePath, uint cchFilePath, uint dwFlags);
+
+    [DllImport("Kernel32.dll", SetLastError = true, CharSet = CharSet.Auto)]
+    static extern SafeFileHandle CreateFile(string lpFileName, uint dwDesiredAccess, uint dwShareMode, IntPtr lpSecurityAttributes, uint dwCreationDisposition, uint dwFlagsAndAttributes, IntPtr hTemplateFile);
 
     /// <summary>
     /// Maps the major and minor version to the enum. Any other pair, or a platform other than
@@ -219,14 +223,17 @@ public static class DirectoryAccessHelper
 
     /// <summary>
     /// Opens the path with sharing for read, write and delete, so the lookup does not block other
-    /// users of the file.
+    /// users of the file; backup semantics let it open a directory as well.
     /// </summary>
     public static string GetFinalPathName(string path)
     {
         StringBuilder builder = new StringBuilder(10);
-        using (var fileHandle = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
+        // FILE_READ_ATTRIBUTES, read/write/delete sharing, OPEN_EXISTING, FILE_FLAG_BACKUP_SEMANTICS
+        using (SafeFileHandle fileHandle = CreateFile(path, 0x80, 0x07, IntPtr.Zero, 3, 0x02000000, IntPtr.Zero))
         {
-            IntPtr filehandle = fileHandle.SafeFileHandle.DangerousGetHandle();
+            if (fileHandle.IsInvalid)
+                throw new Win32Exception(Marshal.GetLastWin32Error());
+            IntPtr filehandle = fileHandle.DangerousGetHandle();
 
             // A return value larger than the capacity is the required length, not a failure, so
             // the call is repeated once with a larger buffer.
