@@ -85,8 +85,8 @@ namespace RaltaDor.IceNet.Tools.Installer
 					{
 						// DPAPI with LocalMachine scope: the blob can only be unprotected on the
 						// machine that created it, which is why the error below names the
-						// same-computer rule. The result is decoded as ASCII.
-						sConnectionString = System.Text.Encoding.ASCII.GetString(ProtectedData.Unprotect(Convert.FromBase64String(encryptedConnectionString), null, DataProtectionScope.LocalMachine));
+						// same-computer rule. The result is decoded as UTF-8, as iceprotect encodes it.
+						sConnectionString = System.Text.Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(encryptedConnectionString), null, DataProtectionScope.LocalMachine));
 					}
 					catch (Exception ex)
 					{
