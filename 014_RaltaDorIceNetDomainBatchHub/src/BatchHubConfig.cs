@@ -302,12 +302,12 @@ namespace RaltaDor.IceNet.Domain.BatchHub
 
 		/// <summary>
 		/// Input is Base64 of DPAPI data protected under the LocalMachine scope, so it only
-		/// decrypts on a machine that can unprotect it. The result is read as ASCII, so non-ASCII
-		/// characters would not round-trip.
+		/// decrypts on a machine that can unprotect it. The result is read as UTF-8, as iceprotect
+		/// encodes it.
 		/// </summary>
 		internal static string Decrypt(string encryptedString)
 		{
-			return System.Text.Encoding.ASCII.GetString(System.Security.Cryptography.ProtectedData.Unprotect(System.Convert.FromBase64String(encryptedString), null, System.Security.Cryptography.DataProtectionScope.LocalMachine));
+			return System.Text.Encoding.UTF8.GetString(System.Security.Cryptography.ProtectedData.Unprotect(System.Convert.FromBase64String(encryptedString), null, System.Security.Cryptography.DataProtectionScope.LocalMachine));
 		}
 
 	}
