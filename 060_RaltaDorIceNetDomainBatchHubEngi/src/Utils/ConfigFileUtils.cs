@@ -72,7 +72,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Utils
 				// other machines cannot. The config file therefore has to be rewritten after it is
 				// copied to a new host.
 				connectionString = Convert.ToBase64String(ProtectedData.Protect(
-					Encoding.ASCII.GetBytes(connectionString), null,
+					Encoding.UTF8.GetBytes(connectionString), null,
 					DataProtectionScope.LocalMachine
 				));			
 			}
@@ -176,7 +176,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Utils
 			// than the cipher text.
 			if (encrypted) {
 				connectionString = Convert.ToBase64String(ProtectedData.Protect(
-					Encoding.ASCII.GetBytes(connectionString), null,
+					Encoding.UTF8.GetBytes(connectionString), null,
 					DataProtectionScope.LocalMachine
 				));
 			}
