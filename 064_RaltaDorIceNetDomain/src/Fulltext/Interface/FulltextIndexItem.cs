@@ -203,10 +203,10 @@ namespace RaltaDor.IceNet.Domain.FullText.Interface
                                     {
                                         if (xrObjectSubtree.IsStartElement("Description"))
                                             retval.ObjectDescription = xrObjectSubtree.ReadElementString();
+                                        while (xrObjectSubtree.IsStartElement("AuthorizedUser"))
+                                            retval.AuthorizedUsers.Add(xrObjectSubtree.ReadElementString());
                                         if (xrObjectSubtree.IsStartElement("AdditionalText"))
                                             retval.AdditionalText = xrObjectSubtree.ReadElementString();
-                                        if (xrObjectSubtree.IsStartElement("AuthorizedUser"))
-                                            retval.AuthorizedUsers.Add(xrObjectSubtree.ReadElementString());
                                     }
                                 }
                             }
