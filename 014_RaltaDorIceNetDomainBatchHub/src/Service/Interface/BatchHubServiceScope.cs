@@ -38,10 +38,11 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Service.Interface
 		internal static IBatchHubServiceImpl s_pInstance;
 		/// <summary>
 		/// Depth of nested AccessService scopes; only the transition from zero begins access and
-		/// the return to zero ends it.
+		/// the return to zero ends it. Updated under s_scopeLock, as requests run on several threads.
 		/// </summary>
 		internal static int s_accessCounter;
 		internal static IDisposable s_pCurrentClientScope;
+		static readonly object s_scopeLock = new object();
 
 		/// <summary>
 		/// Begins an extended access operation.  Access to the service is guaranteed to be
@@ -85,6 +86,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Service.Interface
 
 		internal static void BeginScope()
 		{
+			lock (BatchHubService.s_scopeLock)
+			{
 			if (BatchHubService.s_accessCounter == 0)
 			{
 				// Only the outermost scope opens access; nested scopes reuse it. Calling Instance
@@ -92,18 +95,22 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Service.Interface
 				BatchHubService.s_pCurrentClientScope = ((IBatchHubServiceImpl)BatchHubService.Instance).BeginAccess();
 			}
 			BatchHubService.s_accessCounter++;
+			}
 		}
 
 		internal static void EndScope()
 		{
 			// Disposing more scopes than were begun drives the counter below zero, and access is
 			// then never closed again.
+			lock (BatchHubService.s_scopeLock)
+			{
 			BatchHubService.s_accessCounter--;
 			if (BatchHubService.s_accessCounter == 0
 				&& BatchHubService.s_pCurrentClientScope != null)
 			{
 				BatchHubService.s_pCurrentClientScope.Dispose();
 				BatchHubService.s_pCurrentClientScope = null;
+			}
 			}
 		}
 
