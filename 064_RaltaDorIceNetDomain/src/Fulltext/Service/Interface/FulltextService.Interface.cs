@@ -7,6 +7,8 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Service.Interface {
         
         internal static System.IDisposable s_pCurrentClientScope = null;
         
+        static readonly object s_scopeLock = new object();
+        
         public static FulltextServiceScope AccessService() {
             BeginScope();
             return new FulltextServiceScope();
@@ -29,12 +31,15 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Service.Interface {
         internal static void BeginScope() {
             // Only the outermost scope opens client access: going from 0 to 1 calls BeginAccess,
             // going from 1 to 2 does not.
+            lock (s_scopeLock) {
             if ((s_accessCounter == 0))
                 s_pCurrentClientScope = ((IFulltextServiceImpl)(Instance)).BeginAccess();
             s_accessCounter = (s_accessCounter + 1);
+            }
         }
         
         internal static void EndScope() {
+            lock (s_scopeLock) {
             s_accessCounter = (s_accessCounter - 1);
             // The client scope is disposed only when the last nested scope ends, so each
             // AccessService call needs exactly one EndScope.
@@ -42,6 +47,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Service.Interface {
                         && (s_pCurrentClientScope != null))) {
                 s_pCurrentClientScope.Dispose();
                 s_pCurrentClientScope = null;
+            }
             }
         }
         
