@@ -115,5 +115,14 @@ namespace BatchProcessing.Tests
             Assert.AreEqual(JobResultStatus.Processing, queue.ReceiveResult(jobId, true, out result));
             Assert.IsNull(result);
         }
+
+        [Test]
+        public void DeletingAWaitingJobReportsSuccess()
+        {
+            var queue = new ClientQueue<ReportRequest, ReportAnswer>("Reports");
+            string jobId = queue.SubmitJob(JobPriority.Low, "order-9", "tester", DateTime.UtcNow, "Yearly report", new ReportRequest { Title = "2024" });
+
+            Assert.IsTrue(queue.DeleteJob(jobId, JobStatus.Waiting));
+        }
     }
 }
