@@ -161,8 +161,17 @@ namespace MoreTools.Tests
         [Test]
         public void Mistakes_AreReportedNotThrown()
         {
-            // icenotify: a user that does not exist
-            Assert.AreEqual(0, Run(IceNotify, out string o, "message", "dump", "/u:nosuchuser", "/nologo"), "icenotify's Main ends with 0");
+            // icenotify: a user that does not exist; its Main is void, so the command's exit code is the process's
+            string o;
+            try
+            {
+                Run(IceNotify, out o, "message", "dump", "/u:nosuchuser", "/nologo");
+                Assert.AreNotEqual(0, Environment.ExitCode, "icenotify's exit code reports the failure");
+            }
+            finally
+            {
+                Environment.ExitCode = 0;
+            }
             StringAssert.IsMatch("ICE-4321: .*nosuchuser", o);
             // icebob: a config file that is not there
             Assert.AreEqual(-1, Run(IceBob, out o, "build", "/f:" + Path.Combine(Dir, "nosuch.xml")));
