@@ -251,11 +251,11 @@ namespace RaltaDor.IceNet.Web.Service.TicketBased
 
         /// <summary>
         /// Always reissues the ticket for the full timeout, whatever the old ticket's remaining
-        /// lifetime.
+        /// lifetime; an expired old ticket is rejected.
         /// </summary>
         protected string UpdateAuthTicket(string authTicket)
         {
-            AuthenticationInfo authInfo = DecryptTicket(authTicket);
+            AuthenticationInfo authInfo = AuthenticateUser(authTicket);
             return CreateTicket(
                 authInfo.Name,
                 DateTime.UtcNow.AddMinutes(
