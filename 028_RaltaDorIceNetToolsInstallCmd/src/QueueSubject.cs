@@ -156,16 +156,13 @@ namespace RaltaDor.IceNet.Tools.InstallCmd
                     Console.WriteLine("    --> Setting permissions...");
 
                     // Each listed user gets full control. With no users given, full control goes
-                    // to everyone and to the web application account instead.
+                    // to the web application account instead; everyone keeps the queue's default rights.
                     if (Arguments.Users != null && Arguments.Users.Length > 0)
                     {
                         Array.ForEach(Arguments.Users, (user => SetPermissions(mq, user)));
                     }
                     else
                     {
-                        // Everyone:
-                        SetPermissions(mq, WindowsUtils.GetAccount(System.Security.Principal.WellKnownSidType.WorldSid));
-
                         // WebApp-------------
                         SetPermissions(mq, WebServerUtils.GetWebApplicationAccount());
                     }
@@ -191,9 +188,6 @@ namespace RaltaDor.IceNet.Tools.InstallCmd
                     }
                     else
                     {
-                        // Everyone:
-                        SetPermissions(mq, WindowsUtils.GetAccount(System.Security.Principal.WellKnownSidType.WorldSid));
-
                         // WebApp-------------
                         SetPermissions(mq, WebServerUtils.GetWebApplicationAccount());
                     }
