@@ -140,7 +140,7 @@ namespace Tools.Tests
             string usesType = repository.GetRelTypeByName("Test.Uses").Id;
             foreach (string name in new[] { "Wheel", "Axle" })
             {
-                Assert.AreEqual(folderId, Run(IceAdm, out o, "object", "create", "/s:tooltest", "/fid:" + folderId, "/otid:" + partType, "/n:" + name), o);
+                Assert.AreEqual(0, Run(IceAdm, out o, "object", "create", "/s:tooltest", "/fid:" + folderId, "/otid:" + partType, "/n:" + name), o);
             }
             Assert.AreEqual(0, Run(IceAdm, out o, "folder", "listobjects", "/s:tooltest", "/fid:" + folderId), o);
             StringAssert.Contains("2 object(s).", o);
