@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using NUnit.Framework;
 using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Domain.Analytics.DataWarehouse.ExtensionMethods;
 using RaltaDor.IceNet.Domain.Notification.BusinessObjects;
 using RaltaDor.IceNet.Domain.UserManagement;
 using static MoreTools.Tests.MoreToolsSetup;
@@ -126,6 +127,16 @@ namespace MoreTools.Tests
             {
                 TestLicense.DataWarehouse = false;
             }
+        }
+
+        [Test]
+        public void IceDw_ObjectsPage_HasAColumnForEachItemOfItsRows()
+        {
+            Repository.ExecuteTransaction(() => Repository.GetObjTypeByName("Core.File").Create<RaltaDor.IceNet.Core.Model.File.IFile>(Repository.GetRootFolder(), "page.txt", ""));
+            RaltaDor.IceNet.Domain.Analytics.DataWarehouse.Config.ChunkSizeFind = 100;
+            var table = RepositoryExtension.GetObjects(Repository, Repository.GetObjTypeByName("Core.File").Id, 0, 100);
+            Assert.IsNotEmpty(table.Rows);
+            Assert.AreEqual(table.Rows[0].Items.Length, table.Columns.Count);
         }
 
         [Test]
