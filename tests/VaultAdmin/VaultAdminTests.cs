@@ -193,6 +193,18 @@ namespace VaultAdmin.Tests
         }
 
         [Test]
+        public void Tidy_WithoutForceAndMoveRoot_ReportsAnUnreferencedFileAndLeavesIt()
+        {
+            string stray = Guid.NewGuid().ToString("N");
+            Directory.CreateDirectory(Path.GetDirectoryName(StoredPath(vaultDir, stray)));
+            File.WriteAllText(StoredPath(vaultDir, stray), "left for the dry run");
+
+            Assert.AreEqual(0, Run(out string o, "tidy", "/s:vaulttest", "/v:IceVault", "/r:" + vaultDir), o);
+            StringAssert.Contains(stray + " -- Unreferenced file", o);
+            Assert.IsTrue(File.Exists(StoredPath(vaultDir, stray)));
+        }
+
+        [Test]
         public void Sync_PullsAContentMissingAtADistributedLocation()
         {
             // a second vault server whose vault replicates from the first one
@@ -250,6 +262,15 @@ namespace VaultAdmin.Tests
             Run(out o, "readcontentpart", "/v:CryptoVault", "/url:" + server.Url + "/cryptovault", "/key:" + key, "/uuid:" + uuid, "/ck:" + hexKey, "/fn:" + part, "/of:8", "/sz:4");
             StringAssert.Contains("transferred 4 bytes", o);
             Assert.AreEqual("mode", File.ReadAllText(part));
+        }
+
+        [Test]
+        public void Mistake_AVaultServerCommandThatFailsEndsWithANonZeroExitCode()
+        {
+            // a content the vault server does not hold
+            string uuid = Guid.NewGuid().ToString("N");
+            Assert.AreNotEqual(0, Run(out string o, "getcontentsize", "/v:IceVault", "/url:" + server.Url + "/icevault", "/key:" + key, "/uuid:" + uuid));
+            StringAssert.Contains("VaultProtocolException", o);
         }
 
         [Test]
