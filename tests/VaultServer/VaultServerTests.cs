@@ -123,6 +123,29 @@ namespace RaltaDor.IceNet.Test.VaultServer
                 Assert.That(() => File.Exists(StoredFile(second, "plain", id)), Is.True.After(5000, 100));
             }
         }
+
+        [Test]
+        public void ReplicatedReadThatTheClientAbortsStoresNoTruncatedFile()
+        {
+            string id = Guid.NewGuid().ToString();
+            const int size = 64 * 1024 * 1024;
+            string source = StoredFile(m_server, "plain", id);
+            Directory.CreateDirectory(Path.GetDirectoryName(source));
+            File.WriteAllBytes(source, new byte[size]);
+            using (var second = new VaultServerProcess("<vaults><vault name='plain' basePath='plain' publicKeyFile='public.xml'><distribution location='second'><replicationSource baseUrl='" + m_server.Url + "/icevault'/></distribution></vault></vaults>"))
+            {
+                string url = second.CommandUrl("/icevault", "read", "plain", id, VaultServerProcess.Ticket("plain", id, "r", Hash.Sha256));
+                using (var response = VaultServerProcess.Http.GetAsync(url, HttpCompletionOption.ResponseHeadersRead).GetAwaiter().GetResult())
+                {
+                    Assert.AreEqual("true", response.Headers.GetValues("ice_repl").Single());
+                    response.Content.ReadAsStreamAsync().GetAwaiter().GetResult().Read(new byte[1024], 0, 1024);
+                }
+                // the client has gone; the server ends the copy and moves or deletes its work file
+                string stored = StoredFile(second, "plain", id);
+                Assert.That(() => Directory.GetFiles(Path.GetDirectoryName(stored), "*.rep").Length, Is.Zero.After(20000, 100));
+                Assert.IsFalse(File.Exists(stored) && new FileInfo(stored).Length != size, "a truncated copy is stored");
+            }
+        }
     }
 }
 #endif
