@@ -42,6 +42,12 @@ namespace BatchHub.Tests
         }
 
         [Test]
+        public void SettingPropertiesOfAnUnknownJobReportsTheServiceError()
+        {
+            StringAssert.Contains("Service call failed", Run(-1, "job", "setprops", "/id:999999", "/prop:Name=lost"));
+        }
+
+        [Test]
         public void AnAttachmentIsStoredInTheVaultAndReadBack()
         {
             string id = JobId(Run(0, "job", "create", "/q:Test.Facade", "/d:with attachment", "/ds"));
