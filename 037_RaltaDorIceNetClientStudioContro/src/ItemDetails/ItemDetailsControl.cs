@@ -176,10 +176,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails
                             return false;
                         }
                         string imageId = GetImageId(objectTypeInfo.Name, true);
-                        // GetImageIndex returns -1 when the image can't be loaded; indexing the
-                        // image list with it then throws, which is reported through the generic
-                        // error box.
-                        m_pTitleImage = CImageHelper.ImageList.Images[GetImageIndex(imageId)];
+                        // GetImageIndex returns -1 when the image can't be loaded; the title then
+                        // shows no image.
+                        int typeImageIndex = GetImageIndex(imageId);
+                        m_pTitleImage = typeImageIndex >= 0 ? CImageHelper.ImageList.Images[typeImageIndex] : null;
                         Title = objectTypeInfo.DisplayName;
                         break;
 
@@ -302,7 +302,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails
 
                         // The object's image is looked up by its object type name, fetching it
                         // from the service and caching it when it isn't already known.
-                        m_pTitleImage = CImageHelper.ImageList.Images[GetImageIndex(objectInfo.ObjTypeName)];
+                        int objImageIndex = GetImageIndex(objectInfo.ObjTypeName);
+                        m_pTitleImage = objImageIndex >= 0 ? CImageHelper.ImageList.Images[objImageIndex] : null;
                         Title = objectInfo.Name;
                         break;
 
