@@ -70,12 +70,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.ObjectType
                 {
                     return false;
                 }
-                // Clearing is skipped when no supertypes came back, so the tree then keeps its
-                // earlier nodes.
-                if (superTypeInfos.Length > 0)
-                {
-                    m_pTreeSuperTypes.ClearNodes();
-                }
+                m_pTreeSuperTypes.ClearNodes();
                 if (!m_pTreeSuperTypes.DisplayObjectTypes(superTypeInfos))
                 {
                     return false;
