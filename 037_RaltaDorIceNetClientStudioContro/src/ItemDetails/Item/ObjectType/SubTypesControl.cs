@@ -73,12 +73,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.ObjectType
                 {
                     return false;
                 }
-                // Old nodes are cleared only when the server returned subtypes. An empty array
-                // leaves the previous tree in place.
-                if (subTypeInfos.Length > 0)
-                {
-                    m_pTreeSubTypes.ClearNodes();
-                }
+                m_pTreeSubTypes.ClearNodes();
                 if (!m_pTreeSubTypes.DisplayObjectTypes(subTypeInfos))
                 {
                     return false;
