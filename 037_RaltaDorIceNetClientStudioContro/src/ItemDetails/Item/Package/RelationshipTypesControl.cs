@@ -51,11 +51,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Package
                     return false;
                 }
 
-                // Existing nodes are kept when the package has no relationship types.
-                if (relTypes.Length > 0)
-                {
-                    m_pTreeRelationshipTypes.ClearNodes();
-                }
+                m_pTreeRelationshipTypes.ClearNodes();
 
                 if (!m_pTreeRelationshipTypes.DisplayRelationshipTypes(relTypes))
                 {
