@@ -47,9 +47,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.AttributeType
         if(!Service.AttrTypeGetWhereUsedList(ItemId, out aDefinitions, out aRelDefinitions))
           return false;
 
-        // With an empty result the existing nodes are not cleared.
-        if(aRelDefinitions.Length > 0)
-          m_pTreeRelationshipAttributeDefinitions.ClearNodes();
+        m_pTreeRelationshipAttributeDefinitions.ClearNodes();
 
         if(!m_pTreeRelationshipAttributeDefinitions.DisplayRelationshipAttributeDefinitions(aRelDefinitions))
           return false;
