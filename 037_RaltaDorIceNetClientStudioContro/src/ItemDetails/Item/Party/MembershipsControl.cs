@@ -104,12 +104,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Party
                     return false;
                 }
 
-                // Are there any parties?
-                if (parties.Length != 0)
-                {
-                    // Clear the tree nodes
-                    this.m_pTreeMemberships.ClearNodes();
-                }
+                // Clear the tree nodes
+                this.m_pTreeMemberships.ClearNodes();
 
                 // Attempt to display the parties
                 if (this.m_pTreeMemberships.DisplayParties(
