@@ -133,12 +133,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Party
                         return false;
                     }
 
-                    // Are there any parties?
-                    if (parties.Length != 0)
-                    {
-                        // Clear the tree nodes
-                        this.m_pTreeMembers.ClearNodes();
-                    }
+                    // Clear the tree nodes
+                    this.m_pTreeMembers.ClearNodes();
 
                     // Attempt to display the parties
                     if (this.m_pTreeMembers.DisplayParties(
