@@ -95,6 +95,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Policy
 
         private void Tree_DoubleClick(object sender, TreeNodeEventArgs e)
         {            
+            if (e.Node.Tag == null) return;
             ObjectInfo sInfo = (ObjectInfo)e.Node.Tag;
             this.ShowObjectDetails(sInfo);
         }
