@@ -194,15 +194,23 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item
                 return;
             
             var matches = m_pTreeList.Selection;
-            foreach (DevExpress.XtraTreeList.Nodes.TreeListNode node in matches)
+            try
             {
-                // The placeholder row has no Tag and is skipped. Each selected policy needs its
-                // own service call, and the list is refreshed once after all of them.
-                if (node.Tag != null)
+                foreach (DevExpress.XtraTreeList.Nodes.TreeListNode node in matches)
                 {
-                    PolicyInfo pi = (PolicyInfo)node.Tag;
-                    Service.PolicyRemoveObject(pi.Id, ItemId);
+                    // The placeholder row has no Tag and is skipped. Each selected policy needs its
+                    // own service call, and the list is refreshed once after all of them, also
+                    // after a failed call.
+                    if (node.Tag != null)
+                    {
+                        PolicyInfo pi = (PolicyInfo)node.Tag;
+                        Service.PolicyRemoveObject(pi.Id, ItemId);
+                    }
                 }
+            }
+            catch (Exception exc)
+            {
+                MessageBox.Show(exc.Message, CL10nHelper.L10n("General.Error"));
             }
             UpdateContent();
         }
