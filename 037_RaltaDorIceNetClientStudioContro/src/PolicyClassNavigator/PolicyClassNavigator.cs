@@ -318,7 +318,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.PolicyClassNavigator
 				PolicyClassInfo[] aPolicyClasses;
 				Service.PolicyClassGetList(out aPolicyClasses);
 				// Clearing before AddRange keeps the list the same length and order as the nodes
-				// appended below, which Delete_Click's index lookup relies on.
+				// appended below.
 				aPolicyClassList.Clear();
 				aPolicyClassList.AddRange(aPolicyClasses);
 				int iIndex = CImageHelper.GetIndex("System-PolicyClass");
@@ -381,8 +381,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.PolicyClassNavigator
 
 		#region private void Delete_Click(object sender, System.EventArgs e)
 		/// <summary>
-		/// Looks up the class by the focused node's position, so aPolicyClassList must hold exactly
-		/// one entry per top-level node in the same order.
+		/// Takes the class from the focused node's Tag.
 		/// </summary>
 		private void Delete_Click(object sender, EventArgs e)
 		{
@@ -398,8 +397,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.PolicyClassNavigator
 				// get the selected item informations
 				TreeListNode pPolicyClassNode = m_pTree.FocusedNode ;
 				int iPos = m_pTree.Nodes.IndexOf(pPolicyClassNode);
-				// Example: the third node has index 2 and maps to aPolicyClassList[2].
-				PolicyClassInfo sPolicyClassInfo = aPolicyClassList[iPos];
+				// Reads the entry from the node's Tag, so the display order of the rows does not
+				// matter.
+				PolicyClassInfo sPolicyClassInfo = (PolicyClassInfo)pPolicyClassNode.Tag;
 
 				// Column 0 is the Name column, used here only for the confirmation text.
 				string sPolicyClassName = (string) m_pTree.FocusedNode[0];
