@@ -21,9 +21,8 @@ using ItemType = RaltaDor.IceNet.Client.Studio.UI.ItemType;
 namespace RaltaDor.IceNet.Client.Studio.Controls.PolicyNavigator
 {
     /// <summary>
-    /// Shows the server's policies as a flat list of root nodes. aPolicyList must stay in the same
-    /// order as m_pTree.Nodes, because Delete_Click finds a policy by the focused node's index
-    /// rather than by its Tag.
+    /// Shows the server's policies as a flat list of root nodes. Delete_Click finds a policy by the
+    /// focused node's Tag.
     /// </summary>
     public class PolicyNavigator : BaseControl, IPolicyNavigator
     {
@@ -244,9 +243,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.PolicyNavigator
                 TreeListNode pTreeListNode = m_pTree.FocusedNode;
                 int i = m_pTree.Nodes.IndexOf(pTreeListNode);
 
-                // Relies on aPolicyList matching the node order. With nodes A, B, C, focusing C
-                // gives i = 2, which must be C's PolicyInfo.
-                PolicyInfo pPolicyInfo = aPolicyList[i];
+                // Reads the entry from the node's Tag, so the display order of the rows does not
+                // matter.
+                PolicyInfo pPolicyInfo = (PolicyInfo)pTreeListNode.Tag;
 
                 // Cell 0 is the Name value, because AppendNode fills cells in the order the
                 // columns were added (Name, Description, class), not in VisibleIndex order.
