@@ -218,10 +218,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.NumberRangeNavigator
                 {
                     TreeListNode pTreeListNode = m_pTree.FocusedNode;
                     int position = m_pTree.Nodes.IndexOf(pTreeListNode);
-                    // The position is only valid because the list and the root nodes are kept
-                    // aligned. A node that is not at root level gives -1, and the indexer then
-                    // throws into the generic handler.
-                    NumberRangeInfo info = aRangeList[position];
+                    // Reads the entry from the node's Tag, so the display order of the rows does
+                    // not matter.
+                    NumberRangeInfo info = (NumberRangeInfo)pTreeListNode.Tag;
                    
                     // retrieve the name
                     string sName = (string)m_pTree.FocusedNode[0];
