@@ -18,9 +18,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.SystemAuthorizationNavigator
 		#region Member Variables
 
 		/// <summary>
-		/// Holds the profiles in the same order as the tree's top-level nodes. Delete_Click looks a
-		/// profile up here by its node's position, so every change to the tree must be matched here
-		/// at the same index.
+		/// Holds the profiles in the same order as the tree's top-level nodes. Delete_Click takes a
+		/// profile from its node's Tag.
 		/// </summary>
 		private List<WebProxy.SysAuthItemInfo> aAuthList = new List<WebProxy.SysAuthItemInfo>();
 		private ToolStripButton m_tbbtnDelete;
@@ -295,9 +294,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.SystemAuthorizationNavigator
 				{
 					DevExpress.XtraTreeList.Nodes.TreeListNode pNode=m_pTree.FocusedNode;
 					int iPos=m_pTree.Nodes.IndexOf(pNode);
-					// This lookup is right only while aAuthList and m_pTree.Nodes are in the same
-					// order. For example, the third row maps to aAuthList[2].
-					WebProxy.SysAuthItemInfo pSysAuthInfo=aAuthList[iPos];
+					// Reads the entry from the node's Tag, so the display order of the rows does
+					// not matter.
+					WebProxy.SysAuthItemInfo pSysAuthInfo=(WebProxy.SysAuthItemInfo)pNode.Tag;
 					// Column 0 holds the profile name, shown in the confirmation text.
 					string sName=(string)m_pTree.FocusedNode[0];
 					if (MessageBox.Show(this, string.Format(L10n("InfoPopup.DeleteProfile"), sName), L10n("InfoPopup.ConfirmDelete"), MessageBoxButtons.OKCancel, MessageBoxIcon.Question)==DialogResult.OK)
