@@ -1141,6 +1141,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// <returns> List of users </returns>
         public static List<IUser> GetAllUsers( ITeam pTeam )
         {
+            return GetAllUsers( pTeam, new HashSet<string>() );
+        }
+
+        // Each nested team is walked once, so teams that contain each other end the recursion.
+        private static List<IUser> GetAllUsers( ITeam pTeam, HashSet<string> tVisitedTeamIds )
+        {
             List<IUser> tParties = new List<IUser>();
 
             foreach ( IParty tParty in pTeam.GetMembers() )
@@ -1149,9 +1155,9 @@ namespace RaltaDor.IceNet.Sdk.Utils
                 {
                     tParties.Add( (IUser)tParty );
                 }
-                else
+                else if ( tVisitedTeamIds.Add( tParty.Id ) )
                 {
-                    tParties.AddRange( GetAllUsers( (ITeam)tParty ) );
+                    tParties.AddRange( GetAllUsers( (ITeam)tParty, tVisitedTeamIds ) );
                 }
             }
 
@@ -1165,15 +1171,21 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// <returns> List of parties </returns>
         public static List<IParty> GetAllMembers( ITeam pTeam )
         {
+            return GetAllMembers( pTeam, new HashSet<string>() );
+        }
+
+        // Each nested team is walked once, so teams that contain each other end the recursion.
+        private static List<IParty> GetAllMembers( ITeam pTeam, HashSet<string> tVisitedTeamIds )
+        {
             List<IParty> tParties = new List<IParty>();
 
             foreach ( IParty tParty in pTeam.GetMembers() )
             {
                 tParties.Add( tParty );
 
-                if ( tParty is ITeam )
+                if ( tParty is ITeam && tVisitedTeamIds.Add( tParty.Id ) )
                 {
-                    tParties.AddRange( GetAllMembers( (ITeam)tParty ) );
+                    tParties.AddRange( GetAllMembers( (ITeam)tParty, tVisitedTeamIds ) );
                 }
             }
 
@@ -1187,15 +1199,21 @@ namespace RaltaDor.IceNet.Sdk.Utils
         /// <returns> List of teams </returns>
         public static List<IParty> GetAllMemberships( IParty pParty )
         {
+            return GetAllMemberships( pParty, new HashSet<string>() );
+        }
+
+        // Each team is walked once, so teams that contain each other end the recursion.
+        private static List<IParty> GetAllMemberships( IParty pParty, HashSet<string> tVisitedTeamIds )
+        {
             List<IParty> tParties = new List<IParty>();
 
             foreach ( ITeam tTeam in pParty.GetMemberships() )
             {
                 tParties.Add( tTeam );
 
-                if ( tTeam is ITeam )
+                if ( tTeam is ITeam && tVisitedTeamIds.Add( tTeam.Id ) )
                 {
-                    tParties.AddRange( GetAllMemberships( tTeam ) );
+                    tParties.AddRange( GetAllMemberships( tTeam, tVisitedTeamIds ) );
                 }
             }
 
