@@ -468,8 +468,9 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     {
                         // Reached only when neither side gained or lost a value, so both lists
                         // hold the same set. A difference at any position then means only the
-                        // order changed, and the order still has to be regenerated.
-                        if (cstrEnumValues[wbeseEnumValue] != xnlIncomingEnumValues[wbeseEnumValue].InnerText)
+                        // order changed, and the order still has to be regenerated. A position beyond the stored
+                        // list, left by duplicate incoming values, counts as a difference.
+                        if (wbeseEnumValue >= cstrEnumValues.Length || cstrEnumValues[wbeseEnumValue] != xnlIncomingEnumValues[wbeseEnumValue].InnerText)
                         {
                             changedAnyway = true;
                             break;
