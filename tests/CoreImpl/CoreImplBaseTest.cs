@@ -65,4 +65,40 @@ public class CoreImplBaseTest
         Assert.IsTrue(SecurityUtils.VerifyPassword("s3cret", hash, salt));
         Assert.IsFalse(SecurityUtils.VerifyPassword("S3cret", hash, salt));
     }
+
+    [Test]
+    public void VPacEmbeddedAfterOtherBytesReadsBackAsWritten()
+    {
+        byte[] content = System.Text.Encoding.UTF8.GetBytes("vault item content");
+        var packed = new MemoryStream();
+        packed.Write(new byte[] { 1, 2, 3, 4, 5, 6, 7 }, 0, 7);
+        using (var writer = new VPacWriter(packed))
+        {
+            writer.WriteHeader(1);
+            writer.WriteItemInfo("item.txt", content);
+            writer.WriteItem("item.txt", content);
+            writer.EndWrite();
+        }
+        var input = new MemoryStream(packed.ToArray());
+        input.Position = 7;
+        var extracted = new MemoryStream();
+        new VPacReader(input).Extract("item.txt", extracted);
+        CollectionAssert.AreEqual(content, extracted.ToArray());
+    }
+
+    [Test]
+    public void PermissionAfterVaultContentVersionIsRead()
+    {
+        string xml = "<Data><Object Id='1' Name='A' Type='T' FolderId='F'>"
+            + "<ContentVersion Version='1' FileName='a.txt' FileUuid='u1' VaultName='V'/>"
+            + "<Permission Party='Everyone' Score='3'/></Object></Data>";
+        var xmlReader = System.Xml.XmlReader.Create(new StringReader(xml));
+        xmlReader.MoveToContent();
+        var items = new XmlDataReader(xmlReader).GetEnumerator();
+        Assert.IsTrue(items.MoveNext());
+        var obj = (RaltaDor.IceNet.Core.Xml.ObjectInfo)items.Current;
+        Assert.AreEqual(1, obj.FileContent.Count);
+        Assert.IsNotNull(obj.Permissions, "the permission after the content version was skipped");
+        Assert.AreEqual("Everyone", obj.Permissions[0].PartyName);
+    }
 }
