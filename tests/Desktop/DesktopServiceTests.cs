@@ -57,5 +57,17 @@ namespace Desktop.Tests
             Assert.IsTrue(service.SearchObjects(folderId, query, 100, out ObjectInfo[] found));
             CollectionAssert.AreEquivalent(new[] { "V-1", "V-2" }, found.Select(o => o.Name).ToArray());
         }
+
+        [Test]
+        public void ANumberRangeUpdateReportsSuccess()
+        {
+            IDataService service = new CDesktopServiceImpl(false, null);
+            Assert.IsTrue(service.NumberRangeCreate("Test.Orders", "Orders", "", 1, 1000, out string id));
+            Assert.IsTrue(service.NumberRangeGetInfo(id, out NumberRangeInfo range));
+            range.MaxValue = 5000;
+            Assert.IsTrue(service.NumberRangeUpdate(range), "a successful update was reported as failed");
+            Assert.IsTrue(service.NumberRangeGetInfo(id, out NumberRangeInfo stored));
+            Assert.AreEqual(5000, stored.MaxValue);
+        }
     }
 }
