@@ -69,5 +69,30 @@ namespace Desktop.Tests
             Assert.IsTrue(service.NumberRangeGetInfo(id, out NumberRangeInfo stored));
             Assert.AreEqual(5000, stored.MaxValue);
         }
+
+        [Test]
+        public void AnEditedSessionFileOfTheSameSizeIsSavedInTheProject()
+        {
+            string project = Path.Combine(Path.GetTempPath(), "desktop-test-" + Guid.NewGuid().ToString("N") + ".iceproj");
+            IDataService service = new CDesktopServiceImpl(false, null);
+            Assert.IsTrue(service.ObjTypeGetInfoByName("Core.File", out ObjectTypeInfo fileType));
+            Assert.IsTrue(service.FolderCreate(service.RootFolderId, "Docs", "", out string folderId));
+            Assert.IsTrue(service.ObjectCreate(folderId, "D-1", fileType.Id, "", out ObjectInfo doc));
+            Assert.IsTrue(service.FileWrite(doc.Id, "", "StandardVault", "note.txt", System.Text.Encoding.ASCII.GetBytes("first"), true, null, out ContentVersionInfo version));
+            ((CDesktopServiceImpl)service).FileSaveAs(project);
+
+            var reopened = new CDesktopServiceImpl(false, null);
+            reopened.FileOpen(project);
+            Assert.IsTrue(((IDataService)reopened).FileRead(doc.Id, true, 0, new MemoryStream(), null));
+            // The user edits the extracted copy in the session vault; the size stays the same.
+            File.WriteAllBytes(Path.Combine(reopened.SessionVaultDirectory, version.Uuid + ".txt"), System.Text.Encoding.ASCII.GetBytes("third"));
+            reopened.FileSave();
+
+            var again = new CDesktopServiceImpl(false, null);
+            again.FileOpen(project);
+            var content = new MemoryStream();
+            Assert.IsTrue(((IDataService)again).FileRead(doc.Id, true, 0, content, null));
+            Assert.AreEqual("third", System.Text.Encoding.ASCII.GetString(content.ToArray()));
+        }
     }
 }
