@@ -84,5 +84,15 @@ namespace InProc.Tests
             string annotationTypeId = repo.GetObjTypeByName("Core.Annotation").Id;
             Assert.AreEqual(typeof(AnnotationImplFactory).FullName, methods[annotationTypeId][typeof(IAnnotation).FullName]);
         }
+
+        [Test]
+        public void ImportedPackageMayDependOnAPackageListedAfterIt()
+        {
+            var model = new System.Xml.XmlDocument();
+            model.LoadXml("<Model><Package Name='Test.A' DisplayName='A' Version='1.0'><Dependencies><Dependency PackageRef='Test.B'/></Dependencies></Package>"
+                + "<Package Name='Test.B' DisplayName='B' Version='1.0'/></Model>");
+            new RaltaDor.IceNet.CoreImpl.Base.XmlModelImporter(repo).ImportModel(model.DocumentElement);
+            Assert.AreEqual(new[] { repo.GetPackageByName("Test.B") }, repo.GetPackageByName("Test.A").GetDependencies());
+        }
     }
 }
