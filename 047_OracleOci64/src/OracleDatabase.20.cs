@@ -292,7 +292,9 @@ public partial class OracleDatabase
                 sPolicyClass.Id =
                     ((int)pId.Value).ToString(CultureInfo.InvariantCulture);
                 sPolicyClass.Name = (string)pName.Value;
-                sPolicyClass.DisplayName = (string)pDispName.Value;
+                sPolicyClass.DisplayName =
+                    Convert.IsDBNull(pDispName.Value) ? "" :
+                        (string)pDispName.Value;
                 sPolicyClass.Description =
                     Convert.IsDBNull(pDescr.Value) ? "" :
                         (string)pDescr.Value;
