@@ -30,7 +30,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Setup
       isUpgradeable = false;
 
       pCommand = pCommandFactory.CreateCommand(pConnection);
-      pCommand.CommandText = "SELECT COUNT(*) FROM all_tables WHERE table_name = 'T_VERSION'";
+      pCommand.CommandText = "SELECT COUNT(*) FROM user_tables WHERE table_name = 'T_VERSION'";
       // The Oracle provider returns COUNT(*) as a decimal, so a cast to int would fail here.
       if ((decimal)(pCommand.ExecuteScalar()) <= 0)
       {
