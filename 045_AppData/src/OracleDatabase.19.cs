@@ -515,6 +515,7 @@ namespace App.Data
 
             int idOracleId = ModelDbMappings.ParseIntOrNotify(id, new ModelDbMappings.NotFoundHandler(ArgumentChecker.OnInvalidId));
 
+            OracleLob tempBlob = null;
             OracleConnection connection = CreateConnection();
             try
             {
@@ -552,7 +553,7 @@ END;";
                     OracleParameter tempBlobParam = AddOutputParameter(command, "p_tempblob", BlobParam);
                     command.ExecuteNonQuery();
 
-                    OracleLob tempBlob = (OracleLob)tempBlobParam.Value;
+                    tempBlob = (OracleLob)tempBlobParam.Value;
 
                     // The batch keeps the object open for the whole write, so the data goes in as
                     // one operation instead of reopening the object for each chunk.
@@ -593,6 +594,8 @@ END;";
             }
             finally
             {
+                if (tempBlob != null)
+                    tempBlob.Dispose();
                 ReleaseConnectionInternal(connection);
             }
         }
