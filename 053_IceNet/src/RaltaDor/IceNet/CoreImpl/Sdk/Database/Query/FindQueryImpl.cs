@@ -1455,9 +1455,10 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query
                     for (Int32 i = 0; i < sortIndexes.Count; i++)
                     {
                         FindField sortField = _findQuery.Fields[sortIndexes[i]];
-                        // Sorting refers to the select alias ~fd_<index>. The text for the
+                        // Sorting refers to the select alias ~fd_<index> (~fd_<index>_0 for an Object field). The text for the
                         // direction depends on the database family.
-                        orderBy = orderBy + (i > 0 ? ", " : "") + "~fd_" + sortIndexes[i].ToString() + " " +
+                        orderBy = orderBy + (i > 0 ? ", " : "") + "~fd_" + sortIndexes[i].ToString() +
+                            (sortField.FieldType == FindFieldType.Object ? "_0" : "") + " " +
                             QueryImplUtils.GetSqlSortOrder(_repository.Database.DatabaseFamily, _findQuery.Name, sortField.SortOrder);
                     }
                     sb.AppendLine("ORDER BY " + orderBy);
