@@ -1179,14 +1179,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         this.GetAttrDefs(false);
 
         // The array must be an exact reordering of the type's own definitions: the same count, and
-        // every member present.
+        // every member present once.
         if (aAttrDefs.Length != mAttrDefs.Count)
         {
           PError.ObjTypeSetAttrDefIndices1(null, mName, aAttrDefs.Length, mAttrDefs.Count);
         }
         foreach (IAttrDef item in aAttrDefs)
         {
-          if (mAttrDefs.Contains(item) == false)
+          if (mAttrDefs.Contains(item) == false || Array.IndexOf(aAttrDefs, item) != Array.LastIndexOf(aAttrDefs, item))
           {
             PError.ObjTypeSetAttrDefIndex1(null, mName, item.ObjType.Name, item.Name);
           }
