@@ -650,15 +650,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 GetAttrDefs();
 
                 // The array must be a full permutation of the cached definitions, with the same
-                // length and every entry a member. A duplicate entry would leave one out yet still
-                // pass both checks.
+                // length and every entry a member once.
                 if (aAttrDefs.Length != mAttrDefs.Count)
                 {
                     ExceptionHelper.ThrowModelError2514(null, mName, aAttrDefs.Length, mAttrDefs.Count);
                 }
                 foreach (IRelAttrDef attrDef in aAttrDefs)
                 {
-                    if (!mAttrDefs.Contains(attrDef))
+                    if (!mAttrDefs.Contains(attrDef) || Array.IndexOf(aAttrDefs, attrDef) != Array.LastIndexOf(aAttrDefs, attrDef))
                     {
                         ExceptionHelper.ThrowModelError2515(null, mName, attrDef.RelType.Name, attrDef.Name);
                     }
