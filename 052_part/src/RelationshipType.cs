@@ -419,13 +419,13 @@ public class RelationshipType : MarshalByRefObject, IRelType, IAnnotationTarget,
         OwningRepository.EnsurePackageMutable(OwningPackage);
 
         // The new order must name exactly as many definitions as are currently held, and each one
-        // must already belong to this type.
+        // must already belong to this type and appear once.
         if (aAttrDefs.Length != AttrDefList.Count)
             ModelErrors.ThrowAttrDefCountMismatch(null, TypeName, aAttrDefs.Length, AttrDefList.Count);
 
         foreach (var attrDef in aAttrDefs)
         {
-            if (!AttrDefList.Contains((RelAttrDef)attrDef))
+            if (!AttrDefList.Contains((RelAttrDef)attrDef) || Array.IndexOf(aAttrDefs, attrDef) != Array.LastIndexOf(aAttrDefs, attrDef))
                 ModelErrors.ThrowAttrDefNotOwned(null, TypeName, attrDef.RelType.Name, attrDef.Name);
         }
 
