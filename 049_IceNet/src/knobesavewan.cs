@@ -129,10 +129,11 @@ public sealed class knobesavewan: fddllecnpdlb, ITransactionContext, IDisposable
 		{
 			fddllecnpdio.ovdrvuahggon(null);
 		}
-		// No pre- or post-commit actions run here, and the new transaction takes the default
-		// isolation level, not the one given to Begin.
+		// No pre- or post-commit actions run here, and the new transaction takes the isolation
+		// level given to Begin.
+		IsolationLevel isolationLevel = Transaction.IsolationLevel;
 		Transaction.Commit();
-		Transaction = Connection.BeginTransaction();
+		Transaction = Connection.BeginTransaction(isolationLevel);
 	}
 
 	public void Rollback()
