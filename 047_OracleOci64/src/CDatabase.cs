@@ -192,10 +192,10 @@ public sealed class OracleTransactionContext : CDatabaseContext, ITransactionCon
         if (this.Transaction == null)
             ErrorLogger.RaiseNoTransactionToCommit(null);
 
+        IsolationLevel isolationLevel = this.Transaction.IsolationLevel;
         this.Transaction.Commit();
-		// The new transaction uses the driver's default isolation level, not the level passed to
-		// BeginTransaction.
-		this.Transaction = this.Connection.BeginTransaction();
+		// The new transaction uses the isolation level passed to BeginTransaction.
+		this.Transaction = this.Connection.BeginTransaction(isolationLevel);
 	}
 
 	public void Rollback()
