@@ -180,8 +180,9 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
              
 			// Keeps the same connection and context; queued pre- and post-commit actions are not
 			// run here and stay for the final Commit.
+			System.Data.IsolationLevel isolationLevel = transaction!.IsolationLevel;
 			transaction!.Commit();
-			transaction = connection!.BeginTransaction();
+			transaction = connection!.BeginTransaction(isolationLevel);
 		}
 
 		#endregion CommitAndContinue
