@@ -304,8 +304,9 @@ namespace App.Data
             // The connection stays open and a new transaction is begun on it, so this context
             // remains usable. Pre- and post-commit actions are not run and pending items are not
             // cleared here; they wait for the final Commit.
+            IsolationLevel isolationLevel = transaction.IsolationLevel;
             transaction.Commit();
-            transaction = connection.BeginTransaction();
+            transaction = connection.BeginTransaction(isolationLevel);
         }
 
         /// <summary>
