@@ -78,6 +78,14 @@ namespace InProc.Tests
         }
 
         [Test]
+        public void AttrDefOrderWithRepeatedDefinitionIsRefused()
+        {
+            IObjType doc = CreateDocType(out IAttrDef title, out IAttrDef pages);
+            Assert.Throws<ModelException>(() => doc.SetAttrDefIndices(new[] { title, title }));
+            CollectionAssert.AreEqual(new[] { title, pages }, doc.GetAttrDefs(false));
+        }
+
+        [Test]
         public void RegistryFindsObjectImplFactoriesInGivenAssemblies()
         {
             repo.GetImplementationReport(out IDictionary<string, IDictionary<string, string>> methods, out _);
