@@ -86,6 +86,18 @@ namespace InProc.Tests
         }
 
         [Test]
+        public void RelTypeMovedToAnotherPackageIsListedThere()
+        {
+            IPackage other = repo.CreatePackage("Other", "Other", "", "1.0");
+            IRelType refs = repo.CreateRelType("Test.Refs", "Refs", "", "", "", Cardinality.C0_n, Cardinality.C0_n, false, false, pkg);
+
+            refs.MoveToPackage(other);
+
+            CollectionAssert.DoesNotContain(pkg.GetRelTypes(), refs);
+            CollectionAssert.Contains(other.GetRelTypes(), refs);
+        }
+
+        [Test]
         public void RegistryFindsObjectImplFactoriesInGivenAssemblies()
         {
             repo.GetImplementationReport(out IDictionary<string, IDictionary<string, string>> methods, out _);
