@@ -93,6 +93,37 @@ namespace PostgreSQL.Tests
         }
 
         [Test]
+        public void ExtendedRelationshipsGetNextPositionOnTheirObject()
+        {
+            string oA, rtId;
+            using (ITransactionContext tx = db.BeginTransaction())
+            {
+                db.UpdateContext.UserName = "Administrator";
+                db.PackageCreate("Test", "Test", "", "1", out string pId);
+                db.ObjTypeCreate("Doc", "Doc", "", false, false, pId, false, out string otId);
+                db.FolderCreate("0", "Docs", "", out string fId);
+                db.ObjectCreate(fId, otId, "A", "", out oA);
+                db.ObjectCreate(fId, otId, "B", "", out string oB);
+                db.ObjectCreate(fId, otId, "C", "", out string oC);
+                db.RelTypeCreate("Ref", "Ref", "", "", "", Cardinality.C0_n, Cardinality.C0_n, true, true, pId, false, out rtId);
+                db.RelTypeCreateRole(rtId, Direction.From, otId);
+                db.RelTypeCreateRole(rtId, Direction.To, otId);
+                db.RelTypeSwitchExtended_Xpm(rtId, true);
+                db.RelationshipCreate_Xpm(rtId, oA, oB, "", -1, -1, out _);
+                db.RelationshipCreate_Xpm(rtId, oA, oC, "", -1, -1, out _);
+                tx.Commit();
+            }
+            using var conn = new NpgsqlConnection(Cs);
+            conn.Open();
+            using var cmd = new NpgsqlCommand("SELECT c_posto FROM t_xr_" + rtId + " WHERE c_objfromid = @a ORDER BY c_localid", conn);
+            cmd.Parameters.AddWithValue("a", int.Parse(oA));
+            using var reader = cmd.ExecuteReader();
+            var positions = new System.Collections.Generic.List<int>();
+            while (reader.Read()) positions.Add(reader.GetInt32(0));
+            CollectionAssert.AreEqual(new[] { 0, 1 }, positions);
+        }
+
+        [Test]
         public void DuplicateObjTypeNameIsRefusedWithDriverCode()
         {
             using ITransactionContext tx = db.BeginTransaction();
