@@ -202,5 +202,26 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 				Assert.IsNotEmpty((string) row[4]);
 			}
 		}
+
+		[ Test ] public void ExpandSortedByObjectTest()
+		{
+			string objId = Array.Find(ModelUtils.GetObjectsOfType(Repository, Repository.RootObjType, true, FindRange.Global, null, -1), delegate(IObject type) { return type.Name == "A1"; }).Id;
+
+			ExpandQuerySpecification query = DatabaseUtils.GetExpandQuerySpecification
+			(
+				@"<ExpandQuery Name='ComponentsSortedByObject'>
+			        <Step RelTypeName='Test.CAD.AssemblyStructure' RelDirection='Forward' >
+				        <Field Name='ComponentMaster' ItemType='Object' FieldType='Object' SortPriority='0' />
+			        </Step>
+		        </ExpandQuery>"
+			);
+			ExpandQueryParameters parameters = (ExpandQueryParameters) query.GetParameters();
+			parameters.AnchorObjectId = objId;
+
+			DbTable result = (DbTable) Repository.ExecuteQuery(query, parameters);
+
+			// A1's structure holds M2 and M3.
+			Assert.AreEqual(2, result.Rows.Count);
+		}
 	}
 }
