@@ -203,6 +203,24 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			}
 		}
 
+		[ Test ] public void FindSortedByObjectTest()
+		{
+			FindQuerySpecification spec = IceNetSdk.CreateFindQuerySpecification();
+			spec.Name = "RevisionsSortedByObject";
+			spec.ObjTypeName = "Test.CAD.AssemblyRevision";
+			spec.Range = FindRange.Global;
+			spec.CheckAuthorization = false;
+			spec.Fields.Add(new FindField());
+			spec.Fields[0].Name = "Revision";
+			spec.Fields[0].ItemType = FindItemType.Object;
+			spec.Fields[0].FieldType = FindFieldType.Object;
+			spec.Fields[0].SortPriority = 0;
+
+			DbTable table = (DbTable) Repository.ExecuteQuery(spec, spec.GetParameters());
+
+			Assert.Greater(table.Rows.Count, 0);
+		}
+
 		[ Test ] public void ExpandSortedByObjectTest()
 		{
 			string objId = Array.Find(ModelUtils.GetObjectsOfType(Repository, Repository.RootObjType, true, FindRange.Global, null, -1), delegate(IObject type) { return type.Name == "A1"; }).Id;
