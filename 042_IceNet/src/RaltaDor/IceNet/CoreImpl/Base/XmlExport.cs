@@ -861,7 +861,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             return $"XmlAttrValueConvert.ToModelAttrValue(Repository.GetObjTypeByName(\"{pDeclaringType}\").GetAttrDefByName(\"{pAttrDefName}\").AttrType.ValueType, \"{EscapeScriptString(pInnerText)}\")";
         }
 
-        private static String EscapeScriptString(String pText)
+        internal static String EscapeScriptString(String pText)
         {
             var lBuilder = new System.Text.StringBuilder();
             foreach (Char lChar in pText)

@@ -490,7 +490,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                     foreach (XmlElement xeEnumValue in xnlIncomingEnumValues)
                     {
                         sbEnumValues.Append(@"""");
-                        sbEnumValues.Append(EscapeScriptString(xeEnumValue.InnerText));
+                        sbEnumValues.Append(XmlExport.EscapeScriptString(xeEnumValue.InnerText));
                         sbEnumValues.Append(@""", ");
                     }
                     // Cuts the trailing quote-comma pair left by the loop above. For example, `new
@@ -1021,32 +1021,8 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             // String values are escaped as C# string literal text, so a quote, backslash or line
             // break inside XML text cannot end the literal. A literal brace in pFormat would make
             // String.Format throw.
-            object[] anEscapedPars = anPars.Select(pPar => pPar is string strPar ? EscapeScriptString(strPar) : pPar).ToArray();
+            object[] anEscapedPars = anPars.Select(pPar => pPar is string strPar ? XmlExport.EscapeScriptString(strPar) : pPar).ToArray();
             AddLine(pIsChange, pLevel, String.Format(pFormat, anEscapedPars));
-        }
-
-        private static string EscapeScriptString(string pText)
-        {
-            StringBuilder sbText = new StringBuilder();
-            foreach (char cText in pText)
-            {
-                switch (cText)
-                {
-                    case '\\': sbText.Append("\\\\"); break;
-                    case '"': sbText.Append("\\\""); break;
-                    default:
-                        if (Char.IsControl(cText) || cText == '\u2028' || cText == '\u2029')
-                        {
-                            sbText.Append("\\u").Append(((int)cText).ToString("x4"));
-                        }
-                        else
-                        {
-                            sbText.Append(cText);
-                        }
-                        break;
-                }
-            }
-            return sbText.ToString();
         }
 
         //
