@@ -76,7 +76,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Updates a policy class.")]
         public void PolicyClassUpdate([ServiceParameter("Id")] string policyClassId, [ServiceParameter("PolicyClassUpdate")] PolicyClassInfo policyClassUpdateInfo)
         {
-            CheckAuthorization("System.All", 10);
+            CheckAuthorization("System.All", 30);
             ExceptionUtils.CheckParamNotNull("Id", policyClassId, true);
             IPolicyClass policyClass = Repository.GetPolicyClassById(policyClassId);
 
@@ -96,7 +96,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Destroys a policy class.")]
         public void PolicyClassDestroy([ServiceParameter("Id")] string policyClassId)
         {
-            CheckAuthorization("System.All", 10);
+            CheckAuthorization("System.All", 30);
             ExceptionUtils.CheckParamNotNull("Id", policyClassId, true);
             IPolicyClass policyClass = Repository.GetPolicyClassById(policyClassId);
 
@@ -200,7 +200,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Updates a policy.")]
         public void PolicyUpdate([ServiceParameter("Id")] string policyId, [ServiceParameter("PolicyUpdate")] PolicyInfo policyUpdateInfo)
         {
-            CheckAuthorization("System.All", 10);
+            CheckAuthorization("System.All", 30);
             ExceptionUtils.CheckParamNotNull("Id", policyId, true);
             IPolicy policy = Repository.GetPolicyById(policyId);
 
@@ -224,7 +224,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Destroys a policy.")]
         public void PolicyDestroy([ServiceParameter("Id")] string policyId)
         {
-            CheckAuthorization("System.All", 10);
+            CheckAuthorization("System.All", 30);
             ExceptionUtils.CheckParamNotNull("Id", policyId, true);
             IPolicy policy = Repository.GetPolicyById(policyId);
 
@@ -427,6 +427,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Retrieves the permissions for an item (profile, folder, object, party or package).")]
         public void AuthGetList([ServiceParameter("AuthItemType")] AuthorizedItemType itemType, [ServiceParameter("Id")] string itemId, [ServiceParameter("AuthList")] out AuthAssignmentInfo[] aAuthorizations)
         {
+            CheckAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, 10);
             aAuthorizations = null;
             AuthorizationEntry[] authArray = null;
 
