@@ -215,7 +215,7 @@ public partial class StudioService : IceNetService
         [ServiceParameter("Size")] long size, [ServiceParameter("Hash")] string hash)
     {
         // Check authorization
-        CheckAuthorization("System.All", 10);
+        CheckAuthorization("System.All", 30);
 
         // Open the file content 
         FileContent fc = Repository.GetFileContentByUuid(uuid);
