@@ -90,9 +90,12 @@ namespace RaltaDor.IceNet.Domain.Development.XmlSchema
             foreach ( var lRelatedObjectId in lRelatedObjectIds )
             {
                 var lRelatedObject = mRepository.GetObject( lRelatedObjectId );
-                // An object listed explicitly and also found in a folder is written twice; the set
+                // An object listed explicitly and also found in a folder is written once; the set
                 // keeps its id once.
-                mWrittenObjectIds.Add( lRelatedObject.Id );
+                if ( !mWrittenObjectIds.Add( lRelatedObject.Id ))
+                {
+                    continue;
+                }
                 WriteObject( lRelatedObject, true );
             }
             mWriter.WriteEndElement();
