@@ -69,6 +69,10 @@ namespace RaltaDor.IceNet.Domain.Folders
             }
             set
             {
+                if (_folder != null && !ReferenceEquals(value, _folder))
+                {
+                    _folderInfo = null;
+                }
                 _folder = value;
 
                 CheckFolderType();
@@ -145,8 +149,8 @@ namespace RaltaDor.IceNet.Domain.Folders
         }
 
         /// <summary>
-        /// Copies fields directly, so the target's type check is skipped; the check that runs uses
-        /// this instance's runtime type, not T's, so a mismatch with T is not caught here.
+        /// Copies fields directly, so the setter's type check is skipped; the check then runs
+        /// against the new T wrapper, and null is returned if the folder is not of T's type.
         /// </summary>
         public T As<T>() where T : BusinessFolder, new()
         {
@@ -157,7 +161,7 @@ namespace RaltaDor.IceNet.Domain.Folders
             folder._folder = _folder;
 
             string type;
-            if (!this.CheckFolderType(out type))
+            if (!folder.CheckFolderType(out type))
             {
                 folder = null;
             }
