@@ -59,7 +59,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.BusinessObjects.Implementation
 		{
 			// The result keeps the order of LifecycleStates and is empty when no state matches.
 			var lObjType = base.Repository.GetObjTypeByName( pObjTypeName );
-			var lList = new System.Collections.Generic.List<IState>();
+			var lList = new global::System.Collections.Generic.List<IState>();
 			foreach( var lState in this.LifecycleStates )
 				if( lState.IsOf( lObjType ) )
 					lList.Add( lState );
