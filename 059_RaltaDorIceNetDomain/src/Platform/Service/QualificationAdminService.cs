@@ -43,7 +43,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
             // The trailing true adds a stricter check than the plain null check used for
             // Description.
             ExceptionUtils.CheckParamNotNull("QualificationCreateInfo.Name", pQualificationCreateInfo.Name, true);
-            // DisplayName gets the same strict check here, unlike in the update call.
+            // DisplayName gets the same strict check here, as in the update call.
             ExceptionUtils.CheckParamNotNull("QualificationCreateInfo.DisplayName", pQualificationCreateInfo.DisplayName, true);
             // Description is checked only without the extra flag, so it passes checks Name does
             // not.
@@ -94,9 +94,9 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
             ExceptionUtils.CheckParamNotNull("QualificationUpdateInfo", pQualificationUpdateInfo);
             // The Id selects the qualification to change and must pass the strict check.
             ExceptionUtils.CheckParamNotNull("QualificationUpdateInfo.Id", pQualificationUpdateInfo.Id, true);
-            // DisplayName is not checked here, so whatever the request holds, null included, is
-            // written below.
+            // Name and DisplayName get the same strict check, as in the create call.
             ExceptionUtils.CheckParamNotNull("QualificationUpdateInfo.Name", pQualificationUpdateInfo.Name, true);
+            ExceptionUtils.CheckParamNotNull("QualificationUpdateInfo.DisplayName", pQualificationUpdateInfo.DisplayName, true);
             // Description gets only the plain null check, as in the create call.
             ExceptionUtils.CheckParamNotNull("QualificationUpdateInfo.Description", pQualificationUpdateInfo.Description);
 
@@ -111,7 +111,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
             {
                 // All three assignments share one transaction so they are saved together.
                 qualification.Name = pQualificationUpdateInfo.Name;
-                // Written without any check on DisplayName.
+                // Written after the strict check on DisplayName above.
                 qualification.DisplayName = pQualificationUpdateInfo.DisplayName;
                 qualification.Description = pQualificationUpdateInfo.Description;
             }
