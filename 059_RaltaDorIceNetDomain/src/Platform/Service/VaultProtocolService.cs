@@ -47,9 +47,9 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
       private IVault GetVault(VaultProtocolServiceOptionsInfo options, string uuid)
       {
          IDatabaseRepository repo = GetRepository(options);
-         // Both lookups here go through base.Repository.
-         var content = base.Repository.GetFileContentByUuid(uuid);
-         return base.Repository.GetVaultByName(content.VaultName);
+         // Both lookups here go through the repository chosen from the options.
+         var content = repo.GetFileContentByUuid(uuid);
+         return repo.GetVaultByName(content.VaultName);
       }
 
       /// <summary>
