@@ -124,7 +124,7 @@ namespace RaltaDor.IceNet.Domain.Subscription
                 res.SubscribedObjId = xrMessage["subscribedObjId"];
                 res.IsRead = string.Equals(xrMessage["read"], "true", StringComparison.OrdinalIgnoreCase);
 
-                // Reads on to the end of the input: relatedItem is taken from its attributes, and
+                // Reads until content has been read: relatedItem is taken from its attributes, and
                 // any other position is read as title followed by content in that order.
                 while (xrMessage.Read())
                 {
@@ -142,6 +142,7 @@ namespace RaltaDor.IceNet.Domain.Subscription
 
                     res.Title = xrMessage.ReadElementString("title");
                     res.Content = xrMessage.ReadElementString("content");
+                    break;
                 }
             }
             return res;
