@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Xml;
@@ -99,7 +100,7 @@ namespace RaltaDor.IceNet.Domain.Subscription
 
             DateTime now = DateTime.UtcNow;
             
-            foreach (XmlElement element in tempDoc.SelectNodes("messages/message"))
+            foreach (XmlElement element in tempDoc.SelectNodes("messages/message").Cast<XmlElement>().ToList())
             {
                 DateTime time = XmlUtils.GetOptionalAttribute(element, "on", s=>DateTimeUtils.ParseUtc(s), now);
                 if (time < lastSendDate) element.ParentNode.RemoveChild(element);
