@@ -491,9 +491,8 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
             IRelationship unitDimensionRel =
                     unit.GetSingleRelationship( "IceNet.UnitOfMeasure.UnitDimension",
                         RelDirection.Forward );
-            // The relationship attribute is cast straight to bool, so it must hold a value here;
-            // elsewhere it is only ever set to true or null.
-            var isDefaultUnitInDimension = (bool) unitDimensionRel.GetAttrValue( "IsDefaultUnit" );
+            // The relationship attribute is only ever set to true or null; null is read as false.
+            var isDefaultUnitInDimension = (bool?) unitDimensionRel.GetAttrValue( "IsDefaultUnit" ) ?? false;
             if ( isDefaultUnitInDimension != unitUpdateInfo.IsDefaultUnit )
             {
                 if ( unitUpdateInfo.IsDefaultUnit )
@@ -598,10 +597,10 @@ public class UnitOfMeasureService : IceNetService, IUnitOfMeasureService
             D = attributes.D,
             DimensionId = unit.UnitDimension.Id,
             IsHidden = attributes.IsHidden,
-            IsDefaultUnit = (bool) unit
+            IsDefaultUnit = (bool?) unit
             .GetSingleRelationship( "IceNet.UnitOfMeasure.UnitDimension",
                 RelDirection.Forward )
-            .GetAttrValue( "IsDefaultUnit" )
+            .GetAttrValue( "IsDefaultUnit" ) ?? false
         };
 
         return result;
