@@ -189,12 +189,20 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement {
 				if (m_dcUnits.TryGetValue(sAttrValue.AttrDef.Id, out pAttrUnit)) {
 					// Real values are converted from the base unit to the application unit before
 					// rendering.
+					if (!sAttrValue.IsValueAssigned) {
+						return base.RenderValueModel2UI(sAttrValue);
+					}
 					var newAttrValue = new AttrValue(sAttrValue.AttrDef, pAttrUnit.ConvertBase2AppUnit((double)sAttrValue.Value),
 						sAttrValue.IsValueAssigned);
 					if (newAttrValue.IsValueAssigned && !string.IsNullOrEmpty(pAttrUnit.Format)) {
 						return ((double)newAttrValue.Value).ToString(pAttrUnit.Format, CultureInfo.InvariantCulture.NumberFormat);
 					}
-					return base.RenderValueModel2UI(newAttrValue);
+					// The range is checked on the base-unit value; a range message replaces the value.
+					string baseRendering = base.RenderValueModel2UI(sAttrValue);
+					if (baseRendering != ((double)sAttrValue.Value).ToString(CultureInfo.InvariantCulture.NumberFormat)) {
+						return baseRendering;
+					}
+					return ((double)newAttrValue.Value).ToString(CultureInfo.InvariantCulture.NumberFormat);
 				}
 			} else if (attrType == AttrValueType.DateTime) {
 				AttributeUnit pAttrUnit = null;
