@@ -177,9 +177,9 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement
                 {
                     foreach (AttributeUnitCacheEntry entry in entries)
                     {
-                        // Assumes ApplicationUnit is resolved; an entry with an empty or unknown
-                        // symbol has it null.
-                        Console.WriteLine(objTypeName + ", " + entry.AttrDefName + ": " + entry.ApplicationUnit.BaseUnitSymbol + " -> " + entry.ApplicationUnitSymbol);
+                        // An entry with an empty or unknown symbol has ApplicationUnit null and
+                        // prints an empty base symbol.
+                        Console.WriteLine(objTypeName + ", " + entry.AttrDefName + ": " + (entry.ApplicationUnit != null ? entry.ApplicationUnit.BaseUnitSymbol : "") + " -> " + entry.ApplicationUnitSymbol);
                     }
                 }
             }
@@ -297,7 +297,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement
                 {
                     foreach (AttributeUnitCacheEntry entry in entries)
                     {
-                        Console.WriteLine(relTypeName + ", " + entry.AttrDefName + ": " + entry.ApplicationUnit.BaseUnitSymbol + " -> " + entry.ApplicationUnitSymbol);
+                        Console.WriteLine(relTypeName + ", " + entry.AttrDefName + ": " + (entry.ApplicationUnit != null ? entry.ApplicationUnit.BaseUnitSymbol : "") + " -> " + entry.ApplicationUnitSymbol);
                     }
                 }
             }
