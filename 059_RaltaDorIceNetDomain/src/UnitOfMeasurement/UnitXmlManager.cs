@@ -48,8 +48,13 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement
             // if cache does not exist or is outdated, retrieve from XML file
             if ((s_dcObjAttrUnits is null) | mustBeRetrieved)
             {
-                // The document held in memory is not reloaded here, so this rebuilds from the
-                // content read at construction.
+                // A newer file is read again first, so the rebuild uses its current content.
+                if (mustBeRetrieved)
+                {
+                    XmlDocument xdReloaded = new XmlDocument();
+                    xdReloaded.Load(m_uomFilePath);
+                    m_xdUoM = xdReloaded;
+                }
                 RetrieveAttributeUnits();
                 // Recorded only after a successful retrieval; if retrieval throws, the next check
                 // tries again.
