@@ -417,6 +417,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                 // UserData is required only when the stored party is a user. For a user, the party
                 // type is checked just below, so a type mismatch fails right after this.
                 ExceptionUtils.CheckParamNotNull("UpdateInfo.UserData", updateInfo.UserData);
+                ExceptionUtils.CheckParamNotNull("UpdateInfo.PasswordInfo", updateInfo.PasswordInfo);
             }
 
             // Check party type
