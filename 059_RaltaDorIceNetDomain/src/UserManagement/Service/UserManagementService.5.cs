@@ -113,6 +113,10 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         {
             IParty party = Repository.GetPartyById(name);
             BusinessObjects.IUser user = null;
+            if (party is IUser)
+            {
+                UserManagementUtils.TryGetUserObject(Repository, party.Name, out user);
+            }
 
             // Party policies that reference the old name are updated before the party itself is
             // renamed, while the old name can still be used to find them.
