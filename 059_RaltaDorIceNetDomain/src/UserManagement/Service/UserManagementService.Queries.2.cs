@@ -88,7 +88,7 @@ public partial class UserManagementService
                     query.Append("INNER JOIN t_partyinfo pm ON py.c_mdfd_by = pm.c_id\n");
                 // The alias key is built by prefixing the party name, and the LEFT joins keep
                 // parties that have no alias or profile object; their sort columns come back NULL.
-                query.Append("LEFT OUTER JOIN t_alias_object ky ON 'IceNet.User.' + pi.c_name = ky.c_aliasid\n" +
+                query.Append("LEFT OUTER JOIN t_alias_object ky ON 'IceNet.User.' " + (iscPostgreSQL ? "||" : "+") + " pi.c_name = ky.c_aliasid\n" +
                   "LEFT OUTER JOIN t_objinst OI on ky.c_id = oi.c_id\n");
                 if (queryParams.Sorting.Any((s) => s.Item1 == UserManagementPartyQueryFieldType.FirstName))
                     query.Append("LEFT OUTER JOIN t_attrinst ai_fn ON oi.c_id = ai_fn.c_objid and ai_fn.c_attrdefid = " + attrFirstName + "\n");
@@ -145,7 +145,7 @@ public partial class UserManagementService
                           $")\n");
                 }
 
-                // With no sort fields no ORDER BY is written, so row order across pages is left to
+                // With no sort fields no sort column is written, so row order across pages is left to
                 // the database.
                 if (queryParams.Sorting.Count > 0)
                 {
@@ -219,6 +219,10 @@ public partial class UserManagementService
                     }
 
                     query.Append("\n");
+                }
+                else if (!iscPostgreSQL)
+                {
+                    query.Append("ORDER BY (SELECT NULL)\n");
                 }
 
                 // Paging is always applied; the parameter prefix is ":" for PostgreSQL and "@" for
