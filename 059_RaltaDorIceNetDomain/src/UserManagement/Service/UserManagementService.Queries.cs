@@ -132,7 +132,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                         if (parameters.QueryKind == UserManagementPartyQueryKind.Teams)
                         {
                             // Teams covers groups and roles together.
-                            sql.Append("WHERE py.c_type = 'G' OR py.c_type = 'R'\n");
+                            sql.Append("WHERE (py.c_type = 'G' OR py.c_type = 'R')\n");
                         }
                         else if (parameters.QueryKind == UserManagementPartyQueryKind.Groups)
                         {
