@@ -273,6 +273,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
     [Description("Resets all user management common cache data.")]
     public void UserManagementCacheReset()
     {
+      CheckAuthorization("System.Management", 30);
+
       Repository.ExecuteTransaction(delegate 
       {
         foreach (var pUser in Repository.GetUsers())
