@@ -144,8 +144,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
       // anything is written. ScheduleUpdate and its TimeSlots must not be null.
       var schedulingRows = updateConfigInfo.ScheduleUpdate.TimeSlots.Select(Cvt.ToTimeSlotRow).ToList();
       // Every setting, the time zone and the full slot table are written in one transaction;
-      // SetTableAttributes replaces the schedule with the rows that were given. Unlike the lock
-      // methods, this does not call ConfigUtils.UpdatedConfig.
+      // SetTableAttributes replaces the schedule with the rows that were given. Like the lock
+      // methods, this calls ConfigUtils.UpdatedConfig inside the same transaction.
       Repository.ExecuteTransaction(new Transactional(() =>
       {
         queueConfig.PollingInterval = updateConfigInfo.PollingInterval;
@@ -156,6 +156,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
         queueConfig.ProcessingDuration = updateConfigInfo.ProcessingDuration;
         queueConfig.SchedulingTimeslotTimezone = updateConfigInfo.ScheduleUpdate.TimeZoneId;
         queueConfig.SetTableAttributes(schedulingRows);
+        ConfigUtils.UpdatedConfig(Repository);
       }));
     }
 
