@@ -25,7 +25,9 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Utils
                 throw new ArgumentException("Invalid value for argument startTime. The value must conform to the HH:MM:SS pattern.", "startTime");
 
             TimeSpan dtEndTime;
-            if (!TimeSpan.TryParse(endTime, out dtEndTime) || dtEndTime.TotalHours > 24 || dtEndTime.TotalHours < 0)
+            if (endTime.Trim() == "24:00:00")
+                dtEndTime = TimeSpan.FromHours(24);
+            else if (!TimeSpan.TryParse(endTime, out dtEndTime) || dtEndTime.TotalHours > 24 || dtEndTime.TotalHours < 0)
                 throw new ArgumentException("Invalid value for argument endTime. The value must conform to the HH:MM:SS pattern.", "endTime");
 
             StartTime = dtStartTime;
