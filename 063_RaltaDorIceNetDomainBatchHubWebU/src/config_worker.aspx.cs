@@ -42,7 +42,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.UI
 			ImageLinkButton pButtonDelete = pToolBar.Add(WebTexts.Delete, "~/images/delete.png", OnDeleteClick);
 			// The confirm dialog cancels the postback when the user declines, because the click
 			// script returns false.
-			pButtonDelete.SetOnClientClickScript("return confirm('" + WebTexts.DeleteItemConfirmation(m_pWorker.Name) + "');");
+			pButtonDelete.SetOnClientClickScript("return confirm('" + System.Web.HttpUtility.JavaScriptStringEncode(WebTexts.DeleteItemConfirmation(m_pWorker.Name)) + "');");
 
 			ObjectDetailsControl pWorkerDetails = new ObjectDetailsControl(m_pWorker);
 			pWorkerDetails.ReadOnly = false;
