@@ -69,12 +69,12 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.UI {
           // "All" sits at index 0, so each status lands one slot after its index in jobStatus.
           ddlFilter.Items.Add(new ListItem("All", "all"));
           Array.ForEach(jobStatus, s => ddlFilter.Items.Add(new ListItem(s.Text, s.AspValue)));
-          var itmIdx = -1;
+          var itmIdx = Array.FindIndex(jobStatus, s => s.AspValue == Request["filter"]);
           if (!IsPostBack) {
-            // The filter is read from the URL only on the first request. On postbacks itmIdx stays
-            // -1, but the change handler redirects, so the filtered list is built on the following
-            // GET.
-            if ((itmIdx = Array.FindIndex(jobStatus, s => s.AspValue == Request["filter"]))>=0) {
+            // The drop-down selection is set from the URL only on the first request. On postbacks
+            // it keeps its posted value, and the change handler redirects, so a new filter is built
+            // on the following GET.
+            if (itmIdx >= 0) {
               ddlFilter.SelectedIndex = 1 + itmIdx;
             }
           }
