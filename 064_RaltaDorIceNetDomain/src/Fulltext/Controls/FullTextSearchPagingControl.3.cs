@@ -45,9 +45,10 @@ namespace RaltaDor.IceNet.Domain.FullText.Controls
             }
 
             m_currentPage = Math.Max(1, m_currentPage);
-            if (Page.Request["page"] != null)
+            int requestedPage;
+            if (Page.Request["page"] != null && int.TryParse(Page.Request["page"], out requestedPage))
             {
-                m_currentPage = Math.Max(0, int.Parse(Page.Request["page"]));
+                m_currentPage = Math.Max(0, requestedPage);
             }
            
 #region Table 
