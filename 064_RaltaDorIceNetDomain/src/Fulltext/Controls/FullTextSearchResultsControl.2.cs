@@ -103,8 +103,8 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Controls
                 }
             }
 
-            // A short page marks the last page. This also dereferences results when it is null.
-            if (results.Count < PageSize)
+            // A short page marks the last page, and so does a missing result list.
+            if (results == null || results.Count < PageSize)
                 pageCount = m_pageNumber;
 
             
@@ -190,7 +190,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Controls
                 }
                 else
                 {
-                    if (e.LinkEnabled) strText = pFulltextSearchResult.Item.ObjectName;
+                    if (e.LinkEnabled) strText = pFulltextSearchResult.Item.ObjectId;
                 }
 
                 // DisplayText from a handler replaces the default title.
