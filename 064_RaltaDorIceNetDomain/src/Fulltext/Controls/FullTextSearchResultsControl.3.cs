@@ -74,7 +74,7 @@ namespace RaltaDor.IceNet.Domain.FullText.Controls
 					}
 				}
 			}
-			if (searchResults.Count < PageSize)
+			if (searchResults == null || searchResults.Count < PageSize)
 			{
 				maximumPageNumber = m_pageNumber;
 			}
@@ -182,7 +182,7 @@ namespace RaltaDor.IceNet.Domain.FullText.Controls
 				} 
 				else if (overrideResult.LinkEnabled)
 				{
-					altText = pFulltextSearchResult.Item.ObjectName;
+					altText = pFulltextSearchResult.Item.ObjectId;
 				}
 				
                 string text = String.IsNullOrEmpty(overrideResult.DisplayText) ? altText : overrideResult.DisplayText;
