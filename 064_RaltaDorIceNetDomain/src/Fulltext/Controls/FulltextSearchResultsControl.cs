@@ -103,8 +103,8 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Controls
 				}
 			}      
 
-            // A short page is taken as the last one; results must be non-null here or this throws.
-            if (results.Count < PageSize)
+            // A short page is taken as the last one, and so is a missing result list.
+            if (results == null || results.Count < PageSize)
             {
                 pageCount = m_pageNumber;
             }
@@ -178,7 +178,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Controls
 				}
 				else if(pArgs.LinkEnabled)
 				{
-					name = pFulltextSearchResult.Item.ObjectName;
+					name = pFulltextSearchResult.Item.ObjectId;
 				}
 
 				// DisplayText from a handler is used as-is without HTML encoding; only the
