@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk.Implementation;
@@ -46,24 +47,18 @@ namespace RaltaDor.IceNet.Domain.FullText.Filter
             startInfo.UseShellExecute = false;
 
             Process p = Process.Start( startInfo );
+            string pout = "";
+            string perr = "";
+            Thread errThread = new Thread( () => { perr = p.StandardError.ReadToEnd(); } );
+            errThread.IsBackground = true;
+            errThread.Start();
+            pout = p.StandardOutput.ReadToEnd();
+            errThread.Join();
             p.WaitForExit();
             // Only a nonzero exit code counts as failure; both redirected streams are then put
             // into the exception text.
             if( p.ExitCode != 0 )
             {
-                string pout = "";
-                string perr = "";
-                using( StreamReader Reader = p.StandardOutput )
-                {
-                    pout = Reader.ReadToEnd();
-                    Reader.Close();
-                }
-                using( StreamReader Reader = p.StandardError )
-                {
-                    perr = Reader.ReadToEnd();
-                    Reader.Close();
-                }
-
                 throw new Exception( "Exit code: " + p.ExitCode + "\nStandardOutput: \n" + pout + "\nErrorOutput: \n" + perr );
             }
 
