@@ -39,11 +39,11 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Filter
 					pFilter.Init(IFILTER_INIT.NONE, 0, null, ref uiChunkLength);
 
 					int sc = pFilter.GetChunk(out pStatChunk);
-					// GetChunk returns 0 while chunks remain. Any other code, including end of
-					// chunks, ends the loop.
-					while (sc == 0)
+					// GetChunk returns 0 while chunks remain. An unavailable embedding or link is
+					// skipped; any other code, including end of chunks, ends the loop.
+					while (sc == 0 || sc == unchecked((int)0x80041707) || sc == unchecked((int)0x80041708))
 					{
-						if (pStatChunk.flags == CHUNKSTATE.CHUNK_TEXT)
+						if (sc == 0 && pStatChunk.flags == CHUNKSTATE.CHUNK_TEXT)
 						{
 							UInt32 len = 65536;
 							int sc2 = 0;
