@@ -38,7 +38,7 @@ namespace RaltaDor.IceNet.Domain.FullText.Filter
 						while ((line = tr.ReadLine()) != null)
 						{
 							// Add the raw source from the file to the index
-							sb.Append(line);
+							sb.AppendLine(line);
 						}
 					}
 				}
