@@ -117,11 +117,16 @@ namespace RaltaDor.IceNet.Domain.FullText.Implementation
             Query query;
 
             // With authorization on, both the query text and the user name must match. The user
-            // name is escaped so query syntax in it cannot change the query. A null user name is
-            // passed as it stands.
+            // name is escaped so query syntax in it cannot change the query. A null user name
+            // matches nothing.
             if (XmlConfig<FulltextConfig>.Settings.AuthorizationRequired)
             {
                 string userName = pParameters.UserName == null ? null : QueryParser.Escape(pParameters.UserName);
+                if (userName == null)
+                {
+                    s_pLog.Debug("...done(Results count = 0)");
+                    return new List<FulltextSearchResult>();
+                }
                 string[] fields = new string[] { IndexUpdater.FieldDefinition.DocContent.Name, IndexUpdater.FieldDefinition.AuthorizedUser.Name };
                 string[] queries = new string[] { pParameters.QueryString, userName };
                 BooleanClause.Occur[] clauses = new BooleanClause.Occur[] { BooleanClause.Occur.MUST, BooleanClause.Occur.MUST };
@@ -376,7 +381,7 @@ namespace RaltaDor.IceNet.Domain.FullText.Implementation
             public virtual string HighlightTerm(string originalText, TokenGroup group)
             {
                 // Once the limit is reached, later tokens are passed through and not recorded.
-                if (Fragments.Count >= m_fragmentsCount)
+                if (m_fragmentNo >= m_fragmentsCount)
                 {
                     return originalText;
                 }
@@ -405,6 +410,10 @@ namespace RaltaDor.IceNet.Domain.FullText.Implementation
                         if (m_currentFragmentIsHighlighted)
                         {
                             m_fragmentNo++;
+                            if (m_fragmentNo >= m_fragmentsCount)
+                            {
+                                return originalText;
+                            }
                             Fragments.Add(new FulltextSearchResult.Fragment());
                             Fragments[m_fragmentNo].TextItems = new List<FulltextSearchResult.TextFragmentItem>();
                             Fragments[m_fragmentNo].TextItems.AddRange(m_pFragmentBefore.TextItems);
