@@ -34,8 +34,8 @@ namespace RaltaDor.IceNet.Domain.Fulltext.LuceneClient
 			Index = index;
 		}
 
-		public static readonly LuceneFieldDefinition ObjectId = new LuceneFieldDefinition("object_id", Field.Store.YES, Field.Index.NO);
-		public static readonly LuceneFieldDefinition FileVersion = new LuceneFieldDefinition("file_version", Field.Store.YES, Field.Index.NO);
+		public static readonly LuceneFieldDefinition ObjectId = new LuceneFieldDefinition("object_id", Field.Store.YES, Field.Index.NOT_ANALYZED);
+		public static readonly LuceneFieldDefinition FileVersion = new LuceneFieldDefinition("file_version", Field.Store.YES, Field.Index.NOT_ANALYZED);
 		/// <summary>
 		/// NOT_ANALYZED fields are indexed as one exact term, so a match needs the whole value with
 		/// the same case.
