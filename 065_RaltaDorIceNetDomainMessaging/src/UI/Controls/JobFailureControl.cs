@@ -39,7 +39,7 @@ namespace RaltaDor.IceNet.Domain.Messaging.UI.Controls
             Label pStackLabel = new Label();
             // Line breaks are turned into tags after encoding, so the tags inserted here are not
             // escaped themselves.
-            pStackLabel.Text = HttpUtility.HtmlEncode(m_pResult.StackTrace).Replace("\n", "<br/>");
+            pStackLabel.Text = (HttpUtility.HtmlEncode(m_pResult.StackTrace) ?? string.Empty).Replace("\n", "<br/>");
             this.Controls.Add(pStackLabel);
         }
     }
