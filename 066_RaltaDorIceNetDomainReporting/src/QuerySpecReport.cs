@@ -275,7 +275,8 @@ namespace RaltaDor.IceNet.Domain.Reporting
                         Name = key,
                         DisplayName = "Path " + num.ToString(),
                         Description = "",
-                        Type = QuerySpecParametersTypes.AnchorObjectId.ToString()
+                        Type = QuerySpecParametersTypes.AnchorObjectId.ToString(),
+                        Path = num
                     };
 
                     // Storing the default means later calls find it, and the anchor map holds one
