@@ -72,7 +72,7 @@ namespace RaltaDor.IceNet.Domain.Reporting
                 // several attributes gets one separate instance per attribute name.
                 if (cAssemblyType.IsSubclassOf(typeof(Report)) && cAssemblyType.IsDefined(typeof(ReportAttribute), false))
                 {
-                    foreach (ReportAttribute pReportAttribute in cAssemblyType.GetCustomAttributes(typeof(ReportAttribute), true))
+                    foreach (ReportAttribute pReportAttribute in cAssemblyType.GetCustomAttributes(typeof(ReportAttribute), false))
                     {
                         Report ret = (Report)pContentAssembly.CreateInstance(cAssemblyType.FullName);
                         // A config entry with the same name overrides the attribute's display name
