@@ -257,12 +257,15 @@ namespace RaltaDor.IceNet.Domain.Reporting.UI.Controls
 					if (pParam != null)
 					{
 						TextBox pControl = GetDisplayValueControl(pRow);
+						// BOOL and ENUM rows have no text box and get no validators.
+						if (pControl == null)
+							continue;
 						if (pParam.Optional == false)
 						{
 							RequiredFieldValidator pRequiredFieldValidator = CreateRequiredFieldValidator(pControl);
 							GetValidatorCell(pRow).Controls.Add(pRequiredFieldValidator);
 						}
-						// Every data row gets a type validator, and non-optional rows also get a
+						// Every text-box row gets a type validator, and non-optional rows also get a
 						// required-field check. Both are server-side only.
 						CustomValidator pValidator = GetCustomValidator(pControl, pParam);
 						GetValidatorCell(pRow).Controls.Add(pValidator);
