@@ -158,7 +158,8 @@ namespace RaltaDor.IceNet.Domain.Application.Web.UI.Controls
                     wContentTableCell.Controls.Add(wObjectProperties);
                     wContentTableCell.Controls.Add(new IceNetLineBreak());
                     IceNetButton wDeleteObject = new IceNetButton(global::RaltaDor.IceNet.Web.WebTexts.Delete, OnDeletingObject);
-                    wContentTableCell.Controls.Add(wDeleteObject);
+                    if (!_ReadOnly)
+                        wContentTableCell.Controls.Add(wDeleteObject);
 
                 }
             }
