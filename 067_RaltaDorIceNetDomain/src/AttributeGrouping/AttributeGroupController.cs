@@ -95,13 +95,14 @@ namespace RaltaDor.IceNet.Domain.AttributeGrouping
                         AddAfter(pRow, pLastAddedRow ?? pGroupRow);
                         pLastAddedRow = pRow;
                     }
+                    m_insertNewRowsAt += m_pObjTypeGroups[pGroup.ObjTypeName].Count;
                 }
             }
         }
 
         /// <summary>
-        /// Each heading is inserted at the same index, so a later heading goes above earlier ones;
-        /// the groups therefore appear in reverse of the sorted order.
+        /// Each heading is inserted at the current insertion point, which then moves past it, so
+        /// the groups appear in the sorted order.
         /// </summary>
         private TableRow AddGroup(string name)
         {
@@ -114,7 +115,7 @@ namespace RaltaDor.IceNet.Domain.AttributeGrouping
             cell.Text = HttpUtility.HtmlEncode(name);
             cell.Style[HtmlTextWriterStyle.BackgroundColor] = "rgb(238,238,238)";
             row.Cells.Add(cell);
-            m_pControl.Table.Rows.AddAt(m_insertNewRowsAt, row);
+            m_pControl.Table.Rows.AddAt(m_insertNewRowsAt++, row);
             return row;
         }
 
