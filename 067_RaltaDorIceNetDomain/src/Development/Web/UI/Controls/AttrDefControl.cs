@@ -97,6 +97,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls{
                     lbName.Text = Html(attrDef.Name);
                     lbDisplayName.Text = Html(attrDef.DisplayName);
                     lbDescription.Text = Html(attrDef.Description);
+                    lbAttrType.Text = Html(pAttrType.Name);
                     lbValueType.Text = Html(pAttrType.ValueType.ToString());
                     lbUnit.Text = Html(pAttrType.Uom);
                     lbRange.Text = Html(pAttrType.RangeSpec);
@@ -126,6 +127,8 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls{
         /// </summary>
         protected override void CreateChildControls(){
             if (readOnly){
+                tbName = tbDisplayName = tbDescription = tbAttrTypeName = tbUnit = tbRange = null;
+                ddStorageType = ddValueType = null;
                 lbName = new Label();
                 lbDisplayName = new Label();
                 lbDescription = new Label();
