@@ -108,8 +108,8 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 			m_pActionBox = new ActionBox();
 			m_pActionBox.Title = WebTexts.Actions;
 
-			// "~" resolves to the application root.
-			m_pBackActionBoxItem = new ActionBoxItem(WebTexts.Back, "~");
+			// Without a back URL, "~" resolves to the application root.
+			m_pBackActionBoxItem = new ActionBoxItem(WebTexts.Back, Nvl(m_strBackUrl, "~"));
 			m_pActionBox.Items.Add(m_pBackActionBoxItem);
 
 			m_pEditActionBoxItem = new ActionBoxItem();
