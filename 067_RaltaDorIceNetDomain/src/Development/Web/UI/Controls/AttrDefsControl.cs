@@ -204,8 +204,10 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
                         lvResult = string.Compare(x.Description, y.Description, StringComparison.InvariantCultureIgnoreCase);
                         break;
 
-                    // There is no case for "atype", so sorting by the attribute type column leaves
-                    // every result at zero and the row order is not defined by this comparer.
+                    case "atype":
+                        lvResult = string.Compare(x.AttrType.Name, y.AttrType.Name, StringComparison.InvariantCultureIgnoreCase);
+                        break;
+
                     case "valueType":
                         lvResult = string.Compare(x.AttrType.ValueType.ToString(), y.AttrType.ValueType.ToString(), StringComparison.InvariantCultureIgnoreCase);
                         break;
