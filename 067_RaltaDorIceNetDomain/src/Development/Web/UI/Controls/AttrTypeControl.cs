@@ -284,6 +284,12 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 				mvValueTypeLabel = new Label();
 				mvUnitLabel = new Label();
 				mvRangeLabel = new Label();
+				mvNameTextBox = null;
+				mvDisplayNameTextBox = null;
+				mvDescriptionTextBox = null;
+				mvValueTypeDropDown = null;
+				mvUnitTextBox = null;
+				mvRangeTextBox = null;
 			}
 			else // edit
 			{
