@@ -625,10 +625,14 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 		{		
 			if( ! this.ReadOnly )
 			{
-				// This assigns the text box value without the package prefix, unlike
-				// CreateObjType, which prepends "Package." to it.
+				// This assigns the qualified name "Package.Name", built from the selected
+				// package and the text box value, and moves the type into that package.
 				if( this.NameChangeAllowed ) 
-					_objType.Name = _textBoxName.Text;
+				{
+					_objType.Name = _dropDownListPackages.SelectedValue + "." + _textBoxName.Text;
+					if( ! _objType.Package.Name.Equals( _dropDownListPackages.SelectedValue ) )
+						_objType.MoveToPackage( this.Repository.GetPackageByName( _dropDownListPackages.SelectedValue ) );
+				}
 
 				_objType.DisplayName = _textBoxDisplayName.Text;
 				_objType.Description = _textBoxDescription.Text;
