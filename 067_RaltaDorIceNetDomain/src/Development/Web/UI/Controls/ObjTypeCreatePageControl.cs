@@ -224,8 +224,8 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 		private void ValidateTypeExists(object source, WebControls.ServerValidateEventArgs e)
 		{
 			// Name is the unqualified text box value, while stored type names carry the "Package."
-			// prefix. This lookup therefore differs from the name CreateObjType builds.
-			string name = _objTypeControl.Name;
+			// prefix. The lookup therefore adds the chosen package's prefix to the name.
+			string name = _objTypeControl.PackageName + "." + _objTypeControl.Name;
 			IObjType existingObjType;
 			e.IsValid = ! this.Repository.TryGetObjTypeByName( name, out existingObjType );
 		}
