@@ -52,7 +52,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
             // Check the auth
             base.CheckAuth(ModelAdminActions.ObjTypeDelete, m_pObjType.Id);
 
-            if(e.Result==MessageBoxResult.Yes || e.Result==MessageBoxResult.Cancel)
+            if(e.Result==MessageBoxResult.Yes)
             {
                 // Execute the transaction
                 Repository.ExecuteTransaction(delegate() {
