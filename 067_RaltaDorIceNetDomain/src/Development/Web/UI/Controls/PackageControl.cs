@@ -164,8 +164,8 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 
 
 		/// <summary>
-		/// Only the controls for the current mode are built; FillLayout relies on the others being
-		/// null.
+		/// Only the controls for the current mode are built; FillLayout picks each pair's control
+		/// by mode.
 		/// </summary>
 		protected override void CreateChildControls()
 		{
@@ -315,9 +315,9 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 			// DisplayName
 			tb.NewRow();
 			tb.NewCell(IceNetTexts.DisplayName);
-			// Exactly one of the pair exists, chosen by mode, so the null-coalescing picks the one
-			// that was built.
-			tb.NewCell(); tb.CurrentCell.Controls.Add(m_tbDisplayName ?? (Control)m_lbDisplayName);
+			// The control of the pair is chosen by mode, since the other may remain from an
+			// earlier build in the other mode.
+			tb.NewCell(); tb.CurrentCell.Controls.Add(m_bReadOnly ? (Control)m_lbDisplayName : m_tbDisplayName);
 			tb.NewCell();
 			if (!m_bReadOnly)
 			{
@@ -328,14 +328,14 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 			// Description
 			tb.NewRow();
 			tb.NewCell(IceNetTexts.Description);
-			tb.NewCell(); tb.CurrentCell.Controls.Add(m_tbDescription ?? (Control)m_lbDescription);
+			tb.NewCell(); tb.CurrentCell.Controls.Add(m_bReadOnly ? (Control)m_lbDescription : m_tbDescription);
 			tb.NewCell();
 			tb.CurrentCell.CssClass = "ice_details_lastcolumn";
 
 			// Version
 			tb.NewRow();
 			tb.NewCell(IceNetTexts.Version);
-			tb.NewCell(); tb.CurrentCell.Controls.Add(m_tbVersion ?? (Control)m_lbVersion);
+			tb.NewCell(); tb.CurrentCell.Controls.Add(m_bReadOnly ? (Control)m_lbVersion : m_tbVersion);
 			tb.NewCell();
 			tb.CurrentCell.CssClass = "ice_details_lastcolumn";
 
