@@ -110,8 +110,8 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 
             this.objectNav.TabItems.Add(IceNetTexts.ObjTypes, UrlUtils.GetUrlWithParam(Page.Request, "tab", "ot"), this.head == "ot");
             this.objectNav.TabItems.Add(IceNetTexts.RelTypes, UrlUtils.GetUrlWithParam(Page.Request, "tab", "rt"), this.head == "rt");
-            // This tab shares its caption with the "ot" tab although it lists attribute types.
-            this.objectNav.TabItems.Add(IceNetTexts.ObjTypes, UrlUtils.GetUrlWithParam(Page.Request, "tab", "at"), this.head == "at");
+            // This tab lists attribute types.
+            this.objectNav.TabItems.Add(IceNetTexts.AttrTypes, UrlUtils.GetUrlWithParam(Page.Request, "tab", "at"), this.head == "at");
             this.objectNav.TabItems.Add(IceNetTexts.PackageDependencies, UrlUtils.GetUrlWithParam(Page.Request, "tab", "pd"), this.head == "pd");
             this.objectNav.TabItems.Add(IceNetTexts.DependentPackages, UrlUtils.GetUrlWithParam(Page.Request, "tab", "dp"), this.head == "dp");
             this.objectNav.TabItems.Add(IceNetTexts.Permissions, UrlUtils.GetUrlWithParam(Page.Request, "tab", "acl"), this.head == "acl");
