@@ -58,6 +58,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web
 
     protected override void CreateChildControls()
     {
+      this.checkBoxActions.Clear();
       string text = "";
       switch (this.typeOfAction)
       {
