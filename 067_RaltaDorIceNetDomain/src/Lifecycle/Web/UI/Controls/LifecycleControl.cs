@@ -188,7 +188,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web.UI.Controls {
                 // Each selectable state links back to this page with lcsid set to its id, e.g.
                 // page?x=1 becomes page?x=1&lcsid={0}. onInit turns that into Promote on the next
                 // request. Only the image map is used here.
-                lc.DrawGraph(this.Object, this.IceNetUserName, new LifecycleGraphHelper.UrlTemplate(this.Page.Request.RawUrl + "&lcsid={0}", null), this.ReadOnly, out imageBytes, out imageMap);
+                lc.DrawGraph(this.Object, this.IceNetUserName, new LifecycleGraphHelper.UrlTemplate(this.Page.Request.RawUrl + (this.Page.Request.RawUrl.IndexOf('?') >= 0 ? "&" : "?") + "lcsid={0}", null), this.ReadOnly, out imageBytes, out imageMap);
 
                 LiteralControl imageMapLiteral = new LiteralControl(imageMap);
                 async.Controls.Add(imageMapLiteral);
