@@ -75,6 +75,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web.UI
         private Dictionary<CheckBox, ILifecycleAction> m_dcCheckBoxes = new Dictionary<CheckBox, ILifecycleAction>();
         protected override void CreateChildControls()
         {
+            m_dcCheckBoxes.Clear();
             string txt;
             switch (Mode)
             {
@@ -132,7 +133,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web.UI
                     cb.ID = "action" + action.Id;
                     // Only the first request preselects from the stored actions; on postback the
                     // posted checkbox state must win.
-                    if (!Page.IsPostBack && existActions.Contains(action))
+                    if (!Page.IsPostBack && existActions.Exists(delegate (ILifecycleAction a) { return a.Id == action.Id; }))
                     {
                         cb.Checked = true;
                     }
