@@ -177,7 +177,11 @@ namespace RaltaDor.IceNet.Domain.MediaVault
                 }
 
                 // Only fully checked requests are cached; any failure throws before this line.
-                aContext.Cache.Insert(aCacheKey, "authorized", null, DateTime.UtcNow + TimeSpan.FromMinutes(2), System.Web.Caching.Cache.NoSlidingExpiration);
+                // Only a ticket carried in the query string is part of the key, so only then is the URL cached.
+                if (aContext.Request.QueryString["t"] != null)
+                {
+                    aContext.Cache.Insert(aCacheKey, "authorized", null, DateTime.UtcNow + TimeSpan.FromMinutes(2), System.Web.Caching.Cache.NoSlidingExpiration);
+                }
             }
             catch (MediaVaultException mex)
             {
