@@ -143,7 +143,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Web.UI.Controls
             // The onclick opens the chooser in a new window and returns false, so the link's own
             // navigation does not also happen.
             m_pHyperLink.Attributes["onclick"] =
-                    "window.open('" + subUrl + "','_blank','left=200,top=100,scrollbars=yes,resizable=yes,width=700,height=700'); return false;";
+                    "window.open('" + HttpUtility.JavaScriptStringEncode(subUrl) + "','_blank','left=200,top=100,scrollbars=yes,resizable=yes,width=700,height=700'); return false;";
         }
 
         /// <summary>
@@ -183,7 +183,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Web.UI.Controls
                         sb = new System.Text.StringBuilder();
                         foreach (IParty pParty in parties)
                         {
-                            sb.Append(pParty.Name); sb.Append(", ");
+                            sb.Append(HttpUtility.HtmlEncode(pParty.Name)); sb.Append(", ");
                         }
                         // Drops the separator after the last name, for example "Ann, Bob, "
                         // becomes "Ann, Bob". This only runs when at least one name was added, so
