@@ -163,8 +163,9 @@ namespace RaltaDor.IceNet.Domain.Subscription.Web.UI.Controls
                 }
                 else
                 {
-                    m_tbxContent = new WebControls.Label();
-                    pCell.Controls.Add((WebControls.Label)m_tbxContent);
+                    m_tbxContent = new WebControls.Literal();
+                    ((WebControls.Literal)m_tbxContent).Mode = LiteralMode.Encode;
+                    pCell.Controls.Add((WebControls.Literal)m_tbxContent);
                 }
                 // Applies a Content that was set before this control existed.
                 if (m_content != null)
