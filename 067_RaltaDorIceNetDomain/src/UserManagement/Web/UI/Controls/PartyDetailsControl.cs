@@ -382,13 +382,13 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
 
         /// <summary>
         /// On the built-in table path, this fills the name and description controls from the stored
-        /// party. When the object-details path is used, those text boxes were never created and
-        /// fFParty is set, so this would throw.
+        /// party. When the object-details path is used, those text boxes were never created, so
+        /// nothing is filled here.
         /// </summary>
         private void initFields()
         {
             // init fields
-            if (fFParty != null)
+            if (fFParty != null && fFObjectDetails == null)
             {
                 if (!this.ReadOnly)
                 {
