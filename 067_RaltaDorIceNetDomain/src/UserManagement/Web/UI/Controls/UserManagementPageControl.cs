@@ -1365,6 +1365,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
       /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
       void attrsControl_SumbitClicked(object sender, EventArgs e)
       {
+         if (!Page.IsValid)
+            return;
+
+         CheckAuth(AdminActions.PartyEditDetails, selectedParty.Id);
+
          Repository.ExecuteTransaction(
             new Transactional(this.attrsControl_SaveAttrs));
 
@@ -1725,8 +1730,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
          {
             CheckAuth(AdminActions.PartyAdministrate, party.Id);
 
-            Repository.Database.PartyDelete(party.Id);
             IObject partyObject = GetPartyObject(Repository.GetPartyById(party.Id), false);
+            Repository.Database.PartyDelete(party.Id);
             if (partyObject != null)
                partyObject.Destroy();
          }
