@@ -143,7 +143,8 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
             }
         }
 
-        if (node != null && node.HasChildren)
+        if (node != null && node.HasChildren
+            && AclType != AclTreeNodeType.Group && AclType != AclTreeNodeType.Role && AclType != AclTreeNodeType.User)
         {
           node.Children.AddRange(this.GetChildNodes(node.NodeId));
         }
