@@ -67,7 +67,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
         /// Creates a new writable user data cache. 
         /// </summary>
         /// <param name="pRepository">the repository instance that is used to get the user data.
-        /// The cache stores one dictionary per repository instance</param>
+        /// The cache stores one dictionary per repository (by its Id)</param>
         /// <param name="pHttpContext">an http context that provides access to the http application instance</param>
         public UserDataCache(IDatabaseRepository pRepository, HttpContext pHttpContext)
         {
@@ -131,13 +131,14 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
         }
 
         /// <summary>
-        /// Builds the map on a cache miss. The cache key is a constant, so one entry is shared
-        /// across all repositories, despite the constructor's comment. Two concurrent misses may
+        /// Builds the map on a cache miss. The cache key holds the repository's Id, so
+        /// each repository has its own entry. Two concurrent misses may
         /// each query the repository, and the later insert replaces the earlier one.
         /// </summary>
         private Dictionary<string, UserData> GetUserData()
         {
-            Dictionary<string, UserData> userData = (Dictionary<string, UserData>)httpContext.Cache.Get(cacheKey);
+            string repositoryCacheKey = cacheKey + "_" + repository.Id;
+            Dictionary<string, UserData> userData = (Dictionary<string, UserData>)httpContext.Cache.Get(repositoryCacheKey);
             if (userData == null)
             {
 #pragma warning disable S1481
@@ -164,7 +165,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
                     }
                 }
 
-                httpContext.Cache.Insert(cacheKey, userData,
+                httpContext.Cache.Insert(repositoryCacheKey, userData,
                     null,
                     DateTime.UtcNow + TimeSpan.FromMinutes(cacheExpirationInMinutes),
                     System.Web.Caching.Cache.NoSlidingExpiration);
