@@ -15,7 +15,7 @@ namespace RaltaDor.IceNet.Sdk.Database.Query {
         public InstantiatedSubtypes2CompiledQuery() : base() {
         }
         public override IQueryParameters GetParameters() {
-            return new InstantiatedSubtypesQueryParameters();
+            return new InstantiatedSubtypes2QueryParameters();
         }
         protected override String Sql {
             get {
@@ -25,8 +25,8 @@ namespace RaltaDor.IceNet.Sdk.Database.Query {
             }
         }
         protected override ICollection<Parameter> GetDatabaseParameters(IQueryParameters pParameters) {
-            // The parameters are cast to InstantiatedSubtypes2QueryParameters, while GetParameters
-            // returns InstantiatedSubtypesQueryParameters.
+            // The parameters are cast to InstantiatedSubtypes2QueryParameters, the type that
+            // GetParameters returns.
             return new Parameter[] {
                         new Parameter("objtypeid", AttrValueType.String, true, ((InstantiatedSubtypes2QueryParameters) pParameters).ObjTypeId),
                         new Parameter("folderid", AttrValueType.String, true, ((InstantiatedSubtypes2QueryParameters) pParameters).FolderId)
