@@ -96,7 +96,7 @@ namespace RaltaDor.IceNet.Sdk
             // Each call raises the nesting count by one and must be paired with Dispose() on the
             // returned scope. Otherwise the count never returns to zero and the repository is
             // never released.
-            ++repositoryScopeCount;
+            lock (repositoryScopeLock) { ++repositoryScopeCount; }
             return new RepositoryServiceScope();
         }
 
@@ -107,16 +107,24 @@ namespace RaltaDor.IceNet.Sdk
         {
             // Check before decrementing so the count never goes below zero. This happens when a
             // scope is disposed more times than AccessRepository() was called.
-            if (repositoryScopeCount == 0) { IceNetErrors.ThrowApplicationError((Exception)null, "Calling IceNetApplication.EndAccessRepository() outside access scope."); }
-            --repositoryScopeCount;
-            if (repositoryScopeCount == 0)
+            lock (repositoryScopeLock)
             {
-                // Only closing the outermost scope clears the shared instance. Nested scopes
-                // therefore all see the same repository, and the next outermost scope starts with
-                // a fresh one. The instance is only dropped here, not disposed.
-                activeRepository = (IDatabaseRepository)null;
+                if (repositoryScopeCount == 0) { IceNetErrors.ThrowApplicationError((Exception)null, "Calling IceNetApplication.EndAccessRepository() outside access scope."); }
+                --repositoryScopeCount;
+                if (repositoryScopeCount == 0)
+                {
+                    // Only closing the outermost scope clears the shared instance. Nested scopes
+                    // therefore all see the same repository, and the next outermost scope starts with
+                    // a fresh one. The instance is only dropped here, not disposed.
+                    activeRepository = (IDatabaseRepository)null;
+                }
             }
         }
+
+        /// <summary>
+        /// Guards the scope count, which scopes of several threads change.
+        /// </summary>
+        private static readonly object repositoryScopeLock = new object();
 
         /// <summary>
         /// Number of currently open repository-access scopes.
