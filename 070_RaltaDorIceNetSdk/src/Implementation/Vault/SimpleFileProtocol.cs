@@ -657,11 +657,13 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
         #region Stream implementation (not required but welcome)
 
         /// <summary>
-        /// These stream helpers skip the null and UUID checks the interface methods apply, so an
-        /// identifier is used as a path as given.
+        /// These stream helpers skip the null check the interface methods apply, but validate the
+        /// identifier before it is used as a path.
         /// </summary>
         public void AccessStreamRetrieve(string contentUuid, AccessStreamFunction dStreamFunction)
         {
+            ValidateContentUUID(contentUuid);
+
             using (FileStream fileStream = new FileStream(
                 GetExistingFilePath(contentUuid), FileMode.Open, FileAccess.Read))
             {
@@ -671,6 +673,8 @@ namespace RaltaDor.IceNet.Sdk.Implementation.Vault
 
         public void AccessStreamCreate(string contentUuid, AccessStreamFunction dStreamFunction)
         {
+            ValidateContentUUID(contentUuid);
+
             // Called only for its side effect of creating the nested directories, so the CreateNew
             // below can open its file.
             GetFilePath(contentUuid);
