@@ -83,9 +83,9 @@ namespace RaltaDor.IceNet.Sdk.Model.AttrRanges
 		/// <returns>true for a valid spec</returns>
 		public static Boolean CheckStringRangeSpec(String spec)
 		{
-			// "[Text]" is accepted without a pattern check because its brackets are not allowed by
-			// the bare item syntax.
-			if (spec == "[Text]")
+			// Marker and prefixed specs are accepted without a pattern check because their brackets
+			// are not allowed by the bare item syntax.
+			if (spec == "[Text]" || spec == "[ReferenceValue]" || spec == "[ReferenceValueList]" || spec.StartsWith("[F]:") || spec.StartsWith("[R]:"))
 				return (true);
 
 			Match m = StringRangeSpecSyntax.Match(spec);
