@@ -259,9 +259,9 @@ namespace RaltaDor.IceNet.Sdk.Model.AttrRanges
 			{
 				foreach (RealRangeStepInterval hint in pSpec.m_aStepIntervals)
 				{
-					// Bounds are widened by epsilon relative to the bound itself, and unlike the
-					// integer check the ends are exclusive when epsilon is zero.
-					if ((1.0 - epsilon) * hint.StartValue < value && value < (1.0 + epsilon) * hint.EndValue)
+					// Bounds are widened by epsilon relative to the bound itself, and as in the
+					// integer check the ends are inclusive.
+					if (hint.StartValue - epsilon * Math.Abs(hint.StartValue) <= value && value <= hint.EndValue + epsilon * Math.Abs(hint.EndValue))
 					{
 						// return stepped value
 						resultValue = Math.Min(hint.StartValue + Math.Round((value - hint.StartValue) / hint.Increment) * hint.Increment, hint.EndValue);
@@ -275,7 +275,7 @@ namespace RaltaDor.IceNet.Sdk.Model.AttrRanges
 			{
 				foreach (RealRangeInterval i in pSpec.m_aIntervals)
 				{
-					if ((1.0 - epsilon) * i.StartValue < value && value < (1.0 + epsilon) * i.EndValue)
+					if (i.StartValue - epsilon * Math.Abs(i.StartValue) <= value && value <= i.EndValue + epsilon * Math.Abs(i.EndValue))
 					{
 						resultValue = value;
 						return (true);
@@ -292,7 +292,7 @@ namespace RaltaDor.IceNet.Sdk.Model.AttrRanges
 					// bound 10 and epsilon 0.01 the value 10.05 passes and 10 is returned.
 					if (oi.Operator == "<" || oi.Operator == "<=")
 					{
-						if (value < (1.0 + epsilon) * oi.Value)
+						if (value < oi.Value + epsilon * Math.Abs(oi.Value))
 						{
 							resultValue = Math.Min(oi.Value, value);
 							return (true);
@@ -303,7 +303,7 @@ namespace RaltaDor.IceNet.Sdk.Model.AttrRanges
 					{
 						// ">" and ">=" are treated alike, and values slightly below the bound are
 						// raised to it.
-						if (value > (1.0 - epsilon) * oi.Value)
+						if (value > oi.Value - epsilon * Math.Abs(oi.Value))
 						{
 							resultValue = Math.Max(oi.Value, value);
 							return (true);
