@@ -172,11 +172,10 @@ namespace RaltaDor.IceNet.Sdk.Model
             }
             else if (valueType == AttrValueType.Bool)
             {
-                // Throws FormatException on text other than true or false, so isValid is never
-                // false here.
-                bool newBoolValue = bool.Parse(value);
+                // Text other than true or false leaves isValid false.
+                bool newBoolValue;
 
-                isValid = true;
+                isValid = bool.TryParse(value, out newBoolValue);
 
                 if (isValid)
                 {
