@@ -254,7 +254,7 @@ namespace RaltaDor.IceNet.Sdk.Model.Update
 			{
 				return(true);
 			}
-			if(pVer0.Major==pVer1.Major)
+			if(pVer0.Major==pVer1.Major && pVer0.Major!=0)
 			{
 				return(true);
 			}
