@@ -142,10 +142,12 @@ namespace RaltaDor.IceNet.Sdk.Utils
             if (System.IO.File.Exists(filePath))
             {
                 // The previous file is kept beside the target, e.g. "model.ice" becomes
-                // "model.ice.yyyy-MM-dd_HH-mm-ss.bak"; two saves within the same second produce
-                // the same backup name.
+                // "model.ice.yyyy-MM-dd_HH-mm-ss.bak"; when that name is already taken, a short
+                // random part is added before ".bak".
                 string timestamp = DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss");
                 string backupFilePath = filePath + "." + timestamp + ".bak";
+                if (System.IO.File.Exists(backupFilePath))
+                    backupFilePath = filePath + "." + timestamp + "." + Guid.NewGuid().ToString().Substring(0, 8) + ".bak";
                 System.IO.File.Move(filePath, backupFilePath);
             }
             if (System.IO.File.Exists(filePath))
@@ -630,7 +632,8 @@ namespace RaltaDor.IceNet.Sdk.Utils
                         FileInfo sessionFile = new FileInfo(sessionVaultFilePath);
                         ZipEntry archiveEntry = zipFile.GetEntry(sessionVaultFileName);
 
-                        if (sessionFile.Length > archiveEntry.Size)
+                        if (sessionFile.Length != archiveEntry.Size ||
+                            !GetZippedBytes(zipFile, sessionVaultFileName).SequenceEqual(System.IO.File.ReadAllBytes(sessionVaultFilePath)))
                         {
                             aUpdatedCv.Add(unchanged);
                         }
