@@ -1109,7 +1109,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 				IQueryParameters pParameters = qspec.GetParameters();
 				( ( FindQueryParameters ) pParameters ).FolderId = ( pFolder != null ) ? pFolder.Id : "";
 				( ( FindQueryParameters ) pParameters ).MaxResults = maxResults;
-				( ( FindQueryParameters ) pParameters ).ConstraintValues.Add( new FindConstraintValue( "Key", keyPattern ) );
+				( ( FindQueryParameters ) pParameters ).ConstraintValues.Add( new FindConstraintValue( "KeyPattern", keyPattern ) );
 
 				DbTable pResult = ( DbTable ) pDatabaseRepository.ExecuteQuery( qspec, pParameters );
 
