@@ -119,10 +119,10 @@ namespace RaltaDor.IceNet.Sdk.Utils
                     }
                     rows[i] = rowInfo.GetRow();
                 }
-                // Truncated values are expanded only when viewMode is false and the row type has
+                // Truncated values are expanded only when viewMode is true and the row type has
                 // an Id, because each lookup fetches the relationship by its ID. One repository
                 // call is made per truncated value.
-                if (!viewMode && RowStructureInfo.IdIsPresent)
+                if (viewMode && RowStructureInfo.IdIsPresent)
                 {
                     Core.Model.IRelAttrDef[] mRelTypeAttrDefs = mRelType.GetAttrDefs();
                     List<Core.Model.IRelAttrDef> mRelTypeBulkAttrDefs = new List<Core.Model.IRelAttrDef>();
@@ -208,7 +208,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                     }
                     rows[i] = rowInfo.GetRow();
                 }
-                if (!viewMode && RowStructureInfo.IdIsPresent)
+                if (viewMode && RowStructureInfo.IdIsPresent)
                 {
                     Core.Model.IRelAttrDef[] mRelTypeAttrDefs = mRelType.GetAttrDefs();
                     List<Core.Model.IRelAttrDef> mRelTypeBulkAttrDefs = new List<Core.Model.IRelAttrDef>();
@@ -240,7 +240,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                                 // This is identical to the database path: only an exactly
                                 // 256-character value ending in "..." triggers a lookup of the
                                 // "Bulk" companion by relationship ID.
-                                if (attrValue.Length == 256 && attrValue.EndsWith("...") && mObjectRepository.GetRelationship(rsi.Id).TryGetAttrValue(attrProp + "Bulk", out bulkAttrValue))
+                                if (attrValue != null && attrValue.Length == 256 && attrValue.EndsWith("...") && mObjectRepository.GetRelationship(rsi.Id).TryGetAttrValue(attrProp + "Bulk", out bulkAttrValue))
                                 {
                                     // dereference truncated value using the bulk attribute
                                     rsi.SetRowItem(attrProp, bulkAttrValue);
