@@ -339,7 +339,7 @@ namespace RaltaDor.IceNet.Sdk.Utils {
             string result;
             // Dates are written with the fixed pattern given here.
             var jsonSerializerSettings = new DataContractJsonSerializerSettings() {
-                DateTimeFormat = new System.Runtime.Serialization.DateTimeFormat("yyyy-MM-ddTHH:mm:ss.fffZ"),
+                DateTimeFormat = new System.Runtime.Serialization.DateTimeFormat("yyyy-MM-ddTHH:mm:ss.fffK"),
             };
 
             // The serializer is chosen from the runtime type of toSerialize, so a null argument
