@@ -20,6 +20,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
         private string m_fidLeft, m_fidRight;
         private bool m_more;
+        private List<string> m_deleteFolderIds = new List<string>();
 
         #endregion
 
@@ -143,6 +144,15 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             DeleteByItemListControl(htmlItemListLeft);
             DeleteByItemListControl(htmlItemListRight);
 
+            if (m_deleteFolderIds.Count > 0)
+            {
+                string fids = string.Join(",", m_deleteFolderIds.ToArray());
+
+                string url = string.Format("folder_delete.aspx?fids={0}", fids);
+
+                Response.Redirect(url);
+            }
+
             Response.Redirect(GetFolderUrl(m_pLeftFolder.Id));
         }
 
@@ -242,11 +252,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
             if (folderIds.Count > 0)
             {
-                string fids = string.Join(",", folderIds.ToArray());
-
-                string url = string.Format("folder_delete.aspx?fids={0}", fids);
-
-                Response.Redirect(url);
+                m_deleteFolderIds.AddRange(folderIds);
             }
 
 
