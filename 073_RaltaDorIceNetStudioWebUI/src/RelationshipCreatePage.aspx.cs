@@ -100,7 +100,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             // The radio value holds the direction and the type id separated by a colon;
             // CreateRelBtn_Click splits it back apart.
             aspRelTypeListRight.Controls.Add(new LiteralControl("<input type='radio' value='right:" + currType.Id + "' name='relationshipRadioButton' id='right" + currType.Id + "' />"));
-            aspRelTypeListRight.Controls.Add(new LiteralControl("<label for='right" + currType.Id + "'>" + currType.Name + "</label>"));
+            aspRelTypeListRight.Controls.Add(new LiteralControl("<label for='right" + currType.Id + "'>" + HttpUtility.HtmlEncode(currType.Name) + "</label>"));
             aspRelTypeListRight.Controls.Add(new LiteralControl("<br/>"));
           }
         }
@@ -117,7 +117,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             if (Array.IndexOf(secondObjRelTypesLeft, currType) != -1 )
             {
               aspRelTypeListLeft.Controls.Add(new LiteralControl("<input type='radio' value='left:" + currType.Id + "' name='relationshipRadioButton' id='left" + currType.Id + "' />"));
-              aspRelTypeListLeft.Controls.Add(new LiteralControl("<label for='left" + currType.Id + "'>" + currType.Name + "</label>"));
+              aspRelTypeListLeft.Controls.Add(new LiteralControl("<label for='left" + currType.Id + "'>" + HttpUtility.HtmlEncode(currType.Name) + "</label>"));
               aspRelTypeListLeft.Controls.Add(new LiteralControl("<br/>"));
             }
           }
