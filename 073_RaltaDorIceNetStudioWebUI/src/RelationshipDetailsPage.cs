@@ -128,6 +128,9 @@ namespace RaltaDor.IceNet.Studio.Web.UI
         else if (pRelAttrDef.AttrType.ValueType == AttrValueType.Real) {
           htmlAttrValueValidator.ServerValidate += new ServerValidateEventHandler(this.ValidateAttrValueReal);
         }
+        else if (pRelAttrDef.AttrType.ValueType == AttrValueType.DateTime) {
+          htmlAttrValueValidator.ServerValidate += new ServerValidateEventHandler(this.ValidateAttrValueDatetime);
+        }
         else {
           htmlAttrValueValidator.ServerValidate += new ServerValidateEventHandler(this.ValidateAttrValueStringEnum);
         }
@@ -346,6 +349,16 @@ namespace RaltaDor.IceNet.Studio.Web.UI
       args.IsValid = true;
       try {
         Double.Parse(args.Value, CultureInfo.InvariantCulture.NumberFormat);
+      }
+      catch {
+        args.IsValid = false;
+      }
+    }
+
+    private void ValidateAttrValueDatetime(object source, ServerValidateEventArgs args) {
+      args.IsValid = true;
+      try {
+        DateTimeUtils.ParseLocal(args.Value);
       }
       catch {
         args.IsValid = false;
