@@ -237,7 +237,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 								// If the name belongs to a team but the file describes a user, the
 								// team is destroyed and recreated as a user (and the reverse for
 								// teams below); built-in names are never changed or recreated.
-								if (pParty is ITeam)
+								if (pParty is ITeam && !DatabaseUtils.IsBuiltInPartyName(pPartyItem.Name))
 								{
 									pParty.Destroy();
 									fIsNew = true;
@@ -257,7 +257,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 							}
 							else if (pPartyItem is TeamInfo)
 							{
-								if (pParty is IUser)
+								if (pParty is IUser && !DatabaseUtils.IsBuiltInPartyName(pPartyItem.Name))
 								{
 									pParty.Destroy();
 									fIsNew = true;
