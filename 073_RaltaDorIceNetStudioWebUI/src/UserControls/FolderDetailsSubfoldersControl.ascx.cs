@@ -189,6 +189,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         /// </summary>
         public void SubmitOrderedChildrenBtn_Click(Object sender, EventArgs e)
         {
+            CheckAuthorization(Folder, AuthorizationLevel.Write);
             IFolder[] aSubfolder = Folder.GetChildFolders();
             // Array of hidden fields with selected list items
             string items = Request.Form[htmlSelectChildren.Name];
