@@ -232,8 +232,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 		}
 
 		/// <summary>
-		/// Drawn in place of the 101st object; the link sets only more=1, so no folder ids are
-		/// passed with it.
+		/// Drawn in place of the 101st object; the link sets more=1 and passes both panes' folder
+		/// ids, so both panes keep their place.
 		/// </summary>
 		private void RenderMoreExpander() 
 		{
@@ -249,7 +249,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
 			pRow.Cells.Add(pCell = new TableCell());
 			HyperLink htmlLink6 = new HyperLink();
-			htmlLink6.NavigateUrl = "~/commander.aspx?more=1";
+			string oppQueryIdName = "fid_" + (this.Situation == ItemListSituation.Left?"right":"left");
+			htmlLink6.NavigateUrl = "~/commander.aspx?more=1&fid_" + this.Situation.ToString().ToLower() + "=" + Url(m_pFolder.Id) + "&" + oppQueryIdName + "=" + Url(m_pOppositeFolder.Id);
 			htmlLink6.Text = WebTexts.More;
 			pCell.Controls.Add(htmlLink6);
 		}
