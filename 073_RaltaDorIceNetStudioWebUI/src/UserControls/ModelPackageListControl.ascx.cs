@@ -134,9 +134,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 		    pDocument.AppendChild(node);
 
 			IXmlModelExporter pExporter = RaltaDor.IceNet.Sdk.Xml.XmlFactory.CreateModelExporter(this.Repository);
-		    // The exporter gets the selection in request order, not the dependency-sorted
-		    // aPackages array.
-		    pExporter.ExportModel(ltSelectedPackages.ToArray(), node);
+		    // The exporter gets the dependency-sorted aPackages array.
+		    pExporter.ExportModel(aPackages, node);
         
 		    Response.Clear();
 		    Response.AddHeader("Content-Disposition", HttpUtils.GetContentDispositionHeaderValue("attachment", "model.xml"));
