@@ -160,6 +160,10 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
             {
                 return;
             }
+            if (htmlDropDownConnect.SelectedItem == null)
+            {
+                return;
+            }
             string actionAndTypeId = htmlDropDownConnect.SelectedItem.Value;
             string[] aActionAndTypeId = actionAndTypeId.Split(new char[] { ',' });
             if (aActionAndTypeId.Length != 3)
