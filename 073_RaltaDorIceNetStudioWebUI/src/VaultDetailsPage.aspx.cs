@@ -395,7 +395,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             }
             else
             {
-                htmlDivTestConnectionResult.InnerHtml = "<pre>" + sMessage + "</pre>";
+                htmlDivTestConnectionResult.InnerHtml = "<pre>" + Html(sMessage) + "</pre>";
             }
         }
     }
