@@ -52,7 +52,15 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
         [Apartment(System.Threading.ApartmentState.STA)]
         public void TestAssertLocked()
         {
+            IPackage package = null;
             IObject untouchedObject = null;
+
+            TransactionDoesNotThrow(delegate
+            {
+                package = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
+                IObjType objType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "", false, package);
+                untouchedObject = objType.CreateObject(TestRepository.RootFolder, "testObject", "");
+            });
 
             bool isLocked;
             string getLockUser;
@@ -61,6 +69,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             TransactionDoesNotThrow(() => untouchedObject.GetLockInfo(out isLocked, out getLockUser, out lockTimeStamp));
             TransactionDoesNotThrow(() => untouchedObject.Lock("Administrator"));
             TransactionDoesNotThrow(() => untouchedObject.UnLock());
+            TransactionDoesNotThrow(() => package.Destroy());
         }
 
         [Description("RemoveSupertype transaction should not throw ModelException")]
