@@ -387,7 +387,9 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObject resAnnotation = null;
 
             // Create test data: packages, annotation object type, objtype and instance of annotation object
-            this.UC_CreateAnnotationsForGetAnnotations(new[] { resPackage1, resPackage2 }, new[] { resObjTypeWithAnnotation, resObjType }, new[] { resObjType, resObjTypeWithAnnotation }, new[] { resAnnotation });
+            var objTypes = new[] { resObjType, resObjTypeWithAnnotation };
+            this.UC_CreateAnnotationsForGetAnnotations(new[] { resPackage1, resPackage2 }, new[] { resObjTypeWithAnnotation, resObjType }, objTypes, new[] { resAnnotation });
+            resObjType = objTypes[0];
 
             // Create another test package
             var testPackage = this.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
@@ -419,7 +421,9 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObject resAnnotation = null;
 
             // Create test data: packages, annotation object type, objtype and instance of annotation object
-            this.UC_CreateAnnotationsForGetAnnotations(new[] {resPackage1, resPackage2}, new[] {resObjTypeWithAnnotation, resObjType}, new[] {resObjType, resObjTypeWithAnnotation}, new[] {resAnnotation});
+            var objTypes = new[] {resObjType, resObjTypeWithAnnotation};
+            this.UC_CreateAnnotationsForGetAnnotations(new[] {resPackage1, resPackage2}, new[] {resObjTypeWithAnnotation, resObjType}, objTypes, new[] {resAnnotation});
+            resObjType = objTypes[0];
 
             // Create test package
             var testPackage = this.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
@@ -452,7 +456,9 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObject resAnnotation = null;
 
             // Create test data: packages, annotation object type, objtype and instance of annotation object
-            this.UC_CreateAnnotationsForGetAnnotations(new[] { resPackage1, resPackage2 }, new[] { resObjTypeWithAnnotation, resObjType }, new[] { resObjType, resObjTypeWithAnnotation }, new[] { resAnnotation });
+            var objTypes = new[] { resObjType, resObjTypeWithAnnotation };
+            this.UC_CreateAnnotationsForGetAnnotations(new[] { resPackage1, resPackage2 }, new[] { resObjTypeWithAnnotation, resObjType }, objTypes, new[] { resAnnotation });
+            resObjType = objTypes[0];
 
             // Create test package
             var testPackage = this.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
@@ -484,7 +490,9 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObject resAnnotation = null;
 
             // Create test data: packages, annotation object type, objtype and instance of annotation object
-            this.UC_CreateAnnotationsForGetAnnotations(new[] { resPackage1, resPackage2 }, new[] { resObjTypeWithAnnotation, resObjType }, new[] { resObjType, resObjTypeWithAnnotation }, new[] { resAnnotation });
+            var objTypes = new[] { resObjType, resObjTypeWithAnnotation };
+            this.UC_CreateAnnotationsForGetAnnotations(new[] { resPackage1, resPackage2 }, new[] { resObjTypeWithAnnotation, resObjType }, objTypes, new[] { resAnnotation });
+            resObjType = objTypes[0];
 
             // Create test package
             var testPackage = this.TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
