@@ -293,9 +293,14 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
 
       // A null target is passed while a valid attribute definition exists. This exercises the
       // missing-target path rather than a failed setup.
-      annotationType.CreateAnnotation((IAnnotationTarget)null, "testAnnotation", "", modelTypePackage);
-
-      modelTypePackage.Destroy();
+      try
+      {
+        annotationType.CreateAnnotation((IAnnotationTarget)null, "testAnnotation", "", modelTypePackage);
+      }
+      finally
+      {
+        modelTypePackage.Destroy();
+      }
     }
 
     [Test()]
@@ -311,9 +316,14 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       IRelAttrDef relAttrDef = sourceRelType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", sourceAttrTypeForModel);
 
       // Everything except the package is valid, so only the missing package is exercised.
-      annotationType.CreateAnnotation((IAnnotationTarget)relAttrDef, "testAnnotation", "", (IPackage)null);
-
-      modelTypePackage.Destroy();
+      try
+      {
+        annotationType.CreateAnnotation((IAnnotationTarget)relAttrDef, "testAnnotation", "", (IPackage)null);
+      }
+      finally
+      {
+        modelTypePackage.Destroy();
+      }
     }
   }
 }
