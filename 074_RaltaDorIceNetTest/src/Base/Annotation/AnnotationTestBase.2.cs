@@ -689,9 +689,9 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
 
 			Transactional dTransactionRemove = delegate
 			{
-				// Only AnnotationRelType2 is passed as the filter here. The assertions that follow
-				// still expect every read path to be empty.
-				AnnotatedAttrType.RemoveAnnotations(AnnotationRelType2);
+				// RemoveAnnotations is called with no type filter, so the assertions that follow
+				// expect every read path to be empty.
+				AnnotatedAttrType.RemoveAnnotations();
 			};
 			ExecuteTransaction(dTransactionRemove);
 
