@@ -26,10 +26,10 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 iObjType = ((IModelRepository)pTrans.Repo).ReadSingleObject<IObjType>(new PropertyCondition(PropertyDef.Type, RaltaDor.IceNet.Core.Model.Boot.ModelPackage.Current.ObjType_Package_Association), null);
                 iassociationEnd = ((IModelRepository)pTrans.Repo).ReadSingleObject<IAssociationEnd>(new PropertyCondition(IceNetConstants.PropertyDefName, "l_boPackage_r_rel_annos"), null);
                 ianno_anno_st = ((IModelRepository)pTrans.Repo).ReadSingleObject<IAnnotation>((ObjType)TestModelPackage.Current.Annotation, null);
-                // Single means this association end must carry exactly one link at this point.
-                // Last on the next line then reads from the same one-element sequence.
-                iannolink_anno_st = (IAnnotationLink)iassociationEnd.SelectLinks(((IModelRepository)pTrans.Repo).GetUniverse(), null).Single<IModelLink>();
-                iannolink_anno_base = (IAnnotationLink)iassociationEnd.SelectLinks(((IModelRepository)pTrans.Repo).GetUniverse(), null).Last<IModelLink>();
+                // The association end carries two links: the one to the exact-type annotation
+                // read above, and the base link, which is the other one.
+                iannolink_anno_st = (IAnnotationLink)iassociationEnd.SelectLinks(((IModelRepository)pTrans.Repo).GetUniverse(), null).Single<IModelLink>(l => Equals(((IAnnotationLink)l).GetAnnotation().Id, ianno_anno_st.Id));
+                iannolink_anno_base = (IAnnotationLink)iassociationEnd.SelectLinks(((IModelRepository)pTrans.Repo).GetUniverse(), null).Last<IModelLink>(l => !ReferenceEquals(l, iannolink_anno_st));
 			}));
             // Runs outside the transaction, on the instance read inside it, so the lookup has to
             // work on an object that was loaded earlier. It expects exactly one match of the exact
