@@ -649,12 +649,14 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObjType oType = null;
             IAnnotationsFolder oFolder = null;
             IAnnotation oExpAnnotation = null;
+            IObj oObj = null;
 
             ExecuteTransaction(new Transactional(() =>
             {
                 IObj oContent;
-                oType = pcsthudiqsrn;
+                oType = IceSchema.IcsAnnot_ExtSphWp;
                 oContent = TestRepository.CreateObj(oType);
+                oObj = oContent;
                 oExpAnnotation = TestRepository.CreateAnnotation(oContent);
                 oFolder = (IAnnotationsFolder)TestRepository.GetFolder("Annotations", null);
             }));
@@ -669,8 +671,8 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IAnnotation oRes2 = oFolder.Get<IAnnotation>(pcsthudiqsrn.Name, true).Single();   // String-based typing
             Assert.AreSame(oRes1, oRes2);
 
-            // Only the exact-match flag changes here. The content was created with pcsthudiqsrn
-            // itself, yet the result must still be empty, so exact matching without inheritance
+            // Only the exact-match flag changes here. No annotation was created with exactly
+            // pcsthudiqsrn, so the result must be empty, and exact matching without inheritance
             // finds no annotation for it.
             var oEmpty1 = oFolder.Get<IAnnotation>(pcsthudiqsrn, false);
             Assert.IsEmpty(oEmpty1);
@@ -678,7 +680,10 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             var oEmpty2 = oFolder.Get<IAnnotation>(pcsthudiqsrn.Name, false);
             Assert.IsEmpty(oEmpty2);
 
-            ExecuteTransaction(new Transactional(() => { }));
+            ExecuteTransaction(new Transactional(() =>
+            {
+                TestRepository.DeleteObj(oObj);
+            }));
         }
 
         /// <summary>
