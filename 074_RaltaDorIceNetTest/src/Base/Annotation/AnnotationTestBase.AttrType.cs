@@ -235,6 +235,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 objType = repository.GetObjType<IObjType>();
                 annotation = repository.AddObj<ITestAnnotation>();
                 attrDef = repository.AddObj<ITestAnnotation.IAttrDefX>();
+                attrDef.AssignAnnotation(annotation);
             });
             // 2. test
             var annotationObj = attrDef.GetAnnotations().Single();
