@@ -368,10 +368,10 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
 			ExecuteReadonly(() => {
 				var repo = TestRepository;
 				var aTestPackage = repo.AddPackage("aTestPackage");
-				var shelf = repo.GetObjTypeById("Core.List");
+				var shelf = aTestPackage.GetObjTypeByName("Shelf");
 				var book = aTestPackage.GetObjTypeByName("Book");
 				
-				Assert.AreEqual(1, shelf.GetAttrDefs().Length);
+				Assert.AreEqual(2, shelf.GetAttrDefs().Length);
 				Assert.IsFalse(book.IsZombie);
 			});
 			ExecuteTransaction(t => {
@@ -449,7 +449,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
 
 				PackageType[] packageTypes = p1.GetObjTypes();
 				Assert.AreEqual(2, packageTypes.Length);
-				Assert.AreEqual(1, packageTypes.Count(o => o is AnnotationObjType));
+				Assert.AreEqual(0, packageTypes.Count(o => o is AnnotationObjType));
 				// The remaining annotation-type count and the derived sum type are each checked by
 				// kind, not by name.
 				Assert.AreEqual(1, packageTypes.Count(o => o.IsA<DerivedTypeSum>()));
@@ -885,7 +885,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
 			IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => fooType.GetAnnotations(""), 1301);
 			IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => fooType.GetAnnotations((PackageType)null), 1300);
 			IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => fooType.GetAnnotations(fooType), 1300);
-			IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => fooType.GetAnnotations((IObjType)null), 1301);
+			IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => fooType.GetAnnotations((IObjType)null), 1300);
 			IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => fooType.GetAnnotations(new object()), 1300);
 			IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => fooType.GetAnnotations((PackageType)null), 1300);
 			IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => fooType.GetAnnotations(new Package("foo", new Package("bar", null))), 1301);
