@@ -313,9 +313,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
       this.TransactionThrowsWithCode<ModelException>(() => this.Repository.AddAuthorization(annotationFolder, "TestUser", 0), 3300);
       this.TransactionThrowsWithCode<ModelException>(() => this.Repository.RemoveAuthorization(annotationFolder, "TestUser"), 3300);
       this.TransactionThrowsWithCode<ModelException>(() => this.Repository.SetAuthorization(annotationFolder, "TestUser", 0), 3300);
-      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.AddAuthorization(AuthorizedItemType.Object, annotationFolder.Id, "TestUser", 0), 3300);
-      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.RemoveAuthorization(AuthorizedItemType.Object, annotationFolder.Id, "TestUser"), 3300);
-      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.SetAuthorization(AuthorizedItemType.Object, annotationFolder.Id, "TestUser", 0), 3300);
+      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.AddAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser", 0), 3300);
+      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.RemoveAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser"), 3300);
+      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.SetAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser", 0), 3300);
       this.TransactionThrowsWithCode<ModelException>(() => this.Repository.AssignQualification(annotationFolder, "TestUser", "TestQualification"), 3300);
       this.TransactionThrowsWithCode<ModelException>(() => this.Repository.RemoveQualification(annotationFolder, "TestUser", "TestQualification"), 3300);
 
