@@ -109,13 +109,11 @@ namespace RaltaDor.IceNet.Web
         /// Declared inherited from ICollection&lt;T&gt;
         /// </summary>
         /// <param name="item">The object being removed.</param>
-        /// <returns>true if the collection no longer contains the item</returns>
+        /// <returns>true if an occurrence of the item was removed</returns>
         public bool Remove(T item)
         {
-            // List.Remove drops only the first matching element. If a duplicate remains, Contains
-            // is still true, so the method returns false and raises no event.
-            _items.Remove(item);
-            bool returnValue =  !Contains(item);
+            // List.Remove drops only the first matching element and reports whether it removed one.
+            bool returnValue = _items.Remove(item);
             if (returnValue)
                 OnSizeChanged();
             return returnValue;
