@@ -88,7 +88,7 @@ namespace RaltaDor.IceNet.Web.Portal.Query
 						cmd.CommandType = CommandType.Text;
 						cmd.CommandText = SQLStatement;
 
-						pCommandFactory.AddInputParameter(cmd, "@userid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).UserId));
+						pCommandFactory.AddInputParameter(cmd, "@userid", ParameterType.String, 16, ((Parameters)pParameters).UserId);
 						pCommandFactory.AddInputParameter(cmd, "@portletid", ParameterType.Int, 4, int.Parse(((Parameters)pParameters).PortletId));
 						pCommandFactory.AddInputParameter(cmd, "@name", ParameterType.NString, 64, ((Parameters)pParameters).PortletData[i].Name);
 						pCommandFactory.AddInputParameter(cmd, "@value", ParameterType.NString, 1024, ((Parameters)pParameters).PortletData[i].Value);
