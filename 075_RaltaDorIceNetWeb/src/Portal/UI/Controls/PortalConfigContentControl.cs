@@ -143,8 +143,8 @@ namespace RaltaDor.IceNet.Web.Portal.UI.Controls
                 tc1 = new TableCell();
                 tc1.CssClass = "ice_listtable";
                 tc1.Style["white-space"] = "nowrap";
-                // DisplayName is written as literal markup without encoding.
-                tc1.Controls.Add(new LiteralControl(portlInfo.DisplayName));
+                // DisplayName is HTML-encoded before it is written as literal markup.
+                tc1.Controls.Add(new LiteralControl(System.Web.HttpUtility.HtmlEncode(portlInfo.DisplayName)));
                 row1.Cells.Add(tc1);
 
                 tab1.Rows.Add(row1);
