@@ -116,7 +116,7 @@ namespace RaltaDor.IceNet.Web.Portal.UI.Controls
             // is loaded by ScriptReference. Without one, the resource text is written inline as a
             // script block. The key is derived from the resource name with dots turned into
             // underscores.
-            if (ScriptManager.GetCurrent(this.Page) == null) 
+            if (ScriptManager.GetCurrent(this.Page) != null) 
 			{ 
                 RegisterScript(new ScriptReference(script, typeof(PortalConfigLayoutControl).Assembly.FullName));
             }
