@@ -173,7 +173,7 @@ namespace RaltaDor.IceNet.Web.Portal.UI.Controls {
                 _aPlaceHolder.Controls.Add(p);
             }
             // Design Time
-            else {
+            else if (this.DesignMode) {
                 FakePortletsView view = new FakePortletsView();
                 view.FakeControls = _aFakeControls;
                 _aPlaceHolder.Controls.Add(view.CreatePortletsPanel());
