@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Web.UI.WebControls;
 using System.Web.UI;
 using System.Reflection;
+using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Web.Utils;
@@ -12,6 +13,8 @@ namespace RaltaDor.IceNet.Web.Portal.UI.Controls {
     public class PortalPageFrameControl : IceNetWebControl, INamingContainer {
 
         #region Members
+
+        private static readonly ILogger s_pLog = LoggingUtils.GetLogger("ic.wb");
 
         private ConfigUiPortlet _aConfigUiPortlet;
         private PortletInfo _aPortletInfo;
@@ -127,7 +130,7 @@ namespace RaltaDor.IceNet.Web.Portal.UI.Controls {
             // This is custom portlet management
             // Use property ForceDisableHeaderEditLink for portlet implemented IPortletEditControl 
             // if you want add link to edit portlet Property in custom way. 
-            if (_aConfigUiPortlet.HasEditControl || (ctrl != null && ctrl.GetType().GetInterface("IPortletEditControl") != null && !((IPortletEditControl)ctrl).ForceDisableHeaderEditLink )) {
+            if ((_aConfigUiPortlet != null && _aConfigUiPortlet.HasEditControl) || (ctrl != null && ctrl.GetType().GetInterface("IPortletEditControl") != null && !((IPortletEditControl)ctrl).ForceDisableHeaderEditLink )) {
                 cell = new TableCell();
                 cell.CssClass = "ice_portlet_menu";
                 HyperLink editIconLink = new HyperLink();
@@ -220,7 +223,8 @@ namespace RaltaDor.IceNet.Web.Portal.UI.Controls {
             } catch (Exception ex) {
                 p.Controls.Add(new LiteralControl("<div style='border:red solid 1px;padding:5px;'>"));
                 p.Controls.Add(new LiteralControl("<b>Error in portlet [" + this._aPortletInfo.Id + "]:</b><br/><br/>"));
-                p.Controls.Add(new LiteralControl(ex.ToString().Replace("\n", "<br/>")));
+                s_pLog.Error("Error in portlet [" + this._aPortletInfo.Id + "]", ex);
+                p.Controls.Add(new LiteralControl("The portlet could not be loaded."));
                 p.Controls.Add(new LiteralControl("</div>"));
             }
 
