@@ -108,6 +108,11 @@ namespace RaltaDor.IceNet.Web.UI.Controls
         private readonly List<AclCustomAuthLevel> _customAuthLevels = new List<AclCustomAuthLevel>();
 
         /// <summary>
+        /// Whether the configured levels have already been added to _customAuthLevels.
+        /// </summary>
+        private bool _configuredAuthLevelsLoaded;
+
+        /// <summary>
         /// Type of the object: 0=Object, 1=Folder
         /// </summary>
         private AuthorizedItemType _itemType;
@@ -221,10 +226,15 @@ namespace RaltaDor.IceNet.Web.UI.Controls
         /// Generates the child controls for a  AclControl </summary>
         protected override void CreateChildControls()
         {
-            // The levels are rebuilt on every call, and CreateChildControls runs again whenever an
-            // Enable* property changes. This list is not cleared first, so each rebuild appends
-            // another copy of the levels.
-            _customAuthLevels.AddRange(DatabaseUtils.GetAuthorizationLevels(false).Select(p => new AclCustomAuthLevel(p.Second, p.First)));
+            // CreateChildControls runs again whenever an Enable* property changes. The configured
+            // levels are added only once, so a rebuild does not append another copy of them.
+            if (!_configuredAuthLevelsLoaded)
+            {
+                _customAuthLevels.AddRange(DatabaseUtils.GetAuthorizationLevels(false).Select(p => new AclCustomAuthLevel(p.Second, p.First)));
+                _configuredAuthLevelsLoaded = true;
+            }
+            _partyChecks.Clear();
+            _qualificationChecks.Clear();
             // Sorted by value in ascending order, so the add form lists the levels from lowest to
             // highest.
             _customAuthLevels.Sort((a, b) => a.Value.CompareTo(b.Value));
