@@ -49,10 +49,12 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 			m_Link.CssClass = "ice_popup";
 			mitem.Controls.Add(m_Link);
 
-			// A new collection replaces the one built in the constructor, so events added before
-			// the child controls existed are dropped.
-			m_JavaScriptEvents = new JavaScriptEventItemCollection();
+			// The collection built in the constructor is kept, so events added before the child
+			// controls existed are applied to the link here.
+			if (m_JavaScriptEvents == null)
+				m_JavaScriptEvents = new JavaScriptEventItemCollection();
 			m_JavaScriptEvents.CollectionChanged += new EventHandler(m_JavaScriptEvents_CollectionChanged);
+			JavaScriptEventItemAppender.Append(m_Link.Attributes, m_JavaScriptEvents);
 
 			base.CreateChildControls();
 		}
