@@ -29,7 +29,8 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 			// Default setup
 			this.Enabled = true;
 
-			m_JavaScriptEvents = new JavaScriptEventItemCollection();
+			if (m_JavaScriptEvents == null)
+				m_JavaScriptEvents = new JavaScriptEventItemCollection();
 		}
 
 		public ActionBoxDropDownPostBackItem(string text, EventHandler handler)
