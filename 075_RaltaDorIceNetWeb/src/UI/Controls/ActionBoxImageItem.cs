@@ -210,8 +210,10 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 			this.m_TextLabel = new Label();
 			this.m_ShortcutLabel = new Label();
 
-			this.m_JavaScriptEvents = new JavaScriptEventItemCollection();
+			if (this.m_JavaScriptEvents == null)
+				this.m_JavaScriptEvents = new JavaScriptEventItemCollection();
 			this.m_JavaScriptEvents.CollectionChanged += new EventHandler(m_JavaScriptEvents_CollectionChanged);
+			JavaScriptEventItemAppender.Append(this.m_Link.Attributes, this.m_JavaScriptEvents);
 
 			base.CreateChildControls();
 		}
@@ -247,7 +249,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 
 		private void __renderNormal()
 		{
-			this.m_TextLabel.Text = this.Text;
+			this.m_TextLabel.Text = HttpUtility.HtmlEncode(this.Text);
 			this.m_Link.Controls.Add(this.m_TextLabel);
 		}
 
@@ -271,7 +273,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 			TableRow tr = new TableRow();
 
 			TableCell tc1 = new TableCell();
-			this.m_TextLabel.Text = this.Text;
+			this.m_TextLabel.Text = HttpUtility.HtmlEncode(this.Text);
 			tc1.Controls.Add(this.m_TextLabel);
 			TableCell tc2 = new TableCell();
 
@@ -285,7 +287,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 			this.m_Link.Controls.Add(t);
 
 			// for keyboard shortcut
-			string onClick = "routeUrl('" + VirtualPathUtility.ToAbsolute("~") + this.NavigateUrl.Substring(1) + "');";
+			string onClick = String.IsNullOrEmpty(this.NavigateUrl) ? "" : "routeUrl('" + VirtualPathUtility.ToAbsolute("~") + this.NavigateUrl.Substring(1) + "');";
 
 			// A custom onClick handler replaces the default navigation; when several exist the
 			// last one wins.
