@@ -49,7 +49,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     "  ifFormat : \"{1}\",\n" +
                     "  button : \"{2}\",\n" +
                     "  align : \"Tl\",\n" +
-                    "  showsTime : \"{3}\"\n" +
+                    "  showsTime : {3}\n" +
                     "});\n" +
                     "</script>";
                 // FindControl searches this control's naming container. An ID that cannot be found
