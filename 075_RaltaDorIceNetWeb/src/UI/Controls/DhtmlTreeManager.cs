@@ -943,11 +943,9 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     DhtmlTreeNode[] aNew = GetNodesWithCache(aIds, aTypes);
                     for (int i = 0; i < aNewNodes.Length; i++)
                     {
-                        // Matching aNew[i] with aNewNodes[i] by index assumes GetNodesWithCache
-                        // keeps the input order, but it puts cache hits before fetched nodes, so
-                        // the pairing holds only when all are hits or all are fetched. A Children
-                        // list already on the incoming node is kept when the resolved info has
-                        // none.
+                        // Matching aNew[i] with aNewNodes[i] by index relies on GetNodesWithCache
+                        // keeping the input order. A Children list already on the incoming node is
+                        // kept when the resolved info has none.
                         if (aNew[i].Children == null)
                         {
                             aNew[i].Children = aNewNodes[i].Children;
@@ -971,20 +969,22 @@ namespace RaltaDor.IceNet.Web.UI.Controls
             ArrayList al = new ArrayList();
             ArrayList al2 = new ArrayList();
             ArrayList al3 = new ArrayList();
+            DhtmlTreeNode[] aResult = new DhtmlTreeNode[aNodeIds.Length];
             for (int i = 0; i < aNodeIds.Length; i++)
             {
                 string nodeId = aNodeIds[i];
-                // Lookup is by Id alone; the type is sent to GetNodes only for ids that are not in
-                // the cache.
-                object o = TreeNodeInfoCache[nodeId];
-                if (o != null)
+                // Lookup is by Id, and a cached entry is used only when its type matches; other
+                // ids are sent to GetNodes with their types.
+                DhtmlTreeNode o = TreeNodeInfoCache[nodeId] as DhtmlTreeNode;
+                if (o != null && String.Equals(o.Type, aTypes[i]))
                 {
-                    al3.Add(o);
+                    aResult[i] = o;
                 }
                 else
                 {
                     al.Add((object)nodeId);
                     al2.Add((object)aTypes[i]);
+                    al3.Add(i);
                 }
             }
             string[] aNodeIds2 = (string[])al.ToArray(typeof(string));
@@ -992,19 +992,22 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 
             if (aNodeIds2 != null && aNodeIds2.Length > 0)
             {
-                // Cache hits come first and fetched nodes after them, so output order can differ
-                // from aNodeIds; GetNodes must return exactly one node per requested id.
+                // Fetched nodes are placed at the positions of their ids, so output order matches
+                // aNodeIds; GetNodes must return exactly one node per requested id.
                 DhtmlTreeNode[] aReturnValue = GetNodes(aNodeIds2, aTypes2);
-                al3.AddRange(aReturnValue);
+                for (int j = 0; j < aReturnValue.Length; j++)
+                {
+                    aResult[(int)al3[j]] = aReturnValue[j];
+                }
                 foreach (DhtmlTreeNode pTreeNode in aReturnValue)
                 {
                     TreeNodeInfoCache[pTreeNode.Id] = pTreeNode;
                 }
-                return (DhtmlTreeNode[])al3.ToArray(typeof(DhtmlTreeNode));
+                return aResult;
             }
             else
             {
-                return (DhtmlTreeNode[])al3.ToArray(typeof(DhtmlTreeNode));
+                return aResult;
             }
         }
 
@@ -1141,9 +1144,9 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 for (int i = 0; i < aNodes.Length; i++)
                 {
                     string[] terms = paths[i].Split(delimiter2);
-                    string _treeId = terms[0];
-                    string _nodeType = terms[1];
-                    string _nodeId = terms[2];
+                    string _treeId = HttpUtility.UrlDecode(terms[0]);
+                    string _nodeType = HttpUtility.UrlDecode(terms[1]);
+                    string _nodeId = HttpUtility.UrlDecode(terms[2]);
                     // Throws when a path has fewer than three terms; tree id, type and node id are
                     // required in that order, and everything after them is the index path.
                     string[] _codedIndexPath = new string[terms.Length - 3];
