@@ -362,11 +362,11 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                                 ddlenum.Items.Add(new ListItem(ModelUtils.GetEnumDisplayValue(iat, ev), ev));
                             }
 
-                            // A null Param0 becomes "", which selects nothing. Setting
+                            // A null Param0 falls back to "*", which is the "any" item. Setting
                             // SelectedValue to a value not in the list throws in ASP.NET.
                             if (filterArg != null)
                             {
-                                ddlenum.SelectedValue = (filterArg.Param0 ?? "").ToString();
+                                ddlenum.SelectedValue = (filterArg.Param0 ?? "*").ToString();
                             }
 
                             filter.DropDownList = ddlenum;
