@@ -283,11 +283,11 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 
                 if (field.TextBox1 != null)
                 {
-                    // A hidden field with no input has its Field element removed from the query
-                    // element itself.
+                    // A hidden field with no input has its Field element removed from its parent
+                    // element.
                     if (String.IsNullOrEmpty(field.TextBox1.Text) && isHidden == true)
                     {
-                        rootQueryCompiled.RemoveChild(fieldNode);
+                        fieldNode.ParentNode.RemoveChild(fieldNode);
                         return;
                     }
                     else if (field.TextBox1.Text != null)
@@ -310,7 +310,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                             else if (contraintType == "between")
                             {
                                 newConstraintType = "Between";
-                                if (field.TextBox2.Text != null)
+                                if (!String.IsNullOrEmpty(field.TextBox2.Text))
                                 {
                                     // Range parameter names join AttrDefName with a suffix. For
                                     // example, AttrDefName "Weight" gives "WeightvalueFrom" and
@@ -680,10 +680,9 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                                 field.Hide = "true";
                             else
                                 field.Hide = "false";
-                            // The field is added once for each column showing it, so a second
-                            // column with the same Text field throws a duplicate key
-                            // ArgumentException.
-                            dictAllField.Add(FieldName, field);
+                            // The field is stored once per name, so a later column or step
+                            // showing the same Text field replaces the earlier entry.
+                            dictAllField[FieldName] = field;
                         }
                     }
                 }
