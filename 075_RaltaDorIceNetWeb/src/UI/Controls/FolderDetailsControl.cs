@@ -360,7 +360,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
             set
             {
                 if (_ReadOnly != value)
-                    _ReadOnly = value;
+                    ChildControlsCreated = false;
 
                 _ReadOnly = value;
             }
