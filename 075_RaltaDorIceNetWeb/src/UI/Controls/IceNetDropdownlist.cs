@@ -47,7 +47,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 							}
 
 							writer.WriteBeginTag("optgroup");
-							writer.WriteAttribute("label", item.Text);
+							writer.WriteAttribute("label", item.Text, true);
 							writer.Write('>');
 							writer.WriteLine();
 							optGroupOpen = true;
