@@ -527,9 +527,8 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     (TextBox)m_pRelAttrControls[pAttrDef.Id],
                     pAttrDef.StorageType);
                 pValidator.ServerValidate += helper.Validate;
-                // This checks the object's required attribute list, not
-                // RequiredRelationshipAttributes.
-                if (RequiredAttributes.Contains(new AttrDefSpec(pAttrDef)))
+                // This checks the required relationship attribute list.
+                if (RequiredRelationshipAttributes.Contains(new AttrDefSpec(pAttrDef)))
                 {
                     pDisplayCell.Controls.Add(CreateRequiredFieldValidator(pControl.ID, ModelUtils.GetDisplayName(pAttrDef)));
                     pDisplayCell.Text += "<span class=\"ice_text_error\">*</span>";
@@ -653,7 +652,8 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 
                 // Only attributes with a predefined value are filled; others keep their empty
                 // controls.
-                if (m_pPredefinedAttributes.ContainsKey(new AttrDefSpec(attrDefs[i])))
+                if (IsUsedRelationshipAttribute(attrDefs[i]) &&
+                    m_pPredefinedAttributes.ContainsKey(new AttrDefSpec(attrDefs[i])))
                 {
                     object value = m_pPredefinedAttributes[new AttrDefSpec(attrDefs[i])];
 
@@ -673,6 +673,11 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                                     pList.SelectedValue = (string)value;
                                 }
                             }
+                        }
+                        else if (attrDefs[i].AttrType.ValueType == AttrValueType.Bool)
+                        {
+                            DropDownList pList = (DropDownList)m_pRelAttrControls[key];
+                            pList.SelectedValue = (bool)value ? "true" : "false";
                         }
                         else
                         {
