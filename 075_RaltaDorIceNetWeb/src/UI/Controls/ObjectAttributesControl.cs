@@ -666,7 +666,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 
 				// A top button is added before the attribute rows, so its column span counts only
 				// the header columns.
-				if (m_createSubmitButtonInTopRow == true)
+				if (m_createSubmitButtonInTopRow == true && m_readonly == false && m_bDisplayButton)
 					CreateButton();
 
 				CreateControls();
@@ -694,13 +694,15 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 				this.OnRenderingFinished();
 			}
 			
-			// Runs even when Object is null; LoadValues and FillPredefinedAttributes then read
+			// Skipped when Object is null, because LoadValues and FillPredefinedAttributes read
 			// this.Object.
-			LoadValues();
+			if (this.Object != null)
+				LoadValues();
 
 			// Preset values are applied after LoadValues, so they overwrite what the object holds.
 			// They are not re-applied on postback once the child controls exist.
-			FillPredefinedAttributes();
+			if (this.Object != null)
+				FillPredefinedAttributes();
 		}
 
 		protected void OnRenderingFinished()
@@ -767,6 +769,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 			pButton.CssClass = "ice_input";
 			pButton.Click += buttonSubmit_Click;
 			pButton.ClickOnce = this.ClickOnce;
+			pButton.ValidationGroup = this.ValidationGroup;
 
 			m_pTableBuilder.NewRow(TableBuilder.RowStyle.Button);
 			var cell = m_pTableBuilder.NewCell(TableBuilder.CellStyle.Button);
@@ -1286,7 +1289,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 							}
 						}
 
-						if (this.DisplayRange && m_bRangeHelpButton)
+						if (this.DisplayRange && m_bRangeHelpButton && rangeCell != null)
 						{
 							ImageButton pRangeButton = null;
 							if ((sRange != null) && (sRange != ""))
@@ -1329,6 +1332,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 										StringUtils.Html(WebTexts.InvalidAttributeValue) + "</span>";
 									cv.Display = ValidatorDisplay.Dynamic;
 									cv.EnableClientScript = false;
+									cv.ValidationGroup = this.ValidationGroup;
 
 									// The validator is given the value as it was when the controls
 									// were built (invariant culture) and the text box to read the
@@ -1475,9 +1479,9 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 
 				if (pLink != null)
 				{
-					// Calls ToString on the raw value, so a null value throws here before the
-					// empty check below.
-					string sValue = ((object) value.Value).ToString();
+					// Converts the raw value to text; a null value becomes an empty string and is
+					// handled by the empty check below.
+					string sValue = Convert.ToString((object) value.Value);
 
 					// Link text is cut to 100 characters plus "...". Example: 250 characters show
 					// as the first 100 and "...".
@@ -1802,11 +1806,11 @@ namespace RaltaDor.IceNet.Web.UI.Controls
         {
             if (this.MultilineLinkClicked != null)
             {
-                // CommandArgument holds "attr_" plus the attribute id and is passed to the
-                // repository lookup as it stands.
+                // CommandArgument holds "attr_" plus the attribute id; the prefix is removed
+                // before the repository lookup.
                 LinkButton link = (LinkButton)sender;
                 IAttrDef pAttrDef =
-                    Repository.GetObjAttrDefById(link.CommandArgument);
+                    Repository.GetObjAttrDefById(link.CommandArgument.Substring("attr_".Length));
                 AttrValue pAttrValue =
                     new AttrValue(
                         pAttrDef,
@@ -1825,7 +1829,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
             {
                 ImageButton link = (ImageButton)sender;
                 IAttrDef pAttrDef =
-                    Repository.GetObjAttrDefById(link.CommandArgument);
+                    Repository.GetObjAttrDefById(link.CommandArgument.Substring("attr_".Length));
                 AttrValue pAttrValue =
                     new AttrValue(
                         pAttrDef,
