@@ -702,13 +702,18 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     m_pObjType = value;
                     // Looks up an attribute named "LongDescription" (the true flag is passed
                     // through to GetAttrDefs). When found, descriptions are stored in full there
-                    // as well. The flag is never reset when a type without one is assigned.
+                    // as well. The flag is reset when a type without one is assigned.
                     IAttrDef[] ad = ModelUtils.GetAttrDefs(
                         m_pObjType, "LongDescription", true);
                     if (ad != null && ad.Length > 0)
                     {
                         m_longDescriptionAttrDef = ad[0];
                         m_usesLongDescr = true;
+                    }
+                    else
+                    {
+                        m_longDescriptionAttrDef = null;
+                        m_usesLongDescr = false;
                     }
                     }
                     else
@@ -1744,10 +1749,9 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     || useDropDown(pAttrDef.AttrType))
                 {
                     DropDownList enumDropDown = (DropDownList) this.m_attrCtrlList[controlID];
-                    // An enumeration list offers "" rather than "?" as its empty entry. A "?"
-                    // check matches only values that themselves equal "?". A selected "" is
-                    // returned as an assigned empty string.
-                    if (enumDropDown.SelectedValue == "?")
+                    // An enumeration list offers "" rather than "?" as its empty entry. A selected
+                    // "" is returned as unassigned.
+                    if (enumDropDown.SelectedValue == "")
                     {
 						isValueAssigned = false;
 						return null;
@@ -1843,7 +1847,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                                         new AttrValueUpdate(
                                             pAttrValues[i].AttrDef,
                                             pAttrValues[i].Value,
-                                            string.Join(", ", newValues),
+                                            string.Join(",", newValues),
                                             pAttrValues[i].IsValueAssigned,
                                             newValues.Any()));
                                 }
@@ -2068,12 +2072,16 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     "Can't create picker cells for a read only control.");
             }
 			// Without the built-in edit column, every data row gets a picker cell on the first
-			// call, inserted before or after the unit cell. Later calls find the HasEditColumn
-			// state unchanged and add cells again.
+			// call, inserted before or after the unit cell. Later calls skip rows that already
+			// have a picker cell.
 			if (!this.HasEditColumn)
 			{
 				foreach (TableRow dataRow in this.CtrlRow2Attr.Keys)
                 {
+					if (m_pPickerCellDictionary.ContainsKey(dataRow))
+					{
+						continue;
+					}
 					TableCell pickerCell = new IceNetTableCell("ice_details_edit");
 					int index = -1;
 					if (m_displayUnit)
@@ -2082,7 +2090,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 					}
                     else
 					{
-						index = dataRow.Cells.Count + 1;
+						index = dataRow.Cells.Count;
                     }
 					dataRow.Cells.AddAt(index, pickerCell);
 					m_pPickerCellDictionary[dataRow] = pickerCell;
