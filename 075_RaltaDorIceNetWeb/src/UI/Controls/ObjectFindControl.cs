@@ -496,9 +496,8 @@ namespace RaltaDor.IceNet.Web.UI.Controls
     {
       m_fields.Add(pField, caption);
       // Hiding is keyed by field type, so all fields of that type share one setting. Adding a
-      // second field of the same type with a hide flag throws, because the type key already
-      // exists.
-      m_hideFields.Add(pField.FieldType, isHidden);
+      // second field of the same type with a hide flag replaces the setting for that type.
+      m_hideFields[pField.FieldType] = isHidden;
     }
 
     /// <summary>
@@ -509,7 +508,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
     public void AddField(FindField pField, bool isHidden)
     {
       m_fields.Add(pField, null);
-      m_hideFields.Add(pField.FieldType, isHidden);
+      m_hideFields[pField.FieldType] = isHidden;
     }
 
     /// <summary>
@@ -517,8 +516,9 @@ namespace RaltaDor.IceNet.Web.UI.Controls
     /// </summary>
     public void ClearAddFields()
     {
-      // The hide flags in m_hideFields are not cleared here.
+      // The hide flags in m_hideFields are cleared as well.
       m_fields.Clear();
+      m_hideFields.Clear();
     }
 
     public Dictionary<AttrDefSpec, object> PredefinedAttributes
@@ -1006,11 +1006,12 @@ function objectFindControl_CheckUncheckAll(htmlCheckUncheckAllBox) {
       spec.AuthorizationTarget = m_authorizationTarget;
 
       spec.IsPaged = true;
-      if (OrderChanged && ReOrder != -1)
+      if (OrderChanged && ReOrder >= 0 && ReOrder < spec.Fields.Count)
       {
         // ReOrder indexes spec.Fields, the same list PrepareFields enumerated when it wrote idx
         // into the hidden field. The field order must match between the render and the postback,
-        // or the sort lands on a different column. A posted index outside the list throws.
+        // or the sort lands on a different column. A posted index outside the list falls back to
+        // the default sort.
         spec.Fields[ReOrder].SortPriority = 0;
         spec.Fields[ReOrder].SortOrder = ReOrderDir;
       } else
