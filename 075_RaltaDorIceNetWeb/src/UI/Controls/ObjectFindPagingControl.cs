@@ -217,8 +217,8 @@ namespace RaltaDor.IceNet.Web.UI.Controls
             if (this.ResultCountEnabled)
             {
                 // The count comes from the ResultCount property, not the hidden field. With 100
-                // results and size 25 this gives 5, one more than the full pages.
-                int maxpage = this.m_resultcount / pagesize + 1;
+                // results and size 25 this gives 4; with no results it still gives 1.
+                int maxpage = (this.m_resultcount - 1) / pagesize + 1;
                 pagesteps = CalculatePageSteps(curpage, maxpage);
                 // Each page link writes the known count back so the next postback can skip
                 // counting again.
@@ -335,8 +335,13 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 pdropdown.Items.Add(new ListItem("100", "100"));
 
                 // Page size choices are fixed at 10, 25, 50 and 100; a stored or default size
-                // outside this list cannot be selected.
+                // outside this list is added as an extra choice.
                 int pagesizeselected = this.GetPageSize();
+                string pagesizeValue = (pagesizeselected > 0 ? pagesizeselected : m_pageSize) + "";
+                if (pdropdown.Items.FindByValue(pagesizeValue) == null)
+                {
+                    pdropdown.Items.Add(new ListItem(pagesizeValue, pagesizeValue));
+                }
                 if (pagesizeselected > 0)
                 {
                     pdropdown.SelectedValue = pagesizeselected + "";
