@@ -1268,7 +1268,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     }
                     else
                     {
-                        readOnlytb.Text = this.GetBuiltinPropertyValue(this.Object, "Name", null);
+                        readOnlytb.Text = Html(this.GetBuiltinPropertyValue(this.Object, "Name", null));
                     }
                     this.AddAttrType(readOnlytb, "string");
                     this.nameTextBox.ReadOnly = true;
@@ -2099,7 +2099,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                             // A bool value counts as changed when its assigned state differs from
                             // the selection, or when the stored boolean differs from the
                             // selection.
-                            if ((attrValue.IsValueAssigned != (tempDropDownList.SelectedValue != "?")) || (((Boolean)attrValue.Value != String.Equals(tempDropDownList.SelectedValue, "true", StringComparison.OrdinalIgnoreCase))))
+                            if ((attrValue.IsValueAssigned != (tempDropDownList.SelectedValue != "?")) || (attrValue.IsValueAssigned && ((Boolean)attrValue.Value != String.Equals(tempDropDownList.SelectedValue, "true", StringComparison.OrdinalIgnoreCase))))
                             {
                                 lstUpdateAttrs.Add(new AttrValueUpdate(attrValue.AttrDef, attrValue.Value, String.Equals(tempDropDownList.SelectedValue, "true", StringComparison.OrdinalIgnoreCase), attrValue.IsValueAssigned, tempDropDownList.SelectedValue != "?"));
                             }
