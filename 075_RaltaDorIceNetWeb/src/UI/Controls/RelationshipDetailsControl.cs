@@ -309,9 +309,9 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 m_pCalendarControls[control].TargetControlId = target.ID;
             }
 
-            // Attribute values are written into the controls on every load, not only on the first
-            // request.
-            if (ShowAttributes && Relationship != null)
+            // Attribute values are written into the controls only on the first request, so the
+            // user's edits survive a postback.
+            if (ShowAttributes && Relationship != null && !this.Page.IsPostBack)
             {
                 FillAttributeControls();
             }
@@ -669,8 +669,9 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 // Drop-down attributes marked required get neither.
                 if (RequiredAttributes.Contains(new AttrDefSpec(attrDef)))
                 {
+                    cell.Controls.Add(new LiteralControl(cell.Text
+                        + "<span class=\"ice_text_error\">*</span>"));
                     cell.Controls.Add(CreateRequiredFieldValidator(control.ID));
-                    cell.Text += "<span class=\"ice_text_error\">*</span>";
                 }
                 valueCell.Controls.Add(valid);
             }
@@ -1133,7 +1134,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
             {
                 throw new ApplicationException("");
             }
-            if (!HasEditColumn)
+            if (!HasEditColumn && !_mapRowRelationshipPickerTableCell.ContainsKey(pRow))
             {
                 foreach (TableRow row in _mapRowAttrDefSpec.Keys)
                 {
