@@ -128,7 +128,7 @@ namespace RaltaDor.IceNet.Web.UI
             get
             {
                 // The parameter object comes from the specification once and is reused for the
-                // lifetime of the view. GetParameters keeps adding constraint values to it on
+                // lifetime of the view. GetParameters replaces its anchor and constraint values on
                 // every select.
                 if (cachedParameters == null)
                 {
@@ -296,6 +296,7 @@ namespace RaltaDor.IceNet.Web.UI
             catch (Exception e)
             {
                 ExceptionUtils.Touch(e);
+                throw;
             }
 
             DataView dataView = new DataView(BuildTable(result));
@@ -440,6 +441,8 @@ namespace RaltaDor.IceNet.Web.UI
                 JoinQuerySpecification jspec = (JoinQuerySpecification)tableSpec.QuerySpec;
                 JoinQueryParameters jparameters = (JoinQueryParameters)Parameters;
                 parameters = jparameters;
+                jparameters.AnchorParameters.Clear();
+                jparameters.ConstraintValues.Clear();
 
                 for (int i = 0; i < jspec.Paths.Count; i++)
                 {
@@ -484,9 +487,9 @@ namespace RaltaDor.IceNet.Web.UI
                     jparameters.MaxResults = pArguments.MaximumRows;
                 }
 
-                // The offset is only set when it is above zero. With a cached parameter object, an
-                // offset set on an earlier call stays in place when a later start index is 0.
-                if (CanPage && pArguments.StartRowIndex > 0)
+                // The offset is set on every paged call, so a start index of 0 replaces an offset
+                // left on the cached parameter object by an earlier call.
+                if (CanPage)
                 {
                     jparameters.PagingOffset = pArguments.StartRowIndex;
                 }
@@ -497,6 +500,7 @@ namespace RaltaDor.IceNet.Web.UI
                 ExpandQuerySpecification espec = (ExpandQuerySpecification)tableSpec.QuerySpec;
                 ExpandQueryParameters eparameters = (ExpandQueryParameters)Parameters;
                 parameters = eparameters;
+                eparameters.ConstraintValues.Clear();
 
                 if (pArguments.MaximumRows > 0)
                 {
@@ -555,6 +559,7 @@ namespace RaltaDor.IceNet.Web.UI
                 FindQuerySpecification fspec = (FindQuerySpecification)tableSpec.QuerySpec;
                 FindQueryParameters fparameters = (FindQueryParameters)Parameters;
                 parameters = fparameters;
+                fparameters.ConstraintValues.Clear();
 
                 if (pArguments.MaximumRows > 0)
                 {
