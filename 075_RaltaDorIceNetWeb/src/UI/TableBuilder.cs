@@ -145,12 +145,13 @@ namespace RaltaDor.IceNet.Web.UI
 		/// <summary>
 		/// The chained constructor applies the styles and page URL from the options, then the
 		/// options object itself replaces the one it made, so later changes to pOptions such as
-		/// EnableTableSections take effect. Styles inside pOptions must not be null here, since
-		/// only the chained constructor guards against null.
+		/// EnableTableSections take effect. A null Styles inside pOptions is given the empty
+		/// style set made by the chained constructor.
 		/// </summary>
 		public TableBuilder(Table pTable, Options pOptions)
 			: this(pTable, pOptions.PageUrl, pOptions.Styles)
 		{
+			if (pOptions.Styles == null) pOptions.Styles = options.Styles;
 			options = pOptions;
 		}
 		#endregion
