@@ -222,12 +222,12 @@ namespace RaltaDor.IceNet.Web
                             {
                                 string lWindowName = lWindow.GetAttribute("name");
                                 if (!String.IsNullOrEmpty(lWindowName)) this.Help.Options.Window.Name = lWindowName;
-                                // Each size that is missing or not an integer sets that field to
-                                // 0, because TryParse writes 0 on failure.
-                                Int32.TryParse(lWindow.GetAttribute("width"), out this.Help.Options.Window.Width);
-                                Int32.TryParse(lWindow.GetAttribute("height"), out this.Help.Options.Window.Height);
-                                Int32.TryParse(lWindow.GetAttribute("top"), out this.Help.Options.Window.Top);
-                                Int32.TryParse(lWindow.GetAttribute("left"), out this.Help.Options.Window.Left);
+                                // Each size that is missing or not an integer keeps its default
+                                // value.
+                                if (Int32.TryParse(lWindow.GetAttribute("width"), out int lWidth)) this.Help.Options.Window.Width = lWidth;
+                                if (Int32.TryParse(lWindow.GetAttribute("height"), out int lHeight)) this.Help.Options.Window.Height = lHeight;
+                                if (Int32.TryParse(lWindow.GetAttribute("top"), out int lTop)) this.Help.Options.Window.Top = lTop;
+                                if (Int32.TryParse(lWindow.GetAttribute("left"), out int lLeft)) this.Help.Options.Window.Left = lLeft;
                             });
                         });
                         var lSubjects = lHelp.SelectNodes("subject");
