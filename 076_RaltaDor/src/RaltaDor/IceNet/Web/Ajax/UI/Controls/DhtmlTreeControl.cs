@@ -352,6 +352,9 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
 
             Controls.Add(TreeTable);
 
+            postbackLinkButton.ID = "pbl";
+            Controls.Add(postbackLinkButton);
+
             // The popup extender is wired only when a popup menu manager was set. A panel is built
             // here only when neither a panel nor a panel ID was supplied.
             if (m_popupMenuControl.PopupMenuManagerIdentifier != null)
