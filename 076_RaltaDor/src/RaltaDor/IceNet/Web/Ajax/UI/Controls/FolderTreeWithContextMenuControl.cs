@@ -189,7 +189,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
         }
         else
         {
-          pHyperLink = new HyperLink() { Text = text };
+          pHyperLink = new HyperLink() { Text = HttpUtility.HtmlEncode(text) };
         }
         pHyperLink.ID = "l_" + pFolderTreeDisplayEventArgs.FolderId;
         pHyperLink.Attributes.Add("name", pFolderTreeDisplayEventArgs.FolderId);
