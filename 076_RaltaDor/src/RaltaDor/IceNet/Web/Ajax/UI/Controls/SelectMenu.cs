@@ -314,6 +314,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
         public void EndBuild()
         {
             CloseTdAndCheckColumnMax();
+            m_ColumnCountMax = Math.Max(m_ColumnCount, m_ColumnCountMax); // Spaltenanzahl der letzten Zeile berücksichtigen.
 
             // <TABLE> schließen.
             m_Writer.RenderEndTag();
