@@ -72,7 +72,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
             }
             catch (Exception ex)
             {
-                return "<div class=\"ice_popup\" style=\"position:absolute; left:auto; top:auto;width:100px;\">" + HttpUtility.HtmlEncode(ex.Message) + " <br/>" + HttpUtility.HtmlEncode(ex.StackTrace).Replace("\n", "<br/>\n") + "</div>";
+                return "<div class=\"ice_popup\" style=\"position:absolute; left:auto; top:auto;width:100px;\">" + HttpUtility.HtmlEncode(ex.Message) + "</div>";
             }
         }
 
