@@ -156,7 +156,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
             if (ShowImage)
             {
                 output.Write("<td style=\"width: 17px;\">");
-                output.AddAttribute(HtmlTextWriterAttribute.Src, VirtualPathUtility.ToAbsolute("~") + "/" + this.Image);
+                output.AddAttribute(HtmlTextWriterAttribute.Src, VirtualPathUtility.AppendTrailingSlash(VirtualPathUtility.ToAbsolute("~")) + this.Image);
                 output.AddAttribute(HtmlTextWriterAttribute.Alt, "");
                 output.RenderBeginTag(HtmlTextWriterTag.Img);
                 output.RenderEndTag();
@@ -176,16 +176,16 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
             {
                 output.Write("<td>");
                 output.AddAttribute(HtmlTextWriterAttribute.Class, "ice_link");
-                output.AddAttribute(HtmlTextWriterAttribute.Href, VirtualPathUtility.ToAbsolute("~") + "/" + this.Url);
+                output.AddAttribute(HtmlTextWriterAttribute.Href, VirtualPathUtility.AppendTrailingSlash(VirtualPathUtility.ToAbsolute("~")) + this.Url);
                 output.RenderBeginTag(HtmlTextWriterTag.A);
-                output.Write(this.Text);
+                output.Write(HttpUtility.HtmlEncode(this.Text));
                 output.RenderEndTag();
                 output.Write("</td>");
             }
             else //else: render plain text
             {
                 output.Write("<td>");
-                output.Write(this.Text);
+                output.Write(HttpUtility.HtmlEncode(this.Text));
                 output.Write("</td>");
             }
             output.Write("</tr></table>");
