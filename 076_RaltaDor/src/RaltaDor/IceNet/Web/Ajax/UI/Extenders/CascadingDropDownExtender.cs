@@ -116,10 +116,9 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Extenders
                         // the name the browser posts under, because the child's Items may not hold
                         // the value any more.
                         string selectedValue = this.Context.Request[ddlChild.UniqueID];
-                        if (!string.IsNullOrEmpty(selectedValue))
+                        if (!string.IsNullOrEmpty(selectedValue) && ddlChild.Items.FindByValue(selectedValue) == null)
                         {
-                            // The item is added even when a matching item already exists, so a
-                            // postback that keeps the value can leave it listed twice; it is added
+                            // The item is added only when no matching item already exists; it is added
                             // as enabled, with text equal to value.
                             ddlChild.Items.Add(new ListItem(selectedValue, selectedValue, true));
                         }
