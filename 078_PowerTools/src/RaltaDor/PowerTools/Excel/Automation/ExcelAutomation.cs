@@ -30,20 +30,32 @@ namespace RaltaDor.PowerTools.Excel.Automation
             // Starts a new instance of the spreadsheet application through its ProgID; throws if
             // it is not installed.
             object excelInstance = Activator.CreateInstance(Type.GetTypeFromProgID("Excel.Application"));
-            object excelWorkbook;
-            var excelWorkbooks = excelInstance.GetType().InvokeMember("Workbooks", System.Reflection.BindingFlags.GetProperty, null, excelInstance, null);
-            excelWorkbook = excelWorkbooks.GetType().InvokeMember("Open", System.Reflection.BindingFlags.InvokeMethod, null, excelWorkbooks, new object[] { excelFileName });
-            // The trailing 1 is the seventh SaveAs argument; the nulls leave arguments three to
-            // six at their defaults.
-            excelWorkbook.GetType().InvokeMember("SaveAs", System.Reflection.BindingFlags.InvokeMethod, null, excelWorkbook, new object[] { targetFileName, (int)targetFormat, null, null, null, null, (int)1 });
-            // false closes without saving changes to the source workbook.
-            excelWorkbook.GetType().InvokeMember("Close", System.Reflection.BindingFlags.InvokeMethod, null, excelWorkbook, new object[] { false });
-            excelInstance.GetType().InvokeMember("Quit", System.Reflection.BindingFlags.InvokeMethod, null, excelInstance, null);
-            // References are released only on success; an exception earlier leaves the application
-            // running.
-            Marshal.ReleaseComObject(excelWorkbook);
-            Marshal.ReleaseComObject(excelWorkbooks);
-            Marshal.ReleaseComObject(excelInstance);
+            object excelWorkbook = null;
+            object excelWorkbooks = null;
+            try
+            {
+                excelWorkbooks = excelInstance.GetType().InvokeMember("Workbooks", System.Reflection.BindingFlags.GetProperty, null, excelInstance, null);
+                excelWorkbook = excelWorkbooks.GetType().InvokeMember("Open", System.Reflection.BindingFlags.InvokeMethod, null, excelWorkbooks, new object[] { excelFileName });
+                // The trailing 1 is the seventh SaveAs argument; the nulls leave arguments three to
+                // six at their defaults.
+                excelWorkbook.GetType().InvokeMember("SaveAs", System.Reflection.BindingFlags.InvokeMethod, null, excelWorkbook, new object[] { targetFileName, (int)targetFormat, null, null, null, null, (int)1 });
+                // false closes without saving changes to the source workbook.
+                excelWorkbook.GetType().InvokeMember("Close", System.Reflection.BindingFlags.InvokeMethod, null, excelWorkbook, new object[] { false });
+            }
+            finally
+            {
+                try
+                {
+                    excelInstance.GetType().InvokeMember("Quit", System.Reflection.BindingFlags.InvokeMethod, null, excelInstance, null);
+                }
+                finally
+                {
+                    // References are released whether or not the conversion succeeded.
+                    if (excelWorkbook != null) Marshal.ReleaseComObject(excelWorkbook);
+                    if (excelWorkbooks != null) Marshal.ReleaseComObject(excelWorkbooks);
+                    Marshal.ReleaseComObject(excelInstance);
+                }
+            }
         }
     }
 }
