@@ -448,6 +448,9 @@ namespace RaltaDor.PowerTools.VaultClient
 
                 var action = "";
                 var done = false;
+                var started = false;
+                try
+                {
                 while (!done)
                 {
                     var url = "";
@@ -510,6 +513,7 @@ namespace RaltaDor.PowerTools.VaultClient
 
                     // Issue WebRequest
                     await ProcessHttpWebRequest(request, action, 200, async (response) => { });
+                    started = true;
 
                     transferred += bytesRead;
                     if (progress != null) { progress.Report(transferred); }
@@ -532,6 +536,12 @@ namespace RaltaDor.PowerTools.VaultClient
 
                     // Issue WebRequest
                     await ProcessHttpWebRequest(request, "create-complete", 200, async (response) => { });
+                }
+                }
+                catch (Exception)
+                {
+                    if (started) { await CancelCreateFileContentAsync(dBuildCancelUrl); }
+                    throw;
                 }
 
                 LogTransferStats(stopwatch, transferred);
@@ -664,6 +674,22 @@ namespace RaltaDor.PowerTools.VaultClient
             // Throw
 
             throw new IceVaultClientException(messageAll, details, ex);
+        }
+
+        private async Task CancelCreateFileContentAsync(Func<string> dBuildCancelUrl)
+        {
+            try
+            {
+                var request = CreateHttpWebRequest(dBuildCancelUrl());
+                request.Method = "POST";
+                request.AllowAutoRedirect = false;
+                request.ContentLength = 0;
+                await ProcessHttpWebRequest(request, "create-cancel", 200, async (response) => { });
+            }
+            catch (Exception ex)
+            {
+                _logger.DebugFormat(ex, "--- Cancel request failed: {0}", ex.Message);
+            }
         }
 
         private void LogTransferStats(Stopwatch stopwatch, long transferred)
