@@ -168,6 +168,12 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement
             // if cache does not exist or is outdated, retrieve from XML file
             if ((s_dcUnits is null) | mustBeRetrieved)
             {
+                if (mustBeRetrieved)
+                {
+                    XmlDocument xdReloaded = new XmlDocument();
+                    xdReloaded.Load(m_uomFilePath);
+                    m_xdUoM = xdReloaded;
+                }
                 RetrieveUnitCatalog();
                 s_unitsDbTimestamp = xmlTimestamp;
             }
