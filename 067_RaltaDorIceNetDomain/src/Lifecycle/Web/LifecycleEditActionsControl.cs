@@ -86,8 +86,8 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web
         switch (this.typeOfAction)
         {
           case TypeOfAction.EnterAction:
-            // This holds the actions already attached to the node. Contains uses the action
-            // objects' equality, while ApplyValuesToObject compares by Id.
+            // This holds the actions already attached to the node. Like ApplyValuesToObject,
+            // the check below compares by Id.
             allActionsExists.AddRange((IEnumerable<ILifecycleAction>)this.CurrentSelectedNode.Cast<IState>().StateEnterActions);
             break;
           case TypeOfAction.Action:
@@ -109,7 +109,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web
           checkBox.ID = "action" + iCodeAction.Id;
           // The initial state is set only on first load. On postback the posted value restores the
           // box, so the user's choice is kept.
-          if (!this.Page.IsPostBack && allActionsExists.Contains(iCodeAction))
+          if (!this.Page.IsPostBack && allActionsExists.Exists((Predicate<ILifecycleAction>)(a => a.Id == iCodeAction.Id)))
             checkBox.Checked = true;
           this.checkBoxActions.Add(checkBox, iCodeAction);
           TableCell cell1 = new TableCell();
