@@ -294,8 +294,9 @@ namespace RaltaDor.IceNet.Domain.Subscription.Web.UI.Controls
                 }
                 else
                 {
-                    m_tbxTitle = new WebControls.Label();
-                    pCell.Controls.Add((WebControls.Label)m_tbxTitle);
+                    m_tbxTitle = new WebControls.Literal();
+                    ((WebControls.Literal)m_tbxTitle).Mode = LiteralMode.Encode;
+                    pCell.Controls.Add((WebControls.Literal)m_tbxTitle);
                 }
                 // Applies a Title that was set before this control existed.
                 if (m_title != null)
@@ -327,8 +328,9 @@ namespace RaltaDor.IceNet.Domain.Subscription.Web.UI.Controls
                 }
                 else
                 {
-                    m_tbxContent = new WebControls.Label();
-                    pCell.Controls.Add((WebControls.Label)m_tbxContent);
+                    m_tbxContent = new WebControls.Literal();
+                    ((WebControls.Literal)m_tbxContent).Mode = LiteralMode.Encode;
+                    pCell.Controls.Add((WebControls.Literal)m_tbxContent);
                 }
                 // Applies a Content that was set before this control existed.
                 if (m_content != null)
