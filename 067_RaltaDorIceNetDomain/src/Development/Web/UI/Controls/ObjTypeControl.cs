@@ -369,6 +369,8 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 				_labelDescription = new WebControls.Label();
 				_labelAbstract = new WebControls.Label();
 				_labelBulk = new WebControls.Label();
+				_textBoxDisplayName = _textBoxDescription = null;
+				_checkBoxAbstract = _checkBoxBulk = null;
 			}
 			else
 			{
