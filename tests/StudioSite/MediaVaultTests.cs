@@ -85,10 +85,23 @@ namespace StudioSite.Tests
             StringAssert.DoesNotContain("movie", response.Body);
         }
 
-        private static Http.Response Get(string url)
+        [Test]
+        public void TicketInACookieDoesNotOpenTheUrlWithoutTicket()
+        {
+            int query = _mediaUrl.IndexOf("?t=");
+            string url = _mediaUrl.Substring(0, query);
+            Assert.AreEqual(HttpStatusCode.OK, Get(url, "t=" + _mediaUrl.Substring(query + 3)).Status);
+            var response = Get(url);
+            Assert.AreEqual(HttpStatusCode.BadRequest, response.Status, response.Body);
+            StringAssert.DoesNotContain("movie", response.Body);
+        }
+
+        private static Http.Response Get(string url, string cookie = null)
         {
             var request = (HttpWebRequest)WebRequest.Create(url);
             request.Timeout = 180000;
+            if (cookie != null)
+                request.Headers.Add(HttpRequestHeader.Cookie, cookie);
             HttpWebResponse response;
             try { response = (HttpWebResponse)request.GetResponse(); }
             catch (WebException ex) when (ex.Response != null) { response = (HttpWebResponse)ex.Response; }
