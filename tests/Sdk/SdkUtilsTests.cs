@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Reflection;
+using NUnit.Framework;
+using RaltaDor.IceNet.Core.Database;
+using RaltaDor.IceNet.Core.Database.Implementation;
+using RaltaDor.IceNet.Core.Database.Query;
+using RaltaDor.IceNet.Core.Model;
+using RaltaDor.IceNet.Sdk.Model;
+using RaltaDor.IceNet.Sdk.Model.AttrRanges;
+using RaltaDor.IceNet.Sdk.Utils;
+
+namespace Sdk.Tests
+{
+    // Answers interface calls by member name.
+    public class Fake : DispatchProxy
+    {
+        internal Func<string, object[], object> On;
+        protected override object Invoke(MethodInfo m, object[] a)
+        {
+            object r = On(m.Name, a);
+            return r == null && m.ReturnType.IsValueType && m.ReturnType != typeof(void) ? Activator.CreateInstance(m.ReturnType) : r;
+        }
+        internal static T Of<T>(Func<string, object[], object> on) { T t = Create<T, Fake>(); ((Fake)(object)t).On = on; return t; }
+    }
+
+    public class SdkUtilsTests
+    {
+        [Test]
+        public void RealIntervalTakesItsLowerBound()
+        {
+            string symbol;
+            double result;
+            Assert.IsTrue(RangeValidator.CheckRealValue(0.0, 1e-9, RangeSpecBuilder.BuildRealRangeSpec("0-10"), out symbol, out result));
+        }
+
+        [Test]
+        public void BooleanTextOtherThanTrueOrFalseIsInvalid()
+        {
+            bool isValid, isChanged;
+            object value;
+            AttrValueUpdateHelper.CheckAndGetAttrValueFromText(AttrValueType.Bool, null, null, null, "yes", out isValid, out value, out isChanged);
+            Assert.IsFalse(isValid);
+        }
+
+        [Test]
+        public void KeyPatternSearchOnADatabaseRepositoryBindsThePattern()
+        {
+            var bound = new List<string>();
+            IDataReader NoRows() { var t = new DataTable(); t.Columns.Add("id", typeof(int)); return t.CreateDataReader(); }
+            string sql = null;
+            IDbCommand cmd = Fake.Of<IDbCommand>((n, a) =>
+            {
+                if (n == "set_CommandText") sql = (string)a[0];
+                return n == "get_CommandText" ? sql : n == "ExecuteReader" ? NoRows() : null;
+            });
+            ICommandFactory factory = Fake.Of<ICommandFactory>((n, a) =>
+            {
+                if (n == "AddInputParameter") bound.Add((string)a[1]);
+                return n == "CreateCommand" ? cmd : n == "BuildLikeParameterValue" ? a[0] : null;
+            });
+            IObjType doc = Fake.Of<IObjType>((n, a) => n == "get_Id" ? "5" : n == "get_Name" ? "Doc" : null);
+            IDatabase db = Fake.Of<IDatabase>((n, a) => n == "get_DatabaseFamily" ? (object)DatabaseFamily.Postgres : null);
+            IDatabaseRepository repo = null;
+            repo = Fake.Of<IDatabaseRepository>((n, a) =>
+            {
+                if (n == "get_Database") return db;
+                if (n == "GetObjTypeByName") return doc;
+                if (n != "ExecuteQuery") return null;
+                var query = (ICompiledQueryImpl)((IQuerySpecificationImpl)a[0]).Compile(repo);
+                return query.Execute(repo, null, factory, (IQueryParameters)a[1]);
+            });
+
+            Assert.That(ModelUtils.GetObjectsWithKeyPattern(repo, doc, true, FindRange.Global, null, "D*"), Is.Empty);
+            Assert.That(bound, Has.Count.EqualTo(1));
+        }
+    }
+}
