@@ -341,7 +341,6 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
 			{
 				dhtmlTreeResponse.State = false;
 				dhtmlTreeResponse.ErrorMessage = exception.Message;
-				dhtmlTreeResponse.StackTrace = exception.StackTrace;
 			}
 			return dhtmlTreeResponse;
 		}
