@@ -465,12 +465,12 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
         {
             IAnnotationsFolder oFolder = null;
             IObject[] oExp = new IObject[2];
+            IObj[] oObjects = new IObj[2];
 
             ExecuteTransaction(new Transactional(() =>
             {
                 // At most two non-abstract annotation types are used. If fewer exist, the missing
                 // slots stay null and the count check below fails.
-                IObj[] oObjects = new IObj[2];
                 int i = 0;
 
                 foreach (IAnnotationType cAT in TestRepository.GetObjTypes<IAnnotationType>())
@@ -496,7 +496,11 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             Assert.AreEqual(2, oFolder.GetObjectsCount());
             CollectionAssert.AreEquivalent(oExp, oFolder.GetObjects());
 
-            ExecuteTransaction(new Transactional(() => { }));
+            ExecuteTransaction(new Transactional(() =>
+            {
+                foreach (IObj oObject in oObjects)
+                    TestRepository.DeleteObj(oObject);
+            }));
         }
 
         /// <summary>
@@ -531,7 +535,10 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObject oRes2 = oFolder.GetObjects(oType, true).Single();
             Assert.AreSame(oExpAnnotation, oRes2);
 
-            ExecuteTransaction(new Transactional(() => { }));
+            ExecuteTransaction(new Transactional(() =>
+            {
+                TestRepository.DeleteObj(oObj);
+            }));
         }
 
         /// <summary>
@@ -543,6 +550,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObjType oType = null;
             IAnnotationsFolder oFolder = null;
             IObject oExpAnnotation = null;
+            IObj oObj = null;
 
             ExecuteTransaction(new Transactional(() =>
             {
@@ -550,6 +558,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
 
                 oType = IceSchema.IcsAnnot_ExtSphWp;
                 oContent = TestRepository.CreateObj(oType);
+                oObj = oContent;
                 oExpAnnotation = TestRepository.CreateAnnotation(oContent);
                 oFolder = (IAnnotationsFolder)TestRepository.GetFolder("Annotations", null);
             }));
@@ -573,7 +582,10 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             var oEmpty2 = oFolder.GetObjects(pcsthudiqsrn.Name, false);             // String-based typing
             Assert.IsEmpty(oEmpty2);
 
-            ExecuteTransaction(new Transactional(() => { }));
+            ExecuteTransaction(new Transactional(() =>
+            {
+                TestRepository.DeleteObj(oObj);
+            }));
         }
 
         /// <summary>
@@ -695,12 +707,14 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             IObjType oType = null;
             IAnnotationsFolder oFolder = null;
             IAnnotation oExpAnnotation = null;
+            IObj oObj = null;
 
             ExecuteTransaction(new Transactional(() =>
             {
                 IObj oContent;
                 oType = TestRepository.GetObjType("iclSphWorkPackage");
                 oContent = TestRepository.CreateObj(oType);
+                oObj = oContent;
                 oExpAnnotation = TestRepository.CreateAnnotation(oContent);
                 oFolder = (IAnnotationsFolder)TestRepository.GetFolder("Annotations", null);
             }));
@@ -725,7 +739,10 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
             var oEmpty1 = oFolder.Get<ITestAnnotationWithAttributes>(pcsthudiqsrn, false);
             Assert.IsEmpty(oEmpty1);
 
-            ExecuteTransaction(new Transactional(() => { }));
+            ExecuteTransaction(new Transactional(() =>
+            {
+                TestRepository.DeleteObj(oObj);
+            }));
         }
 
         #endregion
