@@ -1,0 +1,21 @@
+using System.IO;
+using System.Web.UI;
+using NUnit.Framework;
+using RaltaDor.IceNet.Web.Ajax.UI.Controls;
+
+namespace RaltaDor.IceNet.Web.Tests
+{
+    /// <summary>Controls of RaltaDor.IceNet.Web.Ajax (076) rendered without a page.</summary>
+    [TestFixture]
+    public class AjaxControlTests
+    {
+        [Test]
+        public void SortableItemEncodesItsText()
+        {
+            var item = new SortableItem { Text = "<b>Folder & Co</b>" };
+            var text = new StringWriter();
+            item.RenderControl(new HtmlTextWriter(text));
+            StringAssert.Contains("<td>&lt;b&gt;Folder &amp; Co&lt;/b&gt;</td>", text.ToString());
+        }
+    }
+}
