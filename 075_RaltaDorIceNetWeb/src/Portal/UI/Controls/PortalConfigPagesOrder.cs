@@ -107,7 +107,7 @@ namespace RaltaDor.IceNet.Web.Portal.UI.Controls {
             }
 
             string helpLinkScript = "RaltaDor.IceNet.Web.Portal.UI.Controls.PortalConfigPagesOrder_script.txt";
-            if (ScriptManager.GetCurrent(this.Page) == null) {
+            if (ScriptManager.GetCurrent(this.Page) != null) {
                 RegisterScript(new ScriptReference(helpLinkScript, typeof(PortalConfigPagesOrder).Assembly.FullName));
             } else {
                 using (StreamReader reader = new StreamReader(typeof(PortalConfigPagesOrder).Assembly.GetManifestResourceStream(helpLinkScript))) {
