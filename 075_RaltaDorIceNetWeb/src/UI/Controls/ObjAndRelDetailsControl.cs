@@ -530,8 +530,9 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 // This checks the required relationship attribute list.
                 if (RequiredRelationshipAttributes.Contains(new AttrDefSpec(pAttrDef)))
                 {
+                    pDisplayCell.Controls.Add(new LiteralControl(pDisplayCell.Text
+                        + "<span class=\"ice_text_error\">*</span>"));
                     pDisplayCell.Controls.Add(CreateRequiredFieldValidator(pControl.ID, ModelUtils.GetDisplayName(pAttrDef)));
-                    pDisplayCell.Text += "<span class=\"ice_text_error\">*</span>";
                 }
                 pNameCell.Controls.Add(pValidator);
             }
