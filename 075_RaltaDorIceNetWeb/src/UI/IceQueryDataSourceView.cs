@@ -507,7 +507,7 @@ namespace RaltaDor.IceNet.Web.UI
                     eparameters.MaxResults = pArguments.MaximumRows;
                 }
 
-                if (CanPage && pArguments.StartRowIndex > 0)
+                if (CanPage)
                 {
                     eparameters.PagingOffset = pArguments.StartRowIndex;
                 }
@@ -566,7 +566,7 @@ namespace RaltaDor.IceNet.Web.UI
                     fparameters.MaxResults = pArguments.MaximumRows;
                 }
 
-                if (CanPage && pArguments.StartRowIndex > 0)
+                if (CanPage)
                 {
                     fparameters.PagingOffset = pArguments.StartRowIndex;
                 }
