@@ -781,7 +781,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                                     aRelAttrs[i].Value,
                                     pList.SelectedValue,
                                     aRelAttrs[i].IsValueAssigned,
-                                    pList.SelectedValue != "?"));
+                                    pList.SelectedValue != ""));
                             }
                         }
                     }
