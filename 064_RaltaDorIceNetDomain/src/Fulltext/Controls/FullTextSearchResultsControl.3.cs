@@ -51,9 +51,10 @@ namespace RaltaDor.IceNet.Domain.FullText.Controls
 		protected override void CreateChildControls()
 		{
 			m_pageNumber = 1;
-			if (Page.Request["page"] != null)
+			int requestedPage;
+			if (Page.Request["page"] != null && int.TryParse(Page.Request["page"], out requestedPage))
 			{
-				m_pageNumber = int.Parse(Page.Request["page"]);
+				m_pageNumber = requestedPage;
 			}
 
             int resultCount = 0;
