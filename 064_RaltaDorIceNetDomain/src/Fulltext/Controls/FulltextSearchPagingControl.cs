@@ -50,9 +50,10 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Controls
 			// when present, overrides it.
 			m_currentPage = Math.Max(1,m_currentPage);
 		
-			// A non-numeric "page" value throws FormatException; zero is let through here.
-			if( Page.Request["page"] != null)
-				m_currentPage = Math.Max(0, Int32.Parse(Page.Request["page"]));
+			// A non-numeric "page" value is ignored; zero is let through here.
+			int requestedPage;
+			if( Page.Request["page"] != null && Int32.TryParse(Page.Request["page"], out requestedPage))
+				m_currentPage = Math.Max(0, requestedPage);
 
 
             Table m_pTable = new Table();
