@@ -75,10 +75,11 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Controls
 		{
 			m_pageNumber = 1;
 
-			if( Page.Request["page"] != null)
+			// A non-numeric "page" value is ignored and the first page is shown.
+			int requestedPage;
+			if( Page.Request["page"] != null && Int32.TryParse(Page.Request["page"], out requestedPage))
 			{
-				// A non-numeric "page" value throws FormatException.
-				m_pageNumber = Int32.Parse(Page.Request["page"]);
+				m_pageNumber = requestedPage;
 			}
 
 			int foundCount= 0;
