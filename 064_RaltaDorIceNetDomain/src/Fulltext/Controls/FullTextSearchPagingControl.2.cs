@@ -40,11 +40,12 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Controls
             }
 
             m_currentPage = Math.Max(1, m_currentPage);
-            if (this.Page.Request["page"] != null)
+            int requestedPage;
+            if (this.Page.Request["page"] != null && int.TryParse(this.Page.Request["page"], out requestedPage))
             {
                 // The query parameter overrides CurrentPage, and 0 is allowed here. A value that
-                // is not a number throws.
-                m_currentPage = Math.Max(0, int.Parse(this.Page.Request["page"]));
+                // is not a number is ignored.
+                m_currentPage = Math.Max(0, requestedPage);
             }
 
             WebControls.Table pageScrollBarTable = new WebControls.Table();
