@@ -67,9 +67,10 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Controls
         override protected void CreateChildControls()
         {
             m_pageNumber = 1;
-            // Without a "page" parameter the first page is shown. A value that is not a number
-            // throws FormatException.
-            if (this.Page.Request["page"] != null) m_pageNumber = int.Parse(this.Page.Request["page"]);
+            // Without a "page" parameter the first page is shown, and so it is with a value that is
+            // not a number.
+            int requestedPage;
+            if (this.Page.Request["page"] != null && int.TryParse(this.Page.Request["page"], out requestedPage)) m_pageNumber = requestedPage;
 
             int dataCount = 0;
             int pageCount = 1;
