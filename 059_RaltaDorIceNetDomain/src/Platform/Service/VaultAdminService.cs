@@ -267,7 +267,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
       ExceptionUtils.CheckParamNotNull("Id", id, true);
       ExceptionUtils.CheckParamNotNull("ParameterName", parameterName, true);
 
-      CheckAuthorization("System.All", 10);
+      CheckAuthorization("System.All", 30);
 
       var vault = Repository.GetVaultById(id);
       // The key is generated before the transaction opens, so the transaction only covers storing
