@@ -17,7 +17,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql {
 #pragma warning disable 169, 219, 414, 618
 	public partial class SqlDatabase : IDatabase, RaltaDor.IceNet.Core.Database.Query.ICommandFactory {
 
-#if SQL_REPEAT // repeat of RelTypeDeleteAttrDefIndex_Xpm in ykmlts.cs (the one built)
+#if SQL_REPEAT // repeat of RelTypeDeleteAttrDefIndex_Xpm in SqlDatabase.RelTypeXpm.cs (the one built)
 		public void RelTypeDeleteAttrDefIndex_Xpm ( string relTypeId, string attrDefId ) {
 			// check runtime state
 			this.CheckRuntimeState ();

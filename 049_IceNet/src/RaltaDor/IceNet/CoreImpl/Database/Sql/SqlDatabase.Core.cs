@@ -13,7 +13,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
 
 // The core of the SQL Server driver class that none of its fragments holds: connection string,
 // transaction and update context, connection and command helpers. Written after the PostgreSQL
-// driver (048 CDatabase, ktayom.cs) over Microsoft.Data.SqlClient. The fragments call these
+// driver (048 CDatabase, CDatabase.ConnectionsAndPackages.cs) over Microsoft.Data.SqlClient. The fragments call these
 // helpers under their own names; SqlDatabase.Vocabulary.cs points those names here.
 
 /// <summary>Base of the driver objects handed out by reference (the transaction context knobesavewan).</summary>
@@ -181,7 +181,7 @@ public partial class SqlDatabase
 		return pattern.Replace(escape, escape + escape).Replace("%", escape + "%").Replace("_", escape + "_").Replace("[", escape + "[").Replace("*", "%").Replace("?", "_");
 	}
 
-	#region connection and command helpers (048 ktayom.cs)
+	#region connection and command helpers (048 CDatabase.ConnectionsAndPackages.cs)
 
 	/// <summary>
 	/// Inside a transaction context every call returns the context's shared connection, otherwise

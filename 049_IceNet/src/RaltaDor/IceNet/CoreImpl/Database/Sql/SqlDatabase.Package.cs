@@ -10,7 +10,7 @@ using RaltaDor.IceNet.CoreImpl.Base;
 namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
 
 // The package methods that none of the fragments holds, translated from the PostgreSQL driver
-// (048 ktayom.cs) to the SQL Server procedures (parameters '@name').
+// (048 CDatabase.ConnectionsAndPackages.cs) to the SQL Server procedures (parameters '@name').
 public partial class SqlDatabase
 {
 	public void PackageCreate(string name, string displayName, string description, string version, out string id)

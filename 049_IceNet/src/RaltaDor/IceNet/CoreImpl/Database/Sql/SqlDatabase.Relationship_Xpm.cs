@@ -12,7 +12,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql;
 
 // The attribute value and bulk methods of the relationships in their own tables (t_xr_<relTypeId>,
 // row c_localid, value columns c_a_<attrDefId>, bulk column c_bulk) that none of the fragments
-// holds, translated from the PostgreSQL driver (048 CDatabaseImpl.6.cs) to T-SQL. The statements
+// holds, translated from the PostgreSQL driver (048 CDatabaseImpl.RelationshipXpm.cs) to T-SQL. The statements
 // first check that the row exists, as the statements of CDatabaseImpl_XUB_REL.cs do.
 public partial class SqlDatabase
 {

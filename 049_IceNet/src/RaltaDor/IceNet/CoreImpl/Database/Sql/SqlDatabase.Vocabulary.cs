@@ -63,7 +63,7 @@ public partial class SqlDatabase
 
 	#endregion
 
-	#region src/IceCreamDatabaseImpl.cs, SqlDatabase.3.cs, src/SqlServerDatabase.cs (object types, attribute definitions, files, aliases)
+	#region src/IceCreamDatabaseImpl.cs, SqlDatabase.AttrTypeEnumsAndObjTypes.cs, src/SqlServerDatabase.cs (object types, attribute definitions, files, aliases)
 
 	internal void m_CheckOpen() => TraceFncApi();
 	internal void m_CheckWritable() => NotifyDbModification();
@@ -340,7 +340,7 @@ public partial class SqlDatabase
 
 	#endregion
 
-	#region ImplementationCommon.cs, DB_SQLServer.impl.cs, SqlDatabase.4.cs, SqlDatabase.5.cs, SqlDatabase.2.2.cs
+	#region ImplementationCommon.cs, DB_SQLServer.impl.cs, SqlDatabase.RelTypeAttrDefs.cs, SqlDatabase.AttrTypes.cs, SqlDatabase.PackageListings.cs
 	// (locks, trails, relationships; sessions, favourites, queries; relationship types; attribute types, packages)
 
 	internal void EnsureInitialized() => TraceFncApi();
@@ -402,7 +402,7 @@ public partial class SqlDatabase
 		}
 	}
 
-	// Also the error helpers of CoreImpl/Database/Sql/knobesavewam.2.cs.
+	// Also the error helpers of CoreImpl/Database/Sql/SqlDatabase.Policies.cs.
 	private static class DbUtil
 	{
 		internal static int ParseId(string id, knobesavewak.frtoolymkgfp onInvalid) => knobesavewak.rwhovstgbsmz(id, onInvalid);
@@ -458,7 +458,7 @@ public partial class SqlDatabase
 
 	#endregion
 
-	#region Database.2.cs (folders)
+	#region Database.RelTypeAttrDefAndFolders.cs (folders)
 
 	internal void CheckBeforeCall() => TraceFncApi();
 	internal void CheckedLoggedOn() => NotifyDbModification();
@@ -598,7 +598,7 @@ public partial class SqlDatabase
 
 	#endregion
 
-	#region src/knobesavewam.2.cs (policies, model listings, time stamps)
+	#region src/SqlDatabase.PolicyItemsListsAndTimestamps.cs (policies, model listings, time stamps)
 
 	internal void EnsureOpen() => TraceFncApi();
 	internal SqlConnection AcquireConnection() => CreateConnectionInternally();
@@ -634,7 +634,7 @@ public partial class SqlDatabase
 
 	#endregion
 
-	#region CoreImpl/Database/Sql/knobesavewam.2.cs (policy classes, policies)
+	#region CoreImpl/Database/Sql/SqlDatabase.Policies.cs (policy classes, policies)
 
 	internal void ThrowOnInvalidConnection() => TraceFncApi();
 	internal void ThrowOnInactiveConnection() => NotifyDbModification();
@@ -828,9 +828,9 @@ public partial class SqlDatabase
 
 	#endregion
 
-	#region ykmlts.cs (relationship type tables: extension, attribute columns, bulk)
+	#region SqlDatabase.RelTypeXpm.cs (relationship type tables: extension, attribute columns, bulk)
 
-	// The ykmlts family's names (no twin; the shapes of 048 ktayom/ktayok/qwqhki, member by member).
+	// The names of SqlDatabase.RelTypeXpm.cs (no twin; the shapes of 048 CDatabase/ktayok/qwqhki, member by member).
 	internal void hfklko() => TraceFncApi();
 	internal void hfklkp() => NotifyDbModification();
 	internal SqlConnection hfklkf() => CreateConnectionInternally();
@@ -1098,7 +1098,7 @@ public partial class SqlDatabase
 
 	#endregion
 
-	#region SqlDatabase.2.cs (loggers)
+	#region SqlDatabase.LoggersAndParamTypes.cs (loggers)
 
 	private static class LogFactory
 	{
@@ -1122,7 +1122,7 @@ internal static class SqlDatabaseExtensions
 	internal static DateTime EnsureUTC(this DateTime dt) => fddllecnpdim.baxcimwftlvz(dt);
 	internal static string GetHashString(this Direction d) => knobesavewak.DirectionCode(d);
 }
-// Errors the relationship attribute definition methods (SqlDatabase.4.cs) throw for the codes of
+// Errors the relationship attribute definition methods (SqlDatabase.RelTypeAttrDefs.cs) throw for the codes of
 // their procedures; the callers give no id, so the one error value is empty.
 internal sealed class ObjectNotExistsException : DatabaseImplException
 {

@@ -428,7 +428,7 @@ internal static class fddllecnpdkk
 
 public partial class SqlDatabase
 {
-	// The knobesavewam fragments' names of the core helpers (048 ktayom.cs, member by member).
+	// The names of the core helpers in src/SqlDatabase.AuthsAndQualifications.cs and SqlDatabase.Objects.cs (048 CDatabase.ConnectionsAndPackages.cs, member by member).
 	internal SqlConnection nepjchjwapuf() => CreateConnectionInternally();
 	internal void nepjchjwapug(SqlConnection pConnection) => OpenConnectionInternally(pConnection);
 	internal void nepjchjwapuh(SqlConnection pConnection) => ReleaseConnectionInternally(pConnection);
@@ -441,7 +441,7 @@ public partial class SqlDatabase
 	internal void nepjchjwapur(knobesavewap action) => ExecuteRegisteredPreCommitAction(action);
 	internal void nepjchjwapus() => ExecuteAllRegisteredPreCommitActions();
 
-	// Parameter types in the declaration order of SqlDatabase.2.cs (logger, 40 types, xp logger).
+	// Parameter types in the declaration order of SqlDatabase.LoggersAndParamTypes.cs (logger, 40 types, xp logger).
 	internal static readonly ParamType xsbynebqtoqi = IntType1, xsbynebqtoqj = VarCharType1, xsbynebqtoqk = NVarCharType1,
 		xsbynebqtoql = NVarCharType2, xsbynebqtoqm = NVarCharType3, xsbynebqtoqn = NVarCharType4, xsbynebqtoqo = VarCharType2,
 		xsbynebqtoqp = NVarCharType5, xsbynebqtoqq = CharType1, xsbynebqtoqr = CharType2, xsbynebqtoqs = CharType3,
@@ -466,7 +466,7 @@ public partial class SqlDatabase
 		wqydni = DateTimeType1, wqydnj = VarCharType10, wqydnk = VarCharType11, wqydnl = DateTimeType2,
 		wqydnm = BitType, wqydnn = IntType4, wqydno = CharType6, wqydnp = CharType7, wqydnq = VarBinaryType;
 
-	// Error scopes of the authorization and qualification methods (knobesavewam.cs): the
+	// Error scopes of the authorization and qualification methods (src/SqlDatabase.AuthsAndQualifications.cs): the
 	// arguments and the caught exception, and one handler per mapped error code.
 	internal sealed class qvybcvumwlkc
 	{
