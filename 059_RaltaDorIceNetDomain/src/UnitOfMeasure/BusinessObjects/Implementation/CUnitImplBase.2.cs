@@ -28,7 +28,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 				// The success flag is ignored here. Use TryGetCatalogSymbol or
 				// IsCatalogSymbolAssigned to tell an unset value from a set one.
 				TryGetAttrValue("IceNet.UnitOfMeasure.Unit", "CatalogSymbol", out value);
-				return (string) value;
+				return value;
 			}
 			set
 			{
@@ -72,7 +72,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 			{
 				string value;
 				TryGetAttrValue("IceNet.UnitOfMeasure.Unit", "CatalogName", out value);
-				return (string) value;
+				return value;
 			}
 			set
 			{
@@ -116,7 +116,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 				// The success flag is ignored, so an unassigned flag cannot be told from a stored
 				// one here; use TryGetIsBaseUnit.
 				TryGetAttrValue("IceNet.UnitOfMeasure.Unit", "IsBaseUnit", out value);
-				return (bool) value;
+				return value;
 			}
 			set
 			{
@@ -160,7 +160,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 			{
 				bool value;
 				TryGetAttrValue("IceNet.UnitOfMeasure.Unit", "IsHidden", out value);
-				return (bool) value;
+				return value;
 			}
 			set
 			{
@@ -202,7 +202,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 			{
 				string value;
 				TryGetAttrValue("IceNet.UnitOfMeasure.Unit", "BaseUnitSymbol", out value);
-				return (string) value;
+				return value;
 			}
 			set
 			{
@@ -246,7 +246,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 				// The success flag is ignored; use TryGetA or IsAAssigned to detect an unset
 				// coefficient.
 				TryGetAttrValue("IceNet.UnitOfMeasure.Unit", "A", out value);
-				return (double) value;
+				return value;
 			}
 			set
 			{
@@ -290,7 +290,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 			{
 				double value;
 				TryGetAttrValue("IceNet.UnitOfMeasure.Unit", "B", out value);
-				return (double) value;
+				return value;
 			}
 			set
 			{
@@ -332,7 +332,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 			{
 				double value;
 				TryGetAttrValue("IceNet.UnitOfMeasure.Unit", "C", out value);
-				return (double) value;
+				return value;
 			}
 			set
 			{
@@ -374,7 +374,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.BusinessObjects.Implementation
 			{
 				double value;
 				TryGetAttrValue("IceNet.UnitOfMeasure.Unit", "D", out value);
-				return (double) value;
+				return value;
 			}
 			set
 			{
