@@ -54,7 +54,7 @@
                     {
                         // Every exception is turned into a failed ServiceResult, so this method
                         // never throws to its caller; the result is the only failure signal.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         // Technical marks a client-side or transport failure, as opposed to the
                         // Service kind logged when the server answered with a failure.
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
@@ -104,7 +104,7 @@
                     {
                         // Exceptions never leave this method; they are returned as a failed
                         // ServiceResult logged as Technical.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
                     }
 
@@ -151,7 +151,7 @@
                     {
                         // Exceptions never leave this method; they are returned as a failed
                         // ServiceResult logged as Technical.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
                     }
 
@@ -200,7 +200,7 @@
                     {
                         // Exceptions never leave this method; they are returned as a failed
                         // ServiceResult logged as Technical.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
                     }
 
@@ -272,7 +272,7 @@
                         // Any exception thrown while building, sending or converting, including a
                         // null response whose serviceResult is read, ends here and becomes a
                         // failed result instead of propagating to the caller.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         // Logged as Technical to keep transport or conversion failures apart from
                         // the Service failures the server itself reports.
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
@@ -340,7 +340,7 @@
                     {
                         // Exceptions never leave this method; they are returned as a failed
                         // ServiceResult logged as Technical.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
                     }
 
@@ -406,7 +406,7 @@
                     {
                         // Exceptions never leave this method; they are returned as a failed
                         // ServiceResult logged as Technical.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
                     }
 
@@ -450,7 +450,7 @@
                     {
                         // Exceptions never leave this method; they are returned as a failed
                         // ServiceResult logged as Technical.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
                     }
 
@@ -509,7 +509,7 @@
                     {
                         // Exceptions never leave this method; they are returned as a failed
                         // ServiceResult logged as Technical.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
                     }
 
@@ -577,7 +577,7 @@
                     {
                         // Exceptions never leave this method; they are returned as a failed
                         // ServiceResult logged as Technical.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
                     }
 
@@ -631,7 +631,7 @@
                     {
                         // Exceptions never leave this method; they are returned as a failed
                         // ServiceResult logged as Technical.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
                     }
 
@@ -682,7 +682,7 @@
                     {
                         // Exceptions never leave this method; they are returned as a failed
                         // ServiceResult logged as Technical.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
                     }
 
@@ -733,7 +733,7 @@
                     {
                         // Exceptions never leave this method; they are returned as a failed
                         // ServiceResult logged as Technical.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
                     }
 
@@ -791,7 +791,7 @@
                     {
                         // Exceptions never leave this method; they are returned as a failed
                         // ServiceResult logged as Technical.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
                     }
 
@@ -837,7 +837,7 @@
                     {
                         // Exceptions never leave this method; they are returned as a failed
                         // ServiceResult logged as Technical.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
                     }
 
@@ -883,7 +883,7 @@
                     {
                         // Exceptions never leave this method; they are returned as a failed
                         // ServiceResult logged as Technical.
-                        serviceResult = CreateServiceResultFailed((Exception)e);
+                        serviceResult = CreateServiceResultFailed(e);
                         LogServiceResult(serviceResult, FailedServiceResultType.Technical);
                     }
 
