@@ -33,7 +33,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 // Every endpoint here is called with POST and a JSON body, even pure lookups, so
                 // arguments never appear in the URL.
                 RestRequest r = new RestRequest("/api/PackageGetRelTypes", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PackageGetRelTypesResponse response =
                     client.ExecuteRequest<PackageGetRelTypesResponse>(r);
                 // Any exception from building the request, executing it or reading
@@ -88,7 +88,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.allowMainTypeTravel = Convert.ToWS_Boolean(allowMainTypeTravel);
                 request.allowAttributeTravel = Convert.ToWS_Boolean(allowAttributeTravel);
                 RestRequest r = new RestRequest("/api/PackageImportXml", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PackageImportXmlResponse response =
                     client.ExecuteRequest<PackageImportXmlResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
@@ -123,7 +123,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.id = Convert.ToWS_String(id);
                 request.dependency = Convert.ToWS_String(dependency);
                 RestRequest r = new RestRequest("/api/PackageIsDependentOnPackage", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PackageIsDependentOnPackageResponse response =
                     client.ExecuteRequest<PackageIsDependentOnPackageResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
@@ -166,7 +166,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.allowMainTypeTravel = Convert.ToWS_Boolean(allowMainTypeTravel);
                 request.allowAttributeTravel = Convert.ToWS_Boolean(allowAttributeTravel);
                 RestRequest r = new RestRequest("/api/PackagePreviewUpdateStep", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PackagePreviewUpdateStepResponse response =
                     client.ExecuteRequest<PackagePreviewUpdateStepResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
@@ -209,7 +209,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.allowMainTypeTravel = Convert.ToWS_Boolean(allowMainTypeTravel);
                 request.allowAttributeTravel = Convert.ToWS_Boolean(allowAttributeTravel);
                 RestRequest r = new RestRequest("/api/PackagePreviewUpdateStepEx", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PackagePreviewUpdateStepExResponse response =
                     client.ExecuteRequest<PackagePreviewUpdateStepExResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
@@ -250,7 +250,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.allowMainTypeTravel = Convert.ToWS_Boolean(allowMainTypeTravel);
                 request.allowAttributeTravel = Convert.ToWS_Boolean(allowAttributeTravel);
                 RestRequest r = new RestRequest("/api/PackagePreviewXml", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PackagePreviewXmlResponse response =
                     client.ExecuteRequest<PackagePreviewXmlResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
@@ -290,7 +290,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.allowMainTypeTravel = Convert.ToWS_Boolean(allowMainTypeTravel);
                 request.allowAttributeTravel = Convert.ToWS_Boolean(allowAttributeTravel);
                 RestRequest r = new RestRequest("/api/PackagePreviewXmlEx", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PackagePreviewXmlExResponse response =
                     client.ExecuteRequest<PackagePreviewXmlExResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
@@ -328,7 +328,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.id = Convert.ToWS_String(id);
                 request.toPackageId = Convert.ToWS_String(toPackageId);
                 RestRequest r = new RestRequest("/api/PackageRemoveDependency", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PackageRemoveDependencyResponse response =
                     client.ExecuteRequest<PackageRemoveDependencyResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
@@ -361,7 +361,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 // service does with null decides the result.
                 request.packageInfo = Convert.ToWS_PackageInfo(packageInfo);
                 RestRequest r = new RestRequest("/api/PackageUpdate", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PackageUpdateResponse response =
                     client.ExecuteRequest<PackageUpdateResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
@@ -396,7 +396,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.password = Convert.ToWS_String(password);
                 request.noPassword = Convert.ToWS_Boolean(noPassword);
                 RestRequest r = new RestRequest("/api/PartyChangePwd", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PartyChangePwdResponse response =
                     client.ExecuteRequest<PartyChangePwdResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
@@ -436,7 +436,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.externalId = Convert.ToWS_String(externalId);
                 request.isInactive = Convert.ToWS_Boolean(isInactive);
                 RestRequest r = new RestRequest("/api/PartyCreate", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PartyCreateResponse response =
                     client.ExecuteRequest<PartyCreateResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
@@ -475,7 +475,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 PartyDeleteRequest request = new PartyDeleteRequest();
                 request.id = Convert.ToWS_String(id);
                 RestRequest r = new RestRequest("/api/PartyDelete", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PartyDeleteResponse response =
                     client.ExecuteRequest<PartyDeleteResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
@@ -509,7 +509,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 PartyGetInfoRequest request = new PartyGetInfoRequest();
                 request.id = Convert.ToWS_String(id);
                 RestRequest r = new RestRequest("/api/PartyGetInfo", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PartyGetInfoResponse response =
                     client.ExecuteRequest<PartyGetInfoResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
@@ -544,7 +544,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 PartyGetInfoByNameRequest request = new PartyGetInfoByNameRequest();
                 request.name = Convert.ToWS_String(name);
                 RestRequest r = new RestRequest("/api/PartyGetInfoByName", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PartyGetInfoByNameResponse response =
                     client.ExecuteRequest<PartyGetInfoByNameResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
@@ -583,7 +583,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.queryRole = Convert.ToWS_PartyRole(queryRole);
                 request.partyId = Convert.ToWS_String(partyId);
                 RestRequest r = new RestRequest("/api/PartyGetList", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PartyGetListResponse response =
                     client.ExecuteRequest<PartyGetListResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
@@ -623,7 +623,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
                 request.includingPartyId = Convert.ToWS_String(includingPartyId);
                 request.includedPartyId = Convert.ToWS_String(includedPartyId);
                 RestRequest r = new RestRequest("/api/PartyInclude", Method.POST);
-                r.AddJsonBody((Object) request);
+                r.AddJsonBody(request);
                 PartyIncludeResponse response =
                     client.ExecuteRequest<PartyIncludeResponse>(r);
                 result = CreateServiceResult(response.serviceResult);
