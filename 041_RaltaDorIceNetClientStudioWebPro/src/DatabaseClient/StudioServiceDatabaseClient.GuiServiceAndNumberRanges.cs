@@ -22,7 +22,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
                 // so no state carries over from one request to the next. Every method in this file
                 // follows the same pattern.
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 string studioService_id = Convert.ToCore_String(id);
                 string studioService_parentFolderId = Convert.ToCore_String(parentFolderId);
@@ -58,7 +58,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 // The folder info is converted from the interface type to the domain type before
                 // the call. A conversion failure is caught and reported as a failed result, just
@@ -93,7 +93,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 string[] studioService_objectIdList = Convert.ToCore_Array_String(objectIdList);
                 string[] studioService_relationshipIdList = Convert.ToCore_Array_String(relationshipIdList);
@@ -132,7 +132,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 string[] studioService_guiObjectList = Convert.ToCore_Array_String(guiObjectList);
                 string[] studioService_guiRelationshipList = Convert.ToCore_Array_String(guiRelationshipList);
@@ -181,7 +181,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 string[] studioService_guiObjectTypeNameList = Convert.ToCore_Array_String(guiObjectTypeNameList);
                 string[] studioService_guiRelationshipTypeNameList = Convert.ToCore_Array_String(guiRelationshipTypeNameList);
@@ -232,7 +232,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 string[] studioService_objectIdList = Convert.ToCore_Array_String(objectIdList);
                 string[] studioService_relationshipIdList = Convert.ToCore_Array_String(relationshipIdList);
@@ -268,7 +268,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 string studioService_name = Convert.ToCore_String(name);
                 string studioService_displayName = Convert.ToCore_String(displayName);
@@ -304,7 +304,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 string studioService_id = Convert.ToCore_String(id);
                 service.NumberRangeDelete(studioService_id);
@@ -332,7 +332,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 string studioService_id = Convert.ToCore_String(id);
                 // The domain out variable starts at its type default. The domain call is expected
@@ -369,7 +369,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 RaltaDor.IceNet.Domain.Development.Service.NumberRangeInfo[] studioService_numberRangeList = null;
                 service.NumberRangeGetList(out studioService_numberRangeList);
@@ -400,7 +400,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 string studioService_id = Convert.ToCore_String(id);
                 // The block size is passed through unchanged as a 32-bit value. The domain service
@@ -434,7 +434,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 string[] studioService_ids = Convert.ToCore_Array_String(ids);
                 long[] studioService_previewValues = null;
@@ -464,7 +464,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 string studioService_id = Convert.ToCore_String(id);
                 service.NumberRangeReset(studioService_id);
@@ -491,7 +491,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 // The number range info is converted to the domain type before the update. A null
                 // input is passed on to the conversion, and any exception it raises becomes a
@@ -524,7 +524,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.DatabaseClient
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += RequestInfrastructureProvider;
 
                 string studioService_id = Convert.ToCore_String(id);
                 bool studioService_indexed = false;
