@@ -107,7 +107,7 @@ internal static class PartyNameRules
 	public static bool IsValidName(string name) { return DbHelper.IsValidName(name); }
 }
 
-// The database errors the object methods throw (OracleDatabase.9.cs): each is a
+// The database errors the object methods throw (OracleDatabase.Objects.cs): each is a
 // DatabaseImplException with its code and the core text for the id concerned.
 
 internal sealed class DBErrObjectDoesNotExist : DatabaseImplException

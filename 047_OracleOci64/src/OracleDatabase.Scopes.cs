@@ -9,10 +9,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 // Error scopes of the driver methods that no file declares: each holds the arguments a method
 // reports and the caught exception, and its Log*/Report* members throw the error that matches one
 // Oracle application error code (DbConversions.HandleOracleError), as the scopes of
-// OracleDatabase.26.cs do.
+// OracleDatabase.ErrorContexts.cs do.
 public partial class OracleDatabase
 {
-	// --- attribute types (OracleDatabase.5.cs) ---
+	// --- attribute types (OracleDatabase.AttrTypes.cs) ---
 
 	private sealed class AttrTypeCreateState
 	{
@@ -68,7 +68,7 @@ public partial class OracleDatabase
 // package, 20006/20007/20008 object type, 20013 attribute definition, 20017 relationship type,
 // 20022/20025 folder, 20029/20033/20034 object, 20032 relationship, 20057 vault and 20063 file
 // content not found; 20066 the session user not found (reported by the user id, as the scopes of
-// OracleDatabase.26.cs do); the others are named at their scope.
+// OracleDatabase.ErrorContexts.cs do); the others are named at their scope.
 public partial class OracleDatabase
 {
 	private sealed partial class DatabaseFault
@@ -85,7 +85,7 @@ public partial class OracleDatabase
 	/// <summary>The session user of the owning database, as the scopes report it for code 20066.</summary>
 	private static string UserIdText(OracleDatabase owner) { return owner.Session.UserIdInteger.ToString(CultureInfo.InvariantCulture); }
 
-	// --- annotations (OracleDatabase.cs, OracleDatabase.2.cs); 20074: annotation not found ---
+	// --- annotations (OracleDatabase.cs, OracleDatabase.AnnotationAttrValues.cs); 20074: annotation not found ---
 
 	private sealed class AnnotationCreateArgs
 	{
@@ -123,7 +123,7 @@ public partial class OracleDatabase
 		internal void ReportDetail() { ArgumentValidator.AttrDefIdInvalid(Error, Detail); }
 	}
 
-	// --- packages (OracleDatabase.3.cs, OracleDatabase.4.cs); 20042: name exists, 20060: target
+	// --- packages (OracleDatabase.ConnectionAndAnnotationLists.cs, OracleDatabase.Packages.cs); 20042: name exists, 20060: target
 	// package not found, 20061/20062: dependency exists / not found ---
 
 	private sealed class ErrorMessageContext
@@ -207,7 +207,7 @@ public partial class OracleDatabase
 		internal void LogPair() { ExceptionHelper.ThrowModelError2409(Error, First, Second); }
 	}
 
-	// --- attribute definitions of object types (OracleDatabase.6.cs); 20014: name exists in the
+	// --- attribute definitions of object types (OracleDatabase.ObjTypeAttrDefs.cs); 20014: name exists in the
 	// type ("?" where the scope keeps no value for a name) ---
 
 	private sealed class AttrDefCreateState
@@ -254,7 +254,7 @@ public partial class OracleDatabase
 		internal void LogStatus() { ArgumentValidator.AttrDefIdInvalid(Error, Status); }
 	}
 
-	// --- attribute definitions of relationship types (OracleDatabase.7.cs); 20013 is reported as a
+	// --- attribute definitions of relationship types (OracleDatabase.RelTypeAttrDefs.cs); 20013 is reported as a
 	// relationship attribute definition, 20014: name exists in the type ---
 
 	private sealed class AttrDefCreateState2
@@ -292,7 +292,7 @@ public partial class OracleDatabase
 		internal void ReportName() { ArgumentValidator.ThrowAttrDefRIdxNotFoundException(Error, Name); }
 	}
 
-	// --- folders (OracleDatabase.8.cs, OracleDatabase.15.cs); 20022: parent folder not found,
+	// --- folders (OracleDatabase.Folders.cs, OracleDatabase.FileBlobsAndAliases.cs); 20022: parent folder not found,
 	// 20046: folder has children, 20048/20049: alias exists / not found ---
 
 	private sealed class FolderCreateContext
@@ -349,7 +349,7 @@ public partial class OracleDatabase
 		internal void ReportContent() { ExceptionHelper.ThrowModelError2701(Error, Content); }
 	}
 
-	// --- objects (OracleDatabase.10.cs, .11.cs, .15.cs); 20044/20045: object locked / not locked,
+	// --- objects (OracleDatabase.ObjectAttrValues.cs, .ObjectLocksAndTrails.cs, .FileBlobsAndAliases.cs); 20044/20045: object locked / not locked,
 	// 20048/20049: alias exists / not found ---
 
 	private sealed class CodedPairFailureContext
@@ -395,7 +395,7 @@ public partial class OracleDatabase
 		internal void ReportPayload() { ExceptionHelper.ThrowModelError2801(Error, Payload); }
 	}
 
-	// --- relationships (OracleDatabase.12.cs, .13.cs, OracleOci64/OracleDatabase.cs); 20013 is
+	// --- relationships (OracleDatabase.Relationships.cs, .RelationshipAttrValues.cs, .RelationshipAttrXpm.cs); 20013 is
 	// reported as a relationship attribute definition ---
 
 	private sealed class IndexedQuadFailureContext
@@ -460,7 +460,7 @@ public partial class OracleDatabase
 		internal void Report() { ArgumentValidator.InvalidRelationshipId(Error, Message); }
 	}
 
-	// --- vaults and file contents (OracleDatabase.2.2.cs, .14.cs); 20056: vault name exists,
+	// --- vaults and file contents (OracleDatabase.Vaults.cs, .VaultParametersAndFileContents.cs); 20056: vault name exists,
 	// 20058: vault referenced, 20064: file content referenced ---
 
 	private sealed class ReferenceFailureContext
@@ -541,7 +541,7 @@ public partial class OracleDatabase
 		internal void ReportSource() { ArgumentValidator.InvalidContentId(Error, Source); }
 	}
 
-	// --- files of objects (OracleOci64/OracleDatabase_File.cs) ---
+	// --- files of objects (OracleDatabase_File.cs) ---
 
 	private sealed class FileCreateScope
 	{
