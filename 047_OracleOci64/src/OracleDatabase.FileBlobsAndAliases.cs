@@ -41,7 +41,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
 
 			OpenConnection( conn );
 			// The procedure returns its rows through the io_cursor output, which the reader walks.
-			using(OracleDataReader odr = (OracleDataReader)cmd1.ExecuteReader() )
+			using(OracleDataReader odr = cmd1.ExecuteReader() )
 			{
 				while ( odr.Read() )
 				{
@@ -323,7 +323,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
 			AddInputParameter2( myCommand, "p_id", OracleDatabase.IdParam, p_id );
 
 			OpenConnection( conn );
-			using(OracleDataReader odr = (OracleDataReader)myCommand.ExecuteReader() )
+			using(OracleDataReader odr = myCommand.ExecuteReader() )
 			{
 				if ( odr.Read() )
 				{
@@ -379,7 +379,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
 			AddInputParameter2( myCommand, "p_id", OracleDatabase.IdParam, p_id );
 
 			OpenConnection( conn );
-			using(OracleDataReader odr = (OracleDataReader)myCommand.ExecuteReader() )
+			using(OracleDataReader odr = myCommand.ExecuteReader() )
 			{
 				if ( odr.Read() )
 				{
@@ -438,7 +438,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
 			AddInputParameter2( myCommand, "p_id", OracleDatabase.IdParam, p_id );
 
 			OpenConnection( conn );
-			using(OracleDataReader odr = (OracleDataReader)myCommand.ExecuteReader() )
+			using(OracleDataReader odr = myCommand.ExecuteReader() )
 			{
 				if ( odr.Read() )
 				{
@@ -846,7 +846,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
 			AddOutputParameter2( cmd1, "io_cursor", OracleDatabase.CursorParam ); 
 
 			OpenConnection( conn );
-			using(OracleDataReader odr = (OracleDataReader)cmd1.ExecuteReader() )
+			using(OracleDataReader odr = cmd1.ExecuteReader() )
 			{
 				while ( odr.Read() )
 				{
@@ -901,7 +901,7 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
 			AddOutputParameter2( cmd1, "io_cursor", OracleDatabase.CursorParam ); 
 
 			OpenConnection( conn );
-			using(OracleDataReader odr = (OracleDataReader)cmd1.ExecuteReader() )
+			using(OracleDataReader odr = cmd1.ExecuteReader() )
 			{
 				while ( odr.Read() )
 				{
