@@ -430,8 +430,8 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 				{
 					PackageDependencyRecord pdr = new PackageDependencyRecord();
 
-					pdr.DependencySourceId = dbReader.GetInt32((int)0).ToString(CultureInfo.InvariantCulture);
-					pdr.DependencyTargetId = dbReader.GetInt32((int)1).ToString(CultureInfo.InvariantCulture);
+					pdr.DependencySourceId = dbReader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+					pdr.DependencyTargetId = dbReader.GetInt32(1).ToString(CultureInfo.InvariantCulture);
 
 					l_dependencies.Add(pdr);
 				}
@@ -490,8 +490,8 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 				{
 					InheritRecord ir;
 
-					ir.SupertypeId = dbReader.GetInt32((int)0).ToString(CultureInfo.InvariantCulture);
-					ir.SubtypeId = dbReader.GetInt32((int)1).ToString(CultureInfo.InvariantCulture);
+					ir.SupertypeId = dbReader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+					ir.SubtypeId = dbReader.GetInt32(1).ToString(CultureInfo.InvariantCulture);
 
 					l_inherits.Add(ir);
 				}
@@ -537,10 +537,10 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 				{
 					ArcTypeRecord rr = new ArcTypeRecord();
 
-					rr.ObjTypeId = dbReader.GetInt32((int)0).ToString(CultureInfo.InvariantCulture);
-					rr.RelTypeId = dbReader.GetInt32((int)1).ToString(CultureInfo.InvariantCulture);
+					rr.ObjTypeId = dbReader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+					rr.RelTypeId = dbReader.GetInt32(1).ToString(CultureInfo.InvariantCulture);
 					// The direction column may be blank-padded, so it is trimmed before parsing.
-					rr.Direction = DbConversions.ParseDirection(dbReader.GetString((int)2).TrimEnd(null));
+					rr.Direction = DbConversions.ParseDirection(dbReader.GetString(2).TrimEnd(null));
 
 					roles.Add(rr);
 				}
@@ -588,8 +588,8 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 				{
 					EnumValueRecord evr;
 
-					evr.AttrTypeId = dbReader.GetInt32((int)0).ToString(CultureInfo.InvariantCulture);
-					evr.EnumValue = dbReader.GetString((int)1);
+					evr.AttrTypeId = dbReader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+					evr.EnumValue = dbReader.GetString(1);
 
 					l_enumValues.Add(evr);
 				}
