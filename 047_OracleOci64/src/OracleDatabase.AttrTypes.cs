@@ -377,7 +377,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 			AddInputParameter2(oCmd, "p_value", BinarySpec256G, enumValue);
 			// The position is fixed at -1 here. AttrTypeSetEnumPos passes a position chosen by the
 			// caller instead.
-			AddInputParameter2(oCmd, "p_pos", PositionParam, (int) -1);
+			AddInputParameter2(oCmd, "p_pos", PositionParam, -1);
 			OpenConnection(oCon);
 			oCmd.ExecuteNonQuery();
 		}
