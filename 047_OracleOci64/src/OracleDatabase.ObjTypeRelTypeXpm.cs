@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 using System.Text;
-using f4as = RaltaDor.IceNet.Core.Database;
-using f4at = RaltaDor.IceNet.Core.Database.Implementation;
-using f4au = RaltaDor.IceNet.Core.Model;
+using CoreDb = RaltaDor.IceNet.Core.Database;
+using CoreDbImpl = RaltaDor.IceNet.Core.Database.Implementation;
+using CoreModel = RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.CoreImpl.Base;
 using RaltaDor.IceNet.Core.Runtime;
 using Oracle.ManagedDataAccess.Client;
@@ -14,13 +14,13 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD;
 /// <summary>
 /// Database access level implementation object
 /// </summary>
-public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
+public partial class OracleDatabase : CoreDbImpl.IDatabase, CoreDb.Query.ICommandFactory
 {
 	public void ObjTypeMoveAttrDef_Xpm(
 		string objTypeIdSrc,
 		string objTypeIdTgt,
 		string attrDefId,
-		f4au.AttrValueType valueType,
+		CoreModel.AttrValueType valueType,
 		bool isExtendedSrc,
 		bool isExtendedTgt)
 	{
@@ -177,7 +177,7 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 		{
 			throw;
 		}
-		catch (f4at.DatabaseImplException)
+		catch (CoreDbImpl.DatabaseImplException)
 		{
 			throw;
 		}
@@ -236,7 +236,7 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 		{
 			throw;
 		}
-		catch (f4at.DatabaseImplException)
+		catch (CoreDbImpl.DatabaseImplException)
 		{
 			throw;
 		}
@@ -298,7 +298,7 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 		{
 			throw;
 		}
-		catch (f4at.DatabaseImplException)
+		catch (CoreDbImpl.DatabaseImplException)
 		{
 			throw;
 		}
@@ -335,16 +335,16 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 
 		try
 		{
-			f4at.RelAttrDefRecord[] a_rec;
+			CoreDbImpl.RelAttrDefRecord[] a_rec;
 			RelTypeGetAttrDefs(relTypeId, out a_rec);
 
 			// Only the attributes stored in the record (not bulk or table attributes) become c_a_
 			// columns of the dedicated table.
-			var recordsUnextended = a_rec.Where(delegate (f4at.RelAttrDefRecord item) { return item.StorageType == f4au.AttrStorageType.Standard; }).ToArray();
+			var recordsUnextended = a_rec.Where(delegate (CoreDbImpl.RelAttrDefRecord item) { return item.StorageType == CoreModel.AttrStorageType.Standard; }).ToArray();
 			// If any attribute is Serializable, the table gets a single c_bulk BLOB column, fed
 			// from t_attrinst_r_bulk.
 			bool recordsContainsSerializable =
-				a_rec.Any(delegate (f4at.RelAttrDefRecord item) { return item.AttrType.ValueType == f4au.AttrValueType.Binary; });
+				a_rec.Any(delegate (CoreDbImpl.RelAttrDefRecord item) { return item.AttrType.ValueType == CoreModel.AttrValueType.Binary; });
 
 			if (isExtended)
 			{
@@ -479,9 +479,9 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 				sb.Append(
 					"FROM t_relinst ri\n");
 
-				foreach (f4at.RelAttrDefRecord recordDef in recordsUnextended)
+				foreach (CoreDbImpl.RelAttrDefRecord recordDef in recordsUnextended)
 				{
-					f4at.RelAttrDefRecord capturedDef = recordDef;
+					CoreDbImpl.RelAttrDefRecord capturedDef = recordDef;
 					sb.Append(
 						"LEFT OUTER JOIN " + GetAttrInstTableName(capturedDef.AttrType.ValueType) + " ai_" + capturedDef.Id +
 						" ON ri.c_id = ai_" + capturedDef.Id + ".c_relid AND ai_" + capturedDef.Id + ".c_attrdefid = " + capturedDef.Id +
@@ -609,9 +609,9 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 					"        WHERE c_localid = l_localid;\n" +
 					"\n");
 
-				foreach (f4at.RelAttrDefRecord recordDef in recordsUnextended)
+				foreach (CoreDbImpl.RelAttrDefRecord recordDef in recordsUnextended)
 				{
-					f4at.RelAttrDefRecord capturedDef = recordDef;
+					CoreDbImpl.RelAttrDefRecord capturedDef = recordDef;
 					sb.Append(
 						"        INSERT INTO " + GetAttrInstTableName(capturedDef.AttrType.ValueType) + " (c_relid, c_attrdefid, c_value) SELECT " +
 						"l_id, " + capturedDef.Id + ", c_a_" + capturedDef.Id + " FROM t_xr_" + relTypeId + " WHERE c_localid = l_localid AND " +
@@ -663,7 +663,7 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 		{
 			throw;
 		}
-		catch (f4at.DatabaseImplException)
+		catch (CoreDbImpl.DatabaseImplException)
 		{
 			throw;
 		}
@@ -720,7 +720,7 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 		{
 			throw;
 		}
-		catch (f4at.DatabaseImplException)
+		catch (CoreDbImpl.DatabaseImplException)
 		{
 			throw;
 		}
@@ -739,7 +739,7 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 
 	public void RelTypeDeleteRolePrepare_Xpm(
 		string relTypeId,
-		f4au.Direction direction,
+		CoreModel.Direction direction,
 		string[] aObjTypesDelete)
 	{
 		RelTypeRoleDeleteArgs args = new RelTypeRoleDeleteArgs();
@@ -763,7 +763,7 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 			string sql =
 				"DELETE\n" +
 				"FROM t_xr_" + relTypeId + " ri\n" +
-				"WHERE ri.c_obj" + (direction == f4au.Direction.From ? "from" : "to") +
+				"WHERE ri.c_obj" + (direction == CoreModel.Direction.From ? "from" : "to") +
 				"id IN\n" +
 				"  ( SELECT oi.c_id\n" +
 				"    FROM t_objinst oi\n" +
@@ -794,7 +794,7 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 		{
 			throw;
 		}
-		catch (f4at.DatabaseImplException)
+		catch (CoreDbImpl.DatabaseImplException)
 		{
 			throw;
 		}
@@ -811,7 +811,7 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 		}
 	}
 
-	public void RelTypeCreateAttrDef_Xpm(string relTypeId, string attrDefId, f4au.AttrValueType valueType)
+	public void RelTypeCreateAttrDef_Xpm(string relTypeId, string attrDefId, CoreModel.AttrValueType valueType)
 	{
 		RelTypeAttrDefArgs args = new RelTypeAttrDefArgs();
 		args.Sequence = relTypeId;
@@ -852,7 +852,7 @@ public partial class OracleDatabase : f4at.IDatabase, f4as.Query.ICommandFactory
 		{
 			throw;
 		}
-		catch (f4at.DatabaseImplException)
+		catch (CoreDbImpl.DatabaseImplException)
 		{
 			throw;
 		}
