@@ -122,7 +122,7 @@ public sealed class OracleTransactionContext : CDatabaseContext, ITransactionCon
             ErrorLogger.RaiseTransactionAlreadyActive(null);
         }
 
-        OracleConnection lConnection = new OracleConnection(pDatabase.connectionString2);
+        OracleConnection lConnection = new OracleConnection(pDatabase.connectionString);
 
 		try {
 			lConnection.Open();

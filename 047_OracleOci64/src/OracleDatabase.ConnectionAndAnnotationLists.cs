@@ -38,10 +38,10 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
     /// </summary>
     public OracleDatabase(string connectionString)
     {
-        // Id is derived from the connection string by the validator, while connectionString2 keeps
+        // Id is derived from the connection string by the validator, while connectionString keeps
         // the raw string that is actually used to open connections.
-        this.connectionString = ArgumentValidator.CreateDatabaseId(connectionString);
-        this.connectionString2 = connectionString;
+        this.databaseId = ArgumentValidator.CreateDatabaseId(connectionString);
+        this.connectionString = connectionString;
     }
 
 
@@ -54,7 +54,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
         {
             // Two instances whose connection strings produce the same derived value report the
             // same Id.
-            return (this.connectionString);
+            return (this.databaseId);
         }
     }
 
@@ -78,7 +78,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
     {
         get
         {
-            return (this.connectionString2);
+            return (this.connectionString);
         }
     }
 
@@ -245,7 +245,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
 
             // Outside a transaction every call returns a new, unopened connection. The caller must
             // pass it to OpenConnection and ReleaseConnection.
-            return (new OracleConnection(this.connectionString2));
+            return (new OracleConnection(this.connectionString));
         }
     }
 	

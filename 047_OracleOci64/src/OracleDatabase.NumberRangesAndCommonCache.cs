@@ -452,7 +452,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
       logger.Debug("Create separate NumberRanges database connection...");
       // Uses a separate connection so the preview sees only committed counter values, consistent
       // with the reservation method.
-      using (OracleConnection connection = new OracleConnection(connectionString2))
+      using (OracleConnection connection = new OracleConnection(connectionString))
       {
         using (OracleCommand command = new OracleCommand())
         {
@@ -512,7 +512,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
     try
     {
       logger.Debug("Create separate NumberRanges database connection...");
-      using (OracleConnection connection = new OracleConnection(connectionString2))
+      using (OracleConnection connection = new OracleConnection(connectionString))
       {
         // Reservation runs on its own connection and transaction so the counter is committed here,
         // independent of the caller's transaction; a later rollback by the caller does not return

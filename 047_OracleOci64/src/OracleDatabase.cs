@@ -168,9 +168,9 @@ public partial class OracleDatabase : RaltaDor.IceNet.Core.Database.Implementati
 
     private const int ErrorCode20081 = 20081;
 
-    private string connectionString;
+    private string databaseId;
 
-    internal string connectionString2;
+    internal string connectionString;
 
     public OracleTransactionContext Options;
 
