@@ -181,7 +181,7 @@ namespace RaltaDor.IceNet.Studio.Web.Service
         /// Identity: this returns the same reference and leaves null as null, unlike the array
         /// converters, which replace a null array with an empty one.
         /// </summary>
-#if WS_REPEAT // repeat of ToCore_String and ToWS_String in StudioServiceWebService.5.asmx.cs (the ones built)
+#if WS_REPEAT // repeat of ToCore_String and ToWS_String in StudioServiceWebService.ConvertersContentVersionToObjTypeDetails.cs (the ones built)
         public static string ToCore_String(string input) {
           return input;
         }
