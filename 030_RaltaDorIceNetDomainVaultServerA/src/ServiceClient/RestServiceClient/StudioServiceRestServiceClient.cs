@@ -13,7 +13,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
 		public const string ServiceVersion = "8.2.0.0";
 
 		private IceNetRestClient				client;
-#if CLIENT_REPEAT // repeat of the logger in StudioServiceRestServiceClient.14.cs (the one built); LogManager is in no part
+#if CLIENT_REPEAT // repeat of the logger in StudioServiceRestServiceClient.ServicesAndVaults.cs (the one built); LogManager is in no part
 		protected static readonly ILogger		s_pLog = LogManager.GetLogger();
 #endif
 
