@@ -21,20 +21,20 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 // A new service instance is created on every call and none is kept between calls.
                 // Because of this, the handler added on the next line never piles up on a shared
                 // object.
-                Domain.Development.Service.StudioService service_6193E8EF2D034B3CB98BD57E14270792 = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
                 // The client's infrastructure provider is passed on to the new service. Without it
                 // the service would be called with no request context from this client.
-                service_6193E8EF2D034B3CB98BD57E14270792.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_4E82ED4F4C1140E6823C8C1BE8EB557A = Convert.ToCore_String(packageName);
+                string packageNameArg = Convert.ToCore_String(packageName);
                 // declare out arguments
-                Domain.Development.Service.ObjectInfoEx[] iceNetArg_FE56FC69FB0047DBB8D03AB732ACF788 = null;
+                Domain.Development.Service.ObjectInfoEx[] chartListArg = null;
                 // call service
-                service_6193E8EF2D034B3CB98BD57E14270792.DevelopmentPackageGetCharts(
-                    iceNetArg_4E82ED4F4C1140E6823C8C1BE8EB557A, 
-                    out iceNetArg_FE56FC69FB0047DBB8D03AB732ACF788);
+                service.DevelopmentPackageGetCharts(
+                    packageNameArg, 
+                    out chartListArg);
                 // convert out arguments
-                chartList = Convert.ToInterface_Array_ObjectInfoEx(iceNetArg_FE56FC69FB0047DBB8D03AB732ACF788);
+                chartList = Convert.ToInterface_Array_ObjectInfoEx(chartListArg);
             }
             catch( Exception ex ) {
                 // Every exception is caught here, including one thrown while converting the
@@ -68,15 +68,15 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             // Cleared first so that a failure leaves the caller with null.
             documentations = null;
             try {
-                Domain.Development.Service.StudioService service_7013DAF913EC492CACC7392D3D9501DB = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_7013DAF913EC492CACC7392D3D9501DB.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // declare out arguments
-                Domain.Development.Service.DocumentationInfo[] iceNetArg_46BE7C661E6342439898691FC764B2AE = null;
+                Domain.Development.Service.DocumentationInfo[] documentationsArg = null;
                 // call service
-                service_7013DAF913EC492CACC7392D3D9501DB.DocumentationGetList(
-                    out iceNetArg_46BE7C661E6342439898691FC764B2AE);
+                service.DocumentationGetList(
+                    out documentationsArg);
                 // convert out arguments
-                documentations = Convert.ToInterface_Array_DocumentationInfo(iceNetArg_46BE7C661E6342439898691FC764B2AE);
+                documentations = Convert.ToInterface_Array_DocumentationInfo(documentationsArg);
             }
             catch( Exception ex ) {
                 this.LogException("DocumentationGetList", ex);
@@ -100,13 +100,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             this.LogMethodParams(MethodParametersType.Request, nameof(uuid), "[" + uuid + "]");
             ServiceResult success = null;
             try {
-                Domain.Development.Service.StudioService service_D32F4E1D53D3406FAB97C4C7728D6EED = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_D32F4E1D53D3406FAB97C4C7728D6EED.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_B0289E9D5C5C4DD296543468D31F3066 = Convert.ToCore_String(uuid);
+                string uuidArg = Convert.ToCore_String(uuid);
                 // call service
-                service_D32F4E1D53D3406FAB97C4C7728D6EED.FileContentDestroy(
-                    iceNetArg_B0289E9D5C5C4DD296543468D31F3066);
+                service.FileContentDestroy(
+                    uuidArg);
             }
             catch( Exception ex ) {
                 this.LogException("FileContentDestroy", ex);
@@ -130,18 +130,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             ServiceResult success = null;
             fileContent = null;
             try {
-                Domain.Development.Service.StudioService service_7B4009ABC15E4BC7A63D996B9D9FBA59 = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_7B4009ABC15E4BC7A63D996B9D9FBA59.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_850FAE9E485F46C6A3B301AA0DDA5BAE = Convert.ToCore_String(uuid);
+                string uuidArg = Convert.ToCore_String(uuid);
                 // declare out arguments
-                Domain.Development.Service.FileContentInfo iceNetArg_F200FDDD719C4D63ADB9D3EAD9D6BDA0 = null;
+                Domain.Development.Service.FileContentInfo fileContentArg = null;
                 // call service
-                service_7B4009ABC15E4BC7A63D996B9D9FBA59.FileContentGetInfoByUuid(
-                    iceNetArg_850FAE9E485F46C6A3B301AA0DDA5BAE, 
-                    out iceNetArg_F200FDDD719C4D63ADB9D3EAD9D6BDA0);
+                service.FileContentGetInfoByUuid(
+                    uuidArg, 
+                    out fileContentArg);
                 // convert out arguments
-                fileContent = Convert.ToInterface_FileContentInfo(iceNetArg_F200FDDD719C4D63ADB9D3EAD9D6BDA0);
+                fileContent = Convert.ToInterface_FileContentInfo(fileContentArg);
             }
             catch( Exception ex ) {
                 this.LogException("FileContentGetInfoByUuid", ex);
@@ -168,20 +168,20 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             ServiceResult success = null;
             fileContents = null;
             try {
-                Domain.Development.Service.StudioService service_652AE161FD9B41619C1CC4EC1CC05B34 = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_652AE161FD9B41619C1CC4EC1CC05B34.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_5D00F40FD76A466CA29D4EDFC8C1F09C = Convert.ToCore_String(hash);
-                int iceNetArg_06605A9D3D3B416CB67C21BDDA659BA7 = Convert.ToCore_Int32(maxResults);
+                string hashArg = Convert.ToCore_String(hash);
+                int maxResultsArg = Convert.ToCore_Int32(maxResults);
                 // declare out arguments
-                Domain.Development.Service.FileContentInfo[] iceNetArg_0598C771A2FB45F69B6748707117B612 = null;
+                Domain.Development.Service.FileContentInfo[] fileContentsArg = null;
                 // call service
-                service_652AE161FD9B41619C1CC4EC1CC05B34.FileContentGetListByHash(
-                    iceNetArg_5D00F40FD76A466CA29D4EDFC8C1F09C, 
-                    iceNetArg_06605A9D3D3B416CB67C21BDDA659BA7, 
-                    out iceNetArg_0598C771A2FB45F69B6748707117B612);
+                service.FileContentGetListByHash(
+                    hashArg, 
+                    maxResultsArg, 
+                    out fileContentsArg);
                 // convert out arguments
-                fileContents = Convert.ToInterface_Array_FileContentInfo(iceNetArg_0598C771A2FB45F69B6748707117B612);
+                fileContents = Convert.ToInterface_Array_FileContentInfo(fileContentsArg);
             }
             catch( Exception ex ) {
                 this.LogException("FileContentGetListByHash", ex);
@@ -205,18 +205,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             ServiceResult success = null;
             usages = null;
             try {
-                Domain.Development.Service.StudioService service_E8B7E7B0A91243A993DDD277F13962E0 = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_E8B7E7B0A91243A993DDD277F13962E0.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_6327E1CA9BE7410F912989D38B58F1AA = Convert.ToCore_String(uuid);
+                string uuidArg = Convert.ToCore_String(uuid);
                 // declare out arguments
-                Domain.Development.Service.FileContentUsageInfo[] iceNetArg_C74EB84B1D4143269F78A98F3086C237 = null;
+                Domain.Development.Service.FileContentUsageInfo[] usagesArg = null;
                 // call service
-                service_E8B7E7B0A91243A993DDD277F13962E0.FileContentGetUsagesByUuid(
-                    iceNetArg_6327E1CA9BE7410F912989D38B58F1AA, 
-                    out iceNetArg_C74EB84B1D4143269F78A98F3086C237);
+                service.FileContentGetUsagesByUuid(
+                    uuidArg, 
+                    out usagesArg);
                 // convert out arguments
-                usages = Convert.ToInterface_Array_FileContentUsageInfo(iceNetArg_C74EB84B1D4143269F78A98F3086C237);
+                usages = Convert.ToInterface_Array_FileContentUsageInfo(usagesArg);
             }
             catch( Exception ex ) {
                 this.LogException("FileContentGetUsagesByUuid", ex);
@@ -241,18 +241,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             ServiceResult success = null;
             content = null;
             try {
-                Domain.Development.Service.StudioService service_5060E1724C7740438384ED45A7E6F4DE = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_5060E1724C7740438384ED45A7E6F4DE.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_00B9B3FBE4C84B2BB71C3A168BF103CE = Convert.ToCore_String(uuid);
+                string uuidArg = Convert.ToCore_String(uuid);
                 // declare out arguments
-                byte[] iceNetArg_91A8D6CD08E541F980695F002DA78778 = null;
+                byte[] contentArg = null;
                 // call service
-                service_5060E1724C7740438384ED45A7E6F4DE.FileContentReadContentByUuid(
-                    iceNetArg_00B9B3FBE4C84B2BB71C3A168BF103CE, 
-                    out iceNetArg_91A8D6CD08E541F980695F002DA78778);
+                service.FileContentReadContentByUuid(
+                    uuidArg, 
+                    out contentArg);
                 // convert out arguments
-                content = Convert.ToInterface_Array_Byte(iceNetArg_91A8D6CD08E541F980695F002DA78778);
+                content = Convert.ToInterface_Array_Byte(contentArg);
             }
             catch( Exception ex ) {
                 this.LogException("FileContentReadContentByUuid", ex);
@@ -277,17 +277,17 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             this.LogMethodParams(MethodParametersType.Request, nameof(uuid), "[" + uuid + "]", nameof(size), "[" + size.ToString() + "]", nameof(hash), "[" + hash + "]");
             ServiceResult success = null;
             try {
-                Domain.Development.Service.StudioService service_D0FB5E640BF8463C9EC6BBA2A4381590 = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_D0FB5E640BF8463C9EC6BBA2A4381590.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_85E5F24B31FD41358B00C811AB49C3FA = Convert.ToCore_String(uuid);
-                long iceNetArg_F4834B29C7A84979ADC2940BA25BFBFA = Convert.ToCore_Int64(size);
-                string iceNetArg_9E22831C9ED247CBA8A06A8D089D82CE = Convert.ToCore_String(hash);
+                string uuidArg = Convert.ToCore_String(uuid);
+                long sizeArg = Convert.ToCore_Int64(size);
+                string hashArg = Convert.ToCore_String(hash);
                 // call service
-                service_D0FB5E640BF8463C9EC6BBA2A4381590.FileContentUpdateByUuid(
-                    iceNetArg_85E5F24B31FD41358B00C811AB49C3FA, 
-                    iceNetArg_F4834B29C7A84979ADC2940BA25BFBFA, 
-                    iceNetArg_9E22831C9ED247CBA8A06A8D089D82CE);
+                service.FileContentUpdateByUuid(
+                    uuidArg, 
+                    sizeArg, 
+                    hashArg);
             }
             catch( Exception ex ) {
                 this.LogException("FileContentUpdateByUuid", ex);
@@ -311,15 +311,15 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             this.LogMethodParams(MethodParametersType.Request, nameof(id), "[" + id + "]", nameof(version), "[" + version.ToString() + "]");
             ServiceResult success = null;
             try {
-                Domain.Development.Service.StudioService service_55D04C466B624600A7B1D5C8ED23C032 = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_55D04C466B624600A7B1D5C8ED23C032.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_A425BCF4E2354C14803759C9FE71CF13 = Convert.ToCore_String(id);
-                long iceNetArg_8717DA14F0AE43DA959A76F4CDAC15F0 = Convert.ToCore_Int64(version);
+                string idArg = Convert.ToCore_String(id);
+                long versionArg = Convert.ToCore_Int64(version);
                 // call service
-                service_55D04C466B624600A7B1D5C8ED23C032.FileDestroyContentVersion(
-                    iceNetArg_A425BCF4E2354C14803759C9FE71CF13, 
-                    iceNetArg_8717DA14F0AE43DA959A76F4CDAC15F0);
+                service.FileDestroyContentVersion(
+                    idArg, 
+                    versionArg);
             }
             catch( Exception ex ) {
                 this.LogException("FileDestroyContentVersion", ex);
@@ -344,18 +344,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             ServiceResult success = null;
             contentVersionList = null;
             try {
-                Domain.Development.Service.StudioService service_61FD9210FC90481E98E81B50948E754A = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_61FD9210FC90481E98E81B50948E754A.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_8CB92F4FBB2049F0B27A22EA887A37B0 = Convert.ToCore_String(id);
+                string idArg = Convert.ToCore_String(id);
                 // declare out arguments
-                Domain.Development.Service.ContentVersionInfo[] iceNetArg_3841CD3B2EE544B3B777593E4B2FEC6D = null;
+                Domain.Development.Service.ContentVersionInfo[] contentVersionListArg = null;
                 // call service
-                service_61FD9210FC90481E98E81B50948E754A.FileGetContentVersions(
-                    iceNetArg_8CB92F4FBB2049F0B27A22EA887A37B0, 
-                    out iceNetArg_3841CD3B2EE544B3B777593E4B2FEC6D);
+                service.FileGetContentVersions(
+                    idArg, 
+                    out contentVersionListArg);
                 // convert out arguments
-                contentVersionList = Convert.ToInterface_Array_ContentVersionInfo(iceNetArg_3841CD3B2EE544B3B777593E4B2FEC6D);
+                contentVersionList = Convert.ToInterface_Array_ContentVersionInfo(contentVersionListArg);
             }
             catch( Exception ex ) {
                 this.LogException("FileGetContentVersions", ex);
@@ -380,22 +380,22 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             ServiceResult success = null;
             url = null;
             try {
-                Domain.Development.Service.StudioService service_DFA97B853DA34B1BAEF017300EF01AC9 = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_DFA97B853DA34B1BAEF017300EF01AC9.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_0E61D15C98F34A008A910F42D19298A4 = Convert.ToCore_String(id);
-                long iceNetArg_793BFA712E504B17A13D46BCE2F52754 = Convert.ToCore_Int64(version);
-                bool iceNetArg_F67CCA063A6D44E8833E2B2D402BA806 = Convert.ToCore_Boolean(clientUrl);
+                string idArg = Convert.ToCore_String(id);
+                long versionArg = Convert.ToCore_Int64(version);
+                bool clientUrlArg = Convert.ToCore_Boolean(clientUrl);
                 // declare out arguments
-                string iceNetArg_370B556A1B99470F85B5AE10E24BBC82 = null;
+                string urlArg = null;
                 // call service
-                service_DFA97B853DA34B1BAEF017300EF01AC9.FileGetIceVaultUrlRead(
-                    iceNetArg_0E61D15C98F34A008A910F42D19298A4, 
-                    iceNetArg_793BFA712E504B17A13D46BCE2F52754, 
-                    iceNetArg_F67CCA063A6D44E8833E2B2D402BA806, 
-                    out iceNetArg_370B556A1B99470F85B5AE10E24BBC82);
+                service.FileGetIceVaultUrlRead(
+                    idArg, 
+                    versionArg, 
+                    clientUrlArg, 
+                    out urlArg);
                 // convert out arguments
-                url = Convert.ToInterface_String(iceNetArg_370B556A1B99470F85B5AE10E24BBC82);
+                url = Convert.ToInterface_String(urlArg);
             }
             catch( Exception ex ) {
                 this.LogException("FileGetIceVaultUrlRead", ex);
@@ -421,18 +421,18 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             ServiceResult success = null;
             content = null;
             try {
-                Domain.Development.Service.StudioService service_80B629F6BF0A4BB2B487B82A571AC2B0 = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_80B629F6BF0A4BB2B487B82A571AC2B0.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_7CCC4BA22B9743E0909982134CE08867 = Convert.ToCore_String(id);
+                string idArg = Convert.ToCore_String(id);
                 // declare out arguments
-                byte[] iceNetArg_32F69CB9BC1B4DAD8BEC710A25F47B79 = null;
+                byte[] contentArg = null;
                 // call service
-                service_80B629F6BF0A4BB2B487B82A571AC2B0.FileReadContent(
-                    iceNetArg_7CCC4BA22B9743E0909982134CE08867, 
-                    out iceNetArg_32F69CB9BC1B4DAD8BEC710A25F47B79);
+                service.FileReadContent(
+                    idArg, 
+                    out contentArg);
                 // convert out arguments
-                content = Convert.ToInterface_Array_Byte(iceNetArg_32F69CB9BC1B4DAD8BEC710A25F47B79);
+                content = Convert.ToInterface_Array_Byte(contentArg);
             }
             catch( Exception ex ) {
                 this.LogException("FileReadContent", ex);
@@ -463,27 +463,27 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             totalContentSize = 0;
             partContent = null;
             try {
-                Domain.Development.Service.StudioService service_243F5DBD59E248C49DF639277133384F = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_243F5DBD59E248C49DF639277133384F.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_5FAAB7F02E1B4F5A857B44E98AD65923 = Convert.ToCore_String(id);
-                long iceNetArg_C321BB633A644CB18F9C5B4E67C136FA = Convert.ToCore_Int64(version);
-                long iceNetArg_26D4A408EC0445B8BC7660844CC881D9 = Convert.ToCore_Int64(partOffset);
-                int iceNetArg_337951A83421401BB570E896BC9B29F9 = Convert.ToCore_Int32(partSize);
+                string idArg = Convert.ToCore_String(id);
+                long versionArg = Convert.ToCore_Int64(version);
+                long partOffsetArg = Convert.ToCore_Int64(partOffset);
+                int partSizeArg = Convert.ToCore_Int32(partSize);
                 // declare out arguments
-                int iceNetArg_65B6ED09C9F541649F7DB716FF668EF8 = 0;
-                byte[] iceNetArg_4A4D29B2B054475586F049DC6C706CAE = null;
+                int totalContentSizeArg = 0;
+                byte[] partContentArg = null;
                 // call service
-                service_243F5DBD59E248C49DF639277133384F.FileReadContentPart(
-                    iceNetArg_5FAAB7F02E1B4F5A857B44E98AD65923, 
-                    iceNetArg_C321BB633A644CB18F9C5B4E67C136FA, 
-                    iceNetArg_26D4A408EC0445B8BC7660844CC881D9, 
-                    iceNetArg_337951A83421401BB570E896BC9B29F9, 
-                    out iceNetArg_65B6ED09C9F541649F7DB716FF668EF8, 
-                    out iceNetArg_4A4D29B2B054475586F049DC6C706CAE);
+                service.FileReadContentPart(
+                    idArg, 
+                    versionArg, 
+                    partOffsetArg, 
+                    partSizeArg, 
+                    out totalContentSizeArg, 
+                    out partContentArg);
                 // convert out arguments
-                totalContentSize = Convert.ToInterface_Int32(iceNetArg_65B6ED09C9F541649F7DB716FF668EF8);
-                partContent = Convert.ToInterface_Array_Byte(iceNetArg_4A4D29B2B054475586F049DC6C706CAE);
+                totalContentSize = Convert.ToInterface_Int32(totalContentSizeArg);
+                partContent = Convert.ToInterface_Array_Byte(partContentArg);
             }
             catch( Exception ex ) {
                 this.LogException("FileReadContentPart", ex);
@@ -508,19 +508,19 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             this.LogMethodParams(MethodParametersType.Request, nameof(folderId), "[" + folderId + "]", nameof(uploadId), "[" + uploadId + "]", nameof(correlationId), "[" + correlationId + "]", nameof(partCount), "[" + partCount.ToString() + "]");
             ServiceResult success = null;
             try {
-                Domain.Development.Service.StudioService service_B1A8EFF1C4124AE7A37E470E27C2DE2F = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_B1A8EFF1C4124AE7A37E470E27C2DE2F.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_1EFCAD69A89B43D2A589B4BE70AA37E8 = Convert.ToCore_String(folderId);
-                string iceNetArg_37271ED4D50F45BCB99679CABA1C4A45 = Convert.ToCore_String(uploadId);
-                string iceNetArg_1E159419BCD24C2D827763B85EDBB144 = Convert.ToCore_String(correlationId);
-                int iceNetArg_F6B297D9173D403CB419E34B5D4F10C0 = Convert.ToCore_Int32(partCount);
+                string folderIdArg = Convert.ToCore_String(folderId);
+                string uploadIdArg = Convert.ToCore_String(uploadId);
+                string correlationIdArg = Convert.ToCore_String(correlationId);
+                int partCountArg = Convert.ToCore_Int32(partCount);
                 // call service
-                service_B1A8EFF1C4124AE7A37E470E27C2DE2F.FileWriteContentPartComplete(
-                    iceNetArg_1EFCAD69A89B43D2A589B4BE70AA37E8, 
-                    iceNetArg_37271ED4D50F45BCB99679CABA1C4A45, 
-                    iceNetArg_1E159419BCD24C2D827763B85EDBB144, 
-                    iceNetArg_F6B297D9173D403CB419E34B5D4F10C0);
+                service.FileWriteContentPartComplete(
+                    folderIdArg, 
+                    uploadIdArg, 
+                    correlationIdArg, 
+                    partCountArg);
             }
             catch( Exception ex ) {
                 this.LogException("FileWriteContentPartComplete", ex);
@@ -547,23 +547,23 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             this.LogMethodParams(MethodParametersType.Request, nameof(folderId), "[" + folderId + "]", nameof(uploadId), "[" + uploadId + "]", nameof(correlationId), "[" + correlationId + "]", nameof(partNumber), "[" + partNumber.ToString() + "]", nameof(offset), "[" + offset.ToString() + "]", nameof(content), ("<Array, " + ((content == null) ? "null" : "Length=" + content.Length.ToString())) + ">");
             ServiceResult success = null;
             try {
-                Domain.Development.Service.StudioService service_2920FD7CC3D740C38C304C679DECEB3D = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_2920FD7CC3D740C38C304C679DECEB3D.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_F372F5D040F84BB48DD09E2EA4BC96C2 = Convert.ToCore_String(folderId);
-                string iceNetArg_70710AFA88CD4B1C91CBF614EC78B444 = Convert.ToCore_String(uploadId);
-                string iceNetArg_ADA199286E3F43579A7198CFD3E4D0F1 = Convert.ToCore_String(correlationId);
-                int iceNetArg_6B2909F729D948DE8D31ACB6EEB6C624 = Convert.ToCore_Int32(partNumber);
-                long iceNetArg_B654C74E67D144EBB0700816F8B7B740 = Convert.ToCore_Int64(offset);
-                byte[] iceNetArg_376505C0CC844C2D884CC5CFBCD6E7D0 = Convert.ToCore_Array_Byte(content);
+                string folderIdArg = Convert.ToCore_String(folderId);
+                string uploadIdArg = Convert.ToCore_String(uploadId);
+                string correlationIdArg = Convert.ToCore_String(correlationId);
+                int partNumberArg = Convert.ToCore_Int32(partNumber);
+                long offsetArg = Convert.ToCore_Int64(offset);
+                byte[] contentArg = Convert.ToCore_Array_Byte(content);
                 // call service
-                service_2920FD7CC3D740C38C304C679DECEB3D.FileWriteContentPartContinue(
-                    iceNetArg_F372F5D040F84BB48DD09E2EA4BC96C2, 
-                    iceNetArg_70710AFA88CD4B1C91CBF614EC78B444, 
-                    iceNetArg_ADA199286E3F43579A7198CFD3E4D0F1, 
-                    iceNetArg_6B2909F729D948DE8D31ACB6EEB6C624, 
-                    iceNetArg_B654C74E67D144EBB0700816F8B7B740, 
-                    iceNetArg_376505C0CC844C2D884CC5CFBCD6E7D0);
+                service.FileWriteContentPartContinue(
+                    folderIdArg, 
+                    uploadIdArg, 
+                    correlationIdArg, 
+                    partNumberArg, 
+                    offsetArg, 
+                    contentArg);
             }
             catch( Exception ex ) {
                 this.LogException("FileWriteContentPartContinue", ex);
@@ -592,27 +592,27 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             uploadId = null;
             correlationId = null;
             try {
-                Domain.Development.Service.StudioService service_2FF56138433E4C6C849898C0B16F32E2 = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
-                service_2FF56138433E4C6C849898C0B16F32E2.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
+                Domain.Development.Service.StudioService service = Sdk.Service.ServiceFactory.CreateService<Domain.Development.Service.StudioService>();
+                service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
                 // convert input arguments
-                string iceNetArg_3C17160596F847AE8C312F244BE6FF3B = Convert.ToCore_String(folderId);
-                string iceNetArg_F14D631337AD42A3B0399CD861779167 = Convert.ToCore_String(vaultName);
-                long iceNetArg_253B550F5BE34428B93D8EFF74ACE847 = Convert.ToCore_Int64(fileSize);
-                string iceNetArg_B759073C49194296B6245190F3372FAE = Convert.ToCore_String(fileHash);
+                string folderIdArg = Convert.ToCore_String(folderId);
+                string vaultNameArg = Convert.ToCore_String(vaultName);
+                long fileSizeArg = Convert.ToCore_Int64(fileSize);
+                string fileHashArg = Convert.ToCore_String(fileHash);
                 // declare out arguments
-                string iceNetArg_4F4BC3C0B6EC46F197D83D777B0B3695 = null;
-                string iceNetArg_35991044072C450A8B12861A28F05817 = null;
+                string uploadIdArg = null;
+                string correlationIdArg = null;
                 // call service
-                service_2FF56138433E4C6C849898C0B16F32E2.FileWriteContentPartStart(
-                    iceNetArg_3C17160596F847AE8C312F244BE6FF3B, 
-                    iceNetArg_F14D631337AD42A3B0399CD861779167, 
-                    iceNetArg_253B550F5BE34428B93D8EFF74ACE847, 
-                    iceNetArg_B759073C49194296B6245190F3372FAE, 
-                    out iceNetArg_4F4BC3C0B6EC46F197D83D777B0B3695, 
-                    out iceNetArg_35991044072C450A8B12861A28F05817);
+                service.FileWriteContentPartStart(
+                    folderIdArg, 
+                    vaultNameArg, 
+                    fileSizeArg, 
+                    fileHashArg, 
+                    out uploadIdArg, 
+                    out correlationIdArg);
                 // convert out arguments
-                uploadId = Convert.ToInterface_String(iceNetArg_4F4BC3C0B6EC46F197D83D777B0B3695);
-                correlationId = Convert.ToInterface_String(iceNetArg_35991044072C450A8B12861A28F05817);
+                uploadId = Convert.ToInterface_String(uploadIdArg);
+                correlationId = Convert.ToInterface_String(correlationIdArg);
             }
             catch( Exception ex ) {
                 this.LogException("FileWriteContentPartStart", ex);
