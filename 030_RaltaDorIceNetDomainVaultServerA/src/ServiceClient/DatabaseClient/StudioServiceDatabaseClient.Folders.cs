@@ -4,14 +4,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
     using System.Collections.Generic;
     using RaltaDor.IceNet.Domain.Development.Service;
     using RaltaDor.IceNet.Sdk.Service;
-    using IAdminToolServiceClient = ServiceClient.Interface;
+    using Interface = ServiceClient.Interface;
 
-    public partial class StudioServiceDatabaseClient : IAdminToolServiceClient.IStudioServiceImpl, IAdminToolServiceClient.IStudioService
+    public partial class StudioServiceDatabaseClient : Interface.IStudioServiceImpl, Interface.IStudioService
     {
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FileWriteVersion(string id, string uploadId, string description, string fileName, bool newFileVersion, out IAdminToolServiceClient.ContentVersionInfo contentVersionInfo)
+        public Interface.ServiceResult FileWriteVersion(string id, string uploadId, string description, string fileName, bool newFileVersion, out Interface.ContentVersionInfo contentVersionInfo)
         {
             //methode header
             LogMethodHeader("FileWriteVersion");
@@ -27,7 +27,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
             // Stays null until one of the two outcome branches assigns it; every return path sets
             // it first, so no caller ever receives null.
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // Out parameters must be assigned before any return, including the failure return from
             // the catch block, so a failed call always hands back null here.
@@ -91,7 +91,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FolderCreate(string parentId, string name, string description, out string id)
+        public Interface.ServiceResult FolderCreate(string parentId, string name, string description, out string id)
         {
             //methode header
             LogMethodHeader("FolderCreate");
@@ -103,7 +103,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 "description", "[" + description + "]"
             );
 
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // Cleared up front so the failure path returns null rather than a partial id.
             id = null;
@@ -144,7 +144,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FolderCreateKey(string id, string key)
+        public Interface.ServiceResult FolderCreateKey(string id, string key)
         {
             //methode header
             LogMethodHeader("FolderCreateKey");
@@ -157,7 +157,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
             // Methods without out values follow the same pattern; the response log is still
             // written, just with no parameters, to mark the call's end in the log.
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             //service method call
             try
@@ -189,7 +189,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FolderDeleteKey(string id, string key)
+        public Interface.ServiceResult FolderDeleteKey(string id, string key)
         {
             //methode header
             LogMethodHeader("FolderDeleteKey");
@@ -200,7 +200,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 "key", "[" + key + "]"
             );
 
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             //service method call
             try
@@ -232,7 +232,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FolderDestroy(string id)
+        public Interface.ServiceResult FolderDestroy(string id)
         {
             //methode header
             LogMethodHeader("FolderDestroy");
@@ -242,7 +242,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 "id", "[" + id + "]"
             );
 
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             //service method call
             try
@@ -275,7 +275,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FolderExportDataXml(string id, bool zipped, bool folderStructure, bool fileContent, out byte[] xmlContent, out Dictionary<string, string> exportUuids2Ids)
+        public Interface.ServiceResult FolderExportDataXml(string id, bool zipped, bool folderStructure, bool fileContent, out byte[] xmlContent, out Dictionary<string, string> exportUuids2Ids)
         {
             //methode header
             LogMethodHeader("FolderExportDataXml");
@@ -288,7 +288,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 "fileContent", "[" + fileContent.ToString() + "]"
             );
 
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // Both outputs are reset before the call so that a failure leaves neither a byte array
             // nor a dictionary behind.
@@ -335,7 +335,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FolderGetDetails(string id, out IAdminToolServiceClient.FolderInfoEx folderInfo, out IAdminToolServiceClient.FolderInfoEx parentFolderInfo, out IAdminToolServiceClient.FolderInfoEx[] childFolderList)
+        public Interface.ServiceResult FolderGetDetails(string id, out Interface.FolderInfoEx folderInfo, out Interface.FolderInfoEx parentFolderInfo, out Interface.FolderInfoEx[] childFolderList)
         {
             //methode header
             LogMethodHeader("FolderGetDetails");
@@ -345,7 +345,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 "id", "[" + id + "]"
             );
 
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // All three outputs start null, so on failure the caller sees no folder, no parent and
             // no child list together.
@@ -395,7 +395,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FolderGetInfo(string id, out IAdminToolServiceClient.FolderInfoEx folderInfo)
+        public Interface.ServiceResult FolderGetInfo(string id, out Interface.FolderInfoEx folderInfo)
         {
             //methode header
             LogMethodHeader("FolderGetInfo");
@@ -405,7 +405,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 "id", "[" + id + "]"
             );
 
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             folderInfo = null;
 
@@ -442,7 +442,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FolderGetInfoByKey(string key, out IAdminToolServiceClient.FolderInfoEx folderInfo)
+        public Interface.ServiceResult FolderGetInfoByKey(string key, out Interface.FolderInfoEx folderInfo)
         {
             //methode header
             LogMethodHeader("FolderGetInfoByKey");
@@ -452,7 +452,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 "key", "[" + key + "]"
             );
 
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             // A lookup by key returns a single FolderInfoEx; the log only records whether it came
             // back null.
@@ -491,7 +491,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FolderGetKeyList(string id, out string[] keyList)
+        public Interface.ServiceResult FolderGetKeyList(string id, out string[] keyList)
         {
             //methode header
             LogMethodHeader("FolderGetKeyList");
@@ -501,7 +501,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 "id", "[" + id + "]"
             );
 
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             keyList = null;
 
@@ -537,7 +537,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FolderGetListByKeyPattern(string keyPattern, out IAdminToolServiceClient.FolderInfoEx[] folderInfoList)
+        public Interface.ServiceResult FolderGetListByKeyPattern(string keyPattern, out Interface.FolderInfoEx[] folderInfoList)
         {
             //methode header
             LogMethodHeader("FolderGetListByKeyPattern");
@@ -547,7 +547,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 "keyPattern", "[" + keyPattern + "]"
             );
 
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             folderInfoList = null;
 
@@ -585,7 +585,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FolderGetObjects(string id, out IAdminToolServiceClient.ObjectInfoEx[] objectList)
+        public Interface.ServiceResult FolderGetObjects(string id, out Interface.ObjectInfoEx[] objectList)
         {
             //methode header
             LogMethodHeader("FolderGetObjects");
@@ -595,7 +595,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 "id", "[" + id + "]"
             );
 
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             objectList = null;
 
@@ -631,7 +631,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FolderGetSomeObjects(string id, int maxCount, out IAdminToolServiceClient.ObjectInfoEx[] objectList)
+        public Interface.ServiceResult FolderGetSomeObjects(string id, int maxCount, out Interface.ObjectInfoEx[] objectList)
         {
             //methode header
             LogMethodHeader("FolderGetSomeObjects");
@@ -642,7 +642,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 "maxCount", "[" + maxCount.ToString() + "]"
             );
 
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             objectList = null;
 
@@ -681,7 +681,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FolderImportDataXml(string id, string vaultName, bool keysIncluded, byte[] xmlContent, Dictionary<string, string> importUuids2Uuids)
+        public Interface.ServiceResult FolderImportDataXml(string id, string vaultName, bool keysIncluded, byte[] xmlContent, Dictionary<string, string> importUuids2Uuids)
         {
             //methode header
             LogMethodHeader("FolderImportDataXml");
@@ -695,7 +695,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 "importUuids2Uuids", "<Dictionary, " + (importUuids2Uuids == null ? "null" : "Count=" + importUuids2Uuids.Count.ToString()) + ">"
             );
 
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             //service method call
             try
@@ -732,7 +732,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
         //////////////////////////////////////////////
         //////////////////////////////////////////////
 
-        public IAdminToolServiceClient.ServiceResult FolderImportDataXmlContentPartContinue(string id, string uploadId, int sequenceNumber, byte[] content)
+        public Interface.ServiceResult FolderImportDataXmlContentPartContinue(string id, string uploadId, int sequenceNumber, byte[] content)
         {
             //methode header
             LogMethodHeader("FolderImportDataXmlContentPartContinue");
@@ -745,7 +745,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 "content", "<Array, " + (content == null ? "null" : "Length=" + content.Length.ToString()) + ">"
             );
 
-            IAdminToolServiceClient.ServiceResult result = null;
+            Interface.ServiceResult result = null;
 
             //service method call
             try

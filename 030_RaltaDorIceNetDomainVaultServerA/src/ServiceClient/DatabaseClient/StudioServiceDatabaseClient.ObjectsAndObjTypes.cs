@@ -3,12 +3,12 @@ using System;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Service;
 
-using Coreless = RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface;
+using Interface = RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface;
 using Service = RaltaDor.IceNet.Domain.Development.Service;
 
 namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseClient
 {
-	public partial class StudioServiceDatabaseClient : Coreless.IStudioServiceImpl
+	public partial class StudioServiceDatabaseClient : Interface.IStudioServiceImpl
 	{
 		#region IStudioServiceImpl Members
 
@@ -18,14 +18,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 		/// returned as a failed ServiceResult instead of being thrown. On failure, tableAttrValues
 		/// stays null.
 		/// </summary>
-		public Coreless.ServiceResult ObjectGetTableAttrValues(String id, out Coreless.TableAttrValueRowInfo[] tableAttrValues)
+		public Interface.ServiceResult ObjectGetTableAttrValues(String id, out Interface.TableAttrValueRowInfo[] tableAttrValues)
 		{
 			LogMethodHeader("ObjectGetTableAttrValues");
 			// String concatenation turns a null id into an empty string. A null id and an empty id
 			// both log as "[]", while " " logs as "[ ]".
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// The out value is cleared before the try block. This means every early return from
 			// the catch block hands back null rather than a partial result.
 			tableAttrValues = null;
@@ -70,12 +70,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 			return serviceResult;
 		}
 		
-		public Coreless.ServiceResult ObjectLock(String id)
+		public Interface.ServiceResult ObjectLock(String id)
 		{
 			LogMethodHeader("ObjectLock");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 
 			try
 			{
@@ -104,12 +104,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 			return serviceResult;
 		}
 		
-		public Coreless.ServiceResult ObjectMoveTo(String id, String folderId)
+		public Interface.ServiceResult ObjectMoveTo(String id, String folderId)
 		{
 			LogMethodHeader("ObjectMoveTo");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "folderId", "[" + folderId + "]");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 
 			try
 			{
@@ -138,14 +138,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 			return serviceResult;
 		}
 		
-		public Coreless.ServiceResult ObjectOrderRelationships(String id, String relTypeId, Coreless.RelDirection relDirection, String[] orderesRelationshipIds)
+		public Interface.ServiceResult ObjectOrderRelationships(String id, String relTypeId, Interface.RelDirection relDirection, String[] orderesRelationshipIds)
 		{
 			LogMethodHeader("ObjectOrderRelationships");
 			// The enum is logged by name through ToString. The id array is logged only by its
 			// length, so the order sent to the server does not appear in the log.
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "relTypeId", "[" + relTypeId + "]", "relDirection", "[" + relDirection.ToString() + "]", "orderesRelationshipIds", "<Array, " + (orderesRelationshipIds == null ? "null" : "Length=" + orderesRelationshipIds.Length.ToString()) + ">");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 
 			try
 			{
@@ -180,14 +180,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 			return serviceResult;
 		}
 		
-		public Coreless.ServiceResult ObjectSetAttrValues(String id, Coreless.AttrValueInfo[] attrValueList)
+		public Interface.ServiceResult ObjectSetAttrValues(String id, Interface.AttrValueInfo[] attrValueList)
 		{
 			LogMethodHeader("ObjectSetAttrValues");
 			// Only the number of attribute values is logged, so the individual values do not show
 			// up in the log.
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "attrValueList", "<Array, " + (attrValueList == null ? "null" : "Length=" + attrValueList.Length.ToString()) + ">");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 
 			try
 			{
@@ -216,12 +216,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 			return serviceResult;
 		}
 		
-		public Coreless.ServiceResult ObjectSetTableAttrValues(String id, Coreless.TableAttrValueRowInfo[] tableAttrValues)
+		public Interface.ServiceResult ObjectSetTableAttrValues(String id, Interface.TableAttrValueRowInfo[] tableAttrValues)
 		{
 			LogMethodHeader("ObjectSetTableAttrValues");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "tableAttrValues", "<Array, " + (tableAttrValues == null ? "null" : "Length=" + tableAttrValues.Length.ToString()) + ">");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 
 			try
 			{
@@ -250,12 +250,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 			return serviceResult;
 		}
 		
-		public Coreless.ServiceResult ObjectUnLock(String id)
+		public Interface.ServiceResult ObjectUnLock(String id)
 		{
 			LogMethodHeader("ObjectUnLock");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 
 			try
 			{
@@ -282,13 +282,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 			return serviceResult;
 		}
 		
-		public Coreless.ServiceResult ObjectUpdate(Coreless.ObjectInfoEx objectInfo)
+		public Interface.ServiceResult ObjectUpdate(Interface.ObjectInfoEx objectInfo)
 		{
 			LogMethodHeader("ObjectUpdate");
 			// Only whether objectInfo is null gets logged; none of its fields are written out.
 			LogMethodParams(MethodParametersType.Request, "objectInfo", "<ObjectInfoEx" + (objectInfo == null ? ", null" : "") + ">");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 
 			try
 			{
@@ -317,12 +317,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 			return serviceResult;
 		}
 		
-		public Coreless.ServiceResult ObjTypeAddSupertype(String id, String supertypeId)
+		public Interface.ServiceResult ObjTypeAddSupertype(String id, String supertypeId)
 		{
 			LogMethodHeader("ObjTypeAddSupertype");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "supertypeId", "[" + supertypeId + "]");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 
 			try
 			{
@@ -355,12 +355,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 		/// A pair of Booleans is logged through ToString, so the log shows them as "True" or
 		/// "False".
 		/// </summary>
-		public Coreless.ServiceResult ObjTypeCreate(String name, String displayName, String description, Boolean _abstract, Boolean bulk, String packageId, out Coreless.ObjTypeInfo objTypeInfo)
+		public Interface.ServiceResult ObjTypeCreate(String name, String displayName, String description, Boolean _abstract, Boolean bulk, String packageId, out Interface.ObjTypeInfo objTypeInfo)
 		{
 			LogMethodHeader("ObjTypeCreate");
 			LogMethodParams(MethodParametersType.Request, "name", "[" + name + "]", "displayName", "[" + displayName + "]", "description", "[" + description + "]", "_abstract", "[" + _abstract.ToString() + "]", "bulk", "[" + bulk.ToString() + "]", "packageId", "[" + packageId + "]");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// objTypeInfo stays null unless both the create call and the conversion succeed.
 			objTypeInfo = null;
 
@@ -412,12 +412,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 		/// <summary>
 		/// targetType is an enum and is logged by its name.
 		/// </summary>
-		public Coreless.ServiceResult ObjTypeCreateAnnotation(String annotationTypeId, Coreless.AnnotationTargetType targetType, String targetId, String name, String description, String packageId, out Coreless.AnnotationInfo createdAnnotation)
+		public Interface.ServiceResult ObjTypeCreateAnnotation(String annotationTypeId, Interface.AnnotationTargetType targetType, String targetId, String name, String description, String packageId, out Interface.AnnotationInfo createdAnnotation)
 		{
 			LogMethodHeader("ObjTypeCreateAnnotation");
 			LogMethodParams(MethodParametersType.Request, "annotationTypeId", "[" + annotationTypeId + "]", "targetType", "[" + targetType.ToString() + "]", "targetId", "[" + targetId + "]", "name", "[" + name + "]", "description", "[" + description + "]", "packageId", "[" + packageId + "]");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			createdAnnotation = null;
 
 			try
@@ -465,12 +465,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 		/// <summary>
 		/// attrDefStorageType is logged by its enum name.
 		/// </summary>
-		public Coreless.ServiceResult ObjTypeCreateAttrDef(String id, String attrDefName, String attrDefDisplayName, String attrDefDescription, Coreless.AttrStorageType attrDefStorageType, String attrTypeId, out String attrDefId)
+		public Interface.ServiceResult ObjTypeCreateAttrDef(String id, String attrDefName, String attrDefDisplayName, String attrDefDescription, Interface.AttrStorageType attrDefStorageType, String attrTypeId, out String attrDefId)
 		{
 			LogMethodHeader("ObjTypeCreateAttrDef");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "attrDefName", "[" + attrDefName + "]", "attrDefDisplayName", "[" + attrDefDisplayName + "]", "attrDefDescription", "[" + attrDefDescription + "]", "attrDefStorageType", "[" + attrDefStorageType.ToString() + "]", "attrTypeId", "[" + attrTypeId + "]");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// attrDefId stays null on failure. A caller should read it only when the result
 			// passed.
 			attrDefId = null;
@@ -520,12 +520,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 		/// Like every other call here, destroying a type returns a failed result instead of
 		/// throwing.
 		/// </summary>
-		public Coreless.ServiceResult ObjTypeDestroy(String id)
+		public Interface.ServiceResult ObjTypeDestroy(String id)
 		{
 			LogMethodHeader("ObjTypeDestroy");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 
 			try
 			{
@@ -552,12 +552,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 			return serviceResult;
 		}
 		
-		public Coreless.ServiceResult ObjTypeGetConnectableObjTypes(String id, Coreless.RelDirection relDirection, out Coreless.RelTypeInfo[] relTypeList)
+		public Interface.ServiceResult ObjTypeGetConnectableObjTypes(String id, Interface.RelDirection relDirection, out Interface.RelTypeInfo[] relTypeList)
 		{
 			LogMethodHeader("ObjTypeGetConnectableObjTypes");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "relDirection", "[" + relDirection.ToString() + "]");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// relTypeList is null after a failure. After success it can still be null if the
 			// conversion yields null, and the log below shows which case happened.
 			relTypeList = null;
@@ -591,12 +591,12 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 			return serviceResult;
 		}
 		
-		public Coreless.ServiceResult ObjTypeGetDetails(String id, Boolean inherited, out Coreless.ObjTypeInfo objTypeInfo, out Coreless.ObjTypeInfo[] supertypesList, out Coreless.ObjTypeInfo[] subtypesList, out Coreless.AttrDefInfo[] attrDefList)
+		public Interface.ServiceResult ObjTypeGetDetails(String id, Boolean inherited, out Interface.ObjTypeInfo objTypeInfo, out Interface.ObjTypeInfo[] supertypesList, out Interface.ObjTypeInfo[] subtypesList, out Interface.AttrDefInfo[] attrDefList)
 		{
 			LogMethodHeader("ObjTypeGetDetails");
 			LogMethodParams(MethodParametersType.Request, "id", "[" + id + "]", "inherited", "[" + inherited.ToString() + "]");
 
-			Coreless.ServiceResult serviceResult = null;
+			Interface.ServiceResult serviceResult = null;
 			// All four outputs are cleared first, so that a failure before line 559 returns them
 			// all as null.
 			objTypeInfo = null;
