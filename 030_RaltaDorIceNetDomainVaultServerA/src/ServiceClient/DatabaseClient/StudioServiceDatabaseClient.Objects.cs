@@ -3,8 +3,8 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 	using System;
 	using RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.Interface;
 
-	using ProxyFactory = global::RaltaDor.IceNet.Sdk.Service.ServiceFactory;
-	using IStudioService_Core = global::RaltaDor.IceNet.Domain.Development.Service.StudioService;
+	using ServiceFactory = global::RaltaDor.IceNet.Sdk.Service.ServiceFactory;
+	using StudioService = global::RaltaDor.IceNet.Domain.Development.Service.StudioService;
 
 	public partial class StudioServiceDatabaseClient : IStudioServiceImpl, IStudioService
 	{
@@ -27,7 +27,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				// A new proxy is created per call and the handler is attached to that fresh
 				// instance only, so subscriptions never pile up on a shared object across calls.
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
@@ -85,7 +85,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				// The interface type and the core type share the name NumberRangeInfo, so the core
@@ -142,7 +142,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String id_Value = Convert.ToCore_String(id);
@@ -201,7 +201,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String id_Value = Convert.ToCore_String(id);
@@ -253,7 +253,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String id_Value = Convert.ToCore_String(id);
@@ -311,7 +311,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String folderId_Value = Convert.ToCore_String(folderId);
@@ -371,7 +371,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String id_Value = Convert.ToCore_String(id);
@@ -426,7 +426,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String id_Value = Convert.ToCore_String(id);
@@ -480,7 +480,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String id_Value = Convert.ToCore_String(id);
@@ -535,7 +535,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String id_Value = Convert.ToCore_String(id);
@@ -592,7 +592,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String id_Value = Convert.ToCore_String(id);
@@ -649,7 +649,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String id_Value = Convert.ToCore_String(id);
@@ -704,7 +704,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String key_Value = Convert.ToCore_String(key);
@@ -761,7 +761,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String id_Value = Convert.ToCore_String(id);
@@ -822,7 +822,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String id_Value = Convert.ToCore_String(id);
@@ -884,7 +884,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String id_Value = Convert.ToCore_String(id);
@@ -943,7 +943,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
 
 			try
 			{
-				IStudioService_Core service = ProxyFactory.CreateService<IStudioService_Core>();
+				StudioService service = ServiceFactory.CreateService<StudioService>();
 				service.RequestInfrastructureProvider += this.RequestInfrastructureProvider;
 
 				String id_Value = Convert.ToCore_String(id);
