@@ -145,7 +145,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement
 
             //check IceNet config
             if (authenticated && IceNetConfig.Settings.Authentication.IsAdminOnly)
-                if (!pRepository.HasAuthorization("System.All", userName, 10))
+                if (!pRepository.HasAuthorization("System.All", userName, AuthorizationLevel.Read))
                 {
                     authenticated = false;
                     message = SR.UserManagement_AdminAccessOnly;

@@ -220,7 +220,7 @@ public partial class StudioService : IceNetService
       throw new ApplicationException("Cannot release lock: object not locked.");
     // A lock owned by another user can be released only with "System.All" authorization at level
     // 30.
-    if (lockOwner != IceNetUserName && !HasAuthorization("System.All", 30))
+    if (lockOwner != IceNetUserName && !HasAuthorization("System.All", AuthorizationLevel.Write))
       throw new ApplicationException("Cannot release lock: user " + lockOwner + " owns the lock.");
     iceNetObj.UnLock();
   }
@@ -340,7 +340,7 @@ public partial class StudioService : IceNetService
     }
 
     // The creating user then gets level 50 on the new folder in addition to the inherited entries.
-    Repository.AddAuthorization(iceNetNewFolder, IceNetUserName, 50);
+    Repository.AddAuthorization(iceNetNewFolder, IceNetUserName, AuthorizationLevel.Administration);
 
     var folderId = new FolderId();
     folderId.Oid = iceNetNewFolder.Id;

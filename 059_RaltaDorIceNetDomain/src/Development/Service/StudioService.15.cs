@@ -402,7 +402,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IPackage package = Repository.CreatePackage(packageName, displayName, description, version);
             // The creating user is granted privilege value 50 on the new package inside the same
             // transaction, so the package is never stored without that grant.
-            Repository.AddAuthorization(package, IceNetUserName, 50);
+            Repository.AddAuthorization(package, IceNetUserName, AuthorizationLevel.Administration);
             retVal = package.Id;
          });
 

@@ -31,8 +31,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[ServiceParameter("Annotations")] out AnnotationInfo[] annotations)
 		{
 			var package = Repository.GetPackageById(packageId);
-			CheckAuthorization("System.Development", 30);
-			CheckAuthorization(package, 10);
+			CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			CheckAuthorization(package, AuthorizationLevel.Read);
 			var annotationObjects = package.GetAnnotationObjects();		
 			annotations = annotationObjects.
 				Select(annotationObject => AnnotationMd2Ws(annotationObject)).ToArray();
@@ -56,7 +56,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			[ServiceParameter("AnnotationTypeId")] string annotationTypeId,
 			[ServiceParameter("AnnotatedTargets")] out AnnotationTargetInfo[] annotatedTargets)
 		{
-			CheckAuthorization("System.Development", 30);
+			CheckAuthorization("System.Development", AuthorizationLevel.Write);
 			var annotationType = Repository.GetObjTypeById(annotationTypeId);
 			var annotatedTargetsList = new List<AnnotationTargetInfo>();
 			switch (targetType)
@@ -103,7 +103,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 		public void AnnotationSearch([ServiceParameter("SearchOptions")] AnnotationSearchOptions options,
 			[ServiceParameter("SearchResult")] out AnnotationInfo[] searchResult)
 		{
-			CheckAuthorization("System.Development", 30);
+			CheckAuthorization("System.Development", AuthorizationLevel.Write);
 			var result = options.FilterByContainerPackage ?
 				Repository.GetPackageById(options.ContainerPackageId).GetAnnotationObjects() :
 				Repository.GetPackages().SelectMany(p => p.GetAnnotationObjects());
@@ -375,7 +375,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 				if (obj.Folder != null && !folderIds.Contains(obj.Folder.Id))
 				{
-					CheckAuthorization(obj.Folder, 10);
+					CheckAuthorization(obj.Folder, AuthorizationLevel.Read);
 					folderIds[obj.Folder.Id] = null;
 				}
 
@@ -422,7 +422,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 				{
 					CheckAuthorization(
 						rel.GetObject(Core.Model.Direction.From).Folder,
-						rel.GetObject(Core.Model.Direction.To).Folder, 10);
+						rel.GetObject(Core.Model.Direction.To).Folder, AuthorizationLevel.Read);
 				}
 
 				if (!relIds.Contains(rel.Id))
@@ -467,7 +467,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 		/// <param name="folder">The folder.</param>
 		private void CheckAuthorization(IFolder folder)
 		{
-			CheckAuthorization(folder, 10);
+			CheckAuthorization(folder, AuthorizationLevel.Read);
 		}
 
 		/// <summary>
@@ -477,7 +477,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 		/// <param name="profileName">The profile name.</param>
 		private void CheckAuthorization(string profileName)
 		{
-			CheckAuthorization(profileName, 10);
+			CheckAuthorization(profileName, AuthorizationLevel.Read);
 		}
 		#endregion
 
@@ -505,7 +505,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 				if (!parentFolderIds.Contains(folderId))
 				{
-					CheckAuthorization(obj.Folder, 30);
+					CheckAuthorization(obj.Folder, AuthorizationLevel.Write);
 					parentFolderIds[folderId] = null;
 				}
 			}
@@ -515,13 +515,13 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 				if (!parentFolderIds.Contains(folderId))
 				{
 					IFolder folder = Repository.GetFolder(folderId);
-					CheckAuthorization(folder, 30);
+					CheckAuthorization(folder, AuthorizationLevel.Write);
 					parentFolderIds[folderId] = null;
 				}
 			}
 
 			IFolder target = Repository.GetFolder(targetFolderId);
-			CheckAuthorization(target, 30);
+			CheckAuthorization(target, AuthorizationLevel.Write);
 
 			// move folders
 			foreach (string folderId in aFolderIds)
@@ -618,7 +618,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 		public void AddAuthToFolderRec(IFolder pFolder, string partyName,
 			int authLevel, bool checkAuth)
 		{
-			if (!checkAuth || HasAuthorization(pFolder, 50))
+			if (!checkAuth || HasAuthorization(pFolder, AuthorizationLevel.Administration))
 			{
 				Repository.AddAuthorization(pFolder, partyName, authLevel);
 
@@ -631,7 +631,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 
 		public void RemoveAuthFolderRec(IFolder pFolder, string partyName, bool checkAuth)
 		{
-			if (!checkAuth || HasAuthorization(pFolder, 50))
+			if (!checkAuth || HasAuthorization(pFolder, AuthorizationLevel.Administration))
 			{
 				Repository.RemoveAuthorization(pFolder, partyName);
 
@@ -646,7 +646,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 		public void AddQualificationToFolderRec(String qualificationName,
 			IFolder pFolder, String partyName)
 		{
-			if (HasAuthorization(pFolder, 50))
+			if (HasAuthorization(pFolder, AuthorizationLevel.Administration))
 			{
 				if (!Repository.
 					HasQualification(pFolder, partyName, qualificationName, AuthorizationQueryOptions.MatchOnlyAssignment))
@@ -665,7 +665,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 		public void RemoveQualificationFolderRec(String qualificationName,
 			IFolder pFolder, String partyName)
 		{
-			if (HasAuthorization(pFolder, 50))
+			if (HasAuthorization(pFolder, AuthorizationLevel.Administration))
 			{
 				if (Repository.
 					HasQualification(pFolder, partyName, qualificationName, AuthorizationQueryOptions.MatchOnlyAssignment))

@@ -277,7 +277,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [ServiceCategory(DefaultServiceCategories.Studio)]
         public void ServiceImportDevelopmentModel()
         {
-            CheckAuthorization("System.Development", 30);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(new Transactional(delegate
             {

@@ -32,7 +32,7 @@ public partial class StudioService : IceNetService
         IObject obj = Repository.GetObject(objId);
         // Removing a key is a write, so it uses the same level as the other write calls, while
         // reads in this class use 10.
-        CheckAuthorization(obj.Folder, 30);
+        CheckAuthorization(obj.Folder, AuthorizationLevel.Write);
 
         // The removal runs in a repository transaction so it is committed or rolled back as a
         // whole.
@@ -68,7 +68,7 @@ public partial class StudioService : IceNetService
 
         // Authorization is checked only after the key has been resolved, because the folder comes
         // from the object it points to.
-        CheckAuthorization(obj.Folder, 10);
+        CheckAuthorization(obj.Folder, AuthorizationLevel.Read);
 
         // Create ObjectInfo
         StudioServiceConvert.ObjectMd2Ws(ref sObject, obj);
@@ -91,7 +91,7 @@ public partial class StudioService : IceNetService
         // Open the Object to check its authorization
         IObject obj = Repository.GetObject(objId);
         // Reading keys needs only the read level.
-        CheckAuthorization(obj.Folder, 10);
+        CheckAuthorization(obj.Folder, AuthorizationLevel.Read);
 
         // Read keys
         aKeyList = obj.GetKeys();
@@ -120,7 +120,7 @@ public partial class StudioService : IceNetService
         // Open the File Object to check its authorization
         IFile file = Repository.Get<IFile>(fileObjId);
         // Listing versions needs only the read level.
-        CheckAuthorization(file.Folder, 10);
+        CheckAuthorization(file.Folder, AuthorizationLevel.Read);
 
         // Open ContentVersions
         ContentVersion[] versions = file.GetContentVersions();
@@ -164,7 +164,7 @@ public partial class StudioService : IceNetService
         // Open the File Object to check its authorization
         IFile file = Repository.Get<IFile>(fileObjId);
         // Destroying a version is a write and uses the same level as other write calls.
-        CheckAuthorization(file.Folder, 30);
+        CheckAuthorization(file.Folder, AuthorizationLevel.Write);
 
         Transactional cmd = delegate
         {
@@ -192,7 +192,7 @@ public partial class StudioService : IceNetService
         [ServiceParameter("FileContent")] out FileContentInfo pFileContent)
     {
         // Check authorization
-        CheckAuthorization("System.All", 10);
+        CheckAuthorization("System.All", AuthorizationLevel.Read);
 
         // Open the file content 
         FileContent fc = Repository.GetFileContentByUuid(uuid);
@@ -215,7 +215,7 @@ public partial class StudioService : IceNetService
         [ServiceParameter("Size")] long size, [ServiceParameter("Hash")] string hash)
     {
         // Check authorization
-        CheckAuthorization("System.All", 30);
+        CheckAuthorization("System.All", AuthorizationLevel.Write);
 
         // Open the file content 
         FileContent fc = Repository.GetFileContentByUuid(uuid);
@@ -249,7 +249,7 @@ public partial class StudioService : IceNetService
         [ServiceParameter("Usages")] out FileContentUsageInfo[] aUsages)
     {
         // Check authorization
-        CheckAuthorization("System.All", 10);
+        CheckAuthorization("System.All", AuthorizationLevel.Read);
 
         // Get file contents usages 
         FileContentUsage[] usages = Repository.GetFileContentUsageByUuid(uuid);
@@ -303,7 +303,7 @@ public partial class StudioService : IceNetService
         [ServiceParameter("FileContents")] out FileContentInfo[] aFileContents)
     {
         // Check authorization
-        CheckAuthorization("System.All", 10);
+        CheckAuthorization("System.All", AuthorizationLevel.Read);
 
         // Open the file contents 
         FileContent[] fileContents = Repository.GetFileContentList(FileContentFilter.HashEquals, "", DateTime.UtcNow, DateTime.UtcNow, "", hash, maxResults);
@@ -326,7 +326,7 @@ public partial class StudioService : IceNetService
     public void FileContentDestroy([ServiceParameter("Uuid")] string uuid)
     {
         // Check authorization of current context user
-        CheckAuthorization("System.All", 30);
+        CheckAuthorization("System.All", AuthorizationLevel.Write);
 
         // The lookup sits inside the delegate so that the read, the usage check and the destroy
         // all run in one transaction.
@@ -366,7 +366,7 @@ public partial class StudioService : IceNetService
         [ServiceParameter("Content")] out byte[] aContent)
     {
         // Check authorization of current context user
-        CheckAuthorization("System.All", 10);
+        CheckAuthorization("System.All", AuthorizationLevel.Read);
 
         // Get file content by UUID
         FileContent fc = Repository.GetFileContentByUuid(uuid);
@@ -410,7 +410,7 @@ public partial class StudioService : IceNetService
         IFolder folder = Repository.GetFolder(folderId);
         // Starting an upload needs write access to the folder; the same check is repeated on every
         // later part call.
-        CheckAuthorization(folder, 30);
+        CheckAuthorization(folder, AuthorizationLevel.Write);
 
         // Get the vault
         IVault vault = Repository.GetVaultByName(vaultName);
@@ -460,7 +460,7 @@ public partial class StudioService : IceNetService
         IFolder folder = Repository.GetFolder(folderId);
         // Each part repeats the folder check, because the upload ID alone does not grant write
         // access.
-        CheckAuthorization(folder, 30);
+        CheckAuthorization(folder, AuthorizationLevel.Write);
 
         // Open database object
         FileContent fc = Repository.GetFileContentByUuid(uploadId);
@@ -501,7 +501,7 @@ public partial class StudioService : IceNetService
         // Open the Folder to check its authorization
         IFolder folder = Repository.GetFolder(folderId);
         // Completion repeats the folder check, like every other part call.
-        CheckAuthorization(folder, 30);
+        CheckAuthorization(folder, AuthorizationLevel.Write);
 
         // Open database object
         FileContent fc = Repository.GetFileContentByUuid(uploadId);
@@ -546,7 +546,7 @@ public partial class StudioService : IceNetService
 
         // Open the File Object to check its authorization
         IFile file = Repository.Get<IFile>(fileObjId);
-        CheckAuthorization(file.Folder, 30);
+        CheckAuthorization(file.Folder, AuthorizationLevel.Write);
 
         // Perform the operations within a single transaction
         ContentVersion fileVersion = default(ContentVersion);
@@ -596,7 +596,7 @@ public partial class StudioService : IceNetService
 
         // Open the File Object to check its authorization
         IFile file = Repository.Get<IFile>(fileObjId);
-        CheckAuthorization(file.Folder, 10);
+        CheckAuthorization(file.Folder, AuthorizationLevel.Read);
 
         // Read ContentVersion
         file.ReadContent(out aContent);
@@ -632,7 +632,7 @@ public partial class StudioService : IceNetService
 
         // Open the File Object to check its authorization
         IFile file = (IFile) Repository.GetObject(fileObjId).QueryInterface(typeof (IFile));
-        CheckAuthorization(file.Folder, 10);
+        CheckAuthorization(file.Folder, AuthorizationLevel.Read);
 
         // Get file content size
         totalContentSize = (int) file.GetContentSize(version);
@@ -660,7 +660,7 @@ public partial class StudioService : IceNetService
         // Open the File Object to check its authorization
         IFile file = Repository.Get<IFile>(fileObjId);
         // Building a link needs only read access, the same level as reading the content directly.
-        CheckAuthorization(file.Folder, 10);
+        CheckAuthorization(file.Folder, AuthorizationLevel.Read);
 
         // Open content version 
         ContentVersion version2 = file.GetContentVersion(version);
@@ -711,10 +711,10 @@ public partial class StudioService : IceNetService
         IObject objTo = Repository.GetObject(objToId);
 
         // Check authorization
-        CheckAuthorization(objFrom.Folder, 30);
+        CheckAuthorization(objFrom.Folder, AuthorizationLevel.Write);
         // Both ends are checked before anything is written; write access to only one of the two
         // folders is not enough to link them.
-        CheckAuthorization(objTo.Folder, 30);
+        CheckAuthorization(objTo.Folder, AuthorizationLevel.Write);
 
         // This holder is replaced inside the delegate, because the transaction itself returns no
         // value.
@@ -748,10 +748,10 @@ public partial class StudioService : IceNetService
         IRelationship rel = Repository.GetRelationship(relId);
 
         // Check authorization
-        CheckAuthorization(rel.GetObject(Core.Model.Direction.From).Folder, 30);
+        CheckAuthorization(rel.GetObject(Core.Model.Direction.From).Folder, AuthorizationLevel.Write);
         // Destroying needs write access to the folders of both the home and the visitor object,
         // matching the rule for creation.
-        CheckAuthorization(rel.GetObject(Core.Model.Direction.To).Folder, 30);
+        CheckAuthorization(rel.GetObject(Core.Model.Direction.To).Folder, AuthorizationLevel.Write);
 
 
         // The relationship is destroyed in its own transaction.
@@ -779,9 +779,9 @@ public partial class StudioService : IceNetService
         IRelationship rel = Repository.GetRelationship(sInfo.Id);
 
         // Check authorization
-        CheckAuthorization(rel.GetObject(Core.Model.Direction.From).Folder, 30);
+        CheckAuthorization(rel.GetObject(Core.Model.Direction.From).Folder, AuthorizationLevel.Write);
         // Updating follows the same two-folder rule as creating and destroying a relationship.
-        CheckAuthorization(rel.GetObject(Core.Model.Direction.To).Folder, 30);
+        CheckAuthorization(rel.GetObject(Core.Model.Direction.To).Folder, AuthorizationLevel.Write);
 
 
         // The properties are copied onto the relationship and saved in one transaction, so a

@@ -172,7 +172,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         {
             var attrDef = Repository.GetObjAttrDefById(attrDefId);
             // Authorization is checked before the transaction, so a refused call changes nothing.
-            CheckAuthorization(attrDef.ObjType.Package, 30);
+            CheckAuthorization(attrDef.ObjType.Package, AuthorizationLevel.Write);
 
             // set the object attribute definition to indexed
             Repository.ExecuteTransaction(delegate
@@ -210,7 +210,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         {
             var attrDef = Repository.GetRelAttrDefById(attrDefId);
             // Authorization is checked before the transaction, so a refused call changes nothing.
-            CheckAuthorization(attrDef.RelType.Package, 30);
+            CheckAuthorization(attrDef.RelType.Package, AuthorizationLevel.Write);
 
             // set the rel attribute definition to indexed
             Repository.ExecuteTransaction(delegate { Repository.SetIndexed(attrDef, isIndexed); });

@@ -37,7 +37,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         public void PolicyClassGetById([ServiceParameter("Id")] string policyClassId, [ServiceParameter("PolicyClass")] out PolicyClassInfo policyClassInfo)
         {
             ExceptionUtils.CheckParamNotNull("Id", policyClassId, true);
-            CheckAuthorization("System.All", 10);
+            CheckAuthorization("System.All", AuthorizationLevel.Read);
 
             IPolicyClass polclass = Repository.GetPolicyClassById(policyClassId);
             policyClassInfo = new PolicyClassInfo()
@@ -58,7 +58,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Creates a policy class.")]
         public void PolicyClassCreate([ServiceParameter("Name")] string name, [ServiceParameter("DisplayName")] string displayName, [ServiceParameter("Description")] string description, [ServiceParameter("Id")] out string id)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
             IPolicyClass createdPolicyClass = null;
             Repository.ExecuteTransaction(delegate
             {
@@ -76,7 +76,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Updates a policy class.")]
         public void PolicyClassUpdate([ServiceParameter("Id")] string policyClassId, [ServiceParameter("PolicyClassUpdate")] PolicyClassInfo policyClassUpdateInfo)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
             ExceptionUtils.CheckParamNotNull("Id", policyClassId, true);
             IPolicyClass policyClass = Repository.GetPolicyClassById(policyClassId);
 
@@ -96,7 +96,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Destroys a policy class.")]
         public void PolicyClassDestroy([ServiceParameter("Id")] string policyClassId)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
             ExceptionUtils.CheckParamNotNull("Id", policyClassId, true);
             IPolicyClass policyClass = Repository.GetPolicyClassById(policyClassId);
 
@@ -115,7 +115,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Retrieves policies of a policy class.")]
         public void PolicyClassGetPolicies([ServiceParameter("Id")] string policyClassId, [ServiceParameter("PolicyList")] out PolicyInfo[] aItems)
         {
-            CheckAuthorization("System.All", 10);
+            CheckAuthorization("System.All", AuthorizationLevel.Read);
             ExceptionUtils.CheckParamNotNull("Id", policyClassId, true);
             IPolicy[] itemList = Repository.GetPolicyClassById(policyClassId).GetPolicies();
             aItems = StudioServiceConvert.PoliciesDb2WsInfo(itemList);
@@ -134,7 +134,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Retrieves a list of all policies.")]
         public void PolicyGetList([ServiceParameter("PolicyList")] out PolicyInfo[] aItems)
         {
-            CheckAuthorization("System.All", 10);
+            CheckAuthorization("System.All", AuthorizationLevel.Read);
             IPolicy[] itemList = Repository.GetPolicies();
             aItems = StudioServiceConvert.PoliciesDb2WsInfo(itemList);
         }
@@ -148,7 +148,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Retrieves a policy by ID.")]
         public void PolicyGetById([ServiceParameter("Id")] string policyId, [ServiceParameter("Policy")] out PolicyInfo policyInfo)
         {
-            CheckAuthorization("System.All", 10);
+            CheckAuthorization("System.All", AuthorizationLevel.Read);
             ExceptionUtils.CheckParamNotNull("Id", policyId, true);
             IPolicy policy = Repository.GetPolicyById(policyId);
             IPolicyClass policyClass = policy.PolicyClass;
@@ -181,7 +181,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             ExceptionUtils.CheckParamNotNull("Name", name, true);
             ExceptionUtils.CheckParamNotNull("Description", description, false);
             ExceptionUtils.CheckParamNotNull("PolicyClassId", policyClassId, true);
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
             IPolicy createdPolicy = null;
             IPolicyClass policyClass = Repository.GetPolicyClassById(policyClassId);
             Repository.ExecuteTransaction(delegate
@@ -200,7 +200,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Updates a policy.")]
         public void PolicyUpdate([ServiceParameter("Id")] string policyId, [ServiceParameter("PolicyUpdate")] PolicyInfo policyUpdateInfo)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
             ExceptionUtils.CheckParamNotNull("Id", policyId, true);
             IPolicy policy = Repository.GetPolicyById(policyId);
 
@@ -224,7 +224,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Destroys a policy.")]
         public void PolicyDestroy([ServiceParameter("Id")] string policyId)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
             ExceptionUtils.CheckParamNotNull("Id", policyId, true);
             IPolicy policy = Repository.GetPolicyById(policyId);
 
@@ -243,7 +243,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Retrieves objects in a policy.")]
         public void PolicyGetObjects([ServiceParameter("Id")] string policyId, [ServiceParameter("MaxCount")] int maxCount, [ServiceParameter("ObjectList")] out ObjectInfoEx[] aItems, [ServiceParameter("TotalCount")] out int totalCount)
         {
-            CheckAuthorization("System.All", 10);
+            CheckAuthorization("System.All", AuthorizationLevel.Read);
             ExceptionUtils.CheckParamNotNull("Id", policyId, true);
             IPolicy policy = Repository.GetPolicyById(policyId);
             IObject[] itemList;
@@ -276,7 +276,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Adds an object to a policy if it is not assigned to the policy.")]
         public void PolicyAddObject([ServiceParameter("PolicyId")] string policyId, [ServiceParameter("ObjectId")] string objectId)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
             ExceptionUtils.CheckParamNotNull("PolicyId", policyId, true);
             ExceptionUtils.CheckParamNotNull("ObjectId", objectId, true);
             IPolicy policy = Repository.GetPolicyById(policyId);
@@ -296,7 +296,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Removes an object from a policy if it is assigned to the policy.")]
         public void PolicyRemoveObject([ServiceParameter("PolicyId")] string policyId, [ServiceParameter("ObjectId")] string objectId)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
             ExceptionUtils.CheckParamNotNull("PolicyId", policyId, true);
             ExceptionUtils.CheckParamNotNull("ObjectId", objectId, true);
             IPolicy policy = Repository.GetPolicyById(policyId);
@@ -333,7 +333,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Adds a permission.")]
         public void AuthAdd([ServiceParameter("AuthItemType")] AuthorizedItemType itemType, [ServiceParameter("Id")] string itemId, [ServiceParameter("PartyId")] string partyId, [ServiceParameter("AuthLevel")] int authLevel, [ServiceParameter("PropagateToSubItems")] bool propagate)
         {
-            CheckAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, 50);
+            CheckAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, AuthorizationLevel.Administration);
             IParty party = Repository.GetPartyById(partyId);
             Repository.ExecuteTransaction(delegate
             {
@@ -380,7 +380,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Removes a permission.")]
         public void AuthRemove([ServiceParameter("AuthItemType")] AuthorizedItemType itemType, [ServiceParameter("Id")] string itemId, [ServiceParameter("PartyId")] string partyId, [ServiceParameter("PropagateToSubItems")] bool propagate)
         {
-            CheckAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, 50);
+            CheckAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, AuthorizationLevel.Administration);
             IParty party = Repository.GetPartyById(partyId);
             Repository.ExecuteTransaction(delegate
             {
@@ -427,7 +427,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Retrieves the permissions for an item (profile, folder, object, party or package).")]
         public void AuthGetList([ServiceParameter("AuthItemType")] AuthorizedItemType itemType, [ServiceParameter("Id")] string itemId, [ServiceParameter("AuthList")] out AuthAssignmentInfo[] aAuthorizations)
         {
-            CheckAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, 10);
+            CheckAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, AuthorizationLevel.Read);
             aAuthorizations = null;
             AuthorizationEntry[] authArray = null;
 
@@ -479,7 +479,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [Description("Applies the permissions and qualifications of a folder recursively to its subfolders.")]
         public void AuthApplyToSubstructure([ServiceParameter("AuthItemType")] AuthorizedItemType itemType, [ServiceParameter("Id")] string itemId)
         {
-            CheckAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, 50);
+            CheckAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, AuthorizationLevel.Administration);
             if (itemType != AuthorizedItemType.Folder)
             {
                 throw new ArgumentException("Item ["+itemId+"] is not a folder and thus has no substructure to apply authorization", "AuthItemType");
@@ -595,8 +595,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IAnnotationTarget target = GetAnnotationTargetById(targetType, targetId);
             IPackage package = Repository.GetPackageById(packageId);
 
-            CheckAuthorization("System.Development", 30);
-            CheckAuthorization(package, 30);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
+            CheckAuthorization(package, AuthorizationLevel.Write);
 
             IObject annotation = null;
 
@@ -619,7 +619,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         public void AnnotationTargetGetAnnotations([ServiceParameter("TargetId")] string targetId, [ServiceParameter("TargetType")] AnnotationTargetType targetType, [ServiceParameter("Annotations")] out AnnotationInfo[] annotations)
         {
             IAnnotationTarget target = GetAnnotationTargetById(targetType, targetId);
-            CheckAuthorization("System.Development", 30);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
 
             AnnotationTargetInfo targetInfo = new AnnotationTargetInfo()
             {

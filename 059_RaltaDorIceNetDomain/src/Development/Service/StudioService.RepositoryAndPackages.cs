@@ -123,7 +123,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         [ServiceCategory("IceNet.Studio")]
         public void RepositorySetMode([ServiceParameter("RepositoryMode")] RepositoryMode mode)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
 
             RepositoryModeUtils.SetRepositoryMode(Repository, mode);
         }
@@ -137,7 +137,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             [ServiceParameter("ModelTimestamp")] out DateTime modelTimestamp,
             [ServiceParameter("ConfigTimestamp")] out DateTime configTimestamp)
         {
-            CheckAuthorization("System.All", 10);
+            CheckAuthorization("System.All", AuthorizationLevel.Read);
 
             RepositoryModeUtils.GetRepositoryStatus(
                 Repository,
@@ -165,7 +165,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IFolder aTargetFolder = Repository.GetFolder(targetFolderId);
 
             // Obtain the current user for authorization
-            CheckAuthorization(aTargetFolder, 30);
+            CheckAuthorization(aTargetFolder, AuthorizationLevel.Write);
 
             List<IObject> aObjectList = CollectionUtils.Convert<String, IObject, List<IObject>>(
                 aObjectIds,
@@ -250,7 +250,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IFolder aTargetFolder = Repository.GetFolder(targetFolderId);
 
             // Obtain the current user for authorization
-            CheckAuthorization(aTargetFolder, 30);
+            CheckAuthorization(aTargetFolder, AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(
                 delegate
@@ -309,7 +309,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         {
             packageId = "";
 
-            CheckAuthorization("System.Development", 30);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
 
             string i_packageId = "";
 
@@ -338,8 +338,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         {
             IPackage aPackage = Repository.GetPackageById(packageId);
 
-            CheckAuthorization("System.Development", 30);
-            CheckAuthorization(aPackage, 30);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
+            CheckAuthorization(aPackage, AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(
                 delegate
@@ -359,8 +359,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         {
             IPackage aPackage = Repository.GetPackageById(sPackageInfo.Id);
 
-            CheckAuthorization("System.Development", 30);
-            CheckAuthorization(aPackage, 30);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
+            CheckAuthorization(aPackage, AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(
                 delegate
@@ -449,8 +449,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IPackage aPackage = Repository.GetPackageById(packageId);
             IPackage aToPackage = Repository.GetPackageById(toPackageId);
 
-            CheckAuthorization("System.Development", 30);
-            CheckAuthorization(aPackage, 30);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
+            CheckAuthorization(aPackage, AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(
                 delegate
@@ -471,8 +471,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IPackage aPackage = Repository.GetPackageById(packageId);
             IPackage aToPackage = Repository.GetPackageById(toPackageId);
 
-            CheckAuthorization("System.Development", 30);
-            CheckAuthorization(aPackage, 30);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
+            CheckAuthorization(aPackage, AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(
                 delegate
@@ -650,8 +650,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             attrTypeId = "";
             IPackage aPackage = Repository.GetPackageById(packageId);
 
-            CheckAuthorization("System.Development", 30);
-            CheckAuthorization(aPackage, 30);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
+            CheckAuthorization(aPackage, AuthorizationLevel.Write);
 
             string i_attrTypeId = "";
 
@@ -682,8 +682,8 @@ namespace RaltaDor.IceNet.Domain.Development.Service
         {
             IAttrType aType = Repository.GetAttrTypeById(attrTypeId);
 
-            CheckAuthorization("System.Development", 30);
-            CheckAuthorization(aType.Package, 30);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
+            CheckAuthorization(aType.Package, AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(
                 delegate
@@ -705,9 +705,9 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             IAttrType aType = Repository.GetAttrTypeById(attrTypeId);
             IPackage aTargetPackage = Repository.GetPackageById(packageId);
 
-            CheckAuthorization("System.Development", 30);
-            CheckAuthorization(aTargetPackage, 30);
-            CheckAuthorization(aType.Package, 30);
+            CheckAuthorization("System.Development", AuthorizationLevel.Write);
+            CheckAuthorization(aTargetPackage, AuthorizationLevel.Write);
+            CheckAuthorization(aType.Package, AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(
                 delegate

@@ -159,7 +159,7 @@ public partial class StudioService
 
    private void XmlBytesToModels(byte[] aBinaryXmlDocument, bool useAnalysis, bool allowMainTypeTravel, bool allowAttributeTravel, bool isStep, out System.Collections.Generic.ICollection<System.Xml.XmlElement> models)
    {
-      CheckAuthorization("System.Development", 30);
+      CheckAuthorization("System.Development", AuthorizationLevel.Write);
 
       models = new System.Collections.Generic.List<XmlElement>();
 
@@ -243,7 +243,7 @@ public partial class StudioService
       dcExportUuid2Id = null;
 
       IFolder eFolder = Repository.GetFolder(folderId);
-      CheckAuthorization(eFolder, 10);
+      CheckAuthorization(eFolder, AuthorizationLevel.Read);
 
       Stream eStream = null;
       ZipEntry zipEntry = null;
@@ -395,7 +395,7 @@ public partial class StudioService
       uploadId = "";
 
       IFolder folder = Repository.GetFolder(folderId);
-      CheckAuthorization(folder, 30);
+      CheckAuthorization(folder, AuthorizationLevel.Write);
 
       FileTransfer.StartUpload(out uploadId);
    }
@@ -410,7 +410,7 @@ public partial class StudioService
       [ServiceParameter("Content")] byte[] aContent)
    {
       IFolder folder = Repository.GetFolder(folderId);
-      CheckAuthorization(folder, 30);
+      CheckAuthorization(folder, AuthorizationLevel.Write);
 
       FileTransfer.ContinueUpload(uploadId, sequenceNumber, aContent);
    }
@@ -451,7 +451,7 @@ public partial class StudioService
       [ServiceParameter("ImportUuids2Uuids")] Dictionary<string, string> dcImportUuid2Uuid)
    {
       var folder = Repository.GetFolder(folderId);
-      CheckAuthorization(folder, 30);
+      CheckAuthorization(folder, AuthorizationLevel.Write);
 
       Stream importStream = null;
 
@@ -658,7 +658,7 @@ public partial class StudioService
 
       // objects in repository
       var eObject = Repository.GetObject(objectId);
-      CheckAuthorization(eObject.Folder, 10);
+      CheckAuthorization(eObject.Folder, AuthorizationLevel.Read);
 
       using (MemoryStream eMemoryStream = new MemoryStream())
       using (XmlWriter eXmlWriter = XmlWriter.Create(eMemoryStream))
@@ -726,7 +726,7 @@ public partial class StudioService
       [ServiceParameter("Extended")] bool isExtended)
    {
       IObjType eObjectType = Repository.GetObjTypeById(objTypeId);
-      CheckAuthorization(eObjectType.Package, 30);
+      CheckAuthorization(eObjectType.Package, AuthorizationLevel.Write);
 
       Repository.ExecuteTransaction(() =>
       {
@@ -755,7 +755,7 @@ public partial class StudioService
       [ServiceParameter("Extended")] bool isExtended)
    {
       IRelType eRelationType = Repository.GetRelTypeById(relTypeId);
-      CheckAuthorization(eRelationType.Package, 30);
+      CheckAuthorization(eRelationType.Package, AuthorizationLevel.Write);
 
       Repository.ExecuteTransaction(() =>
       {

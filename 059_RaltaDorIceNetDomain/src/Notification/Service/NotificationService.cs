@@ -63,7 +63,7 @@ namespace RaltaDor.IceNet.Domain.Notification.Service
             });
 
 
-            this.CheckAuthorization("System.All", 30);
+            this.CheckAuthorization("System.All", AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(() =>
             {

@@ -164,9 +164,9 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
             // Holders of System.Management at level 10 may read Party and Object items without a
             // per-item check. Every other item type, and every caller without that right, must
             // pass the item's own check at level 10.
-            if (!((itemType == AuthorizationItemType.Party || itemType == AuthorizationItemType.Object) && HasAuthorization("System.Management", 10)))
+            if (!((itemType == AuthorizationItemType.Party || itemType == AuthorizationItemType.Object) && HasAuthorization("System.Management", AuthorizationLevel.Read)))
             {
-                CheckAuthorization(ToItemType(itemType), itemId, 10);
+                CheckAuthorization(ToItemType(itemType), itemId, AuthorizationLevel.Read);
             }
 
             // The display text cache is loaded once per call. Both the permission list and the
@@ -238,9 +238,9 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
             // This is the same bypass rule as the read path, raised to level 30 for writes. Party
             // and Object items accept System.Management at 30. All other types always go through
             // the item's own check at level 30.
-            if (!((itemType == AuthorizationItemType.Party || itemType == AuthorizationItemType.Object) && HasAuthorization("System.Management", 30)))
+            if (!((itemType == AuthorizationItemType.Party || itemType == AuthorizationItemType.Object) && HasAuthorization("System.Management", AuthorizationLevel.Write)))
             {
-                CheckAuthorization(ToItemType(itemType), itemId, 30);
+                CheckAuthorization(ToItemType(itemType), itemId, AuthorizationLevel.Write);
             }
 
             // All entries are written in one transaction, so a failure on any party leaves the
@@ -297,7 +297,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
             // Assigning qualifications has no System.Management bypass. Even a Party or Object
             // item needs the item's own level 30 check. This runs before the transaction, so a
             // denied caller changes nothing.
-            CheckAuthorization(b, itemId, 30);
+            CheckAuthorization(b, itemId, AuthorizationLevel.Write);
 
             // The whole list is applied in one transaction. An item type other than Object, Policy
             // or Folder throws on the first entry and rolls back. An empty list never reaches that
@@ -363,7 +363,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
             var b = ToItemType(itemType);
             // Removing qualifications uses the same rule as assigning them. There is no management
             // bypass, and the item's own level 30 check must pass before any removal starts.
-            CheckAuthorization(b, itemId, 30);
+            CheckAuthorization(b, itemId, AuthorizationLevel.Write);
 
             // Removal is transactional in the same way as assignment. An unsupported item type
             // throws on the first entry. An empty list completes without checking the type.
@@ -437,7 +437,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
             // needs System.All at level 10.
             if (userName != IceNetUserName)
             {
-                CheckAuthorization("System.All", 10);
+                CheckAuthorization("System.All", AuthorizationLevel.Read);
             }
 
             // Each key and value pair maps a profile name to the user's numeric level on it. The

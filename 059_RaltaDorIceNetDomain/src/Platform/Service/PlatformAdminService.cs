@@ -45,7 +45,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
 		public PlatformAdminPlatformConfigInfo PlatformAdminPlatformConfigGetInfo()
 		{
 			// Check the caller's System.All rights. Level 30 is at least required.
-			CheckAuthorization("System.All", 30);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// Assigned on both branches below; a missing config object yields an empty info rather
 			// than an error, so callers must cope with null fields.
@@ -148,7 +148,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
 			ExceptionUtils.CheckParamNotNull("Config", pConfigInfo);
 
 			// Check the caller's System.All rights. Level 30 is at least required.
-			CheckAuthorization("System.All", 30);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// Begin a new transaction for the repository.
 			Repository.ExecuteTransaction(() =>
@@ -223,7 +223,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
 		public void PlatformAdminPlatformConfigResetCommonKey()
 		{
 			// Check the caller's System.All rights. Level 30 is at least required.
-			CheckAuthorization("System.All", 30);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// Begin a new transaction for the repository.
 			Repository.ExecuteTransaction(() =>
@@ -258,7 +258,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
 		public PlatformAdminCommonCacheConfigInfo PlatformAdminCommonCacheConfigGetInfo()
 		{
 			// Check the caller's System.All rights. Level 30 is at least required.
-			CheckAuthorization("System.All", 30);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// Assigned on both branches, as in PlatformAdminPlatformConfigGetInfo.
 			PlatformAdminCommonCacheConfigInfo pConfigInfo;
@@ -301,7 +301,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
 			ExceptionUtils.CheckParamNotNull("Config", pConfigInfo);
 
 			// Check the caller's System.All rights. Level 30 is at least required.
-			CheckAuthorization("System.All", 30);
+			CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 			// Begin a new transaction for the repository.
 			Repository.ExecuteTransaction(() =>

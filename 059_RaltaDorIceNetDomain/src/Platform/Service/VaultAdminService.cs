@@ -108,7 +108,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
       // display name must be non-empty.
       ExceptionUtils.CheckParamNotNull("Description", description, false);
 
-      CheckAuthorization("System.All", 30);
+      CheckAuthorization("System.All", AuthorizationLevel.Write);
 
       IVault vault = null;
       // The vault is assigned inside the delegate and read after ExecuteTransaction returns, so
@@ -134,7 +134,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
       ExceptionUtils.CheckParamNotNull("VaultUpdate.DisplayName", pVaultUpdate.DisplayName, true);
       ExceptionUtils.CheckParamNotNull("VaultUpdate.Description", pVaultUpdate.Description, false);
 
-      CheckAuthorization("System.All", 30);
+      CheckAuthorization("System.All", AuthorizationLevel.Write);
 
       // The vault is loaded outside the transaction, and only the field assignments run inside it.
       // VaultType is never changed by an update.
@@ -158,7 +158,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
     {
       ExceptionUtils.CheckParamNotNull("Id", id, true);
 
-      CheckAuthorization("System.All", 30);
+      CheckAuthorization("System.All", AuthorizationLevel.Write);
 
       var vault = Repository.GetVaultById(id);
       // Destroy runs inside the transaction so a failure leaves the vault in place.
@@ -173,7 +173,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
     [return: ServiceRequired()]
     public VaultAdminVaultInfo[] VaultAdminVaultGetList()
     {
-      CheckAuthorization("System.All", 30);
+      CheckAuthorization("System.All", AuthorizationLevel.Write);
       // Returns an empty array, not null, when there are no vaults.
       return Repository.GetVaults().Select(v => ToVaultInfo(v)).ToArray();
     }
@@ -189,7 +189,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
     {
       ExceptionUtils.CheckParamNotNull("Id", id, true);
 
-      CheckAuthorization("System.All", 30);
+      CheckAuthorization("System.All", AuthorizationLevel.Write);
       return ToVaultInfo(Repository.GetVaultById(id));
     }
 
@@ -207,7 +207,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
       ExceptionUtils.CheckParamNotNull<VaultAdminVaultParameterInfo>("Parameters", aVaultParameters,
         (p, index) => ExceptionUtils.CheckParamNotNull("Parameters[i].Name", p.Name, true));
 
-      CheckAuthorization("System.All", 30);
+      CheckAuthorization("System.All", AuthorizationLevel.Write);
 
       var vault = Repository.GetVaultById(id);
       Repository.ExecuteTransaction(delegate()
@@ -250,7 +250,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
       ExceptionUtils.CheckParamNotNull("Id", id, true);
 
       // The parameter reads and key operations pass 10 where the vault CRUD methods pass 30.
-      CheckAuthorization("System.All", 10);
+      CheckAuthorization("System.All", AuthorizationLevel.Read);
 
       return Repository.GetVaultById(id).GetParameters().Select(
         p => ToVaultParameterInfo(p)).ToArray();
@@ -267,7 +267,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
       ExceptionUtils.CheckParamNotNull("Id", id, true);
       ExceptionUtils.CheckParamNotNull("ParameterName", parameterName, true);
 
-      CheckAuthorization("System.All", 30);
+      CheckAuthorization("System.All", AuthorizationLevel.Write);
 
       var vault = Repository.GetVaultById(id);
       // The key is generated before the transaction opens, so the transaction only covers storing
@@ -294,7 +294,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
       ExceptionUtils.CheckParamNotNull("Id", id, true);
       ExceptionUtils.CheckParamNotNull("ParameterName", parameterName, true);
 
-      CheckAuthorization("System.All", 10);
+      CheckAuthorization("System.All", AuthorizationLevel.Read);
 
       // FirstOrDefault yields null when no parameter has this name, so reading .Value there throws
       // before the empty check below; the check only covers a parameter that exists with a null or
@@ -321,7 +321,7 @@ namespace RaltaDor.IceNet.Domain.Platform.Service
     {
       ExceptionUtils.CheckParamNotNull("Id", id, true);
 
-      CheckAuthorization("System.All", 10);
+      CheckAuthorization("System.All", AuthorizationLevel.Read);
 
       bool success;
       string errorMessage;

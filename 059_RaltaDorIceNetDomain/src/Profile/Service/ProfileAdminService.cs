@@ -56,7 +56,7 @@ namespace RaltaDor.IceNet.Domain.Profile.Service
 				pProfileCreateInfo.Description, false);
 
 			// Check caller's System.Management rights. Level 30 is at least required.
-			CheckAuthorization("System.Management", 30);
+			CheckAuthorization("System.Management", AuthorizationLevel.Write);
 
 			// Begin a new transaction for the database repository.
 			IProfile pProfile = null;
@@ -110,7 +110,7 @@ namespace RaltaDor.IceNet.Domain.Profile.Service
 				pProfileUpdateInfo.Description, false);
 
 			// Check caller's System.Management rights. Level 30 is at least required.
-			CheckAuthorization("System.Management", 30);
+			CheckAuthorization("System.Management", AuthorizationLevel.Write);
 
 			// Begin a new transaction for the database repository.
 			IProfile pProfile = Repository.GetProfileById(pProfileUpdateInfo.Id);
@@ -154,7 +154,7 @@ namespace RaltaDor.IceNet.Domain.Profile.Service
 			ExceptionUtils.CheckParamNotNull("ID", id, true);
 
 			// Check the caller's System.Management rights. Level 30 is at least required.
-			CheckAuthorization("System.Management", 30);
+			CheckAuthorization("System.Management", AuthorizationLevel.Write);
 
 			// Loaded before the transaction; only Destroy runs inside it.
 			IProfile pProfile = Repository.GetProfileById(id);
@@ -188,7 +188,7 @@ namespace RaltaDor.IceNet.Domain.Profile.Service
 			ExceptionUtils.CheckParamNotNull("ID", id, true);
 
 			// Check the caller's System.Management rights. Level 10 is at least required.
-			CheckAuthorization("System.Management", 10);
+			CheckAuthorization("System.Management", AuthorizationLevel.Read);
 
 			// Reading needs only level 10, lower than the 30 needed for changes.
 			IProfile pProfile = Repository.GetProfileById(id);
@@ -223,7 +223,7 @@ namespace RaltaDor.IceNet.Domain.Profile.Service
 			ExceptionUtils.CheckParamNotNull("Name", name, true);
 
 			// Check the caller's System.Management rights. Level 10 is at least required.
-			CheckAuthorization("System.Management", 10);
+			CheckAuthorization("System.Management", AuthorizationLevel.Read);
 
 			// Lookup by exact name, at the same level 10 as reading by ID.
 			IProfile pProfile = Repository.GetProfileByName(name);
@@ -252,7 +252,7 @@ namespace RaltaDor.IceNet.Domain.Profile.Service
 		public ProfileAdminProfileInfo[] ProfileAdminProfileGetList()
 		{
 			// Check the caller's System.Management rights. Level 10 is at least required.
-			CheckAuthorization("System.Management", 10);
+			CheckAuthorization("System.Management", AuthorizationLevel.Read);
 
 			// Each profile is mapped to its Id, Name and Description, in the order the repository
 			// returns them; with none, this is an empty array, not null.

@@ -7,6 +7,7 @@ using RaltaDor.IceNet.Sdk.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RaltaDor.IceNet.Core.Database;
 
 namespace RaltaDor.IceNet.Domain.UserManagement.Service
 {
@@ -93,7 +94,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
             }
 
             // Grants the current IceNet user access to the new party.
-            Repository.AddAuthorization(party, IceNetUserName, 50);
+            Repository.AddAuthorization(party, IceNetUserName, AuthorizationLevel.Administration);
 
             // Licensing is checked only after the user and its memberships exist, so the check
             // counts the new user.

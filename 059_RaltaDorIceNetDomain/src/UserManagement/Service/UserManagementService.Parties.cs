@@ -316,7 +316,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
             // Check authorization
 
-            CheckAuthorization("System.Management", 30);
+            CheckAuthorization("System.Management", AuthorizationLevel.Write);
 
             // Validate password policy if password is being set
 
@@ -405,7 +405,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
             // Check authorization
 
-            CheckAuthorization("System.Management", 30);
+            CheckAuthorization("System.Management", AuthorizationLevel.Write);
 
             // Get party
 
@@ -509,7 +509,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
             // Check authorization
 
-            CheckAuthorization("System.Management", 30);
+            CheckAuthorization("System.Management", AuthorizationLevel.Write);
 
             // Get the party
 
@@ -563,7 +563,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
             // Check authorization
 
-            CheckAuthorization("System.Management", 10);
+            CheckAuthorization("System.Management", AuthorizationLevel.Read);
 
             // Get party info
 
@@ -590,7 +590,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
             // Check authorization
 
-            CheckAuthorization("System.Management", 10);
+            CheckAuthorization("System.Management", AuthorizationLevel.Read);
 
             // Get party info
 
@@ -719,7 +719,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                 if (pFilter.BasePartyId == userId)
                     return;
             }
-            CheckAuthorization("System.Management", 10);
+            CheckAuthorization("System.Management", AuthorizationLevel.Read);
         }
 
         /// <summary>
@@ -747,7 +747,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
             if (id != Repository.GetUserByName(IceNetUserName).Id)
             {
-                CheckAuthorization("System.Management", 10);
+                CheckAuthorization("System.Management", AuthorizationLevel.Read);
             }
 
             // Get memberships for the provided user.
@@ -784,7 +784,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
             // Check authorization
 
-            CheckAuthorization("System.Management", 30);
+            CheckAuthorization("System.Management", AuthorizationLevel.Write);
 
             // Add party to memberships
 
@@ -834,7 +834,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
             // Check authorization
 
-            CheckAuthorization("System.Management", 30);
+            CheckAuthorization("System.Management", AuthorizationLevel.Write);
 
             // Add parties to memberships
 

@@ -23,7 +23,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       [ServiceParameter("ID"), ServiceRequired, Description("The ID of the team containing members.")] string id)
     {
       ExceptionUtils.CheckParamNotNull("id", id, true);
-      this.CheckAuthorization("System.Management", 10);
+      this.CheckAuthorization("System.Management", AuthorizationLevel.Read);
       // Any party that is not a team is rejected, which includes users and unknown IDs that
       // resolve to a non-team.
       if (!(this.Repository.GetPartyById(id) is ITeam partyById))
@@ -46,7 +46,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
     {
       ExceptionUtils.CheckParamNotNull("TeamID", teamId, true);
       ExceptionUtils.CheckParamNotNull("MemberID", memberId, true);
-      this.CheckAuthorization("System.Management", 30);
+      this.CheckAuthorization("System.Management", AuthorizationLevel.Write);
       ITeam team = this.Repository.GetTeamById(teamId);
       IParty partyById = this.Repository.GetPartyById(memberId);
       // The party is resolved outside the transaction, so an unknown ID fails before any change
@@ -63,7 +63,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
     {
       ExceptionUtils.CheckParamNotNull("TeamID", teamId, true);
       ExceptionUtils.CheckParamNotNull("MemberID", memberId, true);
-      this.CheckAuthorization("System.Management", 30);
+      this.CheckAuthorization("System.Management", AuthorizationLevel.Write);
       ITeam team = this.Repository.GetTeamById(teamId);
       IParty partyById = this.Repository.GetPartyById(memberId);
       // Removing a party that is not a member is left to RemoveMember to handle.
@@ -98,7 +98,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       // Users changing their own password need no management permission. Everyone else needs level
       // 30. The user is loaded first because this comparison needs its Name.
       if (this.IceNetUserName != userById.Name)
-        this.CheckAuthorization("System.Management", 30);
+        this.CheckAuthorization("System.Management", AuthorizationLevel.Write);
       // Checked before the policy validation so that a missing password is reported as a null
       // argument rather than as a policy violation.
       if (passwordInfo.PasswordType == UserManagementPasswordUpdateType.Password && passwordInfo.Password == null)
@@ -163,7 +163,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       [ServiceParameter("ID"), ServiceRequired, Description("The user ID.")] string id)
     {
       ExceptionUtils.CheckParamNotNull("ID", id, true);
-      this.CheckAuthorization("System.Management", 10);
+      this.CheckAuthorization("System.Management", AuthorizationLevel.Read);
       IUser user = this.Repository.GetUserById(id);
       List<UserManagementUserAttributeValueInfo> attributeValueInfoList = new List<UserManagementUserAttributeValueInfo>();
       RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser dataObj = (RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser) null;
@@ -230,7 +230,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
     {
       ExceptionUtils.CheckParamNotNull("ID", id, true);
       ExceptionUtils.CheckParamNotNull("UserAttributes", (object) userAttributes);
-      this.CheckAuthorization("System.Management", 30);
+      this.CheckAuthorization("System.Management", AuthorizationLevel.Write);
       IUser user = this.Repository.GetUserById(id);
       this.Repository.ExecuteTransaction((Transactional) (() =>
       {
@@ -305,7 +305,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
     [return: Description("The application-specific user attributes tables.")]
     public UserManagementUserAttributeTableInfo[] UserManagementGetUserAttributesTables()
     {
-      this.CheckAuthorization("System.Management", 10);
+      this.CheckAuthorization("System.Management", AuthorizationLevel.Read);
       List<UserManagementUserAttributeTableInfo> tableInfoList = new List<UserManagementUserAttributeTableInfo>();
       IObjType userObjType = this.Repository.GetObjTypeByName("IceNet.UserManagement.User");
       foreach (IRelType relType in userObjType.GetRelTypes(RelDirection.Reverse, false))
@@ -349,7 +349,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
     {
       ExceptionUtils.CheckParamNotNull("ID", id, true);
       ExceptionUtils.CheckParamNotNull("Subject", subject, true);
-      this.CheckAuthorization("System.Management", 10);
+      this.CheckAuthorization("System.Management", AuthorizationLevel.Read);
       IUser user = this.Repository.GetUserById(id);
       RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser dataObj = (RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser) null;
       UserManagementUtils.TryGetUserObject(this.Repository, user, out dataObj);
@@ -405,7 +405,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       // Subject is not null-checked here. A null subject is concatenated as an empty string, so
       // the suffix matched is ".UserAttributes".
       ExceptionUtils.CheckParamNotNull("TableRows", (object) aRows);
-      this.CheckAuthorization("System.Management", 30);
+      this.CheckAuthorization("System.Management", AuthorizationLevel.Write);
       IUser user = this.Repository.GetUserById(id);
       IObjType userObjType = this.Repository.GetObjTypeByName("IceNet.UserManagement.User");
       IRelType tableRelType = (IRelType) null;
@@ -439,7 +439,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       // resolve, the authorization check runs first, so an unauthorized caller gets a permission
       // error and not a lookup result for a foreign ID.
       if (!this.Repository.TryGetUserById(id, out requestedUser) || this.IceNetUserName != requestedUser.Name)
-        this.CheckAuthorization("System.Management", 10);
+        this.CheckAuthorization("System.Management", AuthorizationLevel.Read);
       // Loaded a second time with GetUserById, which fails if the ID does not exist, after the
       // authorization decision above.
       IUser user = this.Repository.GetUserById(id);
@@ -534,7 +534,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       // Same self-service rule as the getter, but writing another user's settings requires level
       // 30 instead of 10.
       if (!this.Repository.TryGetUserById(id, out requestedUser) || this.IceNetUserName != requestedUser.Name)
-        this.CheckAuthorization("System.Management", 30);
+        this.CheckAuthorization("System.Management", AuthorizationLevel.Write);
       IUser user = this.Repository.GetUserById(id);
       this.Repository.ExecuteTransaction((Transactional) (() => this.UpdateUserSettings(user, userAttributes)));
       return this.UserManagementUserGetUserSettings(id);

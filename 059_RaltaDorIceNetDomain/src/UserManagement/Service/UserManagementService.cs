@@ -36,7 +36,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
             // Users may read their own cached profile without the management authorization. Any
             // other name requires it.
             if (name != IceNetUserName)
-                this.CheckAuthorization("System.Management", 10);
+                this.CheckAuthorization("System.Management", AuthorizationLevel.Read);
 
             var cachedData = CommonCacheBase<UserDataCache>.Load(this.Repository, name);
 
@@ -357,7 +357,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         {
             // With checkAuth set, a folder whose authorization check fails is skipped together
             // with its whole subtree, even if deeper folders would pass.
-            if (!checkAuth || this.HasAuthorization(pFolder, 50))
+            if (!checkAuth || this.HasAuthorization(pFolder, AuthorizationLevel.Administration))
             {
                 this.Repository.AddAuthorization(pFolder, partyName, authLevel);
 
@@ -370,7 +370,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
         public void RemoveAuthFolderRec(IFolder pFolder, string partyName, bool checkAuth)
         {
-            if (!checkAuth || this.HasAuthorization(pFolder, 50))
+            if (!checkAuth || this.HasAuthorization(pFolder, AuthorizationLevel.Administration))
             {
                 this.Repository.RemoveAuthorization(pFolder, partyName);
 
@@ -387,7 +387,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         /// </summary>
         public void AddQualificationToFolderRec(string qualificationName, IFolder pFolder, string partyName)
         {
-            if (this.HasAuthorization(pFolder, 50))
+            if (this.HasAuthorization(pFolder, AuthorizationLevel.Administration))
             {
                 if (!this.Repository.HasQualification(pFolder, partyName, qualificationName))
                 {
@@ -407,7 +407,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         /// </summary>
         public void RemoveQualificationFolderRec(string qualificationName, IFolder pFolder, string partyName)
         {
-            if (this.HasAuthorization(pFolder, 50))
+            if (this.HasAuthorization(pFolder, AuthorizationLevel.Administration))
             {
                 if (this.Repository.HasQualification(pFolder, partyName, qualificationName))
                 {

@@ -74,7 +74,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
       IUser pUser;
       if (!(Repository.TryGetUserById(id, out pUser) && IceNetUserName == pUser.Name))
-        CheckAuthorization("System.Management", 10);
+        CheckAuthorization("System.Management", AuthorizationLevel.Read);
 
       var pCompUser = Repository.GetUserById(id);
       UserManagementUtils.TryGetUserObject(Repository, pCompUser, out BusinessObjects.IUser pIceNetUser);
@@ -146,7 +146,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
       IUser pUser;
       if (!(Repository.TryGetUserById(id, out pUser) && IceNetUserName == pUser.Name))
-        CheckAuthorization("System.Management", 30);
+        CheckAuthorization("System.Management", AuthorizationLevel.Write);
 
       var pCompUser = Repository.GetUserById(id);
 
@@ -190,7 +190,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       var pBaseUser = Repository.GetUserById(id);
 
       if (IceNetUserName != pBaseUser.Name)
-        CheckAuthorization("System.Management", 30);
+        CheckAuthorization("System.Management", AuthorizationLevel.Write);
 
       var aUsers = GetInactiveUsers(pBaseUser);
       return aUsers.Select(u => ToPartyInfo(Repository, u)).ToArray();
@@ -208,7 +208,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       var pUserAlternatives = GetInactiveUsers(pNewUser);
 
       if (!pUserAlternatives.Any(u => IceNetUserName == u.Name))
-        CheckAuthorization("System.Management", 30);
+        CheckAuthorization("System.Management", AuthorizationLevel.Write);
 
       string sCommonPattern;
 
@@ -233,7 +233,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
     [return: ServiceParameter("Config"), ServiceRequired, Description("The user management configuration settings.")]
     public UserManagementConfigInfo UserManagementConfigGetInfo()
     {
-      CheckAuthorization("System.Management", 10);
+      CheckAuthorization("System.Management", AuthorizationLevel.Read);
 
       var pConfigInfo = new UserManagementConfigInfo();
       if (Repository.TryGetByKey("Config.IceNet.UserManagement", out IUserManagementConfig pConfig))
@@ -254,7 +254,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
     {
       ExceptionUtils.CheckParamNotNull("Config", pConfigInfo);
 
-      CheckAuthorization("System.Management", 30);
+      CheckAuthorization("System.Management", AuthorizationLevel.Write);
 
       Repository.ExecuteTransaction(delegate
       {
@@ -273,7 +273,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
     [Description("Resets all user management common cache data.")]
     public void UserManagementCacheReset()
     {
-      CheckAuthorization("System.Management", 30);
+      CheckAuthorization("System.Management", AuthorizationLevel.Write);
 
       Repository.ExecuteTransaction(delegate 
       {
