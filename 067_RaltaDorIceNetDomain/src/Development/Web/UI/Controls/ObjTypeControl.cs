@@ -7,6 +7,7 @@ using RaltaDor.IceNet.Domain.Resources;
 using WebControls = System.Web.UI.WebControls;
 using System.Web.UI;
 using RaltaDor.IceNet.Web.UI;
+using RaltaDor.IceNet.Core.Database;
 
 namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 {
@@ -453,7 +454,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 			if( _objType == null || ! _objType.Package.Name.Equals( _dropDownListPackages.SelectedValue ) )
 			{
 				// The level 30 is passed through unchanged to HasAuthorization.
-				e.IsValid = this.HasAuthorization( this.Repository.GetPackageByName( _dropDownListPackages.SelectedValue ), 30 );
+				e.IsValid = this.HasAuthorization( this.Repository.GetPackageByName( _dropDownListPackages.SelectedValue ), AuthorizationLevel.Write );
 			}
 		}
 

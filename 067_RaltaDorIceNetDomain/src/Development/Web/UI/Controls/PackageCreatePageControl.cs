@@ -142,7 +142,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 				IPackage pPackage = m_pPackageControl.CreatePackage();
 				// The creator gets authorization on the new package inside the same transaction as
 				// its creation.
-				Repository.AddAuthorization(pPackage, IceNetUserName, 50);
+				Repository.AddAuthorization(pPackage, IceNetUserName, AuthorizationLevel.Administration);
 
 				sBackUrl = UrlUtils.GetUrlWithParam(sBackUrl, "pid", pPackage.Id);
 			}

@@ -276,9 +276,9 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
             }
 
             // Allow creator to edit and delete the newly party.
-            this.Repository.AddAuthorization(party, this.IceNetUserName, 50);
+            this.Repository.AddAuthorization(party, this.IceNetUserName, AuthorizationLevel.Administration);
             // The new party also receives level 10 on itself, next to level 50 for the creator.
-            this.Repository.AddAuthorization(party, party.Name, 10);
+            this.Repository.AddAuthorization(party, party.Name, AuthorizationLevel.Read);
 
             // When an "id" is passed the new party is added as a member of that team, which needs
             // edit rights on the team, checked inside the transaction so a refusal rolls back the
