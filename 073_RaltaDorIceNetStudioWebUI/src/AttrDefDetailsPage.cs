@@ -194,8 +194,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 			{
 				IAttrDef attrDef = base.Repository.GetObjAttrDefById(m_attrDefId);
 
-				base.CheckAuthorization("System.Development", 30);
-				base.CheckAuthorization(attrDef.ObjType.Package, 30);
+				base.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+				base.CheckAuthorization(attrDef.ObjType.Package, AuthorizationLevel.Write);
 
 				base.Repository.ExecuteTransaction(delegate()
 				{
@@ -212,8 +212,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 			{
 				IRelAttrDef attrDef = base.Repository.GetRelAttrDefById(m_attrDefId);
 
-				base.CheckAuthorization("System.Development", 30);
-				base.CheckAuthorization(attrDef.RelType.Package, 30);
+				base.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+				base.CheckAuthorization(attrDef.RelType.Package, AuthorizationLevel.Write);
 
 				base.Repository.ExecuteTransaction(delegate()
 				{
@@ -242,8 +242,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 				IAttrDef attrDef = base.Repository.GetObjAttrDefById(m_attrDefId);
 				redirect = "objtype_details.aspx?otid=" + Url(attrDef.ObjType.Id);
 
-				base.CheckAuthorization("System.Development", 30);
-				base.CheckAuthorization(attrDef.ObjType.Package, 30);
+				base.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+				base.CheckAuthorization(attrDef.ObjType.Package, AuthorizationLevel.Write);
 
 				base.Repository.ExecuteTransaction(delegate()
 				{
@@ -255,8 +255,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 				IRelAttrDef attrDef = base.Repository.GetRelAttrDefById(m_attrDefId);
 				redirect = "reltype_details.aspx?rtid=" + Url(attrDef.RelType.Id);
 
-				base.CheckAuthorization("System.Development", 30);
-				base.CheckAuthorization(attrDef.RelType.Package, 30);
+				base.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+				base.CheckAuthorization(attrDef.RelType.Package, AuthorizationLevel.Write);
 
 				base.Repository.ExecuteTransaction(delegate()
 				{
@@ -276,9 +276,9 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 			IAttrDef attrDef = base.Repository.GetObjAttrDefById(m_attrDefId);
 			IObjType targetObjType = base.Repository.GetObjTypeById(aspDropDownListMoveToObjType.SelectedValue);
 
-			base.CheckAuthorization("System.Development", 30);
-			base.CheckAuthorization(attrDef.ObjType.Package, 30);
-			base.CheckAuthorization(targetObjType.Package, 30);
+			base.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			base.CheckAuthorization(attrDef.ObjType.Package, AuthorizationLevel.Write);
+			base.CheckAuthorization(targetObjType.Package, AuthorizationLevel.Write);
 
 			base.Repository.ExecuteTransaction(delegate()
 			{
@@ -298,8 +298,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 			{
 				IAttrDef attrDef = base.Repository.GetObjAttrDefById(m_attrDefId);
 
-				base.CheckAuthorization("System.Development", 30);
-				base.CheckAuthorization(attrDef.ObjType.Package, 30);
+				base.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+				base.CheckAuthorization(attrDef.ObjType.Package, AuthorizationLevel.Write);
 
 				base.Repository.ExecuteTransaction(delegate()
 				{
@@ -310,8 +310,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 			{
 				IRelAttrDef attrDef = base.Repository.GetRelAttrDefById(m_attrDefId);
 
-				base.CheckAuthorization("System.Development", 30);
-				base.CheckAuthorization(attrDef.RelType.Package, 30);
+				base.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+				base.CheckAuthorization(attrDef.RelType.Package, AuthorizationLevel.Write);
 
 				base.Repository.ExecuteTransaction(delegate()
 				{

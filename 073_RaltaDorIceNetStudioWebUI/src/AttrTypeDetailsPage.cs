@@ -63,8 +63,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 		{
 			IAttrType attrType = base.Repository.GetAttrTypeById(AttrTypeId.Value);
 
-			base.CheckAuthorization("System.Development", 30);
-			base.CheckAuthorization(attrType.Package, 30);
+			base.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			base.CheckAuthorization(attrType.Package, AuthorizationLevel.Write);
 
 			base.Repository.ExecuteTransaction(delegate()
 			{
@@ -82,8 +82,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 		{
 			IAttrType attrType = base.Repository.GetAttrTypeById(AttrTypeId.Value);
 
-			base.CheckAuthorization("System.Development", 30);
-			base.CheckAuthorization(attrType.Package, 30);
+			base.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			base.CheckAuthorization(attrType.Package, AuthorizationLevel.Write);
 
 			base.Repository.ExecuteTransaction(delegate()
 			{
@@ -96,8 +96,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 		{
 			IAttrType attrType = base.Repository.GetAttrTypeById(AttrTypeId.Value);
 
-			base.CheckAuthorization("System.Development", 30);
-			base.CheckAuthorization(attrType.Package, 30);
+			base.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			base.CheckAuthorization(attrType.Package, AuthorizationLevel.Write);
 
 			base.Repository.ExecuteTransaction(delegate()
 			{
@@ -114,8 +114,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 		{
 			IAttrType attrType = base.Repository.GetAttrTypeById(AttrTypeId.Value);
 
-			base.CheckAuthorization("System.Development", 30);
-			base.CheckAuthorization(attrType.Package, 30);
+			base.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			base.CheckAuthorization(attrType.Package, AuthorizationLevel.Write);
 
 			string[] enumValues = attrType.GetEnumValues();
 			System.Collections.Generic.List<string> enumIds2Remove = new System.Collections.Generic.List<string>();
@@ -147,9 +147,9 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 			IAttrType attrType = base.Repository.GetAttrTypeById(AttrTypeId.Value);
 			IPackage targetPackage = base.Repository.GetPackageById(Request["MoveToPackId"]);
 
-			base.CheckAuthorization("System.Development", 30);
-			base.CheckAuthorization(attrType.Package, 30);
-			base.CheckAuthorization(targetPackage, 30);
+			base.CheckAuthorization("System.Development", AuthorizationLevel.Write);
+			base.CheckAuthorization(attrType.Package, AuthorizationLevel.Write);
+			base.CheckAuthorization(targetPackage, AuthorizationLevel.Write);
 
 			base.Repository.ExecuteTransaction(delegate()
 			{

@@ -35,7 +35,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
 			IAttrType attrType = base.Repository.GetAttrTypeById(Request.Params["atid"]);
 			// Only the package is checked here, once per request in Init, before any handler runs.
-			base.CheckAuthorization(attrType.Package, 30);
+			base.CheckAuthorization(attrType.Package, AuthorizationLevel.Write);
 
 			// The client ID is passed to the scripts so they can reach the select element whatever
 			// naming container it has.

@@ -55,7 +55,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             m_pFolder = Repository.GetFolder(Request["fid"]);
 
             // check 
-            CheckAuthorization(m_pFolder, 30);
+            CheckAuthorization(m_pFolder, AuthorizationLevel.Write);
         }
     
         protected void Page_Load(object sender, System.EventArgs E)
@@ -66,7 +66,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
         protected void CreateFolderBtn_Click(object sender, EventArgs e)
         {
             // check 
-            CheckAuthorization(m_pFolder, 30);
+            CheckAuthorization(m_pFolder, AuthorizationLevel.Write);
 
             // folder path 
             string folderId = "";

@@ -60,7 +60,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 		{
 			// Only files with content are processed; an empty or missing upload leaves the page
 			// unchanged without reporting anything.
-			CheckAuthorization("System.Development", 30);
+			CheckAuthorization("System.Development", AuthorizationLevel.Write);
 			if (htmlFile.PostedFile != null && htmlFile.PostedFile.ContentLength > 0)
 			{
 				Stream stream = htmlFile.PostedFile.InputStream;

@@ -57,7 +57,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
             // At most 10 documentations are listed, starting at offset 0. The first one is the
             // default when no "did" parameter is given.
-            FindDocumentationsQueryResult[] aResults = (new FindDocumentationsQuery(Repository)).Execute(HasAuthorization("System.All", 50), IceNetUserName, 10, 0);
+            FindDocumentationsQueryResult[] aResults = (new FindDocumentationsQuery(Repository)).Execute(HasAuthorization("System.All", AuthorizationLevel.Administration), IceNetUserName, 10, 0);
 
             if (aResults.Length > 0 && m_pDocumentation == null)
             {

@@ -51,7 +51,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI {
     }
 
     protected void UpdateBtn_Click(object sender, EventArgs e) {
-      CheckAuthorization("System.All", 30);
+      CheckAuthorization("System.All", AuthorizationLevel.Write);
       // All three properties are written in one transaction, so they change together.
       Repository.ExecuteTransaction(delegate {
         m_pPolicyClass.Name = htmlInputName.Value;

@@ -51,7 +51,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI {
     }
 
     protected void UpdateBtn_Click(Object sender, EventArgs e) {
-      CheckAuthorization("System.All", 30);
+      CheckAuthorization("System.All", AuthorizationLevel.Write);
       // Name and description are written together in one transaction.
       Repository.ExecuteTransaction(delegate {
         m_pPolicy.Name = htmlInputName.Value;

@@ -52,7 +52,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI {
     }
 
     protected void UpdateBtn_Click(Object sender, EventArgs e) {
-      CheckAuthorization("System.All", 30);
+      CheckAuthorization("System.All", AuthorizationLevel.Write);
       // All three properties are written together in one transaction.
       Repository.ExecuteTransaction(delegate {
         m_pQualification.Name = htmlInputName.Value;

@@ -66,8 +66,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 					m_pFirstObject = Repository.GetObject(splitObjectIds[0]);
 					m_pSecondObject = Repository.GetObject(splitObjectIds[1]);
 					// Both folders are checked, so the user needs the right on each object.
-					this.CheckAuthorization(m_pFirstObject.Folder , 30);
-          			this.CheckAuthorization(m_pSecondObject.Folder , 30);
+					this.CheckAuthorization(m_pFirstObject.Folder , AuthorizationLevel.Write);
+          			this.CheckAuthorization(m_pSecondObject.Folder , AuthorizationLevel.Write);
 
           		// Returns early so the from and to parameters do not replace the objects chosen by
           		// oid.
@@ -78,8 +78,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 			
 				m_pFirstObject = Repository.GetObject(fromId);
 				m_pSecondObject = Repository.GetObject(toId);
-				this.CheckAuthorization(m_pFirstObject.Folder , 30);
-        this.CheckAuthorization(m_pSecondObject.Folder , 30);
+				this.CheckAuthorization(m_pFirstObject.Folder , AuthorizationLevel.Write);
+        this.CheckAuthorization(m_pSecondObject.Folder , AuthorizationLevel.Write);
 		}
 
 
@@ -139,8 +139,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI
         IRelType relType = Repository.GetRelTypeById(selectedRelTypeId);
         // Authorization is checked again on the click, since this postback can be sent apart from
         // the page that listed the types.
-        CheckAuthorization(m_pFirstObject.Folder , 30);
-        CheckAuthorization(m_pSecondObject.Folder , 30);
+        CheckAuthorization(m_pFirstObject.Folder , AuthorizationLevel.Write);
+        CheckAuthorization(m_pSecondObject.Folder , AuthorizationLevel.Write);
         string relationshipId = "";
         Repository.ExecuteTransaction(delegate {
   				IRelationship relationship = null;

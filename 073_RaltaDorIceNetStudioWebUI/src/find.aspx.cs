@@ -12,6 +12,7 @@ using RaltaDor.IceNet.Core.Database.Query;
 using RaltaDor.IceNet.Core.Database.SqlBridge;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Utils;
+using RaltaDor.IceNet.Core.Database;
 
 namespace RaltaDor.IceNet.Studio.Web.UI
 {
@@ -466,7 +467,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             bool bCheckAuthorization = false;
             try
             {
-                CheckAuthorization("System.All", 10);
+                CheckAuthorization("System.All", AuthorizationLevel.Read);
                 bCheckAuthorization = true;
             }
             catch { }

@@ -55,7 +55,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void CreateNumberRangeBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
 
             string nrId = "";
             long min = Int64.Parse(htmlCreateNumberRangeMin.Value);
@@ -70,7 +70,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void DeleteNumberRangeBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(delegate ()
             {

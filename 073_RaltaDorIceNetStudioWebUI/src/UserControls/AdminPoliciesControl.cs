@@ -61,7 +61,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void DeletePolicyClassBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
 
             IPolicyClass[] aPolicyClasses = this.Repository.GetPolicyClasses();
             this.Repository.ExecuteTransaction(delegate ()
@@ -83,7 +83,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void CreatePolicyClassBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", 50);
+            CheckAuthorization("System.All", AuthorizationLevel.Administration);
 
             Repository.ExecuteTransaction(delegate ()
             {
@@ -95,7 +95,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void DeletePolicyBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
 
             IPolicy[] aPolicies = this.Repository.GetPolicies();
             this.Repository.ExecuteTransaction(delegate ()
@@ -116,7 +116,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void CreatePolicyBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", 50);
+            CheckAuthorization("System.All", AuthorizationLevel.Administration);
 
             string policyClassId = this.aspDdlPolicyClasses.SelectedValue;
             IPolicyClass pPolicyClass = this.Repository.GetPolicyClassById(policyClassId);

@@ -47,7 +47,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void DeleteQualificationBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
 
             IQualification[] aQualifications = this.Repository.GetQualifications();
             this.Repository.ExecuteTransaction(delegate ()
@@ -69,7 +69,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void CreateQualificationBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", 50);
+            CheckAuthorization("System.All", AuthorizationLevel.Administration);
 
             this.Repository.ExecuteTransaction(delegate ()
             {

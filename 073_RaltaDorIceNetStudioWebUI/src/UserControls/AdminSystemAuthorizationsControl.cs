@@ -48,7 +48,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void DeleteSysAuthBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
 
             IProfile[] aProfiles = this.Repository.GetProfiles();
             this.Repository.ExecuteTransaction(delegate ()
@@ -70,7 +70,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void CreateSysAuthBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", 50);
+            CheckAuthorization("System.All", AuthorizationLevel.Administration);
 
             this.Repository.ExecuteTransaction(delegate ()
             {

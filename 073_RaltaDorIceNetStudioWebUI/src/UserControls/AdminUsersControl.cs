@@ -76,7 +76,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         public void AddPartyBtn_Click(Object sender, EventArgs e)
         {
             // create user/group/role
-            CheckAuthorization("System.Management", 30);
+            CheckAuthorization("System.Management", AuthorizationLevel.Write);
 
             if ((htmlCreatePartyType.SelectedValue == "user" && !this.htmlCheckBoxPartyNoPwd.Checked))
             {
@@ -118,7 +118,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
                 string sCtlId = ctlPrefix + pParty.Id;
                 string[] aValues = Request.Params.GetValues(sCtlId);
                 if (aValues != null)
-                    CheckAuthorization(pParty, 50);
+                    CheckAuthorization(pParty, AuthorizationLevel.Administration);
             }
 
             // delete

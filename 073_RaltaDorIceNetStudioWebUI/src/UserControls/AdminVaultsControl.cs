@@ -55,7 +55,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void CreateVaultBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
 
             VaultType vaultType = VaultType.DatabaseVault;
             if (htmlCreateVaultType.SelectedValue == "D")
@@ -86,7 +86,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void DeleteVaultBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(delegate ()
             {

@@ -54,12 +54,12 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 			// Level 30 on System.Development is checked before the transaction; the creator is
 			// then given level 50 on the new package in the same transaction, so a failure rolls
 			// back both.
-			CheckAuthorization("System.Development", 30);
+			CheckAuthorization("System.Development", AuthorizationLevel.Write);
 
 			this.Repository.ExecuteTransaction(new Transactional(delegate()
             {
 			    IPackage pkg = Repository.CreatePackage(PackageName.Value, PackageDispName.Value, PackageDescr.Value, PackageVersion.Value);
-				Repository.AddAuthorization(pkg, this.IceNetUserName, 50);
+				Repository.AddAuthorization(pkg, this.IceNetUserName, AuthorizationLevel.Administration);
 			})
 			);
             
@@ -84,8 +84,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 				// The checks run for each selected package before anything is destroyed, so one
 				// refusal cancels the whole delete; with nothing selected no check runs and the
 				// transaction is empty.
-				CheckAuthorization("System.Development", 30);
-				CheckAuthorization(pPackage, 30);
+				CheckAuthorization("System.Development", AuthorizationLevel.Write);
+				CheckAuthorization(pPackage, AuthorizationLevel.Write);
 			    ltPackageIds.Add(pPackage.Id);
 		    }
 

@@ -72,7 +72,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
             if (this.Object.Folder != null)
             {
-                CheckAuthorization(this.Object.Folder, 30);
+                CheckAuthorization(this.Object.Folder, AuthorizationLevel.Write);
             }
 
             if (!Page.IsValid)

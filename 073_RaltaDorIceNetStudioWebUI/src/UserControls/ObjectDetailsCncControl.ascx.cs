@@ -85,8 +85,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
                 return;
             }
 
-            CheckAuthorization(pObjectToDrop.Folder, 30);
-            CheckAuthorization(Object.Folder, 30);
+            CheckAuthorization(pObjectToDrop.Folder, AuthorizationLevel.Write);
+            CheckAuthorization(Object.Folder, AuthorizationLevel.Write);
 
             IObject pFrom, pTo;
             pFrom = aspRadioButtonConnectObj2Clip.Checked ? Object : pObjectToDrop;
@@ -154,7 +154,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         public void CreateAndConnectBtn_Click(Object sender, EventArgs e)
         {
             IObject pObject = this.Object;
-            CheckAuthorization(pObject.Folder, 30);
+            CheckAuthorization(pObject.Folder, AuthorizationLevel.Write);
             string name = htmlInputNewObjectName.Value;
             if (name == "")
             {

@@ -58,7 +58,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void CreateAliasBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization(this.Object.Folder, 30);
+            CheckAuthorization(this.Object.Folder, AuthorizationLevel.Write);
 
             Repository.ExecuteTransaction(new Transactional(delegate
             {
@@ -70,7 +70,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         public void DeleteAliasBtn_Click(Object sender, EventArgs e)
         {
-            CheckAuthorization(this.Object.Folder, 30);
+            CheckAuthorization(this.Object.Folder, AuthorizationLevel.Write);
 
             string[] aAlias = Object.GetKeys();
 

@@ -86,7 +86,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         protected void SaveButton_Click(object sender, EventArgs e)
         {
             // Requires system write rights before anything in the transaction is changed.
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
             
             Repository.ExecuteTransaction(delegate()
             {

@@ -66,7 +66,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         protected void SaveButton_Click(object sender, EventArgs e)
         {
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
             
             // Clearing, writing and the config update run as one transaction.
             Repository.ExecuteTransaction(delegate()

@@ -35,7 +35,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         {
             // The form is filled only on the first request, and only for users with level 10
             // rights; otherwise the boxes start empty.
-            if (!this.IsPostBack && this.HasAuthorization("System.All", 10))
+            if (!this.IsPostBack && this.HasAuthorization("System.All", AuthorizationLevel.Read))
             {
                 VaultParameter[] aParams = m_pVault.GetParameters();
                 // ProtocolFactory must exist, or reading Value on null throws.
@@ -76,7 +76,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
         protected void SaveButton_Click(object sender, EventArgs e)
         {
             // Save needs level 30 rights, which is higher than the level checked for viewing.
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
             
             Repository.ExecuteTransaction(delegate()
             {

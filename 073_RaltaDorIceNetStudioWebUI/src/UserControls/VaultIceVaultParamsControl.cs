@@ -82,7 +82,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
 		protected void SaveButton_Click(object sender, System.EventArgs e)
 		{
-            CheckAuthorization("System.All", 30);
+            CheckAuthorization("System.All", AuthorizationLevel.Write);
 
 		    string rsaKey = null;
             if (aspRadioButtonGenerateNewKey.Checked)
@@ -125,7 +125,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
 		protected void ButtonDownloadPrivateKey_Click(object sender, System.EventArgs e)
 		{
-			CheckAuthorization("System.All", 10);
+			CheckAuthorization("System.All", AuthorizationLevel.Read);
 			var pParams = m_pVault.GetParameters();
 			var privateKey = pParams.First(p => p.Name == "PrivateKey").Value;
             var binPrivateKey = System.Text.Encoding.UTF8.GetBytes(privateKey);
@@ -153,7 +153,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 
         protected void CreateVaultPrivateKeyPackageBtn_Click(object sender, System.EventArgs e)
         {
-            CheckAuthorization("System.All", 10);
+            CheckAuthorization("System.All", AuthorizationLevel.Read);
 
             byte[] binPrivateKeyAppServer = System.Text.Encoding.ASCII.GetBytes(IceNetVaultProtocol.CreatePrivateKey());
             byte[] binPrivateKeyVaultServer = System.Text.Encoding.ASCII.GetBytes(IceNetVaultProtocol.GetPublicKey(System.Text.Encoding.ASCII.GetString(binPrivateKeyAppServer)));
