@@ -126,33 +126,33 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
       // enough for level-0 checks and too little for level 10.
       Assert.IsEmpty(this.Repository.GetAuthorizations(annotation));
       Assert.AreEqual(0, this.Repository.GetAuthorizationLevel(annotation, "TestUser"));
-      Assert.IsTrue(this.Repository.HasAuthorization(annotation, "TestUser", 0));
-      Assert.IsFalse(this.Repository.HasAuthorization(annotation, "TestUser", 10));
-      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(annotation, "TestUser", 0));
+      Assert.IsTrue(this.Repository.HasAuthorization(annotation, "TestUser", AuthorizationLevel.None));
+      Assert.IsFalse(this.Repository.HasAuthorization(annotation, "TestUser", AuthorizationLevel.Read));
+      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(annotation, "TestUser", AuthorizationLevel.None));
       // A failed object check must report code 4422. The folder variant in the next test reports
       // 4421 instead.
-      IceAssert.ThrowsWithCode<ObjectAuthorizationException>(() => this.Repository.CheckAuthorization(annotation, "TestUser", 10), 4422);
+      IceAssert.ThrowsWithCode<ObjectAuthorizationException>(() => this.Repository.CheckAuthorization(annotation, "TestUser", AuthorizationLevel.Read), 4422);
       // Administrator also has level 0, yet passes the level-10 checks below. Its access does not
       // come from a stored level.
       Assert.AreEqual(0, this.Repository.GetAuthorizationLevel(annotation, "Administrator"));
-      Assert.IsTrue(this.Repository.HasAuthorization(annotation, "Administrator", 0));
-      Assert.IsTrue(this.Repository.HasAuthorization(annotation, "Administrator", 10));
-      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(annotation, "Administrator", 0));
-      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(annotation, "Administrator", 10));
+      Assert.IsTrue(this.Repository.HasAuthorization(annotation, "Administrator", AuthorizationLevel.None));
+      Assert.IsTrue(this.Repository.HasAuthorization(annotation, "Administrator", AuthorizationLevel.Read));
+      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(annotation, "Administrator", AuthorizationLevel.None));
+      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(annotation, "Administrator", AuthorizationLevel.Read));
 
       // The overloads that take an item type and Id must give the same results as the ones that
       // take the object.
       Assert.IsEmpty(this.Repository.GetAuthorizations(AuthorizedItemType.Object, annotation.Id));
       Assert.AreEqual(0, this.Repository.GetAuthorizationLevel(AuthorizedItemType.Object, annotation.Id, "TestUser"));
-      Assert.IsTrue(this.Repository.HasAuthorization(AuthorizedItemType.Object, annotation.Id, "TestUser", 0));
-      Assert.IsFalse(this.Repository.HasAuthorization(AuthorizedItemType.Object, annotation.Id, "TestUser", 10));
-      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(AuthorizedItemType.Object, annotation.Id, "TestUser", 0));
-      IceAssert.ThrowsWithCode<ObjectAuthorizationException>(() => this.Repository.CheckAuthorization(AuthorizedItemType.Object, annotation.Id, "TestUser", 10), 4422);
+      Assert.IsTrue(this.Repository.HasAuthorization(AuthorizedItemType.Object, annotation.Id, "TestUser", AuthorizationLevel.None));
+      Assert.IsFalse(this.Repository.HasAuthorization(AuthorizedItemType.Object, annotation.Id, "TestUser", AuthorizationLevel.Read));
+      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(AuthorizedItemType.Object, annotation.Id, "TestUser", AuthorizationLevel.None));
+      IceAssert.ThrowsWithCode<ObjectAuthorizationException>(() => this.Repository.CheckAuthorization(AuthorizedItemType.Object, annotation.Id, "TestUser", AuthorizationLevel.Read), 4422);
       Assert.AreEqual(0, this.Repository.GetAuthorizationLevel(AuthorizedItemType.Object, annotation.Id, "Administrator"));
-      Assert.IsTrue(this.Repository.HasAuthorization(AuthorizedItemType.Object, annotation.Id, "Administrator", 0));
-      Assert.IsTrue(this.Repository.HasAuthorization(AuthorizedItemType.Object, annotation.Id, "Administrator", 10));
-      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(AuthorizedItemType.Object, annotation.Id, "Administrator", 0));
-      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(AuthorizedItemType.Object, annotation.Id, "Administrator", 10));
+      Assert.IsTrue(this.Repository.HasAuthorization(AuthorizedItemType.Object, annotation.Id, "Administrator", AuthorizationLevel.None));
+      Assert.IsTrue(this.Repository.HasAuthorization(AuthorizedItemType.Object, annotation.Id, "Administrator", AuthorizationLevel.Read));
+      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(AuthorizedItemType.Object, annotation.Id, "Administrator", AuthorizationLevel.None));
+      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(AuthorizedItemType.Object, annotation.Id, "Administrator", AuthorizationLevel.Read));
 
       // Without any assigned qualification, TestUser fails the check with code 4841, while
       // Administrator passes it.
@@ -199,31 +199,31 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 
       Assert.IsEmpty(this.Repository.GetAuthorizations(annotationFolder));
       Assert.AreEqual(0, this.Repository.GetAuthorizationLevel(annotationFolder, "TestUser"));
-      Assert.IsTrue(this.Repository.HasAuthorization(annotationFolder, "TestUser", 0));
-      Assert.IsFalse(this.Repository.HasAuthorization(annotationFolder, "TestUser", 10));
-      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(annotationFolder, "TestUser", 0));
+      Assert.IsTrue(this.Repository.HasAuthorization(annotationFolder, "TestUser", AuthorizationLevel.None));
+      Assert.IsFalse(this.Repository.HasAuthorization(annotationFolder, "TestUser", AuthorizationLevel.Read));
+      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(annotationFolder, "TestUser", AuthorizationLevel.None));
       // Folder checks use their own exception type and code: 4421 for authorization and 4840 for
       // qualification.
-      IceAssert.ThrowsWithCode<FolderAuthorizationException>(() => this.Repository.CheckAuthorization(annotationFolder, "TestUser", 10), 4421);
+      IceAssert.ThrowsWithCode<FolderAuthorizationException>(() => this.Repository.CheckAuthorization(annotationFolder, "TestUser", AuthorizationLevel.Read), 4421);
       Assert.AreEqual(0, this.Repository.GetAuthorizationLevel(annotationFolder, "Administrator"));
-      Assert.IsTrue(this.Repository.HasAuthorization(annotationFolder, "Administrator", 0));
-      Assert.IsTrue(this.Repository.HasAuthorization(annotationFolder, "Administrator", 10));
-      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(annotationFolder, "Administrator", 0));
-      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(annotationFolder, "Administrator", 10));
+      Assert.IsTrue(this.Repository.HasAuthorization(annotationFolder, "Administrator", AuthorizationLevel.None));
+      Assert.IsTrue(this.Repository.HasAuthorization(annotationFolder, "Administrator", AuthorizationLevel.Read));
+      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(annotationFolder, "Administrator", AuthorizationLevel.None));
+      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(annotationFolder, "Administrator", AuthorizationLevel.Read));
 
       // The Id-based folder overloads must match the results of the overloads that take the
       // folder.
       Assert.IsEmpty(this.Repository.GetAuthorizations(AuthorizedItemType.Folder, annotationFolder.Id));
       Assert.AreEqual(0, this.Repository.GetAuthorizationLevel(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser"));
-      Assert.IsTrue(this.Repository.HasAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser", 0));
-      Assert.IsFalse(this.Repository.HasAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser", 10));
-      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser", 0));
-      IceAssert.ThrowsWithCode<FolderAuthorizationException>(() => this.Repository.CheckAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser", 10), 4421);
+      Assert.IsTrue(this.Repository.HasAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser", AuthorizationLevel.None));
+      Assert.IsFalse(this.Repository.HasAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser", AuthorizationLevel.Read));
+      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser", AuthorizationLevel.None));
+      IceAssert.ThrowsWithCode<FolderAuthorizationException>(() => this.Repository.CheckAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser", AuthorizationLevel.Read), 4421);
       Assert.AreEqual(0, this.Repository.GetAuthorizationLevel(AuthorizedItemType.Folder, annotationFolder.Id, "Administrator"));
-      Assert.IsTrue(this.Repository.HasAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "Administrator", 0));
-      Assert.IsTrue(this.Repository.HasAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "Administrator", 10));
-      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "Administrator", 0));
-      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "Administrator", 10));
+      Assert.IsTrue(this.Repository.HasAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "Administrator", AuthorizationLevel.None));
+      Assert.IsTrue(this.Repository.HasAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "Administrator", AuthorizationLevel.Read));
+      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "Administrator", AuthorizationLevel.None));
+      Assert.DoesNotThrow(() => this.Repository.CheckAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "Administrator", AuthorizationLevel.Read));
 
       Assert.IsEmpty(this.Repository.GetQualifications(annotationFolder));
       Assert.IsFalse(this.Repository.HasQualification(annotationFolder, "TestUser", "TestQualification"));
@@ -265,12 +265,12 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 
       // Every way of changing authorizations or qualifications on an annotation object must be
       // refused with ModelException code 3300. That covers both the object and the Id overloads.
-      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.AddAuthorization(annotation, "TestUser", 0), 3300);
+      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.AddAuthorization(annotation, "TestUser", AuthorizationLevel.None), 3300);
       this.TransactionThrowsWithCode<ModelException>(() => this.Repository.RemoveAuthorization(annotation, "TestUser"), 3300);
-      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.SetAuthorization(annotation, "TestUser", 0), 3300);
-      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.AddAuthorization(AuthorizedItemType.Object, annotation.Id, "TestUser", 0), 3300);
+      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.SetAuthorization(annotation, "TestUser", AuthorizationLevel.None), 3300);
+      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.AddAuthorization(AuthorizedItemType.Object, annotation.Id, "TestUser", AuthorizationLevel.None), 3300);
       this.TransactionThrowsWithCode<ModelException>(() => this.Repository.RemoveAuthorization(AuthorizedItemType.Object, annotation.Id, "TestUser"), 3300);
-      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.SetAuthorization(AuthorizedItemType.Object, annotation.Id, "TestUser", 0), 3300);
+      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.SetAuthorization(AuthorizedItemType.Object, annotation.Id, "TestUser", AuthorizationLevel.None), 3300);
       // TestQualification exists, so a refusal here comes from the annotation rule and not from a
       // missing qualification.
       this.TransactionThrowsWithCode<ModelException>(() => this.Repository.AssignQualification(annotation, "TestUser", "TestQualification"), 3300);
@@ -310,12 +310,12 @@ namespace RaltaDor.IceNet.Test.Base.Database.Annotation
 
       // Write operations on the annotation folder are refused with the same code 3300 as on the
       // object.
-      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.AddAuthorization(annotationFolder, "TestUser", 0), 3300);
+      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.AddAuthorization(annotationFolder, "TestUser", AuthorizationLevel.None), 3300);
       this.TransactionThrowsWithCode<ModelException>(() => this.Repository.RemoveAuthorization(annotationFolder, "TestUser"), 3300);
-      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.SetAuthorization(annotationFolder, "TestUser", 0), 3300);
-      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.AddAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser", 0), 3300);
+      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.SetAuthorization(annotationFolder, "TestUser", AuthorizationLevel.None), 3300);
+      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.AddAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser", AuthorizationLevel.None), 3300);
       this.TransactionThrowsWithCode<ModelException>(() => this.Repository.RemoveAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser"), 3300);
-      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.SetAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser", 0), 3300);
+      this.TransactionThrowsWithCode<ModelException>(() => this.Repository.SetAuthorization(AuthorizedItemType.Folder, annotationFolder.Id, "TestUser", AuthorizationLevel.None), 3300);
       this.TransactionThrowsWithCode<ModelException>(() => this.Repository.AssignQualification(annotationFolder, "TestUser", "TestQualification"), 3300);
       this.TransactionThrowsWithCode<ModelException>(() => this.Repository.RemoveQualification(annotationFolder, "TestUser", "TestQualification"), 3300);
 

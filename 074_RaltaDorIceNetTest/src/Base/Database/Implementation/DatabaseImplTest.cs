@@ -188,8 +188,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Implementation
                 object0 = objType1.Create<IObject>(Repository.RootFolder, "Test1", "");
                 object1 = objType1.Create<IObject>(Repository.RootFolder, "Test2", "Test2");
 
-                Repository.AddAuthorization(object0, user.Name, 30);
-                Repository.AddAuthorization(object1, user.Name, 10);
+                Repository.AddAuthorization(object0, user.Name, AuthorizationLevel.Write);
+                Repository.AddAuthorization(object1, user.Name, AuthorizationLevel.Read);
                 Repository.RemoveAuthorization(object1, user.Name);
             });
 
@@ -741,13 +741,13 @@ namespace RaltaDor.IceNet.Test.Base.Database.Implementation
 
                 // Add at level 30 followed by Set to 50 should leave one entry at level 50.
                 // memberHasAuth checks for level 50.
-                Repository.AddAuthorization(folder3, user0.Name, 30);
-                Repository.SetAuthorization(folder3, user0.Name, 50);
+                Repository.AddAuthorization(folder3, user0.Name, AuthorizationLevel.Write);
+                Repository.SetAuthorization(folder3, user0.Name, AuthorizationLevel.Administration);
                 Repository.AssignQualification(folder3, user0.Name, qualification0.Name);
 
                 // user2's folder authorization is removed, so the folder keeps 1 authorization
                 // entry and user2 is not authorized at level 50.
-                Repository.AddAuthorization(folder3, user2.Name, 10);
+                Repository.AddAuthorization(folder3, user2.Name, AuthorizationLevel.Read);
                 Repository.RemoveAuthorization(folder3, user2.Name);
 
                 qualifications = Repository.GetQualifications();
@@ -756,14 +756,14 @@ namespace RaltaDor.IceNet.Test.Base.Database.Implementation
 
                 // This authorizes user0 on the user2 party at level 50. AuthGetByName reads that
                 // level back into memberAuth.
-                Repository.AddAuthorization(user2, user0.Name, 50);
+                Repository.AddAuthorization(user2, user0.Name, AuthorizationLevel.Administration);
                 user2Authorizations = Repository.GetAuthorizations(user2);
 
                 Repository.Database.AuthGetByName(AuthorizedItemType.Party, user2.Name, user0.Name, out memberAuth);
 
                 //memberHasAuth etc is for member HasAuth / HasQualification tests further down.
-                memberHasAuth = Repository.HasAuthorization(folder3, user0.Name, 50);
-                memberNotHasAuth = Repository.HasAuthorization(folder3, user2.Name, 50);
+                memberHasAuth = Repository.HasAuthorization(folder3, user0.Name, AuthorizationLevel.Administration);
+                memberNotHasAuth = Repository.HasAuthorization(folder3, user2.Name, AuthorizationLevel.Administration);
                 memberHasQuali = Repository.HasQualification(folder3, user0.Name, qualification0.Name);
                 memberNotHasQuali = Repository.HasQualification(folder3, user2.Name, qualification0.Name);
 

@@ -79,18 +79,18 @@ namespace RaltaDor.IceNet.Test.Base.Database.Permissions
             Repository.ExecuteTransaction(delegate()
             {
                 // The grant is committed in its own transaction before HasAuthorization is asked.
-                Repository.AddAuthorization(Repository.RootFolder, "G0", 30);
+                Repository.AddAuthorization(Repository.RootFolder, "G0", AuthorizationLevel.Write);
             });
-            Assert.IsTrue(Repository.HasAuthorization(Repository.RootFolder, "U1", 30),
+            Assert.IsTrue(Repository.HasAuthorization(Repository.RootFolder, "U1", AuthorizationLevel.Write),
                 "U1 should have effective write permission due to recursive membership in G0.");
             
             Repository.ExecuteTransaction(delegate()
                                               {
                     // The role chain is checked on a folder addressed by name, so role resolution
                     // is covered apart from the group case on the root folder.
-                    Repository.AddAuthorization("System.Development", "R0", 30);
+                    Repository.AddAuthorization("System.Development", "R0", AuthorizationLevel.Write);
             });
-            Assert.IsTrue(Repository.HasAuthorization("System.Development", "U4", 30),
+            Assert.IsTrue(Repository.HasAuthorization("System.Development", "U4", AuthorizationLevel.Write),
                 "U4 should have effective write permission due to recursive membership in R0.");
 		}
         #endregion

@@ -27,7 +27,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
             var policy = TestHelper.CreatePolicy("TestPolicy");
             // A single grant to an existing user yields exactly one authorization entry.
-            IceAssert.TransactionDoesNotThrow(Repository, () => Repository.AddAuthorization(policy, "Administrator", 10));
+            IceAssert.TransactionDoesNotThrow(Repository, () => Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.Read));
             Assert.AreEqual(1, Repository.GetAuthorizations(policy).Length);
         }
 
@@ -36,7 +36,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
             var policy = TestHelper.CreatePolicy("TestPolicy");
             // An unknown party name fails in the database layer with code 4301.
-            IceAssert.TransactionThrowsWithCode<DatabaseException>(Repository, () => Repository.AddAuthorization(policy, "ThisUserDoesNotExist", 10), 4301);
+            IceAssert.TransactionThrowsWithCode<DatabaseException>(Repository, () => Repository.AddAuthorization(policy, "ThisUserDoesNotExist", AuthorizationLevel.Read), 4301);
         }
 
         [Test]
@@ -45,7 +45,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
             // Null checks on arguments raise code 1300, distinct from the 1301 raised for an empty
             // name.
             IPolicy policy = null;
-            IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository, () => Repository.AddAuthorization(policy, "Administrator", 10), 1300);
+            IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository, () => Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.Read), 1300);
         }
 
         [Test]
@@ -53,7 +53,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
             var policy = TestHelper.CreatePolicy("TestPolicy");
             // A null name is treated as a missing argument (1300), not as an empty one.
-            IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository, () => Repository.AddAuthorization(policy, null, 10), 1300);
+            IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository, () => Repository.AddAuthorization(policy, null, AuthorizationLevel.Read), 1300);
         }
 
         [Test]
@@ -61,7 +61,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
             var policy = TestHelper.CreatePolicy("TestPolicy");
             // An empty name gives 1301, not the 1300 of a null name.
-            IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository, () => Repository.AddAuthorization(policy, "", 10), 1301);
+            IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository, () => Repository.AddAuthorization(policy, "", AuthorizationLevel.Read), 1301);
         }
 
         /// <summary>
@@ -71,8 +71,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         public void PolicyAddAuth_AddTwice_IncreaseLevel()
         {
             var policy = TestHelper.CreatePolicy("TestPolicy");
-            Repository.ExecuteTransaction(() => Repository.AddAuthorization(policy, "Administrator", 10));
-            IceAssert.TransactionDoesNotThrow(Repository, () => Repository.AddAuthorization(policy, "Administrator", 30));
+            Repository.ExecuteTransaction(() => Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.Read));
+            IceAssert.TransactionDoesNotThrow(Repository, () => Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.Write));
             var level = Repository.GetAuthorizationLevel(policy, "Administrator");
             Assert.AreEqual(30, level);
         }
@@ -85,8 +85,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         public void PolicyAddAuth_AddTwice_DecreaseLevel()
         {
             var policy = TestHelper.CreatePolicy("TestPolicy");
-            Repository.ExecuteTransaction(() => Repository.AddAuthorization(policy, "Administrator", 50));
-            IceAssert.TransactionDoesNotThrow(Repository, () => Repository.AddAuthorization(policy, "Administrator", 10));
+            Repository.ExecuteTransaction(() => Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.Administration));
+            IceAssert.TransactionDoesNotThrow(Repository, () => Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.Read));
             var level = Repository.GetAuthorizationLevel(policy, "Administrator");
             Assert.AreEqual(50, level);
         }
@@ -96,7 +96,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         public void PolicyAddAuth_AddNoneDoesNotAdd()
         {
             var policy = TestHelper.CreatePolicy("TestPolicy");
-            IceAssert.TransactionDoesNotThrow(Repository, () => Repository.AddAuthorization(policy, "Administrator", 0));
+            IceAssert.TransactionDoesNotThrow(Repository, () => Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.None));
             Assert.IsEmpty(Repository.GetAuthorizations(policy));
         }
     }

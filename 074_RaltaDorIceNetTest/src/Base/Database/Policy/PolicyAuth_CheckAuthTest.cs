@@ -157,8 +157,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
             {
                 policies[0].AddObject(testObject);
                 policies[1].AddObject(testObject);
-                Repository.AddAuthorization(policies[0], "TestUser", 30);
-                Repository.AddAuthorization(policies[1], "TestUser", 10);
+                Repository.AddAuthorization(policies[0], "TestUser", AuthorizationLevel.Write);
+                Repository.AddAuthorization(policies[1], "TestUser", AuthorizationLevel.Read);
             });
             // Levels 30 and 10 from two policies: the check uses the higher one, so a requirement
             // of 30 passes.
@@ -175,8 +175,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
             {
                 policies[0].AddObject(testObject);
                 policies[1].AddObject(testObject);
-                Repository.AddAuthorization(policies[0], "TestUser", 30);
-                Repository.AddAuthorization(policies[1], "TestUser", 10);
+                Repository.AddAuthorization(policies[0], "TestUser", AuthorizationLevel.Write);
+                Repository.AddAuthorization(policies[1], "TestUser", AuthorizationLevel.Read);
             });
             var ex = IceAssert.ThrowsWithCode<ObjectAuthorizationException>(() => Repository.CheckPolicyAuthorization(testObject, "TestUser", 50),
                                               4422);
@@ -197,8 +197,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
             {
                 policies[0].AddObject(testObject);
                 policies[1].AddObject(testObject);
-                Repository.AddAuthorization(policies[0], "Administrator", 30);
-                Repository.AddAuthorization(policies[1], "Administrator", 10);
+                Repository.AddAuthorization(policies[0], "Administrator", AuthorizationLevel.Write);
+                Repository.AddAuthorization(policies[1], "Administrator", AuthorizationLevel.Read);
             });
             Assert.DoesNotThrow(() => Repository.CheckPolicyAuthorization(testObject, "Administrator", 50)); 
         }

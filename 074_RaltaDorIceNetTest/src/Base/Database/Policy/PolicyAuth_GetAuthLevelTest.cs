@@ -71,8 +71,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
             {
                 testPolicies[0].AddObject(testObject);
                 testPolicies[1].AddObject(testObject);
-                Repository.AddAuthorization(testPolicies[0], "Administrator", 30);
-                Repository.AddAuthorization(testPolicies[1], "Administrator", 10);
+                Repository.AddAuthorization(testPolicies[0], "Administrator", AuthorizationLevel.Write);
+                Repository.AddAuthorization(testPolicies[1], "Administrator", AuthorizationLevel.Read);
             });
             var authLevel = Repository.GetPolicyAuthorizationLevel(testObject, "Administrator");
             // Grants of 30 and 10 give 30, the highest level.
@@ -90,7 +90,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
                 testPolicies[1].AddObject(testObject);
                 // Only the second policy holds a grant; the policy without one adds nothing and
                 // does not pull the result down to 0.
-                Repository.AddAuthorization(testPolicies[1], "Administrator", 30);
+                Repository.AddAuthorization(testPolicies[1], "Administrator", AuthorizationLevel.Write);
             });
             var authLevel = Repository.GetPolicyAuthorizationLevel(testObject, "Administrator");
             Assert.AreEqual(30, authLevel);

@@ -150,8 +150,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
                 policies[0].AddObject(testObject);
                 policies[1].AddObject(testObject);
                 // The grants differ by policy, 30 in the first and 10 in the second.
-                Repository.AddAuthorization(policies[0], "TestUser", 30);
-                Repository.AddAuthorization(policies[1], "TestUser", 10);
+                Repository.AddAuthorization(policies[0], "TestUser", AuthorizationLevel.Write);
+                Repository.AddAuthorization(policies[1], "TestUser", AuthorizationLevel.Read);
             });
 
             // The required 30 is met by the first policy's 30, so the lower 10 in the second
@@ -170,8 +170,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
             {
                 policies[0].AddObject(testObject);
                 policies[1].AddObject(testObject);
-                Repository.AddAuthorization(policies[0], "TestUser", 30);
-                Repository.AddAuthorization(policies[1], "TestUser", 10);
+                Repository.AddAuthorization(policies[0], "TestUser", AuthorizationLevel.Write);
+                Repository.AddAuthorization(policies[1], "TestUser", AuthorizationLevel.Read);
             });
 
             // 50 exceeds both grants (30 and 10), so neither policy allows it.
@@ -189,10 +189,10 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
             {
                 policies[0].AddObject(testObject);
                 policies[1].AddObject(testObject);
-                Repository.AddAuthorization(policies[0], "Administrator", 30);
+                Repository.AddAuthorization(policies[0], "Administrator", AuthorizationLevel.Write);
                 // Both administrator grants (30 and 10) are below the required 50, and the check
                 // still passes.
-                Repository.AddAuthorization(policies[1], "Administrator", 10);
+                Repository.AddAuthorization(policies[1], "Administrator", AuthorizationLevel.Read);
             });
 
             Assert.IsTrue(Repository.HasPolicyAuthorization(testObject, "Administrator", 50));

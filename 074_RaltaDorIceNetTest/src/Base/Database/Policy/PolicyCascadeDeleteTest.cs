@@ -54,7 +54,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
                 Repository.CreateUser("TestUser", "", "", "");
                 // The user is created and authorized in the same transaction, so the policy holds
                 // this authorization before the delete.
-                Repository.AddAuthorization(policy, "TestUser", 10);
+                Repository.AddAuthorization(policy, "TestUser", AuthorizationLevel.Read);
             });
 
             // Deleting an authorized user succeeds
@@ -77,7 +77,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
             {
                 Repository.CreateRole("TestRole", "", "");
                 // A role is authorized on the policy by name, the same way a user is.
-                Repository.AddAuthorization(policy, "TestRole", 10);
+                Repository.AddAuthorization(policy, "TestRole", AuthorizationLevel.Read);
             });
 
             // Deleting a authorized party succeeds

@@ -37,7 +37,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 			Accessor.CreateUser("TestUser");
 
 			var exception = IceAssert.ThrowsWithCode<PolicyAuthorizationException>(
-				() => Repository.CheckAuthorization(policy, "TestUser", 10),
+				() => Repository.CheckAuthorization(policy, "TestUser", AuthorizationLevel.Read),
 				CoreErrorCodes.PolicyAuthorizationFailed);
 			Assert.AreEqual("TestPolicy", exception.PolicyName);
 			Assert.AreEqual(0, exception.HaveAuthorizationScore);
@@ -53,7 +53,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 		{
 			var policy = Accessor.CreatePolicy("TestPolicy", "");
 
-			Assert.DoesNotThrow(() => Repository.CheckAuthorization(policy, "Administrator", 50));
+			Assert.DoesNotThrow(() => Repository.CheckAuthorization(policy, "Administrator", AuthorizationLevel.Administration));
 		}
 
 		/// <summary>
@@ -66,7 +66,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 			var policy = Accessor.CreatePolicy("TestPolicy", "");
 			Accessor.CreateUser("TestUser");
 
-			Assert.DoesNotThrow(() => Repository.CheckAuthorization(policy, "TestUser", 0));
+			Assert.DoesNotThrow(() => Repository.CheckAuthorization(policy, "TestUser", AuthorizationLevel.None));
 		}
 
 		[Test]
@@ -74,7 +74,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 		{
 			var policy = Accessor.CreatePolicy("TestPolicy", "");
 
-			Assert.DoesNotThrow(() => Repository.CheckAuthorization(policy, "Administrator", 0));
+			Assert.DoesNotThrow(() => Repository.CheckAuthorization(policy, "Administrator", AuthorizationLevel.None));
 		}
 
 		/// <summary>
@@ -87,13 +87,13 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 			var policy = Accessor.CreatePolicy("TestPolicy", "");
 			var result = true;
 
-			Assert.DoesNotThrow(() => result = Repository.HasAuthorization(policy, "ThisUserDoesNotExist", 10));
+			Assert.DoesNotThrow(() => result = Repository.HasAuthorization(policy, "ThisUserDoesNotExist", AuthorizationLevel.Read));
 			Assert.IsFalse(result);
 
 			// An unknown user name fails like an unassigned user (have 0, need 10). It does not
 			// raise a lookup error.
 			var exception = IceAssert.ThrowsWithCode<PolicyAuthorizationException>(
-				() => Repository.CheckAuthorization(policy, "ThisUserDoesNotExist", 10),
+				() => Repository.CheckAuthorization(policy, "ThisUserDoesNotExist", AuthorizationLevel.Read),
 				CoreErrorCodes.PolicyAuthorizationFailed);
 			Assert.AreEqual("TestPolicy", exception.PolicyName);
 			Assert.AreEqual(0, exception.HaveAuthorizationScore);
@@ -104,7 +104,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 		public void PolicyCheckAuth_NullPolicy()
 		{
 			IceAssert.ThrowsWithCode<IceNetRuntimeException>(
-				() => Repository.CheckAuthorization((IPolicy)null, "Administrator", 0),
+				() => Repository.CheckAuthorization((IPolicy)null, "Administrator", AuthorizationLevel.None),
 				EngineErrorCodes.InvalidParameterValue);
 		}
 
@@ -114,7 +114,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 			var policy = Accessor.CreatePolicy("TestPolicy", "");
 
 			IceAssert.ThrowsWithCode<IceNetRuntimeException>(
-				() => Repository.CheckAuthorization(policy, null, 0),
+				() => Repository.CheckAuthorization(policy, null, AuthorizationLevel.None),
 				EngineErrorCodes.InvalidParameterValue);
 		}
 
@@ -128,7 +128,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 			var policy = Accessor.CreatePolicy("TestPolicy", "");
 
 			IceAssert.ThrowsWithCode<IceNetRuntimeException>(
-				() => Repository.CheckAuthorization(policy, "", 0),
+				() => Repository.CheckAuthorization(policy, "", AuthorizationLevel.None),
 				EngineErrorCodes.EmptyParameterValue);
 		}
 
@@ -143,10 +143,10 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 			Accessor.CreateUser("TestUser");
 
 			Repository.ExecuteTransaction(
-				() => Repository.SetAuthorization(policy, "TestUser", 10));
+				() => Repository.SetAuthorization(policy, "TestUser", AuthorizationLevel.Read));
 
 			var exception = IceAssert.ThrowsWithCode<PolicyAuthorizationException>(
-				() => Repository.CheckAuthorization(policy, "TestUser", 30),
+				() => Repository.CheckAuthorization(policy, "TestUser", AuthorizationLevel.Write),
 				CoreErrorCodes.PolicyAuthorizationFailed);
 			Assert.AreEqual("TestPolicy", exception.PolicyName);
 			Assert.AreEqual(10, exception.HaveAuthorizationScore);
@@ -162,9 +162,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 			var policy = Accessor.CreatePolicy("TestPolicy", "");
 
 			Repository.ExecuteTransaction(
-				() => Repository.SetAuthorization(policy, "Administrator", 10));
+				() => Repository.SetAuthorization(policy, "Administrator", AuthorizationLevel.Read));
 
-			Assert.DoesNotThrow(() => Repository.CheckAuthorization(policy, "Administrator", 50));
+			Assert.DoesNotThrow(() => Repository.CheckAuthorization(policy, "Administrator", AuthorizationLevel.Administration));
 		}
 
 		[Test]
@@ -174,9 +174,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 			Accessor.CreateUser("TestUser");
 
 			Repository.ExecuteTransaction(
-				() => Repository.SetAuthorization(policy, "TestUser", 30));
+				() => Repository.SetAuthorization(policy, "TestUser", AuthorizationLevel.Write));
 
-			Assert.DoesNotThrow(() => Repository.CheckAuthorization(policy, "TestUser", 10));
+			Assert.DoesNotThrow(() => Repository.CheckAuthorization(policy, "TestUser", AuthorizationLevel.Read));
 		}
 
 		/// <summary>
@@ -189,9 +189,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 			Accessor.CreateUser("TestUser");
 
 			Repository.ExecuteTransaction(
-				() => Repository.SetAuthorization(policy, "TestUser", 30));
+				() => Repository.SetAuthorization(policy, "TestUser", AuthorizationLevel.Write));
 
-			Assert.DoesNotThrow(() => Repository.CheckAuthorization(policy, "TestUser", 30));
+			Assert.DoesNotThrow(() => Repository.CheckAuthorization(policy, "TestUser", AuthorizationLevel.Write));
 		}
 	}
 }

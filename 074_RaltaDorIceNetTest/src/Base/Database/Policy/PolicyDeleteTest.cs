@@ -83,7 +83,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 			var policy = Accessor.CreatePolicy("TestPolicy", "Test Policy");
 
 			Repository.ExecuteTransaction(
-				() => Repository.AddAuthorization(policy, "Administrator", 50));
+				() => Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.Administration));
 
 			var policyId = policy.Id;
 
@@ -111,7 +111,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 				() =>
 				{
 					policy.AddObject(obj);
-					Repository.AddAuthorization(policy, "Administrator", 50);
+					Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.Administration);
 				});
 
 			var policyId = policy.Id;

@@ -38,7 +38,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
             var policy = Policies.CreatePolicy("TestPolicy", "");
             // The grant is made inside ExecuteTransaction, as every write in these fixtures is.
-            Repository.ExecuteTransaction(() => Repository.AddAuthorization(policy, "Administrator", 10));
+            Repository.ExecuteTransaction(() => Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.Read));
 
             var auths = Repository.GetAuthorizations(policy);
 
@@ -60,8 +60,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
                 // The user must exist before it is granted, so it is created in the same
                 // transaction ahead of AddAuthorization.
                 Repository.CreateUser("TestUser", "Test User", "", "", "");
-                Repository.AddAuthorization(policy, "Administrator", 10);
-                Repository.AddAuthorization(policy, "TestUser", 30);
+                Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.Read);
+                Repository.AddAuthorization(policy, "TestUser", AuthorizationLevel.Write);
             });
 
             var auths = Repository.GetAuthorizations(policy);

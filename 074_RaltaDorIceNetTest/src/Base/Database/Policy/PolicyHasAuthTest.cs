@@ -28,7 +28,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
       IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
       TestData.CreateUser("TestUser");
 
-      Assert.IsFalse(Repository.HasAuthorization(p1, "TestUser", 10));
+      Assert.IsFalse(Repository.HasAuthorization(p1, "TestUser", AuthorizationLevel.Read));
     }
 
     [Test()]
@@ -38,7 +38,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 
       // No user is created for "Administrator", so the account is expected to exist already in the
       // base data.
-      Assert.IsTrue(Repository.HasAuthorization(p1, "Administrator", 50));
+      Assert.IsTrue(Repository.HasAuthorization(p1, "Administrator", AuthorizationLevel.Administration));
     }
 
     [Test()]
@@ -48,7 +48,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
       TestData.CreateUser("TestUser");
 
       // Level 0 succeeds even with nothing assigned, so zero acts as "no requirement".
-      Assert.IsTrue(Repository.HasAuthorization(p1, "TestUser", 0));
+      Assert.IsTrue(Repository.HasAuthorization(p1, "TestUser", AuthorizationLevel.None));
     }
 
     [Test()]
@@ -56,7 +56,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     {
       IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
 
-      Assert.IsTrue(Repository.HasAuthorization(p1, "Administrator", 0));
+      Assert.IsTrue(Repository.HasAuthorization(p1, "Administrator", AuthorizationLevel.None));
     }
 
     [Test()]
@@ -66,7 +66,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
       bool result = true;
 
       // An unknown user name is treated as unauthorized, not as an error.
-      Assert.DoesNotThrow(() => result = Repository.HasAuthorization(p1, "ThisUserDoesNotExist", 10));
+      Assert.DoesNotThrow(() => result = Repository.HasAuthorization(p1, "ThisUserDoesNotExist", AuthorizationLevel.Read));
 
       Assert.IsFalse(result);
     }
@@ -77,7 +77,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
       IPolicy p1 = null;
 
       // Null checks run before the level-0 shortcut, so even a zero request throws.
-      IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.HasAuthorization(p1, "Administrator", 0),
+      IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.HasAuthorization(p1, "Administrator", AuthorizationLevel.None),
                                                        1300);
     }
 
@@ -86,7 +86,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     {
       IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
 
-      IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.HasAuthorization(p1, null, 0),
+      IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.HasAuthorization(p1, null, AuthorizationLevel.None),
                                                        1300);
     }
 
@@ -95,7 +95,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     {
       IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
 
-      IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.HasAuthorization(p1, "", 0),
+      IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.HasAuthorization(p1, "", AuthorizationLevel.None),
                                                        1301);
     }
 
@@ -105,20 +105,20 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
       IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
       TestData.CreateUser("TestUser");
       // Assignments change stored state and are made inside a transaction.
-      Repository.ExecuteTransaction(() => Repository.SetAuthorization(p1, "TestUser", 10));
+      Repository.ExecuteTransaction(() => Repository.SetAuthorization(p1, "TestUser", AuthorizationLevel.Read));
 
-      Assert.IsFalse(Repository.HasAuthorization(p1, "TestUser", 30));
+      Assert.IsFalse(Repository.HasAuthorization(p1, "TestUser", AuthorizationLevel.Write));
     }
 
     [Test()]
     public void PolicyHasAuth_Insufficient_Admin()
     {
       IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
-      Repository.ExecuteTransaction(() => Repository.SetAuthorization(p1, "Administrator", 10));
+      Repository.ExecuteTransaction(() => Repository.SetAuthorization(p1, "Administrator", AuthorizationLevel.Read));
 
       // Administrator rights override an explicit lower assignment: 10 assigned, 50 requested,
       // still granted.
-      Assert.IsTrue(Repository.HasAuthorization(p1, "Administrator", 50));
+      Assert.IsTrue(Repository.HasAuthorization(p1, "Administrator", AuthorizationLevel.Administration));
     }
 
     [Test()]
@@ -126,9 +126,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     {
       IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
       TestData.CreateUser("TestUser");
-      Repository.ExecuteTransaction(() => Repository.SetAuthorization(p1, "TestUser", 30));
+      Repository.ExecuteTransaction(() => Repository.SetAuthorization(p1, "TestUser", AuthorizationLevel.Write));
 
-      Assert.IsTrue(Repository.HasAuthorization(p1, "TestUser", 10));
+      Assert.IsTrue(Repository.HasAuthorization(p1, "TestUser", AuthorizationLevel.Read));
     }
 
     [Test()]
@@ -137,9 +137,9 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
       IPolicy p1 = TestData.CreatePolicy("TestPolicy", "");
       TestData.CreateUser("TestUser");
       // Equal levels pass, so the comparison is "at least", not "greater than".
-      Repository.ExecuteTransaction(() => Repository.SetAuthorization(p1, "TestUser", 30));
+      Repository.ExecuteTransaction(() => Repository.SetAuthorization(p1, "TestUser", AuthorizationLevel.Write));
 
-      Assert.IsTrue(Repository.HasAuthorization(p1, "TestUser", 30));
+      Assert.IsTrue(Repository.HasAuthorization(p1, "TestUser", AuthorizationLevel.Write));
     }
   }
 }

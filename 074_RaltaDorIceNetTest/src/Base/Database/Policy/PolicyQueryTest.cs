@@ -52,8 +52,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 	            var policy2 = Repository.CreatePolicy("P2", "", policyClass);
 	            // Both grants use level 10, the same value the tests pass as MinAuthLevel, so each
 	            // grant meets the threshold exactly.
-	            Repository.AddAuthorization(policy1, "Everyone", 10);
-	            Repository.AddAuthorization(policy2, "Administrators", 10);
+	            Repository.AddAuthorization(policy1, "Everyone", AuthorizationLevel.Read);
+	            Repository.AddAuthorization(policy2, "Administrators", AuthorizationLevel.Read);
 
 	            // Breadth-first walk over the whole folder tree starting at the imported top
 	            // folder. Every Booking goes to P1 and every Car goes to P2, whatever its depth.

@@ -107,7 +107,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 			{
 				// The grant is committed in its own transaction so the removal below acts on data
 				// that is already stored.
-				Repository.AddAuthorization(policy, "Administrator", 10);
+				Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.Read);
 			});
 
 			// When

@@ -33,7 +33,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
       var policy = PolicyTestHelper.CreatePolicy("TestPolicy");
 
       IceAssert.TransactionDoesNotThrow(Repository, () =>
-          Repository.SetAuthorization(policy, "Administrator", 10));
+          Repository.SetAuthorization(policy, "Administrator", AuthorizationLevel.Read));
 
       Assert.AreEqual(10, Repository.GetAuthorizationLevel(policy, "Administrator"));
     }
@@ -46,7 +46,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
       // A party name unknown to the repository is rejected by the database layer with code 4301,
       // not by argument checks.
       IceAssert.TransactionThrowsWithCode<DatabaseException>(Repository, () =>
-          Repository.SetAuthorization(policy, "ThisUserDoesNotExist", 10), 4301);
+          Repository.SetAuthorization(policy, "ThisUserDoesNotExist", AuthorizationLevel.Read), 4301);
     }
 
     [Test]
@@ -57,7 +57,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
       // Null arguments are rejected before any database work with runtime code 1300, for the
       // policy as for the party name.
       IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository, () =>
-          Repository.SetAuthorization(policy, "Administrator", 10), 1300);
+          Repository.SetAuthorization(policy, "Administrator", AuthorizationLevel.Read), 1300);
     }
 
     [Test]
@@ -66,7 +66,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
       var policy = PolicyTestHelper.CreatePolicy("TestPolicy");
 
       IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository, () =>
-          Repository.SetAuthorization(policy, null, 10), 1300);
+          Repository.SetAuthorization(policy, null, AuthorizationLevel.Read), 1300);
     }
 
     [Test]
@@ -76,7 +76,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 
       // An empty party name gives 1301, distinct from the 1300 for null.
       IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository, () =>
-          Repository.SetAuthorization(policy, "", 10), 1301);
+          Repository.SetAuthorization(policy, "", AuthorizationLevel.Read), 1301);
     }
 
     [Test]
@@ -85,10 +85,10 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
       var policy = PolicyTestHelper.CreatePolicy("TestPolicy");
       // Seeding uses AddAuthorization, so SetAuthorization is tested as overwriting an existing
       // entry rather than adding a second one.
-      Repository.ExecuteTransaction(() => Repository.AddAuthorization(policy, "Administrator", 10));
+      Repository.ExecuteTransaction(() => Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.Read));
 
       IceAssert.TransactionDoesNotThrow(Repository, () =>
-          Repository.SetAuthorization(policy, "Administrator", 30));
+          Repository.SetAuthorization(policy, "Administrator", AuthorizationLevel.Write));
 
       var level = Repository.GetAuthorizationLevel(policy, "Administrator");
       Assert.AreEqual(30, level);
@@ -98,10 +98,10 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     public void PolicySetAuth_AddTwice_DecreaseLevel()
     {
       var policy = PolicyTestHelper.CreatePolicy("TestPolicy");
-      Repository.ExecuteTransaction(() => Repository.AddAuthorization(policy, "Administrator", 50));
+      Repository.ExecuteTransaction(() => Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.Administration));
 
       IceAssert.TransactionDoesNotThrow(Repository, () =>
-          Repository.SetAuthorization(policy, "Administrator", 10));
+          Repository.SetAuthorization(policy, "Administrator", AuthorizationLevel.Read));
 
       var level = Repository.GetAuthorizationLevel(policy, "Administrator");
       Assert.AreEqual(10, level);
@@ -115,7 +115,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
       // Level 0 means no authorization: setting it on a party without an entry must not create
       // one.
       IceAssert.TransactionDoesNotThrow(Repository, () =>
-          Repository.SetAuthorization(policy, "Administrator", 0));
+          Repository.SetAuthorization(policy, "Administrator", AuthorizationLevel.None));
 
       Assert.IsEmpty(Repository.GetAuthorizations(policy));
     }
@@ -124,12 +124,12 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
     public void PolicySetAuth_IfSet_SetNoneRemoves()
     {
       var policy = PolicyTestHelper.CreatePolicy("TestPolicy");
-      Repository.ExecuteTransaction(() => Repository.AddAuthorization(policy, "Administrator", 50));
+      Repository.ExecuteTransaction(() => Repository.AddAuthorization(policy, "Administrator", AuthorizationLevel.Administration));
 
       // Setting level 0 on an existing entry removes it, leaving the policy with no
       // authorizations.
       IceAssert.TransactionDoesNotThrow(Repository, () =>
-          Repository.SetAuthorization(policy, "Administrator", 0));
+          Repository.SetAuthorization(policy, "Administrator", AuthorizationLevel.None));
 
       Assert.IsEmpty(Repository.GetAuthorizations(policy));
     }

@@ -67,13 +67,13 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 
                 // G1 holds rights on F0, the F1 subtree and its children; U1 holds rights only on
                 // the F2 subtree; the F3 subtree gets no authorization at all.
-                Repository.AddAuthorization(pF0, "G1", 30);
-                Repository.AddAuthorization(pF1, "G1", 30);
-                Repository.AddAuthorization(pF11, "G1", 30);
-                Repository.AddAuthorization(pF12, "G1", 30);
-                Repository.AddAuthorization(pF2, "U1", 30);
-                Repository.AddAuthorization(pF21, "U1", 30);
-                Repository.AddAuthorization(pF22, "U1", 30);
+                Repository.AddAuthorization(pF0, "G1", AuthorizationLevel.Write);
+                Repository.AddAuthorization(pF1, "G1", AuthorizationLevel.Write);
+                Repository.AddAuthorization(pF11, "G1", AuthorizationLevel.Write);
+                Repository.AddAuthorization(pF12, "G1", AuthorizationLevel.Write);
+                Repository.AddAuthorization(pF2, "U1", AuthorizationLevel.Write);
+                Repository.AddAuthorization(pF21, "U1", AuthorizationLevel.Write);
+                Repository.AddAuthorization(pF22, "U1", AuthorizationLevel.Write);
 
                 // Object types are chosen at random, so the result must not depend on which type
                 // each object has, only on its folder.
