@@ -534,7 +534,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
                         foreach (var fid in importer.FolderIds)
                         {
                             Repository.AddAuthorization(AuthorizedItemType.Object, fid, Sdk.IceNetApplication.IceNetUserName,
-                                                        50);
+                                                        AuthorizationLevel.Administration);
                             foreach (var entry in rlAuthorization)
                             {
                                 Repository.AddAuthorization(AuthorizedItemType.Object, fid, entry.PartyName,

@@ -201,7 +201,7 @@ namespace RaltaDor.IceNet.AspNetCore.Rest
 				IUser u = DatabaseUtils.CheckLogin(rep, user, password);
 				if (IceNetConfig.Settings.Authentication.IsAdminOnly)
 				{
-					rep.CheckAuthorization("System.All", u.Name, 10);
+					rep.CheckAuthorization("System.All", u.Name, AuthorizationLevel.Read);
 				}
 				authTicket = CreateTicket(u.Name, DateTime.UtcNow.AddMinutes(WebConfig.Service.AuthenticationTimeout), "");
 			}

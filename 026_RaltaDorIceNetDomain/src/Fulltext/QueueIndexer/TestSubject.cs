@@ -141,7 +141,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
 
                         var lTestFolder = lbaseFolder.CreateChild("TestFolder", string.Empty); //folder authorized for user testuser
                         var lUser = lRepository.CreateUser ("testuser", string.Empty, string.Empty, string.Empty);
-                        lRepository.AddAuthorization(lTestFolder, lUser.Name, 10);
+                        lRepository.AddAuthorization(lTestFolder, lUser.Name, AuthorizationLevel.Read);
 
                         var lObjFrom = lObjTypeFrom.Create<IObject>(lTestFolder, "testobjectFrom", string.Empty); //object is child of lTestFolder
                         // lObjTo lies in the base folder, where testuser has no authorization, so
