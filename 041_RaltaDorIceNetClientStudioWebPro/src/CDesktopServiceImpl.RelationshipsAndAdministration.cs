@@ -341,7 +341,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
         private void CopyRecursive(string[] aFolderIds, string[] aObjectIds, string targetFolderId)
 		{
 			// required security level for copying
-            int authLevel = 10;
+            int authLevel = AuthorizationLevel.Read;
 
             // create collections for checking, copying and remembering relation between ids
             IDictionary dcCheckedFolders = new Hashtable();

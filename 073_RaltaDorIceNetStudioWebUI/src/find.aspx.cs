@@ -525,7 +525,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
             m_pParams2.FolderId = htmlFolderId.Value;
             m_pParams2.UserName = this.IceNetUserName;
-            m_pParams2.MinAuthLevel = 10;
+            m_pParams2.MinAuthLevel = AuthorizationLevel.Read;
             m_pParams2.MaxResults = nMaxResults;
 
             // extract parameters and insert query constraints

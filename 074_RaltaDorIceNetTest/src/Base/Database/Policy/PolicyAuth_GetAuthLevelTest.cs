@@ -129,7 +129,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
             var testObject = om.CreateTestObject();
             // The starting value of 50 is non-zero so the check below proves the call really
             // returned 0 instead of leaving the variable as it was.
-            var authLevel = 50;
+            var authLevel = AuthorizationLevel.Administration;
             Assert.DoesNotThrow(() =>
                 authLevel = Repository.GetPolicyAuthorizationLevel(testObject, "ThisUserDoesNotExist"));
             Assert.AreEqual(0, authLevel);

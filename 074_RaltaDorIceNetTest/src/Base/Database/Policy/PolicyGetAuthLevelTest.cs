@@ -55,7 +55,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         public void PolicyGetAuthLevel_UserDoesNotExist()
         {
             var policy = Policies.CreatePolicy("TestPolicy", "");
-            var authLevel = 50;
+            var authLevel = AuthorizationLevel.Administration;
             
             // An unknown party name is not an error; the preset 50 confirms the call really
             // returned and overwrote it with 0.

@@ -111,7 +111,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 	        // The rows depend on the rights that P1 and P2 grant to this user at level 10 or
 	        // higher. Results are only printed, with no assertion on them.
 	        queryParameters.UserName = "Administrator";
-			queryParameters.MinAuthLevel = 10;
+			queryParameters.MinAuthLevel = AuthorizationLevel.Read;
 			DbTable result = (DbTable) Repository.ExecuteQuery(query, queryParameters);
 	        DatabaseUtils.PrintResultSet(Console.Out, result);
         }
@@ -133,7 +133,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 	        ICompiledQuery query = Repository.CompileQuery(fqs);
 	        FindQueryParameters queryParameters = (FindQueryParameters) query.GetParameters();
 	        queryParameters.UserName = "Administrator";
-	        queryParameters.MinAuthLevel = 10;
+	        queryParameters.MinAuthLevel = AuthorizationLevel.Read;
 	        DbTable result = (DbTable) Repository.ExecuteQuery(query, queryParameters);
 	        DatabaseUtils.PrintResultSet(Console.Out, result);
         }
@@ -179,7 +179,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
 	        ExpandQueryParameters queryParameters = (ExpandQueryParameters) eqs.GetParameters();
 	        queryParameters.AnchorObjectSetIds.AddRange(cars.Select(car => car.Id));
 	        queryParameters.UserName = "Administrator";
-	        queryParameters.MinAuthLevel = 10;
+	        queryParameters.MinAuthLevel = AuthorizationLevel.Read;
 	        DbTable result = (DbTable) Repository.ExecuteQuery(query, queryParameters);
 	        DatabaseUtils.PrintResultSet(Console.Out, result);
         }
