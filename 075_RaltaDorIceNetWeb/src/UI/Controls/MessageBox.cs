@@ -147,7 +147,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 				TableCell buttonCell = tb.NewCell(TableBuilder.CellStyle.Button);
 				buttonCell.Style["text-align"] = "justify";
                 // A zero Buttons value, the field's default when none is set, shows OK alone.
-                if (Buttons == 0 || Buttons == MessageBoxButtons.OKCancel)
+                if (Buttons == MessageBoxButtons.OK || Buttons == MessageBoxButtons.OKCancel)
 				{
 					buttonCell.Controls.Add(mButtonOk);
 				}
