@@ -11,7 +11,7 @@ namespace RaltaDor.IceNet.Core.Tests
 {
     public class EnumNameTests
     {
-        /// <summary>The first commit's declarations of the core enums that callers spelled otherwise (issue 33).</summary>
+        /// <summary>The first commit's declarations of the core enums that callers spelled otherwise.</summary>
         static readonly Dictionary<Type, string[]> FirstCommitNames = new Dictionary<Type, string[]>
         {
             { typeof(AuthorizationQueryOptions), new[] { "None", "IgnoreSystemAll", "IgnoreMemberships", "Raw" } },
