@@ -22,8 +22,7 @@ namespace StudioSite.Tests
 
         public static Response Post(string relativeUrl, string contentType, string body, string authorization = null, CookieContainer cookies = null, string soapAction = null)
         {
-            var response = Send("POST", relativeUrl, contentType, Encoding.UTF8.GetBytes(body), authorization, cookies, soapAction);
-            return response;
+            return Send("POST", relativeUrl, contentType, Encoding.UTF8.GetBytes(body), authorization, cookies, soapAction);
         }
 
         public static Response Send(string method, string relativeUrl, string contentType, byte[] body, string authorization, CookieContainer cookies, string soapAction = null)
