@@ -83,7 +83,7 @@ namespace Desktop.Tests
 
             var reopened = new CDesktopServiceImpl(false, null);
             reopened.FileOpen(project);
-            Assert.IsTrue(((IDataService)reopened).FileRead(doc.Id, true, 0, new MemoryStream(), null));
+            Assert.IsTrue(reopened.FileRead(doc.Id, true, 0, new MemoryStream(), null));
             // The user edits the extracted copy in the session vault; the size stays the same.
             File.WriteAllBytes(Path.Combine(reopened.SessionVaultDirectory, version.Uuid + ".txt"), System.Text.Encoding.ASCII.GetBytes("third"));
             reopened.FileSave();
@@ -91,7 +91,7 @@ namespace Desktop.Tests
             var again = new CDesktopServiceImpl(false, null);
             again.FileOpen(project);
             var content = new MemoryStream();
-            Assert.IsTrue(((IDataService)again).FileRead(doc.Id, true, 0, content, null));
+            Assert.IsTrue(again.FileRead(doc.Id, true, 0, content, null));
             Assert.AreEqual("third", System.Text.Encoding.ASCII.GetString(content.ToArray()));
         }
     }
