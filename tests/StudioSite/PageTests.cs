@@ -73,7 +73,7 @@ namespace StudioSite.Tests
         [Test]
         public void ModelReportListsInstancesOfAbstractTypes()
         {
-            CookieContainer cookies = Login(StudioSite.AdminPassword, out string landing);
+            CookieContainer cookies = Login(StudioSite.AdminPassword, out string _);
             string report = Page("model.aspx?tab=report", cookies);
             StringAssert.Contains("Instances of abstract Object Types", report);
             StringAssert.Contains("<th class='ice_datatable'>Object Type Display Name</th>", report);
