@@ -30,12 +30,12 @@ namespace MoreTools.Tests
             {
                 var repository = RaltaDor.IceNet.Sdk.IceNetApplication.Repository;
                 Assert.IsTrue(UserManagementUtils.TryGetUserObject(repository, "Administrator", out var admin), o);
-                Assert.IsTrue(((IObject)admin).Cast<INotifiableUser>().TryGetUserMessages(out var messages), o);
+                Assert.IsTrue(admin.Cast<INotifiableUser>().TryGetUserMessages(out var messages), o);
                 repository.ExecuteTransaction(() =>
                 {
-                    ((IObject)admin).SetAttrValue("IceNet.UserManagement.User", "EmailAddress", "admin@example.test");
+                    admin.SetAttrValue("IceNet.UserManagement.User", "EmailAddress", "admin@example.test");
                     // the message is due at once
-                    ((IObject)messages).SetAttrValue("IceNet.Notification.NotificationMessages", "SendImmediately", true);
+                    messages.SetAttrValue("IceNet.Notification.NotificationMessages", "SendImmediately", true);
                 });
             }
         }
