@@ -38,7 +38,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Tests
             IAttrType text = Fake.Of<IAttrType>((n, a) => n == "get_ValueType" ? AttrValueType.String : null);
             IAttrDef number = Fake.Of<IAttrDef>((n, a) => n == "get_Id" ? "17" : n == "get_ObjType" ? doc : n == "get_AttrType" ? (object)text : null);
             doc = Fake.Of<IObjType>((n, a) => n == "get_Id" ? "5" : n == "GetAttrDefByName" ? number : null);
-            IDatabase db = Fake.Of<IDatabase>((n, a) => n == "get_DatabaseFamily" ? (object)DatabaseFamily.Postgres : null);
+            IDatabase db = Fake.Of<IDatabase>((n, a) => n == "get_DatabaseFamily" ? DatabaseFamily.Postgres : null);
             repo = Fake.Of<IDatabaseRepository>((n, a) => n == "get_Database" ? db : n == "GetObjTypeByName" ? doc : n == "GetObjAttrDefById" ? (object)number : null);
             IDbCommand cmd = Fake.Of<IDbCommand>((n, a) =>
             {

@@ -61,7 +61,7 @@ namespace Sdk.Tests
                 return n == "CreateCommand" ? cmd : n == "BuildLikeParameterValue" ? a[0] : null;
             });
             IObjType doc = Fake.Of<IObjType>((n, a) => n == "get_Id" ? "5" : n == "get_Name" ? "Doc" : null);
-            IDatabase db = Fake.Of<IDatabase>((n, a) => n == "get_DatabaseFamily" ? (object)DatabaseFamily.Postgres : null);
+            IDatabase db = Fake.Of<IDatabase>((n, a) => n == "get_DatabaseFamily" ? DatabaseFamily.Postgres : null);
             IDatabaseRepository repo = null;
             repo = Fake.Of<IDatabaseRepository>((n, a) =>
             {
