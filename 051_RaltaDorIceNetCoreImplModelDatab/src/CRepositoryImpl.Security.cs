@@ -308,22 +308,22 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         /// </summary>
         public void RemoveAuthorization(IFolder pFolder, string userName)
         {
-            SetAuthorization(pFolder, userName, 0);
+            SetAuthorization(pFolder, userName, AuthorizationLevel.None);
         }
 
         public void RemoveAuthorization(IObject pObject, string userName)
         {
-            SetAuthorization(pObject, userName, 0);
+            SetAuthorization(pObject, userName, AuthorizationLevel.None);
         }
 
         public void RemoveAuthorization(IPackage pPackage, string userName)
         {
-            SetAuthorization(pPackage, userName, 0);
+            SetAuthorization(pPackage, userName, AuthorizationLevel.None);
         }
 
         public void RemoveAuthorization(IParty pParty, string userName)
         {
-            SetAuthorization(pParty, userName, 0);
+            SetAuthorization(pParty, userName, AuthorizationLevel.None);
         }
 
         public void RemoveAuthorization(IPolicy pPolicy, string partyName)
@@ -331,12 +331,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CCheckImpl.CheckParamNotNull("pPolicy", pPolicy);
             CCheckImpl.CheckParamNotNull("partyName", partyName, true);
 
-            SetAuthorization(pPolicy, partyName, 0);
+            SetAuthorization(pPolicy, partyName, AuthorizationLevel.None);
         }
 
         public void RemoveAuthorization(string profileName, string userName)
         {
-            SetAuthorization(profileName, userName, 0);
+            SetAuthorization(profileName, userName, AuthorizationLevel.None);
         }
 
         /// <summary>
@@ -354,7 +354,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 IceNetException.ThrowNotSupported(null, CCheckImpl.GetCallerMethod());
             }
 
-            SetAuthorization(itemType, itemId, userName, 0);
+            SetAuthorization(itemType, itemId, userName, AuthorizationLevel.None);
         }
 
         public int GetAuthorizationLevel(IFolder pFolder, string userName)

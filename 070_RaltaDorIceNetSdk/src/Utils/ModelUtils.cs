@@ -1536,7 +1536,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 			{
 				// Check authorization for the per-element provided IObject interfaces.
 				if ( !ltAllObjects.Contains( pObject ) && Utils.CollectionUtils.IsFlagSet( options, CopyOptions.CheckObjectAuthorization ) && pDatabaseRepository != null )
-					pDatabaseRepository.CheckAuthorization( pObject, userName, 10 );
+					pDatabaseRepository.CheckAuthorization( pObject, userName, AuthorizationLevel.Read );
 
 				ltAllObjects.Add( pObject );
 			}

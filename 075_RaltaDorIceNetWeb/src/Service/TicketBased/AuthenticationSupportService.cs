@@ -4,6 +4,7 @@ using RaltaDor.IceNet.Core.Database.UserManagement;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Model.Implementation;
 using RaltaDor.IceNet.Sdk.Service;
+using RaltaDor.IceNet.Core.Database;
 
 namespace RaltaDor.IceNet.Web.Service.TicketBased
 {
@@ -37,7 +38,7 @@ namespace RaltaDor.IceNet.Web.Service.TicketBased
             // that profile is required.
             if (!string.IsNullOrEmpty(WebConfig.Settings.Service.AuthenticationCustomTimeoutProfile))
             {
-                CheckAuthorization(WebConfig.Settings.Service.AuthenticationCustomTimeoutProfile, 10);
+                CheckAuthorization(WebConfig.Settings.Service.AuthenticationCustomTimeoutProfile, AuthorizationLevel.Read);
             }
 
             // A maximum of 0 or less means no upper limit. Example: with a maximum of 480, a

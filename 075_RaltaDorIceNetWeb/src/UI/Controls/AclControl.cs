@@ -213,7 +213,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
             if (!_showInternalParties)
                 result = result.Where(party => !party.Name.StartsWith("#")).ToArray();
            
-            if (_checkPartiesAcl && !HasAuthorization("System.All", 10))
+            if (_checkPartiesAcl && !HasAuthorization("System.All", AuthorizationLevel.Read))
                 result = result.Where(party => Repository.GetAuthorizationLevel(party, userid) >= 10).ToArray();
 
             return result;
@@ -1193,7 +1193,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
         {
             // A folder where the current user has authorization below 50 is skipped together with
             // its whole subtree, so add, remove and apply never reach folders beneath it.
-            if (!Repository.HasAuthorization(folder, IceNetUserName, 50))
+            if (!Repository.HasAuthorization(folder, IceNetUserName, AuthorizationLevel.Administration))
                 return false;
 
             EventHandler<AclRecurseFolderEventArgs> handler = (EventHandler<AclRecurseFolderEventArgs>)Events[RecurseFolderEventKey];

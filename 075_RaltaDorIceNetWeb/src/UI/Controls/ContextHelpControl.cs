@@ -2,6 +2,7 @@ using RaltaDor.IceNet.Sdk.Implementation;
 using System.Web;
 using System.IO;
 using System.Web.UI;
+using RaltaDor.IceNet.Core.Database;
 
 namespace RaltaDor.IceNet.Web.UI.Controls
 {
@@ -146,9 +147,9 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     string contextHelpUrl = this.ResolveUrl(helpSubject.GetUrl(ContextString));
 
                     // The missing-page check touches the file system, so it runs only in debug
-                    // mode and only for users who pass HasAuthorization("System.All", 50); others
+                    // mode and only for users who pass HasAuthorization("System.All", AuthorizationLevel.Administration); others
                     // always get the normal icon.
-                    if (WebConfig.Settings.Help.IsDebug && HasAuthorization("System.All", 50) && !File.Exists(HttpContext.Current.Server.MapPath(contextHelpUrl)))
+                    if (WebConfig.Settings.Help.IsDebug && HasAuthorization("System.All", AuthorizationLevel.Administration) && !File.Exists(HttpContext.Current.Server.MapPath(contextHelpUrl)))
                     {
                         image.ImageUrl = ErrorImageUrl;
                         // This replaces the "Online Help" tooltip, so the error text shows even

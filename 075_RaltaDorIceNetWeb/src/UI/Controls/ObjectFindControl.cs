@@ -1064,7 +1064,7 @@ function objectFindControl_CheckUncheckAll(htmlCheckUncheckAllBox) {
           parms.MaxResults = pageSize;
           // Only results at authorization level 10 or higher are returned. The same minimum
           // applies in both search branches.
-          parms.MinAuthLevel = 10;
+          parms.MinAuthLevel = AuthorizationLevel.Read;
 
           foreach (DbTableRow row in ((DbTable)Repository.ExecuteQuery(query, parms)).Rows)
           {
@@ -1087,7 +1087,7 @@ function objectFindControl_CheckUncheckAll(htmlCheckUncheckAllBox) {
         parms.UserName = IceNetUserName;
         parms.PagingOffset = offset;
         parms.MaxResults = pageSize;
-        parms.MinAuthLevel = 10;
+        parms.MinAuthLevel = AuthorizationLevel.Read;
 
         foreach (DbTableRow row in ((DbTable)Repository.ExecuteQuery(query, parms)).Rows)
         {

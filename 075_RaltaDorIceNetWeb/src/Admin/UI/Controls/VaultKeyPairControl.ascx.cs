@@ -6,6 +6,7 @@ using RaltaDor.IceNet.Sdk.Internal;
 using RaltaDor.IceNet.Sdk.Utils;
 using RaltaDor.IceNet.Web.UI;
 using RaltaDor.IceNet.Web.UI.Controls;
+using RaltaDor.IceNet.Core.Database;
 
 
 namespace RaltaDor.IceNet.Web.Admin.UI.Controls
@@ -48,7 +49,7 @@ namespace RaltaDor.IceNet.Web.Admin.UI.Controls
         {
             // Checked again on the click itself, not only when the page is shown, because each
             // request produces a new private key.
-            this.CheckAuthorization("System.All", 10);
+            this.CheckAuthorization("System.All", AuthorizationLevel.Read);
             byte[] rsaPrivateKeyData = Encoding.ASCII.GetBytes(SecurityUtils.RsaCreatePrivateKey(2048));
             // Derives the public key from the same private key text so the two files always match.
             byte[] rsaPublicKeyData = Encoding.ASCII.GetBytes(SecurityUtils.RsaGetPublicKey(Encoding.ASCII.GetString(rsaPrivateKeyData)));
