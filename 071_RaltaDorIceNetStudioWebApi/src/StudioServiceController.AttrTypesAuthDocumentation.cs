@@ -60,7 +60,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                     throw new IceNetServiceException("Request parameters for method [AttrTypeGetWhereUsedList] could not be retrieved.",
 
-                        1601,
+                        IceNetExceptionCode.CommonParameterValueIsNull,
 
                         "AttrTypeGetWhereUsedList");
                 }
@@ -173,7 +173,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                     throw new IceNetServiceException("Request parameters for method [AttrTypeMoveTo] could not be retrieved.",
 
-                        1601,
+                        IceNetExceptionCode.CommonParameterValueIsNull,
 
                         "AttrTypeMoveTo");
                 }
@@ -265,7 +265,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                     throw new IceNetServiceException("Request parameters for method [AttrTypeRemoveEnumValue] could not be retrieved.",
 
-                        1601,
+                        IceNetExceptionCode.CommonParameterValueIsNull,
 
                         "AttrTypeRemoveEnumValue");
                 }
@@ -359,7 +359,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                     throw new IceNetServiceException("Request parameters for method [AttrTypeSetEnumValueIndices] could not be retrieved.",
 
-                        1601,
+                        IceNetExceptionCode.CommonParameterValueIsNull,
 
                         "AttrTypeSetEnumValueIndices");
                 }
@@ -451,7 +451,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                     throw new IceNetServiceException("Request parameters for method [AttrTypeUpdate] could not be retrieved.",
 
-                        1601,
+                        IceNetExceptionCode.CommonParameterValueIsNull,
 
                         "AttrTypeUpdate");
                 }
@@ -548,7 +548,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                     throw new IceNetServiceException("Request parameters for method [AuthAdd] could not be retrieved.",
 
-                        1601,
+                        IceNetExceptionCode.CommonParameterValueIsNull,
 
                         "AuthAdd");
                 }
@@ -652,7 +652,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                     throw new IceNetServiceException("Request parameters for method [AuthApplyToSubstructure] could not be retrieved.",
 
-                        1601,
+                        IceNetExceptionCode.CommonParameterValueIsNull,
 
                         "AuthApplyToSubstructure");
                 }
@@ -746,7 +746,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                     throw new IceNetServiceException("Request parameters for method [AuthGetLevels] could not be retrieved.",
 
-                        1601,
+                        IceNetExceptionCode.CommonParameterValueIsNull,
 
                         "AuthGetLevels");
                 }
@@ -842,7 +842,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                     throw new IceNetServiceException("Request parameters for method [AuthGetList] could not be retrieved.",
 
-                        1601,
+                        IceNetExceptionCode.CommonParameterValueIsNull,
 
                         "AuthGetList");
                 }
@@ -944,7 +944,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                     throw new IceNetServiceException("Request parameters for method [AuthRemove] could not be retrieved.",
 
-                        1601,
+                        IceNetExceptionCode.CommonParameterValueIsNull,
 
                         "AuthRemove");
                 }
@@ -1047,7 +1047,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                     throw new IceNetServiceException("Request parameters for method [DevelopmentDocumentationGenerate] could not be retrieved.",
 
-                        1601,
+                        IceNetExceptionCode.CommonParameterValueIsNull,
 
                         "DevelopmentDocumentationGenerate");
                 }
@@ -1158,7 +1158,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                     throw new IceNetServiceException("Request parameters for method [DevelopmentDocumentationGenerateGetResult] could not be retrieved.",
 
-                        1601,
+                        IceNetExceptionCode.CommonParameterValueIsNull,
 
                         "DevelopmentDocumentationGenerateGetResult");
                 }
@@ -1285,7 +1285,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
                     throw new IceNetServiceException("Request parameters for method [DevelopmentDocumentationGenerateStart] could not be retrieved.",
 
-                        1601,
+                        IceNetExceptionCode.CommonParameterValueIsNull,
 
                         "DevelopmentDocumentationGenerateStart");
                 }

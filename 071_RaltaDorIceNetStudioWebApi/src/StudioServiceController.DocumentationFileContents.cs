@@ -37,7 +37,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 if (content == null) {
                     throw new IceNetServiceException(
                         "Request parameters for method [DevelopmentDocumentationGenerateXml] could not be retrieved.",
-                        1601, "DevelopmentDocumentationGenerateXml");
+                        IceNetExceptionCode.CommonParameterValueIsNull, "DevelopmentDocumentationGenerateXml");
                 }
                 // Authentication runs after the null check and before the service is created, so
                 // no core call is made for an unauthenticated user; a failed login throws into the
@@ -103,7 +103,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 if (content == null) {
                     throw new IceNetServiceException(
                         "Request parameters for method [DevelopmentMarkupTextGet] could not be retrieved.",
-                        1601, "DevelopmentMarkupTextGet");
+                        IceNetExceptionCode.CommonParameterValueIsNull, "DevelopmentMarkupTextGet");
                 }
                 this.AuthenticateUserAndUpdateTicket();
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -156,7 +156,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 if (content == null) {
                     throw new IceNetServiceException(
                         "Request parameters for method [DevelopmentMarkupTextSave] could not be retrieved.",
-                        1601, "DevelopmentMarkupTextSave");
+                        IceNetExceptionCode.CommonParameterValueIsNull, "DevelopmentMarkupTextSave");
                 }
                 this.AuthenticateUserAndUpdateTicket();
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -201,7 +201,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 if (content == null) {
                     throw new IceNetServiceException(
                         "Request parameters for method [DevelopmentPackageGetCharts] could not be retrieved.",
-                        1601, "DevelopmentPackageGetCharts");
+                        IceNetExceptionCode.CommonParameterValueIsNull, "DevelopmentPackageGetCharts");
                 }
                 this.AuthenticateUserAndUpdateTicket();
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -249,7 +249,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 if (content == null) {
                     throw new IceNetServiceException(
                         "Request parameters for method [DocumentationGetList] could not be retrieved.",
-                        1601, "DocumentationGetList");
+                        IceNetExceptionCode.CommonParameterValueIsNull, "DocumentationGetList");
                 }
                 this.AuthenticateUserAndUpdateTicket();
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -295,7 +295,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 if (content == null) {
                     throw new IceNetServiceException(
                         "Request parameters for method [FileContentDestroy] could not be retrieved.",
-                        1601, "FileContentDestroy");
+                        IceNetExceptionCode.CommonParameterValueIsNull, "FileContentDestroy");
                 }
                 // Authentication comes before the destroy call, so content is never removed for an
                 // unauthenticated caller.
@@ -337,7 +337,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 if (content == null) {
                     throw new IceNetServiceException(
                         "Request parameters for method [FileContentGetInfoByUuid] could not be retrieved.",
-                        1601, "FileContentGetInfoByUuid");
+                        IceNetExceptionCode.CommonParameterValueIsNull, "FileContentGetInfoByUuid");
                 }
                 this.AuthenticateUserAndUpdateTicket();
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -385,7 +385,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 if (content == null) {
                     throw new IceNetServiceException(
                         "Request parameters for method [FileContentGetListByHash] could not be retrieved.",
-                        1601, "FileContentGetListByHash");
+                        IceNetExceptionCode.CommonParameterValueIsNull, "FileContentGetListByHash");
                 }
                 this.AuthenticateUserAndUpdateTicket();
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -434,7 +434,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 if (content == null) {
                     throw new IceNetServiceException(
                         "Request parameters for method [FileContentGetUsagesByUuid] could not be retrieved.",
-                        1601, "FileContentGetUsagesByUuid");
+                        IceNetExceptionCode.CommonParameterValueIsNull, "FileContentGetUsagesByUuid");
                 }
                 this.AuthenticateUserAndUpdateTicket();
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -479,7 +479,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 if (content == null) {
                     throw new IceNetServiceException(
                         "Request parameters for method [FileContentReadContentByUuid] could not be retrieved.",
-                        1601, "FileContentReadContentByUuid");
+                        IceNetExceptionCode.CommonParameterValueIsNull, "FileContentReadContentByUuid");
                 }
                 this.AuthenticateUserAndUpdateTicket();
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -526,7 +526,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 if (content == null) {
                     throw new IceNetServiceException(
                         "Request parameters for method [FileContentUpdateByUuid] could not be retrieved.",
-                        1601, "FileContentUpdateByUuid");
+                        IceNetExceptionCode.CommonParameterValueIsNull, "FileContentUpdateByUuid");
                 }
                 this.AuthenticateUserAndUpdateTicket();
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -570,7 +570,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 if (content == null) {
                     throw new IceNetServiceException(
                         "Request parameters for method [FileDestroyContentVersion] could not be retrieved.",
-                        1601, "FileDestroyContentVersion");
+                        IceNetExceptionCode.CommonParameterValueIsNull, "FileDestroyContentVersion");
                 }
                 this.AuthenticateUserAndUpdateTicket();
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -613,7 +613,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
                 if (content == null) {
                     throw new IceNetServiceException(
                         "Request parameters for method [FileGetContentVersions] could not be retrieved.",
-                        1601, "FileGetContentVersions");
+                        IceNetExceptionCode.CommonParameterValueIsNull, "FileGetContentVersions");
                 }
                 this.AuthenticateUserAndUpdateTicket();
                 StudioService service = ServiceFactory.CreateService<StudioService>();

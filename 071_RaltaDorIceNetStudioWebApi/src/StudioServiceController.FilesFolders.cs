@@ -46,7 +46,7 @@ public partial class StudioServiceController : RaltaDor.IceNet.Web.Rest.IceNetAp
         // A missing or unparsable body is raised here, inside the try, so it reaches the client as
         // a failed result with code 1601 instead of an unhandled error. It comes before
         // authentication, so a null body fails this way even for a user who is not logged in.
-        throw new IceNetServiceException("Request parameters for method [FileGetIceVaultUrlRead] could not be retrieved.", 1601, new string[]{"FileGetIceVaultUrlRead"});
+        throw new IceNetServiceException("Request parameters for method [FileGetIceVaultUrlRead] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[]{"FileGetIceVaultUrlRead"});
       }
       // Authentication runs before the service is created, so a rejected login never reaches the
       // store. Its exception is caught below like any other failure.
@@ -94,7 +94,7 @@ public partial class StudioServiceController : RaltaDor.IceNet.Web.Rest.IceNetAp
     response.content = null;
     try{
       if(content == null) {
-        throw new IceNetServiceException("Request parameters for method [FileReadContent] could not be retrieved.", 1601, new string[]{"FileReadContent"});
+        throw new IceNetServiceException("Request parameters for method [FileReadContent] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[]{"FileReadContent"});
       }
       AuthenticateUserAndUpdateTicket();
       var service = ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();
@@ -144,7 +144,7 @@ public partial class StudioServiceController : RaltaDor.IceNet.Web.Rest.IceNetAp
     response.partContent = null;
     try{
       if(content == null) {
-        throw new IceNetServiceException("Request parameters for method [FileReadContentPart] could not be retrieved.", 1601, new string[]{"FileReadContentPart"});
+        throw new IceNetServiceException("Request parameters for method [FileReadContentPart] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[]{"FileReadContentPart"});
       }
       AuthenticateUserAndUpdateTicket();
       var service = ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();
@@ -199,7 +199,7 @@ public partial class StudioServiceController : RaltaDor.IceNet.Web.Rest.IceNetAp
     FileWriteContentPartCompleteResponse response = new FileWriteContentPartCompleteResponse();
     try{
       if(content == null) {
-        throw new IceNetServiceException("Request parameters for method [FileWriteContentPartComplete] could not be retrieved.", 1601, new string[]{"FileWriteContentPartComplete"});
+        throw new IceNetServiceException("Request parameters for method [FileWriteContentPartComplete] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[]{"FileWriteContentPartComplete"});
       }
       AuthenticateUserAndUpdateTicket();
       var service = ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();
@@ -248,7 +248,7 @@ public partial class StudioServiceController : RaltaDor.IceNet.Web.Rest.IceNetAp
     FileWriteContentPartContinueResponse response = new FileWriteContentPartContinueResponse();
     try{
       if(content == null) {
-        throw new IceNetServiceException("Request parameters for method [FileWriteContentPartContinue] could not be retrieved.", 1601, new string[]{"FileWriteContentPartContinue"});
+        throw new IceNetServiceException("Request parameters for method [FileWriteContentPartContinue] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[]{"FileWriteContentPartContinue"});
       }
       AuthenticateUserAndUpdateTicket();
       var service = ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();
@@ -300,7 +300,7 @@ public partial class StudioServiceController : RaltaDor.IceNet.Web.Rest.IceNetAp
     response.correlationId = null;
     try{
       if(content == null) {
-        throw new IceNetServiceException("Request parameters for method [FileWriteContentPartStart] could not be retrieved.", 1601, new string[]{"FileWriteContentPartStart"});
+        throw new IceNetServiceException("Request parameters for method [FileWriteContentPartStart] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[]{"FileWriteContentPartStart"});
       }
       AuthenticateUserAndUpdateTicket();
       var service = ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();
@@ -351,7 +351,7 @@ public partial class StudioServiceController : RaltaDor.IceNet.Web.Rest.IceNetAp
     response.contentVersionInfo = null;
     try{
       if(content == null) {
-        throw new IceNetServiceException("Request parameters for method [FileWriteVersion] could not be retrieved.", 1601, new string[]{"FileWriteVersion"});
+        throw new IceNetServiceException("Request parameters for method [FileWriteVersion] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[]{"FileWriteVersion"});
       }
       AuthenticateUserAndUpdateTicket();
       var service = ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();
@@ -399,7 +399,7 @@ public partial class StudioServiceController : RaltaDor.IceNet.Web.Rest.IceNetAp
     response.id = null;
     try{
       if(content == null) {
-        throw new IceNetServiceException("Request parameters for method [FolderCreate] could not be retrieved.", 1601, new string[]{"FolderCreate"});
+        throw new IceNetServiceException("Request parameters for method [FolderCreate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[]{"FolderCreate"});
       }
       AuthenticateUserAndUpdateTicket();
       var service = ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();
@@ -443,7 +443,7 @@ public partial class StudioServiceController : RaltaDor.IceNet.Web.Rest.IceNetAp
     FolderCreateKeyResponse response = new FolderCreateKeyResponse();
     try{
       if(content == null) {
-        throw new IceNetServiceException("Request parameters for method [FolderCreateKey] could not be retrieved.", 1601, new string[]{"FolderCreateKey"});
+        throw new IceNetServiceException("Request parameters for method [FolderCreateKey] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[]{"FolderCreateKey"});
       }
       AuthenticateUserAndUpdateTicket();
       var service = ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();
@@ -484,7 +484,7 @@ public partial class StudioServiceController : RaltaDor.IceNet.Web.Rest.IceNetAp
     FolderDeleteKeyResponse response = new FolderDeleteKeyResponse();
     try{
       if(content == null) {
-        throw new IceNetServiceException("Request parameters for method [FolderDeleteKey] could not be retrieved.", 1601, new string[]{"FolderDeleteKey"});
+        throw new IceNetServiceException("Request parameters for method [FolderDeleteKey] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[]{"FolderDeleteKey"});
       }
       AuthenticateUserAndUpdateTicket();
       var service = ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();
@@ -522,7 +522,7 @@ public partial class StudioServiceController : RaltaDor.IceNet.Web.Rest.IceNetAp
     FolderDestroyResponse response = new FolderDestroyResponse();
     try{
       if(content == null) {
-        throw new IceNetServiceException("Request parameters for method [FolderDestroy] could not be retrieved.", 1601, new string[]{"FolderDestroy"});
+        throw new IceNetServiceException("Request parameters for method [FolderDestroy] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[]{"FolderDestroy"});
       }
       AuthenticateUserAndUpdateTicket();
       var service = ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();
@@ -568,7 +568,7 @@ public partial class StudioServiceController : RaltaDor.IceNet.Web.Rest.IceNetAp
     response.exportUuids2Ids = null;
     try{
       if(content == null) {
-        throw new IceNetServiceException("Request parameters for method [FolderExportDataXml] could not be retrieved.", 1601, new string[]{"FolderExportDataXml"});
+        throw new IceNetServiceException("Request parameters for method [FolderExportDataXml] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[]{"FolderExportDataXml"});
       }
       AuthenticateUserAndUpdateTicket();
       var service = ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();
@@ -617,7 +617,7 @@ public partial class StudioServiceController : RaltaDor.IceNet.Web.Rest.IceNetAp
     response.childFolderList = null;
     try{
       if(content == null) {
-        throw new IceNetServiceException("Request parameters for method [FolderGetDetails] could not be retrieved.", 1601, new string[]{"FolderGetDetails"});
+        throw new IceNetServiceException("Request parameters for method [FolderGetDetails] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[]{"FolderGetDetails"});
       }
       AuthenticateUserAndUpdateTicket();
       var service = ServiceFactory.CreateService<RaltaDor.IceNet.Domain.Development.Service.StudioService>();

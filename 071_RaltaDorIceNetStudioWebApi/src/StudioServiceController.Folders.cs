@@ -60,7 +60,7 @@ public partial class StudioServiceController : IceNetApiController
 				// A missing body is thrown here rather than returned early, so it goes through the
 				// same catch and becomes a failed ServiceResult with code 1601. The caller then
 				// always gets a response object instead of an unhandled exception.
-				throw new IceNetServiceException("Request parameters for method [FolderGetInfo] could not be retrieved.", 1601, "FolderGetInfo");
+				throw new IceNetServiceException("Request parameters for method [FolderGetInfo] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "FolderGetInfo");
 			}
 
 			// The ticket is checked before the core service is created, so an invalid session does
@@ -148,7 +148,7 @@ public partial class StudioServiceController : IceNetApiController
 			{
 				// The same 1601 code as the other endpoints is used for a body that could not be
 				// bound, so clients can treat it uniformly.
-				throw new IceNetServiceException("Request parameters for method [FolderGetInfoByKey] could not be retrieved.", 1601, "FolderGetInfoByKey");
+				throw new IceNetServiceException("Request parameters for method [FolderGetInfoByKey] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "FolderGetInfoByKey");
 			}
 
 			AuthenticateUserAndUpdateTicket();
@@ -225,7 +225,7 @@ public partial class StudioServiceController : IceNetApiController
 		{
 			if (content == null)
 			{
-				throw new IceNetServiceException("Request parameters for method [FolderGetKeyList] could not be retrieved.", 1601, "FolderGetKeyList");
+				throw new IceNetServiceException("Request parameters for method [FolderGetKeyList] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "FolderGetKeyList");
 			}
 
 			AuthenticateUserAndUpdateTicket();
@@ -305,7 +305,7 @@ public partial class StudioServiceController : IceNetApiController
 		{
 			if (content == null)
 			{
-				throw new IceNetServiceException("Request parameters for method [FolderGetListByKeyPattern] could not be retrieved.", 1601, "FolderGetListByKeyPattern");
+				throw new IceNetServiceException("Request parameters for method [FolderGetListByKeyPattern] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "FolderGetListByKeyPattern");
 			}
 
 			AuthenticateUserAndUpdateTicket();
@@ -385,7 +385,7 @@ public partial class StudioServiceController : IceNetApiController
 		{
 			if (content == null)
 			{
-				throw new IceNetServiceException("Request parameters for method [FolderGetObjects] could not be retrieved.", 1601, "FolderGetObjects");
+				throw new IceNetServiceException("Request parameters for method [FolderGetObjects] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "FolderGetObjects");
 			}
 
 			AuthenticateUserAndUpdateTicket();
@@ -464,7 +464,7 @@ public partial class StudioServiceController : IceNetApiController
 		{
 			if (content == null)
 			{
-				throw new IceNetServiceException("Request parameters for method [FolderGetSomeObjects] could not be retrieved.", 1601, "FolderGetSomeObjects");
+				throw new IceNetServiceException("Request parameters for method [FolderGetSomeObjects] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "FolderGetSomeObjects");
 			}
 
 			AuthenticateUserAndUpdateTicket();
@@ -568,7 +568,7 @@ public partial class StudioServiceController : IceNetApiController
 		{
 			if (content == null)
 			{
-				throw new IceNetServiceException("Request parameters for method [FolderImportDataXml] could not be retrieved.", 1601, "FolderImportDataXml");
+				throw new IceNetServiceException("Request parameters for method [FolderImportDataXml] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "FolderImportDataXml");
 			}
 
 			AuthenticateUserAndUpdateTicket();
@@ -655,7 +655,7 @@ public partial class StudioServiceController : IceNetApiController
 		{
 			if (content == null)
 			{
-				throw new IceNetServiceException("Request parameters for method [FolderImportDataXmlContentPartContinue] could not be retrieved.", 1601, "FolderImportDataXmlContentPartContinue");
+				throw new IceNetServiceException("Request parameters for method [FolderImportDataXmlContentPartContinue] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "FolderImportDataXmlContentPartContinue");
 			}
 
 			AuthenticateUserAndUpdateTicket();
@@ -738,7 +738,7 @@ public partial class StudioServiceController : IceNetApiController
 		{
 			if (content == null)
 			{
-				throw new IceNetServiceException("Request parameters for method [FolderImportDataXmlContentPartFinish] could not be retrieved.", 1601, "FolderImportDataXmlContentPartFinish");
+				throw new IceNetServiceException("Request parameters for method [FolderImportDataXmlContentPartFinish] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "FolderImportDataXmlContentPartFinish");
 			}
 
 			AuthenticateUserAndUpdateTicket();
@@ -823,7 +823,7 @@ public partial class StudioServiceController : IceNetApiController
 		{
 			if (content == null)
 			{
-				throw new IceNetServiceException("Request parameters for method [FolderImportDataXmlContentPartStart] could not be retrieved.", 1601, "FolderImportDataXmlContentPartStart");
+				throw new IceNetServiceException("Request parameters for method [FolderImportDataXmlContentPartStart] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "FolderImportDataXmlContentPartStart");
 			}
 
 			AuthenticateUserAndUpdateTicket();
@@ -900,7 +900,7 @@ public partial class StudioServiceController : IceNetApiController
 		{
 			if (content == null)
 			{
-				throw new IceNetServiceException("Request parameters for method [FolderMoveTo] could not be retrieved.", 1601, "FolderMoveTo");
+				throw new IceNetServiceException("Request parameters for method [FolderMoveTo] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "FolderMoveTo");
 			}
 
 			AuthenticateUserAndUpdateTicket();
@@ -971,7 +971,7 @@ public partial class StudioServiceController : IceNetApiController
 		{
 			if (content == null)
 			{
-				throw new IceNetServiceException("Request parameters for method [FolderUpdate] could not be retrieved.", 1601, "FolderUpdate");
+				throw new IceNetServiceException("Request parameters for method [FolderUpdate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "FolderUpdate");
 			}
 
 			AuthenticateUserAndUpdateTicket();
@@ -1040,7 +1040,7 @@ public partial class StudioServiceController : IceNetApiController
 		{
 			if (content == null)
 			{
-				throw new IceNetServiceException("Request parameters for method [GuiServiceGetRelationships] could not be retrieved.", 1601, "GuiServiceGetRelationships");
+				throw new IceNetServiceException("Request parameters for method [GuiServiceGetRelationships] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "GuiServiceGetRelationships");
 			}
 
 			AuthenticateUserAndUpdateTicket();

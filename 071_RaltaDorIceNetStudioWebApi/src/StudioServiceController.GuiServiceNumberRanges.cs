@@ -48,7 +48,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 // catch, so the client still gets a response object whose serviceResult carries
                 // the failure with code 1601, and the response log below still runs.
                 if (content == null)
-                    throw new IceNetServiceException("Request parameters for method [GuiServiceSyncData] could not be retrieved.", 1601, "GuiServiceSyncData");
+                    throw new IceNetServiceException("Request parameters for method [GuiServiceSyncData] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "GuiServiceSyncData");
 
                 // Authentication runs before the service is created, so a rejected caller fails
                 // before any sync work starts and gets the same failed-result shape as any other
@@ -134,7 +134,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 // A missing body becomes a failed result with code 1601 instead of an unhandled
                 // error.
                 if (content == null)
-                    throw new IceNetServiceException("Request parameters for method [GuiServiceSyncModel] could not be retrieved.", 1601, "GuiServiceSyncModel");
+                    throw new IceNetServiceException("Request parameters for method [GuiServiceSyncModel] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "GuiServiceSyncModel");
 
                 AuthenticateUserAndUpdateTicket();
 
@@ -214,7 +214,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             try
             {
                 if (content == null)
-                    throw new IceNetServiceException("Request parameters for method [GuiServiceSyncObjectsAndRelationships] could not be retrieved.", 1601, "GuiServiceSyncObjectsAndRelationships");
+                    throw new IceNetServiceException("Request parameters for method [GuiServiceSyncObjectsAndRelationships] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "GuiServiceSyncObjectsAndRelationships");
 
                 AuthenticateUserAndUpdateTicket();
 
@@ -278,7 +278,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             try
             {
                 if (content == null)
-                    throw new IceNetServiceException("Request parameters for method [NumberRangeCreate] could not be retrieved.", 1601, "NumberRangeCreate");
+                    throw new IceNetServiceException("Request parameters for method [NumberRangeCreate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "NumberRangeCreate");
 
                 AuthenticateUserAndUpdateTicket();
 
@@ -345,7 +345,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             try
             {
                 if (content == null)
-                    throw new IceNetServiceException("Request parameters for method [NumberRangeDelete] could not be retrieved.", 1601, "NumberRangeDelete");
+                    throw new IceNetServiceException("Request parameters for method [NumberRangeDelete] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "NumberRangeDelete");
 
                 AuthenticateUserAndUpdateTicket();
 
@@ -401,7 +401,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             try
             {
                 if (content == null)
-                    throw new IceNetServiceException("Request parameters for method [NumberRangeGetInfo] could not be retrieved.", 1601, "NumberRangeGetInfo");
+                    throw new IceNetServiceException("Request parameters for method [NumberRangeGetInfo] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "NumberRangeGetInfo");
 
                 AuthenticateUserAndUpdateTicket();
 
@@ -461,7 +461,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             try
             {
                 if (content == null)
-                    throw new IceNetServiceException("Request parameters for method [NumberRangeGetList] could not be retrieved.", 1601, "NumberRangeGetList");
+                    throw new IceNetServiceException("Request parameters for method [NumberRangeGetList] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "NumberRangeGetList");
 
                 AuthenticateUserAndUpdateTicket();
 
@@ -518,7 +518,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             try
             {
                 if (content == null)
-                    throw new IceNetServiceException("Request parameters for method [NumberRangeGetNextValueBlock] could not be retrieved.", 1601, "NumberRangeGetNextValueBlock");
+                    throw new IceNetServiceException("Request parameters for method [NumberRangeGetNextValueBlock] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "NumberRangeGetNextValueBlock");
 
                 AuthenticateUserAndUpdateTicket();
 
@@ -579,7 +579,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             try
             {
                 if (content == null)
-                    throw new IceNetServiceException("Request parameters for method [NumberRangeGetNextValuePreviews] could not be retrieved.", 1601, "NumberRangeGetNextValuePreviews");
+                    throw new IceNetServiceException("Request parameters for method [NumberRangeGetNextValuePreviews] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "NumberRangeGetNextValuePreviews");
 
                 AuthenticateUserAndUpdateTicket();
 
@@ -634,7 +634,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             try
             {
                 if (content == null)
-                    throw new IceNetServiceException("Request parameters for method [NumberRangeReset] could not be retrieved.", 1601, "NumberRangeReset");
+                    throw new IceNetServiceException("Request parameters for method [NumberRangeReset] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "NumberRangeReset");
 
                 AuthenticateUserAndUpdateTicket();
 
@@ -685,7 +685,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             try
             {
                 if (content == null)
-                    throw new IceNetServiceException("Request parameters for method [NumberRangeUpdate] could not be retrieved.", 1601, "NumberRangeUpdate");
+                    throw new IceNetServiceException("Request parameters for method [NumberRangeUpdate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "NumberRangeUpdate");
 
                 AuthenticateUserAndUpdateTicket();
 
@@ -741,7 +741,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             try
             {
                 if (content == null)
-                    throw new IceNetServiceException("Request parameters for method [ObjAttrDefGetIndexed] could not be retrieved.", 1601, "ObjAttrDefGetIndexed");
+                    throw new IceNetServiceException("Request parameters for method [ObjAttrDefGetIndexed] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "ObjAttrDefGetIndexed");
 
                 AuthenticateUserAndUpdateTicket();
 

@@ -65,7 +65,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				//Check the input-parameters for the wrapper-method.
 				if(content == null) throw new IceNetServiceException(
 					"Request parameters for method [ObjTypeGetConnectableObjTypes] could not be retrieved.",
-					1601, "ObjTypeGetConnectableObjTypes");
+					IceNetExceptionCode.CommonParameterValueIsNull, "ObjTypeGetConnectableObjTypes");
 				//Retrieve the user from the cloud-service using the client-token from the request-header.
 				AuthenticateUserAndUpdateTicket();
 				//Create the service to be used for further processing.
@@ -161,7 +161,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				//Check the input-parameters for the wrapper-method.
 				if(content == null) throw new IceNetServiceException(
 					"Request parameters for method [ObjTypeGetDetails] could not be retrieved.",
-					1601, "ObjTypeGetDetails");
+					IceNetExceptionCode.CommonParameterValueIsNull, "ObjTypeGetDetails");
 				//Retrieve the user from the cloud-service using the client-token from the request-header.
 				AuthenticateUserAndUpdateTicket();
 				//Create the service to be used for further processing.
@@ -261,7 +261,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				//Check the input-parameters for the wrapper-method.
 				if(content == null) throw new IceNetServiceException(
 					"Request parameters for method [ObjTypeGetExtended] could not be retrieved.",
-					1601, "ObjTypeGetExtended");
+					IceNetExceptionCode.CommonParameterValueIsNull, "ObjTypeGetExtended");
 				//Retrieve the user from the cloud-service using the client-token from the request-header.
 				AuthenticateUserAndUpdateTicket();
 				//Create the service to be used for further processing.
@@ -337,7 +337,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				//Check the input-parameters for the wrapper-method.
 				if(content == null) throw new IceNetServiceException(
 					"Request parameters for method [ObjTypeGetInfo] could not be retrieved.",
-					1601, "ObjTypeGetInfo");
+					IceNetExceptionCode.CommonParameterValueIsNull, "ObjTypeGetInfo");
 				//Retrieve the user from the cloud-service using the client-token from the request-header.
 				AuthenticateUserAndUpdateTicket();
 				//Create the service to be used for further processing.
@@ -414,7 +414,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				//Check the input-parameters for the wrapper-method.
 				if(content == null) throw new IceNetServiceException(
 					"Request parameters for method [ObjTypeGetInfoByName] could not be retrieved.",
-					1601, "ObjTypeGetInfoByName");
+					IceNetExceptionCode.CommonParameterValueIsNull, "ObjTypeGetInfoByName");
 				//Retrieve the user from the cloud-service using the client-token from the request-header.
 				AuthenticateUserAndUpdateTicket();
 				//Create the service to be used for further processing.
@@ -493,7 +493,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				//Check the input-parameters for the wrapper-method.
 				if(content == null) throw new IceNetServiceException(
 					"Request parameters for method [ObjTypeGetRoles] could not be retrieved.",
-					1601, "ObjTypeGetRoles");
+					IceNetExceptionCode.CommonParameterValueIsNull, "ObjTypeGetRoles");
 				//Retrieve the user from the cloud-service using the client-token from the request-header.
 				AuthenticateUserAndUpdateTicket();
 				//Create the service to be used for further processing.
@@ -574,7 +574,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				//Check the input-parameters for the wrapper-method.
 				if(content == null) throw new IceNetServiceException(
 					"Request parameters for method [ObjTypeMoveAttrDef] could not be retrieved.",
-					1601, "ObjTypeMoveAttrDef");
+					IceNetExceptionCode.CommonParameterValueIsNull, "ObjTypeMoveAttrDef");
 				//Retrieve the user from the cloud-service using the client-token from the request-header.
 				AuthenticateUserAndUpdateTicket();
 				//Create the service to be used for further processing.
@@ -648,7 +648,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				//Check the input-parameters for the wrapper-method.
 				if(content == null) throw new IceNetServiceException(
 					"Request parameters for method [ObjTypeMoveTo] could not be retrieved.",
-					1601, "ObjTypeMoveTo");
+					IceNetExceptionCode.CommonParameterValueIsNull, "ObjTypeMoveTo");
 				//Retrieve the user from the cloud-service using the client-token from the request-header.
 				AuthenticateUserAndUpdateTicket();
 				//Create the service to be used for further processing.
@@ -719,7 +719,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				//Check the input-parameters for the wrapper-method.
 				if(content == null) throw new IceNetServiceException(
 					"Request parameters for method [ObjTypeRemoveAttrDef] could not be retrieved.",
-					1601, "ObjTypeRemoveAttrDef");
+					IceNetExceptionCode.CommonParameterValueIsNull, "ObjTypeRemoveAttrDef");
 				//Retrieve the user from the cloud-service using the client-token from the request-header.
 				AuthenticateUserAndUpdateTicket();
 				//Create the service to be used for further processing.
@@ -792,7 +792,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				//Check the input-parameters for the wrapper-method.
 				if(content == null) throw new IceNetServiceException(
 					"Request parameters for method [ObjTypeRemoveSupertype] could not be retrieved.",
-					1601, "ObjTypeRemoveSupertype");
+					IceNetExceptionCode.CommonParameterValueIsNull, "ObjTypeRemoveSupertype");
 				//Retrieve the user from the cloud-service using the client-token from the request-header.
 				AuthenticateUserAndUpdateTicket();
 				//Create the service to be used for further processing.
@@ -865,7 +865,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				//Check the input-parameters for the wrapper-method.
 				if(content == null) throw new IceNetServiceException(
 					"Request parameters for method [ObjTypeSetAttrDefIndices] could not be retrieved.",
-					1601, "ObjTypeSetAttrDefIndices");
+					IceNetExceptionCode.CommonParameterValueIsNull, "ObjTypeSetAttrDefIndices");
 				//Retrieve the user from the cloud-service using the client-token from the request-header.
 				AuthenticateUserAndUpdateTicket();
 				//Create the service to be used for further processing.
@@ -936,7 +936,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				//Check the input-parameters for the wrapper-method.
 				if(content == null) throw new IceNetServiceException(
 					"Request parameters for method [ObjTypeSetExtended] could not be retrieved.",
-					1601, "ObjTypeSetExtended");
+					IceNetExceptionCode.CommonParameterValueIsNull, "ObjTypeSetExtended");
 				//Retrieve the user from the cloud-service using the client-token from the request-header.
 				AuthenticateUserAndUpdateTicket();
 				//Create the service to be used for further processing.
@@ -1007,7 +1007,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				//Check the input-parameters for the wrapper-method.
 				if(content == null) throw new IceNetServiceException(
 					"Request parameters for method [ObjTypeUpdate] could not be retrieved.",
-					1601, "ObjTypeUpdate");
+					IceNetExceptionCode.CommonParameterValueIsNull, "ObjTypeUpdate");
 				//Retrieve the user from the cloud-service using the client-token from the request-header.
 				AuthenticateUserAndUpdateTicket();
 				//Create the service to be used for further processing.

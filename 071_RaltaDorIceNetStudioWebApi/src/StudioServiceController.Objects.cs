@@ -39,7 +39,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
           // Code 1601 and the method name passed as an argument are the only failure details a
           // caller gets when the body is missing; the other endpoints here use the same code for
           // the same case.
-          throw new IceNetServiceException("Request parameters for method [ObjAttrDefSetIndexed] could not be retrieved.", 1601, new string[] { "ObjAttrDefSetIndexed" });
+          throw new IceNetServiceException("Request parameters for method [ObjAttrDefSetIndexed] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjAttrDefSetIndexed" });
         }
         
         // Authenticate user before performing any actions
@@ -96,7 +96,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
       try {
         
         if (content == null) {
-          throw new IceNetServiceException("Request parameters for method [ObjectChangeObjType] could not be retrieved.", 1601, new string[] { "ObjectChangeObjType" });
+          throw new IceNetServiceException("Request parameters for method [ObjectChangeObjType] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectChangeObjType" });
         }
         
         // Authenticate user before performing any actions
@@ -146,7 +146,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
       try {
         
         if (content == null) {
-          throw new IceNetServiceException("Request parameters for method [ObjectCreate] could not be retrieved.", 1601, new string[] { "ObjectCreate" });
+          throw new IceNetServiceException("Request parameters for method [ObjectCreate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectCreate" });
         }
         
         // Authenticate user before performing any actions
@@ -203,7 +203,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
       try {
         
         if (content == null) {
-          throw new IceNetServiceException("Request parameters for method [ObjectCreateKey] could not be retrieved.", 1601, new string[] { "ObjectCreateKey" });
+          throw new IceNetServiceException("Request parameters for method [ObjectCreateKey] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectCreateKey" });
         }
         
         // Authenticate user before performing any actions
@@ -251,7 +251,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
       try {
         
         if (content == null) {
-          throw new IceNetServiceException("Request parameters for method [ObjectDeleteKey] could not be retrieved.", 1601, new string[] { "ObjectDeleteKey" });
+          throw new IceNetServiceException("Request parameters for method [ObjectDeleteKey] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectDeleteKey" });
         }
         
         // Authenticate user before performing any actions
@@ -299,7 +299,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
       try {
         
         if (content == null) {
-          throw new IceNetServiceException("Request parameters for method [ObjectDestroy] could not be retrieved.", 1601, new string[] { "ObjectDestroy" });
+          throw new IceNetServiceException("Request parameters for method [ObjectDestroy] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectDestroy" });
         }
         
         // Authenticate user before performing any actions
@@ -349,7 +349,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
       try {
         
         if (content == null) {
-          throw new IceNetServiceException("Request parameters for method [ObjectExportDataXml] could not be retrieved.", 1601, new string[] { "ObjectExportDataXml" });
+          throw new IceNetServiceException("Request parameters for method [ObjectExportDataXml] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectExportDataXml" });
         }
         
         // Authenticate user before performing any actions
@@ -403,7 +403,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
       try {
         
         if (content == null) {
-          throw new IceNetServiceException("Request parameters for method [ObjectGetDetails] could not be retrieved.", 1601, new string[] { "ObjectGetDetails" });
+          throw new IceNetServiceException("Request parameters for method [ObjectGetDetails] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectGetDetails" });
         }
         
         // Authenticate user before performing any actions
@@ -455,7 +455,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
       try {
         
         if (content == null) {
-          throw new IceNetServiceException("Request parameters for method [ObjectGetInfo] could not be retrieved.", 1601, new string[] { "ObjectGetInfo" });
+          throw new IceNetServiceException("Request parameters for method [ObjectGetInfo] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectGetInfo" });
         }
         
         // Authenticate user before performing any actions
@@ -506,7 +506,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
       try {
         
         if (content == null) {
-          throw new IceNetServiceException("Request parameters for method [ObjectGetInfoByKey] could not be retrieved.", 1601, new string[] { "ObjectGetInfoByKey" });
+          throw new IceNetServiceException("Request parameters for method [ObjectGetInfoByKey] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectGetInfoByKey" });
         }
         
         // Authenticate user before performing any actions
@@ -558,7 +558,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
       try {
         
         if (content == null) {
-          throw new IceNetServiceException("Request parameters for method [ObjectGetKeyList] could not be retrieved.", 1601, new string[] { "ObjectGetKeyList" });
+          throw new IceNetServiceException("Request parameters for method [ObjectGetKeyList] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectGetKeyList" });
         }
         
         // Authenticate user before performing any actions
@@ -614,7 +614,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
       try {
         
         if (content == null) {
-          throw new IceNetServiceException("Request parameters for method [ObjectGetLock] could not be retrieved.", 1601, new string[] { "ObjectGetLock" });
+          throw new IceNetServiceException("Request parameters for method [ObjectGetLock] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectGetLock" });
         }
         
         // Authenticate user before performing any actions
@@ -672,7 +672,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
       try {
         
         if (content == null) {
-          throw new IceNetServiceException("Request parameters for method [ObjectGetPolicies] could not be retrieved.", 1601, new string[] { "ObjectGetPolicies" });
+          throw new IceNetServiceException("Request parameters for method [ObjectGetPolicies] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectGetPolicies" });
         }
         
         // Authenticate user before performing any actions
@@ -723,7 +723,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
       try {
         
         if (content == null) {
-          throw new IceNetServiceException("Request parameters for method [ObjectGetRelationships] could not be retrieved.", 1601, new string[] { "ObjectGetRelationships" });
+          throw new IceNetServiceException("Request parameters for method [ObjectGetRelationships] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectGetRelationships" });
         }
         
         // Authenticate user before performing any actions

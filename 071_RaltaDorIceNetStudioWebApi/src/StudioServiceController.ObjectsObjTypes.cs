@@ -52,7 +52,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
             try {
 
                 // check content
-                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectGetTableAttrValues] could not be retrieved.", 1601, new string[] { "ObjectGetTableAttrValues" });
+                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectGetTableAttrValues] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectGetTableAttrValues" });
 
                 // authorize user
                 this.AuthenticateUserAndUpdateTicket();
@@ -123,7 +123,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
             try {
 
                 // check content
-                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectLock] could not be retrieved.", 1601, new string[] { "ObjectLock" });
+                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectLock] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectLock" });
 
                 // authorize user
                 this.AuthenticateUserAndUpdateTicket();
@@ -185,7 +185,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
             try {
 
                 // check content
-                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectMoveTo] could not be retrieved.", 1601, new string[] { "ObjectMoveTo" });
+                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectMoveTo] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectMoveTo" });
 
                 // authorize user
                 this.AuthenticateUserAndUpdateTicket();
@@ -251,7 +251,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
             try {
 
                 // check content
-                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectOrderRelationships] could not be retrieved.", 1601, new string[] { "ObjectOrderRelationships" });
+                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectOrderRelationships] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectOrderRelationships" });
 
                 // authorize user
                 this.AuthenticateUserAndUpdateTicket();
@@ -319,7 +319,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
             try {
 
                 // check content
-                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectSetAttrValues] could not be retrieved.", 1601, new string[] { "ObjectSetAttrValues" });
+                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectSetAttrValues] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectSetAttrValues" });
 
                 // authorize user
                 this.AuthenticateUserAndUpdateTicket();
@@ -381,7 +381,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
             try {
 
                 // check content
-                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectSetTableAttrValues] could not be retrieved.", 1601, new string[] { "ObjectSetTableAttrValues" });
+                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectSetTableAttrValues] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectSetTableAttrValues" });
 
                 // authorize user
                 this.AuthenticateUserAndUpdateTicket();
@@ -442,7 +442,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
             try {
 
                 // check content
-                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectUnLock] could not be retrieved.", 1601, new string[] { "ObjectUnLock" });
+                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectUnLock] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectUnLock" });
 
                 // authorize user
                 this.AuthenticateUserAndUpdateTicket();
@@ -501,7 +501,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
             try {
 
                 // check content
-                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectUpdate] could not be retrieved.", 1601, new string[] { "ObjectUpdate" });
+                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjectUpdate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjectUpdate" });
 
                 // authorize user
                 this.AuthenticateUserAndUpdateTicket();
@@ -561,7 +561,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
             try {
 
                 // check content
-                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjTypeAddSupertype] could not be retrieved.", 1601, new string[] { "ObjTypeAddSupertype" });
+                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjTypeAddSupertype] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjTypeAddSupertype" });
 
                 // authorize user
                 this.AuthenticateUserAndUpdateTicket();
@@ -629,7 +629,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
             try {
 
                 // check content
-                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjTypeCreate] could not be retrieved.", 1601, new string[] { "ObjTypeCreate" });
+                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjTypeCreate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjTypeCreate" });
 
                 // authorize user
                 this.AuthenticateUserAndUpdateTicket();
@@ -707,7 +707,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
             try {
 
                 // check content
-                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjTypeCreateAnnotation] could not be retrieved.", 1601, new string[] { "ObjTypeCreateAnnotation" });
+                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjTypeCreateAnnotation] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjTypeCreateAnnotation" });
 
                 // authorize user
                 this.AuthenticateUserAndUpdateTicket();
@@ -786,7 +786,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
             try {
 
                 // check content
-                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjTypeCreateAttrDef] could not be retrieved.", 1601, new string[] { "ObjTypeCreateAttrDef" });
+                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjTypeCreateAttrDef] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjTypeCreateAttrDef" });
 
                 // authorize user
                 this.AuthenticateUserAndUpdateTicket();
@@ -857,7 +857,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api {
             try {
 
                 // check content
-                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjTypeDestroy] could not be retrieved.", 1601, new string[] { "ObjTypeDestroy" });
+                if (content == null) throw new IceNetServiceException("Request parameters for method [ObjTypeDestroy] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjTypeDestroy" });
 
                 // authorize user
                 this.AuthenticateUserAndUpdateTicket();

@@ -42,7 +42,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				if (content == null)
                 {
                     throw new IceNetServiceException($"Request parameters for method [ObjTypeUpdateAttrDef] could not be retrieved.", 
-						1601, new string[] { "ObjTypeUpdateAttrDef" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "ObjTypeUpdateAttrDef" });
                 }
 					
                 // Authentication runs before the service is created. An unauthenticated caller
@@ -113,7 +113,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				if (content == null)
                 {
                     throw new IceNetServiceException($"Request parameters for method [PackageAddDependency] could not be retrieved.", 
-						1601, new string[] { "PackageAddDependency" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageAddDependency" });
                 }
 					
                 AuthenticateUserAndUpdateTicket();
@@ -171,7 +171,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				if (content == null)
                 {
                     throw new IceNetServiceException($"Request parameters for method [PackageCreate] could not be retrieved.", 
-						1601, new string[] { "PackageCreate" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageCreate" });
                 }
 					
                 // Authentication comes before the parameter checks, so an unauthenticated caller
@@ -248,7 +248,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				if (content == null)
                 {
                     throw new IceNetServiceException($"Request parameters for method [PackageDestroy] could not be retrieved.", 
-						1601, new string[] { "PackageDestroy" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageDestroy" });
                 }
 					
                 AuthenticateUserAndUpdateTicket();
@@ -305,7 +305,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				if (content == null)
                 {
                     throw new IceNetServiceException($"Request parameters for method [PackageExportXml] could not be retrieved.", 
-						1601, new string[] { "PackageExportXml" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageExportXml" });
                 }
 					
                 AuthenticateUserAndUpdateTicket();
@@ -367,7 +367,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				if (content == null)
                 {
                     throw new IceNetServiceException($"Request parameters for method [PackageGetAnnotationObjects] could not be retrieved.", 
-						1601, new string[] { "PackageGetAnnotationObjects" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageGetAnnotationObjects" });
                 }
 					
                 AuthenticateUserAndUpdateTicket();
@@ -429,7 +429,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				if (content == null)
                 {
                     throw new IceNetServiceException($"Request parameters for method [PackageGetAttrTypes] could not be retrieved.", 
-						1601, new string[] { "PackageGetAttrTypes" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageGetAttrTypes" });
                 }
 					
                 AuthenticateUserAndUpdateTicket();
@@ -488,7 +488,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				if (content == null)
                 {
                     throw new IceNetServiceException($"Request parameters for method [PackageGetDependencies] could not be retrieved.", 
-						1601, new string[] { "PackageGetDependencies" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageGetDependencies" });
                 }
 					
                 AuthenticateUserAndUpdateTicket();
@@ -547,7 +547,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				if (content == null)
                 {
                     throw new IceNetServiceException($"Request parameters for method [PackageGetDependentPackages] could not be retrieved.", 
-						1601, new string[] { "PackageGetDependentPackages" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageGetDependentPackages" });
                 }
 					
                 AuthenticateUserAndUpdateTicket();
@@ -606,7 +606,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				if (content == null)
                 {
                     throw new IceNetServiceException($"Request parameters for method [PackageGetInfo] could not be retrieved.", 
-						1601, new string[] { "PackageGetInfo" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageGetInfo" });
                 }
 					
                 AuthenticateUserAndUpdateTicket();
@@ -666,7 +666,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				if (content == null)
                 {
                     throw new IceNetServiceException($"Request parameters for method [PackageGetInfoByName] could not be retrieved.", 
-						1601, new string[] { "PackageGetInfoByName" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageGetInfoByName" });
                 }
 					
                 AuthenticateUserAndUpdateTicket();
@@ -727,7 +727,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				if (content == null)
                 {
                     throw new IceNetServiceException($"Request parameters for method [PackageGetList] could not be retrieved.", 
-						1601, new string[] { "PackageGetList" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageGetList" });
                 }
 					
                 AuthenticateUserAndUpdateTicket();
@@ -786,7 +786,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				if (content == null)
                 {
                     throw new IceNetServiceException($"Request parameters for method [PackageGetObjTypes] could not be retrieved.", 
-						1601, new string[] { "PackageGetObjTypes" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageGetObjTypes" });
                 }
 					
                 AuthenticateUserAndUpdateTicket();

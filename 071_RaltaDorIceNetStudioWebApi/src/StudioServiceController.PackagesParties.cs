@@ -45,7 +45,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 					// name as the only message argument.
 					throw new IceNetServiceException(
 						"Request parameters for method [PackageGetRelTypes] could not be retrieved.",
-						1601, new string[] { "PackageGetRelTypes" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageGetRelTypes" });
 				}
 				else
 				{
@@ -119,7 +119,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				{
 					throw new IceNetServiceException(
 						"Request parameters for method [PackageImportXml] could not be retrieved.",
-						1601, new string[] { "PackageImportXml" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageImportXml" });
 				}
 				else
 				{
@@ -175,7 +175,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				{
 					throw new IceNetServiceException(
 						"Request parameters for method [PackageIsDependentOnPackage] could not be retrieved.",
-						1601, new string[] { "PackageIsDependentOnPackage" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageIsDependentOnPackage" });
 				}
 				else
 				{
@@ -233,7 +233,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				{
 					throw new IceNetServiceException(
 						"Request parameters for method [PackagePreviewUpdateStep] could not be retrieved.",
-						1601, new string[] { "PackagePreviewUpdateStep" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackagePreviewUpdateStep" });
 				}
 				else
 				{
@@ -292,7 +292,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				{
 					throw new IceNetServiceException(
 						"Request parameters for method [PackagePreviewUpdateStepEx] could not be retrieved.",
-						1601, new string[] { "PackagePreviewUpdateStepEx" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackagePreviewUpdateStepEx" });
 				}
 				else
 				{
@@ -350,7 +350,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				{
 					throw new IceNetServiceException(
 						"Request parameters for method [PackagePreviewXml] could not be retrieved.",
-						1601, new string[] { "PackagePreviewXml" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackagePreviewXml" });
 				}
 				else
 				{
@@ -408,7 +408,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				{
 					throw new IceNetServiceException(
 						"Request parameters for method [PackagePreviewXmlEx] could not be retrieved.",
-						1601, new string[] { "PackagePreviewXmlEx" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackagePreviewXmlEx" });
 				}
 				else
 				{
@@ -463,7 +463,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				{
 					throw new IceNetServiceException(
 						"Request parameters for method [PackageRemoveDependency] could not be retrieved.",
-						1601, new string[] { "PackageRemoveDependency" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageRemoveDependency" });
 				}
 				else
 				{
@@ -514,7 +514,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				{
 					throw new IceNetServiceException(
 						"Request parameters for method [PackageUpdate] could not be retrieved.",
-						1601, new string[] { "PackageUpdate" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PackageUpdate" });
 				}
 				else
 				{
@@ -570,7 +570,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				{
 					throw new IceNetServiceException(
 						"Request parameters for method [PartyChangePwd] could not be retrieved.",
-						1601, new string[] { "PartyChangePwd" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PartyChangePwd" });
 				}
 				else
 				{
@@ -633,7 +633,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				{
 					throw new IceNetServiceException(
 						"Request parameters for method [PartyCreate] could not be retrieved.",
-						1601, new string[] { "PartyCreate" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PartyCreate" });
 				}
 				else
 				{
@@ -693,7 +693,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				{
 					throw new IceNetServiceException(
 						"Request parameters for method [PartyDelete] could not be retrieved.",
-						1601, new string[] { "PartyDelete" });
+						IceNetExceptionCode.CommonParameterValueIsNull, new string[] { "PartyDelete" });
 				}
 				else
 				{

@@ -53,7 +53,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [PolicyCreate] could not be retrieved.", 1601, new[]{ "PolicyCreate" });
+					throw new IceNetServiceException("Request parameters for method [PolicyCreate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "PolicyCreate" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service
@@ -115,7 +115,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [PolicyDestroy] could not be retrieved.", 1601, new[]{ "PolicyDestroy" });
+					throw new IceNetServiceException("Request parameters for method [PolicyDestroy] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "PolicyDestroy" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service
@@ -166,7 +166,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [PolicyGetById] could not be retrieved.", 1601, new[]{ "PolicyGetById" });
+					throw new IceNetServiceException("Request parameters for method [PolicyGetById] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "PolicyGetById" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service
@@ -224,7 +224,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [PolicyGetList] could not be retrieved.", 1601, new[]{ "PolicyGetList" });
+					throw new IceNetServiceException("Request parameters for method [PolicyGetList] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "PolicyGetList" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service
@@ -277,7 +277,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [PolicyGetObjects] could not be retrieved.", 1601, new[]{ "PolicyGetObjects" });
+					throw new IceNetServiceException("Request parameters for method [PolicyGetObjects] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "PolicyGetObjects" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service
@@ -338,7 +338,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [PolicyRemoveObject] could not be retrieved.", 1601, new[]{ "PolicyRemoveObject" });
+					throw new IceNetServiceException("Request parameters for method [PolicyRemoveObject] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "PolicyRemoveObject" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service
@@ -388,7 +388,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [PolicyUpdate] could not be retrieved.", 1601, new[]{ "PolicyUpdate" });
+					throw new IceNetServiceException("Request parameters for method [PolicyUpdate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "PolicyUpdate" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service
@@ -441,7 +441,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [Pong] could not be retrieved.", 1601, new[]{ "Pong" });
+					throw new IceNetServiceException("Request parameters for method [Pong] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "Pong" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service
@@ -493,7 +493,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [ProfileCreate] could not be retrieved.", 1601, new[]{ "ProfileCreate" });
+					throw new IceNetServiceException("Request parameters for method [ProfileCreate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "ProfileCreate" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service
@@ -544,7 +544,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [ProfileDestroy] could not be retrieved.", 1601, new[]{ "ProfileDestroy" });
+					throw new IceNetServiceException("Request parameters for method [ProfileDestroy] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "ProfileDestroy" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service
@@ -593,7 +593,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [ProfileGetList] could not be retrieved.", 1601, new[]{ "ProfileGetList" });
+					throw new IceNetServiceException("Request parameters for method [ProfileGetList] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "ProfileGetList" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service
@@ -642,7 +642,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [ProfileUpdate] could not be retrieved.", 1601, new[]{ "ProfileUpdate" });
+					throw new IceNetServiceException("Request parameters for method [ProfileUpdate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "ProfileUpdate" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service
@@ -693,7 +693,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [QualificationCreate] could not be retrieved.", 1601, new[]{ "QualificationCreate" });
+					throw new IceNetServiceException("Request parameters for method [QualificationCreate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "QualificationCreate" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service
@@ -746,7 +746,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [QualificationDestroy] could not be retrieved.", 1601, new[]{ "QualificationDestroy" });
+					throw new IceNetServiceException("Request parameters for method [QualificationDestroy] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "QualificationDestroy" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service
@@ -796,7 +796,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			{
 				// check request
 				if (content == null)
-					throw new IceNetServiceException("Request parameters for method [QualificationGetAssignments] could not be retrieved.", 1601, new[]{ "QualificationGetAssignments" });
+					throw new IceNetServiceException("Request parameters for method [QualificationGetAssignments] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, new[]{ "QualificationGetAssignments" });
 				// authenticate user
 				AuthenticateUserAndUpdateTicket();
 				// call core service

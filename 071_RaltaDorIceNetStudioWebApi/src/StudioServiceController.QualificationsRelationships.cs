@@ -39,7 +39,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 // A missing body does not become an HTTP error. It throws here, inside the try, so
                 // the catch turns it into a failed ServiceResult with code 1601, and the caller
                 // still gets a normal response object.
-                if (content == null) throw new IceNetServiceException("Request parameters for method [QualificationGetList] could not be retrieved.", 1601, "QualificationGetList");
+                if (content == null) throw new IceNetServiceException("Request parameters for method [QualificationGetList] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "QualificationGetList");
                 // Authentication runs only after the body check, so a request with no body fails
                 // without touching the ticket. It runs before the service is created, so no
                 // service work starts for a caller who has not been authenticated.
@@ -103,7 +103,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             WS2_NS.StudioServiceController.QualificationRemoveAssignmentResponse response = new WS2_NS.StudioServiceController.QualificationRemoveAssignmentResponse();
             try
             {
-                if (content == null) throw new IceNetServiceException("Request parameters for method [QualificationRemoveAssignment] could not be retrieved.", 1601, "QualificationRemoveAssignment");
+                if (content == null) throw new IceNetServiceException("Request parameters for method [QualificationRemoveAssignment] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "QualificationRemoveAssignment");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -154,7 +154,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             WS2_NS.StudioServiceController.QualificationSetAssignmentResponse response = new WS2_NS.StudioServiceController.QualificationSetAssignmentResponse();
             try
             {
-                if (content == null) throw new IceNetServiceException("Request parameters for method [QualificationSetAssignment] could not be retrieved.", 1601, "QualificationSetAssignment");
+                if (content == null) throw new IceNetServiceException("Request parameters for method [QualificationSetAssignment] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "QualificationSetAssignment");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -201,7 +201,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             WS2_NS.StudioServiceController.QualificationUpdateResponse response = new WS2_NS.StudioServiceController.QualificationUpdateResponse();
             try
             {
-                if (content == null) throw new IceNetServiceException("Request parameters for method [QualificationUpdate] could not be retrieved.", 1601, "QualificationUpdate");
+                if (content == null) throw new IceNetServiceException("Request parameters for method [QualificationUpdate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "QualificationUpdate");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -248,7 +248,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             response.relationshipInfo = null;
             try
             {
-                if (content == null) throw new IceNetServiceException("Request parameters for method [RelationshipCreate] could not be retrieved.", 1601, "RelationshipCreate");
+                if (content == null) throw new IceNetServiceException("Request parameters for method [RelationshipCreate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RelationshipCreate");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -297,7 +297,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             WS2_NS.StudioServiceController.RelationshipDestroyResponse response = new WS2_NS.StudioServiceController.RelationshipDestroyResponse();
             try
             {
-                if (content == null) throw new IceNetServiceException("Request parameters for method [RelationshipDestroy] could not be retrieved.", 1601, "RelationshipDestroy");
+                if (content == null) throw new IceNetServiceException("Request parameters for method [RelationshipDestroy] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RelationshipDestroy");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -342,7 +342,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             response.attrValueList = null;
             try
             {
-                if (content == null) throw new IceNetServiceException("Request parameters for method [RelationshipGetAttrValues] could not be retrieved.", 1601, "RelationshipGetAttrValues");
+                if (content == null) throw new IceNetServiceException("Request parameters for method [RelationshipGetAttrValues] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RelationshipGetAttrValues");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -388,7 +388,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             response.relationshipInfo = null;
             try
             {
-                if (content == null) throw new IceNetServiceException("Request parameters for method [RelationshipGetInfo] could not be retrieved.", 1601, "RelationshipGetInfo");
+                if (content == null) throw new IceNetServiceException("Request parameters for method [RelationshipGetInfo] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RelationshipGetInfo");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -434,7 +434,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             WS2_NS.StudioServiceController.RelationshipSetAttrValuesResponse response = new WS2_NS.StudioServiceController.RelationshipSetAttrValuesResponse();
             try
             {
-                if (content == null) throw new IceNetServiceException("Request parameters for method [RelationshipSetAttrValues] could not be retrieved.", 1601, "RelationshipSetAttrValues");
+                if (content == null) throw new IceNetServiceException("Request parameters for method [RelationshipSetAttrValues] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RelationshipSetAttrValues");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -476,7 +476,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             WS2_NS.StudioServiceController.RelationshipUpdateResponse response = new WS2_NS.StudioServiceController.RelationshipUpdateResponse();
             try
             {
-                if (content == null) throw new IceNetServiceException("Request parameters for method [RelationshipUpdate] could not be retrieved.", 1601, "RelationshipUpdate");
+                if (content == null) throw new IceNetServiceException("Request parameters for method [RelationshipUpdate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RelationshipUpdate");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -518,7 +518,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             WS2_NS.StudioServiceController.RelAttrDefChangeAttrTypeResponse response = new WS2_NS.StudioServiceController.RelAttrDefChangeAttrTypeResponse();
             try
             {
-                if (content == null) throw new IceNetServiceException("Request parameters for method [RelAttrDefChangeAttrType] could not be retrieved.", 1601, "RelAttrDefChangeAttrType");
+                if (content == null) throw new IceNetServiceException("Request parameters for method [RelAttrDefChangeAttrType] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RelAttrDefChangeAttrType");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -563,7 +563,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             response.indexed = false;
             try
             {
-                if (content == null) throw new IceNetServiceException("Request parameters for method [RelAttrDefGetIndexed] could not be retrieved.", 1601, "RelAttrDefGetIndexed");
+                if (content == null) throw new IceNetServiceException("Request parameters for method [RelAttrDefGetIndexed] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RelAttrDefGetIndexed");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -613,7 +613,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             response.relAttrDefInfo = null;
             try
             {
-                if (content == null) throw new IceNetServiceException("Request parameters for method [RelAttrDefGetInfo] could not be retrieved.", 1601, "RelAttrDefGetInfo");
+                if (content == null) throw new IceNetServiceException("Request parameters for method [RelAttrDefGetInfo] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RelAttrDefGetInfo");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();

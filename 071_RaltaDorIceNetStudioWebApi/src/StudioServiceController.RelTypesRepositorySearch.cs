@@ -34,7 +34,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 				// of an unhandled exception, so the endpoint always answers with its normal
 				// response type.
 				if( content == null )
-					throw new IceNetServiceException( $"Request parameters for method [RelTypeRemoveObjType] could not be retrieved.", 1601, "RelTypeRemoveObjType" );
+					throw new IceNetServiceException( $"Request parameters for method [RelTypeRemoveObjType] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RelTypeRemoveObjType" );
 
 				// Authentication runs before the service is created. A request with a bad ticket
 				// throws here, is caught below, and never reaches the back-end service.
@@ -91,7 +91,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			try
 			{
 				if( content == null )
-					throw new IceNetServiceException( $"Request parameters for method [RelTypeSetAttrDefIndices] could not be retrieved.", 1601, "RelTypeSetAttrDefIndices" );
+					throw new IceNetServiceException( $"Request parameters for method [RelTypeSetAttrDefIndices] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RelTypeSetAttrDefIndices" );
 
 				AuthenticateUserAndUpdateTicket();
 
@@ -139,7 +139,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			try
 			{
 				if( content == null )
-					throw new IceNetServiceException( $"Request parameters for method [RelTypeSetExtended] could not be retrieved.", 1601, "RelTypeSetExtended" );
+					throw new IceNetServiceException( $"Request parameters for method [RelTypeSetExtended] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RelTypeSetExtended" );
 
 				AuthenticateUserAndUpdateTicket();
 
@@ -187,7 +187,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			try
 			{
 				if( content == null )
-					throw new IceNetServiceException( $"Request parameters for method [RelTypeUpdate] could not be retrieved.", 1601, "RelTypeUpdate" );
+					throw new IceNetServiceException( $"Request parameters for method [RelTypeUpdate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RelTypeUpdate" );
 
 				AuthenticateUserAndUpdateTicket();
 
@@ -234,7 +234,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			try
 			{
 				if( content == null )
-					throw new IceNetServiceException( $"Request parameters for method [RelTypeUpdateAttrDef] could not be retrieved.", 1601, "RelTypeUpdateAttrDef" );
+					throw new IceNetServiceException( $"Request parameters for method [RelTypeUpdateAttrDef] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RelTypeUpdateAttrDef" );
 
 				AuthenticateUserAndUpdateTicket();
 
@@ -289,7 +289,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			try
 			{
 				if( content == null )
-					throw new IceNetServiceException( $"Request parameters for method [ReportCreate] could not be retrieved.", 1601, "ReportCreate" );
+					throw new IceNetServiceException( $"Request parameters for method [ReportCreate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "ReportCreate" );
 
 				AuthenticateUserAndUpdateTicket();
 
@@ -350,7 +350,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			try
 			{
 				if( content == null )
-					throw new IceNetServiceException( $"Request parameters for method [RepositoryGetStatus] could not be retrieved.", 1601, "RepositoryGetStatus" );
+					throw new IceNetServiceException( $"Request parameters for method [RepositoryGetStatus] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RepositoryGetStatus" );
 
 				AuthenticateUserAndUpdateTicket();
 
@@ -414,7 +414,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			try
 			{
 				if( content == null )
-					throw new IceNetServiceException( $"Request parameters for method [RepositorySetMode] could not be retrieved.", 1601, "RepositorySetMode" );
+					throw new IceNetServiceException( $"Request parameters for method [RepositorySetMode] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "RepositorySetMode" );
 
 				AuthenticateUserAndUpdateTicket();
 
@@ -461,7 +461,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			try
 			{
 				if( content == null )
-					throw new IceNetServiceException( $"Request parameters for method [ResetCommonCache] could not be retrieved.", 1601, "ResetCommonCache" );
+					throw new IceNetServiceException( $"Request parameters for method [ResetCommonCache] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "ResetCommonCache" );
 
 				AuthenticateUserAndUpdateTicket();
 
@@ -506,7 +506,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			try
 			{
 				if( content == null )
-					throw new IceNetServiceException( $"Request parameters for method [ResetConfigTimestamp] could not be retrieved.", 1601, "ResetConfigTimestamp" );
+					throw new IceNetServiceException( $"Request parameters for method [ResetConfigTimestamp] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "ResetConfigTimestamp" );
 
 				AuthenticateUserAndUpdateTicket();
 
@@ -554,7 +554,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			try
 			{
 				if( content == null )
-					throw new IceNetServiceException( $"Request parameters for method [SearchObjects] could not be retrieved.", 1601, "SearchObjects" );
+					throw new IceNetServiceException( $"Request parameters for method [SearchObjects] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "SearchObjects" );
 
 				AuthenticateUserAndUpdateTicket();
 
@@ -612,7 +612,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			try
 			{
 				if( content == null )
-					throw new IceNetServiceException( $"Request parameters for method [SearchObjectsEx] could not be retrieved.", 1601, "SearchObjectsEx" );
+					throw new IceNetServiceException( $"Request parameters for method [SearchObjectsEx] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "SearchObjectsEx" );
 
 				AuthenticateUserAndUpdateTicket();
 
@@ -674,7 +674,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 			try
 			{
 				if( content == null )
-					throw new IceNetServiceException( $"Request parameters for method [ServiceCopy] could not be retrieved.", 1601, "ServiceCopy" );
+					throw new IceNetServiceException( $"Request parameters for method [ServiceCopy] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "ServiceCopy" );
 
 				AuthenticateUserAndUpdateTicket();
 

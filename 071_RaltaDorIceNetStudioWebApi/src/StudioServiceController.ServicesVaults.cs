@@ -44,7 +44,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 // A missing body is thrown inside the try, not returned early, so it reaches the
                 // catch and comes back as a failed ServiceResult with code 1601, like any other
                 // error.
-                if (content == null) throw new IceNetServiceException(@"Request parameters for method [ServiceImportDevelopmentModel] could not be retrieved.", 1601, @"ServiceImportDevelopmentModel");
+                if (content == null) throw new IceNetServiceException(@"Request parameters for method [ServiceImportDevelopmentModel] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, @"ServiceImportDevelopmentModel");
                 // Authentication runs before the service is created, so an unauthenticated call
                 // never reaches the service. The ticket update is also what keeps a session alive
                 // between calls.
@@ -95,7 +95,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
             try
             {
-                if (content == null) throw new IceNetServiceException(@"Request parameters for method [ServiceKeepAlive] could not be retrieved.", 1601, @"ServiceKeepAlive");
+                if (content == null) throw new IceNetServiceException(@"Request parameters for method [ServiceKeepAlive] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, @"ServiceKeepAlive");
                 // For this call the ticket update inside authentication does the real work. The
                 // service call that follows takes no arguments.
                 AuthenticateUserAndUpdateTicket();
@@ -139,7 +139,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
             try
             {
-                if (content == null) throw new IceNetServiceException(@"Request parameters for method [ServiceMove] could not be retrieved.", 1601, @"ServiceMove");
+                if (content == null) throw new IceNetServiceException(@"Request parameters for method [ServiceMove] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, @"ServiceMove");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -188,7 +188,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             response.sqlBridgeViews = null;
             try
             {
-                if (content == null) throw new IceNetServiceException(@"Request parameters for method [SqlBridgeGenerateViews] could not be retrieved.", 1601, @"SqlBridgeGenerateViews");
+                if (content == null) throw new IceNetServiceException(@"Request parameters for method [SqlBridgeGenerateViews] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, @"SqlBridgeGenerateViews");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -243,7 +243,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             response.id = null;
             try
             {
-                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultCreate] could not be retrieved.", 1601, @"VaultCreate");
+                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultCreate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, @"VaultCreate");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -291,7 +291,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
 
             try
             {
-                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultDelete] could not be retrieved.", 1601, @"VaultDelete");
+                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultDelete] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, @"VaultDelete");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -334,7 +334,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             response.fileContentInventory = null;
             try
             {
-                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultGetFileContentInventory] could not be retrieved.", 1601, @"VaultGetFileContentInventory");
+                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultGetFileContentInventory] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, @"VaultGetFileContentInventory");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -383,7 +383,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             response.fileContentInventory = null;
             try
             {
-                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultGetFileContentInventory2] could not be retrieved.", 1601, @"VaultGetFileContentInventory2");
+                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultGetFileContentInventory2] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, @"VaultGetFileContentInventory2");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -434,7 +434,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             response.fileContentInventory = null;
             try
             {
-                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultGetFileContents] could not be retrieved.", 1601, @"VaultGetFileContents");
+                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultGetFileContents] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, @"VaultGetFileContents");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -477,7 +477,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             response.vaultInfo = null;
             try
             {
-                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultGetInfo] could not be retrieved.", 1601, @"VaultGetInfo");
+                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultGetInfo] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, @"VaultGetInfo");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -522,7 +522,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             response.vaultList = null;
             try
             {
-                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultGetList] could not be retrieved.", 1601, @"VaultGetList");
+                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultGetList] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, @"VaultGetList");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -561,7 +561,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             response.vaultParameters = null;
             try
             {
-                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultGetParameters] could not be retrieved.", 1601, @"VaultGetParameters");
+                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultGetParameters] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, @"VaultGetParameters");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();
@@ -604,7 +604,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             response.vaultProtocolInfo = null;
             try
             {
-                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultGetProtocolInfoByName] could not be retrieved.", 1601, @"VaultGetProtocolInfoByName");
+                if (content == null) throw new IceNetServiceException(@"Request parameters for method [VaultGetProtocolInfoByName] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, @"VaultGetProtocolInfoByName");
                 AuthenticateUserAndUpdateTicket();
 
                 StudioService service = ServiceFactory.CreateService<StudioService>();

@@ -42,7 +42,7 @@ else
    {
     // STEP:0 check content object
     if (content == null)
-     throw new IceNetServiceException(String.Format("Request parameters for method [VaultSetParameters] could not be retrieved."), 1601, "VaultSetParameters");
+     throw new IceNetServiceException(String.Format("Request parameters for method [VaultSetParameters] could not be retrieved."), IceNetExceptionCode.CommonParameterValueIsNull, "VaultSetParameters");
 
     // STEP:1 auth and init
     AuthenticateUserAndUpdateTicket();
@@ -120,7 +120,7 @@ else
    {
     // STEP:0 check content object
     if (content == null)
-     throw new IceNetServiceException(String.Format("Request parameters for method [VaultUpdate] could not be retrieved."), 1601, "VaultUpdate");
+     throw new IceNetServiceException(String.Format("Request parameters for method [VaultUpdate] could not be retrieved."), IceNetExceptionCode.CommonParameterValueIsNull, "VaultUpdate");
 
     // STEP:1 auth and init
     AuthenticateUserAndUpdateTicket();

@@ -77,7 +77,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 {
                     // A missing body is thrown inside the try so the catch turns it into a failed
                     // result with code 1601, rather than an unhandled error escaping the action.
-                    throw new IceNetServiceException("Request parameters for method [Login] could not be retrieved.", 1601, "Login");
+                    throw new IceNetServiceException("Request parameters for method [Login] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "Login");
                 }
 
                 // An empty user name is accepted here and left to the authentication check, but
@@ -160,7 +160,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
                 // error 1601 even when the ticket is invalid.
                 if(content == null)
                 {
-                    throw new IceNetServiceException("Request parameters for method [AnnotationSearch] could not be retrieved.", 1601, "AnnotationSearch");
+                    throw new IceNetServiceException("Request parameters for method [AnnotationSearch] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "AnnotationSearch");
                 }
                 // Authentication runs inside the try, so an invalid or expired ticket is returned
                 // as a failed result like any other exception, and the service is never created.
@@ -223,7 +223,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new IceNetServiceException("Request parameters for method [AnnotationTargetFindAnnotated] could not be retrieved.", 1601, "AnnotationTargetFindAnnotated");
+                    throw new IceNetServiceException("Request parameters for method [AnnotationTargetFindAnnotated] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "AnnotationTargetFindAnnotated");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -279,7 +279,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new IceNetServiceException("Request parameters for method [AnnotationTargetGetAnnotations] could not be retrieved.", 1601, "AnnotationTargetGetAnnotations");
+                    throw new IceNetServiceException("Request parameters for method [AnnotationTargetGetAnnotations] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "AnnotationTargetGetAnnotations");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -332,7 +332,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new IceNetServiceException("Request parameters for method [AttrDefChangeAttrType] could not be retrieved.", 1601, "AttrDefChangeAttrType");
+                    throw new IceNetServiceException("Request parameters for method [AttrDefChangeAttrType] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "AttrDefChangeAttrType");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -384,7 +384,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new IceNetServiceException("Request parameters for method [AttrDefGetInfo] could not be retrieved.", 1601, "AttrDefGetInfo");
+                    throw new IceNetServiceException("Request parameters for method [AttrDefGetInfo] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "AttrDefGetInfo");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -436,7 +436,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new IceNetServiceException("Request parameters for method [AttrTypeAddEnumValue] could not be retrieved.", 1601, "AttrTypeAddEnumValue");
+                    throw new IceNetServiceException("Request parameters for method [AttrTypeAddEnumValue] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "AttrTypeAddEnumValue");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -496,7 +496,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new IceNetServiceException("Request parameters for method [AttrTypeCreate] could not be retrieved.", 1601, "AttrTypeCreate");
+                    throw new IceNetServiceException("Request parameters for method [AttrTypeCreate] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "AttrTypeCreate");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -553,7 +553,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new IceNetServiceException("Request parameters for method [AttrTypeDestroy] could not be retrieved.", 1601, "AttrTypeDestroy");
+                    throw new IceNetServiceException("Request parameters for method [AttrTypeDestroy] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "AttrTypeDestroy");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -604,7 +604,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new IceNetServiceException("Request parameters for method [AttrTypeGetEnumValues] could not be retrieved.", 1601, "AttrTypeGetEnumValues");
+                    throw new IceNetServiceException("Request parameters for method [AttrTypeGetEnumValues] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "AttrTypeGetEnumValues");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -656,7 +656,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new IceNetServiceException("Request parameters for method [AttrTypeGetInfo] could not be retrieved.", 1601, "AttrTypeGetInfo");
+                    throw new IceNetServiceException("Request parameters for method [AttrTypeGetInfo] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "AttrTypeGetInfo");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -708,7 +708,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new IceNetServiceException("Request parameters for method [AttrTypeGetInfoByName] could not be retrieved.", 1601, "AttrTypeGetInfoByName");
+                    throw new IceNetServiceException("Request parameters for method [AttrTypeGetInfoByName] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "AttrTypeGetInfoByName");
                 }
                 AuthenticateUserAndUpdateTicket();
 
@@ -761,7 +761,7 @@ namespace RaltaDor.IceNet.Studio.Web.Api
             {
                 if(content == null)
                 {
-                    throw new IceNetServiceException("Request parameters for method [AttrTypeGetList] could not be retrieved.", 1601, "AttrTypeGetList");
+                    throw new IceNetServiceException("Request parameters for method [AttrTypeGetList] could not be retrieved.", IceNetExceptionCode.CommonParameterValueIsNull, "AttrTypeGetList");
                 }
                 AuthenticateUserAndUpdateTicket();
 
