@@ -94,7 +94,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [Login] could not be retrieved."
-						, 1601, "Login");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "Login");
 				}
 
 				// Check input parameters
@@ -179,7 +179,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchHubCreateFileContent] could not be retrieved."
-						, 1601, "BatchHubCreateFileContent");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchHubCreateFileContent");
 				}
 
 				// Initialize service
@@ -254,7 +254,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchHubGetVaults] could not be retrieved."
-						, 1601, "BatchHubGetVaults");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchHubGetVaults");
 				}
 
 				// Initialize service
@@ -318,7 +318,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobAddAttachment] could not be retrieved."
-						, 1601, "BatchJobAddAttachment");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobAddAttachment");
 				}
 
 				// Initialize service
@@ -385,7 +385,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobAddDependencies] could not be retrieved."
-						, 1601, "BatchJobAddDependencies");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobAddDependencies");
 				}
 
 				// Initialize service
@@ -450,7 +450,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobAppendLog] could not be retrieved."
-						, 1601, "BatchJobAppendLog");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobAppendLog");
 				}
 
 				// Initialize service
@@ -513,7 +513,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobComplete] could not be retrieved."
-						, 1601, "BatchJobComplete");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobComplete");
 				}
 
 				// Initialize service
@@ -586,7 +586,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobCreate] could not be retrieved."
-						, 1601, "BatchJobCreate");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobCreate");
 				}
 
 				// Initialize service
@@ -674,7 +674,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobDeactivate] could not be retrieved."
-						, 1601, "BatchJobDeactivate");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobDeactivate");
 				}
 
 				// Initialize service
@@ -736,7 +736,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobDelete] could not be retrieved."
-						, 1601, "BatchJobDelete");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobDelete");
 				}
 
 				// Initialize service
@@ -801,7 +801,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobDeleteAttachment] could not be retrieved."
-						, 1601, "BatchJobDeleteAttachment");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobDeleteAttachment");
 				}
 
 				// Initialize service
@@ -863,7 +863,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobGetAttachments] could not be retrieved."
-						, 1601, "BatchJobGetAttachments");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobGetAttachments");
 				}
 
 				// Initialize service
@@ -929,7 +929,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobGetAttachmentUrl] could not be retrieved."
-						, 1601, "BatchJobGetAttachmentUrl");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobGetAttachmentUrl");
 				}
 
 				// Initialize service
@@ -998,7 +998,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobGetDetails] could not be retrieved."
-						, 1601, "BatchJobGetDetails");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobGetDetails");
 				}
 
 				// Initialize service
@@ -1071,7 +1071,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobGetList] could not be retrieved."
-						, 1601, "BatchJobGetList");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobGetList");
 				}
 
 				// Initialize service
@@ -1143,7 +1143,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobGetProperties] could not be retrieved."
-						, 1601, "BatchJobGetProperties");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobGetProperties");
 				}
 
 				// Initialize service
@@ -1208,7 +1208,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobGetTableProperties] could not be retrieved."
-						, 1601, "BatchJobGetTableProperties");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobGetTableProperties");
 				}
 
 				// Initialize service
@@ -1277,7 +1277,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobQuery] could not be retrieved."
-						, 1601, "BatchJobQuery");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobQuery");
 				}
 
 				// Initialize service
@@ -1353,7 +1353,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobReadAttachment] could not be retrieved."
-						, 1601, "BatchJobReadAttachment");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobReadAttachment");
 				}
 
 				// Initialize service
@@ -1423,7 +1423,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobReadLog] could not be retrieved."
-						, 1601, "BatchJobReadLog");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobReadLog");
 				}
 
 				// Initialize service
@@ -1495,7 +1495,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobReceive] could not be retrieved."
-						, 1601, "BatchJobReceive");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobReceive");
 				}
 
 				// Initialize service
@@ -1577,7 +1577,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobReprioritize] could not be retrieved."
-						, 1601, "BatchJobReprioritize");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobReprioritize");
 				}
 
 				// Initialize service
@@ -1639,7 +1639,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobResubmit] could not be retrieved."
-						, 1601, "BatchJobResubmit");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobResubmit");
 				}
 
 				// Initialize service
@@ -1701,7 +1701,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobSetDescription] could not be retrieved."
-						, 1601, "BatchJobSetDescription");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobSetDescription");
 				}
 
 				// Initialize service
@@ -1764,7 +1764,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobSetProperties] could not be retrieved."
-						, 1601, "BatchJobSetProperties");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobSetProperties");
 				}
 
 				// Initialize service
@@ -1828,7 +1828,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobSetTableProperties] could not be retrieved."
-						, 1601, "BatchJobSetTableProperties");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobSetTableProperties");
 				}
 
 				// Initialize service
@@ -1892,7 +1892,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobSubmit] could not be retrieved."
-						, 1601, "BatchJobSubmit");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobSubmit");
 				}
 
 				// Initialize service
@@ -1954,7 +1954,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchJobSwitchLane] could not be retrieved."
-						, 1601, "BatchJobSwitchLane");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchJobSwitchLane");
 				}
 
 				// Initialize service
@@ -2015,7 +2015,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchQueueGetList] could not be retrieved."
-						, 1601, "BatchQueueGetList");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchQueueGetList");
 				}
 
 				// Initialize service
@@ -2076,7 +2076,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchQueueGetPropertyTemplate] could not be retrieved."
-						, 1601, "BatchQueueGetPropertyTemplate");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchQueueGetPropertyTemplate");
 				}
 
 				// Initialize service
@@ -2141,7 +2141,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchQueueGetTablePropertyTemplateRow] could not be retrieved."
-						, 1601, "BatchQueueGetTablePropertyTemplateRow");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchQueueGetTablePropertyTemplateRow");
 				}
 
 				// Initialize service
@@ -2205,7 +2205,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchQueueListAvailableTimeZones] could not be retrieved."
-						, 1601, "BatchQueueListAvailableTimeZones");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchQueueListAvailableTimeZones");
 				}
 
 				// Initialize service
@@ -2265,7 +2265,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchQueueLockScheduling] could not be retrieved."
-						, 1601, "BatchQueueLockScheduling");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchQueueLockScheduling");
 				}
 
 				// Initialize service
@@ -2324,7 +2324,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchQueueUnlockScheduling] could not be retrieved."
-						, 1601, "BatchQueueUnlockScheduling");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchQueueUnlockScheduling");
 				}
 
 				// Initialize service
@@ -2383,7 +2383,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchWorkerGetList] could not be retrieved."
-						, 1601, "BatchWorkerGetList");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchWorkerGetList");
 				}
 
 				// Initialize service
@@ -2443,7 +2443,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 				if (content == null)
 				{
 					throw new IceNetServiceException("Request parameters for method [BatchWorkerNotify] could not be retrieved."
-						, 1601, "BatchWorkerNotify");
+						, IceNetExceptionCode.CommonParameterValueIsNull, "BatchWorkerNotify");
 				}
 
 				// Initialize service
