@@ -75,7 +75,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Service.Interface
             {
                 if( s_pInstance == null )
                     MakeInstance();
-                return (IBatchProcessingService)s_pInstance;
+                return s_pInstance;
             }
         }
 
