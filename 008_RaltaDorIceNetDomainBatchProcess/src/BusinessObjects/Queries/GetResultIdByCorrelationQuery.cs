@@ -100,7 +100,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.BusinessObjects.Queries
 			// "CorrelationId" parameter.
 			query.Constraints.Add(new FindConstraint());
 			query.Constraints[0].Name = "";
-			query.Constraints[0].ItemType = (FindItemType)0;
+			query.Constraints[0].ItemType = 0;
 			query.Constraints[0].FieldType = FindFieldType.Attribute;
 			query.Constraints[0].AttrDefDeclTypeName = "IceNet.BatchProcessing.JobResult";
 			query.Constraints[0].AttrDefName = "CorrelationId";
@@ -110,7 +110,7 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.BusinessObjects.Queries
 			// Column 0 of each result row is JobResultId, which Execute reads by index.
 			query.Fields.Add(new FindField());
 			query.Fields[0].Name = "JobResultId";
-			query.Fields[0].ItemType = (FindItemType)0;
+			query.Fields[0].ItemType = 0;
 			query.Fields[0].FieldType = FindFieldType.Id;
 			query.Fields[0].AttrDefDeclTypeName = "";
 			query.Fields[0].AttrDefName = "";
