@@ -132,7 +132,7 @@ namespace RaltaDor.IceNet.Cloud.AzureBlob
         public long PartSizeMin
         {
             // Zero means parts have no lower size limit.
-            get { return (long)0; }
+            get { return 0; }
         }
         // 100 MB = 100 * 1024 * 1024
         public long PartSizeMax
