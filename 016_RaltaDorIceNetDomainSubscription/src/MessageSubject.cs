@@ -200,7 +200,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Notify
                     }
 
                     // The user object has to be cast to INotifiableUser to reach its messages.
-                    if (!((IObject)userObject).Cast<INotifiableUser>().TryGetUserMessages(out var messageBundle))
+                    if (!userObject.Cast<INotifiableUser>().TryGetUserMessages(out var messageBundle))
                     {
                         Console.WriteLine("User [Name={0}] has no messages.", Arguments.UserName);
                         return 0;
@@ -244,7 +244,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Notify
                         return -1;
                     }
 
-                    if (!((IObject)userObject).Cast<INotifiableUser>().TryGetUserMessages(out var messageBundle))
+                    if (!userObject.Cast<INotifiableUser>().TryGetUserMessages(out var messageBundle))
                     {
                         Console.WriteLine("User [Name={0}] has no messages.", Arguments.UserName);
                         return 0;
@@ -252,7 +252,7 @@ namespace RaltaDor.IceNet.Domain.Subscription.Notify
 
                     // Destroy runs inside a transaction so the deletion is committed as a single
                     // step.
-                    IceNetApplication.Repository.ExecuteTransaction(() => { ((IObject)messageBundle).Destroy(); });
+                    IceNetApplication.Repository.ExecuteTransaction(() => { messageBundle.Destroy(); });
                 }
 
                 return 0;
