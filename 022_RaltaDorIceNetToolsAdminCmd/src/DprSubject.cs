@@ -331,7 +331,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
 
 
                 System.Console.Write("\r{0:0.##}% completed...",
-                                     (((double)iCurrent / (double)iTotal) * 100));
+                                     ((iCurrent / (double)iTotal) * 100));
             } while (table.Rows.Any());
 
             Console.WriteLine("...done.");

@@ -111,7 +111,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
                     byte[] content;
                     // Content is read before any directory is created, so a failed read leaves
                     // nothing on disk.
-                    file.ReadContent((long)version, out content);
+                    file.ReadContent(version, out content);
 
                     if (!Directory.Exists(Arguments.Path))
                     {
@@ -467,7 +467,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
                 // Authorization filtering applies only when a user name was supplied; otherwise
                 // user id "0" is sent and CheckAuthorization is false.
                 queryparams.CheckAuthorization = !string.IsNullOrEmpty(Arguments.UserName);
-                queryparams.UserId = !string.IsNullOrEmpty(Arguments.UserName) ? ((IParty)IceNetApplication.Repository.GetUserByName(Arguments.UserName)).Id : "0";
+                queryparams.UserId = !string.IsNullOrEmpty(Arguments.UserName) ? IceNetApplication.Repository.GetUserByName(Arguments.UserName).Id : "0";
                 // 10 is the lowest level the chmod help labels as read, so with a user set only
                 // files that user can read are listed.
                 queryparams.RequiredAuthorization = 10;
