@@ -585,7 +585,7 @@ public class QueueSubject
             {
                 // The setting name must be an attribute of the queue's config type; the text value
                 // is converted to that attribute's type inside the transaction.
-                var configObject = (IQueueConfig)BatchHubUtils.GetQueueConfig(BatchHubApplication.Repository, Arguments.QueueName!);
+                var configObject = BatchHubUtils.GetQueueConfig(BatchHubApplication.Repository, Arguments.QueueName!);
                 var attrDef = configObject.ObjType.GetAttrDefByName(Arguments.SettingName!);
 
                 BatchHubApplication.Repository.ExecuteTransaction(new Transactional(() =>
@@ -812,19 +812,19 @@ public class QueueSubject
                                     // load data
                                     objectRecords.Enqueue(new JobObjectRecord()
                                     {
-                                        ObjectId            = ((object[])row.Items)[0] != null ? (string)((object[])row.Items)[0] : "",
+                                        ObjectId            = row.Items[0] != null ? (string)row.Items[0] : "",
                                         QueueId             = queueId,
-                                        Lane                = ((object[])row.Items)[1] != null ? (long)((object[])row.Items)[1] : 0,
-                                        Uuid                = ((object[])row.Items)[2] != null ? (string)((object[])row.Items)[2] : "",
-                                        Priority            = ((object[])row.Items)[3] != null ? (long)((object[])row.Items)[3] : 0,
-                                        Status              = ((object[])row.Items)[4] != null ? (string)((object[])row.Items)[4] : "",
-                                        CompletionStatus    = ((object[])row.Items)[5] != null ? (string)((object[])row.Items)[5] : "",
-                                        SubmittedOn         = ((object[])row.Items)[6] != null ? (DateTime)((object[])row.Items)[6] : DateTimeUtils.MinValueUtc
+                                        Lane                = row.Items[1] != null ? (long)row.Items[1] : 0,
+                                        Uuid                = row.Items[2] != null ? (string)row.Items[2] : "",
+                                        Priority            = row.Items[3] != null ? (long)row.Items[3] : 0,
+                                        Status              = row.Items[4] != null ? (string)row.Items[4] : "",
+                                        CompletionStatus    = row.Items[5] != null ? (string)row.Items[5] : "",
+                                        SubmittedOn         = row.Items[6] != null ? (DateTime)row.Items[6] : DateTimeUtils.MinValueUtc
                                     });
 
                                     // Remembers the last id of the page so the next page starts
                                     // after it (keyset paging).
-                                    objectLast = (string)((object[])row.Items)[0];
+                                    objectLast = (string)row.Items[0];
                                 }
                             }
                             else
