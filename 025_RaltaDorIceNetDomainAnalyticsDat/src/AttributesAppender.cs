@@ -61,7 +61,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
 			{
 				// Column 0 of each input row must hold the object ID as a string. A duplicate ID
 				// throws in objIds.Add.
-				var objId = long.Parse((string)((object[])row.Items)[0]);
+				var objId = long.Parse((string)row.Items[0]);
 				objIds.Add(objId, schemaTable.Rows.Count);
 				// The row is widened to the full schema width. Its leading cells are copied from
 				// the input row, so the input row must not be wider than the schema.
@@ -75,8 +75,8 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
 			}
 			// The ID range runs from the first row to the last, so the input rows must be sorted
 			// by object ID ascending. An empty table throws here, because First() finds no row.
-			var firstObjId = (string)((object[])table.Rows.First().Items).First();
-			var lastObjId = (string)((object[])table.Rows.Last().Items).First();
+			var firstObjId = (string)table.Rows.First().Items.First();
+			var lastObjId = (string)table.Rows.Last().Items.First();
 			var resultSets = GetObjAttributes(repository, tableSchema, firstObjId, lastObjId);
 			foreach (var resultSet in resultSets)
 			{
@@ -221,8 +221,8 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
 			}
 			// Column 0 of the first and last rows sets the range of object IDs, so the rows must
 			// be ordered by that ID.
-			var firstObjId = (string)((object[])table.Rows.First().Items).First();
-			var lastObjId = (string)((object[])table.Rows.Last().Items).First();
+			var firstObjId = (string)table.Rows.First().Items.First();
+			var lastObjId = (string)table.Rows.Last().Items.First();
 
 			var resultSets = GetTblAttributes(repository, tableSchema.ObjTypeId, firstObjId, lastObjId);
 			// Each result set is one table row of one object. Rows are numbered per object,
@@ -314,7 +314,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
 			{
 				// Unlike object tables, column 0 of the input rows here must already hold a boxed
 				// long relation ID.
-				var objId = (long)((object[])row.Items)[0];
+				var objId = (long)row.Items[0];
 				relIds.Add(objId, schemaTable.Rows.Count);
 				object[] items = new object[tableSchema.Columns.Count];
 				((object[])row.Items).CopyTo(items, 0);

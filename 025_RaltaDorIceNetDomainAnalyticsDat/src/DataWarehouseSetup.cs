@@ -437,7 +437,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
             // create indexes defined in config
             foreach (AttrColumn column in tableSchema.Columns.Where(c => c is AttrColumn))
             {
-                var attrColumn = (AttrColumn)column;
+                var attrColumn = column;
                 // TBL attribute indexes are driven by the object attribute list, not by a list of
                 // their own.
                 if (Config.IndexObjAttrDefs.Contains(attrColumn.AttrDefFullName))
@@ -544,7 +544,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
                             // arrives as a string and is parsed to long; the next GetObjects call
                             // resumes after it. With a chunk size of 1000 and a last Id of 52340,
                             // the next call passes minId 52340.
-                            minId = long.Parse((string)((object[])table.Rows[nRead - 1].Items)[0]);
+                            minId = long.Parse((string)table.Rows[nRead - 1].Items[0]);
                             var tempDataTable = m_attrAppender.AppendObjAttrs(IceNetApplication.Repository, table, tableSchema);
                             m_sqlSetup.WriteToDatabase(databaseName, tempDataTable.ToDataTable(tableName));
                             
@@ -597,7 +597,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
                             // Relationship ids arrive as long, not string, so they are cast and
                             // not parsed; the id of the last row becomes the lower bound of the
                             // next chunk.
-                            minId = (long)((object[])table.Rows[nRead - 1].Items)[0];  // id is always 1st
+                            minId = (long)table.Rows[nRead - 1].Items[0];  // id is always 1st
                             var tempDataTable = m_attrAppender.AppendRelAttrs(IceNetApplication.Repository, table, tableSchema);
                             m_sqlSetup.WriteToDatabase(databaseName, tempDataTable.ToDataTable(tableName));
                             
@@ -631,8 +631,8 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
                             // FileVersion is paged on a compound key: ObjectId and Version of the
                             // last row are both passed to the next GetFiles call, so one object
                             // with many versions can span chunks.
-                            minId = (long)((object[])table.Rows[nRead - 1].Items)[0];  // ObjectId always 1st
-                            minVersion = (long)((object[])table.Rows[nRead - 1].Items)[1];  // Version always 2nd
+                            minId = (long)table.Rows[nRead - 1].Items[0];  // ObjectId always 1st
+                            minVersion = (long)table.Rows[nRead - 1].Items[1];  // Version always 2nd
                             // The repository columns are replaced by a fixed list whose order and
                             // names must match the CREATE TABLE [FileVersion] in GetSqlSchema,
                             // column by column.
@@ -699,7 +699,7 @@ namespace RaltaDor.IceNet.Domain.Analytics.DataWarehouse
                         nRead = table.Rows.Count;
                         if (nRead > 0)
                         {
-                            minId = (long)((object[])table.Rows[nRead - 1].Items)[0];  // Id always 1st
+                            minId = (long)table.Rows[nRead - 1].Items[0];  // Id always 1st
                             // The column order must match the CREATE TABLE [Folder] in
                             // GetSqlSchema.
                             table.Columns.Clear();
