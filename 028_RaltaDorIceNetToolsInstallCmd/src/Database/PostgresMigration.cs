@@ -1310,7 +1310,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
             // per-provider empty string (a single space on Oracle, "" elsewhere); every other case
             // starts at -1. This assumes integer ids are never negative and string ids never sort
             // below that start value.
-            object sqlid1 = idColumns.Count == 1 && idColumns[0].Type == typeof(string) ? m_dbEmptyString : ((object)-1);
+            object sqlid1 = idColumns.Count == 1 && idColumns[0].Type == typeof(string) ? m_dbEmptyString : -1;
             int sqlid2 = -1;
             int sqlid3 = -1;
             bool finished = false;
@@ -1748,7 +1748,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                     {
                         if (attrDef.StorageType == AttrStorageType.Standard)
                         {
-                            var type = (Type)typeof(string);
+                            var type = typeof(string);
                             switch (attrDef.AttrType.ValueType)
                             {
                                 case AttrValueType.String:
@@ -1807,7 +1807,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                         }
                         else
                         {
-                            var type = (Type)typeof(string);
+                            var type = typeof(string);
                             switch (attrDef.AttrType.ValueType)
                             {
                                 case AttrValueType.String:
