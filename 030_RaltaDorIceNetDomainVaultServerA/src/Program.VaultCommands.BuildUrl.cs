@@ -100,8 +100,8 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool
                 // With compression each request gets its own gzip stream, so the server receives
                 // one complete gzip member per request.
                 using (Stream requestWriteStream = Arguments.Compressed
-                  ? (Stream)new GZipStream(requestStream, CompressionMode.Compress)
-                  : (Stream)requestStream)
+                  ? new GZipStream(requestStream, CompressionMode.Compress)
+                  : requestStream)
                 {
                   int read;
                   // Each request sends at most maxRequestSize raw bytes, read in chunks of up to 1
@@ -186,8 +186,8 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool
             using (Stream responseStream = response.GetResponseStream())
             {
               using (Stream returnReadStream = Arguments.Compressed
-                ? (Stream)new GZipStream(responseStream, CompressionMode.Decompress, true)
-                : (Stream)responseStream)
+                ? new GZipStream(responseStream, CompressionMode.Decompress, true)
+                : responseStream)
               {
                 // File.Create truncates an existing file, so a repeated read replaces the old
                 // content.
@@ -299,8 +299,8 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool
             using (Stream responseStream = response.GetResponseStream())
             {
               using (Stream returnReadStream = Arguments.Compressed
-                ? (Stream)new GZipStream(responseStream, CompressionMode.Decompress, true)
-                : (Stream)responseStream)
+                ? new GZipStream(responseStream, CompressionMode.Decompress, true)
+                : responseStream)
               {
                 // Append mode adds each part to the end of the file, so repeated calls with rising
                 // offsets build the file up piece by piece; an existing file is never truncated.

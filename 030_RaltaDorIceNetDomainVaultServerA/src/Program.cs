@@ -50,7 +50,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool
       if (timeUsed > 0)
       {
         // Rate is in MiB per second; e.g. 10485760 bytes in 2 s gives 5 MB/s.
-        double transferRate = (double)transferSize / timeUsed / (1024.0 * 1024.0);
+        double transferRate = transferSize / timeUsed / (1024.0 * 1024.0);
         Console.WriteLine("--> transferred {0:#,0} bytes in {1:0.###} s: {2:0.###} MB/s.", transferSize, timeUsed, transferRate);
       }
       else

@@ -40,7 +40,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 // gets its own RequestInfrastructureProvider subscription; the handler is attached
                 // before any conversion so the service can ask for infrastructure during the call.
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 // Each argument goes through Convert.ToCore_* before reaching the service; the
                 // request log above already ran, so it shows the caller's original values, not the
@@ -112,7 +112,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 parentId = Convert.ToCore_String(parentId);
                 name = Convert.ToCore_String(name);
@@ -163,7 +163,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 id = Convert.ToCore_String(id);
                 key = Convert.ToCore_String(key);
@@ -206,7 +206,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 id = Convert.ToCore_String(id);
                 key = Convert.ToCore_String(key);
@@ -250,7 +250,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
                 // Destroy takes only the id; any effect on child folders or objects is decided by
                 // the service, not here.
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 id = Convert.ToCore_String(id);
                 service.FolderDestroy(id);
@@ -299,7 +299,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 id = Convert.ToCore_String(id);
                 zipped = Convert.ToCore_Boolean(zipped);
@@ -357,7 +357,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 id = Convert.ToCore_String(id);
                 RaltaDor.IceNet.Domain.Development.Service.FolderInfoEx folderInfo_X_local1;
@@ -413,7 +413,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 id = Convert.ToCore_String(id);
                 RaltaDor.IceNet.Domain.Development.Service.FolderInfoEx folderInfo_X_local1;
@@ -462,7 +462,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 key = Convert.ToCore_String(key);
                 RaltaDor.IceNet.Domain.Development.Service.FolderInfoEx folderInfo_X_local1;
@@ -509,7 +509,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 id = Convert.ToCore_String(id);
                 string[] keyList_X_local1 = null;
@@ -555,7 +555,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 // The pattern string is passed through unchanged in meaning; how it matches keys
                 // is up to the service.
@@ -603,7 +603,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 id = Convert.ToCore_String(id);
                 RaltaDor.IceNet.Domain.Development.Service.ObjectInfoEx[] objectList_X_local1 = null;
@@ -650,7 +650,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 id = Convert.ToCore_String(id);
                 // maxCount is forwarded without a range check here, so zero or negative values
@@ -701,7 +701,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 id = Convert.ToCore_String(id);
                 vaultName = Convert.ToCore_String(vaultName);
@@ -751,7 +751,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.DatabaseCli
             try
             {
                 StudioService service = ServiceFactory.CreateService<StudioService>();
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(RequestInfrastructureProvider);
 
                 id = Convert.ToCore_String(id);
                 uploadId = Convert.ToCore_String(uploadId);

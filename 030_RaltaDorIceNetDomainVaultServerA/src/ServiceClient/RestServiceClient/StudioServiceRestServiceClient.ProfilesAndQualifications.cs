@@ -27,15 +27,15 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       {
          this.LogMethodHeader(nameof (PolicyGetList));
          this.LogMethodParams(MethodParametersType.Request);
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         Interface.ServiceResult serviceResult = null;
          // The out value is cleared before the try so that it is defined on every path. If the
          // server reports a failure or an exception is caught, the caller gets null.
-         policyList = (Interface.PolicyInfo[]) null;
+         policyList = null;
          try
          {
             PolicyGetListRequest o = new PolicyGetListRequest();
             RestRequest restRequest = new RestRequest("/api/PolicyGetList", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             PolicyGetListResponse response = this.client.ExecuteRequest<PolicyGetListResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             // Output is converted only when the server reports success, so a failed result never
@@ -74,10 +74,10 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          // Strings are wrapped in brackets so that leading or trailing spaces show in the log. A
          // null and an empty id both print as "[]", so the log cannot tell them apart.
          this.LogMethodParams(MethodParametersType.Request, nameof (id), "[" + id + "]", nameof (maxCount), "[" + maxCount.ToString() + "]");
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         Interface.ServiceResult serviceResult = null;
          // Both outputs are reset up front. On any failure objectList is null and totalCount is 0,
          // never stale values from the caller.
-         objectList = (Interface.ObjectInfoEx[]) null;
+         objectList = null;
          totalCount = 0;
          try
          {
@@ -87,7 +87,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             // negative values reach the server as given.
             o.maxCount = Convert.ToWS_Int32(maxCount);
             RestRequest restRequest = new RestRequest("/api/PolicyGetObjects", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             PolicyGetObjectsResponse response = this.client.ExecuteRequest<PolicyGetObjectsResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             // Both outputs are set together and only on success, so totalCount is never non-zero
@@ -117,14 +117,14 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       {
          this.LogMethodHeader(nameof (PolicyRemoveObject));
          this.LogMethodParams(MethodParametersType.Request, nameof (policyId), "[" + policyId + "]", nameof (objectId), "[" + objectId + "]");
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         Interface.ServiceResult serviceResult = null;
          try
          {
             PolicyRemoveObjectRequest o = new PolicyRemoveObjectRequest();
             o.policyId = Convert.ToWS_String(policyId);
             o.objectId = Convert.ToWS_String(objectId);
             RestRequest restRequest = new RestRequest("/api/PolicyRemoveObject", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             PolicyRemoveObjectResponse response = this.client.ExecuteRequest<PolicyRemoveObjectResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             this.LogServiceResult(serviceResult, FailedServiceResultType.Service);
@@ -145,7 +145,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          // The policy object itself is not logged, only its type and whether it is null. A null
          // policyUpdate is still sent, so the server decides how to treat it.
          this.LogMethodParams(MethodParametersType.Request, nameof (id), "[" + id + "]", nameof (policyUpdate), "<PolicyInfo" + (policyUpdate == null ? ", null" : "") + ">");
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         Interface.ServiceResult serviceResult = null;
          try
          {
             PolicyUpdateRequest o = new PolicyUpdateRequest();
@@ -154,7 +154,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             // one that selects the policy.
             o.policyUpdate = Convert.ToWS_PolicyInfo(policyUpdate);
             RestRequest restRequest = new RestRequest("/api/PolicyUpdate", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             PolicyUpdateResponse response = this.client.ExecuteRequest<PolicyUpdateResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             this.LogServiceResult(serviceResult, FailedServiceResultType.Service);
@@ -177,15 +177,15 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       {
          this.LogMethodHeader(nameof (Pong));
          this.LogMethodParams(MethodParametersType.Request);
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
-         message = (string) null;
+         Interface.ServiceResult serviceResult = null;
+         message = null;
          try
          {
             PongRequest o = new PongRequest();
             // Requests with no fields are still sent as POST with a JSON body, the same as every
             // other endpoint, so the server sees one request shape.
             RestRequest restRequest = new RestRequest("/api/Pong", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             PongResponse response = this.client.ExecuteRequest<PongResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             if (serviceResult.Success)
@@ -209,17 +209,17 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       {
          this.LogMethodHeader(nameof (ProfileCreate));
          this.LogMethodParams(MethodParametersType.Request, nameof (name), "[" + name + "]", nameof (description), "[" + description + "]");
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         Interface.ServiceResult serviceResult = null;
          // The id is set only when the create succeeds. A null id after return means nothing is
          // known to have been created.
-         id = (string) null;
+         id = null;
          try
          {
             ProfileCreateRequest o = new ProfileCreateRequest();
             o.name = Convert.ToWS_String(name);
             o.description = Convert.ToWS_String(description);
             RestRequest restRequest = new RestRequest("/api/ProfileCreate", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             ProfileCreateResponse response = this.client.ExecuteRequest<ProfileCreateResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             if (serviceResult.Success)
@@ -242,13 +242,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          // Destroy is identified by id alone, and nothing on this side checks it before the
          // request is sent.
          this.LogMethodParams(MethodParametersType.Request, nameof (id), "[" + id + "]");
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         Interface.ServiceResult serviceResult = null;
          try
          {
             ProfileDestroyRequest o = new ProfileDestroyRequest();
             o.id = Convert.ToWS_String(id);
             RestRequest restRequest = new RestRequest("/api/ProfileDestroy", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             ProfileDestroyResponse response = this.client.ExecuteRequest<ProfileDestroyResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             this.LogServiceResult(serviceResult, FailedServiceResultType.Service);
@@ -269,13 +269,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       {
          this.LogMethodHeader(nameof (ProfileGetList));
          this.LogMethodParams(MethodParametersType.Request);
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
-         profileList = (Interface.ProfileInfo[]) null;
+         Interface.ServiceResult serviceResult = null;
+         profileList = null;
          try
          {
             ProfileGetListRequest o = new ProfileGetListRequest();
             RestRequest restRequest = new RestRequest("/api/ProfileGetList", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             ProfileGetListResponse response = this.client.ExecuteRequest<ProfileGetListResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             if (serviceResult.Success)
@@ -300,13 +300,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          // As with the other update calls, only the presence of the object is logged. The object's
          // own id, held inside ProfileInfo, is what selects the record on the server.
          this.LogMethodParams(MethodParametersType.Request, nameof (profileInfo), "<ProfileInfo" + (profileInfo == null ? ", null" : "") + ">");
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         Interface.ServiceResult serviceResult = null;
          try
          {
             ProfileUpdateRequest o = new ProfileUpdateRequest();
             o.profileInfo = Convert.ToWS_ProfileInfo(profileInfo);
             RestRequest restRequest = new RestRequest("/api/ProfileUpdate", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             ProfileUpdateResponse response = this.client.ExecuteRequest<ProfileUpdateResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             this.LogServiceResult(serviceResult, FailedServiceResultType.Service);
@@ -331,8 +331,8 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          // All three text fields are logged in full, so anything placed in description ends up in
          // the log.
          this.LogMethodParams(MethodParametersType.Request, nameof (name), "[" + name + "]", nameof (displayName), "[" + displayName + "]", nameof (description), "[" + description + "]");
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
-         id = (string) null;
+         Interface.ServiceResult serviceResult = null;
+         id = null;
          try
          {
             QualificationCreateRequest o = new QualificationCreateRequest();
@@ -340,7 +340,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             o.displayName = Convert.ToWS_String(displayName);
             o.description = Convert.ToWS_String(description);
             RestRequest restRequest = new RestRequest("/api/QualificationCreate", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             QualificationCreateResponse response = this.client.ExecuteRequest<QualificationCreateResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             if (serviceResult.Success)
@@ -361,13 +361,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       {
          this.LogMethodHeader(nameof (QualificationDestroy));
          this.LogMethodParams(MethodParametersType.Request, nameof (id), "[" + id + "]");
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         Interface.ServiceResult serviceResult = null;
          try
          {
             QualificationDestroyRequest o = new QualificationDestroyRequest();
             o.id = Convert.ToWS_String(id);
             RestRequest restRequest = new RestRequest("/api/QualificationDestroy", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             QualificationDestroyResponse response = this.client.ExecuteRequest<QualificationDestroyResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             this.LogServiceResult(serviceResult, FailedServiceResultType.Service);
@@ -391,8 +391,8 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          // The item type is logged by its enum name. The value is converted to the wire type
          // before sending, so both enums must stay in step.
          this.LogMethodParams(MethodParametersType.Request, nameof (authItemType), "[" + authItemType.ToString() + "]", nameof (id), "[" + id + "]");
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
-         qualificationEntryList = (Interface.QualificationAssignmentInfo[]) null;
+         Interface.ServiceResult serviceResult = null;
+         qualificationEntryList = null;
          try
          {
             QualificationGetAssignmentsRequest o = new QualificationGetAssignmentsRequest();
@@ -401,7 +401,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             o.authItemType = Convert.ToWS_AuthorizedItemType(authItemType);
             o.id = Convert.ToWS_String(id);
             RestRequest restRequest = new RestRequest("/api/QualificationGetAssignments", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             QualificationGetAssignmentsResponse response = this.client.ExecuteRequest<QualificationGetAssignmentsResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             if (serviceResult.Success)
@@ -425,13 +425,13 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       {
          this.LogMethodHeader(nameof (QualificationGetList));
          this.LogMethodParams(MethodParametersType.Request);
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
-         qualificationList = (Interface.QualificationInfo[]) null;
+         Interface.ServiceResult serviceResult = null;
+         qualificationList = null;
          try
          {
             QualificationGetListRequest o = new QualificationGetListRequest();
             RestRequest restRequest = new RestRequest("/api/QualificationGetList", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             QualificationGetListResponse response = this.client.ExecuteRequest<QualificationGetListResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             if (serviceResult.Success)
@@ -461,7 +461,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
          // Remove and set take the same five arguments. The assignment is named by qualification
          // name, item type, item id and party name, not by an assignment id.
          this.LogMethodParams(MethodParametersType.Request, nameof (qualificationName), "[" + qualificationName + "]", nameof (authItemType), "[" + authItemType.ToString() + "]", nameof (id), "[" + id + "]", nameof (partyName), "[" + partyName + "]", nameof (propagateToSubItems), "[" + propagateToSubItems.ToString() + "]");
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         Interface.ServiceResult serviceResult = null;
          try
          {
             QualificationRemoveAssignmentRequest o = new QualificationRemoveAssignmentRequest();
@@ -475,7 +475,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             // the server.
             o.propagateToSubItems = Convert.ToWS_Boolean(propagateToSubItems);
             RestRequest restRequest = new RestRequest("/api/QualificationRemoveAssignment", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             QualificationRemoveAssignmentResponse response = this.client.ExecuteRequest<QualificationRemoveAssignmentResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             this.LogServiceResult(serviceResult, FailedServiceResultType.Service);
@@ -499,7 +499,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       {
          this.LogMethodHeader(nameof (QualificationSetAssignment));
          this.LogMethodParams(MethodParametersType.Request, nameof (qualificationName), "[" + qualificationName + "]", nameof (authItemType), "[" + authItemType.ToString() + "]", nameof (id), "[" + id + "]", nameof (partyName), "[" + partyName + "]", nameof (propagateToSubItems), "[" + propagateToSubItems.ToString() + "]");
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         Interface.ServiceResult serviceResult = null;
          try
          {
             QualificationSetAssignmentRequest o = new QualificationSetAssignmentRequest();
@@ -510,7 +510,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             // This flag is sent the same way as in QualificationRemoveAssignment.
             o.propagateToSubItems = Convert.ToWS_Boolean(propagateToSubItems);
             RestRequest restRequest = new RestRequest("/api/QualificationSetAssignment", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             QualificationSetAssignmentResponse response = this.client.ExecuteRequest<QualificationSetAssignmentResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             this.LogServiceResult(serviceResult, FailedServiceResultType.Service);
@@ -530,7 +530,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       {
          this.LogMethodHeader(nameof (QualificationUpdate));
          this.LogMethodParams(MethodParametersType.Request, nameof (qualificationInfo), "<QualificationInfo" + (qualificationInfo == null ? ", null" : "") + ">");
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         Interface.ServiceResult serviceResult = null;
          try
          {
             QualificationUpdateRequest o = new QualificationUpdateRequest();
@@ -538,7 +538,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             // by the data inside it.
             o.qualificationInfo = Convert.ToWS_QualificationInfo(qualificationInfo);
             RestRequest restRequest = new RestRequest("/api/QualificationUpdate", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             QualificationUpdateResponse response = this.client.ExecuteRequest<QualificationUpdateResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             this.LogServiceResult(serviceResult, FailedServiceResultType.Service);
@@ -561,9 +561,9 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
       {
          this.LogMethodHeader(nameof (RelationshipCreate));
          this.LogMethodParams(MethodParametersType.Request, nameof (relTypeId), "[" + relTypeId + "]", nameof (objectFromId), "[" + objectFromId + "]", nameof (objectToId), "[" + objectToId + "]");
-         Interface.ServiceResult serviceResult = (Interface.ServiceResult) null;
+         Interface.ServiceResult serviceResult = null;
          // relationshipInfo stays null unless the server reports success.
-         relationshipInfo = (Interface.RelationshipInfo) null;
+         relationshipInfo = null;
          try
          {
             RelationshipCreateRequest o = new RelationshipCreateRequest();
@@ -573,7 +573,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer.AdminTool.ServiceClient.RestService
             o.objectFromId = Convert.ToWS_String(objectFromId);
             o.objectToId = Convert.ToWS_String(objectToId);
             RestRequest restRequest = new RestRequest("/api/RelationshipCreate", Method.POST);
-            restRequest.AddJsonBody((object)o);
+            restRequest.AddJsonBody(o);
             RelationshipCreateResponse response = this.client.ExecuteRequest<RelationshipCreateResponse>(restRequest);
             serviceResult = this.CreateServiceResult(response.serviceResult);
             if (serviceResult.Success)
