@@ -855,7 +855,7 @@ namespace RaltaDor.IceNet.AspNetCore.Middleware
 				if	(transferTime > 0)
 				{
 					// The rate is in MiB/s. For example, 10,485,760 bytes in 2 s gives 5 MB/s.
-					double	mbPerSecond = (double)pBytesTrasnferred / transferTime / 1024 / 1024;
+					double	mbPerSecond = pBytesTrasnferred / transferTime / 1024 / 1024;
 					mLog.DebugFormat("--> transferred {0:#,0} bytes in {1:0.###} s: {2:0.###} MB/s.", pBytesTrasnferred, transferTime, mbPerSecond);
 				}
 				else
