@@ -85,26 +85,26 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer
         foreach (XmlElement vaultXml in configXml.SelectNodes("vaults/vault")!)
         {
           // Vaults are keyed by name, so a later vault with the same name replaces an earlier one.
-          string name = XmlUtils.GetRequiredAttribute((XmlElement)vaultXml, "name");
+          string name = XmlUtils.GetRequiredAttribute(vaultXml, "name");
 
           VaultConfig vaultConfig = new();
 
           // Relative paths resolve against the config's context directory. A rooted basePath is
           // kept as given.
-          vaultConfig.BasePath = Path.Combine(componentConfig.ContextDirectory, XmlUtils.GetRequiredAttribute((XmlElement)vaultXml, "basePath"));
+          vaultConfig.BasePath = Path.Combine(componentConfig.ContextDirectory, XmlUtils.GetRequiredAttribute(vaultXml, "basePath"));
 
           vaultConfig.AuthorizationMethod = XmlUtils.GetOptionalAttribute(
-            (XmlElement)vaultXml,
+            vaultXml,
             "authorizationMethod",
             GetAuthorizationMethod,
             AuthorizationMethod.Rsa);
 
-          vaultConfig.PublicKeyFile = Path.Combine(componentConfig.ContextDirectory, XmlUtils.GetRequiredAttribute((XmlElement)vaultXml, "publicKeyFile"));
+          vaultConfig.PublicKeyFile = Path.Combine(componentConfig.ContextDirectory, XmlUtils.GetRequiredAttribute(vaultXml, "publicKeyFile"));
           // The key file is read once at load. If the file is missing or unreadable, loading
           // fails.
           vaultConfig.PublicKeyXml = File.ReadAllText(vaultConfig.PublicKeyFile);
 
-          vaultConfig.SkipDelete = XmlUtils.GetOptionalAttribute((XmlElement)vaultXml, "skipDelete", s => string.Equals(s, "true", StringComparison.OrdinalIgnoreCase), false);
+          vaultConfig.SkipDelete = XmlUtils.GetOptionalAttribute(vaultXml, "skipDelete", s => string.Equals(s, "true", StringComparison.OrdinalIgnoreCase), false);
 
           // Distribution (replication)
 
@@ -121,7 +121,7 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer
             {
               ReplicationSource replicationSource = new();
               replicationSource.BaseUrl = XmlUtils.GetRequiredAttribute((XmlElement)replSourceXml, "baseUrl");
-              replicationSource.ProxyUrl = XmlUtils.GetOptionalAttribute((XmlElement)replSourceXml, "proxyUrl", (string?)null);
+              replicationSource.ProxyUrl = XmlUtils.GetOptionalAttribute((XmlElement)replSourceXml, "proxyUrl", null);
               // bool.Parse accepts only true or false in any case. Other text throws instead of
               // falling back to false.
               replicationSource.IsCompressed = XmlUtils.GetOptionalAttribute((XmlElement)replSourceXml, "compressed", s => bool.Parse(s!), false);

@@ -1301,7 +1301,7 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
                 double duration = (transferStop - transferStart).TotalSeconds;
                 if (duration > 0.0)
                 {
-                    double speed = ((double)transferSize / duration) / 1024.0 / 1024.0;
+                    double speed = (transferSize / duration) / 1024.0 / 1024.0;
                     s_pLog.DebugFormat("--> transferred {0:#,0} bytes in {1:0.###} s: {2:0.###} MB/s.", transferSize, duration, speed);
                 }
                 else

@@ -1390,7 +1390,7 @@ namespace RaltaDor.IceNet.AspNetCore.VaultServer.Middleware
             // mislabelled.
             pContext.Response.Headers.Remove("Content-Length");
             pContext.Response.Headers.Remove("Content-Disposition");
-            pContext.Response.StatusCode = (int)httpStatusCode;
+            pContext.Response.StatusCode = httpStatusCode;
             pContext.Response.ContentType = "text/xml";
             await pContext.Response.Body.WriteAsync(s_ResBytes, 0, s_ResBytes.Length);
         }
