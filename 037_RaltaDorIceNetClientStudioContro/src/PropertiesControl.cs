@@ -253,7 +253,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls
                                 UI.ItemType.ItRelationshipType,
                                 itemId);
 
-                            ControlsConfig.Settings.MainFrame.DisplayControl((IControl)sItemDetails, DisplayStyle.LocateContent);
+                            ControlsConfig.Settings.MainFrame.DisplayControl(sItemDetails, DisplayStyle.LocateContent);
                         }
                     }
 
@@ -271,7 +271,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls
                                 UI.ItemType.ItObject,
                                 itemId);
 
-                            ControlsConfig.Settings.MainFrame.DisplayControl((IControl)sItemDetails, DisplayStyle.LocateContent);
+                            ControlsConfig.Settings.MainFrame.DisplayControl(sItemDetails, DisplayStyle.LocateContent);
                         }
                     }
 
@@ -289,7 +289,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls
                                 UI.ItemType.ItObject,
                                 itemId);
 
-                            ControlsConfig.Settings.MainFrame.DisplayControl((IControl)sItemDetails, DisplayStyle.LocateContent);
+                            ControlsConfig.Settings.MainFrame.DisplayControl(sItemDetails, DisplayStyle.LocateContent);
                         }
                     }
                     

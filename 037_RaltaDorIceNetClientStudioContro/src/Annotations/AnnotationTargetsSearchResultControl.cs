@@ -60,7 +60,7 @@ public class AnnotationTargetsSearchResultControl : BaseControl, IAnnotationTarg
 		// The target's annotation type decides which kind of item details view opens.
 		ItemType itemType = AnnotationObjectUI.GetItemType(annotationTargetInfo.TargetType);
 		IItemDetailsControl iItemDetailsControl = new ItemDetailsControl(Service, MainForm, typeof(ItemDetailsControl).Name, annotationTargetInfo.Id, itemType, annotationTargetInfo.Id);
-		MainForm.DisplayControl((IControl)iItemDetailsControl, DisplayStyle.Search);
+		MainForm.DisplayControl(iItemDetailsControl, DisplayStyle.Search);
 	}
 
 	public void ShowItemInfos(AnnotationTargetInfo[] aAnnotationTargetInfos)

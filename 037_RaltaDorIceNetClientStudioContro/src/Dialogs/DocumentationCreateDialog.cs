@@ -353,7 +353,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
             // Spreads the given span evenly over the counted steps. Example: 90 / 11 ≈ 8.18 per
             // step, starting from 10. Each package advances once before export and once per
             // ChartCreated, matching how the steps were counted.
-            m_step = (double)stepInProgressBar / (double)count;
+            m_step = stepInProgressBar / (double)count;
 
             foreach (RelationshipInfo info in aRelsFrom)
             {

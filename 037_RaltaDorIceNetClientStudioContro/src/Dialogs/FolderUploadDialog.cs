@@ -246,7 +246,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
                 this.DialogResult = DialogResult.None;
 
                 // The server's own error text is shown in place of the exception message.
-                MessageBox.Show("Can't import XML: " + ex.ServiceResult[(object)"ErrorMessage"].ToString(), "Server error:");
+                MessageBox.Show("Can't import XML: " + ex.ServiceResult["ErrorMessage"].ToString(), "Server error:");
             }
             catch (Exception ex)
             {

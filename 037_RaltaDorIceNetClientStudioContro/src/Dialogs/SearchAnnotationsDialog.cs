@@ -41,7 +41,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
         #region Constructors
 
         public SearchAnnotationsDialog()
-            : this((IDataService)null)
+            : this(null)
         {
 
         }

@@ -176,7 +176,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
             string uuid = ((FileContentInfo)node.Tag).Uuid;
             IItemDetailsControl control = new ItemDetailsControl(ControlsConfig.Settings.DataService, ControlsConfig.Settings.MainFrame,
                         typeof(ItemDetailsControl).Name, uuid, ItemType.FileContent, uuid);
-            ControlsConfig.Settings.MainFrame.DisplayControl((IControl)control, DisplayStyle.DockRight);
+            ControlsConfig.Settings.MainFrame.DisplayControl(control, DisplayStyle.DockRight);
           }
         }
       }

@@ -300,7 +300,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 			// The details window is shown only when the details control exposes an image.
 			if (((RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.ItemDetailsControl)itemDetailsControl).Image != null)
 			{
-				RaltaDor.IceNet.Client.Studio.UI.Configuration.ControlsConfig.Settings.MainFrame.DisplayControl((RaltaDor.IceNet.Client.Studio.UI.IControl)itemDetailsControl, RaltaDor.IceNet.Client.Studio.UI.DisplayStyle.ToolWindow);
+				RaltaDor.IceNet.Client.Studio.UI.Configuration.ControlsConfig.Settings.MainFrame.DisplayControl(itemDetailsControl, RaltaDor.IceNet.Client.Studio.UI.DisplayStyle.ToolWindow);
 			}
 		}
 		private void Submit_Click(object sender, System.EventArgs e)
@@ -470,7 +470,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 				this.m_pTree.BeginUnboundLoad();
 				foreach (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo item in this.m_pXMLInfo.GetLocalObjectInfos())
 				{
-					RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo sLocalInfo = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo)item;
+					RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo sLocalInfo = item;
 					this.ManageList(sLocalInfo);
 				}
 			}

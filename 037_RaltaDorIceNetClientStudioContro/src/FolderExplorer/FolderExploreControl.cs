@@ -81,7 +81,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FolderExplorer
             // The tree is created here in code rather than in InitializeComponent, so it exists
             // before any of its events are wired below.
             this.m_pFolderTree = new RaltaDor.IceNet.Client.Studio.Controls.FolderBrowser.FolderTreeControl(this.Service, base.MainForm, false, true, false, false);
-            ((System.Windows.Forms.Control)m_pFolderTree).Dock = DockStyle.Fill;
+            m_pFolderTree.Dock = DockStyle.Fill;
             this.m_pFolderTree.IsDisplayingDetails = true;
             this.m_pFolderTree.MenuRequested += new RaltaDor.IceNet.Client.Studio.UI.Menus.MenuRequestEventHandler(this.FolderTree_MenuRequested);
             this.m_pFolderTree.ObjectSelected += new RaltaDor.IceNet.Client.Studio.Controls.Common.ObjectEventHandler(this.FolderTree_ObjectSelected);
@@ -93,12 +93,12 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FolderExplorer
             this.m_pFolderTree.FileViewRequested += new RaltaDor.IceNet.Client.Studio.Controls.Common.FileViewEventHandler(this.FolderTree_FileViewRequested);
             this.m_pFolderTree.LocateObject += new RaltaDor.IceNet.Client.Studio.Controls.Common.ObjectEventHandler(this.FolderTree_LocateObject);
             this.m_pFolderTree.LocateFolder += new RaltaDor.IceNet.Client.Studio.Controls.Common.FolderEventHandler(this.FolderTree_LocateFolder);
-            ((System.Windows.Forms.Control)panelTreeContainer).Controls.Add((Control)m_pFolderTree);
+            panelTreeContainer.Controls.Add(m_pFolderTree);
             // These flags are only read on Load, so they are stored before the control can be
             // shown.
             m_displayFileOps = displayFileOps;
             m_displayToolBar = displayToolBar;
-            ((System.Windows.Forms.Control)panelTreeContainer).Dock = DockStyle.Fill;
+            panelTreeContainer.Dock = DockStyle.Fill;
         }
 
         /// <summary>
@@ -167,7 +167,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FolderExplorer
                 }
                 tbFolder.Items.AddRange(e.ToolStripMenuItems);
             }
-            ((System.Windows.Forms.Control)panelBackground).Controls.Add(tbFolder);
+            panelBackground.Controls.Add(tbFolder);
         }
 
         /// <summary>

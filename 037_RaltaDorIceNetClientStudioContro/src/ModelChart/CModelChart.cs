@@ -1167,7 +1167,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 		{
 			foreach (Link pLink in pSubType.InLinks)
 			{
-				if ((pLink is CInheritanceLink) && ((Item)pLink.Org is CObjTypeNode) && ((CObjTypeNode)pLink.Org).Name == pSuperType.Name)
+				if ((pLink is CInheritanceLink) && (pLink.Org is CObjTypeNode) && ((CObjTypeNode)pLink.Org).Name == pSuperType.Name)
 					return true;
 			}
 
@@ -1968,10 +1968,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 				// first node handled. They are then shared by all nodes and by the paint handler.
 				if (m_pPen == null)
 				{
-					m_pPen = new Pen(((Item)pNode).DrawColor);
-					m_pBrush = new SolidBrush(((Item)pNode).DrawColor);
-					m_pBoldFont = new Font(((Item)pNode).Font, FontStyle.Bold);
-					m_pItalicBoldFont = new Font(((Item)pNode).Font, FontStyle.Bold | FontStyle.Italic);
+					m_pPen = new Pen(pNode.DrawColor);
+					m_pBrush = new SolidBrush(pNode.DrawColor);
+					m_pBoldFont = new Font(pNode.Font, FontStyle.Bold);
+					m_pItalicBoldFont = new Font(pNode.Font, FontStyle.Bold | FontStyle.Italic);
 				}
 				StringFormat pTitle = new StringFormat();
 				pTitle.Alignment = StringAlignment.Center;
@@ -2001,7 +2001,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 						pNode.AttributeDefinitionDisplayNames.CopyTo(aNames, 0);
 					foreach (string name in aNames)
 					{
-						SizeF attrSize = pGraph.MeasureString(name, ((Item)pNode).Font, lineWidth, pAttribute);
+						SizeF attrSize = pGraph.MeasureString(name, pNode.Font, lineWidth, pAttribute);
 						width = Math.Max(width, attrSize.Width);
 						// Each attribute adds its own height plus 3 units of padding. The width is
 						// the widest of the title and all attribute names.
@@ -2264,10 +2264,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 
 				if (m_pPen == null)
 				{
-					m_pPen = new Pen(((Item)pNode).DrawColor);
-					m_pBrush = new SolidBrush(((Item)pNode).DrawColor);
-					m_pBoldFont = new Font(((Item)pNode).Font, FontStyle.Bold);
-					m_pItalicBoldFont = new Font(((Item)pNode).Font, FontStyle.Bold | FontStyle.Italic);
+					m_pPen = new Pen(pNode.DrawColor);
+					m_pBrush = new SolidBrush(pNode.DrawColor);
+					m_pBoldFont = new Font(pNode.Font, FontStyle.Bold);
+					m_pItalicBoldFont = new Font(pNode.Font, FontStyle.Bold | FontStyle.Italic);
 				}
 
 				//	Setting
@@ -2334,7 +2334,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 						// height.
 						foreach (string itemDef in attrDefs)
 						{
-							SizeF attrSize = e.Graphics.MeasureString(itemDef, ((Item)pNode).Font, (int)linePadding, pAttribute);
+							SizeF attrSize = e.Graphics.MeasureString(itemDef, pNode.Font, (int)linePadding, pAttribute);
 							attrHeight = attrSize.Height;
 							break;
 						}
@@ -2354,7 +2354,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 							{
 								e.Graphics.DrawString(
 									itemDef
-									, ((Item)pNode).Font
+									, pNode.Font
 									, m_pBrush
 									, new RectangleF(attrPosX
 										, attrPosY + attrOffsetY * attrRel
@@ -2403,10 +2403,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 
 				if (m_pPen == null)
 				{
-					m_pPen = new Pen(((Item)pNode).DrawColor);
-					m_pBrush = new SolidBrush(((Item)pNode).DrawColor);
-					m_pBoldFont = new Font(((Item)pNode).Font, FontStyle.Bold);
-					m_pItalicBoldFont = new Font(((Item)pNode).Font, FontStyle.Bold | FontStyle.Italic);
+					m_pPen = new Pen(pNode.DrawColor);
+					m_pBrush = new SolidBrush(pNode.DrawColor);
+					m_pBoldFont = new Font(pNode.Font, FontStyle.Bold);
+					m_pItalicBoldFont = new Font(pNode.Font, FontStyle.Bold | FontStyle.Italic);
 				}
 
 				//	Setting
@@ -2448,7 +2448,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 						float attrHeight = 0;
 						foreach (string itemDef in attrDefs)
 						{
-							SizeF attrSize = e.Graphics.MeasureString(itemDef, ((Item)pNode).Font, (int)linePadding, pAttribute);
+							SizeF attrSize = e.Graphics.MeasureString(itemDef, pNode.Font, (int)linePadding, pAttribute);
 							attrHeight = attrSize.Height;
 							break;
 						}
@@ -2465,7 +2465,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 							{
 								e.Graphics.DrawString(
 									itemDef
-									, ((Item)pNode).Font
+									, pNode.Font
 									, m_pBrush
 									, new RectangleF(attrPosX
 										, attrPosY + attrOffsetY * attrRel
@@ -2530,7 +2530,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 					// number of segments, say 5 points, Relpos = 1.5, so cY becomes 1 and Relpos
 					// is set to -1. From 7 points up, cY is moved back by one: 2.5 gives 2, then
 					// 1.
-					float Relpos = ((float)nPoints - 2f) / 2f;
+					float Relpos = (nPoints - 2f) / 2f;
 					int cY = (int)Relpos;
 					if (cY != Relpos)
 					{
@@ -2544,9 +2544,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 					// and only if the default alignment is not AlignCenterMiddle. With the current
 					// default, AlignCenterMiddle is always used.
 					if ((Relpos != -1) || (m_DefaultTextAlignment == AlignmentEnum.AlignCenterMiddle))
-						this.RenderTextToSeqment(grfx, link, cY, AlignmentEnum.AlignCenterMiddle, ((Item)link).Text);
+						this.RenderTextToSeqment(grfx, link, cY, AlignmentEnum.AlignCenterMiddle, link.Text);
 					else
-						this.RenderTextToSeqment(grfx, link, cY, AlignmentEnum.AlignCenterNext, ((Item)link).Text);
+						this.RenderTextToSeqment(grfx, link, cY, AlignmentEnum.AlignCenterNext, link.Text);
 					this.RenderTextToSeqment(grfx, link, nPoints - 2, AlignmentEnum.AlignTo, strTo);
 					// Clears the text flag so the library does not draw the link text a second
 					// time over the labels placed above.

@@ -284,7 +284,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
 			{
 				// Package colors apply only when the consistency mode has the value zero. A
 				// package without an entry in PackageColors keeps the current fill.
-				if ((int)m_pChartControl.Chart.ConsistencyMode == 0)
+				if (m_pChartControl.Chart.ConsistencyMode == 0)
 				{
 					string packageName = m_pChartControl.ObjTypeGetPackageNameByName(m_name, m_id);
 					if (m_pChartControl.Chart.PackageColors.Contains(packageName))

@@ -251,7 +251,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
         {
             if (refreshItem == 0 || refreshItem == RefreshItem.Properties || refreshItem == RefreshItem.Offline || refreshItem == RefreshItem.All)
             {
-                Text = (int)m_pChartControl.Chart.TextStyle == 0 ? m_name : m_displayName;
+                Text = m_pChartControl.Chart.TextStyle == 0 ? m_name : m_displayName;
             }
             if (refreshItem == RefreshItem.Properties || refreshItem == RefreshItem.Offline || refreshItem == RefreshItem.All)
             {
@@ -273,7 +273,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ModelChart
                 }
                 else
                 {
-                    ArrowDst = new Arrow((ArrowStyle)2, (ArrowSize)1, (ArrowAngle)0, true);
+                    ArrowDst = new Arrow((ArrowStyle)2, (ArrowSize)1, 0, true);
                 }
 
                 Tooltip = m_description;

@@ -744,7 +744,7 @@ public class ModelChartControl : ChartControlBase, IModelChartControl
 				m_isLoading = true;
 				m_pChart.ChartUpdate = true;
 				MemoryStream stream = new MemoryStream(content);
-				new RaltaDor.IceNet.Client.ChartLib.ChartXml.XmlChartReader(stream, (AddFlow)m_pChart, (RaltaDor.IceNet.Client.ChartLib.Chart.INodeFactory)new CModelChartNodeFactory(this, Service), (RaltaDor.IceNet.Client.ChartLib.Chart.ILinkFactory)new CModelChartLinkFactory(this, Service)).Read();
+				new RaltaDor.IceNet.Client.ChartLib.ChartXml.XmlChartReader(stream, m_pChart, new CModelChartNodeFactory(this, Service), new CModelChartLinkFactory(this, Service)).Read();
 				stream.Close();
 				// The reader creates nodes through the factories, so the name tables must be
 				// rebuilt from the loaded nodes before any lookup by name.
@@ -985,7 +985,7 @@ public class ModelChartControl : ChartControlBase, IModelChartControl
 			m_pChart.RemoveUnusedElements();
 			Service.ObjectGetDetails(m_savedObjectId, out var objDetail);
 			MemoryStream stream = new MemoryStream();
-			new RaltaDor.IceNet.Client.ChartLib.ChartXml.XmlChartWriter((AddFlow)m_pChart).Write(stream);
+			new RaltaDor.IceNet.Client.ChartLib.ChartXml.XmlChartWriter(m_pChart).Write(stream);
 			byte[] content = stream.ToArray();
 			progressDialog = new ProgressDialog(objDetail.ObjInfo.Name);
 			progressDialog.Show();
@@ -1972,7 +1972,7 @@ public class ModelChartControl : ChartControlBase, IModelChartControl
 		CDragMultipleItemData cDragMultipleItemData = (CDragMultipleItemData)e.Data.GetData(typeof(CDragMultipleItemData));
 		if (cDragSingleItemData != null)
 		{
-			InsertSingleItemData(new DragItemInfo(cDragSingleItemData.ItemType, (object)cDragSingleItemData.ItemStructure), ptAddFlow);
+			InsertSingleItemData(new DragItemInfo(cDragSingleItemData.ItemType, cDragSingleItemData.ItemStructure), ptAddFlow);
 		}
 		else
 		{
@@ -2129,7 +2129,7 @@ public class ModelChartControl : ChartControlBase, IModelChartControl
 				clearChartMenuItem.ImageIndex = CImageHelper.GetIndex("Chart-Clear");
 				clearChartMenuItem.Click += new EventHandler(MenuClearChart_Click);
 				contextMenu.Items.Add(clearChartMenuItem);
-				menuRequestEventArgs = new MenuRequestEventArgs(ItemType.None, (string)null);
+				menuRequestEventArgs = new MenuRequestEventArgs(ItemType.None, null);
 			}
 			// Hosts can add their own items through MenuRequested, and a separator is added only
 			// when they return some. A multiple selection, a CRelLink and an inheritance link
@@ -2591,7 +2591,7 @@ public class ModelChartControl : ChartControlBase, IModelChartControl
 	{
 		try
 		{
-			ObjectTypeCreateDialog objectTypeCreateDialog = new ObjectTypeCreateDialog(Service, (string)null);
+			ObjectTypeCreateDialog objectTypeCreateDialog = new ObjectTypeCreateDialog(Service, null);
 			objectTypeCreateDialog.SelectedPackageName = m_defaultPackageName;
 			if (objectTypeCreateDialog.ShowDialog() == DialogResult.OK)
 			{
@@ -3383,7 +3383,7 @@ public class ModelChartControl : ChartControlBase, IModelChartControl
 			// With DefaultConnect off, the type still appears as a node when its ends are not on
 			// the chart. It is switched back on right after.
 			m_pChart.DefaultConnect = false;
-			InsertUmlRelLink(relTypeInfo.Id, relTypeInfo.Name, relTypeInfo.DisplayName, relTypeInfo.Description, GetObjectTypeNames(relTypeInfo.ObjTypesFrom), GetObjectTypeNames(relTypeInfo.ObjTypesTo), relTypeInfo.CardinalityFrom, relTypeInfo.CardinalityTo, relTypeInfo.RoleDescrFrom, relTypeInfo.RoleDescrTo, (float)ptAddFlow.X, (float)ptAddFlow.Y);
+			InsertUmlRelLink(relTypeInfo.Id, relTypeInfo.Name, relTypeInfo.DisplayName, relTypeInfo.Description, GetObjectTypeNames(relTypeInfo.ObjTypesFrom), GetObjectTypeNames(relTypeInfo.ObjTypesTo), relTypeInfo.CardinalityFrom, relTypeInfo.CardinalityTo, relTypeInfo.RoleDescrFrom, relTypeInfo.RoleDescrTo, ptAddFlow.X, ptAddFlow.Y);
 			m_pChart.DefaultConnect = true;
 		}
 		else

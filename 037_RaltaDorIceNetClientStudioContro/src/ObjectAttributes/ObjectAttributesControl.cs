@@ -156,7 +156,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ObjectAttributes
             {
                 MessageBox.Show("Can't set attribute value: " + e1.ServiceResult[CFaultCodes.s_ErrorMessage], "Server error:");
                 // The grid is still ending the edit that reported the value: it is redrawn once that edit has ended.
-                BeginInvoke((Action)(() => DisplayAttributes(m_objectId)));
+                BeginInvoke(() => DisplayAttributes(m_objectId));
             }
         }
     }

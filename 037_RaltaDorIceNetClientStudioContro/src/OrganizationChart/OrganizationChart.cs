@@ -552,9 +552,9 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.OrganizationChart
         {
             // Only links with bend points, more than their two end points, are straightened and
             // mark the chart unsaved.
-            if (((MembershipLink)pMembership).Points.Count > 2)
+            if (pMembership.Points.Count > 2)
             {
-                ((MembershipLink)pMembership).Points.Clear();
+                pMembership.Points.Clear();
                 Saved = false;
             }
             return true;

@@ -149,7 +149,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.PolicyClassNavigator
 				// Focuses the clicked node because Delete_Click acts on FocusedNode, not on the
 				// menu item's Tag.
 				m_pTree.Selection.Clear();
-				m_pTree.FocusedNode=(TreeListNode) e.Node;
+				m_pTree.FocusedNode= e.Node;
 
 				ToolStripMenuItem pMenuItem3 = new ToolStripMenuItem(L10n("ContextMenu.ShowDetails"));
 				pMenuItem3.ImageIndex = CImageHelper.GetIndex("System-ShowDetails");

@@ -210,7 +210,7 @@ public class QualificationNavigator : BaseControl, IQualificationNavigator
             ItemType.QUALIFICATION,
             sQualificationInfo.Id
         );
-        ControlsConfig.Settings.MainFrame.DisplayControl((IControl)pControl, DisplayStyle.Tab);
+        ControlsConfig.Settings.MainFrame.DisplayControl(pControl, DisplayStyle.Tab);
     }
 
     /// <summary>
@@ -287,7 +287,7 @@ public class QualificationNavigator : BaseControl, IQualificationNavigator
             {
                 // Parent -1 appends at root level; the state image draws from the StateImageList
                 // set in InitializeTreeControl.
-                var rulenode = (TreeListNode)m_pTree.AppendNode(new object[]
+                var rulenode = m_pTree.AppendNode(new object[]
                 {
                     qualificationinfo.Name,
                     qualificationinfo.DisplayName,
@@ -329,7 +329,7 @@ public class QualificationNavigator : BaseControl, IQualificationNavigator
                 // returns, without reloading the list.
                 var qualificationinfo = qualificationCreateDialog.m_pQualificationInfo;
                 var index = CImageHelper.GetIndex("System-Qualification");
-                var rulenode = (TreeListNode)m_pTree.AppendNode(new object[]
+                var rulenode = m_pTree.AppendNode(new object[]
                 {
                     qualificationinfo.Name,
                     qualificationinfo.DisplayName,

@@ -92,7 +92,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.RelationshipAttributes
             {
                 MessageBox.Show("Can't set attribute value: " + e1.ServiceResult[CFaultCodes.s_ErrorMessage], "Server error:");
                 // The grid is still ending the edit that reported the value: it is redrawn once that edit has ended.
-                BeginInvoke((Action)(() => DisplayAttributes(m_relationshipId)));
+                BeginInvoke(() => DisplayAttributes(m_relationshipId));
             }
         }
     }

@@ -217,7 +217,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.VaultsNavigator
 		private void ShowDetails(VaultInfo sVaultInfo)
 		{
 			ItemDetails.IItemDetailsControl pControl = new ItemDetails.ItemDetailsControl(ControlsConfig.Settings.DataService, ControlsConfig.Settings.MainFrame, typeof(ItemDetails.ItemDetailsControl).Name, sVaultInfo.Id, ItemType.Vault, sVaultInfo.Id);
-			ControlsConfig.Settings.MainFrame.DisplayControl((IControl)pControl, DisplayStyle.NewTab);
+			ControlsConfig.Settings.MainFrame.DisplayControl(pControl, DisplayStyle.NewTab);
 		}
 		private void DisplayToolBar()
 		{

@@ -25,7 +25,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Common.Controls
             get
             {
                 if (Text.Trim().Length == 0)
-                    return AllowEmpty ? (decimal?)null : m_value;
+                    return AllowEmpty ? null : m_value;
                 decimal value;
                 if (decimal.TryParse(Text, NumberStyles.Integer, CultureInfo.CurrentCulture, out value))
                     m_value = Math.Max(Minimum, Math.Min(Maximum, value));

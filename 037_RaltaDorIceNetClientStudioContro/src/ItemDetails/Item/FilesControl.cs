@@ -338,7 +338,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item
                         // Opens a FilePreview details view keyed by the version's Uuid rather than
                         // by the file's ItemId.
                         IItemDetailsControl pDetails = new ItemDetailsControl(ControlsConfig.Settings.DataService, ControlsConfig.Settings.MainFrame, typeof(ItemDetailsControl).Name, uuid, ItemType.FilePreview, uuid);
-                        ControlsConfig.Settings.MainFrame.DisplayControl((IControl)pDetails, DisplayStyle.ItemDetails);
+                        ControlsConfig.Settings.MainFrame.DisplayControl(pDetails, DisplayStyle.ItemDetails);
                     }
                 }
             }

@@ -123,7 +123,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item
         {
             IItemDetailsControl pControl = new ItemDetailsControl(ControlsConfig.Settings.DataService, ControlsConfig.Settings.MainFrame, typeof(ItemDetailsControl).Name,
                 sPolicyInfo.Id, UI.ItemType.Polc, sPolicyInfo.Id);
-            ControlsConfig.Settings.MainFrame.DisplayControl((IControl)pControl, DisplayStyle.ActiveFrame);
+            ControlsConfig.Settings.MainFrame.DisplayControl(pControl, DisplayStyle.ActiveFrame);
         }
         
 
@@ -181,7 +181,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item
                         string objId = ((ContentVersionInfo)node.Tag).Uuid;
                         IItemDetailsControl pControl = new ItemDetailsControl(ControlsConfig.Settings.DataService, ControlsConfig.Settings.MainFrame, typeof(ItemDetailsControl).Name,
                             objId, UI.ItemType.Content, objId);
-                        ControlsConfig.Settings.MainFrame.DisplayControl((IControl)pControl, DisplayStyle.ActiveFrame);
+                        ControlsConfig.Settings.MainFrame.DisplayControl(pControl, DisplayStyle.ActiveFrame);
                     }
                 }
             }

@@ -124,7 +124,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item
                             pFileContentUsage.File.Id,
                             ItemType.File,
                             pFileContentUsage.File.Id);
-                        ControlsConfig.Settings.MainFrame.DisplayControl((IControl)displayControl, DisplayStyle.ChildControl);
+                        ControlsConfig.Settings.MainFrame.DisplayControl(displayControl, DisplayStyle.ChildControl);
                     }
                 }
             }

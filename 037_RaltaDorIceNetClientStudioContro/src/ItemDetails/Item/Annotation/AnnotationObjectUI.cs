@@ -120,7 +120,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.Annotation
             BeginUnboundLoad();
             foreach (AnnotationInfo annotation in annotations)
             {
-                TreeListNode node = AppendNode(new object[] { annotation.Name, annotation.ObjTypeDisplayName, annotation.Target.Name }, (TreeListNode)null);
+                TreeListNode node = AppendNode(new object[] { annotation.Name, annotation.ObjTypeDisplayName, annotation.Target.Name }, null);
                 node.Tag = annotation;
             }
             EndUnboundLoad();

@@ -165,7 +165,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.AttributeType
         string TaskItemPackageId = m_pTaskItemPackage.Tag as string;
 
         IItemDetailsControl pDetailsControl = new ItemDetailsControl(ControlsConfig.Settings.DataService, ControlsConfig.Settings.MainFrame, typeof(ItemDetailsControl).Name, TaskItemPackageId, ItemType.ElementPackage, TaskItemPackageId);
-        ControlsConfig.Settings.MainFrame.DisplayControl((IControl)pDetailsControl, DisplayStyle.EmbeddedControl);
+        ControlsConfig.Settings.MainFrame.DisplayControl(pDetailsControl, DisplayStyle.EmbeddedControl);
       }
     }
 

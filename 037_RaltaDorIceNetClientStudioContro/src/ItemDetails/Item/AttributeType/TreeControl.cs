@@ -71,7 +71,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.AttributeType
             m_pColumnRangeSpecification.Caption = CL10nHelper.L10n("General.RangeSpecification");
             m_pColumnRangeSpecification.VisibleIndex = 5;
             //
-            AppendNode((object)null, -1);
+            AppendNode(null, -1);
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.AttributeType
             foreach (TreeListNode node in Nodes)
                 height += ViewInfo.GetTotalNodeHeight(node);
             //
-            Height = (int)Math.Min(height, m_maximumHeight);
+            Height = Math.Min(height, m_maximumHeight);
         }
 
         #region Event Handlers

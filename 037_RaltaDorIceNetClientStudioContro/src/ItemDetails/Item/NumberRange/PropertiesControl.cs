@@ -87,8 +87,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.NumberRange
 				m_pTextBoxDescription.Text = pNumberRange.Description;
 				// A negative stored value means "no value" and shows as an empty box, matching the
 				// boxes' EmptyValue of -1.
-				m_pTextBoxMin.Value = (pNumberRange.MinValue < 0) ? null : (decimal?)pNumberRange.MinValue;
-				m_pTextBoxMax.Value = (pNumberRange.MaxValue < 0) ? null : (decimal?)pNumberRange.MaxValue;
+				m_pTextBoxMin.Value = (pNumberRange.MinValue < 0) ? null : pNumberRange.MinValue;
+				m_pTextBoxMax.Value = (pNumberRange.MaxValue < 0) ? null : pNumberRange.MaxValue;
 
 				Int64[] aNextValues;
 

@@ -360,7 +360,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.ObjectType
                 IItemDetailsControl pDetailsControl = new ItemDetails.ItemDetailsControl(
                     ControlsConfig.Settings.DataService, ControlsConfig.Settings.MainFrame,
                     typeof (ItemDetails.ItemDetailsControl).Name, sPackageId, ItemType.Package, sPackageId);
-                ControlsConfig.Settings.MainFrame.DisplayControl((IControl)pDetailsControl, DisplayStyle.Switch);
+                ControlsConfig.Settings.MainFrame.DisplayControl(pDetailsControl, DisplayStyle.Switch);
             }
         }
 

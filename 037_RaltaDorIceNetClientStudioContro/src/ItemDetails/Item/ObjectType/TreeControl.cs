@@ -82,7 +82,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.ObjectType
             // The details view is opened as a new tab, using the data service and main frame from
             // the shared settings rather than this control's own service.
             IItemDetailsControl pDetailsControl = new ItemDetailsControl(ControlsConfig.Settings.DataService, ControlsConfig.Settings.MainFrame, typeof(ItemDetailsControl).Name, sObjectType.Id, ItemType.OBJECTTYPE, sObjectType.Id);
-            ControlsConfig.Settings.MainFrame.DisplayControl((IControl)pDetailsControl, DisplayStyle.TAB);
+            ControlsConfig.Settings.MainFrame.DisplayControl(pDetailsControl, DisplayStyle.TAB);
         }
 
         private void pTreeEventManager_NodeMouseUp(object sender, TreeNodeEventArgs e)

@@ -491,7 +491,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.RelationshipTy
 
 
                 // The package opens in a new tab, so this panel stays open.
-                ControlsConfig.Settings.MainFrame.DisplayControl((IControl)newItemDetailsControl, DisplayStyle.NewTab);
+                ControlsConfig.Settings.MainFrame.DisplayControl(newItemDetailsControl, DisplayStyle.NewTab);
             }
         }
         #endregion
