@@ -559,7 +559,7 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
                 // The final argument selects object-type attribute definitions (true) or
                 // relationship-type ones (false), as in the sibling handler.
                 AttrDefIndiciesSetDialog pDialog = new AttrDefIndiciesSetDialog(m_pService, m_tmpItemId, true);
-                ((Form)pDialog).ShowDialog();
+                pDialog.ShowDialog();
             }
             catch (Exception exp)
             {
@@ -572,7 +572,7 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
             try
             {
                 AttrDefIndiciesSetDialog pDialog = new AttrDefIndiciesSetDialog(m_pService, m_tmpItemId, false);
-                ((Form)pDialog).ShowDialog();
+                pDialog.ShowDialog();
             }
             catch (Exception exp)
             {

@@ -34,7 +34,7 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
             {
                 // The search result control is created on first use and then reused, so every
                 // later search shows its result in the same control.
-                if((object)m_pSearchResultControl == null)
+                if(m_pSearchResultControl == null)
                 {
                     m_pSearchResultControl = CreateSearchResultControl();
                 }
@@ -54,7 +54,7 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
 
             if(pDialog.ShowDialog() == DialogResult.OK)
             {
-                if((object)m_pSearchResultControl == null)
+                if(m_pSearchResultControl == null)
                 {
                     m_pSearchResultControl = CreateSearchResultControl();
                 }
@@ -68,7 +68,7 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
             
             if(pDialog.ShowDialog() == DialogResult.OK)
             {
-                if((object)m_pSearchResultControl == null)
+                if(m_pSearchResultControl == null)
                 {
                     m_pSearchResultControl = CreateSearchResultControl();
                 }
@@ -90,7 +90,7 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
 
             if(pDialog.ShowDialog() == DialogResult.OK)
             {
-                if((object)m_pSearchResultControl == null)
+                if(m_pSearchResultControl == null)
                 {
                     m_pSearchResultControl = CreateSearchResultControl();
                 }
@@ -107,7 +107,7 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
 
             // Annotated item results use their own result control, kept apart from the general
             // search results.
-            if ((object)m_pAnnotatedItemsSearchResultControl == null)
+            if (m_pAnnotatedItemsSearchResultControl == null)
             {
                 m_pAnnotatedItemsSearchResultControl = CreateAnnotationTargetSearchResultControl();
             }
@@ -123,7 +123,7 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
 
             // Annotation search results also get a separate control that is created once and then
             // reused.
-            if ((object)m_pAnnotationsSearchResultControl == null)
+            if (m_pAnnotationsSearchResultControl == null)
             {
                 m_pAnnotationsSearchResultControl = CreateAnnotationsSearchResultControl();
             }

@@ -541,7 +541,7 @@ namespace RaltaDor.IceNet.Client.Studio.SmartClient
             pFolderBrowser.ToolBarRequested += new MenuRequestEventHandler(FolderBrowser_ToolBarRequested);
             // Adds the folder browser's show/hide entry to the View > Panels menu.
             pFolderBrowser.GuiAccess.SingleItems.AddRange(ControlGetAssociatedMenuItem(
-                (IControl)pFolderBrowser,
+                pFolderBrowser,
                 m_pMcViewPanels
             ));
             pFolderBrowser.ShowDetails += new EventHandler(FolderBrowser_ShowDetails);
