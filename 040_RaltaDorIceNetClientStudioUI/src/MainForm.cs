@@ -503,7 +503,7 @@ public class MainForm : Form, IMainForm
         {
             if (pPanel.ControlContainer is { } container &&
                 container.Controls.Count > 0 &&
-                container.Controls[0] == (Object?)control)
+                container.Controls[0] == control)
             {
                 return pPanel;
             }
@@ -515,7 +515,7 @@ public class MainForm : Form, IMainForm
     {
         foreach (XtraTabPage pPage in m_pTabControl.TabPages)
         {
-            if (pPage.Controls.Count > 0 && pPage.Controls[0] == (Object?)control)
+            if (pPage.Controls.Count > 0 && pPage.Controls[0] == control)
             {
                 return pPage;
             }
@@ -676,7 +676,7 @@ public class MainForm : Form, IMainForm
     private void m_pTabControl_MiddleMouseButtonClick(object sender, DevExpress.XtraTab.ViewInfo.PageEventArgs e)
     {
         // The close handler acts on the selected page, so the clicked page is selected first.
-        m_pTabControl.SelectedTabPage = (DevExpress.XtraTab.XtraTabPage)e.Page;
+        m_pTabControl.SelectedTabPage = e.Page;
 
         m_pTabControl_CloseButtonClick(sender, e);
     }

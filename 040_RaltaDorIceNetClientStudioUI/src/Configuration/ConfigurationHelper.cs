@@ -307,7 +307,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration
 			{
 				// New elements become the root when the document has none; otherwise they are
 				// appended under the existing root element.
-				pNode = (XmlElement)s_pXmlState.CreateElement(identifier);
+				pNode = s_pXmlState.CreateElement(identifier);
 				if (s_pXmlState.DocumentElement != null)
 					s_pXmlState.DocumentElement.AppendChild(pNode);
 				else
@@ -317,7 +317,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration
 			XmlElement pElement = (XmlElement)pNode.SelectSingleNode(name);
 			if (pElement == null)
 			{
-				pElement = (XmlElement)s_pXmlState.CreateElement(name);
+				pElement = s_pXmlState.CreateElement(name);
 				pNode.AppendChild(pElement);
 			}
 
@@ -372,7 +372,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration
 				XmlElement pXmlServiceSettings = (XmlElement)s_pXmlSettings.SelectSingleNode("Service");
 				if (pXmlServiceSettings == null)
 				{
-					pXmlServiceSettings = (XmlElement)s_pXmlSettingsDocument.CreateElement("Service");
+					pXmlServiceSettings = s_pXmlSettingsDocument.CreateElement("Service");
 					s_pXmlSettings.AppendChild(pXmlServiceSettings);
 				}
 
@@ -397,7 +397,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration
 				XmlElement pXmlGUI = (XmlElement)s_pXmlSettings.SelectSingleNode("GUI");
 				if (pXmlGUI == null)
 				{
-					pXmlGUI = (XmlElement)s_pXmlSettingsDocument.CreateElement("GUI");
+					pXmlGUI = s_pXmlSettingsDocument.CreateElement("GUI");
 					s_pXmlSettings.AppendChild(pXmlGUI);
 				}
 
@@ -411,7 +411,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration
 						XmlElement pXmlSettings = (XmlElement)pXmlGUI.SelectSingleNode(pSettings.TypeId);
 						if (pXmlSettings == null)
 						{
-							pXmlSettings = (XmlElement)s_pXmlSettingsDocument.CreateElement(pSettings.TypeId);
+							pXmlSettings = s_pXmlSettingsDocument.CreateElement(pSettings.TypeId);
 							pXmlGUI.AppendChild(pXmlSettings);
 						}
 						if (pSettings.ReadData(pXmlSettings))
@@ -454,14 +454,14 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration
 				XmlElement pXmlSettings = (XmlElement)s_pXmlSettingsDocument.SelectSingleNode("Settings");
 				if (pXmlSettings == null)
 				{
-					pXmlSettings = (XmlElement)s_pXmlSettingsDocument.CreateElement("Settings");
+					pXmlSettings = s_pXmlSettingsDocument.CreateElement("Settings");
 					s_pXmlSettingsDocument.AppendChild(pXmlSettings);
 				}
 
 				XmlElement pXmlServiceSettings = (XmlElement)pXmlSettings.SelectSingleNode("Service");
 				if (pXmlServiceSettings == null)
 				{
-					pXmlServiceSettings = (XmlElement)s_pXmlSettingsDocument.CreateElement("Service");
+					pXmlServiceSettings = s_pXmlSettingsDocument.CreateElement("Service");
 					pXmlSettings.AppendChild(pXmlServiceSettings);
 				}
 				if (s_pServiceSettings == null)
@@ -476,7 +476,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration
 				XmlElement pXmlGUI = (XmlElement)pXmlSettings.SelectSingleNode("GUI");
 				if (pXmlGUI == null)
 				{
-					pXmlGUI = (XmlElement)s_pXmlSettingsDocument.CreateElement("GUI");
+					pXmlGUI = s_pXmlSettingsDocument.CreateElement("GUI");
 					pXmlSettings.AppendChild(pXmlGUI);
 				}
 
@@ -491,7 +491,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration
 						XmlElement pXmlSettings2 = (XmlElement)pXmlGUI.SelectSingleNode(pSettings.TypeId);
 						if (pXmlSettings2 == null)
 						{
-							pXmlSettings2 = (XmlElement)s_pXmlSettingsDocument.CreateElement(pSettings.TypeId);
+							pXmlSettings2 = s_pXmlSettingsDocument.CreateElement(pSettings.TypeId);
 							pXmlGUI.AppendChild(pXmlSettings2);
 						}
 						// Only objects whose WriteData succeeds replace or join the table; others

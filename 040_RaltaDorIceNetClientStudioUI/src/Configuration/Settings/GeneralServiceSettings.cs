@@ -22,7 +22,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration.Settings
 			XmlElement pXmlDefaultConnection = (XmlElement)pXmlGeneralServiceSettings.SelectSingleNode("DefaultConnection");
 			if (pXmlDefaultConnection == null)
 			{
-				pXmlDefaultConnection = (XmlElement)pXmlGeneralServiceSettings.OwnerDocument.CreateElement("DefaultConnection");
+				pXmlDefaultConnection = pXmlGeneralServiceSettings.OwnerDocument.CreateElement("DefaultConnection");
 				pXmlGeneralServiceSettings.AppendChild(pXmlDefaultConnection);
 			}
 			// A null value writes an empty element, which ReadData later reads back as an empty
@@ -39,7 +39,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration.Settings
 			// saved.
 			if (pXmlDefaultConnection == null)
 			{
-				pXmlDefaultConnection = (XmlElement)pXmlGeneralServiceSettings.OwnerDocument.CreateElement("DefaultConnection");
+				pXmlDefaultConnection = pXmlGeneralServiceSettings.OwnerDocument.CreateElement("DefaultConnection");
 				pXmlGeneralServiceSettings.AppendChild(pXmlDefaultConnection);
 			}
 			s_defaultConnection = pXmlDefaultConnection.InnerText;

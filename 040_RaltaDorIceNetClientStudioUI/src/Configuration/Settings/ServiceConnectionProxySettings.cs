@@ -52,7 +52,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration.Settings
 			{
 				if (pXmlSmartClient == null)
 				{
-					pXmlSmartClient = (XmlElement)pXmlServiceConnectionProxySettings.OwnerDocument.CreateElement("SmartClient");
+					pXmlSmartClient = pXmlServiceConnectionProxySettings.OwnerDocument.CreateElement("SmartClient");
 					pXmlServiceConnectionProxySettings.AppendChild(pXmlSmartClient);
 				}
 

@@ -63,7 +63,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration.Settings
 			XmlElement pXmlGeneral = (XmlElement)pXmlServiceSettings.SelectSingleNode("General");
 			if (pXmlGeneral == null)
 			{
-				pXmlGeneral = (XmlElement)pXmlServiceSettings.OwnerDocument.CreateElement("General");
+				pXmlGeneral = pXmlServiceSettings.OwnerDocument.CreateElement("General");
 				pXmlServiceSettings.AppendChild(pXmlGeneral);
 			}
 			if (!m_pGeneral.WriteData(pXmlGeneral))
@@ -87,7 +87,7 @@ namespace RaltaDor.IceNet.Client.Studio.UI.Configuration.Settings
 			XmlElement pXmlGeneral = (XmlElement)pXmlServiceSettings.SelectSingleNode("General");
 			if (pXmlGeneral == null)
 			{
-				pXmlGeneral = (XmlElement)pXmlServiceSettings.OwnerDocument.CreateElement("General");
+				pXmlGeneral = pXmlServiceSettings.OwnerDocument.CreateElement("General");
 				pXmlServiceSettings.AppendChild(pXmlGeneral);
 			}
 			if (!m_pGeneral.ReadData(pXmlGeneral))
