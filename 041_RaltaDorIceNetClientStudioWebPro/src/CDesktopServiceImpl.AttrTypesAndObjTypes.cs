@@ -27,27 +27,27 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
           IAttrType[] annotated1 = this.Repository.GetAnnotated<IAttrType>(objType);
           // Each branch keeps the order GetAnnotated returns. MakeAnnotationTargetInfo derives Id,
           // TargetType and Name again from the element itself.
-          targetInfoList.AddRange(((IEnumerable<IAttrType>) annotated1).Select<IAttrType, AnnotationTargetInfo>(new Func<IAttrType, AnnotationTargetInfo>(this.MakeAnnotationTargetInfo)));
+          targetInfoList.AddRange(annotated1.Select<IAttrType, AnnotationTargetInfo>(new Func<IAttrType, AnnotationTargetInfo>(this.MakeAnnotationTargetInfo)));
           break;
         case AnnotationTargetType.ObjAttrDef:
           IAttrDef[] annotated2 = this.Repository.GetAnnotated<IAttrDef>(objType);
-          targetInfoList.AddRange(((IEnumerable<IAttrDef>) annotated2).Select<IAttrDef, AnnotationTargetInfo>(new Func<IAttrDef, AnnotationTargetInfo>(this.MakeAnnotationTargetInfo)));
+          targetInfoList.AddRange(annotated2.Select<IAttrDef, AnnotationTargetInfo>(new Func<IAttrDef, AnnotationTargetInfo>(this.MakeAnnotationTargetInfo)));
           break;
         case AnnotationTargetType.ObjType:
           IObjType[] annotated3 = this.Repository.GetAnnotated<IObjType>(objType);
-          targetInfoList.AddRange(((IEnumerable<IObjType>) annotated3).Select<IObjType, AnnotationTargetInfo>(new Func<IObjType, AnnotationTargetInfo>(this.MakeAnnotationTargetInfo)));
+          targetInfoList.AddRange(annotated3.Select<IObjType, AnnotationTargetInfo>(new Func<IObjType, AnnotationTargetInfo>(this.MakeAnnotationTargetInfo)));
           break;
         case AnnotationTargetType.Package:
           IPackage[] annotated4 = this.Repository.GetAnnotated<IPackage>(objType);
-          targetInfoList.AddRange(((IEnumerable<IPackage>) annotated4).Select<IPackage, AnnotationTargetInfo>(new Func<IPackage, AnnotationTargetInfo>(this.MakeAnnotationTargetInfo)));
+          targetInfoList.AddRange(annotated4.Select<IPackage, AnnotationTargetInfo>(new Func<IPackage, AnnotationTargetInfo>(this.MakeAnnotationTargetInfo)));
           break;
         case AnnotationTargetType.RelType:
           IRelType[] annotated5 = this.Repository.GetAnnotated<IRelType>(objType);
-          targetInfoList.AddRange(((IEnumerable<IRelType>) annotated5).Select<IRelType, AnnotationTargetInfo>(new Func<IRelType, AnnotationTargetInfo>(this.MakeAnnotationTargetInfo)));
+          targetInfoList.AddRange(annotated5.Select<IRelType, AnnotationTargetInfo>(new Func<IRelType, AnnotationTargetInfo>(this.MakeAnnotationTargetInfo)));
           break;
         case AnnotationTargetType.RelAttrDef:
           IRelAttrDef[] annotated6 = this.Repository.GetAnnotated<IRelAttrDef>(objType);
-          targetInfoList.AddRange(((IEnumerable<IRelAttrDef>) annotated6).Select<IRelAttrDef, AnnotationTargetInfo>(new Func<IRelAttrDef, AnnotationTargetInfo>(this.MakeAnnotationTargetInfo)));
+          targetInfoList.AddRange(annotated6.Select<IRelAttrDef, AnnotationTargetInfo>(new Func<IRelAttrDef, AnnotationTargetInfo>(this.MakeAnnotationTargetInfo)));
           break;
       }
       // annotatedTargets is always assigned, even when no element is annotated, so callers get an

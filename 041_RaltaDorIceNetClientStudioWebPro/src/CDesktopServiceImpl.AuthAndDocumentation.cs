@@ -429,7 +429,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy
             // When two files share a content uuid, the first file's object id is kept and later
             // ones are ignored.
             if (!dcExportUuid2Id.ContainsKey(pair.Second.ContentUuid))
-              dcExportUuid2Id.Add(pair.Second.ContentUuid, ((IObject)pair.First).Id);
+              dcExportUuid2Id.Add(pair.Second.ContentUuid, pair.First.Id);
           }
           // Finish writes the zip trailer; without it the archive in the memory stream cannot be
           // read.

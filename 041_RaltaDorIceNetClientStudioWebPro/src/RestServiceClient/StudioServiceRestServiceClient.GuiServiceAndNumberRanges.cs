@@ -426,7 +426,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
 
             // Zero is also what a failed call leaves here. Callers must test the result and not
             // the value, because zero can be a real answer.
-            value = (long)0;
+            value = 0;
 
             try
             {

@@ -350,7 +350,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         {
             LogMethodHeader("AnnotationTargetFindAnnotated");
             LogMethodParams(MethodParametersType.Request, 
-                    "targetType", "[" + (object)targetType + "]", "annotationTypeId", "[" + (object)annotationTypeId + "]");
+                    "targetType", "[" + targetType + "]", "annotationTypeId", "[" + (object)annotationTypeId + "]");
 
             Interface.ServiceResult result = null;
             annotatedTargets = null;
@@ -395,7 +395,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         {
             LogMethodHeader("AnnotationTargetGetAnnotations");
             LogMethodParams(MethodParametersType.Request, 
-                    "targetId", "[" + (object)targetId + "]", "targetType", "[" + (object)targetType + "]");
+                    "targetId", "[" + (object)targetId + "]", "targetType", "[" + targetType + "]");
 
             Interface.ServiceResult result = null;
             annotations = null;
@@ -567,7 +567,7 @@ namespace RaltaDor.IceNet.Client.Studio.WebProxy.RestServiceClient
         {
             LogMethodHeader("AttrTypeCreate");
             LogMethodParams(MethodParametersType.Request, 
-                    "name", "[" + (object)name + "]", "displayName", "[" + (object)displayName + "]", "description", "[" + (object)description + "]", "valueType", "[" + (object)valueType + "]", "unit", "[" + (object)unit + "]", "rangeSpec", "[" + (object)rangeSpec + "]", "packageId", "[" + (object)packageId + "]");
+                    "name", "[" + (object)name + "]", "displayName", "[" + (object)displayName + "]", "description", "[" + (object)description + "]", "valueType", "[" + valueType + "]", "unit", "[" + (object)unit + "]", "rangeSpec", "[" + (object)rangeSpec + "]", "packageId", "[" + (object)packageId + "]");
 
             Interface.ServiceResult result = null;
             id = null;
