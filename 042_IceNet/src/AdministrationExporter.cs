@@ -209,7 +209,7 @@ public class AdministrationExporter : IXmlAdminExporter
                     // The object key is the prefix followed by the party name. For example, a
                     // prefix "usr." and the party "JaneDoe" give the key "usr.JaneDoe". If no
                     // object has that key, nothing is written for it.
-                    if (((IRepository) repository).TryGetByKey(keyPrefix + party.Name, out obj))
+                    if (repository.TryGetByKey(keyPrefix + party.Name, out obj))
                     {
                         // The object's attributes and content go inside the party element, after
                         // Description and Members and before Permissions.

@@ -111,7 +111,7 @@ public class XmlDataWriter : IXmlDataWriter
             this.writer.WriteAttributeString("Party", ae.PartyName);
             // The score is formatted with the invariant culture so the number text does not depend
             // on the machine locale.
-            this.writer.WriteAttributeString("Score", ae.Authorization.ToString((IFormatProvider)CultureInfo.InvariantCulture));
+            this.writer.WriteAttributeString("Score", ae.Authorization.ToString(CultureInfo.InvariantCulture));
             this.writer.WriteEndElement();
         }
     }
@@ -154,7 +154,7 @@ public class XmlDataWriter : IXmlDataWriter
 
     public void WriteStartObject(IObject pObject, WriteObjectOptions flags)
     {
-        this.WriteStartObject(pObject, flags, (KeyInfo[])null);
+        this.WriteStartObject(pObject, flags, null);
     }
 
     public void WriteStartObject(IObject pObject, WriteObjectOptions flags, KeyInfo[] additionalKeys)
@@ -164,7 +164,7 @@ public class XmlDataWriter : IXmlDataWriter
 
     public void WriteStartObject(IDatabaseRepository pRepository, IObject pObject, WriteObjectOptions flags)
     {
-        this.WriteStartObject(pRepository, pObject, flags, (KeyInfo[])null);
+        this.WriteStartObject(pRepository, pObject, flags, null);
     }
 
     public void WriteStartObject(
@@ -219,7 +219,7 @@ public class XmlDataWriter : IXmlDataWriter
 
     public void WriteObject(IObject pObject, WriteObjectOptions flags)
     {
-        this.WriteObject(pObject, flags, (KeyInfo[])null);
+        this.WriteObject(pObject, flags, null);
     }
 
     public void WriteObject(
@@ -242,7 +242,7 @@ public class XmlDataWriter : IXmlDataWriter
 
     public void WriteStartObjectKeys(IObject pObject)
     {
-        this.WriteStartObjectKeys(pObject, (KeyInfo[])null);
+        this.WriteStartObjectKeys(pObject, null);
     }
 
     public void WriteStartObjectKeys(IObject pObject, KeyInfo[] additionalKeys)
@@ -266,7 +266,7 @@ public class XmlDataWriter : IXmlDataWriter
 
     public void WriteObjectKeys(IObject pObject)
     {
-        this.WriteObjectKeys(pObject, (KeyInfo[])null);
+        this.WriteObjectKeys(pObject, null);
     }
 
     public void WriteObjectKeys(IObject pObject, KeyInfo[] additionalKeys)
@@ -288,7 +288,7 @@ public class XmlDataWriter : IXmlDataWriter
                 this.writer.WriteStartElement("Attribute");
                 this.writer.WriteAttributeString("DeclaringType", attrValue.AttrDef.ObjType.Name);
                 this.writer.WriteAttributeString("AttrDefName", attrValue.AttrDef.Name);
-                this.writer.WriteString(XmlConvert.AttrValueMd2Xm(attrValue.AttrDef.AttrType.ValueType, (object)attrValue.Value));
+                this.writer.WriteString(XmlConvert.AttrValueMd2Xm(attrValue.AttrDef.AttrType.ValueType, attrValue.Value));
                 this.writer.WriteEndElement();
             }
         }
@@ -330,7 +330,7 @@ public class XmlDataWriter : IXmlDataWriter
                         this.writer.WriteString(XmlConvert.AttrValueMd2Xm(attrValue.AttrDef.AttrType.ValueType, Utils.ModelUtils.GetDefaultValue(attrValue.AttrDef.AttrType.ValueType)));
                     }
                     else
-                        this.writer.WriteString(XmlConvert.AttrValueMd2Xm(attrValue.AttrDef.AttrType.ValueType, (object)attrValue.Value));
+                        this.writer.WriteString(XmlConvert.AttrValueMd2Xm(attrValue.AttrDef.AttrType.ValueType, attrValue.Value));
                     this.writer.WriteEndElement();
                 }
                 this.writer.WriteEndElement();
@@ -392,7 +392,7 @@ public class XmlDataWriter : IXmlDataWriter
         // it with WriteEndFileContentVersion.
         this.writer.WriteStartElement("ContentVersion");
         // Invariant culture keeps the version digits independent of the locale settings.
-        this.writer.WriteAttributeString("Version", sContent.Version.ToString((IFormatProvider)CultureInfo.InvariantCulture));
+        this.writer.WriteAttributeString("Version", sContent.Version.ToString(CultureInfo.InvariantCulture));
         this.writer.WriteAttributeString("FileName", sContent.FileName);
         this.writer.WriteAttributeString("FileUuid", sContent.ContentUuid);
         this.writer.WriteAttributeString("VaultName", sContent.VaultName);
@@ -428,7 +428,7 @@ public class XmlDataWriter : IXmlDataWriter
             AuthorizationEntry ae = authorizationEntry;
             this.writer.WriteStartElement("Permission");
             this.writer.WriteAttributeString("Party", ae.PartyName);
-            this.writer.WriteAttributeString("Score", ae.Authorization.ToString((IFormatProvider)CultureInfo.InvariantCulture));
+            this.writer.WriteAttributeString("Score", ae.Authorization.ToString(CultureInfo.InvariantCulture));
             this.writer.WriteEndElement();
         }
     }
@@ -513,12 +513,12 @@ public class XmlDataWriter : IXmlDataWriter
         // A negative position, such as the -1 passed by the overload without positions, leaves the
         // Position attribute out. Zero is a real position and is written.
         if (positionFrom >= 0)
-            this.writer.WriteAttributeString("Position", positionFrom.ToString((IFormatProvider)CultureInfo.InvariantCulture));
+            this.writer.WriteAttributeString("Position", positionFrom.ToString(CultureInfo.InvariantCulture));
         this.writer.WriteEndElement();
         this.writer.WriteStartElement("ObjectTo");
         this.writer.WriteAttributeString("ObjRef", pRelationship.GetObject(Direction.To).Id);
         if (positionTo >= 0)
-            this.writer.WriteAttributeString("Position", positionTo.ToString((IFormatProvider)CultureInfo.InvariantCulture));
+            this.writer.WriteAttributeString("Position", positionTo.ToString(CultureInfo.InvariantCulture));
         this.writer.WriteEndElement();
         if ((flags & WriteRelationshipOptions.WriteAttributes) == 0)
             return;
@@ -561,7 +561,7 @@ public class XmlDataWriter : IXmlDataWriter
             {
                 this.writer.WriteStartElement("Attribute");
                 this.writer.WriteAttributeString("AttrDefName", relAttrValue.AttrDef.Name);
-                this.writer.WriteString(XmlConvert.AttrValueMd2Xm(relAttrValue.AttrDef.AttrType.ValueType, (object)relAttrValue.Value));
+                this.writer.WriteString(XmlConvert.AttrValueMd2Xm(relAttrValue.AttrDef.AttrType.ValueType, relAttrValue.Value));
                 this.writer.WriteEndElement();
             }
         }

@@ -301,7 +301,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
             // key uses the object ParseAnnotationTarget resolves, so the two must compare equal
             // for a key to count as shared.
             var lModelAnnotations = pPackage.GetAnnotationObjects().Select(pObject => pObject.Cast<IAnnotation>())
-                .ToLookup(pAnnotation => (((IObject)pAnnotation).ObjType.Name, pAnnotation.AnnotationTarget));
+                .ToLookup(pAnnotation => (pAnnotation.ObjType.Name, pAnnotation.AnnotationTarget));
 
             var lXmlAnnotations = pElement.SelectNodes("Annotations/Annotation").Cast<XmlElement>()
                 .ToLookup(ParseAnnotationKey);
@@ -344,7 +344,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 var lItems = lModelAnnotationList.Zip(lXmlAnnotationList, (a, b) => (a, b)).ToList();
                 foreach (var (lModelAnnotation, lXmlAnnotation) in lItems)
                 {
-                    IObject lAnnotationObject = (IObject)lModelAnnotation;
+                    IObject lAnnotationObject = lModelAnnotation;
 
                     lAnnotationObject.Name = XmlHelper.GetAttribute(lXmlAnnotation, "Name");
                     lAnnotationObject.Description = (lXmlAnnotation.SelectSingleNode("Description")?.InnerText ?? "");
@@ -389,7 +389,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
                 foreach (var lModelAnnotation in lModelAnnotationList.Skip(lItems.Count))
                 {
-                    ((IObject)lModelAnnotation).Destroy();
+                    lModelAnnotation.Destroy();
                 }
             }
         }
@@ -756,7 +756,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
         /// </summary>
         internal static ValueTuple<String, ValueTuple<String, String>> GetTargetIdentifier(IAnnotation pAnnotation)
         {
-            String lTypeName = ((IObject)pAnnotation).ObjType.Name;
+            String lTypeName = pAnnotation.ObjType.Name;
             ValueTuple<String, String> lTarget;
             // Type patterns are tested in order and the first match wins. An object implementing
             // several of these interfaces is keyed by the earliest case.
@@ -777,7 +777,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base
 
         internal static ValueTuple<String, ValueTuple<String, String>> GetScriptTargetIdentifier(IAnnotation pAnnotation)
         {
-            String lTypeName = ((IObject)pAnnotation).ObjType.Name;
+            String lTypeName = pAnnotation.ObjType.Name;
             ValueTuple<String, String> lTarget;
             switch (pAnnotation.AnnotationTarget)
             {

@@ -139,7 +139,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
                     // Login objects are looked up by the key prefix followed by the party name, so
                     // the lookup is skipped entirely when no prefix is set; a party with no stored
                     // object just gets no object written.
-                    if (!String.IsNullOrEmpty(mObjectKeyPrefix) && ((IRepository)mRepository).TryGetByKey<IObject>(mObjectKeyPrefix + party.Name, out info))
+                    if (!String.IsNullOrEmpty(mObjectKeyPrefix) && mRepository.TryGetByKey<IObject>(mObjectKeyPrefix + party.Name, out info))
                     {
                         // The object is written inline inside the party element, after Description
                         // and Members and before Permissions, so the reader sees it as a child of
