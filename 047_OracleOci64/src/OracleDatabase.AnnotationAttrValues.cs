@@ -92,7 +92,7 @@ public partial class OracleDatabase
                     parAttrDefId.Value = iAttrDefId;
                     // A Boolean is stored as 1 for true and 0 for false. A Vec_Integer value is
                     // passed through unchanged.
-                    parValueVecInt.Value = (aAttrValue.ValueType == AttrValueType.Bool) ? (bool)aAttrValue.AttrValue ? (long)1 : (long)0 : aAttrValue.AttrValue;
+                    parValueVecInt.Value = (aAttrValue.ValueType == AttrValueType.Bool) ? (bool)aAttrValue.AttrValue ? 1 : (long)0 : aAttrValue.AttrValue;
                     errLog.Detail = aAttrValue.AttrDefId;
 
                     ocmd.ExecuteNonQuery();

@@ -62,7 +62,7 @@ public partial class OracleDatabase : IDatabase, ICommandFactory
             default:
                 // An unmapped ParameterType is a programming error, so it is logged and thrown
                 // rather than falling back to a default type.
-                throw ErrorLogger.CreateLoggedException((Exception)null, "Unknown ParameterType.");
+                throw ErrorLogger.CreateLoggedException(null, "Unknown ParameterType.");
         }
         return lParameter;
     }

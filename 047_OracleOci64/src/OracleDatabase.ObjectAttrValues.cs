@@ -301,7 +301,7 @@ LEFT OUTER JOIN t_partyinfo pl ON lk.c_userid  = pl.c_id
 			}
 			else if (attrValueType == AttrValueType.Integer)
 			{
-				attrValue           = (Convert.IsDBNull (p_integer.Value) ? (Int64)0 : Convert.ToInt64 ((decimal)p_integer.Value));
+				attrValue           = (Convert.IsDBNull (p_integer.Value) ? 0 : Convert.ToInt64 ((decimal)p_integer.Value));
 				isAttrValueAssigned = ! Convert.IsDBNull (p_integer.Value);
 			}
 			else if (attrValueType == AttrValueType.Real)

@@ -239,12 +239,12 @@ namespace RaltaDor.IceNet.CoreImpl.Database.OracleMD
 				}
 				else if (attrValueType == AttrValueType.Integer)
 				{
-					attrValue			= Convert.IsDBNull(prmValue.Value) ? (long)0 : Convert.ToInt64((decimal)prmValue.Value);
+					attrValue			= Convert.IsDBNull(prmValue.Value) ? 0 : Convert.ToInt64((decimal)prmValue.Value);
 					isAttrValueAssigned	= !Convert.IsDBNull(prmValue.Value);
 				}
 				else if (attrValueType == AttrValueType.Real)
 				{
-					attrValue			= Convert.IsDBNull(prmValue.Value) ? (double)0 : (double)prmValue.Value;
+					attrValue			= Convert.IsDBNull(prmValue.Value) ? 0 : (double)prmValue.Value;
 					isAttrValueAssigned	= !Convert.IsDBNull(prmValue.Value);
 				}
 				else if (attrValueType == AttrValueType.DateTime)
