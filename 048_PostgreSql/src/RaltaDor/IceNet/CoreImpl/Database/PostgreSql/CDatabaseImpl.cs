@@ -592,7 +592,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL {
             // Flags are stored as integers 1 or 0 through the integer procedure, which is why the
             // Boolean reader treats any nonzero as true; the cast throws if a Boolean record does
             // not hold a bool.
-            oPValueInteger.Value = (oRec.ValueType == AttrValueType.Bool) ? (((bool)oRec.AttrValue) ? (Int64)1 : (Int64)0) : oRec.AttrValue;
+            oPValueInteger.Value = (oRec.ValueType == AttrValueType.Bool) ? (((bool)oRec.AttrValue) ? 1 : (Int64)0) : oRec.AttrValue;
 
             sAttrDefId = oRec.AttrDefId;
             oCommandI.ExecuteNonQuery();
@@ -603,7 +603,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL {
         NpgsqlCommand oCommandR = CreateSqlCommand(oDbConn, "up_spdm_ann_obj_setattrval_real");
         NpgsqlParameter oPIdR = AddInputParam(oCommandR, "p_id", IntegerParam1, -1);
         NpgsqlParameter oPAttrDefIdR = AddInputParam(oCommandR, "p_attrdefid", IntegerParam1, -1);
-        NpgsqlParameter oPValueReal = AddInputParam(oCommandR, "p_value", DoubleParam, (Double)0.0);
+        NpgsqlParameter oPValueReal = AddInputParam(oCommandR, "p_value", DoubleParam, 0.0);
 
         foreach (AttrValueRecord oRec in aAttrValues) {
           if (oRec.ValueType == AttrValueType.Real) {

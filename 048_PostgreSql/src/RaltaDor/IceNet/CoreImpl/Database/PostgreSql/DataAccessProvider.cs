@@ -514,7 +514,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                         // The party type column is trimmed before mapping, which allows for a
                         // fixed-width, space-padded value.
                         dataRow.PartyType = ktayok.fubqhn(reader.GetString(2).TrimEnd());
-                        dataRow.Authorization = (int)reader.GetInt32(3);
+                        dataRow.Authorization = reader.GetInt32(3);
 
                         authList.Add(dataRow);
                     }

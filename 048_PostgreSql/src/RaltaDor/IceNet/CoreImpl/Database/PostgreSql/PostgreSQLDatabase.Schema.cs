@@ -416,8 +416,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
                         // TrimEnd with a null array strips trailing whitespace before mapping. For
                         // example, a padded value "x   " maps the same as "x".
-                        sRelType.CardinalityFrom = ktayok.fubqhm(reader.GetString(6).TrimEnd((char[])null));
-                        sRelType.CardinalityTo = ktayok.fubqhm(reader.GetString(7).TrimEnd((char[])null));
+                        sRelType.CardinalityFrom = ktayok.fubqhm(reader.GetString(6).TrimEnd(null));
+                        sRelType.CardinalityTo = ktayok.fubqhm(reader.GetString(7).TrimEnd(null));
                         sRelType.IsOrderedFrom = reader.GetBoolean(8);
                         sRelType.IsOrderedTo = reader.GetBoolean(9);
 
@@ -546,8 +546,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 
                     // Cardinality outputs are trimmed of trailing whitespace before mapping, the
                     // same as in the list reader.
-                    sRelType.CardinalityFrom = ktayok.fubqhm(((string)pCardFrom.Value).TrimEnd((char[])null));
-                    sRelType.CardinalityTo = ktayok.fubqhm(((string)pCardTo.Value).TrimEnd((char[])null));
+                    sRelType.CardinalityFrom = ktayok.fubqhm(((string)pCardFrom.Value).TrimEnd(null));
+                    sRelType.CardinalityTo = ktayok.fubqhm(((string)pCardTo.Value).TrimEnd(null));
                     sRelType.IsOrderedFrom = (bool)pOrderedFrom.Value;
                     sRelType.IsOrderedTo = (bool)pOrderedTo.Value;
 
@@ -583,7 +583,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                         sRole.ObjTypeId = reader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
                         // The direction text is trimmed of trailing whitespace before ToDirection
                         // maps it.
-                        sRole.Direction = ktayok.ParseDirection(reader.GetString(2).TrimEnd((char[])null));
+                        sRole.Direction = ktayok.ParseDirection(reader.GetString(2).TrimEnd(null));
 
                         lstArcTypes.Add(sRole);
                     }
@@ -695,8 +695,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                     sRelType.DescriptionFrom = Convert.IsDBNull(pDescrFrom.Value) ? "" : (string)pDescrFrom.Value;
                     sRelType.DescriptionTo = Convert.IsDBNull(pDescrTo.Value) ? "" : (string)pDescrTo.Value;
 
-                    sRelType.CardinalityFrom = ktayok.fubqhm(((string)pCardFrom.Value).TrimEnd((char[])null));
-                    sRelType.CardinalityTo = ktayok.fubqhm(((string)pCardTo.Value).TrimEnd((char[])null));
+                    sRelType.CardinalityFrom = ktayok.fubqhm(((string)pCardFrom.Value).TrimEnd(null));
+                    sRelType.CardinalityTo = ktayok.fubqhm(((string)pCardTo.Value).TrimEnd(null));
                     sRelType.IsOrderedFrom = (bool)pOrderedFrom.Value;
                     sRelType.IsOrderedTo = (bool)pOrderedTo.Value;
 
@@ -728,7 +728,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                         // reltype and column 0 is the object type.
                         sRole.RelTypeId = reader.GetInt32(1).ToString(CultureInfo.InvariantCulture);
                         sRole.ObjTypeId = reader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
-                        sRole.Direction = ktayok.ParseDirection(reader.GetString(2).TrimEnd((char[])null));
+                        sRole.Direction = ktayok.ParseDirection(reader.GetString(2).TrimEnd(null));
 
                         lstArcTypes.Add(sRole);
                     }
