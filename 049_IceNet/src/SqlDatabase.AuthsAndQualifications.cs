@@ -24,7 +24,7 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     {
       SqlCommand sqlCommand = this.nepjchjwapui(conn, "up_spdm_sys_auth_getdetail_byname");
       SqlParameter sqlParameter1 = this.nepjchjwapum(sqlCommand, "@id", knobesavewam.xsbynebqtoqi);
-      this.nepjchjwapuk(sqlCommand, "@name", knobesavewam.xsbynebqtoqj, (object) name);
+      this.nepjchjwapuk(sqlCommand, "@name", knobesavewam.xsbynebqtoqj, name);
       SqlParameter sqlParameter2 = this.nepjchjwapum(sqlCommand, "@descr", knobesavewam.xsbynebqtoqm);
       this.nepjchjwapug(conn);
       sqlCommand.ExecuteNonQuery();
@@ -35,7 +35,7 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
       {
         // The numeric id is formatted with the invariant culture, so the string form does not
         // depend on the thread culture.
-        sRecord.Id = ((int) sqlParameter1.Value).ToString((IFormatProvider) CultureInfo.InvariantCulture);
+        sRecord.Id = ((int) sqlParameter1.Value).ToString(CultureInfo.InvariantCulture);
         // The name is echoed from the argument rather than read back from the database.
         sRecord.Name = name;
         sRecord.Description = (string) sqlParameter2.Value;
@@ -89,15 +89,15 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     else if (itemType == AuthorizedItemType.Profile)
       itemIdNum = knobesavewak.rwhovstgbsmz(scope.faxslpqjfhcq, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhlm));
     else
-      fddllecnpdio.ovdrvuahggnz((Exception) null, string.Format("Unsupported authorized item type [{0}]", (object) itemType));
+      fddllecnpdio.ovdrvuahggnz(null, string.Format("Unsupported authorized item type [{0}]", itemType));
     SqlConnection conn = this.nepjchjwapuf();
     try
     {
       SqlCommand sqlCommand = this.nepjchjwapui(conn, "up_spdm_auth_add");
-      this.nepjchjwapuk(sqlCommand, "@partyid", knobesavewam.xsbynebqtoqi, (object) partyIdNum);
+      this.nepjchjwapuk(sqlCommand, "@partyid", knobesavewam.xsbynebqtoqi, partyIdNum);
       this.nepjchjwapuk(sqlCommand, "@itemtype", knobesavewam.xsbynebqtoru, knobesavewak.rwhovstgbsmv(itemType));
-      this.nepjchjwapuk(sqlCommand, "@itemid2", knobesavewam.xsbynebqtoqi, (object) itemIdNum);
-      this.nepjchjwapuk(sqlCommand, "@auth", knobesavewam.xsbynebqtors, (object) authorization);
+      this.nepjchjwapuk(sqlCommand, "@itemid2", knobesavewam.xsbynebqtoqi, itemIdNum);
+      this.nepjchjwapuk(sqlCommand, "@auth", knobesavewam.xsbynebqtors, authorization);
       this.nepjchjwapug(conn);
       sqlCommand.ExecuteNonQuery();
     }
@@ -157,7 +157,7 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     else if (itemType == AuthorizedItemType.Profile)
       itemIdNum = knobesavewak.rwhovstgbsmz(scope.ydrlmnapkyxk, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhlm));
     else
-      fddllecnpdio.ovdrvuahggnz((Exception) null, string.Format("Unsupported authorized item type [{0}]", (object) itemType));
+      fddllecnpdio.ovdrvuahggnz(null, string.Format("Unsupported authorized item type [{0}]", itemType));
     // Only Resource items carry the extra guard. The [System.All] grant held by the party named
     // [Administrators] must never be removed, so the refusal is raised before any connection is
     // taken for the delete.
@@ -175,16 +175,16 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
         PartyRecord party;
         this.PartyGetDetails(scope.ydrlmnapkyxj, out isFound, out party);
         if (isFound && party.Name == "Administrators")
-          fddllecnpdik.pruifpgxhhjq((Exception) null, "Cannot remove [System.All] from [Administrators]");
+          fddllecnpdik.pruifpgxhhjq(null, "Cannot remove [System.All] from [Administrators]");
       }
     }
     SqlConnection conn = this.nepjchjwapuf();
     try
     {
       SqlCommand sqlCommand = this.nepjchjwapui(conn, "up_spdm_auth_remove");
-      this.nepjchjwapuk(sqlCommand, "@partyid", knobesavewam.xsbynebqtoqi, (object) partyIdNum);
+      this.nepjchjwapuk(sqlCommand, "@partyid", knobesavewam.xsbynebqtoqi, partyIdNum);
       this.nepjchjwapuk(sqlCommand, "@itemtype", knobesavewam.xsbynebqtoru, knobesavewak.rwhovstgbsmv(itemType));
-      this.nepjchjwapuk(sqlCommand, "@itemid2", knobesavewam.xsbynebqtoqi, (object) itemIdNum);
+      this.nepjchjwapuk(sqlCommand, "@itemid2", knobesavewam.xsbynebqtoqi, itemIdNum);
       this.nepjchjwapug(conn);
       sqlCommand.ExecuteNonQuery();
     }
@@ -236,7 +236,7 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     else if (itemType == AuthorizedItemType.Profile)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhlm));
     else
-      fddllecnpdio.ovdrvuahggnz((Exception) null, string.Format("Unsupported authorized item type [{0}]", (object) itemType));
+      fddllecnpdio.ovdrvuahggnz(null, string.Format("Unsupported authorized item type [{0}]", itemType));
     // The out value is preset to 0 so it is assigned even when the general handler returns without
     // throwing.
     authorization = 0;
@@ -244,9 +244,9 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     try
     {
       SqlCommand sqlCommand = this.nepjchjwapui(conn, "up_spdm_auth_get");
-      this.nepjchjwapuk(sqlCommand, "@username", knobesavewam.xsbynebqtoqw, (object) userName);
+      this.nepjchjwapuk(sqlCommand, "@username", knobesavewam.xsbynebqtoqw, userName);
       this.nepjchjwapuk(sqlCommand, "@itemtype", knobesavewam.xsbynebqtoru, knobesavewak.rwhovstgbsmv(itemType));
-      this.nepjchjwapuk(sqlCommand, "@itemid2", knobesavewam.xsbynebqtoqi, (object) itemIdNum);
+      this.nepjchjwapuk(sqlCommand, "@itemid2", knobesavewam.xsbynebqtoqi, itemIdNum);
       SqlParameter sqlParameter = this.nepjchjwapum(sqlCommand, "@auth", knobesavewam.xsbynebqtors);
       this.nepjchjwapug(conn);
       sqlCommand.ExecuteNonQuery();
@@ -284,16 +284,16 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     if (itemType == AuthorizedItemType.Object)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhkt));
     else
-      fddllecnpdio.ovdrvuahggnz((Exception) null, string.Format("Unsupported authorized item type [{0}]", (object) itemType));
+      fddllecnpdio.ovdrvuahggnz(null, string.Format("Unsupported authorized item type [{0}]", itemType));
     // Preset so that authLevel is assigned on every path that returns.
     authLevel = 0;
     SqlConnection conn = this.nepjchjwapuf();
     try
     {
       SqlCommand sqlCommand = this.nepjchjwapui(conn, "up_spdm_policyauth_get");
-      this.nepjchjwapuk(sqlCommand, "@username", knobesavewam.xsbynebqtoqw, (object) userName);
+      this.nepjchjwapuk(sqlCommand, "@username", knobesavewam.xsbynebqtoqw, userName);
       this.nepjchjwapuk(sqlCommand, "@itemtype", knobesavewam.xsbynebqtoru, knobesavewak.rwhovstgbsmv(itemType));
-      this.nepjchjwapuk(sqlCommand, "@itemid2", knobesavewam.xsbynebqtoqi, (object) itemIdNum);
+      this.nepjchjwapuk(sqlCommand, "@itemid2", knobesavewam.xsbynebqtoqi, itemIdNum);
       SqlParameter sqlParameter = this.nepjchjwapum(sqlCommand, "@auth", knobesavewam.xsbynebqtors);
       this.nepjchjwapug(conn);
       sqlCommand.ExecuteNonQuery();
@@ -330,9 +330,9 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     try
     {
       SqlCommand sqlCommand = this.nepjchjwapui(conn, "up_spdm_auth_get_byname");
-      this.nepjchjwapuk(sqlCommand, "@username", knobesavewam.xsbynebqtoqw, (object) userName);
+      this.nepjchjwapuk(sqlCommand, "@username", knobesavewam.xsbynebqtoqw, userName);
       this.nepjchjwapuk(sqlCommand, "@itemtype", knobesavewam.xsbynebqtoru, knobesavewak.rwhovstgbsmv(itemType));
-      this.nepjchjwapuk(sqlCommand, "@itemname", knobesavewam.xsbynebqtoqj, (object) itemName);
+      this.nepjchjwapuk(sqlCommand, "@itemname", knobesavewam.xsbynebqtoqj, itemName);
       SqlParameter sqlParameter = this.nepjchjwapum(sqlCommand, "@auth", knobesavewam.xsbynebqtors);
       this.nepjchjwapug(conn);
       sqlCommand.ExecuteNonQuery();
@@ -376,7 +376,7 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     else if (itemType == AuthorizedItemType.Profile)
       itemIdNum = knobesavewak.rwhovstgbsmz(itemId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhlm));
     else
-      fddllecnpdio.ovdrvuahggnz((Exception) null, string.Format("Unsupported authorized item type [{0}]", (object) itemType));
+      fddllecnpdio.ovdrvuahggnz(null, string.Format("Unsupported authorized item type [{0}]", itemType));
     // The list is built even when no row comes back, so the caller gets an empty array, never
     // null.
     List<AuthRecord> authRecordList = new List<AuthRecord>();
@@ -385,22 +385,22 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     {
       SqlCommand sqlCommand = this.nepjchjwapui(conn, "up_spdm_auth_getlist");
       this.nepjchjwapuk(sqlCommand, "@itemtype", knobesavewam.xsbynebqtoru, knobesavewak.rwhovstgbsmv(itemType));
-      this.nepjchjwapuk(sqlCommand, "@itemid2", knobesavewam.xsbynebqtoqi, (object) itemIdNum);
+      this.nepjchjwapuk(sqlCommand, "@itemid2", knobesavewam.xsbynebqtoqi, itemIdNum);
       this.nepjchjwapug(conn);
       using (SqlDataReader sqlDataReader = sqlCommand.ExecuteReader())
       {
-        while (((System.Data.Common.DbDataReader) sqlDataReader).Read())
+        while (sqlDataReader.Read())
         {
           AuthRecord authRecord = new AuthRecord();
           // The item type and id are copied from the arguments. The reader supplies only party id,
           // name, type and authorization level, in columns 0 to 3.
           authRecord.ItemType = itemType;
           authRecord.ItemId = itemId;
-          authRecord.PartyId = ((System.Data.Common.DbDataReader) sqlDataReader).GetInt32(0).ToString((IFormatProvider) CultureInfo.InvariantCulture);
-          authRecord.PartyName = ((System.Data.Common.DbDataReader) sqlDataReader).GetString(1);
+          authRecord.PartyId = sqlDataReader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+          authRecord.PartyName = sqlDataReader.GetString(1);
           // Trailing padding is stripped from the party type before it is mapped.
-          authRecord.PartyType = knobesavewak.rwhovstgbsmt(((System.Data.Common.DbDataReader) sqlDataReader).GetString(2).TrimEnd());
-          authRecord.Authorization = ((System.Data.Common.DbDataReader) sqlDataReader).GetInt32(3);
+          authRecord.PartyType = knobesavewak.rwhovstgbsmt(sqlDataReader.GetString(2).TrimEnd());
+          authRecord.Authorization = sqlDataReader.GetInt32(3);
           authRecordList.Add(authRecord);
         }
       }
@@ -435,27 +435,27 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     this.nepjchjwapuo();
     fddllecnpdik.pruifpgxhhjj("name", scope.nqxifyslafuc, true);
     fddllecnpdik.pruifpgxhhjj("displayName", displayName, true);
-    fddllecnpdik.pruifpgxhhji("description", (object) description);
+    fddllecnpdik.pruifpgxhhji("description", description);
     this.nepjchjwapup();
     // Names in the reserved 'System.' namespace are refused before the database is touched.
     // StartsWith(string) is case-sensitive, so only this exact prefix, dot included, is caught.
     if (scope.nqxifyslafuc.StartsWith("System."))
-      fddllecnpdik.pruifpgxhhjq((Exception) null, "Cannot create qualification in namespace 'System'");
+      fddllecnpdik.pruifpgxhhjq(null, "Cannot create qualification in namespace 'System'");
     // Preset to an empty string so the out value is assigned on every path that returns.
     id = "";
     SqlConnection conn = this.nepjchjwapuf();
     try
     {
       SqlCommand sqlCommand = this.nepjchjwapui(conn, "up_spdm_quali_create");
-      this.nepjchjwapuk(sqlCommand, "@name", knobesavewam.xsbynebqtoqj, (object) scope.nqxifyslafuc);
-      this.nepjchjwapuk(sqlCommand, "@dispname", knobesavewam.xsbynebqtoqk, (object) displayName);
-      this.nepjchjwapuk(sqlCommand, "@descr", knobesavewam.xsbynebqtoqm, (object) description);
+      this.nepjchjwapuk(sqlCommand, "@name", knobesavewam.xsbynebqtoqj, scope.nqxifyslafuc);
+      this.nepjchjwapuk(sqlCommand, "@dispname", knobesavewam.xsbynebqtoqk, displayName);
+      this.nepjchjwapuk(sqlCommand, "@descr", knobesavewam.xsbynebqtoqm, description);
       SqlParameter sqlParameter = this.nepjchjwapum(sqlCommand, "@id", knobesavewam.xsbynebqtoqi);
       this.nepjchjwapug(conn);
       sqlCommand.ExecuteNonQuery();
       // The new id comes back through the @id output parameter and is formatted with the invariant
       // culture.
-      id = ((int) sqlParameter.Value).ToString((IFormatProvider) CultureInfo.InvariantCulture);
+      id = ((int) sqlParameter.Value).ToString(CultureInfo.InvariantCulture);
     }
     catch (IceNetRuntimeException ex)
     {
@@ -489,7 +489,7 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     fddllecnpdik.pruifpgxhhjj("id", scope.wvwgwddvgjqj, true);
     fddllecnpdik.pruifpgxhhjj("name", scope.wvwgwddvgjqk, true);
     fddllecnpdik.pruifpgxhhjj("displayName", displayName, true);
-    fddllecnpdik.pruifpgxhhji("description", (object) description);
+    fddllecnpdik.pruifpgxhhji("description", description);
     this.nepjchjwapup();
     bool isFound;
     QualificationRecord qRecord;
@@ -497,11 +497,11 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     // missing id is reported here by id, before any SQL is sent.
     this.QualificationGetDetails(scope.wvwgwddvgjqj, out isFound, out qRecord);
     if (!isFound)
-      fddllecnpdik.pruifpgxhhlo((Exception) null, scope.wvwgwddvgjqj);
+      fddllecnpdik.pruifpgxhhlo(null, scope.wvwgwddvgjqj);
     // Both the new name and the stored name are checked. A qualification can therefore be neither
     // renamed into the 'System.' namespace nor renamed out of it.
     if (scope.wvwgwddvgjqk.StartsWith("System.") || qRecord.Name.StartsWith("System."))
-      fddllecnpdik.pruifpgxhhjq((Exception) null, "Cannot modify qualifications in namespace 'System'");
+      fddllecnpdik.pruifpgxhhjq(null, "Cannot modify qualifications in namespace 'System'");
     // The id is converted only after existence and namespace checks pass. A malformed id is
     // reported through the same not-found path as a missing one.
     int idNum = knobesavewak.rwhovstgbsmz(scope.wvwgwddvgjqj, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhlo));
@@ -509,10 +509,10 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     try
     {
       SqlCommand sqlCommand = this.nepjchjwapui(conn, "up_spdm_quali_update");
-      this.nepjchjwapuk(sqlCommand, "@id", knobesavewam.xsbynebqtoqi, (object) idNum);
-      this.nepjchjwapuk(sqlCommand, "@name", knobesavewam.xsbynebqtoqj, (object) scope.wvwgwddvgjqk);
-      this.nepjchjwapuk(sqlCommand, "@dispname", knobesavewam.xsbynebqtoqk, (object) displayName);
-      this.nepjchjwapuk(sqlCommand, "@descr", knobesavewam.xsbynebqtoqm, (object) description);
+      this.nepjchjwapuk(sqlCommand, "@id", knobesavewam.xsbynebqtoqi, idNum);
+      this.nepjchjwapuk(sqlCommand, "@name", knobesavewam.xsbynebqtoqj, scope.wvwgwddvgjqk);
+      this.nepjchjwapuk(sqlCommand, "@dispname", knobesavewam.xsbynebqtoqk, displayName);
+      this.nepjchjwapuk(sqlCommand, "@descr", knobesavewam.xsbynebqtoqm, description);
       this.nepjchjwapug(conn);
       sqlCommand.ExecuteNonQuery();
     }
@@ -553,10 +553,10 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     // Deletion goes by id, and the name is not a parameter.
     this.QualificationGetDetails(scope.jqdvptepjtsq, out isFound, out qRecord);
     if (!isFound)
-      fddllecnpdik.pruifpgxhhlo((Exception) null, scope.jqdvptepjtsq);
+      fddllecnpdik.pruifpgxhhlo(null, scope.jqdvptepjtsq);
     // Only the stored name is checked, because deletion takes no new name.
     if (qRecord.Name.StartsWith("System."))
-      fddllecnpdik.pruifpgxhhjq((Exception) null, "Cannot delete qualifications in namespace 'System'");
+      fddllecnpdik.pruifpgxhhjq(null, "Cannot delete qualifications in namespace 'System'");
     // The conversion follows the lookup, so a malformed id that the lookup rejects never reaches
     // this point.
     int idNum = knobesavewak.rwhovstgbsmz(scope.jqdvptepjtsq, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhlo));
@@ -564,7 +564,7 @@ public partial class SqlDatabase : ICommandFactory, IDatabase
     try
     {
       SqlCommand sqlCommand = this.nepjchjwapui(conn, "up_spdm_quali_delete");
-      this.nepjchjwapuk(sqlCommand, "@id", knobesavewam.xsbynebqtoqi, (object) idNum);
+      this.nepjchjwapuk(sqlCommand, "@id", knobesavewam.xsbynebqtoqi, idNum);
       this.nepjchjwapug(conn);
       sqlCommand.ExecuteNonQuery();
     }

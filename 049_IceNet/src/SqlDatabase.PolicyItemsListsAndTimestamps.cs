@@ -221,13 +221,13 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
                     rec.Description = rdr.GetString(4);
                     // TrimEnd with a null array strips trailing white space, so padded user names
                     // come back without padding.
-                    rec.CreatedBy = rdr.GetString(5).TrimEnd((char[])null);
+                    rec.CreatedBy = rdr.GetString(5).TrimEnd(null);
                     rec.CreatedOn = DateTimeExtensions.AsUtc(rdr.GetDateTime(6));
-                    rec.ChangedBy = rdr.GetString(7).TrimEnd((char[])null);
+                    rec.ChangedBy = rdr.GetString(7).TrimEnd(null);
                     rec.ChangedOn = DateTimeExtensions.AsUtc(rdr.GetDateTime(8));
                     // Trimming applies only to a non-NULL value; NULL becomes "".
                     rec.LockedBy = rdr.IsDBNull(9) ? 
-                        "" : rdr.GetString(9).TrimEnd((char[])null);
+                        "" : rdr.GetString(9).TrimEnd(null);
                     rec.LockedOn = rdr.IsDBNull(10) ? DateTimeExtensions.MIN_UTC_VALUE
                         : DateTimeExtensions.AsUtc(rdr.GetDateTime(10));
                     objects.Add(rec);
@@ -416,7 +416,7 @@ public partial class SqlDatabase: IDatabase, ICommandFactory {
                     // The direction code is trimmed before mapping, so a padded column value still
                     // matches.
                     rec.Direction = SqlDbUtils.DirectionFromSqlValue(rdr.GetString(2)
-                                                                         .TrimEnd((char[])null));
+                                                                         .TrimEnd(null));
                     roles.Add(rec);
                 }
             }

@@ -611,23 +611,23 @@ public partial class SqlDatabase
 				// An unassigned value yields a type default: "" for strings, false, 0, 0.0, or
 				// kIceNetNullDateTime for dates. isAttrValueAssigned is the only way to tell such
 				// a default from a stored value.
-				attrValue = Convert.IsDBNull (objAttrValue.Value) ? (string) "" : (string) objAttrValue.Value;
+				attrValue = Convert.IsDBNull (objAttrValue.Value) ? "" : (string) objAttrValue.Value;
 				isAttrValueAssigned = !Convert.IsDBNull(objAttrValue.Value);
 			}
 			else if (attrValueType == AttrValueType.Bool)
 			{
 				// Booleans are stored as integers, and any nonzero value reads as true.
-				attrValue = Convert.IsDBNull(objAttrValue.Value) ? (bool) false : ((long) objAttrValue.Value != 0L);
+				attrValue = Convert.IsDBNull(objAttrValue.Value) ? false : ((long) objAttrValue.Value != 0L);
 				isAttrValueAssigned = !Convert.IsDBNull(objAttrValue.Value);
 			}
 			else if (attrValueType == AttrValueType.Integer)
 			{
-				attrValue = Convert.IsDBNull(objAttrValue.Value) ? (long) 0 : (long) objAttrValue.Value;
+				attrValue = Convert.IsDBNull(objAttrValue.Value) ? 0 : (long) objAttrValue.Value;
 				isAttrValueAssigned = !Convert.IsDBNull(objAttrValue.Value);
 			}
 			else if (attrValueType == AttrValueType.Real)
 			{
-				attrValue = Convert.IsDBNull(objAttrValue.Value) ? (double) 0 : (double) objAttrValue.Value;
+				attrValue = Convert.IsDBNull(objAttrValue.Value) ? 0 : (double) objAttrValue.Value;
 				isAttrValueAssigned = !Convert.IsDBNull(objAttrValue.Value);
 			}
 			else if (attrValueType == AttrValueType.DateTime)

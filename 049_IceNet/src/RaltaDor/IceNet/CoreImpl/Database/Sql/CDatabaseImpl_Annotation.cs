@@ -478,9 +478,9 @@ END";
             aAnnotations      = null;
             // An empty or null id means no filter for that criterion. The conversion runs up front
             // so a malformed id fails before a connection is taken.
-            int? objTypeIdInt  = string.IsNullOrEmpty(objTypeId)  ? (int?)null : CDatabaseUtils.ConvertIceNetIdToInteger(objTypeId, VarUtils.GetObjTypeExceptionHandler);
-            int? targetIdInt   = string.IsNullOrEmpty(targetId)   ? (int?)null : CDatabaseUtils.ConvertIceNetIdToInteger(targetId, CDatabaseUtils.GetAnnotationTargetExceptionHandler(targetType));
-            int? packageIdInt  = string.IsNullOrEmpty(packageId)  ? (int?)null : CDatabaseUtils.ConvertIceNetIdToInteger(packageId, VarUtils.GetPackageExceptionHandler);
+            int? objTypeIdInt  = string.IsNullOrEmpty(objTypeId)  ? null : CDatabaseUtils.ConvertIceNetIdToInteger(objTypeId, VarUtils.GetObjTypeExceptionHandler);
+            int? targetIdInt   = string.IsNullOrEmpty(targetId)   ? null : CDatabaseUtils.ConvertIceNetIdToInteger(targetId, CDatabaseUtils.GetAnnotationTargetExceptionHandler(targetType));
+            int? packageIdInt  = string.IsNullOrEmpty(packageId)  ? null : CDatabaseUtils.ConvertIceNetIdToInteger(packageId, VarUtils.GetPackageExceptionHandler);
             var conn         = this.GetNativeConnection();
 
             try

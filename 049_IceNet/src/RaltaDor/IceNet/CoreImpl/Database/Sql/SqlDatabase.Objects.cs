@@ -31,10 +31,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             try
             {
                 SqlCommand command = nepjchjwapui(connection, "up_spdm_folder_getobjs_bytype");
-                nepjchjwapuk(command, "@id", xsbynebqtoqi, (object) num1);
-                nepjchjwapuk(command, "@otid", xsbynebqtoqi, (object) num2);
-                nepjchjwapuk(command, "@incl_subtypes", xsbynebqtorr, (object) inclSubtypes);
-                nepjchjwapuk(command, "@max_count", xsbynebqtors, (object) maxCount);
+                nepjchjwapuk(command, "@id", xsbynebqtoqi, num1);
+                nepjchjwapuk(command, "@otid", xsbynebqtoqi, num2);
+                nepjchjwapuk(command, "@incl_subtypes", xsbynebqtorr, inclSubtypes);
+                nepjchjwapuk(command, "@max_count", xsbynebqtors, maxCount);
                 nepjchjwapug(connection);
                 using (SqlDataReader sqlDataReader = command.ExecuteReader())
                 {
@@ -43,9 +43,9 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                         ObjectRecord objectRecord = default(ObjectRecord);
                         // Integer ids are formatted with the invariant culture so the string ids
                         // handed back never depend on the thread's culture settings.
-                        objectRecord.ObjId = sqlDataReader.GetInt32(0).ToString((IFormatProvider) CultureInfo.InvariantCulture);
-                        objectRecord.TypeId = sqlDataReader.GetInt32(1).ToString((IFormatProvider) CultureInfo.InvariantCulture);
-                        objectRecord.FolderId = sqlDataReader.GetInt32(2).ToString((IFormatProvider) CultureInfo.InvariantCulture);
+                        objectRecord.ObjId = sqlDataReader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+                        objectRecord.TypeId = sqlDataReader.GetInt32(1).ToString(CultureInfo.InvariantCulture);
+                        objectRecord.FolderId = sqlDataReader.GetInt32(2).ToString(CultureInfo.InvariantCulture);
                         objectRecord.Name = sqlDataReader.GetString(3);
                         objectRecord.Description = sqlDataReader.GetString(4);
                         // Creator, modifier and lock holder names are trimmed at the end because
@@ -99,7 +99,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             fddllecnpdik.pruifpgxhhjj(nameof(folderId), folderId, true);
             fddllecnpdik.pruifpgxhhjj(nameof(objTypeId), objTypeId, true);
             fddllecnpdik.pruifpgxhhjj(nameof(name), name, true);
-            fddllecnpdik.pruifpgxhhji(nameof(description), (object) description);
+            fddllecnpdik.pruifpgxhhji(nameof(description), description);
             nepjchjwapup();
             int num1 = knobesavewak.rwhovstgbsmz(folderId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhkp));
             int num2 = knobesavewak.rwhovstgbsmz(objTypeId, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhkd));
@@ -110,10 +110,10 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             try
             {
                 var command = nepjchjwapui(connection, "up_spdm_obj_create");
-                nepjchjwapuk(command, "@objtypeid", xsbynebqtoqi, (object) num2);
-                nepjchjwapuk(command, "@folderid", xsbynebqtoqi, (object) num1);
-                nepjchjwapuk(command, "@name", xsbynebqtoql, (object) name);
-                nepjchjwapuk(command, "@descr", xsbynebqtoqm, (object) description);
+                nepjchjwapuk(command, "@objtypeid", xsbynebqtoqi, num2);
+                nepjchjwapuk(command, "@folderid", xsbynebqtoqi, num1);
+                nepjchjwapuk(command, "@name", xsbynebqtoql, name);
+                nepjchjwapuk(command, "@descr", xsbynebqtoqm, description);
                 // Changes are stamped with the current session's user and timestamp; ObjectMove
                 // and ObjectDelete pass no user or timestamp.
                 nepjchjwapuk(command, "@userid", xsbynebqtoqi, (object) this.waskdqranyqi.ppnwrxiwcuyn);
@@ -123,7 +123,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 SqlParameter sqlParameter = this.nepjchjwapum(command, "@id", xsbynebqtoqi);
                 this.nepjchjwapug(connection);
                 command.ExecuteNonQuery();
-                id = ((int) sqlParameter.Value).ToString((IFormatProvider) CultureInfo.InvariantCulture);
+                id = ((int) sqlParameter.Value).ToString(CultureInfo.InvariantCulture);
             }
             catch (IceNetRuntimeException)
             {
@@ -155,7 +155,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             try
             {
                 SqlCommand command = this.nepjchjwapui(connection, "up_spdm_obj_delete");
-                this.nepjchjwapuk(command, "@id", xsbynebqtoqi, (object) num);
+                this.nepjchjwapuk(command, "@id", xsbynebqtoqi, num);
                 this.nepjchjwapug(connection);
                 command.ExecuteNonQuery();
             }
@@ -189,8 +189,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             try
             {
                 SqlCommand command = this.nepjchjwapui(connection, "up_spdm_obj_change_type");
-                this.nepjchjwapuk(command, "@id", xsbynebqtoqi, (object) num1);
-                this.nepjchjwapuk(command, "@otid", xsbynebqtoqi, (object) num2);
+                this.nepjchjwapuk(command, "@id", xsbynebqtoqi, num1);
+                this.nepjchjwapuk(command, "@otid", xsbynebqtoqi, num2);
                 this.nepjchjwapuk(command, "@userid", xsbynebqtoqi, (object) this.waskdqranyqi.ppnwrxiwcuyn);
                 this.nepjchjwapuk(command, "@timestamp", xsbynebqtorq, (object) this.waskdqranyqi.Timestamp);
                 this.nepjchjwapug(connection);
@@ -219,16 +219,16 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             this.nepjchjwapuo();
             fddllecnpdik.pruifpgxhhjj(nameof(id), id, true);
             fddllecnpdik.pruifpgxhhjj(nameof(name), name, true);
-            fddllecnpdik.pruifpgxhhji(nameof(description), (object) description);
+            fddllecnpdik.pruifpgxhhji(nameof(description), description);
             this.nepjchjwapup();
             int num = knobesavewak.rwhovstgbsmz(id, new knobesavewak.frtoolymkgfp(fddllecnpdik.pruifpgxhhkt));
             SqlConnection connection = this.nepjchjwapuf();
             try
             {
                 SqlCommand command = this.nepjchjwapui(connection, "up_spdm_obj_update");
-                this.nepjchjwapuk(command, "@id", xsbynebqtoqi, (object) num);
-                this.nepjchjwapuk(command, "@name", xsbynebqtoql, (object) name);
-                this.nepjchjwapuk(command, "@descr", xsbynebqtoqm, (object) description);
+                this.nepjchjwapuk(command, "@id", xsbynebqtoqi, num);
+                this.nepjchjwapuk(command, "@name", xsbynebqtoql, name);
+                this.nepjchjwapuk(command, "@descr", xsbynebqtoqm, description);
                 this.nepjchjwapuk(command, "@userid", xsbynebqtoqi, (object) this.waskdqranyqi.ppnwrxiwcuyn);
                 this.nepjchjwapuk(command, "@timestamp", xsbynebqtorq, (object) this.waskdqranyqi.Timestamp);
                 this.nepjchjwapug(connection);
@@ -262,7 +262,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             try
             {
                 SqlCommand command = this.nepjchjwapui(connection, "up_spdm_obj_touch");
-                this.nepjchjwapuk(command, "@id", xsbynebqtoqi, (object) num);
+                this.nepjchjwapuk(command, "@id", xsbynebqtoqi, num);
                 this.nepjchjwapuk(command, "@userid", xsbynebqtoqi, (object) this.waskdqranyqi.ppnwrxiwcuyn);
                 this.nepjchjwapuk(command, "@timestamp", xsbynebqtorq, (object) this.waskdqranyqi.Timestamp);
                 this.nepjchjwapug(connection);
@@ -298,8 +298,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
             try
             {
                 SqlCommand command = this.nepjchjwapui(connection, "up_spdm_obj_move");
-                this.nepjchjwapuk(command, "@id", xsbynebqtoqi, (object) num1);
-                this.nepjchjwapuk(command, "@folderid", xsbynebqtoqi, (object) num2);
+                this.nepjchjwapuk(command, "@id", xsbynebqtoqi, num1);
+                this.nepjchjwapuk(command, "@folderid", xsbynebqtoqi, num2);
                 this.nepjchjwapug(connection);
                 command.ExecuteNonQuery();
             }
@@ -340,7 +340,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 // @id is both sent and read back, so ObjId reflects the value the procedure
                 // returns rather than the caller's string; for example an input of "0042" comes
                 // back as "42".
-                SqlParameter sqlParameter1 = this.nepjchjwapuk(command, "@id", xsbynebqtoqi, (object) num);
+                SqlParameter sqlParameter1 = this.nepjchjwapuk(command, "@id", xsbynebqtoqi, num);
                 SqlParameter sqlParameter2 = this.nepjchjwapum(command, "@objtypeid", xsbynebqtoqi);
                 SqlParameter sqlParameter3 = this.nepjchjwapum(command, "@folderid", xsbynebqtoqi);
                 SqlParameter sqlParameter4 = this.nepjchjwapum(command, "@name", xsbynebqtoql);
@@ -358,9 +358,9 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 isFound = !Convert.IsDBNull(sqlParameter4.Value);
                 if (isFound)
                 {
-                    sObject.ObjId = ((int) sqlParameter1.Value).ToString((IFormatProvider) CultureInfo.InvariantCulture);
-                    sObject.TypeId = ((int) sqlParameter2.Value).ToString((IFormatProvider) CultureInfo.InvariantCulture);
-                    sObject.FolderId = ((int) sqlParameter3.Value).ToString((IFormatProvider) CultureInfo.InvariantCulture);
+                    sObject.ObjId = ((int) sqlParameter1.Value).ToString(CultureInfo.InvariantCulture);
+                    sObject.TypeId = ((int) sqlParameter2.Value).ToString(CultureInfo.InvariantCulture);
+                    sObject.FolderId = ((int) sqlParameter3.Value).ToString(CultureInfo.InvariantCulture);
                     sObject.Name = (string) sqlParameter4.Value;
                     sObject.Description = (string) sqlParameter5.Value;
                     sObject.CreatedBy = ((string) sqlParameter6.Value).TrimEnd();
@@ -456,24 +456,24 @@ namespace RaltaDor.IceNet.CoreImpl.Database.Sql
                 string cmdText = stringBuilder.ToString();
                 // Only the SQL text is logged; the filter values travel as parameters and do not
                 // show up in this log line.
-                knobesavewam.xsbynebqtoqh.DebugFormat("SQL: \n{0}", (object) cmdText);
+                knobesavewam.xsbynebqtoqh.DebugFormat("SQL: \n{0}", cmdText);
                 SqlCommand command = this.nepjchjwapuj(connection);
                 command.CommandText = cmdText;
                 if (!string.IsNullOrEmpty(objTypeId))
-                    this.nepjchjwapuk(command, "@objtypeid", knobesavewam.xsbynebqtoqi, (object) num1);
+                    this.nepjchjwapuk(command, "@objtypeid", knobesavewam.xsbynebqtoqi, num1);
                 if (!string.IsNullOrEmpty(folderId))
-                    this.nepjchjwapuk(command, "@folderid", knobesavewam.xsbynebqtoqi, (object) num2);
+                    this.nepjchjwapuk(command, "@folderid", knobesavewam.xsbynebqtoqi, num2);
                 if (maxResults > 0)
-                    this.nepjchjwapuk(command, "@max_count", knobesavewam.xsbynebqtors, (object) maxResults);
+                    this.nepjchjwapuk(command, "@max_count", knobesavewam.xsbynebqtors, maxResults);
                 this.nepjchjwapug(connection);
                 using (SqlDataReader sqlDataReader = command.ExecuteReader())
                 {
                     while (sqlDataReader.Read())
                     {
                         ObjectRecord objectRecord = default(ObjectRecord);
-                        objectRecord.ObjId = sqlDataReader.GetInt32(0).ToString((IFormatProvider) CultureInfo.InvariantCulture);
-                        objectRecord.TypeId = sqlDataReader.GetInt32(1).ToString((IFormatProvider) CultureInfo.InvariantCulture);
-                        objectRecord.FolderId = sqlDataReader.GetInt32(2).ToString((IFormatProvider) CultureInfo.InvariantCulture);
+                        objectRecord.ObjId = sqlDataReader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
+                        objectRecord.TypeId = sqlDataReader.GetInt32(1).ToString(CultureInfo.InvariantCulture);
+                        objectRecord.FolderId = sqlDataReader.GetInt32(2).ToString(CultureInfo.InvariantCulture);
                         objectRecord.Name = sqlDataReader.GetString(3);
                         objectRecord.Description = sqlDataReader.GetString(4);
                         objectRecord.CreatedBy = sqlDataReader.GetString(5).TrimEnd();
