@@ -80,7 +80,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       {
          // Reads the whole bulk block of the object at once. Every bulk attribute of the object is
          // stored together in this one byte array.
-         oTarget.nksgpc.yempfr.ObjectGetAttrBulk (((IObject)oTarget).Id, out var data);
+         oTarget.nksgpc.yempfr.ObjectGetAttrBulk (oTarget.Id, out var data);
 
          // The bytes are decoded as UTF-8 only when debug logging is on, so a normal read pays no
          // decoding cost.
@@ -165,7 +165,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          // the cache lookup, so a cached array never serves them.
          if (pAttrDef.StorageType == AttrStorageType.Table)
          {
-            ExceptionHelper.ThrowModelError2808(null, ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name);
+            ExceptionHelper.ThrowModelError2808(null, oTarget.Id, pAttrDef.ObjType.Name, pAttrDef.Name);
          }
 
          // Every return path below either leaves this false or sets it from stored data. The
@@ -214,7 +214,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // The bulk flag has to get the value from the bulk attribute information
             if (pAttrDef.ObjType.IsBulk || pAttrDef.StorageType == AttrStorageType.Bulk)
             {
-               oTarget.nksgpc.yempfr.ObjectGetAttrBulk (((IObject)oTarget).Id, out var data);
+               oTarget.nksgpc.yempfr.ObjectGetAttrBulk (oTarget.Id, out var data);
 
                if (sLogger.IsDebugEnabled)
                {
@@ -245,11 +245,11 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                if (((IDatabaseRepository)oTarget.nksgpc.yempfs).IsExtended (pAttrDef.ObjType))
                {
                   oTarget.nksgpc.yempfr.ObjectGetAttrValue_Xpm (
-                     ((IObject)oTarget).Id, pAttrDef.ObjType.Id, pAttrDef.Id, type, out value, out assigned);
+                     oTarget.Id, pAttrDef.ObjType.Id, pAttrDef.Id, type, out value, out assigned);
                }
                else
                {
-                  oTarget.nksgpc.yempfr.ObjectGetAttrValue (((IObject)oTarget).Id, pAttrDef.Id, type, out value, out assigned);
+                  oTarget.nksgpc.yempfr.ObjectGetAttrValue (oTarget.Id, pAttrDef.Id, type, out value, out assigned);
                }
             }
             object v = null;
@@ -276,7 +276,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          {
             // The object id is attached to the database error before it is rethrown, so the
             // message names the failing object.
-            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, ((IObject)oTarget).Id));
+            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, oTarget.Id));
             CImplUtil.ThrowRegistered (e);
             // Reached only if ThrowRegistered returns without throwing; the original exception
             // then propagates.
@@ -320,7 +320,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          if (pAttrDef.AttrType.ValueType != AttrValueType.String && pAttrDef.AttrType.ValueType != AttrValueType.Enum)
          {
             ExceptionHelper.ThrowModelError2805(null,
-               ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (string));
+               oTarget.Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (string));
          }
 
          var o = GetAttrValue (pAttrDef, out var assigned);
@@ -360,7 +360,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          if (pAttrDef.AttrType.ValueType != AttrValueType.Bool)
          {
             ExceptionHelper.ThrowModelError2805(null,
-               ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (bool));
+               oTarget.Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (bool));
          }
 
          var o = GetAttrValue (pAttrDef, out var assigned);
@@ -397,7 +397,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          if (pAttrDef.AttrType.ValueType != AttrValueType.Integer)
          {
             ExceptionHelper.ThrowModelError2805(null,
-               ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (long));
+               oTarget.Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (long));
          }
 
          var o = GetAttrValue (pAttrDef, out var assigned);
@@ -433,7 +433,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          if (pAttrDef.AttrType.ValueType != AttrValueType.Real)
          {
             ExceptionHelper.ThrowModelError2805(null,
-               ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (double));
+               oTarget.Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (double));
          }
 
          var o = GetAttrValue (pAttrDef, out var assigned);
@@ -469,7 +469,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          if (pAttrDef.AttrType.ValueType != AttrValueType.DateTime)
          {
             ExceptionHelper.ThrowModelError2805(null,
-               ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (DateTime));
+               oTarget.Id, pAttrDef.ObjType.Name, pAttrDef.Name, pAttrDef.AttrType.ValueType, typeof (DateTime));
          }
 
          var o = GetAttrValue (pAttrDef, out var assigned);
@@ -633,7 +633,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          {
             if (pAttrDef.StorageType == AttrStorageType.Table)
             {
-               ExceptionHelper.ThrowModelError2808(null, ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name);
+               ExceptionHelper.ThrowModelError2808(null, oTarget.Id, pAttrDef.ObjType.Name, pAttrDef.Name);
             }
 
             AttrValue[] aValues = null;
@@ -644,7 +644,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                // The full set of bulk definitions of the type hierarchy is collected because the
                // bulk block is rewritten as a whole. Writing only this one attribute would drop
                // every other stored bulk value.
-               aValues = ((IObject)oTarget).ObjType.GetAttrDefs (true).Where (attrDef => attrDef.StorageType == AttrStorageType.Bulk || attrDef.ObjType.IsBulk)
+               aValues = oTarget.ObjType.GetAttrDefs (true).Where (attrDef => attrDef.StorageType == AttrStorageType.Bulk || attrDef.ObjType.IsBulk)
                   .ToList ().Select (attrDef => { return new AttrValue {AttrDef = attrDef, IsValueAssigned = false, Value = null}; }).ToList ().ToArray ();
                // Loads the current values first, so the untouched bulk attributes are written back
                // unchanged.
@@ -707,12 +707,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                      sLogger.Debug ("Writing bulk attributes:\n" + dataStr);
                   }
 
-                  oTarget.nksgpc.yempfr.ObjectSetAttrBulk (((IObject)oTarget).Id, dataBulk);
+                  oTarget.nksgpc.yempfr.ObjectSetAttrBulk (oTarget.Id, dataBulk);
                }
                else
                {
                   // remove the bulk attribute
-                  oTarget.nksgpc.yempfr.ObjectRemoveAttrBulk (((IObject)oTarget).Id);
+                  oTarget.nksgpc.yempfr.ObjectRemoveAttrBulk (oTarget.Id);
                }
             }
             else
@@ -722,7 +722,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                var values = new AttrValueRecord[1];
                values[0] = new AttrValueRecord
                {
-                  ObjId = ((IObject)oTarget).Id,
+                  ObjId = oTarget.Id,
                   AttrDefId = pAttrDef.Id,
                   ValueType = pAttrDef.AttrType.ValueType,
                   AttrValue = attrValue
@@ -732,22 +732,22 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                {
                   if (((IDatabaseRepository)oTarget.nksgpc.yempfs).IsExtended (pAttrDef.ObjType))
                   {
-                     oTarget.nksgpc.yempfr.ObjectSetAttrValues_Xpm (((IObject)oTarget).Id, pAttrDef.ObjType.Id, values);
+                     oTarget.nksgpc.yempfr.ObjectSetAttrValues_Xpm (oTarget.Id, pAttrDef.ObjType.Id, values);
                   }
                   else
                   {
-                     oTarget.nksgpc.yempfr.ObjectSetAttrValues (((IObject)oTarget).Id, values);
+                     oTarget.nksgpc.yempfr.ObjectSetAttrValues (oTarget.Id, values);
                   }
                }
                else
                {
                   if (((IDatabaseRepository)oTarget.nksgpc.yempfs).IsExtended (pAttrDef.ObjType))
                   {
-                     oTarget.nksgpc.yempfr.ObjectRemoveAttrValues_Xpm (((IObject)oTarget).Id, pAttrDef.ObjType.Id, values);
+                     oTarget.nksgpc.yempfr.ObjectRemoveAttrValues_Xpm (oTarget.Id, pAttrDef.ObjType.Id, values);
                   }
                   else
                   {
-                     oTarget.nksgpc.yempfr.ObjectRemoveAttrValues (((IObject)oTarget).Id, values);
+                     oTarget.nksgpc.yempfr.ObjectRemoveAttrValues (oTarget.Id, values);
                   }
                }
             }
@@ -770,8 +770,8 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // The trace records the user name from the repository's update context, not from the
             // object.
-            qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: attribute [Name={3},{4}] set by user [Name={5}].", ((IObject)oTarget).Id, ((IObject)oTarget).Name,
-               ((IObject)oTarget).ObjType.Name, pAttrDef.ObjType.Name, pAttrDef.Name, ((IDatabaseRepository)oTarget.nksgpc.yempfs).UpdateContext.UserName);
+            qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: attribute [Name={3},{4}] set by user [Name={5}].", oTarget.Id, oTarget.Name,
+               oTarget.ObjType.Name, pAttrDef.ObjType.Name, pAttrDef.Name, ((IDatabaseRepository)oTarget.nksgpc.yempfs).UpdateContext.UserName);
          }
          catch (IceNetRuntimeException)
          {
@@ -779,7 +779,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          }
          catch (DatabaseImplException e)
          {
-            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, ((IObject)oTarget).Id));
+            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, oTarget.Id));
             // The first internal error value is attached as implementation detail. This assumes
             // the exception carries at least one such value.
             CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.Unexpected, () => ExceptionHelper.ThrowRuntimeError1001(e, e.InternalErrorValues[0]));
@@ -823,7 +823,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // Get all attributes for the object, sort them out in procedure call attr values, procedure call
             // extended attr values and bulk storage attr values.
-            var aAttrDefs = ((IObjType)oTarget.nksgpc).GetAttrDefs (true);
+            var aAttrDefs = oTarget.nksgpc.GetAttrDefs (true);
 
             bool hasRegularAttrs = false;
             bool hasExtendedAttrs = false;
@@ -847,7 +847,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // Get regular attributes.
             if (hasRegularAttrs)
             {
-               oTarget.nksgpc.yempfr.ObjectGetAttrValues (((IObject)oTarget).Id, out values);
+               oTarget.nksgpc.yempfr.ObjectGetAttrValues (oTarget.Id, out values);
             }
             else
             {
@@ -860,7 +860,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                // Get extended attributes and add them to the end of the list.
                foreach (var type in aAttrDefs.Select (p => p.ObjType).Distinct ().Where (IsExtended))
                {
-                  oTarget.nksgpc.yempfr.ObjectGetAttrValues_Xpm (((IObject)oTarget).Id, type, out var valuesXpm);
+                  oTarget.nksgpc.yempfr.ObjectGetAttrValues_Xpm (oTarget.Id, type, out var valuesXpm);
                   // Union merges the records into one array and drops any record equal to one
                   // already present.
                   values = values.Union (valuesXpm).ToArray ();
@@ -933,7 +933,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // Create byte array and load bulk information in structure aAttrVals
             if (hasBulkAttrs)
             {
-               oTarget.nksgpc.yempfr.ObjectGetAttrBulk (((IObject)oTarget).Id, out var data);
+               oTarget.nksgpc.yempfr.ObjectGetAttrBulk (oTarget.Id, out var data);
 
                if (sLogger.IsDebugEnabled)
                {
@@ -957,7 +957,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          }
          catch (DatabaseImplException e)
          {
-            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, ((IObject)oTarget).Id));
+            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, oTarget.Id));
             CImplUtil.ThrowRegistered (e);
             throw;
          }
@@ -985,7 +985,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          {
             List<AttrValue[]> rowsAttrVals = null;
 
-            oTarget.nksgpc.yempfr.ObjectGetAttrTable (((IObject)oTarget).Id, out var data);
+            oTarget.nksgpc.yempfr.ObjectGetAttrTable (oTarget.Id, out var data);
 
             if (sLogger.IsDebugEnabled)
             {
@@ -1013,7 +1013,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          }
          catch (DatabaseImplException e)
          {
-            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, ((IObject)oTarget).Id));
+            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, oTarget.Id));
             CImplUtil.ThrowRegistered (e);
             throw;
          }
@@ -1044,7 +1044,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             case AttrValueType.Enum:
                if (!(attrValue is string))
                {
-                  ExceptionHelper.ThrowModelError2805(null, ((IObject)oTarget).Id,
+                  ExceptionHelper.ThrowModelError2805(null, oTarget.Id,
                      pAttrDef.ObjType.Name, pAttrDef.Name, type, attrValue.GetType ());
                }
 
@@ -1061,7 +1061,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             case AttrValueType.Bool:
                if (!(attrValue is bool))
                {
-                  ExceptionHelper.ThrowModelError2805(null, ((IObject)oTarget).Id,
+                  ExceptionHelper.ThrowModelError2805(null, oTarget.Id,
                      pAttrDef.ObjType.Name, pAttrDef.Name, type, attrValue.GetType ());
                }
 
@@ -1070,7 +1070,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                // Int attributes accept only long. A boxed int is rejected, not widened.
                if (!(attrValue is long))
                {
-                  ExceptionHelper.ThrowModelError2805(null, ((IObject)oTarget).Id,
+                  ExceptionHelper.ThrowModelError2805(null, oTarget.Id,
                      pAttrDef.ObjType.Name, pAttrDef.Name, type, attrValue.GetType ());
                }
 
@@ -1079,7 +1079,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                // Float attributes accept only double, so a float or decimal is rejected.
                if (!(attrValue is double))
                {
-                  ExceptionHelper.ThrowModelError2805(null, ((IObject)oTarget).Id,
+                  ExceptionHelper.ThrowModelError2805(null, oTarget.Id,
                      pAttrDef.ObjType.Name, pAttrDef.Name, type, attrValue.GetType ());
                }
 
@@ -1087,14 +1087,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                // NaN and both infinities are refused, so only finite doubles reach storage.
                if (double.IsNaN (v) || double.IsNegativeInfinity (v) || double.IsPositiveInfinity (v))
                {
-                  ExceptionHelper.ThrowModelError2806(null, ((IObject)oTarget).Id, pAttrDef.ObjType.Name, pAttrDef.Name);
+                  ExceptionHelper.ThrowModelError2806(null, oTarget.Id, pAttrDef.ObjType.Name, pAttrDef.Name);
                }
 
                break;
             case AttrValueType.DateTime:
                if (!(attrValue is DateTime))
                {
-                  ExceptionHelper.ThrowModelError2805(null, ((IObject)oTarget).Id,
+                  ExceptionHelper.ThrowModelError2805(null, oTarget.Id,
                      pAttrDef.ObjType.Name, pAttrDef.Name, type, attrValue.GetType ());
                }
 
@@ -1147,7 +1147,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
 
             // Get array of all attribute definitions
-            var aAttrDefs = ((IObject)oTarget).ObjType.GetAttrDefs (true);
+            var aAttrDefs = oTarget.ObjType.GetAttrDefs (true);
 
             bool bulkFlag = false;
 
@@ -1174,7 +1174,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                {
                   // The passed attribute definition doesn't exist or doesn't belong to the object type hierarchy.
                   ExceptionHelper.ThrowRuntimeError2817(null,
-                     ((IObject)oTarget).Id, ((IObject)oTarget).ObjType.Name, aValue.AttrDef.ObjType.Name, aValue.AttrDef.Name);
+                     oTarget.Id, oTarget.ObjType.Name, aValue.AttrDef.ObjType.Name, aValue.AttrDef.Name);
                }
 
                // Unassigned entries are not type-checked; they become removals.
@@ -1186,7 +1186,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                // table attribute?
                if (aValue.AttrDef.StorageType == AttrStorageType.Table)
                {
-                  ExceptionHelper.ThrowModelError2808(null, ((IObject)oTarget).Id,
+                  ExceptionHelper.ThrowModelError2808(null, oTarget.Id,
                      aValue.AttrDef.ObjType.Name, aValue.AttrDef.Name);
                }
                // bulk attribute?
@@ -1197,7 +1197,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                else if (aValue.AttrDef.StorageType == AttrStorageType.Standard) // Normal case
                {
                   var attrDefRecord = new AttrValueRecord ();
-                  attrDefRecord.ObjId = ((IObject)oTarget).Id;
+                  attrDefRecord.ObjId = oTarget.Id;
                   attrDefRecord.AttrDefId = aValue.AttrDef.Id;
                   attrDefRecord.ValueType = aValue.AttrDef.AttrType.ValueType;
                   attrDefRecord.AttrValue = aValue.Value;
@@ -1236,14 +1236,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             if (vRegularAttrUpdRecords.Count > 0)
             {
                var records = vRegularAttrUpdRecords.ToArray ();
-               oTarget.nksgpc.yempfr.ObjectSetAttrValues (((IObject)oTarget).Id, records);
+               oTarget.nksgpc.yempfr.ObjectSetAttrValues (oTarget.Id, records);
             }
 
             // Delete values in normal table
             if (vRegularAttrDelRecords.Count > 0)
             {
                var records = vRegularAttrDelRecords.ToArray ();
-               oTarget.nksgpc.yempfr.ObjectRemoveAttrValues (((IObject)oTarget).Id, records);
+               oTarget.nksgpc.yempfr.ObjectRemoveAttrValues (oTarget.Id, records);
             }
 
             // Extended attribute values
@@ -1254,7 +1254,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                foreach (var group in vXpmAttrUpdRecords.GroupBy (tuple => { return tuple.First.ObjType; }))
                {
                   var attrVals = group.Select (tuple => { return tuple.Second; }).ToArray ();
-                  oTarget.nksgpc.yempfr.ObjectSetAttrValues_Xpm (((IObject)oTarget).Id, group.Key.Id, attrVals);
+                  oTarget.nksgpc.yempfr.ObjectSetAttrValues_Xpm (oTarget.Id, group.Key.Id, attrVals);
                }
             }
 
@@ -1264,7 +1264,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                foreach (var group in vXpmAttrDelRecords.GroupBy (tuple => { return tuple.First.ObjType; }))
                {
                   var attrVals = group.Select (tuple => { return tuple.Second; }).ToArray ();
-                  oTarget.nksgpc.yempfr.ObjectRemoveAttrValues_Xpm (((IObject)oTarget).Id, group.Key.Id, attrVals);
+                  oTarget.nksgpc.yempfr.ObjectRemoveAttrValues_Xpm (oTarget.Id, group.Key.Id, attrVals);
                }
             }
 
@@ -1309,12 +1309,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                      sLogger.Debug ("Writing bulk attributes:\n" + dataStr);
                   }
 
-                  oTarget.nksgpc.yempfr.ObjectSetAttrBulk (((IObject)oTarget).Id, dataBulk);
+                  oTarget.nksgpc.yempfr.ObjectSetAttrBulk (oTarget.Id, dataBulk);
                }
                else
                {
                   // remove the bulk attribute
-                  oTarget.nksgpc.yempfr.ObjectRemoveAttrBulk (((IObject)oTarget).Id);
+                  oTarget.nksgpc.yempfr.ObjectRemoveAttrBulk (oTarget.Id);
                }
             }
 
@@ -1349,7 +1349,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             }
 
             qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: {3} attribute(s) set by user [Name={4}].",
-               ((IObject)oTarget).Id, ((IObject)oTarget).Name, ((IObject)oTarget).ObjType.Name, aValues.Length,
+               oTarget.Id, oTarget.Name, oTarget.ObjType.Name, aValues.Length,
                ((IDatabaseRepository)oTarget.nksgpc.yempfs).UpdateContext.UserName);
          }
          catch (IceNetRuntimeException)
@@ -1358,7 +1358,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          }
          catch (DatabaseImplException e)
          {
-            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, ((IObject)oTarget).Id));
+            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, oTarget.Id));
             CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.Unexpected, () => ExceptionHelper.ThrowRuntimeError1001(e, e.InternalErrorValues[0]));
             CImplUtil.ThrowRegistered (e);
          }
@@ -1404,17 +1404,17 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          {
             // The object type serializes the rows into one block that replaces all stored table
             // values. An empty list is still serialized and stored.
-            var data = CAttrTableWriter.WriteAttributesToBytes(oTarget.nksgpc, ((IObject)oTarget).Id, ltValues);
+            var data = CAttrTableWriter.WriteAttributesToBytes(oTarget.nksgpc, oTarget.Id, ltValues);
             if (sLogger.IsDebugEnabled)
             {
                var dataStr = "[" + Encoding.UTF8.GetString (data) + "]";
                sLogger.Debug ("Writing table attributes:\n" + dataStr);
             }
 
-            oTarget.nksgpc.yempfr.ObjectSetAttrTable (((IObject)oTarget).Id, data);
+            oTarget.nksgpc.yempfr.ObjectSetAttrTable (oTarget.Id, data);
 
-            qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: table attributes set by user [Name={3}].", ((IObject)oTarget).Id, ((IObject)oTarget).Name,
-               ((IObject)oTarget).ObjType.Name, ((IDatabaseRepository)oTarget.nksgpc.yempfs).UpdateContext.UserName);
+            qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: table attributes set by user [Name={3}].", oTarget.Id, oTarget.Name,
+               oTarget.ObjType.Name, ((IDatabaseRepository)oTarget.nksgpc.yempfs).UpdateContext.UserName);
          }
          catch (IceNetRuntimeException)
          {
@@ -1422,7 +1422,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
          }
          catch (DatabaseImplException e)
          {
-            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, ((IObject)oTarget).Id));
+            CImplUtil.RegisterErrorArg (e, DatabaseImplErrorCode.ObjectIdNotFound, () => ExceptionHelper.ThrowModelError2800(e, oTarget.Id));
             CImplUtil.ThrowRegistered (e);
          }
          catch (Exception e)

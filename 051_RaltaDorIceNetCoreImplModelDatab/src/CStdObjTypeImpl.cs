@@ -186,12 +186,12 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         foreach (aqdjtn relType in GetRelTypes(RelDirection.Forward, true))
         {
           if (relType.rcgyxt)
-            Database.RelTypeDeleteRolePrepare_Xpm(((IRelType)relType).Id, Direction.From, new string[] { mId });
+            Database.RelTypeDeleteRolePrepare_Xpm(relType.Id, Direction.From, new string[] { mId });
         }
         foreach (aqdjtn relType in GetRelTypes(RelDirection.Reverse, true))
         {
           if (relType.rcgyxt)
-            Database.RelTypeDeleteRolePrepare_Xpm(((IRelType)relType).Id, Direction.To, new string[] { mId });
+            Database.RelTypeDeleteRolePrepare_Xpm(relType.Id, Direction.To, new string[] { mId });
         }
 
         if (IsExtended)
@@ -209,7 +209,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
         foreach (IAttrDef attrDef in GetAttrDefs(false))
         {
-          foreach (IObject annotation in ((IAnnotationTarget)attrDef).GetAnnotations())
+          foreach (IObject annotation in attrDef.GetAnnotations())
             annotation.Destroy();
         }
 
@@ -659,7 +659,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// <param name="pSubtype">The subtype.</param>
     public void _AddSubtype2(aqdjtm pSubtype)
     {
-      mSubtypes.Add((IObjType)pSubtype);
+      mSubtypes.Add(pSubtype);
     }
 
 
@@ -669,7 +669,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
     /// <param name="pSubtype">The subtype.</param>
     public void _RemoveSubtype2(aqdjtm pSubtype)
     {
-      mSubtypes.Remove((IObjType)pSubtype);
+      mSubtypes.Remove(pSubtype);
     }
 
 
@@ -836,10 +836,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         if (mSupertypes.Count == 1)
         {
           aqdjtm root = (aqdjtm)AnyRepository.RootObjType;
-          mSupertypes.Add((IObjType)root);
+          mSupertypes.Add(root);
           root.kvktxx(this);
 
-          Database.ObjTypeCreateInherit(((IObjType)root).Id, this.Id);
+          Database.ObjTypeCreateInherit(root.Id, this.Id);
           AnyRepository.ResetMetadata();
         }
 
@@ -1651,7 +1651,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       List<IObject> annotations = new List<IObject>();
       foreach (IObjType item in supertypes)
       {
-        annotations.AddRange(((IAnnotationTarget)item).GetAnnotations());
+        annotations.AddRange(item.GetAnnotations());
       }
       return annotations.ToArray();
     }
@@ -1674,7 +1674,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
       List<IObject> annotations = new List<IObject>();
       foreach (IObjType item in supertypes)
       {
-        annotations.AddRange(((IAnnotationTarget)item).GetAnnotations(pObjType));
+        annotations.AddRange(item.GetAnnotations(pObjType));
       }
       return annotations.ToArray();
     }

@@ -120,7 +120,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 // written only if the update did not throw.
                 UpdateNameAndDescription(value, m_strDescription); // Could raise an exception
 
-                qwqhkg.jmevbd("DCL-1000: Object [ID={0}] of type [Name={1}]: set name to [{2}] by user [Name={3}].", m_strId, ((IObjType)m_objType).Name, value, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}] of type [Name={1}]: set name to [{2}] by user [Name={3}].", m_strId, m_objType.Name, value, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             }
         }
 
@@ -134,7 +134,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 // written only if the update did not throw.
                 UpdateNameAndDescription(m_strName, value); // Could raise an exception
 
-                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: set description to [{3}] by user [Name={4}].", m_strId, m_strName, ((IObjType)m_objType).Name, value, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: set description to [{3}] by user [Name={4}].", m_strId, m_strName, m_objType.Name, value, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             }
         }
 
@@ -219,7 +219,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             ObjTypeImpl.yempfs.CheckMatchingRepository(pObjType);
 
             // True for the same type or any subtype; the type must come from the same repository.
-            return (((IObjType)m_objType).Id == pObjType.Id) || ((IObjType)m_objType).IsSubtypeOf(pObjType);
+            return (m_objType.Id == pObjType.Id) || m_objType.IsSubtypeOf(pObjType);
         }
 
         /// <summary>
@@ -321,7 +321,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             // A missing implementation is cached as null as well, once the dictionary exists, so
             // later queries for that type return null without consulting the factory.
             if(ret == null) {
-                IObjectImplFactory implFactory = ObjTypeImpl.yempfs.ImplRegistry.GetObjectImplFactory((IObject)this, pInterfaceType);
+                IObjectImplFactory implFactory = ObjTypeImpl.yempfs.ImplRegistry.GetObjectImplFactory(this, pInterfaceType);
                 if(implFactory != null) {
                     ret = implFactory.CreateObject(Repository, this);
                 }
@@ -492,7 +492,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 m_strChangedBy = oObjectRecord.ChangedBy;
                 m_dtChangedOn = oObjectRecord.ChangedOn;
 
-                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: touched by user [Name={3}].", m_strId, m_strName, ((IObjType)m_objType).Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: touched by user [Name={3}].", m_strId, m_strName, m_objType.Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
@@ -861,7 +861,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 // The cached folder is replaced, so FolderId returns the new id from now on.
                 m_folder = (aqdjtr)pFolder;
 
-                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: moved to folder [ID={3}, Name={4}] by user [Name={5}].", m_strId, m_strName, ((IObjType)m_objType).Name, pFolder.Id, pFolder.Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: moved to folder [ID={3}, Name={4}] by user [Name={5}].", m_strId, m_strName, m_objType.Name, pFolder.Id, pFolder.Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
@@ -906,14 +906,14 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
             try {
                 // The copy gets a new identity in the target folder with the same type, name and
                 // description; keys, relationships, locks and trail are not copied.
-                result = ((IObjType)m_objType).CreateObject(pFolder, Name, Description);
+                result = m_objType.CreateObject(pFolder, Name, Description);
 
                 AttrValue[] attrValues = GetAttrValues();
                 result.SetAttrValues(attrValues);
 
                 // Table attributes are copied only when the type, inherited definitions included,
                 // declares at least one table-stored attribute.
-                if(Array.Exists(((IObjType)m_objType).GetAttrDefs(true), single => single.StorageType == AttrStorageType.Table)) {
+                if(Array.Exists(m_objType.GetAttrDefs(true), single => single.StorageType == AttrStorageType.Table)) {
                     List<AttrValue[]> tableAttrValues = GetTableAttrValues();
                     result.SetTableAttrValues(tableAttrValues);
                 }
@@ -1079,7 +1079,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 }
 
                 ObjTypeImpl.yempfr.ObjectDelete(m_strId);
-                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: deleted by user [Name={3}].", m_strId, m_strName, ((IObjType)m_objType).Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: deleted by user [Name={3}].", m_strId, m_strName, m_objType.Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
 
                 // Invalidate runs only after the database delete succeeded; if any step throws,
                 // the object stays valid with its managers intact.
@@ -1151,7 +1151,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
 
             try {
                 ObjTypeImpl.yempfr.ObjectAliasCreate(m_strId, key);
-                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: added key [{3}] by user [Name={4}].", m_strId, m_strName, ((IObjType)m_objType).Name, key, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: added key [{3}] by user [Name={4}].", m_strId, m_strName, m_objType.Name, key, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
@@ -1180,7 +1180,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
 
             try {
                 ObjTypeImpl.yempfr.ObjectAliasDelete(key);
-                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: deleted key [{3}] by user [Name={4}].", m_strId, m_strName, ((IObjType)m_objType).Name, key, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: deleted key [{3}] by user [Name={4}].", m_strId, m_strName, m_objType.Name, key, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
@@ -1278,7 +1278,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 this.m_strLockedBy = lockedBy;
                 this.m_dtLockedOn = lockedOn;
 
-                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: locked for user [Name={3}] by user [Name={4}].", m_strId, m_strName, ((IObjType)m_objType).Name, userName, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: locked for user [Name={3}] by user [Name={4}].", m_strId, m_strName, m_objType.Name, userName, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {
@@ -1309,7 +1309,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database {
                 this.m_strLockedBy = lockedBy;
                 this.m_dtLockedOn = lockedOn;
 
-                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: unlocked by user [Name={3}].", m_strId, m_strName, ((IObjType)m_objType).Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
+                qwqhkg.jmevbd("DCL-1000: Object [ID={0}, Name={1}] of type [Name={2}]: unlocked by user [Name={3}].", m_strId, m_strName, m_objType.Name, ((IDatabaseRepository)Repository).UpdateContext.UserName);
             } catch(IceNetRuntimeException) {
                 throw;
             } catch(DatabaseImplException ex) {

@@ -73,7 +73,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
         {
             CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
-            IRelAttrDef attrDef = ((IRelType)mRel.wccopo).GetAttrDefByName(attrDefName);
+            IRelAttrDef attrDef = mRel.wccopo.GetAttrDefByName(attrDefName);
             return GetAttrValue(attrDef, out isAssigned);
         }
 
@@ -372,7 +372,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
             // Get attribute definition.
-            IRelAttrDef attrDef = ((IRelType)mRel.wccopo).GetAttrDefByName(attrDefName);
+            IRelAttrDef attrDef = mRel.wccopo.GetAttrDefByName(attrDefName);
 
             // Call object method.
             return TryGetAttrValue(attrDef, out value);
@@ -384,7 +384,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
             // Get attribute definition.
-            IRelAttrDef attrDef = ((IRelType)mRel.wccopo).GetAttrDefByName(attrDefName);
+            IRelAttrDef attrDef = mRel.wccopo.GetAttrDefByName(attrDefName);
 
             // Call object method.
             return TryGetAttrValue(attrDef, out value);
@@ -396,7 +396,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
             // Get attribute definition.
-            IRelAttrDef attrDef = ((IRelType)mRel.wccopo).GetAttrDefByName(attrDefName);
+            IRelAttrDef attrDef = mRel.wccopo.GetAttrDefByName(attrDefName);
 
             // Call object method.
             return TryGetAttrValue(attrDef, out value);
@@ -408,7 +408,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
             // Get attribute definition.
-            IRelAttrDef attrDef = ((IRelType)mRel.wccopo).GetAttrDefByName(attrDefName);
+            IRelAttrDef attrDef = mRel.wccopo.GetAttrDefByName(attrDefName);
 
             // Call object method.
             return TryGetAttrValue(attrDef, out value);
@@ -420,7 +420,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
             // Get attribute definition.
-            IRelAttrDef attrDef = ((IRelType)mRel.wccopo).GetAttrDefByName(attrDefName);
+            IRelAttrDef attrDef = mRel.wccopo.GetAttrDefByName(attrDefName);
 
             // Call object method.
             return TryGetAttrValue(attrDef, out value);
@@ -432,7 +432,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             CCheckImpl.CheckParamNotNull(nameof(attrDefName), attrDefName, true);
 
             // Get attribute definition.
-            IRelAttrDef attrDef = ((IRelType)mRel.wccopo).GetAttrDefByName(attrDefName);
+            IRelAttrDef attrDef = mRel.wccopo.GetAttrDefByName(attrDefName);
 
             // Call object method.
             return TryGetAttrValue(attrDef, out value);
@@ -618,13 +618,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             try
             {
-                IRelAttrDef[] attrDefs = ((IRelType)mRel.wccopo).GetAttrDefs();
+                IRelAttrDef[] attrDefs = mRel.wccopo.GetAttrDefs();
                 bool usesBulkAttributes = false;
 
                 RelAttrValueRecord[] dbValues;
                 if (mRel.wccopo.rcgyxt)
                 {
-                    mRel.wccopo.rcgyxu.RelationshipGetAttrValues_Xpm(mRel.Id, (IRelType)mRel.wccopo, out dbValues);
+                    mRel.wccopo.rcgyxu.RelationshipGetAttrValues_Xpm(mRel.Id, mRel.wccopo, out dbValues);
                 }
                 else
                 {

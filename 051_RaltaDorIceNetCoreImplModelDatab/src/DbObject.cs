@@ -184,7 +184,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
             // Types are compared by Id, so two IObjType instances with the same Id count as the
             // same type.
-            return ((IObjType)objType).Id == pObjType.Id || ((IObjType)objType).IsSubtypeOf(pObjType);
+            return objType.Id == pObjType.Id || objType.IsSubtypeOf(pObjType);
         }
 
         public bool IsOf(string objTypeName)
@@ -219,7 +219,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     l = new List<EventImpl>(ll.Count);
                     for (int i = 0; i < ll.Count; i++)
                     {
-                        IObject o = ll[i].First.CreateObject(ObjTypeImpl.yempfs, (IObjectImpl)this);
+                        IObject o = ll[i].First.CreateObject(ObjTypeImpl.yempfs, this);
                         if (!(type.IsInstanceOfType(o)))
                         {
                             ExceptionHelper.ThrowRuntimeError3020(null, Id, ObjType.Name, type.FullName, o.GetType().FullName);
@@ -296,10 +296,10 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // If no cache hit: Construct the impl.
             if (result == null)
             {
-                IObjectImplFactory f = ObjTypeImpl.yempfs.ImplRegistry.GetObjectImplFactory((IObject)this, pInterfaceType);
+                IObjectImplFactory f = ObjTypeImpl.yempfs.ImplRegistry.GetObjectImplFactory(this, pInterfaceType);
                 if (f != null)          // this check is necessary because an object is not nessesarily of each interface type! So first look up, then construct...
                 {
-                    result = f.CreateObject(ObjTypeImpl.yempfs, (IObjectImpl)this);
+                    result = f.CreateObject(ObjTypeImpl.yempfs, this);
                 }
 
                 // The same caching rule as for event handlers applies: null is remembered only
@@ -393,7 +393,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                 IObjectImplFactory f = ObjTypeImpl.yempfs.ImplRegistry.GetObjectImplFactory(pObjType, type);
                 if (f != null)          // this check is necessary because an object is not nessesarily of each interface type! So first look up, then construct...
                 {
-                    o = f.CreateObject(ObjTypeImpl.yempfs, (IObjectImpl)this);
+                    o = f.CreateObject(ObjTypeImpl.yempfs, this);
                 }
                 
                 if (baseImpls == null && o != null)

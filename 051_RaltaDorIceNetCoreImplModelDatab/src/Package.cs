@@ -219,14 +219,14 @@ public class Package: aqdjti, IPackage, IAnnotationTarget
 	         {
 	            // Uses of an attribute type inside this package are allowed, because they are
 	            // deleted along with it. Only a use from another package blocks the delete.
-	            if ((object)attrDef.ObjType.Package != this)
+	            if (attrDef.ObjType.Package != this)
 	            {
 	               ExceptionHelper.ThrowModelError2209(null, attrDef.ObjType.Package.Name, this.Name, "ObjType " + attrDef.ObjType.Name + " -> AttrType " + attrType.Name);
 	            }
 	         }
 	         foreach (IRelAttrDef relAttrDef in relAttrDefs)
 	         {
-	            if ((object)relAttrDef.RelType.Package != this)
+	            if (relAttrDef.RelType.Package != this)
 	            {
 	               ExceptionHelper.ThrowModelError2209(null, relAttrDef.RelType.Package.Name, this.Name, "RelType " + relAttrDef.RelType.Name + " -> AttrType " + attrType.Name);
 	            }
@@ -236,7 +236,7 @@ public class Package: aqdjti, IPackage, IAnnotationTarget
 	      {
 	         foreach (IObjType subtype in objType.GetSubtypes())
 	         {
-	            if ((object)subtype.Package != this)
+	            if (subtype.Package != this)
 	            {
 	               ExceptionHelper.ThrowModelError2209(null, subtype.Package.Name, this.Name, "ObjType " + subtype.Name + " -> ObjType " + objType.Name);
 	            }
@@ -248,7 +248,7 @@ public class Package: aqdjti, IPackage, IAnnotationTarget
 	         {
 	            foreach (IRelType relType in objType.GetRelTypes(direction, false))
 	            {
-	               if ((object)relType.Package != this)
+	               if (relType.Package != this)
 	               {
 	                  ExceptionHelper.ThrowModelError2209(null, relType.Package.Name, this.Name, "RelType " + relType.Name + " -> ObjType " + objType.Name);
 	               }
@@ -330,7 +330,7 @@ public class Package: aqdjti, IPackage, IAnnotationTarget
 
 		// A package that depends on itself, or on a package that already depends on it directly or
 		// indirectly, would form a cycle. For example, if B depends on A, then A -> B is refused.
-		if ((object)this == pToPackage || pToPackage.IsDependentOn(this, true))
+		if (this == pToPackage || pToPackage.IsDependentOn(this, true))
 		{
 			ExceptionHelper.ThrowModelError2207(null, this.name, pToPackage.Name);
 		}

@@ -1334,27 +1334,27 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
             // is the repository's model object, not the row.
             if (dummyEntity is CModelCache.Package)
             {
-                annotationTarget = (IAnnotationTarget)Repository.GetPackageById(((CModelCache.Package)dummyEntity).Id);
+                annotationTarget = Repository.GetPackageById(((CModelCache.Package)dummyEntity).Id);
             }
             else if (dummyEntity is CModelCache.AttrType)
             {
-                annotationTarget = (IAnnotationTarget)Repository.GetAttrTypeById(((CModelCache.AttrType)dummyEntity).Id);
+                annotationTarget = Repository.GetAttrTypeById(((CModelCache.AttrType)dummyEntity).Id);
             }
             else if (dummyEntity is CModelCache.ObjType)
             {
-                annotationTarget = (IAnnotationTarget)Repository.GetObjTypeById(((CModelCache.ObjType)dummyEntity).Id);
+                annotationTarget = Repository.GetObjTypeById(((CModelCache.ObjType)dummyEntity).Id);
             }
             else if (dummyEntity is CModelCache.RelType)
             {
-                annotationTarget = (IAnnotationTarget)Repository.GetRelTypeById(((CModelCache.RelType)dummyEntity).Id);
+                annotationTarget = Repository.GetRelTypeById(((CModelCache.RelType)dummyEntity).Id);
             }
             else if (dummyEntity is CModelCache.ObjAttrDef)
             {
-                annotationTarget = (IAnnotationTarget)Repository.GetObjAttrDefById(((CModelCache.ObjAttrDef)dummyEntity).Id);
+                annotationTarget = Repository.GetObjAttrDefById(((CModelCache.ObjAttrDef)dummyEntity).Id);
             }
             else if (dummyEntity is CModelCache.RelAttrDef)
             {
-                annotationTarget = (IAnnotationTarget)Repository.GetRelAttrDefById(((CModelCache.RelAttrDef)dummyEntity).Id);
+                annotationTarget = Repository.GetRelAttrDefById(((CModelCache.RelAttrDef)dummyEntity).Id);
             }
             else
             {
