@@ -80,7 +80,7 @@ public class AttributeDefinition
             // is ordinal and case-sensitive, so "Code" and "code" can coexist.
             if (OwnerObjType.AttrDefs.Find(attrDef =>
                 attrDef.Name == newName) != null)
-                ModelErrors.AttrNameAlreadyExists((System.Exception)null,
+                ModelErrors.AttrNameAlreadyExists(null,
                     OwnerObjType.Name, newName);
 
             // modify
@@ -237,7 +237,7 @@ public class AttributeDefinition
 
         // changed value-type?
         if (pAttrType.ValueType != AttrTypeRef.ValueType)
-            ModelErrors.AttrValueTypeMismatch((System.Exception)null, ObjType.Name, AttrName, pAttrType.Name);
+            ModelErrors.AttrValueTypeMismatch(null, ObjType.Name, AttrName, pAttrType.Name);
 
         // update attr-type
         AttrTypeRef = (AttrType)pAttrType;
@@ -283,7 +283,7 @@ public class AttributeDefinition
         #region Param checking
         // The typed overloads reject null. Only the parameterless GetAnnotations returns the
         // unfiltered set.
-        ModelErrors.CheckArgumentNotNull("objType", (object)objType);
+        ModelErrors.CheckArgumentNotNull("objType", objType);
         #endregion
 
         return QueryAnnotations(objType);
@@ -309,7 +309,7 @@ public class AttributeDefinition
         where T : class, IObject
     {
         #region Param checking
-        ModelErrors.CheckArgumentNotNull("objType", (object)objType);
+        ModelErrors.CheckArgumentNotNull("objType", objType);
         #endregion
 
         return QueryAnnotations<T>(objType);

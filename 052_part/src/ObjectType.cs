@@ -589,7 +589,7 @@ public class ObjectType: MarshalByRefObject, IObjType, IAnnotationTarget, IXmlOb
         if ( !IsSubtypeOf( Repository.GetObjTypeByName( "Core.Annotation" ) ) ) {
             ModelErrors.ThrowNoAnnotationType( null, ObjectName );
         }
-        Repository.Dependencies.VerifyAnnotation( context, (IObjType)this, package );
+        Repository.Dependencies.VerifyAnnotation( context, this, package );
 
         string id = Guid.NewGuid().ToString();
         // Annotations are placed in the virtual root folder instead of a user folder.

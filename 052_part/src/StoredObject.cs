@@ -965,7 +965,7 @@ public class StoredObject
     }
 
     IAttrDef[] attrDefs = TypeDefinition.GetAttrDefs(true);
-    List<string> attrDefIds = new List<string>((int)attrDefs.Length);
+    List<string> attrDefIds = new List<string>(attrDefs.Length);
 
     // We must not write attributes over the persistent column storage attributes, of course.
     if (ltValues.Count > 0)
