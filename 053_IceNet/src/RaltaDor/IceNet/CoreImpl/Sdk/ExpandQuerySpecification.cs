@@ -28,7 +28,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk
     {
 
       ExpandQuerySpecification lSpec = (ExpandQuerySpecification)Copy();
-      JoinQuerySpecification lJoinSpec = (JoinQuerySpecification)lSpec.GetJoinQuerySpecification();
+      JoinQuerySpecification lJoinSpec = lSpec.GetJoinQuerySpecification();
       ICompiledQueryImpl lCompiledJoinQuery = (ICompiledQueryImpl)lJoinSpec.Compile(pRepository);
       // The wrapper keeps both the cloned expand spec and the compiled join query, so results can
       // be reported in expand terms.

@@ -461,7 +461,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                     int jn = -1;
                     JoinSubpath subpath = null;
                     for (int jix = 0; jix < StepInfos[pix][six].Subpaths.Count; jix++) {
-                        if ((object) f == StepInfos[pix][six].Subpaths[jix].Field) {
+                        if (f == StepInfos[pix][six].Subpaths[jix].Field) {
                             jn = jix;
                             subpath = StepInfos[pix][six].Subpaths[jn];
                         }
@@ -1247,7 +1247,7 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk {
                                 int ssix = spIsRoot ? Spec.Paths[0].Steps.Count - 1 : six;
                                 JoinSubpath pProperSubpath = null;
                                 for (int i = 0; i < StepInfos[spix][ssix].Subpaths.Count; i++) {
-                                    if ((object) c == StepInfos[spix][ssix].Subpaths[i].Constraint) {
+                                    if (c == StepInfos[spix][ssix].Subpaths[i].Constraint) {
                                         jn = i;
                                         pProperSubpath = StepInfos[spix][ssix].Subpaths[jn];
                                     }

@@ -274,7 +274,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 
                 // Values are matched by name with a linear search. If the same name appears more
                 // than once, only the first value in the list is used.
-                FindConstraintValue constrValue = ((List<FindConstraintValue>)pParams.ConstraintValues).Find(delegate (FindConstraintValue x) {
+                FindConstraintValue constrValue = pParams.ConstraintValues.Find(delegate (FindConstraintValue x) {
                     return x.Name == paramName1;
                 });
 
@@ -422,7 +422,7 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                     ExceptionHelper.ThrowDatabaseError4701(null, pQuerySpec.Name, "FindCompiledQuery.Execute(...): no parameter with name [" + paramName + "] found.");
                 }
 
-                FindConstraintValue constrValue = ((List<FindConstraintValue>)pParams.ConstraintValues).Find(delegate (FindConstraintValue x) {
+                FindConstraintValue constrValue = pParams.ConstraintValues.Find(delegate (FindConstraintValue x) {
                     return x.Name == paramName;
                 });
 

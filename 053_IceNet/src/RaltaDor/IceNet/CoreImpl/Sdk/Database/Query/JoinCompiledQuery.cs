@@ -463,9 +463,9 @@ namespace RaltaDor.IceNet.CoreImpl.Sdk.Database.Query {
 					// steps. Otherwise it comes from the path step the field points to through
 					// PathRefIndex and StepRefIndex.
 					if ( mSpec.Fields[vFieldIdx].AddSteps == null || mSpec.Fields[vFieldIdx].AddSteps.Count == 0 ) {
-						vExtendedRel = ((IRepository)aRepo).GetRelTypeByName( mSpec.Paths[mSpec.Fields[vFieldIdx].PathRefIndex].Steps[mSpec.Fields[vFieldIdx].StepRefIndex].RelTypeName );
+						vExtendedRel = aRepo.GetRelTypeByName( mSpec.Paths[mSpec.Fields[vFieldIdx].PathRefIndex].Steps[mSpec.Fields[vFieldIdx].StepRefIndex].RelTypeName );
 					} else {
-						vExtendedRel = ((IRepository)aRepo).GetRelTypeByName( mSpec.Fields[vFieldIdx].AddSteps[mSpec.Fields[vFieldIdx].AddSteps.Count-1].RelTypeName );
+						vExtendedRel = aRepo.GetRelTypeByName( mSpec.Fields[vFieldIdx].AddSteps[mSpec.Fields[vFieldIdx].AddSteps.Count-1].RelTypeName );
 					}
 					// Values get a prefix only when the repository reports the relation type as
 					// extended.

@@ -401,7 +401,7 @@ internal class FindCompiledQuery : ICompiledQueryImpl {
             if (query.Fields[i].ItemType == FindItemType.Relationship
             && query.Fields[i].FieldType == FindFieldType.Id) {
                 // Only the last add step decides which relation type supplies the prefix.
-                IRelType reltypeByName = ((IRepository)repository).GetRelTypeByName(query.Fields[i].AddSteps[(query.Fields[i].AddSteps.Count - 1)].RelTypeName);
+                IRelType reltypeByName = repository.GetRelTypeByName(query.Fields[i].AddSteps[(query.Fields[i].AddSteps.Count - 1)].RelTypeName);
                 if (repository.IsExtended(reltypeByName)) {
                     foreach (DbTableRow row in table.Rows) {
                         if (row.Items[i] != null) {
