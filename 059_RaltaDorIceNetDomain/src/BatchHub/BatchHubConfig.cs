@@ -168,8 +168,8 @@ namespace RaltaDor.IceNet.Domain.BatchHub
                                                        clientXml =>
                                                           {
                                                               // find configuration
-                                                              var filePath = clientXml.GetOptionalAttribute("file", (string)null);
-                                                              var dn = clientXml.GetOptionalAttribute("distinguishedName", (string)null);
+                                                              var filePath = clientXml.GetOptionalAttribute("file", null);
+                                                              var dn = clientXml.GetOptionalAttribute("distinguishedName", null);
                                                               // Exactly one source must be given: either a file or
                                                               // a store lookup by distinguished name.
                                                               if (filePath == null && dn == null)

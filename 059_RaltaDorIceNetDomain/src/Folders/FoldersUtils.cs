@@ -113,7 +113,7 @@ namespace RaltaDor.IceNet.Domain.Folders
                 // parent must appear in an earlier row than its child.
                 if (!folders.ContainsKey(childFolderId))
                 {
-                    var from = ((IRepository)pRepository).GetFolder(childFolderId);
+                    var from = pRepository.GetFolder(childFolderId);
                     // The source root becomes a new child of pParent; every other folder goes
                     // under the copy of its parent.
                     var newFolder = (childFolderId == pSource.Id ? pParent : folders[parentFolderId])
@@ -140,7 +140,7 @@ namespace RaltaDor.IceNet.Domain.Folders
                 // Folders without objects yield rows with an empty object id.
                 if (!string.IsNullOrEmpty(objId) && !objects.ContainsKey(objId))
                 {
-                    var from = ((IRepository)pRepository).GetObject(objId);
+                    var from = pRepository.GetObject(objId);
                     var toFolder = folders[childFolderId];
                     
                     var newObject = from.CopyTo(toFolder);
@@ -169,7 +169,7 @@ namespace RaltaDor.IceNet.Domain.Folders
                     // relationship leaving the tree links the copy to the original target.
                     if (objects.ContainsKey(relObjId))
                     {
-                        var from = ((IRepository)pRepository).GetRelationship(relId);
+                        var from = pRepository.GetRelationship(relId);
                         var toObj = objects[objId];
                         var toObj2 = objects[relObjId];
                         var newRel = from.RelType.CreateRelationship(toObj, toObj2, from.Description);
@@ -181,9 +181,9 @@ namespace RaltaDor.IceNet.Domain.Folders
                     }
                     else if (copyOutgoingRels)
                     {
-                        var from = ((IRepository)pRepository).GetRelationship(relId);
+                        var from = pRepository.GetRelationship(relId);
                         var toObj = objects[objId];
-                        var fromObj2 = ((IRepository)pRepository).GetObject(relObjId);
+                        var fromObj2 = pRepository.GetObject(relObjId);
                         var newRel = from.RelType.CreateRelationship(toObj, fromObj2, from.Description);
 
                         if (from.RelType.GetAttrDefs().Length > 0)

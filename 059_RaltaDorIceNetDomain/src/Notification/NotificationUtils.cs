@@ -245,7 +245,7 @@ namespace RaltaDor.IceNet.Domain.Notification
             }
             if (culture == null)
             {
-                string defaultLanguage = RaltaDor.IceNet.Sdk.Implementation.RepositoryConfigBase<RaltaDor.IceNet.Domain.UserManagement.UserManagementConfig>.Settings[(RaltaDor.IceNet.Core.Model.IRepository)pRepository].DefaultLanguage;
+                string defaultLanguage = RaltaDor.IceNet.Sdk.Implementation.RepositoryConfigBase<RaltaDor.IceNet.Domain.UserManagement.UserManagementConfig>.Settings[pRepository].DefaultLanguage;
                 if (!string.IsNullOrEmpty(defaultLanguage))
                 {
                     try

@@ -247,18 +247,18 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             for (int i = 0; i < vQueryResult.Rows.Count; i++)
             {
                 ObjectInfoEx vObjectInfoEx = new ObjectInfoEx();
-                vObjectInfoEx.Id = (string)((object[])vQueryResult.Rows[i].Items)[0];
-                vObjectInfoEx.Name = (string)((object[])vQueryResult.Rows[i].Items)[1];
-                vObjectInfoEx.Description = (string)((object[])vQueryResult.Rows[i].Items)[2];
-                vObjectInfoEx.ObjTypeId = (string)((object[])vQueryResult.Rows[i].Items)[3];
-                vObjectInfoEx.ObjTypeName = (string)((object[])vQueryResult.Rows[i].Items)[4];
-                vObjectInfoEx.FolderId = (string)((object[])vQueryResult.Rows[i].Items)[5];
-                vObjectInfoEx.CreatedBy = (string)((object[])vQueryResult.Rows[i].Items)[6];
-                vObjectInfoEx.CreatedOn = DateTimeUtils.SerializeUtc((DateTime)((object[])vQueryResult.Rows[i].Items)[7]);
-                vObjectInfoEx.ChangedBy = (string)((object[])vQueryResult.Rows[i].Items)[8];
-                vObjectInfoEx.ChangedOn = DateTimeUtils.SerializeUtc((DateTime)((object[])vQueryResult.Rows[i].Items)[9]);
-                vObjectInfoEx.ObjTypeDisplayName = (string)((object[])vQueryResult.Rows[i].Items)[10];
-                vObjectInfoEx.LockedBy = (string)((object[])vQueryResult.Rows[i].Items)[11];
+                vObjectInfoEx.Id = (string)vQueryResult.Rows[i].Items[0];
+                vObjectInfoEx.Name = (string)vQueryResult.Rows[i].Items[1];
+                vObjectInfoEx.Description = (string)vQueryResult.Rows[i].Items[2];
+                vObjectInfoEx.ObjTypeId = (string)vQueryResult.Rows[i].Items[3];
+                vObjectInfoEx.ObjTypeName = (string)vQueryResult.Rows[i].Items[4];
+                vObjectInfoEx.FolderId = (string)vQueryResult.Rows[i].Items[5];
+                vObjectInfoEx.CreatedBy = (string)vQueryResult.Rows[i].Items[6];
+                vObjectInfoEx.CreatedOn = DateTimeUtils.SerializeUtc((DateTime)vQueryResult.Rows[i].Items[7]);
+                vObjectInfoEx.ChangedBy = (string)vQueryResult.Rows[i].Items[8];
+                vObjectInfoEx.ChangedOn = DateTimeUtils.SerializeUtc((DateTime)vQueryResult.Rows[i].Items[9]);
+                vObjectInfoEx.ObjTypeDisplayName = (string)vQueryResult.Rows[i].Items[10];
+                vObjectInfoEx.LockedBy = (string)vQueryResult.Rows[i].Items[11];
                 vObjectInfoEx.LockedOn = DateTimeUtils.SerializeUtc(((object[])vQueryResult.Rows[i].Items)[12] != null ? (DateTime)((object[])vQueryResult.Rows[i].Items)[12] : DateTimeUtils.MinValueUtc);
                 aQueryResult[i] = vObjectInfoEx;
             }

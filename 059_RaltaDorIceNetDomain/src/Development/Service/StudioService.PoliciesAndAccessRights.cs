@@ -341,34 +341,34 @@ namespace RaltaDor.IceNet.Domain.Development.Service
                 {
                     case AuthorizedItemType.Folder:
                         IFolder folder = Repository.GetFolder(itemId);
-                        Repository.AddAuthorization(folder, party.Name, (int)authLevel);
+                        Repository.AddAuthorization(folder, party.Name, authLevel);
                         if (propagate)
                         {
                            DatabaseUtils.PropagateFolderAuthorization(Repository, folder, party.Name);
                         }
                         break;
                     case AuthorizedItemType.System:
-                        Repository.AddAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, party.Name, (int)authLevel);
+                        Repository.AddAuthorization(StudioServiceConvert.AuthItemTypeWs2Db(itemType), itemId, party.Name, authLevel);
                         break;
                     case AuthorizedItemType.Object:
                         IObject obj = Repository.GetObject(itemId); 
-                        Repository.AddAuthorization(obj, party.Name, (int)authLevel);
+                        Repository.AddAuthorization(obj, party.Name, authLevel);
                         break;
                     case AuthorizedItemType.Package:
                         IPackage pack = Repository.GetPackageById(itemId); 
-                        Repository.AddAuthorization(pack, party.Name, (int)authLevel);
+                        Repository.AddAuthorization(pack, party.Name, authLevel);
                         break;
                     case AuthorizedItemType.Party:
                         IParty iparty = Repository.GetPartyById(itemId);
-                        Repository.AddAuthorization(iparty, party.Name, (int)authLevel);
+                        Repository.AddAuthorization(iparty, party.Name, authLevel);
                         break;
                     case AuthorizedItemType.Policy:
                         IPolicy policy = Repository.GetPolicyById(itemId);
-                        Repository.AddAuthorization(policy, party.Name, (int)authLevel);
+                        Repository.AddAuthorization(policy, party.Name, authLevel);
                         break;
                     case AuthorizedItemType.Profile:
                         IProfile profile = Repository.GetProfileById(itemId);
-                        Repository.AddAuthorization(profile.Name, party.Name, (int)authLevel);
+                        Repository.AddAuthorization(profile.Name, party.Name, authLevel);
                         break;
                     default:
                         throw new ArgumentException(String.Format("Invalid item type {0}", itemType));

@@ -576,7 +576,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 			{
 				// An empty string yields 0L. The invariant culture keeps the parse independent of
 				// the server's locale, and out-of-range or non-numeric text throws.
-				result = (attrValue != "") ? Int64.Parse(attrValue, CultureInfo.InvariantCulture) : (Int64)0;
+				result = (attrValue != "") ? Int64.Parse(attrValue, CultureInfo.InvariantCulture) : 0;
 			}
 			else if (valueType == RaltaDor.IceNet.Core.Model.AttrValueType.Real)
 			{
@@ -589,7 +589,7 @@ namespace RaltaDor.IceNet.Domain.Development.Service
 				}
 				// An empty string yields 0.0 rather than a parse error; any other text that is not
 				// a number still throws a FormatException.
-				result = (attrValue != "") ? Double.Parse(attrValue, CultureInfo.InvariantCulture) : (Double)0;
+				result = (attrValue != "") ? Double.Parse(attrValue, CultureInfo.InvariantCulture) : 0;
 			}
 			else if (valueType == RaltaDor.IceNet.Core.Model.AttrValueType.DateTime)
 			{

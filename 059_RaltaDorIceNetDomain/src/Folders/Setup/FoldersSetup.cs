@@ -46,7 +46,7 @@ namespace RaltaDor.IceNet.Domain.Folders.Setup
         {
             // The model is read from an embedded resource; renaming the resource breaks setup.
             XmlDocument xml = ReflectionUtils.GetXmlResource(typeof(FoldersSetup).Assembly, "RaltaDor.IceNet.Domain.Folders.ModelXml.IceNet.Folders.icemodel");
-            RaltaDor.IceNet.Core.Xml.IXmlModelUpdater updater = XmlFactory.CreateModelUpdater((IRepository)Repository);
+            RaltaDor.IceNet.Core.Xml.IXmlModelUpdater updater = XmlFactory.CreateModelUpdater(Repository);
             updater.UpdateModel(xml.DocumentElement["Model"]);
         }
     }

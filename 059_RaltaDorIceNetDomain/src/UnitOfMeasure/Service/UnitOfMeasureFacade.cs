@@ -288,7 +288,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.Cached
                     // with a configuration error.
                     if (!this.m_dimensionById.TryGetValue(unit.DimensionId, out UnitDimension pDimension))
                     {
-                        ExceptionUtils.ThrowConfigurationError((Exception)null, "Unit [CatalogSymbol=" + unit.CatalogSymbol + "] w/o dimension [ID=" + unit.DimensionId + "].");
+                        ExceptionUtils.ThrowConfigurationError(null, "Unit [CatalogSymbol=" + unit.CatalogSymbol + "] w/o dimension [ID=" + unit.DimensionId + "].");
                     }
 
                     Unit pUnit = new Unit
@@ -322,7 +322,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasure.Cached
                     // neither the synonym nor the unit.
                     if (!this.m_unitsById.TryGetValue(synonym.UnitId, out Unit unit))
                     {
-                        ExceptionUtils.ThrowConfigurationError((Exception)null, "Synonym w/o unit.");
+                        ExceptionUtils.ThrowConfigurationError(null, "Synonym w/o unit.");
                     }
 
                     Synonym pSynonym = new Synonym

@@ -43,7 +43,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.CommonCache
             }
             // ToDictionary throws on a repeated key, so the query must return at most one result
             // per user key.
-            Dictionary<string, FindUserDataQueryResult> userDataByKey = ((FindUserDataQueryResult[])userResults).ToDictionary(u => u.Key);
+            Dictionary<string, FindUserDataQueryResult> userDataByKey = userResults.ToDictionary(u => u.Key);
 
             // Get user management config for formatting
             UserManagementConfig pConfig = UserManagementConfig.LoadFreshInstance(pRepository);

@@ -106,7 +106,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                     {
                         case UserManagementPartyQueryFieldType.Id:
                             long id;
-                            return long.TryParse(pPartyInfo.Id, NumberStyles.Integer, CultureInfo.InvariantCulture, out id) ? (object)id : null;
+                            return long.TryParse(pPartyInfo.Id, NumberStyles.Integer, CultureInfo.InvariantCulture, out id) ? id : null;
                         case UserManagementPartyQueryFieldType.Name:
                             return pPartyInfo.Name;
                         case UserManagementPartyQueryFieldType.Description:

@@ -43,7 +43,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                     string attrId_Timezone = "-1";
                     string attrId_Language = "-1";
 
-                    if (((IRepository)repository).TryGetObjTypeByName("IceNet.UserManagement.User", out IObjType userObjType))
+                    if (repository.TryGetObjTypeByName("IceNet.UserManagement.User", out IObjType userObjType))
                     {
                         foreach (IAttrDef attrDef in userObjType.GetAttrDefs(false))
                         {
@@ -327,7 +327,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
 
                     #endregion
 
-                    UserManagementConfig settings = RepositoryConfigBase<UserManagementConfig>.Settings[(IRepository)repository];
+                    UserManagementConfig settings = RepositoryConfigBase<UserManagementConfig>.Settings[repository];
 
                     #region Execute query
 

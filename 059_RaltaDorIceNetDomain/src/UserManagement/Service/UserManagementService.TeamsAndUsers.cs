@@ -33,7 +33,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         managementPartyInfoList.Add(ToIncompletePartyInfo(member));
       // The members are sorted so that the order is stable for callers. Repository enumeration
       // order is not relied on.
-      this.SortByDisplayText((List<UserManagementPartyInfo>) managementPartyInfoList);
+      this.SortByDisplayText(managementPartyInfoList);
       return managementPartyInfoList.ToArray();
     }
 
@@ -93,7 +93,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       [ServiceParameter("PasswordInfo", IsConfidential = true), ServiceRequired, Description("The new password data.")] UserManagementPasswordUpdateInfo passwordInfo)
     {
       ExceptionUtils.CheckParamNotNull("ID", id, true);
-      ExceptionUtils.CheckParamNotNull("PasswordInfo", (object) passwordInfo);
+      ExceptionUtils.CheckParamNotNull("PasswordInfo", passwordInfo);
       IUser userById = this.Repository.GetUserById(id);
       // Users changing their own password need no management permission. Everyone else needs level
       // 30. The user is loaded first because this comparison needs its Name.
@@ -166,7 +166,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       this.CheckAuthorization("System.Management", AuthorizationLevel.Read);
       IUser user = this.Repository.GetUserById(id);
       List<UserManagementUserAttributeValueInfo> attributeValueInfoList = new List<UserManagementUserAttributeValueInfo>();
-      RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser dataObj = (RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser) null;
+      RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser dataObj = null;
       // The return value is ignored. When no business object exists, dataObj stays null and every
       // attribute is reported as unassigned with a null value.
       UserManagementUtils.TryGetUserObject(this.Repository, user, out dataObj);
@@ -207,7 +207,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                 {
                   foreach (IRelAttrDef attrDef in iRelType.GetAttrDefs())
                   {
-                    UserManagementUserAttributeValueInfo attributeValueInfo = this.ToUserAttributeValueInfo(subject, attrDef, false, (object) null);
+                    UserManagementUserAttributeValueInfo attributeValueInfo = this.ToUserAttributeValueInfo(subject, attrDef, false, null);
                     this.MapAttributeEnum(attrDef, attributeValueInfo);
                     attributeValueInfoList.Add(attributeValueInfo);
                   }
@@ -229,7 +229,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       [ServiceParameter("UserAttributes"), ServiceRequired, Description("The application-specific user attributes.")] UserManagementUserAttributeValueInfo[] userAttributes)
     {
       ExceptionUtils.CheckParamNotNull("ID", id, true);
-      ExceptionUtils.CheckParamNotNull("UserAttributes", (object) userAttributes);
+      ExceptionUtils.CheckParamNotNull("UserAttributes", userAttributes);
       this.CheckAuthorization("System.Management", AuthorizationLevel.Write);
       IUser user = this.Repository.GetUserById(id);
       this.Repository.ExecuteTransaction((Transactional) (() =>
@@ -351,10 +351,10 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       ExceptionUtils.CheckParamNotNull("Subject", subject, true);
       this.CheckAuthorization("System.Management", AuthorizationLevel.Read);
       IUser user = this.Repository.GetUserById(id);
-      RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser dataObj = (RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser) null;
+      RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser dataObj = null;
       UserManagementUtils.TryGetUserObject(this.Repository, user, out dataObj);
       IObjType userObjType = this.Repository.GetObjTypeByName("IceNet.UserManagement.User");
-      IRelType tableRelType = (IRelType) null;
+      IRelType tableRelType = null;
       foreach (IRelType relType in userObjType.GetRelTypes(RelDirection.Reverse, false))
       {
         if (relType.Name.EndsWith("." + subject + "UserAttributes"))
@@ -366,7 +366,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         }
       }
       if (tableRelType == null)
-        throw new ApplicationException(string.Format("UserManagementUserGetUserAttributesTable error: Subject [{0}] not found.", (object) subject));
+        throw new ApplicationException(string.Format("UserManagementUserGetUserAttributesTable error: Subject [{0}] not found.", subject));
       List<UserManagementUserAttributeTableColumnInfo> columnList = new List<UserManagementUserAttributeTableColumnInfo>();
       foreach (IRelAttrDef attrDef in tableRelType.GetAttrDefs())
         columnList.Add(this.ToUserAttributeTableColumnInfo(attrDef));
@@ -386,7 +386,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
             Values = new UserManagementUserAttributeTableValueInfo[attrValues.Length]
           };
           for (int index = 0; index < attrValues.Length; ++index)
-            rowInfo.Values[index] = this.ToUserAttributeTableValueInfo(attrValues[index].AttrDef, attrValues[index].IsValueAssigned, (object) attrValues[index].Value);
+            rowInfo.Values[index] = this.ToUserAttributeTableValueInfo(attrValues[index].AttrDef, attrValues[index].IsValueAssigned, attrValues[index].Value);
           rowList.Add(rowInfo);
         }
       }
@@ -404,11 +404,11 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       ExceptionUtils.CheckParamNotNull("ID", id, true);
       // Subject is not null-checked here. A null subject is concatenated as an empty string, so
       // the suffix matched is ".UserAttributes".
-      ExceptionUtils.CheckParamNotNull("TableRows", (object) aRows);
+      ExceptionUtils.CheckParamNotNull("TableRows", aRows);
       this.CheckAuthorization("System.Management", AuthorizationLevel.Write);
       IUser user = this.Repository.GetUserById(id);
       IObjType userObjType = this.Repository.GetObjTypeByName("IceNet.UserManagement.User");
-      IRelType tableRelType = (IRelType) null;
+      IRelType tableRelType = null;
       foreach (IRelType relType in userObjType.GetRelTypes(RelDirection.Reverse, false))
       {
         if (relType.Name.EndsWith("." + subject + "UserAttributes"))
@@ -419,9 +419,9 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
         }
       }
       if (tableRelType == null)
-        throw new ApplicationException(string.Format("UserManagementUserSetUserAttributesTable error: Subject [{0}] not found.", (object) subject));
+        throw new ApplicationException(string.Format("UserManagementUserSetUserAttributesTable error: Subject [{0}] not found.", subject));
       // The row update runs in one transaction, so a failing row leaves the table unchanged.
-      this.Repository.ExecuteTransaction((Transactional) (() => this.UpdateUserSettingsTable(user, tableRelType, aRows)));
+      this.Repository.ExecuteTransaction(() => this.UpdateUserSettingsTable(user, tableRelType, aRows));
     }
 
     [ServiceMethod()]
@@ -444,7 +444,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       // authorization decision above.
       IUser user = this.Repository.GetUserById(id);
       List<UserManagementUserAttributeValueInfo> settingInfoList = new List<UserManagementUserAttributeValueInfo>();
-      RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser dataObj = (RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser) null;
+      RaltaDor.IceNet.Domain.UserManagement.BusinessObjects.IUser dataObj = null;
       UserManagementUtils.TryGetUserObject(this.Repository, user, out dataObj);
       IObjType userObjType = this.Repository.GetObjTypeByName("IceNet.UserManagement.User");
       // Language and Timezone are fixed settings read from the user object itself, placed before
@@ -498,7 +498,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                 {
                   foreach (RelAttrValue attrValue in relationship.GetAttrValues())
                   {
-                    UserManagementUserAttributeValueInfo settingInfo = this.ToUserAttributeValueInfo(subject, attrValue.AttrDef, attrValue.IsValueAssigned, (object) attrValue.Value);
+                    UserManagementUserAttributeValueInfo settingInfo = this.ToUserAttributeValueInfo(subject, attrValue.AttrDef, attrValue.IsValueAssigned, attrValue.Value);
                     this.MapAttributeEnum(attrValue.AttrDef, settingInfo);
                     settingInfoList.Add(settingInfo);
                   }
@@ -507,7 +507,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                 {
                   foreach (IRelAttrDef attrDef in relType.GetAttrDefs())
                   {
-                    UserManagementUserAttributeValueInfo settingInfo = this.ToUserAttributeValueInfo(subject, attrDef, false, (object) null);
+                    UserManagementUserAttributeValueInfo settingInfo = this.ToUserAttributeValueInfo(subject, attrDef, false, null);
                     this.MapAttributeEnum(attrDef, settingInfo);
                     settingInfoList.Add(settingInfo);
                   }
@@ -529,14 +529,14 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
       [ServiceParameter("UserSettings"), ServiceRequired, Description("The application-specific user settings.")] UserManagementUserAttributeValueInfo[] userAttributes)
     {
       ExceptionUtils.CheckParamNotNull("ID", id, true);
-      ExceptionUtils.CheckParamNotNull("UserAttributes", (object) userAttributes);
+      ExceptionUtils.CheckParamNotNull("UserAttributes", userAttributes);
       IUser requestedUser;
       // Same self-service rule as the getter, but writing another user's settings requires level
       // 30 instead of 10.
       if (!this.Repository.TryGetUserById(id, out requestedUser) || this.IceNetUserName != requestedUser.Name)
         this.CheckAuthorization("System.Management", AuthorizationLevel.Write);
       IUser user = this.Repository.GetUserById(id);
-      this.Repository.ExecuteTransaction((Transactional) (() => this.UpdateUserSettings(user, userAttributes)));
+      this.Repository.ExecuteTransaction(() => this.UpdateUserSettings(user, userAttributes));
       return this.UserManagementUserGetUserSettings(id);
     }
   }

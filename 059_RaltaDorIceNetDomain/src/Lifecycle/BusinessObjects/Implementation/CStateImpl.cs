@@ -42,7 +42,7 @@ public class CStateImpl : CStateImplBase, IState
     {
         // Both states must hang under the same lifecycle, compared by Id. Reading either lifecycle
         // throws when a state has none or more than one.
-        if (LifecycleStatesReverse.Id != ((IStateBase)pFollowingState).LifecycleStatesReverse.Id)
+        if (LifecycleStatesReverse.Id != pFollowingState.LifecycleStatesReverse.Id)
         {
             LifecycleUtils.ThrowLifecycleStatesNotOfSameLifecycle(null, Id, Name, pFollowingState.Id, pFollowingState.Name);
         }

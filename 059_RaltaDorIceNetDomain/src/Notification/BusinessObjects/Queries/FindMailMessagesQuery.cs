@@ -74,7 +74,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             for (int i = 0; i < dbTable.Rows.Count; i = i + 1)
             {
                 FindMailMessagesQueryResult row = new FindMailMessagesQueryResult();
-                if ((Object)dbTable[i][0] != null)
+                if (dbTable[i][0] != null)
                 {
                     row.Id = (string)dbTable[i][0];
                 }
@@ -82,7 +82,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
                 {
                     row.Id = "";
                 }
-                if ((Object)dbTable[i][1] != null)
+                if (dbTable[i][1] != null)
                 {
                     row.CreatedOn = (DateTime)dbTable[i][1];
                 }
@@ -92,7 +92,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
                     // can mean the message was never sent.
                     row.CreatedOn = DateTimeUtils.MinValueUtc;
                 }
-                if ((Object)dbTable[i][2] != null)
+                if (dbTable[i][2] != null)
                 {
                     row.LastSendDate = (DateTime)dbTable[i][2];
                 }
@@ -100,7 +100,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
                 {
                     row.LastSendDate = DateTimeUtils.MinValueUtc;
                 }
-                if ((Object)dbTable[i][3] != null)
+                if (dbTable[i][3] != null)
                 {
                     row.LastWriteDate = (DateTime)dbTable[i][3];
                 }
@@ -108,7 +108,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
                 {
                     row.LastWriteDate = DateTimeUtils.MinValueUtc;
                 }
-                if ((Object)dbTable[i][4] != null)
+                if (dbTable[i][4] != null)
                 {
                     row.SendImmediately = (bool)dbTable[i][4];
                 }
@@ -117,7 +117,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
                     // A missing SendImmediately flag reads as false.
                     row.SendImmediately = false;
                 }
-                if ((Object)dbTable[i][5] != null)
+                if (dbTable[i][5] != null)
                 {
                     row.UserName = (string)dbTable[i][5];
                 }
@@ -125,7 +125,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
                 {
                     row.UserName = "";
                 }
-                if ((Object)dbTable[i][6] != null)
+                if (dbTable[i][6] != null)
                 {
                     row.EmailAddress = (string)dbTable[i][6];
                 }
@@ -133,7 +133,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
                 {
                     row.EmailAddress = "";
                 }
-                if ((Object)dbTable[i][7] != null)
+                if (dbTable[i][7] != null)
                 {
                     row.Language = (string)dbTable[i][7];
                 }
@@ -141,7 +141,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
                 {
                     row.Language = "";
                 }
-                if ((Object)dbTable[i][8] != null)
+                if (dbTable[i][8] != null)
                 {
                     row.EmailFrequency = (string)dbTable[i][8];
                 }
@@ -149,7 +149,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
                 {
                     row.EmailFrequency = "";
                 }
-                if ((Object)dbTable[i][9] != null)
+                if (dbTable[i][9] != null)
                 {
                     // A long cast; the stored attribute has to be a 64-bit integer or the unboxing
                     // throws.

@@ -66,7 +66,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
             for (int i = 0; i < dbTable.Rows.Count; i = i + 1)
             {
                 FindMinimumSeverityLevelsQueryResult row = new FindMinimumSeverityLevelsQueryResult();
-                if ((Object)dbTable[i][0] != null)
+                if (dbTable[i][0] != null)
                 {
                     row.UserName = (string)dbTable[i][0];
                 }
@@ -74,7 +74,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
                 {
                     row.UserName = "";
                 }
-                if ((Object)dbTable[i][1] != null)
+                if (dbTable[i][1] != null)
                 {
                     row.MinimumSeverityLevel = (long)dbTable[i][1];
                 }

@@ -69,7 +69,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
                 FindSystemMessagesQueryResult row = new FindSystemMessagesQueryResult();
                 // A null column gives a neutral default rather than an exception, so 0, an empty
                 // string or MinValueUtc cannot be told apart from a stored value.
-                if ((Object)dbTable[i][0] != null)
+                if (dbTable[i][0] != null)
                 {
                     row.SeverityLevel = (long)dbTable[i][0];
                 }
@@ -77,7 +77,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
                 {
                     row.SeverityLevel = 0;
                 }
-                if ((Object)dbTable[i][1] != null)
+                if (dbTable[i][1] != null)
                 {
                     row.MessageText = (string)dbTable[i][1];
                 }
@@ -85,7 +85,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
                 {
                     row.MessageText = "";
                 }
-                if ((Object)dbTable[i][2] != null)
+                if (dbTable[i][2] != null)
                 {
                     row.EffectiveFrom = (DateTime)dbTable[i][2];
                 }
@@ -95,7 +95,7 @@ namespace RaltaDor.IceNet.Domain.Notification.BusinessObjects.Queries
                     // date.
                     row.EffectiveFrom = DateTimeUtils.MinValueUtc;
                 }
-                if ((Object)dbTable[i][3] != null)
+                if (dbTable[i][3] != null)
                 {
                     row.EffectiveTo = (DateTime)dbTable[i][3];
                 }

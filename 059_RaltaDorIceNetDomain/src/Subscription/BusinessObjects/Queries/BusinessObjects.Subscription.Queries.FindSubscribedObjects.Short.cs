@@ -101,14 +101,14 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Queries
 							spec.IsCount = false;
 							spec.IsPaged = false;
 							spec.IsDistinct = false;
-							spec.AnchorType = (ExpandAnchorType)0;
+							spec.AnchorType = 0;
 							spec.CheckAuthorization = false;
 							spec.AuthorizationTarget = (AuthorizedItemType)1;
 							spec.CheckQualifications.AddRange(new string[]{  });
 							spec.QualificationTarget = (AuthorizedItemType)1;
 							spec.Steps.Add(new ExpandStep());
 							spec.Steps[0].RelTypeName = "IceNet.Subscription.Subscription";
-							spec.Steps[0].RelDirection = (RaltaDor.IceNet.Core.Model.RelDirection)0;
+							spec.Steps[0].RelDirection = 0;
 							spec.Steps[0].IsObjTypeRelevant = false;
 							spec.Steps[0].ObjTypeName = "";
 							// Column zero of each result row maps to this field, so field order
@@ -117,8 +117,8 @@ namespace RaltaDor.IceNet.Domain.Subscription.BusinessObjects.Queries
 							spec.Fields.Add(new ExpandField());
 							spec.Fields[0].Name = "ObjId";
 							spec.Fields[0].StepRefIndex = 0;
-							spec.Fields[0].ItemType = (ExpandItemType)0;
-							spec.Fields[0].FieldType = (ExpandFieldType)0;
+							spec.Fields[0].ItemType = 0;
+							spec.Fields[0].FieldType = 0;
 							spec.Fields[0].AttrDefDeclTypeName = "";
 							spec.Fields[0].AttrDefName = "";
 										

@@ -121,7 +121,7 @@ namespace RaltaDor.IceNet.Domain.UnitOfMeasurement.BusinessObjects.Queries
 		private ICompiledQuery CompileQuery()
 		{
 			JoinQuerySpecification pSpecification = CreateSpecification();
-			return (m_pRepository.CompileQuery((IQuerySpecification)pSpecification));
+			return (m_pRepository.CompileQuery(pSpecification));
 		}
 	}
 }
