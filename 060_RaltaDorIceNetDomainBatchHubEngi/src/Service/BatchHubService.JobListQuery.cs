@@ -133,7 +133,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service {
                     if (pTable[i][0] != null) {
                         // Column 0 holds an object type id, which is turned into the queue type's
                         // name through the repository.
-                        row.QueueName = ((IRepository) m_pRepository).GetObjTypeById((string) pTable[i][0]).Name;
+                        row.QueueName = m_pRepository.GetObjTypeById((string) pTable[i][0]).Name;
                     } else {
                         row.QueueName = "";
                     }
@@ -337,7 +337,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service {
                     // processing duration, for example at 12:00 with a 30 minute duration the
                     // cut-off is 11:30; the queue comes from filter.QueueName, falling back to a
                     // default when that queue has no settings.
-                    constraintProcessingExpired2.Value = DateTime.UtcNow - RepositoryConfigBase<BatchHubEngineConfig>.Settings[(IRepository) m_pRepository].GetQueueOrDefault(filter.QueueName).ProcessingDuration;
+                    constraintProcessingExpired2.Value = DateTime.UtcNow - RepositoryConfigBase<BatchHubEngineConfig>.Settings[m_pRepository].GetQueueOrDefault(filter.QueueName).ProcessingDuration;
                     pParams.ConstraintValues.Add(constraintProcessingExpired2);
                 }
                 if (filter.FilterPriority) {

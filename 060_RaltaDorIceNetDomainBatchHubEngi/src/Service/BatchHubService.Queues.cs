@@ -31,7 +31,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
       [Description("Additional information about properties of a queue config."), ServiceParameter(BatchHubConstants.ServiceParameters.QueueMetadata), ServiceRequired] out BatchQueueConfigMetadataInfo batchQueueConfigMetadata
       )
     {
-      ExceptionUtils.CheckParamNotNull(BatchHubConstants.ServiceParameters.QueueName, (object)queueName);
+      ExceptionUtils.CheckParamNotNull(BatchHubConstants.ServiceParameters.QueueName, queueName);
       CheckAuthorization(AuthorizationProfileNames.All);
       // Looked up before the config, so a queue name that is not known fails here even though the
       // config lookup is only a try.
@@ -116,7 +116,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
       [Description("The XML queue specification."), ServiceParameter(BatchHubConstants.ServiceParameters.QueueFileContent), ServiceRequired] byte[] aQueueFileContent
       )
     {
-      ExceptionUtils.CheckParamNotNull(BatchHubConstants.ServiceParameters.QueueFileContent, (object)aQueueFileContent);
+      ExceptionUtils.CheckParamNotNull(BatchHubConstants.ServiceParameters.QueueFileContent, aQueueFileContent);
       CheckAuthorization(AuthorizationProfileNames.All);
 
       // The importer both creates new queues and updates existing ones from the XML, as the
@@ -136,7 +136,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.Service
       // Unlike BatchQueueGetDetails, this check also passes true as its third argument, the same
       // flag the other single-queue methods pass.
       ExceptionUtils.CheckParamNotNull(BatchHubConstants.ServiceParameters.QueueName, queueName, true);
-      ExceptionUtils.CheckParamNotNull(BatchHubConstants.ServiceParameters.UpdateQueueConfigInfo, (object)updateConfigInfo);
+      ExceptionUtils.CheckParamNotNull(BatchHubConstants.ServiceParameters.UpdateQueueConfigInfo, updateConfigInfo);
       CheckAuthorization(AuthorizationProfileNames.All);
 
       var queueConfig = BatchHubUtils.GetQueueConfig(Repository, queueName);

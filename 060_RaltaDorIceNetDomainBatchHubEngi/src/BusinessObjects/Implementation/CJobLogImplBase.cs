@@ -99,7 +99,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Implementation
             foreach (var tAttrDef in Repository.GetObjTypeByName("IceNet.BatchHub.JobLog").GetAttrDefs(true))
             {
                 if (tAttrDef.ObjType.Name == "Core.File" && tAttrDef.Name == "Extension")
-                { lAttrValues[0].AttrDef = tAttrDef; lAttrValues[0].Value = (string)pAttributes.Extension; lAttrValues[0].IsValueAssigned =pAttributes.IsExtensionAssigned;}
+                { lAttrValues[0].AttrDef = tAttrDef; lAttrValues[0].Value = pAttributes.Extension; lAttrValues[0].IsValueAssigned =pAttributes.IsExtensionAssigned;}
             }
             // If the model has no Core.File Extension attribute, the model mismatch is reported
             // before any value is written.

@@ -55,7 +55,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
 
             // The cast to FindCountQueryResult holds only because IsCount is true in the
             // specification.
-            FindCountQueryResult pResult = (FindCountQueryResult) m_pRepository.ExecuteQuery(s_pCompiledQuery, (IQueryParameters) pFQParams);
+            FindCountQueryResult pResult = (FindCountQueryResult) m_pRepository.ExecuteQuery(s_pCompiledQuery, pFQParams);
             return pResult.Count;
         }
 

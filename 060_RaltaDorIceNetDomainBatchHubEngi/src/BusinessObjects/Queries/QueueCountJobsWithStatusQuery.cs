@@ -61,7 +61,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQParams.MaxResults = maxResults;
 
             // The cast to FindCountQueryResult relies on IsCount being true below.
-            FindCountQueryResult pResult = (FindCountQueryResult) m_pRepository.ExecuteQuery(s_pCompiledQuery, (IQueryParameters) pFQParams);
+            FindCountQueryResult pResult = (FindCountQueryResult) m_pRepository.ExecuteQuery(s_pCompiledQuery, pFQParams);
             return pResult.Count;
         }
 

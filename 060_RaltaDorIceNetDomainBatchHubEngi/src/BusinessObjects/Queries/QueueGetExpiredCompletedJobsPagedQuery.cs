@@ -89,7 +89,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQParams.PagingOffset = 0;
             pFQParams.MaxResults = maxResults;
 
-            DbTable pResult = (DbTable) m_pRepository.ExecuteQuery(s_pCompiledQuery, (IQueryParameters) pFQParams);
+            DbTable pResult = (DbTable) m_pRepository.ExecuteQuery(s_pCompiledQuery, pFQParams);
             QueueGetExpiredCompletedJobsPagedQueryResult[] pResultArray = new QueueGetExpiredCompletedJobsPagedQueryResult[pResult.Rows.Count];
             for (int i=0; i < pResult.Rows.Count; i++)
             {

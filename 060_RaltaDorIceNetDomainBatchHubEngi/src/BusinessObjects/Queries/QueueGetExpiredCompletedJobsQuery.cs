@@ -79,7 +79,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
 
             // The cast to DbTable holds only because IsCount is false. A count specification
             // returns FindCountQueryResult instead.
-            DbTable pResult = (DbTable) m_pRepository.ExecuteQuery(s_pCompiledQuery, (IQueryParameters) pFQParams);
+            DbTable pResult = (DbTable) m_pRepository.ExecuteQuery(s_pCompiledQuery, pFQParams);
             QueueGetExpiredCompletedJobsQueryResult[] pResultArray = new QueueGetExpiredCompletedJobsQueryResult[pResult.Rows.Count];
             for (int i=0; i < pResult.Rows.Count; i++)
             {

@@ -64,7 +64,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQParams.PagingOffset = 0;
             pFQParams.MaxResults = maxResults;
 
-            DbTable pResult = (DbTable) m_pRepository.ExecuteQuery(s_pCompiledQuery, (IQueryParameters) pFQParams);
+            DbTable pResult = (DbTable) m_pRepository.ExecuteQuery(s_pCompiledQuery, pFQParams);
             WorkersWithStatusQueryResult[] pResultArray = new WorkersWithStatusQueryResult[pResult.Rows.Count];
             for (int i=0; i < pResult.Rows.Count; i++)
             {
