@@ -3628,22 +3628,22 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 		{
 			// These scalar converters only cast the type and keep the value. They exist so that
 			// every field passes through a named conversion point.
-			return ((Boolean)input);
+			return input;
 		}
 
 		private bool Convert_ToWS_Boolean(Boolean input)
 		{
-			return ((bool)input);
+			return input;
 		}
 
 		private Byte Convert_ToCore_Byte(byte input)
 		{
-			return ((Byte)input);
+			return input;
 		}
 
 		private byte Convert_ToWS_Byte(Byte input)
 		{
-			return ((byte)input);
+			return input;
 		}
 
 		private byte[] Convert_ToCore_Binary(string input)
@@ -3672,7 +3672,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 
 		private System.DateTime Convert_ToCore_DateTime(DateTime input)
 		{
-			return ((System.DateTime)input);
+			return input;
 		}
 
 		private DateTime Convert_ToWS_DateTime(System.DateTime input)
@@ -3711,22 +3711,22 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 
 		private Int32 Convert_ToCore_Int32(int input)
 		{
-			return ((Int32)input);
+			return input;
 		}
 
 		private int Convert_ToWS_Int32(Int32 input)
 		{
-			return ((int)input);
+			return input;
 		}
 
 		private Int64 Convert_ToCore_Int64(long input)
 		{
-			return ((Int64)input);
+			return input;
 		}
 
 		private long Convert_ToWS_Int64(Int64 input)
 		{
-			return ((long)input);
+			return input;
 		}
 
 		private RaltaDor.IceNet.Core.Database.SortOrder Convert_ToCore_SortOrder(SortOrder input)
@@ -3745,12 +3745,12 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 
 		private String Convert_ToCore_String(string input)
 		{
-			return ((String)input);
+			return input;
 		}
 
 		private string Convert_ToWS_String(String input)
 		{
-			return ((string)input);
+			return input;
 		}
 
 		private String[] Convert_ToCore_Array_String(string[] input)
@@ -3763,7 +3763,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 			{
 				// The same array instance is returned, not a copy. Changes made by the service are
 				// visible through the caller's reference.
-				return ((String[])input);
+				return input;
 			}
 		}
 
@@ -3777,7 +3777,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 			{
 				// The same array instance is returned here as well, so the response shares it with
 				// the service result.
-				return ((string[])input);
+				return input;
 			}
 		}
 
