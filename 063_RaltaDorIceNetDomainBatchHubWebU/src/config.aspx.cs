@@ -177,15 +177,15 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.UI
 
                             // An unassigned value shows as "-/-", so an empty setting is not
                             // confused with a blank one.
-                            pTableBuilder.NewCell(((IQueueConfigBase)pQueueConfig).IsPollingIntervalAssigned ? ((IQueueConfigBase)pQueueConfig).PollingInterval : "-/-");
-                            pTableBuilder.NewCell(((IQueueConfigBase)pQueueConfig).IsRetentionPeriodAssigned ? ((IQueueConfigBase)pQueueConfig).RetentionPeriod : "-/-");
-                            pTableBuilder.NewCell(((IQueueConfigBase)pQueueConfig).IsRetentionPeriodWarningAssigned ? ((IQueueConfigBase)pQueueConfig).RetentionPeriodWarning : "-/-");
-                            pTableBuilder.NewCell(((IQueueConfigBase)pQueueConfig).IsRetentionPeriodErrorAssigned ? ((IQueueConfigBase)pQueueConfig).RetentionPeriodError : "-/-");
+                            pTableBuilder.NewCell(pQueueConfig.IsPollingIntervalAssigned ? pQueueConfig.PollingInterval : "-/-");
+                            pTableBuilder.NewCell(pQueueConfig.IsRetentionPeriodAssigned ? pQueueConfig.RetentionPeriod : "-/-");
+                            pTableBuilder.NewCell(pQueueConfig.IsRetentionPeriodWarningAssigned ? pQueueConfig.RetentionPeriodWarning : "-/-");
+                            pTableBuilder.NewCell(pQueueConfig.IsRetentionPeriodErrorAssigned ? pQueueConfig.RetentionPeriodError : "-/-");
 
                             // The lock cell is always added so the row keeps eight columns; it
                             // gets an icon only when the queue is locked.
                             pTableBuilder.NewCell();
-                            if (((IQueueConfigBase)pQueueConfig).SchedulingLock)
+                            if (pQueueConfig.SchedulingLock)
                             {
                                 pTableBuilder.CurrentCell.HorizontalAlign = HorizontalAlign.Center;
                                 pTableBuilder.CurrentCell.Controls.Add(new IceNetImage("~/images/lock.png"));
