@@ -46,7 +46,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext
         /// requested content version.
         /// </summary>
         public FulltextIndexItem(IFile pFile, Int64 version)
-            : this((IObject)pFile)
+            : this(pFile)
         {
             ContentVersion pVersion = pFile.GetContentVersion(version);
             this.FileVersion = pVersion.Version;

@@ -265,7 +265,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.Service.DatabaseClient
             if (ex is IceNetException)
             {
                 IceNetException iceEx = (IceNetException)ex;
-                sRes.PlatformErrorCode = (Int32)iceEx.ErrorCode;
+                sRes.PlatformErrorCode = iceEx.ErrorCode;
                 sRes.PlatformErrorValues = iceEx.ErrorValues;
             }
 
