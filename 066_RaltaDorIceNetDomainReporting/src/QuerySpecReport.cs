@@ -726,7 +726,7 @@ namespace RaltaDor.IceNet.Domain.Reporting
                     }
                     foreach (string join in constraints.Keys)
                     {
-                        ((List<JoinConstraintValue>)parameters.ConstraintValues).Add(new JoinConstraintValue(join, constraints[join]));
+                        parameters.ConstraintValues.Add(new JoinConstraintValue(join, constraints[join]));
                     }
                     result = parameters;
                 }
@@ -740,7 +740,7 @@ namespace RaltaDor.IceNet.Domain.Reporting
                         parameters.AnchorObjectId = anchors[0];
                         foreach (string constraint in constraints.Keys)
                         {
-                            ((List<ExpandConstraintValue>)parameters.ConstraintValues).Add(new ExpandConstraintValue(constraint, constraints[constraint]));
+                            parameters.ConstraintValues.Add(new ExpandConstraintValue(constraint, constraints[constraint]));
                         }
                         result = parameters;
                     }
@@ -777,7 +777,7 @@ namespace RaltaDor.IceNet.Domain.Reporting
                     findQueryParameters.UserName = "";
                     foreach (string text in dictionary.Keys)
                     {
-                        ((List<FindConstraintValue>)findQueryParameters.ConstraintValues).Add(new FindConstraintValue(text, dictionary[text]));
+                        findQueryParameters.ConstraintValues.Add(new FindConstraintValue(text, dictionary[text]));
                     }
                     result = findQueryParameters;
                 }

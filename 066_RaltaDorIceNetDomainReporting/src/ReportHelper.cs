@@ -137,7 +137,7 @@ namespace RaltaDor.IceNet.Domain.Reporting
             }
             if (m_htReportContents.ContainsKey(name))
             {
-                return (Report)m_htReportContents[name];
+                return m_htReportContents[name];
             }
             else
             {

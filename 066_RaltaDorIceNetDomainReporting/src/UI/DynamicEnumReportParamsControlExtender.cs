@@ -34,7 +34,7 @@ namespace RaltaDor.IceNet.Domain.Reporting.UI
         }
         private void Control_RenderingFinished(object sender, EventArgs e)
         {
-            foreach (TableRow row in ((Table)m_pControl.Table).Rows)
+            foreach (TableRow row in m_pControl.Table.Rows)
             {
                 ReportParam pReportParam = m_pControl.GetReportParam(row);
                 if (pReportParam != null)

@@ -17,7 +17,7 @@ namespace RaltaDor.IceNet.Domain.Reporting.UI
             // Creates a new ReportHelper on each call, so every callback repeats the reflection
             // scan. A name that resolves to no report throws here.
             ReportParam param = pReportHelper.GetReport(pBuildSelectEventArgs.Attributes.GetAttribute<ReportParamDescription>(ReportParamDescription.Report)).GetParam(pBuildSelectEventArgs.Attributes.GetAttribute<ReportParamDescription>(ReportParamDescription.ReportParamName));
-            DynamicEnumReportParamsControlEventArgs args = new DynamicEnumReportParamsControlEventArgs(((BasicBuildSelectEventArgs)pBuildSelectEventArgs).SelectMenu, param, pBuildSelectEventArgs.Attributes.GetAttribute<ReportParamDescription>(ReportParamDescription.PredefinedValue), pBuildSelectEventArgs.Attributes.GetAttribute<ReportParamDescription>(ReportParamDescription.PredefinedDisplayValue));
+            DynamicEnumReportParamsControlEventArgs args = new DynamicEnumReportParamsControlEventArgs(pBuildSelectEventArgs.SelectMenu, param, pBuildSelectEventArgs.Attributes.GetAttribute<ReportParamDescription>(ReportParamDescription.PredefinedValue), pBuildSelectEventArgs.Attributes.GetAttribute<ReportParamDescription>(ReportParamDescription.PredefinedDisplayValue));
             BuildSelectMenu(args);
         }
     }
