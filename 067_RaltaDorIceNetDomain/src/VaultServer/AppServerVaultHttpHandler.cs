@@ -565,7 +565,7 @@ namespace RaltaDor.IceNet.Domain.VaultServer
           // The speed is computed as bytes per second divided by 1,048,576. For example,
           // 10,485,760 bytes in 2 s gives 5 MB/s. A zero elapsed time is logged separately to
           // avoid dividing by zero.
-          double speedInMbPerSecond = (((double)totalByteCount) / secs) / 1048576.0;
+          double speedInMbPerSecond = (totalByteCount / secs) / 1048576.0;
           log.DebugFormat("--> transferred {0:#,0} bytes in {1:0.###} s: {2:0.###} MB/s.", totalByteCount, secs, speedInMbPerSecond);
         }
         else

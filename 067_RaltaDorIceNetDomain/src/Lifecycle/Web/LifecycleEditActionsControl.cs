@@ -75,7 +75,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web
       Label label = new Label();
       label.Text = text;
       label.CssClass = "ice_text_subtitle";
-      this.Controls.Add((Control)label);
+      this.Controls.Add(label);
       ILifecycleAction[] allActionsForSelection = this.Repository.GetFolderByKey(RepositoryConfigBase<LifecycleConfig>.Settings[this.Repository].ConfigurationFolderKey).Get<ILifecycleAction>(this.Repository.GetObjTypeByName("IceNet.Lifecycle.LifecycleAction"), true, 999);
       if (allActionsForSelection.Length != 0)
       {
@@ -98,9 +98,9 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web
         }
         foreach (ILifecycleAction iCodeAction in allActionsForSelection)
         {
-          this.Controls.Add((Control)new LiteralControl("<div style='padding-bottom:5px;'>"));
+          this.Controls.Add(new LiteralControl("<div style='padding-bottom:5px;'>"));
           Table table = new Table();
-          this.Controls.Add((Control)table);
+          this.Controls.Add(table);
           TableRow row = new TableRow();
           table.Rows.Add(row);
           CheckBox checkBox = new CheckBox();
@@ -113,19 +113,19 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web
             checkBox.Checked = true;
           this.checkBoxActions.Add(checkBox, iCodeAction);
           TableCell cell1 = new TableCell();
-          cell1.Controls.Add((Control)checkBox);
+          cell1.Controls.Add(checkBox);
           cell1.VerticalAlign = VerticalAlign.Top;
           row.Cells.Add(cell1);
           TableCell cell2 = new TableCell();
           // The name and description go through Html before being written as literal markup.
-          cell2.Controls.Add((Control)new LiteralControl(this.Html(iCodeAction.Name)));
+          cell2.Controls.Add(new LiteralControl(this.Html(iCodeAction.Name)));
           if (!string.IsNullOrEmpty(iCodeAction.Description))
           {
-            cell2.Controls.Add((Control)new LiteralControl("</br>"));
-            cell2.Controls.Add((Control)new LiteralControl("<i>" + this.Html(iCodeAction.Description) + "</i>"));
+            cell2.Controls.Add(new LiteralControl("</br>"));
+            cell2.Controls.Add(new LiteralControl("<i>" + this.Html(iCodeAction.Description) + "</i>"));
           }
           row.Cells.Add(cell2);
-          this.Controls.Add((Control)new LiteralControl("</div>"));
+          this.Controls.Add(new LiteralControl("</div>"));
         }
       }
       else
@@ -134,7 +134,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web
         // checkboxes exist, so applying values does nothing.
         Label label1 = new Label();
         label1.Text = WebTexts.NoItemsFound;
-        this.Controls.Add((Control)label1);
+        this.Controls.Add(label1);
       }
       base.CreateChildControls();
     }
@@ -147,7 +147,7 @@ namespace RaltaDor.IceNet.Domain.Lifecycle.Web
     /// </summary>
     public void ApplyValuesToObject()
     {
-      ILifecycleAction[] iCodeActionArray = (ILifecycleAction[])null;
+      ILifecycleAction[] iCodeActionArray = null;
       HashSet<string> idCurrentActions;
       switch (this.typeOfAction)
       {

@@ -328,7 +328,7 @@ namespace RaltaDor.IceNet.Domain.AttributeGrouping.Web.UI
                 string groupName = m_dcGroupNameTextBoxes[gr.ObjTypeName].Text;
                 // An empty box is stored as null so the default priority applies. Digits that
                 // overflow Int32 still pass the pattern and make Convert.ToInt32 throw.
-                int? groupPriority = m_dcPriorityTextBoxes[gr.ObjTypeName].Text == "" ? (int?)null : 
+                int? groupPriority = m_dcPriorityTextBoxes[gr.ObjTypeName].Text == "" ? null : 
                     Convert.ToInt32(m_dcPriorityTextBoxes[gr.ObjTypeName].Text);
                 // Only groups that changed are written; comparing int? with != treats null and 0
                 // as different.

@@ -107,7 +107,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI
         /// </summary>
         private void SetExternalId(object sender, EventArgs e)
         {
-            Table theTable = (Table)mObjectAttributesControl.Table;
+            Table theTable = mObjectAttributesControl.Table;
 
             // Add a section header
             TableRow row = new TableRow();

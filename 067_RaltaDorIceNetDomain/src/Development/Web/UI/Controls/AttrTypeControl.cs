@@ -19,8 +19,8 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 	{
 		private bool mvDisplayUnit = true;
 		private bool mvDisplayRange = true;
-		private Unit mvDropDownWidth = new Unit((double)20, UnitType.Em);
-		private Unit mvTextBoxWidth = new Unit((double)20, UnitType.Em);
+		private Unit mvDropDownWidth = new Unit(20, UnitType.Em);
+		private Unit mvTextBoxWidth = new Unit(20, UnitType.Em);
 
 		private Label mvTitleLabel;
 		private Label mvDisplayNameLabel;

@@ -317,7 +317,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 			tb.NewCell(IceNetTexts.DisplayName);
 			// The control of the pair is chosen by mode, since the other may remain from an
 			// earlier build in the other mode.
-			tb.NewCell(); tb.CurrentCell.Controls.Add(m_bReadOnly ? (Control)m_lbDisplayName : m_tbDisplayName);
+			tb.NewCell(); tb.CurrentCell.Controls.Add(m_bReadOnly ? m_lbDisplayName : m_tbDisplayName);
 			tb.NewCell();
 			if (!m_bReadOnly)
 			{
@@ -328,14 +328,14 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 			// Description
 			tb.NewRow();
 			tb.NewCell(IceNetTexts.Description);
-			tb.NewCell(); tb.CurrentCell.Controls.Add(m_bReadOnly ? (Control)m_lbDescription : m_tbDescription);
+			tb.NewCell(); tb.CurrentCell.Controls.Add(m_bReadOnly ? m_lbDescription : m_tbDescription);
 			tb.NewCell();
 			tb.CurrentCell.CssClass = "ice_details_lastcolumn";
 
 			// Version
 			tb.NewRow();
 			tb.NewCell(IceNetTexts.Version);
-			tb.NewCell(); tb.CurrentCell.Controls.Add(m_bReadOnly ? (Control)m_lbVersion : m_tbVersion);
+			tb.NewCell(); tb.CurrentCell.Controls.Add(m_bReadOnly ? m_lbVersion : m_tbVersion);
 			tb.NewCell();
 			tb.CurrentCell.CssClass = "ice_details_lastcolumn";
 

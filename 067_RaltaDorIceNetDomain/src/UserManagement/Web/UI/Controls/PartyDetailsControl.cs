@@ -102,7 +102,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
         {
             // Starts as this control; if an ObjectDetailsControl is used it is swapped in, so the
             // extenders attach to whichever control actually renders the attributes.
-            IObjectAttributesControl controlWithAttributes = (IObjectAttributesControl)this;
+            IObjectAttributesControl controlWithAttributes = this;
 
             // register validators
             CustomValidator lenghtValidator = new CustomValidator();
@@ -755,7 +755,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
                     compareHandler = handler;
                     EventHandler newHandler = (EventHandler)Delegate.Combine(compareHandler, value);
                     handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref fFSubmitButtonClick, newHandler, compareHandler);
-                } while ((object)handler != (object)compareHandler);
+                } while (handler != (object)compareHandler);
             }
             remove
             {
@@ -766,7 +766,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
                     compareHandler = handler;
                     EventHandler newHandler = (EventHandler)Delegate.Remove(compareHandler, value);
                     handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref fFSubmitButtonClick, newHandler, compareHandler);
-                } while ((object)handler != (object)compareHandler);
+                } while (handler != (object)compareHandler);
             }
         }
 
@@ -782,7 +782,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
                     comparedHandler = handler;
                     EventHandler newHandler = (EventHandler)Delegate.Combine(comparedHandler, value);
                     handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref fFRenderingFinished, newHandler, comparedHandler);
-                } while ((object)handler != (object)comparedHandler);
+                } while (handler != (object)comparedHandler);
             }
             remove
             {
@@ -793,7 +793,7 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Web.UI.Controls
                     comparedHandler = handler;
                     EventHandler newHandler = (EventHandler)Delegate.Remove(comparedHandler, value);
                     handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref fFRenderingFinished, newHandler, comparedHandler);
-                } while ((object)handler != (object)comparedHandler);
+                } while (handler != (object)comparedHandler);
             }
         }
 
