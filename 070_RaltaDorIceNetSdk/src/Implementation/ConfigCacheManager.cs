@@ -37,7 +37,7 @@ namespace RaltaDor.IceNet.Sdk.Implementation {
 				catch(DatabaseImplException dbiEx) { CoreImpl.Model.Database.CCheckImpl.LogAndThrow(dbiEx); }
 				// all other exception are internal errors
 				catch(Exception ex) { throw ExceptionUtils.CreateInternalError(ex); }
-				return (DateTime)ret;
+				return ret;
 			}
 
 			protected override int Latency {

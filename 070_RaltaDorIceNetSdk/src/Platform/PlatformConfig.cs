@@ -218,7 +218,7 @@ namespace RaltaDor.IceNet.Sdk.Platform
                             ITeam membership;
                             // First match wins, so table order sets precedence when a user is in
                             // several teams.
-                            if (repository.TryGetTeamByName(url.Membership, out membership) && ((IParty)user).IsMemberOf(membership, true))
+                            if (repository.TryGetTeamByName(url.Membership, out membership) && user.IsMemberOf(membership, true))
                             {
                                 result = url.BaseClientUrl;
                                 break;

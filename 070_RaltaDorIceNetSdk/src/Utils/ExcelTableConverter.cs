@@ -283,7 +283,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                 case AttrValueType.Real:
                     if (src == null)
                     {
-                        tgt = (double)0.0;
+                        tgt = 0.0;
                         result = false;
                     }
                     else if (src is int)
@@ -302,7 +302,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
                         {
                             // On failure the default is the int 0, not a double. It is only
                             // returned together with false.
-                            tgt = (int)0;
+                            tgt = 0;
                             result = false;
                         }
                     }
@@ -323,13 +323,13 @@ namespace RaltaDor.IceNet.Sdk.Utils
                         }
                         catch
                         {
-                            tgt = (int)0;
+                            tgt = 0;
                             result = false;
                         }
                     }
                     else //something different
                     {
-                        tgt = (double)0.0;
+                        tgt = 0.0;
                         result = false;
                     }
                     break;

@@ -122,7 +122,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
     public static void SetLongAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, long? value)
     {
-      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? value.Value : null);
     }
 
     public static void SetOIDAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, int? value)
@@ -142,7 +142,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
     public static void SetDoubleAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, double? value)
     {
-      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? value.Value : null);
     }
 
     /// <summary>
@@ -150,22 +150,22 @@ namespace RaltaDor.IceNet.Sdk.Utils
     /// </summary>
     public static void SetDateAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, DateTime? value)
     {
-      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value.Date : null);
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? value.Value.Date : null);
     }
 
     public static void SetTimeAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, DateTime? value)
     {
-      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? value.Value : null);
     }
 
     public static void SetDateTimeAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, DateTime? value)
     {
-      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? value.Value : null);
     }
 
     public static void SetBoolAttrValue(this IRelationship pRelationship, IRelAttrDef pAttrDef, bool? value)
     {
-      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? (object)value.Value : null);
+      pRelationship.SetAttrValue(pAttrDef, value.HasValue ? value.Value : null);
     }
 
     public static bool IsConnected(this IObject pObject, string relTypeName, RelDirection relDirection)

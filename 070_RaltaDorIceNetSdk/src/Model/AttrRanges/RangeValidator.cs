@@ -129,7 +129,7 @@ namespace RaltaDor.IceNet.Sdk.Model.AttrRanges
 					if (hint.StartValue <= value && value <= hint.EndValue)
 					{
 						// return stepped value
-						resultValue = (Int64)Math.Round(Math.Min(hint.StartValue + Math.Round((Double)(value - hint.StartValue) / (Double)hint.Increment) * hint.Increment, hint.EndValue));
+						resultValue = (Int64)Math.Round(Math.Min(hint.StartValue + Math.Round((value - hint.StartValue) / (Double)hint.Increment) * hint.Increment, hint.EndValue));
 						return (true);
 					}
 				}

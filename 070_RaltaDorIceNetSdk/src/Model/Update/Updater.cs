@@ -98,7 +98,7 @@ namespace RaltaDor.IceNet.Sdk.Model.Update
 					{
 						mandb.Load(entry);
 					}
-					System.Xml.XmlElement root = (System.Xml.XmlElement) mandb.DocumentElement;
+					System.Xml.XmlElement root = mandb.DocumentElement;
 					System.Xml.XmlElement e_model = (System.Xml.XmlElement) root.SelectSingleNode("Model");
 					System.Xml.XmlElement e_package = (System.Xml.XmlElement) e_model.SelectSingleNode("Package");
 					string name = e_package.GetAttribute("Name");
