@@ -42,8 +42,8 @@ namespace RaltaDor.IceNet.Studio.Web.Service
                 // before the service method runs, because the service gets its authorization and
                 // infrastructure through these events from this web request.
                 var service = ServiceFactory.CreateService<GdInternal.StudioService>();
-                ((IceNetService)service).RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
+                service.RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
                 // from caller
                 var idCore = Convert.ToCore_String(id);
                 var maxCountCore = Convert.ToCore_Int32(maxCount);
@@ -105,8 +105,8 @@ namespace RaltaDor.IceNet.Studio.Web.Service
                 AuthenticateUserAndUpdateTicket(authTicket, out authTicketUpdate);
 
                 var service = ServiceFactory.CreateService<GdInternal.StudioService>();
-                ((IceNetService)service).RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
+                service.RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
                 // from caller
                 var idCore = Convert.ToCore_String(id);
                 var vaultNameCore = Convert.ToCore_String(vaultName);
@@ -158,8 +158,8 @@ namespace RaltaDor.IceNet.Studio.Web.Service
                 AuthenticateUserAndUpdateTicket(authTicket, out authTicketUpdate);
 
                 var service = ServiceFactory.CreateService<GdInternal.StudioService>();
-                ((IceNetService)service).RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
+                service.RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
                 // from caller
                 var idCore = Convert.ToCore_String(id);
                 var uploadIdCore = Convert.ToCore_String(uploadId);
@@ -208,8 +208,8 @@ namespace RaltaDor.IceNet.Studio.Web.Service
                 AuthenticateUserAndUpdateTicket(authTicket, out authTicketUpdate);
 
                 var service = ServiceFactory.CreateService<GdInternal.StudioService>();
-                ((IceNetService)service).RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
+                service.RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
                 // from caller
                 var idCore = Convert.ToCore_String(id);
                 var vaultNameCore = Convert.ToCore_String(vaultName);
@@ -260,8 +260,8 @@ namespace RaltaDor.IceNet.Studio.Web.Service
                 AuthenticateUserAndUpdateTicket(authTicket, out authTicketUpdate);
 
                 var service = ServiceFactory.CreateService<GdInternal.StudioService>();
-                ((IceNetService)service).RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
+                service.RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
                 // from caller
                 var idCore = Convert.ToCore_String(id);
                 // to caller
@@ -307,8 +307,8 @@ namespace RaltaDor.IceNet.Studio.Web.Service
                 AuthenticateUserAndUpdateTicket(authTicket, out authTicketUpdate);
 
                 var service = ServiceFactory.CreateService<GdInternal.StudioService>();
-                ((IceNetService)service).RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
+                service.RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
                 // from caller
                 var folderInfoCore = Convert.ToCore_FolderInfoEx(folderInfo);
 
@@ -349,8 +349,8 @@ namespace RaltaDor.IceNet.Studio.Web.Service
                 AuthenticateUserAndUpdateTicket(authTicket, out authTicketUpdate);
 
                 var service = ServiceFactory.CreateService<GdInternal.StudioService>();
-                ((IceNetService)service).RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
+                service.RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
                 // from caller
                 var idCore = Convert.ToCore_String(id);
                 var parentFolderIdCore = Convert.ToCore_String(parentFolderId);
@@ -408,8 +408,8 @@ namespace RaltaDor.IceNet.Studio.Web.Service
                 AuthenticateUserAndUpdateTicket(authTicket, out authTicketUpdate);
 
                 var service = ServiceFactory.CreateService<GdInternal.StudioService>();
-                ((IceNetService)service).RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
+                service.RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
                 // from caller
                 var guiObjectTypeNameListCore = Convert.ToCore_Array_String(guiObjectTypeNameList);
                 var guiRelationshipTypeNameListCore = Convert.ToCore_Array_String(guiRelationshipTypeNameList);
@@ -483,8 +483,8 @@ namespace RaltaDor.IceNet.Studio.Web.Service
                 AuthenticateUserAndUpdateTicket(authTicket, out authTicketUpdate);
 
                 var service = ServiceFactory.CreateService<GdInternal.StudioService>();
-                ((IceNetService)service).RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
+                service.RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
                 // from caller
                 var guiObjectListCore = Convert.ToCore_Array_String(guiObjectList);
                 var guiRelationshipListCore = Convert.ToCore_Array_String(guiRelationshipList);
@@ -542,8 +542,8 @@ namespace RaltaDor.IceNet.Studio.Web.Service
                 AuthenticateUserAndUpdateTicket(authTicket, out authTicketUpdate);
 
                 var service = ServiceFactory.CreateService<GdInternal.StudioService>();
-                ((IceNetService)service).RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
-                ((IceNetService)service).RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
+                service.RequestAuthorizationProvider += new EventHandler<RequestAuthorizationProviderEventArgs>(this.RequestAuthorizationProvider);
+                service.RequestInfrastructureProvider += new EventHandler<RequestInfrastructureProviderEventArgs>(this.RequestInfrastructureProvider);
                 // from caller
                 var objectIdListCore = Convert.ToCore_Array_String(objectIdList);
                 var relationshipIdListCore = Convert.ToCore_Array_String(relationshipIdList);
