@@ -169,7 +169,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
       {
       // Administration on the item itself is checked before any change. The recursive helpers
       // check it again on each subfolder.
-      CheckAuthorization(m_itemType, m_itemId, (int)AuthorizationLevel.Administration);
+      CheckAuthorization(m_itemType, m_itemId, AuthorizationLevel.Administration);
       // Authorizations are stored by party name, not id, so the selected id is turned into its
       // name here.
       string partyName = Repository.GetPartyById(PartyList.SelectedItem.Value).Name;
@@ -230,7 +230,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
     /// </summary>
     protected void AddAuthToFolderRec(Model.IFolder pFolder, string partyName, int authLevel)
       {
-      if (Repository.HasAuthorization(pFolder, IceNetUserName, (int)AuthorizationLevel.Administration))
+      if (Repository.HasAuthorization(pFolder, IceNetUserName, AuthorizationLevel.Administration))
         {
         Repository.AddAuthorization(pFolder, partyName, authLevel);
         foreach (var child in pFolder.GetChildFolders())
@@ -248,7 +248,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
     /// </summary>
     protected void AddQualiToFolderRec(Model.IFolder pFolder, string partyName, string qualiName)
       {
-      if (Repository.HasAuthorization(pFolder, IceNetUserName, (int)AuthorizationLevel.Administration))
+      if (Repository.HasAuthorization(pFolder, IceNetUserName, AuthorizationLevel.Administration))
         {
         // Skipping existing assignments keeps repeated or overlapping propagation from adding the
         // qualification twice.
@@ -262,7 +262,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
       }
     protected void DelAuthBtn_Click(object sender, EventArgs e)
       {
-      CheckAuthorization(m_itemType, m_itemId, (int)AuthorizationLevel.Administration);
+      CheckAuthorization(m_itemType, m_itemId, AuthorizationLevel.Administration);
 
       List<string> ltDeletePartyNames = new List<string>();
       List<string> ltDeleteQualiKeys = new List<string>();
@@ -354,7 +354,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
     /// </summary>
     protected void DeleteAuthFromFolderRec(Model.IFolder pFolder, List<string> ltDeletePartyNames)
       {
-      if (Repository.HasAuthorization(pFolder, IceNetUserName, (int)AuthorizationLevel.Administration))
+      if (Repository.HasAuthorization(pFolder, IceNetUserName, AuthorizationLevel.Administration))
         {
         foreach (string sPartyName in ltDeletePartyNames)
           {
@@ -374,7 +374,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
     /// </summary>
     private void DeleteQualiFromFolderRec(Model.IFolder pFolder, List<string> ltDeleteQualiKeys)
       {
-      if (Repository.HasAuthorization(pFolder, IceNetUserName, (int)AuthorizationLevel.Administration))
+      if (Repository.HasAuthorization(pFolder, IceNetUserName, AuthorizationLevel.Administration))
         {
         var qualifications = Repository.GetQualifications(pFolder);
         foreach (var q in qualifications)

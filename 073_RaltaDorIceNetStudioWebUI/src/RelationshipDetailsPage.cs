@@ -249,11 +249,11 @@ namespace RaltaDor.IceNet.Studio.Web.UI
             case AttrValueType.Integer:
               // An empty field is stored as 0 and flagged as unassigned below, so the stored 0
               // does not count as a value.
-              aAttrValues[i].Value = sAttrValue != "" ? Int64.Parse(sAttrValue, CultureInfo.InvariantCulture.NumberFormat) : (Int64)0;
+              aAttrValues[i].Value = sAttrValue != "" ? Int64.Parse(sAttrValue, CultureInfo.InvariantCulture.NumberFormat) : 0;
               break;
 
             case AttrValueType.Real:
-              aAttrValues[i].Value = sAttrValue != "" ? Double.Parse(sAttrValue, CultureInfo.InvariantCulture.NumberFormat) : (Double)0;
+              aAttrValues[i].Value = sAttrValue != "" ? Double.Parse(sAttrValue, CultureInfo.InvariantCulture.NumberFormat) : 0;
               break;
 
             case AttrValueType.DateTime:

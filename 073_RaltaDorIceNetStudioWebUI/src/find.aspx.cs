@@ -591,7 +591,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
                     constraint.ConstraintType = FindConstraintType.Equal;
                     m_pFindSpec2.Constraints.Add(constraint);
                     // Bool attributes are compared as bool values. Enum values stay strings.
-                    object objValue = htAttrDefs[attrId].AttrType.ValueType == AttrValueType.Bool ? (object)bool.Parse(sItemValue) : sItemValue;
+                    object objValue = htAttrDefs[attrId].AttrType.ValueType == AttrValueType.Bool ? bool.Parse(sItemValue) : sItemValue;
                     m_pParams2.ConstraintValues.Add(new FindConstraintValue(constraint.Parameter0Name, objValue));
                 }
             }

@@ -89,7 +89,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
                 IFolder pFolder = (IFolder)folderList[i];
                 IFolder pFolder2 = (i >= 1) ? (IFolder)folderList[(i-1)] : null;
                 
-                if((Object)pFolder == (Object)m_pFolder)
+                if(pFolder == m_pFolder)
                 {
                     RenderFolder(pFolder, (folderList.Count - i - 1), true);
                 }
@@ -101,7 +101,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
                 IFolder[] subFolders = pFolder.GetChildFolders();
                 foreach(IFolder pFolder_3 in subFolders)
                 {
-                    if((Object)pFolder_3 == (Object)pFolder2)
+                    if(pFolder_3 == pFolder2)
                     {
                         RenderFolders(folderList, (i-1));
                     }
