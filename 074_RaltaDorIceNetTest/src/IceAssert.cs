@@ -18,7 +18,7 @@ public abstract class IceAssert
     public static T ThrowsWithCode<T>(TestDelegate code, int expectedCode) where T : IceNetException
     {
         T result = Assert.Throws<T>(code);
-        Assert.AreEqual(expectedCode, ((IceNetException)result).ErrorCode);
+        Assert.AreEqual(expectedCode, result.ErrorCode);
         return result;
     }
 

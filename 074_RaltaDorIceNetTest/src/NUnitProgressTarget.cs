@@ -14,7 +14,7 @@ public sealed class NUnitProgressTarget : TargetWithLayout
     /// </summary>
     protected override void Write(LogEventInfo logEvent)
     {
-        string message = ((TargetWithLayout)this).Layout.Render(logEvent);
+        string message = this.Layout.Render(logEvent);
         TestContext.Progress.WriteLine(message);
     }
 }

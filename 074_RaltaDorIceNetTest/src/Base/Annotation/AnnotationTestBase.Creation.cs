@@ -379,9 +379,9 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
 
             // The casts pick the overload that takes an IAnnotationTarget or an IPackage, since a
             // bare null would be ambiguous between overloads.
-            Assert.Throws<IceNetException>(() => annotationType.CreateAnnotation((IAnnotationTarget)null, "testAnnotation", "", package));
+            Assert.Throws<IceNetException>(() => annotationType.CreateAnnotation(null, "testAnnotation", "", package));
             // A null target package is rejected in the same way as a null target.
-            Assert.Throws<IceNetException>(() => annotationType.CreateAnnotation(attrDef, "testAnnotation", "", (IPackage)null));
+            Assert.Throws<IceNetException>(() => annotationType.CreateAnnotation(attrDef, "testAnnotation", "", null));
 
             Assert.DoesNotThrow(() => package.Destroy());
         }

@@ -365,7 +365,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
 
                 // The cast picks the IAnnotationTarget form of CreateAnnotation for the object
                 // type.
-                annotationForObjType.CreateAnnotation((IAnnotationTarget)targetObjType, "testAnnotation", "", annotationContainerPackage);
+                annotationForObjType.CreateAnnotation(targetObjType, "testAnnotation", "", annotationContainerPackage);
             });
 
             // The two dependencies are removed in separate transactions, so each removal is

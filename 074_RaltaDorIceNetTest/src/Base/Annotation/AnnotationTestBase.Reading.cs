@@ -28,11 +28,11 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       IObjType annotationType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, annotationTypePackage);
       annotationType.AddSupertype(pcsthudiqsrn);
       IObjType objType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "Object type with an annotations assigned", false, objTypePackage);
-      IAttrType attrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", (AttrValueType)0, "", "", objTypePackage);
+      IAttrType attrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", 0, "", "", objTypePackage);
       IAttrDef attrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrTypeForModel);
       // The annotation lives in a third package, which depends on the packages of both the target
       // and the annotation type. Neither of those two packages depends on the other.
-      IObject annotation = annotationType.CreateAnnotation((IAnnotationTarget)attrDef, "testAnnotationInContainerPackage", "", annotationContainerPackage);
+      IObject annotation = annotationType.CreateAnnotation(attrDef, "testAnnotationInContainerPackage", "", annotationContainerPackage);
 
       // The container package depends on both other packages, so it is destroyed first. Dependent
       // packages go before the packages they depend on.
@@ -50,11 +50,11 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       IObjType annotationType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, annotationTypePackage);
       annotationType.AddSupertype(pcsthudiqsrn);
       IRelType relType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", (Cardinality)1, (Cardinality)1, false, false, relTypePackage);
-      IAttrType attrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", (AttrValueType)0, "", "", relTypePackage);
+      IAttrType attrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", 0, "", "", relTypePackage);
       IRelAttrDef relAttrDef = relType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrTypeForModel);
       // The annotation is stored in the target's own package, which is also the package that
       // depends on the annotation type's package.
-      IObject annotation = annotationType.CreateAnnotation((IAnnotationTarget)relAttrDef, "testAnnotationInObjTypePackage", "", relTypePackage);
+      IObject annotation = annotationType.CreateAnnotation(relAttrDef, "testAnnotationInObjTypePackage", "", relTypePackage);
 
       // RelTypePackage depends on AnnotationTypePackage, so it is destroyed first.
       relTypePackage.Destroy();
@@ -73,11 +73,11 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       IObjType annotationType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, annotationTypePackage);
       annotationType.AddSupertype(pcsthudiqsrn);
       IRelType sourceRelType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", (Cardinality)1, (Cardinality)1, false, false, relTypePackage);
-      IAttrType sourceAttrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", (AttrValueType)0, "", "", relTypePackage);
+      IAttrType sourceAttrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", 0, "", "", relTypePackage);
       IRelAttrDef relAttrDef = sourceRelType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", sourceAttrTypeForModel);
       // The annotation is stored in the annotation type's package rather than the model package.
       // Only that package can see both the type and the target.
-      IObject annotation = annotationType.CreateAnnotation((IAnnotationTarget)relAttrDef, "testAnnotationInAnnotationTypePackage", "", annotationTypePackage);
+      IObject annotation = annotationType.CreateAnnotation(relAttrDef, "testAnnotationInAnnotationTypePackage", "", annotationTypePackage);
 
       // Here the dependency runs the other way: AnnotationTypePackage depends on RelTypePackage.
       // So AnnotationTypePackage is destroyed first.
@@ -94,9 +94,9 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       // involved.
       annotationType.AddSupertype(pcsthudiqsrn);
       IObjType objType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "", false, modelTypePackage);
-      IAttrType attrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", (AttrValueType)0, "", "", modelTypePackage);
+      IAttrType attrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", 0, "", "", modelTypePackage);
       IAttrDef attrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrTypeForModel);
-      IObject annotation = annotationType.CreateAnnotation((IAnnotationTarget)attrDef, "testAnnotation", "", modelTypePackage);
+      IObject annotation = annotationType.CreateAnnotation(attrDef, "testAnnotation", "", modelTypePackage);
 
       modelTypePackage.Destroy();
     }
@@ -109,7 +109,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       // with the same name as the annotation types used elsewhere.
       IObjType annotationType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, modelTypePackage);
       IObjType objType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "", false, modelTypePackage);
-      IAttrType attrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", (AttrValueType)0, "", "", modelTypePackage);
+      IAttrType attrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", 0, "", "", modelTypePackage);
       IAttrDef attrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrTypeForModel);
 
       modelTypePackage.Destroy();
@@ -122,19 +122,19 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       IObjType annotationType = TestRepository.CreateObjType("TestAnnotationWithAttributes", "Test Annotation Type With Attributes", "", false, modelTypePackage);
       annotationType.AddSupertype(pcsthudiqsrn);
 
-      IAttrType attrTypeStringForAnnotation = TestRepository.CreateAttrType("TestStringAttrTypeForAnnotation", "Test String Attribute Type", "", (AttrValueType)0, "", "", modelTypePackage);
+      IAttrType attrTypeStringForAnnotation = TestRepository.CreateAttrType("TestStringAttrTypeForAnnotation", "Test String Attribute Type", "", 0, "", "", modelTypePackage);
       // This attribute definition belongs to the annotation type, not to the annotated object
       // type. Because of that, the annotation instance can carry its own value.
       IAttrDef stringAttrDefForAnnotation = annotationType.CreateAttrDef("TestStringAttribute", "Test String Attribute", "", attrTypeStringForAnnotation);
 
       IObjType objType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "", false, modelTypePackage);
-      IAttrType attrTypeStringForModel = TestRepository.CreateAttrType("TestStringAttrTypeForModel", "Test String Attribute Type", "", (AttrValueType)0, "", "", modelTypePackage);
+      IAttrType attrTypeStringForModel = TestRepository.CreateAttrType("TestStringAttrTypeForModel", "Test String Attribute Type", "", 0, "", "", modelTypePackage);
       IAttrDef attrDef = objType.CreateAttrDef("AnnotatedAttrDef", "Annotated Attribute Definition", "", attrTypeStringForModel);
-      IObject annotation = annotationType.CreateAnnotation((IAnnotationTarget)attrDef, "testAnnotation", "", modelTypePackage);
+      IObject annotation = annotationType.CreateAnnotation(attrDef, "testAnnotation", "", modelTypePackage);
 
       // The value is addressed by the names passed when the type and its attribute definition were
       // created. Renaming either of them means changing these strings too.
-      annotation.SetAttrValue("TestAnnotationWithAttributes", "TestStringAttribute", (object)"TestValue");
+      annotation.SetAttrValue("TestAnnotationWithAttributes", "TestStringAttribute", "TestValue");
 
       modelTypePackage.Destroy();
     }
@@ -144,18 +144,18 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
     {
       IPackage modelTypePackage = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
       IObjType objType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "", false, modelTypePackage);
-      IAttrType attrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", (AttrValueType)0, "", "", modelTypePackage);
+      IAttrType attrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", 0, "", "", modelTypePackage);
       IAttrDef attrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrTypeForModel);
 
       IObjType annotationTypeToFind = TestRepository.CreateObjType("TestAnnotationTypeToFind", "Test Annotation Type to Find", "", false, modelTypePackage);
       annotationTypeToFind.AddSupertype(pcsthudiqsrn);
-      IObject annotationToFind = annotationTypeToFind.CreateAnnotation((IAnnotationTarget)attrDef, "testAnnotation", "", modelTypePackage);
+      IObject annotationToFind = annotationTypeToFind.CreateAnnotation(attrDef, "testAnnotation", "", modelTypePackage);
 
       IObjType annotationTypeToSkip = TestRepository.CreateObjType("TestAnnotationTypeToSkip", "Test Annotation Type to Skip", "", false, modelTypePackage);
       annotationTypeToSkip.AddSupertype(pcsthudiqsrn);
       // This annotation has the same name and target as annotationToFind and differs only in its
       // type. Lookups by annotationTypeToFind must therefore filter by type, not by name.
-      IObject annotationToSkip = annotationTypeToSkip.CreateAnnotation((IAnnotationTarget)attrDef, "testAnnotation", "", modelTypePackage);
+      IObject annotationToSkip = annotationTypeToSkip.CreateAnnotation(attrDef, "testAnnotation", "", modelTypePackage);
 
       ((IAnnotationTarget)attrDef).GetAnnotations(annotationTypeToFind);
       ((IAnnotationTarget)attrDef).GetAnnotations("TestAnnotationTypeToFind");
@@ -171,7 +171,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
     {
       IPackage modelTypePackage = TestRepository.CreatePackage("TestPackage", "Test Package", "", "0.0.0.0");
       IObjType objType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "", false, modelTypePackage);
-      IAttrType attrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", (AttrValueType)0, "", "", modelTypePackage);
+      IAttrType attrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", 0, "", "", modelTypePackage);
       IAttrDef attrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrTypeForModel);
 
       IObjType noAnnotationType = null;
@@ -196,9 +196,9 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       IObjType annotationType = TestRepository.CreateObjType("TestAnnotationType", "Test Annotation Type", "", false, modelTypePackage);
       annotationType.AddSupertype(this.pcsthudiqsrn);
       IObjType objType = TestRepository.CreateObjType("TestObjType", "Test Object Type", "", false, modelTypePackage);
-      IAttrType attrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", (AttrValueType)0, "", "", modelTypePackage);
+      IAttrType attrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", 0, "", "", modelTypePackage);
       IAttrDef attrDef = objType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", attrTypeForModel);
-      IObject annotation = annotationType.CreateAnnotation((IAnnotationTarget)attrDef, "testAnnotation", "", modelTypePackage);
+      IObject annotation = annotationType.CreateAnnotation(attrDef, "testAnnotation", "", modelTypePackage);
 
       modelTypePackage.Destroy();
     }
@@ -218,7 +218,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       // No annotation type is created in this package, so the attribute definition has no
       // annotations.
       IRelType sourceRelType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", (Cardinality)1, (Cardinality)1, false, false, modelTypePackage);
-      IAttrType sourceAttrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", (AttrValueType)0, "", "", modelTypePackage);
+      IAttrType sourceAttrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", 0, "", "", modelTypePackage);
       IRelAttrDef relAttrDef = sourceRelType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", sourceAttrTypeForModel);
       modelTypePackage.Destroy();
     }
@@ -232,10 +232,10 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       annotationType.AddSupertype(pcsthudiqsrn);
 
       IRelType sourceRelType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", (Cardinality)1, (Cardinality)1, false, false, modelTypePackage);
-      IAttrType sourceAttrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", (AttrValueType)0, "", "", modelTypePackage);
+      IAttrType sourceAttrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", 0, "", "", modelTypePackage);
       IRelAttrDef relAttrDef = sourceRelType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", sourceAttrTypeForModel);
 
-      IObject annotation = annotationType.CreateAnnotation((IAnnotationTarget)relAttrDef, "testAnnotation", "", modelTypePackage);
+      IObject annotation = annotationType.CreateAnnotation(relAttrDef, "testAnnotation", "", modelTypePackage);
       // AreEquivalent ignores order but not count, so the target must return exactly the one
       // annotation created above.
       CollectionAssert.AreEquivalent((System.Collections.IEnumerable)new IObject[] { annotation }, (System.Collections.IEnumerable)((IAnnotationTarget)relAttrDef).GetAnnotations());
@@ -252,9 +252,9 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       annotationType.AddSupertype(pcsthudiqsrn);
 
       IRelType sourceRelType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", (Cardinality)1, (Cardinality)1, false, false, modelTypePackage);
-      IAttrType sourceAttrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", (AttrValueType)0, "", "", modelTypePackage);
+      IAttrType sourceAttrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", 0, "", "", modelTypePackage);
       IRelAttrDef relAttrDef = sourceRelType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", sourceAttrTypeForModel);
-      IObject annotation = annotationType.CreateAnnotation((IAnnotationTarget)relAttrDef, "testAnnotation", "", modelTypePackage);
+      IObject annotation = annotationType.CreateAnnotation(relAttrDef, "testAnnotation", "", modelTypePackage);
 
       // The annotation is destroyed on its own before its package. The package destroy that
       // follows must still succeed after it.
@@ -272,9 +272,9 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       annotationType.AddSupertype(pcsthudiqsrn);
 
       IRelType sourceRelType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", (Cardinality)1, (Cardinality)1, false, false, modelTypePackage);
-      IAttrType sourceAttrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", (AttrValueType)0, "", "", modelTypePackage);
+      IAttrType sourceAttrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", 0, "", "", modelTypePackage);
       IRelAttrDef relAttrDef = sourceRelType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", sourceAttrTypeForModel);
-      IObject annotation = annotationType.CreateAnnotation((IAnnotationTarget)relAttrDef, "testAnnotation", "", modelTypePackage);
+      IObject annotation = annotationType.CreateAnnotation(relAttrDef, "testAnnotation", "", modelTypePackage);
 
       modelTypePackage.Destroy();
     }
@@ -288,14 +288,14 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       annotationType.AddSupertype(pcsthudiqsrn);
 
       IRelType sourceRelType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", (Cardinality)1, (Cardinality)1, false, false, modelTypePackage);
-      IAttrType sourceAttrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", (AttrValueType)0, "", "", modelTypePackage);
+      IAttrType sourceAttrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", 0, "", "", modelTypePackage);
       IRelAttrDef relAttrDef = sourceRelType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", sourceAttrTypeForModel);
 
       // A null target is passed while a valid attribute definition exists. This exercises the
       // missing-target path rather than a failed setup.
       try
       {
-        annotationType.CreateAnnotation((IAnnotationTarget)null, "testAnnotation", "", modelTypePackage);
+        annotationType.CreateAnnotation(null, "testAnnotation", "", modelTypePackage);
       }
       finally
       {
@@ -312,13 +312,13 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
       annotationType.AddSupertype(pcsthudiqsrn);
 
       IRelType sourceRelType = TestRepository.CreateRelType("TestRelType", "Test Relationship Type", "Relationship type with no annotations assigned", "", "", (Cardinality)1, (Cardinality)1, false, false, modelTypePackage);
-      IAttrType sourceAttrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", (AttrValueType)0, "", "", modelTypePackage);
+      IAttrType sourceAttrTypeForModel = TestRepository.CreateAttrType("TestStringAttrType", "Test String Attribute Type", "", 0, "", "", modelTypePackage);
       IRelAttrDef relAttrDef = sourceRelType.CreateAttrDef("TestAttrDef", "Test Attribute Definition", "", sourceAttrTypeForModel);
 
       // Everything except the package is valid, so only the missing package is exercised.
       try
       {
-        annotationType.CreateAnnotation((IAnnotationTarget)relAttrDef, "testAnnotation", "", (IPackage)null);
+        annotationType.CreateAnnotation(relAttrDef, "testAnnotation", "", null);
       }
       finally
       {

@@ -55,11 +55,11 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
             internal void CreateWithNullTarget() {
                 // The cast picks the IAnnotationTarget overload, so the null reaches the target
                 // check rather than making the call ambiguous.
-                annotationType.CreateAnnotation((IAnnotationTarget) null, "testAnnotation", "", package);
+                annotationType.CreateAnnotation(null, "testAnnotation", "", package);
             }
             internal void CreateWithNullPackage() {
                 // The cast selects the IPackage overload for the null package.
-                annotationType.CreateAnnotation(relType, "testAnnotation", "", (IPackage) null);
+                annotationType.CreateAnnotation(relType, "testAnnotation", "", null);
             }
             internal void Cleanup() {
                 package.Destroy();
@@ -467,10 +467,10 @@ namespace RaltaDor.IceNet.Test.Base.Annotation {
                 attrType = test.TestRepository.CreateAttrType("TestAttrType", "Test Attribute Type", "", AttrValueType.String, "", "", package);
             }
             internal void CreateWithNullTarget() {
-                annotationType.CreateAnnotation((IAnnotationTarget) null, "testAnnotation", "", package);
+                annotationType.CreateAnnotation(null, "testAnnotation", "", package);
             }
             internal void CreateWithNullPackage() {
-                annotationType.CreateAnnotation(attrType, "testAnnotation", "", (IPackage) null);
+                annotationType.CreateAnnotation(attrType, "testAnnotation", "", null);
             }
             internal void Cleanup() {
                 package.Destroy();

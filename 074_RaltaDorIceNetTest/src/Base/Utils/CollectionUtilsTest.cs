@@ -26,7 +26,7 @@ namespace RaltaDor.IceNet.Test.Base.Utils
         {
             // The cast picks the IEnumerable overload; a bare null would be ambiguous between
             // overloads.
-            Assert.IsTrue(CollectionUtils.IsNullOrEmpty<int>((IEnumerable<int>)null));
+            Assert.IsTrue(CollectionUtils.IsNullOrEmpty<int>(null));
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace RaltaDor.IceNet.Test.Base.Utils
             // Each cast targets a different overload, so null is checked for the generic and
             // non-generic collection paths separately.
             Assert.IsTrue(CollectionUtils.IsNullOrEmpty((ICollection<int>)null));
-            Assert.IsTrue(CollectionUtils.IsNullOrEmpty((IList)null));
+            Assert.IsTrue(CollectionUtils.IsNullOrEmpty(null));
         }
 
         /// <summary>
@@ -65,8 +65,8 @@ namespace RaltaDor.IceNet.Test.Base.Utils
         [Test]
         public void TestEmptyCollection()
         {
-            Assert.IsTrue(CollectionUtils.IsNullOrEmpty((ICollection<int>)new HashSet<int>()));
-            Assert.IsTrue(CollectionUtils.IsNullOrEmpty((IList)new ArrayList()));
+            Assert.IsTrue(CollectionUtils.IsNullOrEmpty(new HashSet<int>()));
+            Assert.IsTrue(CollectionUtils.IsNullOrEmpty(new ArrayList()));
             // Enumerable.Empty has no Count, so this reaches the path that must enumerate to
             // decide emptiness.
             Assert.IsTrue(CollectionUtils.IsNullOrEmpty(Enumerable.Empty<int>()));
@@ -78,8 +78,8 @@ namespace RaltaDor.IceNet.Test.Base.Utils
         [Test]
         public void TestCollection()
         {
-            Assert.IsFalse(CollectionUtils.IsNullOrEmpty((ICollection<int>)new HashSet<int> { 0 }));
-            Assert.IsFalse(CollectionUtils.IsNullOrEmpty((IList)new ArrayList { 1 }));
+            Assert.IsFalse(CollectionUtils.IsNullOrEmpty(new HashSet<int> { 0 }));
+            Assert.IsFalse(CollectionUtils.IsNullOrEmpty(new ArrayList { 1 }));
         }
 
         /// <summary>

@@ -101,7 +101,7 @@ namespace RaltaDor.IceNet.Test.Base.Utils
         [Test]
         public void TestNullKeySelector()
         {
-            Assert.Throws<ArgumentNullException>(() => items.DistinctBy<Item, string>((Func<Item, string>)null));
+            Assert.Throws<ArgumentNullException>(() => items.DistinctBy<Item, string>(null));
         }
 
         [Test]
@@ -149,13 +149,13 @@ namespace RaltaDor.IceNet.Test.Base.Utils
         public void TestDistinctWithNullComparer()
         {
             // A null comparer must give the same result as the default comparer.
-            var actual = items.DistinctBy(i => i.Name, (IEqualityComparer<string>)null).ToList();
+            var actual = items.DistinctBy(i => i.Name, null).ToList();
             Assert.AreEqual(actual.Count(), 5);
             Assert.Contains(person2, actual);
             Assert.Contains(person3, actual);
             Assert.Contains(person4, actual);
             Assert.DoesNotThrow(() => actual.Single(e => e.Name == person1.Name));
-            actual = items.DistinctBy(i => i.ID, (IEqualityComparer<int>)null).ToList();
+            actual = items.DistinctBy(i => i.ID, null).ToList();
             Assert.AreEqual(actual.Count(), 6);
             Assert.Contains(person1, actual);
             Assert.Contains(person2, actual);

@@ -847,7 +847,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Implementation
                 vault1.SetParameter("Param2", "Value2");
                 // Setting the value to null removes Param2, leaving only Param1. So 1 parameter is
                 // expected.
-                vault1.SetParameter("Param2", (string)null);
+                vault1.SetParameter("Param2", null);
 
                 vault1.Name = ("NewVaultTest2");
 

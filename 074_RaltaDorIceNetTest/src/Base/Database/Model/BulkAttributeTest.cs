@@ -45,7 +45,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 			// the bulk storage is checked directly in the database.
 			IObject o = null;
 			Repository.ExecuteTransaction(() => {
-				o = (IObject)Repository.GetObjTypeByName("P.OT3").CreateObject(Repository.RootFolder, "O1", "");
+				o = Repository.GetObjTypeByName("P.OT3").CreateObject(Repository.RootFolder, "O1", "");
 				AttrValue[] vals = o.GetAttrValues();
 				// set of all values
 				for (int i = 0; i < vals.Length; i++) {
@@ -68,7 +68,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 			IObject o = null;
 			OutputText.WriteLine("=== create object ===");
 			Repository.ExecuteTransaction(() => {
-				o = (IObject)Repository.GetObjTypeByName("P.OT3")
+				o = Repository.GetObjTypeByName("P.OT3")
 					.CreateObject(Repository.RootFolder, "O1", "");
 				OutputText.WriteLine("=== reading attributes ===");
 				AttrValue[] vals = o.GetAttrValues();
@@ -144,7 +144,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 
 			OutputText.WriteLine("=== Setting all values ===");
 			Repository.ExecuteTransaction(() => {
-				o = (IObject)Repository.GetObjTypeByName("P.OT3")
+				o = Repository.GetObjTypeByName("P.OT3")
 										.CreateObject(Repository.RootFolder, "O1", "");
 				AttrValue[] vals = o.GetAttrValues();
 				// set of all values

@@ -34,7 +34,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
             var policy = TestHelper.CreatePolicy("TestPolicy", "Test Policy");
             // The cast selects the IObject overload for the null argument, which raises code 1300.
-            IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository, () => policy.AddObject((IObject)null), 1300);
+            IceAssert.TransactionThrowsWithCode<IceNetRuntimeException>(Repository, () => policy.AddObject(null), 1300);
         }
 
         /// <summary>

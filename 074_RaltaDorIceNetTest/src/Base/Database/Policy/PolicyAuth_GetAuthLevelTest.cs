@@ -105,7 +105,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
             // The cast selects the IObject overload; a null object fails with code 1300, the same
             // code as a null party name.
-            IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.GetPolicyAuthorizationLevel((IObject)null, "Administrator"), 1300);
+            IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.GetPolicyAuthorizationLevel(null, "Administrator"), 1300);
         }
 
         [Test]

@@ -60,7 +60,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
             // Deleting an authorized user succeeds
             IceAssert.TransactionDoesNotThrow(Repository, () =>
             {
-                ((IParty)Repository.GetUserByName("TestUser")).Destroy();
+                Repository.GetUserByName("TestUser").Destroy();
             });
 
             // The policy itself remains; only the deleted user's authorization is removed, which

@@ -56,7 +56,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Policy
         {
             // The cast picks the object overload, because a bare null would not resolve to a
             // single overload.
-            IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.GetPolicies((IObject)null), 1300);
+            IceAssert.ThrowsWithCode<IceNetRuntimeException>(() => Repository.GetPolicies(null), 1300);
         }
 
         [Test]

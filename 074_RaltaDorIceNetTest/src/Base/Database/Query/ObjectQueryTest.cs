@@ -71,7 +71,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			{
 				// Items follow the order of spec.Fields: 0 is the revision, 1 is its master, 2 is
 				// LockedBy.
-				object[] items = (object[]) row.Items;
+				object[] items = row.Items;
 				OutputText.WriteLine
 					(
 						((IObject) items[0]).ObjType.Name + "|" +
