@@ -22,14 +22,14 @@ namespace RaltaDor.IceNet.Web.Service
             {
                 var service = ServiceFactory.CreateService<TService>();
 
-                ((IceNetService)service).RequestInfrastructureProvider += delegate(object sender, RequestInfrastructureProviderEventArgs e)
+                service.RequestInfrastructureProvider += delegate(object sender, RequestInfrastructureProviderEventArgs e)
                     {
                         // The provider reads the current application on each property access, not
                         // at the moment it was handed out.
                         e.InfrastructureProvider = new IceNetWebApplicationInfrastructureProvider();
                     };
 
-                ((IceNetService)service).RequestAuthorizationProvider += delegate(object sender, RequestAuthorizationProviderEventArgs e)
+                service.RequestAuthorizationProvider += delegate(object sender, RequestAuthorizationProviderEventArgs e)
                 {
                     // Permission checks go through AuthorizationCache rather than through the
                     // application instance used by IceNetWebService.

@@ -982,8 +982,8 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                 }
                 else
                 {
-                    al.Add((object)nodeId);
-                    al2.Add((object)aTypes[i]);
+                    al.Add(nodeId);
+                    al2.Add(aTypes[i]);
                     al3.Add(i);
                 }
             }

@@ -85,7 +85,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     {
                         // The selected item's Value is taken as the object type id. Its Name goes
                         // onto the query element as ObjTypeName.
-                        IObjType tObjType = ((IRepository)pRepository).GetObjTypeById(fieldType.DropDownList.SelectedItem.Value);
+                        IObjType tObjType = pRepository.GetObjTypeById(fieldType.DropDownList.SelectedItem.Value);
                         XmlAttribute att = pQueryXmlDoc.CreateAttribute("ObjTypeName");
                         att.Value = tObjType.Name;
                         xeQueryConstrains.Attributes.Append(att);

@@ -94,7 +94,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 			// "(Root Level)" entry is shown instead.
 			if(al.Count >= 2)
 			{
-				CreateFolderTree((ArrayList)al, al.Count -2, imgFolderOpenUrl, imgFolderUrl);
+				CreateFolderTree(al, al.Count -2, imgFolderOpenUrl, imgFolderUrl);
 			}
 			else
 			{

@@ -18,11 +18,11 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 				// Lock-free add: if another thread changes the handler field between the read and
 				// the swap, CompareExchange returns the newer value and the loop retries with it,
 				// so no subscription is lost.
-				do {original = current;MessageBoxResultEventHandler combined = (MessageBoxResultEventHandler)System.Delegate.Combine(original, value);current = System.Threading.Interlocked.CompareExchange<MessageBoxResultEventHandler>(ref this.mButtonClicked, combined, original);} while ((object)current != (object)original);
+				do {original = current;MessageBoxResultEventHandler combined = (MessageBoxResultEventHandler)System.Delegate.Combine(original, value);current = System.Threading.Interlocked.CompareExchange<MessageBoxResultEventHandler>(ref this.mButtonClicked, combined, original);} while (current != (object)original);
 			} remove {
                 MessageBoxResultEventHandler current;MessageBoxResultEventHandler original;current = this.mButtonClicked;
 				// Same retry loop as in add, so a concurrent add or remove is not overwritten.
-				do {original = current;MessageBoxResultEventHandler reduced = (MessageBoxResultEventHandler)System.Delegate.Remove(original, value);current = System.Threading.Interlocked.CompareExchange<MessageBoxResultEventHandler>(ref this.mButtonClicked, reduced, original);} while ((object)current != (object)original);
+				do {original = current;MessageBoxResultEventHandler reduced = (MessageBoxResultEventHandler)System.Delegate.Remove(original, value);current = System.Threading.Interlocked.CompareExchange<MessageBoxResultEventHandler>(ref this.mButtonClicked, reduced, original);} while (current != (object)original);
 			}
 		}
 		public MessageBox()

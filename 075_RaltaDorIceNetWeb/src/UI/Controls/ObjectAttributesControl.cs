@@ -1481,7 +1481,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 				{
 					// Converts the raw value to text; a null value becomes an empty string and is
 					// handled by the empty check below.
-					string sValue = Convert.ToString((object) value.Value);
+					string sValue = Convert.ToString(value.Value);
 
 					// Link text is cut to 100 characters plus "...". Example: 250 characters show
 					// as the first 100 and "...".
@@ -1536,7 +1536,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
                     }
                     else if (value.IsValueAssigned && value.Value is bool)
                     {
-                        pDd.SelectedValue = (bool)(object)value.Value ? "true" : "false";
+                        pDd.SelectedValue = (bool)value.Value ? "true" : "false";
                     }
                 }
 

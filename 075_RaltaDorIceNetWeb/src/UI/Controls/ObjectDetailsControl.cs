@@ -66,7 +66,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 			m_pPickerCellDictionary = new Dictionary<TableRow, TableCell>();
 			// The application config is looked up per repository when the control is constructed,
 			// so a change to the repository later does not refresh m_pAppConfig.
-			m_pAppConfig = RepositoryConfigBase<ApplicationConfig>.Settings[(IRepository) Repository];
+			m_pAppConfig = RepositoryConfigBase<ApplicationConfig>.Settings[Repository];
 			// Child controls are built during Load. This lets posted values for the generated
 			// inputs be restored and lets events such as the button click and type change fire on
 			// postback.

@@ -1144,7 +1144,7 @@ function objectFindControl_CheckUncheckAll(htmlCheckUncheckAllBox) {
         for (int idx = 1; idx <= (spec.Fields.Count - 1); idx++)
         {
           ObjectFindEventArgs args = new ObjectFindEventArgs(spec.Fields[idx].FieldType,
-            spec.Fields[idx].Name, row.Items[idx], GetStringFromColumnObject(((object[])row.Items)[idx]), row);
+            spec.Fields[idx].Name, row.Items[idx], GetStringFromColumnObject(row.Items[idx]), row);
 
           if (!m_hideFields.ContainsKey(args.FieldType) || m_hideFields[args.FieldType] == false)
           {

@@ -20,8 +20,8 @@ namespace RaltaDor.IceNet.Web.UI.Controls {
         public int Compare(DbTableRow x, DbTableRow y) {
             // Assumes DbTableRow.Items is an object array and that fieldIndex is in range for
             // every row; otherwise the cast or the index throws.
-            Object objX = ((Object[])x.Items)[fieldIndex];
-            Object objY = ((Object[])y.Items)[fieldIndex];
+            Object objX = x.Items[fieldIndex];
+            Object objY = y.Items[fieldIndex];
             int result = 0 ;
             if (objX == null && objY == null) {
                 result = 0;

@@ -183,7 +183,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
         /// The collection of tabs
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-        [DefaultValue((string)null)]
+        [DefaultValue(null)]
         [PersistenceMode(PersistenceMode.InnerProperty)]
         public TabStripItemCollection<TabStripItem> Items
         {

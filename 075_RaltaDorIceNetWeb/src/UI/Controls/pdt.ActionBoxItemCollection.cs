@@ -54,7 +54,7 @@ namespace RaltaDor.IceNet.Web.UI.Controls
 
 		public int Add(ActionBoxItemBase value)
 		{
-			int num = List.Add((object)value);
+			int num = List.Add(value);
 
 			// Only entries added through this method get an index, and only ActionBoxItem entries;
 			// the third entry added gets "2". Insert and the indexer never set or renumber it.
