@@ -38,7 +38,7 @@ namespace RaltaDor.PowerTools.Excel.Automation
                 excelWorkbook = excelWorkbooks.GetType().InvokeMember("Open", System.Reflection.BindingFlags.InvokeMethod, null, excelWorkbooks, new object[] { excelFileName });
                 // The trailing 1 is the seventh SaveAs argument; the nulls leave arguments three to
                 // six at their defaults.
-                excelWorkbook.GetType().InvokeMember("SaveAs", System.Reflection.BindingFlags.InvokeMethod, null, excelWorkbook, new object[] { targetFileName, (int)targetFormat, null, null, null, null, (int)1 });
+                excelWorkbook.GetType().InvokeMember("SaveAs", System.Reflection.BindingFlags.InvokeMethod, null, excelWorkbook, new object[] { targetFileName, (int)targetFormat, null, null, null, null, 1 });
                 // false closes without saving changes to the source workbook.
                 excelWorkbook.GetType().InvokeMember("Close", System.Reflection.BindingFlags.InvokeMethod, null, excelWorkbook, new object[] { false });
             }
