@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using NUnit.Framework;
 using RaltaDor.IceNet.Studio.ServiceBuilder;
+using RaltaDor.IceNet.Studio.ServiceBuilder.Engine;
 
 namespace ServiceBuilder.Tests
 {
@@ -86,5 +88,25 @@ namespace ServiceBuilder.Tests
             StringAssert.Contains("Error: Business Logic Assembly [Missing.dll] not found.", output);
             Assert.IsFalse(Directory.Exists(Path.Combine(dir, "out")));
         }
+
+        [Test]
+        public void AnalyzeNamesABaseFieldTypedAsItsDerivedClass()
+        {
+            var result = new Analyzer().Analyze(new List<string> { typeof(Tree.Leaf).Assembly.Location }, new List<string> { "ServiceBuilder.Tests.Tree" }, null);
+            Assert.AreEqual("ServiceBuilder.Tests.Tree.Leaf", result.DataTypes.Find(t => t.LocalName == "Node").GetField("First").Type);
+        }
+    }
+}
+
+namespace ServiceBuilder.Tests.Tree
+{
+    public class Node { public Leaf First; }
+
+    public class Leaf : Node { }
+
+    public class TreeService : RaltaDor.IceNet.Sdk.Service.IceNetService
+    {
+        [RaltaDor.IceNet.Core.Model.Implementation.ServiceMethod]
+        public Leaf GetLeaf() { return null; }
     }
 }

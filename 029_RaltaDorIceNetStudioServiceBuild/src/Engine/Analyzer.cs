@@ -632,6 +632,14 @@ public class Analyzer : MarshalByRefObject, IDisposable
         // refers back to itself finds this entry and the recursion stops.
         boAnalysisResult.DataTypes.Add(boDataType);
 
+        // Non-container names are fixed now; container names wait until GenericTypes is filled,
+        // because CollectName reads GenericTypes[0].
+        if (boDataType.Type != BoDataTypeType.Container)
+        {
+            boDataType.Name = CollectName(boDataType);
+            boDataType.LocalName = CollectLocalName(boDataType);
+        }
+
         BoDataType boBaseDataType = null;
         var typeBase = pType.BaseType;
         if (typeBase != null && typeBase.FullName != "System.Object")
@@ -647,14 +655,6 @@ public class Analyzer : MarshalByRefObject, IDisposable
             catch (Exception)
             {
             }
-        }
-
-        // Non-container names are fixed now; container names wait until GenericTypes is filled,
-        // because CollectName reads GenericTypes[0].
-        if (boDataType.Type != BoDataTypeType.Container)
-        {
-            boDataType.Name = CollectName(boDataType);
-            boDataType.LocalName = CollectLocalName(boDataType);
         }
 
         switch (boDataType.Type)
