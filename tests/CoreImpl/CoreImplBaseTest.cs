@@ -67,6 +67,17 @@ public class CoreImplBaseTest
     }
 
     [Test]
+    public void PasswordHashIsNotOneSha256AndOldHashesStillVerify()
+    {
+        byte[] aPassword = System.Text.Encoding.UTF8.GetBytes("s3cret");
+        SecurityUtils.SetPasswordHash("s3cret", out string hash, out string salt);
+        byte[] aSalt = Convert.FromHexString(salt.Substring(salt.Length - 32));
+        string oneSha256 = Convert.ToHexString(SecurityUtils.Sha256Compute(Util.AppendToArray(aSalt, aPassword)));
+        Assert.AreNotEqual(oneSha256, hash);
+        Assert.IsTrue(SecurityUtils.VerifyPassword("s3cret", oneSha256, Convert.ToHexString(aSalt)));
+    }
+
+    [Test]
     public void VPacEmbeddedAfterOtherBytesReadsBackAsWritten()
     {
         byte[] content = System.Text.Encoding.UTF8.GetBytes("vault item content");

@@ -117,7 +117,7 @@ namespace RaltaDor.IceNet.Base.Basics
         }
 
         /// <summary>
-        /// Sets password hash and salt using SHA256
+        /// Sets password hash and salt using PBKDF2 with SHA256; the salt carries the iteration count
         /// </summary>
         public static void SetPasswordHash(string password, out string pwdHash, out string pwdSalt)
         {
@@ -126,17 +126,31 @@ namespace RaltaDor.IceNet.Base.Basics
             {
                 rngCsp.GetBytes(aSalt);
             }
-            pwdSalt = CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aSalt);
+            pwdSalt = SecurityUtils.PasswordHashIterations.ToString(CultureInfo.InvariantCulture) + ":" + CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aSalt);
             byte[] aValue = SecurityUtils.Utf8Encoding.GetBytes(password);
-            byte[] aHash = SecurityUtils.Sha256Compute(IceNet.Util.AppendToArray(aSalt, aValue));
+            byte[] aHash = SecurityUtils.Pbkdf2Sha256Compute(aValue, aSalt, SecurityUtils.PasswordHashIterations);
             pwdHash = CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aHash);
         }
 
+        private const int PasswordHashIterations = 100000;
+
+        private static byte[] Pbkdf2Sha256Compute(byte[] aValue, byte[] aSalt, int iterations)
+        {
+#if NETFRAMEWORK
+            Org.BouncyCastle.Crypto.Generators.Pkcs5S2ParametersGenerator generator = new Org.BouncyCastle.Crypto.Generators.Pkcs5S2ParametersGenerator(new Org.BouncyCastle.Crypto.Digests.Sha256Digest());
+            generator.Init(aValue, aSalt, iterations);
+            return ((Org.BouncyCastle.Crypto.Parameters.KeyParameter)generator.GenerateDerivedMacParameters(256)).GetKey();
+#else
+            return Rfc2898DeriveBytes.Pbkdf2(aValue, aSalt, iterations, HashAlgorithmName.SHA256, 32);
+#endif
+        }
+
         /// <summary>
-        /// Verifies password against hash and salt. Handles three formats for backward compatibility:
+        /// Verifies password against hash and salt. Handles four formats, the first three for backward compatibility:
         /// - SHA-1 hash (40 hex chars): SHA1(salt + password)
         /// - SHA-256 hash (64 hex chars) with 20 chars salt: SHA256(salt + password)
         /// - SHA-256 hash (64 hex chars) with 32 hex chars salt (16 bytes): SHA256(salt_bytes + password)
+        /// - PBKDF2-SHA256 hash (64 hex chars) with salt "iterations:" + 32 hex chars (16 bytes)
         /// </summary>
         public static bool VerifyPassword(string password, string pwdHash, string pwdSalt)
         {
@@ -158,12 +172,24 @@ namespace RaltaDor.IceNet.Base.Basics
                 return SecurityUtils.HashTextEquals(computedHash, pwdHash);
             }
 
-            // Current format: SHA-256 hash (64 hex chars) with salt of 32 hex chars (16 bytes)
+            // Earlier format: SHA-256 hash (64 hex chars) with salt of 32 hex chars (16 bytes)
             if (pwdHash.Length == 64 && pwdSalt.Length == 32)
             {
                 byte[] aValue = SecurityUtils.Utf8Encoding.GetBytes(password);
                 byte[] aSaltBytes = CoreImpl.Base.StringUtil.ConvertHexStringToBinary(pwdSalt);
                 byte[] aHash = SecurityUtils.Sha256Compute(IceNet.Util.AppendToArray(aSaltBytes, aValue));
+                string computedHash = CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aHash);
+                return SecurityUtils.HashTextEquals(computedHash, pwdHash);
+            }
+
+            // Current format: PBKDF2-SHA256 hash (64 hex chars) with salt "iterations:" + 32 hex chars (16 bytes)
+            int nSeparator, nIterations;
+            if (pwdHash.Length == 64 && (nSeparator = pwdSalt.IndexOf(':')) > 0 && pwdSalt.Length == nSeparator + 33
+                && int.TryParse(pwdSalt.Substring(0, nSeparator), NumberStyles.None, CultureInfo.InvariantCulture, out nIterations))
+            {
+                byte[] aValue = SecurityUtils.Utf8Encoding.GetBytes(password);
+                byte[] aSaltBytes = CoreImpl.Base.StringUtil.ConvertHexStringToBinary(pwdSalt.Substring(nSeparator + 1));
+                byte[] aHash = SecurityUtils.Pbkdf2Sha256Compute(aValue, aSaltBytes, nIterations);
                 string computedHash = CoreImpl.Base.StringUtil.ConvertBinaryToHexString(aHash);
                 return SecurityUtils.HashTextEquals(computedHash, pwdHash);
             }
