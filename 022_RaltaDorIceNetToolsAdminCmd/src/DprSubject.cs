@@ -525,7 +525,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
                 }
             }
 
-            if (RelevantAnalyzers.Contains(Finding.FolderPermission) && pObject.GetTableAttrValues().Any(
+            if (RelevantAnalyzers.Contains(Finding.TableAttributes) && pObject.GetTableAttrValues().Any(
                  x => x.Any(v => v.IsValueAssigned && v.Value is string &&
                         ((string)v.Value).IndexOf(AnalyzedUsername, StringComparison.InvariantCultureIgnoreCase) >= 0)))
             {

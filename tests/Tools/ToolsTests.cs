@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -9,6 +10,7 @@ using Npgsql;
 using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Query;
+using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.CoreImpl.Sdk;
 using RaltaDor.IceNet.Database.PostgreSQL.Setup;
@@ -195,6 +197,23 @@ namespace Tools.Tests
                 Run(IceAdm, out o, "repository", "setmode", "/s:tooltest", "/m:Design");
                 NewProcess();
             }
+        }
+
+        [Test]
+        public void IceAdm_DprAnalyze_ReportsTableAttributesWhenThatFindingIsIncluded()
+        {
+            int folderId = Run(IceAdm, out string o, "folder", "create", "/s:tooltest", "/pid:0", "/n:Supplied");
+            IDatabaseRepository repository = OpenRepository();
+            repository.ExecuteTransaction(() =>
+            {
+                IObject part = repository.GetObjTypeByName("Test.Part").CreateObject(repository.GetFolder(folderId.ToString()), "Supplied part", "");
+                AttrValue[] row = part.GetTableAttrTemplateRow();
+                row[0].Value = "Administrator";
+                row[0].IsValueAssigned = true;
+                part.SetTableAttrValues(new List<AttrValue[]> { row });
+            });
+            Assert.AreEqual(0, Run(IceAdm, out o, "dpr", "analyze", "/s:tooltest", "/au:Administrator", "/ot:Test.Part", "/if:TableAttributes"), o);
+            StringAssert.IsMatch(@"Supplied part\W+Administrator\W+TableAttributes", o);
         }
 
         [Test]
