@@ -775,8 +775,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 					RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo structure = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo)(pNode.Tag);
 					this.ObjectLock(structure.Id);
 					structure = this.m_pXMLInfo.GetLocalObjectInfo(structure.Id);
-					structure.Locked = false;
-					structure.LockedBy = "";
+					structure.Locked = true;
+					structure.LockedBy = RaltaDor.IceNet.Client.Studio.UI.Configuration.ControlsConfig.Settings.UserName;
 					this.m_pXMLInfo.ChangeLocalObjectInfo(structure);
 					System.IO.File.SetAttributes(this.m_pXMLInfo.WorkfolderPath + "\\" + structure.FileName, System.IO.FileAttributes.ReadOnly);
 				}

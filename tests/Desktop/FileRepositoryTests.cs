@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using NUnit.Framework;
+using RaltaDor.IceNet.Client.Studio.Controls.FileRepository;
+using RaltaDor.IceNet.Client.Studio.UI.Configuration;
+using RaltaDor.IceNet.Client.Studio.WebProxy;
+
+namespace Desktop.Tests
+{
+    /// <summary>
+    /// The file repository panel (037) over a desktop project, on the display (Xvfb in CI).
+    /// </summary>
+    [TestFixture, Apartment(System.Threading.ApartmentState.STA), NonParallelizable]
+    public class FileRepositoryTests
+    {
+        [SetUp]
+        public void SetUp() => SmartClientTests.ResetControlsConfig();
+
+        [Test]
+        public void LockFromTheContextMenuIsRecordedLocally()
+        {
+            var service = new CDesktopServiceImpl(false, null);
+            ControlsConfig.InitSettings(null).DataService = service;
+            ControlsConfig.Settings.UserName = "Tester";
+            string id = "file-repository-test-" + System.Guid.NewGuid().ToString("N");
+            var helper = new CLocalFileHelper(service);
+            // The panel writes its work folder's files under the name it builds from the folder, "\" and the file name.
+            string file = helper.WorkfolderPath + "\\" + id + ".txt";
+            File.WriteAllText(file, "x");
+            helper.AppendLocalObjectInfo(new LocalObjectInfo { Id = id, ObjectName = "D-1", FileName = id + ".txt", Version = 1, TimeStamp = "", Permissions = LocalObjectInfoPermissions.View, LockedBy = "" });
+
+            var shown = new List<string>();
+            try
+            {
+                using (var form = new Form())
+                using (ShowDetailsTests.WatchMessageBoxes(shown))
+                {
+                    var repository = new FileRepositoryControl(service, null, typeof(FileRepositoryControl).Name, "Files") { Dock = DockStyle.Fill };
+                    form.Controls.Add(repository);
+                    form.Show();
+                    Application.DoEvents();
+
+                    // The user chooses Lock in the row's context menu.
+                    Click(repository, "Lock_Click", id);
+                    LocalObjectInfo locked = new CLocalFileHelper(service).GetLocalObjectInfo(id);
+                    Assert.IsTrue(locked.Locked, "after Lock");
+                    Assert.AreEqual("Tester", locked.LockedBy);
+                }
+                CollectionAssert.IsEmpty(shown, "the code reported an error");
+            }
+            finally
+            {
+                new CLocalFileHelper(service).RemoveLocalObjectInfo(id);
+                File.SetAttributes(file, FileAttributes.Normal);
+                File.Delete(file);
+            }
+        }
+
+        static void Click(FileRepositoryControl repository, string handler, string id)
+        {
+            object node = typeof(FileRepositoryControl).GetMethod("FindItem", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(repository, new object[] { id });
+            Assert.IsNotNull(node, "the row of the local file");
+            typeof(FileRepositoryControl).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(repository, new object[] { new ToolStripMenuItem { Tag = node }, System.EventArgs.Empty });
+            Application.DoEvents();
+        }
+    }
+}
