@@ -19,7 +19,7 @@ namespace Desktop.Tests
         public void SetUp() => SmartClientTests.ResetControlsConfig();
 
         [Test]
-        public void LockFromTheContextMenuIsRecordedLocally()
+        public void LockAndUnlockFromTheContextMenuAreRecordedLocally()
         {
             var service = new CDesktopServiceImpl(false, null);
             ControlsConfig.InitSettings(null).DataService = service;
@@ -42,11 +42,16 @@ namespace Desktop.Tests
                     form.Show();
                     Application.DoEvents();
 
-                    // The user chooses Lock in the row's context menu.
+                    // The user chooses Lock, then Unlock, in the row's context menu.
                     Click(repository, "Lock_Click", id);
                     LocalObjectInfo locked = new CLocalFileHelper(service).GetLocalObjectInfo(id);
                     Assert.IsTrue(locked.Locked, "after Lock");
                     Assert.AreEqual("Tester", locked.LockedBy);
+
+                    Click(repository, "CtxUnlock_Click", id);
+                    LocalObjectInfo unlocked = new CLocalFileHelper(service).GetLocalObjectInfo(id);
+                    Assert.IsFalse(unlocked.Locked, "after Unlock");
+                    Assert.AreEqual("", unlocked.LockedBy);
                 }
                 CollectionAssert.IsEmpty(shown, "the code reported an error");
             }

@@ -751,8 +751,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 					this.ObjectUnlock(structure.Id);
 					structure = this.m_pXMLInfo.GetLocalObjectInfo(structure.Id);
 					structure.Permissions = RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.View;
-					structure.Locked = true;
-					structure.LockedBy = RaltaDor.IceNet.Client.Studio.UI.Configuration.ControlsConfig.Settings.UserName;
+					structure.Locked = false;
+					structure.LockedBy = "";
 					this.m_pXMLInfo.ChangeLocalObjectInfo(structure);
 					System.IO.File.SetAttributes(this.m_pXMLInfo.WorkfolderPath + "\\" + structure.FileName, System.IO.FileAttributes.ReadOnly);
 				}
