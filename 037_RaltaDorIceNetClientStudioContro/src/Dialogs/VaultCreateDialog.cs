@@ -97,8 +97,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 					m_sVaultInfo.DisplayName = m_pTextBoxDisplayName.Text;
 					m_sVaultInfo.Description = m_pTextBoxDescr.Text;
 					m_sVaultInfo.VaultType = (VaultType)m_pComboBoxVaultType.SelectedItem;
+					DialogResult = DialogResult.OK;
 				}
-				DialogResult = DialogResult.OK;
 			}
 			catch (ServiceErrorException ex)
 			{
