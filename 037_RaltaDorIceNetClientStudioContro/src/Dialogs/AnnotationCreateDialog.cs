@@ -90,6 +90,11 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
             comboBoxTargetType.Items.Add(AnnotationTargetType.AttrType);
             comboBoxTargetType.Items.Add(AnnotationTargetType.Package);
 
+            if (service == null)
+            {
+                return;
+            }
+
             // The package list is read once, here. Packages created later are absent from both the
             // combo and the lookup dictionary.
             service.PackageGetList(out var aPackages);
