@@ -60,6 +60,11 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
         }
         public void Load()
         {
+            // An empty path gives no document, so there is nothing to load.
+            if (m_pDoc == null)
+            {
+                return;
+            }
             m_pRoot = m_pDoc.DocumentElement;
             for (int i = 0; i < m_pRoot.ChildNodes.Count; i++)
             {
