@@ -42,6 +42,11 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
         }
         public void Save()
         {
+            // An empty path gives no document and no file, so the table is kept in memory only.
+            if (m_pDoc == null)
+            {
+                return;
+            }
             // Every change rewrites the whole file from the table. Element order follows Hashtable
             // enumeration, not the order entries were added.
             m_pRoot.RemoveAll();
