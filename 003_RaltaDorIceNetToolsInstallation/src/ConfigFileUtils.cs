@@ -74,9 +74,9 @@ namespace RaltaDor.IceNet.Tools.Installation
 			s_pLog.InfoFormat("Database connection string: [{0}].", PostgreSQLDatabaseSetup.GetConnectionString(dbServer, dbPort, dbName, dbUser, "*****"));
 			if (encrypted)
 			{
-				// ASCII encoding replaces any non-ASCII character in server, user or password with
-				// '?', so such values would not survive encryption unchanged.
-				dbConnectionString = Convert.ToBase64String(SecurityUtils.DpEncrypt(Encoding.ASCII.GetBytes(dbConnectionString)));
+				// UTF-8, as the runtime decodes it, so non-ASCII server, user or password values
+				// survive encryption unchanged.
+				dbConnectionString = Convert.ToBase64String(SecurityUtils.DpEncrypt(Encoding.UTF8.GetBytes(dbConnectionString)));
 			}
 
 			// Update version-dependent management database provider.

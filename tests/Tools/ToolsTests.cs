@@ -272,6 +272,18 @@ namespace Tools.Tests
         }
 
         [Test]
+        public void IceInstCmd_ConfigPostgresEncrypted_KeepsPasswordAsTheRuntimeReadsIt()
+        {
+            string file = Path.Combine(dir, "encrypted.config");
+            File.WriteAllText(file, "<configuration><ice.net><database service='x' connectionString='' encrypted='false'/></ice.net></configuration>");
+            Assert.AreEqual(0, Run(IceInstCmd, out string o, "database", "configpostgres", "/f:" + file, "/s:127.0.0.1", "/d:icenet", "/u:icenet", "/p:Kennwort-ä", "/e", "/nologo"), o);
+            var doc = new System.Xml.XmlDocument();
+            doc.Load(file);
+            string stored = ((System.Xml.XmlElement)doc.SelectSingleNode("/configuration/ice.net/database")).GetAttribute("connectionString");
+            StringAssert.Contains("Kennwort-ä", RaltaDor.IceNet.Sdk.Utils.SecurityUtils.DpDecrypt(stored));
+        }
+
+        [Test]
         public void Mistakes_AreReportedNotThrown()
         {
             // iceinstcmd: a mandatory option missing prints the command's usage
