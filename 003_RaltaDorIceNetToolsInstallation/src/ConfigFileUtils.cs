@@ -37,7 +37,7 @@ namespace RaltaDor.IceNet.Tools.Installation
 			}
 			if (encrypted)
 			{
-				dbConnectionString = Convert.ToBase64String(SecurityUtils.DpEncrypt(Encoding.ASCII.GetBytes(dbConnectionString)));
+				dbConnectionString = Convert.ToBase64String(SecurityUtils.DpEncrypt(Encoding.UTF8.GetBytes(dbConnectionString)));
 			}
 			eIceDatabase.SetAttribute("service", dbService);
 			eIceDatabase.SetAttribute("connectionString", dbConnectionString);
@@ -123,7 +123,7 @@ namespace RaltaDor.IceNet.Tools.Installation
 				// In encrypted mode only the encrypted string is stored; name, server, port and
 				// user are then not readable from the file.
 				string dbConnectionString = PostgreSQLDatabaseSetup.GetConnectionString(dbServer, dbPort, dbName, dbUser, dbPassword);
-				dbConnectionString = Convert.ToBase64String(SecurityUtils.DpEncrypt(Encoding.ASCII.GetBytes(dbConnectionString)));
+				dbConnectionString = Convert.ToBase64String(SecurityUtils.DpEncrypt(Encoding.UTF8.GetBytes(dbConnectionString)));
 
 				eIceDatabase.SetAttribute("encryptedConnectionString", dbConnectionString);
 			}
@@ -177,7 +177,7 @@ namespace RaltaDor.IceNet.Tools.Installation
 			s_pLog.InfoFormat("Database connection string: [{0}].", RaltaDor.IceNet.Database.OracleMD.Setup.OracleMDDatabaseSetup.GetConnectionString(dbTnsName, dbUser, "*****"));
 			if (encrypted)
 			{
-				dbConnectionString = Convert.ToBase64String(SecurityUtils.DpEncrypt(Encoding.ASCII.GetBytes(dbConnectionString)));
+				dbConnectionString = Convert.ToBase64String(SecurityUtils.DpEncrypt(Encoding.UTF8.GetBytes(dbConnectionString)));
 			}
 
 			// Update version-dependent management database provider.
@@ -242,7 +242,7 @@ namespace RaltaDor.IceNet.Tools.Installation
 			if (encrypted)
 			{
 				string dbConnectionString = RaltaDor.IceNet.Database.OracleMD.Setup.OracleMDDatabaseSetup.GetConnectionString(dbTnsName, dbUser, dbPassword);
-				dbConnectionString = Convert.ToBase64String(SecurityUtils.DpEncrypt(Encoding.ASCII.GetBytes(dbConnectionString)));
+				dbConnectionString = Convert.ToBase64String(SecurityUtils.DpEncrypt(Encoding.UTF8.GetBytes(dbConnectionString)));
 
 				eIceDatabase.SetAttribute("encryptedConnectionString", dbConnectionString);
 			}
@@ -376,7 +376,7 @@ namespace RaltaDor.IceNet.Tools.Installation
 			s_pLog.InfoFormat("Database connection string: [{0}].", displayConnectionString);
 			if (encrypted)
 			{
-				connectionString = Convert.ToBase64String(SecurityUtils.DpEncrypt(Encoding.ASCII.GetBytes(connectionString)));
+				connectionString = Convert.ToBase64String(SecurityUtils.DpEncrypt(Encoding.UTF8.GetBytes(connectionString)));
 			}
 
 			eIceDatabase.SetAttribute("service", "SQLServer");
@@ -475,7 +475,7 @@ namespace RaltaDor.IceNet.Tools.Installation
 			{
 				// The encrypted connection string already carries server, database and
 				// credentials, so no separate attributes are added.
-				connectionString = Convert.ToBase64String(SecurityUtils.DpEncrypt(Encoding.ASCII.GetBytes(connectionString)));
+				connectionString = Convert.ToBase64String(SecurityUtils.DpEncrypt(Encoding.UTF8.GetBytes(connectionString)));
 
 				eIceDatabase.SetAttribute("encryptedConnectionString", connectionString);
 			}
