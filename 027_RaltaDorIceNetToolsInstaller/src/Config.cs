@@ -122,11 +122,11 @@ namespace RaltaDor.IceNet.Tools.Installer
 					string sClient = XmlUtils.GetRequiredAttribute(pAccess, "client");
 					// The client names are case-sensitive; any other value, including an empty
 					// one, stops the whole configuration load with an exception.
-					if (sClient == "AspNet")
+					if (sClient == "Users")
 					{
 						SqlDatabaseLogins.Add(new SqlDatabaseLogin(SqlDatabaseLoginKind.Windows, WindowsUtils.GetUsersGroupAccount(), null, "ICERCUSER"));
 					}
-					else if (sClient == "Users")
+					else if (sClient == "AspNet")
 					{
 						SqlDatabaseLogins.Add(new SqlDatabaseLogin(SqlDatabaseLoginKind.Windows, WebServerUtils.GetWebApplicationAccount(), null, "ASPNET"));
 					}

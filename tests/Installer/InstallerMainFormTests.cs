@@ -73,6 +73,12 @@ namespace Installer.Tests
         }
 
         [Test]
+        public void UsersAccessGetsTheUsersGroupLogin()
+        {
+            Assert.That(Config.Settings.SqlDatabaseLogins[0].DatabaseUserName, Is.EqualTo("ICERCUSER"));
+        }
+
+        [Test]
         public void MainReturnsMinusOneWhenTheWizardIsCancelled()
         {
             var timer = new Timer { Interval = 500 };
