@@ -90,9 +90,9 @@ namespace RaltaDor.IceNet.CommonCache.Memcached
                 null                // KeyTransformer: IMemcachedKeyTransformer
             );
 
-            // The raw server value is added to the configuration as well as the host and port
-            // added to the options above.
-            config.AddServer(server);
+            // The host and port are added to the configuration as well as to the options above,
+            // as "host:port", the only form its AddServer parses.
+            config.AddServer(serverHost + ":" + serverPort.Value.ToString(CultureInfo.InvariantCulture));
             var client = new MemcachedClient(loggerFactory, config);
             return new MemcachedProvider(client, systemName);
          });
