@@ -107,6 +107,13 @@ namespace Fulltext.Tests
             List<FulltextSearchResult> found = FulltextIndex.Search(new FulltextSearchParameters("centrifugal") { RequestPreview = true });
             Assert.AreEqual(new[] { pump.Id }, found.Select(r => r.Item.ObjectId).ToArray());
             StringAssert.Contains("<h>centrifugal</h>", found[0].PreviewXml);
+
+            // index cleanup (its work without the write lock, which queue process holds) drops the deleted valve's entry and
+            // keeps the pump's
+            repository.ExecuteTransaction(() => valve.Destroy());
+            new RaltaDor.IceNet.Domain.Fulltext.QueueIndexer.IndexSubject.SortOutInvalidCommand(new string[0]).Cleanup(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fulltext", "index"));
+            Assert.AreEqual(new[] { pump.Id }, FulltextIndex.Search(new FulltextSearchParameters("centrifugal")).Select(r => r.Item.ObjectId).ToArray());
+            Assert.IsEmpty(FulltextIndex.Search(new FulltextSearchParameters("valve")));
         }
     }
 }

@@ -145,8 +145,8 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
             {
                 var basePath = Path.Combine(BasePath, "data");
 
-                // The updater is opened with createIndex: true, the same way rebuild opens it.
-                using (LuceneIndexUpdater indexer = new LuceneIndexUpdater(targetDirectory, createIndex: true))
+                // The updater opens the existing index, so only entries of deleted objects are removed.
+                using (LuceneIndexUpdater indexer = new LuceneIndexUpdater(targetDirectory))
                 {
                     CleanupIndex(basePath, indexer);
                 }
