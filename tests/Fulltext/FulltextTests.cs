@@ -15,6 +15,8 @@ using RaltaDor.IceNet.CoreImpl.Sdk;
 using RaltaDor.IceNet.Database.PostgreSQL.Setup;
 using RaltaDor.IceNet.Domain.Fulltext;
 using RaltaDor.IceNet.Sdk;
+using Step = RaltaDor.IceNet.Domain.Fulltext.Engine.Service.Datatypes.FulltextAuthorizationStep;
+using Target = RaltaDor.IceNet.Domain.Fulltext.Engine.Service.Datatypes.FulltextAuthorizationTarget;
 
 namespace Fulltext.Tests
 {
@@ -114,6 +116,28 @@ namespace Fulltext.Tests
             new RaltaDor.IceNet.Domain.Fulltext.QueueIndexer.IndexSubject.SortOutInvalidCommand(new string[0]).Cleanup(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fulltext", "index"));
             Assert.AreEqual(new[] { pump.Id }, FulltextIndex.Search(new FulltextSearchParameters("centrifugal")).Select(r => r.Item.ObjectId).ToArray());
             Assert.IsEmpty(FulltextIndex.Search(new FulltextSearchParameters("valve")));
+        }
+
+        [Test]
+        public void AuthorizationPath_ReadsRightsFromTheRelatedObject()
+        {
+            IObject to = null;
+            repository.ExecuteTransaction(() =>
+            {
+                IPackage package = repository.CreatePackage("AuthPathTest", "Auth Path Test");
+                IObjType type = repository.CreateObjType("AuthPathPart", "Auth Path Part", "", false, package);
+                IRelType rel = repository.CreateRelType("AuthPathUses", "Auth Path Uses", "", "", "", Cardinality.C0_n, Cardinality.C0_n, false, false, package);
+                rel.AddObjType(type, Direction.From);
+                rel.AddObjType(type, Direction.To);
+                IFolder folder = repository.GetFolder("0").CreateChild("AuthPathFolder", "");
+                repository.CreateUser("authpathuser", "", "", "");
+                repository.AddAuthorization(folder, "authpathuser", AuthorizationLevel.Read);
+                to = type.CreateObject(repository.GetFolder("0"), "to");
+                rel.CreateRelationship(type.CreateObject(folder, "from"), to);
+            });
+            // the step from the object against the relationship's direction reaches its from-end, whose folder grants the user
+            CollectionAssert.Contains(RaltaDor.IceNet.Domain.Fulltext.QueueIndexer.ItemAuthUtils.GetAuthorizedParties(repository, to.Id,
+                Target.Folder, null, new List<Step> { new Step("AuthPathUses", RelDirection.Reverse) }), "authpathuser");
         }
     }
 }

@@ -87,7 +87,7 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                 // Removes the step just taken. Except also drops any equal steps later in the
                 // list, so a repeated step is followed only once.
                 ltAuthorizationSteps = ltAuthorizationSteps.Except(new List<FulltextAuthorizationStep> { step }).ToList();
-                IObject relObject = relDir == RelDirection.Reverse ? relationship.ObjectTo : relationship.ObjectFrom;
+                IObject relObject = relDir == RelDirection.Reverse ? relationship.ObjectFrom : relationship.ObjectTo;
                 if (ltAuthorizationSteps.Count == 0)
                 {
                     return from a in (target == FulltextAuthorizationTarget.Folder ?
