@@ -132,12 +132,20 @@ namespace Fulltext.Tests
                 IFolder folder = repository.GetFolder("0").CreateChild("AuthPathFolder", "");
                 repository.CreateUser("authpathuser", "", "", "");
                 repository.AddAuthorization(folder, "authpathuser", AuthorizationLevel.Read);
+                IFolder topFolder = repository.GetFolder("0").CreateChild("AuthPathTopFolder", "");
+                repository.CreateUser("authpathtopuser", "", "", "");
+                repository.AddAuthorization(topFolder, "authpathtopuser", AuthorizationLevel.Read);
                 to = type.CreateObject(repository.GetFolder("0"), "to");
-                rel.CreateRelationship(type.CreateObject(folder, "from"), to);
+                IObject from = type.CreateObject(folder, "from");
+                rel.CreateRelationship(from, to);
+                rel.CreateRelationship(type.CreateObject(topFolder, "top"), from);
             });
             // the step from the object against the relationship's direction reaches its from-end, whose folder grants the user
             CollectionAssert.Contains(RaltaDor.IceNet.Domain.Fulltext.QueueIndexer.ItemAuthUtils.GetAuthorizedParties(repository, to.Id,
                 Target.Folder, null, new List<Step> { new Step("AuthPathUses", RelDirection.Reverse) }), "authpathuser");
+            // the same step twice goes two hops, to the top object
+            CollectionAssert.Contains(RaltaDor.IceNet.Domain.Fulltext.QueueIndexer.ItemAuthUtils.GetAuthorizedParties(repository, to.Id,
+                Target.Folder, null, new List<Step> { new Step("AuthPathUses", RelDirection.Reverse), new Step("AuthPathUses", RelDirection.Reverse) }), "authpathtopuser");
         }
     }
 }

@@ -84,9 +84,8 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                 // Any direction other than Inbound is treated as Outbound.
                 RelDirection relDir = step.Direction == RelDirection.Reverse ? RelDirection.Reverse : RelDirection.Forward;
                 IRelationship relationship = pObjInvoked.GetSingleRelationship(step.RelTypeName, relDir);
-                // Removes the step just taken. Except also drops any equal steps later in the
-                // list, so a repeated step is followed only once.
-                ltAuthorizationSteps = ltAuthorizationSteps.Except(new List<FulltextAuthorizationStep> { step }).ToList();
+                // Removes the step just taken; a repeated step later in the list is followed again.
+                ltAuthorizationSteps = ltAuthorizationSteps.Skip(1).ToList();
                 IObject relObject = relDir == RelDirection.Reverse ? relationship.ObjectFrom : relationship.ObjectTo;
                 if (ltAuthorizationSteps.Count == 0)
                 {
