@@ -113,9 +113,14 @@ namespace Fulltext.Tests
             // index cleanup (its work without the write lock, which queue process holds) drops the deleted valve's entry and
             // keeps the pump's
             repository.ExecuteTransaction(() => valve.Destroy());
+            // and the entries of two deleted objects whose ids end like the pump's, in the pump's data folder
+            string item = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fulltext", "data"), pump.Id + "_*.iceftitem", SearchOption.AllDirectories).Single();
+            foreach (string id in new[] { "1" + pump.Id.PadLeft(4, '0'), "2" + pump.Id.PadLeft(4, '0') })
+                File.WriteAllText(Path.Combine(Path.GetDirectoryName(item), id + "_0.iceftitem"), File.ReadAllText(item).Replace("ID=\"" + pump.Id + "\"", "ID=\"" + id + "\""));
             new RaltaDor.IceNet.Domain.Fulltext.QueueIndexer.IndexSubject.SortOutInvalidCommand(new string[0]).Cleanup(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fulltext", "index"));
             Assert.AreEqual(new[] { pump.Id }, FulltextIndex.Search(new FulltextSearchParameters("centrifugal")).Select(r => r.Item.ObjectId).ToArray());
             Assert.IsEmpty(FulltextIndex.Search(new FulltextSearchParameters("valve")));
+            Assert.AreEqual(new[] { item }, Directory.GetFiles(Path.GetDirectoryName(item), "*.iceftitem"));
         }
 
         [Test]

@@ -176,18 +176,23 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                 {
                     foreach (var dataFile in Directory.GetFiles(dataDirectory, "*.iceftitem"))
                     {
+                        // Files of a deleted object's other versions are already gone.
+                        if (!File.Exists(dataFile))
+                        {
+                            continue;
+                        }
                         s_pLog.Info("Processing " + dataFile);
                         var indexitem = FulltextIndexItem.ReadFromXml(dataFile);
 
                             IObject pObject;
                             
                             // An object that can no longer be fetched is treated as deleted. Its
-                            // index entry and data files are removed, and the break then ends
-                            // processing of the rest of this folder.
+                            // index entry and data files are removed, and the other files of this
+                            // folder are still checked.
                             if (!IceNetApplication.Repository.TryGet(indexitem.ObjectId, out pObject))
                             {
                                 IndexSubject.DeleteItemFromIndex(indexer, indexitem, BasePath, Arguments.Verbose);
-                                break;                                
+                                continue;                                
                             }
                             else
                             {
@@ -296,6 +301,11 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                     // process index tasks in sorted date order  
                     foreach (var dataFile in Directory.GetFiles(dataDirectory, "*.iceftitem"))
                     {
+                        // Files of a deleted object's other versions are already gone.
+                        if (!File.Exists(dataFile))
+                        {
+                            continue;
+                        }
 
                         s_pLog.Info("Processing " + dataFile);
                         var indexitem = FulltextIndexItem.ReadFromXml(dataFile);
@@ -316,12 +326,12 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                                     {
                                         IObject pObject;
 
-                                        // Deleted objects are purged, and the break then skips all
-                                        // remaining files in this folder.
+                                        // Deleted objects are purged, and the remaining files in this
+                                        // folder are still added.
                                         if (!IceNetApplication.Repository.TryGet(indexitem.ObjectId, out pObject))
                                         {
                                             IndexSubject.DeleteItemFromIndex(indexer, indexitem, BasePath, Arguments.Verbose);
-                                            break;                                
+                                            continue;                                
                                         }
 
                                         authorizedParties = ItemAuthUtils.GetAuthorizedParties(
