@@ -1,7 +1,9 @@
 using System.Linq;
 using NUnit.Framework;
+using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
 using RaltaDor.IceNet.Domain.Development.Service;
+using RaltaDor.IceNet.Domain.UserManagement.Service;
 using RaltaDor.IceNet.Sdk.Service;
 
 namespace Domain.Tests
@@ -40,5 +42,25 @@ namespace Domain.Tests
             var error = Assert.Catch(() => service.ObjTypeCreate("Garden.Bench", "Bench", "", false, false, packageId, out ObjTypeInfo _));
             StringAssert.Contains("Garden.Bench", error.Message);
         }
+
+        [Test]
+        public void AUserWithRightsOnlyOnTheTargetCannotMoveAnotherFolder()
+        {
+            StudioService service = Service;
+            service.FolderCreate(Repository.RootFolder.Id, "Locked", "", out string lockedId);
+            service.FolderCreate(Repository.RootFolder.Id, "Open", "", out string openId);
+            CreateUser("mover");
+            Repository.ExecuteTransaction(() => Repository.SetAuthorization(Repository.GetFolder(openId), "mover", AuthorizationLevel.Write));
+
+            Assert.Catch<FolderAuthorizationException>(() => RepositoryServiceAdapter<StudioService>.Instance(Repository, "mover").ServiceMove(new[] { lockedId }, new string[0], openId));
+            Assert.AreEqual(Repository.RootFolder.Id, Repository.GetFolder(lockedId).ParentFolder.Id);
+        }
+
+        void CreateUser(string name) => RepositoryServiceAdapter<UserManagementService>.Instance(Repository, "Administrator").UserManagementPartyCreate(new UserManagementPartyCreateInfo
+        {
+            Name = name, Description = "", ExternalId = "", PartyType = UserManagementPartyType.User,
+            PasswordInfo = new UserManagementPasswordUpdateInfo { PasswordType = UserManagementPasswordUpdateType.Password, Password = "Secret-123" },
+            UserData = new UserManagementUserDataInfo()
+        });
     }
 }

@@ -252,6 +252,12 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             // Obtain the current user for authorization
             CheckAuthorization(aTargetFolder, AuthorizationLevel.Write);
 
+            foreach (String aId in aFolderIds)
+                CheckAuthorization(Repository.GetFolder(aId), AuthorizationLevel.Write);
+
+            foreach (String aId in aObjectIds)
+                CheckAuthorization(Repository.GetObject(aId).Folder, AuthorizationLevel.Write);
+
             Repository.ExecuteTransaction(
                 delegate
                 {
