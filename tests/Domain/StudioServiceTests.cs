@@ -56,6 +56,27 @@ namespace Domain.Tests
             Assert.AreEqual(Repository.RootFolder.Id, Repository.GetFolder(lockedId).ParentFolder.Id);
         }
 
+        [Test]
+        public void AUserWithRightsOnOnePackageCannotRemoveAnAttributeOfAnother()
+        {
+            StudioService service = Service;
+            service.PackageCreate("Mine", "Mine", "", "1.0", out string mineId);
+            service.PackageCreate("Theirs", "Theirs", "", "1.0", out string theirsId);
+            service.AttrTypeCreate("Theirs.Size", "Size", "", AttrValueType.String, "", "", theirsId, out string sizeTypeId);
+            service.ObjTypeCreate("Theirs.Box", "Box", "", false, false, theirsId, out ObjTypeInfo box);
+            service.ObjTypeCreateAttrDef(box.Id, "Size", "Size", "", RaltaDor.IceNet.Domain.Development.Service.AttrStorageType.Standard, sizeTypeId, out string sizeDefId);
+            service.ObjTypeCreate("Mine.Cup", "Cup", "", false, false, mineId, out ObjTypeInfo cup);
+            CreateUser("developer");
+            Repository.ExecuteTransaction(() =>
+            {
+                Repository.SetAuthorization("System.Development", "developer", AuthorizationLevel.Write);
+                Repository.SetAuthorization(Repository.GetPackageById(mineId), "developer", AuthorizationLevel.Write);
+            });
+
+            Assert.Catch<PackageAuthorizationException>(() => RepositoryServiceAdapter<StudioService>.Instance(Repository, "developer").ObjTypeRemoveAttrDef(cup.Id, sizeDefId));
+            Assert.AreEqual("Size", Repository.GetObjAttrDefById(sizeDefId).Name);
+        }
+
         void CreateUser(string name) => RepositoryServiceAdapter<UserManagementService>.Instance(Repository, "Administrator").UserManagementPartyCreate(new UserManagementPartyCreateInfo
         {
             Name = name, Description = "", ExternalId = "", PartyType = UserManagementPartyType.User,
