@@ -44,7 +44,7 @@ namespace Domain.Tests
         }
 
         [Test]
-        public void AUserWithRightsOnlyOnTheTargetCannotMoveAnotherFolder()
+        public void AUserWithRightsOnlyOnTheTargetCannotMoveOrCopyAnotherFolder()
         {
             StudioService service = Service;
             service.FolderCreate(Repository.RootFolder.Id, "Locked", "", out string lockedId);
@@ -54,6 +54,7 @@ namespace Domain.Tests
 
             Assert.Catch<FolderAuthorizationException>(() => RepositoryServiceAdapter<StudioService>.Instance(Repository, "mover").ServiceMove(new[] { lockedId }, new string[0], openId));
             Assert.AreEqual(Repository.RootFolder.Id, Repository.GetFolder(lockedId).ParentFolder.Id);
+            Assert.Catch<FolderAuthorizationException>(() => RepositoryServiceAdapter<StudioService>.Instance(Repository, "mover").ServiceCopy(new[] { lockedId }, new string[0], openId));
         }
 
         [Test]

@@ -167,6 +167,12 @@ namespace RaltaDor.IceNet.Domain.Development.Service
             // Obtain the current user for authorization
             CheckAuthorization(aTargetFolder, AuthorizationLevel.Write);
 
+            foreach (String aId in aFolderIds)
+                CheckAuthorization(Repository.GetFolder(aId), AuthorizationLevel.Read);
+
+            foreach (String aId in aObjectIds)
+                CheckAuthorization(Repository.GetObject(aId).Folder, AuthorizationLevel.Read);
+
             List<IObject> aObjectList = CollectionUtils.Convert<String, IObject, List<IObject>>(
                 aObjectIds,
                 new List<IObject>(aObjectIds.Length),
