@@ -58,7 +58,7 @@ namespace Domain.Tests
         }
 
         [Test]
-        public void AUserWithRightsOnOnePackageCannotRemoveAnAttributeOfAnother()
+        public void AUserWithRightsOnOnePackageCannotRemoveOrChangeAnAttributeOfAnother()
         {
             StudioService service = Service;
             service.PackageCreate("Mine", "Mine", "", "1.0", out string mineId);
@@ -75,6 +75,7 @@ namespace Domain.Tests
             });
 
             Assert.Catch<PackageAuthorizationException>(() => RepositoryServiceAdapter<StudioService>.Instance(Repository, "developer").ObjTypeRemoveAttrDef(cup.Id, sizeDefId));
+            Assert.Catch<PackageAuthorizationException>(() => RepositoryServiceAdapter<StudioService>.Instance(Repository, "developer").ObjTypeUpdateAttrDef(cup.Id, sizeDefId, "Gone", "Gone", "", RaltaDor.IceNet.Domain.Development.Service.AttrStorageType.Standard));
             Assert.AreEqual("Size", Repository.GetObjAttrDefById(sizeDefId).Name);
         }
 

@@ -398,6 +398,7 @@ public partial class StudioService : IceNetService
         var objAttrDef = Repository.GetObjAttrDefById(attrDefId);
 
         CheckAuthorization("System.Development", AuthorizationLevel.Write);
+        CheckAuthorization(objAttrDef.ObjType.Package, AuthorizationLevel.Write);
         CheckAuthorization(objType.Package, AuthorizationLevel.Write);
 
         Repository.ExecuteTransaction(() =>
