@@ -69,9 +69,9 @@ namespace RaltaDor.IceNet.Tools.InstallCmd
                 try
                 {
                     // The text is decrypted with the local-machine key store, so only the machine
-                    // that produced it can read it. The decrypted bytes are read as ASCII, so
-                    // non-ASCII characters in the connection string do not survive.
-                    decryptedConnectionString = Encoding.ASCII.GetString(SecurityUtils.DpDecrypt(Convert.FromBase64String(encryptedConnectionString), SecurityUtils.DpKeyStore.LocalMachine));
+                    // that produced it can read it. The decrypted bytes are read as UTF-8, as
+                    // dpencrypt wrote them.
+                    decryptedConnectionString = Encoding.UTF8.GetString(SecurityUtils.DpDecrypt(Convert.FromBase64String(encryptedConnectionString), SecurityUtils.DpKeyStore.LocalMachine));
                 }
                 catch (Exception e)
                 {
@@ -130,7 +130,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd
                 {
                     // The same local-machine decryption as for PostgreSQL. Only the machine that
                     // encrypted the string can decrypt it.
-                    decryptedConnectionString = Encoding.ASCII.GetString(SecurityUtils.DpDecrypt(Convert.FromBase64String(encryptedConnectionString), SecurityUtils.DpKeyStore.LocalMachine));
+                    decryptedConnectionString = Encoding.UTF8.GetString(SecurityUtils.DpDecrypt(Convert.FromBase64String(encryptedConnectionString), SecurityUtils.DpKeyStore.LocalMachine));
                 }
                 catch (Exception e)
                 {
@@ -189,7 +189,7 @@ namespace RaltaDor.IceNet.Tools.InstallCmd
                 try
                 {
                     // The same local-machine decryption as for PostgreSQL.
-                    decryptedConnectionString = Encoding.ASCII.GetString(SecurityUtils.DpDecrypt(Convert.FromBase64String(encryptedConnectionString), SecurityUtils.DpKeyStore.LocalMachine));
+                    decryptedConnectionString = Encoding.UTF8.GetString(SecurityUtils.DpDecrypt(Convert.FromBase64String(encryptedConnectionString), SecurityUtils.DpKeyStore.LocalMachine));
                 }
                 catch (Exception e)
                 {
