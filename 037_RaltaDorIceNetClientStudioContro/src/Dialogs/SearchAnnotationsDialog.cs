@@ -64,6 +64,11 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
 
         private void InitializePackageCombos()
         {
+            if (Service == null)
+            {
+                return;
+            }
+
             // init packages
             Service.PackageGetList(out var packages);
             // Keyed by name so the text in either combo can be mapped back to a package Id.
