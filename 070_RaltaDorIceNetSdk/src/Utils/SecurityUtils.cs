@@ -190,10 +190,8 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
 
         // - Minima password-based authentication
-        //		(a method with crappy security margin, but very simple to implement)
         /// <summary>
         /// Minima password-based authentication
-        /// 	(a method with crappy security margin, but very simple to implement)
         /// Hash a password: returns a 'password representation', consisting
         /// of strings '*pwdHash 'and '*pwdSalt'.
         /// NOTE: This function should be used at the generation of the password,
@@ -212,7 +210,6 @@ namespace RaltaDor.IceNet.Sdk.Utils
 
         ///<summary>
         /// Minima password-based authentication
-        /// 	(a method with crappy security margin, but very simple to implement)
         /// Validate a password: determines whether the 'password'
         /// matches with the password representation '*pwdHash, *pwdSalt'
         /// (returned by 'PasswordHash').
