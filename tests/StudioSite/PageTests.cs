@@ -103,6 +103,15 @@ namespace StudioSite.Tests
         }
 
         [Test]
+        public void PartyExportIsRefusedToAUserWithoutRights()
+        {
+            CookieContainer cookies = Login("Jdoe-Test-1", out string _, "jdoe");
+            string url = "administration.aspx?tab=xml";
+            string admin = StudioSite.Repository.GetUserByName("Administrator").Id;
+            StringAssert.Contains("E_AuthorizationMissingProfileName_3 System.Management", PostBack(url, Page(url, cookies), "Export", cookies, "exp_pty_" + admin + "=on", HttpStatusCode.InternalServerError));
+        }
+
+        [Test]
         public void OrderEnumsPageSavesTheOrderOfItsList()
         {
             var repository = StudioSite.Repository;
@@ -153,7 +162,7 @@ namespace StudioSite.Tests
             return Regex.Matches(List(page).Groups["o"].Value, "value=\"([^\"]*)\"").Cast<Match>().Select(option => HttpUtility.HtmlDecode(option.Groups[1].Value)).ToArray();
         }
 
-        internal static CookieContainer Login(string password, out string page)
+        internal static CookieContainer Login(string password, out string page, string user = "Administrator")
         {
             var cookies = new CookieContainer();
             var form = Http.Get("login.aspx", cookies);
@@ -161,7 +170,7 @@ namespace StudioSite.Tests
             var body = new StringBuilder();
             foreach (Match hidden in Regex.Matches(form.Body, "<input type=\"hidden\" name=\"(?<n>[^\"]+)\" id=\"[^\"]*\" value=\"(?<v>[^\"]*)\""))
                 body.Append(HttpUtility.UrlEncode(hidden.Groups["n"].Value)).Append('=').Append(HttpUtility.UrlEncode(HttpUtility.HtmlDecode(hidden.Groups["v"].Value))).Append('&');
-            body.Append("aspUserName=Administrator&aspPassword=").Append(HttpUtility.UrlEncode(password)).Append("&aspLogin=Login");
+            body.Append("aspUserName=" + user + "&aspPassword=").Append(HttpUtility.UrlEncode(password)).Append("&aspLogin=Login");
             var response = Http.Post("login.aspx", "application/x-www-form-urlencoded", body.ToString(), cookies: cookies);
             Assert.AreEqual(HttpStatusCode.OK, response.Status, response.Body);
             page = response.Body;
@@ -170,7 +179,7 @@ namespace StudioSite.Tests
 
         /// <summary>Posts a page's form back with its hidden fields, the named button and the given fields (as they
         /// are, and for the page's server inputs whose name ends in theirs).</summary>
-        private static string PostBack(string url, string form, string button, CookieContainer cookies, string fields)
+        private static string PostBack(string url, string form, string button, CookieContainer cookies, string fields, HttpStatusCode status = HttpStatusCode.OK)
         {
             var body = new StringBuilder();
             foreach (Match input in Regex.Matches(form, "<input[^>]*>"))
@@ -185,7 +194,7 @@ namespace StudioSite.Tests
             }
             body.Append(fields);
             var response = Http.Post(url, "application/x-www-form-urlencoded", body.ToString(), cookies: cookies);
-            Assert.AreEqual(HttpStatusCode.OK, response.Status, response.Body);
+            Assert.AreEqual(status, response.Status, response.Body);
             return response.Body;
         }
 

@@ -148,6 +148,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 		/// </summary>
 		public void ExportBtn_Click(Object sender, EventArgs e)
 		{
+			CheckAuthorization("System.Management", AuthorizationLevel.Write);
+
 			Response.Clear();
 			Response.AddHeader("Content-Disposition", HttpUtils.GetContentDispositionHeaderValue("attachment", "admin.xml"));
 			Response.ContentType = "text/xml";
