@@ -112,6 +112,22 @@ namespace StudioSite.Tests
         }
 
         [Test]
+        public void PartyImportIsRefusedToAUserWithoutRights()
+        {
+            CookieContainer cookies = Login("Jdoe-Test-1", out string _, "jdoe");
+            string form = Page("administration.aspx?tab=xml", cookies), part = "--b\r\nContent-Disposition: form-data; name=\"";
+            var body = new StringBuilder();
+            foreach (Match hidden in Regex.Matches(form, "<input type=\"hidden\" name=\"(?<n>[^\"]+)\" id=\"[^\"]*\" value=\"(?<v>[^\"]*)\""))
+                body.Append(part + hidden.Groups["n"].Value + "\"\r\n\r\n" + HttpUtility.HtmlDecode(hidden.Groups["v"].Value) + "\r\n");
+            body.Append(part + Regex.Match(form, "name=\"([^\"]*aspButtonImport)\"").Groups[1].Value + "\"\r\n\r\nImport\r\n");
+            body.Append(part + Regex.Match(form, "name=\"([^\"]*aspFileUpload)\"").Groups[1].Value + "\"; filename=\"admin.xml\"\r\nContent-Type: text/xml\r\n\r\n"
+                + "<D5><Administration><Group Name=\"XmlImportGroup\"><Description>x</Description></Group></Administration></D5>\r\n--b--\r\n");
+            var response = Http.Post("administration.aspx?tab=xml", "multipart/form-data; boundary=b", body.ToString(), cookies: cookies);
+            Assert.IsFalse(StudioSite.Repository.TryGetPartyByName("XmlImportGroup", out _));
+            StringAssert.Contains("E_AuthorizationMissingProfileName_3 System.Management", response.Body);
+        }
+
+        [Test]
         public void OrderEnumsPageSavesTheOrderOfItsList()
         {
             var repository = StudioSite.Repository;

@@ -201,6 +201,8 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
 		{
 			List<AdminItemInfo> ltPartyItems;
 		
+			CheckAuthorization("System.Management", AuthorizationLevel.Write);
+
 			if (aspFileUpload.PostedFile != null && aspFileUpload.PostedFile.ContentLength > 0)
 			{
 				XmlReader xmlReader = XmlReader.Create(aspFileUpload.FileContent);
