@@ -110,6 +110,7 @@ namespace RaltaDor.IceNet.Studio.Web.UI
 
 			this.CheckAuthorization("System.Development", AuthorizationLevel.Write);
 			this.CheckAuthorization(ot.Package, AuthorizationLevel.Write);
+			this.CheckAuthorization(tp, AuthorizationLevel.Write);
 
             string newId = "";
 

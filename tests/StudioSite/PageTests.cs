@@ -128,6 +128,25 @@ namespace StudioSite.Tests
         }
 
         [Test]
+        public void SubtypeIsRefusedInAPackageTheUserCannotWrite()
+        {
+            var repository = StudioSite.Repository;
+            string target = null;
+            repository.ExecuteTransaction(() =>
+            {
+                IPackage package = repository.CreatePackage("SubtypeTarget", "SubtypeTarget"), furniture = repository.GetPackageById(StudioSite.PackageId);
+                package.AddDependency(furniture);
+                target = package.Id;
+                repository.AddAuthorization("System.Development", "jdoe", RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
+                repository.AddAuthorization(furniture, "jdoe", RaltaDor.IceNet.Core.Database.AuthorizationLevel.Write);
+            });
+            CookieContainer cookies = Login("Jdoe-Test-1", out string _, "jdoe");
+            string url = "objtype_details.aspx?otid=" + StudioSite.ChairTypeId;
+            StringAssert.Contains("E_AuthorizationMissingPackageName_3 SubtypeTarget", PostBack(url, Page(url, cookies), "Create subtype", cookies, "CreateSubtypeName=Furniture.Stool&CreateSubtypeDispName=Stool&CreateSubtypePackId=" + HttpUtility.UrlEncode(target), HttpStatusCode.InternalServerError));
+            Assert.IsFalse(repository.TryGetObjTypeByName("Furniture.Stool", out _));
+        }
+
+        [Test]
         public void OrderEnumsPageSavesTheOrderOfItsList()
         {
             var repository = StudioSite.Repository;
