@@ -33,7 +33,7 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI {
                 //edit, delete & create
                 case ModelAdminActions.AttrDefEdit:
                 case ModelAdminActions.AttrDefDelete: CheckAuth(control, pControl.RequiredSysAuth, 30);
-                    CheckAuth(control, AuthorizedItemType.Package, control.Repository.GetObjAttrDefById(relatedId[0]).AttrType.Package.Id, 30); break;
+                    CheckAuth(control, AuthorizedItemType.Package, control.Repository.GetObjAttrDefById(relatedId[0]).ObjType.Package.Id, 30); break;
                 case ModelAdminActions.AttrTypeEdit:
                 case ModelAdminActions.AttrTypeDelete: CheckAuth(control, pControl.RequiredSysAuth, 30);
                     CheckAuth(control, AuthorizedItemType.Package, control.Repository.GetAttrTypeById(relatedId[0]).Package.Id, 30); break;
