@@ -21,8 +21,8 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI {
                 //read details
                 case ModelAdminActions.AttrDefShowDetails: CheckAuth(control, pControl.RequiredSysAuth, 10);
                     // relatedId[0] is an attribute definition id here, and the package comes from
-                    // its attribute type.
-                    CheckAuth(control, AuthorizedItemType.Package, control.Repository.GetObjAttrDefById(relatedId[0]).AttrType.Package.Id, 10); break;
+                    // its object type.
+                    CheckAuth(control, AuthorizedItemType.Package, control.Repository.GetObjAttrDefById(relatedId[0]).ObjType.Package.Id, 10); break;
                 case ModelAdminActions.AttrTypeShowDetails: CheckAuth(control, pControl.RequiredSysAuth, 10);
                     CheckAuth(control, AuthorizedItemType.Package, control.Repository.GetAttrTypeById(relatedId[0]).Package.Id, 10); break;
                 case ModelAdminActions.ObjTypeShowDetails: CheckAuth(control, pControl.RequiredSysAuth, 10);
