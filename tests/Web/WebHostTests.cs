@@ -73,6 +73,13 @@ namespace RaltaDor.IceNet.Web.Tests
         }
 
         [Test]
+        public void AnonymousRequestGetsNoUserFromTheIntegratedAuthentication()
+        {
+            using (var response = _host.Get("api/result/user"))
+                Assert.AreEqual("\"\"", WebHostProcess.ReadBody(response));
+        }
+
+        [Test]
         public void StylesheetHandlerServesOneStylesheetPerColour()
         {
             string blue, red;

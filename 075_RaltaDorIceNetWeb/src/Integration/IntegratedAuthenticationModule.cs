@@ -19,7 +19,8 @@ namespace RaltaDor.IceNet.Web.Integration
 		}
 
 		/// <summary>
-		/// Attaches a fixed generic principal without roles to every request.
+		/// Attaches a generic principal without roles, named after the account the host logged on
+		/// (LOGON_USER), to every request; an anonymous request gets an empty, unauthenticated one.
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
@@ -29,7 +30,7 @@ namespace RaltaDor.IceNet.Web.Integration
 			HttpContext objHttpContext = ((HttpApplication) sender).Context;
 
 			// Create custom identity
-			GenericIdentity objCustomIdentity = new GenericIdentity( "Snoopy", "CustomAuthentication");
+			GenericIdentity objCustomIdentity = new GenericIdentity( objHttpContext.Request.ServerVariables["LOGON_USER"] ?? "", "CustomAuthentication");
 
 			// Attach principal without roles
 			objHttpContext.User = new GenericPrincipal( objCustomIdentity, new String[0] );

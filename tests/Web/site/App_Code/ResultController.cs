@@ -9,4 +9,10 @@ public class ResultController : ApiController
     {
         return ServiceResultBuilder.CreateServiceResultPassed();
     }
+
+    [HttpGet, Route("api/result/user")]
+    public string UserName()
+    {
+        return User.Identity.Name;
+    }
 }
