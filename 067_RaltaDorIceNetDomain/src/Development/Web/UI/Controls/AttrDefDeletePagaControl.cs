@@ -64,9 +64,8 @@ namespace RaltaDor.IceNet.Domain.Development.Web.UI.Controls
 				// changed.
 				if (e.Result == MessageBoxResult.OK || e.Result == MessageBoxResult.Yes)
 				{
-					// Checked once more, this time against the owning object type together with
-					// the definition.
-					CheckAuth(ModelAdminActions.AttrDefDelete, m_pAttrDef.ObjType.Id, m_pAttrDef.Id);
+					// Checked once more, against the package of the definition's object type.
+					CheckAuth(ModelAdminActions.AttrDefDelete, m_pAttrDef.Id);
 
 					Repository.ExecuteTransaction(new Transactional(delegate() { m_pAttrDef.Destroy(); }));
 
