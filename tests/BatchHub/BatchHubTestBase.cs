@@ -49,11 +49,15 @@ namespace BatchHub.Tests
             Run(0, "database", "installpostgres", "/s:" + b.Host, "/pt:" + b.Port, "/d:" + b.Database, "/u:" + b.Username, "/p:" + b.Password);
             // One queue (a job subtype with its queue config) for each test, so their jobs stay apart.
             string types = "", configs = "";
-            foreach (string queue in new[] { "Test.Work", "Test.Deps", "Test.Facade" })
+            foreach (string queue in new[] { "Test.Work", "Test.Deps", "Test.Facade", "Test.Cleanup" })
             {
                 types += "<ObjType Name='" + queue + "' DisplayName='" + queue + "' Abstract='false'><Supertypes><ObjTypeRef Name='IceNet.BatchHub.Job'/></Supertypes><Attributes/></ObjType>";
                 configs += "<Object Name='" + queue + "' Type='IceNet.BatchHub.QueueConfig' Description=''>"
-                    + "<Attribute DeclaringType='IceNet.BatchHub.QueueConfig' AttrDefName='PollingInterval'>00:00:01</Attribute></Object>";
+                    + "<Attribute DeclaringType='IceNet.BatchHub.QueueConfig' AttrDefName='PollingInterval'>00:00:01</Attribute>"
+                    // Test.Cleanup: Success jobs expire at once, Warning jobs after a day.
+                    + (queue != "Test.Cleanup" ? "" : "<Attribute DeclaringType='IceNet.BatchHub.QueueConfig' AttrDefName='RetentionPeriod'>00:00:00</Attribute>"
+                        + "<Attribute DeclaringType='IceNet.BatchHub.QueueConfig' AttrDefName='RetentionPeriodWarning'>1.00:00:00</Attribute>")
+                    + "</Object>";
             }
             File.WriteAllText(Path.Combine(Dir, "test.icequeue"), "<Queue><Model><Package Name='Test' DisplayName='Test' Version='1.0.0.0'>"
                 + "<Dependencies><Dependency PackageRef='IceNet.BatchHub'/></Dependencies><AttrTypes/><ObjTypes>" + types + "</ObjTypes>"

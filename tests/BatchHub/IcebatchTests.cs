@@ -1,5 +1,8 @@
 using System.IO;
+using System.Linq;
 using NUnit.Framework;
+using RaltaDor.IceNet.Domain.BatchHub.Command;
+using RaltaDor.IceNet.Domain.BatchHub.Engine.Utils;
 
 namespace BatchHub.Tests
 {
@@ -33,6 +36,24 @@ namespace BatchHub.Tests
             StringAssert.Contains("No job available", Run(0, "job", "receive", "/q:Test.Deps", "/w:worker2"));
             Run(0, "job", "complete", "/id:" + first, "/cs:Success");
             Assert.AreEqual(dependent, JobId(Run(0, "job", "receive", "/q:Test.Deps", "/w:worker2")));
+        }
+
+        [Test]
+        public void CleanupDeletesTheJobsOlderThanTheirRetentionPeriodOnly()
+        {
+            string expired = JobId(Run(0, "job", "create", "/q:Test.Cleanup", "/d:expired"));
+            string kept = JobId(Run(0, "job", "create", "/q:Test.Cleanup", "/d:kept"));
+            Run(0, "job", "complete", "/id:" + JobId(Run(0, "job", "receive", "/q:Test.Cleanup", "/w:worker4")), "/cs:Success");
+            Run(0, "job", "complete", "/id:" + JobId(Run(0, "job", "receive", "/q:Test.Cleanup", "/w:worker4")), "/cs:Warning");
+            using (BatchHubApplication.AccessRepository())
+            {
+                CollectionAssert.AreEqual(new[] { expired }, BatchHubUtils.GetExpiredJobs(BatchHubApplication.Repository, "Test.Cleanup", 10).Select(j => j.Name));
+                CollectionAssert.AreEqual(new[] { expired }, BatchHubUtils.GetExpiredJobs(BatchHubApplication.Repository, "Test.Cleanup", null, 10).Select(j => j.Name));
+            }
+            Run(0, "queue", "cleanup", "/q:Test.Cleanup");
+            string completed = Run(0, "job", "list", "/q:Test.Cleanup", "/s:Completed");
+            StringAssert.DoesNotContain(expired, completed);
+            StringAssert.Contains(kept, completed);
         }
 
         [Test]

@@ -164,7 +164,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQSpec.Constraints[2].AttrDefDeclTypeName = "";
             pFQSpec.Constraints[2].AttrDefName = "";
             pFQSpec.Constraints[2].Qualifications = null;
-            pFQSpec.Constraints[2].ConstraintType = FindConstraintType.Greater;
+            pFQSpec.Constraints[2].ConstraintType = FindConstraintType.Less;
             pFQSpec.Constraints[2].Parameter0Name = "changedOn";
             pFQSpec.Constraints[2].Parameter1Name = "";
 

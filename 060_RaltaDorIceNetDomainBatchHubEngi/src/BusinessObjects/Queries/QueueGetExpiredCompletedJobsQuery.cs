@@ -9,7 +9,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
 {
     /// <summary>
     /// Finds jobs whose Status and CompletionStatus match the given values and whose change time is
-    /// later than a cutoff. Returns at most maxResults rows in one batch, without paging.
+    /// earlier than a cutoff. Returns at most maxResults rows in one batch, without paging.
     /// </summary>
     public class QueueGetExpiredCompletedJobsQuery
     {
@@ -143,7 +143,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQSpec.Constraints[1].Parameter0Name = "completionStatus";
             pFQSpec.Constraints[1].Parameter1Name = "";
 
-            // This is a strict GreaterThan on the object's change time. A job changed exactly at
+            // This is a strict LessThan on the object's change time. A job changed exactly at
             // changedOn is not returned.
             pFQSpec.Constraints.Add(new FindConstraint());
             pFQSpec.Constraints[2].Name = "";
@@ -152,7 +152,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Engine.BusinessObjects.Queries
             pFQSpec.Constraints[2].AttrDefDeclTypeName = "";
             pFQSpec.Constraints[2].AttrDefName = "";
             pFQSpec.Constraints[2].Qualifications = null;
-            pFQSpec.Constraints[2].ConstraintType = FindConstraintType.Greater;
+            pFQSpec.Constraints[2].ConstraintType = FindConstraintType.Less;
             pFQSpec.Constraints[2].Parameter0Name = "changedOn";
             pFQSpec.Constraints[2].Parameter1Name = "";
 
