@@ -74,7 +74,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
         /// Identifies the local date & time in the BatchHub server when the job began to be processed the last time.
         ///
         /// If the status of a job is BatchJobStatus.Completed and  the completion status is BatchJobCompletionStatus.Error,
-        /// then the job is not re-schedulable anymore. In this case, the value is null.
+        /// then the job is not re-schedulable anymore. In this case, the value is the minimum date (DateTime.MinValue).
         /// </summary>
         public DateTime scheduledOn { get; set; }
 
@@ -86,7 +86,7 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
 
         /// <summary>
         /// Identifies the local date & time in the BatchHub server when the job was completed after its execution.
-        /// This value is null as long as the job is Inactive, Waiting or Processing.
+        /// This value is the minimum date (DateTime.MinValue) as long as the job is Inactive, Waiting or Processing.
         /// </summary>
         public DateTime completedOn { get; set; }
     }
