@@ -144,6 +144,17 @@ namespace PostgreSQL.Tests
         }
 
         [Test]
+        public void PolicyClassReferencedByPolicyIsRefusedAsReferenced()
+        {
+            using ITransactionContext tx = db.BeginTransaction();
+            db.UpdateContext.UserName = "Administrator";
+            db.PolicyClassCreate("Test.Class", "Class", "", out string classId);
+            db.PolicyCreate("Test.Policy", "", classId, out _);
+            Assert.AreEqual(4464, Assert.Throws<DatabaseException>(() => db.PolicyClassDelete(classId)).ErrorCode);
+            tx.Rollback();
+        }
+
+        [Test]
         public void UnknownNumberRangeIsRefused()
         {
             Assert.AreEqual(3200, Assert.Throws<ModelException>(() => db.NumberRangeGetNextValue("999", 1, out _)).ErrorCode);

@@ -230,9 +230,8 @@ public partial class CDatabase
         catch (System.Exception exc)
         {
             ktayok.fubqia(exc, "PDTX_ADM_PLCLS_NEX", () => ExceptionHelper.ThrowDatabaseError4460(exc, id));
-            // A class still referenced by a policy is reported through the same not-exists
-            // callback with the class ID.
-            ktayok.fubqia(exc, "PDTX_ADM_PLCLS_RFD", () => ExceptionHelper.ThrowDatabaseError4460(exc, id));
+            // A class still referenced by a policy is reported as referenced, with the class ID.
+            ktayok.fubqia(exc, "PDTX_ADM_PLCLS_RFD", () => ExceptionHelper.ThrowDatabaseError4464(exc, id));
             ktayok.fubqib(exc);
         }
         finally
