@@ -155,6 +155,29 @@ namespace PostgreSQL.Tests
         }
 
         [Test]
+        public void FolderObjectsNameTheirUsersAsObjectDetailsDo()
+        {
+            string fId, oId;
+            using (ITransactionContext tx = db.BeginTransaction())
+            {
+                db.UpdateContext.UserName = "Administrator";
+                // A rename takes the trailing blank the creation refuses.
+                db.PartyCreate("jdoe", PartyType.User, "", "", "hash", "salt", false, out string uId);
+                db.PartyUpdate(uId, "jdoe ", "", "", false, DateTime.UtcNow);
+                db.UpdateContext.UserName = "jdoe ";
+                db.ObjTypeCreate("Doc", "Doc", "", false, false, "0", false, out string otId);
+                db.FolderCreate("0", "Docs", "", out fId);
+                db.ObjectCreate(fId, otId, "A", "", out oId);
+                db.ObjectLock(oId, uId);
+                tx.Commit();
+            }
+            db.ObjectGetDetails(oId, out _, out ObjectRecord details);
+            db.FolderGetObjs(fId, 10, out ObjectRecord[] objs);
+            Assert.AreEqual("jdoe", details.CreatedBy);
+            Assert.AreEqual(new[] { details.CreatedBy, details.ChangedBy, details.LockedBy }, new[] { objs[0].CreatedBy, objs[0].ChangedBy, objs[0].LockedBy });
+        }
+
+        [Test]
         public void UnknownNumberRangeIsRefused()
         {
             Assert.AreEqual(3200, Assert.Throws<ModelException>(() => db.NumberRangeGetNextValue("999", 1, out _)).ErrorCode);

@@ -51,16 +51,16 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
                         objRec.FolderId = reader.GetInt32(2).ToString(CultureInfo.InvariantCulture);
                         objRec.Name = reader.GetString(3);
                         objRec.Description = reader.GetString(4);
-                        // Unlike the other readers in this class, user names here are taken
-                        // without TrimEnd, so any trailing padding from the column is kept.
-                        objRec.CreatedBy = reader.GetString(5);
+                        // User names are trimmed at the end, as in the other readers in this
+                        // class, so trailing padding in the stored name does not reach the caller.
+                        objRec.CreatedBy = reader.GetString(5).TrimEnd();
                         objRec.CreatedOn = reader.GetDateTime(6).AsUtc();
-                        objRec.ChangedBy = reader.GetString(7);
+                        objRec.ChangedBy = reader.GetString(7).TrimEnd();
                         objRec.ChangedOn = reader.GetDateTime(8).AsUtc();
                         // Columns 9 and 10 come from the lock outer join and are null for unlocked
                         // objects; an empty user and the undefined lock time stand for "not
                         // locked".
-                        objRec.LockedBy = reader.IsDBNull(9) ? "" : reader.GetString(9);
+                        objRec.LockedBy = reader.IsDBNull(9) ? "" : reader.GetString(9).TrimEnd();
                         objRec.LockedOn = reader.IsDBNull(10) ? DateTimeExtensions.MIN_UTC_VALUE : reader.GetDateTime(10).AsUtc();
 
                         objs.Add(objRec);
