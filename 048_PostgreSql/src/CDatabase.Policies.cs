@@ -761,11 +761,11 @@ public partial class CDatabase : global::RaltaDor.IceNet.Core.Database.Implement
                     FolderId = loNpgsqlDataReader.GetInt32(2).ToString(CultureInfo.InvariantCulture),
                     Name = loNpgsqlDataReader.GetString(3),
                     Description = loNpgsqlDataReader.GetString(4),
-                    CreatedBy = loNpgsqlDataReader.GetString(5),
+                    CreatedBy = loNpgsqlDataReader.GetString(5).TrimEnd(),
                     CreatedOn = qwqhkk.pypmtc(loNpgsqlDataReader.GetDateTime(6)),
-                    ChangedBy = loNpgsqlDataReader.GetString(7),
+                    ChangedBy = loNpgsqlDataReader.GetString(7).TrimEnd(),
                     ChangedOn = qwqhkk.pypmtc(loNpgsqlDataReader.GetDateTime(8)),
-                    LockedBy = loNpgsqlDataReader.IsDBNull(9) ? "" : loNpgsqlDataReader.GetString(9),
+                    LockedBy = loNpgsqlDataReader.IsDBNull(9) ? "" : loNpgsqlDataReader.GetString(9).TrimEnd(),
                     LockedOn = loNpgsqlDataReader.IsDBNull(10) ? qwqhkk.sjfjjl : qwqhkk.pypmtc(loNpgsqlDataReader.GetDateTime(10)),
                 };
                 loMyList.Add(loObjectInfo);
