@@ -536,8 +536,8 @@ public partial class CDatabase : IDatabase, ICommandFactory
                 }
                 else if (aAttrValues [i].ValueType == AttrValueType.DateTime)
                 {
-                    // DATE values must arrive as DateTime; the read side returns DateTimeOffset,
-                    // so a value that was read and is written back unchanged fails this cast.
+                    // DATE values arrive as DateTime, as the read side returns them; AddInputParam
+                    // binds them without a kind.
                     AddInputParam (npgSqlCommand, "@value_" + aAttrValues[i].AttrDefId, TimestampParam1, (DateTime)aAttrValues[i].AttrValue!);
                 }
                 else

@@ -143,7 +143,7 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL
 			[DebuggerStepThrough]
 			get
 			{
-				// Created lazily on first access and kept until deleteUpdateContext commits it.
+				// Created lazily on first access and kept; deleteUpdateContext only clears its timestamp.
 				if (this.mUpdateContext == null)
 				{
 					this.mUpdateContext = new CUpdateContext(this);

@@ -502,8 +502,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL {
             oAttrVal.ObjId = id;
             oAttrVal.AttrDefId = oReader.GetInt32(0).ToString(CultureInfo.InvariantCulture);
             oAttrVal.ValueType = AttrValueType.DateTime;
-            // Stored dates go through CFmtStd.DateTimeFromStdDbValue, so the caller gets the
-            // platform's date form rather than the raw database value.
+            // Stored dates are timestamps and come back as UTC DateTime values, as the
+            // annotation's single date reader gives them.
             oAttrVal.AttrValue = qwqhkk.pypmtc(oReader.GetDateTime(1));
 
             aAttrValuesLst.Add(oAttrVal);
@@ -630,8 +630,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL {
 
             oPIdD.Value = nId;
             oPAttrDefIdD.Value = nAttrDefId;
-            // Dates are converted to the standard string form before binding, and the reader
-            // converts them back.
+            // Dates are bound as timestamps without a kind, and the reader marks them UTC
+            // again.
             oPValueDate.Value = DateTime.SpecifyKind((DateTime)oRec.AttrValue, DateTimeKind.Unspecified);
 
             sAttrDefId = oRec.AttrDefId;
