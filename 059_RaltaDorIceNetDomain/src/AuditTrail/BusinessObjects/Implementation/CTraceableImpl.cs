@@ -4,6 +4,7 @@ using RaltaDor.IceNet.Sdk.Implementation;
 using RaltaDor.IceNet.Sdk.Utils;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 
 namespace RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects.Implementation
@@ -56,8 +57,8 @@ namespace RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects.Implementation
         }
 
         /// <summary>
-        /// With a linked trail, entries go to it. Otherwise the item's own blob is set from XML
-        /// built only from these entries; the existing blob is not read here.
+        /// With a linked trail, entries go to it. Otherwise the XML of these entries is appended
+        /// to the item's own blob.
         /// </summary>
         public void Append(System.Collections.Generic.ICollection<IAuditTrailEntry> entries)
         {
@@ -70,7 +71,8 @@ namespace RaltaDor.IceNet.Domain.AuditTrail.BusinessObjects.Implementation
             else
             {
                 byte[] blobContent = AuditTrailUtils.SerializeToAuditTrailXml(entries);
-                ((IBlobObject)this.Cast<IObject>()).SetBlob(blobContent);
+                IBlobObject blobObject = (IBlobObject)this.Cast<IObject>();
+                blobObject.SetBlob(blobObject.GetBlob().Concat(blobContent).ToArray());
             }
         }
 
