@@ -23,6 +23,23 @@ namespace Domain.Tests
         }
 
         [Test]
+        public void TheSelectionListSortsDescendingWhenAsked()
+        {
+            foreach (string name in new[] { "SelA", "SelC", "SelB" })
+                Users.UserManagementPartyCreate(new UserManagementPartyCreateInfo { Name = name, Description = "", ExternalId = "", PartyType = UserManagementPartyType.Group });
+
+            foreach (var field in new[] { UserManagementPartySelectionFieldType.Name, UserManagementPartySelectionFieldType.DisplayText })
+            {
+                var parties = Users.UserManagementPartyGetSelectionListCached(new UserManagementPartySelectionFilterInfo
+                {
+                    QueryKind = UserManagementPartyQueryKind.Teams, IncludeNames = new[] { "SelA", "SelB", "SelC" },
+                    Sorting = new[] { new UserManagementPartySelectionSortInfo { FieldType = field, Order = RaltaDor.IceNet.Core.Database.SortOrder.Descending } }
+                });
+                CollectionAssert.AreEqual(new[] { "SelC", "SelB", "SelA" }, parties.Select(p => p.Name), field.ToString());
+            }
+        }
+
+        [Test]
         public void AUserWithoutRightsGetsNoPermissionList()
         {
             Users.UserManagementPartyCreate(new UserManagementPartyCreateInfo

@@ -106,17 +106,18 @@ namespace RaltaDor.IceNet.Domain.UserManagement.Service
                     index = new List<PartySearchIndexCache.PartyIndexEntry>(index);
 
                     // Sorting is applied from the last key to the first so that the first key ends
-                    // up dominant. List.Sort is not stable, so ties on an earlier key can reorder
-                    // entries already sorted by a later key.
+                    // up dominant. OrderBy is stable, so ties on an earlier key keep the order of
+                    // the later keys.
                     for (int i = pFilter.Sorting.Length - 1; i >= 0; i--)
                     {
+                        bool descending = pFilter.Sorting[i].Order == SortOrder.Descending;
                         if (pFilter.Sorting[i].FieldType == UserManagementPartySelectionFieldType.Name)
                         {
-                            index.Sort((l, r) => l.Name.CompareTo(r.Name));
+                            index = (descending ? index.OrderByDescending(e => e.Name) : index.OrderBy(e => e.Name)).ToList();
                         }
                         else if (pFilter.Sorting[i].FieldType == UserManagementPartySelectionFieldType.DisplayText)
                         {
-                            index.Sort((l, r) => l.DisplayText.CompareTo(r.DisplayText));
+                            index = (descending ? index.OrderByDescending(e => e.DisplayText) : index.OrderBy(e => e.DisplayText)).ToList();
                         }
                     }
                 }
