@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
+using System.Runtime.Loader;
 using NUnit.Framework;
 using RaltaDor.IceNet;
 using RaltaDor.IceNet.Base.Basics;
@@ -111,5 +114,44 @@ public class CoreImplBaseTest
         Assert.AreEqual(1, obj.FileContent.Count);
         Assert.IsNotNull(obj.Permissions, "the permission after the content version was skipped");
         Assert.AreEqual("Everyone", obj.Permissions[0].PartyName);
+    }
+
+    [Test]
+    public void PluginDependencyIsResolvedThroughItsDepsFile()
+    {
+        // A plugin whose dependency is a platform asset (runtimes/unix/lib/...), found only through the plugin's .deps.json.
+        string root = Path.Combine(Path.GetTempPath(), "icetest-plugins-" + Guid.NewGuid().ToString("N"));
+        string dir = Path.Combine(root, "IceTestPlugin");
+        string depDir = Path.Combine(dir, "runtimes", "unix", "lib", "net10.0");
+        Directory.CreateDirectory(depDir);
+        Type depType = EmitType("IceTestPluginDep", Path.Combine(depDir, "IceTestPluginDep.dll"), typeof(object));
+        EmitType("IceTestPlugin", Path.Combine(dir, "IceTestPlugin.dll"), depType);
+        File.WriteAllText(Path.Combine(dir, "IceTestPlugin.deps.json"), @"{ ""runtimeTarget"": { ""name"": "".NETCoreApp,Version=v10.0"" },
+  ""targets"": { "".NETCoreApp,Version=v10.0"": {
+    ""IceTestPlugin/1.0.0"": { ""dependencies"": { ""IceTestPluginDep"": ""1.0.0"" }, ""runtime"": { ""IceTestPlugin.dll"": {} } },
+    ""IceTestPluginDep/1.0.0"": { ""runtimeTargets"": { ""runtimes/unix/lib/net10.0/IceTestPluginDep.dll"": { ""rid"": ""unix"", ""assetType"": ""runtime"" } } } } },
+  ""libraries"": { ""IceTestPlugin/1.0.0"": { ""type"": ""project"", ""serviceable"": false, ""sha512"": """" },
+    ""IceTestPluginDep/1.0.0"": { ""type"": ""package"", ""serviceable"": false, ""sha512"": """" } } }");
+        Environment.SetEnvironmentVariable("ICE_PLUGINS_ROOT", root);
+        try
+        {
+            Type plugin = ReflectionHelper.LoadAssembly("IceTestPlugin").GetType("IceTestPlugin.T", true);
+            Assert.AreEqual("IceTestPluginDep.T", plugin.BaseType.FullName);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("ICE_PLUGINS_ROOT", null);
+            Directory.Delete(root, true);
+        }
+    }
+
+    private static Type EmitType(string name, string path, Type baseType)
+    {
+        var assembly = new PersistedAssemblyBuilder(new AssemblyName(name), typeof(object).Assembly);
+        TypeBuilder type = assembly.DefineDynamicModule(name).DefineType(name + ".T", TypeAttributes.Public, baseType);
+        type.DefineDefaultConstructor(MethodAttributes.Public);
+        type.CreateType();
+        assembly.Save(path);
+        return new AssemblyLoadContext(null, true).LoadFromAssemblyPath(path).GetType(name + ".T");
     }
 }

@@ -294,9 +294,9 @@ namespace RaltaDor.IceNet.CoreImpl.Base
                 // Attempt 2: Load from ICE_ROOT/plugins/{assemblyName}/ using PluginLoadContext (deps.json support).
                 try
                 {
-                    // The resolver path names a .deps.json file next to the plugin assembly inside
-                    // the plugin directory.
-                    var pluginPath = Path.Combine(pluginDir, assemblyName + ".deps.json");
+                    // The resolver path names the plugin assembly inside the plugin directory; the
+                    // resolver reads the .deps.json file beside it.
+                    var pluginPath = Path.Combine(pluginDir, assemblyName + ".dll");
                     // Each plugin load creates a new load context, so types from it are distinct
                     // from types of the same name loaded elsewhere.
 #if NETCOREAPP
