@@ -85,5 +85,31 @@ namespace RaltaDor.IceNet.Test.Base.Xml
                     }
                 });
         }
+
+        [Test]
+        [Description("An object both listed and in an exported folder, or a folder exported itself and through its parent with its objects, is written once.")]
+        public void ObjectInListAndFoldersWrittenOnceTest()
+        {
+            IObjType ot1 = m_pRepository.GetObjTypeByName("P.OT1");
+            IFolder pFolder = m_pRepository.RootFolder.CreateChild("F", "");
+            IFolder pChild = pFolder.CreateChild("C", "");
+            IObject pListed = ot1.CreateObject(pFolder, "O1", "");
+            IObject pNested = ot1.CreateObject(pChild, "O2", "");
+
+            var pXmlExporter = XmlFactory.CreateDataExporter(m_pRepository);
+            pXmlExporter.Objects.Add(pListed);
+            pXmlExporter.Folders.Add(pFolder);
+            pXmlExporter.Folders.Add(pChild);
+            pXmlExporter.Recursive = true;
+            var pText = new StringWriter();
+            using (var pWriter = System.Xml.XmlWriter.Create(pText))
+                pXmlExporter.Export(pWriter);
+
+            var pXml = new System.Xml.XmlDocument();
+            pXml.LoadXml(pText.ToString());
+            Assert.AreEqual(1, pXml.SelectNodes("/Data/Objects/Object[@Id='" + pListed.Id + "']").Count);
+            Assert.AreEqual(1, pXml.SelectNodes("/Data/Objects/Object[@Id='" + pNested.Id + "']").Count);
+            Assert.AreEqual(1, pXml.SelectNodes("/Data/Folders/Folder[@Id='" + pChild.Id + "']").Count);
+        }
     }
 }

@@ -191,14 +191,15 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 			foreach (IObject obj in Objects)
 			{
 				// Each object is marked before it is written, so the relationship pass sees the
-				// full export set. The dictionary key also drops duplicates when an object is both
-				// listed and found in a folder.
+				// full export set, and an object also found in a folder is not written again.
 				m_ObjectsToWrite[obj.Id] = null;
 				WriteObject(obj, false);
 			}
 
 			foreach (string id in additionalObjects)
 			{
+				if (m_ObjectsToWrite.ContainsKey(id))
+					continue;
 				IObject obj = m_Repository.GetObject(id);
 				m_ObjectsToWrite[obj.Id] = null;
 				// Objects found through folders carry file contents only when folders are written.
@@ -307,6 +308,9 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 			try
 			{
 				List<string> additionalObjects = new List<string>();
+				// A folder listed and also reached through its listed parent is written once.
+				if (m_FoldersToWrite.ContainsKey(pFolder.Id))
+					return additionalObjects.ToArray();
 				// The folder is registered even when folders are not written, so that child
 				// folders can still check for their parent.
 				m_FoldersToWrite[pFolder.Id] = null;
@@ -340,7 +344,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 				}
 				// The returned ids follow depth-first order, with the folder's own objects first
 				// and then those of each child folder. An object in several folders appears more
-				// than once, but it is written once per occurrence in the objects pass.
+				// than once; the objects pass writes it only once.
 				return additionalObjects.ToArray();
 			}
 			catch (Exception ex)
