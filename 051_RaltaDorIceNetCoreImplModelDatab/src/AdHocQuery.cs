@@ -65,11 +65,9 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                         sbCode.Append(pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle ? ':' : '@');
                         posStart = posColon + 1;
                     }
-                    else
+                    else if (posColon + 1 < sqlCode.Length && sqlCode[posColon + 1] == '{' && sqlCode.IndexOf('}', posColon + 2) >= 0)
                     {
-                        // Skips the '$' and the following character, assumed to be '{', then reads
-                        // up to the next '}'; a missing '}' makes IndexOf return -1 and Substring
-                        // throw.
+                        // Skips the '$' and the following '{', then reads up to the next '}'.
                         posStart = posColon + 2;
                         posClosing = sqlCode.IndexOf('}', posStart);
                         string key = sqlCode.Substring(posStart, posClosing - posStart);
@@ -80,6 +78,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
                             // database default. Unknown keys are dropped from the output silently.
                             sbCode.Append(pRepository.Database.DatabaseFamily == DatabaseFamily.Oracle ? "" : "COLLATE database_default");
                         }
+                    }
+                    else
+                    {
+                        // A '$' that starts no ${KEY} placeholder, as in an Oracle view name such
+                        // as V$SESSION, is kept as it is.
+                        sbCode.Append('$');
+                        posStart = posColon + 1;
                     }
                 }
                 else
