@@ -124,10 +124,13 @@ namespace RaltaDor.IceNet.CoreImpl.Model.Database
 			set
 			{
 				this.exabyk = value;
-				// Marking the definition invalid or valid also drops the cached relationship type
-				// and attribute type, so members that go through them will fail after this.
-				this.exabyl = null;
-				this.exabym = null;
+				// Marking the definition invalid also drops the cached relationship type and
+				// attribute type, so members that go through them will fail after this.
+				if (!value)
+				{
+					this.exabyl = null;
+					this.exabym = null;
+				}
 			}
 		}
 

@@ -81,6 +81,25 @@ namespace RaltaDor.IceNet.Test.Base.Database.Model
 			});
 		}
 
+		[Test()]
+		public void RelAttrDefMarkedValidTest()
+		{
+			Repository.ExecuteTransaction(() => {
+				IPackage package = Repository.CreatePackage("P", "P", "", "1.0.0.0");
+				IAttrType at = Repository.CreateAttrType("P.AT", "AT", "", AttrValueType.String, "", "", package);
+				Repository.CreateObjType("P.OT", "OT", "", false, package);
+				IRelType rt = Repository.CreateRelType("P.RT", "RT", "", "P.OT", "P.OT", Cardinality.C0_n, Cardinality.C0_n, false, false, package);
+				var attrDef = (RaltaDor.IceNet.CoreImpl.Model.Database.aqdjsc)rt.CreateAttrDef("A", "A", "", at);
+				// Marking a live definition valid keeps it usable.
+				attrDef.IsValid = true;
+				attrDef.DisplayName = "B";
+				Assert.AreSame(rt, attrDef.RelType);
+				Assert.AreSame(at, attrDef.AttrType);
+				attrDef.Destroy();
+				Assert.AreEqual(0, rt.GetAttrDefs().Length);
+			});
+		}
+
 		#endregion
 	}
 }
