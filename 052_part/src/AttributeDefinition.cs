@@ -232,7 +232,7 @@ public class AttributeDefinition
         // can we change attr-type?
         OwnerObjType.Repository.EnsureAttrTypeBelongs(pAttrType);
 
-        // update attr-links
+        // does the object type's package depend on the attr-type's?
         OwnerObjType.Repository.Dependencies.VerifyAttrDefAttrType(this, pAttrType);
 
         // changed value-type?
