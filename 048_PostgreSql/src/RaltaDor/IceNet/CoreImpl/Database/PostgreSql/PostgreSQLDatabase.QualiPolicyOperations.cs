@@ -701,11 +701,11 @@ public partial class CDatabase
     /// Check if authorized item is assigned a given qualification via a policy.
     /// </summary>
     /// <param name="itemType">
-    /// Type of the authorized item: Only users are supported.
+    /// Type of the authorized item: Only objects are supported.
     /// </param>
     /// <param name="itemId">
     /// This is the identity of the authorized item:
-    /// User: itemId := Party ID
+    /// Object: itemId := Object ID
     /// </param>
     /// <param name="userName">
     /// The user's name for which the qualification should be queried
