@@ -74,7 +74,9 @@ namespace RaltaDor.IceNet.Domain.BatchHub.Web.Api
         /// Identifies the local date & time in the BatchHub server when the job began to be processed the last time.
         ///
         /// If the status of a job is BatchJobStatus.Completed and  the completion status is BatchJobCompletionStatus.Error,
-        /// then the job is not re-schedulable anymore. In this case, the value is the minimum date (DateTime.MinValue).
+        /// then the job is not re-schedulable anymore. In this case, the value is still the time its processing began.
+        /// This value is the minimum date (DateTime.MinValue) as long as the job has not been received for processing
+        /// since it was submitted, resubmitted or deactivated.
         /// </summary>
         public DateTime scheduledOn { get; set; }
 
