@@ -134,8 +134,8 @@ namespace RaltaDor.IceNet.CoreImpl.Database.PostgreSQL {
       TraceFncApi();
       qwqhki.cwiber("id", id, true);
       NotifyDbModification();
-      // Deletion decodes the id with the annotation object id rule, as update and attribute access
-      // do; AnnotationChangeType and AnnotationGetAttrValues use EntIdDeconvAnnotationId instead.
+      // Deletion decodes the id with the annotation object id rule, as every annotation call of
+      // this driver does (AnnotationChangeType and AnnotationGetAttrValues too).
       int nId = ktayok.fubqht(id, qwqhki.cwibgb);
 
       NpgsqlConnection oDbConn = CreateConnectionInternally();
