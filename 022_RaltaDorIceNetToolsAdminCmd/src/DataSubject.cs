@@ -264,7 +264,7 @@ namespace RaltaDor.IceNet.Tools.AdminCmd
                         // MB of content is read as parts of 8, 8 and 4 MB. An empty content
                         // (length 0) writes no bytes, but still produces an entry.
                         int partSize = (int)Math.Min(aBuffer.Length, length - index);
-                        file.ReadContentPart(contentVersion.Version, (int)index, partSize, out aBuffer);
+                        file.ReadContentPart(contentVersion.Version, index, partSize, out aBuffer);
                         pStream.Write(aBuffer, 0, partSize);
                         index += partSize;
                     }
