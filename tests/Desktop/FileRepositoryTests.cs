@@ -47,11 +47,16 @@ namespace Desktop.Tests
                     LocalObjectInfo locked = new CLocalFileHelper(service).GetLocalObjectInfo(id);
                     Assert.IsTrue(locked.Locked, "after Lock");
                     Assert.AreEqual("Tester", locked.LockedBy);
+                    // The lock makes the local copy one to edit: writable and submitted as an edit.
+                    Assert.AreEqual(LocalObjectInfoPermissions.Edit, locked.Permissions);
+                    Assert.IsFalse(File.GetAttributes(file).HasFlag(FileAttributes.ReadOnly), "the locked copy is read-only");
 
                     Click(repository, "CtxUnlock_Click", id);
                     LocalObjectInfo unlocked = new CLocalFileHelper(service).GetLocalObjectInfo(id);
                     Assert.IsFalse(unlocked.Locked, "after Unlock");
                     Assert.AreEqual("", unlocked.LockedBy);
+                    Assert.AreEqual(LocalObjectInfoPermissions.View, unlocked.Permissions);
+                    Assert.IsTrue(File.GetAttributes(file).HasFlag(FileAttributes.ReadOnly), "the unlocked copy is writable");
                 }
                 CollectionAssert.IsEmpty(shown, "the code reported an error");
             }

@@ -775,10 +775,11 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 					RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo structure = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo)(pNode.Tag);
 					this.ObjectLock(structure.Id);
 					structure = this.m_pXMLInfo.GetLocalObjectInfo(structure.Id);
+					structure.Permissions = RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfoPermissions.Edit;
 					structure.Locked = true;
 					structure.LockedBy = RaltaDor.IceNet.Client.Studio.UI.Configuration.ControlsConfig.Settings.UserName;
 					this.m_pXMLInfo.ChangeLocalObjectInfo(structure);
-					System.IO.File.SetAttributes(this.m_pXMLInfo.WorkfolderPath + "\\" + structure.FileName, System.IO.FileAttributes.ReadOnly);
+					System.IO.File.SetAttributes(this.m_pXMLInfo.WorkfolderPath + "\\" + structure.FileName, System.IO.FileAttributes.Normal);
 				}
 			}
 			catch (RaltaDor.IceNet.Client.Studio.WebProxy.ServiceErrorException exc)
@@ -807,7 +808,7 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 		}
 		/// <summary>
 		/// The read-only flag is cleared first because File.Delete refuses read-only files, and
-		/// both view downloads and lock changes mark local copies read-only. A file that does not
+		/// both view downloads and unlocks mark local copies read-only. A file that does not
 		/// exist is silently skipped.
 		/// </summary>
 		private void DeleteFile(string fileName)
