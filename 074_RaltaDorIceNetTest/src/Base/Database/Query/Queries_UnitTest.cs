@@ -208,8 +208,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pQuerySpec.Constraints[0].Parameter0Name = "";
             pQuerySpec.Constraints[0].Parameter1Name = "";
             // The second constraint reaches the master through "Test.CAD.AssemblyRevisions" and
-            // keeps only rows whose object id falls in the subquery result, linking the revision
-            // list with the child masters.
+            // keeps only rows whose master id is not in the subquery result, so revisions of
+            // masters that are children of an assembly in the folder are left out.
             pQuerySpec.Constraints.Add(new FindConstraint());
             pQuerySpec.Constraints[1].Name = "";
             pQuerySpec.Constraints[1].AddSteps = new List<FindAddStep>();
@@ -225,7 +225,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             pQuerySpec.Constraints[1].AttrDefName = "";
             pQuerySpec.Constraints[1].Qualifications = null;
             pQuerySpec.Constraints[1].ConstraintType =
-                FindConstraintType.In;
+                FindConstraintType.IsExcludedFromSet;
             pQuerySpec.Constraints[1].Parameter0Name = "";
             pQuerySpec.Constraints[1].Parameter1Name = "";
 

@@ -56,7 +56,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             // The expected count and name depend on the content of the embedded Test.CAD sample
             // data; changing that resource changes these assertions.
             Assert.AreEqual(1, result.Length, "One result record.");
-            Assert.AreEqual("A2", result[0].RevisionName, "Assembly A2 is the result.");
+            Assert.AreEqual("A1", result[0].RevisionName, "Assembly A1 is the result.");
         }
 
         [Test]
