@@ -168,7 +168,7 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
 			pQuerySpec.Steps[0].RelTypeName = "Test.CAD.AssemblyStructure";
 			// Direction and relation type together decide which side of the assembly structure is
 			// returned; changing either changes what counts as a component.
-			pQuerySpec.Steps[0].RelDirection = RelDirection.Reverse;
+			pQuerySpec.Steps[0].RelDirection = RelDirection.Forward;
 			pQuerySpec.Steps[0].IsObjTypeRelevant = false;
 			pQuerySpec.Steps[0].ObjTypeName = "";
 			pQuerySpec.Steps[0].SortByPosition = false;

@@ -132,6 +132,8 @@ namespace RaltaDor.IceNet.Test.Base.Database.Query
             {
                 OutputText.WriteLine(item.ComponentId + "|" + item.ComponentName + "|" + item.ComponentType);
             }
+            // A1's structure holds the assembly master M2 and the component master M3.
+            Assert.AreEqual(2, result1.Length, "Two result records.");
         }
 
         [Test]
