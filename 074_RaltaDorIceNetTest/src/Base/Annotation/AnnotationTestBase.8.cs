@@ -152,8 +152,9 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
     [Test]
     public void GetAnnotatedAllDifferentTypes()
     {
-      // The key is an empty string. It is passed unchanged to every GetAnnotated call below.
-      string testkey = "";
+      // The key the annotations below are created with. It is passed unchanged to every
+      // GetAnnotated call below.
+      string testkey = "testAnnotation";
       IPackage package = null;
       IAttrType attrType = null;
       IObjType objType = null;
@@ -300,7 +301,7 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
     [Test]
     public void GetAnnotatedAllDifferentTypes3()
     {
-      string testkey = "";
+      string testkey = "testAnnotation";
       IPackage package = null;
       IAttrType attrType = null;
       IObjType objType = null;
