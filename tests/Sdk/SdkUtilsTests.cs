@@ -45,6 +45,21 @@ namespace Sdk.Tests
         }
 
         [Test]
+        public void ValidatedDateAndBooleanTextGiveTheirValues()
+        {
+            bool isValid, isChanged;
+            object checkedDate, value;
+            AttrValueUpdateHelper.CheckAndGetAttrValueFromText(AttrValueType.DateTime, null, null, null, "2024-05-01 10:00", out isValid, out checkedDate, out isChanged);
+            AttrValueUpdateHelper.GetAttrValueFromValidatedText(AttrValueType.DateTime, null, DateTime.MinValue, "2024-05-01 10:00", out value, out isChanged);
+            Assert.AreEqual(checkedDate, value);
+            Assert.IsTrue(isChanged);
+
+            AttrValueUpdateHelper.GetAttrValueFromValidatedText(AttrValueType.Bool, null, false, "true", out value, out isChanged);
+            Assert.AreEqual(true, value);
+            Assert.IsTrue(isChanged);
+        }
+
+        [Test]
         public void KeyPatternSearchOnADatabaseRepositoryBindsThePattern()
         {
             var bound = new List<string>();

@@ -260,6 +260,35 @@ namespace RaltaDor.IceNet.Sdk.Model
 
                 newValue = newRealValue;
             }
+            else if (valueType == AttrValueType.DateTime)
+            {
+                DateTime newDateTimeValue;
+
+                if (IsDateTime(value))
+                {
+                    newDateTimeValue = DateTimeUtils.ParseLocal(value);
+                }
+                else
+                {
+                    string dummyError;
+                    var pRangeSpec = RangeSpecBuilder.BuildDateTimeRangeSpec(rangeSpec);
+                    RangeValidator.CheckDateTimeValue(value, pRangeSpec, out dummyError, out newDateTimeValue);
+                }
+
+                if ((oldValue != null) && (newDateTimeValue != (DateTime)oldValue))
+                    isChanged = true;
+
+                newValue = newDateTimeValue;
+            }
+            else if (valueType == AttrValueType.Bool)
+            {
+                var newBoolValue = bool.Parse(value);
+
+                if ((oldValue != null) && (newBoolValue != (bool)oldValue))
+                    isChanged = true;
+
+                newValue = newBoolValue;
+            }
         }
 
         /// <summary>
