@@ -60,6 +60,29 @@ namespace Sdk.Tests
         }
 
         [Test]
+        public void AdditionalAttributesOfASupertypesRelationshipTypeAreWritten()
+        {
+            var written = new List<object>();
+            IObjType person = null;
+            IAttrType text = Fake.Of<IAttrType>((n, a) => n == "get_ValueType" ? (object)AttrValueType.String : null);
+            IRelAttrDef nickname = Fake.Of<IRelAttrDef>((n, a) => n == "get_Name" ? "Nickname" : n == "get_AttrType" ? text : null);
+            IRelType extra = Fake.Of<IRelType>((n, a) => n == "get_Name" ? "Pkg.Test_x" : n == "GetRelatedTypes" ? new[] { person }
+                : n == "get_CardinalityTo" ? (object)Cardinality.C0_1 : null);
+            // The relationship type is declared on a supertype, so only the inherited list holds it.
+            person = Fake.Of<IObjType>((n, a) => n == "GetRelTypes" ? ((bool)a[1] ? new[] { extra } : new IRelType[0]) : null);
+            IRelationship link = Fake.Of<IRelationship>((n, a) =>
+            {
+                if (n == "SetAttrValue") written.Add(a[1]);
+                return n == "GetAttrValues" ? new[] { new RelAttrValue(nickname, null, false) } : null;
+            });
+            IObject user = Fake.Of<IObject>((n, a) => { if (n != "TryGetSingleRelationship") return null; a[2] = link; return true; });
+
+            new AdditionalRelAttributes(person, "_x").SetAttributes(user, new[] { new AdditionalRelAttributes.AdditionalAttributeValueInfo
+                { Subject = "Test", Name = "Nickname", IsValueAssigned = true, Value = "Gummiadler" } });
+            Assert.That(written, Is.EqualTo(new[] { "Gummiadler" }));
+        }
+
+        [Test]
         public void KeyPatternSearchOnADatabaseRepositoryBindsThePattern()
         {
             var bound = new List<string>();

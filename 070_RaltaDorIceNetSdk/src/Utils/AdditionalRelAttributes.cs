@@ -213,9 +213,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         {
             ExceptionUtils.CheckParamNotNull("aAdditionalAttributes", aAdditionalAttributes);
 
-            // Unlike the reading methods, this passes false to GetRelTypes, so the relationship
-            // types handled here can differ from those returned by GetAttributes.
-            foreach (IRelType relType in this.mObjType.GetRelTypes(RelDirection.Forward, false))
+            foreach (IRelType relType in this.mObjType.GetRelTypes(RelDirection.Forward, true))
             {
                 if (relType.Name.EndsWith(this.mRelTypeNamePostfix))
                 {
