@@ -23,7 +23,8 @@ namespace Sdk.Tests
             string config = Path.Combine(dir, "app.config");
             File.WriteAllText(config, "<configuration><ice.net>"
                 + "<database service='PostgreSQL' connectionString='Host=127.0.0.1;Database=icenet_test;Username=icenet;Password=icenet' encrypted='false'/>"
-                + "<license path='license.xml'/></ice.net></configuration>");
+                + "<license path='license.xml'/>"
+                + "<texts><text component='SdkTests' customProviderClass='Sdk.Tests.CultureTexts, Sdk.Tests'/></texts></ice.net></configuration>");
             Environment.SetEnvironmentVariable("ICE_CONFIG_PATH", config);
             IceNetApplication.IceNetUserName = "Administrator";
         }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Reflection;
+using System.Xml;
 using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Database.Implementation;
@@ -25,8 +27,24 @@ namespace Sdk.Tests
         internal static T Of<T>(Func<string, object[], object> on) { T t = Create<T, Fake>(); ((Fake)(object)t).On = on; return t; }
     }
 
+    // The texts of component SdkTests (see ProgramConfig): each key followed by the culture it was asked in.
+    public class CultureTexts : ITextProvider
+    {
+        public string GetText(string component, string key, CultureInfo culture) { return key + "@" + culture.Name; }
+        public IDictionary<string, string> GetAllTexts(string component, CultureInfo culture) { return new Dictionary<string, string>(); }
+    }
+
     public class SdkUtilsTests
     {
+        [Test]
+        public void MarkedTextIsLocalizedIntoTheGivenCulture()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<a><b>[T:Title]</b></a>");
+            XmlUtils.Localize("SdkTests", doc.DocumentElement, new CultureInfo("de-DE"));
+            Assert.AreEqual("Title@de-DE", doc.DocumentElement.InnerText);
+        }
+
         [Test]
         public void RealIntervalTakesItsLowerBound()
         {

@@ -486,9 +486,8 @@ namespace RaltaDor.IceNet.Sdk.Utils
         else if ((xnChild.NodeType == XmlNodeType.Text) && xnChild.Value.StartsWith("[T:") && xnChild.Value.EndsWith("]"))
         {
           // Strips the "[T:" prefix and the closing "]" and uses the rest as the resource key: for
-          // "[T:Title]" (length 9), Substring(3, 9 - 4) gives "Title". The culture parameter is
-          // not passed on, so the lookup culture is whatever TextUtils.GetResourceText uses.
-          xnChild.Value = TextUtils.GetResourceText(componentName, xnChild.Value.Substring("[T:".Length, xnChild.Value.Length - "[T:]".Length));
+          // "[T:Title]" (length 9), Substring(3, 9 - 4) gives "Title".
+          xnChild.Value = TextUtils.GetResourceText(componentName, xnChild.Value.Substring("[T:".Length, xnChild.Value.Length - "[T:]".Length), culture);
         }
       }
     }
