@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
+using System.IO;
 using System.Reflection;
 using System.Xml;
 using NUnit.Framework;
@@ -43,6 +44,16 @@ namespace Sdk.Tests
             doc.LoadXml("<a><b>[T:Title]</b></a>");
             XmlUtils.Localize("SdkTests", doc.DocumentElement, new CultureInfo("de-DE"));
             Assert.AreEqual("Title@de-DE", doc.DocumentElement.InnerText);
+        }
+
+        [Test]
+        public void StreamedMarkedTextIsLocalizedIntoTheGivenCulture()
+        {
+            var output = new StringWriter();
+            using (var reader = XmlReader.Create(new StringReader("<a>[T:Title]</a>")))
+            using (var writer = XmlWriter.Create(output, new XmlWriterSettings { OmitXmlDeclaration = true }))
+                XmlUtils.Localize("SdkTests", reader, writer, new CultureInfo("de-DE"));
+            Assert.AreEqual("<a>Title@de-DE</a>", output.ToString());
         }
 
         [Test]

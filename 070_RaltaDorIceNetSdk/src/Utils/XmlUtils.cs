@@ -522,7 +522,7 @@ namespace RaltaDor.IceNet.Sdk.Utils
         {
           // Same key extraction as the element overload: "[T:Title]" becomes "Title". Plain
           // WriteString is used, so the writer escapes any markup characters in the resource text.
-          string resourceText = TextUtils.GetResourceText(componentName, reader.Value.Substring("[T:".Length, reader.Value.Length - "[T:]".Length));
+          string resourceText = TextUtils.GetResourceText(componentName, reader.Value.Substring("[T:".Length, reader.Value.Length - "[T:]".Length), culture);
           writer.WriteString(resourceText);
         }
         else
