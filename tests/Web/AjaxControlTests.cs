@@ -17,5 +17,14 @@ namespace RaltaDor.IceNet.Web.Tests
             item.RenderControl(new HtmlTextWriter(text));
             StringAssert.Contains("<td>&lt;b&gt;Folder &amp; Co&lt;/b&gt;</td>", text.ToString());
         }
+
+        [Test]
+        public void ANodeIdIsParsedBackFromItsEncodedForm()
+        {
+            // A model tree package node ("P:") with two identifiers, as its context menu posts it back.
+            var parsed = new DhtmlTreeNodeId(new DhtmlTreeNodeId("P:", new[] { "42", "7" }).EncodeNodeId());
+            Assert.AreEqual("P:", parsed.Type);
+            CollectionAssert.AreEqual(new[] { "42", "7" }, parsed.Identifiers);
+        }
     }
 }

@@ -76,14 +76,14 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
     }
     
     /// <summary>
-    /// Expects "type-identifiers"; only the first two parts after splitting on '-' are read, so an
-    /// input without '-' throws IndexOutOfRangeException. The type part is taken as is, with no
-    /// decoding.
+    /// Expects "type-identifiers" as EncodeNodeId writes it; the string is URL-decoded and only the
+    /// first two parts after splitting on '-' are read, so an input without '-' throws
+    /// IndexOutOfRangeException.
     /// </summary>
     public DhtmlTreeNodeId(string encodedNodeId) {
-      string[] parts = encodedNodeId.Split('-');
+      string[] parts = HttpUtility.UrlDecode(encodedNodeId).Split('-');
       this.identifiers = DhtmlTreeManager.TreeNodeInternal.DecodeIds(parts[1]);
-      this.type = parts[0];
+      this.type = DhtmlTreeManager.TreeNodeInternal.DecodeField(parts[0]);
     }
 
     public string EncodedIdentifiers {
