@@ -176,6 +176,35 @@ namespace StudioSite.Tests
             CollectionAssert.AreEqual(ids.Reverse(), SaveReversedOrder("folder_details.aspx?fid=" + parent + "&tab=sub&sub_order=true"));
         }
 
+        [Test]
+        public void CustomVaultSaveKeepsTheParametersBeyondItsTwelveSlots()
+        {
+            var repository = StudioSite.Repository;
+            RaltaDor.IceNet.Core.Database.IVault vault = null;
+            repository.ExecuteTransaction(() =>
+            {
+                vault = repository.CreateVault("CustomParamsVault", "Custom", "", RaltaDor.IceNet.Core.Database.VaultType.DatabaseVault);
+                vault.SetParameter("ProtocolFactory", "Test.CustomVaultProtocolFactory,Test");
+                for (int i = 1; i <= 13; i++)
+                    vault.SetParameter("P" + i.ToString("00"), "v" + i);
+            });
+            CookieContainer cookies = Login(StudioSite.AdminPassword, out string _);
+            string url = "vault_details.aspx?vid=" + vault.Id, form = Page(url, cookies);
+            StringAssert.Contains("value=\"P12\"", form);
+            // The form as a browser posts it on Save: its hidden and text fields, the checked radio button, the button.
+            var body = new StringBuilder();
+            foreach (Match input in Regex.Matches(form, "<input[^>]*>"))
+            {
+                string type = Regex.Match(input.Value, "type=\"([^\"]+)\"").Groups[1].Value, value = HttpUtility.HtmlDecode(Regex.Match(input.Value, "value=\"([^\"]*)\"").Groups[1].Value);
+                if (type == "hidden" || type == "text" || type == "radio" && input.Value.Contains("checked") || type == "submit" && value == "Save")
+                    body.Append(HttpUtility.UrlEncode(Regex.Match(input.Value, "name=\"([^\"]+)\"").Groups[1].Value)).Append('=').Append(HttpUtility.UrlEncode(value)).Append('&');
+            }
+            var response = Http.Post(url, "application/x-www-form-urlencoded", body.ToString(), cookies: cookies);
+            Assert.AreEqual(HttpStatusCode.OK, response.Status, response.Body);
+            CollectionAssert.AreEquivalent(new[] { "ProtocolFactory", "P01", "P02", "P03", "P04", "P05", "P06", "P07", "P08", "P09", "P10", "P11", "P12", "P13" },
+                vault.GetParameters().Select(p => p.Name));
+        }
+
         // The ordering page's list (its first) posted back reversed as doSubmit posts it (every option's value in list
         // order, as a multiple select sends them); gives the list as the page then shows it.
         private static string[] SaveReversedOrder(string url)

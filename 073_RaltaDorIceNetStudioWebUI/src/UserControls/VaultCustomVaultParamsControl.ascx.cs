@@ -81,12 +81,16 @@ namespace RaltaDor.IceNet.Studio.Web.UI.UserControls
             Repository.ExecuteTransaction(delegate()
             {
                 VaultParameter[] aParams = m_pVault.GetParameters();
+                int iShown = 0;
                 for (int i = 0; i < aParams.Length; i++)
                 {
-                    // Every stored parameter is cleared first, so the saved set is exactly what
-                    // the form holds. A parameter that was not shown because the slots ran out is
-                    // lost.
-                    m_pVault.SetParameter(aParams[i].Name, null);
+                    // Every stored parameter the form shows is cleared first, so the saved set is
+                    // what the form holds. A parameter that was not shown because the twelve slots
+                    // ran out (in the order of Page_Load) is kept.
+                    if (aParams[i].Name == "ProtocolFactory" || iShown++ < 12)
+                    {
+                        m_pVault.SetParameter(aParams[i].Name, null);
+                    }
                 }
 
                 // Stored trimmed, even if empty; it is not turned into null like the optional
