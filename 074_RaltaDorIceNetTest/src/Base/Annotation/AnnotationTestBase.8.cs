@@ -670,6 +670,11 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
         annotationTypeToSkip.CreateAnnotation(objType, "testAnnotation", "", package);
         folder = annotationToFind.Folder;
       });
+
+      TestRepository.DoTransaction(delegate ()
+      {
+        package.Destroy();
+      });
     }
 
     #endregion Annotation Objects
