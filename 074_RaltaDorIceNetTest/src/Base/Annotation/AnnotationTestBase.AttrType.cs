@@ -341,13 +341,14 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 annotation = repository.AddObj<ITestAnnotation>();
                 testObj = repository.AddObj<ITestObjType>();
                 attrDef = repository.AddObj<IObjType.IAnnotation.IAttrDefX>(x => x.ObjType = objType);
+                attrDef.AssignAnnotation(annotation);
             });
             // Filtering testObj's annotations by this ITestAnnotation is expected to return
-            // testObj itself, as a single element.
+            // the assigned annotation, as a single element.
             var annotationObj = testObj.GetAnnotations(annotation).Single();
-            // AreSame requires the returned element to be the same instance as testObj, not merely
-            // an equal one.
-            Assert.AreSame(testObj, annotationObj);
+            // AreSame requires the returned element to be the same instance as annotation, not
+            // merely an equal one.
+            Assert.AreSame(annotation, annotationObj);
             ExecuteTransaction(transaction => { });
         }
 
@@ -394,8 +395,8 @@ namespace RaltaDor.IceNet.Test.Base.Annotation
                 testObj = repository.AddObj<ITestObjType>();
                 attrDef = repository.AddObj<IObjType.IAnnotation.IAttrDefX>(x => x.ObjType = objType);
             });
-            // The setup matches the exact-type test above, but here the same call is asserted to
-            // return nothing.
+            // The setup matches the exact-type test above but assigns no annotation, so here the
+            // same call is asserted to return nothing.
             Assert.IsEmpty(testObj.GetAnnotations(annotation));
             ExecuteTransaction(transaction => { });
         }
