@@ -151,6 +151,9 @@ namespace Fulltext.Tests
             // the same step twice goes two hops, to the top object
             CollectionAssert.Contains(RaltaDor.IceNet.Domain.Fulltext.QueueIndexer.ItemAuthUtils.GetAuthorizedParties(repository, to.Id,
                 Target.Folder, null, new List<Step> { new Step("AuthPathUses", RelDirection.Reverse), new Step("AuthPathUses", RelDirection.Reverse) }), "authpathtopuser");
+            // a step the object has no relationship for yields no parties
+            CollectionAssert.IsEmpty(RaltaDor.IceNet.Domain.Fulltext.QueueIndexer.ItemAuthUtils.GetAuthorizedParties(repository, to.Id,
+                Target.Folder, null, new List<Step> { new Step("AuthPathUses", RelDirection.Forward) }));
         }
     }
 }

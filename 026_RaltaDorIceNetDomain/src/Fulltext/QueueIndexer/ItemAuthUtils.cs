@@ -71,8 +71,8 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
 
         /// <summary>
         /// Follows the steps one at a time, from the current object, and reads rights from the
-        /// object reached by the last step. If the object can't be loaded, it returns an empty
-        /// list.
+        /// object reached by the last step. If the object can't be loaded, or has no relationship
+        /// of the step's type, it returns an empty list.
         /// </summary>
         private static IEnumerable<string> CheckAuthorizationOnAuthorizationStep(
             IDatabaseRepository repository, string objectId, FulltextAuthorizationTarget target,
@@ -83,7 +83,10 @@ namespace RaltaDor.IceNet.Domain.Fulltext.QueueIndexer
                 FulltextAuthorizationStep step = ltAuthorizationSteps.First();
                 // Any direction other than Inbound is treated as Outbound.
                 RelDirection relDir = step.Direction == RelDirection.Reverse ? RelDirection.Reverse : RelDirection.Forward;
-                IRelationship relationship = pObjInvoked.GetSingleRelationship(step.RelTypeName, relDir);
+                if (!pObjInvoked.TryGetSingleRelationship(step.RelTypeName, relDir, out IRelationship relationship))
+                {
+                    return new List<string>();
+                }
                 // Removes the step just taken; a repeated step later in the list is followed again.
                 ltAuthorizationSteps = ltAuthorizationSteps.Skip(1).ToList();
                 IObject relObject = relDir == RelDirection.Reverse ? relationship.ObjectFrom : relationship.ObjectTo;
