@@ -187,7 +187,7 @@ namespace PostgreSQL.Tests
         public void Db2PostgresCopiesObjectsAndDatabaseFileContent()
         {
             // Source: this repository with two objects and a file content in the database vault (1, System.Database).
-            string fId, cId;
+            string fId, cId, emptyId;
             using (ITransactionContext tx = db.BeginTransaction())
             {
                 db.UpdateContext.UserName = "Administrator";
@@ -198,7 +198,17 @@ namespace PostgreSQL.Tests
                 db.ObjectCreate(fId, otId, "B", "", out _);
                 db.FileContentCreate("1", Guid.NewGuid().ToString(), 3, "", "", out cId);
                 db.FileContentWriteBlob(cId, new byte[] { 1, 2, 3 });
+                db.FileContentCreate("1", Guid.NewGuid().ToString(), 0, "", "", out emptyId);
+                db.FileContentWriteBlob(emptyId, new byte[0]);
                 tx.Commit();
+            }
+            // and a content the source holds as NULL
+            using (var conn = new NpgsqlConnection(Cs))
+            using (var cmd = new NpgsqlCommand("ALTER TABLE t_dbfcontent ALTER c_content DROP NOT NULL; UPDATE t_dbfcontent SET c_content = NULL WHERE c_contentid = @id", conn))
+            {
+                conn.Open();
+                cmd.Parameters.AddWithValue("id", int.Parse(emptyId));
+                cmd.ExecuteNonQuery();
             }
             var target = new PostgreSQLDatabaseSetup(TargetCs);
             target.CreateDatabase();
@@ -223,6 +233,8 @@ namespace PostgreSQL.Tests
                 Assert.AreEqual(2, objs.Length);
                 copy.FileContentReadBlob(cId, out byte[] content);
                 CollectionAssert.AreEqual(new byte[] { 1, 2, 3 }, content);
+                copy.FileContentReadBlob(emptyId, out content);
+                CollectionAssert.IsEmpty(content);
             }
             finally
             {

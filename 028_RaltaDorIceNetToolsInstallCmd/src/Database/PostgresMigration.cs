@@ -1666,9 +1666,9 @@ namespace RaltaDor.IceNet.Tools.InstallCmd.Database
                 contentPrm.Value = null;
                 cmd.Parameters.Add(contentPrm);
 
-                // Passing a null content value to the MemoryStream constructor throws. Because of
-                // that, a row whose content is NULL stops the migration of this table.
-                using (MemoryStream contentStrm = new MemoryStream(row.ItemArray[1] as byte[]))
+                // A row whose content is NULL is written as empty content, as the target's
+                // procedures store a NULL content.
+                using (MemoryStream contentStrm = new MemoryStream(row.ItemArray[1] as byte[] ?? new byte[0]))
                 using (BinaryReader contentRdr = new BinaryReader(contentStrm))
                 {
                     byte[] buffer;
