@@ -2,8 +2,10 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Xml;
 using System.Xml.Serialization;
+using Npgsql;
 using NUnit.Framework;
 using RaltaDor.IceNet.Core.Database;
 using RaltaDor.IceNet.Core.Model;
@@ -11,6 +13,7 @@ using RaltaDor.IceNet.Core.Runtime;
 using RaltaDor.IceNet.CoreImpl.Sdk;
 using RaltaDor.IceNet.Database.PostgreSQL.Setup;
 using RaltaDor.IceNet.Domain.BatchProcessing;
+using RaltaDor.IceNet.Domain.BatchProcessing.Engine.Implementation;
 using RaltaDor.IceNet.Domain.BatchProcessing.Service.Interface;
 using RaltaDor.IceNet.Sdk;
 using RaltaDor.IceNet.Sdk.Service;
@@ -123,6 +126,32 @@ namespace BatchProcessing.Tests
             string jobId = queue.SubmitJob(JobPriority.Low, "order-9", "tester", DateTime.UtcNow, "Yearly report", new ReportRequest { Title = "2024" });
 
             Assert.IsTrue(queue.DeleteJob(jobId, JobStatus.Waiting));
+        }
+
+        [Test]
+        public void TwoWorkersReadingOneWaitingJobDoNotBothTakeIt()
+        {
+            var queue = new ClientQueue<ReportRequest, ReportAnswer>("Reports");
+            string jobId = queue.SubmitJob(JobPriority.Normal, "order-10", "tester", DateTime.UtcNow, "Daily report", new ReportRequest { Title = "Monday" });
+            IDatabaseRepositoryFactory factory = IceNetApplication.CreateRepositoryFactory();
+            IDatabaseRepository first = factory.CreateRepository(), second = factory.CreateRepository();
+            Engine.JobDefinition secondJob = null;
+            var secondWorker = new Thread(() => { try { secondJob = new RepositoryBatchProcessingServiceImpl(second).BatchProcessingReceiveJob("Reports", 0); } catch (ModelException) { } });
+
+            // The second worker reads the job while the first one's take is not yet committed, and waits on its row.
+            using (ITransactionContext context = first.BeginTransaction())
+            using (var connection = new NpgsqlConnection(Cs))
+            {
+                Assert.AreEqual(jobId, new RepositoryBatchProcessingServiceImpl(first).BatchProcessingReceiveJob("Reports", 0).Id);
+                secondWorker.Start();
+                connection.Open();
+                var waiting = new NpgsqlCommand("SELECT count(*) FROM pg_locks WHERE NOT granted", connection);
+                for (int i = 0; i < 100 && secondWorker.IsAlive && (long)waiting.ExecuteScalar() == 0; i++) Thread.Sleep(100);
+                context.Commit();
+            }
+            secondWorker.Join();
+
+            Assert.AreNotEqual(jobId, secondJob?.Id);
         }
     }
 }

@@ -366,7 +366,8 @@ namespace RaltaDor.IceNet.Domain.BatchProcessing.Engine.Implementation
                 // Destroying the job and creating its Processing result share one transaction, so
                 // a job is never both waiting and processing, nor lost between the two folders.
                 // The job was read before this transaction, so another worker polling the same
-                // queue can read the same job before either one destroys it.
+                // queue can read the same job before either one destroys it. The later destroy then
+                // finds the job gone and fails, so its transaction rolls back and only one takes it.
                 m_pRepository.ExecuteTransaction(new Transactional(delegate()
                 {
                     AccessQueue("BatchProcessingReceiveJob", queueName, QueueType.JobQueue, delegate(IObjType pObjType, IFolder pFolder)

@@ -714,6 +714,7 @@ CREATE OR REPLACE PACKAGE BODY spdm_procs AS
     chk(has('t_objinst', p_id), 20029, 'PDTX_INS_OBJCT_NEX');
     DELETE FROM t_relinst WHERE c_objfromid = p_id OR c_objtoid = p_id;
     DELETE FROM t_objinst WHERE c_id = p_id;
+    chk(SQL%ROWCOUNT > 0, 20029, 'PDTX_INS_OBJCT_NEX');
   END up_spdm_obj_delete;
 
   PROCEDURE up_spdm_obj_get_lock (p_id IN NUMBER, p_username OUT VARCHAR2, p_timestamp OUT DATE) IS

@@ -474,6 +474,7 @@ BEGIN
   IF NOT EXISTS (SELECT 1 FROM t_objinst WHERE c_id = p_id) THEN PERFORM pdtx('PDTX_INS_OBJCT_NEX'); END IF;
   DELETE FROM t_relinst WHERE c_objfromid = p_id OR c_objtoid = p_id;
   DELETE FROM t_objinst WHERE c_id = p_id;
+  IF NOT FOUND THEN PERFORM pdtx('PDTX_INS_OBJCT_NEX'); END IF;
 END $$;
 CREATE OR REPLACE FUNCTION up_spdm_obj_change_type(p_id INT, p_otid INT, p_userid INT, p_timestamp TIMESTAMP) RETURNS VOID LANGUAGE plpgsql AS $$
 BEGIN
