@@ -89,6 +89,16 @@ namespace Sdk.Tests
         }
 
         [Test]
+        public void ADateCellOfAnExcelSheetIsTakenForADateTimeColumn()
+        {
+            // The Excel driver hands an entered date over as a DateTime.
+            var args = new object[] { AttrValueType.DateTime, new DateTime(2024, 5, 1, 10, 0, 0), null };
+            bool assigned = (bool)typeof(ExcelTableConverter).GetMethod("ConvertSomehow", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+            Assert.IsTrue(assigned);
+            Assert.AreEqual(new DateTime(2024, 5, 1, 10, 0, 0), args[2]);
+        }
+
+        [Test]
         public void AdditionalAttributesOfASupertypesRelationshipTypeAreWritten()
         {
             var written = new List<object>();

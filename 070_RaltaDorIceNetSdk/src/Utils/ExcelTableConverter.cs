@@ -354,6 +354,11 @@ namespace RaltaDor.IceNet.Sdk.Utils
                             result = false;
                         }
                     }
+                    else if (src is DateTime)
+                    {
+                        tgt = (DateTime)src;
+                        result = true;
+                    }
                     else //something different
                     {
                         tgt = DateTimeUtils.MinValueUtc;
