@@ -1,6 +1,7 @@
 using System.IO;
 using System.Web.UI;
 using NUnit.Framework;
+using RaltaDor.IceNet.Web.Ajax.UI;
 using RaltaDor.IceNet.Web.Ajax.UI.Controls;
 
 namespace RaltaDor.IceNet.Web.Tests
@@ -25,6 +26,19 @@ namespace RaltaDor.IceNet.Web.Tests
             var parsed = new DhtmlTreeNodeId(new DhtmlTreeNodeId("P:", new[] { "42", "7" }).EncodeNodeId());
             Assert.AreEqual("P:", parsed.Type);
             CollectionAssert.AreEqual(new[] { "42", "7" }, parsed.Identifiers);
+        }
+
+        [Test]
+        public void APopupMenuCommandReachesTheTreesSubscribers()
+        {
+            // A command row of a node's popup menu posts "command|node id" back to the tree's popup extender.
+            var tree = new DhtmlTreeControl(null);
+            DhtmlTreePopupMenuCommandEventArgs picked = null;
+            tree.PopupMenuCommandExecute += (sender, e) => picked = e;
+            ((IPostBackEventHandler)tree.PopupMenuControl).RaisePostBackEvent("Delete|" + new DhtmlTreeNodeId("P:", new[] { "42" }).EncodeNodeId());
+            Assert.IsNotNull(picked);
+            Assert.AreEqual("Delete", picked.Command);
+            CollectionAssert.AreEqual(new[] { "42" }, picked.NodeId.Identifiers);
         }
     }
 }

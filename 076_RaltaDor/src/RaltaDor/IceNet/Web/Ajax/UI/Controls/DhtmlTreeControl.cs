@@ -142,6 +142,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
 
             m_popupMenuControl = new PopupMenuExtender();
             m_popupMenuControl.UserParams = UserParams;
+            m_popupMenuControl.PopupMenuCommand += PopupMenuCommandHandler;
 
             postbackLinkButton = new DhtmlTreeNodeLinkButton();
             Width = Unit.Percentage(100);

@@ -204,6 +204,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Controls
           pContextMenuExtender.PopupMenuManagerIdentifier = PopupMenuManager.GetResponsBuilderIdentifier();
           pContextMenuExtender.PopupPanelId = m_pPopupControl.ClientID;
           pContextMenuExtender.ArgValue = pFolderTreeDisplayEventArgs.FolderId;
+          pContextMenuExtender.PopupMenuCommand += OnPopupMenuCommandExecute;
 
           pTextTableCell.Controls.Add(pContextMenuExtender);
         }

@@ -12,7 +12,7 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Extenders
 	/// Extends a control in order to show a popup when rightclicking on the control.
 	/// </summary>
 	[TargetControlType(typeof(Control))]
-	public class PopupMenuExtender : ExtenderControl
+	public class PopupMenuExtender : ExtenderControl, IPostBackEventHandler
 	{
 		public string PopupPanelId
 		{
@@ -21,9 +21,13 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Extenders
 		}
 		private string _PopupPanelId;
 
+		/// <summary>
+		/// Without a control set here, the menu's command rows post back to this extender once a handler
+		/// listens to PopupMenuCommand (its UniqueID, the name __doPostBack takes).
+		/// </summary>
 		public string PopupMenuPostBackControlClientId
 		{
-			get { return _PopupMenuPostBackControlClientId; }
+			get { return _PopupMenuPostBackControlClientId ?? (PopupMenuCommand != null ? UniqueID : null); }
 			set { _PopupMenuPostBackControlClientId = value; }
 		}
 		private string _PopupMenuPostBackControlClientId;
@@ -81,6 +85,19 @@ namespace RaltaDor.IceNet.Web.Ajax.UI.Extenders
 		/// script string between double quotes.
 		/// </summary>
 		public string ArgValue;
+
+		/// <summary>
+		/// Raised when the user picks a command row of the menu.
+		/// </summary>
+		public event PopupMenuCommandEventHandler PopupMenuCommand;
+
+		void IPostBackEventHandler.RaisePostBackEvent(string eventArgument)
+		{
+			// A command row posts "command|argValue" (see PopupRow.AddRow).
+			int separator = eventArgument.IndexOf('|');
+			if (PopupMenuCommand != null && separator >= 0)
+				PopupMenuCommand(this, new PopupMenuCommandEventArgs(eventArgument.Substring(separator + 1), eventArgument.Substring(0, separator)));
+		}
 
 		protected override IEnumerable<ScriptReference> GetScriptReferences()
 		{
