@@ -87,5 +87,23 @@ namespace DX.Tests
             Assert.AreEqual(2, again.GetObjects().Length);
             Assert.AreEqual(1, again.GetObjects().Single(o => o.Name == "P-100").GetRelationships(RelDirection.Forward).Length);
         }
+
+        [Test]
+        public void RelationToObjectOutsideTheFolderIsLeftOutOfTheExport()
+        {
+            IFolder folder = repo.RootFolder.CreateChild("Export", "");
+            IObject bracket = repo.GetObjTypeByName("SMARAGD_PDM_SCHEMA.Part").CreateObject(folder, "Bracket", "");
+            IObject drawing = repo.GetObjTypeByName("SMARAGD_PDM_SCHEMA.DataItem").CreateObject(repo.RootFolder.CreateChild("Other", ""), "Drawing", "");
+            repo.GetRelTypeByName("SMARAGD_PDM_SCHEMA.j2Attach").CreateRelationship(bracket, drawing, "");
+
+            var stream = new MemoryStream();
+            new IceToOsebDataConverter(repo) { CreateNewIds = true }.ExportDataSmaragd(folder, "parts", "test", "ice.NET", "test", "", "", "", stream);
+            var exported = new XmlDocument();
+            exported.LoadXml(System.Text.Encoding.UTF8.GetString(stream.ToArray()).TrimStart('\uFEFF'));
+            var ns = new XmlNamespaceManager(exported.NameTable);
+            ns.AddNamespace("s", "urn:iso10303-28:oseb/Smaragd_pdm_schema");
+            Assert.AreEqual(1, exported.SelectNodes("//s:Part", ns).Count);
+            Assert.AreEqual(0, exported.SelectNodes("//s:J2attach", ns).Count, "the relation refers to an object the document does not hold");
+        }
     }
 }

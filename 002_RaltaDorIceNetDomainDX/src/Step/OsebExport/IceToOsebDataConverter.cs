@@ -213,9 +213,10 @@ namespace RaltaDor.IceNet.Domain.DX.Step.OsebExport
 					IRelationship[] rs = o.GetRelationships(RelDirection.Forward);
 					foreach (IRelationship rel in rs)
 					{
-							// Only relations whose right-hand object is in the Smaragd package are
-							// kept; the left object is the exported one.
-							if (rel.GetObject(Direction.To).ObjType.Package.Name == "SMARAGD_PDM_SCHEMA")
+							// Only relations whose right-hand object is in the Smaragd package and
+							// among the exported objects are kept, so each reference names an element
+							// of this document; the left object is the exported one.
+							if (rel.GetObject(Direction.To).ObjType.Package.Name == "SMARAGD_PDM_SCHEMA" && allowedObjects.Exists(a => a.Id == rel.GetObject(Direction.To).Id))
 								rels.Add(rel);
 						
 					}
@@ -240,8 +241,7 @@ namespace RaltaDor.IceNet.Domain.DX.Step.OsebExport
 				IObject o1 = rel.GetObject(Direction.From);
 				IObject o2 = rel.GetObject(Direction.To);
 
-				// With new ids, an end object that was never exported has no map entry and the
-				// lookup throws.
+				// Both end objects were exported above, so with new ids both have a map entry.
 				writer.WriteAttributeString("Left-r", this.CreateNewIds ? this.m_dctObjIdMap[o1.Id] : "ID" + o1.Id);
 				writer.WriteAttributeString("Right-r", this.CreateNewIds ? this.m_dctObjIdMap[o2.Id] : "ID" + o2.Id);
 
