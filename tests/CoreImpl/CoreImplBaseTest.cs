@@ -145,6 +145,25 @@ public class CoreImplBaseTest
         }
     }
 
+    [Test]
+    public void ExportWhoseFolderCannotBeReadFails()
+    {
+        var exporter = new RaltaDor.IceNet.CoreImpl.Base.Xml.DataExporter(null);
+        exporter.Folders.Add(DispatchProxy.Create<RaltaDor.IceNet.Core.Model.IFolder, UnreadableFolder>());
+        using (var writer = System.Xml.XmlWriter.Create(new StringWriter()))
+            Assert.Throws<InvalidOperationException>(() => exporter.Export(writer), "the export ended as if it had succeeded");
+    }
+
+    public class UnreadableFolder : DispatchProxy
+    {
+        protected override object Invoke(MethodInfo targetMethod, object[] args)
+        {
+            if (targetMethod.Name == "get_Id")
+                return "F1";
+            throw new InvalidOperationException("The folder could not be read.");
+        }
+    }
+
     private static Type EmitType(string name, string path, Type baseType)
     {
         var assembly = new PersistedAssemblyBuilder(new AssemblyName(name), typeof(object).Assembly);

@@ -167,9 +167,10 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 			}
 			catch (Exception ex)
 			{
-				// Errors other than IceNetXmlException are reported but not rethrown, so the
-				// writer may be left with open elements.
+				// Errors other than IceNetXmlException are reported and rethrown, so the caller
+				// does not take the unfinished XML for a complete export.
 				ReportException("Export", ex.Message, ex);
+				throw;
 			}
 		}
 
@@ -468,6 +469,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 			catch (Exception ex)
 			{
 				ReportException("WriteRelationship", String.Format("Error writing relationship [ID={0}]: {1}", pRelationship.Id, ex.Message), ex);
+				throw;
 			}
 		}
 
