@@ -360,7 +360,7 @@ namespace RaltaDor.IceNet.CoreImpl.Base.Xml
 			try
 			{
 				WriteObjectOptions writeOptions = WriteObjectOptions.IncludeFileContents | WriteObjectOptions.IncludeSystemObjects | WriteObjectOptions.WriteFolder | WriteObjectOptions.WriteAttributes |
-						WriteObjectOptions.WriteKeys | WriteObjectOptions.WriteSecurity | WriteObjectOptions.ExportEmbeddedObjects;
+						WriteObjectOptions.WriteKeys | WriteObjectOptions.WriteSecurity;
 				// The access control list is written by this class after the object body, and only
 				// for a database repository, so it is removed from the writer's options here.
 				writeOptions &= ~WriteObjectOptions.WriteSecurity;
