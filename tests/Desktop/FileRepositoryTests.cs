@@ -68,6 +68,22 @@ namespace Desktop.Tests
             }
         }
 
+        [TestCase("m_tbbtnSubmit")]
+        public void AToolBarButtonWithNoFocusedRowDoesNothing(string button)
+        {
+            var service = new CDesktopServiceImpl(false, null);
+            ControlsConfig.InitSettings(null).DataService = service;
+            using (var form = new Form())
+            {
+                var repository = new FileRepositoryControl(service, null, typeof(FileRepositoryControl).Name, "Files") { Dock = DockStyle.Fill };
+                form.Controls.Add(repository);
+                form.Show();
+                Application.DoEvents();
+                LoginConfigDialogTests.Field<DevExpress.XtraTreeList.TreeList>(repository, "m_pTree").FocusedNode = null;
+                Assert.DoesNotThrow(() => LoginConfigDialogTests.Field<ToolStripButton>(repository, button).PerformClick());
+            }
+        }
+
         static void Click(FileRepositoryControl repository, string handler, string id)
         {
             object node = typeof(FileRepositoryControl).GetMethod("FindItem", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(repository, new object[] { id });

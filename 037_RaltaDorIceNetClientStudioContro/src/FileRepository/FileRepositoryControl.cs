@@ -306,7 +306,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 		private void Submit_Click(object sender, System.EventArgs e)
 		{
 			// Acts on the focused row only, unlike Remove, which takes the whole selection.
-			this.UserActionSubmitItem((RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo)(this.m_pTree.FocusedNode.Tag));
+			if (this.m_pTree.FocusedNode != null)
+			{
+				this.UserActionSubmitItem((RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo)(this.m_pTree.FocusedNode.Tag));
+			}
 		}
 		private void Remove_Click(object sender, System.EventArgs e)
 		{
