@@ -69,6 +69,8 @@ namespace Desktop.Tests
         }
 
         [TestCase("m_tbbtnSubmit")]
+        [TestCase("m_tbbtnEdit")]
+        [TestCase("m_tbbtnEditWith")]
         public void AToolBarButtonWithNoFocusedRowDoesNothing(string button)
         {
             var service = new CDesktopServiceImpl(false, null);

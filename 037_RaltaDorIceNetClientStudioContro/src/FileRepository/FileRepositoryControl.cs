@@ -374,13 +374,19 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.FileRepository
 		}
 		private void Edit_Click(object sender, System.EventArgs e)
 		{
-			RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo structure = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo)(this.m_pTree.FocusedNode.Tag);
-			this.OpenFileInExtProgram(this.m_pXMLInfo.WorkfolderPath + "\\" + structure.FileName, false);
+			if (this.m_pTree.FocusedNode != null)
+			{
+				RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo structure = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo)(this.m_pTree.FocusedNode.Tag);
+				this.OpenFileInExtProgram(this.m_pXMLInfo.WorkfolderPath + "\\" + structure.FileName, false);
+			}
 		}
 		private void EditWith_Click(object sender, System.EventArgs e)
 		{
-			RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo structure = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo)(this.m_pTree.FocusedNode.Tag);
-			this.OpenFileInExtProgram(this.m_pXMLInfo.WorkfolderPath + "\\" + structure.FileName, true);
+			if (this.m_pTree.FocusedNode != null)
+			{
+				RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo structure = (RaltaDor.IceNet.Client.Studio.WebProxy.LocalObjectInfo)(this.m_pTree.FocusedNode.Tag);
+				this.OpenFileInExtProgram(this.m_pXMLInfo.WorkfolderPath + "\\" + structure.FileName, true);
+			}
 		}
 		private void CtxEdit_Click(object sender, System.EventArgs e)
 		{
