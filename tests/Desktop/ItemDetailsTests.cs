@@ -105,6 +105,31 @@ namespace Desktop.Tests
             Assert.AreEqual(-1, stored.MaxValue);
         }
 
+        [Test]
+        public void AFailedSaveOfAnAttributeTypeIsReported()
+        {
+            var service = new CDesktopServiceImpl(false, null);
+            ControlsConfig.InitSettings(null).DataService = service;
+            // The attribute types of the development package cannot be changed.
+            Assert.IsTrue(service.PackageGetInfoByName("IceNet.Development", out PackageInfo package));
+            Assert.IsTrue(service.PackageGetAttrTypes(package.Id, out AttrTypeInfo[] attrTypes));
+
+            var shown = new List<string>();
+            using (var form = new Form())
+            using (ShowDetailsTests.WatchMessageBoxes(shown))
+            {
+                var properties = new RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.AttributeType.PropertiesControl(service, attrTypes[0].Id, ItemType.AttributeType);
+                form.Controls.Add(properties);
+                form.Show();
+                Assert.IsTrue(properties.UpdateContent());
+
+                LoginConfigDialogTests.Field<TextBox>(properties, "m_pTextBoxDisplayName").Text = "Changed";
+                LoginConfigDialogTests.Field<Button>(properties, "m_pButtonSubmit").PerformClick();
+                Application.DoEvents();
+            }
+            CollectionAssert.AreEqual(new[] { "Can't update attribute type: Package IceNet.Development is not editable." }, shown);
+        }
+
         static string[] KeysShown(KeysControl keys) =>
             LoginConfigDialogTests.Field<TreeList>(keys, "m_pTreeKeys").Nodes.Cast<TreeListNode>()
                 .Where(n => n.Tag != null).Select(n => (string)n.Tag).ToArray();

@@ -312,9 +312,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.ItemDetails.Item.AttributeType
         if(Service.AttrTypeUpdate(sAttributeType))
           m_sBackup = sAttributeType;
       }
-      catch
+      catch(Exception exc)
       {
-        // An exception reverts all boxes, which discards every unsaved edit.
+        // An exception is reported, then reverts all boxes, which discards every unsaved edit.
+        MessageBox.Show("Can't update attribute type: " + exc.Message, "Server error:");
         m_pTextBoxName.Text = m_sBackup.Name;
         m_pTextBoxDisplayName.Text = m_sBackup.DisplayName;
         m_pTextBoxDescription.Text = m_sBackup.Description;
