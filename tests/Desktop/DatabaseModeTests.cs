@@ -83,6 +83,30 @@ namespace Desktop.Tests
         }
 
         [Test, Apartment(System.Threading.ApartmentState.STA)]
+        public void TheSqlBridgeViewsScriptKeepsTheNamesOfThePackages()
+        {
+            Assert.IsTrue(service.PackageCreate("Test.Maße", "Maße", "", "1.0", out string packageId));
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "sqlbridge-" + Guid.NewGuid().ToString("N") + ".sql");
+            var shown = new System.Collections.Generic.List<string>();
+            try
+            {
+                using (var dialog = new RaltaDor.IceNet.Client.Studio.Controls.Dialogs.SqlBridgeViewsGenerateDialog(service, packageId))
+                using (ShowDetailsTests.WatchMessageBoxes(shown))
+                {
+                    dialog.Show();
+                    LoginConfigDialogTests.Field<ComboBox>(dialog, "m_ComboBoxFolderName").Text = file;
+                    LoginConfigDialogTests.Field<Button>(dialog, "btnOk").PerformClick();
+                }
+                CollectionAssert.AreEqual(new[] { "Successfuly generated sql bridge views." }, shown);
+                StringAssert.Contains("-- Package [Test.Maße]", System.IO.File.ReadAllText(file, System.Text.Encoding.UTF8));
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
+
+        [Test, Apartment(System.Threading.ApartmentState.STA)]
         public void AWrongPasswordAtTheLoginShowsTheCodesMessage()
         {
             // A saved Database connection chosen on the login screen, a wrong password typed in.

@@ -176,8 +176,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.Dialogs
       string strFileName = this.m_ComboBoxFolderName.Text;
       Log(string.Format("Generate sql bridge views [{0}]...", strFileName));
 
-      // ASCIIEncoding turns every character outside 7-bit ASCII into '?' in the written bytes.
-      ASCIIEncoding encoding = new ASCIIEncoding();
+      // UTF-8 keeps every character of the names, as the web site's download of the same script.
+      UTF8Encoding encoding = new UTF8Encoding();
       byte[] baData = encoding.GetBytes(sqlBridgeViews);
 
       bool cancel;
