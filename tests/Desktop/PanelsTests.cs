@@ -1,8 +1,12 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using NUnit.Framework;
 using RaltaDor.IceNet.Client.Studio.Controls.FolderBrowser;
 using RaltaDor.IceNet.Client.Studio.Controls.ObjectAttributes;
+using RaltaDor.IceNet.Client.Studio.Controls.OrganizationChart;
 using RaltaDor.IceNet.Client.Studio.UI.Configuration;
 using RaltaDor.IceNet.Client.Studio.WebProxy;
 
@@ -137,6 +141,45 @@ namespace Desktop.Tests
                 CollectionAssert.AreEqual(new[] { "Area 1 P-1", "Area 1 P-2" }, root.Nodes[0].Nodes.Select(n => n.GetValue(0)).ToArray());
                 CollectionAssert.AreEqual(new[] { "Area 2 P-1", "Area 2 P-2" }, root.Nodes[1].Nodes.Select(n => n.GetValue(0)).ToArray());
             }
+        }
+
+        [Test, Timeout(60000)]
+        public void AnOrganizationChartThatFailedToLoadIsNotSavedOverTheStoredChart()
+        {
+            var service = new CDesktopServiceImpl(false, null);
+            ControlsConfig.InitSettings(null).DataService = service;
+            Assert.IsTrue(service.ObjTypeGetInfoByName(service.OrganizationChart, out ObjectTypeInfo chartType));
+            Assert.IsTrue(service.ObjectCreate(service.RootFolderId, "Org", chartType.Id, "", out ObjectInfo chart));
+            // Content that the chart reader cannot read.
+            Assert.IsTrue(service.FileWrite(chart.Id, "", "StandardVault", "org.xml", Encoding.UTF8.GetBytes("not a chart"), true, null, out ContentVersionInfo _));
+
+            var shown = new List<string>();
+            // The chart shows its wait cursor through the Studio's main window.
+            using (var form = new RaltaDor.IceNet.Client.Studio.UI.MainForm { DataService = service })
+            using (ShowDetailsTests.WatchMessageBoxes(shown))
+            using (var cancel = new Timer { Interval = 100 })
+            {
+                var shell = (RaltaDor.IceNet.Client.Studio.UI.IMainForm)form;
+                shell.SetMenuStrip(new MenuStrip());
+                shell.SetToolBar(new ToolStripContainer());
+                shell.SetStatusBar(new StatusStrip());
+                // A save that asks for a folder or for the name of a new chart: the user cancels.
+                cancel.Tick += (s, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.GetType().Name != "MessageBoxForm");
+                    if (dialog != null) dialog.DialogResult = DialogResult.Cancel;
+                };
+                cancel.Start();
+                form.Show();
+                var organizationChart = new OrganizationChartControl(service, shell, typeof(OrganizationChartControl).Name, "Org");
+                shell.DisplayControl(organizationChart, RaltaDor.IceNet.Client.Studio.UI.DisplayStyle.Document);
+                Assert.IsFalse(organizationChart.LoadChart(chart.Id));
+                // The user presses Save in the chart window that stays open.
+                organizationChart.Save();
+            }
+            var content = new MemoryStream();
+            Assert.IsTrue(service.FileRead(chart.Id, true, 0, content, null));
+            Assert.AreEqual("not a chart", Encoding.UTF8.GetString(content.ToArray()));
         }
     }
 }

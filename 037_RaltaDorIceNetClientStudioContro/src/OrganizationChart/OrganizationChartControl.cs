@@ -441,8 +441,8 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.OrganizationChart
 
         /// <summary>
         /// Loads the chart XML stored as the content of objectId. The object id is remembered
-        /// before the read, so a later Save writes back to this object even if the read fails
-        /// partway.
+        /// only after the read, so a later Save never writes a chart that failed to load over
+        /// this object.
         /// </summary>
         public bool LoadChart(string objectId)
         {
@@ -455,10 +455,6 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.OrganizationChart
                 {
                     return false;
                 }
-
-                // Set before the content is read, so ChartSave will overwrite this object rather
-                // than ask for a new name.
-                m_chartObjectId = objectId;
 
                 // wait messagebox
                 pProgress = new ProgressDialog(sObject.ObjInfo.Name);
@@ -506,6 +502,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.OrganizationChart
                     // the nodes that were just loaded.
                     m_pChart.RefreshHashtables();
                 }
+
+                // Set once the content is read, so ChartSave will overwrite this object rather
+                // than ask for a new name.
+                m_chartObjectId = objectId;
 
                 // chart is saved
                 m_pChart.Saved = true;
