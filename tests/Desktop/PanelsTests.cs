@@ -1,9 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using NUnit.Framework;
+using RaltaDor.IceNet.Client.Studio.Controls.ChartUtils;
 using RaltaDor.IceNet.Client.Studio.Controls.FolderBrowser;
 using RaltaDor.IceNet.Client.Studio.Controls.ObjectAttributes;
 using RaltaDor.IceNet.Client.Studio.Controls.OrganizationChart;
@@ -143,12 +145,12 @@ namespace Desktop.Tests
             }
         }
 
-        [Test, Timeout(60000)]
-        public void AnOrganizationChartThatFailedToLoadIsNotSavedOverTheStoredChart()
+        [TestCase("OrganizationChart"), TestCase("PackageChart"), TestCase("DataChart"), TestCase("ModelChart"), Timeout(60000)]
+        public void AChartThatFailedToLoadIsNotSavedOverTheStoredChart(string kind)
         {
             var service = new CDesktopServiceImpl(false, null);
             ControlsConfig.InitSettings(null).DataService = service;
-            Assert.IsTrue(service.ObjTypeGetInfoByName(service.OrganizationChart, out ObjectTypeInfo chartType));
+            Assert.IsTrue(service.ObjTypeGetInfoByName((string)typeof(CDesktopServiceImpl).GetProperty(kind).GetValue(service), out ObjectTypeInfo chartType));
             Assert.IsTrue(service.ObjectCreate(service.RootFolderId, "Org", chartType.Id, "", out ObjectInfo chart));
             // Content that the chart reader cannot read.
             Assert.IsTrue(service.FileWrite(chart.Id, "", "StandardVault", "org.xml", Encoding.UTF8.GetBytes("not a chart"), true, null, out ContentVersionInfo _));
@@ -171,11 +173,12 @@ namespace Desktop.Tests
                 };
                 cancel.Start();
                 form.Show();
-                var organizationChart = new OrganizationChartControl(service, shell, typeof(OrganizationChartControl).Name, "Org");
-                shell.DisplayControl(organizationChart, RaltaDor.IceNet.Client.Studio.UI.DisplayStyle.Document);
-                Assert.IsFalse(organizationChart.LoadChart(chart.Id));
+                var controlType = typeof(OrganizationChartControl).Assembly.GetTypes().Single(t => t.Name == kind + "Control");
+                var chartControl = (IChartControl)Activator.CreateInstance(controlType, service, shell, controlType.Name, "Org");
+                shell.DisplayControl(chartControl, RaltaDor.IceNet.Client.Studio.UI.DisplayStyle.Document);
+                Assert.IsFalse(chartControl.LoadChart(chart.Id));
                 // The user presses Save in the chart window that stays open.
-                organizationChart.Save();
+                chartControl.Save();
             }
             var content = new MemoryStream();
             Assert.IsTrue(service.FileRead(chart.Id, true, 0, content, null));

@@ -316,17 +316,16 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DataChart
 
                 // set the file information
                 Title = objDetail.ObjInfo.Name;
-                m_fileObjectId = objId;
 
                 // get the file
                 ContentVersionInfo[] aContentVersionInfo;
-                Service.FileGetContentVersions(m_fileObjectId, out aContentVersionInfo);
+                Service.FileGetContentVersions(objId, out aContentVersionInfo);
                 dlgProgress = new ProgressDialog(Title);
                 dlgProgress.Show();
                 dlgProgress.TopLevel = true;
 
                 MemoryStream ms = new MemoryStream();
-                Service.FileRead(m_fileObjectId, true, 0, ms,
+                Service.FileRead(objId, true, 0, ms,
                     new ContentTransferEventHandler(dlgProgress.UpdateProgress));
                 aChartContent = ms.ToArray();
 
@@ -356,6 +355,10 @@ namespace RaltaDor.IceNet.Client.Studio.Controls.DataChart
 
                 // The toolbar follows the text style stored in the loaded chart.
                 m_pToolbar.SetTextStyle(m_pChart.TextStyle);
+
+                // Set once the content is read, so a chart that failed to load is never saved over
+                // this object.
+                m_fileObjectId = objId;
 
                 // A freshly loaded chart matches the server and counts as saved.
                 m_pChart.Saved = true;

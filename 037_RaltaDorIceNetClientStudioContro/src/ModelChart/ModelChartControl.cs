@@ -724,17 +724,13 @@ public class ModelChartControl : ChartControlBase, IModelChartControl
 		{
 			Service.ObjectGetDetails(objId, out var objDetail);
 			Title = objDetail.ObjInfo.Name;
-			// The object id and name are kept so a later Save writes back to the same stored
-			// object.
-			m_savedObjectId = objId;
-			m_savedName = objDetail.ObjInfo.Name;
 			progressDialog = new ProgressDialog(Title);
 			progressDialog.Show();
 			progressDialog.TopLevel = true;
 			MemoryStream memoryStream = new MemoryStream();
 			// The whole content is read into memory, reporting progress to the dialog, before any
 			// parsing.
-			Service.FileRead(m_savedObjectId, true, 0L, memoryStream, new ContentTransferEventHandler(progressDialog.UpdateProgress));
+			Service.FileRead(objId, true, 0L, memoryStream, new ContentTransferEventHandler(progressDialog.UpdateProgress));
 			byte[] content = memoryStream.ToArray();
 			progressDialog.Close();
 			if (content != null)
@@ -771,6 +767,10 @@ public class ModelChartControl : ChartControlBase, IModelChartControl
 			m_pToolbar.SetChartMode(m_pChart.ChartMode);
 			m_pToolbar.SetTextStyle(m_pChart.TextStyle);
 			m_pToolbar.SetShowAttributeDefinitions(m_pChart.ShowAttributeDefinitions);
+			// The object id and name are kept once the content is read, so a later Save writes
+			// back to the same stored object, and a chart that failed to load is never saved over it.
+			m_savedObjectId = objId;
+			m_savedName = objDetail.ObjInfo.Name;
 			// A freshly loaded chart counts as saved.
 			m_pChart.Saved = true;
 			return true;

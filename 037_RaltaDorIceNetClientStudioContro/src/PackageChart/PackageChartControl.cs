@@ -196,7 +196,6 @@ public class PackageChartControl : ChartControlBase, IPackageChartControl
         try
         {
             if (!Service.ObjectGetDetails(objectId, out var pObject)) return false;
-            m_chartObjectId = objectId;
 
             pProgressDialog = new ProgressDialog(pObject.ObjInfo.Name);
             pProgressDialog.Show();
@@ -230,6 +229,10 @@ public class PackageChartControl : ChartControlBase, IPackageChartControl
 
                 m_pChart.RefreshHashtables();
             }
+
+            // Set once the content is read, so a chart that failed to load is never saved over
+            // this object.
+            m_chartObjectId = objectId;
 
             // A freshly loaded chart counts as saved even though reading it has just filled the
             // diagram.
